@@ -1,0 +1,152 @@
+using System;
+using System.Globalization;
+using CI.Geometry3D;
+
+namespace AnalysisModel
+{
+  /// <summary>
+  /// A beam or rod element that writes itself as a CBAR or CROD card in short (8-column) or long
+  /// (16-column) field format.
+  /// </summary>
+  [Serializable]
+  public class FemElement1D : AnalysisElemBase, IFemElement1D
+  {
+    /// <summary>
+    /// Eccentricities, length and angle start at zero, and short format is the default.
+    /// </summary>
+    public FemElement1D(FemElement1DType type)     
+    {
+      Type = type;
+      TypeOfPrestressing = PrestressingType.NoPrestressing;
+      EccentricityBeginX = 0.0;
+      EccentricityBeginY = 0.0;
+      EccentricityBeginZ = 0.0;
+      EccentricityEndX = 0.0;
+      EccentricityEndY = 0.0;
+      EccentricityEndZ = 0.0;
+      Length = 0.0;
+      Alpha = 0.0;
+      LongFormat = false;
+    }
+
+    public int ID { get; set; }
+    public FemElement1DType Type { get; set; }
+
+    public int IdBeginNode { get; set; }
+    public int IdEndNode { get; set; }
+    public int IdPhysicalType1D { get; set; }
+    public double DirectionX { get; set; }
+    public double DirectionY { get; set; }
+    public double DirectionZ { get; set; }
+    
+    public double DirectionXPrinciple { get; set; }
+    public double DirectionYPrinciple { get; set; }
+    public double DirectionZPrinciple { get; set; }
+
+    public double EccentricityBeginX { get; set; }
+    public double EccentricityBeginY { get; set; }
+    public double EccentricityBeginZ { get; set; }
+    public double EccentricityEndX { get; set; }
+    public double EccentricityEndY { get; set; }
+    public double EccentricityEndZ { get; set; }
+
+    /// <summary>
+    /// Builds a new vector on each read, so changing the returned vector does not change this
+    /// element.
+    /// </summary>
+    public Vector3D EccentricityBegin
+    {
+      get { return new Vector3D(EccentricityBeginX, EccentricityBeginY, EccentricityBeginZ); }
+      set
+      {
+        EccentricityBeginX = value.DirectionX;
+        EccentricityBeginY = value.DirectionY;
+        EccentricityBeginZ = value.DirectionZ;
+      }
+    }
+
+    public Vector3D EccentricityEnd
+    {
+      get { return new Vector3D(EccentricityEndX, EccentricityEndY, EccentricityEndZ); }
+      set
+      {
+        EccentricityEndX = value.DirectionX;
+        EccentricityEndY = value.DirectionY;
+        EccentricityEndZ = value.DirectionZ;
+      }
+    }
+
+    public double Length { get; set; }
+    public double Alpha { get; set; }
+
+    public PrestressingType TypeOfPrestressing { get; set; }
+
+    public bool LongFormat { get; set; }
+    
+    /// <summary>
+    /// String representation in Nastran format
+    /// </summary>
+    /// <returns></returns>
+    public override string ToString()
+    {
+      string str = string.Empty; 
+      // Long format puts the name in 8 columns, then four 16-column fields, then an 8-column
+      // continuation marker, so each line holds four values.
+      if (LongFormat)
+      {
+        string ecxb = NastranFormat.DoubleToAnExtendFormatedString(EccentricityBeginX);
+        string ecyb = NastranFormat.DoubleToAnExtendFormatedString(EccentricityBeginY);
+        string eczb = NastranFormat.DoubleToAnExtendFormatedString(EccentricityBeginZ);
+        string ecxe = NastranFormat.DoubleToAnExtendFormatedString(EccentricityEndX);
+        string ecye = NastranFormat.DoubleToAnExtendFormatedString(EccentricityEndY);
+        string ecze = NastranFormat.DoubleToAnExtendFormatedString(EccentricityEndZ);
+        if (Type.Equals(FemElement1DType.Beam))
+        {
+          // The trailing "*" marks a continuation of the card on the next line, which starts with
+          // "*".
+          string str1 = string.Format(CultureInfo.InvariantCulture, "{0,-8}{1,-16}{2,-16}{3,-16}{4,-16}{5,-8}", "CBAR*", ID, IdPhysicalType1D, IdBeginNode, IdEndNode, "*");
+          // In long format the orientation values go through plain string formatting with no fixed
+          // decimals.
+          string str2 = string.Format(CultureInfo.InvariantCulture, "{0,-8}{1,-16}{2,-16}{3,-16}{4,-16}{5,-8}", "*", DirectionXPrinciple, DirectionYPrinciple, DirectionZPrinciple, string.Empty, "*");
+          string str3 = string.Format(CultureInfo.InvariantCulture, "{0,-8}{1,-16}{2,-16}{3,-16}{4,-16}{5,-8}", "*", string.Empty, string.Empty, ecxb, ecyb, "*");
+          // The last line closes with an empty field, which ends the card.
+          string str4 = string.Format(CultureInfo.InvariantCulture, "{0,-8}{1,-16}{2,-16}{3,-16}{4,-16}{5,-8}", "*", eczb, ecxe, ecye, ecze, string.Empty);
+          str = str1 + "\n" + str2 + "\n" + str3 + "\n" + str4;
+        }
+        else if (Type.Equals(FemElement1DType.Rod))
+        {
+          string str1 = string.Format(CultureInfo.InvariantCulture, "{0,-8}{1,-16}{2,-16}{3,-16}{4,-16}{5,-8}", "CROD*", ID, IdPhysicalType1D, IdBeginNode, IdEndNode, "*");
+          // The prestressing type is written as its integer value in the fourth data field.
+          string str2 = string.Format(CultureInfo.InvariantCulture, "{0,-8}{1,-16}{2,-16}{3,-16}{4,-16}{5,-8}", "*", string.Empty, string.Empty, (int)TypeOfPrestressing, string.Empty, string.Empty);
+          str = str1 + "\n" + str2;
+        }
+
+        return str;
+      }
+      else
+      {
+        if (Type.Equals(FemElement1DType.Beam))
+        {
+          string ecxb = NastranFormat.DoubleToStringFormated(EccentricityBeginX);
+          string ecyb = NastranFormat.DoubleToStringFormated(EccentricityBeginY);
+          string eczb = NastranFormat.DoubleToStringFormated(EccentricityBeginZ);
+          string ecxe = NastranFormat.DoubleToStringFormated(EccentricityEndX);
+          string ecye = NastranFormat.DoubleToStringFormated(EccentricityEndY);
+          string ecze = NastranFormat.DoubleToStringFormated(EccentricityEndZ);
+          // In short format the orientation is always written with three decimals, for example 1
+          // becomes "1.000".
+          string str1 = string.Format(CultureInfo.InvariantCulture, "{0,-8}{1,-8}{2,-8}{3,-8}{4,-8}{5,-8:0.000}{6,-8:0.000}{7,-8:0.000}{8,-8}{9,-8}", "CBAR", ID, IdPhysicalType1D, IdBeginNode, IdEndNode, DirectionXPrinciple, DirectionYPrinciple, DirectionZPrinciple, string.Empty, "+");
+          // The continuation line starts with "+" to match the "+" that ends the first line.
+          string str2 = string.Format(CultureInfo.InvariantCulture, "{0,-8}{1,-8}{2,-8}{3,-8}{4,-8}{5,-8}{6,-8}{7,-8}{8,-8}", "+", string.Empty, string.Empty, ecxb, ecyb, eczb, ecxe, ecye, ecze);
+          str = str1 + "\n" + str2;
+        }
+        else if (Type.Equals(FemElement1DType.Rod))
+        {
+          str = string.Format(CultureInfo.InvariantCulture, "{0,-8}{1,-8}{2,-8}{3,-8}{4,-8}{5,-8}{6,-8}{7,-8}", "CROD", ID, IdPhysicalType1D, IdBeginNode, IdEndNode, string.Empty, string.Empty, (int)TypeOfPrestressing);
+        }
+
+        return str;
+      }
+    }
+  }
+}

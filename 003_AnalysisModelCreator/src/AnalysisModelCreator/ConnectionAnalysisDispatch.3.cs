@@ -1,0 +1,629 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using AnalysisModel;
+using AnalysisModelCreatorConnection;
+using CI;
+using CI.DataModel;
+using CI.Geometry3D;
+using CI.StructModel.CodeEditions;
+
+using Member2D = CI.StructModel.Structure.IMember2D;
+using SyneLin.Connections.Model;
+using SyneLin.Connections.Data;
+using SyneLin.WsLibCssService;
+using PrideZa.ConnectionBasicTypes.SharedSettings;
+
+namespace AnalysisModelCreator
+{
+	public partial class ConnectionAnalysisDispatch : StructuralAnalysisDispatch
+	{
+		/// <summary>
+		/// Reverses node order of base plate and subsoil shell elements so their normals agree with
+		/// the plate or concrete block surface orientation. It depends on the element maps already
+		/// being filled.
+		/// </summary>
+		private void AddElementOrientation(IAnalysisModel analysisModel, IConnectionModel connectionModel)
+		{
+			List<int> list = new List<int>();
+			List<int> list2 = new List<int>();
+			foreach (KeyValuePair<IPlate, IConcreteBlock> basePlate in AnalysisModelCreatorOperations.GetBasePlates(connectionModel))
+			{
+				IMatrix44 lCS = basePlate.Key.LCS;
+				IMatrix44 matrixPlaneFemElem = GetMatrixPlaneFemElem(analysisModel, basePlate.Key.UniqueId);
+
+				// rozdílná orientace
+				if (CI.Geometry3D.GeomOperation.IsCollinear(lCS.AxisZ, matrixPlaneFemElem.AxisZ, 0.0001)
+					&& !CI.Geometry3D.GeomOperation.IsEqual(lCS.AxisZ, matrixPlaneFemElem.AxisZ, 0.0001)
+					&& !list.Contains(basePlate.Key.UniqueId))
+				{ 
+					// Records the plate so that a plate returned twice is not flipped back.
+					list.Add(basePlate.Key.UniqueId);
+					// změnit orientaci elementů se všem prvkům
+					if (analysisModel.MapStructuralElem2D.TryGetValue(basePlate.Key.UniqueId, out var value))
+					{
+						foreach (IFemElement2D item in value)
+						{
+							SwitchOrientation(item);
+						}
+					}
+				}
+
+				// prvky plachců mají jinou orientaci než element
+				// může byt jiná než orientace součásti base plate
+				if (basePlate.Value != null 
+					&& analysisModel.MapSubsoil.TryGetValue(basePlate.Key.UniqueId, out var value2))
+				{
+					foreach (int item2 in value2)
+					{
+						IAnchorGrid anchorGrid = AnchorGridSubs(item2, connectionModel, analysisModel);
+						// If any subsoil item has an anchor grid, lCS is replaced by the concrete
+						// block LCS and stays replaced for the remaining items of this base plate.
+						if (anchorGrid != null)
+						{ 
+							// IMPORTANT: Because of anchors changed orientation
+							lCS = anchorGrid.ConcreteBlock.LCS;
+						}
+						// Each subsoil item is processed once across all base plates; a second
+						// flip would restore the original orientation.
+						if (!list2.Contains(item2))
+						{
+							list2.Add(item2);
+							// When the subsoil item is the base plate itself, its elements are
+							// flipped only if their normal differs from the selected concrete
+							// block surface normal, compared against lCS, which may already hold
+							// the block LCS.
+							if (basePlate.Key.UniqueId == item2)
+							{
+								IAnchorGrid anchorGrid2 = connectionModel.ConnectorGrids.Values.OfType<IAnchorGrid>().FirstOrDefault((IAnchorGrid g) => g.BasePlate == basePlate.Key);
+								if (anchorGrid2 != null)
+								{
+									IMatrix44 selectedSurfaceLCS = anchorGrid2.ConcreteBlock.GetSelectedSurfaceLCS(anchorGrid2.ConcreteBlockSurfaceId);
+									if (!CI.Geometry3D.GeomOperation.IsEqual(lCS.AxisZ, selectedSurfaceLCS.AxisZ, 0.0001) && analysisModel.MapStructuralElem2D.TryGetValue(basePlate.Key.UniqueId, out var value3))
+									{
+										foreach (IFemElement2D item3 in value3)
+										{
+											SwitchOrientation(item3);
+										}
+									}
+								}
+							}
+							else
+							{
+								IMatrix44 matrixPlaneFemElem2 = GetMatrixPlaneFemElem(analysisModel, item2);
+								IAnchorGrid anchorGrid3 = connectionModel.ConnectorGrids.Values.OfType<IAnchorGrid>().FirstOrDefault((IAnchorGrid g) => g.BasePlate == basePlate.Key);
+								if (anchorGrid3 != null && !CI.Geometry3D.GeomOperation.IsEqual(anchorGrid3.ConcreteBlock.GetSelectedSurfaceLCS(anchorGrid3.ConcreteBlockSurfaceId).AxisZ, matrixPlaneFemElem2.AxisZ, 0.0001) && analysisModel.MapStructuralElem2D.TryGetValue(item2, out var value4))
+								{
+									foreach (IFemElement2D item4 in value4)
+									{
+										SwitchOrientation(item4);
+									}
+								}
+							}
+						}
+					}
+				}
+			}
+		}
+
+		/// <summary>
+		/// Builds the element plane LCS from the first three nodes of the first shell element of
+		/// the member. If the member has no elements, a default Matrix44 is returned, so its Z axis
+		/// is then compared instead of a mesh normal.
+		/// </summary>
+		private IMatrix44 GetMatrixPlaneFemElem(IAnalysisModel analysisModel, int uniqueId)
+		{
+			if (analysisModel.MapStructuralElem2D.TryGetValue(uniqueId, out var value) && value.Any())
+			{
+				IFemElement2D femElement2D = value.FirstOrDefault();
+				CI.Geometry3D.IPoint3D temp = analysisModel.MapedNodes[femElement2D.IdNode0];
+				CI.Geometry3D.IPoint3D temp2 = analysisModel.MapedNodes[femElement2D.IdNode1];
+				CI.Geometry3D.IPoint3D temp3 = analysisModel.MapedNodes[femElement2D.IdNode2];
+				return CI.Geometry3D.GeomOperation.GetLCSMatrix(temp, temp2, temp3, Plane.XY);
+			}
+
+			return new Matrix44();
+		}
+
+		/// <summary>
+		/// Reversing node order flips the element normal while keeping the same nodes. Quads become
+		/// 3,2,1,0 and triangles 2,1,0.
+		/// </summary>
+		private void SwitchOrientation(IFemElement2D elem)
+		{
+			if (elem.IsQuad4)
+			{
+				int[] array = new int[4] { elem.IdNode3, elem.IdNode2, elem.IdNode1, elem.IdNode0 };
+				elem.IdNode0 = array[0];
+				elem.IdNode1 = array[1];
+				elem.IdNode2 = array[2];
+				elem.IdNode3 = array[3];
+				return;
+			}
+
+			int[] array2 = new int[3] { elem.IdNode2, elem.IdNode1, elem.IdNode0 };
+			elem.IdNode0 = array2[0];
+			elem.IdNode1 = array2[1];
+			elem.IdNode2 = array2[2];
+		}
+
+		/// <summary>
+		/// The bridge depends on the design code and analysis check stored in the mesh setup, so
+		/// this must run after MeshSetupData is set.
+		/// </summary>
+		public void SetCodeBridge(IAnalysisModel analysisModel, ISteelSettingsProvider steelSettingsProvider, ICodeEditionData codeEditionData)
+		{
+			CodeType designCode = (CodeType)analysisModel.MeshSetupData.DesignCode;
+			codeBridge = AnalysisModelCreatorConnection.CodeBridgeFactory.CreateCodeBridge(designCode, steelSettingsProvider, codeEditionData, analysisModel.MeshSetupData.AnalysisCheck);
+		}
+
+		/// <summary>
+		/// Reuses the first nonlinear parameter set, creating one if the list is empty, and uses
+		/// meshSetup, which must be assigned before this call.
+		/// </summary>
+		private void SetNelParams(IAnalysisModel analysisModel, int subCaseId)
+		{
+			INlparm6 nlparm = analysisModel.NlParm6s.FirstOrDefault();
+			if (nlparm == null)
+			{
+				analysisModel.NlParm6s.Add(new Nlparm6());
+				nlparm = analysisModel.NlParm6s.FirstOrDefault();
+			}
+
+			nlparm.ID = subCaseId;
+			nlparm.Ucrit = meshSetup.StopAtLimitStrain;
+			nlparm.Miter = meshSetup.NumberIterations;
+			nlparm.Mdiv = meshSetup.Mdiv;
+			// With contact elements, the iteration count is raised to at least 15; a setup value
+			// of 15 or more is kept.
+			if (analysisModel.ContactElements.Count > 0 && meshSetup.NumberIterations < 15)
+			{
+				nlparm.Miter = 15;
+			}
+
+			nlparm.NumIn = meshSetup.NumberOfLoadSteps;
+			nlparm.Fmax = 1.0;
+			if (nlparm is Nlparm6 nlparm6)
+			{
+				nlparm6.ExconAll = false;
+			}
+		}
+
+		/// <summary>
+		/// Load cases are cleared first so that calling this again replaces the loads rather than
+		/// adding to them.
+		/// </summary>
+		public void UpdateLoad(IConnectionCalcCase connectionCaseModel, IAnalysisModel analysisModel, double factor)
+		{
+			analysisModel.LoadCases.Clear();
+			AddLoad(analysisModel, connectionCaseModel, factor);
+		}
+
+		public void UpdateLoadCapacity(IConnectionCalcCase connectionCaseModel, IAnalysisModel analysisModel)
+		{
+			analysisModel.LoadCases.Clear();
+			AddLoadCapacity(analysisModel, connectionCaseModel);
+		}
+
+		/// <summary>
+		/// Only sets the stored connection model when none is held yet, but always takes the mesh
+		/// setup from the analysis model.
+		/// </summary>
+		public IList<Member2D> GetCreatedStructMembers(IConnectionModel connectionModel, IAnalysisModel analysisModel)
+		{
+			if (this.connectionModel == null)
+				this.connectionModel = connectionModel;
+
+			meshSetup = analysisModel.MeshSetupData;
+
+			IDictionary<CI.StructModel.Structure.IMember2D, double> beamRegions = GetBeamRegions(connectionModel.Beams, connectionModel.Welds, null);
+			IDictionary<CI.StructModel.Structure.IMember2D, double> plateRegions = GetPlateRegions(connectionModel, connectionModel.Welds, null);
+			AddSubsoilRegions(null, connectionModel, plateRegions, null);
+
+			var structuralMembers2D = beamRegions.Keys.ToList();
+			foreach (var item in plateRegions.Keys)
+			{
+				structuralMembers2D.Add(item as CI.StructModel.Structure.IMember2D);
+			}
+
+
+			// More meshed 2D members than collected regions means helper weld plates were meshed
+			// too, so they are appended to keep the list complete.
+			if (structuralMembers2D.Count < analysisModel.MapStructuralElem2D.Count)
+			{
+				// vznikly i pomocne prvky pro zjednoduseni geometrie
+				foreach (IPlate item in AnalysisModelCreatorOperations.CreateModelWeldPlate(connectionModel))
+				{
+					structuralMembers2D.Add(item as CI.StructModel.Structure.IMember2D);
+				}
+			}
+			return structuralMembers2D;
+		}
+
+		/// <summary>
+		/// For each shear lug beam with a base plate, adds a center node tied to the plate edges by
+		/// a CBcond and three stiff springs in directions 1, 2 and 6 of the base plate system.
+		/// </summary>
+		private void AddShearIronCond(IAnalysisModel analysisModel, IConnectionModel connectionModel)
+		{
+			foreach (KeyValuePair<int, IConnectedBeam> beam in connectionModel.Beams)
+			{
+				if (beam.Value.IsRod() || !beam.Value.BeamType.HasFlag(BeamType.ShearIron))
+				{
+					continue;
+				}
+
+				double num = AnalysisModelCreatorOperations.GroudingThickness(connectionModel, beam.Value);
+				PolyLine3D polyLine3D = new PolyLine3D(beam.Value.ReferenceLine);
+				double length = CI.Geometry3D.GeomOperation.GetLength(beam.Value.ReferenceLine);
+				IPlate plate = AnalysisModelCreatorOperations.ConnectedBasePlate(connectionModel, beam.Value);
+				if (plate == null)
+				{
+					continue;
+				}
+
+				IPoint3D iPoint3D = plate.LCS.TransformToLCS(polyLine3D.Segments.FirstOrDefault().StartPoint);
+				IPoint3D iPoint3D2 = plate.LCS.TransformToLCS(polyLine3D.Segments.LastOrDefault().EndPoint);
+				IPoint3D iPoint3D3 = beam.Value.ReferenceLine.Segments.FirstOrDefault().EndPoint;
+				int num2 = 1;
+				// The end nearer the plate plane (smaller local |Z|) is moved along the line by
+				// the grouting thickness. Example: length 100 and thickness 20 give parameter 0.2
+				// at the start, or 0.8 when trimming the end.
+				if (Math.Abs(iPoint3D.Z) < Math.Abs(iPoint3D2.Z))
+				{
+					double distance = length - num;
+					double parameter = 1.0 - distance / length;
+					polyLine3D.Segments.FirstOrDefault().StartPoint = CI.Geometry3D.GeomOperation.GetPointOnPolyLine(beam.Value.ReferenceLine, parameter);
+				}
+				else
+				{
+					// num2 records which end is the tip, and iPoint3D3 is the far end used to find
+					// supported edges.
+					num2 = 0;
+					iPoint3D3 = beam.Value.ReferenceLine.Segments.FirstOrDefault().StartPoint;
+					double parameter2 = (length - num) / length;
+					polyLine3D.Segments.LastOrDefault().EndPoint = CI.Geometry3D.GeomOperation.GetPointOnPolyLine(beam.Value.ReferenceLine, parameter2);
+				}
+
+				// The control node sits at mid-length of the trimmed part, beneath the grout.
+				IPoint3D pointOnPolyLine = CI.Geometry3D.GeomOperation.GetPointOnPolyLine(polyLine3D, 0.5);
+				Node node = AddNodeGeneratedReturned(pointOnPolyLine, analysisModel.Nodes);
+				IList<SupportedEdge> source = SupportedEdgesSlg(beam.Value, iPoint3D3, plate.LCS);
+				IMatrix44 matrix = CreateSeSystem(beam.Value, num2);
+				CBcond cBcond = new CBcond();
+				cBcond.ID = lastElemen1DId++;
+				cBcond.UnitLength = Math.Max(beam.Value.CrossSection.Bounds.Width, beam.Value.CrossSection.Bounds.Height);
+				cBcond.Multiply = 0.1;
+				cBcond.ND = 10;
+				cBcond.GC = node.Id;
+				cBcond.CID = AddNodeCoordSystem(analysisModel, matrix);
+				cBcond.Edges = new List<Edge>();
+				IDictionary<int, Tuple<IPoint3D, IPoint3D>> dictionary = new Dictionary<int, Tuple<IPoint3D, IPoint3D>>();
+				List<IPlate> plates = source.Select((SupportedEdge b) => b.Plate).ToList();
+				foreach (SupportedEdge item in source)
+				{
+					AddCondEdges(cBcond, beam.Value, item, dictionary, plates, analysisModel, connectionModel);
+				}
+
+				// The condition is added only when at least one edge was found, and only for an
+				// AnalysisModelK2 model.
+				if (cBcond.Edges.Count > 0)
+				{
+					UpdateEdges(cBcond.Edges, dictionary);
+					(analysisModel as AnalysisModelK2)?.CBconds.Add(cBcond);
+				}
+
+				IMatrix44 iMatrix = new Matrix44(plate.LCS);
+				IShearIron iShearIron = AnalysisModelCreatorOperations.ShearIronData(plate, connectionModel);
+				if (iShearIron != null)
+				{
+					iMatrix.Rotate(iShearIron.Rotation, iMatrix.AxisZ);
+					iMatrix.Origin = node;
+				}
+
+				node.McID = BasePlateCoord(iMatrix, node, analysisModel);
+				int item2 = AddSpring(analysisModel, node.Id, 10000000000.0, 1);
+				int item3 = AddSpring(analysisModel, node.Id, 10000000000.0, 2);
+				int item4 = AddSpring(analysisModel, node.Id, 10000000000.0, 6);
+				List<int> list = new List<int> { item2, item3, item4 };
+				// Spring IDs are collected per base plate so SetSpringStiffness can later soften
+				// them.
+				if (analysisModel.MapShearSprings.TryGetValue(plate.UniqueId, out var value))
+				{
+					value.AddRange(list);
+				}
+				else
+				{
+					analysisModel.MapShearSprings.Add(plate.UniqueId, list);
+				}
+			}
+		}
+
+		/// <summary>
+		/// Per lug plate, takes the first outline segment lying at the Z level of edgePoint in the
+		/// given LCS, within 0.0001. Plates with no such segment add nothing.
+		/// </summary>
+		private IList<SupportedEdge> SupportedEdgesSlg(IConnectedBeam beam, IPoint3D edgePoint, IMatrix44 lcs)
+		{
+			IList<SupportedEdge> list = new List<SupportedEdge>();
+			IPoint3D tipPoint = lcs.TransformToLCS(edgePoint);
+			foreach (var plate in beam.Plates)
+			{
+				foreach (ISegment3D segment in plate.Value.Geometry.Outline.Segments)
+				{
+					IPoint3D temp = lcs.TransformToLCS(segment.StartPoint);
+					IPoint3D temp2 = lcs.TransformToLCS(segment.EndPoint);
+					if (temp.Z.IsEqual(tipPoint.Z, 0.0001) 
+						&& temp2.Z.IsEqual(tipPoint.Z, 0.0001))
+					{
+						SupportedEdge item = new SupportedEdge
+						{
+							Plate = plate.Value,
+							Segment = segment,
+							Position = 1.0
+						};
+						list.Add(item);
+						break;
+					}
+				}
+			}
+
+			return list;
+		}
+
+		private void AddShearIron(IAnalysisModel analysisModel, IConnectionModel connectionModel)
+		{
+			foreach (KeyValuePair<int, IConnectedBeam> beam in connectionModel.Beams)
+			{
+				if (beam.Value.IsRod() || !beam.Value.BeamType.HasFlag(BeamType.ShearIron))
+				{
+					continue;
+				}
+
+				double num = AnalysisModelCreatorOperations.GroudingThickness(connectionModel, beam.Value);
+				PolyLine3D polyLine3D = new PolyLine3D(beam.Value.ReferenceLine);
+				double length = CI.Geometry3D.GeomOperation.GetLength(beam.Value.ReferenceLine);
+				// Beams that already have supported edges are skipped here.
+				if (beam.Value.SupportedEdges != null)
+				{
+					continue;
+				}
+
+				IPlate plate = AnalysisModelCreatorOperations.ConnectedBasePlate(connectionModel, beam.Value);
+				if (plate == null)
+				{
+					continue;
+				}
+
+				IPoint3D iPoint3D = plate.LCS.TransformToLCS(polyLine3D.Segments.FirstOrDefault().StartPoint);
+				IPoint3D iPoint3D2 = plate.LCS.TransformToLCS(polyLine3D.Segments.LastOrDefault().EndPoint);
+				if (Math.Abs(iPoint3D.Z) < Math.Abs(iPoint3D2.Z))
+				{
+					double distance = length - num;
+					double parameter = 1.0 - distance / length;
+					polyLine3D.Segments.FirstOrDefault().StartPoint = CI.Geometry3D.GeomOperation.GetPointOnPolyLine(beam.Value.ReferenceLine, parameter);
+				}
+				else
+				{
+					double parameter2 = (length - num) / length;
+					polyLine3D.Segments.LastOrDefault().EndPoint = CI.Geometry3D.GeomOperation.GetPointOnPolyLine(beam.Value.ReferenceLine, parameter2);
+				}
+				IPoint3D pointOnPolyLine = CI.Geometry3D.GeomOperation.GetPointOnPolyLine(polyLine3D, 0.5);
+				Node masterNode = AddNodeGeneratedReturned(pointOnPolyLine, analysisModel.Nodes);
+				AddShearIronRBE3(masterNode, beam.Value, analysisModel);
+				IMatrix44 iMatrix = new Matrix44(plate.LCS);
+				IShearIron iShearIron = AnalysisModelCreatorOperations.ShearIronData(plate, connectionModel);
+				if (iShearIron != null)
+				{
+					iMatrix.Rotate(iShearIron.Rotation, iMatrix.AxisZ);
+					iMatrix.Origin = masterNode;
+				}
+
+				masterNode.McID = BasePlateCoord(iMatrix, masterNode, analysisModel);
+				int item = AddSpring(analysisModel, masterNode.Id, 10000000000.0, 1);
+				int item2 = AddSpring(analysisModel, masterNode.Id, 10000000000.0, 2);
+				int item3 = AddSpring(analysisModel, masterNode.Id, 10000000000.0, 6);
+				List<int> list = new List<int> { item, item2, item3 };
+				// Unlike AddShearIronCond, existing spring IDs are not added twice.
+				if (analysisModel.MapShearSprings.TryGetValue(plate.UniqueId, out var value))
+				{
+					foreach (int item4 in list)
+					{
+						if (!value.Contains(item4))
+						{
+							value.Add(item4);
+						}
+					}
+				}
+				else
+				{
+					analysisModel.MapShearSprings.Add(plate.UniqueId, list);
+				}
+			}
+		}
+
+		/// <summary>
+		/// When welds transmit the shear force, the lug springs of that base plate are set to
+		/// stiffness 100 so the lug carries little shear. Spring IDs that are missing from the
+		/// model are ignored.
+		/// </summary>
+		public void SetSpringStiffness(IConnectionModel connectionModel, IAnalysisModel analysisModel)
+		{
+			Dictionary<int, ISpring> dictionary = analysisModel.Springs.ToDictionary((ISpring b) => b.ID, (ISpring b) => b);
+			foreach (IAnchorGrid basePlateAnchoring in AnalysisModelCreatorOperations.GetBasePlateAnchorings(connectionModel))
+			{
+				if (basePlateAnchoring.ShearForceTransfer == ShearForceTransferMethods.WeldsTransmitShearForces)
+				{
+					IPlate plate = AnalysisModelCreatorOperations.AnchorBasePlateFoundation(basePlateAnchoring);
+					if (plate != null && analysisModel.MapShearSprings.TryGetValue(plate.UniqueId, out var value))
+					{
+						foreach (int item in value)
+						{
+							if (dictionary.TryGetValue(item, out var value2))
+							{
+								value2.Stiffness = 100.0;
+							}
+						}
+					}
+				}
+			}
+		}
+
+		[Obsolete]
+		private void AddShearIronRBE2(Node masterNode, IConnectedBeam beam, IAnalysisModel analysisModel)
+		{
+			IList<ISegment3D> list = SupportedEdgesShearIron(beam);
+			Rbe2 rbe = new Rbe2();
+			rbe.ID = lastElemen1DId++;
+			rbe.GridNode = masterNode.Id;
+			rbe.ComponentNumbers = "123456";
+			foreach (ISegment3D item in list)
+			{
+				if (!analysisModel.MapLineNodes.TryGetValue(item, out var value))
+				{
+					continue;
+				}
+
+				foreach (IPoint3D item2 in value)
+				{
+					int id = (item2 as IModelItem).Id;
+					if (!rbe.GridNodes.Contains(id))
+					{
+						rbe.GridNodes.Add(id);
+						drivedPoints.Add(id);
+						drivedPointsRbe2.Add(id);
+					}
+				}
+			}
+
+			if (rbe.GridNodes.Any())
+			{
+				(analysisModel as AnalysisModelK2).Rbes.Add(rbe);
+			}
+		}
+
+		[Obsolete]
+		private void AddShearIronRBE3Edge(Node masterNode, IConnectedBeam beam, IAnalysisModel analysisModel)
+		{
+			IList<ISegment3D> segments = SupportedEdgesShearIron(beam);
+			Rbe3 rbe = new Rbe3();
+			rbe.ID = lastElemen1DId++;
+			rbe.GridNode = masterNode.Id;
+			rbe.ComponentNumbers = "123456";
+			rbe.ShearContact = true;
+			double weight = 1.0;
+			foreach (ISegment3D item in segments)
+			{
+				if (!analysisModel.MapLineNodes.TryGetValue(item, out var value))
+				{
+					continue;
+				}
+				foreach (IPoint3D item2 in value)
+				{
+					int id = (item2 as IModelItem).Id;
+					if (!rbe.GridNodes.Contains(id))
+					{
+						rbe.AddWeight(id, weight);
+						drivedPoints.Add(id);
+					}
+				}
+			}
+
+			if (rbe.GridNodes.Any())
+			{
+				(analysisModel as AnalysisModelK2).Rbes3.Add(rbe);
+			}
+		}
+
+		/// <summary>
+		/// Ties the master node to the lug beam nodes with equal weight 1. Nodes already used by
+		/// existing RBE3 elements are excluded, since a node should not be driven by two RBE3s.
+		/// </summary>
+		private void AddShearIronRBE3(Node masterNode, IConnectedBeam beam, IAnalysisModel analysisModel)
+		{
+			IList<int> nodeIds = BeamNodes(beam, analysisModel);
+			IList<int> list = WeldGridNodes(analysisModel.Rbes3);
+			Rbe3 rbe = new Rbe3();
+			rbe.ID = lastElemen1DId++;
+			rbe.GridNode = masterNode.Id;
+			rbe.ComponentNumbers = "123456";
+			rbe.ShearContact = true;
+			double weight = 1.0;
+			foreach (int id in nodeIds)
+			{
+				if (!list.Contains(id))
+				{
+					rbe.AddWeight(id, weight);
+				}
+			}
+
+			if (rbe.GridNodes.Any())
+			{
+				(analysisModel as AnalysisModelK2)?.Rbes3.Add(rbe);
+			}
+		}
+
+		private IList<int> WeldGridNodes(IList<IRbe3> rbes3)
+		{
+			List<int> list = new List<int>();
+			foreach (IRbe3 item in rbes3)
+			{
+				foreach (int gridNode in item.GridNodes)
+				{
+					list.Add(gridNode);
+				}
+			}
+
+			return list;
+		}
+
+		/// <summary>
+		/// Selects outline segments perpendicular to the beam axis (same local X) located at or
+		/// beyond the reference length from the connection point.
+		/// </summary>
+		private IList<ISegment3D> SupportedEdgesShearIron(IConnectedBeam beam)
+		{
+			IList<ISegment3D> list = new List<ISegment3D>();
+			double length = CI.Geometry3D.GeomOperation.GetLength(beam.ReferenceLine);
+			IMatrix44 iMatrix = new Matrix44(beam.LCS);
+			iMatrix.Origin = beam.ConnectionPoint;
+			foreach (KeyValuePair<int, IPlate> plate in beam.Plates)
+			{
+				foreach (ISegment3D segment in plate.Value.Geometry.Outline.Segments)
+				{
+					IPoint3D iPoint3D = iMatrix.TransformToLCS(segment.StartPoint);
+					IPoint3D iPoint3D2 = iMatrix.TransformToLCS(segment.EndPoint);
+					if (iPoint3D.X.IsEqual(iPoint3D2.X, 0.0001))
+					{
+						double num = Math.Abs(iPoint3D.X);
+						if (num.IsEqual(length, 0.0001) || num > length)
+						{
+							list.Add(segment);
+						}
+					}
+				}
+			}
+
+			return list;
+		}
+
+		/// <summary>
+		/// Creates a rectangular coordinate system at geoPoint whose Z and XZ reference points come
+		/// from the matrix unit axes in global coordinates, and returns its new ID.
+		/// </summary>
+		private int BasePlateCoord(IMatrix44 matrix44, CI.Geometry3D.IPoint3D geoPoint, IAnalysisModel analysisModel)
+		{
+			CI.Geometry3D.IPoint3D iPoint3D = new Point3D(1.0, 0.0, 0.0);
+			CI.Geometry3D.IPoint3D iPoint3D2 = new Point3D(0.0, 0.0, 1.0);
+			iPoint3D2 = matrix44.TransformToGCS(iPoint3D2);
+			iPoint3D = matrix44.TransformToGCS(iPoint3D);
+			Cord2R cord2R = new Cord2R();
+			cord2R.PointOrigin = geoPoint;
+			cord2R.PointZ = iPoint3D2;
+			cord2R.PointZX = iPoint3D;
+			cord2R.ID = lastCord2RId++;
+			analysisModel.Cord2Rs.Add(cord2R);
+			return cord2R.ID;
+		}
+	}
+}

@@ -1,0 +1,21 @@
+using Pelvilor.DataModel;
+using Pelvilor.DataModel.Snow;
+
+namespace Pelvilor.ClimaLoads
+{
+    /// <summary>
+    /// Plain input bag for the snow dialog. Nothing is checked here, so a null Model or a zero
+    /// LoadWidth reaches the dialog as given.
+    /// </summary>
+    public class SnowLoadDialogArgs
+    {
+        public ViewState CallingModule { get; set; }
+        public CountryCode CountryCode { get; set; }
+        public SnowLoad Model { get; set; }
+        public double LoadWidth { get; set; }
+        public bool IsSnowLoadAcc2 { get; set; }
+        public bool IsSnowLoadAc { get; set; }
+        public bool BasicSnow { get; set; }
+
+    }
+}

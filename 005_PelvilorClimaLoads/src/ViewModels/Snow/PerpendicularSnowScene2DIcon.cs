@@ -1,0 +1,27 @@
+using System.Windows;
+
+using Pelvilor.Resources.Properties;
+
+namespace Pelvilor.ClimaLoads.ViewModels.Snow
+{
+    public class PerpendicularSnowScene2DIcon : BaseSnowSource
+    {
+        public PerpendicularSnowScene2DIcon()
+        {
+            createScene();
+        }
+
+
+        private void createScene()
+        {
+            double l1 = 3;
+            double W = 2;
+
+            // With l1 = 3 the beam starts at 3.875, and this text sits 0.7 below that at 4.575.
+            this.AddText2D(0, l1 + l1 / 8 + 0.5 + 0.7, W, 20, 3, 0, null);
+
+            this.AddRectangle2D(0, 0, l1, 20, BaseSnowSource.BlueBrush);
+            this.AddRectangle2D(0, l1 + l1 / 8 + 0.5, 0.5, 20, BaseSnowSource.BlueBrushBeam, MainColumnStrokeThickness);
+        }
+    }
+}

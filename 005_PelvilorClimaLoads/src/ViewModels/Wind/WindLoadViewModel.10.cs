@@ -1,0 +1,265 @@
+using Prism.Commands;
+using Pelvilor.CalcController.Wind;
+using Pelvilor.Common;
+using Pelvilor.DataModel.Wind;
+using Pelvilor.Resources;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Ink;
+using System.Windows.Media;
+using System.Windows.Media.Effects;
+using System.Windows.Threading;
+using Unity;
+using Pelvilor.DataModel.ScriptLogging;
+
+namespace Pelvilor.ClimaLoads.ViewModels.Wind
+{
+  public partial class WindLoadViewModel : ModuleViewModel<WindLoad>, IDialogWindowViewModel
+  {
+    private void OnModelPropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
+    {
+      // Every change first points the calculators at the current WindLoad, so the blocks below
+      // compute from the current model.
+      WindLoad windLoad = GetModel();
+      windCalcRoofTypes.Model = windLoad;
+      Calc.Model = windLoad;
+      CalcWall.Model = windLoad;
+
+      // EN sets both belt widths; GB and NL set only the edge/ridge width. Other countries keep
+      // their current values.
+      if (e.PropertyName == nameof(RadioButtonZoneData))
+      {
+        switch (CountryCode)
+        {
+          case Pelvilor.DataModel.CountryCode.EN:
+            WallBeltWidth = 150;
+            EdgeRidgeBeltWidth = 22;
+            break;
+          case Pelvilor.DataModel.CountryCode.GB:
+          case Pelvilor.DataModel.CountryCode.NL:
+            EdgeRidgeBeltWidth = 25;
+            break;
+        }
+      }
+
+      if (e.PropertyName == nameof(RadioButtonsSpan))
+      {
+        SpanTypeChanged();
+      }
+
+      if (e.PropertyName == nameof(RadioButtonsRidge) || e.PropertyName == nameof(RadioButtonsEaves))
+      {
+        CalculateOpenings();
+      }
+
+      // A property can match several blocks below. ZoneData ends at the value from the last block
+      // that matches. For example, RoofTilt ends at 3 and RadioButtonsEaves ends at 6.
+      if (e.PropertyName == nameof(RoofTilt) || e.PropertyName == nameof(RadioButtonsRoofType) || e.PropertyName == nameof(RidgeHeight) || e.PropertyName == nameof(AticHight) || e.PropertyName == nameof(RadioButtonsRidge) || e.PropertyName == nameof(RadioButtonsSpan))
+      {
+        RefHeightWall = CalculatedRefHeightWall;
+
+        // For an isolated pitched roof only, the attic height is added to the wall reference
+        // height.
+        if (RadioButtonsRoofType == RadioButtonsRoofType.IsolatedPitchedRoof)
+        {
+          RefHeightWall = CalculatedRefHeightWall + AticHight;
+        }
+
+        Phi = EavesHeight + AticHight;
+        ZoneData = 0;
+      }
+
+      if (e.PropertyName == nameof(RoofSlopeDegree) || e.PropertyName == nameof(RoofSlopePercentage))
+      {
+        RoofTilt = RoofSlopeDegree / AngleConversionFactor;
+      }
+
+      if (e.PropertyName == nameof(SpanType) || e.PropertyName == nameof(RidgeHeight) || e.PropertyName == nameof(RadioButtonsEaves) || e.PropertyName == nameof(RoofTilt) || e.PropertyName == nameof(RadioButtonsRoofType) || e.PropertyName == nameof(AticHight))
+      {
+        RefHeightWall = CalculatedRefHeightWall;
+
+        if (RadioButtonsRoofType == RadioButtonsRoofType.IsolatedPitchedRoof)
+        {
+          RefHeightWall = CalculatedRefHeightWall + AticHight;
+        }
+
+        ZoneData = 3;
+        Phi = EavesHeight + AticHight;
+      }
+
+      if (e.PropertyName == nameof(Zone))
+      {
+        ZoneData = 4;
+      }
+
+      if (e.PropertyName == nameof(RadioButtonsEaves) || e.PropertyName == nameof(RadioButtonsRidge))
+      {
+        ZoneData = 6;
+      }
+
+      if (e.PropertyName == nameof(RectWidth) || e.PropertyName == nameof(RectWidthCross))
+      {
+        ZoneData = 7;
+      }
+
+      if (e.PropertyName == nameof(ZoneOverHang) || e.PropertyName == nameof(ZoneOverHang2) || e.PropertyName == nameof(ZoneOverhangTrig))
+      {
+        ZoneData = 9;
+      }
+
+      if (e.PropertyName == nameof(SpanType) || e.PropertyName == nameof(RoofType))
+      {
+        ZoneData = 10;
+      }
+
+      // A change of reference height or opening source rebuilds both floor-plan models, both zone
+      // models and both canvases, then resets the zone selections.
+      if (e.PropertyName == nameof(RefHeightWall) || e.PropertyName == nameof(StandartOrMapsOpening))
+      {
+        ZoneData = 11;
+        ZoneData = 12;
+        ZoneFloorPlanGutterOverhangModel = Calc.GetEvlatraModel(Model.LongitudinalWallWind);
+        ZoneFloorPlanGutterOverhangModelCross = Calc.GetEvlatraModel(Model.CrossWallWind);
+
+        // Zone models come only from a WindCalcWall. With any other CalcWall, ZoneModel and
+        // ZoneModelCross keep their previous values.
+        if (CalcWall is WindCalcWall)
+        {
+          if (RadioButtonZoneData == RadioButtonZoneData.Standard)
+          {
+            ZoneModel = (CalcWall as WindCalcWall).GetZoneModel(windLoad);
+            ZoneModelCross = (CalcWall as WindCalcWall).GetZoneModelCross(windLoad);
+          }
+          if (RadioButtonZoneData == RadioButtonZoneData.Rotated)
+          {
+            ZoneModel = (CalcWall as WindCalcWall).GetZoneRotateModel(windLoad);
+            ZoneModelCross = (CalcWall as WindCalcWall).GetZoneRotateModelCross(windLoad);
+          }
+        }
+
+        // In arbitrary mode the select box is built without a model, the cross canvas is left
+        // empty, and the arbitrary list is cleared before the longitudinal plan is drawn.
+        if (RadioButtonZoneData == RadioButtonZoneData.Arbitrary)
+        {
+          SelectBoxItems = Calc.GetZoneLongitudinalForSelectBox(Zone, null);
+          RaisePropertyChanged(() => SelectBoxItems);
+          SelectedZone = ZoneTypes.NotApplicable;
+
+          ArbitraryZoneLongitudinals.Clear();
+          // Calc.Model is assigned again right before drawing, so the plan uses the current model.
+          Calc.Model = GetModel();
+
+          Canvas = Calc.ZoneFloorPlanGutterOverhang(OnRectangleMouseLeftButtonDown, FloorPlan, RadioButtonsOverhang == RadioButtonsOverhang.Longitudinal);
+          CanvasCross = new Canvas();
+          ArbitraryZoneLongitudinalsButtonEnabled = false;
+        }
+        else
+        {
+          Canvas = Calc.GetZoneModel(OnRectangleMouseLeftButtonDown, GetModel(), FloorPlan, Zone);
+          CanvasCross = Calc.GetZoneModelCross(OnRectangleMouseLeftButtonDown2, GetModel(), FloorPlanCross, Zone);
+
+          SelectBoxItems = Calc.GetZoneLongitudinalForSelectBox(Zone, GetModel());
+          SelectedZone = ZoneTypes.NotApplicable;
+          SelectedZoneCross = ZoneTypes.NotApplicable;
+          RaisePropertyChanged(() => SelectedZoneCross);
+        }
+
+        RaisePropertyChanged(() => ShowZoneCrossGrid);
+        RaisePropertyChanged(() => SelectBoxItems);
+        RaisePropertyChanged(() => SelectBoxCrossItems);
+        RaisePropertyChanged(() => SelectedZoneLongitudinal);
+      }
+
+      if (e.PropertyName == nameof(EaveZone))
+      {
+        Calc.UnPickZones(EaveZoneShape);
+        Calc.MarkRectangle(FloorPlan, EaveZoneShape);
+        ZoneData = 11;
+      }
+
+      if (e.PropertyName == nameof(EaveZoneCross))
+      {
+        Calc.UnPickZones(EaveZoneShapeCross);
+        Calc.MarkRectangle(FloorPlanCross, EaveZoneShapeCross);
+        ZoneData = 12;
+      }
+
+      // The attic height follows a roof type change only, and its value depends on the attic
+      // option.
+      if (e.PropertyName == nameof(RoofType))
+      {
+        if (RadioButtonsAtic == RadioButtonsAtic.NotExistent)
+        {
+          AticHight = windCalcRoofTypes.AticWith;
+        }
+        else
+        {
+          AticHight = windCalcRoofTypes.AticWithOut;
+        }
+      }
+    }
+
+    protected override void OnOpened()
+    {
+      RaisePropertyChanged(() => CurrentNavigatorViewModelPage);
+      RaisePropertyChanged(() => RefHeightWall);
+      RaisePropertyChanged(() => RoofType);
+      RaisePropertyChanged(() => SpanType);
+      RaisePropertyChanged(() => Phi);
+      RaisePropertyChanged(() => ZoneData);
+
+      // The bound values are raised first, then the marked zones are redrawn, and ZoneData is
+      // reset to 0 last.
+      RefreshZoneSelection();
+      ZoneData = 0;
+    }
+
+    public IProjectItem ProjectItemPrint
+    {
+      get => projectItem;
+      protected set
+      {
+        // An equal value raises no change notification.
+        if (Equals(projectItem, value)) return;
+        projectItem = value;
+        RaisePropertyChanged(() => ProjectItemPrint);
+      }
+    }
+
+    /// <summary>
+    /// The search starts at the parent, so the child itself is never returned. It returns null when
+    /// no ancestor is of type T.
+    /// </summary>
+    public static T FindParent<T>(DependencyObject child) where T : DependencyObject
+    {
+      DependencyObject parent = VisualTreeHelper.GetParent(child);
+
+      //CHeck if this is the end of the tree  
+      if (parent == null) return null;
+
+      if (parent is T parentT)
+      {
+        return parentT;
+      }
+      else
+      {
+        return FindParent<T>(parent);
+      }
+    }
+
+    private void RefreshZoneSelection()
+    {
+      Calc.UnPickZones(EaveZoneShape);
+      Calc.MarkRectangle(FloorPlan, EaveZoneShape);
+      Calc.UnPickZones(EaveZoneShapeCross);
+      Calc.MarkRectangle(FloorPlanCross, EaveZoneShapeCross);
+
+      // Step 12 applies only to this one recorded action. The previous step is restored only after
+      // RecordAction returns.
+      int previousStep = ScriptLog.GetCurrentStep();
+      ScriptLog.SetCurrentStep(12);
+      RecordAction(ActionType.Calculate);
+      ScriptLog.SetCurrentStep(previousStep);
+    }
+  }
+}

@@ -1,0 +1,474 @@
+using App;
+using Prism.Events;
+using Pelvilor.Common;
+using Pelvilor.DataModel.Wind;
+using System;
+using Unity;
+
+namespace Pelvilor.ClimaLoads.ViewModels.Wind
+{
+    public partial class WindLoadViewModel : ModuleViewModel<WindLoad>, IDialogWindowViewModel
+    {
+        /// <summary>
+        /// Every property here follows one pattern: return early when the value is unchanged, store
+        /// it through Set, then publish with the property's own cached arguments. The early return
+        /// means assigning the same value again raises no event. This covers, for example, a
+        /// binding writing back what it just read.
+        /// </summary>
+        public bool PrintWallCpe
+        {
+            // Only this getter and setter reach the field through Set and Publish. Code that
+            // writes the field directly changes the value without telling subscribers.
+            get => isAticVisible;
+            set
+            {
+                if (isAticVisible == value)
+                    return;
+
+                // Set comes before Publish so that a subscriber reading the property inside its
+                // handler already sees the new value.
+                Set(ref isAticVisible, value);
+                // Each setter publishes its own PropertyChangedArgsCache entry. A setter copied
+                // without changing the entry would announce the change under another property.
+                InstanceHolder062.Publish(this, this, PropertyChangedArgsCache.ChangedArgs175);
+            }
+        }
+
+        public bool PrintWallCpi
+        {
+            get => isGutterVisible;
+            set
+            {
+                if (isGutterVisible == value)
+                    return;
+                Set(ref isGutterVisible, value);
+                InstanceHolder062.Publish(this, this, PropertyChangedArgsCache.ChangedArgs176);
+
+            }
+        }
+
+        public bool PrintWallW10
+        {
+            get => isCalculated;
+            set
+            {
+                if (isCalculated == value)
+                    return;
+
+                Set(ref isCalculated, value);
+                InstanceHolder062.Publish(this, this, PropertyChangedArgsCache.ChangedArgs177);
+            }
+        }
+
+        public bool PrintOverhang
+        {
+            get => isValid;
+            set
+            {
+                if (isValid == value)
+                    return;
+                Set(ref isValid, value);
+                InstanceHolder062.Publish(this, this, PropertyChangedArgsCache.ChangedArgs171);
+            }
+        }
+
+        public bool PrintAtic
+        {
+            get => isExported;
+            set
+            {
+                if (isExported == value)
+                    return;
+                Set(ref isExported, value);
+                InstanceHolder062.Publish(this, this, PropertyChangedArgsCache.ChangedArgs170);
+            }
+        }
+
+        #region Set
+
+        public BuildingGroup BuildingGroup
+        {
+            get => buildingGroup;
+            set
+            {
+                if (buildingGroup == value)
+                    return;
+                Set(ref buildingGroup, value);
+                InstanceHolder062.Publish(this, this, PropertyChangedArgsCache.ChangedArgs035);
+            }
+        }
+
+        public double BuildingGroupUserValue
+        {
+            get => buildingGroupUserValue;
+            set
+            {
+                // Doubles are compared exactly. A NaN never equals itself, so assigning NaN passes
+                // this guard and publishes again even when NaN is already stored. This holds for
+                // every double property below.
+                if (buildingGroupUserValue == value)
+                    return;
+                Set(ref buildingGroupUserValue, value);
+                InstanceHolder062.Publish(this, this, PropertyChangedArgsCache.ChangedArgs036);
+            }
+        }
+
+        public MeteorologicalParameter MeteorologicalParameter
+        {
+            get => meteorologicalParameter;
+            set
+            {
+                // The static Equals is true for two nulls and otherwise defers to the stored
+                // value's own Equals, so a null on either side does not throw here.
+                if (Equals(meteorologicalParameter, value))
+                    return; 
+                Set(ref meteorologicalParameter, value);
+                InstanceHolder062.Publish(this, this, PropertyChangedArgsCache.ChangedArgs154);
+            }
+        }
+
+        public BuildingClass BuildingClass
+        {
+            get => buildingClass;
+            set
+            {
+                if (buildingClass == value)
+                    return;
+                Set(ref buildingClass, value);
+                InstanceHolder062.Publish(this, this, PropertyChangedArgsCache.ChangedArgs034);
+            }
+        }
+        #endregion
+
+        /// <summary>
+        /// UseReduction publishes only its own change. Nothing in this setter resets the results
+        /// below, so they keep their values until they are assigned again.
+        /// </summary>
+        public bool UseReduction
+        {
+            get => isOpenBuilding;
+            set
+            {
+                if (isOpenBuilding == value)
+                    return;
+                Set(ref isOpenBuilding, value);
+                InstanceHolder062.Publish(this, this, PropertyChangedArgsCache.ChangedArgs243);
+            }
+        }
+
+        #region Roof Results
+
+        /// <summary>
+        /// Result properties only store and publish. Setting one never recomputes or changes any
+        /// other value in this class.
+        /// </summary>
+        public double FactorS20Roof
+        {
+            get => factorS20Roof;
+            set
+            {
+                // 0.0 == -0.0 is true, so changing a factor from 0 to -0 is treated as no change
+                // and publishes nothing.
+                if (factorS20Roof == value)
+                    return;
+                Set(ref factorS20Roof, value);
+                InstanceHolder062.Publish(this, this, PropertyChangedArgsCache.ChangedArgs111);
+            }
+        }
+
+        public double FactorS290Roof
+        {
+            get => factorS290Roof;
+            set
+            {
+                if (factorS290Roof == value)
+                    return;
+                Set(ref factorS290Roof, value);
+                InstanceHolder062.Publish(this, this, PropertyChangedArgsCache.ChangedArgs114);
+            }
+        }
+
+        public double FactorS3Roof
+        {
+            get => eaveOverhang;
+            set
+            {
+                if (eaveOverhang == value)
+                    return;
+                Set(ref eaveOverhang, value);
+                InstanceHolder062.Publish(this, this, PropertyChangedArgsCache.ChangedArgs117);
+            }
+        }
+
+        public double CharakteristicVelocityVk0Roof
+        {
+            get => charakteristicVelocityVk0Roof;
+            set
+            {
+                if (charakteristicVelocityVk0Roof == value)
+                    return;
+                Set(ref charakteristicVelocityVk0Roof, value);
+                InstanceHolder062.Publish(this, this, PropertyChangedArgsCache.ChangedArgs071);
+            }
+        }
+
+        public double CharakteristicVelocityVk90Roof
+        {
+            get => charakteristicVelocityVk90Roof;
+            set
+            {
+                if (charakteristicVelocityVk90Roof == value)
+                    return;
+                Set(ref charakteristicVelocityVk90Roof, value);
+                InstanceHolder062.Publish(this, this, PropertyChangedArgsCache.ChangedArgs074);
+            }
+        }
+
+        public double DynamicWindPressureq0Roof
+        {
+            get => dynamicWindPressureq0Roof;
+            set
+            {
+                if (dynamicWindPressureq0Roof == value)
+                    return;
+                Set(ref dynamicWindPressureq0Roof, value);
+                InstanceHolder062.Publish(this, this, PropertyChangedArgsCache.ChangedArgs104);
+            }
+        }
+
+        public double DynamicWindPressureq90Roof
+        {
+            get => dynamicWindPressureq90Roof;
+            set
+            {
+                if (dynamicWindPressureq90Roof == value)
+                    return;
+                Set(ref dynamicWindPressureq90Roof, value);
+                InstanceHolder062.Publish(this, this, PropertyChangedArgsCache.ChangedArgs107);
+            }
+        }
+        #endregion Roof
+
+        #region Gable Results
+
+        public double FactorS20Gable
+        {
+            get => factorS20Gable;
+            set
+            {
+                if (factorS20Gable == value)
+                    return;
+                Set(ref factorS20Gable, value);
+                InstanceHolder062.Publish(this, this, PropertyChangedArgsCache.ChangedArgs110);
+            }
+        }
+
+        public double FactorS290Gable
+        {
+            get => factorS290Gable;
+            set
+            {
+                if (factorS290Gable == value)
+                    return;
+                Set(ref factorS290Gable, value);
+                InstanceHolder062.Publish(this, this, PropertyChangedArgsCache.ChangedArgs113);
+            }
+        }
+
+        public double FactorS3Gable
+        {
+            get => factorS3Gable;
+            set
+            {
+                if (factorS3Gable == value)
+                    return;
+                Set(ref factorS3Gable, value);
+                InstanceHolder062.Publish(this, this, PropertyChangedArgsCache.ChangedArgs116);
+            }
+        }
+
+        public double CharakteristicVelocityVk0Gable
+        {
+            get => charakteristicVelocityVk0Gable;
+            set
+            {
+                if (charakteristicVelocityVk0Gable == value)
+                    return;
+                Set(ref charakteristicVelocityVk0Gable, value);
+                InstanceHolder062.Publish(this, this, PropertyChangedArgsCache.ChangedArgs070);
+            }
+        }
+
+        public double CharakteristicVelocityVk90Gable
+        {
+            get => charakteristicVelocityVk90Gable;
+            set
+            {
+                if (charakteristicVelocityVk90Gable == value)
+                    return;
+                Set(ref charakteristicVelocityVk90Gable, value);
+                InstanceHolder062.Publish(this, this, PropertyChangedArgsCache.ChangedArgs073);
+            }
+        }
+
+        public double DynamicWindPressureq0Gable
+        {
+            get => dynamicWindPressureq0Gable;
+            set
+            {
+                if (dynamicWindPressureq0Gable == value)
+                    return;
+                Set(ref dynamicWindPressureq0Gable, value);
+                InstanceHolder062.Publish(this, this, PropertyChangedArgsCache.ChangedArgs103);
+            }
+        }
+
+        public double DynamicWindPressureq90Gable
+        {
+            get => dragCoefficient;
+            set
+            {
+                if (dragCoefficient == value)
+                    return;
+                Set(ref dragCoefficient, value);
+                InstanceHolder062.Publish(this, this, PropertyChangedArgsCache.ChangedArgs106);
+            }
+        }
+
+        #endregion Gable Results
+
+        #region Wall Results
+
+        public double FactorS20Wall
+        {
+            get => factorS20Wall;
+            set
+            {
+                if (factorS20Wall == value)
+                    return;
+                Set(ref factorS20Wall, value);
+                InstanceHolder062.Publish(this, this, PropertyChangedArgsCache.ChangedArgs112);
+            }
+        }
+
+        public double FactorS290Wall
+        {
+            get => factorS290Wall;
+            set
+            {
+                if (factorS290Wall == value)
+                    return;
+                Set(ref factorS290Wall, value);
+                InstanceHolder062.Publish(this, this, PropertyChangedArgsCache.ChangedArgs115);
+            }
+        }
+
+        public double FactorS3Wall
+        {
+            get => factorS3Wall;
+            set
+            {
+                if (factorS3Wall == value)
+                    return;
+                Set(ref factorS3Wall, value);
+                InstanceHolder062.Publish(this, this, PropertyChangedArgsCache.ChangedArgs118);
+            }
+        }
+
+        public double CharakteristicVelocityVk0Wall
+        {
+            get => charakteristicVelocityVk0Wall;
+            set
+            {
+                if (charakteristicVelocityVk0Wall == value)
+                    return;
+                Set(ref charakteristicVelocityVk0Wall, value);
+                InstanceHolder062.Publish(this, this, PropertyChangedArgsCache.ChangedArgs072);
+            }
+        }
+
+        public double CharakteristicVelocityVk90Wall
+        {
+            get => charakteristicVelocityVk90Wall;
+            set
+            {
+                if (charakteristicVelocityVk90Wall == value)
+                    return;
+                Set(ref charakteristicVelocityVk90Wall, value);
+                InstanceHolder062.Publish(this, this, PropertyChangedArgsCache.ChangedArgs075);
+            }
+        }
+
+        public double DynamicWindPressureq0Wall
+        {
+            get => dynamicWindPressureq0Wall;
+            set
+            {
+                if (dynamicWindPressureq0Wall == value)
+                    return;
+                Set(ref dynamicWindPressureq0Wall, value);
+                InstanceHolder062.Publish(this, this, PropertyChangedArgsCache.ChangedArgs105);
+            }
+        }
+
+        public double DynamicWindPressureq90Wall
+        {
+            get => dynamicWindPressureq90Wall;
+            set
+            {
+                if (dynamicWindPressureq90Wall == value)
+                    return;
+                Set(ref dynamicWindPressureq90Wall, value);
+                InstanceHolder062.Publish(this, this, PropertyChangedArgsCache.ChangedArgs108);
+            }
+        }
+
+        #endregion Wall
+
+        /// <summary>
+        /// IsError is a plain flag. Setting it publishes an event but clears or changes no other
+        /// property.
+        /// </summary>
+        public bool IsError
+        {
+            get => isDynamicAnalysis;
+            set
+            {
+                if (isDynamicAnalysis == value)
+                    return;
+                Set(ref isDynamicAnalysis, value);
+                InstanceHolder062.Publish(this, this, PropertyChangedArgsCache.ChangedArgs135);
+            }
+        }
+
+        public string ProjectNote
+        {
+            get => projectNote;
+            set
+            {
+                // Ordinal comparison is case-sensitive, so changing "Roof" to "roof" publishes.
+                // Two nulls count as equal, but null and an empty string do not, so replacing a
+                // null note with "" still publishes.
+                if (String.Equals(projectNote, value, StringComparison.Ordinal))
+                    return;
+                Set(ref projectNote, value);
+                InstanceHolder062.Publish(this, this, PropertyChangedArgsCache.ChangedArgs179);
+            }
+        }
+
+        #region GB
+
+        public WindModelBR WindModelBR
+        {
+            get => windModel;
+            set
+            {
+                if (windModel == value)
+                    return;
+                Set(ref windModel, value);
+                InstanceHolder062.Publish(this, this, PropertyChangedArgsCache.ChangedArgs252);
+            }
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,205 @@
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Windows.Controls;
+using PrideZa.Diagnostics;
+using MyToolkit;
+using Pelvilor.ClimaLoads.Views.Wind;
+using Pelvilor.CalcController.Wind;
+using Pelvilor.Common;
+using Pelvilor.DataModel.Wind;
+using Unity;
+using DataModel = Pelvilor.DataModel.Wind.WindLoad;
+using Resource = Pelvilor.Resources.Strings.Wind.Strings;
+
+namespace Pelvilor.ClimaLoads.ViewModels.Wind
+{
+    public partial class WindLoadViewModel : ModuleViewModel<DataModel>, IDialogWindowViewModel
+    {
+        public WindLoadViewModel()
+             : base(null)
+        {
+            logger = IdeaDiagnostics.GetLogger("ClimaLoads");
+
+            ResultMap = new Dictionary<TypeRegion, WLTRegionResult> { };
+            OverhangResult = new GrutterOverhangResult() { };
+            windCalcRoofTypes = new WindCalcRoofTypes();
+            // The same model instance is shared by the roof-type, overhang and atic calculators,
+            // so a change made through one is seen by the others.
+            var model = GetModel();
+            windCalcRoofTypes.Model = model;
+            OverhangCalc = new WindCalcGrutterOverhang { Model = model };
+            // The four lists start empty so that the diagrams built from them below start with no
+            // zones rather than failing on null.
+            EvlatraResult = new EvlatraResult
+            {
+                LongitudinalWind = new List<EvlatraZoneResult> { },
+                CrossWind = new List<EvlatraZoneResult> { },
+                LongitudinalWallWind = new List<EvlatraZoneResult> { },
+                CrossWallWind = new List<EvlatraZoneResult> { }
+            };
+            IndexSelectBoxCross = ZoneTypes.None;
+            IndexSelectBoxLongitudinal = ZoneTypes.None;
+            IsChecked = true; 
+            IsChecked2 = false; 
+            IsCheckedWallHorizontal = false; 
+            IsCheckedWallPositive = false; 
+            IsCheckedWallNegative = false; 
+            IsCheckedOne = false; 
+            IsCheckedTwo = false; 
+            IsCheckedThree = false; 
+            IsCheckedDragForce = false; 
+            
+            Atic = new WindCalcAtic { Model = model };
+            // Read from the roof-type calculator, so it has to come after its Model is assigned.
+            AticWith = windCalcRoofTypes.AticWith; 					
+            OverhangWith = 444; 							
+            OverhangDepth = 24; 						
+            OverhangHeight = 1.0;				
+            OverhangHeight1 = 1.0; 				
+            BottomBeamEavesHeight = 1.0; 		
+            BottomBeamEavesHeight1 = 10.0;
+            BottomBeamEavesHeight2 = 10.0;
+            BottomBeamEavesHeight3 = 10.0;
+            BeamEavesHeight = 1.0;
+            // Copies the value set on the line above, so these two lines must stay in this order.
+            BeamEavesHeight1 = BeamEavesHeight;
+            // Adds up whatever AticHeight and FixingHeight hold at this point; setting either of
+            // them later does not update this sum here.
+            AticTotalHeight = AticHeight + FixingHeight;
+            Pitch = 20; 						
+            Pitch1 = 60; 						
+            Pitch2 = 0.2; 						
+            Pitch3 = -0.3; 						
+            VoltDistance = 5; 					
+            VoltDistance1 = 10; 					
+            HeightToDepth = Depth / Height;					
+            ReferenceCoefficient = 5; 		
+            TerrainCategory = TypeTerrain.TerrainKategoryID1; 		
+            WindSpeed = 4.5; 						
+            TypeRoofMultiSpan = RadioButtonsMultiSpanRoof.SingleSlopedRoof; 	
+            TypeRoof = RadioButtonsRoofType.LevelRoof; 				
+            IsChecked5 = false; 
+            IsChecked7 = true; 
+            Pitch4 = 20;						
+            Pitch5 = 60;						
+            Pitch6 = 0.2;					
+            Pitch7 = -0.3;					
+            FrictionForce = 1;
+            CanvasRoofFloorplanWind = new Canvas();
+            CanvasRoofFloorplanWind1 = new Canvas();
+            CanvasRoofFloorplanWind2 = new Canvas();
+            CanvasRoofFloorplanWind3 = new Canvas();
+            CanvasRoofFloorplanWind4 = new Canvas();
+            CanvasRoofFloorplanWind5 = new Canvas();
+            CanvasRoofFloorplanWind6 = new Canvas();
+            CanvasRoofFloorplanWind7 = new Canvas();
+            CanvasRoofFloorplanWind8 = new Canvas();
+            CanvasRoofFloorplanWind9 = new Canvas();
+            CanvasRoofFloorplanWind10 = new Canvas();
+            CanvasRoofFloorplanWind11 = new Canvas();
+            CanvasRoofFloorplanWind12 = new Canvas();
+            CanvasRoofFloorplanWind13 = new Canvas();
+            HasErrorFloorPlanGutterOverhangWith = false;
+            CanvasBuildingFromSide = new Canvas();
+            CanvasBuildingLongitudinalFromSide = new Canvas();
+
+            Calc = new WindCalcFlatRoof();
+            // Longitudinal zones use the first click handler and cross zones the second; wall
+            // zones below follow the same pairing.
+            ZoneFloorPlanWind = Calc.GetZoneModel(OnRectangleMouseLeftButtonDown, GetModel(), Height, Width);
+            ZoneFloorPlanWind2 = Calc.GetZoneModelCross(OnRectangleMouseLeftButtonDown2, GetModel(), Depth, Width);
+            CalcWall = new WindCalcWall();
+            ZoneBuildingFromSide = CalcWall.GetZoneModel(OnRectangleMouseLeftButtonDown, GetModel(), Height, Width);
+            ZoneBuildingLongitudinalFromSide = CalcWall.GetZoneModelCross(OnRectangleMouseLeftButtonDown2, GetModel(), Depth, Width);
+
+            ModelEVLATRALongitudinalWind = Calc.GetEvlatraModel(EvlatraResult.LongitudinalWind);	
+            ModelEVLATRACrossWind = Calc.GetEvlatraModel(EvlatraResult.CrossWind);
+            ModelEVLATRALongitudinalWallWind = Calc.GetEvlatraModel(EvlatraResult.LongitudinalWallWind);
+            ModelEVLATRACrossWallWind = Calc.GetEvlatraModel(EvlatraResult.CrossWallWind);
+            
+            SetBuildingInputTabVisibility();
+            
+            IsFrictionForce = false; 
+            AddedHeightToAtic = false; 
+            AddedHeightToStructure = false; 
+            IsHeightToVisible = false;
+            IsHeightToAticVisible = false;
+            IsHeightToStructureVisible = false;
+
+            SelectBoxLongitudinalItems = Calc.GetZoneLongitudinalForSelectBox(Width, GetModel());
+            SelectBoxCrossItems = Calc.GetZoneCrossForSelectBox(Width);
+
+            // For Other the side-view zones built above are replaced, and for Rotate the
+            // floor-plan zones are; any other navigator value keeps the zones built above.
+            if (CalcWall is WindCalcWall sw)
+            {
+                if (IndexNavigator == RadioButtonZoneData.Other)
+                {
+                    ZoneBuildingFromSide = sw.GetZoneModel(model);
+                    ZoneBuildingLongitudinalFromSide = sw.GetZoneModelCross(model);
+                }
+                else if (IndexNavigator == RadioButtonZoneData.Rotate)
+                {
+                    ZoneFloorPlanWind = sw.GetZoneRotateModel(model);
+                    ZoneFloorPlanWind2 = sw.GetZoneRotateModelCross(model);
+                }                
+            }
+
+            // For Roof the floor plan shows the gutter overhang instead: the longitudinal zones
+            // are cleared and rebuilt, and the cross plan is left as an empty canvas.
+            if (IndexNavigator == RadioButtonZoneData.Roof)
+            {
+                // No model is passed here, unlike the earlier call that filled these items.
+                SelectBoxLongitudinalItems = ((WindCalcBase)this.ScreenShoter).GetZoneLongitudinalForSelectBox(Width, null);
+                this.ZoneFloorPlanWind.Clear();
+
+                ZoneFloorPlanWind = this.ScreenShoter.ZoneFloorPlanGutterOverhang(OnRectangleMouseLeftButtonDown, Height, OverhangWithIndex == RadioButtonsOverhang.CalculateWith);
+                ZoneFloorPlanWind2 = new Canvas();
+            }
+                        
+            // default indexes
+            IndexSelectBoxCross = ZoneTypes.None;
+            IndexSelectBoxLongitudinal = ZoneTypes.None;
+            // Change notice is raised only for the cross items.
+            RaisePropertyChanged(() => SelectBoxCrossItems);
+
+            FlatRoofWithDimension = RoofTypeViewModel.FlatRoofWithDimension;
+            Title = Resource.WindLoadTitle;
+            CanvasRoofFloorplanWindContent = RoofTypeViewModel.CanvasRoofFloorplan;
+            CanvasRoofFloorplanWindRotateContent = RoofTypeViewModel.CanvasRoofFloorplanRotate;
+
+            // Each Id matches the item's position in the list. Wall pages and Atic are optional,
+            // and only Cpe, Cpi, W10 and gutter overhang have a result.
+            Navigator = new ObservableCollection<NavigatorItemViewModel>()
+            {
+                new NavigatorItemViewModel { Id = 0, Title = Resource.CommonInput, IsActive = true, View = new CommonDataInputView(), HasResult = false, IsOptional = false, IsEnabled = MenuEnabled },
+                new NavigatorItemViewModel { Id = 1, Title = Resource.RoofType, IsActive = true, View = new RoofTypeView(), HasResult = false, IsOptional = false, IsEnabled = MenuEnabled },
+                new NavigatorItemViewModel { Id = 2, Title = Resource.MultiSpanRoofType, IsActive = true, View = new MultiSpanRoofType(), HasResult = false, IsOptional = false, IsEnabled = MenuEnabled },
+                new NavigatorItemViewModel { Id = 3, Title = Resource.FlatRoofCpe, IsActive = true, View = new FlatRoofCpe(), HasResult = true, IsOptional = false, IsEnabled = MenuEnabled },
+                new NavigatorItemViewModel { Id = 4, Title = Resource.RoofCpi, IsActive = true, View = new RoofCpi(), HasResult = true, IsOptional = false, IsEnabled = MenuEnabled },
+                new NavigatorItemViewModel { Id = 5, Title = Resource.RoofW10, IsActive = true, View = new RoofW10(), HasResult = true, IsOptional = false, IsEnabled = MenuEnabled },
+                new NavigatorItemViewModel { Id = 6, Title = Resource.WallCpe, IsActive = true, View = new WallCpe(), HasResult = false, IsOptional = true, IsEnabled = MenuEnabled },
+                new NavigatorItemViewModel { Id = 7, Title = Resource.WallCpi, IsActive = true, View = new WallCpi(), HasResult = false, IsOptional = true, IsEnabled = MenuEnabled },
+                new NavigatorItemViewModel { Id = 8, Title = Resource.WallW10, IsActive = true, View = new WallW10(), HasResult = false, IsOptional = true, IsEnabled = MenuEnabled },
+                new NavigatorItemViewModel { Id = 9, Title = Resource.GutterOverhang, IsActive = true, View = new GutterOverhang(), HasResult = true, IsOptional = false, IsEnabled = MenuEnabled },
+                new NavigatorItemViewModel { Id = 10, Title = Resource.Atic, IsActive = true, View = new Atic(), HasResult = false, IsOptional = true, IsEnabled = MenuEnabled }
+            };
+            // The navigator always starts on the common input page.
+            CurrentNavigatorItem = Navigator[0];
+            ActionCommand = new DelegateCommand<ActionType>(OnAction, CanAction);
+            NavigationCommand = new DelegateCommand<NavigatorAction>(HandleNavigatorAction, CanExecuteNavigatorAction);
+            NextPrevStepCommand = new DelegateCommand<int>(MoveSelection, CanSelectIndex);
+            WindMapCommand = new DelegateCommand(ShowCountryImage);
+            
+            RegisterPropertyErrorMessage();
+
+            // Called once every default, zone model and error message is in place, so this
+            // complete starting state is what counts as unchanged.
+            AcceptChanges();
+
+            // Subscribed last so that the defaults assigned above do not reach
+            // OnModelPropertyChanged; handlers only run for changes made after this line.
+            this.PropertyChanged += this.OnModelPropertyChanged;
+        }
+    }
+}

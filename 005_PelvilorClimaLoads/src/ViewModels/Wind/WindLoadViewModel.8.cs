@@ -1,0 +1,280 @@
+using Prism.Commands;
+using Prism.Interactivity.InteractionRequest;
+using Pelvilor.Common;
+using Pelvilor.DataModel.Wind;
+using Pelvilor.Resources.Properties;
+using System;
+using System.IO;
+using System.Windows;
+using System.Windows.Controls;
+using Pelvilor.Resources;
+using Pelvilor.CalcController.Wind;
+using Pelvilor.CalcController.Enum;
+using MyToolkit.Mvvm;
+using Pelvilor.ClimaLoads.Views.Wind;
+using Pelvilor.ClimaLoads.Properties;
+using Pelvilor.ClimaLoads.Services;
+using Pelvilor.Common.Reports;
+using PrideZa.Diagnostics;
+using PrideZa.Diagnostics.Extensions;
+using Pelvilor.Common.Report;
+using App;
+
+namespace Pelvilor.ClimaLoads.ViewModels.Wind
+{
+    public partial class WindLoadViewModel : ModuleViewModel<DataModel.Wind.WindLoad>, IDialogWindowViewModel
+    {
+        internal virtual void PrintReport()
+        {
+           
+            var vm = GetModel();
+
+            // Clearing these flags on the model before the dialog opens makes those boxes start
+            // unchecked. With classification 7 only attic and overhang are cleared; with 5, all
+            // five flags below are cleared.
+            if (GetLrfdCodeClassification() <= 8)
+            {
+                vm.PrintAtic = false;
+                vm.PrintOverhang = false;
+            }
+            if (GetLrfdCodeClassification() <= 5)
+            {
+                vm.PrintWallCpe = false;
+                vm.PrintWallCpi = false ;
+                vm.PrintWallW10 = false;
+            }
+            // The dialog is bound to the model, not to this view model; its values are copied back
+            // after OK.
+            var view = new PrintSettingView() { DataContext = vm };
+            var cul = GetReportCulture();
+            // The dialog texts use the report culture, so they match the language of the printed
+            // report.
+            ResourcesChanger.ChangeCulture(view, cul);
+            DialogWindow han = new DialogWindow(true, false)
+            {
+                Title = Pelvilor.Resources.Properties.Resources.PrintSetting,
+                Button = MessageBoxButton.OK,
+                Content = view
+            };
+
+            // Only OK builds a report. Flags cleared above stay cleared on the model even when the
+            // dialog is cancelled.
+            if (han.ShowDialog() == true)
+            {
+                // Marks calculation as executed before the report is built from the current
+                // results.
+                SetExecutedState(ActionType.Calculate);
+                var res = han.Content as PrintSettingView;
+
+                // The checkbox numbering does not follow the flag order, so keep this mapping in
+                // step with the view. IsChecked.Value throws if a box is left in the indeterminate
+                // state.
+                PrintWallCpe = res.printOption10.IsChecked.Value;
+                PrintWallCpi = res.printOption9.IsChecked.Value;
+                PrintWallW10 = res.printOption2.IsChecked.Value;
+                PrintOverhang = res.printOption4.IsChecked.Value;
+                PrintAtic = res.printOption5.IsChecked.Value;
+                PrintRoofCpe = res.printOption6.IsChecked.Value;
+                PrintRoofCpi = res.printOption7.IsChecked.Value;
+                PrintRoofW10 = res.printOption8.IsChecked.Value;
+
+
+                // The report file lives in the project working directory under a localized file
+                // name.
+                string filePath = Path.Combine(GetProjectItem().WorkingDir, ClimaLoads.Resources.Strings.LocalText.Report_xlsx);
+                var excelWorker = new ReportBuilder(filePath, GetReportCulture());
+
+                // The first eight columns carry the print flags chosen in the dialog; the rest
+                // carry calculated values.
+                excelWorker.Columns.Add(ClimaLoads.Resources.Strings.LocalText.PrintWallCpe, PrintWallCpe);
+                excelWorker.Columns.Add(ClimaLoads.Resources.Strings.LocalText.PrintWallCpi, PrintWallCpi);
+                excelWorker.Columns.Add(ClimaLoads.Resources.Strings.LocalText.PrintWallW10, PrintWallW10);
+                excelWorker.Columns.Add(ClimaLoads.Resources.Strings.LocalText.PrintOverhang, PrintOverhang);
+                excelWorker.Columns.Add(ClimaLoads.Resources.Strings.LocalText.PrintAtic, PrintAtic);
+                excelWorker.Columns.Add(ClimaLoads.Resources.Strings.LocalText.PrintRoofCpe, PrintRoofCpe);
+                excelWorker.Columns.Add(ClimaLoads.Resources.Strings.LocalText.PrintRoofCpi, PrintRoofCpi);
+                excelWorker.Columns.Add(ClimaLoads.Resources.Strings.LocalText.PrintRoofW10, PrintRoofW10);
+
+                excelWorker.Columns.Add(ClimaLoads.Resources.Strings.LocalText.ColComplementWall, GetComplementWall());
+                excelWorker.Columns.Add(ClimaLoads.Resources.Strings.LocalText.РееСat, GetKatCategory());
+                excelWorker.Columns.Add(ClimaLoads.Resources.Strings.LocalText.ColBaseWindSpeedCol, GetMaxBaseWindSpeed());
+                excelWorker.Columns.Add(ClimaLoads.Resources.Strings.LocalText.ИндексРегионуCol, GetWindRegion());
+                excelWorker.Columns.Add(ClimaLoads.Resources.Strings.LocalText.ТипРегионаCol, GetTerainLit());
+                excelWorker.Columns.Add(ClimaLoads.Resources.Strings.LocalText.WideCol, GetWideSize());
+                excelWorker.Columns.Add(ClimaLoads.Resources.Strings.LocalText.LengthCol, GetLengthSize());
+                excelWorker.Columns.Add(ClimaLoads.Resources.Strings.LocalText.Hs2Col, GetMaxHeightBase());
+                excelWorker.Columns.Add(ClimaLoads.Resources.Strings.LocalText.KzCol, GetMaxTerrainCoef());
+
+                // Falls back to the base project item when the local one is null.
+                var project = ProjectItem ?? base.ProjectItem;
+                var userInformation = project.GetUserInfo();
+                var projectInformation = project.GetProjectInfo(ProjectController);
+                string path = excelWorker.Save(GetModel(), userInformation, project.Info, projectInformation);
+                System.Action<DateTime, ReportBuilderBase.ReportActionType, Action<string>> generator =
+                    (reportDate, reportActionType, action) =>
+                    {
+                    };
+                var datetimeproject = GetDateTimeForProject(project, userInformation, projectInformation);
+                // The report is stamped with the current time, and its path comes from Save above.
+                base.ShowReport(path, DateTime.Now, generator);
+
+                
+
+            }
+
+        }
+
+        /// <summary>
+        /// Меняет модель на маленькую половину
+        /// </summary>
+        protected void ChangeSmallModel()
+        {
+            // The drawing receives the current model before any of its drawings is picked.
+            SmallModelDrawing.Model = GetModel();
+
+            // Roof types without a case leave the previous drawing and description unchanged.
+            switch (RoofType)
+            {
+                case RadioButtonsRoofType.NoRoof:
+                    SmallModel = SmallModelDrawing.FlatRoofWithDimension;
+                    SmallModelDescription = Pelvilor.Resources.Properties.Resources.FlatRoof;
+                    break;
+
+                case RadioButtonsRoofType.Attic:
+                    
+                    SmallModel = SmallModelDrawing.FlatRoofAticWithDimension;
+                    SmallModelDescription = Pelvilor.Resources.Properties.Resources.FlatRoofAtic;
+                    break;
+
+                case RadioButtonsRoofType.Gable:
+                    // For Gable an angle of exactly zero picks the positive drawing, while
+                    // GableAttic and MonolithArc pick the negative one at zero.
+                    if (AlfaGrad >= 0)
+                    {
+                        SmallModel = SmallModelDrawing.SaddleRoofWithDimensionPositive;
+                    }
+                    else
+                    {
+                        SmallModel = SmallModelDrawing.SaddleRoofWithDimensionNegative;
+                    }
+                    SmallModelDescription = Pelvilor.Resources.Properties.Resources.SaddleRoof;
+                    break;
+
+                case RadioButtonsRoofType.GableAttic:
+                    if (AlfaGrad > 0)
+                    {
+                        SmallModel = SmallModelDrawing.SaddleRoofWithDimensionPositive;
+                    }
+                    else
+                    {
+                        SmallModel = SmallModelDrawing.SaddleRoofWithDimensionNegative;
+                    }
+                    SmallModelDescription = Pelvilor.Resources.Properties.Resources.SaddleRoof;
+                    break;
+
+                case RadioButtonsRoofType.Shed:
+                    SmallModel = SmallModelDrawing.RackRoofWithDimension;
+                    SmallModelDescription = Pelvilor.Resources.Properties.Resources.RackRoof;
+                    break;
+
+                case RadioButtonsRoofType.Arched:
+                    SmallModel = SmallModelDrawing.ArchedRooffWithDimension;
+                    SmallModelDescription = Pelvilor.Resources.Properties.Resources.ArchedRoof;
+                    break;
+
+                case RadioButtonsRoofType.MonolithArc:
+
+                    if (AlfaGrad > 0)
+                    {
+                        SmallModel = SmallModelDrawing.SaddleShedWithDimensionPositive;
+                    }
+                    else
+                    {
+                        SmallModel = SmallModelDrawing.SaddleShedWithDimensionNegative;
+                    }
+                    SmallModelDescription = Pelvilor.Resources.Properties.Resources.SaddleShed;
+                    break;
+                case RadioButtonsRoofType.NewZenit:
+                    SmallModel = SmallModelDrawing.CountertopWithDimension;
+                    SmallModelDescription = Pelvilor.Resources.Properties.Resources.Countertop;
+
+                    break;
+
+                default:
+                    break;
+            }
+
+        }
+
+        /// <summary>
+        /// Выполняет расчет значения
+        /// </summary>
+        protected virtual void OnCalculate()
+        {
+            // Order matters: roughness and base speed feed the roughness coefficients, those feed
+            // the mean speeds and turbulence, and both feed the peak pressures at the end.
+            TerrainRoughnesstypeA = WindCalcBase.SetTerain(TerrainType);
+            FieldCoefficient = WindCalcBase.FieldCoefficient(BaseFactor);
+            BaseWindSpeed =WindCalcBase.BaseWindSpeed(WindDistrict,climat,TerrainRoughnesstype);
+            KZSpeedA = WindCalcBase.TerrainRoughnessCoefficient(UsePressure, TerrainRoughnesstypeA, BaseFactor);
+            KZspeedTypeC = WindCalcBase.TerrainRoughnessCoefficient(UsePressure, TerrainRoughnessC, BaseFactor);
+            KZspeedTypeCSvesa = WindCalcBase.TerrainRoughnessCoefficient(UsePressure, terrainroughnessC_sves, BaseFactor);
+            KZSpeedTypeA = WindCalcBase.TerrainRoughnessCoefficient(UsePressure, TerrainRoughnessA, BaseFactor);
+            // This coefficient uses the summed roughness TerrainRoughnessC +
+            // terrainRoughnessCH_sves, matching the turbulence value for C35.
+            KZSpeedTypeASvesa = WindCalcBase.TerrainRoughnessCoefficient(UsePressure, TerrainRoughnessC + terrainRoughnessCH_sves, BaseFactor);
+
+            WindSpeedType_A_z10 = WindCalcBase.AverageWindSpeed(BaseWindSpeed, KZSpeedA, z10);
+            WindSpeedType_A_z20 = WindCalcBase.AverageWindSpeed(KZ_20, KZSpeedA, z10);
+            WindSpeedType_A_z350 = WindCalcBase.AverageWindSpeed(KZ_350, KZSpeedA, z10);
+            WindSpeedType_C_z20 = WindCalcBase.AverageWindSpeed(KZ_20_, KZSpeedA, z10);
+            WindSpeedType_C_z350 = WindCalcBase.AverageWindSpeed(KZ_350_, KZSpeedA, z10);
+
+            TerrainPulsatType_A = WindCalcBase.TurbulenceIntensity(KZSpeedA, TerrainRoughnesstypeA, BaseFactor);
+            TerrainPulsatType_A_Wide = WindCalcBase.TurbulenceIntensity(KZSpeedA, TerrainRoughnessC, BaseFactor);
+            TerrainPulsatType_C25 = WindCalcBase.TurbulenceIntensity(KZSpeedA, terrainroughnessC_sves, BaseFactor);
+            TerrainPulsatType_C20 = WindCalcBase.TurbulenceIntensity(KZSpeedA, TerrainRoughnessA, BaseFactor);
+            TerrainPulsatType_C35 = WindCalcBase.TurbulenceIntensity(KZSpeedA, TerrainRoughnessC + terrainRoughnessCH_sves, BaseFactor);
+
+            // Each peak pressure pairs one mean speed with one turbulence value computed above, so
+            // both must already be current.
+            TerrainQmaxType_A_20 = WindCalcBase.MaximumDynamicPressure(WindSpeedType_A_z10, TerrainPulsatType_A);
+            TerrainQmaxType_A_Wide = WindCalcBase.MaximumDynamicPressure(WindSpeedType_A_z20, TerrainPulsatType_A_Wide);
+            TerrainQmaxType_A_350 = WindCalcBase.MaximumDynamicPressure(WindSpeedType_A_z350, TerrainPulsatType_C25);
+            TerrainQmaxType_B = WindCalcBase.MaximumDynamicPressure(WindSpeedType_C_z20, TerrainPulsatType_C20);
+            TerrainQmaxType_B_HAtik = WindCalcBase.MaximumDynamicPressure(WindSpeedType_C_z350, TerrainPulsatType_C35);
+        }
+
+        /// <summary>
+        /// Выполняет отрисовку малой левой модели без векторов
+        /// </summary>
+        protected virtual void OnDrawModel(bool Empty = false)
+        {
+            var load = GetModel();
+            // Изменение размеров модели
+            if (load.LengthB != 0 && load.WideD != 0)
+            {
+                // The prepared model is stored back before Cpe10 is computed, and the drawings
+                // below use the local reference after that call.
+                load = Calc.PrepareToCalculate(load);
+                SetModel(load);
+
+                Calc.CalulateCpe10(ref load);
+                Canvas canvas = new Canvas();
+                try
+                {
+                    // If drawing throws, the empty canvas created above is shown instead.
+                    canvas = Calc.GetModel(load, TypeModelLegend.NoneLegend, Empty);
+                }
+                catch (Exception)
+                {
+                }
+                SmallLoadView = canvas;
+
+                // This call is outside the try, so an exception here propagates to the caller.
+                Canvas canvasRotate = Calc.GetRotateModel(load, TypeModelLegend.ModelForFEM, Empty);
+                SmallLoadViewRotate = canvasRotate;
+            }
+        }
+    }
+}

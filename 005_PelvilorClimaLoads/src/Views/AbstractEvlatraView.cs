@@ -1,0 +1,34 @@
+using Pelvilor.ClimaLoads.ViewModels.Wind;
+using Pelvilor.DataModel.Wind;
+using System.Linq;
+using System.Windows;
+using System.Windows.Controls;
+
+namespace Pelvilor.ClimaLoads.Views
+{
+    public class AbstractEvlatraView : UserControl
+    {
+        public AbstractEvlatraView()
+        {
+        }
+
+        /// <summary>
+        /// Sets final picked value to a view-model from a View.
+        /// </summary>
+        protected void SetResultAndClose(EvlatraPickModel result)
+        {
+            // DataContext must be a WindLoadViewModel for the assignments below to work.
+            var vm = DataContext as WindLoadViewModel;
+            vm.IsAnyEvlatraPicked = true;
+            // The pick is stored before the dialog result is set, so the caller can read it as
+            // soon as ShowDialog returns.
+            vm.WindLoad.EvlatraPick = result;
+            vm.LogEventInformation("EVENT_ID", vm.WindLoad.EvlatraPick.ToString());
+
+            var window = Window.GetWindow(this);
+            // WPF accepts DialogResult only on a window that was opened with ShowDialog.
+            window.DialogResult = true;
+            window.Close();
+        }
+    }
+}

@@ -1,0 +1,15 @@
+namespace Pelvilor.ClimaLoads.Views.Wind
+{
+    using System.Windows.Controls;
+
+    public partial class RoofCpi : UserControl
+    {
+        /// <summary>
+        /// This only loads the markup and adds no behaviour of its own.
+        /// </summary>
+        public RoofCpi() : base()
+        {
+            this.InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,231 @@
+using CI.Common.Extensions;
+using CI.Common.ModelChecking;
+using CI.Common.ModelDefinition;
+using CI.Common.StandardDefinitions;
+using CI.Geometry2D;
+using CI.Geometry2D.Polygon;
+using CI.Geometry3D;
+using CI.GraphicModel;
+using CI.GraphicModel.Settings;
+using CI.StructModel;
+using CI.StructModel.Libraries.CrossSection;
+using CI.StructModel.Libraries.Material;
+using SyneLin.Connections.Calculations.FE;
+using SyneLin.Connections.Commands.ScriptActions;
+using SyneLin.Connections.Drawings;
+using SyneLin.Connections.Messages;
+using SyneLin.Connections.Model;
+using SyneLin.Connections.Model.Exceptions;
+using SyneLin.Connections.Settings;
+using SyneLin.OpenModel;
+using SyneLin.OpenModel.CrossSection;
+using SyneLin.OpenModel.Material;
+using PrideZa.ConDesignProposer.Common;
+using PrideZa.ConnectionBasicTypes;
+using PrideZa.Diagnostics;
+using System;
+using System.Runtime.InteropServices;
+using System.Xml.Serialization;
+
+namespace SyneLin.Connections.Commands
+{
+    [Guid("6DCB734A-A964-4A82-94B7-1E80B7431D46")]
+    public sealed partial class StiffenerCommand : ConnectionCommandBase
+    {
+        /// <summary>
+        /// Builds a rectangular outline from the beam's absolute cross-section bounds and passes it
+        /// on. Thickness widens the right side, Gap widens the left side, and a non-zero Diameter
+        /// replaces the height.
+        /// </summary>
+        private static SyneLin.Connections.Model.IPlate BuildStiffenerPlate(IScriptExecutionContext executionContext, IConnectionModel iconnectionModel, IStiffenerParam stiffenerCommand, IConnectedBeam connectedBeam, double gap, IMaterial existingMaterial)
+        {
+            // A stiffener on a member whose web carries the connection is rejected before any
+            // geometry is built.
+            if (StiffenerCommand.IsWeb(connectedBeam))
+            {
+                throw SyneLin.Connections.Model.Exceptions.UserVisibleException.GeneralError(Tr.AMemberOfASupportedWebCannotBeStiffened);
+            }
+            System.Windows.Rect rect = CI.StructModel.BasicTypes.CrossSectionHelper.ComputeAbsoluteRectangle(((IConnectedPart)connectedBeam).CrossSection);
+            System.Windows.Point point = rect.TopLeft;
+            System.Windows.Point point2 = rect.BottomRight;
+            if (!(stiffenerCommand.Thickness).IsZero(1e-9))
+            {
+                point2.X += stiffenerCommand.Thickness;
+            }
+            if (!(stiffenerCommand.Gap).IsZero(1e-9))
+            {
+                point.X -= stiffenerCommand.Gap;
+            }
+            if (!(stiffenerCommand.Diameter).IsZero(1e-9))
+            {
+                // The height becomes symmetric about zero. For example, Diameter 200 gives Y from
+                // -100 to 100, whatever the section height was.
+                point.Y = -stiffenerCommand.Diameter / 2.0;
+                point2.Y = stiffenerCommand.Diameter / 2.0;
+            }
+            rect = new System.Windows.Rect(point, point2);
+            IPolyLine2D polyLine = rect.ToPolyLine();
+            return StiffenerCommand.CreateStiffenerPlate(executionContext, iconnectionModel, stiffenerCommand, connectedBeam, gap, existingMaterial, polyLine);
+        }
+
+        /// <summary>
+        /// Builds the stiffener outline in plate-local coordinates. x runs from the flange side
+        /// (x1) to the web centre (x2), and y runs between the two edges. Each point is transformed
+        /// to global coordinates, and the flange and web edges are kept for welding.
+        /// </summary>
+        private static SyneLin.Connections.Model.IPlate CreateStiffenerPlate(
+   Matrix44 orientation,
+   StiffenerCommand.StiffenerGeometry genericPlate)
+        {
+            SyneLin.Connections.Model.IPlate plate = new SyneLin.Connections.Model.Plate();
+            plate.Parameter = genericPlate.Parameter;
+            plate.Type = ConnectionPartType.Stiffener;
+            plate.ExchLocalCoord(orientation);
+            plate.Thickness = genericPlate.Thickness;
+            plate.Material = genericPlate.Material;
+            CI.Geometry3D.IPolyLine3D geom3D = plate.Region.Outline;
+            double x1 = genericPlate.FlangeSideCoordinate;
+            double x2 = genericPlate.WebCenterCoordinate;
+            double num1 = genericPlate.Parameter.Thickness;
+            double num2 = genericPlate.Parameter.Gap;
+            // The left edge moves out by Thickness and the right edge by Gap. With both zero, the
+            // plate spans exactly between the edges given by the geometry.
+            double num3 = genericPlate.LeftEdgeCoordinate - num1;
+            double num4 = genericPlate.RightEdgeCoordinate + num2;
+            CI.Geometry3D.LineSegment3D flangeSegment1;
+            CI.Geometry3D.LineSegment3D flangeSegment2;
+            CI.Geometry3D.LineSegment3D webSegment;
+            if (genericPlate.Parameter.IsStiffenerForFIN() && !(genericPlate.ChamferSize).IsZero(1e-9))
+            {
+                // Chamfers are cut only for a FIN stiffener with a non-zero chamfer size. The
+                // offset branch rebuilds them around the shifted edges.
+                if (num1 > 0.0 || num2 > 0.0)
+                {
+                    CI.Geometry3D.IPoint3D ip3d1 = orientation.TransformToGCS(new CI.Geometry3D.Point3D(x1, num4, 0.0));
+                    CI.Geometry3D.IPoint3D ip3d2 = orientation.TransformToGCS(new CI.Geometry3D.Point3D(x1, num3, 0.0));
+                    CI.Geometry3D.LineSegment3D lineSegment3D1 = new CI.Geometry3D.LineSegment3D(ip3d1, ip3d2);
+                    geom3D.AddSegment(lineSegment3D1);
+                    int index;
+                    CI.Geometry3D.IPoint3D ip3d3;
+                    CI.Geometry3D.IPoint3D ip3d6;
+                    // The lower chamfer is kept only while the Thickness offset is shorter than
+                    // the chamfer's Z length. Otherwise the corner at the web is left square.
+                    if (num1 < genericPlate.MirroredZLength)
+                    {
+                        index = 3;
+                        // This shrinks the chamfer in proportion to the offset. For example, with
+                        // lengths 20 and 20 and an offset of 5, 20 × (1 − 5/20) = 15.
+                        double num5 = genericPlate.MirroredYLength * (1.0 - num1 / genericPlate.MirroredZLength);
+                        CI.Geometry3D.IPoint3D ip3d4 = orientation.TransformToGCS(new CI.Geometry3D.Point3D(x2 + num5, num3, 0.0));
+                        double num6 = genericPlate.MirroredZLength * (1.0 - num1 / genericPlate.MirroredYLength);
+                        ip3d3 = orientation.TransformToGCS(new CI.Geometry3D.Point3D(x2, num3 - num6, 0.0));
+                        flangeSegment2 = new CI.Geometry3D.LineSegment3D(ip3d2, ip3d4);
+                        geom3D.AddSegment(flangeSegment2);
+                        CI.Geometry3D.LineSegment3D lineSegment3D3 = new CI.Geometry3D.LineSegment3D(ip3d4, ip3d3);
+                        geom3D.AddSegment(lineSegment3D3);
+                    }
+                    else
+                    {
+                        index = 2;
+                        ip3d3 = orientation.TransformToGCS(new CI.Geometry3D.Point3D(x2, num3, 0.0));
+                        flangeSegment2 = new CI.Geometry3D.LineSegment3D(ip3d2, ip3d3);
+                        geom3D.AddSegment(flangeSegment2);
+                    }
+                    // This mirrors the lower-chamfer rule for the upper side, using the Gap
+                    // offset.
+                    if (num2 < genericPlate.MirroredZLength)
+                    {
+                        double num5 = genericPlate.MirroredZLength * (1.0 - num2 / genericPlate.MirroredYLength);
+                        ip3d6 = orientation.TransformToGCS(new CI.Geometry3D.Point3D(x2, num4 + num5, 0.0));
+                        double num6 = genericPlate.MirroredYLength * (1.0 - num2 / genericPlate.MirroredZLength);
+                        CI.Geometry3D.IPoint3D ip3d5 = orientation.TransformToGCS(new CI.Geometry3D.Point3D(x2 + num6, num4, 0.0));
+                        CI.Geometry3D.LineSegment3D lineSegment3D3 = new CI.Geometry3D.LineSegment3D(ip3d6, ip3d5);
+                        geom3D.AddSegment(lineSegment3D3);
+                        flangeSegment1 = new CI.Geometry3D.LineSegment3D(ip3d5, ip3d1);
+                        geom3D.AddSegment(flangeSegment1);
+                    }
+                    else
+                    {
+                        ip3d6 = orientation.TransformToGCS(new CI.Geometry3D.Point3D(x2, num4, 0.0));
+                        flangeSegment1 = new CI.Geometry3D.LineSegment3D(ip3d6, ip3d1);
+                        geom3D.AddSegment(flangeSegment1);
+                    }
+                    webSegment = new CI.Geometry3D.LineSegment3D(ip3d3, ip3d6);
+                    // The web edge goes back in at index 3 (after the lower chamfer) or index 2
+                    // (after the lower flange edge). This keeps the segments in loop order from
+                    // ip3d3 to ip3d6. Appending it at the end would break the closed outline.
+                    geom3D.InsertSegment(index, webSegment);
+                }
+                else
+                {
+                    // No offsets, so a six-edge outline is built with both web corners chamfered.
+                    CI.Geometry3D.IPoint3D ip3d1 = orientation.TransformToGCS(new CI.Geometry3D.Point3D(x2 + genericPlate.MirroredYLength, num4, 0.0));
+                    CI.Geometry3D.IPoint3D ip3d2 = orientation.TransformToGCS(new CI.Geometry3D.Point3D(x2, num4 + genericPlate.MirroredZLength, 0.0));
+                    CI.Geometry3D.IPoint3D ip3d3 = orientation.TransformToGCS(new CI.Geometry3D.Point3D(x1, num4, 0.0));
+                    CI.Geometry3D.IPoint3D ip3d4 = orientation.TransformToGCS(new CI.Geometry3D.Point3D(x1, num3, 0.0));
+                    CI.Geometry3D.IPoint3D ip3d5 = orientation.TransformToGCS(new CI.Geometry3D.Point3D(x2 + genericPlate.MirroredYLength, num3, 0.0));
+                    CI.Geometry3D.IPoint3D ip3d6 = orientation.TransformToGCS(new CI.Geometry3D.Point3D(x2, num3 - genericPlate.MirroredZLength, 0.0));
+                    flangeSegment1 = new CI.Geometry3D.LineSegment3D(ip3d1, ip3d3);
+                    CI.Geometry3D.LineSegment3D lineSegment3D2 = new CI.Geometry3D.LineSegment3D(ip3d3, ip3d4);
+                    flangeSegment2 = new CI.Geometry3D.LineSegment3D(ip3d4, ip3d5);
+                    CI.Geometry3D.LineSegment3D lineSegment3D4 = new CI.Geometry3D.LineSegment3D(ip3d5, ip3d6);
+                    webSegment = new CI.Geometry3D.LineSegment3D(ip3d6, ip3d2);
+                    CI.Geometry3D.LineSegment3D lineSegment3D6 = new CI.Geometry3D.LineSegment3D(ip3d2, ip3d1);
+                    geom3D.AddSegment(flangeSegment1);
+                    geom3D.AddSegment(lineSegment3D2);
+                    geom3D.AddSegment(flangeSegment2);
+                    geom3D.AddSegment(lineSegment3D4);
+                    geom3D.AddSegment(webSegment);
+                    geom3D.AddSegment(lineSegment3D6);
+                }
+            }
+            else
+            {
+                CI.Geometry3D.IPoint3D ip3d6_1 = orientation.TransformToGCS(new CI.Geometry3D.Point3D(x2, num4, 0.0));
+                CI.Geometry3D.IPoint3D ip3d7_1 = orientation.TransformToGCS(new CI.Geometry3D.Point3D(x1, num4, 0.0));
+                CI.Geometry3D.IPoint3D ip3d8 = orientation.TransformToGCS(new CI.Geometry3D.Point3D(x1, num3, 0.0));
+                CI.Geometry3D.IPoint3D ip3d9 = orientation.TransformToGCS(new CI.Geometry3D.Point3D(x2, num3, 0.0));
+                flangeSegment1 = new CI.Geometry3D.LineSegment3D(ip3d6_1, ip3d7_1);
+                CI.Geometry3D.LineSegment3D lineSegment3D2_1 = new CI.Geometry3D.LineSegment3D(ip3d7_1, ip3d8);
+                flangeSegment2 = new CI.Geometry3D.LineSegment3D(ip3d8, ip3d9);
+                webSegment = new CI.Geometry3D.LineSegment3D(ip3d9, ip3d6_1);
+                geom3D.AddSegment(flangeSegment1);
+                geom3D.AddSegment(lineSegment3D2_1);
+                geom3D.AddSegment(flangeSegment2);
+                geom3D.AddSegment(webSegment);
+            }
+            plate.IsOutline();
+            // The instance returned by the model replaces the local one. Welds must be attached to
+            // that returned plate.
+            plate = genericPlate.ExecutionContext.Model.AddPlate(genericPlate.Beam, plate);
+            // A weld to the flange is added only when the edge touches it. A non-zero Gap leaves
+            // the right edge away from the flange.
+            if ((num2).IsZero(1e-9))
+            {
+                // When mirrored, flange plates 0 and 2 swap sides. Index 1 is always the web.
+                SyneLin.Connections.Model.IPlate flangePlate1 = genericPlate.ConnectedPlates[genericPlate.IsMirrored ? 2 : 0];
+                if (flangePlate1 != null)
+                {
+                    StiffenerCommand.AddStiffenerWelds(genericPlate, plate, flangeSegment1, flangePlate1);
+                }
+            }
+            SyneLin.Connections.Model.IPlate webPlate = genericPlate.ConnectedPlates[1];
+            if (webPlate != null)
+            {
+                StiffenerCommand.AddStiffenerWelds(genericPlate, plate, webSegment, webPlate);
+            }
+            // Same rule for the left edge: a weld is added only when Thickness is zero.
+            if ((num1).IsZero(1e-9))
+            {
+                SyneLin.Connections.Model.IPlate flangePlate2 = genericPlate.ConnectedPlates[genericPlate.IsMirrored ? 0 : 2];
+                if (flangePlate2 != null)
+                {
+                    StiffenerCommand.AddStiffenerWelds(genericPlate, plate, flangeSegment2, flangePlate2);
+                }
+            }
+            // This runs after all welds are added.
+            plate.FinalizeComputing();
+            return plate;
+        }
+    }
+}

@@ -1,0 +1,20 @@
+using GALVENO.DataModel;
+using GALVENO.GraphicModel;
+using System.Collections.Generic;
+
+namespace GALVENO.Presenter
+{
+    /// <summary>
+    /// Converts one model item into its main draw entity and any extra entities drawn with it.
+    /// </summary>
+    public interface IPresenter
+    {
+        IModelItem DataElement
+        {
+            get;
+            set;
+        }
+        IDrawEntity PrepareDrawEntity();
+        IList<IDrawEntity> PrepareAssociatedDrawEntities();
+    }
+}

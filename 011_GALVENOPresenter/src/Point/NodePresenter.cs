@@ -1,0 +1,41 @@
+using GALVENO.DataModel;
+using GALVENO.Geometry3D;
+using GALVENO.Geometry3D.GeometryModel;
+using GALVENO.GraphicModel;
+using GALVENO.GraphicModel.Strategy.FaceStrategy;
+using GALVENO.GraphicModel.Strategy.PointStrategy;
+using GALVENO.PresentationStrategy;
+
+namespace GALVENO.Presenter.Point {
+    /// <summary>
+    /// Draws a plain geometric node with the round point strategy.
+    /// </summary>
+    public class NodePresenter : NodePresenterBase {
+
+        public NodePresenter(Node node)
+            : this(node, null) {
+        }
+
+        public NodePresenter(Node node, IContainerStorage containerStorage)
+            : base(containerStorage) {
+            this.GeomNode = node;
+
+            // Overrides the strategy type in the view setup that the base constructor just
+            // created.
+            ViewSetup.TypeStrategy = PointStrategyTypes.Round;
+        }
+
+        public override IPoint3D BasePoint => this.GeomNode.BasePoint;
+
+        public override IModelItem ActualDataElement {
+            get => this.GeomNode;
+            // A value of another type sets the node to null.
+            set => this.GeomNode = value as Node;
+        }
+
+        #region Private Properties
+        private Node GeomNode { get; set; }
+        #endregion
+
+    }
+}

@@ -1,0 +1,13 @@
+namespace PrideZa.ConnectionBasicTypes.Check.Anchors
+{
+    /// <summary>
+    /// IAnchorCalculator interface
+    /// </summary>
+    public interface IAnchorCalculator
+    {
+        /// <summary>
+        /// ExecuteChecks
+        /// </summary>
+        void ExecuteChecks();
+    }
+}

@@ -1,0 +1,13 @@
+namespace PrideZa.License.Auth;
+
+/// <summary>
+/// Provider of the <see cref="AuthenticatedUserInformation"/>.
+/// </summary>
+public interface IAuthenticationInformationProvider
+{
+    /// <summary>
+    /// Provider of the <see cref="AuthenticatedUserInformation"/>.
+    /// </summary>
+    /// <returns>Instance of <see cref="AuthenticatedUserInformation"/>.</returns>
+    AuthenticatedUserInformation GetAuthenticatedUserInformation();
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace ConModeler.DataProviderService
+{
+    class AssemblyInfoAttribute : Attribute
+    {
+        public AssemblyInfoAttribute(string str)
+        {
+        }
+    }
+}

@@ -1,0 +1,12 @@
+namespace GALVENO.UI.Services.Concrete.ReinforcedSection
+{
+    /// <summary>
+    /// Selects the moment-curvature case: ultimate limit state, short-term or long-term.
+    /// </summary>
+    public enum MNKappaType
+    {
+        Uls,
+        Short,
+        Long
+    }
+}

@@ -1,0 +1,10 @@
+namespace GALVENO.UI.Services
+{
+
+  /// <summary>
+  /// Empty marker interface; each implementation identifies one dimensions service.
+  /// </summary>
+  public interface IPresentationDimensionsServicesProviderTag
+  {
+  }
+}

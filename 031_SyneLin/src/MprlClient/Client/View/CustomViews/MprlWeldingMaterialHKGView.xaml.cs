@@ -1,0 +1,22 @@
+using GALVENO.UI;
+using GALVENO.UI.Common;
+using GALVENO.UI.MaterialProperties;
+using SyneLin.MprlClient.Client.ViewModel;
+using System.Windows.Controls;
+
+
+namespace SyneLin.MprlClient.Client.View.CustomViews
+{
+    /// <summary>
+    /// Interaction logic for MprlWeldingMaterialHKGView.xaml
+    /// </summary>
+    public partial class MprlWeldingMaterialHKGView : UserControl
+    {
+        public MprlWeldingMaterialHKGView()
+        {
+            // InitializeComponent loads the XAML and assigns the tx6 field; any code touching tx6
+            // must run after this call.
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,14 @@
+using System.Windows.Controls;
+
+namespace SyneLin.MprlClient.View.CustomViews
+{
+    public partial class MprlReinfMaterialSIAView : UserControl
+    {
+        public MprlReinfMaterialSIAView()
+        {
+            // InitializeComponent loads the XAML layout; named elements are unset until it has
+            // run.
+            this.InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,14 @@
+using System.Windows.Controls;
+
+namespace SyneLin.MprlClient.View.CustomViews
+{
+    public partial class MprlSteelStrandsMaterialSIAView : UserControl
+    {
+        public MprlSteelStrandsMaterialSIAView()
+        {
+            // InitializeComponent loads the XAML layout; named elements are unset until it has
+            // run.
+            this.InitializeComponent();
+        }
+    }
+}

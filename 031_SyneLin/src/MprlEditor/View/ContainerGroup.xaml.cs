@@ -1,0 +1,23 @@
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Media.Animation;
+
+using Telerik.Windows.Controls;
+using Telerik.Windows.Controls.Navigation;
+
+namespace SyneLin.MprlEditor.View
+{
+	/// <summary>
+	/// Interaction logic for ContainerGroup.xaml
+	/// </summary>
+	public partial class ContainerGroup : RadRibbonGroup
+	{	
+		/// <summary>
+		/// Builds the group's button from its XAML; the group has no other logic.
+		/// </summary>
+		public ContainerGroup()
+		{
+			this.InitializeComponent();
+		}
+	}
+}

@@ -1,0 +1,23 @@
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Media.Animation;
+
+using Telerik.Windows.Controls;
+using Telerik.Windows.Controls.Navigation;
+
+namespace SyneLin.MprlEditor.View
+{
+	/// <summary>
+	/// Interaction logic for TableGroup.xaml
+	/// </summary>
+	public partial class TableGroup : RadRibbonGroup
+	{	
+		/// <summary>
+		/// Builds the group's four buttons from its XAML; no other logic here.
+		/// </summary>
+		public TableGroup()
+		{
+			this.InitializeComponent();
+		}
+	}
+}

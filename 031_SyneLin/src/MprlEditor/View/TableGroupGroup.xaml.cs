@@ -1,0 +1,23 @@
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Media.Animation;
+
+using Telerik.Windows.Controls;
+using Telerik.Windows.Controls.Navigation;
+
+namespace SyneLin.MprlEditor.View
+{
+	/// <summary>
+	/// Interaction logic for TableGroupGroup.xaml
+	/// </summary>
+	public partial class TableGroupGroup : RadRibbonGroup
+	{	
+		/// <summary>
+		/// Builds the group's two buttons from its XAML, with no further logic.
+		/// </summary>
+		public TableGroupGroup()
+		{
+			this.InitializeComponent();
+		}
+	}
+}

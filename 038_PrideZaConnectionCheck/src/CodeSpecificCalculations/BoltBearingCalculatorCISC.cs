@@ -1,0 +1,19 @@
+using PrideZa.ConnectionBasicTypes;
+using PrideZa.ConnectionCheck.CodeSpecificCalculations.Interfaces;
+using SyneLin.Connections.Model;
+
+namespace PrideZa.ConnectionCheck.CodeSpecificCalculations;
+
+/// <summary>
+/// Distances are used unchanged for this code.
+/// </summary>
+public class BoltBearingCalculatorCISC: BoltBearingCalculatorBase, IBoltBearingDistancesCalculator
+{
+    public BoltBearingCalculatorCISC()
+    {
+        // Identity modifiers, so the base min logic works on raw geometry.
+        boltEdgeDistanceModifier = (edgeDistance, connector) => edgeDistance;
+            
+        boltInterDistanceModifier = (interDistance, connector) => interDistance;
+    }
+}

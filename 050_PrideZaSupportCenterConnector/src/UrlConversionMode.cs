@@ -1,0 +1,19 @@
+namespace PrideZa.SupportCenterConnector
+{
+    /// <summary>
+    /// Specifies the mode of URL conversion.
+    /// </summary>
+    public enum UrlConversionMode
+    {
+        /// <summary>
+        /// URL for SyneLin.
+        /// </summary>
+        Cloud,
+
+        /// <summary>
+        /// URL for application.
+        /// </summary>
+        Desktop
+    }      
+
+}

@@ -1,0 +1,6 @@
+namespace SyneLin.MprlModel.Tables
+{
+    public partial class MprlElementDataConverter
+    {
+    }
+}

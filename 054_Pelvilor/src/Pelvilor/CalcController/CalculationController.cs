@@ -1,0 +1,201 @@
+using CI.Geometry3D;
+using CI.HSS.Global;
+using CI.Math;
+using GALVENO.Results;
+using GALVENO.Services.CalcErrors;
+using CI.StructModel.Loading;
+using PrideZa.Diagnostics;
+using Pelvilor.Common;
+using Pelvilor.Common.CssCodeProvider;
+using Pelvilor.Common.ValueTransferServices;
+using Pelvilor.DataModel;
+using Pelvilor.DataModel.Purlins;
+using Pelvilor.DataModel.Roofingants;
+using Pelvilor.DataModel.Settings;
+using Pelvilor.DataModel.Settings.ExtendedCheckSettings;
+using System;
+using System.ComponentModel;
+using System.Reflection;
+using System.Threading;
+using System.Windows;
+using GALVENO.Services.Common;
+using CI.StructModel;
+using Pelvilor.CalcController.Combinations;
+
+namespace Pelvilor.CalcController
+{
+	/// <summary>
+	/// Base class of the calculation controllers.
+	/// </summary>
+	public abstract class CalculationController : ProgressImpl, IDisposable
+	{
+		/// <summary>
+		/// One logger for the class, keyed by the type that declares this field.
+		/// </summary>
+		private static readonly IIdeaLogger logger = IdeaDiagnostics.GetLogger(MethodBase.GetCurrentMethod().ReflectedType);
+
+		private bool alreadyDisposed;
+		private string _projectWorkingDir = string.Empty;
+
+		#region Services
+
+		private IFemResultsService _femResultService;
+		private IFemService _femService;
+		private ICheckService _checkService;
+		private IStructuralModelBuilder _structuralModelBuilder;
+
+		#region Properties
+
+		/// <summary>
+		/// Gets the working directory of the project
+		/// </summary>
+		public string ProjectWorkingDir
+		{
+			get { return _projectWorkingDir; }
+			private set { _projectWorkingDir = value; }
+		}
+
+		protected IFemResultsService FemResultsService
+		{
+			get { return _femResultService; }
+			private set { _femResultService = value; }
+		}
+
+		protected IFemService FemService
+		{
+			get { return _femService; }
+			private set { _femService = value; }
+		}
+
+		protected ICheckService CheckService
+		{
+			get { return _checkService; }
+			private set { _checkService = value; }
+		}
+
+		protected IStructuralModelBuilder StructuralModelBuilder
+		{
+			get { return _structuralModelBuilder; }
+			private set { _structuralModelBuilder = value; }
+		}
+
+		#endregion Properties
+
+		#endregion Services
+
+		#region Methods
+
+		#region Ctors
+
+		/// <summary>
+		/// The working directory is stored unchanged and logged. The services stay unset until
+		/// SetServices is called.
+		/// </summary>
+		public CalculationController(CancellationToken ct, IProgress<ProgressChangedEventArgs> progress, string projectWorkingDir) : base(ct, progress)
+		{
+			ProjectWorkingDir = projectWorkingDir;
+			logger.LogInformation("ProjectWorkingDir" + projectWorkingDir);
+		}
+
+		/// <summary>
+		/// Finalizes an instance of the <see cref="CalculationController"/> class
+		/// </summary>
+		~CalculationController()
+		{
+			// Do not re-create Dispose clean-up code here.
+			// Calling Dispose(false) is optimal in terms of
+			// readability and maintainability.
+			Dispose(false);
+		}
+
+		#endregion Ctors
+
+		/// <summary>
+		/// Calculates the cross-sections of purlins.
+		/// </summary>
+		public abstract ICheckResults Calculate(object model);
+
+		public void Dispose()
+		{
+			Dispose(true);
+			// After an explicit Dispose, the finalizer is skipped so cleanup does not run a second
+			// time.
+			GC.SuppressFinalize(this);
+		}
+
+		/// <summary>
+		/// This is the only place that sets the service properties. They are null until it is
+		/// called.
+		/// </summary>
+		public void SetServices(IStructuralModelBuilder structuralModelBuilder, IFemService femService, IFemResultsService resultsService, ICheckService checkService)
+		{
+			StructuralModelBuilder = structuralModelBuilder;
+			FemService = femService;
+			FemResultsService = resultsService;
+			CheckService = checkService;
+		}
+
+		/// <summary>
+		/// Releases what the input holds. Each member is nulled after disposal, so a second call
+		/// finds nothing left to release.
+		/// </summary>
+		protected static void Close(IServiceInputParam serviceInputData)
+		{
+			// If there is no input or no working directory, nothing is released, even members that
+			// are set.
+			if (serviceInputData == null ||
+				serviceInputData.StructModelWorkingDirectory == null)
+			{
+				return;
+			}
+
+			if (serviceInputData.ProjectResultManager != null)
+			{
+				serviceInputData.ProjectResultManager.Dispose();
+				serviceInputData.ProjectResultManager = null;
+			}
+
+			if (serviceInputData.ProjectResultManager != null)
+			{
+				serviceInputData.ProjectResultManager.Dispose();
+				serviceInputData.ProjectResultManager = null;
+			}
+
+			if (serviceInputData.StructuralModel != null)
+			{
+				// The structural model is disposed after a write transaction is begun on its
+				// container storage.
+				serviceInputData.StructuralModel.ContainerStorage.BeginTransaction(CI.DataModel.TransactionType.Write);
+				serviceInputData.StructuralModel.Dispose();
+				serviceInputData.StructuralModel = null;
+			}
+
+			if (serviceInputData.CheckResultStorage != null)
+			{
+				serviceInputData.CheckResultStorage.Dispose();
+				serviceInputData.CheckResultStorage = null;
+			}
+			if (serviceInputData.AnalysisModel != null)
+			{
+				// Solver files are deleted while the analysis model is still alive, before it is
+				// disposed.
+				serviceInputData.AnalysisModel.DeleteSolverFiles();
+				serviceInputData.AnalysisModel.Dispose();
+				serviceInputData.AnalysisModel = null;
+			}
+		}
+
+		// Protected implementation of Dispose pattern.
+		protected virtual void Dispose(bool disposing)
+		{
+			// The flag makes repeated calls, from Dispose or the finalizer, do nothing. Overrides
+			// should release their own resources and then call this.
+			if (alreadyDisposed)
+				return;
+
+			alreadyDisposed = true;
+		}
+
+		#endregion Methods
+	}
+}

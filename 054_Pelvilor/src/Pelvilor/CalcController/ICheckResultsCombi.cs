@@ -1,0 +1,18 @@
+using System.Collections.Generic;
+using CI.StructModel.Results;
+using CI.StructModel.Structure;
+using CI.StructModel.Structure.BuildingModel.Members.Bar;
+namespace Pelvilor.CalcController;
+
+/// <summary>
+/// Check results of one dangerous combination, one entry per bay.
+/// </summary>
+public interface ICheckResultsCombi
+{
+    IDangerousCombinationUlsSls Combination { get; }
+    IList<ICheckResultsBay> BaysResults { get; }
+    /// <summary>
+    /// When false, serviceability values in the bay results were not computed for this combination.
+    /// </summary>
+    bool IsCalculatedSls { get; }
+}

@@ -1,0 +1,14 @@
+using System.Collections.Generic;
+using GALVENO.Services.Common;
+using Pelvilor.DataModel;
+using Pelvilor.DataModel.Profiles;
+using Pelvilor.DataModel.Purlins;
+namespace Pelvilor.CalcController.Purlins;
+
+/// <summary>
+/// Cantilever structural model builder
+/// </summary>
+public interface ICantileverStructuralModelBuilder
+{
+    (IServiceInputParam Param, IList<(IList<VariableSpan> spansX, int stepFrom, int stepTo)> parts) Build(object model, string projectWorkingPath, IList<ProfileChars> _profiles, ref Dictionary<int, TypeOfLoadCase> loadCaseSM_ToTypeLoadCaseMap);
+}

@@ -1,0 +1,248 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Pelvilor.DataModel.Profiles;
+using PurlinChecks;
+
+namespace Pelvilor.CalcController.Universal
+{
+	public partial class UniversalModuleController : CalculationController
+	{
+		/// <summary>
+		/// Checks a chosen sequence of profiles in two passes: every neighbouring pair must keep
+		/// the following profile's family limit at or below the limit of the family before it, and
+		/// every profile must carry a permitted type. A sequence of zero or one profile skips the
+		/// first pass entirely.
+		/// </summary>
+		private static bool IsValidCombination(int position, int[] indexes, ProfileChars[] profiles, List<double> values, ProfileType firstType, ProfileType otherType, IList<GroupOfProfilesDepth> groups)
+		{
+			int index = 0;
+			PrefixPair prefixes;
+			double startLimit;
+			GroupOfProfilesDepth nextGroup;
+			while (index < indexes.Count<int>() - 1)
+			{
+				prefixes = new PrefixPair();
+				prefixes.StartPrefix = profiles[indexes[index]].Name.Substring(0, 3);
+				// Families are found by the first three characters of the profile name, so any
+				// name shorter than three characters throws here. A prefix that belongs to no
+				// family gives null to the accessor.
+				startLimit = Convert.ToDouble(CacheSlot71.Invoke(groups.Where(prefixes.MatchesStart).FirstOrDefault<GroupOfProfilesDepth>()));
+				prefixes.EndPrefix = profiles[indexes[index + 1]].Name.Substring(0, 3);
+				nextGroup = groups.Where(prefixes.MatchesEnd).FirstOrDefault<GroupOfProfilesDepth>();
+				double nextLimit = SelfInstanceHolder127.Invoke(nextGroup);
+				// Family limits may never grow along the sequence: equal limits pass, and one
+				// larger value rejects the whole combination at once.
+				if (nextLimit > startLimit)
+				{
+					return false;
+				}
+				index++;
+			}
+			int current = 0;
+			while (current < indexes.Count<int>())
+			{
+				ProfileChars profile = profiles[indexes[current]];
+				// The position is 1-based, so position 1 picks the first profile for the firstType
+				// test. A position of zero or one beyond the count means every profile is tested
+				// against otherType.
+				if (position == current + 1)
+				{
+					// The types are flag values, so a profile passes when it shares at least one
+					// bit with the permitted mask. An empty intersection equals UNDEFINED and
+					// fails.
+					if ((firstType & profile.Type) == ProfileType.UNDEFINED)
+					{
+						return false;
+					}
+				}
+				else if ((otherType & profile.Type) == ProfileType.UNDEFINED)
+				{
+					return false;
+				}
+				current++;
+			}
+			return true;
+		}
+		/// <summary>
+		/// Builds one family per distinct three-character prefix found among the profile keys.
+		/// Prefixes matching no branch below still get a family with no name, limits or members
+		/// set.
+		/// </summary>
+		public static IList<GroupOfProfilesDepth> GetGroupOfProfilesDepth(Dictionary<string, ProfileChars> profiles)
+		{
+			IList<GroupOfProfilesDepth> groups = new List<GroupOfProfilesDepth>();
+			IEnumerable<string> prefixes = from x in profiles.Keys
+				select x.Substring(0, 3);
+			List<string> sortedPrefixes = prefixes.Distinct<string>().ToList<string>();
+			// Sorting makes the families come out in a fixed prefix order whatever order the
+			// dictionary keys arrive in.
+			sortedPrefixes.Sort();
+			foreach (string item in sortedPrefixes)
+			{
+				GroupKeyFilter filter = new GroupKeyFilter();
+				filter.GroupName = item;
+				// Several prefixes share one family, so a family is skipped here once a matching
+				// one already exists, which keeps each family listed only once.
+				if (groups.FirstOrDefault(filter.Matches) == null)
+				{
+					GroupOfProfilesDepth group = StaticSelfHolder004.Create();
+					string key = filter.GroupName;
+					// Each branch gives the family its name, then its minimum and maximum depth,
+					// then every prefix belonging to it. Where a family covers several prefixes,
+					// it is always named after the first, whichever prefix reached it.
+					if (key == TextResources.GetText(3854) || key == TextResources.GetText(3861) || key == TextResources.GetText(3868))
+					{
+						SharedHolder117.Invoke(group, TextResources.GetText(3854));
+						// Minimum 100, maximum 150.
+						InstanceHolder0252.Invoke(group, 100.0);
+						CacheSlot78.Invoke(group, 150.0);
+						InstanceHolder0353.Invoke(group).Add(TextResources.GetText(3854));
+						InstanceHolder0353.Invoke(group).Add(TextResources.GetText(3861));
+						InstanceHolder0353.Invoke(group).Add(TextResources.GetText(3868));
+					}
+					else if (key == TextResources.GetText(3875))
+					{
+						SharedHolder117.Invoke(group, TextResources.GetText(3875));
+						InstanceHolder0252.Invoke(group, 100.0);
+						CacheSlot78.Invoke(group, 202.0);
+						InstanceHolder0353.Invoke(group).Add(TextResources.GetText(3875));
+					}
+					else if (key == TextResources.GetText(3882))
+					{
+						SharedHolder117.Invoke(group, TextResources.GetText(3882));
+						InstanceHolder0252.Invoke(group, 100.0);
+						CacheSlot78.Invoke(group, 232.0);
+						InstanceHolder0353.Invoke(group).Add(TextResources.GetText(3882));
+					}
+					else if (key == TextResources.GetText(3889) || key == TextResources.GetText(3896) || key == TextResources.GetText(3903))
+					{
+						SharedHolder117.Invoke(group, TextResources.GetText(3889));
+						InstanceHolder0252.Invoke(group, 100.0);
+						CacheSlot78.Invoke(group, 234.0);
+						InstanceHolder0353.Invoke(group).Add(TextResources.GetText(3889));
+						InstanceHolder0353.Invoke(group).Add(TextResources.GetText(3896));
+						InstanceHolder0353.Invoke(group).Add(TextResources.GetText(3903));
+					}
+					else if (key == TextResources.GetText(3910))
+					{
+						SharedHolder117.Invoke(group, TextResources.GetText(3910));
+						// From this family on, the minimum rises to 122, while the maximum keeps
+						// growing with each branch.
+						InstanceHolder0252.Invoke(group, 122.0);
+						CacheSlot78.Invoke(group, 232.0);
+						InstanceHolder0353.Invoke(group).Add(TextResources.GetText(3910));
+					}
+					else if (key == TextResources.GetText(3917))
+					{
+						SharedHolder117.Invoke(group, TextResources.GetText(3917));
+						InstanceHolder0252.Invoke(group, 122.0);
+						CacheSlot78.Invoke(group, 262.0);
+						InstanceHolder0353.Invoke(group).Add(TextResources.GetText(3917));
+					}
+					else if (key == TextResources.GetText(3924) || key == TextResources.GetText(3931) || key == TextResources.GetText(3938))
+					{
+						SharedHolder117.Invoke(group, TextResources.GetText(3924));
+						InstanceHolder0252.Invoke(group, 122.0);
+						CacheSlot78.Invoke(group, 300.0);
+						InstanceHolder0353.Invoke(group).Add(TextResources.GetText(3924));
+						InstanceHolder0353.Invoke(group).Add(TextResources.GetText(3931));
+						InstanceHolder0353.Invoke(group).Add(TextResources.GetText(3938));
+					}
+					else if (key == TextResources.GetText(3945))
+					{
+						SharedHolder117.Invoke(group, TextResources.GetText(3945));
+						InstanceHolder0252.Invoke(group, 122.0);
+						CacheSlot78.Invoke(group, 302.0);
+						InstanceHolder0353.Invoke(group).Add(TextResources.GetText(3945));
+					}
+					else if (key == TextResources.GetText(3952))
+					{
+						SharedHolder117.Invoke(group, TextResources.GetText(3952));
+						InstanceHolder0252.Invoke(group, 142.0);
+						CacheSlot78.Invoke(group, 302.0);
+						InstanceHolder0353.Invoke(group).Add(TextResources.GetText(3952));
+					}
+					else if (key == TextResources.GetText(3959))
+					{
+						// Here the members are added before the limits, unlike the branches above;
+						// the order makes no difference to the result.
+						SharedHolder117.Invoke(group, TextResources.GetText(3959));
+						InstanceHolder0353.Invoke(group).Add(TextResources.GetText(3959));
+						InstanceHolder0252.Invoke(group, 142.0);
+						CacheSlot78.Invoke(group, 342.0);
+					}
+					else if (key == TextResources.GetText(3966) || key == TextResources.GetText(3973))
+					{
+						SharedHolder117.Invoke(group, TextResources.GetText(3966));
+						InstanceHolder0353.Invoke(group).Add(TextResources.GetText(3966));
+						InstanceHolder0353.Invoke(group).Add(TextResources.GetText(3973));
+						InstanceHolder0252.Invoke(group, 150.0);
+						CacheSlot78.Invoke(group, 342.0);
+					}
+					else if (key == TextResources.GetText(3980))
+					{
+						SharedHolder117.Invoke(group, TextResources.GetText(3980));
+						InstanceHolder0353.Invoke(group).Add(TextResources.GetText(3980));
+						InstanceHolder0252.Invoke(group, 172.0);
+						CacheSlot78.Invoke(group, 402.0);
+					}
+					else if (key == TextResources.GetText(3987) || key == TextResources.GetText(3994) || key == TextResources.GetText(4001))
+					{
+						SharedHolder117.Invoke(group, TextResources.GetText(3987));
+						InstanceHolder0252.Invoke(group, 200.0);
+						CacheSlot78.Invoke(group, 402.0);
+						InstanceHolder0353.Invoke(group).Add(TextResources.GetText(3987));
+						InstanceHolder0353.Invoke(group).Add(TextResources.GetText(3994));
+						InstanceHolder0353.Invoke(group).Add(TextResources.GetText(4001));
+					}
+					else if (key == TextResources.GetText(4008))
+					{
+						SharedHolder117.Invoke(group, TextResources.GetText(4008));
+						InstanceHolder0353.Invoke(group).Add(TextResources.GetText(4008));
+						InstanceHolder0252.Invoke(group, 202.0);
+						CacheSlot78.Invoke(group, 432.0);
+					}
+					else if (key == TextResources.GetText(4015))
+					{
+						SharedHolder117.Invoke(group, TextResources.GetText(4015));
+						InstanceHolder0353.Invoke(group).Add(TextResources.GetText(4015));
+						InstanceHolder0252.Invoke(group, 232.0);
+						CacheSlot78.Invoke(group, 452.0);
+					}
+					else if (key == TextResources.GetText(4022))
+					{
+						SharedHolder117.Invoke(group, TextResources.GetText(4022));
+						InstanceHolder0353.Invoke(group).Add(TextResources.GetText(4022));
+						InstanceHolder0252.Invoke(group, 262.0);
+						CacheSlot78.Invoke(group, 452.0);
+					}
+					else if (key == TextResources.GetText(4029))
+					{
+						SharedHolder117.Invoke(group, TextResources.GetText(4029));
+						InstanceHolder0353.Invoke(group).Add(TextResources.GetText(4029));
+						InstanceHolder0252.Invoke(group, 302.0);
+						CacheSlot78.Invoke(group, 452.0);
+					}
+					else if (key == TextResources.GetText(4036))
+					{
+						SharedHolder117.Invoke(group, TextResources.GetText(4036));
+						InstanceHolder0353.Invoke(group).Add(TextResources.GetText(4036));
+						InstanceHolder0252.Invoke(group, 342.0);
+						CacheSlot78.Invoke(group, 452.0);
+					}
+					// A family is added even when its prefix matched no branch, so the list can
+					// hold families with default values.
+					groups.Add(group);
+				}
+			}
+			return groups;
+		}
+		public partial class GroupOfProfilesDepth
+		{
+			private string groupName;
+			private double minValue;
+			private double maxValue;
+		}
+	}
+}

@@ -1,0 +1,270 @@
+namespace Pelvilor.CalcController.Universal
+{
+  using System;
+  using System.Collections.Generic;
+  using System.Diagnostics;
+  using System.Linq;
+  using System.IO;
+
+  using CI;
+  using GALVENO.Services.Common;
+  using CI.StructModel.Structure;
+
+  using Pelvilor.Common.Results;
+  using Pelvilor.CalcController.Checks;
+  using Pelvilor.DataModel;
+  using Pelvilor.DataModel.Profiles;
+  using Pelvilor.DataModel.Universal;
+  using PrideZa.Diagnostics;
+
+  /// <summary>
+  /// Class performing calculations of universal model</summary>
+  public partial class UniversalModuleController : CalculationController
+  {
+    /// <summary>
+    /// Perform the calculation and report results to the Data in <paramref name="cUMData"/>.
+    /// </summary>
+    /// <param name="data">Input generic template data.</param>
+    /// <param name="levelCalc">Members grouped by their level of calculation.</param>
+    /// <param name="cUMData">Data bundle carrying the additional calculation data.</param>
+    public void GetCalculationData(UniversalData data, List<IGrouping<int, MemberData>> levelCalc, out CalculationUniversalModuleData cUMData)
+    {
+      cUMData = new CalculationUniversalModuleData();
+      cUMData.UniversalData = data;
+      System.Diagnostics.Stopwatch stopwatch = Stopwatch.StartNew();
+      IDictionary<int, double> memberBayLength = new Dictionary<int, double>();
+
+      // Throws if the model has no members, since Max on an empty sequence has no value.
+      cUMData.MaxConcreteSectionIndex = data.Geometry.Members.Max(memberData => memberData.SectionTo);
+      foreach (MemberData memberData in data.Geometry.Members)
+      {
+        double bayLength = MemberDataHelper.GetBayLength(data, memberData);
+        // Add throws on a duplicate member Id, so ids must be unique.
+        memberBayLength.Add(memberData.Id, bayLength);
+      }
+
+      IDictionary<string, double> materialStrength = new Dictionary<string, double>();
+      // Fills materialStrength as a side effect; both calculation paths below read it, so this
+      // must run first.
+      cUMData.MaterialsItemsList = data.ResolveSteelMaterialList(ref materialStrength);
+      cUMData.ConcreteMaterialItemList = data.ResolveConcreteMaterialList();
+
+      List<BeamResults> beamResultsList = new List<BeamResults>();
+      Logger.LogDebug("Performing FEM");
+      cUMData.MemberImportantPoints = new Dictionary<int, List<MemberImportantPoint>>();
+      var profileMemberWeights = new List<ProfileMemberWeight>();
+      foreach (MemberData memberData in data.Geometry.Members)
+      {
+        // Important points must exist for every member before either calculation path, because
+        // both take this dictionary as input.
+        List<MemberImportantPoint> memberImportantPoints = MemberDataHelper.GetMemberImportantPoints(data, memberData);
+        cUMData.MemberImportantPoints.Add(memberData.Id, memberImportantPoints);
+      }
+
+      stopwatch.Stop();
+      stopwatch.Start();
+
+      if (data.UniversalDataSystem == UniversalDataSystem.FEM)
+      {
+        cUMData.GroupLoadCasesResults = new Dictionary<int, IDictionary<string, BeamResults>>();
+        // The local alias points to the same dictionary, so results the FEM service writes into it
+        // land in cUMData.
+        IDictionary<int, IDictionary<string, BeamResults>> groupLoadCasesResults = cUMData.GroupLoadCasesResults;
+        this.ExecuteFemCalculation(data, cUMData, ref beamResultsList, materialStrength, ref groupLoadCasesResults);
+
+        // With no beam results from the FEM run there is nothing to envelope, so the method
+        // returns early and leaves combinations, profile tables and weights unset on cUMData.
+        if (!beamResultsList.Any())
+        {
+          return;
+        }
+      }
+      else
+      {
+        cUMData.GroupLoadCasesResults = MemberCalculation.GetBeamResultsByMembers(data, materialStrength, cUMData.MemberImportantPoints);
+        foreach (MemberData memberData in data.Geometry.Members)
+        {
+          BeamResults beamResults = LoaddataItems.GetBeamResults(data, memberData, cUMData.MemberImportantPoints);
+          beamResultsList.Add(beamResults);
+        }
+
+        Logger.LogDebug("Arrange load cases from all combinations.");
+        // Arranges load cases on the beam results already gathered, so it must follow the
+        // per-member loop and come before the reactions are built.
+        CheckBeamsHydroChecks.GetBeamLoadCases(data, beamResultsList, cUMData.MemberImportantPoints);
+        cUMData.Results.ReactionsLoadCase = BuildLoadCaseReactions(data, beamResultsList, cUMData.MemberImportantPoints, cUMData.GroupLoadCasesResults);
+        stopwatch.Stop();
+        stopwatch.Start();
+      }
+
+      // Combinations and envelopes
+      cUMData.LoadCaseCombiSectionsList = SumBeamResults(cUMData.LoadCaseCombiResults, beamResultsList);
+
+      cUMData.ProfileCharsTableList = new List<ProfileChars[]>();
+
+      foreach (MemberData memberData in data.Geometry.Members)
+      {
+        for (int j = 0; j < cUMData.LoadCaseCombiResults.Count; j++)
+        {
+          // Indexes the section list by Id - 1, so member ids must run from 1 without gaps in the
+          // same order as the combination sections; a missing or out-of-order id reads another
+          // member's envelope or throws.
+          LoadCaseCombiResults loadCaseCombiResults = cUMData.LoadCaseCombiSectionsList[memberData.Id - 1].LoadCaseCombiResults[j];
+
+          CombinationResultsExtremeSectionForces combination;
+          if (data.UniversalDataSystem == UniversalDataSystem.FEM)
+          {
+            combination = new CombinationResultsExtremeSectionForces();
+            SectionForces3D nRealMax;
+            SectionForces3D nRealMin;
+            // The FEM path envelopes real axial force and the full set of shear and moment
+            // components. Each pair of outs holds the result with the largest and smallest value
+            // of that component.
+            loadCaseCombiResults.Results.MinMaxByOrDefault(result => result.CriticalValues[CriticalValueType.Force].AxialForce, out nRealMax, out nRealMin);
+            SectionForces3D nMax;
+            SectionForces3D nMin;
+            loadCaseCombiResults.Results.MinMaxByOrDefault(result => result.CriticalForces[CriticalForcesType.Force].AxialForce, out nMax, out nMin);
+            SectionForces3D nyMax;
+            SectionForces3D nyMin;
+            loadCaseCombiResults.Results.MinMaxByOrDefault(result => result.CriticalForces[CriticalForcesType.Force].ShearForce.Y, out nyMax, out nyMin);
+            SectionForces3D mxMax;
+            SectionForces3D mxMin;
+            loadCaseCombiResults.Results.MinMaxByOrDefault(result => result.CriticalForces[CriticalForcesType.Force].BendingMoment.X, out mxMax, out mxMin);
+            SectionForces3D nzMax;
+            SectionForces3D nzMin;
+            loadCaseCombiResults.Results.MinMaxByOrDefault(result => result.CriticalForces[CriticalForcesType.Force].ShearForce.Z, out nzMax, out nzMin);
+            SectionForces3D myMax;
+            SectionForces3D myMin;
+            loadCaseCombiResults.Results.MinMaxByOrDefault(result => result.CriticalForces[CriticalForcesType.Force].BendingMoment.Y, out myMax, out myMin);
+            SectionForces3D mzMax;
+            SectionForces3D mzMin;
+            loadCaseCombiResults.Results.MinMaxByOrDefault(result => result.CriticalForces[CriticalForcesType.Force].BendingMoment.Z, out mzMax, out mzMin);
+            combination.NRealMax = nRealMax;
+            combination.NRealMin = nRealMin;
+            combination.NMax = nMax;
+            combination.NMin = nMin;
+            combination.VyMax = nyMax;
+            combination.VyMin = nyMin;
+            combination.MxMax = mxMax;
+            combination.MxMin = mxMin;
+            combination.VzMax = nzMax;
+            combination.VzMin = nzMin;
+            combination.MyMax = myMax;
+            combination.MyMin = myMin;
+            combination.MzMax = mzMax;
+            combination.MzMin = mzMin;
+            // Only FEM results flagged as displacement forces go into the displacement list here;
+            // the beam formula path adds the max-N results instead.
+            loadCaseCombiResults.Results.Where(res => res.IsDisplacementForces).ForEach(disp => combination.DisplacementForcesList.Add(disp));
+          }
+          else
+          {
+            combination = new CombinationResultsExtremeSectionForces();
+            SectionForces3D combinationFilterMax;
+            SectionForces3D combinationFilterMin;
+            // The beam formula path envelopes only N, Mx and My, so the shear, torsion and Mz
+            // extremes stay at their defaults.
+            loadCaseCombiResults.Results.MinMaxByOrDefault(result => result.CriticalForces[CriticalForcesType.Force].AxialForce, out combinationFilterMax, out combinationFilterMin);
+            SectionForces3D combinationRealMax;
+            SectionForces3D combinationRealMin;
+            loadCaseCombiResults.Results.MinMaxByOrDefault(result => result.CriticalForces[CriticalForcesType.Force].BendingMoment.X, out combinationRealMax, out combinationRealMin);
+            SectionForces3D combinationEnergyMax;
+            SectionForces3D combinationEnergyMin;
+            loadCaseCombiResults.Results.MinMaxByOrDefault(result => result.CriticalForces[CriticalForcesType.Force].BendingMoment.Y, out combinationEnergyMax, out combinationEnergyMin);
+
+            combination.NMax = combinationFilterMax;
+            combination.NMin = combinationFilterMin;
+            combination.MxMax = combinationRealMax;
+            combination.MxMin = combinationRealMin;
+            combination.MyMax = combinationEnergyMax;
+            combination.MyMin = combinationEnergyMin;
+
+            loadCaseCombiResults.Results.Where(IsMaxNForce).ForEach(r => combination.DisplacementForcesList.Add(r));
+          }
+
+          // Results picked by IsMaxMxForce are added on both paths, on top of the path-specific
+          // ones above.
+          loadCaseCombiResults.Results.Where(IsMaxMxForce).ForEach(r => combination.DisplacementForcesList.Add(r));
+
+          // Level 0 is passed for every member, and combination.GetMinResults() supplies the
+          // section demands used to pick profiles.
+          cUMData.ProfileCharsTable.AddProfileCharsByMember(memberData, 0, cUMData.LoadCaseCombiResults[j].Index, combination.GetMinResults());
+        }
+      }
+
+      stopwatch.Stop();
+      stopwatch.Start();
+
+      foreach (ProfileChars[] tableProfileCharsArray in cUMData.ProfileCharsTableList)
+      {
+        var profileMemberWeight = new ProfileMemberWeight();
+        profileMemberWeight.Profiles = tableProfileCharsArray;
+        // One slot per level group. This assumes the levels are exactly 1..levelCalc.Count; a
+        // level above the group count overflows the array.
+        profileMemberWeight.ProfileLengths = new double[levelCalc.Count];
+        foreach (var parameter in levelCalc)
+        {
+          foreach (MemberData memberId in parameter)
+          {
+            // Each profile table row is read at LevelOfCalculation - 1, so levels start at 1 and
+            // must stay below the row count. Column 15 is taken as weight per unit length; with a
+            // 6.0 bay and 12.5 per unit the member adds 75.0.
+            double num = tableProfileCharsArray[memberId.LevelOfCalculation - 1].Values[15];
+            double value = memberBayLength[memberId.Id] * num;
+            profileMemberWeight.Weight += value;
+            profileMemberWeight.ProfileLengths[memberId.LevelOfCalculation - 1] += value;
+          }
+        }
+
+        profileMemberWeights.Add(profileMemberWeight);
+      }
+
+      stopwatch.Stop();
+      stopwatch.Start();
+
+      // Sorts ascending, so the lightest candidate profile set comes first; ties keep their table
+      // order because OrderBy is stable.
+      cUMData.ProfileWeightsList = profileMemberWeights.OrderBy(p => p.Weight).ToList();
+      stopwatch.Stop();
+    }
+
+    /// <summary>
+    /// Perform FEM calculation of <paramref name="data"/> and report results to <paramref name="beamResultsList"/>.
+    /// </summary>
+    /// <param name="data">Data to be analysed by FEM.</param>
+    /// <param name="calculationUniversalModuleData">Data holder which collects results and provides data</param>
+    /// <param name="beamResultsList">Beam results to be reported.</param>
+    /// <param name="materialStrength">Dictionary of used materials with corresponding strength</param>
+    /// <param name="groupLoadCasesResults">Results for group load cases.</param>
+    private void ExecuteFemCalculation(UniversalData data, CalculationUniversalModuleData calculationUniversalModuleData, ref List<BeamResults> beamResultsList, IDictionary<string, double> materialStrength, ref IDictionary<int, IDictionary<string, BeamResults>> groupLoadCasesResults)
+    {
+      try
+      {
+        // Create does not fail if the folder already exists. Any failure is rethrown as a generic
+        // Exception naming the path, and the inner error is dropped.
+        new DirectoryInfo(this.TempFemFilesLocation).Create();
+      }
+      catch
+      {
+        throw new Exception(string.Format("Working directory location not found at: \"{0}\"", this.TempFemFilesLocation));
+      }
+
+      IDictionary<int, TypeOfLoadCase> typeOfLoadCaseNatureDictionary = new Dictionary<int, TypeOfLoadCase>();
+      // Fills typeOfLoadCaseNatureDictionary, which the result readers below need to classify load
+      // cases.
+      IServiceInputParam serviceInputParam = new UniversalModuleModelCreatorService().CreateAnalyticalInputModel(data, this.TempFemFilesLocation, calculationUniversalModuleData.MemberImportantPoints, materialStrength, ref typeOfLoadCaseNatureDictionary);
+      // Results are read only after this call returns, so the order of solve, read and reactions
+      // must stay as it is.
+      this.CalculationService.PerformCalculation(serviceInputParam, null, null, 40);
+      UniversalModelFemResultsService universalModelFemResultsService = new UniversalModelFemResultsService();
+      universalModelFemResultsService.AssignHydroModuleAdvancedMode(serviceInputParam, data);
+      object obj = universalModelFemResultsService.GetResults(ref beamResultsList, materialStrength, ref groupLoadCasesResults, typeOfLoadCaseNatureDictionary);
+      var members = serviceInputParam.StructuralModel.ContainerStorage.GetContainer<IMember1D>().ToArray();
+      // The member range is 0 to count - 1, covering every 1D member in the analytical model.
+      calculationUniversalModuleData.Results.ReactionsLoadCase = universalModelFemResultsService.CreateAssumedReactionLoadCase(data, 0, members.Count() - 1, groupLoadCasesResults, typeOfLoadCaseNatureDictionary);
+      // The input model is released only on success. If an earlier step throws, it is not
+      // disposed.
+      CommonHelper.DisposeServiceInputParam(serviceInputParam);
+    }
+  }
+}

@@ -1,0 +1,20 @@
+using Pelvilor.CalcController.Checks;
+using Pelvilor.DataModel;
+using Pelvilor.DataModel.Profiles;
+
+namespace PurlinChecks
+{
+    /// <summary>
+    /// Contract for a fire resistance check on a profile; implementations write the outcome into
+    /// the caller's FireResistance.
+    /// </summary>
+    internal interface IFireResistanceCheck
+    {
+        void Evaluate(ProfileChars profileChars, FireResistanceData fireResistanceData, ref FireResistance fireResistance, bool includeSpacing, bool basedOnExposedWidth);
+        /// <summary>
+        /// Takes the exposed and flange widths directly rather than reading them from
+        /// FireResistanceData.
+        /// </summary>
+        void EvaluateWithSize(ProfileChars profileChars, double fireExposedAreaWidth, double generalFlangeWidth, ref FireResistance fireResistance, bool includeSpacing, bool basedOnExposedWidth);
+    }
+}

@@ -1,0 +1,83 @@
+using Pelvilor.CalcController.Checks;
+using Pelvilor.DataModel;
+using Pelvilor.DataModel.Profiles;
+using Pelvilor.DataModel.SideRails;
+
+namespace PurlinChecks
+{
+	internal abstract class SideRailCheckBase : ProfileCheckBase
+	{
+		protected readonly SideRailsData2 railsData;
+
+		protected abstract double BaseFactor { get; }
+
+		protected abstract double SecondaryFactor { get; }
+
+		protected abstract TalvedexSystem CladdingSystem { get; }
+
+		protected SideRailCheckBase(SideRailsData2 i_railsData, IProfiles i_profiles)
+			: base(i_profiles)
+		{
+			railsData = i_railsData;
+			// When normal force is disabled, the shared settings object is overwritten with zero,
+			// so every later reader of these rail settings sees no normal force.
+			if (!railsData.IsNormalForceEnabled)
+			{
+				railsData.NormalForce = 0.0;
+			}
+		}
+
+		internal abstract ProfileResult[] CalculateResults(ProfileCheckCalculator3 calculator, InputParams params_safe_zone, InputParams params_mps, ProfileChars prof_char, int colorIndex);
+
+		protected static string SelectLimitText(double bodyTh, double H)
+		{
+			// The first caption is chosen when either limit is exceeded; the 0.300001 bound lets a
+			// thickness of exactly 0.3 keep the second caption.
+			if (bodyTh > 0.300001 || H > 2.5)
+			{
+				return TextResources.GetText(2918);
+			}
+			return TextResources.GetText(4159);
+		}
+
+		protected static double CalculateCladdingFactor(WallCladdingType mps_approach, InputParams params_approach, ProfileChars prof_char)
+		{
+			if ((object)SharedHolder84.Get(params_approach) != null)
+			{
+				// LSF cladding always yields a zero factor, even when wind moments are present.
+				if (mps_approach != WallCladdingType.LSF)
+				{
+					return InputParamsFactory.Compute(SharedHolder84.Get(params_approach), InstanceHolder104.Get(params_approach), prof_char);
+				}
+				return 0.0;
+			}
+			if ((object)InstanceHolder101.Get(params_approach) != null)
+			{
+				if (mps_approach != WallCladdingType.LSF)
+				{
+					return InputParamsFactory.Compute(InstanceHolder101.Get(params_approach), InstanceHolder104.Get(params_approach), prof_char);
+				}
+				return 0.0;
+			}
+			return 0.0;
+		}
+
+		protected double CalculateLoadFactor(ProfileCheckCalculator3 calculator, ProfileChars prof_char)
+		{
+			double num = BaseFactor;
+			double factor;
+			// With distortion enabled the height term becomes delta_h in place of h.
+			if (!railsData.CalculationSettings.Distorsion)
+			{
+				factor = prof_char[ProfileChar.h];
+			}
+			else
+			{
+				factor = prof_char[ProfileChar.delta_h];
+			}
+			// Evaluated left to right as BaseFactor * height / Js * h_ef / calculator value; for
+			// example, 2 * 200 / 400 * 3 / 1.5 gives 2.
+			return num * factor / prof_char[ProfileChar.Js] * prof_char[ProfileChar.h_ef] / SingletonHolder35.Get(calculator);
+		}
+	}
+}

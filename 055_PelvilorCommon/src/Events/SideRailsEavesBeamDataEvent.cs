@@ -1,0 +1,34 @@
+using Pelvilor.CalcController.GeometryControllers.SideRails;
+using Prism.Events;
+
+namespace Pelvilor.Common.Events
+{
+    /// <summary>
+    /// Message exchanged between tabs about side-rail and eaves-beam data; the reason says whether
+    /// data is requested, saved, or the tab is closing.
+    /// </summary>
+    public class SideRailsEavesBeamDataEvent
+    {
+        public enum ReasonType
+        {
+            TabClosing,
+            /// <summary>
+            /// Request of data by tab
+            /// </summary>
+            SideRailsDataRequest,
+            /// <summary>
+            /// REquest of data by tab
+            /// </summary>
+            EavesBeamDataRequest,
+            /// <summary>
+            /// Saving of data by tab
+            /// </summary>
+            Saved
+        }
+
+        /// <summary>
+        /// Reason for event
+        /// </summary>
+        public ReasonType Reason { get; set; }
+    }
+}

@@ -1,0 +1,46 @@
+using Pelvilor.CalcController.Checks;
+using Pelvilor.DataModel.Purlins;
+using Syncfusion.XlsIO;
+
+namespace Pelvilor.Common.Helpers;
+
+public static class ExcelExtensions
+{
+    public static void AddCombiType (IWorksheet sheetKombinace, int rowIndex, int colIndex, CombinationCritical combination)
+    {
+        string combiType = string.Empty;
+        // Only the UDP and WUPL situations distinguish ULS from SLS; any other combination type
+        // there is labelled SLS.
+        switch (combination.LoadSituation) {
+            case LoadSituationType.SitUDP:
+                if (combination.CombinationType == CombinationType.ULS)
+                    combiType = "ULS UDP";
+                else
+                    combiType = "SLS UDP";
+                break;
+            case LoadSituationType.SitWUPL:
+                if (combination.CombinationType == CombinationType.ULS)
+                    combiType = "ULS WUPL";
+                else
+                    combiType = "SLS WUPL";
+                break;
+            case LoadSituationType.SitUDPFire:
+                combiType = "FIRE UDP";
+                break;
+            case LoadSituationType.SitWUPLFire:
+                combiType = "FIRE WUPL";
+                break;
+            // Snow and snow-fire situations share the same "SNOW" label.
+            case LoadSituationType.SituSnow:
+                combiType = "SNOW";
+                break;
+            case LoadSituationType.SituSnowFire:
+                combiType = "SNOW";
+                break;
+        }
+
+        // An unlisted load situation writes an empty string into the cell rather than leaving it
+        // untouched.
+        sheetKombinace.SetValue(rowIndex, colIndex, combiType);
+    }
+}

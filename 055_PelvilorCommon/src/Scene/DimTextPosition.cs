@@ -1,0 +1,11 @@
+namespace Pelvilor.Common.Scene
+{
+    /// <summary>
+    /// Side of the dimension line where text is placed.
+    /// </summary>
+    public enum DimTextPosition
+    {
+        Above,
+        Below,
+    }
+}

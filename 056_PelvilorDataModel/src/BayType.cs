@@ -1,0 +1,12 @@
+namespace Pelvilor.DataModel
+{
+    public enum BayType
+    {
+        /// <summary>
+        /// End takes value 0, so an unset field reads as End.
+        /// </summary>
+        End,
+        Inner
+
+    }
+}

@@ -1,0 +1,20 @@
+using System;
+
+namespace Pelvilor.DataModel
+{
+    /// <summary>
+    /// All is 0b_1111 = 15, which is exactly C1 | C2 | C3 | C1_0Struct; a fifth flag must also be
+    /// added to All.
+    /// </summary>
+    [Flags]
+    public enum CheckedCond
+    {
+        None   = 0,
+        C1     = 1 << 0,
+        C2     = 1 << 1,
+        C3     = 1 << 2,
+        C1_0Struct = 1 << 3,
+        All    = 0b_1111
+    }
+
+}

@@ -1,0 +1,14 @@
+namespace Pelvilor.DataModel
+{
+    public enum CombinationFormula
+    {
+        /// <summary>
+        /// Explicit values keep stored numbers stable when members are reordered.
+        /// </summary>
+        e610 = 0,
+        e610a = 1,
+        e610b = 2,
+        e614b = 3,
+        e611b = 4
+    }
+}

@@ -1,0 +1,19 @@
+namespace Pelvilor.DataModel
+{
+    public enum CountryCode
+    {
+        /// <summary>
+        /// Later members number on from 0 in order, so inserting one shifts every stored value
+        /// after it.
+        /// </summary>
+        Cz = 0,
+        Sk,
+        Pl,
+        At,
+        De,
+        Br,
+        Ar,
+        CEN
+    };
+
+}

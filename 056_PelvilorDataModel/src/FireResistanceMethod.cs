@@ -1,0 +1,11 @@
+namespace Pelvilor.DataModel
+{
+    public enum FireResistanceMethod
+    {
+        /// <summary>
+        /// ResistanceDomain follows as 1; inserting a member before it changes that.
+        /// </summary>
+        CriticalTemperature = 0,
+        ResistanceDomain
+    }
+}

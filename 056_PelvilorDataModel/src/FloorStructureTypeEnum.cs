@@ -1,0 +1,11 @@
+namespace Pelvilor.DataModel
+{
+    public enum FloorStructureTypeEnum
+    {
+        /// <summary>
+        /// BothSides is 0 and is the default value.
+        /// </summary>
+        BothSides,
+        OneSide,
+    }
+}

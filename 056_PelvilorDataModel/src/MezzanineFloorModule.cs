@@ -1,0 +1,11 @@
+namespace Pelvilor.DataModel
+{
+    public enum MezzanineFloorModule
+    {
+        /// <summary>
+        /// FLOOR_BEAM is 0 and is the default value.
+        /// </summary>
+        FLOOR_BEAM,
+        FLOOR_STRUCTURE
+    }
+}

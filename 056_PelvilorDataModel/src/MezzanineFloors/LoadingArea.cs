@@ -1,0 +1,12 @@
+namespace Pelvilor.DataModel.MezzanineFloors
+{
+    public enum LoadingArea
+    {
+        /// <summary>
+        /// LivingArea is 0 and is the default value.
+        /// </summary>
+        LivingArea,
+        ShoppingArea,
+        StorageArea
+    }
+}

@@ -1,0 +1,21 @@
+using System;
+
+namespace Pelvilor.DataModel.Profiles
+{
+    [Flags]
+    public enum ProfileType
+    {
+        None   = 0,
+        Z      = 1 << 0,
+        E      = 1 << 1,
+        M      = 1 << 2,
+        C      = 1 << 3,
+        Cp     = 1 << 4,
+        SHS    = 1 << 5,
+        F      = 1 << 6,
+        FU     = 1 << 7,
+        I      = 1 << 10
+    }
+
+
+}

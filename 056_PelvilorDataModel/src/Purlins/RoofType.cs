@@ -1,0 +1,10 @@
+namespace Pelvilor.DataModel.Purlins
+{
+    public enum RoofType
+    {
+        /// <summary>
+        /// RegularSlope is 0 and is the default value.
+        /// </summary>
+        RegularSlope,   SteepSlope,
+    }
+}

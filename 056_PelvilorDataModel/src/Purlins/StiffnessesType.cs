@@ -1,0 +1,10 @@
+namespace Pelvilor.DataModel.Purlins
+{
+    public enum StiffnessesType
+    {
+        /// <summary>
+        /// Full is 0 and is the default value.
+        /// </summary>
+        Full,     Effective,  EffectiveD
+    }
+}

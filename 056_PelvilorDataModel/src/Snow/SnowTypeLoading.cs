@@ -1,0 +1,12 @@
+namespace Pelvilor.DataModel.Snow
+{
+    public enum SnowTypeLoading
+    {
+        /// <summary>
+        /// ConstantSnow is 0 and is the default value.
+        /// </summary>
+        ConstantSnow,
+        ParallelSnow,
+        PerpendicularSnow,
+    }
+}

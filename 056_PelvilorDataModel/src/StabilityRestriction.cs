@@ -1,0 +1,14 @@
+namespace Pelvilor.DataModel
+{
+    public enum StabilityRestriction
+    {
+        /// <summary>
+        /// Restrained is 0 and is the default value.
+        /// </summary>
+        Restrained,
+        NonRestrained,
+        PanelsPUR_PIR,
+        PanelsMW
+
+    }
+}

@@ -1,0 +1,13 @@
+namespace Pelvilor.DataModel
+{
+    public enum TalvedexSystem
+    {
+        /// <summary>
+        /// Explicit values keep stored numbers stable when members are reordered.
+        /// </summary>
+        Butt = 0,
+        Sleeved = 1,
+        Heb = 2,
+        Selsalix = 3
+    }
+}

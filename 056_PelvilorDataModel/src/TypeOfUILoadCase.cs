@@ -1,0 +1,27 @@
+namespace Pelvilor.DataModel
+{
+    /// <summary> Type of Load for Universal Input</summary>
+    public enum TypeOfUILoadCase
+    {
+        SW = 0,
+        DLr = 1,
+        DLw = 2,
+        AL = 3,
+        IL = 4,
+        IL2 = 5,
+        SN = 6,
+        SAd1 = 7,
+        SAd2 = 8,
+        WPr = 9,
+        WPw = 10,
+        WUr = 11,
+        WUw = 12,
+        PDL = 13,
+        PAL = 14,
+        PIL = 15,
+        PSN = 16,
+        PWP = 17,
+        PWU = 18,
+        PLL = 19
+    }
+}

@@ -1,0 +1,10 @@
+namespace Pelvilor.DataModel.Universal
+{
+    public enum FlangeType
+    {
+        /// <summary>
+        /// OneSide is 0 and is the default value.
+        /// </summary>
+        OneSide, BothSide, None
+    }
+}

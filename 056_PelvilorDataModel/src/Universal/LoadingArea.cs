@@ -1,0 +1,10 @@
+namespace Pelvilor.DataModel.Universal
+{
+    public enum LoadingArea
+    {
+        /// <summary>
+        /// LivingArea is 0 and is the default value.
+        /// </summary>
+        LivingArea, ShoppingArea, StorageArea
+    }
+}

@@ -1,0 +1,10 @@
+namespace Pelvilor.DataModel.Universal
+{
+    public enum TypeOfStruts
+    {
+        /// <summary>
+        /// Standard is 0 and is the default value.
+        /// </summary>
+        Standard, Profile
+    }
+}

@@ -1,0 +1,12 @@
+namespace Pelvilor.DataModel
+{
+    public enum WallCladdingType
+    {
+        /// <summary>
+        /// Suspended is 0 and is the default value.
+        /// </summary>
+        Suspended,
+        SelfBearing,
+        No
+    }
+}

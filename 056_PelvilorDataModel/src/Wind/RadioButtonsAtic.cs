@@ -1,0 +1,11 @@
+namespace Pelvilor.DataModel.Wind
+{
+    public enum RadioButtonsAtic
+    {
+        /// <summary>
+        /// With is 0 and is the default value.
+        /// </summary>
+        With,
+        WithOut
+    }
+}

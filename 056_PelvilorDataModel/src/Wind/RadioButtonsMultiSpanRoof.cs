@@ -1,0 +1,14 @@
+namespace Pelvilor.DataModel.Wind
+{
+    public enum RadioButtonsMultiSpanRoof 
+    {
+        /// <summary>
+        /// None comes last, not first, so the default value is OneSpan.
+        /// </summary>
+        OneSpan,                //1 pole
+        LastSpan,               //Posledni
+        PenultimateSpan,        //Predposledni
+        OtherSpan,
+        None
+    }
+}

@@ -1,0 +1,11 @@
+namespace Pelvilor.DataModel.Wind
+{
+    public enum RadioButtonsOverhang 
+    {
+        /// <summary>
+        /// Top is 0 and is the default value.
+        /// </summary>
+        Top,
+        Left
+    }
+}

@@ -1,0 +1,19 @@
+namespace Pelvilor.DataModel.Wind
+{
+    public enum RadioButtonsRoofType 
+    {
+        /// <summary>
+        /// None sits at 7, between Countertop and SaddleRoofNegative, so it is not the default
+        /// value.
+        /// </summary>
+        FlatRoof,
+        FlatRoofAtic,
+        SaddleRoof,
+        RackRoof,
+        ArchedRoof,
+        SaddleShed,
+        Countertop,
+        None,
+        SaddleRoofNegative
+    }
+}

@@ -1,0 +1,241 @@
+namespace Pelvilor.DataModel.Wind
+{
+    /// <summary>
+    /// Only F = 0 is explicit; every later member numbers on by position, so inserting one anywhere
+    /// shifts every stored value after it.
+    /// </summary>
+    public enum TypeRegion : int
+    {
+        F = 0,//Upper left corner (rectangle (2 segments))
+        F2,//Bottom left corner (rectangle (2 segments))
+        Fminus,
+        FR,//Upper left corner (flat roof (rectangle)) (2 segments)
+        FRminus,
+        F180minus,
+        F180,
+        Fup,//Upper part of wall
+        Flow,//Bottom part of wall
+        I, //Bottom right corner (rectangle)
+        I1, //top line
+        I1minus,
+        I2, //bottom line
+        I2minus,
+        Iminus,
+        IR, // Bottom left corner (flat roof (rectangle))
+        H,//Upper right corner (rectangle)
+        H1,//top line
+        H2,//bottom line
+        H2minus,
+        Hminus,
+        H180minus,
+        H180,
+        HR,// Upper right corner (flat roof (rectangle))
+        G, //Left part of the wall
+        Gminus,
+        G180minus,
+        G180,
+        GR,
+        J,//Right part of the wall
+        Jminus,
+        /// <summary>
+        /// Several members share one line but still number one apiece in order.
+        /// </summary>
+        A, A0, A1, A2, A3,//Left part of gable wall - including corners (from top to bottom)
+        Aminus0 , Aminus1, Aminus2, Aminus3,
+        B,//Right part of gable wall (from top to bottom)
+        C,//The best part of wall (from top to bottom)
+        CF,//FLAT roof - left edge (2 segments)
+        CFminus,//FLAT roof - left edge (2 segments) minuses
+        D,//The lower part of wall (from bottom to top)
+        E,//The flat roof - right edge (2 segments)
+        /// <summary>
+        /// These four minus variants sit here rather than beside A to D, which matters only for
+        /// their numbers.
+        /// </summary>
+        Aminus,Bminus,Cminus,Dminus,
+        WA,
+        WB,
+        WC,
+        WD,
+        WE,
+
+        /// <summary>
+        /// The R variants follow WA to WE, which matters only for their numbers.
+        /// </summary>
+        WAR,
+        WBR,
+        WCR,
+        WDR,
+        WER,
+        /// <summary>
+        /// These share names with TypeTerrain members but are separate values of a different type.
+        /// </summary>
+        T0,
+        T1,
+        T2,
+        T3,
+        T4,
+        HA,
+        LA,
+        HALA,
+        HB,
+        LB,
+        HBLB,
+        IJ,
+        HE,
+        LE,
+        L1,
+        L2,
+        L,
+        Lminus,
+        H1L1,
+        H2L2,
+        HELE,
+        H1minus,
+        L1minus,
+        L2minus,
+        HEminus,
+        LEminus,
+        /// <summary>
+        /// The P-suffixed block mirrors the S-suffixed block below it, in the same member order.
+        /// </summary>
+        HALAP,
+        HBLBP,
+        IJP,
+        H1L1P,
+        H2L2P,
+        HELEP,
+        HP,
+        LP,
+        H1P,
+        L1P,
+        H2P,
+        L2P,
+        HEP,
+        LEP,
+        HminusP,
+        LminusP,
+        H1minusP,
+        L1minusP,
+        H2minusP,
+        L2minusP,
+        HEminusP,
+        LEminusP,
+        /// <summary>
+        /// The S-suffixed block uses the same member order as the P-suffixed block above it.
+        /// </summary>
+        HALAS,
+        HBLBS,
+        IJS,
+        H1L1S,
+        H2L2S,
+        HELES,
+        HS,
+        LS,
+        H1S,
+        L1S,
+        H2S,
+        L2S,
+        HES,
+        LES,
+        HminusS,
+        LminusS,
+        H1minusS,
+        L1minusS,
+        H2minusS,
+        L2minusS,
+        HEminusS,
+        LEminusS,
+        A1B1,
+
+        A2B2,
+        C1D1,
+        C2D2,
+        P,
+        WPS,
+        WA1B1S,
+        WA2B2S,
+        WC1D1S,
+        WC2D2S,
+        WA3B3S,
+        WPPS,
+        WAS,
+        WBS,
+        WCS,
+        WDS,
+        WPP,
+        WA1B1P,
+        WA2B2P,
+        WC1D1P,
+        WC2D2P,
+        WA3B3P,
+        WPPP,
+        WAP,
+        WBP,
+        WCP,
+        WDP,
+
+        EGS,
+        FHS,
+        P1S,
+        P2S,
+        P3S,
+        P4S,
+        EFS,
+        GHS,
+        PP1S,
+        PP2S,
+        PP3S,
+        PP4S,
+        EGP,
+        FHP,
+        P1P,
+        P2P,
+        P3P,
+        P4P,
+        EFP,
+        GHP,
+        PP1P,
+        PP2P,
+        PP3P,
+        PP4P,
+
+        /// <summary>
+        /// Unsuffixed forms come after their S and P variants, so their numbers are the highest of
+        /// the three.
+        /// </summary>
+        EG,
+        FH,
+        P1,
+        P2,
+        P3,
+        P4,
+        EF,
+        GH,
+        PP1,
+        PP2,
+        PP3,
+        PP4,
+
+        /// <summary>
+        /// New members belong at the end, after IRminus, so existing numbers do not shift.
+        /// </summary>
+        L1L,
+        L1H,
+        L2L,
+        L2H,
+        L1L180,
+        L1H180,
+        L2L180,
+        L2H180,
+        L1B,
+        L2B,
+        Fupminus,
+        Flowminus,
+        GRminus,
+        HRminus,
+        IRminus,
+    }
+
+
+}

@@ -1,0 +1,18 @@
+namespace Pelvilor.DataModel.Wind
+{
+    public enum ZoneTypes
+    {
+        /// <summary>
+        /// Z1 is 0, so the stored number is one less than the digit in the name.
+        /// </summary>
+        Z1,
+        Z2,
+        Z3,
+        Z4,
+        Z5,
+        Z6,
+        Z7,
+        Z8
+    }
+
+}

@@ -1,0 +1,20 @@
+using Pelvilor.DataModel.ResultModel;
+using MyToolkit.Model;
+using Pelvilor.Common.Loads;
+
+namespace Pelvilor.MezzanineFloors.ViewModels.Results;
+
+/// <summary>
+/// Position of a bay within the floor: at an end or inside.
+/// </summary>
+internal enum BayType
+{
+	/// <summary>
+	/// END of the floor bay
+	/// </summary>
+    End,
+	/// <summary>
+	/// INNER floor bay
+	/// </summary>
+	Inner
+}

@@ -1,0 +1,16 @@
+using Pelvilor.DataModel.ResultModel;
+using MyToolkit.Model;
+using Pelvilor.Common.Loads;
+using Pelvilor.DataModel.MezzanineFloors;
+using Pelvilor.MezzanineFloors.ViewModels.Results;
+
+namespace Pelvilor.MezzanineFloors.ViewModels.Results;
+/// <summary>
+/// Which stored results an edit removes, if any.
+/// </summary>
+public enum DeleteResultsChangedType
+{
+	Nothing,
+	DeleteGirder,
+	DeleteConnection
+}

@@ -1,0 +1,435 @@
+using Instances;
+using Pelvilor.CalcController;
+using Pelvilor.CalcController.Combinations;
+using Pelvilor.CalcController.Purlins;
+using Pelvilor.ClimaLoads.Services;
+using Pelvilor.Common;
+using Pelvilor.Common.Scene;
+using Pelvilor.Common.Tabs;
+using Pelvilor.DataModel;
+using Pelvilor.DataModel.CrossSections;
+using Pelvilor.DataModel.Profil.Base;
+using Pelvilor.DataModel.Profil.Segment;
+using Pelvilor.DataModel.Purlins;
+using Pelvilor.DataModel.Snow;
+using Pelvilor.DataModel.Snow.Enums;
+using Pelvilor.DataModel.Wind;
+using Pelvilor.LoadGeneration;
+using Pelvilor.Purlins.Common;
+using Pelvilor.Purlins.ViewModels.SubModules;
+using Pelvilor.Purlins.ViewModels.Wind;
+using Pelvilor.Resources.Properties;
+using Pelvilor.Stranded.Drawings;
+using Pelvilor.Stranded.Tools;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Runtime.CompilerServices;
+using System.Windows;
+
+namespace Pelvilor.Purlins.ViewModels
+{
+	using Resources = Pelvilor.Resources.Properties.Resources;
+
+	public sealed partial class VariableSpanDataViewModel : ModuleViewModel<VariableSpanData>
+	{
+		private void ShowTotalBeamWeight()
+		{
+			VariableSpanData model = GetModel();
+			// The total is shown only when every bay has a weight. If any weight is null, nothing
+			// is reported, and no partial sum is shown.
+			if (!model.Bays.Any((VariableSpan x) => x.Weight is null))
+			{
+				// Sums the per-bay weights, then rounds to one decimal, so 123.456 is shown as
+				// 123.5.
+				double num = VariableSpanDataTools.GetWeightOfBays(model).Sum((Tuple<string, double> x) => x.Item2);
+				InstanceHolder96.Invoke(this, string.Format(Resources.VS_TotalBeamWeight, Math.Round(num, 1)));
+			}
+		}
+
+		private void ProcessOverlaps()
+		{
+			VariableSpanData model = GetModel();
+			Action<IList<VariableSpan>> action = UpdateOverlaps;
+			// None and Modified derive overlaps from the model, while UserDefined passes the bays
+			// as entered. Any other enum value throws.
+			switch (model.OverlapsType)
+			{
+				case OverlapsType.None:
+					action(VariableSpanDataTools.GetStandardOverlaps(model));
+					break;
+				case OverlapsType.Modified:
+					action(VariableSpanDataTools.GetModifStandardOverlaps(model));
+					break;
+				case OverlapsType.UserDefined:
+					action(model.Bays);
+					break;
+				default:
+					throw new ArgumentOutOfRangeException("OverlapsType");
+			}
+		}
+
+		private void UpdateStruts()
+		{
+			VariableSpanData model = GetModel();
+			// Struts are filled in only once every bay has a strut value. The result's Index
+			// selects the matching span view model, so the two lists must share indexing.
+			if (!model.Bays.Any((VariableSpan x) => x.Struts is null))
+			{
+				IList<VariableSpan> numberOfStruts = VariableSpanDataTools.GetNumberOfStruts(model);
+				int i = 0;
+				while (i < numberOfStruts.Count)
+				{
+					VariableSpan variableSpan = numberOfStruts[i];
+					SingletonHolder0632.Invoke(spanViewModels[variableSpan.Index], variableSpan.Struts);
+					i++;
+				}
+			}
+		}
+
+		private void ValidateBayLengths()
+		{
+			VariableSpanData model = GetModel();
+			// In batch mode the checks are skipped and the message is cleared.
+			if (!CommandLineArgs.Contains("-batch"))
+			{
+				// Checks run in a fixed order and stop at the first failing length check. After
+				// that, the minimum-length result picks the inner or outer message, and any other
+				// non-valid result gets the outer message.
+				if (!VariableSpanDataTools.ValidateBayLengths(model))
+				{
+					SingletonHolder049.Invoke(this, Resources.VS_BayLengthValidationMessage);
+					return;
+				}
+				if (!VariableSpanDataTools.ValidateBayLengths2(model))
+				{
+					SingletonHolder049.Invoke(this, Resources.VS_BayLengthValidationMessage2);
+					return;
+				}
+				VariableSpanDataValidation variableSpanDataValidation = VariableSpanDataTools.ValidateBayMinLengths(model);
+				if (variableSpanDataValidation == VariableSpanDataValidation.InnerLengthTooSmall)
+				{
+					SingletonHolder049.Invoke(this, Resources.VS_BayMinLengthInnerValidationMessage);
+				}
+				else if (variableSpanDataValidation != VariableSpanDataValidation.Valid)
+				{
+					SingletonHolder049.Invoke(this, Resources.VS_BayMinLengthOuterValidationMessage);
+				}
+				else
+				{
+					SingletonHolder049.Invoke(this, null);
+				}
+			}
+			else
+			{
+				SingletonHolder049.Invoke(this, null);
+			}
+		}
+
+		private void ValidateNumberOfProfiles()
+		{
+			VariableSpanData model = GetModel();
+			// Profile counts are checked only when every bay has a single-lap profile. Otherwise
+			// the current message is left untouched.
+			if (model.Bays.Any((VariableSpan x) => x.SingleLapProfile is null))
+			{
+				return;
+			}
+			object result;
+			if (!VariableSpanDataTools.ValidateNumberOfProfiles(model, out result))
+			{
+				SingletonHolder049.Invoke(this, Resources.VS_ExceededMaxNumberOfProfiles);
+			}
+			else
+			{
+				SingletonHolder049.Invoke(this, null);
+			}
+		}
+
+		private void ValidateRoofAngle()
+		{
+			if (!VariableSpanDataTools.ValidateRoofAngle(GetModel()))
+			{
+				SingletonHolder049.Invoke(this, Resources.VS_RoofAngleValidationMessage);
+			}
+			else
+			{
+				SingletonHolder049.Invoke(this, null);
+			}
+		}
+
+		protected override void OnModuleTabPageCreated(IModuleTabPageContext ctx)
+		{
+			((ITabPageContext)ctx).HelpTopic = typeof(VariableSpanData).Name;
+		}
+
+		public override CombinationsAndLoadCases GetCombinationData()
+		{
+			return SingletonHolder0662.Invoke(this);
+		}
+
+		public override void CombinationSettings()
+		{
+			VariableSpanData model = GetModel();
+			IDictionary<CombinationStructure, CombinationsAndLoadCases> dictionary = new Dictionary<CombinationStructure, CombinationsAndLoadCases>();
+			IDialogService instance = ServiceLocator.GetInstance<IDialogService>();
+			dictionary.Add(CombinationStructure.OneRoofBuilding, SingletonHolder0662.Invoke(this));
+			double altitude = model.SnowData.Altitude;
+			LoadCaseSettings loadCaseSettings = new LoadCaseSettings
+			{
+				Altitude = SingletonHolder1093.Invoke(this).Altitude,
+				OneRoofBuilding_SK = model.CombinationsAndLoadCases.OneRoofBuilding_SK,
+				Psi1AndPsi2_SK = model.CombinationsAndLoadCases.Psi1AndPsi2_SK,
+				DeflectionDirection = DeflectionDirection.Z,
+				CombinationStructure = CombinationStructure.OneRoofBuilding
+			};
+			IList<TypeOfLoadCase> availableTypeOfLoads = GetLoadCaseTypes(false, model);
+			CountryCode countryCode = model.CountryCode;
+			string tabName = Resources.tabName_CombinationsAccSnow;
+			IList<TypeOfLoadCase> availableTypeOfLoads2 = availableTypeOfLoads;
+			IDictionary<CombinationStructure, CombinationsAndLoadCases> dictionaryCombinationData = dictionary;
+			CombinationStructure? combinationStructure = CombinationStructure.OneRoofBuilding;
+			// Runs when editing of the one-roof-building data is cancelled, so user-added
+			// accidental combinations do not stay behind.
+			Action<CombinationsAndLoadCases> oneRoofBuildingEditingCancelled = delegate(CombinationsAndLoadCases c)
+			{
+				RemoveAccidentalCombinations(c);
+			};
+			// Returns false when the dialog is cancelled. In that case nothing below runs, and the
+			// model keeps its earlier load case settings and check results.
+			if (!instance.ShowCombinationDialog(countryCode, tabName, ref loadCaseSettings, availableTypeOfLoads2, dictionaryCombinationData, combinationStructure, oneRoofBuildingEditingCancelled))
+			{
+				return;
+			}
+			// Before the change notifications fire, the altitude is put back to the snow data
+			// value read before the dialog opened. Only after that is the dialog's altitude
+			// written, so handlers raised here see the earlier altitude.
+			SingletonHolder1093.Invoke(this).Altitude = altitude;
+			// Clearing the check results makes them recompute against the new combinations instead
+			// of showing stale ones.
+			checkResults = null;
+			base.RaisePropertyChanged("CombinationsAndLoadCases");
+			base.RaisePropertyChanged("CombinationsAndLoadCasesToSave");
+			SingletonHolder1093.Invoke(this).Altitude = loadCaseSettings.Altitude;
+			model.CombinationsAndLoadCases.OneRoofBuilding_SK = loadCaseSettings.OneRoofBuilding_SK;
+			model.CombinationsAndLoadCases.Psi1AndPsi2_SK = loadCaseSettings.Psi1AndPsi2_SK;
+			base.RaisePropertyChanged("ShowWarning");
+		}
+
+		public string UserCombinationUsed
+		{
+			get
+			{
+				if (SingletonHolder0662.Invoke(this) is null)
+				{
+					return string.Empty;
+				}
+				if (SingletonHolder0662.Invoke(this).UserCombinations)
+				{
+					return Resources.COMBI_UserCombinationUsed;
+				}
+				return string.Empty;
+			}
+		}
+
+		/// <summary>
+		/// Builds the load case types for the combination dialog. The order of entries follows the
+		/// order of the Add calls. Snow_QSk is added only for EU_SK and SnowAccCombi_QSA_2 only for
+		/// EU_CZ. Outside the snow module, both snow combinations A and G and accidental snow case
+		/// 1 are always included.
+		/// </summary>
+		private static IList<TypeOfLoadCase> GetLoadCaseTypes(bool isSnowModule, VariableSpanData data)
+		{
+			List<TypeOfLoadCase> list = new List<TypeOfLoadCase>
+			{
+				TypeOfLoadCase.PermanentLoads_G,
+				TypeOfLoadCase.Imposed_QA,
+				TypeOfLoadCase.Wind_QW
+			};
+			if (data.CountryCode == CountryCode.EU_SK)
+			{
+				list.Add(TypeOfLoadCase.Snow_QSk);
+			}
+			list.Add(TypeOfLoadCase.WindBone_QW);
+			if (isSnowModule)
+			{
+				// Missing snow data gets the country's default snow load, so the altitude test
+				// below always has a value. This mutates the passed data.
+				if (data.SnowData is null)
+				{
+					SnowRegionProvider snowRegionProvider = new SnowRegionProvider(data.CountryCode);
+					data.SnowData = new SnowLoad();
+					snowRegionProvider.SetDefault(data.SnowData);
+				}
+				// Below 1000.0 altitude only combination A is offered; at 1000.0 and above only
+				// combination G is offered. For example, 999.9 gives A and 1000.0 gives G.
+				if (data.SnowData.Altitude < 1000.0)
+				{
+					list.Add(TypeOfLoadCase.SnowCombiA_QS);
+				}
+				else
+				{
+					list.Add(TypeOfLoadCase.SnowCombiG_QS);
+				}
+			}
+			else
+			{
+				list.Add(TypeOfLoadCase.SnowCombiA_QS);
+				list.Add(TypeOfLoadCase.SnowCombiG_QS);
+			}
+			if (!isSnowModule || data.IsSnowLoadAcc_1)
+			{
+				list.Add(TypeOfLoadCase.SnowAccCombi_QSA_1);
+			}
+			if ((!isSnowModule || data.IsSnowLoadAcc_2) && data.CountryCode == CountryCode.EU_CZ)
+			{
+				list.Add(TypeOfLoadCase.SnowAccCombi_QSA_2);
+			}
+			list.Add(TypeOfLoadCase.Temperature_TAS);
+			list.Add(TypeOfLoadCase.WindBreakerAccidental_QW);
+			return list;
+		}
+
+		/// <summary>
+		/// Removes only accidental combinations flagged as user combinations; generated ones stay.
+		/// The matches are gathered into a separate list first because removing items while
+		/// enumerating the live Where query would invalidate the enumerator. With no user
+		/// combinations the method does nothing.
+		/// </summary>
+		private static void RemoveAccidentalCombinations(CombinationsAndLoadCases combinationData)
+		{
+			List<Combination> list = new List<Combination>();
+			foreach (Combination combination in combinationData.CombinationsAccidental.Combinations.Where((Combination x) => x.UserCombination))
+			{
+				list.Add(combination);
+			}
+			foreach (Combination item in list)
+			{
+				combinationData.CombinationsAccidental.Combinations.Remove(item);
+			}
+		}
+
+		public double LoadWidthOrigin
+		{
+			get
+			{
+				return loadWidth;
+			}
+			set
+			{
+				if (!(groundSnowLoad == value))
+				{
+					Set("LoadWidthOrigin", ref groundSnowLoad, value);
+					Zinc.Invoke(this, groundSnowLoad);
+					RaisePropertyChanged("LoadWidth");
+				}
+			}
+		}
+
+		public WindSnowScene Scene2DSnowLeft
+		{
+			get
+			{
+				// The scene is built lazily on first read, from the Primary mode for the left
+				// side. It is rebuilt only after being set back to null.
+				if (begWindSnowScene is null)
+				{
+					GetModel();
+					begWindSnowScene = BuildWindSnowScene(CalculationMode.Primary);
+					RaisePropertiesChanged("Scene2DSnowLeft");
+				}
+				return begWindSnowScene;
+			}
+			set
+			{
+				if (!object.Equals(begWindSnowScene, value))
+				{
+					begWindSnowScene = value;
+					RaisePropertyChanged("Scene2DSnowLeft");
+				}
+			}
+		}
+
+		public WindSnowScene Scene2DSnowRight
+		{
+			get
+			{
+				// This is the right-side counterpart and uses the Secondary mode.
+				if (endWindSnowScene is null)
+				{
+					GetModel();
+					endWindSnowScene = BuildWindSnowScene(CalculationMode.Secondary);
+					RaisePropertiesChanged("Scene2DSnowRight");
+				}
+				return endWindSnowScene;
+			}
+			set
+			{
+				if (!object.Equals(endWindSnowScene, value))
+				{
+					endWindSnowScene = value;
+					RaisePropertyChanged("Scene2DSnowRight");
+				}
+			}
+		}
+
+		public SnowCombiDrawing SnowCombiDrawing
+		{
+			get
+			{
+				return snowCombiDrawing;
+			}
+			set
+			{
+				if (snowCombiDrawing != value)
+				{
+					snowCombiDrawing = value;
+					// A new drawing notifies both scene properties, so bound views read them
+					// again.
+					RaisePropertyChanged("Scene2DSnowLeft");
+					RaisePropertyChanged("Scene2DSnowRight");
+					RaisePropertyChanged("SnowCombinationDrawing");
+				}
+			}
+		}
+
+		public bool AccidentalSnowIsVisible
+		{
+			get
+			{
+				// Visible for every country except EU_PL and EU_SK.
+				if (base.CountryCode != CountryCode.EU_PL && base.CountryCode != CountryCode.EU_SK)
+				{
+					return true;
+				}
+				return false;
+			}
+		}
+
+		public bool IsSnowAccumulationAndCodeCzSkPl
+		{
+			get
+			{
+				// True only when the flag from SingletonHolder0422 is false and the country is
+				// EU_AtDeUkLu, EU_HU, EU_CZ or EU_RO.
+				if (!SingletonHolder0422.Invoke(this) && (base.CountryCode == CountryCode.EU_AtDeUkLu || base.CountryCode == CountryCode.EU_HU || base.CountryCode == CountryCode.EU_CZ || base.CountryCode == CountryCode.EU_RO))
+				{
+					return true;
+				}
+				return false;
+			}
+		}
+
+		public bool IsSnowModuleAndCodeCzSkPl
+		{
+			get
+			{
+				if (base.CountryCode == CountryCode.EU_AtDeUkLu || base.CountryCode == CountryCode.EU_HU || base.CountryCode == CountryCode.EU_CZ || base.CountryCode == CountryCode.EU_RO)
+				{
+					return true;
+				}
+				return false;
+			}
+		}
+	}
+}

@@ -1,0 +1,20 @@
+using System.Windows.Controls;
+
+namespace Pelvilor.SideRails.Services.Report
+{
+    /// <summary>
+    /// Interaction logic for HebImage.xaml
+    /// </summary>
+    public partial class HebImage : SameSpanImageBase
+    {
+        public HebImage()
+        {
+            InitializeComponent();
+        }
+
+        /// <summary>
+        /// Height of this image. The width is the shared 650 from the base.
+        /// </summary>
+        public override int ImageHeigth => 125;
+    }
+}

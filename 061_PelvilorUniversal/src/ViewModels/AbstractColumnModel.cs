@@ -1,0 +1,95 @@
+using System;
+using System.Collections;
+using System.ComponentModel;
+using Pelvilor.Common;
+using System.Collections.Generic;
+using Pelvilor.Common.Validation;
+using Pelvilor.DataModel.Universal;
+using Pelvilor.Resources.Properties;
+
+namespace Pelvilor.Universal.ViewModels
+{
+    /// <summary>
+    /// Base for Column views; HasErrors changes go only through the overridable OnPropertyChanged
+    /// hook.
+    /// </summary>
+    internal abstract class AbstractColumnModel : ModuleViewModel<ColumnData>, INotifyDataErrorInfo
+    {
+        protected const int CurrentDataVersion = 1;
+
+        private readonly Validator _validator;
+        private bool _hasErrors;
+
+        protected AbstractColumnModel(IDialogService dialogService)
+            : base(dialogService)
+        {
+            DialogService = dialogService;
+            _validator = new Validator(this);
+            _validator.ErrorsChanged += OnErrorsChanged;
+        }
+
+        #region Overrides of ModuleViewModel
+
+        protected override string Title => Resources.UniversalModule; //"Univerzální modul";
+
+        #endregion
+
+
+
+        #region Implementation of INotifyDataErrorInfo
+
+        /// <summary>
+        /// Raised when the validation errors for a property or entity has changed.
+        /// </summary>
+        public event EventHandler<DataErrorsChangedEventArgs> ErrorsChanged;
+
+        public bool HasErrors
+        {
+            get { return _hasErrors; }
+            private set
+            {
+                if (_hasErrors == value)
+                    return;
+                // The values before and after always differ, because equal values returned early.
+                var before = HasErrors;
+                _hasErrors = value;
+                var after = HasErrors;
+                OnPropertyChanged(nameof(HasErrors), before, after);
+            }
+        }
+
+        public IEnumerable GetErrors(string propertyName)
+        {
+            return _validator.GetErrors(propertyName);
+        }
+        #endregion
+
+        #region Properties
+
+        protected IDialogService DialogService { get; }
+
+        #endregion
+
+
+
+
+        #region Event handlers
+
+        private void OnErrorsChanged(object sender, string propertyName)
+        {
+            HasErrors = _validator.HasErrors();
+            // Throws NullReferenceException when no handler is attached.
+            ErrorsChanged(this, new DataErrorsChangedEventArgs(propertyName));
+        }
+
+
+        #endregion
+
+        /// <summary>
+        /// Does nothing by default; without an override, bindings never see HasErrors change.
+        /// </summary>
+        protected virtual void OnPropertyChanged(string propertyName, object before, object after)
+        {
+        }
+    }
+}
