@@ -1,0 +1,9 @@
+namespace AnalysisModel
+{
+  /// <summary>
+  /// A 1D element of the analysis model, between two nodes.
+  /// </summary>
+  public interface IFemElement1D
+  {
+  }
+}

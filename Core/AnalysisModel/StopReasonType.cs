@@ -1,0 +1,15 @@
+namespace AnalysisModel
+{
+  /// <summary>
+  /// Why the solver stopped, as its status file gives it.
+  /// </summary>
+  public enum StopReasonType
+  {
+    didNotStop,
+    couldNotConverge,
+    ucritExceeded,
+    sol207MaxIter,
+    otherError,
+    notConverged,
+  }
+}

@@ -1,0 +1,15 @@
+// PrideZa.Translation.Resources: the program's shared texts. No file of the first commit holds this
+// strongly-typed resource class; its strings stand here in plain form, one property each.
+namespace PrideZa.Translation
+{
+  public class Resources
+  {
+    /// <summary>
+    /// Message for a solver run that ended before it wrote its status.
+    /// </summary>
+    public static string SolverInterrupted
+    {
+      get { return "The solver run was interrupted."; }
+    }
+  }
+}
