@@ -2,7 +2,7 @@ using System;
 
 namespace PurlinChecks
 {
-    internal sealed class PurlinCheck : PurlinReportBase
+    internal sealed partial class PurlinCheck : PurlinReportBase
     {
         internal PurlinCheck(Pelvilor.DataModel.Purlins.SameSpanData spanData, Pelvilor.DataModel.CountryCode countryCode) : base(spanData, countryCode)
         {

@@ -14,7 +14,7 @@ using System.Windows.Shapes;
 
 namespace Pelvilor.CalcController.Wind.BR
 {
-    public class WindCalcMonopitch : WindCalcBase
+    public partial class WindCalcMonopitch : WindCalcBase
     {
         /// <summary>
         /// Builds the plan view of a single-slope roof for one legend type. Lp is the drawn length

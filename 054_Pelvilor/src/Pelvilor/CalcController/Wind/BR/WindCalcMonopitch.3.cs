@@ -11,7 +11,7 @@ using PurlinChecks;
 
 namespace Pelvilor.CalcController.Wind.BR
 {
-    public class WindCalcMonopitch : WindCalcBase
+    public partial class WindCalcMonopitch : WindCalcBase
     {
         /// <summary>
         /// Builds the plan on a fresh Canvas each call: zone rectangles sit at z-index 9 and 10

@@ -7,7 +7,7 @@ namespace Pelvilor.CalcController.Wind.BR
     /// Wind pressure and suction per roof and wall region for a single-slope roof, built from
     /// results already stored in the model.
     /// </summary>
-    public class WindCalcMonopitch : WindCalcBase
+    public partial class WindCalcMonopitch : WindCalcBase
     {
         /// <summary>
         /// This rebuilds both result lists of model.Evlatra from model.RegionResults for the selected

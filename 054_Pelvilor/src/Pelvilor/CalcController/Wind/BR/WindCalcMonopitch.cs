@@ -14,10 +14,10 @@ using Pelvilor.CalcBase;
 namespace Pelvilor.CalcController.Wind.BR
 {
     /// <summary>
-    /// Monopitch roof case of the shared wind calculation: it adds only the two fixed region lists,
-    /// and all calculation comes from WindCalcBase.
+    /// Monopitch roof case of the shared wind calculation: this piece holds the two fixed region lists;
+    /// the overrides stand in WindCalcMonopitch.2 to .5.
     /// </summary>
-    public class WindCalcMonopitch : WindCalcBase
+    public partial class WindCalcMonopitch : WindCalcBase
     {
         /// <summary>
         /// Free-standing roof regions, Free1 to Free22 in ascending order, 22 entries; keep the
