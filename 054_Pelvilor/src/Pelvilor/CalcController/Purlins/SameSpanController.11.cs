@@ -16,6 +16,7 @@ using Pelvilor.Common.Helpers;
 using CI.StructModel.StructModel;
 using System.Collections;
 using PurlinChecks;
+using MemberLoadMerge = Pelvilor.CalcController.Purlins.StructuralModelBuilder.MemberLoadMerge;
 
 
 namespace Pelvilor.CalcController.Purlins
@@ -181,7 +182,7 @@ namespace Pelvilor.CalcController.Purlins
 
             if (lst.Count == 1)
             {
-                ret = lst[0].Value.wzone.Value;
+                ret = lst[0].Value.Load.Value;
                 return ret;
             }
 
@@ -189,8 +190,8 @@ namespace Pelvilor.CalcController.Purlins
             {
                 var x1 = lst[i].Key;
                 var x2 = lst[i + 1].Key;
-                var v1 = lst[i].Value.wzone.Value;
-                var v2 = lst[i + 1].Value.wzone.Value;
+                var v1 = lst[i].Value.Load.Value;
+                var v2 = lst[i + 1].Value.Load.Value;
 
                 ret += (x2 - x1) * (v1 + v2) / 2 / l;
             }
@@ -243,7 +244,7 @@ namespace Pelvilor.CalcController.Purlins
         }
 
         /// <summary>
-        /// Fills each entry whose wzone is null by linear interpolation. It uses the entry before
+        /// Fills each entry whose Load is null by linear interpolation. It uses the entry before
         /// it and the next later entry that has a value. Entries with no later value stay null.
         /// </summary>
         public static void UpdateDataLoad(SortedList<double, MemberLoadMerge> dxList)
@@ -255,17 +256,17 @@ namespace Pelvilor.CalcController.Purlins
                 var pos2 = dxList.Keys[i + 1];
                 var element2 = dxList.Values[i + 1];
 
-                if (element2.wzone == null)
+                if (element2.Load == null)
                 {
 
                     for (int xn = i + 2; xn < dxList.Keys.Count; xn++)
                     {
 
                         var elementn = dxList.Values[xn];
-                        if (elementn.wzone != null)
+                        if (elementn.Load != null)
                         {
-                            double val = MathHelper.Interpolate(pos1, element1.wzone.Value, dxList.Keys[xn], elementn.wzone.Value, pos2);
-                            element2.wzone = val;
+                            double val = MathHelper.Interpolate(pos1, element1.Load.Value, dxList.Keys[xn], elementn.Load.Value, pos2);
+                            element2.Load = val;
                             break;
                         }
                     }
@@ -281,12 +282,12 @@ namespace Pelvilor.CalcController.Purlins
         {
             if (dxList.ContainsKey(pos))
             {
-                dxList[pos].wzone = value;
+                dxList[pos].Load = value;
                 return;
             }
 
             MemberLoadMerge merge = new MemberLoadMerge();
-            merge.wzone = value;
+            merge.Load = value;
             dxList.Add(pos, merge);
         }
 
@@ -301,8 +302,8 @@ namespace Pelvilor.CalcController.Purlins
             for (int i = 0; i < n; i++)
             {
                 var element = new MemberLoadMerge();
-                element.wzone = l;
-                element.step = true;
+                element.Length = l;
+                element.Start = true;
                 dxl.Add(wall_widht, element);
                 wall_widht += l;
             }

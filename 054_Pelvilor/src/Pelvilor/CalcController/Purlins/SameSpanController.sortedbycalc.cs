@@ -22,48 +22,6 @@ namespace Pelvilor.CalcController.Purlins {
             return numerator / denominator;
         }
 
-        /// <summary>
-        /// Holds an optional length and load pair. Both stay null until they are set, so a reader
-        /// must handle a missing value. Start can only be set from inside this assembly.
-        /// </summary>
-        public class MemberLoadMerge {
-            private double? length;
-
-            private double? load;
-
-            private bool start;
-
-            public MemberLoadMerge() {
-            }
-
-            public double? Length {
-                get {
-                    return length;
-                }
-                set {
-                    length = value;
-                }
-            }
-
-            public double? Load {
-                get {
-                    return load;
-                }
-                set {
-                    load = value;
-                }
-            }
-
-            public bool Start {
-                get {
-                    return start;
-                }
-                internal set {
-                    start = value;
-                }
-            }
-        }
-
         [global::System.Serializable]
         internal sealed partial class DelegateCache {
             public static global::System.Func<global::Pelvilor.CalcController.Checks.InputParams,
