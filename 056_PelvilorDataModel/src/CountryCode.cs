@@ -13,7 +13,8 @@ namespace Pelvilor.DataModel
         De,
         Br,
         Ar,
-        CEN
+        CEN,
+        MercosulBr
     };
 
 }

@@ -14,19 +14,19 @@ namespace Pelvilor.DataModel
         /// Turns a combination formula into its label, e.g. e610a gives "6.10a". Formulas not
         /// listed here give no text.
         /// </summary>
-        public static String GetDisplayName(this Purlins.CombinationFormula combinationFormula)
+        public static String GetDisplayName(this CombinationFormula combinationFormula)
         {
             switch (combinationFormula)
             {
-                case Purlins.CombinationFormula.e610:
+                case CombinationFormula.e610:
                     return "6.10";
-                case Purlins.CombinationFormula.e610a:
+                case CombinationFormula.e610a:
                     return "6.10a";
-                case Purlins.CombinationFormula.e610b:
+                case CombinationFormula.e610b:
                     return "6.10b";
-                case Purlins.CombinationFormula.e614b:
+                case CombinationFormula.e614b:
                     return "6.14b";
-                case Purlins.CombinationFormula.e611b:
+                case CombinationFormula.e611b:
                     return "6.11b";
                 default:
                     return "";
@@ -37,14 +37,14 @@ namespace Pelvilor.DataModel
         /// Lists the load cases that count as permanent. Any case not listed here, including every
         /// uplift case, is treated as variable.
         /// </summary>
-        public static Boolean IsPermanent(this Purlins.TypeOfLoadCase typeOfLoadCase)
+        public static Boolean IsPermanent(this TypeOfLoadCase typeOfLoadCase)
         {
-            if (typeOfLoadCase == Purlins.TypeOfLoadCase.SW
-                || typeOfLoadCase == Purlins.TypeOfLoadCase.DLr
-                || typeOfLoadCase == Purlins.TypeOfLoadCase.DLw
-                || typeOfLoadCase == Purlins.TypeOfLoadCase.AL
-                || typeOfLoadCase == Purlins.TypeOfLoadCase.PAL
-                || typeOfLoadCase == Purlins.TypeOfLoadCase.PDL)
+            if (typeOfLoadCase == TypeOfLoadCase.SW
+                || typeOfLoadCase == TypeOfLoadCase.DLr
+                || typeOfLoadCase == TypeOfLoadCase.DLw
+                || typeOfLoadCase == TypeOfLoadCase.AL
+                || typeOfLoadCase == TypeOfLoadCase.PAL
+                || typeOfLoadCase == TypeOfLoadCase.PDL)
                 return true;
             return false;
         }
@@ -53,11 +53,11 @@ namespace Pelvilor.DataModel
         /// Only these three wind-uplift cases count as uplift. Pressure cases such as WPr and PWP
         /// do not.
         /// </summary>
-        public static Boolean IsUplift(this Purlins.TypeOfLoadCase typeOfLoadCase)
+        public static Boolean IsUplift(this TypeOfLoadCase typeOfLoadCase)
         {
-            if (typeOfLoadCase == Purlins.TypeOfLoadCase.WUr
-                || typeOfLoadCase == Purlins.TypeOfLoadCase.WUw
-                || typeOfLoadCase == Purlins.TypeOfLoadCase.PWU)
+            if (typeOfLoadCase == TypeOfLoadCase.WUr
+                || typeOfLoadCase == TypeOfLoadCase.WUw
+                || typeOfLoadCase == TypeOfLoadCase.PWU)
                 return true;
             return false;
         }
@@ -67,61 +67,61 @@ namespace Pelvilor.DataModel
         /// all give "5", SN1 and SN2 give "7", and SAd1 and SAd2 give "8". They also do not follow
         /// the enum order, since ILh is "6" after the area cases' "5". Unlisted cases give "0".
         /// </summary>
-        public static String IndexOfLoadCase(this Purlins.TypeOfLoadCase typeOfLoadCase)
+        public static String IndexOfLoadCase(this TypeOfLoadCase typeOfLoadCase)
         {
             switch (typeOfLoadCase)
             {
-                case Purlins.TypeOfLoadCase.SW:
+                case TypeOfLoadCase.SW:
                     return "1";
-                case Purlins.TypeOfLoadCase.DLr:
+                case TypeOfLoadCase.DLr:
                     return "2";
-                case Purlins.TypeOfLoadCase.DLw:
+                case TypeOfLoadCase.DLw:
                     return "3";
-                case Purlins.TypeOfLoadCase.AL:
+                case TypeOfLoadCase.AL:
                     return "4";
-                case Purlins.TypeOfLoadCase.ILh:
+                case TypeOfLoadCase.ILh:
                     return "6";
-                case Purlins.TypeOfLoadCase.ILab:
+                case TypeOfLoadCase.ILab:
                     return "5";
-                case Purlins.TypeOfLoadCase.ILcd:
+                case TypeOfLoadCase.ILcd:
                     return "5";
-                case Purlins.TypeOfLoadCase.ILe:
+                case TypeOfLoadCase.ILe:
                     return "5";
-                case Purlins.TypeOfLoadCase.SN1:
+                case TypeOfLoadCase.SN1:
                     return "7";
-                case Purlins.TypeOfLoadCase.SN2:
+                case TypeOfLoadCase.SN2:
                     return "7";
-                case Purlins.TypeOfLoadCase.SAd1:
+                case TypeOfLoadCase.SAd1:
                     return "8";
-                case Purlins.TypeOfLoadCase.SAd2:
+                case TypeOfLoadCase.SAd2:
                     return "8";
-                case Purlins.TypeOfLoadCase.WPr:
+                case TypeOfLoadCase.WPr:
                     return "9";
-                case Purlins.TypeOfLoadCase.WPw:
+                case TypeOfLoadCase.WPw:
                     return "10";
-                case Purlins.TypeOfLoadCase.WUr:
+                case TypeOfLoadCase.WUr:
                     return "11";
-                case Purlins.TypeOfLoadCase.WUw:
+                case TypeOfLoadCase.WUw:
                     return "12";
-                case Purlins.TypeOfLoadCase.PDL:
+                case TypeOfLoadCase.PDL:
                     return "13";
-                case Purlins.TypeOfLoadCase.PAL:
+                case TypeOfLoadCase.PAL:
                     return "14";
-                case Purlins.TypeOfLoadCase.PIL:
+                case TypeOfLoadCase.PIL:
                     return "15";
-                case Purlins.TypeOfLoadCase.PILab:
+                case TypeOfLoadCase.PILab:
                     return "16";
-                case Purlins.TypeOfLoadCase.PILcd:
+                case TypeOfLoadCase.PILcd:
                     return "17";
-                case Purlins.TypeOfLoadCase.PILe:
+                case TypeOfLoadCase.PILe:
                     return "18";
-                case Purlins.TypeOfLoadCase.PSN:
+                case TypeOfLoadCase.PSN:
                     return "19";
-                case Purlins.TypeOfLoadCase.PWP:
+                case TypeOfLoadCase.PWP:
                     return "20";
-                case Purlins.TypeOfLoadCase.PWU:
+                case TypeOfLoadCase.PWU:
                     return "21";
-                case Purlins.TypeOfLoadCase.PLL:
+                case TypeOfLoadCase.PLL:
                     return "22";
                 default:
                     return "0";
@@ -133,115 +133,115 @@ namespace Pelvilor.DataModel
         /// matters for IL, IL2 and PIL without a loading area. A case not matched by any branch
         /// falls through to SW.
         /// </summary>
-        public static Purlins.TypeOfLoadCase GetTypeOfLoadCase(this Purlins.TypeOfUILoadCase typeOfLoadCase, Boolean sn1, CountryCode cc, 
-            MezzanineFloors.LoadingArea? loadingArea)
+        public static TypeOfLoadCase GetTypeOfLoadCase(this TypeOfUILoadCase typeOfLoadCase, Boolean sn1, CountryCode cc, 
+            MezzanineFloors.LoadingArea? loadingArea = null)
         {
             switch (typeOfLoadCase)
             {
-                case Purlins.TypeOfUILoadCase.SW:
-                    return Purlins.TypeOfLoadCase.SW;
-                case Purlins.TypeOfUILoadCase.DLr:
-                    return Purlins.TypeOfLoadCase.DLr;
-                case Purlins.TypeOfUILoadCase.DLw:
-                    return Purlins.TypeOfLoadCase.DLw;
-                case Purlins.TypeOfUILoadCase.AL:
-                    return Purlins.TypeOfLoadCase.AL;
-                case Purlins.TypeOfUILoadCase.IL:
+                case TypeOfUILoadCase.SW:
+                    return TypeOfLoadCase.SW;
+                case TypeOfUILoadCase.DLr:
+                    return TypeOfLoadCase.DLr;
+                case TypeOfUILoadCase.DLw:
+                    return TypeOfLoadCase.DLw;
+                case TypeOfUILoadCase.AL:
+                    return TypeOfLoadCase.AL;
+                case TypeOfUILoadCase.IL:
                     // Without a loading area, Brazil uses ILe and other countries use ILh. With an
                     // area, both branches map the same way.
                     if (cc == CountryCode.Br)
                     {
                         if (!loadingArea.HasValue)
-                            return Purlins.TypeOfLoadCase.ILe;
+                            return TypeOfLoadCase.ILe;
                         switch(loadingArea.Value)
                         {
                             case DataModel.MezzanineFloors.LoadingArea.LivingArea:
-                                return Purlins.TypeOfLoadCase.ILab;
+                                return TypeOfLoadCase.ILab;
                             case DataModel.MezzanineFloors.LoadingArea.ShoppingArea:
-                                return Purlins.TypeOfLoadCase.ILcd;
+                                return TypeOfLoadCase.ILcd;
                             case DataModel.MezzanineFloors.LoadingArea.StorageArea:
-                                return Purlins.TypeOfLoadCase.ILe;
+                                return TypeOfLoadCase.ILe;
                         }
                     }
                     else
                     {
                         if (!loadingArea.HasValue)
-                            return Purlins.TypeOfLoadCase.ILh;
+                            return TypeOfLoadCase.ILh;
                         switch (loadingArea.Value)
                         {
                             case DataModel.MezzanineFloors.LoadingArea.LivingArea:
-                                return Purlins.TypeOfLoadCase.ILab;
+                                return TypeOfLoadCase.ILab;
                             case DataModel.MezzanineFloors.LoadingArea.ShoppingArea:
-                                return Purlins.TypeOfLoadCase.ILcd;
+                                return TypeOfLoadCase.ILcd;
                             case DataModel.MezzanineFloors.LoadingArea.StorageArea:
-                                return Purlins.TypeOfLoadCase.ILe;
+                                return TypeOfLoadCase.ILe;
                         }
                     }
                     // Reached when the loading area has a value not listed in either switch.
-                    return Purlins.TypeOfLoadCase.ILh;
+                    return TypeOfLoadCase.ILh;
                 // The country choice is reversed from IL: Brazil gets ILh and every other country
                 // gets ILe.
-                case Purlins.TypeOfUILoadCase.IL2:
+                case TypeOfUILoadCase.IL2:
                     if (cc == CountryCode.Br)
-                        return Purlins.TypeOfLoadCase.ILh;
-                    return Purlins.TypeOfLoadCase.ILe;
-                case Purlins.TypeOfUILoadCase.SN:
+                        return TypeOfLoadCase.ILh;
+                    return TypeOfLoadCase.ILe;
+                case TypeOfUILoadCase.SN:
                     if (sn1)
-                        return Purlins.TypeOfLoadCase.SN1;
-                    return Purlins.TypeOfLoadCase.SN2;
-                case Purlins.TypeOfUILoadCase.SAd1:
-                    return Purlins.TypeOfLoadCase.SAd1;
-                case Purlins.TypeOfUILoadCase.SAd2:
-                    return Purlins.TypeOfLoadCase.SAd2;
-                case Purlins.TypeOfUILoadCase.WPr:
-                    return Purlins.TypeOfLoadCase.WPr;
-                case Purlins.TypeOfUILoadCase.WPw:
-                    return Purlins.TypeOfLoadCase.WPw;
-                case Purlins.TypeOfUILoadCase.WUr:
-                    return Purlins.TypeOfLoadCase.WUr;
-                case Purlins.TypeOfUILoadCase.WUw:
-                    return Purlins.TypeOfLoadCase.WUw;
-                case Purlins.TypeOfUILoadCase.PDL:
-                    return Purlins.TypeOfLoadCase.PDL;
-                case Purlins.TypeOfUILoadCase.PAL:
-                    return Purlins.TypeOfLoadCase.PAL;
-                case Purlins.TypeOfUILoadCase.PIL:
+                        return TypeOfLoadCase.SN1;
+                    return TypeOfLoadCase.SN2;
+                case TypeOfUILoadCase.SAd1:
+                    return TypeOfLoadCase.SAd1;
+                case TypeOfUILoadCase.SAd2:
+                    return TypeOfLoadCase.SAd2;
+                case TypeOfUILoadCase.WPr:
+                    return TypeOfLoadCase.WPr;
+                case TypeOfUILoadCase.WPw:
+                    return TypeOfLoadCase.WPw;
+                case TypeOfUILoadCase.WUr:
+                    return TypeOfLoadCase.WUr;
+                case TypeOfUILoadCase.WUw:
+                    return TypeOfLoadCase.WUw;
+                case TypeOfUILoadCase.PDL:
+                    return TypeOfLoadCase.PDL;
+                case TypeOfUILoadCase.PAL:
+                    return TypeOfLoadCase.PAL;
+                case TypeOfUILoadCase.PIL:
                     // When no area is given, only this step depends on the country. Once an area
                     // is given, the country is ignored.
                     if (!loadingArea.HasValue)
                     {
                         if (cc == CountryCode.Br)
-                            return Purlins.TypeOfLoadCase.PILe;
-                        return Purlins.TypeOfLoadCase.PIL;
+                            return TypeOfLoadCase.PILe;
+                        return TypeOfLoadCase.PIL;
                     }
                     switch (loadingArea.Value)
                     {
                         case DataModel.MezzanineFloors.LoadingArea.LivingArea:
-                            return Purlins.TypeOfLoadCase.PILab;
+                            return TypeOfLoadCase.PILab;
                         case DataModel.MezzanineFloors.LoadingArea.ShoppingArea:
-                            return Purlins.TypeOfLoadCase.PILcd;
+                            return TypeOfLoadCase.PILcd;
                         case DataModel.MezzanineFloors.LoadingArea.StorageArea:
-                            return Purlins.TypeOfLoadCase.PILe;
+                            return TypeOfLoadCase.PILe;
                     }
                     // An unlisted area value leaves the switch and ends at the SW fallback below.
                     break;
-                case Purlins.TypeOfUILoadCase.PSN:
-                    return Purlins.TypeOfLoadCase.PSN;
-                case Purlins.TypeOfUILoadCase.PWP:
-                    return Purlins.TypeOfLoadCase.PWP;
-                case Purlins.TypeOfUILoadCase.PWU:
-                    return Purlins.TypeOfLoadCase.PWU;
-                case Purlins.TypeOfUILoadCase.PLL:
-                    return Purlins.TypeOfLoadCase.PLL;
+                case TypeOfUILoadCase.PSN:
+                    return TypeOfLoadCase.PSN;
+                case TypeOfUILoadCase.PWP:
+                    return TypeOfLoadCase.PWP;
+                case TypeOfUILoadCase.PWU:
+                    return TypeOfLoadCase.PWU;
+                case TypeOfUILoadCase.PLL:
+                    return TypeOfLoadCase.PLL;
             }
-            return Purlins.TypeOfLoadCase.SW;
+            return TypeOfLoadCase.SW;
         }
 
         /// <summary>
         /// Builds a label such as "KZ3 (17) (A B)" from Index 3 and Id 17. A null load situation
         /// adds no text, but the separating space stays, so both null give "KZ3 (17) ( )".
         /// </summary>
-        public static String GetCombinationVMName(Purlins.Combination combination)
+        public static String GetCombinationVMName(Combination combination)
         {
             var _loadSituation = combination.LoadSituation?.ToString() + " " + combination.LoadSituationHorizontal?.ToString();
             return "KZ" + combination.Index.ToString() + " (" + combination.Id.ToString() + ") (" + _loadSituation + ")";

@@ -1,3 +1,5 @@
+using Pelvilor.DataModel.Purlins;
+
 namespace Pelvilor.DataModel.MezzanineFloors
 {
     /// <summary>

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 
-using Pelvilor.DataModel.Messages;
 using Pelvilor.DataModel.Profiles;
 
 using static Pelvilor.DataModel.Profiles.ProfileType;

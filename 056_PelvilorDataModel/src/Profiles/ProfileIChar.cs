@@ -1,4 +1,3 @@
-using Pelvilor.DataModel.Messages;
 
 using static Pelvilor.DataModel.Profiles.ProfileType;
 

@@ -1,4 +1,3 @@
-using Pelvilor.DataModel.Println;
 
 namespace Pelvilor.DataModel.Profiles
 {

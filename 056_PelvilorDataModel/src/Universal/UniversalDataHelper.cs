@@ -43,7 +43,7 @@ namespace Pelvilor.DataModel.Universal
                     result.Add(TypeOfLoadCase.PWU);
                 }
 
-                if (data.UniversalDataSystem == UniversalDataSystem.Rafter)
+                if (data.UniversalDataSystem == UniversalDataSystem.Roof)
                 {
                     var lc02 = pForce.TypeOfLoadCase02.GetTypeOfLoadCase(true, data.CountryCode);
                     if (!result.Contains(lc02)) result.Add(lc02);

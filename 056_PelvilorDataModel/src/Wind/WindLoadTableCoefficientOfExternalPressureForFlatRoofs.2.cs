@@ -17,7 +17,7 @@ namespace Pelvilor.DataModel.Wind
         /// <summary>
         /// Cpe1 picks the Cpe1 column, otherwise Cpe10; head is looked up with WLTColumn.GetVallue.
         /// </summary>
-        public double GetValue(TypeRegion type, double head, bool Cpe1)
+        public double GetValue(TypeRegion type, double head, bool Cpe1 = false)
         {
             WLTRegion region;
             if (Regions.TryGetValue(type, out region))
@@ -186,7 +186,7 @@ namespace Pelvilor.DataModel.Wind
             list = new List<double[]>();
         }
 
-        public void AddValues(double[][] values)
+        public void AddValues(params double[][] values)
         {
             for (int i = 0; i < values.Length; i++)
             {

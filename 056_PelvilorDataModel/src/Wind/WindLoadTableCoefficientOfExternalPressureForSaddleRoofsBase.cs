@@ -1,4 +1,3 @@
-using Pelvilor.DataModel.Wind.Interface;
 
 namespace Pelvilor.DataModel.Wind
 {
