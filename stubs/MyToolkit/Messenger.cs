@@ -29,7 +29,7 @@ namespace MyToolkit.Messaging
             }
         }
 
-        public T Send<T>(T message)
+        public void Send<T>(T message)
         {
             List<Action<T>> actions;
             lock (_registrations)
@@ -38,7 +38,6 @@ namespace MyToolkit.Messaging
             }
 
             actions.ForEach(a => a(message));
-            return message;
         }
     }
 }
