@@ -13,15 +13,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
 {
     public partial class WindLoadViewModel : ModuleViewModel<WindLoad>, IDialogWindowViewModel
     {
-        public WindCalcBase Calc;
-        public WindCalcBase CalcWall;
         public WindCalcFlatRoof WindCalcFlatRoof = new WindCalcFlatRoof();
-        public WindCalcRackRoof WindCalcRackRoof;
-        public WindCalcSaddleRoof WindCalcSaddleRoof;
-        public WindCalcCountertop WindCalcCountertop;
-        public WindCalcSaddleShed WindCalcSaddleShed;
-        public WindCalcArchedRoof WindCalcArchedRoof;
-        public bool CpnetShow { get; set; } = false;
 
         /// <summary>
         /// Brings the screen in line with the selected roof type. Field visibility is reset, the

@@ -43,7 +43,6 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
         /// a source, and reassigning one raises no change notification.
         /// </summary>
         public WindCalcBase CalcWall;
-        public WindCalcFlatRoof WindCalcFlatRoof;
         public WindCalcRackRoof WindCalcRackRoof;
         public WindCalcSaddleRoof WindCalcSaddleRoof;
         public WindCalcCountertop WindCalcCountertop;
