@@ -401,7 +401,6 @@ namespace Pelvilor.MezzanineFloors.ViewModels
         }
 
         enum ProfileOrientation { Left = 0, Right = 1 }
-        enum ProfileView { Back = 0, Normal = 1 }
 
         private void DrawProfileCross(Scene2D scene, double X, double Y, string ProfileName, ProfileOrientation Or, Brush color)
         {

@@ -78,11 +78,6 @@ namespace Pelvilor.MezzanineFloors.ViewModels
             Left,
             Right
         }
-        private enum ProfileOrientation
-        {
-            Left,
-            Right
-        }
 
         /// <summary>
         /// Builds the saved model from the editing state; bean lists and groups go out as new lists

@@ -22,10 +22,6 @@ namespace Pelvilor.MezzanineFloors.ViewModels
         protected const double BoltDiameter = 16.0 / 1000;
         protected const double StrutHolderDiameter = 100.0 / 1000;
         protected const double StrutHolderThickness = 20.0 / 1000;
-        /// <summary>
-        /// Dimension offset in drawing units, not metres.
-        /// </summary>
-        protected const double DimensionDistanceBottom2 = 35;
         protected const int FontSizeDetail = 10;
         protected const int FontSizeWhole = 12;
         private const double MinDistBetweenBeams = 300.0 / 1000;   // min 300 mm
@@ -36,28 +32,10 @@ namespace Pelvilor.MezzanineFloors.ViewModels
         private const double BoltToBeamEdgeDist = 35.0 / 1000;
 
         public const double DefaultSs = 50.0 / 1000; // 50 mm
-        protected SolidColorBrush MainColor;
         /// <summary>
         /// Used as a lookup key; the cross-section takes the closest profile that is equal or
         /// larger.
         /// </summary>
         private const string DefaultBeamProfileNameString = "232M23";
-        /// <summary>
-        /// Values indices in use: 0 height, 1 width, 3 web thickness, 4 u.
-        /// </summary>
-        private ProfileChars ProfileGirderBeam { get; }
-
-        public string ProfileBeamName { get; set; }
-        public double FloorBeamLength { get; set; }
-        public double FloorBeamCentres { get; set; }
-        public double Gap { get; set; }
-        public ConnectionType ConnectionType { get; set; }
-        public bool Notch { get; set; } // True when crop beam is on.
-        public string ProfileGirderBeamName { get; set; }
-        public StabilityRestriction BeamStabRest { get; set; }
-        public bool LoadForcesEnabled { get; set; }
-        public double BeamConnPlateThickness { get; set; }
-        public bool CanChangeLateralBucklingLength { get; set; }
-        public int NumberOfStruts { get; set; }
     }
 }

@@ -30,11 +30,7 @@ namespace Pelvilor.MezzanineFloors.ViewModels
 
         protected const double NutThickness = 0.013;
         protected const double NutOuterDiameter = 0.026;
-        protected const double WasherOuterDiameter = 0.030;
         protected const double WasherThickness = 0.003;
-        protected const double BoltDiameter = 0.016;
-        protected const double StrutHolderDiameter = 0.1;
-        protected const double StrutHolderThickness = 0.02;
 
         private Visibility resultsVisibility;
 
@@ -49,8 +45,6 @@ namespace Pelvilor.MezzanineFloors.ViewModels
         /// </summary>
         protected const double DimensionDistanceBottom2 = 35;
 
-        protected const int FontSizeDetail = 10;
-        protected const int FontSizeWhole = 12;
         private FloorStructureViewEnum floorStructureView;
 
         private double betweenBeamInit;
@@ -69,16 +63,10 @@ namespace Pelvilor.MezzanineFloors.ViewModels
         private const double MaxDistBetweenBeamsDoubGir = 3.0;
         private const double MaxDistBetweenBeamsSingGir = 2.0;
         private const double MinDistBetweenBeamsAndEdge = 0.15;
-        private const double MinDistBetweenBeams = 0.30;
         private const double MinDistBetweenOpositeBeams = 0.15;
         private const double DfltBeamAngleSectionThickness = 0.005;
         private const float StiffenerThickness = 1.0f;
         private const double NotchSpaceY = 0.005;
-        private const double BoltShiftWithNotchX = 0.002;
-        private const double BoltToCleatEdgeDist = 0.025;
-        private const double BoltToBeamEdgeDist = 0.035;
-        public const double DefaultSs = 0.05;
-        private const string DefaultBeamProfileNameString = "232M23";
         #endregion
  
         #region Local vars
