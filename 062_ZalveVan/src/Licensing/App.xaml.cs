@@ -196,12 +196,12 @@ namespace Licensing
 		protected override void RegisterTypes(IContainerRegistry containerRegistry)
 		{
 			containerRegistry.RegisterSingleton<MainWindow>();
-			containerRegistry.RegisterSingleton<IProjectController, ProjectController>();
-			containerRegistry.RegisterSingleton<IApplicationSettings, AppSettings>();
+			containerRegistry.RegisterSingleton<IProjectController, ZalveVan.Project.ProjectController>();
+			containerRegistry.RegisterSingleton<IApplicationSettings, ZalveVan.AppSettings.ApplicationSettings>();
 			containerRegistry.RegisterSingleton<ITabService, DefaultTabService>();
-			containerRegistry.RegisterSingleton<IDialogService, DialogService>();
+			containerRegistry.RegisterSingleton<IDialogService, ZalveVan.Services.DialogService>();
 
-			containerRegistry.RegisterSingleton<IApplicationSettings, AppSettings>();
+			containerRegistry.RegisterSingleton<IApplicationSettings, ZalveVan.AppSettings.ApplicationSettings>();
 
 			containerRegistry.RegisterSingleton<IProjectItemDispatcherTabService, ProjectItemDispatcher>();
 
