@@ -11,11 +11,6 @@ using Unity;
 
 namespace Pelvilor.SideRails.Services
 {
-    internal interface ISideRailsTabPageService : IProjectItemTabService
-    {
-        ITabPage New(Modules module, CountryCode countryCode);
-    }
-
     /// <summary>
     /// Opens side rail design tabs. The view is picked from the module: Member or Wall.
     /// </summary>
