@@ -52,9 +52,9 @@ namespace Licensing
 		private const int SharedMemorySize = 20480;
 
 		private static readonly IDisposable ideaDiagnostics =
-			InitDiagnostics.InitLogger(useNonBlockingLoggerDispatcher: false, debugLogMessages: true, string.Empty, useFastMessageQueue: false, DiagCons.LoggerCreationOptions.AppendToFile);
+			InitDiagnostics.InitLogger(useNonBlockingLoggerDispatcher: false, debugLogMessages: true, string.Empty, useFastMessageQueue: false, LoggerCreationOptions.AppendToFile);
 
-		private readonly IIdeaLogger Logger = DiagCon.LogFactory.CreateLogger("PfApp", creationOptions: DiagCons.LoggerCreationOptions.AppendToFile);
+		private readonly IIdeaLogger Logger = DiagCon.LogFactory.CreateLogger("PfApp", creationOptions: LoggerCreationOptions.AppendToFile);
 
 		public ShellApplication()
 		{

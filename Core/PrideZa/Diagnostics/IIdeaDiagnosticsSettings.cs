@@ -1,0 +1,9 @@
+namespace PrideZa.Diagnostics
+{
+    /// <summary>
+    /// The program's diagnostics settings (log levels, log and cache folders), which it implements.
+    /// </summary>
+    public interface IIdeaDiagnosticsSettings
+    {
+    }
+}

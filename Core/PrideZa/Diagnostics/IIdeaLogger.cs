@@ -1,0 +1,64 @@
+using System;
+
+namespace PrideZa.Diagnostics
+{
+    /// <summary>
+    /// A named logger. Messages are templates: each {Name} placeholder takes the next property value.
+    /// </summary>
+    public interface IIdeaLogger
+    {
+        string LoggerName { get; }
+
+        bool IsDebugEnabled();
+
+        void LogTrace(string message, params object[] propertyValues);
+
+        void LogDebug(string message, params object[] propertyValues);
+
+        void LogInformation(string message, params object[] propertyValues);
+
+        void LogInformation(string message, Action<IIdeaAttachmentAppender> appendAttachments);
+
+        void LogInfo(string message, params object[] propertyValues);
+
+        /// <summary>
+        /// An Exception given as the last value, with no placeholder left for it, is logged as the exception.
+        /// </summary>
+        void LogWarning(string message, params object[] propertyValues);
+
+        void LogFailWarning(string message, Exception exception);
+
+        void LogError(string message, Exception exception = null, params object[] propertyValues);
+
+        void LogCritical(string message, Exception exception = null, params object[] propertyValues);
+
+        void Debug(string message, Exception exception = null);
+
+        void DebugFormat(string format, params object[] args);
+
+        void Info(string message, LoggerCreationOptions options = LoggerCreationOptions.None);
+
+        void InfoFormat(string format, params object[] args);
+
+        void Warning(string message, Exception exception = null);
+
+        void Error(string message, Exception exception = null);
+
+        void ErrorException(string message, Exception exception, LoggerCreationOptions options = LoggerCreationOptions.None);
+
+        /// <summary>
+        /// Adds a property to every message written until the returned scope is disposed.
+        /// </summary>
+        IDisposable PushProperty(string name, object value);
+
+        /// <summary>
+        /// Names the operation that the messages written until the returned scope is disposed belong to.
+        /// </summary>
+        IDisposable PushOperation(string operationName);
+
+        /// <summary>
+        /// Logs that a modal dialog is shown, and when the returned scope is disposed, that it is closed.
+        /// </summary>
+        IDisposable LogModalDialogScreenViewInformation(string screenName);
+    }
+}
