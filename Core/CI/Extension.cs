@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 
 namespace CI
 {
@@ -8,19 +9,51 @@ namespace CI
   public static class Extension
   {
     /// <summary>
-    /// True when value is no farther from zero than precision.
+    /// True when value is no farther from zero than precision (1e-10 when not given).
     /// </summary>
-    public static bool IsZero(this double value, double precision)
+    public static bool IsZero(this double value, double precision = 1e-10)
     {
       return Math.Abs(value) <= precision;
     }
 
     /// <summary>
-    /// True when the two values differ by no more than precision.
+    /// True when value is no farther from zero than precision.
     /// </summary>
-    public static bool IsEqual(this double value, double other, double precision)
+    public static bool IsZero(this float value, float precision)
+    {
+      return Math.Abs(value) <= precision;
+    }
+
+    /// <summary>
+    /// True when the two values differ by no more than precision (1e-10 when not given).
+    /// </summary>
+    public static bool IsEqual(this double value, double other, double precision = 1e-10)
     {
       return Math.Abs(value - other) <= precision;
+    }
+
+    /// <summary>
+    /// True when the two values differ by no more than precision.
+    /// </summary>
+    public static bool IsEqual(this float value, float other, float precision)
+    {
+      return Math.Abs(value - other) <= precision;
+    }
+
+    /// <summary>
+    /// True when value is below other by more than precision.
+    /// </summary>
+    public static bool IsLesser(this double value, double other, double precision)
+    {
+      return value < other - precision;
+    }
+
+    /// <summary>
+    /// True when value is above other by more than precision.
+    /// </summary>
+    public static bool IsGreater(this double value, double other, double precision)
+    {
+      return value > other + precision;
     }
 
     /// <summary>
@@ -37,6 +70,74 @@ namespace CI
     public static bool IsGreaterOrEqual(this double value, double other, double precision)
     {
       return value >= other - precision;
+    }
+
+    /// <summary>
+    /// Adds the items to the collection.
+    /// </summary>
+    public static void AddRange<T>(this ICollection<T> collection, IEnumerable<T> items)
+    {
+      foreach (T item in items)
+      {
+        collection.Add(item);
+      }
+    }
+
+    /// <summary>
+    /// Runs the action on each item.
+    /// </summary>
+    public static void ForEach<T>(this IEnumerable<T> items, Action<T> action)
+    {
+      foreach (T item in items)
+      {
+        action(item);
+      }
+    }
+
+    /// <summary>
+    /// The items less the repeats: of the items that equal says are equal, the first is kept.
+    /// </summary>
+    public static IEnumerable<T> Distinct<T>(this IEnumerable<T> items, Func<T, T, bool> equal)
+    {
+      List<T> kept = new List<T>();
+      foreach (T item in items)
+      {
+        if (!kept.Exists(k => equal(k, item)))
+        {
+          kept.Add(item);
+        }
+      }
+
+      return kept;
+    }
+
+    /// <summary>
+    /// The first items with the smallest and with the largest value of the selector; both are the
+    /// default when there are no items.
+    /// </summary>
+    public static void MinMaxByOrDefault<T>(this IEnumerable<T> items, Func<T, double> selector, out T min, out T max)
+    {
+      min = default(T);
+      max = default(T);
+      double minValue = double.PositiveInfinity, maxValue = double.NegativeInfinity;
+      bool first = true;
+      foreach (T item in items)
+      {
+        double value = selector(item);
+        if (first || value < minValue)
+        {
+          min = item;
+          minValue = value;
+        }
+
+        if (first || value > maxValue)
+        {
+          max = item;
+          maxValue = value;
+        }
+
+        first = false;
+      }
     }
   }
 }

@@ -23,7 +23,7 @@ using System.Windows.Media;
 using Pelvilor.MezzanineFloors.LoadForces;
 using System.Windows.Controls;
 using CI.Common.Services;
-using CI.Extension;
+using static CI.Extension;
 using PrideZa.Com;
 using Pelvilor.Common.Drawing;
 using Pelvilor.Graphs;

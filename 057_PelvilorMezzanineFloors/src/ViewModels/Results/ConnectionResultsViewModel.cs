@@ -5,7 +5,7 @@ using MyToolkit.Messaging;
 using System.Collections.Generic;
 using System.Collections;
 using System.Linq;
-using CI.Extension;
+using static CI.Extension;
 using System.Windows.Data;
 using System;
 using System.Globalization;

@@ -118,27 +118,27 @@ namespace Pelvilor.CalcController.Universal
             SectionForces3D nRealMax;
             SectionForces3D nRealMin;
             // The FEM path envelopes real axial force and the full set of shear and moment
-            // components. Each pair of outs holds the result with the largest and smallest value
+            // components. Each pair of outs holds the result with the smallest and largest value
             // of that component.
-            loadCaseCombiResults.Results.MinMaxByOrDefault(result => result.CriticalValues[CriticalValueType.Force].AxialForce, out nRealMax, out nRealMin);
+            loadCaseCombiResults.Results.MinMaxByOrDefault(result => result.CriticalValues[CriticalValueType.Force].AxialForce, out nRealMin, out nRealMax);
             SectionForces3D nMax;
             SectionForces3D nMin;
-            loadCaseCombiResults.Results.MinMaxByOrDefault(result => result.CriticalForces[CriticalForcesType.Force].AxialForce, out nMax, out nMin);
+            loadCaseCombiResults.Results.MinMaxByOrDefault(result => result.CriticalForces[CriticalForcesType.Force].AxialForce, out nMin, out nMax);
             SectionForces3D nyMax;
             SectionForces3D nyMin;
-            loadCaseCombiResults.Results.MinMaxByOrDefault(result => result.CriticalForces[CriticalForcesType.Force].ShearForce.Y, out nyMax, out nyMin);
+            loadCaseCombiResults.Results.MinMaxByOrDefault(result => result.CriticalForces[CriticalForcesType.Force].ShearForce.Y, out nyMin, out nyMax);
             SectionForces3D mxMax;
             SectionForces3D mxMin;
-            loadCaseCombiResults.Results.MinMaxByOrDefault(result => result.CriticalForces[CriticalForcesType.Force].BendingMoment.X, out mxMax, out mxMin);
+            loadCaseCombiResults.Results.MinMaxByOrDefault(result => result.CriticalForces[CriticalForcesType.Force].BendingMoment.X, out mxMin, out mxMax);
             SectionForces3D nzMax;
             SectionForces3D nzMin;
-            loadCaseCombiResults.Results.MinMaxByOrDefault(result => result.CriticalForces[CriticalForcesType.Force].ShearForce.Z, out nzMax, out nzMin);
+            loadCaseCombiResults.Results.MinMaxByOrDefault(result => result.CriticalForces[CriticalForcesType.Force].ShearForce.Z, out nzMin, out nzMax);
             SectionForces3D myMax;
             SectionForces3D myMin;
-            loadCaseCombiResults.Results.MinMaxByOrDefault(result => result.CriticalForces[CriticalForcesType.Force].BendingMoment.Y, out myMax, out myMin);
+            loadCaseCombiResults.Results.MinMaxByOrDefault(result => result.CriticalForces[CriticalForcesType.Force].BendingMoment.Y, out myMin, out myMax);
             SectionForces3D mzMax;
             SectionForces3D mzMin;
-            loadCaseCombiResults.Results.MinMaxByOrDefault(result => result.CriticalForces[CriticalForcesType.Force].BendingMoment.Z, out mzMax, out mzMin);
+            loadCaseCombiResults.Results.MinMaxByOrDefault(result => result.CriticalForces[CriticalForcesType.Force].BendingMoment.Z, out mzMin, out mzMax);
             combination.NRealMax = nRealMax;
             combination.NRealMin = nRealMin;
             combination.NMax = nMax;
@@ -164,13 +164,13 @@ namespace Pelvilor.CalcController.Universal
             SectionForces3D combinationFilterMin;
             // The beam formula path envelopes only N, Mx and My, so the shear, torsion and Mz
             // extremes stay at their defaults.
-            loadCaseCombiResults.Results.MinMaxByOrDefault(result => result.CriticalForces[CriticalForcesType.Force].AxialForce, out combinationFilterMax, out combinationFilterMin);
+            loadCaseCombiResults.Results.MinMaxByOrDefault(result => result.CriticalForces[CriticalForcesType.Force].AxialForce, out combinationFilterMin, out combinationFilterMax);
             SectionForces3D combinationRealMax;
             SectionForces3D combinationRealMin;
-            loadCaseCombiResults.Results.MinMaxByOrDefault(result => result.CriticalForces[CriticalForcesType.Force].BendingMoment.X, out combinationRealMax, out combinationRealMin);
+            loadCaseCombiResults.Results.MinMaxByOrDefault(result => result.CriticalForces[CriticalForcesType.Force].BendingMoment.X, out combinationRealMin, out combinationRealMax);
             SectionForces3D combinationEnergyMax;
             SectionForces3D combinationEnergyMin;
-            loadCaseCombiResults.Results.MinMaxByOrDefault(result => result.CriticalForces[CriticalForcesType.Force].BendingMoment.Y, out combinationEnergyMax, out combinationEnergyMin);
+            loadCaseCombiResults.Results.MinMaxByOrDefault(result => result.CriticalForces[CriticalForcesType.Force].BendingMoment.Y, out combinationEnergyMin, out combinationEnergyMax);
 
             combination.NMax = combinationFilterMax;
             combination.NMin = combinationFilterMin;
