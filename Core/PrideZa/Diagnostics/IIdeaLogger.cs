@@ -1,4 +1,7 @@
 using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using PrideZa.Diagnostics.UserEvents;
 
 namespace PrideZa.Diagnostics
 {
@@ -45,6 +48,20 @@ namespace PrideZa.Diagnostics
         void Error(string message, Exception exception = null);
 
         void ErrorException(string message, Exception exception, LoggerCreationOptions options = LoggerCreationOptions.None);
+
+        /// <summary>
+        /// Logs a usage event, with its numbered details.
+        /// </summary>
+        void LogEventInformation(IIdeaUserEvent userEvent, Action<IIdeaAttachmentAppender> appendAttachments = null, IDictionary<int, string> dInformation = null);
+
+        /// <summary>
+        /// Runs the job and logs how long it took under the transaction's name.
+        /// </summary>
+        void WithPerformanceTransaction(string transactionName, Action<IPerformanceTransaction> job);
+
+        Task WithPerformanceTransaction(string transactionName, Func<IPerformanceTransaction, Task> job);
+
+        Task WithPerformanceTransactionAsync(string transactionName, Func<IPerformanceTransaction, Task> job);
 
         /// <summary>
         /// Adds a property to every message written until the returned scope is disposed.

@@ -1,4 +1,9 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Diagnostics;
+using System.Threading.Tasks;
+using PrideZa.Diagnostics.UserEvents;
 using System.Globalization;
 using System.Text.RegularExpressions;
 
@@ -96,6 +101,41 @@ namespace PrideZa.Diagnostics
 
         public void ErrorException(string message, Exception exception, LoggerCreationOptions options = LoggerCreationOptions.None) => Write(LogLevel.Error, message, exception, null, options);
 
+        public void LogEventInformation(IIdeaUserEvent userEvent, Action<IIdeaAttachmentAppender> appendAttachments = null, IDictionary<int, string> dInformation = null)
+        {
+            string details = dInformation == null ? string.Empty : string.Join(", ", dInformation.Select(d => d.Key + "=" + d.Value));
+            Write(LogLevel.Information, "User event {Category}/{Action} {Name} {Label} {Value} {Details}", null, new object[] { userEvent.EventCategory, userEvent.EventAction, userEvent.EventName, userEvent.EventLabel, userEvent.EventValue, details });
+            appendAttachments?.Invoke(new AttachmentAppender());
+        }
+
+        public void WithPerformanceTransaction(string transactionName, Action<IPerformanceTransaction> job)
+        {
+            Stopwatch watch = Stopwatch.StartNew();
+            try
+            {
+                job(new PerformanceTransaction());
+            }
+            finally
+            {
+                Write(LogLevel.Debug, "Transaction {Name} took {Milliseconds} ms", null, new object[] { transactionName, watch.ElapsedMilliseconds });
+            }
+        }
+
+        public async Task WithPerformanceTransaction(string transactionName, Func<IPerformanceTransaction, Task> job)
+        {
+            Stopwatch watch = Stopwatch.StartNew();
+            try
+            {
+                await job(new PerformanceTransaction());
+            }
+            finally
+            {
+                Write(LogLevel.Debug, "Transaction {Name} took {Milliseconds} ms", null, new object[] { transactionName, watch.ElapsedMilliseconds });
+            }
+        }
+
+        public Task WithPerformanceTransactionAsync(string transactionName, Func<IPerformanceTransaction, Task> job) => WithPerformanceTransaction(transactionName, job);
+
         public IDisposable PushProperty(string name, object value) => LogScope.Push(name, value);
 
         public IDisposable PushOperation(string operationName) => LogScope.Push("Operation", operationName);
@@ -163,6 +203,10 @@ namespace PrideZa.Diagnostics
         }
 
         private sealed class AttachmentAppender : IIdeaAttachmentAppender
+        {
+        }
+
+        private sealed class PerformanceTransaction : IPerformanceTransaction
         {
         }
 
