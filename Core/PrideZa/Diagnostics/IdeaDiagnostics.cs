@@ -16,17 +16,13 @@ namespace PrideZa.Diagnostics
         private static readonly object sync = new object();
         private static readonly ConcurrentDictionary<string, IdeaLogger> loggers = new ConcurrentDictionary<string, IdeaLogger>();
         private static readonly Dictionary<string, StreamWriter> writers = new Dictionary<string, StreamWriter>(StringComparer.OrdinalIgnoreCase);
-        private static readonly Dictionary<string, string> globalTags = new Dictionary<string, string>();
 
         private static bool initialized;
         private static LogLevel minimumLevel = LogLevel.Debug;
         private static bool appendToFile;
         private static string logDirectory;
 
-        /// <summary>
-        /// The folder the log files are written to.
-        /// </summary>
-        public static string LogDirectory => logDirectory ?? DefaultLogDirectory();
+        private static string LogDirectory => logDirectory ?? DefaultLogDirectory();
 
         /// <summary>
         /// The run's log file, named after the program.
@@ -60,16 +56,10 @@ namespace PrideZa.Diagnostics
         }
 
         /// <summary>
-        /// Sets a tag that describes the whole run (user, licence); it is written to the log and kept
-        /// for every message after it.
+        /// Records a tag that describes the whole run (user, licence) in the log.
         /// </summary>
         public static void SetGlobalScopeTag(string name, string value)
         {
-            lock (sync)
-            {
-                globalTags[name] = value;
-            }
-
             GetLogger(typeof(IdeaDiagnostics)).LogInformation("Global scope tag {Name} = {Value}", name, value);
         }
 
@@ -110,7 +100,7 @@ namespace PrideZa.Diagnostics
                 }
 
                 string path = (options & LoggerCreationOptions.CustomFile) != 0
-                    ? Path.Combine(LogDirectory, logger.LoggerName + ".log")
+                    ? Path.Combine(LogDirectory, string.Join("_", logger.LoggerName.Split(Path.GetInvalidFileNameChars())) + ".log")
                     : LogFilePath;
                 if (!writers.TryGetValue(path, out StreamWriter writer))
                 {
