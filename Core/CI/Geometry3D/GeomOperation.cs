@@ -1,0 +1,70 @@
+using System;
+
+namespace CI.Geometry3D
+{
+  /// <summary>
+  /// Measures on 3D geometry.
+  /// </summary>
+  public static class GeomOperation
+  {
+    /// <summary>
+    /// Distance between the two points.
+    /// </summary>
+    public static double GetLength(IPoint3D start, IPoint3D end)
+    {
+      double dx = end.X - start.X;
+      double dy = end.Y - start.Y;
+      double dz = end.Z - start.Z;
+      return Math.Sqrt(dx * dx + dy * dy + dz * dz);
+    }
+
+    /// <summary>
+    /// Length of a straight segment.
+    /// </summary>
+    public static double GetLength(ISegment3D segment)
+    {
+      return GetLength(segment.StartPoint, segment.EndPoint);
+    }
+
+    /// <summary>
+    /// Sum of the lengths of the polyline's segments.
+    /// </summary>
+    public static double GetLength(IPolyLine3D polyline)
+    {
+      double length = 0.0;
+      foreach (ISegment3D segment in polyline.Segments)
+      {
+        length += GetLength(segment);
+      }
+      return length;
+    }
+
+    /// <summary>
+    /// The point at a relative position along the polyline: 0 is its start, 1 its end, and 0.5 the
+    /// point at half its length. Positions outside 0..1 are taken to the nearer end.
+    /// </summary>
+    public static IPoint3D GetPointOnPolyLine(IPolyLine3D polyline, double relativePosition)
+    {
+      if (polyline.Segments.Count == 0)
+      {
+        throw new ArgumentException("The polyline has no segment.", nameof(polyline));
+      }
+
+      double rest = Math.Max(0.0, Math.Min(1.0, relativePosition)) * GetLength(polyline);
+      ISegment3D last = polyline.Segments[polyline.Segments.Count - 1];
+      foreach (ISegment3D segment in polyline.Segments)
+      {
+        double length = GetLength(segment);
+        if (rest <= length || segment == last)
+        {
+          double t = length > 0.0 ? Math.Min(1.0, rest / length) : 0.0;
+          IPoint3D a = segment.StartPoint;
+          IPoint3D b = segment.EndPoint;
+          return new Point3D(a.X + (b.X - a.X) * t, a.Y + (b.Y - a.Y) * t, a.Z + (b.Z - a.Z) * t);
+        }
+        rest -= length;
+      }
+      return null;
+    }
+  }
+}

@@ -1,0 +1,9 @@
+namespace CI.Geometry3D
+{
+  /// <summary>
+  /// A straight segment.
+  /// </summary>
+  public interface ILineSegment3D : ISegment3D
+  {
+  }
+}

@@ -1,0 +1,17 @@
+using System.Collections.Generic;
+using CI.DataModel;
+
+namespace CI.Geometry3D
+{
+  /// <summary>
+  /// A line made of segments that follow each other, each one starting where the one before ends.
+  /// </summary>
+  public interface IPolyLine3D : IModelItem
+  {
+    IList<ISegment3D> Segments { get; }
+
+    void Add(ISegment3D segment);
+
+    double GetLength();
+  }
+}

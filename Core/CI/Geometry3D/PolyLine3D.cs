@@ -1,0 +1,20 @@
+using System.Collections.Generic;
+using CI.DataModel;
+
+namespace CI.Geometry3D
+{
+  public class PolyLine3D : ModelItem, IPolyLine3D
+  {
+    public IList<ISegment3D> Segments { get; } = new List<ISegment3D>();
+
+    public void Add(ISegment3D segment)
+    {
+      Segments.Add(segment);
+    }
+
+    public double GetLength()
+    {
+      return GeomOperation.GetLength(this);
+    }
+  }
+}

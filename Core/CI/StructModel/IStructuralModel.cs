@@ -1,0 +1,29 @@
+using CI.DataModel;
+using CI.Geometry3D;
+using CI.StructModel.Libraries.Material;
+using CI.StructModel.Loading;
+using CI.StructModel.Structure;
+
+namespace CI.StructModel
+{
+  /// <summary>
+  /// A structural model: its containers of items and the factories that create them.
+  /// </summary>
+  public interface IStructuralModel
+  {
+    IContainerStorage ContainerStorage { get; }
+
+    IGeomItemFactory3D GeomItemFactory { get; }
+
+    IStructureItemFactory StructureItemFactory { get; }
+
+    ILoadingItemFactory LoadingFactory { get; }
+
+    IMaterialFactory MaterialFactory { get; }
+
+    /// <summary>
+    /// Writes the model to its JSON file.
+    /// </summary>
+    void WriteJson();
+  }
+}

@@ -1,0 +1,6 @@
+namespace CI.StructModel.Libraries.CrossSection
+{
+  public enum FabricationType
+  {
+  }
+}

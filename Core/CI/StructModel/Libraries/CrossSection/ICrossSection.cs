@@ -1,0 +1,14 @@
+using CI.DataModel;
+
+namespace CI.StructModel.Libraries.CrossSection
+{
+  /// <summary>
+  /// A cross-section: its characteristics and the components it is made of.
+  /// </summary>
+  public interface ICrossSection : IModelItem
+  {
+    ICssCharacteristics CssCharact { get; set; }
+
+    ICssComponents Components { get; }
+  }
+}

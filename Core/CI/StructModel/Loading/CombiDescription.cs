@@ -1,0 +1,25 @@
+using System.Collections.Generic;
+
+namespace CI.StructModel.Loading
+{
+  /// <summary>
+  /// A combination of load cases: one coefficient for each load case in its rule.
+  /// </summary>
+  public class CombiDescription
+  {
+    public CombiDescription()
+    {
+    }
+
+    public CombiDescription(int id)
+    {
+      Id = id;
+    }
+
+    public int Id { get; set; }
+
+    public string Description { get; set; }
+
+    public List<CombiCoefficient> CombiRule { get; } = new List<CombiCoefficient>();
+  }
+}

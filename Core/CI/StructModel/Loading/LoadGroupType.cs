@@ -1,0 +1,9 @@
+namespace CI.StructModel.Loading
+{
+  public enum LoadGroupType
+  {
+    Permanent,
+    Variable,
+    Accidental
+  }
+}

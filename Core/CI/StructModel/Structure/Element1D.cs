@@ -1,0 +1,15 @@
+using CI.DataModel;
+using CI.Geometry3D;
+using CI.StructModel.Libraries.CrossSection;
+
+namespace CI.StructModel.Structure
+{
+  public class Element1D : ModelItem, IElement1D
+  {
+    public ISegment3D LineSegment { get; set; }
+
+    public ICrossSection CrossSectionBegin { get; set; }
+
+    public ICrossSection CrossSectionEnd { get; set; }
+  }
+}

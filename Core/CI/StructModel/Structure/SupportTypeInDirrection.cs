@@ -1,0 +1,16 @@
+namespace CI.StructModel.Structure
+{
+  /// <summary>
+  /// How a support holds one displacement or rotation.
+  /// </summary>
+  public enum SupportTypeInDirrection
+  {
+    Free,
+    Rigid,
+    Flexible,
+    Supported = Rigid,
+    Yes = Rigid,
+    No = Free,
+    Nothing = Free
+  }
+}
