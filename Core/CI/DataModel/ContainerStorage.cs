@@ -47,6 +47,11 @@ namespace CI.DataModel
       return item;
     }
 
+    public void Clear()
+    {
+      containers.Clear();
+    }
+
     private Container<T> GetOrAdd<T>()
     {
       if (!containers.TryGetValue(typeof(T), out object value))

@@ -1,3 +1,4 @@
+using System;
 using CI.DataModel;
 using CI.Geometry3D;
 using CI.StructModel.Libraries.Material;
@@ -9,7 +10,7 @@ namespace CI.StructModel
   /// <summary>
   /// A structural model: its containers of items and the factories that create them.
   /// </summary>
-  public interface IStructuralModel
+  public interface IStructuralModel : IAnalysisModelManagerProvider, IDisposable
   {
     IContainerStorage ContainerStorage { get; }
 
@@ -20,6 +21,13 @@ namespace CI.StructModel
     ILoadingItemFactory LoadingFactory { get; }
 
     IMaterialFactory MaterialFactory { get; }
+
+    AnalysisModelSetupData AnalysisModelSetupData { get; }
+
+    /// <summary>
+    /// Keeps the changes made in the model's transactions.
+    /// </summary>
+    void Commit();
 
     /// <summary>
     /// Writes the model to its JSON file.

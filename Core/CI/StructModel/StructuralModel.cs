@@ -40,6 +40,28 @@ namespace CI.StructModel
 
     public IMaterialFactory MaterialFactory { get; }
 
+    public AnalysisModelSetupData AnalysisModelSetupData { get; } = new AnalysisModelSetupData();
+
+    public AnalysisModelManagerData AnalysisModelManagerData { get; } = new AnalysisModelManagerData();
+
+    /// <summary>
+    /// The model is held in memory, so its changes are kept as they are made; with a JSON file
+    /// set, the model is written to it.
+    /// </summary>
+    public void Commit()
+    {
+      WriteJson();
+    }
+
+    /// <summary>
+    /// Empties the model's containers and forgets its analyses.
+    /// </summary>
+    public void Dispose()
+    {
+      storage.Clear();
+      AnalysisModelManagerData.RemoveAllDescriptors();
+    }
+
     public void WriteJson()
     {
       if (string.IsNullOrEmpty(JsonFileName))

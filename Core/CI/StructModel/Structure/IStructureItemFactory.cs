@@ -12,5 +12,7 @@ namespace CI.StructModel.Structure
     IPointSupportNode CreatePointSupportNode();
 
     IHingeElement1D CreateHingeElement1D();
+
+    IAnalysisModelDescriptor CreateAnalysisModelDescriptor();
   }
 }

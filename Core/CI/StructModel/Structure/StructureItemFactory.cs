@@ -34,5 +34,10 @@ namespace CI.StructModel.Structure
     {
       return storage.Add<IHingeElement1D>(new HingeElement1D());
     }
+
+    public IAnalysisModelDescriptor CreateAnalysisModelDescriptor()
+    {
+      return storage.Add<IAnalysisModelDescriptor>(new AnalysisModelDescriptor());
+    }
   }
 }

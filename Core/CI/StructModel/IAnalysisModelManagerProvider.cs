@@ -1,0 +1,10 @@
+namespace CI.StructModel
+{
+  /// <summary>
+  /// Gives the analyses recorded for a model.
+  /// </summary>
+  public interface IAnalysisModelManagerProvider
+  {
+    AnalysisModelManagerData AnalysisModelManagerData { get; }
+  }
+}
