@@ -11,6 +11,7 @@ namespace CI.DataModel
   {
     private readonly Dictionary<int, T> elements = new Dictionary<int, T>();
     private readonly List<T> order = new List<T>();
+    private int maxId;
 
     public int Count => order.Count;
 
@@ -30,6 +31,10 @@ namespace CI.DataModel
         id = NextId();
       }
 
+      if (id > maxId)
+      {
+        maxId = id;
+      }
       if (elements.TryGetValue(id, out T old))
       {
         order[order.IndexOf(old)] = item;
@@ -58,15 +63,7 @@ namespace CI.DataModel
 
     private int NextId()
     {
-      int max = 0;
-      foreach (int key in elements.Keys)
-      {
-        if (key > max)
-        {
-          max = key;
-        }
-      }
-      return max + 1;
+      return maxId + 1;
     }
   }
 }
