@@ -29,6 +29,11 @@ namespace CI.StructModel.Loading
     IDictionary<string, ILoadGroup> GetLoadGroups();
 
     /// <summary>
+    /// The model's load groups by name, read again from its container.
+    /// </summary>
+    IDictionary<string, ILoadGroup> RefreshLoadGroupsCache();
+
+    /// <summary>
     /// The model's load groups by name, after creating the default groups LG1 to LG4 when the model
     /// has none.
     /// </summary>

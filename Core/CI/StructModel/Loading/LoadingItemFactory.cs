@@ -49,6 +49,11 @@ namespace CI.StructModel.Loading
       return groups;
     }
 
+    public IDictionary<string, ILoadGroup> RefreshLoadGroupsCache()
+    {
+      return GetLoadGroups();
+    }
+
     public IDictionary<string, ILoadGroup> InitializeLoadGroup()
     {
       if (storage.GetContainer<ILoadGroup>().Count == 0)

@@ -9,5 +9,11 @@ namespace CI.StructModel.Libraries.Material
     /// A new steel with the given Id, or the next free one for 0.
     /// </summary>
     IMaterial CreateMatSteel(int id);
+
+    /// <summary>
+    /// A new steel with the next free Id, the given yield strength and elastic modulus, Poisson's
+    /// ratio 0.3 and the shear modulus that follows from them.
+    /// </summary>
+    IMatSteel CreateMatSteel(double fy, double E);
   }
 }
