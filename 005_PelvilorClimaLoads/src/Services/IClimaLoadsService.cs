@@ -2,7 +2,6 @@ using Prism.Events;
 using Pelvilor.ClimaLoads.Services.UIBindingControl;
 using Pelvilor.ClimaLoads.Views.Snow;
 using Pelvilor.Common;
-using Pelvilor.Common.Resources;
 using Pelvilor.Common.Settings;
 using Pelvilor.DataModel;
 using Pelvilor.DataModel.Common;

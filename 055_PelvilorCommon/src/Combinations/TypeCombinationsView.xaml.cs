@@ -3,7 +3,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
-using Pelvilor.Common.Enums;
 using Pelvilor.DataModel;
 using Pelvilor.DataModel.Purlins;
 using Pelvilor.Resources.Properties;

@@ -9,7 +9,6 @@ using Pelvilor.DataModel;
 using Pelvilor.CalcController;
 using Pelvilor.CalcController.Checks;
 using Pelvilor.Common.Report;
-using Pelvilor.Common.Logging;
 using Pelvilor.Common.Html;
 using Pelvilor.CalcController.GeometryControllers.SideRails;
 using Pelvilor.Common.Helpers;

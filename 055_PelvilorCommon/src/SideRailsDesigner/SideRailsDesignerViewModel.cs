@@ -1,6 +1,5 @@
 using Prism.Mvvm;
 using Pelvilor.Common.SideRailsDesigner.CladdingWarnings;
-using Pelvilor.Common.Units;
 using Pelvilor.Common.Validation;
 using Pelvilor.DataModel;
 using Pelvilor.Resources.Properties;

@@ -5,7 +5,6 @@ using MyToolkit.Model;
 using Pelvilor.DataModel;
 using Pelvilor.DataModel.Universal;
 using Pelvilor.Resources;
-using Pelvilor.Common.Controls;
 using Pelvilor.Common.Universal;
 using Pelvilor.Resources.Properties;
 

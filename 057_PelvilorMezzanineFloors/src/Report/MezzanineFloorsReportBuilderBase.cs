@@ -20,7 +20,6 @@ using Pelvilor.DataModel.MezzanineFloors;
 using Pelvilor.DataModel.Profiles;
 using Pelvilor.MezzanineFloors.ViewModels.Results;
 using Pelvilor.MezzanineFloors.Views.Results;
-using Pelvilor.Resources.Localization;
 
 namespace Pelvilor.MezzanineFloors.Report
 {

@@ -1,5 +1,4 @@
 using Pelvilor.Common;
-using Pelvilor.Common.Logging;
 using Pelvilor.Common.Tabs;
 using Pelvilor.DataModel;
 using System.Windows;

@@ -21,7 +21,6 @@ using Pelvilor.DataModel.ViewModels;
 using Pelvilor.Resources.Colors;
 using Pelvilor.Spreadsheet;
 using System.Windows.Media.Animation;
-using Pelvilor.Common.Controls;
 
 namespace Pelvilor.MezzanineFloors.ViewModels
 {

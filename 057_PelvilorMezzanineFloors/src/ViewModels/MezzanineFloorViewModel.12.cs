@@ -1,5 +1,4 @@
 using Pelvilor.Common;
-using Pelvilor.Common.Controls;
 using Pelvilor.Common.Helpers;
 using Pelvilor.Common.Selection;
 using Pelvilor.CalcController;

@@ -6,7 +6,6 @@ using Pelvilor.CalcController.MezzanineFloors;
 using Pelvilor.CalcController.MezzanineFloors.MathCore;
 using Pelvilor.Common;
 using Pelvilor.Common.Combinations;
-using Pelvilor.Common.Command;
 using Pelvilor.Common.Events;
 using Pelvilor.Common.MoreInfo;
 using Pelvilor.Common.Project;

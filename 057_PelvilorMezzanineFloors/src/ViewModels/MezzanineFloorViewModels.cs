@@ -7,7 +7,6 @@ using System.Windows.Data;
 using Pelvilor.CalcController.MezzanineFloors;
 using System.Linq;
 using Pelvilor.Common.Scene;
-using Pelvilor.Common.Enums;
 using Pelvilor.DataModel.Profiles;
 using Pelvilor.DataModel.MezzanineFloors;
 using Pelvilor.Common;

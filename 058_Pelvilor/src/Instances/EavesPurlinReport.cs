@@ -6,7 +6,6 @@ using Pelvilor.Common.Converters;
 using Pelvilor.Common.Html;
 using Pelvilor.Common.Profiles;
 using Pelvilor.Common.Report;
-using Pelvilor.Common.Resources;
 using Pelvilor.DataModel;
 using Pelvilor.DataModel.Profiles;
 using Pelvilor.DataModel.Purlins;

@@ -1,5 +1,4 @@
 using Pelvilor.Common;
-using Pelvilor.Common.Report.ReportBuilderBase;
 using Pelvilor.CalcController;
 using Pelvilor.CalcController.Checks;
 using Pelvilor.CalcController.Results;

@@ -11,7 +11,7 @@ using Pelvilor.Common.Converters;
 using Pelvilor.Common.FireResistance;
 using Pelvilor.Common.Html;
 using Pelvilor.Common.Report;
-using Pelvilor.Common.UnitConverters;
+using static Pelvilor.Common.UnitConverters;
 using Pelvilor.DataModel;
 using Pelvilor.DataModel.Profiles;
 using Pelvilor.DataModel.Purlins;

@@ -2,7 +2,6 @@ using Pelvilor.Common;
 using Pelvilor.Common.Html;
 using Pelvilor.Common.Profiles;
 using Pelvilor.Common.Report;
-using Pelvilor.Common.Report.ReportBuilderBase;
 using Pelvilor.Common.SideRailsDesigner;
 using Pelvilor.CalcController.Checks;
 using Pelvilor.CalcController.Purlins;

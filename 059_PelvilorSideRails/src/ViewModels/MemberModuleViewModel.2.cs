@@ -17,7 +17,6 @@ using Pelvilor.CalcController.Checks;
 using Pelvilor.CalcController.ConnectionSides;
 using Pelvilor.CalcController.Consumations;
 using Pelvilor.CalcController.Purlins;
-using Pelvilor.CalcController.Reports;
 using Pelvilor.CalcController.Results;
 using Pelvilor.CalcController.SideRails;
 using Pelvilor.Common;

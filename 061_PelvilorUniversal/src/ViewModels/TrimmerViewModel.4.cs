@@ -2,7 +2,6 @@ using CI;
 using MyToolkit.UI;
 using Pelvilor.CalcController;
 using Pelvilor.CalcController.Combinations;
-using Pelvilor.CalcController.Loading;
 using Pelvilor.CalcController.LoadingsForSnow;
 using Pelvilor.CalcController.Universal;
 using Pelvilor.ClimaLoads;

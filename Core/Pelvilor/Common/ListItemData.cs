@@ -1,3 +1,5 @@
+using System.Windows.Media;
+
 namespace Pelvilor.Common
 {
     /// <summary>
@@ -20,5 +22,12 @@ namespace Pelvilor.Common
         public object DisplayValue { get; set; }
 
         public object ToolTip { get; set; }
+
+        /// <summary>
+        /// Colours of the entry; the view marks the selected zone with them.
+        /// </summary>
+        public Brush BackgroundColor { get; set; }
+
+        public Brush ForegroundColor { get; set; }
     }
 }

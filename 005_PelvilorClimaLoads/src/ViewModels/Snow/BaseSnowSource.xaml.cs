@@ -3,7 +3,6 @@ using Pelvilor.Common.Behaviours;
 using Pelvilor.Common.Dialogs;
 using Pelvilor.Common.Scene;
 using Pelvilor.Common.Scene.Api;
-using Pelvilor.Common.UnitConverters;
 using Pelvilor.Resources;
 using System;
 using System.Collections.Generic;

@@ -3,7 +3,6 @@ using System.Windows;
 using System.Windows.Data;
 using System.Windows.Media;
 using Pelvilor.Common;
-using Pelvilor.Common.Loads;
 using Pelvilor.Common.Scene;
 using static Pelvilor.Common.Localization.Localization;
 namespace Pelvilor.ClimaLoads.ViewModels.Snow

@@ -4,7 +4,6 @@ using System.Windows.Data;
 using System.Windows.Media;
 using Pelvilor.Common;
 using Pelvilor.Common.Localization;
-using Pelvilor.Common.Loads;
 using Pelvilor.Common.Scene;
 using static Pelvilor.Common.Localization.Localization;
 using Pelvilor.ClimaLoads.ViewModels.Roof;

@@ -10,7 +10,6 @@ using Pelvilor.ClimaLoads.Services.ClimaGeometry.Models;
 using Pelvilor.ClimaLoads.Services;
 using Pelvilor.DataModel.Common;
 using Pelvilor.Resources;
-using Pelvilor.Common.Units;
 using Pelvilor.Common.Settings;
 using System.Windows.Controls;
 using Pelvilor.Common.Geometry.CrossSection.Polygonal;

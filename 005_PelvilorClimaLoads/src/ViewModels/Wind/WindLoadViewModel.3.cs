@@ -8,7 +8,6 @@ using System.Windows;
 using Pelvilor.CalcController.Wind;
 using Pelvilor.DataModel;
 using Pelvilor.ClimaLoads.Views.Wind;
-using Pelvilor.Common.Exceptions;
 using Unity;
 
 namespace Pelvilor.ClimaLoads.ViewModels.Wind

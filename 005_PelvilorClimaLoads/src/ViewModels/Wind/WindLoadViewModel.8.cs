@@ -14,7 +14,6 @@ using MyToolkit.Mvvm;
 using Pelvilor.ClimaLoads.Views.Wind;
 using Pelvilor.ClimaLoads.Properties;
 using Pelvilor.ClimaLoads.Services;
-using Pelvilor.Common.Reports;
 using PrideZa.Diagnostics;
 using PrideZa.Diagnostics.Extensions;
 using Pelvilor.Common.Report;

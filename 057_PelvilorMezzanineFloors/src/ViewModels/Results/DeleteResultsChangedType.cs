@@ -1,6 +1,5 @@
 using Pelvilor.DataModel.ResultModel;
 using MyToolkit.Model;
-using Pelvilor.Common.Loads;
 using Pelvilor.DataModel.MezzanineFloors;
 using Pelvilor.MezzanineFloors.ViewModels.Results;
 

@@ -4,7 +4,7 @@ using Pelvilor.CalcController.Checks;
 using Pelvilor.Common;
 using Pelvilor.Common.Helpers;
 using Pelvilor.Common.Profiles;
-using Pelvilor.Common.UnitConverters;
+using static Pelvilor.Common.UnitConverters;
 using Pelvilor.DataModel;
 using Pelvilor.DataModel.Profiles;
 using Pelvilor.Resources.Properties;

@@ -7,7 +7,6 @@ namespace Pelvilor.CalcController.Purlins
     using Pelvilor.CalcController.Checks;
     using Pelvilor.DataModel;
     using Pelvilor.DataModel.Purlins;
-    using Pelvilor.Resources.Localization;
     using Pelvilor.Common.Helpers;
     using Pelvilor.DataModel.Profiles;
     using PurlinChecks;

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 
 using Pelvilor.CalcController.Purlins.Common;
-using Pelvilor.Common.Exceptions;
 using Pelvilor.DataModel;
 using Pelvilor.DataModel.Profiles;
 using Pelvilor.DataModel.Purlins;

@@ -8,7 +8,6 @@ namespace Pelvilor.CalcController.Purlins
     using System.Linq;
     using Exceptions;
     using GALVENO.Services.Common;
-    using Pelvilor.Common.Constants;
     using Pelvilor.Common.Extensions;
     using Common;
     using Checks;

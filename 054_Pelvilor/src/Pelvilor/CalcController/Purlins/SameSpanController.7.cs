@@ -24,7 +24,6 @@ using Pelvilor.DataModel.Profiles;
 using Pelvilor.DataModel.Profiles.Variable;
 using Pelvilor.DataModel.Purlins;
 using Pelvilor.DataModel.SingleSpan;
-using Pelvilor.Resources.Localization;
 
 namespace Pelvilor.CalcController.Purlins
 {

@@ -5,7 +5,6 @@ using Pelvilor.CalcController.Conversions;
 using Pelvilor.CalcController.Enums;
 using Pelvilor.CalcController.Interfaces;
 using Pelvilor.CalcController.Main;
-using Pelvilor.Common.Logging;
 using Pelvilor.DataModel.Purlins;
 using Pelvilor.DataModel.Sleman.Settings;
 using Pelvilor.Resources;

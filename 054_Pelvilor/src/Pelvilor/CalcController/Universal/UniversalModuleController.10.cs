@@ -8,7 +8,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Pelvilor.Common.Results;
-using Pelvilor.CalcController.Utils;
 using Pelvilor.DataModel.Girts;
 using Pelvilor.DataModel.Casings;
 using Pelvilor.DataModel.Beams;

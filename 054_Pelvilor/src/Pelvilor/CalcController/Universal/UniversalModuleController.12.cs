@@ -6,7 +6,6 @@ using Pelvilor.CalcController.Checks;
 using Pelvilor.CalcController.Combinations;
 using Pelvilor.CalcController.Common.ResultExtractors;
 using Pelvilor.CalcController.Eurocode;
-using Pelvilor.CalcController.Loading;
 using Pelvilor.CalcController.Materials.SteelProps;
 using Pelvilor.CalcController.Results;
 using Pelvilor.CalcController.Settings;

@@ -7,7 +7,6 @@ using Pelvilor.CalcController.Checks;
 using Pelvilor.CalcController.Helpers;
 using Pelvilor.Common;
 using Pelvilor.Common.Helpers;
-using Pelvilor.Resources.Resources;
 using Pelvilor.CalcController.Connections;
 using Pelvilor.Common.Calc;
 using Pelvilor.Common.Report;

@@ -21,7 +21,7 @@ using Pelvilor.Common.Helpers;
 using Pelvilor.Common.Report;
 using Pelvilor.Common.SandwichPanel;
 using Pelvilor.Common.Tabs;
-using Pelvilor.Common.UnitConverters;
+using static Pelvilor.Common.UnitConverters;
 using Pelvilor.DataModel;
 using Pelvilor.DataModel.Profiles;
 using Pelvilor.DataModel.Purlins;

@@ -7,7 +7,6 @@ using Instances;
 using Pelvilor.Common;
 using Pelvilor.Common.Comands;
 using Pelvilor.Common.Helpers;
-using Pelvilor.Common.Logging;
 using Pelvilor.Common.Messaging;
 using Pelvilor.Common.Messaging.Messages.Snow;
 using Pelvilor.Common.Tabs;

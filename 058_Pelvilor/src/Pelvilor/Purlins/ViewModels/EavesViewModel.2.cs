@@ -4,8 +4,6 @@ using Prism.Commands;
 using Prism.Events;
 using Pelvilor.Common;
 using Pelvilor.Common.Events;
-using Pelvilor.Common.Resources;
-using Pelvilor.Common.Services;
 using Pelvilor.DataModel;
 using Pelvilor.DataModel.Purlins;
 using Pelvilor.DataModel.Snow;

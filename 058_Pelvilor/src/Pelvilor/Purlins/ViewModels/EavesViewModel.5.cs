@@ -10,7 +10,6 @@ using Instances;
 using Pelvilor.Common;
 using Pelvilor.Common.Events;
 using Pelvilor.Common.ExamplesViewer;
-using Pelvilor.Common.Services;
 using Pelvilor.Common.Tabs;
 using Pelvilor.DataModel;
 using Pelvilor.DataModel.Purlins;

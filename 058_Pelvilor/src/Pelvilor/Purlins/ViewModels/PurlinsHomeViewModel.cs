@@ -4,7 +4,6 @@ using Prism.Events;
 using Prism.Regions;
 using Pelvilor.Common;
 using Pelvilor.Common.Events;
-using Pelvilor.Common.Reports;
 using Pelvilor.Common.Tabs;
 using Pelvilor.Common.UI.Controls;
 using Pelvilor.DataModel;

@@ -10,7 +10,6 @@ using Pelvilor.DataModel;
 using Pelvilor.Resources;
 using Pelvilor.Common;
 using Pelvilor.CalcController.Purlins;
-using Pelvilor.Common.Command;
 using Pelvilor.DataModel.Purlins;
 using Pelvilor.DataModel.Snow;
 using Pelvilor.CalcController;

@@ -14,7 +14,6 @@ using Pelvilor.DataModel.Termoizolations;
 using Pelvilor.DataModel.Purlins;
 using Pelvilor.DataModel.Purlins.Settings;
 using Pelvilor.DataModel.Snow;
-using Pelvilor.Resources.Resources;
 using System.Windows.Input;
 using System.ComponentModel.Design;
 using DataModel.Settings;

@@ -10,7 +10,6 @@ using PrideZa.Diagnostics;
 using MyToolkit.Mvvm;
 using Instances;
 using Pelvilor.Common;
-using Pelvilor.Common.Report.ReportBuilderBase;
 using Pelvilor.CalcController;
 using Pelvilor.CalcController.Purlins;
 using Pelvilor.DataModel;

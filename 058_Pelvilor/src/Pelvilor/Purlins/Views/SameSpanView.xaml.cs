@@ -8,7 +8,6 @@ using CommonServiceLocator;
 using Pelvilor.Common.Scene;
 using Pelvilor.Common.Scene.Elements;
 using Pelvilor.DataModel;
-using Pelvilor.Resources.Resources;
 using Pelvilor.Purlins;
 using Pelvilor.Resources;
 using Button = System.Windows.Controls.Button;

@@ -1,6 +1,6 @@
 using Pelvilor.CalcController.Wind.CSN;
 using Pelvilor.CalcController.Wind.ETC;
-using Pelvilor.Common.UnitConverters;
+using static Pelvilor.Common.UnitConverters;
 using Pelvilor.DataModel.Wind;
 using Pelvilor.Resources;
 using PurlinChecks;

@@ -4,7 +4,7 @@ using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows.Shapes;
 using Pelvilor.CalcController;
-using Pelvilor.Common.UnitConverters;
+using static Pelvilor.Common.UnitConverters;
 using Pelvilor.DataModel.Wind;
 using Pelvilor.Resources;
 using PurlinChecks;

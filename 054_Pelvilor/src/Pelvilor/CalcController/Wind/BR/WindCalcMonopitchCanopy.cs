@@ -12,7 +12,7 @@ using Pelvilor.DataModel.SimpleLoad;
 using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows.Documents;
-using Pelvilor.Common.UnitConverters;
+using static Pelvilor.Common.UnitConverters;
 using System.Windows;
 using System.Windows.Data;
 using System.Windows.Input;
