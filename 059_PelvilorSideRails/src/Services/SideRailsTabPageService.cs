@@ -105,7 +105,7 @@ namespace Pelvilor.SideRails.Services
 
             // Open Wall module
             ITabPage tabPage = New(Modules.Wall, e.CountryCode);
-            ITabGroup tabPageGroup = TabService.NewTab(GetOrCreateHomeTab().TabGroup, false);
+            ITab tabPageGroup = TabService.NewTab(GetOrCreateHomeTab().TabGroup, false);
             tabPageGroup.ChangePage(tabPage);
             tabPage.SendEvent(e);
         }

@@ -24,6 +24,11 @@ namespace Pelvilor.Common
         public object ToolTip { get; set; }
 
         /// <summary>
+        /// A disabled entry stays in the list, shown but not selectable.
+        /// </summary>
+        public bool IsEnabled { get; set; } = true;
+
+        /// <summary>
         /// Colours of the entry; the view marks the selected zone with them.
         /// </summary>
         public Brush BackgroundColor { get; set; }

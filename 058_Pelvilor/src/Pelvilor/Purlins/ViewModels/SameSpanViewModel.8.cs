@@ -142,7 +142,7 @@ namespace Pelvilor.Purlins.ViewModels
             }
 
             var pordributemarkup = RoofWindZones.ToList();
-            var findzone = pordributemarkup.FirstOrDefault(x => x.ContentPresenter == markup);
+            var findzone = pordributemarkup.FirstOrDefault(x => (string)x.DisplayValue == markup);
             if (findzone == null)
             {
                 return;
