@@ -9,6 +9,14 @@ namespace Pelvilor.DataModel
         e610a = 1,
         e610b = 2,
         e614b = 3,
-        e611b = 4
+        e611b = 4,
+        Type_0 = e610,
+        Type_3 = e614b,
+        DefaultULS = 5,
+        DefaultSLS,
+        DefaultAccidental,
+        FormulaOneULS,
+        FormulaTwoULS,
+        QsurED
     }
 }

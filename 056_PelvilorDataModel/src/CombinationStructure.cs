@@ -11,6 +11,22 @@ namespace Pelvilor.DataModel
     {
         Roof = 1,
         Wall = 2,
-        Floor = 4
+        Floor = 4,
+        ROOF = Roof,
+        WALL = Wall,
+        FLOOR = Floor,
+        A = 1 << 3,
+        A_STR_GEO = 1 << 4,
+        B = 1 << 5,
+        C = 1 << 6,
+        C_A_B_Line = 1 << 7,
+        MainPurlin = 1 << 8,
+        Spacer = 1 << 9,
+        PuffPurlin = 1 << 10,
+        Stabilized = 1 << 11,
+        Truss = 1 << 12,
+        Pitched = 1 << 13,
+        Parallel_Roof = 1 << 14,
+        Split = 1 << 15
     }
 }

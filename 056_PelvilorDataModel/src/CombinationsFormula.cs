@@ -6,6 +6,11 @@ namespace Pelvilor.DataModel
         /// Explicit values keep stored numbers stable when members are reordered.
         /// </summary>
         e610 = 0,
-        e610ab = 1
+        e610ab = 1,
+        EC0 = 2,
+        SK,
+        EN1900_EN1991,
+        ULS02_SABS,
+        Combination
     }
 }

@@ -14,7 +14,22 @@ namespace Pelvilor.DataModel
         Br,
         Ar,
         CEN,
-        MercosulBr
+        MercosulBr,
+        CZ = Cz,
+        SK = Sk,
+        PL = Pl,
+        DE = De,
+        EN = CEN,
+        FR = 9,
+        HU,
+        LU,
+        RU,
+        RO,
+        FI,
+        SE,
+        LatinAmerican,
+        LatinAmercian,
+        IS
     };
 
 }

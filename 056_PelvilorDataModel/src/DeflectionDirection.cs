@@ -6,6 +6,8 @@ namespace Pelvilor.DataModel
         /// Explicit values keep stored numbers stable when members are reordered.
         /// </summary>
         Horizontal = 0,
-        Vertical = 1
+        Vertical = 1,
+        y = Horizontal,
+        z = Vertical
     }
 }

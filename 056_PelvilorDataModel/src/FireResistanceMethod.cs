@@ -6,6 +6,8 @@ namespace Pelvilor.DataModel
         /// ResistanceDomain follows as 1; inserting a member before it changes that.
         /// </summary>
         CriticalTemperature = 0,
-        ResistanceDomain
+        ResistanceDomain,
+        StandardTemperatureTime,
+        Appoximate
     }
 }

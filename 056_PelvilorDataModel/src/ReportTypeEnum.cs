@@ -7,6 +7,10 @@ namespace Pelvilor.DataModel
         /// </summary>
         None,
         All,
-        Extreme        
+        Extreme,
+        Vylistovane = All,
+        KritickaKombinaceStrana = Extreme,
+        Detail,
+        Detail_User
     }
 }

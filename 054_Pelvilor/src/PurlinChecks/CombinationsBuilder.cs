@@ -130,8 +130,7 @@ namespace PurlinChecks
         {
             // The load cases depend only on the country and the settings. They do not depend on
             // the combination formula or on the user-combination flag.
-            var loadTypes = InstanceHolder0653.GetLoadTypesAll(currentCountryCode);
-            return SelfInstanceHolder117.Create(loadTypes, lcSettings);
+            return CombinationGenerator.GenerateDefaultLoadCasesP(currentCountryCode, lcSettings);
         }
 
         /// <summary>

@@ -3,11 +3,9 @@ using Pelvilor.DataModel.Purlins;
 using System;
 using System.Collections.Generic;
 using Pelvilor.CalcController.Combinations;
-using Pelvilor.DataModel.Nodal;
 using Pelvilor.Common;
 using System.IO;
 using Pelvilor.Common.Helpers;
-using Pelvilor.Resources.Language;
 
 namespace PurlinChecks
 {
@@ -101,7 +99,7 @@ namespace PurlinChecks
         /// </summary>
         public static List<LoadCase> GetLoadCases(CountryCode countryCode, Pelvilor.CalcController.Combinations.LoadCaseSettings loadCaseSettings)
         {
-            return new DefinitionSourceLoadCases().GetLoadCases(DefinitionSourceLoadCases.GetLoadCaseAccordingToCountry(countryCode), loadCaseSettings);
+            return CombinationGenerator.GenerateDefaultLoadCasesP(countryCode, loadCaseSettings);
         }
 
         /// <summary>

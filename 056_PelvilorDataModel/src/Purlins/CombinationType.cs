@@ -6,6 +6,11 @@ namespace Pelvilor.DataModel.Purlins
         /// Same numbers as ULS and SLS in CombinationGroup, which also has Accidental = 2.
         /// </summary>
         ULS = 0,
-        SLS = 1
+        SLS = 1,
+        Cnb_Type_0 = ULS,
+        Swb_Cnb_Type_1 = SLS,
+        Normal = 2,
+        Deflection,
+        CZ_GZ_SLS
     }
 }

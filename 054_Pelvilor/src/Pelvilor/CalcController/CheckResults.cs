@@ -41,8 +41,8 @@ namespace Pelvilor.CalcController
         /// </summary>
         public bool IsCalculatedSls
         {
-            // Throws NullReferenceException if Combination or its LimitStateSLS is null.
-            get { return this.Combination.LimitStateSLS.Char != null; }
+            // Throws NullReferenceException if Combination is null.
+            get { return this.Combination.Char != null; }
             // The empty setter lets serialisers assign this property, but the assigned value is
             // discarded and the getter always reads from Combination.
             set { }

@@ -1,5 +1,4 @@
 using Pelvilor.CalcController.Checks;
-using Pelvilor.CalcController.ResultsProvider;
 using Pelvilor.DataModel;
 using Pelvilor.DataModel.Purlins;
 using Pelvilor.Resources;

@@ -42,7 +42,7 @@ namespace Pelvilor.CalcController
         #endregion Properties
 
         /// <summary>
-        /// Builds a placeholder entry with an empty description. Id stays 0 and Coeffs stays null.
+        /// Builds a placeholder entry with an empty description. Id stays 0 and Coeffs is the zero row.
         /// </summary>
         internal static DangerousCombination Create(int combiIndex, LoadSituationType loadSituation)
         {
@@ -50,8 +50,7 @@ namespace Pelvilor.CalcController
             dangCombi.CombiDescr = new CombiDescription(0); // Empty description
             dangCombi.IndexOfCombinationCritical = combiIndex;
             dangCombi.LoadSituation = loadSituation;
-            // Takes the first entry of CombiProvider.EmptyCombinations as the type.
-            dangCombi.CombinationType = CombiProvider.EmptyCombinations[0];
+            dangCombi.Coeffs = CombiProvider.EmptyCombinations[0];
             return dangCombi;
         }
     }

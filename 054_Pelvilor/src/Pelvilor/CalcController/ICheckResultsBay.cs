@@ -1,7 +1,5 @@
 using System;
-using CI.StructModel.Results;
 using CI.StructModel.Structure;
-using CI.StructModel.Structure.BuildingModel.Members.Bar;
 using Pelvilor.DataModel;
 namespace Pelvilor.CalcController;
 

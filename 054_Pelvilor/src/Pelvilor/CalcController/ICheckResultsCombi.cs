@@ -1,7 +1,5 @@
 using System.Collections.Generic;
-using CI.StructModel.Results;
 using CI.StructModel.Structure;
-using CI.StructModel.Structure.BuildingModel.Members.Bar;
 namespace Pelvilor.CalcController;
 
 /// <summary>

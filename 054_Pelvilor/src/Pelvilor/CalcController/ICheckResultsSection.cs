@@ -1,6 +1,4 @@
-using CI.StructModel.Results;
 using CI.StructModel.Structure;
-using CI.StructModel.Structure.BuildingModel.Members.Bar;
 using Pelvilor.DataModel;
 namespace Pelvilor.CalcController;
 

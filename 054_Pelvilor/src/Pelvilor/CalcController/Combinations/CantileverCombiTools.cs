@@ -2,9 +2,7 @@ using System;
 using System.Collections.Generic;
 using Pelvilor.CalcController.Common;
 using Pelvilor.DataModel;
-using Pelvilor.DataModel.Combination;
 using Pelvilor.DataModel.Purlins;
-using Pelvilor.Resources.Strings.GlobalResource;
 
 namespace Pelvilor.CalcController.Combinations
 {

@@ -6,6 +6,7 @@ using PurlinChecks;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Combination = Pelvilor.Common.Results.Combination;
 
 namespace Pelvilor.CalcController.Combinations
 {
