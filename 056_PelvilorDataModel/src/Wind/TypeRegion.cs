@@ -235,6 +235,10 @@ namespace Pelvilor.DataModel.Wind
         GRminus,
         HRminus,
         IRminus,
+        AB, ATA, ATB, ATD, ATE, ATF, ATG,
+        Free1, Free2, Free3, Free4, Free5, Free6, Free7, Free8, Free9, Free10, Free11, Free12, Free13, Free14, Free15, Free16, Free17, Free18, Free19, Free20, Free21, Free22,
+        Blocked1, Blocked2, Blocked3, Blocked4, Blocked5, Blocked6, Blocked7, Blocked8, Blocked9, Blocked10, Blocked11, Blocked12, Blocked13, Blocked14, Blocked15, Blocked16, Blocked17, Blocked18, Blocked19, Blocked20, Blocked21, Blocked22,
+        Roof_BrCanadaG_Region3301, Roof_BrCanadaG_Region3302, Roof_BrCanadaG_Region3303, Roof_BrCanadaG_Region5301, Roof_BrCanadaG_Region5302, Roof_BrCanadaG_Region5303, Roof_BrCanadaG_Region6301, Roof_BrCanadaG_Region6302, Roof_BrCanadaG_Region6303, Roof_BrCanadaG_Region7301, Roof_BrCanadaG_Region7302, Roof_BrCanadaG_Region7303,
     }
 
 

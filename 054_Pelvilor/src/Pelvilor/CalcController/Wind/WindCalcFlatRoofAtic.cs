@@ -23,7 +23,7 @@ namespace Pelvilor.CalcController.Wind
             // table. A zero reference height gives infinity or NaN here.
             double h = model.HeightAtic / model.RefHeightRidgeAndAtic;
             WindLoadTableCoefficientOfExternalPressureForFlatRoofsBase windLoadTableCoefficientOfExternalPressureForFlatRoofs = null;
-            if (model.CountryCode == CountryCode.SK)
+            if (model.CountryCode == DataModel.CountryCode.Sk)
             {
                 windLoadTableCoefficientOfExternalPressureForFlatRoofs = new WindLoadTableCoefficientOfExternalPressureForFlatRoofsSk();
             }

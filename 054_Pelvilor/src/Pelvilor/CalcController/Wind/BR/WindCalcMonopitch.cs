@@ -3,13 +3,7 @@ using Pelvilor.Resources;
 using Resources = Pelvilor.Resources.Properties.Resources;
 using Pelvilor.DataModel.Wind;
 using Pelvilor.DataModel;
-using Pelvilor.DataModel.Common;
-using K2Interface;
-using PrideZa.BasicTypes.Records;
-using Pelvilor.DataModel.Culture;
-using Pelvilor.DataModel.Common.Loads;
 using CI.Common;
-using Pelvilor.CalcBase;
 
 namespace Pelvilor.CalcController.Wind.BR
 {

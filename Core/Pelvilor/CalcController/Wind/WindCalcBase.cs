@@ -1,0 +1,76 @@
+using System;
+using System.Collections.Generic;
+using Pelvilor.DataModel.Wind;
+
+namespace Pelvilor.CalcController.Wind
+{
+    /// <summary>
+    /// Shared wind calculation of one roof or wall type. The callers run PrepareToCalculate, then
+    /// CalulateCpe10, CalulateCpi10, CalulateW10 and CalulateEvlatra on the same model; each roof
+    /// type overrides the steps that differ and lists its zones in <see cref="types"/>.
+    /// </summary>
+    public abstract class WindCalcBase
+    {
+        /// <summary>
+        /// Zones of this roof type that CalulateCpi10 and CalulateW10 visit.
+        /// </summary>
+        protected List<TypeRegion> types = new List<TypeRegion>();
+
+        public virtual WindLoad PrepareToCalculate(WindLoad model)
+        {
+            return model;
+        }
+
+        public virtual void CalulateCpe10(ref WindLoad model)
+        {
+        }
+
+        /// <summary>
+        /// A negative Cpe10 adds -|CpiInternalPressure|, zero or positive adds +|CpiInternalSuction|;
+        /// Cp10 is the sum. CalulateCpe10 must run first, so that every zone in types exists.
+        /// </summary>
+        public virtual void CalulateCpi10(ref WindLoad model)
+        {
+            foreach (TypeRegion key in types)
+            {
+                WLTRegionResult result = model.RegionResults[key];
+                result.Cpi10 = result.Cpe10 < 0.0 ? -Math.Abs(model.CpiInternalPressure) : Math.Abs(model.CpiInternalSuction);
+                result.Cp10 = result.Cpi10 + result.Cpe10;
+            }
+        }
+
+        /// <summary>
+        /// Net load per zone from the peak velocity pressure of the roof.
+        /// </summary>
+        public virtual void CalulateW10(ref WindLoad model)
+        {
+            foreach (TypeRegion key in types)
+            {
+                model.RegionResults[key].W10 = model.MaximumDynamicPressureRoof * model.RegionResults[key].Cp10;
+            }
+        }
+
+        public virtual void CalulateEvlatra(ref WindLoad model)
+        {
+        }
+
+        /// <summary>
+        /// Writes Cpe10 of one zone, updating an existing entry or adding a new one.
+        /// </summary>
+        protected static void SetCpe10(WindLoad model, TypeRegion key, double cpe10)
+        {
+            if (model.RegionResults.ContainsKey(key))
+                model.RegionResults[key].Cpe10 = cpe10;
+            else
+                model.RegionResults.Add(key, new WLTRegionResult() { Cpe10 = cpe10 });
+        }
+
+        /// <summary>
+        /// Edge length e = min(b, 2h) of the zones, b being the side across the wind.
+        /// </summary>
+        protected static double ZoneLength(double crossWidth, double height)
+        {
+            return Math.Min(crossWidth, 2 * height);
+        }
+    }
+}

@@ -1,0 +1,85 @@
+using System.Linq;
+using Pelvilor.CalcController.Wind;
+using Pelvilor.CalcController.Wind.BR;
+using Pelvilor.DataModel;
+using Pelvilor.DataModel.Wind;
+using Xunit;
+
+namespace ZalveVan.Tests.Part054Wind
+{
+    public class WindCalcTests
+    {
+        private static WindLoad Run(WindCalcBase calc, WindLoad model)
+        {
+            model = calc.PrepareToCalculate(model);
+            calc.CalulateCpe10(ref model);
+            calc.CalulateCpi10(ref model);
+            calc.CalulateW10(ref model);
+            return model;
+        }
+
+        [Fact]
+        public void FlatRoofZonesTakeTheSharpEdgeCoefficientAndTheInternalPressureBySign()
+        {
+            var model = Run(new WindCalcFlatRoof(), new WindLoad { CpiInternalPressure = 0.2, CpiInternalSuction = -0.3, MaximumDynamicPressureRoof = 0.8 });
+            Assert.Equal(-1.8, model.RegionResults[TypeRegion.F].Cpe10, 10);
+            Assert.Equal(-2.0, model.RegionResults[TypeRegion.F].Cp10, 10);
+            Assert.Equal(-1.6, model.RegionResults[TypeRegion.F].W10, 10);
+            Assert.Equal(0.5, model.RegionResults[TypeRegion.I].Cp10, 10);
+
+            var sk = Run(new WindCalcFlatRoof(), new WindLoad { CountryCode = CountryCode.Sk });
+            Assert.Equal(-1.9, sk.RegionResults[TypeRegion.F].Cpe10, 10);
+        }
+
+        [Fact]
+        public void FlatRoofWithParapetLoadsItsZonesWithTheParapetPressure()
+        {
+            var model = Run(new WindCalcFlatRoofAtic(), new WindLoad { HeightAtic = 0.5, RefHeightRidgeAndAtic = 10, CpiInternalSuction = 0.3, MaximumDynamicPressureAtic = 2.0, MaximumDynamicPressureRoof = 1.0 });
+            Assert.Equal(0.0, model.RegionResults[TypeRegion.AB].Cpe10);
+            Assert.Equal(0.6, model.RegionResults[TypeRegion.AB].W10, 10);
+        }
+
+        [Fact]
+        public void SaddleRoofCoefficientsFollowThePitch()
+        {
+            var model = Run(new WindCalcSaddleRoof(), new WindLoad { AngleAlpha = 15, MaximumDynamicPressureRoof = 1.0 });
+            Assert.Equal(-0.9, model.RegionResults[TypeRegion.F].Cpe10, 10);
+            Assert.Equal(0.2, model.RegionResults[TypeRegion.Fminus].W10, 10);
+
+            // between the rows of 5 and 15 degrees, and past the last row of 75 degrees
+            Assert.Equal(-1.3, Run(new WindCalcSaddleRoof(), new WindLoad { AngleAlpha = 10 }).RegionResults[TypeRegion.F].Cpe10, 10);
+            Assert.Equal(0.8, Run(new WindCalcSaddleRoof(), new WindLoad { AngleAlpha = 85 }).RegionResults[TypeRegion.H].Cpe10, 10);
+        }
+
+        [Fact]
+        public void BrazilianMonopitchRoofLoadsItsRegionsWithTheDirectionPressureInPascal()
+        {
+            var calc = new WindCalcMonopitch();
+            var model = new WindLoad { DynamicWindPressureq0Roof = 0.4, DynamicWindPressureq90Roof = 0.5 };
+            foreach (TypeRegion region in System.Enum.GetValues(typeof(TypeRegion)))
+                model.RegionResults[region] = new WLTRegionResult { Cp10 = -1.2 };
+            calc.CalulateW10(ref model);
+            Assert.Equal(-600, model.RegionResults[TypeRegion.Free1].W10, 10);
+            Assert.Equal(-600, model.RegionResults[TypeRegion.Blocked22].W10, 10);
+            // the q0 regions are not in the scaled lists
+            Assert.Equal(-0.48, model.RegionResults[TypeRegion.Roof_BrCanadaG_Region3301].W10, 10);
+        }
+
+        [Fact]
+        public void FlatRoofStripsAreMeasuredFromTheSmallerOfWidthAndTwiceTheHeight()
+        {
+            var calc = new WindCalcFlatRoof();
+            var model = Run(calc, new WindLoad { WideD = 20, LengthB = 40, RefHeightRidge = 6, SelectedZoneLongitudinal = ZoneTypes.Z1, SelectedZoneCross = ZoneTypes.Z2 });
+            calc.CalulateEvlatra(ref model);
+            Assert.Equal(new[] { 1.2, 4.8, 34 }, model.Evlatra.CrossWind.Select(s => System.Math.Round(s.Length, 10)));
+            Assert.Equal(new[] { TypeRegion.G, TypeRegion.H, TypeRegion.I }, model.Evlatra.CrossWind.Select(s => s.Region));
+            Assert.Equal(TypeRegion.F, model.Evlatra.LongitudinalWind[0].Region);
+
+            model.RefHeightRidge = 15;
+            model.WideD = 10;
+            calc.CalulateEvlatra(ref model);
+            Assert.Equal(new[] { 1.0, 4.0, 35 }, model.Evlatra.CrossWind.Select(s => System.Math.Round(s.Length, 10)));
+            Assert.Equal(new[] { 3.0, 12.0, 0 }, model.Evlatra.LongitudinalWind.Select(s => System.Math.Round(s.Length, 10)));
+        }
+    }
+}
