@@ -26,7 +26,7 @@ namespace Pelvilor.CalcController.Wind
         }
 
         /// <summary>
-        /// A negative Cpe10 adds -|CpiInternalPressure|, zero or positive adds +|CpiInternalSuction|;
+        /// A negative (or NaN) Cpe10 adds -|CpiInternalPressure|, zero or positive adds +|CpiInternalSuction|;
         /// Cp10 is the sum. CalulateCpe10 must run first, so that every zone in types exists.
         /// </summary>
         public virtual void CalulateCpi10(ref WindLoad model)
@@ -34,7 +34,7 @@ namespace Pelvilor.CalcController.Wind
             foreach (TypeRegion key in types)
             {
                 WLTRegionResult result = model.RegionResults[key];
-                result.Cpi10 = result.Cpe10 < 0.0 ? -Math.Abs(model.CpiInternalPressure) : Math.Abs(model.CpiInternalSuction);
+                result.Cpi10 = !(result.Cpe10 >= 0.0) ? -Math.Abs(model.CpiInternalPressure) : Math.Abs(model.CpiInternalSuction);
                 result.Cp10 = result.Cpi10 + result.Cpe10;
             }
         }
