@@ -12,9 +12,9 @@ namespace PurlinChecks
     {
         void Evaluate(ProfileChars profileChars, FireResistanceData fireResistanceData, ref FireResistance fireResistance, bool includeSpacing, bool basedOnExposedWidth);
         /// <summary>
-        /// Takes the exposed and flange widths directly rather than reading them from
-        /// FireResistanceData.
+        /// Takes the governing downward and upward utilisation ratios, as ProfileFireCalculation
+        /// passes them, rather than reading FireResistanceData.
         /// </summary>
-        void EvaluateWithSize(ProfileChars profileChars, double fireExposedAreaWidth, double generalFlangeWidth, ref FireResistance fireResistance, bool includeSpacing, bool basedOnExposedWidth);
+        void EvaluateWithSize(ProfileChars profileChars, double downwardRatio, double upwardRatio, ref FireResistance fireResistance, bool includeSpacing, bool basedOnExposedWidth);
     }
 }

@@ -13,16 +13,16 @@ using Pelvilor.Common.Helpers;
 
 namespace PurlinChecks
 {
-    internal sealed class SideRailBendingCheck : SideRailCheckBase
+    internal class SideRailBendingCheck : SideRailCheckBase
     {
         public SideRailBendingCheck(SideRailsData2 data, IProfiles profiles) : base(data, profiles) { }
 
         /// <summary>
-        /// Only the first entry of the settings array is used.
+        /// The settings arrays are read at the entry of the cladding system.
         /// </summary>
-        protected override double BaseFactor => railsData.CalculationSettings.AlphaBetaA[0];
+        protected override double BaseFactor => railsData.CalculationSettings.AlphaBetaA[(int)CladdingSystem];
 
-        protected override double SecondaryFactor => railsData.CalculationSettings.AlphaMfz[0];
+        protected override double SecondaryFactor => railsData.CalculationSettings.AlphaMfz[(int)CladdingSystem];
 
         protected override TalvedexSystem CladdingSystem => default(TalvedexSystem);
 
@@ -46,7 +46,7 @@ namespace PurlinChecks
 
             // Out-of-range members get all results set to 10 and return at once. Neither load
             // direction nor the deflections are evaluated.
-            if (ProfileCheckBase.IsOutOfRange(span, A, railsData.CalculationSettings.SlendernessLimLower[0], railsData.CalculationSettings.SlendernessLimUpper))
+            if (ProfileCheckBase.IsOutOfRange(span, A, railsData.CalculationSettings.SlendernessLimLower[(int)CladdingSystem], railsData.CalculationSettings.SlendernessLimUpper))
             {
                 RES.SetResultsTo10();
                 return new ProfileResult[] { RES };
