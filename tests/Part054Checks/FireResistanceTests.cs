@@ -1,0 +1,50 @@
+using Pelvilor.CalcController.Checks;
+using Pelvilor.DataModel;
+using Pelvilor.DataModel.Profiles;
+using PurlinChecks;
+using Xunit;
+
+namespace ZalveVan.Tests.Part054Checks
+{
+    public class FireResistanceTests
+    {
+        // A thin Z purlin, 200 mm deep and 2 mm thick.
+        private static ProfileChars ThinPurlin()
+        {
+            var values = new double[(int)ProfileChar.Count];
+            values[(int)ProfileChar.St] = 0.2;
+            values[(int)ProfileChar.Hp] = 0.07;
+            values[(int)ProfileChar.Dp] = 0.065;
+            values[(int)ProfileChar.t] = 0.002;
+            values[(int)ProfileChar.A] = 6.9e-4;
+            return new ProfileChars { Name = "Z200/2.0", Values = values };
+        }
+
+        [Fact]
+        public void UnprotectedPurlinReachesItsCriticalTemperatureBeforeR15AndReducesTheCalculator()
+        {
+            var calculation = new ProfileFireCalculation(new SteelTemperatureCalculator(), 3.5e8, 2.1e11);
+            var data = new FireResistanceData { FireResistanceType = FireResistanceType.R15, FireResistanceMethod = FireResistanceMethod.CriticalTemperature };
+            var results = new[] { new ProfileResult { C1D = 0.5, C2D = 0.3, C1U = 0.0 } };
+
+            FireResistance fire = calculation.CalculateAllResistances(ThinPurlin(), results, data, false, false)[0];
+
+            Assert.Equal(585, fire.θ_critDownLoad, 0);
+            Assert.InRange(fire.FR_timeDownLoad, 300, 900);
+            Assert.Equal(0, fire.FR_timeUplift);
+            Assert.InRange(fire.θ_m, 700, fire.θ_g);
+            Assert.InRange(fire.k_sh, 0.7, 0.8);
+            Assert.Equal(fire.ky_θ, calculation.ky_θ);
+            Assert.InRange(calculation.ky_θ, 0.1, 0.3);
+        }
+
+        [Theory]
+        [InlineData(0.7, 526)]
+        [InlineData(1.0, 349)]
+        [InlineData(1.5, 20)]
+        public void CriticalTemperatureFollowsTheUtilisationDownToAColdFailure(double ratio, double expected)
+        {
+            Assert.Equal(expected, SteelTemperatureCalculator.CriticalTemperature(ratio), 0);
+        }
+    }
+}
