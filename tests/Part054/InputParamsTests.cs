@@ -45,6 +45,16 @@ namespace ZalveVan.Tests.Part054
             Assert.Equal(12000, input.N);
             Assert.True(input.HasForce);
             Assert.Equal(250, input.PositionDimension2);
+            Assert.Equal(1.5 * 1500, input.AdditionalDeflectionLoad, 6);
+
+            // The loading summary of the results: per m², with the fire input as its fire part.
+            var fire = new InputParams(Loads, 1.5, new List<CombinationCritical> { dead }, 200, 250, 0, 0.2f, false, null);
+            var loading = input.GetLoadingResult(fire);
+            Assert.Equal(1.35 * 500 + 1.5 * 1000, loading.UlsDownload, 6);
+            Assert.Equal(500 - 1.5 * 800, loading.UlsUplift, 6);
+            Assert.Equal(1500, loading.Sls, 6);
+            Assert.Equal(1.35 * 500, loading.UlsDownloadFR, 6);
+            Assert.Equal(fire.Qdd, loading.FireDownloadCoefficient, 6);
         }
 
         [Fact]

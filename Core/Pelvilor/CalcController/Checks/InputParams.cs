@@ -84,6 +84,7 @@ namespace Pelvilor.CalcController.Checks
 
             Qdd = CombinationCriticalDownLoad == null ? 0 : GetLoad(loads, CombinationCriticalDownLoad, loadWidth);
             Qud = CombinationCriticalUplift == null ? 0 : GetLoad(loads, CombinationCriticalUplift, loadWidth);
+            AdditionalDeflectionLoad = CombinationCriticalSLS == null ? 0 : GetLoad(loads, CombinationCriticalSLS, loadWidth);
             CombinationCritical = CombinationCriticalDownLoad ?? CombinationCriticalUplift;
         }
 
@@ -130,6 +131,30 @@ namespace Pelvilor.CalcController.Checks
 
         /// <summary>Governing ULS uplift (N/m, negative); 0 when no combination lifts.</summary>
         public double Qud { get; set; }
+
+        /// <summary>
+        /// Uniform SLS load (N/m) of the serviceability combination, without the member's self weight.
+        /// </summary>
+        public double AdditionalDeflectionLoad { get; private set; }
+
+        /// <summary>
+        /// Loading summary of this input, with that of fireInput (none when null) as its fire part.
+        /// </summary>
+        public LoadingResult GetLoadingResult(InputParams fireInput)
+        {
+            return LoadingResult.LoadingResults(this, fireInput);
+        }
+
+        public LoadingResult CalculateLoading(InputParams fireInput)
+        {
+            return GetLoadingResult(fireInput);
+        }
+
+        /// <summary>The loading summary as the one-entry list that a same-span result holds.</summary>
+        public IList<LoadingResult> GetSameSpanResult(InputParams fireInput)
+        {
+            return new List<LoadingResult> { GetLoadingResult(fireInput) };
+        }
 
         /// <summary>The down load under its other names.</summary>
         public double DesignLoadDownLoad => Qdd;
