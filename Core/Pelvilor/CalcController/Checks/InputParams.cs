@@ -10,8 +10,8 @@ namespace Pelvilor.CalcController.Checks
     /// per square metre, positive downward, uplift negative) and the critical combinations. Each
     /// combination's load is the sum of its coefficients times the loadings, times the load width
     /// (N/m). Among the ULS combinations the largest positive load governs the down load (Qdd) and
-    /// the most negative one the uplift (Qud); among the SLS combinations the largest in magnitude
-    /// governs serviceability.
+    /// the most negative one the uplift (Qud); among the serviceability combinations (SLS,
+    /// Deflection, CZ_GZ_SLS) the largest in magnitude governs.
     /// </summary>
     public class InputParams
     {
@@ -67,7 +67,8 @@ namespace Pelvilor.CalcController.Checks
                                    || combination.LoadSituation == LoadSituationType.SnowAccidentalWithWind))
                     continue;
                 double load = GetLoad(selection, combination, loadWidth);
-                if (combination.CombinationType == CombinationType.SLS)
+                if (combination.CombinationType == CombinationType.SLS || combination.CombinationType == CombinationType.Deflection
+                    || combination.CombinationType == CombinationType.CZ_GZ_SLS)
                 {
                     if (CombinationCriticalSLS == null || System.Math.Abs(load) > System.Math.Abs(GetLoad(selection, CombinationCriticalSLS, loadWidth)))
                         CombinationCriticalSLS = combination;
