@@ -5,5 +5,6 @@ namespace AnalysisModel
   /// </summary>
   public interface IFemElement1D
   {
+    int IdPhysicalType1D { get; set; }
   }
 }

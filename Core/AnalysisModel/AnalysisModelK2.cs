@@ -1,0 +1,285 @@
+// Replacement of the K2 solver's analysis model. The K2 engine is an outside native program that
+// cannot be had here; this class holds what StructuralAnalysisDispatch generates from the structural
+// model and solves it itself: a linear, first-order beam FEM in the global XZ plane (axial force,
+// shear Vz, bending My; Euler-Bernoulli bars, each bar cut into MeshSetupData.BarDiv parts, consistent
+// loads integrated exactly, member-end hinges about y and flexible RY supports as springs).
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Xml.Linq;
+using CI.StructModel.Structure;
+
+namespace AnalysisModel
+{
+  public class AnalysisModelK2 : IAnalysisModel
+  {
+    private static readonly Dictionary<string, AnalysisModelK2> Instances = new Dictionary<string, AnalysisModelK2>();
+
+    private AnalysisModelK2(string workingDirectory)
+    {
+      WorkingDirectory = workingDirectory;
+    }
+
+    /// <summary>
+    /// One model for each result folder, so that result readers find the model that was solved there.
+    /// </summary>
+    public static AnalysisModelK2 GetInstance(string workingDirectory)
+    {
+      string key = Path.GetFullPath(workingDirectory);
+      lock (Instances)
+      {
+        if (!Instances.TryGetValue(key, out AnalysisModelK2 model))
+        {
+          model = new AnalysisModelK2(key);
+          Instances.Add(key, model);
+        }
+        return model;
+      }
+    }
+
+    public string WorkingDirectory { get; }
+
+    public string NameSolverInputFileNoExt => "SolverInput";
+
+    public MeshSetupData MeshSetupData { get; } = new MeshSetupData();
+
+    public IList<PhysicalType1D> PhysicalTypes1D { get; } = new List<PhysicalType1D>();
+
+    public IDictionary<int, IList<IFemElement1D>> MapStructuralElem1D { get; } = new Dictionary<int, IList<IFemElement1D>>();
+
+    public List<Bar> Bars { get; } = new List<Bar>();
+
+    public List<Support> Supports { get; } = new List<Support>();
+
+    public List<LoadCaseLoads> LoadCases { get; } = new List<LoadCaseLoads>();
+
+    /// <summary>
+    /// Results of the last solution, one entry for each load case id.
+    /// </summary>
+    public IDictionary<int, LoadCaseResults> Results { get; } = new Dictionary<int, LoadCaseResults>();
+
+    public void Clear()
+    {
+      PhysicalTypes1D.Clear();
+      MapStructuralElem1D.Clear();
+      Bars.Clear();
+      Supports.Clear();
+      LoadCases.Clear();
+      Results.Clear();
+    }
+
+    public string InputFilePath => Path.Combine(WorkingDirectory, NameSolverInputFileNoExt + ".xml");
+
+    public string StatusFilePath => Path.Combine(WorkingDirectory, NameSolverInputFileNoExt + ".err");
+
+    /// <summary>
+    /// Writes the model as the solver's input; the solver reads it back from this file.
+    /// </summary>
+    public void WriteExchangeFile(bool theoriII)
+    {
+      Directory.CreateDirectory(WorkingDirectory);
+      var root = new XElement("Model", new XAttribute("TheoriII", theoriII), new XAttribute("BarDiv", MeshSetupData.BarDiv),
+        PhysicalTypes1D.Select(p => new XElement("PhysicalType1D", new XAttribute("ID", p.ID), new XAttribute("E", Num(p.E)),
+          new XAttribute("A", Num(p.AreaCrosssection)), new XAttribute("Ixx", Num(p.Ixx)), new XAttribute("Iyy", Num(p.Iyy)), new XAttribute("Izz", Num(p.Izz)))),
+        Bars.Select(b => new XElement("Bar", new XAttribute("Member", b.MemberId), new XAttribute("Start", b.MemberStart),
+          new XAttribute("Physical", b.IdPhysicalType1D), Point("Beg", b.Begin), Point("End", b.End),
+          new XAttribute("HingeBegin", Num(b.HingeBeginStiffness)), new XAttribute("HingeEnd", Num(b.HingeEndStiffness)))),
+        Supports.Select(s => new XElement("Support", new XAttribute("Id", s.Id), Point("At", s.Position),
+          new XAttribute("Fixed", string.Join(",", s.Fixed.Select(f => f ? "1" : "0"))), new XAttribute("SpringRY", Num(s.SpringRY)))),
+        LoadCases.Select(lc => new XElement("LoadCase", new XAttribute("Id", lc.Id),
+          lc.LineLoads.Select(l => new XElement("Line", new XAttribute("Member", l.MemberId), new XAttribute("From", Num(l.From)), new XAttribute("To", Num(l.To)),
+            new XAttribute("Qx", $"{Num(l.QxBegin)},{Num(l.QxEnd)}"), new XAttribute("Qz", $"{Num(l.QzBegin)},{Num(l.QzEnd)}"))),
+          lc.PointLoads.Select(p => new XElement("Point", new XAttribute("Member", p.MemberId), new XAttribute("At", Num(p.Position)),
+            new XAttribute("Fx", Num(p.Fx)), new XAttribute("Fz", Num(p.Fz)))))));
+      root.Save(InputFilePath);
+    }
+
+    public bool SolverStatus(out ISolverStatus status)
+    {
+      return K2Solver.GetAnalysisStatusFromXmlFile(StatusFilePath, out status);
+    }
+
+    /// <summary>
+    /// Solves every load case, writes the result files and the status file that SolverStatus reads.
+    /// </summary>
+    public void Solve(string deformationFileExtension, string localDeformationFileExtension)
+    {
+      Results.Clear();
+      string message = "Analysis finished";
+      string type = "msg";
+      int id = 1;
+      try
+      {
+        var solver = new BeamSolver(this);
+        foreach (LoadCaseLoads lc in LoadCases)
+        {
+          Results[lc.Id] = solver.Solve(lc);
+        }
+        WriteResultFiles(deformationFileExtension, localDeformationFileExtension);
+      }
+      catch (Exception ex) when (ex is InvalidOperationException || ex is ArgumentException)
+      {
+        message = ex.Message;
+        type = "err";
+        id = 100;
+      }
+      new XElement("Status", new XElement("Caption", message), new XElement("Id", id), new XElement("MsgType", type),
+        new XElement("StopReason", "didNotStop")).Save(StatusFilePath);
+    }
+
+    /// <summary>
+    /// The raw result files, one line for each result section: internal forces (.S6S), their
+    /// copy for the cross-section forces (.NCS), deformations and reactions (in one file), under the
+    /// extensions that the caller gives for the deformation files.
+    /// </summary>
+    private void WriteResultFiles(string deformationFileExtension, string localDeformationFileExtension)
+    {
+      var forces = new List<string>();
+      var deform = new List<string>();
+      var reactions = new List<string>();
+      foreach (var lc in Results)
+      {
+        foreach (var member in lc.Value.Members)
+        {
+          foreach (SectionResult s in member.Value)
+          {
+            forces.Add($"{lc.Key};{member.Key};{Num(s.Dx)};{string.Join(";", s.Forces.Select(v => Num(v)))}");
+            deform.Add($"{lc.Key};{member.Key};{Num(s.Dx)};{string.Join(";", s.Deformations.Select(v => Num(v)))}");
+          }
+        }
+        foreach (var r in lc.Value.Reactions)
+        {
+          reactions.Add($"{lc.Key};{r.Key};{string.Join(";", r.Value.Select(v => Num(v)))}");
+        }
+      }
+      File.WriteAllLines(ResultFile(".S6S"), forces);
+      File.WriteAllLines(ResultFile(".NCS"), forces);
+      File.WriteAllLines(ResultFile(deformationFileExtension), deform.Concat(reactions));
+      File.WriteAllLines(ResultFile(localDeformationFileExtension), deform.Concat(reactions));
+    }
+
+    private string ResultFile(string extension)
+    {
+      return Path.Combine(WorkingDirectory, Path.ChangeExtension(NameSolverInputFileNoExt, extension));
+    }
+
+    private static string Num(double v)
+    {
+      return v.ToString("R", CultureInfo.InvariantCulture);
+    }
+
+    private static XAttribute Point(string name, double[] p)
+    {
+      return new XAttribute(name, $"{Num(p[0])},{Num(p[1])},{Num(p[2])}");
+    }
+
+    public class Bar
+    {
+      public int MemberId { get; set; }
+
+      public int ElementId { get; set; }
+
+      /// <summary>
+      /// Distance of the bar's start from the start of its member.
+      /// </summary>
+      public double MemberStart { get; set; }
+
+      public double[] Begin { get; set; }
+
+      public double[] End { get; set; }
+
+      public int IdPhysicalType1D { get; set; }
+
+      /// <summary>
+      /// Rotational stiffness about y of the hinge at the bar's start: infinity for none, 0 for a free hinge.
+      /// </summary>
+      public double HingeBeginStiffness { get; set; } = double.PositiveInfinity;
+
+      public double HingeEndStiffness { get; set; } = double.PositiveInfinity;
+
+      public double Length => Math.Sqrt(Math.Pow(End[0] - Begin[0], 2) + Math.Pow(End[1] - Begin[1], 2) + Math.Pow(End[2] - Begin[2], 2));
+    }
+
+    public class Support
+    {
+      public int Id { get; set; }
+
+      public double[] Position { get; set; }
+
+      /// <summary>
+      /// Held directions X, Y, Z, RX, RY, RZ.
+      /// </summary>
+      public bool[] Fixed { get; set; } = new bool[6];
+
+      public double SpringRY { get; set; }
+    }
+
+    public class LineLoad
+    {
+      public int MemberId { get; set; }
+
+      /// <summary>
+      /// Start and end of the load as distances from the member's start.
+      /// </summary>
+      public double From { get; set; }
+
+      public double To { get; set; }
+
+      public double QxBegin { get; set; }
+
+      public double QxEnd { get; set; }
+
+      public double QzBegin { get; set; }
+
+      public double QzEnd { get; set; }
+    }
+
+    public class PointLoad
+    {
+      public int MemberId { get; set; }
+
+      public double Position { get; set; }
+
+      public double Fx { get; set; }
+
+      public double Fz { get; set; }
+    }
+
+    public class LoadCaseLoads
+    {
+      public int Id { get; set; }
+
+      public List<LineLoad> LineLoads { get; } = new List<LineLoad>();
+
+      public List<PointLoad> PointLoads { get; } = new List<PointLoad>();
+    }
+
+    public class SectionResult
+    {
+      public double Dx { get; set; }
+
+      /// <summary>
+      /// N, Vy, Vz, Mx, My, Mz; Vz at a member's start is the upward force the member gets there,
+      /// My is positive where the bottom is in tension.
+      /// </summary>
+      public float[] Forces { get; set; }
+
+      /// <summary>
+      /// ux, uy, uz, rx, ry, rz in global directions.
+      /// </summary>
+      public float[] Deformations { get; set; }
+    }
+
+    public class LoadCaseResults
+    {
+      public IDictionary<int, IList<SectionResult>> Members { get; } = new Dictionary<int, IList<SectionResult>>();
+
+      /// <summary>
+      /// Rx, Ry, Rz, Mx, My, Mz that each support (by id) gives to the structure.
+      /// </summary>
+      public IDictionary<int, float[]> Reactions { get; } = new Dictionary<int, float[]>();
+    }
+  }
+}

@@ -1,0 +1,126 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using AnalysisModel;
+using CI.DataModel;
+using CI.Geometry3D;
+using CI.StructModel;
+using CI.StructModel.Loading;
+using CI.StructModel.Structure;
+
+namespace GALVENO.Results
+{
+  /// <summary>
+  /// Reads the results that the solver left in its analysis model.
+  /// </summary>
+  public class FemResultsProvider : IFemResultsProvider
+  {
+    private readonly AnalysisModelK2 analysisModel;
+    private readonly IStructuralModel structuralModel;
+    private IDictionary<int, AnalysisModelK2.LoadCaseResults> results;
+
+    public FemResultsProvider(AnalysisModelK2 analysisModel, IStructuralModel structuralModel)
+    {
+      this.analysisModel = analysisModel;
+      this.structuralModel = structuralModel;
+    }
+
+    public IResultsSettings Settings { get; private set; }
+
+    public void ReadResultsFromSolver(IResultsSettings settings, IAnalysisModelDescriptor descriptor)
+    {
+      Settings = settings;
+      results = new Dictionary<int, AnalysisModelK2.LoadCaseResults>(analysisModel.Results);
+    }
+
+    public void ClearTemporaryResultsInProvider()
+    {
+      results = null;
+    }
+
+    private IDictionary<int, AnalysisModelK2.LoadCaseResults> Results => results ?? analysisModel.Results;
+
+    public int GetNumSection(IModelItem item)
+    {
+      return Sections(Results.Values.FirstOrDefault(), item.Id).Count;
+    }
+
+    public void GetDx(TypeResults type, IModelItem item, FEMIdent ident, ref IIdentSection section)
+    {
+      if (type == TypeResults.EUTReactions)
+      {
+        section = new DxBeam(0);
+        return;
+      }
+      section = new DxBeam(Sections(Results.Values.FirstOrDefault(), item.Id)[ident.Index].Dx);
+    }
+
+    public void GetResultsVal(TypeResults type, IModelItem item, FEMIdent ident, double dx, ref CombiDescription combi, out float[] values)
+    {
+      values = new float[6];
+      foreach (CombiCoefficient coefficient in combi.CombiRule)
+      {
+        if (coefficient.Lc == null || !Results.TryGetValue(coefficient.Lc.Id, out AnalysisModelK2.LoadCaseResults caseResults))
+        {
+          continue;
+        }
+        float[] caseValues = type == TypeResults.EUTReactions ? Reaction(caseResults, item) : SectionValues(type, caseResults, item, ident, dx);
+        for (int i = 0; i < values.Length; i++)
+        {
+          values[i] += coefficient.LcCoeff * caseValues[i];
+        }
+      }
+    }
+
+    private static IList<AnalysisModelK2.SectionResult> Sections(AnalysisModelK2.LoadCaseResults caseResults, int memberId)
+    {
+      if (caseResults == null || !caseResults.Members.TryGetValue(memberId, out IList<AnalysisModelK2.SectionResult> sections))
+      {
+        throw new ArgumentException($"No results of item {memberId}.");
+      }
+      return sections;
+    }
+
+    private static float[] SectionValues(TypeResults type, AnalysisModelK2.LoadCaseResults caseResults, IModelItem item, FEMIdent ident, double dx)
+    {
+      IList<AnalysisModelK2.SectionResult> sections = Sections(caseResults, item.Id);
+      Func<AnalysisModelK2.SectionResult, float[]> value = s => type == TypeResults.EUTDeformations ? s.Deformations : s.Forces;
+      if (ident.UseIndex)
+      {
+        return value(sections[ident.Index]);
+      }
+      // A position between two sections gets the values interpolated between them.
+      int next = 0;
+      while (next < sections.Count - 1 && sections[next].Dx < dx)
+      {
+        next++;
+      }
+      if (next == 0 || sections[next].Dx <= dx)
+      {
+        return value(sections[next]);
+      }
+      AnalysisModelK2.SectionResult a = sections[next - 1];
+      AnalysisModelK2.SectionResult b = sections[next];
+      double t = b.Dx > a.Dx ? (dx - a.Dx) / (b.Dx - a.Dx) : 0;
+      return value(a).Zip(value(b), (va, vb) => (float)(va + t * (vb - va))).ToArray();
+    }
+
+    /// <summary>
+    /// The item is a support, or the point where a support stands.
+    /// </summary>
+    private float[] Reaction(AnalysisModelK2.LoadCaseResults caseResults, IModelItem item)
+    {
+      int supportId = item.Id;
+      if (!(item is IPointSupportNode))
+      {
+        IPointSupportNode support = structuralModel.ContainerStorage.GetContainer<IPointSupportNode>().FirstOrDefault(s => ReferenceEquals(s.GeoPoint, item));
+        if (support == null)
+        {
+          throw new ArgumentException($"No support stands at point {item.Id}.");
+        }
+        supportId = support.Id;
+      }
+      return caseResults.Reactions.TryGetValue(supportId, out float[] reaction) ? reaction : new float[6];
+    }
+  }
+}

@@ -1,0 +1,10 @@
+namespace GALVENO.Results
+{
+  /// <summary>
+  /// A result section, at a distance from the start of its item.
+  /// </summary>
+  public interface IIdentSection
+  {
+    double GetDx();
+  }
+}

@@ -1,0 +1,57 @@
+namespace GALVENO.Results
+{
+  public interface IResultsSettings
+  {
+    TypeResults TypeResults { get; set; }
+
+    ResultsSettingsGlobal ResultsSettingsGlobal { get; set; }
+  }
+
+  public class ResultsSettings : IResultsSettings
+  {
+    public TypeResults TypeResults { get; set; }
+
+    public ResultsSettingsGlobal ResultsSettingsGlobal { get; set; }
+  }
+
+  public class ResultsSettingsGlobal
+  {
+    public InternalForcesSettings InternalForcesSettings { get; set; } = new InternalForcesSettings();
+
+    public DeformationDirection DeformationDirection { get; set; }
+  }
+
+  public class InternalForcesSettings
+  {
+    public InternalForceDirection InternalForceDirection { get; set; }
+
+    public InternalForcesSolverDimensional InternalForcesSolverDimensional { get; set; }
+
+    public bool UseUserDefinedForces { get; set; }
+  }
+
+  public enum InternalForceDirection
+  {
+    Local,
+    Global,
+    GlobalCoordSystem
+  }
+
+  public enum InternalForcesSolverDimensional
+  {
+    Drilled,
+    D3,
+    Dim2D,
+    OneDimensional,
+    Results1D,
+    ThreeDimensional
+  }
+
+  public enum DeformationDirection
+  {
+    Local,
+    Global,
+    GlobalCoordSystem,
+    Zplus
+  }
+}

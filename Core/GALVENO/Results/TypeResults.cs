@@ -1,0 +1,15 @@
+namespace GALVENO.Results
+{
+  public enum TypeResults
+  {
+    Forces,
+    CrossSecForces,
+    Deform,
+    EffOfNumPlatesAndWebs,
+    LocalDeformations,
+    EffectiveFactors,
+    EUTInternalForces,
+    EUTReactions,
+    EUTDeformations
+  }
+}

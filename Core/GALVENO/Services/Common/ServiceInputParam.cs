@@ -1,0 +1,23 @@
+using AnalysisModel;
+using CI.StructModel;
+using GALVENO.Results;
+
+namespace GALVENO.Services.Common
+{
+  public class ServiceInputParam : IServiceInputParam
+  {
+    public ServiceInputParam(IStructuralModel structuralModel, string structModelWorkingDirectory)
+    {
+      StructuralModel = structuralModel;
+      StructModelWorkingDirectory = structModelWorkingDirectory;
+    }
+
+    public IStructuralModel StructuralModel { get; }
+
+    public string StructModelWorkingDirectory { get; }
+
+    public IProjectResultManager ProjectResultManager { get; set; }
+
+    public IAnalysisModel AnalysisModel { get; set; }
+  }
+}

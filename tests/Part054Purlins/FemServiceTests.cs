@@ -1,0 +1,125 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using CI.DataModel;
+using CI.Geometry3D;
+using CI.StructModel;
+using CI.StructModel.Libraries.CrossSection;
+using CI.StructModel.Loading;
+using CI.StructModel.Structure;
+using GALVENO.Results;
+using GALVENO.Services.Common;
+using Pelvilor.CalcController.Purlins;
+using Xunit;
+
+namespace ZalveVan.Tests.Part054Purlins
+{
+    public class FemServiceTests : IDisposable
+    {
+        private const double Span = 6.0;
+        private const double Q = -1000.0;
+        private const double Ix = 4e-6;
+        private readonly string dir = Directory.CreateTempSubdirectory("femservice").FullName;
+        private readonly StructuralModel model = new StructuralModel();
+        private readonly List<IMember1D> members = new List<IMember1D>();
+        private readonly List<IPointSupportNode> supports = new List<IPointSupportNode>();
+        private readonly Section section = new Section();
+        private ILoadCase loadCase;
+
+        public void Dispose()
+        {
+            Directory.Delete(dir, true);
+        }
+
+        private sealed class Section : ICrossSection, ICssCharacteristics
+        {
+            public int Id { get; set; }
+            public string Name { get; set; }
+            public ICssCharacteristics CssCharact { get => this; set { } }
+            public ICssComponents Components => null;
+            public double A { get; set; } = 1e-3;
+            public double Ix { get; set; } = FemServiceTests.Ix;
+            public double Iy { get; set; } = 1e-7;
+            public double It { get; set; } = 1e-9;
+        }
+
+        /// <summary>
+        /// A line of members of the given spans on supports held in Z, the first also in X, with a
+        /// uniform load on every span.
+        /// </summary>
+        private IServiceInputParam Line(params double[] spans)
+        {
+            model.ContainerStorage.BeginTransaction();
+            model.MaterialFactory.CreateMatSteel(235e6, 210e9);
+            IPoint3D beg = model.GeomItemFactory.CreatePoint(0, 0, 0);
+            loadCase = model.LoadingFactory.CreateLoadCase(1);
+            AddSupport(beg, true);
+            double x = 0;
+            foreach (double span in spans)
+            {
+                x += span;
+                IPoint3D end = model.GeomItemFactory.CreatePoint(x, 0, 0);
+                IElement1D element = model.StructureItemFactory.CreateElement1D();
+                element.LineSegment = model.GeomItemFactory.CreateLineSegment(beg, end);
+                element.CrossSectionBegin = element.CrossSectionEnd = section;
+                IMember1D member = model.StructureItemFactory.CreateMember1D();
+                member.Elements1D.Add(element);
+                member.Recomputation(model.GeomItemFactory);
+                members.Add(member);
+                ILoadOnLine load = model.LoadingFactory.CreateLoadOnLine();
+                load.GeometryPolyLine = member.Geometry;
+                load.RelativeBeginPosition = 0;
+                load.RelativeEndPosition = 1;
+                load.Bimp = load.Eimp = new LoadImpulse(0, 0, Q);
+                loadCase.LoadsOnLine.Add(load);
+                AddSupport(end, false);
+                beg = end;
+            }
+            model.ContainerStorage.EndTransaction();
+            return new ServiceInputParam(model, dir);
+        }
+
+        private void AddSupport(IPoint3D point, bool holdX)
+        {
+            IPointSupportNode support = model.StructureItemFactory.CreatePointSupportNode();
+            support.GeoPoint = point;
+            support.SupportTypeZ = support.SupportTypeY = support.SupportTypeRX = SupportTypeInDirrection.Rigid;
+            support.SupportTypeX = holdX ? SupportTypeInDirrection.Rigid : SupportTypeInDirrection.Free;
+            supports.Add(support);
+        }
+
+        private float[] Value(IServiceInputParam param, TypeResults type, IModelItem item, FEMIdent ident, double dx = 0)
+        {
+            IFemResultsProvider provider = param.ProjectResultManager.GetFirstSolverResultManager().GetResultProvider(param, type);
+            provider.ReadResultsFromSolver(new ResultsSettings { TypeResults = type, ResultsSettingsGlobal = new ResultsSettingsGlobal() }, null);
+            var combi = new CombiDescription();
+            combi.CombiRule.Add(new CombiCoefficient(1f, 0, loadCase));
+            provider.GetResultsVal(type, item, ident, dx, ref combi, out float[] values);
+            return values;
+        }
+
+        [Fact]
+        public void TwoEqualSpansGiveTheContinuousBeamForces()
+        {
+            IServiceInputParam param = Line(Span, Span);
+
+            new FemService().Calculate(param);
+
+            double w = -Q;
+            Assert.True(model.AnalysisModelManagerData.AnalysisModelDescriptorData.AnalysisDone);
+            IFemResultsProvider forces = param.ProjectResultManager.GetFirstSolverResultManager().GetResultProvider(param, TypeResults.EUTInternalForces);
+            int last = forces.GetNumSection(members[0]) - 1;
+            IIdentSection end = null;
+            forces.GetDx(TypeResults.EUTInternalForces, members[0], new FEMIdent(true, last), ref end);
+            Assert.Equal(Span, end.GetDx(), 6);
+            Assert.Equal(-w * Span * Span / 8, Value(param, TypeResults.EUTInternalForces, members[0], new FEMIdent(true, last))[4], 0);
+            Assert.Equal(3 * w * Span / 8, Value(param, TypeResults.EUTInternalForces, members[0], new FEMIdent(true, 0))[2], 0);
+            Assert.Equal(3 * w * Span / 8, Value(param, TypeResults.EUTReactions, supports[0], FEMIdent.NotUseInx)[2], 0);
+            Assert.Equal(10 * w * Span / 8, Value(param, TypeResults.EUTReactions, (IModelItem)supports[1].GeoPoint, FEMIdent.NotUseInx)[2], 0);
+            // Deflection of a propped cantilever at 0.4 L: 0.4 (1 - 3 * 0.16 + 2 * 0.064) w L^4 / (48 E I).
+            double deflection = Value(param, TypeResults.EUTDeformations, members[0], FEMIdent.NotUseInx, 0.4 * Span)[2];
+            Assert.Equal(-0.0054 * w * Math.Pow(Span, 4) / (210e9 * Ix), deflection, 6);
+        }
+    }
+}
