@@ -56,7 +56,7 @@ namespace AnalysisModel
     public List<LoadCaseLoads> LoadCases { get; } = new List<LoadCaseLoads>();
 
     /// <summary>
-    /// Results of the last solution, one entry for each load case id.
+    /// Results of the last solve, one entry for each load case id.
     /// </summary>
     public IDictionary<int, LoadCaseResults> Results { get; } = new Dictionary<int, LoadCaseResults>();
 
@@ -130,34 +130,78 @@ namespace AnalysisModel
     }
 
     /// <summary>
-    /// The raw result files, one line for each result section: internal forces (.S6S), their
-    /// copy for the cross-section forces (.NCS), deformations and reactions (in one file), under the
-    /// extensions that the caller gives for the deformation files.
+    /// The raw result files: internal forces with the reactions (.S6S, copied for the cross-section
+    /// forces to .NCS), and the deformations under the extensions that the caller gives.
     /// </summary>
     private void WriteResultFiles(string deformationFileExtension, string localDeformationFileExtension)
     {
       var forces = new List<string>();
       var deform = new List<string>();
-      var reactions = new List<string>();
       foreach (var lc in Results)
       {
         foreach (var member in lc.Value.Members)
         {
           foreach (SectionResult s in member.Value)
           {
-            forces.Add($"{lc.Key};{member.Key};{Num(s.Dx)};{string.Join(";", s.Forces.Select(v => Num(v)))}");
-            deform.Add($"{lc.Key};{member.Key};{Num(s.Dx)};{string.Join(";", s.Deformations.Select(v => Num(v)))}");
+            forces.Add($"F;{lc.Key};{member.Key};{Num(s.Dx)};{string.Join(";", s.Forces.Select(v => Num(v)))}");
+            deform.Add($"D;{lc.Key};{member.Key};{Num(s.Dx)};{string.Join(";", s.Deformations.Select(v => Num(v)))}");
           }
         }
         foreach (var r in lc.Value.Reactions)
         {
-          reactions.Add($"{lc.Key};{r.Key};{string.Join(";", r.Value.Select(v => Num(v)))}");
+          forces.Add($"R;{lc.Key};{r.Key};0;{string.Join(";", r.Value.Select(v => Num(v)))}");
         }
       }
+      DeformationFileExtension = deformationFileExtension;
       File.WriteAllLines(ResultFile(".S6S"), forces);
       File.WriteAllLines(ResultFile(".NCS"), forces);
-      File.WriteAllLines(ResultFile(deformationFileExtension), deform.Concat(reactions));
-      File.WriteAllLines(ResultFile(localDeformationFileExtension), deform.Concat(reactions));
+      File.WriteAllLines(ResultFile(deformationFileExtension), deform);
+      File.WriteAllLines(ResultFile(localDeformationFileExtension), deform);
+    }
+
+    /// <summary>
+    /// Extension of the file that the deformations are read from.
+    /// </summary>
+    public string DeformationFileExtension { get; private set; }
+
+    /// <summary>
+    /// Reads the results back from the result files: the forces and reactions from .S6S and the
+    /// deformations from their file, which may come from different runs of a two-stage analysis.
+    /// </summary>
+    public IDictionary<int, LoadCaseResults> ReadResultFiles()
+    {
+      var results = new Dictionary<int, LoadCaseResults>();
+      var deformations = new Dictionary<string, float[]>();
+      foreach (string line in File.ReadLines(ResultFile(DeformationFileExtension)))
+      {
+        string[] f = line.Split(';');
+        deformations[string.Join(";", f, 1, 3)] = f.Skip(4).Select(v => float.Parse(v, CultureInfo.InvariantCulture)).ToArray();
+      }
+      foreach (string line in File.ReadLines(ResultFile(".S6S")))
+      {
+        string[] f = line.Split(';');
+        int lc = int.Parse(f[1], CultureInfo.InvariantCulture);
+        int id = int.Parse(f[2], CultureInfo.InvariantCulture);
+        float[] values = f.Skip(4).Select(v => float.Parse(v, CultureInfo.InvariantCulture)).ToArray();
+        if (!results.TryGetValue(lc, out LoadCaseResults caseResults))
+        {
+          caseResults = new LoadCaseResults();
+          results.Add(lc, caseResults);
+        }
+        if (f[0] == "R")
+        {
+          caseResults.Reactions[id] = values;
+          continue;
+        }
+        if (!caseResults.Members.TryGetValue(id, out IList<SectionResult> sections))
+        {
+          sections = new List<SectionResult>();
+          caseResults.Members.Add(id, sections);
+        }
+        deformations.TryGetValue(string.Join(";", f, 1, 3), out float[] deformation);
+        sections.Add(new SectionResult { Dx = double.Parse(f[3], CultureInfo.InvariantCulture), Forces = values, Deformations = deformation ?? new float[6] });
+      }
+      return results;
     }
 
     private string ResultFile(string extension)

@@ -24,7 +24,7 @@ namespace ZalveVan.Tests.Part054Purlins
         private readonly StructuralModel model = new StructuralModel();
         private readonly List<IMember1D> members = new List<IMember1D>();
         private readonly List<IPointSupportNode> supports = new List<IPointSupportNode>();
-        private readonly Section section = new Section();
+        private readonly List<IElement1D> elements = new List<IElement1D>();
         private ILoadCase loadCase;
 
         public void Dispose()
@@ -40,6 +40,7 @@ namespace ZalveVan.Tests.Part054Purlins
             public ICssComponents Components => null;
             public double A { get; set; } = 1e-3;
             public double Ix { get; set; } = FemServiceTests.Ix;
+            public ICrossSection Scaled(double factor) => new Section { Ix = Ix * factor };
             public double Iy { get; set; } = 1e-7;
             public double It { get; set; } = 1e-9;
         }
@@ -62,7 +63,8 @@ namespace ZalveVan.Tests.Part054Purlins
                 IPoint3D end = model.GeomItemFactory.CreatePoint(x, 0, 0);
                 IElement1D element = model.StructureItemFactory.CreateElement1D();
                 element.LineSegment = model.GeomItemFactory.CreateLineSegment(beg, end);
-                element.CrossSectionBegin = element.CrossSectionEnd = section;
+                element.CrossSectionBegin = element.CrossSectionEnd = new Section();
+                elements.Add(element);
                 IMember1D member = model.StructureItemFactory.CreateMember1D();
                 member.Elements1D.Add(element);
                 member.Recomputation(model.GeomItemFactory);
@@ -87,6 +89,11 @@ namespace ZalveVan.Tests.Part054Purlins
             support.SupportTypeZ = support.SupportTypeY = support.SupportTypeRX = SupportTypeInDirrection.Rigid;
             support.SupportTypeX = holdX ? SupportTypeInDirrection.Rigid : SupportTypeInDirrection.Free;
             supports.Add(support);
+        }
+
+        private float[] Value(IServiceInputParam param, TypeResults type, int member, double dx)
+        {
+            return Value(param, type, members[member], FEMIdent.NotUseInx, dx);
         }
 
         private float[] Value(IServiceInputParam param, TypeResults type, IModelItem item, FEMIdent ident, double dx = 0)
@@ -120,6 +127,51 @@ namespace ZalveVan.Tests.Part054Purlins
             // Deflection of a propped cantilever at 0.4 L: 0.4 (1 - 3 * 0.16 + 2 * 0.064) w L^4 / (48 E I).
             double deflection = Value(param, TypeResults.EUTDeformations, members[0], FEMIdent.NotUseInx, 0.4 * Span)[2];
             Assert.Equal(-0.0054 * w * Math.Pow(Span, 4) / (210e9 * Ix), deflection, 6);
+        }
+    
+        [Fact]
+        public void TwoStageAnalysisTakesForcesFromTheFirstStiffnessesAndDeflectionsFromTheSecond()
+        {
+            IServiceInputParam param = Line(Span, 4.0);
+            var forcesStiffness = new Dictionary<IElement1D, ICrossSection> { [elements[0]] = new Section().Scaled(2), [elements[1]] = new Section() };
+            var deflectStiffness = new Dictionary<IElement1D, ICrossSection> { [elements[0]] = new Section(), [elements[1]] = new Section() };
+
+            new FemService().Calculate(param, forcesStiffness, deflectStiffness);
+            float moment = Value(param, TypeResults.EUTInternalForces, 1, 0)[4];
+            float deflection = Value(param, TypeResults.EUTDeformations, 0, 3.0)[2];
+            new FemService().Calculate(param);
+
+            // Three-moment equation over the middle support: 2 M (L1/I1 + L2/I2) = -w/4 (L1^3/I1 + L2^3/I2).
+            double w = -Q;
+            Assert.Equal(-w / 4 * (216 / 2.0 + 64) / (2 * (6 / 2.0 + 4)), moment, 1);
+            Assert.Equal(-w / 4 * (216 + 64) / (2 * (6 + 4.0)), Value(param, TypeResults.EUTInternalForces, 1, 0)[4], 1);
+            Assert.Equal(Value(param, TypeResults.EUTDeformations, 0, 3.0)[2], deflection, 6);
+        }
+
+        [Fact]
+        public void FreeHingeAtAMemberEndCarriesNoMoment()
+        {
+            IServiceInputParam param = Line(Span, Span);
+            members[0].HingeEnd = model.StructureItemFactory.CreateHingeElement1D();
+            members[0].HingeEnd.HingeTypeRY = HingeTypeInDirrection.Free;
+
+            new FemService().Calculate(param);
+
+            double w = -Q;
+            Assert.Equal(0, Value(param, TypeResults.EUTInternalForces, 0, Span)[4], 1);
+            Assert.Equal(w * Span * Span / 8, Value(param, TypeResults.EUTInternalForces, 0, Span / 2)[4], 1);
+            Assert.Equal(w * Span, Value(param, TypeResults.EUTReactions, supports[1], FEMIdent.NotUseInx)[2], 1);
+        }
+
+        [Fact]
+        public void SectionWithoutStiffnessLeavesTheAnalysisUnsolved()
+        {
+            IServiceInputParam param = Line(Span);
+            var stiffness = new Dictionary<IElement1D, ICrossSection> { [elements[0]] = new Section().Scaled(0) };
+
+            Assert.Throws<ArgumentNullException>(() => new FemService().Calculate(null));
+            Assert.Throws<InvalidOperationException>(() => new FemService().Calculate(param, stiffness));
+            Assert.Null(param.ProjectResultManager);
         }
     }
 }

@@ -11,7 +11,7 @@ using CI.StructModel.Structure;
 namespace GALVENO.Results
 {
   /// <summary>
-  /// Reads the results that the solver left in its analysis model.
+  /// Reads the results that the solver left in the result files of its analysis model.
   /// </summary>
   public class FemResultsProvider : IFemResultsProvider
   {
@@ -30,7 +30,7 @@ namespace GALVENO.Results
     public void ReadResultsFromSolver(IResultsSettings settings, IAnalysisModelDescriptor descriptor)
     {
       Settings = settings;
-      results = new Dictionary<int, AnalysisModelK2.LoadCaseResults>(analysisModel.Results);
+      results = analysisModel.ReadResultFiles();
     }
 
     public void ClearTemporaryResultsInProvider()
@@ -38,7 +38,7 @@ namespace GALVENO.Results
       results = null;
     }
 
-    private IDictionary<int, AnalysisModelK2.LoadCaseResults> Results => results ?? analysisModel.Results;
+    private IDictionary<int, AnalysisModelK2.LoadCaseResults> Results => results ?? (results = analysisModel.ReadResultFiles());
 
     public int GetNumSection(IModelItem item)
     {
