@@ -5,7 +5,7 @@ namespace GALVENO.Results
 {
   public interface IProjectResultManager
   {
-    SolverResultManager GetFirstSolverResultManager();
+    ISolverResultManager GetFirstSolverResultManager();
 
     void AddAnalysisModel(IAnalysisModelDescriptor descriptor, IAnalysisModel analysisModel);
   }

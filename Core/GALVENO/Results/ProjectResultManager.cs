@@ -28,7 +28,7 @@ namespace GALVENO.Results
 
     public IStructuralModel StructuralModel { get; }
 
-    public SolverResultManager GetFirstSolverResultManager()
+    public ISolverResultManager GetFirstSolverResultManager()
     {
       if (managers.Count == 0)
       {

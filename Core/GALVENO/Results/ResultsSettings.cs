@@ -1,3 +1,6 @@
+using System.Collections.Generic;
+using CI.DataModel;
+
 namespace GALVENO.Results
 {
   public interface IResultsSettings
@@ -5,6 +8,8 @@ namespace GALVENO.Results
     TypeResults TypeResults { get; set; }
 
     ResultsSettingsGlobal ResultsSettingsGlobal { get; set; }
+
+    SelectionItemList SelectionItemList { get; }
   }
 
   public class ResultsSettings : IResultsSettings
@@ -12,6 +17,26 @@ namespace GALVENO.Results
     public TypeResults TypeResults { get; set; }
 
     public ResultsSettingsGlobal ResultsSettingsGlobal { get; set; }
+
+    public SelectionItemList SelectionItemList { get; } = new SelectionItemList();
+  }
+
+  /// <summary>
+  /// The items whose results are asked for.
+  /// </summary>
+  public class SelectionItemList
+  {
+    public IList<IModelItem> Items { get; } = new List<IModelItem>();
+
+    public void ClearUI(bool refresh)
+    {
+      Items.Clear();
+    }
+
+    public void AddItemToSelectionUI(IModelItem item)
+    {
+      Items.Add(item);
+    }
   }
 
   public class ResultsSettingsGlobal

@@ -5,10 +5,7 @@ using GALVENO.Services.Common;
 
 namespace GALVENO.Results
 {
-  /// <summary>
-  /// The results of one analysis: where each type of result is read from, and the readers of them.
-  /// </summary>
-  public class SolverResultManager
+  public class SolverResultManager : ISolverResultManager
   {
     private readonly Dictionary<TypeResults, IResultsLocation> locations = new Dictionary<TypeResults, IResultsLocation>();
 

@@ -10,6 +10,11 @@ namespace GALVENO.Results
     EffectiveFactors,
     EUTInternalForces,
     EUTReactions,
-    EUTDeformations
+    EUTDeformations,
+    InternalForces = EUTInternalForces,
+    Internalforces = EUTInternalForces,
+    Deformation = EUTDeformations,
+    Displacement = EUTDeformations,
+    NodalReaction = EUTReactions
   }
 }
