@@ -52,6 +52,7 @@ namespace AnalysisModel
       public double S;
       public double EA;
       public double EI;
+      public bool LastOfBar;
       public bool LastOfMember;
 
       public int[] Dofs => new[] { Begin.Dofs[0], Begin.Dofs[1], RotationBegin, End.Dofs[0], End.Dofs[1], RotationEnd };
@@ -101,19 +102,34 @@ namespace AnalysisModel
         {
           throw new ArgumentException($"Bar of member {bar.MemberId} has no length in the XZ plane.");
         }
-        Node previous = FindOrAddNode(bar.Begin[0], bar.Begin[2]);
-        for (int i = 0; i < div; i++)
+        // Result sections at the bar's divisions, and nodes where a support or a point load lies inside the bar.
+        var stations = Enumerable.Range(0, div + 1).Select(i => (double)i / div).ToList();
+        foreach (AnalysisModelK2.Support support in model.Supports)
         {
-          double t = (i + 1.0) / div;
-          Node next = i == div - 1 ? FindOrAddNode(bar.End[0], bar.End[2]) : new Node { X = bar.Begin[0] + t * dx, Z = bar.Begin[2] + t * dz };
-          if (i < div - 1)
+          double t = ((support.Position[0] - bar.Begin[0]) * dx + (support.Position[2] - bar.Begin[2]) * dz) / (length * length);
+          if (Math.Abs(bar.Begin[0] + t * dx - support.Position[0]) < NodeTolerance && Math.Abs(bar.Begin[2] + t * dz - support.Position[2]) < NodeTolerance)
+          {
+            stations.Add(t);
+          }
+        }
+        stations.AddRange(model.LoadCases.SelectMany(lc => lc.PointLoads).Where(p => p.MemberId == bar.MemberId).Select(p => (p.Position - bar.MemberStart) / length));
+        stations = stations.Where(t => t > 0 && t < 1).Concat(new[] { 0.0, 1.0 }).OrderBy(t => t).ToList();
+        stations = stations.Where((t, i) => i == 0 || (t - stations[i - 1]) * length > NodeTolerance).ToList();
+        stations[stations.Count - 1] = 1.0;
+        int count = stations.Count - 1;
+        Node previous = FindOrAddNode(bar.Begin[0], bar.Begin[2]);
+        for (int i = 0; i < count; i++)
+        {
+          double t = stations[i + 1];
+          Node next = i == count - 1 ? FindOrAddNode(bar.End[0], bar.End[2]) : new Node { X = bar.Begin[0] + t * dx, Z = bar.Begin[2] + t * dz };
+          if (i < count - 1)
           {
             nodes.Add(next);
           }
           UseNode(previous);
           var element = new SubElement
           {
-            Bar = bar, Begin = previous, End = next, Start = i * length / div, Length = length / div,
+            Bar = bar, Begin = previous, End = next, Start = stations[i] * length, Length = (t - stations[i]) * length,
             C = dx / length, S = dz / length, EA = physical.E * physical.AreaCrosssection, EI = physical.E * physical.Iyy,
             RotationBegin = previous.Dofs[2]
           };
@@ -124,13 +140,14 @@ namespace AnalysisModel
           }
           UseNode(next);
           element.RotationEnd = next.Dofs[2];
-          if (i == div - 1 && !double.IsPositiveInfinity(bar.HingeEndStiffness))
+          if (i == count - 1 && !double.IsPositiveInfinity(bar.HingeEndStiffness))
           {
             element.RotationEnd = NewDof();
             springs.Add(Tuple.Create(next.Dofs[2], element.RotationEnd, bar.HingeEndStiffness));
           }
           double barEnd = bar.MemberStart + bar.Length;
-          element.LastOfMember = i == div - 1 && !model.Bars.Any(o => o.MemberId == bar.MemberId && Math.Abs(o.MemberStart - barEnd) < NodeTolerance);
+          element.LastOfBar = i == count - 1;
+          element.LastOfMember = i == count - 1 && !model.Bars.Any(o => o.MemberId == bar.MemberId && Math.Abs(o.MemberStart - barEnd) < NodeTolerance);
           elements.Add(element);
           previous = next;
         }
@@ -454,7 +471,7 @@ namespace AnalysisModel
           results.Members[e.Bar.MemberId] = sections;
         }
         sections.Add(Section(e.Bar.MemberStart + e.Start, -end[0], end[1], -end[2], u, d[0], d[1], d[2]));
-        if (e.Start + e.Length >= e.Bar.Length - NodeTolerance)
+        if (e.LastOfBar)
         {
           sections.Add(Section(e.Bar.MemberStart + e.Bar.Length, end[3], -end[4], end[5], u, d[3], d[4], d[5]));
         }

@@ -164,6 +164,25 @@ namespace ZalveVan.Tests.Part054Purlins
         }
 
         [Fact]
+        public void PointLoadBetweenDivisionsGetsItsOwnSection()
+        {
+            IServiceInputParam param = Line(Span);
+            loadCase.LoadsOnLine.Clear();
+            IPointLoadOnLine load = model.LoadingFactory.CreatePoinLoadOnLine();
+            load.GeometryPolyLine = members[0].Geometry;
+            load.RelativePosition = 1.3 / Span;
+            load.Fz = -900;
+            loadCase.PointLoadsOnLine.Add(load);
+
+            new FemService().Calculate(param);
+
+            // Simple beam: M = P a b / L under the load, reactions P b / L and P a / L.
+            Assert.Equal(900 * 1.3 * 4.7 / Span, Value(param, TypeResults.EUTInternalForces, 0, 1.3)[4], 1);
+            Assert.Equal(900 * 4.7 / Span, Value(param, TypeResults.EUTReactions, supports[0], FEMIdent.NotUseInx)[2], 1);
+            Assert.Equal(900 * 1.3 / Span, Value(param, TypeResults.EUTReactions, supports[1], FEMIdent.NotUseInx)[2], 1);
+        }
+
+        [Fact]
         public void SectionWithoutStiffnessLeavesTheAnalysisUnsolved()
         {
             IServiceInputParam param = Line(Span);
