@@ -7,14 +7,14 @@ namespace GALVENO.Results
   {
     public static readonly FEMIdent NotUseInx = new FEMIdent(false, -1);
 
-    public FEMIdent(bool useIndex, int index)
+    public FEMIdent(bool useInx, int inx)
     {
-      UseIndex = useIndex;
-      Index = index;
+      UseInx = useInx;
+      Inx = inx;
     }
 
-    public bool UseIndex { get; }
+    public bool UseInx { get; set; }
 
-    public int Index { get; }
+    public int Inx { get; set; }
   }
 }

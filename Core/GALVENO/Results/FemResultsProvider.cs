@@ -52,7 +52,7 @@ namespace GALVENO.Results
         section = new DxBeam(0);
         return;
       }
-      section = new DxBeam(Sections(Results.Values.FirstOrDefault(), item.Id)[ident.Index].Dx);
+      section = new DxBeam(Sections(Results.Values.FirstOrDefault(), item.Id)[ident.Inx].Dx);
     }
 
     public void GetResultsVal(TypeResults type, IModelItem item, FEMIdent ident, double dx, ref CombiDescription combi, out float[] values)
@@ -85,9 +85,9 @@ namespace GALVENO.Results
     {
       IList<AnalysisModelK2.SectionResult> sections = Sections(caseResults, item.Id);
       Func<AnalysisModelK2.SectionResult, float[]> value = s => type == TypeResults.EUTDeformations ? s.Deformations : s.Forces;
-      if (ident.UseIndex)
+      if (ident.UseInx)
       {
-        return value(sections[ident.Index]);
+        return value(sections[ident.Inx]);
       }
       // A position between two sections gets the values interpolated between them.
       int next = 0;
