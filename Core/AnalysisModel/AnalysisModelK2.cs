@@ -70,6 +70,29 @@ namespace AnalysisModel
       Results.Clear();
     }
 
+    public void DeleteSolverFiles()
+    {
+      if (Directory.Exists(WorkingDirectory))
+      {
+        foreach (string file in Directory.GetFiles(WorkingDirectory, NameSolverInputFileNoExt + ".*"))
+        {
+          File.Delete(file);
+        }
+      }
+    }
+
+    /// <summary>
+    /// The model leaves the folder's cache; a later GetInstance of the folder makes a new one.
+    /// </summary>
+    public void Dispose()
+    {
+      Clear();
+      lock (Instances)
+      {
+        Instances.Remove(WorkingDirectory);
+      }
+    }
+
     public string InputFilePath => Path.Combine(WorkingDirectory, NameSolverInputFileNoExt + ".xml");
 
     public string StatusFilePath => Path.Combine(WorkingDirectory, NameSolverInputFileNoExt + ".err");

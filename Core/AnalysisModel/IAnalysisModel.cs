@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 
 namespace AnalysisModel
@@ -5,7 +6,7 @@ namespace AnalysisModel
   /// <summary>
   /// The analysis model that a structural model is turned into and that a solver solves.
   /// </summary>
-  public interface IAnalysisModel
+  public interface IAnalysisModel : IDisposable
   {
     /// <summary>
     /// FEM elements of each structural 1D element, by the element's id.
@@ -19,5 +20,7 @@ namespace AnalysisModel
     void WriteExchangeFile(bool theoriII);
 
     bool SolverStatus(out ISolverStatus status);
+
+    void DeleteSolverFiles();
   }
 }

@@ -1,9 +1,10 @@
+using System;
 using AnalysisModel;
 using CI.StructModel;
 
 namespace GALVENO.Results
 {
-  public interface IProjectResultManager
+  public interface IProjectResultManager : IDisposable
   {
     ISolverResultManager GetFirstSolverResultManager();
 

@@ -52,5 +52,10 @@ namespace GALVENO.Results
       }
       manager.AnalysisModel = analysisModel;
     }
+
+    public void Dispose()
+    {
+      managers.Clear();
+    }
   }
 }

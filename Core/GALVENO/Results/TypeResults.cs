@@ -15,6 +15,11 @@ namespace GALVENO.Results
     Internalforces = EUTInternalForces,
     Deformation = EUTDeformations,
     Displacement = EUTDeformations,
-    NodalReaction = EUTReactions
+    NodalReaction = EUTReactions,
+    Internal_Forces = EUTInternalForces,
+    Displacements = EUTDeformations,
+    Deformations = EUTDeformations,
+    TranslationsFEM = EUTDeformations,
+    Reactions = EUTReactions
   }
 }

@@ -1,3 +1,4 @@
+using System;
 using AnalysisModel;
 using CI.StructModel;
 using GALVENO.Results;
@@ -12,12 +13,22 @@ namespace GALVENO.Services.Common
       StructModelWorkingDirectory = structModelWorkingDirectory;
     }
 
-    public IStructuralModel StructuralModel { get; }
+    public IStructuralModel StructuralModel { get; set; }
 
     public string StructModelWorkingDirectory { get; }
 
     public IProjectResultManager ProjectResultManager { get; set; }
 
     public IAnalysisModel AnalysisModel { get; set; }
+
+    public IDisposable CheckResultStorage { get; set; }
+
+    public void Dispose()
+    {
+      ProjectResultManager?.Dispose();
+      CheckResultStorage?.Dispose();
+      AnalysisModel?.Dispose();
+      StructuralModel?.Dispose();
+    }
   }
 }
