@@ -5,6 +5,7 @@ namespace App
     using System.Linq;
     using System.Text;
     using System.Xml;
+    using Products = Licensing.LicenseApi;
 
     internal static partial class LicenseGuard
     {
