@@ -156,8 +156,8 @@ namespace ZalveVan.Services
 
 		public void ShowReport(string htmlFilePath, DateTime date, Action<DateTime, ReportBuilderBase.ReportActionType, Action<string>> regenerateDocument, bool showSettingsButtom = true)
 		{
-			var test = CheckModules.Get(864);
-			var test2 = CheckModules.Get(879);
+			var test = Licensing.LicenseChecker.GetValue(864);
+			var test2 = Licensing.LicenseChecker.GetValue(879);
             
 			string footerFormat = "{0} {1}, {2}";
 

@@ -26,7 +26,7 @@ namespace ZalveVan.ViewModels
 			printEmail = true;
 			// The option is shown only when the lookup returns exactly this string. A null or
 			// non-string result hides it.
-			var mode = CheckModules.Get(879) as string;
+			var mode = Licensing.LicenseChecker.GetValue(879) as string;
 			CanShowPrintEmail = mode != null && mode == "pelvilor";
 
 			GetFolderCommand = new DelegateCommand(OnGetFolder);

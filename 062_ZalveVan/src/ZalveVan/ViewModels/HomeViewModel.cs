@@ -148,7 +148,7 @@ namespace ZalveVan.ViewModels
         #endregion
 
         /// <summary>
-        /// Each category maps to a fixed number for CheckModules.Check. A null or unlisted category
+        /// Each category maps to a fixed number for LicenseChecker.IsFeatureEnabled. A null or unlisted category
         /// passes -1.
         /// </summary>
         private static bool CanOpenModule(ProductCategory? module)
@@ -173,7 +173,7 @@ namespace ZalveVan.ViewModels
                     break;
             }
 
-            return CheckModules.Check(modNumber);
+            return Licensing.LicenseChecker.IsFeatureEnabled(modNumber);
         }
 
         /// <summary>

@@ -118,21 +118,21 @@ namespace ZalveVan.ViewModels
 			// back.
 			ValidateSpanishCulture(ref _reportCulture);
 			ValidateSpanishCulture(ref _uiCulture);
-			status = new Pelvilor.Common.Protection.ModuleStatus(String.Empty, false);
-			status.InitStatus();
+			status = new Licensing.LicenseManager(String.Empty, false);
+			status.Initialize();
 
 
 			// When this check returns true, the user is signed out and the sign-in tool runs,
 			// blocking until it signals. After a successful sign-in the status object is disposed
 			// and rebuilt, so later checks read the new licence state and not the old one.
-			if (status.CheckRalvevexLicenseStatus())
+			if (status.CanRunProduct())
 			{
-				status.SetAuthenticationSignOut();
+				status.RemoveLicenseEntries();
 				if (InitSignInDialog())
 				{
 					status.Dispose();
-					status = new Pelvilor.Common.Protection.ModuleStatus(String.Empty, false);
-					status.InitStatus();
+					status = new Licensing.LicenseManager(String.Empty, false);
+					status.Initialize();
 				}
 				else
 				{
@@ -145,21 +145,21 @@ namespace ZalveVan.ViewModels
 
 			// Any non-empty status text stops construction and becomes the exception message. Null
 			// or empty means the licence is usable.
-			if (!string.IsNullOrEmpty(status.Status))
+			if (!string.IsNullOrEmpty(status.StatusMessage))
 			{
-				throw new System.UnauthorizedAccessException(status.Status);
+				throw new System.UnauthorizedAccessException(status.StatusMessage);
 			}
-			bool isLastRelease = CheckModules.CheckLastRelease();
+			bool isLastRelease = Licensing.LicenseChecker.IsLicenseValid();
 			if (!isLastRelease)
 			{
 				throw new System.UnauthorizedAccessException(enc.Decrypt(() => new byte[] { 82, 5, 67, 7, 90, 9, 89, 11, 69, 13, 65, 15, 94, 17 }, 4));
 			}
-			object currentUser = CheckModules.Get(864);
-			object usingTime = CheckModules.Get(879);
-			object isTrial = CheckModules.Get(874);
-			object isEducation = CheckModules.Get(875);
+			object currentUser = Licensing.LicenseChecker.GetValue(864);
+			object usingTime = Licensing.LicenseChecker.GetValue(879);
+			object isTrial = Licensing.LicenseChecker.GetValue(874);
+			object isEducation = Licensing.LicenseChecker.GetValue(875);
 
-			// Values from CheckModules.Get are tagged only when they are strings. Null or other
+			// Values from LicenseChecker.GetValue are tagged only when they are strings. Null or other
 			// types leave the tag unset.
 			string user = currentUser as string;
 			if (user != null)
@@ -604,7 +604,7 @@ namespace ZalveVan.ViewModels
 			PrintInfoCommand.RaiseCanExecuteChanged();
 		}
 
-		private Pelvilor.Common.Protection.ModuleStatus status;
+		private Licensing.LicenseManager status;
 
 		private readonly Pelvilor.Common.Protection.StringEncoder enc = new Pelvilor.Common.Protection.StringEncoder();
 
@@ -615,8 +615,8 @@ namespace ZalveVan.ViewModels
 		/// </summary>
 		private void Timer(Object source, ElapsedEventArgs e)
 		{
-			status.RefreshLicenseStatus(true);
-			if (status.CheckRalvevexLicenseStatus())
+			status.RefreshLicense(true);
+			if (status.CanRunProduct())
 			{
 				myTimer.Stop();
 				syncContext.Post(_ =>
@@ -688,7 +688,7 @@ namespace ZalveVan.ViewModels
 				if (oApp != null)
 					oApp.Dispose();
 			}
-			return status.IsAuthenticationSignIn();
+			return status.IsSecondaryRecordValid();
 		}
 
 
