@@ -43,5 +43,12 @@ namespace ZalveVan.Tests.Part052
                     Directory.Delete(root, true);
             }
         }
+
+        [Fact]
+        public void AStoredPasswordThatCannotBeUnprotectedReadsAsEmpty()
+        {
+            Assert.Equal(0, ProtectedStringCodec.UnprotectSecureString("not a protected value").Length);
+            Assert.Equal("secret", ProtectedStringCodec.ConvertToPlainText(ProtectedStringCodec.ToSecureString("secret")));
+        }
     }
 }
