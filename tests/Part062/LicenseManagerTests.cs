@@ -1,4 +1,3 @@
-using System;
 using Licensing;
 using Xunit;
 
@@ -25,8 +24,8 @@ namespace ZalveVan.Tests.Part062
         [Fact]
         public void LicenceCheckRefusesWhenTheLicenceLibraryCannotBeLoaded()
         {
-            Assert.ThrowsAny<Exception>(() => LicenseChecker.IsLicenseValid());
-            Assert.ThrowsAny<Exception>(() => LicenseChecker.IsFeatureEnabled(7));
+            Assert.ThrowsAny<System.IO.IOException>(() => LicenseChecker.IsLicenseValid());
+            Assert.ThrowsAny<System.IO.IOException>(() => LicenseChecker.IsFeatureEnabled(7));
         }
     }
 }
