@@ -21,7 +21,7 @@ namespace ZalveVan.Tests.Part054Purlins
         private const double Q = -1000.0;
         private const double Ix = 4e-6;
         private readonly string dir = Directory.CreateTempSubdirectory("femservice").FullName;
-        private readonly StructuralModel model = new StructuralModel();
+        private IStructuralModel model;
         private readonly List<IMember1D> members = new List<IMember1D>();
         private readonly List<IPointSupportNode> supports = new List<IPointSupportNode>();
         private readonly List<IElement1D> elements = new List<IElement1D>();
@@ -51,6 +51,8 @@ namespace ZalveVan.Tests.Part054Purlins
         /// </summary>
         private IServiceInputParam Line(params double[] spans)
         {
+            IServiceInputParam param = ServicesHelper.GetServiceInputParam(dir);
+            model = param.StructuralModel;
             model.ContainerStorage.BeginTransaction();
             model.MaterialFactory.CreateMatSteel(235e6, 210e9);
             IPoint3D beg = model.GeomItemFactory.CreatePoint(0, 0, 0);
@@ -79,7 +81,7 @@ namespace ZalveVan.Tests.Part054Purlins
                 beg = end;
             }
             model.ContainerStorage.EndTransaction();
-            return new ServiceInputParam(model, dir);
+            return param;
         }
 
         private void AddSupport(IPoint3D point, bool holdX)
