@@ -65,8 +65,8 @@ namespace Holders
             {
                 // Only these two codes use WindBRView; every other code, including any new one,
                 // falls through to WindView.
-                case CountryCode.UnitedKingdom:
-                case CountryCode.Arabie:
+                case CountryCode.Br:
+                case CountryCode.Ar:
                     return typeof(WindBRView);
                 default:
                     return typeof(WindView);

@@ -104,7 +104,7 @@ namespace Holders
             // Upper limit for the μ2 part that depends on roof width. It stays 4 except for AT
             // regions 1–8.
             double num3 = 4;
-            if (dataModel.CountryCode == CountryCode.AT)
+            if (dataModel.CountryCode == CountryCode.At)
             {
                 switch (dataModel.Region)
 				{
@@ -124,7 +124,7 @@ namespace Holders
                         break;
                 }
             }
-            if (dataModel.DiftsSituation == DiftsSituation.Dift1)
+            if (dataModel.DiftsSituation == DiftsSituation.ConnectedBulding)
             {
                 // When only the roof type changed, the Lc of the previous result is kept. With no
                 // previous result Lc stays 0.
@@ -141,7 +141,7 @@ namespace Holders
                 double num5 = 0.0;
                 switch (dataModel.SelectedRoofType)
                 {
-                    case RoofTypes.SingleRoofBigger:
+                    case RoofTypes.Monopich:
                         if (roofAngle > 15.0)
                         {
                             // Only roofs steeper than 15° add a slope part of 0.8·b1/Lc.
@@ -158,7 +158,7 @@ namespace Holders
                         snowLoad.Drifts_s2 = snowLoad.Drifts_μ2 * dataModel.Ce * dataModel.Ct * dataModel.Sk * γf;
                         dataModel.ExDriftsData = true;
                         break;
-                    case RoofTypes.SingleRoofLower:
+                    case RoofTypes.Duopich:
                         if (roofAngle > 15.0)
                         {
                             num4 = 0.8 * dataModel.WidthOfStructure_b1_s / snowLoad.Drifts_Lc;
@@ -171,9 +171,9 @@ namespace Holders
                         snowLoad.Drifts_s2 = snowLoad.Drifts_μ2 * dataModel.Ce * dataModel.Ct * dataModel.Sk * γf;
                         dataModel.ExDriftsData = true;
                         break;
-                    case RoofTypes.DoubleRoof:
+                    case RoofTypes.FlatRoof:
                         {
-                            // On a double roof the drift cannot run past b2.
+                            // On a flat roof the drift cannot run past b2.
                             if (snowLoad.Drifts_Lc > dataModel.Width_b2)
                             {
                                 snowLoad.Drifts_Lc = dataModel.Width_b2;
@@ -189,7 +189,7 @@ namespace Holders
                         }
                 }
             }
-            if (dataModel.DiftsSituation == DiftsSituation.Dift2)
+            if (dataModel.DiftsSituation == DiftsSituation.Attic)
             {
                 snowLoad.Drifts_μ1 = 0.8;
                 // With HeightOfAttic 0.5 and Sk 1000 this gives 1.0. The result is held within
@@ -207,7 +207,7 @@ namespace Holders
                 }
                 dataModel.ExDriftsData = true;
             }
-            if (dataModel.DiftsSituation == DiftsSituation.Dift3)
+            if (dataModel.DiftsSituation == DiftsSituation.MultispanRoofs)
             {
                 double num6 = 0.0;
                 double num7 = 0.0;
@@ -284,7 +284,7 @@ namespace Holders
             double Sk = dataModel.Sk;
 			double upperBound = 8.0;
             double num3 = 5.0;
-            if (dataModel.DiftsSituation == DiftsSituation.Dift1)
+            if (dataModel.DiftsSituation == DiftsSituation.ConnectedBulding)
             {
                 if (propertyName != Strings.SelectedRoofType)
                 {
@@ -313,10 +313,10 @@ namespace Holders
                 snowLoad.Drifts_s1 = snowLoad.Drifts_μ1 * dataModel.Ce * dataModel.Ct * Sk;
                 snowLoad.Drifts_s2 = snowLoad.Drifts_μ2 * dataModel.Ce * dataModel.Ct * Sk;
             }
-            if (dataModel.DiftsSituation == DiftsSituation.Dift2)
+            if (dataModel.DiftsSituation == DiftsSituation.Attic)
             {
                 double b = 0.0;
-                if (dataModel.AtticShapeType == AtticShapeTypes.Attic1)
+                if (dataModel.AtticShapeType == AtticShapeTypes.Duopich)
                 {
                     // b is the longer stretch on either side of the barrier.
                     b = MathHelper.Max(dataModel.PositionOfBarrier, dataModel.PositionOfRidge_1 - dataModel.PositionOfBarrier);
@@ -327,13 +327,13 @@ namespace Holders
                 }
                 if (propertyName != Strings.SelectedRoofType)
                 {
-                    if (dataModel.AtticType == AtticTypes.Attic2)
+                    if (dataModel.AtticType == AtticTypes.Obstruction)
                     {
-                        // For Attic2 the drift is limited by b and 5·HeightOfAttic only, with no
+                        // For an obstruction the drift is limited by b and 5·HeightOfAttic only, with no
                         // 15 cap.
                         snowLoad.Drifts_Lc = MathHelper.Min(b, 5.0 * dataModel.HeightOfAttic);
                     }
-                    else if (dataModel.AtticShapeType == AtticShapeTypes.Attic1)
+                    else if (dataModel.AtticShapeType == AtticShapeTypes.Duopich)
                     {
                         snowLoad.Drifts_Lc = MathHelper.Min(dataModel.PositionOfRidge_1, 15, 5.0 * dataModel.HeightOfAttic);
                     }
@@ -349,11 +349,11 @@ namespace Holders
                 double num10;
                 double num11;
                 double num12;
-                if (dataModel.AtticType == AtticTypes.Attic2)
+                if (dataModel.AtticType == AtticTypes.Obstruction)
                 {
                     num10 = 2.0 * dataModel.HeightOfAttic / (dataModel.Sk / 1000.0);
                     num11 = upperBound;
-                    // Attic2 applies no width ratio, so the third candidate repeats the upper
+                    // An obstruction applies no width ratio, so the third candidate repeats the upper
                     // bound.
                     num12 = upperBound;
                 }
@@ -369,7 +369,7 @@ namespace Holders
                 snowLoad.Drifts_s2 = snowLoad.Drifts_μ2 * dataModel.Ce * dataModel.Ct * Sk;
                 dataModel.ExDriftsData = true;
             }
-            if (dataModel.DiftsSituation == DiftsSituation.Dift3)
+            if (dataModel.DiftsSituation == DiftsSituation.MultispanRoofs)
             {
                 // Height between h1 and h2 weighted by the ridge positions. With h1=2, h2=4,
                 // ridges 3 and 1 it is 4 − 2·1/4 = 3.5.

@@ -20,9 +20,9 @@ namespace Pelvilor.ClimaLoads.Services
 
         public double GetCesl(int region)
         {
-            // Only CZE has region-specific values. Every other country, and any unlisted CZE
+            // Only Sk has region-specific values. Every other country, and any unlisted Sk
             // region, gets 2.
-            if (CountryCode == Pelvilor.DataModel.CountryCode.CZE)
+            if (CountryCode == Pelvilor.DataModel.CountryCode.Sk)
             {
                 switch (region)
                 {
@@ -59,7 +59,7 @@ namespace Pelvilor.ClimaLoads.Services
             {
                 switch (CountryCode)
                 {
-                    case Pelvilor.DataModel.CountryCode.GER: return 150.0;
+                    case Pelvilor.DataModel.CountryCode.De: return 150.0;
                     default: return 400.0;
                 }
             }
@@ -73,8 +73,8 @@ namespace Pelvilor.ClimaLoads.Services
         {
             switch (CountryCode)
             {
-                case Pelvilor.DataModel.CountryCode.COMMON:
-                case Pelvilor.DataModel.CountryCode.ECM:
+                case Pelvilor.DataModel.CountryCode.CEN:
+                case Pelvilor.DataModel.CountryCode.Cz:
 
                     switch (region)
                     {
@@ -99,7 +99,7 @@ namespace Pelvilor.ClimaLoads.Services
 
                     break;
 
-                case Pelvilor.DataModel.CountryCode.CZE:
+                case Pelvilor.DataModel.CountryCode.Sk:
 
                     switch (region)
                     {
@@ -120,7 +120,7 @@ namespace Pelvilor.ClimaLoads.Services
 
                     break;
 
-                case Pelvilor.DataModel.CountryCode.GER:
+                case Pelvilor.DataModel.CountryCode.De:
 
                     switch (region)
                     {
@@ -143,7 +143,7 @@ namespace Pelvilor.ClimaLoads.Services
 
                     break;
 
-                case Pelvilor.DataModel.CountryCode.POL:
+                case Pelvilor.DataModel.CountryCode.Pl:
 
                     switch (region)
                     {

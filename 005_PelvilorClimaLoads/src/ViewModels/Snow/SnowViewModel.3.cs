@@ -757,10 +757,10 @@ namespace Pelvilor.ClimaLoads.ViewModels.Snow {
             CladdingWarningsDIalog dlg = new CladdingWarningsDIalog();
             System.Collections.Generic.List<string> message = new System.Collections.Generic.List<string>();
 
-            if (CountryCode == CountryCode.CZ) {
+            if (CountryCode == CountryCode.Cz) {
                 message.Add(Resources.Properties.Resources.SM_AccidentalCodeCZ_Rule);
             }
-            if (CountryCode == CountryCode.PL) {
+            if (CountryCode == CountryCode.Pl) {
                 message.Add(Resources.Properties.Resources.SM_AccidentalCodePL_Rule);
             }
             IDialogService dialogService = ServiceLocator.GetInstance<IDialogService>();
@@ -929,7 +929,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Snow {
                     return Visibility.Collapsed;
                 }
                 if (!IsSnowLoadAcc1) { return Visibility.Collapsed;}
-                if (CountryCode == CountryCode.PL || CountryCode == CountryCode.CZ) {
+                if (CountryCode == CountryCode.Pl || CountryCode == CountryCode.Cz) {
                     return Visibility.Collapsed;
                 }
                 return Visibility.Visible;
@@ -941,7 +941,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Snow {
         {
             get
             {
-                if (CountryCode == CountryCode.PL || CountryCode == CountryCode.CZ)
+                if (CountryCode == CountryCode.Pl || CountryCode == CountryCode.Cz)
                 {
                     return Visibility.Visible;
                 }
@@ -1117,7 +1117,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Snow {
             // they held, which is null on a first opening. Only SK fills the accidental region
             // list.
             switch (args.CountryCode) {
-                case CountryCode.CZ:
+                case CountryCode.Cz:
                        { 
                             // CZ has eight regions with values 1 to 8. The value is what Region
                             // stores and what the region provider receives.
@@ -1158,7 +1158,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Snow {
                                                                                   };
                         break;
                        } 
-                case CountryCode.SK:
+                case CountryCode.Sk:
                        { 
                             _regionCollection           = new List<ListItemData> {
                                                                                       new ListItemData {
@@ -1203,7 +1203,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Snow {
                                                                                  };
                         break;                                                       
                        } 
-                case CountryCode.PL:
+                case CountryCode.Pl:
                        { 
                             // PL uses the same values 1 to 5 and the same display texts as SK.
                             _regionCollection           = new List<ListItemData> {
@@ -1252,7 +1252,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Snow {
                 UpdateSk();
                 UpdateCesl();
                 // For SK, a new model starts with the second accidental case switched on.
-                if (CountryCode == CountryCode.SK) {
+                if (CountryCode == CountryCode.Sk) {
                     IsSnowLoadAcc2 = true;
                     RaisePropertyChanged(() => IsSnowLoadAcc2);
                     RaisePropertyChanged(() => VisibilityAccidentalCodeCZPL_Rule);
@@ -1668,7 +1668,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Snow {
                
             if (SnowTypeLoading == SnowTypeLoading.Constant){
                 calculationModel.SnowLoadResults    = _calculationService
-                                                        .Snow_Loads(
+                                                        .CalculateUniformLoad(
                                                                     Sk, 
                                                                     mi_i, 
                                                                     Ce, 
@@ -1678,14 +1678,14 @@ namespace Pelvilor.ClimaLoads.ViewModels.Snow {
                 // Sk scaled by Cesl. For example, Sk 700 and Cesl 2 give an input of 1400 for
                 // Acc_1 and Acc_2 alike.
                 calculationModel.SnowLoadResultsAcc_1 = _calculationService
-                                                        .Snow_Loads(
+                                                        .CalculateUniformLoad(
                                                                     Sk * Cesl,
                                                                     mi_i,
                                                                     Ce,
                                                                     Ct);
 
                 calculationModel.SnowLoadResultsAcc_2 = _calculationService
-                                                        .Snow_Loads(
+                                                        .CalculateUniformLoad(
                                                                     Sk * Cesl,
                                                                     mi_i,
                                                                     Ce,
@@ -1706,17 +1706,17 @@ namespace Pelvilor.ClimaLoads.ViewModels.Snow {
                 // the accidental calls. In this mode both accidental cases are always computed,
                 // whatever IsSnowLoadAcc1 and IsSnowLoadAcc2 hold.
                 calculationModel.SnowLoadResults = _calculationService.
-                                                        Snow_Loads(
+                                                        CalculateParallelSituation(
                                                                     SnowCombinationType.Permanent, 
                                                                     calculationModel, 
                                                                     property);
                 calculationModel.SnowLoadResultsAcc_1 = _calculationService.
-                                                        Snow_Loads(
+                                                        CalculateParallelSituation(
                                                                     SnowCombinationType.Accidental_1, 
                                                                     calculationModel, 
                                                                     property);
                 calculationModel.SnowLoadResultsAcc_2 = _calculationService.
-                                                        Snow_Loads(
+                                                        CalculateParallelSituation(
                                                                     SnowCombinationType.Accidental_2, 
                                                                     calculationModel, 
                                                                     property);
@@ -1724,7 +1724,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Snow {
             }
             if (SnowTypeLoading == SnowTypeLoading.PerpendicularSnow){
                 calculationModel.SnowLoadResults = _calculationService.
-                                                        Snow_Loads(
+                                                        CalculatePerpendicularSituation(
                                                                    SnowCombinationType.Permanent,
                                                                     calculationModel,
                                                                     LoadWidth,
@@ -1735,7 +1735,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Snow {
                 calculationModel.SnowLoadResultsAcc_2 = null;
                 if (IsSnowLoadAcc1) {
                     calculationModel.SnowLoadResultsAcc_1 = _calculationService.
-                                                                    Snow_Loads(
+                                                                    CalculatePerpendicularSituation(
                                                                                SnowCombinationType.Accidental_1,
                                                                                 calculationModel,
                                                                                 LoadWidth,
@@ -1745,7 +1745,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Snow {
                 if (IsSnowLoadAcc2)
                 {
                     calculationModel.SnowLoadResultsAcc_2 = _calculationService.
-                                                                    Snow_Loads(
+                                                                    CalculatePerpendicularSituation(
                                                                                SnowCombinationType.Accidental_2,
                                                                                 calculationModel,
                                                                                 LoadWidth,
@@ -1753,13 +1753,13 @@ namespace Pelvilor.ClimaLoads.ViewModels.Snow {
                 }
                 // Combines the permanent and accidental results per purlin. Either accidental
                 // argument can be null here when its case is off.
-                snowLoadResultsPermAcc                 = _calculationService.Snow_PermAccLoads(Model, calculationModel.SnowLoadResults, calculationModel.SnowLoadResultsAcc_1, calculationModel.SnowLoadResultsAcc_2);
+                snowLoadResultsPermAcc                 = new SnowLoadResultsPermAcc(this, calculationModel.SnowLoadResults, calculationModel.SnowLoadResultsAcc_1, calculationModel.SnowLoadResultsAcc_2);
                 // SelectedIndex is one-based: 0 means no purlin is chosen, and n means list item n
                 // - 1. When nothing is chosen and at least one purlin exists, the first purlin
                 // becomes the chosen one.
                 if (calculationModel.SelectedIndex < 1)
                 {
-                    if (snowLoadResultsPermAcc.PurlinSnowResultPermAccs.Count > 0) {
+                    if (snowLoadResultsPermAcc.PurlinsSnowResult.Count > 0) {
                         calculationModel.SelectedIndex = 1;
                     }
                 }
@@ -1768,8 +1768,8 @@ namespace Pelvilor.ClimaLoads.ViewModels.Snow {
                 {
                     // The chosen purlin is marked only when the index falls inside the list. With
                     // 3 purlins, SelectedIndex 3 marks item 2 and SelectedIndex 4 marks nothing.
-                    if (calculationModel.SelectedIndex < snowLoadResultsPermAcc.PurlinSnowResultPermAccs.Count + 1 ) {
-                        snowLoadResultsPermAcc.PurlinSnowResultPermAccs[calculationModel.SelectedIndex - 1].IsSelected = true;
+                    if (calculationModel.SelectedIndex < snowLoadResultsPermAcc.PurlinsSnowResult.Count + 1 ) {
+                        snowLoadResultsPermAcc.PurlinsSnowResult[calculationModel.SelectedIndex - 1].Selected = true;
                     }
                 }
                 // This name is raised as a string literal, so renaming the bound property does not
@@ -1802,9 +1802,9 @@ namespace Pelvilor.ClimaLoads.ViewModels.Snow {
         public List<SnowLoadResultsPermAcc.PurlinSnowResultPermAcc> SnowLoadResultsPermAccRes {
             get {
                 if (snowLoadResultsPermAcc == null) {
-                    snowLoadResultsPermAcc =  _calculationService.Snow_PermAccLoads(Model, SnowLoadResults, SnowLoadResultsAcc_1, SnowLoadResultsAcc_2);
+                    snowLoadResultsPermAcc =  new SnowLoadResultsPermAcc(this, SnowLoadResults, SnowLoadResultsAcc_1, SnowLoadResultsAcc_2);
                 }
-                return snowLoadResultsPermAcc.PurlinSnowResultPermAccs;
+                return snowLoadResultsPermAcc.PurlinsSnowResult;
             }
         }
 
@@ -1990,7 +1990,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Snow {
         /// </summary>
         public Visibility IsSnowLoadAccidentalAvailableVisibile {
             get {
-                if (CountryCode == CountryCode.CZ || CountryCode == CountryCode.PL) {
+                if (CountryCode == CountryCode.Cz || CountryCode == CountryCode.Pl) {
                     return Visibility.Visible;
                 }
                 return Visibility.Collapsed;
@@ -2002,7 +2002,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Snow {
         /// </summary>
         public Visibility AltitudeVisible {
             get {
-                if (CountryCode == CountryCode.SK || CountryCode == CountryCode.PL) {
+                if (CountryCode == CountryCode.Sk || CountryCode == CountryCode.Pl) {
                     return Visibility.Visible;
                 }
                 return Visibility.Collapsed;

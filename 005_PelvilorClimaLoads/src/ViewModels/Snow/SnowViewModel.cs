@@ -1,20 +1,12 @@
 using Prism.Commands;
 using Pelvilor.ClimaLoads.Services;
-using Pelvilor.ClimaLoads.EventsPayloads;
 using Pelvilor.Common;
-using Pelvilor.Common.Settings;
 using Prism.Events;
-using Pelvilor.DataModel.Common;
 using Pelvilor.DataModel.Snow;
 using Pelvilor.Resources;
 using System.Windows;
 using System.Windows.Controls;
-using Pelvilor.Common.CommonMethods.ProfilceprifMediator;
 using System.Windows.Media;
-using Pelvilor.ClimaLoads.Views.Snow;
-using Pelvilor.Common.CommonMethods;
-using Pelvilor.Common.Geometry;
-using Pelvilor.Common.SnapshotLib;
 using Color = System.Windows.Media.Color;
 using Point = System.Windows.Point;
 
