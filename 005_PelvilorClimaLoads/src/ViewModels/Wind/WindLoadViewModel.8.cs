@@ -81,7 +81,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                 // The report file lives in the project working directory under a localized file
                 // name.
                 string filePath = Path.Combine(GetProjectItem().WorkingDir, ClimaLoads.Resources.Strings.LocalText.Report_xlsx);
-                var excelWorker = new ReportBuilder(filePath, GetReportCulture());
+                var excelWorker = new Holders.WindLoadReportBuilder(filePath, GetReportCulture());
 
                 // The first eight columns carry the print flags chosen in the dialog; the rest
                 // carry calculated values.
@@ -108,7 +108,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                 var project = ProjectItem ?? base.ProjectItem;
                 var userInformation = project.GetUserInfo();
                 var projectInformation = project.GetProjectInfo(ProjectController);
-                string path = excelWorker.Save(GetModel(), userInformation, project.Info, projectInformation);
+                string path = excelWorker.BuildReport(GetModel(), userInformation, project.Info, projectInformation);
                 System.Action<DateTime, ReportBuilderBase.ReportActionType, Action<string>> generator =
                     (reportDate, reportActionType, action) =>
                     {
