@@ -15,7 +15,10 @@ namespace Pelvilor.ClimaLoads
         public double LoadWidth { get; set; }
         public bool IsSnowLoadAcc2 { get; set; }
         public bool IsSnowLoadAc { get; set; }
-        public bool BasicSnow { get; set; }
+        public int BasicSnow { get; set; }
+        public double Qdd { get; set; }
+        public double Combicoeff { get; set; }
+        public bool DoubleBending { get; set; }
 
     }
 }

@@ -1,3 +1,4 @@
+using Pelvilor.Common;
 using Pelvilor.DataModel;
 using Pelvilor.DataModel.Wind;
 
@@ -12,5 +13,11 @@ namespace Pelvilor.ClimaLoads
         public WindLoad Model { get; set; }
         public CountryCode CountryCode { get; set; }
         public double RoofAngle { get; set; }
+        public IProjectItem ProjectItem { get; set; }
+        public bool OpenFromModuleSameSpanBothApply { get; set; }
+        public bool AllowCpeEdit { get; set; }
+        public bool AllowWindCoefficientEdit { get; set; }
+        public bool AllowWsupEdit { get; set; }
+        public double DefaultWsup { get; set; }
     }
 }

@@ -96,12 +96,12 @@ namespace Pelvilor.ClimaLoads.ViewModels.Snow {
             // built only in OnOpen.
             RoofTypeItem                = new List<ListItemData> {
                                                             new ListItemData {
-                                                                                 Value        = RoofTypes.Pitched,
+                                                                                 Value        = RoofTypes.Monopich,
                                                                                  DisplayValue = Resources.Properties.Resources.SM_Counter,
                                                                                  ToolTip      = Resources.Properties.Resources.SM_Counter
                                                                              },
                                                             new ListItemData {
-                                                                                 Value        = RoofTypes.EqualPitch,
+                                                                                 Value        = RoofTypes.Duopich,
                                                                                  DisplayValue = Resources.Properties.Resources.SM_Saddle,
                                                                                  ToolTip      = Resources.Properties.Resources.SM_Saddle
                                                                              },
@@ -118,14 +118,14 @@ namespace Pelvilor.ClimaLoads.ViewModels.Snow {
                                                                                  ToolTip      = Resources.Properties.Resources.SM_Attic
                                                                              },
                                                             new ListItemData {
-                                                                                 Value        = AtticTypes.Barrier,
+                                                                                 Value        = AtticTypes.Obstruction,
                                                                                  DisplayValue = Resources.Properties.Resources.SM_Barrier,
                                                                                  ToolTip      = Resources.Properties.Resources.SM_Barrier
                                                                              },
                                                                 }; 
             AtticShapeTypesItem         = new List<ListItemData> {
                                                             new ListItemData {
-                                                                                 Value        = AtticShapeTypes.Saddle,
+                                                                                 Value        = AtticShapeTypes.Duopich,
                                                                                  DisplayValue = Resources.Properties.Resources.SM_Saddle,
                                                                                  ToolTip      = Resources.Properties.Resources.SM_Saddle
                                                                              },
@@ -863,7 +863,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Snow {
         /// </summary>
         public Visibility AccidentalSnowVisibility {
             get {
-                if (SnowTypeLoading == SnowTypeLoading.Constant) {
+                if (SnowTypeLoading == SnowTypeLoading.ConstantSnow) {
                     return Visibility.Collapsed;
                 }
                 if (IsSnowLoadAcc1 || IsSnowLoadAcc2) {
@@ -924,7 +924,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Snow {
         /// </summary>
         public Visibility AccidentalSnowVisibilityRegion {
             get {
-                if (SnowTypeLoading == SnowTypeLoading.Constant)
+                if (SnowTypeLoading == SnowTypeLoading.ConstantSnow)
                 {
                     return Visibility.Collapsed;
                 }
@@ -1262,7 +1262,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Snow {
             // The wizard has one step in constant mode and four otherwise. Step Ids must equal
             // their list positions 0 to 3, because NextStepEnabled, PrevStepEnabled, the opening
             // step below and the removal code in OnPropertyChanged all rely on that.
-            if (SnowTypeLoading == SnowTypeLoading.Constant) {
+            if (SnowTypeLoading == SnowTypeLoading.ConstantSnow) {
                 NavigatorViewModel = new ObservableCollection<NavigatorItemViewModel> {
                     new NavigatorItemViewModel {
                                                    Id                  = 0
@@ -1355,7 +1355,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Snow {
             if (e.PropertyName == nameof(SnowTypeLoading)) {
                 // Steps are removed from the highest index down so the remaining indices stay
                 // valid. This needs the four-step list built in OnOpen.
-                if (SnowTypeLoading == SnowTypeLoading.Constant && NavigatorViewModel.Count > 1) {
+                if (SnowTypeLoading == SnowTypeLoading.ConstantSnow && NavigatorViewModel.Count > 1) {
                     NavigatorViewModel.RemoveAt(3);
                     NavigatorViewModel.RemoveAt(2);
                     NavigatorViewModel.RemoveAt(1);
@@ -1419,8 +1419,8 @@ namespace Pelvilor.ClimaLoads.ViewModels.Snow {
                 if (PositionOfRidge_1 < 2) {
                     PositionOfRidge_1 = 2;
                 }
-                if (AtticType == AtticTypes.Barrier) {
-                    if (AtticShapeType == AtticShapeTypes.Saddle) {
+                if (AtticType == AtticTypes.Obstruction) {
+                    if (AtticShapeType == AtticShapeTypes.Duopich) {
                         PositionOfBarrier = PositionOfRidge_1 - 1.0;
                     }
                 }
@@ -1431,7 +1431,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Snow {
             // and 5 for either type.
             if (e.PropertyName == nameof(HeightOfAttic) ||
                 e.PropertyName == nameof(AtticType)) {
-                if (AtticType == AtticTypes.Barrier) {
+                if (AtticType == AtticTypes.Obstruction) {
                     if (HeightOfAttic > 1) {
                         HeightOfAttic = 1.0;
                     }
@@ -1453,7 +1453,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Snow {
             // most 19.
             if (e.PropertyName == nameof(PositionOfBarrier) ||
                 e.PropertyName == nameof(AtticShapeType)) {
-                if (AtticShapeType == AtticShapeTypes.Saddle) {
+                if (AtticShapeType == AtticShapeTypes.Duopich) {
                     if (PositionOfBarrier > PositionOfRidge_1 - 1.0) {
                         PositionOfBarrier = PositionOfRidge_1 - 1.0;
                     }
@@ -1501,8 +1501,8 @@ namespace Pelvilor.ClimaLoads.ViewModels.Snow {
                 // The second accidental case with parallel snow does not keep a saddle-shaped
                 // attic; the shape is switched to a flat roof.
                 if (IsSnowLoadAcc2) {
-                    if (SnowTypeLoading == SnowTypeLoading.ParalellSnow) {
-                        if (AtticShapeType == AtticShapeTypes.Saddle) {
+                    if (SnowTypeLoading == SnowTypeLoading.ParallelSnow) {
+                        if (AtticShapeType == AtticShapeTypes.Duopich) {
                             AtticShapeType = AtticShapeTypes.FlatRoof;
                         }
                     }
@@ -1666,7 +1666,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Snow {
             // below land on it directly.
             SnowLoad calculationModel           = GetModel();
                
-            if (SnowTypeLoading == SnowTypeLoading.Constant){
+            if (SnowTypeLoading == SnowTypeLoading.ConstantSnow){
                 calculationModel.SnowLoadResults    = _calculationService
                                                         .CalculateUniformLoad(
                                                                     Sk, 
@@ -1700,7 +1700,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Snow {
                 IsSnowLoadAccidentalAvailable = false;
 
             }
-            if (SnowTypeLoading == SnowTypeLoading.ParalellSnow){
+            if (SnowTypeLoading == SnowTypeLoading.ParallelSnow){
                 // The permanent case is computed first, then the two accidental cases.
                 // calculationModel already carries the new permanent result when it is passed to
                 // the accidental calls. In this mode both accidental cases are always computed,
@@ -1903,7 +1903,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Snow {
         /// </summary>
         public bool PrevStepEnabled {
             get {
-                if (SnowTypeLoading == SnowTypeLoading.Constant) {
+                if (SnowTypeLoading == SnowTypeLoading.ConstantSnow) {
                     return false;
                 }
                 if (CurrentNavigatorViewModel.Id == 0) {
@@ -1916,7 +1916,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Snow {
         {
             get
             {
-                if (SnowTypeLoading == SnowTypeLoading.Constant)
+                if (SnowTypeLoading == SnowTypeLoading.ConstantSnow)
                 {
                     return false;
                 }
@@ -2011,7 +2011,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Snow {
 
         public Visibility SnowTypeLoadingConstant {
             get {
-                if (SnowTypeLoading == SnowTypeLoading.Constant) {
+                if (SnowTypeLoading == SnowTypeLoading.ConstantSnow) {
                     return Visibility.Visible;
                 }
                 return Visibility.Collapsed;
@@ -2019,7 +2019,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Snow {
         }
         public Visibility SnowTypeLoadingConstantInverse {
             get {
-                if (SnowTypeLoading != SnowTypeLoading.Constant && IsSnowLoadAccidentalAvailable) {
+                if (SnowTypeLoading != SnowTypeLoading.ConstantSnow && IsSnowLoadAccidentalAvailable) {
                     return Visibility.Visible;
                 }
                 return Visibility.Collapsed;
@@ -2032,7 +2032,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Snow {
         public Visibility SnowTypeLoadingConstantAccidental {
             get
             {
-                if (SnowTypeLoading == SnowTypeLoading.Constant ) {
+                if (SnowTypeLoading == SnowTypeLoading.ConstantSnow ) {
                     if (IsSnowLoadAcc1 || IsSnowLoadAcc2) {
                         return Visibility.Visible;
                     }
@@ -2043,7 +2043,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Snow {
 
         public Visibility SnowTypeLoadingParalelSnow {
             get {
-                if (SnowTypeLoading == SnowTypeLoading.ParalellSnow) {
+                if (SnowTypeLoading == SnowTypeLoading.ParallelSnow) {
                     return Visibility.Visible;
                 }
                 return Visibility.Collapsed;
@@ -2093,7 +2093,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Snow {
         public Visibility DiftsSituationAtticParallelSnow {
             get {
                 if (DiftsSituation == DiftsSituation.Attic) {
-                    if (SnowTypeLoading == SnowTypeLoading.ParalellSnow) {
+                    if (SnowTypeLoading == SnowTypeLoading.ParallelSnow) {
                         return Visibility.Visible;
                     }
                 }
@@ -2113,7 +2113,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Snow {
 
         public Visibility WidthOfStructure_b1_sVisibility {
             get {
-                if (SelectedRoofType == RoofTypes.EqualPitch) {
+                if (SelectedRoofType == RoofTypes.Duopich) {
                     return Visibility.Visible;
                 }
                 return Visibility.Collapsed;
@@ -2134,7 +2134,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Snow {
         public Visibility IsSnowLoadAcc2_Saddle {
             get {
                 if (IsSnowLoadAcc2) {
-                    if (AtticShapeType == AtticShapeTypes.Saddle) {
+                    if (AtticShapeType == AtticShapeTypes.Duopich) {
                         return Visibility.Visible;
                     }
                 }

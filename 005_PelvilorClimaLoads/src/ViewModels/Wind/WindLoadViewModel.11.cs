@@ -42,8 +42,8 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
 
             // With no WindLoad in the args, the current model stays in place and the dialog opens
             // on it.
-            if (args.WindLoad != null)
-                SetModel(args.WindLoad);
+            if (args.Model != null)
+                SetModel(args.Model);
 
             WindLoadDialogArgs windLoadDialogArgs = args;
 
