@@ -1,0 +1,19 @@
+using CommonServiceLocator;
+using Pelvilor.ClimaLoads.ViewModels.Wind;
+using Pelvilor.Common;
+
+namespace Pelvilor.ClimaLoads.Views.Wind
+{
+    /// <summary>
+    /// View of the wind-load module for Br and Ar: it holds its WindLoadBRViewModel under the
+    /// "ViewModel" resource that ModuleViewBase reads, and hands the service locator on to it.
+    /// </summary>
+    public class WindBRView : ModuleViewBase
+    {
+        public WindBRView(IServiceLocator serviceLocator)
+        {
+            Resources["ViewModel"] = new WindLoadBRViewModel();
+            Initialize(serviceLocator);
+        }
+    }
+}

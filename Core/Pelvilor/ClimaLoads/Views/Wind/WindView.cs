@@ -1,0 +1,19 @@
+using CommonServiceLocator;
+using Pelvilor.ClimaLoads.ViewModels.Wind;
+using Pelvilor.Common;
+
+namespace Pelvilor.ClimaLoads.Views.Wind
+{
+    /// <summary>
+    /// View of the wind-load (EN) module: it holds its WindLoadViewModel under the "ViewModel" resource that
+    /// ModuleViewBase reads, and hands the service locator on to it.
+    /// </summary>
+    public class WindView : ModuleViewBase
+    {
+        public WindView(IServiceLocator serviceLocator)
+        {
+            Resources["ViewModel"] = new WindLoadViewModel();
+            Initialize(serviceLocator);
+        }
+    }
+}
