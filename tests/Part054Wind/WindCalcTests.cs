@@ -81,5 +81,20 @@ namespace ZalveVan.Tests.Part054Wind
             Assert.Equal(new[] { 1.0, 4.0, 35 }, model.Evlatra.CrossWind.Select(s => System.Math.Round(s.Length, 10)));
             Assert.Equal(new[] { 3.0, 12.0, 0 }, model.Evlatra.LongitudinalWind.Select(s => System.Math.Round(s.Length, 10)));
         }
+
+        [Fact]
+        public void ParapetPressuresFollowTheRatioOfLengthToHeightOnlyWithoutAParapetCheck()
+        {
+            var calc = new WindCalcAtic { Model = new WindLoad { LengthB = 30, WideD = 12, RefHeightWall = 6, HeightAtic = 1.5, MaximumDynamicPressureAticWall = 0.5 } };
+            calc.Calulate(RadioButtonsAtic.WithOut);
+            // b/h = 30 / 7.5 = 4, between the table columns 3 and 5
+            Assert.Equal(1.3, calc.Model.AticPressureA, 10);
+            Assert.Equal(0.8, calc.Model.AticPressureB, 10);
+            Assert.Equal(0.6, calc.Model.AticPressureD, 10);
+
+            calc.Calulate(RadioButtonsAtic.With);
+            Assert.Equal(1.05, calc.Model.AticPressureA, 10);
+            Assert.Equal(0.7, calc.Model.AticPressureC, 10);
+        }
     }
 }

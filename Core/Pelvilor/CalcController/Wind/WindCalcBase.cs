@@ -9,7 +9,7 @@ namespace Pelvilor.CalcController.Wind
     /// CalulateCpe10, CalulateCpi10, CalulateW10 and CalulateEvlatra on the same model; each roof
     /// type overrides the steps that differ and lists its zones in <see cref="types"/>.
     /// </summary>
-    public abstract class WindCalcBase
+    public abstract partial class WindCalcBase
     {
         /// <summary>
         /// Zones of this roof type that CalulateCpi10 and CalulateW10 visit.

@@ -1,0 +1,102 @@
+using System;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Media;
+using System.Windows.Shapes;
+
+namespace Pelvilor.CalcController.Wind
+{
+    /// <summary>
+    /// Drawing helpers that the roof and wall drawings share: the bounds a drawing is fitted into,
+    /// labels and dimension lines with arrows.
+    /// </summary>
+    public abstract partial class WindCalcBase
+    {
+        /// <summary>
+        /// Bounds of the drawn model in canvas units, set by each drawing before it calls
+        /// EditcanvasInLoad: width is the horizontal extent, length the vertical one.
+        /// </summary>
+        public static double maxModelWidth = 245, minModelWidth = 150, maxModelLength = 245, minModelLength = 150;
+
+        /// <summary>
+        /// Scales a model of the given horizontal and vertical size by one factor so that it fits
+        /// within the max bounds, then raises each side to its min bound, so the drawing is always
+        /// seen whole.
+        /// </summary>
+        protected static void EditcanvasInLoad(ref double width, ref double length)
+        {
+            double scale = Math.Min(maxModelWidth / width, maxModelLength / length);
+            width = Math.Max(width * scale, minModelWidth);
+            length = Math.Max(length * scale, minModelLength);
+        }
+
+        protected static Brush GetPlaneColor()
+        {
+            return new SolidColorBrush((Color)ColorConverter.ConvertFromString("#FFB0B7C6"));
+        }
+
+        protected static TextBlock TextBlockCreate(string text)
+        {
+            return new TextBlock() { Text = text, Foreground = Brushes.Black };
+        }
+
+        /// <summary>
+        /// Called by a drawing once it is finished; nothing it could set is read afterwards, so it
+        /// has nothing to do.
+        /// </summary>
+        protected static void CreateLegendTitleTwoSize()
+        {
+        }
+
+        /// <summary>
+        /// Horizontal dimension line from (x, y) of the given length, with arrow heads at both
+        /// ends; the text, if any, stands above its middle, or below it when under is set.
+        /// </summary>
+        protected static void CreateTextBlockHorizontalDimArrow(string text, double x, double y, double length, ref Canvas canvas, bool under = false)
+        {
+            CreateTextBlockHorizontalDimArrow(x, y, length, ref canvas);
+            TextBlock label = TextBlockCreate(text);
+            label.Measure(new Size(double.PositiveInfinity, double.PositiveInfinity));
+            Canvas.SetLeft(label, x + (length - label.DesiredSize.Width) / 2);
+            Canvas.SetTop(label, under ? y + 2 : y - label.DesiredSize.Height - 2);
+            canvas.Children.Add(label);
+        }
+
+        protected static void CreateTextBlockHorizontalDimArrow(double x, double y, double length, ref Canvas canvas)
+        {
+            canvas.Children.Add(new Line() { X1 = x, Y1 = y, X2 = x + length, Y2 = y, Stroke = Brushes.Black, StrokeThickness = 1 });
+            canvas.Children.Add(Arrow(x, y, 5, 0));
+            canvas.Children.Add(Arrow(x + length, y, -5, 0));
+        }
+
+        /// <summary>
+        /// Vertical dimension line from (x, y) down by the given length, with arrow heads at both
+        /// ends; the text is turned to read upwards beside its middle, on the left or, when right
+        /// is set, on the right.
+        /// </summary>
+        protected static void CreateTextBlockVerticalDimArrow(string text, double x, double y, double length, ref Canvas canvas, bool right = false)
+        {
+            canvas.Children.Add(new Line() { X1 = x, Y1 = y, X2 = x, Y2 = y + length, Stroke = Brushes.Black, StrokeThickness = 1 });
+            canvas.Children.Add(Arrow(x, y, 0, 5));
+            canvas.Children.Add(Arrow(x, y + length, 0, -5));
+            TextBlock label = TextBlockCreate(text);
+            label.LayoutTransform = new RotateTransform(-90);
+            label.Measure(new Size(double.PositiveInfinity, double.PositiveInfinity));
+            Canvas.SetLeft(label, right ? x + 2 : x - label.DesiredSize.Width - 2);
+            Canvas.SetTop(label, y + (length - label.DesiredSize.Height) / 2);
+            canvas.Children.Add(label);
+        }
+
+        /// <summary>
+        /// Arrow head at the tip (x, y), its sides running back by (dx, dy).
+        /// </summary>
+        private static Polygon Arrow(double x, double y, double dx, double dy)
+        {
+            var polygon = new Polygon() { Fill = Brushes.Black };
+            polygon.Points.Add(new Point(x, y));
+            polygon.Points.Add(new Point(x + dx - dy / 2, y + dy - dx / 2));
+            polygon.Points.Add(new Point(x + dx + dy / 2, y + dy + dx / 2));
+            return polygon;
+        }
+    }
+}
