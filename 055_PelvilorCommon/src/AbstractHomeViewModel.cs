@@ -3,6 +3,7 @@ using System.Linq;
 using Prism.Events;
 using Prism.Mvvm;
 using Pelvilor.Common.Events;
+using Pelvilor.Common.Tabs;
 using Pelvilor.DataModel;
 
 namespace Pelvilor.Common

@@ -1,4 +1,3 @@
-using SyneLin.Common;
 using System;
 using System.Collections.Generic;
 

@@ -12,7 +12,7 @@ public class ProgressViewModel : ObservableObject
 {
         public ProgressViewModel()
         {
-            ActionCommand = new DelegateCommand<object>(OnAction, CanAction);
+            ActionCommand = new Prism.Commands.DelegateCommand<object>(OnAction, CanAction);
         }
 
         /// <summary>
@@ -34,12 +34,12 @@ public class ProgressViewModel : ObservableObject
 
         #region Properties
 
-        private DelegateCommand<object> _actionCommand;
+        private Prism.Commands.DelegateCommand<object> _actionCommand;
 
         /// <summary>
         ///     Ctor initializes the <see cref="ActionCommand" />.
         /// </summary>
-        public DelegateCommand<object> ActionCommand
+        public Prism.Commands.DelegateCommand<object> ActionCommand
         {
             get { return _actionCommand; }
             private set

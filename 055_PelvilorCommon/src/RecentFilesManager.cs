@@ -8,7 +8,6 @@ using System.Xml.Serialization;
 
 namespace Pelvilor.Common
 {
-	using SyneLin.Common;
 
 	/// <summary>
 	/// Manager for product-wide recent files.

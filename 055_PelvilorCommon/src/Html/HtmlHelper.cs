@@ -9,7 +9,6 @@ using System.Windows.Media.Imaging;
 using CI.CommonUI.Converters;
 using System.Diagnostics;
 using System.Windows;
-using Pelvilor.Common.FormulasComposites;
 using Pelvilor.Resources.Properties;
 using HorizontalAlignment = System.Windows.HorizontalAlignment;
 using System.Windows.Controls;

@@ -14,7 +14,10 @@ namespace Pelvilor.DataModel.Profiles
         SHS    = 1 << 5,
         F      = 1 << 6,
         FU     = 1 << 7,
-        I      = 1 << 10
+        I      = 1 << 10,
+        Metal  = 1 << 11,
+        Plugin = 1 << 12,
+        CZsigmapodle = 1 << 13
     }
 
 
