@@ -27,12 +27,7 @@ namespace Pelvilor.Common
                 // extension data not ignored, object references preserved, no surrogate, and the
                 // custom type resolver. Write and read must use the same settings so shared
                 // references round-trip.
-                DataContractSerializer ser = new DataContractSerializer(t, null,
-                    int.MaxValue,
-                    false,
-                    true,
-                    null,
-                    new SerializationTypeResolver());
+                DataContractSerializer ser = new DataContractSerializer(t, new DataContractSerializerSettings { MaxItemsInObjectGraph = int.MaxValue, PreserveObjectReferences = true, DataContractResolver = new SerializationTypeResolver() });
                 // The reader here does not check that the root element name matches, while the
                 // other two read overloads do.
                 return ser.ReadObject(reader, false);
@@ -49,12 +44,7 @@ namespace Pelvilor.Common
 
             using (XmlDictionaryReader reader = XmlDictionaryReader.CreateTextReader(buffer, XmlDictionaryReaderQuotas.Max))
             {
-                DataContractSerializer ser = new DataContractSerializer(t, null,
-                    int.MaxValue,
-                    false,
-                    true,
-                    null,
-                    new SerializationTypeResolver());
+                DataContractSerializer ser = new DataContractSerializer(t, new DataContractSerializerSettings { MaxItemsInObjectGraph = int.MaxValue, PreserveObjectReferences = true, DataContractResolver = new SerializationTypeResolver() });
                 return ser.ReadObject(reader, true);
             }
         }
@@ -80,12 +70,7 @@ namespace Pelvilor.Common
 
             using (XmlWriter writer = XmlWriter.Create(stream, ws))
             {
-                var ser = new DataContractSerializer(t, null,
-                    int.MaxValue,
-                    false,
-                    true,
-                    null,
-                    new SerializationTypeResolver());
+                var ser = new DataContractSerializer(t, new DataContractSerializerSettings { MaxItemsInObjectGraph = int.MaxValue, PreserveObjectReferences = true, DataContractResolver = new SerializationTypeResolver() });
                 ser.WriteObject(writer, data);
             }
         }
@@ -97,12 +82,7 @@ namespace Pelvilor.Common
                 var stringReader = new StringReader(xmlString);
                 using (var reader = XmlReader.Create(stringReader))
                 {
-                    var ser = new DataContractSerializer(t, null,
-                        int.MaxValue,
-                        false,
-                        true,
-                        null,
-                        new SerializationTypeResolver());
+                    var ser = new DataContractSerializer(t, new DataContractSerializerSettings { MaxItemsInObjectGraph = int.MaxValue, PreserveObjectReferences = true, DataContractResolver = new SerializationTypeResolver() });
                     return ser.ReadObject(reader, true);
                 }
             }

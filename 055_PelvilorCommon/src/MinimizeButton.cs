@@ -33,7 +33,7 @@ namespace Pelvilor.Common
             base.OnClick();
 
             // Minimizes whichever window hosts the button, so it works in any custom frame.
-            SystemCommands.MinimizeWindow(Window.GetWindow(this));
+            Microsoft.Windows.Shell.SystemCommands.MinimizeWindow(Window.GetWindow(this));
         }
     }
 }

@@ -14,7 +14,6 @@ using CommonServiceLocator;
 using System.Globalization;
 using Pelvilor.Common.Report;
 using System.Windows.Controls;
-using CI.CommonUI;
 using Pelvilor.DataModel;
 using System.Windows.Input;
 using Pelvilor.Purlins.ViewModels;

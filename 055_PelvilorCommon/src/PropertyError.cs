@@ -23,7 +23,7 @@ namespace Pelvilor.Common
 				// Set already stores the value; the explicit raise below adds a second
 				// notification for the same name.
 				Set(ref added, value);
-				this.RaisePropertyChanged(em.Added);
+				this.RaisePropertyChanged(nameof(Added));
 			}
 		}
 
@@ -41,7 +41,7 @@ namespace Pelvilor.Common
 					return;
 
 				Set(ref error, value);
-				this.RaisePropertyChanged(em.Error);
+				this.RaisePropertyChanged(nameof(Error));
 			}
 		}
 
@@ -57,7 +57,7 @@ namespace Pelvilor.Common
 				// Assigned directly, unlike the other properties, so only one notification is
 				// raised here.
 				presentInList = value;
-				this.RaisePropertyChanged(em.PresentInList);
+				this.RaisePropertyChanged(nameof(PresentInList));
 			}
 		}
 
@@ -74,7 +74,7 @@ namespace Pelvilor.Common
 					return;
 
 				Set(ref propertyName, value);
-				this.RaisePropertyChanged(em.PropertyName);
+				this.RaisePropertyChanged(nameof(PropertyName));
 			}
 
 		}

@@ -25,7 +25,7 @@ namespace Pelvilor.Common
                 if (object.Equals(this.regenerateDocument, value))
                     return;
                 this.regenerateDocument = value;
-                this.RaisePropertyChanged(em.RegenerateDocument);
+                this.RaisePropertyChanged(nameof(RegenerateDocument));
             }
         }
 
@@ -40,7 +40,7 @@ namespace Pelvilor.Common
                 if (value != this.date)
                 {
                     this.date = value;
-                    this.RaisePropertyChanged(em.Date);
+                    this.RaisePropertyChanged(nameof(Date));
                 }
             }
 		}

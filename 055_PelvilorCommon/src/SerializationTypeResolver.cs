@@ -1,6 +1,7 @@
 using System;
 using System.Xml;
 using System.Runtime.Serialization;
+using ZalveVan.Project;
 
 namespace Pelvilor.Common
 {

@@ -265,6 +265,22 @@ namespace Pelvilor.Common
 			this.UpdateSideRailsLoads();
 		}
 
+		/// <summary>
+		/// Scales every row by the same factor so that the heights add up to height, then
+		/// recomputes the loading heights and loads.
+		/// </summary>
+		private void RescaleRows(double height)
+		{
+			double total = this.Rows.Sum(x => x.Height);
+			foreach (SideRailsRow row in this.Rows)
+			{
+				row.SetHeight(total > 0 ? row.Height * height / total : height / this.Rows.Length);
+			}
+			this._height = this.Rows.Sum(x => x.Height);
+			this.UpdateWallLoadingHeight();
+			this.UpdateSideRailsLoads();
+		}
+
 		private void InitColumns(int count)
 		{
 			SideRailsSubGeometry[] subGeometries = this.SubGeometries;

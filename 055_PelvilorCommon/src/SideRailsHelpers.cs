@@ -1,5 +1,4 @@
 using Pelvilor.Common.Helpers;
-using Pelvilor.DataModel.Eaves;
 
 namespace Pelvilor.Common
 {

@@ -100,6 +100,20 @@ namespace Pelvilor.Common
 			}
 		}
 
+		/// <summary>
+		/// Scales every column by the same factor so that the widths add up to width; returns
+		/// the new total.
+		/// </summary>
+		internal double RescaleColumns(double width)
+		{
+			double total = this.Columns.Sum(x => x.Width);
+			foreach (SideRailsColumn column in this.Columns)
+			{
+				column.SetWidth(total > 0 ? column.Width * width / total : width / this.Columns.Length);
+			}
+			return this.Columns.Sum(x => x.Width);
+		}
+
 		internal void InitRows(int count)
 		{
 			this.SubRows = new SideRailsSubRow[count];

@@ -8,6 +8,10 @@ namespace Pelvilor.DataModel
         Butt = 0,
         Sleeved = 1,
         Heb = 2,
-        Selsalix = 3
+        Selsalix = 3,
+        Continuous = 4,
+        Cleats = 5,
+        Double = 6,
+        MS3000 = 7
     }
 }

@@ -7,6 +7,7 @@ namespace Pelvilor.DataModel
         /// </summary>
         Suspended,
         SelfBearing,
-        No
+        No,
+        Standard
     }
 }

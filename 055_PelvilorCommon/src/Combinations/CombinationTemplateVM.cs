@@ -1,4 +1,3 @@
-using Pelvilor.Common.Extensions;
 using Pelvilor.Common.Universal;
 using Pelvilor.DataModel;
 using System;

@@ -3,9 +3,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
 using Prism.Interactivity.InteractionRequest;
-using Pelvilor.Common.Actions;
-using Pelvilor.BasicTypes;
-using Pelvilor.DataModel.Templates;
 
 namespace Pelvilor.Common.Combinations
 {

@@ -1,6 +1,4 @@
-using Pelvilor.Common.Extensions;
 using Prism.Mvvm;
-using Pelvilor.Common.Controls.Dialogs;
 using Pelvilor.Common.Helpers;
 using Pelvilor.Common.Universal;
 using Pelvilor.Common.Validation;

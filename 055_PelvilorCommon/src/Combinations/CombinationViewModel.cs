@@ -7,7 +7,6 @@ using System.IO;
 using System.Linq;
 using System.Windows;
 using System.Windows.Input;
-using CI.BasicTypes;
 using PrideZa.Diagnostics;
 using PrideZa.Diagnostics.UserEvents;
 using Prism.Commands;

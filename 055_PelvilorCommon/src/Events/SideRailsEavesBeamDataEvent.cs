@@ -1,4 +1,3 @@
-using Pelvilor.CalcController.GeometryControllers.SideRails;
 using Prism.Events;
 
 namespace Pelvilor.Common.Events

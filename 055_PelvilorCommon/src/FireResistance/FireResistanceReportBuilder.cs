@@ -10,11 +10,8 @@ using Pelvilor.CalcController;
 using Pelvilor.CalcController.Checks;
 using Pelvilor.Common.Report;
 using Pelvilor.Common.Html;
-using Pelvilor.CalcController.GeometryControllers.SideRails;
 using Pelvilor.Common.Helpers;
 using Pelvilor.Common.Converters;
-using Pelvilor.CalcController.Material;
-using Pelvilor.CalcController.ProfileData;
 
 namespace Pelvilor.Common.FireResistance
 {

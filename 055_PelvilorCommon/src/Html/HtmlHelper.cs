@@ -6,7 +6,6 @@ using System.Linq;
 using System.Reflection;
 using System.Text;
 using System.Windows.Media.Imaging;
-using CI.CommonUI.Converters;
 using System.Diagnostics;
 using System.Windows;
 using Pelvilor.Resources.Properties;

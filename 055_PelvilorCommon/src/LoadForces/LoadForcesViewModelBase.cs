@@ -2,7 +2,6 @@ namespace Pelvilor.Common.LoadForces
 {
     using System;
     using System.ComponentModel;
-    using Pelvilor.DataModel.LoadForces;
     using Pelvilor.Resources.Properties;
     using MyToolkit.Model;
 

@@ -6,7 +6,6 @@ using System.Windows;
 using System.Windows.Data;
 using System.Windows.Media;
 using CI;
-using CI.Scene;
 using Pelvilor.DataModel;
 
 namespace Pelvilor.Common.Scene

@@ -1,5 +1,4 @@
 using Prism.Mvvm;
-using Pelvilor.Common.SideRailsDesigner.CladdingWarnings;
 using Pelvilor.Common.Validation;
 using Pelvilor.DataModel;
 using Pelvilor.Resources.Properties;

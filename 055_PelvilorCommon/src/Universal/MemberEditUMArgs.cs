@@ -1,8 +1,6 @@
 using System.Collections.Generic;
-using CI.BasicTypes.Contracts;
 using Pelvilor.DataModel;
 using Pelvilor.DataModel.Universal;
-using Pelvilor.DataModel.Materials;
 
 namespace Pelvilor.Common.Universal
 {

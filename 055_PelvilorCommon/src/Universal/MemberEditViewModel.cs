@@ -6,7 +6,6 @@ using System.ComponentModel;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Windows;
-using MemberEdit;
 using Pelvilor.Common.Validation;
 using Pelvilor.DataModel;
 using Pelvilor.DataModel.Universal;

@@ -9,6 +9,8 @@ using System.Windows;
 using System.Windows.Data;
 using System.Windows.Media;
 
+using Point = System.Windows.Point;
+
 namespace Pelvilor.Common.Universal
 {
     /// <summary>

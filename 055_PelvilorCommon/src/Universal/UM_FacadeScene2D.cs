@@ -10,6 +10,8 @@ using Pelvilor.Common.Scene;
 using Pelvilor.DataModel.Purlins;
 using Pelvilor.DataModel.Universal;
 
+using Point = System.Windows.Point;
+
 namespace Pelvilor.Common.Universal
 {
     /// <summary>

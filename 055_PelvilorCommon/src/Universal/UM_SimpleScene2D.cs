@@ -4,6 +4,8 @@ using System.Windows.Media;
 using Pelvilor.Common.Scene;
 using Pelvilor.DataModel.Universal;
 
+using Point = System.Windows.Point;
+
 namespace Pelvilor.Common.Universal
 {
     internal static class UM_SimpleScene2D

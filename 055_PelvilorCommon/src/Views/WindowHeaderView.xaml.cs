@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using Pelvilor.Common.Helpers;
-using Pelvilor.Resources.Resources.Common.Controls.Menu;
 
 namespace Pelvilor.Common.Views
 {

@@ -1,0 +1,12 @@
+namespace CI.Common.UnitConverters
+{
+    /// <summary>
+    /// Display of a deflection in mm.
+    /// </summary>
+    public class DeflectConverter : UnitConverterBase
+    {
+        public DeflectConverter() : base("mm", 1e-3, 1)
+        {
+        }
+    }
+}

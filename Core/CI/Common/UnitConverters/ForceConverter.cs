@@ -1,0 +1,12 @@
+namespace CI.Common.UnitConverters
+{
+    /// <summary>
+    /// Display of a force in kN.
+    /// </summary>
+    public class ForceConverter : UnitConverterBase
+    {
+        public ForceConverter() : base("kN", 1e3, 2)
+        {
+        }
+    }
+}

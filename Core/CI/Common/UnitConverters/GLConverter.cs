@@ -1,0 +1,12 @@
+namespace CI.Common.UnitConverters
+{
+    /// <summary>
+    /// Display of a geometry length in m.
+    /// </summary>
+    public class GLConverter : UnitConverterBase
+    {
+        public GLConverter() : base("m", 1, 3)
+        {
+        }
+    }
+}

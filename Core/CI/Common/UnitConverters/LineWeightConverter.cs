@@ -1,0 +1,12 @@
+namespace CI.Common.UnitConverters
+{
+    /// <summary>
+    /// Display of a weight per length in kg/m.
+    /// </summary>
+    public class LineWeightConverter : UnitConverterBase
+    {
+        public LineWeightConverter() : base("kg/m", 1, 2)
+        {
+        }
+    }
+}

@@ -1,0 +1,12 @@
+namespace CI.Common.UnitConverters
+{
+    /// <summary>
+    /// Display of a surface load in kN/m<sup>2</sup>.
+    /// </summary>
+    public class SurfaceLoadConverter : UnitConverterBase
+    {
+        public SurfaceLoadConverter() : base("kN/m<sup>2</sup>", 1e3, 2)
+        {
+        }
+    }
+}
