@@ -2,6 +2,8 @@ using Pelvilor.Resources.Properties;
 
 namespace Pelvilor.Common.Validation
 {
+    using Resources = Pelvilor.Resources.Properties.Resources;
+
     /// <summary>
     /// Like MinMaxValidator, but the bounds are fetched from the delegate on every check, so they
     /// can follow other inputs.

@@ -2,6 +2,8 @@ using Pelvilor.Resources.Properties;
 
 namespace Pelvilor.Common.Validation
 {
+    using Resources = Pelvilor.Resources.Properties.Resources;
+
     /// <summary>
     /// Bounds are read from the delegate on each check, so a changing lower limit is picked up.
     /// </summary>

@@ -2,6 +2,8 @@ using Pelvilor.Resources.Properties;
 
 namespace Pelvilor.Common.Validation
 {
+    using Resources = Pelvilor.Resources.Properties.Resources;
+
     /// <summary>
     /// Fixed inclusive range check, widened by epsilon at both ends.
     /// </summary>

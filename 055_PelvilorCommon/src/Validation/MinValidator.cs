@@ -2,6 +2,8 @@ using Pelvilor.Resources.Properties;
 
 namespace Pelvilor.Common.Validation
 {
+    using Resources = Pelvilor.Resources.Properties.Resources;
+
     /// <summary>
     /// Fixed lower bound only; there is no upper limit.
     /// </summary>

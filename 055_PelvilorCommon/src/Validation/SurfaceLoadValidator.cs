@@ -3,6 +3,8 @@ using Pelvilor.Resources.Properties;
 
 namespace Pelvilor.Common.Validation
 {
+    using Resources = Pelvilor.Resources.Properties.Resources;
+
     public class SurfaceLoadValidator : AbstractDoublePropertyValidator
     {
         private string _message;
