@@ -8,4 +8,3 @@ namespace MyToolkit.Mathematics { internal static class NamespaceMarker { } }
 namespace MyToolkit.Multilingual { internal static class NamespaceMarker { } }
 namespace MyToolkit.Storage { internal static class NamespaceMarker { } }
 namespace MyToolkit.UI { internal static class NamespaceMarker { } }
-namespace MyToolkit.Utilities { internal static class NamespaceMarker { } }

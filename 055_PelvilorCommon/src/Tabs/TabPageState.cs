@@ -128,6 +128,11 @@ namespace Pelvilor.Common.Tabs
 
 		public event PropertyChangedEventHandler PropertyChanged;
 
+		protected void OnPropertyChanged([System.Runtime.CompilerServices.CallerMemberName] string propertyName = null)
+		{
+			OnPropertyChanged(new PropertyChangedEventArgs(propertyName));
+		}
+
 		protected void OnPropertyChanged(PropertyChangedEventArgs eventArgs)
 		{
 			// The local copy keeps check and call on one delegate if a handler unsubscribes in
