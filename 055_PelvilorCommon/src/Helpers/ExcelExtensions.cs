@@ -6,7 +6,7 @@ namespace Pelvilor.Common.Helpers;
 
 public static class ExcelExtensions
 {
-    public static void AddCombiType (IWorksheet sheetKombinace, int rowIndex, int colIndex, CombinationCritical combination)
+    public static void AddCombiType (this IWorksheet sheetKombinace, int rowIndex, int colIndex, CombinationCritical combination)
     {
         string combiType = string.Empty;
         // Only the UDP and WUPL situations distinguish ULS from SLS; any other combination type

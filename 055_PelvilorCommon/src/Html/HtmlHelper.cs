@@ -180,7 +180,7 @@ namespace Pelvilor.Common.Html
 		/// The id gets a "1" suffix to match the collapse toggle in ChapterHeader. "expanded" is
 		/// added only for collapsible chapters.
 		/// </summary>
-		public static string BeginChapterContent(string chapterId, bool canCollapse)
+		public static string BeginChapterContent(string chapterId, bool canCollapse = false)
 		{
 			StringBuilder sb = new StringBuilder(100);
 			sb.AppendFormat("<div class=\"{0}", "chapter-content");

@@ -98,6 +98,14 @@ namespace Pelvilor.Common.Report
             return string.IsNullOrEmpty(sign) ? text : text + " " + sign;
         }
 
+        /// <summary>
+        /// The plain number in the report's culture, with a numeric format such as "F3".
+        /// </summary>
+        public string ToString(double value, string format)
+        {
+            return value.ToString(format, Culture);
+        }
+
         public string GetStatus(bool status)
         {
             return status ? "<span class=\"ok\">OK</span>" : "<span class=\"notok\">NOT OK</span>";
