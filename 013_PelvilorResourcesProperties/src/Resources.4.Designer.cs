@@ -1429,6 +1429,17 @@ namespace Pelvilor.Resources.Properties
         }
 
         /// <summary>
+        ///   Looks up a localized string similar to No.
+        /// </summary>
+        public static string No 
+        { 
+            get 
+            { 
+                return ResourceManager.GetString("No", resourceCulture); 
+            } 
+        }
+
+        /// <summary>
         ///   Looks up a localized string similar to Yes.
         /// </summary>
         public static string Yes 

@@ -375,7 +375,7 @@ namespace Pelvilor.Common
             // Falls back to the main window rather than the active dialog owner used by the
             // standard overloads.
             if (owner == null && resolveOwnerIfNull)
-                owner = System.Windows.Application.Current.MainWindow;
+                owner = System.Windows.Application.Current.MainWindow as Window;
 
             if (caption == null && owner != null)
             {
