@@ -1429,6 +1429,17 @@ namespace Pelvilor.Resources.Properties
         }
 
         /// <summary>
+        ///   Looks up a localized string similar to Unable to save the PDF..
+        /// </summary>
+        public static string SavePdfFailed 
+        { 
+            get 
+            { 
+                return ResourceManager.GetString("SavePdfFailed", resourceCulture); 
+            } 
+        }
+
+        /// <summary>
         ///   Looks up a localized string similar to No.
         /// </summary>
         public static string No 

@@ -156,7 +156,7 @@ namespace Pelvilor.Common
             base.OnLostFocus(e);
             // Keeps the edit binding while the text is invalid, so the user's input is not
             // replaced by the formatted source value.
-            if (Validation.GetHasError(this)) return;
+            if (System.Windows.Controls.Validation.GetHasError(this)) return;
             
             if (displayValueBinding != null)
             {
@@ -284,7 +284,7 @@ namespace Pelvilor.Common
             }
             // While in error the edit binding is already in place, so rebinding would reset the
             // invalid text.
-            if (Validation.GetHasError(this)) return;
+            if (System.Windows.Controls.Validation.GetHasError(this)) return;
             Binding editValueBinding = EditValueBinding;
             if (editValueBinding != null)
             {
