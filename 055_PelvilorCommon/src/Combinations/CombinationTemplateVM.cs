@@ -18,7 +18,7 @@ namespace Pelvilor.Common.Combinations
             this.template = template;
             this.ErrorMsg = errorMsg;
             // CanAction always returns true, so the command is never disabled.
-            this.ActionCommand = new DelegateCommand<string>(this.OnAction, this.CanAction);
+            this.ActionCommand = new Prism.Commands.DelegateCommand<string>(this.OnAction, this.CanAction);
         }
 
         private ICommand actionCommand;

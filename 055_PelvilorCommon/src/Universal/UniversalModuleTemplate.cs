@@ -26,7 +26,7 @@ namespace Pelvilor.Common.Universal
             this.template = template;
             ErrorUniversalModule = errorUniversalModule;
             ErrorMsg = errorMsg;
-            ActionCommand = new DelegateCommand<string>(OnAction, CanAction);
+            ActionCommand = new Prism.Commands.DelegateCommand<string>(OnAction, CanAction);
         }
 
 	    public ICommand ActionCommand
