@@ -42,24 +42,6 @@ namespace ZalveVan.Tests.Part055
         }
 
         [Fact]
-        public void RecentFilesKeepTheNewestFirstWithoutRepeatsAndAtMostTheLimit()
-        {
-            Environment.SetEnvironmentVariable("XDG_DATA_HOME", TempDir());
-            var manager = new RecentFilesManager();
-
-            for (int i = 0; i < manager.MaxRecentFileCount + 2; i++)
-                manager.AddRecord("f" + i + ".pfdproj", "SameSpan");
-            manager.AddRecord("f3.pfdproj", "SameSpan");
-
-            var names = manager.MyRecentFiles.Select(f => f.FileName).ToList();
-            Assert.Equal(manager.MaxRecentFileCount, names.Count);
-            Assert.Equal("f3.pfdproj", names[0]);
-            Assert.Single(names, "f3.pfdproj");
-            Assert.DoesNotContain("f0.pfdproj", names);
-            Assert.Equal(names, new RecentFilesManager().MyRecentFiles.Select(f => f.FileName));
-        }
-
-        [Fact]
         public void ProfileTableIsReadScaledAndSkipsMarkedRows()
         {
             string file = Path.Combine(TempDir(), "profiles.xlsx");

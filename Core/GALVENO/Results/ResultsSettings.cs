@@ -1,0 +1,82 @@
+using System.Collections.Generic;
+using CI.DataModel;
+
+namespace GALVENO.Results
+{
+  public interface IResultsSettings
+  {
+    TypeResults TypeResults { get; set; }
+
+    ResultsSettingsGlobal ResultsSettingsGlobal { get; set; }
+
+    SelectionItemList SelectionItemList { get; }
+  }
+
+  public class ResultsSettings : IResultsSettings
+  {
+    public TypeResults TypeResults { get; set; }
+
+    public ResultsSettingsGlobal ResultsSettingsGlobal { get; set; }
+
+    public SelectionItemList SelectionItemList { get; } = new SelectionItemList();
+  }
+
+  /// <summary>
+  /// The items whose results are asked for.
+  /// </summary>
+  public class SelectionItemList
+  {
+    public IList<IModelItem> Items { get; } = new List<IModelItem>();
+
+    public void ClearUI(bool refresh)
+    {
+      Items.Clear();
+    }
+
+    public void AddItemToSelectionUI(IModelItem item)
+    {
+      Items.Add(item);
+    }
+  }
+
+  public class ResultsSettingsGlobal
+  {
+    public InternalForcesSettings InternalForcesSettings { get; set; } = new InternalForcesSettings();
+
+    public DeformationDirection DeformationDirection { get; set; }
+  }
+
+  public class InternalForcesSettings
+  {
+    public InternalForceDirection InternalForceDirection { get; set; }
+
+    public InternalForcesSolverDimensional InternalForcesSolverDimensional { get; set; }
+
+    public bool UseUserDefinedForces { get; set; }
+  }
+
+  public enum InternalForceDirection
+  {
+    Local,
+    Global,
+    GlobalCoordSystem
+  }
+
+  public enum InternalForcesSolverDimensional
+  {
+    Drilled,
+    D3,
+    Dim2D,
+    OneDimensional,
+    Results1D,
+    ThreeDimensional
+  }
+
+  public enum DeformationDirection
+  {
+    Local,
+    Global,
+    GlobalCoordSystem,
+    Zplus
+  }
+}
