@@ -1,6 +1,7 @@
 using System;
 using Pelvilor.DataModel;
 using Pelvilor.DataModel.MezzanineFloors;
+using Pelvilor.DataModel.Purlins;
 
 #nullable enable
 

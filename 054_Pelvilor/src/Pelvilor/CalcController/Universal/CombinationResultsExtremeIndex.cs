@@ -1,5 +1,4 @@
 using Pelvilor.CalcController.Checks;
-using Pelvilor.CalcController.New.Adapters;
 using System;
 using System.Collections.Generic;
 

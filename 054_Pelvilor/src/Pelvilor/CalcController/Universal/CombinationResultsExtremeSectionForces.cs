@@ -4,24 +4,34 @@ namespace Pelvilor.CalcController.Universal
 {
     public class CombinationResultsExtremeSectionForces : ICombinationResultsExtremeSectionForces
     {
-        public Checks.SectionForces3D minN { get; set; }
-        public Checks.SectionForces3D maxN { get; set; }
-        public Checks.SectionForces3D minV { get; set; }
-        public Checks.SectionForces3D maxV { get; set; }
-        public Checks.SectionForces3D minM { get; set; }
-        public Checks.SectionForces3D maxM { get; set; }
-        public Checks.SectionForces3D minW { get; set; }
-        public Checks.SectionForces3D maxW { get; set; }
-        public Checks.SectionForces3D minVz { get; set; }
-        public Checks.SectionForces3D maxVz { get; set; }
-        public Checks.SectionForces3D minMz { get; set; }
-        public Checks.SectionForces3D maxMz { get; set; }
-        public Checks.SectionForces3D minWz { get; set; }
-        public Checks.SectionForces3D maxWz { get; set; }
+        public Checks.SectionForces3D MinN { get; set; }
+        public Checks.SectionForces3D MaxN { get; set; }
+        public Checks.SectionForces3D MinV { get; set; }
+        public Checks.SectionForces3D MaxV { get; set; }
+        public Checks.SectionForces3D MinM { get; set; }
+        public Checks.SectionForces3D MaxM { get; set; }
+        public Checks.SectionForces3D MinW { get; set; }
+        public Checks.SectionForces3D MaxW { get; set; }
+        public Checks.SectionForces3D MinVz { get; set; }
+        public Checks.SectionForces3D MaxVz { get; set; }
+        public Checks.SectionForces3D MinMz { get; set; }
+        public Checks.SectionForces3D MaxMz { get; set; }
+        public Checks.SectionForces3D MinWz { get; set; }
+        public Checks.SectionForces3D MaxWz { get; set; }
+        public Checks.SectionForces3D MinNx { get; set; }
+        public Checks.SectionForces3D MaxNx { get; set; }
+        public Checks.SectionForces3D MinNy { get; set; }
+        public Checks.SectionForces3D MaxNy { get; set; }
+        public Checks.SectionForces3D MinVx { get; set; }
+        public Checks.SectionForces3D MaxVx { get; set; }
+        public Checks.SectionForces3D MinVy { get; set; }
+        public Checks.SectionForces3D MaxVy { get; set; }
+        public Checks.SectionForces3D MinMy { get; set; }
+        public Checks.SectionForces3D MaxMy { get; set; }
         /// <summary>
         /// Starts as an empty list so Set can clear and fill it without a null check.
         /// </summary>
-        public List<Checks.SectionForces3D> check { get; set; } = new List<Checks.SectionForces3D>();
+        public List<Checks.SectionForces3D> Results { get; set; } = new List<Checks.SectionForces3D>();
 
         /// <summary>
         /// Copies every extreme and the checked points from another result set, sharing the entry
@@ -35,26 +45,26 @@ namespace Pelvilor.CalcController.Universal
 
             // These are reference copies: both result sets share the same SectionForces3D objects,
             // so later edits to one show in the other.
-            this.minN = (cresSectionForces.minN);
-            this.maxN = (cresSectionForces.maxN);
-            this.minV = (cresSectionForces.minV);
-            this.maxV = (cresSectionForces.maxV);
-            this.minM = (cresSectionForces.minM);
-            this.maxM = (cresSectionForces.maxM);
-            this.minW = (cresSectionForces.minW);
-            this.maxW = (cresSectionForces.maxW);
-            this.minVz = (cresSectionForces.minVz);
-            this.maxVz = (cresSectionForces.maxVz);
-            this.minMz = (cresSectionForces.minMz);
-            this.maxMz = (cresSectionForces.maxMz);
-            this.minWz = (cresSectionForces.minWz);
-            this.maxWz = (cresSectionForces.maxWz);
+            this.MinN = (cresSectionForces.MinN);
+            this.MaxN = (cresSectionForces.MaxN);
+            this.MinV = (cresSectionForces.MinV);
+            this.MaxV = (cresSectionForces.MaxV);
+            this.MinM = (cresSectionForces.MinM);
+            this.MaxM = (cresSectionForces.MaxM);
+            this.MinW = (cresSectionForces.MinW);
+            this.MaxW = (cresSectionForces.MaxW);
+            this.MinVz = (cresSectionForces.MinVz);
+            this.MaxVz = (cresSectionForces.MaxVz);
+            this.MinMz = (cresSectionForces.MinMz);
+            this.MaxMz = (cresSectionForces.MaxMz);
+            this.MinWz = (cresSectionForces.MinWz);
+            this.MaxWz = (cresSectionForces.MaxWz);
             // Clearing and refilling keeps the same list instance, so anyone already holding
-            // this.check sees the new entries.
-            this.check.Clear();
-            foreach (Pelvilor.CalcController.Checks.SectionForces3D item in cresSectionForces.check)
+            // this.Results sees the new entries.
+            this.Results.Clear();
+            foreach (Pelvilor.CalcController.Checks.SectionForces3D item in cresSectionForces.Results)
             {
-                this.check.Add(item);
+                this.Results.Add(item);
             }
         }
 
@@ -71,33 +81,33 @@ namespace Pelvilor.CalcController.Universal
             // A null extreme in the source leaves this object's current value in place, so
             // SetMinMax can only replace extremes, never clear them. Set, by contrast, copies
             // nulls across.
-            if (cresSectionForces.minN != null) this.minN = new Checks.SectionForces3D(cresSectionForces.minN.SectionId, cresSectionForces.minN.SectionIndex, cresSectionForces.minN);
-            if (cresSectionForces.maxN != null) this.maxN = new Checks.SectionForces3D(cresSectionForces.maxN.SectionId, cresSectionForces.maxN.SectionIndex, cresSectionForces.maxN);
-            if (cresSectionForces.minV != null) this.minV = new Checks.SectionForces3D(cresSectionForces.minV.SectionId, cresSectionForces.minV.SectionIndex, cresSectionForces.minV);
-            if (cresSectionForces.maxV != null) this.maxV = new Checks.SectionForces3D(cresSectionForces.maxV.SectionId, cresSectionForces.maxV.SectionIndex, cresSectionForces.maxV);
-            if (cresSectionForces.minM != null) this.minM = new Checks.SectionForces3D(cresSectionForces.minM.SectionId, cresSectionForces.minM.SectionIndex, cresSectionForces.minM);
-            if (cresSectionForces.maxM != null) this.maxM = new Checks.SectionForces3D(cresSectionForces.maxM.SectionId, cresSectionForces.maxM.SectionIndex, cresSectionForces.maxM);
-            if (cresSectionForces.minW != null) this.minW = new Checks.SectionForces3D(cresSectionForces.minW.SectionId, cresSectionForces.minW.SectionIndex, cresSectionForces.minW);
-            if (cresSectionForces.maxW != null) this.maxW = new Checks.SectionForces3D(cresSectionForces.maxW.SectionId, cresSectionForces.maxW.SectionIndex, cresSectionForces.maxW);
-            if (cresSectionForces.minVz != null) this.minVz = new Checks.SectionForces3D(cresSectionForces.minVz.SectionId, cresSectionForces.minVz.SectionIndex, cresSectionForces.minVz);
-            if (cresSectionForces.maxVz != null) this.maxVz = new Checks.SectionForces3D(cresSectionForces.maxVz.SectionId, cresSectionForces.maxVz.SectionIndex, cresSectionForces.maxVz);
-            if (cresSectionForces.minMz != null) this.minMz = new Checks.SectionForces3D(cresSectionForces.minMz.SectionId, cresSectionForces.minMz.SectionIndex, cresSectionForces.minMz);
-            if (cresSectionForces.maxMz != null) this.maxMz = new Checks.SectionForces3D(cresSectionForces.maxMz.SectionId, cresSectionForces.maxMz.SectionIndex, cresSectionForces.maxMz);
-            if (cresSectionForces.minWz != null) this.minWz = new Checks.SectionForces3D(cresSectionForces.minWz.SectionId, cresSectionForces.minWz.SectionIndex, cresSectionForces.minWz);
-            if (cresSectionForces.maxWz != null) this.maxWz = new Checks.SectionForces3D(cresSectionForces.maxWz.SectionId, cresSectionForces.maxWz.SectionIndex, cresSectionForces.maxWz);
+            if (cresSectionForces.MinN != null) this.MinN = new Checks.SectionForces3D(cresSectionForces.MinN.SectionId, cresSectionForces.MinN.SectionIndex, cresSectionForces.MinN);
+            if (cresSectionForces.MaxN != null) this.MaxN = new Checks.SectionForces3D(cresSectionForces.MaxN.SectionId, cresSectionForces.MaxN.SectionIndex, cresSectionForces.MaxN);
+            if (cresSectionForces.MinV != null) this.MinV = new Checks.SectionForces3D(cresSectionForces.MinV.SectionId, cresSectionForces.MinV.SectionIndex, cresSectionForces.MinV);
+            if (cresSectionForces.MaxV != null) this.MaxV = new Checks.SectionForces3D(cresSectionForces.MaxV.SectionId, cresSectionForces.MaxV.SectionIndex, cresSectionForces.MaxV);
+            if (cresSectionForces.MinM != null) this.MinM = new Checks.SectionForces3D(cresSectionForces.MinM.SectionId, cresSectionForces.MinM.SectionIndex, cresSectionForces.MinM);
+            if (cresSectionForces.MaxM != null) this.MaxM = new Checks.SectionForces3D(cresSectionForces.MaxM.SectionId, cresSectionForces.MaxM.SectionIndex, cresSectionForces.MaxM);
+            if (cresSectionForces.MinW != null) this.MinW = new Checks.SectionForces3D(cresSectionForces.MinW.SectionId, cresSectionForces.MinW.SectionIndex, cresSectionForces.MinW);
+            if (cresSectionForces.MaxW != null) this.MaxW = new Checks.SectionForces3D(cresSectionForces.MaxW.SectionId, cresSectionForces.MaxW.SectionIndex, cresSectionForces.MaxW);
+            if (cresSectionForces.MinVz != null) this.MinVz = new Checks.SectionForces3D(cresSectionForces.MinVz.SectionId, cresSectionForces.MinVz.SectionIndex, cresSectionForces.MinVz);
+            if (cresSectionForces.MaxVz != null) this.MaxVz = new Checks.SectionForces3D(cresSectionForces.MaxVz.SectionId, cresSectionForces.MaxVz.SectionIndex, cresSectionForces.MaxVz);
+            if (cresSectionForces.MinMz != null) this.MinMz = new Checks.SectionForces3D(cresSectionForces.MinMz.SectionId, cresSectionForces.MinMz.SectionIndex, cresSectionForces.MinMz);
+            if (cresSectionForces.MaxMz != null) this.MaxMz = new Checks.SectionForces3D(cresSectionForces.MaxMz.SectionId, cresSectionForces.MaxMz.SectionIndex, cresSectionForces.MaxMz);
+            if (cresSectionForces.MinWz != null) this.MinWz = new Checks.SectionForces3D(cresSectionForces.MinWz.SectionId, cresSectionForces.MinWz.SectionIndex, cresSectionForces.MinWz);
+            if (cresSectionForces.MaxWz != null) this.MaxWz = new Checks.SectionForces3D(cresSectionForces.MaxWz.SectionId, cresSectionForces.MaxWz.SectionIndex, cresSectionForces.MaxWz);
 
-            // The new list has one fresh entry per source point; an empty source list leaves check
+            // The new list has one fresh entry per source point; an empty source list leaves Results
             // empty.
             List<Pelvilor.CalcController.Checks.SectionForces3D> twoPoints = new List<Checks.SectionForces3D>();
-            for (int i = 0; i < cresSectionForces.check.Count; i++)
+            for (int i = 0; i < cresSectionForces.Results.Count; i++)
             {
-                var el = cresSectionForces.check[i];
+                var el = cresSectionForces.Results[i];
                 twoPoints.Add(new Checks.SectionForces3D(el.SectionId, el.SectionIndex, el));
             }
 
             // This assigns a new list rather than refilling the old one, so code still holding the
             // previous list keeps the old entries, unlike Set.
-            this.check = twoPoints;
+            this.Results = twoPoints;
         }
     }
 }
