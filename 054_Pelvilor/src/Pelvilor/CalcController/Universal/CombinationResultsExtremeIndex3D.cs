@@ -22,6 +22,8 @@ namespace Pelvilor.CalcController.Universal
 		internal int maxMz { get; set; } = -1;
 		internal int minWz { get; set; } = -1;
 		internal int maxWz { get; set; } = -1;
+		internal int minRVy { get; set; } = -1;
+		internal int maxRVy { get; set; } = -1;
 
 		/// <summary>
 		/// Keeps only the section index of each extreme, so the full states can be rebuilt later
@@ -133,42 +135,42 @@ namespace Pelvilor.CalcController.Universal
 			if (cresSectionForcesI2 == null)
 			{
 				// minVz
-				cresSectionForces.MinVz = SectionForcesHelper.PrepareSectionForcesWithFUZC(
+				cresSectionForces.MinVz = AddSectionForces(
 					f,
 					fuz,
 					null,
 					results,
 					this.minVz);
 				//// maxVz
-				cresSectionForces.MaxVz = SectionForcesHelper.PrepareSectionForcesWithFUZC(
+				cresSectionForces.MaxVz = AddSectionForces(
 					f,
 					fuz,
 					null,
 					results,
 					this.maxVz);
 				//// minMz
-				cresSectionForces.MinMz = SectionForcesHelper.PrepareSectionForcesWithFUZC(
+				cresSectionForces.MinMz = AddSectionForces(
 					f,
 					fuz,
 					null,
 					results,
 					this.minMz);
 				//// maxMz
-				cresSectionForces.MaxMz = SectionForcesHelper.PrepareSectionForcesWithFUZC(
+				cresSectionForces.MaxMz = AddSectionForces(
 					f,
 					fuz,
 					null,
 					results,
 					this.maxMz);
 				//// minWz
-				cresSectionForces.MinWz = SectionForcesHelper.PrepareSectionForcesWithFUZC(
+				cresSectionForces.MinWz = AddSectionForces(
 					f,
 					fuz,
 					null,
 					results,
 					this.minWz);
 				//// maxWz
-				cresSectionForces.MaxWz = SectionForcesHelper.PrepareSectionForcesWithFUZC(
+				cresSectionForces.MaxWz = AddSectionForces(
 					f,
 					fuz,
 					null,
@@ -178,42 +180,42 @@ namespace Pelvilor.CalcController.Universal
 			else
 			{
 				// minVz
-				cresSectionForces.MinVz = SectionForcesHelper.PrepareSectionForcesWithFUZC(
+				cresSectionForces.MinVz = AddSectionForces(
 					f,
 					fuz,
 					cresSectionForces.MinVz,
 					results,
 					this.minVz);
 				//// maxVz
-				cresSectionForces.MaxVz = SectionForcesHelper.PrepareSectionForcesWithFUZC(
+				cresSectionForces.MaxVz = AddSectionForces(
 					f,
 					fuz,
 					cresSectionForces.MaxVz,
 					results,
 					this.maxVz);
 				//// minMz
-				cresSectionForces.MinMz = SectionForcesHelper.PrepareSectionForcesWithFUZC(
+				cresSectionForces.MinMz = AddSectionForces(
 					f,
 					fuz,
 					cresSectionForces.MinMz,
 					results,
 					this.minMz);
 				//// maxMz
-				cresSectionForces.MaxMz = SectionForcesHelper.PrepareSectionForcesWithFUZC(
+				cresSectionForces.MaxMz = AddSectionForces(
 					f,
 					fuz,
 					cresSectionForces.MaxMz,
 					results,
 					this.maxMz);
 				//// minWz
-				cresSectionForces.MinWz = SectionForcesHelper.PrepareSectionForcesWithFUZC(
+				cresSectionForces.MinWz = AddSectionForces(
 					f,
 					fuz,
 					cresSectionForces.MinWz,
 					results,
 					this.minWz);
 				//// maxWz
-				cresSectionForces.MaxWz = SectionForcesHelper.PrepareSectionForcesWithFUZC(
+				cresSectionForces.MaxWz = AddSectionForces(
 					f,
 					fuz,
 					cresSectionForces.MaxWz,

@@ -32,6 +32,7 @@ namespace Pelvilor.CalcController.Universal
         /// Starts as an empty list so Set can clear and fill it without a null check.
         /// </summary>
         public List<Checks.SectionForces3D> Results { get; set; } = new List<Checks.SectionForces3D>();
+        public List<Checks.SectionForces3D> ExtremeVectorComponents { get; set; } = new List<Checks.SectionForces3D>();
 
         /// <summary>
         /// Copies every extreme and the checked points from another result set, sharing the entry

@@ -553,7 +553,7 @@ namespace Pelvilor.CalcController.Universal
                     beamChecks.MaxLxBotPos = maxLxBotPos;
                     beamChecks.MaxLxTopNeg = maxLxTopNeg;
                     beamChecks.MaxLxBotNeg = maxLxBotNeg;
-                    beamChecks.ExtremesPurlin = extremesPurlin;
+                    beamChecks.ExtremesWallForces = extremesPurlin;
                     beamChecks.ProfileResult.AddRange(new[] { maxProfileResult.Item1 });
 
                     levelResults.BeamChecks.Add(beamChecks);
