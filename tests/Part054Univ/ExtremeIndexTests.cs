@@ -124,5 +124,31 @@ namespace ZalveVan.Tests.Part054Univ
             Assert.Null(target.MinM);
             Assert.Empty(target.Results);
         }
+
+        [Fact]
+        public void TheSpatialIndexAlsoRebuildsTheExtremesAboutTheMinorAxis()
+        {
+            var combination = Combination();
+            var index = new CombinationResultsExtremeIndex3D(new CombinationResultsExtremeSectionForces
+            {
+                MaxM = combination.Results[3],
+                MaxVz = combination.Results[2],
+                MinMz = combination.Results[1],
+            });
+
+            var rebuilt = new CombinationResultsExtremeSectionForces();
+            index.AddSectionForces(x => Section(x, 0, my: 1, vz: 1), x => 0, rebuilt, null, combination);
+
+            Assert.Equal(39, rebuilt.MaxM.My);
+            Assert.Equal((29.0, 1.0), (rebuilt.MaxVz.My, rebuilt.MaxVz.Vz));
+            Assert.Equal(19, rebuilt.MinMz.My);
+            Assert.Null(rebuilt.MaxMz);
+
+            var restored = new CombinationResultsExtremeSectionForces();
+            index.Init(ref restored, combination.Results);
+            Assert.Same(combination.Results[2], restored.MaxVz);
+            Assert.Same(combination.Results[1], restored.MinMz);
+            Assert.Null(restored.MinVy);
+        }
     }
 }
