@@ -1037,13 +1037,13 @@ namespace Pelvilor.Common
         {
             switch (value)
             {
-                case StabilityRestriction.Restraint:
+                case StabilityRestriction.Restrained:
                     return "Restraint";
-                case StabilityRestriction.NonRestraint:
+                case StabilityRestriction.NonRestrained:
                     return "Non-restraint";
-                case StabilityRestriction.Sandwich_PUR_PIR:
+                case StabilityRestriction.PanelsPUR_PIR:
                     return "PUR/PIR";
-                case StabilityRestriction.Sandwich_MW:
+                case StabilityRestriction.PanelsMW:
                     return "MW";
                 default:
                     throw new NotImplementedException();

@@ -29,7 +29,29 @@ namespace Pelvilor.DataModel
         SE,
         LatinAmerican,
         LatinAmercian,
-        IS
+        IS,
+        GB = 19,
+        IE,
+        ES,
+        PT,
+        US,
+        CA,
+        CH,
+        BE,
+        NL,
+        NO,
+        DK,
+        JP,
+        MX,
+        LV,
+        TR,
+        HR,
+        NZ,
+        AU,
+        CR,
+        GUA,
+        BG,
+        RU17
     };
 
 }

@@ -163,7 +163,7 @@ namespace Pelvilor.Universal
                                 {
                                     // The US_Imperial check comes first, so a US_Imperial project
                                     // using the Evropean system still gets WFromServiceability.
-                                    if (data.CountryCode == CountryCode.US_Imperial)
+                                    if (data.CountryCode == CountryCode.US)
                                         pointForce.TypeOfLoadCase02 = TypeOfUILoadCase.WFromServiceability;
                                     else if (data.UniversalDataSystem == UniversalDataSystem.Evropean)
                                         pointForce.TypeOfLoadCase02 = TypeOfUILoadCase.WFromServiceabilityDaughter;
@@ -239,7 +239,7 @@ namespace Pelvilor.Universal
                         data.Load.SnowData = new SnowLoad();
                         // US_Imperial, ROI_Ireland and UK_United_Kingdom keep an empty SnowLoad
                         // with no regional default.
-                        if (data.CountryCode != CountryCode.US_Imperial && data.CountryCode != CountryCode.ROI_Ireland && data.CountryCode != CountryCode.UK_United_Kingdom)
+                        if (data.CountryCode != CountryCode.US && data.CountryCode != CountryCode.IE && data.CountryCode != CountryCode.GB)
                             provider.SetDefault(data.Load.SnowData);
                     }
 

@@ -492,11 +492,11 @@ namespace Holders
                 case RadioButtonsRoofType.MonoPitched:
                     WriteTableRow(Constants.Wind_HeightH, load.HeightAtic.ToString() + Constants.UnitsMeter, ref htmlReport);
                     break;
-                case RadioButtonsRoofType.DualPitched:
+                case RadioButtonsRoofType.SaddleRoof:
                 case RadioButtonsRoofType.MultiSpan:
                     WriteTableRow(Constants.Wind_Slope, load.AngleAlpha.ToString() + Constants.UnitsDeg, ref htmlReport);
                     break;
-                case RadioButtonsRoofType.MonoArch:
+                case RadioButtonsRoofType.ArchedRoof:
                     // The arch height uses its own unit constant instead of metres.
                     WriteTableRow(Constants.Wind_HeightR, load.HeightArc.ToString() + Constants.UnitsArcHeight, ref htmlReport);
                     break;

@@ -79,7 +79,7 @@ namespace PurlinChecks
             // Unrestrained interior spans use the composite resistance path; the cantilever span
             // (index 0) and restrained spans use the interaction ratio from buckling coefficient
             // rows instead.
-            if (stabilityCase == StabilityRestriction.NoRestriction && span.Index != 0)
+            if (stabilityCase == StabilityRestriction.NonRestrained && span.Index != 0)
             {
                 var bucklingParameters = new ProfileCheckCalculator3.BucklingParameters
                 {
@@ -162,7 +162,7 @@ namespace PurlinChecks
             SectionForces extremeMasksM = maxMasks.MaxByCustom(x => Math.Abs(x.M));
             double maxMx;
 
-            if (stabilityCase == StabilityRestriction.NoRestriction && span.Index != 0)
+            if (stabilityCase == StabilityRestriction.NonRestrained && span.Index != 0)
             {
                 // For uplift on an interior span with no restraint, the first two force rows are
                 // checked separately: row 0 with the standard end condition, row 1 with the

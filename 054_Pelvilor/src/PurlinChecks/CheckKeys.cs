@@ -284,11 +284,11 @@ namespace PurlinChecks
 					}
 					// Deflection2 is assigned only for these two situation and country pairs. For
 					// any other pair it is not set here.
-					if (pFemResults.LoadSituationTypeChar == LoadSituationType.SecondaryDeflectionA && SpanData.CountryCode == CountryCode.CZECHOSLOVAKIA)
+					if (pFemResults.LoadSituationTypeChar == LoadSituationType.SecondaryDeflectionA && SpanData.CountryCode == CountryCode.Cz)
 					{
 						result.Deflection2 = pFemResults.Deflection;
 					}
-					if (pFemResults.LoadSituationTypeChar == LoadSituationType.SecondaryDeflectionB && SpanData.CountryCode == CountryCode.RUSSIA)
+					if (pFemResults.LoadSituationTypeChar == LoadSituationType.SecondaryDeflectionB && SpanData.CountryCode == CountryCode.RU)
 					{
 						result.Deflection2 = pFemResults.Deflection;
 					}

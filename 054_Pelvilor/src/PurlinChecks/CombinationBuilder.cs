@@ -233,13 +233,13 @@ namespace PurlinChecks
                 addFromCalc(LoadSituationType.LoadSituation22);
             }
 
-            if (countryCode == CountryCode.EngNA)
+            if (countryCode == CountryCode.GB)
             {
                 addFromCalc(LoadSituationType.LoadSituation68);
             }
 
             // CHU
-            if (countryCode == CountryCode.CzechRep)
+            if (countryCode == CountryCode.Cz)
             {
                 addFromCalc(LoadSituationType.LoadSituation67);
             }
@@ -378,13 +378,13 @@ namespace PurlinChecks
                 addFromCalc(LoadSituationType.LoadSituation22);
             }
 
-            if (countryCode == CountryCode.EngNA)
+            if (countryCode == CountryCode.GB)
             {
                 addFromCalc(LoadSituationType.LoadSituation68);
             }
 
             // CHU
-            if (countryCode == CountryCode.CzechRep)
+            if (countryCode == CountryCode.Cz)
             {
                 addFromCalc(LoadSituationType.LoadSituation67);
             }

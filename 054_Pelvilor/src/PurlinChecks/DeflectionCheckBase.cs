@@ -59,7 +59,7 @@ namespace PurlinChecks
             // country code uses the ordinary one.
             switch (data.CountryCode)
             {
-                case CountryCode.Ru2017:
+                case CountryCode.RU17:
                 case CountryCode.RuMos:
                     return member.DeflectionLimit2;
                 default:

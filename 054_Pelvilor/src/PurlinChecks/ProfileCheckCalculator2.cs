@@ -333,7 +333,7 @@ namespace PurlinChecks
                 {
                     // Deflection2 is filled only for these country and situation pairs, and
                     // otherwise keeps its default.
-                    if (this.Column.CountryCode == CountryCode.RoUnifiedEuropeanStandard)
+                    if (this.Column.CountryCode == CountryCode.RO)
                     {
                         profileResult.Deflection2 = Math.Abs(vx);
                     }
@@ -341,7 +341,7 @@ namespace PurlinChecks
 
                 if (combinationCritical.LoadSituation == LoadSituationType.StateAtWorkabilityRo)
                 {
-                    if (this.Column.CountryCode == CountryCode.CzslovakiaCsn)
+                    if (this.Column.CountryCode == CountryCode.Cz)
                     {
                         profileResult.Deflection2 = vz;
                     }

@@ -699,7 +699,7 @@ namespace PurlinChecks
                     // the two country codes. For any other country it is never set from FEM.
                     if (femResultsForcesAndDeformations.LoadSituationTypeChar == LoadSituationType.PsiMinusWithPlusFromDx)
                     {
-                        if (SpanData.CountryCode == CountryCode.Slovakia)
+                        if (SpanData.CountryCode == CountryCode.Sk)
                         {
                             resultForFirstSpan.Deflection2 = femResultsForcesAndDeformations.Deflection;
                         }
@@ -707,7 +707,7 @@ namespace PurlinChecks
 
                     if (femResultsForcesAndDeformations.LoadSituationTypeChar == LoadSituationType.PsiPlusWithPlus)
                     {
-                        if (SpanData.CountryCode == CountryCode.Czech)
+                        if (SpanData.CountryCode == CountryCode.Cz)
                         {
                             resultForFirstSpan.Deflection2 = femResultsForcesAndDeformations.Deflection;
                         }
@@ -727,13 +727,13 @@ namespace PurlinChecks
 
                     if (femResultsForcesAndDeformations.LoadSituationTypeChar == LoadSituationType.PsiMinusWithPlusFromDx)
                     {
-                        if (SpanData.CountryCode == CountryCode.Slovakia)
+                        if (SpanData.CountryCode == CountryCode.Sk)
                         {
                             resultForAllSpans.Deflection2 = femResultsForcesAndDeformations.Deflection;
                         }
                     }
 
-                    if (femResultsForcesAndDeformations.LoadSituationTypeChar == LoadSituationType.PsiPlusWithPlus && SpanData.CountryCode == CountryCode.Czech)
+                    if (femResultsForcesAndDeformations.LoadSituationTypeChar == LoadSituationType.PsiPlusWithPlus && SpanData.CountryCode == CountryCode.Cz)
                     {
                         resultForAllSpans.Deflection2 = femResultsForcesAndDeformations.Deflection;
                     }

@@ -188,14 +188,14 @@ namespace PurlinChecks
                     // Deflection2 is set only for CZE with SymetricSSarka100 or for SVK with
                     // SecondarySEZ3m. Every other country and load situation keeps the value the
                     // result was created with.
-                    if (universalData.CountryCode == CountryCode.CZE)
+                    if (universalData.CountryCode == CountryCode.Cz)
                     {
                         result.Deflection2 = Math.Abs(minDeflection);
                     }
                 }
                 if (combination.LoadSituation == LoadSituationType.SecondarySEZ3m)
                 {
-                    if (universalData.CountryCode == CountryCode.SVK)
+                    if (universalData.CountryCode == CountryCode.Sk)
                     {
                         result.Deflection2 = maxDeflection;
                     }

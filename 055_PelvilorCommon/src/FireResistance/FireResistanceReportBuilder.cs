@@ -154,7 +154,7 @@ namespace Pelvilor.Common.FireResistance
                 // SVK under the critical-temperature method.
                 if (notes[1])
                 {
-                    if ((countryCode == CountryCode.CZE || countryCode == CountryCode.SVK))
+                    if ((countryCode == CountryCode.Cz || countryCode == CountryCode.Sk))
                     {
                         if (fireResistanceData.FireResistanceMethod == FireResistanceMethod.CriticalTemperature)
                         {
@@ -178,7 +178,7 @@ namespace Pelvilor.Common.FireResistance
             {
                 case FireResistanceMethod.CriticalTemperature:
                     var warning = string.Empty;
-                    if ((countryCode == CountryCode.CZE || countryCode == CountryCode.SVK))
+                    if ((countryCode == CountryCode.Cz || countryCode == CountryCode.Sk))
                     {
                         if (data.FireResistanceMethod == FireResistanceMethod.CriticalTemperature)
                         {

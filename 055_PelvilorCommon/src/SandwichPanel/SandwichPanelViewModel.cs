@@ -286,7 +286,7 @@ namespace Pelvilor.Common.SandwichPanel
             }
         }
 
-        public string Title => Restriction == StabilityRestriction.PIR_PUR
+        public string Title => Restriction == StabilityRestriction.PanelsPUR_PIR
             ? Pelvilor.Resources.Properties.Resources.SP_TitlePIR_PUR
             : Pelvilor.Resources.Properties.Resources.SP_TitleMW;
 

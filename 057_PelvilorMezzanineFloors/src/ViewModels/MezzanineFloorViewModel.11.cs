@@ -30,7 +30,7 @@ namespace Pelvilor.MezzanineFloors.ViewModels
             {
                 result.Add(TypeOfLoadCase.Wind90);
                 result.Add(TypeOfLoadCase.Wind180);
-                if (data.CountryCode == CountryCode.UK)
+                if (data.CountryCode == CountryCode.GB)
                 {
                     result.Add(TypeOfLoadCase.UKStatic);
                 }

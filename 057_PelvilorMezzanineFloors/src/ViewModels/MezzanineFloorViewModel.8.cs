@@ -278,7 +278,7 @@ namespace Pelvilor.MezzanineFloors.ViewModels
       get
       {
         // These countries never show the fire resistance control, whatever the data holds.
-        if (this.CountryCode == CountryCode.Czech || this.CountryCode == CountryCode.Slovak || this.CountryCode == CountryCode.Russia || this.CountryCode == CountryCode.Canada)
+        if (this.CountryCode == CountryCode.Cz || this.CountryCode == CountryCode.Sk || this.CountryCode == CountryCode.RU || this.CountryCode == CountryCode.CA)
           return Visibility.Hidden;
         IDictionary<int, object> data = (IDictionary<int, object>) DE.Instance.Data;
         if (!data.ContainsKey(6))
@@ -691,7 +691,7 @@ namespace Pelvilor.MezzanineFloors.ViewModels
     {
       IList<TypeOfUILoadCase> wantedUILoadCases = (IList<TypeOfUILoadCase>) null;
       // Canada also offers the Snow load case; all other countries offer only Dead and Live.
-      if (this.CountryCode == CountryCode.Canada)
+      if (this.CountryCode == CountryCode.CA)
         wantedUILoadCases = (IList<TypeOfUILoadCase>) new List<TypeOfUILoadCase>()
         {
           TypeOfUILoadCase.Dead,

@@ -235,7 +235,7 @@ namespace Instances
             // restraint; the cantilever note always follows; the panel note comes last.
             _ = sb.AppendFormat(Pelvilor.Common.Report.EN1993.Chapter111_17Report.Embed, this.GetString(ReportLocalization.Purlins_Report_Header_Notes_GeneralNote));
 
-            if (cantileverData.PurlinStability == StabilityRestriction.NoRestraint)
+            if (cantileverData.PurlinStability == StabilityRestriction.NonRestrained)
             {
                 _ = sb.AppendFormat(Pelvilor.Common.Report.EN1993.Chapter111_16Report.Embed, this.GetString(ReportLocalization.Purlins_Report_Header_Notes_InternalSupport));
             }
@@ -564,7 +564,7 @@ namespace Instances
 
             return countryCode switch
             {
-                CountryCode.Czech or CountryCode.Slovak => red + ReportLocalization.ReportPrefix_L200 + " " + ToString(deformationLimit, StringFormat) + StringTable.DecodeString(22565) + red + ReportLocalization.ReportPrefix_L200 + " " + ToString(deformationLimit2, StringFormat) + StringTable.DecodeString(22576),
+                CountryCode.Cz or CountryCode.Sk => red + ReportLocalization.ReportPrefix_L200 + " " + ToString(deformationLimit, StringFormat) + StringTable.DecodeString(22565) + red + ReportLocalization.ReportPrefix_L200 + " " + ToString(deformationLimit2, StringFormat) + StringTable.DecodeString(22576),
                 _ => red + ReportLocalization.ReportPrefix_L200 + " " + ToString(deformationLimit, StringFormat),
             };
         }
@@ -1028,7 +1028,7 @@ namespace Instances
 
             // Slovak output lists a second imposed load and no snow rows; every other country
             // lists snow and, if set, accidental snow.
-            if (cantileverData.CountryCode == CountryCode.Slovak)
+            if (cantileverData.CountryCode == CountryCode.Sk)
             {
                 loadRows.AddRow(GetString(StringTable.DecodeString(30425)), ToString(cantileverData.ImposedLoad2, UnitConverters.SurfaceLoadConverter, TemplateCheckWITResult.Instance, true));
             }
@@ -1037,7 +1037,7 @@ namespace Instances
             // off.
             loadRows.AddRow(GetString(StringTable.DecodeString(30460)) + StringTable.DecodeString(30495), ToString(cantileverData.IsPointForce ? cantileverData.PointForce : 0d, UnitConverters.ForceConverter, TemplateCheckWITResult.Instance, true));
 
-            if (cantileverData.CountryCode != CountryCode.Slovak)
+            if (cantileverData.CountryCode != CountryCode.Sk)
             {
                 loadRows.AddRow(GetString(StringTable.DecodeString(8416)), ToString(cantileverData.SnowLoad, UnitConverters.SurfaceLoadConverter, TemplateCheckWITResult.Instance, true));
 
@@ -1139,7 +1139,7 @@ namespace Instances
 
             // The snow extension table is written only outside Slovak output and only when the
             // snow extension is on. Accidental rows follow their own flags.
-            if (cantileverData.CountryCode != CountryCode.Slovak && cantileverData.IsSnowExtended)
+            if (cantileverData.CountryCode != CountryCode.Sk && cantileverData.IsSnowExtended)
             {
                 _ = sb.AppendLine(HtmlHelper.Header4(GetString(StringTable.DecodeString(31057))));
                 _ = sb.AppendLine(HtmlHelper.BeginTable(StringTable.DecodeString(31072), null));
@@ -1273,7 +1273,7 @@ namespace Instances
         {
             // True for no restraint and for both panel options. In that case the fourth and sixth
             // rows use the plain criteria, and the fourth row is built as a formula otherwise.
-            bool restrainedOrPanel = cantileverData.PurlinStability == StabilityRestriction.NoRestraint
+            bool restrainedOrPanel = cantileverData.PurlinStability == StabilityRestriction.NonRestrained
                 || cantileverData.PurlinStability == StabilityRestriction.WithSandwichPanelFixed
                 || cantileverData.PurlinStability == StabilityRestriction.SandwichPanelAdjacent;
 
@@ -1480,7 +1480,7 @@ namespace Instances
                 }
             }
 
-            if (cantileverData.CountryCode == CountryCode.Slovak)
+            if (cantileverData.CountryCode == CountryCode.Sk)
             {
                 foreach (var combination in cantileverData.CombinationsAndLoadCases.CombinationsSLS.Combinations)
                 {

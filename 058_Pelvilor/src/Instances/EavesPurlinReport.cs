@@ -318,7 +318,7 @@ namespace Instances
             // This covers NotStabilized and both partially stabilised states. Any other stability
             // state falls to the else branch, which writes a formula instead of the fixed
             // three-line block.
-            bool isStabilizedOrNone = stability == StabilityRestriction.NotStabilized
+            bool isStabilizedOrNone = stability == StabilityRestriction.NonRestrained
                 || stability == StabilityRestriction.PartiallyStabilizedStatic
                 || stability == StabilityRestriction.PartiallyStabilizedSandwich;
             if (isStabilizedOrNone)
@@ -595,7 +595,7 @@ namespace Instances
             sb.AppendFormat(HtmlHelper.GetTableCell(), purlin.IsGutter? GetString(R.Strings.PropertyGutterSelfWeight) : string.Empty);
             sb.AppendFormat(HtmlHelper.GetValueCell(), purlin.IsGutter? ToString(purlin.GutterSelfWeight, UnitConverters.LineLoadConverter) : string.Empty);
             sb.AppendLine(HtmlHelper.EndTableRow());
-            if (purlin.CountryCode == CountryCode.PL || purlin.CountryCode == CountryCode.CS)
+            if (purlin.CountryCode == CountryCode.PL || purlin.CountryCode == CountryCode.Cz)
             {
                 sb.AppendFormat(HtmlHelper.GetTableCell(), GetString(purlin.CountryCode == CountryCode.PL ? R.Strings.PropertyVerticalDeflectionLimitMain : R.Strings.PropertyVerticalDeflectionLimitStr));
                 // Only the PL and CS country codes get this second deflection limit row. Each uses
@@ -804,7 +804,7 @@ namespace Instances
         protected override void WriteNotes(StringBuilder sb)
         {
             sb.AppendFormat("<b>{0}:</b><ul>", GetString(R.Strings.NotesHeader));
-            if (_Purlin.PurlinStability == StabilityRestriction.NotStabilized)
+            if (_Purlin.PurlinStability == StabilityRestriction.NonRestrained)
             {
                 sb.AppendFormat("<li>{0}</li>", GetString(R.Strings.EavesSnowLoadGEhl_NotStabilized));
             }

@@ -531,7 +531,7 @@ namespace Instances
             }
 
             // USA projects show the second imposed load in this slot instead of a snow load.
-            if (data.CountryCode != CountryCode.USA)
+            if (data.CountryCode != CountryCode.US)
             {
                 sb.AppendFormat("<td>{0}</td>",
                     this.GetS(data));
@@ -548,7 +548,7 @@ namespace Instances
 
             // Germany and USA get two empty cells instead of the snow drift flag, so this row
             // keeps the same cell count as the others.
-            if (data.CountryCode != CountryCode.Germany && data.CountryCode != CountryCode.USA)
+            if (data.CountryCode != CountryCode.De && data.CountryCode != CountryCode.US)
             {
                 {
                     sb.AppendFormat("<td>{0}</td>", Resources.Resources.ResourceManager.GetString("VariableSpanReport_SnowLoadDrift1", Culture));
@@ -583,12 +583,12 @@ namespace Instances
 
             // Germany and USA have a second deflection limit: extreme wind for USA, accidental
             // snow for Germany. The four empty cells pad the row after the label and value.
-            if (data.CountryCode == CountryCode.Germany || data.CountryCode == CountryCode.USA)
+            if (data.CountryCode == CountryCode.De || data.CountryCode == CountryCode.US)
             {
                 sb.AppendLine(HtmlHelper.BeginTableRow());
                 {
                     sb.AppendFormat("<td>{0}</td>",
-                        GetString(data.CountryCode == CountryCode.USA
+                        GetString(data.CountryCode == CountryCode.US
                             ? "DeflectionLimitExtremeWindLoad"
                             : "DeflectionLimitAccidentalSnowLoad"));
                     sb.AppendFormat("<td>{0}</td>",
@@ -939,15 +939,15 @@ namespace Instances
             string district;
             switch (countryCode)
             {
-                case CountryCode.Austria:district = "deu";
+                case CountryCode.At:district = "deu";
                     break;
-                case CountryCode.Czech:district = "cze";
+                case CountryCode.Cz:district = "cze";
                     break;
-                case CountryCode.UK:district = "gbr";
+                case CountryCode.GB:district = "gbr";
                     break;
-                case CountryCode.Poland:district = "pol";
+                case CountryCode.Pl:district = "pol";
                     break;
-                case CountryCode.Slovakia:district = StringTable.DecodeString(43198);
+                case CountryCode.Sk:district = StringTable.DecodeString(43198);
                     break;
                 default:district = string.Empty;
                     break;

@@ -251,7 +251,7 @@ namespace Pelvilor.SideRails.Services
         /// </summary>
         protected override void WriteNotes(StringBuilder sb)
         {
-            if (data.OuterFlangeStability == StabilityRestriction.Stable)
+            if (data.OuterFlangeStability == StabilityRestriction.Restrained)
             {
                 sb.AppendFormat("<div>" +
                                 "<div>{0}</div>" +

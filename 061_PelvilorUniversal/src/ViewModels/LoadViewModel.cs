@@ -392,11 +392,11 @@ namespace Pelvilor.Universal.ViewModels
         {
             switch (countryCode)
             {
-                case CountryCode.Norway:
+                case CountryCode.NO:
                     return 400d;
-                case CountryCode.Portugal:
+                case CountryCode.PT:
                     return 250d;
-                case CountryCode.Ireland:
+                case CountryCode.IE:
                     return 300d;
                 default:
                     return 750;
@@ -408,7 +408,7 @@ namespace Pelvilor.Universal.ViewModels
         /// </summary>
         static private double GetSnowLoad(CountryCode countryCode)
         {
-            return countryCode == CountryCode.Ireland ? 300 : 600;
+            return countryCode == CountryCode.IE ? 300 : 600;
         }
 
         #endregion
@@ -453,14 +453,14 @@ namespace Pelvilor.Universal.ViewModels
             load.SnowData = new SnowLoad();
 
             load.CladdingType = WallCladdingType.SheetingSeleced;
-            if (countryCode != CountryCode.Portugal && countryCode != CountryCode.Ireland && countryCode != CountryCode.Switzerland)
+            if (countryCode != CountryCode.PT && countryCode != CountryCode.IE && countryCode != CountryCode.CH)
             {
                 snowRegionProvider.SetDefault(load.SnowData);
             }
 
             // Sweden turns on accidental snow in both the flag and SnowData. The SnowData object
             // always exists at this point because it was created above.
-            if (countryCode == CountryCode.Sweden)
+            if (countryCode == CountryCode.SE)
             {
                 load.IsSnowLoadAc = true;
                 load.SnowData.IsSnowLoadAcc1 = true;

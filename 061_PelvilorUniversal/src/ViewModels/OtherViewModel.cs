@@ -83,7 +83,7 @@ namespace Pelvilor.Universal.ViewModels
         /// </summary>
         public static double DefaultDeflectionLimit(CountryCode countryCode, UniversalDataSystem universalDataSystem)
         {
-            if (countryCode == CountryCode.Portugal)
+            if (countryCode == CountryCode.PT)
             {
                 switch (universalDataSystem)
                 {
@@ -102,7 +102,7 @@ namespace Pelvilor.Universal.ViewModels
 
             }
             
-            if (countryCode == CountryCode.Ireland)
+            if (countryCode == CountryCode.IE)
             {
                 return 150;
             }
@@ -121,7 +121,7 @@ namespace Pelvilor.Universal.ViewModels
         /// </summary>
         public static double DefaultDeflectionLimit2(CountryCode countryCode, UniversalDataSystem universalDataSystem)
         {
-            if (countryCode == CountryCode.Portugal)
+            if (countryCode == CountryCode.PT)
             {
                 switch (universalDataSystem)
                 {
@@ -139,7 +139,7 @@ namespace Pelvilor.Universal.ViewModels
                 }
 
             }
-            if (countryCode == CountryCode.Ireland)
+            if (countryCode == CountryCode.IE)
             {
                 return 180;
             }

@@ -479,7 +479,7 @@ namespace Pelvilor.Universal.ViewModels
 		{
 			DisableErrorsValidation();
 			FireResistanceData fireResistanceData = FireResistanceData;
-			FireResistanceData fireResistanceData2 = DialogService.ShowFireResistanceDialog(fireResistanceData, StabilityRestriction.Unrestrained, base.CountryCode, false);
+			FireResistanceData fireResistanceData2 = DialogService.ShowFireResistanceDialog(fireResistanceData, StabilityRestriction.NonRestrained, base.CountryCode, false);
 			if (fireResistanceData2 != null)
 			{
 				FireResistanceData = fireResistanceData2;

@@ -33,7 +33,7 @@ namespace Pelvilor.Universal.ViewModels
 
             _DeflectionLimit = currentMember.DeflectionLimit;
 
-            _Restrained = CurrentMember.PurlinStability == StabilityRestriction.StablePurlins;
+            _Restrained = CurrentMember.PurlinStability == StabilityRestriction.Restrained;
 
             // Segment 0 has no strut entry; segment n reads Struts[n - 1], so segId 2 reads
             // Struts[1]. With segId 0, _StrutsCount stays 0.
@@ -104,13 +104,13 @@ namespace Pelvilor.Universal.ViewModels
                 // without distortion; unrestrained means nonstable with distortion.
                 if (_Restrained)
                 {
-                        CurrentMember.PurlinStability = StabilityRestriction.StablePurlins;
+                        CurrentMember.PurlinStability = StabilityRestriction.Restrained;
                         CurrentMember.Distorsion = false;
 
                 }
                 else
                 {
-                    CurrentMember.PurlinStability = StabilityRestriction.Nonstable;
+                    CurrentMember.PurlinStability = StabilityRestriction.NonRestrained;
                     CurrentMember.Distorsion = true;
                 }
 

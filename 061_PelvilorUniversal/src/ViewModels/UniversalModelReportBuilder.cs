@@ -70,17 +70,17 @@ namespace Pelvilor.Universal.ViewModels
         fRType = " " + GetFR_Type(data.FireResistanceData);
       }
 
-      if (data.UniversalDataSystem == UniversalDataSystem.UniversalRoof)
+      if (data.UniversalDataSystem == UniversalDataSystem.Roof)
       {
         sb.AppendLine(HtmlHelper.Header1(string.Format(GetString("UMR_ReportHeaderRoof") + fRType)));
       }
 
-      if (data.UniversalDataSystem == UniversalDataSystem.UniversalWall)
+      if (data.UniversalDataSystem == UniversalDataSystem.Wall)
       {
         sb.AppendLine(HtmlHelper.Header1(string.Format(GetString("UMR_ReportHeaderWall") + fRType)));
       }
 
-      if (data.UniversalDataSystem == UniversalDataSystem.UniversalFloor)
+      if (data.UniversalDataSystem == UniversalDataSystem.Floor)
       {
         sb.AppendLine(HtmlHelper.Header1(string.Format(GetString("UMR_ReportHeaderFloor") + fRType)));
       }
@@ -93,17 +93,17 @@ namespace Pelvilor.Universal.ViewModels
       WriteGeometryImage(data, sb);
       sb.AppendLine(HtmlHelper.PageBreak);
 
-      if (data.UniversalDataSystem == UniversalDataSystem.UniversalRoof)
+      if (data.UniversalDataSystem == UniversalDataSystem.Roof)
       {
         sb.AppendLine(HtmlHelper.ChapterHeader(2, GetString("UMR_InputRoof") + " ", SumUniversalModelId, false, false, Culture));
       }
 
-      if (data.UniversalDataSystem == UniversalDataSystem.UniversalWall)
+      if (data.UniversalDataSystem == UniversalDataSystem.Wall)
       {
         sb.AppendLine(HtmlHelper.ChapterHeader(2, GetString("UMR_InputWall") + " ", SumUniversalModelId, false, false, Culture));
       }
 
-      if (data.UniversalDataSystem == UniversalDataSystem.UniversalFloor)
+      if (data.UniversalDataSystem == UniversalDataSystem.Floor)
       {
         sb.AppendLine(HtmlHelper.ChapterHeader(2, GetString("UMR_InputFloor") + " ", SumUniversalModelId, false, false, Culture));
       }
@@ -192,7 +192,7 @@ namespace Pelvilor.Universal.ViewModels
         bool isPrefix = true;
         // The floor system leaves out the prefix column in the fire table. The third column is
         // never written.
-        if (data.UniversalDataSystem == UniversalDataSystem.UniversalFloor)
+        if (data.UniversalDataSystem == UniversalDataSystem.Floor)
         {
           isPrefix = false;
         }
@@ -224,13 +224,13 @@ namespace Pelvilor.Universal.ViewModels
       var accidentalSituation = false;
       switch (data.UniversalDataSystem)
       {
-        case UniversalDataSystem.UniversalRoof:
+        case UniversalDataSystem.Roof:
           accidentalSituation = data.Load.IsSnowLoadAc || (data.FireResistanceData != null && data.FireResistanceData.FireResistanceType != FireResistanceType.Standard);
           break;
-        case UniversalDataSystem.UniversalWall:
+        case UniversalDataSystem.Wall:
           accidentalSituation = (data.FireResistanceData != null && data.FireResistanceData.FireResistanceType != FireResistanceType.Standard);
           break;
-        case UniversalDataSystem.UniversalFloor:
+        case UniversalDataSystem.Floor:
           accidentalSituation = (data.FireResistanceData != null && data.FireResistanceData.FireResistanceType != FireResistanceType.Standard);
           break;
       }
@@ -352,7 +352,7 @@ namespace Pelvilor.Universal.ViewModels
 
         // Reactions are still accumulated for walls, but the model is dropped here, so
         // WriteReactionChapter gets null for the 3D reaction model in the wall system.
-        if (data.UniversalDataSystem == UniversalDataSystem.UniversalWall)
+        if (data.UniversalDataSystem == UniversalDataSystem.Wall)
         {
           model = null;
         }
@@ -764,7 +764,7 @@ namespace Pelvilor.Universal.ViewModels
           fireRes = $"{ToString(bayResult.FireResistance.ProfileResult.Check, CheckValueConverter.Instance, "default")}";
         }
 
-        if (data.UniversalDataSystem == UniversalDataSystem.UniversalRoof || data.UniversalDataSystem == UniversalDataSystem.UniversalWall)
+        if (data.UniversalDataSystem == UniversalDataSystem.Roof || data.UniversalDataSystem == UniversalDataSystem.Wall)
         {
           return new List<object>() {
           profilePrefix + bayResult.Profile,
@@ -779,7 +779,7 @@ namespace Pelvilor.Universal.ViewModels
           };
         }
 
-        if (data.UniversalDataSystem == UniversalDataSystem.UniversalFloor)
+        if (data.UniversalDataSystem == UniversalDataSystem.Floor)
         {
           return new List<object>() {
           profilePrefix + bayResult.Profile,
@@ -794,7 +794,7 @@ namespace Pelvilor.Universal.ViewModels
         }
       }
 
-      if (data.UniversalDataSystem == UniversalDataSystem.UniversalRoof || data.UniversalDataSystem == UniversalDataSystem.UniversalWall)
+      if (data.UniversalDataSystem == UniversalDataSystem.Roof || data.UniversalDataSystem == UniversalDataSystem.Wall)
       {
         return new List<object>() {
       profilePrefix + bayResult.Profile,
@@ -821,17 +821,17 @@ namespace Pelvilor.Universal.ViewModels
 
     protected override void WriteNotes(System.Text.StringBuilder sb)
     {
-      if (data.UniversalDataSystem == UniversalDataSystem.UniversalRoof)
+      if (data.UniversalDataSystem == UniversalDataSystem.Roof)
       {
         sb.AppendFormat("<div><div>{0}</div>", GetString("UMR_Note1"));
       }
 
-      if (data.UniversalDataSystem == UniversalDataSystem.UniversalFloor)
+      if (data.UniversalDataSystem == UniversalDataSystem.Floor)
       {
         sb.AppendFormat("<div><div>{0}</div>", GetString("UMR_Note1Floor"));
       }
 
-      if (data.UniversalDataSystem == UniversalDataSystem.UniversalWall)
+      if (data.UniversalDataSystem == UniversalDataSystem.Wall)
       {
         sb.AppendFormat("<div><div>{0}</div><div>{1}</div><div>{2}</div><div>{3}</div>", GetString("SR_Note3"), GetString("SR_Note4"), GetString("SR_Note5"), GetString("UMR_Note3Wall"));
       }
@@ -852,24 +852,24 @@ namespace Pelvilor.Universal.ViewModels
       // fireResistance
       if (data.FireResistanceData != null && data.FireResistanceData.FireResistanceType != FireResistanceType.Standard)
       {
-        if (data.UniversalDataSystem == UniversalDataSystem.UniversalRoof || data.UniversalDataSystem == UniversalDataSystem.UniversalWall)
+        if (data.UniversalDataSystem == UniversalDataSystem.Roof || data.UniversalDataSystem == UniversalDataSystem.Wall)
         {
           sb.AppendFormat("<th colspan=4>{0}</th>", GetString("SSR_Ratio"));
         }
 
-        if (data.UniversalDataSystem == UniversalDataSystem.UniversalFloor)
+        if (data.UniversalDataSystem == UniversalDataSystem.Floor)
         {
           sb.AppendFormat("<th colspan=3>{0}</th>", GetString("SSR_Ratio"));
         }
       }
       else
       {
-        if (data.UniversalDataSystem == UniversalDataSystem.UniversalRoof || data.UniversalDataSystem == UniversalDataSystem.UniversalWall)
+        if (data.UniversalDataSystem == UniversalDataSystem.Roof || data.UniversalDataSystem == UniversalDataSystem.Wall)
         {
           sb.AppendFormat("<th colspan=3>{0}</th>", GetString("SSR_Ratio"));
         }
 
-        if (data.UniversalDataSystem == UniversalDataSystem.UniversalFloor)
+        if (data.UniversalDataSystem == UniversalDataSystem.Floor)
         {
           sb.AppendFormat("<th colspan=2>{0}</th>", GetString("SSR_Ratio"));
         }
@@ -882,13 +882,13 @@ namespace Pelvilor.Universal.ViewModels
       // fireResistance
       if (data.FireResistanceData != null && data.FireResistanceData.FireResistanceType != FireResistanceType.Standard)
       {
-        if (data.UniversalDataSystem == UniversalDataSystem.UniversalRoof || data.UniversalDataSystem == UniversalDataSystem.UniversalWall)
+        if (data.UniversalDataSystem == UniversalDataSystem.Roof || data.UniversalDataSystem == UniversalDataSystem.Wall)
         {
           sb.AppendFormat("<th>{0}</th><th>{1}</th><th>{2}</th><th>{3}</th>",
              GetString("SS_UlsPressure"), GetString("SS_UlsUplift"), GetString("SSR_Fire"), GetString("SSR_SLS"));
         }
 
-        if (data.UniversalDataSystem == UniversalDataSystem.UniversalFloor)
+        if (data.UniversalDataSystem == UniversalDataSystem.Floor)
         {
           sb.AppendFormat("<th>{0}</th><th>{1}</th><th>{2}</th>",
              GetString("SS_UlsPressure"), GetString("SSR_Fire"), GetString("SSR_SLS"));
@@ -896,13 +896,13 @@ namespace Pelvilor.Universal.ViewModels
       }
       else
       {
-        if (data.UniversalDataSystem == UniversalDataSystem.UniversalRoof || data.UniversalDataSystem == UniversalDataSystem.UniversalWall)
+        if (data.UniversalDataSystem == UniversalDataSystem.Roof || data.UniversalDataSystem == UniversalDataSystem.Wall)
         {
           sb.AppendFormat("<th>{0}</th><th>{1}</th><th>{2}</th>",
              GetString("SS_UlsPressure"), GetString("SS_UlsUplift"), GetString("SSR_SLS"));
         }
 
-        if (data.UniversalDataSystem == UniversalDataSystem.UniversalFloor)
+        if (data.UniversalDataSystem == UniversalDataSystem.Floor)
         {
           sb.AppendFormat("<th>{0}</th><th>{1}</th>",
              GetString("SS_UlsPressure"), GetString("SSR_SLS"));
@@ -931,7 +931,7 @@ namespace Pelvilor.Universal.ViewModels
     /// </summary>
     string GetImposedLoadText(CountryCode countryCode)
     {
-      if (countryCode == CountryCode.Br || countryCode == CountryCode.Ru)
+      if (countryCode == CountryCode.Br || countryCode == CountryCode.RU)
         return Resources.Properties.Resources.ResourceManager.GetString("VSR_ImposedLoadBr", Culture);
 
       // "Imposed load (for roof surfaces category H)",
@@ -1326,7 +1326,7 @@ namespace Pelvilor.Universal.ViewModels
 
       sb.AppendLine(HtmlHelper.EndTableRow());
 
-      if (data.UniversalDataSystem == UniversalDataSystem.UniversalFloor)
+      if (data.UniversalDataSystem == UniversalDataSystem.Floor)
       {
         sb.AppendLine(HtmlHelper.BeginTableRow());
         sb.AppendFormat("<td>{0}</td>", GetString("MF_LoadCategory"));
@@ -1346,7 +1346,7 @@ namespace Pelvilor.Universal.ViewModels
       }
       sb.AppendLine(HtmlHelper.EndTableRow());
 
-      if (data.UniversalDataSystem != UniversalDataSystem.UniversalWall)
+      if (data.UniversalDataSystem != UniversalDataSystem.Wall)
       {
         sb.AppendLine(HtmlHelper.BeginTableRow());
         sb.AppendFormat("<td class='left'>{0}</td>", GetString("VS_DeadLoad"));
@@ -1393,7 +1393,7 @@ namespace Pelvilor.Universal.ViewModels
         sb.AppendLine(HtmlHelper.EndTableRow());
       }
 
-      if (data.UniversalDataSystem == UniversalDataSystem.UniversalRoof)
+      if (data.UniversalDataSystem == UniversalDataSystem.Roof)
       {
         sb.AppendLine(HtmlHelper.BeginTableRow());
         sb.AppendFormat("<td class='left'>{0}</td>", GetImposedLoadName(data.CountryCode));
@@ -1469,7 +1469,7 @@ namespace Pelvilor.Universal.ViewModels
         }
       }
 
-      if (data.UniversalDataSystem == UniversalDataSystem.UniversalWall)
+      if (data.UniversalDataSystem == UniversalDataSystem.Wall)
       {
         sb.AppendLine(HtmlHelper.BeginTableRow());
         sb.AppendFormat("<td class='left'>{0}</td>", GetString("VS_WindUplift"));
@@ -1492,7 +1492,7 @@ namespace Pelvilor.Universal.ViewModels
         }
         sb.AppendLine(HtmlHelper.EndTableRow());
       }
-      if (data.UniversalDataSystem == UniversalDataSystem.UniversalFloor)
+      if (data.UniversalDataSystem == UniversalDataSystem.Floor)
       {
         sb.AppendLine(HtmlHelper.BeginTableRow());
         sb.AppendFormat("<td class='left'>{0}</td>", GetString("LiveLoad"));
@@ -1519,7 +1519,7 @@ namespace Pelvilor.Universal.ViewModels
         sb.AppendLine(HtmlHelper.BeginTableRow());
         // The title colspan is a fixed count for each system and country. It has to be changed
         // together with the column headers written below.
-        if (data.UniversalDataSystem == UniversalDataSystem.UniversalRoof)
+        if (data.UniversalDataSystem == UniversalDataSystem.Roof)
         {
           if (data.CountryCode != CountryCode.Br)
             sb.AppendFormat("<th class='align_left' colspan='{0}'>{1}</th>", 10, GetString("SSR_CharLoadsInPoint"));
@@ -1527,7 +1527,7 @@ namespace Pelvilor.Universal.ViewModels
             sb.AppendFormat("<th class='align_left' colspan='{0}'>{1}</th>", 10, GetString("SSR_CharLoadsInPoint"));
         }
 
-        if (data.UniversalDataSystem == UniversalDataSystem.UniversalFloor)
+        if (data.UniversalDataSystem == UniversalDataSystem.Floor)
         {
           if (data.CountryCode != CountryCode.Br)
             sb.AppendFormat("<th class='align_left' colspan='{0}'>{1}</th>", 8, GetString("SSR_CharLoadsInPoint"));
@@ -1535,7 +1535,7 @@ namespace Pelvilor.Universal.ViewModels
             sb.AppendFormat("<th class='align_left' colspan='{0}'>{1}</th>", 9, GetString("SSR_CharLoadsInPoint"));
         }
 
-        if (data.UniversalDataSystem == UniversalDataSystem.UniversalWall)
+        if (data.UniversalDataSystem == UniversalDataSystem.Wall)
         {
           sb.AppendFormat("<th class='align_left' colspan='{0}'>{1}</th>", 7, GetString("SSR_CharLoadsInPoint"));
         }
@@ -1545,23 +1545,23 @@ namespace Pelvilor.Universal.ViewModels
         sb.AppendFormat("<th class=''>{0}</th>", GetString("LoadForcesKey"));
         sb.AppendFormat("<th class=''>{0}</th>", GetString("UMR_bay1"));
         sb.AppendFormat("<th class=''>{0}</th>", $"Dx [{UnitSymbol(Pelvilor.Common.UnitConverters.PLConverter)}]");
-        if (data.UniversalDataSystem != UniversalDataSystem.UniversalWall)
+        if (data.UniversalDataSystem != UniversalDataSystem.Wall)
         {
           sb.AppendFormat("<th class=''>{0}</th>", $"{GetString("PF_Permanent")} [{UnitSymbol(Pelvilor.Common.UnitConverters.ForceConverter)}]");
           sb.AppendFormat("<th class=''>{0}</th>", $"{GetString("VS_SupplementaryLoad")} [{UnitSymbol(Pelvilor.Common.UnitConverters.ForceConverter)}]");
-          if (data.UniversalDataSystem != UniversalDataSystem.UniversalFloor && data.CountryCode != CountryCode.Br)
+          if (data.UniversalDataSystem != UniversalDataSystem.Floor && data.CountryCode != CountryCode.Br)
             sb.AppendFormat("<th class=''>{0}</th>", $"{GetString("VS_SnowLoad")} [{UnitSymbol(Pelvilor.Common.UnitConverters.ForceConverter)}]");
 
         }
-        if (data.UniversalDataSystem != UniversalDataSystem.UniversalFloor)
+        if (data.UniversalDataSystem != UniversalDataSystem.Floor)
         {
           sb.AppendFormat("<th class=''>{0}</th>", $"{GetString("SS_WindPress")} [{UnitSymbol(Pelvilor.Common.UnitConverters.ForceConverter)}]");
           sb.AppendFormat("<th class=''>{0}</th>", $"{GetString("SS_WindUp")} [{UnitSymbol(Pelvilor.Common.UnitConverters.ForceConverter)}]");
         }
-        if (data.UniversalDataSystem != UniversalDataSystem.UniversalWall)
+        if (data.UniversalDataSystem != UniversalDataSystem.Wall)
         {
           sb.AppendFormat("<th class=''>{0}</th>", $"{GetString("VS_ImposedLoad")} [{UnitSymbol(Pelvilor.Common.UnitConverters.ForceConverter)}]");
-          if (data.CountryCode == CountryCode.Br && data.UniversalDataSystem != UniversalDataSystem.UniversalFloor)
+          if (data.CountryCode == CountryCode.Br && data.UniversalDataSystem != UniversalDataSystem.Floor)
             sb.AppendFormat("<th class=''>{0}</th>", $"{GetString("VS_ImposedLoad2Br")} [{UnitSymbol(Pelvilor.Common.UnitConverters.ForceConverter)}]");
         }
 
@@ -1632,25 +1632,25 @@ namespace Pelvilor.Universal.ViewModels
                     mb.Name);
             sb.AppendFormat("<td class='center'>{0}</td>", ToString(pacFors.DistanceToPrevious, Pelvilor.Common.UnitConverters.PLConverter, "default", false));
 
-            if (data.UniversalDataSystem != UniversalDataSystem.UniversalWall)
+            if (data.UniversalDataSystem != UniversalDataSystem.Wall)
             {
               sb.AppendFormat("<td class='center'>{0}</td>", ToString(pacFors.ValuePDL, Pelvilor.Common.UnitConverters.ForceConverter, "default", false));
               sb.AppendFormat("<td class='center'>{0}</td>", ToString(pacFors.ValuePAL, Pelvilor.Common.UnitConverters.ForceConverter, "default", false));
-              if (data.UniversalDataSystem != UniversalDataSystem.UniversalFloor && data.CountryCode != CountryCode.Br)
+              if (data.UniversalDataSystem != UniversalDataSystem.Floor && data.CountryCode != CountryCode.Br)
                 sb.AppendFormat("<td class='center'>{0}</td>", ToString(pacFors.ValuePSN, Pelvilor.Common.UnitConverters.ForceConverter, "default", false));
 
             }
 
-            if (data.UniversalDataSystem != UniversalDataSystem.UniversalFloor)
+            if (data.UniversalDataSystem != UniversalDataSystem.Floor)
             {
               sb.AppendFormat("<td class='center'>{0}</td>", ToString(pacFors.ValuePWP, Pelvilor.Common.UnitConverters.ForceConverter, "default", false));
               sb.AppendFormat("<td class='center'>{0}</td>", ToString(pacFors.ValuePWU, Pelvilor.Common.UnitConverters.ForceConverter, "default", false));
             }
-            if (data.UniversalDataSystem != UniversalDataSystem.UniversalWall)
+            if (data.UniversalDataSystem != UniversalDataSystem.Wall)
             {
               sb.AppendFormat("<td class='center'>{0}</td>", ToString(pacFors.ValuePIL, Pelvilor.Common.UnitConverters.ForceConverter, "default", false));
 
-              if (data.CountryCode == CountryCode.Br && data.UniversalDataSystem != UniversalDataSystem.UniversalFloor)
+              if (data.CountryCode == CountryCode.Br && data.UniversalDataSystem != UniversalDataSystem.Floor)
                 sb.AppendFormat("<td class='center'>{0}</td>", ToString(pacFors.ValuePLL, Pelvilor.Common.UnitConverters.ForceConverter, "default", false));
             }
 

@@ -221,24 +221,24 @@ namespace Licensing
 				switch (twoLetterCode)
 				{
 					case "de":
-						return CountryCode.de;
+						return CountryCode.De;
 					case "cs":
-						return CountryCode.cs;
+						return CountryCode.Cz;
 					case "sk":
-						return CountryCode.sk;
+						return CountryCode.Sk;
 					case "pl":
-						return CountryCode.pl;
+						return CountryCode.Pl;
 					case "hu":
-						return CountryCode.hu;
+						return CountryCode.HU;
 					case "bg":
-						return CountryCode.bg;
+						return CountryCode.BG;
 					case "ro":
-						return CountryCode.ro;
+						return CountryCode.RO;
 				}
 			}
 
 			// Null, empty or unlisted language codes map to en.
-			return CountryCode.en;
+			return CountryCode.CEN;
 		}
 
 		private static string ExtractAndFormatException(Exception ex, int maxExceptions)

@@ -36,7 +36,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
             // These defaults are assigned before the handler is attached near the end of the
             // constructor, so setting GabledRoof here does not yet trigger ChangeRoofType or the
             // zone reset.
-            this.GroupBR = RadioButtonsRoofType.DuopitchPositive;
+            this.GroupBR = RadioButtonsRoofType.SaddleRoof;
             this.GabledRoof = true;
 
             // The roof-types calculator receives the model built from the defaults just assigned.
@@ -367,11 +367,11 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                             // negative value, gives DuopitchNegative.
                             if (this.Azimuth10ddX > 0)
                             {
-                                this.GroupBR = RadioButtonsRoofType.DuopitchPositive;
+                                this.GroupBR = RadioButtonsRoofType.SaddleRoof;
                             }
                             else
                             {
-                                this.GroupBR = RadioButtonsRoofType.DuopitchNegative;
+                                this.GroupBR = RadioButtonsRoofType.SaddleRoofNegative;
                             }
                             this.ManualCalculation = false;
                             this.ChangeRoofType();
@@ -410,7 +410,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
             {
                 // For the Atic type, the pressures are recomputed first so that W10 uses current
                 // values.
-                if (this.GroupType == RadioButtonsRoofType.Atic)
+                if (this.GroupType == RadioButtonsRoofType.FlatRoofAtic)
                 {
                     this.OnCalculate();
                 }
@@ -479,7 +479,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
 
             switch (GroupType)
             {
-                case RadioButtonsRoofType.DuopitchPositive:
+                case RadioButtonsRoofType.SaddleRoof:
 
                     // První zóna je stejná pro pultou chatu a sedlovou chatu.
                     this.FlatRoof = true;
@@ -523,7 +523,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
 
                     break;
 
-                case RadioButtonsRoofType.DuopitchNegative:
+                case RadioButtonsRoofType.SaddleRoofNegative:
 
                     // První zóna je stejná pro pultou chatu a sedlovou chatu.
                     this.FlatRoof = true;
@@ -596,7 +596,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                 // Canopies force the gutter-overhang zone state. For pressure-distribution views,
                 // this is changed again to longitudinal wall zones further down. Slot 3 is renamed
                 // Canopy_Cpnet, and pages that have no meaning for a canopy are disabled.
-                case RadioButtonsRoofType.DuopitchCanopy:
+                case RadioButtonsRoofType.SaddleShed:
 
                     // První zóna je stejná pro pultou chatu a sedlovou chatu.
                     this.FlatRoof = true;
@@ -643,7 +643,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
 
                     break;
 
-                case RadioButtonsRoofType.MonopitchCanopy:
+                case RadioButtonsRoofType.Countertop:
                     // První zóna je stejná pro pultou chatu a sedlovou chatu.
                     this.MonopitchCanopyVisibility = true;
                     this.FlatRoof = true;
@@ -749,7 +749,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
 
             // Cpnet is shown only for the two canopy types. The flag is written into the model and
             // stored before the combo items are read back from GetModel.
-            model.CpnetShow = (GroupType == RadioButtonsRoofType.DuopitchCanopy) || (GroupType == RadioButtonsRoofType.MonopitchCanopy);
+            model.CpnetShow = (GroupType == RadioButtonsRoofType.SaddleShed) || (GroupType == RadioButtonsRoofType.Countertop);
 
             this.SetModel(model);
 
@@ -777,7 +777,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
 
             switch (GroupType)
             {
-                case RadioButtonsRoofType.DuopitchPositive:
+                case RadioButtonsRoofType.SaddleRoof:
                     if (Model1169md == WindModelBR.Simplified)
                     {
                         if (this.Calc.GetType() != typeof(Pelvilor.CalcController.Wind.BR.WindCalcDuopitchPositiveSimple))
@@ -794,7 +794,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                         Calc = new Pelvilor.CalcController.Wind.BR.WindCalcDuopitchPositive();
                     }
                     break;
-                case RadioButtonsRoofType.DuopitchNegative:
+                case RadioButtonsRoofType.SaddleRoofNegative:
                     if (Model1169md == WindModelBR.Simplified)
                     {
                         if (this.Calc.GetType() != typeof(Pelvilor.CalcController.Wind.BR.WindCalcDuopitchNegativeSimple))
@@ -834,7 +834,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                         }
                     }
                     break;
-                case RadioButtonsRoofType.MonopitchCanopy:
+                case RadioButtonsRoofType.Countertop:
 
                     if (this.Calc.GetType() != typeof(Pelvilor.CalcController.Wind.BR.WindCalcMonopitchCanopy))
                     {
@@ -844,7 +844,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                     }
 
                     break;
-                case RadioButtonsRoofType.DuopitchCanopy:
+                case RadioButtonsRoofType.SaddleShed:
 
                     if (this.Calc.GetType() != typeof(Pelvilor.CalcController.Wind.BR.WindCalcDuopitchCanopy))
                     {
@@ -855,7 +855,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
 
                     break;
                 // Atic keeps the current Calc and hides the gutter-overhang page.
-                case RadioButtonsRoofType.Atic:
+                case RadioButtonsRoofType.FlatRoofAtic:
 
                     this.SeparateCanopyElementsCpn = true;
                     this.DisableActions(typeof(Pelvilor.ClimaLoads.Views.Wind.GutterOverhang));
@@ -884,7 +884,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
             }
 
             // Zobrazení tlaku na štít nebo střechu v závislosti na stavech. Bez toho se vypočtou dva modely a pak se nastaví ten, který je potřeba.
-            model.CpnetShow = (GroupType == RadioButtonsRoofType.DuopitchCanopy) || (GroupType == RadioButtonsRoofType.MonopitchCanopy);
+            model.CpnetShow = (GroupType == RadioButtonsRoofType.SaddleShed) || (GroupType == RadioButtonsRoofType.Countertop);
             this.SetModel(model);
 
             // For the internal-wall state, combo items and the overhang plan come from CalcWall
@@ -1199,7 +1199,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                 this.PrintCpnetTable = contentPrintSettingView.FirstItemCheckBox.IsChecked.Value;
 
                 // Canopies never print the plan-roof Cpnet table, whatever the dialog shows.
-                if (this.GroupType == RadioButtonsRoofType.DuopitchCanopy || this.GroupType == RadioButtonsRoofType.MonopitchCanopy)
+                if (this.GroupType == RadioButtonsRoofType.SaddleShed || this.GroupType == RadioButtonsRoofType.Countertop)
                 {
                     this.PrintCpnetTablePlanRoof = false;
                 }
@@ -1494,7 +1494,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
             else
             {
                 // The roof pressure diagram is shown for every type except DuopitchCanopy.
-                this.ModelEvlatraVisibility = GroupType != RadioButtonsRoofType.DuopitchCanopy;
+                this.ModelEvlatraVisibility = GroupType != RadioButtonsRoofType.SaddleShed;
 
                 this.ZoneFloorPlanGutterOverhang = Calc.GetZoneModel(this.OnRectangleMouseLeftButtonDown, model, this.ZoneFloorPlanGutterOverhang, this.ViewState);
                 this.ZoneFloorPlanGutterOverhangCross = Calc.GetZoneModelCross(this.OnRectangleMouseLeftButtonDown2, model, this.ZoneFloorPlanGutterOverhangCross, this.ViewState);

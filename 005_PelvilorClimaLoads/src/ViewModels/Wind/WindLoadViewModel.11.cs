@@ -99,7 +99,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                 case RadioButtonsRoofType.MonoSpan:
                     key_text = "FlatRoof";
                     break;
-                case RadioButtonsRoofType.Saddle:
+                case RadioButtonsRoofType.SaddleRoof:
                     key_text = "GableRoof";
                     break;
                 case RadioButtonsRoofType.SingleMonopitch:

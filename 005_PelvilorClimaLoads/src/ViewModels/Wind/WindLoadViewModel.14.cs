@@ -359,7 +359,7 @@ private void ShowCountryImage()
     // The lambda below captures imgScale, so zoom adds up across wheel events for as long as this
     // dialog is open and starts again at 1 the next time it opens.
     double imgScale = 1;
-    if (CountryCode != CountryCode.BR)
+    if (CountryCode != CountryCode.Br)
     {
         // The pack path uses the lower-cased enum name as the folder; for example, a value named
         // XY gives "/ClimaLoads;component/Resources/Images/Shield/xy/pic_5.png". The image must be

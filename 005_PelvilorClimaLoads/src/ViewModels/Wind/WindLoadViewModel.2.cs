@@ -77,7 +77,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
             TerrainCategory = TypeTerrain.TerrainKategoryID1; 		
             WindSpeed = 4.5; 						
             TypeRoofMultiSpan = RadioButtonsMultiSpanRoof.SingleSlopedRoof; 	
-            TypeRoof = RadioButtonsRoofType.LevelRoof; 				
+            TypeRoof = RadioButtonsRoofType.FlatRoof; 				
             IsChecked5 = false; 
             IsChecked7 = true; 
             Pitch4 = 20;						

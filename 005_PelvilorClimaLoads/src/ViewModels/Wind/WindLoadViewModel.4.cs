@@ -315,7 +315,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
         /// Only the USA hides the wind map command. Unspecified and every other country show it.
         /// The value is computed on each read from CountryCode.
         /// </summary>
-        public Visibility VisibilityWindMapCommand => CountryCode == CountryCode.USA ? Visibility.Collapsed : Visibility.Visible;
+        public Visibility VisibilityWindMapCommand => CountryCode == CountryCode.US ? Visibility.Collapsed : Visibility.Visible;
         
         /// <summary>
         /// The context argument is not used here. Only the help topic of this module's tab page is
@@ -336,17 +336,17 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
             switch (countryCode)
             {
                 // GER gets height 150 and width 22.
-                case CountryCode.GER:
+                case CountryCode.De:
                     Module.ProfileHeight = 150;
                     Module.ProfileWidth = 22;
                     break;
                 // Unspecified deliberately shares the USA width of 25.
-                case CountryCode.USA:
+                case CountryCode.US:
                 case CountryCode.Unspecified:
                     Module.ProfileWidth = 25;
                     break;
                 // CZE changes only the width, to 24.
-                case CountryCode.CZE:
+                case CountryCode.Cz:
                     Module.ProfileWidth = 24;
                     break;
             }

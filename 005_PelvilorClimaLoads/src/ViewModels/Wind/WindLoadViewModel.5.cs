@@ -37,7 +37,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
             // with it false.
             this.HasGutterSelectWall = false;
 
-            if (this.Model.RoofType == RadioButtonsRoofType.Saddle)
+            if (this.Model.RoofType == RadioButtonsRoofType.SaddleRoof)
             {
                 
                 switch (this.Model.MultiSpanRoof.Value)
@@ -91,7 +91,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                         break;
                 }
             }
-            else if (this.Model.RoofType == RadioButtonsRoofType.Rack)
+            else if (this.Model.RoofType == RadioButtonsRoofType.RackRoof)
             {
                 switch (this.Model.MultiSpanRoof.Value)
                 {
@@ -136,7 +136,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
             {
                 // These roof types keep the current calculation. Only the gutter wall and its view
                 // are enabled.
-                if (this.Model.RoofType == RadioButtonsRoofType.CpnetRoof || this.Model.RoofType == RadioButtonsRoofType.FlatRoof || this.Model.RoofType == RadioButtonsRoofType.MonoPitchRoof)
+                if (this.Model.RoofType == RadioButtonsRoofType.CpnetRoof || this.Model.RoofType == RadioButtonsRoofType.FlatRoof || this.Model.RoofType == RadioButtonsRoofType.Countertop)
                 {
                     this.HasGutterSelectWall = true;
                     SubView = typeof(Views.Wind.GutterOverhang);
@@ -172,7 +172,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
             }
 
             // True only for Cpnet and mono-pitch roofs.
-            model.CpnetShow = this.Model.RoofType == RadioButtonsRoofType.CpnetRoof || this.Model.RoofType == RadioButtonsRoofType.MonoPitchRoof;
+            model.CpnetShow = this.Model.RoofType == RadioButtonsRoofType.CpnetRoof || this.Model.RoofType == RadioButtonsRoofType.Countertop;
             SetModel(model);
 
             // In floor-plan mode the roof canvases built above are replaced with the floor plan,

@@ -134,18 +134,18 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
             // Roof types without a case leave the previous drawing and description unchanged.
             switch (RoofType)
             {
-                case RadioButtonsRoofType.NoRoof:
+                case RadioButtonsRoofType.None:
                     SmallModel = SmallModelDrawing.FlatRoofWithDimension;
                     SmallModelDescription = Pelvilor.Resources.Properties.Resources.FlatRoof;
                     break;
 
-                case RadioButtonsRoofType.Attic:
+                case RadioButtonsRoofType.FlatRoofAtic:
                     
                     SmallModel = SmallModelDrawing.FlatRoofAticWithDimension;
                     SmallModelDescription = Pelvilor.Resources.Properties.Resources.FlatRoofAtic;
                     break;
 
-                case RadioButtonsRoofType.Gable:
+                case RadioButtonsRoofType.SaddleRoof:
                     // For Gable an angle of exactly zero picks the positive drawing, while
                     // GableAttic and MonolithArc pick the negative one at zero.
                     if (AlfaGrad >= 0)
@@ -176,7 +176,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                     SmallModelDescription = Pelvilor.Resources.Properties.Resources.RackRoof;
                     break;
 
-                case RadioButtonsRoofType.Arched:
+                case RadioButtonsRoofType.ArchedRoof:
                     SmallModel = SmallModelDrawing.ArchedRooffWithDimension;
                     SmallModelDescription = Pelvilor.Resources.Properties.Resources.ArchedRoof;
                     break;

@@ -45,7 +45,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
         {
             // A flat roof takes its Cpe from the wall calculation, so that runs before the roof
             // model is prepared.
-            if (this.RoofType == RadioButtonsRoofType.flat)
+            if (this.RoofType == RadioButtonsRoofType.FlatRoof)
             {
                 this.CalculateWallCpe();
             }
@@ -262,7 +262,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
             else
             {
                 // Cross wind is not offered for arched or nearly flat roofs.
-                this.CrossWindCheck = this.RoofType != RadioButtonsRoofType.arched && !(this.RoofType == RadioButtonsRoofType.nearlyflat);
+                this.CrossWindCheck = this.RoofType != RadioButtonsRoofType.ArchedRoof && !(this.RoofType == RadioButtonsRoofType.nearlyflat);
                 this.CanvasZone = this.Calc.GetZoneModel(this.OnRectangleMouseLeftButtonDown, model, this.PressedRectangle, this.ViewState);
                 this.CanvasZoneCross = this.Calc.GetZoneModelCross(this.OnRectangleMouseLeftButtonDown2, model, this.PressedRectangle2, this.ViewState);
                 this.CanvasEvlatraCross = this.Calc.GetEvlatraModel(((WindLoad)Model).CrossWind);

@@ -434,7 +434,7 @@ namespace ZalveVan.Services
 				AvailableLoadCases = availableLoadCases,
 				ResourceKey = title,
 				FcePostCreateDefaulAction = fcePostCreateDefaulAction,
-				IsVisibleAccidental = countryCode != CountryCode.Australian ? loadCaseSettings.IsVisibleAccidental : false,
+				IsVisibleAccidental = countryCode != CountryCode.AU ? loadCaseSettings.IsVisibleAccidental : false,
 				DialogService = this
 			};
 

@@ -279,7 +279,7 @@ namespace Pelvilor.CalcController.Purlins
 				// For Slovakia ImposedLoad goes into LT2, and a second case below carries
 				// ImposedLoad2 as LT. Elsewhere ImposedLoad is the only imposed case, stored as
 				// LT.
-				if (cantileverData.CountryCode == CountryCode.Slovakia)
+				if (cantileverData.CountryCode == CountryCode.Sk)
 				{
 					loadCaseSM_ToTypeLoadCaseMap.Add(lcgLoad.Id, TypeOfLoadCase.LT2);
 					CreateLoadForSpans(loadingItemFactory, lcgLoad, -cantileverData.ImposedLoad * cantileverData.Centres, purlinMembers);
@@ -290,7 +290,7 @@ namespace Pelvilor.CalcController.Purlins
 					CreateLoadForSpans(loadingItemFactory, lcgLoad, -cantileverData.ImposedLoad * cantileverData.Centres, purlinMembers);
 				}
 
-				if (cantileverData.CountryCode == CountryCode.Slovakia)
+				if (cantileverData.CountryCode == CountryCode.Sk)
 				{
 					lcgLoad = loadingItemFactory.CreateLoadCase();
 					lcgLoad.LoadType = LoadCaseType.ExploatationLoad;

@@ -172,7 +172,7 @@ namespace Pelvilor.CalcController.Purlins
 
                 // For Germany, ImposedLoad goes to Imposed_2 and ImposedLoad2 goes to Imposed_1.
                 // Elsewhere only Imposed_1 is set, from ImposedLoad.
-                if (data.CountryCode == CountryCode.Germany)
+                if (data.CountryCode == CountryCode.De)
                 {
                     loadings.Add(TypeOfLoadCase.Imposed_2, data.ImposedLoad);
                     loadings.Add(TypeOfLoadCase.Imposed_1, data.ImposedLoad2);
@@ -213,7 +213,7 @@ namespace Pelvilor.CalcController.Purlins
                 loadings.Add(TypeOfLoadCase.Dead, data.DeadLoad);
                 loadings.Add(TypeOfLoadCase.Supplementary, data.SupplementaryLoad);
 
-                if (data.CountryCode == CountryCode.Germany)
+                if (data.CountryCode == CountryCode.De)
                 {
                     loadings.Add(TypeOfLoadCase.Imposed_2, data.ImposedLoad);
                     loadings.Add(TypeOfLoadCase.Imposed_1, data.ImposedLoad2);
@@ -256,7 +256,7 @@ namespace Pelvilor.CalcController.Purlins
 
             loadings.Add(TypeOfLoadCase.Dead, data.DeadLoad * cos);
             loadings.Add(TypeOfLoadCase.Supplementary, data.SupplementaryLoad * cos);
-            if (data.CountryCode == CountryCode.Germany)
+            if (data.CountryCode == CountryCode.De)
             {
                 loadings.Add(TypeOfLoadCase.Imposed_2, data.ImposedLoad * cos);
                 loadings.Add(TypeOfLoadCase.Imposed_1, data.ImposedLoad2 * cos);
@@ -356,7 +356,7 @@ namespace Pelvilor.CalcController.Purlins
 
             loadings.Add(TypeOfLoadCase.Dead, data.DeadLoad * sin);
             loadings.Add(TypeOfLoadCase.Supplementary, data.SupplementaryLoad * sin);
-            if (data.CountryCode == CountryCode.Germany)
+            if (data.CountryCode == CountryCode.De)
             {
                 loadings.Add(TypeOfLoadCase.Imposed_2, data.ImposedLoad * sin);
                 loadings.Add(TypeOfLoadCase.Imposed_1, data.ImposedLoad2 * sin);

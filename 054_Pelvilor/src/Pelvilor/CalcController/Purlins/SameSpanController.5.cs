@@ -159,7 +159,7 @@ namespace Pelvilor.CalcController.Purlins
                 {
                     // PUR restriction reads the PUR panel data. Every other sandwich type reads
                     // the mineral-wool data.
-                    var sandwichPanel = data.PurlinStability == StabilityRestriction.PUR ? data.SandwichPanelDataPUR : data.SandwichPanelDataMW;
+                    var sandwichPanel = data.PurlinStability == StabilityRestriction.PanelsPUR_PIR ? data.SandwichPanelDataPUR : data.SandwichPanelDataMW;
                     // The true flag marks the first span as the end span. The second and third
                     // spans pass false.
                     var panel = checkController.CalculateSandwichPanel(data.PurlinStability, countryKey[0], data.BayLength, data.CalculationSettings.Condition_ForSP, sandwichPanel, true, 1);
@@ -242,7 +242,7 @@ namespace Pelvilor.CalcController.Purlins
                 panelStiffness = null;
                 if (stability.IsSandwichPanel())
                 {
-                    var sandwichPanel = data.PurlinStability == StabilityRestriction.PUR ? data.SandwichPanelDataPUR : data.SandwichPanelDataMW;
+                    var sandwichPanel = data.PurlinStability == StabilityRestriction.PanelsPUR_PIR ? data.SandwichPanelDataPUR : data.SandwichPanelDataMW;
                     var panel = checkController.CalculateSandwichPanel(data.PurlinStability, countryKey[1], data.BayLength, data.CalculationSettings.Condition_ForSP, sandwichPanel, false, 1);
                     stability = default(StabilityRestriction);
                     if (panel != null)
@@ -297,7 +297,7 @@ namespace Pelvilor.CalcController.Purlins
                 panelStiffness = null;
                 if (stability.IsSandwichPanel())
                 {
-                    var sandwichPanel = data.PurlinStability == StabilityRestriction.PUR ? data.SandwichPanelDataPUR : data.SandwichPanelDataMW;
+                    var sandwichPanel = data.PurlinStability == StabilityRestriction.PanelsPUR_PIR ? data.SandwichPanelDataPUR : data.SandwichPanelDataMW;
                     var panel = checkController.CalculateSandwichPanel(data.PurlinStability, countryKey[2], data.BayLength, data.CalculationSettings.Condition_ForSP, sandwichPanel, false, 1);
                     stability = default(StabilityRestriction);
                     if (panel != null)

@@ -36,10 +36,10 @@ namespace Pelvilor.CalcController.Purlins
             LoadSituationType? loadSituationType = null;
             switch (data.CountryCode)
             {
-                case CountryCode.LATVIA:
+                case CountryCode.LV:
                     loadSituationType = LoadSituationType.Snow;
                     break;
-                case CountryCode.UNITED_KINGDOM:
+                case CountryCode.GB:
                     loadSituationType = LoadSituationType.LW_LT_WY;
                     break;
             }

@@ -769,7 +769,7 @@ namespace Pelvilor.CalcController.Purlins
         
         static bool IsStdSnowLoad(CountryCode countryCode)
         {
-            return countryCode == CountryCode.DE || countryCode == CountryCode.SK || countryCode == CountryCode.FR || countryCode == CountryCode.AT;
+            return countryCode == CountryCode.DE || countryCode == CountryCode.SK || countryCode == CountryCode.FR || countryCode == CountryCode.At;
         }
 
         #endregion

@@ -21,7 +21,7 @@ namespace Pelvilor.CalcController.Purlins
         public static bool CanBeAccidental(this VariableSpanData data)
         {
             // Accidental situations are excluded for these two countries only.
-            if (data.CountryCode == CountryCode.GBEN || data.CountryCode == CountryCode.ESNA)
+            if (data.CountryCode == CountryCode.GB || data.CountryCode == CountryCode.ES)
             {
                 return false;
             }
@@ -33,7 +33,7 @@ namespace Pelvilor.CalcController.Purlins
         {
             CountryCode n = data.CountryCode;
             // This variant excludes a different set of countries from the one above.
-            if (n == CountryCode.CZNA || n == CountryCode.SKNA || n == CountryCode.PLNA)
+            if (n == CountryCode.Cz || n == CountryCode.Sk || n == CountryCode.Pl)
             {
                 return false;
             }
@@ -44,7 +44,7 @@ namespace Pelvilor.CalcController.Purlins
         public static bool CanBeAccidental2(this VariableSpanData data)
         {
             CountryCode n = data.CountryCode;
-            if (n == CountryCode.CZNA || n == CountryCode.SKNA || n == CountryCode.PLNA || n == CountryCode.DENA)
+            if (n == CountryCode.Cz || n == CountryCode.Sk || n == CountryCode.Pl || n == CountryCode.De)
             {
                 return false;
             }
@@ -58,10 +58,10 @@ namespace Pelvilor.CalcController.Purlins
             // than None is chosen.
             switch (data.CountryCode)
             {
-                case CountryCode.GBEN:
-                case CountryCode.ESNA:
+                case CountryCode.GB:
+                case CountryCode.ES:
                 case CountryCode.IES:
-                case CountryCode.RUSP:
+                case CountryCode.RU:
                     return data.FireResistanceData != null && data.FireResistanceData.FireResistanceType != FireResistanceType.None;
                 default:
                     return false;
@@ -293,7 +293,7 @@ namespace Pelvilor.CalcController.Purlins
         {
             double defValueDbl;
             data.Altitude = 270;
-            data.CountryCode = CountryCode.GBEN;
+            data.CountryCode = CountryCode.GB;
             data.DeadLoad = 0.2e+3;
             data.DeflectionLimit = 0.2e+3;
             data.ImposedLoad = 0.75e+3;

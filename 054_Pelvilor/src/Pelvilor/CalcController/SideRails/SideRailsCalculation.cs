@@ -352,7 +352,7 @@ namespace Pelvilor.CalcController.SideRails
             var profilesList = new List<IProfiles>(3);
             if (data.TalvedexSystem == TalvedexSystem.TTStitched)
             {
-                if (data.CountryCode == CountryCode.NewZealand || data.CountryCode == CountryCode.Australia)
+                if (data.CountryCode == CountryCode.NZ || data.CountryCode == CountryCode.AU)
                 {
                     profilesList.Add(ProfilesC.GetInstance(data.CountryCode));
                 }
@@ -373,7 +373,7 @@ namespace Pelvilor.CalcController.SideRails
                 // The extra FU profile family is offered only in development mode and never in New
                 // Zealand.
                 bool isEnableUpliftStitchedProfile = CommandLineArgs.Contains(Resources.Properties.Resources.CommandLineArgs_DevelopmentMode);
-                if (data.CountryCode != CountryCode.NewZealand)
+                if (data.CountryCode != CountryCode.NZ)
                 {
                     profilesList.Add(ProfilesF.GetInstance(data.CountryCode));
                     if (isEnableUpliftStitchedProfile)

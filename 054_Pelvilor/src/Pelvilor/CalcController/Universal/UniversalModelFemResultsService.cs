@@ -92,7 +92,7 @@ namespace Pelvilor.CalcController.Universal
             // no entry for it, a country-specific fallback name is used instead. That same name
             // must be a key of profileWeight further down, or the weightK lookup throws.
             var profileName = UniversalModelStructuralModelBuilder.CssCalculatedName;
-            if (m_Data.CountryCode == CountryCode.GreatBritain)
+            if (m_Data.CountryCode == CountryCode.GB)
             {
                 //test profile weight
                 if (!profileWeight.ContainsKey(UniversalModelStructuralModelBuilder.CssCalculatedName))
@@ -223,7 +223,7 @@ namespace Pelvilor.CalcController.Universal
             else
             {
                 //Universal task
-                if (m_Data.CountryCode != CountryCode.GreatBritain)
+                if (m_Data.CountryCode != CountryCode.GB)
                 {
                     weightK = profileWeight[Strings.UniversalModelWrongProfileFex];
                 }

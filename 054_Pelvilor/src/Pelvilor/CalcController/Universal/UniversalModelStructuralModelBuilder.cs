@@ -75,7 +75,7 @@ namespace Pelvilor.CalcController.Universal
                 string designation = UniversalModelStructuralModelBuilder.CssCalculatedName;
                 // When profileWeight has no entry for the preferred profile, the fallback depends
                 // on country: "CR120x45x2" for España, "C120X45X2" for every other country.
-                if (universalModel.CountryCode != CountryCode.España)
+                if (universalModel.CountryCode != CountryCode.ES)
                 {
                     if (!profileWeight.ContainsKey(UniversalModelStructuralModelBuilder.CssCalculatedName))
                     {
@@ -346,7 +346,7 @@ namespace Pelvilor.CalcController.Universal
                 {
                     num4 = profileWeight[UniversalModelStructuralModelBuilder.CssCalculatedName];
                 }
-                else if (universalModel.CountryCode != CountryCode.España)
+                else if (universalModel.CountryCode != CountryCode.ES)
                 {
                     num4 = profileWeight["C120X45X2"];
                 }

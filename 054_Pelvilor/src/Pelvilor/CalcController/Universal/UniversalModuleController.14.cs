@@ -108,7 +108,7 @@ namespace Pelvilor.CalcController.Universal
             ProfilesFU profilesFU = null;
             // F and FU families exist only for national codes, so they are skipped for
             // INTERNATIONAL both when weighing and when selecting.
-            if (data.CountryCode != CountryCode.INTERNATIONAL)
+            if (data.CountryCode != CountryCode.CEN)
             {
                 profilesF = ProfilesF.GetInstance(data.CountryCode);
                 foreach (var item in profilesF)
@@ -157,7 +157,7 @@ namespace Pelvilor.CalcController.Universal
                     crossSectionListSorted.Add(item);
                 }
             }
-            if (data.CountryCode != CountryCode.INTERNATIONAL)
+            if (data.CountryCode != CountryCode.CEN)
             {
                 if (data.ProfileTypes.Contains(ProfileType.F))
                 {
@@ -226,7 +226,7 @@ namespace Pelvilor.CalcController.Universal
                 }
             }
 
-            if (code != CountryCode.INTERNATIONAL)
+            if (code != CountryCode.CEN)
             {
                 if ((typesOfProfile & ProfileType.F) != 0 || ProfileType == ProfileType.All)
                 {

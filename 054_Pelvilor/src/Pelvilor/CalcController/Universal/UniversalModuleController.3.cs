@@ -38,7 +38,7 @@ namespace Pelvilor.CalcController.Universal
                 {
                     // France splits imposed load into a GrQ case and a second live load case.
                     // Other countries get a single live load case.
-                    case CountryCode.France:
+                    case CountryCode.FR:
                         e.Add(TypeOfLoadCase.LiveLoadGrQ, Load2.ImposedLoad);
                         e.Add(TypeOfLoadCase.LiveLoad, Load2.ImposedLoad2);
                         break;
@@ -85,7 +85,7 @@ namespace Pelvilor.CalcController.Universal
 
                 switch (countryCode)
                 {
-                    case CountryCode.France:
+                    case CountryCode.FR:
                         e.Add(TypeOfLoadCase.LiveLoadGrQ, Load2.ImposedLoad);
                         e.Add(TypeOfLoadCase.LiveLoad, Load2.ImposedLoad2);
                         break;
@@ -116,7 +116,7 @@ namespace Pelvilor.CalcController.Universal
                 actLoadingInputs.Add(TypeOfLoadCase.SupplementaryLoad2, 0);//unfavorable part of supplementary load, load is being set to 0
                 switch (data.CountryCode)
                 {
-                    case CountryCode.France:                        
+                    case CountryCode.FR:                        
                         actLoadingInputs.Add(TypeOfLoadCase.LiveLoadGrQ, data.Load.ImposedLoad);
                         actLoadingInputs.Add(TypeOfLoadCase.LiveLoadGrQUnfav, 0);//unfavorable part of GrQ load, load is being set to 0
                         actLoadingInputs.Add(TypeOfLoadCase.LiveLoad, data.Load.ImposedLoad2);
@@ -230,7 +230,7 @@ namespace Pelvilor.CalcController.Universal
                 actLoadingInputs.Add(TypeOfLoadCase.SupplementaryLoad2, 0);//unfavorable part of supplementary load, load is being set to 0
                 switch (data.CountryCode)
                 {
-                    case CountryCode.France:
+                    case CountryCode.FR:
                         actLoadingInputs.Add(TypeOfLoadCase.LiveLoadGrQ, data.Load2.ImposedLoad);
                         actLoadingInputs.Add(TypeOfLoadCase.LiveLoad, data.Load2.ImposedLoad2);
                         actLoadingInputs.Add(TypeOfLoadCase.LiveLoadGrQUnfav, 0);//unfavorable part of GrQ load, load is being set to 0

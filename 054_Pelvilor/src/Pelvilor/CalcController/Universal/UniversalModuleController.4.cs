@@ -422,7 +422,7 @@ namespace Pelvilor.CalcController.Universal
                                                 // restrained purlins. Otherwise the full-bay C4D
                                                 // from ApplyFireResistance stays. C4U is always
                                                 // rebuilt from the segments.
-                                                if (memberData.PurlinStability == StabilityRestriction.Restrain)
+                                                if (memberData.PurlinStability == StabilityRestriction.Restrained)
                                                 {
                                                     resultsProfile[0].FireResistance.ProfileResult.C4D = 0.0;
                                                 }
@@ -483,7 +483,7 @@ namespace Pelvilor.CalcController.Universal
                                                        purlinZP
                                                        );
 
-                                                    if (memberData.PurlinStability == StabilityRestriction.Restrain)
+                                                    if (memberData.PurlinStability == StabilityRestriction.Restrained)
                                                     {
                                                         resultsProfile[0].FireResistance.ProfileResult.C4D =
                                                             Math.Max(resultsProfile[0].FireResistance.ProfileResult.C4D, redC4D);

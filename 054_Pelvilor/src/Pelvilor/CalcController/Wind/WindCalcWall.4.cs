@@ -294,7 +294,7 @@ namespace Pelvilor.CalcController.Wind
         {
             switch (model.RoofType)
             {
-                case RadioButtonsRoofType.FlatRoof_0:
+                case RadioButtonsRoofType.FlatRoof:
                 case RadioButtonsRoofType.Gable_RoofOver30_1:
                     return GetFlatRoofRotateModel(model, legend, disableLegend);
                 case RadioButtonsRoofType.Gable_RoofUpTo30_NorthSouth_2:
@@ -314,7 +314,7 @@ namespace Pelvilor.CalcController.Wind
         {
             switch (model.RoofType)
             {
-                case RadioButtonsRoofType.FlatRoof_0:
+                case RadioButtonsRoofType.FlatRoof:
                 case RadioButtonsRoofType.Gable_RoofOver30_1:
                     return GetFlatRoofRotateZoneModel(model);
                 case RadioButtonsRoofType.Gable_RoofUpTo30_NorthSouth_2:
@@ -333,7 +333,7 @@ namespace Pelvilor.CalcController.Wind
         {
             switch (model.RoofType)
             {
-                case RadioButtonsRoofType.FlatRoof_0:
+                case RadioButtonsRoofType.FlatRoof:
                 case RadioButtonsRoofType.Gable_RoofOver30_1:
                     return GetFlatRoofRotateCrossZoneModel(model);
                 case RadioButtonsRoofType.Gable_RoofUpTo30_NorthSouth_2:

@@ -37,8 +37,8 @@ namespace Pelvilor.Purlins.Converters
 
       switch (country)
       {
-        case CountryCode.GBIE_UK_General:
-        case CountryCode.GBIE_Ire:
+        case CountryCode.GB:
+        case CountryCode.IE:
         {
           return isAutomatge ? "AutomaticLoad" : "ProfilLoMpa";
         }

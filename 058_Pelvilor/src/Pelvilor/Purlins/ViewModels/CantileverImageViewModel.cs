@@ -337,7 +337,7 @@ namespace Pelvilor.Purlins.ViewModels
         {
             // Only Denmark collapses the drift part; every other country shows it. The drift width
             // itself is still set by UpdateSpanLayout.
-            SnowAccuVisibility = (value == CountryCode.Denmark) ? Visibility.Collapsed : Visibility.Visible;
+            SnowAccuVisibility = (value == CountryCode.DK) ? Visibility.Collapsed : Visibility.Visible;
         }
     }
 }

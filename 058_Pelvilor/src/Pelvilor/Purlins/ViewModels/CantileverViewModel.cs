@@ -866,8 +866,8 @@ namespace Pelvilor.Purlins.ViewModels
 	    // The first three characters of the profile name form the reference height used to filter
 	    // profiles. Profile names are assumed to be at least three characters long.
 	    ReferenceHeight = Profile.Substring(0, 3);
-	    SandwichPanelDataPUR = SandwichPanelViewModel.GetDefault(StabilityRestriction.Restricted);
-	    SandwichPanelDataMW = SandwichPanelViewModel.GetDefault(StabilityRestriction.Protected);
+	    SandwichPanelDataPUR = SandwichPanelViewModel.GetDefault(StabilityRestriction.PanelsPUR_PIR);
+	    SandwichPanelDataMW = SandwichPanelViewModel.GetDefault(StabilityRestriction.PanelsMW);
 	    Lspan = 6;
 	    Lcant = 1.5;
 	    Centres = 1;
@@ -1629,7 +1629,7 @@ namespace Pelvilor.Purlins.ViewModels
 
 	    // Restricted stability uses the PUR panel data, and every other stability uses the MW
 	    // data.
-	    var current = PurlinStability == StabilityRestriction.Restricted ? SandwichPanelDataPUR : SandwichPanelDataMW;
+	    var current = PurlinStability == StabilityRestriction.PanelsPUR_PIR ? SandwichPanelDataPUR : SandwichPanelDataMW;
 	    var spd = dialogService.ShowSandwichPanelDialog(current);
 	    if (spd != null)
 	    {
@@ -1641,7 +1641,7 @@ namespace Pelvilor.Purlins.ViewModels
 		};
 		LogEventInformationC(eventLabel);
 
-		if (PurlinStability == StabilityRestriction.Restricted)
+		if (PurlinStability == StabilityRestriction.PanelsPUR_PIR)
 		    SandwichPanelDataPUR = spd;
 		else
 		    SandwichPanelDataMW = spd;

@@ -160,8 +160,8 @@ namespace Pelvilor.Purlins.ViewModels
                         case StabilityRestriction.UnitedRestraining:
                             sheet.SetNumber(9, 10, 1.0);
                             break;
-                        case StabilityRestriction.SandwichPanelPUR:
-                        case StabilityRestriction.SandwichPanelMW:
+                        case StabilityRestriction.PanelsPUR_PIR:
+                        case StabilityRestriction.PanelsMW:
                             sheet.SetNumber(9, 10, 3.0);
                             break;
                     }
@@ -455,7 +455,7 @@ namespace Pelvilor.Purlins.ViewModels
                     // Panel block: PUR writes code 0 and MW writes code 1 to (8,18), followed by
                     // the same field layout. Moduli and strength are divided by 1e6; thicknesses,
                     // width, bolt diameter and spacing are multiplied by 1000.
-                    if (data.PurlinStability == StabilityRestriction.SandwichPanelPUR)
+                    if (data.PurlinStability == StabilityRestriction.PanelsPUR_PIR)
                     {
 
                         sheet.SetNumber(8, 18, 0.0);
@@ -473,7 +473,7 @@ namespace Pelvilor.Purlins.ViewModels
                         sheet.SetNumber(18, 18, data.SandwichPanelDataPUR.NumberOfBolts == 4 ? data.SandwichPanelDataPUR.DistanceOfBoltsCk2 * 1000 : 0);
                         sheet.SetNumber(19, 18, (data.SandwichPanelDataPUR.WaveMore30 == true) ? 1 : 0);
                     }
-                    if (data.PurlinStability == StabilityRestriction.SandwichPanelMW)
+                    if (data.PurlinStability == StabilityRestriction.PanelsMW)
                     {
 
                         sheet.SetNumber(8, 18, 1.0);

@@ -96,11 +96,11 @@ namespace Pelvilor.Purlins.ViewModels
         {
             switch (selectedCountry)
             {
-                case CountryCode.USA:
+                case CountryCode.US:
                     return 400d;
-                case CountryCode.Japan:
+                case CountryCode.JP:
                     return 250d;
-                case CountryCode.Mexico_SI:
+                case CountryCode.MX:
                     return 300d;
                 default:
                     return 750;
@@ -112,7 +112,7 @@ namespace Pelvilor.Purlins.ViewModels
         /// </summary>
         private static double SnowLoadByCountry(CountryCode selectedCountry)
         {
-            return (selectedCountry == CountryCode.Mexico_SI) ? 300 : 600;
+            return (selectedCountry == CountryCode.MX) ? 300 : 600;
         }
 
         public double DeadLoad

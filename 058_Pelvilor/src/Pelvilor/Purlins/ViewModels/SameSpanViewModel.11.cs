@@ -293,7 +293,7 @@ namespace Pelvilor.Purlins.ViewModels
         {
           DisplayValue = Resources.Properties.Resources.SP_PanelsPUR_PIR,
           ToolTip = Resources.Properties.Resources.SP_PanelsPUR_PIRTT,
-          Value = StabilityRestriction.Pur_Pir,
+          Value = StabilityRestriction.PanelsPUR_PIR,
           IsEnabled = isEn
         });
 
@@ -301,7 +301,7 @@ namespace Pelvilor.Purlins.ViewModels
         {
           DisplayValue = Resources.Properties.Resources.SP_PanelsMV,
           ToolTip = Resources.Properties.Resources.SP_PanelsMVTT,
-          Value = StabilityRestriction.Mw,
+          Value = StabilityRestriction.PanelsMW,
           IsEnabled = isEn
         });
       }

@@ -71,7 +71,7 @@ namespace Pelvilor.Purlins.ViewModels
 				if (CommandLineArgs.Contains("performance", out _, true))
 				{
 					IEnumerable<int> range;
-					if (TalvedexSystem != TalvedexSystem.Sleeved && TalvedexSystem != TalvedexSystem.HeavyEndBay) { 
+					if (TalvedexSystem != TalvedexSystem.Sleeved && TalvedexSystem != TalvedexSystem.Heb) { 
 						// Gives bay lengths 8 to 13; the sleeved and heavy end bay systems use 6
 						// to 11 instead.
 						range = Enumerable.Range(8, 6);
@@ -113,7 +113,7 @@ namespace Pelvilor.Purlins.ViewModels
 				}
 
 				// Deflection warnings apply only when the purlin has some stability restraint.
-				if (model.PurlinStability != StabilityRestriction.NoRestraint)
+				if (model.PurlinStability != StabilityRestriction.NonRestrained)
 				{
 					WarnNegativeDeflections(checkResults, model.BaysCount);
 				}

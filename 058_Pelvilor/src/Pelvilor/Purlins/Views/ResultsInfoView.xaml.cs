@@ -58,13 +58,13 @@ namespace Pelvilor.Purlins.Views
 			{
 				// Each template property must be set in XAML; an unset property returns null and
 				// the item shows with default presentation.
-				case Pelvilor.DataModel.TalvedexSystem.Sleevedbutt:
+				case Pelvilor.DataModel.TalvedexSystem.Butt:
 					return ButtTemplateExt;
-				case Pelvilor.DataModel.TalvedexSystem.SleevedSection:
+				case Pelvilor.DataModel.TalvedexSystem.Sleeved:
 					return SleevedTemplateExt;
-				case Pelvilor.DataModel.TalvedexSystem.Hebmetlap:
+				case Pelvilor.DataModel.TalvedexSystem.Heb:
 					return HebTemplateExt;
-				case Pelvilor.DataModel.TalvedexSystem.Warenband:
+				case Pelvilor.DataModel.TalvedexSystem.Selsalix:
 					return SelsalixTemplateExt;
 				// Values without a dedicated template fall back to the base selector, which
 				// returns null, so the container uses its default presentation.

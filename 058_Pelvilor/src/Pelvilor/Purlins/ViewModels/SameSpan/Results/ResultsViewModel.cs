@@ -78,7 +78,7 @@ namespace Pelvilor.Purlins.ViewModels.SameSpan.Results
                 // Horizontal-stable and unstable results show the hint as soon as the stability is
                 // set. A stable result waits until the user first scrolls.
                 if (_purlinStability == StabilityRestriction.HorizontalStable ||
-                    _purlinStability == StabilityRestriction.Unstable)
+                    _purlinStability == StabilityRestriction.NonRestrained)
                     UserGuideInfo();
             }
         }
@@ -110,9 +110,9 @@ namespace Pelvilor.Purlins.ViewModels.SameSpan.Results
         /// </summary>
         private bool IsPurlinStable()
         {
-            return PurlinStability == StabilityRestriction.Stable ||
+            return PurlinStability == StabilityRestriction.Restrained ||
                    PurlinStability == StabilityRestriction.HorizontalStable ||
-                   PurlinStability == StabilityRestriction.Unstable;
+                   PurlinStability == StabilityRestriction.NonRestrained;
         }
 
         /// <summary>
@@ -159,7 +159,7 @@ namespace Pelvilor.Purlins.ViewModels.SameSpan.Results
         {
             // Only a stable result opens the results-table topic. Every other state opens the help
             // index.
-            if (PurlinStability == StabilityRestriction.Stable) Help.ShowHelp(HelpFile.ResultsTable);
+            if (PurlinStability == StabilityRestriction.Restrained) Help.ShowHelp(HelpFile.ResultsTable);
             else Help.ShowHelp(HelpFile.Index);
         }
 
