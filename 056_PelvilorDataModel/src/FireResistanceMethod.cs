@@ -8,6 +8,9 @@ namespace Pelvilor.DataModel
         CriticalTemperature = 0,
         ResistanceDomain,
         StandardTemperatureTime,
-        Appoximate
+        Appoximate,
+        Approximate = Appoximate,
+        Critical = CriticalTemperature,
+        Resistance = ResistanceDomain
     }
 }

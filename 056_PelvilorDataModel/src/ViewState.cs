@@ -14,6 +14,7 @@ namespace Pelvilor.DataModel
         SnowAccumulationModule,
         WindModule,
         SideRailsWall,
-        SideRailsMember
+        SideRailsMember,
+        EavesPurlins = EavesPurlin
     }
 }

@@ -5,6 +5,9 @@ namespace Pelvilor.DataModel.Purlins
         /// <summary>
         /// Full is 0 and is the default value.
         /// </summary>
-        Full,     Effective,  EffectiveD
+        Full,     Effective,  EffectiveD,
+        Gross = Full,
+        FullyEffective = Full,
+        Reduced = EffectiveD
     }
 }
