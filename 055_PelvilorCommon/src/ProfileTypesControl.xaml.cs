@@ -62,7 +62,7 @@ namespace Pelvilor.Common
 
         private static string GetProfileTypeName(ProfileType type)
         {
-            if (type == ProfileType.CPlus)
+            if (type == ProfileType.Cp)
                 return "C+";
             if (type== ProfileType.FU)
                 return "F-U";

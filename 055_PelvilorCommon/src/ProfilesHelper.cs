@@ -58,7 +58,7 @@ namespace Pelvilor.Common
         {
             // The Plugin type reads from a sheet with a fixed name; every other type uses its enum
             // name.
-            if (type == ProfileType.Plugin) return "C+";
+            if (type == ProfileType.Cp) return "C+";
             else return type.ToString();
         }
     }

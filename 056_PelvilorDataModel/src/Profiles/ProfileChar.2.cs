@@ -81,6 +81,22 @@ namespace Pelvilor.DataModel.Profiles
         /// Count is 69, the number of real members before it; it must stay last and be raised when
         /// one is added.
         /// </summary>
-        Count = 69
+        Count = 69,
+        h = St,
+        Height = St,
+        H = St,
+        OverallDepth = St,
+        MomentOfInertiaY = Iy,
+        iy = Rgy,
+        i_y = Rgy,
+        iz = Rgz,
+        i_z = Rgz,
+        Wel_y = Wy,
+        wel_y = Wy,
+        Wel_z = Wz,
+        Thickness = t,
+        Weight = m,
+        Mpl = Mplrd,
+        Mf = Mfrd
     }
 }

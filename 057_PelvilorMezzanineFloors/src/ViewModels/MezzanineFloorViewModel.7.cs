@@ -242,8 +242,8 @@ public partial class MezzanineFloorViewModel : ModuleViewModel<MezzanineFloorsDa
           IsInitializingValues = true;
 
           // Load the proper profiles
-          string failMessage = Common.ProfilesHelper.InitializeProfiles(ProfilesM.GetInstance(countryCode), ProfileType.IPE_HE_UPE_y, false);
-          string failMessageCp = Common.ProfilesHelper.InitializeProfiles(ProfilesCp.GetInstance(countryCode), ProfileType.UPE_y, true);
+          string failMessage = Common.ProfilesHelper.InitializeProfiles(ProfilesM.GetInstance(countryCode), ProfileType.M, false);
+          string failMessageCp = Common.ProfilesHelper.InitializeProfiles(ProfilesCp.GetInstance(countryCode), ProfileType.Cp, true);
           if (!string.IsNullOrEmpty(failMessage))
           {
               Common.MessageBox.Show(failMessage, "M profiles", MessageBoxButton.OK, MessageBoxImage.Information);

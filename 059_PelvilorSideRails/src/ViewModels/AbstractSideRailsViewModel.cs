@@ -375,10 +375,10 @@ namespace Pelvilor.SideRails.ViewModels
         /// </summary>
         protected void InitializeProfiles(CountryCode countryCode)
         {
-            var errorProfC = ProfilesHelper.InitializeProfiles(ProfilesC.GetInstance(countryCode), ProfileType.Sigma125, true);
-            var errorProfCp = ProfilesHelper.InitializeProfiles(ProfilesCp.GetInstance(countryCode), ProfileType.SigmaAsym135, true);
-            var errorProfZ = ProfilesHelper.InitializeProfiles(ProfilesZ.GetInstance(countryCode), ProfileType.Zeta85, true);
-            var errorProfFU = ProfilesHelper.InitializeProfiles(ProfilesFU.GetInstance(countryCode), ProfileType.FlatTop, true);
+            var errorProfC = ProfilesHelper.InitializeProfiles(ProfilesC.GetInstance(countryCode), ProfileType.C, true);
+            var errorProfCp = ProfilesHelper.InitializeProfiles(ProfilesCp.GetInstance(countryCode), ProfileType.Cp, true);
+            var errorProfZ = ProfilesHelper.InitializeProfiles(ProfilesZ.GetInstance(countryCode), ProfileType.Z, true);
+            var errorProfFU = ProfilesHelper.InitializeProfiles(ProfilesFU.GetInstance(countryCode), ProfileType.FU, true);
 
             if (!string.IsNullOrEmpty(errorProfC))
             {

@@ -84,8 +84,8 @@ namespace Pelvilor.SideRails.Views.Results
     {
       switch (type)
       {
-        case ProfileType.Cs: return "C+";
-        case ProfileType.Fu: return "F-U";
+        case ProfileType.Cp: return "C+";
+        case ProfileType.FU: return "F-U";
       }
       return type.ToString();
     }

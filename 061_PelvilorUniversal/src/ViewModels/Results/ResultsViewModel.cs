@@ -15,7 +15,7 @@ namespace Pelvilor.Universal.ViewModels.Results
         /// <summary>
         /// This is a flags combination of every profile type on offer.
         /// </summary>
-        protected const ProfileType AllProfiles = ProfileType.Universal | ProfileType.UChannel | ProfileType.ZProfile;
+        protected const ProfileType AllProfiles = ProfileType.Universal | ProfileType.UChannel | ProfileType.Z;
         /// <summary>
         /// Down is negative and Up positive. CanScroll and Scroll get this sign as the direction.
         /// </summary>

@@ -42,7 +42,7 @@ public class FloorBeamResults : ICheckResults
     /// <summary>
     /// Starts as UnknownProfileType until a caller selects a type.
     /// </summary>
-    private ProfileType selectedProfileType = ProfileType.UnknownProfileType;
+    private ProfileType selectedProfileType = ProfileType.None;
     public ProfileType SelectedProfileType { get => selectedProfileType; set => selectedProfileType = value; }
     /// <summary>
     /// Only Reactions is created up front; LoadingResults, ProfileResults, Connections and

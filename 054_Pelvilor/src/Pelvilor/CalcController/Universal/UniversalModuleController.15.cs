@@ -51,12 +51,12 @@ namespace Pelvilor.CalcController.Universal
 					// The types are flag values, so a profile passes when it shares at least one
 					// bit with the permitted mask. An empty intersection equals UNDEFINED and
 					// fails.
-					if ((firstType & profile.Type) == ProfileType.UNDEFINED)
+					if ((firstType & profile.Type) == ProfileType.None)
 					{
 						return false;
 					}
 				}
-				else if ((otherType & profile.Type) == ProfileType.UNDEFINED)
+				else if ((otherType & profile.Type) == ProfileType.None)
 				{
 					return false;
 				}

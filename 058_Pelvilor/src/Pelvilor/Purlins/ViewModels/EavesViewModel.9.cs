@@ -36,7 +36,7 @@ namespace Pelvilor.Purlins.ViewModels
         /// </summary>
         public override void InitializeViewModel(CountryCode countryCode)
         {
-            string alertMessage = ProfilesHelper.InitializeProfiles(ProfilesE.GetInstance(countryCode), ProfileType.Eaves, true);
+            string alertMessage = ProfilesHelper.InitializeProfiles(ProfilesE.GetInstance(countryCode), ProfileType.E, true);
             if (!string.IsNullOrEmpty(alertMessage))
             {
                 MessageBoxResult result = MessageBox.Show(alertMessage, string.Empty, MessageBoxButton.OK, MessageBoxImage.Asterisk);

@@ -148,7 +148,7 @@ namespace Pelvilor.Purlins.ViewModels
 
             EavesViewModel eavesViewmodel = (EavesViewModel)Module.ViewModel;
 
-            string fileName = ProfilesHelper.InitializeProfiles(ProfilesE.GetInstance(GetCountryCode()), ProfileType.Euro, true);
+            string fileName = ProfilesHelper.InitializeProfiles(ProfilesE.GetInstance(GetCountryCode()), ProfileType.E, true);
             // Country defaults are applied first. The values from this module come after and
             // replace them, so this order matters.
             eavesViewmodel.ChangeModuleInputData(bayLength);

@@ -19,7 +19,7 @@ namespace Pelvilor.Purlins.ViewModels
     {
         public override void InitializeViewModel(CountryCode countryCode)
         {
-            var profileType = ProfilesHelper.InitializeProfiles(ProfilesZ.GetInstance(countryCode), ProfileType.CZCzEn3Geom, true);
+            var profileType = ProfilesHelper.InitializeProfiles(ProfilesZ.GetInstance(countryCode), ProfileType.Z, true);
 
             if (!string.IsNullOrEmpty(profileType))
             {
