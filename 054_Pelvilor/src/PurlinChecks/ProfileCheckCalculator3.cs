@@ -1997,6 +1997,15 @@ namespace PurlinChecks
 
             public double? Lcrz { get; internal set; }
             public double? KLT { get; internal set; }
+            // The names that the callers set in their initializers, for the members above.
+            public double Length { get => BayLength; set => BayLength = value; }
+            public int StrutsCount { get => Struts; set => Struts = value; }
+            public bool Distortion { get => Distorsion; set => Distorsion = value; }
+            public EtaFunction Eta { get => GetEta; set => GetEta = value; }
+            public KappaRFunction KappaR { get => GetKappaR; set => GetKappaR = value; }
+            public L0Function L0 { get => GetL0; set => GetL0 = value; }
+            public M0fzFunction M0fz { get => GetM0fz; set => GetM0fz = value; }
+            public BetaFireResistanceFunc BetaFireResistance { get => GetBetaFireResistance; set => GetBetaFireResistance = value; }
 
             public delegate double[] EtaFunction(int struts, bool endBay);
 
