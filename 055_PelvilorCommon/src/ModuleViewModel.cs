@@ -1054,7 +1054,7 @@ namespace Pelvilor.Common
         {
             switch (value)
             {
-                case DataModel.Snow.SnowTypeLoading.Uniform:
+                case DataModel.Snow.SnowTypeLoading.ConstantSnow:
                     return "Uniform";
                 case DataModel.Snow.SnowTypeLoading.AlongSpan:
                     return "Along Span";

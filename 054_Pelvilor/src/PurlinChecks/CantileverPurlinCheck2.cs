@@ -243,14 +243,14 @@ namespace PurlinChecks
                 bendingData.C3 = 1.0;
             }
 
-            if (this.Cantilever.CantStabilityRestriction == CantileverStabilityRestriction.NoRestriction)
+            if (this.Cantilever.CantStabilityRestriction == CantileverStabilityRestriction.NotRestrained)
             {
                 bendingData.m = 0;
             }
 
             // An unrestrained cantilever gets Kz and Kw of 2; a restrained one gets Kz of 1 and Kw
             // of LimitRatio.
-            if (this.Cantilever.CantStabilityRestriction == CantileverStabilityRestriction.NoRestriction)
+            if (this.Cantilever.CantStabilityRestriction == CantileverStabilityRestriction.NotRestrained)
             {
                 bendingData.Kz = 2;
                 bendingData.Kw = 2;

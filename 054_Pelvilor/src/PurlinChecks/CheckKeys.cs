@@ -96,7 +96,7 @@ namespace PurlinChecks
 				SpanData.SandwichPanelDataMW, SpanData.BayLength,
 				SpanData.CalculationSettings.Condition_ForSP, false, ref restriction, ref deflLimitDead,
 				ref deflLimitUse);
-			if (pCriticalCombination == null || pCriticalCombination.CombinationType == CombinationType.Ultimate)
+			if (pCriticalCombination == null || pCriticalCombination.CombinationType == CombinationType.ULS)
 			{
 				double qd = InputParamsFactory.GetQd(pInput, pProfileChars);
 				IList<SectionForces> list = null;
@@ -247,7 +247,7 @@ namespace PurlinChecks
 					ProfileCheckBase.FindUpIndex(result, distortListShear, shearResistance, null);
 				}
 			}
-			if (pCriticalCombination == null || pCriticalCombination.CombinationType == CombinationType.Serviceability)
+			if (pCriticalCombination == null || pCriticalCombination.CombinationType == CombinationType.SLS)
 			{
 				if (pFemResults == null)
 				{
@@ -330,7 +330,7 @@ namespace PurlinChecks
 				SpanData.CalculationSettings.Condition_ForSP, false, ref restriction, ref deflLimitDead,
 				ref deflLimitUse);
 
-			if (pCriticalCombination == null || pCriticalCombination.CombinationType == CombinationType.Ultimate)
+			if (pCriticalCombination == null || pCriticalCombination.CombinationType == CombinationType.ULS)
 			{
 				// Normal load components come from pInput, tangential ones from pInputErn.
 				double qz = InputParamsFactory.GetQdNormal(pInput, pProfileChars, SpanData.RoofAngle);
@@ -430,7 +430,7 @@ namespace PurlinChecks
 					ProfileCheckBase.FindUpIndex(result, upliftResults, upliftResistance, null);
 				}
 			}
-			if (pCriticalCombination == null || pCriticalCombination.CombinationType == CombinationType.Serviceability)
+			if (pCriticalCombination == null || pCriticalCombination.CombinationType == CombinationType.SLS)
 			{
 				// qdChar and quChar come from an input built for the critical combination, while
 				// q2 reads pInput.

@@ -269,7 +269,7 @@ namespace PurlinChecks
             {
              // For each situation, all ULS critical entries are added before its SLS entries.
              List<CombinationCritical> combinationUlsCritical = criticalCombinationsList.
-                    Where(c => c.LoadSituation == loadSituation && c.CombinationType == CombinationType.Uls).ToList();
+                    Where(c => c.LoadSituation == loadSituation && c.CombinationType == CombinationType.ULS).ToList();
 
                 foreach (var combUls in combinationUlsCritical)
                 {
@@ -304,7 +304,7 @@ namespace PurlinChecks
                             LoadSituation = loadSituation,
                             Combination = ulsCombi,
                             ScenarioIndex = combUls.Index,
-                            CombinationTypes = CombinationType.Uls
+                            CombinationTypes = CombinationType.ULS
                         };
 
                 
@@ -321,7 +321,7 @@ namespace PurlinChecks
                    
 
                 List<CombinationCritical> combinationSlsCritical = criticalCombinationsList.
-                    Where(c => c.LoadSituation == loadSituation && c.CombinationType == CombinationType.Sls).ToList();
+                    Where(c => c.LoadSituation == loadSituation && c.CombinationType == CombinationType.SLS).ToList();
 
                 foreach (var combSls in combinationSlsCritical)
                 {
@@ -352,7 +352,7 @@ namespace PurlinChecks
                             LoadSituation = loadSituation,
                             Combination = slsCombi,
                             ScenarioIndex = combSls.Index,
-                            CombinationTypes = CombinationType.Sls
+                            CombinationTypes = CombinationType.SLS
 
                         };
 

@@ -70,7 +70,7 @@ namespace PurlinChecks
 
             // A null combinationCritical runs both this ULS block and the SLS block below. A set
             // one runs only the matching block.
-            if (combinationCritical == null || combinationCritical.CombinationType == CombinationType.Uls)
+            if (combinationCritical == null || combinationCritical.CombinationType == CombinationType.ULS)
             {
                 //POSITIVE
                 var qccForPositiveForces = InputParamsFactory.GetDesignLoadDown(inputParamsWind, profile);
@@ -645,7 +645,7 @@ namespace PurlinChecks
 
             // The deflections below are written only into the SLS fields, so they do not overwrite
             // the ULS utilisations above.
-            if (combinationCritical == null || combinationCritical.CombinationType == CombinationType.Sls)
+            if (combinationCritical == null || combinationCritical.CombinationType == CombinationType.SLS)
             {
                 if (femResultsForcesAndDeformations == null)
                 {

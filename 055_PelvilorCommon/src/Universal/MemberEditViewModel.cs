@@ -125,13 +125,13 @@ namespace Pelvilor.Common.Universal
                 // Value2 to the second. A PWP value can come through either slot.
                 switch (pointForce.TypeOfLoadCase01)
                 {
-                    case TypeOfUILoadCase.E2Pdl:
+                    case TypeOfUILoadCase.PDL:
                         loadForceViewModel.ValuePDL = pointForce.Value;
                         break;
-                    case TypeOfUILoadCase.E2Pal:
+                    case TypeOfUILoadCase.PAL:
                         loadForceViewModel.ValuePAL = pointForce.Value;
                         break;
-                    case TypeOfUILoadCase.E2Pwp:
+                    case TypeOfUILoadCase.PWP:
                         loadForceViewModel.ValuePWP = pointForce.Value;
                         break;
                 }
@@ -139,19 +139,19 @@ namespace Pelvilor.Common.Universal
 
                 switch (pointForce.TypeOfLoadCase02)
                 {
-                    case TypeOfUILoadCase.E2Pil:
+                    case TypeOfUILoadCase.PIL:
                         loadForceViewModel.ValuePIL = pointForce.Value2;
                         break;
-                    case TypeOfUILoadCase.E2Psn:
+                    case TypeOfUILoadCase.PSN:
                         loadForceViewModel.ValuePSN = pointForce.Value2;
                         break;
-                    case TypeOfUILoadCase.E2Pwp:
+                    case TypeOfUILoadCase.PWP:
                         loadForceViewModel.ValuePWP = pointForce.Value2;
                         break;
-                    case TypeOfUILoadCase.E2Pwu:
+                    case TypeOfUILoadCase.PWU:
                         loadForceViewModel.ValuePWU = pointForce.Value2;
                         break;
-                    case TypeOfUILoadCase.E2Pll:
+                    case TypeOfUILoadCase.PLL:
                         loadForceViewModel.ValuePLL = pointForce.Value2;
                         break;
                 }
@@ -485,13 +485,13 @@ namespace Pelvilor.Common.Universal
         }
 
 
-        public bool ExPDL => LoadCaseTypes.Contains(TypeOfUILoadCase.E2Pdl);
-        public bool ExPAL => LoadCaseTypes.Contains(TypeOfUILoadCase.E2Pal);
-        public bool ExPIL => LoadCaseTypes.Contains(TypeOfUILoadCase.E2Pil);
-        public bool ExPSN => LoadCaseTypes.Contains(TypeOfUILoadCase.E2Psn);
-        public bool ExPWP => LoadCaseTypes.Contains(TypeOfUILoadCase.E2Pwp);
-        public bool ExPWU => LoadCaseTypes.Contains(TypeOfUILoadCase.E2Pwu);
-        public bool ExPLL => LoadCaseTypes.Contains(TypeOfUILoadCase.E2Pll);
+        public bool ExPDL => LoadCaseTypes.Contains(TypeOfUILoadCase.PDL);
+        public bool ExPAL => LoadCaseTypes.Contains(TypeOfUILoadCase.PAL);
+        public bool ExPIL => LoadCaseTypes.Contains(TypeOfUILoadCase.PIL);
+        public bool ExPSN => LoadCaseTypes.Contains(TypeOfUILoadCase.PSN);
+        public bool ExPWP => LoadCaseTypes.Contains(TypeOfUILoadCase.PWP);
+        public bool ExPWU => LoadCaseTypes.Contains(TypeOfUILoadCase.PWU);
+        public bool ExPLL => LoadCaseTypes.Contains(TypeOfUILoadCase.PLL);
 
 
         #region Init
@@ -529,13 +529,13 @@ namespace Pelvilor.Common.Universal
                     {
                         switch (pointForce.TypeOfLoadCase01)
                         {
-                            case TypeOfUILoadCase.E2Pdl:
+                            case TypeOfUILoadCase.PDL:
                                 loadForceViewModel.ValuePDL = pointForce.Value;
                                 break;
-                            case TypeOfUILoadCase.E2Pal:
+                            case TypeOfUILoadCase.PAL:
                                 loadForceViewModel.ValuePAL = pointForce.Value;
                                 break;
-                            case TypeOfUILoadCase.E2Pwp:
+                            case TypeOfUILoadCase.PWP:
                                 loadForceViewModel.ValuePWP = pointForce.Value;
                                 break;
                         }
@@ -543,19 +543,19 @@ namespace Pelvilor.Common.Universal
 
                         switch (pointForce.TypeOfLoadCase02)
                         {
-                            case TypeOfUILoadCase.E2Pil:
+                            case TypeOfUILoadCase.PIL:
                                 loadForceViewModel.ValuePIL = pointForce.Value2;
                                 break;
-                            case TypeOfUILoadCase.E2Psn:
+                            case TypeOfUILoadCase.PSN:
                                 loadForceViewModel.ValuePSN = pointForce.Value2;
                                 break;
-                            case TypeOfUILoadCase.E2Pwp:
+                            case TypeOfUILoadCase.PWP:
                                 loadForceViewModel.ValuePWP = pointForce.Value2;
                                 break;
-                            case TypeOfUILoadCase.E2Pwu:
+                            case TypeOfUILoadCase.PWU:
                                 loadForceViewModel.ValuePWU = pointForce.Value2;
                                 break;
-                            case TypeOfUILoadCase.E2Pll:
+                            case TypeOfUILoadCase.PLL:
                                 loadForceViewModel.ValuePLL = pointForce.Value2;
                                 break;
                         }

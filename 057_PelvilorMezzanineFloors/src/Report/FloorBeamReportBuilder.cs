@@ -506,7 +506,7 @@ namespace Pelvilor.MezzanineFloors.Report
                 sb.AppendLine(HtmlHelper.BeginTableRow());                
                 sb.AppendFormat("<td>{0}</td>", GetString("ConnectionType"));                
                 // Any connection type other than ConnectingAngle is shown as a connecting plate.
-                sb.AppendFormat("<td>{0}</td>", (data.ConnectionType == ConnectionType.ConnectingAngle) ? GetString("Anglesection") : GetString("ConnectingPlate"));                
+                sb.AppendFormat("<td>{0}</td>", (data.ConnectionType == ConnectionType.Cleat) ? GetString("Anglesection") : GetString("ConnectingPlate"));                
                 sb.AppendLine(HtmlHelper.EndTableRow());
             }
 

@@ -105,11 +105,11 @@ namespace Pelvilor.MezzanineFloors.Report
         {
             switch (loadingArea)
             {
-                case LoadingArea.LivingAreas:
+                case LoadingArea.LivingArea:
                     return GetString("MF_LivingArea");
-                case LoadingArea.ShoppingAreas:
+                case LoadingArea.ShoppingArea:
                     return GetString("MF_ShoppingArea");
-                case LoadingArea.StoreAreas:
+                case LoadingArea.StorageArea:
                     return GetString("MF_StoreArea");
             }
 

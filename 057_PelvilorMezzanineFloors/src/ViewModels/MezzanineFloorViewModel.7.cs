@@ -100,7 +100,7 @@ public partial class MezzanineFloorViewModel : ModuleViewModel<MezzanineFloorsDa
         scene.AddRectangle(new System.Windows.Rect(new System.Windows.Point(-profileDim2 - 0.01, profileGirderStructureHeight / 2 + h / 2 - h * StrutHolderDiameter), new System.Windows.Size(profileDim2 + StrutHolderThickness, h * StrutHolderDiameter)), new Pen(Brushes.Transparent, 0), TransWhitepVerGrad);
 
         // Girder Conn Plate
-        if (GirderType == GirderTypeEnum.Double)
+        if (GirderType == GirderTypeEnum.Doubled)
         {
             DrawProfileFrontBack(scene, BetweenPillarAndGirder, 0, distBA, ProfileGirderStructureName, ProfileOrientation.Right, ProfileView.Back, Brushes.WhiteSmoke, true, null, null);
             scene.AddRectangle(new System.Windows.Rect(new System.Windows.Point(0, distHoles), new System.Windows.Size(BetweenPillarAndGirder, connPlateHeight)), Scene2D.DefaultPen, MainColor);
@@ -450,9 +450,9 @@ public partial class MezzanineFloorViewModel : ModuleViewModel<MezzanineFloorsDa
         {
             switch (SelectedModule)
             {
-                case MezzanineFloorModule.FloorBeam:
+                case MezzanineFloorModule.FLOOR_BEAM:
                     return Pelvilor.Resources.Properties.Resources.FloorBeam;
-                case MezzanineFloorModule.FloorStructure:
+                case MezzanineFloorModule.FLOOR_STRUCTURE:
                     return Pelvilor.Resources.Properties.Resources.FloorStructure;
                 default:
                     return null;
@@ -466,9 +466,9 @@ public partial class MezzanineFloorViewModel : ModuleViewModel<MezzanineFloorsDa
         {
             switch (SelectedModule)
             {
-                case MezzanineFloorModule.FloorBeam:
+                case MezzanineFloorModule.FLOOR_BEAM:
                     return "Mezzanine beam";
-                case MezzanineFloorModule.FloorStructure:
+                case MezzanineFloorModule.FLOOR_STRUCTURE:
                 default:
                     return "Mezzanine structure";
             }

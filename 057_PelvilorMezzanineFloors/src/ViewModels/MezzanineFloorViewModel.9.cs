@@ -170,7 +170,7 @@ namespace Pelvilor.MezzanineFloors.ViewModels
                     EventLabel = GetGaLabel(model, p),
                     FireResistanceType = this.FireResistanceData?.FireResistanceType,
                     FireResistanceMethod = this.FireResistanceData?.FireResistanceMethod,
-                    StabilityRestriction = SelectedModule == MezzanineFloorModule.FloorBeam ? this.BeamStabRest : this.BeamAStabRest,
+                    StabilityRestriction = SelectedModule == MezzanineFloorModule.FLOOR_BEAM ? this.BeamStabRest : this.BeamAStabRest,
                     PointLoad = LoadForcesEnabled, //true/false
                     CLogEventInformationCombination = info,
                 };
@@ -240,9 +240,9 @@ namespace Pelvilor.MezzanineFloors.ViewModels
             {
                 switch (data.FloorStructureType)
                 {
-                    case FloorStructureTypeEnum.TypeBoth:
+                    case FloorStructureTypeEnum.BothSides:
                         return "Both side";
-                    case FloorStructureTypeEnum.TypeOne:
+                    case FloorStructureTypeEnum.OneSide:
                         return "One side";
                 }
             }
@@ -275,7 +275,7 @@ namespace Pelvilor.MezzanineFloors.ViewModels
             MezzanineFloorsReportBuilderBase rb;
             ReportImages reportImages;
 
-            if (SelectedModule == MezzanineFloorModule.FloorBeam)
+            if (SelectedModule == MezzanineFloorModule.FLOOR_BEAM)
             {
                 rb = new FloorBeamReportBuilder(reportFolder, GetReportCulture(), type);
 
@@ -348,7 +348,7 @@ namespace Pelvilor.MezzanineFloors.ViewModels
                 EventLabel = this.GetGaLabel(model, "C"), // FB connection type options Cleat/Fin + notch or without, FS model FB/FS
                 FireResistanceType = this.FireResistanceData?.FireResistanceType,
                 FireResistanceMethod = this.FireResistanceData?.FireResistanceMethod,
-                StabilityRestriction = SelectedModule == MezzanineFloorModule.FloorBeam ? this.BeamStabRest : this.BeamAStabRest,
+                StabilityRestriction = SelectedModule == MezzanineFloorModule.FLOOR_BEAM ? this.BeamStabRest : this.BeamAStabRest,
                 PointLoad = LoadForcesEnabled, //true/false
             };
             LogEventInformationC(logEvent);
@@ -421,7 +421,7 @@ namespace Pelvilor.MezzanineFloors.ViewModels
         /// </summary>
         private string ValidateViewModel(MezzanineFloorsData model)
         {
-            if (model.SelectedModule == MezzanineFloorModule.FloorStructure)
+            if (model.SelectedModule == MezzanineFloorModule.FLOOR_STRUCTURE)
             {
                 List<BeamWrapper> wrappersA = new List<BeamWrapper>();
                 List<BeamWrapper> wrappersB = new List<BeamWrapper>();
@@ -432,7 +432,7 @@ namespace Pelvilor.MezzanineFloors.ViewModels
                 Controller.InitializeBeamWrappers(model.BeamsB, model.BeamsGroupsB, wrappersB, "B", model.GirderLength, model.LoadWidthOfFirstBeamB, model.LoadWidthOfLastBeamB, model.Walls[2], model.Walls[3]);
 
                 //beams are not so close
-                if (FloorStructureType == FloorStructureTypeEnum.TypeBoth)
+                if (FloorStructureType == FloorStructureTypeEnum.BothSides)
                 {
                     double lastBeamDistance = 0;
                     // With beams on both sides, A and B positions are merged and sorted so
@@ -603,7 +603,7 @@ namespace Pelvilor.MezzanineFloors.ViewModels
             }
             else if (e.PropertyName == nameof(FloorStructureType))
             {
-                if (FloorStructureType == FloorStructureTypeEnum.TypeBoth)
+                if (FloorStructureType == FloorStructureTypeEnum.BothSides)
                 {
                     // Beams on both sides support only girder type one.
                     GirderType = GirderTypeEnum.TypeOne;
@@ -793,7 +793,7 @@ namespace Pelvilor.MezzanineFloors.ViewModels
                 return;
             IsDrawing = true;
 
-            if (SelectedModule == MezzanineFloorModule.FloorBeam)
+            if (SelectedModule == MezzanineFloorModule.FLOOR_BEAM)
             {
                 this.DrawSceneFloorBeam();
             }

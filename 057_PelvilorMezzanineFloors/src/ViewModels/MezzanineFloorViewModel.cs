@@ -339,7 +339,7 @@ namespace Pelvilor.MezzanineFloors.ViewModels
                         }
                         worksheet.SetNumber(25, 5, model.Ss * 1000);
                         //leave 10 empty only for varying
-                        if (model.SelectedModule == MezzanineFloorModule.FloorBeam)
+                        if (model.SelectedModule == MezzanineFloorModule.FLOOR_BEAM)
                         {
                             // Boolean options go to the sheet as 1 or 0.
                             worksheet.SetNumber(17, 5, model.DistorsionBeamA ? 1 : 0);//distorsion distortional_buckling_a?0:1
@@ -419,7 +419,7 @@ namespace Pelvilor.MezzanineFloors.ViewModels
 
                         // A fully restrained floor beam is exported with zero struts; every other
                         // case writes the entered number.
-                        if (model.SelectedModule == MezzanineFloorModule.FloorBeam && model.BeamStabRest == StabilityRestriction.Full)
+                        if (model.SelectedModule == MezzanineFloorModule.FLOOR_BEAM && model.BeamStabRest == StabilityRestriction.Full)
                         {
                             worksheet.SetNumber(9, 16, 0);
                         }
@@ -522,7 +522,7 @@ namespace Pelvilor.MezzanineFloors.ViewModels
                         worksheetBeams.ClearContent(8, 21, 22, 45);
                         ProfileResult profileResult = null;
 
-                        if (model.SelectedModule == MezzanineFloorModule.FloorBeam) //profileresults are already defined
+                        if (model.SelectedModule == MezzanineFloorModule.FLOOR_BEAM) //profileresults are already defined
                         {
                             worksheetBeams.SetNumber(8, 23, model.FloorBeamCentres);
                             worksheetBeams.SetNumber(8, 24, model.FloorBeamLength);

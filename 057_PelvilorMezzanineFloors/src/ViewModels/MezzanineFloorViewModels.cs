@@ -40,7 +40,7 @@ namespace Pelvilor.MezzanineFloors.ViewModels
 
             BeamPlateOrientation BeamsPlateOr = BeamPlateOrientation.Right;
             BeamPlateOrientation BeamsPlateOrB = BeamPlateOrientation.Right;
-            if (FloorStructureType == FloorStructureTypeEnum.BeamsOnOneSide)
+            if (FloorStructureType == FloorStructureTypeEnum.OneSide)
             {
                 // On a one-sided floor, Bt starts past the end of BeamsB, so the B-only branch can
                 // never run. CumulDimB is set to infinity, so the A-only test (CumulDimA <
@@ -55,7 +55,7 @@ namespace Pelvilor.MezzanineFloors.ViewModels
             DrawFirstBeam(scene, 0 + GirderLength + pillowLength / 2, Y - heightOfStruct - GirderConnPlateThickness / 2, BeamDistToGirderA, BeamsA.GetProfileName(At), 2, BeamsOrientation.Up, color, Walls[1]);
 
             //Kreslení trámu na druhé straně
-            if (FloorStructureType == FloorStructureTypeEnum.BeamsOnBothSides)
+            if (FloorStructureType == FloorStructureTypeEnum.BothSides)
             {
                 // When both sides are edited together, the B end beams get -1 instead of their own
                 // numbers 3 and 4.
@@ -204,7 +204,7 @@ namespace Pelvilor.MezzanineFloors.ViewModels
             if (!Walls[1]) scene.AddDimension(new Point(CumulDimA + pillowLength / 2, Y - heightOfStruct - BeamsCroppedLength), new Point(CumulDimA + BeamsCroppedLength * 3 / 4 + pillowLength / 2, Y - heightOfStruct - BeamsCroppedLength), 22,
                     false, DimTextPosition.Top, vbLastBeam, null, FontSizeWhole, Scene2D.DefaultPen, DimParameterColor, null, DimEndings.Start, renderSpecification: SceneItemRenderSpecification.SimpleSymmetry, textDefinition: Pelvilor.Resources.Properties.Resources.NextBeamDimensionToolTip, enabled: !Walls[1]);
 
-            if (FloorStructureType == FloorStructureTypeEnum.BeamsOnBothSides)
+            if (FloorStructureType == FloorStructureTypeEnum.BothSides)
             {
                 vbLast = new ValidationBinding("LastDimensionB") { Source = this, Mode = BindingMode.OneWay, Converter = UnitConverters.GLConverter };
                 vbLastBeam = new ValidationBinding("BeamsB.LoadWidthOfLastBeam") { Source = this, Mode = BindingMode.TwoWay, Converter = UnitConverters.GLConverter };
@@ -222,7 +222,7 @@ namespace Pelvilor.MezzanineFloors.ViewModels
             scene.AddDimension(new Point(X - pillowLength, Y), new Point(X - pillowLength, Y - heightOfStruct - BeamsCroppedLength), 22, false, DimTextPosition.Top, vb2, null, FontSizeWhole, Scene2D.DefaultPen, MainColor, null, DimEndings.Start,
                     renderSpecification: SceneItemRenderSpecification.SimpleSymmetry);
 
-            if (FloorStructureType == FloorStructureTypeEnum.BeamsOnBothSides)
+            if (FloorStructureType == FloorStructureTypeEnum.BothSides)
             {
                 //Výpočet délky B
                 vb2 = new ValidationBinding("FloorBeamLengthB") { Source = this, Mode = BindingMode.TwoWay, Converter = UnitConverters.GLConverter };

@@ -67,7 +67,7 @@ namespace Instances
             // and its type is not NoFireResistance.
             if (purlin.FireResistanceData != null)
             {
-                if (purlin.FireResistanceData.FireResistanceType != FireResistanceType.NoFireResistance)
+                if (purlin.FireResistanceData.FireResistanceType != FireResistanceType.None)
                 {
                     fr = " - " + GetFR_Type(purlin.FireResistanceData);
 
@@ -154,7 +154,7 @@ namespace Instances
             // applies, or when fire data exists with a type other than NoFireResistance.
             WriteCombiDescriptionChapter(purlin.CountryCode, new CriticalCombinationsReport
             {
-                IsAccidental = accidental || purlin.FireResistanceData != null && purlin.FireResistanceData.FireResistanceType != FireResistanceType.NoFireResistance,
+                IsAccidental = accidental || purlin.FireResistanceData != null && purlin.FireResistanceData.FireResistanceType != FireResistanceType.None,
                 Altitude = purlin.SnowData.Altitude,
                 CriticalCombinationsIndex = criticalCombinationsIndex,
                 CriticalCombinationsDouble = CriticalCombinationsReport.GetExtremeCombinationCriticals(purlin.CombinationsAndLoadCases, criticalCombinations, criticalCombinationsIndex)
@@ -664,7 +664,7 @@ namespace Instances
             {
                 WallCladdingType.CladdingSheets => R.Strings.CladdingTypeSheetCladding,
                 WallCladdingType.SandwichPanels => R.Strings.CladdingTypeSandwichElements,
-                WallCladdingType.NoCladding => R.Strings.MenuWindPressureCoefficientForNoCladding,
+                WallCladdingType.No => R.Strings.MenuWindPressureCoefficientForNoCladding,
                 _ => throw new ArgumentOutOfRangeException(nameof(type))
             };
             return GetString(resourceId);

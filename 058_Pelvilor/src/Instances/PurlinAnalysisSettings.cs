@@ -118,13 +118,13 @@ namespace Instances
 												List<Pelvilor.Common.ListItemData> listOfItemData = new List<Pelvilor.Common.ListItemData>(3)
 												{
 																new Pelvilor.Common.ListItemData { Value = Pelvilor.DataModel.Purlins.OverlapsType.Standard, DisplayValue=Pelvilor.Resources.Properties.Resources.VS_LapsStandard },
-																new Pelvilor.Common.ListItemData { Value = Pelvilor.DataModel.Purlins.OverlapsType.Modified, DisplayValue=Pelvilor.Resources.Properties.Resources.VS_LapsModifStandard},
+																new Pelvilor.Common.ListItemData { Value = Pelvilor.DataModel.Purlins.OverlapsType.ModifStandard, DisplayValue=Pelvilor.Resources.Properties.Resources.VS_LapsModifStandard},
 												};
 												// Custom is offered only in developer mode. A Custom
 												// value loaded from the model outside developer mode
 												// has no matching item in this list.
 												if(isDeveloperMode)
-																listOfItemData.Add(new Pelvilor.Common.ListItemData { Value = Pelvilor.DataModel.Purlins.OverlapsType.Custom, DisplayValue = "Custom" });
+																listOfItemData.Add(new Pelvilor.Common.ListItemData { Value = Pelvilor.DataModel.Purlins.OverlapsType.UserInput, DisplayValue = "Custom" });
 												return listOfItemData;
 								}
 				}

@@ -1062,7 +1062,7 @@ namespace Pelvilor.SideRails.ViewModels
                 Altitude = 0,
                 OneRoofBuilding_SK = model.CombinationsAndLoadCases.OneRoofBuilding_SK,
                 Psi1AndPsi2_SK = model.CombinationsAndLoadCases.Psi1AndPsi2_SK,
-                DeflectionDirection = DeflectionDirection.Z,
+                DeflectionDirection = DeflectionDirection.Vertical,
                 CombinationStructure = CombinationStructure.OneRoof,
             };
 
@@ -1397,7 +1397,7 @@ namespace Pelvilor.SideRails.ViewModels
             sheetKombinace.ClearContent(38, 9, 44, 9);
 
             var kSLSdown = criticalCombis.Where(c => c.Item1.CombinationFormula == CombinationFormula.SLS
-                    && c.Item1.DeflectionDirection == DeflectionDirection.Y).ToList();
+                    && c.Item1.DeflectionDirection == DeflectionDirection.Horizontal).ToList();
             for (int i = 0; i < kSLSdown.Count; i++)
             {
                 var item = kSLSdown[i];
@@ -1412,7 +1412,7 @@ namespace Pelvilor.SideRails.ViewModels
             sheetKombinace.ClearContent(48, 9, 49, 9);
 
             var kSLSup = criticalCombis.Where(c => c.Item1.CombinationFormula == CombinationFormula.SLS
-                    && c.Item1.DeflectionDirection == DeflectionDirection.Z).ToList();
+                    && c.Item1.DeflectionDirection == DeflectionDirection.Vertical).ToList();
             for (int i = 0; i < kSLSup.Count; i++)
             {
                 var item = kSLSup[i];

@@ -26,11 +26,11 @@ namespace Pelvilor.SideRails.Views
         var kp = new Button { Content = "XLS KP" };
         // The path resolves against the DataContext the button inherits once it is in the panel.
         kp.SetBinding(Button.CommandProperty, new Binding("ExportResultsCommand"));
-        kp.CommandParameter = BayType.EndBay;
+        kp.CommandParameter = BayType.End;
 
         var vp = new Button { Content = "XLS VP" };
         vp.SetBinding(Button.CommandProperty, new Binding("ExportResultsCommand"));
-        vp.CommandParameter = BayType.InnerBay;
+        vp.CommandParameter = BayType.Inner;
 
         var sp = new StackPanel { Orientation = Orientation.Horizontal, Margin = new Thickness(0, 0, 0, 0), VerticalAlignment = VerticalAlignment.Top };
         sp.Children.Add(kp);

@@ -60,7 +60,7 @@ namespace Pelvilor.Universal.Services
             // Stays empty unless a fire-resistance type other than noFireResistance is set. It is
             // then added to the string passed to GetString.
             string frString = "";
-            if (data.FireResistanceData != null && data.FireResistanceData.FireResistanceType != FireResistanceType.noFireResistance)
+            if (data.FireResistanceData != null && data.FireResistanceData.FireResistanceType != FireResistanceType.None)
                 frString = " " + GetFR_Type(data.FireResistanceData);
             sb.AppendLine(HtmlHelper.Header1(string.Format(GetString("UMFR_ReportHeader" + frString))));
             WriteCountryCode(data.CountryCode, sb);
@@ -68,7 +68,7 @@ namespace Pelvilor.Universal.Services
             FacadeResults facadeResults = results as FacadeResults;
             // The bay index comes from the middle bay only. When selectedResults is null, the ?.
             // yields null and the int cast throws, so a provider is required.
-            ProfileResult selectedResult = facadeResults.ProfileResults[(int)selectedResults?.GetBayResult(BayType.middle)];
+            ProfileResult selectedResult = facadeResults.ProfileResults[(int)selectedResults?.GetBayResult(BayType.Inner)];
             // Matches on both profile name and struts count. FirstOrDefault gives null when
             // nothing matches, and the connection page dereferences it. So a matching entry must
             // exist whenever that page is written.
@@ -146,7 +146,7 @@ namespace Pelvilor.Universal.Services
             // vypise popis kombinaci
             var reportSettings = new CriticalCombinationsReport()
             {
-                IsAccidental = data.FireResistanceData != null && data.FireResistanceData.FireResistanceType != FireResistanceType.noFireResistance,
+                IsAccidental = data.FireResistanceData != null && data.FireResistanceData.FireResistanceType != FireResistanceType.None,
                 CriticalCombinationsSimple = ReportBuilderBase.CriticalCombinationsReport.GetExtremeCombinationCriticals(data.CombinationsAndLoadCases, combinationCriticals, criticalCombinationsIndex, true),
                 CriticalCombinationsIndex = criticalCombinationsIndex
             };
@@ -159,7 +159,7 @@ namespace Pelvilor.Universal.Services
                 // Only the middle bay key is filled, with the selected profile, matching the
                 // single reported bay.
                 IDictionary<int, string> profileNames = new Dictionary<int, string>();
-                profileNames.Add((int)BayType.middle, selectedResult.Profile);
+                profileNames.Add((int)BayType.Inner, selectedResult.Profile);
                 // The 3D reaction model is picked by the selected result's CheckId. FirstOrDefault
                 // passes null when none matches.
                 WriteReactionChapter(data.CountryCode, data.CombinationsAndLoadCases, combinationCriticals, availableLoadCases,
@@ -629,7 +629,7 @@ namespace Pelvilor.Universal.Services
             {
                 switch (con.TypeOfConnection)
                 {
-                    case TypeOfFacadeConnection.twoBolts:
+                    case TypeOfFacadeConnection.Bolts2:
                         if (connectionResult.St < 172)
                         {
                             return "VNITRNI_2_SROUBY_142";
@@ -638,7 +638,7 @@ namespace Pelvilor.Universal.Services
                         {
                             return "VNITRNI_2_SROUBY_172";
                         }
-                    case TypeOfFacadeConnection.fourBolts:
+                    case TypeOfFacadeConnection.Bolts4:
                         if (connectionResult.St < 172)
                         {
                             return "VNITRNI_4_SROUBY_142";
@@ -654,7 +654,7 @@ namespace Pelvilor.Universal.Services
             // krajni vazba
             switch (con.TypeOfConnection)
             {
-                case TypeOfFacadeConnection.twoBolts:
+                case TypeOfFacadeConnection.Bolts2:
                     if (connectionResult.St < 172)
                     {
                         return "KONCOVY_2_SROUBY_142";
@@ -663,7 +663,7 @@ namespace Pelvilor.Universal.Services
                     {
                         return "KONCOVY_2_SROUBY_172";
                     }
-                case TypeOfFacadeConnection.fourBolts:
+                case TypeOfFacadeConnection.Bolts4:
                     if (connectionResult.St < 172)
                     {
                         return "KONCOVY_4_SROUBY_142";
@@ -684,8 +684,8 @@ namespace Pelvilor.Universal.Services
         {
             switch (flangeType)
             {
-                case FlangeType.oneSide: return GetString("UM_FlangeOneSide");
-                case FlangeType.bothSide: return GetString("UM_FlangeBothSide");
+                case FlangeType.OneSide: return GetString("UM_FlangeOneSide");
+                case FlangeType.BothSide: return GetString("UM_FlangeBothSide");
                 default: return GetString("UM_FlangeNone");
             }
         }
@@ -805,7 +805,7 @@ namespace Pelvilor.Universal.Services
             sb.AppendLine(HtmlHelper.EndTableRow());
 
             // pro pozarni odoleni
-            if (data.FireResistanceData != null && data.FireResistanceData.FireResistanceType != FireResistanceType.noFireResistance)
+            if (data.FireResistanceData != null && data.FireResistanceData.FireResistanceType != FireResistanceType.None)
             {
                 // F1
                 sb.AppendLine(HtmlHelper.BeginTableRow());

@@ -1932,7 +1932,7 @@ namespace Pelvilor.Universal.ViewModels
 
             // The index of the selected interior bay result chooses which profile result is
             // exported. A null provider here throws when the cast to int runs.
-            int currentItemIndex = (int)SelectedResults?.GetBayResult(BayType.Interior);
+            int currentItemIndex = (int)SelectedResults?.GetBayResult(BayType.Inner);
             OnExportResults(data, true, this.Results, this.AppSettings.FacadeUMExcelTestFile, currentItemIndex);
         }
 

@@ -1088,7 +1088,7 @@ namespace Pelvilor.Universal.ViewModels
                         // LoadArea2.
                         if (!_IsLoads2)
                         {
-                            item.LoadAreaType = LoadAreaType.LoadArea2;
+                            item.LoadAreaType = LoadAreaType.Load2;
                         }
 
                     }

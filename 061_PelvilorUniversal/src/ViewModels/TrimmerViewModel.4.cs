@@ -148,7 +148,7 @@ namespace Pelvilor.Universal.ViewModels
 				case EvlatraPickModel.Longitudinal:
 					list = ((windType == ViewState.UniversalModuleWallGirt) ? windLoad.Evlatra.LongitudinalWallWind : windLoad.Evlatra.LongitudinalWind);
 					break;
-				case EvlatraPickModel.Cross:
+				case EvlatraPickModel.Transverse:
 					list = (windType == ViewState.UniversalModuleWallGirt) ? windLoad.Evlatra.CrossWallWind : windLoad.Evlatra.CrossWind;
 					break;
 				default:
@@ -194,7 +194,7 @@ namespace Pelvilor.Universal.ViewModels
 			case EvlatraPickModel.Longitudinal:
 				list = ((windType == ViewState.UniversalModuleWallGirt) ? windLoad.Evlatra.LongitudinalWallWind.AsReadOnly() : windLoad.Evlatra.LongitudinalWind.AsReadOnly());
 				break;
-			case EvlatraPickModel.Cross:
+			case EvlatraPickModel.Transverse:
 				list = ((windType == ViewState.UniversalModuleWallGirt) ? windLoad.Evlatra.CrossWallWind.AsReadOnly() : windLoad.Evlatra.CrossWind.AsReadOnly());
 				break;
 			default:

@@ -1673,7 +1673,7 @@ namespace Pelvilor.Universal.ViewModels
     {
       switch (claddingType)
       {
-        case WallCladdingType.None:
+        case WallCladdingType.No:
           return GetString("EB_WallCladdingNo");
         case WallCladdingType.SelfBearing:
           return GetString("EB_WallCladdingSelfBearing");
@@ -1691,11 +1691,11 @@ namespace Pelvilor.Universal.ViewModels
     {
       switch (loadingArea)
       {
-        case LoadingArea.Living:
+        case LoadingArea.LivingArea:
           return GetString("MF_LivingArea");
-        case LoadingArea.Shopping:
+        case LoadingArea.ShoppingArea:
           return GetString("MF_ShoppingArea");
-        case LoadingArea.Store:
+        case LoadingArea.StorageArea:
           return GetString("MF_StoreArea");
         default:
           return string.Empty;

@@ -57,7 +57,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Snow
                     linePts.Add((secondStart + span, hEaves + sint + parapetHeight));
                     AddPolyline(linePts, MainColumnStrokeThickness: MainColumnStrokeThickness);
                     break;
-                case Pelvilor.DataModel.Snow.RoofTypes.Gable:
+                case Pelvilor.DataModel.Snow.RoofTypes.Duopich:
                     // Both gable buildings stand on y = 0, so the shared dimensions and the drift
                     // area below start from the ground.
                     sint = 0;
@@ -75,7 +75,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Snow
                     AddPolyline(linePts, MainColumnStrokeThickness: MainColumnStrokeThickness);
 
                     break;
-                case Pelvilor.DataModel.Snow.RoofTypes.Mono:  //mono
+                case Pelvilor.DataModel.Snow.RoofTypes.Monopich:  //mono
                     // Math.Tan takes radians and uses half the pitched length. For example, Alpha
                     // 0.5 and PitchedLength 10 give 0.546 × 5 ≈ 2.73.
                     sint = Math.Tan(SnowLoad.Alpha.Value) * (SnowLoad.PitchedLength.Value / 2);

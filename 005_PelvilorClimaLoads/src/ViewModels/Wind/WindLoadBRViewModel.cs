@@ -29,7 +29,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
             this.CpiWallInternalPressure = 60d;
             this.CpiInternalSuction = 20d;
             this.CpiInternalPressure = 60d;
-            this.TypeTerrain = TypeTerrain.III;
+            this.TypeTerrain = TypeTerrain.T3;
             this.BuildingGroup = BuildingGroup.II;
             this.BuildingClass = BuildingClass.III;
             this.Season = 1d;

@@ -188,7 +188,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
       // option.
       if (e.PropertyName == nameof(RoofType))
       {
-        if (RadioButtonsAtic == RadioButtonsAtic.NotExistent)
+        if (RadioButtonsAtic == RadioButtonsAtic.WithOut)
         {
           AticHight = windCalcRoofTypes.AticWith;
         }

@@ -59,7 +59,7 @@ namespace Pelvilor.SideRails.ViewModels.Results
                         // profile. All later bays are inner and sleeved.
                         if (i == 0)
                         {
-                            vm.BayType = BayType.Outer;
+                            vm.BayType = BayType.End;
                             vm.ProfileSleeved = value.ProfileResults[i].Profile.GetProfileSleeved(false, results.CountryCode);
                         }
                         else

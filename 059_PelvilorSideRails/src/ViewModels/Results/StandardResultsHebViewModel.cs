@@ -211,7 +211,7 @@ public sealed class StandardResultsHebViewModel : ResultsViewModel, IReportSetti
             ProfileResults!.Refresh();
     }
 
-    public bool IsCustomReport() => PresentedResults.Any(i => i.BayType == BayType.Inn && i.ToReport);
+    public bool IsCustomReport() => PresentedResults.Any(i => i.BayType == BayType.Inner && i.ToReport);
 
     public void UpdateWeight()
     {
@@ -381,7 +381,7 @@ public sealed class StandardResultsHebViewModel : ResultsViewModel, IReportSetti
         // An index of -1 means the paired row needed no change and stays as it is.
         if (actualOtherIndex >= 0)
         {
-            other = new ProfileResultViewModel(actualOtherIndex, other.Owner, other.ToReport) { BayType = (current.BayType == BayType.End) ? BayType.Inn : BayType.End };
+            other = new ProfileResultViewModel(actualOtherIndex, other.Owner, other.ToReport) { BayType = (current.BayType == BayType.End) ? BayType.Inner : BayType.End };
             other.SetModel(otherResult!);
             other.CountryCode = results.CountryCode;
             if (results.System == TalvedexSystem.Selsalix
@@ -519,7 +519,7 @@ public sealed class StandardResultsHebViewModel : ResultsViewModel, IReportSetti
         var innerResultPresentation = new ProfileResultViewModel(results!.ProfileResultsInner.IndexOf(item.InnerResult), this, item.ToReportInn);
         innerResultPresentation.SetModel(item.InnerResult);
         innerResultPresentation.ProfileSleeved = item.InnerResult.Profile!.GetProfileSleeved(true, results.CountryCode);
-        innerResultPresentation.BayType = BayType.Inn;
+        innerResultPresentation.BayType = BayType.Inner;
         innerResultPresentation.CountryCode = results.CountryCode;
 
         innerResultPresentation.TotalWeight = double.NaN;
@@ -574,7 +574,7 @@ public sealed class StandardResultsHebViewModel : ResultsViewModel, IReportSetti
 
         if (results is null) return;
 
-        var other = PresentedResults.Find(i => i.BayType == BayType.Inn && i.ToReport);
+        var other = PresentedResults.Find(i => i.BayType == BayType.Inner && i.ToReport);
         results.TotalWeight = results is not null && other is not null ? 
             this.results!.ProfileResultsEnd[results.Index].TotalWeight + this.results!.ProfileResultsInner[other.Index].TotalWeight : double.NaN;
     }

@@ -17,7 +17,7 @@ namespace Pelvilor.SideRails.Views.Results
     {
       // Every value other than EndBay, not just InnerBay, shows the inner bay text. The cast
       // throws on null.
-      if (((BayType)value) != BayType.EndBay) return Resources.SS_InnerBay;
+      if (((BayType)value) != BayType.End) return Resources.SS_InnerBay;
       return Resources.SS_EndBay;
     }
 

@@ -72,7 +72,7 @@ namespace Pelvilor.CalcController.Common
 
             foreach (Struts strType in Enum.GetValues(struts.GetType()))
             {
-                if (strType == Struts.No)
+                if (strType == Struts.Nil)
                 {
                     continue;
                 }
@@ -124,7 +124,7 @@ namespace Pelvilor.CalcController.Common
 
             foreach (Struts strType in Enum.GetValues(struts.GetType()))
             {
-                if (strType == Struts.No)
+                if (strType == Struts.Nil)
                 {
                     continue;
                 }

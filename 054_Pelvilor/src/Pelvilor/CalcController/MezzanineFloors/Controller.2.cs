@@ -285,7 +285,7 @@ namespace Pelvilor.CalcController.MezzanineFloors
 
                         var connAB = new BoltGaugeCalculator();
                         var plates = new ConnectionParameters();
-                        plates.Type = ConnectionType.FinPlate;
+                        plates.Type = ConnectionType.Fin;
                         plates.Tw = floorStructureResults[correspondingBeamId.Beam.BeamGroupId].PlateThickness;
                         plates.TwCol = girderPlateThickness;
                         plates.DistEx = distance;

@@ -53,7 +53,7 @@ namespace Pelvilor.CalcController.MezzanineFloors
 			}
 			double C = data.GirderLength - lastB;
 
-			if (data.FloorStructureType == FloorStructureTypeEnum.JoistsBothSidesOfGirder)
+			if (data.FloorStructureType == FloorStructureTypeEnum.BothSides)
 			{
 				// Assumes BeamsB is not empty whenever joists sit on both sides.
 				A = Math.Min(A, data.BeamsB[0].DistanceToPrevious);
@@ -82,7 +82,7 @@ namespace Pelvilor.CalcController.MezzanineFloors
 			}
 			double C = data.GirderLength - lastB;
 
-			if (data.FloorStructureType == FloorStructureTypeEnum.JoistsBothSidesOfGirder)
+			if (data.FloorStructureType == FloorStructureTypeEnum.BothSides)
 			{
 				A = Math.Min(A, data.BeamsB[0].DistanceToPrevious);
 				lastB = 0;
@@ -154,7 +154,7 @@ namespace Pelvilor.CalcController.MezzanineFloors
 			BeamWrapper.SearchAnchorPositions(BeamsA.Beams, BeamsA.BeamsGroups, beams, Constants.TOP_FLANGE, girderLength, BeamsA.LoadWidthOfFirstBeam(), BeamsA.LoadWidthOfLastBeam());
 
 			var jousicaWrapper2 = new List<BeamWrapper>(BeamsB.Count);
-			if (type == FloorStructureTypeEnum.JoistsBothSidesOfGirder)
+			if (type == FloorStructureTypeEnum.BothSides)
 			{
 				// Side B joists are anchored to the bottom flange key, side A to the top flange,
 				// so the two sides stay distinguishable after merging.
@@ -170,7 +170,7 @@ namespace Pelvilor.CalcController.MezzanineFloors
 			BeamWrapper.SearchAnchorPositions(data.BeamsA, data.BeamsGroupsA, beams, Constants.TOP_FLANGE, data.GirderLength, data.LoadWidthOfFirstBeamA, data.LoadWidthOfLastBeamA);
 
 			var jousicaWrapper2 = new List<BeamWrapper>(data.BeamsB.Count);
-			if (data.FloorStructureType == FloorStructureTypeEnum.JoistsBothSidesOfGirder)
+			if (data.FloorStructureType == FloorStructureTypeEnum.BothSides)
 			{
 				BeamWrapper.SearchAnchorPositions(data.BeamsB, data.BeamsGroupsB, jousicaWrapper2, Constants.BOTTOM_FLANGE, data.GirderLength, data.LoadWidthOfFirstBeamB, data.LoadWidthOfLastBeamB);
 			}
@@ -248,7 +248,7 @@ namespace Pelvilor.CalcController.MezzanineFloors
 			//vypocet reakci zatezujicich jouzy
 			CalculateDistortionLoadFromBeam(data.BeamsA, floorStructureResult.BeamsGroupsA, profiles, data.FloorBeamLengthA, forceWrappers);
 
-			if (data.FloorStructureType == FloorStructureTypeEnum.JoistsBothSidesOfGirder)
+			if (data.FloorStructureType == FloorStructureTypeEnum.BothSides)
 			{
 				CalculateDistortionLoadFromBeam(data.BeamsB, floorStructureResult.BeamsGroupsB, profiles, data.FloorBeamLengthB, forceWrappers);
 			}

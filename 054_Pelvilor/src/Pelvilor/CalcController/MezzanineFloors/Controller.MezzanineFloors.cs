@@ -43,7 +43,7 @@ namespace Pelvilor.CalcController.MezzanineFloors
             var groundMomentGroups = loadForces.GroupBy(loadForce => loadForce.LoadForceAction).ToArray();
             var loadFactor = InputParamsFactory.GetLoadFactor(beamProfile);
             // A double girder carries twice the load factor.
-            if (mezzanineFloorsData.GirderType == GirderTypeEnum.Double)
+            if (mezzanineFloorsData.GirderType == GirderTypeEnum.Doubled)
                 loadFactor *= 2;
             // Throws if no fire load case exists, because FirstOrDefault then yields null.
             var fireForceCoef = loadFactor * inputParams.LoadCase.FirstOrDefault(loadCase => loadCase.TypeOfLoadCase == TypeOfLoadCase.FireCase).Coeff;
@@ -61,7 +61,7 @@ namespace Pelvilor.CalcController.MezzanineFloors
                 // gives a zero moment.
                 var moment = forceses.Where(force => force.X >= startPosition && force.X <= endPosition).DefaultIfEmpty(SectionForces.Zero).MaxByCustom(force => Math.Abs(force.M)).M;
                 var checkParameters = MezzanineFloorCalculator.CreateCheckParameters(mezzanineFloorsData,
-                    mezzanineFloorsData.GirderType == GirderTypeEnum.Double,
+                    mezzanineFloorsData.GirderType == GirderTypeEnum.Doubled,
                     mezzanineFloorsData.DistorsionGirder,
                     beamProfile[ProfileChar.Iy] - beamCharsM[ProfileChar.Iy],
                     stiffnessFactor,

@@ -199,7 +199,7 @@ namespace Pelvilor.CalcController.Purlins
 
             if (purlinData.FireResistanceData != null)
             {
-              if (purlinData.FireResistanceData.FireResistanceType != FireResistanceType.NoFireResistance)
+              if (purlinData.FireResistanceData.FireResistanceType != FireResistanceType.None)
               {
                 ApplyFireResistance(purlinData, null, pro, materialsFactory, calculationController, struts, profileChars, results, combinationCriticals, null, i, null);
               }
@@ -212,7 +212,7 @@ namespace Pelvilor.CalcController.Purlins
             InputParams fireInputParams = null;
             if (purlinData.FireResistanceData != null)
             {
-              if (purlinData.FireResistanceData.FireResistanceType != FireResistanceType.NoFireResistance)
+              if (purlinData.FireResistanceData.FireResistanceType != FireResistanceType.None)
               {
                 fireInputParams = ModelDataAdapter.GetInputParams(purlinData, combinationCriticals, i, FireConditions.Standard);
                 results[0].FireResistance.ProfileResult.CombinationCriticalDownLoad = fireInputParams.CombinationCriticalDownLoad;
@@ -369,7 +369,7 @@ namespace Pelvilor.CalcController.Purlins
                 // critical combination and the ULS situation are fire situations. The matched
                 // combination comes from FirstOrDefault, so it must not be null here. Only these
                 // results reach tripleCritCombi.
-                if (purlinData.FireResistanceData.FireResistanceType != FireResistanceType.NoFireResistance && newDangerousCombiCriticals.LoadSituation.IsFire())
+                if (purlinData.FireResistanceData.FireResistanceType != FireResistanceType.None && newDangerousCombiCriticals.LoadSituation.IsFire())
                 {
                   if (combi.Uls != null)
                   {
@@ -453,7 +453,7 @@ namespace Pelvilor.CalcController.Purlins
                 case 5:
                   if (purlinData.FireResistanceData != null)
                   {
-                    if (purlinData.FireResistanceData.FireResistanceType != FireResistanceType.NoFireResistance)
+                    if (purlinData.FireResistanceData.FireResistanceType != FireResistanceType.None)
                     {
                       var fireResistance = tripleCritCombi.GetMaxDefectionAndResults();
 
@@ -473,7 +473,7 @@ namespace Pelvilor.CalcController.Purlins
             {
               if (purlinData.FireResistanceData != null)
               {
-                if (purlinData.FireResistanceData.FireResistanceType != FireResistanceType.NoFireResistance)
+                if (purlinData.FireResistanceData.FireResistanceType != FireResistanceType.None)
                 {
                   var fireResistance = tripleCritCombi.GetMaxDefectionAndResults();
 
@@ -492,7 +492,7 @@ namespace Pelvilor.CalcController.Purlins
 
             if (purlinData.FireResistanceData != null)
             {
-              if (purlinData.FireResistanceData.FireResistanceType != FireResistanceType.NoFireResistance)
+              if (purlinData.FireResistanceData.FireResistanceType != FireResistanceType.None)
               {
                 fireInputParams = ModelDataAdapter.GetInputParams(purlinData, combinationCriticals, i, FireConditions.Standard);
               }
@@ -554,7 +554,7 @@ namespace Pelvilor.CalcController.Purlins
 
             if (purlinData.FireResistanceData != null)
             {
-              if (purlinData.FireResistanceData.FireResistanceType != FireResistanceType.NoFireResistance)
+              if (purlinData.FireResistanceData.FireResistanceType != FireResistanceType.None)
               {
                 ApplyFireResistance(purlinData, null, pro, materialsFactory, calculationController, struts, profileChars, results, combinationCriticals, null, i, null);
                 newInputParams2 = ModelDataAdapter.GetInputParams(purlinData, combinationCriticals, i, FireConditions.Standard);

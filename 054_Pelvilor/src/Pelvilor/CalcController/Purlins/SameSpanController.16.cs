@@ -57,7 +57,7 @@ namespace Pelvilor.CalcController.Purlins
 
                 if (data.FireResistanceData != null)
                 {
-                    if (data.FireResistanceData.FireResistanceType != FireResistanceType.NO)
+                    if (data.FireResistanceData.FireResistanceType != FireResistanceType.None)
                     {
                         ProfilesZ profilesZ = ProfilesZ.GetInstance(data.CountryCode);
                         // ApplyFireResistance is expected to fill FireResistance on the calculated
@@ -252,7 +252,7 @@ namespace Pelvilor.CalcController.Purlins
 
                             if (data.FireResistanceData != null)
                             {
-                                if (data.FireResistanceData.FireResistanceType != FireResistanceType.NO)
+                                if (data.FireResistanceData.FireResistanceType != FireResistanceType.None)
                                 {
                                     if (critical.LoadSituation.IsFire())
                                     {
@@ -295,7 +295,7 @@ namespace Pelvilor.CalcController.Purlins
                 InputParams inputForFireResistanceLimitationCondition = null;
                 if (data.FireResistanceData != null)
                 {
-                    if (data.FireResistanceData.FireResistanceType != FireResistanceType.NO)
+                    if (data.FireResistanceData.FireResistanceType != FireResistanceType.None)
                     {
                         inputForFireResistanceLimitationCondition = GetMaximumLoad(data, listCriticalSleevedButt);
                     }

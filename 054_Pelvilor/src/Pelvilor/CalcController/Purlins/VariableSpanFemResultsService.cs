@@ -701,36 +701,36 @@ namespace Pelvilor.CalcController.Purlins
 
             LoadSituationType loadSituation = LoadSituationType.Variable1;
             List<CombinationCritical> combinations = combinationsCR
-                .Where(x => x.LoadSituation == LoadSituationType.Variable1 && x.CombinationType == CombinationType.Uls)
+                .Where(x => x.LoadSituation == LoadSituationType.Variable1 && x.CombinationType == CombinationType.ULS)
                 .ToList();
             AddDangerousCombinations(loadCases, loadCaseSM_ToTypeLoadCaseMap, combinations, loadSituation,
-                DangerousCombinationsPositiveVariableBay, CombinationType.Uls, reduceCombi);
+                DangerousCombinationsPositiveVariableBay, CombinationType.ULS, reduceCombi);
 
             combinations = combinationsCR
-                .Where(x => x.LoadSituation == LoadSituationType.Variable1 && x.CombinationType == CombinationType.Sls)
+                .Where(x => x.LoadSituation == LoadSituationType.Variable1 && x.CombinationType == CombinationType.SLS)
                 .ToList();
             AddDangerousCombinations(loadCases, loadCaseSM_ToTypeLoadCaseMap, combinations, loadSituation,
-                DangerousCombinationsNegativeVariableBay, CombinationType.Sls, reduceCombi);
+                DangerousCombinationsNegativeVariableBay, CombinationType.SLS, reduceCombi);
 
             loadSituation = LoadSituationType.Variable2;
             combinations = combinationsCR
-                .Where(x => x.LoadSituation == LoadSituationType.Variable2 && x.CombinationType == CombinationType.Uls)
+                .Where(x => x.LoadSituation == LoadSituationType.Variable2 && x.CombinationType == CombinationType.ULS)
                 .ToList();
             AddDangerousCombinations(loadCases, loadCaseSM_ToTypeLoadCaseMap, combinations, loadSituation,
-                DangerousCombinationsPositiveVariableBay, CombinationType.Uls, reduceCombi);
+                DangerousCombinationsPositiveVariableBay, CombinationType.ULS, reduceCombi);
 
             combinations = combinationsCR
-                .Where(x => x.LoadSituation == LoadSituationType.Variable2 && x.CombinationType == CombinationType.Sls)
+                .Where(x => x.LoadSituation == LoadSituationType.Variable2 && x.CombinationType == CombinationType.SLS)
                 .ToList();
             AddDangerousCombinations(loadCases, loadCaseSM_ToTypeLoadCaseMap, combinations, loadSituation,
-                DangerousCombinationsNegativeVariableBay, CombinationType.Sls, reduceCombi);
+                DangerousCombinationsNegativeVariableBay, CombinationType.SLS, reduceCombi);
 
             if (_model.CountryCode == CountryCode.Country6)
             {
                 loadSituation = LoadSituationType.Variable3;
                 combinations = combinationsCR.Where(x => x.LoadSituation == LoadSituationType.Variable3).ToList();
                 AddDangerousCombinations(loadCases, loadCaseSM_ToTypeLoadCaseMap, combinations, loadSituation,
-                    DangerousCombinationsNegativeVariableBay, CombinationType.Sls, reduceCombi);
+                    DangerousCombinationsNegativeVariableBay, CombinationType.SLS, reduceCombi);
             }
 
             if (_model.CountryCode == CountryCode.Country5)
@@ -738,7 +738,7 @@ namespace Pelvilor.CalcController.Purlins
                 loadSituation = LoadSituationType.Variable4;
                 combinations = combinationsCR.Where(x => x.LoadSituation == LoadSituationType.Variable4).ToList();
                 AddDangerousCombinations(loadCases, loadCaseSM_ToTypeLoadCaseMap, combinations, loadSituation,
-                    DangerousCombinationsNegativeVariableBay, CombinationType.Sls, reduceCombi);
+                    DangerousCombinationsNegativeVariableBay, CombinationType.SLS, reduceCombi);
             }
 
             if (_model.HasAdditionalLoadSituations())
@@ -746,12 +746,12 @@ namespace Pelvilor.CalcController.Purlins
                 loadSituation = LoadSituationType.Situation5;
                 combinations = combinationsCR.Where(x => x.LoadSituation == LoadSituationType.Situation5).ToList();
                 AddDangerousCombinations(loadCases, loadCaseSM_ToTypeLoadCaseMap, combinations, loadSituation,
-                    DangerousCombinationsPositiveVariableBay, CombinationType.Uls, reduceCombi);
+                    DangerousCombinationsPositiveVariableBay, CombinationType.ULS, reduceCombi);
 
                 loadSituation = LoadSituationType.Situation6;
                 combinations = combinationsCR.Where(x => x.LoadSituation == LoadSituationType.Situation6).ToList();
                 AddDangerousCombinations(loadCases, loadCaseSM_ToTypeLoadCaseMap, combinations, loadSituation,
-                    DangerousCombinationsPositiveVariableBay, CombinationType.Uls, reduceCombi);
+                    DangerousCombinationsPositiveVariableBay, CombinationType.ULS, reduceCombi);
             }
 
             if (_model.IsSnowLoadAcc_1)
@@ -759,7 +759,7 @@ namespace Pelvilor.CalcController.Purlins
                 loadSituation = LoadSituationType.Variable5;
                 combinations = combinationsCR.Where(x => x.LoadSituation == LoadSituationType.Variable5).ToList();
                 AddDangerousCombinations(loadCases, loadCaseSM_ToTypeLoadCaseMap, combinations, loadSituation,
-                    DangerousCombinationsPositiveVariableBay, CombinationType.Uls, reduceCombi);
+                    DangerousCombinationsPositiveVariableBay, CombinationType.ULS, reduceCombi);
             }
 
             if (_model.IsSnowLoadAcc_2)
@@ -767,7 +767,7 @@ namespace Pelvilor.CalcController.Purlins
                 loadSituation = LoadSituationType.Variable6;
                 combinations = combinationsCR.Where(x => x.LoadSituation == LoadSituationType.Variable6).ToList();
                 AddDangerousCombinations(loadCases, loadCaseSM_ToTypeLoadCaseMap, combinations, loadSituation,
-                    DangerousCombinationsPositiveVariableBay, CombinationType.Uls, reduceCombi);
+                    DangerousCombinationsPositiveVariableBay, CombinationType.ULS, reduceCombi);
             }
         }
 

@@ -232,7 +232,7 @@ namespace Pelvilor.CalcController.SideRails
 
                     if (combinationCritical.LoadSituation.IsFire())
                     {
-                        if (data.FireResistanceData != null && data.FireResistanceData.FireResistanceType != FireResistanceType.NotRequired)
+                        if (data.FireResistanceData != null && data.FireResistanceData.FireResistanceType != FireResistanceType.None)
                         {
                             CalcFireClass(data, profiles, shearDist, calc, strutCount, profileChars, (combinationCritical, combinationCritical1), profileResult, index);
                             
@@ -264,7 +264,7 @@ namespace Pelvilor.CalcController.SideRails
                 sameSpanResults.ProfileResults().Add(result1Max.Item1);
                 InputParams result2;
                 result2 = null;
-                if (data.FireResistanceData != null && data.FireResistanceData.FireResistanceType != FireResistanceType.NotRequired)
+                if (data.FireResistanceData != null && data.FireResistanceData.FireResistanceType != FireResistanceType.None)
                 {
                     result2 = GetInputParamsFR(data, Axis.Y, combinations.Select(q => q.Item2).ToList(), index);
                 }

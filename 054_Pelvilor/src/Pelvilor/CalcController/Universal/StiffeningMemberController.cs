@@ -71,7 +71,7 @@ namespace Pelvilor.CalcController.Universal
                 InputParams headedStudsResult = null;
                 // Fire input parameters are built only when fire data is present and its type is
                 // not NoFire; otherwise null is passed on.
-                if (data.FireResistanceData != null && data.FireResistanceData.FireResistanceType != FireResistanceType.NoFire)
+                if (data.FireResistanceData != null && data.FireResistanceData.FireResistanceType != FireResistanceType.None)
                 {
                     headedStudsResult = CreateFireInputParams(data);
                 }

@@ -93,7 +93,7 @@ namespace Pelvilor.Purlins.ViewModels
                 {
                     DisplayValue = Resources.Properties.Resources.EB_WallCladdingSelfBearing,
                     ToolTip = Resources.Properties.Resources.EB_WallCladdingSelfBearingTT,
-                    Value = WallCladdingType.Self_bearing
+                    Value = WallCladdingType.SelfBearing
                 });
 
                 items.Add(new ListItemData()

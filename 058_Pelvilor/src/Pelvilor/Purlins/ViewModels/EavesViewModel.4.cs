@@ -212,7 +212,7 @@ namespace Pelvilor.Purlins.ViewModels
 		private bool HasNonSandwichCladding()
 		{
 			// This is true for every cladding type except NoCladding.
-			return this.WallCladdingType != WallCladdingType.NoCladding;
+			return this.WallCladdingType != WallCladdingType.No;
 		}
 
 		/// <summary>
@@ -238,7 +238,7 @@ namespace Pelvilor.Purlins.ViewModels
 		private UIElement CreateCladdingPanel()
 		{
 			FrameworkElement panel;
-			if (this.WallCladdingType == WallCladdingType.NoCladding)
+			if (this.WallCladdingType == WallCladdingType.No)
 			{
 				// With no cladding, a separate view is drawn for the report.
 				panel = new NoCladdingView();
@@ -334,7 +334,7 @@ namespace Pelvilor.Purlins.ViewModels
 						// roof result lists, for the same pick direction.
 						zoneResults = windType == ViewState.WallWind ? windLoad.Evlatra.LongitudinalWallWind : windLoad.Evlatra.LongitudinalWind;
 						break;
-					case EvlatraPickModel.Cross:
+					case EvlatraPickModel.Transverse:
 						zoneResults = windType == ViewState.WallWind ? windLoad.Evlatra.CrossWallWind : windLoad.Evlatra.CrossWind;
 						break;
 					default:
@@ -494,7 +494,7 @@ namespace Pelvilor.Purlins.ViewModels
 				{
 					if (this.FireResistanceData != null)
 					{
-						if (this.FireResistanceData.FireResistanceType != FireResistanceType.NoFire)
+						if (this.FireResistanceData.FireResistanceType != FireResistanceType.None)
 						{
 							if (this.FireResistanceData.FireResistanceMethod == FireResistanceMethod.GlassFibre)
 							{
@@ -542,7 +542,7 @@ namespace Pelvilor.Purlins.ViewModels
 				{
 					if (this.FireResistanceData != null)
 					{
-						if (this.FireResistanceData.FireResistanceType != FireResistanceType.NoFire)
+						if (this.FireResistanceData.FireResistanceType != FireResistanceType.None)
 						{
 							if (this.FireResistanceData.FireResistanceMethod == FireResistanceMethod.GlassFibre)
 							{
@@ -593,7 +593,7 @@ namespace Pelvilor.Purlins.ViewModels
 		private string GetStrutCountError()
 		{
 			// A strut count of NONE is reported as an input error.
-			if (this.Struts == Struts.NONE)
+			if (this.Struts == Struts.Nil)
 			{
 				return Resources.Properties.Resources.SR_InvalidStrutCount;
 			}

@@ -183,7 +183,7 @@ namespace Pelvilor.Purlins.ViewModels
 				case nameof(Model):
 					{
 						GetPurlinSpacingBand(out var minIndex, out var maxIndex);
-						var struts = Struts.None;
+						var struts = Struts.Nil;
                         var isStrutCalculated = new[] { false, false, false, false, false };
                         // Each index from minIndex to maxIndex adds one Struts flag, parsed by
                         // name from a fixed prefix plus the index, and marks that slot in a
@@ -398,7 +398,7 @@ namespace Pelvilor.Purlins.ViewModels
 					GetPurlinSpacingBand(out minIndex, out maxIndex);
 				}
 
-                var struts = Struts.None;
+                var struts = Struts.Nil;
                 var isStrutCalculated = new[] { false, false, false, false, false };
                 for (var i = minIndex; i <= maxIndex; i++)
                 {

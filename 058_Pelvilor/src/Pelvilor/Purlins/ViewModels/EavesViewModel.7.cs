@@ -358,7 +358,7 @@ namespace Pelvilor.Purlins.ViewModels
                     ISameSpanResults results = this.GetResults() as ISameSpanResults;
                     if (results != null)
                     {
-                        var purlinCheckResult = designView?.GetBayResult(BayType.Middle) as ProfileResult;
+                        var purlinCheckResult = designView?.GetBayResult(BayType.Inner) as ProfileResult;
                         if (purlinCheckResult != null)
                         {
                             sheet.SetNumber(10, 10, Convert.ToDouble(purlinCheckResult.StrutsCount));

@@ -208,7 +208,7 @@ namespace Pelvilor.Purlins.ViewModels
           var canUseCantilever = true;
           if (PurlinStabilityRestriction != null)
           {
-            if (PurlinStabilityRestriction.FireResistanceType != FireResistanceType.NO)
+            if (PurlinStabilityRestriction.FireResistanceType != FireResistanceType.None)
               canUseCantilever = false;
           }
 
@@ -275,7 +275,7 @@ namespace Pelvilor.Purlins.ViewModels
         {
           if (PurlinStabilityRestriction != null)
           {
-            if (PurlinStabilityRestriction.FireResistanceType != FireResistanceType.NO && PurlinStabilityRestriction.FireResistanceMethod == FireResistanceMethod.NMin)
+            if (PurlinStabilityRestriction.FireResistanceType != FireResistanceType.None && PurlinStabilityRestriction.FireResistanceMethod == FireResistanceMethod.NMin)
               isEn = false;
           }
         }
@@ -319,7 +319,7 @@ namespace Pelvilor.Purlins.ViewModels
         {
           if (PurlinStabilityRestriction != null)
           {
-            if (PurlinStabilityRestriction.FireResistanceType != FireResistanceType.NO && PurlinStabilityRestriction.FireResistanceMethod == FireResistanceMethod.NMin)
+            if (PurlinStabilityRestriction.FireResistanceType != FireResistanceType.None && PurlinStabilityRestriction.FireResistanceMethod == FireResistanceMethod.NMin)
               isEn = false;
           }
         }

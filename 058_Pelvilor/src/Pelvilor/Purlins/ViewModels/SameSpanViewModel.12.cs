@@ -33,7 +33,7 @@ namespace Pelvilor.Purlins.ViewModels
         private void ShowSameSpanReport()
         {
             var resEnd = ProjectItemModel.GetBayResult?.Invoke(BayType.End) as ProfileResult;
-            var resInter = ProjectItemModel.GetBayResult?.Invoke(BayType.Intermediate) as ProfileResult;
+            var resInter = ProjectItemModel.GetBayResult?.Invoke(BayType.Inner) as ProfileResult;
 
             var reportFile = Path.Combine(GetProjectItem().WorkingDir, Constants.TCreportName);
             var reportBuilder = new SameSpanReportBuilder(reportFile, GetReportCulture());

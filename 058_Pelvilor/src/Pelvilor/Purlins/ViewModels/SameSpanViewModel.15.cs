@@ -192,7 +192,7 @@ namespace Pelvilor.Purlins.ViewModels
                 Altitude = altitude,
                 OneRoofBuilding_SK = model.CombinationsAndLoadCases.OneRoofBuilding_SK,
                 Psi1AndPsi2_SK = model.CombinationsAndLoadCases.Psi1AndPsi2_SK,
-                DeflectionDirection = DeflectionDirection.Vertically
+                DeflectionDirection = DeflectionDirection.Vertical
             };
 
             IList<TypeOfLoadCase> typesOfLoadCases = GetTypesOfLoadCases(false, model);

@@ -79,8 +79,8 @@ namespace Pelvilor.Purlins.ViewModels
             // Without results, or without a way to fetch a bay result, nothing is copied and the
             // bays keep their current values.
             if (CalculationResults == null || CalculationResults.GetBayResult == null) return;
-            var result = CalculationResults.GetBayResult(BayType.EndBay) as ProfileResult;
-            var resultUp = CalculationResults.GetBayResult(BayType.InternalBay) as ProfileResult;
+            var result = CalculationResults.GetBayResult(BayType.End) as ProfileResult;
+            var resultUp = CalculationResults.GetBayResult(BayType.Inner) as ProfileResult;
 
             // The end-bay result is required; a missing internal-bay result only changes the
             // source for the other bays.
@@ -502,10 +502,10 @@ namespace Pelvilor.Purlins.ViewModels
 
                 switch (evlatraPick)
                 {
-                    case EvlatraPickModel.LongitudinalWind:
+                    case EvlatraPickModel.Longitudinal:
                         winds = windLoad.Evlatra.LongitudinalWind;
                         break;
-                    case EvlatraPickModel.CrossWind:
+                    case EvlatraPickModel.Transverse:
                         winds = windLoad.Evlatra.CrossWind;
                         break;
                     // Only longitudinal and cross wind picks are handled; any other pick throws.

@@ -103,13 +103,13 @@ namespace Pelvilor.Purlins.ViewModels
                                         },
                                     new ListItemData
                                         {
-                                            Value = DataModelPurlins.LoadSituationType.Udp,
+                                            Value = DataModelPurlins.LoadSituationType.UDP,
                                             DisplayValue = Resources.VS_LoadSituationUdp,
                                             ToolTip = Resources.VS_LoadSituationUdpTT
                                         },
                                     new ListItemData
                                         {
-                                            Value = DataModelPurlins.LoadSituationType.Wupl,
+                                            Value = DataModelPurlins.LoadSituationType.WUPL,
                                             DisplayValue = Resources.VS_LoadSituationWupl,
                                             ToolTip = Resources.VS_LoadSituationWuplTT
                                         }

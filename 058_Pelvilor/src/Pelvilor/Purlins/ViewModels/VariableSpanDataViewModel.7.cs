@@ -180,7 +180,7 @@ namespace Pelvilor.Purlins.ViewModels
 				Altitude = SingletonHolder1093.Invoke(this).Altitude,
 				OneRoofBuilding_SK = model.CombinationsAndLoadCases.OneRoofBuilding_SK,
 				Psi1AndPsi2_SK = model.CombinationsAndLoadCases.Psi1AndPsi2_SK,
-				DeflectionDirection = DeflectionDirection.Z,
+				DeflectionDirection = DeflectionDirection.Vertical,
 				CombinationStructure = CombinationStructure.OneRoofBuilding
 			};
 			IList<TypeOfLoadCase> availableTypeOfLoads = GetLoadCaseTypes(false, model);

@@ -39,7 +39,7 @@ namespace Pelvilor.Purlins.Views
                 case WallCladdingType.WithTrays:
                 case WallCladdingType.WithSheets:
                     return _withoutCladdingTemplate;
-                case WallCladdingType.SuspendedCladding:
+                case WallCladdingType.Suspended:
                     return _suspendedCladdingTemplate;
                 // Any other cladding type falls back to the base selector.
                 default:

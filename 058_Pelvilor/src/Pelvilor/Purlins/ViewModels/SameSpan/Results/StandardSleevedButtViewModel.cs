@@ -149,7 +149,7 @@ namespace Pelvilor.Purlins.ViewModels.SameSpan.Results
             set
             {
                 if (value != null)
-                    value.GetBayResult = b => b != BayType.Internal ? null : ProfileResults.CurrentItem is ProfileResultViewModel result ? _results.ProfileResults[result.IndexProfile] : null;
+                    value.GetBayResult = b => b != BayType.Inner ? null : ProfileResults.CurrentItem is ProfileResultViewModel result ? _results.ProfileResults[result.IndexProfile] : null;
             }
         }
 
