@@ -150,12 +150,12 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                 // Wall zone canvases are built only for the two wall-wind zone states; in any
                 // other state they are left as they are. In the cross state, the rotated zones go
                 // into the gutter-overhang canvases.
-                if (ZoneStateModel == RadioButtonZoneData.LongitudinalWallWindZones)
+                if (ZoneStateModel == RadioButtonZoneData.Wall)
                 {
                     this.ZoneFloorPlanInternalWall = calcBRWall.GetZoneModel(model);
                     this.ZoneFloorPlanInternalWallCross = calcBRWall.GetZoneModelCross(model);
                 }
-                else if (ZoneStateModel == RadioButtonZoneData.CrossWallWindZones)
+                else if (ZoneStateModel == RadioButtonZoneData.WallTransverse)
                 {
                     this.ZoneFloorPlanGutterOverhang = calcBRWall.GetZoneRotateModel(model);
                     this.ZoneFloorPlanGutterOverhangCross = calcBRWall.GetZoneRotateModelCross(model);
@@ -600,7 +600,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
 
                     // První zóna je stejná pro pultou chatu a sedlovou chatu.
                     this.FlatRoof = true;
-                    this.ZoneStateModel = RadioButtonZoneData.FloorPlanGutterOverhang;
+                    this.ZoneStateModel = RadioButtonZoneData.Overhang;
 
                     (NavigationItems as IList<NavigatorItemViewModel>)[3] = new NavigatorItemViewModel()
                     {
@@ -649,7 +649,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                     this.FlatRoof = true;
                     this.TheWindwardSlope = true;
                     this.SeparateCanopyElementsCpn = true;
-                    this.ZoneStateModel = RadioButtonZoneData.FloorPlanGutterOverhang;
+                    this.ZoneStateModel = RadioButtonZoneData.Overhang;
 
                     (NavigationItems as IList<NavigatorItemViewModel>)[3] = new NavigatorItemViewModel()
                     {
@@ -714,9 +714,9 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
             // Prepare zone tab.
             if (ViewState == ViewState.WindEvlatra || ViewState == ViewState.CpiEvlatra)
             {
-                if (this.ZoneStateModel == RadioButtonZoneData.FloorPlanGutterOverhang || this.ZoneStateModel == RadioButtonZoneData.FloorPlanInternalWall)
+                if (this.ZoneStateModel == RadioButtonZoneData.Overhang || this.ZoneStateModel == RadioButtonZoneData.Roof)
                 {
-                    this.ZoneStateModel = RadioButtonZoneData.LongitudinalWallWindZones;
+                    this.ZoneStateModel = RadioButtonZoneData.Wall;
                 }
             }
 
@@ -735,12 +735,12 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
             // computed just above.
             if (this.CalcWall is Pelvilor.CalcController.Wind.BR.WindCalcWallBR calcWall)
             {
-                if (ZoneStateModel == RadioButtonZoneData.LongitudinalWallWindZones)
+                if (ZoneStateModel == RadioButtonZoneData.Wall)
                 {
                     this.ZoneFloorPlanInternalWall = calcWall.GetZoneModel(model);
                     this.ZoneFloorPlanInternalWallCross = calcWall.GetZoneModelCross(model);
                 }
-                else if (ZoneStateModel == RadioButtonZoneData.CrossWallWindZones)
+                else if (ZoneStateModel == RadioButtonZoneData.WallTransverse)
                 {
                     this.ZoneFloorPlanGutterOverhang = calcWall.GetZoneRotateModel(model);
                     this.ZoneFloorPlanGutterOverhangCross = calcWall.GetZoneRotateModelCross(model);
@@ -871,12 +871,12 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
             this.ModelEvlatraCrossWall = Calc.GetEvlatraModel(this.ModelResult.CrossWallWind);
             if (this.CalcWall is Pelvilor.CalcController.Wind.BR.WindCalcWallBR calcWall)
             {
-                if (ZoneStateModel == RadioButtonZoneData.LongitudinalWallWindZones)
+                if (ZoneStateModel == RadioButtonZoneData.Wall)
                 {
                     this.ZoneFloorPlanInternalWall = calcWall.GetZoneModel(model);
                     this.ZoneFloorPlanInternalWallCross = calcWall.GetZoneModelCross(model);
                 }
-                else if (ZoneStateModel == RadioButtonZoneData.CrossWallWindZones)
+                else if (ZoneStateModel == RadioButtonZoneData.WallTransverse)
                 {
                     this.ZoneFloorPlanGutterOverhang = calcWall.GetZoneRotateModel(model);
                     this.ZoneFloorPlanGutterOverhangCross = calcWall.GetZoneRotateModelCross(model);
@@ -890,7 +890,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
             // For the internal-wall state, combo items and the overhang plan come from CalcWall
             // rather than Calc. The explicit cast throws if CalcWall is not a WindCalcBase.
             // CalcWall.Model is refreshed before drawing, and the cross canvas is emptied.
-            if (this.ZoneStateModel == RadioButtonZoneData.FloorPlanInternalWall)
+            if (this.ZoneStateModel == RadioButtonZoneData.Roof)
             {
                 this.SelectBoxItems = ((Pelvilor.CalcController.Wind.WindCalcBase)this.CalcWall).GetZoneLongitudinalForSelectBox(this.ViewState, null);
                 this.LongitudinalZones.Clear();
@@ -1436,18 +1436,18 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
         {
             var model = GetModel();
 
-            if (this.ZoneStateModel == RadioButtonZoneData.FloorPlanInternalWall)
+            if (this.ZoneStateModel == RadioButtonZoneData.Roof)
             {
                 this.CalcWall.CalulateEvlatra(ref model, this.OverhangType == RadioButtonsOverhang.OverhangWithOutputOfFlatSandLoad);
             }
-            else if (this.ZoneStateModel == RadioButtonZoneData.LongitudinalWallWindZones)
+            else if (this.ZoneStateModel == RadioButtonZoneData.Wall)
             {
                 if (this.CalcWall is Pelvilor.CalcController.Wind.BR.WindCalcWallBR calcWall)
                 {
                     calcWall.CalulateEvlatra(ref model);
                 }
             }
-            else if (this.ZoneStateModel == RadioButtonZoneData.CrossWallWindZones)
+            else if (this.ZoneStateModel == RadioButtonZoneData.WallTransverse)
             {
                 if (this.CalcWall is Pelvilor.CalcController.Wind.BR.WindCalcWallBR calcWallCross)
                 {
@@ -1470,19 +1470,19 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
 
             if (this.CalcWall is Pelvilor.CalcController.Wind.BR.WindCalcWallBR calcWall2)
             {
-                if (ZoneStateModel == RadioButtonZoneData.LongitudinalWallWindZones)
+                if (ZoneStateModel == RadioButtonZoneData.Wall)
                 {
                     this.ZoneFloorPlanInternalWall = calcWall2.GetZoneModel(model);
                     this.ZoneFloorPlanInternalWallCross = calcWall2.GetZoneModelCross(model);
                 }
-                else if (ZoneStateModel == RadioButtonZoneData.CrossWallWindZones)
+                else if (ZoneStateModel == RadioButtonZoneData.WallTransverse)
                 {
                     this.ZoneFloorPlanInternalWall = calcWall2.GetZoneRotateModel(model);
                     this.ZoneFloorPlanInternalWallCross = calcWall2.GetZoneRotateModelCross(model);
                 }
             }
 
-            if (ZoneStateModel == RadioButtonZoneData.FloorPlanInternalWall)
+            if (ZoneStateModel == RadioButtonZoneData.Roof)
             {
                 this.CalcWall.Model = model;
                 this.ZoneFloorPlanGutterOverhang = this.CalcWall.ZoneFloorPlanGutterOverhang(this.OnRectangleMouseLeftButtonDown, this.ZoneFloorPlanGutterOverhang, this.OverhangType == RadioButtonsOverhang.OverhangWithOutputOfFlatSandLoad);
