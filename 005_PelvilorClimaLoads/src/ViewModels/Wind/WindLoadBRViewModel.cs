@@ -29,14 +29,14 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
             this.CpiWallInternalPressure = 60d;
             this.CpiInternalSuction = 20d;
             this.CpiInternalPressure = 60d;
-            this.TypeTerrain = TypeTerrain.III;
+            this.TypeTerrain = TypeTerrain.T3;
             this.BuildingGroup = BuildingGroup.II;
             this.BuildingClass = BuildingClass.III;
             this.Season = 1d;
             // These defaults are assigned before the handler is attached near the end of the
             // constructor, so setting GabledRoof here does not yet trigger ChangeRoofType or the
             // zone reset.
-            this.GroupBR = RadioButtonsRoofType.DuopitchPositive;
+            this.GroupBR = RadioButtonsRoofType.SaddleRoof;
             this.GabledRoof = true;
 
             // The roof-types calculator receives the model built from the defaults just assigned.
@@ -150,12 +150,12 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                 // Wall zone canvases are built only for the two wall-wind zone states; in any
                 // other state they are left as they are. In the cross state, the rotated zones go
                 // into the gutter-overhang canvases.
-                if (ZoneStateModel == RadioButtonZoneData.LongitudinalWallWindZones)
+                if (ZoneStateModel == RadioButtonZoneData.Wall)
                 {
                     this.ZoneFloorPlanInternalWall = calcBRWall.GetZoneModel(model);
                     this.ZoneFloorPlanInternalWallCross = calcBRWall.GetZoneModelCross(model);
                 }
-                else if (ZoneStateModel == RadioButtonZoneData.CrossWallWindZones)
+                else if (ZoneStateModel == RadioButtonZoneData.WallTransverse)
                 {
                     this.ZoneFloorPlanGutterOverhang = calcBRWall.GetZoneRotateModel(model);
                     this.ZoneFloorPlanGutterOverhangCross = calcBRWall.GetZoneRotateModelCross(model);
@@ -367,11 +367,11 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                             // negative value, gives DuopitchNegative.
                             if (this.Azimuth10ddX > 0)
                             {
-                                this.GroupBR = RadioButtonsRoofType.DuopitchPositive;
+                                this.GroupBR = RadioButtonsRoofType.SaddleRoof;
                             }
                             else
                             {
-                                this.GroupBR = RadioButtonsRoofType.DuopitchNegative;
+                                this.GroupBR = RadioButtonsRoofType.SaddleRoofNegative;
                             }
                             this.ManualCalculation = false;
                             this.ChangeRoofType();
@@ -410,7 +410,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
             {
                 // For the Atic type, the pressures are recomputed first so that W10 uses current
                 // values.
-                if (this.GroupType == RadioButtonsRoofType.Atic)
+                if (this.GroupType == RadioButtonsRoofType.FlatRoofAtic)
                 {
                     this.OnCalculate();
                 }
@@ -479,7 +479,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
 
             switch (GroupType)
             {
-                case RadioButtonsRoofType.DuopitchPositive:
+                case RadioButtonsRoofType.SaddleRoof:
 
                     // První zóna je stejná pro pultou chatu a sedlovou chatu.
                     this.FlatRoof = true;
@@ -523,7 +523,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
 
                     break;
 
-                case RadioButtonsRoofType.DuopitchNegative:
+                case RadioButtonsRoofType.SaddleRoofNegative:
 
                     // První zóna je stejná pro pultou chatu a sedlovou chatu.
                     this.FlatRoof = true;
@@ -596,11 +596,11 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                 // Canopies force the gutter-overhang zone state. For pressure-distribution views,
                 // this is changed again to longitudinal wall zones further down. Slot 3 is renamed
                 // Canopy_Cpnet, and pages that have no meaning for a canopy are disabled.
-                case RadioButtonsRoofType.DuopitchCanopy:
+                case RadioButtonsRoofType.SaddleShed:
 
                     // První zóna je stejná pro pultou chatu a sedlovou chatu.
                     this.FlatRoof = true;
-                    this.ZoneStateModel = RadioButtonZoneData.FloorPlanGutterOverhang;
+                    this.ZoneStateModel = RadioButtonZoneData.Overhang;
 
                     (NavigationItems as IList<NavigatorItemViewModel>)[3] = new NavigatorItemViewModel()
                     {
@@ -643,13 +643,13 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
 
                     break;
 
-                case RadioButtonsRoofType.MonopitchCanopy:
+                case RadioButtonsRoofType.Countertop:
                     // První zóna je stejná pro pultou chatu a sedlovou chatu.
                     this.MonopitchCanopyVisibility = true;
                     this.FlatRoof = true;
                     this.TheWindwardSlope = true;
                     this.SeparateCanopyElementsCpn = true;
-                    this.ZoneStateModel = RadioButtonZoneData.FloorPlanGutterOverhang;
+                    this.ZoneStateModel = RadioButtonZoneData.Overhang;
 
                     (NavigationItems as IList<NavigatorItemViewModel>)[3] = new NavigatorItemViewModel()
                     {
@@ -714,9 +714,9 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
             // Prepare zone tab.
             if (ViewState == ViewState.WindEvlatra || ViewState == ViewState.CpiEvlatra)
             {
-                if (this.ZoneStateModel == RadioButtonZoneData.FloorPlanGutterOverhang || this.ZoneStateModel == RadioButtonZoneData.FloorPlanInternalWall)
+                if (this.ZoneStateModel == RadioButtonZoneData.Overhang || this.ZoneStateModel == RadioButtonZoneData.Roof)
                 {
-                    this.ZoneStateModel = RadioButtonZoneData.LongitudinalWallWindZones;
+                    this.ZoneStateModel = RadioButtonZoneData.Wall;
                 }
             }
 
@@ -735,12 +735,12 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
             // computed just above.
             if (this.CalcWall is Pelvilor.CalcController.Wind.BR.WindCalcWallBR calcWall)
             {
-                if (ZoneStateModel == RadioButtonZoneData.LongitudinalWallWindZones)
+                if (ZoneStateModel == RadioButtonZoneData.Wall)
                 {
                     this.ZoneFloorPlanInternalWall = calcWall.GetZoneModel(model);
                     this.ZoneFloorPlanInternalWallCross = calcWall.GetZoneModelCross(model);
                 }
-                else if (ZoneStateModel == RadioButtonZoneData.CrossWallWindZones)
+                else if (ZoneStateModel == RadioButtonZoneData.WallTransverse)
                 {
                     this.ZoneFloorPlanGutterOverhang = calcWall.GetZoneRotateModel(model);
                     this.ZoneFloorPlanGutterOverhangCross = calcWall.GetZoneRotateModelCross(model);
@@ -749,7 +749,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
 
             // Cpnet is shown only for the two canopy types. The flag is written into the model and
             // stored before the combo items are read back from GetModel.
-            model.CpnetShow = (GroupType == RadioButtonsRoofType.DuopitchCanopy) || (GroupType == RadioButtonsRoofType.MonopitchCanopy);
+            model.CpnetShow = (GroupType == RadioButtonsRoofType.SaddleShed) || (GroupType == RadioButtonsRoofType.Countertop);
 
             this.SetModel(model);
 
@@ -777,7 +777,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
 
             switch (GroupType)
             {
-                case RadioButtonsRoofType.DuopitchPositive:
+                case RadioButtonsRoofType.SaddleRoof:
                     if (Model1169md == WindModelBR.Simplified)
                     {
                         if (this.Calc.GetType() != typeof(Pelvilor.CalcController.Wind.BR.WindCalcDuopitchPositiveSimple))
@@ -794,7 +794,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                         Calc = new Pelvilor.CalcController.Wind.BR.WindCalcDuopitchPositive();
                     }
                     break;
-                case RadioButtonsRoofType.DuopitchNegative:
+                case RadioButtonsRoofType.SaddleRoofNegative:
                     if (Model1169md == WindModelBR.Simplified)
                     {
                         if (this.Calc.GetType() != typeof(Pelvilor.CalcController.Wind.BR.WindCalcDuopitchNegativeSimple))
@@ -834,7 +834,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                         }
                     }
                     break;
-                case RadioButtonsRoofType.MonopitchCanopy:
+                case RadioButtonsRoofType.Countertop:
 
                     if (this.Calc.GetType() != typeof(Pelvilor.CalcController.Wind.BR.WindCalcMonopitchCanopy))
                     {
@@ -844,7 +844,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                     }
 
                     break;
-                case RadioButtonsRoofType.DuopitchCanopy:
+                case RadioButtonsRoofType.SaddleShed:
 
                     if (this.Calc.GetType() != typeof(Pelvilor.CalcController.Wind.BR.WindCalcDuopitchCanopy))
                     {
@@ -855,7 +855,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
 
                     break;
                 // Atic keeps the current Calc and hides the gutter-overhang page.
-                case RadioButtonsRoofType.Atic:
+                case RadioButtonsRoofType.FlatRoofAtic:
 
                     this.SeparateCanopyElementsCpn = true;
                     this.DisableActions(typeof(Pelvilor.ClimaLoads.Views.Wind.GutterOverhang));
@@ -871,12 +871,12 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
             this.ModelEvlatraCrossWall = Calc.GetEvlatraModel(this.ModelResult.CrossWallWind);
             if (this.CalcWall is Pelvilor.CalcController.Wind.BR.WindCalcWallBR calcWall)
             {
-                if (ZoneStateModel == RadioButtonZoneData.LongitudinalWallWindZones)
+                if (ZoneStateModel == RadioButtonZoneData.Wall)
                 {
                     this.ZoneFloorPlanInternalWall = calcWall.GetZoneModel(model);
                     this.ZoneFloorPlanInternalWallCross = calcWall.GetZoneModelCross(model);
                 }
-                else if (ZoneStateModel == RadioButtonZoneData.CrossWallWindZones)
+                else if (ZoneStateModel == RadioButtonZoneData.WallTransverse)
                 {
                     this.ZoneFloorPlanGutterOverhang = calcWall.GetZoneRotateModel(model);
                     this.ZoneFloorPlanGutterOverhangCross = calcWall.GetZoneRotateModelCross(model);
@@ -884,13 +884,13 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
             }
 
             // Zobrazení tlaku na štít nebo střechu v závislosti na stavech. Bez toho se vypočtou dva modely a pak se nastaví ten, který je potřeba.
-            model.CpnetShow = (GroupType == RadioButtonsRoofType.DuopitchCanopy) || (GroupType == RadioButtonsRoofType.MonopitchCanopy);
+            model.CpnetShow = (GroupType == RadioButtonsRoofType.SaddleShed) || (GroupType == RadioButtonsRoofType.Countertop);
             this.SetModel(model);
 
             // For the internal-wall state, combo items and the overhang plan come from CalcWall
             // rather than Calc. The explicit cast throws if CalcWall is not a WindCalcBase.
             // CalcWall.Model is refreshed before drawing, and the cross canvas is emptied.
-            if (this.ZoneStateModel == RadioButtonZoneData.FloorPlanInternalWall)
+            if (this.ZoneStateModel == RadioButtonZoneData.Roof)
             {
                 this.SelectBoxItems = ((Pelvilor.CalcController.Wind.WindCalcBase)this.CalcWall).GetZoneLongitudinalForSelectBox(this.ViewState, null);
                 this.LongitudinalZones.Clear();
@@ -1199,7 +1199,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                 this.PrintCpnetTable = contentPrintSettingView.FirstItemCheckBox.IsChecked.Value;
 
                 // Canopies never print the plan-roof Cpnet table, whatever the dialog shows.
-                if (this.GroupType == RadioButtonsRoofType.DuopitchCanopy || this.GroupType == RadioButtonsRoofType.MonopitchCanopy)
+                if (this.GroupType == RadioButtonsRoofType.SaddleShed || this.GroupType == RadioButtonsRoofType.Countertop)
                 {
                     this.PrintCpnetTablePlanRoof = false;
                 }
@@ -1436,18 +1436,18 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
         {
             var model = GetModel();
 
-            if (this.ZoneStateModel == RadioButtonZoneData.FloorPlanInternalWall)
+            if (this.ZoneStateModel == RadioButtonZoneData.Roof)
             {
                 this.CalcWall.CalulateEvlatra(ref model, this.OverhangType == RadioButtonsOverhang.OverhangWithOutputOfFlatSandLoad);
             }
-            else if (this.ZoneStateModel == RadioButtonZoneData.LongitudinalWallWindZones)
+            else if (this.ZoneStateModel == RadioButtonZoneData.Wall)
             {
                 if (this.CalcWall is Pelvilor.CalcController.Wind.BR.WindCalcWallBR calcWall)
                 {
                     calcWall.CalulateEvlatra(ref model);
                 }
             }
-            else if (this.ZoneStateModel == RadioButtonZoneData.CrossWallWindZones)
+            else if (this.ZoneStateModel == RadioButtonZoneData.WallTransverse)
             {
                 if (this.CalcWall is Pelvilor.CalcController.Wind.BR.WindCalcWallBR calcWallCross)
                 {
@@ -1470,19 +1470,19 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
 
             if (this.CalcWall is Pelvilor.CalcController.Wind.BR.WindCalcWallBR calcWall2)
             {
-                if (ZoneStateModel == RadioButtonZoneData.LongitudinalWallWindZones)
+                if (ZoneStateModel == RadioButtonZoneData.Wall)
                 {
                     this.ZoneFloorPlanInternalWall = calcWall2.GetZoneModel(model);
                     this.ZoneFloorPlanInternalWallCross = calcWall2.GetZoneModelCross(model);
                 }
-                else if (ZoneStateModel == RadioButtonZoneData.CrossWallWindZones)
+                else if (ZoneStateModel == RadioButtonZoneData.WallTransverse)
                 {
                     this.ZoneFloorPlanInternalWall = calcWall2.GetZoneRotateModel(model);
                     this.ZoneFloorPlanInternalWallCross = calcWall2.GetZoneRotateModelCross(model);
                 }
             }
 
-            if (ZoneStateModel == RadioButtonZoneData.FloorPlanInternalWall)
+            if (ZoneStateModel == RadioButtonZoneData.Roof)
             {
                 this.CalcWall.Model = model;
                 this.ZoneFloorPlanGutterOverhang = this.CalcWall.ZoneFloorPlanGutterOverhang(this.OnRectangleMouseLeftButtonDown, this.ZoneFloorPlanGutterOverhang, this.OverhangType == RadioButtonsOverhang.OverhangWithOutputOfFlatSandLoad);
@@ -1494,7 +1494,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
             else
             {
                 // The roof pressure diagram is shown for every type except DuopitchCanopy.
-                this.ModelEvlatraVisibility = GroupType != RadioButtonsRoofType.DuopitchCanopy;
+                this.ModelEvlatraVisibility = GroupType != RadioButtonsRoofType.SaddleShed;
 
                 this.ZoneFloorPlanGutterOverhang = Calc.GetZoneModel(this.OnRectangleMouseLeftButtonDown, model, this.ZoneFloorPlanGutterOverhang, this.ViewState);
                 this.ZoneFloorPlanGutterOverhangCross = Calc.GetZoneModelCross(this.OnRectangleMouseLeftButtonDown2, model, this.ZoneFloorPlanGutterOverhangCross, this.ViewState);

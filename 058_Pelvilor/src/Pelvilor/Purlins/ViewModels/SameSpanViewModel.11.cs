@@ -208,7 +208,7 @@ namespace Pelvilor.Purlins.ViewModels
           var canUseCantilever = true;
           if (PurlinStabilityRestriction != null)
           {
-            if (PurlinStabilityRestriction.FireResistanceType != FireResistanceType.NO)
+            if (PurlinStabilityRestriction.FireResistanceType != FireResistanceType.None)
               canUseCantilever = false;
           }
 
@@ -275,7 +275,7 @@ namespace Pelvilor.Purlins.ViewModels
         {
           if (PurlinStabilityRestriction != null)
           {
-            if (PurlinStabilityRestriction.FireResistanceType != FireResistanceType.NO && PurlinStabilityRestriction.FireResistanceMethod == FireResistanceMethod.NMin)
+            if (PurlinStabilityRestriction.FireResistanceType != FireResistanceType.None && PurlinStabilityRestriction.FireResistanceMethod == FireResistanceMethod.NMin)
               isEn = false;
           }
         }
@@ -293,7 +293,7 @@ namespace Pelvilor.Purlins.ViewModels
         {
           DisplayValue = Resources.Properties.Resources.SP_PanelsPUR_PIR,
           ToolTip = Resources.Properties.Resources.SP_PanelsPUR_PIRTT,
-          Value = StabilityRestriction.Pur_Pir,
+          Value = StabilityRestriction.PanelsPUR_PIR,
           IsEnabled = isEn
         });
 
@@ -301,7 +301,7 @@ namespace Pelvilor.Purlins.ViewModels
         {
           DisplayValue = Resources.Properties.Resources.SP_PanelsMV,
           ToolTip = Resources.Properties.Resources.SP_PanelsMVTT,
-          Value = StabilityRestriction.Mw,
+          Value = StabilityRestriction.PanelsMW,
           IsEnabled = isEn
         });
       }
@@ -319,7 +319,7 @@ namespace Pelvilor.Purlins.ViewModels
         {
           if (PurlinStabilityRestriction != null)
           {
-            if (PurlinStabilityRestriction.FireResistanceType != FireResistanceType.NO && PurlinStabilityRestriction.FireResistanceMethod == FireResistanceMethod.NMin)
+            if (PurlinStabilityRestriction.FireResistanceType != FireResistanceType.None && PurlinStabilityRestriction.FireResistanceMethod == FireResistanceMethod.NMin)
               isEn = false;
           }
         }
