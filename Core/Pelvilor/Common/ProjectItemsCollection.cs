@@ -1,11 +1,11 @@
-using System.Collections.ObjectModel;
+using System.Collections.Generic;
 
 namespace Pelvilor.Common
 {
     /// <summary>
     /// The items of an open project, one for each item file in the project folder.
     /// </summary>
-    public class ProjectItemsCollection : ObservableCollection<IProjectItem>
+    public class ProjectItemsCollection : List<IProjectItem>
     {
     }
 }

@@ -133,15 +133,15 @@ namespace ZalveVan.AppSettings
             {
                 case CountryCode.Cz:
                 case CountryCode.Pl:
-                    _combinationsFormulaRoof = DataModel.CombinationsFormula.TR0106Class2WithC0_075;
-                    _combinationsFormulaFloor = DataModel.CombinationsFormula.TR0106Class2WithC0_075;
-                    _combinationsFormulaWall = DataModel.CombinationsFormula.TR0106Class2WithC0_075;
+                    _combinationsFormulaRoof = DataModel.CombinationsFormula.e610ab;
+                    _combinationsFormulaFloor = DataModel.CombinationsFormula.e610ab;
+                    _combinationsFormulaWall = DataModel.CombinationsFormula.e610ab;
                     break;
                 case CountryCode.Sk:
-                case CountryCode.Cen:
-                    _combinationsFormulaRoof = DataModel.CombinationsFormula.EC9;
-                    _combinationsFormulaFloor = DataModel.CombinationsFormula.EC9;
-                    _combinationsFormulaWall = DataModel.CombinationsFormula.EC9;
+                case CountryCode.CEN:
+                    _combinationsFormulaRoof = DataModel.CombinationsFormula.EC0;
+                    _combinationsFormulaFloor = DataModel.CombinationsFormula.EC0;
+                    _combinationsFormulaWall = DataModel.CombinationsFormula.EC0;
                     break;
                 default:
                     break;
@@ -281,7 +281,7 @@ namespace ZalveVan.AppSettings
                         return _userCombinationsRoofPl;
                     case CountryCode.Br:
                         return _userCombinationsRoofBr;
-                    case CountryCode.Cen:
+                    case CountryCode.CEN:
                         return _userCombinationsRoofCEN;
                     // Countries without their own flag, such as Au, read the Cen flag.
                     default:
@@ -320,7 +320,7 @@ namespace ZalveVan.AppSettings
                             Settings.Default.Save();
                         }
                         break;
-                    case CountryCode.Cen:
+                    case CountryCode.CEN:
                         if (UpdateProperty(ref _userCombinationsRoofCEN, value))
                         {
                             Settings.Default.UserCombinationsRoofCEN = value;
@@ -352,7 +352,7 @@ namespace ZalveVan.AppSettings
                         return _userCombinationsFloorPl;
                     case CountryCode.Br:
                         return _userCombinationsFloorBr;
-                    case CountryCode.Cen:
+                    case CountryCode.CEN:
                         return _userCombinationsFloorCEN;
                     default:
                         return _userCombinationsFloorCEN;
@@ -390,7 +390,7 @@ namespace ZalveVan.AppSettings
                             Settings.Default.Save();
                         }
                         break;
-                    case CountryCode.Cen:
+                    case CountryCode.CEN:
                         if (UpdateProperty(ref _userCombinationsFloorCEN, value))
                         {
                             Settings.Default.UserCombinationsFloorCEN = value;
@@ -420,7 +420,7 @@ namespace ZalveVan.AppSettings
                         return _userCombinationsWallPl;
                     case CountryCode.Br:
                         return _userCombinationsWallBr;
-                    case CountryCode.Cen:
+                    case CountryCode.CEN:
                         return _userCombinationsWallCEN;
                     default:
                         return _userCombinationsWallCEN;
@@ -458,7 +458,7 @@ namespace ZalveVan.AppSettings
                             Settings.Default.Save();
                         }
                         break;
-                    case CountryCode.Cen:
+                    case CountryCode.CEN:
                         if (UpdateProperty(ref _userCombinationsWallCEN, value))
                         {
                             Settings.Default.UserCombinationsWallCEN = value;
@@ -524,11 +524,11 @@ namespace ZalveVan.AppSettings
                     return AltitudeSK;
                 case CountryCode.Pl:
                     return AltitudePl;
-                case CountryCode.Cen:
+                case CountryCode.CEN:
                     return AltitudeCEN;
                 case CountryCode.Br:
                     return 400;
-                case CountryCode.Au:
+                case CountryCode.AU:
                     return 400;
                 default:
                     return 400;
@@ -552,7 +552,7 @@ namespace ZalveVan.AppSettings
                 case CountryCode.Pl:
                     AltitudePl = altitude;
                     break;
-                case CountryCode.Cen:
+                case CountryCode.CEN:
                     AltitudeCEN = altitude;
                     break;
                 default:

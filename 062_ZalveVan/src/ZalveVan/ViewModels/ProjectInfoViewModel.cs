@@ -75,7 +75,7 @@ namespace ZalveVan.ViewModels
                 // Changing the date marks the user info as taking its date from the project info.
                 if (userInfoViewModel != null)
                 {
-                    userInfoViewModel.TypeOfDate = TypeOfDate.ProjectInfo;
+                    userInfoViewModel.TypeOfDate = TypeOfDate.UserDefined;
                 }
                 RaisePropertyChanged(nameof(Date));
             }

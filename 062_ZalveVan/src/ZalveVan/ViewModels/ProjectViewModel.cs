@@ -33,7 +33,7 @@ namespace ZalveVan.ViewModels
             _projectController = projectController;
             _dialogService = dialogService;
 
-            RemoveCommand = new DelegateCommand<object>(OnRemove);
+            RemoveCommand = new Prism.Commands.DelegateCommand<object>(OnRemove);
         }
 
         public string BuildingSite => project.BuildingSite;

@@ -22,9 +22,9 @@ namespace ZalveVan.ViewModels
             _projectController = projectController;
             _dialogService = dialogService;
 
-            SerializeCommand = new DelegateCommand<ObservableCollection<object>>(OnSerializeCommand, CanSerializeCommand);
+            SerializeCommand = new Prism.Commands.DelegateCommand<ObservableCollection<object>>(OnSerializeCommand, CanSerializeCommand);
             DeSerializeCommand = new DelegateCommand(OnDeSerializeCommand);
-            OpenProjectCommand = new DelegateCommand<ObservableCollection<object>>(OnOpenProjectCommand, CanOpenProjectCommand);
+            OpenProjectCommand = new Prism.Commands.DelegateCommand<ObservableCollection<object>>(OnOpenProjectCommand, CanOpenProjectCommand);
         }
 
         public ICommand DeSerializeCommand

@@ -42,8 +42,8 @@ internal class UserInfoViewModel : INotifyPropertyChanged
 		this.userInfo = userInfo;
 		applicationSettings = _applicationSettings;
 		Initialize(userInfo);
-		ImportCommand = new DelegateCommand<string>(OnImport);
-		DefaultUserCommand = new DelegateCommand<string>(OnDefaultUser);
+		ImportCommand = new Prism.Commands.DelegateCommand<string>(OnImport);
+		DefaultUserCommand = new Prism.Commands.DelegateCommand<string>(OnDefaultUser);
 	}
 
 	private void NotifyPropertyChanged(string PropertyName)
@@ -66,7 +66,7 @@ internal class UserInfoViewModel : INotifyPropertyChanged
 		// Only the file name is kept, so the logo must live in the UserLogo folder built below.
 		FileOfLogo = Path.GetFileName(logoPath);
 		
-		TypeOfLogo = TypeOfLogo.Company;
+		TypeOfLogo = TypeOfLogo.UserDefined;
 		const string storedExtensionsFolder = "UserLogo";
 		// The folder sits under the parent of the directory PathHelper returns, then
 		// ZalveVan\UserLogo.
@@ -352,8 +352,8 @@ internal class UserInfoViewModel : INotifyPropertyChanged
 		PhoneNumber = "";
 		FaxNumber = "";
 		Email = "";
-		TypeOfLogo = TypeOfLogo.None;
-		TypeOfDate = TypeOfDate.Russian;
+		TypeOfLogo = TypeOfLogo.Default;
+		TypeOfDate = TypeOfDate.Default;
 		FileOfLogo = "";
 	}
 }
