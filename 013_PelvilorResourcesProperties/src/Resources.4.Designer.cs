@@ -1460,5 +1460,32 @@ namespace Pelvilor.Resources.Properties
                 return ResourceManager.GetString("Yes", resourceCulture); 
             } 
         }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Project.
+        /// </summary>
+        public static string Project {
+            get {
+                return ResourceManager.GetString("Project", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Pelvilor file.
+        /// </summary>
+        public static string PelvilorFile {
+            get {
+                return ResourceManager.GetString("PelvilorFile", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Pelvilor project.
+        /// </summary>
+        public static string PelvilorProject {
+            get {
+                return ResourceManager.GetString("PelvilorProject", resourceCulture);
+            }
+        }
     }
 }

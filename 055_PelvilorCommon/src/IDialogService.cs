@@ -94,7 +94,7 @@ namespace Pelvilor.Common
         /// </summary>
         bool ShowCombinationDialog(CountryCode countryCode, string title, ref LoadCaseSettings loadCaseSettings,
           IList<TypeOfLoadCase> availableLoadCases, IDictionary<CombinationStructure, CombinationsAndLoadCases> combinationsStructureDict,
-          CombinationStructure? combinationStructure, Action<CombinationsAndLoadCases> fcePostCreateDefaulAction);
+          CombinationStructure? combinationStructure = null, Action<CombinationsAndLoadCases> fcePostCreateDefaulAction = null);
 
         void ShowCombinationReportSettingsDialog(bool userCombination, CombinationReportSettings combinationReportSettings,
           bool extremeVisible, bool connectionVisible, bool reactionsVisible);

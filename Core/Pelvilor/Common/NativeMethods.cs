@@ -12,6 +12,8 @@ namespace Pelvilor.Common
         public const int GWL_STYLE = -16;
         public const int WS_MAXIMIZEBOX = 0x10000;
         public const int WS_MINIMIZEBOX = 0x20000;
+        public const uint SWP_NOSIZE = 0x0001;
+        public const uint SWP_NOMOVE = 0x0002;
 
         [StructLayout(LayoutKind.Sequential)]
         public struct POINT
@@ -117,6 +119,15 @@ namespace Pelvilor.Common
 
         [DllImport("user32.dll", CharSet = CharSet.Auto)]
         public static extern IntPtr FindWindow(string lpClassName, string lpWindowName);
+
+        [DllImport("user32.dll", CharSet = CharSet.Auto)]
+        public static extern IntPtr FindWindowEx(IntPtr hwndParent, IntPtr hwndChildAfter, string lpszClass, string lpszWindow);
+
+        [DllImport("user32.dll")]
+        public static extern uint GetWindowThreadProcessId(IntPtr hWnd, out int lpdwProcessId);
+
+        [DllImport("user32.dll")]
+        public static extern bool SetWindowPos(IntPtr hWnd, int hWndInsertAfter, int x, int y, int cx, int cy, uint uFlags);
 
         [DllImport("shell32.dll")]
         public static extern int SHAppBarMessage(int dwMessage, ref APPBARDATA pData);

@@ -28,7 +28,7 @@ namespace ZalveVan.ViewModels
 		public DelegateCommand<ProjectMenu?> ProjectCommand { get; }
 		public DelegateCommand<ToolsMenu?> ToolsCommand { get; }
 		public DelegateCommand<HelpMenu?> HelpCommand { get; }
-		public DelegateCommand BackCommand { get; }
+		public Prism.Commands.DelegateCommand BackCommand { get; }
 
 		#endregion
 
@@ -109,7 +109,7 @@ namespace ZalveVan.ViewModels
 			ToolsCommand = new DelegateCommand<ToolsMenu?>(OnTools, CanTools);
 			HelpCommand = new DelegateCommand<HelpMenu?>(OnHelp, CanHelp);
 
-			BackCommand = new DelegateCommand(OnBack, CanBack);
+			BackCommand = new Prism.Commands.DelegateCommand(OnBack, CanBack);
 
 			_reportCulture = _applicationSettings.ReportCulture;
 			_uiCulture = _applicationSettings.UICulture;
@@ -222,8 +222,8 @@ namespace ZalveVan.ViewModels
 		{
 			if (CommandLineArgs.Contains("talvedex"))
 				return;
-			if (culture == UICultures.Spanish_Mexico)
-				culture = UICultures.Spanish;
+			if (culture == UICultures.es)
+				culture = UICultures.es;
 		}
 
 		private bool CanBack()
@@ -443,7 +443,7 @@ namespace ZalveVan.ViewModels
 					_tabService.SendEvent(TabEvents.CalculationOptions);
 					break;
 				case ToolsMenu.ProjectNote:
-					_tabService.SendEvent(TabEvents.ProjectNotes);
+					_tabService.SendEvent(TabEvents.ProjectNote);
 					break;
 				case ToolsMenu.CombinationSettings:
 					// With a project item open, the active tab handles the dialog. Otherwise,
@@ -457,9 +457,9 @@ namespace ZalveVan.ViewModels
 						// Fallbacks are used when no service locator provider is set: EN, full
 						// formulas, altitude 400.0, and no user combinations.
 						var countryCode = CountryCode.EN;
-						var formula = CombinationsFormula.Full;
-						var wallFormula = CombinationsFormula.Full;
-						var floorFormula = CombinationsFormula.Full;
+						var formula = CombinationsFormula.e610;
+						var wallFormula = CombinationsFormula.e610;
+						var floorFormula = CombinationsFormula.e610;
 						var userCombinationsRoof = false;
 						var userCombinationsFloor = false;
 						var userCombinationsWall = false;
@@ -621,17 +621,17 @@ namespace ZalveVan.ViewModels
 				myTimer.Stop();
 				syncContext.Post(_ =>
 				{
-					Window window = Application.Current.MainWindow;
+					System.Windows.Window window = Application.Current.MainWindow;
 					// With more than one tab open, a hint about saving is added to the message.
 					// Both branches throw afterwards.
 					if (_tabService.GetTabs().Count > 1)
 					{
-						MessageBox.Show(window, ZalveVan.Properties.Resources.Lic_Expired + "\r\n" + ZalveVan.Properties.Resources.Lic_Save, ZalveVan.Properties.Resources.License, MessageBoxButton.OK, MessageBoxImage.Error);
+						System.Windows.MessageBox.Show(window, ZalveVan.Properties.Resources.Lic_Expired + "\r\n" + ZalveVan.Properties.Resources.Lic_Save, ZalveVan.Properties.Resources.License, MessageBoxButton.OK, MessageBoxImage.Error);
 						throw new System.UnauthorizedAccessException(enc.Decrypt(() => new byte[] { 95, 13, 71, 15, 87, 17, 92, 19, 87, 21, 87, 23, 86, 25, 89, 27, 89, 29, 82, 31 }, 12));
 					}
 					else
 					{
-						MessageBox.Show(window, ZalveVan.Properties.Resources.Lic_Expired, ZalveVan.Properties.Resources.License, MessageBoxButton.OK, MessageBoxImage.Error);
+						System.Windows.MessageBox.Show(window, ZalveVan.Properties.Resources.Lic_Expired, ZalveVan.Properties.Resources.License, MessageBoxButton.OK, MessageBoxImage.Error);
 						throw new System.UnauthorizedAccessException(enc.Decrypt(() => new byte[] { 95, 13, 71, 15, 87, 17, 92, 19, 87, 21, 87, 23, 86, 25, 89, 27, 89, 29, 82, 31 }, 12));
 					}
 				}, null);
