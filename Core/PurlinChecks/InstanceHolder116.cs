@@ -1,0 +1,13 @@
+namespace PurlinChecks
+{
+    /// <summary>
+    /// Call proxy: sets BucklingParameters.GetEta.
+    /// </summary>
+    internal static class InstanceHolder116
+    {
+        internal static void Assign(ProfileCheckCalculator3.BucklingParameters target, ProfileCheckCalculator3.BucklingParameters.EtaFunction value) => target.GetEta = value;
+        internal static void Invoke(ProfileCheckCalculator3.BucklingParameters target, ProfileCheckCalculator3.BucklingParameters.EtaFunction value) => target.GetEta = value;
+        internal static void Set(ProfileCheckCalculator3.BucklingParameters target, ProfileCheckCalculator3.BucklingParameters.EtaFunction value) => target.GetEta = value;
+        internal static void c4b4a9b57e2cf43911d0d352e2916ab93(ProfileCheckCalculator3.BucklingParameters target, ProfileCheckCalculator3.BucklingParameters.EtaFunction value) => target.GetEta = value;
+    }
+}
