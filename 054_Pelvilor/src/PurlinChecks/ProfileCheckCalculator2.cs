@@ -430,7 +430,7 @@ namespace PurlinChecks
         /// The label is the same resource text whatever the inputs, and both parameters are
         /// ignored.
         /// </summary>
-        protected static string GetLabel(double profileHeight, double loadWidth)
+        protected internal static string GetLabel(double profileHeight, double loadWidth)
         {
             return TextResources.GetText(2428);
         }
