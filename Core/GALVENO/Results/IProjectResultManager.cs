@@ -1,0 +1,13 @@
+using System;
+using AnalysisModel;
+using CI.StructModel;
+
+namespace GALVENO.Results
+{
+  public interface IProjectResultManager : IDisposable
+  {
+    ISolverResultManager GetFirstSolverResultManager();
+
+    void AddAnalysisModel(IAnalysisModelDescriptor descriptor, IAnalysisModel analysisModel);
+  }
+}

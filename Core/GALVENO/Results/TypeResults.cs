@@ -1,0 +1,25 @@
+namespace GALVENO.Results
+{
+  public enum TypeResults
+  {
+    Forces,
+    CrossSecForces,
+    Deform,
+    EffOfNumPlatesAndWebs,
+    LocalDeformations,
+    EffectiveFactors,
+    EUTInternalForces,
+    EUTReactions,
+    EUTDeformations,
+    InternalForces = EUTInternalForces,
+    Internalforces = EUTInternalForces,
+    Deformation = EUTDeformations,
+    Displacement = EUTDeformations,
+    NodalReaction = EUTReactions,
+    Internal_Forces = EUTInternalForces,
+    Displacements = EUTDeformations,
+    Deformations = EUTDeformations,
+    TranslationsFEM = EUTDeformations,
+    Reactions = EUTReactions
+  }
+}
