@@ -23,7 +23,7 @@ namespace Pelvilor.CalcController.Wind
         /// within the max bounds, then raises each side to its min bound, so the drawing is always
         /// seen whole.
         /// </summary>
-        protected static void EditcanvasInLoad(ref double width, ref double length)
+        protected internal static void EditcanvasInLoad(ref double width, ref double length)
         {
             double scale = Math.Min(maxModelWidth / width, maxModelLength / length);
             width = Math.Max(width * scale, minModelWidth);
@@ -35,7 +35,7 @@ namespace Pelvilor.CalcController.Wind
             return new SolidColorBrush((Color)ColorConverter.ConvertFromString("#FFB0B7C6"));
         }
 
-        protected static TextBlock TextBlockCreate(string text)
+        protected internal static TextBlock TextBlockCreate(string text)
         {
             return new TextBlock() { Text = text, Foreground = Brushes.Black };
         }
@@ -44,7 +44,7 @@ namespace Pelvilor.CalcController.Wind
         /// Called by a drawing once it is finished; nothing it could set is read afterwards, so it
         /// has nothing to do.
         /// </summary>
-        protected static void CreateLegendTitleTwoSize()
+        protected internal static void CreateLegendTitleTwoSize()
         {
         }
 
@@ -52,7 +52,7 @@ namespace Pelvilor.CalcController.Wind
         /// Horizontal dimension line from (x, y) of the given length, with arrow heads at both
         /// ends; the text, if any, stands above its middle, or below it when under is set.
         /// </summary>
-        protected static void CreateTextBlockHorizontalDimArrow(string text, double x, double y, double length, ref Canvas canvas, bool under = false)
+        protected internal static void CreateTextBlockHorizontalDimArrow(string text, double x, double y, double length, ref Canvas canvas, bool under = false)
         {
             CreateTextBlockHorizontalDimArrow(x, y, length, ref canvas);
             TextBlock label = TextBlockCreate(text);
@@ -62,7 +62,7 @@ namespace Pelvilor.CalcController.Wind
             canvas.Children.Add(label);
         }
 
-        protected static void CreateTextBlockHorizontalDimArrow(double x, double y, double length, ref Canvas canvas)
+        protected internal static void CreateTextBlockHorizontalDimArrow(double x, double y, double length, ref Canvas canvas)
         {
             canvas.Children.Add(new Line() { X1 = x, Y1 = y, X2 = x + length, Y2 = y, Stroke = Brushes.Black, StrokeThickness = 1 });
             canvas.Children.Add(Arrow(x, y, 5, 0));
@@ -74,7 +74,7 @@ namespace Pelvilor.CalcController.Wind
         /// ends; the text is turned to read upwards beside its middle, on the left or, when right
         /// is set, on the right.
         /// </summary>
-        protected static void CreateTextBlockVerticalDimArrow(string text, double x, double y, double length, ref Canvas canvas, bool right = false)
+        protected internal static void CreateTextBlockVerticalDimArrow(string text, double x, double y, double length, ref Canvas canvas, bool right = false)
         {
             canvas.Children.Add(new Line() { X1 = x, Y1 = y, X2 = x, Y2 = y + length, Stroke = Brushes.Black, StrokeThickness = 1 });
             canvas.Children.Add(Arrow(x, y, 0, 5));
