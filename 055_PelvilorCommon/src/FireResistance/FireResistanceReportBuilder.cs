@@ -10,11 +10,8 @@ using Pelvilor.CalcController;
 using Pelvilor.CalcController.Checks;
 using Pelvilor.Common.Report;
 using Pelvilor.Common.Html;
-using Pelvilor.CalcController.GeometryControllers.SideRails;
 using Pelvilor.Common.Helpers;
 using Pelvilor.Common.Converters;
-using Pelvilor.CalcController.Material;
-using Pelvilor.CalcController.ProfileData;
 
 namespace Pelvilor.Common.FireResistance
 {
@@ -154,7 +151,7 @@ namespace Pelvilor.Common.FireResistance
                 // SVK under the critical-temperature method.
                 if (notes[1])
                 {
-                    if ((countryCode == CountryCode.CZE || countryCode == CountryCode.SVK))
+                    if ((countryCode == CountryCode.Cz || countryCode == CountryCode.Sk))
                     {
                         if (fireResistanceData.FireResistanceMethod == FireResistanceMethod.CriticalTemperature)
                         {
@@ -178,7 +175,7 @@ namespace Pelvilor.Common.FireResistance
             {
                 case FireResistanceMethod.CriticalTemperature:
                     var warning = string.Empty;
-                    if ((countryCode == CountryCode.CZE || countryCode == CountryCode.SVK))
+                    if ((countryCode == CountryCode.Cz || countryCode == CountryCode.Sk))
                     {
                         if (data.FireResistanceMethod == FireResistanceMethod.CriticalTemperature)
                         {
