@@ -1,3 +1,5 @@
+using Pelvilor.CalcController.Checks;
+
 namespace PurlinChecks
 {
     /// <summary>
