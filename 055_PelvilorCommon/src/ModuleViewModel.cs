@@ -1036,13 +1036,13 @@ namespace Pelvilor.Common
         {
             switch (value)
             {
-                case StabilityRestriction.Restraint:
+                case StabilityRestriction.Restrained:
                     return "Restraint";
-                case StabilityRestriction.NonRestraint:
+                case StabilityRestriction.NonRestrained:
                     return "Non-restraint";
-                case StabilityRestriction.Sandwich_PUR_PIR:
+                case StabilityRestriction.PanelsPUR_PIR:
                     return "PUR/PIR";
-                case StabilityRestriction.Sandwich_MW:
+                case StabilityRestriction.PanelsMW:
                     return "MW";
                 default:
                     throw new NotImplementedException();
@@ -1053,7 +1053,7 @@ namespace Pelvilor.Common
         {
             switch (value)
             {
-                case DataModel.Snow.SnowTypeLoading.Uniform:
+                case DataModel.Snow.SnowTypeLoading.ConstantSnow:
                     return "Uniform";
                 case DataModel.Snow.SnowTypeLoading.AlongSpan:
                     return "Along Span";

@@ -70,7 +70,7 @@ namespace PurlinChecks
 
             // A null combinationCritical runs both this ULS block and the SLS block below. A set
             // one runs only the matching block.
-            if (combinationCritical == null || combinationCritical.CombinationType == CombinationType.Uls)
+            if (combinationCritical == null || combinationCritical.CombinationType == CombinationType.ULS)
             {
                 //POSITIVE
                 var qccForPositiveForces = InputParamsFactory.GetDesignLoadDown(inputParamsWind, profile);
@@ -645,7 +645,7 @@ namespace PurlinChecks
 
             // The deflections below are written only into the SLS fields, so they do not overwrite
             // the ULS utilisations above.
-            if (combinationCritical == null || combinationCritical.CombinationType == CombinationType.Sls)
+            if (combinationCritical == null || combinationCritical.CombinationType == CombinationType.SLS)
             {
                 if (femResultsForcesAndDeformations == null)
                 {
@@ -699,7 +699,7 @@ namespace PurlinChecks
                     // the two country codes. For any other country it is never set from FEM.
                     if (femResultsForcesAndDeformations.LoadSituationTypeChar == LoadSituationType.PsiMinusWithPlusFromDx)
                     {
-                        if (SpanData.CountryCode == CountryCode.Slovakia)
+                        if (SpanData.CountryCode == CountryCode.Sk)
                         {
                             resultForFirstSpan.Deflection2 = femResultsForcesAndDeformations.Deflection;
                         }
@@ -707,7 +707,7 @@ namespace PurlinChecks
 
                     if (femResultsForcesAndDeformations.LoadSituationTypeChar == LoadSituationType.PsiPlusWithPlus)
                     {
-                        if (SpanData.CountryCode == CountryCode.Czech)
+                        if (SpanData.CountryCode == CountryCode.Cz)
                         {
                             resultForFirstSpan.Deflection2 = femResultsForcesAndDeformations.Deflection;
                         }
@@ -727,13 +727,13 @@ namespace PurlinChecks
 
                     if (femResultsForcesAndDeformations.LoadSituationTypeChar == LoadSituationType.PsiMinusWithPlusFromDx)
                     {
-                        if (SpanData.CountryCode == CountryCode.Slovakia)
+                        if (SpanData.CountryCode == CountryCode.Sk)
                         {
                             resultForAllSpans.Deflection2 = femResultsForcesAndDeformations.Deflection;
                         }
                     }
 
-                    if (femResultsForcesAndDeformations.LoadSituationTypeChar == LoadSituationType.PsiPlusWithPlus && SpanData.CountryCode == CountryCode.Czech)
+                    if (femResultsForcesAndDeformations.LoadSituationTypeChar == LoadSituationType.PsiPlusWithPlus && SpanData.CountryCode == CountryCode.Cz)
                     {
                         resultForAllSpans.Deflection2 = femResultsForcesAndDeformations.Deflection;
                     }

@@ -232,7 +232,7 @@ namespace Pelvilor.CalcController.SideRails
 
                     if (combinationCritical.LoadSituation.IsFire())
                     {
-                        if (data.FireResistanceData != null && data.FireResistanceData.FireResistanceType != FireResistanceType.NotRequired)
+                        if (data.FireResistanceData != null && data.FireResistanceData.FireResistanceType != FireResistanceType.None)
                         {
                             CalcFireClass(data, profiles, shearDist, calc, strutCount, profileChars, (combinationCritical, combinationCritical1), profileResult, index);
                             
@@ -264,7 +264,7 @@ namespace Pelvilor.CalcController.SideRails
                 sameSpanResults.ProfileResults().Add(result1Max.Item1);
                 InputParams result2;
                 result2 = null;
-                if (data.FireResistanceData != null && data.FireResistanceData.FireResistanceType != FireResistanceType.NotRequired)
+                if (data.FireResistanceData != null && data.FireResistanceData.FireResistanceType != FireResistanceType.None)
                 {
                     result2 = GetInputParamsFR(data, Axis.Y, combinations.Select(q => q.Item2).ToList(), index);
                 }
@@ -352,7 +352,7 @@ namespace Pelvilor.CalcController.SideRails
             var profilesList = new List<IProfiles>(3);
             if (data.TalvedexSystem == TalvedexSystem.TTStitched)
             {
-                if (data.CountryCode == CountryCode.NewZealand || data.CountryCode == CountryCode.Australia)
+                if (data.CountryCode == CountryCode.NZ || data.CountryCode == CountryCode.AU)
                 {
                     profilesList.Add(ProfilesC.GetInstance(data.CountryCode));
                 }
@@ -373,7 +373,7 @@ namespace Pelvilor.CalcController.SideRails
                 // The extra FU profile family is offered only in development mode and never in New
                 // Zealand.
                 bool isEnableUpliftStitchedProfile = CommandLineArgs.Contains(Resources.Properties.Resources.CommandLineArgs_DevelopmentMode);
-                if (data.CountryCode != CountryCode.NewZealand)
+                if (data.CountryCode != CountryCode.NZ)
                 {
                     profilesList.Add(ProfilesF.GetInstance(data.CountryCode));
                     if (isEnableUpliftStitchedProfile)
