@@ -72,10 +72,10 @@ namespace ZalveVan.Project {
     /// and its file is written at once.
     /// </summary>
     public IProject CreateProjectUI() {
-      ProjectInfoViewModel projectViewModel = new ProjectInfoViewModel(this, null, isNewProject: true) {
+      ProjectInfoViewModel projectViewModel = new ProjectInfoViewModel(this, null, useValidator: true) {
         Date = DateTime.Now
       };
-      DialogWindow dialog = new DialogWindow(closeOnSucces: true, dialogResultIfNoButtons: false);
+      DialogWindow dialog = new DialogWindow(true, false);
       dialog.Title = ZalveVan.Properties.Resources.NewProject;
       dialog.Button = MessageBoxButton.OKCancel;
       dialog.Content = new ProjectInfoView {
@@ -226,9 +226,9 @@ namespace ZalveVan.Project {
     }
 
     public void ShowProjectInfoUI() {
-      ProjectInfoViewModel projectViewModel = new ProjectInfoViewModel(this, null, isNewProject: true);
+      ProjectInfoViewModel projectViewModel = new ProjectInfoViewModel(this, null, useValidator: true);
       projectViewModel.SetProject(Project);
-      DialogWindow dialog = new DialogWindow(closeOnSucces: true, dialogResultIfNoButtons: false);
+      DialogWindow dialog = new DialogWindow(true, false);
       dialog.Title = Pelvilor.Resources.Properties.Resources.Project;
       dialog.Button = MessageBoxButton.OKCancel;
       dialog.Content = new ProjectInfoView {
