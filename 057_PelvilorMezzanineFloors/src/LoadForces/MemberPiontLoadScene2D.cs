@@ -1,6 +1,7 @@
 using Pelvilor.Common;
 using Pelvilor.Common.Scene;
 using Pelvilor.DataModel.MezzanineFloors;
+using Pelvilor.DataModel.Purlins;
 using Pelvilor.Resources.Properties;
 using System.Windows;
 using System.Windows.Controls;

@@ -1,4 +1,3 @@
-using Pelvilor.DataModel.ResultModel;
 using MyToolkit.Model;
 
 namespace Pelvilor.MezzanineFloors.ViewModels.Results;

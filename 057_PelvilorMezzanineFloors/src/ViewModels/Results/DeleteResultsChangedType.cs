@@ -1,4 +1,3 @@
-using Pelvilor.DataModel.ResultModel;
 using MyToolkit.Model;
 using Pelvilor.DataModel.MezzanineFloors;
 using Pelvilor.MezzanineFloors.ViewModels.Results;
