@@ -20,6 +20,7 @@ using Pelvilor.DataModel;
 using Pelvilor.DataModel.Common;
 using Pelvilor.DataModel.MezzanineFloors;
 using Pelvilor.DataModel.Profiles;
+using FemResults = Pelvilor.CalcController.MezzanineFloors.FemResults;
 using Pelvilor.MezzanineFloors.LoadForces;
 using Pelvilor.MezzanineFloors.Main;
 using Pelvilor.Resources;

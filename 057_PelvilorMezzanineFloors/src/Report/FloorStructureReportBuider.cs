@@ -16,6 +16,7 @@ using System.Globalization;
 using System.Linq;
 using System.Text;
 using System.Windows;
+using FemResults = Pelvilor.CalcController.MezzanineFloors.FemResults;
 
 namespace Pelvilor.MezzanineFloors.Report
 {

@@ -20,6 +20,7 @@ using Pelvilor.DataModel.MezzanineFloors;
 using Pelvilor.DataModel.Profiles;
 using Pelvilor.MezzanineFloors.ViewModels.Results;
 using Pelvilor.MezzanineFloors.Views.Results;
+using FemResults = Pelvilor.CalcController.MezzanineFloors.FemResults;
 
 namespace Pelvilor.MezzanineFloors.Report
 {

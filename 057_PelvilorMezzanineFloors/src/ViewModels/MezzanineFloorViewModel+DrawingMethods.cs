@@ -5,6 +5,7 @@ using Pelvilor.Common.Scene;
 using Pelvilor.DataModel;
 using Pelvilor.DataModel.MezzanineFloors;
 using Pelvilor.DataModel.Profiles;
+using Pelvilor.DataModel.Purlins;
 using Pelvilor.MezzanineFloors.LoadForces;
 using Pelvilor.Resources.Properties;
 using System;

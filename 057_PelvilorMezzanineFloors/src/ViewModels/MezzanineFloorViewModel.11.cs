@@ -6,6 +6,7 @@ using Pelvilor.DataModel.Purlins;
 using Pelvilor.CalcController.MezzanineFloors;
 using System;
 using System.Collections.Generic;
+using CheckedCond = Pelvilor.DataModel.CheckedCond;
 
 namespace Pelvilor.MezzanineFloors.ViewModels
 {

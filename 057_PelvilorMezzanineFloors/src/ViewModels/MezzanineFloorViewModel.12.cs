@@ -6,6 +6,7 @@ using Pelvilor.CalcController.Checks;
 using Pelvilor.CalcController.MezzanineFloors;
 using Pelvilor.DataModel;
 using Pelvilor.DataModel.MezzanineFloors;
+using Pelvilor.DataModel.Purlins;
 using Pelvilor.DataModel.Serializable;
 using Pelvilor.MezzanineFloors.SpreadSheet;
 using Pelvilor.Resources;

@@ -31,6 +31,7 @@ using ServiceProvider = Pelvilor.Common.ServiceLocator.Resolver;
 
 using static Pelvilor.DataModel.MezzanineFloors.MezzanineFloorsData;
 using Pelvilor.DataModel.Connections;
+using CheckedCond = Pelvilor.DataModel.CheckedCond;
 using MyToolkit.Messaging;
 using Pelvilor.MezzanineFloors.Project;
 

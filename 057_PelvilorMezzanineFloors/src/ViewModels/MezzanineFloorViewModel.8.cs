@@ -20,6 +20,7 @@ using Pelvilor.Mezzanine.ViewModels;
 using Pelvilor.MezzanineFloors.LoadForces;
 using Pelvilor.MezzanineFloors.Scene;
 using Pelvilor.MezzanineFloors.ViewModels.Results;
+using BayType = Pelvilor.MezzanineFloors.ViewModels.Results.BayType;
 using Pelvilor.MezzanineFloors.Views;
 using Pelvilor.Resources.Properties;
 using System;

@@ -18,6 +18,8 @@ using Pelvilor.DataModel.Purlins;
 using Pelvilor.MezzanineFloors.LoadForces;
 using Pelvilor.Spreadsheet;
 using Pelvilor.Spreadsheet.OpenXml;
+using CheckedCond = Pelvilor.DataModel.CheckedCond;
+using BayType = Pelvilor.MezzanineFloors.ViewModels.Results.BayType;
 
 namespace Pelvilor.MezzanineFloors.ViewModels
 {
