@@ -1460,5 +1460,16 @@ namespace Pelvilor.Resources.Properties
                 return ResourceManager.GetString("Yes", resourceCulture); 
             } 
         }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Universal.
+        /// </summary>
+        public static string UniversalModule 
+        { 
+            get 
+            { 
+                return ResourceManager.GetString("UniversalModule", resourceCulture); 
+            } 
+        }
     }
 }

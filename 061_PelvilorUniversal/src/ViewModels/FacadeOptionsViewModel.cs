@@ -45,14 +45,14 @@ namespace Pelvilor.Universal.ViewModels
                     new ListItemData
                     {
                         Value = StiffnessesType.Full,
-                        DisplayValue = Resources.VS_StiffFull,
-                        ToolTip = Resources.VS_StiffFullTT
+                        DisplayValue = Resources.Properties.Resources.VS_StiffFull,
+                        ToolTip = Resources.Properties.Resources.VS_StiffFullTT
                     },
                     new ListItemData
                     {
                         Value = StiffnessesType.Effective,
-                        DisplayValue = Resources.VS_StiffEffective,
-                        ToolTip = Resources.VS_StiffEffectiveTT
+                        DisplayValue = Resources.Properties.Resources.VS_StiffEffective,
+                        ToolTip = Resources.Properties.Resources.VS_StiffEffectiveTT
                     }
                 };
             }

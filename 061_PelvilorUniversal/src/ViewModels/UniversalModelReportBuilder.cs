@@ -1,8 +1,6 @@
 using CI;
 using Pelvilor.CalcController;
 using Pelvilor.CalcController.Checks;
-using Pelvilor.CalcController.FireResistance;
-using Pelvilor.CalcController.Profiles;
 using Pelvilor.CalcController.Universal;
 using Pelvilor.Common;
 using Pelvilor.Common.Converters;
@@ -11,7 +9,6 @@ using Pelvilor.Common.Html;
 using Pelvilor.Common.Profiles;
 using Pelvilor.Common.Report;
 using Pelvilor.Common.Scene;
-using Pelvilor.Common.Solids;
 using Pelvilor.Common.Universal;
 using Pelvilor.DataModel;
 using Pelvilor.DataModel.Profiles;

@@ -147,17 +147,28 @@ namespace Pelvilor.Common.Report
         }
 
         /// <summary>
-        /// The notes chapter holds the project note given to CreateHeader; without a note nothing
-        /// is written.
+        /// The notes chapter holds the project note given to CreateHeader and the builder's own
+        /// notes (WriteNotes); without either nothing is written.
         /// </summary>
         public void WriteNotesChapter(StringBuilder sb)
         {
-            if (string.IsNullOrWhiteSpace(projectNote))
+            var notes = new StringBuilder();
+            WriteNotes(notes);
+            if (string.IsNullOrWhiteSpace(projectNote) && notes.Length == 0)
                 return;
             sb.AppendLine(HtmlHelper.ChapterHeader(2, GetString("Notes"), "Notes", false, false, Culture));
             sb.AppendLine(HtmlHelper.BeginChapter());
-            sb.AppendFormat("<p>{0}</p>", Encode(projectNote).Replace("\n", "<br/>"));
+            if (!string.IsNullOrWhiteSpace(projectNote))
+                sb.AppendFormat("<p>{0}</p>", Encode(projectNote).Replace("\n", "<br/>"));
+            sb.Append(notes);
             sb.AppendLine(HtmlHelper.EndChapter());
+        }
+
+        /// <summary>
+        /// The module's own notes, written into the notes chapter.
+        /// </summary>
+        protected virtual void WriteNotes(StringBuilder sb)
+        {
         }
 
         public string GetMaterialFullText(CountryCode countryCode, double fy)

@@ -7,7 +7,6 @@ using System.Windows.Data;
 using Pelvilor.Common.Converters;
 using Pelvilor.CalcController.Results;
 using Pelvilor.CalcController.Universal;
-using Pelvilor.DataModel.Loads;
 using Pelvilor.Universal.ViewModels.Results.Facade;
 
 namespace Pelvilor.Universal.Views.Results.Facade
