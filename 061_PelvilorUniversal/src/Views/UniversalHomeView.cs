@@ -1,12 +1,16 @@
 using System.Windows.Controls;
+using Pelvilor.Universal.ViewModels;
 
 namespace Pelvilor.Universal.Views
 {
     /// <summary>
-    /// The Universal product's home tab (the shell opens it from its UniversalModuleButton); its
-    /// view model is UniversalHomeViewModel.
+    /// The Universal product's home tab (the shell opens it from its UniversalModuleButton).
     /// </summary>
-    public class UniversalHomeView : UserControl
+    internal class UniversalHomeView : UserControl
     {
+        public UniversalHomeView(UniversalHomeViewModel viewModel)
+        {
+            DataContext = viewModel;
+        }
     }
 }
