@@ -1487,5 +1487,16 @@ namespace Pelvilor.Resources.Properties
                 return ResourceManager.GetString("PelvilorProject", resourceCulture);
             }
         }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Universal.
+        /// </summary>
+        public static string UniversalModule 
+        { 
+            get 
+            { 
+                return ResourceManager.GetString("UniversalModule", resourceCulture); 
+            } 
+        }
     }
 }
