@@ -56,10 +56,10 @@ namespace Licensing
             }
             Action<ITabServiceListener> notifyAdded = listener =>
             {
-                listener.TabAdded(tab);
+                listener.OnNewTab(tab);
             };
             NotifyListeners(notifyAdded);
-            TabGroupEvent groupEvent = new TabGroupEvent(TabGroupEvent.Type.Added, tabGroup, tab);
+            TabGroupEvent groupEvent = new TabGroupEvent(TabGroupEvent.Type.TabOpened, tabGroup, tab);
             // The new tab is already in its group here, so it is skipped and only the other
             // members get the event.
             foreach (var otherTab in tab.TabGroup.Where(other => !ReferenceEquals(other, tab)))
@@ -99,10 +99,10 @@ namespace Licensing
                 tabs.RemoveAt(index);
                 Action<ITabServiceListener> notifyRemoved = listener =>
                 {
-                    listener.TabRemoved(tab);
+                    listener.OnTabClosed(tab);
                 };
                 NotifyListeners(notifyRemoved);
-                TabGroupEvent groupEvent = new TabGroupEvent(TabGroupEvent.Type.Removed, tab.TabGroup, tab);
+                TabGroupEvent groupEvent = new TabGroupEvent(TabGroupEvent.Type.TabClosed, tab.TabGroup, tab);
                 // The removed tab has already left its group, so only the remaining members are
                 // told.
                 foreach (var otherTab in tab.TabGroup)
@@ -128,7 +128,7 @@ namespace Licensing
             ActiveTab = tab;
             Action<ITabServiceListener> notifyChanged = listener =>
             {
-                listener.ActiveTabChanged(previousTab, tab);
+                listener.OnTabSwitched(previousTab, tab);
             };
             NotifyListeners(notifyChanged);
         }
@@ -158,23 +158,23 @@ namespace Licensing
         internal bool CanLeaveTab(ITab tab)
         {
             {
-                var page = tab.Content as ITabPage;
+                var page = tab.CurrentPage;
                 if (page != null)
                 {
-                    var navigationAware = page.Content as Pelvilor.Common.Tabs.ITabNavigationAware;
-                    if (navigationAware != null && !navigationAware.OnNavigatingFrom())
+                    var navigationAware = page.View as Pelvilor.Common.Tabs.ITabNavigationAware;
+                    if (navigationAware != null && !navigationAware.OnNavigatingAway())
                     {
                         return false;
                     }
                 }
             }
             {
-                var page = tab.Content as ITabPage;
+                var page = tab.CurrentPage;
                 if (page != null)
                 {
-                    var element = page.Content as FrameworkElement;
+                    var element = page.View as FrameworkElement;
                     var navigationAware = element?.DataContext as Pelvilor.Common.Tabs.ITabNavigationAware;
-                    if (navigationAware != null && !navigationAware.OnNavigatingFrom())
+                    if (navigationAware != null && !navigationAware.OnNavigatingAway())
                     {
                         return false;
                     }

@@ -37,7 +37,7 @@ namespace Licensing
             {
                 if (CurrentPage != null)
                 {
-                    CurrentPage.PropertyChanged -= this.CurrentPage_PropertyChanged;
+                    CurrentPage.State.PropertyChanged -= this.CurrentPage_PropertyChanged;
                 }
             }
 
@@ -61,13 +61,13 @@ namespace Licensing
 
             // Subscribing before unsubscribing the old page keeps exactly one handler when tabPage
             // is the current page. tabPage must not be null.
-            tabPage.PropertyChanged += this.CurrentPage_PropertyChanged;
+            tabPage.State.PropertyChanged += this.CurrentPage_PropertyChanged;
             var oldCurrentPage = CurrentPage;
-            if (oldCurrentPage != null) oldCurrentPage.PropertyChanged -= this.CurrentPage_PropertyChanged;
+            if (oldCurrentPage != null) oldCurrentPage.State.PropertyChanged -= this.CurrentPage_PropertyChanged;
             this.CurrentPage = tabPage;
             // Listeners run before the history is updated, so CanGoBack inside a Navigated handler
             // still reflects the previous state.
-            _creator.NotifyListeners(l => l.Navigated(this, oldCurrentPage));
+            _creator.NotifyListeners(l => l.OnTabPageChanged(this, oldCurrentPage));
             // Drops entries after the current index. Example: history [A,B,C] at index 0,
             // ChangePage(D) removes B and C, then appends D, giving [A,D] at index 1.
             if (this._history.Count > _currentPageIndex + 1)
@@ -88,10 +88,10 @@ namespace Licensing
             // in history.
             _currentPageIndex--;
             var oldCurrentPage = this.CurrentPage; 
-            if (oldCurrentPage != null) oldCurrentPage.PropertyChanged -= this.CurrentPage_PropertyChanged;
+            if (oldCurrentPage != null) oldCurrentPage.State.PropertyChanged -= this.CurrentPage_PropertyChanged;
             this.CurrentPage = _history[_currentPageIndex];
-            if (this.CurrentPage != null) this.CurrentPage.PropertyChanged += this.CurrentPage_PropertyChanged;
-            _creator.NotifyListeners(l => l.Navigated(this, oldCurrentPage));
+            if (this.CurrentPage != null) this.CurrentPage.State.PropertyChanged += this.CurrentPage_PropertyChanged;
+            _creator.NotifyListeners(l => l.OnTabPageChanged(this, oldCurrentPage));
 
             return true;
         }
@@ -107,7 +107,7 @@ namespace Licensing
 
         private void CurrentPage_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
-            _creator.NotifyListeners(l => l.PageChanged(this, e.PropertyName));
+            _creator.NotifyListeners(l => l.OnTabPageStatePropertyChanged(this, e.PropertyName));
         }
 
         #region Fields

@@ -307,7 +307,7 @@ namespace ZalveVan.Project {
         ProductCategory.Purlins => (ProjectItemBase)new Pelvilor.Purlins.Project.PurlinsProjectItem(info.Module),
         ProductCategory.MezzanineFloors => (ProjectItemBase)new Pelvilor.MezzanineFloors.Project.MezzFloorProjectItem(),
         ProductCategory.SideRails => (ProjectItemBase)new Pelvilor.SideRails.SideRailsProjectItem(),
-        ProductCategory.SideRailsEavesBeam => (ProjectItemBase)new Pelvilor.Common.SideRailsEavesBeamProjectItem(),
+        ProductCategory.PurlinsSideRailsLink => (ProjectItemBase)new Pelvilor.Common.SideRailsEavesBeamProjectItem(),
         ProductCategory.Universal => (ProjectItemBase)new Pelvilor.Universal.UniversalProjectItem(info.Module),
         _ => throw new NotImplementedException(),
       };
