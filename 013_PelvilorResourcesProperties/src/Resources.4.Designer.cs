@@ -1440,6 +1440,28 @@ namespace Pelvilor.Resources.Properties
         }
 
         /// <summary>
+        ///   Looks up a localized string similar to Calculation settings.
+        /// </summary>
+        public static string MenuCalcSettings 
+        { 
+            get 
+            { 
+                return ResourceManager.GetString("MenuCalcSettings", resourceCulture); 
+            } 
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Side rails.
+        /// </summary>
+        public static string SideRails 
+        { 
+            get 
+            { 
+                return ResourceManager.GetString("SideRails", resourceCulture); 
+            } 
+        }
+
+        /// <summary>
         ///   Looks up a localized string similar to No.
         /// </summary>
         public static string No 

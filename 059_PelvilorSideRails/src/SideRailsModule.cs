@@ -1,4 +1,3 @@
-using CI.Common.DispatchToMainThread;
 using Prism.Ioc;
 using Prism.Modularity;
 using Pelvilor.Common;
@@ -20,10 +19,10 @@ namespace Pelvilor.SideRails
     public void OnInitialized(IContainerProvider containerProvider)
     {
       var tahTabServices = containerProvider.Resolve<IProjectItemDispatcherTabService>();
-      // Both categories get the same singleton service instance, so SideRail and SideRail3
-      // projects share one tab page service.
-      tahTabServices.RegisterModuleTabService(ProductCategory.SideRail, containerProvider.Resolve<ISideRailsTabPageService>());
-      tahTabServices.RegisterModuleTabService(ProductCategory.SideRail3, containerProvider.Resolve<ISideRailsTabPageService>());
+      // Both categories get the same singleton service instance, so side rail projects and
+      // linked side rail and eaves beam projects share one tab page service.
+      tahTabServices.RegisterModuleTabService(ProductCategory.SideRails, containerProvider.Resolve<ISideRailsTabPageService>());
+      tahTabServices.RegisterModuleTabService(ProductCategory.PurlinsSideRailsLink, containerProvider.Resolve<ISideRailsTabPageService>());
     }
 
     public void RegisterTypes(IContainerRegistry containerRegistry)

@@ -15,7 +15,7 @@ namespace Pelvilor.SideRails
   {
     public SideRailsProjectItem()
     {
-      Info = new ProjectInfo { Product = ProductCategory.SideRail };
+      Info = new ProjectInfo { Product = ProductCategory.SideRails };
     }
 
     public Modules Module
@@ -69,13 +69,13 @@ namespace Pelvilor.SideRails
           // Combination settings are updated for the file's country before the combinations and
           // load cases are built from them.
           CombinationGenerator.UpdateCombinationSettings(d.CountryCode);
-          d.CombinationsAndLoadCases = CombinationGenerator.InitCombinationsAndLoadCases(d.CountryCode, CombinationStructure.Combinations);
+          d.CombinationsAndLoadCases = CombinationGenerator.InitCombinationsAndLoadCases(d.CountryCode, CombinationStructure.Wall);
         }
 
         // Version 4
         if (d.Version < 4)
         {
-          if (d.OuterFlangeStability == StabilityRestriction.Combined)
+          if (d.OuterFlangeStability == StabilityRestriction.NonRestrained)
           {
             d.CalculationSettings.Distorsion = true;
           }

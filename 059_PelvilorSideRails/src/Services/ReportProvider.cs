@@ -16,9 +16,7 @@ using Pelvilor.DataModel;
 using Pelvilor.DataModel.Profiles;
 using Pelvilor.DataModel.Purlins;
 using Pelvilor.DataModel.SideRails;
-using Pelvilor.Resources.Attributes;
 using Pelvilor.SideRails.Services.Report;
-using Pelvilor.SideRails.ViewModel.Validators;
 
 namespace Pelvilor.SideRails.Services
 {
@@ -52,7 +50,7 @@ namespace Pelvilor.SideRails.Services
 
         public abstract string CreateReport(IUserInfo userInfo,
             IList<TypeOfLoadCase> availableLoadCases,
-            IList<(CombinationCritical Uls, CombinationCritical Sls)> combinationCriticals,
+            IList<(CombinationCritical DoublePurlinSlidePositive, CombinationCritical DoublePurlinSlideNegative)> combinationCriticals,
             ProjectInfo projectInfo,
             IProject project,
             object model,

@@ -55,11 +55,11 @@ namespace Pelvilor.SideRails.Services
                 throw new ArgumentException("projectItem is not an instance of SideRailsProjectItem");
             }
 
-            // The tab exists before the view model opens the item, and Changed is sent only once
+            // The tab exists before the view model opens the item, and FileOpened is sent only once
             // the item is loaded.
             ITabPage tabPage = New(controlContent, sideRailsData.CountryCode);
             controlContent.ViewModel.Open(projectItem);
-            tabPage.SendEvent(TabEvents.Changed);
+            tabPage.SendEvent(TabEvents.FileOpened);
 
             return tabPage;
         }
@@ -88,12 +88,12 @@ namespace Pelvilor.SideRails.Services
         }
 
         /// <summary>
-        /// Only links that target Purlins are handled. The wall page goes into a new group made
+        /// Only links that target the side rails wall are handled. The wall page goes into a new group made
         /// from the home tab's group, and the link event is forwarded once the page is shown.
         /// </summary>
         private void OnOnlineModuleLinkEvent(OnlineModuleLinkEventArgs e)
         {
-            if (e.Target != LinkModules.Purlins)
+            if (e.Target != LinkModules.SideRailsWall)
             {
                 return;
             }

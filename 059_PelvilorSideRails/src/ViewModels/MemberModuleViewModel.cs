@@ -1,5 +1,4 @@
 using CI;
-using CI.BasicTypes;
 using CI.Common;
 using Pelvilor.Common;
 using Pelvilor.Common.Combinations;

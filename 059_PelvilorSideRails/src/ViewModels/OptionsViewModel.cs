@@ -1,5 +1,4 @@
 using CI.Common;
-using MWUtils.WPF;
 using Prism.Mvvm;
 using Pelvilor.Common;
 using Pelvilor.DataModel;
@@ -39,7 +38,7 @@ namespace Pelvilor.SideRails.ViewModels
 
 
 		public string Title {
-			get { return Resources.MenuCalcSettings;}
+			get { return Resources.Properties.Resources.MenuCalcSettings;}
 		}
 
 		public bool Distorsion {

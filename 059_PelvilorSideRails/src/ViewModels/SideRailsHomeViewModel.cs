@@ -1,10 +1,7 @@
-using CI.BasicTypes;
-using MWUtils.WPF;
 using Prism.Commands;
 using Prism.Events;
 using Pelvilor.Common;
 using Pelvilor.Common.Tabs;
-using Pelvilor.Purlins;
 using Pelvilor.SideRails.Services;
 using Pelvilor.Resources.Properties;
 
@@ -26,7 +23,7 @@ namespace Pelvilor.SideRails.ViewModels
 
 		public DelegateCommand<Modules?> ModuleSelectionCommand { get; }
 
-		protected override string Title => Resources.SideRails;
+		protected override string Title => Resources.Properties.Resources.SideRails;
 
 		/// <summary>
 		/// Allows to select specific design application

@@ -3,8 +3,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Media;
 using CI;
-using CI.CrossCuttingUtilities;
-using Pelvilor.CalcController.CalcSettings;
 using Pelvilor.CalcController.Checks;
 using Pelvilor.Common;
 using Pelvilor.Common.Converters;

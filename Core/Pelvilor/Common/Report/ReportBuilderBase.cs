@@ -147,17 +147,28 @@ namespace Pelvilor.Common.Report
         }
 
         /// <summary>
-        /// The notes chapter holds the project note given to CreateHeader; without a note nothing
-        /// is written.
+        /// The notes chapter holds the module's notes (WriteNotes) and the project note given to
+        /// CreateHeader; without either nothing is written.
         /// </summary>
         public void WriteNotesChapter(StringBuilder sb)
         {
-            if (string.IsNullOrWhiteSpace(projectNote))
+            var notes = new StringBuilder();
+            WriteNotes(notes);
+            if (notes.Length == 0 && string.IsNullOrWhiteSpace(projectNote))
                 return;
             sb.AppendLine(HtmlHelper.ChapterHeader(2, GetString("Notes"), "Notes", false, false, Culture));
             sb.AppendLine(HtmlHelper.BeginChapter());
-            sb.AppendFormat("<p>{0}</p>", Encode(projectNote).Replace("\n", "<br/>"));
+            sb.Append(notes);
+            if (!string.IsNullOrWhiteSpace(projectNote))
+                sb.AppendFormat("<p>{0}</p>", Encode(projectNote).Replace("\n", "<br/>"));
             sb.AppendLine(HtmlHelper.EndChapter());
+        }
+
+        /// <summary>
+        /// The module's own notes, written by WriteNotesChapter; the base writes none.
+        /// </summary>
+        protected virtual void WriteNotes(StringBuilder sb)
+        {
         }
 
         public string GetMaterialFullText(CountryCode countryCode, double fy)

@@ -8,5 +8,7 @@ namespace Pelvilor.DataModel.Purlins
     [DataContract]
     public class EavesData
     {
+        [DataMember]
+        public EavesCalculationSettings CalculationSettings { get; set; }
     }
 }
