@@ -147,25 +147,25 @@ namespace Pelvilor.Common.Report
         }
 
         /// <summary>
-        /// The notes chapter holds the module's notes (WriteNotes) and the project note given to
-        /// CreateHeader; without either nothing is written.
+        /// The notes chapter holds the project note given to CreateHeader and the builder's own
+        /// notes (WriteNotes); without either nothing is written.
         /// </summary>
         public void WriteNotesChapter(StringBuilder sb)
         {
             var notes = new StringBuilder();
             WriteNotes(notes);
-            if (notes.Length == 0 && string.IsNullOrWhiteSpace(projectNote))
+            if (string.IsNullOrWhiteSpace(projectNote) && notes.Length == 0)
                 return;
             sb.AppendLine(HtmlHelper.ChapterHeader(2, GetString("Notes"), "Notes", false, false, Culture));
             sb.AppendLine(HtmlHelper.BeginChapter());
-            sb.Append(notes);
             if (!string.IsNullOrWhiteSpace(projectNote))
                 sb.AppendFormat("<p>{0}</p>", Encode(projectNote).Replace("\n", "<br/>"));
+            sb.Append(notes);
             sb.AppendLine(HtmlHelper.EndChapter());
         }
 
         /// <summary>
-        /// The module's own notes, written by WriteNotesChapter; the base writes none.
+        /// The module's own notes, written into the notes chapter.
         /// </summary>
         protected virtual void WriteNotes(StringBuilder sb)
         {
