@@ -1520,5 +1520,23 @@ namespace Pelvilor.Resources.Properties
                 return ResourceManager.GetString("UniversalModule", resourceCulture); 
             } 
         }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Project items.
+        /// </summary>
+        public static string ProjectItems {
+            get {
+                return ResourceManager.GetString("ProjectItems", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Recent files.
+        /// </summary>
+        public static string RecentFiles {
+            get {
+                return ResourceManager.GetString("RecentFiles", resourceCulture);
+            }
+        }
     }
 }

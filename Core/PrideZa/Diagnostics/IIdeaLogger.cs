@@ -25,6 +25,11 @@ namespace PrideZa.Diagnostics
         void LogInfo(string message, params object[] propertyValues);
 
         /// <summary>
+        /// Records that the user opened the named screen.
+        /// </summary>
+        void LogScreenViewInformation(string screenName);
+
+        /// <summary>
         /// An Exception given as the last value, with no placeholder left for it, is logged as the exception.
         /// </summary>
         void LogWarning(string message, params object[] propertyValues);

@@ -61,6 +61,8 @@ namespace PrideZa.Diagnostics
 
         public void LogInformation(string message, params object[] propertyValues) => Write(LogLevel.Information, message, null, propertyValues);
 
+        public void LogScreenViewInformation(string screenName) => Write(LogLevel.Information, "Screen view {ScreenName}", null, new object[] { screenName });
+
         public void LogInformation(string message, Action<IIdeaAttachmentAppender> appendAttachments)
         {
             Write(LogLevel.Information, message, null, null);

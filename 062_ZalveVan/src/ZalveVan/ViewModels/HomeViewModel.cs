@@ -3,7 +3,6 @@ using System.Linq;
 using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Input;
-using SyneLin.Common;
 using PrideZa.Diagnostics;
 using Prism.Commands;
 using Prism.Events;
@@ -165,7 +164,7 @@ namespace ZalveVan.ViewModels
                 case ProductCategory.MezzanineFloors:
                     modNumber = 3;
                     break;
-                case ProductCategory.CalcController:
+                case ProductCategory.Universal:
                     modNumber = 2;
                     break;
                 default:
@@ -201,7 +200,7 @@ namespace ZalveVan.ViewModels
                         OpenModuleHome(typeof(SideRailsHomeView));
                         logger.LogScreenViewInformation(productCategory.ToString());
                         return;
-                    case ProductCategory.CalcController:
+                    case ProductCategory.Universal:
                         OpenModuleHome(typeof(UniversalHomeView));
                         logger.LogScreenViewInformation(productCategory.ToString());
                         return;
