@@ -9,7 +9,6 @@ using ZalveVan.Enums;
 using Pelvilor.Common;
 using Pelvilor.DataModel;
 using Pelvilor.DataModel.Wind;
-using Pelvilor.DataModel.MenuItems;
 using Pelvilor.Resources.Properties;
 
 namespace ZalveVan.ViewModels
