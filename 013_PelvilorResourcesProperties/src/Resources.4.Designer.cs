@@ -1538,5 +1538,59 @@ namespace Pelvilor.Resources.Properties
                 return ResourceManager.GetString("RecentFiles", resourceCulture);
             }
         }
+
+        /// <summary>
+        ///   Looks up a localized string similar to _About.
+        /// </summary>
+        public static string MenuAbout {
+            get {
+                return ResourceManager.GetString("MenuAbout", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to _Projects manager.
+        /// </summary>
+        public static string MenuProjectsManager {
+            get {
+                return ResourceManager.GetString("MenuProjectsManager", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to _Options.
+        /// </summary>
+        public static string MenuOptions {
+            get {
+                return ResourceManager.GetString("MenuOptions", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Print settings.
+        /// </summary>
+        public static string MenuSettingsPrintOut {
+            get {
+                return ResourceManager.GetString("MenuSettingsPrintOut", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Note.
+        /// </summary>
+        public static string Note {
+            get {
+                return ResourceManager.GetString("Note", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Combination settings.
+        /// </summary>
+        public static string REPORT_CombinationSettings {
+            get {
+                return ResourceManager.GetString("REPORT_CombinationSettings", resourceCulture);
+            }
+        }
     }
 }

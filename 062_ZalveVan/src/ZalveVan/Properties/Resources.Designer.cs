@@ -811,5 +811,95 @@ namespace ZalveVan.Properties {
                 return ResourceManager.GetString("ZipFilesFilter", resourceCulture);
             }
         }
+
+        /// <summary>
+        ///   Looks up a localized string similar to A new version of the program is available..
+        /// </summary>
+        public static string NewVersionAvailableCheck {
+            get {
+                return ResourceManager.GetString("NewVersionAvailableCheck", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Please contact {0}..
+        /// </summary>
+        public static string AccessExceptionFormat {
+            get {
+                return ResourceManager.GetString("AccessExceptionFormat", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to the technical support.
+        /// </summary>
+        public static string SupportContact {
+            get {
+                return ResourceManager.GetString("SupportContact", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Error.
+        /// </summary>
+        public static string ErrorCaption {
+            get {
+                return ResourceManager.GetString("ErrorCaption", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Access to the license is denied..
+        /// </summary>
+        public static string LicenseAccessDenied {
+            get {
+                return ResourceManager.GetString("LicenseAccessDenied", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The license session was closed..
+        /// </summary>
+        public static string SessionClosed {
+            get {
+                return ResourceManager.GetString("SessionClosed", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Access denied..
+        /// </summary>
+        public static string AccessDenied {
+            get {
+                return ResourceManager.GetString("AccessDenied", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to If the problem persists, contact {0}..
+        /// </summary>
+        public static string ContactSupportFormat {
+            get {
+                return ResourceManager.GetString("ContactSupportFormat", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Copy the error details to the clipboard?.
+        /// </summary>
+        public static string CopyErrorToClipboardQuestion {
+            get {
+                return ResourceManager.GetString("CopyErrorToClipboardQuestion", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to An unexpected error occurred. The program will close..
+        /// </summary>
+        public static string UnhandledExceptionMessage {
+            get {
+                return ResourceManager.GetString("UnhandledExceptionMessage", resourceCulture);
+            }
+        }
     }
 }
