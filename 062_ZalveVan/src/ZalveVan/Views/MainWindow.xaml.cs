@@ -7,8 +7,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Interop;
 using Pelvilor.Common;
-using ZalveVan.Commands;
-using ZalveVan.Interfaces;
 using ZalveVan.Properties;
 using ZalveVan.Tabs;
 using ZalveVan.ViewModels;
