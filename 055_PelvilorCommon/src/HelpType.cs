@@ -7,6 +7,7 @@ namespace Pelvilor.Common
     {
         Html,
         Chm,
-        Pdf
+        Pdf,
+        OnlineHelp
     }
 }

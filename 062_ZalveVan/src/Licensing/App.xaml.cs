@@ -7,12 +7,10 @@ using Prism.Ioc;
 using Prism.Modularity;
 using Prism.Unity;
 using Pelvilor.Common;
-using Pelvilor.Common.Assembly;
 using Pelvilor.Common.Events;
 using Pelvilor.Common.SideRailsDesigner;
 using Pelvilor.Common.Tabs;
 using Pelvilor.DataModel;
-using ZalveVan.Errors;
 using ZalveVan.Properties;
 using ZalveVan.Tabs;
 using ZalveVan.Views;
@@ -81,7 +79,7 @@ namespace Licensing
 			moduleCatalog.AddModule(new ModuleInfo() { ModuleType = typeof(Pelvilor.SideRails.SideRailsModule).AssemblyQualifiedName, ModuleName = typeof(Pelvilor.SideRails.SideRailsModule).Name, InitializationMode = InitializationMode.WhenAvailable });
 		}
 
-		protected override Window CreateShell()
+		protected override System.Windows.Window CreateShell()
 		{
 			return this.Container.Resolve<MainWindow>();
 		}
@@ -100,9 +98,9 @@ namespace Licensing
 
 			var tabService = this.Container.Resolve<ITabService>();
 			ITab newTab = tabService.NewTab();
-			newTab.IsActive = true;
+			newTab.Activate();
 			NotifyNewVersion();
-			Logger.Info(newTab.TabName.ToString());
+			Logger.Info(newTab.ToString());
 		}
 
 		protected override void OnStartup(StartupEventArgs e)
@@ -141,17 +139,17 @@ namespace Licensing
 			// Upgrade copies user settings from an earlier application version. If UpgradeRequired
 			// is still true afterwards, no earlier settings existed and this is treated as the
 			// first run.
-			if (ApplicationSettings.Default.UpgradeRequired)
+			if (Settings.Default.UpgradeRequired)
 			{
-				ApplicationSettings.Default.Upgrade();
+				Settings.Default.Upgrade();
 			}
 
-			if (ApplicationSettings.Default.UpgradeRequired)
+			if (Settings.Default.UpgradeRequired)
 			{
-				ApplicationSettings.Default.UpgradeRequired = false;
-				ApplicationSettings.Default.FormatCulture = CultureInfo.CurrentCulture.Name;
+				Settings.Default.UpgradeRequired = false;
+				Settings.Default.FormatCulture = CultureInfo.CurrentCulture.Name;
 				string cultureInfoEnconding = Thread.CurrentThread.CurrentUICulture.TwoLetterISOLanguageName;
-				ApplicationSettings.Default.Country = GetCountryCode(cultureInfoEnconding).ToString();
+				Settings.Default.CountryCode = GetCountryCode(cultureInfoEnconding).ToString();
 				// A UI language with no UICultures member falls back to TextContants.American. The
 				// country code is taken before this fallback, so it still reflects the system
 				// language.
@@ -160,23 +158,23 @@ namespace Licensing
 					cultureInfoEnconding = TextContants.American;
 				}
 
-				LanguageSettings.Default.UICulture = cultureInfoEnconding;
-				ApplicationSettings.Default.UICulture = cultureInfoEnconding;
-				ApplicationSettings.Default.Save();
-				LanguageSettings.Default.Save();
+				Pelvilor.Common.Properties.SharedSettings.Default.UICulture = cultureInfoEnconding;
+				Settings.Default.UICulture = cultureInfoEnconding;
+				Settings.Default.Save();
+				Pelvilor.Common.Properties.SharedSettings.Default.Save();
 			}
 			else
 			{
 				try
 				{
-					Thread.CurrentThread.CurrentUICulture = new CultureInfo(LanguageSettings.Default.UICulture);
+					Thread.CurrentThread.CurrentUICulture = new CultureInfo(Pelvilor.Common.Properties.SharedSettings.Default.UICulture);
 				}
 				catch
 				{
 				}
 			}
 
-			if (string.Equals(LanguageSettings.Default.UICulture, TextContants.France))
+			if (string.Equals(Pelvilor.Common.Properties.SharedSettings.Default.UICulture, TextContants.France))
 			{
 				LanguageSwitchViewModel.ChangeDisplayLanguage((int)Languages.en);
 			}
@@ -326,7 +324,7 @@ namespace Licensing
 			if (onlineVersion != null && onlineVersion > currentVersion)
 			{
 				Container.Resolve<IEventAggregator>().GetEvent<NewVersionAvailableEvent>().Publish(onlineVersion);
-				_ = Container.Resolve<IDialogService>().ShowMessageBox(Resources.NewVersionAvailableCheck, null, MessageBoxButton.OK);
+				_ = Container.Resolve<IDialogService>().ShowMessageBox(ZalveVan.Properties.Resources.NewVersionAvailableCheck, null, MessageBoxButton.OK);
 			}
 		}
 
@@ -451,13 +449,13 @@ namespace Licensing
 
 		private void ShowAccessException(UnauthorizedAccessException ex)
 		{
-			string contactMessage = string.Format(Resources.AccessExceptionFormat, Resources.SupportContact);
+			string contactMessage = string.Format(ZalveVan.Properties.Resources.AccessExceptionFormat, ZalveVan.Properties.Resources.SupportContact);
 			// License errors are recognised by their exact message text, so any change to that
 			// wording sends them to the generic access-denied message.
 			if (string.Equals(ex.Message, "Access to the license is denied."))
 			{
 				Logger.Info(string.Format("License access denied, version {0}", Assembly.GetEntryAssembly()?.GetName()?.Version));
-				MessageBox.Show(string.Concat(Resources.LicenseAccessDenied, "\r\n", contactMessage), Resources.ErrorCaption, MessageBoxButton.OK, MessageBoxImage.Error);
+				System.Windows.MessageBox.Show(string.Concat(ZalveVan.Properties.Resources.LicenseAccessDenied, "\r\n", contactMessage), ZalveVan.Properties.Resources.ErrorCaption, MessageBoxButton.OK, MessageBoxImage.Error);
 				return;
 			}
 
@@ -465,12 +463,12 @@ namespace Licensing
 			// closes.
 			if (string.Equals(ex.Message, "The license session was closed."))
 			{
-				Logger.Info(Resources.SessionClosed);
+				Logger.Info(ZalveVan.Properties.Resources.SessionClosed);
 				return;
 			}
 
 			Logger.Error("ShowAccessException", ex);
-			MessageBox.Show(string.Concat(Resources.AccessDenied, "\r\n", contactMessage), Resources.ErrorCaption, MessageBoxButton.OK, MessageBoxImage.Error);
+			System.Windows.MessageBox.Show(string.Concat(ZalveVan.Properties.Resources.AccessDenied, "\r\n", contactMessage), ZalveVan.Properties.Resources.ErrorCaption, MessageBoxButton.OK, MessageBoxImage.Error);
 		}
 
 		private void ShowUnhandledException(Exception e)
@@ -498,9 +496,9 @@ namespace Licensing
 			{
 				Logger.Error("Fatal error", e);
 
-				var errorMessage = string.Concat(Resources.UnhandledExceptionMessage, "\r\n", string.Format(Resources.ContactSupportFormat, Resources.SupportContact), "\r\n", Resources.CopyErrorToClipboardQuestion);
+				var errorMessage = string.Concat(ZalveVan.Properties.Resources.UnhandledExceptionMessage, "\r\n", string.Format(ZalveVan.Properties.Resources.ContactSupportFormat, ZalveVan.Properties.Resources.SupportContact), "\r\n", ZalveVan.Properties.Resources.CopyErrorToClipboardQuestion);
 				Logger.Info("ShowBugReport");
-				if (MessageBox.Show(errorMessage, "Fatal error", MessageBoxButton.YesNo, MessageBoxImage.Error) == MessageBoxResult.Yes)
+				if (System.Windows.MessageBox.Show(errorMessage, "Fatal error", MessageBoxButton.YesNo, MessageBoxImage.Error) == MessageBoxResult.Yes)
 				{
 					Logger.Info("ShowBugReport - Continue");
 					Clipboard.SetData(DataFormats.Text, ExtractAndFormatException(e, 10));
