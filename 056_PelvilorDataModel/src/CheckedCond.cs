@@ -14,7 +14,14 @@ namespace Pelvilor.DataModel
         C2     = 1 << 1,
         C3     = 1 << 2,
         C1_0Struct = 1 << 3,
-        All    = 0b_1111
+        All    = 0b_1111,
+        Slenderness = C1,
+        MomentRatio = C2,
+        Restraint = C3,
+        Struts = C1_0Struct,
+        ToIndependentWebsChecked = C1,
+        ShearBuckling = C3,
+        LoadNotIntroduced = C1_0Struct
     }
 
 }

@@ -8,7 +8,11 @@ namespace Pelvilor.DataModel
         Restrained,
         NonRestrained,
         PanelsPUR_PIR,
-        PanelsMW
+        PanelsMW,
+        NoRestriction = NonRestrained,
+        NoRestrictionPositiveSandwich = PanelsPUR_PIR,
+        ShearBearing = PanelsPUR_PIR,
+        DisplacementBending = PanelsMW
 
     }
 }

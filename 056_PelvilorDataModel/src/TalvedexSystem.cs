@@ -12,6 +12,10 @@ namespace Pelvilor.DataModel
         Continuous = 4,
         Cleats = 5,
         Double = 6,
-        MS3000 = 7
+        MS3000 = 7,
+        None = 8,
+        CSection = 9,
+        ZSection = 10,
+        Z = ZSection
     }
 }

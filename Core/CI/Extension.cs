@@ -139,5 +139,45 @@ namespace CI
         first = false;
       }
     }
+      /// <summary>
+    /// The first item with the largest value of the selector; throws when there are no items.
+    /// </summary>
+    public static T MaxByCustom<T>(this IEnumerable<T> items, Func<T, double> selector)
+    {
+      using (IEnumerator<T> e = items.GetEnumerator())
+      {
+        if (!e.MoveNext())
+          throw new InvalidOperationException("Sequence contains no elements");
+        T max = e.Current;
+        double maxValue = selector(max);
+        while (e.MoveNext())
+        {
+          double value = selector(e.Current);
+          if (value > maxValue)
+          {
+            max = e.Current;
+            maxValue = value;
+          }
+        }
+
+        return max;
+      }
+    }
+
+    /// <summary>
+    /// The index of the first item that matches, or -1.
+    /// </summary>
+    public static int FirstIndexOf<T>(this IEnumerable<T> items, Func<T, bool> predicate)
+    {
+      int index = 0;
+      foreach (T item in items)
+      {
+        if (predicate(item))
+          return index;
+        index++;
+      }
+
+      return -1;
+    }
   }
 }

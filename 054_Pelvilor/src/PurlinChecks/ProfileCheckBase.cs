@@ -1,16 +1,8 @@
 using CI;
 using Pelvilor.CalcController.Checks;
-using Pelvilor.CalcController.Checks.Factors;
-using Pelvilor.CalcController.Checks.FixatePointsInterpolators;
 using Pelvilor.DataModel;
-using Pelvilor.DataModel.Material;
 using Pelvilor.DataModel.Profiles;
 using Pelvilor.DataModel.Purlins;
-using Pelvilor.DataModel.Supports;
-using Pelvilor.DataModel.Visualists;
-using Pelvilor.DataModels.ResultStaircase;
-using Pelvilor.DataModels.Rules;
-using Pelvilor.DataModels.Supports;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -102,6 +102,9 @@ namespace PurlinChecks
         public double E { get { return this.elasticModulus; } }
         public double SectionDepth { get { return this.E; } }
         public double Fy { get { return this.yieldStrength; } }
+        public double YieldStrength => Fy;
+        public double ElasticModulus => E;
+        public bool IsBucklingCheckEnabled => CheckC6;
         public virtual double ky_θ { get { return this.kyTheta; } set { this.kyTheta = value; } }
         public virtual double kE_θ { get { return this.kETheta; } set { this.kETheta = value; } }
 
@@ -139,7 +142,7 @@ namespace PurlinChecks
                     throw new ArgumentOutOfRangeException(nameof(supportCase));
             }
 
-            var sectionForces = new SectionForces(length / 2.0, loadApplied: false, loadExact: true, load * length * length / k, 0, 0, pointLoad);
+            var sectionForces = new SectionForces(length / 2.0, false, true, load * length * length / k, 0, 0, pointLoad);
 
             return new SectionForces[]
             {
@@ -1519,7 +1522,7 @@ namespace PurlinChecks
 
                 double flangeMoment = profile[ProfileChar.Mf];
                 double pplc = profile[ProfileChar.Mpl];
-                double pple = profile[ProfileChar.Npl];
+                double pple = profile[ProfileChar.A] * this.Fy;
                 double reduction = 1 - axialForce / pple;
                 return interaction + (1 - reduction * flangeMoment / pplc) * Math.Pow(2 * shearRatio - 1, 2);
             }
@@ -1955,6 +1958,8 @@ namespace PurlinChecks
 
             public double? MedMkp { get; set; }
 
+            public double BucklingLength { get => Lcr; set => Lcr = value; }
+
             /// <summary>
             /// An explicit MedMkp wins. Otherwise the largest magnitude of the end and span
             /// moments.
@@ -2006,6 +2011,15 @@ namespace PurlinChecks
             public L0Function L0 { get => GetL0; set => GetL0 = value; }
             public M0fzFunction M0fz { get => GetM0fz; set => GetM0fz = value; }
             public BetaFireResistanceFunc BetaFireResistance { get => GetBetaFireResistance; set => GetBetaFireResistance = value; }
+            // The names that the fire calculation reads them by.
+            public double BucklingLength { get => BayLength; set => BayLength = value; }
+            public int SpanCount { get => Struts; set => Struts = value; }
+            public bool IsPressureSide { get => Distorsion; set => Distorsion = value; }
+            public double? LateralBucklingLength { get => Lcrz; set => Lcrz = value; }
+            public double? LateralTorsionalFactor { get => KLT; set => KLT = value; }
+            public double? ShearFactor { get => AlphaMfz; set => AlphaMfz = value; }
+            public bool UseFlangeResistance { get => IsMzrdEff; set => IsMzrdEff = value; }
+            public BetaFireResistanceFunc BetaFunction { get => GetBetaFireResistance; set => GetBetaFireResistance = value; }
 
             public delegate double[] EtaFunction(int struts, bool endBay);
 
@@ -2052,6 +2066,17 @@ namespace PurlinChecks
             public double PsiForBetaFireResistance { get; set; } = 1.0;
 
             public bool IsMzrdEff { get; internal set; } = true;
+            // The names that the fire calculation reads them by.
+            public double MomentRatio { get => Psi; set => Psi = value; }
+            public double BucklingLengthFactor { get => Kz; set => Kz = value; }
+            public double LoadFactor { get => λ_c0; set => λ_c0 = value; }
+            public int SpanCount { get => Struts; set => Struts = value; }
+            public double SectionFactor { get => BendingMomentCapacityCoeff; set => BendingMomentCapacityCoeff = value; }
+            public bool IsPressureSide { get => Distorsion; set => Distorsion = value; }
+            public BetaFireResistanceFunc BetaFunction { get => GetBetaFireResistance; set => GetBetaFireResistance = value; }
+            public bool IsContinuous { get => ExLengthForLtb; set => ExLengthForLtb = value; }
+            public bool HasLateralRestraint { get => ExLoadForces; set => ExLoadForces = value; }
+            public double SpanRatio { get => PsiForBetaFireResistance; set => PsiForBetaFireResistance = value; }
         }
 
         internal sealed class ShearCheckParameters : SectionCheckBase
@@ -2074,6 +2099,7 @@ namespace PurlinChecks
             Reduced = 1,
             Fixed = 2,
             Free = 3,
+            None = Standard,
         }
         #endregion
     }

@@ -91,8 +91,8 @@ namespace PurlinChecks
             double additionalMoment = axialForce * eccentricity;
             double momentCapacity = this.CalculateMomentCapacity(profileChars, loadZ.BucklingLength, momentY, checkParameters);
             double areaRatio = ProfileCheckCalculator3.GetSectionArea(profileChars) / profileChars[ProfileChar.A];
-            (double, double) bucklingY = this.CalculateSlendernessReduction(profileChars[ProfileChar.i_y], loadY.BucklingLength, this.ImperfectionFactor, areaRatio);
-            (double, double) bucklingZ = this.CalculateSlendernessReduction(profileChars[ProfileChar.i_z], loadZ.BucklingLength, this.ImperfectionFactor, areaRatio);
+            (double, double) bucklingY = this.CalculateSlendernessReduction(profileChars[ProfileChar.i_y], loadY.BucklingLength, ImperfectionFactor, areaRatio);
+            (double, double) bucklingZ = this.CalculateSlendernessReduction(profileChars[ProfileChar.i_z], loadZ.BucklingLength, ImperfectionFactor, areaRatio);
             (double, double) webBuckling = this.CalculateWebBucklingTuple(profileChars, loadZ.BucklingLength, bucklingY);
             double criticalStress = this.CalculateElasticCriticalStress(profileChars, loadZ.BucklingLength, momentY, checkParameters);
             double webThickness = this.GetWebThickness(profileChars, checkParameters.IsPressureSide);
@@ -144,7 +144,7 @@ namespace PurlinChecks
             double sectionResistance = bucklingParameters.UseFlangeResistance ? this.GetFlangeThickness(profileChars) : profileChars[ProfileChar.A_req_w] * this.YieldStrength;
             (double, double) bucklingY = this.CalculateSlendernessReduction(profileChars[ProfileChar.i_y],
                                                 bucklingParameters.BucklingLength,
-                                                this.ImperfectionFactor,
+                                                ImperfectionFactor,
                                                 ProfileCheckCalculator3.GetSectionArea(profileChars) / profileChars[ProfileChar.A]);
             double reducedStress = ProfileCheckCalculator3.GetReducedStress(bucklingParameters, isBraced, isDownwardLoad);
             double rotationalStiffness = this.CalculateRotationalStiffness(reducedStress, profileChars, isBraced, restraintStiffness);
@@ -197,7 +197,7 @@ namespace PurlinChecks
                                                          isDownwardLoad);
             (double, double) bucklingY = this.CalculateSlendernessReduction(profileChars[ProfileChar.i_y],
                                                        bucklingParameters.BucklingLength,
-                                                       this.ImperfectionFactor,
+                                                       ImperfectionFactor,
                                                        ProfileCheckCalculator3.GetSectionArea(profileChars) / profileChars[ProfileChar.A]);
             // The lateral buckling length starts from reducedStress and is overridden in order:
             // first by BucklingLength for a braced member with SpanCount 0, then by
@@ -211,7 +211,7 @@ namespace PurlinChecks
                 bucklingLengthZ = bucklingParameters.LateralBucklingLength.Value;
             (double, double) bucklingZ = this.CalculateSlendernessReduction(profileChars[ProfileChar.i_z],
                                                        bucklingLengthZ,
-                                                       this.ImperfectionFactor,
+                                                       ImperfectionFactor,
                                                        ProfileCheckCalculator3.GetSectionArea(profileChars) / profileChars[ProfileChar.A]);
             (double, double) lateralBuckling = (chiLT, lambdaLT);
             double minChi = Math.Min(chiLT, bucklingY.Item1);
@@ -289,18 +289,18 @@ namespace PurlinChecks
             axialForce = Math.Abs(axialForce);
             moment = Math.Abs(moment);
             double areaRatio = ProfileCheckCalculator3.GetSectionArea(profileChars) / profileChars[ProfileChar.A];
-            (double, double) bucklingY = this.CalculateSlendernessTuple(profileChars[ProfileChar.i_y], lengthY, this.ImperfectionFactor, areaRatio);
-            (double, double) bucklingZ = this.CalculateSlendernessTuple(profileChars[ProfileChar.i_z], lengthZ, this.ImperfectionFactor, areaRatio);
+            (double, double) bucklingY = this.CalculateSlendernessTuple(profileChars[ProfileChar.i_y], lengthY, ImperfectionFactor, areaRatio);
+            (double, double) bucklingZ = this.CalculateSlendernessTuple(profileChars[ProfileChar.i_z], lengthZ, ImperfectionFactor, areaRatio);
             (double, double) webBuckling = this.CalculateWebBucklingTuple(profileChars, lengthZ, bucklingY);
             // Each ambient slenderness is scaled to the fire slenderness first, and chi is then
             // recomputed from the scaled value. Swapping these two lines would keep the ambient
             // chi.
             bucklingY.Item2 *= Math.Sqrt(this.ky_θ / this.kE_θ);
-            bucklingY.Item1 = this.CalculatePlasticityFactor(bucklingY.Item2, this.ImperfectionFactor);
+            bucklingY.Item1 = this.CalculatePlasticityFactor(bucklingY.Item2, ImperfectionFactor);
             bucklingZ.Item2 *= Math.Sqrt(this.ky_θ / this.kE_θ);
-            bucklingZ.Item1 = this.CalculatePlasticityFactor(bucklingZ.Item2, this.ImperfectionFactor);
+            bucklingZ.Item1 = this.CalculatePlasticityFactor(bucklingZ.Item2, ImperfectionFactor);
             webBuckling.Item2 *= Math.Sqrt(this.ky_θ / this.kE_θ);
-            webBuckling.Item1 = this.CalculatePlasticityFactor(webBuckling.Item2, this.ImperfectionFactor);
+            webBuckling.Item1 = this.CalculatePlasticityFactor(webBuckling.Item2, ImperfectionFactor);
             double minChi = MathHelper.Min(new double[3] { bucklingY.Item1, bucklingZ.Item1, webBuckling.Item1 });
             double criticalStress = this.CalculateElasticCriticalStress(profileChars, lengthZ, moment, checkParameters);
             double webThickness = this.GetWebThickness(profileChars, checkParameters.IsPressureSide);

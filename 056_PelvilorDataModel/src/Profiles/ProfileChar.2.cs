@@ -97,6 +97,21 @@ namespace Pelvilor.DataModel.Profiles
         Thickness = t,
         Weight = m,
         Mpl = Mplrd,
-        Mf = Mfrd
+        Mf = Mfrd,
+        b = Hp,
+        y0 = ym,
+        z0 = zm,
+        ifz = Ifz_Z,
+        Weff_y_top = WyEffC,
+        Weff_y_bot = WyEffT,
+        Wdist_top = WyEffC_D,
+        Wdist_bot = WyEffT_D,
+        Weff_z = WzEffU,
+        ey1 = eNy,
+        ey2 = eNz,
+        Wtor = Wy,
+        Ww = Wz,
+        sw = Ifz_Z,
+        A_req_w = Wz
     }
 }

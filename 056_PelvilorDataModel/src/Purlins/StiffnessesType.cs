@@ -8,6 +8,7 @@ namespace Pelvilor.DataModel.Purlins
         Full,     Effective,  EffectiveD,
         Gross = Full,
         FullyEffective = Full,
-        Reduced = EffectiveD
+        Reduced = EffectiveD,
+        Positive = Effective
     }
 }
