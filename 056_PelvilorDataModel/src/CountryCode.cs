@@ -51,7 +51,8 @@ namespace Pelvilor.DataModel
         CR,
         GUA,
         BG,
-        RU17
+        RU17,
+        RuMos
     };
 
 }

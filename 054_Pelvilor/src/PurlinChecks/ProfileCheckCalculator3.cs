@@ -2077,6 +2077,14 @@ namespace PurlinChecks
             public bool IsContinuous { get => ExLengthForLtb; set => ExLengthForLtb = value; }
             public bool HasLateralRestraint { get => ExLoadForces; set => ExLoadForces = value; }
             public double SpanRatio { get => PsiForBetaFireResistance; set => PsiForBetaFireResistance = value; }
+            // The names that the deflection check's load sets set them by.
+            public double K { get => AlphaZg; set => AlphaZg = value; }
+            public double Reaction { get => Psi; set => Psi = value; }
+            public double Zs { get => Zg; set => Zg = value; }
+            public bool IsFlagged { get => Distorsion; set => Distorsion = value; }
+            public BetaFireResistanceFunc StrutKind { get => GetBetaFireResistance; set => GetBetaFireResistance = value; }
+            public int StrutCount { get => Struts; set => Struts = value; }
+            public bool IsDeflectionChecked { get => DoubleProfile; set => DoubleProfile = value; }
         }
 
         internal sealed class ShearCheckParameters : SectionCheckBase

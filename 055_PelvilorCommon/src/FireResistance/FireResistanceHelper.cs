@@ -2,6 +2,7 @@ using Pelvilor.DataModel;
 using Pelvilor.Resources.Properties;
 
 namespace Pelvilor.Common.FireResistance;
+using Resources = Pelvilor.Resources.Properties.Resources;
 
 public static class FireResistanceHelper
 {

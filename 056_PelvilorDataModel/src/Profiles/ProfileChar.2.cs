@@ -112,6 +112,8 @@ namespace Pelvilor.DataModel.Profiles
         Wtor = Wy,
         Ww = Wz,
         sw = Ifz_Z,
-        A_req_w = Wz
+        A_req_w = Wz,
+        ShearCenterZ = zm,
+        Zs = zm
     }
 }

@@ -11,6 +11,8 @@ namespace Pelvilor.DataModel.Purlins
         Swb_Cnb_Type_1 = SLS,
         Normal = 2,
         Deflection,
-        CZ_GZ_SLS
+        CZ_GZ_SLS,
+        StateAtBreakage = ULS,
+        StateAtWorkability = SLS
     }
 }

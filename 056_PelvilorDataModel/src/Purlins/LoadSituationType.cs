@@ -47,6 +47,14 @@ namespace Pelvilor.DataModel.Purlins
         SituSnowFire,
         Swb_Uplift1,
         EffectiveDownSlope,
-        IneffectiveDownSlope
+        IneffectiveDownSlope,
+        StateAtBreakage,
+        StateAtBreakageWith,
+        FireResistance,
+        FireResistanceWith,
+        MaximumDeflection,
+        MinimalDeflection,
+        DeflectionCountryDependent,
+        StateAtWorkabilityRo
     }
 }

@@ -5,6 +5,9 @@ namespace Pelvilor.DataModel.Universal
         /// <summary>
         /// OneSide is 0 and is the default value.
         /// </summary>
-        OneSide, BothSide, None
+        OneSide, BothSide, None,
+        StandardFlange = OneSide,
+        NarrowFlange = None,
+        ThickFlange = BothSide
     }
 }

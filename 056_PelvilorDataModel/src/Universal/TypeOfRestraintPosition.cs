@@ -5,6 +5,7 @@ namespace Pelvilor.DataModel.Universal
         /// <summary>
         /// Oversail is 0 and is the default value.
         /// </summary>
-        Oversail, Inset
+        Oversail, Inset,
+        UpperFlange = Oversail
     }
 }
