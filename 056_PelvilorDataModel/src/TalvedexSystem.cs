@@ -2,6 +2,7 @@ namespace Pelvilor.DataModel
 {
     public enum TalvedexSystem
     {
+        None = -1,
         /// <summary>
         /// Explicit values keep stored numbers stable when members are reordered.
         /// </summary>
@@ -13,9 +14,6 @@ namespace Pelvilor.DataModel
         Cleats = 5,
         Double = 6,
         MS3000 = 7,
-        None = 8,
-        CSection = 9,
-        ZSection = 10,
-        Z = ZSection
+        CSection
     }
 }
