@@ -9,6 +9,10 @@ namespace Pelvilor.DataModel
         NonRestrained,
         PanelsPUR_PIR,
         PanelsMW,
+        /// <summary>
+        /// No restraint chosen: the member is checked on the plain unrestrained path.
+        /// </summary>
+        None,
         NoRestriction = NonRestrained,
         NoRestrictionPositiveSandwich = PanelsPUR_PIR,
         ShearBearing = PanelsPUR_PIR,
