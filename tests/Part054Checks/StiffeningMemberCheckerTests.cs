@@ -47,5 +47,23 @@ namespace ZalveVan.Tests.Part054Checks
                 Assert.Equal(6.0 * 5.4, result.TotalWeight, 9);
             }
         }
+
+        [Fact]
+        public void DoubleProfileHalvesTheThicknessOnlyForTheSectionChecks()
+        {
+            var data = new StiffeningMemberData { CountryCode = CountryCode.Cz, BayLength = 6.0, DoubleProfile = true };
+            var input = new InputParams { Qdd = 1000, CombinationCriticalDownLoad = new CombinationCritical() };
+            var profile = Purlin();
+
+            using (var checker = new StiffeningMemberChecker(data, data.CountryCode))
+            {
+                ProfileResult single = new StiffeningMemberChecker(new StiffeningMemberData { CountryCode = CountryCode.Cz, BayLength = 6.0 }, CountryCode.Cz)
+                    .CheckProfile(new ProfileCheckCalculator3(3.5e8, 2.1e11), input, null, Purlin(), 0)[0];
+                ProfileResult twin = checker.CheckProfile(new ProfileCheckCalculator3(3.5e8, 2.1e11), input, null, profile, 0)[0];
+
+                Assert.Equal(0.002, profile.Values[(int)ProfileChar.t]);
+                Assert.NotEqual(single.C2D, twin.C2D);
+            }
+        }
     }
 }

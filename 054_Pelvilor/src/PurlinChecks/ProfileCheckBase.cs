@@ -84,14 +84,14 @@ namespace PurlinChecks
 
             // A governing value equal to maxLoad means the fixed load held in C4 governs, which
             // has no cover step, so no index is returned.
-            if (result.UpliftCheck == maxLoad)
+            if (result.DownloadCheck == maxLoad)
             {
                 return -1;
             }
 
             // Positions 0 to 3 hold C1, C2, C3 and C5; the first position whose load equals
             // UpliftCheck picks its step, so on a tie the earlier column wins.
-            var maxLoadIndex = allLoads.FirstIndexOf(x => x == result.UpliftCheck);
+            var maxLoadIndex = allLoads.FirstIndexOf(x => x == result.DownloadCheck);
             if (maxLoadIndex >= 0)
             {
                 Calibration maxLoadStep = allSteps[maxLoadIndex];
