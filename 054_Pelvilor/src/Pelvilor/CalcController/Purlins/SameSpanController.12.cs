@@ -314,14 +314,14 @@ namespace Pelvilor.CalcController.Purlins
             ModelHelper.SetSecondOrderAnalysis(model, serviceInput, data, spans);
         }
 
-        public static double GetCheckDeflection(Checks.IDangerousCombinationUlsSls combi, IFemResultsService femResultsService, int bayIndex)
+        public static double GetCheckDeflection(IDangerousCombinationUlsSls combi, IFemResultsService femResultsService, int bayIndex)
         {
             // Local[2] is the third local deflection component of the given bay; bayIndex must be
             // within Spans.
             return (femResultsService.GetSLSCombForLC(combi) as SameSpanFemResultsService.SpanResults).Spans[bayIndex].Deflection.Local[2];
         }
 
-        protected IList<SectionForces> GetCheckForcesSameSpan(Checks.IDangerousCombinationUlsSls combi, IFemResultsService femResultsService, double Ned, int bayIndex)
+        protected IList<SectionForces> GetCheckForcesSameSpan(IDangerousCombinationUlsSls combi, IFemResultsService femResultsService, double Ned, int bayIndex)
         {
             // Section forces are read from the SLS combination result for the bay; Ned is not used
             // here.
