@@ -8,6 +8,9 @@ namespace Pelvilor.DataModel
         SelfWeight = 0,
         Dead = 1,
         Supplementary = 2,
-        Imposed = 3
+        Imposed = 3,
+        Force = 4,
+        Moment = 5,
+        NormalLoading = 6
     }
 }

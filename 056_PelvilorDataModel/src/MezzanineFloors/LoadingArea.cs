@@ -7,6 +7,9 @@ namespace Pelvilor.DataModel.MezzanineFloors
         /// </summary>
         LivingArea,
         ShoppingArea,
-        StorageArea
+        StorageArea,
+        Permanent,
+        TemporaryA,
+        TemporaryB
     }
 }

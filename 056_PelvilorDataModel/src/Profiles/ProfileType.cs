@@ -17,7 +17,10 @@ namespace Pelvilor.DataModel.Profiles
         I      = 1 << 10,
         Metal  = 1 << 11,
         Plugin = 1 << 12,
-        CZsigmapodle = 1 << 13
+        CZsigmapodle = 1 << 13,
+        LATT90or135 = 1 << 14,
+        Trapezoidal = 1 << 15,
+        Profil_Unika_54_100_1900_KPZ = 1 << 16
     }
 
 

@@ -1,5 +1,4 @@
 using Pelvilor.CalcController.MezzanineFloors;
-using ResultsProvider;
 using System;
 using System.Collections.Generic;
 

@@ -46,8 +46,8 @@ public class LoadForceWrapper
             case LoadType.Moment: 
                 typeOfLoadCase = TypeOfLoadCase.Moment;
                 break;
-            case LoadType.Weight: 
-                typeOfLoadCase = TypeOfLoadCase.DeadLoad;
+            case LoadType.SelfWeight: 
+                typeOfLoadCase = TypeOfLoadCase.Dead;
                 break;
             case LoadType.NormalLoading:
                 // GroundLoad stays as the fallback for loading areas not matched below.

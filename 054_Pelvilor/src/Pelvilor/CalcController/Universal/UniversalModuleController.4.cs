@@ -572,11 +572,11 @@ namespace Pelvilor.CalcController.Universal
 
             // Connections are evaluated after all members, because each connection result is given
             // levelResults with every beam check already added.
-            levelResults.ConnectionResults = new List<SimpleConnectionResult>();
+            levelResults.SimpleConnectionResult = new List<SimpleConnectionResult>();
             foreach (var connection in inputData.Connections)
             {
                 var res = GetConnectionResult(inputData, connection, levelResults);
-                levelResults.ConnectionResults.Add(res);
+                levelResults.SimpleConnectionResult.Add(res);
             }
 
             return levelResults;

@@ -30,7 +30,7 @@ namespace Pelvilor.CalcController.Universal
             bool isBeam = connection.Key[0] == 'B';
             // The check is looked up by connection.Id, not by the number parsed from the key. If
             // no check has that MemberId, Find returns null and the reads below throw.
-            BeamChecks _beamCheck = beamChecks.Beams.Find(x => x.MemberId == connection.Id);
+            BeamChecks _beamCheck = beamChecks.BeamChecks.Find(x => x.MemberId == connection.Id);
 
             #region Common UI
 
@@ -63,7 +63,7 @@ namespace Pelvilor.CalcController.Universal
                 // number is used as the MemberId.
                 string keyNext = connection.ConnectedMemberNext.Remove(0, 1);
                 int indexBeamNext = Convert.ToInt16(keyNext);
-                BeamChecks checkBeamNext = beamChecks.Beams.Find(x => x.MemberId == indexBeamNext);
+                BeamChecks checkBeamNext = beamChecks.BeamChecks.Find(x => x.MemberId == indexBeamNext);
                 results.RCStrengthCommonUI = results.RCStrengthCommonUI + checkBeamNext.C11;
                 results.NStrengthCommonUI = results.NStrengthCommonUI + checkBeamNext.RT;
                 results.VzStrengthCommonUI = results.VzStrengthCommonUI + checkBeamNext.MaxVz;
@@ -219,7 +219,7 @@ namespace Pelvilor.CalcController.Universal
                 // null and member.Id throws.
                 var member = um.Geometry.Members.Find(x => x.Id == connection.Id);
                 
-                BeamChecks _beamCheckBeam = beamChecks.Beams.Find(x => x.MemberId == member.Id);
+                BeamChecks _beamCheckBeam = beamChecks.BeamChecks.Find(x => x.MemberId == member.Id);
                 var beam = _beamCheckBeam.MainResult;
                 // Profile data is read only when the first main result has a profile. Otherwise
                 // the result keeps only the common values set above.
