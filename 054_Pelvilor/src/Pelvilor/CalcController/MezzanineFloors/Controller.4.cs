@@ -63,8 +63,9 @@ namespace Pelvilor.CalcController.MezzanineFloors
             // This one running total is shared by every TakeWhile lambda below. It is reset before
             // each sequence is enumerated so that each sequence starts its own sum from zero.
             double permanentForceWithoutSelfweight = 0;
-            // User defined load forces
-            var userPointForces = mezzanineFloorsData.LoadForces != null && mezzanineFloorsData.LoadForcesEnabled ? mezzanineFloorsData.LoadForces.Select(x => (x.Force1, x.OffsetOnFloorBeam1, x.TypeOfUILoadCase)).TakeWhile(x => (permanentForceWithoutSelfweight += x.Item1) >= 0).ToList() : null;
+            // User defined load forces, each DistanceToPrevious after the one before
+            double position = 0;
+            var userPointForces = mezzanineFloorsData.LoadForces != null && mezzanineFloorsData.LoadForcesEnabled ? mezzanineFloorsData.LoadForces.Select(x => (x.Value, position += x.DistanceToPrevious, TypeOfUILoadCase: x.TypeOfLoadCase01)).TakeWhile(x => (permanentForceWithoutSelfweight += x.Item1) >= 0).ToList() : null;
             // The sequence on the next lines is lazy and only runs when AddRange enumerates it.
             // The total must therefore be zero before AddRange runs, not just before the Select is
             // built.
@@ -73,22 +74,27 @@ namespace Pelvilor.CalcController.MezzanineFloors
             {
                 // Force2 items are taken only while the running sum stays negative. The first item
                 // that brings the sum back to zero or above ends the sequence.
-                var negativePointForces = mezzanineFloorsData.LoadForces.Select(x => (x.Force2, x.OffsetOnFloorBeam2, x.TypeOfUILoadCase)).TakeWhile(x => (permanentForceWithoutSelfweight += x.Item1) < 0);
+                position = 0;
+                var negativePointForces = mezzanineFloorsData.LoadForces.Select(x => (x.Value2, position += x.DistanceToPrevious, TypeOfUILoadCase: x.TypeOfLoadCase02)).TakeWhile(x => (permanentForceWithoutSelfweight += x.Item1) < 0);
                 userPointForces.AddRange(negativePointForces);
             }
             var userPointForceGroup = userPointForces != null && mezzanineFloorsData.LoadForcesEnabled ? userPointForces.GroupBy(x => x.TypeOfUILoadCase) : null;
             permanentForceWithoutSelfweight = 0;
-            // User defined distributed forces
-            var userDistributedForces = mezzanineFloorsData.DistributedForces != null && mezzanineFloorsData.LoadForcesEnabled ? mezzanineFloorsData.DistributedForces.Select(x => (x.PermanentLoad1, x.Offset1, x.Offset2, x.TypeOfUILoadCase)).TakeWhile(x => (permanentForceWithoutSelfweight += x.Item1 * (x.Item3 - x.Item2)) >= 0).ToList() : null; ;
+            // User defined distributed forces: each starts Dx1 after the end of the one before and
+            // runs for Dx2, so start and end are running positions, restarted for each pass.
+            position = 0;
+            var userDistributedForces = mezzanineFloorsData.DistributedForces != null && mezzanineFloorsData.LoadForcesEnabled ? mezzanineFloorsData.DistributedForces.Select(x => (x.ValuePermanent, position += x.Dx1, position += x.Dx2, TypeOfUILoadCase: TypeOfUILoadCase.DLr)).TakeWhile(x => (permanentForceWithoutSelfweight += x.Item1 * (x.Item3 - x.Item2)) >= 0).ToList() : null; ;
             permanentForceWithoutSelfweight = 0;
             if (userDistributedForces != null)
             {
-                var negativeDistributedForces = mezzanineFloorsData.DistributedForces.Select(x => (x.PermanentLoad2, x.Offset1, x.Offset2, x.TypeOfUILoadCase)).TakeWhile(x => (permanentForceWithoutSelfweight += x.Item1 * (x.Item3 - x.Item2)) < 0);
+                position = 0;
+                var negativeDistributedForces = mezzanineFloorsData.DistributedForces.Select(x => (x.ValueSupplementary, position += x.Dx1, position += x.Dx2, TypeOfUILoadCase: TypeOfUILoadCase.AL)).TakeWhile(x => (permanentForceWithoutSelfweight += x.Item1 * (x.Item3 - x.Item2)) < 0);
                 userDistributedForces.AddRange(negativeDistributedForces);
                 // Reset before the variable-load pass. Its TakeWhile keeps items only while the
                 // running sum of load times loaded length stays above zero.
                 permanentForceWithoutSelfweight = 0;
-                var variableDistributedForces = mezzanineFloorsData.DistributedForces.Select(x => (x.VariableLoad, x.Offset1, x.Offset2, x.TypeOfUILoadCase)).TakeWhile(x => (permanentForceWithoutSelfweight += x.Item1 * (x.Item3 - x.Item2)) > 0);
+                position = 0;
+                var variableDistributedForces = mezzanineFloorsData.DistributedForces.Select(x => (x.ValueImposed, position += x.Dx1, position += x.Dx2, TypeOfUILoadCase: TypeOfUILoadCase.IL)).TakeWhile(x => (permanentForceWithoutSelfweight += x.Item1 * (x.Item3 - x.Item2)) > 0);
                 userDistributedForces.AddRange(variableDistributedForces);
             }
             // Groups are keyed by the UI load case. Each group is later matched to a calculation
