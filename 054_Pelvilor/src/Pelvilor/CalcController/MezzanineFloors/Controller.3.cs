@@ -151,14 +151,14 @@ namespace Pelvilor.CalcController.MezzanineFloors
 		public static List<ConnectionPoint> BuildConnectionPoints(BeamCollection BeamsA, BeamCollection BeamsB, double girderLength, FloorStructureTypeEnum type)
 		{
 			var beams = new List<BeamWrapper>(BeamsA.Count);
-			BeamWrapper.SearchAnchorPositions(BeamsA.Beams, BeamsA.BeamsGroups, beams, Constants.TOP_FLANGE, girderLength, BeamsA.LoadWidthOfFirstBeam(), BeamsA.LoadWidthOfLastBeam());
+			BeamWrapper.SearchAnchorPositions(BeamsA.Beams, BeamsA.BeamsGroups, beams, Constants.TOP_FLANGE, girderLength, BeamsA.LoadWidthOfFirstBeam, BeamsA.LoadWidthOfLastBeam);
 
 			var jousicaWrapper2 = new List<BeamWrapper>(BeamsB.Count);
 			if (type == FloorStructureTypeEnum.BothSides)
 			{
 				// Side B joists are anchored to the bottom flange key, side A to the top flange,
 				// so the two sides stay distinguishable after merging.
-				BeamWrapper.SearchAnchorPositions(BeamsB.Beams, BeamsB.BeamsGroups, jousicaWrapper2, Constants.BOTTOM_FLANGE, girderLength, BeamsB.LoadWidthOfFirstBeam(), BeamsB.LoadWidthOfLastBeam());
+				BeamWrapper.SearchAnchorPositions(BeamsB.Beams, BeamsB.BeamsGroups, jousicaWrapper2, Constants.BOTTOM_FLANGE, girderLength, BeamsB.LoadWidthOfFirstBeam, BeamsB.LoadWidthOfLastBeam);
 			}
 
 			return MergeConnectionPoints(beams, jousicaWrapper2);
