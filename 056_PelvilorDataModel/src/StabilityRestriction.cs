@@ -8,7 +8,15 @@ namespace Pelvilor.DataModel
         Restrained,
         NonRestrained,
         PanelsPUR_PIR,
-        PanelsMW
+        PanelsMW,
+        /// <summary>
+        /// No restraint chosen: the member is checked on the plain unrestrained path.
+        /// </summary>
+        None,
+        NoRestriction = NonRestrained,
+        NoRestrictionPositiveSandwich = PanelsPUR_PIR,
+        ShearBearing = PanelsPUR_PIR,
+        DisplacementBending = PanelsMW
 
     }
 }

@@ -2,6 +2,7 @@ namespace Pelvilor.DataModel
 {
     public enum TalvedexSystem
     {
+        None = -1,
         /// <summary>
         /// Explicit values keep stored numbers stable when members are reordered.
         /// </summary>
@@ -12,6 +13,7 @@ namespace Pelvilor.DataModel
         Continuous = 4,
         Cleats = 5,
         Double = 6,
-        MS3000 = 7
+        MS3000 = 7,
+        CSection
     }
 }
