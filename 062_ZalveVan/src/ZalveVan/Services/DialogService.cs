@@ -280,7 +280,7 @@ namespace ZalveVan.Services
 				vm.VisibilityProjectInfo = Visibility.Collapsed;
 				vm.VisibilityNote = Visibility.Collapsed;
 				projectInfoVm.Date = DateTime.Now;
-				userInfoVm.TypeOfDate = TypeOfDate.Today;
+				userInfoVm.TypeOfDate = TypeOfDate.Default;
 			}
 			else
 			{
@@ -295,16 +295,16 @@ namespace ZalveVan.Services
 				else if (pi.Info.Project != null)
 				{
 					projectInfoVm.SetProject(pi.Info.Project);
-					if (userInfoVm.TypeOfDate == TypeOfDate.Today)
+					if (userInfoVm.TypeOfDate == TypeOfDate.Default)
 					{
 						projectInfoVm.Date = DateTime.Now;
-						userInfoVm.TypeOfDate = TypeOfDate.Today;
+						userInfoVm.TypeOfDate = TypeOfDate.Default;
 					}
 				}
 				else
 				{
 					projectInfoVm.Date = DateTime.Now;
-					userInfoVm.TypeOfDate = TypeOfDate.Today;
+					userInfoVm.TypeOfDate = TypeOfDate.Default;
 				}
 				if (_projectController.Project == null)
 				{
