@@ -1460,5 +1460,105 @@ namespace Pelvilor.Resources.Properties
                 return ResourceManager.GetString("Yes", resourceCulture); 
             } 
         }
-    }
+    
+
+        /// <summary>
+        ///   Looks up a localized string similar to Pelvilor file.
+        /// </summary>
+        public static string PelvilorFile 
+        { 
+            get 
+            { 
+                return ResourceManager.GetString("PelvilorFile", resourceCulture); 
+            } 
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Do you want to save the data?.
+        /// </summary>
+        public static string SaveDataDialogQuestion 
+        { 
+            get 
+            { 
+                return ResourceManager.GetString("SaveDataDialogQuestion", resourceCulture); 
+            } 
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to To project.
+        /// </summary>
+        public static string SaveDataDialogBtnToProject 
+        { 
+            get 
+            { 
+                return ResourceManager.GetString("SaveDataDialogBtnToProject", resourceCulture); 
+            } 
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to To file.
+        /// </summary>
+        public static string SaveDataDialogBtnToFile 
+        { 
+            get 
+            { 
+                return ResourceManager.GetString("SaveDataDialogBtnToFile", resourceCulture); 
+            } 
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Discard.
+        /// </summary>
+        public static string SaveDataDialogBtnDiscard 
+        { 
+            get 
+            { 
+                return ResourceManager.GetString("SaveDataDialogBtnDiscard", resourceCulture); 
+            } 
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Purlins.
+        /// </summary>
+        public static string Purlins 
+        { 
+            get 
+            { 
+                return ResourceManager.GetString("Purlins", resourceCulture); 
+            } 
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Mezzanine floors.
+        /// </summary>
+        public static string MezzanineFloors 
+        { 
+            get 
+            { 
+                return ResourceManager.GetString("MezzanineFloors", resourceCulture); 
+            } 
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Side rails.
+        /// </summary>
+        public static string SideRails 
+        { 
+            get 
+            { 
+                return ResourceManager.GetString("SideRails", resourceCulture); 
+            } 
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to An item with this name already exists in the project.
+        /// </summary>
+        public static string ProjectItemNameExistsError 
+        { 
+            get 
+            { 
+                return ResourceManager.GetString("ProjectItemNameExistsError", resourceCulture); 
+            } 
+        }
+}
 }

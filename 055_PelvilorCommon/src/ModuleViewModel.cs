@@ -23,6 +23,7 @@ using Prism.Commands;
 using DelegateCommand = Prism.Commands.DelegateCommand;
 using Pelvilor.Common.Tabs;
 using Pelvilor.DataModel.Purlins;
+using ZalveVan;
 
 namespace Pelvilor.Common
 {
@@ -799,7 +800,7 @@ namespace Pelvilor.Common
             if (string.IsNullOrEmpty(item.Info.Name))
             {
                 var vm = new ProjectItemViewModel(ProjectController) { Name = GetDefaultProjectName(item.Info.Product) };
-                DialogWindow dw = new DialogWindow(showCloseButton: true, resize: false)
+                DialogWindow dw = new DialogWindow(isScalable: false, isStatusBarVisible: false)
                 {
                     Button = System.Windows.MessageBoxButton.OKCancel,
                     Content = new ProjectItemView() { DataContext = vm },
@@ -819,7 +820,7 @@ namespace Pelvilor.Common
 
             // The item is added to the project before it is written, so a failed save can leave it
             // in the project unsaved.
-            ProjectController.AddToProject(item);
+            ProjectController.AddToProject(item, false);
             return Save(false);
         }
 

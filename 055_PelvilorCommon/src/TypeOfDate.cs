@@ -4,6 +4,10 @@ namespace Pelvilor.Common {
     /// </summary>
     public enum TypeOfDate {
         Default,
-        UserDefined
+        UserDefined,
+        /// <summary>
+        /// The report shows the date the project was created.
+        /// </summary>
+        Creation
     }
 }

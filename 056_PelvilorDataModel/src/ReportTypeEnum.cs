@@ -11,6 +11,12 @@ namespace Pelvilor.DataModel
         Vylistovane = All,
         KritickaKombinaceStrana = Extreme,
         Detail,
-        Detail_User
+        Detail_User,
+        /// <summary>
+        /// The combination report lists internal forces only, reactions only, or all extremes.
+        /// </summary>
+        OnlyInternalForces,
+        OnlyReactions,
+        AllExtremes
     }
 }

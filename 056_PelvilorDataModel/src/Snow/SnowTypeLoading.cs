@@ -8,5 +8,7 @@ namespace Pelvilor.DataModel.Snow
         ConstantSnow,
         ParallelSnow,
         PerpendicularSnow,
+        AlongSpan = ParallelSnow,
+        AcrossCentres = PerpendicularSnow,
     }
 }
