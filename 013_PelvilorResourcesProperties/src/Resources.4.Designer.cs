@@ -1560,5 +1560,148 @@ namespace Pelvilor.Resources.Properties
                 return ResourceManager.GetString("ProjectItemNameExistsError", resourceCulture); 
             } 
         }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Print.
+        /// </summary>
+        public static string PrintTT 
+        { 
+            get 
+            { 
+                return ResourceManager.GetString("PrintTT", resourceCulture); 
+            } 
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Strut profile.
+        /// </summary>
+        public static string UM_StrutsProfile 
+        { 
+            get 
+            { 
+                return ResourceManager.GetString("UM_StrutsProfile", resourceCulture); 
+            } 
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Simple.
+        /// </summary>
+        public static string Simple 
+        { 
+            get 
+            { 
+                return ResourceManager.GetString("Simple", resourceCulture); 
+            } 
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Restrained.
+        /// </summary>
+        public static string Restrained 
+        { 
+            get 
+            { 
+                return ResourceManager.GetString("Restrained", resourceCulture); 
+            } 
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Non-restrained.
+        /// </summary>
+        public static string NonRestrained 
+        { 
+            get 
+            { 
+                return ResourceManager.GetString("NonRestrained", resourceCulture); 
+            } 
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Point force.
+        /// </summary>
+        public static string UM_PointForce 
+        { 
+            get 
+            { 
+                return ResourceManager.GetString("UM_PointForce", resourceCulture); 
+            } 
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The number of point loads cannot be greater than {0}.
+        /// </summary>
+        public static string LoadForcesMaxCount 
+        { 
+            get 
+            { 
+                return ResourceManager.GetString("LoadForcesMaxCount", resourceCulture); 
+            } 
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The point load cannot be negative.
+        /// </summary>
+        public static string LoadForceNegativeValueError 
+        { 
+            get 
+            { 
+                return ResourceManager.GetString("LoadForceNegativeValueError", resourceCulture); 
+            } 
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The point load must be at least 0.2 m from the end of the beam.
+        /// </summary>
+        public static string LoadForcesMinDistance1st 
+        { 
+            get 
+            { 
+                return ResourceManager.GetString("LoadForcesMinDistance1st", resourceCulture); 
+            } 
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The distance between point loads must be at least 0.3 m.
+        /// </summary>
+        public static string LoadForcesMinDistance 
+        { 
+            get 
+            { 
+                return ResourceManager.GetString("LoadForcesMinDistance", resourceCulture); 
+            } 
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The point load is outside the beam.
+        /// </summary>
+        public static string LoadForcesOutOfBeam 
+        { 
+            get 
+            { 
+                return ResourceManager.GetString("LoadForcesOutOfBeam", resourceCulture); 
+            } 
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to User template.
+        /// </summary>
+        public static string UM_UserTemplate 
+        { 
+            get 
+            { 
+                return ResourceManager.GetString("UM_UserTemplate", resourceCulture); 
+            } 
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Select template.
+        /// </summary>
+        public static string UM_SelectTemplate 
+        { 
+            get 
+            { 
+                return ResourceManager.GetString("UM_SelectTemplate", resourceCulture); 
+            } 
+        }
 }
 }

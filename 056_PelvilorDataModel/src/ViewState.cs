@@ -15,6 +15,12 @@ namespace Pelvilor.DataModel
         WindModule,
         SideRailsWall,
         SideRailsMember,
-        EavesPurlins = EavesPurlin
+        EavesPurlins = EavesPurlin,
+        /// <summary>
+        /// Where a scene is drawn: on screen (Default), for print, or for DXF export.
+        /// </summary>
+        Default,
+        Print,
+        DXF
     }
 }

@@ -16,20 +16,20 @@ public static class FireResistanceHelper
             case FireResistanceType.None:
                 return "";
             case FireResistanceType.R15:
-                frInfo = Resources.FR_R15;
+                frInfo = Resources.Properties.Resources.FR_R15;
                 break;
             case FireResistanceType.R30:
-                frInfo = Resources.FR_R30;
+                frInfo = Resources.Properties.Resources.FR_R30;
                 break;
         }
 
         // A type other than R15 or R30 leaves frInfo empty, so the result can begin with ", ".
         switch (fireResistanceData.FireResistanceMethod) {
             case FireResistanceMethod.CriticalTemperature:
-                frInfo += ", " + Resources.FR_CriticalTemperature;
+                frInfo += ", " + Resources.Properties.Resources.FR_CriticalTemperature;
                 break;
             case FireResistanceMethod.ResistanceDomain:
-                frInfo += ", " + Resources.FR_ResistanceDomain;
+                frInfo += ", " + Resources.Properties.Resources.FR_ResistanceDomain;
                 break;
         }
 

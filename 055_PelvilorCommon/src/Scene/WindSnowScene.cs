@@ -821,7 +821,7 @@ namespace Pelvilor.Common.Scene
 
             var pen = new Pen(Brushes.Black, 0.4);
             return (Dimension2D)this.AddDimension(start, end, offset, false, pos, bind, null, FontSize,
-                pen, dimColor, null, DimEndings.BothClosed, null, CI.Scene.SceneItemRenderSpecification.None, "",
+                pen, dimColor, null, DimEndings.BothClosed, null, SceneItemRenderSpecification.None, "",
                 true,
                 ignoreBound);
         }

@@ -124,7 +124,7 @@ namespace Pelvilor.Common.SideRailsDesigner.Scene
             }
             else 
                 name = $"{Pelvilor.Resources.Properties.Resources.SR_SideRailsGroupNameShort}{(loadingGroup+1)}";
-            var text = _scene.AddText(name,start+SideRailsTextOffset,13,Brushes.Black, Brushes.Transparent, null,Alignment.MiddleRight);
+            var text = _scene.AddText(name,(Point)(start+SideRailsTextOffset),13,Brushes.Black, Brushes.Transparent, null,Alignment.MiddleRight);
             text.FontWeight = FontWeights.Bold;
             if (_geometry.TalvedexSystem == TalvedexSystem.Double)
             {
@@ -437,7 +437,7 @@ namespace Pelvilor.Common.SideRailsDesigner.Scene
                 X2 = end.X - start.X,
                 Y2 = end.Y - start.Y,
             };
-            _scene.Add(visibleLine, start);
+            _scene.Add(start, visibleLine);
             return visibleLine;
         }
     }

@@ -77,7 +77,7 @@ namespace Pelvilor.Common.Scene
 
         public int DrawText(Text2D text)
         {
-            var block = new TextBlock { Text = text.Text, FontSize = text.FontSize, Background = text.Background, Foreground = text.Foreground };
+            var block = new TextBlock { Text = text.Text, FontSize = text.FontSize, FontWeight = text.FontWeight, Background = text.Background, Foreground = text.Foreground };
             if (text.ValueBinding != null)
                 block.SetBinding(TextBlock.TextProperty, text.ValueBinding);
             return Place(block, text.Position, text.Alignment);

@@ -31,6 +31,7 @@ namespace Pelvilor.Common.Scene
         public SolidColorBrush Foreground { get; }
         public BindingBase ValueBinding { get; }
         public Alignment Alignment { get; }
+        public FontWeight FontWeight { get; set; } = FontWeights.Normal;
         public override Rect Bounds => new Rect(Position, Position);
         public override object Tag { get; protected set; }
 
