@@ -1703,5 +1703,16 @@ namespace Pelvilor.Resources.Properties
                 return ResourceManager.GetString("UM_SelectTemplate", resourceCulture); 
             } 
         }
-}
+
+        /// <summary>
+        ///   Looks up a localized string similar to Universal.
+        /// </summary>
+        public static string UniversalModule 
+        { 
+            get 
+            { 
+                return ResourceManager.GetString("UniversalModule", resourceCulture); 
+            } 
+        }
+    }
 }
