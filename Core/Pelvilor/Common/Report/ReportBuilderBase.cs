@@ -1,11 +1,15 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 using System.IO;
 using System.Text;
 using System.Windows;
 using System.Windows.Data;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
+using Pelvilor.CalcController.Checks;
+using Pelvilor.Common.Combinations;
 using Pelvilor.Common.Html;
 using Pelvilor.DataModel;
 
@@ -188,6 +192,120 @@ namespace Pelvilor.Common.Report
             encoder.Frames.Add(BitmapFrame.Create(bitmap));
             using (var stream = File.Create(Path.Combine(OutputDir, fileName)))
                 encoder.Save(stream);
+        }
+
+        /// <summary>
+        /// The combinations chapter: the code, the accidental situation with the altitude, the load
+        /// cases the report uses and the critical combinations with their load case coefficients.
+        /// With extended input the load cases are those the user entered, under their own names.
+        /// </summary>
+        public void WriteCombiDescriptionChapter(CountryCode countryCode, CriticalCombinationsReport report, CombinationsAndLoadCases combinationsAndLoadCases, IList<TypeOfLoadCase> loadCases, StringBuilder sb, bool isExtendedInput)
+        {
+            sb.AppendLine(HtmlHelper.ChapterHeader(2, GetString("SS_LoadCombinations"), "Combinations", false, false, Culture));
+            sb.AppendLine(HtmlHelper.BeginChapter());
+            WriteCountryCode(countryCode, sb);
+            if (report.IsAccidental)
+            {
+                sb.AppendFormat("<p>{0}</p>", GetString("COMBI_Accidental"));
+                sb.AppendFormat(Culture, "<p>{0}: {1:0} m</p>", GetString("COMBI_Altitude"), report.Altitude);
+            }
+
+            sb.AppendLine(HtmlHelper.BeginTable());
+            HtmlHelper.AppendHeaderTableLine(sb, GetString("LoadCase"), GetString("TableOfLoadCases"));
+            foreach (TypeOfLoadCase loadCase in loadCases ?? new List<TypeOfLoadCase>())
+            {
+                LoadCase entered = combinationsAndLoadCases?.LoadCases.FirstOrDefault(l => l.TypeOfLoadCase == loadCase);
+                HtmlHelper.AppendTableLine(sb, loadCase, isExtendedInput && entered != null ? Encode(entered.Name) : GetString(loadCase.ToString()));
+            }
+            sb.AppendLine(HtmlHelper.EndTable());
+
+            var criticals = new List<CombinationCritical>();
+            criticals.AddRange(report.CriticalCombinationsSimple ?? new List<CombinationCritical>());
+            foreach ((CombinationCritical first, CombinationCritical second) in report.CriticalCombinationsDouble ?? new List<(CombinationCritical, CombinationCritical)>())
+            {
+                criticals.Add(first);
+                criticals.Add(second);
+            }
+
+            sb.AppendLine(HtmlHelper.BeginTable());
+            HtmlHelper.AppendHeaderTableLine(sb, GetString("CombinationShortName"), GetString("Combinations"), GetString("COMBI_CoeffCombination"));
+            foreach (CombinationCritical critical in criticals.Where(c => c != null))
+            {
+                string formula = string.Join(" + ", (critical.LoadCase ?? new List<LoadCaseCalc>()).Select(l => string.Format(Culture, "{0:0.00}·{1}", l.Coeff, l.TypeOfLoadCase)));
+                HtmlHelper.AppendTableLine(sb, Encode(critical.Name ?? critical.Description), GetString(critical.GetCombinationReportType()), formula);
+            }
+            sb.AppendLine(HtmlHelper.EndTable());
+            sb.AppendLine(HtmlHelper.EndChapter());
+        }
+
+        /// <summary>
+        /// The flange's restraint as the report names it.
+        /// </summary>
+        public string GetFlangeStability(StabilityRestriction stability)
+        {
+            switch (stability)
+            {
+                case StabilityRestriction.PanelsPUR_PIR:
+                    return GetString("SP_PanelsPUR_PIR");
+                case StabilityRestriction.PanelsMW:
+                    return GetString("SP_PanelsMW");
+                default:
+                    return GetString(stability.ToString());
+            }
+        }
+
+        /// <summary>
+        /// The profile's name as the report's image shows it, after its description when there is one.
+        /// </summary>
+        public string GetProfileNameInImage(string profile, string description)
+        {
+            return string.IsNullOrEmpty(description) ? profile : string.Format(Culture, "{0}: {1}", description, profile);
+        }
+
+        /// <summary>
+        /// What the combinations chapter reports: the accidental situation, the altitude, the indexes of
+        /// the combinations that the results named, and those combinations, single or in pairs.
+        /// </summary>
+        public class CriticalCombinationsReport
+        {
+            public bool IsAccidental { get; set; }
+
+            public double Altitude { get; set; }
+
+            public IList<int> CriticalCombinationsIndex { get; set; }
+
+            public IList<CombinationCritical> CriticalCombinationsSimple { get; set; }
+
+            public IList<(CombinationCritical, CombinationCritical)> CriticalCombinationsDouble { get; set; }
+
+            /// <summary>
+            /// The critical combinations whose index the results named (every one when the report
+            /// settings ask for all); distinct keeps each combination once.
+            /// </summary>
+            public static IList<CombinationCritical> GetExtremeCombinationCriticals(CombinationsAndLoadCases combinationsAndLoadCases, IList<CombinationCritical> criticals, IList<int> indexes, bool distinct = false)
+            {
+                IEnumerable<CombinationCritical> chosen = (criticals ?? new List<CombinationCritical>()).Where(c => c != null && (ReportsAll(combinationsAndLoadCases) || indexes == null || indexes.Contains(c.Index)));
+                if (distinct)
+                {
+                    chosen = chosen.GroupBy(c => c.Index).Select(g => g.First());
+                }
+                return chosen.ToList();
+            }
+
+            /// <summary>
+            /// The pairs of which either combination's index the results named (every pair when the
+            /// report settings ask for all).
+            /// </summary>
+            public static IList<(CombinationCritical, CombinationCritical)> GetExtremeCombinationCriticals(CombinationsAndLoadCases combinationsAndLoadCases, IList<(CombinationCritical, CombinationCritical)> criticals, IList<int> indexes)
+            {
+                return (criticals ?? new List<(CombinationCritical, CombinationCritical)>()).Where(c => ReportsAll(combinationsAndLoadCases) || indexes == null
+                    || (c.Item1 != null && indexes.Contains(c.Item1.Index)) || (c.Item2 != null && indexes.Contains(c.Item2.Index))).ToList();
+            }
+
+            private static bool ReportsAll(CombinationsAndLoadCases combinationsAndLoadCases)
+            {
+                return combinationsAndLoadCases?.CombinationReportSettings?.ReportType == ReportTypeEnum.All;
+            }
         }
 
         private static string Encode(string text)
