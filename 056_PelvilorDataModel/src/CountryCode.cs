@@ -51,7 +51,11 @@ namespace Pelvilor.DataModel
         CR,
         GUA,
         BG,
-        RU17
+        RU17,
+        /// <summary>
+        /// India.
+        /// </summary>
+        IND
     };
 
 }

@@ -8,7 +8,11 @@ namespace Pelvilor.DataModel
         Restrained,
         NonRestrained,
         PanelsPUR_PIR,
-        PanelsMW
+        PanelsMW,
+        /// <summary>
+        /// No restraint chosen: the member is checked on the plain unrestrained path.
+        /// </summary>
+        None
 
     }
 }

@@ -22,6 +22,17 @@ namespace Pelvilor.DataModel
         PSN = 16,
         PWP = 17,
         PWU = 18,
-        PLL = 19
+        PLL = 19,
+        /// <summary>
+        /// The point load cases under the names the point force editor reads: VL dead, VT additional,
+        /// QD imposed, QS snow, WH wind pressure, WP wind uplift, FE live.
+        /// </summary>
+        VL = PDL,
+        VT = PAL,
+        QD = PIL,
+        QS = PSN,
+        WH = PWP,
+        WP = PWU,
+        FE = PLL
     }
 }

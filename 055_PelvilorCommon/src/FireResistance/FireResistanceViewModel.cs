@@ -183,7 +183,7 @@ namespace Pelvilor.Common.FireResistance
         {
             get
             {
-                if ((CountryCode == CountryCode.CZE || CountryCode == CountryCode.SVK))
+                if ((CountryCode == CountryCode.Cz || CountryCode == CountryCode.Sk))
                 {
                     if ((FireResistanceType != FireResistanceType.None) && FireResistanceMethod == FireResistanceMethod.CriticalTemperature)
                     {
@@ -202,7 +202,7 @@ namespace Pelvilor.Common.FireResistance
         public static FireResistanceData GetDefault(CountryCode countryCode)
         {
             var method = FireResistanceMethod.CriticalTemperature;
-            if ((countryCode == CountryCode.CZE || countryCode == CountryCode.SVK || countryCode == CountryCode.IND))
+            if ((countryCode == CountryCode.Cz || countryCode == CountryCode.Sk || countryCode == CountryCode.IND))
             {
                 method = FireResistanceMethod.ResistanceDomain;
             }

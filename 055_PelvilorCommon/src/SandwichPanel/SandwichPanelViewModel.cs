@@ -328,7 +328,7 @@ namespace Pelvilor.Common.SandwichPanel
         {
             double ecc = 2.8e6;
             double ect = 3.3e6;
-            if (_restriction == StabilityRestriction.Minerite)
+            if (_restriction == StabilityRestriction.PanelsMW)
             {
                 ecc = 3.5e6;
                 ect = 4.7e6;

@@ -475,7 +475,7 @@ namespace Pelvilor.Common.Universal
         {
             switch (ar.LoadAreaType)
             {
-                case LoadAreaType.None :
+                case LoadAreaType.ZeroValue :
                     return Resources.Properties.Resources.UM_NoValues;
                 case LoadAreaType.Load1:
                     return Resources.Properties.Resources.UM_Load1;

@@ -618,6 +618,22 @@ namespace Pelvilor.DataModel.Purlins
         }
 
         /// <summary>
+        /// The table overlap for the length, scaled by the elongation factor.
+        /// </summary>
+        public static double GetSelsalixOverlap(this double length, double elongation)
+        {
+            return GetSelsalixOverlap(length) * elongation;
+        }
+
+        /// <summary>
+        /// Twice the scaled table overlap, as GetSelsalixOverlapLong gives outside user input.
+        /// </summary>
+        public static double GetSelsalixOverlapLong(this double length, double elongation)
+        {
+            return 2 * GetSelsalixOverlap(length, elongation);
+        }
+
+        /// <summary>
         /// Steps of 0.05 for each metre up to 11: a length of exactly 6 gives 0.4, 6.01 gives 0.45.
         /// Zero and negative lengths fall in the first band, 0.35, and anything above 11 is held at
         /// 0.7.

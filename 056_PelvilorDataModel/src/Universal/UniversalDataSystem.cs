@@ -7,6 +7,12 @@ namespace Pelvilor.DataModel.Universal
         /// </summary>
         Roof = 0,
         Wall = 1,
-        Floor = 2
+        Floor = 2,
+        /// <summary>
+        /// The point force editor's names: Cold is the roof (with the second load case column),
+        /// LightWeight the wall.
+        /// </summary>
+        Cold = Roof,
+        LightWeight = Wall
     }
 }
