@@ -1562,17 +1562,6 @@ namespace Pelvilor.Resources.Properties
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Side rails.
-        /// </summary>
-        public static string SideRails 
-        { 
-            get 
-            { 
-                return ResourceManager.GetString("SideRails", resourceCulture); 
-            } 
-        }
-
-        /// <summary>
         ///   Looks up a localized string similar to An item with this name already exists in the project.
         /// </summary>
         public static string ProjectItemNameExistsError 
