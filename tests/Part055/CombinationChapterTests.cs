@@ -47,6 +47,21 @@ namespace ZalveVan.Tests.Part055
         }
 
         [Fact]
+        public void ReactionChapterSumsTheCombinationsLoadCasesWithSelfWeightFromTheModel()
+        {
+            var snow = new LoadCasesReaction3D { TypeOfLoadCase = TypeOfLoadCase.SN1, NodeReaction3D = new List<Reaction3D> { new Reaction3D(0, 0, 10) { NodeName = "A" } } };
+            var selfWeight = new ModelSWReaction3D { ModelId = 1, NodeReaction3D = new List<Reaction3D> { new Reaction3D(0, 0, 4) { NodeName = "A" } } };
+            var sb = new StringBuilder();
+
+            new Builder().WriteReactionChapter(CountryCode.CZ, new CombinationsAndLoadCases(), Criticals(), null, new List<LoadCasesReaction3D> { snow }, selfWeight, new Dictionary<int, string> { { 1, "Z200" } }, sb, false);
+
+            string html = sb.ToString();
+            Assert.Contains("Z200", html);
+            Assert.Contains("5.40", html);
+            Assert.Contains("19.00", html);
+        }
+
+        [Fact]
         public void ReportSettingAllKeepsEveryCombinationAndPairs()
         {
             var data = new CombinationsAndLoadCases { CombinationReportSettings = new CombinationReportSettings { ReportType = ReportTypeEnum.All } };

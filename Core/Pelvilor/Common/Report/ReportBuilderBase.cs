@@ -239,6 +239,91 @@ namespace Pelvilor.Common.Report
         }
 
         /// <summary>
+        /// The reactions chapter: the nodes' reactions for each load case, the self-weight reactions of
+        /// the profile's model when given, and each critical combination's reactions as the sum of its
+        /// load cases' reactions times their coefficients (self weight from the model when no load case
+        /// gives it). Nodes are matched by their order.
+        /// </summary>
+        public void WriteReactionChapter(CountryCode countryCode, CombinationsAndLoadCases combinationsAndLoadCases, IList<CombinationCritical> criticals, IList<TypeOfLoadCase> loadCases, IList<LoadCasesReaction3D> reactionsLoadCase, ModelSWReaction3D selfWeightReactions, IDictionary<int, string> profiles, StringBuilder sb, bool newPage)
+        {
+            if (newPage)
+                sb.AppendLine(HtmlHelper.PageBreak);
+            sb.AppendLine(HtmlHelper.ChapterHeader(2, GetString("Reactions"), "Reactions", false, false, Culture));
+            sb.AppendLine(HtmlHelper.BeginChapter());
+            if (profiles != null && profiles.Count > 0)
+                sb.AppendFormat("<p>{0}</p>", Encode(string.Join(", ", profiles.Values)));
+
+            IList<LoadCasesReaction3D> reactions = (reactionsLoadCase ?? new List<LoadCasesReaction3D>()).Where(r => loadCases == null || loadCases.Contains(r.TypeOfLoadCase)).ToList();
+            sb.AppendLine(HtmlHelper.BeginTable());
+            HtmlHelper.AppendHeaderTableLine(sb, GetString("LoadCase"), "Node", "Rx", "Ry", "Rz");
+            foreach (LoadCasesReaction3D reaction in reactions)
+                WriteReactionRows(sb, reaction.TypeOfLoadCase.ToString(), reaction.NodeReaction3D);
+            if (selfWeightReactions != null)
+                WriteReactionRows(sb, TypeOfLoadCase.SW.ToString(), selfWeightReactions.NodeReaction3D);
+
+            foreach (CombinationCritical critical in (criticals ?? new List<CombinationCritical>()).Where(c => c != null))
+            {
+                var sums = new List<Reaction3D>();
+                foreach (LoadCaseCalc loadCase in critical.LoadCase ?? new List<LoadCaseCalc>())
+                {
+                    List<Reaction3D> nodes = reactions.FirstOrDefault(r => r.TypeOfLoadCase == loadCase.TypeOfLoadCase)?.NodeReaction3D
+                        ?? (loadCase.TypeOfLoadCase == TypeOfLoadCase.SW ? selfWeightReactions?.NodeReaction3D : null)
+                        ?? new List<Reaction3D>();
+                    for (int i = 0; i < nodes.Count; i++)
+                    {
+                        if (sums.Count <= i)
+                            sums.Add(new Reaction3D { NodeId = nodes[i].NodeId, NodeName = nodes[i].NodeName });
+                        sums[i].Rx += loadCase.Coeff * nodes[i].Rx;
+                        sums[i].Ry += loadCase.Coeff * nodes[i].Ry;
+                        sums[i].Rz += loadCase.Coeff * nodes[i].Rz;
+                    }
+                }
+                WriteReactionRows(sb, critical.Name ?? critical.Description, sums);
+            }
+            sb.AppendLine(HtmlHelper.EndTable());
+            sb.AppendLine(HtmlHelper.EndChapter());
+        }
+
+        private void WriteReactionRows(StringBuilder sb, string loadCase, IList<Reaction3D> nodes)
+        {
+            foreach (Reaction3D node in nodes ?? new List<Reaction3D>())
+                HtmlHelper.AppendTableLine(sb, Encode(loadCase), Encode(node.NodeName ?? node.NodeId.ToString(Culture)), ToString(node.Rx, "0.00"), ToString(node.Ry, "0.00"), ToString(node.Rz, "0.00"));
+        }
+
+        /// <summary>
+        /// The sandwich panel chapter's content: the panel's kind and inputs, then each profile's
+        /// stiffness from the panel (S, C_D, K) where the check used it.
+        /// </summary>
+        public void WriteSandwichPanelData(SandwichPanelData data, StabilityRestriction stability, StringBuilder sb, IEnumerable<ProfileResult> profileResults)
+        {
+            if (data == null)
+                return;
+            sb.AppendFormat("<p>{0}</p>", GetFlangeStability(stability));
+            sb.AppendLine(HtmlHelper.BeginTable());
+            HtmlHelper.AppendTableLine(sb, GetString("SP_Ecc"), ToString(data.Ecc, "0"));
+            HtmlHelper.AppendTableLine(sb, GetString("SP_Ect"), ToString(data.Ect, "0"));
+            HtmlHelper.AppendTableLine(sb, GetString("SP_WidthOfpanel"), ToString(data.WidthOfpanel, "0.000"));
+            HtmlHelper.AppendTableLine(sb, GetString("SP_ThicknessOfPanel"), ToString(data.ThicknessOfPanel, "0.000"));
+            HtmlHelper.AppendTableLine(sb, GetString("SP_ThicknessOfPlate"), ToString(data.ThicknessOfPlate, "0.000"));
+            HtmlHelper.AppendTableLine(sb, GetString("SP_NumberOfBolts"), data.NumberOfBolts);
+            HtmlHelper.AppendTableLine(sb, GetString("SP_DiameterOfBoltsd1"), ToString(data.DiameterOfBoltsd1, "0.000"));
+            HtmlHelper.AppendTableLine(sb, GetString("SP_WaveMore30"), GetBooleanValue(data.WaveMore30));
+            sb.AppendLine(HtmlHelper.EndTable());
+            foreach (ProfileResult result in (profileResults ?? Enumerable.Empty<ProfileResult>()).Where(r => r?.SandwichPanel != null))
+            {
+                sb.AppendFormat("<p>{0}: S = {1}, C_D = {2}, K = {3}</p>", Encode(result.Profile), ToString(result.SandwichPanel.S, "0.00"), ToString(result.SandwichPanel.CD, "0.00"), ToString(result.SandwichPanel.K, "0.00"));
+            }
+        }
+
+        /// <summary>
+        /// WriteSandwichPanelData through the given report builder.
+        /// </summary>
+        public static void WriteSandwichPanelData(ReportBuilderBase builder, SandwichPanelData data, StabilityRestriction stability, StringBuilder sb, IEnumerable<ProfileResult> profileResults)
+        {
+            builder.WriteSandwichPanelData(data, stability, sb, profileResults);
+        }
+
+        /// <summary>
         /// The flange's restraint as the report names it.
         /// </summary>
         public string GetFlangeStability(StabilityRestriction stability)
@@ -248,7 +333,7 @@ namespace Pelvilor.Common.Report
                 case StabilityRestriction.PanelsPUR_PIR:
                     return GetString("SP_PanelsPUR_PIR");
                 case StabilityRestriction.PanelsMW:
-                    return GetString("SP_PanelsMW");
+                    return GetString("SP_PanelsMV");
                 default:
                     return GetString(stability.ToString());
             }
