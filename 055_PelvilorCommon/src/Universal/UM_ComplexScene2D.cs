@@ -1198,5 +1198,10 @@ namespace Pelvilor.Common.Universal
 
             return widthbeam;
         }
+
+        private static bool IsSameImportantPoint(MemberImportantPoint a, MemberImportantPoint b)
+        {
+            return a.BeginPos == b.BeginPos;
+        }
     }
 }

@@ -37,6 +37,11 @@ namespace Pelvilor.Common.Scene
             set { scene2D = value; Redraw(); }
         }
 
+        /// <summary>
+        /// The scale taken when the canvas has no size to fit the scene into (a report image).
+        /// </summary>
+        public double BoundingScale { get; set; } = 1;
+
         public RenderType RenderType
         {
             get => renderType;
@@ -52,7 +57,7 @@ namespace Pelvilor.Common.Scene
             double width = double.IsNaN(Canvas.Width) ? ActualWidth : Canvas.Width;
             double height = double.IsNaN(Canvas.Height) ? ActualHeight : Canvas.Height;
             scale = bounds.IsEmpty || width <= 2 * Margin || height <= 2 * Margin
-                ? 1
+                ? BoundingScale
                 : Math.Min((width - 2 * Margin) / Math.Max(bounds.Width, 1e-9), (height - 2 * Margin) / Math.Max(bounds.Height, 1e-9));
             scene2D.OnRender(this, renderType);
         }
