@@ -5,6 +5,10 @@ namespace Pelvilor.DataModel.Universal
         /// <summary>
         /// Oversail is 0 and is the default value.
         /// </summary>
-        Oversail, Inset
+        Oversail, Inset,
+        /// <summary>
+        /// The column scene's name for Inset: the restraints start at the column's edge.
+        /// </summary>
+        LeftBeginning = Inset
     }
 }
