@@ -52,6 +52,7 @@ namespace Pelvilor.DataModel
         GUA,
         BG,
         RU17,
+        RuMos,
         /// <summary>
         /// India.
         /// </summary>

@@ -12,7 +12,11 @@ namespace Pelvilor.DataModel
         /// <summary>
         /// No restraint chosen: the member is checked on the plain unrestrained path.
         /// </summary>
-        None
+        None,
+        NoRestriction = NonRestrained,
+        NoRestrictionPositiveSandwich = PanelsPUR_PIR,
+        ShearBearing = PanelsPUR_PIR,
+        DisplacementBending = PanelsMW
 
     }
 }

@@ -9,6 +9,7 @@ namespace Pelvilor.DataModel.Universal
         /// <summary>
         /// The column scene's name for Inset: the restraints start at the column's edge.
         /// </summary>
-        LeftBeginning = Inset
+        LeftBeginning = Inset,
+        UpperFlange = Oversail
     }
 }
