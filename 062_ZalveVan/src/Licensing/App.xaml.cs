@@ -76,7 +76,7 @@ namespace Licensing
 		{
 			// WhenAvailable modules are loaded at startup rather than on demand.
 			moduleCatalog.AddModule(new ModuleInfo() { ModuleType = typeof(Pelvilor.ClimaLoads.ClimaLoadsModule).AssemblyQualifiedName, ModuleName = typeof(Pelvilor.ClimaLoads.ClimaLoadsModule).Name, InitializationMode = InitializationMode.WhenAvailable });
-			moduleCatalog.AddModule(new ModuleInfo() { ModuleType = typeof(Pelvilor.Purlins.PurlinModule).AssemblyQualifiedName, ModuleName = typeof(Pelvilor.Purlins.PurlinModule).Name, InitializationMode = InitializationMode.WhenAvailable });
+			moduleCatalog.AddModule(new ModuleInfo() { ModuleType = typeof(Pelvilor.Purlins.PurlinsModule).AssemblyQualifiedName, ModuleName = typeof(Pelvilor.Purlins.PurlinsModule).Name, InitializationMode = InitializationMode.WhenAvailable });
 			moduleCatalog.AddModule(new ModuleInfo() { ModuleType = typeof(Pelvilor.MezzanineFloors.MezzanineFloorModule).AssemblyQualifiedName, ModuleName = typeof(Pelvilor.MezzanineFloors.MezzanineFloorModule).Name, InitializationMode = InitializationMode.WhenAvailable });
 			moduleCatalog.AddModule(new ModuleInfo() { ModuleType = typeof(Pelvilor.SideRails.SideRailsModule).AssemblyQualifiedName, ModuleName = typeof(Pelvilor.SideRails.SideRailsModule).Name, InitializationMode = InitializationMode.WhenAvailable });
 		}

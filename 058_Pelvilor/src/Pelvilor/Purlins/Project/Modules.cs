@@ -1,17 +1,7 @@
 using Pelvilor.Common;
-using Pelvilor.Common.Code;
-using Pelvilor.Common.Code.Messaging;
 using Pelvilor.Common.Tabs;
 using Pelvilor.DataModel;
 using Pelvilor.Purlins.Services;
-using Pelvilor.Purlins.ViewModels.HelperModules.EavesPurlin;
-using Pelvilor.Purlins.ViewModels.HelperModules.SnowAccumulation;
-using Pelvilor.Purlins.ViewModels.HelperModules.WindModule;
-using Pelvilor.Purlins.ViewModels.SameSpan;
-using Pelvilor.Purlins.Views.HelperModules.EavesPurlin;
-using Pelvilor.Purlins.Views.HelperModules.SnowAccumulation;
-using Pelvilor.Purlins.Views.HelperModules.WindModule;
-using Pelvilor.Purlins.Views.SameSpan;
 using Pelvilor.Resources;
 using System.Windows;
 using Unity;
