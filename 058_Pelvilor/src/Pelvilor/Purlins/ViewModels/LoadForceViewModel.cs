@@ -1,5 +1,5 @@
 using CI;
-using GALVENO.UI.Common.Controls;
+using Pelvilor.Common;
 using Pelvilor.Common.Helpers;
 using Pelvilor.DataModel;
 using Pelvilor.DataModel.Purlins;
@@ -9,12 +9,14 @@ using System.Collections.Generic;
 
 namespace Pelvilor.Purlins.ViewModels
 {
+    using Resources = Pelvilor.Resources.Properties.Resources;
+
     /// <summary>
     /// View Model für das MyDynamicComboControl.
     /// Ermöglicht das Ändern der in der Liste der Side-Rail-LoadCases definierten Werte.
     /// </summary>
     /// <seealso cref="Pelvilor.Common.LoadForces.LoadForceViewModelBase" />
-    public class LoadForceViewModel : Common.LoadForces.LoadForceViewModelBase
+    public class LoadForceViewModel : Pelvilor.Common.LoadForces.LoadForceViewModelBase
     {
         #region Constructor
 

@@ -1,4 +1,3 @@
-using Pelvilor.Purlins.ViewModels.SameSpan;
 
 namespace Pelvilor.Purlins.ViewModels
 {
