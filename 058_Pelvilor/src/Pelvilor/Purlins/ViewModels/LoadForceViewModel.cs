@@ -188,6 +188,21 @@ namespace Pelvilor.Purlins.ViewModels
         #region Public Methods
 
         /// <summary>
+        /// Set from the dialog's flag: the bay selection of an overhang two-span or cantilever
+        /// beam has a bay that takes no loads.
+        /// </summary>
+        public bool ExBayIndex { get; set; }
+
+        /// <summary>
+        /// Enables or disables every entry of the bay selection.
+        /// </summary>
+        public void SetEnabled(bool enabled)
+        {
+            foreach (var item in MemberRoleList)
+                item.IsEnabled = enabled;
+        }
+
+        /// <summary>
         /// Wandelt die ViewModel-Daten in das <see cref="LoadForce"/> um.
         /// </summary>
         /// <returns>Gibt eine IList<<see cref="LoadForce"/>> zurück, die ggf. leer ist (Zero-Einträge werden übersprungen).</returns>

@@ -61,8 +61,9 @@ namespace Pelvilor.Purlins.ViewModels
                 // Distance, bay and index are taken from the first record of the group; the others
                 // are expected to agree.
                 LoadForceViewModel loadForce =
-                    new LoadForceViewModel(0, null, loadCaseTypes, this.ExBayIndex)
+                    new LoadForceViewModel(0, null, loadCaseTypes, this.countryCode)
                         {
+                            ExBayIndex = this.ExBayIndex,
                             DistanceToPrevious = groupItem.FirstOrDefault().DistanceToPrevious,
                             BayIndex = groupItem.FirstOrDefault().BayIndex,
                             Index = groupItem.FirstOrDefault().Index
@@ -351,8 +352,8 @@ namespace Pelvilor.Purlins.ViewModels
 
             // The selected entry is flattened to LoadForce records so the copy is rebuilt the same
             // way the constructor builds entries.
-            IList<LoadForce> values = this.LoadForce.ToLoadForceList();
-            LoadForceViewModel lfModel = new LoadForceViewModel(0, null, this.LoadCaseTypes, this.ExBayIndex);
+            IList<LoadForce> values = this.LoadForce.ToLoadForce();
+            LoadForceViewModel lfModel = new LoadForceViewModel(0, null, this.LoadCaseTypes, this.countryCode) { ExBayIndex = this.ExBayIndex };
 
             if (values.Any())
             {
@@ -424,7 +425,7 @@ namespace Pelvilor.Purlins.ViewModels
 
         public override void OnClickAdd()
         {
-            LoadForceViewModel lfModel = new LoadForceViewModel(0, null, this.LoadCaseTypes, this.ExBayIndex);
+            LoadForceViewModel lfModel = new LoadForceViewModel(0, null, this.LoadCaseTypes, this.countryCode) { ExBayIndex = this.ExBayIndex };
 
             this.LoadForces.Add(lfModel);
         }
@@ -492,7 +493,7 @@ namespace Pelvilor.Purlins.ViewModels
             	    List<LoadForce> loadForces = new List<LoadForce>();
             	    foreach (var loadForceViewModel in this.LoadForces)
             	    {
-            	         loadForces.AddRange(loadForceViewModel.ToLoadForceList());
+            	         loadForces.AddRange(loadForceViewModel.ToLoadForce());
             	    }
                     this.scene2D = UM_FacadeScene2D.CreatePoinLoadScene2D(this.length, this.twoBeams, loadForces);
             		return this.scene2D;
