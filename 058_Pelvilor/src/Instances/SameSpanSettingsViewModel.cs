@@ -462,6 +462,10 @@ namespace Instances
             }
         }
 
+        public int SelsalixPercentageBaseText { get; set; }
+        public int SelsalixPercentageThdText { get; set; }
+        public int SelsalixPercentage2ndOrderText { get; set; }
+
         public SameSpanSettingsViewModel(SameSpanDataCalculationSettings dataToInsert)
         {
             LoadFrom(dataToInsert);
