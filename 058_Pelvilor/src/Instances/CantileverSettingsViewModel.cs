@@ -106,6 +106,10 @@ namespace Instances
         /// LoadFromSettings runs first so that a null cs is rejected before cs.SelsalixElongation is
         /// read below.
         /// </summary>
+        public int NetlapMin { get; set; }
+        public int NetlapMax { get; set; }
+        public int NetlapMinDefault { get; set; }
+
         public CantileverSettingsViewModel(CantileverCalculationSettings cs)
         {
             LoadFromSettings(cs);
