@@ -202,7 +202,7 @@ namespace Pelvilor.Common
                 return String.Empty;
             }
 
-            public static string ValidateSurfaceLoad(double value, double min, double max = Double.PositiveInfinity)
+            public static string ValidateSurfaceLoad(double value, double min = 0, double max = Double.PositiveInfinity)
             {
                 if (value < min)
                     return FormatErrMsgValueIsLess(min, UnitConverters.SurfaceLoadConverter);
