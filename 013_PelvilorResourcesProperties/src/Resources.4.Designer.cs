@@ -1638,60 +1638,10 @@ namespace Pelvilor.Resources.Properties
             } 
         }
 
-        /// <summary>
-        ///   Looks up a localized string similar to The number of point loads cannot be greater than {0}.
-        /// </summary>
-        public static string LoadForcesMaxCount 
-        { 
-            get 
-            { 
-                return ResourceManager.GetString("LoadForcesMaxCount", resourceCulture); 
-            } 
-        }
 
-        /// <summary>
-        ///   Looks up a localized string similar to The point load cannot be negative.
-        /// </summary>
-        public static string LoadForceNegativeValueError 
-        { 
-            get 
-            { 
-                return ResourceManager.GetString("LoadForceNegativeValueError", resourceCulture); 
-            } 
-        }
 
-        /// <summary>
-        ///   Looks up a localized string similar to The point load must be at least 0.2 m from the end of the beam.
-        /// </summary>
-        public static string LoadForcesMinDistance1st 
-        { 
-            get 
-            { 
-                return ResourceManager.GetString("LoadForcesMinDistance1st", resourceCulture); 
-            } 
-        }
 
-        /// <summary>
-        ///   Looks up a localized string similar to The distance between point loads must be at least 0.3 m.
-        /// </summary>
-        public static string LoadForcesMinDistance 
-        { 
-            get 
-            { 
-                return ResourceManager.GetString("LoadForcesMinDistance", resourceCulture); 
-            } 
-        }
 
-        /// <summary>
-        ///   Looks up a localized string similar to The point load is outside the beam.
-        /// </summary>
-        public static string LoadForcesOutOfBeam 
-        { 
-            get 
-            { 
-                return ResourceManager.GetString("LoadForcesOutOfBeam", resourceCulture); 
-            } 
-        }
 
         /// <summary>
         ///   Looks up a localized string similar to User template.

@@ -1,5 +1,5 @@
 using CI;
-using GALVENO.UI.Common.Controls;
+using Pelvilor.Common;
 using Pelvilor.Common.Helpers;
 using Pelvilor.DataModel;
 using Pelvilor.DataModel.Purlins;
@@ -9,12 +9,14 @@ using System.Collections.Generic;
 
 namespace Pelvilor.Purlins.ViewModels
 {
+    using Resources = Pelvilor.Resources.Properties.Resources;
+
     /// <summary>
     /// View Model für das MyDynamicComboControl.
     /// Ermöglicht das Ändern der in der Liste der Side-Rail-LoadCases definierten Werte.
     /// </summary>
     /// <seealso cref="Pelvilor.Common.LoadForces.LoadForceViewModelBase" />
-    public class LoadForceViewModel : Common.LoadForces.LoadForceViewModelBase
+    public class LoadForceViewModel : Pelvilor.Common.LoadForces.LoadForceViewModelBase
     {
         #region Constructor
 
@@ -184,6 +186,21 @@ namespace Pelvilor.Purlins.ViewModels
         #endregion
 
         #region Public Methods
+
+        /// <summary>
+        /// Set from the dialog's flag: the bay selection of an overhang two-span or cantilever
+        /// beam has a bay that takes no loads.
+        /// </summary>
+        public bool ExBayIndex { get; set; }
+
+        /// <summary>
+        /// Enables or disables every entry of the bay selection.
+        /// </summary>
+        public void SetEnabled(bool enabled)
+        {
+            foreach (var item in MemberRoleList)
+                item.IsEnabled = enabled;
+        }
 
         /// <summary>
         /// Wandelt die ViewModel-Daten in das <see cref="LoadForce"/> um.
