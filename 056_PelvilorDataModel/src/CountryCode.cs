@@ -53,7 +53,11 @@ namespace Pelvilor.DataModel
         BG,
         RU17,
         RuMos,
-        TalveDex
+        TalveDex,
+        /// <summary>
+        /// India.
+        /// </summary>
+        IND
     };
 
 }
