@@ -9,10 +9,13 @@ namespace Pelvilor.Common
     /// A modal dialog around a view: the view on top, the buttons that Button names below (OK and
     /// Yes accept, Cancel and No refuse), and an optional extra button on the left that runs
     /// UserControlAction under the text UserControlText gives. It opens over the active window.
+    /// A null Button shows no buttons (the view closes the dialog itself); MenuBar, when set,
+    /// stands above the view.
     /// </summary>
     public class DialogWindow : Window
     {
         private readonly ContentControl body = new ContentControl();
+        private readonly ContentControl menu = new ContentControl();
         private readonly StackPanel buttons = new StackPanel { Orientation = Orientation.Horizontal, HorizontalAlignment = HorizontalAlignment.Right, Margin = new Thickness(8) };
 
         public DialogWindow(bool isScalable, bool isStatusBarVisible)
@@ -25,13 +28,21 @@ namespace Pelvilor.Common
             if (owner != null && owner.IsLoaded)
                 Owner = owner;
             var panel = new DockPanel();
+            DockPanel.SetDock(menu, Dock.Top);
             DockPanel.SetDock(buttons, Dock.Bottom);
+            panel.Children.Add(menu);
             panel.Children.Add(buttons);
             panel.Children.Add(body);
             base.Content = panel;
         }
 
-        public MessageBoxButton Button { get; set; } = MessageBoxButton.OK;
+        public MessageBoxButton? Button { get; set; } = MessageBoxButton.OK;
+
+        public object MenuBar
+        {
+            get => menu.Content;
+            set => menu.Content = value;
+        }
 
         public Action UserControlAction { get; set; }
 
@@ -56,6 +67,8 @@ namespace Pelvilor.Common
                 case MessageBoxButton.OKCancel:
                     AddButton("OK", true);
                     AddButton(Pelvilor.Resources.Properties.Resources.Cancel, false);
+                    break;
+                case null:
                     break;
                 default:
                     AddButton(Pelvilor.Resources.Properties.Resources.Yes, true);
