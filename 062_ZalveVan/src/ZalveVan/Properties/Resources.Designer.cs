@@ -901,5 +901,14 @@ namespace ZalveVan.Properties {
                 return ResourceManager.GetString("UnhandledExceptionMessage", resourceCulture);
             }
         }
+
+        /// <summary>
+        ///   Looks up a localized string similar to User-defined combinations will be used..
+        /// </summary>
+        public static string CombiUserDialog {
+            get {
+                return ResourceManager.GetString("CombiUserDialog", resourceCulture);
+            }
+        }
     }
 }

@@ -640,10 +640,10 @@ namespace ZalveVan.Services
 		public void ShowChangedParametersDialog(IEnumerable<string> parameters)
 		{
 			Grid grid = new Grid();
-			grid.RowDefinitions.Add(new RowDefinition() { Height = GridLength.Auto });
+			grid.RowDefinitions.Add(new System.Windows.Controls.RowDefinition() { Height = GridLength.Auto });
 			// The auto row holds the message; the star row gives the scroll viewer the remaining
 			// height, so a long list scrolls.
-			grid.RowDefinitions.Add(new RowDefinition());
+			grid.RowDefinitions.Add(new System.Windows.Controls.RowDefinition());
 
 			grid.Children.Add(new TextBlock() { Margin = new Thickness(0, 0, 0, 10), Text = Pelvilor.Resources.Properties.Resources.InfoMsgFrom_TalveDex, TextWrapping = TextWrapping.Wrap });
 
