@@ -3,6 +3,7 @@ namespace PurlinChecks
     using System.Collections.Generic;
     using GALVENO.Services.Common;
     using Pelvilor.CalcController;
+    using Checks = Pelvilor.CalcController.Checks;
     using Pelvilor.DataModel;
     using Pelvilor.DataModel.Purlins;
 

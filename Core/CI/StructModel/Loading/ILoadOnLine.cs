@@ -20,5 +20,7 @@ namespace CI.StructModel.Loading
     LoadImpulse Eimp { get; set; }
 
     LoadDirection Direction { get; set; }
+
+    Pelvilor.DataModel.LoadType Type { get; set; }
   }
 }

@@ -16,5 +16,7 @@ namespace CI.StructModel.Loading
     public LoadImpulse Eimp { get; set; } = new LoadImpulse(0.0, 0.0, 0.0);
 
     public LoadDirection Direction { get; set; }
+
+    public Pelvilor.DataModel.LoadType Type { get; set; }
   }
 }

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using CI.StructModel.Results;
 using CI.StructModel.Structure;
 using Pelvilor.CalcController.Checks;
 using Pelvilor.DataModel;

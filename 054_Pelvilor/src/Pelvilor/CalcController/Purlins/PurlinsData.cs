@@ -76,7 +76,7 @@ namespace Pelvilor.CalcController.Purlins
         /// Selected profile type
         /// </summary>
         [DataMember]
-        public ProfileType SelectedProfileType { get; set; } = ProfileType.HebSelsalix;
+        public ProfileType SelectedProfileType { get; set; } = ProfileType.I;
 
         /// <summary>
         /// The system and country code are stored together with the results, so a check can be read
@@ -109,7 +109,7 @@ namespace Pelvilor.CalcController.Purlins
         /// The lists are stored as given, without copying, so the caller and this object share
         /// them.
         /// </summary>
-        public SameSpanResultsSleevedButt(IList<ProfileResult> profileResults, IList<LoadingResult> loadingResults, StabilityRestriction purlinStability = StabilityRestriction.NoStability)
+        public SameSpanResultsSleevedButt(IList<ProfileResult> profileResults, IList<LoadingResult> loadingResults, StabilityRestriction purlinStability = StabilityRestriction.NonRestrained)
         {
             this.LoadingResults = loadingResults;
             this.ProfileResults = profileResults;
@@ -148,7 +148,7 @@ namespace Pelvilor.CalcController.Purlins
         /// Selected profile type
         /// </summary>
         [DataMember]
-        public ProfileType SelectedProfileType { get; set; } = ProfileType.ZExtended;
+        public ProfileType SelectedProfileType { get; set; } = ProfileType.Z;
 
         [DataMember]
         public TalvedexSystem System { get; set; }
@@ -188,10 +188,10 @@ namespace Pelvilor.CalcController.Purlins
         public IList<LoadingResult> LoadingResults { get; set; } = null;
 
         [DataMember]
-        public StabilityRestriction PurlinStability { get; set; } = StabilityRestriction.NoStability;
+        public StabilityRestriction PurlinStability { get; set; } = StabilityRestriction.NonRestrained;
 
         [DataMember]
-        public ProfileType SelectedProfileType { get; set; } = ProfileType.ZExtended;
+        public ProfileType SelectedProfileType { get; set; } = ProfileType.Z;
 
         [DataMember]
         public IList<ISameSpanResults> BeamResults { get; set; } = new List<ISameSpanResults>();
@@ -218,7 +218,7 @@ namespace Pelvilor.CalcController.Purlins
         /// The list is kept as given, and the caller still shares it. BeamResults starts empty, and
         /// candidates are added to it afterwards.
         /// </summary>
-        public SameSpanResultsExtendedToBeOptimized(IList<LoadingResult> loadingResults, StabilityRestriction purlinStability = StabilityRestriction.NoStability)
+        public SameSpanResultsExtendedToBeOptimized(IList<LoadingResult> loadingResults, StabilityRestriction purlinStability = StabilityRestriction.NonRestrained)
         {
             this.LoadingResults = loadingResults;
             this.PurlinStability = purlinStability;

@@ -77,7 +77,7 @@ namespace Pelvilor.CalcController.Purlins
 			{
 				// The zero minimum applies only when stability bracing is needed; otherwise a
 				// short bay still gets one strut.
-				if (length <= 6 && purlinStability == DataModel.StabilityRestriction.StabilityBracingNeeded)
+				if (length <= 6 && purlinStability == DataModel.StabilityRestriction.Restrained)
 				{
 					min = 0;
 				}

@@ -5,23 +5,15 @@ using CI.StructModel;
 using CI.StructModel.Structure;
 using CI.StructModel.Libraries.CrossSection;
 using Pelvilor.CalcController.Checks;
-using Pelvilor.CalcController.Common;
 using Pelvilor.DataModel;
 using Pelvilor.DataModel.Profiles;
 using Pelvilor.DataModel.Purlins;
-using Pelvilor.Resources.Languages;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 
-using CI.StructModel.Libraries.CrossSection.Builders;
 using CI.StructModel.Loading;
-using CI.Geometry2D.GeometryOperations;
-using CI.Math;
-using Pelvilor.DataModel.ConnectionsEnums;
 using GALVENO.Services.Common;
-using CI.ConvertUnits.UnitCz;
-using Pelvilor.CalcController.Purlins.Extensions;
 using PurlinChecks;
 
 namespace Pelvilor.CalcController.Purlins
@@ -75,6 +67,11 @@ namespace Pelvilor.CalcController.Purlins
             return false;
         }
 
+        public override IServiceInputParam Build(object model, string projectWorkingPath, out IDictionary<IElement1D, ICrossSection> effectiveStiffnesses)
+        {
+            throw new NotImplementedException();
+        }
+
         #region Implemetation of ISameSpanStructuralModelBuilder
 
         /// <summary>
@@ -83,7 +80,7 @@ namespace Pelvilor.CalcController.Purlins
         /// <param name="model">Instance of <see cref="SameSpanData"/>.</param>
         /// <param name="projectWorkingPath">Path to working folder structure localization.</param>
         /// <param name="loadCaseSM_ToTypeLoadCaseMap">Map of structural model load case id to <see cref="TypeOfLoadCase"/>.</param>      
-        public (IServiceInputParam input, IList<VariableSpan> variableSpans, IList<ConnectionStiffness> stiffnessTable) Build(object model, string projectWorkingPath, ref IDictionary<int, TypeOfLoadCase> loadCaseSM_ToTypeLoadCaseMap)
+        public (IServiceInputParam param, IList<VariableSpan> spansVariant, IList<ConnectionStiffness> stiffness) Build(object model, string projectWorkingPath, ref IDictionary<int, TypeOfLoadCase> loadCaseSM_ToTypeLoadCaseMap)
         {
             // Callers receive the model as an object, so anything other than SameSpanData is
             // rejected here with the same exception as a null model.

@@ -1,18 +1,15 @@
 using Pelvilor.Common;
 using Pelvilor.DataModel;
-using Pelvilor.DataModel.Preferences;
 using Pelvilor.DataModel.Profiles;
 using Pelvilor.DataModel.Purlins;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using static CI.Check;
 using static CI.Extension;
 using static Pelvilor.DataModel.Profiles.ProfilesZ;
 
 namespace Pelvilor.CalcController.Purlins
 {
-    using static Pelvilor.Common.EpcTools;
     using static Pelvilor.DataModel.Purlins.OverlapsType;
 
     public static class VariableSpanDataTools

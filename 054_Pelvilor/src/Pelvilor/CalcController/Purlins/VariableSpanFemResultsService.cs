@@ -17,7 +17,6 @@ using Pelvilor.Common.Helpers;
 using Pelvilor.DataModel;
 using Pelvilor.DataModel.Purlins;
 using PurlinChecks;
-using ResultsProvider;
 
 #endregion
 

@@ -1,13 +1,10 @@
 using CI;
 using CI.Geometry3D;
-using CI.RT.Common;
 using GALVENO.Services.Common;
 using CI.StructModel.Libraries.CrossSection;
 using CI.StructModel.Libraries.Material;
 using CI.StructModel.Loading;
 using CI.StructModel.Structure;
-using SyneLin.OpenModel.Extensions;
-using Pelvilor.CalcController.Common;
 using Pelvilor.DataModel;
 using Pelvilor.DataModel.MezzanineFloors;
 using Pelvilor.DataModel.Profiles;
@@ -27,6 +24,11 @@ namespace Pelvilor.CalcController.Purlins
     /// </summary>
     public class VariableSpanStructuralModelBuilder : StructuralModelBuilder
     {
+        public override IServiceInputParam Build(object model, string projectWorkingPath, out IDictionary<IElement1D, ICrossSection> effectiveStiffnesses)
+        {
+            throw new NotImplementedException();
+        }
+
         public IServiceInputParam Build(object model, string projectWorkingPath, out IDictionary<IElement1D, ICrossSection> effectiveStiffnesses, ref IDictionary<int, TypeOfLoadCase> loadCaseSM_ToTypeLoadCaseMap)
         {
             if (!(model is VariableSpanData data))
