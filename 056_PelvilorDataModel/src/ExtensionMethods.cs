@@ -50,14 +50,17 @@ namespace Pelvilor.DataModel
         }
 
         /// <summary>
-        /// Only these three wind-uplift cases count as uplift. Pressure cases such as WPr and PWP
+        /// Only these wind-uplift cases count as uplift. Pressure cases such as WPr and PWP
         /// do not.
         /// </summary>
         public static Boolean IsUplift(this TypeOfLoadCase typeOfLoadCase)
         {
             if (typeOfLoadCase == TypeOfLoadCase.WUr
                 || typeOfLoadCase == TypeOfLoadCase.WUw
-                || typeOfLoadCase == TypeOfLoadCase.PWU)
+                || typeOfLoadCase == TypeOfLoadCase.PWU
+                || typeOfLoadCase == TypeOfLoadCase.WindUpliftRight
+                || typeOfLoadCase == TypeOfLoadCase.WindUpliftLeft
+                || typeOfLoadCase == TypeOfLoadCase.CntFlangeInUpliftNegative)
                 return true;
             return false;
         }

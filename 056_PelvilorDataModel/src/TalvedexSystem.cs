@@ -12,6 +12,7 @@ namespace Pelvilor.DataModel
         Continuous = 4,
         Cleats = 5,
         Double = 6,
-        MS3000 = 7
+        MS3000 = 7,
+        CSection
     }
 }

@@ -102,6 +102,12 @@ namespace Pelvilor.DataModel
         Wsp_X_LL,
         Wsp_X_LR,
         Wsp_X_RL,
-        Wsp_X_RR
+        Wsp_X_RR,
+        WindPressureSuctionNegative,
+        WindPressureRight,
+        WindPressureLeft,
+        WindUpliftRight,
+        WindUpliftLeft,
+        CntFlangeInUpliftNegative
     }
 }

@@ -25,7 +25,7 @@ namespace PurlinChecks
                     {
                         return GetBucklingParametersForC(web1, stiffened);
                     }
-                case TalvedexSystem.ZSection:
+                case TalvedexSystem.Sleeved or TalvedexSystem.Heb:
                     {
                         return GetBucklingParametersForZ(web1, web2, stiffened);
                     }
@@ -35,8 +35,8 @@ namespace PurlinChecks
 
         private (double parameter, double y_0) GetBucklingParametersForZ(ProfileChars web1_ChosenProfileChars, ProfileChars web2_ChosenProfileChars, bool stiffened)
         {
-            double minb = Math.Min(web1_ChosenProfileChars[ProfileChar.b], web2_ChosenProfileChars[ProfileChar.b]);
-            double maxb = Math.Max(web1_ChosenProfileChars[ProfileChar.b], web2_ChosenProfileChars[ProfileChar.b]);
+            double minb = Math.Min(web1_ChosenProfileChars[ProfileChar.Hp], web2_ChosenProfileChars[ProfileChar.Hp]);
+            double maxb = Math.Max(web1_ChosenProfileChars[ProfileChar.Hp], web2_ChosenProfileChars[ProfileChar.Hp]);
             // The order of the flange widths does not matter because both terms are summed.
             // Example: widths of 0.05 each give 10/50 = 0.2 per term, so 15 * (0.4 - 2) * 0.001 =
             // -0.024.
@@ -63,7 +63,7 @@ namespace PurlinChecks
         {
             // This is the same formula as the Z case with one flange width used for both terms, so
             // a single section counts as a symmetric pair.
-            double alpha = 15 * (10 / (webChar[ProfileChar.b] * 1000) + 10 / (webChar[ProfileChar.b] * 1000) - 2) * 0.001;
+            double alpha = 15 * (10 / (webChar[ProfileChar.Hp] * 1000) + 10 / (webChar[ProfileChar.Hp] * 1000) - 2) * 0.001;
             (double h1, double h2, double _) = GetHValues(webChar);
             double max_h = h1, min_h = h2;
             double y_0 = (min_h * min_h + max_h * max_h) / (2 * alpha);

@@ -11,6 +11,21 @@ namespace Pelvilor.DataModel.Profiles
         /// </summary>
         public static ProfileChars Empty = new ProfileChars { Values = new double[69] };
 
+        public ProfileChars()
+        {
+        }
+
+        /// <summary>
+        /// Two profiles acting together: their values added, under the name "first+second".
+        /// </summary>
+        public ProfileChars(ProfileChars first, ProfileChars second)
+        {
+            var sum = first.Add(second);
+            Name = sum.Name;
+            Type = first.Type;
+            Values = sum.Values;
+        }
+
         public string Name { get; set; }
         public ProfileType Type { get; set; }
         public double[] Values { get; set; }

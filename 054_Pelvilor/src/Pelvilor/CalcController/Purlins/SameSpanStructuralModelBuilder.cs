@@ -15,6 +15,9 @@ using System.Linq;
 using CI.StructModel.Loading;
 using GALVENO.Services.Common;
 using PurlinChecks;
+using Pelvilor.CalcController.Common;
+using Pelvilor.Resources.Languages;
+using Pelvilor.CalcController.Purlins.Extensions;
 
 namespace Pelvilor.CalcController.Purlins
 {
@@ -97,7 +100,7 @@ namespace Pelvilor.CalcController.Purlins
             var variableSpans = GetVariableSpans(sameSpanData);
             var stiffnessTables =new List<ConnectionStiffness>();
 
-            IServiceInputParam input = GetServiceInputParam(projectWorkingPath);
+            IServiceInputParam input = CreateServiceInputParam(projectWorkingPath);
 
             IStructuralModel structModel = input.StructuralModel;
             IGeomItemFactory3D geomFactory = structModel.GeomItemFactory;
@@ -111,7 +114,7 @@ namespace Pelvilor.CalcController.Purlins
                 structModel.ContainerStorage.BeginTransaction();
                 var profileZ = ProfilesZ.GetInstance(sameSpanData.CountryCode);
                 DataTools.ReadYieldAndModulus(profileZ, out double mNorm, out double fyNorm);
-                IMatSteel steel = StructMaterialsHelpers.CreateSteel(structModel.MaterialFactory, mNorm, fyNorm);
+                IMatSteel steel = CreateMaterial(structModel.MaterialFactory, mNorm, fyNorm);
                 var tempCrossSetions = new Dictionary<string, ICrossSection>();
                 IPoint3D beg = geomFactory.CreatePoint(0, 0, 0);
                 IPoint3D end = null;
@@ -123,7 +126,7 @@ namespace Pelvilor.CalcController.Purlins
                 // the previous one.
                 var tempBegPosX = 0d;
                 var varSpansCount = variableSpans.Count;
-                var variableSpansForModel = SameSpanOverlapsHelpers.GetOverlapsForModel(variableSpans, OverlapsType.GeoSpan);
+                var variableSpansForModel = SameSpanOverlapsHelpers.GetOverlapsForModel(variableSpans, OverlapsType.Standard);
                 var varSpanBiasOverlapEnd = 0.0d;
                 var varSpanBiasOverlapBeg = 0.0d;
 
@@ -250,7 +253,7 @@ namespace Pelvilor.CalcController.Purlins
 
                     var member = structItemFactory.CreateMember1D();
                     member.Elements1D = elements;
-                    GeometryHelpers.FillGeomtryMember(member, geomFactory);
+                    CreateGeometry(member, geomFactory);
                     member.SetName(SR.MemberName + (varSpanIdx + 1));
 
                     IPointSupportNode supIn;
@@ -263,7 +266,7 @@ namespace Pelvilor.CalcController.Purlins
 
                         #region Cantilever support
                         supIn.Name = SR.SupportFreePreload;
-                        SupportsHelpers.FillSupportFreeRX_v2(supIn as ISupportGeneral);
+                        SetAsFirstSupport(supIn as ISupportGeneral);
 
                         // Add centric support that is needed for global stiffness calculation and for leaving extra degree of
                         // freedom that would be otherwise lost due to 2-node supports.
@@ -272,7 +275,7 @@ namespace Pelvilor.CalcController.Purlins
 
                         supIn.Name = SR.SupportFreePreload + "centric";
                         supIn.GeoPoint = end;
-                        SupportsHelpers.FillSupportFreeRXmin_v2(supIn as ISupportGeneral);
+                        SetAsMovableHinge(supIn as ISupportGeneral);
                         #endregion Cantilever support
                     }
                     else
@@ -283,7 +286,7 @@ namespace Pelvilor.CalcController.Purlins
                         // span index plus one. For example, span index 1 gives a support named
                         // "3".
                         supIn.Name = (varSpanIdx + 2).ToString();
-                        SupportsHelpers.FillSupportFreeRXmin_v2(supIn as ISupportGeneral);
+                        SetAsMovableHinge(supIn as ISupportGeneral);
                     }
 
                     // Every member after the first gets a hinge at its start. Its rotational
@@ -293,13 +296,13 @@ namespace Pelvilor.CalcController.Purlins
                         var hingeTypeCorrect = structItemFactory.CreateHingeElement1D();
                         switch(sameSpanData.System)
                         {
-                            case TalvedexSystem.ZSection:
+                            case TalvedexSystem.Butt:
                                 hingeTypeCorrect.HingeTypeRY = CI.StructModel.Structure.HingeTypeInDirrection.Free;
                                 break;
                             // In this system, odd span indices get a flexible hinge with computed
                             // stiffness. Even indices 2, 4 and 6 get a free hinge. Any other index
                             // keeps the default hinge.
-                            case TalvedexSystem.ZLSpSystem:
+                            case TalvedexSystem.Sleeved:
                                 switch (varSpanIdx)
                                 {
                                     case 1:
@@ -322,7 +325,7 @@ namespace Pelvilor.CalcController.Purlins
                                         break;
                                 }
                                 break;
-                            case TalvedexSystem.ZLSystem:
+                            case TalvedexSystem.Heb:
                                 // In this system, every hinge after the first span is flexible,
                                 // with stiffness computed from the adjacent profiles.
                                 CreateHingeElementZSpUsingConStiffnessPosFlexion(sameSpanData, stiffnessTables, profileZ, varSpanIdx, hingeTypeCorrect);
@@ -350,7 +353,7 @@ namespace Pelvilor.CalcController.Purlins
                 individualLoad.Variable = VariableType.Dependent;
                 individualLoad.LoadGroup = loadGroups["AG"];
                 individualLoad.SetName(SR.DeadLoadCap);
-                loadCaseSM_ToTypeLoadCaseMap.Add(individualLoad.Id, TypeOfLoadCase.DeadLoad);
+                loadCaseSM_ToTypeLoadCaseMap.Add(individualLoad.Id, TypeOfLoadCase.SW);
 
                 individualLoad = ldFactory.CreateLoadCase();
                 individualLoad.LoadType = LoadCaseType.Permanent;
@@ -358,10 +361,10 @@ namespace Pelvilor.CalcController.Purlins
                 individualLoad.Variable = VariableType.Dependent;
                 individualLoad.LoadGroup = loadGroups["AG"];
                 individualLoad.SetName(SR.DeadLoad);
-                loadCaseSM_ToTypeLoadCaseMap.Add(individualLoad.Id, TypeOfLoadCase.DeadLoadSelfWeight);
+                loadCaseSM_ToTypeLoadCaseMap.Add(individualLoad.Id, TypeOfLoadCase.DLr);
                 // Gravity loads are applied as negative line loads. Each one is the surface load
                 // multiplied by the load width.
-                LoadHelpers.AppendLoadForcesToLoadCaseWhereMemberIsLoaded(ldFactory, individualLoad, geoMembers, -sameSpanData.DeadLoad * sameSpanData.LoadWidth);
+                BuildLoadOnLines(ldFactory, individualLoad, -sameSpanData.DeadLoad * sameSpanData.LoadWidth, geoMembers);
 
                 individualLoad = ldFactory.CreateLoadCase();
                 individualLoad.LoadType = LoadCaseType.Permanent;
@@ -369,8 +372,8 @@ namespace Pelvilor.CalcController.Purlins
                 individualLoad.Variable = VariableType.Dependent;
                 individualLoad.LoadGroup = loadGroups["AG"];
                 individualLoad.SetName(SR.DeadLoad_1);
-                loadCaseSM_ToTypeLoadCaseMap.Add(individualLoad.Id, TypeOfLoadCase.DeadLoadSelfWeight_1);
-                LoadHelpers.AppendLoadForcesToLoadCaseWhereMemberIsLoaded(ldFactory, individualLoad, geoMembers, -sameSpanData.SupplementaryLoad * sameSpanData.LoadWidth);
+                loadCaseSM_ToTypeLoadCaseMap.Add(individualLoad.Id, TypeOfLoadCase.AL);
+                BuildLoadOnLines(ldFactory, individualLoad, -sameSpanData.SupplementaryLoad * sameSpanData.LoadWidth, geoMembers);
 
                 
                 individualLoad = ldFactory.CreateLoadCase();
@@ -385,13 +388,13 @@ namespace Pelvilor.CalcController.Purlins
                 // imposed case using ImposedLoad2 follows below.
                 if (sameSpanData.CountryCode == CountryCode.CZ)
                 {
-                    loadCaseSM_ToTypeLoadCaseMap.Add(individualLoad.Id, TypeOfLoadCase.ImposedLoadCap);
+                    loadCaseSM_ToTypeLoadCaseMap.Add(individualLoad.Id, TypeOfLoadCase.ILh);
                 }
                 else
                 {
-                    loadCaseSM_ToTypeLoadCaseMap.Add(individualLoad.Id, TypeOfLoadCase.ImposedLoad);
+                    loadCaseSM_ToTypeLoadCaseMap.Add(individualLoad.Id, TypeOfLoadCase.ILh);
                 }
-                LoadHelpers.AppendLoadForcesToLoadCaseWhereMemberIsLoaded(ldFactory, individualLoad, geoMembers, -sameSpanData.ImposedLoad * sameSpanData.LoadWidth);
+                BuildLoadOnLines(ldFactory, individualLoad, -sameSpanData.ImposedLoad * sameSpanData.LoadWidth, geoMembers);
 
                 if (sameSpanData.CountryCode == CountryCode.CZ)
                 {
@@ -401,8 +404,8 @@ namespace Pelvilor.CalcController.Purlins
                     individualLoad.Variable = VariableType.Live;
                     individualLoad.LoadGroup = loadGroups["InstAst"];
                     individualLoad.SetName(SR.ImposedLoad);
-                    loadCaseSM_ToTypeLoadCaseMap.Add(individualLoad.Id, TypeOfLoadCase.ImposedLoad);
-                    LoadHelpers.AppendLoadForcesToLoadCaseWhereMemberIsLoaded(ldFactory, individualLoad, geoMembers, -sameSpanData.ImposedLoad2 * sameSpanData.LoadWidth);
+                    loadCaseSM_ToTypeLoadCaseMap.Add(individualLoad.Id, TypeOfLoadCase.ILe);
+                    BuildLoadOnLines(ldFactory, individualLoad, -sameSpanData.ImposedLoad2 * sameSpanData.LoadWidth, geoMembers);
                 }
                 
 
@@ -415,16 +418,16 @@ namespace Pelvilor.CalcController.Purlins
                 // of the normal snow type. The same threshold sets isNormalSnowLoad further down.
                 if (sameSpanData.SnowData != null && sameSpanData.SnowData.Altitude >= 1000)
                 {
-                    loadCaseSM_ToTypeLoadCaseMap.Add(individualLoad.Id, TypeOfLoadCase.SnowLoadSNZp);
+                    loadCaseSM_ToTypeLoadCaseMap.Add(individualLoad.Id, TypeOfLoadCase.SN2);
                 }
                 else
                 {
-                    loadCaseSM_ToTypeLoadCaseMap.Add(individualLoad.Id, TypeOfLoadCase.SnowLoad);
+                    loadCaseSM_ToTypeLoadCaseMap.Add(individualLoad.Id, TypeOfLoadCase.SN1);
                 }
                 individualLoad.SetName(SR.SnowLoad);
                 if (!sameSpanData.IsSnowDrifts)
                 {
-                    LoadHelpers.AppendLoadForcesToLoadCaseWhereMemberIsLoaded(ldFactory, individualLoad, geoMembers, -sameSpanData.SnowLoad * sameSpanData.LoadWidth);
+                    BuildLoadOnLines(ldFactory, individualLoad, -sameSpanData.SnowLoad * sameSpanData.LoadWidth, geoMembers);
                 }
                 else
                 {
@@ -454,7 +457,7 @@ namespace Pelvilor.CalcController.Purlins
 
                     singleMembersLoads.ConsolidateMemberLoadsContinuaousAndInstances();
 
-                    LoadHelpers.AppendLoadForcesToLoadCaseWhereMemberIsLoaded_v2(ldFactory, individualLoad, singleMembersLoads);
+                    AddDistributedLineloadsForPositions(ldFactory, individualLoad, singleMembersLoads);
                 }
 
                 individualLoad = ldFactory.CreateLoadCase();
@@ -463,10 +466,10 @@ namespace Pelvilor.CalcController.Purlins
                 individualLoad.Variable = VariableType.Wind;
                 individualLoad.LoadGroup = loadGroups["VetruZatizeni"];
                 individualLoad.SetName(SR.WindPressurePreload);
-                loadCaseSM_ToTypeLoadCaseMap.Add(individualLoad.Id, TypeOfLoadCase.WindPreloadPressure);
+                loadCaseSM_ToTypeLoadCaseMap.Add(individualLoad.Id, TypeOfLoadCase.WPr);
                 if(!sameSpanData.IsExtendedInput)
                 {
-                    LoadHelpers.AppendLoadForcesToLoadCaseWhereMemberIsLoaded(ldFactory, individualLoad, geoMembers, -sameSpanData.WindPressure * sameSpanData.LoadWidth);
+                    BuildLoadOnLines(ldFactory, individualLoad, -sameSpanData.WindPressure * sameSpanData.LoadWidth, geoMembers);
                 }
                 else
                 {
@@ -485,10 +488,10 @@ namespace Pelvilor.CalcController.Purlins
                 individualLoad.Variable = VariableType.Wind;
                 individualLoad.LoadGroup = loadGroups["VetruZatizeni"];
                 individualLoad.SetName(SR.WindUpliftPreload);
-                loadCaseSM_ToTypeLoadCaseMap.Add(individualLoad.Id, TypeOfLoadCase.WindPreloadSuction);
+                loadCaseSM_ToTypeLoadCaseMap.Add(individualLoad.Id, TypeOfLoadCase.WUr);
                 if (!sameSpanData.IsExtendedInput)
                 {
-                    LoadHelpers.AppendLoadForcesToLoadCaseWhereMemberIsLoaded(ldFactory, individualLoad, geoMembers, sameSpanData.WindUplift * sameSpanData.LoadWidth);
+                    BuildLoadOnLines(ldFactory, individualLoad, sameSpanData.WindUplift * sameSpanData.LoadWidth, geoMembers);
                 }
                 else
                 {
@@ -509,7 +512,7 @@ namespace Pelvilor.CalcController.Purlins
                     individualLoad.Variable = VariableType.Climatic;
                     individualLoad.LoadGroup = loadGroups["KlimatickeZatizeni"];
                     individualLoad.SetName(SR.SnowLoadA);
-                    loadCaseSM_ToTypeLoadCaseMap.Add(individualLoad.Id, TypeOfLoadCase.SnowLoadAc);
+                    loadCaseSM_ToTypeLoadCaseMap.Add(individualLoad.Id, TypeOfLoadCase.SAd1);
                     if (
                         (!sameSpanData.IsExtendedInput &&
                          sameSpanData.IsSnowLoadAc) ||
@@ -517,7 +520,7 @@ namespace Pelvilor.CalcController.Purlins
                     {
                         if (!sameSpanData.IsSnowDriftsAcc1)
                         {
-                            LoadHelpers.AppendLoadForcesToLoadCaseWhereMemberIsLoaded(ldFactory, individualLoad, geoMembers, -sameSpanData.SnowLoadAc * sameSpanData.LoadWidth);
+                            BuildLoadOnLines(ldFactory, individualLoad, -sameSpanData.SnowLoadAc * sameSpanData.LoadWidth, geoMembers);
                         }
                         else
                         {
@@ -536,10 +539,10 @@ namespace Pelvilor.CalcController.Purlins
                         individualLoad.Variable = VariableType.Climatic;
                         individualLoad.LoadGroup = loadGroups["KlimatickeZatizeni"];
                         individualLoad.SetName(SR.SnowLoadAcc2);
-                        loadCaseSM_ToTypeLoadCaseMap.Add(individualLoad.Id, TypeOfLoadCase.SnowLoadAcc_2);
+                        loadCaseSM_ToTypeLoadCaseMap.Add(individualLoad.Id, TypeOfLoadCase.SAd2);
                         if (!sameSpanData.IsSnowDriftsAcc2)
                         {
-                            LoadHelpers.AppendLoadForcesToLoadCaseWhereMemberIsLoaded(ldFactory, individualLoad, geoMembers, -sameSpanData.SnowLoadAcc_2 * sameSpanData.LoadWidth);
+                            BuildLoadOnLines(ldFactory, individualLoad, -sameSpanData.SnowLoadAcc_2 * sameSpanData.LoadWidth, geoMembers);
                         }
                         else
                         {
@@ -559,7 +562,7 @@ namespace Pelvilor.CalcController.Purlins
                 individualLoad.Variable = VariableType.Wind;
                 individualLoad.LoadGroup = loadGroups["VetruZatizeni"];
                 individualLoad.SetName(SR.WindPressurePositive);
-                loadCaseSM_ToTypeLoadCaseMap.Add(individualLoad.Id, TypeOfLoadCase.WindPressureSuctionPositive);
+                loadCaseSM_ToTypeLoadCaseMap.Add(individualLoad.Id, TypeOfLoadCase.PWP);
 
                 individualLoad = ldFactory.CreateLoadCase();
                 individualLoad.LoadType = LoadCaseType.Variable;
@@ -591,7 +594,7 @@ namespace Pelvilor.CalcController.Purlins
                 individualLoad.Variable = VariableType.Wind;
                 individualLoad.LoadGroup = loadGroups["VetruZatizeni"];
                 individualLoad.SetName(SR.WindUpliftPositive);
-                loadCaseSM_ToTypeLoadCaseMap.Add(individualLoad.Id, TypeOfLoadCase.WindUpliftPositive);
+                loadCaseSM_ToTypeLoadCaseMap.Add(individualLoad.Id, TypeOfLoadCase.PWU);
 
                 individualLoad = ldFactory.CreateLoadCase();
                 individualLoad.LoadType = LoadCaseType.Variable;
@@ -629,9 +632,9 @@ namespace Pelvilor.CalcController.Purlins
                 // type.
                 if (sameSpanData.IsLoadForces)
                 {
-                    LoadHelpers.AppendLoadForcesToLoadCaseByPosition(ldFactory, loadCases, geoMembers, sameSpanData.LoadForces, loadCaseSM_ToTypeLoadCaseMap, d => d.Value, lf => lf.TypeOfLoadCase01.GetTypeOfLoadCase(isNormalSnowLoad, sameSpanData.CountryCode, null), lf => GetPosTypeOfLoadCase(lf));
+                    BuildPointsLoadsOnLine(ldFactory, loadCases, geoMembers, sameSpanData.LoadForces, loadCaseSM_ToTypeLoadCaseMap, d => d.Value, lf => lf.TypeOfLoadCase01.GetTypeOfLoadCase(isNormalSnowLoad, sameSpanData.CountryCode, null), lf => GetPosTypeOfLoadCase(lf));
 
-                    LoadHelpers.AppendLoadForcesToLoadCaseByPosition(ldFactory, loadCases, geoMembers, sameSpanData.LoadForces, loadCaseSM_ToTypeLoadCaseMap, d => d.Value2, lf => lf.TypeOfLoadCase02.GetTypeOfLoadCase(isNormalSnowLoad, sameSpanData.CountryCode, null), lf => GetNegTypeOfLoadCase(lf));
+                    BuildPointsLoadsOnLine(ldFactory, loadCases, geoMembers, sameSpanData.LoadForces, loadCaseSM_ToTypeLoadCaseMap, d => d.Value2, lf => lf.TypeOfLoadCase02.GetTypeOfLoadCase(isNormalSnowLoad, sameSpanData.CountryCode, null), lf => GetNegTypeOfLoadCase(lf));
                 }
             }
             finally
@@ -664,7 +667,7 @@ namespace Pelvilor.CalcController.Purlins
         {
             switch (typeOfUILoadCase)
             {
-                case TypeOfUILoadCase.SnowLoadSNZp:
+                case TypeOfUILoadCase.PWU:
                     return 1;
                 default:
                     return -1;
@@ -687,7 +690,7 @@ namespace Pelvilor.CalcController.Purlins
 
             singleMembersLoads.ConsolidateMemberLoadsContinuaousAndInstances();
 
-            LoadHelpers.AppendLoadForcesToLoadCaseWhereMemberIsLoaded_v2(ldFactory, loadCase, singleMembersLoads);
+            AddDistributedLineloadsForPositions(ldFactory, loadCase, singleMembersLoads);
         }
 
         /// <summary>
@@ -732,7 +735,7 @@ namespace Pelvilor.CalcController.Purlins
             
             singleMembersLoads.ConsolidateMemberLoadsContinuaousAndInstances();
 
-            LoadHelpers.AppendLoadForcesToLoadCaseWhereMemberIsLoaded_v2(ldFactory, loadCase, singleMembersLoads);
+            AddDistributedLineloadsForPositions(ldFactory, loadCase, singleMembersLoads);
         }
 
         
@@ -782,7 +785,7 @@ namespace Pelvilor.CalcController.Purlins
         {
             string fstProfile = String.Empty;
             string sndProfile = String.Empty;
-            if (sameSpanData.System==TalvedexSystem.ZLSpSystem)
+            if (sameSpanData.System==TalvedexSystem.Sleeved)
             {
                 switch (varSpanIdx)
                 {
@@ -802,7 +805,7 @@ namespace Pelvilor.CalcController.Purlins
             }
 
             var hasSleeved = false;
-            if (sameSpanData.System == TalvedexSystem.ZLSystem)
+            if (sameSpanData.System == TalvedexSystem.Heb)
             {
                 fstProfile = sameSpanData.ExtendedData[0].Profile;
                 sndProfile = sameSpanData.ExtendedData[1].Profile;
@@ -858,14 +861,14 @@ namespace Pelvilor.CalcController.Purlins
         {
             switch (sameSpanData.System)
             {
-                case TalvedexSystem.ZSection:
+                case TalvedexSystem.Butt:
                     return GetVariableSpansZ(sameSpanData);
-                case TalvedexSystem.ZLSpSystem:
+                case TalvedexSystem.Sleeved:
                     // Only when isY2 is true is half of the profile's sleeved overlap used.
                     // Otherwise the overlap is 0.
                     var overlapZSp = isY2 ? SameSpanDataExtensions.GetSleevedOverlap(sameSpanData.ExtendedData[0].Profile.GetProfileChars(sameSpanData.CountryCode)) / 2 : 0;
                     return GetVariableSpansZLSP(sameSpanData, (double)overlapZSp);
-                case TalvedexSystem.ZLSystem:
+                case TalvedexSystem.Heb:
                     var overlapZL = isY2 ? SameSpanDataExtensions.GetHebOverlap(sameSpanData.ExtendedData[0].Profile.GetProfileChars(sameSpanData.CountryCode)) / 2 : 0;
                     var overlapZLSleeved = isY2 ? SameSpanDataExtensions.GetSleevedOverlap(sameSpanData.ExtendedData[0].Profile.GetProfileChars(sameSpanData.CountryCode)) / 2 : 0;
                     return GetVariableSpansZL(sameSpanData, (double)overlapZL, (double)overlapZLSleeved);
@@ -1059,10 +1062,10 @@ namespace Pelvilor.CalcController.Purlins
         {
             // True when the combination contains normal or SNZp snow, or a cap variant of wind
             // preload pressure or suction.
-            if (comItems.LoadCase.Any(x => x.TypeOfLoadCase == TypeOfLoadCase.SnowLoad) || 
-                comItems.LoadCase.Any(x => x.TypeOfLoadCase == TypeOfLoadCase.SnowLoadSNZp) || 
-                comItems.LoadCase.Any(x => x.TypeOfLoadCase == TypeOfLoadCase.WindPreloadPressureCap) || 
-                comItems.LoadCase.Any(x => x.TypeOfLoadCase == TypeOfLoadCase.WindPreloadSuctionCap))
+            if (comItems.LoadCase.Any(x => x.TypeOfLoadCase == TypeOfLoadCase.SN1) || 
+                comItems.LoadCase.Any(x => x.TypeOfLoadCase == TypeOfLoadCase.SN2) || 
+                comItems.LoadCase.Any(x => x.TypeOfLoadCase == TypeOfLoadCase.WPr) || 
+                comItems.LoadCase.Any(x => x.TypeOfLoadCase == TypeOfLoadCase.WUr))
             {
                 return true;
             }

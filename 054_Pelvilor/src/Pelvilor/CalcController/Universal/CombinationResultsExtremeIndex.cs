@@ -131,7 +131,7 @@ namespace Pelvilor.CalcController.Universal
             Func<double, double> fuz,
             CombinationResultsExtremeSectionForces cresSectionForces,
             CombinationResultsExtremeSectionForces cresSectionForcesI2,
-            Common.Results.LoadCaseCombiResults results)
+            Pelvilor.Common.Results.LoadCaseCombiResults results)
         {
             if (cresSectionForcesI2 == null)
             {
@@ -344,7 +344,7 @@ namespace Pelvilor.CalcController.Universal
         /// </summary>
         protected static SectionForces3D AddSectionForces(Func<double, SectionForces3D> f,
             Func<double, double> fuz, SectionForces3D sectionForces,
-            Common.Results.LoadCaseCombiResults results, int section)
+            Pelvilor.Common.Results.LoadCaseCombiResults results, int section)
         {
             if (section < 0) { return null; }
             SectionForces3D cres = null;

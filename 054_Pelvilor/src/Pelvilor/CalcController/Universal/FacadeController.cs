@@ -411,7 +411,7 @@ namespace Pelvilor.CalcController.Universal
         /// <summary>
         /// Вычисления результатов для опор
         /// </summary>
-        private void getExtPointConnection(ConnectionResult vSection, Common.Results.LoadCaseCombiResults pFirst)
+        private void getExtPointConnection(ConnectionResult vSection, Pelvilor.Common.Results.LoadCaseCombiResults pFirst)
         {
             // Keeps the largest absolute value over all combinations passed in. Section results
             // must have at least seven entries, since indices 2, 3, 5 and 6 are read.
@@ -474,7 +474,7 @@ namespace Pelvilor.CalcController.Universal
         /// <summary>
         /// Вычисления результатов для прогонов
         /// </summary>
-        private void getExtPoints(FacadeExtremesResults rez, Common.Results.LoadCaseCombiResults pFirst, CombinationCritical currCombination)
+        private void getExtPoints(FacadeExtremesResults rez, Pelvilor.Common.Results.LoadCaseCombiResults pFirst, CombinationCritical currCombination)
         {
             // Each load situation family accumulates maxima into its own bucket. Other situations
             // leave rez unchanged.
