@@ -108,6 +108,14 @@ namespace Pelvilor.DataModel
         WindPressureLeft,
         WindUpliftRight,
         WindUpliftLeft,
-        CntFlangeInUpliftNegative
+        CntFlangeInUpliftNegative,
+        F3_Wind_0_90_H_Wind_0_90,
+        F3_Wind_90_0_H_Wind_0_90,
+        F3_Wind_0_0_H_Wind_0_90,
+        F3_Wind_0_0_H_Wind_0_0,
+        F3_Wind_0_90_H_Wind_90_0,
+        F3_Wind_90_0_H_Wind_90_0,
+        F3_Wind_0_0_H_Wind_90_0,
+        F3_Wind_90_0_H_Wind_0_0
     }
 }

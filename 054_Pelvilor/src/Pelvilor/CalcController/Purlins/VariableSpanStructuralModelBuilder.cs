@@ -9,6 +9,7 @@ using Pelvilor.DataModel;
 using Pelvilor.DataModel.MezzanineFloors;
 using Pelvilor.DataModel.Profiles;
 using Pelvilor.DataModel.Purlins;
+using Pelvilor.CalcController.Common;
 using Pelvilor.Resources;
 using System;
 using System.Collections.Generic;
@@ -46,7 +47,7 @@ namespace Pelvilor.CalcController.Purlins
             effectiveStiffnesses = null;
             var defaultStiffness = true;
 
-            if (data.StiffForDefl == StiffnessesType.ImprovedStiffnesses)
+            if (data.StiffForDefl == StiffnessesType.Full)
             {
                 // Capacity is set at three per bay because a span is split into at most three
                 // elements: overlap at the start, plain middle, and overlap or reinforcement at
@@ -62,18 +63,18 @@ namespace Pelvilor.CalcController.Purlins
             var pointSupport0 = itemFactory1D.CreatePointSupportNode();
             pointSupport0.Name = Messages.Controler_VariableSpanModelBuilder_Bod;
             pointSupport0.GeoPoint = point0;
-            SupportsHelper.SetRestraintOfX(pointSupport0);
+            SetAsFirstSupport(pointSupport0);
 
             var pointStart = point0;
             double x = 0;
 
-            var lMemberData = data.VariableSpans();
+            var lMemberData = data.GetActualBays();
 
             var itemsCount = lMemberData.Count;
             // There are two span lists. lMemberData gives geometry and profiles, and the corrected
             // list gives only the overlap lengths. Both are indexed by i, so the corrected list
             // must have at least itemsCount entries.
-            IList<VariableSpan> variableSpans = lMemberData.RetrieveAfterCorrectionsOfPurlins(data.OverlapsType);
+            IList<VariableSpan> variableSpans = lMemberData.GetOverlaps(data.OverlapsType);
 
             IPoint3D pointEnd;
             ISegment3D segment;
@@ -225,13 +226,13 @@ namespace Pelvilor.CalcController.Purlins
                 IMember1D member1D = itemFactory1D.CreateMember1D();
                 member1D.Elements1D = diagonalList;
                 member1D.FullCorrection1D(geomFactory);
-                member1D.SetItemName(string.Concat(Messages.Pruvlak, i + 1));
+                member1D.SetName(string.Concat(Messages.Pruvlak, i + 1));
                 var pointSupport = itemFactory1D.CreatePointSupportNode();
                 pointSupport.Name = (i + 2).ToString();
                 // The support goes at the last point created for the span, which is its end at x +
                 // Length. Only the first node at the origin is restrained in X.
                 pointSupport.GeoPoint = pointEnd;
-                SupportsHelper.SetRestraintOfX1(pointSupport);
+                SetAsMovableHinge(pointSupport);
 
                 x += v.Length;
             }
@@ -241,56 +242,56 @@ namespace Pelvilor.CalcController.Purlins
             // this same array, with position 0 at the start of the purlin.
             var members1D = members.Select(m => m.Geometry).ToArray();
 
-            var loadCaseContainer = loadFactory.GetLoadGroupContainerSet();
+            var loadCaseContainer = loadFactory.GetLoadGroups();
             var loadCase = loadFactory.CreateLoadCase();
             loadCase.LoadType = LoadCaseType.Permanent;
             loadCase.Type = LoadCaseSubType.Standard;
             loadCase.Variable = VariableType.Other;
             loadCase.LoadGroup = loadCaseContainer[Messages.Purl_LG_PermanentLoad];
-            loadCase.SetItemName(Messages.Purl_LC_SelfWeight);
+            loadCase.SetName(Messages.Purl_LC_SelfWeight);
             // Every case created from here on must add exactly one entry keyed by its Id. Calling
             // Add twice with the same Id would throw.
-            loadCaseSM_ToTypeLoadCaseMap.Add(loadCase.Id, TypeOfLoadCase.A);
+            loadCaseSM_ToTypeLoadCaseMap.Add(loadCase.Id, TypeOfLoadCase.SW);
 
             loadCase = loadFactory.CreateLoadCase();
             loadCase.LoadType = LoadCaseType.Permanent;
             loadCase.Type = LoadCaseSubType.SelfWeight;
             loadCase.Variable = VariableType.Other;
             loadCase.LoadGroup = loadCaseContainer[Messages.Purl_LG_PermanentLoad];
-            loadCase.SetItemName(Messages.DeadLoad);
-            loadCaseSM_ToTypeLoadCaseMap.Add(loadCase.Id, TypeOfLoadCase.B);
+            loadCase.SetName(Messages.DeadLoad);
+            loadCaseSM_ToTypeLoadCaseMap.Add(loadCase.Id, TypeOfLoadCase.DLr);
 
             // Loads are given per area, so each is multiplied by LoadWidth to get a line load. A
             // negative value acts downward in global Z.
-            LoadingHelper.CreateForce(loadFactory, loadCase, -data.DeadLoad * data.LoadWidth, members1D);
+            BuildLoadOnLines(loadFactory, loadCase, -data.DeadLoad * data.LoadWidth, members1D);
 
             loadCase = loadFactory.CreateLoadCase();
             loadCase.LoadType = LoadCaseType.Permanent;
             loadCase.Type = LoadCaseSubType.SelfWeight;
             loadCase.Variable = VariableType.Other;
             loadCase.LoadGroup = loadCaseContainer[Messages.Purl_LG_PermanentLoad];
-            loadCase.SetItemName(Messages.Purl_LC_SelfWeightAndSupplementaryDeadLoad);
-            loadCaseSM_ToTypeLoadCaseMap.Add(loadCase.Id, TypeOfLoadCase.D);
-            LoadingHelper.CreateForce(loadFactory, loadCase, -data.SupplementaryLoad * data.LoadWidth, members1D);
+            loadCase.SetName(Messages.Purl_LC_SelfWeightAndSupplementaryDeadLoad);
+            loadCaseSM_ToTypeLoadCaseMap.Add(loadCase.Id, TypeOfLoadCase.AL);
+            BuildLoadOnLines(loadFactory, loadCase, -data.SupplementaryLoad * data.LoadWidth, members1D);
 
             loadCase = loadFactory.CreateLoadCase();
             loadCase.LoadType = LoadCaseType.Variable;
             loadCase.Type = LoadCaseSubType.UniformlyDistributedLoad;
             loadCase.Variable = VariableType.Live;
             loadCase.LoadGroup = loadCaseContainer[Messages.NamedGroup_Imposed_LoadAndSnowDrifts];
-            loadCase.SetItemName(Messages.Purl_LC_ImposedLoad);
+            loadCase.SetName(Messages.Purl_LC_ImposedLoad);
             // Finland gets two imposed-load cases. The first carries ImposedLoad under its own
             // type, and the second below carries ImposedLoad2 under the general imposed type.
             if (data.CountryCode == CountryCode.FI)
             {
-                loadCaseSM_ToTypeLoadCaseMap.Add(loadCase.Id, TypeOfLoadCase.P_Decimal_Kat_H_);
+                loadCaseSM_ToTypeLoadCaseMap.Add(loadCase.Id, TypeOfLoadCase.ILh);
             }
             else
             {
-                loadCaseSM_ToTypeLoadCaseMap.Add(loadCase.Id, TypeOfLoadCase.E1_ImposedLoad_and_snowdrifts);
+                loadCaseSM_ToTypeLoadCaseMap.Add(loadCase.Id, TypeOfLoadCase.ILh);
             }
 
-            LoadingHelper.CreateForce(loadFactory, loadCase, -data.ImposedLoad * data.LoadWidth, members1D);
+            BuildLoadOnLines(loadFactory, loadCase, -data.ImposedLoad * data.LoadWidth, members1D);
 
             if (data.CountryCode == CountryCode.FI)
             {
@@ -299,9 +300,9 @@ namespace Pelvilor.CalcController.Purlins
                 loadCase.Type = LoadCaseSubType.UniformlyDistributedLoad;
                 loadCase.Variable = VariableType.Live;
                 loadCase.LoadGroup = loadCaseContainer[Messages.NamedGroup_Imposed_LoadAndSnowDrifts];
-                loadCase.SetItemName(Messages.Purl_LC_ImposedLoad);
-                loadCaseSM_ToTypeLoadCaseMap.Add(loadCase.Id, TypeOfLoadCase.E1_ImposedLoad_and_snowdrifts);
-                LoadingHelper.CreateForce(loadFactory, loadCase, -data.ImposedLoad2 * data.LoadWidth, members1D);
+                loadCase.SetName(Messages.Purl_LC_ImposedLoad);
+                loadCaseSM_ToTypeLoadCaseMap.Add(loadCase.Id, TypeOfLoadCase.ILe);
+                BuildLoadOnLines(loadFactory, loadCase, -data.ImposedLoad2 * data.LoadWidth, members1D);
             }
 
             loadCase = loadFactory.CreateLoadCase();
@@ -309,23 +310,23 @@ namespace Pelvilor.CalcController.Purlins
             loadCase.Type = LoadCaseSubType.UniformlyDistributedLoad;
             loadCase.Variable = VariableType.Snow;
             loadCase.LoadGroup = loadCaseContainer[Messages.Purl_LG_Snow];
-            loadCase.SetItemName(Messages.NamedGroup_Snow);
+            loadCase.SetName(Messages.NamedGroup_Snow);
             // Sites at 1000 or higher altitude map snow to the second snow type. With no snow data
             // the site is treated as low altitude.
             if (data.SnowData != null)
             {
                 if (data.SnowData.Altitude < 1000)
                 {
-                    loadCaseSM_ToTypeLoadCaseMap.Add(loadCase.Id, TypeOfLoadCase.E_SnowLoad_l);
+                    loadCaseSM_ToTypeLoadCaseMap.Add(loadCase.Id, TypeOfLoadCase.SN1);
                 }
                 else
                 {
-                    loadCaseSM_ToTypeLoadCaseMap.Add(loadCase.Id, TypeOfLoadCase.E_SnowLoad_l2);
+                    loadCaseSM_ToTypeLoadCaseMap.Add(loadCase.Id, TypeOfLoadCase.SN2);
                 }
             }
             else
             {
-                loadCaseSM_ToTypeLoadCaseMap.Add(loadCase.Id, TypeOfLoadCase.E_SnowLoad_l);
+                loadCaseSM_ToTypeLoadCaseMap.Add(loadCase.Id, TypeOfLoadCase.SN1);
             }
 
             // Snow with a drift on the left only is built as a polyline of load values over the
@@ -345,27 +346,27 @@ namespace Pelvilor.CalcController.Purlins
                     foreach (var polyline in members1D)
                     {
                         double length = GeomOperation.GetLength(polyline);
-                        dictionaryLenPointAppLoad.Add(posToStartLoad, new MemberLoadMerge(polyline, length, true));
+                        dictionaryLenPointAppLoad.Add(posToStartLoad, new MemberLoadMerge { Polyline = polyline, Length = length, Start = true });
                         posToStartLoad += length;
                         variableSpancount++;
                     }
 
-                    LoadingHelper.CreateForceAcrossMembersPol(0, -data.SnowDriftsLeft.Value * data.LoadWidth, dictionaryLenPointAppLoad);
-                    LoadingHelper.CreateForceAcrossMembersPol(data.SnowDriftsLeft.Length, -data.SnowLoad * data.LoadWidth, dictionaryLenPointAppLoad);
-                    LoadingHelper.CreateForceAcrossMembersPol(posToStartLoad, -data.SnowLoad * data.LoadWidth, dictionaryLenPointAppLoad);
-                    SnowLoadMerger.EliminateMemberLoadMerge(dictionaryLenPointAppLoad);
-                    LoadingHelper.CreateForceAcrossMemberspol3P(loadFactory, loadCase, dictionaryLenPointAppLoad);
+                    AddLoadAndPos(0, -data.SnowDriftsLeft.Value * data.LoadWidth, dictionaryLenPointAppLoad);
+                    AddLoadAndPos(data.SnowDriftsLeft.Length, -data.SnowLoad * data.LoadWidth, dictionaryLenPointAppLoad);
+                    AddLoadAndPos(posToStartLoad, -data.SnowLoad * data.LoadWidth, dictionaryLenPointAppLoad);
+                    UpdateDataLoad(dictionaryLenPointAppLoad);
+                    AddDistributedLineloadsForPositions(loadFactory, loadCase, dictionaryLenPointAppLoad);
                 }
                 else
                 {
-                    LoadingHelper.CreateForce(loadFactory, loadCase, -data.SnowLoad * data.LoadWidth, members1D);
+                    BuildLoadOnLines(loadFactory, loadCase, -data.SnowLoad * data.LoadWidth, members1D);
                 }
             }
             else
             {
                 // When drifts are given on both sides, the uniform snow goes in first, and
                 // AddSnowAccumulationLoads adds only the excess of each drift over that snow.
-                LoadingHelper.CreateForce(loadFactory, loadCase, -data.SnowLoad * data.LoadWidth, members1D);
+                BuildLoadOnLines(loadFactory, loadCase, -data.SnowLoad * data.LoadWidth, members1D);
 
                 if (data.SnowDriftsLeft != null && data.SnowDriftsRight != null)
                 {
@@ -388,8 +389,8 @@ namespace Pelvilor.CalcController.Purlins
             loadCase.Type = LoadCaseSubType.UniformlyDistributedLoad;
             loadCase.Variable = VariableType.Wind;
             loadCase.LoadGroup = loadCaseContainer[Messages.Purl_LG_Wind];
-            loadCase.SetItemName(Messages.WindPressure);
-            loadCaseSM_ToTypeLoadCaseMap.Add(loadCase.Id, TypeOfLoadCase.F1_Pressure_p);
+            loadCase.SetName(Messages.WindPressure);
+            loadCaseSM_ToTypeLoadCaseMap.Add(loadCase.Id, TypeOfLoadCase.WPr);
             if (data.NumberOfWindZonesPressure > 0 && data.WindZonesPressure != null)
             {
                 IList<WindZone> lWindZones = data.WindZonesPressure;
@@ -398,11 +399,11 @@ namespace Pelvilor.CalcController.Purlins
             }
             else
             {
-                LoadingHelper.CreateForce(loadFactory, loadCase, -data.WindPressure * data.LoadWidth, members1D);
+                BuildLoadOnLines(loadFactory, loadCase, -data.WindPressure * data.LoadWidth, members1D);
                 // A uniform wind load on all members is followed by an extra per-span load from
                 // each span's own WindPressure value. Both act in the same case, so the line loads
                 // add together.
-                LoadingHelper.CreateForceAcrossMembers(loadFactory, loadCase,
+                BuildLoadOnLines(loadFactory, loadCase,
                     lMemberData.Select((v, i) => Tuple.Create(-v.WindPressure * data.LoadWidth, members1D[i])));
             }
 
@@ -411,8 +412,8 @@ namespace Pelvilor.CalcController.Purlins
             loadCase.Type = LoadCaseSubType.UniformlyDistributedLoad;
             loadCase.Variable = VariableType.Wind;
             loadCase.LoadGroup = loadCaseContainer[Messages.Purl_LG_Wind];
-            loadCase.SetItemName(Messages.WindUplift);
-            loadCaseSM_ToTypeLoadCaseMap.Add(loadCase.Id, TypeOfLoadCase.F2_Sucking_w);
+            loadCase.SetName(Messages.WindUplift);
+            loadCaseSM_ToTypeLoadCaseMap.Add(loadCase.Id, TypeOfLoadCase.WUr);
 
             if (data.NumberOfWindZonesUplift > 0 && data.WindZonesUplift != null)
             {
@@ -422,8 +423,8 @@ namespace Pelvilor.CalcController.Purlins
             }
             else
             {
-                LoadingHelper.CreateForce(loadFactory, loadCase, data.WindUplift * data.LoadWidth, members1D);
-                LoadingHelper.CreateForceAcrossMembers(loadFactory, loadCase,
+                BuildLoadOnLines(loadFactory, loadCase, data.WindUplift * data.LoadWidth, members1D);
+                BuildLoadOnLines(loadFactory, loadCase,
                     lMemberData.Select((v, i) => Tuple.Create(v.WindUplift * data.LoadWidth, members1D[i])));
             }
 
@@ -434,8 +435,8 @@ namespace Pelvilor.CalcController.Purlins
                 loadCase.Type = LoadCaseSubType.UniformlyDistributedLoad;
                 loadCase.Variable = VariableType.Snow;
                 loadCase.LoadGroup = loadCaseContainer[Messages.Purl_LG_Snow];
-                loadCase.SetItemName(Messages.SnowLoadAcc_1);
-                loadCaseSM_ToTypeLoadCaseMap.Add(loadCase.Id, TypeOfLoadCase.E2_AccumulatingSnow_l1);
+                loadCase.SetName(Messages.SnowLoadAcc_1);
+                loadCaseSM_ToTypeLoadCaseMap.Add(loadCase.Id, TypeOfLoadCase.SAd1);
 
                 // An accumulation with a left drift only puts load in the case for PL, ES, GB and
                 // IE, and only when IsSnowLoadAcc_1 is set. In other cases the load case is still
@@ -454,20 +455,20 @@ namespace Pelvilor.CalcController.Purlins
                         foreach (var polyline in members1D)
                         {
                             double length = GeomOperation.GetLength(polyline);
-                            dictionaryLenPointAppLoad.Add(posToStartLoad, new MemberLoadMerge(polyline, length, true));
+                            dictionaryLenPointAppLoad.Add(posToStartLoad, new MemberLoadMerge { Polyline = polyline, Length = length, Start = true });
                             posToStartLoad += length;
                             variableSpancount++;
                         }
 
-                        LoadingHelper.CreateForceAcrossMembersPol(0, -data.SnowDriftsAcc1Left.Value * data.LoadWidth, dictionaryLenPointAppLoad);
-                        LoadingHelper.CreateForceAcrossMembersPol(data.SnowDriftsAcc1Left.Length, -data.SnowLoadAcc1 * data.LoadWidth, dictionaryLenPointAppLoad);
-                        LoadingHelper.CreateForceAcrossMembersPol(posToStartLoad, -data.SnowLoadAcc1 * data.LoadWidth, dictionaryLenPointAppLoad);
-                        SnowLoadMerger.EliminateMemberLoadMerge(dictionaryLenPointAppLoad);
-                        LoadingHelper.CreateForceAcrossMemberspol3P(loadFactory, loadCase, dictionaryLenPointAppLoad);
+                        AddLoadAndPos(0, -data.SnowDriftsAcc1Left.Value * data.LoadWidth, dictionaryLenPointAppLoad);
+                        AddLoadAndPos(data.SnowDriftsAcc1Left.Length, -data.SnowLoadAcc1 * data.LoadWidth, dictionaryLenPointAppLoad);
+                        AddLoadAndPos(posToStartLoad, -data.SnowLoadAcc1 * data.LoadWidth, dictionaryLenPointAppLoad);
+                        UpdateDataLoad(dictionaryLenPointAppLoad);
+                        AddDistributedLineloadsForPositions(loadFactory, loadCase, dictionaryLenPointAppLoad);
                     }
                     else
                     {
-                        LoadingHelper.CreateForce(loadFactory, loadCase, -data.SnowLoadAcc1 * data.LoadWidth, members1D);
+                        BuildLoadOnLines(loadFactory, loadCase, -data.SnowLoadAcc1 * data.LoadWidth, members1D);
                     }
                 }
             }
@@ -480,9 +481,9 @@ namespace Pelvilor.CalcController.Purlins
                 loadCase.Type = LoadCaseSubType.UniformlyDistributedLoad;
                 loadCase.Variable = VariableType.Wind;
                 loadCase.LoadGroup = loadCaseContainer[Messages.NamedGroup_SnowAndWind_1];
-                loadCase.SetItemName(Messages.SnowLoadAcc_1);
-                loadCaseSM_ToTypeLoadCaseMap.Add(loadCase.Id, TypeOfLoadCase.E2_AccumulatingSnow_l1);
-                LoadingHelper.CreateForce(loadFactory, loadCase, -data.SnowLoadAcc1 * data.LoadWidth, members1D);
+                loadCase.SetName(Messages.SnowLoadAcc_1);
+                loadCaseSM_ToTypeLoadCaseMap.Add(loadCase.Id, TypeOfLoadCase.SAd1);
+                BuildLoadOnLines(loadFactory, loadCase, -data.SnowLoadAcc1 * data.LoadWidth, members1D);
 
                 if (CountryHelper.IsZoneE_Active(data))
                 {
@@ -511,10 +512,10 @@ namespace Pelvilor.CalcController.Purlins
                 loadCase.Type = LoadCaseSubType.UniformlyDistributedLoad;
                 loadCase.Variable = VariableType.Snow;
                 loadCase.LoadGroup = loadCaseContainer[Messages.Purl_LG_Snow];
-                loadCase.SetItemName(Messages.SnowLoadAcc_2);
+                loadCase.SetName(Messages.SnowLoadAcc_2);
                 // Both accumulation cases map into the same snow design type family. The second
                 // one is told apart only by its own type value.
-                loadCaseSM_ToTypeLoadCaseMap.Add(loadCase.Id, TypeOfLoadCase.E3_AccumulatingSnow_l1);
+                loadCaseSM_ToTypeLoadCaseMap.Add(loadCase.Id, TypeOfLoadCase.SAd2);
 
                 if (data.IsSnowLoadAcc_2 && (data.CountryCode == CountryCode.PL ||
                                              data.CountryCode == CountryCode.ES ||
@@ -530,20 +531,20 @@ namespace Pelvilor.CalcController.Purlins
                         foreach (var polyline in members1D)
                         {
                             double length = GeomOperation.GetLength(polyline);
-                            dictionaryLenPointAppLoad.Add(posToStartLoad, new MemberLoadMerge(polyline, length, true));
+                            dictionaryLenPointAppLoad.Add(posToStartLoad, new MemberLoadMerge { Polyline = polyline, Length = length, Start = true });
                             posToStartLoad += length;
                             variableSpancount++;
                         }
 
-                        LoadingHelper.CreateForceAcrossMembersPol(0, -data.SnowDriftsAcc2Left.Value * data.LoadWidth, dictionaryLenPointAppLoad);
-                        LoadingHelper.CreateForceAcrossMembersPol(data.SnowDriftsAcc2Left.Length, -data.SnowLoadAcc2 * data.LoadWidth, dictionaryLenPointAppLoad);
-                        LoadingHelper.CreateForceAcrossMembersPol(posToStartLoad, -data.SnowLoadAcc2 * data.LoadWidth, dictionaryLenPointAppLoad);
-                        SnowLoadMerger.EliminateMemberLoadMerge(dictionaryLenPointAppLoad);
-                        LoadingHelper.CreateForceAcrossMemberspol3P(loadFactory, loadCase, dictionaryLenPointAppLoad);
+                        AddLoadAndPos(0, -data.SnowDriftsAcc2Left.Value * data.LoadWidth, dictionaryLenPointAppLoad);
+                        AddLoadAndPos(data.SnowDriftsAcc2Left.Length, -data.SnowLoadAcc2 * data.LoadWidth, dictionaryLenPointAppLoad);
+                        AddLoadAndPos(posToStartLoad, -data.SnowLoadAcc2 * data.LoadWidth, dictionaryLenPointAppLoad);
+                        UpdateDataLoad(dictionaryLenPointAppLoad);
+                        AddDistributedLineloadsForPositions(loadFactory, loadCase, dictionaryLenPointAppLoad);
                     }
                     else
                     {
-                        LoadingHelper.CreateForce(loadFactory, loadCase, -data.SnowLoadAcc2 * data.LoadWidth, members1D);
+                        BuildLoadOnLines(loadFactory, loadCase, -data.SnowLoadAcc2 * data.LoadWidth, members1D);
                     }
                 }
             }
@@ -554,9 +555,9 @@ namespace Pelvilor.CalcController.Purlins
                 loadCase.Type = LoadCaseSubType.UniformlyDistributedLoad;
                 loadCase.Variable = VariableType.Wind;
                 loadCase.LoadGroup = loadCaseContainer[Messages.NamedGroup_SnowAndWind_1];
-                loadCase.SetItemName(Messages.SnowLoadAcc_2);
-                loadCaseSM_ToTypeLoadCaseMap.Add(loadCase.Id, TypeOfLoadCase.E3_AccumulatingSnow_l1);
-                LoadingHelper.CreateForce(loadFactory, loadCase, -data.SnowLoadAcc2 * data.LoadWidth, members1D);
+                loadCase.SetName(Messages.SnowLoadAcc_2);
+                loadCaseSM_ToTypeLoadCaseMap.Add(loadCase.Id, TypeOfLoadCase.SAd2);
+                BuildLoadOnLines(loadFactory, loadCase, -data.SnowLoadAcc2 * data.LoadWidth, members1D);
 
                 if (CountryHelper.IsZoneE_Active(data))
                 {
@@ -585,7 +586,7 @@ namespace Pelvilor.CalcController.Purlins
             loadCase.Variable = VariableType.Wind;
             loadCase.LoadGroup = loadCaseContainer[Messages.Purl_LG_Wind];
             loadCaseSM_ToTypeLoadCaseMap.Add(loadCase.Id, TypeOfLoadCase.F3_Wind_0_90_H_Wind_0_90);
-            loadCase.SetItemName(Messages.Wind_0_90_H_Wind_0_90);
+            loadCase.SetName(Messages.Wind_0_90_H_Wind_0_90);
 
             loadCase = loadFactory.CreateLoadCase();
             loadCase.LoadType = LoadCaseType.Variable;
@@ -593,7 +594,7 @@ namespace Pelvilor.CalcController.Purlins
             loadCase.Variable = VariableType.Wind;
             loadCase.LoadGroup = loadCaseContainer[Messages.Purl_LG_Wind];
             loadCaseSM_ToTypeLoadCaseMap.Add(loadCase.Id, TypeOfLoadCase.F3_Wind_90_0_H_Wind_0_90);
-            loadCase.SetItemName(Messages.Wind_90_0_H_Wind_0_90);
+            loadCase.SetName(Messages.Wind_90_0_H_Wind_0_90);
 
             loadCase = loadFactory.CreateLoadCase();
             loadCase.LoadType = LoadCaseType.Variable;
@@ -601,7 +602,7 @@ namespace Pelvilor.CalcController.Purlins
             loadCase.Variable = VariableType.Wind;
             loadCase.LoadGroup = loadCaseContainer[Messages.Purl_LG_Wind];
             loadCaseSM_ToTypeLoadCaseMap.Add(loadCase.Id, TypeOfLoadCase.F3_Wind_0_0_H_Wind_0_90);
-            loadCase.SetItemName(Messages.Wind_0_0_H_Wind_0_90);
+            loadCase.SetName(Messages.Wind_0_0_H_Wind_0_90);
 
             if (data.CountryCode == CountryCode.FI)
             {
@@ -611,7 +612,7 @@ namespace Pelvilor.CalcController.Purlins
                 loadCase.Variable = VariableType.Wind;
                 loadCase.LoadGroup = loadCaseContainer[Messages.Purl_LG_Wind];
                 loadCaseSM_ToTypeLoadCaseMap.Add(loadCase.Id, TypeOfLoadCase.F3_Wind_0_0_H_Wind_0_0);
-                loadCase.SetItemName(Messages.Wind_0_0_H_Wind_0_0);
+                loadCase.SetName(Messages.Wind_0_0_H_Wind_0_0);
             }
 
             loadCase = loadFactory.CreateLoadCase();
@@ -620,7 +621,7 @@ namespace Pelvilor.CalcController.Purlins
             loadCase.Variable = VariableType.Wind;
             loadCase.LoadGroup = loadCaseContainer[Messages.Purl_LG_Wind];
             loadCaseSM_ToTypeLoadCaseMap.Add(loadCase.Id, TypeOfLoadCase.F3_Wind_0_90_H_Wind_90_0);
-            loadCase.SetItemName(Messages.Wind_0_90_H_Wind_90_0);
+            loadCase.SetName(Messages.Wind_0_90_H_Wind_90_0);
 
             loadCase = loadFactory.CreateLoadCase();
             loadCase.LoadType = LoadCaseType.Variable;
@@ -628,7 +629,7 @@ namespace Pelvilor.CalcController.Purlins
             loadCase.Variable = VariableType.Wind;
             loadCase.LoadGroup = loadCaseContainer[Messages.Purl_LG_Wind];
             loadCaseSM_ToTypeLoadCaseMap.Add(loadCase.Id, TypeOfLoadCase.F3_Wind_90_0_H_Wind_90_0);
-            loadCase.SetItemName(Messages.Wind_90_0_H_Wind_90_0);
+            loadCase.SetName(Messages.Wind_90_0_H_Wind_90_0);
 
             loadCase = loadFactory.CreateLoadCase();
             loadCase.LoadType = LoadCaseType.Variable;
@@ -636,7 +637,7 @@ namespace Pelvilor.CalcController.Purlins
             loadCase.Variable = VariableType.Wind;
             loadCase.LoadGroup = loadCaseContainer[Messages.Purl_LG_Wind];
             loadCaseSM_ToTypeLoadCaseMap.Add(loadCase.Id, TypeOfLoadCase.F3_Wind_0_0_H_Wind_90_0);
-            loadCase.SetItemName(Messages.Wind_0_0_H_Wind_90_0);
+            loadCase.SetName(Messages.Wind_0_0_H_Wind_90_0);
 
             loadCase = loadFactory.CreateLoadCase();
             loadCase.LoadType = LoadCaseType.Variable;
@@ -644,7 +645,7 @@ namespace Pelvilor.CalcController.Purlins
             loadCase.Variable = VariableType.Wind;
             loadCase.LoadGroup = loadCaseContainer[Messages.Purl_LG_Wind];
             loadCaseSM_ToTypeLoadCaseMap.Add(loadCase.Id, TypeOfLoadCase.F3_Wind_90_0_H_Wind_0_0);
-            loadCase.SetItemName(Messages.Wind_90_0_H_Wind_0_0);
+            loadCase.SetName(Messages.Wind_90_0_H_Wind_0_0);
 
             // The altitude limit matches the snow case above, so point forces are sorted the same
             // way as the uniform snow.
@@ -665,19 +666,19 @@ namespace Pelvilor.CalcController.Purlins
                 {
                     // Each force record can carry two values, each with its own design type and
                     // sign. Finland also passes a loading area for the type mapping.
-                    LoadingHelper.CreateLoadPoint(loadFactory, loadCases, members1D, data.LoadForces, loadCaseSM_ToTypeLoadCaseMap, force => force.Value,
-                        force => force.TypeOfLoadCase01.GetTypeOfLoadCase(isLowAltitudeSite, data.CountryCode, LoadingArea.PureSubFloor),
+                    BuildPointsLoadsOnLine(loadFactory, loadCases, members1D, data.LoadForces, loadCaseSM_ToTypeLoadCaseMap, force => force.Value,
+                        force => force.TypeOfLoadCase01.GetTypeOfLoadCase(isLowAltitudeSite, data.CountryCode, LoadingArea.StorageArea),
                         force => GetSignOfLoadCase01(force));
-                    LoadingHelper.CreateLoadPoint(loadFactory, loadCases, members1D, data.LoadForces, loadCaseSM_ToTypeLoadCaseMap, force => force.Value2,
-                        force => force.TypeOfLoadCase02.GetTypeOfLoadCase(isLowAltitudeSite, data.CountryCode, LoadingArea.PureSubFloor),
+                    BuildPointsLoadsOnLine(loadFactory, loadCases, members1D, data.LoadForces, loadCaseSM_ToTypeLoadCaseMap, force => force.Value2,
+                        force => force.TypeOfLoadCase02.GetTypeOfLoadCase(isLowAltitudeSite, data.CountryCode, LoadingArea.StorageArea),
                         force => GetSignOfLoadCase02(force));
                 }
                 else
                 {
-                    LoadingHelper.CreateLoadPoint(loadFactory, loadCases, members1D, data.LoadForces, loadCaseSM_ToTypeLoadCaseMap, force => force.Value,
+                    BuildPointsLoadsOnLine(loadFactory, loadCases, members1D, data.LoadForces, loadCaseSM_ToTypeLoadCaseMap, force => force.Value,
                         force => force.TypeOfLoadCase01.GetTypeOfLoadCase(isLowAltitudeSite, data.CountryCode),
                         force => GetSignOfLoadCase01(force));
-                    LoadingHelper.CreateLoadPoint(loadFactory, loadCases, members1D, data.LoadForces, loadCaseSM_ToTypeLoadCaseMap, force => force.Value2,
+                    BuildPointsLoadsOnLine(loadFactory, loadCases, members1D, data.LoadForces, loadCaseSM_ToTypeLoadCaseMap, force => force.Value2,
                         force => force.TypeOfLoadCase02.GetTypeOfLoadCase(isLowAltitudeSite, data.CountryCode),
                         force => GetSignOfLoadCase02(force));
                 }
@@ -703,7 +704,7 @@ namespace Pelvilor.CalcController.Purlins
         /// </summary>
         private double GetLoadDirectionSign(TypeOfUILoadCase typeOfLoadCase)
         {
-            if (typeOfLoadCase == TypeOfUILoadCase.WindUplift)
+            if (typeOfLoadCase == TypeOfUILoadCase.PWU)
             {
                 return 1;
             }
@@ -729,10 +730,10 @@ namespace Pelvilor.CalcController.Purlins
             var (totalLength, dictionaryLenPointAppLoad) = CreateMemberLoadMergeList(members1D);
 
             WindZone windZone = lWindZones[0];
-            LoadingHelper.CreateForceAcrossMembersPol(0, sign * windZone.Value * data.LoadWidth, dictionaryLenPointAppLoad);
+            AddLoadAndPos(0, sign * windZone.Value * data.LoadWidth, dictionaryLenPointAppLoad);
             // The first zone is clipped to the purlin length, so a zone longer than the purlin
             // covers the whole of it.
-            LoadingHelper.CreateForceAcrossMembersPol(Math.Min(totalLength, windZone.Length) - 0.0001, sign * windZone.Value * data.LoadWidth, dictionaryLenPointAppLoad);
+            AddLoadAndPos(Math.Min(totalLength, windZone.Length) - 0.0001, sign * windZone.Value * data.LoadWidth, dictionaryLenPointAppLoad);
             double position = Math.Min(totalLength, windZone.Length);
 
             // Zones from index 1 up to nrWindZones-2 are middle zones. The last zone in use is
@@ -741,18 +742,18 @@ namespace Pelvilor.CalcController.Purlins
             for (int i = 1; i < lWindZones.Count && i < nrWindZones - 1; i++)
             {
                 windZone = lWindZones[i];
-                LoadingHelper.CreateForceAcrossMembersPol(position, sign * windZone.Value * data.LoadWidth, dictionaryLenPointAppLoad);
+                AddLoadAndPos(position, sign * windZone.Value * data.LoadWidth, dictionaryLenPointAppLoad);
                 position += windZone.Length;
-                LoadingHelper.CreateForceAcrossMembersPol(position - 0.0001, sign * windZone.Value * data.LoadWidth, dictionaryLenPointAppLoad);
+                AddLoadAndPos(position - 0.0001, sign * windZone.Value * data.LoadWidth, dictionaryLenPointAppLoad);
             }
 
             // The index is clamped, so a count larger than the list uses its last zone. Example: 3
             // zones of 2, 3 and the rest over 10 give steps at 0, 2 and 5, ending at 10.
             windZone = lWindZones[Math.Min(lWindZones.Count - 1, nrWindZones - 1)];
-            LoadingHelper.CreateForceAcrossMembersPol(position, sign * windZone.Value * data.LoadWidth, dictionaryLenPointAppLoad);
-            LoadingHelper.CreateForceAcrossMembersPol(totalLength, sign * windZone.Value * data.LoadWidth, dictionaryLenPointAppLoad);
-            SnowLoadMerger.EliminateMemberLoadMerge(dictionaryLenPointAppLoad);
-            LoadingHelper.CreateForceAcrossMemberspol3P(loadFactory, loadCase, dictionaryLenPointAppLoad);
+            AddLoadAndPos(position, sign * windZone.Value * data.LoadWidth, dictionaryLenPointAppLoad);
+            AddLoadAndPos(totalLength, sign * windZone.Value * data.LoadWidth, dictionaryLenPointAppLoad);
+            UpdateDataLoad(dictionaryLenPointAppLoad);
+            AddDistributedLineloadsForPositions(loadFactory, loadCase, dictionaryLenPointAppLoad);
         }
 
         /// <summary>
@@ -767,7 +768,7 @@ namespace Pelvilor.CalcController.Purlins
             foreach (var polyline in members1D)
             {
                 double length = GeomOperation.GetLength(polyline);
-                dictionaryLenPointAppLoad.Add(posToStartLoad, new MemberLoadMerge(polyline, length, true));
+                dictionaryLenPointAppLoad.Add(posToStartLoad, new MemberLoadMerge { Polyline = polyline, Length = length, Start = true });
                 posToStartLoad += length;
             }
 
@@ -791,7 +792,7 @@ namespace Pelvilor.CalcController.Purlins
                 startValue = InterpolateLoad(span.Length, loadLength, startValue, endValue);
                 loadOnLine.Eimp = new LoadImpulse(0, 0, startValue);
                 loadOnLine.Direction = LoadDirection.Global;
-                loadOnLine.Type = LoadType.Force;
+                loadOnLine.Type = (LoadType)0;
                 loadOnLine.GeometryPolyLine = polyline;
                 loadOnLine.RelativeBeginPosition = 0;
                 loadOnLine.RelativeEndPosition = GetRelativeLoadLength(span.Length, loadLength);
@@ -822,7 +823,7 @@ namespace Pelvilor.CalcController.Purlins
                 startValue = InterpolateLoad(span.Length, loadLength, startValue, endValue);
                 loadOnLine.Bimp = new LoadImpulse(0, 0, startValue);
                 loadOnLine.Direction = LoadDirection.Global;
-                loadOnLine.Type = LoadType.Force;
+                loadOnLine.Type = (LoadType)0;
                 loadOnLine.GeometryPolyLine = polyline;
                 loadOnLine.RelativeBeginPosition = 1 - GetRelativeLoadLength(span.Length, loadLength);
                 loadOnLine.RelativeEndPosition = 1;
