@@ -40,7 +40,7 @@ namespace Pelvilor.CalcController.Purlins
 				reactionCrossSection.CrossSectionName = profileChar.Name;
 				reactionCrossSection.ModelId = 1;
 
-				var loadValue = InputParamsFactory.GetSatelliteSelfWeight(profileChar);
+				var loadValue = PurlinChecks.InputParamsFactory.GetSatelliteSelfWeight(profileChar);
 
 				reactionCrossSection.NodeReaction3D = BuildSupportReactions(data, loadValue, 1);
 
@@ -254,7 +254,7 @@ namespace Pelvilor.CalcController.Purlins
 					}
 				}
 
-				var reactions = InputParamsFactory.GetReactions(inputs, fireInputs);
+				var reactions = PurlinChecks.InputParamsFactory.GetReactions(inputs, fireInputs);
 
 				var results = new SameSpanResultsHebSelsalix();
 				
@@ -283,7 +283,7 @@ namespace Pelvilor.CalcController.Purlins
 
 			foreach (var profileChar in profileChars)
 			{
-				var selfWeight = InputParamsFactory.GetSatelliteSelfWeight(profileChar);
+				var selfWeight = PurlinChecks.InputParamsFactory.GetSatelliteSelfWeight(profileChar);
 				ownWeightCase.NodeSWReaction3D.Add(new Reaction3DCrossSection
 				{
 					CrossSectionName = profileChar.Name,
