@@ -411,14 +411,14 @@ namespace PurlinChecks
       IDictionary<TypeOfLoadCase, double> mapOfLoadsScaledbyLength = BuildLoadCaseMap(cantData);
       // Own weight is already per unit length, so it is excluded from the multiplication by purlin
       // centres below.
-      mapOfLoadsScaledbyLength[TypeOfLoadCase.OwnWeight] = profileChar.GetWeightPerLength();
+      mapOfLoadsScaledbyLength[TypeOfLoadCase.SW] = profileChar.GetWeightPerLength();
 
       // The keys are copied with ToList because the dictionary values are written inside the loop.
       foreach (var typeOfCase in mapOfLoadsScaledbyLength.Keys.ToList())
       {
         // The other loads are area loads, and multiplying them by the centres turns them into line
         // loads. For example, 0.5 with centres of 2 gives 1.0 per unit length.
-        if (typeOfCase != TypeOfLoadCase.OwnWeight)
+        if (typeOfCase != TypeOfLoadCase.SW)
           mapOfLoadsScaledbyLength[typeOfCase] = mapOfLoadsScaledbyLength[typeOfCase] * cantData.Centres;
       }
 
@@ -444,18 +444,18 @@ namespace PurlinChecks
     public static IDictionary<TypeOfLoadCase, double> BuildLoadCaseMap(CantileverData cantData)
     {
       IDictionary<TypeOfLoadCase, double> map = new Dictionary<TypeOfLoadCase, double>();
-      map.Add(TypeOfLoadCase.DeadLoad, cantData.DeadLoad);
-      map.Add(TypeOfLoadCase.SupplementaryLoad, cantData.SupplementaryLoad);
+      map.Add(TypeOfLoadCase.DLr, cantData.DeadLoad);
+      map.Add(TypeOfLoadCase.AL, cantData.SupplementaryLoad);
       // For PT, the imposed load goes under Category and a second imposed load goes under
       // StaticLoad. Other countries map only one imposed load, to StaticLoad.
       if (cantData.CountryCode == CountryCode.PT)
       {
-        map.Add(TypeOfLoadCase.Category, cantData.ImposedLoad);
-        map.Add(TypeOfLoadCase.StaticLoad, cantData.ImposedLoad2);
+        map.Add(TypeOfLoadCase.ILh, cantData.ImposedLoad);
+        map.Add(TypeOfLoadCase.ILe, cantData.ImposedLoad2);
       }
       else
       {
-        map.Add(TypeOfLoadCase.StaticLoad, cantData.ImposedLoad);
+        map.Add(TypeOfLoadCase.ILh, cantData.ImposedLoad);
       }
 
       if (cantData.SnowData != null)
@@ -464,24 +464,24 @@ namespace PurlinChecks
         // snow data, it is filed as SnowN.
         if (cantData.SnowData.Altitude >= 1000)
         {
-          map.Add(TypeOfLoadCase.SnowS, cantData.SnowLoad);
+          map.Add(TypeOfLoadCase.SN2, cantData.SnowLoad);
         }
         else
         {
-          map.Add(TypeOfLoadCase.SnowN, cantData.SnowLoad);
+          map.Add(TypeOfLoadCase.SN1, cantData.SnowLoad);
         }
       }
       else
       {
-        map.Add(TypeOfLoadCase.SnowN, cantData.SnowLoad);
+        map.Add(TypeOfLoadCase.SN1, cantData.SnowLoad);
       }
 
-      map.Add(TypeOfLoadCase.WindPressure, cantData.WindPressure);
+      map.Add(TypeOfLoadCase.WPr, cantData.WindPressure);
       // Wind uplift is stored negated, so a positive coefficient reduces the combined downward
       // load.
-      map.Add(TypeOfLoadCase.WindUplift, -cantData.WindUplift);
-      map.Add(TypeOfLoadCase.AccidentalSnow, cantData.SnowLoadAccidental);
-      map.Add(TypeOfLoadCase.AccidentalSnow2, cantData.SnowLoadAccidental2);
+      map.Add(TypeOfLoadCase.WUr, -cantData.WindUplift);
+      map.Add(TypeOfLoadCase.SAd1, cantData.SnowLoadAccidental);
+      map.Add(TypeOfLoadCase.SAd2, cantData.SnowLoadAccidental2);
       return map;
     }
 

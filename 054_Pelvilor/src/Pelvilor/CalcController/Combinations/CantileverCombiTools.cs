@@ -32,20 +32,20 @@ namespace Pelvilor.CalcController.Combinations
         {
             var loads = new Dictionary<TypeOfLoadCase, Double>
             {
-                {TypeOfLoadCase.Dead, data.DeadLoad},
-                {TypeOfLoadCase.Supplementary, data.SupplementaryLoad},
+                {TypeOfLoadCase.DLr, data.DeadLoad},
+                {TypeOfLoadCase.AL, data.SupplementaryLoad},
             };
 
             // Luxembourg carries two imposed loads, the first as accessible and the second as
             // plain imposed.
             if (data.CountryCode == CountryCode.LU)
             {
-                loads.Add(TypeOfLoadCase.ImposedAccessible, data.ImposedLoad);
-                loads.Add(TypeOfLoadCase.Imposed, data.ImposedLoad2);
+                loads.Add(TypeOfLoadCase.ILh, data.ImposedLoad);
+                loads.Add(TypeOfLoadCase.ILe, data.ImposedLoad2);
             }
             else
             {
-                loads.Add(TypeOfLoadCase.Imposed, data.ImposedLoad);
+                loads.Add(TypeOfLoadCase.ILh, data.ImposedLoad);
             }
 
             if (data.SnowData != null)
@@ -55,33 +55,33 @@ namespace Pelvilor.CalcController.Combinations
                 switch (data.SnowData.Altitude < 1000)
                 {
                     case true:
-                        loads.Add(TypeOfLoadCase.SnowE2, data.SnowLoad);
+                        loads.Add(TypeOfLoadCase.SN1, data.SnowLoad);
                         break;
                     default:
-                        loads.Add(TypeOfLoadCase.SnowE3, data.SnowLoad);
+                        loads.Add(TypeOfLoadCase.SN2, data.SnowLoad);
                         break;
                 }
             }
             else
             {
-                loads.Add(TypeOfLoadCase.SnowE2, data.SnowLoad);
+                loads.Add(TypeOfLoadCase.SN1, data.SnowLoad);
             }
 
-            loads.Add(TypeOfLoadCase.Wind, data.WindPressure);
+            loads.Add(TypeOfLoadCase.WPr, data.WindPressure);
             // Uplift is stored with its sign flipped, e.g. an uplift of 0.6 becomes -0.6 under
             // WindSuction.
-            loads.Add(TypeOfLoadCase.WindSuction, -data.WindUplift);
+            loads.Add(TypeOfLoadCase.WUr, -data.WindUplift);
 
             // Accidental snow cases are added only when their flags are set, so the dictionary
             // size varies.
             if (data.IsSnowLoadAccidental)
             {
-                loads.Add(TypeOfLoadCase.SnowAccidental, data.SnowLoadAccidental);
+                loads.Add(TypeOfLoadCase.SAd1, data.SnowLoadAccidental);
             }
 
             if (data.IsSnowLoadAccidental2)
             {
-                loads.Add(TypeOfLoadCase.SnowAccidental2, data.SnowLoadAccidental2);
+                loads.Add(TypeOfLoadCase.SAd2, data.SnowLoadAccidental2);
             }
 
             return loads;

@@ -246,7 +246,7 @@ namespace Pelvilor.CalcController.Purlins
 				ConfirmLoad(lcgLoad, Localization.LoadCaseNameLG);
 				// Each load case Id is recorded with its type so the caller can map results back.
 				// The map is passed by ref and must not already hold these Ids.
-				loadCaseSM_ToTypeLoadCaseMap.Add(lcgLoad.Id, TypeOfLoadCase.LG);
+				loadCaseSM_ToTypeLoadCaseMap.Add(lcgLoad.Id, TypeOfLoadCase.SW);
 
 				lcgLoad = loadingItemFactory.CreateLoadCase();
 				lcgLoad.LoadType = LoadCaseType.Load;
@@ -254,7 +254,7 @@ namespace Pelvilor.CalcController.Purlins
 				lcgLoad.Variable = VariableType.Dead;
 				lcgLoad.LoadGroup = loadGroups[Localization.LoadGroupNameDesignLoad];
 				ConfirmLoad(lcgLoad, Localization.LoadCaseNameDE);
-				loadCaseSM_ToTypeLoadCaseMap.Add(lcgLoad.Id, TypeOfLoadCase.DE);
+				loadCaseSM_ToTypeLoadCaseMap.Add(lcgLoad.Id, TypeOfLoadCase.DLr);
 
 				// Area load times purlin centres gives a line load. The minus sign points it down
 				// along Z. For example, 0.5 × 1.5 gives -0.75.
@@ -266,7 +266,7 @@ namespace Pelvilor.CalcController.Purlins
 				lcgLoad.Variable = VariableType.Dead;
 				lcgLoad.LoadGroup = loadGroups[Localization.LoadGroupNameDesignLoad];
 				ConfirmLoad(lcgLoad, Localization.LoadCaseNameSD);
-				loadCaseSM_ToTypeLoadCaseMap.Add(lcgLoad.Id, TypeOfLoadCase.SD2);
+				loadCaseSM_ToTypeLoadCaseMap.Add(lcgLoad.Id, TypeOfLoadCase.AL);
 
 				CreateLoadForSpans(loadingItemFactory, lcgLoad, -cantileverData.SupplementaryLoad * cantileverData.Centres, purlinMembers);
 
@@ -281,12 +281,12 @@ namespace Pelvilor.CalcController.Purlins
 				// LT.
 				if (cantileverData.CountryCode == CountryCode.Sk)
 				{
-					loadCaseSM_ToTypeLoadCaseMap.Add(lcgLoad.Id, TypeOfLoadCase.LT2);
+					loadCaseSM_ToTypeLoadCaseMap.Add(lcgLoad.Id, TypeOfLoadCase.ILh);
 					CreateLoadForSpans(loadingItemFactory, lcgLoad, -cantileverData.ImposedLoad * cantileverData.Centres, purlinMembers);
 				}
 				else
 				{
-					loadCaseSM_ToTypeLoadCaseMap.Add(lcgLoad.Id, TypeOfLoadCase.LT);
+					loadCaseSM_ToTypeLoadCaseMap.Add(lcgLoad.Id, TypeOfLoadCase.ILh);
 					CreateLoadForSpans(loadingItemFactory, lcgLoad, -cantileverData.ImposedLoad * cantileverData.Centres, purlinMembers);
 				}
 
@@ -298,7 +298,7 @@ namespace Pelvilor.CalcController.Purlins
 					lcgLoad.Variable = VariableType.Imposed_Cat_H;
 					lcgLoad.LoadGroup = loadGroups[Localization.LoadGroupNameExploatationLoad];
 					ConfirmLoad(lcgLoad, Localization.LoadCaseNameLT);
-					loadCaseSM_ToTypeLoadCaseMap.Add(lcgLoad.Id, TypeOfLoadCase.LT);
+					loadCaseSM_ToTypeLoadCaseMap.Add(lcgLoad.Id, TypeOfLoadCase.ILe);
 					CreateLoadForSpans(loadingItemFactory, lcgLoad, -cantileverData.ImposedLoad2 * cantileverData.Centres, purlinMembers);
 				}
 
@@ -310,7 +310,7 @@ namespace Pelvilor.CalcController.Purlins
 				// LTA is always created and mapped. It only receives loads when IsPointForce is
 				// set.
 				ConfirmLoad(lcgLoad, Localization.LoadCaseNameLTA);
-				loadCaseSM_ToTypeLoadCaseMap.Add(lcgLoad.Id, TypeOfLoadCase.LTA);
+				loadCaseSM_ToTypeLoadCaseMap.Add(lcgLoad.Id, TypeOfLoadCase.PIL);
 
 				if (cantileverData.IsPointForce)
 				{
@@ -340,16 +340,16 @@ namespace Pelvilor.CalcController.Purlins
 					// data falls back to LS.
 					if (cantileverData.SnowData.Altitude < 1000)
 					{
-						loadCaseSM_ToTypeLoadCaseMap.Add(lcgLoad.Id, TypeOfLoadCase.LS);
+						loadCaseSM_ToTypeLoadCaseMap.Add(lcgLoad.Id, TypeOfLoadCase.SN1);
 					}
 					else
 					{
-						loadCaseSM_ToTypeLoadCaseMap.Add(lcgLoad.Id, TypeOfLoadCase.LS2);
+						loadCaseSM_ToTypeLoadCaseMap.Add(lcgLoad.Id, TypeOfLoadCase.SN2);
 					}
 				}
 				else
 				{
-					loadCaseSM_ToTypeLoadCaseMap.Add(lcgLoad.Id, TypeOfLoadCase.LS);
+					loadCaseSM_ToTypeLoadCaseMap.Add(lcgLoad.Id, TypeOfLoadCase.SN1);
 				}
 
 				CreateLoadForSpans(loadingItemFactory, lcgLoad, -cantileverData.SnowLoad * cantileverData.Centres, purlinMembers);
@@ -367,7 +367,7 @@ namespace Pelvilor.CalcController.Purlins
 				lcgLoad.Variable = VariableType.Wind;
 				lcgLoad.LoadGroup = loadGroups[Localization.LoadGroupNameWindLoad];
 				ConfirmLoad(lcgLoad, Localization.LoadCaseNameLV);
-				loadCaseSM_ToTypeLoadCaseMap.Add(lcgLoad.Id, TypeOfLoadCase.LV);
+				loadCaseSM_ToTypeLoadCaseMap.Add(lcgLoad.Id, TypeOfLoadCase.WPr);
 				CreateLoadForSpans(loadingItemFactory, lcgLoad, -cantileverData.WindPressure * cantileverData.Centres, purlinMembers);
 				if (cantileverData.IsWindExtended)
 				{
@@ -382,7 +382,7 @@ namespace Pelvilor.CalcController.Purlins
 				lcgLoad.Variable = VariableType.Wind;
 				lcgLoad.LoadGroup = loadGroups[Localization.LoadGroupNameWindLoad];
 				ConfirmLoad(lcgLoad, Localization.LoadCaseNameLV2);
-				loadCaseSM_ToTypeLoadCaseMap.Add(lcgLoad.Id, TypeOfLoadCase.LV2);
+				loadCaseSM_ToTypeLoadCaseMap.Add(lcgLoad.Id, TypeOfLoadCase.WUr);
 				// Uplift keeps a positive sign, acting up along Z, unlike the other loads.
 				CreateLoadForSpans(loadingItemFactory, lcgLoad, cantileverData.WindUplift * cantileverData.Centres, purlinMembers);
 				if (cantileverData.IsWindExtended)
@@ -399,7 +399,7 @@ namespace Pelvilor.CalcController.Purlins
 					lcgLoad.Variable = VariableType.Snow;
 					lcgLoad.LoadGroup = loadGroups[Localization.LoadGroupNameEnvironmentalLoad];
 					ConfirmLoad(lcgLoad, Localization.LoadCaseNameLN);
-					loadCaseSM_ToTypeLoadCaseMap.Add(lcgLoad.Id, TypeOfLoadCase.LN);
+					loadCaseSM_ToTypeLoadCaseMap.Add(lcgLoad.Id, TypeOfLoadCase.SAd1);
 
 					CreateLoadForSpans(loadingItemFactory, lcgLoad, -cantileverData.SnowLoadAccidental * cantileverData.Centres, purlinMembers);
 					CreateDiscretLoad(lcgLoad, -(cantileverData.SnowLoadAccidentalEnd - cantileverData.SnowLoadAccidental) * cantileverData.Centres, cantileverData.SnowAccidentalLength, loadingItemFactory, spanKey_membersMap);
@@ -414,7 +414,7 @@ namespace Pelvilor.CalcController.Purlins
 					lcgLoad.Variable = VariableType.Snow;
 					lcgLoad.LoadGroup = loadGroups[Localization.LoadGroupNameEnvironmentalLoad];
 					ConfirmLoad(lcgLoad, Localization.LoadCaseNameLN2);
-					loadCaseSM_ToTypeLoadCaseMap.Add(lcgLoad.Id, TypeOfLoadCase.LN2);
+					loadCaseSM_ToTypeLoadCaseMap.Add(lcgLoad.Id, TypeOfLoadCase.SAd2);
 
 					CreateLoadForSpans(loadingItemFactory, lcgLoad, -cantileverData.SnowLoadAccidental2 * cantileverData.Centres, purlinMembers);
 					CreateDiscretLoad(lcgLoad, -(cantileverData.SnowLoadAccidentalEnd2 - cantileverData.SnowLoadAccidental2) * cantileverData.Centres, cantileverData.SnowAccidentalLength2, loadingItemFactory, spanKey_membersMap);
