@@ -134,20 +134,20 @@ namespace PurlinChecks
 
 					var hasDrifts = false;
 					var hasDrifts1 = false;
-					var drift1 = ipLimit.CombinationDrifts.LoadCase.FirstOrDefault(x => x.TypeOfLoadCase == TypeOfLoadCase.snowDrifts);
+					var drift1 = ipLimit.CombinationDrifts.LoadCase.FirstOrDefault(x => x.TypeOfLoadCase == TypeOfLoadCase.SN1);
 					var coefficients = talvedexInput.GetLoadCaseCoefficients(null);
 					// A drift case counts only if it is in the combination with a coefficient that
 					// is not practically zero, and the input also supplies a coefficient for it.
 					if (drift1 != null && !Extension.IsEqual(drift1.Coeff, 0.0, 1e-10) &&
-					    coefficients.ContainsKey(TypeOfLoadCase.snowDrifts))
+					    coefficients.ContainsKey(TypeOfLoadCase.SN1))
 					{
 						hasDrifts1 = true;
 					}
 
 					var hasDrifts2 = false;
-					var drift2 = ipLimit.CombinationDrifts.LoadCase.FirstOrDefault(x => x.TypeOfLoadCase == TypeOfLoadCase.snowDrifts2);
+					var drift2 = ipLimit.CombinationDrifts.LoadCase.FirstOrDefault(x => x.TypeOfLoadCase == TypeOfLoadCase.SN2);
 					if (drift2 != null && !Extension.IsEqual(drift2.Coeff, 0.0, 1e-10) &&
-					    coefficients.ContainsKey(TypeOfLoadCase.snowDrifts2))
+					    coefficients.ContainsKey(TypeOfLoadCase.SN2))
 					{
 						hasDrifts2 = true;
 					}
@@ -159,7 +159,7 @@ namespace PurlinChecks
 					{
 						var profileWeight = InputParamsFactory.GetSelfWeight(profile);
 						var driftLoad = ipLimit.LoadDrifts + profileWeight *
-							ipLimit.CombinationDrifts.LoadCase.First(x => x.TypeOfLoadCase == TypeOfLoadCase.selfWeight).Coeff;
+							ipLimit.CombinationDrifts.LoadCase.First(x => x.TypeOfLoadCase == TypeOfLoadCase.SW).Coeff;
 						if (hasDrifts1)
 						{
 							// The drift line load is the excess times Centres times 0.5 times the
@@ -167,7 +167,7 @@ namespace PurlinChecks
 							// of 2.0 with Centres 1.5 and coefficient 1.0 gives 1.5.
 							loads.Add((
 								(talvedexInput.SnowDrifts.Value - snowLoad) * talvedexInput.Centres * 0.5 *
-								ipLimit.CombinationDrifts.LoadCase.First(x => x.TypeOfLoadCase == TypeOfLoadCase.snowDrifts).Coeff,
+								ipLimit.CombinationDrifts.LoadCase.First(x => x.TypeOfLoadCase == TypeOfLoadCase.SN1).Coeff,
 								0.0, 0.0, driftLength));
 						}
 
@@ -175,7 +175,7 @@ namespace PurlinChecks
 						{
 							loads.Add((
 								(talvedexInput.SnowDrifts.Value - snowLoad) * talvedexInput.Centres * 0.5 *
-								ipLimit.CombinationDrifts.LoadCase.First(x => x.TypeOfLoadCase == TypeOfLoadCase.snowDrifts2).Coeff,
+								ipLimit.CombinationDrifts.LoadCase.First(x => x.TypeOfLoadCase == TypeOfLoadCase.SN2).Coeff,
 								0.0, 0.0, driftLength));
 						}
 
@@ -220,7 +220,7 @@ namespace PurlinChecks
 					var snowLoad = talvedexInput.SnowLoadAcc1;
 					var profileWeight = InputParamsFactory.GetSelfWeight(profile);
 					var accLoad = ipLimit.LoadAcc1 + profileWeight *
-						ipLimit.CombinationAcc1.LoadCase.First(x => x.TypeOfLoadCase == TypeOfLoadCase.selfWeight).Coeff;
+						ipLimit.CombinationAcc1.LoadCase.First(x => x.TypeOfLoadCase == TypeOfLoadCase.SW).Coeff;
 					if (talvedexInput.SnowDriftsAcc1.Length > talvedexInput.BeamLength)
 					{
 						driftLength = talvedexInput.BeamLength;
@@ -234,7 +234,7 @@ namespace PurlinChecks
 					{
 						loads.Add((
 							(talvedexInput.SnowDriftsAcc1.Value - snowLoad) * talvedexInput.Centres * 0.5 *
-							ipLimit.CombinationAcc1.LoadCase.First(x => x.TypeOfLoadCase == TypeOfLoadCase.snowDriftsAcc1).Coeff,
+							ipLimit.CombinationAcc1.LoadCase.First(x => x.TypeOfLoadCase == TypeOfLoadCase.SAd1).Coeff,
 							0.0, 0.0, driftLength));
 
 						MxEd = 0.0;
@@ -271,7 +271,7 @@ namespace PurlinChecks
 						var accDriftForces = new List<SectionForces>();
 						loads.Add((
 							(talvedexInput.SnowDriftsAcc1.Value - snowLoad) * talvedexInput.Centres * 0.5 *
-							ipLimit.CombinationAcc1.LoadCase.First(x => x.TypeOfLoadCase == TypeOfLoadCase.snowDriftsAcc1).Coeff,
+							ipLimit.CombinationAcc1.LoadCase.First(x => x.TypeOfLoadCase == TypeOfLoadCase.SAd1).Coeff,
 							0.0, 0.0, driftLength));
 						Extension.AddRange(accDriftForces,
 							ProfileCheckCalculator3.BuildSectionForcesFromLoads(accLoad, loads, null, talvedexInput.BeamLength, 0));
@@ -326,7 +326,7 @@ namespace PurlinChecks
 				var snowLoad = talvedexInput.SnowLoadAcc2;
 				var profileWeight = InputParamsFactory.GetSelfWeight(profile);
 				var accLoad = ipLimit.LoadAcc2 + profileWeight *
-					ipLimit.CombinationAcc2.LoadCase.First(x => x.TypeOfLoadCase == TypeOfLoadCase.selfWeight).Coeff;
+					ipLimit.CombinationAcc2.LoadCase.First(x => x.TypeOfLoadCase == TypeOfLoadCase.SW).Coeff;
 				if (talvedexInput.SnowDriftsAcc2.Length > talvedexInput.BeamLength)
 				{
 					driftLength = talvedexInput.BeamLength;
@@ -337,7 +337,7 @@ namespace PurlinChecks
 				{
 					loads.Add((
 						(talvedexInput.SnowDriftsAcc2.Value - snowLoad) * talvedexInput.Centres * 0.5 *
-						ipLimit.CombinationAcc2.LoadCase.First(x => x.TypeOfLoadCase == TypeOfLoadCase.snowDriftsAcc2).Coeff,
+						ipLimit.CombinationAcc2.LoadCase.First(x => x.TypeOfLoadCase == TypeOfLoadCase.SAd2).Coeff,
 						0.0, 0.0, driftLength));
 
 					MxEd = 0.0;
@@ -372,7 +372,7 @@ namespace PurlinChecks
 					var accDriftForces = new List<SectionForces>();
 					loads.Add((
 						(talvedexInput.SnowDriftsAcc2.Value - snowLoad) * talvedexInput.Centres * 0.5 *
-						ipLimit.CombinationAcc2.LoadCase.First(x => x.TypeOfLoadCase == TypeOfLoadCase.snowDriftsAcc2).Coeff,
+						ipLimit.CombinationAcc2.LoadCase.First(x => x.TypeOfLoadCase == TypeOfLoadCase.SAd2).Coeff,
 						0.0, 0.0, driftLength));
 					Extension.AddRange(accDriftForces,
 						ProfileCheckCalculator3.BuildSectionForcesFromLoads(accLoad, loads, null, talvedexInput.BeamLength, 0));
@@ -581,7 +581,7 @@ namespace PurlinChecks
 				{
 					driftLoads.Add((
 						(talvedexInput.SnowDrifts.Value - talvedexInput.RoofLoad.SnowLoad) * talvedexInput.Centres * 0.5 *
-						ipLimit.CombinationDeflectionSnow.LoadCase.First(x => x.TypeOfLoadCase == TypeOfLoadCase.snowDrifts).Coeff,
+						ipLimit.CombinationDeflectionSnow.LoadCase.First(x => x.TypeOfLoadCase == TypeOfLoadCase.SN1).Coeff,
 						0.0, 0.0, talvedexInput.SnowDrifts.Length));
 
 					driftDeflection = ProfileCheckCalculator3.MaxAbsCombinedLoadGrid(deflectionLoadD, driftLoads, null, talvedexInput.BeamLength,

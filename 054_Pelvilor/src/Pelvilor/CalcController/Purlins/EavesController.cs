@@ -249,7 +249,7 @@ namespace Pelvilor.CalcController.Purlins
 
             LoadCasesReaction3D loadCasesReaction0 = new Checks.LoadCasesReaction3D();
             loadCasesReaction0.NodeReaction3D = GetReactions(purlinData, 0, 1);
-            loadCasesReaction0.TypeOfLoadCase = TypeOfLoadCase.Unknown;
+            loadCasesReaction0.TypeOfLoadCase = TypeOfLoadCase.SW;
 
             if (profileCharsList != null)
             {
@@ -273,14 +273,14 @@ namespace Pelvilor.CalcController.Purlins
 
             foreach (var loading in GetLoadingsZ(purlinData, bayIndex))
             {
-                if (loading.Key == TypeOfLoadCase.Unknown)
+                if (loading.Key == TypeOfLoadCase.SW)
                     continue;
 
                 // Tributary width, half the centres, converts the area load to a line load.
                 double moment = purlinData.Centres * 0.5;
 
                 double gutter = 0;
-                if (loading.Key == TypeOfLoadCase.DeadLoadG2)
+                if (loading.Key == TypeOfLoadCase.DLw)
                 {
                     // Gutter area is added directly, not scaled by the tributary width, and only
                     // for G2.
@@ -290,8 +290,8 @@ namespace Pelvilor.CalcController.Purlins
                 var stuff = new Checks.LoadCasesReaction3D();
                 stuff.NodeReaction3D = GetReactions(purlinData, loading.Value * moment + gutter, 1);
 
-                if (loading.Key == TypeOfLoadCase.SnowLoadS15 ||
-                    loading.Key == TypeOfLoadCase.SnowLoadS24)
+                if (loading.Key == TypeOfLoadCase.SN1 ||
+                    loading.Key == TypeOfLoadCase.SN2)
                 {
                     if (purlinData.IsSnowDrifts)
                     {
@@ -322,7 +322,7 @@ namespace Pelvilor.CalcController.Purlins
                         stuff.NodeReaction3D[1].Rz = R4 + w0 * purlinData.BeamLength / 2.0 * moment;
                     }
                 }
-                else if (PurlinHelpers.IsFirstAcc(purlinData) && loading.Key == TypeOfLoadCase.SnowAccidentalSA11)
+                else if (PurlinHelpers.IsFirstAcc(purlinData) && loading.Key == TypeOfLoadCase.SAd1)
                 {
                     if (purlinData.IsSnowDriftsAcc1)
                     {
@@ -346,7 +346,7 @@ namespace Pelvilor.CalcController.Purlins
                 }
                 else if (PurlinHelpers.IsSecondAcc(purlinData))
                 {
-                    if (loading.Key == TypeOfLoadCase.SnowLoadAccidentalS21)
+                    if (loading.Key == TypeOfLoadCase.SAd2)
                     {
                         if (purlinData.IsSnowDriftsAcc2)
                         {
@@ -449,7 +449,7 @@ namespace Pelvilor.CalcController.Purlins
                     // This is the same dictionary instance, not a copy, so the Unknown entry of
                     // loadings is changed too.
                     var loadingsWithGutter = loadings;
-                    loadingsWithGutter[TypeOfLoadCase.Unknown] += EavesDataTools.GetGutterArea(data) / moment;
+                    loadingsWithGutter[TypeOfLoadCase.SW] += EavesDataTools.GetGutterArea(data) / moment;
 		            var resultAndGutter = InputParamsFactory.PurlinGetInputParams(
 			            loadingsWithGutter,
 			            moment,
@@ -514,7 +514,7 @@ namespace Pelvilor.CalcController.Purlins
                 if (data.IsGutter)
                 {
                     var loadingsWithGutter = loadings;
-                    loadingsWithGutter[TypeOfLoadCase.Unknown] += EavesDataTools.GetGutterArea(data) / moment;
+                    loadingsWithGutter[TypeOfLoadCase.SW] += EavesDataTools.GetGutterArea(data) / moment;
                     var resultAndGutter = InputParamsFactory.PurlinGetInputParamsFireResistance(
                         loadingsWithGutter,
                         moment,
@@ -576,7 +576,7 @@ namespace Pelvilor.CalcController.Purlins
                 if (data.IsGutter)
                 {
                     var loadingsWithGutter = loadings;
-                    loadingsWithGutter[TypeOfLoadCase.Unknown] += EavesDataTools.GetGutterArea(data) / moment;
+                    loadingsWithGutter[TypeOfLoadCase.SW] += EavesDataTools.GetGutterArea(data) / moment;
                     var resultAndGutter = InputParamsFactory.PurlinGetInputParamsEavesFireResistance(
                         loadingsWithGutter,
                         moment,
@@ -674,8 +674,8 @@ namespace Pelvilor.CalcController.Purlins
             LoadData loadData = LoadDataHelpers.GetLoadData(purlinData);
 
             // wind
-            loadingsY.Add(TypeOfLoadCase.WindLoadW13, Math.Max(loadData.WindPressure, loadData.WindUplift));
-            loadingsY.Add(TypeOfLoadCase.WindLoadW15, -Math.Max(loadData.WindPressure, loadData.WindUplift));
+            loadingsY.Add(TypeOfLoadCase.WPw, Math.Max(loadData.WindPressure, loadData.WindUplift));
+            loadingsY.Add(TypeOfLoadCase.WUw, -Math.Max(loadData.WindPressure, loadData.WindUplift));
             return loadingsY;
         }
 
@@ -687,8 +687,8 @@ namespace Pelvilor.CalcController.Purlins
             var loadingsY = new Dictionary<TypeOfLoadCase, double>();
             // wind
             LoadData loadData = LoadDataHelpers.GetLoadData(data);
-            loadingsY.Add(TypeOfLoadCase.WindLoadW13, loadData.WindPressure);
-            loadingsY.Add(TypeOfLoadCase.WindLoadW15, -loadData.WindUplift);
+            loadingsY.Add(TypeOfLoadCase.WPw, loadData.WindPressure);
+            loadingsY.Add(TypeOfLoadCase.WUw, -loadData.WindUplift);
             return loadingsY;
         }
 
@@ -709,15 +709,15 @@ namespace Pelvilor.CalcController.Purlins
             if (!bayIndex.HasValue)
             {
                 // 0. empty
-                loadings.Add(TypeOfLoadCase.Unknown, 0);
+                loadings.Add(TypeOfLoadCase.SW, 0);
 
                 // 1. stala zatizeni na zastresni konstrukci
-                loadings.Add(TypeOfLoadCase.DeadLoadG10, loadData.DeadLoad);
+                loadings.Add(TypeOfLoadCase.DLr, loadData.DeadLoad);
 
                 // 2. stala zatizeni + zavetrna lista (g20)
-                loadings.Add(TypeOfLoadCase.DeadLoadG2, (loadingGutterAndG2) / moment);
+                loadings.Add(TypeOfLoadCase.DLw, (loadingGutterAndG2) / moment);
 
-                loadings.Add(TypeOfLoadCase.VerticalLoadG30, loadData.SupplementaryLoad);
+                loadings.Add(TypeOfLoadCase.AL, loadData.SupplementaryLoad);
 
                 // 3 snehove zatizeni zakladni
                 if (data.SnowData != null)
@@ -725,36 +725,36 @@ namespace Pelvilor.CalcController.Purlins
                     // At an altitude of 1000 or more, the basic snow goes to S24 instead of S15;
                     // only one of the two keys is ever present.
                     if (data.SnowData.Altitude >= 1000)
-                        loadings.Add(TypeOfLoadCase.SnowLoadS24, loadData.SnowLoad);
+                        loadings.Add(TypeOfLoadCase.SN2, loadData.SnowLoad);
                     else
-                        loadings.Add(TypeOfLoadCase.SnowLoadS15, loadData.SnowLoad);
+                        loadings.Add(TypeOfLoadCase.SN1, loadData.SnowLoad);
                 }
                 else
                 {
-                    loadings.Add(TypeOfLoadCase.SnowLoadS15, loadData.SnowLoad);
+                    loadings.Add(TypeOfLoadCase.SN1, loadData.SnowLoad);
                 }
 
                 // 4 vitr na objekt
-                loadings.Add(TypeOfLoadCase.WindLoadW12, loadData.WindPressure);
+                loadings.Add(TypeOfLoadCase.WPr, loadData.WindPressure);
                 // Uplift is stored as a negative value.
-                loadings.Add(TypeOfLoadCase.WindLoadW14, -loadData.WindUplift);
+                loadings.Add(TypeOfLoadCase.WUr, -loadData.WindUplift);
 
                 // 5  sneh v nahodilem stavu
-                loadings.Add(TypeOfLoadCase.SnowAccidentalSA11, GetSnowForBayAcc_1(data, 1));
-                loadings.Add(TypeOfLoadCase.SnowLoadAccidentalS21, GetSnowForBayAcc_2(data, 1));
+                loadings.Add(TypeOfLoadCase.SAd1, GetSnowForBayAcc_1(data, 1));
+                loadings.Add(TypeOfLoadCase.SAd2, GetSnowForBayAcc_2(data, 1));
 
                 // Only RU has a separate G31 imposed load; everywhere else the single imposed load
                 // goes to S2.
                 if (data.CountryCode == CountryCode.RU)
                 {
-                    loadings.Add(TypeOfLoadCase.VerticalLoadG31, loadData.ImposedLoad);
-                    loadings.Add(TypeOfLoadCase.ImposedLoadS2, loadData.ImposedLoad2);
+                    loadings.Add(TypeOfLoadCase.ILh, loadData.ImposedLoad);
+                    loadings.Add(TypeOfLoadCase.ILe, loadData.ImposedLoad2);
                 }
 
                 // 6 uzitne - pochozi
                 else
                 {
-                    loadings.Add(TypeOfLoadCase.ImposedLoadS2, loadData.ImposedLoad);
+                    loadings.Add(TypeOfLoadCase.ILh, loadData.ImposedLoad);
                 }
             }
             else
