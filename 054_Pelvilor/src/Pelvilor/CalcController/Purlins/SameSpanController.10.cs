@@ -588,13 +588,13 @@ namespace Pelvilor.CalcController.Purlins
 
             // All bays share one ZERO load case. It is created on first use and extended
             // afterwards, so no duplicate case is added.
-            var zeroLoadCase = taiwanLoadCases.FirstOrDefault(l => l.TypeOfLoadCase == TypeOfLoadCase.ZERO);
+            var zeroLoadCase = taiwanLoadCases.FirstOrDefault(l => l.TypeOfLoadCase == TypeOfLoadCase.SW);
 
             if (zeroLoadCase == null)
             {
               zeroLoadCase = new LoadCasesReaction3D();
 
-              zeroLoadCase.TypeOfLoadCase = TypeOfLoadCase.ZERO;
+              zeroLoadCase.TypeOfLoadCase = TypeOfLoadCase.SW;
               taiwanLoadCases.Add(zeroLoadCase);
             }
 
@@ -645,13 +645,13 @@ namespace Pelvilor.CalcController.Purlins
 
               taiwan.NodeReaction3D.AddRange(GetReactionsBySystem(purlinData, length, numberOfBays));
 
-              var zeroLoadCase = taiwanLoadCases.FirstOrDefault(l => l.TypeOfLoadCase == TypeOfLoadCase.ZERO);
+              var zeroLoadCase = taiwanLoadCases.FirstOrDefault(l => l.TypeOfLoadCase == TypeOfLoadCase.SW);
 
               if (zeroLoadCase == null)
               {
                 zeroLoadCase = new LoadCasesReaction3D();
 
-                zeroLoadCase.TypeOfLoadCase = TypeOfLoadCase.ZERO;
+                zeroLoadCase.TypeOfLoadCase = TypeOfLoadCase.SW;
                 taiwanLoadCases.Add(zeroLoadCase);
               }
 

@@ -199,11 +199,11 @@ namespace Pelvilor.CalcController.Purlins
             var loads = GetLoads(data);
             // Self-weight comes from the profile and is already a line load, so it is set after
             // GetLoads and skipped when the area loads are multiplied by LoadWidth.
-            loads[TypeOfLoadCase.PersonalWeightOfSteelsDead] = MathHelper.PersonalWeight(profileChars);
+            loads[TypeOfLoadCase.SW] = MathHelper.PersonalWeight(profileChars);
 
             foreach (var load in loads.Keys.ToList())
             {
-                if (load == TypeOfLoadCase.PersonalWeightOfSteelsDead)
+                if (load == TypeOfLoadCase.SW)
                 {
                     continue;
                 }
@@ -239,11 +239,11 @@ namespace Pelvilor.CalcController.Purlins
             // Unlike the ULS sum, this passes bayIndex to the GetLoads overload, so the
             // characteristic loads may vary per bay while the ULS ones do not.
             var loads = GetLoads(data, bayIndex);
-            loads[TypeOfLoadCase.PersonalWeightOfSteelsDead] = MathHelper.PersonalWeight(profileChars);
+            loads[TypeOfLoadCase.SW] = MathHelper.PersonalWeight(profileChars);
 
             foreach (var load in loads.Keys.ToList())
             {
-                if (load == TypeOfLoadCase.PersonalWeightOfSteelsDead)
+                if (load == TypeOfLoadCase.SW)
                 {
                     continue;
                 }
@@ -271,19 +271,19 @@ namespace Pelvilor.CalcController.Purlins
         {
             var loads = new Dictionary<TypeOfLoadCase, double>();
 
-            loads.Add(TypeOfLoadCase.PermanentLoadCaseDead, data.DeadLoad);
-            loads.Add(TypeOfLoadCase.SupplementaryPermanentLoad, data.SupplementaryLoad);
+            loads.Add(TypeOfLoadCase.DLr, data.DeadLoad);
+            loads.Add(TypeOfLoadCase.AL, data.SupplementaryLoad);
             // For CR the imposed load is split into two cases, ImposedLoad under
             // ImposedLoadCatHSnow and ImposedLoad2 under PermanentLoadCaseImposed; elsewhere
             // ImposedLoad alone maps to PermanentLoadCaseImposed.
             if (data.CountryCode == CountryCode.CR)
             {
-                loads.Add(TypeOfLoadCase.ImposedLoadCatHSnow, data.ImposedLoad);
-                loads.Add(TypeOfLoadCase.PermanentLoadCaseImposed, data.ImposedLoad2);
+                loads.Add(TypeOfLoadCase.ILh, data.ImposedLoad);
+                loads.Add(TypeOfLoadCase.ILe, data.ImposedLoad2);
             }
             else
             {
-                loads.Add(TypeOfLoadCase.PermanentLoadCaseImposed, data.ImposedLoad);
+                loads.Add(TypeOfLoadCase.ILh, data.ImposedLoad);
             }
 
             return loads;

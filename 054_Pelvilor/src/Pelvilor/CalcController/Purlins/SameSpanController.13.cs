@@ -167,19 +167,19 @@ namespace Pelvilor.CalcController.Purlins
             IDictionary<TypeOfLoadCase, double> loadings = new Dictionary<TypeOfLoadCase, double>();
             if (bayIndex == null)
             {
-                loadings.Add(TypeOfLoadCase.Dead, data.DeadLoad);
-                loadings.Add(TypeOfLoadCase.Supplementary, data.SupplementaryLoad);
+                loadings.Add(TypeOfLoadCase.DLr, data.DeadLoad);
+                loadings.Add(TypeOfLoadCase.AL, data.SupplementaryLoad);
 
                 // For Germany, ImposedLoad goes to Imposed_2 and ImposedLoad2 goes to Imposed_1.
                 // Elsewhere only Imposed_1 is set, from ImposedLoad.
                 if (data.CountryCode == CountryCode.De)
                 {
-                    loadings.Add(TypeOfLoadCase.Imposed_2, data.ImposedLoad);
-                    loadings.Add(TypeOfLoadCase.Imposed_1, data.ImposedLoad2);
+                    loadings.Add(TypeOfLoadCase.ILh, data.ImposedLoad);
+                    loadings.Add(TypeOfLoadCase.ILe, data.ImposedLoad2);
                 }
                 else
                 {
-                    loadings.Add(TypeOfLoadCase.Imposed_1, data.ImposedLoad);
+                    loadings.Add(TypeOfLoadCase.ILh, data.ImposedLoad);
                 }
                 if (data.SnowData != null)
                 {
@@ -188,61 +188,61 @@ namespace Pelvilor.CalcController.Purlins
                     // duplicate.
                     if (data.SnowData.Altitude >= 1000)
                     {
-                        loadings.Add(TypeOfLoadCase.SnowB3AngleSkipSlide, data.SnowLoad);
+                        loadings.Add(TypeOfLoadCase.SN2, data.SnowLoad);
                     }
                     else
                     {
-                        loadings.Add(TypeOfLoadCase.SnowB1AngleSharpEdge, data.SnowLoad);
+                        loadings.Add(TypeOfLoadCase.SN1, data.SnowLoad);
                     }
                 }
                 else
                 {
-                    loadings.Add(TypeOfLoadCase.SnowB1AngleSharpEdge, data.SnowLoad);
+                    loadings.Add(TypeOfLoadCase.SN1, data.SnowLoad);
                 }
-                loadings.Add(TypeOfLoadCase.WindInside, data.WindPressure);
+                loadings.Add(TypeOfLoadCase.WPr, data.WindPressure);
                 // Uplift is stored as a positive magnitude and entered negated, so it acts
                 // opposite to WindPressure.
-                loadings.Add(TypeOfLoadCase.WindInside2, -data.WindUplift);
+                loadings.Add(TypeOfLoadCase.WUr, -data.WindUplift);
                 // In the whole-roof case, accidental snow is added only when it is enabled. The
                 // per-bay branch always adds it and also adds SnowW.
                 if (data.IsSnowLoadAc)
-                    loadings.Add(TypeOfLoadCase.SnowAccidental, data.SnowLoadAc);
+                    loadings.Add(TypeOfLoadCase.SAd1, data.SnowLoadAc);
             }
             else
             {
-                loadings.Add(TypeOfLoadCase.Dead, data.DeadLoad);
-                loadings.Add(TypeOfLoadCase.Supplementary, data.SupplementaryLoad);
+                loadings.Add(TypeOfLoadCase.DLr, data.DeadLoad);
+                loadings.Add(TypeOfLoadCase.AL, data.SupplementaryLoad);
 
                 if (data.CountryCode == CountryCode.De)
                 {
-                    loadings.Add(TypeOfLoadCase.Imposed_2, data.ImposedLoad);
-                    loadings.Add(TypeOfLoadCase.Imposed_1, data.ImposedLoad2);
+                    loadings.Add(TypeOfLoadCase.ILh, data.ImposedLoad);
+                    loadings.Add(TypeOfLoadCase.ILe, data.ImposedLoad2);
                 }
                 else
                 {
-                    loadings.Add(TypeOfLoadCase.Imposed_1, data.ImposedLoad);
+                    loadings.Add(TypeOfLoadCase.ILh, data.ImposedLoad);
                 }
                 if (data.SnowData != null)
                 {
                     if (data.SnowData.Altitude >= 1000)
                     {
-                        loadings.Add(TypeOfLoadCase.SnowB3AngleSkipSlide, GetSnowLoadForBay(data, bayIndex.Value));
+                        loadings.Add(TypeOfLoadCase.SN2, GetSnowLoadForBay(data, bayIndex.Value));
                     }
                     else
                     {
-                        loadings.Add(TypeOfLoadCase.SnowB1AngleSharpEdge, GetSnowLoadForBay(data, bayIndex.Value));
+                        loadings.Add(TypeOfLoadCase.SN1, GetSnowLoadForBay(data, bayIndex.Value));
                     }
                 }
                 else
                 {
-                    loadings.Add(TypeOfLoadCase.SnowB1AngleSharpEdge, GetSnowLoadForBay(data, bayIndex.Value));
+                    loadings.Add(TypeOfLoadCase.SN1, GetSnowLoadForBay(data, bayIndex.Value));
                 }
                 // Per bay, wind comes from the zone values over the bays rather than from the
                 // single roof value. Pressure and uplift use their own zone sets.
-                loadings.Add(TypeOfLoadCase.WindInside, CalculateWindLoadArea(data.BaysCount, data.BayLength, data.WindZonesPressure, data.NumberOfWindZonesPressure, bayIndex.Value));
-                loadings.Add(TypeOfLoadCase.WindInside2, -CalculateWindLoadArea(data.BaysCount, data.BayLength, data.WindZonesUplift, data.NumberOfWindZonesUplift, bayIndex.Value));
-                loadings.Add(TypeOfLoadCase.SnowAccidental, GetLoadingAc(data, bayIndex.Value));
-                loadings.Add(TypeOfLoadCase.SnowW, GetLoadingW(data, bayIndex.Value));
+                loadings.Add(TypeOfLoadCase.WPr, CalculateWindLoadArea(data.BaysCount, data.BayLength, data.WindZonesPressure, data.NumberOfWindZonesPressure, bayIndex.Value));
+                loadings.Add(TypeOfLoadCase.WUr, -CalculateWindLoadArea(data.BaysCount, data.BayLength, data.WindZonesUplift, data.NumberOfWindZonesUplift, bayIndex.Value));
+                loadings.Add(TypeOfLoadCase.SAd1, GetLoadingAc(data, bayIndex.Value));
+                loadings.Add(TypeOfLoadCase.SAd2, GetLoadingW(data, bayIndex.Value));
             }
 
             return loadings;
@@ -254,16 +254,16 @@ namespace Pelvilor.CalcController.Purlins
             double cos = Math.Cos(data.RoofAngle);
             double sin = Math.Sin(data.RoofAngle);
 
-            loadings.Add(TypeOfLoadCase.Dead, data.DeadLoad * cos);
-            loadings.Add(TypeOfLoadCase.Supplementary, data.SupplementaryLoad * cos);
+            loadings.Add(TypeOfLoadCase.DLr, data.DeadLoad * cos);
+            loadings.Add(TypeOfLoadCase.AL, data.SupplementaryLoad * cos);
             if (data.CountryCode == CountryCode.De)
             {
-                loadings.Add(TypeOfLoadCase.Imposed_2, data.ImposedLoad * cos);
-                loadings.Add(TypeOfLoadCase.Imposed_1, data.ImposedLoad2 * cos);
+                loadings.Add(TypeOfLoadCase.ILh, data.ImposedLoad * cos);
+                loadings.Add(TypeOfLoadCase.ILe, data.ImposedLoad2 * cos);
             }
             else
             {
-                loadings.Add(TypeOfLoadCase.Imposed_1, data.ImposedLoad * cos);
+                loadings.Add(TypeOfLoadCase.ILh, data.ImposedLoad * cos);
             }
             if (data.SnowData != null)
             {
@@ -279,20 +279,20 @@ namespace Pelvilor.CalcController.Purlins
                             // Snow is given per plan area, so one cos converts it to the sloped
                             // length and a second one takes the component normal to the roof. At
                             // 30 degrees, cos² is 0.75, so a snow load of 1.0 gives 0.75.
-                            loadings.Add(TypeOfLoadCase.SnowB3AngleSkipSlide, data.SnowLoad * cos * cos);
+                            loadings.Add(TypeOfLoadCase.SN2, data.SnowLoad * cos * cos);
                         }
                         else
                         {
-                            loadings.Add(TypeOfLoadCase.SnowB1AngleSharpEdge, data.SnowLoad * cos * cos);
+                            loadings.Add(TypeOfLoadCase.SN1, data.SnowLoad * cos * cos);
                         }
                     }
                     else if (data.SnowData.Altitude >= 1000)
                     {
-                        loadings.Add(TypeOfLoadCase.SnowB3AngleSkipSlide, 0);
+                        loadings.Add(TypeOfLoadCase.SN2, 0);
                     }
                     else
                     {
-                        loadings.Add(TypeOfLoadCase.SnowB1AngleSharpEdge, 0);
+                        loadings.Add(TypeOfLoadCase.SN1, 0);
                     }
 
                 }
@@ -300,11 +300,11 @@ namespace Pelvilor.CalcController.Purlins
                 {
                     if (data.SnowData.Altitude >= 1000)
                     {
-                        loadings.Add(TypeOfLoadCase.SnowB3AngleSkipSlide, data.SnowLoad * cos * cos);
+                        loadings.Add(TypeOfLoadCase.SN2, data.SnowLoad * cos * cos);
                     }
                     else
                     {
-                        loadings.Add(TypeOfLoadCase.SnowB1AngleSharpEdge, data.SnowLoad * cos * cos);
+                        loadings.Add(TypeOfLoadCase.SN1, data.SnowLoad * cos * cos);
                     }
                 }
             }
@@ -316,20 +316,20 @@ namespace Pelvilor.CalcController.Purlins
                 {
                     if (data.SnowData?.IsSnowSlats == true)
                     {
-                        loadings.Add(TypeOfLoadCase.SnowB1AngleSharpEdge, data.SnowLoad * cos * cos);
+                        loadings.Add(TypeOfLoadCase.SN1, data.SnowLoad * cos * cos);
                     }
                     else
                     {
-                        loadings.Add(TypeOfLoadCase.SnowB1AngleSharpEdge, 0);
+                        loadings.Add(TypeOfLoadCase.SN1, 0);
                     }
                 }
                 else
                 {
-                    loadings.Add(TypeOfLoadCase.SnowB1AngleSharpEdge, data.SnowLoad * cos * cos);
+                    loadings.Add(TypeOfLoadCase.SN1, data.SnowLoad * cos * cos);
                 }
             }
-            loadings.Add(TypeOfLoadCase.WindInside, data.WindPressure);
-            loadings.Add(TypeOfLoadCase.WindInside2, -data.WindUplift);
+            loadings.Add(TypeOfLoadCase.WPr, data.WindPressure);
+            loadings.Add(TypeOfLoadCase.WUr, -data.WindUplift);
             if (data.IsSnowLoadAc)
             {
                 // This branch tests below 60 rather than at most 60. At exactly 60 degrees without
@@ -337,11 +337,11 @@ namespace Pelvilor.CalcController.Purlins
                 // still applies.
                 if (data.RoofAngle * 180 / Math.PI < 60 || data.SnowData?.IsSnowSlats == true)
                 {
-                    loadings.Add(TypeOfLoadCase.SnowAccidental, data.SnowLoadAc * cos * cos);
+                    loadings.Add(TypeOfLoadCase.SAd1, data.SnowLoadAc * cos * cos);
                 }
                 else
                 {
-                    loadings.Add(TypeOfLoadCase.SnowAccidental, 0);
+                    loadings.Add(TypeOfLoadCase.SAd1, 0);
                 }
             }
 
@@ -354,16 +354,16 @@ namespace Pelvilor.CalcController.Purlins
             double sin = Math.Sin(data.RoofAngle);
             IDictionary<TypeOfLoadCase, double> loadings = new Dictionary<TypeOfLoadCase, double>();
 
-            loadings.Add(TypeOfLoadCase.Dead, data.DeadLoad * sin);
-            loadings.Add(TypeOfLoadCase.Supplementary, data.SupplementaryLoad * sin);
+            loadings.Add(TypeOfLoadCase.DLr, data.DeadLoad * sin);
+            loadings.Add(TypeOfLoadCase.AL, data.SupplementaryLoad * sin);
             if (data.CountryCode == CountryCode.De)
             {
-                loadings.Add(TypeOfLoadCase.Imposed_2, data.ImposedLoad * sin);
-                loadings.Add(TypeOfLoadCase.Imposed_1, data.ImposedLoad2 * sin);
+                loadings.Add(TypeOfLoadCase.ILh, data.ImposedLoad * sin);
+                loadings.Add(TypeOfLoadCase.ILe, data.ImposedLoad2 * sin);
             }
             else
             {
-                loadings.Add(TypeOfLoadCase.Imposed_1, data.ImposedLoad * sin);
+                loadings.Add(TypeOfLoadCase.ILh, data.ImposedLoad * sin);
             }
             if (data.SnowData != null)
             {
@@ -375,20 +375,20 @@ namespace Pelvilor.CalcController.Purlins
                         {
                             // This is the snow component along the slope. At 30 degrees, sin·cos
                             // is about 0.433, so a snow load of 1.0 gives about 0.433.
-                            loadings.Add(TypeOfLoadCase.SnowB3AngleSkipSlide, data.SnowLoad * sin * cos);
+                            loadings.Add(TypeOfLoadCase.SN2, data.SnowLoad * sin * cos);
                         }
                         else
                         {
-                            loadings.Add(TypeOfLoadCase.SnowB1AngleSharpEdge, data.SnowLoad * sin * cos);
+                            loadings.Add(TypeOfLoadCase.SN1, data.SnowLoad * sin * cos);
                         }
                     }
                     else if (data.SnowData.Altitude >= 1000)
                     {
-                        loadings.Add(TypeOfLoadCase.SnowB3AngleSkipSlide, 0);
+                        loadings.Add(TypeOfLoadCase.SN2, 0);
                     }
                     else
                     {
-                        loadings.Add(TypeOfLoadCase.SnowB1AngleSharpEdge, 0);
+                        loadings.Add(TypeOfLoadCase.SN1, 0);
                     }
 
                 }
@@ -396,11 +396,11 @@ namespace Pelvilor.CalcController.Purlins
                 {
                     if (data.SnowData.Altitude >= 1000)
                     {
-                        loadings.Add(TypeOfLoadCase.SnowB3AngleSkipSlide, data.SnowLoad * sin * cos);
+                        loadings.Add(TypeOfLoadCase.SN2, data.SnowLoad * sin * cos);
                     }
                     else
                     {
-                        loadings.Add(TypeOfLoadCase.SnowB1AngleSharpEdge, data.SnowLoad * sin * cos);
+                        loadings.Add(TypeOfLoadCase.SN1, data.SnowLoad * sin * cos);
                     }
                 }
             }
@@ -410,33 +410,33 @@ namespace Pelvilor.CalcController.Purlins
                 {
                     if (data.SnowData?.IsSnowSlats == true)
                     {
-                        loadings.Add(TypeOfLoadCase.SnowB1AngleSharpEdge, data.SnowLoad * sin * cos);
+                        loadings.Add(TypeOfLoadCase.SN1, data.SnowLoad * sin * cos);
                     }
                     else
                     {
-                        loadings.Add(TypeOfLoadCase.SnowB1AngleSharpEdge, 0);
+                        loadings.Add(TypeOfLoadCase.SN1, 0);
                     }
                 }
                 else
                 {
-                    loadings.Add(TypeOfLoadCase.SnowB1AngleSharpEdge, data.SnowLoad * sin * cos);
+                    loadings.Add(TypeOfLoadCase.SN1, data.SnowLoad * sin * cos);
                 }
             }
             // Wind acts normal to the roof, so it has no component along the slope. Both wind keys
             // are still added with 0 so that the key set matches the Z loadings.
-            loadings.Add(TypeOfLoadCase.WindInside, 0);
-            loadings.Add(TypeOfLoadCase.WindInside2, 0);
+            loadings.Add(TypeOfLoadCase.WPr, 0);
+            loadings.Add(TypeOfLoadCase.WUr, 0);
             if (data.IsSnowLoadAc)
             {
                 // This test has no snow slat check, unlike the Z loadings. Above 60 degrees the
                 // accidental snow along the slope is always 0.
                 if (data.RoofAngle * 180 / Math.PI < 60)
                 {
-                    loadings.Add(TypeOfLoadCase.SnowAccidental, data.SnowLoadAc * sin * cos);
+                    loadings.Add(TypeOfLoadCase.SAd1, data.SnowLoadAc * sin * cos);
                 }
                 else
                 {
-                    loadings.Add(TypeOfLoadCase.SnowAccidental, 0);
+                    loadings.Add(TypeOfLoadCase.SAd1, 0);
                 }
             }
 

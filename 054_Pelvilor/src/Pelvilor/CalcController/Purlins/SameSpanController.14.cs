@@ -29,7 +29,7 @@ namespace Pelvilor.CalcController.Purlins
 			// With zero load every reaction is zero. The own-weight case carries the real values
 			// per cross-section in NodeSWReaction3D instead.
 			loadCase.NodeReaction3D = BuildSupportReactions(data, 0, 1);
-			loadCase.TypeOfLoadCase = TypeOfLoadCase.Own;
+			loadCase.TypeOfLoadCase = TypeOfLoadCase.SW;
 
 			// profileChars must not be null, because enumerating null throws despite the default
 			// in the signature.
@@ -278,7 +278,7 @@ namespace Pelvilor.CalcController.Purlins
 			var ownWeightCase = new LoadCasesReaction3D
 			{
 				NodeReaction3D = BuildSelsalixSupportReactions(data, 0, 1),
-				TypeOfLoadCase = TypeOfLoadCase.Own
+				TypeOfLoadCase = TypeOfLoadCase.SW
 			};
 
 			foreach (var profileChar in profileChars)

@@ -64,7 +64,7 @@ public partial class SameSpanController : CalculationController
         /// </summary>
         internal bool IsZeroLoadCaseReaction(Pelvilor.CalcController.Checks.LoadCasesReaction3D reaction)
         {
-            return reaction.TypeOfLoadCase == Pelvilor.DataModel.TypeOfLoadCase.ULS;
+            return reaction.TypeOfLoadCase == Pelvilor.DataModel.TypeOfLoadCase.SW;
         }
 
         /// <summary>
@@ -134,12 +134,12 @@ public partial class SameSpanController : CalculationController
         /// </summary>
         internal bool IsZeroCalcLoadCase(Pelvilor.CalcController.Checks.LoadCaseCalc loadCase)
         {
-            return loadCase.TypeOfLoadCase == Pelvilor.DataModel.TypeOfLoadCase.ULS;
+            return loadCase.TypeOfLoadCase == Pelvilor.DataModel.TypeOfLoadCase.SW;
         }
 
         internal bool IsZeroCalcLoadCaseAlt(Pelvilor.CalcController.Checks.LoadCaseCalc loadCase)
         {
-            return loadCase.TypeOfLoadCase == Pelvilor.DataModel.TypeOfLoadCase.ULS;
+            return loadCase.TypeOfLoadCase == Pelvilor.DataModel.TypeOfLoadCase.SW;
         }
     }
 

@@ -142,7 +142,7 @@ namespace Pelvilor.CalcController.Purlins
             // a zero line load, and each profile's self-weight goes into NodeSWReaction3D.
             var dlReaction = new LoadCasesReaction3D();
             dlReaction.NodeReaction3D = BuildNodeReactions(data, 0, 1);
-            dlReaction.TypeOfLoadCase = TypeOfLoadCase.DL;
+            dlReaction.TypeOfLoadCase = TypeOfLoadCase.SW;
 
             if (swProfiles != null)
             {

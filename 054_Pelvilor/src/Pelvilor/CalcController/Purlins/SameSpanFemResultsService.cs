@@ -1444,7 +1444,7 @@ namespace Pelvilor.CalcController.Purlins
                         // For uplift cases the governing inner support is the one with the
                         // smallest (most negative) Rz. Otherwise it is the one with the largest
                         // Rz.
-                        if (typeOfLoadCase == TypeOfLoadCase.Uplift || typeOfLoadCase == TypeOfLoadCase.PartialUplift)
+                        if (typeOfLoadCase == TypeOfLoadCase.WUr || typeOfLoadCase == TypeOfLoadCase.PWU)
                         {
                             if (value > nodeReactionAll[j].Rz)
                             {
