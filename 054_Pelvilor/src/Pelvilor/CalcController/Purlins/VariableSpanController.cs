@@ -103,19 +103,19 @@ namespace Pelvilor.CalcController.Purlins
             // reduced for drifts through GetOneBayLoad.
             if (!bayIndex.HasValue)
             {
-                l.Add(TypeOfLoadCase.G1, data.DeadLoad);
-                l.Add(TypeOfLoadCase.G3, data.SupplementaryLoad);
+                l.Add(TypeOfLoadCase.DLr, data.DeadLoad);
+                l.Add(TypeOfLoadCase.AL, data.SupplementaryLoad);
                 // For RU the imposed load is split between Q1 and Q5. Other countries put the
                 // single imposed load into Q5.
                 if (data.CountryCode == CountryCode.RU)
                 {
                     // live load separately
-                    l.Add(TypeOfLoadCase.Q1, (data.ImposedLoad));
-                    l.Add(TypeOfLoadCase.Q5, (data.ImposedLoad2));
+                    l.Add(TypeOfLoadCase.ILh, (data.ImposedLoad));
+                    l.Add(TypeOfLoadCase.ILe, (data.ImposedLoad2));
                 }
                 else
                 {
-                    l.Add(TypeOfLoadCase.Q5, data.ImposedLoad);
+                    l.Add(TypeOfLoadCase.ILh, data.ImposedLoad);
                 }               
                 if (data.SnowData != null)
                 {
@@ -124,58 +124,58 @@ namespace Pelvilor.CalcController.Purlins
                     if (data.SnowData.Altitude >= 1000)
                     {
                         // + 1000m
-                        l.Add(TypeOfLoadCase.QA, data.SnowLoad);
+                        l.Add(TypeOfLoadCase.SN2, data.SnowLoad);
                     }
                     else
                     {
                         // - 1000m
-                        l.Add(TypeOfLoadCase.Q2, data.SnowLoad);
+                        l.Add(TypeOfLoadCase.SN1, data.SnowLoad);
                     }
                 }
                 else
                 {
-                    l.Add(TypeOfLoadCase.Q2, data.SnowLoad);
+                    l.Add(TypeOfLoadCase.SN1, data.SnowLoad);
                 }
 
-                l.Add(TypeOfLoadCase.Q3, data.WindPressure);
+                l.Add(TypeOfLoadCase.WPr, data.WindPressure);
                 // The uplift is stored with a negative sign so that it acts opposite to the
                 // downward loads.
-                l.Add(TypeOfLoadCase.Q4, -data.WindUplift);
+                l.Add(TypeOfLoadCase.WUr, -data.WindUplift);
                 if (data.IsSnowLoadAcc_1)
                 {
-                    l.Add(TypeOfLoadCase.QAD_1, data.SnowLoadAcc1);
+                    l.Add(TypeOfLoadCase.SAd1, data.SnowLoadAcc1);
                 }
             }
             else
             {
-                l.Add(TypeOfLoadCase.G1, data.DeadLoad);
-                l.Add(TypeOfLoadCase.G3, data.SupplementaryLoad);
+                l.Add(TypeOfLoadCase.DLr, data.DeadLoad);
+                l.Add(TypeOfLoadCase.AL, data.SupplementaryLoad);
                 if (data.CountryCode == CountryCode.RU)
                 {
                     // live load separately
-                    l.Add(TypeOfLoadCase.Q1, (data.ImposedLoad));
-                    l.Add(TypeOfLoadCase.Q5, (data.ImposedLoad2));
+                    l.Add(TypeOfLoadCase.ILh, (data.ImposedLoad));
+                    l.Add(TypeOfLoadCase.ILe, (data.ImposedLoad2));
                 }
                 else
                 {
-                    l.Add(TypeOfLoadCase.Q5, data.ImposedLoad);
+                    l.Add(TypeOfLoadCase.ILh, data.ImposedLoad);
                 }
                 if (data.SnowData != null)
                 {
                     if (data.SnowData.Altitude >= 1000)
                     {
                         // + 1000m
-                        l.Add(TypeOfLoadCase.QA, GetOneBayLoad(data.IsSnowDriftsLeft, data.SnowDriftsLeft.Value, data.SnowDriftsLeft.Length, data.SnowLoad, data.Bays[bayIndex.Value].Length, bayIndex.Value));
+                        l.Add(TypeOfLoadCase.SN2, GetOneBayLoad(data.IsSnowDriftsLeft, data.SnowDriftsLeft.Value, data.SnowDriftsLeft.Length, data.SnowLoad, data.Bays[bayIndex.Value].Length, bayIndex.Value));
                     }
                     else
                     {
                         // - 1000m
-                        l.Add(TypeOfLoadCase.Q2, GetOneBayLoad(data.IsSnowDriftsLeft, data.SnowDriftsLeft.Value, data.SnowDriftsLeft.Length, data.SnowLoad, data.Bays[bayIndex.Value].Length, bayIndex.Value));
+                        l.Add(TypeOfLoadCase.SN1, GetOneBayLoad(data.IsSnowDriftsLeft, data.SnowDriftsLeft.Value, data.SnowDriftsLeft.Length, data.SnowLoad, data.Bays[bayIndex.Value].Length, bayIndex.Value));
                     }
                 }
                 else
                 {
-                    l.Add(TypeOfLoadCase.Q2, GetOneBayLoad(data.IsSnowDriftsLeft, data.SnowDriftsLeft.Value, data.SnowDriftsLeft.Length, data.SnowLoad, data.Bays[bayIndex.Value].Length, bayIndex.Value));
+                    l.Add(TypeOfLoadCase.SN1, GetOneBayLoad(data.IsSnowDriftsLeft, data.SnowDriftsLeft.Value, data.SnowDriftsLeft.Length, data.SnowLoad, data.Bays[bayIndex.Value].Length, bayIndex.Value));
                 }
             }
 
@@ -228,7 +228,7 @@ namespace Pelvilor.CalcController.Purlins
             // FirstOrDefault returns null when the critical combination has no G load case, so
             // .Coeff then throws.
             double load = profile.Values[15] * 10;
-            return inputParams.DesignLoadDownLoad + load * inputParams.CombinationCriticalDownLoad.LoadCase.FirstOrDefault(lc => lc.TypeOfLoadCase == TypeOfLoadCase.G).Coeff;
+            return inputParams.DesignLoadDownLoad + load * inputParams.CombinationCriticalDownLoad.LoadCase.FirstOrDefault(lc => lc.TypeOfLoadCase == TypeOfLoadCase.SW).Coeff;
         }
 
         internal static double CalculateUpliftRestraint(InputParams inputParams, ProfileChars profile)
@@ -239,7 +239,7 @@ namespace Pelvilor.CalcController.Purlins
                 return 0;
             }
             double load = profile.Values[15] * 10;
-            return inputParams.DesignLoadUplift + load * inputParams.CombinationCriticalUplift.LoadCase.FirstOrDefault(lc => lc.TypeOfLoadCase == TypeOfLoadCase.G).Coeff;
+            return inputParams.DesignLoadUplift + load * inputParams.CombinationCriticalUplift.LoadCase.FirstOrDefault(lc => lc.TypeOfLoadCase == TypeOfLoadCase.SW).Coeff;
         }
 
         internal static (IList<SectionForces> forcesList, IList<NegativeDeflectionInfo> sfInfos) BuildSectionForces(IDangerousCombinationUlsSls usedCombination, VariableSpanFemResultsService resultsService, VariableSpanData data, int i, bool[] endFlags = null)

@@ -645,7 +645,7 @@ namespace Pelvilor.CalcController.Purlins
                 {
                     // For TypeC and TypeB the smallest Rz is taken. For every other type the
                     // largest is taken.
-                    if (type == TypeOfLoadCase.TypeC || type == TypeOfLoadCase.TypeB)
+                    if (type == TypeOfLoadCase.WUr || type == TypeOfLoadCase.PWU)
                     {
                         if (prediction > tmp[i].Rz)
                         {
