@@ -2,6 +2,7 @@ namespace Pelvilor.DataModel
 {
     public enum TalvedexSystem
     {
+        None = -1,
         /// <summary>
         /// Explicit values keep stored numbers stable when members are reordered.
         /// </summary>
