@@ -1482,6 +1482,188 @@ namespace Pelvilor.Resources.Properties
                 return ResourceManager.GetString("Yes", resourceCulture); 
             } 
         }
+    
+
+        /// <summary>
+        ///   Looks up a localized string similar to Pelvilor file.
+        /// </summary>
+        public static string PelvilorFile 
+        { 
+            get 
+            { 
+                return ResourceManager.GetString("PelvilorFile", resourceCulture); 
+            } 
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Do you want to save the data?.
+        /// </summary>
+        public static string SaveDataDialogQuestion 
+        { 
+            get 
+            { 
+                return ResourceManager.GetString("SaveDataDialogQuestion", resourceCulture); 
+            } 
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to To project.
+        /// </summary>
+        public static string SaveDataDialogBtnToProject 
+        { 
+            get 
+            { 
+                return ResourceManager.GetString("SaveDataDialogBtnToProject", resourceCulture); 
+            } 
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to To file.
+        /// </summary>
+        public static string SaveDataDialogBtnToFile 
+        { 
+            get 
+            { 
+                return ResourceManager.GetString("SaveDataDialogBtnToFile", resourceCulture); 
+            } 
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Discard.
+        /// </summary>
+        public static string SaveDataDialogBtnDiscard 
+        { 
+            get 
+            { 
+                return ResourceManager.GetString("SaveDataDialogBtnDiscard", resourceCulture); 
+            } 
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Purlins.
+        /// </summary>
+        public static string Purlins 
+        { 
+            get 
+            { 
+                return ResourceManager.GetString("Purlins", resourceCulture); 
+            } 
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Mezzanine floors.
+        /// </summary>
+        public static string MezzanineFloors 
+        { 
+            get 
+            { 
+                return ResourceManager.GetString("MezzanineFloors", resourceCulture); 
+            } 
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to An item with this name already exists in the project.
+        /// </summary>
+        public static string ProjectItemNameExistsError 
+        { 
+            get 
+            { 
+                return ResourceManager.GetString("ProjectItemNameExistsError", resourceCulture); 
+            } 
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Print.
+        /// </summary>
+        public static string PrintTT 
+        { 
+            get 
+            { 
+                return ResourceManager.GetString("PrintTT", resourceCulture); 
+            } 
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Strut profile.
+        /// </summary>
+        public static string UM_StrutsProfile 
+        { 
+            get 
+            { 
+                return ResourceManager.GetString("UM_StrutsProfile", resourceCulture); 
+            } 
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Simple.
+        /// </summary>
+        public static string Simple 
+        { 
+            get 
+            { 
+                return ResourceManager.GetString("Simple", resourceCulture); 
+            } 
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Restrained.
+        /// </summary>
+        public static string Restrained 
+        { 
+            get 
+            { 
+                return ResourceManager.GetString("Restrained", resourceCulture); 
+            } 
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Non-restrained.
+        /// </summary>
+        public static string NonRestrained 
+        { 
+            get 
+            { 
+                return ResourceManager.GetString("NonRestrained", resourceCulture); 
+            } 
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Point force.
+        /// </summary>
+        public static string UM_PointForce 
+        { 
+            get 
+            { 
+                return ResourceManager.GetString("UM_PointForce", resourceCulture); 
+            } 
+        }
+
+
+
+
+
+
+        /// <summary>
+        ///   Looks up a localized string similar to User template.
+        /// </summary>
+        public static string UM_UserTemplate 
+        { 
+            get 
+            { 
+                return ResourceManager.GetString("UM_UserTemplate", resourceCulture); 
+            } 
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Select template.
+        /// </summary>
+        public static string UM_SelectTemplate 
+        { 
+            get 
+            { 
+                return ResourceManager.GetString("UM_SelectTemplate", resourceCulture); 
+            } 
+        }
 
         /// <summary>
         ///   Looks up a localized string similar to Universal.

@@ -52,7 +52,11 @@ namespace Pelvilor.DataModel
         GUA,
         BG,
         RU17,
-        RuMos
+        RuMos,
+        /// <summary>
+        /// India.
+        /// </summary>
+        IND
     };
 
 }

@@ -475,7 +475,7 @@ namespace Pelvilor.Common.Universal
         {
             switch (ar.LoadAreaType)
             {
-                case LoadAreaType.None :
+                case LoadAreaType.ZeroValue :
                     return Resources.Properties.Resources.UM_NoValues;
                 case LoadAreaType.Load1:
                     return Resources.Properties.Resources.UM_Load1;
@@ -1197,6 +1197,11 @@ namespace Pelvilor.Common.Universal
             }
 
             return widthbeam;
+        }
+
+        private static bool IsSameImportantPoint(MemberImportantPoint a, MemberImportantPoint b)
+        {
+            return a.BeginPos == b.BeginPos;
         }
     }
 }
