@@ -7,6 +7,7 @@ using System.Windows;
 using System.Windows.Controls;
 using Pelvilor.Common.Helpers;
 using Pelvilor.Common.SideRailsDesigner.Scene;
+using Microsoft.Extensions.DependencyInjection;
 
 namespace Pelvilor.Common.SideRailsDesigner
 {
@@ -23,6 +24,15 @@ namespace Pelvilor.Common.SideRailsDesigner
         public SideRailsSceneProvider()
         {
             _geometryValidator = new SideRailsGeometryValidator();
+        }
+
+        /// <summary>
+        /// Adds the side rails scene provider and geometry validator to the program's services.
+        /// </summary>
+        public static void ConfigureServices(IServiceCollection services)
+        {
+            services.AddSingleton<ISideRailsSceneProvider, SideRailsSceneProvider>();
+            services.AddSingleton<ISideRailsGeometryValidator, SideRailsGeometryValidator>();
         }
 
         /// <inheritdoc />
