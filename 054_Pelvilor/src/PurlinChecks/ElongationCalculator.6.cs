@@ -1,13 +1,7 @@
-using CalcController.Calc.Purlins;
-using CalcController.Configuration;
-using CalcController.ModelCalc.FESectionsCreators.SpringsCalculators;
-using CI.Geometry.Magnitudes;
 using Pelvilor.Common.Configuration;
 using Pelvilor.Common.Helpers;
 using Pelvilor.DataModel;
 using Pelvilor.DataModel.Purlins;
-using Pelvilor.DataModel.Purlins.Stiffness;
-using Pelvilor.DataModel.Roofs;
 using System;
 using System.Collections.Generic;
 

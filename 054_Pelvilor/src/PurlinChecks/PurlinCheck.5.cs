@@ -337,5 +337,32 @@ namespace PurlinChecks
 		{
 			return kBeff * data.FirstValue * data.FirstValue / (data.FourthValue * state.Payload.ElasticModulus * data.ThirdValue);
 		}
+		/// <summary>Passed by ref so the deflection helpers read the calculator without copying.</summary>
+		private struct CalcContext
+		{
+			public ProfileCheckCalculator3 Payload;
+		}
+
+		private struct CheckState
+		{
+			public ProfileCheckCalculator3 Payload;
+		}
+
+		/// <summary>Span squared, the pinned and fixed coefficients and the stiffness.</summary>
+		private struct DeflectionTerms
+		{
+			public double FirstValue;
+			public double SecondValue;
+			public double ThirdValue;
+			public double FourthValue;
+		}
+
+		private struct DeflectionData
+		{
+			public double FirstValue;
+			public double SecondValue;
+			public double ThirdValue;
+			public double FourthValue;
+		}
 	}
 }

@@ -580,11 +580,11 @@ namespace Pelvilor.DataModel.Purlins
         {
             return GetSelsalixOverlap(data.BayLength, data.OverlapShort, data.CalculationSettings.OverlapsType, data.CalculationSettings.SelsalixElongation.InternalSupport);
         }
-        public static double GetSleevedOverlap(ProfileChars profile)
+        public static double GetSleevedOverlap(this ProfileChars profile)
         {
             return profile[ProfileChar.LapHi];
         }
-        public static double GetHebOverlap(ProfileChars profile)
+        public static double GetHebOverlap(this ProfileChars profile)
         {
             return profile[ProfileChar.LapHe];
         }

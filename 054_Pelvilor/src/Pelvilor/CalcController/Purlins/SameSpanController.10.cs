@@ -1,38 +1,17 @@
 namespace Pelvilor.CalcController.Purlins
 {
-  using CI.BasicTypes;
   using CI.Geometry2D;
   using CI.Geometry3D;
   using GALVENO.Services.Common;
-  using CI.ServicesCommon;
   using CI.StructModel;
-  using CI.StructModel.Geometry;
-  using CI.StructModel.Geometry2D;
   using CI.StructModel.Loading;
-  using CI.StructModel.Stiffness.Joints;
-  using CI.StructModel.Stiffness.Members;
-  using CI.StructModel.Stiffness.Supports;
   using CI.StructModel.Structure;
-  using SyneLin.Connections;
   using SyneLin.IdeaProject;
-  using PrideZa.ConnectionChecks;
-  using Pelvilor.Calc.Controllers.Xls;
   using Pelvilor.CalcController;
-  using Pelvilor.CalcController.AS_NZS.Purlins;
   using Pelvilor.CalcController.Checks;
-  using Pelvilor.CalcController.Euro.Purlins;
-  using Pelvilor.CalcController.PrideZaApi;
-  using Pelvilor.CalcController.Mapping;
-  using Pelvilor.CalcController.TaiwanPurlins;
-  using Pelvilor.CalcController.Validation;
-  using Pelvilor.Common.Extensions;
   using Pelvilor.DataModel;
-  using Pelvilor.DataModel.Loads;
-  using Pelvilor.DataModel.Loads.Euro;
   using Pelvilor.DataModel.Profiles;
   using Pelvilor.DataModel.Purlins;
-  using Pelvilor.DataModel.Rafters;
-  using Pelvilor.Diagnostics;
   using Pelvilor.Resources;
   using PurlinChecks;
   using Syncfusion.XlsIO;
@@ -42,7 +21,6 @@ namespace Pelvilor.CalcController.Purlins
   using System.IO;
   using System.Linq;
   using System.Threading;
-  using XLS;
 
   /// <summary>
   /// Class SameSpanController.

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 
-using Pelvilor.CalcController.Purlins.Common;
 using Pelvilor.DataModel;
 using Pelvilor.DataModel.Profiles;
 using Pelvilor.DataModel.Purlins;

@@ -6,18 +6,13 @@ namespace Pelvilor.CalcController.Purlins
     using System.Diagnostics.CodeAnalysis;
     using System.IO;
     using System.Linq;
-    using Exceptions;
     using GALVENO.Services.Common;
-    using Pelvilor.Common.Extensions;
     using Common;
     using Checks;
     using DataModel;
     using DataModel.Profiles;
     using DataModel.Purlins;
     using AnalysisModel;
-    using AnalysisModel.Entities;
-    using AnalysisModel.Loads;
-    using AnalysisModel.Loads.Template;
     using CI.StructModel.Structure;
     using PurlinChecks;
     #endregion

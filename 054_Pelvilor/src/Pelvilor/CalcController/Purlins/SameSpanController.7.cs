@@ -4,26 +4,13 @@ using CI;
 using CI.Geometry2D;
 using CI.Geometry3D;
 using GALVENO.Services.Common;
-using CI.StructModel.Loads;
-using CI.StructModel.Products;
 using CI.StructModel.Structure;
-using SyneLin.OpenModel.Loading;
-using SyneLin.OpenModel.Material;
-using SyneLin.OpenModel.Model;
-using SyneLin.OpenModel.Result;
-using K2Solver;
 using Pelvilor.CalcController.Checks;
 using Pelvilor.CalcController.Purlins;
-using Pelvilor.CalcController.Purlins.PositiveMoment;
 using Pelvilor.Common;
 using Pelvilor.DataModel;
-using Pelvilor.DataModel.ConcealedBeam;
-using Pelvilor.DataModel.MultiSpanData;
-using Pelvilor.DataModel.Post;
 using Pelvilor.DataModel.Profiles;
-using Pelvilor.DataModel.Profiles.Variable;
 using Pelvilor.DataModel.Purlins;
-using Pelvilor.DataModel.SingleSpan;
 
 namespace Pelvilor.CalcController.Purlins
 {

@@ -1,12 +1,5 @@
-using SyneLin.OpenModel;
-using Pelvilor.CalcController.Calculations;
 using Pelvilor.CalcController.Checks;
-using Pelvilor.CalcController.Conversions;
-using Pelvilor.CalcController.Enums;
-using Pelvilor.CalcController.Interfaces;
-using Pelvilor.CalcController.Main;
 using Pelvilor.DataModel.Purlins;
-using Pelvilor.DataModel.Sleman.Settings;
 using Pelvilor.Resources;
 using System.Collections.Generic;
 using System.Windows;

@@ -4,24 +4,12 @@ using System.ComponentModel;
 using System.Linq;
 using System.Threading;
 using CI;
-using CI.BasicTypes.Common;
 using CI.DataModel;
-using CI.Math;
-using CI.ServicesCommon;
 using GALVENO.Services.Common;
-using CI.StructModel.Common;
 using CI.StructModel.Loading;
-using Pelvilor.CalcController.Core.CoreSolverService;
-using Pelvilor.CalcController.Core.ResultVisitors;
-using Pelvilor.CalcController.ModelManagers;
-using Pelvilor.CalcController.Visitors.structModelVisitors;
 using Pelvilor.Common;
 using Pelvilor.DataModel;
-using Pelvilor.DataModel.Common;
 using Pelvilor.DataModel.Purlins;
-using Pelvilor.DataModel.Services;
-using Pelvilor.DataModel.Settings.Services;
-using Pelvilor.Resources.Result.Messages;
 using PurlinChecks;
 
 namespace Pelvilor.CalcController.Purlins
