@@ -142,7 +142,7 @@ namespace PurlinChecks
                         if (purlinStability == StabilityRestriction.None)
                             endBayResistance = calculator.CalculateCompositeResistance(profileB, endBucklingParams, downLoad, normalForce, myA, mzA, false, QLTBarg, true, endBayOverCapacity, ProfileCheckCalculator3.EndCondition.Reduced);
                         else
-                            endBayResistance = CalculateEndBayStabilityResistance(calculator, this.SpanData, profileB, downLoad, 0.0, downLateralLoad, false, equivalentBracingSpacing, SelfInstanceHolder005.Invoke(loadCase1), new double?());
+                            endBayResistance = ComputeSecondaryCheck(calculator, this.SpanData, profileB, downLoad, 0.0, downLateralLoad, false, equivalentBracingSpacing, SelfInstanceHolder005.Invoke(loadCase1), new double?());
                         // This writes the worse downward utilisation into endBayResult from check
                         // indices 0 and 1.
                         ProfileCheckBase.FindDownIndex(endBayResult, checks, endBayResistance, new int[] { 0, 1 });
@@ -160,7 +160,7 @@ namespace PurlinChecks
                         if (purlinStability == StabilityRestriction.None)
                             innerBayResistance = calculator.CalculateCompositeResistance(profileB, innerBucklingParams, downLoad, normalForce, myB, mzB, false, QLTBarg, false, innerBayOverCapacity, ProfileCheckCalculator3.EndCondition.Reduced);
                         else
-                            innerBayResistance = CalculateInnerBayStabilityResistance(calculator, this.SpanData, profileB, downLoad, 0.0, downLateralLoad, false, equivalentBracingSpacing, SelfInstanceHolder005.Invoke(loadCase1), new double?());
+                            innerBayResistance = ComputeGoverningCheck(calculator, this.SpanData, profileB, downLoad, 0.0, downLateralLoad, false, equivalentBracingSpacing, SelfInstanceHolder005.Invoke(loadCase1), new double?());
                         ProfileCheckBase.FindDownIndex(innerBayResult, checks, innerBayResistance, new int[] { 2, 3 });
                     }
                 }
@@ -236,7 +236,7 @@ namespace PurlinChecks
                     if (purlinStability == StabilityRestriction.None)
                         endBayUpResistance = calculator.CalculateCompositeResistance(profileB, endUpBucklingParams, upLoad, normalForce, myUpA, mzUpA, true, gfl, true, endBayOverCapacity, ProfileCheckCalculator3.EndCondition.Reduced);
                     else
-                        endBayUpResistance = CalculateEndBayStabilityResistance(calculator, this.SpanData, profileB, 0.0, upLoad, upLateralLoad, true, equivalentBracingSpacing, SelfInstanceHolder005.Invoke(loadCase1), new double?());
+                        endBayUpResistance = ComputeSecondaryCheck(calculator, this.SpanData, profileB, 0.0, upLoad, upLateralLoad, true, equivalentBracingSpacing, SelfInstanceHolder005.Invoke(loadCase1), new double?());
                     // This writes the uplift utilisation into endBayResult from check indices 0
                     // and 1. The inner bay reads indices 2 and 3.
                     ProfileCheckBase.FindUpIndex(endBayResult, checksUp, endBayUpResistance, new int[] { 0, 1 });
@@ -250,7 +250,7 @@ namespace PurlinChecks
                     if (purlinStability == StabilityRestriction.None)
                         innerBayUpResistance = calculator.CalculateCompositeResistance(profileB, innerUpBucklingParams, upLoad, normalForce, myUpB, mzUpB, true, gfl, false, innerBayOverCapacity, ProfileCheckCalculator3.EndCondition.Reduced);
                     else
-                        innerBayUpResistance = CalculateInnerBayStabilityResistance(calculator, this.SpanData, profileB, 0.0, upLoad, upLateralLoad, true, equivalentBracingSpacing, SelfInstanceHolder005.Invoke(loadCase1), new double?());
+                        innerBayUpResistance = ComputeGoverningCheck(calculator, this.SpanData, profileB, 0.0, upLoad, upLateralLoad, true, equivalentBracingSpacing, SelfInstanceHolder005.Invoke(loadCase1), new double?());
                     ProfileCheckBase.FindUpIndex(innerBayResult, checksUp, innerBayUpResistance, new int[] { 2, 3 });
                 }
             }

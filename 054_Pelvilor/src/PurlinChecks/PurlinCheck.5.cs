@@ -154,7 +154,7 @@ namespace PurlinChecks
 		/// <param name="bEndBay">Is end bay</param>
 		internal static double ApplyCoefficient(double value, int iBay, bool bEndBay)
 		{
-			return CalculateElasticMomentMultiplier(value, iBay, bEndBay);
+			return CalculateReductionFactor(value, iBay, bEndBay);
 		}
 
 		/// <summary>Gets span length</summary>

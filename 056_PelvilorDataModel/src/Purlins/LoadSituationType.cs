@@ -55,6 +55,12 @@ namespace Pelvilor.DataModel.Purlins
         MaximumDeflection,
         MinimalDeflection,
         DeflectionCountryDependent,
-        StateAtWorkabilityRo
+        StateAtWorkabilityRo,
+        UlsAc1_minusWithPlus_BeamWithDoubleBlind,
+        UlsAc2_minusWithPlus_BeamWithDoubleBlind,
+        UlsAc4_minusWithPlus_BeamWithDoubleBlind,
+        UlsAc1_plusWithMinus_BeamWithDoubleBlind,
+        PsiMinusWithPlusFromDx,
+        PsiPlusWithPlus
     }
 }
