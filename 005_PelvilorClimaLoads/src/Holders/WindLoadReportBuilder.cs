@@ -1,6 +1,6 @@
 using Pelvilor.CalcController;
 using Pelvilor.ClimaLoads;
-using Pelvilor.ClimaLoads.Report;
+using Pelvilor.Common.Report;
 using Pelvilor.Common;
 using Pelvilor.Common.Html;
 using Pelvilor.DataModel.Wind;

@@ -1,4 +1,5 @@
 using App;
+using Licensing;
 using Pelvilor.Common;
 using Pelvilor.DataModel.Wind;
 using System;

@@ -98,7 +98,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Snow
 		public void Add(Vector pos, UIElement element, object tag = null, bool isSelectable = false)
 		{
 			(element as FrameworkElement).SetValue(FrameworkElement.TagProperty, tag);
-			ISceneItem sceneItem = base.Add(element, (Point)pos, null, null, isSelectable, Alignment.CENTER);
+			ISceneItem sceneItem = base.Add(element, (Point)pos, null, null, isSelectable, Alignment.MiddleCenter);
 		}
 
 		/// <summary>

@@ -1,6 +1,5 @@
 using Pelvilor.DataModel.Snow;
 using Pelvilor.DataModel;
-using Pelvilor.ClimaLoads.HelperClasses;
 using System.Windows;
 
 namespace Pelvilor.ClimaLoads.ViewModels.Snow

@@ -1,14 +1,10 @@
 using MyToolkit.Collections;
 using MyToolkit.Collections.Extensions;
 using MyToolkit.Mvvm;
-using Pelvilor.ClimaLoads.Helpers;
-using Pelvilor.ClimaLoads.HelperClasses;
 using Pelvilor.Common.Scene;
-using Pelvilor.Common.Scene.DynamicScene;
 using Pelvilor.DataModel;
 using Pelvilor.DataModel.Snow;
 using Pelvilor.Resources;
-using Pelvilor.Resources.UICultures.Language;
 using System;
 using System.Collections.Generic;
 using System.Linq;

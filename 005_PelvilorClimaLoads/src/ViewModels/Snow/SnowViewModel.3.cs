@@ -1330,6 +1330,19 @@ namespace Pelvilor.ClimaLoads.ViewModels.Snow {
         }
 
 
+        /// <summary>
+        /// The snow dialog supplies no combination data. Callers must accept a null here.
+        /// </summary>
+        public override CombinationsAndLoadCases GetCombinationData() {
+            return null;
+        }
+
+        /// <summary>
+        /// Intentionally empty; snow loads have no combination settings to apply.
+        /// </summary>
+        public override void CombinationSettings() {
+        }
+
         public override void SetResults(ICheckResults results) {
             throw new NotSupportedException();
         }
