@@ -59,18 +59,18 @@ namespace PurlinChecks
             ProfileCheckCalculator3.BucklingParameters bucklingPositive = new ProfileCheckCalculator3.BucklingParameters();
             StaticSelfHolder003.Invoke(bucklingPositive, index);
             InstanceHolder1112.Invoke(bucklingPositive, state.Span);
-            InstanceHolder116.Invoke(bucklingPositive, new ProfileCheckCalculator3.BucklingParameters.EtaFunction(CalculateEta));
-            InstanceHolder0273.Invoke(bucklingPositive, new ProfileCheckCalculator3.BucklingParameters.KappaRFunction(CalculateKappaR));
-            SelfInstanceHolder015.Invoke(bucklingPositive, new ProfileCheckCalculator3.BucklingParameters.M0fzFunction(CalculateM0fz));
+            InstanceHolder116.Invoke(bucklingPositive, new ProfileCheckCalculator3.BucklingParameters.EtaFunction(GetSectionCoefficients));
+            InstanceHolder0273.Invoke(bucklingPositive, new ProfileCheckCalculator3.BucklingParameters.KappaRFunction(CalculateCapacity));
+            SelfInstanceHolder015.Invoke(bucklingPositive, new ProfileCheckCalculator3.BucklingParameters.M0fzFunction(CalculateUniformMoment));
             InstanceHolder0193.Invoke(bucklingPositive, SpanData.CalculationSettings.Distorsion);
             SingletonHolder071.Invoke(bucklingPositive, new ProfileCheckCalculator3.BetaFireResistanceFunc(GetLoadFactorsStandard));
 
             ProfileCheckCalculator3.BucklingParameters bucklingNegative = new ProfileCheckCalculator3.BucklingParameters();
             StaticSelfHolder003.Invoke(bucklingNegative, index);
             InstanceHolder1112.Invoke(bucklingNegative, state.Span);
-            InstanceHolder116.Invoke(bucklingNegative, new ProfileCheckCalculator3.BucklingParameters.EtaFunction(CalculateEta));
-            InstanceHolder0273.Invoke(bucklingNegative, new ProfileCheckCalculator3.BucklingParameters.KappaRFunction(CalculateKappaR));
-            SelfInstanceHolder015.Invoke(bucklingNegative, new ProfileCheckCalculator3.BucklingParameters.M0fzFunction(CalculateM0fz));
+            InstanceHolder116.Invoke(bucklingNegative, new ProfileCheckCalculator3.BucklingParameters.EtaFunction(GetSectionCoefficients));
+            InstanceHolder0273.Invoke(bucklingNegative, new ProfileCheckCalculator3.BucklingParameters.KappaRFunction(CalculateCapacity));
+            SelfInstanceHolder015.Invoke(bucklingNegative, new ProfileCheckCalculator3.BucklingParameters.M0fzFunction(CalculateUniformMoment));
             InstanceHolder0193.Invoke(bucklingNegative, SpanData.CalculationSettings.Distorsion);
             SingletonHolder071.Invoke(bucklingNegative, new ProfileCheckCalculator3.BetaFireResistanceFunc(GetLoadFactorsAlternate));
 
@@ -79,7 +79,7 @@ namespace PurlinChecks
             double sectionForcesMax1 = sectionForcesDown.Where(DelegateFilters.Instance.IsEndBayForce).Max(DelegateFilters.Instance.AbsMomentOfForce);
             double sectionForcesMaxEndBay = sectionForcesDown.Where(DelegateFilters.Instance.IsEndBayNotLapForce).Max(DelegateFilters.Instance.AbsMomentOfEndBayForce);
             double ratioPositive;
-            if (stability == StabilityRestriction.LoadSpplication)
+            if (stability == StabilityRestriction.None)
             {
                 isCompressionFlangeRestrained = false;
                 // A normal force of exactly zero skips the capacity test and leaves the flange
@@ -113,7 +113,7 @@ namespace PurlinChecks
             double sectionForcesMax2 = sectionForcesDown.Where(DelegateFilters.Instance.IsNotEndBayForce).Max(DelegateFilters.Instance.AbsMomentOfNonEndBayForce);
             double sectionForcesMaxLap = sectionForcesDown.Where(DelegateFilters.Instance.IsNotEndBayAndLapForce).Max(DelegateFilters.Instance.AbsMomentOfLapForce);
             double ratioNegative;
-            if (stability == StabilityRestriction.LoadSpplication)
+            if (stability == StabilityRestriction.None)
             {
                 isTensionFlangeRestrained = false;
                 // This is the same test as for the positive result, but it uses the moment at the
@@ -142,20 +142,20 @@ namespace PurlinChecks
             // state.Span. The two are equal because state.Span is assigned from BayLength.
             InstanceHolder1112.Invoke(bucklingPositiveUp, SpanData.BayLength);
             StaticSelfHolder003.Invoke(bucklingPositiveUp, index);
-            InstanceHolder116.Invoke(bucklingPositiveUp, new ProfileCheckCalculator3.BucklingParameters.EtaFunction(CalculateEtaUp));
-            InstanceHolder0273.Invoke(bucklingPositiveUp, new ProfileCheckCalculator3.BucklingParameters.KappaRFunction(CalculateKappaR));
-            SingletonHolder069.Invoke(bucklingPositiveUp, new ProfileCheckCalculator3.BucklingParameters.L0Function(CalculateL0));
-            SelfInstanceHolder015.Invoke(bucklingPositiveUp, new ProfileCheckCalculator3.BucklingParameters.M0fzFunction(CalculateM0fz));
+            InstanceHolder116.Invoke(bucklingPositiveUp, new ProfileCheckCalculator3.BucklingParameters.EtaFunction(GetEta));
+            InstanceHolder0273.Invoke(bucklingPositiveUp, new ProfileCheckCalculator3.BucklingParameters.KappaRFunction(CalculateCapacity));
+            SingletonHolder069.Invoke(bucklingPositiveUp, new ProfileCheckCalculator3.BucklingParameters.L0Function(ApplyBracingFactor));
+            SelfInstanceHolder015.Invoke(bucklingPositiveUp, new ProfileCheckCalculator3.BucklingParameters.M0fzFunction(CalculateUniformMoment));
             InstanceHolder0193.Invoke(bucklingPositiveUp, SpanData.CalculationSettings.Distorsion);
             SingletonHolder071.Invoke(bucklingPositiveUp, new ProfileCheckCalculator3.BetaFireResistanceFunc(GetLoadFactorsStandard));
 
             ProfileCheckCalculator3.BucklingParameters bucklingNegativeUp = new ProfileCheckCalculator3.BucklingParameters();
             InstanceHolder1112.Invoke(bucklingNegativeUp, SpanData.BayLength);
             StaticSelfHolder003.Invoke(bucklingNegativeUp, index);
-            InstanceHolder116.Invoke(bucklingNegativeUp, new ProfileCheckCalculator3.BucklingParameters.EtaFunction(CalculateEtaUp));
-            InstanceHolder0273.Invoke(bucklingNegativeUp, new ProfileCheckCalculator3.BucklingParameters.KappaRFunction(CalculateKappaR));
-            SingletonHolder069.Invoke(bucklingNegativeUp, new ProfileCheckCalculator3.BucklingParameters.L0Function(CalculateL0));
-            SelfInstanceHolder015.Invoke(bucklingNegativeUp, new ProfileCheckCalculator3.BucklingParameters.M0fzFunction(CalculateM0fz));
+            InstanceHolder116.Invoke(bucklingNegativeUp, new ProfileCheckCalculator3.BucklingParameters.EtaFunction(GetEta));
+            InstanceHolder0273.Invoke(bucklingNegativeUp, new ProfileCheckCalculator3.BucklingParameters.KappaRFunction(CalculateCapacity));
+            SingletonHolder069.Invoke(bucklingNegativeUp, new ProfileCheckCalculator3.BucklingParameters.L0Function(ApplyBracingFactor));
+            SelfInstanceHolder015.Invoke(bucklingNegativeUp, new ProfileCheckCalculator3.BucklingParameters.M0fzFunction(CalculateUniformMoment));
             InstanceHolder0193.Invoke(bucklingNegativeUp, SpanData.CalculationSettings.Distorsion);
             SingletonHolder071.Invoke(bucklingNegativeUp, new ProfileCheckCalculator3.BetaFireResistanceFunc(GetLoadFactorsAlternate));
 
@@ -167,7 +167,7 @@ namespace PurlinChecks
             // upward checks use sandwichFactor2.
             ApplySandwichPanel(state.Section, profileChars, profileResult, SpanData.SandwichPanelDataPUR, SpanData.SandwichPanelDataMW, SpanData.BayLength, SpanData.CalculationSettings.Condition_ForSP, true, ref stability, ref sandwichFactor1, ref sandwichFactor2);
             double ratioPositiveUp;
-            if (stability == StabilityRestriction.LoadSpplication)
+            if (stability == StabilityRestriction.None)
             {
                 // The fixed positions into sectionForcesUp (0, 4, and 5 and 6 later) assume
                 // BuildSectionForces returns at least seven entries in a stable order. A shorter
@@ -205,7 +205,7 @@ namespace PurlinChecks
             sandwichFactor2 = null;
             ApplySandwichPanel(state.Section, profileChars, profileResult2, SpanData.SandwichPanelDataPUR, SpanData.SandwichPanelDataMW, SpanData.BayLength, SpanData.CalculationSettings.Condition_ForSP, false, ref stability, ref sandwichFactor1, ref sandwichFactor2);
             double ratioNegativeUp;
-            if (stability == StabilityRestriction.LoadSpplication)
+            if (stability == StabilityRestriction.None)
             {
                 // The reduced-end-condition case uses the larger of the moments at positions 5 and
                 // 6.

@@ -16,7 +16,7 @@ namespace PurlinChecks
         {
         }
 
-        protected override TalvedexSystem TalvedexType => TalvedexSystem.RrsBrClassicN1260;
+        protected override TalvedexSystem TalvedexType => TalvedexSystem.Selsalix;
 
         // ===== METHODS ===== 
 

@@ -58,7 +58,7 @@ namespace PurlinChecks
             // A null argument means every combination is checked, so both this strength block and
             // the deflection block below run. Otherwise only the block matching the combination
             // type runs.
-            if (criticalCombinations == null || criticalCombinations.CombinationType == CombinationType.I)
+            if (criticalCombinations == null || criticalCombinations.CombinationType == CombinationType.ULS)
             {
                 double downLoad = InputParamsFactory.GetNsR(inputParams, prChars, SpanData.RoofAngle);
                 double downContinuousLoad = InputParamsFactory.GetNsL(inputParams2, prChars, SpanData.RoofAngle);
@@ -92,9 +92,9 @@ namespace PurlinChecks
                 ProfileCheckCalculator3.BucklingParameters endBayBuckling = new ProfileCheckCalculator3.BucklingParameters();
                 StaticSelfHolder003.Invoke(endBayBuckling, iClass);
                 InstanceHolder1112.Invoke(endBayBuckling, state.Span);
-                InstanceHolder116.Invoke(endBayBuckling, new ProfileCheckCalculator3.BucklingParameters.EtaFunction(CalculateEta));
-                InstanceHolder0273.Invoke(endBayBuckling, new ProfileCheckCalculator3.BucklingParameters.KappaRFunction(CalculateKappaR));
-                SelfInstanceHolder015.Invoke(endBayBuckling, new ProfileCheckCalculator3.BucklingParameters.M0fzFunction(CalculateM0fz));
+                InstanceHolder116.Invoke(endBayBuckling, new ProfileCheckCalculator3.BucklingParameters.EtaFunction(GetSectionCoefficients));
+                InstanceHolder0273.Invoke(endBayBuckling, new ProfileCheckCalculator3.BucklingParameters.KappaRFunction(CalculateCapacity));
+                SelfInstanceHolder015.Invoke(endBayBuckling, new ProfileCheckCalculator3.BucklingParameters.M0fzFunction(CalculateUniformMoment));
                 InstanceHolder0193.Invoke(endBayBuckling, SpanData.CalculationSettings.Distorsion);
                 // The end-bay parameters differ from the internal-bay set only in the load-factor
                 // function: Extended here and Combined there.
@@ -103,9 +103,9 @@ namespace PurlinChecks
                 ProfileCheckCalculator3.BucklingParameters internalBayBuckling = new ProfileCheckCalculator3.BucklingParameters();
                 StaticSelfHolder003.Invoke(internalBayBuckling, iClass);
                 InstanceHolder1112.Invoke(internalBayBuckling, state.Span);
-                InstanceHolder116.Invoke(internalBayBuckling, new ProfileCheckCalculator3.BucklingParameters.EtaFunction(CalculateEta));
-                InstanceHolder0273.Invoke(internalBayBuckling, new ProfileCheckCalculator3.BucklingParameters.KappaRFunction(CalculateKappaR));
-                SelfInstanceHolder015.Invoke(internalBayBuckling, new ProfileCheckCalculator3.BucklingParameters.M0fzFunction(CalculateM0fz));
+                InstanceHolder116.Invoke(internalBayBuckling, new ProfileCheckCalculator3.BucklingParameters.EtaFunction(GetSectionCoefficients));
+                InstanceHolder0273.Invoke(internalBayBuckling, new ProfileCheckCalculator3.BucklingParameters.KappaRFunction(CalculateCapacity));
+                SelfInstanceHolder015.Invoke(internalBayBuckling, new ProfileCheckCalculator3.BucklingParameters.M0fzFunction(CalculateUniformMoment));
                 InstanceHolder0193.Invoke(internalBayBuckling, SpanData.CalculationSettings.Distorsion);
                 SingletonHolder071.Invoke(internalBayBuckling, new ProfileCheckCalculator3.BetaFireResistanceFunc(GetLoadFactorsCombined));
 
@@ -118,7 +118,7 @@ namespace PurlinChecks
                 // Only NoDoublling computes the composite resistance here from the extracted
                 // moments. Any other stability state goes to the same-span maximum capacity, with
                 // the alternate variant for the end bay.
-                if (purlinStability == StabilityRestriction.NoDoublling)
+                if (purlinStability == StabilityRestriction.None)
                 {
                     // The flag computed earlier used the moment at position 4. Under NoDoublling
                     // it is recomputed from the largest end-bay moment outside the lap, and that
@@ -149,7 +149,7 @@ namespace PurlinChecks
                 double internalBayMz = downForces3D.Where(DelegateFilters.Instance.IsNotEndBayForce3DCheck).Max(DelegateFilters.Instance.AbsMzOfNotEndBayForce3D);
                 double internalBayLapMy = downForces3D.Where(DelegateFilters.Instance.IsNotEndBayAndLapForce3D).Max(DelegateFilters.Instance.AbsMyOfLapForce3D);
                 double internalBayCapacity;
-                if (purlinStability == StabilityRestriction.NoDoublling)
+                if (purlinStability == StabilityRestriction.None)
                 {
                     internalBayCapacityExceeded = false;
                     normalForce = SelfInstanceHolder005.Invoke(inputParams);
@@ -180,20 +180,20 @@ namespace PurlinChecks
                 // Uplift parameters use the uplift eta function and also set an L0 function, which
                 // the downward sets do not. They take the length from SpanData.BayLength, which is
                 // the same value held in state.Span.
-                InstanceHolder116.Invoke(endBayUpliftBuckling, new ProfileCheckCalculator3.BucklingParameters.EtaFunction(CalculateEtaUplift));
-                InstanceHolder0273.Invoke(endBayUpliftBuckling, new ProfileCheckCalculator3.BucklingParameters.KappaRFunction(CalculateKappaR));
-                SingletonHolder069.Invoke(endBayUpliftBuckling, new ProfileCheckCalculator3.BucklingParameters.L0Function(CalculateL0));
-                SelfInstanceHolder015.Invoke(endBayUpliftBuckling, new ProfileCheckCalculator3.BucklingParameters.M0fzFunction(CalculateM0fz));
+                InstanceHolder116.Invoke(endBayUpliftBuckling, new ProfileCheckCalculator3.BucklingParameters.EtaFunction(GetEta));
+                InstanceHolder0273.Invoke(endBayUpliftBuckling, new ProfileCheckCalculator3.BucklingParameters.KappaRFunction(CalculateCapacity));
+                SingletonHolder069.Invoke(endBayUpliftBuckling, new ProfileCheckCalculator3.BucklingParameters.L0Function(ApplyBracingFactor));
+                SelfInstanceHolder015.Invoke(endBayUpliftBuckling, new ProfileCheckCalculator3.BucklingParameters.M0fzFunction(CalculateUniformMoment));
                 InstanceHolder0193.Invoke(endBayUpliftBuckling, SpanData.CalculationSettings.Distorsion);
                 SingletonHolder071.Invoke(endBayUpliftBuckling, new ProfileCheckCalculator3.BetaFireResistanceFunc(GetLoadFactorsExtended));
 
                 ProfileCheckCalculator3.BucklingParameters internalBayUpliftBuckling = new ProfileCheckCalculator3.BucklingParameters();
                 InstanceHolder1112.Invoke(internalBayUpliftBuckling, SpanData.BayLength);
                 StaticSelfHolder003.Invoke(internalBayUpliftBuckling, iClass);
-                InstanceHolder116.Invoke(internalBayUpliftBuckling, new ProfileCheckCalculator3.BucklingParameters.EtaFunction(CalculateEtaUplift));
-                InstanceHolder0273.Invoke(internalBayUpliftBuckling, new ProfileCheckCalculator3.BucklingParameters.KappaRFunction(CalculateKappaR));
-                SingletonHolder069.Invoke(internalBayUpliftBuckling, new ProfileCheckCalculator3.BucklingParameters.L0Function(CalculateL0));
-                SelfInstanceHolder015.Invoke(internalBayUpliftBuckling, new ProfileCheckCalculator3.BucklingParameters.M0fzFunction(CalculateM0fz));
+                InstanceHolder116.Invoke(internalBayUpliftBuckling, new ProfileCheckCalculator3.BucklingParameters.EtaFunction(GetEta));
+                InstanceHolder0273.Invoke(internalBayUpliftBuckling, new ProfileCheckCalculator3.BucklingParameters.KappaRFunction(CalculateCapacity));
+                SingletonHolder069.Invoke(internalBayUpliftBuckling, new ProfileCheckCalculator3.BucklingParameters.L0Function(ApplyBracingFactor));
+                SelfInstanceHolder015.Invoke(internalBayUpliftBuckling, new ProfileCheckCalculator3.BucklingParameters.M0fzFunction(CalculateUniformMoment));
                 InstanceHolder0193.Invoke(internalBayUpliftBuckling, SpanData.CalculationSettings.Distorsion);
                 SingletonHolder071.Invoke(internalBayUpliftBuckling, new ProfileCheckCalculator3.BetaFireResistanceFunc(GetLoadFactorsCombined));
 
@@ -202,7 +202,7 @@ namespace PurlinChecks
                 upRestraint = null;
                 ApplySandwichPanel(state.Section, prChars, endBayResult, SpanData.SandwichPanelDataPUR, SpanData.SandwichPanelDataMW, SpanData.BayLength, SpanData.CalculationSettings.Condition_ForSP, true, ref purlinStability, ref downRestraint, ref upRestraint);
                 double endBayUpliftCapacity;
-                if (purlinStability == StabilityRestriction.NoDoublling)
+                if (purlinStability == StabilityRestriction.None)
                 {
                     // Moments are taken as absolute values, because uplift can reverse their sign.
                     double supportMy = Math.Abs(upliftForces3D[4].My);
@@ -238,7 +238,7 @@ namespace PurlinChecks
                 upRestraint = null;
                 ApplySandwichPanel(state.Section, prChars, internalBayResult, SpanData.SandwichPanelDataPUR, SpanData.SandwichPanelDataMW, SpanData.BayLength, SpanData.CalculationSettings.Condition_ForSP, false, ref purlinStability, ref downRestraint, ref upRestraint);
                 double internalBayUpliftCapacity;
-                if (purlinStability == StabilityRestriction.NoDoublling)
+                if (purlinStability == StabilityRestriction.None)
                 {
                     // The internal support moment is the larger of positions 5 and 6. My and Mz
                     // are maximised separately, so the two can come from different supports.
@@ -270,7 +270,7 @@ namespace PurlinChecks
                     internalBayUpliftCapacity = ComputeSameSpanMaxCapacity(state.Section, SpanData, prChars, 0.0, upliftLoad, upliftContinuousLoad, true, iClass, SelfInstanceHolder005.Invoke(inputParams), SpanData.CalculationSettings.SelsalixElongation, null);
                 ProfileCheckBase.FindUpIndex(internalBayResult, upliftChecks, internalBayUpliftCapacity, new int[] { 1, 2, 3, 5, 6 });
             }
-            if (criticalCombinations == null || criticalCombinations.CombinationType == CombinationType.II)
+            if (criticalCombinations == null || criticalCombinations.CombinationType == CombinationType.SLS)
             {
                 // The deflection loads come from the merged input for the critical combination.
                 // The third deflection load is read from the original input.
