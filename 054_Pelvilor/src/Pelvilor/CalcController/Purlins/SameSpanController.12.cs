@@ -298,7 +298,7 @@ namespace Pelvilor.CalcController.Purlins
         {
             mapLcIdToTypeOfLoadCase = new Dictionary<int, TypeOfLoadCase>();
 
-            (var serviceInput1, var spans, var stiffness1) = (ModelBuilder as SameSpanStructuralModelBuilder).GetAnalysisCreator(data, Settings, ref mapLcIdToTypeOfLoadCase);
+            (var serviceInput1, var spans, var stiffness1) = (ModelBuilder as SameSpanStructuralModelBuilder).Build(data, ProjectWorkingDir, ref mapLcIdToTypeOfLoadCase);
 
             serviceInput = serviceInput1;
             stiffness = stiffness1;

@@ -326,7 +326,7 @@ namespace Pelvilor.CalcController.Purlins
                     }
                 }
 
-                SameSpanResultsSleevedButt sWAnalysisResults = StaticSelfHolder101.Invoke(profileResults, PurlinChecks.InputParamsFactory.Create(analysisParams, fireParams), data.PurlinStability);
+                SameSpanResultsSleevedButt sWAnalysisResults = StaticSelfHolder101.Invoke(profileResults, PurlinChecks.InputParamsFactory.CreateLoadingResults(analysisParams, fireParams), data.PurlinStability);
                 SharedHolder39.Apply(sWAnalysisResults, data.System);
                 InstanceHolder0762.Apply(sWAnalysisResults, data.CountryCode);
                 StaticSelfHolder124.Apply(sWAnalysisResults).ReactionsLoadCase =
