@@ -7,6 +7,11 @@ namespace Pelvilor.Resources.Properties
     {
 
         /// <summary>
+        ///   Looks up a localized string similar to Criterion.
+        /// </summary>
+        public static string VS_Criterium => ResourceManager.GetString("VS_Criterium", resourceCulture);
+
+        /// <summary>
         ///   Looks up a localized string similar to Optimization.
         /// </summary>
         public static string VS_Optimization 

@@ -6,7 +6,10 @@ namespace Pelvilor.DataModel
         /// End takes value 0, so an unset field reads as End.
         /// </summary>
         End,
-        Inner
+        Inner,
+        Master,
+        OneBay,
+        MultiSpan
 
     }
 }

@@ -14,6 +14,11 @@ namespace Pelvilor.DataModel
         Cleats = 5,
         Double = 6,
         MS3000 = 7,
-        CSection
+        CSection,
+        SC18,
+        SC24,
+        Euro,
+        SingleSkin,
+        DoubleSkin
     }
 }

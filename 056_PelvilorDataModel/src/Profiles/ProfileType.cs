@@ -20,7 +20,15 @@ namespace Pelvilor.DataModel.Profiles
         CZsigmapodle = 1 << 13,
         LATT90or135 = 1 << 14,
         Trapezoidal = 1 << 15,
-        Profil_Unika_54_100_1900_KPZ = 1 << 16
+        Profil_Unika_54_100_1900_KPZ = 1 << 16,
+        U_235_260_Ceed = 1 << 17,
+        U_235_260 = 1 << 18,
+        U_335_350_Ceed = 1 << 19,
+        U_335_350 = 1 << 20,
+        U_Other = 1 << 21,
+        Z_Other = 1 << 22,
+        Any = ~0,
+        All = ~0
     }
 
 

@@ -35,7 +35,7 @@ namespace Pelvilor.SideRails.ViewModels
             DialogService = dialogService;
             _validator = new Validator(this);
             _validator.ErrorsChanged += OnErrorsChanged;
-            CalculateCommand = new DelegateCommand(OnCalculate, CanCalculate);
+            CalculateCommand = new Prism.Commands.DelegateCommand(OnCalculate, CanCalculate);
             // There are always three rows at first. SetSelectedProfiles indexes row 0 and treats
             // the others as the remaining bays, so it needs at least one row.
             ExtendedData = Enumerable.Range(0, 3).Select(_ => new ExtendedDataModel(this)).ToArray();
@@ -48,7 +48,7 @@ namespace Pelvilor.SideRails.ViewModels
 
         public event EventHandler<DataErrorsChangedEventArgs> ErrorsChanged;
 
-        public DelegateCommand CalculateCommand
+        public Prism.Commands.DelegateCommand CalculateCommand
         {
             get => field;
             set => this.Set(nameof(CalculateCommand), ref field, value);

@@ -55,9 +55,9 @@ namespace Pelvilor.SideRails.ViewModels
         private TalvedexSystem talvedexSystem;
         private double normalForce;
         private StabilityRestriction outerFlangeStability;
-        private DelegateCommand reportCommand;
+        private Prism.Commands.DelegateCommand reportCommand;
         private Struts struts;
-        private DelegateCommand windLoadCommand;
+        private Prism.Commands.DelegateCommand windLoadCommand;
 
         /// <summary>
         /// One slot per strut count 0 to 4; RefreshStruts replaces the array as a whole.
@@ -74,10 +74,10 @@ namespace Pelvilor.SideRails.ViewModels
             ProjectController = projectController;
 
             ExportResultsCommand = new Common.DelegateCommand<BayType>(OnExportResults);
-            ReportCommand = new DelegateCommand(OnReport, CanReport)
+            ReportCommand = new Prism.Commands.DelegateCommand(OnReport, CanReport)
                 .ObservesProperty(() => Results)
                 .ObservesProperty(() => IsExtendedInput);
-            WindLoadCommand = new DelegateCommand(OnWindLoad, CanWindLoad)
+            WindLoadCommand = new Prism.Commands.DelegateCommand(OnWindLoad, CanWindLoad)
                 .ObservesProperty(() => Results);
             FireResistanceCommand = new Common.DelegateCommand<string>((p) => { OnRunFireResistance(); }, CanRunFireResistance);
 
@@ -283,7 +283,7 @@ namespace Pelvilor.SideRails.ViewModels
             }
         }
 
-        public DelegateCommand ReportCommand
+        public Prism.Commands.DelegateCommand ReportCommand
         {
             get => this.reportCommand; set
             {
@@ -326,7 +326,7 @@ namespace Pelvilor.SideRails.ViewModels
             }
         }
 
-        public DelegateCommand WindLoadCommand
+        public Prism.Commands.DelegateCommand WindLoadCommand
         {
             get => this.windLoadCommand; set
             {
@@ -338,7 +338,7 @@ namespace Pelvilor.SideRails.ViewModels
             }
         }
 
-        public DelegateCommand FireCommand
+        public Prism.Commands.DelegateCommand FireCommand
         {
             get;
         }

@@ -65,7 +65,7 @@ namespace Pelvilor.SideRails.ViewModels
 
 		private int bayCount;
 		private double bayLength;
-		private DelegateCommand claddingEditorCommand;
+		private Prism.Commands.DelegateCommand claddingEditorCommand;
 		private WallCladdingType claddingType;
 		private double claddingWeight;
 		private double deflectionLimit;
@@ -77,10 +77,10 @@ namespace Pelvilor.SideRails.ViewModels
 		private TalvedexSystem talvedexSystem;
 		private double normalForce;
 		private StabilityRestriction outerFlangeStability;
-		private DelegateCommand purlinsEavesBeamLinkCommand;
+		private Prism.Commands.DelegateCommand purlinsEavesBeamLinkCommand;
 		private SideRailsResults results;
 		private double wallLoadingHeight;
-		private DelegateCommand windLoadCommand;
+		private Prism.Commands.DelegateCommand windLoadCommand;
 		private ProfilesLayoutModel profilesLayout = new ProfilesLayoutModel();
 		private IEnumerable<ListItemData> windZones = new List<ListItemData>();
 
@@ -101,13 +101,13 @@ namespace Pelvilor.SideRails.ViewModels
 			// The command parameter must be a EvlatraZoneResult. Anything else arrives as null.
 			ApplyWindZoneCommand =
 				new Common.DelegateCommand<object>(obj => ApplyWindZone(obj as EvlatraZoneResult));
-			CladdingEditorCommand = new DelegateCommand(OnCladdingEditor);
+			CladdingEditorCommand = new Prism.Commands.DelegateCommand(OnCladdingEditor);
 			// Wind load is unavailable for CL and re-evaluates when CountryCode changes.
-			WindLoadCommand = new DelegateCommand(OnWindLoad,
+			WindLoadCommand = new Prism.Commands.DelegateCommand(OnWindLoad,
 				() => CountryCode != CountryCode.CL).ObservesProperty(() => CountryCode);
 
-			PurlinsEavesBeamLinkCommand = new DelegateCommand(OnPurlinsEavesBeamLinkCommand);
-			ReportCommand = new DelegateCommand(OnReport, CanReport).ObservesProperty(() => Results);
+			PurlinsEavesBeamLinkCommand = new Prism.Commands.DelegateCommand(OnPurlinsEavesBeamLinkCommand);
+			ReportCommand = new Prism.Commands.DelegateCommand(OnReport, CanReport).ObservesProperty(() => Results);
 
 			// This binder is replaced, without being killed, when a link is set up.
 			_propertyBinder = new PropertyBinder(this, ProfilesLayout, true)
@@ -617,7 +617,7 @@ namespace Pelvilor.SideRails.ViewModels
         #endregion
         #region ApplyCladding Command
 
-		public DelegateCommand CladdingEditorCommand {
+		public Prism.Commands.DelegateCommand CladdingEditorCommand {
 			get => claddingEditorCommand;
 			set {
 				if (Equals(claddingEditorCommand, value)) {
@@ -630,7 +630,7 @@ namespace Pelvilor.SideRails.ViewModels
 			}
 		}
 
-		public DelegateCommand WindLoadCommand {
+		public Prism.Commands.DelegateCommand WindLoadCommand {
 			get => windLoadCommand;
 			set {
 				if (Equals(windLoadCommand, value)) {
@@ -643,7 +643,7 @@ namespace Pelvilor.SideRails.ViewModels
 			}
 		}
 
-		public DelegateCommand PurlinsEavesBeamLinkCommand {
+		public Prism.Commands.DelegateCommand PurlinsEavesBeamLinkCommand {
 			get => purlinsEavesBeamLinkCommand;
 			set {
 				if (Equals(purlinsEavesBeamLinkCommand, value)) {

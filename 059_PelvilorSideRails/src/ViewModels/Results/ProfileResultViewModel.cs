@@ -162,7 +162,7 @@ namespace Pelvilor.SideRails.ViewModels.Results
 
                 // For the temperature method this shows a time. Any other method shows the
                 // formatted Check of the fire result.
-                if (FireResistance.FireResistanceMethod == FireResistanceMethod.Temperature)
+                if (FireResistance.FireResistanceMethod == FireResistanceMethod.CriticalTemperature)
                 {
                     double criticalTemperature = 0;
                     double factor = 0;

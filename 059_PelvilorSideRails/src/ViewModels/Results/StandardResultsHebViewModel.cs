@@ -258,6 +258,15 @@ public sealed class StandardResultsHebViewModel : ResultsViewModel, IReportSetti
         }
     }
 
+    protected override bool CanScroll(int direction)
+    {
+        if (results == null || ProfileResults?.CurrentItem is not ProfileResultViewModel current)
+            return false;
+        int count = current.BayType == BayType.End ? results.ProfileResultsEnd.Count() : results.ProfileResultsInner.Count();
+        int index = current.Index + direction;
+        return index >= 0 && index < count;
+    }
+
     protected override void OnProfileTypeChanged()
     {
         SetBestSolution();
@@ -370,7 +379,7 @@ public sealed class StandardResultsHebViewModel : ResultsViewModel, IReportSetti
         currentPresentation.SetModel(currentResult);
         currentPresentation.CountryCode = results.CountryCode;
         if (results.System == TalvedexSystem.Selsalix
-            || results.System == TalvedexSystem.Hebel)
+            || results.System == TalvedexSystem.Heb)
         {
             currentPresentation.ProfileSleeved = currentResult!.Profile!.GetProfileSleeved(false, results.CountryCode);
         }
@@ -385,7 +394,7 @@ public sealed class StandardResultsHebViewModel : ResultsViewModel, IReportSetti
             other.SetModel(otherResult!);
             other.CountryCode = results.CountryCode;
             if (results.System == TalvedexSystem.Selsalix
-                   || results.System == TalvedexSystem.Hebel)
+                   || results.System == TalvedexSystem.Heb)
             {
                 other.ProfileSleeved = otherResult!.Profile!.GetProfileSleeved(true, results.CountryCode);
             }
@@ -428,7 +437,7 @@ public sealed class StandardResultsHebViewModel : ResultsViewModel, IReportSetti
         bool twoAreEqual = other is not null ? other.Check.IsEqual(1000d, 1e-10) : false;
         if (CanShowMessage && (currentPresentation.Check.IsEqual(1000d, 1e-10) || twoAreEqual))
         {
-            MessageBox.Show(Resources.ResourceManager.GetString("ErrorSlenderness")!);
+            MessageBox.Show(Resources.Properties.Resources.ResourceManager.GetString("ErrorSlenderness")!);
             CanShowMessage = false;
         }
 
@@ -591,7 +600,7 @@ public sealed class StandardResultsHebViewModel : ResultsViewModel, IReportSetti
         get
         {
             if (results?.System == TalvedexSystem.Selsalix ||
-                results?.System == TalvedexSystem.Hebel)
+                results?.System == TalvedexSystem.Heb)
                 return 120;
             return 0;
         }

@@ -17,8 +17,8 @@ namespace Pelvilor.SideRails.Views.Results
     {
       // Every value other than EndBay, not just InnerBay, shows the inner bay text. The cast
       // throws on null.
-      if (((BayType)value) != BayType.End) return Resources.SS_InnerBay;
-      return Resources.SS_EndBay;
+      if (((BayType)value) != BayType.End) return Resources.Properties.Resources.SS_InnerBay;
+      return Resources.Properties.Resources.SS_EndBay;
     }
 
     public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)

@@ -1,6 +1,5 @@
 using Pelvilor.CalcController.Purlins;
 using Pelvilor.DataModel;
-using Pelvilor.DataModel.Loads;
 using System;
 using System.Runtime.Serialization;
 
