@@ -9,7 +9,8 @@ namespace Pelvilor.DataModel
         Inner,
         Master,
         OneBay,
-        MultiSpan
+        MultiSpan,
+        C
 
     }
 }

@@ -11,6 +11,8 @@ namespace Pelvilor.DataModel
         Appoximate,
         Approximate = Appoximate,
         Critical = CriticalTemperature,
-        Resistance = ResistanceDomain
+        Resistance = ResistanceDomain,
+        Lod,
+        Simplified
     }
 }

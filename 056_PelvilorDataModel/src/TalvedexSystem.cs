@@ -19,6 +19,12 @@ namespace Pelvilor.DataModel
         SC24,
         Euro,
         SingleSkin,
-        DoubleSkin
+        DoubleSkin,
+        SameSpan,
+        SimpleBeam,
+        Hebson,
+        HebsonButtJoints,
+        Simple,
+        Extended
     }
 }

@@ -286,6 +286,11 @@ namespace Pelvilor.Common.Html
 		/// Returns an empty string for an empty header, so no header div is written. Levels above 6
 		/// are capped at h6.
 		/// </summary>
+		public static string ChapterHeader(int level, string header, string chapterId)
+		{
+			return ChapterHeader(level, header, chapterId, true, true, CultureInfo.CurrentUICulture);
+		}
+
 		public static string ChapterHeader(int level, string header, string chapterId, bool canCollapse, bool canScrollTop, CultureInfo requiredCulture, string addClass = null)
 		{
 			if (string.IsNullOrEmpty(header))

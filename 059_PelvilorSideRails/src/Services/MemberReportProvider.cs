@@ -217,7 +217,7 @@ namespace Pelvilor.SideRails.Services
 
     private string GetProfileResultStandard(FireResistanceData fireResistanceData, ProfileResult bayResult, string profilePrefix)
     {
-      ProfileResultStandard prsBayResult = GetProfileResult(fireResistanceData, bayResult, profilePrefix);
+      List<object> prsBayResult = GetProfileResult(fireResistanceData, bayResult, profilePrefix);
       return FormatProfileResult(prsBayResult);
     }
 
@@ -262,7 +262,7 @@ namespace Pelvilor.SideRails.Services
     {
       // Note 4 is added only when the outer flange is continuously restrained. Notes 3 and 5
       // always appear.
-      if (data.OuterFlangeStability == StabilityRestriction.Continuously)
+      if (data.OuterFlangeStability == StabilityRestriction.Restrained)
       {
         sb.AppendFormat("<div><div>{0}</div><div>{1}</div><div>{2}</div>",
           GetString("SR_Note3"),

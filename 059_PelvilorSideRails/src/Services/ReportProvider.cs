@@ -11,7 +11,8 @@ using Pelvilor.Common.Converters;
 using Pelvilor.Common.FireResistance;
 using Pelvilor.Common.Html;
 using Pelvilor.Common.Report;
-using static Pelvilor.Common.UnitConverters;
+using CI.Common.UnitConverters;
+using CheckValueConverter = Pelvilor.Common.Converters.CheckValueConverter;
 using Pelvilor.DataModel;
 using Pelvilor.DataModel.Profiles;
 using Pelvilor.DataModel.Purlins;
@@ -80,7 +81,7 @@ namespace Pelvilor.SideRails.Services
         {
             switch (claddingType)
             {
-                case WallCladdingType.NotSupported:
+                case WallCladdingType.No:
                     return GetString("EB_WallCladdingNo");
                 case WallCladdingType.SelfBearing:
                     return GetString("EB_WallCladdingSelfBearing");
@@ -518,7 +519,7 @@ namespace Pelvilor.SideRails.Services
                         "CustomFormat F3") // fix 3 fractional digits
                 ),
             };
-            if (Module == Modules.SideRail)
+            if (Module == Modules.Member)
             {
                 values.Add((
                     GetString("VS_LoadWidth"),
@@ -601,7 +602,7 @@ namespace Pelvilor.SideRails.Services
                 }
 
             }
-            if (Module == Modules.SideRail)
+            if (Module == Modules.Member)
             {
                 if (data.IsExtendedInput)
                 {
@@ -674,7 +675,7 @@ namespace Pelvilor.SideRails.Services
             sb.AppendLine(HtmlHelper.BeginTableHeader());
             sb.AppendLine(HtmlHelper.BeginTableRow());
             // colspan 4 covers both label/value pairs of the body rows.
-            sb.AppendFormat("<th colspan='{1}'>{0}</th>", GetString(Module == Modules.SideRail ? "SR_GeometryHeaderAndLoads" : "SR_WallGeometryHeaderAndLoads"), 4);
+            sb.AppendFormat("<th colspan='{1}'>{0}</th>", GetString(Module == Modules.Member ? "SR_GeometryHeaderAndLoads" : "SR_WallGeometryHeaderAndLoads"), 4);
             sb.AppendLine(HtmlHelper.EndTableRow());
             sb.AppendLine(HtmlHelper.EndTableHeader());
             sb.AppendLine(HtmlHelper.BeginTableBody());

@@ -18,7 +18,7 @@ namespace Pelvilor.Common
         /// <summary>
         /// The text with its first letter in upper case; the rest stays as it is.
         /// </summary>
-        public static string FirstLetterToUpper(string text)
+        public static string FirstLetterToUpper(this string text)
         {
             if (string.IsNullOrEmpty(text))
             {

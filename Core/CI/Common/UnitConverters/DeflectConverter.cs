@@ -5,6 +5,8 @@ namespace CI.Common.UnitConverters
     /// </summary>
     public class DeflectConverter : UnitConverterBase
     {
+        public static DeflectConverter Instance { get; } = new DeflectConverter();
+
         public DeflectConverter() : base("mm", 1e-3, 1)
         {
         }

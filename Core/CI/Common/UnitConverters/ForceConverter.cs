@@ -5,6 +5,8 @@ namespace CI.Common.UnitConverters
     /// </summary>
     public class ForceConverter : UnitConverterBase
     {
+        public static ForceConverter Instance { get; } = new ForceConverter();
+
         public ForceConverter() : base("kN", 1e3, 2)
         {
         }

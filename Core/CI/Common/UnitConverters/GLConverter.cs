@@ -5,6 +5,8 @@ namespace CI.Common.UnitConverters
     /// </summary>
     public class GLConverter : UnitConverterBase
     {
+        public static GLConverter Instance { get; } = new GLConverter();
+
         public GLConverter() : base("m", 1, 3)
         {
         }

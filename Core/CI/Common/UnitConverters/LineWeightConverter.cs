@@ -5,6 +5,8 @@ namespace CI.Common.UnitConverters
     /// </summary>
     public class LineWeightConverter : UnitConverterBase
     {
+        public static LineWeightConverter Instance { get; } = new LineWeightConverter();
+
         public LineWeightConverter() : base("kg/m", 1, 2)
         {
         }

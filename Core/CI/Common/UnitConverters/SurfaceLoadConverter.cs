@@ -5,6 +5,8 @@ namespace CI.Common.UnitConverters
     /// </summary>
     public class SurfaceLoadConverter : UnitConverterBase
     {
+        public static SurfaceLoadConverter Instance { get; } = new SurfaceLoadConverter();
+
         public SurfaceLoadConverter() : base("kN/m<sup>2</sup>", 1e3, 2)
         {
         }

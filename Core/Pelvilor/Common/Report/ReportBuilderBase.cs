@@ -129,6 +129,14 @@ namespace Pelvilor.Common.Report
         }
 
         /// <summary>
+        /// Upward arrow for an uplift load situation, downward arrow otherwise.
+        /// </summary>
+        public static string GetDeflectionArrow(bool isUplift)
+        {
+            return isUplift ? "&uarr;" : "&darr;";
+        }
+
+        /// <summary>
         /// The print header repeated on each page: company and user, project and item, date. The
         /// project note is kept for the notes chapter.
         /// </summary>
