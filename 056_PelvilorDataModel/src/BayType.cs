@@ -10,7 +10,8 @@ namespace Pelvilor.DataModel
         Master,
         OneBay,
         MultiSpan,
-        C
+        Sl1,
+        Sl2
 
     }
 }

@@ -25,6 +25,8 @@ namespace Pelvilor.DataModel
         Hebson,
         HebsonButtJoints,
         Simple,
-        Extended
+        Extended,
+        CP65,
+        CP100
     }
 }

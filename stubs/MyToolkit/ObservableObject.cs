@@ -26,7 +26,7 @@ namespace MyToolkit.Model
             return true;
         }
 
-        public bool Set<T>(string propertyName, ref T field, T value) => Set(ref field, value, propertyName);
+        public bool Set<T>(string propertyName, ref T currentValue, T newValue) => Set(ref currentValue, newValue, propertyName);
 
         public bool Set<T>(Expression<Func<T>> propertyNameExpression, ref T field, T value) =>
             Set(ref field, value, GetName(propertyNameExpression));

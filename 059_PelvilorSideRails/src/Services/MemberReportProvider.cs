@@ -70,7 +70,7 @@ namespace Pelvilor.SideRails.Services
 
       // A null selectedResults leaves both bay results null. In standard input the end bay result
       // is used unconditionally further down.
-      object currResults = selectedResults?.GetBayResult(BayType.C);
+      object currResults = selectedResults?.GetBayResult(BayType.End);
       ProfileResult endBayResult = currResults as ProfileResult;
 
       currResults = selectedResults?.GetBayResult(BayType.Inner);

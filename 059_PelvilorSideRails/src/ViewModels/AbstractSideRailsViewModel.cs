@@ -24,7 +24,7 @@ namespace Pelvilor.SideRails.ViewModels
     {
         public const int CurrentDataVersion = 4;
 
-        private readonly Validator _validator;
+        private readonly Pelvilor.Common.Validation.Validator _validator;
         private IEnumerable<string> _profiles;
 
         protected AbstractSideRailsViewModel(IDialogService dialogService)
@@ -33,7 +33,7 @@ namespace Pelvilor.SideRails.ViewModels
             SelectedResults = new SelectedResultsProvider();
             CalculationSettings = SideRailsCalculationSettings.Default;
             DialogService = dialogService;
-            _validator = new Validator(this);
+            _validator = new Pelvilor.Common.Validation.Validator(this);
             _validator.ErrorsChanged += OnErrorsChanged;
             CalculateCommand = new Prism.Commands.DelegateCommand(OnCalculate, CanCalculate);
             // There are always three rows at first. SetSelectedProfiles indexes row 0 and treats
@@ -540,11 +540,11 @@ namespace Pelvilor.SideRails.ViewModels
         public class ExtendedDataModel : BindableBase, INotifyDataErrorInfo
         {
             private readonly AbstractSideRailsViewModel _parent;
-            private readonly Validator _validator;
+            private readonly Pelvilor.Common.Validation.Validator _validator;
             
             public ExtendedDataModel(AbstractSideRailsViewModel vm)
             {
-                _validator = new Validator(this);
+                _validator = new Pelvilor.Common.Validation.Validator(this);
                 _validator.ErrorsChanged += OnErrorsChanged;
                 _parent = vm;
             }

@@ -27,5 +27,20 @@ namespace Pelvilor.Common
 
             return char.ToUpper(text[0], CultureInfo.CurrentCulture) + text.Substring(1);
         }
+
+        /// <summary>
+        /// The number the text ends with (the thickness of "Z200/1.5" is 1.5); 0 when it ends
+        /// with no number.
+        /// </summary>
+        public static double GetNumberSuffix(this string text)
+        {
+            int start = text.Length;
+            while (start > 0 && (char.IsDigit(text[start - 1]) || text[start - 1] == '.'))
+            {
+                start--;
+            }
+
+            return double.TryParse(text.Substring(start), NumberStyles.Float, CultureInfo.InvariantCulture, out double number) ? number : 0;
+        }
     }
 }
