@@ -139,6 +139,25 @@ namespace CI
         first = false;
       }
     }
+
+    /// <summary>
+    /// The first item with the largest value of the selector, or the default when there are no items.
+    /// </summary>
+    public static T MaxByOrDefault<T>(this IEnumerable<T> items, Func<T, double> selector)
+    {
+      items.MinMaxByOrDefault(selector, out _, out T max);
+      return max;
+    }
+
+    /// <summary>
+    /// The first item with the smallest value of the selector, or the default when there are no items.
+    /// </summary>
+    public static T MinByOrDefault<T>(this IEnumerable<T> items, Func<T, double> selector)
+    {
+      items.MinMaxByOrDefault(selector, out T min, out _);
+      return min;
+    }
+
       /// <summary>
     /// The first item with the largest value of the selector; throws when there are no items.
     /// </summary>

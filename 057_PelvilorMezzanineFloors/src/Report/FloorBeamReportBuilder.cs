@@ -4,25 +4,14 @@ using Pelvilor.CalcController.Checks;
 using Pelvilor.CalcController.MezzanineFloors;
 using Pelvilor.Common;
 using Pelvilor.Common.Converters;
-using Pelvilor.Common.Extensions;
 using Pelvilor.Common.Html;
-using Pelvilor.Common.ICSpreadsheet;
-using Pelvilor.Common.ICSpreadsheet.Databases;
-using Pelvilor.Common.ICSpreadsheet.Shared;
-using Pelvilor.Common.ICSpreadsheet.Spreadsheets.Rows;
-using Pelvilor.Common.ICSpreadsheet.Spreadsheets.Sheets;
-using Pelvilor.Common.ICSpreadsheet.Value;
-using Pelvilor.Common.ICSpreadsheet.Value.Shared;
 using Pelvilor.Common.Profiles;
 using Pelvilor.Common.Report;
-using Pelvilor.Common.ResourceFile;
 using Pelvilor.DataModel;
-using Pelvilor.DataModel.Common;
 using Pelvilor.DataModel.MezzanineFloors;
 using Pelvilor.DataModel.Profiles;
 using FemResults = Pelvilor.CalcController.MezzanineFloors.FemResults;
 using Pelvilor.MezzanineFloors.LoadForces;
-using Pelvilor.MezzanineFloors.Main;
 using Pelvilor.Resources;
 using Prism.Mvvm;
 using System;
@@ -33,11 +22,6 @@ using System.Text;
 using System.Windows;
 using System.Windows.Media;
 using System.Windows.Media.Media3D;
-using ICSpreadsheet.Core.Database;
-using ICSpreadsheet.Core.Sheets.Rows;
-using ICSpreadsheet.Core.Sheets.Sheets;
-using ICSpreadsheet.Core.Value.Shared;
-using PrideZa.ConnectionChecks;
 using Orientation = System.Windows.Controls.Orientation;
 
 namespace Pelvilor.MezzanineFloors.Report
@@ -465,7 +449,7 @@ namespace Pelvilor.MezzanineFloors.Report
             #region Lateral support
             // Only this stability option gets a lateral support row. Every other option shows the
             // threaded rod row instead.
-            if (data.BeamStabRest == StabilityRestriction.LBT_Restraint_OUW)
+            if (data.BeamStabRest == StabilityRestriction.NonRestrained)
             {
                 sb.AppendLine(HtmlHelper.BeginTableRow());
                 // Outside Talvedex the struts row is always shown. Under Talvedex the buckling
@@ -480,16 +464,16 @@ namespace Pelvilor.MezzanineFloors.Report
                     else
                     {
                         sb.AppendFormat("<td>{0}</td>", GetString("VSR_NumberOfStruts"));
-                        // The strut type is derived from the web thickness tw of the chosen
-                        // profile and the beam centres.
-                        string type = Pelvilor.CalcController.Common.DataTools.GetStrutsType(profileChar[ProfileChar.tw], data.FloorBeamCentres);
+                        // The strut type is derived from the depth of the chosen profile and
+                        // the beam centres.
+                        string type = Pelvilor.CalcController.Common.DataTools.GetStrutsType(profileChar[ProfileChar.Height], data.FloorBeamCentres);
                         sb.AppendFormat("<td>{0} ({1})</td>", data.NumberOfStruts.ToString(), type);
                     }
                 }
                 else
                 {
                     sb.AppendFormat("<td>{0}</td>", GetString("VSR_NumberOfStruts"));
-                    string type = Pelvilor.CalcController.Common.DataTools.GetStrutsType(profileChar[ProfileChar.tw], data.FloorBeamCentres);
+                    string type = Pelvilor.CalcController.Common.DataTools.GetStrutsType(profileChar[ProfileChar.Height], data.FloorBeamCentres);
                     sb.AppendFormat("<td>{0} ({1})</td>", data.NumberOfStruts.ToString(), type);
                 }
                 sb.AppendLine(HtmlHelper.EndTableRow());
@@ -652,31 +636,31 @@ namespace Pelvilor.MezzanineFloors.Report
                     {
                         switch (loadForceGroup.TypeOfLoadCase01)
                         {
-                            // UI1 and UI2 take Value, while UI3 to UI7 take Value2.
-                            case TypeOfUILoadCase.UI1:
+                            // PDL and PAL take Value, while PIL to PLL take Value2.
+                            case TypeOfUILoadCase.PDL:
                                 loadForce.ValuePDL = loadForceGroup.Value;
                                 break;
 
-                            case TypeOfUILoadCase.UI2:
+                            case TypeOfUILoadCase.PAL:
                                 loadForce.ValuePAL = loadForceGroup.Value;
                                 break;
 
-                            case TypeOfUILoadCase.UI3:
+                            case TypeOfUILoadCase.PIL:
                                 loadForce.ValuePIL = loadForceGroup.Value2;
                                 break;
 
-                            case TypeOfUILoadCase.UI4:
+                            case TypeOfUILoadCase.PSN:
                                 loadForce.ValuePSN = loadForceGroup.Value2;
                                 break;
-                            case TypeOfUILoadCase.UI5:
+                            case TypeOfUILoadCase.PWP:
                                 loadForce.ValuePWP = loadForceGroup.Value2;
                                 break;
 
-                            case TypeOfUILoadCase.UI6:
+                            case TypeOfUILoadCase.PWU:
                                 loadForce.ValuePWU = loadForceGroup.Value2;
                                 break;
 
-                            case TypeOfUILoadCase.UI7:
+                            case TypeOfUILoadCase.PLL:
                                 loadForce.ValuePLL = loadForceGroup.Value2;
                                 break;
                         }
@@ -699,9 +683,9 @@ namespace Pelvilor.MezzanineFloors.Report
                     sb.AppendFormat("<td class='center'>{0}</td>", ToString(loadForce.ValuePDL, UnitConverters.ForceConverter, "default", false));
                     sb.AppendFormat("<td class='center'>{0}</td>", ToString(loadForce.ValuePAL, UnitConverters.ForceConverter, "default", false));
                     sb.AppendFormat("<td class='center'>{0}</td>", ToString(loadForce.ValuePIL, UnitConverters.ForceConverter, "default", false));
-                    // Only LocalEffectPosition.Positive is shown as true. Every other position
+                    // Only LocalEffectPosition.TopFlange is shown as true. Every other position
                     // shows as false.
-                    sb.AppendFormat("<td class='center'>{0}</td>", GetBooleanValue(loadForce.LocalEffect == LocalEffectPosition.Positive));
+                    sb.AppendFormat("<td class='center'>{0}</td>", GetBooleanValue(loadForce.LocalEffect == LocalEffectPosition.TopFlange));
 
 
                     sb.AppendLine(HtmlHelper.EndTableRow());
@@ -819,10 +803,10 @@ namespace Pelvilor.MezzanineFloors.Report
             string strTry;
             if (data.FireResistanceData != null && data.FireResistanceData.FireResistanceType != FireResistanceType.None)
             {
-                // The Temperature method shows the temperature based check. Any other method shows
+                // The critical temperature method shows the temperature based check. Any other method shows
                 // the check value of FireResistance.ProfileResult, so FireResistance must be
                 // non-null in that case.
-                if (data.FireResistanceData.FireResistanceMethod == FireResistanceMethod.Temperature)
+                if (data.FireResistanceData.FireResistanceMethod == FireResistanceMethod.CriticalTemperature)
                 {
                     strTry = GetFireResistaneCheck(profileResult);
                     strFR = string.Format("<td class='center'>{0}</td>", strTry);

@@ -148,9 +148,9 @@ namespace Pelvilor.MezzanineFloors.Report
 				stringBuilder.AppendLine(HtmlHelper.EndChapterContent());
 				stringBuilder.AppendLine(HtmlHelper.EndChapter());
 			}
-			// B beams exist only in the Beams22 layout. B results left over from another layout
+			// B beams exist only in the BothSides layout. B results left over from another layout
 			// are ignored.
-			if (data.FloorStructureType == FloorStructureTypeEnum.Beams22 && floorStructureResults.BeamsB.Count != 0)
+			if (data.FloorStructureType == FloorStructureTypeEnum.BothSides && floorStructureResults.BeamsB.Count != 0)
 			{
 				stringBuilder.AppendLine(HtmlHelper.BeginChapter(string.Empty));
 				stringBuilder.AppendLine(HtmlHelper.ChapterHeader(4, GetString("FloorBeam") + " B - " + GetString("Span") + " l = " + data.FloorBeamLengthB + " m", "BeamsB", false, false, base.Culture));
@@ -194,7 +194,7 @@ namespace Pelvilor.MezzanineFloors.Report
 				ProfileResult profileResults = GetProfileResults(floorStructureResults.BeamsA[i]);
 				AddFireProfileResultsOut(list, profileResults, data.FloorBeamLengthA);
 			}
-			if (data.FloorStructureType == FloorStructureTypeEnum.Beams22 && floorStructureResults.BeamsB.Count != 0)
+			if (data.FloorStructureType == FloorStructureTypeEnum.BothSides && floorStructureResults.BeamsB.Count != 0)
 			{
 				for (int j = 0; j < floorStructureResults.BeamsB.Count; j++)
 				{
@@ -432,7 +432,7 @@ namespace Pelvilor.MezzanineFloors.Report
 			// Only the ULS download of the first loading result of the first beam group is passed
 			// on, and only for the threaded rod count. With no beams, 0 is passed.
 			WriteData("A", data, fsr?.BeamsA?.Count > 0 ? fsr.BeamsA[0].LoadingResults[0].UlsDownload : 0.0, list);
-			if (data.FloorStructureType == FloorStructureTypeEnum.Beams22)
+			if (data.FloorStructureType == FloorStructureTypeEnum.BothSides)
 			{
 				WriteData("B", data, fsr?.BeamsB?.Count > 0 ? fsr.BeamsB[0].LoadingResults[0].UlsDownload : 0.0, list);
 			}
@@ -453,8 +453,8 @@ namespace Pelvilor.MezzanineFloors.Report
 			list2.Add(Tuple.Create(GetString("Live"), $"{ToString(data.LiveLoad, Pelvilor.Common.UnitConverters.SurfaceLoadConverter, "default", false)} {load2Unit}", string.Empty));
 			list2.Add(Tuple.Create(GetString("MF_LoadCategory"), GetLoadingAreaValue(data.LoadingArea), string.Empty));
 			list2.Add(Tuple.Create(GetString("MF_Ned") + " N<sub class='align-bottom'>E,d</sub>", ToString(data.NormalForce, Pelvilor.Common.UnitConverters.ForceConverter, "default", true) as string, $"<span style=\"font-size: 0.9em\">{GetString("DesignValue")}</span>"));
-			// The fire normal force row is listed only for the graphical fire method.
-			if (data.FireResistanceData != null && data.FireResistanceData.FireResistanceType != 0 && data.FireResistanceData.FireResistanceMethod == FireResistanceMethod.Graphically)
+			// The fire normal force row is listed only for the resistance domain fire method.
+			if (data.FireResistanceData != null && data.FireResistanceData.FireResistanceType != 0 && data.FireResistanceData.FireResistanceMethod == FireResistanceMethod.ResistanceDomain)
 			{
 				list2.Add(Tuple.Create(GetString("VS_NormalForce_Girder_FR") + " N<sub class='align-bottom'>E,d,fi</sub>", ToString(data.FireResistanceData.NormalForce, Pelvilor.Common.UnitConverters.ForceConverter, "default", true) as string, ""));
 			}
@@ -555,7 +555,7 @@ namespace Pelvilor.MezzanineFloors.Report
 			{
 				// A secured top flange shows the lateral buckling length. Any other restraint
 				// shows the threaded rod count worked out from span and load.
-				if (stabilityRestriction == StabilityRestriction.Secured)
+				if (stabilityRestriction == StabilityRestriction.Restrained)
 				{
 					values.Add(Tuple.Create<string, string>(GetString("LtbLength"), ToString(num3, Pelvilor.Common.UnitConverters.GLConverter, "default", true) as string));
 				}
@@ -642,9 +642,9 @@ namespace Pelvilor.MezzanineFloors.Report
 			string empty = string.Empty;
 			if (data.FireResistanceData != null && data.FireResistanceData.FireResistanceType != 0)
 			{
-				// The multiplication factor method reports its own check text. Other methods show
+				// The critical temperature method reports its own check text. Other methods show
 				// the check from the fire FEM profile result.
-				if (data.FireResistanceData.FireResistanceMethod == FireResistanceMethod.MultiplicationFactor)
+				if (data.FireResistanceData.FireResistanceMethod == FireResistanceMethod.CriticalTemperature)
 				{
 					string fireResistaneCheck = GetFireResistaneCheck(profileResult);
 					empty = $"<td class='center'>{fireResistaneCheck}</td>";
@@ -754,7 +754,7 @@ namespace Pelvilor.MezzanineFloors.Report
 			bool status = profileResult2.Status;
 			if (data.FireResistanceData != null && data.FireResistanceData.FireResistanceType != 0)
 			{
-				if (data.FireResistanceData.FireResistanceMethod == FireResistanceMethod.MultiplicationFactor)
+				if (data.FireResistanceData.FireResistanceMethod == FireResistanceMethod.CriticalTemperature)
 				{
 					string fireResistaneCheck = GetFireResistaneCheck(profileResult2);
 					text = $"<td class='center'>{fireResistaneCheck}</td>";

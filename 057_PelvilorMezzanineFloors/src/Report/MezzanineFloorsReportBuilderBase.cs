@@ -6,7 +6,6 @@ using System.Linq.Expressions;
 using System.Text;
 using System.Windows;
 using CI;
-using CI.PageDB;
 using ConModeler.ConnectionPlugIn;
 using Pelvilor.CalcController;
 using Pelvilor.CalcController.Checks;
@@ -19,7 +18,6 @@ using Pelvilor.DataModel;
 using Pelvilor.DataModel.MezzanineFloors;
 using Pelvilor.DataModel.Profiles;
 using Pelvilor.MezzanineFloors.ViewModels.Results;
-using Pelvilor.MezzanineFloors.Views.Results;
 using FemResults = Pelvilor.CalcController.MezzanineFloors.FemResults;
 
 namespace Pelvilor.MezzanineFloors.Report
@@ -53,7 +51,7 @@ namespace Pelvilor.MezzanineFloors.Report
         {
             DrawingCanvas canvas = new DrawingCanvas()
             {
-                RenderType = RenderType.Svg,
+                RenderType = RenderType.Report,
                 Width = imageSize.Width,
                 Height = imageSize.Height
             };
@@ -527,36 +525,36 @@ namespace Pelvilor.MezzanineFloors.Report
         private void WriteBoltsTable(StringBuilder sb, ConnectionResult results)
         {
             TableColumnDefinition[] columns =
-{   new TableColumnDefinition(nameof(BoltCheckResDataInfo.Name),
+{   new TableColumnDefinition(nameof(BoltCheckResData.Name),
                               GetString("BoltName"))
         { HorizontalAlignmentHeader = HorizontalAlignment.Left, Width = new GridLength(2, GridUnitType.Star) },
-    new TableColumnDefinition(nameof(BoltCheckResDataInfo.BoltAssemblyName),
+    new TableColumnDefinition(nameof(BoltCheckResData.BoltAssemblyName),
                               GetString("BoltGrade"))
         { HorizontalAlignment = HorizontalAlignment.Center, Width = new GridLength(2, GridUnitType.Star) },
-    new TableColumnDefinition(nameof(BoltCheckResDataInfo.BoltTensionForce),
+    new TableColumnDefinition(nameof(BoltCheckResData.BoltTensionForce),
                               HtmlHelper.SubscriptValue("F", "t"),
                               UnitConverters.ForceConverter)
         { HorizontalAlignment = HorizontalAlignment.Center, Width = new GridLength(1, GridUnitType.Star) },
-    new TableColumnDefinition(nameof(BoltCheckResDataInfo.BoltShearForces),
+    new TableColumnDefinition(nameof(BoltCheckResData.BoltShearForces),
                               "V", ShearForcesValueConverter.Instance)
         { HorizontalAlignment = HorizontalAlignment.Center, Width = new GridLength(1, GridUnitType.Star) },
-    new TableColumnDefinition(nameof(BoltCheckResDataInfo.BoltBearingResistance),
+    new TableColumnDefinition(nameof(BoltCheckResData.BoltBearingResistance),
                               HtmlHelper.SubscriptValue("F", "b,Rd"),
                               UnitConverters.ForceConverter)
         { HorizontalAlignment = HorizontalAlignment.Center, Width = new GridLength(1, GridUnitType.Star) },
-    new TableColumnDefinition(nameof(BoltCheckResDataInfo.UnityCheckTension),
+    new TableColumnDefinition(nameof(BoltCheckResData.UnityCheckTension),
                               HtmlHelper.SubscriptValue("Ut", "t"),
                               UnitConverters.CheckValueConverter)
         { HorizontalAlignment = HorizontalAlignment.Center, Width = new GridLength(1, GridUnitType.Star) },
-    new TableColumnDefinition(nameof(BoltCheckResDataInfo.UnityCheckShearMax),
+    new TableColumnDefinition(nameof(BoltCheckResData.UnityCheckShearMax),
                               HtmlHelper.SubscriptValue("Ut", "s"),
                               UnitConverters.CheckValueConverter)
         { HorizontalAlignment = HorizontalAlignment.Center, Width = new GridLength(1, GridUnitType.Star) },
-    new TableColumnDefinition(nameof(BoltCheckResDataInfo.InteractionTensionShear),
+    new TableColumnDefinition(nameof(BoltCheckResData.InteractionTensionShear),
                               HtmlHelper.SubscriptValue("Ut", "t+s"),
                               UnitConverters.CheckValueConverter)
         { HorizontalAlignment = HorizontalAlignment.Center, Width = new GridLength(1, GridUnitType.Star) },
-    new TableColumnDefinition(nameof(BoltCheckResDataInfo.CheckStatus),
+    new TableColumnDefinition(nameof(BoltCheckResData.CheckStatus),
                               GetString("SS_Status"),
                               Converters.StatusValueConverter.Instance)
         {
@@ -621,32 +619,32 @@ namespace Pelvilor.MezzanineFloors.Report
         private void WriteLoadEffectsTable(StringBuilder sb, ConnectionResult results, bool structure)
         {
             List<TableColumnDefinition> columns = new List<TableColumnDefinition>() {
-                new TableColumnDefinition(nameof(ConnectionResult.LoadEffects.MemberName),
+                new TableColumnDefinition(nameof(ConnectionLoad.MemberName),
                                           GetString("Element"), MemberNameConverter.Instance)
                     { HorizontalAlignment = structure ? HorizontalAlignment.Center : HorizontalAlignment.Left,
                       HorizontalAlignmentHeader = structure ? HorizontalAlignment.Center : HorizontalAlignment.Left,
                       Width = new GridLength(20, GridUnitType.Star) },
-                new TableColumnDefinition(nameof(ConnectionResult.LoadEffects.Nx),
+                new TableColumnDefinition(nameof(ConnectionLoad.Nx),
                                           HtmlHelper.SubscriptValue("N", "x"),
                                           UnitConverters.ForceConverter)
                     { HorizontalAlignment = HorizontalAlignment.Center, Width = new GridLength(10, GridUnitType.Star) },
-                new TableColumnDefinition(nameof(ConnectionResult.LoadEffects.Vy),
+                new TableColumnDefinition(nameof(ConnectionLoad.Vy),
                                           HtmlHelper.SubscriptValue("V", "y"),
                                           UnitConverters.ForceConverter)
                     { HorizontalAlignment = HorizontalAlignment.Center, Width = new GridLength(10, GridUnitType.Star) },
-                new TableColumnDefinition(nameof(ConnectionResult.LoadEffects.Vz),
+                new TableColumnDefinition(nameof(ConnectionLoad.Vz),
                                           HtmlHelper.SubscriptValue("V", "z"),
                                           UnitConverters.ForceConverter)
                     { HorizontalAlignment = HorizontalAlignment.Center, Width = new GridLength(10, GridUnitType.Star) },
-                new TableColumnDefinition(nameof(ConnectionResult.LoadEffects.Mx),
+                new TableColumnDefinition(nameof(ConnectionLoad.Mx),
                                           HtmlHelper.SubscriptValue("M", "x"),
                                           UnitConverters.BendMomentConverter)
                     { HorizontalAlignment = HorizontalAlignment.Center, Width = new GridLength(10, GridUnitType.Star) },
-                new TableColumnDefinition(nameof(ConnectionResult.LoadEffects.My),
+                new TableColumnDefinition(nameof(ConnectionLoad.My),
                                           HtmlHelper.SubscriptValue("M", "y"),
                                           UnitConverters.BendMomentConverter)
                     { HorizontalAlignment = HorizontalAlignment.Center, Width = new GridLength(10, GridUnitType.Star) },
-                new TableColumnDefinition(nameof(ConnectionResult.LoadEffects.Mz),
+                new TableColumnDefinition(nameof(ConnectionLoad.Mz),
                                           HtmlHelper.SubscriptValue("M", "z"),
                                           UnitConverters.BendMomentConverter)
                     { HorizontalAlignment = HorizontalAlignment.Center, Width = new GridLength(10, GridUnitType.Star) } };
@@ -655,7 +653,7 @@ namespace Pelvilor.MezzanineFloors.Report
             // centred instead of left-aligned.
             if (structure)
             {
-                columns.Insert(0, new TableColumnDefinition(nameof(ModelInfoItem.Name),
+                columns.Insert(0, new TableColumnDefinition(nameof(ConnectionLoad.Name),
                                  GetString("Name"))
                     { HorizontalAlignmentHeader = HorizontalAlignment.Left });
             }
@@ -669,29 +667,29 @@ namespace Pelvilor.MezzanineFloors.Report
         }
         private void WriteReportPlatesTable(StringBuilder sb, IEnumerable<PlateViewModel> plates)
         {
-            // The nested bindings "P.MaterialName" and the others read properties of the PlateInfo
+            // The nested bindings "P.MaterialName" and the others read properties of the PlateCheckResData
             // that each PlateViewModel holds.
             TableColumnDefinition[] columns =
             {
                 new TableColumnDefinition(nameof(PlateViewModel.Name),
                                           GetString("Element"))
                     { HorizontalAlignmentHeader = HorizontalAlignment.Left, Width = new GridLength(2, GridUnitType.Star) },
-                new TableColumnDefinition($"{nameof(PlateViewModel.P)}.{nameof(PlateInfo.MaterialName)}",
+                new TableColumnDefinition($"{nameof(PlateViewModel.P)}.{nameof(PlateCheckResData.MaterialName)}",
                                           GetString("Material"))
                     { HorizontalAlignment = HorizontalAlignment.Center, Width = new GridLength(1, GridUnitType.Star) },
-                new TableColumnDefinition($"{nameof(PlateViewModel.P)}.{nameof(PlateInfo.Thickness)}",
+                new TableColumnDefinition($"{nameof(PlateViewModel.P)}.{nameof(PlateCheckResData.Thickness)}",
                                           GetString("Thickness"),
                                           UnitConverters.PlateThicknessConverter)
                     { HorizontalAlignment = HorizontalAlignment.Center, Width = new GridLength(1, GridUnitType.Star) },
-                new TableColumnDefinition($"{nameof(PlateViewModel.P)}.{nameof(PlateInfo.MaxStress)}",
+                new TableColumnDefinition($"{nameof(PlateViewModel.P)}.{nameof(PlateCheckResData.MaxStress)}",
                                           HtmlHelper.SubscriptValue("&sigma;", "Ed"),
                                           UnitConverters.StressConverter)
                     { HorizontalAlignment = HorizontalAlignment.Center, Width = new GridLength(1, GridUnitType.Star) },
-                new TableColumnDefinition($"{nameof(PlateViewModel.P)}.{nameof(PlateInfo.MaxStrain)}",
+                new TableColumnDefinition($"{nameof(PlateViewModel.P)}.{nameof(PlateCheckResData.MaxStrain)}",
                                           HtmlHelper.SubscriptValue("&epsilon;", "Pl"),
                                           UnitConverters.StrainConverter)
                     { HorizontalAlignment = HorizontalAlignment.Center, Width = new GridLength(1, GridUnitType.Star) },
-                new TableColumnDefinition($"{nameof(PlateViewModel.P)}.{nameof(PlateInfo.CheckStatus)}",
+                new TableColumnDefinition($"{nameof(PlateViewModel.P)}.{nameof(PlateCheckResData.CheckStatus)}",
                                           GetString("SS_Status"),
                                           Converters.StatusValueConverter.Instance)
                     {

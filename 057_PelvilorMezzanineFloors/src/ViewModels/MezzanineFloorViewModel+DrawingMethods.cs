@@ -1,5 +1,4 @@
 using CI;
-using Pelvilor.CalcController.ConnectionBuilder;
 using Pelvilor.Common;
 using Pelvilor.Common.Scene;
 using Pelvilor.DataModel;

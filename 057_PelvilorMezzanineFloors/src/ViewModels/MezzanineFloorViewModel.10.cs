@@ -11,14 +11,10 @@ using MyToolkit.Mathematics;
 using Pelvilor.CalcController;
 using Pelvilor.CalcController.Combinations;
 using Pelvilor.Common;
-using Pelvilor.Common.Layout;
 using Pelvilor.Common.Scene;
 using Pelvilor.DataModel;
-using Pelvilor.DataModel.Talvedex;
 using Pelvilor.DataModel.MezzanineFloors;
 using Pelvilor.DataModel.Profiles;
-using Pelvilor.DataModel.ViewModels;
-using Pelvilor.Resources.Colors;
 using Pelvilor.Spreadsheet;
 using System.Windows.Media.Animation;
 

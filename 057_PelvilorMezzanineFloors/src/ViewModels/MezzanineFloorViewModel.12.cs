@@ -1,14 +1,11 @@
 using Pelvilor.Common;
 using Pelvilor.Common.Helpers;
-using Pelvilor.Common.Selection;
 using Pelvilor.CalcController;
 using Pelvilor.CalcController.Checks;
 using Pelvilor.CalcController.MezzanineFloors;
 using Pelvilor.DataModel;
 using Pelvilor.DataModel.MezzanineFloors;
 using Pelvilor.DataModel.Purlins;
-using Pelvilor.DataModel.Serializable;
-using Pelvilor.MezzanineFloors.SpreadSheet;
 using Pelvilor.Resources;
 using Pelvilor.Resources.Properties;
 using Pelvilor.Spreadsheet;
@@ -22,12 +19,7 @@ using System.Windows;
 using System.Windows.Media;
 using Pelvilor.MezzanineFloors.LoadForces;
 using System.Windows.Controls;
-using CI.Common.Services;
 using static CI.Extension;
-using PrideZa.Com;
-using Pelvilor.Common.Drawing;
-using Pelvilor.Graphs;
-using static ConModeler.Core.Enums.CoreTypeEnum;
 
 namespace Pelvilor.MezzanineFloors.ViewModels
 {

@@ -1,4 +1,3 @@
-using Pelvilor.CalcController.ConnectionBuilder;
 using Pelvilor.Common;
 using Pelvilor.Common.Scene;
 using Pelvilor.DataModel;

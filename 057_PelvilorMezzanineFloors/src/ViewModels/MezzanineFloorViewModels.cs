@@ -2,7 +2,6 @@ using System;
 using System.Windows.Media;
 using System.Windows;
 using Pelvilor.DataModel;
-using Pelvilor.Resources.Reports;
 using System.Windows.Data;
 using Pelvilor.CalcController.MezzanineFloors;
 using System.Linq;

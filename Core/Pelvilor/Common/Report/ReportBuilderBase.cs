@@ -98,8 +98,16 @@ namespace Pelvilor.Common.Report
             string text = converter.Convert(value, typeof(string), param, Culture)?.ToString() ?? string.Empty;
             if (!withUnit && !unitOverride)
                 return text;
-            string sign = converter.Convert(1.0, typeof(string), "htmlSign", Culture)?.ToString();
+            string sign = UnitSymbol(converter);
             return string.IsNullOrEmpty(sign) ? text : text + " " + sign;
+        }
+
+        /// <summary>
+        /// The converter's unit sign in HTML, as the report's table headers show it.
+        /// </summary>
+        public string UnitSymbol(IValueConverter converter)
+        {
+            return converter.Convert(1.0, typeof(string), "htmlSign", Culture)?.ToString();
         }
 
         /// <summary>

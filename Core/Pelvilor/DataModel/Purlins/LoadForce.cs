@@ -30,5 +30,11 @@ namespace Pelvilor.DataModel.Purlins
 
         [DataMember]
         public TypeOfUILoadCase TypeOfLoadCase02 { get; set; }
+
+        /// <summary>
+        /// Where a mezzanine floor beam takes the force's local effect.
+        /// </summary>
+        [DataMember]
+        public MezzanineFloors.LocalEffectPosition LocalEffect { get; set; }
     }
 }

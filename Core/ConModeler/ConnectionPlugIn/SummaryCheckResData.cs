@@ -1,0 +1,10 @@
+namespace ConModeler.ConnectionPlugIn
+{
+    /// <summary>
+    /// Outcome of one kind of check (plates, bolts, welds) of a connection.
+    /// </summary>
+    public class SummaryCheckResData
+    {
+        public bool CheckStatus { get; set; }
+    }
+}
