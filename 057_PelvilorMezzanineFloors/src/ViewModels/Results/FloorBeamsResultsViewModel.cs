@@ -23,7 +23,7 @@ public class FloorBeamsResultsViewModel : ResultsViewModel
     private ICollectionView loadingResults;
     private ICollectionView profileResults;
     private IList<FloorBeamResults> results;
-    private ProfileType profileType = ProfileType.NonSelected;
+    private ProfileType profileType = ProfileType.All;
 
     public ICollectionView LoadingResults
     {
@@ -53,10 +53,10 @@ public class FloorBeamsResultsViewModel : ResultsViewModel
         set
         {
             Set(ref profileType, value);
-            // NonSelected means no family filter. Otherwise every group is reselected from index 0
+            // All means no family filter. Otherwise every group is reselected from index 0
             // with direction 0: a profile that still matches the filters is kept, and one that
             // does not is replaced by the best match.
-            if (ProfileType != ProfileType.NonSelected && results != null)
+            if (ProfileType != ProfileType.All && results != null)
             {
                 for (int i = 0; i < results.Count; i++)
                     NewMethod(0, 0, i);
@@ -215,7 +215,7 @@ public class FloorBeamsResultsViewModel : ResultsViewModel
             bool Aprox(FloorBeamResult r) => r.ProfileResult.ProfileHeight.IsEqual(RefProfileHeight);
             enumerable = enumerable.Where(Aprox);
         }
-        if (ProfileType != ProfileType.NonSelected)
+        if (ProfileType != ProfileType.All)
         {
             // Any selected family other than M is treated as "C+". The match is a substring test
             // on the profile name.

@@ -41,7 +41,7 @@ namespace Pelvilor.MezzanineFloors.ViewModels.Results
 
 				if (ProfileType != ProfileType.All)
 				{
-					int direction = ProfileType == ProfileType.NoSection ? -1 : 1;
+					int direction = ProfileType == ProfileType.None ? -1 : 1;
 					Scroll(direction);
 				}
 			}
