@@ -27,8 +27,8 @@ namespace Pelvilor.DataModel.Profiles
         U_335_350 = 1 << 20,
         U_Other = 1 << 21,
         Z_Other = 1 << 22,
-        Any = ~0,
-        All = ~0
+        All = ~None,
+        Any = All
     }
 
 
