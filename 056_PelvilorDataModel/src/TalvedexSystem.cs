@@ -15,6 +15,19 @@ namespace Pelvilor.DataModel
         Double = 6,
         MS3000 = 7,
         CSection,
+        SC18,
+        SC24,
+        Euro,
+        SingleSkin,
+        DoubleSkin,
+        SameSpan,
+        SimpleBeam,
+        Hebson,
+        HebsonButtJoints,
+        Simple,
+        Extended,
+        CP65,
+        CP100,
         Z
     }
 }
