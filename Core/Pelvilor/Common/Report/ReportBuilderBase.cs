@@ -98,8 +98,16 @@ namespace Pelvilor.Common.Report
             string text = converter.Convert(value, typeof(string), param, Culture)?.ToString() ?? string.Empty;
             if (!withUnit && !unitOverride)
                 return text;
-            string sign = converter.Convert(1.0, typeof(string), "htmlSign", Culture)?.ToString();
+            string sign = UnitSymbol(converter);
             return string.IsNullOrEmpty(sign) ? text : text + " " + sign;
+        }
+
+        /// <summary>
+        /// The converter's unit sign in HTML, as the report's table headers show it.
+        /// </summary>
+        public string UnitSymbol(IValueConverter converter)
+        {
+            return converter.Convert(1.0, typeof(string), "htmlSign", Culture)?.ToString();
         }
 
         /// <summary>
@@ -126,6 +134,14 @@ namespace Pelvilor.Common.Report
         public static string GetDeflectionArrow(double value)
         {
             return value >= 0 ? "&darr;" : "&uarr;";
+        }
+
+        /// <summary>
+        /// Upward arrow for an uplift load situation, downward arrow otherwise.
+        /// </summary>
+        public static string GetDeflectionArrow(bool isUplift)
+        {
+            return isUplift ? "&uarr;" : "&darr;";
         }
 
         /// <summary>
