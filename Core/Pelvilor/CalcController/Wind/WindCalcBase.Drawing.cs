@@ -1,4 +1,9 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Input;
+using Pelvilor.DataModel;
+using Pelvilor.DataModel.Wind;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
@@ -28,6 +33,76 @@ namespace Pelvilor.CalcController.Wind
             double scale = Math.Min(maxModelWidth / width, maxModelLength / length);
             width = Math.Max(width * scale, minModelWidth);
             length = Math.Max(length * scale, minModelLength);
+        }
+
+        /// <summary>
+        /// Drawing of the roof with its values; the base draws the legend alone.
+        /// </summary>
+        public virtual Canvas GetModel(WindLoad model, TypeModelLegend legend, bool disableLegend = false)
+        {
+            Canvas canvas = new Canvas();
+            if (!disableLegend)
+                AddLegend(model, legend, 0, 0, ref canvas);
+            return canvas;
+        }
+
+        /// <summary>
+        /// Drawing of the roof turned for the other wind direction; the base draws it as GetModel.
+        /// </summary>
+        public virtual Canvas GetRotateModel(WindLoad model, TypeModelLegend legend, bool disableLegend = false)
+        {
+            return GetModel(model, legend, disableLegend);
+        }
+
+        /// <summary>
+        /// Zone plan for longitudinal wind whose zones call eventZ1 when clicked; empty in the base.
+        /// </summary>
+        public virtual Canvas GetZoneModel(MouseButtonEventHandler eventZ1, WindLoad model, ZoneTypes SelectedZone, ViewState openFromModule)
+        {
+            return new Canvas();
+        }
+
+        /// <summary>
+        /// Zone plan for cross wind; empty in the base.
+        /// </summary>
+        public virtual Canvas GetZoneModelCross(MouseButtonEventHandler eventZ1, WindLoad model, ZoneTypes SelectedZone, ViewState openFromModule)
+        {
+            return new Canvas();
+        }
+
+        /// <summary>
+        /// Legend of the drawing at (StartX, StartY); the roof types that draw one override it.
+        /// </summary>
+        public virtual void AddLegend(WindLoad model, TypeModelLegend legend, double StartX, double StartY, ref Canvas canvasPanel)
+        {
+        }
+
+        /// <summary>
+        /// Strips of one wind direction side by side, each as wide as its share of the total
+        /// length, with its name and the pressure and suction it carries.
+        /// </summary>
+        public virtual Canvas GetEvlatraModel(List<EvlatraZoneResult> zones)
+        {
+            Canvas canvas = new Canvas();
+            if (zones == null || zones.Count == 0)
+                return canvas;
+            double total = zones.Sum(z => z.Length);
+            double x = 0;
+            foreach (EvlatraZoneResult zone in zones)
+            {
+                double width = total > 0 ? maxModelWidth * zone.Length / total : maxModelWidth / zones.Count;
+                Rectangle strip = new Rectangle() { Width = width, Height = 40, Fill = GetPlaneColor(), Stroke = Brushes.Black, StrokeThickness = 1 };
+                Canvas.SetLeft(strip, x);
+                canvas.Children.Add(strip);
+                TextBlock label = TextBlockCreate(string.Format("{0}\n{1:0.###}\n{2:0.###}", zone.Name, zone.Pressure, zone.Sucction));
+                Canvas.SetLeft(label, x + 2);
+                Canvas.SetTop(label, 42);
+                canvas.Children.Add(label);
+                x += width;
+            }
+            canvas.Width = x;
+            canvas.Height = 100;
+            return canvas;
         }
 
         protected static Brush GetPlaneColor()

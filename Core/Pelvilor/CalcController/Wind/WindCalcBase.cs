@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using Pelvilor.Common;
+using Pelvilor.DataModel;
 using Pelvilor.DataModel.Wind;
 
 namespace Pelvilor.CalcController.Wind
@@ -52,6 +54,31 @@ namespace Pelvilor.CalcController.Wind
 
         public virtual void CalulateEvlatra(ref WindLoad model)
         {
+        }
+
+        /// <summary>
+        /// Message that stops the calculation, or empty when the model can be calculated; no roof
+        /// type of the base refuses one.
+        /// </summary>
+        public virtual string ValidateCalculate(WindLoad model)
+        {
+            return string.Empty;
+        }
+
+        /// <summary>
+        /// Zones offered for longitudinal wind; a roof type with selectable zones overrides it.
+        /// </summary>
+        public virtual List<ListItemData> GetZoneLongitudinalForSelectBox(ViewState openFromModule, WindLoad model = null)
+        {
+            return new List<ListItemData>();
+        }
+
+        /// <summary>
+        /// Zones offered for cross wind; a roof type with selectable zones overrides it.
+        /// </summary>
+        public virtual List<ListItemData> GetZoneCrossForSelectBox(ViewState OpenFromModule)
+        {
+            return new List<ListItemData>();
         }
 
         /// <summary>

@@ -1,5 +1,6 @@
 using Pelvilor.Common;
 using Pelvilor.DataModel.Wind;
+using Pelvilor.DataModel;
 using Pelvilor.Resources.ResourceManagers;
 using System;
 using System.Collections.Generic;

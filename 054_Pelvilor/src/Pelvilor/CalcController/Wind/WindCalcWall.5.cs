@@ -1,4 +1,3 @@
-using Pelvilor.CalcController.Extensions;
 using Pelvilor.Common;
 using Pelvilor.DataModel.Wind;
 using System;
