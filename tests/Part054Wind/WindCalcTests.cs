@@ -96,5 +96,28 @@ namespace ZalveVan.Tests.Part054Wind
             Assert.Equal(1.05, calc.Model.AticPressureA, 10);
             Assert.Equal(0.7, calc.Model.AticPressureC, 10);
         }
+
+        [Fact]
+        public void WallZonesTakeTheVerticalWallTableByHeightRatioAndSplitTheWallByE()
+        {
+            var model = Run(new WindCalcWall(), new WindLoad
+            {
+                LengthWallB = 30000, WideWallD = 12000, RefHeightWall = 8000, RefHeightShiel = 8000,
+                CpiWallInternalPressure = 0.2, CpiWallInternalSuction = -0.3,
+                MaximumDynamicPressureWall = 0.8, MaximumDynamicPressureShield = 1.0
+            });
+            Assert.Equal(-1.2, model.RegionResults[TypeRegion.A_50_WallButLongitudial].Cpe10, 10);
+            Assert.Equal(-1.5, model.RegionResults[TypeRegion.A_50_WallButLongitudial].W10, 10);
+            // D and E between the rows 0.25 and 1 of the height ratios 8000/30000 and 8000/12000
+            Assert.Equal(0.7 + 0.1 * (8.0 / 30 - 0.25) / 0.75, model.RegionResults[TypeRegion.D_53_WallButCross].Cpe10, 10);
+            Assert.Equal(0.2 + 0.7 + 0.1 * (2.0 / 3 - 0.25) / 0.75, model.RegionResults[TypeRegion.DD_58_WallButCross].Cp10, 10);
+            Assert.Equal(-0.3 - 0.2 * (2.0 / 3 - 0.25) / 0.75, model.RegionResults[TypeRegion.EE_59_WallButCross].Cpe10, 10);
+
+            new WindCalcWall().CalulateEvlatra(ref model);
+            // e = min(12000, 2 * 8000): A e/5, B 4e/5, C the rest of the 30000
+            Assert.Equal(new[] { 2400.0, 9600.0, 18000.0 }, model.Evlatra.LongitudinalWallWind.Select(z => z.Length));
+            Assert.Equal(-1.5, model.Evlatra.LongitudinalWallWind[0].Sucction, 10);
+            Assert.Equal(30000, model.Evlatra.CrossWallWind.Single().Length);
+        }
     }
 }

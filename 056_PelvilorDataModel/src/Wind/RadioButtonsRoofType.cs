@@ -14,6 +14,8 @@ namespace Pelvilor.DataModel.Wind
         SaddleShed,
         Countertop,
         None,
-        SaddleRoofNegative
+        SaddleRoofNegative,
+        Vertical_with_Overhang,
+        Vertical_without_Overhang
     }
 }

@@ -19,6 +19,15 @@ namespace Pelvilor.DataModel.Wind
         W10R,       
         W10Sec,     
         None,       
-        NoneSec     
+        NoneSec,
+        CPE10_Rotate,
+        CPI10_Rotate,
+        W10_Rotate,
+        CPE_Side_Pressure,
+        CPE_Side_Pressure_Rotate,
+        CPE_Side_Suction,
+        W_Side_Pressure,
+        W_Side_Suction,
+        WFriction     
     }
 }

@@ -239,6 +239,10 @@ namespace Pelvilor.DataModel.Wind
         Free1, Free2, Free3, Free4, Free5, Free6, Free7, Free8, Free9, Free10, Free11, Free12, Free13, Free14, Free15, Free16, Free17, Free18, Free19, Free20, Free21, Free22,
         Blocked1, Blocked2, Blocked3, Blocked4, Blocked5, Blocked6, Blocked7, Blocked8, Blocked9, Blocked10, Blocked11, Blocked12, Blocked13, Blocked14, Blocked15, Blocked16, Blocked17, Blocked18, Blocked19, Blocked20, Blocked21, Blocked22,
         Roof_BrCanadaG_Region3301, Roof_BrCanadaG_Region3302, Roof_BrCanadaG_Region3303, Roof_BrCanadaG_Region5301, Roof_BrCanadaG_Region5302, Roof_BrCanadaG_Region5303, Roof_BrCanadaG_Region6301, Roof_BrCanadaG_Region6302, Roof_BrCanadaG_Region6303, Roof_BrCanadaG_Region7301, Roof_BrCanadaG_Region7302, Roof_BrCanadaG_Region7303,
+        A_50_WallButLongitudial, B_51_WallButLongitudial, C_52_WallButLongitudial, D_53_WallButCross, E_54_WallButCross,
+        AA_55_WallButLongitudial, BB_56_WallButLongitudial, CC_57_WallButLongitudial, DD_58_WallButCross, EE_59_WallButCross,
+        Region_A, Region_B, Region_C, Region_D, Region_E, Region_F,
+        Region_A_Rotate, Region_B_Rotate, Region_C_Rotate, Region_D_Rotate, Region_E_Rotate,
     }
 
 

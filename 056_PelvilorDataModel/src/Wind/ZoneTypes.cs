@@ -12,7 +12,11 @@ namespace Pelvilor.DataModel.Wind
         Z5,
         Z6,
         Z7,
-        Z8
+        Z8,
+        To,
+        Ss,
+        Zone_I,
+        Zone_II
     }
 
 }

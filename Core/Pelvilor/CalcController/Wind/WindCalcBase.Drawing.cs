@@ -1,7 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Windows.Data;
+using System.Windows.Documents;
 using System.Windows.Input;
+using Pelvilor.CalcController.Extensions;
 using Pelvilor.DataModel;
 using Pelvilor.DataModel.Wind;
 using System.Windows;
@@ -103,6 +106,80 @@ namespace Pelvilor.CalcController.Wind
             canvas.Width = x;
             canvas.Height = 100;
             return canvas;
+        }
+
+        /// <summary>
+        /// Wind arrow at (x, y) pointing right, at the drawn building.
+        /// </summary>
+        protected internal void AddWind(double x, double y, ref Canvas canvas)
+        {
+            canvas.Children.Add(new Line() { X1 = x - 25, Y1 = y, X2 = x, Y2 = y, Stroke = Brushes.Black, StrokeThickness = 2 });
+            canvas.Children.Add(Arrow(x, y, -8, 0));
+        }
+
+        /// <summary>
+        /// Ground line under a drawn wall: from (x, y) across the wall of the given length and a
+        /// little past it.
+        /// </summary>
+        protected internal static void DrawArr(double x, double y, double length, ref Canvas canvas)
+        {
+            canvas.Children.Add(new Line() { X1 = x, Y1 = y, X2 = x + length + 30, Y2 = y, Stroke = Brushes.Black, StrokeThickness = 2 });
+        }
+
+        /// <summary>
+        /// Outline of a circular arc of the given radius from start to end (both shifted by
+        /// origin), bulging upwards, drawn as one quadratic Bezier curve whose control point lies
+        /// twice the arc's rise above the chord's middle.
+        /// </summary>
+        protected internal static void DrawArcWithQuadraticBezier(Point origin, double radius, Point start, Point end, ref Canvas canvas, int zIndex = 0)
+        {
+            start.Offset(origin.X, origin.Y);
+            end.Offset(origin.X, origin.Y);
+            double halfChord = (end - start).Length / 2;
+            double rise = radius > halfChord ? radius - Math.Sqrt(radius * radius - halfChord * halfChord) : halfChord;
+            Point control = new Point((start.X + end.X) / 2, (start.Y + end.Y) / 2 - 2 * rise);
+            PathFigure figure = new PathFigure() { StartPoint = start };
+            figure.Segments.Add(new QuadraticBezierSegment(control, end, true));
+            PathGeometry geometry = new PathGeometry();
+            geometry.Figures.Add(figure);
+            Path path = new Path() { Data = geometry, Stroke = Brushes.Black, StrokeThickness = 1 };
+            Panel.SetZIndex(path, zIndex);
+            canvas.Children.Add(path);
+        }
+
+        /// <summary>
+        /// Legend column at (StartX, StartY): the title, then one row per zone of this roof type
+        /// with the zone's value of the named result (Cpe10, W10, ...) as the converter shows it,
+        /// followed by the unit.
+        /// </summary>
+        public virtual void AddLegendModel(string proterty, WindLoad model, double StartX, double StartY, IValueConverter converter, ref Canvas canvasPanel,
+            List<Run> unit = null, List<Run> title = null)
+        {
+            StackPanel panel = new StackPanel();
+            Panel.SetZIndex(panel, 20);
+            Canvas.SetLeft(panel, StartX);
+            Canvas.SetTop(panel, StartY);
+            TextBlock titleBlock = new TextBlock();
+            if (title != null)
+                titleBlock.AddText(title);
+            panel.Children.Add(titleBlock);
+            foreach (TypeRegion region in types.Where(model.RegionResults.ContainsKey))
+            {
+                TextBlock row = TextBlockCreate(region + ": " + model.RegionResults[region][proterty].AsMultiBinding(converter, "c", false) + " ");
+                if (unit != null)
+                    row.AddText(unit.Select(run => new Run(run.Text) { BaselineAlignment = run.BaselineAlignment, FontSize = run.FontSize }).ToList());
+                panel.Children.Add(row);
+            }
+            canvasPanel.Children.Add(panel);
+        }
+
+        /// <summary>
+        /// Legend of the turned drawing; the base shows the same column as AddLegendModel.
+        /// </summary>
+        public virtual void AddLegendModelR(string proterty, WindLoad model, double StartX, double StartY, IValueConverter converter, ref Canvas canvasPanel,
+            List<Run> unit = null, List<Run> title = null)
+        {
+            AddLegendModel(proterty, model, StartX, StartY, converter, ref canvasPanel, unit, title);
         }
 
         protected static Brush GetPlaneColor()

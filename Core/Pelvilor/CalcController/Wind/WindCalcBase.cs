@@ -18,6 +18,18 @@ namespace Pelvilor.CalcController.Wind
         /// </summary>
         protected List<TypeRegion> types = new List<TypeRegion>();
 
+        /// <summary>
+        /// Zones of the walls (A to E along and across the building) that the wall calculation
+        /// fills in CalulateCpe10 and then visits in CalulateCpi10 and CalulateW10.
+        /// </summary>
+        protected static readonly List<TypeRegion> wallRegions = new List<TypeRegion>()
+        {
+            TypeRegion.A_50_WallButLongitudial, TypeRegion.B_51_WallButLongitudial, TypeRegion.C_52_WallButLongitudial,
+            TypeRegion.D_53_WallButCross, TypeRegion.E_54_WallButCross,
+            TypeRegion.AA_55_WallButLongitudial, TypeRegion.BB_56_WallButLongitudial, TypeRegion.CC_57_WallButLongitudial,
+            TypeRegion.DD_58_WallButCross, TypeRegion.EE_59_WallButCross
+        };
+
         public virtual WindLoad PrepareToCalculate(WindLoad model)
         {
             return model;

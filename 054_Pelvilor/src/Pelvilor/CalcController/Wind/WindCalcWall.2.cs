@@ -36,7 +36,7 @@ namespace Pelvilor.CalcController.Wind
             // Both values are passed by ref, so all drawing below uses the adjusted canvas sizes
             // while the model keeps the real ones; every later ratio against model values converts
             // metres to canvas units.
-            CalcWindHelper.CheckRefHeight(ref wideWallD, ref refHeightShiel);
+            EditcanvasInLoad(ref wideWallD, ref refHeightShiel);
 
             // Scales the wall height by the same factor the helper applied to the shield height,
             // then caps it so it never rises above the drawn shield.
@@ -96,7 +96,7 @@ namespace Pelvilor.CalcController.Wind
             Canvas.SetTop(lineLeftSide, 60);
             canvas.Children.Add(lineLeftSide);
 
-            TextBlock textBlockRightSide = CreateHorizontalTextBlock(TextResources.GetText(706));
+            TextBlock textBlockRightSide = TextBlockCreate(TextResources.GetText(706));
             Canvas.SetZIndex(textBlockRightSide, 20);
             Canvas.SetLeft(textBlockRightSide, 80 - textBlockRightSide.ActualWidth * 3.5);
             Canvas.SetTop(textBlockRightSide, 60 + (refHeightShiel - textBlockRightSide.ActualHeight) / 1.5);
@@ -111,14 +111,14 @@ namespace Pelvilor.CalcController.Wind
             Canvas.SetTop(lineRightColumn, 60);
             var indexRightColumn = canvas.Children.Add(lineRightColumn);
 
-            Rectangle rectRightColumn = new Rectangle { Width = refHeightShiel - heightArc - 2, Height = 15, Fill = SolidColorBrushFromResources(), LayoutTransform = new RotateTransform(90) };
+            Rectangle rectRightColumn = new Rectangle { Width = refHeightShiel - heightArc - 2, Height = 15, Fill = GetPlaneColor(), LayoutTransform = new RotateTransform(90) };
             Canvas.SetZIndex(rectRightColumn, 19);
             Canvas.SetLeft(rectRightColumn, 80 - 17);
             Canvas.SetTop(rectRightColumn, 60 + heightArc);
             var indexRightColumnRect = canvas.Children.Add(rectRightColumn);
 
 
-            TextBlock textBlockLeftSide = CreateHorizontalTextBlock(TextResources.GetText(1188));
+            TextBlock textBlockLeftSide = TextBlockCreate(TextResources.GetText(1188));
             Canvas.SetZIndex(textBlockLeftSide, 20);
             Canvas.SetLeft(textBlockLeftSide, 80 + wideWallD + textBlockLeftSide.ActualWidth * 3.5);
             Canvas.SetTop(textBlockLeftSide, 60 + (refHeightShiel - textBlockLeftSide.ActualHeight) / 1.5);
@@ -130,7 +130,7 @@ namespace Pelvilor.CalcController.Wind
             Canvas.SetTop(lineLeftColumn, 60);
             var indexLeftColumn = canvas.Children.Add(lineLeftColumn);
 
-            Rectangle rectLeftColumn = new Rectangle { Width = refHeightShiel - heightArc - 2, Height = 15, Fill = SolidColorBrushFromResources(), LayoutTransform = new RotateTransform(90) };
+            Rectangle rectLeftColumn = new Rectangle { Width = refHeightShiel - heightArc - 2, Height = 15, Fill = GetPlaneColor(), LayoutTransform = new RotateTransform(90) };
             Canvas.SetZIndex(rectLeftColumn, 19);
             Canvas.SetLeft(rectLeftColumn, 80 + wideWallD + 1);
             Canvas.SetTop(rectLeftColumn, 60 + heightArc);
@@ -173,7 +173,7 @@ namespace Pelvilor.CalcController.Wind
                 DrawArcPath(ref canvas, radius, pointD, pointE, pointDown2, pointDown1, TextResources.GetText(248), 0);
             }
 
-            TextBlock textBlockMiddle = CreateHorizontalTextBlock(TextResources.GetText(278));
+            TextBlock textBlockMiddle = TextBlockCreate(TextResources.GetText(278));
             Canvas.SetZIndex(textBlockMiddle, 20);
             // Each zone label is centred in its own zone horizontally and sits two thirds of the
             // way down the wall.
@@ -185,7 +185,7 @@ namespace Pelvilor.CalcController.Wind
             // wall.
             if (lengthWallDFirst < wideWallD)
             {
-                TextBlock textBlockMiddle2 = CreateHorizontalTextBlock(TextResources.GetText(284));
+                TextBlock textBlockMiddle2 = TextBlockCreate(TextResources.GetText(284));
                 Canvas.SetZIndex(textBlockMiddle2, 20);
 
                 Canvas.SetLeft(textBlockMiddle2, 80 + lengthWallDFirst + (lengthWallDSecond - textBlockMiddle2.ActualWidth) / 2);
@@ -195,7 +195,7 @@ namespace Pelvilor.CalcController.Wind
 
             if (lengthWallDFirst + lengthWallDSecond < wideWallD)
             {
-                TextBlock textBlockMiddle3 = CreateHorizontalTextBlock(TextResources.GetText(287));
+                TextBlock textBlockMiddle3 = TextBlockCreate(TextResources.GetText(287));
                 Canvas.SetZIndex(textBlockMiddle3, 20);
 
                 Canvas.SetLeft(textBlockMiddle3, 80 + lengthWallD + (wideWallD - lengthWallD - textBlockMiddle3.ActualWidth) / 2);
@@ -203,11 +203,11 @@ namespace Pelvilor.CalcController.Wind
                 canvas.Children.Add(textBlockMiddle3);
             }
 
-            DrawWindWhip(65, 60 + refHeightShiel, wideWallD, ref canvas);
-            DrawLengthLegend(TextResources.GetText(290) + model.WideWallD.ToString() + TextResources.GetText(228),
+            DrawArr(65, 60 + refHeightShiel, wideWallD, ref canvas);
+            CreateTextBlockHorizontalDimArrow(TextResources.GetText(290) + model.WideWallD.ToString() + TextResources.GetText(228),
                              80, 40, wideWallD, ref canvas);
 
-            DrawRightLengthLegend(TextResources.GetText(310) + model.RefHeightWall.ToString() + TextResources.GetText(228),
+            CreateTextBlockVerticalDimArrow(TextResources.GetText(310) + model.RefHeightWall.ToString() + TextResources.GetText(228),
                                   80 + wideWallD + 45, 60 + refHeightShiel - refHeighWall, refHeighWall, ref canvas, true);
 
             // The canvas keeps margins of 80 left and right and 60 top and bottom around the wall.
@@ -218,20 +218,20 @@ namespace Pelvilor.CalcController.Wind
             {
                 // Dimension labels show the real B-based lengths, while the drawn extents are the
                 // scaled D-based ones.
-                DrawLengthLegend(TextResources.GetText(1261) + lengthWallBFirst.ToString() + TextResources.GetText(228),
+                CreateTextBlockHorizontalDimArrow(TextResources.GetText(1261) + lengthWallBFirst.ToString() + TextResources.GetText(228),
                                  80, 60 + refHeightShiel + 30, lengthWallDFirst, ref canvas);
 
                 // The second dimension appears only when a third zone remains, because the second
                 // length may have been clamped to the wall edge.
                 if (lengthWallDFirst + lengthWallDSecond < wideWallD)
                 {
-                    DrawLengthLegend(TextResources.GetText(1274) + lengthWallBSecond.ToString() + TextResources.GetText(228),
+                    CreateTextBlockHorizontalDimArrow(TextResources.GetText(1274) + lengthWallBSecond.ToString() + TextResources.GetText(228),
                                      80 + lengthWallDFirst, 60 + refHeightShiel + 30, lengthWallDSecond, ref canvas, true);
                 }
 
-                DrawVerticalLengthLegend(50, 60 + refHeightShiel / 2, ref canvas);
+                AddWind(50, 60 + refHeightShiel / 2, ref canvas);
 
-                DrawLegend(model, legend, 80 + wideWallD + 60, 60, ref canvas);
+                AddLegend(model, legend, 80 + wideWallD + 60, 60, ref canvas);
             }
 
             return canvas;
@@ -249,7 +249,7 @@ namespace Pelvilor.CalcController.Wind
 
             double wideWallD = model.WideWallD;
             double refHeightShiel = model.RefHeightShiel;
-            CalcWindHelper.CheckRefHeight(ref wideWallD, ref refHeightShiel);
+            EditcanvasInLoad(ref wideWallD, ref refHeightShiel);
 
 
 
@@ -368,7 +368,7 @@ namespace Pelvilor.CalcController.Wind
             }
 
 
-            TextBlock textBlockMiddle = CreateHorizontalTextBlock(TextResources.GetText(278));
+            TextBlock textBlockMiddle = TextBlockCreate(TextResources.GetText(278));
             Canvas.SetZIndex(textBlockMiddle, 20);
             Canvas.SetLeft(textBlockMiddle, (80 + (lengthWallDFirst - textBlockMiddle.ActualWidth) / 2));
             Canvas.SetTop(textBlockMiddle, (60 + (refHeightShiel - textBlockMiddle.ActualHeight) / 1.5));
@@ -376,7 +376,7 @@ namespace Pelvilor.CalcController.Wind
 
             if (lengthWallDFirst < wideWallD)
             {
-                TextBlock textBlockMiddle2 = CreateHorizontalTextBlock(TextResources.GetText(284));
+                TextBlock textBlockMiddle2 = TextBlockCreate(TextResources.GetText(284));
                 Canvas.SetZIndex(textBlockMiddle2, 20);
 
                 Canvas.SetLeft(textBlockMiddle2, 80 + lengthWallDFirst + (lengthWallDSecond - textBlockMiddle2.ActualWidth) / 2);
@@ -386,7 +386,7 @@ namespace Pelvilor.CalcController.Wind
 
             if (lengthWallDFirst + lengthWallDSecond < wideWallD)
             {
-                TextBlock textBlockMiddle3 = CreateHorizontalTextBlock(TextResources.GetText(287));
+                TextBlock textBlockMiddle3 = TextBlockCreate(TextResources.GetText(287));
                 Canvas.SetZIndex(textBlockMiddle3, 20);
 
                 Canvas.SetLeft(textBlockMiddle3, 80 + lengthWallD + (wideWallD - lengthWallD - textBlockMiddle3.ActualWidth) / 2);
@@ -397,11 +397,11 @@ namespace Pelvilor.CalcController.Wind
 
 
 
-            DrawWindWhip(65, 60 + refHeightShiel, wideWallD, ref canvas);
-            DrawLengthLegend(TextResources.GetText(290) + model.WideWallD.ToString() + TextResources.GetText(228),
+            DrawArr(65, 60 + refHeightShiel, wideWallD, ref canvas);
+            CreateTextBlockHorizontalDimArrow(TextResources.GetText(290) + model.WideWallD.ToString() + TextResources.GetText(228),
                              80, 40, wideWallD, ref canvas);
 
-            DrawRightLengthLegend(TextResources.GetText(310) + model.RefHeightWall.ToString() + TextResources.GetText(228),
+            CreateTextBlockVerticalDimArrow(TextResources.GetText(310) + model.RefHeightWall.ToString() + TextResources.GetText(228),
                                   80 + wideWallD + 45, 60 + heightSaddle, heightSaddle, ref canvas, true);
 
             canvas.Width = 80 + wideWallD + 60;
@@ -412,18 +412,18 @@ namespace Pelvilor.CalcController.Wind
             // the whole wall.
             if (lengthWallDFirst < wideWallD)
             {
-                DrawLengthLegend(TextResources.GetText(1261) + lengthWallBFirst.ToString() + TextResources.GetText(228),
+                CreateTextBlockHorizontalDimArrow(TextResources.GetText(1261) + lengthWallBFirst.ToString() + TextResources.GetText(228),
                                  80, 60 + refHeightShiel + 30, lengthWallDFirst, ref canvas);
 
             }
 
             if (lengthWallDFirst + lengthWallDSecond < wideWallD)
             {
-                DrawLengthLegend(TextResources.GetText(1274) + lengthWallBSecond.ToString() + TextResources.GetText(228),
+                CreateTextBlockHorizontalDimArrow(TextResources.GetText(1274) + lengthWallBSecond.ToString() + TextResources.GetText(228),
                                  80 + lengthWallDFirst, 60 + refHeightShiel + 30, lengthWallDSecond, ref canvas, true);
             }
 
-            DrawVerticalLengthLegend(45, 60 + heightSaddle, ref canvas);
+            AddWind(45, 60 + heightSaddle, ref canvas);
             return canvas;
         }
 
@@ -439,7 +439,7 @@ namespace Pelvilor.CalcController.Wind
 
             double wideWallD = model.WideWallD;
             double refHeightShiel = model.RefHeightShiel;
-            CalcWindHelper.CheckRefHeight(ref wideWallD, ref refHeightShiel);
+            EditcanvasInLoad(ref wideWallD, ref refHeightShiel);
 
 
 
@@ -479,18 +479,18 @@ namespace Pelvilor.CalcController.Wind
             Polygon polygonCenter = new Polygon { Stroke = Brushes.Black, Fill = new SolidColorBrush((Color)ColorConverter.ConvertFromString(TextResources.GetText(233))), StrokeThickness = 1 }; ;
 
 
-            TextBlock textBlockMiddle = CreateHorizontalTextBlock(TextResources.GetText(1289));
+            TextBlock textBlockMiddle = TextBlockCreate(TextResources.GetText(1289));
             Canvas.SetZIndex(textBlockMiddle, 20);
             Canvas.SetLeft(textBlockMiddle, (80 + (wideWallD - textBlockMiddle.ActualWidth) / 2));
             Canvas.SetTop(textBlockMiddle, (60 + (refHeightShiel - textBlockMiddle.ActualHeight) / 1.5));
             canvas.Children.Add(textBlockMiddle);
 
 
-            DrawWindWhip(65, 60 + refHeightShiel, wideWallD, ref canvas);
-            DrawLengthLegend(TextResources.GetText(290) + model.WideWallD.ToString() + TextResources.GetText(228),
+            DrawArr(65, 60 + refHeightShiel, wideWallD, ref canvas);
+            CreateTextBlockHorizontalDimArrow(TextResources.GetText(290) + model.WideWallD.ToString() + TextResources.GetText(228),
                              80, 40, wideWallD, ref canvas);
 
-            DrawRightLengthLegend(TextResources.GetText(310) + model.RefHeightWall.ToString() + TextResources.GetText(228),
+            CreateTextBlockVerticalDimArrow(TextResources.GetText(310) + model.RefHeightWall.ToString() + TextResources.GetText(228),
                                   80 + wideWallD + 45, 60 + heightSaddle, heightSaddle, ref canvas, true);
 
             // The same margins as the other duopitch wall, 60 right for the right-hand height

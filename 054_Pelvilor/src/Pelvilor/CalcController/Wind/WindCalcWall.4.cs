@@ -21,7 +21,7 @@ namespace Pelvilor.CalcController.Wind
             // Width and height are passed by ref and replaced with drawing-scale values. Every
             // canvas coordinate below is in these units, while the labels print the raw model
             // values.
-            WallWithShield.Helpers.NormalizeWallsShieldToScalableConstants(ref width, ref height);
+            EditcanvasInLoad(ref width, ref height);
             // The wall height is rescaled by the same factor that the normalising helper applied
             // to the shield height, then capped so it never draws above the shield.
             var heightWall = model.RefHeightWall * height / model.RefHeightShiel;
@@ -62,7 +62,7 @@ namespace Pelvilor.CalcController.Wind
             var arcPointEnd0 = new System.Windows.Point(80, 60 + height);
             var arcPointEnd1 = new System.Windows.Point(80 + width, 60 + height);
 
-            DrawPoint(default, arcRadius, arcPoint0, arcPoint1, ref canvas);
+            DrawArcWithQuadraticBezier(default, arcRadius, arcPoint0, arcPoint1, ref canvas);
 
             //cards stěna podélná A
             DrawArcPath(ref canvas, arcRadius, arcPoint0, arcPoint1, arcPointEnd1, arcPointEnd0, Res.Layouts_Resource_Wind_TextOrientation_EastWest, 0);
@@ -143,7 +143,7 @@ namespace Pelvilor.CalcController.Wind
                 //cards stěna B
                 DrawArcPath(ref canvas, arcRadius, arcPoint0, arcPoint1, arcPointEnd1, arcPointEnd0, Res.Layouts_Resource_Wind_TextOrientation_EastWest, 0);
             }
-            header = GetHeader($"{Res.Layouts_Resource_Wind_ReferenceHeights_ElevationOfWall}z = {model.RefHeightShiel}" + " mm");
+            header = TextBlockCreate($"{Res.Layouts_Resource_Wind_ReferenceHeights_ElevationOfWall}z = {model.RefHeightShiel}" + " mm");
             Panel.SetZIndex(header, 20);
             // ActualWidth/ActualHeight are read before the header has been laid out, so this
             // centring depends on what GetHeader returns for them.
@@ -153,7 +153,7 @@ namespace Pelvilor.CalcController.Wind
 
             if (zoneLongWallB < width)
             {
-                var headerWallB = GetHeader($"{Res.Layouts_Resource_Wind_ReferenceHeights_ElevationOfWall}z = {model.RefHeightWall}" + " mm");
+                var headerWallB = TextBlockCreate($"{Res.Layouts_Resource_Wind_ReferenceHeights_ElevationOfWall}z = {model.RefHeightWall}" + " mm");
                 Panel.SetZIndex(headerWallB, 20);
                 Canvas.SetLeft(headerWallB, 80 + zoneLongWallB + (zoneLongWallC - headerWallB.ActualWidth) / 2);
                 Canvas.SetTop(headerWallB, 60 + (height - headerWallB.ActualHeight) / 1.5);
@@ -162,20 +162,20 @@ namespace Pelvilor.CalcController.Wind
 
             if (zoneLongWallB + zoneLongWallC < width)
             {
-                var headerWallC = GetHeader($"{Res.Layouts_Resource_Wind_ReferenceHeights_ElevationOfWall}z = {model.RefHeightWall}" + " mm");
+                var headerWallC = TextBlockCreate($"{Res.Layouts_Resource_Wind_ReferenceHeights_ElevationOfWall}z = {model.RefHeightWall}" + " mm");
                 Panel.SetZIndex(headerWallC, 20);
                 Canvas.SetLeft(headerWallC, 80 + zoneLongWallA + (width - zoneLongWallA - headerWallC.ActualWidth) / 2);
                 Canvas.SetTop(headerWallC, 60 + (height - headerWallC.ActualHeight) / 1.5);
                 var z3 = canvas.Children.Add(headerWallC);
             }
 
-            AboveWallWidth(65, height + 60, width, ref canvas);
+            DrawArr(65, height + 60, width, ref canvas);
 
             string headerTextreal = Res.Layouts_Resource_Wind_CurveWide + model.WideWallD + " mm";
-            AddMeassureAbove(headerTextreal, 80, 60 - 20, width, ref canvas);
+            CreateTextBlockHorizontalDimArrow(headerTextreal, 80, 60 - 20, width, ref canvas);
 
             string headerByLeftHeight = Res.Layouts_Resource_Wind_ReferenceHeights_ElevationOfWall + $"z = {model.RefHeightWall} mm";
-            AddForegroundText(headerByLeftHeight, 80 + width + 45, 60 + height - heightWall, heightWall, ref canvas, true);
+            CreateTextBlockVerticalDimArrow(headerByLeftHeight, 80 + width + 45, 60 + height - heightWall, heightWall, ref canvas, true);
 
 
 
@@ -186,17 +186,17 @@ namespace Pelvilor.CalcController.Wind
 
             // Add the header text on top of the horizontal arrow's left head
             var headerTextLeft = $"e/5 = {zoneA}" + " mm";
-            AddMeassureAbove(headerTextLeft, 80, 60 + height + 30, zoneLongWallB, ref canvas);
+            CreateTextBlockHorizontalDimArrow(headerTextLeft, 80, 60 + height + 30, zoneLongWallB, ref canvas);
             // The 4e/5 dimension is shown only when a third region remains beyond the first two
             // strips.
             if ((zoneLongWallB + zoneLongWallC) < width)
             {
                 var headerTextRight = $"4e/5 = {zoneB}" + " mm";
-                AddMeassureAbove(headerTextRight, 80 + zoneLongWallB, 60 + height + 30, zoneLongWallC, ref canvas, true);
+                CreateTextBlockHorizontalDimArrow(headerTextRight, 80 + zoneLongWallB, 60 + height + 30, zoneLongWallC, ref canvas, true);
             }
 
 
-            AddRotateIcon(50, 60 + (height / 2), ref canvas);
+            AddWind(50, 60 + (height / 2), ref canvas);
 
 
 
@@ -215,7 +215,7 @@ namespace Pelvilor.CalcController.Wind
             var height = model.RefHeightShiel;
 
 
-            WallWithShield.Helpers.NormalizeWallsShieldToScalableConstants(ref width, ref height);
+            EditcanvasInLoad(ref width, ref height);
             var heightWall = model.RefHeightWall * height / model.RefHeightShiel;
             heightWall = Math.Min(heightWall, height);
             var length = Math.Min(model.LengthWallB, 2 * Math.Max(model.RefHeightWall, model.RefHeightShiel));
@@ -232,7 +232,7 @@ namespace Pelvilor.CalcController.Wind
             var arcPointEnd0 = new System.Windows.Point(80, 60 + height);
             var arcPointEnd1 = new System.Windows.Point(80 + width, 60 + height);
 
-            DrawPoint(default, arcRadius, arcPoint0, arcPoint1, ref canvas);
+            DrawArcWithQuadraticBezier(default, arcRadius, arcPoint0, arcPoint1, ref canvas);
 
             //cards stěna podélná A
             DrawArcPath(ref canvas, arcRadius, arcPoint0, arcPoint1, arcPointEnd1, arcPointEnd0, Res.Layouts_Resource_Wind_TextOrientation_NorthSouth, 0);
@@ -266,19 +266,19 @@ namespace Pelvilor.CalcController.Wind
             canvas.Children.Add(rightBorder);
 
 
-            var header = GetHeader(Res.Layouts_Resource_Wind_ReferenceHeights_ElevationOfWall + $"z = {model.RefHeightWall}" + " mm");
+            var header = TextBlockCreate(Res.Layouts_Resource_Wind_ReferenceHeights_ElevationOfWall + $"z = {model.RefHeightWall}" + " mm");
             Panel.SetZIndex(header, 20);
             Canvas.SetLeft(header, 80 + (width - header.ActualWidth) / 2);
             Canvas.SetTop(header, 60 + (height - header.ActualHeight) / 1.5);
             var z = canvas.Children.Add(header);
 
-            AboveWallWidth(65, height + 60, width, ref canvas);
+            DrawArr(65, height + 60, width, ref canvas);
 
             string headerTextreal = Res.Layouts_Resource_Wind_CurveWide + model.WideWallD + " mm";
-            AddMeassureAbove(headerTextreal, 80, 60 - 20, width, ref canvas);
+            CreateTextBlockHorizontalDimArrow(headerTextreal, 80, 60 - 20, width, ref canvas);
 
             string headerByLeftHeight = Res.Layouts_Resource_Wind_ReferenceHeights_ElevationOfWall + $"z = {model.RefHeightWall} mm";
-            AddForegroundText(headerByLeftHeight, 80 + width + 45, 60 + height - heightWall, heightWall, ref canvas, true);
+            CreateTextBlockVerticalDimArrow(headerByLeftHeight, 80 + width + 45, 60 + height - heightWall, heightWall, ref canvas, true);
 
             canvas.Width = (80 + width + 80);
             canvas.Height = (60 + height + 60);
@@ -295,18 +295,12 @@ namespace Pelvilor.CalcController.Wind
             switch (model.RoofType)
             {
                 case RadioButtonsRoofType.FlatRoof:
-                case RadioButtonsRoofType.Gable_RoofOver30_1:
-                    return GetFlatRoofRotateModel(model, legend, disableLegend);
-                case RadioButtonsRoofType.Gable_RoofUpTo30_NorthSouth_2:
-                case RadioButtonsRoofType.Gable_RoofUpTo30_EastWest_5:
-                    return GetPitchRoofRotateModel(model, legend, disableLegend);
-                case RadioButtonsRoofType.Arc_RoofUpTo30_NorthSouth_3:
-                case RadioButtonsRoofType.Arc_RoofUpTo30_EastWest_6:
-                    return GetArcRoofRotateModel(model, legend, disableLegend);
-                case RadioButtonsRoofType.Arc_CrossSection_4:
-                    return GetArcRoofRotateCrossModel(model, legend, disableLegend);
+                case RadioButtonsRoofType.FlatRoofAtic:
+                    return GetRotateModelFlat(model, legend, disableLegend);
+                case RadioButtonsRoofType.ArchedRoof:
+                    return GetRotateModelArc(model, legend, disableLegend);
                 default:
-                    return GetPitchRoofRotateModel(model, legend, disableLegend);
+                    return GetRotateModelRack(model, legend, disableLegend);
             }
 
         }
@@ -315,18 +309,14 @@ namespace Pelvilor.CalcController.Wind
             switch (model.RoofType)
             {
                 case RadioButtonsRoofType.FlatRoof:
-                case RadioButtonsRoofType.Gable_RoofOver30_1:
-                    return GetFlatRoofRotateZoneModel(model);
-                case RadioButtonsRoofType.Gable_RoofUpTo30_NorthSouth_2:
-                case RadioButtonsRoofType.Gable_RoofUpTo30_EastWest_5:
-                    return GetPitchRoofRotateZoneModel(model);
-                case RadioButtonsRoofType.Arc_RoofUpTo30_NorthSouth_3:
-                case RadioButtonsRoofType.Arc_RoofUpTo30_EastWest_6:
-                    return GetArcRoofRotateZoneModel(model);
-                case RadioButtonsRoofType.Arc_CrossSection_4:
-                    return GetArcRoofRotateCrossZoneModel(model);
+                case RadioButtonsRoofType.FlatRoofAtic:
+                    return GetZoneRotateModelFlat(model);
+                case RadioButtonsRoofType.RackRoof:
+                    return GetZoneRotateModelRack(model);
+                case RadioButtonsRoofType.ArchedRoof:
+                    return GetZoneRotateModelArc(model);
                 default:
-                    return GetPitchRoofRotateZoneModel(model);
+                    return GetZoneRotateModelSaddle(model);
             }
         }
         public Canvas GetZoneRotateModelCross(WindLoad model)
@@ -334,18 +324,14 @@ namespace Pelvilor.CalcController.Wind
             switch (model.RoofType)
             {
                 case RadioButtonsRoofType.FlatRoof:
-                case RadioButtonsRoofType.Gable_RoofOver30_1:
-                    return GetFlatRoofRotateCrossZoneModel(model);
-                case RadioButtonsRoofType.Gable_RoofUpTo30_NorthSouth_2:
-                case RadioButtonsRoofType.Gable_RoofUpTo30_EastWest_5:
-                    return GetPitchRoofRotateCrossZoneModel(model);
-                case RadioButtonsRoofType.Arc_RoofUpTo30_NorthSouth_3:
-                case RadioButtonsRoofType.Arc_RoofUpTo30_EastWest_6:
-                    return GetArcRoofRotateZoneModelCross(model);
-                case RadioButtonsRoofType.Arc_CrossSection_4:
-                    return GetArcRoofRotateCrossZoneModelCross(model);
+                case RadioButtonsRoofType.FlatRoofAtic:
+                    return GetZoneRotateModelCrossFlat(model);
+                case RadioButtonsRoofType.RackRoof:
+                    return GetZoneRotateModelCrossRack(model);
+                case RadioButtonsRoofType.ArchedRoof:
+                    return GetZoneRotateModelCrossArc(model);
                 default:
-                    return GetPitchRoofRotateCrossZoneModel(model);
+                    return GetZoneRotateModelCrossSaddle(model);
             }
         }
 
@@ -363,37 +349,37 @@ namespace Pelvilor.CalcController.Wind
             var xAxis = model.RefHeightShiel / model.LengthWallB;
             var yAxis = model.RefHeightWall / model.WideWallD;
 
-            if (model.RegionResults.ContainsKey(TypeRegion.A_50_WallButLongitudial)) model.RegionResults[TypeRegion.A_50_WallButLongitudial].Cpe10 = forVerticalWalls.Data.Regions[TypeRegion.A_31_WallLongitudial].Cpe10.GetVallue(xAxis);
-            else model.RegionResults.Add(TypeRegion.A_50_WallButLongitudial, new WLTRegionResult() { Cpe10 = forVerticalWalls.Data.Regions[TypeRegion.A_31_WallLongitudial].Cpe10.GetVallue(xAxis) });
+            if (model.RegionResults.ContainsKey(TypeRegion.A_50_WallButLongitudial)) model.RegionResults[TypeRegion.A_50_WallButLongitudial].Cpe10 = forVerticalWalls.Data.Regions[TypeRegion.A].Cpe10.GetVallue(xAxis);
+            else model.RegionResults.Add(TypeRegion.A_50_WallButLongitudial, new WLTRegionResult() { Cpe10 = forVerticalWalls.Data.Regions[TypeRegion.A].Cpe10.GetVallue(xAxis) });
 
-            if (model.RegionResults.ContainsKey(TypeRegion.AA_55_WallButLongitudial)) model.RegionResults[TypeRegion.AA_55_WallButLongitudial].Cpe10 = forVerticalWalls.Data.Regions[TypeRegion.A_31_WallLongitudial].Cpe10.GetVallue(yAxis);
-            else model.RegionResults.Add(TypeRegion.AA_55_WallButLongitudial, new WLTRegionResult() { Cpe10 = forVerticalWalls.Data.Regions[TypeRegion.A_31_WallLongitudial].Cpe10.GetVallue(yAxis) });
+            if (model.RegionResults.ContainsKey(TypeRegion.AA_55_WallButLongitudial)) model.RegionResults[TypeRegion.AA_55_WallButLongitudial].Cpe10 = forVerticalWalls.Data.Regions[TypeRegion.A].Cpe10.GetVallue(yAxis);
+            else model.RegionResults.Add(TypeRegion.AA_55_WallButLongitudial, new WLTRegionResult() { Cpe10 = forVerticalWalls.Data.Regions[TypeRegion.A].Cpe10.GetVallue(yAxis) });
 
-            if (model.RegionResults.ContainsKey(TypeRegion.B_51_WallButLongitudial)) model.RegionResults[TypeRegion.B_51_WallButLongitudial].Cpe10 = forVerticalWalls.Data.Regions[TypeRegion.A_40_WallLongitudial].Cpe10.GetVallue(xAxis);
-            else model.RegionResults.Add(TypeRegion.B_51_WallButLongitudial, new WLTRegionResult() { Cpe10 = forVerticalWalls.Data.Regions[TypeRegion.A_40_WallLongitudial].Cpe10.GetVallue(xAxis) });
+            if (model.RegionResults.ContainsKey(TypeRegion.B_51_WallButLongitudial)) model.RegionResults[TypeRegion.B_51_WallButLongitudial].Cpe10 = forVerticalWalls.Data.Regions[TypeRegion.B].Cpe10.GetVallue(xAxis);
+            else model.RegionResults.Add(TypeRegion.B_51_WallButLongitudial, new WLTRegionResult() { Cpe10 = forVerticalWalls.Data.Regions[TypeRegion.B].Cpe10.GetVallue(xAxis) });
 
-            if (model.RegionResults.ContainsKey(TypeRegion.BB_56_WallButLongitudial)) model.RegionResults[TypeRegion.BB_56_WallButLongitudial].Cpe10 = forVerticalWalls.Data.Regions[TypeRegion.A_40_WallLongitudial].Cpe10.GetVallue(yAxis);
-            else model.RegionResults.Add(TypeRegion.BB_56_WallButLongitudial, new WLTRegionResult() { Cpe10 = forVerticalWalls.Data.Regions[TypeRegion.A_40_WallLongitudial].Cpe10.GetVallue(yAxis) });
+            if (model.RegionResults.ContainsKey(TypeRegion.BB_56_WallButLongitudial)) model.RegionResults[TypeRegion.BB_56_WallButLongitudial].Cpe10 = forVerticalWalls.Data.Regions[TypeRegion.B].Cpe10.GetVallue(yAxis);
+            else model.RegionResults.Add(TypeRegion.BB_56_WallButLongitudial, new WLTRegionResult() { Cpe10 = forVerticalWalls.Data.Regions[TypeRegion.B].Cpe10.GetVallue(yAxis) });
 
-            if (model.RegionResults.ContainsKey(TypeRegion.C_52_WallButLongitudial)) model.RegionResults[TypeRegion.C_52_WallButLongitudial].Cpe10 = forVerticalWalls.Data.Regions[TypeRegion.A_41_WallLongitudial].Cpe10.GetVallue(xAxis);
-            else model.RegionResults.Add(TypeRegion.C_52_WallButLongitudial, new WLTRegionResult() { Cpe10 = forVerticalWalls.Data.Regions[TypeRegion.A_41_WallLongitudial].Cpe10.GetVallue(xAxis) });
+            if (model.RegionResults.ContainsKey(TypeRegion.C_52_WallButLongitudial)) model.RegionResults[TypeRegion.C_52_WallButLongitudial].Cpe10 = forVerticalWalls.Data.Regions[TypeRegion.C].Cpe10.GetVallue(xAxis);
+            else model.RegionResults.Add(TypeRegion.C_52_WallButLongitudial, new WLTRegionResult() { Cpe10 = forVerticalWalls.Data.Regions[TypeRegion.C].Cpe10.GetVallue(xAxis) });
 
-            if (model.RegionResults.ContainsKey(TypeRegion.CC_57_WallButLongitudial)) model.RegionResults[TypeRegion.CC_57_WallButLongitudial].Cpe10 = forVerticalWalls.Data.Regions[TypeRegion.A_41_WallLongitudial].Cpe10.GetVallue(yAxis);
-            else model.RegionResults.Add(TypeRegion.CC_57_WallButLongitudial, new WLTRegionResult() { Cpe10 = forVerticalWalls.Data.Regions[TypeRegion.A_41_WallLongitudial].Cpe10.GetVallue(yAxis) });
+            if (model.RegionResults.ContainsKey(TypeRegion.CC_57_WallButLongitudial)) model.RegionResults[TypeRegion.CC_57_WallButLongitudial].Cpe10 = forVerticalWalls.Data.Regions[TypeRegion.C].Cpe10.GetVallue(yAxis);
+            else model.RegionResults.Add(TypeRegion.CC_57_WallButLongitudial, new WLTRegionResult() { Cpe10 = forVerticalWalls.Data.Regions[TypeRegion.C].Cpe10.GetVallue(yAxis) });
 
 
 
-            if (model.RegionResults.ContainsKey(TypeRegion.D_53_WallButCross)) model.RegionResults[TypeRegion.D_53_WallButCross].Cpe10 = forVerticalWalls.Data.Regions[TypeRegion.A_44_WallTransverse].Cpe10.GetVallue(xAxis);
-            else model.RegionResults.Add(TypeRegion.D_53_WallButCross, new WLTRegionResult() { Cpe10 = forVerticalWalls.Data.Regions[TypeRegion.A_44_WallTransverse].Cpe10.GetVallue(xAxis) });
+            if (model.RegionResults.ContainsKey(TypeRegion.D_53_WallButCross)) model.RegionResults[TypeRegion.D_53_WallButCross].Cpe10 = forVerticalWalls.Data.Regions[TypeRegion.D].Cpe10.GetVallue(xAxis);
+            else model.RegionResults.Add(TypeRegion.D_53_WallButCross, new WLTRegionResult() { Cpe10 = forVerticalWalls.Data.Regions[TypeRegion.D].Cpe10.GetVallue(xAxis) });
 
-            if (model.RegionResults.ContainsKey(TypeRegion.DD_58_WallButCross)) model.RegionResults[TypeRegion.DD_58_WallButCross].Cpe10 = forVerticalWalls.Data.Regions[TypeRegion.A_44_WallTransverse].Cpe10.GetVallue(yAxis);
-            else model.RegionResults.Add(TypeRegion.DD_58_WallButCross, new WLTRegionResult() { Cpe10 = forVerticalWalls.Data.Regions[TypeRegion.A_44_WallTransverse].Cpe10.GetVallue(yAxis) });
+            if (model.RegionResults.ContainsKey(TypeRegion.DD_58_WallButCross)) model.RegionResults[TypeRegion.DD_58_WallButCross].Cpe10 = forVerticalWalls.Data.Regions[TypeRegion.D].Cpe10.GetVallue(yAxis);
+            else model.RegionResults.Add(TypeRegion.DD_58_WallButCross, new WLTRegionResult() { Cpe10 = forVerticalWalls.Data.Regions[TypeRegion.D].Cpe10.GetVallue(yAxis) });
 
-            if (model.RegionResults.ContainsKey(TypeRegion.E_54_WallButCross)) model.RegionResults[TypeRegion.E_54_WallButCross].Cpe10 = forVerticalWalls.Data.Regions[TypeRegion.A_45_WallTransverse].Cpe10.GetVallue(xAxis);
-            else model.RegionResults.Add(TypeRegion.E_54_WallButCross, new WLTRegionResult() { Cpe10 = forVerticalWalls.Data.Regions[TypeRegion.A_45_WallTransverse].Cpe10.GetVallue(xAxis) });
+            if (model.RegionResults.ContainsKey(TypeRegion.E_54_WallButCross)) model.RegionResults[TypeRegion.E_54_WallButCross].Cpe10 = forVerticalWalls.Data.Regions[TypeRegion.E].Cpe10.GetVallue(xAxis);
+            else model.RegionResults.Add(TypeRegion.E_54_WallButCross, new WLTRegionResult() { Cpe10 = forVerticalWalls.Data.Regions[TypeRegion.E].Cpe10.GetVallue(xAxis) });
 
-            if (model.RegionResults.ContainsKey(TypeRegion.EE_59_WallButCross)) model.RegionResults[TypeRegion.EE_59_WallButCross].Cpe10 = forVerticalWalls.Data.Regions[TypeRegion.A_45_WallTransverse].Cpe10.GetVallue(yAxis);
-            else model.RegionResults.Add(TypeRegion.EE_59_WallButCross, new WLTRegionResult() { Cpe10 = forVerticalWalls.Data.Regions[TypeRegion.A_45_WallTransverse].Cpe10.GetVallue(yAxis) });
+            if (model.RegionResults.ContainsKey(TypeRegion.EE_59_WallButCross)) model.RegionResults[TypeRegion.EE_59_WallButCross].Cpe10 = forVerticalWalls.Data.Regions[TypeRegion.E].Cpe10.GetVallue(yAxis);
+            else model.RegionResults.Add(TypeRegion.EE_59_WallButCross, new WLTRegionResult() { Cpe10 = forVerticalWalls.Data.Regions[TypeRegion.E].Cpe10.GetVallue(yAxis) });
         }
 
         /// <summary>

@@ -1,3 +1,4 @@
+using Pelvilor.CalcController.Extensions;
 using Pelvilor.Common;
 using Pelvilor.DataModel.Wind;
 using System;
@@ -264,7 +265,7 @@ namespace Pelvilor.CalcController.Wind
         {
             var B = model.LengthWallB;
             var H = model.RefHeightShiel;
-            WindCalEvlatraParameters.OrderGableROOF(ref B, ref H);
+            EditcanvasInLoad(ref B, ref H);
 
 
             // Here d_min comes from LengthWallB and the wall height, so the thresholds differ from

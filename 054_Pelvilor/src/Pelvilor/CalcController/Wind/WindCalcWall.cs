@@ -33,7 +33,7 @@ namespace Pelvilor.CalcController.Wind
             // horizontal extent.
             var wf = model.WideWallD;
             var hf = model.RefHeightShiel;
-            SwapByMin(ref wf, ref hf);
+            EditcanvasInLoad(ref wf, ref hf);
 
             // HB is the zone width, the smaller of the wall length and twice the larger reference
             // height; it and its fifth and four-fifth parts are printed in millimetres on the
@@ -60,7 +60,7 @@ namespace Pelvilor.CalcController.Wind
 
             #region Mesto za zapis
 
-            TextBlock t16 = CreateTextBlock(Language.lang.el26);
+            TextBlock t16 = TextBlockCreate(Language.lang.el26);
             Panel.SetZIndex(t16, 20);
             // Text widths are read before layout has run, so this left offset relies on whatever
             // ActualWidth reports at this point.
@@ -88,7 +88,7 @@ namespace Pelvilor.CalcController.Wind
             Rectangle rec8 = new Rectangle();
             rec8.Width = hf - 2;
             rec8.Height = 15;
-            rec8.Fill = GetSupportBrush();
+            rec8.Fill = GetPlaneColor();
             rec8.LayoutTransform = new RotateTransform(90);
             Panel.SetZIndex(rec8, 19);
             Canvas.SetLeft(rec8, 63);
@@ -98,7 +98,7 @@ namespace Pelvilor.CalcController.Wind
 
             #region Mesto za zapis
 
-            TextBlock t17 = CreateTextBlock(Language.lang.el242);
+            TextBlock t17 = TextBlockCreate(Language.lang.el242);
             Panel.SetZIndex(t17, 20);
             Canvas.SetLeft(t17, 80 + wf + t17.ActualWidth * 3.5);
             Canvas.SetTop(t17, 60 + (hf - t17.ActualHeight) / 2);
@@ -122,7 +122,7 @@ namespace Pelvilor.CalcController.Wind
             Rectangle rec9 = new Rectangle();
             rec9.Width = hf - 2;
             rec9.Height = 15;
-            rec9.Fill = GetSupportBrush();
+            rec9.Fill = GetPlaneColor();
             rec9.LayoutTransform = new RotateTransform(90);
             Panel.SetZIndex(rec9, 19);
             Canvas.SetLeft(rec9, 80 + wf + 1);
@@ -201,7 +201,7 @@ namespace Pelvilor.CalcController.Wind
 
             #region Mesto za zapis
 
-            TextBlock t18 = CreateTextBlock(Language.lang.el27);
+            TextBlock t18 = TextBlockCreate(Language.lang.el27);
             Panel.SetZIndex(t18, 20);
             Canvas.SetLeft(t18, 80 + (wf11 - t18.ActualWidth) / 2);
             Canvas.SetTop(t18, 60 + (hf - t18.ActualHeight) / 2);
@@ -211,7 +211,7 @@ namespace Pelvilor.CalcController.Wind
             // when the first two zones leave room, matching the polygons drawn above.
             if (wf11 < wf)
             {
-                TextBlock t19 = CreateTextBlock(Language.lang.el28);
+                TextBlock t19 = TextBlockCreate(Language.lang.el28);
                 Panel.SetZIndex(t19, 20);
                 Canvas.SetLeft(t19, 80 + wf11 + (wf12 - t19.ActualWidth) / 2);
                 Canvas.SetTop(t19, 60 + (hf - t19.ActualHeight) / 2);
@@ -220,7 +220,7 @@ namespace Pelvilor.CalcController.Wind
 
             if (wf11 + wf12 < wf)
             {
-                TextBlock t20 = CreateTextBlock(Language.lang.el29);
+                TextBlock t20 = TextBlockCreate(Language.lang.el29);
                 Panel.SetZIndex(t20, 20);
                 Canvas.SetLeft(t20, 80 + wf1 + (wf - wf1 - t20.ActualWidth) / 2);
                 Canvas.SetTop(t20, 60 + (hf - t20.ActualHeight) / 2);
@@ -239,8 +239,8 @@ namespace Pelvilor.CalcController.Wind
 
             // The dimension text shows the real millimetre values from the model, while the line
             // lengths use the scaled drawing sizes.
-            DrawTechnicalLines(Language.lang.el30 + model.WideWallD + " mm", 80, 40, wf, ref canv, false);
-            DrawTechnicalLinesV(Language.lang.el31 + model.RefHeightWall + " mm", 80 + wf + 45, 60, hf, ref canv, true);
+            CreateTextBlockHorizontalDimArrow(Language.lang.el30 + model.WideWallD + " mm", 80, 40, wf, ref canv, false);
+            CreateTextBlockVerticalDimArrow(Language.lang.el31 + model.RefHeightWall + " mm", 80 + wf + 45, 60, hf, ref canv, true);
             #endregion
 
             // The canvas size leaves 60 units to the right for the vertical dimension line; the
@@ -252,23 +252,23 @@ namespace Pelvilor.CalcController.Wind
             {
                 if (wf11 < wf)
                 {
-                    DrawTechnicalLines(Language.lang.el99 + HB1 + " mm", 80, 60 + hf + 30, wf11, ref canv, false);
+                    CreateTextBlockHorizontalDimArrow(Language.lang.el99 + HB1 + " mm", 80, 60 + hf + 30, wf11, ref canv, false);
                 }
                 // The second-zone dimension appears only when a third zone follows it and the
                 // second zone has a positive width.
                 if (wf12 > 0 && wf11 + wf12 < wf)
                 {
-                    DrawTechnicalLines(Language.lang.el100 + HB2 + " mm", 80 + wf11, 60 + hf + 30, wf12, ref canv, true);
+                    CreateTextBlockHorizontalDimArrow(Language.lang.el100 + HB2 + " mm", 80 + wf11, 60 + hf + 30, wf12, ref canv, true);
                 }
-                DrawAlfa(50, 60 + hf / 2, ref canv);
+                AddWind(50, 60 + hf / 2, ref canv);
 
-                DrawLegend2(model, legend, 80 + wf + 60, 60, ref canv);
+                AddLegend(model, legend, 80 + wf + 60, 60, ref canv);
                 
             }
 
             // Flat diagrams only: the canvas is normalised after drawing, while the pitched-roof
             // version returns it without doing so.
-            NormalizeRotateCanvas();
+            CreateLegendTitleTwoSize();
 
             return canv;
         }
@@ -291,7 +291,7 @@ namespace Pelvilor.CalcController.Wind
             double HB = Math.Min(model.LengthWallB, 2 * model.RefHeightWall);
             double HB1 = HB / 5;
             double HB2 = 4 * HB / 5;
-            SwapByMin(ref wf1, ref hf1);
+            EditcanvasInLoad(ref wf1, ref hf1);
 
             double hf = hf1 * wf / model.RefHeightWall;
 
@@ -323,7 +323,7 @@ namespace Pelvilor.CalcController.Wind
 
             #region Mesto za zapis
 
-            TextBlock t11 = CreateTextBlock(Language.lang.el26);
+            TextBlock t11 = TextBlockCreate(Language.lang.el26);
             Panel.SetZIndex(t11, 20);
             Canvas.SetLeft(t11, 80 - t11.ActualWidth * 3.5);
             Canvas.SetTop(t11, 60 + hf + (hf1 - hf - t11.ActualHeight) / 2);
@@ -348,7 +348,7 @@ namespace Pelvilor.CalcController.Wind
             Rectangle rec8 = new Rectangle();
             rec8.Width = hf1 - hf - 2;
             rec8.Height = 15;
-            rec8.Fill = GetSupportBrush();
+            rec8.Fill = GetPlaneColor();
             rec8.LayoutTransform = new RotateTransform(90);
             Panel.SetZIndex(rec8, 19);
             Canvas.SetLeft(rec8, 63);
@@ -357,7 +357,7 @@ namespace Pelvilor.CalcController.Wind
 
             #region Mesto za zapis
 
-            TextBlock t12 = CreateTextBlock(Language.lang.el242);
+            TextBlock t12 = TextBlockCreate(Language.lang.el242);
             Panel.SetZIndex(t12, 20);
             Canvas.SetLeft(t12, 80 + wf1 + t12.ActualWidth * 3.5);
             Canvas.SetTop(t12, 60 + hf + (hf1 - hf - t12.ActualHeight) / 2);
@@ -380,7 +380,7 @@ namespace Pelvilor.CalcController.Wind
             Rectangle rec9 = new Rectangle();
             rec9.Width = hf1 - 2;
             rec9.Height = 15;
-            rec9.Fill = GetSupportBrush();
+            rec9.Fill = GetPlaneColor();
             rec9.LayoutTransform = new RotateTransform(90);
             Panel.SetZIndex(rec9, 19);
             Canvas.SetLeft(rec9, 80 + wf1 + 1);
@@ -461,7 +461,7 @@ namespace Pelvilor.CalcController.Wind
 
             #region Mesto za zapis
 
-            TextBlock t13 = CreateTextBlock(Language.lang.el27);
+            TextBlock t13 = TextBlockCreate(Language.lang.el27);
             Panel.SetZIndex(t13, 20);
             Canvas.SetLeft(t13, 80 + (wf01 - t13.ActualWidth) / 2);
             Canvas.SetTop(t13, 60 + hf + (hf1 - hf - t13.ActualHeight) / 2);
@@ -469,7 +469,7 @@ namespace Pelvilor.CalcController.Wind
 
             if (wf01 < wf1)
             {
-                TextBlock t14 = CreateTextBlock(Language.lang.el28);
+                TextBlock t14 = TextBlockCreate(Language.lang.el28);
                 Panel.SetZIndex(t14, 20);
                 Canvas.SetLeft(t14, 80 + wf01 + (wf02 - t14.ActualWidth) / 2);
                 Canvas.SetTop(t14, 60 + hf + (hf1 - hf - t14.ActualHeight) / 2);
@@ -478,7 +478,7 @@ namespace Pelvilor.CalcController.Wind
 
             if (wf01 + wf02 < wf1)
             {
-                TextBlock t15 = CreateTextBlock(Language.lang.el29);
+                TextBlock t15 = TextBlockCreate(Language.lang.el29);
                 Panel.SetZIndex(t15, 20);
                 Canvas.SetLeft(t15, 80 + wf0 + (wf1 - wf0 - t15.ActualWidth) / 2);
                 Canvas.SetTop(t15, 60 + hf + (hf1 - hf - t15.ActualHeight) / 2);
@@ -495,8 +495,8 @@ namespace Pelvilor.CalcController.Wind
 
             #region Technical lines
 
-            DrawTechnicalLines(Language.lang.el30 + model.WideWallD + " mm", 80, 40, wf1, ref canv, false);
-            DrawTechnicalLinesV(Language.lang.el31 + model.RefHeightWall + " mm", 80 + wf1 + 45, 60, hf1, ref canv, true);
+            CreateTextBlockHorizontalDimArrow(Language.lang.el30 + model.WideWallD + " mm", 80, 40, wf1, ref canv, false);
+            CreateTextBlockVerticalDimArrow(Language.lang.el31 + model.RefHeightWall + " mm", 80 + wf1 + 45, 60, hf1, ref canv, true);
             #endregion
 
             // The canvas is 20 units wider than in the flat version, while the legend is still
@@ -508,15 +508,15 @@ namespace Pelvilor.CalcController.Wind
             {
                 if (wf01 < wf1)
                 {
-                    DrawTechnicalLines(Language.lang.el99 + HB1 + " mm", 80, 60 + hf1 + 30, wf01, ref canv, false);
+                    CreateTextBlockHorizontalDimArrow(Language.lang.el99 + HB1 + " mm", 80, 60 + hf1 + 30, wf01, ref canv, false);
                 }
                 if (wf01 + wf02 < wf1)
                 {
-                    DrawTechnicalLines(Language.lang.el100 + HB2 + " mm", 80 + wf01, 60 + hf1 + 30, wf02, ref canv, true);
+                    CreateTextBlockHorizontalDimArrow(Language.lang.el100 + HB2 + " mm", 80 + wf01, 60 + hf1 + 30, wf02, ref canv, true);
                 }
-                DrawAlfa(50, 60 + hf1 / 2, ref canv);
+                AddWind(50, 60 + hf1 / 2, ref canv);
 
-                DrawLegend2(model, legend, 80 + wf1 + 60, 60, ref canv);
+                AddLegend(model, legend, 80 + wf1 + 60, 60, ref canv);
             }
 
             return canv;
