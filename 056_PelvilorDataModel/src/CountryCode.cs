@@ -51,7 +51,12 @@ namespace Pelvilor.DataModel
         CR,
         GUA,
         BG,
-        RU17
+        RU17,
+        RuMos,
+        /// <summary>
+        /// India.
+        /// </summary>
+        IND
     };
 
 }

@@ -1,11 +1,15 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 using System.IO;
 using System.Text;
 using System.Windows;
 using System.Windows.Data;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
+using Pelvilor.CalcController.Checks;
+using Pelvilor.Common.Combinations;
 using Pelvilor.Common.Html;
 using Pelvilor.DataModel;
 
@@ -188,6 +192,205 @@ namespace Pelvilor.Common.Report
             encoder.Frames.Add(BitmapFrame.Create(bitmap));
             using (var stream = File.Create(Path.Combine(OutputDir, fileName)))
                 encoder.Save(stream);
+        }
+
+        /// <summary>
+        /// The combinations chapter: the code, the accidental situation with the altitude, the load
+        /// cases the report uses and the critical combinations with their load case coefficients.
+        /// With extended input the load cases are those the user entered, under their own names.
+        /// </summary>
+        public void WriteCombiDescriptionChapter(CountryCode countryCode, CriticalCombinationsReport report, CombinationsAndLoadCases combinationsAndLoadCases, IList<TypeOfLoadCase> loadCases, StringBuilder sb, bool isExtendedInput)
+        {
+            sb.AppendLine(HtmlHelper.ChapterHeader(2, GetString("SS_LoadCombinations"), "Combinations", false, false, Culture));
+            sb.AppendLine(HtmlHelper.BeginChapter());
+            WriteCountryCode(countryCode, sb);
+            if (report.IsAccidental)
+            {
+                sb.AppendFormat("<p>{0}</p>", GetString("COMBI_Accidental"));
+                sb.AppendFormat(Culture, "<p>{0}: {1:0} m</p>", GetString("COMBI_Altitude"), report.Altitude);
+            }
+
+            sb.AppendLine(HtmlHelper.BeginTable());
+            HtmlHelper.AppendHeaderTableLine(sb, GetString("LoadCase"), GetString("TableOfLoadCases"));
+            foreach (TypeOfLoadCase loadCase in loadCases ?? new List<TypeOfLoadCase>())
+            {
+                LoadCase entered = combinationsAndLoadCases?.LoadCases.FirstOrDefault(l => l.TypeOfLoadCase == loadCase);
+                HtmlHelper.AppendTableLine(sb, loadCase, isExtendedInput && entered != null ? Encode(entered.Name) : GetString(loadCase.ToString()));
+            }
+            sb.AppendLine(HtmlHelper.EndTable());
+
+            var criticals = new List<CombinationCritical>();
+            criticals.AddRange(report.CriticalCombinationsSimple ?? new List<CombinationCritical>());
+            foreach ((CombinationCritical first, CombinationCritical second) in report.CriticalCombinationsDouble ?? new List<(CombinationCritical, CombinationCritical)>())
+            {
+                criticals.Add(first);
+                criticals.Add(second);
+            }
+
+            sb.AppendLine(HtmlHelper.BeginTable());
+            HtmlHelper.AppendHeaderTableLine(sb, GetString("CombinationShortName"), GetString("Combinations"), GetString("COMBI_CoeffCombination"));
+            foreach (CombinationCritical critical in criticals.Where(c => c != null))
+            {
+                string formula = string.Join(" + ", (critical.LoadCase ?? new List<LoadCaseCalc>()).Select(l => string.Format(Culture, "{0:0.00}·{1}", l.Coeff, l.TypeOfLoadCase)));
+                HtmlHelper.AppendTableLine(sb, Encode(critical.Name ?? critical.Description), GetString(critical.GetCombinationReportType()), formula);
+            }
+            sb.AppendLine(HtmlHelper.EndTable());
+            sb.AppendLine(HtmlHelper.EndChapter());
+        }
+
+        /// <summary>
+        /// The reactions chapter: the nodes' reactions for each load case, the self-weight reactions of
+        /// the profile's model when given, and each critical combination's reactions as the sum of its
+        /// load cases' reactions times their coefficients (self weight from the model when no load case
+        /// gives it). Nodes are matched by their order.
+        /// </summary>
+        public void WriteReactionChapter(CountryCode countryCode, CombinationsAndLoadCases combinationsAndLoadCases, IList<CombinationCritical> criticals, IList<TypeOfLoadCase> loadCases, IList<LoadCasesReaction3D> reactionsLoadCase, ModelSWReaction3D selfWeightReactions, IDictionary<int, string> profiles, StringBuilder sb, bool newPage)
+        {
+            if (newPage)
+                sb.AppendLine(HtmlHelper.PageBreak);
+            sb.AppendLine(HtmlHelper.ChapterHeader(2, GetString("Reactions"), "Reactions", false, false, Culture));
+            sb.AppendLine(HtmlHelper.BeginChapter());
+            if (profiles != null && profiles.Count > 0)
+                sb.AppendFormat("<p>{0}</p>", Encode(string.Join(", ", profiles.Values)));
+
+            IList<LoadCasesReaction3D> reactions = (reactionsLoadCase ?? new List<LoadCasesReaction3D>()).Where(r => loadCases == null || loadCases.Contains(r.TypeOfLoadCase)).ToList();
+            sb.AppendLine(HtmlHelper.BeginTable());
+            HtmlHelper.AppendHeaderTableLine(sb, GetString("LoadCase"), "Node", "Rx", "Ry", "Rz");
+            foreach (LoadCasesReaction3D reaction in reactions)
+                WriteReactionRows(sb, reaction.TypeOfLoadCase.ToString(), reaction.NodeReaction3D);
+            if (selfWeightReactions != null)
+                WriteReactionRows(sb, TypeOfLoadCase.SW.ToString(), selfWeightReactions.NodeReaction3D);
+
+            foreach (CombinationCritical critical in (criticals ?? new List<CombinationCritical>()).Where(c => c != null))
+            {
+                var sums = new List<Reaction3D>();
+                foreach (LoadCaseCalc loadCase in critical.LoadCase ?? new List<LoadCaseCalc>())
+                {
+                    List<Reaction3D> nodes = reactions.FirstOrDefault(r => r.TypeOfLoadCase == loadCase.TypeOfLoadCase)?.NodeReaction3D
+                        ?? (loadCase.TypeOfLoadCase == TypeOfLoadCase.SW ? selfWeightReactions?.NodeReaction3D : null)
+                        ?? new List<Reaction3D>();
+                    for (int i = 0; i < nodes.Count; i++)
+                    {
+                        if (sums.Count <= i)
+                            sums.Add(new Reaction3D { NodeId = nodes[i].NodeId, NodeName = nodes[i].NodeName });
+                        sums[i].Rx += loadCase.Coeff * nodes[i].Rx;
+                        sums[i].Ry += loadCase.Coeff * nodes[i].Ry;
+                        sums[i].Rz += loadCase.Coeff * nodes[i].Rz;
+                    }
+                }
+                WriteReactionRows(sb, critical.Name ?? critical.Description, sums);
+            }
+            sb.AppendLine(HtmlHelper.EndTable());
+            sb.AppendLine(HtmlHelper.EndChapter());
+        }
+
+        private void WriteReactionRows(StringBuilder sb, string loadCase, IList<Reaction3D> nodes)
+        {
+            foreach (Reaction3D node in nodes ?? new List<Reaction3D>())
+                HtmlHelper.AppendTableLine(sb, Encode(loadCase), Encode(node.NodeName ?? node.NodeId.ToString(Culture)), ToString(node.Rx, "0.00"), ToString(node.Ry, "0.00"), ToString(node.Rz, "0.00"));
+        }
+
+        /// <summary>
+        /// The sandwich panel chapter's content: the panel's kind and inputs, then each profile's
+        /// stiffness from the panel (S, C_D, K) where the check used it.
+        /// </summary>
+        public void WriteSandwichPanelData(SandwichPanelData data, StabilityRestriction stability, StringBuilder sb, IEnumerable<ProfileResult> profileResults)
+        {
+            if (data == null)
+                return;
+            sb.AppendFormat("<p>{0}</p>", GetFlangeStability(stability));
+            sb.AppendLine(HtmlHelper.BeginTable());
+            HtmlHelper.AppendTableLine(sb, GetString("SP_Ecc"), ToString(data.Ecc, "0"));
+            HtmlHelper.AppendTableLine(sb, GetString("SP_Ect"), ToString(data.Ect, "0"));
+            HtmlHelper.AppendTableLine(sb, GetString("SP_WidthOfpanel"), ToString(data.WidthOfpanel, "0.000"));
+            HtmlHelper.AppendTableLine(sb, GetString("SP_ThicknessOfPanel"), ToString(data.ThicknessOfPanel, "0.000"));
+            HtmlHelper.AppendTableLine(sb, GetString("SP_ThicknessOfPlate"), ToString(data.ThicknessOfPlate, "0.000"));
+            HtmlHelper.AppendTableLine(sb, GetString("SP_NumberOfBolts"), data.NumberOfBolts);
+            HtmlHelper.AppendTableLine(sb, GetString("SP_DiameterOfBoltsd1"), ToString(data.DiameterOfBoltsd1, "0.000"));
+            HtmlHelper.AppendTableLine(sb, GetString("SP_WaveMore30"), GetBooleanValue(data.WaveMore30));
+            sb.AppendLine(HtmlHelper.EndTable());
+            foreach (ProfileResult result in (profileResults ?? Enumerable.Empty<ProfileResult>()).Where(r => r?.SandwichPanel != null))
+            {
+                sb.AppendFormat("<p>{0}: S = {1}, C_D = {2}, K = {3}</p>", Encode(result.Profile), ToString(result.SandwichPanel.S, "0.00"), ToString(result.SandwichPanel.CD, "0.00"), ToString(result.SandwichPanel.K, "0.00"));
+            }
+        }
+
+        /// <summary>
+        /// WriteSandwichPanelData through the given report builder.
+        /// </summary>
+        public static void WriteSandwichPanelData(ReportBuilderBase builder, SandwichPanelData data, StabilityRestriction stability, StringBuilder sb, IEnumerable<ProfileResult> profileResults)
+        {
+            builder.WriteSandwichPanelData(data, stability, sb, profileResults);
+        }
+
+        /// <summary>
+        /// The flange's restraint as the report names it.
+        /// </summary>
+        public string GetFlangeStability(StabilityRestriction stability)
+        {
+            switch (stability)
+            {
+                case StabilityRestriction.PanelsPUR_PIR:
+                    return GetString("SP_PanelsPUR_PIR");
+                case StabilityRestriction.PanelsMW:
+                    return GetString("SP_PanelsMV");
+                default:
+                    return GetString(stability.ToString());
+            }
+        }
+
+        /// <summary>
+        /// The profile's name as the report's image shows it, after its description when there is one.
+        /// </summary>
+        public string GetProfileNameInImage(string profile, string description)
+        {
+            return string.IsNullOrEmpty(description) ? profile : string.Format(Culture, "{0}: {1}", description, profile);
+        }
+
+        /// <summary>
+        /// What the combinations chapter reports: the accidental situation, the altitude, the indexes of
+        /// the combinations that the results named, and those combinations, single or in pairs.
+        /// </summary>
+        public class CriticalCombinationsReport
+        {
+            public bool IsAccidental { get; set; }
+
+            public double Altitude { get; set; }
+
+            public IList<int> CriticalCombinationsIndex { get; set; }
+
+            public IList<CombinationCritical> CriticalCombinationsSimple { get; set; }
+
+            public IList<(CombinationCritical, CombinationCritical)> CriticalCombinationsDouble { get; set; }
+
+            /// <summary>
+            /// The critical combinations whose index the results named (every one when the report
+            /// settings ask for all); distinct keeps each combination once.
+            /// </summary>
+            public static IList<CombinationCritical> GetExtremeCombinationCriticals(CombinationsAndLoadCases combinationsAndLoadCases, IList<CombinationCritical> criticals, IList<int> indexes, bool distinct = false)
+            {
+                IEnumerable<CombinationCritical> chosen = (criticals ?? new List<CombinationCritical>()).Where(c => c != null && (ReportsAll(combinationsAndLoadCases) || indexes == null || indexes.Contains(c.Index)));
+                if (distinct)
+                {
+                    chosen = chosen.GroupBy(c => c.Index).Select(g => g.First());
+                }
+                return chosen.ToList();
+            }
+
+            /// <summary>
+            /// The pairs of which either combination's index the results named (every pair when the
+            /// report settings ask for all).
+            /// </summary>
+            public static IList<(CombinationCritical, CombinationCritical)> GetExtremeCombinationCriticals(CombinationsAndLoadCases combinationsAndLoadCases, IList<(CombinationCritical, CombinationCritical)> criticals, IList<int> indexes)
+            {
+                return (criticals ?? new List<(CombinationCritical, CombinationCritical)>()).Where(c => ReportsAll(combinationsAndLoadCases) || indexes == null
+                    || (c.Item1 != null && indexes.Contains(c.Item1.Index)) || (c.Item2 != null && indexes.Contains(c.Item2.Index))).ToList();
+            }
+
+            private static bool ReportsAll(CombinationsAndLoadCases combinationsAndLoadCases)
+            {
+                return combinationsAndLoadCases?.CombinationReportSettings?.ReportType == ReportTypeEnum.All;
+            }
         }
 
         private static string Encode(string text)
