@@ -21,6 +21,7 @@ namespace Pelvilor.DataModel
         /// </summary>
         Default,
         Print,
-        DXF
+        DXF,
+        JustCalculate
     }
 }

@@ -119,5 +119,28 @@ namespace ZalveVan.Tests.Part054Wind
             Assert.Equal(-1.5, model.Evlatra.LongitudinalWallWind[0].Sucction, 10);
             Assert.Equal(30000, model.Evlatra.CrossWallWind.Single().Length);
         }
+
+        [Fact]
+        public void SaddleShedRegionsTakeTheCanopyTablesScaledByTheSpanTypeAndSplitTheRoofIntoEndStrips()
+        {
+            var calc = new WindCalcSaddleShed();
+            var model = Run(calc, new WindLoad
+            {
+                AngleAlpha = 10, HeightH1 = 0, HeightH2 = 1, SpanType = RadioButtonsMultiSpanRoof.OneSpan,
+                MaximumDynamicPressureRoof = 0.5, LengthB = 30, WideD = 12, RefHeightRidge = 5, SelectedZoneLongitudinal = ZoneTypes.F1
+            });
+            // end strip E reads zone C of the pressure table, its suction twin K zone C of the suction table
+            Assert.Equal(1.4, model.RegionResults[TypeRegion.E].Cpnet, 10);
+            Assert.Equal(-0.7, model.RegionResults[TypeRegion.K].W10, 10);
+            Assert.Equal(0.9, model.RegionResults[TypeRegion.F].W10, 10);
+
+            calc.CalulateEvlatra(ref model);
+            Assert.Equal(new[] { 3.0, 24.0, 3.0 }, model.Evlatra.LongitudinalWind.Select(z => z.Length));
+            Assert.Equal(0.7, model.Evlatra.LongitudinalWind[0].Pressure, 10);
+
+            // a shed scales pressure by 0.8, a two-span roof suction by 0.7
+            Assert.Equal(1.12, Run(calc, new WindLoad { AngleAlpha = 10, HeightH2 = 1, SpanType = RadioButtonsMultiSpanRoof.Shed }).RegionResults[TypeRegion.E].Cpnet, 10);
+            Assert.Equal(-0.98, Run(calc, new WindLoad { AngleAlpha = 10, HeightH2 = 1, SpanType = RadioButtonsMultiSpanRoof.TwoSpan }).RegionResults[TypeRegion.K].Cpnet, 10);
+        }
     }
 }

@@ -9,6 +9,9 @@ namespace Pelvilor.DataModel.Wind
         LastSpan,               //Posledni
         PenultimateSpan,        //Predposledni
         OtherSpan,
-        None
+        None,
+        Shed,
+        TwoSpan,
+        Corridor
     }
 }

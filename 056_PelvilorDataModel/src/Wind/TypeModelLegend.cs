@@ -28,6 +28,10 @@ namespace Pelvilor.DataModel.Wind
         CPE_Side_Suction,
         W_Side_Pressure,
         W_Side_Suction,
-        WFriction     
+        WFriction,
+        ZoneModel,
+        Cpnet,
+        CpnetIByh,
+        CoordinateZone     
     }
 }

@@ -243,6 +243,7 @@ namespace Pelvilor.DataModel.Wind
         AA_55_WallButLongitudial, BB_56_WallButLongitudial, CC_57_WallButLongitudial, DD_58_WallButCross, EE_59_WallButCross,
         Region_A, Region_B, Region_C, Region_D, Region_E, Region_F,
         Region_A_Rotate, Region_B_Rotate, Region_C_Rotate, Region_D_Rotate, Region_E_Rotate,
+        B1, K, M,
     }
 
 

@@ -16,7 +16,12 @@ namespace Pelvilor.DataModel.Wind
         To,
         Ss,
         Zone_I,
-        Zone_II
+        Zone_II,
+        F1,
+        F2,
+        F3,
+        F4,
+        F5
     }
 
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Windows.Data;
 using System.Windows.Documents;
@@ -180,6 +181,62 @@ namespace Pelvilor.CalcController.Wind
             List<Run> unit = null, List<Run> title = null)
         {
             AddLegendModel(proterty, model, StartX, StartY, converter, ref canvasPanel, unit, title);
+        }
+
+        /// <summary>
+        /// Left and top margins of the roof drawings: dimension lines stand at Tabs, the roof
+        /// starts at Tabs1.
+        /// </summary>
+        protected const double Tabs = 30, Tabs1 = 60;
+
+        protected static TextBlock GetLegendBlock()
+        {
+            return new TextBlock() { Foreground = Brushes.Black };
+        }
+
+        protected static void AddRunsToTextBlock(ref TextBlock textBlock, List<Run> runs)
+        {
+            textBlock.AddText(runs);
+        }
+
+        /// <summary>
+        /// The value as the converter shows it for the given parameter (see AsMultiBinding).
+        /// </summary>
+        protected static object ConvertValueGetString(double value, IValueConverter converter, string parameter, bool back)
+        {
+            return ((object)value).AsMultiBinding(converter, parameter, back);
+        }
+
+        /// <summary>
+        /// The value with two decimals, a zero before the point below one.
+        /// </summary>
+        protected static string ToPrecisionWithLeadingZeros(double value)
+        {
+            return value.ToString("0.00", CultureInfo.CurrentCulture);
+        }
+
+        /// <summary>
+        /// A zone under the mouse is outlined thicker, and goes back when the mouse leaves it.
+        /// </summary>
+        protected static void OnRectangleMouseEnter(object sender, MouseEventArgs e)
+        {
+            if (sender is Shape shape)
+                shape.StrokeThickness += 1;
+        }
+
+        protected static void OnRectangleMouseLeave(object sender, MouseEventArgs e)
+        {
+            if (sender is Shape shape)
+                shape.StrokeThickness = Math.Max(shape.StrokeThickness - 1, 0);
+        }
+
+        /// <summary>
+        /// Outline of the zone chosen in the select box.
+        /// </summary>
+        protected static void DrawSelectedBorder(Shape shape)
+        {
+            shape.Stroke = Brushes.Red;
+            shape.StrokeThickness = 2;
         }
 
         protected static Brush GetPlaneColor()

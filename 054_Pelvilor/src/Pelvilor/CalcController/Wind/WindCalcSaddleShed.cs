@@ -93,6 +93,28 @@ namespace Pelvilor.CalcController.Wind
             }
         }
 
+        /// <summary>
+        /// Zone of the duopitch canopy tables (EN 1991-1-4 Table 7.7) for a roof region: the
+        /// interior B1 is A, the eave strips F are B, the end strips E are C, the ridge H is D and
+        /// G takes the overall coefficient.
+        /// </summary>
+        private static TypeRegion GetTableType(TypeRegion type)
+        {
+            switch (type)
+            {
+                case TypeRegion.F:
+                    return TypeRegion.B;
+                case TypeRegion.E:
+                    return TypeRegion.C;
+                case TypeRegion.H:
+                    return TypeRegion.D;
+                case TypeRegion.G:
+                    return TypeRegion.CF;
+                default:
+                    return TypeRegion.A;
+            }
+        }
+
         public override Canvas GetModel(WindLoad model, TypeModelLegend legend, bool disableLegend = false)
         {
             // This legend type has no drawing for this roof shape, so callers get an empty canvas
@@ -108,7 +130,7 @@ namespace Pelvilor.CalcController.Wind
             // Streatch rescales both drawing lengths by reference. Every pixel position below uses
             // the stretched values, while the dimension labels use the real metre values from the
             // model.
-            Streatch(ref aStretch, ref bStretch);
+            EditcanvasInLoad(ref aStretch, ref bStretch);
             // These label values are in metres and are not stretched. For LengthB = 30 and WideD =
             // 12 they read 3, 1.2 and 2.4.
             double AMinStretch = model.LengthB / 10;
@@ -140,10 +162,10 @@ namespace Pelvilor.CalcController.Wind
             canvasPanel.Children.Add(pit);
 
             //Размер 1 
-            DrawDimensionA(RaysMessages.LengthB_1_2 + model.LengthB + RaysMessages.metr, Tabs1, 45, aStretch, ref canvasPanel, false);
+            CreateTextBlockHorizontalDimArrow(RaysMessages.LengthB_1_2 + model.LengthB + RaysMessages.metr, Tabs1, 45, aStretch, ref canvasPanel, false);
 
             //Размер 3 
-            DrawDimensionB(RaysMessages.WideD + model.WideD + RaysMessages.metr, Tabs1 + aStretch + 20, Tabs1, bStretch, ref canvasPanel, true);
+            CreateTextBlockVerticalDimArrow(RaysMessages.WideD + model.WideD + RaysMessages.metr, Tabs1 + aStretch + 20, Tabs1, bStretch, ref canvasPanel, true);
 
             Rectangle Lines = new Rectangle
             {
@@ -155,7 +177,7 @@ namespace Pelvilor.CalcController.Wind
                 StrokeThickness = 1
             };
 
-            TextBlock Scm1G = DrawCrossroad(RaysMessages.scanBox);
+            TextBlock Scm1G = TextBlockCreate(RaysMessages.scanBox);
             Panel.SetZIndex(Scm1G, 20);
             Canvas.SetLeft(Scm1G, Tabs1 + (aStretch - Scm1G.ActualWidth) / 2);
             Canvas.SetTop(Scm1G, Tabs1 + bStretch - bStretchZ + (bStretchZ - Scm1G.ActualHeight) / 2 - 2);
@@ -176,7 +198,7 @@ namespace Pelvilor.CalcController.Wind
                 Fill = new SolidColorBrush((Color)ColorConverter.ConvertFromString(RaysMessages.greenColor))
             };
 
-            TextBlock Scm1Gw = DrawCrossroad(RaysMessages.scanBox);
+            TextBlock Scm1Gw = TextBlockCreate(RaysMessages.scanBox);
 
 
             Panel.SetZIndex(Scm1Gw, 20);
@@ -199,7 +221,7 @@ namespace Pelvilor.CalcController.Wind
                 StrokeThickness = 1
             };
 
-            TextBlock Scm1H = DrawCrossroad(RaysMessages.scanBoxMiddle);
+            TextBlock Scm1H = TextBlockCreate(RaysMessages.scanBoxMiddle);
 
             Canvas.SetLeft(Scm1H, Tabs1 + (aStretch - Scm1H.ActualWidth) / 2);
             Canvas.SetTop(Scm1H, Tabs1 + (bStretch - Scm1H.ActualHeight) / 2);
@@ -222,7 +244,7 @@ namespace Pelvilor.CalcController.Wind
                 Fill = new SolidColorBrush((Color)ColorConverter.ConvertFromString(RaysMessages.bluegreenColor))
             };
 
-            TextBlock ScmV = DrawCrossroad(RaysMessages.scanBoxSide);
+            TextBlock ScmV = TextBlockCreate(RaysMessages.scanBoxSide);
 
             Canvas.SetLeft(ScmV, Tabs1 + (aStretchZ - ScmV.ActualWidth) / 2);
             Canvas.SetTop(ScmV, Tabs1 + (bStretch - ScmV.ActualHeight) / 2);
@@ -242,7 +264,7 @@ namespace Pelvilor.CalcController.Wind
                 Fill = new SolidColorBrush((Color)ColorConverter.ConvertFromString(RaysMessages.bluegreenColor))
             };
 
-            TextBlock ScmVr = DrawCrossroad(RaysMessages.scanBoxSide);
+            TextBlock ScmVr = TextBlockCreate(RaysMessages.scanBoxSide);
 
             Canvas.SetLeft(ScmVr, Tabs1 + aStretch - aStretchZ + (aStretchZ - ScmV.ActualWidth) / 2);
             Canvas.SetTop(ScmVr, Tabs1 + (bStretch - ScmV.ActualHeight) / 2);
@@ -257,13 +279,13 @@ namespace Pelvilor.CalcController.Wind
             // this is (200 - 40 - 40) / 2 = 60.
             double innerHeight = (bStretch - 2 * bStretchZ - bStretchTZ) / 2;
 
-            TextBlock ScmInnerTop = DrawCrossroad(RaysMessages.scanBoxInner);
+            TextBlock ScmInnerTop = TextBlockCreate(RaysMessages.scanBoxInner);
             Canvas.SetLeft(ScmInnerTop, Tabs1 + (aStretch - Scm1H.ActualWidth) / 2);
             Canvas.SetTop(ScmInnerTop, Tabs1 + bStretchZ + (innerHeight - ScmInnerTop.ActualHeight) / 2);
             Panel.SetZIndex(ScmInnerTop, 20);
             canvasPanel.Children.Add(ScmInnerTop);
 
-            TextBlock ScmInnerBottom = DrawCrossroad(RaysMessages.scanBoxInner);
+            TextBlock ScmInnerBottom = TextBlockCreate(RaysMessages.scanBoxInner);
             Canvas.SetLeft(ScmInnerBottom, Tabs1 + (aStretch - Scm1H.ActualWidth) / 2);
             Canvas.SetTop(ScmInnerBottom, Tabs1 + bStretchZ + innerHeight + bStretchTZ + (innerHeight - ScmInnerBottom.ActualHeight) / 2);
             Panel.SetZIndex(ScmInnerBottom, 20);
@@ -280,12 +302,12 @@ namespace Pelvilor.CalcController.Wind
             // GetZoneModel always asks for them with the ZoneModel legend type.
             if (!disableLegend)
             {
-                DrawDimensionB(RaysMessages.Cpatab + BMinStretch + RaysMessages.metr, Tabs, Tabs1 + bStretch - bStretchZ, bStretchZ, ref canvasPanel, true);
-                DrawDimensionB(RaysMessages.Cpatab + BMinStretch + RaysMessages.metr, Tabs, Tabs1, bStretchZ, ref canvasPanel, true);
-                DrawDimensionB(RaysMessages.Cpatab + bStretchT + RaysMessages.metr, Tabs, Tabs1 + (bStretch - bStretchTZ) / 2, bStretchTZ, ref canvasPanel, false);
-                DrawDimensionA(RaysMessages.Cpatab + AMinStretch + RaysMessages.metr, Tabs1, Tabs1 + bStretch + 30, aStretchZ, ref canvasPanel, false);
-                DrawDimensionA(RaysMessages.Cpatab + AMinStretch + RaysMessages.metr, Tabs1 + aStretch - aStretchZ, Tabs1 + bStretch + 30, aStretchZ, ref canvasPanel, false);
-                DrawDimensionA(Tabs1 + aStretch / 2, Tabs1 + bStretch + 20, ref canvasPanel);
+                CreateTextBlockVerticalDimArrow(RaysMessages.Cpatab + BMinStretch + RaysMessages.metr, Tabs, Tabs1 + bStretch - bStretchZ, bStretchZ, ref canvasPanel, true);
+                CreateTextBlockVerticalDimArrow(RaysMessages.Cpatab + BMinStretch + RaysMessages.metr, Tabs, Tabs1, bStretchZ, ref canvasPanel, true);
+                CreateTextBlockVerticalDimArrow(RaysMessages.Cpatab + bStretchT + RaysMessages.metr, Tabs, Tabs1 + (bStretch - bStretchTZ) / 2, bStretchTZ, ref canvasPanel, false);
+                CreateTextBlockHorizontalDimArrow(RaysMessages.Cpatab + AMinStretch + RaysMessages.metr, Tabs1, Tabs1 + bStretch + 30, aStretchZ, ref canvasPanel, false);
+                CreateTextBlockHorizontalDimArrow(RaysMessages.Cpatab + AMinStretch + RaysMessages.metr, Tabs1 + aStretch - aStretchZ, Tabs1 + bStretch + 30, aStretchZ, ref canvasPanel, false);
+                AddWind(Tabs1 + aStretch / 2, Tabs1 + bStretch + 20, ref canvasPanel);
                 AddLegend(model, legend, Tabs1 + aStretch + 40, 0, ref canvasPanel);
 
             }
@@ -299,7 +321,7 @@ namespace Pelvilor.CalcController.Wind
             double Ymin = Math.Min(model.RefHeightRidge * 2, model.LengthB);
             double aStretch = model.LengthB;
             double bStretch = model.WideD;
-            Streatch(ref aStretch, ref bStretch);
+            EditcanvasInLoad(ref aStretch, ref bStretch);
             double bStretchZ = bStretch / 10;
             double bStretchTZ = bStretch / 5;
             double aStretchZ = aStretch / 10;
@@ -344,7 +366,7 @@ namespace Pelvilor.CalcController.Wind
             }
 
             /////текст зона 1
-            TextBlock ZoneIByh = DrawCrossroad(RaysMessages.Ibayh);
+            TextBlock ZoneIByh = TextBlockCreate(RaysMessages.Ibayh);
             ZoneIByh.FontSize += 2;
             ZoneIByh.FontWeight = FontWeights.Bold;
             Panel.SetZIndex(ZoneIByh, 26);
@@ -389,7 +411,7 @@ namespace Pelvilor.CalcController.Wind
             }
 
             /////текст зона 2
-            TextBlock ZoneIIByh = DrawCrossroad(RaysMessages.IIbayh);
+            TextBlock ZoneIIByh = TextBlockCreate(RaysMessages.IIbayh);
             ZoneIIByh.FontSize += 2;
             ZoneIIByh.FontWeight = FontWeights.Bold;
             Panel.SetZIndex(ZoneIIByh, 26);
@@ -434,7 +456,7 @@ namespace Pelvilor.CalcController.Wind
             }
 
             /////текст зона 3
-            TextBlock ZoneIIIByh = DrawCrossroad(RaysMessages.IIIbayh);
+            TextBlock ZoneIIIByh = TextBlockCreate(RaysMessages.IIIbayh);
             ZoneIIIByh.FontSize += 2;
             ZoneIIIByh.FontWeight = FontWeights.Bold;
             Panel.SetZIndex(ZoneIIIByh, 26);
@@ -477,7 +499,7 @@ namespace Pelvilor.CalcController.Wind
             }
 
             /////текст зона 4
-            TextBlock ZoneIVByh = DrawCrossroad(RaysMessages.IVbayh);
+            TextBlock ZoneIVByh = TextBlockCreate(RaysMessages.IVbayh);
             ZoneIVByh.FontSize += 2;
             ZoneIVByh.FontWeight = FontWeights.Bold;
             Panel.SetZIndex(ZoneIVByh, 26);
@@ -522,7 +544,7 @@ namespace Pelvilor.CalcController.Wind
             }
 
             /////текст зона 5
-            TextBlock ZoneVByh = DrawCrossroad(RaysMessages.Vbayh);
+            TextBlock ZoneVByh = TextBlockCreate(RaysMessages.Vbayh);
             ZoneVByh.FontSize += 2;
             ZoneVByh.FontWeight = FontWeights.Bold;
             Panel.SetZIndex(ZoneVByh, 26);
@@ -558,7 +580,7 @@ namespace Pelvilor.CalcController.Wind
 
             foreach (TypeRegion region in pressureRegions)
             {
-                coeffValue = cpePressure.Data.GetValue(region, model.AngleAlpha);
+                coeffValue = cpePressure.Data.GetValue(GetTableType(region), model.AngleAlpha);
                 // The sign of the table value picks the factor. Non-negative values take the
                 // suction factor and negative values take the pressure factor, each depending on
                 // the span type.
@@ -577,7 +599,7 @@ namespace Pelvilor.CalcController.Wind
 
             foreach (TypeRegion region in suctionRegions)
             {
-                coeffValue = cpeSuction.Data.GetValue(GetEkvivalentType(region), model.AngleAlpha, hRatio);
+                coeffValue = cpeSuction.Data.GetValue(GetTableType(GetEkvivalentType(region)), model.AngleAlpha, hRatio);
                 if (coeffValue >= 0)
                     coeffValue = coeffValue * GetSpanKoeficientSuctions(model);
                 else
@@ -590,7 +612,7 @@ namespace Pelvilor.CalcController.Wind
             }
 
             //I/сторона
-            coeffValue = cpeSuction.Data.GetValue(GetEkvivalentType(TypeRegion.I), model.AngleAlpha, hRatio);
+            coeffValue = cpeSuction.Data.GetValue(GetTableType(GetEkvivalentType(TypeRegion.I)), model.AngleAlpha, hRatio);
             if (coeffValue >= 0)
                 coeffValue = coeffValue * GetSpanKoeficientSuctions(model);
             else
@@ -603,7 +625,7 @@ namespace Pelvilor.CalcController.Wind
 
             // G is read from the pressure table without the height ratio, in the same way as the
             // regions in pressureRegions.
-            coeffValue = cpePressure.Data.GetValue(TypeRegion.G, model.AngleAlpha);
+            coeffValue = cpePressure.Data.GetValue(GetTableType(TypeRegion.G), model.AngleAlpha);
             if (coeffValue >= 0)
                 coeffValue = coeffValue * GetSpanKoeficientSuctions(model);
             else
