@@ -22,6 +22,7 @@ namespace Pelvilor.DataModel
         Default,
         Print,
         DXF,
-        JustCalculate
+        JustCalculate,
+        CompareWithIdealizedState
     }
 }

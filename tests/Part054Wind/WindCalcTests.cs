@@ -142,5 +142,23 @@ namespace ZalveVan.Tests.Part054Wind
             Assert.Equal(1.12, Run(calc, new WindLoad { AngleAlpha = 10, HeightH2 = 1, SpanType = RadioButtonsMultiSpanRoof.Shed }).RegionResults[TypeRegion.E].Cpnet, 10);
             Assert.Equal(-0.98, Run(calc, new WindLoad { AngleAlpha = 10, HeightH2 = 1, SpanType = RadioButtonsMultiSpanRoof.TwoSpan }).RegionResults[TypeRegion.K].Cpnet, 10);
         }
+
+        [Fact]
+        public void CountertopRegionsTakeTheMonopitchCanopyTableByZoneAndSpanType()
+        {
+            var calc = new WindCalcCountertop();
+            var model = Run(calc, new WindLoad { AngleAlpha = 10, HeightH2 = 1, MaximumDynamicPressureRoof = 0.5, LengthB = 20, SelectedZoneLongitudinal = ZoneTypes.Center });
+            // region 31 is zone A, 41 zone B, 40 zone C and 42 the overall cf
+            Assert.Equal(1.2, model.RegionResults[TypeRegion.region31].Cpnet, 10);
+            Assert.Equal(2.4, model.RegionResults[TypeRegion.region41].Cpnet, 10);
+            Assert.Equal(1.6, model.RegionResults[TypeRegion.region40].Cpnet, 10);
+            Assert.Equal(0.25, model.RegionResults[TypeRegion.region42].W10, 10);
+
+            calc.CalulateEvlatra(ref model);
+            Assert.Equal(new[] { 2.0, 16.0, 2.0 }, model.Evlatra.LongitudinalWind.Select(z => z.Length));
+            Assert.Equal(0.6, model.Evlatra.LongitudinalWind[1].Pressure, 10);
+
+            Assert.Equal(0.84, Run(calc, new WindLoad { AngleAlpha = 10, HeightH2 = 1, SpanType = RadioButtonsMultiSpanRoof.BjoltBeamed }).RegionResults[TypeRegion.region31].Cpnet, 10);
+        }
     }
 }

@@ -12,6 +12,10 @@ namespace Pelvilor.DataModel.Wind
         None,
         Shed,
         TwoSpan,
-        Corridor
+        Corridor,
+        RollerBearing,
+        Double,
+        BjoltBeamed,
+        AdditionalSystems
     }
 }

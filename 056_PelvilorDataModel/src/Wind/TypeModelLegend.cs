@@ -32,6 +32,10 @@ namespace Pelvilor.DataModel.Wind
         ZoneModel,
         Cpnet,
         CpnetIByh,
-        CoordinateZone     
+        CoordinateZone,
+        Undefine,
+        AerodynamicTopView,
+        AerodynamicSideView,
+        AerodynamicSideViewLegend2     
     }
 }

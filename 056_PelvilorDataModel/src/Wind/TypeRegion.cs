@@ -244,6 +244,7 @@ namespace Pelvilor.DataModel.Wind
         Region_A, Region_B, Region_C, Region_D, Region_E, Region_F,
         Region_A_Rotate, Region_B_Rotate, Region_C_Rotate, Region_D_Rotate, Region_E_Rotate,
         B1, K, M,
+        region31, region40, region41, region42, region43, region46, region47, region48,
     }
 
 

@@ -21,7 +21,10 @@ namespace Pelvilor.DataModel.Wind
         F2,
         F3,
         F4,
-        F5
+        F5,
+        UpZone,
+        DownZone,
+        Center
     }
 
 }

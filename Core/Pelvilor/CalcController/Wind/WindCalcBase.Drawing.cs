@@ -189,6 +189,18 @@ namespace Pelvilor.CalcController.Wind
         /// </summary>
         protected const double Tabs = 30, Tabs1 = 60;
 
+        /// <summary>
+        /// Dimension of the given length from (x, y) with its text: vertical when hasMore is set,
+        /// else horizontal.
+        /// </summary>
+        protected static void appendText(string text, double x, double y, double length, ref Canvas canvas, bool hasMore)
+        {
+            if (hasMore)
+                CreateTextBlockVerticalDimArrow(text, x, y, length, ref canvas);
+            else
+                CreateTextBlockHorizontalDimArrow(text, x, y, length, ref canvas);
+        }
+
         protected static TextBlock GetLegendBlock()
         {
             return new TextBlock() { Foreground = Brushes.Black };
@@ -202,7 +214,7 @@ namespace Pelvilor.CalcController.Wind
         /// <summary>
         /// The value as the converter shows it for the given parameter (see AsMultiBinding).
         /// </summary>
-        protected static object ConvertValueGetString(double value, IValueConverter converter, string parameter, bool back)
+        protected static object ConvertValueGetString(double value, IValueConverter converter, string parameter = null, bool back = false)
         {
             return ((object)value).AsMultiBinding(converter, parameter, back);
         }

@@ -85,6 +85,25 @@ namespace Pelvilor.CalcController.Wind
             return TypeRegion.region31;
         }
 
+        /// <summary>
+        /// Zone of the monopitch canopy tables (EN 1991-1-4 Table 7.6) for a roof region: 31 is
+        /// A, 41 is B, 40 is C and 42 takes the overall coefficient CF.
+        /// </summary>
+        private static TypeRegion GetTableType(TypeRegion type)
+        {
+            switch (type)
+            {
+                case TypeRegion.region41:
+                    return TypeRegion.B;
+                case TypeRegion.region40:
+                    return TypeRegion.C;
+                case TypeRegion.region42:
+                    return TypeRegion.CF;
+                default:
+                    return TypeRegion.A;
+            }
+        }
+
         private List<TypeRegion> GetWRecalulationCross()
         {
             return this._windowRegionCross;
@@ -113,7 +132,7 @@ namespace Pelvilor.CalcController.Wind
             // L and W are converted in place from metres to drawing units. The labels below still
             // print the original model.LengthB and model.WideD, and strip sizes derive from the
             // converted values.
-            this.ComputeCoordinates(ref L, ref W);
+            EditcanvasInLoad(ref L, ref W);
             // These are in metres and feed only the dimension labels. deltaH and deltaL are the
             // same tenths in drawing units. Example: WideD = 8 gives a label of 0.8 m.
             double lengDelta = model.LengthB / 10;
@@ -139,8 +158,8 @@ namespace Pelvilor.CalcController.Wind
 
             canvasPanel.Children.Add(rectCountur);
 
-            this.appendText(Calbr.Resource("wind.zone.length") + model.LengthB.ToString() + Calbr.Resource("general.multiply.m"), StartX, StartY - 15, L, ref canvasPanel, hasMore: false);
-            this.appendText(Calbr.Resource("wind.zone.width") + model.WideD.ToString() + Calbr.Resource("general.multiply.m"), StartX + L + 20, StartY, W, ref canvasPanel, hasMore: true);
+            appendText(Calbr.Resource("wind.zone.length") + model.LengthB.ToString() + Calbr.Resource("general.multiply.m"), StartX, StartY - 15, L, ref canvasPanel, hasMore: false);
+            appendText(Calbr.Resource("wind.zone.width") + model.WideD.ToString() + Calbr.Resource("general.multiply.m"), StartX + L + 20, StartY, W, ref canvasPanel, hasMore: true);
 
             // UP
             Rectangle recUp = new Rectangle
@@ -152,7 +171,7 @@ namespace Pelvilor.CalcController.Wind
                 StrokeThickness = 1,
             };
 
-            TextBlock content = this.Text(Calbr.Resource("wind.zone.UP"));
+            TextBlock content = TextBlockCreate(Calbr.Resource("wind.zone.UP"));
             System.Windows.Controls.Panel.SetZIndex(content, 20);
             // ActualWidth and ActualHeight are only non-zero if this.Text measures the block.
             // Otherwise the label is placed by its left/top edge rather than centred.
@@ -176,7 +195,7 @@ namespace Pelvilor.CalcController.Wind
                 Fill = new SolidColorBrush((Color)System.Windows.Media.ColorConverter.ConvertFromString(Calbr.Resource("valueColor.valueColor.lightOrange")))
             };
 
-            TextBlock contentDown = this.Text(Calbr.Resource("wind.zone.DOWN"));
+            TextBlock contentDown = TextBlockCreate(Calbr.Resource("wind.zone.DOWN"));
             System.Windows.Controls.Panel.SetZIndex(contentDown, 20);
             // Uses the width of the UP label, not the DOWN one, to centre this text.
             Canvas.SetLeft(contentDown, StartX + (L - content.ActualWidth) / 2);
@@ -189,7 +208,7 @@ namespace Pelvilor.CalcController.Wind
             canvasPanel.Children.Add(recDown);
 
             //CENTER
-            TextBlock contentCenter = this.Text(Calbr.Resource("wind.zone.centerZone"));
+            TextBlock contentCenter = TextBlockCreate(Calbr.Resource("wind.zone.centerZone"));
             System.Windows.Controls.Panel.SetZIndex(contentCenter, 20);
             System.Windows.Controls.Canvas.SetLeft(contentCenter, StartX + (L - contentCenter.ActualWidth) / 2);
             System.Windows.Controls.Canvas.SetTop(contentCenter, StartY + (W - contentCenter.ActualHeight) / 2);
@@ -207,7 +226,7 @@ namespace Pelvilor.CalcController.Wind
 
             // The side strips reuse the centre-zone caption. The left and right strips at z 10
             // overlap the top and bottom strips at their corners.
-            TextBlock contentLeft = this.Text(Calbr.Resource("wind.zone.centerZone"));
+            TextBlock contentLeft = TextBlockCreate(Calbr.Resource("wind.zone.centerZone"));
             System.Windows.Controls.Panel.SetZIndex(contentLeft, 20);
             System.Windows.Controls.Canvas.SetLeft(contentLeft, StartX + (deltaL - contentLeft.ActualWidth) / 2);
             System.Windows.Controls.Canvas.SetTop(contentLeft, StartY + (W - contentLeft.ActualHeight) / 2);
@@ -227,7 +246,7 @@ namespace Pelvilor.CalcController.Wind
                 StrokeThickness = 1,
             };
 
-            TextBlock contentRight = this.Text(Calbr.Resource("wind.zone.centerZone"));
+            TextBlock contentRight = TextBlockCreate(Calbr.Resource("wind.zone.centerZone"));
             System.Windows.Controls.Panel.SetZIndex(contentRight, 20);
             System.Windows.Controls.Canvas.SetLeft(contentRight, StartX + L - deltaL + (deltaL - contentRight.ActualWidth) / 2);
             System.Windows.Controls.Canvas.SetTop(contentRight, StartY + (W - contentRight.ActualHeight) / 2);
@@ -248,10 +267,10 @@ namespace Pelvilor.CalcController.Wind
             // labels, the wind arrow and the legend are skipped.
             if (!disableLegend)
             {
-                this.appendText(Calbr.Resource("wind.zone.deltaH") + wideDelta.ToString() + Calbr.Resource("general.multiply.m"), StartX - 15, StartY + W - deltaH, deltaH, ref canvasPanel, hasMore: true);
-                this.appendText(Calbr.Resource("wind.zone.deltaH") + wideDelta.ToString() + Calbr.Resource("general.multiply.m"), StartX - 15, StartY, deltaH, ref canvasPanel, hasMore: true);
-                this.appendText(Calbr.Resource("wind.zone.deltaL") + lengDelta.ToString() + Calbr.Resource("general.multiply.m"), StartX, StartY + W + 20, deltaL, ref canvasPanel, hasMore: false);
-                this.appendText(Calbr.Resource("wind.zone.deltaL") + lengDelta.ToString() + Calbr.Resource("general.multiply.m"), StartX + L - deltaL, StartY + W + 20, deltaL, ref canvasPanel, hasMore: false);
+                appendText(Calbr.Resource("wind.zone.deltaH") + wideDelta.ToString() + Calbr.Resource("general.multiply.m"), StartX - 15, StartY + W - deltaH, deltaH, ref canvasPanel, hasMore: true);
+                appendText(Calbr.Resource("wind.zone.deltaH") + wideDelta.ToString() + Calbr.Resource("general.multiply.m"), StartX - 15, StartY, deltaH, ref canvasPanel, hasMore: true);
+                appendText(Calbr.Resource("wind.zone.deltaL") + lengDelta.ToString() + Calbr.Resource("general.multiply.m"), StartX, StartY + W + 20, deltaL, ref canvasPanel, hasMore: false);
+                appendText(Calbr.Resource("wind.zone.deltaL") + lengDelta.ToString() + Calbr.Resource("general.multiply.m"), StartX + L - deltaL, StartY + W + 20, deltaL, ref canvasPanel, hasMore: false);
 
                 this.AddWind(StartX + L / 2, StartY + W + 20, ref canvasPanel);
                 this.AddLegend(model, legend, StartX + L + 40, StartY * 0.5, ref canvasPanel);
@@ -274,7 +293,7 @@ namespace Pelvilor.CalcController.Wind
 
             double L = model.LengthB;
             double W = model.WideD;
-            this.ComputeCoordinates(ref L, ref W);
+            EditcanvasInLoad(ref L, ref W);
 
             double deltaH = W / 10;
             double deltaH2 = W / 5;
@@ -313,10 +332,10 @@ namespace Pelvilor.CalcController.Wind
 
             if (SelectedZone == ZoneTypes.DownZone)
             {
-                this.RectangleCountur(rec);
+                DrawSelectedBorder(rec);
             }
             
-            TextBlock content = this.Text(Calbr.Resource("wind.zone.UpMin"));
+            TextBlock content = TextBlockCreate(Calbr.Resource("wind.zone.UpMin"));
             content.FontSize += 2;
             content.FontWeight = FontWeights.Bold;
             System.Windows.Controls.Panel.SetZIndex(content, 26);
@@ -355,11 +374,11 @@ namespace Pelvilor.CalcController.Wind
 
             if (SelectedZone == ZoneTypes.Center)
             {
-                this.RectangleCountur(rec2);
+                DrawSelectedBorder(rec2);
             }
 
 
-            TextBlock contentCenter = this.Text(Calbr.Resource("wind.zone.zoneH"));
+            TextBlock contentCenter = TextBlockCreate(Calbr.Resource("wind.zone.zoneH"));
             contentCenter.FontSize += 2;
             contentCenter.FontWeight = FontWeights.Bold;
 
@@ -393,11 +412,11 @@ namespace Pelvilor.CalcController.Wind
 
             if (SelectedZone == ZoneTypes.UpZone)
             {
-                this.RectangleCountur(rec3);
+                DrawSelectedBorder(rec3);
             }
 
 
-            TextBlock contentUpMin = this.Text(Calbr.Resource("wind.zone.UpMin"));
+            TextBlock contentUpMin = TextBlockCreate(Calbr.Resource("wind.zone.UpMin"));
             contentUpMin.FontSize += 2;
             contentUpMin.FontWeight = FontWeights.Bold;
 
@@ -437,13 +456,13 @@ namespace Pelvilor.CalcController.Wind
             {
                 if (model.RegionResults.ContainsKey(reg))
                 {
-                    model.RegionResults[reg].Cpnet = this.GetSpanKoeficientPressure(model) * pressure.Data.GetValue(reg, model.AngleAlpha);
+                    model.RegionResults[reg].Cpnet = this.GetSpanKoeficientPressure(model) * pressure.Data.GetValue(GetTableType(reg), model.AngleAlpha);
                 }
                 else
                 { 
                     model.RegionResults.Add(reg, new WLTRegionResult
                     {
-                        Cpnet = this.GetSpanKoeficientPressure(model) * pressure.Data.GetValue(reg, model.AngleAlpha)
+                        Cpnet = this.GetSpanKoeficientPressure(model) * pressure.Data.GetValue(GetTableType(reg), model.AngleAlpha)
                     });
                 }
             }
@@ -455,26 +474,26 @@ namespace Pelvilor.CalcController.Wind
                     // Cross regions 46/47/48 read the suction table under their longitudinal
                     // equivalents (31/40/41, via GetEkvivalentType), with the extra ratio ro. The
                     // pressure table is never consulted for these keys.
-                    model.RegionResults[reg].Cpnet = this.GetSpanKoeficientSuctions(model) * suction.Data.GetValue(this.GetEkvivalentType(reg), model.AngleAlpha, ro);
+                    model.RegionResults[reg].Cpnet = this.GetSpanKoeficientSuctions(model) * suction.Data.GetValue(GetTableType(this.GetEkvivalentType(reg)), model.AngleAlpha, ro);
                 }
                 else
                 {
                     model.RegionResults.Add(reg, new WLTRegionResult
                     {
-                        Cpnet = this.GetSpanKoeficientSuctions(model) * suction.Data.GetValue(this.GetEkvivalentType(reg), model.AngleAlpha, ro)
+                        Cpnet = this.GetSpanKoeficientSuctions(model) * suction.Data.GetValue(GetTableType(this.GetEkvivalentType(reg)), model.AngleAlpha, ro)
                     });
                 }
             }
 
             if (model.RegionResults.ContainsKey(TypeRegion.region42))
             {
-                model.RegionResults[TypeRegion.region42].Cpnet = this.GetSpanKoeficientPressure(model) * pressure.Data.GetValue(TypeRegion.region42, model.AngleAlpha);
+                model.RegionResults[TypeRegion.region42].Cpnet = this.GetSpanKoeficientPressure(model) * pressure.Data.GetValue(GetTableType(TypeRegion.region42), model.AngleAlpha);
             }
             else
             {
                 model.RegionResults.Add(TypeRegion.region42, new WLTRegionResult
                 {
-                    Cpnet = this.GetSpanKoeficientPressure(model) * pressure.Data.GetValue(TypeRegion.region42, model.AngleAlpha)
+                    Cpnet = this.GetSpanKoeficientPressure(model) * pressure.Data.GetValue(GetTableType(TypeRegion.region42), model.AngleAlpha)
                 });
             }
                
@@ -483,13 +502,13 @@ namespace Pelvilor.CalcController.Wind
                 // Region 43 reads the suction table under the key region42, not region43. Both 42
                 // and 43 therefore come from the same table row, one scaled by the pressure factor
                 // and one by the suction factor.
-                model.RegionResults[TypeRegion.region43].Cpnet =  this.GetSpanKoeficientSuctions(model) * suction.Data.GetValue(TypeRegion.region42, model.AngleAlpha, ro);
+                model.RegionResults[TypeRegion.region43].Cpnet =  this.GetSpanKoeficientSuctions(model) * suction.Data.GetValue(GetTableType(TypeRegion.region42), model.AngleAlpha, ro);
             }
             else
             {
                 model.RegionResults.Add(TypeRegion.region43, new WLTRegionResult
                 {
-                    Cpnet = this.GetSpanKoeficientSuctions(model) * suction.Data.GetValue(TypeRegion.region42, model.AngleAlpha, ro)
+                    Cpnet = this.GetSpanKoeficientSuctions(model) * suction.Data.GetValue(GetTableType(TypeRegion.region42), model.AngleAlpha, ro)
                 });
             }
         }
@@ -661,102 +680,102 @@ namespace Pelvilor.CalcController.Wind
             Canvas.SetLeft(container, StartX);
             Canvas.SetTop(container, StartY);
 
-            TextBlock cpnCaption = this.htmlText();
+            TextBlock cpnCaption = GetLegendBlock();
 
             if (title != null)
             {
-                this.AddTextToContent(ref cpnCaption, title);
+                AddRunsToTextBlock(ref cpnCaption, title);
             }
 
             container.Children.Add(cpnCaption);
 
-            TextBlock cpnPolu1Zone = this.htmlText();
+            TextBlock cpnPolu1Zone = GetLegendBlock();
             // Each row shows the raw formatted value, a separator symbol from resources, and the
             // converter's output. The ?. leaves the converted part blank if the converter returns
             // null.
-            cpnPolu1Zone.Text = this.GetFormatDecimal((double)model.RegionResults[TypeRegion.region31][proterty]) + Calbr.Resource("symbol.table.division") + this.GetValuetoConvertor((double)model.RegionResults[TypeRegion.region31][proterty], converter)?.ToString();
+            cpnPolu1Zone.Text = ToPrecisionWithLeadingZeros((double)model.RegionResults[TypeRegion.region31][proterty]) + Calbr.Resource("symbol.table.division") + ConvertValueGetString((double)model.RegionResults[TypeRegion.region31][proterty], converter)?.ToString();
 
             if (unit != null)
             {
-                this.AddTextToContent(ref cpnPolu1Zone, unit);
+                AddRunsToTextBlock(ref cpnPolu1Zone, unit);
             }
 
             cpnPolu1Zone.Background = new SolidColorBrush((Color)System.Windows.Media.ColorConverter.ConvertFromString(Calbr.Resource("valueColor.valueColor.lightBlue")));
 
             int index = container.Children.Add(cpnPolu1Zone);
 
-            TextBlock cpnPolu1ZoneMin = this.htmlText();
-            cpnPolu1ZoneMin.Text = this.GetFormatDecimal((double)model.RegionResults[TypeRegion.region46][proterty]) + Calbr.Resource("symbol.table.division") + this.GetValuetoConvertor((double)model.RegionResults[TypeRegion.region46][proterty], converter)?.ToString();
+            TextBlock cpnPolu1ZoneMin = GetLegendBlock();
+            cpnPolu1ZoneMin.Text = ToPrecisionWithLeadingZeros((double)model.RegionResults[TypeRegion.region46][proterty]) + Calbr.Resource("symbol.table.division") + ConvertValueGetString((double)model.RegionResults[TypeRegion.region46][proterty], converter)?.ToString();
 
             if (unit != null)
             {
-                this.AddTextToContent(ref cpnPolu1ZoneMin, unit);
+                AddRunsToTextBlock(ref cpnPolu1ZoneMin, unit);
             }
 
             cpnPolu1ZoneMin.Background = new SolidColorBrush((Color)System.Windows.Media.ColorConverter.ConvertFromString(Calbr.Resource("valueColor.valueColor.lightBlue")));
             int indexMin = container.Children.Add(cpnPolu1ZoneMin);
 
-            TextBlock cpnPolu1Zone1 = this.htmlText();
-            cpnPolu1Zone1.Text = this.GetFormatDecimal((double)model.RegionResults[TypeRegion.region40][proterty]) + Calbr.Resource("symbol.table.dot") + this.GetValuetoConvertor((double)model.RegionResults[TypeRegion.region40][proterty], converter)?.ToString();
+            TextBlock cpnPolu1Zone1 = GetLegendBlock();
+            cpnPolu1Zone1.Text = ToPrecisionWithLeadingZeros((double)model.RegionResults[TypeRegion.region40][proterty]) + Calbr.Resource("symbol.table.dot") + ConvertValueGetString((double)model.RegionResults[TypeRegion.region40][proterty], converter)?.ToString();
 
             if (unit != null)
             {
-                this.AddTextToContent(ref cpnPolu1Zone1, unit);
+                AddRunsToTextBlock(ref cpnPolu1Zone1, unit);
             }
             cpnPolu1Zone1.Background = new SolidColorBrush((Color)System.Windows.Media.ColorConverter.ConvertFromString(Calbr.Resource("valueColor.valueColor.lowBlue")));
             container.Children.Add(cpnPolu1Zone1);
 
-            TextBlock cpnPolu1Zone1min = this.htmlText();
-            cpnPolu1Zone1min.Text = this.GetFormatDecimal((double)model.RegionResults[TypeRegion.region47][proterty]) + Calbr.Resource("symbol.table.dot") + this.GetValuetoConvertor((double)model.RegionResults[TypeRegion.region47][proterty], converter)?.ToString();
+            TextBlock cpnPolu1Zone1min = GetLegendBlock();
+            cpnPolu1Zone1min.Text = ToPrecisionWithLeadingZeros((double)model.RegionResults[TypeRegion.region47][proterty]) + Calbr.Resource("symbol.table.dot") + ConvertValueGetString((double)model.RegionResults[TypeRegion.region47][proterty], converter)?.ToString();
 
             if (unit != null)
             {
-                this.AddTextToContent(ref cpnPolu1Zone1min, unit);
+                AddRunsToTextBlock(ref cpnPolu1Zone1min, unit);
             }
             cpnPolu1Zone1min.Background = new SolidColorBrush((Color)System.Windows.Media.ColorConverter.ConvertFromString(Calbr.Resource("valueColor.valueColor.lowBlue")));
             container.Children.Add(cpnPolu1Zone1min);
 
 
-            TextBlock cpnPolu1Zone2 = this.htmlText();
-            cpnPolu1Zone2.Text = this.GetFormatDecimal((double)model.RegionResults[TypeRegion.region41][proterty]) + Calbr.Resource("symbol.table.start") + this.GetValuetoConvertor((double)model.RegionResults[TypeRegion.region41][proterty], converter)?.ToString();
+            TextBlock cpnPolu1Zone2 = GetLegendBlock();
+            cpnPolu1Zone2.Text = ToPrecisionWithLeadingZeros((double)model.RegionResults[TypeRegion.region41][proterty]) + Calbr.Resource("symbol.table.start") + ConvertValueGetString((double)model.RegionResults[TypeRegion.region41][proterty], converter)?.ToString();
 
             if (unit != null)
             {
-                this.AddTextToContent(ref cpnPolu1Zone2, unit);
+                AddRunsToTextBlock(ref cpnPolu1Zone2, unit);
             }
             cpnPolu1Zone2.Background = new SolidColorBrush((Color)System.Windows.Media.ColorConverter.ConvertFromString(Calbr.Resource("valueColor.valueColor.lightBlue")));
 
             int index2 = container.Children.Add(cpnPolu1Zone2);
 
-            TextBlock cpnPolu1Zone2min = this.htmlText();
-            cpnPolu1Zone2min.Text = this.GetFormatDecimal((double)model.RegionResults[TypeRegion.region48][proterty]) + Calbr.Resource("symbol.table.start") + this.GetValuetoConvertor((double)model.RegionResults[TypeRegion.region48][proterty], converter)?.ToString();
+            TextBlock cpnPolu1Zone2min = GetLegendBlock();
+            cpnPolu1Zone2min.Text = ToPrecisionWithLeadingZeros((double)model.RegionResults[TypeRegion.region48][proterty]) + Calbr.Resource("symbol.table.start") + ConvertValueGetString((double)model.RegionResults[TypeRegion.region48][proterty], converter)?.ToString();
 
             if (unit != null)
             {
-                this.AddTextToContent(ref cpnPolu1Zone2min, unit);
+                AddRunsToTextBlock(ref cpnPolu1Zone2min, unit);
             }
             cpnPolu1Zone2min.Background = new SolidColorBrush((Color)System.Windows.Media.ColorConverter.ConvertFromString(Calbr.Resource("valueColor.valueColor.lightBlue")));
             container.Children.Add(cpnPolu1Zone2min);
 
-            TextBlock cpnPolu1Zone3 = this.htmlText();
+            TextBlock cpnPolu1Zone3 = GetLegendBlock();
             // Rows 42 and 43 show only a caption and the converted value, without the raw
             // formatted number.
-            cpnPolu1Zone3.Text = Calbr.Resource("valueType.cpnet10Param") + this.GetValuetoConvertor((double)model.RegionResults[TypeRegion.region42][proterty], converter)?.ToString();
+            cpnPolu1Zone3.Text = Calbr.Resource("valueType.cpnet10Param") + ConvertValueGetString((double)model.RegionResults[TypeRegion.region42][proterty], converter)?.ToString();
 
             if (unit != null)
             {
-                this.AddTextToContent(ref cpnPolu1Zone3, unit);
+                AddRunsToTextBlock(ref cpnPolu1Zone3, unit);
             }
             cpnPolu1Zone3.Background = new SolidColorBrush((Color)System.Windows.Media.ColorConverter.ConvertFromString(Calbr.Resource("valueColor.valueColor.lowGray")));
 
             container.Children.Add(cpnPolu1Zone3);
 
-            TextBlock cpnPolu1Zone31 = this.htmlText();
-            cpnPolu1Zone31.Text = Calbr.Resource("valueType.cpnet10Param") + this.GetValuetoConvertor((double)model.RegionResults[TypeRegion.region43][proterty], converter)?.ToString();
+            TextBlock cpnPolu1Zone31 = GetLegendBlock();
+            cpnPolu1Zone31.Text = Calbr.Resource("valueType.cpnet10Param") + ConvertValueGetString((double)model.RegionResults[TypeRegion.region43][proterty], converter)?.ToString();
 
             if (unit != null)
             {
-                this.AddTextToContent(ref cpnPolu1Zone31, unit);
+                AddRunsToTextBlock(ref cpnPolu1Zone31, unit);
             }
             cpnPolu1Zone31.Background = new SolidColorBrush((Color)System.Windows.Media.ColorConverter.ConvertFromString(Calbr.Resource("valueColor.valueColor.lowGray")));
 
