@@ -21,6 +21,8 @@ namespace Pelvilor.DataModel
         /// </summary>
         Default,
         Print,
-        DXF
+        DXF,
+        JustCalculate,
+        CompareWithIdealizedState
     }
 }

@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using Pelvilor.Common;
+using Pelvilor.DataModel;
 using Pelvilor.DataModel.Wind;
 
 namespace Pelvilor.CalcController.Wind
@@ -15,6 +17,18 @@ namespace Pelvilor.CalcController.Wind
         /// Zones of this roof type that CalulateCpi10 and CalulateW10 visit.
         /// </summary>
         protected List<TypeRegion> types = new List<TypeRegion>();
+
+        /// <summary>
+        /// Zones of the walls (A to E along and across the building) that the wall calculation
+        /// fills in CalulateCpe10 and then visits in CalulateCpi10 and CalulateW10.
+        /// </summary>
+        protected static readonly List<TypeRegion> wallRegions = new List<TypeRegion>()
+        {
+            TypeRegion.A_50_WallButLongitudial, TypeRegion.B_51_WallButLongitudial, TypeRegion.C_52_WallButLongitudial,
+            TypeRegion.D_53_WallButCross, TypeRegion.E_54_WallButCross,
+            TypeRegion.AA_55_WallButLongitudial, TypeRegion.BB_56_WallButLongitudial, TypeRegion.CC_57_WallButLongitudial,
+            TypeRegion.DD_58_WallButCross, TypeRegion.EE_59_WallButCross
+        };
 
         public virtual WindLoad PrepareToCalculate(WindLoad model)
         {
@@ -52,6 +66,31 @@ namespace Pelvilor.CalcController.Wind
 
         public virtual void CalulateEvlatra(ref WindLoad model)
         {
+        }
+
+        /// <summary>
+        /// Message that stops the calculation, or empty when the model can be calculated; no roof
+        /// type of the base refuses one.
+        /// </summary>
+        public virtual string ValidateCalculate(WindLoad model)
+        {
+            return string.Empty;
+        }
+
+        /// <summary>
+        /// Zones offered for longitudinal wind; a roof type with selectable zones overrides it.
+        /// </summary>
+        public virtual List<ListItemData> GetZoneLongitudinalForSelectBox(ViewState openFromModule, WindLoad model = null)
+        {
+            return new List<ListItemData>();
+        }
+
+        /// <summary>
+        /// Zones offered for cross wind; a roof type with selectable zones overrides it.
+        /// </summary>
+        public virtual List<ListItemData> GetZoneCrossForSelectBox(ViewState OpenFromModule)
+        {
+            return new List<ListItemData>();
         }
 
         /// <summary>
