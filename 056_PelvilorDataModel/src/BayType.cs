@@ -6,7 +6,11 @@ namespace Pelvilor.DataModel
         /// End takes value 0, so an unset field reads as End.
         /// </summary>
         End,
-        Inner
+        Inner,
+        Cantilever,
+        GableWall,
+        Heb,
+        Butt
 
     }
 }

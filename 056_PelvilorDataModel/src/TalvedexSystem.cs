@@ -14,6 +14,7 @@ namespace Pelvilor.DataModel
         Cleats = 5,
         Double = 6,
         MS3000 = 7,
-        CSection
+        CSection,
+        SS
     }
 }

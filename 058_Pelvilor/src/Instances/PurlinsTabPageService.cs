@@ -94,7 +94,7 @@ namespace Instances
 
             view.ViewModel.Open(projectItem);
 
-            result.SendEvent(TabEvents.LoadFile);
+            result.SendEvent(TabEvents.FileOpened);
             
             return result;
         }
@@ -102,13 +102,13 @@ namespace Instances
         private void MakeOnlineModuleTransition(OnlineModuleLinkEventArgs e)
         {
             // Every other link target is ignored here, since other services handle them.
-            if (e.Target != LinkModules.MakeEavesPurlins) 
+            if (e.Target != LinkModules.PurlinsEavesBeam) 
                 return;
 
             ITabPage tabPage = New(GetViewByModule(Module.EavesPurlin), e.CountryCode);
             // The page goes into a new group created beside the home tab group, not into the
             // current tab.
-            ITabPageGroup emptyGroup = TabService.NewTab(GetOrCreateHomeTab().TabGroup, false);
+            ITab emptyGroup = TabService.NewTab(GetOrCreateHomeTab().TabGroup, false);
             emptyGroup.ChangePage(tabPage);
             // The original event args are forwarded so the eaves view can apply the linked data.
             tabPage.SendEvent(e);

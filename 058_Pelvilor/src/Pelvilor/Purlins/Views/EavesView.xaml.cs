@@ -4,7 +4,6 @@ using Prism.Commands;
 using Prism.Events;
 using CommonServiceLocator;
 using Pelvilor.Common;
-using Pelvilor.Purlins.ModelEvents;
 using Pelvilor.Purlins.ViewModels;
 
 namespace Pelvilor.Purlins.Views

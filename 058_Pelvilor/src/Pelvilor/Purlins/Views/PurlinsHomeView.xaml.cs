@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using Prism.Events;
-using Pelvilor.Purlins.ModelEvents;
 
 namespace Pelvilor.Purlins.Views
 {

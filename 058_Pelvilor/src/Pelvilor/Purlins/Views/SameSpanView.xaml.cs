@@ -6,7 +6,6 @@ using CI.SceneDrw2D;
 using Pelvilor.CalcController.Purlins;
 using CommonServiceLocator;
 using Pelvilor.Common.Scene;
-using Pelvilor.Common.Scene.Elements;
 using Pelvilor.DataModel;
 using Pelvilor.Purlins;
 using Pelvilor.Resources;
