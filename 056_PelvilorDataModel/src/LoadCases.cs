@@ -377,6 +377,9 @@ namespace Pelvilor.DataModel
     public class SandwichPanelData
     {
         [DataMember]
+        public SandwichPanelType SandwichPanelType { get; set; }
+
+        [DataMember]
         public double DiameterOfBoltsd1 { get; set; }
 
         [DataMember]

@@ -335,6 +335,27 @@ namespace Pelvilor.Common.Html
 			return string.Format("<img src=\"{0}\" alt=\"{1}\" style=\"{2}\" />", filePath, tooltip ?? string.Empty, customStyle);
 		}
 
+		/// <summary>
+		/// Unit text written after a value, outside its bold part.
+		/// </summary>
+		public static string MMOutOfBold => " mm";
+
+		/// <summary>
+		/// Format of one table cell; {0} takes its content.
+		/// </summary>
+		public static string GenerateTableData()
+		{
+			return "<td>{0}</td>";
+		}
+
+		/// <summary>
+		/// Format of one table cell in bold; {0} takes its content.
+		/// </summary>
+		public static string GenerateTableDataB()
+		{
+			return "<td><b>{0}</b></td>";
+		}
+
 		public static string SubscriptValue(string value, string subscript)
 		{
 			return string.Format("{0}<sub>{1}</sub>", value, subscript);

@@ -110,6 +110,14 @@ namespace Pelvilor.Common.Report
             return value.ToString(format, Culture);
         }
 
+        /// <summary>
+        /// The plain number in the report's culture, rounded to the given number of decimals.
+        /// </summary>
+        public string ToString(double value, int numberOfDecimal)
+        {
+            return value.ToString("F" + numberOfDecimal, Culture);
+        }
+
         public string GetStatus(bool status)
         {
             return status ? "<span class=\"ok\">OK</span>" : "<span class=\"notok\">NOT OK</span>";

@@ -196,7 +196,7 @@ namespace Pelvilor.Purlins.Report
         /// </summary>
         protected string GetImposedLoadName(CountryCode countryCode)
         {
-            return GetString(Converters.PurlingSnowLoadCaseConverter.Convert(countryCode, typeof(string), null, Culture) as string);
+            return GetString(Converters.ImposedLoadResourceKeyConverter.Instance.Convert(countryCode, typeof(string), null, Culture) as string);
         }
 
         /// <summary>
