@@ -7,6 +7,11 @@ namespace Pelvilor.DataModel
         /// </summary>
         End,
         Inner,
+        Master,
+        OneBay,
+        MultiSpan,
+        Sl1,
+        Sl2,
         Cantilever,
         GableWall,
         Heb,

@@ -21,7 +21,14 @@ namespace Pelvilor.DataModel.Profiles
         LATT90or135 = 1 << 14,
         Trapezoidal = 1 << 15,
         Profil_Unika_54_100_1900_KPZ = 1 << 16,
-        All = ~None
+        U_235_260_Ceed = 1 << 17,
+        U_235_260 = 1 << 18,
+        U_335_350_Ceed = 1 << 19,
+        U_335_350 = 1 << 20,
+        U_Other = 1 << 21,
+        Z_Other = 1 << 22,
+        All = ~None,
+        Any = All
     }
 
 

@@ -24,7 +24,7 @@ namespace Pelvilor.SideRails.ViewModels
     {
         public const int CurrentDataVersion = 4;
 
-        private readonly Validator _validator;
+        private readonly Pelvilor.Common.Validation.Validator _validator;
         private IEnumerable<string> _profiles;
 
         protected AbstractSideRailsViewModel(IDialogService dialogService)
@@ -33,9 +33,9 @@ namespace Pelvilor.SideRails.ViewModels
             SelectedResults = new SelectedResultsProvider();
             CalculationSettings = SideRailsCalculationSettings.Default;
             DialogService = dialogService;
-            _validator = new Validator(this);
+            _validator = new Pelvilor.Common.Validation.Validator(this);
             _validator.ErrorsChanged += OnErrorsChanged;
-            CalculateCommand = new DelegateCommand(OnCalculate, CanCalculate);
+            CalculateCommand = new Prism.Commands.DelegateCommand(OnCalculate, CanCalculate);
             // There are always three rows at first. SetSelectedProfiles indexes row 0 and treats
             // the others as the remaining bays, so it needs at least one row.
             ExtendedData = Enumerable.Range(0, 3).Select(_ => new ExtendedDataModel(this)).ToArray();
@@ -48,7 +48,7 @@ namespace Pelvilor.SideRails.ViewModels
 
         public event EventHandler<DataErrorsChangedEventArgs> ErrorsChanged;
 
-        public DelegateCommand CalculateCommand
+        public Prism.Commands.DelegateCommand CalculateCommand
         {
             get => field;
             set => this.Set(nameof(CalculateCommand), ref field, value);
@@ -540,11 +540,11 @@ namespace Pelvilor.SideRails.ViewModels
         public class ExtendedDataModel : BindableBase, INotifyDataErrorInfo
         {
             private readonly AbstractSideRailsViewModel _parent;
-            private readonly Validator _validator;
+            private readonly Pelvilor.Common.Validation.Validator _validator;
             
             public ExtendedDataModel(AbstractSideRailsViewModel vm)
             {
-                _validator = new Validator(this);
+                _validator = new Pelvilor.Common.Validation.Validator(this);
                 _validator.ErrorsChanged += OnErrorsChanged;
                 _parent = vm;
             }
