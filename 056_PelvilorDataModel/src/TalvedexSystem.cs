@@ -28,6 +28,7 @@ namespace Pelvilor.DataModel
         Extended,
         CP65,
         CP100,
-        Z
+        Z,
+        SS
     }
 }
