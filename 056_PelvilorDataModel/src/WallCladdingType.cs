@@ -8,6 +8,9 @@ namespace Pelvilor.DataModel
         Suspended,
         SelfBearing,
         No,
-        Standard
+        Standard,
+        Sheeting,
+        Panels,
+        Eaves
     }
 }

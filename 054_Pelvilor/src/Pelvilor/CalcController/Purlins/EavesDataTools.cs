@@ -40,7 +40,7 @@ namespace Pelvilor.CalcController.Purlins
 			LoadData load = new LoadData();
 			// Any other wind data type returns a LoadData with nothing set; Panels cladding sets
 			// wind but no dead load.
-			if (data.WindDataType == DataType.Direct)
+			if (data.WindDataType == DataType.User)
 			{
 				switch (data.CladdingType)
 				{
