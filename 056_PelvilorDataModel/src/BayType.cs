@@ -6,7 +6,9 @@ namespace Pelvilor.DataModel
         /// End takes value 0, so an unset field reads as End.
         /// </summary>
         End,
-        Inner
+        Inner,
+        Scada,
+        ColumnStandard
 
     }
 }

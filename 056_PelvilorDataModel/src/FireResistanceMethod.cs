@@ -11,6 +11,7 @@ namespace Pelvilor.DataModel
         Appoximate,
         Approximate = Appoximate,
         Critical = CriticalTemperature,
-        Resistance = ResistanceDomain
+        Resistance = ResistanceDomain,
+        NormativeTables
     }
 }

@@ -8,6 +8,7 @@ namespace Pelvilor.DataModel
         Suspended,
         SelfBearing,
         No,
-        Standard
+        Standard,
+        SheetingSeleced
     }
 }

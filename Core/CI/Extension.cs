@@ -67,7 +67,7 @@ namespace CI
     /// <summary>
     /// True when value is above other, or equal to it within precision.
     /// </summary>
-    public static bool IsGreaterOrEqual(this double value, double other, double precision)
+    public static bool IsGreaterOrEqual(this double value, double other, double precision = 1e-10)
     {
       return value >= other - precision;
     }
@@ -139,6 +139,29 @@ namespace CI
         first = false;
       }
     }
+    /// <summary>
+    /// The first item with the smallest value of the selector, or the default when there are no items.
+    /// </summary>
+    public static T MinByOrDefault<T>(this IEnumerable<T> items, Func<T, double> selector)
+    {
+      T min = default(T);
+      double minValue = double.PositiveInfinity;
+      bool first = true;
+      foreach (T item in items)
+      {
+        double value = selector(item);
+        if (first || value < minValue)
+        {
+          min = item;
+          minValue = value;
+        }
+
+        first = false;
+      }
+
+      return min;
+    }
+
       /// <summary>
     /// The first item with the largest value of the selector; throws when there are no items.
     /// </summary>

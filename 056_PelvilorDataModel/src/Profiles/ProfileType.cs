@@ -20,7 +20,9 @@ namespace Pelvilor.DataModel.Profiles
         CZsigmapodle = 1 << 13,
         LATT90or135 = 1 << 14,
         Trapezoidal = 1 << 15,
-        Profil_Unika_54_100_1900_KPZ = 1 << 16
+        Profil_Unika_54_100_1900_KPZ = 1 << 16,
+        Universal = 1 << 17,
+        UChannel = 1 << 18
     }
 
 

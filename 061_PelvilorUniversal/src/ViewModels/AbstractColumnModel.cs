@@ -9,6 +9,8 @@ using Pelvilor.Resources.Properties;
 
 namespace Pelvilor.Universal.ViewModels
 {
+    using Resources = Pelvilor.Resources.Properties.Resources;
+
     /// <summary>
     /// Base for Column views; HasErrors changes go only through the overridable OnPropertyChanged
     /// hook.
@@ -17,14 +19,14 @@ namespace Pelvilor.Universal.ViewModels
     {
         protected const int CurrentDataVersion = 1;
 
-        private readonly Validator _validator;
+        private readonly Pelvilor.Common.Validation.Validator _validator;
         private bool _hasErrors;
 
         protected AbstractColumnModel(IDialogService dialogService)
             : base(dialogService)
         {
             DialogService = dialogService;
-            _validator = new Validator(this);
+            _validator = new Pelvilor.Common.Validation.Validator(this);
             _validator.ErrorsChanged += OnErrorsChanged;
         }
 

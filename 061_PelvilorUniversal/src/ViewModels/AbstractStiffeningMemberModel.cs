@@ -9,6 +9,8 @@ using Pelvilor.Resources.Properties;
 
 namespace Pelvilor.Universal.ViewModels
 {
+    using Resources = Pelvilor.Resources.Properties.Resources;
+
     /// <summary>
     /// Base for StiffeningMember views, with the same error forwarding as the Trimmer base.
     /// </summary>
@@ -16,14 +18,14 @@ namespace Pelvilor.Universal.ViewModels
     {
         protected const int CurrentDataVersion = 1;
 
-        private readonly Validator _validator;
+        private readonly Pelvilor.Common.Validation.Validator _validator;
         private bool _hasErrors;
 
         protected AbstractStiffeningMemberModel(IDialogService dialogService)
             : base(dialogService)
         {
             DialogService = dialogService;
-            _validator = new Validator(this);
+            _validator = new Pelvilor.Common.Validation.Validator(this);
             _validator.ErrorsChanged += OnErrorsChanged;
         }
 

@@ -8,6 +8,8 @@ using Pelvilor.Resources.Properties;
 
 namespace Pelvilor.Universal.ViewModels
 {
+    using Resources = Pelvilor.Resources.Properties.Resources;
+
     /// <summary>
     /// Base for Trimmer views; it forwards validator results through INotifyDataErrorInfo.
     /// </summary>
@@ -17,14 +19,14 @@ namespace Pelvilor.Universal.ViewModels
 
         protected abstract string UniversalModuleType { get; }
 
-        private readonly Validator _validator;
+        private readonly Pelvilor.Common.Validation.Validator _validator;
         private bool _hasErrors;
 
         protected AbstractUniversalViewModel(IDialogService dialogService)
             : base(dialogService)
         {
             DialogService = dialogService;
-            _validator = new Validator(this);
+            _validator = new Pelvilor.Common.Validation.Validator(this);
             _validator.ErrorsChanged += OnErrorsChanged;
         }
 

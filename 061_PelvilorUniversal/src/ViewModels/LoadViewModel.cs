@@ -422,17 +422,17 @@ namespace Pelvilor.Universal.ViewModels
         {
             switch (universalDataSystem)
             {
-                case UniversalDataSystem.Z:
+                case UniversalDataSystem.Roof:
                     load.DeadLoad = 200;
                     load.SupplementaryLoad= 100;
                     load.CladdingWeight = 0;
                     break;
-                case UniversalDataSystem.W:
+                case UniversalDataSystem.Wall:
                     load.DeadLoad = 0;
                     load.SupplementaryLoad = 0;
                     load.CladdingWeight = 150;
                     break;
-                case UniversalDataSystem.Universal:
+                case UniversalDataSystem.Floor:
                     load.DeadLoad = 350;
                     load.SupplementaryLoad = 150;
                     load.CladdingWeight = 0;

@@ -26,7 +26,7 @@ namespace Pelvilor.Universal.ViewModels
         /// <summary>
         /// Goes through the setters, but no handlers can be attached yet during construction.
         /// </summary>
-        public OtherViewModel(CountryCode countryCode, UniversalDataSystem universalDataSystem = UniversalDataSystem.Z)
+        public OtherViewModel(CountryCode countryCode, UniversalDataSystem universalDataSystem = UniversalDataSystem.Roof)
         {
             this.countryCode = countryCode;
             DeflectionLimit = DefaultDeflectionLimit(countryCode, universalDataSystem);
@@ -87,13 +87,13 @@ namespace Pelvilor.Universal.ViewModels
             {
                 switch (universalDataSystem)
                 {
-                    case UniversalDataSystem.Z:
+                    case UniversalDataSystem.Roof:
                         return 250d;
 
-                    case UniversalDataSystem.W:
+                    case UniversalDataSystem.Wall:
                         return 250d;
 
-                    case UniversalDataSystem.Universal:
+                    case UniversalDataSystem.Floor:
                         return 350d;
 
                     default:
@@ -107,8 +107,8 @@ namespace Pelvilor.Universal.ViewModels
                 return 150;
             }
 
-            if (universalDataSystem == UniversalDataSystem.Universal ||
-                universalDataSystem == UniversalDataSystem.W)
+            if (universalDataSystem == UniversalDataSystem.Floor ||
+                universalDataSystem == UniversalDataSystem.Wall)
             {
                 return 250;
             }
@@ -125,13 +125,13 @@ namespace Pelvilor.Universal.ViewModels
             {
                 switch (universalDataSystem)
                 {
-                    case UniversalDataSystem.Z:
+                    case UniversalDataSystem.Roof:
                         return 250d;
 
-                    case UniversalDataSystem.W:
+                    case UniversalDataSystem.Wall:
                         return 250d;
 
-                    case UniversalDataSystem.Universal:
+                    case UniversalDataSystem.Floor:
                         return 350d;
 
                     default:

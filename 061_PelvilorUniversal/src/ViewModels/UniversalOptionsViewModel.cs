@@ -7,6 +7,7 @@ using Pelvilor.Resources.Properties;
 using Pelvilor.DataModel.Purlins;
 #nullable enable
 namespace Pelvilor.Universal.ViewModels;
+using Resources = Pelvilor.Resources.Properties.Resources;
 
 internal sealed class UniversalOptionsViewModel : ViewModelBase
 {

@@ -22,7 +22,7 @@ public class FacadeResultsViewModel : ResultsViewModel
     /// Static: the slenderness warning appears once per process for all instances.
     /// </summary>
     private static bool CanShowMessage = true;
-    private ProfileType _profileType = ProfileType.All;
+    private ProfileType _profileType = AllProfiles;
     private FacadeResults results;
 
     public FacadeResults Results
@@ -179,7 +179,7 @@ public class FacadeResultsViewModel : ResultsViewModel
             return;
 
         var neighIndex = index + direction;
-        if (ProfileType != ProfileType.All)
+        if (ProfileType != AllProfiles)
         {
             // Skips profiles excluded by the type filter. The walk stops without scrolling if it
             // leaves the strut group or reaches either end of the list. For example, with index 4,
