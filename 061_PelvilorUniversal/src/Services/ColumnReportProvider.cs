@@ -24,6 +24,8 @@ using System.Windows.Controls;
 
 namespace Pelvilor.Universal.Services
 {
+    using CheckValueConverter = Pelvilor.Common.Converters.CheckValueConverter;
+
     internal sealed class ColumnReportProvider : FireResistanceReportBuilder
     {
         private const string CriteriaChapterId = "Criteria";
@@ -74,7 +76,7 @@ namespace Pelvilor.Universal.Services
             FacadeResults res = results as FacadeResults;
 
             // With no selection provider the first profile result is reported.
-            int bratype =selectedResults?.GetBayResult(BayType.Universal) ?? 0;
+            int bratype = (int)(selectedResults?.GetBayResult(BayType.Inner) ?? 0);
 
             // Assumes results is a FacadeResults with a result at the selected index; a different
             // type or an out of range index throws here.
@@ -87,7 +89,7 @@ namespace Pelvilor.Universal.Services
 
 
             // Фасад входные данные
-            sb.AppendLine(HtmlHelper.ChapterHeader(2, GetString("UMFR_InputFacade"), GeometryChapterId));
+            sb.AppendLine(HtmlHelper.ChapterHeader(2, GetString("UMFR_InputFacade"), GeometryChapterId, false, false, Culture));
             sb.AppendLine(HtmlHelper.BeginChapter());
             sb.AppendLine(HtmlHelper.BeginChapterContent(GeometryChapterId));
             WriteLoadAndGeometryTable(data,selectedResult, sb);
@@ -96,7 +98,7 @@ namespace Pelvilor.Universal.Services
             sb.AppendLine(HtmlHelper.NewLine);
 
             // Фасад результат
-            sb.AppendLine(HtmlHelper.ChapterHeader(2, GetString("SSR_ProfileUtilizationUlsSls"), ResultsChapterId));
+            sb.AppendLine(HtmlHelper.ChapterHeader(2, GetString("SSR_ProfileUtilizationUlsSls"), ResultsChapterId, false, false, Culture));
             sb.AppendLine(HtmlHelper.BeginChapter());
             sb.AppendLine(HtmlHelper.BeginChapterContent(ResultsChapterId));
 
@@ -119,14 +121,14 @@ namespace Pelvilor.Universal.Services
             // combinations, ask for required output only.
             if (data.CombinationsAndLoadCases.UserCombinations)
             {
-                if (data.CombinationsAndLoadCases.CombinationReportSettingsUser.ReportConnectionType == ReportConnectionEnum.RequiredOnly)
+                if (data.CombinationsAndLoadCases.CombinationReportSettingsUser.ReportConnectionType == ReportConnectionEnum.No)
                 {
                     hideConectionReport = true;
                 }
             }
             else
             {
-                if (data.CombinationsAndLoadCases.CombinationReportSettings.ReportConnectionType == ReportConnectionEnum.RequiredOnly)
+                if (data.CombinationsAndLoadCases.CombinationReportSettings.ReportConnectionType == ReportConnectionEnum.No)
                 {
                     hideConectionReport = true;
                 }
@@ -212,7 +214,7 @@ namespace Pelvilor.Universal.Services
 
         private void WriteGeometryImage(ColumnData data, StringBuilder sb, int strutsCount)
         {
-            sb.AppendLine(HtmlHelper.ChapterHeader(2, GetString("UMR_GeometryInput") + " ", PictureFacadeId));
+            sb.AppendLine(HtmlHelper.ChapterHeader(2, GetString("UMR_GeometryInput") + " ", PictureFacadeId, false, false, Culture));
             sb.AppendLine(HtmlHelper.BeginChapter());
             sb.AppendLine(HtmlHelper.BeginChapterContent(nameof(WriteGeometryImage)));
 
@@ -291,7 +293,7 @@ namespace Pelvilor.Universal.Services
             {
                 // The standard method prints a text from GetFireResistaneCheck; other methods
                 // print the numeric fire unity check.
-                if (data.FireResistanceData.FireResistanceMethod == FireResistanceMethod.Standard)
+                if (data.FireResistanceData.FireResistanceMethod == FireResistanceMethod.CriticalTemperature)
                 {
                     string fireResistaneCheck = GetFireResistaneCheck(selectedResult);
                     sb.AppendFormat("<td class='center'>{0}</td>", fireResistaneCheck);
@@ -481,10 +483,10 @@ namespace Pelvilor.Universal.Services
                         // leaves its value at the view model default.
                         switch (loadForce.TypeOfLoadCase02)
                         {
-                            case TypeOfUILoadCase.WindPressureForceFe:
+                            case TypeOfUILoadCase.PWP:
                                 pointForceViewModel.ValuePWP = loadForce.Value2;
                                 break;
-                            case TypeOfUILoadCase.WindUpliftForceFe:
+                            case TypeOfUILoadCase.PWU:
                                 pointForceViewModel.ValuePWU = loadForce.Value2;
                                 break;
                         }
@@ -549,7 +551,7 @@ namespace Pelvilor.Universal.Services
         //Гашка фасада
         private void WriteConnectionsPage(ColumnData data, ProfileResult selectedResult, ConnectionResults connectionResults, StringBuilder sb)
         {
-            sb.AppendLine(HtmlHelper.ChapterHeader(2, GetString("UMFR_ConnectionCheck"), ConnectionChapterId));
+            sb.AppendLine(HtmlHelper.ChapterHeader(2, GetString("UMFR_ConnectionCheck"), ConnectionChapterId, false, false, Culture));
 
 
             sb.AppendFormat("<div>{0}</div>" +
@@ -645,7 +647,7 @@ namespace Pelvilor.Universal.Services
             }
 
 
-            sb.AppendLine(HtmlHelper.ChapterHeader(2, GetString("UMR_CONNECTION_DETAIL") + " " + determinanteA, SumUniversalModelId));
+            sb.AppendLine(HtmlHelper.ChapterHeader(2, GetString("UMR_CONNECTION_DETAIL") + " " + determinanteA, SumUniversalModelId, false, false, Culture));
 
 
             string connectionName = GetConnectionName(con, connectionResult);
@@ -702,7 +704,7 @@ namespace Pelvilor.Universal.Services
 
         private void WriteConnectionPageSideRails(ColumnData data, StringBuilder sb)
         {
-            sb.AppendLine(HtmlHelper.ChapterHeader(2, GetString("UM_ConnectionDetailSideRails"), SumUniversalModelId));
+            sb.AppendLine(HtmlHelper.ChapterHeader(2, GetString("UM_ConnectionDetailSideRails"), SumUniversalModelId, false, false, Culture));
 
 
             sb.AppendFormat("<div>{0}</div>" +
@@ -774,18 +776,18 @@ namespace Pelvilor.Universal.Services
 
             switch (con.TypeOfConnection)
             {
-                case TypeOfFacadeConnection.TwoWay:
+                case TypeOfFacadeConnection.Bolts2:
 
                     // The St threshold of 172 picks between the two drawing variants; values below
                     // it get the 142 picture, 172 and above the 172 picture.
-                    if (connectionResult.St < 172 ) return priefix + "_2_SROUBY_142";
+                    if (connectionResult.SteelGrade < 172 ) return priefix + "_2_SROUBY_142";
 
                     return priefix + "_2_SROUBY_172";
 
 
-                case TypeOfFacadeConnection.FourWay:
+                case TypeOfFacadeConnection.Bolts4:
 
-                    if (connectionResult.St < 172) return priefix + "_4_SROUBY_142";
+                    if (connectionResult.SteelGrade < 172) return priefix + "_4_SROUBY_142";
 
                     return priefix + "_4_SROUBY_172";
 
@@ -821,7 +823,7 @@ namespace Pelvilor.Universal.Services
                 sb.AppendLine(HtmlHelper.PageBreak);
             }
 
-            sb.AppendLine(HtmlHelper.ChapterHeader(2, GetString("SSR_DesignCriteria"), CriteriaChapterId));
+            sb.AppendLine(HtmlHelper.ChapterHeader(2, GetString("SSR_DesignCriteria"), CriteriaChapterId, false, false, Culture));
             sb.AppendLine(HtmlHelper.BeginChapter());
             sb.AppendLine(HtmlHelper.BeginChapterContent(CriteriaChapterId));
             WriteCriteriaTable(sb);

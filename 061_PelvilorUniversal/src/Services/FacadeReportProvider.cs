@@ -23,6 +23,8 @@ using Pelvilor.Common.Universal;
 
 namespace Pelvilor.Universal.Services
 {
+    using CheckValueConverter = Pelvilor.Common.Converters.CheckValueConverter;
+
     internal sealed class FacadeReportProvider : FireResistanceReportBuilder
     {
         private const string CriteriaChapterId = "Criteria";
@@ -102,14 +104,14 @@ namespace Pelvilor.Universal.Services
             bool breakPage = true;
             if (data.CombinationsAndLoadCases.UserCombinations)
             {
-                if (data.CombinationsAndLoadCases.CombinationReportSettingsUser.ReportConnectionType == ReportConnectionEnum.ConnectionControllOnly)
+                if (data.CombinationsAndLoadCases.CombinationReportSettingsUser.ReportConnectionType == ReportConnectionEnum.No)
                 {
                     breakPage = false;
                 }
             }
             else
             {
-                if (data.CombinationsAndLoadCases.CombinationReportSettings.ReportConnectionType == ReportConnectionEnum.ConnectionControllOnly)
+                if (data.CombinationsAndLoadCases.CombinationReportSettings.ReportConnectionType == ReportConnectionEnum.No)
                 {
                     breakPage = false;
                 }
@@ -255,7 +257,7 @@ namespace Pelvilor.Universal.Services
                 criticalCombinationsIndex.Add(selectedResult.FireResistance.ProfileResult.CombinationCriticalUplift.Index);
                 // The maximal-temperature method reports the temperature check text instead of a
                 // unity check value.
-                if (data.FireResistanceData.FireResistanceMethod == FireResistanceMethod.maximalTemperature)
+                if (data.FireResistanceData.FireResistanceMethod == FireResistanceMethod.CriticalTemperature)
                 {
                     string maxTFire = GetFireResistaneCheck(selectedResult);
                     sb.AppendFormat("<td class='center'>{0}</td>", maxTFire);
@@ -441,9 +443,9 @@ namespace Pelvilor.Universal.Services
                         // Value2. Other load case types leave them unset.
                         switch (load.TypeOfLoadCase02)
                         {
-                            case TypeOfUILoadCase.load5:
+                            case TypeOfUILoadCase.PWP:
                                 pointForce.ValuePWP = load.Value2; break;
-                            case TypeOfUILoadCase.load6:
+                            case TypeOfUILoadCase.PWU:
                                 pointForce.ValuePWU = load.Value2; break;
                         }
                     }
@@ -483,7 +485,7 @@ namespace Pelvilor.Universal.Services
         {
             // Any struts type other than None shows the generic label instead of the result's
             // struts type.
-            if (data.TypeOfStruts != TypeOfStruts.None)
+            if (data.TypeOfStruts != TypeOfStruts.Standard)
                 return GetString("UM_StrutsProfile");
             else return strutsType;
         }
@@ -515,7 +517,7 @@ namespace Pelvilor.Universal.Services
 
             // vypis vazek menici se podle konstrukcnich zasad
             int countOfConnections = 2;
-            if (data.StaticScheme == StaticScheme.Consecutive)
+            if (data.StaticScheme == StaticScheme.TwoBeams)
                 countOfConnections = 3;
             for (int i = 0; i < data.ConnectionData.Count && i < countOfConnections; i++) 
             {
@@ -630,7 +632,7 @@ namespace Pelvilor.Universal.Services
                 switch (con.TypeOfConnection)
                 {
                     case TypeOfFacadeConnection.Bolts2:
-                        if (connectionResult.St < 172)
+                        if (connectionResult.SteelGrade < 172)
                         {
                             return "VNITRNI_2_SROUBY_142";
                         }
@@ -639,7 +641,7 @@ namespace Pelvilor.Universal.Services
                             return "VNITRNI_2_SROUBY_172";
                         }
                     case TypeOfFacadeConnection.Bolts4:
-                        if (connectionResult.St < 172)
+                        if (connectionResult.SteelGrade < 172)
                         {
                             return "VNITRNI_4_SROUBY_142";
                         }
@@ -655,7 +657,7 @@ namespace Pelvilor.Universal.Services
             switch (con.TypeOfConnection)
             {
                 case TypeOfFacadeConnection.Bolts2:
-                    if (connectionResult.St < 172)
+                    if (connectionResult.SteelGrade < 172)
                     {
                         return "KONCOVY_2_SROUBY_142";
                     }
@@ -664,7 +666,7 @@ namespace Pelvilor.Universal.Services
                         return "KONCOVY_2_SROUBY_172";
                     }
                 case TypeOfFacadeConnection.Bolts4:
-                    if (connectionResult.St < 172)
+                    if (connectionResult.SteelGrade < 172)
                     {
                         return "KONCOVY_4_SROUBY_142";
                     }

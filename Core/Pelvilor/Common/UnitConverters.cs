@@ -40,5 +40,10 @@ namespace Pelvilor.Common
         public static AngleConverter AngleConverter { get; } = new AngleConverter();
 
         public static ShortTimeConverter ShortTimeConverter { get; } = new ShortTimeConverter();
+
+        /// <summary>
+        /// The unit sign that the converter shows, for table headers.
+        /// </summary>
+        public static string UnitSymbol(UnitConverterBase converter) => converter.Sign;
     }
 }
