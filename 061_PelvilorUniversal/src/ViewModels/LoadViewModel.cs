@@ -415,7 +415,7 @@ namespace Pelvilor.Universal.ViewModels
 
         /// <summary>
         /// Writes the defaults into the given load and not into this view model. Dead,
-        /// supplementary and cladding values are set only for the Z, W and Universal systems; any
+        /// supplementary and cladding values are set only for the Roof, Wall and Floor systems; any
         /// other system leaves them as they were.
         /// </summary>
         internal void SetDefault(Load load, CountryCode countryCode, UniversalDataSystem universalDataSystem)

@@ -78,8 +78,8 @@ namespace Pelvilor.Universal.ViewModels
         private double _DeflectionLimit2 { get; set; }
         
         /// <summary>
-        /// For Portugal, Universal gets 350 and every other system gets 250. Ireland always gets
-        /// 150. Elsewhere, Universal and W get 250 and Z gets 200.
+        /// For Portugal, Floor gets 350 and every other system gets 250. Ireland always gets
+        /// 150. Elsewhere, Floor and Wall get 250 and Roof gets 200.
         /// </summary>
         public static double DefaultDeflectionLimit(CountryCode countryCode, UniversalDataSystem universalDataSystem)
         {
