@@ -108,6 +108,20 @@ namespace Pelvilor.DataModel
         GroundLoad,
         GroundLoad_Permanet,
         GroundLoad_TemporaryA,
-        GroundLoad_TemporaryB
+        GroundLoad_TemporaryB,
+        WindPressureSuctionNegative,
+        WindPressureRight,
+        WindPressureLeft,
+        WindUpliftRight,
+        WindUpliftLeft,
+        CntFlangeInUpliftNegative,
+        F3_Wind_0_90_H_Wind_0_90,
+        F3_Wind_90_0_H_Wind_0_90,
+        F3_Wind_0_0_H_Wind_0_90,
+        F3_Wind_0_0_H_Wind_0_0,
+        F3_Wind_0_90_H_Wind_90_0,
+        F3_Wind_90_0_H_Wind_90_0,
+        F3_Wind_0_0_H_Wind_90_0,
+        F3_Wind_90_0_H_Wind_0_0
     }
 }

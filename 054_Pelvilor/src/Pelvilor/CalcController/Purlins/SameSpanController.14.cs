@@ -29,7 +29,7 @@ namespace Pelvilor.CalcController.Purlins
 			// With zero load every reaction is zero. The own-weight case carries the real values
 			// per cross-section in NodeSWReaction3D instead.
 			loadCase.NodeReaction3D = BuildSupportReactions(data, 0, 1);
-			loadCase.TypeOfLoadCase = TypeOfLoadCase.Own;
+			loadCase.TypeOfLoadCase = TypeOfLoadCase.SW;
 
 			// profileChars must not be null, because enumerating null throws despite the default
 			// in the signature.
@@ -40,7 +40,7 @@ namespace Pelvilor.CalcController.Purlins
 				reactionCrossSection.CrossSectionName = profileChar.Name;
 				reactionCrossSection.ModelId = 1;
 
-				var loadValue = InputParamsFactory.GetSatelliteSelfWeight(profileChar);
+				var loadValue = PurlinChecks.InputParamsFactory.GetSatelliteSelfWeight(profileChar);
 
 				reactionCrossSection.NodeReaction3D = BuildSupportReactions(data, loadValue, 1);
 
@@ -254,7 +254,7 @@ namespace Pelvilor.CalcController.Purlins
 					}
 				}
 
-				var reactions = InputParamsFactory.GetReactions(inputs, fireInputs);
+				var reactions = PurlinChecks.InputParamsFactory.GetReactions(inputs, fireInputs);
 
 				var results = new SameSpanResultsHebSelsalix();
 				
@@ -278,12 +278,12 @@ namespace Pelvilor.CalcController.Purlins
 			var ownWeightCase = new LoadCasesReaction3D
 			{
 				NodeReaction3D = BuildSelsalixSupportReactions(data, 0, 1),
-				TypeOfLoadCase = TypeOfLoadCase.Own
+				TypeOfLoadCase = TypeOfLoadCase.SW
 			};
 
 			foreach (var profileChar in profileChars)
 			{
-				var selfWeight = InputParamsFactory.GetSatelliteSelfWeight(profileChar);
+				var selfWeight = PurlinChecks.InputParamsFactory.GetSatelliteSelfWeight(profileChar);
 				ownWeightCase.NodeSWReaction3D.Add(new Reaction3DCrossSection
 				{
 					CrossSectionName = profileChar.Name,
