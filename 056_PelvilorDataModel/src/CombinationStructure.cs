@@ -27,6 +27,7 @@ namespace Pelvilor.DataModel
         Truss = 1 << 12,
         Pitched = 1 << 13,
         Parallel_Roof = 1 << 14,
-        Split = 1 << 15
+        Split = 1 << 15,
+        Skylight = 1 << 16
     }
 }

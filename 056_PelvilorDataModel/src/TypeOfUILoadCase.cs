@@ -33,6 +33,12 @@ namespace Pelvilor.DataModel
         QS = PSN,
         WH = PWP,
         WP = PWU,
-        FE = PLL
+        FE = PLL,
+        E = 20,
+        WFromSurface = 21,
+        WFromServiceability = 22,
+        WFromServiceabilityDaughter = 23,
+        Wfloor = 24,
+        Efloor = 25
     }
 }

@@ -101,9 +101,9 @@ namespace Pelvilor.Universal
                     // ProfileTypes null.
                     if (data.ProfileTypes == null)
                     {
-                        if (data.UniversalDataSystem == UniversalDataSystem.Evropean)
+                        if (data.UniversalDataSystem == UniversalDataSystem.Roof)
                             data.ProfileTypes = new List<ProfileType>() { ProfileType.C, ProfileType.Z, ProfileType.Sigma };
-                        if (data.UniversalDataSystem == UniversalDataSystem.RoofType)
+                        if (data.UniversalDataSystem == UniversalDataSystem.Floor)
                             data.ProfileTypes =new List<ProfileType>() { ProfileType.C, ProfileType.Z, ProfileType.Sigma };
                         if (data.UniversalDataSystem == UniversalDataSystem.Wall)
                             data.ProfileTypes =new List<ProfileType>() { ProfileType.R, ProfileType.Sigma };
@@ -125,9 +125,9 @@ namespace Pelvilor.Universal
                     if (data.CombinationsAndLoadCases == null)
                     {
                         CombinationGenerator.UpdateCombinationSettings(data.CountryCode);
-                        if (data.UniversalDataSystem == UniversalDataSystem.Evropean)
+                        if (data.UniversalDataSystem == UniversalDataSystem.Roof)
                             data.CombinationsAndLoadCases = CombinationGenerator.InitCombinationsAndLoadCases(data.CountryCode, CombinationStructure.Roof);
-                        if (data.UniversalDataSystem == UniversalDataSystem.RoofType)
+                        if (data.UniversalDataSystem == UniversalDataSystem.Floor)
                             data.CombinationsAndLoadCases = CombinationGenerator.InitCombinationsAndLoadCases(data.CountryCode, CombinationStructure.Skylight);
                         if (data.UniversalDataSystem == UniversalDataSystem.Wall)
                             data.CombinationsAndLoadCases = CombinationGenerator.InitCombinationsAndLoadCases(data.CountryCode, CombinationStructure.Wall);
@@ -144,11 +144,11 @@ namespace Pelvilor.Universal
                     }
 
                     // Must run before the version 2 step below, which overwrites the load cases of
-                    // the RoofType system on its own terms; RoofType is skipped here for that
+                    // the Floor system on its own terms; Floor is skipped here for that
                     // reason.
                     if (data.Version <= 1)
                     {
-                        if (data.UniversalDataSystem != UniversalDataSystem.RoofType)
+                        if (data.UniversalDataSystem != UniversalDataSystem.Floor)
                         {
                             for (int i = 0; i < data.PointForces.Count; i++)
                             {
@@ -162,10 +162,10 @@ namespace Pelvilor.Universal
                                 if (pointForce.TypeOfLoadCase02 == TypeOfUILoadCase.E)
                                 {
                                     // The US_Imperial check comes first, so a US_Imperial project
-                                    // using the Evropean system still gets WFromServiceability.
+                                    // using the Roof system still gets WFromServiceability.
                                     if (data.CountryCode == CountryCode.US)
                                         pointForce.TypeOfLoadCase02 = TypeOfUILoadCase.WFromServiceability;
-                                    else if (data.UniversalDataSystem == UniversalDataSystem.Evropean)
+                                    else if (data.UniversalDataSystem == UniversalDataSystem.Roof)
                                         pointForce.TypeOfLoadCase02 = TypeOfUILoadCase.WFromServiceabilityDaughter;
                                     else
                                         pointForce.TypeOfLoadCase02 = TypeOfUILoadCase.WFromServiceability;
@@ -178,7 +178,7 @@ namespace Pelvilor.Universal
 
                     if (data.Version <= 2)
                     {
-                        if (data.UniversalDataSystem == UniversalDataSystem.RoofType)//Podlahové profily
+                        if (data.UniversalDataSystem == UniversalDataSystem.Floor)//Podlahové profily
                         {
                             for (int i = 0; i < data.PointForces.Count; i++)
                             {
@@ -217,19 +217,19 @@ namespace Pelvilor.Universal
                         if (data.CalculationSettings == null)
                             data.CalculationSettings = CalculationSettingsUniversalModel.Default;
 
-                        data.CalculationSettings.StiffForDefl = StiffnessesType.EJx;
+                        data.CalculationSettings.StiffForDefl = StiffnessesType.Full;
 
-                        data.CalculationSettings.CheckedConditions = CheckedCond.Ultimate_Serviceability_Fatigue;
+                        data.CalculationSettings.CheckedConditions = CheckedCond.All;
 
                         data.CalculationSettings.Comparing_Lcr_L = 0.75;
 
                         data.CalculationSettings.AlphaZg = 1.0;
 
-                        // Wall overrides the EJx set above, so this must stay after that
+                        // Wall overrides the Full set above, so this must stay after that
                         // assignment.
                         if (data.UniversalDataSystem == UniversalDataSystem.Wall)
                         {
-                            data.CalculationSettings.StiffForDefl = StiffnessesType.EJef;
+                            data.CalculationSettings.StiffForDefl = StiffnessesType.Effective;
                         }
                     }
 
@@ -332,7 +332,7 @@ namespace Pelvilor.Universal
                             data2.CalculationSettings.Distorsion = true;
                             data2.CalculationSettings.AlphaZg = 1.0;
                         }
-                        data2.CalculationSettings.CheckedConditions = CheckedCond.Ultimate_Serviceability_Fatigue;
+                        data2.CalculationSettings.CheckedConditions = CheckedCond.All;
 
                     }
 
@@ -410,7 +410,7 @@ namespace Pelvilor.Universal
                             data3.CalculationSettings.Distorsion = true;
                             data3.CalculationSettings.AlphaZg = 1.0;
                         }
-                        data3.CalculationSettings.CheckedConditions = CheckedCond.Ultimate_Serviceability_Fatigue;
+                        data3.CalculationSettings.CheckedConditions = CheckedCond.All;
 
                     }
 

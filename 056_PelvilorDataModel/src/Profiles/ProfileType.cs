@@ -22,7 +22,9 @@ namespace Pelvilor.DataModel.Profiles
         Trapezoidal = 1 << 15,
         Profil_Unika_54_100_1900_KPZ = 1 << 16,
         Universal = 1 << 17,
-        UChannel = 1 << 18
+        UChannel = 1 << 18,
+        Sigma = 1 << 19,
+        R = 1 << 20
     }
 
 

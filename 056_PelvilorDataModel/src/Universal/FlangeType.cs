@@ -8,6 +8,7 @@ namespace Pelvilor.DataModel.Universal
         OneSide, BothSide, None,
         StandardFlange = OneSide,
         NarrowFlange = None,
-        ThickFlange = BothSide
+        ThickFlange = BothSide,
+        UnbracedFromTop
     }
 }

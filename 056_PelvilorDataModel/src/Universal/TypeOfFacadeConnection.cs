@@ -5,6 +5,7 @@ namespace Pelvilor.DataModel.Universal
         /// <summary>
         /// Bolts2 is 0 and is the default value.
         /// </summary>
-        Bolts2, Bolts4
+        Bolts2, Bolts4,
+        J, M
     }
 }
