@@ -125,7 +125,7 @@ namespace Pelvilor.Universal.Views.Results.Facade
         }
 
         /// <summary>
-        /// C and U get their own labels. Every other profile type shows its enum name.
+        /// C and FU get their own labels. Every other profile type shows its enum name.
         /// </summary>
         static string GetProfileTypeName(DataModel.Profiles.ProfileType type)
         {
@@ -134,7 +134,7 @@ namespace Pelvilor.Universal.Views.Results.Facade
                 return "C+";
             }
 
-            if (type == DataModel.Profiles.ProfileType.U)
+            if (type == DataModel.Profiles.ProfileType.FU)
             {
                 return "F-U";
             }
