@@ -12,6 +12,8 @@ namespace Pelvilor.DataModel
         Approximate = Appoximate,
         Critical = CriticalTemperature,
         Resistance = ResistanceDomain,
+        Lod,
+        Simplified,
         NormativeTables
     }
 }

@@ -96,5 +96,69 @@ namespace ZalveVan.Tests.Part054Wind
             Assert.Equal(1.05, calc.Model.AticPressureA, 10);
             Assert.Equal(0.7, calc.Model.AticPressureC, 10);
         }
+
+        [Fact]
+        public void WallZonesTakeTheVerticalWallTableByHeightRatioAndSplitTheWallByE()
+        {
+            var model = Run(new WindCalcWall(), new WindLoad
+            {
+                LengthWallB = 30000, WideWallD = 12000, RefHeightWall = 8000, RefHeightShiel = 8000,
+                CpiWallInternalPressure = 0.2, CpiWallInternalSuction = -0.3,
+                MaximumDynamicPressureWall = 0.8, MaximumDynamicPressureShield = 1.0
+            });
+            Assert.Equal(-1.2, model.RegionResults[TypeRegion.A_50_WallButLongitudial].Cpe10, 10);
+            Assert.Equal(-1.5, model.RegionResults[TypeRegion.A_50_WallButLongitudial].W10, 10);
+            // D and E between the rows 0.25 and 1 of the height ratios 8000/30000 and 8000/12000
+            Assert.Equal(0.7 + 0.1 * (8.0 / 30 - 0.25) / 0.75, model.RegionResults[TypeRegion.D_53_WallButCross].Cpe10, 10);
+            Assert.Equal(0.2 + 0.7 + 0.1 * (2.0 / 3 - 0.25) / 0.75, model.RegionResults[TypeRegion.DD_58_WallButCross].Cp10, 10);
+            Assert.Equal(-0.3 - 0.2 * (2.0 / 3 - 0.25) / 0.75, model.RegionResults[TypeRegion.EE_59_WallButCross].Cpe10, 10);
+
+            new WindCalcWall().CalulateEvlatra(ref model);
+            // e = min(12000, 2 * 8000): A e/5, B 4e/5, C the rest of the 30000
+            Assert.Equal(new[] { 2400.0, 9600.0, 18000.0 }, model.Evlatra.LongitudinalWallWind.Select(z => z.Length));
+            Assert.Equal(-1.5, model.Evlatra.LongitudinalWallWind[0].Sucction, 10);
+            Assert.Equal(30000, model.Evlatra.CrossWallWind.Single().Length);
+        }
+
+        [Fact]
+        public void SaddleShedRegionsTakeTheCanopyTablesScaledByTheSpanTypeAndSplitTheRoofIntoEndStrips()
+        {
+            var calc = new WindCalcSaddleShed();
+            var model = Run(calc, new WindLoad
+            {
+                AngleAlpha = 10, HeightH1 = 0, HeightH2 = 1, SpanType = RadioButtonsMultiSpanRoof.OneSpan,
+                MaximumDynamicPressureRoof = 0.5, LengthB = 30, WideD = 12, RefHeightRidge = 5, SelectedZoneLongitudinal = ZoneTypes.F1
+            });
+            // end strip E reads zone C of the pressure table, its suction twin K zone C of the suction table
+            Assert.Equal(1.4, model.RegionResults[TypeRegion.E].Cpnet, 10);
+            Assert.Equal(-0.7, model.RegionResults[TypeRegion.K].W10, 10);
+            Assert.Equal(0.9, model.RegionResults[TypeRegion.F].W10, 10);
+
+            calc.CalulateEvlatra(ref model);
+            Assert.Equal(new[] { 3.0, 24.0, 3.0 }, model.Evlatra.LongitudinalWind.Select(z => z.Length));
+            Assert.Equal(0.7, model.Evlatra.LongitudinalWind[0].Pressure, 10);
+
+            // a shed scales pressure by 0.8, a two-span roof suction by 0.7
+            Assert.Equal(1.12, Run(calc, new WindLoad { AngleAlpha = 10, HeightH2 = 1, SpanType = RadioButtonsMultiSpanRoof.Shed }).RegionResults[TypeRegion.E].Cpnet, 10);
+            Assert.Equal(-0.98, Run(calc, new WindLoad { AngleAlpha = 10, HeightH2 = 1, SpanType = RadioButtonsMultiSpanRoof.TwoSpan }).RegionResults[TypeRegion.K].Cpnet, 10);
+        }
+
+        [Fact]
+        public void CountertopRegionsTakeTheMonopitchCanopyTableByZoneAndSpanType()
+        {
+            var calc = new WindCalcCountertop();
+            var model = Run(calc, new WindLoad { AngleAlpha = 10, HeightH2 = 1, MaximumDynamicPressureRoof = 0.5, LengthB = 20, SelectedZoneLongitudinal = ZoneTypes.Center });
+            // region 31 is zone A, 41 zone B, 40 zone C and 42 the overall cf
+            Assert.Equal(1.2, model.RegionResults[TypeRegion.region31].Cpnet, 10);
+            Assert.Equal(2.4, model.RegionResults[TypeRegion.region41].Cpnet, 10);
+            Assert.Equal(1.6, model.RegionResults[TypeRegion.region40].Cpnet, 10);
+            Assert.Equal(0.25, model.RegionResults[TypeRegion.region42].W10, 10);
+
+            calc.CalulateEvlatra(ref model);
+            Assert.Equal(new[] { 2.0, 16.0, 2.0 }, model.Evlatra.LongitudinalWind.Select(z => z.Length));
+            Assert.Equal(0.6, model.Evlatra.LongitudinalWind[1].Pressure, 10);
+
+            Assert.Equal(0.84, Run(calc, new WindLoad { AngleAlpha = 10, HeightH2 = 1, SpanType = RadioButtonsMultiSpanRoof.BjoltBeamed }).RegionResults[TypeRegion.region31].Cpnet, 10);
+        }
     }
 }

@@ -154,7 +154,7 @@ namespace PurlinChecks
 		/// <param name="bEndBay">Is end bay</param>
 		internal static double ApplyCoefficient(double value, int iBay, bool bEndBay)
 		{
-			return CalculateElasticMomentMultiplier(value, iBay, bEndBay);
+			return CalculateReductionFactor(value, iBay, bEndBay);
 		}
 
 		/// <summary>Gets span length</summary>
@@ -336,6 +336,33 @@ namespace PurlinChecks
 		private static double CalculateLateralBucklingMomentContinuousFixed(double kBeff, ref CheckState state, ref DeflectionData data)
 		{
 			return kBeff * data.FirstValue * data.FirstValue / (data.FourthValue * state.Payload.ElasticModulus * data.ThirdValue);
+		}
+		/// <summary>Passed by ref so the deflection helpers read the calculator without copying.</summary>
+		private struct CalcContext
+		{
+			public ProfileCheckCalculator3 Payload;
+		}
+
+		private struct CheckState
+		{
+			public ProfileCheckCalculator3 Payload;
+		}
+
+		/// <summary>Span squared, the pinned and fixed coefficients and the stiffness.</summary>
+		private struct DeflectionTerms
+		{
+			public double FirstValue;
+			public double SecondValue;
+			public double ThirdValue;
+			public double FourthValue;
+		}
+
+		private struct DeflectionData
+		{
+			public double FirstValue;
+			public double SecondValue;
+			public double ThirdValue;
+			public double FourthValue;
 		}
 	}
 }

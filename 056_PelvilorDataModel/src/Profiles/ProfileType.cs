@@ -21,10 +21,18 @@ namespace Pelvilor.DataModel.Profiles
         LATT90or135 = 1 << 14,
         Trapezoidal = 1 << 15,
         Profil_Unika_54_100_1900_KPZ = 1 << 16,
-        Universal = 1 << 17,
-        UChannel = 1 << 18,
-        Sigma = 1 << 19,
-        R = 1 << 20
+        U_235_260_Ceed = 1 << 17,
+        U_235_260 = 1 << 18,
+        U_335_350_Ceed = 1 << 19,
+        U_335_350 = 1 << 20,
+        U_Other = 1 << 21,
+        Z_Other = 1 << 22,
+        Universal = 1 << 23,
+        UChannel = 1 << 24,
+        Sigma = 1 << 25,
+        R = 1 << 26,
+        All = ~None,
+        Any = All
     }
 
 

@@ -23,16 +23,5 @@ namespace Pelvilor.Resources.Properties
                 return ResourceManager.GetString("UM_SimpleProfileTT", resourceCulture);
             }
         }
-
-        /// <summary>
-        ///   Looks up a localized string similar to VS_Criterium.
-        /// </summary>
-        public static string VS_Criterium
-        {
-            get
-            {
-                return ResourceManager.GetString("VS_Criterium", resourceCulture);
-            }
-        }
     }
 }

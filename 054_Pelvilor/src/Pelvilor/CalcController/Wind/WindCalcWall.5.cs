@@ -265,7 +265,7 @@ namespace Pelvilor.CalcController.Wind
         {
             var B = model.LengthWallB;
             var H = model.RefHeightShiel;
-            WindCalEvlatraParameters.OrderGableROOF(ref B, ref H);
+            EditcanvasInLoad(ref B, ref H);
 
 
             // Here d_min comes from LengthWallB and the wall height, so the thresholds differ from
