@@ -13,6 +13,7 @@ namespace Pelvilor.DataModel
         Critical = CriticalTemperature,
         Resistance = ResistanceDomain,
         Lod,
-        Simplified
+        Simplified,
+        NormativeTables
     }
 }

@@ -9,6 +9,7 @@ namespace Pelvilor.DataModel
         SelfBearing,
         No,
         Standard,
+        SheetingSeleced,
         Sheeting,
         Panels,
         Eaves

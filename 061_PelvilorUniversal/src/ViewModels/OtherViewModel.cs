@@ -26,7 +26,7 @@ namespace Pelvilor.Universal.ViewModels
         /// <summary>
         /// Goes through the setters, but no handlers can be attached yet during construction.
         /// </summary>
-        public OtherViewModel(CountryCode countryCode, UniversalDataSystem universalDataSystem = UniversalDataSystem.Z)
+        public OtherViewModel(CountryCode countryCode, UniversalDataSystem universalDataSystem = UniversalDataSystem.Roof)
         {
             this.countryCode = countryCode;
             DeflectionLimit = DefaultDeflectionLimit(countryCode, universalDataSystem);
@@ -78,8 +78,8 @@ namespace Pelvilor.Universal.ViewModels
         private double _DeflectionLimit2 { get; set; }
         
         /// <summary>
-        /// For Portugal, Universal gets 350 and every other system gets 250. Ireland always gets
-        /// 150. Elsewhere, Universal and W get 250 and Z gets 200.
+        /// For Portugal, Floor gets 350 and every other system gets 250. Ireland always gets
+        /// 150. Elsewhere, Floor and Wall get 250 and Roof gets 200.
         /// </summary>
         public static double DefaultDeflectionLimit(CountryCode countryCode, UniversalDataSystem universalDataSystem)
         {
@@ -87,13 +87,13 @@ namespace Pelvilor.Universal.ViewModels
             {
                 switch (universalDataSystem)
                 {
-                    case UniversalDataSystem.Z:
+                    case UniversalDataSystem.Roof:
                         return 250d;
 
-                    case UniversalDataSystem.W:
+                    case UniversalDataSystem.Wall:
                         return 250d;
 
-                    case UniversalDataSystem.Universal:
+                    case UniversalDataSystem.Floor:
                         return 350d;
 
                     default:
@@ -107,8 +107,8 @@ namespace Pelvilor.Universal.ViewModels
                 return 150;
             }
 
-            if (universalDataSystem == UniversalDataSystem.Universal ||
-                universalDataSystem == UniversalDataSystem.W)
+            if (universalDataSystem == UniversalDataSystem.Floor ||
+                universalDataSystem == UniversalDataSystem.Wall)
             {
                 return 250;
             }
@@ -125,13 +125,13 @@ namespace Pelvilor.Universal.ViewModels
             {
                 switch (universalDataSystem)
                 {
-                    case UniversalDataSystem.Z:
+                    case UniversalDataSystem.Roof:
                         return 250d;
 
-                    case UniversalDataSystem.W:
+                    case UniversalDataSystem.Wall:
                         return 250d;
 
-                    case UniversalDataSystem.Universal:
+                    case UniversalDataSystem.Floor:
                         return 350d;
 
                     default:
