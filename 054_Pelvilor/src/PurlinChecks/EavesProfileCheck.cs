@@ -76,12 +76,12 @@ namespace PurlinChecks
 			// The extra moments are taken only when the limiting combination is the same one as in
 			// ip, or when only displacements are wanted. Otherwise they stay zero and the beam is
 			// checked from its own load alone.
-			if (isDisplacementOnly || InputParamsFactory.IsSameCombination(ipLimit.Combination, ip.Combination))
+			if (isDisplacementOnly || InputParamsFactory.IsSameCombination(ipLimit.CombinationCriticalDownLoad, ip.CombinationCriticalDownLoad))
 			{
 				MxEd = InputParamsFactory.GetGravityLoad(ip, ProfileChars.Empty);
 			}
 
-			if (isDisplacementOnly || InputParamsFactory.IsSameCombination(ipLimit.Combination, ip.CombinationUplift))
+			if (isDisplacementOnly || InputParamsFactory.IsSameCombination(ipLimit.CombinationCriticalDownLoad, ip.CombinationCriticalUplift))
 			{
 				MzEd = InputParamsFactory.GetUpliftLoad(ip, ProfileChars.Empty);
 			}
@@ -119,7 +119,7 @@ namespace PurlinChecks
 			if (talvedexInput.IsSnowDrifts)
 			{
 				IList<SectionForces> driftForces = new List<SectionForces>();
-				if (ipLimit.CombinationDrifts != null)
+				if (ipLimit.CombiDownloadDesignSpecialNew != null)
 				{
 					var driftLength = talvedexInput.SnowDrifts.Length;
 					var snowLoad = talvedexInput.RoofLoad.SnowLoad;
@@ -134,7 +134,7 @@ namespace PurlinChecks
 
 					var hasDrifts = false;
 					var hasDrifts1 = false;
-					var drift1 = ipLimit.CombinationDrifts.LoadCase.FirstOrDefault(x => x.TypeOfLoadCase == TypeOfLoadCase.SN1);
+					var drift1 = ipLimit.CombiDownloadDesignSpecialNew.LoadCase.FirstOrDefault(x => x.TypeOfLoadCase == TypeOfLoadCase.SN1);
 					var coefficients = talvedexInput.GetLoadCaseCoefficients(null);
 					// A drift case counts only if it is in the combination with a coefficient that
 					// is not practically zero, and the input also supplies a coefficient for it.
@@ -145,7 +145,7 @@ namespace PurlinChecks
 					}
 
 					var hasDrifts2 = false;
-					var drift2 = ipLimit.CombinationDrifts.LoadCase.FirstOrDefault(x => x.TypeOfLoadCase == TypeOfLoadCase.SN2);
+					var drift2 = ipLimit.CombiDownloadDesignSpecialNew.LoadCase.FirstOrDefault(x => x.TypeOfLoadCase == TypeOfLoadCase.SN2);
 					if (drift2 != null && !Extension.IsEqual(drift2.Coeff, 0.0, 1e-10) &&
 					    coefficients.ContainsKey(TypeOfLoadCase.SN2))
 					{
@@ -158,8 +158,8 @@ namespace PurlinChecks
 					if (!Extension.IsEqual(talvedexInput.SnowDrifts.Value - snowLoad, 0.0, 4.0) && hasDrifts)
 					{
 						var profileWeight = InputParamsFactory.GetSelfWeight(profile);
-						var driftLoad = ipLimit.LoadDrifts + profileWeight *
-							ipLimit.CombinationDrifts.LoadCase.First(x => x.TypeOfLoadCase == TypeOfLoadCase.SW).Coeff;
+						var driftLoad = ipLimit.QddSpecial + profileWeight *
+							ipLimit.CombiDownloadDesignSpecialNew.LoadCase.First(x => x.TypeOfLoadCase == TypeOfLoadCase.SW).Coeff;
 						if (hasDrifts1)
 						{
 							// The drift line load is the excess times Centres times 0.5 times the
@@ -167,7 +167,7 @@ namespace PurlinChecks
 							// of 2.0 with Centres 1.5 and coefficient 1.0 gives 1.5.
 							loads.Add((
 								(talvedexInput.SnowDrifts.Value - snowLoad) * talvedexInput.Centres * 0.5 *
-								ipLimit.CombinationDrifts.LoadCase.First(x => x.TypeOfLoadCase == TypeOfLoadCase.SN1).Coeff,
+								ipLimit.CombiDownloadDesignSpecialNew.LoadCase.First(x => x.TypeOfLoadCase == TypeOfLoadCase.SN1).Coeff,
 								0.0, 0.0, driftLength));
 						}
 
@@ -175,7 +175,7 @@ namespace PurlinChecks
 						{
 							loads.Add((
 								(talvedexInput.SnowDrifts.Value - snowLoad) * talvedexInput.Centres * 0.5 *
-								ipLimit.CombinationDrifts.LoadCase.First(x => x.TypeOfLoadCase == TypeOfLoadCase.SN2).Coeff,
+								ipLimit.CombiDownloadDesignSpecialNew.LoadCase.First(x => x.TypeOfLoadCase == TypeOfLoadCase.SN2).Coeff,
 								0.0, 0.0, driftLength));
 						}
 
@@ -213,14 +213,14 @@ namespace PurlinChecks
 			// Accidental snow 1 is skipped for fire calculations.
 			if (talvedexInput.HasAccidentalSnow1 && talvedexInput.IsSnowLoadAcc1 && !(calculator is ProfileFireCalculation))
 			{
-				if (ipLimit.CombinationAcc1 != null)
+				if (ipLimit.CombiDownloadDesignAcc1New != null)
 				{
 					loads.Clear();
 					var driftLength = talvedexInput.SnowDriftsAcc1.Length;
 					var snowLoad = talvedexInput.SnowLoadAcc1;
 					var profileWeight = InputParamsFactory.GetSelfWeight(profile);
-					var accLoad = ipLimit.LoadAcc1 + profileWeight *
-						ipLimit.CombinationAcc1.LoadCase.First(x => x.TypeOfLoadCase == TypeOfLoadCase.SW).Coeff;
+					var accLoad = ipLimit.QddAcc1 + profileWeight *
+						ipLimit.CombiDownloadDesignAcc1New.LoadCase.First(x => x.TypeOfLoadCase == TypeOfLoadCase.SW).Coeff;
 					if (talvedexInput.SnowDriftsAcc1.Length > talvedexInput.BeamLength)
 					{
 						driftLength = talvedexInput.BeamLength;
@@ -234,21 +234,21 @@ namespace PurlinChecks
 					{
 						loads.Add((
 							(talvedexInput.SnowDriftsAcc1.Value - snowLoad) * talvedexInput.Centres * 0.5 *
-							ipLimit.CombinationAcc1.LoadCase.First(x => x.TypeOfLoadCase == TypeOfLoadCase.SAd1).Coeff,
+							ipLimit.CombiDownloadDesignAcc1New.LoadCase.First(x => x.TypeOfLoadCase == TypeOfLoadCase.SAd1).Coeff,
 							0.0, 0.0, driftLength));
 
 						MxEd = 0.0;
 						MzEd = 0.0;
 						// MxEd and MzEd are reset here and taken from the accidental loads of ip,
 						// under the same matching rule as the ordinary case.
-						if (isDisplacementOnly || InputParamsFactory.IsSameCombination(ipLimit.CombinationAcc1, ip.CombinationAcc1))
+						if (isDisplacementOnly || InputParamsFactory.IsSameCombination(ipLimit.CombiDownloadDesignAcc1New, ip.CombiDownloadDesignAcc1New))
 						{
-							MxEd = ip.LoadAcc1;
+							MxEd = ip.QddAcc1;
 						}
 
-						if (isDisplacementOnly || InputParamsFactory.IsSameCombination(ipLimit.CombinationAcc1Uplift, ip.CombinationAcc1Uplift))
+						if (isDisplacementOnly || InputParamsFactory.IsSameCombination(ipLimit.CombiUpliftDesignAcc1New, ip.CombiUpliftDesignAcc1New))
 						{
-							MzEd = ip.LoadAcc1Uplift;
+							MzEd = ip.QudAcc1;
 						}
 
 						maxAbsMoment = MathHelper.MaxAbs(MxEd, MzEd);
@@ -271,7 +271,7 @@ namespace PurlinChecks
 						var accDriftForces = new List<SectionForces>();
 						loads.Add((
 							(talvedexInput.SnowDriftsAcc1.Value - snowLoad) * talvedexInput.Centres * 0.5 *
-							ipLimit.CombinationAcc1.LoadCase.First(x => x.TypeOfLoadCase == TypeOfLoadCase.SAd1).Coeff,
+							ipLimit.CombiDownloadDesignAcc1New.LoadCase.First(x => x.TypeOfLoadCase == TypeOfLoadCase.SAd1).Coeff,
 							0.0, 0.0, driftLength));
 						Extension.AddRange(accDriftForces,
 							ProfileCheckCalculator3.BuildSectionForcesFromLoads(accLoad, loads, null, talvedexInput.BeamLength, 0));
@@ -290,12 +290,12 @@ namespace PurlinChecks
 						MzEd = 0.0;
 						if (isDisplacementOnly || InputParamsFactory.IsSameCombination(ipLimit.CombinationAcc1Drifts, ip.CombinationAcc1Drifts))
 						{
-							MxEd = ip.LoadAcc1;
+							MxEd = ip.QddAcc1;
 						}
 
 						if (isDisplacementOnly || InputParamsFactory.IsSameCombination(ipLimit.CombinationAcc1DriftsUplift, ip.CombinationAcc1DriftsUplift))
 						{
-							MzEd = ip.LoadAcc1Uplift;
+							MzEd = ip.QudAcc1;
 						}
 
 						maxAbsMoment = MathHelper.MaxAbs(MxEd, MzEd);
@@ -319,14 +319,14 @@ namespace PurlinChecks
 			// Accidental snow 2 needs the flag both on the input and on its SnowData, and it needs
 			// a limiting Acc2 combination.
 			if (talvedexInput.HasAccidentalSnow2 && talvedexInput.IsSnowLoadAcc2 && talvedexInput.SnowData != null &&
-			    talvedexInput.SnowData.IsSnowLoadAcc2 && ipLimit.CombinationAcc2 != null)
+			    talvedexInput.SnowData.IsSnowLoadAcc2 && ipLimit.CombiDownloadDesignAcc2New != null)
 			{
 				loads.Clear();
 				var driftLength = talvedexInput.SnowDriftsAcc2.Length;
 				var snowLoad = talvedexInput.SnowLoadAcc2;
 				var profileWeight = InputParamsFactory.GetSelfWeight(profile);
-				var accLoad = ipLimit.LoadAcc2 + profileWeight *
-					ipLimit.CombinationAcc2.LoadCase.First(x => x.TypeOfLoadCase == TypeOfLoadCase.SW).Coeff;
+				var accLoad = ipLimit.QddAcc2 + profileWeight *
+					ipLimit.CombiDownloadDesignAcc2New.LoadCase.First(x => x.TypeOfLoadCase == TypeOfLoadCase.SW).Coeff;
 				if (talvedexInput.SnowDriftsAcc2.Length > talvedexInput.BeamLength)
 				{
 					driftLength = talvedexInput.BeamLength;
@@ -337,19 +337,19 @@ namespace PurlinChecks
 				{
 					loads.Add((
 						(talvedexInput.SnowDriftsAcc2.Value - snowLoad) * talvedexInput.Centres * 0.5 *
-						ipLimit.CombinationAcc2.LoadCase.First(x => x.TypeOfLoadCase == TypeOfLoadCase.SAd2).Coeff,
+						ipLimit.CombiDownloadDesignAcc2New.LoadCase.First(x => x.TypeOfLoadCase == TypeOfLoadCase.SAd2).Coeff,
 						0.0, 0.0, driftLength));
 
 					MxEd = 0.0;
 					MzEd = 0.0;
-					if (isDisplacementOnly || InputParamsFactory.IsSameCombination(ipLimit.CombinationAcc2, ip.CombinationAcc2))
+					if (isDisplacementOnly || InputParamsFactory.IsSameCombination(ipLimit.CombiDownloadDesignAcc2New, ip.CombiDownloadDesignAcc2New))
 					{
-						MxEd = ip.LoadAcc2;
+						MxEd = ip.QddAcc2;
 					}
 
-					if (isDisplacementOnly || InputParamsFactory.IsSameCombination(ipLimit.CombinationAcc2Uplift, ip.CombinationAcc2Uplift))
+					if (isDisplacementOnly || InputParamsFactory.IsSameCombination(ipLimit.CombiUpliftDesignAcc2New, ip.CombiUpliftDesignAcc2New))
 					{
-						MzEd = ip.LoadAcc2Uplift;
+						MzEd = ip.QudAcc2;
 					}
 
 					maxAbsMoment = MathHelper.MaxAbs(MxEd, MzEd);
@@ -372,7 +372,7 @@ namespace PurlinChecks
 					var accDriftForces = new List<SectionForces>();
 					loads.Add((
 						(talvedexInput.SnowDriftsAcc2.Value - snowLoad) * talvedexInput.Centres * 0.5 *
-						ipLimit.CombinationAcc2.LoadCase.First(x => x.TypeOfLoadCase == TypeOfLoadCase.SAd2).Coeff,
+						ipLimit.CombiDownloadDesignAcc2New.LoadCase.First(x => x.TypeOfLoadCase == TypeOfLoadCase.SAd2).Coeff,
 						0.0, 0.0, driftLength));
 					Extension.AddRange(accDriftForces,
 						ProfileCheckCalculator3.BuildSectionForcesFromLoads(accLoad, loads, null, talvedexInput.BeamLength, 0));
@@ -389,14 +389,14 @@ namespace PurlinChecks
 
 					MxEd = 0.0;
 					MzEd = 0.0;
-					if (isDisplacementOnly || InputParamsFactory.IsSameCombination(ipLimit.CombinationAcc2, ip.CombinationAcc2))
+					if (isDisplacementOnly || InputParamsFactory.IsSameCombination(ipLimit.CombiDownloadDesignAcc2New, ip.CombiDownloadDesignAcc2New))
 					{
-						MxEd = ip.LoadAcc2;
+						MxEd = ip.QddAcc2;
 					}
 
-					if (isDisplacementOnly || InputParamsFactory.IsSameCombination(ipLimit.CombinationAcc2Uplift, ip.CombinationAcc2Uplift))
+					if (isDisplacementOnly || InputParamsFactory.IsSameCombination(ipLimit.CombiUpliftDesignAcc2New, ip.CombiUpliftDesignAcc2New))
 					{
-						MzEd = ip.LoadAcc2Uplift;
+						MzEd = ip.QudAcc2;
 					}
 
 					maxAbsMoment = MathHelper.MaxAbs(MxEd, MzEd);
@@ -431,7 +431,7 @@ namespace PurlinChecks
 			// state is skipped, and only the largest stability ratio over the states is kept.
 			for (var state = 0; state < 4; state++)
 			{
-				if (ipLimit.Combination == null && ipLimit.CombinationAcc1 == null && ipLimit.CombinationAcc2 == null)
+				if (ipLimit.CombinationCriticalDownLoad == null && ipLimit.CombiDownloadDesignAcc1New == null && ipLimit.CombiDownloadDesignAcc2New == null)
 				{
 					continue;
 				}
@@ -456,7 +456,7 @@ namespace PurlinChecks
 				if (forceInput != null && forceInput.Forces.Any())
 				{
 					Extension.AddRange(checks, calculator.CalculateSectionChecks3D(forceInput.Forces, profile,
-						talvedexInput.CalculationSettings.Distorsion, false, talvedexInput.CladdingType == WallCladdingType.Profiled));
+						talvedexInput.CalculationSettings.Distorsion, false, talvedexInput.CladdingType == WallCladdingType.Sheeting));
 					var maxMy = forceInput.Forces.Max(x => Math.Abs(x.My));
 					var maxMz = forceInput.Forces.Max(x => Math.Abs(x.Mz));
 					var buckling = new ProfileCheckCalculator3.BucklingParameters
@@ -465,7 +465,7 @@ namespace PurlinChecks
 						Length = distance,
 						Eta = CheckKeys.GetEta,
 						Distorsion = talvedexInput.CalculationSettings.Distorsion,
-						IsProfiledCladding = talvedexInput.CladdingType == WallCladdingType.Profiled
+						IsProfiledCladding = talvedexInput.CladdingType == WallCladdingType.Sheeting
 					};
 
 					var ratio = 0.0;
@@ -504,16 +504,16 @@ namespace PurlinChecks
 
 			// Uplift is checked only when there is a limiting uplift combination. It uses
 			// restraintBottom and isUplift true, and its Eta comes from getEtaCoefficients.
-			if (ipLimit.CombinationUplift != null)
+			if (ipLimit.CombinationCriticalUplift != null)
 			{
 				MxEd = 0.0;
 				MzEd = 0.0;
-				if (isDisplacementOnly || InputParamsFactory.IsSameCombination(ipLimit.CombinationUplift, ip.Combination))
+				if (isDisplacementOnly || InputParamsFactory.IsSameCombination(ipLimit.CombinationCriticalUplift, ip.CombinationCriticalDownLoad))
 				{
 					MxEd = InputParamsFactory.GetGravityLoad(ip, ProfileChars.Empty);
 				}
 
-				if (isDisplacementOnly || InputParamsFactory.IsSameCombination(ipLimit.CombinationUplift, ip.CombinationUplift))
+				if (isDisplacementOnly || InputParamsFactory.IsSameCombination(ipLimit.CombinationCriticalUplift, ip.CombinationCriticalUplift))
 				{
 					MzEd = InputParamsFactory.GetUpliftLoad(ip, ProfileChars.Empty);
 				}
@@ -528,7 +528,7 @@ namespace PurlinChecks
 					(double)talvedexInput.NormalForce);
 
 				var upliftChecks = calculator.CalculateSectionChecks3D(upliftForces3D, profile,
-					talvedexInput.CalculationSettings.Distorsion, false, talvedexInput.CladdingType == WallCladdingType.Profiled);
+					talvedexInput.CalculationSettings.Distorsion, false, talvedexInput.CladdingType == WallCladdingType.Sheeting);
 				var maxMy = upliftForces3D.Max(x => Math.Abs(x.My));
 				var maxMz = upliftForces3D.Max(x => Math.Abs(x.Mz));
 				var buckling = new ProfileCheckCalculator3.BucklingParameters
@@ -543,7 +543,7 @@ namespace PurlinChecks
 					Kw = 1.0,
 					WarpingConstant = profile[ProfileChar.Iw],
 					Distorsion = talvedexInput.CalculationSettings.Distorsion,
-					IsProfiledCladding = talvedexInput.CladdingType == WallCladdingType.Profiled
+					IsProfiledCladding = talvedexInput.CladdingType == WallCladdingType.Sheeting
 				};
 
 				var upliftRatio = 0.0;
@@ -837,7 +837,7 @@ namespace PurlinChecks
 
 			foreach (var input in inputParams)
 			{
-				input.IsContProfile = calcInput.CladdingType == WallCladdingType.Profiled;
+				input.IsContProfile = calcInput.CladdingType == WallCladdingType.Sheeting;
 			}
 
 			ProfileCheckCalculator3.StabilityLoadData f2;
