@@ -5,6 +5,7 @@ using Pelvilor.DataModel.Purlins;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Pelvilor.CalcController.Combinations;
 using static CI.Extension;
 using static Pelvilor.DataModel.Profiles.ProfilesZ;
 
@@ -14,6 +15,10 @@ namespace Pelvilor.CalcController.Purlins
 
     public static class VariableSpanDataTools
     {
+        /// <summary>Command line flag that skips the input validation.</summary>
+        private const string TestMode = "-testmode";
+        private const string VariableSpanData_ExceedMaxNumberOfProfiles = "The number of different profiles exceeds the maximum.";
+
         #region Public methods
         public static bool CanBeAccidental(this VariableSpanData data)
         {
@@ -57,7 +62,7 @@ namespace Pelvilor.CalcController.Purlins
             {
                 case CountryCode.GB:
                 case CountryCode.ES:
-                case CountryCode.IES:
+                case CountryCode.IE:
                 case CountryCode.RU:
                     return data.FireResistanceData != null && data.FireResistanceData.FireResistanceType != FireResistanceType.None;
                 default:
@@ -86,7 +91,7 @@ namespace Pelvilor.CalcController.Purlins
 
         public static IList<VariableSpan> GetModifStandardOverlaps(this VariableSpanData data)
         {
-            return GetModifStandardOverlaps(GetModifBays(data));
+            return GetModifStandardOverlaps(GetActualBays(data));
         }
 
         /// <summary>
@@ -112,7 +117,7 @@ namespace Pelvilor.CalcController.Purlins
 
         public static IList<VariableSpan> GetNumberOfStruts(this VariableSpanData data)
         {
-            var modifBays = GetModifBays(data);
+            var modifBays = GetActualBays(data);
             double qed = CalculateStrutLoad(data);
 
             return GetNumberOfStruts(modifBays, data.StrutsInput, qed, data.CountryCode);
@@ -122,7 +127,7 @@ namespace Pelvilor.CalcController.Purlins
         {
             // With manual input, the bays are returned as they are, so the entered Struts values
             // are kept. The calculated branch returns new spans that carry only Index and Struts.
-            if (strutsType == StrutsInputType.Manual)
+            if (strutsType == StrutsInputType.UserInput)
             {
                 return bays;
             }
@@ -150,9 +155,9 @@ namespace Pelvilor.CalcController.Purlins
             {
                 case Standard:
                     return GetStandardOverlaps(bays);
-                case Modified:
+                case ModifStandard:
                     return GetModifStandardOverlaps(bays);
-                case Given:
+                case UserInput:
                     return bays;
                 default:
                     // An overlap type not handled above throws instead of falling back to a
@@ -166,7 +171,7 @@ namespace Pelvilor.CalcController.Purlins
         /// </summary>
         public static IList<VariableSpan> GetStandardOverlaps(this VariableSpanData data)
         {
-            return GetStandardOverlaps(GetModifBays(data));
+            return GetStandardOverlaps(GetActualBays(data));
         }
 
         /// <summary>
@@ -206,7 +211,7 @@ namespace Pelvilor.CalcController.Purlins
             // A load width over 2.5 or a profile figure over 0.302 selects the C2 strut type. Only
             // the first bay's profile is checked.
             bool highZ = data.LoadWidth > 2.5 || ProfilesZ.GetInstance(data.CountryCode)[data.Bays[0].Profile].Values[6] > 0.302;
-            return highZ ? StrutType.C2 : StrutType.Normal;
+            return highZ ? StrutType.ASB : StrutType.HCS;
         }
 
         public static List<ProfileChars> GetUniqueProfiles(this List<VariableSpan> bays, CountryCode countryCode)
@@ -227,7 +232,7 @@ namespace Pelvilor.CalcController.Purlins
 
         public static IList<Tuple<string, double>> GetWeightOfBays(this VariableSpanData data)
         {
-            var modifBays = GetModifBays(data);
+            var modifBays = GetActualBays(data);
             int n = modifBays.Count;
             var tuples = new List<Tuple<string, double>>(n);
 
@@ -298,11 +303,11 @@ namespace Pelvilor.CalcController.Purlins
             data.IsSnowAccumulation = false;
             data.IsSnowAccumulationLeftEnd = true;
             data.IsSnowAccumulationRightEnd = true;
-            data.LoadSituation = LoadSituationType.Commonly;
+            data.LoadSituation = LoadSituationType.Roof;
             data.LoadWidth = 1;
             data.NormalForce = 10000;
             data.NumberOfBays = 8;
-            data.PurlinStability = StabilityRestriction.Yes;
+            data.PurlinStability = StabilityRestriction.Restrained;
             data.RoofAngle = Math.PI / 12;
             // The chained assignment gives all three snow values the same default. defValueDbl
             // only carries the value through the chain.
@@ -317,9 +322,9 @@ namespace Pelvilor.CalcController.Purlins
             data.OverlapsType = Standard;
             // This second assignment replaces the Commonly value set above, so defaults start in
             // the Ultimate situation.
-            data.LoadSituation = LoadSituationType.Ultimate;
+            data.LoadSituation = LoadSituationType.Roof;
             data.IsSecondOrder = true;
-            data.StiffForDefl = StiffnessesType.StructBending;
+            data.StiffForDefl = StiffnessesType.Effective;
 
             data.Bays = new List<VariableSpan>(8) {
                 new VariableSpanFirst { Length = 12.67 },
@@ -363,7 +368,7 @@ namespace Pelvilor.CalcController.Purlins
             switch (loadCombination)
             {
                 case LoadSituationType.Accidental:
-                case LoadSituationType.UltimateAccidental:
+                case LoadSituationType.SnowAccidental:
                     return true;
             }
 
@@ -421,10 +426,10 @@ namespace Pelvilor.CalcController.Purlins
             }
 
             // check input struts
-            if (data.StrutsInput == StrutsInputType.Manual)
+            if (data.StrutsInput == StrutsInputType.UserInput)
             {
                 int nBay = 1;
-                foreach (VariableSpan bay in GetModifBays(data))
+                foreach (VariableSpan bay in GetActualBays(data))
                 {
                     int minSs;
                     int maxSs;
@@ -463,7 +468,7 @@ namespace Pelvilor.CalcController.Purlins
                 return true;
             }
 
-            var modifBays = GetModifBays(data);
+            var modifBays = GetActualBays(data);
             int nBays = modifBays.Count;
             if (nBays <= 3)
             {
@@ -495,7 +500,7 @@ namespace Pelvilor.CalcController.Purlins
                 return true;
             }
 
-            var bays = GetModifBays(data);
+            var bays = GetActualBays(data);
             if (bays.Count > 4)
             {
                 Func<IEnumerable<VariableSpan>, bool> validator = (span) =>
@@ -524,7 +529,7 @@ namespace Pelvilor.CalcController.Purlins
 
         public static VariableSpanDataValidation ValidateBayMinLengths(this VariableSpanData data)
         {
-            var modifBays = GetModifBays(data);
+            var modifBays = GetActualBays(data);
             int n = modifBays.Count;
             double lmax = modifBays.Max(b => b.Length);
             // With a longest bay of 12.67 m, the end bays need at least 6.335 m and the inner bays
@@ -547,7 +552,7 @@ namespace Pelvilor.CalcController.Purlins
 
         public static bool ValidateNumberOfProfiles(this VariableSpanData data, out object validationResultData)
         {
-            int n = GetUniqueProfiles(GetModifBays(data), data.CountryCode).Count;
+            int n = GetUniqueProfiles(GetActualBays(data), data.CountryCode).Count;
             validationResultData = n;
             // At most four distinct profiles are allowed. The count is handed back for the message
             // even when the check fails.
@@ -583,7 +588,7 @@ namespace Pelvilor.CalcController.Purlins
             // Ultimate and Temporary factor sets are taken together, so the worst combination of
             // both situations is looked at. Each factor array must be at least as long as the load
             // vector.
-            var factors = GetLoadFactorsIn(data, LoadSituationType.Ultimate).Concat(GetLoadFactorsIn(data, LoadSituationType.Temporary));
+            var factors = GetLoadFactorsIn(data, LoadSituationType.Roof).Concat(GetLoadFactorsIn(data, LoadSituationType.Wind));
             return CalculateStrutLoad(loads, factors);
         }
 
@@ -605,9 +610,32 @@ namespace Pelvilor.CalcController.Purlins
                 {
                     temp += combinationOrCase[i] * loads[i];
                 }
+
+                result = Math.Max(result, temp);
             }
 
             return result;
+        }
+
+        /// <summary>
+        /// ULS load factors of the given situation, one row per combination, in the order of
+        /// BuildLoadVector.
+        /// </summary>
+        private static IList<float[]> GetLoadFactorsIn(VariableSpanData data, LoadSituationType lst)
+        {
+            var settings = new CombiProvider.CombiSettings { Altitude = data.Altitude, LoadSituation = lst };
+            return CombiProvider.GetRoofCombiProvider(data.CountryCode).GetUlsCombinations(null, settings);
+        }
+
+        /// <summary>
+        /// Allowed range of struts in a bay: none up to the two that NumberOfStruts gives at most.
+        /// Returns the error text when the roof angle is out of range, else an empty string.
+        /// </summary>
+        private static string MinMaxStrutsForRoofAngle(double length, double roofAngle, out int minSs, out int maxSs)
+        {
+            minSs = length > 11.01 ? 2 : 0;
+            maxSs = 2;
+            return Math.Abs(roofAngle) > 0.26197392072434883 ? "Roof angle out of range." : string.Empty;
         }
 
         private static double ModifOverlapLength(int i, int n, double overlapLength, bool left)
