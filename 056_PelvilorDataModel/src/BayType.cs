@@ -11,7 +11,13 @@ namespace Pelvilor.DataModel
         OneBay,
         MultiSpan,
         Sl1,
-        Sl2
+        Sl2,
+        Cantilever,
+        GableWall,
+        Heb,
+        Butt,
+        Scada,
+        ColumnStandard
 
     }
 }

@@ -8,6 +8,10 @@ namespace Pelvilor.DataModel
         Suspended,
         SelfBearing,
         No,
-        Standard
+        Standard,
+        SheetingSeleced,
+        Sheeting,
+        Panels,
+        Eaves
     }
 }

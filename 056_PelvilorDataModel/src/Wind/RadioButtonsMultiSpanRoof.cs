@@ -9,6 +9,13 @@ namespace Pelvilor.DataModel.Wind
         LastSpan,               //Posledni
         PenultimateSpan,        //Predposledni
         OtherSpan,
-        None
+        None,
+        Shed,
+        TwoSpan,
+        Corridor,
+        RollerBearing,
+        Double,
+        BjoltBeamed,
+        AdditionalSystems
     }
 }

@@ -12,7 +12,19 @@ namespace Pelvilor.DataModel.Wind
         Z5,
         Z6,
         Z7,
-        Z8
+        Z8,
+        To,
+        Ss,
+        Zone_I,
+        Zone_II,
+        F1,
+        F2,
+        F3,
+        F4,
+        F5,
+        UpZone,
+        DownZone,
+        Center
     }
 
 }

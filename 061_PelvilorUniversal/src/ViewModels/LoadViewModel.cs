@@ -415,24 +415,24 @@ namespace Pelvilor.Universal.ViewModels
 
         /// <summary>
         /// Writes the defaults into the given load and not into this view model. Dead,
-        /// supplementary and cladding values are set only for the Z, W and Universal systems; any
+        /// supplementary and cladding values are set only for the Roof, Wall and Floor systems; any
         /// other system leaves them as they were.
         /// </summary>
         internal void SetDefault(Load load, CountryCode countryCode, UniversalDataSystem universalDataSystem)
         {
             switch (universalDataSystem)
             {
-                case UniversalDataSystem.Z:
+                case UniversalDataSystem.Roof:
                     load.DeadLoad = 200;
                     load.SupplementaryLoad= 100;
                     load.CladdingWeight = 0;
                     break;
-                case UniversalDataSystem.W:
+                case UniversalDataSystem.Wall:
                     load.DeadLoad = 0;
                     load.SupplementaryLoad = 0;
                     load.CladdingWeight = 150;
                     break;
-                case UniversalDataSystem.Universal:
+                case UniversalDataSystem.Floor:
                     load.DeadLoad = 350;
                     load.SupplementaryLoad = 150;
                     load.CladdingWeight = 0;
