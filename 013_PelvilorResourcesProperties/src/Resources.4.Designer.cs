@@ -1680,5 +1680,16 @@ namespace Pelvilor.Resources.Properties
                 return ResourceManager.GetString("UniversalModule", resourceCulture); 
             } 
         }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Trimmer.
+        /// </summary>
+        public static string UM_Trimmer 
+        { 
+            get 
+            { 
+                return ResourceManager.GetString("UM_Trimmer", resourceCulture); 
+            } 
+        }
     }
 }

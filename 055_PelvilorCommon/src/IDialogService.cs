@@ -71,7 +71,7 @@ namespace Pelvilor.Common
 
         SandwichPanelData ShowSandwichPanelDialog(SandwichPanelData sandwichPanelData);
 
-        FireResistanceData ShowFireResistanceDialog(FireResistanceData fireResistanceData, StabilityRestriction purlinStability, CountryCode countryCode, bool canInputNormalForce);
+        FireResistanceData ShowFireResistanceDialog(FireResistanceData fireResistanceData, StabilityRestriction purlinStability, CountryCode countryCode, bool canInputNormalForce = false);
 
         string ShowProjectNoteDialog(string note);
 

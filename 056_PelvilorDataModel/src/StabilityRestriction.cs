@@ -17,7 +17,8 @@ namespace Pelvilor.DataModel
         NoRestrictionPositiveSandwich = PanelsPUR_PIR,
         ShearBearing = PanelsPUR_PIR,
         DisplacementBending = PanelsMW,
-        C_by_sheeting
+        C_by_sheeting,
+        LatError
 
     }
 }

@@ -231,6 +231,25 @@ namespace PurlinChecks
             return new InputParams(loads, loadWidth, combinations, deflectionLimit, deflectionLimit2, ned, psi0, addSnowAc, loads4combi);
         }
 
+        /// <summary>Design input from loadings listed by load case: entry i is the loading of (TypeOfLoadCase)i.</summary>
+        public static InputParams Create(IList<double> loads, double loadWidth, IList<CombinationCritical> combinations,
+            double deflectionLimit, double deflectionLimit2, double ned, float psi0, bool addSnowAc, IDictionary<TypeOfLoadCase, double> loads4combi)
+        {
+            return GetInputParams(ToLoads(loads), loadWidth, combinations, deflectionLimit, deflectionLimit2, ned, psi0, addSnowAc, loads4combi);
+        }
+
+        /// <summary>Design input in fire from loadings listed by load case; ned is the fire axial force.</summary>
+        public static InputParams CreateForFire(IList<double> loads, double loadWidth, IList<CombinationCritical> combinations,
+            double deflectionLimit, double deflectionLimit2, double ned, float psi0, bool addSnowAc, IDictionary<TypeOfLoadCase, double> loads4combi)
+        {
+            return GetInputParamsFR(ToLoads(loads), loadWidth, combinations, deflectionLimit, deflectionLimit2, ned, psi0, addSnowAc, loads4combi);
+        }
+
+        private static IDictionary<TypeOfLoadCase, double> ToLoads(IList<double> loads)
+        {
+            return loads.Select((value, i) => (value, i)).ToDictionary(load => (TypeOfLoadCase)load.i, load => load.value);
+        }
+
         /// <summary>Loading summary of input with that of fireInput (none when null) as its fire part.</summary>
         public static LoadingResult CreateLoadingResult(InputParams input, InputParams fireInput)
         {

@@ -13,6 +13,7 @@ using Pelvilor.DataModel;
 using Pelvilor.DataModel.Profiles;
 using Pelvilor.DataModel.Universal;
 using Pelvilor.Resources.Properties;
+using Prism.Commands;
 using Prism.Events;
 
 namespace Pelvilor.Universal.ViewModels
@@ -255,7 +256,7 @@ namespace Pelvilor.Universal.ViewModels
             set
             {
                 if (version == value) return;
-                Set(o => o.Version, ref version, value);
+                this.Set(o => o.Version, ref version, value);
 
                 RaisePropertyChanged(nameof(Version));
             }
@@ -267,7 +268,7 @@ namespace Pelvilor.Universal.ViewModels
             set
             {
                 if (Math.Equals(bayLength, value)) return;
-                Set(o => o.BayLength, ref bayLength, value);
+                this.Set(o => o.BayLength, ref bayLength, value);
 
                 RaisePropertyChanged(nameof(BayLength));
             }
@@ -279,7 +280,7 @@ namespace Pelvilor.Universal.ViewModels
             set
             {
                 if (string.Equals(projectNote, value, StringComparison.Ordinal)) return;
-                Set(o => o.ProjectNote, ref projectNote, value);
+                this.Set(o => o.ProjectNote, ref projectNote, value);
                 RaisePropertyChanged(nameof(ProjectNote));
             }
         }
@@ -290,7 +291,7 @@ namespace Pelvilor.Universal.ViewModels
             set
             {
                 if (Equals(calculationSettings, value)) return;
-                Set(o => o.CalculationSettings, ref calculationSettings, value);
+                this.Set(o => o.CalculationSettings, ref calculationSettings, value);
                 RaisePropertyChanged(nameof(CalculationSettings));
             }
         }
@@ -304,7 +305,7 @@ namespace Pelvilor.Universal.ViewModels
             set
             {
                 if (Equals(fireResistanceData, value)) return;
-                Set(o => o.FireResistanceData, ref fireResistanceData, value);
+                this.Set(o => o.FireResistanceData, ref fireResistanceData, value);
                 RaisePropertyChanged(nameof(FireResistanceInfo));
                 RaisePropertyChanged(nameof(FireResistanceData));
             }
@@ -318,7 +319,7 @@ namespace Pelvilor.Universal.ViewModels
             set
             {
                 if (profileType == value) return;
-                Set(o => o.ProfileType, ref profileType, value);
+                this.Set(o => o.ProfileType, ref profileType, value);
                 RaisePropertyChanged(nameof(ProfileType));
             }
         }
@@ -329,7 +330,7 @@ namespace Pelvilor.Universal.ViewModels
             set
             {
                 if (doubleProfile == value) return;
-                Set(o => o.DoubleProfile, ref doubleProfile, value);
+                this.Set(o => o.DoubleProfile, ref doubleProfile, value);
                 RaisePropertyChanged(nameof(DoubleProfile));
             }
         }
@@ -340,7 +341,7 @@ namespace Pelvilor.Universal.ViewModels
             set
             {
                 if (isBucklingLength == value) return;
-                Set(o => o.IsBucklingLength, ref isBucklingLength, value);
+                this.Set(o => o.IsBucklingLength, ref isBucklingLength, value);
                 RaisePropertyChanged(nameof(IsBucklingLength));
             }
         }
@@ -351,7 +352,7 @@ namespace Pelvilor.Universal.ViewModels
             set
             {
                 if (Math.Equals(bucklingLength, value)) return;
-                Set(o => o.BucklingLength, ref bucklingLength, value);
+                this.Set(o => o.BucklingLength, ref bucklingLength, value);
                 RaisePropertyChanged(nameof(BucklingLength));
             }
         }
@@ -362,7 +363,7 @@ namespace Pelvilor.Universal.ViewModels
             set
             {
                 if (Math.Equals(normalForceNedc, value)) return;
-                Set(o => o.NormalForceNedc, ref normalForceNedc, value);
+                this.Set(o => o.NormalForceNedc, ref normalForceNedc, value);
                 RaisePropertyChanged(nameof(NormalForceNedc));
             }
         }
@@ -373,7 +374,7 @@ namespace Pelvilor.Universal.ViewModels
             set
             {
                 if (Math.Equals(normalForceNedt, value)) return;
-                Set(o => o.NormalForceNedt, ref normalForceNedt, value);
+                this.Set(o => o.NormalForceNedt, ref normalForceNedt, value);
                 RaisePropertyChanged(nameof(NormalForceNedt));
             }
         }
@@ -384,7 +385,7 @@ namespace Pelvilor.Universal.ViewModels
             set
             {
                 if (orientationCss == value) return;
-                Set(o => o.OrientationCss, ref orientationCss, value);
+                this.Set(o => o.OrientationCss, ref orientationCss, value);
                 RaisePropertyChanged(nameof(OrientationCss));
             }
         }
@@ -457,6 +458,17 @@ namespace Pelvilor.Universal.ViewModels
         protected override PropertyError ValidateProperty(string propertyName, int index = -1)
         {
             return null;
+        }
+
+        public override ICheckResults GetResults()
+        {
+            return results;
+        }
+
+        public override void SetResults(ICheckResults results)
+        {
+            this.results = results;
+            ResultsVisibility = Visibility.Visible;
         }
 
         public override CombinationsAndLoadCases GetCombinationData()
