@@ -35,9 +35,9 @@ namespace ZalveVan.Tests.Part061
         }
 
         // As the view model's Calculate runs it: the data from GetModel, a controller in the item's working dir.
-        private static StiffeningMemberResults Calculate(double nedc)
+        private static StiffeningMemberResults Calculate(double nedc, FireResistanceData fire = null)
         {
-            var data = new StiffeningMemberData { Version = 1, CountryCode = CountryCode.Cz, BayLength = 6, NormalForceNedc = nedc };
+            var data = new StiffeningMemberData { Version = 1, CountryCode = CountryCode.Cz, BayLength = 6, NormalForceNedc = nedc, FireResistanceData = fire };
             using (var controller = new StiffeningMemberController(CancellationToken.None, null, System.IO.Path.GetTempPath()))
             {
                 return (StiffeningMemberResults)controller.Calculate(data);
@@ -54,7 +54,14 @@ namespace ZalveVan.Tests.Part061
             Assert.Equal(1000 / (4.0e-4 * 3.5e8), profile.Check, 9);
             Assert.True(profile.Status);
             Assert.Equal(6 * 3.5, profile.TotalWeight, 9);
-            Assert.Single(results.LoadingResults);
+            Assert.Null(Assert.Single(results.LoadingResults).FireResistance);
+        }
+
+        [Fact]
+        public void FireDataAddsTheFireLoadingOnlyWhenAFireClassIsChosen()
+        {
+            Assert.NotNull(Calculate(1000, new FireResistanceData { FireResistanceType = FireResistanceType.R15 }).LoadingResults[0].FireResistance);
+            Assert.Null(Calculate(1000, new FireResistanceData { FireResistanceType = FireResistanceType.None }).LoadingResults[0].FireResistance);
         }
 
         [Fact]
