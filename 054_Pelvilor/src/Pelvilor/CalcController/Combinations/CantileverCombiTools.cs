@@ -11,20 +11,20 @@ namespace Pelvilor.CalcController.Combinations
         public static IList<Single[]> GetSlsCombinations(this CantileverData data, LoadSituationType loadSituation)
         {
             var loadCaseSettings = new CombiProvider.CombiSettings();
-            loadCaseSettings.SelectEnvSnowType(data.Altitude);
-            loadCaseSettings.SetLoadSituation(loadSituation);
+            loadCaseSettings.Altitude = data.Altitude;
+            loadCaseSettings.LoadSituation = loadSituation;
 
-            var slsCombi = CombiProvider.Create(data.CountryCode);
+            var slsCombi = CombiProvider.GetRoofCombiProvider(data.CountryCode);
             return null;
         }
 
         public static IList<Single[]> GetUlsCombinations(this CantileverData data, LoadSituationType loadSituation)
         {
             var loadCaseSettings = new CombiProvider.CombiSettings();
-            loadCaseSettings.SelectEnvSnowType(data.Altitude);
-            loadCaseSettings.SetLoadSituation(loadSituation);
+            loadCaseSettings.Altitude = data.Altitude;
+            loadCaseSettings.LoadSituation = loadSituation;
 
-            var ulsCombi = CombiProvider.Create(data.CountryCode);
+            var ulsCombi = CombiProvider.GetRoofCombiProvider(data.CountryCode);
             return null;
         }
 
