@@ -15,7 +15,9 @@ namespace Pelvilor.DataModel
         Cantilever,
         GableWall,
         Heb,
-        Butt
+        Butt,
+        Scada,
+        ColumnStandard
 
     }
 }

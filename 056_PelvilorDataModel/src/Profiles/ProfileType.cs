@@ -27,6 +27,10 @@ namespace Pelvilor.DataModel.Profiles
         U_335_350 = 1 << 20,
         U_Other = 1 << 21,
         Z_Other = 1 << 22,
+        Universal = 1 << 23,
+        UChannel = 1 << 24,
+        Sigma = 1 << 25,
+        R = 1 << 26,
         All = ~None,
         Any = All
     }
