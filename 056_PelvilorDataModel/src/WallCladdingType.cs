@@ -9,6 +9,9 @@ namespace Pelvilor.DataModel
         SelfBearing,
         No,
         Standard,
-        SheetingSeleced
+        SheetingSeleced,
+        Sheeting,
+        Panels,
+        Eaves
     }
 }
