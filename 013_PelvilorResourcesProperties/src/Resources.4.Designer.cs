@@ -1770,5 +1770,16 @@ namespace Pelvilor.Resources.Properties
                 return ResourceManager.GetString("REPORT_CombinationSettings", resourceCulture);
             }
         }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Trimmer.
+        /// </summary>
+        public static string UM_Trimmer 
+        { 
+            get 
+            { 
+                return ResourceManager.GetString("UM_Trimmer", resourceCulture); 
+            } 
+        }
     }
 }
