@@ -16,7 +16,8 @@ namespace Pelvilor.DataModel
         NoRestriction = NonRestrained,
         NoRestrictionPositiveSandwich = PanelsPUR_PIR,
         ShearBearing = PanelsPUR_PIR,
-        DisplacementBending = PanelsMW
+        DisplacementBending = PanelsMW,
+        FEM = None + 1
 
     }
 }

@@ -29,6 +29,19 @@ namespace Pelvilor.DataModel
         CP65,
         CP100,
         Z,
-        SS
+        SS,
+        Sigma,
+        ZSigmaMix,
+        ZM,
+        ZedVariableOverlap,
+        Sigmatec,
+        CH,
+        CW,
+        Sigma_Tapered_Purlins,
+        Cee_Sigma_Purlins,
+        Tapered_Purlins,
+        PSR_OMEGA,
+        SingleSpan,
+        Sys1
     }
 }

@@ -43,7 +43,7 @@ namespace Pelvilor.CalcController.Purlins
 
       #region validation check
 
-      if (purlinData.System == TalvedexSystem.PurlinZ || purlinData.System == TalvedexSystem.PurlinEuro)
+      if (purlinData.System == TalvedexSystem.Z || purlinData.System == TalvedexSystem.Euro)
       {
       var resultObject = new SameSpanResultsExtended
       {
@@ -57,10 +57,10 @@ namespace Pelvilor.CalcController.Purlins
 
       switch (purlinData.System)
       {
-        case TalvedexSystem.PurlinZ:
+        case TalvedexSystem.Z:
           calculationController = new CheckKeys(purlinData, purlinData.CountryCode);
           break;
-        case TalvedexSystem.PurlinEuro:
+        case TalvedexSystem.Euro:
           calculationController = new ExtendedSystemCalculation(purlinData, purlinData.CountryCode);
           break;
       }
@@ -103,7 +103,7 @@ namespace Pelvilor.CalcController.Purlins
           var dangerousCombCriticalRafters = new DangerousCombinationCriticalRafters(modelCreator, combinationCriticals, loadCases).GetDangerousCombinationCriticals();
 
         int numberOFBays = 3;
-        if (purlinData.System == TalvedexSystem.PurlinEuro)
+        if (purlinData.System == TalvedexSystem.Euro)
           numberOFBays = 6;
 
         var tripleCritCombi = new List<(ProfileResult, NegativeDeflectionInfo, double?, double?, CombinationCritical)>();
@@ -125,7 +125,7 @@ namespace Pelvilor.CalcController.Purlins
             // maps pass i to bay i / 2, so passes 0 and 1 read bay 0, 2 and 3 read bay 1, and 4
             // and 5 read bay 2. ExtendedData is indexed by bayIndex, while FEM queries and logging
             // use the pass index i.
-            if (purlinData.System == TalvedexSystem.PurlinEuro)
+            if (purlinData.System == TalvedexSystem.Euro)
           {
             switch (i)
             {
@@ -155,7 +155,7 @@ namespace Pelvilor.CalcController.Purlins
           var profileChars = profiles[profile];
           var struts = purlinData.ExtendedData[bayIndex].StrutsCount;
 
-          if (purlinData.System == TalvedexSystem.PurlinZ)
+          if (purlinData.System == TalvedexSystem.Z)
           {
             if (purlinData.ExtendedData[bayIndex].DoubleProfile)
             {
@@ -211,7 +211,7 @@ namespace Pelvilor.CalcController.Purlins
             // with the loop's own i++, skips the odd pass, so each bay adds exactly one
             // ProfileResult and one LoadingResult. For example, pass 0 is handled here and the
             // loop continues at pass 2.
-            if (purlinData.System == TalvedexSystem.PurlinEuro)
+            if (purlinData.System == TalvedexSystem.Euro)
             {
               i++;
             }
@@ -230,7 +230,7 @@ namespace Pelvilor.CalcController.Purlins
 
               double deflection = GetMaxDeflection(combi, modelCreator, i);
 
-              if (purlinData.System == TalvedexSystem.PurlinZ)
+              if (purlinData.System == TalvedexSystem.Z)
               {
                 if (purlinData.ExtendedData[bayIndex].DoubleProfile)
                 {
@@ -316,7 +316,7 @@ namespace Pelvilor.CalcController.Purlins
                   };
                 }
 
-              if (purlinData.System == TalvedexSystem.PurlinEuro)
+              if (purlinData.System == TalvedexSystem.Euro)
               {
                 if (connStiff != null)
                 {
@@ -374,7 +374,7 @@ namespace Pelvilor.CalcController.Purlins
 
             var criticalTriple = tripleDefCombCriticals.MaxDefectionWithFlexuralCheck();
 
-            if (purlinData.System == TalvedexSystem.PurlinEuro)
+            if (purlinData.System == TalvedexSystem.Euro)
             {
               var list = new List<(ProfileResult, NegativeDeflectionInfo, double?, double?, CombinationCritical)>();
 
@@ -478,7 +478,7 @@ namespace Pelvilor.CalcController.Purlins
 
             // Euro odd passes add no LoadingResult, so LoadingResults holds one entry per bay, the
             // same as ProfileResults.
-            if (purlinData.System == TalvedexSystem.PurlinEuro && i % 2 == 1)
+            if (purlinData.System == TalvedexSystem.Euro && i % 2 == 1)
             {
               continue;
             }
@@ -518,7 +518,7 @@ namespace Pelvilor.CalcController.Purlins
             var profileChars = profiles[profile];
             var struts = purlinData.ExtendedData[i].StrutsCount;
 
-            if (purlinData.System == TalvedexSystem.PurlinZ)
+            if (purlinData.System == TalvedexSystem.Z)
             {
               if (purlinData.ExtendedData[i].DoubleProfile)
               {
@@ -603,7 +603,7 @@ namespace Pelvilor.CalcController.Purlins
             numberOfBays++;
 
               // because there are three "poles"
-              if (purlinData.System == TalvedexSystem.PurlinEuro)
+              if (purlinData.System == TalvedexSystem.Euro)
             {
               numberOfBays++;
             }
@@ -611,7 +611,7 @@ namespace Pelvilor.CalcController.Purlins
 
           // The extra block always uses the profile of bay index 2. Its wind reactions are still
           // taken per index i.
-          if (purlinData.System == TalvedexSystem.PurlinZ)
+          if (purlinData.System == TalvedexSystem.Z)
           {
                 // extra bay with reaction from 2. span
                 // does not have to be used to calculate any specific case, but makes shure that results table

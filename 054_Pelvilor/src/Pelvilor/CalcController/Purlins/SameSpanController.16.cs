@@ -127,7 +127,7 @@ namespace Pelvilor.CalcController.Purlins
             // Dead load total reactions are built with zero line load, so every Rz here is 0. The
             // self-weight values per cross section are stored separately in NodeSWReaction3D.
             reaction3DTmp.NodeReaction3D = BuildReactions(result, 0, 1);
-            reaction3DTmp.TypeOfLoadCase = TypeOfLoadCase.DeadLoad;
+            reaction3DTmp.TypeOfLoadCase = TypeOfLoadCase.Dead;
             // profileChars must not be null here, even though the parameter defaults to null; a
             // null list throws.
             foreach (var profile in profileChars)

@@ -112,7 +112,7 @@ namespace Pelvilor.CalcController.Purlins
                     {
                         // SpInPur selects the PUR panel data. Every other sandwich variant falls
                         // back to the MW data.
-                        SandwichPanelData bPanelSData = purlinSerie.PurlinStability == StabilityRestriction.SpInPur ? purlinSerie.SandwichPanelDataPUR : purlinSerie.SandwichPanelDataMW;
+                        SandwichPanelData bPanelSData = purlinSerie.PurlinStability == StabilityRestriction.PanelsPUR_PIR ? purlinSerie.SandwichPanelDataPUR : purlinSerie.SandwichPanelDataMW;
                         var pspResult = calculator.CalculateSandwichPanel(purlinSerie.PurlinStability, selectedProfileCharsList[0], purlinSerie.BayLength, purlinSerie.CalculationSettings.Condition_ForSP, bPanelSData, true, 1);
                         // Once a sandwich panel is handled, the zone always continues down the
                         // unrestrained composite path, even if the panel calculation returned
@@ -222,7 +222,7 @@ namespace Pelvilor.CalcController.Purlins
                     double? bPanelAdditionalSpanFiAdd4 = null;
                     if (pStability.IsSandwichPanel())
                     {
-                        SandwichPanelData bPanelSData = purlinSerie.PurlinStability == StabilityRestriction.SpInPur ? purlinSerie.SandwichPanelDataPUR : purlinSerie.SandwichPanelDataMW;
+                        SandwichPanelData bPanelSData = purlinSerie.PurlinStability == StabilityRestriction.PanelsPUR_PIR ? purlinSerie.SandwichPanelDataPUR : purlinSerie.SandwichPanelDataMW;
                         var pspResult = calculator.CalculateSandwichPanel(purlinSerie.PurlinStability, selectedProfileCharsList[1], purlinSerie.BayLength, purlinSerie.CalculationSettings.Condition_ForSP, bPanelSData, false, 1);
                         pStability = StabilityRestriction.None;
                         if (pspResult != null)
@@ -315,7 +315,7 @@ namespace Pelvilor.CalcController.Purlins
                     double? bPanelAdditionalSpanFiAdd = null;
                     if (pStability.IsSandwichPanel())
                     {
-                        SandwichPanelData bPanelSData = purlinSerie.PurlinStability == StabilityRestriction.SpInPur ? purlinSerie.SandwichPanelDataPUR : purlinSerie.SandwichPanelDataMW;
+                        SandwichPanelData bPanelSData = purlinSerie.PurlinStability == StabilityRestriction.PanelsPUR_PIR ? purlinSerie.SandwichPanelDataPUR : purlinSerie.SandwichPanelDataMW;
                         var pspResult = calculator.CalculateSandwichPanel(purlinSerie.PurlinStability, selectedProfileCharsList[2], purlinSerie.BayLength, purlinSerie.CalculationSettings.Condition_ForSP, bPanelSData, false, 1);
                         pStability = StabilityRestriction.None;
                         if (pspResult != null)

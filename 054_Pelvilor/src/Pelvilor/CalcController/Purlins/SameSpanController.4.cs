@@ -131,9 +131,9 @@ namespace Pelvilor.CalcController.Purlins
 				return;
 			}
 
-			if (combinationCritical.LoadSituation == LoadSituationType.Down)
+			if (combinationCritical.LoadSituation == LoadSituationType.Cnb_Fundamental)
 			{
-				if (combinationCritical.CombinationType == CombinationType.CharacteristicGlobal)
+				if (combinationCritical.CombinationType == CombinationType.SLS)
 				{
 					var bayResults = variableSpanFemResults.GetRelevant(combinationCritical.Index);
 					// Takes each bay's first four members and keeps the extreme deflection per
@@ -171,9 +171,9 @@ namespace Pelvilor.CalcController.Purlins
 				}
 			}
 
-			if (combinationCritical.LoadSituation == LoadSituationType.Up)
+			if (combinationCritical.LoadSituation == LoadSituationType.Cnb_Uplift1)
 			{
-				if (combinationCritical.CombinationType == CombinationType.CharacteristicGlobal)
+				if (combinationCritical.CombinationType == CombinationType.SLS)
 				{
 					var bayResults = variableSpanFemResults.GetRelevant(combinationCritical.Index);
 					// These arrays are flattened over all bays, so index i runs bay by bay; with

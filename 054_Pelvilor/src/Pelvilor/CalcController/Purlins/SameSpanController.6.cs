@@ -225,7 +225,7 @@ namespace Pelvilor.CalcController.Purlins
                 SimpleAnalysisModel = false,
                 SnowLoad = simpleData.SnowLoad,
                 StiffForDefl = simpleData.CalculationSettings.StiffForDefl,
-                StrutsInput = StrutsInputType.Input, // input of struts number
+                StrutsInput = StrutsInputType.UserInput, // input of struts number
                 SupplementaryLoad = simpleData.SupplementaryLoad,
                 WindPressure = 0,
                 WindUplift = 0,

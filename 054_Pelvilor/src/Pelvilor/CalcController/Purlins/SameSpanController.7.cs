@@ -24,7 +24,7 @@ namespace Pelvilor.CalcController.Purlins
             switch (data.CountryCode)
             {
                 case CountryCode.LV:
-                    loadSituationType = LoadSituationType.Snow;
+                    loadSituationType = LoadSituationType.SituSnow;
                     break;
                 case CountryCode.GB:
                     loadSituationType = LoadSituationType.LW_LT_WY;
@@ -173,9 +173,9 @@ namespace Pelvilor.CalcController.Purlins
         {
             switch (data.System)
             {
-                case TalvedexSystem.ZED:
+                case TalvedexSystem.Z:
                     return BuildNodeReactions(data, line, nodeId);
-                case TalvedexSystem.SIGMA:
+                case TalvedexSystem.Sigma:
                     return BuildReactions(data, line, nodeId);
                 case TalvedexSystem.CH:
                     return BuildSupportReactions(data, line, nodeId);
@@ -192,10 +192,10 @@ namespace Pelvilor.CalcController.Purlins
         {
             switch (data.System)
             {
-                case TalvedexSystem.ZED:
+                case TalvedexSystem.Z:
                     // The ZED path ignores swNumber and always passes null on.
                     return BuildLoadCaseReactions(data, swProfiles, null);
-                case TalvedexSystem.SIGMA:
+                case TalvedexSystem.Sigma:
                     return BuildReactionLoadCases(data, null, swProfiles);
                 case TalvedexSystem.CH:
                     return BuildReactionsLoadCases(data, null, swProfiles);

@@ -103,7 +103,7 @@ namespace Pelvilor.CalcController.Purlins
             // Extended input and shallow roofs use one set of ULS params for the fire run. Every
             // other case builds separate ULS and SLS params. The same split picks
             // CalculateCombinations or CalculateSimple below.
-            if (data.IsExtendedInput || data.RoofType == RoofType.Shallow)
+            if (data.IsExtendedInput || data.RoofType == RoofType.RegularSlope)
             {
                 if (simpleAnalysis != null)
                 {
@@ -132,7 +132,7 @@ namespace Pelvilor.CalcController.Purlins
             // same Fy and E from the profile provider.
             var fem = new ProfileFireCalculation(new SteelTemperatureCalculator(), charProvider.Fy, charProvider.E);
             ProfileResult[] profileResultsAmbient;
-            if (data.IsExtendedInput || data.RoofType == RoofType.Shallow)
+            if (data.IsExtendedInput || data.RoofType == RoofType.RegularSlope)
             {
                 profileResultsAmbient = fireCalc.CalculateCombinations(
                     acm,
@@ -156,7 +156,7 @@ namespace Pelvilor.CalcController.Purlins
                 false);
 
             ProfileResult[] profileResultsFire;
-            if (data.IsExtendedInput || data.RoofType == RoofType.Shallow)
+            if (data.IsExtendedInput || data.RoofType == RoofType.RegularSlope)
             {
                 profileResultsFire = fireCalc.CalculateCombinations(
                     fem,
@@ -187,7 +187,7 @@ namespace Pelvilor.CalcController.Purlins
                 // With the temperature method the ambient results are kept and only C4U is taken
                 // from the fire run. C4D comes from the fire run only for sandwich panels and is
                 // zero otherwise.
-                if (data.FireResistanceData.FireResistanceMethod == FireResistanceMethod.Temperature)
+                if (data.FireResistanceData.FireResistanceMethod == FireResistanceMethod.CriticalTemperature)
                 {
                     profileResultsInCodeChecks[i].FireResistance.ProfileResult = profileResultsAmbient[i];
                     if (data.PurlinStability.IsSandwichPanel())
@@ -259,7 +259,7 @@ namespace Pelvilor.CalcController.Purlins
                             ProfileResult[] profileResultsInCodeChecks = null;
                             // Extended input and shallow roofs get only ULS params. Here
                             // analysisParamsSls stays null when passed on.
-                            if (data.IsExtendedInput || data.RoofType == RoofType.Shallow)
+                            if (data.IsExtendedInput || data.RoofType == RoofType.RegularSlope)
                             {
                                 var loadCombinationList = new List<CombinationCritical> { combo };
                                 analysisParamsUls = InstanceHolder1054.Invoke(data, loadCombinationList, null);
@@ -277,7 +277,7 @@ namespace Pelvilor.CalcController.Purlins
                             // fire result can be chosen apart from the overall one.
                             if (data.FireResistanceData != null)
                             {
-                                if (data.FireResistanceData.FireResistanceType != FireResistanceType.Ambient)
+                                if (data.FireResistanceData.FireResistanceType != FireResistanceType.None)
                                 {
                                     if (combo.LoadSituation.IsFire())
                                     {
@@ -320,7 +320,7 @@ namespace Pelvilor.CalcController.Purlins
                 fireParams = null;
                 if (data.FireResistanceData != null)
                 {
-                    if (data.FireResistanceData.FireResistanceType != FireResistanceType.Ambient)
+                    if (data.FireResistanceData.FireResistanceType != FireResistanceType.None)
                     {
                         fireParams = SelfInstanceHolder010.Invoke(data, combinations, null);
                     }

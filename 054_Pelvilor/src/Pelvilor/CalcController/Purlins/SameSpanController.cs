@@ -390,7 +390,7 @@ namespace Pelvilor.CalcController.Purlins
 					listBayIndex.Add(6);
 					listBayIndex.Add(7);
 					break;
-				case TalvedexSystem.Zed_Purlins:
+				case TalvedexSystem.Z:
 					// For Zed purlins, bay 2 stands for bays 2 to 7. Any other index checks only
 					// itself.
 					if (bayIndex == 2)

@@ -162,7 +162,7 @@ namespace Pelvilor.CalcController.Purlins
         {
             switch (this.data.System)
             {
-                case TalvedexSystem.Zed:
+                case TalvedexSystem.Z:
                     return GetResultsZed(combination);
                 case TalvedexSystem.ZedVariableOverlap:
                     return GetResultsZedVariableOverlap(combination);
@@ -1132,7 +1132,7 @@ namespace Pelvilor.CalcController.Purlins
 
             IList<IPointSupportNode> pointSupports = serviceInputParam.StructuralModel.ContainerStorage.GetContainer<IPointSupportNode>().ToArray();
 
-            if (data.System == TalvedexSystem.Zed)
+            if (data.System == TalvedexSystem.Z)
             {
                 for (int i = begMember; i <= Math.Min(endMember, 5); i++)
                 {
@@ -1304,7 +1304,7 @@ namespace Pelvilor.CalcController.Purlins
             }
 
             i = 0;
-            if (system == TalvedexSystem.Zed)
+            if (system == TalvedexSystem.Z)
             {
                 foreach (ILoadCase loadCase in loadCases)
                 {
