@@ -81,9 +81,9 @@ namespace PurlinChecks
             {
               var bucklingParameters = new ProfileCheckCalculator3.BucklingParameters
               {
-                SolutionMethod = solutionMethod,
-                StepValue = stepValue,
-                LoadRatioClass = ClassifyLoadRatio(nUpliftEldevia, bayLength),
+                Struts = solutionMethod,
+                Lcrz = stepValue,
+                UniversalModuleCase = ClassifyLoadRatio(nUpliftEldevia, bayLength),
                 BayLength = bayLength,
                 Eta = GetCoefficientsA,
                 KappaR = ComputeRatioFactor,
@@ -151,9 +151,9 @@ namespace PurlinChecks
                 var bucklingParameters = new ProfileCheckCalculator3.BucklingParameters
                 {
                   BayLength = bayLength,
-                  StepValue = stepValue,
-                  SolutionMethod = solutionMethod,
-                  LoadRatioClass = ClassifyLoadRatio(nUpliftEldevia, bayLength),
+                  Lcrz = stepValue,
+                  Struts = solutionMethod,
+                  UniversalModuleCase = ClassifyLoadRatio(nUpliftEldevia, bayLength),
                   Eta = GetCoefficients,
                   KappaR = ComputeRatioFactor,
                   L0 = PassThrough,
@@ -314,9 +314,9 @@ namespace PurlinChecks
                 // Distorsion is not set here, unlike in CheckCombinationLoads.
                 var bucklingParameters = new ProfileCheckCalculator3.BucklingParameters
                 {
-                  SolutionMethod = solutionMethod,
-                  LoadRatioClass = ClassifyLoadRatio(nUpliftEldevia, bayLength),
-                  StepValue = stepValue,
+                  Struts = solutionMethod,
+                  UniversalModuleCase = ClassifyLoadRatio(nUpliftEldevia, bayLength),
+                  Lcrz = stepValue,
                   BayLength = bayLength,
                   Eta = GetCoefficientsA,
                   KappaR = ComputeRatioFactor,
@@ -366,9 +366,9 @@ namespace PurlinChecks
                   var bucklingParameters = new ProfileCheckCalculator3.BucklingParameters
                   {
                     BayLength = bayLength,
-                    StepValue = stepValue,
-                    SolutionMethod = solutionMethod,
-                    LoadRatioClass = ClassifyLoadRatio(nUpliftEldevia, bayLength),
+                    Lcrz = stepValue,
+                    Struts = solutionMethod,
+                    UniversalModuleCase = ClassifyLoadRatio(nUpliftEldevia, bayLength),
                     Eta = GetCoefficients,
                     KappaR = ComputeRatioFactor,
                     L0 = PassThrough,

@@ -23,8 +23,8 @@ namespace PurlinChecks
             // distanceForLat uses only the long first-internal-support overlap. distanceForLatMax
             // uses both the first-internal and internal overlaps together with the bay count. Each
             // distance feeds its own result.
-            double distanceForLat = DistanceForLat(state.Span, selsalixOverlapLong, wy);
-            double distanceForLatMax = DistanceForLatMax(state.Span, selsalixOverlap, selsalixOverlap2, wy, SpanData.BaysCount);
+            double distanceForLat = CalculateWeightedLoad(state.Span, selsalixOverlapLong, wy);
+            double distanceForLatMax = CalculateCombinedLoad(state.Span, selsalixOverlap, selsalixOverlap2, wy, SpanData.BaysCount);
             ProfileResult profileResult = PurlinReportBase.BuildProfileResult(SpanData, profileChars, index, wz, wy, distanceForLat);
             ProfileResult profileResult2 = PurlinReportBase.BuildProfileResult(SpanData, profileChars, index, wz, wy, distanceForLatMax);
             // Out-of-range slenderness marks both results with SetResultsTo10 and returns early.

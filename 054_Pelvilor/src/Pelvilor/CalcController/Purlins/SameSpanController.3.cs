@@ -77,23 +77,23 @@ namespace Pelvilor.CalcController.Purlins
                 {
                     Length = purlinSerie.BayLength,
                     StrutsCount = purlinSerie.ExtendedData[0].StrutsCount,
-                    Eta = ElongationCalculator.GetEta,
-                    KappaR = ElongationCalculator.GetKappaR,
-                    L0 = ElongationCalculator.GetL0,
-                    M0fz = ElongationCalculator.GetM0fz,
+                    Eta = ElongationCalculator.GetSectionCoefficients,
+                    KappaR = ElongationCalculator.CalculateCapacity,
+                    L0 = ElongationCalculator.ApplyBracingFactor,
+                    M0fz = ElongationCalculator.CalculateUniformMoment,
                     Distorsion = purlinSerie.CalculationSettings.Distorsion,
-                    LoadFactors = ElongationCalculator.GetLoadFactorsAlternate
+                    BetaFireResistance = ElongationCalculator.GetLoadFactorsAlternate
                 };
                 var endBuckling = new ProfileCheckCalculator3.BucklingParameters
                 {
                     Length = purlinSerie.BayLength,
                     StrutsCount = purlinSerie.ExtendedData[0].StrutsCount,
-                    Eta = ElongationCalculator.GetEta,
-                    KappaR = ElongationCalculator.GetKappaR,
-                    L0 = ElongationCalculator.GetL0,
-                    M0fz = ElongationCalculator.GetM0fz,
+                    Eta = ElongationCalculator.GetSectionCoefficients,
+                    KappaR = ElongationCalculator.CalculateCapacity,
+                    L0 = ElongationCalculator.ApplyBracingFactor,
+                    M0fz = ElongationCalculator.CalculateUniformMoment,
                     Distorsion = purlinSerie.CalculationSettings.Distorsion,
-                    LoadFactors = ElongationCalculator.GetLoadFactorsStandard
+                    BetaFireResistance = ElongationCalculator.GetLoadFactorsStandard
                 };
 
                 // Loads the calculator state for zone 0 before its section checks. Each zone

@@ -133,21 +133,21 @@ namespace Pelvilor.CalcController.Purlins
                 {
                     StrutsCount = data.ExtendedData[0].StrutsCount,
                     L_1 = load,
-                    Eta = ElongationCalculator.GetEta,
-                    KappaR = ElongationCalculator.GetKappaR,
-                    M0fz = ElongationCalculator.GetM0fz,
+                    Eta = ElongationCalculator.GetSectionCoefficients,
+                    KappaR = ElongationCalculator.CalculateCapacity,
+                    M0fz = ElongationCalculator.CalculateUniformMoment,
                     Distortion = data.CalculationSettings.Distorsion,
-                    Beta = ElongationCalculator.GetLoadFactorsStandard
+                    BetaFireResistance = ElongationCalculator.GetLoadFactorsStandard
                 };
                 var calcModel1 = new ProfileCheckCalculator3.BucklingParameters
                 {
                     StrutsCount = data.ExtendedData[0].StrutsCount,
                     L_1 = load,
-                    Eta = ElongationCalculator.GetEta,
-                    KappaR = ElongationCalculator.GetKappaR,
-                    M0fz = ElongationCalculator.GetM0fz,
+                    Eta = ElongationCalculator.GetSectionCoefficients,
+                    KappaR = ElongationCalculator.CalculateCapacity,
+                    M0fz = ElongationCalculator.CalculateUniformMoment,
                     Distortion = data.CalculationSettings.Distorsion,
-                    Beta = ElongationCalculator.GetLoadFactorsAlternate
+                    BetaFireResistance = ElongationCalculator.GetLoadFactorsAlternate
                 };
                 // The absolute value is used, so a hogging support moment can govern over a
                 // sagging field moment. For example, -12.4 and 8.1 give 12.4.
