@@ -17,7 +17,8 @@ namespace Pelvilor.DataModel
         NoRestrictionPositiveSandwich = PanelsPUR_PIR,
         ShearBearing = PanelsPUR_PIR,
         DisplacementBending = PanelsMW,
-        FEM = None + 1
+        C_by_sheeting = None + 1,
+        FEM
 
     }
 }

@@ -67,7 +67,7 @@ namespace CI
     /// <summary>
     /// True when value is above other, or equal to it within precision.
     /// </summary>
-    public static bool IsGreaterOrEqual(this double value, double other, double precision)
+    public static bool IsGreaterOrEqual(this double value, double other, double precision = 1e-10)
     {
       return value >= other - precision;
     }
