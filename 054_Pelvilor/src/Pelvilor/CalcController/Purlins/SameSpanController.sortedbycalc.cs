@@ -27,7 +27,7 @@ namespace Pelvilor.CalcController.Purlins {
             public static global::System.Func<global::Pelvilor.CalcController.Checks.InputParams,
                 bool> NonZeroCalcFilter;
 
-            public static global::System.Func<global::IDangerousCombinationUlsSls,
+            public static global::System.Func<global::Pelvilor.CalcController.IDangerousCombinationUlsSls,
                 bool> UlsSituation2Or6Filter;
 
             public static global::System.Func<global::Pelvilor.CalcController.Checks.InputParams,
@@ -45,43 +45,43 @@ namespace Pelvilor.CalcController.Purlins {
             public static global::System.Func<global::Pelvilor.CalcController.Checks.SectionForces,
                 double> AbsMoment3;
 
-            public static global::System.Func<global::IFemSectionResults,
+            public static global::System.Func<global::Pelvilor.CalcController.IFemSectionResults,
                 float> SectionMinSelector;
 
-            public static global::System.Func<global::IFemBayResults,
+            public static global::System.Func<global::Pelvilor.CalcController.IFemBayResults,
                 float> BayMinSelector;
 
-            public static global::System.Func<global::IFemBaysResults,
+            public static global::System.Func<global::Pelvilor.CalcController.IFemBaysResults,
                 float[]> BaysMinArraySelector;
 
-            public static global::System.Func<global::IFemSectionResults,
+            public static global::System.Func<global::Pelvilor.CalcController.IFemSectionResults,
                 float> SectionMaxSelector;
 
-            public static global::System.Func<global::IFemBayResults,
+            public static global::System.Func<global::Pelvilor.CalcController.IFemBayResults,
                 float> BayMaxSelector;
 
-            public static global::System.Func<global::IFemBaysResults,
+            public static global::System.Func<global::Pelvilor.CalcController.IFemBaysResults,
                 float[]> BaysMaxArraySelector;
 
-            public static global::System.Func<global::IFemBaysResults,
-                global::System.Collections.Generic.IEnumerable<global::IFemBayResults>> TakeFourBaysSelector;
+            public static global::System.Func<global::Pelvilor.CalcController.IFemBaysResults,
+                global::System.Collections.Generic.IEnumerable<global::Pelvilor.CalcController.IFemBayResults>> TakeFourBaysSelector;
 
-            public static global::System.Func<global::IFemSectionResults,
+            public static global::System.Func<global::Pelvilor.CalcController.IFemSectionResults,
                 float> SectionMaxBSelector;
 
-            public static global::System.Func<global::IFemBayResults,
+            public static global::System.Func<global::Pelvilor.CalcController.IFemBayResults,
                 float> BayMaxBSelector;
 
-            public static global::System.Func<global::IFemBaysResults,
-                global::System.Collections.Generic.IEnumerable<global::IFemBayResults>> AllBaysSelector;
+            public static global::System.Func<global::Pelvilor.CalcController.IFemBaysResults,
+                global::System.Collections.Generic.IEnumerable<global::Pelvilor.CalcController.IFemBayResults>> AllBaysSelector;
 
-            public static global::System.Func<global::IFemSectionResults,
+            public static global::System.Func<global::Pelvilor.CalcController.IFemSectionResults,
                 float> SectionMinBSelector;
 
-            public static global::System.Func<global::IFemBayResults,
+            public static global::System.Func<global::Pelvilor.CalcController.IFemBayResults,
                 float> BayMinBSelector;
 
-            public static global::System.Func<global::IDangerousCombinationUlsSls,
+            public static global::System.Func<global::Pelvilor.CalcController.IDangerousCombinationUlsSls,
                 bool> UlsSituationGroupBFilter;
 
             public static global::System.Func<global::Pelvilor.CalcController.Checks.SectionForces,
@@ -96,16 +96,16 @@ namespace Pelvilor.CalcController.Purlins {
             public static global::System.Func<global::Pelvilor.DataModel.Purlins.LoadSituationType,
                 bool> LoadSituationNotFiveOrSixFilter;
 
-            public static global::System.Func<global::IFemBaysResults,
-                global::System.Collections.Generic.IEnumerable<global::IFemBayResults>> BaysIdentitySelector;
+            public static global::System.Func<global::Pelvilor.CalcController.IFemBaysResults,
+                global::System.Collections.Generic.IEnumerable<global::Pelvilor.CalcController.IFemBayResults>> BaysIdentitySelector;
 
-            public static global::System.Func<global::IFemSectionResults,
+            public static global::System.Func<global::Pelvilor.CalcController.IFemSectionResults,
                 float> SectionMaxCSelector;
 
-            public static global::System.Func<global::IFemSectionResults,
+            public static global::System.Func<global::Pelvilor.CalcController.IFemSectionResults,
                 float> SectionMinCSelector;
 
-            public static global::System.Func<global::IFemBayResults,
+            public static global::System.Func<global::Pelvilor.CalcController.IFemBayResults,
                 float> BayMaxCSelector;
 
             public static global::System.Func<(global::Pelvilor.CalcController.Checks.ProfileResult, global::Pelvilor.CalcController.Checks.NegativeDeflectionInfo),
@@ -201,9 +201,9 @@ namespace Pelvilor.CalcController.Purlins {
             /// LSGSWVyhUp. A null Uls never matches, so combinations without an ULS part are
             /// filtered out rather than throwing.
             /// </summary>
-            internal bool IsUlsSituation2Or6(global::IDangerousCombinationUlsSls
+            internal bool IsUlsSituation2Or6(global::Pelvilor.CalcController.IDangerousCombinationUlsSls
                 combination) {
-                global::IDangerousCombination temp2 = combination.Uls;
+                global::Pelvilor.CalcController.IDangerousCombination temp2 = combination.Uls;
                 bool temp1;
                 if (temp2 == null) {
                     temp1 = false;
@@ -212,7 +212,7 @@ namespace Pelvilor.CalcController.Purlins {
                 }
 
                 if (!temp1) {
-                    global::IDangerousCombination temp4 = combination.Uls;
+                    global::Pelvilor.CalcController.IDangerousCombination temp4 = combination.Uls;
                     if (temp4 == null) {
                         return false;
                     }
@@ -260,13 +260,13 @@ namespace Pelvilor.CalcController.Purlins {
             /// Takes at most the first four bays in their given order. With fewer bays the array is
             /// shorter, and with none it is empty. The result holds one minimum per bay.
             /// </summary>
-            internal float[] MinOfFirstFourBays(global::IFemBaysResults bays) {
-                global::System.Collections.Generic.IEnumerable<global::IFemBayResults> temp1 = global::System.Linq.Enumerable.Take(bays.Bays, 4);
-                global::System.Func<global::IFemBayResults,
+            internal float[] MinOfFirstFourBays(global::Pelvilor.CalcController.IFemBaysResults bays) {
+                global::System.Collections.Generic.IEnumerable<global::Pelvilor.CalcController.IFemBayResults> temp1 = global::System.Linq.Enumerable.Take(bays.DataBay, 4);
+                global::System.Func<global::Pelvilor.CalcController.IFemBayResults,
                     float> temp2 = BayMinSelector;
                 if (temp2 == null) {
 
-                    temp2 = new global::System.Func<global::IFemBayResults,
+                    temp2 = new global::System.Func<global::Pelvilor.CalcController.IFemBayResults,
                         float>
                         (Instance.MinSectionValueOfBay);
                     BayMinSelector = temp2;
@@ -281,13 +281,13 @@ namespace Pelvilor.CalcController.Purlins {
             /// InvalidOperationException if the bay has no sections, so every bay passed in must
             /// hold at least one.
             /// </summary>
-            internal float MinSectionValueOfBay(global::IFemBayResults bay) {
-                global::System.Collections.Generic.IList<global::IFemSectionResults> temp1 = bay.LcSectionDiagramResults;
-                global::System.Func<global::IFemSectionResults,
+            internal float MinSectionValueOfBay(global::Pelvilor.CalcController.IFemBayResults bay) {
+                global::System.Collections.Generic.IList<global::Pelvilor.CalcController.IFemSectionResults> temp1 = bay.Sections;
+                global::System.Func<global::Pelvilor.CalcController.IFemSectionResults,
                     float> temp2 = SectionMinSelector;
                 if (temp2 == null) {
 
-                    temp2 = new global::System.Func<global::IFemSectionResults,
+                    temp2 = new global::System.Func<global::Pelvilor.CalcController.IFemSectionResults,
                         float>
                         (Instance.ReadSectionValue1);
                     SectionMinSelector = temp2;
@@ -301,17 +301,17 @@ namespace Pelvilor.CalcController.Purlins {
             /// three entries, or this throws an index exception. The ReadSectionValue methods below
             /// read the same slot.
             /// </summary>
-            internal float ReadSectionValue1(global::IFemSectionResults section) {
-                return section.LcSectionDiagramResults[0][2];
+            internal float ReadSectionValue1(global::Pelvilor.CalcController.IFemSectionResults section) {
+                return section.Values[0][2];
             }
 
             /// <summary>
             /// Same as MinOfFirstFourBays but takes the maximum per bay. It uses the shorter form
             /// of the same lazy caching: the field is assigned on first use and reused afterwards.
             /// </summary>
-            internal float[] MaxOfFirstFourBays(global::IFemBaysResults bays) {
+            internal float[] MaxOfFirstFourBays(global::Pelvilor.CalcController.IFemBaysResults bays) {
                 return global::System.Linq.Enumerable.ToArray(
-                    global::System.Linq.Enumerable.Select(global::System.Linq.Enumerable.Take(bays.Bays, 4), BayMaxSelector ?? (BayMaxSelector = new global::System.Func<global::IFemBayResults,
+                    global::System.Linq.Enumerable.Select(global::System.Linq.Enumerable.Take(bays.DataBay, 4), BayMaxSelector ?? (BayMaxSelector = new global::System.Func<global::Pelvilor.CalcController.IFemBayResults,
                         float>(Instance.MaxSectionValueOfBay))));
             }
 
@@ -319,13 +319,13 @@ namespace Pelvilor.CalcController.Purlins {
             /// Largest section value of one bay. An empty section list throws, just as in the
             /// minimum version.
             /// </summary>
-            internal float MaxSectionValueOfBay(global::IFemBayResults bay) {
-                global::System.Collections.Generic.IList<global::IFemSectionResults> temp1 = bay.LcSectionDiagramResults;
-                global::System.Func<global::IFemSectionResults,
+            internal float MaxSectionValueOfBay(global::Pelvilor.CalcController.IFemBayResults bay) {
+                global::System.Collections.Generic.IList<global::Pelvilor.CalcController.IFemSectionResults> temp1 = bay.Sections;
+                global::System.Func<global::Pelvilor.CalcController.IFemSectionResults,
                     float> temp2 = SectionMaxSelector;
                 if (temp2 == null) {
 
-                    temp2 = new global::System.Func<global::IFemSectionResults,
+                    temp2 = new global::System.Func<global::Pelvilor.CalcController.IFemSectionResults,
                         float>
                         (Instance.ReadSectionValue2);
                     SectionMaxSelector = temp2;
@@ -334,30 +334,30 @@ namespace Pelvilor.CalcController.Purlins {
                 return global::System.Linq.Enumerable.Max(temp1, temp2);
             }
 
-            internal float ReadSectionValue2(global::IFemSectionResults section) {
-                return section.LcSectionDiagramResults[0][2];
+            internal float ReadSectionValue2(global::Pelvilor.CalcController.IFemSectionResults section) {
+                return section.Values[0][2];
             }
 
             /// <summary>
-            /// At most four bays, in their given order. This is lazy, so it reads from bays.Bays
+            /// At most four bays, in their given order. This is lazy, so it reads from bays.DataBay
             /// each time the result is enumerated.
             /// </summary>
-            internal global::System.Collections.Generic.IEnumerable<global::IFemBayResults>
-                TakeFourBays(global::IFemBaysResults bays) {
-                return global::System.Linq.Enumerable.Take(bays.Bays, 4);
+            internal global::System.Collections.Generic.IEnumerable<global::Pelvilor.CalcController.IFemBayResults>
+                TakeFourBays(global::Pelvilor.CalcController.IFemBaysResults bays) {
+                return global::System.Linq.Enumerable.Take(bays.DataBay, 4);
             }
 
             /// <summary>
             /// Another cached copy of the per-bay maximum, with its own delegate field. It gives
             /// the same result as MaxSectionValueOfBay.
             /// </summary>
-            internal float MaxSectionValueOfBayB(global::IFemBayResults bay) {
-                global::System.Collections.Generic.IList<global::IFemSectionResults> temp1 = bay.LcSectionDiagramResults;
-                global::System.Func<global::IFemSectionResults,
+            internal float MaxSectionValueOfBayB(global::Pelvilor.CalcController.IFemBayResults bay) {
+                global::System.Collections.Generic.IList<global::Pelvilor.CalcController.IFemSectionResults> temp1 = bay.Sections;
+                global::System.Func<global::Pelvilor.CalcController.IFemSectionResults,
                     float> temp2 = SectionMaxBSelector;
                 if (temp2 == null) {
 
-                    temp2 = new global::System.Func<global::IFemSectionResults,
+                    temp2 = new global::System.Func<global::Pelvilor.CalcController.IFemSectionResults,
                         float>
                         (Instance.ReadSectionValue3);
                     SectionMaxBSelector = temp2;
@@ -366,26 +366,26 @@ namespace Pelvilor.CalcController.Purlins {
                 return global::System.Linq.Enumerable.Max(temp1, temp2);
             }
 
-            internal float ReadSectionValue3(global::IFemSectionResults section) {
-                return section.LcSectionDiagramResults[0][2];
+            internal float ReadSectionValue3(global::Pelvilor.CalcController.IFemSectionResults section) {
+                return section.Values[0][2];
             }
 
-            internal global::System.Collections.Generic.IEnumerable<global::IFemBayResults>
-                TakeFourBaysB(global::IFemBaysResults bays) {
-                return global::System.Linq.Enumerable.Take(bays.Bays, 4);
+            internal global::System.Collections.Generic.IEnumerable<global::Pelvilor.CalcController.IFemBayResults>
+                TakeFourBaysB(global::Pelvilor.CalcController.IFemBaysResults bays) {
+                return global::System.Linq.Enumerable.Take(bays.DataBay, 4);
             }
 
             /// <summary>
             /// Another cached copy of the per-bay minimum, with its own delegate field. It gives
             /// the same result as MinSectionValueOfBay, and an empty bay throws.
             /// </summary>
-            internal float MinSectionValueOfBayB(global::IFemBayResults bay) {
-                global::System.Collections.Generic.IList<global::IFemSectionResults> temp1 = bay.LcSectionDiagramResults;
-                global::System.Func<global::IFemSectionResults,
+            internal float MinSectionValueOfBayB(global::Pelvilor.CalcController.IFemBayResults bay) {
+                global::System.Collections.Generic.IList<global::Pelvilor.CalcController.IFemSectionResults> temp1 = bay.Sections;
+                global::System.Func<global::Pelvilor.CalcController.IFemSectionResults,
                     float> temp2 = SectionMinBSelector;
                 if (temp2 == null) {
 
-                    temp2 = new global::System.Func<global::IFemSectionResults,
+                    temp2 = new global::System.Func<global::Pelvilor.CalcController.IFemSectionResults,
                         float>
                         (Instance.ReadSectionValue4);
                     SectionMinBSelector = temp2;
@@ -394,8 +394,8 @@ namespace Pelvilor.CalcController.Purlins {
                 return global::System.Linq.Enumerable.Min(temp1, temp2);
             }
 
-            internal float ReadSectionValue4(global::IFemSectionResults section) {
-                return section.LcSectionDiagramResults[0][2];
+            internal float ReadSectionValue4(global::Pelvilor.CalcController.IFemSectionResults section) {
+                return section.Values[0][2];
             }
 
             /// <summary>
@@ -403,9 +403,9 @@ namespace Pelvilor.CalcController.Purlins {
             /// LSPVyhDown or LSGSWVyhDown. The checks run in that order and stop at the first
             /// match. A null Uls gives false.
             /// </summary>
-            internal bool IsUlsSituationGroupB(global::IDangerousCombinationUlsSls
+            internal bool IsUlsSituationGroupB(global::Pelvilor.CalcController.IDangerousCombinationUlsSls
                 combination) {
-                global::IDangerousCombination temp2 = combination.Uls;
+                global::Pelvilor.CalcController.IDangerousCombination temp2 = combination.Uls;
                 bool temp1;
                 if (temp2 == null) {
 
@@ -415,7 +415,7 @@ namespace Pelvilor.CalcController.Purlins {
                 }
 
                 if (!temp1) {
-                    global::IDangerousCombination temp3 = combination.Uls;
+                    global::Pelvilor.CalcController.IDangerousCombination temp3 = combination.Uls;
                     bool temp4;
                     if (temp3 == null) {
                         temp4 = false;
@@ -424,7 +424,7 @@ namespace Pelvilor.CalcController.Purlins {
                     }
 
                     if (!temp4) {
-                        global::IDangerousCombination temp5 = combination.Uls;
+                        global::Pelvilor.CalcController.IDangerousCombination temp5 = combination.Uls;
                         bool temp6;
                         if (temp5 == null) {
                             temp6 = false;
@@ -433,7 +433,7 @@ namespace Pelvilor.CalcController.Purlins {
                         }
 
                         if (!temp6) {
-                            global::IDangerousCombination temp7 = combination.Uls;
+                            global::Pelvilor.CalcController.IDangerousCombination temp7 = combination.Uls;
                             if (temp7 == null) {
                                 return false;
                             }
@@ -473,9 +473,9 @@ namespace Pelvilor.CalcController.Purlins {
             /// <summary>
             /// Returns the bay sequence itself, with no limit of four. It does not copy the bays.
             /// </summary>
-            internal global::System.Collections.Generic.IEnumerable<global::IFemBayResults>
-                AllBays(global::IFemBaysResults bays) {
-                return bays.Bays;
+            internal global::System.Collections.Generic.IEnumerable<global::Pelvilor.CalcController.IFemBayResults>
+                AllBays(global::Pelvilor.CalcController.IFemBaysResults bays) {
+                return bays.DataBay;
             }
 
             /// <summary>
@@ -483,15 +483,15 @@ namespace Pelvilor.CalcController.Purlins {
             /// result is not built from one side alone. Each call to Max or Min throws if the bay
             /// has no sections.
             /// </summary>
-            internal float MaxAbsOfBaySections(global::IFemBayResults bay) {
-                float temp1 = global::System.Linq.Enumerable.Max(bay.LcSectionDiagramResults, SectionMaxCSelector ?? (SectionMaxCSelector = new global::System.Func<global::IFemSectionResults,
+            internal float MaxAbsOfBaySections(global::Pelvilor.CalcController.IFemBayResults bay) {
+                float temp1 = global::System.Linq.Enumerable.Max(bay.Sections, SectionMaxCSelector ?? (SectionMaxCSelector = new global::System.Func<global::Pelvilor.CalcController.IFemSectionResults,
                     float>(Instance.ReadSectionValue5)));
-                global::System.Collections.Generic.IList<global::IFemSectionResults> temp2 = bay.LcSectionDiagramResults;
-                global::System.Func<global::IFemSectionResults,
+                global::System.Collections.Generic.IList<global::Pelvilor.CalcController.IFemSectionResults> temp2 = bay.Sections;
+                global::System.Func<global::Pelvilor.CalcController.IFemSectionResults,
                     float> temp3 = SectionMinCSelector;
                 if (temp3 == null) {
 
-                    temp3 = new global::System.Func<global::IFemSectionResults,
+                    temp3 = new global::System.Func<global::Pelvilor.CalcController.IFemSectionResults,
                         float>
                         (Instance.ReadSectionValue6);
                     SectionMinCSelector = temp3;
@@ -500,15 +500,15 @@ namespace Pelvilor.CalcController.Purlins {
                 // The minimum is taken only after the maximum. Both scans walk the same section
                 // list, which is read once per scan.
                 float temp5 = global::System.Linq.Enumerable.Min(temp2, temp3);
-                return global::Pelvilor.Common.Helpers.MathHelper.MaxAbs(temp1, temp5);
+                return (float)global::Pelvilor.Common.Helpers.MathHelper.MaxAbs(temp1, temp5);
             }
 
-            internal float ReadSectionValue5(global::IFemSectionResults section) {
-                return section.LcSectionDiagramResults[0][2];
+            internal float ReadSectionValue5(global::Pelvilor.CalcController.IFemSectionResults section) {
+                return section.Values[0][2];
             }
 
-            internal float ReadSectionValue6(global::IFemSectionResults section) {
-                return section.LcSectionDiagramResults[0][2];
+            internal float ReadSectionValue6(global::Pelvilor.CalcController.IFemSectionResults section) {
+                return section.Values[0][2];
             }
 
             /// <summary>
@@ -573,11 +573,11 @@ namespace Pelvilor.CalcController.Purlins {
             /// cases.
             /// </summary>
             internal bool IsTypeZeroCaseA(global::Pelvilor.CalcController.Checks.LoadCasesReaction3D reaction) {
-                return reaction.TypeOfLoadCase == global::Pelvilor.DataModel.TypeOfLoadCase.LC;
+                return reaction.TypeOfLoadCase == global::Pelvilor.DataModel.TypeOfLoadCase.SW;
             }
 
             internal bool IsTypeZeroCaseB(global::Pelvilor.CalcController.Checks.LoadCasesReaction3D reaction) {
-                return reaction.TypeOfLoadCase == global::Pelvilor.DataModel.TypeOfLoadCase.LC;
+                return reaction.TypeOfLoadCase == global::Pelvilor.DataModel.TypeOfLoadCase.SW;
             }
 
             /// <summary>
