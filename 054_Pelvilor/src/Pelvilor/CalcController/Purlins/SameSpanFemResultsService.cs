@@ -456,26 +456,26 @@ namespace Pelvilor.CalcController.Purlins
             // Support results take the forces exactly at the member ends. Overlap values are read
             // at the overlap length back from the support, only when an overlap exists.
             var newVarDef = new VariableSpanFemResultsService.SupportResult();
-            newVarDef.Index = 0;
-            newVarDef.Left = this.GetDeformations(members[0], GeomOperation.GetLength(members[0].Geometry), combiUls);
-            newVarDef.Right = this.GetDeformations(members[1], 0, combiUls);
+            newVarDef.SupportInx = 0;
+            newVarDef.LeftForces = this.GetDeformations(members[0], GeomOperation.GetLength(members[0].Geometry), combiUls);
+            newVarDef.RightForces = this.GetDeformations(members[1], 0, combiUls);
             result.Supports.Add(newVarDef);
 
             var newVarDef2 = new VariableSpanFemResultsService.SupportResult();
-            newVarDef2.Index = 1;
-            newVarDef2.Left = this.GetDeformations(members[1], GeomOperation.GetLength(members[1].Geometry), combiUls);
+            newVarDef2.SupportInx = 1;
+            newVarDef2.LeftForces = this.GetDeformations(members[1], GeomOperation.GetLength(members[1].Geometry), combiUls);
             // With only two members there is no member to the right of support 1, so only its left
             // side is filled.
             if (members.Count > 2)
             {
-                newVarDef2.Right = this.GetDeformations(members[2], 0, combiUls);
+                newVarDef2.RightForces = this.GetDeformations(members[2], 0, combiUls);
                 if (this.bays[1].OverlapEnd > 0)
                 {
-                    newVarDef2.LeftOverlap = this.GetDeformations(members[1], GeomOperation.GetLength(members[1].Geometry) - this.bays[1].OverlapEnd, combiUls);
+                    newVarDef2.OverlapLeftForces = this.GetDeformations(members[1], GeomOperation.GetLength(members[1].Geometry) - this.bays[1].OverlapEnd, combiUls);
                 }
                 if (this.bays[2].OverlapBeg > 0)
                 {
-                    newVarDef2.RightOverlap = this.GetDeformations(members[2], this.bays[2].OverlapBeg, combiUls);
+                    newVarDef2.OverlapRighForces = this.GetDeformations(members[2], this.bays[2].OverlapBeg, combiUls);
                 }
             }
             result.Supports.Add(newVarDef2);
@@ -483,19 +483,19 @@ namespace Pelvilor.CalcController.Purlins
             if (members.Count > 2)
             {
                 var newVarDef3 = new VariableSpanFemResultsService.SupportResult();
-                newVarDef3.Index = 2;
-                newVarDef3.Left = this.GetDeformations(members[2], GeomOperation.GetLength(members[2].Geometry), combiUls);
+                newVarDef3.SupportInx = 2;
+                newVarDef3.LeftForces = this.GetDeformations(members[2], GeomOperation.GetLength(members[2].Geometry), combiUls);
                 if (this.bays[2].OverlapEnd > 0)
                 {
-                    newVarDef3.LeftOverlap = this.GetDeformations(members[2], GeomOperation.GetLength(members[2].Geometry) - this.bays[2].OverlapEnd, combiUls);
+                    newVarDef3.OverlapLeftForces = this.GetDeformations(members[2], GeomOperation.GetLength(members[2].Geometry) - this.bays[2].OverlapEnd, combiUls);
                 }
                 if (members.Count > 3)
                 {
-                    newVarDef3.Right = this.GetDeformations(members[3], 0, combiUls);
+                    newVarDef3.RightForces = this.GetDeformations(members[3], 0, combiUls);
 
                     if (this.bays[3].OverlapBeg > 0)
                     {
-                        newVarDef3.RightOverlap = this.GetDeformations(members[3], this.bays[3].OverlapBeg, combiUls);
+                        newVarDef3.OverlapRighForces = this.GetDeformations(members[3], this.bays[3].OverlapBeg, combiUls);
                     }
                 }
                 result.Supports.Add(newVarDef3);
@@ -706,24 +706,24 @@ namespace Pelvilor.CalcController.Purlins
             }
 
             var newVarDef = new VariableSpanFemResultsService.SupportResult();
-            newVarDef.Index = 0;
-            newVarDef.Left = this.GetDeformations(members[0], GeomOperation.GetLength(members[0].Geometry), combiUls);
-            newVarDef.Right = this.GetDeformations(members[1], 0, combiUls);
+            newVarDef.SupportInx = 0;
+            newVarDef.LeftForces = this.GetDeformations(members[0], GeomOperation.GetLength(members[0].Geometry), combiUls);
+            newVarDef.RightForces = this.GetDeformations(members[1], 0, combiUls);
             result.Supports.Add(newVarDef);
 
             var newVarDef2 = new VariableSpanFemResultsService.SupportResult();
-            newVarDef2.Index = 1;
-            newVarDef2.Left = this.GetDeformations(members[1], GeomOperation.GetLength(members[1].Geometry), combiUls);
+            newVarDef2.SupportInx = 1;
+            newVarDef2.LeftForces = this.GetDeformations(members[1], GeomOperation.GetLength(members[1].Geometry), combiUls);
             if (members.Count > 2)
             {
-                newVarDef2.Right = this.GetDeformations(members[2], 0, combiUls);
+                newVarDef2.RightForces = this.GetDeformations(members[2], 0, combiUls);
                 if (this.bays[1].OverlapEnd > 0)
                 {
-                    newVarDef2.LeftOverlap = this.GetDeformations(members[1], GeomOperation.GetLength(members[1].Geometry) - this.bays[1].OverlapEnd, combiUls);
+                    newVarDef2.OverlapLeftForces = this.GetDeformations(members[1], GeomOperation.GetLength(members[1].Geometry) - this.bays[1].OverlapEnd, combiUls);
                 }
                 if (this.bays[2].OverlapBeg > 0)
                 {
-                    newVarDef2.RightOverlap = this.GetDeformations(members[2], this.bays[2].OverlapBeg, combiUls);
+                    newVarDef2.OverlapRighForces = this.GetDeformations(members[2], this.bays[2].OverlapBeg, combiUls);
                 }
             }
             result.Supports.Add(newVarDef2);
@@ -731,19 +731,19 @@ namespace Pelvilor.CalcController.Purlins
             if (members.Count > 2)
             {
                 var newVarDef3 = new VariableSpanFemResultsService.SupportResult();
-                newVarDef3.Index = 2;
-                newVarDef3.Left = this.GetDeformations(members[2], GeomOperation.GetLength(members[2].Geometry), combiUls);
+                newVarDef3.SupportInx = 2;
+                newVarDef3.LeftForces = this.GetDeformations(members[2], GeomOperation.GetLength(members[2].Geometry), combiUls);
                 if (this.bays[2].OverlapEnd > 0)
                 {
-                    newVarDef3.LeftOverlap = this.GetDeformations(members[2], GeomOperation.GetLength(members[2].Geometry) - this.bays[2].OverlapEnd, combiUls);
+                    newVarDef3.OverlapLeftForces = this.GetDeformations(members[2], GeomOperation.GetLength(members[2].Geometry) - this.bays[2].OverlapEnd, combiUls);
                 }
                 if (members.Count > 3)
                 {
-                    newVarDef3.Right = this.GetDeformations(members[3], 0, combiUls);
+                    newVarDef3.RightForces = this.GetDeformations(members[3], 0, combiUls);
 
                     if (this.bays[3].OverlapBeg > 0)
                     {
-                        newVarDef3.RightOverlap = this.GetDeformations(members[3], this.bays[3].OverlapBeg, combiUls);
+                        newVarDef3.OverlapRighForces = this.GetDeformations(members[3], this.bays[3].OverlapBeg, combiUls);
                     }
                 }
                 result.Supports.Add(newVarDef3);
@@ -1037,25 +1037,25 @@ namespace Pelvilor.CalcController.Purlins
             }
 
             var newVarDef = new VariableSpanFemResultsService.SupportResult();
-            newVarDef.Index = 0;
-            newVarDef.Left = this.GetDeformations(members[0], GeomOperation.GetLength(members[0].Geometry), combiUls);
-            newVarDef.Right = this.GetDeformations(members[1], 0, combiUls);
+            newVarDef.SupportInx = 0;
+            newVarDef.LeftForces = this.GetDeformations(members[0], GeomOperation.GetLength(members[0].Geometry), combiUls);
+            newVarDef.RightForces = this.GetDeformations(members[1], 0, combiUls);
             result.Supports.Add(newVarDef);
 
             var newVarDef2 = new VariableSpanFemResultsService.SupportResult();
-            newVarDef2.Index = 1;
-            newVarDef2.Left = this.GetDeformations(members[1], GeomOperation.GetLength(members[1].Geometry), combiUls);
+            newVarDef2.SupportInx = 1;
+            newVarDef2.LeftForces = this.GetDeformations(members[1], GeomOperation.GetLength(members[1].Geometry), combiUls);
 
             if (members.Count > 2)
             {
-                newVarDef2.Right = this.GetDeformations(members[2], 0, combiUls);
+                newVarDef2.RightForces = this.GetDeformations(members[2], 0, combiUls);
                 if (this.bays[1].OverlapEnd > 0)
                 {
-                    newVarDef2.LeftOverlap = this.GetDeformations(members[1], GeomOperation.GetLength(members[1].Geometry) - this.bays[1].OverlapEnd, combiUls);
+                    newVarDef2.OverlapLeftForces = this.GetDeformations(members[1], GeomOperation.GetLength(members[1].Geometry) - this.bays[1].OverlapEnd, combiUls);
                 }
                 if (this.bays[2].OverlapBeg > 0)
                 {
-                    newVarDef2.RightOverlap = this.GetDeformations(members[2], this.bays[2].OverlapBeg, combiUls);
+                    newVarDef2.OverlapRighForces = this.GetDeformations(members[2], this.bays[2].OverlapBeg, combiUls);
                 }
             }
             result.Supports.Add(newVarDef2);
@@ -1063,19 +1063,19 @@ namespace Pelvilor.CalcController.Purlins
             if (members.Count > 2)
             {
                 var newVarDef3 = new VariableSpanFemResultsService.SupportResult();
-                newVarDef3.Index = 2;
-                newVarDef3.Left = this.GetDeformations(members[2], GeomOperation.GetLength(members[2].Geometry), combiUls);
+                newVarDef3.SupportInx = 2;
+                newVarDef3.LeftForces = this.GetDeformations(members[2], GeomOperation.GetLength(members[2].Geometry), combiUls);
                 if (this.bays[2].OverlapEnd > 0)
                 {
-                    newVarDef3.LeftOverlap = this.GetDeformations(members[2], GeomOperation.GetLength(members[2].Geometry) - this.bays[2].OverlapEnd, combiUls);
+                    newVarDef3.OverlapLeftForces = this.GetDeformations(members[2], GeomOperation.GetLength(members[2].Geometry) - this.bays[2].OverlapEnd, combiUls);
                 }
                 if (members.Count > 3)
                 {
-                    newVarDef3.Right = this.GetDeformations(members[3], 0, combiUls);
+                    newVarDef3.RightForces = this.GetDeformations(members[3], 0, combiUls);
 
                     if (this.bays[3].OverlapBeg > 0)
                     {
-                        newVarDef3.RightOverlap = this.GetDeformations(members[3], this.bays[3].OverlapBeg, combiUls);
+                        newVarDef3.OverlapRighForces = this.GetDeformations(members[3], this.bays[3].OverlapBeg, combiUls);
                     }
                 }
                 result.Supports.Add(newVarDef3);
