@@ -90,12 +90,12 @@ namespace PurlinChecks
 
                 //z pohledu funkčnosti kódu je TypeResults nezajímavý, zde zadám pouze 'maximum' (FEM.txt)
                           
-                FillFemResults(membersForResults, combination.CombinationDescription, dictBays, TypeResults.maximum, resProvider);
+                FillFemResults(membersForResults, combination.CombiDescr, dictBays, TypeResults.maximum, resProvider);
                 femRes.Fill(dictBays);
 
                         // The results are keyed by combination Index. Dictionary.Add throws if two
                         // ULS combinations share an Index.
-                        femResults.MembersUls.Add(combination.Index, femRes);
+                        femResults.MembersUls.Add(combination.Id, femRes);
 
             }
 
@@ -106,13 +106,13 @@ namespace PurlinChecks
                 var dictBays = new FemBaysResults();
 
                 // SLS results are requested with the minimum type, while ULS uses maximum.
-                FillFemResults(membersForResults, combination.CombinationDescription, dictBays, TypeResults.minimum, resProvider);
+                FillFemResults(membersForResults, combination.CombiDescr, dictBays, TypeResults.minimum, resProvider);
 
                 femRes.Fill(dictBays);
 
                 // SLS indices must also be unique within the SLS list, but they may repeat ULS
                 // indices because the dictionary is separate.
-                femResults.MembersSls.Add(combination.Index, femRes);
+                femResults.MembersSls.Add(combination.Id, femRes);
 
             }
             return femResults;
@@ -189,10 +189,10 @@ namespace PurlinChecks
                    var dangerousCombinationUls673 =
                        new DangerousCombination()
                        {
-                           CombinationDescription = BuildCombiDescription(ulsCombi, loadCases),
-                           CombinationType = 1,
+                           CombiDescr = BuildCombiDescription(ulsCombi, loadCases),
+                           CombinationType = CombinationType.ULS,
                            LoadSituation = loadSituation,
-                           Combination = ulsCombi
+                           Coeffs = ulsCombi
                        };
 
 
@@ -201,10 +201,10 @@ namespace PurlinChecks
                    {
                        dangerousCombinationSls = new DangerousCombination()
                        {
-                           CombinationDescription = BuildCombiDescription(slsCombi, loadCases),
-                           CombinationType = 2/*SLS*/ ,
+                           CombiDescr = BuildCombiDescription(slsCombi, loadCases),
+                           CombinationType = CombinationType.SLS,
                            LoadSituation = loadSituation,
-                           Combination = slsCombi
+                           Coeffs = slsCombi
                        };
                    }
 
@@ -212,8 +212,8 @@ namespace PurlinChecks
                
                     var newCombi = new DangerousCombinationUlsSls()
                     {
-                        DangerousCombinationUls = dangerousCombinationUls673,
-                        DangerousCombinationSls = dangerousCombinationSls,
+                        Uls = dangerousCombinationUls673,
+                        Char = dangerousCombinationSls,
 
                     };
 
@@ -224,13 +224,13 @@ namespace PurlinChecks
 
 
             // pořadí ve vstupním seznamu zátěžných stavů je dáno pořadím v ENUM
-            addFromCalc(LoadSituationType.LoadSituation11);
-            addFromCalc(LoadSituationType.LoadSituation12);
+            addFromCalc(LoadSituationType.Roof);
+            addFromCalc(LoadSituationType.Wind);
 
             if (loadSituation12Enable)
             {
-                addFromCalc(LoadSituationType.LoadSituation21);
-                addFromCalc(LoadSituationType.LoadSituation22);
+                addFromCalc(LoadSituationType.EmergencyFacade);
+                addFromCalc(LoadSituationType.EmergencyWind);
             }
 
             if (countryCode == CountryCode.GB)
@@ -299,11 +299,11 @@ namespace PurlinChecks
                     var dangerousCombinationUls673 =
                         new DangerousCombination()
                         {
-                            CombinationDescription = BuildCombiDescription(ulsCombi, loadCases),
+                            CombiDescr = BuildCombiDescription(ulsCombi, loadCases),
                             CombinationType = 1,
                             LoadSituation = loadSituation,
-                            Combination = ulsCombi,
-                            ScenarioIndex = combUls.Index,
+                            Coeffs = ulsCombi,
+                            IndexOfCombinationCritical = combUls.Index,
                             CombinationTypes = CombinationType.ULS
                         };
 
@@ -312,9 +312,9 @@ namespace PurlinChecks
                    // to its source.
                    DangerousCombinationUlsSls newCombi = new DangerousCombinationUlsSls()
                     {
-                        DangerousCombinationSls = null,
-                        DangerousCombinationUls = dangerousCombinationUls673,
-                        ScenarioIndex = combUls.Index,
+                        Char = null,
+                        Uls = dangerousCombinationUls673,
+                        IndexOfCombinationCriticalUls = combUls.Index,
                     };
                     dangerousCombinations.Add(newCombi);
                 }
@@ -347,11 +347,11 @@ namespace PurlinChecks
                     var dangerousCombinationSls673 =
                         new DangerousCombination()
                         {
-                            CombinationDescription = BuildCombiDescription(slsCombi, loadCases),
+                            CombiDescr = BuildCombiDescription(slsCombi, loadCases),
                             CombinationType = 1,
                             LoadSituation = loadSituation,
-                            Combination = slsCombi,
-                            ScenarioIndex = combSls.Index,
+                            Coeffs = slsCombi,
+                            IndexOfCombinationCritical = combSls.Index,
                             CombinationTypes = CombinationType.SLS
 
                         };
@@ -359,9 +359,9 @@ namespace PurlinChecks
                     // A critical SLS entry has no ULS part.
                     DangerousCombinationUlsSls newCombi = new DangerousCombinationUlsSls()
                     {
-                        DangerousCombinationUls = null,
-                        DangerousCombinationSls = dangerousCombinationSls673,
-                        ScenarioIndex = combSls.Index,
+                        Uls = null,
+                        Char = dangerousCombinationSls673,
+                        IndexOfCombinationCriticalChar = combSls.Index,
                     };
                     dangerousCombinations.Add(newCombi);
                 }
@@ -369,13 +369,13 @@ namespace PurlinChecks
 
 
             // pořadí ve vstupním seznamu zátěžných stavů je dáno pořadím v ENUM
-            addFromCalc(LoadSituationType.LoadSituation11);
-            addFromCalc(LoadSituationType.LoadSituation12);
+            addFromCalc(LoadSituationType.Roof);
+            addFromCalc(LoadSituationType.Wind);
 
             if (loadSituation12Enable)
             {
-                addFromCalc(LoadSituationType.LoadSituation21);
-                addFromCalc(LoadSituationType.LoadSituation22);
+                addFromCalc(LoadSituationType.EmergencyFacade);
+                addFromCalc(LoadSituationType.EmergencyWind);
             }
 
             if (countryCode == CountryCode.GB)
