@@ -219,7 +219,7 @@ namespace Pelvilor.CalcController.Purlins
                 {
                     // A load case missing from the critical combination adds nothing; only the
                     // first matching entry's coefficient is used.
-                    var coef = combinationCritical.LoadCase.FirstOrDefault(c => c.LoadCaseType == pair.Key);
+                    var coef = combinationCritical.LoadCase.FirstOrDefault(c => c.TypeOfLoadCase == pair.Key);
                     if (coef != null)
                     {
                         // Only load cases that participate in a critical combination
@@ -255,7 +255,7 @@ namespace Pelvilor.CalcController.Purlins
             {
                 foreach (var pair in loads) // dictionary with vertical loads (g,q, // qw not included here)
                 {
-                    var coef = combinationCritical.LoadCase.FirstOrDefault(c => c.LoadCaseType == pair.Key);
+                    var coef = combinationCritical.LoadCase.FirstOrDefault(c => c.TypeOfLoadCase == pair.Key);
                     if (coef != null)
                     {
                         // Only load cases that participate in a critical combination
