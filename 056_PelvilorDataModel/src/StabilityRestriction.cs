@@ -18,6 +18,7 @@ namespace Pelvilor.DataModel
         ShearBearing = PanelsPUR_PIR,
         DisplacementBending = PanelsMW,
         C_by_sheeting = None + 1,
+        LatError,
         FEM
 
     }
