@@ -204,7 +204,7 @@ namespace Pelvilor.CalcController.Purlins
             results[0].CombinationCriticalSLS = inputParams.CombinationCriticalSLS;
             // A null entry keeps NegativeDeflectionInfo index-aligned with ProfileResults. The
             // Euro merge reads both lists by bay index.
-            resultObject.NegativeDeflectionInfo.Add(null);
+            resultObject.NegativeDeflections.Add(null);
             resultObject.LoadingResults.Add(PurlinChecks.InputParamsFactory.CreateLoadingResult(inputParams, fireInputParams));
 
             // This branch covers both passes of a Euro bay at once. Advancing i here, together
@@ -388,36 +388,36 @@ namespace Pelvilor.CalcController.Purlins
               {
                 case 0:
                   resultObject.ProfileResults.Add(criticalTriple.Item1);
-                  resultObject.NegativeDeflectionInfo.Add(criticalTriple.Item2);
+                  resultObject.NegativeDeflections.Add(criticalTriple.Item2);
                   break;
                 case 1:
-                  list.Add((resultObject.ProfileResults[0], resultObject.NegativeDeflectionInfo[0], null, null, null));
+                  list.Add((resultObject.ProfileResults[0], resultObject.NegativeDeflections[0], null, null, null));
                   list.Add((criticalTriple.Item1, criticalTriple.Item2, criticalTriple.Item3, criticalTriple.Item4, null));
                   criticalTriple = list.MaxDefectionWithFlexuralCheck();
                   resultObject.ProfileResults[0] = criticalTriple.Item1;
-                  resultObject.NegativeDeflectionInfo[0] = criticalTriple.Item2;
+                  resultObject.NegativeDeflections[0] = criticalTriple.Item2;
                   break;
                 case 2:
                   resultObject.ProfileResults.Add(criticalTriple.Item1);
-                  resultObject.NegativeDeflectionInfo.Add(criticalTriple.Item2);
+                  resultObject.NegativeDeflections.Add(criticalTriple.Item2);
                   break;
                 case 3:
-                  list.Add((resultObject.ProfileResults[1], resultObject.NegativeDeflectionInfo[1], null, null, null));
+                  list.Add((resultObject.ProfileResults[1], resultObject.NegativeDeflections[1], null, null, null));
                   list.Add((criticalTriple.Item1, criticalTriple.Item2, criticalTriple.Item3, criticalTriple.Item4, null));
                   criticalTriple = list.MaxDefectionWithFlexuralCheck();
                   resultObject.ProfileResults[1] = criticalTriple.Item1;
-                  resultObject.NegativeDeflectionInfo[1] = criticalTriple.Item2;
+                  resultObject.NegativeDeflections[1] = criticalTriple.Item2;
                   break;
                 case 4:
                   resultObject.ProfileResults.Add(criticalTriple.Item1);
-                  resultObject.NegativeDeflectionInfo.Add(criticalTriple.Item2);
+                  resultObject.NegativeDeflections.Add(criticalTriple.Item2);
                   break;
                 case 5:
-                  list.Add((resultObject.ProfileResults[2], resultObject.NegativeDeflectionInfo[2], null, null, null));
+                  list.Add((resultObject.ProfileResults[2], resultObject.NegativeDeflections[2], null, null, null));
                   list.Add((criticalTriple.Item1, criticalTriple.Item2, criticalTriple.Item3, criticalTriple.Item4, null));
                   criticalTriple = list.MaxDefectionWithFlexuralCheck();
                   resultObject.ProfileResults[2] = criticalTriple.Item1;
-                  resultObject.NegativeDeflectionInfo[2] = criticalTriple.Item2;
+                  resultObject.NegativeDeflections[2] = criticalTriple.Item2;
                   break;
               }
 
@@ -491,12 +491,12 @@ namespace Pelvilor.CalcController.Purlins
         // reads require the model that was built above.
         var bays = filledUserParameters.StructuralModel.ContainerStorage.GetContainer<IMember1D>().ToArray();
 
-        resultObject.ModelReaction3D.ModelSWReaction3D.Add(Reaction3DMapper.FromModelSWReaction3D(modelCreator, purlinData, 0, bays.Count() - 1, 1));
-        resultObject.ModelReaction3D.ReactionsLoadCase = Reaction3DMapper.FromReactionsLoadCase(modelCreator, purlinData.System, 0, bays.Count() - 1, loadCases);
+        resultObject.Reactions.ModelSWReaction3D.Add(Reaction3DMapper.FromModelSWReaction3D(modelCreator, purlinData, 0, bays.Count() - 1, 1));
+        resultObject.Reactions.ReactionsLoadCase = Reaction3DMapper.FromReactionsLoadCase(modelCreator, purlinData.System, 0, bays.Count() - 1, loadCases);
 
         // PrepareLoadCases and the XLS export both run while filledUserParameters is still alive.
         // It is disposed in the finally block below.
-        PrepareLoadCases(resultObject.ModelReaction3D, purlinData, filledUserParameters, loadCases, profiles);
+        PrepareLoadCases(resultObject.Reactions, purlinData, filledUserParameters, loadCases, profiles);
         SameSpanXlsExporter.ExportSameSpanToXls(purlinData, filledUserParameters, modelCreator, dangerousCombCriticalRafters, combinationCriticals);
           }
           finally
@@ -657,9 +657,9 @@ namespace Pelvilor.CalcController.Purlins
             }
           }
 
-          resultObject.ModelReaction3D.ReactionsLoadCase = taiwanLoadCases;
+          resultObject.Reactions.ReactionsLoadCase = taiwanLoadCases;
 
-          resultObject.ModelReaction3D.ModelSWReaction3D.Add(taiwan);
+          resultObject.Reactions.ModelSWReaction3D.Add(taiwan);
         }
 
         return resultObject;

@@ -62,8 +62,8 @@ namespace Pelvilor.CalcController.Purlins
                 CalculateSameSpanPurlins(checkCalculator, null, data, profiles, loads, new List<LoadSituationType> { LoadSituationType.FonG }, combinationCriticals);
             (IList<(ProfileResult, NegativeDeflectionInfo)> profileResults, LoadCasesModelReaction3D _) = calc;
             results.ProfileResults = profileResults.Select(x => x.Item1).ToList();
-            results.NegativeDeflectionInformations = profileResults.Select(x => x.Item2).ToList();
-            results.LoadCasesModelReaction3D = calc.Item2;
+            results.NegativeDeflections = profileResults.Select(x => x.Item2).ToList();
+            results.Reactions = calc.Item2;
             // Runs only after ProfileResults is set, because the fire check is given that list.
             if (data.FireResistanceData != null && data.FireResistanceData.FireResistanceType != FireResistanceType.None)
             {

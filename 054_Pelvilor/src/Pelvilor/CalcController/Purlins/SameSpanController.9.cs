@@ -45,9 +45,9 @@ namespace Pelvilor.CalcController.Purlins
                     resLoad.DownloadCoefficient = newResLoad.Coefficient;
                     // The negative deflection info follows the download result. It is only copied
                     // when both lists are long enough to reach index i.
-                    if (results.NegativeDeflectionInfo?.Count > i && newResults.NegativeDeflectionInfo?.Count > i)
+                    if (results.NegativeDeflections?.Count > i && newResults.NegativeDeflections?.Count > i)
                     {
-                        results.NegativeDeflectionInfo[i] = newResults.NegativeDeflectionInfo[i];
+                        results.NegativeDeflections[i] = newResults.NegativeDeflections[i];
                     }
                 }
                 if (newResProf.UpliftCheck > resProf.UpliftCheck)
