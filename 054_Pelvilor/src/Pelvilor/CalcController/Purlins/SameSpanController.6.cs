@@ -380,22 +380,22 @@ namespace Pelvilor.CalcController.Purlins
                         combinations);
 
                     CopyDownLoadResults(
-                        currentProfUplifts[0], result[0], IntCriticalCombinationNegativeLineLoadPointInMeter(inputParams[0]));
+                        currentProfUplifts[0], result[0], inputParams[0].CombinationCriticalDownLoad);
                     CopyDownLoadResults(
-                        currentProfUplifts[1], result[1], IntCriticalCombinationNegativeLineLoadPointInMeter(inputParams[1]));
+                        currentProfUplifts[1], result[1], inputParams[1].CombinationCriticalDownLoad);
                     CopyDownLoadResults(
-                        currentProfUplifts[2], result[2], IntCriticalCombinationNegativeLineLoadPointInMeter(inputParams[2]));
+                        currentProfUplifts[2], result[2], inputParams[2].CombinationCriticalDownLoad);
 
                     // Fire results are copied as downward results here, which is why the flag is
                     // true. The uplift branch passes false instead.
                     if (simpleData.FireResistanceData != null && simpleData.FireResistanceData.FireResistanceType != DataModel.FireResistanceType.None)
                     {
                         CopyFireResistance(
-                            currentProfUplifts[0], result[0], true, IntCriticalCombinationNegativeLineLoadPointInMeter(inputParams[0]));
+                            currentProfUplifts[0], result[0], true, inputParams[0].CombinationCriticalDownLoad);
                         CopyFireResistance(
-                            currentProfUplifts[1], result[1], true, IntCriticalCombinationNegativeLineLoadPointInMeter(inputParams[1]));
+                            currentProfUplifts[1], result[1], true, inputParams[1].CombinationCriticalDownLoad);
                         CopyFireResistance(
-                            currentProfUplifts[2], result[2], true, IntCriticalCombinationNegativeLineLoadPointInMeter(inputParams[2]));
+                            currentProfUplifts[2], result[2], true, inputParams[2].CombinationCriticalDownLoad);
                     }
 
                     // after fire resistance result fix
@@ -422,34 +422,34 @@ namespace Pelvilor.CalcController.Purlins
                         combinations);
 
                     CopyUpliftResults(
-                        currentProfUplifts[0], result[0], CriticalCombinationUplift(inputParams[0]));
+                        currentProfUplifts[0], result[0], inputParams[0].CombinationCriticalUplift);
                     CopyUpliftResults(
-                        currentProfUplifts[1], result[1], CriticalCombinationUplift(inputParams[1]));
+                        currentProfUplifts[1], result[1], inputParams[1].CombinationCriticalUplift);
                     CopyUpliftResults(
-                        currentProfUplifts[2], result[2], CriticalCombinationUplift(inputParams[2]));
+                        currentProfUplifts[2], result[2], inputParams[2].CombinationCriticalUplift);
 
                     // The critical uplift combination is stored on each result as well as being
                     // used for the copy.
-                    result[0].CombinationCriticalUplift = CriticalCombinationUplift(inputParams[0]);
-                    result[1].CombinationCriticalUplift = CriticalCombinationUplift(inputParams[1]);
-                    result[2].CombinationCriticalUplift = CriticalCombinationUplift(inputParams[2]);
+                    result[0].CombinationCriticalUplift = inputParams[0].CombinationCriticalUplift;
+                    result[1].CombinationCriticalUplift = inputParams[1].CombinationCriticalUplift;
+                    result[2].CombinationCriticalUplift = inputParams[2].CombinationCriticalUplift;
 
                     if (simpleData.FireResistanceData != null)
                     {
                         if (simpleData.FireResistanceData.FireResistanceType != DataModel.FireResistanceType.None)
                         {
                             CopyFireResistance(
-                                currentProfUplifts[0], result[0], false, CriticalCombinationUplift(inputParams[0]));
+                                currentProfUplifts[0], result[0], false, inputParams[0].CombinationCriticalUplift);
                             CopyFireResistance(
-                                currentProfUplifts[1], result[1], false, CriticalCombinationUplift(inputParams[1]));
+                                currentProfUplifts[1], result[1], false, inputParams[1].CombinationCriticalUplift);
                             CopyFireResistance(
-                                currentProfUplifts[2], result[2], false, CriticalCombinationUplift(inputParams[2]));
+                                currentProfUplifts[2], result[2], false, inputParams[2].CombinationCriticalUplift);
 
                             // The fire sub-result needs its own critical uplift combination. It
                             // exists only after CopyFireResistance has filled it.
-                            result[0].FireResistance.ProfileResult.CombinationCriticalUplift = CriticalCombinationUplift(inputParams[0]);
-                            result[1].FireResistance.ProfileResult.CombinationCriticalUplift = CriticalCombinationUplift(inputParams[1]);
-                            result[2].FireResistance.ProfileResult.CombinationCriticalUplift = CriticalCombinationUplift(inputParams[2]);
+                            result[0].FireResistance.ProfileResult.CombinationCriticalUplift = inputParams[0].CombinationCriticalUplift;
+                            result[1].FireResistance.ProfileResult.CombinationCriticalUplift = inputParams[1].CombinationCriticalUplift;
+                            result[2].FireResistance.ProfileResult.CombinationCriticalUplift = inputParams[2].CombinationCriticalUplift;
                         }
                     }
 
