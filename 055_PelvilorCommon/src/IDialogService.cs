@@ -46,7 +46,7 @@ namespace Pelvilor.Common
         /// The regenerate callback, when given, lets the report window rebuild the document for a
         /// new date or report action.
         /// </summary>
-        void ShowReport(string htmlFilePath, DateTime date, Action<DateTime, ReportBuilderBase.ReportActionType, Action<string>> regenerateDocument = null);
+        void ShowReport(string htmlFilePath, DateTime date, Action<DateTime, ReportBuilderBase.ReportActionType, Action<string>> regenerateDocument = null, bool showSettingsButtom = true);
 
         void ShowSettingsDialog(CountryCode countryCode, bool isHomeTabOnly);
 

@@ -116,6 +116,24 @@ namespace Pelvilor.Common
 			}
 		}
 
+		private bool showSettingsButtom;
+
+		/// <summary>
+		/// Whether the report window shows its settings button.
+		/// </summary>
+		public bool ShowSettingsButtom
+		{
+			get { return this.showSettingsButtom; }
+			set
+			{
+				if (value != this.showSettingsButtom)
+				{
+					this.showSettingsButtom = value;
+					this.RaisePropertyChanged("ShowSettingsButtom");
+				}
+			}
+		}
+
 		
 	}
 }

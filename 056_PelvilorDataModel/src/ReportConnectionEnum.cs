@@ -6,6 +6,8 @@ namespace Pelvilor.DataModel
         /// Yes is 0, so an unset field reads as Yes.
         /// </summary>
         Yes,
-        No
+        No,
+        FoundationConnection,
+        ColumnBaseConnection
     }
 }

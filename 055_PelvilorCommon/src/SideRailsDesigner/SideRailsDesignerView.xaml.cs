@@ -11,6 +11,7 @@ namespace Pelvilor.Common.SideRailsDesigner
 		{
 			// InitializeComponent loads the XAML layout; without it the view stays empty.
 			InitializeComponent();
+			DataContext = new SideRailsDesignerViewModel(CommonServiceLocator.ServiceLocator.Current.GetInstance<IDialogService>());
 		}
 	}
 }

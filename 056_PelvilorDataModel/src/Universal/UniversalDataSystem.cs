@@ -13,6 +13,8 @@ namespace Pelvilor.DataModel.Universal
         /// LightWeight the wall.
         /// </summary>
         Cold = Roof,
-        LightWeight = Wall
+        LightWeight = Wall,
+        Universal = 3,
+        Staircase = 4
     }
 }
