@@ -1,5 +1,4 @@
 using Prism.Events;
-using Pelvilor.ClimaLoads.Views.Snow;
 using Pelvilor.Common;
 using Pelvilor.DataModel;
 using Pelvilor.DataModel.Wind;
