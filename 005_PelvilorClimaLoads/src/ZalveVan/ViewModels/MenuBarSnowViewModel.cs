@@ -102,11 +102,11 @@ namespace ZalveVan.ViewModels
                 // string rather than null, so the bound text shows nothing.
                 switch (CountryCode)
                 {
-                    case CountryCode.CSN:
+                    case CountryCode.Cz:
                         return Pelvilor.Resources.Properties.Resources.SS_CSN_EN1991;
-                    case CountryCode.STN:
+                    case CountryCode.Sk:
                         return Pelvilor.Resources.Properties.Resources.SS_STN_EN1991;
-                    case CountryCode.Poland:
+                    case CountryCode.Pl:
                         return Pelvilor.Resources.Properties.Resources.SS_PL_EN1991;
                     default:
                         return "";

@@ -19,6 +19,7 @@ namespace ZalveVan.Views
         {
             // Builds the XAML tree. Named elements and bindings exist only after this call.
             this.InitializeComponent();
+            this.DataContext = CommonServiceLocator.ServiceLocator.Current.GetInstance<ZalveVan.ViewModels.MenuBarSnowViewModel>();
         }
 
         #endregion
