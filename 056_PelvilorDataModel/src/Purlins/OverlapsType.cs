@@ -7,6 +7,7 @@ namespace Pelvilor.DataModel.Purlins
         /// </summary>
         Standard,
         ModifStandard,
-        UserInput
+        UserInput,
+        Ignore
     }
 }

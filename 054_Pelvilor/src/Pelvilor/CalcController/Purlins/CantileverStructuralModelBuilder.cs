@@ -38,8 +38,8 @@ namespace Pelvilor.CalcController.Purlins
 		}
 
 		public (
-			IServiceInputParam serviceData,
-			IList<(IList<VariableSpan> spans, int first, int last)> spans)
+			IServiceInputParam inputParams,
+			IList<(IList<VariableSpan> profileSpan, int femIndexStartLeft, int femIndexLastLeft)> spanProfileIndices)
 			Build(object model, string projectWorkingPath, IList<ProfileChars> _profiles, ref Dictionary<int, TypeOfLoadCase> loadCaseSM_ToTypeLoadCaseMap)
 
 		{
@@ -50,7 +50,7 @@ namespace Pelvilor.CalcController.Purlins
 				throw new ArgumentNullException(nameof(cantileverData));
 			}
 
-			var serviceInputParam = CreateMinimalServiceInputParams(projectWorkingPath);
+			var serviceInputParam = CreateServiceInputParam(projectWorkingPath);
 			var structuralModel = serviceInputParam.StructuralModel;
 			var geomItemFactory = structuralModel.GeomItemFactory;
 			var structureItemFactory = structuralModel.StructureItemFactory;
@@ -67,7 +67,7 @@ namespace Pelvilor.CalcController.Purlins
 				structuralModel.ContainerStorage.BeginTransaction(CI.DataModel.TransactionType.Write);
 				var profiles = ProfilesZ.GetInstance(cantileverData.CountryCode);
 				DataTools.ReadYieldAndModulus(profiles, out double g_max, out double YieldStrength);
-				var steel = structuralModel.MaterialFactory.CreateSteelMaterial(g_max, YieldStrength);
+				var steel = CreateMaterial(structuralModel.MaterialFactory, g_max, YieldStrength);
 				Dictionary<string, CI.StructModel.Libraries.CrossSection.ICrossSection> dictCss = new Dictionary<string, CI.StructModel.Libraries.CrossSection.ICrossSection>();
 				iMember = 1;
 				Dictionary<int, IList<IMember1D>> spanKey_membersMap = new Dictionary<int, IList<IMember1D>>();
@@ -204,7 +204,7 @@ namespace Pelvilor.CalcController.Purlins
 
 						var member = structureItemFactory.CreateMember1D();
 						member.Elements1D = elements;
-						ConfirmElement(member, geomItemFactory);
+						CreateGeometry(member, geomItemFactory);
 						member.Name = Localization.SpanString + (i + 1).ToString();
 
 						var supportVertex = structureItemFactory.CreatePointSupportNode();
@@ -215,12 +215,12 @@ namespace Pelvilor.CalcController.Purlins
 						// support named "1".
 						if (i == 0)
 						{
-							ConfirmSupportNode(supportVertex);
+							SetAsFirstSupport(supportVertex as ISupportGeneral);
 							supportVertex.Name = 2.ToString();
 						}
 						else
 						{
-							ConfirmFlangeBraceSupportNode(supportVertex);
+							SetAsMovableHinge(supportVertex as ISupportGeneral);
 							supportVertex.Name = 1.ToString();
 						}
 
@@ -237,13 +237,13 @@ namespace Pelvilor.CalcController.Purlins
 				// them.
 				var purlinMembers = structuralModel.ContainerStorage.GetContainer<IMember1D>().Select(o => o.Geometry).ToArray();
 
-				var loadGroups = loadingItemFactory.CreateLoadGroups();
+				var loadGroups = loadingItemFactory.GetLoadGroups();
 				var lcgLoad = loadingItemFactory.CreateLoadCase();
 				lcgLoad.LoadType = LoadCaseType.Load;
 				lcgLoad.Type = LoadCaseSubType.NotSet;
 				lcgLoad.Variable = VariableType.Dead;
 				lcgLoad.LoadGroup = loadGroups[Localization.LoadGroupNameDesignLoad];
-				ConfirmLoad(lcgLoad, Localization.LoadCaseNameLG);
+				SetName(lcgLoad, Localization.LoadCaseNameLG);
 				// Each load case Id is recorded with its type so the caller can map results back.
 				// The map is passed by ref and must not already hold these Ids.
 				loadCaseSM_ToTypeLoadCaseMap.Add(lcgLoad.Id, TypeOfLoadCase.SW);
@@ -253,41 +253,41 @@ namespace Pelvilor.CalcController.Purlins
 				lcgLoad.Type = LoadCaseSubType.NonVaring;
 				lcgLoad.Variable = VariableType.Dead;
 				lcgLoad.LoadGroup = loadGroups[Localization.LoadGroupNameDesignLoad];
-				ConfirmLoad(lcgLoad, Localization.LoadCaseNameDE);
+				SetName(lcgLoad, Localization.LoadCaseNameDE);
 				loadCaseSM_ToTypeLoadCaseMap.Add(lcgLoad.Id, TypeOfLoadCase.DLr);
 
 				// Area load times purlin centres gives a line load. The minus sign points it down
 				// along Z. For example, 0.5 × 1.5 gives -0.75.
-				CreateLoadForSpans(loadingItemFactory, lcgLoad, -cantileverData.DeadLoad * cantileverData.Centres, purlinMembers);
+				BuildLoadOnLines(loadingItemFactory, lcgLoad, -cantileverData.DeadLoad * cantileverData.Centres, purlinMembers);
 
 				lcgLoad = loadingItemFactory.CreateLoadCase();
 				lcgLoad.LoadType = LoadCaseType.Load;
 				lcgLoad.Type = LoadCaseSubType.NonVaring;
 				lcgLoad.Variable = VariableType.Dead;
 				lcgLoad.LoadGroup = loadGroups[Localization.LoadGroupNameDesignLoad];
-				ConfirmLoad(lcgLoad, Localization.LoadCaseNameSD);
+				SetName(lcgLoad, Localization.LoadCaseNameSD);
 				loadCaseSM_ToTypeLoadCaseMap.Add(lcgLoad.Id, TypeOfLoadCase.AL);
 
-				CreateLoadForSpans(loadingItemFactory, lcgLoad, -cantileverData.SupplementaryLoad * cantileverData.Centres, purlinMembers);
+				BuildLoadOnLines(loadingItemFactory, lcgLoad, -cantileverData.SupplementaryLoad * cantileverData.Centres, purlinMembers);
 
 				lcgLoad = loadingItemFactory.CreateLoadCase();
 				lcgLoad.LoadType = LoadCaseType.ExploatationLoad;
 				lcgLoad.Type = LoadCaseSubType.CatHGrassRoof;
 				lcgLoad.Variable = VariableType.Imposed_Cat_H;
 				lcgLoad.LoadGroup = loadGroups[Localization.LoadGroupNameExploatationLoad];
-				ConfirmLoad(lcgLoad, Localization.LoadCaseNameLT);
+				SetName(lcgLoad, Localization.LoadCaseNameLT);
 				// For Slovakia ImposedLoad goes into LT2, and a second case below carries
 				// ImposedLoad2 as LT. Elsewhere ImposedLoad is the only imposed case, stored as
 				// LT.
 				if (cantileverData.CountryCode == CountryCode.Sk)
 				{
 					loadCaseSM_ToTypeLoadCaseMap.Add(lcgLoad.Id, TypeOfLoadCase.ILh);
-					CreateLoadForSpans(loadingItemFactory, lcgLoad, -cantileverData.ImposedLoad * cantileverData.Centres, purlinMembers);
+					BuildLoadOnLines(loadingItemFactory, lcgLoad, -cantileverData.ImposedLoad * cantileverData.Centres, purlinMembers);
 				}
 				else
 				{
 					loadCaseSM_ToTypeLoadCaseMap.Add(lcgLoad.Id, TypeOfLoadCase.ILh);
-					CreateLoadForSpans(loadingItemFactory, lcgLoad, -cantileverData.ImposedLoad * cantileverData.Centres, purlinMembers);
+					BuildLoadOnLines(loadingItemFactory, lcgLoad, -cantileverData.ImposedLoad * cantileverData.Centres, purlinMembers);
 				}
 
 				if (cantileverData.CountryCode == CountryCode.Sk)
@@ -297,9 +297,9 @@ namespace Pelvilor.CalcController.Purlins
 					lcgLoad.Type = LoadCaseSubType.CatHGrassRoof;
 					lcgLoad.Variable = VariableType.Imposed_Cat_H;
 					lcgLoad.LoadGroup = loadGroups[Localization.LoadGroupNameExploatationLoad];
-					ConfirmLoad(lcgLoad, Localization.LoadCaseNameLT);
+					SetName(lcgLoad, Localization.LoadCaseNameLT);
 					loadCaseSM_ToTypeLoadCaseMap.Add(lcgLoad.Id, TypeOfLoadCase.ILe);
-					CreateLoadForSpans(loadingItemFactory, lcgLoad, -cantileverData.ImposedLoad2 * cantileverData.Centres, purlinMembers);
+					BuildLoadOnLines(loadingItemFactory, lcgLoad, -cantileverData.ImposedLoad2 * cantileverData.Centres, purlinMembers);
 				}
 
 				lcgLoad = loadingItemFactory.CreateLoadCase();
@@ -309,7 +309,7 @@ namespace Pelvilor.CalcController.Purlins
 				lcgLoad.LoadGroup = loadGroups[Localization.LoadGroupNameExploatationLoad];
 				// LTA is always created and mapped. It only receives loads when IsPointForce is
 				// set.
-				ConfirmLoad(lcgLoad, Localization.LoadCaseNameLTA);
+				SetName(lcgLoad, Localization.LoadCaseNameLTA);
 				loadCaseSM_ToTypeLoadCaseMap.Add(lcgLoad.Id, TypeOfLoadCase.PIL);
 
 				if (cantileverData.IsPointForce)
@@ -322,7 +322,7 @@ namespace Pelvilor.CalcController.Purlins
 						// position 0 of each purlin's first member, which is the cantilever tip.
 						for (int i = 0; i < polyLine.Length; i++)
 						{
-							loadingItemFactory.CreateLoadOnLine(lcgLoad, polyLine[i], 0, -cantileverData.PointForce, Direction.Z);
+							BuildPointLoadOnLine(loadingItemFactory, lcgLoad, polyLine[i], 0, -cantileverData.PointForce, Direction.Z);
 							break;
 						}
 					}
@@ -333,7 +333,7 @@ namespace Pelvilor.CalcController.Purlins
 				lcgLoad.Type = LoadCaseSubType.CatHGrassRoof;
 				lcgLoad.Variable = VariableType.Snow;
 				lcgLoad.LoadGroup = loadGroups[Localization.LoadGroupNameEnvironmentalLoad];
-				ConfirmLoad(lcgLoad, Localization.LoadCaseNameLS);
+				SetName(lcgLoad, Localization.LoadCaseNameLS);
 				if (cantileverData.SnowData != null)
 				{
 					// Altitudes of 1000 or more switch the snow case type to LS2. Missing snow
@@ -352,7 +352,7 @@ namespace Pelvilor.CalcController.Purlins
 					loadCaseSM_ToTypeLoadCaseMap.Add(lcgLoad.Id, TypeOfLoadCase.SN1);
 				}
 
-				CreateLoadForSpans(loadingItemFactory, lcgLoad, -cantileverData.SnowLoad * cantileverData.Centres, purlinMembers);
+				BuildLoadOnLines(loadingItemFactory, lcgLoad, -cantileverData.SnowLoad * cantileverData.Centres, purlinMembers);
 				if (cantileverData.IsSnowExtended)
 				{
 					// Only the excess over the base snow load is added, so the total at the purlin
@@ -366,9 +366,9 @@ namespace Pelvilor.CalcController.Purlins
 				lcgLoad.Type = LoadCaseSubType.CatHGrassRoof;
 				lcgLoad.Variable = VariableType.Wind;
 				lcgLoad.LoadGroup = loadGroups[Localization.LoadGroupNameWindLoad];
-				ConfirmLoad(lcgLoad, Localization.LoadCaseNameLV);
+				SetName(lcgLoad, Localization.LoadCaseNameLV);
 				loadCaseSM_ToTypeLoadCaseMap.Add(lcgLoad.Id, TypeOfLoadCase.WPr);
-				CreateLoadForSpans(loadingItemFactory, lcgLoad, -cantileverData.WindPressure * cantileverData.Centres, purlinMembers);
+				BuildLoadOnLines(loadingItemFactory, lcgLoad, -cantileverData.WindPressure * cantileverData.Centres, purlinMembers);
 				if (cantileverData.IsWindExtended)
 				{
 					// The end-zone increment is added on top of the base wind pressure already
@@ -381,10 +381,10 @@ namespace Pelvilor.CalcController.Purlins
 				lcgLoad.Type = LoadCaseSubType.CatHGrassRoof;
 				lcgLoad.Variable = VariableType.Wind;
 				lcgLoad.LoadGroup = loadGroups[Localization.LoadGroupNameWindLoad];
-				ConfirmLoad(lcgLoad, Localization.LoadCaseNameLV2);
+				SetName(lcgLoad, Localization.LoadCaseNameLV2);
 				loadCaseSM_ToTypeLoadCaseMap.Add(lcgLoad.Id, TypeOfLoadCase.WUr);
 				// Uplift keeps a positive sign, acting up along Z, unlike the other loads.
-				CreateLoadForSpans(loadingItemFactory, lcgLoad, cantileverData.WindUplift * cantileverData.Centres, purlinMembers);
+				BuildLoadOnLines(loadingItemFactory, lcgLoad, cantileverData.WindUplift * cantileverData.Centres, purlinMembers);
 				if (cantileverData.IsWindExtended)
 				{
 					CreateUniformEndLoad(lcgLoad, (cantileverData.WindUpliftEnd - cantileverData.WindUplift) * cantileverData.Centres, cantileverData.WindUpliftEndLength, loadingItemFactory, spanKey_membersMap);
@@ -398,10 +398,10 @@ namespace Pelvilor.CalcController.Purlins
 					lcgLoad.Type = LoadCaseSubType.CatHGrassRoof;
 					lcgLoad.Variable = VariableType.Snow;
 					lcgLoad.LoadGroup = loadGroups[Localization.LoadGroupNameEnvironmentalLoad];
-					ConfirmLoad(lcgLoad, Localization.LoadCaseNameLN);
+					SetName(lcgLoad, Localization.LoadCaseNameLN);
 					loadCaseSM_ToTypeLoadCaseMap.Add(lcgLoad.Id, TypeOfLoadCase.SAd1);
 
-					CreateLoadForSpans(loadingItemFactory, lcgLoad, -cantileverData.SnowLoadAccidental * cantileverData.Centres, purlinMembers);
+					BuildLoadOnLines(loadingItemFactory, lcgLoad, -cantileverData.SnowLoadAccidental * cantileverData.Centres, purlinMembers);
 					CreateDiscretLoad(lcgLoad, -(cantileverData.SnowLoadAccidentalEnd - cantileverData.SnowLoadAccidental) * cantileverData.Centres, cantileverData.SnowAccidentalLength, loadingItemFactory, spanKey_membersMap);
 				}
 
@@ -413,10 +413,10 @@ namespace Pelvilor.CalcController.Purlins
 					lcgLoad.Type = LoadCaseSubType.CatHGrassRoof;
 					lcgLoad.Variable = VariableType.Snow;
 					lcgLoad.LoadGroup = loadGroups[Localization.LoadGroupNameEnvironmentalLoad];
-					ConfirmLoad(lcgLoad, Localization.LoadCaseNameLN2);
+					SetName(lcgLoad, Localization.LoadCaseNameLN2);
 					loadCaseSM_ToTypeLoadCaseMap.Add(lcgLoad.Id, TypeOfLoadCase.SAd2);
 
-					CreateLoadForSpans(loadingItemFactory, lcgLoad, -cantileverData.SnowLoadAccidental2 * cantileverData.Centres, purlinMembers);
+					BuildLoadOnLines(loadingItemFactory, lcgLoad, -cantileverData.SnowLoadAccidental2 * cantileverData.Centres, purlinMembers);
 					CreateDiscretLoad(lcgLoad, -(cantileverData.SnowLoadAccidentalEnd2 - cantileverData.SnowLoadAccidental2) * cantileverData.Centres, cantileverData.SnowAccidentalLength2, loadingItemFactory, spanKey_membersMap);
 				}
 			}
@@ -453,17 +453,17 @@ namespace Pelvilor.CalcController.Purlins
 			var talvedexSystem = cantileverData.PurlinSystem;
 			switch (talvedexSystem)
 			{
-				case TalvedexSystem.UniSpan:
+				case TalvedexSystem.Butt:
 					return GetSpansUni(cantileverData, profile);
 
-				case TalvedexSystem.MultiSpan:
+				case TalvedexSystem.Sleeved:
 					{
 						// Half of the sleeved overlap goes on each side of the support.
 						var overlap = withOverlaps ? cantileverData.Profile.GetProfileChars(cantileverData.CountryCode).GetSleevedOverlap() / 2 : 0;
 						return GetSpanMultiSystem(cantileverData, overlap, profile.Name);
 					}
 
-				case TalvedexSystem.Mixed:
+				case TalvedexSystem.Heb:
 					{
 						var hebOverlap = withOverlaps ? cantileverData.Profile.GetProfileChars(cantileverData.CountryCode).GetHebOverlap() / 2 : 0;
 						var extenderOverlap = withOverlaps ? cantileverData.Profile.GetProfileChars(cantileverData.CountryCode).GetSleevedOverlap() / 2 : 0;
@@ -649,7 +649,7 @@ namespace Pelvilor.CalcController.Purlins
 					{
 						// The taper ends inside this member, so the load covers only the fraction
 						// remainingLength / polyLineLength and drops to zero there.
-						CreateTrapezoidalLoad(loadingItemFactory, loadCase, startValue, 0, polyLine, 0, remainingLength / polyLineLength);
+						BuildLoadOnLine(loadingItemFactory, loadCase, startValue, 0, polyLine, 0, remainingLength / polyLineLength);
 						break;
 					}
 
@@ -658,7 +658,7 @@ namespace Pelvilor.CalcController.Purlins
 					// and 2-long members give -2 to -0.667 on the first member, then -0.667 to 0
 					// over the first half of the second.
 					double endValue = MathHelper.Interpolate(0, startValue, remainingLength, 0, polyLineLength);
-					CreateTrapezoidalLoad(loadingItemFactory, loadCase, startValue, endValue, polyLine, 0, 1);
+					BuildLoadOnLine(loadingItemFactory, loadCase, startValue, endValue, polyLine, 0, 1);
 					remainingLength -= polyLineLength;
 					startValue = endValue;
 				}
@@ -682,11 +682,11 @@ namespace Pelvilor.CalcController.Purlins
 					{
 						// The load covers only the part of this member that still lies within the
 						// load length.
-						CreateUniformLoad(loadingItemFactory, loadCase, value, polyLine, 0, remainingLength / polyLineLength, Direction.Z, LoadDirection.Global);
+						BuildLoadOnLine(loadingItemFactory, loadCase, value, polyLine, 0, remainingLength / polyLineLength, Direction.Z, LoadDirection.Global);
 						break;
 					}
 
-					CreateUniformLoad(loadingItemFactory, loadCase, value, polyLine, 0, 1, Direction.Z, LoadDirection.Global);
+					BuildLoadOnLine(loadingItemFactory, loadCase, value, polyLine, 0, 1, Direction.Z, LoadDirection.Global);
 					remainingLength -= polyLineLength;
 				}
 			}

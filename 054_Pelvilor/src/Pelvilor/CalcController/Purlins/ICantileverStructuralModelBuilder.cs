@@ -10,5 +10,5 @@ namespace Pelvilor.CalcController.Purlins;
 /// </summary>
 public interface ICantileverStructuralModelBuilder
 {
-    (IServiceInputParam Param, IList<(IList<VariableSpan> spansX, int stepFrom, int stepTo)> parts) Build(object model, string projectWorkingPath, IList<ProfileChars> _profiles, ref Dictionary<int, TypeOfLoadCase> loadCaseSM_ToTypeLoadCaseMap);
+    (IServiceInputParam inputParams, IList<(IList<VariableSpan> profileSpan, int femIndexStartLeft, int femIndexLastLeft)> spanProfileIndices) Build(object model, string projectWorkingPath, IList<ProfileChars> _profiles, ref Dictionary<int, TypeOfLoadCase> loadCaseSM_ToTypeLoadCaseMap);
 }
