@@ -53,6 +53,7 @@ namespace Pelvilor.DataModel
         BG,
         RU17,
         RuMos,
+        TalveDex,
         /// <summary>
         /// India.
         /// </summary>

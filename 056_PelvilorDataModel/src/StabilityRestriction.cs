@@ -17,8 +17,9 @@ namespace Pelvilor.DataModel
         NoRestrictionPositiveSandwich = PanelsPUR_PIR,
         ShearBearing = PanelsPUR_PIR,
         DisplacementBending = PanelsMW,
-        C_by_sheeting,
-        LatError
+        C_by_sheeting = None + 1,
+        LatError,
+        FEM
 
     }
 }

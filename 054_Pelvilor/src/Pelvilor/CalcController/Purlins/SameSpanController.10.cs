@@ -43,7 +43,7 @@ namespace Pelvilor.CalcController.Purlins
 
       #region validation check
 
-      if (purlinData.System == TalvedexSystem.PurlinZ || purlinData.System == TalvedexSystem.PurlinEuro)
+      if (purlinData.System == TalvedexSystem.Z || purlinData.System == TalvedexSystem.Euro)
       {
       var resultObject = new SameSpanResultsExtended
       {
@@ -57,10 +57,10 @@ namespace Pelvilor.CalcController.Purlins
 
       switch (purlinData.System)
       {
-        case TalvedexSystem.PurlinZ:
+        case TalvedexSystem.Z:
           calculationController = new CheckKeys(purlinData, purlinData.CountryCode);
           break;
-        case TalvedexSystem.PurlinEuro:
+        case TalvedexSystem.Euro:
           calculationController = new ExtendedSystemCalculation(purlinData, purlinData.CountryCode);
           break;
       }
@@ -103,7 +103,7 @@ namespace Pelvilor.CalcController.Purlins
           var dangerousCombCriticalRafters = new DangerousCombinationCriticalRafters(modelCreator, combinationCriticals, loadCases).GetDangerousCombinationCriticals();
 
         int numberOFBays = 3;
-        if (purlinData.System == TalvedexSystem.PurlinEuro)
+        if (purlinData.System == TalvedexSystem.Euro)
           numberOFBays = 6;
 
         var tripleCritCombi = new List<(ProfileResult, NegativeDeflectionInfo, double?, double?, CombinationCritical)>();
@@ -125,7 +125,7 @@ namespace Pelvilor.CalcController.Purlins
             // maps pass i to bay i / 2, so passes 0 and 1 read bay 0, 2 and 3 read bay 1, and 4
             // and 5 read bay 2. ExtendedData is indexed by bayIndex, while FEM queries and logging
             // use the pass index i.
-            if (purlinData.System == TalvedexSystem.PurlinEuro)
+            if (purlinData.System == TalvedexSystem.Euro)
           {
             switch (i)
             {
@@ -155,7 +155,7 @@ namespace Pelvilor.CalcController.Purlins
           var profileChars = profiles[profile];
           var struts = purlinData.ExtendedData[bayIndex].StrutsCount;
 
-          if (purlinData.System == TalvedexSystem.PurlinZ)
+          if (purlinData.System == TalvedexSystem.Z)
           {
             if (purlinData.ExtendedData[bayIndex].DoubleProfile)
             {
@@ -204,14 +204,14 @@ namespace Pelvilor.CalcController.Purlins
             results[0].CombinationCriticalSLS = inputParams.CombinationCriticalSLS;
             // A null entry keeps NegativeDeflectionInfo index-aligned with ProfileResults. The
             // Euro merge reads both lists by bay index.
-            resultObject.NegativeDeflectionInfo.Add(null);
+            resultObject.NegativeDeflections.Add(null);
             resultObject.LoadingResults.Add(PurlinChecks.InputParamsFactory.CreateLoadingResult(inputParams, fireInputParams));
 
             // This branch covers both passes of a Euro bay at once. Advancing i here, together
             // with the loop's own i++, skips the odd pass, so each bay adds exactly one
             // ProfileResult and one LoadingResult. For example, pass 0 is handled here and the
             // loop continues at pass 2.
-            if (purlinData.System == TalvedexSystem.PurlinEuro)
+            if (purlinData.System == TalvedexSystem.Euro)
             {
               i++;
             }
@@ -230,7 +230,7 @@ namespace Pelvilor.CalcController.Purlins
 
               double deflection = GetMaxDeflection(combi, modelCreator, i);
 
-              if (purlinData.System == TalvedexSystem.PurlinZ)
+              if (purlinData.System == TalvedexSystem.Z)
               {
                 if (purlinData.ExtendedData[bayIndex].DoubleProfile)
                 {
@@ -316,7 +316,7 @@ namespace Pelvilor.CalcController.Purlins
                   };
                 }
 
-              if (purlinData.System == TalvedexSystem.PurlinEuro)
+              if (purlinData.System == TalvedexSystem.Euro)
               {
                 if (connStiff != null)
                 {
@@ -374,7 +374,7 @@ namespace Pelvilor.CalcController.Purlins
 
             var criticalTriple = tripleDefCombCriticals.MaxDefectionWithFlexuralCheck();
 
-            if (purlinData.System == TalvedexSystem.PurlinEuro)
+            if (purlinData.System == TalvedexSystem.Euro)
             {
               var list = new List<(ProfileResult, NegativeDeflectionInfo, double?, double?, CombinationCritical)>();
 
@@ -388,36 +388,36 @@ namespace Pelvilor.CalcController.Purlins
               {
                 case 0:
                   resultObject.ProfileResults.Add(criticalTriple.Item1);
-                  resultObject.NegativeDeflectionInfo.Add(criticalTriple.Item2);
+                  resultObject.NegativeDeflections.Add(criticalTriple.Item2);
                   break;
                 case 1:
-                  list.Add((resultObject.ProfileResults[0], resultObject.NegativeDeflectionInfo[0], null, null, null));
+                  list.Add((resultObject.ProfileResults[0], resultObject.NegativeDeflections[0], null, null, null));
                   list.Add((criticalTriple.Item1, criticalTriple.Item2, criticalTriple.Item3, criticalTriple.Item4, null));
                   criticalTriple = list.MaxDefectionWithFlexuralCheck();
                   resultObject.ProfileResults[0] = criticalTriple.Item1;
-                  resultObject.NegativeDeflectionInfo[0] = criticalTriple.Item2;
+                  resultObject.NegativeDeflections[0] = criticalTriple.Item2;
                   break;
                 case 2:
                   resultObject.ProfileResults.Add(criticalTriple.Item1);
-                  resultObject.NegativeDeflectionInfo.Add(criticalTriple.Item2);
+                  resultObject.NegativeDeflections.Add(criticalTriple.Item2);
                   break;
                 case 3:
-                  list.Add((resultObject.ProfileResults[1], resultObject.NegativeDeflectionInfo[1], null, null, null));
+                  list.Add((resultObject.ProfileResults[1], resultObject.NegativeDeflections[1], null, null, null));
                   list.Add((criticalTriple.Item1, criticalTriple.Item2, criticalTriple.Item3, criticalTriple.Item4, null));
                   criticalTriple = list.MaxDefectionWithFlexuralCheck();
                   resultObject.ProfileResults[1] = criticalTriple.Item1;
-                  resultObject.NegativeDeflectionInfo[1] = criticalTriple.Item2;
+                  resultObject.NegativeDeflections[1] = criticalTriple.Item2;
                   break;
                 case 4:
                   resultObject.ProfileResults.Add(criticalTriple.Item1);
-                  resultObject.NegativeDeflectionInfo.Add(criticalTriple.Item2);
+                  resultObject.NegativeDeflections.Add(criticalTriple.Item2);
                   break;
                 case 5:
-                  list.Add((resultObject.ProfileResults[2], resultObject.NegativeDeflectionInfo[2], null, null, null));
+                  list.Add((resultObject.ProfileResults[2], resultObject.NegativeDeflections[2], null, null, null));
                   list.Add((criticalTriple.Item1, criticalTriple.Item2, criticalTriple.Item3, criticalTriple.Item4, null));
                   criticalTriple = list.MaxDefectionWithFlexuralCheck();
                   resultObject.ProfileResults[2] = criticalTriple.Item1;
-                  resultObject.NegativeDeflectionInfo[2] = criticalTriple.Item2;
+                  resultObject.NegativeDeflections[2] = criticalTriple.Item2;
                   break;
               }
 
@@ -478,7 +478,7 @@ namespace Pelvilor.CalcController.Purlins
 
             // Euro odd passes add no LoadingResult, so LoadingResults holds one entry per bay, the
             // same as ProfileResults.
-            if (purlinData.System == TalvedexSystem.PurlinEuro && i % 2 == 1)
+            if (purlinData.System == TalvedexSystem.Euro && i % 2 == 1)
             {
               continue;
             }
@@ -491,12 +491,12 @@ namespace Pelvilor.CalcController.Purlins
         // reads require the model that was built above.
         var bays = filledUserParameters.StructuralModel.ContainerStorage.GetContainer<IMember1D>().ToArray();
 
-        resultObject.ModelReaction3D.ModelSWReaction3D.Add(Reaction3DMapper.FromModelSWReaction3D(modelCreator, purlinData, 0, bays.Count() - 1, 1));
-        resultObject.ModelReaction3D.ReactionsLoadCase = Reaction3DMapper.FromReactionsLoadCase(modelCreator, purlinData.System, 0, bays.Count() - 1, loadCases);
+        resultObject.Reactions.ModelSWReaction3D.Add(Reaction3DMapper.FromModelSWReaction3D(modelCreator, purlinData, 0, bays.Count() - 1, 1));
+        resultObject.Reactions.ReactionsLoadCase = Reaction3DMapper.FromReactionsLoadCase(modelCreator, purlinData.System, 0, bays.Count() - 1, loadCases);
 
         // PrepareLoadCases and the XLS export both run while filledUserParameters is still alive.
         // It is disposed in the finally block below.
-        PrepareLoadCases(resultObject.ModelReaction3D, purlinData, filledUserParameters, loadCases, profiles);
+        PrepareLoadCases(resultObject.Reactions, purlinData, filledUserParameters, loadCases, profiles);
         SameSpanXlsExporter.ExportSameSpanToXls(purlinData, filledUserParameters, modelCreator, dangerousCombCriticalRafters, combinationCriticals);
           }
           finally
@@ -518,7 +518,7 @@ namespace Pelvilor.CalcController.Purlins
             var profileChars = profiles[profile];
             var struts = purlinData.ExtendedData[i].StrutsCount;
 
-            if (purlinData.System == TalvedexSystem.PurlinZ)
+            if (purlinData.System == TalvedexSystem.Z)
             {
               if (purlinData.ExtendedData[i].DoubleProfile)
               {
@@ -603,7 +603,7 @@ namespace Pelvilor.CalcController.Purlins
             numberOfBays++;
 
               // because there are three "poles"
-              if (purlinData.System == TalvedexSystem.PurlinEuro)
+              if (purlinData.System == TalvedexSystem.Euro)
             {
               numberOfBays++;
             }
@@ -611,7 +611,7 @@ namespace Pelvilor.CalcController.Purlins
 
           // The extra block always uses the profile of bay index 2. Its wind reactions are still
           // taken per index i.
-          if (purlinData.System == TalvedexSystem.PurlinZ)
+          if (purlinData.System == TalvedexSystem.Z)
           {
                 // extra bay with reaction from 2. span
                 // does not have to be used to calculate any specific case, but makes shure that results table
@@ -657,9 +657,9 @@ namespace Pelvilor.CalcController.Purlins
             }
           }
 
-          resultObject.ModelReaction3D.ReactionsLoadCase = taiwanLoadCases;
+          resultObject.Reactions.ReactionsLoadCase = taiwanLoadCases;
 
-          resultObject.ModelReaction3D.ModelSWReaction3D.Add(taiwan);
+          resultObject.Reactions.ModelSWReaction3D.Add(taiwan);
         }
 
         return resultObject;
