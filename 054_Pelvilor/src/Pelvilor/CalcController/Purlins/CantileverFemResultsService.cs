@@ -77,6 +77,33 @@ namespace Pelvilor.CalcController.Purlins
             }
         }
 
+        // The cantilever's results are held per profile and purlin: the members of
+        // IFemResultsService without them are not supported, as in the other purlin services.
+        public bool HasDeformation(int indexOfCombinationCritical)
+        {
+            throw new NotSupportedException();
+        }
+
+        public IFemCombiResults GetBaysDeformations(int indexOfCombinationCritical)
+        {
+            throw new NotSupportedException();
+        }
+
+        public IFemCombiResults GetBaysForces(int indexOfCombinationCritical)
+        {
+            throw new NotSupportedException();
+        }
+
+        public object GetResults(IDangerousCombinationUlsSls combination)
+        {
+            throw new NotSupportedException();
+        }
+
+        public void InitializeResults(IServiceInputParam serviceInputParam, object model)
+        {
+            throw new NotSupportedException();
+        }
+
         /// <summary>
         /// Returns null when the profile is not cached or the combination index is absent. A cached
         /// entry that is not CantileverFemResults throws InvalidCastException.
