@@ -158,6 +158,14 @@ namespace CI
       return min;
     }
 
+    /// <summary>
+    /// The first item with the smallest value of the selector; throws when there are no items.
+    /// </summary>
+    public static T MinByCustom<T>(this IEnumerable<T> items, Func<T, double> selector)
+    {
+      return items.MaxByCustom(x => -selector(x));
+    }
+
       /// <summary>
     /// The first item with the largest value of the selector; throws when there are no items.
     /// </summary>

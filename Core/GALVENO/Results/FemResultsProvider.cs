@@ -27,10 +27,11 @@ namespace GALVENO.Results
 
     public IResultsSettings Settings { get; private set; }
 
-    public void ReadResultsFromSolver(IResultsSettings settings, IAnalysisModelDescriptor descriptor)
+    public bool ReadResultsFromSolver(IResultsSettings settings, IAnalysisModelDescriptor descriptor)
     {
       Settings = settings;
       results = analysisModel.ReadResultFiles();
+      return results.Count > 0;
     }
 
     public void ClearTemporaryResultsInProvider()

@@ -11,7 +11,7 @@ namespace GALVENO.Results
   /// </summary>
   public interface IFemResultsProvider
   {
-    void ReadResultsFromSolver(IResultsSettings settings, IAnalysisModelDescriptor descriptor);
+    bool ReadResultsFromSolver(IResultsSettings settings, IAnalysisModelDescriptor descriptor);
 
     void ClearTemporaryResultsInProvider();
 

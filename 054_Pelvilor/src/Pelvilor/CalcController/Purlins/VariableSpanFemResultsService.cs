@@ -102,21 +102,21 @@ namespace Pelvilor.CalcController.Purlins
             var combinationsCmp = new List<IDangerousCombinationUlsSls>();
             foreach (LoadSituationType situation in loadSituation)
             {
-                // Standard expands into the variable situations, plus the accidental snow
+                // All expands into the variable situations, plus the accidental snow
                 // situations when the model has them.
-                if (situation == LoadSituationType.Standard)
+                if (situation == LoadSituationType.All)
                 {
-                    Add(combinationsCmp, LoadSituationType.Variable1);
-                    Add(combinationsCmp, LoadSituationType.Variable3);
+                    Add(combinationsCmp, LoadSituationType.UDP);
+                    Add(combinationsCmp, LoadSituationType.ILOnly);
 
-                    Add(combinationsCmp, LoadSituationType.Variable2);
-                    Add(combinationsCmp, LoadSituationType.Variable4);
+                    Add(combinationsCmp, LoadSituationType.WUPL);
+                    Add(combinationsCmp, LoadSituationType.WUOnly);
                 
                     if (_model.IsSnowLoadAcc_1)
-                        Add(combinationsCmp, LoadSituationType.Variable5);
+                        Add(combinationsCmp, LoadSituationType.ACEXSF);
                 
                     if (_model.IsSnowLoadAcc_2)
-                        Add(combinationsCmp, LoadSituationType.Variable6);
+                        Add(combinationsCmp, LoadSituationType.ACEXSD);
                 }
                 else
                 {
@@ -134,22 +134,22 @@ namespace Pelvilor.CalcController.Purlins
         {
             var combinationsCmp = new List<IDangerousCombinationUlsSls>();
             LoadSituationType loadSituation = _model.LoadSituation;
-            // Standard yields Variable1 and the snow situations, and then goes on as Variable2,
-            // which also brings in Variable4.
-            if (loadSituation == LoadSituationType.Standard)
+            // All yields UDP and the snow situations, and then goes on as WUPL,
+            // which also brings in WUOnly.
+            if (loadSituation == LoadSituationType.All)
             {
-                Add(combinationsCmp, LoadSituationType.Variable1);
-                loadSituation = LoadSituationType.Variable2;
+                Add(combinationsCmp, LoadSituationType.UDP);
+                loadSituation = LoadSituationType.WUPL;
                 if (_model.IsSnowLoadAcc_1)
-                    Add(combinationsCmp, LoadSituationType.Variable5);
+                    Add(combinationsCmp, LoadSituationType.ACEXSF);
                 
                 if (_model.IsSnowLoadAcc_2)
-                    Add(combinationsCmp, LoadSituationType.Variable6);
+                    Add(combinationsCmp, LoadSituationType.ACEXSD);
             }
 
             Add(combinationsCmp, loadSituation);
-            if (loadSituation == LoadSituationType.Variable2)
-                Add(combinationsCmp, LoadSituationType.Variable4);
+            if (loadSituation == LoadSituationType.WUPL)
+                Add(combinationsCmp, LoadSituationType.WUOnly);
 
             return combinationsCmp;
         }
@@ -165,7 +165,7 @@ namespace Pelvilor.CalcController.Purlins
 
         public object GetResults(IDangerousCombinationUlsSls combination)
         {
-            var loadSituation = LoadSituationType.Variable1;
+            var loadSituation = LoadSituationType.UDP;
             CombiDescription combiDescrUls = null;
             CombiDescription combiDescrChar = null;
 
@@ -350,7 +350,7 @@ namespace Pelvilor.CalcController.Purlins
         }
 
         /// <summary>
-        /// Walks the positive and negative lists in step, up to the longer length. A Standard
+        /// Walks the positive and negative lists in step, up to the longer length. An All
         /// filter accepts every combination. Each accepted combination is paired with its counter
         /// description as Char.
         /// </summary>
@@ -365,7 +365,7 @@ namespace Pelvilor.CalcController.Purlins
                 if (i < DangerousCombinationsPositiveVariableBay.Count)
                 {
                     DangerousCombination searchCombination = DangerousCombinationsPositiveVariableBay[i];
-                    if (specialLoadSituation == LoadSituationType.Standard ||
+                    if (specialLoadSituation == LoadSituationType.All ||
                         specialLoadSituation == searchCombination.GetLoadSituation())
                     {
                         stateSls.Uls = searchCombination;
@@ -377,7 +377,7 @@ namespace Pelvilor.CalcController.Purlins
                 if (i < DangerousCombinationsNegativeVariableBay.Count)
                 {
                     DangerousCombination searchCombination = DangerousCombinationsNegativeVariableBay[i];
-                    if (specialLoadSituation != LoadSituationType.Standard &&
+                    if (specialLoadSituation != LoadSituationType.All &&
                         specialLoadSituation != searchCombination.GetLoadSituation()) continue;
                     stateSls.Uls = searchCombination;
                     stateSls.Char = searchCombination.GetContraCombiDescription();
@@ -698,73 +698,73 @@ namespace Pelvilor.CalcController.Purlins
             ILoadCase[] loadCases =
                 _serviceInputParam.StructuralModel.ContainerStorage.GetContainer<ILoadCase>().ToArray();
 
-            LoadSituationType loadSituation = LoadSituationType.Variable1;
+            LoadSituationType loadSituation = LoadSituationType.UDP;
             List<CombinationCritical> combinations = combinationsCR
-                .Where(x => x.LoadSituation == LoadSituationType.Variable1 && x.CombinationType == CombinationType.ULS)
+                .Where(x => x.LoadSituation == LoadSituationType.UDP && x.CombinationType == CombinationType.ULS)
                 .ToList();
             AddDangerousCombinations(loadCases, loadCaseSM_ToTypeLoadCaseMap, combinations, loadSituation,
                 DangerousCombinationsPositiveVariableBay, CombinationType.ULS, reduceCombi);
 
             combinations = combinationsCR
-                .Where(x => x.LoadSituation == LoadSituationType.Variable1 && x.CombinationType == CombinationType.SLS)
+                .Where(x => x.LoadSituation == LoadSituationType.UDP && x.CombinationType == CombinationType.SLS)
                 .ToList();
             AddDangerousCombinations(loadCases, loadCaseSM_ToTypeLoadCaseMap, combinations, loadSituation,
                 DangerousCombinationsNegativeVariableBay, CombinationType.SLS, reduceCombi);
 
-            loadSituation = LoadSituationType.Variable2;
+            loadSituation = LoadSituationType.WUPL;
             combinations = combinationsCR
-                .Where(x => x.LoadSituation == LoadSituationType.Variable2 && x.CombinationType == CombinationType.ULS)
+                .Where(x => x.LoadSituation == LoadSituationType.WUPL && x.CombinationType == CombinationType.ULS)
                 .ToList();
             AddDangerousCombinations(loadCases, loadCaseSM_ToTypeLoadCaseMap, combinations, loadSituation,
                 DangerousCombinationsPositiveVariableBay, CombinationType.ULS, reduceCombi);
 
             combinations = combinationsCR
-                .Where(x => x.LoadSituation == LoadSituationType.Variable2 && x.CombinationType == CombinationType.SLS)
+                .Where(x => x.LoadSituation == LoadSituationType.WUPL && x.CombinationType == CombinationType.SLS)
                 .ToList();
             AddDangerousCombinations(loadCases, loadCaseSM_ToTypeLoadCaseMap, combinations, loadSituation,
                 DangerousCombinationsNegativeVariableBay, CombinationType.SLS, reduceCombi);
 
-            if (_model.CountryCode == CountryCode.Country6)
+            if (_model.CountryCode == CountryCode.SE)
             {
-                loadSituation = LoadSituationType.Variable3;
-                combinations = combinationsCR.Where(x => x.LoadSituation == LoadSituationType.Variable3).ToList();
+                loadSituation = LoadSituationType.ILOnly;
+                combinations = combinationsCR.Where(x => x.LoadSituation == LoadSituationType.ILOnly).ToList();
                 AddDangerousCombinations(loadCases, loadCaseSM_ToTypeLoadCaseMap, combinations, loadSituation,
                     DangerousCombinationsNegativeVariableBay, CombinationType.SLS, reduceCombi);
             }
 
-            if (_model.CountryCode == CountryCode.Country5)
+            if (_model.CountryCode == CountryCode.FI)
             {
-                loadSituation = LoadSituationType.Variable4;
-                combinations = combinationsCR.Where(x => x.LoadSituation == LoadSituationType.Variable4).ToList();
+                loadSituation = LoadSituationType.WUOnly;
+                combinations = combinationsCR.Where(x => x.LoadSituation == LoadSituationType.WUOnly).ToList();
                 AddDangerousCombinations(loadCases, loadCaseSM_ToTypeLoadCaseMap, combinations, loadSituation,
                     DangerousCombinationsNegativeVariableBay, CombinationType.SLS, reduceCombi);
             }
 
             if (_model.HasAdditionalLoadSituations())
             {
-                loadSituation = LoadSituationType.Situation5;
-                combinations = combinationsCR.Where(x => x.LoadSituation == LoadSituationType.Situation5).ToList();
+                loadSituation = LoadSituationType.ACCI_1;
+                combinations = combinationsCR.Where(x => x.LoadSituation == LoadSituationType.ACCI_1).ToList();
                 AddDangerousCombinations(loadCases, loadCaseSM_ToTypeLoadCaseMap, combinations, loadSituation,
                     DangerousCombinationsPositiveVariableBay, CombinationType.ULS, reduceCombi);
 
-                loadSituation = LoadSituationType.Situation6;
-                combinations = combinationsCR.Where(x => x.LoadSituation == LoadSituationType.Situation6).ToList();
+                loadSituation = LoadSituationType.ACCI_2;
+                combinations = combinationsCR.Where(x => x.LoadSituation == LoadSituationType.ACCI_2).ToList();
                 AddDangerousCombinations(loadCases, loadCaseSM_ToTypeLoadCaseMap, combinations, loadSituation,
                     DangerousCombinationsPositiveVariableBay, CombinationType.ULS, reduceCombi);
             }
 
             if (_model.IsSnowLoadAcc_1)
             {
-                loadSituation = LoadSituationType.Variable5;
-                combinations = combinationsCR.Where(x => x.LoadSituation == LoadSituationType.Variable5).ToList();
+                loadSituation = LoadSituationType.ACEXSF;
+                combinations = combinationsCR.Where(x => x.LoadSituation == LoadSituationType.ACEXSF).ToList();
                 AddDangerousCombinations(loadCases, loadCaseSM_ToTypeLoadCaseMap, combinations, loadSituation,
                     DangerousCombinationsPositiveVariableBay, CombinationType.ULS, reduceCombi);
             }
 
             if (_model.IsSnowLoadAcc_2)
             {
-                loadSituation = LoadSituationType.Variable6;
-                combinations = combinationsCR.Where(x => x.LoadSituation == LoadSituationType.Variable6).ToList();
+                loadSituation = LoadSituationType.ACEXSD;
+                combinations = combinationsCR.Where(x => x.LoadSituation == LoadSituationType.ACEXSD).ToList();
                 AddDangerousCombinations(loadCases, loadCaseSM_ToTypeLoadCaseMap, combinations, loadSituation,
                     DangerousCombinationsPositiveVariableBay, CombinationType.ULS, reduceCombi);
             }
@@ -802,10 +802,9 @@ namespace Pelvilor.CalcController.Purlins
                 var dangerousCombination = new DangerousCombination
                 {
                     CombiDescr = combiDescr,
-                    Count = 1,
                     LoadSituation = loadSituation,
-                    Coefficients = coefficients,
-                    CombinationIndex = combination.Index,
+                    Coeffs = coefficients,
+                    IndexOfCombinationCritical = combination.Index,
                     CombinationType = combinationType
                 };
                 found.Add(dangerousCombination);
@@ -830,7 +829,7 @@ namespace Pelvilor.CalcController.Purlins
             LoadSituationType loadSituation)
         {
             var indexes = new List<int>(2);
-            bool selectMax = loadSituation == LoadSituationType.Variable2;
+            bool selectMax = loadSituation == LoadSituationType.WUPL;
             float currentExtreme = selectMax ? float.PositiveInfinity : float.NegativeInfinity;
             // isBetterValue reads currentExtreme when it is called, so changing currentExtreme
             // changes what counts as better.
@@ -874,7 +873,7 @@ namespace Pelvilor.CalcController.Purlins
             var reduced = new List<DangerousCombination>();
             // A combination that governs several members is kept once.
             indexes = indexes.Distinct().ToList();
-            reduced.AddRange(indexes.Select(i => combinations[i]).OrderBy(x => x.CombinationIndex));
+            reduced.AddRange(indexes.Select(i => combinations[i]).OrderBy(x => x.IndexOfCombinationCritical));
             return reduced;
         }
 
@@ -1217,7 +1216,7 @@ namespace Pelvilor.CalcController.Purlins
             // For Variable2 the two slots are exchanged, so the first slot holds the minimum
             // moment and the second the maximum. For every other situation the first slot holds
             // the maximum.
-            if (loadSituationType == LoadSituationType.Variable2)
+            if (loadSituationType == LoadSituationType.WUPL)
             {
                 Tools.Swap(ref deflectionMomentPos, ref deflectionMomentNeg);
                 Tools.Swap(ref leftForces, ref rightForces);
