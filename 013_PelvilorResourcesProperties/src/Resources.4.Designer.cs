@@ -1671,6 +1671,24 @@ namespace Pelvilor.Resources.Properties
         }
 
         /// <summary>
+        ///   Looks up a localized string similar to Project.
+        /// </summary>
+        public static string Project {
+            get {
+                return ResourceManager.GetString("Project", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Pelvilor project.
+        /// </summary>
+        public static string PelvilorProject {
+            get {
+                return ResourceManager.GetString("PelvilorProject", resourceCulture);
+            }
+        }
+
+        /// <summary>
         ///   Looks up a localized string similar to Universal.
         /// </summary>
         public static string UniversalModule 
@@ -1679,6 +1697,78 @@ namespace Pelvilor.Resources.Properties
             { 
                 return ResourceManager.GetString("UniversalModule", resourceCulture); 
             } 
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Project items.
+        /// </summary>
+        public static string ProjectItems {
+            get {
+                return ResourceManager.GetString("ProjectItems", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Recent files.
+        /// </summary>
+        public static string RecentFiles {
+            get {
+                return ResourceManager.GetString("RecentFiles", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to _About.
+        /// </summary>
+        public static string MenuAbout {
+            get {
+                return ResourceManager.GetString("MenuAbout", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to _Projects manager.
+        /// </summary>
+        public static string MenuProjectsManager {
+            get {
+                return ResourceManager.GetString("MenuProjectsManager", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to _Options.
+        /// </summary>
+        public static string MenuOptions {
+            get {
+                return ResourceManager.GetString("MenuOptions", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Print settings.
+        /// </summary>
+        public static string MenuSettingsPrintOut {
+            get {
+                return ResourceManager.GetString("MenuSettingsPrintOut", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Note.
+        /// </summary>
+        public static string Note {
+            get {
+                return ResourceManager.GetString("Note", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Combination settings.
+        /// </summary>
+        public static string REPORT_CombinationSettings {
+            get {
+                return ResourceManager.GetString("REPORT_CombinationSettings", resourceCulture);
+            }
         }
 
         /// <summary>

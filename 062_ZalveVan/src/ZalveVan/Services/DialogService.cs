@@ -280,7 +280,7 @@ namespace ZalveVan.Services
 				vm.VisibilityProjectInfo = Visibility.Collapsed;
 				vm.VisibilityNote = Visibility.Collapsed;
 				projectInfoVm.Date = DateTime.Now;
-				userInfoVm.TypeOfDate = TypeOfDate.Today;
+				userInfoVm.TypeOfDate = TypeOfDate.Default;
 			}
 			else
 			{
@@ -295,16 +295,16 @@ namespace ZalveVan.Services
 				else if (pi.Info.Project != null)
 				{
 					projectInfoVm.SetProject(pi.Info.Project);
-					if (userInfoVm.TypeOfDate == TypeOfDate.Today)
+					if (userInfoVm.TypeOfDate == TypeOfDate.Default)
 					{
 						projectInfoVm.Date = DateTime.Now;
-						userInfoVm.TypeOfDate = TypeOfDate.Today;
+						userInfoVm.TypeOfDate = TypeOfDate.Default;
 					}
 				}
 				else
 				{
 					projectInfoVm.Date = DateTime.Now;
-					userInfoVm.TypeOfDate = TypeOfDate.Today;
+					userInfoVm.TypeOfDate = TypeOfDate.Default;
 				}
 				if (_projectController.Project == null)
 				{
@@ -640,10 +640,10 @@ namespace ZalveVan.Services
 		public void ShowChangedParametersDialog(IEnumerable<string> parameters)
 		{
 			Grid grid = new Grid();
-			grid.RowDefinitions.Add(new RowDefinition() { Height = GridLength.Auto });
+			grid.RowDefinitions.Add(new System.Windows.Controls.RowDefinition() { Height = GridLength.Auto });
 			// The auto row holds the message; the star row gives the scroll viewer the remaining
 			// height, so a long list scrolls.
-			grid.RowDefinitions.Add(new RowDefinition());
+			grid.RowDefinitions.Add(new System.Windows.Controls.RowDefinition());
 
 			grid.Children.Add(new TextBlock() { Margin = new Thickness(0, 0, 0, 10), Text = Pelvilor.Resources.Properties.Resources.InfoMsgFrom_TalveDex, TextWrapping = TextWrapping.Wrap });
 
