@@ -1,7 +1,6 @@
 using System.Linq;
 using System;
 using CI.StructModel.Loading;
-using Pelvilor.CalcController.ResultsIndexes;
 using CI;
 using CI.DataModel;
 using GALVENO.Results;
@@ -79,8 +78,8 @@ namespace PurlinChecks
 
             var femResults = new FemResults();
 
-            femResults.MembersUls = new Dictionary<int, IFemCombiResults>(combosUlsAll.Count);
-            femResults.MembersSls = new Dictionary<int, IFemCombiResults>(combosSlsAll.Count);
+            femResults.Forces = new Dictionary<int, IFemCombiResults>(combosUlsAll.Count);
+            femResults.Deformations = new Dictionary<int, IFemCombiResults>(combosSlsAll.Count);
 
             //combinations ULS
             foreach (var combination in combosUlsAll)
@@ -90,12 +89,12 @@ namespace PurlinChecks
 
                 //z pohledu funkčnosti kódu je TypeResults nezajímavý, zde zadám pouze 'maximum' (FEM.txt)
                           
-                FillFemResults(membersForResults, combination.CombiDescr, dictBays, TypeResults.maximum, resProvider);
-                femRes.Fill(dictBays);
+                FillFemResults(membersForResults, combination.CombiDescr, dictBays.DataBay, TypeResults.maximum, resProvider);
+                femRes.Add(dictBays);
 
                         // The results are keyed by combination Index. Dictionary.Add throws if two
                         // ULS combinations share an Index.
-                        femResults.MembersUls.Add(combination.Id, femRes);
+                        femResults.Forces.Add(combination.Id, femRes);
 
             }
 
@@ -106,13 +105,13 @@ namespace PurlinChecks
                 var dictBays = new FemBaysResults();
 
                 // SLS results are requested with the minimum type, while ULS uses maximum.
-                FillFemResults(membersForResults, combination.CombiDescr, dictBays, TypeResults.minimum, resProvider);
+                FillFemResults(membersForResults, combination.CombiDescr, dictBays.DataBay, TypeResults.minimum, resProvider);
 
-                femRes.Fill(dictBays);
+                femRes.Add(dictBays);
 
                 // SLS indices must also be unique within the SLS list, but they may repeat ULS
                 // indices because the dictionary is separate.
-                femResults.MembersSls.Add(combination.Id, femRes);
+                femResults.Deformations.Add(combination.Id, femRes);
 
             }
             return femResults;
@@ -128,7 +127,7 @@ namespace PurlinChecks
                 var member = membersForResults[i];
                 // There is one slot per FE section of the member, and the loop below fills every
                 // slot by index.
-                FemBayResults dict = new FemBayResults { Section = new FemSectionResults[resProvider.GetNumSection(member)] }; // z jendoho pruttu načte výsledky všech pro daný sloup jedné kombinace
+                FemBayResults dict = new FemBayResults { Sections = new FemSectionResults[resProvider.GetNumSection(member)] }; // z jendoho pruttu načte výsledky všech pro daný sloup jedné kombinace
 
                 for (var index = 0; index < resProvider.GetNumSection(member); index++)
                 {
@@ -144,9 +143,9 @@ namespace PurlinChecks
                     var femSectionResults = new FemSectionResults
                     {
                         Dx = storageLocationInfo.GetDx(),
-                        femLoadingResults = new List<float[]> { resEnv },
+                        Values = new List<float[]> { resEnv },
                     };
-                    dict.Section[index] = femSectionResults;
+                    dict.Sections[index] = femSectionResults;
 
                 }
                 // Bays are appended in member order, so bay k corresponds to beginMember + k.
@@ -300,11 +299,10 @@ namespace PurlinChecks
                         new DangerousCombination()
                         {
                             CombiDescr = BuildCombiDescription(ulsCombi, loadCases),
-                            CombinationType = 1,
                             LoadSituation = loadSituation,
                             Coeffs = ulsCombi,
                             IndexOfCombinationCritical = combUls.Index,
-                            CombinationTypes = CombinationType.ULS
+                            CombinationType = CombinationType.ULS
                         };
 
                 
@@ -342,17 +340,14 @@ namespace PurlinChecks
                         index++;
                     }
 
-                    // CombinationType stays 1 here, as in the ULS entry, and the SLS kind is
-                    // carried by CombinationTypes.
                     var dangerousCombinationSls673 =
                         new DangerousCombination()
                         {
                             CombiDescr = BuildCombiDescription(slsCombi, loadCases),
-                            CombinationType = 1,
                             LoadSituation = loadSituation,
                             Coeffs = slsCombi,
                             IndexOfCombinationCritical = combSls.Index,
-                            CombinationTypes = CombinationType.SLS
+                            CombinationType = CombinationType.SLS
 
                         };
 

@@ -104,6 +104,10 @@ namespace Pelvilor.DataModel.Purlins
         LSGSWVyhDown,
         LSP,
         LSPVyhUp,
-        LSPVyhDown
+        LSPVyhDown,
+        LoadSituation68,
+        LoadSituation67,
+        Satisfy674,
+        LoadSituation13
     }
 }

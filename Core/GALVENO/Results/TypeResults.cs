@@ -20,6 +20,8 @@ namespace GALVENO.Results
     Displacements = EUTDeformations,
     Deformations = EUTDeformations,
     TranslationsFEM = EUTDeformations,
-    Reactions = EUTReactions
+    Reactions = EUTReactions,
+    maximum = 9,
+    minimum
   }
 }

@@ -20,6 +20,6 @@ namespace CI.StructModel.Loading
 
     public string Description { get; set; }
 
-    public List<CombiCoefficient> CombiRule { get; } = new List<CombiCoefficient>();
+    public List<CombiCoefficient> CombiRule { get; set; } = new List<CombiCoefficient>();
   }
 }
