@@ -205,7 +205,7 @@ namespace Pelvilor.CalcController.Purlins
                 _serviceInputParam.StructuralModel.ContainerStorage.GetContainer<IPointSupportNode>().ToArray();
 
             // to find corresponding effects of internal forces
-            IList<VariableSpan> bayDatas = _bays.OrderBaysFromReinforcement(_model.OverlapsType);
+            IList<VariableSpan> bayDatas = _bays.GetOverlaps(_model.OverlapsType);
 
             // Get results of each bay
             for (var i = 0; i < bays.Count; ++i)
@@ -366,7 +366,7 @@ namespace Pelvilor.CalcController.Purlins
                 {
                     DangerousCombination searchCombination = DangerousCombinationsPositiveVariableBay[i];
                     if (specialLoadSituation == LoadSituationType.All ||
-                        specialLoadSituation == searchCombination.GetLoadSituation())
+                        specialLoadSituation == searchCombination.LoadSituation)
                     {
                         stateSls.Uls = searchCombination;
                         stateSls.Char = searchCombination.GetContraCombiDescription();
@@ -378,7 +378,7 @@ namespace Pelvilor.CalcController.Purlins
                 {
                     DangerousCombination searchCombination = DangerousCombinationsNegativeVariableBay[i];
                     if (specialLoadSituation != LoadSituationType.All &&
-                        specialLoadSituation != searchCombination.GetLoadSituation()) continue;
+                        specialLoadSituation != searchCombination.LoadSituation) continue;
                     stateSls.Uls = searchCombination;
                     stateSls.Char = searchCombination.GetContraCombiDescription();
                     combinationsCmp.Add(stateSls);
@@ -391,7 +391,7 @@ namespace Pelvilor.CalcController.Purlins
             bool reduceCombi = true)
         {
             _model = model as VariableSpanData;
-            _bays = _model.OrderBaysFromReinforcement();
+            _bays = _model.GetActualBays();
             _serviceInputParam = serviceInputParam;
 
             ISolverResultManager solverRes = serviceInputParam.ProjectResultManager.GetFirstSolverResultManager();
@@ -740,7 +740,7 @@ namespace Pelvilor.CalcController.Purlins
                     DangerousCombinationsNegativeVariableBay, CombinationType.SLS, reduceCombi);
             }
 
-            if (_model.HasAdditionalLoadSituations())
+            if (_model.CanBeAccidental())
             {
                 loadSituation = LoadSituationType.ACCI_1;
                 combinations = combinationsCR.Where(x => x.LoadSituation == LoadSituationType.ACCI_1).ToList();
