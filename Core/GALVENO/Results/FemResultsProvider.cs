@@ -65,7 +65,8 @@ namespace GALVENO.Results
         {
           continue;
         }
-        float[] caseValues = type == TypeResults.EUTReactions ? Reaction(caseResults, item) : SectionValues(type, caseResults, item, ident, dx);
+        // A support, or the point where one stands, has its reaction whatever type is asked.
+        float[] caseValues = type == TypeResults.EUTReactions || !(item is IMember1D) ? Reaction(caseResults, item) : SectionValues(type, caseResults, item, ident, dx);
         for (int i = 0; i < values.Length; i++)
         {
           values[i] += coefficient.LcCoeff * caseValues[i];

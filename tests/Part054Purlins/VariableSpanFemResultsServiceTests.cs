@@ -1,0 +1,83 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Pelvilor.CalcController;
+using Pelvilor.CalcController.Checks;
+using Pelvilor.CalcController.Purlins;
+using Pelvilor.DataModel;
+using Pelvilor.DataModel.Profiles;
+using Pelvilor.DataModel.Purlins;
+using Xunit;
+
+namespace ZalveVan.Tests.Part054Purlins
+{
+    public class VariableSpanFemResultsServiceTests : IDisposable
+    {
+        private const string Profile = "Z200/2.0";
+        private readonly string dir = Directory.CreateTempSubdirectory("variablespanfem").FullName;
+
+        public VariableSpanFemResultsServiceTests()
+        {
+            var values = new double[69];
+            values[(int)ProfileChar.Iy] = 4e-6;
+            values[(int)ProfileChar.Iz] = 1e-7;
+            values[(int)ProfileChar.A] = 8e-4;
+            ProfilesZ.GetInstance(CountryCode.Cz)[Profile] = new ProfileChars { Name = Profile, Type = ProfileType.Z, Values = values };
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(dir, true);
+        }
+
+        [Fact]
+        public void TwoEqualBaysGiveTheContinuousBeamsSupportForces()
+        {
+            var data = new VariableSpanData
+            {
+                CountryCode = CountryCode.Cz,
+                NumberOfBays = 2,
+                Bays = new List<VariableSpan> { new VariableSpanFirst { Length = 6, Profile = Profile }, new VariableSpanLast { Length = 6, Profile = Profile, Index = 1 } },
+                OverlapsType = OverlapsType.Standard,
+                SimpleAnalysisModel = true,
+                LoadWidth = 1.5,
+                DeadLoad = 300,
+                SnowLoad = 1000,
+                WindPressure = 400,
+                WindUplift = 600,
+            };
+            IDictionary<int, TypeOfLoadCase> map = new Dictionary<int, TypeOfLoadCase>();
+            var param = new VariableSpanStructuralModelBuilder().Build(data, dir, out _, ref map);
+            new FemService().Calculate(param);
+            var snowOnly = new CombinationCritical
+            {
+                Index = 1,
+                CombinationType = CombinationType.ULS,
+                LoadSituation = LoadSituationType.UDP,
+                LoadCase = new List<LoadCaseCalc> { new LoadCaseCalc { TypeOfLoadCase = TypeOfLoadCase.SN1, Coeff = 1 } },
+            };
+
+            var service = new VariableSpanFemResultsService();
+            service.InitializeResults(param, data, new List<CombinationCritical> { snowOnly }, map);
+            var combination = service.GetDangerousCombinations().Single();
+            var results = (VariableSpanFemResultsService.ResultsContainer)service.GetResults(combination);
+
+            // q = 1000 * 1.5 N/m over two bays of 6 m: q L^2 / 8 over the middle support, 5 q L / 8 shear beside it.
+            VariableSpanFemResultsService.SupportResult middle = results.Supports[1];
+            Assert.Equal(3, results.Supports.Count);
+            Assert.Equal(new[] { -5625f, -6750f }, new[] { middle.LeftForces[2], middle.LeftForces[4] }, new Tolerance());
+            Assert.Equal(new[] { 5625f, -6750f }, new[] { middle.RightForces[2], middle.RightForces[4] }, new Tolerance());
+            Assert.Equal(3375, results.Supports[0].RightForces[2], 1);
+            // The middle support carries both shears: 10 q L / 8.
+            Assert.Equal(11250, middle.Reactions.Max(Math.Abs), 1);
+        }
+
+        private sealed class Tolerance : IEqualityComparer<float>
+        {
+            public bool Equals(float x, float y) => Math.Abs(x - y) < 0.5;
+
+            public int GetHashCode(float obj) => 0;
+        }
+    }
+}
