@@ -31,8 +31,7 @@ namespace ZalveVan.Tests.Part054Purlins
             Directory.Delete(dir, true);
         }
 
-        [Fact]
-        public void TwoEqualBaysGiveTheContinuousBeamsSupportForces()
+        private VariableSpanFemResultsService Service(params CombinationCritical[] combinations)
         {
             var data = new VariableSpanData
             {
@@ -50,16 +49,23 @@ namespace ZalveVan.Tests.Part054Purlins
             IDictionary<int, TypeOfLoadCase> map = new Dictionary<int, TypeOfLoadCase>();
             var param = new VariableSpanStructuralModelBuilder().Build(data, dir, out _, ref map);
             new FemService().Calculate(param);
-            var snowOnly = new CombinationCritical
-            {
-                Index = 1,
-                CombinationType = CombinationType.ULS,
-                LoadSituation = LoadSituationType.UDP,
-                LoadCase = new List<LoadCaseCalc> { new LoadCaseCalc { TypeOfLoadCase = TypeOfLoadCase.SN1, Coeff = 1 } },
-            };
-
             var service = new VariableSpanFemResultsService();
-            service.InitializeResults(param, data, new List<CombinationCritical> { snowOnly }, map);
+            service.InitializeResults(param, data, combinations, map);
+            return service;
+        }
+
+        private static CombinationCritical Snow(int index, double coeff) => new CombinationCritical
+        {
+            Index = index,
+            CombinationType = CombinationType.ULS,
+            LoadSituation = LoadSituationType.UDP,
+            LoadCase = new List<LoadCaseCalc> { new LoadCaseCalc { TypeOfLoadCase = TypeOfLoadCase.SN1, Coeff = coeff } },
+        };
+
+        [Fact]
+        public void TwoEqualBaysGiveTheContinuousBeamsSupportForces()
+        {
+            var service = Service(Snow(1, 1));
             var combination = service.GetDangerousCombinations().Single();
             var results = (VariableSpanFemResultsService.ResultsContainer)service.GetResults(combination);
 
@@ -71,6 +77,15 @@ namespace ZalveVan.Tests.Part054Purlins
             Assert.Equal(3375, results.Supports[0].RightForces[2], 1);
             // The middle support carries both shears: 10 q L / 8.
             Assert.Equal(11250, middle.Reactions.Max(Math.Abs), 1);
+        }
+
+        [Fact]
+        public void OnlyTheCombinationWithTheLargestMomentIsKept()
+        {
+            var service = Service(Snow(1, 1), Snow(2, 1.5), Snow(3, 0.5));
+
+            DangerousCombination kept = (DangerousCombination)service.GetDangerousCombinations().Single().Uls;
+            Assert.Equal(2, kept.IndexOfCombinationCritical);
         }
 
         private sealed class Tolerance : IEqualityComparer<float>

@@ -822,8 +822,8 @@ namespace Pelvilor.CalcController.Purlins
 
         /// <summary>
         /// For each member, picks the combination with the extreme moment (component 4) over all
-        /// its sections. Variable2 looks for the minimum and every other situation for the maximum.
-        /// The result holds each chosen combination once, ordered by CombinationIndex.
+        /// its sections. WUPL looks for the minimum and every other situation for the maximum.
+        /// The result holds each chosen combination once, ordered by IndexOfCombinationCritical.
         /// </summary>
         private IList<DangerousCombination> ReduceCombinations(IList<DangerousCombination> combinations,
             LoadSituationType loadSituation)
@@ -1213,7 +1213,7 @@ namespace Pelvilor.CalcController.Purlins
                 zeroMomentPosition[1] = bayData.Length - zeroMomentPosition[1];
             }
 
-            // For Variable2 the two slots are exchanged, so the first slot holds the minimum
+            // For WUPL the two slots are exchanged, so the first slot holds the minimum
             // moment and the second the maximum. For every other situation the first slot holds
             // the maximum.
             if (loadSituationType == LoadSituationType.WUPL)
