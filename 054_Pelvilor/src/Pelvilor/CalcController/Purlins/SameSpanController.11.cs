@@ -104,9 +104,9 @@ namespace Pelvilor.CalcController.Purlins
 
                     // Checked before each run so that cancelling stops between runs rather than
                     // during a FEM calculation.
-                    if (CancellationPending.IsCancellationRequested)
+                    if (CancellationToken.IsCancellationRequested)
                     {
-                        CancellationPending.ThrowIfCancellationRequested();
+                        CancellationToken.ThrowIfCancellationRequested();
                     }
 
                     var result = CalculateWithWindZones(data, profiles, combinationCriticals);

@@ -183,53 +183,53 @@ namespace Pelvilor.CalcController.Purlins
         {
             // Both the skate and the plain results must be present at both ends. If any are
             // missing, the demand counts as zero rather than as a failure.
-            if (VariableSpanFemResultsService.GetDownForStartSkate(item) == null || VariableSpanFemResultsService.GetDownForEndSkate(item) == null)
+            if (item.OverlapLeftForces == null || item.OverlapRighForces == null)
             {
                 return 0;
             }
 
-            if (VariableSpanFemResultsService.GetDownForStart(item) == null || VariableSpanFemResultsService.GetDownForEnd(item) == null)
+            if (item.LeftForces == null || item.RightForces == null)
             {
                 return 0;
             }
             // Component 4 of each force array is used. The larger absolute skate value is shared
             // in proportion to the end value, taken over the sum of the end and start values.
-            return ComputeLoadShare(MathHelper.MaxAbs(VariableSpanFemResultsService.GetDownForEndSkate(item)[4], VariableSpanFemResultsService.GetDownForStartSkate(item)[4]), Math.Abs(VariableSpanFemResultsService.GetDownForEnd(item)[4]), Math.Abs(VariableSpanFemResultsService.GetDownForStart(item)[4]), ta);
+            return ComputeLoadShare(MathHelper.MaxAbs(item.OverlapRighForces[4], item.OverlapLeftForces[4]), Math.Abs(item.RightForces[4]), Math.Abs(item.LeftForces[4]), ta);
         }
 
         internal static double ComputeSecondaryMomentDemand(VariableSpanFemResultsService.SupportResult item, double ta)
         {
-            if (VariableSpanFemResultsService.GetDownForStartSkate(item) == null || VariableSpanFemResultsService.GetDownForEndSkate(item) == null)
+            if (item.OverlapLeftForces == null || item.OverlapRighForces == null)
             {
                 return 0;
             }
 
-            if (VariableSpanFemResultsService.GetDownForStart(item) == null || VariableSpanFemResultsService.GetDownForEnd(item) == null)
+            if (item.LeftForces == null || item.RightForces == null)
             {
                 return 0;
             }
             // This is the same as ComputeMomentDemand, but with the start and end values swapped
             // between the l and n arguments. It therefore returns the share belonging to the
             // opposite end.
-            return ComputeLoadShare(MathHelper.MaxAbs(VariableSpanFemResultsService.GetDownForEndSkate(item)[4], VariableSpanFemResultsService.GetDownForStartSkate(item)[4]), Math.Abs(VariableSpanFemResultsService.GetDownForStart(item)[4]), Math.Abs(VariableSpanFemResultsService.GetDownForEnd(item)[4]), ta);
+            return ComputeLoadShare(MathHelper.MaxAbs(item.OverlapRighForces[4], item.OverlapLeftForces[4]), Math.Abs(item.LeftForces[4]), Math.Abs(item.RightForces[4]), ta);
         }
 
         internal static double ResolveMomentValue(VariableSpanFemResultsService.BayResult item, bool isSkate)
 	    {
 	        // For skate bays the larger absolute of the start and end values is used, and for
 	        // other bays only the start value is used.
-	        return isSkate ? MathHelper.MaxAbs(item.NfStart[4], item.NfEnd[4]) : item.NfStart[4];
+	        return isSkate ? MathHelper.MaxAbs(item.DangerousSectionForces[4], item.DangerousSectionForces2[4]) : item.DangerousSectionForces[4];
 	    }
 
 	    internal static double ResolveDominantValue(VariableSpanFemResultsService.BayResult item, bool isSkate)
 	    {
 	        if (isSkate)
 	        {
-	            float maxAbs = MathHelper.MaxAbs(item.NfStart[4], item.NfEnd[4]);
+	            float maxAbs = MathHelper.MaxAbs(item.DangerousSectionForces[4], item.DangerousSectionForces2[4]);
 	            // This returns component 2 from whichever end supplied the governing component 4,
 	            // comparing with a 1e-10 tolerance. When the two are equal, the start end wins.
 	            // For a bay that is not a skate bay, the result is 0.
-	            return item.NfStart[4].IsEqual(maxAbs, 1e-10f) ? item.NfStart[2] : item.NfEnd[2];
+	            return item.DangerousSectionForces[4].IsEqual(maxAbs, 1e-10f) ? item.DangerousSectionForces[2] : item.DangerousSectionForces2[2];
 	        }
 	        return 0;
 	    }

@@ -19,15 +19,15 @@ namespace Pelvilor.CalcController.Purlins
 			var spans = variableSpanData.GetSpans(variableSpanData.OverlapsType);
 			// The cast assumes GetRelevant returns a ResultsContainer for this combination; any
 			// other type yields null and fails on the next line.
-			var baysResults = variableSpanFemResults.GetRelevant(globalCombinationCritical) as VariableSpanFemResultsService.ResultsContainer;
-			var UseLimitStateForNegFifthPoint = baysResults.SameSpan;
+			var baysResults = variableSpanFemResults.GetResults(globalCombinationCritical) as VariableSpanFemResultsService.ResultsContainer;
+			var UseLimitStateForNegFifthPoint = baysResults.Bays;
 			var ffh = UseLimitStateForNegFifthPoint[0];
 			var fh = UseLimitStateForNegFifthPoint[1];
 			var h = UseLimitStateForNegFifthPoint[2];
 			var th = UseLimitStateForNegFifthPoint[3];
 			// Entries 1 to 4 of this array pair with spans 1 to 4; their Right end feeds the
 			// overlap end and their Left end the following span's overlap start.
-			var CHUVFS = baysResults.SameSpanWithoutMSLS;
+			var CHUVFS = baysResults.Supports;
 			var CHVFS = CHUVFS[1];
 			var CSVFS = CHUVFS[2];
 			var CTVFS = CHUVFS[3];
@@ -51,24 +51,24 @@ namespace Pelvilor.CalcController.Purlins
 
 			var list = new SectionForces[]
 			{
-				new SectionForces(0, true, true, CHVFS.Right[4], CHVFS.Right[2], ComputeMomentDemand(CHVFS, span1.OverlapEnd), 0),
+				new SectionForces(0, true, true, CHVFS.RightForces[4], CHVFS.RightForces[2], ComputeMomentDemand(CHVFS, span1.OverlapEnd), 0),
 				new SectionForces(1, false, true, ResolveMomentValue(ffh, isUplift1), ResolveDominantValue(ffh, isUplift1), 0, 0),
-				new SectionForces(2, true, false, CHVFS.Left[4], CHVFS.Left[2], ComputeSecondaryMomentDemand(CHVFS, span2.OverlapBeg), 0),
-				new SectionForces(3, true, false, CSVFS.Right[4], CSVFS.Right[2], ComputeMomentDemand(CSVFS, span2.OverlapEnd), 0),
+				new SectionForces(2, true, false, CHVFS.LeftForces[4], CHVFS.LeftForces[2], ComputeSecondaryMomentDemand(CHVFS, span2.OverlapBeg), 0),
+				new SectionForces(3, true, false, CSVFS.RightForces[4], CSVFS.RightForces[2], ComputeMomentDemand(CSVFS, span2.OverlapEnd), 0),
 				new SectionForces(4, false, false, ResolveMomentValue(fh, isUplift2), ResolveDominantValue(fh, isUplift2), 0, 0),
-				new SectionForces(5, true, false, CSVFS.Left[4], CSVFS.Left[2], ComputeSecondaryMomentDemand(CSVFS, span3.OverlapBeg), 0),
-				new SectionForces(6, true, false, CTVFS.Right[4], CTVFS.Right[2], ComputeMomentDemand(CTVFS, span3.OverlapEnd), 0),
+				new SectionForces(5, true, false, CSVFS.LeftForces[4], CSVFS.LeftForces[2], ComputeSecondaryMomentDemand(CSVFS, span3.OverlapBeg), 0),
+				new SectionForces(6, true, false, CTVFS.RightForces[4], CTVFS.RightForces[2], ComputeMomentDemand(CTVFS, span3.OverlapEnd), 0),
 				new SectionForces(7, false, false, ResolveMomentValue(h, isUplift3), ResolveDominantValue(h, isUplift3), 0, 0),
-				new SectionForces(8, true, false, CTVFS.Left[4], CTVFS.Left[2], ComputeSecondaryMomentDemand(CTVFS, span4.OverlapBeg), 0),
-				new SectionForces(9, true, false, CWVFS.Right[4], CWVFS.Right[2], ComputeMomentDemand(CWVFS, span4.OverlapEnd), 0),
+				new SectionForces(8, true, false, CTVFS.LeftForces[4], CTVFS.LeftForces[2], ComputeSecondaryMomentDemand(CTVFS, span4.OverlapBeg), 0),
+				new SectionForces(9, true, false, CWVFS.RightForces[4], CWVFS.RightForces[2], ComputeMomentDemand(CWVFS, span4.OverlapEnd), 0),
 				new SectionForces(10, false, false, ResolveMomentValue(th, isUplift4), ResolveDominantValue(th, isUplift4), 0, 0),
 			};
 
 			var neg6P = new NegativeDeflectionInfo[]
 			{
-				new NegativeDeflectionInfo(baysResults.SameSpan[0]),
-				new NegativeDeflectionInfo(baysResults.SameSpan[1]),
-				new NegativeDeflectionInfo(baysResults.SameSpan[2])
+				new NegativeDeflectionInfo(baysResults.Bays[0]),
+				new NegativeDeflectionInfo(baysResults.Bays[1]),
+				new NegativeDeflectionInfo(baysResults.Bays[2])
 			};
 
 			return (list, neg6P);
