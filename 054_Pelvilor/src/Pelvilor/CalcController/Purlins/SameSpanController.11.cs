@@ -84,9 +84,9 @@ namespace Pelvilor.CalcController.Purlins
 
             var profilChars = profiles.Values.Where(x => x.Name.Substring(0, 3) == profileType).ToArray();
             var results = new SameSpanResultsExtendedToBeOptimized();
-            CallWorkerReport(-1, Resources.Properties.Resources.BuildingStructModel);
+            ReportProgress(-1, Pelvilor.Resources.Properties.Resources.BuildingStructModel);
             int progressMaximum = profilChars.Length * profilChars.Length;
-            CallWorkerMaxSteps(progressMaximum);
+            MaxProgress = progressMaximum;
             int progress = 0;
             var values = data.ExtendedData;
 
@@ -96,7 +96,7 @@ namespace Pelvilor.CalcController.Purlins
                 for (int j = 0; j < profilChars.Length; j++)
                 {
                     var prof2 = profilChars[j];
-                    CallWorkerReport(progress++, string.Format(TextResources.GetText(5499), Resources.Properties.Resources.CalculatingFEM, prof2, prof1, profileChars));
+                    ReportProgress(progress++, string.Format(TextResources.GetText(5499), Pelvilor.Resources.Properties.Resources.CalculatingFEM, prof2, prof1, profileChars));
 
                     values[0].Profile = prof2.Name;
                     values[1].Profile = prof1.Name;
@@ -110,18 +110,18 @@ namespace Pelvilor.CalcController.Purlins
                     }
 
                     var result = CalculateWithWindZones(data, profiles, combinationCriticals);
-                    results.Results.Add(result);
+                    results.BeamResults.Add(result);
                 }
             }
 
-            if (results.Results.Count > 0)
+            if (results.BeamResults.Count > 0)
             {
                 // Results are sorted and tagged using the norm of the first result, so all runs
                 // are taken to share one norm.
-                results.SortResults(results.Results[0].Norm);
-                results.SetNorm(results.Results[0].Norm);
-                results.SetSystem(data.System);
-                results.SetCountryCode(data.CountryCode);
+                results.SortResults(results.BeamResults[0].Norm);
+                results.SetNorm(results.BeamResults[0].Norm);
+                results.System = data.System;
+                results.CountryCode = data.CountryCode;
             }
             return results;
         }

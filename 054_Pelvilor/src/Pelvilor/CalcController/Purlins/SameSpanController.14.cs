@@ -261,13 +261,13 @@ namespace Pelvilor.CalcController.Purlins
 				results.CombinationsLoadSlu = combinationsLoadSlu;
 				results.CombinationsLoadSls = combinationsLoadSls;
 
-				results.ReactionsPerList = reactions;
+				results.Reactions = reactions;
 				results.PurlinStability = data.PurlinStability;
 				results.System = data.System;
 				results.CountryCode = data.CountryCode;
 				// Load-case reactions are rebuilt from the span data and replace whatever the
 				// reaction factory put in this list.
-				results.ReactionsPerList.ReactionsLoadCase = BuildReactionsLoadCases(data, null, profileChars);
+				results.Reactions.ReactionsLoadCase = BuildReactionsLoadCases(data, null, profileChars);
 				return results;
 			}
 		}

@@ -163,8 +163,8 @@ namespace Pelvilor.CalcController.Purlins
                 results.ResultsMin = resultsMin;
                 results.CheckLoadAndSteel = PurlinChecks.InputParamsFactory.GetResults(inputParams, inputParamsMax);
                 results.PurlinStability = purlin.PurlinStability;
-                results.AddData(purlin.System);
-                results.SystemData.ReactionsLoadCase = BuildSelsalixReactionsLoadCases(purlin, null, purlins);
+                results.System = purlin.System;
+                results.Reactions.ReactionsLoadCase = BuildSelsalixReactionsLoadCases(purlin, null, purlins);
                 return results;
             }
 	    }

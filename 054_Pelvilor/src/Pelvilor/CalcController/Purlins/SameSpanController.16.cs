@@ -305,7 +305,7 @@ namespace Pelvilor.CalcController.Purlins
                 SetCountryVersion(sameSpanResSlvButt, data.CountryCode);
                 // Reactions do not depend on the strut layout, so they are built once from the
                 // data and every checked profile.
-                sameSpanResSlvButt.ReactionsLoadCase = BuildReactionLoadCases(data, default, profileChars);
+                sameSpanResSlvButt.Reactions.ReactionsLoadCase = BuildReactionLoadCases(data, default, profileChars);
                 return sameSpanResSlvButt;
             }
         }
