@@ -896,6 +896,18 @@ namespace Pelvilor.Resources.Properties {
             }
         }
         
+        public static string UM_SaveTemplateAs {
+            get {
+                return ResourceManager.GetString("UM_SaveTemplateAs", resourceCulture);
+            }
+        }
+        
+        public static string UserCombinationTemplateHeader {
+            get {
+                return ResourceManager.GetString("UserCombinationTemplateHeader", resourceCulture);
+            }
+        }
+        
         public static string UM_BayLength {
             get {
                 return ResourceManager.GetString("UM_BayLength", resourceCulture);

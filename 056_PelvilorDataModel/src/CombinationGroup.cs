@@ -7,6 +7,9 @@ namespace Pelvilor.DataModel
         /// </summary>
         ULS = 0,
         SLS = 1,
-        Accidental = 2
+        Accidental = 2,
+        Construction,
+        Erection,
+        Execution
     }
 }

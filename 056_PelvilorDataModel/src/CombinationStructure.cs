@@ -28,6 +28,8 @@ namespace Pelvilor.DataModel
         Pitched = 1 << 13,
         Parallel_Roof = 1 << 14,
         Split = 1 << 15,
-        Skylight = 1 << 16
+        Skylight = 1 << 16,
+        E = 1 << 17,
+        KP = 1 << 18
     }
 }

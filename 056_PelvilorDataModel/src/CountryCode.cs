@@ -57,7 +57,8 @@ namespace Pelvilor.DataModel
         /// <summary>
         /// India.
         /// </summary>
-        IND
+        IND,
+        CN
     };
 
 }

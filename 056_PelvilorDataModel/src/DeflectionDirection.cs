@@ -8,6 +8,10 @@ namespace Pelvilor.DataModel
         Horizontal = 0,
         Vertical = 1,
         y = Horizontal,
-        z = Vertical
+        z = Vertical,
+        Max = 2,
+        Min,
+        Cas1,
+        Cas2
     }
 }

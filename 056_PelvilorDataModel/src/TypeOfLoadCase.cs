@@ -122,6 +122,13 @@ namespace Pelvilor.DataModel
         F3_Wind_0_90_H_Wind_90_0,
         F3_Wind_90_0_H_Wind_90_0,
         F3_Wind_0_0_H_Wind_90_0,
-        F3_Wind_90_0_H_Wind_0_0
+        F3_Wind_90_0_H_Wind_0_0,
+        SnowAccidental,
+        ImposedLoadExcluded,
+        ImposedLoadIncluded,
+        ImposedLoadExcludedHorizontalWind,
+        ImposedLoadIncludedHorizontalWind,
+        ImposedLoadCatK,
+        User
     }
 }

@@ -179,7 +179,7 @@ namespace Pelvilor.Common.Combinations
                     case CountryCode.DE:
                     case CountryCode.RO:
                     case CountryCode.CN:
-                    case CountryCode.EU_CZ:
+                    case CountryCode.CEN:
                         switch (CurrentCombinationGroup)
                         {
                             case CombinationGroup.ULS:
@@ -190,7 +190,7 @@ namespace Pelvilor.Common.Combinations
                                 return Resources.Formula1_611b;
                         }
                         break;
-                    case CountryCode.BR:
+                    case CountryCode.Br:
                         return Resources.Formula1_BR;
                 }
 
@@ -210,9 +210,9 @@ namespace Pelvilor.Common.Combinations
                         return Resources.CombinationCodeFormulaSk;
                     case CountryCode.PL:
                         return Resources.CombinationCodeFormulaPl;
-                    case CountryCode.BR:
+                    case CountryCode.Br:
                         return Resources.CombinationCodeFormulaBr;
-                    case CountryCode.EU_CZ:
+                    case CountryCode.CEN:
                         return Resources.CombinationCodeFormulaCEN;
 
                 }
@@ -690,12 +690,12 @@ namespace Pelvilor.Common.Combinations
                         // Altitude 1000 is the switch point. At 1000 or above, ControlLoadSnow is
                         // hidden and CurProfileLoadSnow is shown. Below 1000 it is the reverse.
                         // For example, altitude 999.9 keeps ControlLoadSnow.
-                        if (loadCase.TypeOfLoadCase == TypeOfLoadCase.ControlLoadSnow && Altitude >= 1000)
+                        if (loadCase.TypeOfLoadCase == TypeOfLoadCase.SnowUpTo1000m && Altitude >= 1000)
                         {
                             continue;
                         }
 
-                        if (loadCase.TypeOfLoadCase == TypeOfLoadCase.CurProfileLoadSnow && Altitude < 1000)
+                        if (loadCase.TypeOfLoadCase == TypeOfLoadCase.SnowAbove1000m && Altitude < 1000)
                         {
                             continue;
                         }
@@ -852,7 +852,7 @@ namespace Pelvilor.Common.Combinations
         {
             get
             {
-                if (CountryCode == CountryCode.BR)
+                if (CountryCode == CountryCode.Br)
                 {
                     return false;
                 }
@@ -1077,11 +1077,11 @@ namespace Pelvilor.Common.Combinations
             {
                 Psi1AndPsi2_SK = false;
                 OneRoofBuilding_SK = true;
-                TypeCombinationsAll[CurrentCombinationStructure][CombinationGroup.ULS].CombinationsFormula = CombinationsFormula.Form1_610a;
+                TypeCombinationsAll[CurrentCombinationStructure][CombinationGroup.ULS].CombinationsFormula = CombinationsFormula.e610ab;
             }
             else
             {
-                TypeCombinationsAll[CurrentCombinationStructure][CombinationGroup.ULS].CombinationsFormula = CombinationsFormula.Form1_610;
+                TypeCombinationsAll[CurrentCombinationStructure][CombinationGroup.ULS].CombinationsFormula = CombinationsFormula.e610;
             }
             // The field is set directly to avoid the regenerating setter. The reset formula is
             // only reflected in the data at the next regeneration.
@@ -1264,7 +1264,7 @@ namespace Pelvilor.Common.Combinations
             TypeCombinationsAll.Add(CombinationStructure.Wall, new Dictionary<CombinationGroup, TypeCombinationsViewModel>());
 
             // The second ULS formula option is shown for every code except BR.
-            bool showFormula2 = countryCode != CountryCode.BR;
+            bool showFormula2 = countryCode != CountryCode.Br;
             foreach (var item in args.CombinationsEditArgsStructure)
             {
                 var loadCasesVM = GenerateLoadcaseVM(args.CombinationsEditArgsStructure[item.Key].LoadCases, item.Key);
@@ -1323,7 +1323,7 @@ namespace Pelvilor.Common.Combinations
                 {
                     Id = 0,
                     CombinationStructure = CombinationStructure.Roof,
-                    Header = Resources.Roof,
+                    Header = Resources.EB_Roof,
                     Visible = args.IsGlobalSettings || args.CombinationsEditArgsStructure.ContainsKey(CombinationStructure.Roof),
                     Page = new CombinationStructureView() {DataContext = this},
                 },

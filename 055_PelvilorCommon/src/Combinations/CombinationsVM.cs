@@ -235,7 +235,7 @@ namespace Pelvilor.Common.Combinations
                             if (lcC.Multiply.HasFlag(Multiply.Gamma))
                             {
                                 lcc.Gamma = lc.Gamma;
-                                if (lcC.Multiply.HasFlag(Multiply.Psi))
+                                if (lcC.Multiply.HasFlag(Multiply.ξ))
                                 {
                                     lcc.Psi = lc.ξ;
                                 }
@@ -246,11 +246,11 @@ namespace Pelvilor.Common.Combinations
                             }
                             // Unfavourable forces Gamma to 1 after any Gamma flag. Psi falls back
                             // to 1 unless Psi is also set, in which case ξ is used.
-                            if (lcC.Multiply.HasFlag(Multiply.Unfavourable))
+                            if (lcC.Multiply.HasFlag(Multiply.OneFactor))
                             {
                                 lcc.Gamma = 1;
                                 lcc.Psi = 1;
-                                if (lcC.Multiply.HasFlag(Multiply.Psi))
+                                if (lcC.Multiply.HasFlag(Multiply.ξ))
                                 {
                                     lcc.Psi = lc.ξ;
                                 }
@@ -295,10 +295,10 @@ namespace Pelvilor.Common.Combinations
                             }
                             // Unfavourable resets Gamma to 1 even when the Gamma flag was set. Its
                             // Psi branch only reassigns the existing default of 1.
-                            if(lcC.Multiply.HasFlag(Multiply.Unfavourable))
+                            if(lcC.Multiply.HasFlag(Multiply.OneFactor))
                             {
                                 lcc.Gamma = 1;
-                                if (lcC.Multiply.HasFlag(Multiply.Psi))
+                                if (lcC.Multiply.HasFlag(Multiply.ξ))
                                 {
                                     lcc.Psi = 1;
                                 }
@@ -409,7 +409,7 @@ namespace Pelvilor.Common.Combinations
                     {
                         Combination.LoadSituation = LoadSituationType.SecondaryOrthogonalIncluded;
                     }
-                    if(data1.LoadCases.FirstOrDefault(c => c.TypeOfLoadCase == TypeOfLoadCase.ImposedLoadCatH) != null)
+                    if(data1.LoadCases.FirstOrDefault(c => c.TypeOfLoadCase == TypeOfLoadCase.ILh) != null)
                     {
                         Combination.LoadSituation = LoadSituationType.SecondaryOrthogonalIncluded;
                     }
@@ -478,7 +478,7 @@ namespace Pelvilor.Common.Combinations
                     {
                         Combination.LoadSituationHorizontal = LoadSituationType.SecondaryOrthogonalIncluded;
                     }
-                    if(data1.LoadCases.FirstOrDefault(c => c.TypeOfLoadCase == TypeOfLoadCase.ImposedLoadCatH) != null)
+                    if(data1.LoadCases.FirstOrDefault(c => c.TypeOfLoadCase == TypeOfLoadCase.ILh) != null)
                     {
                         Combination.LoadSituationHorizontal = LoadSituationType.SecondaryOrthogonalIncluded;
                     }

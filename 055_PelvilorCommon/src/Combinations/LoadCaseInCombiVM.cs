@@ -35,8 +35,8 @@ namespace Pelvilor.Common.Combinations
             {
                 if (string.Equals(name, value, System.StringComparison.Ordinal)) return;
                 name = value;
-                OnPropertyChanged(nameof(Psi));
-                OnPropertyChanged(nameof(Name));
+                RaisePropertyChanged(nameof(Psi));
+                RaisePropertyChanged(nameof(Name));
             }
         }
 
@@ -48,7 +48,7 @@ namespace Pelvilor.Common.Combinations
             {
                 if (string.Equals(_description, value, System.StringComparison.Ordinal)) return;
                 _description = value;
-                OnPropertyChanged(nameof(Description));
+                RaisePropertyChanged(nameof(Description));
             }
         }
 
@@ -62,9 +62,9 @@ namespace Pelvilor.Common.Combinations
                 typeOfLoadCase = value;
                 // Dependent properties are raised before TypeOfLoadCase itself, so they are
                 // already notified when the parent reacts to the type change.
-                OnPropertyChanged(nameof(Identification));
-                OnPropertyChanged(nameof(LoadCasesTypeList));
-                OnPropertyChanged(nameof(TypeOfLoadCase));
+                RaisePropertyChanged(nameof(Identification));
+                RaisePropertyChanged(nameof(LoadCasesTypeList));
+                RaisePropertyChanged(nameof(TypeOfLoadCase));
             }
         }
 
@@ -95,7 +95,7 @@ namespace Pelvilor.Common.Combinations
             {
                 if (psi == value) return;
                 psi = value;
-                OnPropertyChanged(nameof(Psi));
+                RaisePropertyChanged(nameof(Psi));
             }
         }
 
@@ -107,7 +107,7 @@ namespace Pelvilor.Common.Combinations
             {
                 if (gamma == value) return;
                 gamma = value;
-                OnPropertyChanged(nameof(Gamma));
+                RaisePropertyChanged(nameof(Gamma));
             }
         }
 

@@ -102,7 +102,7 @@ namespace Pelvilor.Common.Combinations
            
             // pouze se vytvoří prázdný stav a přidá se do kombinace 
             Combination combination = dataVM.Combination.GetData();
-            TypeOfLoadCase newTypeOfLoadCase = TypeOfLoadCase.Q;
+            TypeOfLoadCase newTypeOfLoadCase = TypeOfLoadCase.Qk;
             LoadCaseInCombiVM newloadCaseNo = new LoadCaseInCombiVM(
                 dataVM.Combination, 
                 combination, 
@@ -151,22 +151,22 @@ namespace Pelvilor.Common.Combinations
                     break;
                 
             }
-            combination.CombinationFormula = CombinationFormula.CombinationFormula1;
+            combination.CombinationFormula = CombinationFormula.FormulaOneULS;
 
             switch (dataVM.CurrentCombinationGroup)
             {
                 case CombinationGroup.Construction:
-                    combination.CombinationType = PurlinsCombinationType.LoadCombinationLS;
+                    combination.CombinationType = PurlinsCombinationType.ULS;
                     break;
                 case CombinationGroup.Erection:
-                    combination.CombinationType = PurlinsCombinationType.LoadCombinationSLS;
+                    combination.CombinationType = PurlinsCombinationType.SLS;
                     break;
                 case CombinationGroup.Execution:
-                    combination.CombinationType = PurlinsCombinationType.LoadCombinationLS;
+                    combination.CombinationType = PurlinsCombinationType.ULS;
                     break;
             }
-            combination.LoadSituation = LoadSituationType.Basic;
-            combination.LoadSituationHorizontal = LoadSituationType.Basic;
+            combination.LoadSituation = LoadSituationType.All;
+            combination.LoadSituationHorizontal = LoadSituationType.All;
             var combi = new CombinationsVM(dataVM,
                 combination,
                 dataVM.LoadcasesVM[dataVM.CurrentCombinationStructure],

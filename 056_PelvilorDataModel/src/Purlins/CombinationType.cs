@@ -13,6 +13,9 @@ namespace Pelvilor.DataModel.Purlins
         Deflection,
         CZ_GZ_SLS,
         StateAtBreakage = ULS,
-        StateAtWorkability = SLS
+        StateAtWorkability = SLS,
+        SKSLS = 5,
+        DeflectionULS,
+        Atic
     }
 }

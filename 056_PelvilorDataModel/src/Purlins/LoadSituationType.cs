@@ -104,6 +104,12 @@ namespace Pelvilor.DataModel.Purlins
         LSGSWVyhDown,
         LSP,
         LSPVyhUp,
-        LSPVyhDown
+        LSPVyhDown,
+        SinglePlusMax,
+        MaxPlusSingle,
+        MaxPlusMax,
+        MaxPlusMaxIncluded,
+        PrimaryOrthogonal,
+        SecondaryOrthogonalIncluded
     }
 }
