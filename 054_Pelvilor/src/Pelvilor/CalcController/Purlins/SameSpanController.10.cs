@@ -83,7 +83,7 @@ namespace Pelvilor.CalcController.Purlins
 
         // When wind validation fails for the whole system, the bays are checked against the FEM
         // model. When it passes, the simplified loop further below is used.
-        if (!ValidateWind(purlinData, WindValidationType.Both))
+        if (!CanCalculateAsStandard(purlinData, WindValidationType.Both))
       {
           IServiceInputParam filledUserParameters = null;
           IPurlinResultCache modelCreator = null;
@@ -169,7 +169,7 @@ namespace Pelvilor.CalcController.Purlins
           // When wind validation passes for this pass, the bay is checked directly from its input
           // parameters. Otherwise every dangerous FEM combination is checked and the critical
           // result is chosen.
-          if (ValidateWind(i, filledUserParameters, purlinData, WindValidationType.Both))
+          if (CanCalculateBayAsStandard(i, filledUserParameters, purlinData, WindValidationType.Both))
           {
             var results = calculationController.CalculateCombinations(materialsFactory, inputParams, null, null, null, profileChars, struts);
 

@@ -352,7 +352,7 @@ namespace Pelvilor.CalcController.Purlins
                 // Without a pressure-only wind case, the downward checks come straight from the
                 // model. In that case, the downward, fire and sandwich results are copied from a
                 // separate profile computation instead.
-                if (!IsWindValidation(simpleData, WindValidationType.PressureOnly))
+                if (!CanCalculateAsStandard(simpleData, WindValidationType.PressureOnly))
                 {
                     CalculateSameSpanResults(
                         calculationType,
@@ -411,7 +411,7 @@ namespace Pelvilor.CalcController.Purlins
 
                 // An uplift-only case replaces the force calculation with uplift results from a
                 // separate computation. Any other case runs the force checks on the model.
-                if (IsWindValidation(simpleData, WindValidationType.UpliftOnly))
+                if (CanCalculateAsStandard(simpleData, WindValidationType.UpliftOnly))
                 {
                     var currentProfUplifts = ComputeProfileResults(
                         calculationType,
