@@ -372,7 +372,7 @@ namespace Pelvilor.CalcController.Purlins
 
             } // end foreach
 
-            var criticalTriple = tripleDefCombCriticals.MaxDefectionWithFlexuralCheck();
+            var criticalTriple = CheckResultsHelper.CombineExtremeNew(tripleDefCombCriticals);
 
             if (purlinData.System == TalvedexSystem.Euro)
             {
@@ -393,7 +393,7 @@ namespace Pelvilor.CalcController.Purlins
                 case 1:
                   list.Add((resultObject.ProfileResults[0], resultObject.NegativeDeflections[0], null, null, null));
                   list.Add((criticalTriple.Item1, criticalTriple.Item2, criticalTriple.Item3, criticalTriple.Item4, null));
-                  criticalTriple = list.MaxDefectionWithFlexuralCheck();
+                  criticalTriple = CheckResultsHelper.CombineExtremeNew(list);
                   resultObject.ProfileResults[0] = criticalTriple.Item1;
                   resultObject.NegativeDeflections[0] = criticalTriple.Item2;
                   break;
@@ -404,7 +404,7 @@ namespace Pelvilor.CalcController.Purlins
                 case 3:
                   list.Add((resultObject.ProfileResults[1], resultObject.NegativeDeflections[1], null, null, null));
                   list.Add((criticalTriple.Item1, criticalTriple.Item2, criticalTriple.Item3, criticalTriple.Item4, null));
-                  criticalTriple = list.MaxDefectionWithFlexuralCheck();
+                  criticalTriple = CheckResultsHelper.CombineExtremeNew(list);
                   resultObject.ProfileResults[1] = criticalTriple.Item1;
                   resultObject.NegativeDeflections[1] = criticalTriple.Item2;
                   break;
@@ -415,7 +415,7 @@ namespace Pelvilor.CalcController.Purlins
                 case 5:
                   list.Add((resultObject.ProfileResults[2], resultObject.NegativeDeflections[2], null, null, null));
                   list.Add((criticalTriple.Item1, criticalTriple.Item2, criticalTriple.Item3, criticalTriple.Item4, null));
-                  criticalTriple = list.MaxDefectionWithFlexuralCheck();
+                  criticalTriple = CheckResultsHelper.CombineExtremeNew(list);
                   resultObject.ProfileResults[2] = criticalTriple.Item1;
                   resultObject.NegativeDeflections[2] = criticalTriple.Item2;
                   break;
@@ -433,7 +433,7 @@ namespace Pelvilor.CalcController.Purlins
                   {
                     if (purlinData.FireResistanceData.FireResistanceType != FireResistanceType.None)
                     {
-                      var fireResistance = tripleCritCombi.GetMaxDefectionAndResults();
+                      var fireResistance = CheckResultsHelper.CombineExtremeFireNew(tripleCritCombi);
 
                       if (fireResistance.Item1 is object)
                       {
@@ -453,7 +453,7 @@ namespace Pelvilor.CalcController.Purlins
               {
                 if (purlinData.FireResistanceData.FireResistanceType != FireResistanceType.None)
                 {
-                  var fireResistance = tripleCritCombi.GetMaxDefectionAndResults();
+                  var fireResistance = CheckResultsHelper.CombineExtremeFireNew(tripleCritCombi);
 
                   if (fireResistance.Item1 is object)
                   {

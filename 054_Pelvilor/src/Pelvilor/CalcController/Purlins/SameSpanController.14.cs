@@ -212,12 +212,12 @@ namespace Pelvilor.CalcController.Purlins
 						}
 
 						//Ze všech kombinací se vybere 1 nejvíce ohrožujicí kombinace a její maximální/minimální výsledky. Takový pro všechny průřezy
-						var resMaxUlsSch = resultCombinationsUlsSls.ToList().GetMaxUlsResult();
-						var resMaxSls = resultCombinationsSls.ToList().GetMaxUlsResult();
+						var resMaxUlsSch = CheckResultsHelper.CombineExtremeNew(resultCombinationsUlsSls.ToList());
+						var resMaxSls = CheckResultsHelper.CombineExtremeNew(resultCombinationsSls.ToList());
 
 						//Pokud existuje výsledek požární únosnosti, pak se do výsledků nahraje také požární výsledek
-						var resultFire = fireCombinationsUlsSls.GetFireResistanceResult();
-						var resultFireSLs = fireCombinationsSls.GetFireResistanceResult();
+						var resultFire = CheckResultsHelper.CombineExtremeFireNew(fireCombinationsUlsSls);
+						var resultFireSLs = CheckResultsHelper.CombineExtremeFireNew(fireCombinationsSls);
 						if (resultFire.Item1 != null)
 						{
 							if (resultFire.Item1.ProfileResult != null)

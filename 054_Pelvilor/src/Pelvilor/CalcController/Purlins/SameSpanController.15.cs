@@ -132,10 +132,10 @@ namespace Pelvilor.CalcController.Purlins
                         // they hold every combination that was run, fire ones included. The fire
                         // lists are reduced separately, and their result is attached afterwards as
                         // FireResistance.
-                        var criticalMaxResult = GetCriticalResult(resultsMaxList.ToList());
-                        var criticalMinResult = GetCriticalResult(resultsMinList.ToList());
+                        var criticalMaxResult = CheckResultsHelper.CombineExtremeNew(resultsMaxList.ToList());
+                        var criticalMinResult = CheckResultsHelper.CombineExtremeNew(resultsMinList.ToList());
 
-                        var criticalMaxFireResult = GetCriticalMaxFireResult(resultsMaxFireList);
+                        var criticalMaxFireResult = CheckResultsHelper.CombineExtremeFireNew(resultsMaxFireList);
                         // The fire result is attached only when a governing fire result with a
                         // ProfileResult exists. Otherwise the non-fire critical result is left
                         // unchanged.
@@ -144,7 +144,7 @@ namespace Pelvilor.CalcController.Purlins
                             criticalMaxResult.Item1.FireResistance = criticalMaxFireResult.Item1;
                         }
 
-                        var criticalMinFireResult = GetCriticalMaxFireResult(resultsMinFireList);
+                        var criticalMinFireResult = CheckResultsHelper.CombineExtremeFireNew(resultsMinFireList);
                         if (criticalMinFireResult.Item1 != null && criticalMinFireResult.Item1.ProfileResult != null)
                         {
                             criticalMinResult.Item1.FireResistance = criticalMinFireResult.Item1;

@@ -269,8 +269,8 @@ namespace Pelvilor.CalcController.Purlins
                         
                         // Exactly one governing result is kept per profile and strut layout. This
                         // assumes at least one combination was evaluated for that profile.
-                        ProfileResult resOnProfil = GetMax(resultTuples).Item1;
-                        (FireResistance, NegativeDeflectionInfo, double?, double?) fireResistanceCalc = GetMaxFireResistance(criticalForFireResistanceTmp);
+                        ProfileResult resOnProfil = CheckResultsHelper.CombineExtremeNew(resultTuples).Item1;
+                        (FireResistance, NegativeDeflectionInfo, double?, double?) fireResistanceCalc = CheckResultsHelper.CombineExtremeFireNew(criticalForFireResistanceTmp);
 
                         // A fire result is attached only when a fire combination produced one with
                         // a profile result.
