@@ -68,7 +68,7 @@ namespace Pelvilor.CalcController.Purlins
       try
       {
         // Reading Exists forces the directory path to be parsed. Any exception, such as a
-        // malformed path or a security error, is rethrown as a CalcroomException that names the
+        // malformed path or a security error, is rethrown as a CalculationException that names the
         // directory.
         if (!string.IsNullOrEmpty(this.ApplicationSettings.WriteIntoXlsOutputDirectory))
         {
@@ -78,7 +78,7 @@ namespace Pelvilor.CalcController.Purlins
       }
       catch
       {
-        throw new CalcroomException($"XlsOutput directory {this.ApplicationSettings.WriteIntoXlsOutputDirectory} cannot be accessed!");
+        throw new CalculationException($"XlsOutput directory {this.ApplicationSettings.WriteIntoXlsOutputDirectory} cannot be accessed!");
       }
 
         // When wind validation fails for the whole system, the bays are checked against the FEM

@@ -320,7 +320,7 @@ namespace Pelvilor.CalcController.Purlins
             }
             catch
             {
-                throw new CalculationEngineErrorException(string.Format(DataModel.Resources.ErrorMessagesResource.TemplateSearchError, this.PurlinsTemplatePath));
+                throw new CalculationException(string.Format(DataModel.Resources.ErrorMessagesResource.TemplateSearchError, this.PurlinsTemplatePath));
             }
 
             // These are declared outside the try so the finally block can close the engine, even

@@ -140,7 +140,7 @@ namespace Pelvilor.CalcController.Purlins
                     profileReaction.ModelId = 1;
 
                     // For a double profile the self-weight per length is counted twice.
-                    var profileLine = profile.MassPerLength();
+                    var profileLine = profile[ProfileChar.m];
                     if (data.DoubleProfile)
                     {
                         profileLine *= 2;

@@ -32,7 +32,7 @@ namespace Pelvilor.CalcController.Purlins
                 // qualifies, the calculation gets an empty list.
                 if (data.BayLength > 6)
                 {
-                    profiles = profiles.Where(p => 125 <= p.A).ToArray();
+                    profiles = profiles.Where(p => 125 <= p[ProfileChar.A]).ToArray();
                 }
 
                 results = CalculateByTalvedexSystem(data, profiles, combinations);
