@@ -317,15 +317,15 @@ namespace Pelvilor.CalcController.Purlins
         public static double GetCheckDeflection(IDangerousCombinationUlsSls combi, IFemResultsService femResultsService, int bayIndex)
         {
             // Local[2] is the third local deflection component of the given bay; bayIndex must be
-            // within Spans.
-            return (femResultsService.GetSLSCombForLC(combi) as SameSpanFemResultsService.SpanResults).Spans[bayIndex].Deflection.Local[2];
+            // within Bays.
+            return (femResultsService.GetResults(combi) as SameSpanFemResultsService.SpanResults).Bays[bayIndex].Deflection.Values[2];
         }
 
         protected IList<SectionForces> GetCheckForcesSameSpan(IDangerousCombinationUlsSls combi, IFemResultsService femResultsService, double Ned, int bayIndex)
         {
             // Section forces are read from the SLS combination result for the bay; Ned is not used
             // here.
-            return (femResultsService.GetSLSCombForLC(combi) as SameSpanFemResultsService.SpanResults).Spans[bayIndex].Sections.Select(section => BuildSectionForces(section, bayIndex)).ToArray();
+            return (femResultsService.GetResults(combi) as SameSpanFemResultsService.SpanResults).Bays[bayIndex].Forces.Select(section => BuildSectionForces(section, bayIndex)).ToArray();
         }
     }
 }

@@ -17,8 +17,8 @@ namespace Pelvilor.CalcController.Purlins
         {
 			// The service must return SpanResults for this combination; any other type makes the
 			// cast yield null before Results is read.
-			return (femResultsService.GetDisplacements(dangerousCombination) as SameSpanFemResultsService.SpanResults)
-				.Results[numberOfLoad].NegativeDeflection;
+			return (femResultsService.GetResults(dangerousCombination) as SameSpanFemResultsService.SpanResults)
+				.Bays[numberOfLoad].NegativeDeflection;
         }
 
 		private static IList<LoadCasesReaction3D> BuildReactionsLoadCases(SameSpanData data, int? numberOfLoad = null, IList<ProfileChars> profileChars = null)
