@@ -15,7 +15,7 @@ namespace Pelvilor.CalcController.Combinations
             loadCaseSettings.LoadSituation = loadSituation;
 
             var slsCombi = CombiProvider.GetRoofCombiProvider(data.CountryCode);
-            return null;
+            return slsCombi.GetSlsCombinations(null, loadCaseSettings);
         }
 
         public static IList<Single[]> GetUlsCombinations(this CantileverData data, LoadSituationType loadSituation)
@@ -25,7 +25,7 @@ namespace Pelvilor.CalcController.Combinations
             loadCaseSettings.LoadSituation = loadSituation;
 
             var ulsCombi = CombiProvider.GetRoofCombiProvider(data.CountryCode);
-            return null;
+            return ulsCombi.GetUlsCombinations(null, loadCaseSettings);
         }
 
         public static IDictionary<TypeOfLoadCase, Double> GetLoads(this CantileverData data)

@@ -11,6 +11,7 @@ using CI.StructModel;
 using CI.StructModel.Loading;
 using CI.StructModel.Structure;
 using Pelvilor.CalcController.Checks;
+using Pelvilor.CalcController.Combinations;
 using Pelvilor.Common.Helpers;
 using Pelvilor.DataModel;
 using Pelvilor.DataModel.Purlins;
@@ -112,9 +113,9 @@ namespace Pelvilor.CalcController.Purlins
         {
             if (_femResultsCache.TryGetValue(profile, out var femResults))
             {
-                if (((CantileverFemResults)femResults).Deformations.ContainsKey(indexOfCombinationCritical))
+                if (((FemResults)femResults).Deformations.ContainsKey(indexOfCombinationCritical))
                 {
-                    return ((CantileverFemResults)femResults).Deformations[indexOfCombinationCritical];
+                    return ((FemResults)femResults).Deformations[indexOfCombinationCritical];
                 }
             }
 
@@ -125,9 +126,9 @@ namespace Pelvilor.CalcController.Purlins
         {
             if (_femResultsCache.TryGetValue(profile, out var femResults))
             {
-                if (((CantileverFemResults)femResults).Forces.ContainsKey(indexOfCombinationCritical))
+                if (((FemResults)femResults).Forces.ContainsKey(indexOfCombinationCritical))
                 {
-                    return ((CantileverFemResults)femResults).Forces[indexOfCombinationCritical];
+                    return ((FemResults)femResults).Forces[indexOfCombinationCritical];
                 }
             }
 
@@ -327,31 +328,31 @@ namespace Pelvilor.CalcController.Purlins
             }
 
             var currentSupport = new VariableSpanFemResultsService.SupportResult();
-            currentSupport.Index = 0;
-            // First support: Values are taken at the far end of the cantilever member and
-            // ValuesAfterSupport at the start of the next member.
-            currentSupport.Values = GetValues(members[begMember], GeomOperation.GetLength(members[begMember].Geometry), combiDescrDesign);
-            currentSupport.ValuesAfterSupport = GetValues(members[begMember + 1], 0, combiDescrDesign);
+            currentSupport.SupportInx = 0;
+            // First support: LeftForces are taken at the far end of the cantilever member and
+            // RightForces at the start of the next member.
+            currentSupport.LeftForces = GetValues(members[begMember], GeomOperation.GetLength(members[begMember].Geometry), combiDescrDesign);
+            currentSupport.RightForces = GetValues(members[begMember + 1], 0, combiDescrDesign);
             var support = currentSupport;
             typeBays.Supports.Add(support);
 
             var firstSecondSupport = new VariableSpanFemResultsService.SupportResult();
-            firstSecondSupport.Index = 1; // so, it will be middle support
-            firstSecondSupport.Values = GetValues(members[begMember + 1], GeomOperation.GetLength(members[begMember + 1].Geometry), combiDescrDesign);
+            firstSecondSupport.SupportInx = 1; // so, it will be middle support
+            firstSecondSupport.LeftForces = GetValues(members[begMember + 1], GeomOperation.GetLength(members[begMember + 1].Geometry), combiDescrDesign);
             support = firstSecondSupport;
             // After-support values exist only when a third member exists within the range. When
             // laps exist they override these with values at the lap edge, not at the node.
             if (members.Count > 2 && endMember - begMember + 1 > 2)
             {
-                support.ValuesAfterSupport = GetValues(members[begMember + 2], 0, combiDescrDesign);
+                support.RightForces = GetValues(members[begMember + 2], 0, combiDescrDesign);
 
                 if (_bays[1].OverlapEnd > 0)
                 {
-                    support.ValuesBeforeSupport = GetValues(members[begMember + 1], GeomOperation.GetLength(members[begMember + 1].Geometry) - _bays[1].OverlapEnd, combiDescrDesign);
+                    support.OverlapLeftForces = GetValues(members[begMember + 1], GeomOperation.GetLength(members[begMember + 1].Geometry) - _bays[1].OverlapEnd, combiDescrDesign);
                 }
                 if (_bays[2].OverlapBeg > 0)
                 {
-                    support.ValuesAfterSupport = GetValues(members[begMember + 2], _bays[2].OverlapBeg, combiDescrDesign);
+                    support.OverlapRighForces = GetValues(members[begMember + 2], _bays[2].OverlapBeg, combiDescrDesign);
                 }
             }
             typeBays.Supports.Add(support);
@@ -360,24 +361,24 @@ namespace Pelvilor.CalcController.Purlins
             if (endMember - begMember > 2)
             {
                 var lastVariableBay = new VariableSpanFemResultsService.SupportResult();
-                lastVariableBay.Index = 2; // so, it will be middle support
-                lastVariableBay.Values = GetValues(members[begMember + 2], GeomOperation.GetLength(members[begMember + 2].Geometry), combiDescrDesign);
+                lastVariableBay.SupportInx = 2; // so, it will be middle support
+                lastVariableBay.LeftForces = GetValues(members[begMember + 2], GeomOperation.GetLength(members[begMember + 2].Geometry), combiDescrDesign);
                 support = lastVariableBay;
 
                 if (_bays[2].OverlapEnd > 0)
                 {
-                    support.ValuesBeforeSupport = GetValues(members[begMember + 2], GeomOperation.GetLength(members[begMember + 2].Geometry) - _bays[2].OverlapEnd, combiDescrDesign);
+                    support.OverlapLeftForces = GetValues(members[begMember + 2], GeomOperation.GetLength(members[begMember + 2].Geometry) - _bays[2].OverlapEnd, combiDescrDesign);
                 }
 
                 if (members.Count > 3)
                 {
-                    support.ValuesAfterSupport = GetValues(members[begMember + 3], 0, combiDescrDesign);
+                    support.RightForces = GetValues(members[begMember + 3], 0, combiDescrDesign);
 
                     // A start lap on the fourth bay replaces the node value with the value at the
                     // lap edge.
                     if (_bays[3].OverlapBeg > 0)
                     {
-                        support.ValuesAfterSupport = GetValues(members[begMember + 3], _bays[3].OverlapBeg, combiDescrDesign);
+                        support.OverlapRighForces = GetValues(members[begMember + 3], _bays[3].OverlapBeg, combiDescrDesign);
                     }
                 }
 
@@ -934,12 +935,12 @@ namespace Pelvilor.CalcController.Purlins
 
         private IList<float[]> GetCharacteristicLoadsPsi(LoadSituationType loadSituationType)
         {
-            return LoadFactorsHelper.GetNormalCharacteristicLoadsPsi(_model, loadSituationType);
+            return _model.GetUlsCombinations(loadSituationType);
         }
 
         private IList<float[]> GetPermanentLoadsPsi(LoadSituationType loadSituationType)
         {
-            return LoadFactorsHelper.GetPermanentLoadsPsi(_model, loadSituationType);
+            return _model.GetSlsCombinations(loadSituationType);
         }
         /// <summary>
         /// Maps to an index into the result component array. Several names share the same value.
