@@ -108,6 +108,12 @@ namespace Pelvilor.DataModel.Purlins
         LoadSituation68,
         LoadSituation67,
         Satisfy674,
-        LoadSituation13
+        LoadSituation13,
+        SinglePlusMax,
+        MaxPlusSingle,
+        MaxPlusMax,
+        MaxPlusMaxIncluded,
+        PrimaryOrthogonal,
+        SecondaryOrthogonalIncluded
     }
 }
