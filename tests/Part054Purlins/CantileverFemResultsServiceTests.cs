@@ -19,22 +19,23 @@ namespace ZalveVan.Tests.Part054Purlins
         private readonly string dir = Directory.CreateTempSubdirectory("cantileverfem").FullName;
         private Dictionary<int, TypeOfLoadCase> map = new Dictionary<int, TypeOfLoadCase>();
         private GALVENO.Services.Common.IServiceInputParam param;
+        private CantileverData data;
 
         public void Dispose()
         {
             Directory.Delete(dir, true);
         }
 
-        private CantileverFemResultsService Service(CountryCode country = CountryCode.Cz)
+        private CantileverFemResultsService Service()
         {
             var values = new double[69];
             values[(int)ProfileChar.Iy] = 4e-6;
             values[(int)ProfileChar.Iz] = 1e-7;
             values[(int)ProfileChar.A] = 8e-4;
-            ProfilesZ.GetInstance(country)[Profile] = new ProfileChars { Name = Profile, Type = ProfileType.Z, Values = values };
-            var data = new CantileverData
+            ProfilesZ.GetInstance(CountryCode.Cz)[Profile] = new ProfileChars { Name = Profile, Type = ProfileType.Z, Values = values };
+            data = new CantileverData
             {
-                CountryCode = country,
+                CountryCode = CountryCode.Cz,
                 PurlinSystem = TalvedexSystem.Butt,
                 Profile = Profile,
                 Lcant = 1.5,
@@ -43,7 +44,7 @@ namespace ZalveVan.Tests.Part054Purlins
                 SnowLoad = 1000,
                 CalculationSettings = new CantileverCalculationSettings(),
             };
-            (param, _) = new CantileverStructuralModelBuilder().Build(data, dir, new[] { ProfilesZ.GetInstance(country)[Profile] }, ref map);
+            (param, _) = new CantileverStructuralModelBuilder().Build(data, dir, new[] { ProfilesZ.GetInstance(CountryCode.Cz)[Profile] }, ref map);
             new FemService().Calculate(param);
             var service = new CantileverFemResultsService();
             var bays = new List<VariableSpan> { new VariableSpanFirst { Length = 1.5, Profile = Profile }, new VariableSpanLast { Length = 6, Profile = Profile, Index = 1 } };
@@ -73,7 +74,9 @@ namespace ZalveVan.Tests.Part054Purlins
         [Fact]
         public void TheCountrysRoofCombinationsAreBuiltOnceAndCachedResultsAreKeptPerProfile()
         {
-            var service = Service(CountryCode.EN);
+            var service = Service();
+            // The combinations follow the model's country: the default roof rules (EN).
+            data.CountryCode = CountryCode.EN;
 
             var combinations = service.GetDangerousCombinations();
 
