@@ -30,7 +30,12 @@ namespace Pelvilor.Common.Helpers
 
         public static double Max(params double[] values) => values.Max();
 
-        public static double MaxAbs(params double[] values) => values.Max(v => Math.Abs(v));
+        /// <summary>
+        /// The value of largest magnitude, sign kept; the first of equal magnitudes wins.
+        /// </summary>
+        public static double MaxAbs(params double[] values) => values.Aggregate((a, v) => Math.Abs(v) > Math.Abs(a) ? v : a);
+
+        public static float MaxAbs(params float[] values) => values.Aggregate((a, v) => Math.Abs(v) > Math.Abs(a) ? v : a);
 
         /// <summary>
         /// The value held within min and max.
