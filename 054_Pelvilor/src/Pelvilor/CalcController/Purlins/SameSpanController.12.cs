@@ -199,7 +199,7 @@ namespace Pelvilor.CalcController.Purlins
             var loads = GetLoads(data);
             // Self-weight comes from the profile and is already a line load, so it is set after
             // GetLoads and skipped when the area loads are multiplied by LoadWidth.
-            loads[TypeOfLoadCase.SW] = MathHelper.PersonalWeight(profileChars);
+            loads[TypeOfLoadCase.SW] = PurlinChecks.InputParamsFactory.GetSelfWeight(profileChars);
 
             foreach (var load in loads.Keys.ToList())
             {
@@ -239,7 +239,7 @@ namespace Pelvilor.CalcController.Purlins
             // Unlike the ULS sum, this passes bayIndex to the GetLoads overload, so the
             // characteristic loads may vary per bay while the ULS ones do not.
             var loads = GetLoads(data, bayIndex);
-            loads[TypeOfLoadCase.SW] = MathHelper.PersonalWeight(profileChars);
+            loads[TypeOfLoadCase.SW] = PurlinChecks.InputParamsFactory.GetSelfWeight(profileChars);
 
             foreach (var load in loads.Keys.ToList())
             {

@@ -180,7 +180,7 @@ namespace Pelvilor.CalcController.Purlins
                 // fire data is attached.
                 if (basicCombo != null)
                 {
-                    profileResultsInCodeChecks[i].SetResultsTo(resultToSet: 0);
+                    profileResultsInCodeChecks[i].SetResultsTo(value: 0);
                 }
 
                 profileResultsInCodeChecks[i].FireResistance = frs[i];
