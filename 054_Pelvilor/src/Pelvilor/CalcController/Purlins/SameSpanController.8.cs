@@ -341,7 +341,7 @@ namespace Pelvilor.CalcController.Purlins
             // clone so the caller's data keeps its first wind zones.
             if (data.WindZonesPressure2 != null || data.WindZonesUplift2 != null)
             {
-                SameSpanData data1 = DataSerializer<SameSpanData>.Clone(data);
+                SameSpanData data1 = Pelvilor.Common.DataSerializer<SameSpanData>.Clone(data);
                 SameSpanResultsExtended results1 = null;
                 if (data.CalculateWindLoad)
                 {
