@@ -13,6 +13,7 @@ using Xunit;
 
 namespace ZalveVan.Tests.Part054Purlins
 {
+    [Collection("ProfileCatalogues")]
     public class CantileverFemResultsServiceTests : IDisposable
     {
         private const string Profile = "Z200/2.0";

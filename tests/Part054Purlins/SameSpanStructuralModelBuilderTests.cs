@@ -14,6 +14,7 @@ using Xunit;
 
 namespace ZalveVan.Tests.Part054Purlins
 {
+    [Collection("ProfileCatalogues")]
     public class SameSpanStructuralModelBuilderTests : IDisposable
     {
         private const string Profile = "Z200/2.0";

@@ -12,6 +12,7 @@ using Xunit;
 
 namespace ZalveVan.Tests.Part054Purlins
 {
+    [Collection("ProfileCatalogues")]
     public class VariableSpanFemResultsServiceTests : IDisposable
     {
         private const string Profile = "Z200/2.0";

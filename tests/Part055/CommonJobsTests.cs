@@ -16,6 +16,7 @@ using ZalveVan.Project;
 
 namespace ZalveVan.Tests.Part055
 {
+    [Collection("ProfileCatalogues")]
     public class CommonJobsTests
     {
         private static string TempDir()

@@ -9,6 +9,7 @@ using Xunit;
 
 namespace ZalveVan.Tests.Part061
 {
+    [Collection("ProfileCatalogues")]
     public class StiffeningMemberTests
     {
         private const string Profile = "Z150/1.5 stiffening";
