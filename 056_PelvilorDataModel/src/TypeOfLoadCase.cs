@@ -129,6 +129,8 @@ namespace Pelvilor.DataModel
         ImposedLoadExcludedHorizontalWind,
         ImposedLoadIncludedHorizontalWind,
         ImposedLoadCatK,
-        User
+        User,
+        LineLoad_Wind_pressure2,
+        LineLoad_Wind_suction2
     }
 }

@@ -39,6 +39,7 @@ namespace Pelvilor.DataModel
         WFromServiceability = 22,
         WFromServiceabilityDaughter = 23,
         Wfloor = 24,
-        Efloor = 25
+        Efloor = 25,
+        Symmetrical = 26
     }
 }

@@ -11,7 +11,7 @@ namespace GALVENO.Services.Common
     /// <summary>
     /// A new, empty structural model in the working folder, with the load groups that the purlin
     /// builders put their load cases in: permanent (AG), imposed (InstAst), climatic
-    /// (KlimatickeZatizeni) and wind (VetruZatizeni).
+    /// (KlimatickeZatizeni) and wind (VetruZatizeni), and the facade builder's Dead and Temporary.
     /// </summary>
     public static IServiceInputParam GetServiceInputParam(string projectWorkingPath)
     {
@@ -21,6 +21,8 @@ namespace GALVENO.Services.Common
       AddLoadGroup(structuralModel, "InstAst", LoadGroupType.Variable);
       AddLoadGroup(structuralModel, "KlimatickeZatizeni", LoadGroupType.Variable);
       AddLoadGroup(structuralModel, "VetruZatizeni", LoadGroupType.Variable);
+      AddLoadGroup(structuralModel, "Dead", LoadGroupType.Permanent);
+      AddLoadGroup(structuralModel, "Temporary", LoadGroupType.Variable);
       structuralModel.ContainerStorage.EndTransaction();
       return new ServiceInputParam(structuralModel, projectWorkingPath);
     }

@@ -3,19 +3,14 @@ using CI.StructModel.Structure;
 using CI.Geometry3D;
 using Pelvilor.DataModel.Profiles;
 using System;
-using CalcController.Tests;
 using Pelvilor.CalcController.Purlins;
 using Pelvilor.CalcController.Common;
 using System.Collections.Generic;
 using Pelvilor.DataModel;
-using Pelvilor.CalcController.Purlins.FatigueStructure;
-using Syncfusion.XlsIO;
 using CI.StructModel.Libraries.CrossSection;
 using GALVENO.Services.Common;
 using System.Linq;
 using CI.DataModel;
-using CI.StructModel.Structure.Constructions;
-using CalcController.Services;
 
 namespace Pelvilor.CalcController.Universal
 {
@@ -37,7 +32,7 @@ namespace Pelvilor.CalcController.Universal
                 throw new ArgumentNullException("Model");
             }
 
-            var serviceInputParam = loadModel(projectWorkingPath);
+            var serviceInputParam = CreateServiceInputParam(projectWorkingPath);
             var structuralModel = serviceInputParam.StructuralModel;
             var geomItemFactory = structuralModel.GeomItemFactory;
             var structItemFactory = structuralModel.StructureItemFactory;
@@ -55,7 +50,7 @@ namespace Pelvilor.CalcController.Universal
                 // single steel material shared by every cross-section.
                 DataTools.ReadYieldAndModulus((ProfilesC.GetInstance(((DataModel.Universal.FacadeData)model).CountryCode)), out positiveLoad, out negativeLoad);
                 //Material
-                var materialElasticity = mssManipulator.CreateMaterialSteel(structuralModel.MaterialFactory, positiveLoad, negativeLoad);
+                var materialElasticity = CreateMaterial(structuralModel.MaterialFactory, positiveLoad, negativeLoad);
 
                 IDictionary<int, ILoadCase> loadCaseDictionary = new Dictionary<int, ILoadCase>();
                 Dictionary<string, CI.StructModel.Libraries.CrossSection.ICrossSection> _profilesSections = new Dictionary<string, CI.StructModel.Libraries.CrossSection.ICrossSection>();
@@ -78,7 +73,7 @@ namespace Pelvilor.CalcController.Universal
                     // element.
                     IPoint3D _Point2 = geomItemFactory.CreatePoint(laserNumber, 0, ((DataModel.Universal.FacadeData)model).BayLength);
                     _Points.Add(_Point2);
-                    if (((DataModel.Universal.FacadeData)model).StaticScheme == DataModel.Universal.StaticScheme.TwoBays)
+                    if (((DataModel.Universal.FacadeData)model).StaticScheme == DataModel.Universal.StaticScheme.TwoBeams)
                     {
                         IPoint3D _Point3 = geomItemFactory.CreatePoint(laserNumber, 0, ((DataModel.Universal.FacadeData)model).BayLength * 2);
                         _Points.Add(_Point3);
@@ -107,14 +102,14 @@ namespace Pelvilor.CalcController.Universal
 
                     var myLine = structItemFactory.CreateMember1D();
                     myLine.Elements1D = elements;
-                    SetHingeToMember(myLine, geomItemFactory);
+                    CreateGeometry(myLine, geomItemFactory);
                     //Line geometry add
                     surfaceLocation.Add(laserNumber, myLine.Geometry);
                     laserNumber++;
 
 
 
-                    SetDefaultPropertyForPolyLine(myLine, "Profile");
+                    SetName(myLine, "Profile");
                     // A support node goes on every point, including the inner support of a two-bay
                     // beam. RX and RY are fixed, RZ is free, and X and Y are free everywhere.
                     for (int i = 0; i < _Points.Count; i++)
@@ -154,8 +149,8 @@ namespace Pelvilor.CalcController.Universal
                 loadCase.Type = CI.StructModel.Loading.LoadCaseSubType.Load_dead_include_self_weightA1_A2;
                 loadCase.Variable = CI.StructModel.Loading.VariableType.Long_Dead;
                 loadCase.LoadGroup = loadGroups["Dead"];
-                SetDefaultPropertyForLoadCase(loadCase, "Dead");
-                loadCaseSM_ToTypeLoadCaseMap.Add(loadCase.Id, TypeOfLoadCase.SelfWeightForceddd);
+                SetName(loadCase, "Dead");
+                loadCaseSM_ToTypeLoadCaseMap.Add(loadCase.Id, TypeOfLoadCase.SW);
 
                 loadCaseDictionary.Add(1, loadCase);
 
@@ -165,7 +160,7 @@ namespace Pelvilor.CalcController.Universal
                 loadCase.Type = CI.StructModel.Loading.LoadCaseSubType.Load_dead_exclude_self_weight;
                 loadCase.Variable = CI.StructModel.Loading.VariableType.Long_Dead;
                 loadCase.LoadGroup = loadGroups["Dead"];
-                SetDefaultPropertyForLoadCase(loadCase, "Dead-excluded");
+                SetName(loadCase, "Dead-excluded");
                 loadCaseDictionary.Add(2, loadCase);
                 loadCaseSM_ToTypeLoadCaseMap.Add(loadCase.Id, TypeOfLoadCase.Dead);
 
@@ -176,8 +171,8 @@ namespace Pelvilor.CalcController.Universal
                 loadCase.Type = CI.StructModel.Loading.LoadCaseSubType.NaN;
                 loadCase.Variable = CI.StructModel.Loading.VariableType.Var_Accompaining;
                 loadCase.LoadGroup = loadGroups["Temporary"];
-                SetDefaultPropertyForLoadCase(loadCase, "Wind +");
-                loadCaseSM_ToTypeLoadCaseMap.Add(loadCase.Id, TypeOfLoadCase.LineLoad_Wind_pressure);
+                SetName(loadCase, "Wind +");
+                loadCaseSM_ToTypeLoadCaseMap.Add(loadCase.Id, TypeOfLoadCase.WPw);
                 loadCaseDictionary.Add(7, loadCase);
 
 
@@ -186,7 +181,7 @@ namespace Pelvilor.CalcController.Universal
                     // Pressure times LoadWidth gives a line load; for example, 0.8 per m² over a
                     // 1.5 m width is 1.2 per m. It acts in local X over relative positions 0.0 to
                     // 1.0, the whole member length.
-                    loadItemFactory.InsertElement1DLine(loadCase, ((DataModel.Universal.FacadeData)model).WindPressure * ((DataModel.Universal.FacadeData)model).LoadWidth, polyLine.Value, 0.0, 1.0, Pelvilor.CalcController.Purlins.StructuralModelBuilder.Direction.X, LoadDirection.Local);
+                    BuildLoadOnLine(loadItemFactory, loadCase, ((DataModel.Universal.FacadeData)model).WindPressure * ((DataModel.Universal.FacadeData)model).LoadWidth, polyLine.Value, 0.0, 1.0, Pelvilor.CalcController.Purlins.StructuralModelBuilder.Direction.X, LoadDirection.Local);
                 }
 
 
@@ -196,8 +191,8 @@ namespace Pelvilor.CalcController.Universal
                 loadCase.Type = CI.StructModel.Loading.LoadCaseSubType.NaN;
                 loadCase.Variable = CI.StructModel.Loading.VariableType.Var_Accompaining;
                 loadCase.LoadGroup = loadGroups["Temporary"];
-                SetDefaultPropertyForLoadCase(loadCase, "Wind -");
-                loadCaseSM_ToTypeLoadCaseMap.Add(loadCase.Id, TypeOfLoadCase.LineLoad_Wind_suction);
+                SetName(loadCase, "Wind -");
+                loadCaseSM_ToTypeLoadCaseMap.Add(loadCase.Id, TypeOfLoadCase.WUw);
                 loadCaseDictionary.Add(8, loadCase);
 
                 foreach (var polyLine in surfaceLocation)
@@ -205,7 +200,7 @@ namespace Pelvilor.CalcController.Universal
 
                     // Suction is negated so the same local X direction carries it the opposite way
                     // to pressure. Example: uplift 0.6 with width 1.5 gives -0.9.
-                    loadItemFactory.InsertElement1DLine(loadCase, -((DataModel.Universal.FacadeData)model).WindUplift * ((DataModel.Universal.FacadeData)model).LoadWidth, polyLine.Value, 0.0, 1.0, Pelvilor.CalcController.Purlins.StructuralModelBuilder.Direction.X, LoadDirection.Local);
+                    BuildLoadOnLine(loadItemFactory, loadCase, -((DataModel.Universal.FacadeData)model).WindUplift * ((DataModel.Universal.FacadeData)model).LoadWidth, polyLine.Value, 0.0, 1.0, Pelvilor.CalcController.Purlins.StructuralModelBuilder.Direction.X, LoadDirection.Local);
                 }
 
 
@@ -218,7 +213,7 @@ namespace Pelvilor.CalcController.Universal
                 // These two cases are only created and mapped here; no load is inserted into them
                 // in this method.
                 loadCaseSM_ToTypeLoadCaseMap.Add(loadCase.Id, TypeOfLoadCase.LineLoad_Wind_pressure2);
-                SetDefaultPropertyForLoadCase(loadCase, "Wind +50% ");
+                SetName(loadCase, "Wind +50% ");
 
                 //Live load -50%
                 loadCase = loadItemFactory.CreateLoadCase();
@@ -227,7 +222,7 @@ namespace Pelvilor.CalcController.Universal
                 loadCase.Variable = CI.StructModel.Loading.VariableType.Var_Accompaining;
                 loadCase.LoadGroup = loadGroups["Temporary"];
                 loadCaseSM_ToTypeLoadCaseMap.Add(loadCase.Id, TypeOfLoadCase.LineLoad_Wind_suction2);
-                SetDefaultPropertyForLoadCase(loadCase, "Wind -50%");
+                SetName(loadCase, "Wind -50%");
 
                 // Taken after all members exist, so it holds the geometry of every member in the
                 // container, not only the ones built in this call.
@@ -241,9 +236,9 @@ namespace Pelvilor.CalcController.Universal
                 {
                     // effectiveStiffness is fixed at true for mapping user load types here,
                     // whatever the deflection stiffness setting is.
-                    StructuralModelBuilder.CreateUserDefinedLoads(loadItemFactory, cont_loadCases, loadCasesArray, ((DataModel.Universal.FacadeData)model).LoadForces, loadCaseSM_ToTypeLoadCaseMap, (loadForce) => (double)(loadForce.Value), (loadForce) => loadForce.TypeOfLoadCase01.GetTypeOfLoadCase(effectiveStiffness, (model as DataModel.Universal.FacadeData).CountryCode), this.loadForce
+                    StructuralModelBuilder.BuildPointsLoadsOnLine(loadItemFactory, cont_loadCases, loadCasesArray, ((DataModel.Universal.FacadeData)model).LoadForces, loadCaseSM_ToTypeLoadCaseMap, (loadForce) => (double)(loadForce.Value), (loadForce) => loadForce.TypeOfLoadCase01.GetTypeOfLoadCase(effectiveStiffness, (model as DataModel.Universal.FacadeData).CountryCode), this.loadForce
                     );
-                    StructuralModelBuilder.CreateUserDefinedLoads(loadItemFactory, cont_loadCases, loadCasesArray, ((DataModel.Universal.FacadeData)model).LoadForces, loadCaseSM_ToTypeLoadCaseMap, (loadForce) => (double)(loadForce.Value2), (loadForce) => loadForce.TypeOfLoadCase02.GetTypeOfLoadCase(effectiveStiffness, (model as DataModel.Universal.FacadeData).CountryCode), this.loadForce2
+                    StructuralModelBuilder.BuildPointsLoadsOnLine(loadItemFactory, cont_loadCases, loadCasesArray, ((DataModel.Universal.FacadeData)model).LoadForces, loadCaseSM_ToTypeLoadCaseMap, (loadForce) => (double)(loadForce.Value2), (loadForce) => loadForce.TypeOfLoadCase02.GetTypeOfLoadCase(effectiveStiffness, (model as DataModel.Universal.FacadeData).CountryCode), this.loadForce2
                     );
                 }
 
@@ -258,6 +253,17 @@ namespace Pelvilor.CalcController.Universal
                 // selected items.
                 mssManipulator.DeselectAll(serviceInputParam.StructuralModel);
                 structuralModel.ContainerStorage.EndTransaction();
+            }
+        }
+        public override IServiceInputParam Build(object model, string projectWorkingPath, out IDictionary<IElement1D, ICrossSection> effectiveStiffnesses)
+        {
+            throw new NotSupportedException();
+        }
+        private static class mssManipulator
+        {
+            // The structural model keeps no selection of its own, so nothing is left selected.
+            internal static void DeselectAll(CI.StructModel.IStructuralModel model)
+            {
             }
         }
         private double loadForce(DataModel.Purlins.LoadForce loadForce)
