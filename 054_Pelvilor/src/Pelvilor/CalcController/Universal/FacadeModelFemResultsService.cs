@@ -116,7 +116,7 @@ namespace Pelvilor.CalcController.Universal
             ZeroSectionsForConsoleNodes.Add(sectionZero);
             // Console node values are only read for the left-hinged scheme. Other schemes get two
             // empty sections, so positions 0 and 1 always exist for load cases 7 and 8.
-            if (facadeData.StaticScheme == StaticScheme.LeftHinged)
+            if (facadeData.StaticScheme == StaticScheme.TwoBeams)
             {
                 var supports = _serviceInputParam.StructuralModel.ContainerStorage.GetContainer<IPointSupportNode>();
                 _ResultProviderSupport.ClearTemporaryResultsInProvider();
@@ -237,11 +237,11 @@ namespace Pelvilor.CalcController.Universal
                             sections.Nx = profileChars.Values[15] * _model.BayLength * 10; //self weigth N = R*b*10
                             if (_model.DoubleProfile)
                                 sections.Nx *= 2;//for each beam - one beam get values, second get zero
-                            if (_model.StaticScheme == StaticScheme.LeftHinged)
+                            if (_model.StaticScheme == StaticScheme.TwoBeams)
                                 sections.Nx *= 2;
                         }
 
-                        if (loadCaseCombiResultsInMember.TypeOfLoadCase == TypeOfLoadCase.Live)
+                        if (loadCaseCombiResultsInMember.TypeOfLoadCase == TypeOfLoadCase.Dead)
                             if (_model.IsHeightOfWall)
                             {
                                 // The wall weight adds axial force in live cases without the 1.5
@@ -251,7 +251,7 @@ namespace Pelvilor.CalcController.Universal
                         sections.Vy = results[1];
                         sections.Vz = results[2];
                         sections.My = results[4];
-                        if (loadCaseCombiResultsInMember.TypeOfLoadCase == TypeOfLoadCase.Live)
+                        if (loadCaseCombiResultsInMember.TypeOfLoadCase == TypeOfLoadCase.Dead)
                             sections.My += moreWeight;
                         if (_model.DoubleProfile)
                             sections.My /= 2;
@@ -294,7 +294,7 @@ namespace Pelvilor.CalcController.Universal
 
                     // Position 1: the moment with the opposite sign, left-hinged only. For cases 1
                     // and 2 both signs are taken.
-                    if (_model.StaticScheme == StaticScheme.LeftHinged)
+                    if (_model.StaticScheme == StaticScheme.TwoBeams)
                     {
                         if (lcLocal.Id == 1 || lcLocal.Id == 2)
                         {
@@ -334,7 +334,7 @@ namespace Pelvilor.CalcController.Universal
 
                     // Position 3: shear at the far end. Example: bay 6 gives 11.999 for
                     // left-hinged and 5.999 otherwise.
-                    var targetSectionToMomentCheck = _model.StaticScheme == StaticScheme.LeftHinged ? 2d : 1d;
+                    var targetSectionToMomentCheck = _model.StaticScheme == StaticScheme.TwoBeams ? 2d : 1d;
                     var endLocation = facadeData.BayLength * targetSectionToMomentCheck - 0.001;
                     if (lcLocal.Id == 1 || lcLocal.Id == 2 || lcLocal.Id == 7)
                     {
@@ -351,7 +351,7 @@ namespace Pelvilor.CalcController.Universal
 
                     // Position 4: shear at the end of the first bay, left-hinged only. The sign
                     // filter on Vz is reversed for case 8.
-                    if (_model.StaticScheme == StaticScheme.LeftHinged)
+                    if (_model.StaticScheme == StaticScheme.TwoBeams)
                     {
                         if (lcLocal.Id == 1 || lcLocal.Id == 2 || lcLocal.Id == 7)
                         {
@@ -607,7 +607,7 @@ namespace Pelvilor.CalcController.Universal
                 combiDesAll.CombiRule[combiIndex] = combiItemTmpLoc;
                 var index = 0; //0 is Rz, 1 is Ry and 2 is Rx
                 // Self-weight and live cases report Rx. All other cases report Rz.
-                if (tol == TypeOfLoadCase.SelfWeight || tol == TypeOfLoadCase.Live)
+                if (tol == TypeOfLoadCase.SW || tol == TypeOfLoadCase.Dead)
                     index = 2;
                 for (var i = 0; i < containerSupports.Length; i++)
                 {
@@ -631,7 +631,7 @@ namespace Pelvilor.CalcController.Universal
                     }
                     // Every reaction is tagged with member 1, whatever the support.
                     reaction.MemberId = 1;
-                    if (tol == TypeOfLoadCase.Live)
+                    if (tol == TypeOfLoadCase.Dead)
                         if (_model.IsHeightOfWall)
                             if (i % memberIndex == 0)
                             {
