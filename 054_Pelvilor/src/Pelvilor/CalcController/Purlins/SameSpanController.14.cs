@@ -163,7 +163,7 @@ namespace Pelvilor.CalcController.Purlins
 							
 							// Extended input and Z roofs use one combined input for both checks.
 							// The simple path builds separate ULS and SLS inputs.
-							if (data.IsExtendedInput || data.RoofType == RoofType.Z)
+							if (data.IsExtendedInput || data.RoofType == RoofType.RegularSlope)
 							{
 								inputUlsSls = SatelliteCalculationExtension.GetInputParams(data, new List<CombinationCritical> { dang });
 								// Index 0 of the returned array is read as the ULS result and

@@ -84,7 +84,7 @@ namespace Pelvilor.CalcController.Purlins
                             // Extended input and the Sraffed01 roof type take the light parameters
                             // through CalculateCombinations with no doubled set. All other cases
                             // build both raw and doubled parameters for CalculateSimple.
-                            if (purlin.IsExtendedInput || purlin.RoofType == RoofType.Sraffed01)
+                            if (purlin.IsExtendedInput || purlin.RoofType == RoofType.RegularSlope)
                             {
                                 inputParamsMin = Checks.InputParamsLight.Get(purlin, new List<CombinationCritical> { combinationCritical });
                                 profileResult = purlinLoads.CalculateCombinations(prms, inputParamsMin, inputParamsAdoubled, combinationCritical, null, currPurlin, posIndex);

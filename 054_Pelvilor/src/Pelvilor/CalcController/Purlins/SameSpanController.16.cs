@@ -238,7 +238,7 @@ namespace Pelvilor.CalcController.Purlins
                             // Extended input and inclined roofs go through the full combination
                             // calculation. Other cases use the simple calculation, with the wind
                             // spread separately for SLS and ULS.
-                            if (data.IsExtendedInput || data.RoofType == RoofType.InclinedRoof)
+                            if (data.IsExtendedInput || data.RoofType == RoofType.RegularSlope)
                             {
                                 inputSls = data.CheckCriticalForSLS(new List<CombinationCritical>() { critical });
                                 profileResult = calc.CalculateCombinations(calculator, inputSls, inputUlsSep, critical, null, chars, strut);

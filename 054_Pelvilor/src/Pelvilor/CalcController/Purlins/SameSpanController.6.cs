@@ -219,7 +219,7 @@ namespace Pelvilor.CalcController.Purlins
                 NeglectSelfWeight = false,
                 NormalForce = simpleData.NormalForce,
                 NumberOfBays = 8,
-                OverlapsType = OverlapsType.Offline,
+                OverlapsType = OverlapsType.UserInput,
                 PurlinStability = simpleData.PurlinStability,
                 RoofAngle = simpleData.RoofAngle,
                 SimpleAnalysisModel = false,
