@@ -296,8 +296,8 @@ namespace Pelvilor.CalcController.Purlins
                         // From all combinations of this profile and support arrangement, a single
                         // governing result is reduced. The governing fire result is attached to it
                         // only when one exists with a profile result.
-                        var res = CacheSlot40.Invoke(resultsFromCombinations);
-                        var fireRes = SentinelHolder023.Invoke(cdBarFireHelperList);
+                        var res = CheckResultsHelper.CombineExtremeNew(resultsFromCombinations);
+                        var fireRes = CheckResultsHelper.CombineExtremeFireNew(cdBarFireHelperList);
                         if (fireRes.Item1 != null && fireRes.Item1.ProfileResult != null)
                         {
                             res.Item1.FireResistance = fireRes.Item1;
