@@ -104,14 +104,14 @@ namespace PurlinChecks
 
             double sigmaD1 = profilRow.Values[(int)ProfileChar.Height];
 
-            double lNetVariable = profilRow.Values[(int)ProfileChar.OutLeng];
+            double lNetVariable = profilRow.Values[(int)ProfileChar.m];
 
             // The total weight is the OutLeng value of the profile row times the bay length. For
             // example, 0.05 per metre over 6.0 m gives 0.3. The CreateProfileResult call below
             // passes the same OutLeng value as the unit weight.
             double lNetVariable2 = Multiply(lNetVariable, lNet);
 
-            if (UniversalModel.StaticScheme == StaticScheme.Cont)
+            if (UniversalModel.StaticScheme == StaticScheme.TwoBeams)
             {
                 // A continuous scheme counts twice that length. With the same numbers this gives
                 // 0.6.
@@ -140,7 +140,7 @@ namespace PurlinChecks
             // list, so at least one section is required even for deflection combinations.
             normalForceFRzk += cachedSect.Max(x => Math.Abs(x.N));
 
-            if (combination.CombinationType == CombinationType.POZ)
+            if (combination.CombinationType == CombinationType.ULS)
             {
                 if (IsGravitySituation(combination))
                 {
@@ -169,7 +169,7 @@ namespace PurlinChecks
                                 // the shared profile row is halved before the section checks. The
                                 // row is not copied, so this edits the caller's ProfileChars in
                                 // place.
-                                profilRow.Values[(int)ProfileChar.Wd1] = profilRow.Values[(int)ProfileChar.Wd1] / 2.0;
+                                profilRow.Values[(int)ProfileChar.WyEffC_D] = profilRow.Values[(int)ProfileChar.WyEffC_D] / 2.0;
                                 // The shear of every section is halved for the same reason. The
                                 // list holds the same objects as cachedSect, so the change is
                                 // visible there too.
@@ -189,7 +189,7 @@ namespace PurlinChecks
                                 // combination would see the halved value. Moving a return or an
                                 // exception-prone call between the halving and this line would
                                 // leave the row corrupted.
-                                profilRow.Values[(int)ProfileChar.Wd1] = profilRow.Values[(int)ProfileChar.Wd1] * 2.0;
+                                profilRow.Values[(int)ProfileChar.WyEffC_D] = profilRow.Values[(int)ProfileChar.WyEffC_D] * 2.0;
 
                                 // Restores the shear before the moments and deflections are read
                                 // again.
@@ -295,7 +295,7 @@ namespace PurlinChecks
                 }
             }
 
-            if (combination.CombinationType == CombinationType.POZ)
+            if (combination.CombinationType == CombinationType.ULS)
             {
                 if (IsUpliftSituation(combination))
                 {
@@ -313,7 +313,7 @@ namespace PurlinChecks
                             {
                                 // This is the same halve-and-restore rule as on the gravity side.
                                 // Wd1 and V must be restored before anything else reads them.
-                                profilRow.Values[(int)ProfileChar.Wd1] = profilRow.Values[(int)ProfileChar.Wd1] / 2.0;
+                                profilRow.Values[(int)ProfileChar.WyEffC_D] = profilRow.Values[(int)ProfileChar.WyEffC_D] / 2.0;
                                 ChangeTransversalForce(sectionForcesPropertySLS);
                             }
 
@@ -327,7 +327,7 @@ namespace PurlinChecks
 
                             if (UniversalModel.DoubleProfile)
                             {
-                                profilRow.Values[(int)ProfileChar.Wd1] = profilRow.Values[(int)ProfileChar.Wd1] * 2.0;
+                                profilRow.Values[(int)ProfileChar.WyEffC_D] = profilRow.Values[(int)ProfileChar.WyEffC_D] * 2.0;
 
                                 UnChangeTransversalForce(sectionForcesPropertySLS);
                             }
@@ -398,7 +398,7 @@ namespace PurlinChecks
                                     normalForceFRzk, maxNegativeMoment, true, true, default(double?),
                                     negativeEndCondition, false, ForceFRCheckTypeIndependent);
 
-                                if (UniversalModel.StaticScheme == StaticScheme.Cont)
+                                if (UniversalModel.StaticScheme == StaticScheme.TwoBeams)
                                 {
                                     // The positive-moment run reuses the same parameter object.
                                     // This reassignment keeps the 81 % length factor on a
@@ -441,7 +441,7 @@ namespace PurlinChecks
                                     SingletonHolder071.Assign(bucklingParameters, new ProfileCheckCalculator3.BetaFireResistanceFunc(GetAlternatePartialFactors));
                                 }
 
-                                if (UniversalModel.StaticScheme == StaticScheme.Cont)
+                                if (UniversalModel.StaticScheme == StaticScheme.TwoBeams)
                                 {
                                     InstanceHolder018.Assign(bucklingParameters, new ProfileCheckCalculator3.BucklingParameters.L0Function(GetIdentityFactor));
                                 }
@@ -676,7 +676,7 @@ namespace PurlinChecks
 
                 // The eccentricity sign is reversed for the uplift side. For example, 0.02 becomes
                 // −0.02.
-                double eccentricity = profilRow[ProfileChar.Eccentricity];
+                double eccentricity = profilRow[ProfileChar.ShearCenterZ];
                 int sign = isNegativeSide ? -1 : 1;
                 SingletonHolder118.Assign(parameters, eccentricity * sign);
                 CacheSlot74.Assign(parameters, distorsion);

@@ -114,6 +114,13 @@ namespace Pelvilor.DataModel.Purlins
         MaxPlusMax,
         MaxPlusMaxIncluded,
         PrimaryOrthogonal,
-        SecondaryOrthogonalIncluded
+        SecondaryOrthogonalIncluded,
+        SLS_Bottom_Side,
+        SLS_Top_Side,
+        SLS_Existing,
+        SLSMaxBottom,
+        ULS_Top_Side,
+        ULS_Bottom_Side,
+        Fire
     }
 }

@@ -9,6 +9,9 @@ namespace Pelvilor.DataModel.Universal
         StandardFlange = OneSide,
         NarrowFlange = None,
         ThickFlange = BothSide,
-        UnbracedFromTop
+        UnbracedFromTop,
+        FreeFlangeMin,
+        FreeFlangeMax,
+        ContinuousRestrained
     }
 }

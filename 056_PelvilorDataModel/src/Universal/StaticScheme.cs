@@ -5,6 +5,6 @@ namespace Pelvilor.DataModel.Universal
         /// <summary>
         /// OneBeam is 0 and is the default value.
         /// </summary>
-        OneBeam, TwoBeams
+        OneBeam, TwoBeams, Free
     }
 }

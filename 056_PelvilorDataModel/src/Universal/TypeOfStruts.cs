@@ -5,6 +5,6 @@ namespace Pelvilor.DataModel.Universal
         /// <summary>
         /// Standard is 0 and is the default value.
         /// </summary>
-        Standard, Profile
+        Standard, Profile, TypeOfStruts3corners
     }
 }
