@@ -60,13 +60,13 @@ namespace Pelvilor.CalcController.Universal
 
             InitMPRLObjectDocument(_TempDir, ft, null, null, 40);
             var service = new FacadeModelFemResultsService();
-            service.SetAnalysisTypes(ft, data);
+            service.InitializeResults(ft, data);
 
             // результаты по элементам (ребрам) с учетом всех нагружений
             List<BeamResults> allBeamResults = new List<BeamResults>();
             List<BeamResults> allBeamResultsConnection = new List<BeamResults>();
 
-            service.ComputeAllModelResult(data, _profiles, ref allBeamResults, ref allBeamResultsConnection, idmodelLoadCasesAllLoad);
+            service.GetResults(data, _profiles, ref allBeamResults, ref allBeamResultsConnection, idmodelLoadCasesAllLoad);
             // получаем значения опорных реакция после вычислений
             LoadCasesModelReaction3D reactionsModelReaction3D = new LoadCasesModelReaction3D();
 
@@ -75,7 +75,7 @@ namespace Pelvilor.CalcController.Universal
             for (int i = 0; i < _profiles.Count; i++)
             {
                 // One reaction set per profile, requested by its position in the profile list.
-                reactionsModelReaction3D.ModelSWReaction3D.Add(service.CalculateReaction(i, i, i));
+                reactionsModelReaction3D.ModelSWReaction3D.Add(service.GetSWReaction(i, i, i));
             }
 
             // dispose
