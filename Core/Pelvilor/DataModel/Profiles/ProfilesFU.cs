@@ -1,35 +1,9 @@
 namespace Pelvilor.DataModel.Profiles
 {
     /// <summary>
-    /// One shared catalogue per country, rebuilt when another country is asked for. Its section
-    /// table is not in the first commit: it starts empty, with the steel's E and, for the Brazilian
-    /// grades, their yield strength, and is filled from the profile spreadsheet by
-    /// ProfilesHelper.InitializeProfiles.
+    /// The FU section catalogue (see SpreadsheetProfiles: filled from the profile spreadsheet).
     /// </summary>
-    public sealed class ProfilesFU : Profiles
+    public sealed class ProfilesFU : SpreadsheetProfiles<ProfilesFU>
     {
-        private static CountryCode currentCountryCode;
-        private static ProfilesFU instance;
-
-        private ProfilesFU()
-        {
-        }
-
-        public static ProfilesFU GetInstance(CountryCode countryCode)
-        {
-            if (instance == null || currentCountryCode != countryCode)
-            {
-                currentCountryCode = countryCode;
-                instance = new ProfilesFU();
-                Initialize(countryCode, instance);
-            }
-            return instance;
-        }
-
-        protected override void Initialize() => E = 2.1E+11;
-        protected override void InitializeBrS300() { E = 2.1E+11; Fy = 3.0E+08; }
-        protected override void InitializeBrS350() { E = 2.1E+11; Fy = 3.5E+08; }
-        protected override void InitializeBrS400() { E = 2.1E+11; Fy = 4.0E+08; }
-        protected override void InitializeBrS450() { E = 2.1E+11; Fy = 4.5E+08; }
     }
 }
