@@ -66,6 +66,23 @@ namespace ZalveVan.Tests.Part054Wind
         }
 
         [Fact]
+        public void BrazilianMonopitchCrossWindSplitsTheRoofAtTheEavesHeightAndClampsTheMiddleAtZero()
+        {
+            var calc = new WindCalcMonopitch();
+            // eaves height 6 - 0 * 10 = 6, edge strip min(0.15 * 10, 6) = 1.5, half length 20 / 2 = 10
+            var model = new WindLoad { LengthB = 20, WideD = 10, RefHeightRidge = 6, SelectedZoneCross = ZoneTypes.ZoneD, SelectedZoneLongitudinal = ZoneTypes.Z1 };
+            foreach (TypeRegion region in System.Enum.GetValues(typeof(TypeRegion)))
+                model.RegionResults[region] = new WLTRegionResult { W10 = -300 };
+            calc.CalulateEvlatra(ref model);
+            Assert.Equal(new[] { 1.5, 4.5, 4, 10 }, model.Evlatra.CrossWind.Select(z => z.Length));
+            Assert.Equal(new[] { TypeRegion.H20_, TypeRegion.F20_, TypeRegion.E19_, TypeRegion._29_ }, model.Evlatra.CrossWind.Select(z => z.Region));
+
+            model.RefHeightRidge = 12;
+            calc.CalulateEvlatra(ref model);
+            Assert.Equal(0, model.Evlatra.CrossWind[2].Length);
+        }
+
+        [Fact]
         public void FlatRoofStripsAreMeasuredFromTheSmallerOfWidthAndTwiceTheHeight()
         {
             var calc = new WindCalcFlatRoof();

@@ -6,6 +6,7 @@ namespace Pelvilor.DataModel.Wind
         /// With is 0 and is the default value.
         /// </summary>
         With,
-        WithOut
+        WithOut,
+        Gable
     }
 }

@@ -16,6 +16,7 @@ namespace Pelvilor.DataModel.Wind
         RollerBearing,
         Double,
         BjoltBeamed,
-        AdditionalSystems
+        AdditionalSystems,
+        Simple, Countertop, SymetricFinish
     }
 }

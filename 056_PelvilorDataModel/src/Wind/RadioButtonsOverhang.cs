@@ -6,6 +6,7 @@ namespace Pelvilor.DataModel.Wind
         /// Top is 0 and is the default value.
         /// </summary>
         Top,
-        Left
+        Left,
+        Gutter
     }
 }

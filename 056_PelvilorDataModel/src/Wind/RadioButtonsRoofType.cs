@@ -16,6 +16,7 @@ namespace Pelvilor.DataModel.Wind
         None,
         SaddleRoofNegative,
         Vertical_with_Overhang,
-        Vertical_without_Overhang
+        Vertical_without_Overhang,
+        MultiArch, DualArch, MonoPitched, MultiSpan
     }
 }

@@ -36,6 +36,7 @@ namespace Pelvilor.DataModel.Wind
         Undefine,
         AerodynamicTopView,
         AerodynamicSideView,
-        AerodynamicSideViewLegend2     
+        AerodynamicSideViewLegend2,
+        _Oznacenie_plocha_D_alebo_E, _Oznacenie_plocha_D, _Rozmery_plochy_F_G_H_I, _Rozmery_plochy_F_G_H, _Ostrihanie_plocha_D, _Osadenie_strichn_plocha_F_G_H, _Rozmery_plochy_D_E_F_G_H_I, noLegend, cpeTop10, cpeTop10R, C, E, N, W, L, PhiRackRoof, PhiRackWallZ, PhiRackWallY, PhiFrame, PhiRackRoofOnModel, ForcesAndReinforcementCountertop, ForcesAndReinforcementSymmetricFinish, PhiRackWallFirstHalf, PhiRackWallSecondHalf, NotLegend, WholeBuilding, WallZones, FlatRoofZones, Local, BasicWindSpeed, A     
     }
 }

@@ -245,6 +245,7 @@ namespace Pelvilor.DataModel.Wind
         Region_A_Rotate, Region_B_Rotate, Region_C_Rotate, Region_D_Rotate, Region_E_Rotate,
         B1, K, M,
         region31, region40, region41, region42, region43, region46, region47, region48,
+        H20_Pressure, H20_Sucction, H20_, H21_Pressure, H21_Sucction, F20_, F20_Pressure, F20_Sucction, E19_, E19_Pressure, E19_Sucction, H19_, _16_, D16_Pressure, D16_Sucction, E21_, E21_Pressure, E21_Sucction, E26_Pressure, E26_Sucction, E23_, E23_Pressure, E23_Sucction, _19_, D19_Pressure, D19_Sucction, E26_, D20_Sucction, E27_, E27_Pressure, E27_Sucction, E24_, E24_Pressure, E24_Sucction, E25_, E25_Pressure, E25_Sucction, _20_, D20_Pressure, H19_Pressure, H19_Sucction, E22_, E22_Pressure, E22_Sucction, _17_, F19_Pressure, F19_Sucction, _18_, E18_Pressure, E18_Sucction, _9_, _29_, H9_Pressure, H9_Sucction, A13_, A14_, A13_Pressure, A13_Sucction, A15_, A16_, A15_Pressure, A15_Sucction, F17_Pressure, F17_Sucction, D18_Pressure, D18_Sucction, WLTmoduleE, WLTmoduleF, WLTmoduleG, WLTmoduleH, WLTmoduleI, WLTmoduleJ, WLTmoduleK, ZoneBig, WLTmoduleD, ZoneSmall, C1, F1, J1, H2X, J1R, E1, E1X, D1, D1X, I_2, N_5, O_y, O_1, P_x, J_2, J_x, I_1, N_3, N_4, J_1, N_2, N_1, Z1R, Z3R, Z4R, Z2R, Z5, Z5LIZR, Z5PZR, Z1LZ, Z1PZ, Z2Z, Z5LZ, Z5L, Z5P, Z1PZR, Z2ZR, Z1LZR, Z4, Z3, Z5LR, Z2ZZR, Z5PR, Z1P
     }
 
 

@@ -24,7 +24,8 @@ namespace Pelvilor.DataModel.Wind
         F5,
         UpZone,
         DownZone,
-        Center
+        Center,
+        ZoneD, ZoneB, ZoneC, ZoneE, ZoneH, ZoneF, ZoneG, ZoneA, Big, Small, Zone3, Zone1, Zone2, A, B, C, F, E, I
     }
 
 }

@@ -10,8 +10,6 @@ using System.Windows.Shapes;
 using Pelvilor.Common;
 using Pelvilor.CalcController.Wind;
 using Pelvilor.DataModel;
-using Pelvilor.DataModel.CranLoader;
-using Pelvilor.Resources.StringResources;
 using Rectangle = System.Windows.Shapes.Rectangle;
 using System.Windows.Data;
 

@@ -6,14 +6,11 @@ using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Input;
 using System.Windows.Shapes;
-using Pelvilor.Common.ExtensionMethods;
 using Pelvilor.Common;
 using Pelvilor.DataModel;
 using Pelvilor.DataModel.Wind;
 using System.Windows.Media;
-using Pelvilor.CalcController.Wind.AcCs;
 using System.Windows.Data;
-using Pelvilor.ExternalResources;
 
 namespace Pelvilor.CalcController.Wind
 {

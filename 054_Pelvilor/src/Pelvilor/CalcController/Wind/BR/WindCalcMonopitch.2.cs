@@ -1,5 +1,3 @@
-using Pelvilor.CalcController.Wind.CSN;
-using Pelvilor.CalcController.Wind.ETC;
 using static Pelvilor.Common.UnitConverters;
 using Pelvilor.DataModel.Wind;
 using Pelvilor.Resources;
