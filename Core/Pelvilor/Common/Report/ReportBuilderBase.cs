@@ -20,7 +20,7 @@ namespace Pelvilor.Common.Report
     /// through unit converters, the print header, the notes chapter, images and the saving of the
     /// finished page.
     /// </summary>
-    public abstract class ReportBuilderBase
+    public abstract partial class ReportBuilderBase
     {
         /// <summary>
         /// Chapter id of the report's picture chapter.
