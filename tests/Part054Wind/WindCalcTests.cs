@@ -83,6 +83,56 @@ namespace ZalveVan.Tests.Part054Wind
         }
 
         [Fact]
+        public void RackRoofTakesTheCountertopTableAndTheOtherSpanScalesItsUpwindCoefficientsBySpanType()
+        {
+            // H from the 90 degree table between 5 and 15 degrees; G is 0 and so takes the suction
+            var model = Run(new WindCalcRackRoof(), new WindLoad { AngleAlpha = 10, CpiInternalPressure = 0.2, CpiInternalSuction = -0.3, MaximumDynamicPressureRoof = 0.8 });
+            Assert.Equal(-0.7, model.RegionResults[TypeRegion.H].Cpe10, 10);
+            Assert.Equal(-0.72, model.RegionResults[TypeRegion.H].W10, 10);
+            Assert.Equal(0.24, model.RegionResults[TypeRegion.G].W10, 10);
+
+            // a positive 0 degree value of a countertop span turns into -0.4, the 180 degree ones take 0.6 of the table
+            var other = new WindLoad { AngleAlpha = 10, SpanType = RadioButtonsMultiSpanRoof.Countertop };
+            new WindCalcRackRoofOtherSpan().CalulateCpe10(ref other);
+            Assert.Equal(-0.4, other.RegionResults[TypeRegion.H].Cpe10, 10);
+            Assert.Equal(0.6 * -0.85, other.RegionResults[TypeRegion.Z3R].Cpe10, 10);
+        }
+
+        [Fact]
+        public void ArchedRoofLoadsEveryZoneWithTheRoofPressure()
+        {
+            var calc = new WindCalcArchedRoof();
+            var model = new WindLoad { AngleAlpha1 = 20, AngleAlpha2 = 10, RefHeightRidge = 8, HeightArc = 2, WideD = 12, CpiInternalPressure = 0.2, CpiInternalSuction = -0.3, MaximumDynamicPressureRoof = 0.5 };
+            calc.CalulateCpe10(ref model);
+            calc.CalulateCpi10(ref model);
+            calc.CalulateW10(ref model);
+            Assert.Equal(-0.55, model.RegionResults[TypeRegion.I].Cpe10, 10);
+            Assert.Equal(0.5 * (-0.55 - 0.2), model.RegionResults[TypeRegion.I].W10, 10);
+            // h/d = 6 / 12 = 0.5 takes the upper curve of zone A; f/d = 2 / 12 sets the crown and leeward zones
+            Assert.Equal(-1.2, model.RegionResults[TypeRegion.H1].Cpe10, 10);
+            Assert.Equal(-0.7 - 1 / 6.0, model.RegionResults[TypeRegion.E1].Cpe10, 10);
+            Assert.Equal(-0.4, model.RegionResults[TypeRegion.D1].Cpe10, 10);
+        }
+
+        [Fact]
+        public void BrazilianMonopitchCanopyCoefficientsFollowTheTangentOfThePitch()
+        {
+            var calc = new WindCalcMonopitchCanopy();
+            // tan 14.04 degrees = 0.25, between the rows of 0.2 and 0.3
+            var model = new WindLoad { AngleAlpha = System.Math.Atan(0.25) * 180 / System.Math.PI, DynamicWindPressureq0Roof = 0.4, DynamicWindPressureq90Roof = 0.5 };
+            calc.CalulateCpe10(ref model);
+            calc.CalulateCpi10(ref model);
+            calc.CalulateW10(ref model);
+            Assert.Equal(1.0, model.RegionResults[TypeRegion.WLTmoduleF].Cp10, 10);
+            Assert.Equal(400, model.RegionResults[TypeRegion.WLTmoduleF].W10, 8);
+            Assert.Equal(-500, model.RegionResults[TypeRegion.WLTmoduleK].W10, 8);
+
+            model.AngleAlpha = 5;
+            calc.CalulateCpe10(ref model);
+            Assert.Equal(2.0, model.RegionResults[TypeRegion.WLTmoduleF].Cpe10);
+        }
+
+        [Fact]
         public void FlatRoofStripsAreMeasuredFromTheSmallerOfWidthAndTwiceTheHeight()
         {
             var calc = new WindCalcFlatRoof();

@@ -50,8 +50,8 @@ namespace Pelvilor.CalcController.Wind
             Canvas.SetTop(rectRoof, mainPadding_z);
             canvasModel.Children.Add(rectRoof);
 
-            AddDimension($"{Resources.Properties.ResourceDrawingBoard.WindDimensionLength}{model.LengthB}{CommonPelvilor.DigitsSeqparatorDecimal}{ResourcesCommon.Current.MilimeterForResults}", mainPadding_x, mainPadding_z - 15, with_h, ref canvasModel);
-            AddDimension($"{Resources.Properties.ResourceDrawingBoard.WindDimensionWide}{model.WideD}{CommonPelvilor.DigitsSeqparatorDecimal}{ResourcesCommon.Current.MilimeterForResults}", mainPadding_x + with_h + 20, mainPadding_z, with_d, ref canvasModel, true);
+            AddDimension($"{ResourceDrawingBoard.WindDimensionLength}{model.LengthB}{CommonPelvilor.DigitsSeqparatorDecimal}{ResourcesCommon.Current.MilimeterForResults}", mainPadding_x, mainPadding_z - 15, with_h, ref canvasModel);
+            AddDimension($"{ResourceDrawingBoard.WindDimensionWide}{model.WideD}{CommonPelvilor.DigitsSeqparatorDecimal}{ResourcesCommon.Current.MilimeterForResults}", mainPadding_x + with_h + 20, mainPadding_z, with_d, ref canvasModel, true);
 
             var tbResource_Plan = CreateTextBlock(ResourceDrawingBoard.WindCrossSectionModelRepresentation);
             Canvas.SetLeft(tbResource_Plan, mainPadding_x + (with_h - tbResource_Plan.ActualWidth) / 2);
@@ -158,46 +158,46 @@ namespace Pelvilor.CalcController.Wind
             if (model.RegionResults.ContainsKey(TypeRegion.H))
             {
                 // Regions read from the Phi0 table are the only ones passed through
-                // ApplyCpe10Adjustments. The raw value is stored first and then overwritten with
+                // ApplySpanKoeficientPhi0. The raw value is stored first and then overwritten with
                 // the adjusted one, so the adjustment happens exactly once per call.
                 model.RegionResults[TypeRegion.H].Cpe10 = table.Phi0.GetValue(TypeRegion.H, model.AngleAlpha);
-                model.RegionResults[TypeRegion.H].Cpe10 = ApplyCpe10Adjustments(model, model.RegionResults[TypeRegion.H].Cpe10);
+                model.RegionResults[TypeRegion.H].Cpe10 = ApplySpanKoeficientPhi0(model, model.RegionResults[TypeRegion.H].Cpe10);
             }
             else
             {
                 var value = table.Phi0.GetValue(TypeRegion.H, model.AngleAlpha);
                 model.RegionResults.Add(TypeRegion.H, new WLTRegionResult
                 {
-                    Cpe10 = ApplyCpe10Adjustments(model, value)
+                    Cpe10 = ApplySpanKoeficientPhi0(model, value)
                 });
             }
 
             if (model.RegionResults.ContainsKey(TypeRegion.Z1R))
             {
                 model.RegionResults[TypeRegion.Z1R].Cpe10 = table.Phi0.GetValue(TypeRegion.Z1R, model.AngleAlpha);
-                model.RegionResults[TypeRegion.Z1R].Cpe10 = ApplyCpe10Adjustments(model, model.RegionResults[TypeRegion.Z1R].Cpe10);
+                model.RegionResults[TypeRegion.Z1R].Cpe10 = ApplySpanKoeficientPhi0(model, model.RegionResults[TypeRegion.Z1R].Cpe10);
             }
             else
             {
                 var value = table.Phi0.GetValue(TypeRegion.Z1R, model.AngleAlpha);
                 model.RegionResults.Add(TypeRegion.Z1R, new WLTRegionResult
                 {
-                    Cpe10 = ApplyCpe10Adjustments(model, value)
+                    Cpe10 = ApplySpanKoeficientPhi0(model, value)
                 });
             }
 
             if (model.RegionResults.ContainsKey(TypeRegion.Z3R))
             {
-                // Regions read from the Phi180 table are multiplied by CalculateCpeInverse(model)
+                // Regions read from the Phi180 table are multiplied by GetSpanKoeficientPhi180(model)
                 // and are not adjusted. Z3R takes the value looked up under H, not under its own
                 // key.
-                model.RegionResults[TypeRegion.Z3R].Cpe10 = CalculateCpeInverse(model) * table.Phi180.GetValue(TypeRegion.H, model.AngleAlpha);
+                model.RegionResults[TypeRegion.Z3R].Cpe10 = GetSpanKoeficientPhi180(model) * table.Phi180.GetValue(TypeRegion.H, model.AngleAlpha);
             }
             else
             {
                 model.RegionResults.Add(TypeRegion.Z3R, new WLTRegionResult
                 {
-                    Cpe10 = CalculateCpeInverse(model) * table.Phi180.GetValue(TypeRegion.H, model.AngleAlpha)
+                    Cpe10 = GetSpanKoeficientPhi180(model) * table.Phi180.GetValue(TypeRegion.H, model.AngleAlpha)
                 });
             }
 
@@ -267,28 +267,28 @@ namespace Pelvilor.CalcController.Wind
             if (model.RegionResults.ContainsKey(TypeRegion.Z1LZ))
             {
                 model.RegionResults[TypeRegion.Z1LZ].Cpe10 = table.Phi0.GetValue(TypeRegion.Z1LZ, model.AngleAlpha);
-                model.RegionResults[TypeRegion.Z1LZ].Cpe10 = ApplyCpe10Adjustments(model, model.RegionResults[TypeRegion.Z1LZ].Cpe10);
+                model.RegionResults[TypeRegion.Z1LZ].Cpe10 = ApplySpanKoeficientPhi0(model, model.RegionResults[TypeRegion.Z1LZ].Cpe10);
             }
             else
             {
                 var value = table.Phi0.GetValue(TypeRegion.Z1LZ, model.AngleAlpha);
                 model.RegionResults.Add(TypeRegion.Z1LZ, new WLTRegionResult
                 {
-                    Cpe10 = ApplyCpe10Adjustments(model, value)
+                    Cpe10 = ApplySpanKoeficientPhi0(model, value)
                 });
             }
 
             if (model.RegionResults.ContainsKey(TypeRegion.Z1PZ))
             {
                 model.RegionResults[TypeRegion.Z1PZ].Cpe10 = table.Phi0.GetValue(TypeRegion.Z1PZ, model.AngleAlpha);
-                model.RegionResults[TypeRegion.Z1PZ].Cpe10 = ApplyCpe10Adjustments(model, model.RegionResults[TypeRegion.Z1PZ].Cpe10);
+                model.RegionResults[TypeRegion.Z1PZ].Cpe10 = ApplySpanKoeficientPhi0(model, model.RegionResults[TypeRegion.Z1PZ].Cpe10);
             }
             else
             {
                 var value = table.Phi0.GetValue(TypeRegion.Z1PZ, model.AngleAlpha);
                 model.RegionResults.Add(TypeRegion.Z1PZ, new WLTRegionResult
                 {
-                    Cpe10 = ApplyCpe10Adjustments(model, value)
+                    Cpe10 = ApplySpanKoeficientPhi0(model, value)
                 });
             }
 
@@ -319,14 +319,14 @@ namespace Pelvilor.CalcController.Wind
 
             if (model.RegionResults.ContainsKey(TypeRegion.Z5L))
             {
-                // Z5L takes the Phi180 value looked up under Z1LZ, scaled by CalculateCpeInverse.
-                model.RegionResults[TypeRegion.Z5L].Cpe10 = CalculateCpeInverse(model) * table.Phi180.GetValue(TypeRegion.Z1LZ, model.AngleAlpha);
+                // Z5L takes the Phi180 value looked up under Z1LZ, scaled by GetSpanKoeficientPhi180.
+                model.RegionResults[TypeRegion.Z5L].Cpe10 = GetSpanKoeficientPhi180(model) * table.Phi180.GetValue(TypeRegion.Z1LZ, model.AngleAlpha);
             }
             else
             {
                 model.RegionResults.Add(TypeRegion.Z5L, new WLTRegionResult
                 {
-                    Cpe10 = CalculateCpeInverse(model) * table.Phi180.GetValue(TypeRegion.Z1LZ, model.AngleAlpha)
+                    Cpe10 = GetSpanKoeficientPhi180(model) * table.Phi180.GetValue(TypeRegion.Z1LZ, model.AngleAlpha)
                 });
             }
 
@@ -345,28 +345,28 @@ namespace Pelvilor.CalcController.Wind
             if (model.RegionResults.ContainsKey(TypeRegion.Z1PZR))
             {
                 model.RegionResults[TypeRegion.Z1PZR].Cpe10 = table.Phi0.GetValue(TypeRegion.Z1PZR, model.AngleAlpha);
-                model.RegionResults[TypeRegion.Z1PZR].Cpe10 = ApplyCpe10Adjustments(model, model.RegionResults[TypeRegion.Z1PZR].Cpe10);
+                model.RegionResults[TypeRegion.Z1PZR].Cpe10 = ApplySpanKoeficientPhi0(model, model.RegionResults[TypeRegion.Z1PZR].Cpe10);
             }
             else
             {
                 var value = table.Phi0.GetValue(TypeRegion.Z1PZR, model.AngleAlpha);
                 model.RegionResults.Add(TypeRegion.Z1PZR, new WLTRegionResult
                 {
-                    Cpe10 = ApplyCpe10Adjustments(model, value)
+                    Cpe10 = ApplySpanKoeficientPhi0(model, value)
                 });
             }
 
             if (model.RegionResults.ContainsKey(TypeRegion.Z2ZR))
             {
                 model.RegionResults[TypeRegion.Z2ZR].Cpe10 = table.Phi0.GetValue(TypeRegion.Z2ZR, model.AngleAlpha);
-                model.RegionResults[TypeRegion.Z2ZR].Cpe10 = ApplyCpe10Adjustments(model, model.RegionResults[TypeRegion.Z2ZR].Cpe10);
+                model.RegionResults[TypeRegion.Z2ZR].Cpe10 = ApplySpanKoeficientPhi0(model, model.RegionResults[TypeRegion.Z2ZR].Cpe10);
             }
             else
             {
                 var value = table.Phi0.GetValue(TypeRegion.Z2ZR, model.AngleAlpha);
                 model.RegionResults.Add(TypeRegion.Z2ZR, new WLTRegionResult
                 {
-                    Cpe10 = ApplyCpe10Adjustments(model, value)
+                    Cpe10 = ApplySpanKoeficientPhi0(model, value)
                 });
             }
 
@@ -385,14 +385,14 @@ namespace Pelvilor.CalcController.Wind
             if (model.RegionResults.ContainsKey(TypeRegion.Z1LZR))
             {
                 // Z1LZR takes the Phi180 value looked up under Z1PZR, scaled by
-                // CalculateCpeInverse.
-                model.RegionResults[TypeRegion.Z1LZR].Cpe10 = CalculateCpeInverse(model) * table.Phi180.GetValue(TypeRegion.Z1PZR, model.AngleAlpha);
+                // GetSpanKoeficientPhi180.
+                model.RegionResults[TypeRegion.Z1LZR].Cpe10 = GetSpanKoeficientPhi180(model) * table.Phi180.GetValue(TypeRegion.Z1PZR, model.AngleAlpha);
             }
             else
             {
                 model.RegionResults.Add(TypeRegion.Z1LZR, new WLTRegionResult
                 {
-                    Cpe10 = CalculateCpeInverse(model) * table.Phi180.GetValue(TypeRegion.Z1PZR, model.AngleAlpha)
+                    Cpe10 = GetSpanKoeficientPhi180(model) * table.Phi180.GetValue(TypeRegion.Z1PZR, model.AngleAlpha)
                 });
             }
 
