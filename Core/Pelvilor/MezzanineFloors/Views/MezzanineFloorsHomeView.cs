@@ -1,6 +1,5 @@
 using CommonServiceLocator;
 using Pelvilor.Common;
-using Pelvilor.MezzanineFloors.ViewModels;
 
 namespace Pelvilor.MezzanineFloors.Views
 {
@@ -8,17 +7,18 @@ namespace Pelvilor.MezzanineFloors.Views
     /// The mezzanine floor screen: its view model shows the module selection first, then the floor
     /// beam or the floor structure. The home page and both modules' tabs use it.
     /// </summary>
-    public class MezzanineFloorsHomeView : ModuleViewBase
+    public partial class MezzanineFloorsHomeView : ModuleViewBase
     {
         public MezzanineFloorsHomeView(IServiceLocator serviceLocator)
         {
-            Resources["ViewModel"] = new MezzanineFloorViewModel();
+            AddViewModel();
             Initialize(serviceLocator);
         }
 
         /// <summary>
-        /// The mezzanine floor view model held in the ViewModel resource.
+        /// Puts the MezzanineFloorViewModel under the "ViewModel" resource (MezzanineFloorsHomeView.ViewModel.cs,
+        /// built with the view model).
         /// </summary>
-        public new MezzanineFloorViewModel ViewModel => (MezzanineFloorViewModel)base.ViewModel;
+        partial void AddViewModel();
     }
 }

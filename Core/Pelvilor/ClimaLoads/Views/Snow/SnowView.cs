@@ -1,5 +1,4 @@
 using CommonServiceLocator;
-using Pelvilor.ClimaLoads.ViewModels.Snow;
 using Pelvilor.Common;
 
 namespace Pelvilor.ClimaLoads.Views.Snow
@@ -8,12 +7,17 @@ namespace Pelvilor.ClimaLoads.Views.Snow
     /// View of the snow-load module: it holds its SnowViewModel under the "ViewModel" resource that
     /// ModuleViewBase reads, and hands the service locator on to it.
     /// </summary>
-    public class SnowView : ModuleViewBase
+    public partial class SnowView : ModuleViewBase
     {
         public SnowView(IServiceLocator serviceLocator)
         {
-            Resources["ViewModel"] = new SnowViewModel();
+            AddViewModel();
             Initialize(serviceLocator);
         }
+
+        /// <summary>
+        /// Puts the SnowViewModel under the "ViewModel" resource (SnowView.ViewModel.cs, built with the view model).
+        /// </summary>
+        partial void AddViewModel();
     }
 }

@@ -1,5 +1,4 @@
 using CommonServiceLocator;
-using Pelvilor.ClimaLoads.ViewModels.Wind;
 using Pelvilor.Common;
 
 namespace Pelvilor.ClimaLoads.Views.Wind
@@ -8,12 +7,17 @@ namespace Pelvilor.ClimaLoads.Views.Wind
     /// View of the wind-load module for Br and Ar: it holds its WindLoadBRViewModel under the
     /// "ViewModel" resource that ModuleViewBase reads, and hands the service locator on to it.
     /// </summary>
-    public class WindBRView : ModuleViewBase
+    public partial class WindBRView : ModuleViewBase
     {
         public WindBRView(IServiceLocator serviceLocator)
         {
-            Resources["ViewModel"] = new WindLoadBRViewModel();
+            AddViewModel();
             Initialize(serviceLocator);
         }
+
+        /// <summary>
+        /// Puts the WindLoadBRViewModel under the "ViewModel" resource (WindBRView.ViewModel.cs, built with the view model).
+        /// </summary>
+        partial void AddViewModel();
     }
 }
