@@ -1,0 +1,57 @@
+using System;
+using System.IO;
+using PrideZa.Diagnostics;
+using ZalveVan.Diagnostics;
+using ZalveVan.Helpers;
+using Xunit;
+
+namespace ZalveVan.Tests.Part062
+{
+    [Collection("LocalApplicationData")]
+    public class DiagnosticsTests
+    {
+        [Fact]
+        public void SettingsFileIsWrittenWhenMissingAndItsLevelsAreReadBack()
+        {
+            string file = Path.Combine(CommonHelpers.LocalApplicationDataPath(), "DiagnosticsSettings.xml");
+            string kept = File.Exists(file) ? File.ReadAllText(file) : null;
+            try
+            {
+                File.Delete(file);
+                var defaults = new PelvilorDiagnosticsSettings();
+                Assert.True(File.Exists(file));
+                Assert.Equal(LogLevel.Debug, defaults.DefaultLogLevel);
+                Assert.False(defaults.DebugViewActive);
+
+                File.WriteAllText(file, "<settings><s name=\"DefaultLogWriterLevel\"><value>Warning</value></s>"
+                    + "<s name=\"LoggerLevels\"><name>shell</name><value>Error</value></s><s name=\"DebugViewActive\"><value>TRUE</value></s></settings>");
+                var settings = new PelvilorDiagnosticsSettings();
+                Assert.Equal(LogLevel.Warning, settings.DefaultLogLevel);
+                Assert.Equal(LogLevel.Error, settings.GetRequiredLogLevelByLoggerName("shell"));
+                Assert.Equal(LogLevel.Warning, settings.GetRequiredLogLevelByLoggerName("Shell"));
+                Assert.True(settings.DebugViewActive);
+            }
+            finally
+            {
+                if (kept != null) File.WriteAllText(file, kept); else File.Delete(file);
+            }
+        }
+
+        [Fact]
+        public void EnvironmentTypeTakesOnlyTheListedValuesElseProduction()
+        {
+            var getter = new PelvilorCurrentUserInformationGetter();
+            try
+            {
+                Environment.SetEnvironmentVariable("IDEA_ENVIRONMENT_TYPE", "beta");
+                Assert.Equal("beta", getter.GetIdeaEnvironmentType());
+                Environment.SetEnvironmentVariable("IDEA_ENVIRONMENT_TYPE", "Beta");
+                Assert.Equal("production", getter.GetIdeaEnvironmentTypeString());
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("IDEA_ENVIRONMENT_TYPE", null);
+            }
+        }
+    }
+}
