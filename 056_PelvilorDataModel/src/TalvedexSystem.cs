@@ -42,6 +42,8 @@ namespace Pelvilor.DataModel
         Tapered_Purlins,
         PSR_OMEGA,
         SingleSpan,
-        Sys1
+        Sys1,
+        Xzb,
+        SpannerMF
     }
 }

@@ -9,6 +9,8 @@ namespace PurlinChecks
     internal sealed partial class ElongationCalculator : PurlinReportBase
     {
         internal const double ExtraDeadLoad = 0.032;
+        // The same row as the bay before it (compare PurlinCheck.GetLtbCoefficients, where bays 1 and 2 share one row).
+        internal const double SecondSpanEta = 0.710;
 
         // ===== CONSTRUCTORS =====
         internal ElongationCalculator(SameSpanData data_, CountryCode country_)

@@ -31,7 +31,7 @@ namespace PurlinChecks
             }
             switch (sameSpanData.System)
             {
-                case TalvedexSystem.Omega:
+                case TalvedexSystem.PSR_OMEGA:
                     ExportOmega(sameSpanData, inputParam, femResultsService, dangerousCombinations, combinationCriticals);
                     return;
                 case TalvedexSystem.Sigma:
@@ -56,7 +56,7 @@ namespace PurlinChecks
             }
             switch (purlinSystem)
             {
-                case TalvedexSystem.Omega:
+                case TalvedexSystem.PSR_OMEGA:
                     ClearOmegaRanges();
                     return;
                 case TalvedexSystem.Sigma:
@@ -96,7 +96,7 @@ namespace PurlinChecks
                             // that use formula 6.10a or 6.10.2 with xi 0.85. The list is rebuilt
                             // on every span pass, but it does not depend on i.
                             List<CombinationCritical> criticals = (from critical in combinationCriticals
-                                where critical.CombinationType == CombinationType.ULS && (critical.LoadSituation == LoadSituationType.Imposed1 || critical.LoadSituation == LoadSituationType.Imposed2) && (critical.CombinationFormula == CombinationFormula.e610a || critical.CombinationFormula == CombinationFormula.Formula6102Xi085)
+                                where critical.CombinationType == CombinationType.ULS && (critical.LoadSituation == LoadSituationType.LIVE1 || critical.LoadSituation == LoadSituationType.LIVE2) && (critical.CombinationFormula == CombinationFormula.e610a || critical.CombinationFormula == CombinationFormula.e610b)
                                 select critical).ToList();
                             // Each of the three spans has a block that is 28 columns wide,
                             // starting at column 66. Inside a block the groups start at these
@@ -107,7 +107,7 @@ namespace PurlinChecks
                             // Second group: the same ULS imposed situations, but only formula
                             // 6.10b. These go 8 columns after the block start.
                             criticals = (from critical in combinationCriticals
-                                where critical.CombinationType == CombinationType.ULS && (critical.LoadSituation == LoadSituationType.Imposed1 || critical.LoadSituation == LoadSituationType.Imposed2) && critical.CombinationFormula == CombinationFormula.e610b
+                                where critical.CombinationType == CombinationType.ULS && (critical.LoadSituation == LoadSituationType.LIVE1 || critical.LoadSituation == LoadSituationType.LIVE2) && critical.CombinationFormula == CombinationFormula.e610b
                                 select critical).ToList();
                             startColumn = 66 + i * 28 + 8;
                             ExportOmegaRows(sameSpanData, inputParam, femResultsService, dangerousCombinations, worksheet, i, criticals, startColumn, CombinationType.ULS);
@@ -129,7 +129,7 @@ namespace PurlinChecks
                             // so with the +26 bound that the clear routines use, it has room for 4
                             // columns.
                             criticals = (from critical in combinationCriticals
-                                where critical.LoadSituation == LoadSituationType.Seismic1 || critical.LoadSituation == LoadSituationType.Seismic2
+                                where critical.LoadSituation == LoadSituationType.Seism || critical.LoadSituation == LoadSituationType.Seism2
                                 select critical).ToList();
                             startColumn = 66 + i * 28 + 8 + 3 + 5 + 7;
                             ExportOmegaRows(sameSpanData, inputParam, femResultsService, dangerousCombinations, worksheet, i, criticals, startColumn, CombinationType.ULS);
@@ -234,12 +234,12 @@ namespace PurlinChecks
                         for (int i = 0; i < 3; i++)
                         {
                             List<CombinationCritical> criticals = (from critical in combinationCriticals
-                                where critical.CombinationType == CombinationType.ULS && (critical.LoadSituation == LoadSituationType.Imposed1 || critical.LoadSituation == LoadSituationType.Imposed2) && (critical.CombinationFormula == CombinationFormula.e610a || critical.CombinationFormula == CombinationFormula.Formula6102Xi085)
+                                where critical.CombinationType == CombinationType.ULS && (critical.LoadSituation == LoadSituationType.LIVE1 || critical.LoadSituation == LoadSituationType.LIVE2) && (critical.CombinationFormula == CombinationFormula.e610a || critical.CombinationFormula == CombinationFormula.e610b)
                                 select critical).ToList();
                             int startColumn = 66 + i * 28;
                             ExportSigmaRows(sameSpanData, inputParam, femResultsService, dangerousCombinations, worksheet, i, criticals, startColumn, CombinationType.ULS);
                             criticals = (from critical in combinationCriticals
-                                where critical.CombinationType == CombinationType.ULS && (critical.LoadSituation == LoadSituationType.Imposed1 || critical.LoadSituation == LoadSituationType.Imposed2) && critical.CombinationFormula == CombinationFormula.e610b
+                                where critical.CombinationType == CombinationType.ULS && (critical.LoadSituation == LoadSituationType.LIVE1 || critical.LoadSituation == LoadSituationType.LIVE2) && critical.CombinationFormula == CombinationFormula.e610b
                                 select critical).ToList();
                             startColumn = 66 + i * 28 + 8;
                             ExportSigmaRows(sameSpanData, inputParam, femResultsService, dangerousCombinations, worksheet, i, criticals, startColumn, CombinationType.ULS);
@@ -254,7 +254,7 @@ namespace PurlinChecks
                             startColumn = 66 + i * 28 + 8 + 3 + 5;
                             ExportSigmaRows(sameSpanData, inputParam, femResultsService, dangerousCombinations, worksheet, i, criticals, startColumn, CombinationType.ULS);
                             criticals = (from critical in combinationCriticals
-                                where critical.LoadSituation == LoadSituationType.Seismic1 || critical.LoadSituation == LoadSituationType.Seismic2
+                                where critical.LoadSituation == LoadSituationType.Seism || critical.LoadSituation == LoadSituationType.Seism2
                                 select critical).ToList();
                             startColumn = 66 + i * 28 + 8 + 3 + 5 + 7;
                             ExportSigmaRows(sameSpanData, inputParam, femResultsService, dangerousCombinations, worksheet, i, criticals, startColumn, CombinationType.ULS);
@@ -418,12 +418,12 @@ namespace PurlinChecks
                     for (int i = 0; i < 3; i++)
                     {
                         List<CombinationCritical> criticals = (from critical in combinationCriticals
-                            where critical.CombinationType == CombinationType.ULS && (critical.LoadSituation == LoadSituationType.Imposed1 || critical.LoadSituation == LoadSituationType.Imposed2) && (critical.CombinationFormula == CombinationFormula.e610a || critical.CombinationFormula == CombinationFormula.Formula6102Xi085)
+                            where critical.CombinationType == CombinationType.ULS && (critical.LoadSituation == LoadSituationType.LIVE1 || critical.LoadSituation == LoadSituationType.LIVE2) && (critical.CombinationFormula == CombinationFormula.e610a || critical.CombinationFormula == CombinationFormula.e610b)
                             select critical).ToList();
                         int startColumn = 66 + i * 28;
                         ExportXzbRows(sameSpanData, inputParam, femResultsService, dangerousCombinations, worksheet, i, criticals, startColumn, CombinationType.ULS);
                         criticals = (from critical in combinationCriticals
-                            where critical.CombinationType == CombinationType.ULS && (critical.LoadSituation == LoadSituationType.Imposed1 || critical.LoadSituation == LoadSituationType.Imposed2) && critical.CombinationFormula == CombinationFormula.e610b
+                            where critical.CombinationType == CombinationType.ULS && (critical.LoadSituation == LoadSituationType.LIVE1 || critical.LoadSituation == LoadSituationType.LIVE2) && critical.CombinationFormula == CombinationFormula.e610b
                             select critical).ToList();
                         startColumn = 66 + i * 28 + 8;
                         ExportXzbRows(sameSpanData, inputParam, femResultsService, dangerousCombinations, worksheet, i, criticals, startColumn, CombinationType.ULS);
@@ -438,7 +438,7 @@ namespace PurlinChecks
                         startColumn = 66 + i * 28 + 8 + 3 + 5;
                         ExportXzbRows(sameSpanData, inputParam, femResultsService, dangerousCombinations, worksheet, i, criticals, startColumn, CombinationType.ULS);
                         criticals = (from critical in combinationCriticals
-                            where critical.LoadSituation == LoadSituationType.Seismic1 || critical.LoadSituation == LoadSituationType.Seismic2
+                            where critical.LoadSituation == LoadSituationType.Seism || critical.LoadSituation == LoadSituationType.Seism2
                             select critical).ToList();
                         startColumn = 66 + i * 28 + 8 + 3 + 5 + 7;
                         ExportXzbRows(sameSpanData, inputParam, femResultsService, dangerousCombinations, worksheet, i, criticals, startColumn, CombinationType.ULS);
@@ -751,12 +751,12 @@ namespace PurlinChecks
                     for (int i = 0; i < 3; i++)
                     {
                         List<CombinationCritical> criticals = (from critical in combinationCriticals
-                            where critical.CombinationType == CombinationType.ULS && (critical.LoadSituation == LoadSituationType.Imposed1 || critical.LoadSituation == LoadSituationType.Imposed2) && (critical.CombinationFormula == CombinationFormula.e610a || critical.CombinationFormula == CombinationFormula.Formula6102Xi085)
+                            where critical.CombinationType == CombinationType.ULS && (critical.LoadSituation == LoadSituationType.LIVE1 || critical.LoadSituation == LoadSituationType.LIVE2) && (critical.CombinationFormula == CombinationFormula.e610a || critical.CombinationFormula == CombinationFormula.e610b)
                             select critical).ToList();
                         int startColumn = 66 + i * 28;
                         ExportVariableSpanRows(sameSpanData, variableSpanData, femResultsService, dangerousCombinations, worksheet, i, criticals, startColumn, CombinationType.ULS);
                         criticals = (from critical in combinationCriticals
-                            where critical.CombinationType == CombinationType.ULS && (critical.LoadSituation == LoadSituationType.Imposed1 || critical.LoadSituation == LoadSituationType.Imposed2) && critical.CombinationFormula == CombinationFormula.e610b
+                            where critical.CombinationType == CombinationType.ULS && (critical.LoadSituation == LoadSituationType.LIVE1 || critical.LoadSituation == LoadSituationType.LIVE2) && critical.CombinationFormula == CombinationFormula.e610b
                             select critical).ToList();
                         startColumn = 66 + i * 28 + 8;
                         ExportVariableSpanRows(sameSpanData, variableSpanData, femResultsService, dangerousCombinations, worksheet, i, criticals, startColumn, CombinationType.ULS);
@@ -771,7 +771,7 @@ namespace PurlinChecks
                         startColumn = 66 + i * 28 + 8 + 3 + 5;
                         ExportVariableSpanRows(sameSpanData, variableSpanData, femResultsService, dangerousCombinations, worksheet, i, criticals, startColumn, CombinationType.ULS);
                         criticals = (from critical in combinationCriticals
-                            where critical.LoadSituation == LoadSituationType.Seismic1 || critical.LoadSituation == LoadSituationType.Seismic2
+                            where critical.LoadSituation == LoadSituationType.Seism || critical.LoadSituation == LoadSituationType.Seism2
                             select critical).ToList();
                         startColumn = 66 + i * 28 + 8 + 3 + 5 + 7;
                         ExportVariableSpanRows(sameSpanData, variableSpanData, femResultsService, dangerousCombinations, worksheet, i, criticals, startColumn, CombinationType.ULS);
@@ -916,9 +916,9 @@ namespace PurlinChecks
             // the two trailing values are zero.
             return new SectionForces[3]
             {
-                new SectionForces(0.0, isMaxValue: true, isOptimal: true, CacheSlot112.c4b4a9b57e2cf43911d0d352e2916ab93(femResultsService, 0, isTopFlange: true, combiDescription, 4), CacheSlot112.c4b4a9b57e2cf43911d0d352e2916ab93(femResultsService, 0, isTopFlange: true, combiDescription, 2), 0.0, 0.0),
-                new SectionForces(1.0, isMaxValue: true, isOptimal: true, CacheSlot112.c4b4a9b57e2cf43911d0d352e2916ab93(femResultsService, 1, isTopFlange: true, combiDescription, 4), CacheSlot112.c4b4a9b57e2cf43911d0d352e2916ab93(femResultsService, 1, isTopFlange: true, combiDescription, 2), 0.0, 0.0),
-                new SectionForces(2.0, isMaxValue: true, isOptimal: true, CacheSlot112.c4b4a9b57e2cf43911d0d352e2916ab93(femResultsService, 2, isTopFlange: true, combiDescription, 4), CacheSlot112.c4b4a9b57e2cf43911d0d352e2916ab93(femResultsService, 2, isTopFlange: true, combiDescription, 2), 0.0, 0.0)
+                new SectionForces(0.0, true, true, CacheSlot112.c4b4a9b57e2cf43911d0d352e2916ab93(femResultsService, 0, isTopFlange: true, combiDescription, 4), CacheSlot112.c4b4a9b57e2cf43911d0d352e2916ab93(femResultsService, 0, isTopFlange: true, combiDescription, 2), 0.0, 0.0),
+                new SectionForces(1.0, true, true, CacheSlot112.c4b4a9b57e2cf43911d0d352e2916ab93(femResultsService, 1, isTopFlange: true, combiDescription, 4), CacheSlot112.c4b4a9b57e2cf43911d0d352e2916ab93(femResultsService, 1, isTopFlange: true, combiDescription, 2), 0.0, 0.0),
+                new SectionForces(2.0, true, true, CacheSlot112.c4b4a9b57e2cf43911d0d352e2916ab93(femResultsService, 2, isTopFlange: true, combiDescription, 4), CacheSlot112.c4b4a9b57e2cf43911d0d352e2916ab93(femResultsService, 2, isTopFlange: true, combiDescription, 2), 0.0, 0.0)
             };
         }
     }

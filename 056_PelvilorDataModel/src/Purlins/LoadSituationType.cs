@@ -121,6 +121,8 @@ namespace Pelvilor.DataModel.Purlins
         SLSMaxBottom,
         ULS_Top_Side,
         ULS_Bottom_Side,
-        Fire
+        Fire,
+        Wind1,
+        Wind2
     }
 }

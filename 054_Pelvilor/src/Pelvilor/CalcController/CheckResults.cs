@@ -47,6 +47,8 @@ namespace Pelvilor.CalcController
             // discarded and the getter always reads from Combination.
             set { }
         }
+
+        public bool IsDownload { get; set; }
     }
 
     [KnownType(typeof(CheckResultsSection))]
@@ -70,6 +72,18 @@ namespace Pelvilor.CalcController
         public int WuplNegativeDeflStatus { get; set; }
 
         public bool IsDeflectionSpecialCombi { get; set; }
+
+        public float Download_ContributionRafter { get; set; }
+        public float Download_ContributionRoofCladding { get; set; }
+        public float Download_ContributionRoofUnderlayment { get; set; }
+        public float Download_ContributionRestraint { get; set; }
+        public float DownloadProfileCheckRatio { get; set; }
+        public float DownloadBendingCheckRatio { get; set; }
+        public float DownloadShearAndBendingCheckRatio { get; set; }
+        public float UpliftProfileCheckRatio { get; set; }
+        public float UpliftBendingCheckRatio { get; set; }
+        public float UpliftShearAndBendingCheckRatio { get; set; }
+        public bool IsInstability { get; set; }
     }
 
 	public class CheckResultsSection : ICheckResultsSection

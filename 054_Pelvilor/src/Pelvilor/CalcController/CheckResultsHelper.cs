@@ -22,7 +22,7 @@ namespace Pelvilor.CalcController
         {
             // A combination matches when either its ULS part or its characteristic part belongs to
             // the situation. A missing part counts as no match.
-            return (results as ICheckResultsVariableSpan).Combination.Where(cmb => cmb.Uls?.LoadSituation == loadSituation || cmb.Char?.LoadSituation == loadSituation);
+            return (results as ICheckResultsVariableSpan).CombiResults.Where(cmb => cmb.Combination.Uls?.LoadSituation == loadSituation || cmb.Combination.Char?.LoadSituation == loadSituation);
         }
 
         /// <summary>
@@ -42,13 +42,13 @@ namespace Pelvilor.CalcController
             }
 
             // fill all extreme data by zero
-            foreach (var combination in (results as CheckResults).Combination)
+            foreach (var combination in (results as CheckResults).CombiResults)
             {
                 if (combination.IsDownload)
                 {
                     continue;
                 }
-                foreach (var bayNew in combination.Bays)
+                foreach (var bayNew in combination.BaysResults)
                 {
                     // fill extremes by zero - maximum from by load situations
                     (bayNew as CheckResultsBay).Download_ContributionRafter = 0;
@@ -101,7 +101,7 @@ namespace Pelvilor.CalcController
         /// </summary>
         private static IList<ICheckResultsBay> GetMaxResultsBy(this ICheckResults results, LoadSituationType loadSituation)
         {
-            var resultsComb = (results as ICheckResultsVariableSpan).GetExtremeResultsBy(loadSituation).ToArray();
+            var resultsComb = results.GetResultsBy(loadSituation).ToArray();
             int numOfResults = resultsComb.Length;
             if (numOfResults == 0) // data not available for the load situation
             {
@@ -109,18 +109,18 @@ namespace Pelvilor.CalcController
             }
             if (numOfResults == 1)
             {
-                return resultsComb[0].Bays;
+                return resultsComb[0].BaysResults;
             }
             // The bay count comes from the first result, and every other result must have at least
             // that many bays.
-            int numOfBays = resultsComb[0].Bays.Count;
+            int numOfBays = resultsComb[0].BaysResults.Count;
             var newBays = new ICheckResultsBay[numOfBays];
             for (int i = numOfBays - 1; i >= 0; i--)
             {
                 CheckResultsBay newBay = null;
                 for (int j = 0; j < numOfResults; j++)
                 {
-                    var newBayInCurrentSituation = resultsComb[j].Bays[i];
+                    var newBayInCurrentSituation = resultsComb[j].BaysResults[i];
                     newBay = SetMaxExtremeResultsBy(resultsComb[j].IsDownload, newBayInCurrentSituation, newBay);
                 }
                 newBays[i] = newBay; // indexing from the back

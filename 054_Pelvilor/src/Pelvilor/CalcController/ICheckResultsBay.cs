@@ -24,4 +24,15 @@ public interface ICheckResultsBay
     /// Deflection values above come from a special deflection combination when this is true.
     /// </summary>
     bool IsDeflectionSpecialCombi { get; }
+    float Download_ContributionRafter { get; }
+    float Download_ContributionRoofCladding { get; }
+    float Download_ContributionRoofUnderlayment { get; }
+    float Download_ContributionRestraint { get; }
+    float DownloadProfileCheckRatio { get; }
+    float DownloadBendingCheckRatio { get; }
+    float DownloadShearAndBendingCheckRatio { get; }
+    float UpliftProfileCheckRatio { get; }
+    float UpliftBendingCheckRatio { get; }
+    float UpliftShearAndBendingCheckRatio { get; }
+    bool IsInstability { get; }
 }

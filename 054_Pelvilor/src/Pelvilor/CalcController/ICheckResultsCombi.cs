@@ -13,4 +13,5 @@ public interface ICheckResultsCombi
     /// When false, serviceability values in the bay results were not computed for this combination.
     /// </summary>
     bool IsCalculatedSls { get; }
+    bool IsDownload { get; }
 }

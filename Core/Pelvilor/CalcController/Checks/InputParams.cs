@@ -124,6 +124,9 @@ namespace Pelvilor.CalcController.Checks
 
         public double AxialForce => NormalForce;
 
+        /// <summary>Bending moment that NEd causes through its eccentricity; 0 when none is given.</summary>
+        public double MBendingDueToNedRay { get; set; }
+
         /// <summary>True when an axial force acts.</summary>
         public bool HasForce => NormalForce != 0;
 

@@ -20,4 +20,5 @@ public interface ISameSpanResults : ICheckResults
     /// Support reactions per load case.
     /// </summary>
     LoadCasesModelReaction3D Reactions { get; set; }
+    CountryCode CountryCode { get; set; }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Pelvilor.Common;
 using Pelvilor.DataModel.Profiles;
 using System.Xml.Serialization;
@@ -213,6 +214,19 @@ namespace Pelvilor.CalcController.Purlins
         public LoadCasesModelReaction3D Reactions { get; set; } = new LoadCasesModelReaction3D();
 
         public SameSpanResultsExtendedToBeOptimized() { }
+
+        /// <summary>
+        /// Orders the runs so that those of the given design code come first, keeping their order.
+        /// </summary>
+        public void SortResults(CountryCode norm) => BeamResults = BeamResults.OrderBy(r => r.CountryCode != norm).ToList();
+
+        /// <summary>
+        /// Files every run under the given design code.
+        /// </summary>
+        public void SetNorm(CountryCode norm)
+        {
+            foreach (var result in BeamResults) result.CountryCode = norm;
+        }
 
         /// <summary>
         /// The list is kept as given, and the caller still shares it. BeamResults starts empty, and

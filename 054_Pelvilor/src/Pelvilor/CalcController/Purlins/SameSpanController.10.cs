@@ -70,15 +70,15 @@ namespace Pelvilor.CalcController.Purlins
         // Reading Exists forces the directory path to be parsed. Any exception, such as a
         // malformed path or a security error, is rethrown as a CalculationException that names the
         // directory.
-        if (!string.IsNullOrEmpty(this.ApplicationSettings.WriteIntoXlsOutputDirectory))
+        if (!string.IsNullOrEmpty(this.XlsOutputDirectory))
         {
-          var di = new DirectoryInfo(this.ApplicationSettings.WriteIntoXlsOutputDirectory);
+          var di = new DirectoryInfo(this.XlsOutputDirectory);
           _ = di.Exists;
         }
       }
       catch
       {
-        throw new CalculationException($"XlsOutput directory {this.ApplicationSettings.WriteIntoXlsOutputDirectory} cannot be accessed!");
+        throw new CalculationException($"XlsOutput directory {this.XlsOutputDirectory} cannot be accessed!");
       }
 
         // When wind validation fails for the whole system, the bays are checked against the FEM
@@ -100,7 +100,7 @@ namespace Pelvilor.CalcController.Purlins
 
           // The dangerous combinations come from the built FEM model, so this line must run after
           // BuildStructuralModel.
-          var dangerousCombCriticalRafters = new DangerousCombinationCriticalRafters(modelCreator, combinationCriticals, loadCases).GetDangerousCombinationCriticals();
+          var dangerousCombCriticalRafters = modelCreator.GetDangerousCombinationsNew(combinationCriticals, loadCases);
 
         int numberOFBays = 3;
         if (purlinData.System == TalvedexSystem.Euro)
@@ -111,7 +111,7 @@ namespace Pelvilor.CalcController.Purlins
         {
           // Logger groups are set up only for normal runs. Extended optimization runs skip all
           // logging.
-          this.Logger.EnsureGroup(numberOFBays);
+          MaxProgress = numberOFBays;
         }
 
         for (int i = 0;i < numberOFBays;i++)
@@ -146,11 +146,10 @@ namespace Pelvilor.CalcController.Purlins
 
           if (!purlinData.IsExtenededOptimization)
           {
-            this.Logger.ActiveCaseIndex = i;
-            this.Logger.Log($"{Pelvilor.Resources.Properties.Resources.CalculatingFEM} {i}", ProcessStateType.Process);
+            ReportProgress(i, $"{Pelvilor.Resources.Properties.Resources.CalculatingFEM} {i}");
           }
 
-          var inputParams = ModelDataAdapter.GetInputParams(purlinData, combinationCriticals, i);
+          var inputParams = GetInputParams(purlinData, combinationCriticals, i);
           var profile = purlinData.ExtendedData[bayIndex].Profile;
           var profileChars = profiles[profile];
           var struts = purlinData.ExtendedData[bayIndex].StrutsCount;
@@ -192,7 +191,7 @@ namespace Pelvilor.CalcController.Purlins
             {
               if (purlinData.FireResistanceData.FireResistanceType != FireResistanceType.None)
               {
-                fireInputParams = ModelDataAdapter.GetInputParams(purlinData, combinationCriticals, i, FireConditions.Standard);
+                fireInputParams = GetInputParamsFR(purlinData, combinationCriticals, i);
                 results[0].FireResistance.ProfileResult.CombinationCriticalDownLoad = fireInputParams.CombinationCriticalDownLoad;
                 results[0].FireResistance.ProfileResult.CombinationCriticalUplift = fireInputParams.CombinationCriticalUplift;
               }
@@ -223,12 +222,12 @@ namespace Pelvilor.CalcController.Purlins
             {
               // The dangerous combination from the rafters model is matched back to the user's
               // combination by limit-state equality. The first match wins.
-              var newDangerousCombiCriticals = combinationCriticals.FirstOrDefault(f => f.EqualsLS(combi));
+              var newDangerousCombiCriticals = combinationCriticals.FirstOrDefault(f => f.Index == combi.IndexOfCombinationCriticalUls);
               InputParams newInputParams = BuildInputParams(purlinData, i, newDangerousCombiCriticals);
 
               IList<SectionForces> listSectionForces = null;
 
-              double deflection = GetMaxDeflection(combi, modelCreator, i);
+              double deflection = GetCheckDeflection(combi, modelCreator, i);
 
               if (purlinData.System == TalvedexSystem.Z)
               {
@@ -240,7 +239,7 @@ namespace Pelvilor.CalcController.Purlins
                 }
               }
 
-              listSectionForces = this.GetSectionForcesInMembers(combi, modelCreator, inputParams.MapInputParams(), i);
+              listSectionForces = this.GetCheckForcesSameSpan(combi, modelCreator, inputParams.N, i);
 
               var newQUD = CalculateNegativeDeflection(purlinData, combi, newDangerousCombiCriticals, i, profileChars);
               var newQDD = GetUlsDesignLoad(purlinData, combi, newDangerousCombiCriticals, i, profileChars);
@@ -259,7 +258,7 @@ namespace Pelvilor.CalcController.Purlins
                 || combi.Uls?.LoadSituation == LoadSituationType.D3_D1
                 )
               {
-                negativeDeflection = this.GetNegativeDeflections(combi, modelCreator, i);
+                negativeDeflection = this.GetNegativeDeflection(combi, modelCreator, i);
 
                 maxUpliftReaction = ReadFemValue(combi, modelCreator, i);
               }
@@ -300,7 +299,7 @@ namespace Pelvilor.CalcController.Purlins
                   // combination, with no FEM result. If it is false, the bay's base input
                   // parameters are used together with the FEM section forces and deflection in
                   // femResult.
-                  if (GetMapLoad(i, combi, filledUserParameters, purlinData))
+                  if (CanCalculateBaysForCombi_AsStandard(i, combi, filledUserParameters, purlinData))
                   {
                     newResults = calculationController.CalculateCombinations(materialsFactory, newInputParams, null, newDangerousCombiCriticals, null, profileChars, struts);
                   }
@@ -353,7 +352,7 @@ namespace Pelvilor.CalcController.Purlins
                   {
                     if (combi.Uls.LoadSituation.IsFire())
                     {
-                      if (GetMapLoad(i, combi, filledUserParameters, purlinData))
+                      if (CanCalculateBaysForCombi_AsStandard(i, combi, filledUserParameters, purlinData))
                       {
                         ApplyFireResistance(purlinData, null, pro, materialsFactory, calculationController, struts, profileChars, newResults, new List<CombinationCritical>() { newDangerousCombiCriticals }, newDangerousCombiCriticals, i, combi);
                       }
@@ -472,7 +471,7 @@ namespace Pelvilor.CalcController.Purlins
             {
               if (purlinData.FireResistanceData.FireResistanceType != FireResistanceType.None)
               {
-                fireInputParams = ModelDataAdapter.GetInputParams(purlinData, combinationCriticals, i, FireConditions.Standard);
+                fireInputParams = GetInputParamsFR(purlinData, combinationCriticals, i);
               }
             }
 
@@ -491,8 +490,8 @@ namespace Pelvilor.CalcController.Purlins
         // reads require the model that was built above.
         var bays = filledUserParameters.StructuralModel.ContainerStorage.GetContainer<IMember1D>().ToArray();
 
-        resultObject.Reactions.ModelSWReaction3D.Add(Reaction3DMapper.FromModelSWReaction3D(modelCreator, purlinData, 0, bays.Count() - 1, 1));
-        resultObject.Reactions.ReactionsLoadCase = Reaction3DMapper.FromReactionsLoadCase(modelCreator, purlinData.System, 0, bays.Count() - 1, loadCases);
+        resultObject.Reactions.ModelSWReaction3D.Add(modelCreator.GetSWReaction(purlinData, 0, bays.Count() - 1, 1));
+        resultObject.Reactions.ReactionsLoadCase = modelCreator.GetReaction(purlinData.System, 0, bays.Count() - 1, loadCases);
 
         // PrepareLoadCases and the XLS export both run while filledUserParameters is still alive.
         // It is disposed in the finally block below.
@@ -513,7 +512,7 @@ namespace Pelvilor.CalcController.Purlins
           // from its input parameters.
           for (int i = 0;i < 3;i++)
           {
-            inputParams = ModelDataAdapter.GetInputParams(purlinData, combinationCriticals, i);
+            inputParams = GetInputParams(purlinData, combinationCriticals, i);
             var profile = purlinData.ExtendedData[i].Profile;
             var profileChars = profiles[profile];
             var struts = purlinData.ExtendedData[i].StrutsCount;
@@ -535,7 +534,7 @@ namespace Pelvilor.CalcController.Purlins
               if (purlinData.FireResistanceData.FireResistanceType != FireResistanceType.None)
               {
                 ApplyFireResistance(purlinData, null, pro, materialsFactory, calculationController, struts, profileChars, results, combinationCriticals, null, i, null);
-                newInputParams2 = ModelDataAdapter.GetInputParams(purlinData, combinationCriticals, i, FireConditions.Standard);
+                newInputParams2 = GetInputParamsFR(purlinData, combinationCriticals, i);
                 results[0].FireResistance.ProfileResult.CombinationCriticalDownLoad = newInputParams2.CombinationCriticalDownLoad;
                 results[0].FireResistance.ProfileResult.CombinationCriticalUplift = newInputParams2.CombinationCriticalUplift;
               }
@@ -678,7 +677,7 @@ namespace Pelvilor.CalcController.Purlins
 
       if (purlinData.System == TalvedexSystem.PSR_OMEGA)
       {
-        ValidateTaiwanSameSpan(purlinData, profiles, combinationCriticals, pro, materialsFactory, sameSpanResults);
+        CalculateSameSpanResults(purlinData, profiles, combinationCriticals, pro, materialsFactory, sameSpanResults);
       }
       else
       {

@@ -46,13 +46,13 @@ namespace Pelvilor.CalcController.Purlins
 
             // In this mode the method returns early, so the XLS ranges are not cleared and no
             // fire-resistance check or negative-deflection list is produced.
-            if (data.WindValidationType == WindValidationType.Both)
+            if (CanCalculateAsStandard(data, WindValidationType.Both))
             {
                 ElongationCalculator diagram = new ElongationCalculator(data, data.CountryCode);
                 results.ProfileResults = ComputeProfileResults(checkCalculator, data, profiles, loads, diagram, combinationCriticals);
                 var profilesList = profiles.Select(x => x.Value).ToArray();
                 results.Reactions.ReactionsLoadCase = BuildSelsalixReactionsLoadCases(data, null, profilesList);
-                ServiceProvider.SaveMeasure(diagram);
+                diagram.Dispose();
                 return;
             }
 
@@ -118,8 +118,8 @@ namespace Pelvilor.CalcController.Purlins
             {
                 // Results are sorted and tagged using the norm of the first result, so all runs
                 // are taken to share one norm.
-                results.SortResults(results.BeamResults[0].Norm);
-                results.SetNorm(results.BeamResults[0].Norm);
+                results.SortResults(results.BeamResults[0].CountryCode);
+                results.SetNorm(results.BeamResults[0].CountryCode);
                 results.System = data.System;
                 results.CountryCode = data.CountryCode;
             }

@@ -238,7 +238,7 @@ namespace Pelvilor.CalcController.Purlins
 
             // Unlike the ULS sum, this passes bayIndex to the GetLoads overload, so the
             // characteristic loads may vary per bay while the ULS ones do not.
-            var loads = GetLoads(data, bayIndex);
+            var loads = GetLoads(data);
             loads[TypeOfLoadCase.SW] = PurlinChecks.InputParamsFactory.GetSelfWeight(profileChars);
 
             foreach (var load in loads.Keys.ToList())
@@ -298,20 +298,20 @@ namespace Pelvilor.CalcController.Purlins
         {
             mapLcIdToTypeOfLoadCase = new Dictionary<int, TypeOfLoadCase>();
 
-            (var serviceInput1, var spans, var stiffness1) = (ModelBuilder as SameSpanStructuralModelBuilder).Build(data, ProjectWorkingDir, ref mapLcIdToTypeOfLoadCase);
+            (var serviceInput1, var spans, var stiffness1) = (StructuralModelBuilder as SameSpanStructuralModelBuilder).Build(data, ProjectWorkingDir, ref mapLcIdToTypeOfLoadCase);
 
             serviceInput = serviceInput1;
             stiffness = stiffness1;
 
-            model = Model as IPurlinResultCache;
+            model = FemResultsService as IPurlinResultCache;
 
-            ModelHelper.SetBehaviourEngineeringModelDefiniton(model);
+            model.ClearCache();
 
             // Compiling the project must happen after the engineering model behaviour is set and
             // before second-order analysis is configured on it.
-            AnalysisModelCreator.CompileTheProject(serviceInput, null, null, 40);
+            FemService.Calculate(serviceInput, null, null, 40);
 
-            ModelHelper.SetSecondOrderAnalysis(model, serviceInput, data, spans);
+            model.InitializeResults(serviceInput, data, spans);
         }
 
         public static double GetCheckDeflection(IDangerousCombinationUlsSls combi, IFemResultsService femResultsService, int bayIndex)
@@ -325,7 +325,7 @@ namespace Pelvilor.CalcController.Purlins
         {
             // Section forces are read from the SLS combination result for the bay; Ned is not used
             // here.
-            return (femResultsService.GetResults(combi) as SameSpanFemResultsService.SpanResults).Bays[bayIndex].Forces.Select(section => BuildSectionForces(section, bayIndex)).ToArray();
+            return (femResultsService.GetResults(combi) as SameSpanFemResultsService.SpanResults).Bays[bayIndex].Forces.Select(section => new SectionForcesBuilder { SpanIndex = bayIndex }.BuildSectionForces(section)).ToArray();
         }
     }
 }

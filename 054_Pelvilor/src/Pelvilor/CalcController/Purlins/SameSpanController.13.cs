@@ -88,7 +88,7 @@ namespace Pelvilor.CalcController.Purlins
             combinations.AddRange(data.CombinationsAndLoadCases.CombinationsULS.Combinations);
             combinations.AddRange(data.CombinationsAndLoadCases.CombinationsSLS.Combinations);
             combinations.AddRange(data.CombinationsAndLoadCases.CombinationsAccidental.Combinations);
-            return CalculationController.GetCriticalCombinations(data.CountryCode, CombinationStructure.FRM, combinations, data.CombinationsAndLoadCases.LoadCases);
+            return Checks.Services.CombinationCriticalHelper.GetCriticalCombinations(data.CountryCode, CombinationStructure.Roof, combinations, data.CombinationsAndLoadCases.LoadCases);
         }
 
         private static InputParams BuildInputParams(SameSpanData data, int? bayIndex = null, CombinationCritical combination = null)
@@ -241,8 +241,8 @@ namespace Pelvilor.CalcController.Purlins
                 // single roof value. Pressure and uplift use their own zone sets.
                 loadings.Add(TypeOfLoadCase.WPr, CalculateWindLoadArea(data.BaysCount, data.BayLength, data.WindZonesPressure, data.NumberOfWindZonesPressure, bayIndex.Value));
                 loadings.Add(TypeOfLoadCase.WUr, -CalculateWindLoadArea(data.BaysCount, data.BayLength, data.WindZonesUplift, data.NumberOfWindZonesUplift, bayIndex.Value));
-                loadings.Add(TypeOfLoadCase.SAd1, GetLoadingAc(data, bayIndex.Value));
-                loadings.Add(TypeOfLoadCase.SAd2, GetLoadingW(data, bayIndex.Value));
+                loadings.Add(TypeOfLoadCase.SAd1, GetSnowForBayAcc_1(data, bayIndex.Value));
+                loadings.Add(TypeOfLoadCase.SAd2, GetSnowForBayAcc_2(data, bayIndex.Value));
             }
 
             return loadings;
@@ -458,7 +458,7 @@ namespace Pelvilor.CalcController.Purlins
             // Only role 1 reads a value, taken from load case index 1 and entry 4 of K2. Every
             // other role gives null. The cast requires the service to return
             // SameSpanFemResultsService.SpanResults for this combination.
-            return role == 1 ? (double?)(femService.GetResults(combination) as SameSpanFemResultsService.SpanResults).LoadCases[1].K2[4] : (double?)null;
+            return role == 1 ? (double?)(femService.GetResults(combination) as SameSpanFemResultsService.SpanResults).Supports[1].Reactions[2] : (double?)null;
         }
     }
 }

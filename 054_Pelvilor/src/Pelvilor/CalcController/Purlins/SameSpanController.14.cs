@@ -49,7 +49,7 @@ namespace Pelvilor.CalcController.Purlins
 
 			loadCasesReactions3D.Add(loadCase);
 
-			foreach (var loadEntry in data.GetUniqueLoads(numberOfLoad))
+			foreach (var loadEntry in GetLoadings(data, numberOfLoad))
 			{
 				var loadCaseReaction = new LoadCasesReaction3D();
 				// The area load is multiplied by the load width to give the line load on one
@@ -123,7 +123,7 @@ namespace Pelvilor.CalcController.Purlins
 			// calculated.
 			using (var concreteCalc = new PurlinCheck(data, data.CountryCode))
 			{
-				var spans = PurlinDataExtension.GetSpans(data.Struts);
+				var spans = InstanceHolder105.Invoke(data.Struts);
 
 				// Capacity is sized for one governing result per span and profile.
 				var combinationsLoadSlu = new List<ProfileResult>(profileChars.Count * spans.Count);
@@ -165,7 +165,7 @@ namespace Pelvilor.CalcController.Purlins
 							// The simple path builds separate ULS and SLS inputs.
 							if (data.IsExtendedInput || data.RoofType == RoofType.RegularSlope)
 							{
-								inputUlsSls = SatelliteCalculationExtension.GetInputParams(data, new List<CombinationCritical> { dang });
+								inputUlsSls = GetInputParams(data, new List<CombinationCritical> { dang });
 								// Index 0 of the returned array is read as the ULS result and
 								// index 1 as the SLS result. Both calculation paths must keep that
 								// order.
@@ -173,8 +173,8 @@ namespace Pelvilor.CalcController.Purlins
 							}
 							else
 							{
-								inputUlsSls = SatelliteCalculationExtension.GetInputParamsUls(data, new List<CombinationCritical> { dang }); 
-								inputSls = SatelliteCalculationExtension.GetInputParamsSls(data, new List<CombinationCritical> { dang }); 
+								inputUlsSls = GetInputParamsZ(data, new List<CombinationCritical> { dang }); 
+								inputSls = GetInputParamsY(data, new List<CombinationCritical> { dang }); 
 								resArrayUlsSls = concreteCalc.CalculateSimple(profils, inputUlsSls, inputSls, dang, profileChar, item);
 							}
 
@@ -250,16 +250,16 @@ namespace Pelvilor.CalcController.Purlins
 				{
 					if (data.FireResistanceData.FireResistanceType != FireResistanceType.None)
 					{
-						fireInputs = SatelliteCalculationExtension.GetInputParamsFire(data, dangerousCombinations);
+						fireInputs = GetInputParamsFR(data, dangerousCombinations);
 					}
 				}
 
-				var reactions = PurlinChecks.InputParamsFactory.GetReactions(inputs, fireInputs);
+				var reactions = new LoadCasesModelReaction3D { ReactionsLoadCase = BuildReactionsLoadCases(data, null, profileChars) };
 
 				var results = new SameSpanResultsHebSelsalix();
 				
-				results.CombinationsLoadSlu = combinationsLoadSlu;
-				results.CombinationsLoadSls = combinationsLoadSls;
+				results.ProfileResultsEnd = combinationsLoadSlu;
+				results.ProfileResultsInner = combinationsLoadSls;
 
 				results.Reactions = reactions;
 				results.PurlinStability = data.PurlinStability;
@@ -294,7 +294,7 @@ namespace Pelvilor.CalcController.Purlins
 
 			loadCasesReactions3D.Add(ownWeightCase);
 
-			foreach (var loadEntry in data.GetUniqueLoads(numberOfLoad))
+			foreach (var loadEntry in GetLoadings(data, numberOfLoad))
 			{
 				loadCasesReactions3D.Add(new LoadCasesReaction3D
 				{

@@ -48,7 +48,7 @@ namespace Pelvilor.CalcController.Purlins
 
 		    using (var purlinLoads = new ElongationCalculator(purlin, purlin.CountryCode))
 		    {
-		        var posIndexes = GetPositionIndexes(purlin.Struts);
+		        var posIndexes = InstanceHolder105.Invoke(purlin.Struts);
 
 		        var resultsMax = new List<ProfileResult>(purlins.Count*posIndexes.Count);
 		        var resultsMin = new List<ProfileResult>(purlins.Count * posIndexes.Count);
@@ -86,13 +86,13 @@ namespace Pelvilor.CalcController.Purlins
                             // build both raw and doubled parameters for CalculateSimple.
                             if (purlin.IsExtendedInput || purlin.RoofType == RoofType.RegularSlope)
                             {
-                                inputParamsMin = Checks.InputParamsLight.Get(purlin, new List<CombinationCritical> { combinationCritical });
+                                inputParamsMin = GetInputParams(purlin, new List<CombinationCritical> { combinationCritical });
                                 profileResult = purlinLoads.CalculateCombinations(prms, inputParamsMin, inputParamsAdoubled, combinationCritical, null, currPurlin, posIndex);
                             }
                             else
                             {
-                                inputParamsMin = Checks.InputParamsHardRaw.Get(purlin, new List<CombinationCritical> { combinationCritical });
-                                inputParamsAdoubled = Checks.InputParamsHard.Get(purlin, new List<CombinationCritical> { combinationCritical });
+                                inputParamsMin = GetInputParamsZ(purlin, new List<CombinationCritical> { combinationCritical });
+                                inputParamsAdoubled = GetInputParamsY(purlin, new List<CombinationCritical> { combinationCritical });
                                 profileResult = purlinLoads.CalculateSimple(prms, inputParamsMin, inputParamsAdoubled, combinationCritical, currPurlin, posIndex);
                             }
 
@@ -109,15 +109,15 @@ namespace Pelvilor.CalcController.Purlins
                                     // inputParamsMax is only assigned here, inside a fire
                                     // combination. When no fire combination runs, it is still null
                                     // when passed to GetResults.
-                                    inputParamsMax = Checks.InputParamsFull.Get(purlin, allCombinationsCritical);
+                                    inputParamsMax = GetInputParamsFR(purlin, allCombinationsCritical);
                                     // Index 0 holds the maximum result and index 1 the minimum
                                     // result. Both fire results get the governing down-load and
                                     // uplift combinations over all critical combinations, not just
                                     // the current one.
-                                    profileResult[0].FireResistance.ProfileResult.CombinationCriticalDownLoad = CheckLoadAndSteel.GetCriticalCombinationSaveDown(inputParamsMax);
-                                    profileResult[0].FireResistance.ProfileResult.CombinationCriticalUplift = CheckLoadAndSteel.GetCriticalCombinationSaveUplift(inputParamsMax);
-                                    profileResult[1].FireResistance.ProfileResult.CombinationCriticalDownLoad = CheckLoadAndSteel.GetCriticalCombinationSaveDown(inputParamsMax);
-                                    profileResult[1].FireResistance.ProfileResult.CombinationCriticalUplift = CheckLoadAndSteel.GetCriticalCombinationSaveUplift(inputParamsMax);
+                                    profileResult[0].FireResistance.ProfileResult.CombinationCriticalDownLoad = inputParamsMax.CombinationCriticalDownLoad;
+                                    profileResult[0].FireResistance.ProfileResult.CombinationCriticalUplift = inputParamsMax.CombinationCriticalUplift;
+                                    profileResult[1].FireResistance.ProfileResult.CombinationCriticalDownLoad = inputParamsMax.CombinationCriticalDownLoad;
+                                    profileResult[1].FireResistance.ProfileResult.CombinationCriticalUplift = inputParamsMax.CombinationCriticalUplift;
 
                                     resultsMaxFireList.Add((profileResult[0], negativeDeflectionInfoMinCritical, eulerStrengthMinCritical, eulerStrengthMaxCritical, combinationCritical));
                                     resultsMinFireList.Add((profileResult[1], negativeDeflectionInfoMinCritical, eulerStrengthMinCritical, eulerStrengthMaxCritical, combinationCritical));
@@ -159,9 +159,9 @@ namespace Pelvilor.CalcController.Purlins
                 }
 
 	            var results = new SameSpanResultsHebSelsalix();
-                results.ResultsMax = resultsMax;
-                results.ResultsMin = resultsMin;
-                results.CheckLoadAndSteel = PurlinChecks.InputParamsFactory.GetResults(inputParams, inputParamsMax);
+                results.ProfileResultsEnd = resultsMax;
+                results.ProfileResultsInner = resultsMin;
+                results.LoadingResults = PurlinChecks.InputParamsFactory.CreateLoadingResults(inputParams, inputParamsMax);
                 results.PurlinStability = purlin.PurlinStability;
                 results.System = purlin.System;
                 results.Reactions.ReactionsLoadCase = BuildSelsalixReactionsLoadCases(purlin, null, purlins);

@@ -40,7 +40,7 @@ namespace Pelvilor.CalcController.Purlins
                 SameSpanData dataLoad = data.GetShallowCopy();
                 dataLoad.WindPressure = data.ExtendedData[maxIndex].WindPressure;
                 dataLoad.WindUplift = data.ExtendedData[minIndex].WindUplift;
-                input = dataLoad.CheckCriticalForSLS(listCritical);
+                input = GetInputParams(dataLoad, listCritical);
             }
 
             ProfileChars[] charsPerSpan = { rounded.Profile, secondProfile, thirdProfile };
@@ -64,7 +64,7 @@ namespace Pelvilor.CalcController.Purlins
                         // results. spanResult is one of them, so its fire result is read right
                         // after this call.
                         ApplyFireResistance(data, null, profilesZ, calculator, elongation, strutsCount, charsPerSpan[span], calculated, listCritical, null, null, null);
-                        InputParams fireInput = GetMaximumLoad(data, listCritical);
+                        InputParams fireInput = GetInputParamsFR(data, listCritical);
                         ProfileResult fireResult = spanResult.FireResistance.ProfileResult;
                         fireResult.CombinationCriticalDownLoad = fireInput.CombinationCriticalDownLoad;
                         fireResult.CombinationCriticalUplift = fireInput.CombinationCriticalUplift;
@@ -120,7 +120,7 @@ namespace Pelvilor.CalcController.Purlins
         {
             IList<LoadCasesReaction3D> reactions = new List<LoadCasesReaction3D>();
 
-            var winPresLoad = result.GetLoadCase(nodeId);
+            var winPresLoad = GetLoadings(result, nodeId);
 
             var reaction3DTmp = new LoadCasesReaction3D();
 
@@ -135,7 +135,7 @@ namespace Pelvilor.CalcController.Purlins
                 var sectionTmp = new Reaction3DCrossSection();
                 sectionTmp.CrossSectionName = profile.Name;
                 sectionTmp.ModelId = 1;
-                var resultTmp = profile.BasicProfileDistance();
+                var resultTmp = PurlinChecks.InputParamsFactory.GetSatelliteSelfWeight(profile);
                 sectionTmp.NodeReaction3D = BuildReactions(result, resultTmp, 1);
                 reaction3DTmp.NodeSWReaction3D.Add(sectionTmp);
             }
@@ -202,7 +202,7 @@ namespace Pelvilor.CalcController.Purlins
 
             using (ExtendedSystemCalculation calc = new ExtendedSystemCalculation(data, data.CountryCode))
             {
-                var numberofStruts = GetNumbersOfStrutsLine(data.Struts);
+                var numberofStruts = InstanceHolder105.Invoke(data.Struts);
 
                 List <ProfileResult> results = new List<ProfileResult>(profileChars.Count * numberofStruts.Count);
                 var groupItems = new List<PurlinReportBase.ProfileGroupItem>();
@@ -240,13 +240,13 @@ namespace Pelvilor.CalcController.Purlins
                             // spread separately for SLS and ULS.
                             if (data.IsExtendedInput || data.RoofType == RoofType.RegularSlope)
                             {
-                                inputSls = data.CheckCriticalForSLS(new List<CombinationCritical>() { critical });
+                                inputSls = GetInputParams(data, new List<CombinationCritical>() { critical });
                                 profileResult = calc.CalculateCombinations(calculator, inputSls, inputUlsSep, critical, null, chars, strut);
                             }
                             else
                             {
-                                inputSls = data.CheckCriticalForSLSWithWindDistribution(new List<CombinationCritical>() { critical });
-                                inputUlsSep = data.CheckCriticalForULSWithWindDistribution(new List<CombinationCritical>() { critical });
+                                inputSls = GetInputParamsZ(data, new List<CombinationCritical>() { critical });
+                                inputUlsSep = GetInputParamsY(data, new List<CombinationCritical>() { critical });
                                 profileResult = calc.CalculateSimple(calculator, inputSls, inputUlsSep, critical, chars, strut);
                             }
 
@@ -285,7 +285,7 @@ namespace Pelvilor.CalcController.Purlins
                         results.Add(resOnProfil);
                     }
                 }
-                if (CommandLineArgs.Contains(LocalizedStrings.CommandLineArgs_ConfigFileForProgressFormLogging))
+                if (CommandLineArgs.Contains(TextResources.GetText(5157)))
                 {
                     calc.WriteLoadNote(data, true);
                     calc.WriteGroupedResults(groupItems);
@@ -297,12 +297,12 @@ namespace Pelvilor.CalcController.Purlins
                 {
                     if (data.FireResistanceData.FireResistanceType != FireResistanceType.None)
                     {
-                        inputForFireResistanceLimitationCondition = GetMaximumLoad(data, listCriticalSleevedButt);
+                        inputForFireResistanceLimitationCondition = GetInputParamsFR(data, listCriticalSleevedButt);
                     }
                 }
-                SameSpanResultsSleevedButt sameSpanResSlvButt = GetSameSpanResults(results, CheckLimitCondition(input, inputForFireResistanceLimitationCondition), data.PurlinStability);
-                SetCommonOut(sameSpanResSlvButt, data.System);
-                SetCountryVersion(sameSpanResSlvButt, data.CountryCode);
+                SameSpanResultsSleevedButt sameSpanResSlvButt = StaticSelfHolder101.Invoke(results, PurlinChecks.InputParamsFactory.CreateLoadingResults(input, inputForFireResistanceLimitationCondition), data.PurlinStability);
+                SharedHolder39.Apply(sameSpanResSlvButt, data.System);
+                InstanceHolder0762.Apply(sameSpanResSlvButt, data.CountryCode);
                 // Reactions do not depend on the strut layout, so they are built once from the
                 // data and every checked profile.
                 sameSpanResSlvButt.Reactions.ReactionsLoadCase = BuildReactionLoadCases(data, default, profileChars);

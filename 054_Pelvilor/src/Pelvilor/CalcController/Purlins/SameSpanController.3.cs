@@ -185,7 +185,7 @@ namespace Pelvilor.CalcController.Purlins
 
                         // Takes the largest moment magnitude over load cases 1 and 2. This throws
                         // if no section force has either load case.
-                        var mVector_1_2 = sectionForcesList.Where(sf => sf.LoadCaseId == 1 || sf.LoadCaseId == 2).Max(sf => Math.Abs(sf.M));
+                        var mVector_1_2 = sectionForcesList.Where(sf => sf.SectionIndex == 1 || sf.SectionIndex == 2).Max(sf => Math.Abs(sf.M));
 
                         int strutsCount = purlinSerie.ExtendedData[0].StrutsCount;
                         // l1 is the bay length split by the strut count. For example, a 6 m bay

@@ -16,7 +16,7 @@ namespace Pelvilor.CalcController.Purlins
 		/// </summary>
 		internal static (IList<SectionForces> list, IList<NegativeDeflectionInfo> neg6P) BuildSectionForcesAndDeflections(IDangerousCombinationUlsSls globalCombinationCritical, VariableSpanFemResultsService variableSpanFemResults, VariableSpanData variableSpanData, bool[] isUpSideLoadedPairs = null)
 		{
-			var spans = variableSpanData.GetSpans(variableSpanData.OverlapsType);
+			var spans = variableSpanData.GetActualBays();
 			// The cast assumes GetRelevant returns a ResultsContainer for this combination; any
 			// other type yields null and fails on the next line.
 			var baysResults = variableSpanFemResults.GetResults(globalCombinationCritical) as VariableSpanFemResultsService.ResultsContainer;
@@ -66,9 +66,9 @@ namespace Pelvilor.CalcController.Purlins
 
 			var neg6P = new NegativeDeflectionInfo[]
 			{
-				new NegativeDeflectionInfo(baysResults.Bays[0]),
-				new NegativeDeflectionInfo(baysResults.Bays[1]),
-				new NegativeDeflectionInfo(baysResults.Bays[2])
+				baysResults.Bays[0].NegativeDeflection,
+				baysResults.Bays[1].NegativeDeflection,
+				baysResults.Bays[2].NegativeDeflection
 			};
 
 			return (list, neg6P);
@@ -126,7 +126,7 @@ namespace Pelvilor.CalcController.Purlins
 		{
 			// An invalid combination is skipped entirely, including the negative-deflection step
 			// at the end.
-			if (!variableSpanFemResults.IsValidCriticalCombination(combinationCritical.Index))
+			if (!variableSpanFemResults.HasDeformation(combinationCritical.Index))
 			{
 				return;
 			}
@@ -135,11 +135,11 @@ namespace Pelvilor.CalcController.Purlins
 			{
 				if (combinationCritical.CombinationType == CombinationType.SLS)
 				{
-					var bayResults = variableSpanFemResults.GetRelevant(combinationCritical.Index);
+					var bayResults = variableSpanFemResults.GetBaysDeformations(combinationCritical.Index);
 					// Takes each bay's first four members and keeps the extreme deflection per
 					// member, before second-order effects.
-					var minHorizontalDeflectionsDown = bayResults.Bays.Select(f => f.Take(4).Select(b => b.Deflection(CalculationType.NoSecondOrder).Min()).ToArray()).ToArray();
-					var maxHorizontalDeflectionsUp = bayResults.Bays.Select(f => f.Take(4).Select(b => b.Deflection(CalculationType.NoSecondOrder).Max()).ToArray()).ToArray();
+					var minHorizontalDeflectionsDown = bayResults.Data.Select(f => f.DataBay.Take(4).Select(b => b.Sections.Min(s => s.Values[0][2])).ToArray()).ToArray();
+					var maxHorizontalDeflectionsUp = bayResults.Data.Select(f => f.DataBay.Take(4).Select(b => b.Sections.Max(s => s.Values[0][2])).ToArray()).ToArray();
 					float[] minFinalDeflectionsDown = new float[4];
 					float[] maxFinalDeflectionsUp = new float[4];
 					for (int i = 0; i < 4; i++)
@@ -175,11 +175,11 @@ namespace Pelvilor.CalcController.Purlins
 			{
 				if (combinationCritical.CombinationType == CombinationType.SLS)
 				{
-					var bayResults = variableSpanFemResults.GetRelevant(combinationCritical.Index);
+					var bayResults = variableSpanFemResults.GetBaysDeformations(combinationCritical.Index);
 					// These arrays are flattened over all bays, so index i runs bay by bay; with
 					// two bays, indices 0 to 3 are bay one and 4 to 7 are bay two.
-					var fh = bayResults.Bays.SelectMany(f => f.Take(4)).Select(f => f.Deflection(CalculationType.NoSecondOrder).Max()).ToArray();
-					var inhFSNI = bayResults.Bays.SelectMany(f => f.Take(4)).Select(f => f.Deflection(CalculationType.NoSecondOrder).Min()).ToArray();
+					var fh = bayResults.Data.SelectMany(f => f.DataBay.Take(4)).Select(f => f.Sections.Max(s => s.Values[0][2])).ToArray();
+					var inhFSNI = bayResults.Data.SelectMany(f => f.DataBay.Take(4)).Select(f => f.Sections.Min(s => s.Values[0][2])).ToArray();
 					for (int i = 0; i < 2; i++)
 					{
 						// The current DeflectionU takes part in the comparison, and the winner is

@@ -114,7 +114,7 @@ namespace Pelvilor.CalcController.Purlins
                 }
                 else
                 {
-                    var strutedProfile = countryKey[0].GetBakedStrut(data.ReinforceProfile.GetProfileChars(data.CountryCode));
+                    var strutedProfile = countryKey[0].Add(data.ReinforceProfile.GetProfileChars(data.CountryCode));
                     // With a reinforcement profile, only the two first-span sections are checked,
                     // so checkByParts has two entries here. Section 1 is also checked on the
                     // strutted profile, and only its Weight is copied across.
@@ -132,7 +132,7 @@ namespace Pelvilor.CalcController.Purlins
                 var calculationModelTemplate1 = new ProfileCheckCalculator3.BucklingParameters
                 {
                     StrutsCount = data.ExtendedData[0].StrutsCount,
-                    L_1 = load,
+                    Length = load,
                     Eta = ElongationCalculator.GetSectionCoefficients,
                     KappaR = ElongationCalculator.CalculateCapacity,
                     M0fz = ElongationCalculator.CalculateUniformMoment,
@@ -142,7 +142,7 @@ namespace Pelvilor.CalcController.Purlins
                 var calcModel1 = new ProfileCheckCalculator3.BucklingParameters
                 {
                     StrutsCount = data.ExtendedData[0].StrutsCount,
-                    L_1 = load,
+                    Length = load,
                     Eta = ElongationCalculator.GetSectionCoefficients,
                     KappaR = ElongationCalculator.CalculateCapacity,
                     M0fz = ElongationCalculator.CalculateUniformMoment,

@@ -121,7 +121,7 @@ namespace Pelvilor.CalcController.Purlins
                     LimitDeflectionD = deflLimI,
                     LimitDeflectionU = deflLimIu,
                     LimitDeflection2 = deflLim2,
-                    StrutsType = GetStrutType(height1, simpleData.LoadWidth),
+                    StrutsType = DataTools.GetStrutsType(height1, simpleData.LoadWidth),
                 },
                 new ProfileResult
                 {
@@ -135,7 +135,7 @@ namespace Pelvilor.CalcController.Purlins
                     LimitDeflectionD = deflLimI,
                     LimitDeflectionU = deflLimIu,
                     LimitDeflection2 = deflLim2,
-                    StrutsType = GetStrutType(height2, simpleData.LoadWidth),
+                    StrutsType = DataTools.GetStrutsType(height2, simpleData.LoadWidth),
                 },
                 new ProfileResult
                 {
@@ -149,7 +149,7 @@ namespace Pelvilor.CalcController.Purlins
                     LimitDeflectionD = deflLimI,
                     LimitDeflectionU = deflLimIu,
                     LimitDeflection2 = deflLim2,
-                    StrutsType = GetStrutType(height3, simpleData.LoadWidth),
+                    StrutsType = DataTools.GetStrutsType(height3, simpleData.LoadWidth),
                 },
             };
 
@@ -157,7 +157,7 @@ namespace Pelvilor.CalcController.Purlins
             // already include the reinforcement weight.
             if (simpleData.ReinforceProfile != null)
             {
-                result[0].Name += " + " + DataModel.Resources.MessagesResource.ReinforcementMessage;
+                result[0].Name += " + " + Pelvilor.Resources.Properties.Resources.VS_Reinforcement;
             }
             #endregion
 
@@ -168,7 +168,7 @@ namespace Pelvilor.CalcController.Purlins
             foreach (var res in result)
             {
                 if (
-                    SpanHeightConditionNotMet(bayLength, res.ProfileHeight, simpleData.CalculationSettings.SlendernessLimLowerSelsalix,
+                    ValidateSlenderness(bayLength, res.ProfileHeight, simpleData.CalculationSettings.SlendernessLimLowerSelsalix,
                     simpleData.CalculationSettings.SlendernessLimUpperButt))
                 {
                     // A profile that fails the span to height limits gets fixed results instead of
@@ -347,7 +347,7 @@ namespace Pelvilor.CalcController.Purlins
 
                 // The dangerous ULS combinations are worked out once. They are shared by the span
                 // checks, the force checks and the spreadsheet export.
-                var dangerousCombinationUlses = FemResultsService.GetDangerousCombinationUlses(femResultsService, loadSituationTypes, combinations);
+                var dangerousCombinationUlses = femResultsService.GetDangerousCombinationsByType(loadSituationTypes, combinations);
 
                 // Without a pressure-only wind case, the downward checks come straight from the
                 // model. In that case, the downward, fire and sandwich results are copied from a
@@ -481,8 +481,8 @@ namespace Pelvilor.CalcController.Purlins
 
                 retVal = new LoadCasesModelReaction3D();
 
-                retVal.ModelSWReaction3D.Add(CI.StructModel.ModelSW.ModelSW3DFEM(femResultsService, 0, (modelmemberscoll.Count() - 1), 1));
-                retVal.ReactionsLoadCase = FindLoadCaseIds(femResultsService, idTypeOfLC);
+                retVal.ModelSWReaction3D.Add(femResultsService.GetSWReaction(0, (modelmemberscoll.Count() - 1), 1));
+                retVal.ReactionsLoadCase = femResultsService.GetReaction(idTypeOfLC);
                 PrepareLoadCases(retVal, simpleData, serviceInputParams, idTypeOfLC, profiles);
 
                 // The spreadsheet export runs inside the try, so it finishes before the engine is
@@ -493,7 +493,7 @@ namespace Pelvilor.CalcController.Purlins
             {
                 // The engine is closed even when serviceInputParams is still null, which happens
                 // if the analysis threw before returning.
-                CalculationServicesHelper.CloseEngine(serviceInputParams);
+                Close(serviceInputParams);
                 famesemodel.Dispose();
             }
 

@@ -37,10 +37,10 @@ namespace Pelvilor.CalcController.Purlins
             }
 
             float[] endSpanResult = variableSpanService
-                .DataFemBaysResults[index]
-                .FemBaysResults
-                .SelectMany(femBayResults => femBayResults.FemBayResults)
-                .Select(femBayResults => femBayResults.VerticalDeflectionLoadSituation).ToArray();
+                .GetBaysDeformations(index)
+                .Data
+                .SelectMany(femBayResults => femBayResults.DataBay)
+                .Select(femBayResults => femBayResults.Sections.Max(s => s.Values[0][2])).ToArray();
 
             // Indexes endSpanResult by position, so it needs at least as many flattened bay
             // entries as downLoadResults has items, or this throws.
@@ -59,15 +59,15 @@ namespace Pelvilor.CalcController.Purlins
             loadTypes = new Dictionary<int, TypeOfLoadCase>();
             // loadTypes is filled by CreateServiceInput and then passed to InitDataFemBays, so it
             // has to be created before the call.
-            var inputParam = CreateFems().CreateServiceInput(
+            var inputParam = new VariableSpanStructuralModelBuilder().Build(
                 data,
-                OmegaData,
+                ProjectWorkingDir,
                 out var sectionsDict,
                 ref loadTypes);
             // The fixed argument 40 is passed through to FillInTempBarProperties as is.
-            CreateFems().FillInTempBarProperties(inputParam, sectionsDict, 40);
+            new FemService().Calculate(inputParam, sectionsDict, 40);
             variableSpanService = new VariableSpanFemResultsService();
-            variableSpanService.InitDataFemBays(inputParam, data, combCriticals, loadTypes, false);
+            variableSpanService.InitializeResults(inputParam, data, combCriticals, loadTypes, false);
             return inputParam;
         }
 
@@ -156,7 +156,7 @@ namespace Pelvilor.CalcController.Purlins
 
             // Each entry from LoadsDefinition adds one reaction case keyed by its load-case type,
             // after the DL case. Duplicate keys give duplicate cases.
-            foreach (var item in data.LoadsDefinition(swNumber))
+            foreach (var item in GetLoadings(data, swNumber))
             {
                 var reaction = new LoadCasesReaction3D();
                 // The area load is multiplied by LoadWidth to give a line load before it is split

@@ -91,7 +91,7 @@ namespace Pelvilor.CalcController.Purlins
         {
             if (femResults.TryGetValue(profile, out var rdA) == true)
             {
-                return FemDataHelper.ToFemDataVarSpan(rdA)[indexOfCombinationCritical];
+                return rdA.Deformations[indexOfCombinationCritical];
             }
 
             return null;

@@ -1,0 +1,16 @@
+namespace Pelvilor.CalcController.Checks
+{
+    /// <summary>
+    /// Ids of the load cases in the same-span structural model, in the order
+    /// SameSpanStructuralModelBuilder creates them (self weight 1, dead 2, additional 3, imposed 4,
+    /// snow 5, wind pressure 6, wind uplift 7, accidental snow 8 and 9).
+    /// </summary>
+    public static class Constants
+    {
+        public const int SNOW = 5;
+        public const int QW1B = 6;
+        public const int QWMEAN = 6;
+        public const int SNOWACC1 = 8;
+        public const int SNOWACC2 = 9;
+    }
+}
