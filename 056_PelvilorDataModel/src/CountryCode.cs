@@ -58,7 +58,8 @@ namespace Pelvilor.DataModel
         /// India.
         /// </summary>
         IND,
-        CN
+        CN,
+        Universal
     };
 
 }

@@ -131,6 +131,7 @@ namespace Pelvilor.DataModel
         ImposedLoadCatK,
         User,
         LineLoad_Wind_pressure2,
-        LineLoad_Wind_suction2
+        LineLoad_Wind_suction2,
+        MainloadPluse
     }
 }

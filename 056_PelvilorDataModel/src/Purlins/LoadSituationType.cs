@@ -121,6 +121,13 @@ namespace Pelvilor.DataModel.Purlins
         SLSMaxBottom,
         ULS_Top_Side,
         ULS_Bottom_Side,
-        Fire
+        Fire,
+        WindOnlyPositive,
+        WindOnlyNegative,
+        WindOnlyNegativeSecond,
+        WindMissingPositive,
+        WindMissingNegative,
+        WindWithDisturbances,
+        WindAdditional
     }
 }

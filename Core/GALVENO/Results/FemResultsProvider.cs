@@ -48,7 +48,8 @@ namespace GALVENO.Results
 
     public void GetDx(TypeResults type, IModelItem item, FEMIdent ident, ref IIdentSection section)
     {
-      if (type == TypeResults.EUTReactions)
+      // A support has one point, whatever type is asked.
+      if (type == TypeResults.EUTReactions || !(item is IMember1D))
       {
         section = new DxBeam(0);
         return;

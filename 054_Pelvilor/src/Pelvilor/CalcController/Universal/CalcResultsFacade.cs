@@ -253,6 +253,13 @@ namespace Pelvilor.CalcController.Universal
         {
            
         }
+        /// <summary>
+        /// Extremes per wind situation, filled by FacadeController and read by its connection check.
+        /// </summary>
+        public FacadeExtremeResults WindOnlyResults { get; set; } = new FacadeExtremeResults();
+        public FacadeExtremeResults WindMissingPositiveResults { get; set; } = new FacadeExtremeResults();
+        public FacadeExtremeResults WindMissingNegativeResults { get; set; } = new FacadeExtremeResults();
+        public FacadeExtremeResults WindWithDisturbancesResults { get; set; } = new FacadeExtremeResults();
         [System.Runtime.Serialization.DataMemberAttribute()]
         public string Profile
         {

@@ -5,10 +5,7 @@ using Pelvilor.Common;
 using Pelvilor.Common.FireResistance;
 using Pelvilor.Common.Helpers;
 using Pelvilor.Common.Results;
-using Pelvilor.CommonService;
-using Pelvilor.CommonService.DataModelServices;
 using Pelvilor.DataModel;
-using Pelvilor.DataModel.DataModelServices;
 using Pelvilor.DataModel.Purlins;
 using Pelvilor.DataModel.Universal;
 using Pelvilor.DataModel.Profiles;
@@ -19,7 +16,7 @@ using System.ComponentModel;
 using System.IO;
 using System.Linq;
 using System.Threading;
-using PrideZa.ConnectionCheckUsingAPI;
+using Pelvilor.CalcController.Purlins;
 
 namespace Pelvilor.CalcController.Universal
 {
@@ -42,11 +39,11 @@ namespace Pelvilor.CalcController.Universal
             {
                 // CreateDirectory does nothing if the folder already exists. Any failure is
                 // rethrown as a critical error naming the folder.
-                Directory.CreateDirectory(new DirectoryInfo(_TempDir).FullName);
+                Directory.CreateDirectory(new DirectoryInfo(ProjectWorkingDir).FullName);
             }
             catch
             {
-                throw new CriticalB1252EXception(string.Format(ServiceResources.DirectoryCreateInvalid, _TempDir));
+                throw new IOException(string.Format(TextResources.GetText(2623), ProjectWorkingDir));
             }
 
             var data = model as FacadeData;
@@ -56,9 +53,9 @@ namespace Pelvilor.CalcController.Universal
             IDictionary<int, TypeOfLoadCase> idmodelLoadCasesAllLoad = new Dictionary<int, TypeOfLoadCase>();
             // Builds one model load case per type and returns the ID-to-type map used to read the
             // results back.
-            IServiceInputParam ft = createAllLoadcases(builder, data, _TempDir, _profiles,  out idmodelLoadCasesAllLoad);
+            IServiceInputParam ft = builder.Build(data, ProjectWorkingDir, _profiles, ref idmodelLoadCasesAllLoad);
 
-            InitMPRLObjectDocument(_TempDir, ft, null, null, 40);
+            new FemService().Calculate(ft, null, null, 40);
             var service = new FacadeModelFemResultsService();
             service.InitializeResults(ft, data);
 
@@ -117,12 +114,12 @@ namespace Pelvilor.CalcController.Universal
         public static IList<CombinationCritical> GetCriticalCombinations(FacadeData data)
         {
             // объединяем все комбинации в один список
-            var combinations = new List<Combination>();
+            var combinations = new List<DataModel.Combination>();
             combinations.AddRange(data.CombinationsAndLoadCases.CombinationsULS.Combinations);
             combinations.AddRange(data.CombinationsAndLoadCases.CombinationsSLS.Combinations);
             combinations.AddRange(data.CombinationsAndLoadCases.CombinationsAccidental.Combinations);
 
-            var r = GetCriticalCombination(data.CountryCode, CombinationStructure.Sheeting,
+            var r = GetCriticalCombinations(data.CountryCode, CombinationStructure.Wall,
                                            combinations, data.CombinationsAndLoadCases.LoadCases);
 
             return r;
@@ -158,7 +155,7 @@ namespace Pelvilor.CalcController.Universal
                 NegativeDeflectionInfo negativeDeflectionInfo = null;
                 // The outer loops run once per index returned here, so results repeat for every
                 // profile at each index.
-                var negateWindUpliftIndex = GetIndexNegativeDeflectionLoadCollection(data.Struts);
+                var negateWindUpliftIndex = Common.DataTools.GetStrutsCount(data.Struts);
                                 
                 List<ProfileResult> joinResults = new List<ProfileResult>(Profiles.Count);
                 int childCheck = 0;
@@ -170,14 +167,14 @@ namespace Pelvilor.CalcController.Universal
                     foreach (var profile in Profiles)
                     {
                         FacadeExtremesResults rez = new FacadeExtremesResults();
-                        rez.SetProfileName(profile.Name);
-                        rez.SetModelIndex(modeIndex);
+                        rez.Profile = profile.Name;
+                        rez.StrutsCount = modeIndex;
 
                         int count = 0;
 
                         ConnectionResults rezCon = new ConnectionResults();
-                        rezCon.SetProfileName(profile.Name);
-                        rezCon.SetModelIndex(modeIndex);
+                        rezCon.Profile = profile.Name;
+                        rezCon.StrutsCount = modeIndex;
                         ConnectionResult rezCheckConn = new ConnectionResult();
 
                         // Walks the connection-state results of the profile at position
@@ -197,36 +194,36 @@ namespace Pelvilor.CalcController.Universal
                         for (int typeConnect = 0; typeConnect < 3; typeConnect++)
                         {
                             var connect = data.ConnectionData[typeConnect];
-                            var rezConnect = ConnectionCheckAPI.GetConnectionResults(rezCheckConn);
-                            double coeff = connect.TypeOfConnection == TypeOfFacadeConnection.ShiringBracket ? 2 : 4;
+                            var rezConnect = new ConnectionResult(rezCheckConn);
+                            double coeff = connect.TypeOfConnection == TypeOfFacadeConnection.Bolts2 ? 2 : 4;
                             double safety = 1.25;
-                            rezConnect.Steel = GetSteelFactor(profile);
+                            rezConnect.BoltsDiameter = GetSteelFactor(profile);
                             // The characteristic value depends only on whether N equals 12 (within
                             // 1e-10): 84.3 for 12, 157.0 for anything else, such as 16 from
                             // GetSteelFactor.
-                            double Fyk = rezConnect.N.IsEqual(12.0, 1e-10) ? 84.3 : 157.0;
+                            double Fyk = rezConnect.BoltsDiameter.IsEqual(12.0, 1e-10) ? 84.3 : 157.0;
                             // A double profile doubles this resistance. Example: N = 12 with a
                             // single profile gives 480 * 84.3 / 1.25 = 32371.2.
-                            rezConnect.ConnectionK2 = 480 * Fyk / safety * (data.DoubleProfile ? 2 : 1);
+                            rezConnect.ShearResistance = 480 * Fyk / safety * (data.DoubleProfile ? 2 : 1);
                             double RdM0 = 1.0;
                             double r7 = 510.0;
                             double thicknessOfBeam = profile.Values[11];
-                            rezConnect.ShearThread = (int)coeff;
-                            double my_lim = rezConnect.N.IsEqual(12.0, 1e-10) ? 20 : 25;
+                            rezConnect.NumberOfBolts = (int)coeff;
+                            double my_lim = rezConnect.BoltsDiameter.IsEqual(12.0, 1e-10) ? 20 : 25;
                             // kb is capped at 1. Example: N = 12 with limit 20 gives 20 / 36 =
                             // 0.556. N = 16 with limit 25 gives 25 / 48 = 0.521.
-                            double kb = Math.Min(1, my_lim / (3 * rezConnect.N));
+                            double kb = Math.Min(1, my_lim / (3 * rezConnect.BoltsDiameter));
                             // Example: N = 12, kb = 0.556 and thickness 0.0015 give 2.5 * 0.556 *
                             // 1.0 * 510 * 12 * 0.0015 / 1.25 ≈ 10.2.
-                            rezConnect.ConnectionShear = 2.5 * kb * RdM0 * r7 * rezConnect.N * thicknessOfBeam / safety; //[кН]
+                            rezConnect.BearingResistance = 2.5 * kb * RdM0 * r7 * rezConnect.BoltsDiameter * thicknessOfBeam / safety; //[кН]
 
-                            rezConnect.BearingTZ = rezConnect.Vz[typeConnect] / coeff;
+                            double bearingTZ = rezConnect.Forces[typeConnect] / coeff;
                             // The axial demand and the optional normal force are both shared
                             // between the two profiles when DoubleProfile is set.
-                            double Sigma = rezConnect.CalcData / (data.DoubleProfile ? 2 : 1) + (data.IsNormalForce ? data.NormalForce : 0) / (data.DoubleProfile ? 2 : 1); // [кН]
+                            double Sigma = rezCheckConn.NormalForce / (data.DoubleProfile ? 2 : 1) + (data.IsNormalForce ? data.NormalForce : 0) / (data.DoubleProfile ? 2 : 1); // [кН]
                             // The axial share is split over two, then over the coeff fasteners.
-                            rezConnect.BearingTY = Sigma / 2 / coeff;
-                            rezConnect.XTreshold = (int)(profile.Values[6] * 1000);
+                            double bearingTY = Sigma / 2 / coeff;
+                            rezConnect.SteelGrade = (int)(profile.Values[6] * 1000);
                             double bp = GetHeight(profile);
                             double L = 100; //[мм]
                             // Lever arm from the fastener group centre to a corner. Example: a 100
@@ -236,8 +233,8 @@ namespace Pelvilor.CalcController.Universal
                             // Otherwise the larger reduced MyThirdMax from the wind-only and
                             // wind-missing-negative results is shared over coeff * L_e.
                             double Ms_dop = coeff.IsEqual(2, 1e-10) ? 0 :
-                                Math.Max(rez.WindOnlyResults.MyThirdMax * data.CalculationSettings.MedConnectionkReduction,
-                                    rez.WindMissingNegativeResults.MyThirdMax * data.CalculationSettings.MedConnectionkReduction) / (coeff * L_e);
+                                Math.Max(rez.WindOnlyResults.MaxMy2 * data.CalculationSettings.MedConnectionkReduction,
+                                    rez.WindMissingNegativeResults.MaxMy2 * data.CalculationSettings.MedConnectionkReduction) / (coeff * L_e);
                             // The couple force is resolved along the bp/L diagonal. Sin gives the
                             // component added to BearingTY, cos gives the one added to BearingTZ,
                             // and * 1000 rescales it.
@@ -248,21 +245,21 @@ namespace Pelvilor.CalcController.Universal
                             // take the plain vector sum of the bearing forces.
                             if (coeff.IsEqual(4, 1e-10) && typeConnect > 1)
                             {
-                                rezConnect.Mzy = Math.Sqrt(Math.Pow(moment_k + rezConnect.BearingTY, 2) +
-                                                           Math.Pow(FxR_k + rezConnect.BearingTZ, 2));
+                                rezConnect.DesignForce = Math.Sqrt(Math.Pow(moment_k + bearingTY, 2) +
+                                                           Math.Pow(FxR_k + bearingTZ, 2));
                             }
                             else
                             {
-                                rezConnect.Mzy = Math.Sqrt(Math.Pow(rezConnect.BearingTZ, 2) +
-                                                           Math.Pow(rezConnect.BearingTY, 2));
+                                rezConnect.DesignForce = Math.Sqrt(Math.Pow(bearingTZ, 2) +
+                                                           Math.Pow(bearingTY, 2));
                             }
 
                             // Governed by the smaller of the shear and K2 resistances. The
                             // division by 1000 brings Mzy, scaled up by 1000 above, back to the
                             // units of those resistances.
-                            rezConnect.Utilization = rezConnect.Mzy / Math.Min(rezConnect.ConnectionShear, rezConnect.ConnectionK2) / 1000;
+                            rezConnect.UnityCheck = rezConnect.DesignForce / Math.Min(rezConnect.BearingResistance, rezConnect.ShearResistance) / 1000;
 
-                            rezCon.ConnectionResults.Add(rezConnect);
+                            rezCon.ConnectionResult.Add(rezConnect);
                         }
 
                         
@@ -332,8 +329,8 @@ namespace Pelvilor.CalcController.Universal
                             i++;
                         }
 
-                        var join = combiResultsWhithoutJoint.ToList().Join();
-                        var qq = joinResultsSlsFire.JoinFire();
+                        var join = CheckResultsHelper.CombineExtremeNew(combiResultsWhithoutJoint.ToList());
+                        var qq = CheckResultsHelper.CombineExtremeFireNew(joinResultsSlsFire);
                         if (qq.Item1 != null && qq.Item1.ProfileResult != null)
                         {
                             join.Item1.FireResistance = qq.Item1;
@@ -349,17 +346,17 @@ namespace Pelvilor.CalcController.Universal
                 InputParams inputParamsFire = null;
                 // Fire input parameters are built for every fire type except My. A null value is
                 // passed on to the deflection limit factory.
-                if (data.FireResistanceData != null && data.FireResistanceData.FireResistanceType != FireResistanceType.My)
+                if (data.FireResistanceData != null && data.FireResistanceData.FireResistanceType != FireResistanceType.None)
                 {
                     inputParamsFire = GetInputParamsFR(data, AllCritical);
                 }
 
                 FacadeResults rez2 = new FacadeResults(joinResults,
                                                        InputParamsFactory.GetMaxDeflectionLimit(inputParams, inputParamsFire), data.DoubleProfile);
-                rez2.SetExtremResults(res);
-                rez2.SetConnectionResults(resCon);
+                rez2.FacadeExtremesResults = res;
+                rez2.ConnectionResults = resCon;
                 
-                rez2.SetLoadCaseModelReaction3D(r.Item3);
+                rez2.Reactions = r.Item3;
 
                 // joinResults and resCon are filled in the same order (mode index, then profile),
                 // so position i refers to the same profile and mode in both.
@@ -368,7 +365,7 @@ namespace Pelvilor.CalcController.Universal
                     var connect = resCon[i];
                     // The connection check reported for a profile is the worst utilization of its
                     // three connection types.
-                    joinResults[i].ConnectionCheck = MathHelper.Max(new[] { connect.ConnectionResults[0].Utilization, connect.ConnectionResults[1].Utilization, connect.ConnectionResults[2].Utilization });
+                    joinResults[i].ConnectionCheck = MathHelper.Max(new[] { connect.ConnectionResult[0].UnityCheck, connect.ConnectionResult[1].UnityCheck, connect.ConnectionResult[2].UnityCheck });
                 }
 
                 return rez2;
@@ -415,11 +412,11 @@ namespace Pelvilor.CalcController.Universal
         {
             // Keeps the largest absolute value over all combinations passed in. Section results
             // must have at least seven entries, since indices 2, 3, 5 and 6 are read.
-            vSection.SetCalcData(
-                Math.Max(vSection.CalcData, Math.Abs(pFirst.Results[5].Nx)));
-            vSection.Vz[0] = Math.Max(vSection.Vz[0],  Math.Abs(pFirst.Results[2].Vz));
-            vSection.Vz[1] = Math.Max(vSection.Vz[1],  Math.Abs(pFirst.Results[3].Vz));
-            vSection.Vz[2] = Math.Max(vSection.Vz[2],  Math.Abs(pFirst.Results[6].Vz));
+            vSection.NormalForce = (
+                Math.Max(vSection.NormalForce, Math.Abs(pFirst.Results[5].Nx)));
+            vSection.Forces[0] = Math.Max(vSection.Forces[0],  Math.Abs(pFirst.Results[2].Vz));
+            vSection.Forces[1] = Math.Max(vSection.Forces[1],  Math.Abs(pFirst.Results[3].Vz));
+            vSection.Forces[2] = Math.Max(vSection.Forces[2],  Math.Abs(pFirst.Results[6].Vz));
         }
 
         /// <summary>
@@ -446,7 +443,7 @@ namespace Pelvilor.CalcController.Universal
                 if (data.FireResistanceData.FireResistanceMethod == FireResistanceMethod.Simplified)
                 {
                     results[l].FireResistance.ProfileResult = normalResults[l];
-                    if (data.FlangeType == FlangeType.Unconnected)
+                    if (data.FlangeType == FlangeType.None)
                     {
                         results[l].FireResistance.ProfileResult.C4D = 0;
                         results[l].FireResistance.ProfileResult.C4U = 0;
@@ -462,7 +459,7 @@ namespace Pelvilor.CalcController.Universal
                     // The other methods use the full fire results. C4 values are zeroed only for
                     // an unconnected flange.
                     results[l].FireResistance.ProfileResult = fireResults[l];
-                    if (data.FlangeType == FlangeType.Unconnected)
+                    if (data.FlangeType == FlangeType.None)
                     {
                         results[l].FireResistance.ProfileResult.C4D = 0;
                         results[l].FireResistance.ProfileResult.C4U = 0;
@@ -482,39 +479,39 @@ namespace Pelvilor.CalcController.Universal
             {
                 // Section positions are fixed: 0 and 1 are moments, 2 to 4 are shears, and 5 is
                 // the axial force.
-                rez.WindOnlyResults.MySecondMax = Math.Max(rez.WindOnlyResults.MySecondMax,  Math.Abs(pFirst.Results[0].My));
-                rez.WindOnlyResults.MyThirdMax = Math.Max(rez.WindOnlyResults.MyThirdMax,  Math.Abs(pFirst.Results[1].My));
-                rez.WindOnlyResults.VyMax = Math.Max(rez.WindOnlyResults.VyMax,  Math.Abs(pFirst.Results[2].Vz));
-                rez.WindOnlyResults.VzMaxSecond = Math.Max(rez.WindOnlyResults.VzMaxSecond,  Math.Abs(pFirst.Results[3].Vz));
-                rez.WindOnlyResults.VzThird = Math.Max(rez.WindOnlyResults.VzThird,  Math.Abs(pFirst.Results[4].Vz));
-                rez.WindOnlyResults.NxWindDownMax = Math.Max(rez.WindOnlyResults.NxWindDownMax,  Math.Abs(pFirst.Results[5].Nx));
+                rez.WindOnlyResults.MaxMy1 = Math.Max(rez.WindOnlyResults.MaxMy1,  Math.Abs(pFirst.Results[0].My));
+                rez.WindOnlyResults.MaxMy2 = Math.Max(rez.WindOnlyResults.MaxMy2,  Math.Abs(pFirst.Results[1].My));
+                rez.WindOnlyResults.MaxVz1 = Math.Max(rez.WindOnlyResults.MaxVz1,  Math.Abs(pFirst.Results[2].Vz));
+                rez.WindOnlyResults.MaxVz2 = Math.Max(rez.WindOnlyResults.MaxVz2,  Math.Abs(pFirst.Results[3].Vz));
+                rez.WindOnlyResults.MaxVz3 = Math.Max(rez.WindOnlyResults.MaxVz3,  Math.Abs(pFirst.Results[4].Vz));
+                rez.WindOnlyResults.MaxNx = Math.Max(rez.WindOnlyResults.MaxNx,  Math.Abs(pFirst.Results[5].Nx));
             }
             if (currCombination.LoadSituation == LoadSituationType.WindMissingPositive)
             {
-                rez.WindMissingPositiveResults.MySecondMax = Math.Max(rez.WindMissingPositiveResults.MySecondMax,  Math.Abs(pFirst.Results[0].My));
-                rez.WindMissingPositiveResults.MyThirdMax = Math.Max(rez.WindMissingPositiveResults.MyThirdMax,  Math.Abs(pFirst.Results[1].My));
-                rez.WindMissingPositiveResults.VyMax = Math.Max(rez.WindMissingPositiveResults.VyMax,  Math.Abs(pFirst.Results[2].Vz));
-                rez.WindMissingPositiveResults.VzMaxSecond = Math.Max(rez.WindMissingPositiveResults.VzMaxSecond,  Math.Abs(pFirst.Results[3].Vz));
-                rez.WindMissingPositiveResults.VzThird = Math.Max(rez.WindMissingPositiveResults.VzThird,  Math.Abs(pFirst.Results[4].Vz));
-                rez.WindMissingPositiveResults.NxWindDownMax = Math.Max(rez.WindMissingPositiveResults.NxWindDownMax,  Math.Abs(pFirst.Results[5].Nx));
+                rez.WindMissingPositiveResults.MaxMy1 = Math.Max(rez.WindMissingPositiveResults.MaxMy1,  Math.Abs(pFirst.Results[0].My));
+                rez.WindMissingPositiveResults.MaxMy2 = Math.Max(rez.WindMissingPositiveResults.MaxMy2,  Math.Abs(pFirst.Results[1].My));
+                rez.WindMissingPositiveResults.MaxVz1 = Math.Max(rez.WindMissingPositiveResults.MaxVz1,  Math.Abs(pFirst.Results[2].Vz));
+                rez.WindMissingPositiveResults.MaxVz2 = Math.Max(rez.WindMissingPositiveResults.MaxVz2,  Math.Abs(pFirst.Results[3].Vz));
+                rez.WindMissingPositiveResults.MaxVz3 = Math.Max(rez.WindMissingPositiveResults.MaxVz3,  Math.Abs(pFirst.Results[4].Vz));
+                rez.WindMissingPositiveResults.MaxNx = Math.Max(rez.WindMissingPositiveResults.MaxNx,  Math.Abs(pFirst.Results[5].Nx));
             }
             if (currCombination.LoadSituation == LoadSituationType.WindMissingNegative)
             {
-                rez.WindMissingNegativeResults.MySecondMax = Math.Max(rez.WindMissingNegativeResults.MySecondMax,  Math.Abs(pFirst.Results[0].My));
-                rez.WindMissingNegativeResults.MyThirdMax = Math.Max(rez.WindMissingNegativeResults.MyThirdMax,  Math.Abs(pFirst.Results[1].My));
-                rez.WindMissingNegativeResults.VyMax = Math.Max(rez.WindMissingNegativeResults.VyMax,  Math.Abs(pFirst.Results[2].Vz));
-                rez.WindMissingNegativeResults.VzMaxSecond = Math.Max(rez.WindMissingNegativeResults.VzMaxSecond,  Math.Abs(pFirst.Results[3].Vz));
-                rez.WindMissingNegativeResults.VzThird = Math.Max(rez.WindMissingNegativeResults.VzThird,  Math.Abs(pFirst.Results[4].Vz));
-                rez.WindMissingNegativeResults.NxWindDownMax = Math.Max(rez.WindMissingNegativeResults.NxWindDownMax,  Math.Abs(pFirst.Results[5].Nx));
+                rez.WindMissingNegativeResults.MaxMy1 = Math.Max(rez.WindMissingNegativeResults.MaxMy1,  Math.Abs(pFirst.Results[0].My));
+                rez.WindMissingNegativeResults.MaxMy2 = Math.Max(rez.WindMissingNegativeResults.MaxMy2,  Math.Abs(pFirst.Results[1].My));
+                rez.WindMissingNegativeResults.MaxVz1 = Math.Max(rez.WindMissingNegativeResults.MaxVz1,  Math.Abs(pFirst.Results[2].Vz));
+                rez.WindMissingNegativeResults.MaxVz2 = Math.Max(rez.WindMissingNegativeResults.MaxVz2,  Math.Abs(pFirst.Results[3].Vz));
+                rez.WindMissingNegativeResults.MaxVz3 = Math.Max(rez.WindMissingNegativeResults.MaxVz3,  Math.Abs(pFirst.Results[4].Vz));
+                rez.WindMissingNegativeResults.MaxNx = Math.Max(rez.WindMissingNegativeResults.MaxNx,  Math.Abs(pFirst.Results[5].Nx));
             }
             if (currCombination.LoadSituation == LoadSituationType.WindWithDisturbances)
             {
-                rez.WindWithDisturbancesResults.MySecondMax = Math.Max(rez.WindWithDisturbancesResults.MySecondMax,  Math.Abs(pFirst.Results[0].My));
-                rez.WindWithDisturbancesResults.MyThirdMax = Math.Max(rez.WindWithDisturbancesResults.MyThirdMax,  Math.Abs(pFirst.Results[1].My));
-                rez.WindWithDisturbancesResults.VyMax = Math.Max(rez.WindWithDisturbancesResults.VyMax,  Math.Abs(pFirst.Results[2].Vz));
-                rez.WindWithDisturbancesResults.VzMaxSecond = Math.Max(rez.WindWithDisturbancesResults.VzMaxSecond,  Math.Abs(pFirst.Results[3].Vz));
-                rez.WindWithDisturbancesResults.VzThird = Math.Max(rez.WindWithDisturbancesResults.VzThird,  Math.Abs(pFirst.Results[4].Vz));
-                rez.WindWithDisturbancesResults.NxWindDownMax = Math.Max(rez.WindWithDisturbancesResults.NxWindDownMax,  Math.Abs(pFirst.Results[5].Nx));
+                rez.WindWithDisturbancesResults.MaxMy1 = Math.Max(rez.WindWithDisturbancesResults.MaxMy1,  Math.Abs(pFirst.Results[0].My));
+                rez.WindWithDisturbancesResults.MaxMy2 = Math.Max(rez.WindWithDisturbancesResults.MaxMy2,  Math.Abs(pFirst.Results[1].My));
+                rez.WindWithDisturbancesResults.MaxVz1 = Math.Max(rez.WindWithDisturbancesResults.MaxVz1,  Math.Abs(pFirst.Results[2].Vz));
+                rez.WindWithDisturbancesResults.MaxVz2 = Math.Max(rez.WindWithDisturbancesResults.MaxVz2,  Math.Abs(pFirst.Results[3].Vz));
+                rez.WindWithDisturbancesResults.MaxVz3 = Math.Max(rez.WindWithDisturbancesResults.MaxVz3,  Math.Abs(pFirst.Results[4].Vz));
+                rez.WindWithDisturbancesResults.MaxNx = Math.Max(rez.WindWithDisturbancesResults.MaxNx,  Math.Abs(pFirst.Results[5].Nx));
             }
         }
 
@@ -557,7 +554,7 @@ namespace Pelvilor.CalcController.Universal
 
         private static double CalcTotalLoadForCombination(FacadeData data, ProfileChars profile,  CombinationCritical combination)
         {
-            var lspList = data.GetLoadDictionary();
+            var lspList = GetLoadings(data);
             double q = 0;
             for (int j = 0; j < combination.LoadCase.Count; j++)
             {
@@ -684,7 +681,7 @@ namespace Pelvilor.CalcController.Universal
         {
             // Uses a factor of 1, no minimum thickness, and the data's normal force as the axial
             // demand.
-            return InputParamsFactory.GetInputParams(data.GetLoadDictionary(), 1, combinations, data.DeflectionLimit,
+            return InputParamsFactory.GetInputParams(GetLoadings(data), 1, combinations, data.DeflectionLimit,
                                   data.DeflectionLimit2, GetNed(data), 0f, false, null);
         }
 
@@ -692,16 +689,16 @@ namespace Pelvilor.CalcController.Universal
         {
             // Deflection limits are 0 for fire. The minimum thickness FR_MIN_HOT_ROLLED_THK is
             // applied.
-            return InputParamsFactory.GetInputParamsFR(data.GetLoadDictionary(), 1, combinations, 0,
+            return InputParamsFactory.GetInputParamsFR(GetLoadings(data), 1, combinations, 0,
                                   0, FireResistanceHelper.GetNedFR(data.FireResistanceData),
                                   FR_MIN_HOT_ROLLED_THK, false, null);
         }
         public static IDictionary<TypeOfLoadCase, double> GetLoadings(FacadeData data)
         {
             var t = new Dictionary<TypeOfLoadCase, double>();
-            t.Add(TypeOfLoadCase.WindPressure, data.WindPressure);
+            t.Add(TypeOfLoadCase.WPw, data.WindPressure);
             // Uplift is stored with a negative sign, so it acts opposite to pressure.
-            t.Add(TypeOfLoadCase.WindUplift, -data.WindUplift);
+            t.Add(TypeOfLoadCase.WUw, -data.WindUplift);
             return t;
         }
 
