@@ -1311,5 +1311,95 @@ namespace Pelvilor.Resources.Properties {
                 return ResourceManager.GetString("SS_LoadZone", resourceCulture);
             }
         }
+        
+        public static string VS_I {
+            get {
+                return ResourceManager.GetString("VS_I", resourceCulture);
+            }
+        }
+        
+        public static string VS_II {
+            get {
+                return ResourceManager.GetString("VS_II", resourceCulture);
+            }
+        }
+        
+        public static string VS_III {
+            get {
+                return ResourceManager.GetString("VS_III", resourceCulture);
+            }
+        }
+        
+        public static string VS_IV {
+            get {
+                return ResourceManager.GetString("VS_IV", resourceCulture);
+            }
+        }
+        
+        public static string VS_V {
+            get {
+                return ResourceManager.GetString("VS_V", resourceCulture);
+            }
+        }
+        
+        public static string VS_VI {
+            get {
+                return ResourceManager.GetString("VS_VI", resourceCulture);
+            }
+        }
+        
+        public static string VS_VII {
+            get {
+                return ResourceManager.GetString("VS_VII", resourceCulture);
+            }
+        }
+        
+        public static string VS_VIII {
+            get {
+                return ResourceManager.GetString("VS_VIII", resourceCulture);
+            }
+        }
+        
+        public static string VS_SK_1 {
+            get {
+                return ResourceManager.GetString("VS_SK_1", resourceCulture);
+            }
+        }
+        
+        public static string VS_SK_2 {
+            get {
+                return ResourceManager.GetString("VS_SK_2", resourceCulture);
+            }
+        }
+        
+        public static string VS_SK_3 {
+            get {
+                return ResourceManager.GetString("VS_SK_3", resourceCulture);
+            }
+        }
+        
+        public static string VS_SK_4 {
+            get {
+                return ResourceManager.GetString("VS_SK_4", resourceCulture);
+            }
+        }
+        
+        public static string VS_SK_5 {
+            get {
+                return ResourceManager.GetString("VS_SK_5", resourceCulture);
+            }
+        }
+        
+        public static string SM_AccidentalCodeCZ_Rule {
+            get {
+                return ResourceManager.GetString("SM_AccidentalCodeCZ_Rule", resourceCulture);
+            }
+        }
+        
+        public static string SM_AccidentalCodePL_Rule {
+            get {
+                return ResourceManager.GetString("SM_AccidentalCodePL_Rule", resourceCulture);
+            }
+        }
     }
 }

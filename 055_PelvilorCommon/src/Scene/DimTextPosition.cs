@@ -7,5 +7,10 @@ namespace Pelvilor.Common.Scene
     {
         Above,
         Below,
+        Left,
+        VerticalSym,
+        Outside,
+        Inside,
+        Middle,
     }
 }

@@ -198,6 +198,61 @@ namespace Pelvilor.ClimaLoads.ViewModels.Snow
 				AddText(text, new Point { X = x + height / 5, Y = y + height }, 11, Brushes.Black, Brushes.Transparent);
 		}
 
+		/// <summary>
+		/// How far the heavy ground line of a sketch overhangs each side.
+		/// </summary>
+		protected const double BorderOffset = 1;
+
+		protected ISceneItem AddLine(Point from, Point to)
+		{
+			return AddLine(from, to, DefaultPen);
+		}
+
+		protected Text2D AddText(string text, Point position)
+		{
+			return AddText(text, position, 11, Brushes.Black, Brushes.Transparent);
+		}
+
+		/// <summary>
+		/// Open (or, with closed, filled) line through the points.
+		/// </summary>
+		protected void AddPolyline(List<(double x, double y)> points, SolidColorBrush brush = null, double MainColumnStrokeThickness = 0.16, bool closed = false)
+		{
+			DrawFilledPolygon(points, brush, MainColumnStrokeThickness, closed);
+		}
+
+		/// <summary>
+		/// Vertical arrow of length 1 hanging from (x, y); isBottomArrow puts the head at its lower
+		/// end (y grows downward), else at (x, y).
+		/// </summary>
+		protected void AddArrow(double x, double y, bool isBottomArrow)
+		{
+			Pen pen = new Pen(Brushes.Black, MainColumnStrokeThickness);
+			double tip = isBottomArrow ? y + 1 : y;
+			double back = isBottomArrow ? -0.3 : 0.3;
+			AddLine(new Point(x, y), new Point(x, y + 1), pen);
+			AddLine(new Point(x, tip), new Point(x - 0.2, tip + back), pen);
+			AddLine(new Point(x, tip), new Point(x + 0.2, tip + back), pen);
+		}
+
+		/// <summary>
+		/// Load arrows hanging from the level y at eleven points over [0, length], pointing down;
+		/// the load falls linearly from startLoad to endLoad, and the largest of scale and maxLoad
+		/// is drawn minLength long.
+		/// </summary>
+		protected void AddArrows(double scale, double y, double minLength, double length, double endLoad, double startLoad, double maxLoad, double thickness)
+		{
+			Pen pen = new Pen(Brushes.Black, thickness);
+			double top = System.Math.Max(scale, maxLoad);
+			for (int i = 0; i <= 10; i++) {
+				double xi = length * i / 10;
+				double h = top > 0 ? minLength * (startLoad + (endLoad - startLoad) * i / 10) / top : 0;
+				AddLine(new Point(xi, y), new Point(xi, y + h), pen);
+				AddLine(new Point(xi, y + h), new Point(xi - h / 4, y + h * 0.7), pen);
+				AddLine(new Point(xi, y + h), new Point(xi + h / 4, y + h * 0.7), pen);
+			}
+		}
+
 		private class ValueNotifier : INotifyPropertyChanged
 		{
 			private double _val;

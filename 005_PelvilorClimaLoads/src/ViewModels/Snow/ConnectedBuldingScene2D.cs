@@ -30,21 +30,21 @@ namespace Pelvilor.ClimaLoads.ViewModels.Snow
 
         private void InitialisePresentation()
         {
-            var hEaves = SnowLoad.HEaves.Value;
+            var hEaves = SnowLoad.HeightOfStructure;
             // Fixed drawing height of the wall above the eaves. The sketch never reads
             // SnowLoad.ParapetHeight.
             var parapetHeight = 6.0;
-            var hStart = parapetHeight + SnowLoad.HEaves.Value;
-            var span = SnowLoad.Span.Value;
-            var secondStart = SnowLoad.PitchedLength.Value;
+            var hStart = parapetHeight + SnowLoad.HeightOfStructure;
+            var span = SnowLoad.Width_b2;
+            var secondStart = SnowLoad.Width_b1;
             // Vertical offset used by the hip case and, unchanged, by the default case. The gable
             // case resets it and the mono case recomputes it. All shared dimensions and the drift
             // area add it.
-            var sint = Math.Atan(SnowLoad.Alpha.Value) * SnowLoad.PitchedLength.Value;
+            var sint = Math.Atan(SnowLoad.RoofAngle) * SnowLoad.Width_b1;
             List<(double, double)> linePts = new List<(double, double)>();
-            switch (SnowLoad.ConnectedBuldingRoofType.Value)
+            switch (SnowLoad.SelectedRoofType)
             {
-                case Pelvilor.DataModel.Snow.RoofTypes.Hip: //hip
+                case Pelvilor.DataModel.Snow.RoofTypes.FlatRoof: //hip
                     linePts.Add((0, hStart + sint));
                     linePts.Add((0, 0));
                     linePts.Add((secondStart, sint));
@@ -78,13 +78,13 @@ namespace Pelvilor.ClimaLoads.ViewModels.Snow
                 case Pelvilor.DataModel.Snow.RoofTypes.Monopich:  //mono
                     // Math.Tan takes radians and uses half the pitched length. For example, Alpha
                     // 0.5 and PitchedLength 10 give 0.546 × 5 ≈ 2.73.
-                    sint = Math.Tan(SnowLoad.Alpha.Value) * (SnowLoad.PitchedLength.Value / 2);
+                    sint = Math.Tan(SnowLoad.RoofAngle) * (SnowLoad.Width_b1 / 2);
 
                     linePts.Add((0, hStart + sint));
                     linePts.Add((0, 0 + sint));
                     // Dips to y = 0 over the last BeamWidth before the shared wall. The beam-width
                     // dimension below measures this step.
-                    linePts.Add((secondStart - SnowLoad.BeamWidth.Value, 0));
+                    linePts.Add((secondStart - SnowLoad.WidthOfStructure_b1_s, 0));
                     linePts.Add((secondStart, 0 + sint));
                     linePts.Add((secondStart, hStart + sint));
                     AddPolyline(linePts, MainColumnStrokeThickness: MainColumnStrokeThickness);
@@ -95,12 +95,12 @@ namespace Pelvilor.ClimaLoads.ViewModels.Snow
                     linePts.Add((secondStart + span, hStart + sint));
                     AddPolyline(linePts, MainColumnStrokeThickness: MainColumnStrokeThickness);
 
-                    AddLinearDimension(
-                        new Point(SnowLoad.PitchedLength.Value - SnowLoad.BeamWidth.Value, sint - 2),
-                        new Point(SnowLoad.PitchedLength.Value, sint - 2),
+                    CreateDimension(
+                        new Point(SnowLoad.Width_b1 - SnowLoad.WidthOfStructure_b1_s, sint - 2),
+                        new Point(SnowLoad.Width_b1, sint - 2),
                         25,
                         DimTextPosition.Outside,
-                        SnowLoad.BeamWidth.Value,
+                        SnowLoad.WidthOfStructure_b1_s,
                         new Action<double>(Proposed_Beam_Width)
                         );
                     break;
@@ -109,46 +109,46 @@ namespace Pelvilor.ClimaLoads.ViewModels.Snow
             }
 
             // Placed 2 units left of the shared wall so it stays clear of the wall line.
-            AddLinearDimension(new Point(SnowLoad.PitchedLength.Value - 2, 0 + sint),
-                                                        new Point(SnowLoad.PitchedLength.Value - 2, hEaves + sint),
+            CreateDimension(new Point(SnowLoad.Width_b1 - 2, 0 + sint),
+                                                        new Point(SnowLoad.Width_b1 - 2, hEaves + sint),
                                                         25,
                                                         DimTextPosition.Outside,
-                                                        SnowLoad.HEaves.Value,
+                                                        SnowLoad.HeightOfStructure,
                                                         new Action<double>(Proposed_H_Eaves));
 
             // Both top dimensions sit 2 units above the taller wall's top.
-            AddLinearDimension(new Point(0, sint + parapetHeight + hEaves + 2),
-                                            new Point(SnowLoad.PitchedLength.Value, sint + parapetHeight + hEaves + 2),
+            CreateDimension(new Point(0, sint + parapetHeight + hEaves + 2),
+                                            new Point(SnowLoad.Width_b1, sint + parapetHeight + hEaves + 2),
                                             25,
                                             DimTextPosition.Inside,
-                                            SnowLoad.PitchedLength.Value,
+                                            SnowLoad.Width_b1,
                                             new Action<double>(Proposed_Parapet_Height));
 
-            AddLinearDimension(new Point(SnowLoad.PitchedLength.Value, sint + parapetHeight + hEaves + 2),
-                                                        new Point(SnowLoad.PitchedLength.Value + SnowLoad.Span.Value, sint + parapetHeight + hEaves + 2),
+            CreateDimension(new Point(SnowLoad.Width_b1, sint + parapetHeight + hEaves + 2),
+                                                        new Point(SnowLoad.Width_b1 + SnowLoad.Width_b2, sint + parapetHeight + hEaves + 2),
                                                         25,
                                                         DimTextPosition.Inside,
-                                                        SnowLoad.Span.Value,
+                                                        SnowLoad.Width_b2,
                                                         new Action<double>(Proposed_Span));
 
 
             //+------[SCOPE]--------
             var o = new Point()
             {
-                X = -(SnowLoad.PitchedLength.Value + SnowLoad.Span.Value) / 10,
+                X = -(SnowLoad.Width_b1 + SnowLoad.Width_b2) / 10,
                 Y = hStart + sint
             };
             // Extends a tenth of the total width past each end. With PitchedLength 10 and Span 20,
             // the line runs from x = -3 to x = 33.
             var p = new Point()
             {
-                X = (SnowLoad.PitchedLength.Value + SnowLoad.Span.Value) / 10 + SnowLoad.PitchedLength.Value + SnowLoad.Span.Value,
+                X = (SnowLoad.Width_b1 + SnowLoad.Width_b2) / 10 + SnowLoad.Width_b1 + SnowLoad.Width_b2,
                 Y = hStart + sint
             };
             var pline = base.AddLine(o, p, new System.Windows.Media.Pen(System.Windows.Media.Brushes.Black, 3));
 
             //+----[HEXAGON]--------------
-            var startX = SnowLoad.PitchedLength.Value;
+            var startX = SnowLoad.Width_b1;
             // Drift area on the lower roof. It is hEaves/3 deep from 0.7 × span to the far wall,
             // then slopes up to the shared wall. With span 20 and hEaves 9, it is 3 deep from x +
             // 14 to x + 20.
@@ -167,23 +167,23 @@ namespace Pelvilor.ClimaLoads.ViewModels.Snow
         {
             // The edit callbacks do no range check, so zero or negative values reach SnowLoad as
             // entered.
-            SnowLoad.BeamWidth.Value = ProposedValue;
+            SnowLoad.WidthOfStructure_b1_s = ProposedValue;
         }
 
         private void Proposed_Parapet_Height(double ProposedValue)
         {
-            SnowLoad.ParapetHeight.Value = ProposedValue;
+            SnowLoad.Width_b1 = ProposedValue;
 
         }
 
         private void Proposed_Span(double ProposedValue)
         {
-            SnowLoad.Span.Value = ProposedValue;
+            SnowLoad.Width_b2 = ProposedValue;
 
         }
         private void Proposed_H_Eaves(double ProposedValue)
         {
-            SnowLoad.HEaves.Value = ProposedValue;
+            SnowLoad.HeightOfStructure = ProposedValue;
 
         }
     }

@@ -19,8 +19,8 @@ namespace Pelvilor.ClimaLoads.ViewModels.Snow
             AddArrow(0, pa + pa / 8 + 1, isBottomArrow: false);
             AddArrow(9.5, pa + pa / 8 + 1, isBottomArrow: true);
             AddArrow(19, pa + pa / 8 + 1, isBottomArrow: true);
-            AddRectangleInternal(0, pa / 2, pa / 2, 20, BlueBrush, MainColumnStrokeThickness);
-            AddRectangleInternal(0, pa + pa / 8 + 0.5, 0.5, 20, BlueBrushBeam, MainColumnStrokeThickness);
+            DrawMainRect(0, pa / 2, pa / 2, 20, BlueBrush, MainColumnStrokeThickness);
+            DrawMainRect(0, pa + pa / 8 + 0.5, 0.5, 20, BlueBrushBeam, MainColumnStrokeThickness);
         }
     }
 }

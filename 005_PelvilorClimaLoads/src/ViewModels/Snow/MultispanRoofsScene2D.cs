@@ -4,13 +4,14 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Media;
 
+using Pelvilor.Common.Scene;
 using Pelvilor.Resources.Properties;
 
 namespace Pelvilor.ClimaLoads.ViewModels.Snow
 {
     /// <summary>
     /// Two-span roof sketch for the snow tab. It is built once in the constructor from the current
-    /// SnowObject values, with the span picked by SnowTypeTabIndex highlighted.
+    /// SnowObject values, with the span picked by SelectedMultispanRoofs highlighted.
     /// </summary>
     public class MultispanRoofsScene2D : BaseSnowSource
     {
@@ -32,13 +33,13 @@ namespace Pelvilor.ClimaLoads.ViewModels.Snow
         /// </summary>
         private void createMainScheme()
         {
-            double z1 = this.SnowLoad.SnowObject.Z1;
-            double z2 = this.SnowLoad.SnowObject.Z2;
+            double z1 = this.SnowLoad.HeightComb_h1;
+            double z2 = this.SnowLoad.HeightComb_h2;
             // Wall height in drawing units, independent of the entered dimensions.
             double W1 = 9;
-            double l1 = this.SnowLoad.SnowObject.L1;
-            double l2 = this.SnowLoad.SnowObject.L2;
-            double dM = this.SnowLoad.SnowObject.DM;
+            double l1 = this.SnowLoad.Width_b1;
+            double l2 = this.SnowLoad.Width_b2;
+            double dM = this.SnowLoad.PositionOfRidge_1;
 
             double zmax = Math.Max(z1, z2);
             SolidColorBrush WhiteBrush = BaseSnowSource.WhiteBrush;
@@ -46,7 +47,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Snow
             {
                 // Tab 0 selects the first span and tab 1 the second. Any other index draws no
                 // highlight and no bold label.
-                if (this.SnowLoad.SnowTypeTabIndex == 0)
+                if (this.SnowLoad.SelectedMultispanRoofs == 0)
                 {
 
                     AddRectangle(new Rect(new Point(l1, zmax), new Point(l1 + l2, zmax + W1)), null, BaseSnowSource.WhiteBrush,
@@ -54,7 +55,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Snow
                 }
             }
             {
-                if (this.SnowLoad.SnowTypeTabIndex == 1)
+                if (this.SnowLoad.SelectedMultispanRoofs == 1)
                 {
                     var sceneItem = AddRectangle(new Rect(new Point(0, zmax), new Point(l1, zmax + W1)), null, BaseSnowSource.WhiteBrush, true);
                 }
@@ -65,10 +66,10 @@ namespace Pelvilor.ClimaLoads.ViewModels.Snow
                 var text2D1 = AddText(Pelvilor.Resources.Properties.Resources.SM_OBJECT_2, new Point { X = l1 + l2 / 2, Y = zmax + W1 });
 
 
-                if (this.SnowLoad.SnowTypeTabIndex == 0)
+                if (this.SnowLoad.SelectedMultispanRoofs == 0)
                     text2D.FontWeight = FontWeights.Bold;
 
-                if (this.SnowLoad.SnowTypeTabIndex == 1)
+                if (this.SnowLoad.SelectedMultispanRoofs == 1)
                     text2D1.FontWeight = FontWeights.Bold;
             }
 
@@ -82,10 +83,10 @@ namespace Pelvilor.ClimaLoads.ViewModels.Snow
                 vertices.Add((l1, zmax + W1));
 
                 var brush = WhiteBrush;
-                if (this.SnowLoad.SnowTypeTabIndex == 0)
+                if (this.SnowLoad.SelectedMultispanRoofs == 0)
                     brush = BaseSnowSource.BlueBrushSel;
 
-                AddPolygon(vertices, brush, MainColumnStrokeThickness);
+                DrawFilledPolygon(vertices, brush, MainColumnStrokeThickness);
             }
 
             {
@@ -99,10 +100,10 @@ namespace Pelvilor.ClimaLoads.ViewModels.Snow
                 vertices.Add((l1, zmax + W1));
 
                 var brush = WhiteBrush;
-                if (this.SnowLoad.SnowTypeTabIndex == 1)
+                if (this.SnowLoad.SelectedMultispanRoofs == 1)
                     brush = BaseSnowSource.BlueBrushSel;
 
-                AddPolygon(vertices, brush, MainColumnStrokeThickness);
+                DrawFilledPolygon(vertices, brush, MainColumnStrokeThickness);
             }
 
             // Gap between the roof top at y = 0 and the snow. It is reused as 4 below for the
@@ -116,54 +117,54 @@ namespace Pelvilor.ClimaLoads.ViewModels.Snow
                 vertices.Add((0, 0 - z));
                 vertices.Add((l1 + l2, 0 - z));
                 vertices.Add((l1 + l2, -zmax / 3 - z));
-                vertices.Add((l1 + this.SnowLoad.SnowObject.L2, -zmax / 3 - z));
+                vertices.Add((l1 + this.SnowLoad.Width_b2, -zmax / 3 - z));
                 vertices.Add((l1, -zmax - z));
-                vertices.Add((l1 - this.SnowLoad.SnowObject.DM, -zmax / 3 - z));
+                vertices.Add((l1 - this.SnowLoad.PositionOfRidge_1, -zmax / 3 - z));
                 vertices.Add((0, -zmax / 3 - z));
 
-                AddPolygon(vertices, BaseSnowSource.BlueBrush, MainColumnStrokeThickness, true);
+                DrawFilledPolygon(vertices, BaseSnowSource.BlueBrush, MainColumnStrokeThickness, true);
             }
             {
 
-                var text = this.SnowLoad.SnowObject.Format2Strin(this.SnowLoad.SnowObject.Z1);
+                var text = this.SnowLoad.HeightComb_h1;
                 // Height dimensions sit outside the building by a twentieth of the total width.
                 // For example, l1 = 12 and l2 = 8 put them at x = -1 and x = 21, the same offsets
                 // used by the floor line.
-                AddDimension(new Point { X = -(l1 + l2) / 20, Y = zmax - this.SnowLoad.SnowObject.Z1 }, new Point { X = -(l1 + l2) / 20, Y = zmax }, 25, DimTextPosition.MiddleCenter,
-                             text, (x) => { snowLoad.SnowObject.Z1 = x; });
+                CreateDimension(new Point { X = -(l1 + l2) / 20, Y = zmax - this.SnowLoad.HeightComb_h1 }, new Point { X = -(l1 + l2) / 20, Y = zmax }, 25, DimTextPosition.Middle,
+                             text, (x) => { snowLoad.HeightComb_h1 = x; });
             }
 
             {
-                var text = this.SnowLoad.SnowObject.Format2Strin(this.SnowLoad.SnowObject.Z2);
-                AddDimension(new Point { X = (l1 + l2) + (l1 + l2) / 20, Y = zmax - this.SnowLoad.SnowObject.Z2 }, new Point { X = (l1 + l2) + (l1 + l2) / 20, Y = zmax }, 25, DimTextPosition.MiddleCenter,
-                            text, (x) => { snowLoad.SnowObject.Z2 = x; });
+                var text = this.SnowLoad.HeightComb_h2;
+                CreateDimension(new Point { X = (l1 + l2) + (l1 + l2) / 20, Y = zmax - this.SnowLoad.HeightComb_h2 }, new Point { X = (l1 + l2) + (l1 + l2) / 20, Y = zmax }, 25, DimTextPosition.Middle,
+                            text, (x) => { snowLoad.HeightComb_h2 = x; });
             }
 
             {
-                var text = this.SnowLoad.SnowObject.Format2Strin(this.SnowLoad.SnowObject.L1);
+                var text = this.SnowLoad.Width_b1;
                 // Each dimension's callback writes the edited value straight back to SnowObject.
-                AddDimension(new Point { X = 0, Y = zmax + W1 + 2 }, new Point { X = this.SnowLoad.SnowObject.L1, Y = zmax + W1 + 2 }, 20, DimTextPosition.MiddleCenter,
-                             text, (x) => { snowLoad.SnowObject.L1 = x; });
+                CreateDimension(new Point { X = 0, Y = zmax + W1 + 2 }, new Point { X = this.SnowLoad.Width_b1, Y = zmax + W1 + 2 }, 20, DimTextPosition.Middle,
+                             text, (x) => { snowLoad.Width_b1 = x; });
             }
             {
 
-                var text = this.SnowLoad.SnowObject.Format2Strin(this.SnowLoad.SnowObject.L2);
-                AddDimension(new Point { X = this.SnowLoad.SnowObject.L1, Y = zmax + W1 + 2 }, new Point { X = this.SnowLoad.SnowObject.L1 + this.SnowLoad.SnowObject.L2, Y = zmax + W1 + 2 }, 20, DimTextPosition.MiddleCenter,
-                            text, (x) => { snowLoad.SnowObject.L2 = x; });
+                var text = this.SnowLoad.Width_b2;
+                CreateDimension(new Point { X = this.SnowLoad.Width_b1, Y = zmax + W1 + 2 }, new Point { X = this.SnowLoad.Width_b1 + this.SnowLoad.Width_b2, Y = zmax + W1 + 2 }, 20, DimTextPosition.Middle,
+                            text, (x) => { snowLoad.Width_b2 = x; });
             }
 
             z = 4;
             {
-                var text = this.SnowLoad.SnowObject.Format2Strin(this.SnowLoad.SnowObject.DM);
+                var text = this.SnowLoad.PositionOfRidge_1;
                 // The drift-length and L2 dimensions share one row just under the snow profile.
-                AddDimension(new Point { X = l1 - dM, Y = 0 - zmax / 3 - z }, new Point { X = this.SnowLoad.SnowObject.L1, Y = -zmax / 3 - z }, 20, DimTextPosition.MiddleCenter,
-                             text, (x) => { snowLoad.SnowObject.DM = x; });
+                CreateDimension(new Point { X = l1 - dM, Y = 0 - zmax / 3 - z }, new Point { X = this.SnowLoad.Width_b1, Y = -zmax / 3 - z }, 20, DimTextPosition.Middle,
+                             text, (x) => { snowLoad.PositionOfRidge_1 = x; });
             }
             {
 
-                var text = this.SnowLoad.SnowObject.Format2Strin(this.SnowLoad.SnowObject.L2);
-                AddDimension(new Point { X = this.SnowLoad.SnowObject.L1, Y = -zmax / 3 - z }, new Point { X = this.SnowLoad.SnowObject.L1 + this.SnowLoad.SnowObject.L2, Y = -zmax / 3 - z }, 20, DimTextPosition.MiddleCenter,
-                    text, (x) => { snowLoad.SnowObject.L2 = x; });
+                var text = this.SnowLoad.Width_b2;
+                CreateDimension(new Point { X = this.SnowLoad.Width_b1, Y = -zmax / 3 - z }, new Point { X = this.SnowLoad.Width_b1 + this.SnowLoad.Width_b2, Y = -zmax / 3 - z }, 20, DimTextPosition.Middle,
+                    text, (x) => { snowLoad.Width_b2 = x; });
             }
 
 

@@ -45,7 +45,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Snow
                 vertices.Add((W * 2, rsign + ri - L1));
                 vertices.Add((W * 2, rsign + ri));
 
-                AddPolygon(vertices, null, MainColumnStrokeThickness, true);
+                DrawFilledPolygon(vertices, null, MainColumnStrokeThickness, true);
             }
 
             // The snow sits 2 above the ridges: the base depth is 1 and the peak over the valley
@@ -61,7 +61,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Snow
                 vertices.Add((W * 0.5, -rsign / 3 - z));
                 vertices.Add((0, -rsign / 3 - z));
 
-                AddPolygon(vertices, BaseSnowSource.BlueBrush, MainColumnStrokeThickness, true);
+                DrawFilledPolygon(vertices, BaseSnowSource.BlueBrush, MainColumnStrokeThickness, true);
             }
 
             // floor

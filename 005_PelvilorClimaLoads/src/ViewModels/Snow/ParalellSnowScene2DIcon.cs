@@ -18,12 +18,12 @@ namespace Pelvilor.ClimaLoads.ViewModels.Snow
 
             // Arrows and beam share the l1 + l1 / 8 offset. With l1 = 4 the beam starts at 5.0 and
             // the arrows at 5.5, so changing l1 moves them together.
-            AddHalfArrowLoad(0, l1 + l1 / 8 + 1, false);
-            AddHalfArrowLoad(9.5, l1 + l1 / 8 + 1, true);
-            AddHalfArrowLoad(19, l1 + l1 / 8 + 1, true);
+            AddArrow(0, l1 + l1 / 8 + 1, false);
+            AddArrow(9.5, l1 + l1 / 8 + 1, true);
+            AddArrow(19, l1 + l1 / 8 + 1, true);
 
-            this.AddRectangle2D(0, 0, l1, 20, BaseSnowSource.BlueBrush);
-            this.AddRectangle2D(0, l1 + l1 / 8 + 0.5, 0.5, 20, BaseSnowSource.BlueBrushBeam, MainColumnStrokeThickness);
+            this.DrawMainRect(0, 0, l1, 20, BaseSnowSource.BlueBrush, MainColumnStrokeThickness);
+            this.DrawMainRect(0, l1 + l1 / 8 + 0.5, 0.5, 20, BaseSnowSource.BlueBrushBeam, MainColumnStrokeThickness);
 
 
         }

@@ -18,10 +18,10 @@ namespace Pelvilor.ClimaLoads.ViewModels.Snow
             double W = 2;
 
             // With l1 = 3 the beam starts at 3.875, and this text sits 0.7 below that at 4.575.
-            this.AddText2D(0, l1 + l1 / 8 + 0.5 + 0.7, W, 20, 3, 0, null);
+            this.DrawProfiles(0, l1 + l1 / 8 + 0.5 + 0.7, W, 20, 3, 0, false);
 
-            this.AddRectangle2D(0, 0, l1, 20, BaseSnowSource.BlueBrush);
-            this.AddRectangle2D(0, l1 + l1 / 8 + 0.5, 0.5, 20, BaseSnowSource.BlueBrushBeam, MainColumnStrokeThickness);
+            this.DrawMainRect(0, 0, l1, 20, BaseSnowSource.BlueBrush, MainColumnStrokeThickness);
+            this.DrawMainRect(0, l1 + l1 / 8 + 0.5, 0.5, 20, BaseSnowSource.BlueBrushBeam, MainColumnStrokeThickness);
         }
     }
 }

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Data;
+using Pelvilor.Common;
 using Pelvilor.Common.Scene;
 using static Pelvilor.ClimaLoads.ViewModels.Snow.SnowViewModel;
 
@@ -43,15 +44,15 @@ namespace Pelvilor.ClimaLoads.ViewModels.Snow
             switch (snowCombinationType)
             {
                 case SnowCombinationType.Permanent:
-                    snowLoadResults = _dataModel.PermanentDesignSituationData;
+                    snowLoadResults = _dataModel.SnowLoadResults;
                     break;
 
                 case SnowCombinationType.Accidental_1:
-                    snowLoadResults = _dataModel.AccidentalDesignSituation_1_Data;
+                    snowLoadResults = _dataModel.SnowLoadResultsAcc_1;
                     break;
 
                 case SnowCombinationType.Accidental_2:
-                    snowLoadResults = _dataModel.AccidentalDesignSituation_2_Data;
+                    snowLoadResults = _dataModel.SnowLoadResultsAcc_2;
                     break;
             }
 
@@ -79,26 +80,26 @@ namespace Pelvilor.ClimaLoads.ViewModels.Snow
                 ( (x + 0), (y + 0) )
             };
 
-            AddPolygon(PolyPoints, BlueBrush, 0.02);
+            DrawFilledPolygon(PolyPoints, BlueBrush, 0.02);
 
             // The dimension spans 0 to Lc, one unit below the origin, so its position does not
             // depend on the load values.
             Dimension2D dimension =
-                AddDimension(
+                CreateDimension(
                     new Point { X = 0, Y = -1 },
                     new Point { X = snowLoadResults.Drifts_Lc, Y = -1 },
                     25,
                     DimTextPosition.Middle,
-                    GetMeasurementUnit(DataModel)
+                    snowLoadResults.Drifts_Lc, null
                     );
 
             // A null binding keeps the labels as fixed text.
             System.Windows.Data.Binding textBinding = null;
 
             var fontSize = 11;
-            string s_2Formatted = ConvertValueWithUnit(snowLoadResults.Drifts_s2, UnitConverters.SurfaceLoadConverter);
+            string s_2Formatted = ToString(snowLoadResults.Drifts_s2, UnitConverters.SurfaceLoadConverter);
 
-            string s_1Formatted = ConvertValueWithUnit(snowLoadResults.Drifts_s1, UnitConverters.SurfaceLoadConverter);
+            string s_1Formatted = ToString(snowLoadResults.Drifts_s1, UnitConverters.SurfaceLoadConverter);
 
             ISceneItem s_2Text =
                 AddText(s_2Formatted, new Point { X = x + 0, Y = 0 }, fontSize, System.Windows.Media.Brushes.Black, System.Windows.Media.Brushes.Transparent, textBinding, Alignment.BottomRight);
@@ -109,8 +110,8 @@ namespace Pelvilor.ClimaLoads.ViewModels.Snow
                 AddText(s_1Formatted, new Point { X = x + snowLoadResults.Drifts_Lc, Y = snowLoadResults.Drifts_s2 / factorY - snowLoadResults.Drifts_s1 / factorY }, fontSize, System.Windows.Media.Brushes.Black, System.Windows.Media.Brushes.Transparent, textBinding, Alignment.BottomRight);
 
 
-            // The Lc label shows localized text, not the numeric length.
-            string strDrifts_Lc = UnitsLocalizer.Instance.GetValue(Resources.Localization.Resource.Key.lblLocationBeam);
+            // The Lc label shows the drift length with its unit.
+            string strDrifts_Lc = ToString(snowLoadResults.Drifts_Lc, UnitConverters.GLConverter, null, true);
 
             ISceneItem driftsLengthText = AddText($"L<tspan alignment-baseline=\"central\">c</tspan> = {strDrifts_Lc}",
                                   new Point { X = x + snowLoadResults.Drifts_Lc * 1.3, Y = snowLoadResults.Drifts_s2 / factorY - snowLoadResults.Drifts_s1 / factorY }, fontSize, System.Windows.Media.Brushes.Black, System.Windows.Media.Brushes.Transparent, textBinding, Alignment.BottomLeft);
@@ -119,7 +120,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Snow
 
             // The beam sizes depend only on Lc, since s2/factorY is always Lc/8. Lc = 4 gives 0.65
             // and about 0.033.
-            AddBeam(0.0, snowLoadResults.Drifts_s2 / factorY * 1.3, snowLoadResults.Drifts_s2 / factorY / 15, snowLoadResults.Drifts_Lc * 1.3, BlueBrushBeam, 0.016);
+            DrawMainRect(0.0, snowLoadResults.Drifts_s2 / factorY * 1.3, snowLoadResults.Drifts_s2 / factorY / 15, snowLoadResults.Drifts_Lc * 1.3, BlueBrushBeam, 0.016);
 
         }
 

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Data;
+using Pelvilor.Common;
 using Pelvilor.Common.Scene;
 using static Pelvilor.ClimaLoads.ViewModels.Snow.SnowViewModel;
 
@@ -42,15 +43,15 @@ namespace Pelvilor.ClimaLoads.ViewModels.Snow
             switch (SnowCombinationType)
             {
                 case SnowCombinationType.Permanent:
-                    snowLoadResults = _dataModel.PermanentDesignSituationData;
+                    snowLoadResults = _dataModel.SnowLoadResults;
                     break;
 
                 case SnowCombinationType.Accidental_1:
-                    snowLoadResults = _dataModel.AccidentalDesignSituation_1_Data;
+                    snowLoadResults = _dataModel.SnowLoadResultsAcc_1;
                     break;
 
                 case SnowCombinationType.Accidental_2:
-                    snowLoadResults = _dataModel.AccidentalDesignSituation_2_Data;
+                    snowLoadResults = _dataModel.SnowLoadResultsAcc_2;
                     break;
             }
 
@@ -89,25 +90,25 @@ namespace Pelvilor.ClimaLoads.ViewModels.Snow
                 ( (x + 0), (y + 0) )
             };
 
-            AddPolygon(PolyPoints, BlueBrush, 0.02);
+            DrawFilledPolygon(PolyPoints, BlueBrush, 0.02);
 
             // The dimension sits the scaled s1 below the origin rather than at y = -1. It lines up
             // with the lowered edge only when s2 is near zero.
             Dimension2D dimension =
-                AddDimension(
+                CreateDimension(
                     new Point { X = 0, Y = -snowLoadResults.Drifts_s1 / factorY },
                     new Point { X = snowLoadResults.Drifts_Lc, Y = 0 - snowLoadResults.Drifts_s1 / factorY },
                     25,
                     DimTextPosition.Middle,
-                    GetMeasurementUnit(DataModel)
+                    snowLoadResults.Drifts_Lc, null
                     );
 
             System.Windows.Data.Binding textBinding = null; 
 
             var fontSize = 11;
-            string s_2Formatted = ConvertValueWithUnit(snowLoadResults.Drifts_s2, UnitConverters.SurfaceLoadConverter);
+            string s_2Formatted = ToString(snowLoadResults.Drifts_s2, UnitConverters.SurfaceLoadConverter);
 
-            string s_1Formatted = ConvertValueWithUnit(snowLoadResults.Drifts_s1, UnitConverters.SurfaceLoadConverter);
+            string s_1Formatted = ToString(snowLoadResults.Drifts_s1, UnitConverters.SurfaceLoadConverter);
 
             ISceneItem s_2Text =
                 AddText(s_2Formatted, new Point { X = x + 0, Y = 0 },
@@ -122,7 +123,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Snow
                     Alignment.BottomRight);
 
 
-            string strDrifts_Lc = UnitsLocalizer.Instance.GetValue(Resources.Localization.Resource.Key.lblLocationBeam);
+            string strDrifts_Lc = ToString(snowLoadResults.Drifts_Lc, UnitConverters.GLConverter, null, true);
 
             ISceneItem driftsLengthText = AddText($"L<tspan alignment-baseline=\"central\">c</tspan> = {strDrifts_Lc}",
                                   new Point { X = x + snowLoadResults.Drifts_Lc * 1.3, Y = snowLoadResults.Drifts_s2 / factorY - snowLoadResults.Drifts_s1 / factorY },
@@ -132,7 +133,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Snow
 
 
 
-            AddBeam(0.0, snowLoadResults.Drifts_s2 / factorY * 1.3, snowLoadResults.Drifts_s2 / factorY / 15,
+            DrawMainRect(0.0, snowLoadResults.Drifts_s2 / factorY * 1.3, snowLoadResults.Drifts_s2 / factorY / 15,
                     snowLoadResults.Drifts_Lc * 1.3, BlueBrushBeam, 0.016);
 
             // šípky
@@ -141,13 +142,13 @@ namespace Pelvilor.ClimaLoads.ViewModels.Snow
             // of it. Example: Lc = 4 gives factorX = 0.5 and xMin = 0.05.
             var xMin = factorX / 10;
             var yMin = 0.4;   // manuálne zistený vhodný rozsah
-            var roofLoad = snowLoadResults.DriftsShapeDependentLoad;
+            var roofLoad = snowLoadResults.Drifts_s2;
 
             // The arrows start just past the beam value factorX * 1.3. For Lc = 4 that is 0.65 +
             // 0.05 = 0.7. They are drawn with a sixth of the main column stroke thickness.
             AddArrows(roofLoad, factorX * 1.3 + xMin, yMin, snowLoadResults.Drifts_Lc,
-                      snowLoadResults.PureRoofLoad, roofLoad,
-                      snowLoadResults.DriftsShapeDependentLoad, MainColumnStrokeThickness / 6);
+                      snowLoadResults.Drifts_s1, roofLoad,
+                      snowLoadResults.Drifts_s2, MainColumnStrokeThickness / 6);
         }
 
         #endregion Class implementation

@@ -18,7 +18,7 @@ using Pelvilor.DataModel.Snow;
 using Pelvilor.Resources.Properties;
 
 namespace Pelvilor.ClimaLoads.ViewModels.Snow {
-    public class SnowViewModel : ModuleViewModel<SnowLoad>, IDialogWindowViewModel {
+    public partial class SnowViewModel : ModuleViewModel<SnowLoad>, IDialogWindowViewModel {
 
         private bool _exDriftsData;
         private SnowTypeLoading _snowTypeLoading;
@@ -135,8 +135,8 @@ namespace Pelvilor.ClimaLoads.ViewModels.Snow {
                                                                                  ToolTip      = Resources.Properties.Resources.SM_FlatRoof
                                                                              },
                                                                 }; 
-            NextPrevStepCommand         = new DelegateCommand<int>(OnNextPrevStepCommand, CanNextPrevStepCommand);
-            ActionCommand               = new DelegateCommand<ActionType>(OnAction, CanAction);
+            NextPrevStepCommand         = new Prism.Commands.DelegateCommand<int>(OnNextPrevStepCommand, CanNextPrevStepCommand);
+            ActionCommand               = new Prism.Commands.DelegateCommand<ActionType>(OnAction, CanAction);
             WindMapCommand              = new DelegateCommand(SetShowWindMapCommand);
             WindMapCommandSk            = new DelegateCommand(ShowWindMapCommandSk);
             ReCalaculateBayPossitions   = new DelegateCommand(()=> {
@@ -805,7 +805,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Snow {
 
         public object CurrentNavigatorViewModelPage {
             get {
-                return _currentNavigatorViewModel.NavigatorViewModel;
+                return _currentNavigatorViewModel.Page;
             }
         }
 
@@ -1112,7 +1112,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Snow {
             // The region provider must be resolved before anything calls UpdateSk or UpdateCesl,
             // since both dereference it.
             _snowRegionProvider                         = ServiceLocator.GetInstance<ISnowRegionProvider>();
-            Controls                                    = args.Controls;
+            LoadWidth                                   = args.LoadWidth;
             // Only CZ, SK and PL fill the region lists. For any other country the lists keep what
             // they held, which is null on a first opening. Only SK fills the accidental region
             // list.
@@ -1266,36 +1266,36 @@ namespace Pelvilor.ClimaLoads.ViewModels.Snow {
                 NavigatorViewModel = new ObservableCollection<NavigatorItemViewModel> {
                     new NavigatorItemViewModel {
                                                    Id                  = 0
-                                                 , Name                = Resources.Properties.Resources.SM_BasicInput
-                                                 , Selected            = true
-                                                 , NavigatorViewModel  = new BasicInputNavigatorViewModel()
+                                                 , Header              = Resources.Properties.Resources.SM_BasicInput
+                                                 , IsEnabled           = true
+                                                 , Page                = new BasicInputNavigatorViewModel()
                                                }
                 };
             } else {
                 NavigatorViewModel = new ObservableCollection<NavigatorItemViewModel> {
                     new NavigatorItemViewModel {
                                                    Id                  = 0
-                                                 , Name                = Resources.Properties.Resources.SM_BasicInput
-                                                 , Selected            = true
-                                                 , NavigatorViewModel  = new BasicInputNavigatorViewModel()
+                                                 , Header              = Resources.Properties.Resources.SM_BasicInput
+                                                 , IsEnabled           = true
+                                                 , Page                = new BasicInputNavigatorViewModel()
                                                },
                     new NavigatorItemViewModel {
                                                    Id                  = 1
-                                                 , Name                = Resources.Properties.Resources.SM_TypeOfSituation
-                                                 , Selected            = true
-                                                 , NavigatorViewModel  = new TypeOfSituationNavigatorViewModel()
+                                                 , Header              = Resources.Properties.Resources.SM_TypeOfSituation
+                                                 , IsEnabled           = true
+                                                 , Page                = new TypeOfSituationNavigatorViewModel()
                                                },
                     new NavigatorItemViewModel {
                                                    Id                  = 2
-                                                 , Name                = Resources.Properties.Resources.SM_DriftsSituation
-                                                 , Selected            = true
-                                                 , NavigatorViewModel  = new DriftsSituationNavigatorViewModel()
+                                                 , Header              = Resources.Properties.Resources.SM_DriftsSituation
+                                                 , IsEnabled           = true
+                                                 , Page                = new DriftsSituationNavigatorViewModel()
                                                },
                     new NavigatorItemViewModel {
                                                    Id                  = 3
-                                                 , Name                = Resources.Properties.Resources.SM_Drift
-                                                 , Selected            = true
-                                                 , NavigatorViewModel  = new DriftNavigatorViewModel()
+                                                 , Header              = Resources.Properties.Resources.SM_Drift
+                                                 , IsEnabled           = true
+                                                 , Page                = new DriftNavigatorViewModel()
                                                }
                 };
             }
@@ -1376,23 +1376,23 @@ namespace Pelvilor.ClimaLoads.ViewModels.Snow {
                     NavigatorViewModel.Add(
                         new NavigatorItemViewModel {
                                                        Id                  = 1
-                                                     , Name                = Resources.Properties.Resources.SM_TypeOfSituation
-                                                     , Selected            = true
-                                                     , NavigatorViewModel  = new TypeOfSituationNavigatorViewModel()
+                                                     , Header              = Resources.Properties.Resources.SM_TypeOfSituation
+                                                     , IsEnabled           = true
+                                                     , Page                = new TypeOfSituationNavigatorViewModel()
                                                    });
                     NavigatorViewModel.Add(
                         new NavigatorItemViewModel {
                                                        Id                  = 2
-                                                     , Name                = Resources.Properties.Resources.SM_DriftsSituation
-                                                     , Selected            = true
-                                                     , NavigatorViewModel  = new DriftsSituationNavigatorViewModel()
+                                                     , Header              = Resources.Properties.Resources.SM_DriftsSituation
+                                                     , IsEnabled           = true
+                                                     , Page                = new DriftsSituationNavigatorViewModel()
                                                    });
                     NavigatorViewModel.Add(
                         new NavigatorItemViewModel {
                                                        Id                  = 3
-                                                     , Name                = Resources.Properties.Resources.SM_Drift
-                                                     , Selected            = true
-                                                     , NavigatorViewModel  = new DriftNavigatorViewModel()
+                                                     , Header              = Resources.Properties.Resources.SM_Drift
+                                                     , IsEnabled           = true
+                                                     , Page                = new DriftNavigatorViewModel()
                                                    });
                 }
             }
@@ -1641,7 +1641,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Snow {
             // A hidden step is skipped by retrying from the same starting position with the step
             // widened by one in the same direction. For example, +1 onto a hidden step 2 retries
             // as +2 from the original position.
-            if (NavigatorViewModel[idx].IsHidden) {
+            if (NavigatorViewModel[idx].IsVisible != Visibility.Visible) {
                 OnNextPrevStepCommand(step > 0 ? step + 1 : step - 1);
                 return;
             }

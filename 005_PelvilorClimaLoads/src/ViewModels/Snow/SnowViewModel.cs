@@ -20,7 +20,8 @@ namespace Pelvilor.ClimaLoads.ViewModels.Snow
     {
         Calculate,
         ChangeView,
-        Apply
+        Apply,
+        CheckRuction
     }
     /// <summary>
     /// Same members in the same order as the wind ActionType, so their numeric values line up.
@@ -38,5 +39,17 @@ namespace Pelvilor.ClimaLoads.ViewModels.Snow
     {
         Acc1,
         Acc2
+    }
+
+    public partial class SnowViewModel
+    {
+        /// <summary>
+        /// A purlin row picked in the results: SelectedIndex takes its one-based place among the
+        /// rows (0 when no row stands at that distance).
+        /// </summary>
+        public void SelectPurlin(double distance)
+        {
+            SelectedIndex = (_snowLoadResultsPermAcc?.PurlinsSnowResult.FindIndex(p => p.Distance == distance) ?? -1) + 1;
+        }
     }
 }
