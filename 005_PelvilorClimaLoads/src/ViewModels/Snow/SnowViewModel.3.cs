@@ -1109,9 +1109,9 @@ namespace Pelvilor.ClimaLoads.ViewModels.Snow {
                 throw new NotSupportedException();
             }
 
-            // The region provider must be resolved before anything calls UpdateSk or UpdateCesl,
-            // since both dereference it.
-            _snowRegionProvider                         = ServiceLocator.GetInstance<ISnowRegionProvider>();
+            // The region provider, for the dialog's country (nothing registers one), must be set
+            // before anything calls UpdateSk or UpdateCesl, since both dereference it.
+            _snowRegionProvider                         = new SnowRegionProvider(args.CountryCode);
             LoadWidth                                   = args.LoadWidth;
             // Only CZ, SK and PL fill the region lists. For any other country the lists keep what
             // they held, which is null on a first opening. Only SK fills the accidental region
