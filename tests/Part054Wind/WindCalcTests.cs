@@ -130,6 +130,10 @@ namespace ZalveVan.Tests.Part054Wind
             model.AngleAlpha = 5;
             calc.CalulateCpe10(ref model);
             Assert.Equal(2.0, model.RegionResults[TypeRegion.WLTmoduleF].Cpe10);
+
+            // the low edge must stand at least half the depth high: 6 - tan 10 * 10 = 4.24 < 5
+            Assert.True(calc.PrepareToCalculate(new WindLoad { RefHeightRidge = 6, WideD = 10, AngleAlpha = 10 }).IsError);
+            Assert.False(calc.PrepareToCalculate(new WindLoad { RefHeightRidge = 8, WideD = 10, AngleAlpha = 10 }).IsError);
         }
 
         [Fact]
