@@ -1124,6 +1124,12 @@ namespace Pelvilor.Resources.Properties {
             }
         }
         
+        public static string LoadForcesTitle {
+            get {
+                return ResourceManager.GetString("LoadForcesTitle", resourceCulture);
+            }
+        }
+        
         public static string UM_FlangeOneSide {
             get {
                 return ResourceManager.GetString("UM_FlangeOneSide", resourceCulture);

@@ -21,7 +21,10 @@ namespace Pelvilor.DataModel
         Struts = C1_0Struct,
         ToIndependentWebsChecked = C1,
         ShearBuckling = C3,
-        LoadNotIntroduced = C1_0Struct
+        LoadNotIntroduced = C1_0Struct,
+        CheckDesignBehaviourOfDownFlange = 1 << 4,
+        CheckLateralBucklingAllowanceOfDownFlange = 1 << 5,
+        CheckDistortionBucklingAllowanceOfDownFlange = 1 << 6
     }
 
 }

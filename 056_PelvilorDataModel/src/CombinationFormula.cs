@@ -17,6 +17,11 @@ namespace Pelvilor.DataModel
         DefaultAccidental,
         FormulaOneULS,
         FormulaTwoULS,
-        QsurED
+        QsurED,
+        BendingOrCompression,
+        DownForceDesignAnd,
+        DownForceUpLift,
+        BendingPlusTension,
+        Accidental
     }
 }

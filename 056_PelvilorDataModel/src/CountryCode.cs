@@ -59,7 +59,9 @@ namespace Pelvilor.DataModel
         /// </summary>
         IND,
         CN,
-        Universal
+        Universal,
+        Norms30,
+        Norms30ExWynikiKonsultacji
     };
 
 }

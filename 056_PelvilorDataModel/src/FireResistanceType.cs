@@ -8,5 +8,7 @@ namespace Pelvilor.DataModel
         None = 0,
         R15,
         R30,
+        FromUpFlanch,
+        HangingOnMessage,
     }
 }

@@ -132,6 +132,12 @@ namespace Pelvilor.DataModel
         User,
         LineLoad_Wind_pressure2,
         LineLoad_Wind_suction2,
-        MainloadPluse
+        MainloadPluse,
+        GI,
+        EP_od_provoz_stat,
+        Wx,
+        Wz,
+        EP_pod_uci_dyn,
+        EP_pod_uci_stat
     }
 }

@@ -40,6 +40,8 @@ namespace Pelvilor.DataModel
         WFromServiceabilityDaughter = 23,
         Wfloor = 24,
         Efloor = 25,
-        Symmetrical = 26
+        Symmetrical = 26,
+        Q_navrhová,
+        Q_provozní
     }
 }

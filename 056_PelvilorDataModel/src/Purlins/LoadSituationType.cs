@@ -130,6 +130,10 @@ namespace Pelvilor.DataModel.Purlins
         WindMissingPositive,
         WindMissingNegative,
         WindWithDisturbances,
-        WindAdditional
+        WindAdditional,
+        AccidentalUpDown,
+        AccidentalUpDownPartOne,
+        WupsideDownAccidental,
+        WupsideDownAccidentalPartOne
     }
 }

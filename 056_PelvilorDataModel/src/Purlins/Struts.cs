@@ -13,6 +13,7 @@ namespace Pelvilor.DataModel.Purlins
         S1 = 1 << 1,
         S2  = 1 << 2,
         S3  = 1 << 3,
-        S4  = 1 << 4
+        S4  = 1 << 4,
+        Error = -1
     }
 }

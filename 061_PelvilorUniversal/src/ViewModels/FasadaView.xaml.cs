@@ -95,11 +95,11 @@ namespace Pelvilor.Universal.ViewModels
         {
             this.ProjectController = projectController;
 
-            this.ActionCommand = new DelegateCommand<ActionType>(this.OnAction, this.CanAction);
+            this.ActionCommand = new Prism.Commands.DelegateCommand<ActionType>(this.OnAction, this.CanAction);
 
             this.ExportResultsCommand = new DelegateCommand(this.OnExportResults);
             this.TestExportResultsCommand = new DelegateCommand(this.OnTestExportResults);
-            this.ApplyWindZoneCommand = new DelegateCommand<EvlatraZoneResult>(ApplyWindZone);
+            this.ApplyWindZoneCommand = new Prism.Commands.DelegateCommand<EvlatraZoneResult>(ApplyWindZone);
         }
 
         // Bindings
@@ -388,10 +388,10 @@ namespace Pelvilor.Universal.ViewModels
 
             switch (windLoad.Evlatra.EvlatraPickWall)
             {
-                case EvlatraPickModel.LongitudinalWall:
+                case EvlatraPickModel.Longitudinal:
                     zone = windLoad.Evlatra.LongitudinalWallWind.AsReadOnly();
                     break;
-                case EvlatraPickModel.CrossWall:
+                case EvlatraPickModel.Transverse:
                     zone = windLoad.Evlatra.CrossWallWind.AsReadOnly();
                     break;
                 default:
@@ -475,10 +475,10 @@ namespace Pelvilor.Universal.ViewModels
 
             switch (windLoad.Evlatra.EvlatraPickWall)
             {
-                case EvlatraPickModel.LongitudinalWall:
+                case EvlatraPickModel.Longitudinal:
                     zone = windLoad.Evlatra.LongitudinalWallWind.AsReadOnly();
                     break;
-                case EvlatraPickModel.CrossWall:
+                case EvlatraPickModel.Transverse:
                     zone = windLoad.Evlatra.CrossWallWind.AsReadOnly();
                     break;
                 default:
@@ -500,7 +500,7 @@ namespace Pelvilor.Universal.ViewModels
                 TypeOfUILoadCase.Q_navrhová,
                 TypeOfUILoadCase.Q_provozní
             };
-            var loadForcesViewModel = new Pelvilor.Purlins.ViewModels.LoadForcesViewModel(LoadForces, BayLength, isTalveDex, CountryCode, availabelLoadCases, StaticScheme == StaticScheme.TwoSpan);
+            var loadForcesViewModel = new Pelvilor.Purlins.ViewModels.LoadForcesViewModel(LoadForces, BayLength, isTalveDex, CountryCode, availabelLoadCases, StaticScheme == StaticScheme.TwoBeams);
             var dialog = new DialogWindow
             {
                 Width = 600,
@@ -688,7 +688,7 @@ namespace Pelvilor.Universal.ViewModels
             {
                 controller.SetServices(new FacadeModelStructuralModelBuilder(),
                                        new Pelvilor.CalcController.Purlins.FemService(),
-                                       this.femResultsService.Value);
+                                       this.femResultsService.Value, null);
                 return controller.Calculate((FacadeData)model);
             }
         }
@@ -736,11 +736,11 @@ namespace Pelvilor.Universal.ViewModels
 
                 var reportCallback = new Action<DateTime, ReportBuilderBase.ReportActionType, Action<string>>((date, reportActionType, callback) =>
                 {
-                    if (reportActionType == ReportBuilderBase.ReportActionType.ProjectNote)
+                    if (reportActionType == ReportBuilderBase.ReportActionType.Comment)
                     {
                         this.OnProjectNote();
                     }
-                    else if (reportActionType == ReportBuilderBase.ReportActionType.ShowCombinationsDialog)
+                    else if (reportActionType == ReportBuilderBase.ReportActionType.CombinationType)
                     {
                         this.OnCombinationReportSettings(model.CombinationsAndLoadCases, true, true, true); 
                     }
@@ -787,7 +787,7 @@ namespace Pelvilor.Universal.ViewModels
                     var widthChanged = this.CreateHandlerLoadWidth(model);
                     var lengthChanged = this.CreateHandlerBayLength(model);
 
-                    int numberOfStruts = DataTools.GetStrutsCount(Struts);
+                    int numberOfStruts = DataTools.GetStrutsCount(Struts).FirstOrDefault();
                     // This constant value is passed straight to the scene factory.
                     const int numberOfRollers = -2;
 
@@ -895,8 +895,8 @@ namespace Pelvilor.Universal.ViewModels
             get
             {
                 // The fire resistance controls are hidden for these country codes.
-                if (CountryCode == CountryCode.Aus ||
-                    CountryCode == CountryCode.Slovakia ||
+                if (CountryCode == CountryCode.AU ||
+                    CountryCode == CountryCode.SK ||
                     CountryCode == CountryCode.Norms30 ||
                     CountryCode == CountryCode.Norms30ExWynikiKonsultacji)
                     return Visibility.Hidden;
@@ -1077,7 +1077,7 @@ namespace Pelvilor.Universal.ViewModels
                     // The load path runs over both spans in the two-span scheme. For example, with
                     // BayLength 3.4 the total is 6.8, and a force whose cumulative distance is 7.0
                     // is removed.
-                    double sumLength = StaticScheme == StaticScheme.TwoSpan ? BayLength * 2 : BayLength;
+                    double sumLength = StaticScheme == StaticScheme.TwoBeams ? BayLength * 2 : BayLength;
                     double length = 0.0;
                     var toRemove = new List<LoadForce>();
                     Errors.Clear();
@@ -1093,7 +1093,7 @@ namespace Pelvilor.Universal.ViewModels
                             toRemove.Add(force);
                         }
 
-                        if (StaticScheme == StaticScheme.TwoSpan)
+                        if (StaticScheme == StaticScheme.TwoBeams)
                         {
                             // In the two-span scheme a force within 0.2 m either side of the
                             // middle support is flagged. With BayLength 3.4, positions above 3.2
@@ -1167,19 +1167,19 @@ namespace Pelvilor.Universal.ViewModels
             FireResistanceData = Common.FireResistance.FireResistanceViewModel.GetDefault(countryCode);
             RaisePropertyChanged(nameof(FireResistanceVisible));
 
-            FacadeModel = FacadeModel.Model1;
+            FacadeModel = FacadeModel.Item;
 
             ConnectionData = new List<ConnectionData>{
                 new ConnectionData{
-                    TypeOfConnection = TypeOfFacadeConnection.OneSideScrew,
+                    TypeOfConnection = TypeOfFacadeConnection.Bolts2,
                     Name = "J1" },
 
                 new ConnectionData {
-                    TypeOfConnection = TypeOfFacadeConnection.OneSideScrew ,
+                    TypeOfConnection = TypeOfFacadeConnection.Bolts2 ,
                     Name = "J2" },
 
                 new ConnectionData {
-                    TypeOfConnection = TypeOfFacadeConnection.BothSideScrew ,
+                    TypeOfConnection = TypeOfFacadeConnection.Bolts4 ,
                     Name = "J3" }
             };
 
@@ -1202,7 +1202,7 @@ namespace Pelvilor.Universal.ViewModels
             FacadeViewModelEnum = FacadeViewModelEnum.Whole;
 
             CalculationSettings = InitializeCalculationSettings();
-            CombinationsAndLoadCases = CombinationGenerator.InitCombinationsAndLoadCases(countryCode, CombinationStructure.UniversalFacade);
+            CombinationsAndLoadCases = CombinationGenerator.InitCombinationsAndLoadCases(countryCode, CombinationStructure.Wall);
         }
 
         public CalculationSettingsUniversalModel CalculationSettings
@@ -1700,12 +1700,12 @@ namespace Pelvilor.Universal.ViewModels
         {
             this.stabilityItems = new List<ListItemData>();
 
-            this.stabilityItems.Add(new ListItemData { DisplayValue = Resources.Properties.Resources.UM_FlangeOneSide, ToolTip = Resources.Properties.Resources.UM_FlangeOneSide, Value = FlangeType.OnFlange });
+            this.stabilityItems.Add(new ListItemData { DisplayValue = Resources.Properties.Resources.UM_FlangeOneSide, ToolTip = Resources.Properties.Resources.UM_FlangeOneSide, Value = FlangeType.OneSide });
 
             bool isEnabled = true;
-            this.stabilityItems.Add(new ListItemData { DisplayValue = Resources.Properties.Resources.UM_FlangeBothSide, ToolTip = Resources.Properties.Resources.UM_FlangeBothSide, Value = FlangeType.MiddleLine, IsEnabled = isEnabled });
+            this.stabilityItems.Add(new ListItemData { DisplayValue = Resources.Properties.Resources.UM_FlangeBothSide, ToolTip = Resources.Properties.Resources.UM_FlangeBothSide, Value = FlangeType.BothSide, IsEnabled = isEnabled });
 
-            if (!CommandLineArgs.Contains("talvedex") && FireResistanceData != null && FireResistanceData.FireResistanceType != FireResistanceType.Standard && FireResistanceData.FireResistanceMethod == FireResistanceMethod.Tabular)
+            if (!CommandLineArgs.Contains("talvedex") && FireResistanceData != null && FireResistanceData.FireResistanceType != FireResistanceType.None && FireResistanceData.FireResistanceMethod == FireResistanceMethod.NormativeTables)
             {
                 isEnabled = false;
             }
@@ -1727,7 +1727,7 @@ namespace Pelvilor.Universal.ViewModels
         {
             var data = this.GetModel();
             var combinationsAndCases = new Dictionary<CombinationStructure, CombinationsAndLoadCases>();
-            combinationsAndCases.Add(CombinationStructure.UniversalFacade, this.CombinationsAndLoadCases);
+            combinationsAndCases.Add(CombinationStructure.Wall, this.CombinationsAndLoadCases);
 
             var settings = new CalcController.Combinations.LoadCaseSettings
             {
@@ -1735,12 +1735,12 @@ namespace Pelvilor.Universal.ViewModels
                 OneRoofBuilding_SK = data.CombinationsAndLoadCases.OneRoofBuilding_SK,
                 Psi1AndPsi2_SK = data.CombinationsAndLoadCases.Psi1AndPsi2_SK,
                 DeflectionDirection = DeflectionDirection.Upwards,
-                CombinationStructure = CombinationStructure.UniversalFacade
+                CombinationStructure = CombinationStructure.Wall
             };
 
             var availableLoadCases = GetAvailableLoadCases(false, data);
 
-            var result = this.DialogService.ShowCombinationDialog(data.CountryCode, "UM_Facade", ref settings, availableLoadCases, combinationsAndCases, CombinationStructure.UniversalFacade);
+            var result = this.DialogService.ShowCombinationDialog(data.CountryCode, "UM_Facade", ref settings, availableLoadCases, combinationsAndCases, CombinationStructure.Wall);
 
             if (result)
             {
@@ -1823,7 +1823,7 @@ namespace Pelvilor.Universal.ViewModels
 
         private string ValidateBeamForces()
         {
-            double sumLength = StaticScheme == StaticScheme.TwoSpan ? BayLength * 2 : BayLength;
+            double sumLength = StaticScheme == StaticScheme.TwoBeams ? BayLength * 2 : BayLength;
 
             // No point loads means nothing to check.
             if (!LoadForces.Any())
@@ -1837,7 +1837,7 @@ namespace Pelvilor.Universal.ViewModels
 
             // The test against the middle support matches the one in OnPropertyChanged but stops
             // at the first force that fails.
-            if (StaticScheme == StaticScheme.TwoSpan)
+            if (StaticScheme == StaticScheme.TwoBeams)
             {
                 double length = 0.0;
                 Errors.Clear();
@@ -1987,7 +1987,7 @@ namespace Pelvilor.Universal.ViewModels
                         sheetZadani.SetNumber(3, 10, 0);
 
                         // 1=průběžná;  2=dvojpole;     3= konzola se vzepřením;    4= konzola s hadovým závěsem
-                        sheetZadani.SetNumber(4, 10, (data.StaticScheme == StaticScheme.OneSpan) ? 1 : 2);                        
+                        sheetZadani.SetNumber(4, 10, (data.StaticScheme == StaticScheme.OneBeam) ? 1 : 2);                        
 
                         // 0=Polsko,    1=CH,       2=I,    3=GB
                         sheetZadani.SetNumber(5, 10, (int)data.CountryCode);
@@ -1997,10 +1997,10 @@ namespace Pelvilor.Universal.ViewModels
                         {
                             // The mapping between flange type and template code is not in order:
                             // OnFlange is 2, MiddleLine is 3 and None is 1.
-                            case DataModel.Universal.FlangeType.OnFlange: 
+                            case DataModel.Universal.FlangeType.OneSide: 
                                 sheetZadani.SetNumber(6, 10, 2); 
                                 break;
-                            case DataModel.Universal.FlangeType.MiddleLine: 
+                            case DataModel.Universal.FlangeType.BothSide: 
                                 sheetZadani.SetNumber(6, 10, 3); 
                                 break;
                             case DataModel.Universal.FlangeType.None: 
@@ -2048,14 +2048,14 @@ namespace Pelvilor.Universal.ViewModels
                         sheetZadani.SetNumber(16, 10, 0);
 
 
-                        if (data.FireResistanceData != null && data.FireResistanceData.FireResistanceType != FireResistanceType.Standard)
+                        if (data.FireResistanceData != null && data.FireResistanceData.FireResistanceType != FireResistanceType.None)
                         {
                             // 0= tabelární; 1= analytická
                             sheetZadani.SetNumber(17, 10, (int)data.FireResistanceData.FireResistanceMethod);
 
                             switch (data.FireResistanceData.FireResistanceType)
                             {
-                                case FireResistanceType.Standard:
+                                case FireResistanceType.None:
                                     break;
                                 case FireResistanceType.FromUpFlanch:
                                     // 1= od pasů
@@ -2118,11 +2118,11 @@ namespace Pelvilor.Universal.ViewModels
                             sheetZadani.SetNumber(12, 27, (double)surfaceLoadConv.Convert(extremes.FacadeExtremeResultsU.MaxVz3, typeof(double), "double", null));
                             sheetZadani.SetNumber(12, 28, (double)surfaceLoadConv.Convert(extremes.FacadeExtremeResultsU.MaxNx, typeof(double), "double", null));
 
-                            if (data.StaticScheme == StaticScheme.TwoSpan)
+                            if (data.StaticScheme == StaticScheme.TwoBeams)
                             {
                                 // In the two-span scheme, the third connection's third force
                                 // component is written here.
-                                sheetZadani.SetNumber(12, 33, (double)surfaceLoadConv.Convert(cResults.ConnectionResult[2].F[2], typeof(double), "double", null));
+                                sheetZadani.SetNumber(12, 33, (double)surfaceLoadConv.Convert(cResults.ConnectionResult[2].Forces[2], typeof(double), "double", null));
                             }
 
                             sheetZadani.SetNumber(22, 3, selectedResult.C1D);
@@ -2172,7 +2172,7 @@ namespace Pelvilor.Universal.ViewModels
                                 sheetZadani.SetNumber(12, 31, (double)surfaceLoadConv.Convert(MathHelper.Max(extremes.FacadeExtremeResultsU_FR.MaxVz1, extremes.FacadeExtremeResultsU_FR.MaxVz2, extremes.FacadeExtremeResultsU_FR.MaxVz3), typeof(double), "double", null));
                                 sheetZadani.SetNumber(12, 32, (double)surfaceLoadConv.Convert(extremes.FacadeExtremeResultsU_FR.MaxNx, typeof(double), "double", null));
 
-                                if (method == FireResistanceMethod.Tabular)
+                                if (method == FireResistanceMethod.NormativeTables)
                                 {
                                     // Max    Kondice    C1a    C2a    C3a    ?crit [°C]    ?m [°C]    R [min]
                                     sheetZadani.SetNumber(22, 11, selectedResult.FireResistance.ProfileResult.C1D);

@@ -18,7 +18,7 @@ namespace Pelvilor.Common
         private readonly ContentControl menu = new ContentControl();
         private readonly StackPanel buttons = new StackPanel { Orientation = Orientation.Horizontal, HorizontalAlignment = HorizontalAlignment.Right, Margin = new Thickness(8) };
 
-        public DialogWindow(bool isScalable, bool isStatusBarVisible)
+        public DialogWindow(bool isScalable = false, bool isStatusBarVisible = false)
         {
             ResizeMode = isScalable ? ResizeMode.CanResizeWithGrip : ResizeMode.NoResize;
             SizeToContent = SizeToContent.WidthAndHeight;
