@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading;
-using Pelvilor.CalcController.Combinations;
 using Pelvilor.CalcController.Purlins;
 using Pelvilor.CalcController.Universal;
 using Pelvilor.DataModel;
@@ -18,22 +17,30 @@ namespace ZalveVan.Tests.Part054Univ
     public class FacadeControllerTests : IDisposable
     {
         private const string Profile = "C200/2.0";
+        private const string Small = "C150/2.0";
         private readonly string dir = Directory.CreateTempSubdirectory("facadectl").FullName;
 
         public FacadeControllerTests()
+        {
+            Add(Profile, 0.2);
+            Add(Small, 0.15);
+        }
+
+        private static void Add(string name, double height)
         {
             var values = new double[69];
             values[(int)ProfileChar.Iy] = 5e-6;
             values[(int)ProfileChar.Iz] = 2e-7;
             values[(int)ProfileChar.A] = 7e-4;
-            values[6] = 0.2;
+            values[6] = height;
             values[11] = 0.002;
-            ProfilesC.GetInstance(CountryCode.Cz)[Profile] = new ProfileChars { Name = Profile, Type = ProfileType.C, Values = values };
+            ProfilesC.GetInstance(CountryCode.Cz)[name] = new ProfileChars { Name = name, Type = ProfileType.C, Values = values };
         }
 
         public void Dispose()
         {
             ProfilesC.GetInstance(CountryCode.Cz).Remove(Profile);
+            ProfilesC.GetInstance(CountryCode.Cz).Remove(Small);
             Directory.Delete(dir, true);
         }
 
@@ -93,6 +100,10 @@ namespace ZalveVan.Tests.Part054Univ
             Assert.Equal(60288, connections[0].ShearResistance, 6);
             Assert.Equal(2.5 * 25 / 48 * 510 * 16 * 0.002 / 1.25, connections[0].BearingResistance, 9);
             Assert.All(connections, c => Assert.Equal(c.DesignForce / c.BearingResistance / 1000, c.UnityCheck, 12));
+            // Below 172 mm the bolts are M12, whose shear resistance is 480 * 84.3 / 1.25.
+            var small = results.ConnectionResults.Single(c => c.Profile == Small).ConnectionResult[0];
+            Assert.Equal(12, small.BoltsDiameter);
+            Assert.Equal(32371.2, small.ShearResistance, 6);
         }
 
         [Fact]
