@@ -10,8 +10,8 @@ using Pelvilor.Resources.Properties;
 namespace Pelvilor.ClimaLoads.ViewModels.Snow
 {
     /// <summary>
-    /// Two-span roof sketch for the snow tab. It is built once in the constructor from the current
-    /// SnowObject values, with the span picked by SelectedMultispanRoofs highlighted.
+    /// Two-span roof sketch for the snow tab. It is built once in the constructor from the view
+    /// model's current values, with the span picked by SelectedMultispanRoofs highlighted.
     /// </summary>
     public class MultispanRoofsScene2D : BaseSnowSource
     {
@@ -142,7 +142,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Snow
 
             {
                 var text = this.SnowLoad.Width_b1;
-                // Each dimension's callback writes the edited value straight back to SnowObject.
+                // Each dimension's callback writes the edited value straight back to the view model.
                 CreateDimension(new Point { X = 0, Y = zmax + W1 + 2 }, new Point { X = this.SnowLoad.Width_b1, Y = zmax + W1 + 2 }, 20, DimTextPosition.Middle,
                              text, (x) => { snowLoad.Width_b1 = x; });
             }
