@@ -236,7 +236,7 @@ namespace Pelvilor.CalcController.Universal
                                 Math.Max(rez.WindOnlyResults.MaxMy2 * data.CalculationSettings.MedConnectionkReduction,
                                     rez.WindMissingNegativeResults.MaxMy2 * data.CalculationSettings.MedConnectionkReduction) / (coeff * L_e);
                             // The couple force is resolved along the bp/L diagonal. Sin gives the
-                            // component added to BearingTY, cos gives the one added to BearingTZ,
+                            // component added to bearingTY, cos gives the one added to bearingTZ,
                             // and * 1000 rescales it.
                             double moment_k = Math.Sin(Math.Atan(bp / L)) * Ms_dop * 1000; //[кН мм/шт]
                             double FxR_k = Math.Cos(Math.Atan(bp / L)) * Ms_dop * 1000;
@@ -255,7 +255,7 @@ namespace Pelvilor.CalcController.Universal
                             }
 
                             // Governed by the smaller of the shear and K2 resistances. The
-                            // division by 1000 brings Mzy, scaled up by 1000 above, back to the
+                            // division by 1000 brings DesignForce, scaled up by 1000 above, back to the
                             // units of those resistances.
                             rezConnect.UnityCheck = rezConnect.DesignForce / Math.Min(rezConnect.BearingResistance, rezConnect.ShearResistance) / 1000;
 
