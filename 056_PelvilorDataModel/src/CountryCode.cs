@@ -61,7 +61,7 @@ namespace Pelvilor.DataModel
         CN,
         Universal,
         Norms30,
-        Norms30ExWynikiKonsultacji
+        Norms30ExWynikiKonsultacji, Unspecified, Default, SL
     };
 
 }

@@ -25,6 +25,6 @@ namespace Pelvilor.DataModel
         JustCalculate,
         CompareWithIdealizedState,
         BasicMaterials, Purlin, CalculationMenu,
-        UMFacade
+        UMFacade, MonopitchRoofView, GabledRoofView, SidewallsView, EndwallsView, Editable, View, Calculate, Wind_NormalWallLocalContruction01, Wind_NormalWallLocalContruction02, V6, V7
     }
 }

@@ -48,6 +48,11 @@ namespace Holders
         public Dictionary<String, Canvas> Canvases = new Dictionary<string, Canvas>();
 
         /// <summary>
+        /// The report's print options and summary values, by column name.
+        /// </summary>
+        public Dictionary<string, object> Columns { get; } = new Dictionary<string, object>();
+
+        /// <summary>
         /// Konstruktor reportu
         /// </summary>
         /// <param name="outputFileName"></param>

@@ -101,6 +101,222 @@ namespace Pelvilor.ClimaLoads.Properties {
             }
         }
         
+        public static string Atic {
+            get {
+                return ResourceManager.GetString("Atic", resourceCulture);
+            }
+        }
+        
+        public static string BuildingHasEntireUniformCrossSection {
+            get {
+                return ResourceManager.GetString("BuildingHasEntireUniformCrossSection", resourceCulture);
+            }
+        }
+        
+        public static string ColBaseWindSpeedCol {
+            get {
+                return ResourceManager.GetString("ColBaseWindSpeedCol", resourceCulture);
+            }
+        }
+        
+        public static string ColComplementWall {
+            get {
+                return ResourceManager.GetString("ColComplementWall", resourceCulture);
+            }
+        }
+        
+        public static string CommonInput {
+            get {
+                return ResourceManager.GetString("CommonInput", resourceCulture);
+            }
+        }
+        
+        public static string Evlatra {
+            get {
+                return ResourceManager.GetString("Evlatra", resourceCulture);
+            }
+        }
+        
+        public static string FlatRoofCpe {
+            get {
+                return ResourceManager.GetString("FlatRoofCpe", resourceCulture);
+            }
+        }
+        
+        public static string GutterOverhang {
+            get {
+                return ResourceManager.GetString("GutterOverhang", resourceCulture);
+            }
+        }
+        
+        public static string Hs2Col {
+            get {
+                return ResourceManager.GetString("Hs2Col", resourceCulture);
+            }
+        }
+        
+        public static string KzCol {
+            get {
+                return ResourceManager.GetString("KzCol", resourceCulture);
+            }
+        }
+        
+        public static string LengthCol {
+            get {
+                return ResourceManager.GetString("LengthCol", resourceCulture);
+            }
+        }
+        
+        public static string MultiSpanRoofType {
+            get {
+                return ResourceManager.GetString("MultiSpanRoofType", resourceCulture);
+            }
+        }
+        
+        public static string PrintAtic {
+            get {
+                return ResourceManager.GetString("PrintAtic", resourceCulture);
+            }
+        }
+        
+        public static string PrintOverhang {
+            get {
+                return ResourceManager.GetString("PrintOverhang", resourceCulture);
+            }
+        }
+        
+        public static string PrintRoofCpe {
+            get {
+                return ResourceManager.GetString("PrintRoofCpe", resourceCulture);
+            }
+        }
+        
+        public static string PrintRoofCpi {
+            get {
+                return ResourceManager.GetString("PrintRoofCpi", resourceCulture);
+            }
+        }
+        
+        public static string PrintRoofW10 {
+            get {
+                return ResourceManager.GetString("PrintRoofW10", resourceCulture);
+            }
+        }
+        
+        public static string PrintWallCpe {
+            get {
+                return ResourceManager.GetString("PrintWallCpe", resourceCulture);
+            }
+        }
+        
+        public static string PrintWallCpi {
+            get {
+                return ResourceManager.GetString("PrintWallCpi", resourceCulture);
+            }
+        }
+        
+        public static string PrintWallW10 {
+            get {
+                return ResourceManager.GetString("PrintWallW10", resourceCulture);
+            }
+        }
+        
+        public static string Report_xlsx {
+            get {
+                return ResourceManager.GetString("Report_xlsx", resourceCulture);
+            }
+        }
+        
+        public static string RoofCpi {
+            get {
+                return ResourceManager.GetString("RoofCpi", resourceCulture);
+            }
+        }
+        
+        public static string RoofType {
+            get {
+                return ResourceManager.GetString("RoofType", resourceCulture);
+            }
+        }
+        
+        public static string RoofW10 {
+            get {
+                return ResourceManager.GetString("RoofW10", resourceCulture);
+            }
+        }
+        
+        public static string SaddleShedCpe {
+            get {
+                return ResourceManager.GetString("SaddleShedCpe", resourceCulture);
+            }
+        }
+        
+        public static string ShelterSettingsTitle {
+            get {
+                return ResourceManager.GetString("ShelterSettingsTitle", resourceCulture);
+            }
+        }
+        
+        public static string Vertical {
+            get {
+                return ResourceManager.GetString("Vertical", resourceCulture);
+            }
+        }
+        
+        public static string WallCpCpi {
+            get {
+                return ResourceManager.GetString("WallCpCpi", resourceCulture);
+            }
+        }
+        
+        public static string WallCpe {
+            get {
+                return ResourceManager.GetString("WallCpe", resourceCulture);
+            }
+        }
+        
+        public static string WallCpi {
+            get {
+                return ResourceManager.GetString("WallCpi", resourceCulture);
+            }
+        }
+        
+        public static string WallW10 {
+            get {
+                return ResourceManager.GetString("WallW10", resourceCulture);
+            }
+        }
+        
+        public static string WideCol {
+            get {
+                return ResourceManager.GetString("WideCol", resourceCulture);
+            }
+        }
+        
+        public static string WindLoadTitle {
+            get {
+                return ResourceManager.GetString("WindLoadTitle", resourceCulture);
+            }
+        }
+        
+        public static string ИндексРегионуCol {
+            get {
+                return ResourceManager.GetString("ИндексРегионуCol", resourceCulture);
+            }
+        }
+        
+        public static string РееСat {
+            get {
+                return ResourceManager.GetString("РееСat", resourceCulture);
+            }
+        }
+        
+        public static string ТипРегионаCol {
+            get {
+                return ResourceManager.GetString("ТипРегионаCol", resourceCulture);
+            }
+        }
+        
         public static string WL_ArchNotCorrect {
             get {
                 return ResourceManager.GetString("WL_ArchNotCorrect", resourceCulture);

@@ -15,7 +15,7 @@ namespace Pelvilor.DataModel.Wind
         [EnumMember]
         Wall,
         [EnumMember(Value = "WallCross")]
-        WallTransverse
+        WallTransverse, CaseA, CaseB, CaseC, CPNET, Zones, Border, WallAB, WallCD, SlopedULS, ClosedULS, ZoneF, Standard, Rotated, Other, FloorPlan, Custom, CpeeValues, Arbitrary
     }
 
 

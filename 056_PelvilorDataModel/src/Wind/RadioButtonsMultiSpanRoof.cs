@@ -17,6 +17,6 @@ namespace Pelvilor.DataModel.Wind
         Double,
         BjoltBeamed,
         AdditionalSystems,
-        Simple, Countertop, SymetricFinish
+        Simple, Countertop, SymetricFinish, RoofMultiSpan110, SingleSlopedRoof
     }
 }

@@ -7,6 +7,6 @@ namespace Pelvilor.DataModel.Wind
         /// </summary>
         Top,
         Left,
-        Gutter
+        Gutter, Overhang, OverhangDisplayY, Longitudinal, CalculateWith
     }
 }

@@ -37,6 +37,6 @@ namespace Pelvilor.DataModel.Wind
         AerodynamicTopView,
         AerodynamicSideView,
         AerodynamicSideViewLegend2,
-        _Oznacenie_plocha_D_alebo_E, _Oznacenie_plocha_D, _Rozmery_plochy_F_G_H_I, _Rozmery_plochy_F_G_H, _Ostrihanie_plocha_D, _Osadenie_strichn_plocha_F_G_H, _Rozmery_plochy_D_E_F_G_H_I, noLegend, cpeTop10, cpeTop10R, C, E, N, W, L, PhiRackRoof, PhiRackWallZ, PhiRackWallY, PhiFrame, PhiRackRoofOnModel, ForcesAndReinforcementCountertop, ForcesAndReinforcementSymmetricFinish, PhiRackWallFirstHalf, PhiRackWallSecondHalf, NotLegend, WholeBuilding, WallZones, FlatRoofZones, Local, BasicWindSpeed, A     
+        _Oznacenie_plocha_D_alebo_E, _Oznacenie_plocha_D, _Rozmery_plochy_F_G_H_I, _Rozmery_plochy_F_G_H, _Ostrihanie_plocha_D, _Osadenie_strichn_plocha_F_G_H, _Rozmery_plochy_D_E_F_G_H_I, noLegend, cpeTop10, cpeTop10R, C, E, N, W, L, PhiRackRoof, PhiRackWallZ, PhiRackWallY, PhiFrame, PhiRackRoofOnModel, ForcesAndReinforcementCountertop, ForcesAndReinforcementSymmetricFinish, PhiRackWallFirstHalf, PhiRackWallSecondHalf, NotLegend, WholeBuilding, WallZones, FlatRoofZones, Local, BasicWindSpeed, A, ModelForFEM
     }
 }

@@ -25,7 +25,7 @@ namespace Pelvilor.DataModel.Wind
         UpZone,
         DownZone,
         Center,
-        ZoneD, ZoneB, ZoneC, ZoneE, ZoneH, ZoneF, ZoneG, ZoneA, Big, Small, Zone3, Zone1, Zone2, A, B, C, F, E, I
+        ZoneD, ZoneB, ZoneC, ZoneE, ZoneH, ZoneF, ZoneG, ZoneA, Big, Small, Zone3, Zone1, Zone2, A, B, C, F, E, I, None
     }
 
 }

@@ -15,5 +15,6 @@ namespace Pelvilor.Resources
         public static string strAverageLengthHalf => "l/2 = ";
         public static string strModelLength => "b = ";
         public static string strSuffixMeters => " m";
+        public static string BuildingHasEntireUniformCrossSection => "The wall and roof heights do not add up to the building height. Take the roof height as the difference?";
     }
 }

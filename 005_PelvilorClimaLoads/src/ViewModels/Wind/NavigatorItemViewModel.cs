@@ -28,5 +28,13 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
         public bool RelatedToRoof { get; set; }
         public bool RelatedToWall { get; set; }
         public Pelvilor.DataModel.ViewState OpenFromModule { get; set; }
+        public bool IsActive { get; set; }
+        public bool HasResult { get; set; }
+        public bool IsOptional { get; set; }
+        public bool IsAdvanced { get; set; }
+        public bool IsExtraAdvanced { get; set; }
+        public object ToolTip { get; set; }
+        public bool IsSelected { get; set; }
+        public int GroupTab { get; set; }
     }
 }

@@ -44,12 +44,12 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
 
       if (e.PropertyName == nameof(RadioButtonsSpan))
       {
-        SpanTypeChanged();
+        ChangeSpanType();
       }
 
       if (e.PropertyName == nameof(RadioButtonsRidge) || e.PropertyName == nameof(RadioButtonsEaves))
       {
-        CalculateOpenings();
+        OnCalculateCpi();
       }
 
       // A property can match several blocks below. ZoneData ends at the value from the last block
@@ -60,13 +60,13 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
 
         // For an isolated pitched roof only, the attic height is added to the wall reference
         // height.
-        if (RadioButtonsRoofType == RadioButtonsRoofType.IsolatedPitchedRoof)
+        if (RoofType == RadioButtonsRoofType.IsolatedPitchedRoof)
         {
           RefHeightWall = CalculatedRefHeightWall + AticHight;
         }
 
         Phi = EavesHeight + AticHight;
-        ZoneData = 0;
+        ZoneData = (RadioButtonZoneData)0;
       }
 
       if (e.PropertyName == nameof(RoofSlopeDegree) || e.PropertyName == nameof(RoofSlopePercentage))
@@ -78,59 +78,59 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
       {
         RefHeightWall = CalculatedRefHeightWall;
 
-        if (RadioButtonsRoofType == RadioButtonsRoofType.IsolatedPitchedRoof)
+        if (RoofType == RadioButtonsRoofType.IsolatedPitchedRoof)
         {
           RefHeightWall = CalculatedRefHeightWall + AticHight;
         }
 
-        ZoneData = 3;
+        ZoneData = (RadioButtonZoneData)3;
         Phi = EavesHeight + AticHight;
       }
 
       if (e.PropertyName == nameof(Zone))
       {
-        ZoneData = 4;
+        ZoneData = (RadioButtonZoneData)4;
       }
 
       if (e.PropertyName == nameof(RadioButtonsEaves) || e.PropertyName == nameof(RadioButtonsRidge))
       {
-        ZoneData = 6;
+        ZoneData = (RadioButtonZoneData)6;
       }
 
       if (e.PropertyName == nameof(RectWidth) || e.PropertyName == nameof(RectWidthCross))
       {
-        ZoneData = 7;
+        ZoneData = (RadioButtonZoneData)7;
       }
 
       if (e.PropertyName == nameof(ZoneOverHang) || e.PropertyName == nameof(ZoneOverHang2) || e.PropertyName == nameof(ZoneOverhangTrig))
       {
-        ZoneData = 9;
+        ZoneData = (RadioButtonZoneData)9;
       }
 
       if (e.PropertyName == nameof(SpanType) || e.PropertyName == nameof(RoofType))
       {
-        ZoneData = 10;
+        ZoneData = (RadioButtonZoneData)10;
       }
 
       // A change of reference height or opening source rebuilds both floor-plan models, both zone
       // models and both canvases, then resets the zone selections.
       if (e.PropertyName == nameof(RefHeightWall) || e.PropertyName == nameof(StandartOrMapsOpening))
       {
-        ZoneData = 11;
-        ZoneData = 12;
-        ZoneFloorPlanGutterOverhangModel = Calc.GetEvlatraModel(Model.LongitudinalWallWind);
-        ZoneFloorPlanGutterOverhangModelCross = Calc.GetEvlatraModel(Model.CrossWallWind);
+        ZoneData = (RadioButtonZoneData)11;
+        ZoneData = (RadioButtonZoneData)12;
+        ZoneFloorPlanGutterOverhangModel = Calc.GetEvlatraModel(Model.Evlatra.LongitudinalWallWind);
+        ZoneFloorPlanGutterOverhangModelCross = Calc.GetEvlatraModel(Model.Evlatra.CrossWallWind);
 
         // Zone models come only from a WindCalcWall. With any other CalcWall, ZoneModel and
         // ZoneModelCross keep their previous values.
         if (CalcWall is WindCalcWall)
         {
-          if (RadioButtonZoneData == RadioButtonZoneData.Standard)
+          if (IndexNavigator == RadioButtonZoneData.Standard)
           {
             ZoneModel = (CalcWall as WindCalcWall).GetZoneModel(windLoad);
             ZoneModelCross = (CalcWall as WindCalcWall).GetZoneModelCross(windLoad);
           }
-          if (RadioButtonZoneData == RadioButtonZoneData.Rotated)
+          if (IndexNavigator == RadioButtonZoneData.Rotated)
           {
             ZoneModel = (CalcWall as WindCalcWall).GetZoneRotateModel(windLoad);
             ZoneModelCross = (CalcWall as WindCalcWall).GetZoneRotateModelCross(windLoad);
@@ -139,28 +139,28 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
 
         // In arbitrary mode the select box is built without a model, the cross canvas is left
         // empty, and the arbitrary list is cleared before the longitudinal plan is drawn.
-        if (RadioButtonZoneData == RadioButtonZoneData.Arbitrary)
+        if (IndexNavigator == RadioButtonZoneData.Arbitrary)
         {
           SelectBoxItems = Calc.GetZoneLongitudinalForSelectBox(Zone, null);
           RaisePropertyChanged(() => SelectBoxItems);
-          SelectedZone = ZoneTypes.NotApplicable;
+          SelectedZone = ZoneTypes.None;
 
           ArbitraryZoneLongitudinals.Clear();
           // Calc.Model is assigned again right before drawing, so the plan uses the current model.
           Calc.Model = GetModel();
 
-          Canvas = Calc.ZoneFloorPlanGutterOverhang(OnRectangleMouseLeftButtonDown, FloorPlan, RadioButtonsOverhang == RadioButtonsOverhang.Longitudinal);
-          CanvasCross = new Canvas();
+          FloorPlan = Calc.ZoneFloorPlanGutterOverhang(OnRectangleMouseLeftButtonDown, EaveZoneShape, OverhangWithIndex == RadioButtonsOverhang.Longitudinal);
+          FloorPlanCross = new Canvas();
           ArbitraryZoneLongitudinalsButtonEnabled = false;
         }
         else
         {
-          Canvas = Calc.GetZoneModel(OnRectangleMouseLeftButtonDown, GetModel(), FloorPlan, Zone);
-          CanvasCross = Calc.GetZoneModelCross(OnRectangleMouseLeftButtonDown2, GetModel(), FloorPlanCross, Zone);
+          FloorPlan = Calc.GetZoneModel(OnRectangleMouseLeftButtonDown, GetModel(), EaveZoneShape, Zone);
+          FloorPlanCross = Calc.GetZoneModelCross(OnRectangleMouseLeftButtonDown2, GetModel(), EaveZoneShapeCross, Zone);
 
           SelectBoxItems = Calc.GetZoneLongitudinalForSelectBox(Zone, GetModel());
-          SelectedZone = ZoneTypes.NotApplicable;
-          SelectedZoneCross = ZoneTypes.NotApplicable;
+          SelectedZone = ZoneTypes.None;
+          SelectedZoneCross = ZoneTypes.None;
           RaisePropertyChanged(() => SelectedZoneCross);
         }
 
@@ -172,23 +172,23 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
 
       if (e.PropertyName == nameof(EaveZone))
       {
-        Calc.UnPickZones(EaveZoneShape);
+        Calc.UnPickZones(FloorPlan);
         Calc.MarkRectangle(FloorPlan, EaveZoneShape);
-        ZoneData = 11;
+        ZoneData = (RadioButtonZoneData)11;
       }
 
       if (e.PropertyName == nameof(EaveZoneCross))
       {
-        Calc.UnPickZones(EaveZoneShapeCross);
+        Calc.UnPickZones(FloorPlanCross);
         Calc.MarkRectangle(FloorPlanCross, EaveZoneShapeCross);
-        ZoneData = 12;
+        ZoneData = (RadioButtonZoneData)12;
       }
 
       // The attic height follows a roof type change only, and its value depends on the attic
       // option.
       if (e.PropertyName == nameof(RoofType))
       {
-        if (RadioButtonsAtic == RadioButtonsAtic.WithOut)
+        if (SelectedAtic == RadioButtonsAtic.WithOut)
         {
           AticHight = windCalcRoofTypes.AticWith;
         }
@@ -211,7 +211,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
       // The bound values are raised first, then the marked zones are redrawn, and ZoneData is
       // reset to 0 last.
       RefreshZoneSelection();
-      ZoneData = 0;
+      ZoneData = (RadioButtonZoneData)0;
     }
 
     public IProjectItem ProjectItemPrint
@@ -249,9 +249,9 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
 
     private void RefreshZoneSelection()
     {
-      Calc.UnPickZones(EaveZoneShape);
+      Calc.UnPickZones(FloorPlan);
       Calc.MarkRectangle(FloorPlan, EaveZoneShape);
-      Calc.UnPickZones(EaveZoneShapeCross);
+      Calc.UnPickZones(FloorPlanCross);
       Calc.MarkRectangle(FloorPlanCross, EaveZoneShapeCross);
 
       // Step 12 applies only to this one recorded action. The previous step is restored only after

@@ -96,7 +96,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
             string key_text = "";
             switch (roofType)
             {
-                case RadioButtonsRoofType.MonoSpan:
+                case RadioButtonsRoofType.FlatRoof:
                     key_text = "FlatRoof";
                     break;
                 case RadioButtonsRoofType.SaddleRoof:

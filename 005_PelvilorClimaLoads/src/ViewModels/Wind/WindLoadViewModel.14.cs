@@ -507,7 +507,7 @@ private void ShowCountryImage()
             {
                 // This check applies only when the roof type is Arc; other roof types never set an
                 // error here.
-                if (SingletonHolder28.c949c1f9717b25ab294829b24496140f0(viewModel) == RadioButtonsRoofType.Arc)
+                if (SingletonHolder28.c949c1f9717b25ab294829b24496140f0(viewModel) == RadioButtonsRoofType.ArchedRoof)
                 {
                     // The value read here must be at least twice the one checked by
                     // ValidateNotNegative4; for example, 3 there requires at least 6 here. The

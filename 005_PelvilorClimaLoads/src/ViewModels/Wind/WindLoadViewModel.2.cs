@@ -8,12 +8,11 @@ using Pelvilor.CalcController.Wind;
 using Pelvilor.Common;
 using Pelvilor.DataModel.Wind;
 using Unity;
-using DataModel = Pelvilor.DataModel.Wind.WindLoad;
-using Resource = Pelvilor.Resources.Strings.Wind.Strings;
+using Resource = Pelvilor.ClimaLoads.Properties.Resources;
 
 namespace Pelvilor.ClimaLoads.ViewModels.Wind
 {
-    public partial class WindLoadViewModel : ModuleViewModel<DataModel>, IDialogWindowViewModel
+    public partial class WindLoadViewModel : ModuleViewModel<WindLoad>, IDialogWindowViewModel
     {
         public WindLoadViewModel()
              : base(null)
@@ -74,10 +73,10 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
             VoltDistance1 = 10; 					
             HeightToDepth = Depth / Height;					
             ReferenceCoefficient = 5; 		
-            TerrainCategory = TypeTerrain.TerrainKategoryID1; 		
+            TerrainCategory = TypeTerrain.T1; 		
             WindSpeed = 4.5; 						
             TypeRoofMultiSpan = RadioButtonsMultiSpanRoof.SingleSlopedRoof; 	
-            TypeRoof = RadioButtonsRoofType.FlatRoof; 				
+            RoofType = RadioButtonsRoofType.FlatRoof; 				
             IsChecked5 = false; 
             IsChecked7 = true; 
             Pitch4 = 20;						
@@ -106,11 +105,11 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
             Calc = new WindCalcFlatRoof();
             // Longitudinal zones use the first click handler and cross zones the second; wall
             // zones below follow the same pairing.
-            ZoneFloorPlanWind = Calc.GetZoneModel(OnRectangleMouseLeftButtonDown, GetModel(), Height, Width);
-            ZoneFloorPlanWind2 = Calc.GetZoneModelCross(OnRectangleMouseLeftButtonDown2, GetModel(), Depth, Width);
+            ZoneFloorPlanWind = Calc.GetZoneModel(OnRectangleMouseLeftButtonDown, GetModel(), SelectedZoneLongitudinal, Width);
+            ZoneFloorPlanWind2 = Calc.GetZoneModelCross(OnRectangleMouseLeftButtonDown2, GetModel(), SelectedZoneCross, Width);
             CalcWall = new WindCalcWall();
-            ZoneBuildingFromSide = CalcWall.GetZoneModel(OnRectangleMouseLeftButtonDown, GetModel(), Height, Width);
-            ZoneBuildingLongitudinalFromSide = CalcWall.GetZoneModelCross(OnRectangleMouseLeftButtonDown2, GetModel(), Depth, Width);
+            ZoneBuildingFromSide = CalcWall.GetZoneModel(OnRectangleMouseLeftButtonDown, GetModel(), SelectedZoneLongitudinal, Width);
+            ZoneBuildingLongitudinalFromSide = CalcWall.GetZoneModelCross(OnRectangleMouseLeftButtonDown2, GetModel(), SelectedZoneCross, Width);
 
             ModelEVLATRALongitudinalWind = Calc.GetEvlatraModel(EvlatraResult.LongitudinalWind);	
             ModelEVLATRACrossWind = Calc.GetEvlatraModel(EvlatraResult.CrossWind);
@@ -138,7 +137,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                     ZoneBuildingFromSide = sw.GetZoneModel(model);
                     ZoneBuildingLongitudinalFromSide = sw.GetZoneModelCross(model);
                 }
-                else if (IndexNavigator == RadioButtonZoneData.Rotate)
+                else if (IndexNavigator == RadioButtonZoneData.Rotated)
                 {
                     ZoneFloorPlanWind = sw.GetZoneRotateModel(model);
                     ZoneFloorPlanWind2 = sw.GetZoneRotateModelCross(model);
@@ -151,9 +150,9 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
             {
                 // No model is passed here, unlike the earlier call that filled these items.
                 SelectBoxLongitudinalItems = ((WindCalcBase)this.ScreenShoter).GetZoneLongitudinalForSelectBox(Width, null);
-                this.ZoneFloorPlanWind.Clear();
+                this.ZoneFloorPlanWind.Children.Clear();
 
-                ZoneFloorPlanWind = this.ScreenShoter.ZoneFloorPlanGutterOverhang(OnRectangleMouseLeftButtonDown, Height, OverhangWithIndex == RadioButtonsOverhang.CalculateWith);
+                ZoneFloorPlanWind = this.ScreenShoter.ZoneFloorPlanGutterOverhang(OnRectangleMouseLeftButtonDown, SelectedZoneLongitudinal, OverhangWithIndex == RadioButtonsOverhang.CalculateWith);
                 ZoneFloorPlanWind2 = new Canvas();
             }
                         
@@ -163,32 +162,32 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
             // Change notice is raised only for the cross items.
             RaisePropertyChanged(() => SelectBoxCrossItems);
 
-            FlatRoofWithDimension = RoofTypeViewModel.FlatRoofWithDimension;
+            FlatRoofWithDimension = WindCalcRoofTypes.FlatRoofWithDimension;
             Title = Resource.WindLoadTitle;
-            CanvasRoofFloorplanWindContent = RoofTypeViewModel.CanvasRoofFloorplan;
-            CanvasRoofFloorplanWindRotateContent = RoofTypeViewModel.CanvasRoofFloorplanRotate;
+            CanvasRoofFloorplanWindContent = WindCalcRoofTypes.CanvasRoofFloorplan;
+            CanvasRoofFloorplanWindRotateContent = WindCalcRoofTypes.CanvasRoofFloorplanRotate;
 
             // Each Id matches the item's position in the list. Wall pages and Atic are optional,
             // and only Cpe, Cpi, W10 and gutter overhang have a result.
             Navigator = new ObservableCollection<NavigatorItemViewModel>()
             {
-                new NavigatorItemViewModel { Id = 0, Title = Resource.CommonInput, IsActive = true, View = new CommonDataInputView(), HasResult = false, IsOptional = false, IsEnabled = MenuEnabled },
-                new NavigatorItemViewModel { Id = 1, Title = Resource.RoofType, IsActive = true, View = new RoofTypeView(), HasResult = false, IsOptional = false, IsEnabled = MenuEnabled },
-                new NavigatorItemViewModel { Id = 2, Title = Resource.MultiSpanRoofType, IsActive = true, View = new MultiSpanRoofType(), HasResult = false, IsOptional = false, IsEnabled = MenuEnabled },
-                new NavigatorItemViewModel { Id = 3, Title = Resource.FlatRoofCpe, IsActive = true, View = new FlatRoofCpe(), HasResult = true, IsOptional = false, IsEnabled = MenuEnabled },
-                new NavigatorItemViewModel { Id = 4, Title = Resource.RoofCpi, IsActive = true, View = new RoofCpi(), HasResult = true, IsOptional = false, IsEnabled = MenuEnabled },
-                new NavigatorItemViewModel { Id = 5, Title = Resource.RoofW10, IsActive = true, View = new RoofW10(), HasResult = true, IsOptional = false, IsEnabled = MenuEnabled },
-                new NavigatorItemViewModel { Id = 6, Title = Resource.WallCpe, IsActive = true, View = new WallCpe(), HasResult = false, IsOptional = true, IsEnabled = MenuEnabled },
-                new NavigatorItemViewModel { Id = 7, Title = Resource.WallCpi, IsActive = true, View = new WallCpi(), HasResult = false, IsOptional = true, IsEnabled = MenuEnabled },
-                new NavigatorItemViewModel { Id = 8, Title = Resource.WallW10, IsActive = true, View = new WallW10(), HasResult = false, IsOptional = true, IsEnabled = MenuEnabled },
-                new NavigatorItemViewModel { Id = 9, Title = Resource.GutterOverhang, IsActive = true, View = new GutterOverhang(), HasResult = true, IsOptional = false, IsEnabled = MenuEnabled },
-                new NavigatorItemViewModel { Id = 10, Title = Resource.Atic, IsActive = true, View = new Atic(), HasResult = false, IsOptional = true, IsEnabled = MenuEnabled }
+                new NavigatorItemViewModel { Id = 0, Header = Resource.CommonInput, IsActive = true, Page = new CommonDataInputView(), HasResult = false, IsOptional = false, IsEnabled = MenuEnabled },
+                new NavigatorItemViewModel { Id = 1, Header = Resource.RoofType, IsActive = true, Page = new RoofTypeView(), HasResult = false, IsOptional = false, IsEnabled = MenuEnabled },
+                new NavigatorItemViewModel { Id = 2, Header = Resource.MultiSpanRoofType, IsActive = true, Page = new MultiSpanRoofType(), HasResult = false, IsOptional = false, IsEnabled = MenuEnabled },
+                new NavigatorItemViewModel { Id = 3, Header = Resource.FlatRoofCpe, IsActive = true, Page = new FlatRoofCpe(), HasResult = true, IsOptional = false, IsEnabled = MenuEnabled },
+                new NavigatorItemViewModel { Id = 4, Header = Resource.RoofCpi, IsActive = true, Page = new RoofCpi(), HasResult = true, IsOptional = false, IsEnabled = MenuEnabled },
+                new NavigatorItemViewModel { Id = 5, Header = Resource.RoofW10, IsActive = true, Page = new RoofW10(), HasResult = true, IsOptional = false, IsEnabled = MenuEnabled },
+                new NavigatorItemViewModel { Id = 6, Header = Resource.WallCpe, IsActive = true, Page = new WallCpe(), HasResult = false, IsOptional = true, IsEnabled = MenuEnabled },
+                new NavigatorItemViewModel { Id = 7, Header = Resource.WallCpi, IsActive = true, Page = new WallCpi(), HasResult = false, IsOptional = true, IsEnabled = MenuEnabled },
+                new NavigatorItemViewModel { Id = 8, Header = Resource.WallW10, IsActive = true, Page = new WallW10(), HasResult = false, IsOptional = true, IsEnabled = MenuEnabled },
+                new NavigatorItemViewModel { Id = 9, Header = Resource.GutterOverhang, IsActive = true, Page = new GutterOverhang(), HasResult = true, IsOptional = false, IsEnabled = MenuEnabled },
+                new NavigatorItemViewModel { Id = 10, Header = Resource.Atic, IsActive = true, Page = new Atic(), HasResult = false, IsOptional = true, IsEnabled = MenuEnabled }
             };
             // The navigator always starts on the common input page.
             CurrentNavigatorItem = Navigator[0];
-            ActionCommand = new DelegateCommand<ActionType>(OnAction, CanAction);
-            NavigationCommand = new DelegateCommand<NavigatorAction>(HandleNavigatorAction, CanExecuteNavigatorAction);
-            NextPrevStepCommand = new DelegateCommand<int>(MoveSelection, CanSelectIndex);
+            ActionCommand = new Prism.Commands.DelegateCommand<ActionType>(OnAction, CanAction);
+            NavigationCommand = new Prism.Commands.DelegateCommand<NavigatorAction>(HandleNavigatorAction, CanExecuteNavigatorAction);
+            NextPrevStepCommand = new Prism.Commands.DelegateCommand<int>(MoveSelection, CanSelectIndex);
             WindMapCommand = new DelegateCommand(ShowCountryImage);
             
             RegisterPropertyErrorMessage();

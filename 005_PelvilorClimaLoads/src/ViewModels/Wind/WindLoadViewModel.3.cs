@@ -113,11 +113,11 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
         {
             // Every navigator item must have non-null Data, or GetType throws here. The match is
             // on the exact type, so subclasses of type are not removed.
-            for (int i = 0; i < NavigatorItems.Count; i++)
+            for (int i = 0; i < Navigator.Count; i++)
             {
-                if (NavigatorItems[i].Data.GetType() == type)
+                if (Navigator[i].Page.GetType() == type)
                 {
-                    NavigatorItems.RemoveAt(i);
+                    Navigator.RemoveAt(i);
                     // Only the first matching page is removed. Returning right away also avoids
                     // reading on after RemoveAt has shifted the later items down.
                     return;
@@ -137,18 +137,18 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
             // prevItem is absent. Otherwise it returns the index of the last prevItem, so every
             // Add method below relies on this check to avoid inserting a page twice.
             int result = -1;
-            for (int i = 0; i < NavigatorItems.Count; i++)
+            for (int i = 0; i < Navigator.Count; i++)
             {
                 // No break here, so with duplicates the last prevItem wins. For example, RoofW10
                 // at 2 and 5 gives 5.
-                if (NavigatorItems[i].Data.GetType() == prevItem)
+                if (Navigator[i].Page.GetType() == prevItem)
                 {
                     result = i;
                 }
 
                 // Any occurrence of findingItem aborts the scan, even one after prevItem. So a
                 // page that already exists is never added again, whatever its position.
-                if (NavigatorItems[i].Data.GetType() == findingItem)
+                if (Navigator[i].Page.GetType() == findingItem)
                 {
                     return -1;
                 }
@@ -169,15 +169,14 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
             int index = FindPrevPageIndex(typeof(RoofCpi), typeof(RoofW10));
             if (index >= 0)
             {
-                NavigatorItems.Insert(index, new NavigatorItemViewModel()
+                Navigator.Insert(index, new NavigatorItemViewModel()
                 {
-                    ID = 4,
-                    Title = ClimaLoads.Lang.RoofCpi.Title,
-                    IsVisible = true,
-                    Data = new RoofCpi(),
+                    Id = 4,
+                    Header = ClimaLoads.Properties.Resources.RoofCpi,
+                    Page = new RoofCpi(),
                     IsAdvanced = false,
                     IsExtraAdvanced = false,
-                    State = this.ViewState
+                    OpenFromModule = this.ViewState
                 });
             }
         }
@@ -198,15 +197,14 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                     // After the increment index is at least 1, so the RoofW10 fallback below is
                     // skipped. The ID takes the position, e.g. Atic at 7 gives page and ID 8.
                     index = index + 1;
-                    NavigatorItems.Insert(index, new NavigatorItemViewModel()
+                    Navigator.Insert(index, new NavigatorItemViewModel()
                     {
-                        ID = index,
-                        Title = ClimaLoads.Lang.Evlatra.Title,
-                        IsVisible = true,
-                        Data = new EvlatraWall(),
+                        Id = index,
+                        Header = ClimaLoads.Properties.Resources.Evlatra,
+                        Page = new EvlatraWall(),
                         IsAdvanced = false,
                         IsExtraAdvanced = true,
-                        State = this.ViewState
+                        OpenFromModule = this.ViewState
                     });
                 }
 
@@ -220,15 +218,14 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                     if (index >= 0)
                     {
                         index = index + 1;
-                        NavigatorItems.Insert(index, new NavigatorItemViewModel()
+                        Navigator.Insert(index, new NavigatorItemViewModel()
                         {
-                            ID = 11,
-                            Title = ClimaLoads.Lang.Evlatra.Title,
-                            IsVisible = true,
-                            Data = new EvlatraWall(),
+                            Id = 11,
+                            Header = ClimaLoads.Properties.Resources.Evlatra,
+                            Page = new EvlatraWall(),
                             IsAdvanced = false,
                             IsExtraAdvanced = true,
-                            State = this.ViewState
+                            OpenFromModule = this.ViewState
                         });
                     }
                 }
@@ -241,15 +238,14 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                 if (index >= 0)
                 {
                     index = index + 1;
-                    NavigatorItems.Insert(index, new NavigatorItemViewModel()
+                    Navigator.Insert(index, new NavigatorItemViewModel()
                     {
-                        ID = index,
-                        Title = ClimaLoads.Lang.Evlatra.Title,
-                        IsVisible = true,
-                        Data = new Evlatra(),
+                        Id = index,
+                        Header = ClimaLoads.Properties.Resources.Evlatra,
+                        Page = new Evlatra(),
                         IsAdvanced = true,
                         IsExtraAdvanced = false,
-                        State = this.ViewState
+                        OpenFromModule = this.ViewState
                     });
                 }
                 if (index < 0)
@@ -258,15 +254,14 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                     if (index >= 0)
                     {
                         index = index + 1;
-                        NavigatorItems.Insert(index, new NavigatorItemViewModel()
+                        Navigator.Insert(index, new NavigatorItemViewModel()
                         {
-                            ID = 11,
-                            Title = ClimaLoads.Lang.Evlatra.Title,
-                            IsVisible = true,
-                            Data = new Evlatra(),
+                            Id = 11,
+                            Header = ClimaLoads.Properties.Resources.Evlatra,
+                            Page = new Evlatra(),
                             IsAdvanced = true,
                             IsExtraAdvanced = false,
-                            State = this.ViewState
+                            OpenFromModule = this.ViewState
                         });
                     }
                 }
@@ -284,15 +279,14 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
             // GutterOverhang page already exists.
             if (index >= 0)
             {
-                NavigatorItems.Insert(index + 1, new NavigatorItemViewModel()
+                Navigator.Insert(index + 1, new NavigatorItemViewModel()
                 {
-                    ID = 9,
-                    Title = ClimaLoads.Lang.GutterOverhang.Title,
-                    IsVisible = true,
-                    Data = new GutterOverhang(),
+                    Id = 9,
+                    Header = ClimaLoads.Properties.Resources.GutterOverhang,
+                    Page = new GutterOverhang(),
                     IsAdvanced = true,
                     IsExtraAdvanced = false,
-                    State = this.ViewState
+                    OpenFromModule = this.ViewState
                 });
             }
         }
@@ -307,15 +301,14 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
             int index = FindPrevPageIndex(typeof(Atic), typeof(GutterOverhang));
             if (index >= 0)
             {
-                NavigatorItems.Insert(index + 1, new NavigatorItemViewModel()
+                Navigator.Insert(index + 1, new NavigatorItemViewModel()
                 {
-                    ID = 10,
-                    Title = ClimaLoads.Lang.Atic.Title,
-                    IsVisible = true,
-                    Data = new Atic(),
+                    Id = 10,
+                    Header = ClimaLoads.Properties.Resources.Atic,
+                    Page = new Atic(),
                     IsAdvanced = false,
                     IsExtraAdvanced = true,
-                    State = this.ViewState
+                    OpenFromModule = this.ViewState
                 });
             }
         }
@@ -331,37 +324,34 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
             {
                 // Pre-increment chains the three pages in order right after RoofW10. For example,
                 // RoofW10 at 3 gives WallCpe 4, WallCpi 5, WallCpCpi 6.
-                NavigatorItems.Insert(++index, new NavigatorItemViewModel()
+                Navigator.Insert(++index, new NavigatorItemViewModel()
                 {
-                    ID = 6,
-                    Title = ClimaLoads.Lang.WallCpe.Title,
-                    IsVisible = true,
-                    Data = new WallCpe(),
+                    Id = 6,
+                    Header = ClimaLoads.Properties.Resources.WallCpe,
+                    Page = new WallCpe(),
                     IsAdvanced = false,
                     IsExtraAdvanced = true,
-                    State = this.ViewState
+                    OpenFromModule = this.ViewState
                 });
 
-                NavigatorItems.Insert(++index, new NavigatorItemViewModel()
+                Navigator.Insert(++index, new NavigatorItemViewModel()
                 {
-                    ID = 7,
-                    Title = ClimaLoads.Lang.WallCpi.Title,
-                    IsVisible = true,
-                    Data = new WallCpi(),
+                    Id = 7,
+                    Header = ClimaLoads.Properties.Resources.WallCpi,
+                    Page = new WallCpi(),
                     IsAdvanced = false,
                     IsExtraAdvanced = true,
-                    State = this.ViewState
+                    OpenFromModule = this.ViewState
                 });
 
-                NavigatorItems.Insert(++index, new NavigatorItemViewModel()
+                Navigator.Insert(++index, new NavigatorItemViewModel()
                 {
-                    ID = 8,
-                    Title = ClimaLoads.Lang.WallCpCpi.Title,
-                    IsVisible = true,
-                    Data = new WallCpCpi(),
+                    Id = 8,
+                    Header = ClimaLoads.Properties.Resources.WallCpCpi,
+                    Page = new WallCpCpi(),
                     IsAdvanced = false,
                     IsExtraAdvanced = true,
-                    State = this.ViewState
+                    OpenFromModule = this.ViewState
                 });
             }
         }

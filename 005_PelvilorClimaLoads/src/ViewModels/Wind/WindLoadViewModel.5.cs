@@ -3,19 +3,14 @@ using Prism.Commands;
 using System.Windows;
 using System.Windows.Controls;
 using Pelvilor.Common;
-using Pelvilor.Common.Extensions;
 using Pelvilor.DataModel;
-using Pelvilor.DataModel.Wall;
 using Pelvilor.DataModel.Wind;
-using Pelvilor.Resources.Localizers;
 using Pelvilor.Resources.Properties;
 using Prism.Ioc;
 using Point = System.Windows.Point;
 
 using Pelvilor.CalcController.Wind;
-using Pelvilor.ClimaLoads.Helpers;
 using Pelvilor.ClimaLoads.Views;
-using Pelvilor.Common.UserControls;
 using Pelvilor.Resources;
 using Unity;
 
@@ -31,7 +26,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
         /// </summary>
         public virtual void ChangeSpanType()
         {
-            this.Save(false, false);
+            this.Save(false);
             // The flag is cleared first, and each branch that needs the gutter wall sets it again.
             // Solo saddle roofs, Solo and LastSpan rack roofs, and roof types not listed below end
             // with it false.
@@ -40,9 +35,9 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
             if (this.Model.RoofType == RadioButtonsRoofType.SaddleRoof)
             {
                 
-                switch (this.Model.MultiSpanRoof.Value)
+                switch (this.Model.SpanType)
                 {
-                    case RadioButtonsMultiSpanRoof.Solo:
+                    case RadioButtonsMultiSpanRoof.OneSpan:
 
                         // This compares exact runtime types, so a derived calculation type does
                         // not count as a match.
@@ -93,11 +88,11 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
             }
             else if (this.Model.RoofType == RadioButtonsRoofType.RackRoof)
             {
-                switch (this.Model.MultiSpanRoof.Value)
+                switch (this.Model.SpanType)
                 {
                     // On a rack roof, LastSpan uses the same calculation as Solo and has no gutter
                     // wall.
-                    case RadioButtonsMultiSpanRoof.Solo:
+                    case RadioButtonsMultiSpanRoof.OneSpan:
                     case RadioButtonsMultiSpanRoof.LastSpan:
 
                         if (Calc.GetType() != typeof(WindCalcRackRoof))
@@ -151,18 +146,18 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
             WindLoadViewModelLongitudinalCanvas = Calc.GetZoneModel(OnRectangleMouseLeftButtonDown, model, WindLoadViewModelLongitudinalOverhang, WindLoadViewModelLongitudinalZone);
             WindLoadViewModelCrossCanvas = Calc.GetZoneModelCross(OnRectangleMouseLeftButtonDown2, model, WindLoadViewModelCrossOverhang, WindLoadViewModelLongitudinalZone);
 
-            WindLoadViewModelLongitudinalCanvasEVLATRA = Calc.GetEvlatraModel(this.Model.LongitudinalWallWind);
-            WindLoadViewModelCrossCanvasEVLATRA = Calc.GetEvlatraModel(this.Model.CrossWallWind);
+            WindLoadViewModelLongitudinalCanvasEVLATRA = Calc.GetEvlatraModel(this.Model.Evlatra.LongitudinalWallWind);
+            WindLoadViewModelCrossCanvasEVLATRA = Calc.GetEvlatraModel(this.Model.Evlatra.CrossWallWind);
 
             /*** wall zones ***/
             if (CalcWall as WindCalcWall != null)
             {
-                if (this.Model.NothingSelected == RadioButtonZoneData.CpeeValues)
+                if (this.Model.ZoneData == RadioButtonZoneData.CpeeValues)
                 {
                     this.WindLoadViewModelLongitudinalCanvasWall = ((WindCalcWall)CalcWall).GetZoneModel(model);
                     this.WindLoadViewModelCrossCanvasWall = ((WindCalcWall)CalcWall).GetZoneModelCross(model);
                 }
-                else if (this.Model.NothingSelected == RadioButtonZoneData.Custom)
+                else if (this.Model.ZoneData == RadioButtonZoneData.Custom)
                 {
                     // In Custom mode the wall calculation overwrites the roof zone canvases built
                     // above, not the wall canvases.
@@ -177,15 +172,15 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
 
             // In floor-plan mode the roof canvases built above are replaced with the floor plan,
             // and the cross canvas is left empty.
-            if (this.Model.NothingSelected == RadioButtonZoneData.FloorPlan)
+            if (this.Model.ZoneData == RadioButtonZoneData.FloorPlan)
             {
                 // The floor-plan list is built without a model. The other branch passes one.
                 this.SelectBoxCrossItems = Calc.GetZoneLongitudinalForSelectBox(WindLoadViewModelLongitudinalZone, null);
-                this.CanvasSouhrnZat.Clear();
+                this.CanvasSouhrnZat.Children.Clear();
                 // This runs after SetModel, so the calculation receives the model with the
                 // CpnetShow value just set.
                 Calc.Model = GetModel();
-                WindLoadViewModelLongitudinalCanvas = Calc.ZoneFloorPlanGutterOverhang(OnRectangleMouseLeftButtonDown, WindLoadViewModelLongitudinalOverhang, Model.HasGutterOverhang == RadioButtonsOverhang.WithGutter);
+                WindLoadViewModelLongitudinalCanvas = Calc.ZoneFloorPlanGutterOverhang(OnRectangleMouseLeftButtonDown, WindLoadViewModelLongitudinalOverhang, Model.SelectedRoofOverhang == RadioButtonsOverhang.Gutter);
                 WindLoadViewModelCrossCanvas = new Canvas();
             }
             else

@@ -53,10 +53,9 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
 
             NavigatorItemViewModel newImages_2 = new NavigatorItemViewModel
             {
-                Index = 3,
-                ToolTip = TextNavigator.Vertical,
-                IsVisible = true,
-                SvgImageProperty = new FlatRoofCpe(),
+                Id = 3,
+                ToolTip = ClimaLoads.Properties.Resources.Vertical,
+                Page = new FlatRoofCpe(),
                 IsEnabled = true,
                 IsSelected = false,
                 GroupTab = SelectedTabIndex
@@ -75,11 +74,11 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                     SetRadioButtonsMultiSpanRoofCount(RadioButtonsMultiSpanRoof.RoofMultiSpan110);
 
                     // The canvases are cleared only when the diagram type actually changes.
-                    if (GetImages()[3].SvgImageProperty == null || GetImages()[3].SvgImageProperty.GetType() != typeof(FlatRoofCpe))
+                    if (GetImages()[3].Page == null || GetImages()[3].Page.GetType() != typeof(FlatRoofCpe))
                     {
-                        GetImages()[3].SvgImageProperty = new FlatRoofCpe();
-                        Model.ImageCanvas = new Canvas();
-                        Model.DynamicCanvas = new Canvas();
+                        GetImages()[3].Page = new FlatRoofCpe();
+                        SmallLoadView = new Canvas();
+                        SmallLoadViewRotate = new Canvas();
                     }
 
                     // An exact type match keeps the existing calculator and its state. A subclass
@@ -93,11 +92,11 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                     SetBuildingOverhang(true);
                     SetRadioButtonsMultiSpanRoofCount(RadioButtonsMultiSpanRoof.RoofMultiSpan110);
 
-                    if (GetImages()[3].SvgImageProperty == null || GetImages()[3].SvgImageProperty.GetType() != typeof(FlatRoofAticCpe))
+                    if (GetImages()[3].Page == null || GetImages()[3].Page.GetType() != typeof(FlatRoofAticCpe))
                     {
-                        GetImages()[3].SvgImageProperty = new FlatRoofAticCpe();
-                        Model.ImageCanvas = new Canvas();
-                        Model.DynamicCanvas = new Canvas();
+                        GetImages()[3].Page = new FlatRoofAticCpe();
+                        SmallLoadView = new Canvas();
+                        SmallLoadViewRotate = new Canvas();
                     }
 
                     if (Calc == null || Calc.GetType() != typeof(WindCalcFlatRoofAtic))
@@ -111,11 +110,11 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                 case RadioButtonsRoofType.SaddleRoof:
                     SetRoofPitchSaddleShed(true);
 
-                    if (GetImages()[3].SvgImageProperty == null || GetImages()[3].SvgImageProperty.GetType() != typeof(SaddleRoofCpe))
+                    if (GetImages()[3].Page == null || GetImages()[3].Page.GetType() != typeof(SaddleRoofCpe))
                     {
-                        GetImages()[3].SvgImageProperty = new SaddleRoofCpe();
-                        Model.ImageCanvas = new Canvas();
-                        Model.DynamicCanvas = new Canvas();
+                        GetImages()[3].Page = new SaddleRoofCpe();
+                        SmallLoadView = new Canvas();
+                        SmallLoadViewRotate = new Canvas();
                     }
 
                     if (Calc == null || Calc.GetType() != typeof(WindCalcSaddleRoof))
@@ -127,11 +126,11 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                 case RadioButtonsRoofType.RackRoof:
                     SetRoofPitchSaddleShed(true);
 
-                    if (GetImages()[3].SvgImageProperty == null || GetImages()[3].SvgImageProperty.GetType() != typeof(RackRoofCpe))
+                    if (GetImages()[3].Page == null || GetImages()[3].Page.GetType() != typeof(RackRoofCpe))
                     {
-                        GetImages()[3].SvgImageProperty = new RackRoofCpe();
-                        Model.ImageCanvas = new Canvas();
-                        Model.DynamicCanvas = new Canvas();
+                        GetImages()[3].Page = new RackRoofCpe();
+                        SmallLoadView = new Canvas();
+                        SmallLoadViewRotate = new Canvas();
                     }
 
                     if (Calc == null || Calc.GetType() != typeof(WindCalcRackRoof))
@@ -141,11 +140,11 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                     SetBuildingDepthFlat(true);
                     SetRadioButtonsMultiSpanRoofCount(RadioButtonsMultiSpanRoof.RoofMultiSpan110);
 
-                    if (GetImages()[3].SvgImageProperty == null || GetImages()[3].SvgImageProperty.GetType() != typeof(ArchedRoofCpe))
+                    if (GetImages()[3].Page == null || GetImages()[3].Page.GetType() != typeof(ArchedRoofCpe))
                     {
-                        GetImages()[3].SvgImageProperty = new ArchedRoofCpe();
-                        Model.ImageCanvas = new Canvas();
-                        Model.DynamicCanvas = new Canvas();
+                        GetImages()[3].Page = new ArchedRoofCpe();
+                        SmallLoadView = new Canvas();
+                        SmallLoadViewRotate = new Canvas();
                     }
 
                     if (Calc == null || Calc.GetType() != typeof(WindCalcArchedRoof))
@@ -167,21 +166,20 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                     // both canvases are cleared.
                     NavigatorItemViewModel newImages_1_1 = new NavigatorItemViewModel
                     {
-                        Index = 3,
-                        ToolTip = TextNavigator.SaddleShedCpe,
-                        IsVisible = true,
-                        SvgImageProperty = new FlatRoofCpe(),
+                        Id = 3,
+                        ToolTip = ClimaLoads.Properties.Resources.SaddleShedCpe,
+                        Page = new FlatRoofCpe(),
                         IsEnabled = false,
                         IsSelected = false,
                         GroupTab = SelectedTabIndex
                     };
 
                     images_1[index_1] = newImages_1_1;
-                    if (GetImages()[3].SvgImageProperty == null || GetImages()[3].SvgImageProperty.GetType() != typeof(SaddleShedCpe))
+                    if (GetImages()[3].Page == null || GetImages()[3].Page.GetType() != typeof(SaddleShedCpe))
                     {
-                        GetImages()[3].SvgImageProperty = new SaddleShedCpe();
-                        Model.ImageCanvas = new Canvas();
-                        Model.DynamicCanvas = new Canvas();
+                        GetImages()[3].Page = new SaddleShedCpe();
+                        SmallLoadView = new Canvas();
+                        SmallLoadViewRotate = new Canvas();
                     }
 
                     if (Calc == null || Calc.GetType() != typeof(WindCalcSaddleShed))
@@ -190,7 +188,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                     }
 
 
-                    GetImages()[3].ToolTip = TextNavigator.SaddleShedCpe;
+                    GetImages()[3].ToolTip = ClimaLoads.Properties.Resources.SaddleShedCpe;
                     SetWallType(typeof(RoofCpi));
                     SetWallType(typeof(WallCpe));
                     SetWallType(typeof(WallCpi));
@@ -211,21 +209,20 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
 
                     NavigatorItemViewModel newImages_1_2 = new NavigatorItemViewModel
                     {
-                        Index = 3,
-                        ToolTip = TextNavigator.SaddleShedCpe,
-                        IsVisible = true,
-                        SvgImageProperty = new FlatRoofCpe(),
+                        Id = 3,
+                        ToolTip = ClimaLoads.Properties.Resources.SaddleShedCpe,
+                        Page = new FlatRoofCpe(),
                         IsEnabled = false,
                         IsSelected = false,
                         GroupTab = SelectedTabIndex
                     };
 
                     images_2[index_2] = newImages_1_2;
-                    if (GetImages()[3].SvgImageProperty == null || GetImages()[3].SvgImageProperty.GetType() != typeof(CountertopCpe))
+                    if (GetImages()[3].Page == null || GetImages()[3].Page.GetType() != typeof(CountertopCpe))
                     {
-                        GetImages()[3].SvgImageProperty = new CountertopCpe();
-                        Model.ImageCanvas = new Canvas();
-                        Model.DynamicCanvas = new Canvas();
+                        GetImages()[3].Page = new CountertopCpe();
+                        SmallLoadView = new Canvas();
+                        SmallLoadViewRotate = new Canvas();
                     }
 
                     if (Calc == null || Calc.GetType() != typeof(WindCalcCountertop))
@@ -264,14 +261,14 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
             // Calc must be set by here. The switch sets it for each of the six roof types handled.
             // Both plans use the pick-list selection as it was before the index reset at the end.
             SetFloorPlanUi(Calc.GetZoneModel(OnRectangleMouseLeftButtonDown, tmpModel,
-                (string)GetSelectBoxLongitudinalSelectedItem(), GetRadioButtonZoneWType()));
+                GetSelectBoxLongitudinalSelectedItem(), GetViewState()));
             SetFloorPlanCrossUi(Calc.GetZoneModelCross(OnRectangleMouseLeftButtonDown2, tmpModel,
-                (string)GetSelectBoxCrossSelectedItem(), GetRadioButtonZoneWType()));
+                GetSelectBoxCrossSelectedItem(), GetViewState()));
 
             SetBuildingHeightModel(
-                Calc.GetEvlatraModel(GetModel().LongitudinalWallWind));
+                Calc.GetEvlatraModel(GetModel().Evlatra.LongitudinalWallWind));
             SetBuildingDepthModel(
-                Calc.GetEvlatraModel(GetModel().CrossWallWind));
+                Calc.GetEvlatraModel(GetModel().Evlatra.CrossWallWind));
 
             // This must come after the plans above. SlopedULS adds the calculation-side plans, and
             // ZoneF overwrites the UI plans just built with rotated ones.
@@ -303,12 +300,12 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
             if (GetRadioButtonZoneWType() == RadioButtonZoneData.ClosedULS)
             {
                 SetSelectBoxLongitudinalItems(((WindCalcBase)Calc).GetZoneLongitudinalForSelectBox(
-                    GetRadioButtonsRoofTypeValue(),
+                    GetViewState(),
                     null));
                 SelectBoxCrossItems.Clear();
                 ((WindCalcBase)Calc).Model = GetModel();
                 SetFloorPlanUi(((WindCalcBase)Calc).ZoneFloorPlanGutterOverhang(OnRectangleMouseLeftButtonDown,
-                    (string)GetSelectBoxLongitudinalSelectedItem(),
+                    GetSelectBoxLongitudinalSelectedItem(),
                     GetRadioButtonsOverhangValue() == RadioButtonsOverhang.OverhangDisplayY));
 
                 SetFloorPlanCrossUi(new Canvas());
@@ -317,9 +314,9 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
             {
                 // Unlike ClosedULS, the longitudinal list here is built with the current model.
                 SetSelectBoxLongitudinalItems(((WindCalcBase)Calc).GetZoneLongitudinalForSelectBox(
-                    GetRadioButtonsRoofTypeValue(), GetModel()));
+                    GetViewState(), GetModel()));
                 SetSelectBoxCrossItems(
-                    ((WindCalcBase)Calc).GetZoneCrossForSelectBox(GetRadioButtonsRoofTypeValue()));
+                    ((WindCalcBase)Calc).GetZoneCrossForSelectBox(GetViewState()));
                 RaisePropertyChanged(() => SelectBoxCrossItems);
             }
 

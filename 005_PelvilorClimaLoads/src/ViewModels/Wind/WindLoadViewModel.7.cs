@@ -46,7 +46,7 @@ public partial class WindLoadViewModel : ModuleViewModel<WindLoad>, IDialogWindo
         // A disabled target is skipped by retrying with the step widened by one in the same
         // direction, still measured from the unchanged current item. From index 2 with step 1 and
         // item 3 disabled, the next try is 2 + 2 = 4.
-        if (Navigator[currentIndex].IsDisabled)
+        if (Navigator[currentIndex].IsEnabled == false)
             MoveSelection(actionType > 0 ? actionType + 1 : actionType - 1);
         else
             CurrentNavigatorItem = Navigator[currentIndex];
@@ -73,7 +73,7 @@ public partial class WindLoadViewModel : ModuleViewModel<WindLoad>, IDialogWindo
     //Vytvoření specializované instance modulu projektu
     protected override ProjectItemBase CreateProjectItem()
     {
-        WindProjectItem projItem = new WindProjectItem { Info = new ProjectInfo { Module = Pelvilor.Resources.Properties.Resources.Module_Wind_Title } };
+        WindProjectItem projItem = new WindProjectItem { Info = new ProjectInfo { Module = Pelvilor.Resources.Properties.Resources.TabTitle_WindModule } };
         return projItem;
     }
 
@@ -83,22 +83,24 @@ public partial class WindLoadViewModel : ModuleViewModel<WindLoad>, IDialogWindo
         bool presentInList = false;
         string error = string.Empty;
 
+        var context = new ValidationContext { viewModel = this };
         Validator.GetEmpty()
-        .AddAction(() => DefaultBaseWindSpeed)
-        .AddAction(() => SeasonCoefficient)
-        .AddAction(() => WindDirectionCoefficient)
-                .AddAction(() => OrographyCoefficient)
-        .AddAction(() => RefHeightRidge)
-        .AddAction(() => RefHeightShiel)
-        .AddAction(() => RefHeightWall)
-        .AddAction(() => HeightAtic)
-        .AddAction(() => WideD)
-        .AddAction(() => LengthB)
-        .AddAction(() => HeightArc)
-        .AddAction(() => Phi)
-        .AddAction(() => WideWallD)
-        .AddAction(() => LengthOverhang)
+        .AddAction(() => DefaultBaseWindSpeed, context.ValidateNotNegative1)
+        .AddAction(() => SeasonCoefficient, context.ValidateMinimum1)
+        .AddAction(() => WindDirectionCoefficient, context.ValidateMinimum2)
+                .AddAction(() => OrographyCoefficient, context.ValidateMinimum3)
+        .AddAction(() => RefHeightRidge, context.ValidateRange1)
+        .AddAction(() => RefHeightShiel, context.ValidateRange2)
+        .AddAction(() => RefHeightWall, context.ValidateRange3)
+        .AddAction(() => HeightAtic, context.ValidateRange4)
+        .AddAction(() => WideD, context.ValidateNotNegative2)
+        .AddAction(() => LengthB, context.ValidateNotNegative3)
+        .AddAction(() => HeightArc, context.ValidateNotNegative4)
+        .AddAction(() => Phi, context.ValidateFraction)
+        .AddAction(() => WideWallD, context.ValidateArcHeight)
+        .AddAction(() => LengthOverhang, () => context.errorMessage = Validator.ValidateMinValue(LengthOverhang, 0, DeltaLength))
         .TriggerActionOnProperty(propertyName);
+        error = context.errorMessage;
 
         //If error property, not input number case
         if (!string.IsNullOrEmpty(error))
@@ -134,7 +136,7 @@ public partial class WindLoadViewModel : ModuleViewModel<WindLoad>, IDialogWindo
                         {
                             // Only the current page's content is searched, and a box is matched by
                             // a name equal to the property name.
-                            var errorBox = FindChild<NumberBox>(navigatorItem.Content as UserControl, item1.PropertyName);
+                            var errorBox = FindChild<NumberBox>(navigatorItem.Page as UserControl, item1.PropertyName);
                             if (errorBox != null)
                                 listErrorNumberBox.Add(errorBox);
                         }
@@ -201,13 +203,13 @@ public partial class WindLoadViewModel : ModuleViewModel<WindLoad>, IDialogWindo
                 // and 5 all run. At index -1 none run.
                 if (Navigator.IndexOf(CurrentNavigatorItem) >= 0)
                 {
-                    GoToNavigationPage();
+                    OnCalculate();
                     IsComplete = true;
                 }
                 if (Navigator.IndexOf(CurrentNavigatorItem) >= 1)
                 {
-                    GoToCalculatePage();
-                    OldConst();
+                    ChangeRoofType();
+                    ChangeSmallModel();
                 }
                 if (Navigator.IndexOf(CurrentNavigatorItem) >= 3)
                 {
@@ -221,27 +223,27 @@ public partial class WindLoadViewModel : ModuleViewModel<WindLoad>, IDialogWindo
                         MessageBox.Show(mess, String.Empty, MessageBoxButton.OK, MessageBoxImage.Hand);
                         break;
                     }
-                    GoToResultsPage(false);
+                    OnDrawModel(false);
                 }
                 if (Navigator.IndexOf(CurrentNavigatorItem) >= 4)
                 {
-                    GoToRoofResultsPage(false);
+                    OnCalculateCpi(false);
                 }
                 if (Navigator.IndexOf(CurrentNavigatorItem) >= 5)
                 {
-                    GoToWallResultsPage(false);
+                    OnCalculateW10(false);
                 }
                 if (Navigator.IndexOf(CurrentNavigatorItem) >= 6)
                 {
-                    GoToFaceWindPage(false);
+                    OnCalculateWallCpe(false);
                 }
                 if (Navigator.IndexOf(CurrentNavigatorItem) >= 7)
                 {
-                    GoToShieldPage(false);
+                    OnCalculateWallCpi(false);
                 }
                 if (Navigator.IndexOf(CurrentNavigatorItem) >= 8)
                 {
-                    UpdateBindingSources(false);
+                    OnCalculateWallW10(false);
                 }
                 if (Navigator.IndexOf(CurrentNavigatorItem) >= 9)
                 {
@@ -253,13 +255,13 @@ public partial class WindLoadViewModel : ModuleViewModel<WindLoad>, IDialogWindo
                 }
                 // At index 10 this step runs only when the page content is Evlatra. From index 11 on,
                 // both this condition and the next one hold.
-                if (Navigator.IndexOf(CurrentNavigatorItem) >= 11 || (Navigator.IndexOf(CurrentNavigatorItem) >= 10 && CurrentNavigatorItem.Content is Views.Wind.Evlatra))
+                if (Navigator.IndexOf(CurrentNavigatorItem) >= 11 || (Navigator.IndexOf(CurrentNavigatorItem) >= 10 && CurrentNavigatorItem.Page is Views.Wind.Evlatra))
                 {
-                    GoToEVLATRAPage();
+                    OnCalculateEvlatra();
                 }
-                if (Navigator.IndexOf(CurrentNavigatorItem) >= 11 || (Navigator.IndexOf(CurrentNavigatorItem) >= 10 && CurrentNavigatorItem.Content is EvlatraWall))
+                if (Navigator.IndexOf(CurrentNavigatorItem) >= 11 || (Navigator.IndexOf(CurrentNavigatorItem) >= 10 && CurrentNavigatorItem.Page is EvlatraWall))
                 {
-                    GoToEVLATRAPage();
+                    OnCalculateEvlatra();
                 }
                 GC.Collect();
                 // An event is logged only when the current item ends up at index 5 or 8 after the
@@ -268,15 +270,15 @@ public partial class WindLoadViewModel : ModuleViewModel<WindLoad>, IDialogWindo
                 {
                     CLogEventInformation eventInf = new CLogEventInformation()
                     {
-                        EventAction = Pelvilor.Resources.Properties.Resources.Module_Wind_Title,
-                        EventLabel = CurrentNavigatorItem.CurrentNavigatorInfo
+                        EventAction = Pelvilor.Resources.Properties.Resources.TabTitle_WindModule,
+                        EventLabel = CurrentNavigatorItem.Header?.ToString()
                     };
                     base.LogEventInformationC(eventInf);
                 }
                 break;
 
             case ActionType.ChangeView:
-                GoToVariantResultsPage();
+                OnChangeView();
                 break; 
             case ActionType.Print:
                 PrintReport();
@@ -299,22 +301,22 @@ public partial class WindLoadViewModel : ModuleViewModel<WindLoad>, IDialogWindo
         //Vtežení dat do okna pro názvení pultové střechy
         WindLoad wlm = GetModel();
         var shelterDataContext = new ShelterSettingsContext();
-        shelterDataContext.H1 = wlm.HeightH1;
-        shelterDataContext.H2 = wlm.HeightH2;
+        shelterDataContext.Height1 = wlm.HeightH1;
+        shelterDataContext.Height2 = wlm.HeightH2;
         // A SaddleShed roof loads the saddle-shed fill settings. Every other roof type loads the
         // countertop ones.
         if (wlm.RoofType == RadioButtonsRoofType.SaddleShed)
         { 
-            shelterDataContext.FillSettingsVar1 = GetModel().SaddleShedFillSettingsVar1;
-            shelterDataContext.FillSettingsVar2 = GetModel().SaddleShedFillSettingsVar2;
+            shelterDataContext.ModelVar1 = WindCalcRoofTypes.SaddleShedWithDimensionPositive;
+            shelterDataContext.ModelVar2 = WindCalcRoofTypes.SaddleShedWithDimensionNegative;
         }
         else
         {
-            shelterDataContext.FillSettingsVar1 = GetModel().CountertopFillSettingsVar1;
-            shelterDataContext.FillSettingsVar2 = GetModel().CountertopFillSettingsVar2;
+            shelterDataContext.ModelVar1 = WindCalcRoofTypes.CountertopWithDimension;
+            shelterDataContext.ModelVar2 = WindCalcRoofTypes.CountertopWithDimension;
         }
 
-        DialogWindow dialog = new DialogWindow(true, false) { Title = ViewModels.Wind.DialogResources.ShelterSettingsTitle, Button = MessageBoxButton.OKCancel };
+        DialogWindow dialog = new DialogWindow(true, false) { Title = ClimaLoads.Properties.Resources.ShelterSettingsTitle, Button = MessageBoxButton.OKCancel };
         var shelterSettings = new Views.Wind.ShelterSettings();
         shelterSettings.DataContext = shelterDataContext;       
         dialog.Content = shelterSettings;
@@ -327,11 +329,11 @@ public partial class WindLoadViewModel : ModuleViewModel<WindLoad>, IDialogWindo
             ShelterSettingsContext shelter = (dialog.Content as Views.Wind.ShelterSettings).DataContext as ShelterSettingsContext;
             //HeightOfHeight H1u pultové střechy, pokud je zaškrtnuto zakrytí pro pultřechu (SaddleShed)
             var oldPhi = wlm.Phi;
-            GetModel().HeightH1 = shelter.H1;
+            GetModel().HeightH1 = shelter.Height1;
             //HeightOfHeight H2 u pultové střechy, pokud je zaškrtnuto zakrytí pro pultřechu (SaddleShed)
-            GetModel().HeightH2 = shelter.H2;
+            GetModel().HeightH2 = shelter.Height2;
             //HeightOfHeight H1/H2 u pultové střechy, pokud je zaškrtnuto zakrytí pro pultřechu (SaddleShed)
-            GetModel().Phi = shelter.H1 / shelter.H2;
+            GetModel().Phi = shelter.Height1 / shelter.Height2;
             // Phi is the ratio H1 / H2, for example 3 / 4 = 0.75. The old value is taken before
             // the write, and wlm is read for the new one. The notification therefore relies on
             // GetModel returning the same instance as wlm.

@@ -9,13 +9,11 @@ using System.Windows;
 using System.Windows.Controls;
 using Pelvilor.Resources;
 using Pelvilor.CalcController.Wind;
-using Pelvilor.CalcController.Enum;
 using MyToolkit.Mvvm;
 using Pelvilor.ClimaLoads.Views.Wind;
 using Pelvilor.ClimaLoads.Properties;
 using Pelvilor.ClimaLoads.Services;
 using PrideZa.Diagnostics;
-using PrideZa.Diagnostics.Extensions;
 using Pelvilor.Common.Report;
 using App;
 
@@ -80,29 +78,29 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
 
                 // The report file lives in the project working directory under a localized file
                 // name.
-                string filePath = Path.Combine(GetProjectItem().WorkingDir, ClimaLoads.Resources.Strings.LocalText.Report_xlsx);
+                string filePath = Path.Combine(GetProjectItem().WorkingDir, ClimaLoads.Properties.Resources.Report_xlsx);
                 var excelWorker = new Holders.WindLoadReportBuilder(filePath, GetReportCulture());
 
                 // The first eight columns carry the print flags chosen in the dialog; the rest
                 // carry calculated values.
-                excelWorker.Columns.Add(ClimaLoads.Resources.Strings.LocalText.PrintWallCpe, PrintWallCpe);
-                excelWorker.Columns.Add(ClimaLoads.Resources.Strings.LocalText.PrintWallCpi, PrintWallCpi);
-                excelWorker.Columns.Add(ClimaLoads.Resources.Strings.LocalText.PrintWallW10, PrintWallW10);
-                excelWorker.Columns.Add(ClimaLoads.Resources.Strings.LocalText.PrintOverhang, PrintOverhang);
-                excelWorker.Columns.Add(ClimaLoads.Resources.Strings.LocalText.PrintAtic, PrintAtic);
-                excelWorker.Columns.Add(ClimaLoads.Resources.Strings.LocalText.PrintRoofCpe, PrintRoofCpe);
-                excelWorker.Columns.Add(ClimaLoads.Resources.Strings.LocalText.PrintRoofCpi, PrintRoofCpi);
-                excelWorker.Columns.Add(ClimaLoads.Resources.Strings.LocalText.PrintRoofW10, PrintRoofW10);
+                excelWorker.Columns.Add(ClimaLoads.Properties.Resources.PrintWallCpe, PrintWallCpe);
+                excelWorker.Columns.Add(ClimaLoads.Properties.Resources.PrintWallCpi, PrintWallCpi);
+                excelWorker.Columns.Add(ClimaLoads.Properties.Resources.PrintWallW10, PrintWallW10);
+                excelWorker.Columns.Add(ClimaLoads.Properties.Resources.PrintOverhang, PrintOverhang);
+                excelWorker.Columns.Add(ClimaLoads.Properties.Resources.PrintAtic, PrintAtic);
+                excelWorker.Columns.Add(ClimaLoads.Properties.Resources.PrintRoofCpe, PrintRoofCpe);
+                excelWorker.Columns.Add(ClimaLoads.Properties.Resources.PrintRoofCpi, PrintRoofCpi);
+                excelWorker.Columns.Add(ClimaLoads.Properties.Resources.PrintRoofW10, PrintRoofW10);
 
-                excelWorker.Columns.Add(ClimaLoads.Resources.Strings.LocalText.ColComplementWall, GetComplementWall());
-                excelWorker.Columns.Add(ClimaLoads.Resources.Strings.LocalText.РееСat, GetKatCategory());
-                excelWorker.Columns.Add(ClimaLoads.Resources.Strings.LocalText.ColBaseWindSpeedCol, GetMaxBaseWindSpeed());
-                excelWorker.Columns.Add(ClimaLoads.Resources.Strings.LocalText.ИндексРегионуCol, GetWindRegion());
-                excelWorker.Columns.Add(ClimaLoads.Resources.Strings.LocalText.ТипРегионаCol, GetTerainLit());
-                excelWorker.Columns.Add(ClimaLoads.Resources.Strings.LocalText.WideCol, GetWideSize());
-                excelWorker.Columns.Add(ClimaLoads.Resources.Strings.LocalText.LengthCol, GetLengthSize());
-                excelWorker.Columns.Add(ClimaLoads.Resources.Strings.LocalText.Hs2Col, GetMaxHeightBase());
-                excelWorker.Columns.Add(ClimaLoads.Resources.Strings.LocalText.KzCol, GetMaxTerrainCoef());
+                excelWorker.Columns.Add(ClimaLoads.Properties.Resources.ColComplementWall, GetComplementWall());
+                excelWorker.Columns.Add(ClimaLoads.Properties.Resources.РееСat, GetKatCategory());
+                excelWorker.Columns.Add(ClimaLoads.Properties.Resources.ColBaseWindSpeedCol, GetMaxBaseWindSpeed());
+                excelWorker.Columns.Add(ClimaLoads.Properties.Resources.ИндексРегионуCol, GetWindRegion());
+                excelWorker.Columns.Add(ClimaLoads.Properties.Resources.ТипРегионаCol, GetTerainLit());
+                excelWorker.Columns.Add(ClimaLoads.Properties.Resources.WideCol, GetWideSize());
+                excelWorker.Columns.Add(ClimaLoads.Properties.Resources.LengthCol, GetLengthSize());
+                excelWorker.Columns.Add(ClimaLoads.Properties.Resources.Hs2Col, GetMaxHeightBase());
+                excelWorker.Columns.Add(ClimaLoads.Properties.Resources.KzCol, GetMaxTerrainCoef());
 
                 // Falls back to the base project item when the local one is null.
                 var project = ProjectItem ?? base.ProjectItem;
@@ -129,19 +127,19 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
         protected void ChangeSmallModel()
         {
             // The drawing receives the current model before any of its drawings is picked.
-            SmallModelDrawing.Model = GetModel();
+            WindCalcRoofTypes.Model = GetModel();
 
             // Roof types without a case leave the previous drawing and description unchanged.
             switch (RoofType)
             {
                 case RadioButtonsRoofType.None:
-                    SmallModel = SmallModelDrawing.FlatRoofWithDimension;
+                    SmallModel = WindCalcRoofTypes.FlatRoofWithDimension;
                     SmallModelDescription = Pelvilor.Resources.Properties.Resources.FlatRoof;
                     break;
 
                 case RadioButtonsRoofType.FlatRoofAtic:
                     
-                    SmallModel = SmallModelDrawing.FlatRoofAticWithDimension;
+                    SmallModel = WindCalcRoofTypes.FlatRoofAticWithDimension;
                     SmallModelDescription = Pelvilor.Resources.Properties.Resources.FlatRoofAtic;
                     break;
 
@@ -150,11 +148,11 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                     // GableAttic and MonolithArc pick the negative one at zero.
                     if (AlfaGrad >= 0)
                     {
-                        SmallModel = SmallModelDrawing.SaddleRoofWithDimensionPositive;
+                        SmallModel = WindCalcRoofTypes.SaddleRoofWithDimensionPositive;
                     }
                     else
                     {
-                        SmallModel = SmallModelDrawing.SaddleRoofWithDimensionNegative;
+                        SmallModel = WindCalcRoofTypes.SaddleRoofWithDimensionNegative;
                     }
                     SmallModelDescription = Pelvilor.Resources.Properties.Resources.SaddleRoof;
                     break;
@@ -162,22 +160,22 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                 case RadioButtonsRoofType.GableAttic:
                     if (AlfaGrad > 0)
                     {
-                        SmallModel = SmallModelDrawing.SaddleRoofWithDimensionPositive;
+                        SmallModel = WindCalcRoofTypes.SaddleRoofWithDimensionPositive;
                     }
                     else
                     {
-                        SmallModel = SmallModelDrawing.SaddleRoofWithDimensionNegative;
+                        SmallModel = WindCalcRoofTypes.SaddleRoofWithDimensionNegative;
                     }
                     SmallModelDescription = Pelvilor.Resources.Properties.Resources.SaddleRoof;
                     break;
 
                 case RadioButtonsRoofType.Shed:
-                    SmallModel = SmallModelDrawing.RackRoofWithDimension;
+                    SmallModel = WindCalcRoofTypes.RackRoofWithDimension;
                     SmallModelDescription = Pelvilor.Resources.Properties.Resources.RackRoof;
                     break;
 
                 case RadioButtonsRoofType.ArchedRoof:
-                    SmallModel = SmallModelDrawing.ArchedRooffWithDimension;
+                    SmallModel = WindCalcRoofTypes.ArchedRooffWithDimension;
                     SmallModelDescription = Pelvilor.Resources.Properties.Resources.ArchedRoof;
                     break;
 
@@ -185,16 +183,16 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
 
                     if (AlfaGrad > 0)
                     {
-                        SmallModel = SmallModelDrawing.SaddleShedWithDimensionPositive;
+                        SmallModel = WindCalcRoofTypes.SaddleShedWithDimensionPositive;
                     }
                     else
                     {
-                        SmallModel = SmallModelDrawing.SaddleShedWithDimensionNegative;
+                        SmallModel = WindCalcRoofTypes.SaddleShedWithDimensionNegative;
                     }
                     SmallModelDescription = Pelvilor.Resources.Properties.Resources.SaddleShed;
                     break;
                 case RadioButtonsRoofType.NewZenit:
-                    SmallModel = SmallModelDrawing.CountertopWithDimension;
+                    SmallModel = WindCalcRoofTypes.CountertopWithDimension;
                     SmallModelDescription = Pelvilor.Resources.Properties.Resources.Countertop;
 
                     break;
@@ -263,7 +261,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                 try
                 {
                     // If drawing throws, the empty canvas created above is shown instead.
-                    canvas = Calc.GetModel(load, TypeModelLegend.NoneLegend, Empty);
+                    canvas = Calc.GetModel(load, TypeModelLegend.None, Empty);
                 }
                 catch (Exception)
                 {

@@ -31,10 +31,10 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
             this.SetModel(Model);
             this.Calc.CalulateCpi10(ref Model);
 
-            Canvas CanvasCpi = this.Calc.GetModel(Model, TypeModelLegend.LegendCpi, Empty);
+            Canvas CanvasCpi = this.Calc.GetModel(Model, TypeModelLegend.CPI10, Empty);
             this.CanvasWindResultCpi10 = CanvasCpi;
 
-            Canvas CanvasRCpi = this.Calc.GetRotateModel(Model, TypeModelLegend.LegendRCpi, Empty);
+            Canvas CanvasRCpi = this.Calc.GetRotateModel(Model, TypeModelLegend.CPI10R, Empty);
             this.CanvasWindResultRCpi10 = CanvasRCpi;
         }
 
@@ -47,7 +47,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
             // model is prepared.
             if (this.RoofType == RadioButtonsRoofType.FlatRoof)
             {
-                this.CalculateWallCpe();
+                this.OnCalculateWallCpe();
             }
 
             var Model = this.GetModel();
@@ -56,10 +56,10 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
             this.Calc.CalulateCpi10(ref Model);
             this.Calc.CalulateW10(ref Model);
 
-            Canvas CanvasW10 = this.Calc.GetModel(Model, TypeModelLegend.LegendW10, Empty);
+            Canvas CanvasW10 = this.Calc.GetModel(Model, TypeModelLegend.W10, Empty);
             this.CanvasWindResultW10 = CanvasW10;
 
-            Canvas CanvasRW10 = this.Calc.GetRotateModel(Model, TypeModelLegend.LegendRW10, Empty);
+            Canvas CanvasRW10 = this.Calc.GetRotateModel(Model, TypeModelLegend.W10R, Empty);
             this.CanvasWindResultRW10 = CanvasRW10;
             // The model is written back again so the computed W10 values persist.
             this.SetModel(Model);
@@ -91,16 +91,16 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
 
             this.CalcWall.CalulateCpe10(ref model);
 
-            var CanvasCpe = this.CalcWall.GetModel(model, TypeModelLegend.LegendCpeWall, Empty);
+            var CanvasCpe = this.CalcWall.GetModel(model, TypeModelLegend.CPE10, Empty);
             this.CanvasWindResultCpeWall = CanvasCpe;
 
-            var CanvasRCpe = this.CalcWall.GetRotateModel(model, TypeModelLegend.LegendRCpeWall, Empty);
+            var CanvasRCpe = this.CalcWall.GetRotateModel(model, TypeModelLegend.CPE10R, Empty);
             this.CanvasWindResultRCpeWall = CanvasRCpe;
 
             // The floor-plan canvases are read from a fresh GetModel call, not from the local
             // model used above.
-            this.CanvasRoofFloorplan = this.GetModel().CanvasRoofFloorplan;
-            this.CanvasRoofFloorplanRotate = this.GetModel().CanvasRoofFloorplanRotate;
+            this.CanvasRoofFloorplan = WindCalcRoofTypes.CanvasRoofFloorplan;
+            this.CanvasRoofFloorplanRotate = WindCalcRoofTypes.CanvasRoofFloorplanRotate;
         }
 
         /// <summary>
@@ -113,10 +113,10 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
             this.CalcWall.CalulateCpe10(ref Model);
             this.CalcWall.CalulateCpi10(ref Model);
 
-            var CanvasCpi = this.CalcWall.GetModel(Model, TypeModelLegend.LegendCpi, Empty);
+            var CanvasCpi = this.CalcWall.GetModel(Model, TypeModelLegend.CPI10, Empty);
             this.CanvasWindResultCpiWall = CanvasCpi;
 
-            var CanvasRCpi = this.CalcWall.GetRotateModel(Model, TypeModelLegend.LegendRCpi, Empty);
+            var CanvasRCpi = this.CalcWall.GetRotateModel(Model, TypeModelLegend.CPI10R, Empty);
             this.CanvasWindResultRCpiWall = CanvasRCpi;
         }
 
@@ -131,10 +131,10 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
             this.CalcWall.CalulateCpi10(ref Model);
             this.CalcWall.CalulateW10(ref Model);
 
-            var CanvasW10 = this.CalcWall.GetModel(Model, TypeModelLegend.LegendW10, Empty);
+            var CanvasW10 = this.CalcWall.GetModel(Model, TypeModelLegend.W10, Empty);
             this.CanvasWindResultW10Wall = CanvasW10;
 
-            var CanvasRW10 = this.CalcWall.GetRotateModel(Model, TypeModelLegend.LegendRW10, Empty);
+            var CanvasRW10 = this.CalcWall.GetRotateModel(Model, TypeModelLegend.W10R, Empty);
             this.CanvasWindResultRW10Wall = CanvasRW10;
         }
 
@@ -166,7 +166,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
             var Model = this.GetModel();
 
             this.CalcAtic.Model = Model;
-            this.CalcAtic.Calulate(this.IsAdvanceTab);
+            this.CalcAtic.Calulate(this.SelectedAtic);
             this.SetModel(Model);
 
             this.CanvasAtic = this.CalcAtic.CanvasAtic();
@@ -231,10 +231,10 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
 
             this.SetModel(model);
             // The Evlatra result lists are read through the Model property after SetModel.
-            this.CanvasEvlatra = this.Calc.GetEvlatraModel(((WindLoad)Model).LongitudinalWind);
+            this.CanvasEvlatra = this.Calc.GetEvlatraModel(((WindLoad)Model).Evlatra.LongitudinalWind);
             this.LongitudinalWindCheck = true;
-            this.CanvasEvlatraWall = this.Calc.GetEvlatraModel(((WindLoad)Model).LongitudinalWallWind);
-            this.CanvasEvlatraWallCross = this.Calc.GetEvlatraModel(((WindLoad)Model).CrossWallWind);
+            this.CanvasEvlatraWall = this.Calc.GetEvlatraModel(((WindLoad)Model).Evlatra.LongitudinalWallWind);
+            this.CanvasEvlatraWallCross = this.Calc.GetEvlatraModel(((WindLoad)Model).Evlatra.CrossWallWind);
 
             if (this.CalcWall is WindCalcWall wallCalc2)
             {
@@ -265,7 +265,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                 this.CrossWindCheck = this.RoofType != RadioButtonsRoofType.ArchedRoof && !(this.RoofType == RadioButtonsRoofType.nearlyflat);
                 this.CanvasZone = this.Calc.GetZoneModel(this.OnRectangleMouseLeftButtonDown, model, this.PressedRectangle, this.ViewState);
                 this.CanvasZoneCross = this.Calc.GetZoneModelCross(this.OnRectangleMouseLeftButtonDown2, model, this.PressedRectangle2, this.ViewState);
-                this.CanvasEvlatraCross = this.Calc.GetEvlatraModel(((WindLoad)Model).CrossWind);
+                this.CanvasEvlatraCross = this.Calc.GetEvlatraModel(((WindLoad)Model).Evlatra.CrossWind);
             }
         }
 
@@ -278,19 +278,19 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
             if (index <= 0)
             {
                 this.WindResultW10Check = false;
-                this.CalculateWallCpe();
+                this.OnCalculateWallCpe();
             }
 
             if (index <= 1)
             {
-                this.CalculateW10();
+                this.OnCalculateW10();
             }
 
             if (index <= 3)
             {
                 // Passing true builds empty diagrams, which clears the results while keeping the
                 // canvases in place.
-                this.OnCalculateCpe(true);
+                this.OnDrawModel(true);
             }
 
             if (index <= 4)
@@ -344,7 +344,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                 // only the canvas and flag are reset.
                 if (this.ViewState == ViewState.Calculate)
                 {
-                    ((WindLoad)Model).LongitudinalWind = new List<EvlatraZoneResult>();
+                    ((WindLoad)Model).Evlatra.LongitudinalWind = new List<EvlatraZoneResult>();
                 }
 
                 this.LongitudinalWindCheck = false;
@@ -361,7 +361,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                     this.CanvasEvlatraCross = new Canvas();
                     if (this.ViewState == ViewState.Calculate)
                     {
-                        ((WindLoad)Model).CrossWind = new List<EvlatraZoneResult>();
+                        ((WindLoad)Model).Evlatra.CrossWind = new List<EvlatraZoneResult>();
                     }
 
                     this.CrossWindCheck = false;

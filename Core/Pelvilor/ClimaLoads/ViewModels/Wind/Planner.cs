@@ -1,0 +1,10 @@
+namespace Pelvilor.ClimaLoads.ViewModels.Wind
+{
+    /// <summary>
+    /// Call proxy: reads WindLoadViewModel.DefaultBaseWindSpeed.
+    /// </summary>
+    internal static class Planner
+    {
+        internal static double c949c1f9717b25ab294829b24496140f0(WindLoadViewModel viewModel) => viewModel.DefaultBaseWindSpeed;
+    }
+}
