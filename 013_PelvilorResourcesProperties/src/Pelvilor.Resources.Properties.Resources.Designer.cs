@@ -4,6 +4,12 @@ namespace Pelvilor.Resources.Properties {
     
     public partial class Resources {
         
+        public static string CommandLineArgs_DevelopmentMode {
+            get {
+                return ResourceManager.GetString("CommandLineArgs_DevelopmentMode", resourceCulture);
+            }
+        }
+        
         public static string SM_AccSituation {
             get {
                 return ResourceManager.GetString("SM_AccSituation", resourceCulture);

@@ -14,6 +14,7 @@ namespace Pelvilor.DataModel
         Resistance = ResistanceDomain,
         Lod,
         Simplified,
-        NormativeTables
+        NormativeTables,
+        PurlinSpecific
     }
 }

@@ -61,6 +61,15 @@ namespace PurlinChecks
             return load + selfWeight * (selfWeightCase?.Coeff ?? 0.0);
         }
 
+        /// <summary>
+        /// A load of the given combination with the profile's self weight added (a side rail's
+        /// cladding load): load plus self weight times the combination's self-weight coefficient.
+        /// </summary>
+        public static double Compute(CombinationCritical combination, double load, ProfileChars profile)
+        {
+            return WithSelfWeight(load, combination, GetSelfWeight(profile));
+        }
+
         private static double Down(InputParams input, double selfWeight)
         {
             return WithSelfWeight(input.Qdd, input.CombinationCriticalDownLoad, selfWeight);

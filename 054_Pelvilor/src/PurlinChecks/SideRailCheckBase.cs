@@ -44,8 +44,8 @@ namespace PurlinChecks
 		{
 			if ((object)SharedHolder84.Get(params_approach) != null)
 			{
-				// LSF cladding always yields a zero factor, even when wind moments are present.
-				if (mps_approach != WallCladdingType.LSF)
+				// Self-bearing cladding always yields a zero factor, even when wind moments are present.
+				if (mps_approach != WallCladdingType.SelfBearing)
 				{
 					return InputParamsFactory.Compute(SharedHolder84.Get(params_approach), InstanceHolder104.Get(params_approach), prof_char);
 				}
@@ -53,7 +53,7 @@ namespace PurlinChecks
 			}
 			if ((object)InstanceHolder101.Get(params_approach) != null)
 			{
-				if (mps_approach != WallCladdingType.LSF)
+				if (mps_approach != WallCladdingType.SelfBearing)
 				{
 					return InputParamsFactory.Compute(InstanceHolder101.Get(params_approach), InstanceHolder104.Get(params_approach), prof_char);
 				}

@@ -6,6 +6,9 @@ using Pelvilor.Common;
 using Pelvilor.DataModel;
 using Pelvilor.DataModel.Purlins;
 using System;
+using System.Collections.Generic;
+using System.Linq;
+using Pelvilor.CalcController.Checks;
 using System.ComponentModel;
 using System.Reflection;
 using System.Threading;
@@ -175,6 +178,30 @@ namespace Pelvilor.CalcController
 				serviceInputData.AnalysisModel.Dispose();
 				serviceInputData.AnalysisModel = null;
 			}
+		}
+
+		/// <summary>
+		/// One critical combination per combination, in the given order (Index is the position):
+		/// each load case of the combination gets the factor its Multiply flags select from the
+		/// load case of that type, preferring the one defined for the structure.
+		/// </summary>
+		public static IList<CombinationCritical> GetCriticalCombinations(CountryCode countryCode, CombinationStructure structure, IList<DataModel.Combination> combinations, IList<DataModel.LoadCase> loadCases)
+		{
+			var result = new List<CombinationCritical>();
+			foreach (var combination in combinations)
+			{
+				var critical = new CombinationCritical { Id = combination.Id, Index = result.Count, Name = combination.Name, CombinationFormula = combination.CombinationFormula, CombinationType = combination.CombinationType, LoadSituation = combination.LoadSituation ?? default, DeflectionDirection = combination.DeflectionDirection, Description = combination.Description, LoadCase = new List<LoadCaseCalc>() };
+				foreach (var item in combination.LoadCases)
+				{
+					var loadCase = loadCases.FirstOrDefault(c => c.TypeOfLoadCase == item.TypeOfLoadCase && (c.CombinationStructure & structure) != 0) ?? loadCases.FirstOrDefault(c => c.TypeOfLoadCase == item.TypeOfLoadCase);
+					if (loadCase != null)
+					{
+						critical.LoadCase.Add(new LoadCaseCalc { TypeOfLoadCase = item.TypeOfLoadCase, Coeff = loadCase.Multiply(item.Multiply, combination, countryCode) });
+					}
+				}
+				result.Add(critical);
+			}
+			return result;
 		}
 
 		// Protected implementation of Dispose pattern.

@@ -5,12 +5,13 @@ using System.Diagnostics;
 using System.Linq;
 using System.Threading;
 using Pelvilor.CalcController.Checks;
-using Pelvilor.CalcController.Exceptions;
+using Pelvilor.CalcController.Common;
 using Pelvilor.CalcController.Purlins;
 using Pelvilor.Common;
 using Pelvilor.Common.FireResistance;
 using Pelvilor.DataModel;
 using Pelvilor.DataModel.Profiles;
+using Pelvilor.DataModel.Purlins;
 using Pelvilor.DataModel.SideRails;
 using Pelvilor.Resources.Properties;
 using CI;
@@ -67,20 +68,19 @@ namespace Pelvilor.CalcController.SideRails
             // The normal force is kept only when it is enabled in the data and the
             // development-mode command line argument is present; otherwise it is forced to zero
             // before any load is built.
-            if (!data.IsNormalForceEnabled || !CommandLineArgs.Contains(Resources.Properties.Resources.CommandLineArgs_DevelopmentMode))
+            if (!data.IsNormalForceEnabled || !CommandLineArgs.Contains(Pelvilor.Resources.Properties.Resources.CommandLineArgs_DevelopmentMode))
             {
                 data.NormalForce = 0; // enabled by cmd in UI 
             }
             var sideRailsResults = new SideRailsResults();
             sideRailsResults.CountryCode = data.CountryCode; // set manually to correspond to settings
-            sideRailsResults.SystemType = data.TalvedexSystem; //set manually to correspond to settings
+            sideRailsResults.System = data.TalvedexSystem; //set manually to correspond to settings
 
             // Work on a shallow copy so the per-group Centres, BayCount, Struts and BayLength do
             // not overwrite the caller's data.
             var d = data.ShallowCopy();
-            // One strut entry per gap between columns, so a wall with 5 columns gets 4 entries;
-            // ColumnCount must be at least 1 or the array size is negative.
-            d.Struts = new int[geometry.ColumnCount - 1];
+            // Wall rails run between columns without struts: strut count 0.
+            d.Struts = Struts.S0;
             d.BayLength = geometry.Width;
             // Each distinct loading group is calculated once, in ascending order, so the results
             // list follows group order.
@@ -94,11 +94,11 @@ namespace Pelvilor.CalcController.SideRails
                 d.BayCount = data.BayCount * groupCount;
                 var result = Calculate(d);
                 // Groups are shown numbered from 1, so group index 0 is labelled with suffix 1.
-                SetName(result, $"{Resources.Properties.Resources.SR_SideRailsGroupNameShort} {side + 1}");
-                var areaResults = sideRailsResults.AreaSideRailsResult;
+                SetName(result, $"{Pelvilor.Resources.Properties.Resources.SR_SideRailsGroupNameShort} {side + 1}");
+                var areaResults = sideRailsResults.Data;
                 var areaResult = new SideRailResult();
-                areaResult.Result = result;
-                areaResult.BayCount = groupCount;
+                areaResult.Results = result;
+                areaResult.BeamsInGroup = groupCount;
                 areaResults.Add(areaResult);
             }
 
@@ -113,7 +113,7 @@ namespace Pelvilor.CalcController.SideRails
             // unchanged.
             if (result is SameSpanResultsSleevedButt r)
             {
-                r.ProfileResults().ForEach(q => q.Name = name);
+                r.ProfileResults.ForEach(q => q.Name = name);
             }
         }
 
@@ -125,12 +125,12 @@ namespace Pelvilor.CalcController.SideRails
         {
             switch (data.TalvedexSystem)
             {
-                case TalvedexSystem.KFlex:
-                    return new KFlexSideRailCheck(data, profiles);
+                case TalvedexSystem.Butt:
+                    return new SideRailBendingCheck(data, profiles);
                 case TalvedexSystem.Sleeved:
                     return new SleevedSideRailCheck(data, profiles);
-                case TalvedexSystem.TTStitched:
-                    return new TTStitchedSideRailCheck(data, profiles);
+                case TalvedexSystem.Heb:
+                    return new SideRailCheck(data, profiles);
                 default:
                     throw new NotSupportedException();
             }
@@ -144,25 +144,25 @@ namespace Pelvilor.CalcController.SideRails
         {
             switch (system)
             {
-                case TalvedexSystem.KFlex:
+                case TalvedexSystem.Butt:
                 case TalvedexSystem.Sleeved:
                 {
                     var sleevedButtResult = new SameSpanResultsSleevedButt(profileResults, loadingResults, StabilityRestriction.None);
-                    sleevedButtResult.SystemType = system;
+                    sleevedButtResult.System = system;
                     sleevedButtResult.CountryCode = countryCode;
                     return sleevedButtResult;
                 }
-                case TalvedexSystem.TTStitched:
+                case TalvedexSystem.Heb:
                 case TalvedexSystem.Selsalix:
                 {
                     var hebSelsalixResult = new SameSpanResultsHebSelsalix();
                     // For TT-stitched and Selsalix the profile results are assumed to alternate,
                     // with even positions for end bays and odd positions for internal bays; for
                     // example [e0, i0, e1, i1] splits into end [e0, e1] and internal [i0, i1].
-                    hebSelsalixResult.EndBayProfileResults = profileResults.Where((q, i) => i % 2 == 0).ToArray();
-                    hebSelsalixResult.InternalBayProfileResults = profileResults.Where((q, i) => i % 2 != 0).ToArray();
-                    hebSelsalixResult.Results = loadingResults;
-                    hebSelsalixResult.SystemType = system;
+                    hebSelsalixResult.ProfileResultsEnd = profileResults.Where((q, i) => i % 2 == 0).ToArray();
+                    hebSelsalixResult.ProfileResultsInner = profileResults.Where((q, i) => i % 2 != 0).ToArray();
+                    hebSelsalixResult.LoadingResults = loadingResults;
+                    hebSelsalixResult.System = system;
                     hebSelsalixResult.CountryCode = countryCode;
                     return hebSelsalixResult;
                 }
@@ -183,13 +183,13 @@ namespace Pelvilor.CalcController.SideRails
                 return null;
             }
 
-            if (!data.IsNormalForceEnabled || !CommandLineArgs.Contains(Resources.Properties.Resources.CommandLineArgs_DevelopmentMode))
+            if (!data.IsNormalForceEnabled || !CommandLineArgs.Contains(Pelvilor.Resources.Properties.Resources.CommandLineArgs_DevelopmentMode))
             {
                 data.NormalForce = 0; // enabled by cmd in UI 
             }
 
-            var result = new SameSpanResultsExtended {Results = new List<LoadingResult>(3), ProfileResults = new List<ProfileResult>(3)};
-            result.SystemType = data.TalvedexSystem;
+            var result = new SameSpanResultsExtended {LoadingResults = new List<LoadingResult>(3), ProfileResults = new List<ProfileResult>(3)};
+            result.System = data.TalvedexSystem;
             result.CountryCode = data.CountryCode;
             var sameSpanResults = result;
             var combinations = GetCriticalCombinations(data);
@@ -255,20 +255,20 @@ namespace Pelvilor.CalcController.SideRails
                 }
                 // The governing combination is chosen by GetMaxDrWith90UR; a fire result is
                 // attached to it only when a fire check produced a profile result.
-                var result1Max = resultCurrent.ToList().GetMaxDrWith90UR();
-                var result1MaxFire = resultCurrentFire.GetMaxFireResistanceWith90UR();
+                var result1Max = CheckResultsHelper.CombineExtremeNew(resultCurrent.ToList());
+                var result1MaxFire = CheckResultsHelper.CombineExtremeFireNew(resultCurrentFire);
                 if (result1MaxFire.Item1?.ProfileResult != null)
                 {
                     result1Max.Item1.FireResistance = result1MaxFire.Item1;
                 }
-                sameSpanResults.ProfileResults().Add(result1Max.Item1);
+                sameSpanResults.ProfileResults.Add(result1Max.Item1);
                 InputParams result2;
                 result2 = null;
                 if (data.FireResistanceData != null && data.FireResistanceData.FireResistanceType != FireResistanceType.None)
                 {
                     result2 = GetInputParamsFR(data, Axis.Y, combinations.Select(q => q.Item2).ToList(), index);
                 }
-                sameSpanResults.Results.Add(results.GetLoadingResult(result2));
+                sameSpanResults.LoadingResults.Add(results.GetLoadingResult(result2));
             }
 
             return sameSpanResults;
@@ -320,7 +320,7 @@ namespace Pelvilor.CalcController.SideRails
         /// </summary>
         private ProfileResult GetSelectedProfileResult(ProfileResult[] profileResults, TalvedexSystem system, int data)
         {
-            if (system == TalvedexSystem.TTStitched)
+            if (system == TalvedexSystem.Heb)
             {
                 if (data > 0) return profileResults[1];
             }
@@ -337,12 +337,12 @@ namespace Pelvilor.CalcController.SideRails
             combList.AddRange(data.CombinationsAndLoadCases.CombinationsULS.Combinations);
             combList.AddRange(data.CombinationsAndLoadCases.CombinationsSLS.Combinations);
             combList.AddRange(data.CombinationsAndLoadCases.CombinationsAccidental.Combinations);
-            return combList.GetCriticalCombinations(data.CountryCode, CombinationStructure.PurlinSideRail, data.CombinationsAndLoadCases.LoadCases);
+            return combList.GetCriticalCombinations(data.CountryCode, CombinationStructure.Wall, data.CombinationsAndLoadCases.LoadCases);
         }
 
         private ISameSpanResults CalculateBase(SideRailsData2 data)
         {
-            if (!data.IsNormalForceEnabled || !CommandLineArgs.Contains(Resources.Properties.Resources.CommandLineArgs_DevelopmentMode))
+            if (!data.IsNormalForceEnabled || !CommandLineArgs.Contains(Pelvilor.Resources.Properties.Resources.CommandLineArgs_DevelopmentMode))
             {
                 data.NormalForce = 0; // enabled by cmd in UI 
             }
@@ -350,7 +350,7 @@ namespace Pelvilor.CalcController.SideRails
             // used only in New Zealand and Australia, so elsewhere the list starts with Z, which
             // later sets the result Type.
             var profilesList = new List<IProfiles>(3);
-            if (data.TalvedexSystem == TalvedexSystem.TTStitched)
+            if (data.TalvedexSystem == TalvedexSystem.Heb)
             {
                 if (data.CountryCode == CountryCode.NZ || data.CountryCode == CountryCode.AU)
                 {
@@ -362,17 +362,17 @@ namespace Pelvilor.CalcController.SideRails
                 profilesList.Add(ProfilesC.GetInstance(data.CountryCode));
             }
 
-            if (data.TalvedexSystem == TalvedexSystem.KFlex)
+            if (data.TalvedexSystem == TalvedexSystem.Butt)
             {
                 profilesList.Add(ProfilesCp.GetInstance(data.CountryCode));
             }
 
             profilesList.Add(ProfilesZ.GetInstance(data.CountryCode));
-            if (data.TalvedexSystem == TalvedexSystem.KFlex)
+            if (data.TalvedexSystem == TalvedexSystem.Butt)
             {
                 // The extra FU profile family is offered only in development mode and never in New
                 // Zealand.
-                bool isEnableUpliftStitchedProfile = CommandLineArgs.Contains(Resources.Properties.Resources.CommandLineArgs_DevelopmentMode);
+                bool isEnableUpliftStitchedProfile = CommandLineArgs.Contains(Pelvilor.Resources.Properties.Resources.CommandLineArgs_DevelopmentMode);
                 if (data.CountryCode != CountryCode.NZ)
                 {
                     profilesList.Add(ProfilesF.GetInstance(data.CountryCode));
@@ -388,7 +388,7 @@ namespace Pelvilor.CalcController.SideRails
             var intputGravity = GetInputParams(data, Axis.Z, combinations.Select(q => q.Item1).ToList());
 
             // Duplicate strut counts are checked only once.
-            var struts = data.Struts.Distinct().ToList();
+            var struts = DataTools.GetStrutsCount(data.Struts);
 
             double? aursWind = null, arsdWind = null;
             NegativeDeflectionInfo negativeDeflectionInfo = null;
@@ -454,8 +454,8 @@ namespace Pelvilor.CalcController.SideRails
                         }
                         // Every section and strut pair contributes one downward result, and an
                         // uplift result only if one was produced.
-                        var resultDownLift = resultCurrent.ToList().GetMaxDrWith90UR();
-                        var resultDownLiftFire = resultCurrentFire.GetMaxFireResistanceWith90UR();
+                        var resultDownLift = CheckResultsHelper.CombineExtremeNew(resultCurrent.ToList());
+                        var resultDownLiftFire = CheckResultsHelper.CombineExtremeFireNew(resultCurrentFire);
                         if (resultDownLiftFire.Item1?.ProfileResult != null)
                         {
                             resultDownLift.Item1.FireResistance = resultDownLiftFire.Item1;
@@ -463,8 +463,8 @@ namespace Pelvilor.CalcController.SideRails
                         resultsList.Add(resultDownLift.Item1);
                         if (resultCurrentUplift.Any())
                         {
-                            var resultUplift = resultCurrentUplift.ToList().GetMaxDrWith90UR();
-                            var resultUpliftFire = resultCurrentUpliftFire.GetMaxFireResistanceWith90UR();
+                            var resultUplift = CheckResultsHelper.CombineExtremeNew(resultCurrentUplift.ToList());
+                            var resultUpliftFire = CheckResultsHelper.CombineExtremeFireNew(resultCurrentUpliftFire);
                             if (resultUpliftFire.Item1?.ProfileResult != null)
                             {
                                 resultUplift.Item1.FireResistance = resultUpliftFire.Item1;
@@ -484,11 +484,11 @@ namespace Pelvilor.CalcController.SideRails
             }
 
             var result = GetTalvedexSameSpanResult(data.TalvedexSystem, data.CountryCode, resultsList, inputWind.GetSameSpanResult(fireInputGravity));
-            if (data.TalvedexSystem == TalvedexSystem.TTStitched)
+            if (data.TalvedexSystem == TalvedexSystem.Heb)
             {
                 // TT-stitched results take the type of the first family in the list, which is C or
                 // Z depending on country.
-                result.Type = profilesList.FirstOrDefault().Type;
+                result.SelectedProfileType = profilesList.FirstOrDefault().Type;
             }
 
             return result;
@@ -499,12 +499,12 @@ namespace Pelvilor.CalcController.SideRails
             // Outside KFlex, Z sections are limited to heights below 0.431, and for TT-stitched
             // and Sleeved, C sections are limited to heights below 0.4, in the height unit of the
             // profile tables.
-            if (system != TalvedexSystem.KFlex && profiles.Type == ProfileType.Z)
+            if (system != TalvedexSystem.Butt && profiles.Type == ProfileType.Z)
             {
                 return profiles.Values.Where(q => q[ProfileChar.Height] < 0.431);
             }
 
-            if ((system == TalvedexSystem.TTStitched || system == TalvedexSystem.Sleeved) && profiles.Type == ProfileType.C)
+            if ((system == TalvedexSystem.Heb || system == TalvedexSystem.Sleeved) && profiles.Type == ProfileType.C)
             {
                 return profiles.Values.Where(q => q[ProfileChar.Height] < 0.4);
             }
@@ -571,7 +571,7 @@ namespace Pelvilor.CalcController.SideRails
         public static IDictionary<TypeOfLoadCase, double> GetLoadingsZ(SideRailsData2 data)
         {
             IDictionary<TypeOfLoadCase, double> loadings = new Dictionary<TypeOfLoadCase, double>();
-            loadings.Add(TypeOfLoadCase.SelfWeightOfCladding, data.CladdingWeight);
+            loadings.Add(TypeOfLoadCase.DLw, data.CladdingWeight);
 
             return loadings;
         }
@@ -581,17 +581,17 @@ namespace Pelvilor.CalcController.SideRails
             IDictionary<TypeOfLoadCase, double> loadingsY = new Dictionary<TypeOfLoadCase, double>();
             if (!bayIndex.HasValue)
             {
-                loadingsY.Add(TypeOfLoadCase.WindSuction, data.WindPressure);
+                loadingsY.Add(TypeOfLoadCase.WPw, data.WindPressure);
                 // Uplift is stored with its sign reversed under the flange-brace key, so a
                 // positive uplift becomes a negative load.
-                loadingsY.Add(TypeOfLoadCase.FlangeBraceForceDownwards, -data.WindUplift);
+                loadingsY.Add(TypeOfLoadCase.WUw, -data.WindUplift);
             }
             else
             {
                 // With a bay index, the wind values come from that bay's extended entry instead of
                 // the top-level wind values.
-                loadingsY.Add(TypeOfLoadCase.WindSuction, data.ExtendedData[bayIndex.Value].WindPressure);
-                loadingsY.Add(TypeOfLoadCase.FlangeBraceForceDownwards, -data.ExtendedData[bayIndex.Value].WindUplift);
+                loadingsY.Add(TypeOfLoadCase.WPw, data.ExtendedData[bayIndex.Value].WindPressure);
+                loadingsY.Add(TypeOfLoadCase.WUw, -data.ExtendedData[bayIndex.Value].WindUplift);
             }
 
             return loadingsY;
