@@ -121,6 +121,15 @@ namespace Pelvilor.DataModel.Purlins
         SLSMaxBottom,
         ULS_Top_Side,
         ULS_Bottom_Side,
-        Fire
+        Fire,
+        Wind1,
+        Wind2,
+        WindOnlyPositive,
+        WindOnlyNegative,
+        WindOnlyNegativeSecond,
+        WindMissingPositive,
+        WindMissingNegative,
+        WindWithDisturbances,
+        WindAdditional
     }
 }
