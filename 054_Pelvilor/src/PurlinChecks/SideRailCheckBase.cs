@@ -66,18 +66,18 @@ namespace PurlinChecks
 		{
 			double num = BaseFactor;
 			double factor;
-			// With distortion enabled the height term becomes delta_h in place of h.
+			// With distortion enabled the height term becomes the developed height (Lh) in place of h.
 			if (!railsData.CalculationSettings.Distorsion)
 			{
 				factor = prof_char[ProfileChar.h];
 			}
 			else
 			{
-				factor = prof_char[ProfileChar.delta_h];
+				factor = prof_char[ProfileChar.Lh];
 			}
 			// Evaluated left to right as BaseFactor * height / Js * h_ef / calculator value; for
 			// example, 2 * 200 / 400 * 3 / 1.5 gives 2.
-			return num * factor / prof_char[ProfileChar.Js] * prof_char[ProfileChar.h_ef] / SingletonHolder35.Get(calculator);
+			return num * factor / prof_char[ProfileChar.It] * prof_char[ProfileChar.St] / SingletonHolder35.Get(calculator);
 		}
 	}
 }

@@ -6,7 +6,7 @@ namespace Pelvilor.DataModel.Profiles
     public enum ProfileChar
     {
         /// <summary>
-        /// Values run 0 to 71 without gaps, so they can serve as array indexes.
+        /// Values run 0 to 68 without gaps, so they can serve as array indexes.
         /// </summary>
         Iy = 0,
         Iz = 1,
@@ -77,14 +77,11 @@ namespace Pelvilor.DataModel.Profiles
         Ift = 66,
         eNy = 67,
         eNz = 68,
-        delta_h = 69,
-        Js = 70,
-        h_ef = 71,
         /// <summary>
-        /// Count is 72, the number of real members before it; it must stay last and be raised when
+        /// Count is 69, the number of real members before it; it must stay last and be raised when
         /// one is added.
         /// </summary>
-        Count = 72,
+        Count = 69,
         h = St,
         Height = St,
         H = St,
