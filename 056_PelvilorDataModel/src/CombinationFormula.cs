@@ -17,6 +17,11 @@ namespace Pelvilor.DataModel
         DefaultAccidental,
         FormulaOneULS,
         FormulaTwoULS,
-        QsurED
+        QsurED,
+        Standard,
+        LifeTime,
+        P1P2,
+        SLS,
+        PD
     }
 }

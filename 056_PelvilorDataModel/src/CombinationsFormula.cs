@@ -11,6 +11,8 @@ namespace Pelvilor.DataModel
         SK,
         EN1900_EN1991,
         ULS02_SABS,
-        Combination
+        Combination,
+        ANZ,
+        EuropeEnglish
     }
 }

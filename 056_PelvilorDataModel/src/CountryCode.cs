@@ -59,7 +59,11 @@ namespace Pelvilor.DataModel
         /// </summary>
         IND,
         CN,
-        Universal
+        Universal,
+        TH,
+        ID,
+        MY,
+        CL
     };
 
 }

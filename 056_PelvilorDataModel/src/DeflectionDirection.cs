@@ -12,6 +12,7 @@ namespace Pelvilor.DataModel
         Max = 2,
         Min,
         Cas1,
-        Cas2
+        Cas2,
+        Positive
     }
 }

@@ -15,6 +15,7 @@ namespace Pelvilor.DataModel
         Lod,
         Simplified,
         NormativeTables,
-        PurlinSpecific
+        PurlinSpecific,
+        EN1993_1_2_paragraph_4_2_3_4_table_4_13
     }
 }

@@ -8,5 +8,8 @@ namespace Pelvilor.DataModel
         None = 0,
         R15,
         R30,
+        Unloaded,
+        HeatingToDecayTemperature,
+        HeatingToCollapse
     }
 }

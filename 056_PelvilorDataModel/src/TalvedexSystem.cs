@@ -44,6 +44,8 @@ namespace Pelvilor.DataModel
         SingleSpan,
         Sys1,
         Xzb,
-        SpannerMF
+        SpannerMF,
+        TalveDex,
+        ClassLiner
     }
 }

@@ -23,6 +23,7 @@ namespace Pelvilor.DataModel
         Print,
         DXF,
         JustCalculate,
-        CompareWithIdealizedState
+        CompareWithIdealizedState,
+        GustCoefficient
     }
 }

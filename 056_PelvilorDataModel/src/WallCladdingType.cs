@@ -12,6 +12,8 @@ namespace Pelvilor.DataModel
         SheetingSeleced,
         Sheeting,
         Panels,
-        Eaves
+        Eaves,
+        InsulatedLight,
+        Wbs
     }
 }

@@ -22,7 +22,9 @@ namespace Pelvilor.Common.Events
             /// <summary>
             /// Saving of data by tab
             /// </summary>
-            Saved
+            Saved,
+            SaveModel,
+            SaveOnline
         }
 
         /// <summary>

@@ -1,5 +1,6 @@
 using Pelvilor.CalcController.Checks;
 using Pelvilor.DataModel.Purlins;
+using Pelvilor.Spreadsheet;
 using Syncfusion.XlsIO;
 
 namespace Pelvilor.Common.Helpers;
@@ -7,6 +8,16 @@ namespace Pelvilor.Common.Helpers;
 public static class ExcelExtensions
 {
     public static void AddCombiType (this IWorksheet sheetKombinace, int rowIndex, int colIndex, CombinationCritical combination)
+    {
+        sheetKombinace.SetValue(rowIndex, colIndex, GetCombiType(combination));
+    }
+
+    public static void AddCombiType(this ISpreadsheetWorksheet sheetKombinace, int rowIndex, int colIndex, CombinationCritical combination)
+    {
+        sheetKombinace.SetValue(rowIndex, colIndex, GetCombiType(combination));
+    }
+
+    private static string GetCombiType(CombinationCritical combination)
     {
         string combiType = string.Empty;
         // Only the UDP and WUPL situations distinguish ULS from SLS; any other combination type
@@ -41,6 +52,6 @@ public static class ExcelExtensions
 
         // An unlisted load situation writes an empty string into the cell rather than leaving it
         // untouched.
-        sheetKombinace.SetValue(rowIndex, colIndex, combiType);
+        return combiType;
     }
 }

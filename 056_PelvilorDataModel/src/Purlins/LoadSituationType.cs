@@ -130,6 +130,10 @@ namespace Pelvilor.DataModel.Purlins
         WindMissingPositive,
         WindMissingNegative,
         WindWithDisturbances,
-        WindAdditional
+        WindAdditional,
+        P1,
+        P2,
+        Accidental_OptionalOpeningLeeward,
+        Accidental_OptionalOpeningVertWall
     }
 }

@@ -9,6 +9,7 @@ namespace Pelvilor.DataModel.Purlins
         Gross = Full,
         FullyEffective = Full,
         Reduced = EffectiveD,
-        Positive = Effective
+        Positive = Effective,
+        WithFixtureDeflection = 3
     }
 }

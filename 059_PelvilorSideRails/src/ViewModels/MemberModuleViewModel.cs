@@ -73,17 +73,17 @@ namespace Pelvilor.SideRails.ViewModels
         {
             ProjectController = projectController;
 
-            ExportResultsCommand = new Common.DelegateCommand<BayType>(OnExportResults);
+            ExportResultsCommand = new DelegateCommand<BayType>(OnExportResults);
             ReportCommand = new Prism.Commands.DelegateCommand(OnReport, CanReport)
                 .ObservesProperty(() => Results)
                 .ObservesProperty(() => IsExtendedInput);
             WindLoadCommand = new Prism.Commands.DelegateCommand(OnWindLoad, CanWindLoad)
                 .ObservesProperty(() => Results);
-            FireResistanceCommand = new Common.DelegateCommand<string>((p) => { OnRunFireResistance(); }, CanRunFireResistance);
+            FireResistanceCommand = new DelegateCommand<string>((p) => { OnRunFireResistance(); }, CanRunFireResistance);
 
             // One-way binding: BayLength and TalvedexSystem of this view model are pushed to the
             // profiles layout.
-            new PropertyBinder(this, ProfilesLayout, sourceToTarget: true)
+            new PropertyBinder(this, (object)ProfilesLayout)
                 .Bind("BayLength", "BayLength")
                 .Bind("TalvedexSystem", "TalvedexSystem");
         }
@@ -424,7 +424,7 @@ namespace Pelvilor.SideRails.ViewModels
             // Only EU gets 200; Latin American and all other countries get 250.
             DeflectionLimit =
                 countryCode.IsLatinAmer() ? 250 :
-                countryCode == CountryCode.EU ? 200 :
+                countryCode == CountryCode.CEN ? 200 :
                 250;
             WindPressure = 800;
             WindUplift = 800;
@@ -437,7 +437,7 @@ namespace Pelvilor.SideRails.ViewModels
                 ed.WindUplift = this.WindUplift;
             }
 
-            CombinationsAndLoadCases = CombinationGenerator.InitCombinationsAndLoadCases(countryCode, CombinationStructure.OneRoof);
+            CombinationsAndLoadCases = CombinationGenerator.InitCombinationsAndLoadCases(countryCode, CombinationStructure.Wall);
             // UserCombinationUsed is derived from CombinationsAndLoadCases, so it is announced
             // after that is replaced.
             RaisePropertyChanged("UserCombinationUsed");
@@ -485,8 +485,8 @@ namespace Pelvilor.SideRails.ViewModels
 
         protected override void OnCalculate()
         {
-            // Struts.None means no strut count is selected, and the calculation is refused.
-            if (this.Struts == Struts.None)
+            // Struts.Nil means no strut count is selected, and the calculation is refused.
+            if (this.Struts == Struts.Nil)
             {
                 ShowError(Resources.Properties.Resources.SR_InvalidStrutCount);
                 return;
@@ -821,11 +821,11 @@ namespace Pelvilor.SideRails.ViewModels
                 {
                     // bulid and return html to report window
 
-                    if (reportActionType == ReportBuilderBase.ReportActionType.ProjectNote)
+                    if (reportActionType == ReportBuilderBase.ReportActionType.Comment)
                     {
                         OnProjectNote();
                     }
-                    else if (reportActionType == ReportBuilderBase.ReportActionType.CombiSettings)
+                    else if (reportActionType == ReportBuilderBase.ReportActionType.CombinationType)
                     {
                         OnCombinationReportSettings(data.CombinationsAndLoadCases, true, false, false);
                     }
@@ -848,7 +848,7 @@ namespace Pelvilor.SideRails.ViewModels
                 });
 
                 var date = GetDateTimeForProject(item, userInfo, project);
-                DialogService.ShowReport(html, date, reportCallBack, reportEdit: true);
+                DialogService.ShowReport(html, date, reportCallBack, showSettingsButtom: true);
 
             }
             catch (Exception)
@@ -914,7 +914,7 @@ namespace Pelvilor.SideRails.ViewModels
             try
             {
                 var project = GetProjectItem();
-                var windModel = DialogService.ShowWindModuleDialog(ViewState.SideRails, project, CountryCode, WindData, 5.0, isReadOnly: false);
+                var windModel = DialogService.ShowWindModuleDialog(ViewState.SideRailsMember, project, CountryCode, WindData, 5.0, false);
                 if (windModel != null)
                 {
                     var cLog = new CLogEventInformation()
@@ -967,7 +967,7 @@ namespace Pelvilor.SideRails.ViewModels
                 ed.OnStrutsRefreshed();
             }
 
-            var availableStruts = Struts.None;
+            var availableStruts = Struts.Nil;
             var isStrutEnabled = new bool[5];
             for (int i = minStrut; i <= maxStrut; i++)
             {
@@ -1007,7 +1007,7 @@ namespace Pelvilor.SideRails.ViewModels
 
         private void SetWindLoad(IList<EvlatraZoneResult> windResults, RadioButtonsRoofType roofType)
         {
-            var value = SameSpanWindHelper.GetWindLoad(ViewState.SideRails, windResults, roofType, TalvedexSystem, CountryCode, BayLength);
+            var value = SameSpanWindHelper.GetWindLoad(ViewState.SideRailsMember, windResults, roofType, TalvedexSystem, CountryCode, BayLength);
             int i = 0;
             // Rows beyond the returned list get zero wind. For example, three values and five rows
             // leave rows 3 and 4 at 0.
@@ -1031,10 +1031,10 @@ namespace Pelvilor.SideRails.ViewModels
             // Only the wall picked in the wind model is used; any other pick value throws.
             switch (windLoad.Evlatra.EvlatraPickWall)
             {
-                case EvlatraPickModel.LongitudinalWall:
+                case EvlatraPickModel.Longitudinal:
                     windResults = windLoad.Evlatra.LongitudinalWallWind.AsReadOnly();
                     break;
-                case EvlatraPickModel.CrossWall:
+                case EvlatraPickModel.Transverse:
                     windResults = windLoad.Evlatra.CrossWallWind.AsReadOnly();
                     break;
                 default:
@@ -1054,7 +1054,7 @@ namespace Pelvilor.SideRails.ViewModels
             var model = GetModel();
             var dataCombi = new Dictionary<CombinationStructure, CombinationsAndLoadCases>()
             {
-                { CombinationStructure.OneRoof, model.CombinationsAndLoadCases }
+                { CombinationStructure.Wall, model.CombinationsAndLoadCases }
             };
             var combi = new LoadCaseSettings()
             {
@@ -1062,13 +1062,13 @@ namespace Pelvilor.SideRails.ViewModels
                 OneRoofBuilding_SK = model.CombinationsAndLoadCases.OneRoofBuilding_SK,
                 Psi1AndPsi2_SK = model.CombinationsAndLoadCases.Psi1AndPsi2_SK,
                 DeflectionDirection = DeflectionDirection.Vertical,
-                CombinationStructure = CombinationStructure.OneRoof,
+                CombinationStructure = CombinationStructure.Wall,
             };
 
             var availableLoadCases = GetAvailableLoadCases(false);
             // Only the one-roof structure is offered, with altitude 0 and Z deflection. On
             // confirmation the results are dropped and the two flags copied back.
-            if (DialogService.ShowCombinationDialog(model.CountryCode, "SideRails", ref combi, availableLoadCases, dataCombi, CombinationStructure.OneRoof))
+            if (DialogService.ShowCombinationDialog(model.CountryCode, "SideRails", ref combi, availableLoadCases, dataCombi, CombinationStructure.Wall))
             {
                 this._results = null;
                 model.CombinationsAndLoadCases.OneRoofBuilding_SK = combi.OneRoofBuilding_SK;
@@ -1106,9 +1106,9 @@ namespace Pelvilor.SideRails.ViewModels
             return new List<TypeOfLoadCase>
             {
                 TypeOfLoadCase.G,
-                TypeOfLoadCase.Q_roof,
-                TypeOfLoadCase.W,
-                TypeOfLoadCase.W_inv,
+                TypeOfLoadCase.DLw,
+                TypeOfLoadCase.WPw,
+                TypeOfLoadCase.WUw,
             };
         }
         #endregion
@@ -1163,9 +1163,9 @@ namespace Pelvilor.SideRails.ViewModels
                         sheetZadani.SetNumber(22, 10, 0);
 
                         sheetZadani.SetNumber(1, 16, data.CalculationSettings.Distorsion ? 1 : 0);
-                        sheetZadani.SetNumber(1, 13, data.CalculationSettings.CheckedConditions.HasFlag(CheckedCond.StressDesign) ? 1 : 0);
-                        sheetZadani.SetNumber(2, 13, data.CalculationSettings.CheckedConditions.HasFlag(CheckedCond.ShearDesign) ? 1 : 0);
-                        sheetZadani.SetNumber(3, 13, data.CalculationSettings.CheckedConditions.HasFlag(CheckedCond.DeflectionLimit) ? 1 : 0);
+                        sheetZadani.SetNumber(1, 13, data.CalculationSettings.CheckedConditions.HasFlag(CheckedCond.C1) ? 1 : 0);
+                        sheetZadani.SetNumber(2, 13, data.CalculationSettings.CheckedConditions.HasFlag(CheckedCond.C2) ? 1 : 0);
+                        sheetZadani.SetNumber(3, 13, data.CalculationSettings.CheckedConditions.HasFlag(CheckedCond.C3) ? 1 : 0);
                         sheetZadani.SetNumber(2, 16, data.CalculationSettings.SimpleButtBeam ? 1 : 0);
                         sheetZadani.SetNumber(3, 16, data.CalculationSettings.StiffForDefl.HasFlag(StiffnessesType.WithFixtureDeflection) ? 1 : 0);
 
@@ -1212,9 +1212,9 @@ namespace Pelvilor.SideRails.ViewModels
 
                             // With no struts on the bay, the stress cell carries the StressAmong
                             // flag instead.
-                            if (data.CalculationSettings.CheckedConditions.HasFlag(CheckedCond.StressDesign) && bay.StrutsCount == 0)
+                            if (data.CalculationSettings.CheckedConditions.HasFlag(CheckedCond.C1) && bay.StrutsCount == 0)
                             {
-                                sheetZadani.SetNumber(1, 13, data.CalculationSettings.CheckedConditions.HasFlag(CheckedCond.StressAmong) ? 1 : 0);
+                                sheetZadani.SetNumber(1, 13, data.CalculationSettings.CheckedConditions.HasFlag(CheckedCond.C1_0Struct) ? 1 : 0);
                             }
 
                             sheetZadani.SetNumber(12, 16, bay.C1D);

@@ -100,7 +100,7 @@ namespace Pelvilor.SideRails.ViewModels
 
 			// The command parameter must be a EvlatraZoneResult. Anything else arrives as null.
 			ApplyWindZoneCommand =
-				new Common.DelegateCommand<object>(obj => ApplyWindZone(obj as EvlatraZoneResult));
+				new DelegateCommand<object>(obj => ApplyWindZone(obj as EvlatraZoneResult));
 			CladdingEditorCommand = new Prism.Commands.DelegateCommand(OnCladdingEditor);
 			// Wind load is unavailable for CL and re-evaluates when CountryCode changes.
 			WindLoadCommand = new Prism.Commands.DelegateCommand(OnWindLoad,
@@ -132,7 +132,7 @@ namespace Pelvilor.SideRails.ViewModels
 				_linkProjectItem.SideRailsWall = GetModel();
 				_linkData.EventBus.Publish(new SideRailsEavesBeamDataEvent
 				{
-					Reason = SideRailsEavesBeamDataEvent.ReasonType.UnLinkFromWall
+					Reason = SideRailsEavesBeamDataEvent.ReasonType.TabClosing
 				});
 				KillLink();
                 _propertyBinder.Kill();
@@ -228,7 +228,7 @@ namespace Pelvilor.SideRails.ViewModels
 				{
 					_linkData.EventBus.Publish(new SideRailsEavesBeamDataEvent
 					{
-						Reason = SideRailsEavesBeamDataEvent.ReasonType.Save
+						Reason = SideRailsEavesBeamDataEvent.ReasonType.Saved
 					});
 				}
 				return true;
@@ -523,10 +523,10 @@ namespace Pelvilor.SideRails.ViewModels
             // OnWindLoad shows a message.
             switch(windLoad.Evlatra.EvlatraPickWall)
             {
-                case EvlatraPickModel.LongitudinalWall:
+                case EvlatraPickModel.Longitudinal:
                     list = windLoad.Evlatra.LongitudinalWallWind.AsReadOnly();
                     break;
-                case EvlatraPickModel.CrossWall:
+                case EvlatraPickModel.Transverse:
                     list = windLoad.Evlatra.CrossWallWind.AsReadOnly();
                     break;
                 default:
@@ -578,11 +578,11 @@ namespace Pelvilor.SideRails.ViewModels
 				// when the report opened.
 				Action<DateTime, ReportBuilderBase.ReportActionType, Action<string>> onRefreshAndGenerateNeeded = (date, reportActionType, callback) =>
 				{
-					if(reportActionType == ReportBuilderBase.ReportActionType.ProjectNote)
+					if(reportActionType == ReportBuilderBase.ReportActionType.Comment)
 					{
 						this.OnProjectNote();
 					}
-					else if(reportActionType == ReportBuilderBase.ReportActionType.Combinations)
+					else if(reportActionType == ReportBuilderBase.ReportActionType.CombinationType)
 					{
 						OnCombinationReportSettings(model.CombinationsAndLoadCases, true, false, false);
 					}
@@ -673,7 +673,7 @@ namespace Pelvilor.SideRails.ViewModels
         {
             // A linked wall opens the designer in its sheeting variant.
             SideRailsDesignerResult dialogResult =
-                DialogService.ShowSideRailsDesignerDialog(Geometry, CladdingWeight, CladdingType, IsLinkedToPurlinsEavesBeam ? SideRailsDesignerSource.SideRails_Sheeting : SideRailsDesignerSource.SideRails);
+                DialogService.ShowSideRailsDesignerDialog(Geometry, CladdingWeight, CladdingType, IsLinkedToPurlinsEavesBeam ? SideRailsDesignerSource.PurlinsEavesBeam : SideRailsDesignerSource.SideRailsWall);
             if (dialogResult != null)
             {
 				var cLogEventInformation = new CLogEventInformation
@@ -701,14 +701,14 @@ namespace Pelvilor.SideRails.ViewModels
         {
             switch (e.Reason)
             {
-                case SideRailsEavesBeamDataEvent.ReasonType.Save:
+                case SideRailsEavesBeamDataEvent.ReasonType.Saved:
                     UpdateTabContext();
                     IsChanged = false;
                     break;
                 case SideRailsEavesBeamDataEvent.ReasonType.SaveOnline:
                     _linkProjectItem.SideRailsWall = GetModel();
                     break;
-                case SideRailsEavesBeamDataEvent.ReasonType.UnLinkFromWall:
+                case SideRailsEavesBeamDataEvent.ReasonType.TabClosing:
                     KillLink();
                     break;
             }
@@ -865,10 +865,10 @@ namespace Pelvilor.SideRails.ViewModels
             IList<EvlatraZoneResult> list;
             switch (windLoad.Evlatra.EvlatraPickWall)
             {
-                case EvlatraPickModel.LongitudinalWall:
+                case EvlatraPickModel.Longitudinal:
                     list = windLoad.Evlatra.LongitudinalWallWind.AsReadOnly();
                     break;
-                case EvlatraPickModel.CrossWall:
+                case EvlatraPickModel.Transverse:
                     list = windLoad.Evlatra.CrossWallWind.AsReadOnly();
                     break;
                 default:
@@ -1375,10 +1375,10 @@ namespace Pelvilor.SideRails.ViewModels
         {
             return new List<TypeOfLoadCase>
                    {
-                       TypeOfLoadCase.DeadLoad,
-                       TypeOfLoadCase.Cladding,
-                       TypeOfLoadCase.PositiveWind,
-                       TypeOfLoadCase.NegativeWind
+                       TypeOfLoadCase.SW,
+                       TypeOfLoadCase.DLw,
+                       TypeOfLoadCase.WPw,
+                       TypeOfLoadCase.WUw
                    };
         }
     }

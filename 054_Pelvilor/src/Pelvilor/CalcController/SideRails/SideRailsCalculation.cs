@@ -31,6 +31,10 @@ namespace Pelvilor.CalcController.SideRails
         {
         }
 
+        public SideRailsCalculation(CancellationToken ct) : this(ct, null, null)
+        {
+        }
+
         public override ICheckResults Calculate(object model)
         {
             // Any input that is not SideRailsData2, including null, is rejected here, so the typed
