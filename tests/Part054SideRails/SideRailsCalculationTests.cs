@@ -158,6 +158,39 @@ namespace ZalveVan.Tests.Part054SideRails
         }
 
         [Fact]
+        public void ExtendedInputChecksTheChosenProfileOfEachBayPosition()
+        {
+            var data = Data(TalvedexSystem.Butt);
+            data.IsExtendedInput = true;
+            data.ExtendedData = Enumerable.Range(0, 3).Select(i => new SideRailsExtendedData { Profile = Profile, StrutsCount = 0, WindPressure = 600 + 100 * i, WindUplift = 800 }).ToArray();
+
+            var results = (SameSpanResultsExtended)Controller().Calculate(data);
+
+            Assert.Equal(3, results.ProfileResults.Count);
+            Assert.Equal(3, results.LoadingResults.Count);
+            // A larger bay pressure gives a larger deflection of the same section.
+            Assert.True(results.ProfileResults[2].DeflectionD > results.ProfileResults[0].DeflectionD);
+        }
+
+        [Fact]
+        public void FireCombinationsGiveAFireResultOnlyWhenFireResistanceIsAsked()
+        {
+            var data = Data(TalvedexSystem.Butt);
+            data.CombinationsAndLoadCases.CombinationsAccidental.Combinations.Add(new Combination
+            {
+                Index = 4, Name = "CO4", CombinationType = CombinationType.ULS, LoadSituation = LoadSituationType.FireUDP, LoadSituationHorizontal = LoadSituationType.FireWUPL,
+                LoadCases = { new LoadCaseInCombination(TypeOfLoadCase.DLw, Multiply.OneFactor), new LoadCaseInCombination(TypeOfLoadCase.WUw, Multiply.OneFactor) },
+            });
+
+            var plain = (SameSpanResultsSleevedButt)Controller().Calculate(data);
+            data.FireResistanceData = new FireResistanceData { FireResistanceType = FireResistanceType.R30, FireResistanceMethod = FireResistanceMethod.CriticalTemperature };
+            var fire = (SameSpanResultsSleevedButt)Controller().Calculate(data);
+
+            Assert.Null(plain.ProfileResults.Single(r => r.Name == Profile).FireResistance);
+            Assert.NotNull(fire.ProfileResults.Single(r => r.Name == Profile).FireResistance);
+        }
+
+        [Fact]
         public void OtherInputIsRejected()
         {
             Assert.Throws<System.ArgumentNullException>(() => Controller().Calculate(new object()));
