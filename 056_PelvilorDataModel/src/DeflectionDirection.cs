@@ -13,6 +13,8 @@ namespace Pelvilor.DataModel
         Min,
         Cas1,
         Cas2,
+        Upwards,
+        Downwards,
         Positive
     }
 }

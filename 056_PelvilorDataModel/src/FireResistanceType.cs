@@ -8,6 +8,8 @@ namespace Pelvilor.DataModel
         None = 0,
         R15,
         R30,
+        FromUpFlanch,
+        HangingOnMessage,
         Unloaded,
         HeatingToDecayTemperature,
         HeatingToCollapse

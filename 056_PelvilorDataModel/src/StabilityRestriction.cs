@@ -20,6 +20,8 @@ namespace Pelvilor.DataModel
         C_by_sheeting = None + 1,
         LatError,
         FEM,
+        Distorsion,
+        Lateral,
         SelfStabilityEffect
     }
 }

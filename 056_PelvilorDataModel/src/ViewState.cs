@@ -24,6 +24,8 @@ namespace Pelvilor.DataModel
         DXF,
         JustCalculate,
         CompareWithIdealizedState,
+        BasicMaterials, Purlin, CalculationMenu,
+        UMFacade,
         GustCoefficient
     }
 }

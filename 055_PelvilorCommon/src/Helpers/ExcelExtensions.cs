@@ -9,15 +9,18 @@ public static class ExcelExtensions
 {
     public static void AddCombiType (this IWorksheet sheetKombinace, int rowIndex, int colIndex, CombinationCritical combination)
     {
-        sheetKombinace.SetValue(rowIndex, colIndex, GetCombiType(combination));
+        sheetKombinace.SetValue(rowIndex, colIndex, CombiType(combination));
     }
 
+    /// <summary>
+    /// The same label, written through the program's spreadsheet engine.
+    /// </summary>
     public static void AddCombiType(this ISpreadsheetWorksheet sheetKombinace, int rowIndex, int colIndex, CombinationCritical combination)
     {
-        sheetKombinace.SetValue(rowIndex, colIndex, GetCombiType(combination));
+        sheetKombinace.SetValue(rowIndex, colIndex, CombiType(combination));
     }
 
-    private static string GetCombiType(CombinationCritical combination)
+    private static string CombiType(CombinationCritical combination)
     {
         string combiType = string.Empty;
         // Only the UDP and WUPL situations distinguish ULS from SLS; any other combination type
