@@ -17,8 +17,8 @@ namespace ZalveVan.Tests.Part054Checks
             values[(int)ProfileChar.Iz] = 6.0e-7;
             values[(int)ProfileChar.It] = 9.2e-10;
             values[(int)ProfileChar.Iw] = 5.0e-9;
-            values[(int)ProfileChar.Wy] = 1.0e4;
-            values[(int)ProfileChar.Wz] = 2.0e3;
+            values[(int)ProfileChar.MyCapEff] = 1.0e4;
+            values[(int)ProfileChar.MzCapEff] = 2.0e3;
             values[(int)ProfileChar.St] = 0.2;
             values[(int)ProfileChar.Hp] = 0.07;
             values[(int)ProfileChar.t] = 0.002;

@@ -118,7 +118,9 @@ namespace ZalveVan.Tests.Part054SideRails
             // The serviceability wind pressure on the rail's centres, 600 * 1.5 N/m, bends the single
             // span: 5 q L^4 / (384 E I) with the effective inertia.
             Assert.Equal(5 * 900.0 * 6 * 6 * 6 * 6 / (384 * 2.1e11 * 4.6e-6), profile.DeflectionD, 9);
-            Assert.True(profile.DownloadCheck > 0 && profile.UpliftCheck > 0);
+            // The section carries the wall; the larger suction governs over the pressure.
+            Assert.True(profile.Status);
+            Assert.InRange(profile.UpliftCheck, profile.DownloadCheck, 1);
         }
 
         [Fact]

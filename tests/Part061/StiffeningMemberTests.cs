@@ -21,8 +21,8 @@ namespace ZalveVan.Tests.Part061
             values[(int)ProfileChar.Iz] = 3.0e-7;
             values[(int)ProfileChar.It] = 4.0e-10;
             values[(int)ProfileChar.Iw] = 2.0e-9;
-            values[(int)ProfileChar.Wy] = 6.0e3;
-            values[(int)ProfileChar.Wz] = 1.2e3;
+            values[(int)ProfileChar.MyCapEff] = 6.0e3;
+            values[(int)ProfileChar.MzCapEff] = 1.2e3;
             values[(int)ProfileChar.St] = 0.15;
             values[(int)ProfileChar.Hp] = 0.06;
             values[(int)ProfileChar.t] = 0.0015;
