@@ -67,6 +67,8 @@ namespace ZalveVan.Tests.Part054SideRails
             values[(int)ProfileChar.Kd] = 0.5;
             ProfilesZ.GetInstance(CountryCode.Cz).SetMaterial(3.5e8, 4.2e8);
             ProfilesZ.GetInstance(CountryCode.Cz)[Profile] = new ProfileChars { Name = Profile, Type = ProfileType.Z, Values = values };
+            ProfilesC.GetInstance(CountryCode.Cz).SetMaterial(3.5e8, 4.2e8);
+            ProfilesC.GetInstance(CountryCode.Cz)["C" + Profile] = new ProfileChars { Name = "C" + Profile, Type = ProfileType.C, Values = values };
         }
 
         private static SideRailsData2 Data(TalvedexSystem system) => new SideRailsData2
@@ -147,6 +149,16 @@ namespace ZalveVan.Tests.Part054SideRails
             Assert.Equal(groups.Select(g => geometry.SideRailsLoadingGroups.Count(x => x == g)), results.Data.Select(d => d.BeamsInGroup));
             var first = (SameSpanResultsSleevedButt)results.Data[0].Results;
             Assert.Contains(first.ProfileResults, r => r.Name.EndsWith(" 1"));
+        }
+
+        [Fact]
+        public void SleevedRailsAreCheckedByTheSleevedCheck()
+        {
+            var results = (SameSpanResultsSleevedButt)Controller().Calculate(Data(TalvedexSystem.Sleeved));
+
+            Assert.Equal(TalvedexSystem.Sleeved, results.System);
+            var profile = results.ProfileResults.Single(r => r.Name == Profile);
+            Assert.True(profile.DownloadCheck > 0 && profile.UpliftCheck > 0);
         }
 
         [Fact]

@@ -37,7 +37,7 @@ namespace PurlinChecks
         protected override TalvedexSystem CladdingSystem
         {
             // This fixes the system used for every section force and interaction in this check.
-            get { return TalvedexSystem.CFromTwoSides; }
+            get { return TalvedexSystem.Sleeved; }
         }
 
         internal override ProfileResult[] CalculateResults(
@@ -104,15 +104,15 @@ namespace PurlinChecks
 
                 var bucklingParameters = new ProfileCheckCalculator3.BucklingParameters
                 {
-                    SpanIndex = parentBayId,
+                    Struts = parentBayId,
                     Length = sleevedLength,
                     Eta = ExtendedSystemCalculation.GetRestraintCoefficients,
                     Distorsion = railsData.CalculationSettings.Distorsion,
-                    Beta = GetBucklingFactors
+                    GetBetaFireResistance = GetBucklingFactors
                 };
 
                 double resistance;
-                if (railsData.OuterFlangeStability == OuterFlangeStability.Restrained)
+                if (railsData.OuterFlangeStability == StabilityRestriction.Restrained)
                 {
                     resistance = calculator.CalculateCompositeResistance(
                         curProfile,
@@ -164,20 +164,20 @@ namespace PurlinChecks
                 var bucklingParameters = new ProfileCheckCalculator3.BucklingParameters
                 {
                     Length = sleevedLength,
-                    SpanIndex = parentBayId,
+                    Struts = parentBayId,
                     Eta = GetSleevedCoefficients,
                     KappaR = ExtendedSystemCalculation.GetDistortionFactor,
                     L0 = ExtendedSystemCalculation.GetLateralFactor,
                     M0fz = ExtendedSystemCalculation.GetWarpingFactor,
-                    LoadFactor = CalculateLoadFactor(calculator, curProfile),
-                    StabilityFactor = SecondaryFactor,
-                    SpringStiffness = curProfile[ProfileChar.SpringStiffness],
+                    BetaA = CalculateLoadFactor(calculator, curProfile),
+                    AlphaMfz = SecondaryFactor,
+                    Khu = curProfile[ProfileChar.khu2],
                     Distorsion = railsData.CalculationSettings.Distorsion,
-                    Beta = GetBucklingFactors
+                    GetBetaFireResistance = GetBucklingFactors
                 };
 
                 double resistance;
-                if (railsData.OuterFlangeStability == OuterFlangeStability.Restrained)
+                if (railsData.OuterFlangeStability == StabilityRestriction.Restrained)
                 {
                     // The flag after MzMaxFl is true here and false in the pressure branch. It is
                     // the only call argument that tells the two load directions apart.
@@ -279,7 +279,7 @@ namespace PurlinChecks
             // it.
             foreach (ProfileCheckCalculator3.CheckParameters parameter in parameters)
             {
-                parameter.MemberCheck = true;
+                parameter.ExLengthForLtb = true;
             }
 
             double symmetric = CalculateSymmetricInteraction(calculator, data, profile, pressure, suction, load, spanIndex, parameters, axialForce);
@@ -305,7 +305,7 @@ namespace PurlinChecks
             IList<SectionForces> forces = ProfileCheckCalculator3.CreateSectionForces(CladdingSystem, load, data.BayLength, spanIndex, 0.0);
             // The reference moment is taken from the first section force, so CreateSectionForces
             // must return at least one entry.
-            loadData.ReferenceMoment = forces[0].M;
+            loadData.MedMkp = forces[0].M;
             ProfileCheckCalculator3.StabilityLoadData suctionData = CreateSingleSpanData(data.BayLength, suction);
             ProfileCheckCalculator3.StabilityLoadData pressureSpanData = CreateSymmetricSpanData(data.BayLength, pressure, spanIndex);
             ProfileCheckCalculator3.StabilityLoadData suctionSpanData = CreateSymmetricSpanData(data.BayLength, suction, spanIndex);
@@ -330,7 +330,7 @@ namespace PurlinChecks
             ProfileCheckCalculator3.StabilityLoadData loadData = CreateAsymmetricLoadData(data.BayLength, load, spanIndex);
             ProfileCheckCalculator3.StabilityLoadData pressureData = CreateSingleSpanData(data.BayLength, pressure);
             IList<SectionForces> forces = ProfileCheckCalculator3.CreateSectionForces(CladdingSystem, load, data.BayLength, spanIndex, 0.0);
-            loadData.ReferenceMoment = forces[0].M;
+            loadData.MedMkp = forces[0].M;
             ProfileCheckCalculator3.StabilityLoadData suctionData = CreateSingleSpanData(data.BayLength, suction);
             ProfileCheckCalculator3.StabilityLoadData pressureSpanData = CreateAsymmetricSpanData(data.BayLength, pressure, spanIndex);
             ProfileCheckCalculator3.StabilityLoadData suctionSpanData = CreateAsymmetricSpanData(data.BayLength, suction, spanIndex);
@@ -389,11 +389,11 @@ namespace PurlinChecks
 
             return new ProfileCheckCalculator3.StabilityLoadData
             {
-                Length = length,
-                StartMoment = startMoment,
-                EndMoment = endMoment,
-                MidMoment = midMoment,
-                MomentPosition = position
+                Lcr = length,
+                Mh0 = startMoment,
+                Mh1 = endMoment,
+                Ms = midMoment,
+                MsRelPos = position
             };
         }
 
@@ -441,11 +441,11 @@ namespace PurlinChecks
 
             return new ProfileCheckCalculator3.StabilityLoadData
             {
-                Length = length,
-                StartMoment = startMoment,
-                EndMoment = endMoment,
-                MidMoment = midMoment,
-                MomentPosition = position
+                Lcr = length,
+                Mh0 = startMoment,
+                Mh1 = endMoment,
+                Ms = midMoment,
+                MsRelPos = position
             };
         }
 
@@ -457,11 +457,11 @@ namespace PurlinChecks
             double midMoment = 0.08578536501672815 * load * span * span;
             return new ProfileCheckCalculator3.StabilityLoadData
             {
-                Length = span,
-                StartMoment = supportMoment,
-                EndMoment = 0.0,
-                MidMoment = midMoment,
-                MomentPosition = 0.5
+                Lcr = span,
+                Mh0 = supportMoment,
+                Mh1 = 0.0,
+                Ms = midMoment,
+                MsRelPos = 0.5
             };
         }
 
@@ -502,11 +502,11 @@ namespace PurlinChecks
             double length = ProfileCheckCalculator3.DivideByCount(span, spanIndex, null);
             return new ProfileCheckCalculator3.StabilityLoadData
             {
-                Length = length,
-                StartMoment = startFactor * load * span * span,
-                EndMoment = endFactor * load * span * span,
-                MidMoment = midFactor * load * span * span,
-                MomentPosition = 0.5
+                Lcr = length,
+                Mh0 = startFactor * load * span * span,
+                Mh1 = endFactor * load * span * span,
+                Ms = midFactor * load * span * span,
+                MsRelPos = 0.5
             };
         }
 
@@ -548,11 +548,11 @@ namespace PurlinChecks
             double length = ProfileCheckCalculator3.DivideByCount(span, spanIndex, null);
             return new ProfileCheckCalculator3.StabilityLoadData
             {
-                Length = length,
-                StartMoment = startFactor * load * span * span,
-                EndMoment = endFactor * load * span * span,
-                MidMoment = midFactor * load * span * span,
-                MomentPosition = 0.5
+                Lcr = length,
+                Mh0 = startFactor * load * span * span,
+                Mh1 = endFactor * load * span * span,
+                Ms = midFactor * load * span * span,
+                MsRelPos = 0.5
             };
         }
 

@@ -132,7 +132,7 @@ namespace Pelvilor.CalcController.SideRails
                 case TalvedexSystem.Butt:
                     return new SideRailBendingCheck(data, profiles);
                 case TalvedexSystem.Sleeved:
-                    return new SleevedSideRailCheck(data, profiles);
+                    return new ProfileBucklingCheck(data, profiles);
                 case TalvedexSystem.Heb:
                     return new SideRailCheck(data, profiles);
                 default:
