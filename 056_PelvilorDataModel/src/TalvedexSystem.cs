@@ -44,6 +44,7 @@ namespace Pelvilor.DataModel
         SingleSpan,
         Sys1,
         Xzb,
-        SpannerMF
+        SpannerMF,
+        Eaves
     }
 }

@@ -265,5 +265,76 @@ namespace PurlinChecks
         }
 
         public static IList<LoadingResult> GetMaxDeflectionLimit(InputParams input, InputParams fireInput) => CreateLoadingResults(input, fireInput);
+
+        /// <summary>
+        /// Eaves input: the ordinary critical combinations as InputParams picks them (those holding
+        /// accidental snow, SAd1 or SAd2, left out); the governing design and characteristic
+        /// combinations among those with snow (SN1, SN2: the drift checks); and, when addSnowAcc or
+        /// addSnowAcc2, the down and uplift design loads of the accidental snow 1 and 2 combinations.
+        /// wind, when given, picks the critical combinations instead of loads.
+        /// </summary>
+        public static InputParamsEaves PurlinGetInputParams(IDictionary<TypeOfLoadCase, double> loads, double loadWidth, IList<CombinationCritical> combinations,
+            double deflectionLimit, double deflectionLimit2, double ned, float psi0 = 0.0f, bool addSnowAcc = false, bool addSnowAcc2 = false,
+            IDictionary<TypeOfLoadCase, double> wind = null)
+        {
+            var ordinary = combinations.Where(c => !Holds(c, TypeOfLoadCase.SAd1) && !Holds(c, TypeOfLoadCase.SAd2)).ToList();
+            var result = new InputParamsEaves(loads, loadWidth, ordinary, deflectionLimit, deflectionLimit2, ned, psi0, wind);
+
+            var snow = new InputParams(loads, loadWidth, ordinary.Where(c => Holds(c, TypeOfLoadCase.SN1) || Holds(c, TypeOfLoadCase.SN2)).ToList(),
+                deflectionLimit, deflectionLimit2, ned, psi0, false, wind);
+            result.CombiDownloadDesignSpecialNew = snow.CombinationCriticalDownLoad;
+            result.QddSpecial = snow.Qdd;
+            result.CombiDownloadCharSpecialNew = snow.CombinationCriticalSLS;
+            result.QddSpecialChar = snow.AdditionalDeflectionLoad;
+
+            if (addSnowAcc)
+            {
+                var acc1 = new InputParams(loads, loadWidth, combinations.Where(c => Holds(c, TypeOfLoadCase.SAd1)).ToList(),
+                    deflectionLimit, deflectionLimit2, ned, psi0, true, wind);
+                result.CombiDownloadDesignAcc1New = acc1.CombinationCriticalDownLoad;
+                result.QddAcc1 = acc1.Qdd;
+                result.CombiUpliftDesignAcc1New = acc1.CombinationCriticalUplift;
+                result.QudAcc1 = acc1.Qud;
+            }
+
+            if (addSnowAcc2)
+            {
+                var acc2 = new InputParams(loads, loadWidth, combinations.Where(c => Holds(c, TypeOfLoadCase.SAd2)).ToList(),
+                    deflectionLimit, deflectionLimit2, ned, psi0, true, wind);
+                result.CombiDownloadDesignAcc2New = acc2.CombinationCriticalDownLoad;
+                result.QddAcc2 = acc2.Qdd;
+                result.CombiUpliftDesignAcc2New = acc2.CombinationCriticalUplift;
+                result.QudAcc2 = acc2.Qud;
+            }
+
+            return result;
+        }
+
+        /// <summary>Eaves input in fire: ned is the fire axial force; no accidental snow.</summary>
+        public static InputParamsEaves PurlinGetInputParamsEavesFireResistance(IDictionary<TypeOfLoadCase, double> loads, double loadWidth, IList<CombinationCritical> combinations,
+            double deflectionLimit, double deflectionLimit2, double ned, float psi0, bool addSnowAc, IDictionary<TypeOfLoadCase, double> loads4combi)
+        {
+            return PurlinGetInputParams(loads, loadWidth, combinations, deflectionLimit, deflectionLimit2, ned, psi0, addSnowAc, addSnowAc, loads4combi);
+        }
+
+        /// <summary>A combination holds a load case when it lists it with a coefficient that is not zero.</summary>
+        private static bool Holds(CombinationCritical combination, TypeOfLoadCase loadCase)
+        {
+            return combination.LoadCase?.Any(lc => lc.TypeOfLoadCase == loadCase && lc.Coeff != 0) == true;
+        }
+
+        /// <summary>
+        /// Loading summary of the vertical (Z) stability check: the design down load is at least the
+        /// compression that the snow drifts put on the beam (Z, or Y when larger).
+        /// </summary>
+        public static LoadingResult GetLoadingResultZ(InputParams input, InputParams fireInput, double compressionZ, double compressionY)
+        {
+            var result = CreateLoadingResult(input, fireInput);
+            result.UlsDownload = Math.Max(result.UlsDownload, Math.Max(compressionZ, compressionY));
+            return result;
+        }
+
+        /// <summary>Loading summary of the horizontal (Y, wind) stability check.</summary>
+        public static LoadingResult GetLoadingResultY(InputParams input, InputParams fireInput) => CreateLoadingResult(input, fireInput);
     }
 }

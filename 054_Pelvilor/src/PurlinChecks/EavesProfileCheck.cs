@@ -49,7 +49,7 @@ namespace PurlinChecks
 			var limitValue = profile.Values[6];
 			var heightValue = profile.Values[15];
 
-			var position = CheckKeys.GetSpanRatio(heightValue, distance, 1);
+			var position = CheckKeys.ComputeSpanFactor(heightValue, distance, 1);
 			var res = CreateProfileResult(profile,
 				i,
 				limitValue,
@@ -90,7 +90,7 @@ namespace PurlinChecks
 
 			// M is zipped with every force set built below. Zip stops at the shorter sequence, so
 			// any set longer than M loses its extra sections.
-			var M = ProfileCheckCalculator3.CreateSectionForces(TalvedexSystem.EavesBeam, maxAbsMoment, distance, i, 0.0);
+			var M = ProfileCheckCalculator3.CreateSectionForces(TalvedexSystem.Eaves, maxAbsMoment, distance, i, 0.0);
 
 			var load = InputParamsFactory.GetGravityLoad(ipLimit, profile);
 
@@ -211,7 +211,7 @@ namespace PurlinChecks
 			}
 
 			// Accidental snow 1 is skipped for fire calculations.
-			if (talvedexInput.HasAccidentalSnow1 && talvedexInput.IsSnowLoadAcc1 && !(calculator is ProfileFireCalculation))
+			if (Pelvilor.CalcController.Purlins.EavesDataTools.CanBeAccidental1(talvedexInput) && talvedexInput.IsSnowLoadAcc1 && !(calculator is ProfileFireCalculation))
 			{
 				if (ipLimit.CombiDownloadDesignAcc1New != null)
 				{
@@ -252,7 +252,7 @@ namespace PurlinChecks
 						}
 
 						maxAbsMoment = MathHelper.MaxAbs(MxEd, MzEd);
-						var accForces = ProfileCheckCalculator3.CreateSectionForces(TalvedexSystem.EavesBeam, maxAbsMoment, distance, i, 0.0);
+						var accForces = ProfileCheckCalculator3.CreateSectionForces(TalvedexSystem.Eaves, maxAbsMoment, distance, i, 0.0);
 						var accForces3D = SectionForces3DHelper.SetNormalForce(
 							getBeamForces(accLoad, distance).Zip(accForces, (s1, s2) => SectionForces3DHelper.Combine(s1, s2)).ToArray(),
 							(double)talvedexInput.NormalForce);
@@ -288,18 +288,18 @@ namespace PurlinChecks
 
 						MxEd = 0.0;
 						MzEd = 0.0;
-						if (isDisplacementOnly || InputParamsFactory.IsSameCombination(ipLimit.CombinationAcc1Drifts, ip.CombinationAcc1Drifts))
+						if (isDisplacementOnly || InputParamsFactory.IsSameCombination(ipLimit.CombiDownloadDesignAcc1New, ip.CombiDownloadDesignAcc1New))
 						{
 							MxEd = ip.QddAcc1;
 						}
 
-						if (isDisplacementOnly || InputParamsFactory.IsSameCombination(ipLimit.CombinationAcc1DriftsUplift, ip.CombinationAcc1DriftsUplift))
+						if (isDisplacementOnly || InputParamsFactory.IsSameCombination(ipLimit.CombiUpliftDesignAcc1New, ip.CombiUpliftDesignAcc1New))
 						{
 							MzEd = ip.QudAcc1;
 						}
 
 						maxAbsMoment = MathHelper.MaxAbs(MxEd, MzEd);
-						var accForces = ProfileCheckCalculator3.CreateSectionForces(TalvedexSystem.EavesBeam, maxAbsMoment, distance, i, 0.0);
+						var accForces = ProfileCheckCalculator3.CreateSectionForces(TalvedexSystem.Eaves, maxAbsMoment, distance, i, 0.0);
 						var accForces3D = SectionForces3DHelper.SetNormalForce(
 							sortedForces.Zip(accForces, (s1, s2) => SectionForces3DHelper.Combine(s1, s2)).ToArray(),
 							(double)talvedexInput.NormalForce);
@@ -318,7 +318,7 @@ namespace PurlinChecks
 
 			// Accidental snow 2 needs the flag both on the input and on its SnowData, and it needs
 			// a limiting Acc2 combination.
-			if (talvedexInput.HasAccidentalSnow2 && talvedexInput.IsSnowLoadAcc2 && talvedexInput.SnowData != null &&
+			if (Pelvilor.CalcController.Purlins.EavesDataTools.CanBeAccidental2(talvedexInput) && talvedexInput.IsSnowLoadAcc2 && talvedexInput.SnowData != null &&
 			    talvedexInput.SnowData.IsSnowLoadAcc2 && ipLimit.CombiDownloadDesignAcc2New != null)
 			{
 				loads.Clear();
@@ -353,7 +353,7 @@ namespace PurlinChecks
 					}
 
 					maxAbsMoment = MathHelper.MaxAbs(MxEd, MzEd);
-					var accForces = ProfileCheckCalculator3.CreateSectionForces(TalvedexSystem.EavesBeam, maxAbsMoment, distance, i, 0.0);
+					var accForces = ProfileCheckCalculator3.CreateSectionForces(TalvedexSystem.Eaves, maxAbsMoment, distance, i, 0.0);
 					var accForces3D = SectionForces3DHelper.SetNormalForce(
 						getBeamForces(accLoad, distance).Zip(accForces, (s1, s2) => SectionForces3DHelper.Combine(s1, s2)).ToArray(),
 						(double)talvedexInput.NormalForce);
@@ -400,7 +400,7 @@ namespace PurlinChecks
 					}
 
 					maxAbsMoment = MathHelper.MaxAbs(MxEd, MzEd);
-					var accForces = ProfileCheckCalculator3.CreateSectionForces(TalvedexSystem.EavesBeam, maxAbsMoment, distance, i, 0.0);
+					var accForces = ProfileCheckCalculator3.CreateSectionForces(TalvedexSystem.Eaves, maxAbsMoment, distance, i, 0.0);
 					var accForces3D = SectionForces3DHelper.SetNormalForce(
 						sortedForces.Zip(accForces, (s1, s2) => SectionForces3DHelper.Combine(s1, s2)).ToArray(),
 						(double)talvedexInput.NormalForce);
@@ -463,9 +463,9 @@ namespace PurlinChecks
 					{
 						SpanCount = i,
 						Length = distance,
-						Eta = CheckKeys.GetEta,
+						Eta = CheckKeys.GetStiffnessCoefficients,
 						Distorsion = talvedexInput.CalculationSettings.Distorsion,
-						IsProfiledCladding = talvedexInput.CladdingType == WallCladdingType.Sheeting
+						IsMzrdEff = talvedexInput.CladdingType == WallCladdingType.Sheeting
 					};
 
 					var ratio = 0.0;
@@ -520,7 +520,7 @@ namespace PurlinChecks
 
 				maxAbsMoment = MathHelper.MaxAbs(MxEd, MzEd);
 
-				M = ProfileCheckCalculator3.CreateSectionForces(TalvedexSystem.EavesBeam, maxAbsMoment, distance, i, 0.0);
+				M = ProfileCheckCalculator3.CreateSectionForces(TalvedexSystem.Eaves, maxAbsMoment, distance, i, 0.0);
 
 				var upliftLoad = InputParamsFactory.GetUpliftLoad(ipLimit, profile);
 				var upliftForces3D = SectionForces3DHelper.SetNormalForce(
@@ -536,14 +536,11 @@ namespace PurlinChecks
 					Length = distance,
 					SpanCount = i,
 					Eta = getEtaCoefficients,
-					KappaR = CheckKeys.GetKappaR,
-					L0 = CheckKeys.GetL0,
-					M0fz = CheckKeys.GetM0fz,
-					Kz = 1.0,
-					Kw = 1.0,
-					WarpingConstant = profile[ProfileChar.Iw],
+					KappaR = CheckKeys.ComputeReductionFactor,
+					L0 = CheckKeys.GetPlainLength,
+					M0fz = CheckKeys.ComputeLoadCoefficient,
 					Distorsion = talvedexInput.CalculationSettings.Distorsion,
-					IsProfiledCladding = talvedexInput.CladdingType == WallCladdingType.Sheeting
+					IsMzrdEff = talvedexInput.CladdingType == WallCladdingType.Sheeting
 				};
 
 				var upliftRatio = 0.0;
@@ -562,7 +559,7 @@ namespace PurlinChecks
 
 			var deflectionLoadD = InputParamsFactory.GetDeflectionLoadDown(ipLimit, profile);
 			var deflectionLoadU = InputParamsFactory.GetDeflectionLoadUp(ipLimit, profile);
-			var deflectionLoad2 = ipLimit.LoadDeflection2;
+			var deflectionLoad2 = ipLimit.AdditionalDeflectionLoad;
 			var stiffness = SelectStiffness(profile, talvedexInput.CalculationSettings.StiffForDefl);
 
 			// This is the simply supported formula 5qL^4/(384·SectionDepth·stiffness). For
@@ -572,20 +569,20 @@ namespace PurlinChecks
 			// The drift deflection replaces the plain downward value only if it is larger. Drift
 			// is used here at its full length, without the cutting to the beam length done for the
 			// forces.
-			if (snowDriftsRelevant(talvedexInput) && ipLimit.CombinationDeflectionDrifts != null &&
-			    ipLimit.CombinationDeflectionDrifts.LoadCase.Any())
+			if (snowDriftsRelevant(talvedexInput) && ipLimit.CombiDownloadCharSpecialNew != null &&
+			    ipLimit.CombiDownloadCharSpecialNew.LoadCase.Any())
 			{
 				var driftLoads = new List<(double F, double F1, double F2, double Length)>();
 				var driftDeflection = 0.0;
-				if (ipLimit.CombinationDeflectionSnow != null)
+				if (ipLimit.CombiDownloadCharSpecialNew != null)
 				{
 					driftLoads.Add((
 						(talvedexInput.SnowDrifts.Value - talvedexInput.RoofLoad.SnowLoad) * talvedexInput.Centres * 0.5 *
-						ipLimit.CombinationDeflectionSnow.LoadCase.First(x => x.TypeOfLoadCase == TypeOfLoadCase.SN1).Coeff,
+						ipLimit.CombiDownloadCharSpecialNew.LoadCase.First(x => x.TypeOfLoadCase == TypeOfLoadCase.SN1).Coeff,
 						0.0, 0.0, talvedexInput.SnowDrifts.Length));
 
 					driftDeflection = ProfileCheckCalculator3.MaxAbsCombinedLoadGrid(deflectionLoadD, driftLoads, null, talvedexInput.BeamLength,
-						calculator.DeflectionFactor * stiffness,
+						calculator.SectionDepth * stiffness,
 						calculator.SectionDepthRatio * getSectionProduct(profile));
 				}
 
@@ -609,7 +606,7 @@ namespace PurlinChecks
 		}
 
 		private static double getSectionProduct(ProfileChars profile)
-			=> profile[ProfileChar.H] * profile[ProfileChar.Ay];
+			=> profile[ProfileChar.H] * profile[ProfileChar.t];
 
 		/// <summary>
 		/// This is true when ordinary drifts are on, or when either accidental snow case has both
@@ -775,10 +772,10 @@ namespace PurlinChecks
 		{
 			if (!talvedexInput.CalculationSettings.SimpleButtBeam)
 			{
-				return CheckKeys.GetContinuousBeamForces(load, length, 0.0);
+				return CheckKeys.CreateSimpleSupportForces(load, length, 0.0);
 			}
 
-			return CheckKeys.GetButtBeamForces(load, length, 0.0);
+			return CheckKeys.CreateSimpleButtForces(load, length, 0.0);
 		}
 
 		/// <summary>
@@ -828,7 +825,7 @@ namespace PurlinChecks
 			};
 
 			var inputParams = PurlinReportBase.ConvertRows(
-				CheckKeys.GetSpanRows(count, calcSettings),
+				CheckKeys.GetMomentCoefficients(count, calcSettings),
 				item,
 				calcSettings,
 				isUplift,
@@ -837,7 +834,7 @@ namespace PurlinChecks
 
 			foreach (var input in inputParams)
 			{
-				input.IsContProfile = calcInput.CladdingType == WallCladdingType.Sheeting;
+				input.IsMzrdEff = calcInput.CladdingType == WallCladdingType.Sheeting;
 			}
 
 			ProfileCheckCalculator3.StabilityLoadData f2;

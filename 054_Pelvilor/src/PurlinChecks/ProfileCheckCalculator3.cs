@@ -1959,6 +1959,13 @@ namespace PurlinChecks
             public double? MedMkp { get; set; }
 
             public double BucklingLength { get => Lcr; set => Lcr = value; }
+            // The names that the eaves check sets them by: the length, the end moments, the span
+            // moment and its relative position.
+            public double Length { get => Lcr; set => Lcr = value; }
+            public double NxEd { get => Mh0; set => Mh0 = value; }
+            public double MyEd { get => Mh1; set => Mh1 = value; }
+            public double MzEd { get => Ms; set => Ms = value; }
+            public double RelLength { get => MsRelPos; set => MsRelPos = value; }
 
             /// <summary>
             /// An explicit MedMkp wins. Otherwise the largest magnitude of the end and span

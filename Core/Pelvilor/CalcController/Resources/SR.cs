@@ -11,6 +11,8 @@ namespace Pelvilor.CalcController.Resources
 
     public static string strAnalysisModelSolverError => "The solver did not finish in time.";
 
+    public static string ModelNotSet => "The model is not set.";
+
     public static string strAnalysisDidNotSolved => "The analysis was not solved: {0} {1}";
   }
 }

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using System.Runtime.Serialization;
 using Pelvilor.CalcController;
 using Pelvilor.DataModel.Snow;
@@ -156,5 +158,14 @@ namespace Pelvilor.DataModel.Purlins
         /// The last check results; not saved with the input.
         /// </summary>
         public ICheckResults Results { get; set; }
+
+        /// <summary>
+        /// The load cases (the data's own when null) by their type, with their factors; the first of
+        /// each type.
+        /// </summary>
+        public IDictionary<TypeOfLoadCase, LoadCase> GetLoadCaseCoefficients(IList<LoadCase> loadCases)
+        {
+            return (loadCases ?? CombinationsAndLoadCases.LoadCases).GroupBy(lc => lc.TypeOfLoadCase).ToDictionary(g => g.Key, g => g.First());
+        }
     }
 }

@@ -15,6 +15,12 @@ namespace Pelvilor.CalcController.Checks
         {
         }
 
+        public InputParamsEaves(IDictionary<TypeOfLoadCase, double> loads, double loadWidth, IList<CombinationCritical> combinations,
+            double deflectionLimit, double deflectionLimit2, double ned, float psi0, IDictionary<TypeOfLoadCase, double> loads4combi)
+            : base(loads, loadWidth, combinations, deflectionLimit, deflectionLimit2, ned, psi0, false, loads4combi)
+        {
+        }
+
         public IList<float> CombiDownloadDesignSpecial { get; set; } = null;
 
         public IList<float> CombiDownloadDesignAcc1 { get; set; } = null;

@@ -39,7 +39,7 @@ namespace Pelvilor.CalcController.Purlins
         {
             var data = model as EavesData;
             if (data == null)
-                throw new ArgumentNullException(SR.ModelNotSet);
+                throw new ArgumentNullException(Resources.SR.ModelNotSet);
 
             var profiles = ProfilesE.GetInstance(data.CountryCode);
             var mprlMaterial = new ProfileCheckCalculator3(profiles.Fy, profiles.E);
@@ -63,7 +63,7 @@ namespace Pelvilor.CalcController.Purlins
 
             // The result list grows by one entry for each strut count and profile pair, in that
             // order.
-            foreach (var struts in PurlinHelpers.GetStrutsCounts(data.Struts))
+            foreach (var struts in Common.DataTools.GetStrutsCount(data.Struts))
             {
                 foreach (var profile in profiles.Values)
                 {
@@ -183,7 +183,7 @@ namespace Pelvilor.CalcController.Purlins
             optimizerInputY.Id = @"917F5B69-240A-4B1B-82C0-528425468F59";
 
             SameSpanResultsSleevedButt sameSpanResults = new SameSpanResultsSleevedButt(profileResults, new[] { profileResultStability, optimizerInputY }, data.PurlinStability);
-            sameSpanResults.TalvedexSystemType = TalvedexSystem.Mprl;
+            sameSpanResults.System = TalvedexSystem.Eaves;
             sameSpanResults.CountryCode = data.CountryCode;
             sameSpanResults.Reactions.ReactionsLoadCase = GetReactions3D(data, profiles.Values.ToList());
 
@@ -216,7 +216,7 @@ namespace Pelvilor.CalcController.Purlins
                 profileResult[i].FireResistance = fireResistances[i];
                 // The simplified method reports the ambient-material results but takes C4U, and
                 // C4D for sandwich panels only, from the fire calculation.
-                if (purlinData.FireResistanceData.FireResistanceMethod == FireResistanceMethod.PurlinsSimplified)
+                if (purlinData.FireResistanceData.FireResistanceMethod == FireResistanceMethod.Simplified)
                 {
                     profileResult[i].FireResistance.ProfileResult = result[i];
                     if (purlinData.PurlinStability.IsSandwichPanel())
@@ -412,7 +412,7 @@ namespace Pelvilor.CalcController.Purlins
 
             return GetCriticalProvider.GetEavesCriticalLoadCombination(
                 data.CountryCode,
-                CombinationStructure.OpenCross,
+                CombinationStructure.Roof,
                 combinationsList,
                 data.CombinationsAndLoadCases.LoadCases);
         }
@@ -472,7 +472,7 @@ namespace Pelvilor.CalcController.Purlins
             }
             else
             {
-                var moment = EavesDataTools.GetMoment(data);
+                var moment = EavesDataTools.GetWallWindLoadWidth(data);
                 IDictionary<TypeOfLoadCase, double> loadings = Loadings(data);
                 return InputParamsFactory.PurlinGetInputParams(
                     loadings,
@@ -500,7 +500,7 @@ namespace Pelvilor.CalcController.Purlins
 
                 IDictionary<TypeOfLoadCase, double> loadings = GetLoadingsZ(data, bayIndex);
 
-                var inputParams = InputParamsFactory.PurlinGetInputParamsFireResistance(
+                var inputParams = InputParamsFactory.GetInputParamsFR(
                     loadings,
                     moment,
                     combinations,
@@ -515,7 +515,7 @@ namespace Pelvilor.CalcController.Purlins
                 {
                     var loadingsWithGutter = loadings;
                     loadingsWithGutter[TypeOfLoadCase.SW] += EavesDataTools.GetGutterArea(data) / moment;
-                    var resultAndGutter = InputParamsFactory.PurlinGetInputParamsFireResistance(
+                    var resultAndGutter = InputParamsFactory.GetInputParamsFR(
                         loadingsWithGutter,
                         moment,
                         combinations,
@@ -534,9 +534,9 @@ namespace Pelvilor.CalcController.Purlins
             }
             else
             {
-                var moment = EavesDataTools.GetMoment(data);
+                var moment = EavesDataTools.GetWallWindLoadWidth(data);
                 IDictionary<TypeOfLoadCase, double> loadings = Loadings(data);
-                return InputParamsFactory.PurlinGetInputParamsFireResistance(
+                return InputParamsFactory.GetInputParamsFR(
                     loadings,
                     moment,
                     combinations,
@@ -596,7 +596,7 @@ namespace Pelvilor.CalcController.Purlins
             }
             else
             {
-                var moment = EavesDataTools.GetMoment(data);
+                var moment = EavesDataTools.GetWallWindLoadWidth(data);
                 IDictionary<TypeOfLoadCase, double> loadings = Loadings(data);
                 return InputParamsFactory.PurlinGetInputParamsEavesFireResistance(
                     loadings,
@@ -627,7 +627,7 @@ namespace Pelvilor.CalcController.Purlins
             {
                 result.SdSnowOptimalisationForceZ = inputParamsZ.SdSnowOptimalisationForceZ;
                 sdWind =
-                    PurlinHelpers.GetLoadingOrLoadingsResult(loads, new List<CombinationCritical>() { result.SdSnowOptimalisationForceZ }).Item3 *
+                    Combinations.CombiProvider.EvaluateNew(loads, new List<CombinationCritical>() { result.SdSnowOptimalisationForceZ }).Item3 *
                     loadWidth;
             }
 
@@ -635,7 +635,7 @@ namespace Pelvilor.CalcController.Purlins
             if (inputParamsZ.SdWindForceOptimalisationForceZ != null)
             {
                 result.SdWindForceOptimalisationForceZ = inputParamsZ.SdWindForceOptimalisationForceZ;
-                var temp = PurlinHelpers.GetLoadingOrLoadingsResult(loads, new List<CombinationCritical>() { result.SdWindForceOptimalisationForceZ });
+                var temp = Combinations.CombiProvider.EvaluateNew(loads, new List<CombinationCritical>() { result.SdWindForceOptimalisationForceZ });
                 sdSnow = temp.Item1*loadWidth;
             }
 
@@ -671,7 +671,7 @@ namespace Pelvilor.CalcController.Purlins
         {
             Dictionary<TypeOfLoadCase, double> loadingsY = new Dictionary<TypeOfLoadCase, double>();
 
-            LoadData loadData = LoadDataHelpers.GetLoadData(purlinData);
+            LoadData loadData = EavesDataTools.GetWallLoad(purlinData);
 
             // wind
             loadingsY.Add(TypeOfLoadCase.WPw, Math.Max(loadData.WindPressure, loadData.WindUplift));
@@ -686,7 +686,7 @@ namespace Pelvilor.CalcController.Purlins
         {
             var loadingsY = new Dictionary<TypeOfLoadCase, double>();
             // wind
-            LoadData loadData = LoadDataHelpers.GetLoadData(data);
+            LoadData loadData = EavesDataTools.GetWallLoad(data);
             loadingsY.Add(TypeOfLoadCase.WPw, loadData.WindPressure);
             loadingsY.Add(TypeOfLoadCase.WUw, -loadData.WindUplift);
             return loadingsY;
@@ -703,8 +703,8 @@ namespace Pelvilor.CalcController.Purlins
             var moment = data.Centres * 0.5;
             // Gutter self weight plus the dead load over the cladding height gives a line load. It
             // is divided by width below so that it survives the later multiplication by width.
-            var loadingGutterAndG2 = (data.IsGutter ? data.GutterSelfWeight : 0) + LoadDataHelpers.GetLoadData(data).DeadLoad * EavesDataTools.GetCladdingHeight(data);
-            LoadData loadData = LoadDataHelpers.GetLoadData(data);
+            var loadingGutterAndG2 = (data.IsGutter ? data.GutterSelfWeight : 0) + EavesDataTools.GetWallLoad(data).DeadLoad * EavesDataTools.GetCladdingHeight(data);
+            LoadData loadData = EavesDataTools.GetRoofLoad(data);
 
             if (!bayIndex.HasValue)
             {

@@ -1,0 +1,121 @@
+using System;
+using System.Linq;
+using System.Threading;
+using Pelvilor.CalcController.Checks;
+using Pelvilor.CalcController.Purlins;
+using Pelvilor.DataModel;
+using Pelvilor.DataModel.Profiles;
+using Pelvilor.DataModel.Purlins;
+using Xunit;
+
+namespace ZalveVan.Tests.Part054Cantilever
+{
+    [Collection("ProfileCatalogues")]
+    public class EavesControllerTests
+    {
+        private static ProfileChars Profile(string name, double scale)
+        {
+            var values = new double[(int)ProfileChar.Count];
+            values[(int)ProfileChar.Iy] = 4.5e-6 * scale;
+            values[(int)ProfileChar.Iz] = 6.0e-7 * scale;
+            values[(int)ProfileChar.It] = 9.2e-10 * scale;
+            values[(int)ProfileChar.Iw] = 5.0e-9 * scale;
+            values[(int)ProfileChar.Wy] = 1.0e4 * scale;
+            values[(int)ProfileChar.Wz] = 2.0e3 * scale;
+            values[(int)ProfileChar.St] = 0.2;
+            values[(int)ProfileChar.Hp] = 0.07;
+            values[(int)ProfileChar.t] = 0.002;
+            values[(int)ProfileChar.A] = 6.9e-4 * scale;
+            values[(int)ProfileChar.m] = 5.4 * scale;
+            values[(int)ProfileChar.Aeff_D] = 6.0e-4 * scale;
+            values[(int)ProfileChar.IyEff_D] = 4.0e-6 * scale;
+            values[(int)ProfileChar.WzEffU] = 2.0e3 * scale;
+            values[(int)ProfileChar.Rgy] = 0.08;
+            values[(int)ProfileChar.Rgz] = 0.03;
+            return new ProfileChars { Name = name, Type = ProfileType.Z, Values = values };
+        }
+
+        private static EavesData Data()
+        {
+            return new EavesData
+            {
+                CountryCode = CountryCode.Cz,
+                BeamLength = 6,
+                Centres = 1.5,
+                Struts = Struts.S0,
+                CladdingType = WallCladdingType.Sheeting,
+                WallLoadingHeight = 1.0,
+                DistanceToSideRails = 2.0,
+                CladdingWeight = 150,
+                WindPressure = 500,
+                WindUplift = 700,
+                VerticalDeflectionLimit = 200,
+                VerticalDeflectionLimit2 = 250,
+                RoofLoad = new LoadData { DeadLoad = 300, SnowLoad = 800, WindPressure = 200, WindUplift = 400 },
+                CombinationsAndLoadCases = Combinations(),
+            };
+        }
+
+        private static Combination Combination(int id, CombinationType type, LoadSituationType situation, LoadSituationType horizontal, params (TypeOfLoadCase, Multiply)[] cases)
+        {
+            return new Combination
+            {
+                Id = id, CombinationType = type, LoadSituation = situation, LoadSituationHorizontal = horizontal,
+                LoadCases = cases.Select(c => new LoadCaseInCombination(c.Item1, c.Item2)).ToList()
+            };
+        }
+
+        // Down load (self weight, roof and wall dead loads, snow, wall wind), uplift (roof and wall
+        // wind against the dead loads) and a serviceability combination.
+        private static CombinationsAndLoadCases Combinations()
+        {
+            var result = new CombinationsAndLoadCases();
+            foreach (var type in new[] { TypeOfLoadCase.SW, TypeOfLoadCase.DLr, TypeOfLoadCase.DLw, TypeOfLoadCase.SN1, TypeOfLoadCase.WPr, TypeOfLoadCase.WUr, TypeOfLoadCase.WPw, TypeOfLoadCase.WUw })
+                result.LoadCases.Add(new LoadCase(type.ToString(), type, CombinationStructure.Roof, type <= TypeOfLoadCase.DLw ? 1.35f : 1.5f, 0.85f, 0.6f, 0.5f, 0f));
+            result.CombinationsULS.Combinations.Add(Combination(1, CombinationType.ULS, LoadSituationType.UDP, LoadSituationType.UDP,
+                (TypeOfLoadCase.SW, Multiply.Gamma), (TypeOfLoadCase.DLr, Multiply.Gamma), (TypeOfLoadCase.DLw, Multiply.Gamma), (TypeOfLoadCase.SN1, Multiply.Gamma), (TypeOfLoadCase.WPw, Multiply.Gamma)));
+            result.CombinationsULS.Combinations.Add(Combination(2, CombinationType.ULS, LoadSituationType.WUPL, LoadSituationType.WUPL,
+                (TypeOfLoadCase.SW, Multiply.OneFactor), (TypeOfLoadCase.DLr, Multiply.OneFactor), (TypeOfLoadCase.WUr, Multiply.Gamma), (TypeOfLoadCase.WUw, Multiply.Gamma)));
+            result.CombinationsSLS.Combinations.Add(Combination(3, CombinationType.SLS, LoadSituationType.UDP, LoadSituationType.UDP,
+                (TypeOfLoadCase.SW, Multiply.OneFactor), (TypeOfLoadCase.DLr, Multiply.OneFactor), (TypeOfLoadCase.DLw, Multiply.OneFactor), (TypeOfLoadCase.SN1, Multiply.OneFactor)));
+            return result;
+        }
+
+        [Fact]
+        public void EavesBeamIsCheckedForEveryProfileAndTheStifferOneIsLessUtilised()
+        {
+            var profiles = ProfilesE.GetInstance(CountryCode.Cz);
+            profiles.Clear();
+            profiles.SetMaterial(3.5e8, 4.2e8);
+            profiles["E200/2.0"] = Profile("E200/2.0", 1);
+            profiles["E200/3.0"] = Profile("E200/3.0", 1.5);
+            var data = Data();
+
+            using (var controller = new EavesController(CancellationToken.None, null, "."))
+            {
+                var results = (SameSpanResultsSleevedButt)controller.Calculate(data);
+
+                Assert.Equal(TalvedexSystem.Eaves, results.System);
+                Assert.Equal(new[] { "E200/2.0", "E200/3.0" }, results.ProfileResults.Select(r => r.Profile));
+                Assert.All(results.ProfileResults, r => Assert.True(r.Check > 0 && r.C1D > 0));
+                Assert.True(results.ProfileResults[1].Check < results.ProfileResults[0].Check);
+                // Z: 1.35 (roof dead 300 + wall cladding 150 x 1 m over the half centres 0.75 m) + 1.5 snow 800;
+                // uplift 300 - 1.5 x 400. Y: 1.5 x the larger wall wind, 700, both ways.
+                Assert.Equal(1875, results.LoadingResults[0].UlsDownload, 3);
+                Assert.Equal(-300, results.LoadingResults[0].UlsUplift, 3);
+                Assert.Equal(1050, results.LoadingResults[1].UlsDownload, 3);
+                Assert.Equal(-1050, results.LoadingResults[1].UlsUplift, 3);
+                Assert.Equal(TypeOfLoadCase.SW, results.Reactions.ReactionsLoadCase[0].TypeOfLoadCase);
+            }
+        }
+
+        [Fact]
+        public void AModelOfAnotherTypeIsRefused()
+        {
+            using (var controller = new EavesController(CancellationToken.None, null, "."))
+            {
+                Assert.Throws<ArgumentNullException>(() => controller.Calculate(new SameSpanData()));
+            }
+        }
+    }
+}
