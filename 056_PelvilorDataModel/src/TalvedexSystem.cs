@@ -45,6 +45,9 @@ namespace Pelvilor.DataModel
         Sys1,
         Xzb,
         SpannerMF,
-        Eaves
+        Eaves,
+        SQ,
+        ZS,
+        AachenerSplice
     }
 }

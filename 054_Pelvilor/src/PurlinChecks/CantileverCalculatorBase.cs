@@ -119,9 +119,9 @@ namespace PurlinChecks
       // ProfileResults is assigned here, while the other result lists are expected to exist
       // already on a new CantileverBeamResults.
       CantileverBeamResults canBeamResults = new CantileverBeamResults();
-      canBeamResults.ProfileResults = new List<ProfileResult>();
-      IList<IDangerousCombinationUlsSls> combinationsForSection = GetCombinationsForCritical(
-        resultsService, combinationsCritical, combinationChoices);
+      canBeamResults.Bays = new List<ProfileResult>();
+      IList<IDangerousCombinationUlsSls> combinationsForSection = resultsService.GetDangerousCombinationsNew(
+        combinationsCritical, combinationChoices);
 
       // At most three spans are checked: the cantilever (0), the first internal span (1) and the
       // second internal span (2), matching the names returned by GetSpanName.
@@ -158,7 +158,7 @@ namespace PurlinChecks
           // The ULSLDd, SLSWUOd and SLSLDd situations are checked with negative deflection. ULSUPd
           // is checked as uplift, and the remaining characteristic combinations get deflection
           // checks only.
-          if (combinationForSection.Uls?.LoadSituation == LoadSituationType.ULSLDd ||
+          if (combinationForSection.Uls?.LoadSituation == LoadSituationType.UDP ||
               combinationForSection.Uls?.LoadSituation == LoadSituationType.SLSWUOd ||
               combinationForSection.Uls?.LoadSituation == LoadSituationType.SLSLDd)
           {
@@ -179,7 +179,7 @@ namespace PurlinChecks
             if (sectionForcesUlsDown == null)
               sectionForcesUlsDown = stAndManResults;
           }
-          else if (combinationForSection.Uls?.LoadSituation == LoadSituationType.ULSUPd)
+          else if (combinationForSection.Uls?.LoadSituation == LoadSituationType.WUPL)
           {
             double favourableNetUplift = GetFavourableNetUpliftForLD(
               combinationForSection, combinationCritical, variableSpan, profile);
@@ -217,8 +217,8 @@ namespace PurlinChecks
         }
 
         (ProfileResult profileResult, NegativeDeflectionInfo negativeDeflectionInformation,
-          double? favourableNetUpliftForLD, double? favourableNetUpliftForLater) calcResult =
-          GetCriticalResult(calcResults);
+          double? favourableNetUpliftForLD, double? favourableNetUpliftForLater, CombinationCritical combinationCritical) calcResult =
+          PurlinHelpers.GetCriticalResult(calcResults);
         // Weight and name are set after the critical result is chosen, because only that result is
         // reported.
         calcResult.profileResult.TotalWeight = CalculateWeight(profile);
@@ -226,21 +226,21 @@ namespace PurlinChecks
 
         // ProfileResults, NegativeDeflections, the support moments and SectionForces each get one
         // entry per span, in the same order.
-        canBeamResults.ProfileResults.Add(calcResult.profileResult);
+        canBeamResults.Bays.Add(calcResult.profileResult);
         canBeamResults.NegativeDeflections.Add(calcResult.negativeDeflectionInformation);
         // Both moments start at zero, and they stay at zero unless the purlin system is the
         // Aachener splice and the governing result carries the matching value.
         MomentInSeccondSupport momentInSeccondSupport = new MomentInSeccondSupport();
-        momentInSeccondSupport.MomentSchToCrossSectionalTU1 = 0.0;
-        momentInSeccondSupport.MomentSchToCrossSectionalTU2 = 0.0;
+        momentInSeccondSupport.MyD = 0.0;
+        momentInSeccondSupport.MyU = 0.0;
         var sl = momentInSeccondSupport;
         // Only the Aachener splice reports the support values taken from the results.
-        if (Cantilever.PurlinSystem == PurlinSplicingType.AachenerSplice)
+        if (Cantilever.PurlinSystem == TalvedexSystem.AachenerSplice)
         {
           if (calcResult.favourableNetUpliftForLD != null)
-            sl.MomentSchToCrossSectionalTU1 = calcResult.favourableNetUpliftForLD.Value;
+            sl.MyD = calcResult.favourableNetUpliftForLD.Value;
           if (calcResult.favourableNetUpliftForLater != null)
-            sl.MomentSchToCrossSectionalTU2 = calcResult.favourableNetUpliftForLater.Value;
+            sl.MyU = calcResult.favourableNetUpliftForLater.Value;
         }
 
         // The reported forces are re-read for the governing combination, so the bay forces match
@@ -266,11 +266,11 @@ namespace PurlinChecks
             variableSpan, i, variableSpans.Item2, variableSpans.Item3, ref deflectionU);
         }
 
-        canBeamResults.ProfileResults_MomentInSeccondSupport.Add(sl);
-        canBeamResults.SectionForces.Add(new BayForces
+        canBeamResults.MomentInSeccondSupport.Add(sl);
+        canBeamResults.Forces.Add(new BayForces
         {
-          SectionForcesUlsDown = sectionForcesUlsDown?.Cast<ISectionForces2D>().ToArray(),
-          SectionForcesUlsUplift = sectionForcesUlsUplift?.Cast<ISectionForces2D>().ToArray()
+          ForcesDownload = sectionForcesUlsDown?.Cast<ISectionForces2D>().ToArray(),
+          ForcesUplift = sectionForcesUlsUplift?.Cast<ISectionForces2D>().ToArray()
         });
       }
 
@@ -411,7 +411,7 @@ namespace PurlinChecks
       IDictionary<TypeOfLoadCase, double> mapOfLoadsScaledbyLength = BuildLoadCaseMap(cantData);
       // Own weight is already per unit length, so it is excluded from the multiplication by purlin
       // centres below.
-      mapOfLoadsScaledbyLength[TypeOfLoadCase.SW] = profileChar.GetWeightPerLength();
+      mapOfLoadsScaledbyLength[TypeOfLoadCase.SW] = InputParamsFactory.GetSelfWeight(profileChar);
 
       // The keys are copied with ToList because the dictionary values are written inside the loop.
       foreach (var typeOfCase in mapOfLoadsScaledbyLength.Keys.ToList())
@@ -502,30 +502,30 @@ namespace PurlinChecks
     {
       // The results service must also implement IFemResultsCache and return MemberResults;
       // otherwise the cast yields null and the span lookup throws.
-      var memberResults = (resultsService as IFemResultsCache).GetResultData(combination,
+      var memberResults = (resultsService as IFemResultsCache).GetResults(combination,
         loadIndex, elementIndex) as CantileverFemResultsService.MemberResults;
 
       var normalForce = GetNormalForce(variableSpan.Index);
 
       // The results are indexed by the span's own Index, not by the loop position passed as
       // spanIndex.
-      return memberResults.Spans[variableSpan.Index].PosData.Select(point =>
+      return memberResults.Bays[variableSpan.Index].Forces.Select(point =>
       {
         float sectionNormal = point.Values[4];
         float sectionMoment = point.Values[2];
         double axialForce = normalForce;
         // A position whose name contains '+' has its normal, moment and axial force halved, so
         // that these positions carry half of the values read from the results.
-        if (point.Name.Contains('+'))
+        if (point.Profile.Contains('+'))
         {
           sectionNormal /= 2f;
           sectionMoment /= 2f;
           axialForce /= 2d;
         }
 
-        return new SectionForces(point.Abscissa, sectionNormal, sectionMoment, 0.0, axialForce)
+        return new SectionForces(point.Position, sectionNormal, sectionMoment, 0.0, axialForce)
         {
-          IsSupportSection = point.IsSupport,
+          IsSupportSection = point.IsSupportSection,
           IsLapSection = point.IsLap
         };
       }).ToArray();
@@ -559,7 +559,7 @@ namespace PurlinChecks
         ProfileHeight = height,
         UnitWeight = profileChar.Values[15],
         StrutsCount = numberStruts,
-        StrutsType = GetStrutsType(height, Cantilever.Centres),
+        StrutsType = Pelvilor.CalcController.Common.DataTools.GetStrutsType(height, Cantilever.Centres),
       };
     }
 
@@ -622,9 +622,9 @@ namespace PurlinChecks
     private static double GetDeflection(IDangerousCombinationUlsSls combination,
       IFemResultsService resultsService, int spanIndex, int loadIndex, int elementIndex)
     {
-      var memberResults = (resultsService as IFemResultsCache).GetResultData(combination,
+      var memberResults = (resultsService as IFemResultsCache).GetResults(combination,
         loadIndex, elementIndex) as CantileverFemResultsService.MemberResults;
-      return memberResults.Spans[spanIndex].DeflectionPoint.Values[2];
+      return memberResults.Bays[spanIndex].Deflection.Values[2];
     }
 
     /// <summary>
@@ -675,9 +675,9 @@ namespace PurlinChecks
       // with ProfileResults.
       if (spanIndex == 1)
       {
-        var memberResults = (resultsService as IFemResultsCache).GetResultData(combination,
+        var memberResults = (resultsService as IFemResultsCache).GetResults(combination,
           loadIndex, elementIndex) as CantileverFemResultsService.MemberResults;
-        return memberResults.Spans[spanIndex].NegativeDeflection;
+        return memberResults.Bays[spanIndex].NegativeDeflection;
       }
 
       return null;
@@ -699,7 +699,7 @@ namespace PurlinChecks
       // then stays at 0.
       if (spanIndex == 1)
       {
-        var memberResults = (resultsService as IFemResultsCache).GetResultData(combination,
+        var memberResults = (resultsService as IFemResultsCache).GetResults(combination,
           loadIndex, elementIndex) as CantileverFemResultsService.MemberResults;
         // The value is taken from the reactions of support index 1.
         return (double)memberResults.Supports[1].Reactions[4];

@@ -15,14 +15,14 @@ namespace PurlinChecks
         {
         }
 
-        protected override TalvedexSystem Section => TalvedexSystem.TalvedexSystemEN;
+        protected override TalvedexSystem Section => TalvedexSystem.Z;
 
         protected override ProfileResult CheckWithNegativeDeflection(ProfileCheckCalculator3 calculator, IList<SectionForces> forcesDn, double MminAbs, ProfileChars profileChars, VariableSpan vSpan, int CrossSectionType, NegativeDeflectionInfo negativeDeflectionInfo)
         {
             var Forces = forcesDn;
             double Length = vSpan.Length;
             var _result = CreateProfileResult(profileChars, CrossSectionType);
-            var tBr = profileChars.Values[(int)ProfileChar.tBr_Thickness];
+            var tBr = profileChars.Values[(int)ProfileChar.St];
 
             // The slenderness test uses the cantilever's Lspan, not the variable span length; a
             // section outside the limits gets all results set to 10 and skips every later check.
@@ -83,9 +83,9 @@ namespace PurlinChecks
                 {
                     CrossSectionType = CrossSectionType,
                     Length = Length,
-                    Eta = ExtendedSystemCalculation.EtaDownward,
-                    KappaR = ExtendedSystemCalculation.KappaR,
-                    M0fz = ExtendedSystemCalculation.M0fz,
+                    Eta = ExtendedSystemCalculation.GetRestraintCoefficients,
+                    KappaR = ExtendedSystemCalculation.GetDistortionFactor,
+                    M0fz = ExtendedSystemCalculation.GetWarpingFactor,
                     Distorsion = Cantilever.CalculationSettings.Distorsion,
                     Beta = GetFactorTriple
                 };
@@ -131,10 +131,10 @@ namespace PurlinChecks
 
                         // Zg is cleared only for an unrestrained cantilever; otherwise the value
                         // set by ConvertRows is kept.
-                        if (Cantilever.CantStabilityRestriction == CantileverStabilityRestriction.None)
+                        if (Cantilever.CantStabilityRestriction == CantileverStabilityRestriction.NotRestrained)
                             TorsionData.Zg = 0;
 
-                        if (Cantilever.CantStabilityRestriction == CantileverStabilityRestriction.None)
+                        if (Cantilever.CantStabilityRestriction == CantileverStabilityRestriction.NotRestrained)
                         {
                             // An unrestrained cantilever uses effective length factors of 2; a
                             // restrained one uses 1 for Kz and LimitRatio for Kw.
@@ -182,7 +182,7 @@ namespace PurlinChecks
             var Forces = forcesUp;
             double Length = vSpan.Length;
             var _result = CreateProfileResult(profileChars, CrossSectionType);
-            var tBr = profileChars.Values[(int)ProfileChar.tBr_Thickness];
+            var tBr = profileChars.Values[(int)ProfileChar.St];
 
             if (ProfileCheckBase.IsOutOfRange(Cantilever.Lspan, tBr, Cantilever.CalculationSettings.SlendernessLimLowerSleeved,
     Cantilever.CalculationSettings.SlendernessLimUpperButt))
@@ -212,10 +212,10 @@ namespace PurlinChecks
                 {
                     CrossSectionType = CrossSectionType,
                     Length = Length,
-                    Eta = ExtendedSystemCalculation.EtaUpward,
-                    KappaR = ExtendedSystemCalculation.KappaR,
-                    L0 = ExtendedSystemCalculation.L0,
-                    M0fz = ExtendedSystemCalculation.M0fz,
+                    Eta = ExtendedSystemCalculation.GetSleevedCoefficients,
+                    KappaR = ExtendedSystemCalculation.GetDistortionFactor,
+                    L0 = ExtendedSystemCalculation.GetLateralFactor,
+                    M0fz = ExtendedSystemCalculation.GetWarpingFactor,
                     Distorsion = Cantilever.CalculationSettings.Distorsion,
                     Beta = GetFactorTriple
                 };
@@ -250,10 +250,10 @@ namespace PurlinChecks
                             TorsionData.C3c = 1d;
                         }
 
-                        if (Cantilever.CantStabilityRestriction == CantileverStabilityRestriction.None)
+                        if (Cantilever.CantStabilityRestriction == CantileverStabilityRestriction.NotRestrained)
                             TorsionData.Zg = 0;
 
-                        if (Cantilever.CantStabilityRestriction == CantileverStabilityRestriction.None)
+                        if (Cantilever.CantStabilityRestriction == CantileverStabilityRestriction.NotRestrained)
                         {
                             TorsionData.Kz = 2;
                             TorsionData.Kw = 2;
@@ -356,7 +356,7 @@ namespace PurlinChecks
             // Total weight is bays times (cantilever length plus span length) times the web-depth
             // characteristic; e.g. 4 bays with Lcant 1.5 and Lspan 6.0 give 4 × 7.5 = 30 times
             // that value.
-            return Cantilever.BaysCount * (Cantilever.Lcant + Cantilever.Lspan) * profileChars[ProfileChar.d_WebDepth];
+            return Cantilever.BaysCount * (Cantilever.Lcant + Cantilever.Lspan) * profileChars[ProfileChar.m];
         }
 
     }

@@ -21,7 +21,7 @@ namespace PurlinChecks
             get
             {
                 // This checker always works with closed profiles.
-                return TalvedexSystem.ClosedProfiles;
+                return TalvedexSystem.SQ;
             }
         }
 
@@ -33,7 +33,7 @@ namespace PurlinChecks
             ProfileResult res = CreateProfileResult(profileChars, profileVal);
 
             // slenderness check L/rz
-            double rz = profileChars.Values[(int)ProfileChar.rz];
+            double rz = profileChars.Values[(int)ProfileChar.Rgz];
             // The slenderness test uses the cantilever's Lspan, not this span's length. A section
             // outside the limits gets every result set to 10 and skips all further checks.
             if (ProfileCheckBase.IsOutOfRange(this.Cantilever.Lspan, rz, ((SameSpanDataCalculationSettings)this.Cantilever.CalculationSettings).SlendernessLimLowerButt, ((SameSpanDataCalculationSettings)this.Cantilever.CalculationSettings).SlendernessLimUpperButt))
@@ -85,9 +85,9 @@ namespace PurlinChecks
                 {
                     ProfileVal = profileVal,
                     Length = length,
-                    Eta = CheckKeys.GetEta,
-                    KappaR = CheckKeys.GetKappaR,
-                    M0fz = CheckKeys.GetM0fz,
+                    Eta = CheckKeys.GetStiffnessCoefficients,
+                    KappaR = CheckKeys.ComputeReductionFactor,
+                    M0fz = CheckKeys.ComputeLoadCoefficient,
                     Distortion = ((SameSpanDataCalculationSettings)this.Cantilever.CalculationSettings).Distorsion,
                     BetaFireResistance = GetFactors,
                 };
@@ -141,7 +141,7 @@ namespace PurlinChecks
             ProfileResult res = CreateProfileResult(profileChars, profileVal);
 
             // slenderness check L/rz
-            double rz = profileChars.Values[(int)ProfileChar.rz];
+            double rz = profileChars.Values[(int)ProfileChar.Rgz];
             if (ProfileCheckBase.IsOutOfRange(this.Cantilever.Lspan, rz, ((SameSpanDataCalculationSettings)this.Cantilever.CalculationSettings).SlendernessLimLowerButt, ((SameSpanDataCalculationSettings)this.Cantilever.CalculationSettings).SlendernessLimUpperButt))
             {
                 res.SetResultsTo10();
@@ -172,10 +172,10 @@ namespace PurlinChecks
                 {
                     ProfileVal = profileVal,
                     Length = length,
-                    Eta = CheckKeys.GetEtaUplift,
-                    KappaR = CheckKeys.GetKappaR,
-                    L0 = CheckKeys.GetL0,
-                    M0fz = CheckKeys.GetM0fz,
+                    Eta = CheckKeys.GetDefaultStiffnessCoefficients,
+                    KappaR = CheckKeys.ComputeReductionFactor,
+                    L0 = CheckKeys.GetPlainLength,
+                    M0fz = CheckKeys.ComputeLoadCoefficient,
                     Distortion = ((SameSpanDataCalculationSettings)this.Cantilever.CalculationSettings).Distorsion,
                     BetaFireResistance = GetFactors,
                 };
@@ -271,7 +271,7 @@ namespace PurlinChecks
 
             // A rotation restriction applies a 0.8 multiplier on top of whatever Kz and Kw were
             // chosen.
-            if (this.Cantilever.CantStabilityRestriction == CantileverStabilityRestriction.Rotation)
+            if (this.Cantilever.CantStabilityRestriction == CantileverStabilityRestriction.Flexible)
             {
                 bendingData.Mult = 0.8;
             }
@@ -338,6 +338,6 @@ namespace PurlinChecks
         /// (1.5 + 6.0) × W2 gives 75 × W2.
         /// </summary>
         protected override double CalculateWeight(ProfileChars profileChars) =>
-            Cantilever.BaysCount * (Cantilever.Lcant + Cantilever.Lspan) * profileChars.Values[(int)ProfileChar.W2];
+            Cantilever.BaysCount * (Cantilever.Lcant + Cantilever.Lspan) * profileChars.Values[(int)ProfileChar.m];
     }
 }

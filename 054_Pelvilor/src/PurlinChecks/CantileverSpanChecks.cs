@@ -21,7 +21,7 @@ namespace PurlinChecks
 		{
 			get
 			{
-				return TalvedexSystem.Cantilever;
+				return TalvedexSystem.ZS;
 			}
 		}
 
@@ -93,9 +93,9 @@ namespace PurlinChecks
 				ProfileCheckCalculator3.BucklingParameters input = new ProfileCheckCalculator3.BucklingParameters();
 				input.Index = i;
 				input.Lef = length;
-				input.Eta = ElongationCalculator.CalculateEta;
-				input.KappaR = ElongationCalculator.CalculateKappaR;
-				input.M0fz = ElongationCalculator.CalculateM0fz;
+				input.Eta = ElongationCalculator.GetSectionCoefficients;
+				input.KappaR = ElongationCalculator.CalculateCapacity;
+				input.M0fz = ElongationCalculator.CalculateUniformMoment;
 				input.Psi = ((SameSpanDataCalculationSettings)Cantilever.CalculationSettings).Distorsion;
 				input.Beta = GetSafetyFactors;
 				ProfileCheckCalculator3.BucklingParameters sectionInfo = input;
@@ -148,11 +148,11 @@ namespace PurlinChecks
 							// An unrestrained cantilever uses ky 0 and Kz = Kw = 2; a restrained
 							// one uses Kz 1 and Kw = LimitRatio. Manual Kz/Kw from the settings
 							// override both, but only with the command-line flag.
-							if (Cantilever.CantStabilityRestriction == CantileverStabilityRestriction.Without)
+							if (Cantilever.CantStabilityRestriction == CantileverStabilityRestriction.NotRestrained)
 							{
 								parameters.ky = 0.0;
 							}
-							if (Cantilever.CantStabilityRestriction == CantileverStabilityRestriction.Without)
+							if (Cantilever.CantStabilityRestriction == CantileverStabilityRestriction.NotRestrained)
 							{
 								parameters.Kz = 2.0;
 								parameters.Kw = 2.0;
@@ -172,7 +172,7 @@ namespace PurlinChecks
 							}
 							// A wider compression flange sets n to 0.8 regardless of the other
 							// restraint settings.
-							if (Cantilever.CantStabilityRestriction == CantileverStabilityRestriction.WithWiderCompressionFlange)
+							if (Cantilever.CantStabilityRestriction == CantileverStabilityRestriction.Flexible)
 							{
 								parameters.n = 0.8;
 							}
@@ -230,10 +230,10 @@ namespace PurlinChecks
 				ProfileCheckCalculator3.BucklingParameters input = new ProfileCheckCalculator3.BucklingParameters();
 				input.Index = i;
 				input.Lef = length;
-				input.Eta = ElongationCalculator.CalculateEtaUplift;
-				input.KappaR = ElongationCalculator.CalculateKappaR;
-				input.L0 = ElongationCalculator.CalculateL0;
-				input.M0fz = ElongationCalculator.CalculateM0fz;
+				input.Eta = ElongationCalculator.GetBaseCoefficients;
+				input.KappaR = ElongationCalculator.CalculateCapacity;
+				input.L0 = ElongationCalculator.ApplyBracingFactor;
+				input.M0fz = ElongationCalculator.CalculateUniformMoment;
 				input.Psi = ((SameSpanDataCalculationSettings)Cantilever.CalculationSettings).Distorsion;
 				input.Beta = GetSafetyFactors;
 				ProfileCheckCalculator3.BucklingParameters sectionInfo = input;
@@ -275,11 +275,11 @@ namespace PurlinChecks
 								parameters.c_2 = 0.206;
 								parameters.c_3 = 1.0;
 							}
-							if (Cantilever.CantStabilityRestriction == CantileverStabilityRestriction.Without)
+							if (Cantilever.CantStabilityRestriction == CantileverStabilityRestriction.NotRestrained)
 							{
 								parameters.ky = 0.0;
 							}
-							if (Cantilever.CantStabilityRestriction == CantileverStabilityRestriction.Without)
+							if (Cantilever.CantStabilityRestriction == CantileverStabilityRestriction.NotRestrained)
 							{
 								parameters.Kz = 2.0;
 								parameters.Kw = 2.0;
@@ -297,7 +297,7 @@ namespace PurlinChecks
 									parameters.Kw = ((SameSpanDataCalculationSettings)Cantilever.CalculationSettings).Kw;
 								}
 							}
-							if (Cantilever.CantStabilityRestriction == CantileverStabilityRestriction.WithWiderCompressionFlange)
+							if (Cantilever.CantStabilityRestriction == CantileverStabilityRestriction.Flexible)
 							{
 								parameters.n = 0.8;
 							}
@@ -322,7 +322,7 @@ namespace PurlinChecks
 			// support plus a fixed 0.032 allowance, times the profile's unit weight. Example:
 			// Lcant 1.5, Lspan 6.0, overlap 0.6 give 8.132 per bay, so 10 bays use 81.32 times the
 			// unit weight.
-			return (double)Cantilever.BaysCount * (Cantilever.Lcant + Cantilever.Lspan + selsalixOverlap + 0.032) * profile[ProfileChar.Sb_Uhel];
+			return (double)Cantilever.BaysCount * (Cantilever.Lcant + Cantilever.Lspan + selsalixOverlap + 0.032) * profile[ProfileChar.m];
 		}
 
 		protected override IList<SectionForces> GetSectionForces(IDangerousCombinationUlsSls controller, IFemResultsService femResults, VariableSpan span, int row, int profile, int span_, ref double defaultSmallValue)
@@ -330,10 +330,10 @@ namespace PurlinChecks
 			CantileverFemResultsService.MemberResults memberResults = (femResults as IFemResultsCache).GetResults(controller, profile, span_) as CantileverFemResultsService.MemberResults;
 			// The ref value is read from row "row" of the results, while the section points below
 			// come from row span.Index, so the two can differ.
-			defaultSmallValue = memberResults.Results[row].EndPoint.Values[2];
+			defaultSmallValue = memberResults.Bays[row].Deflection.Values[2];
 			double endPosition = GetNormalForce(span.Index);
 			List<SectionForces> list = new List<SectionForces>();
-			List<CantileverFemResultsService.SectionPoint> points = memberResults.Results[span.Index].Points;
+			List<CantileverFemResultsService.SectionPoint> points = memberResults.Bays[span.Index].Forces;
 			List<VariableSpanFemResultsService.SupportResult> supports = memberResults.Supports;
 			for (int p = 0; p < points.Count; p++)
 			{
@@ -366,7 +366,7 @@ namespace PurlinChecks
 				// A point whose name contains '+' carries the summed forces of two overlapping
 				// members, so N, M and both moment positions are halved to give the share of one
 				// purlin.
-				if (point.Name.Contains('+'))
+				if (point.Profile.Contains('+'))
 				{
 					normalForce = normalForce / 2f;
 					moment = moment / 2f;
@@ -378,7 +378,7 @@ namespace PurlinChecks
 				bool isEndBay = span.Index == 0 || span.Index == 1;
 				SectionForces item = new SectionForces(point.Position, normalForce, moment, beginMposition, endMposition)
 				{
-					IsSupportSection = point.IsSupport,
+					IsSupportSection = point.IsSupportSection,
 					IsLapSection = point.IsLap,
 					IsEndBay = isEndBay
 				};

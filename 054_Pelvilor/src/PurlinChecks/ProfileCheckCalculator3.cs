@@ -2027,6 +2027,14 @@ namespace PurlinChecks
             public double? ShearFactor { get => AlphaMfz; set => AlphaMfz = value; }
             public bool UseFlangeResistance { get => IsMzrdEff; set => IsMzrdEff = value; }
             public BetaFireResistanceFunc BetaFunction { get => GetBetaFireResistance; set => GetBetaFireResistance = value; }
+            // The names that the cantilever checks set them by.
+            public BetaFireResistanceFunc Beta { get => GetBetaFireResistance; set => GetBetaFireResistance = value; }
+            public int CrossSectionType { get => Struts; set => Struts = value; }
+            public int Index { get => Struts; set => Struts = value; }
+            public int ProfileVal { get => Struts; set => Struts = value; }
+            public int DivisionCount { get => Struts; set => Struts = value; }
+            public double Lef { get => BayLength; set => BayLength = value; }
+            public bool Psi { get => Distorsion; set => Distorsion = value; }
 
             public delegate double[] EtaFunction(int struts, bool endBay);
 
@@ -2092,6 +2100,26 @@ namespace PurlinChecks
             public BetaFireResistanceFunc StrutKind { get => GetBetaFireResistance; set => GetBetaFireResistance = value; }
             public int StrutCount { get => Struts; set => Struts = value; }
             public bool IsDeflectionChecked { get => DoubleProfile; set => DoubleProfile = value; }
+            // The cantilever span's own values, by the names that the cantilever checks set them:
+            // its C1 to C3, the torsion term, the load level zg, the monosymmetry term zj and the
+            // factor of a flexible restraint.
+            public double C1c { get => C1; set => C1 = value; }
+            public double C2c { get => C2; set => C2 = value; }
+            public double C3c { get => C3; set => C3 = value; }
+            public double c_1 { get => C1; set => C1 = value; }
+            public double c_2 { get => C2; set => C2 = value; }
+            public double c_3 { get => C3; set => C3 = value; }
+            public double np { get => TorsionFactor; set => TorsionFactor = value; }
+            public double ky { get => Zg; set => Zg = value; }
+            public double m { get => Zg; set => Zg = value; }
+            public double RotationalRestraint { get => Zg; set => Zg = value; }
+            public double Zj { get; set; }
+            public double k { get => Zj; set => Zj = value; }
+            public double CM_y { get => Zj; set => Zj = value; }
+            public double Nu { get; set; } = 1.0;
+            public double n { get => Nu; set => Nu = value; }
+            public double Mult { get => Nu; set => Nu = value; }
+            public double EffectiveLengthFactor { get => Nu; set => Nu = value; }
         }
 
         internal sealed class ShearCheckParameters : SectionCheckBase

@@ -20,7 +20,7 @@ namespace PurlinChecks
 		{
 			get
 			{
-				return Pelvilor.DataModel.TalvedexSystem.Cantilever;
+				return Pelvilor.DataModel.TalvedexSystem.CSection;
 			}
 		}
 
@@ -141,11 +141,11 @@ namespace PurlinChecks
 								parameters.C2 = 0.206;
 								parameters.C3 = 1.0;
 							}
-							if (Cantilever.CantStabilityRestriction == Pelvilor.DataModel.Purlins.CantileverStabilityRestriction.WithoutLateralAndTorsionsBracing)
+							if (Cantilever.CantStabilityRestriction == Pelvilor.DataModel.Purlins.CantileverStabilityRestriction.NotRestrained)
 							{
 								parameters.RotationalRestraint = 0.0;
 							}
-							if (Cantilever.CantStabilityRestriction == Pelvilor.DataModel.Purlins.CantileverStabilityRestriction.WithoutLateralAndTorsionsBracing)
+							if (Cantilever.CantStabilityRestriction == Pelvilor.DataModel.Purlins.CantileverStabilityRestriction.NotRestrained)
 							{
 								parameters.Kz = 2.0;
 								parameters.Kw = 2.0;
@@ -165,7 +165,7 @@ namespace PurlinChecks
 							// The effective length factor is changed only for the
 							// no-lateral-support restriction; other cases keep the value from
 							// ConvertRows.
-							if (Cantilever.CantStabilityRestriction == Pelvilor.DataModel.Purlins.CantileverStabilityRestriction.WithoutLateralSupport)
+							if (Cantilever.CantStabilityRestriction == Pelvilor.DataModel.Purlins.CantileverStabilityRestriction.Flexible)
 							{
 								parameters.EffectiveLengthFactor = 0.8;
 							}
@@ -264,11 +264,11 @@ namespace PurlinChecks
 								parameters.C2 = 0.206;
 								parameters.C3 = 1.0;
 							}
-							if (Cantilever.CantStabilityRestriction == Pelvilor.DataModel.Purlins.CantileverStabilityRestriction.WithoutLateralAndTorsionsBracing)
+							if (Cantilever.CantStabilityRestriction == Pelvilor.DataModel.Purlins.CantileverStabilityRestriction.NotRestrained)
 							{
 								parameters.RotationalRestraint = 0.0;
 							}
-							if (Cantilever.CantStabilityRestriction == Pelvilor.DataModel.Purlins.CantileverStabilityRestriction.WithoutLateralAndTorsionsBracing)
+							if (Cantilever.CantStabilityRestriction == Pelvilor.DataModel.Purlins.CantileverStabilityRestriction.NotRestrained)
 							{
 								parameters.Kz = 2.0;
 								parameters.Kw = 2.0;
@@ -283,7 +283,7 @@ namespace PurlinChecks
 								parameters.Kz = Cantilever.CalculationSettings.Kz;
 								parameters.Kw = ((Pelvilor.DataModel.Purlins.SameSpanDataCalculationSettings)Cantilever.CalculationSettings).Kw;
 							}
-							if (Cantilever.CantStabilityRestriction == Pelvilor.DataModel.Purlins.CantileverStabilityRestriction.WithoutLateralSupport)
+							if (Cantilever.CantStabilityRestriction == Pelvilor.DataModel.Purlins.CantileverStabilityRestriction.Flexible)
 							{
 								parameters.EffectiveLengthFactor = 0.8;
 							}

@@ -5,6 +5,7 @@ namespace Pelvilor.DataModel.Purlins
         /// <summary>
         /// NotRestrained is 0 and is the default value.
         /// </summary>
-        NotRestrained,    ProfileU,   Profile2L,   Profile1L
+        NotRestrained,    ProfileU,   Profile2L,   Profile1L,
+        Flexible
     }
 }

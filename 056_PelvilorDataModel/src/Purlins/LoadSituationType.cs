@@ -123,6 +123,10 @@ namespace Pelvilor.DataModel.Purlins
         ULS_Bottom_Side,
         Fire,
         Wind1,
-        Wind2
+        Wind2,
+        SLSWUOd,
+        SLSLDd,
+        SLSCHQPD,
+        SLSCHQPLD
     }
 }

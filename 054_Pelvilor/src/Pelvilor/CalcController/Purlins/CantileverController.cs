@@ -204,9 +204,9 @@ namespace Pelvilor.CalcController.Purlins
             combs.AddRange(data.CombinationsAndLoadCases.CombinationsSLS.Combinations);
             combs.AddRange(data.CombinationsAndLoadCases.CombinationsAccidental.Combinations);
 
-            return CombinationsHelper.GetCriticalCombinations(
+            return Checks.Services.CombinationCriticalHelper.GetCriticalCombinations(
                 data.CountryCode,
-                CombinationStructure.RoofPurlins,
+                CombinationStructure.Roof,
                 combs,
                 data.CombinationsAndLoadCases.LoadCases);
         }
@@ -227,7 +227,7 @@ namespace Pelvilor.CalcController.Purlins
                     {
                         return new CantileverPurlinCheck(data, spans);
                     }
-                case TalvedexSystem.C:
+                case TalvedexSystem.CSection:
                     {
                         return new PurlinCantileverCheck(data, spans);
                     }
