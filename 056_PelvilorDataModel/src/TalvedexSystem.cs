@@ -46,8 +46,6 @@ namespace Pelvilor.DataModel
         Xzb,
         SpannerMF,
         Eaves,
-        SQ,
-        ZS,
         AachenerSplice
     }
 }

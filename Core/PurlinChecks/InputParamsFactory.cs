@@ -2,8 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Pelvilor.CalcController.Checks;
+using Pelvilor.CalcController.Combinations;
+using Pelvilor.CalcController.Purlins;
 using Pelvilor.DataModel;
 using Pelvilor.DataModel.Profiles;
+using Pelvilor.DataModel.Purlins;
 
 namespace PurlinChecks
 {
@@ -336,5 +339,15 @@ namespace PurlinChecks
 
         /// <summary>Loading summary of the horizontal (Y, wind) stability check.</summary>
         public static LoadingResult GetLoadingResultY(InputParams input, InputParams fireInput) => CreateLoadingResult(input, fireInput);
+
+        /// <summary>
+        /// Check input of a cantilever purlin from its own loads (CantileverCombiTools.GetLoads)
+        /// and its axial force; atypicalContinuousElements is taken by the signature only.
+        /// </summary>
+        public static InputParams LoadDataFromProjectCantilever(CantileverData data, double loadWidth, IList<CombinationCritical> combinations,
+            double deflectionLimit, double deflectionLimit2, bool atypicalContinuousElements, float psi0, bool addSnowAc, IDictionary<TypeOfLoadCase, double> loads4combi)
+        {
+            return GetInputParams(data.GetLoads(), loadWidth, combinations, deflectionLimit, deflectionLimit2, CantileverController.GetNed(data), psi0, addSnowAc, loads4combi);
+        }
     }
 }

@@ -13,7 +13,7 @@ namespace ZalveVan.Tests.Part054Cantilever
     [Collection("ProfileCatalogues")]
     public class EavesControllerTests
     {
-        private static ProfileChars Profile(string name, double scale)
+        internal static ProfileChars Profile(string name, double scale)
         {
             var values = new double[(int)ProfileChar.Count];
             values[(int)ProfileChar.Iy] = 4.5e-6 * scale;

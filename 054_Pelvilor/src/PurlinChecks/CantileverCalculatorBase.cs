@@ -702,7 +702,7 @@ namespace PurlinChecks
         var memberResults = (resultsService as IFemResultsCache).GetResults(combination,
           loadIndex, elementIndex) as CantileverFemResultsService.MemberResults;
         // The value is taken from the reactions of support index 1.
-        return (double)memberResults.Supports[1].Reactions[4];
+        return (double)memberResults.Supports[1].LeftForces[4];
       }
 
       return null;

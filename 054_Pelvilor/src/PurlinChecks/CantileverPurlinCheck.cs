@@ -15,7 +15,7 @@ namespace PurlinChecks
         {
         }
 
-        protected override TalvedexSystem Section => TalvedexSystem.Z;
+        protected override TalvedexSystem Section => TalvedexSystem.Sleeved;
 
         protected override ProfileResult CheckWithNegativeDeflection(ProfileCheckCalculator3 calculator, IList<SectionForces> forcesDn, double MminAbs, ProfileChars profileChars, VariableSpan vSpan, int CrossSectionType, NegativeDeflectionInfo negativeDeflectionInfo)
         {

@@ -21,7 +21,7 @@ namespace PurlinChecks
             get
             {
                 // This checker always works with closed profiles.
-                return TalvedexSystem.SQ;
+                return TalvedexSystem.Butt;
             }
         }
 

@@ -21,7 +21,7 @@ namespace PurlinChecks
 		{
 			get
 			{
-				return TalvedexSystem.ZS;
+				return TalvedexSystem.Selsalix;
 			}
 		}
 

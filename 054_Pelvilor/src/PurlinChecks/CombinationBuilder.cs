@@ -94,7 +94,7 @@ namespace PurlinChecks
 
                         // The results are keyed by combination Index. Dictionary.Add throws if two
                         // ULS combinations share an Index.
-                        femResults.Forces.Add(combination.Id, femRes);
+                        femResults.Forces.Add(combination.IndexOfCombinationCritical, femRes);
 
             }
 
@@ -111,7 +111,7 @@ namespace PurlinChecks
 
                 // SLS indices must also be unique within the SLS list, but they may repeat ULS
                 // indices because the dictionary is separate.
-                femResults.Deformations.Add(combination.Id, femRes);
+                femResults.Deformations.Add(combination.IndexOfCombinationCritical, femRes);
 
             }
             return femResults;

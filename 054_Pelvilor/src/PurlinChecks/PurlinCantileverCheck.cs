@@ -20,7 +20,7 @@ namespace PurlinChecks
 		{
 			get
 			{
-				return Pelvilor.DataModel.TalvedexSystem.CSection;
+				return Pelvilor.DataModel.TalvedexSystem.Heb;
 			}
 		}
 

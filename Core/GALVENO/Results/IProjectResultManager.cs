@@ -9,5 +9,7 @@ namespace GALVENO.Results
     ISolverResultManager GetFirstSolverResultManager();
 
     void AddAnalysisModel(IAnalysisModelDescriptor descriptor, IAnalysisModel analysisModel);
+
+    void DeleteAllResults();
   }
 }

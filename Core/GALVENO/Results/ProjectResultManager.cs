@@ -53,6 +53,14 @@ namespace GALVENO.Results
       manager.AnalysisModel = analysisModel;
     }
 
+    /// <summary>
+    /// Drops the result managers of every analysis.
+    /// </summary>
+    public void DeleteAllResults()
+    {
+      managers.Clear();
+    }
+
     public void Dispose()
     {
       managers.Clear();

@@ -38,18 +38,18 @@ namespace Pelvilor.CalcController.Purlins
                 throw new ArgumentNullException("model:" + nameof(CantileverData));
             }
 
-            var structuralBuilder = StructuralBuilder as ICantileverStructuralModelBuilder;
+            var structuralBuilder = StructuralModelBuilder as ICantileverStructuralModelBuilder;
             if (structuralBuilder == null)
             {
                 throw new Exception("Invalid Structural Builder");
             }
 
-            if (DataModel == null)
+            if (FemService == null)
             {
                 throw new Exception("Missing data model");
             }
 
-            var resultsCache = ResultsProvider as IFemResultsCache;
+            var resultsCache = FemResultsService as IFemResultsCache;
             if (resultsCache == null)
             {
                 throw new Exception($"Invalid Results Provider");
@@ -80,18 +80,18 @@ namespace Pelvilor.CalcController.Purlins
                 var profiles = ProfilesZ.GetInstance(loc_data.CountryCode).Values
                     .Where(cf => cf.Name.StartsWith(loc_data.ReferenceHeight)).ToArray();
 
-                OnProgressChange(-1, Resources.Properties.Resources.BuildingStructModel);
+                ReportProgress(-1, Pelvilor.Resources.Properties.Resources.BuildingStructModel);
 
                 var typesOfLoadCase = new Dictionary<int, TypeOfLoadCase>();
 
                 var buildResult = structuralBuilder.Build(model, ProjectWorkingDir, profiles, ref typesOfLoadCase);
                 inputParam = buildResult.inputParams;
 
-                OnResultsCalculationStart(profiles.Length);
+                MaxProgress = profiles.Length;
 
                 // The cache is emptied before the loop so results from an earlier run cannot mix
                 // with the per-profile results added here.
-                resultsCache.Clear();
+                resultsCache.ClearCache();
 
                 IList<DangerousCombination> dangerousCharCombsForULSinSLS = null;
                 IList<DangerousCombination> dangerousLoadCasesForULSinSLS = null;
@@ -105,7 +105,7 @@ namespace Pelvilor.CalcController.Purlins
                 IDictionary<IElement1D, ICrossSection> nonReducedProps = new Dictionary<IElement1D, ICrossSection>();
                 // A null reduced dictionary tells later steps that deflections use the non-reduced
                 // sections.
-                IDictionary<IElement1D, ICrossSection> reducedProps = developmentControlStripStiffnessForDeflections == StiffnessesType.NonReduced ? null : new Dictionary<IElement1D, ICrossSection>();
+                IDictionary<IElement1D, ICrossSection> reducedProps = developmentControlStripStiffnessForDeflections == StiffnessesType.Full ? null : new Dictionary<IElement1D, ICrossSection>();
 
                 // Section properties for every profile are gathered into shared dictionaries
                 // first. They are then assigned in one call below, so no profile's analysis runs
@@ -117,7 +117,7 @@ namespace Pelvilor.CalcController.Purlins
                         ref reducedProps);
                 }
 
-                StructuralModelBuilder.AssigCrossSectionProps(DataModel, buildResult.inputParams, nonReducedProps, reducedProps, 40);
+                FemService.Calculate(buildResult.inputParams, nonReducedProps, reducedProps, 40);
 
                 for (var profileIndex = 0; profileIndex < profiles.Length; profileIndex++)
                 {
@@ -127,18 +127,18 @@ namespace Pelvilor.CalcController.Purlins
                     buildResult.spanProfileIndices[profileIndex].profileSpan[0].Profile = profile;
                     buildResult.spanProfileIndices[profileIndex].profileSpan[1].Profile = profile;
 
-                    OnProgressChange(profileIndex,
-                        Resources.Properties.Resources.CalculatingFEM + @" " + profile);
+                    ReportProgress(profileIndex,
+                        Pelvilor.Resources.Properties.Resources.CalculatingFEM + @" " + profile);
 
-                    resultsCache.SetLoadCasesIds(inputParam, loc_data,
+                    resultsCache.InitializeResults(inputParam, loc_data,
                         buildResult.spanProfileIndices[profileIndex].profileSpan,
                         criticalCombs, typesOfLoadCase);
 
-                    var cantileverResults = sameSpanProfilesController.Calculate(ResultsProvider, buildResult.spanProfileIndices[profileIndex],
+                    var cantileverResults = sameSpanProfilesController.Calculate(FemResultsService, buildResult.spanProfileIndices[profileIndex],
                         criticalCombs, typesOfLoadCase);
-                    cantileverResults.ProfileIndex = profileIndex;
+                    cantileverResults.ModelId = profileIndex;
 
-                    results.CantileverBeamResults.Add(cantileverResults);
+                    results.BeamResults.Add(cantileverResults);
 
                     // Dangerous combinations are searched only once, after the first profile's
                     // results. All later profiles reuse the same lists.
@@ -146,7 +146,7 @@ namespace Pelvilor.CalcController.Purlins
                     {
                         // Find dangerous combs for calculation of deformation in serviceability
                         var loc_DangerousCombinationsAll =
-                            DangerousCombinationsFinder.Find(resultsCache, criticalCombs, typesOfLoadCase);
+                            resultsCache.GetDangerousCombinationsNew(criticalCombs, typesOfLoadCase);
 
                         // take ULS dangerous combs
                         dangerousCharCombsForULSinSLS = CalculateControlStripDangerousCombs(loc_DangerousCombinationsAll);
@@ -154,25 +154,24 @@ namespace Pelvilor.CalcController.Purlins
                         dangerousLoadCasesForULSinSLS = CalculateControlStripDeflectionDangerousCombs(loc_DangerousCombinationsAll);
                     }
 
-                    results.Reactions.ModelSWReaction3D.Add(ModelSW_Reaction3DBuilder.Create(resultsCache,
+                    results.Reactions.ModelSWReaction3D.Add(resultsCache.GetSWReaction(
                         buildResult.spanProfileIndices[profileIndex].femIndexStartLeft, buildResult.spanProfileIndices[profileIndex].femIndexLastLeft, profileIndex));
 
-                    resultsCache.DangerousCombinations(
+                    resultsCache.CacheResults(
                         profile, buildResult.spanProfileIndices[profileIndex].femIndexStartLeft, buildResult.spanProfileIndices[profileIndex].femIndexLastLeft, dangerousCharCombsForULSinSLS,
                         dangerousLoadCasesForULSinSLS);
                 }
 
                 InputParams loc_checkInput = CreateInputParams(loc_data, criticalCombs);
 
-                results.CheckInput.Add(InputParamsFactory.Create(loc_checkInput, null));
+                results.LoadingResults.Add(InputParamsFactory.Create(loc_checkInput, null));
                 results.PurlinStability = loc_data.PurlinStability;
 
                 // Results are read out of the cache before the analysis model and stored results
                 // are released below.
-                results.FemResults = resultsCache.FemResults;
+                results.FemResults = resultsCache.GetFemResults() as IDictionary<string, IFemResults>;
 
-                results.Reactions.ReactionsLoadCase = LoadCasesModelReaction3D.CreateReactionsLoadCase(resultsCache,
-                    typesOfLoadCase);
+                results.Reactions.ReactionsLoadCase = resultsCache.GetReaction(typesOfLoadCase);
 
                 // The analysis model, its descriptors and the stored project results are released
                 // only after every profile has been read. They are not needed after this point.
@@ -185,7 +184,7 @@ namespace Pelvilor.CalcController.Purlins
             {
                 // Runs even when building or analysis throws. inputParam is still null if Build
                 // failed before returning.
-                FinishResultTasks(inputParam);
+                Close(inputParam);
             }
 
             ticksStart.Stop();
@@ -219,19 +218,19 @@ namespace Pelvilor.CalcController.Purlins
         {
             switch (data.PurlinSystem)
             {
-                case TalvedexSystem.SQ:
+                case TalvedexSystem.Butt:
                     {
                         return new CantileverPurlinCheck2(data, spans);
                     }
-                case TalvedexSystem.Z:
+                case TalvedexSystem.Sleeved:
                     {
                         return new CantileverPurlinCheck(data, spans);
                     }
-                case TalvedexSystem.CSection:
+                case TalvedexSystem.Heb:
                     {
                         return new PurlinCantileverCheck(data, spans);
                     }
-                case TalvedexSystem.ZS:
+                case TalvedexSystem.Selsalix:
                     {
                         return new CantileverSpanChecks(data, spans);
                     }
@@ -300,7 +299,7 @@ namespace Pelvilor.CalcController.Purlins
         {
             CountryCode loc_selectedCountry = data.CountryCode;
 
-            var nonReducedProps = StiffnessesType.NonReduced;
+            var nonReducedProps = StiffnessesType.Full;
             var reducedProps = ((SameSpanDataCalculationSettings)data.CalculationSettings).StiffForDefl;
 
             IMaterial loc_material =
@@ -314,9 +313,9 @@ namespace Pelvilor.CalcController.Purlins
                 // two profile names. All others use the single-name overload.
                 bool artPresent = element.CrossSectionBegin.Name.Contains('+');
 
-                ICrossSection loc_section1 = artPresent ? StructuralModelBuilder.GetOrAddCrossSection(
+                ICrossSection loc_section1 = artPresent ? Purlins.StructuralModelBuilder.GetOrAddCrossSection(
                     profileType, profileType, null, loc_material, nonReducedProps,
-                    loc_selectedCountry) : StructuralModelBuilder.GetOrAddCrossSection(
+                    loc_selectedCountry) : Purlins.StructuralModelBuilder.GetOrAddCrossSection(
                     profileType, null, loc_material, nonReducedProps,
                     loc_selectedCountry);
 
@@ -329,9 +328,9 @@ namespace Pelvilor.CalcController.Purlins
                 // exactly that case, so the null is never dereferenced.
                 if (nonReducedProps != reducedProps)
                 {
-                    ICrossSection loc_section1Reduced = artPresent ? StructuralModelBuilder.GetOrAddCrossSection(
+                    ICrossSection loc_section1Reduced = artPresent ? Purlins.StructuralModelBuilder.GetOrAddCrossSection(
                        profileType, profileType, null, loc_material, reducedProps,
-                       loc_selectedCountry) : StructuralModelBuilder.GetOrAddCrossSection(
+                       loc_selectedCountry) : Purlins.StructuralModelBuilder.GetOrAddCrossSection(
                        profileType, null, loc_material, reducedProps,
                        loc_selectedCountry);
 
@@ -359,10 +358,10 @@ namespace Pelvilor.CalcController.Purlins
                 }
 
                 ICrossSection loc_section = artPresent
-                    ? StructuralModelBuilder.GetOrAddCrossSection(
+                    ? Purlins.StructuralModelBuilder.GetOrAddCrossSection(
                         profileType, profileName, null, loc_material,
                         nonReducedProps, loc_selectedCountry)
-                    : StructuralModelBuilder.GetOrAddCrossSection(profileName, null, loc_material, nonReducedProps,
+                    : Purlins.StructuralModelBuilder.GetOrAddCrossSection(profileName, null, loc_material, nonReducedProps,
                         loc_selectedCountry);
 
                 newDict.Add(element, loc_section);
@@ -370,10 +369,10 @@ namespace Pelvilor.CalcController.Purlins
                 if (nonReducedProps != reducedProps)
                 {
                     ICrossSection loc_sectionReduced = artPresent
-                        ? StructuralModelBuilder.GetOrAddCrossSection(
+                        ? Purlins.StructuralModelBuilder.GetOrAddCrossSection(
                              profileType, profileName, null, loc_material,
                              reducedProps, loc_selectedCountry)
-                        : StructuralModelBuilder.GetOrAddCrossSection(profileName, null, loc_material,
+                        : Purlins.StructuralModelBuilder.GetOrAddCrossSection(profileName, null, loc_material,
                             reducedProps, loc_selectedCountry);
 
                     newDictReduced.Add(element, loc_sectionReduced);
@@ -396,14 +395,14 @@ namespace Pelvilor.CalcController.Purlins
 
                     if (i == 0 && artPresent)
                     {
-                        ICrossSection loc_section = StructuralModelBuilder.GetOrAddCrossSection(
+                        ICrossSection loc_section = Purlins.StructuralModelBuilder.GetOrAddCrossSection(
                             prof, profileType, null,
                             loc_material, nonReducedProps, loc_selectedCountry);
                         newDict.Add(element, loc_section);
 
                         if (nonReducedProps != reducedProps)
                         {
-                            ICrossSection loc_sectionReduced = StructuralModelBuilder.GetOrAddCrossSection(
+                            ICrossSection loc_sectionReduced = Purlins.StructuralModelBuilder.GetOrAddCrossSection(
                                 prof, profileType, null,
                                 loc_material, reducedProps, loc_selectedCountry);
                             newDictReduced.Add(element, loc_sectionReduced);
@@ -412,17 +411,17 @@ namespace Pelvilor.CalcController.Purlins
                     else
                     {
                         ICrossSection loc_section = artPresent
-                            ? StructuralModelBuilder.GetOrAddCrossSection(prof, prof, null, loc_material,
+                            ? Purlins.StructuralModelBuilder.GetOrAddCrossSection(prof, prof, null, loc_material,
                                 nonReducedProps, loc_selectedCountry)
-                            : StructuralModelBuilder.GetOrAddCrossSection(prof, null, loc_material, nonReducedProps,
+                            : Purlins.StructuralModelBuilder.GetOrAddCrossSection(prof, null, loc_material, nonReducedProps,
                                 loc_selectedCountry);
                         newDict.Add(element, loc_section);
                         if (nonReducedProps != reducedProps)
                         {
                             ICrossSection loc_sectionReduced = artPresent
-                                ? StructuralModelBuilder.GetOrAddCrossSection(prof, prof, null,
+                                ? Purlins.StructuralModelBuilder.GetOrAddCrossSection(prof, prof, null,
                                     loc_material, reducedProps, loc_selectedCountry)
-                                : StructuralModelBuilder.GetOrAddCrossSection(prof, null,
+                                : Purlins.StructuralModelBuilder.GetOrAddCrossSection(prof, null,
                                     loc_material, reducedProps, loc_selectedCountry);
 
                             newDictReduced.Add(element, loc_sectionReduced);
@@ -441,20 +440,20 @@ namespace Pelvilor.CalcController.Purlins
                     {
                         bool artPresent = element.CrossSectionBegin.Name.Contains('+');
                         ICrossSection loc_section = artPresent
-                            ? StructuralModelBuilder.GetOrAddCrossSection(
+                            ? Purlins.StructuralModelBuilder.GetOrAddCrossSection(
                                 prof,
                                 prof, null, loc_material, nonReducedProps, loc_selectedCountry)
-                            : StructuralModelBuilder.GetOrAddCrossSection(
+                            : Purlins.StructuralModelBuilder.GetOrAddCrossSection(
                                 prof, null, loc_material, nonReducedProps, loc_selectedCountry);
                         newDict.Add(element, loc_section);
 
                         if (nonReducedProps != reducedProps)
                         {
                             ICrossSection loc_sectionReduced = artPresent
-                                ? StructuralModelBuilder.GetOrAddCrossSection(
+                                ? Purlins.StructuralModelBuilder.GetOrAddCrossSection(
                                     prof,
                                     prof, null, loc_material, reducedProps, loc_selectedCountry)
-                                : StructuralModelBuilder.GetOrAddCrossSection(
+                                : Purlins.StructuralModelBuilder.GetOrAddCrossSection(
                                     prof, null, loc_material, reducedProps, loc_selectedCountry);
                             newDictReduced.Add(element, loc_sectionReduced);
                         }
