@@ -109,6 +109,29 @@ namespace ZalveVan.Tests.Part054Cantilever
             }
         }
 
+        [Theory]
+        [InlineData(CountryCode.Cz, true)]
+        [InlineData(CountryCode.De, false)]
+        public void AccidentalSnowIsCheckedApartWhereTheCountryHasIt(CountryCode country, bool hasAccidentalSnow)
+        {
+            var data = Data();
+            data.CountryCode = country;
+            data.IsSnowLoadAcc1 = true;
+            data.SnowLoadAcc1 = 1200;
+            data.SnowDriftsAcc1 = new SnowDrifts { Value = 1200, Length = 2 };
+            data.CombinationsAndLoadCases.LoadCases.Add(new LoadCase("SAd1", TypeOfLoadCase.SAd1, CombinationStructure.Roof, 1f, 1f, 1f, 1f, 1f));
+            data.CombinationsAndLoadCases.CombinationsAccidental.Combinations.Add(Combination(4, CombinationType.ULS, LoadSituationType.Accidental, LoadSituationType.Accidental,
+                (TypeOfLoadCase.SW, Multiply.OneFactor), (TypeOfLoadCase.DLr, Multiply.OneFactor), (TypeOfLoadCase.SAd1, Multiply.OneFactor)));
+
+            var input = EavesController.GetInputParamsEaves(data, CI.Geometry3D.Axis.Z, EavesController.GetCriticalCombinations(data).Select(c => c.Z).ToList());
+
+            // Ordinary down load over the half centres 0.75 m: 1.35 (300 + 200) + 1.5 x 800; the
+            // accidental combination, 300 + 1200, does not take part in it.
+            Assert.Equal(1875 * 0.75, input.Qdd, 3);
+            Assert.Equal(hasAccidentalSnow ? 1500 * 0.75 : 0, input.QddAcc1, 3);
+            Assert.Equal(hasAccidentalSnow, input.CombiDownloadDesignAcc1New != null);
+        }
+
         [Fact]
         public void AModelOfAnotherTypeIsRefused()
         {
