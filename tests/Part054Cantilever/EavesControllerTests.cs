@@ -133,6 +133,23 @@ namespace ZalveVan.Tests.Part054Cantilever
         }
 
         [Fact]
+        public void TheGutterAddsItsSelfWeightToTheDownLoadButLeavesTheUplift()
+        {
+            var data = Data();
+            var combinations = EavesController.GetCriticalCombinations(data).Select(c => c.Z).ToList();
+            var plain = EavesController.GetInputParamsEaves(data, CI.Geometry3D.Axis.Z, combinations);
+            data.IsGutter = true;
+            data.GutterWidth = 0.2;
+            data.GutterHeight = 0.1;
+
+            var withGutter = EavesController.GetInputParamsEaves(data, CI.Geometry3D.Axis.Z, combinations);
+
+            // The gutter area 0.2 x 0.1 x 10000 = 200 is carried by the self-weight case (1.35 down).
+            Assert.Equal(plain.Qdd + 1.35 * 200, withGutter.Qdd, 3);
+            Assert.Equal(plain.Qud, withGutter.Qud, 9);
+        }
+
+        [Fact]
         public void AModelOfAnotherTypeIsRefused()
         {
             using (var controller = new EavesController(CancellationToken.None, null, "."))
