@@ -88,7 +88,7 @@ namespace Pelvilor.CalcController.Purlins
             combinations.AddRange(data.CombinationsAndLoadCases.CombinationsULS.Combinations);
             combinations.AddRange(data.CombinationsAndLoadCases.CombinationsSLS.Combinations);
             combinations.AddRange(data.CombinationsAndLoadCases.CombinationsAccidental.Combinations);
-            return Checks.Services.CombinationCriticalHelper.GetCriticalCombinations(data.CountryCode, CombinationStructure.Roof, combinations, data.CombinationsAndLoadCases.LoadCases);
+            return CalculationController.GetCriticalCombinations(data.CountryCode, CombinationStructure.Roof, combinations, data.CombinationsAndLoadCases.LoadCases);
         }
 
         private static InputParams BuildInputParams(SameSpanData data, int? bayIndex = null, CombinationCritical combination = null)

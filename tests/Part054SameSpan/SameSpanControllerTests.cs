@@ -1,0 +1,104 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading;
+using Pelvilor.CalcController.Purlins;
+using Pelvilor.DataModel;
+using Pelvilor.DataModel.Profiles;
+using Pelvilor.DataModel.Purlins;
+using PurlinChecks;
+using Xunit;
+
+namespace ZalveVan.Tests.Part054SameSpan
+{
+    [Collection("ProfileCatalogues")]
+    public class SameSpanControllerTests
+    {
+        internal const string Profile = "Z200/2.0";
+
+        internal static void AddProfile()
+        {
+            var values = new double[69];
+            values[(int)ProfileChar.Iy] = 5.5e-6; values[(int)ProfileChar.Iz] = 8e-7; values[(int)ProfileChar.A] = 7.6e-4;
+            values[(int)ProfileChar.Wy] = 5.5e-5; values[(int)ProfileChar.St] = 0.2; values[(int)ProfileChar.m] = 6.0;
+            ProfilesZ.GetInstance(CountryCode.CZ)[Profile] = new ProfileChars { Name = Profile, Type = ProfileType.Z, Values = values };
+        }
+
+        private static Combination Combi(int id, CombinationType type, LoadSituationType situation, params (TypeOfLoadCase lc, Multiply m)[] cases) => new Combination
+        {
+            Id = id, Name = "C" + id, CombinationType = type, LoadSituation = situation, CombinationStructure = CombinationStructure.Roof,
+            LoadCases = cases.Select(c => new LoadCaseInCombination(c.lc, c.m)).ToList(),
+        };
+
+        /// <summary>
+        /// Four 6 m bays of Z purlins 1.5 m apart under 300 Pa dead load, 1000 Pa snow and 600 Pa
+        /// wind uplift: a download and an uplift ULS combination and one SLS combination.
+        /// </summary>
+        internal static SameSpanData Data()
+        {
+            var data = new SameSpanData
+            {
+                CountryCode = CountryCode.CZ,
+                System = TalvedexSystem.Z,
+                BayLength = 6,
+                BaysCount = 4,
+                LoadWidth = 1.5,
+                DeadLoad = 300,
+                SnowLoad = 1000,
+                WindPressure = 400,
+                WindUplift = 600,
+                DeflectionLimit = 200,
+                DeflectionLimit2 = 150,
+                Struts = Struts.S1,
+                CalculationSettings = SameSpanDataCalculationSettings.Default,
+                CombinationsAndLoadCases = new CombinationsAndLoadCases
+                {
+                    LoadCases = new List<LoadCase>
+                    {
+                        new LoadCase("G", TypeOfLoadCase.DLr, CombinationStructure.Roof, 1.35f, 0.85f, 1, 1, 1),
+                        new LoadCase("S", TypeOfLoadCase.SN1, CombinationStructure.Roof, 1.5f, 1, 0.5f, 0.2f, 0),
+                        new LoadCase("W", TypeOfLoadCase.WUr, CombinationStructure.Roof, 1.5f, 1, 0.6f, 0.2f, 0),
+                    }
+                },
+            };
+            data.CombinationsAndLoadCases.CombinationsULS.Combinations.Add(Combi(1, CombinationType.ULS, LoadSituationType.UDP, (TypeOfLoadCase.DLr, Multiply.gamma), (TypeOfLoadCase.SN1, Multiply.gamma)));
+            data.CombinationsAndLoadCases.CombinationsULS.Combinations.Add(Combi(2, CombinationType.ULS, LoadSituationType.WUPL, (TypeOfLoadCase.DLr, Multiply.OneFactor), (TypeOfLoadCase.WUr, Multiply.gamma)));
+            data.CombinationsAndLoadCases.CombinationsSLS.Combinations.Add(Combi(3, CombinationType.SLS, LoadSituationType.UDP, (TypeOfLoadCase.DLr, Multiply.OneFactor), (TypeOfLoadCase.SN1, Multiply.OneFactor)));
+            return data;
+        }
+
+        [Fact]
+        public void ZPurlinsGiveTheDesignLoadsOfTheGoverningCombinationsAndTheProfileWeight()
+        {
+            AddProfile();
+
+            var results = (SameSpanResultsSleevedButt)new SameSpanController(CancellationToken.None, null, "").Calculate(Data());
+
+            // By hand: 1.35 * 300 + 1.5 * 1000 = 1905 Pa down, 300 - 1.5 * 600 = -600 Pa up, 300 + 1000 = 1300 Pa SLS.
+            var loading = Assert.Single(results.LoadingResults);
+            Assert.Equal(1905, loading.UlsDownload, 3);
+            Assert.Equal(-600, loading.UlsUplift, 3);
+            Assert.Equal(1300, loading.Sls, 3);
+            // One profile with one strut layout: 6 kg/m over four 6 m bays.
+            var profile = Assert.Single(results.ProfileResults, p => p.Profile == Profile);
+            Assert.Equal(144, profile.TotalWeight, 6);
+            Assert.Equal("C1", profile.CombinationCriticalDownLoad.Name);
+        }
+
+        [Fact]
+        public void CalculateRefusesAModelThatIsNoSameSpanData()
+        {
+            Assert.Throws<ArgumentNullException>(() => new SameSpanController(CancellationToken.None, null, "").Calculate(new VariableSpanData()));
+        }
+
+        [Fact]
+        public void ElongatedBaysBeyondTheFourthAddTheirOverlapsToTheCombinedLoad()
+        {
+            // 2 * (0.5 + 6 + 0.3 + 0.064) * 10 = 137.28 for up to four bays; each bay beyond adds (6 + 0.6 + 0.064) * 10.
+            Assert.Equal(137.28, ElongationCalculator.CalculateCombinedLoad(6, 0.5, 0.3, 10, 4), 9);
+            Assert.Equal(137.28 + 2 * 66.64, ElongationCalculator.CalculateCombinedLoad(6, 0.5, 0.3, 10, 6), 9);
+            // The second-span row of the main column takes the eta of the span before it.
+            Assert.Equal(ElongationCalculator.GetBaseCoefficients(1, true), ElongationCalculator.GetBaseCoefficients(2, true));
+        }
+    }
+}
