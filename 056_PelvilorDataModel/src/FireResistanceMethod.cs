@@ -14,6 +14,8 @@ namespace Pelvilor.DataModel
         Resistance = ResistanceDomain,
         Lod,
         Simplified,
-        NormativeTables
+        NormativeTables,
+        Method1,
+        ReinforcedBeam
     }
 }

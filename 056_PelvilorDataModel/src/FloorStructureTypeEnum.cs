@@ -7,5 +7,6 @@ namespace Pelvilor.DataModel
         /// </summary>
         BothSides,
         OneSide,
+        SteelDeck,
     }
 }

@@ -6,6 +6,9 @@ namespace Pelvilor.DataModel
         /// FLOOR_BEAM is 0 and is the default value.
         /// </summary>
         FLOOR_BEAM,
-        FLOOR_STRUCTURE
+        FLOOR_STRUCTURE,
+        Support,
+        Floor,
+        SelfLocked
     }
 }

@@ -132,6 +132,11 @@ namespace Pelvilor.DataModel
         User,
         LineLoad_Wind_pressure2,
         LineLoad_Wind_suction2,
-        MainloadPluse
+        MainloadPluse,
+        CRM,
+        ContrW,
+        ExpW,
+        ExpQ,
+        ExpI
     }
 }

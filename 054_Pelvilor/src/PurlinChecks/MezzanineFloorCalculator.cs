@@ -76,7 +76,7 @@ namespace PurlinChecks
             double lateralLength, ProfileCheckCalculator3.ShearCheckParameters shearParameters,
             KeyValuePair<string, ProfileChars> profile, int restraintCount) 
         {
-            var e = InputParamsFactory.GetAxialForce(input, profile.Value);
+            var e = InputParamsFactory.GetDownLoad(input, profile.Value);
 
             var res = 0.0;
 
@@ -100,7 +100,7 @@ namespace PurlinChecks
                 // later gap is negative.
                 pointLoads = data.LoadForces.Select(lf => (
                         Load: -(lf.Value * GetLoadCaseCoeff(input.CombinationCritical, lf.TypeOfLoadCase01, data)
-                            + lf.Value2 * GetLoadCaseCoeff(input.CombinationCritical, TypeOfUILoadCase.LiveLoad, data)),
+                            + lf.Value2 * GetLoadCaseCoeff(input.CombinationCritical, TypeOfUILoadCase.IL, data)),
                         Distance: res += lf.DistanceToPrevious))
                     .TakeWhile(t => t.Distance <= beamLength).ToArray();
 
@@ -164,21 +164,21 @@ namespace PurlinChecks
                 // strength forces.
                 if (input.CombinationCritical != null) {
                     switch (data.LoadingArea) {
-                        case LoadingArea.LoadArea12:
-                            var loadCaseCalc1 = input.CombinationCritical.LoadCase.FirstOrDefault(lc => lc.TypeOfLoadCase == TypeOfLoadCase.LoadCase3);
+                        case LoadingArea.LivingArea:
+                            var loadCaseCalc1 = input.CombinationCritical.LoadCase.FirstOrDefault(lc => lc.TypeOfLoadCase == TypeOfLoadCase.ILab);
                             if (loadCaseCalc1 != null) l = loadCaseCalc1.Coeff;
 
                             break;
-                        case LoadingArea.LoadArea45:
-                            var loadCaseCalc = input.CombinationCritical.LoadCase.FirstOrDefault(lc => lc.TypeOfLoadCase == TypeOfLoadCase.LoadCase5);
+                        case LoadingArea.StorageArea:
+                            var loadCaseCalc = input.CombinationCritical.LoadCase.FirstOrDefault(lc => lc.TypeOfLoadCase == TypeOfLoadCase.ILe);
                             if (loadCaseCalc != null) {
                                 l = loadCaseCalc.Coeff;
                             }
 
                             break;
 
-                        case LoadingArea.LoadArea3:
-                            var loadCase2 = input.CombinationCritical.LoadCase.FirstOrDefault(lc => lc.TypeOfLoadCase == TypeOfLoadCase.LoadCase3PartCoeff);
+                        case LoadingArea.ShoppingArea:
+                            var loadCase2 = input.CombinationCritical.LoadCase.FirstOrDefault(lc => lc.TypeOfLoadCase == TypeOfLoadCase.ILcd);
                             if (loadCase2 != null) {
                                 l = loadCase2.Coeff;
                             }
@@ -198,14 +198,14 @@ namespace PurlinChecks
                     // beamLength.
                     var dst = 0.0;
                     foreach (var dForce in data.DistributedForces) {
-                        var tcal1 = input.CombinationCritical.LoadCase.FirstOrDefault(lc => lc.TypeOfLoadCase == TypeOfLoadCase.LoadCase1);
+                        var tcal1 = input.CombinationCritical.LoadCase.FirstOrDefault(lc => lc.TypeOfLoadCase == TypeOfLoadCase.DLr);
                         if (tcal1 != null) nLoads.Add((-dForce.ValuePermanent
                                 * data.FloorBeamCentres
                                 * tcal1.Coeff,
                             -dForce.ValuePermanent
                                 * data.FloorBeamCentres
                                 * tcal1.Coeff, dst + dForce.Dx1, dForce.Dx2));
-                        var tcal2 = input.CombinationCritical.LoadCase.FirstOrDefault(lc => lc.TypeOfLoadCase == TypeOfLoadCase.LoadCase4);
+                        var tcal2 = input.CombinationCritical.LoadCase.FirstOrDefault(lc => lc.TypeOfLoadCase == TypeOfLoadCase.AL);
                         if (tcal2 != null) nLoads.Add((-dForce.ValueSupplementary
                                 * data.FloorBeamCentres
                                 * tcal2.Coeff,
@@ -240,7 +240,7 @@ namespace PurlinChecks
                 // keeps.
                 for (var i = 0; i < pointLoads.Length; i++)
                 {
-                    if (data.LoadForces[i].LocalEffect == LocalEffectPosition.Yes)
+                    if (data.LoadForces[i].LocalEffect == LocalEffectPosition.TopFlange)
                     {
                         // Sections under a point load marked as having a local effect get P set to
                         // 0.
@@ -251,7 +251,7 @@ namespace PurlinChecks
                 sectionForces = SectionForcesHelper.SetNormalForce(ProfileCheckCalculator3.BuildSectionForcesFromPairs(-e, null,
                     calculationLength, 0), -input.NormalForce);
             } else {
-                sectionForces = CheckKeys.CalculateContinuousSectionForces(-e,
+                sectionForces = CheckKeys.CreateSimpleSupportForces(-e,
                                           calculationLength,
                                           -input.NormalForce);
             }
@@ -271,19 +271,19 @@ namespace PurlinChecks
 
             double bu;
 
-            if (data.BeamStabRest == BeamStabRestriction.NotRestrained) {
+            if (data.BeamStabRest == StabilityRestriction.NonRestrained) {
                 var symF2Ex = new ProfileCheckCalculator3.BucklingParameters {
                     E1 = 0,
-                    L = span,
-                    Pcc = CheckKeys.CalculateEta,
+                    Length = span,
+                    Eta = ElongationCalculator.GetSectionCoefficients,
                     Distortion = data.DistorsionBeamA,
-                    K_Pcc = GetStrengthFactors
+                    BetaFunction = GetStrengthFactors
                 };
 
                 // The distortion flag depends on the beam name: names beginning with
-                // Msg.Horizontal take DistorsionBeamA, and all others take DistorsionBeamB. This
+                // Constants.TOP_FLANGE take DistorsionBeamA, and all others take DistorsionBeamB. This
                 // overrides the value set in the initializer.
-                if (name.StartsWith(Msg.Horizontal))
+                if (name.StartsWith(Pelvilor.CalcController.MezzanineFloors.Constants.TOP_FLANGE))
                 {
                     symF2Ex.Distortion = data.DistorsionBeamA;
                 }
@@ -301,7 +301,7 @@ namespace PurlinChecks
                 ProfileCheckCalculator3.CheckParameters sf30 = null;
 
                 var distortionBeamA = false;
-                if (name.StartsWith(Msg.Horizontal))
+                if (name.StartsWith(Pelvilor.CalcController.MezzanineFloors.Constants.TOP_FLANGE))
                 {
                     distortionBeamA = data.DistorsionBeamA;
                 }
@@ -310,7 +310,7 @@ namespace PurlinChecks
                     distortionBeamA = data.DistorsionBeamB;
                 }
 
-                if (data.SelectedModule == MezzanineFloorModule.Simple)
+                if (data.SelectedModule == MezzanineFloorModule.FLOOR_BEAM)
                 {
                     sf30 = CreateCheckParameters(data, false, distortionBeamA,
                         profile.Value[ProfileChar.MomentOfInertiaY],
@@ -333,7 +333,7 @@ namespace PurlinChecks
                 // call does not see the reduced span.
                 span /= restraintCount + 1;
                 var spanSimpleFormu = 0.0;
-                if (data.SelectedModule == MezzanineFloorModule.Simple)
+                if (data.SelectedModule == MezzanineFloorModule.FLOOR_BEAM)
                 {
                     // The simple module uses the user's buckling length only when one may be set;
                     // the advanced module uses the lateralLength it was given.
@@ -371,7 +371,7 @@ namespace PurlinChecks
                 && input.CombinationServiceability != null) {
                 enumerable4 = data.LoadForces.Select(lf =>
                     (-(lf.Value * GetLoadCaseCoeff(input.CombinationServiceability, lf.TypeOfLoadCase01, data)
-                        + lf.Value2 * GetLoadCaseCoeff(input.CombinationServiceability, TypeOfUILoadCase.LiveLoad, data))
+                        + lf.Value2 * GetLoadCaseCoeff(input.CombinationServiceability, TypeOfUILoadCase.IL, data))
                         , res += lf.DistanceToPrevious)).ToArray();
             }
 
@@ -383,15 +383,15 @@ namespace PurlinChecks
                     // area. This is unlike the FirstOrDefault lookup used for the strength
                     // combination.
                     switch (data.LoadingArea) {
-                        case LoadingArea.LoadArea12:
-                            imposedCoeff = input.CombinationServiceability.LoadCase.First(lc => lc.TypeOfLoadCase == TypeOfLoadCase.LoadCase3).Coeff;
+                        case LoadingArea.LivingArea:
+                            imposedCoeff = input.CombinationServiceability.LoadCase.First(lc => lc.TypeOfLoadCase == TypeOfLoadCase.ILab).Coeff;
                             break;
-                        case LoadingArea.LoadArea45:
-                            imposedCoeff = input.CombinationServiceability.LoadCase.First(lc => lc.TypeOfLoadCase == TypeOfLoadCase.LoadCase5).Coeff;
+                        case LoadingArea.StorageArea:
+                            imposedCoeff = input.CombinationServiceability.LoadCase.First(lc => lc.TypeOfLoadCase == TypeOfLoadCase.ILe).Coeff;
                             break;
 
-                        case LoadingArea.LoadArea3:
-                            imposedCoeff = input.CombinationServiceability.LoadCase.First(lc => lc.TypeOfLoadCase == TypeOfLoadCase.LoadCase3PartCoeff).Coeff;
+                        case LoadingArea.ShoppingArea:
+                            imposedCoeff = input.CombinationServiceability.LoadCase.First(lc => lc.TypeOfLoadCase == TypeOfLoadCase.ILcd).Coeff;
                             break;
                     }
                 }
@@ -410,16 +410,16 @@ namespace PurlinChecks
                         // First(), while the strength branch skips an entry whose case is missing.
                         lls.Add((-dForce.ValuePermanent
                             * data.FloorBeamCentres
-                            * input.CombinationServiceability.LoadCase.First(lc => lc.TypeOfLoadCase == TypeOfLoadCase.LoadCase1).Coeff,
+                            * input.CombinationServiceability.LoadCase.First(lc => lc.TypeOfLoadCase == TypeOfLoadCase.DLr).Coeff,
                             -dForce.ValuePermanent
                             * data.FloorBeamCentres
-                            * input.CombinationServiceability.LoadCase.First(lc => lc.TypeOfLoadCase == TypeOfLoadCase.LoadCase1).Coeff, dst + dForce.Dx1, dForce.Dx2));
+                            * input.CombinationServiceability.LoadCase.First(lc => lc.TypeOfLoadCase == TypeOfLoadCase.DLr).Coeff, dst + dForce.Dx1, dForce.Dx2));
                         lls.Add((-dForce.ValueSupplementary
                             * data.FloorBeamCentres
-                            * input.CombinationServiceability.LoadCase.First(lc => lc.TypeOfLoadCase == TypeOfLoadCase.LoadCase4).Coeff,
+                            * input.CombinationServiceability.LoadCase.First(lc => lc.TypeOfLoadCase == TypeOfLoadCase.AL).Coeff,
                             -dForce.ValueSupplementary
                             * data.FloorBeamCentres
-                            * input.CombinationServiceability.LoadCase.First(lc => lc.TypeOfLoadCase == TypeOfLoadCase.LoadCase4).Coeff, dst + dForce.Dx1, dForce.Dx2));
+                            * input.CombinationServiceability.LoadCase.First(lc => lc.TypeOfLoadCase == TypeOfLoadCase.AL).Coeff, dst + dForce.Dx1, dForce.Dx2));
                         lls.Add((-dForce.ValueImposed
                             * data.FloorBeamCentres
                             * imposedCoeff,
@@ -496,15 +496,15 @@ namespace PurlinChecks
 
             var ttb = idx < 0 ? SectionForces.Zero : sfStrengthCheck[idx];
             return new FloorBeamResult {
-                Results = new FemResults {
-                    ResultLocal = sfStrengthCheck,
-                    DiagDef = new double[] { defl },
-                    DiagVEd = new double[] { sectionForces[0].V, -sectionForces[sectionForces.Count - 1].V },
-                    Mz90 = c1withShear,
-                    PseudoStiff = shearTbMaxForCrush,
-                    Tb = ttb
+                Fem = new FemResults {
+                    Forces = sfStrengthCheck,
+                    Deflections = new double[] { defl },
+                    Reactions = new double[] { sectionForces[0].V, -sectionForces[sectionForces.Count - 1].V },
+                    ExtremeShearForces = c1withShear,
+                    ExtremeBendingForces = shearTbMaxForCrush,
+                    ExtremeWebCrashForces = ttb
                 },
-                Profile = pr
+                ProfileResult = pr
             };
         }
 
@@ -537,7 +537,7 @@ namespace PurlinChecks
             // The non-short-circuit | evaluates both operands; the result is the same as with ||.
             // The advanced module, or a user-set buckling length, always uses the one-restraint
             // coefficients.
-            if (module == MezzanineFloorModule.Advanced |
+            if (module == MezzanineFloorModule.FLOOR_STRUCTURE |
                 canChangeBucklingLength) {
                 c1 = 1.114;
                 c2 = 0.283;
@@ -588,8 +588,8 @@ namespace PurlinChecks
             }
 
             return new ProfileCheckCalculator3.CheckParameters {
-                TwoBeams = twoBeams,
-                TypeBFk = distortion,
+                DoubleProfile = twoBeams,
+                Distorsion = distortion,
                 MomentOfInertia = momentOfInertia,
                 C1 = c1,
                 C2 = c2,
@@ -598,10 +598,10 @@ namespace PurlinChecks
                 CheckedConditions = data.CheckedConditionsBeam,
                 SupportWebStiffCond = supportWebStiffCond,
                 LoadPlacement = 1,
-                NumberOfRestraints = restraintCount,
+                Struts = restraintCount,
                 BetaFunction = betaFunction,
-                CanChangeBucklingLength = canChangeBucklingLength,
-                HasPointLoads = hasPointLoads
+                ExLengthForLtb = canChangeBucklingLength,
+                ExLoadForces = hasPointLoads
             };
         }
 
@@ -611,7 +611,7 @@ namespace PurlinChecks
         /// </summary>
         private static double GetShearArea(ProfileChars profile) => 
             profile[ProfileChar.OverallDepth] * 
-                    profile[ProfileChar.ThicknessOfWeb];
+                    profile[ProfileChar.t];
 
         private static SectionForces GetShearTbMaxForCrush(ProfileResult profileResult, IList<Calibration> checks, IList<SectionForces> sectionForces) {
             var v = profileResult.BendingCheck;
@@ -650,7 +650,7 @@ namespace PurlinChecks
         public GirderResults CalculateGirder(Pelvilor.DataModel.MezzanineFloors.MezzanineFloorsData data, IList<LoadForceWrapper> loads, 
             Pelvilor.CalcController.Checks.InputParams input, ProfileCheckCalculator3 checker, ProfileChars profile) 
         {
-            var twoBeams = data.GirderType == GirderTypeEnum.TwoBeams;
+            var twoBeams = data.GirderType == GirderTypeEnum.Doubled;
 
             var w = InputParamsFactory.GetUnitWeight(profile);
             var iz = ProfileCheckBase.SelectStiffness(profile, Pelvilor.DataModel.Purlins.StiffnessesType.Full);
@@ -668,7 +668,7 @@ namespace PurlinChecks
 
             if (input.CombinationCritical != null) 
             {
-                var l0 = input.CombinationCritical.LoadCase.FirstOrDefault(lc => lc.TypeOfLoadCase == TypeOfLoadCase.SelfWeight);
+                var l0 = input.CombinationCritical.LoadCase.FirstOrDefault(lc => lc.TypeOfLoadCase == TypeOfLoadCase.G);
                 
                 if (l0 != null) {
                     selfWeightLoad += w * l0.Coeff;
@@ -678,7 +678,7 @@ namespace PurlinChecks
             // From here on, w is the self weight factored for serviceability. Its unfactored value
             // is no longer available below.
             if (input.CombinationServiceability != null) {
-                var l0 = input.CombinationServiceability.LoadCase.FirstOrDefault(lc => lc.TypeOfLoadCase == TypeOfLoadCase.SelfWeight);
+                var l0 = input.CombinationServiceability.LoadCase.FirstOrDefault(lc => lc.TypeOfLoadCase == TypeOfLoadCase.G);
 
                 if (l0 != null) {
                     w *= l0.Coeff;
@@ -688,7 +688,7 @@ namespace PurlinChecks
             // Loads at exactly the same distance are combined into one joint load. The grouping
             // key is an exact double comparison.
             var group = loads
-                    .GroupBy(lf => lf.Distance)
+                    .GroupBy(lf => lf.SDistance)
                     .ToArray();
                     
             BuildGirderLoadSeries(data, input, selfWeightLoad, group, out var jsf, out var mnt, out var sfOnGirder);
@@ -707,8 +707,8 @@ namespace PurlinChecks
                 SectionForcesHelper.ForStrengthCheck(sfOnGirder, data.GirderLength);
 
             var beamFkOptions = new ProfileCheckCalculator3.ShearCheckParameters {
-                TypeBFk = data.DistorsionGirder,
-                TwoBeams = twoBeams,
+                Distorsion = data.DistorsionGirder,
+                DoubleProfile = twoBeams,
                 SupportWebStiffCond = GetFloorStiffnessFactor(profile, data)
             };
 
@@ -721,8 +721,8 @@ namespace PurlinChecks
             var profileChars = data.ProfileBeamName.GetProfileChars(data.CountryCode);
 
             var shearCheck = loads
-                .Where(lf => lf.LoadType == LoadType.SelfWeight)
-                .OrderBy(lf => lf.Distance)
+                .Where(lf => lf.Type == LoadType.SelfWeight)
+                .OrderBy(lf => lf.SDistance)
                 .ToList();
 
             // A point at the girder end is appended so the last segment runs up to GirderLength.
@@ -734,7 +734,7 @@ namespace PurlinChecks
             {
                 foreach (var lf in shearCheck)
                 {
-                    var lfv = lf.Distance;
+                    var lfv = lf.SDistance;
                     
                     var sfMaxHz = sfOnGirder.Where(sf => sf.SectionId >= maxHz && sf.SectionId <= lfv).DefaultIfEmpty(SectionForces.Zero)
                         .MaxByCustom(sf => Math.Abs(sf.M));
@@ -750,7 +750,7 @@ namespace PurlinChecks
                     var m1 = sfp.M;
                     var m2 = sf2.M;
                     
-                    if (data.GirderType == GirderTypeEnum.TwoBeams) {
+                    if (data.GirderType == GirderTypeEnum.Doubled) {
                         normalForce /= 2;
                         m /= 2;
                         m1 /= 2;
@@ -768,7 +768,7 @@ namespace PurlinChecks
                     var maxMaxMyRatio = Math.Max(m1, m2) > 0 ? (Math.Min(m1, m2) / Math.Max(m1, m2)) : 0;
 
                     var beamFkForLtbck = CreateGirderCheckParameters(data,
-                        data.GirderType == GirderTypeEnum.TwoBeams,
+                        data.GirderType == GirderTypeEnum.Doubled,
                         data.DistorsionGirder, profile[ProfileChar.MomentOfInertiaY] - profileChars[ProfileChar.MomentOfInertiaY], beamFkOptions.SupportWebStiffCond,
                         data.NumberOfStruts,
                         data.CanChangeLateralBucklingLength, data.CanChangeLateralBucklingLength, maxMaxMyRatio);
@@ -785,7 +785,7 @@ namespace PurlinChecks
             {
                 foreach (var lf in shearCheck)
                 {
-                    var lfv = lf.Distance;
+                    var lfv = lf.SDistance;
                     
                     var sfMaxHz = sfOnGirder.Where(sf => sf.SectionId >= maxHz && sf.SectionId <= lfv).DefaultIfEmpty(SectionForces.Zero)
                         .MaxByCustom(sf => Math.Abs(sf.M));
@@ -801,7 +801,7 @@ namespace PurlinChecks
                     var m1 = sfp.M;
                     var m2 = sfEnd.M;
 
-                    if (data.GirderType == GirderTypeEnum.TwoBeams) {
+                    if (data.GirderType == GirderTypeEnum.Doubled) {
                         normalForce /= 2;
                         m /= 2;
                         m1 /= 2;
@@ -887,17 +887,17 @@ namespace PurlinChecks
             var tTb = sfOnGirder[findIndex];
 
             var femres = new FemResults {
-                ResultLocal = sfOnGirder,
-                DiagDef = new double[] { maxLmb },
-                DiagVEd = new double[] { sfOnGirder[0].V, -sfOnGirder[sfOnGirder.Count - 1].V },
-                Mz90 = c1WithShear,
-                PseudoStiff = shearTbMaxForCrush,
-                Tb = tTb
+                Forces = sfOnGirder,
+                Deflections = new double[] { maxLmb },
+                Reactions = new double[] { sfOnGirder[0].V, -sfOnGirder[sfOnGirder.Count - 1].V },
+                ExtremeShearForces = c1WithShear,
+                ExtremeBendingForces = shearTbMaxForCrush,
+                ExtremeWebCrashForces = tTb
             };
 
             return new GirderResults {
-                Results = femres,
-                Profile = profileResult
+                Fem = femres,
+                Extreme = profileResult
             };
         }
 
@@ -922,17 +922,17 @@ namespace PurlinChecks
                 if (js == null || CI.Extension.IsZero(js.Value, 1e-09) && CI.Extension.IsZero(js.Value2, 1e-09)) {
                     if (input.CombinationServiceability != null) {
                         deflectionLoads.Add((
-                            groups[i].Sum(lf => -lf.Value * GetLoadCaseCoeff(input.CombinationServiceability, lf.TypeOfLoadCase01, data))
+                            groups[i].Sum(lf => -lf.Value * GetLoadCaseCoeff(input.CombinationServiceability, lf.TypeOfLoadCase, data))
                             , groups[i].Key)
                         );
                     }
 
-                    ls2.Add((groups[i].Sum(lf => -lf.Value * GetLoadCaseCoeff(input.CombinationCritical, lf.TypeOfLoadCase01, data))
+                    ls2.Add((groups[i].Sum(lf => -lf.Value * GetLoadCaseCoeff(input.CombinationCritical, lf.TypeOfLoadCase, data))
                         , groups[i].Key));
 
                     if (input.LoadTypeFactors != null) {
                         loadTypeLoads.Add((
-                            groups[i].Sum(lf => -lf.Value * input.LoadTypeFactors[(int)lf.LoadType])
+                            groups[i].Sum(lf => -lf.Value * input.LoadTypeFactors[(int)lf.Type])
                             , groups[i].Key)
                             );
                     }                    
@@ -941,15 +941,15 @@ namespace PurlinChecks
                         deflectionLoads.Add((-(
                              js.Value * GetLoadCaseCoeff(input.CombinationServiceability, js.Left.TypeOfLoadCase01, data)
                             + js.Value2
-                            * GetLoadCaseCoeff(input.CombinationServiceability, TypeOfUILoadCase.LiveLoad, data)), groups[i].Key));
+                            * GetLoadCaseCoeff(input.CombinationServiceability, TypeOfUILoadCase.IL, data)), groups[i].Key));
                     }
 
                     ls2.Add((-(js.Value * GetLoadCaseCoeff(input.CombinationCritical, js.Left.TypeOfLoadCase01, data)
-                        + js.Value2 * GetLoadCaseCoeff(input.CombinationCritical, TypeOfUILoadCase.LiveLoad, data)), groups[i].Key));
+                        + js.Value2 * GetLoadCaseCoeff(input.CombinationCritical, TypeOfUILoadCase.IL, data)), groups[i].Key));
 
                     if (input.LoadTypeFactors != null) {
                         loadTypeLoads.Add((
-                            groups[i].Sum(lf => -lf.Value * input.LoadTypeFactors[(int)lf.LoadType])
+                            groups[i].Sum(lf => -lf.Value * input.LoadTypeFactors[(int)lf.Type])
                             , groups[i].Key));
                     }
                 }
@@ -973,15 +973,15 @@ namespace PurlinChecks
             // A stiffness factor is only given for a steel deck where a rail or U profile has a
             // web at least as thick as the threshold. All other cases use 1.0.
             if (floorStructureType == FloorStructureTypeEnum.SteelDeck) {
-                if (profile.Type == ProfileType.Rail) {
-                    if (CI.Extension.IsGreaterOrEqual(profile[ProfileChar.ThicknessOfWeb], data.KmTh, 1e-10)) {
+                if (profile.Type == ProfileType.M) {
+                    if (CI.Extension.IsGreaterOrEqual(profile[ProfileChar.t], data.KmTh, 1e-10)) {
                         return data.Km;
                     }
                 }
             }
 
-            if (floorStructureType == FloorStructureTypeEnum.SteelDeck && profile.Type == ProfileType.U) {
-                if (CI.Extension.IsGreaterOrEqual(profile[ProfileChar.ThicknessOfWeb], data.KcpTh, 1e-10)) {
+            if (floorStructureType == FloorStructureTypeEnum.SteelDeck && profile.Type == ProfileType.Cp) {
+                if (CI.Extension.IsGreaterOrEqual(profile[ProfileChar.t], data.KcpTh, 1e-10)) {
                     return data.Kcp;
                 }
             }

@@ -2002,6 +2002,7 @@ namespace PurlinChecks
 
             public double? Lcrz { get; internal set; }
             public double? KLT { get; internal set; }
+            public double E1 { get; set; }
             // The names that the callers set in their initializers, for the members above.
             public double Length { get => BayLength; set => BayLength = value; }
             public int StrutsCount { get => Struts; set => Struts = value; }
@@ -2038,6 +2039,7 @@ namespace PurlinChecks
             public bool Distorsion { get; set; }
             public bool DoubleProfile { get; set; }
             public double BendingMomentCapacityCoeff { get; set; } = 1;
+            public double SupportWebStiffCond { get; set; } = 1;
         }
 
         internal sealed class CheckParameters : SectionCheckBase
@@ -2066,6 +2068,9 @@ namespace PurlinChecks
             public double PsiForBetaFireResistance { get; set; } = 1.0;
 
             public bool IsMzrdEff { get; internal set; } = true;
+            public double MomentOfInertia { get; set; }
+            public double SupportCondition { get; set; }
+            public double LoadPlacement { get; set; }
             // The names that the fire calculation reads them by.
             public double MomentRatio { get => Psi; set => Psi = value; }
             public double BucklingLengthFactor { get => Kz; set => Kz = value; }

@@ -35,5 +35,8 @@ namespace Pelvilor.Resources
     public static string LoadCaseNameLV2 => "Wind uplift";
 
     public static string SpanString => "Span ";
+
+    /// <summary>Strings the code keeps hidden in a numbered table; the table is not part of this build.</summary>
+    public static string get_string(int index) => null;
   }
 }

@@ -218,6 +218,14 @@ namespace Pelvilor.CalcController.Checks
         /// <summary>Factor per load type of the mezzanine floor loads; null when not given.</summary>
         public IList<double> LoadTypeFactors { get; set; }
 
+        /// <summary>Largest sum of the vertical resultants that the floor's support module allows.</summary>
+        public double MaxSumResultantVertical { get; set; }
+
+        /// <summary>Margin kept below the cut-off of a self-locked floor beam.</summary>
+        public double CutoffMargin { get; private set; }
+
+        public void AddMarginForCutoff(double margin) => CutoffMargin += margin;
+
         /// <summary>Eaves: optimisation loads, and the snow-drift compressions with the factor lists of their combinations.</summary>
         public double SdSnowOptimalisationForce { get; set; }
 

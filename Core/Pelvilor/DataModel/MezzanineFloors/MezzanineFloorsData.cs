@@ -281,5 +281,20 @@ namespace Pelvilor.DataModel.MezzanineFloors
         {
             return MemberwiseClone() as MezzanineFloorsData;
         }
+
+        /// <summary>
+        /// The floor's area loads by load case: dead (DLr) and supplementary (AL), and, unless only
+        /// the permanent ones are asked for, the imposed load of the floor's loading area.
+        /// </summary>
+        public static IDictionary<TypeOfLoadCase, double> CalculateSelfWeightAndPermanentLoad(MezzanineFloorsData data, bool permanentOnly)
+        {
+            var loads = new Dictionary<TypeOfLoadCase, double> { [TypeOfLoadCase.DLr] = data.DeadLoad, [TypeOfLoadCase.AL] = data.SuplementaryLoad };
+            if (!permanentOnly)
+            {
+                loads[TypeOfUILoadCase.IL.GetTypeOfLoadCase(false, data.CountryCode, data.LoadingArea)] = data.LiveLoad;
+            }
+
+            return loads;
+        }
     }
 }

@@ -1,5 +1,3 @@
-using SyneLin.OpenModel.Connection;
-using Pelvilor.CalcController.Profiles;
 using Pelvilor.DataModel.Profiles;
 using System.Diagnostics;
 
@@ -40,7 +38,7 @@ namespace Pelvilor.CalcController.MezzanineFloors
         /// <summary>
         /// Beam index of BeamA
         /// </summary>
-        public int BeamAIndex => this.BeamA != null ? this.BeamA.GetValue<Marking>(ProfileParameter.Marking).GetNumberOfSegment() : -1;
+        public int BeamAIndex => this.BeamA != null ? this.BeamA.BeamIndex : -1;
 
         /// <summary>
         /// Node connection of the second beam
@@ -54,7 +52,7 @@ namespace Pelvilor.CalcController.MezzanineFloors
         /// <summary>
         /// Beam index of BeamB
         /// </summary>
-        public int BeamBIndex => this.BeamB != null ? this.BeamB.GetValue<Marking>(ProfileParameter.Marking).GetNumberOfSegment() : -1;
+        public int BeamBIndex => this.BeamB != null ? this.BeamB.BeamIndex : -1;
 
         /// <summary>
         /// Slot choice depends on the Marking parameter, not on argument order: a beam with Marking
@@ -63,7 +61,7 @@ namespace Pelvilor.CalcController.MezzanineFloors
         /// </summary>
         private void SetBeams(BeamWrapper beam)
         {
-            if (beam.GetAllParameters().Contains(ProfileParameter.Marking))
+            if (beam.Name == Constants.TOP_FLANGE)
             {
                 this.BeamA = beam;
             }

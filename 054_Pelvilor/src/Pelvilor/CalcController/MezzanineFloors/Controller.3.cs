@@ -1,14 +1,9 @@
 using CI;
-using CI.Math;
-using SyneLin.OpenModel;
 using PrideZa.Diagnostics;
 using Pelvilor.CalcController.Checks;
 using Pelvilor.CalcController.Common;
-using Pelvilor.CalcController.MezzanineFloors.ConnectionModel;
 using Pelvilor.Common;
 using Pelvilor.DataModel;
-using Pelvilor.DataModel.Common;
-using Pelvilor.DataModel.Geometry;
 using Pelvilor.DataModel.MezzanineFloors;
 using Pelvilor.DataModel.Profiles;
 using Pelvilor.Resources;
@@ -31,7 +26,7 @@ namespace Pelvilor.CalcController.MezzanineFloors
 			ProfileChars beam = selectedBeamName.GetProfileChars(data.CountryCode);
 			// Clamped to 1..4. Example: spacing 1.0, bf 0.1 gives (1.0 - 0.125) / 0.1 = 8.75,
 			// clamped to 4; spacing 0.15 with the same bf gives 0.25, raised to 1.
-			return Math.Min(Math.Max((GetMaxBeamSpacing(data) - 1.25 * beam[ProfileChar.bf]) / beam[ProfileChar.bf], 1), 4);
+			return Math.Min(Math.Max((GetMaxBeamSpacing(data) - 1.25 * beam[ProfileChar.Hp]) / beam[ProfileChar.Hp], 1), 4);
 		}
 
 		/// <summary>
@@ -151,14 +146,14 @@ namespace Pelvilor.CalcController.MezzanineFloors
 		public static List<ConnectionPoint> BuildConnectionPoints(BeamCollection BeamsA, BeamCollection BeamsB, double girderLength, FloorStructureTypeEnum type)
 		{
 			var beams = new List<BeamWrapper>(BeamsA.Count);
-			BeamWrapper.SearchAnchorPositions(BeamsA.Beams, BeamsA.BeamsGroups, beams, Constants.TOP_FLANGE, girderLength, BeamsA.LoadWidthOfFirstBeam, BeamsA.LoadWidthOfLastBeam);
+			InitializeBeamWrappers(BeamsA.Beams, BeamsA.BeamsGroups, beams, Constants.TOP_FLANGE, girderLength, BeamsA.LoadWidthOfFirstBeam, BeamsA.LoadWidthOfLastBeam);
 
 			var jousicaWrapper2 = new List<BeamWrapper>(BeamsB.Count);
 			if (type == FloorStructureTypeEnum.BothSides)
 			{
 				// Side B joists are anchored to the bottom flange key, side A to the top flange,
 				// so the two sides stay distinguishable after merging.
-				BeamWrapper.SearchAnchorPositions(BeamsB.Beams, BeamsB.BeamsGroups, jousicaWrapper2, Constants.BOTTOM_FLANGE, girderLength, BeamsB.LoadWidthOfFirstBeam, BeamsB.LoadWidthOfLastBeam);
+				InitializeBeamWrappers(BeamsB.Beams, BeamsB.BeamsGroups, jousicaWrapper2, Constants.BOTTOM_FLANGE, girderLength, BeamsB.LoadWidthOfFirstBeam, BeamsB.LoadWidthOfLastBeam);
 			}
 
 			return MergeConnectionPoints(beams, jousicaWrapper2);
@@ -167,12 +162,12 @@ namespace Pelvilor.CalcController.MezzanineFloors
 		private static List<ConnectionPoint> BuildConnectionPointsFromData(MezzanineFloorsData data)
 		{
 			var beams = new List<BeamWrapper>(data.BeamsA.Count);
-			BeamWrapper.SearchAnchorPositions(data.BeamsA, data.BeamsGroupsA, beams, Constants.TOP_FLANGE, data.GirderLength, data.LoadWidthOfFirstBeamA, data.LoadWidthOfLastBeamA);
+			InitializeBeamWrappers(data.BeamsA, data.BeamsGroupsA, beams, Constants.TOP_FLANGE, data.GirderLength, data.LoadWidthOfFirstBeamA, data.LoadWidthOfLastBeamA);
 
 			var jousicaWrapper2 = new List<BeamWrapper>(data.BeamsB.Count);
 			if (data.FloorStructureType == FloorStructureTypeEnum.BothSides)
 			{
-				BeamWrapper.SearchAnchorPositions(data.BeamsB, data.BeamsGroupsB, jousicaWrapper2, Constants.BOTTOM_FLANGE, data.GirderLength, data.LoadWidthOfFirstBeamB, data.LoadWidthOfLastBeamB);
+				InitializeBeamWrappers(data.BeamsB, data.BeamsGroupsB, jousicaWrapper2, Constants.BOTTOM_FLANGE, data.GirderLength, data.LoadWidthOfFirstBeamB, data.LoadWidthOfLastBeamB);
 			}
 
 			return MergeConnectionPoints(beams, jousicaWrapper2);
@@ -183,25 +178,25 @@ namespace Pelvilor.CalcController.MezzanineFloors
 			var connectionPoints = new List<ConnectionPoint>();
 			// Sorted by X so that joists from opposite sides at the same position end up next to
 			// each other.
-			var allBeams = beamsA.Concat(jousicaWrapper2).OrderBy(x => x.Position.X).ToArray();
+			var allBeams = beamsA.Concat(jousicaWrapper2).OrderBy(x => x.DistanceToTheFirstBeamFromOrigin).ToArray();
 			for (int i = 0; i < allBeams.Length; i++)
 			{
 				if (i < allBeams.Length - 1)
 				{
-					var first = allBeams[i].Position;
-					var next = allBeams[i + 1].Position;
+					var first = allBeams[i].DistanceToTheFirstBeamFromOrigin;
+					var next = allBeams[i + 1].DistanceToTheFirstBeamFromOrigin;
 					// Two joists within SameConnectionTolerance form one paired point, and the
 					// second is skipped. Only neighbouring pairs are merged, so a third joist at
 					// the same spot gets its own point.
 					if (first.IsEqual(next, SameConnectionTolerance))
 					{
-						connectionPoints.Add(new BeamPairConnectionPoint(allBeams[i], allBeams[i + 1]));
+						connectionPoints.Add(new ConnectionPoint(allBeams[i], allBeams[i + 1]));
 						i++;
 						continue;
 					}
 				}
 
-				connectionPoints.Add(new BeamConnectionPoint(allBeams[i]));
+				connectionPoints.Add(new ConnectionPoint(allBeams[i]));
 			}
 
 			return connectionPoints;
@@ -221,11 +216,11 @@ namespace Pelvilor.CalcController.MezzanineFloors
 			{
 				// The working directory must exist before the girder calculation writes to it; any
 				// failure is rethrown with a localized message naming the path.
-				new DirectoryInfo(WorkingDirectory).Create();
+				new DirectoryInfo(ProjectWorkingDir).Create();
 			}
 			catch
 			{
-				throw new Exception(string.Format(Localization.get_string(5608), WorkingDirectory));
+				throw new Exception(string.Format(Localization.get_string(5608), ProjectWorkingDir));
 			}
 
 			var sw = new Stopwatch();
@@ -237,25 +232,25 @@ namespace Pelvilor.CalcController.MezzanineFloors
 			// material for all profiles.
 			DataTools.ReadYieldAndModulus(ProfilesM.GetInstance(data.CountryCode), out double c, out double m);
 			var beamMaterial = new ProfileCheckCalculator3(c, m);
-			var loadCases = MezzanineFloorsChecks.AddMezzanineFloorsCombination(data);
+			var loadCases = GetCriticalCombinations(data);
 			/// bere seznam profulu
 			ProfileChars[] profiles = ProfilesM.GetInstance(data.CountryCode).Values.Concat(ProfilesCp.GetInstance(data.CountryCode).Values).ToArray();
 
 			// Copied to a list because CalculateDistortionLoadFromBeam receives it and it is then
 			// passed on to CalculateGirders2.
-			var forceWrappers = floorStructureResult.LoadForceWrappers.ToList();
+			var forceWrappers = floorStructureResult.BeamsReactions.ToList();
 
 			//vypocet reakci zatezujicich jouzy
-			CalculateDistortionLoadFromBeam(data.BeamsA, floorStructureResult.BeamsGroupsA, profiles, data.FloorBeamLengthA, forceWrappers);
+			CalculateDistortionLoadFromBeam(data.BeamsA, floorStructureResult.BeamsA, profiles, data.FloorBeamLengthA, forceWrappers);
 
 			if (data.FloorStructureType == FloorStructureTypeEnum.BothSides)
 			{
-				CalculateDistortionLoadFromBeam(data.BeamsB, floorStructureResult.BeamsGroupsB, profiles, data.FloorBeamLengthB, forceWrappers);
+				CalculateDistortionLoadFromBeam(data.BeamsB, floorStructureResult.BeamsB, profiles, data.FloorBeamLengthB, forceWrappers);
 			}
 
 			// The girder calculation takes the height of the selected profile from the first side
 			// A group only.
-			var profile = floorStructureResult.BeamsGroupsA[0].Beams[floorStructureResult.BeamsGroupsA[0].SelectedIndex].ProfileHeight;
+			var profile = floorStructureResult.BeamsA[0].ProfileResults[floorStructureResult.BeamsA[0].SelectedResultIndex].ProfileResult.ProfileHeight;
 
 			var results = CalculateGirders2(data, profile, forceWrappers, beamMaterial, loadCases);
 
@@ -275,7 +270,7 @@ namespace Pelvilor.CalcController.MezzanineFloors
 		/// <returns>Výsledky stropnic</returns>
 		private static FloorBeamResults CalculateFloorBeams(MezzanineFloorsData data, ProfileCheckCalculator3 ideaMaterial, string selectedBeamName, double distorsionBeamLength, IList<CombinationCritical> criticalComb, bool checkSlu = true)
 		{
-			var criticalCombDownLoad = Workflow.GetInputParams(data, criticalComb);
+			var criticalCombDownLoad = GetInputParams(data, criticalComb);
 			if (data.SelectedModule == MezzanineFloorModule.Support)
 			{
 				// In the Support module the vertical resultant sum is zeroed before any profile is
@@ -312,7 +307,7 @@ namespace Pelvilor.CalcController.MezzanineFloors
 
 				// A notched connection limits the candidates to the single
 				// ConnectionSetup.ProfileM profile.
-				beamProfiles = beamProfiles.Where(x => x.Key == ConnectionSetup.ProfileM);
+				beamProfiles = beamProfiles.Where(x => x.Key == data.ProfileBeamName);
 			}
 
 			var floorBeamResultList = new List<FloorBeamResult>(100);
@@ -331,14 +326,14 @@ namespace Pelvilor.CalcController.MezzanineFloors
 			// distortion length, anything else side B.
 			if (selectedBeamName.StartsWith(Constants.TOP_FLANGE))
 			{
-				param.DistorsionBeamLength = data.DistorsionBeamA;
+				param.Distorsion = data.DistorsionBeamA;
 			}
 			else
 			{
-				param.DistorsionBeamLength = data.DistorsionBeamB;
+				param.Distorsion = data.DistorsionBeamB;
 			}
 
-			param.NotchAdditionalLength = data.Notch ? NotchDistance : 0;
+			param.SupportShearCheckProfileHeightOffset = data.Notch ? NotchDistance : 0;
 
 			InputParams criticalCombFireResistanceWrapper = null;
 			foreach (var beamProfile in beamProfiles)
@@ -357,14 +352,14 @@ namespace Pelvilor.CalcController.MezzanineFloors
 						// The fire check runs on the result just added, which is the same object
 						// as floorBeamResult.
 						CheckFloorBeam(data, selectedBeamName, checkSlu, ProfilesM.GetInstance(data.CountryCode), ideaMaterial, calcController, beamProfile, floorBeamResultList.LastOrDefault(), distorsionBeamLength, param, data.NumberOfStruts, criticalComb);
-						criticalCombFireResistanceWrapper = Workflow.GetFireResistanceInputParams(data, criticalComb);
+						criticalCombFireResistanceWrapper = GetInputParamsFR(data, criticalComb);
 
-						floorBeamResult.FireResistance.ProfileResult.CombinationCriticalDownLoad = criticalCombFireResistanceWrapper.CombinationCriticalDown;
-						floorBeamResult.FireResistance.ProfileResult.CombinationCriticalUplift = criticalCombFireResistanceWrapper.CombinationCriticalUp;
+						floorBeamResult.ProfileResult.FireResistance.ProfileResult.CombinationCriticalDownLoad = criticalCombFireResistanceWrapper.CombinationCriticalDown;
+						floorBeamResult.ProfileResult.FireResistance.ProfileResult.CombinationCriticalUplift = criticalCombFireResistanceWrapper.CombinationCriticalUp;
 					}
-					floorBeamResult.CombinationCriticalDownLoad = criticalCombDownLoad.CombinationCriticalDown;
-					floorBeamResult.CombinationCriticalUplift = criticalCombDownLoad.CombinationCriticalUp;
-					floorBeamResult.CombinationCriticalSLS = criticalCombDownLoad.CombinationCriticalSLS;
+					floorBeamResult.ProfileResult.CombinationCriticalDownLoad = criticalCombDownLoad.CombinationCriticalDown;
+					floorBeamResult.ProfileResult.CombinationCriticalUplift = criticalCombDownLoad.CombinationCriticalUp;
+					floorBeamResult.ProfileResult.CombinationCriticalSLS = criticalCombDownLoad.CombinationCriticalSLS;
 				}
 			}
 
@@ -374,17 +369,17 @@ namespace Pelvilor.CalcController.MezzanineFloors
 			{
 				if (data.FireResistanceData.FireResistanceType != FireResistanceType.None)
 				{
-					criticalCombFireResistanceWrapper = Workflow.GetFireResistanceInputParams(data, criticalComb);
+					criticalCombFireResistanceWrapper = GetInputParamsFR(data, criticalComb);
 				}
 			}
 
 			FloorBeamResults result = new FloorBeamResults();
-			result.FloorBeamResult = floorBeamResultList;
-			result.SetReactionsLoadCase(InputParamsFactory.Create(criticalCombDownLoad, criticalCombFireResistanceWrapper));
-			result.OriginalProfile = data.LoadForcesEnabled && data.LoadForces.Any(p => p.OriginalProfile);
-			result.SetPositionElementId(data.BeamStabRest);
+			result.ProfileResults = floorBeamResultList;
+			result.LoadingResults = InputParamsFactory.CreateLoadingResults(criticalCombDownLoad, criticalCombFireResistanceWrapper);
+			result.LocalEffects = data.LoadForcesEnabled && data.LoadForces.Any(p => p.LocalEffect == LocalEffectPosition.TopFlange);
+			result.PurlinStability = data.BeamStabRest;
 			// Enumerates beamProfiles again, including the notch filter when set.
-			result.Result.ReactionsLoadCase = BuildLoadCaseReactions(data, beamProfiles.Select(x => x.Value).ToArray(), null);
+			result.Reactions.ReactionsLoadCase = BuildLoadCaseReactions(data, beamProfiles.Select(x => x.Value).ToArray(), modelNodeId: null);
 			return result;
 		}
 		#endregion

@@ -1,27 +1,8 @@
 using CI.Geometry3D;
-using Pelvilor.CalcController.CNC;
 using Pelvilor.CalcController.Checks;
-using Pelvilor.CalcController.Connections;
-using Pelvilor.CalcController.Connections.CNC;
-using Pelvilor.CalcController.Connections.CNC.FileGenerator;
-using Pelvilor.CalcController.Connections.CNC.FileGenerator.Common;
-using Pelvilor.CalcController.Connections.CNC.FileGenerator.End_caps;
-using Pelvilor.CalcController.Connections.CNC.FileGenerator.EndCaps;
-using Pelvilor.CalcController.Connections.CNC.FileGenerator.Joist_parts;
-using Pelvilor.CalcController.Connections.CNC.FileGenerator.Wall_part;
-using Pelvilor.CalcController.Connections.CNC.FileGenerator.Wall_parts;
-using Pelvilor.CalcController.Connections.CNC.FileGenerator.Wall_parts.Browns_header_hole;
-using Pelvilor.CalcController.Connections.CNC.FileGenerator.Wall_parts.Unions_header_hole;
-using Pelvilor.CalcController.Connections.CNC.Wall_parts;
-using Pelvilor.CalcController.Models;
 using Pelvilor.DataModel;
-using Pelvilor.DataModel.CommonData;
-using Pelvilor.DataModel.Extensions;
 using Pelvilor.DataModel.MezzanineFloors;
-using Pelvilor.DataModel.Model;
 using Pelvilor.DataModel.Profiles;
-using Pelvilor.DataModel.SlopingMezzanineFloors;
-using Pelvilor.DataModel.Validators;
 using Pelvilor.Resources;
 using PurlinChecks;
 
@@ -44,15 +25,15 @@ namespace Pelvilor.CalcController.MezzanineFloors
 
             // Self weigh
             LoadCasesReaction3D autoCreatedReactions = new LoadCasesReaction3D();
-            autoCreatedReactions.NodeReaction3D = CalculateUniformReactions(mezzanineFloorsData, TypeOfLoadCase.I, 0, 1, mezzanineFloorsData.FloorBeamLength);
-            autoCreatedReactions.TypeOfLoadCase = TypeOfLoadCase.I;
+            autoCreatedReactions.NodeReaction3D = CalculateUniformReactions(mezzanineFloorsData, TypeOfLoadCase.SW, 0, 1, mezzanineFloorsData.FloorBeamLength);
+            autoCreatedReactions.TypeOfLoadCase = TypeOfLoadCase.SW;
             if (profilCandidatesFire != null)
             {
                 foreach (var profileChars in profilCandidatesFire)
                 {
                     var crossSectionReactions3D = new Reaction3DCrossSection { CrossSectionName = profileChars.Name, ModelId = 1 };
-                    var self = CalculationControllerExtension.CalculateSelfWeight(profileChars);
-                    crossSectionReactions3D.NodeReaction3D = CalculateUniformReactions(mezzanineFloorsData, TypeOfLoadCase.I, self, 1, mezzanineFloorsData.FloorBeamLength);
+                    var self = InputParamsFactory.GetSelfWeight(profileChars);
+                    crossSectionReactions3D.NodeReaction3D = CalculateUniformReactions(mezzanineFloorsData, TypeOfLoadCase.SW, self, 1, mezzanineFloorsData.FloorBeamLength);
                     autoCreatedReactions.NodeSWReaction3D.Add(crossSectionReactions3D);
                 }
             }
@@ -237,7 +218,7 @@ namespace Pelvilor.CalcController.MezzanineFloors
             ProfileCheckCalculator3.ShearCheckParameters shearCheckParameters, int roundDegits,
             IList<CombinationCritical> nodeReactions3D)
         {
-            var inputParams = MezzanineFloorsData.GenerateInputParams(mezzanineFloorsData, nodeReactions3D);
+            var inputParams = GetInputParams(mezzanineFloorsData, nodeReactions3D);
 
             if (mezzanineFloorsData.SelectedModule == MezzanineFloorModule.SelfLocked)
             {
@@ -268,7 +249,7 @@ namespace Pelvilor.CalcController.MezzanineFloors
                 profile.Value,
                 new ProfileResult[]
                 {
-                    floorBeam.ProfileResult()
+                    floorBeam.ProfileResult
                 },
                 mezzanineFloorsData.FireResistanceData,
                 false,
@@ -277,7 +258,7 @@ namespace Pelvilor.CalcController.MezzanineFloors
             // the results used by ApplyFireResistance.
             var fireResistanceFloorBeam = mezzanineFloorCalculator.CalculateFloorBeam(mezzanineFloorsData, fireCalculation, floorBeamName, isSandwich, inputParams, softwareDistance, distance, maxConnectedMax, shearCheckParameters, profile, roundDegits);
 
-            ApplyFireResistance(mezzanineFloorsData, floorBeamResult, floorBeam.ProfileResult(), fireResistanceTypeOfProfile, fireResistanceFloorBeam);
+            ApplyFireResistance(mezzanineFloorsData, floorBeamResult, floorBeam.ProfileResult, fireResistanceTypeOfProfile, fireResistanceFloorBeam);
         }
 
         /// <summary>
@@ -288,28 +269,28 @@ namespace Pelvilor.CalcController.MezzanineFloors
         {
             for (int i = 0; i < fireResistance.Count() && i < 1; i++)
             {
-                floorBeamResult.ProfileResult().FireResistance = fireResistance[i];
-                floorBeamResult.CopyCDirections(fireResistanceFloorBeam.FloorBeam());
+                floorBeamResult.ProfileResult.FireResistance = fireResistance[i];
+                floorBeamResult.FemFireResistance = fireResistanceFloorBeam.Fem;
                 // Under Method1 the ambient profile result is kept, and only the C4 values are
                 // taken from the fire run. For non-sandwich stabilisation, C4D is set to zero. Any
                 // other method uses the full fire-run result.
                 if (mezzanineFloorsData.FireResistanceData.FireResistanceMethod == FireResistanceMethod.Method1)
                 {
-                    floorBeamResult.ProfileResult().FireResistance.ProfileResult = profileResult;
+                    floorBeamResult.ProfileResult.FireResistance.ProfileResult = profileResult;
                     if (mezzanineFloorsData.BeamStabRest.IsSandwichPanel())
                     {
-                        floorBeamResult.ProfileResult().FireResistance.ProfileResult.C4D = fireResistanceFloorBeam.ProfileResult().C4D;
-                        floorBeamResult.ProfileResult().FireResistance.ProfileResult.C4U = fireResistanceFloorBeam.ProfileResult().C4U;
+                        floorBeamResult.ProfileResult.FireResistance.ProfileResult.C4D = fireResistanceFloorBeam.ProfileResult.C4D;
+                        floorBeamResult.ProfileResult.FireResistance.ProfileResult.C4U = fireResistanceFloorBeam.ProfileResult.C4U;
                     }
                     else
                     {
-                        floorBeamResult.ProfileResult().FireResistance.ProfileResult.C4D = 0;
-                        floorBeamResult.ProfileResult().FireResistance.ProfileResult.C4U = fireResistanceFloorBeam.ProfileResult().C4U;
+                        floorBeamResult.ProfileResult.FireResistance.ProfileResult.C4D = 0;
+                        floorBeamResult.ProfileResult.FireResistance.ProfileResult.C4U = fireResistanceFloorBeam.ProfileResult.C4U;
                     }
                 }
                 else
                 {
-                    floorBeamResult.ProfileResult().FireResistance.ProfileResult = fireResistanceFloorBeam.ProfileResult();
+                    floorBeamResult.ProfileResult.FireResistance.ProfileResult = fireResistanceFloorBeam.ProfileResult;
                 }
             }
         }

@@ -5,11 +5,7 @@ using System.Threading;
 using Pelvilor.Resources.Properties;
 using Pelvilor.DataModel.Profiles;
 using Pelvilor.DataModel;
-using CI.Math;
-using K2Solver;
-using CI.Math.Common.Matrix;
 using Pelvilor.DataModel.MezzanineFloors;
-using CI.Math.Common.Vector;
 using Pelvilor.CalcController.Checks;
 using Pelvilor.Common;
 using PurlinChecks;
@@ -22,7 +18,7 @@ namespace Pelvilor.CalcController.MezzanineFloors
 								  List<LoadForceWrapper> loadForces, ProfileCheckCalculator3 profileCheckCalculator, IList<CombinationCritical> combinationCriticalMLS)
 		{
 			// Progress -1 marks the model-building phase before the per-profile count is known.
-			ReportProgress(-1, Resources.Properties.Resources.BuildingStructModel);
+			ReportProgress(-1, Pelvilor.Resources.Properties.Resources.BuildingStructModel);
 
 			var token = CancellationToken;
 
@@ -32,10 +28,10 @@ namespace Pelvilor.CalcController.MezzanineFloors
 				token.ThrowIfCancellationRequested();
 			}
 
-			var allowedValues = MezzanineFloorsController.CalculateSteelStrengthFactor(mezzanineFloorsData.CountryCode, calculationTemperature);
+			var allowedValues = GetRequiredHeights(mezzanineFloorsData.CountryCode, calculationTemperature);
 
 			var profilesForCalculation = ProfilesM.GetInstance(mezzanineFloorsData.CountryCode)
-								  .Concat(ProfilesCp.GetInstance(mezzanineFloorsData.CountryCode)).Where(profile => allowedValues.Contains(profile.Key))
+								  .Concat(ProfilesCp.GetInstance(mezzanineFloorsData.CountryCode)).Where(profile => allowedValues.Contains(profile.Value[ProfileChar.St]))
 								  .ToArray();
 
 			// Below this temperature value the fy6000 steel grade is dropped from the candidates.
@@ -53,19 +49,19 @@ namespace Pelvilor.CalcController.MezzanineFloors
 
 
 			// Nejdříve provádím předpočítání podle data beam
-			var beamFormLoads = PrepareLoadForces(loadForces, mezzanineFloorsData).OrderBy(z => z.FormLoadPosition)
+			var beamFormLoads = PrepareLoadForces(loadForces, mezzanineFloorsData).OrderBy(z => z.SDistance)
 										  .ToList();
-			var inputParams = MezzanineFloorCalculator.SetInputParams(mezzanineFloorsData, combinationCriticalMLS);
+			var inputParams = GetInputParams(mezzanineFloorsData, combinationCriticalMLS);
 			var girdersResults = new GirdersResults
 			{
-				GirderResultsList = new List<GirderResults>(profilesForCalculation.Length)
+				ProfileResults = new List<GirderResults>(profilesForCalculation.Length)
 			};
-			girdersResults.GirderStabRest = mezzanineFloorsData.BeamStabRest;
+			girdersResults.PurlinStability = mezzanineFloorsData.BeamStabRest;
 			// první smyčka přes všechny profily
 			ReportProgress(profilesForCalculation.Length);
 			for (int i = 0; i < profilesForCalculation.Length; i++)
 			{
-				ReportProgress(i, Resources.Properties.Resources.CalculatingFEM + " " + profilesForCalculation[i].Key + Resources.Hard.RoundBracketsRight);
+				ReportProgress(i, Pelvilor.Resources.Properties.Resources.CalculatingFEM + " " + profilesForCalculation[i].Key + Pelvilor.Resources.Hard.RoundBracketsRight);
 				// Cancellation is checked once per profile; a running CalculateGirder is not
 				// interrupted.
 				if (token.IsCancellationRequested)
@@ -84,25 +80,25 @@ namespace Pelvilor.CalcController.MezzanineFloors
 
 					// Provedeme prvně rozhodnutí o předávání kombinace nebo stačí kombinace výpočtové
 					if (mezzanineFloorsData.FireResistanceData != null &&
-						mezzanineFloorsData.FireResistanceData.FireResistanceType != FireResistanceType.FRmechanical)
+						mezzanineFloorsData.FireResistanceData.FireResistanceType != FireResistanceType.None)
 					{
 						// Fire check receives only the M profile set for Fy and E, even when the
 						// current profile comes from the Cp set.
 						ApplyFireResistance(dataCopy, beamFormLoads, ProfilesM.GetInstance(mezzanineFloorsData.CountryCode),
 																 profileCheckCalculator, girderCheck, profilesForCalculation[i].Value, girderResults, combinationCriticalMLS);
 
-						var inputParamsTE = MezzanineFloorsController.SetInputParams(mezzanineFloorsData, combinationCriticalMLS);
+						var inputParamsTE = GetInputParams(mezzanineFloorsData, combinationCriticalMLS);
 						// Fire combinations are set after ApplyFireResistance, because that call
 						// replaces FireResistance.ProfileResult.
-						girderResults.ProfileResult.FireResistance.ProfileResult.CombinationCriticalDownLoad = MezzanineFloorsController.GetMLSDownWindCombination(inputParamsTE);
-						girderResults.ProfileResult.FireResistance.ProfileResult.CombinationCriticalUplift = MezzanineFloorsController.GetMLSUpWindCombination(inputParamsTE);
+						girderResults.Extreme.FireResistance.ProfileResult.CombinationCriticalDownLoad = inputParamsTE.CombinationCriticalDown;
+						girderResults.Extreme.FireResistance.ProfileResult.CombinationCriticalUplift = inputParamsTE.CombinationCriticalUp;
 					}
 
 					// Set for every profile, with or without fire protection.
-					girderResults.ProfileResult.CombinationCriticalDownLoad = MezzanineFloorsController.GetMLSDownWindCombination(inputParams);
-					girderResults.ProfileResult.CombinationCriticalUplift = MezzanineFloorsController.GetMLSUpWindCombination(inputParams);
+					girderResults.Extreme.CombinationCriticalDownLoad = inputParams.CombinationCriticalDown;
+					girderResults.Extreme.CombinationCriticalUplift = inputParams.CombinationCriticalUp;
 
-					girdersResults.GirderResultsList.Add(girderResults);
+					girdersResults.ProfileResults.Add(girderResults);
 				}
 			}
 
@@ -131,21 +127,21 @@ namespace Pelvilor.CalcController.MezzanineFloors
 			ProfilesM profiles, ProfileCheckCalculator3 profileCheckCalculator, MezzanineFloorCalculator girderProfilesBeamStabilityCheck,
 			ProfileChars chars, GirderResults girderResults, IList<CombinationCritical> combinationCriticalMLS)
 		{
-			var inputParams = MezzanineFloorsController.SetInputParams(data, combinationCriticalMLS);
+			var inputParams = GetInputParams(data, combinationCriticalMLS);
 			ProfileFireCalculation fireCalculation = new ProfileFireCalculation(new SteelTemperatureCalculator(), profiles.Fy, profiles.E);
 
 
 			GirderResults girderResultsFireResistanceMin =
 				girderProfilesBeamStabilityCheck.CalculateGirder(data, forces, inputParams, profileCheckCalculator, chars);
-			var check = data.GirderType == GirderTypeEnum.Portal;
-			FireResistance[] fireResistances = fireCalculation.CalculateAllResistances(chars, new[] { girderResultsFireResistanceMin.ProfileResult },
+			var check = data.GirderType == GirderTypeEnum.Doubled;
+			FireResistance[] fireResistances = fireCalculation.CalculateAllResistances(chars, new[] { girderResultsFireResistanceMin.Extreme },
 				data.FireResistanceData, check, check);
 
 			FireResistanceMethod fireResistanceMethod = data.FireResistanceData.FireResistanceMethod;
 
 			bool avoidCritic = false;
 			//Pokud se jedná o tabulkovou metodu, tak kombinace zatížení určím podle toho jestli má požární odolnoust hlavu.
-			if (FireResistanceMethod.SimplifiedMethod == data.FireResistanceData.FireResistanceMethod)
+			if (FireResistanceMethod.Simplified == data.FireResistanceData.FireResistanceMethod)
 			{
 				avoidCritic = TryApplyFireResistance(
 					data, forces, chars, inputParams, fireCalculation);
@@ -160,39 +156,39 @@ namespace Pelvilor.CalcController.MezzanineFloors
 			// returns more.
 			for (int i = 0; i < fireResistances.Count() && i < 1; i++)
 			{
-				girderResults.ProfileResult.FireResistance = fireResistances[i];
-				girderResults.NodeForces = girderResultsUsedForFireReg.NodeForces;
-				girderResults.NoSandwichPanel = avoidCritic;
+				girderResults.Extreme.FireResistance = fireResistances[i];
+				girderResults.FemFireResistance = girderResultsUsedForFireReg.Fem;
+				girderResults.UpdateFireResistanceMethod = avoidCritic;
 
-				if (fireResistanceMethod == FireResistanceMethod.SimplifiedMethod)
+				if (fireResistanceMethod == FireResistanceMethod.Simplified)
 				{
 					// In the simplified method the profile result comes from the normal-checker
 					// run, and only C4D/C4U are taken from the fire run.
-					girderResults.ProfileResult.FireResistance.ProfileResult = girderResultsFireResistanceMin.ProfileResult;
+					girderResults.Extreme.FireResistance.ProfileResult = girderResultsFireResistanceMin.Extreme;
 					if (data.BeamStabRest.IsSandwichPanel())
 					{
-						girderResults.ProfileResult.FireResistance.ProfileResult.C4D = girderResultsUsedForFireReg.ProfileResult.C4D;
-						girderResults.ProfileResult.FireResistance.ProfileResult.C4U = girderResultsUsedForFireReg.ProfileResult.C4U;
+						girderResults.Extreme.FireResistance.ProfileResult.C4D = girderResultsUsedForFireReg.Extreme.C4D;
+						girderResults.Extreme.FireResistance.ProfileResult.C4U = girderResultsUsedForFireReg.Extreme.C4U;
 					}
 					else
 					{
 						// Without a sandwich panel the downward C4 value is zeroed unless
 						// avoidCritic restores it below.
-						girderResults.ProfileResult.FireResistance.ProfileResult.C4D = 0;
-						girderResults.ProfileResult.FireResistance.ProfileResult.C4U = girderResultsUsedForFireReg.ProfileResult.C4U;
+						girderResults.Extreme.FireResistance.ProfileResult.C4D = 0;
+						girderResults.Extreme.FireResistance.ProfileResult.C4U = girderResultsUsedForFireReg.Extreme.C4U;
 					}
 
 					// Propisuju jen v případě, že platí, že nemám horní přídavek
 					if (avoidCritic)
 					{
 						//podepřená horní pásnice
-						girderResults.ProfileResult.FireResistance.ProfileResult.C4D = girderResultsUsedForFireReg.ProfileResult.C4D; // horní pasnice je vždy podepřena pokud
+						girderResults.Extreme.FireResistance.ProfileResult.C4D = girderResultsUsedForFireReg.Extreme.C4D; // horní pasnice je vždy podepřena pokud
 																										  //není je to spatná konstrukce
 					}
 				}
 				else
 				{
-					girderResults.ProfileResult.FireResistance.ProfileResult = girderResultsUsedForFireReg.ProfileResult;
+					girderResults.Extreme.FireResistance.ProfileResult = girderResultsUsedForFireReg.Extreme;
 				}
 
 			}
@@ -217,11 +213,11 @@ namespace Pelvilor.CalcController.MezzanineFloors
 				// Simply supported beam: the load's share at support 1 is Fz*(L-a)/L. Example:
 				// Fz=-10, L=6, a=2 gives rz1Rec=6.67, and rz2 takes the remaining 3.33.
 				double rz1Rec =
-					-((w.Force.Fz * (data.GirderLength - w.FormLoadPosition)) / data.GirderLength);
+					-((w.Value * (data.GirderLength - w.SDistance)) / data.GirderLength);
 				rz1 += rz1Rec;
 				// Support 2 gets the rest of the force, so rz1+rz2 always equals -Fz. Sign is
 				// flipped again when added to Rz, so reactions oppose the applied Fz.
-				rz2 += -w.Force.Fz - rz1Rec;
+				rz2 += -w.Value - rz1Rec;
 			}
 			// Index 0 and 1 are assumed to be the two end supports; the list from
 			// CalculateUniformReactions must hold at least two entries or this throws.
@@ -241,8 +237,8 @@ namespace Pelvilor.CalcController.MezzanineFloors
 			// entries.
 			var modelMLS = new LoadCasesReaction3D
 			{
-				NodeReaction3D = Controller.CalculateUniformReactions(data, TypeOfLoadCase.MLS, 0, 1, data.GirderLength),
-				TypeOfLoadCase = TypeOfLoadCase.MLS
+				NodeReaction3D = Controller.CalculateUniformReactions(data, TypeOfLoadCase.SW, 0, 1, data.GirderLength),
+				TypeOfLoadCase = TypeOfLoadCase.SW
 			};
 
 			if (profiles != null)
@@ -255,16 +251,16 @@ namespace Pelvilor.CalcController.MezzanineFloors
 						ModelId = 1,
 					};
 
-					// Section height drives the self-weight term; portal girders double it.
-					var w = profileChar.GetH();
-					var girderType = data.GirderType == GirderTypeEnum.Portal ? 2 : 1;
+					// The profile's self weight per length; a doubled girder doubles it.
+					var w = InputParamsFactory.GetSelfWeight(profileChar);
+					var girderType = data.GirderType == GirderTypeEnum.Doubled ? 2 : 1;
 
 					//Týká se pouze, ani ne tak profilu jako stratní kotvy
-					reactionStepCrossSection.NodeReaction3D = Controller.CalculateUniformReactions(data, TypeOfLoadCase.MLS, w * girderType, 1, data.GirderLength);
+					reactionStepCrossSection.NodeReaction3D = Controller.CalculateUniformReactions(data, TypeOfLoadCase.SW, w * girderType, 1, data.GirderLength);
 
 					if (forces != null)
 					{
-						List<LoadForceWrapper> forcesWrapper = forces.Where(z => z.LoadCaseType == TypeOfLoadCase.MLS).ToList();
+						List<LoadForceWrapper> forcesWrapper = forces.Where(z => z.TypeOfLoadCase == TypeOfLoadCase.SW).ToList();
 						// Where never returns null, so this branch always runs when forces is
 						// non-null.
 						if (forcesWrapper != null)
@@ -278,7 +274,7 @@ namespace Pelvilor.CalcController.MezzanineFloors
 			}
 
 			loadCasesReaction3Ds.Add(modelMLS);
-			var basicLoadList = Controller.AddForceUpwindFromMezzanineFloorForces(data, false);
+			var basicLoadList = MezzanineFloorsData.CalculateSelfWeightAndPermanentLoad(data, false);
 			// These load cases stay in the list but with zero uniform load, so they still get
 			// entries carrying only their point loads.
 			basicLoadList[TypeOfLoadCase.CRM] = 0;
@@ -295,7 +291,7 @@ namespace Pelvilor.CalcController.MezzanineFloors
 				};
 				if (forces != null)
 				{
-					List<LoadForceWrapper> forcesWrapper = forces.Where(z => z.LoadCaseType == basic.Key).ToList();
+					List<LoadForceWrapper> forcesWrapper = forces.Where(z => z.TypeOfLoadCase == basic.Key).ToList();
 					if (forcesWrapper != null)
 					{
 						ApplyLoadReactions(loadCaseReaction.NodeReaction3D, data, forcesWrapper);

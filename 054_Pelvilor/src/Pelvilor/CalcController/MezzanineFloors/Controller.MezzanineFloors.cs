@@ -4,23 +4,12 @@ using System.Linq;
 using Pelvilor.CalcController.Checks;
 using Pelvilor.Common;
 using Pelvilor.DataModel;
-using Pelvilor.DataModel.GirderGroups;
 using Pelvilor.DataModel.MezzanineFloors;
 using Pelvilor.DataModel.Profiles;
-using Pelvilor.DataOutput;
 using Pelvilor.Resources;
 using CI;
 using CI.Geometry2D;
-using SyneLin.Connections.Data;
-using Pelvilor.CalcController.CtuV3;
-using Pelvilor.CalcController.ResultsFunctions;
-using ResultsProvider;
-using Steel.Bolts.CheckResult;
-using Steel.Cfs;
-using K2Solver;
 using PurlinChecks;
-using SectionType = Pelvilor.DataModel.Profiles.SectionType;
-using PrideZa.ConnectionBasicTypes;
 
 namespace Pelvilor.CalcController.MezzanineFloors
 {
@@ -31,22 +20,22 @@ namespace Pelvilor.CalcController.MezzanineFloors
             // Segments run between consecutive permanent load positions, so loads must be ordered
             // by position.
             var loads = loadForces
-                .Where(loadForce => loadForce.LoadType == LoadType.PermanentChangeable)
-                .OrderBy(loadForce => loadForce.LoadForceAction).ToList();
+                .Where(loadForce => loadForce.Type == LoadType.SelfWeight)
+                .OrderBy(loadForce => loadForce.SDistance).ToList();
 
             // A sentinel at the girder end so the last segment, from the final load to the end, is
             // also checked.
-            loads.Add(new LoadForceWrapper(LoadType.PermanentChangeable, LoadingArea.None, mezzanineFloorsData.GirderLength, 0, 0));
+            loads.Add(new LoadForceWrapper(LoadType.SelfWeight, mezzanineFloorsData.LoadingArea, mezzanineFloorsData.GirderLength, 0, 0));
 
             var startPosition = 0.0;
             var beamCharsM = mezzanineFloorsData.ProfileBeamName.GetProfileChars(mezzanineFloorsData.CountryCode);
-            var groundMomentGroups = loadForces.GroupBy(loadForce => loadForce.LoadForceAction).ToArray();
-            var loadFactor = InputParamsFactory.GetLoadFactor(beamProfile);
+            var groundMomentGroups = loadForces.GroupBy(loadForce => loadForce.SDistance).ToArray();
+            var loadFactor = InputParamsFactory.GetUnitWeight(beamProfile);
             // A double girder carries twice the load factor.
             if (mezzanineFloorsData.GirderType == GirderTypeEnum.Doubled)
                 loadFactor *= 2;
             // Throws if no fire load case exists, because FirstOrDefault then yields null.
-            var fireForceCoef = loadFactor * inputParams.LoadCase.FirstOrDefault(loadCase => loadCase.TypeOfLoadCase == TypeOfLoadCase.FireCase).Coeff;
+            var fireForceCoef = loadFactor * inputParams.LoadCase.FirstOrDefault(loadCase => loadCase.TypeOfLoadCase == TypeOfLoadCase.G).Coeff;
 
             List<(double X, double Place)> ultimateMomentLoads, normalMomentLoads;
             List<SectionForces> forceses;
@@ -56,11 +45,11 @@ namespace Pelvilor.CalcController.MezzanineFloors
             var stiffnessFactor = MezzanineFloorCalculator.GetFloorStiffnessFactor(beamProfile, mezzanineFloorsData);
             foreach (var loadForce in loads)
             {
-                var endPosition = loadForce.LoadForceAction;
+                var endPosition = loadForce.SDistance;
                 // Largest absolute moment within the segment, both ends included; an empty segment
                 // gives a zero moment.
-                var moment = forceses.Where(force => force.X >= startPosition && force.X <= endPosition).DefaultIfEmpty(SectionForces.Zero).MaxByCustom(force => Math.Abs(force.M)).M;
-                var checkParameters = MezzanineFloorCalculator.CreateCheckParameters(mezzanineFloorsData,
+                var moment = forceses.Where(force => force.SectionId >= startPosition && force.SectionId <= endPosition).DefaultIfEmpty(SectionForces.Zero).MaxByCustom(force => Math.Abs(force.M)).M;
+                var checkParameters = MezzanineFloorCalculator.CreateGirderCheckParameters(mezzanineFloorsData,
                     mezzanineFloorsData.GirderType == GirderTypeEnum.Doubled,
                     mezzanineFloorsData.DistorsionGirder,
                     beamProfile[ProfileChar.Iy] - beamCharsM[ProfileChar.Iy],
@@ -93,7 +82,7 @@ namespace Pelvilor.CalcController.MezzanineFloors
             // walk goes from the reference height upwards.
             var heights = ProfilesM.GetInstance(countryCode)
                 .Concat(ProfilesCp.GetInstance(countryCode))
-                .Select(item => item.Value[ProfileChar.hw]).Distinct().ToList();
+                .Select(item => item.Value[ProfileChar.St]).Distinct().ToList();
             heights.Sort();
 
             // IndexOf uses exact equality, so refHeight must match a catalogue value exactly; if

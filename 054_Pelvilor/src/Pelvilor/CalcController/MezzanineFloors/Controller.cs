@@ -11,7 +11,6 @@ using Pelvilor.CalcController.Common;
 using Pelvilor.DataModel;
 using Pelvilor.DataModel.MezzanineFloors;
 using Pelvilor.DataModel.Profiles;
-using Pelvilor.DataModel.SteelMembers;
 
 using PurlinChecks;
 
@@ -87,6 +86,7 @@ namespace Pelvilor.CalcController.MezzanineFloors
                 allBeams.Add(new BeamWrapper()
                 {
                     BeamIndex = i,
+                    Name = beamsName,
                     BeamM = beams[i],
                     DistanceToBeamCollection = distanceToBeamCollectionEnd,
                     DistanceToTheFirstBeamFromOrigin = distanceToTheFirstBeamFromOrigin,
@@ -108,7 +108,7 @@ namespace Pelvilor.CalcController.MezzanineFloors
             combinations.AddRange(data.CombinationsAndLoadCases.CombinationsSLS.Combinations);
             combinations.AddRange(data.CombinationsAndLoadCases.CombinationsAccidental.Combinations);
 
-            return GetCriticalCombinations(data.CountryCode, CombinationStructure.SteelMezzanineFloors, combinations, data.CombinationsAndLoadCases.LoadCases);
+            return GetCriticalCombinations(data.CountryCode, CombinationStructure.Floor, combinations, data.CombinationsAndLoadCases.LoadCases);
         }
 
         /// <summary>
@@ -152,13 +152,13 @@ namespace Pelvilor.CalcController.MezzanineFloors
             IList<CombinationCritical> criticalCombinations = GetCriticalCombinations(data);
             ICheckResults results = null;
             // A module other than GirderUnit or Beams leaves results null, and null is returned.
-            if (data.SelectedModule == MezzanineFloorModule.GirderUnit)
+            if (data.SelectedModule == MezzanineFloorModule.FLOOR_BEAM)
             {
                 // Girder unit mode calls CalculateFloorBeams with the name "undefined", index 0
                 // and the flag true.
                 results = CalculateFloorBeams(data, matFy, "undefined", 0, criticalCombinations, true);
             }
-            else if (data.SelectedModule == MezzanineFloorModule.Beams)
+            else if (data.SelectedModule == MezzanineFloorModule.FLOOR_STRUCTURE)
             {
                 results = Calculate_Beams_Module(data, matFy, criticalCombinations);
             }

@@ -1,0 +1,142 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading;
+using Pelvilor.CalcController.MezzanineFloors;
+using Pelvilor.DataModel;
+using Pelvilor.DataModel.MezzanineFloors;
+using Pelvilor.DataModel.Profiles;
+using Pelvilor.DataModel.Purlins;
+using Xunit;
+
+namespace ZalveVan.Tests.Part054Mezz
+{
+    [Collection("ProfileCatalogues")]
+    public class MezzanineFloorControllerTests
+    {
+        private const string Light = "M150/1.5 floor";
+        private const string Heavy = "M250/3.0 floor";
+
+        public MezzanineFloorControllerTests()
+        {
+            var profiles = ProfilesM.GetInstance(CountryCode.Cz);
+            profiles.SetMaterial(3.5e8, 4.2e8);
+            profiles[Light] = Profile(Light, 0.15, 1.5e-3, 3.0e-6, 4.0e-5, 3.4);
+            profiles[Heavy] = Profile(Heavy, 0.25, 3.0e-3, 1.6e-5, 1.3e-4, 9.0);
+        }
+
+        private static ProfileChars Profile(string name, double height, double t, double iy, double wy, double weight)
+        {
+            var values = new double[(int)ProfileChar.Count];
+            values[(int)ProfileChar.Iy] = iy;
+            values[(int)ProfileChar.Iz] = iy / 8;
+            values[(int)ProfileChar.IyEff] = iy;
+            values[(int)ProfileChar.IyEff_D] = iy;
+            values[(int)ProfileChar.It] = 1e-9;
+            values[(int)ProfileChar.Iw] = 1e-9;
+            // The section checks read Wel_y as the moment resistance (W·fy).
+            values[(int)ProfileChar.Wy] = wy * 3.5e8;
+            values[(int)ProfileChar.Wz] = wy / 5;
+            values[(int)ProfileChar.WyEffC] = wy;
+            values[(int)ProfileChar.WyEffT] = wy;
+            values[(int)ProfileChar.St] = height;
+            values[(int)ProfileChar.Hp] = 0.07;
+            values[(int)ProfileChar.t] = t;
+            values[(int)ProfileChar.A] = 5 * height * t;
+            values[(int)ProfileChar.Aeff] = 4 * height * t;
+            values[(int)ProfileChar.Aeff_D] = 4 * height * t;
+            values[(int)ProfileChar.m] = weight;
+            values[(int)ProfileChar.Rgy] = height / 2.5;
+            values[(int)ProfileChar.Rgz] = 0.025;
+            return new ProfileChars { Name = name, Type = ProfileType.M, Values = values };
+        }
+
+        private static MezzanineFloorsData Floor(MezzanineFloorModule module) => new MezzanineFloorsData
+        {
+            Version = 1, SelectedModule = module, CountryCode = CountryCode.Cz, DeadLoad = 500, SuplementaryLoad = 250, LiveLoad = 2500,
+            LoadingArea = LoadingArea.LivingArea, ProfileBeamName = Light, BeamDeflectionLimit = 250, BeamDeflectionLimit2 = 300,
+            FloorBeamLength = 4.0, FloorBeamCentres = 0.6, BeamStabRest = StabilityRestriction.Restrained,
+            LoadForces = new List<Pelvilor.DataModel.Purlins.LoadForce>(), DistributedForces = new List<DistributedForce>(),
+            CombinationsAndLoadCases = Combinations(),
+        };
+
+        // The floor's load cases (self weight, dead, supplementary, imposed on a living area) with
+        // one ULS combination (their gammas) and one deflection combination (all at 1).
+        private static CombinationsAndLoadCases Combinations()
+        {
+            var cases = new[] { TypeOfLoadCase.G, TypeOfLoadCase.DLr, TypeOfLoadCase.AL, TypeOfLoadCase.ILab };
+            var data = new CombinationsAndLoadCases { CombinationStructure = CombinationStructure.Floor };
+            foreach (var type in cases)
+                data.LoadCases.Add(new LoadCase(type.ToString(), type, CombinationStructure.Floor, type == TypeOfLoadCase.ILab ? 1.5f : 1.35f, 1, 0.7f, 0.5f, 0.3f));
+            data.CombinationsULS.Combinations.Add(new Combination { Id = 1, CombinationType = CombinationType.ULS, LoadCases = cases.Select(c => new LoadCaseInCombination(c, Multiply.Gamma)).ToList() });
+            data.CombinationsSLS.Combinations.Add(new Combination { Id = 2, CombinationType = CombinationType.SLS, LoadCases = cases.Select(c => new LoadCaseInCombination(c, Multiply.OneFactor)).ToList() });
+            return data;
+        }
+
+        [Fact]
+        public void FloorBeamIsCheckedForEveryProfile()
+        {
+            using (var controller = new Controller(CancellationToken.None, null, System.IO.Path.GetTempPath()))
+            {
+                var results = (FloorBeamResults)controller.Calculate(Floor(MezzanineFloorModule.FLOOR_BEAM));
+
+                var light = results.ProfileResults.Single(r => r.Profile == Light).ProfileResult;
+                var heavy = results.ProfileResults.Single(r => r.Profile == Heavy).ProfileResult;
+                // ULS line load: gamma-factored area loads over the 0.6 m centres plus the factored
+                // self weight; the continuous beam's span moment is 10/88 qL².
+                double q = (1.35 * (500 + 250) + 1.5 * 2500) * 0.6 + 1.35 * 34;
+                Assert.Equal(10.0 / 88 * q * 16 / (4.0e-5 * 3.5e8), light.C1D, 6);
+                Assert.True(light.C1D > heavy.C1D);
+                Assert.True(heavy.Status);
+                // SLS deflection of the simple span is at least the bending part 5qL^4/384EI.
+                double qk = (500 + 250 + 2500) * 0.6 + 34;
+                Assert.InRange(light.DeflectionD, 5 * qk * 256 / (384 * 2.1e11 * 3.0e-6), 0.016);
+                Assert.Equal(4.0 / 250, light.LimitDeflectionD, 9);
+                Assert.Equal(4.0 * 3.4, light.TotalWeight, 9);
+            }
+        }
+
+        [Fact]
+        public void FloorStructureBeamsAndGirderAreChecked()
+        {
+            var data = Floor(MezzanineFloorModule.FLOOR_STRUCTURE);
+            data.FloorStructureType = FloorStructureTypeEnum.OneSide;
+            data.FloorBeamLengthA = 4.0;
+            data.BeamAStabRest = StabilityRestriction.Restrained;
+            data.BeamADeflectionLimit = 250;
+            data.GirderLength = 6.0;
+            data.GirderDeflectionLimit = 250;
+            data.GirderDeflectionLimit2 = 300;
+            data.GirderStabRest = StabilityRestriction.Restrained;
+            data.GirderType = GirderTypeEnum.Single;
+            data.BeamsGroupsA = new List<BeamsGroup> { new BeamsGroup { ProfileName = Heavy, LoadWidth = 1.5 } };
+            data.BeamsA = Enumerable.Range(0, 3).Select(i => new Beam { DistanceToPrevious = 1.5, BeamGroupId = 0 }).ToList();
+            using (var controller = new Controller(CancellationToken.None, null, System.IO.Path.GetTempPath()))
+            {
+                var structure = (FloorStructureResults)controller.Calculate(data);
+                var girders = controller.CalculateGirders(data, structure);
+
+                var beams = Assert.Single(structure.BeamsA);
+                Assert.Equal(Heavy, beams.ProfileResults[beams.SelectedResultIndex].Profile);
+                // Each beam puts half of its area loads (and half its self weight) on the girder.
+                var reactions = structure.BeamsReactions.Where(r => r.SDistance == 3.0).ToDictionary(r => r.TypeOfLoadCase, r => r.Value);
+                Assert.Equal(500 * 1.5 * 4.0 / 2, reactions[TypeOfLoadCase.DLr], 9);
+                Assert.Equal(2500 * 1.5 * 4.0 / 2, reactions[TypeOfLoadCase.ILab], 9);
+                // Girder: three equal beam loads at its quarter points and its own weight; the
+                // midspan moment is 3P + wL²/8, over the moment resistance W·fy.
+                var girder = Assert.Single(girders.ProfileResults).Extreme;
+                double p = 1.35 * (1500 + 750 + 180) + 1.5 * 7500;
+                Assert.Equal(Heavy, girder.Profile);
+                Assert.Equal((3 * p + 1.35 * 90 * 36 / 8) / (1.3e-4 * 3.5e8), girder.C1D, 6);
+            }
+        }
+
+        [Fact]
+        public void ModelOfAnotherTypeIsRefused()
+        {
+            using (var controller = new Controller(CancellationToken.None, null, System.IO.Path.GetTempPath()))
+            {
+                Assert.Throws<System.ArgumentNullException>(() => controller.Calculate(new Pelvilor.DataModel.Purlins.SameSpanData()));
+            }
+        }
+    }
+}
