@@ -138,5 +138,25 @@ namespace ZalveVan.Tests.Part054Mezz
                 Assert.Throws<System.ArgumentNullException>(() => controller.Calculate(new Pelvilor.DataModel.Purlins.SameSpanData()));
             }
         }
+
+        [Fact]
+        public void FireClassAddsTheFireCheckOfEachProfile()
+        {
+            var data = Floor(MezzanineFloorModule.FLOOR_BEAM);
+            data.FireResistanceData = new FireResistanceData { FireResistanceType = FireResistanceType.R30, FireResistanceMethod = FireResistanceMethod.CriticalTemperature };
+            using (var controller = new Controller(CancellationToken.None, null, System.IO.Path.GetTempPath()))
+            {
+                var results = (FloorBeamResults)controller.Calculate(data);
+                var light = results.ProfileResults.Single(r => r.Profile == Light);
+                var fire = light.ProfileResult.FireResistance;
+                // The thin unprotected section nearly follows the ISO 834 gas temperature at 30 min.
+                Assert.InRange(fire.θ_m, 800, 20 + 345 * System.Math.Log10(8 * 30 + 1));
+                // In fire the bending resistance falls by ky,θ (EN 1993-1-2 Table 3.1, 800-900 °C).
+                double ky = 0.11 - 0.05 * (fire.θ_m - 800) / 100;
+                Assert.Equal(light.ProfileResult.C1D / ky, fire.ProfileResult.C1D, 6);
+                Assert.NotNull(light.FemFireResistance);
+                Assert.NotNull(Assert.Single(results.LoadingResults).FireResistance);
+            }
+        }
     }
 }
