@@ -1,5 +1,9 @@
+using CI.SimpleDictionaries;
+using SyneLin.Connections.Data;
+using SyneLin.ConnectionService.Model;
 using Pelvilor.CalcController.Checks;
 using Pelvilor.CalcController.Common;
+using Pelvilor.CalcController.ConnectionBuilder;
 using Pelvilor.DataModel;
 using Pelvilor.DataModel.MezzanineFloors;
 using Pelvilor.DataModel.Profiles;
@@ -7,12 +11,20 @@ using Pelvilor.Resources.Properties;
 using System.Linq;
 using CI;
 using System.Threading;
+using CI.BasicTypes.PolyLine;
+using CI.MathExtension.BasicLineTypes;
 using System;
+using SyneLin.IdeaProject.IdeaAnalysis.Utils;
 
 using System.Collections.Generic;
+using Geometry = CI.Geometry2D.Geometry2D;
 using ConnPoint = System.Tuple<int, int>;
 using System.IO;
+using PrideZa.ConnectionChecks.ResultsReader.Snapshot;
+using SyneLin.Connections.Geometry.ConnectionPoints;
+using CI.MathExtension;
 using SyneLin.ConnectionService;
+using SyneLin.ConnectionService.Connection;
 using PurlinChecks;
 
 namespace Pelvilor.CalcController.MezzanineFloors
