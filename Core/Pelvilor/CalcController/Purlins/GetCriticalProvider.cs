@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using Pelvilor.CalcController.Checks;
-using Pelvilor.CalcController.Checks.Services;
 using Pelvilor.DataModel;
 using Pelvilor.DataModel.Purlins;
 
@@ -14,7 +13,7 @@ namespace Pelvilor.CalcController.Purlins
     {
         /// <summary>
         /// Pairs of the vertical (Z) and the horizontal (Y) reading of each critical combination
-        /// (CombinationCriticalHelper): the same load cases, with the combination's horizontal load
+        /// (CalculationController.GetCriticalCombinations): the same load cases, with the combination's horizontal load
         /// situation for Y, its vertical one when it has none.
         /// </summary>
         public static IList<(CombinationCritical Z, CombinationCritical Y)> GetEavesCriticalLoadCombination(CountryCode countryCode,
@@ -27,8 +26,8 @@ namespace Pelvilor.CalcController.Purlins
                 CombinationStructure = c.CombinationStructure, DeflectionDirection = c.DeflectionDirection, UserLoadCases = c.UserLoadCases,
                 IsCombinationUsed = c.IsCombinationUsed
             }).ToList();
-            return CombinationCriticalHelper.GetCriticalCombinations(countryCode, structure, combinations, loadCases)
-                .Zip(CombinationCriticalHelper.GetCriticalCombinations(countryCode, structure, horizontal, loadCases))
+            return CalculationController.GetCriticalCombinations(countryCode, structure, combinations, loadCases)
+                .Zip(CalculationController.GetCriticalCombinations(countryCode, structure, horizontal, loadCases))
                 .ToList();
         }
     }

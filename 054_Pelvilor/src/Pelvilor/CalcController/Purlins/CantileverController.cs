@@ -203,7 +203,7 @@ namespace Pelvilor.CalcController.Purlins
             combs.AddRange(data.CombinationsAndLoadCases.CombinationsSLS.Combinations);
             combs.AddRange(data.CombinationsAndLoadCases.CombinationsAccidental.Combinations);
 
-            return Checks.Services.CombinationCriticalHelper.GetCriticalCombinations(
+            return CalculationController.GetCriticalCombinations(
                 data.CountryCode,
                 CombinationStructure.Roof,
                 combs,
