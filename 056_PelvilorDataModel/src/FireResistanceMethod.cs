@@ -15,6 +15,8 @@ namespace Pelvilor.DataModel
         Lod,
         Simplified,
         NormativeTables,
+        Method1,
+        ReinforcedBeam,
         PurlinSpecific,
         EN1993_1_2_paragraph_4_2_3_4_table_4_13
     }

@@ -22,6 +22,7 @@ namespace Pelvilor.DataModel
         FEM,
         Distorsion,
         Lateral,
+        SandwichPanel,
         SelfStabilityEffect
     }
 }

@@ -45,6 +45,8 @@ namespace Pelvilor.DataModel
         Sys1,
         Xzb,
         SpannerMF,
+        Eaves,
+        AachenerSplice,
         TalveDex,
         ClassLiner
     }

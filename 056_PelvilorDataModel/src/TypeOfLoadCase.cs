@@ -138,6 +138,11 @@ namespace Pelvilor.DataModel
         Wx,
         Wz,
         EP_pod_uci_dyn,
-        EP_pod_uci_stat
+        EP_pod_uci_stat,
+        CRM,
+        ContrW,
+        ExpW,
+        ExpQ,
+        ExpI
     }
 }
