@@ -46,17 +46,17 @@ namespace Pelvilor.CalcController.Purlins
                 // result service filters FEM results by them.
                 var combinations = GetCriticalCombinations(data);
 
-                OnProgressChanged(-1, Resources.Properties.Resources.BuildingStructModel);
+                ReportProgress(-1, Pelvilor.Resources.Properties.Resources.BuildingStructModel);
                 IDictionary<IElement1D, ICrossSection> crossSectionsDictionary;
                 IDictionary<int, TypeOfLoadCase> cal_ids = new Dictionary<int, TypeOfLoadCase>();
                 // cal_ids is filled by the builder, mapping calculation load-case ids to load case
                 // types, so that the results can be read back by type.
-                simpleModel = (StructuralModelBuilder as VariableSpanStructuralModelBuilder).Create3DModel(model, ProjectWorkingDir, out crossSectionsDictionary, ref cal_ids);
+                simpleModel = (StructuralModelBuilder as VariableSpanStructuralModelBuilder).Build(model, ProjectWorkingDir, out crossSectionsDictionary, ref cal_ids);
 
-                OnProgressChanged(-1, Resources.Properties.Resources.CalculatingFEM);
-                FemCalculator.CalculateStructModel(simpleModel, crossSectionsDictionary, 40);
-                (FemResultService as VariableSpanFemResultsService).GetResults(simpleModel, model, combinations, cal_ids, true);
-                result = CheckService.Check(data, FemResultService, ProjectWorkingDir, SafetyFactors, CalculationSettings);
+                ReportProgress(-1, Pelvilor.Resources.Properties.Resources.CalculatingFEM);
+                FemService.Calculate(simpleModel, crossSectionsDictionary, 40);
+                (FemResultsService as VariableSpanFemResultsService).InitializeResults(simpleModel, model, combinations, cal_ids, true);
+                result = CheckService.DoCheck(data, FemResultsService, ProjectWorkingDir, CancellationToken, Progress);
             }
             finally
             {
@@ -76,7 +76,7 @@ namespace Pelvilor.CalcController.Purlins
             combinations.AddRange(data.CombinationsAndLoadCases.CombinationsSLS.Combinations);
             combinations.AddRange(data.CombinationsAndLoadCases.CombinationsAccidental.Combinations);
 
-            return Checks.Services.CombinationCriticalHelper.GetCriticalCombinations(data.CountryCode, CombinationStructure.Purlins, combinations, data.CombinationsAndLoadCases.LoadCases);
+            return CalculationController.GetCriticalCombinations(data.CountryCode, CombinationStructure.Roof, combinations, data.CombinationsAndLoadCases.LoadCases);
         }
 
         public static InputParams GetInputParams(VariableSpanData data, IList<CombinationCritical> combinations, int? bayIndex=null)
@@ -247,14 +247,14 @@ namespace Pelvilor.CalcController.Purlins
             // The spans are re-split from the bays with the overlap type, so span indices line up
             // with BaysForces and SupportsForces. The index i needs spans[i + 1] and
             // SupportsForces[i + 2] to exist.
-            IList<VariableSpan> spans = data.Bays.SplitSpans(data.OverlapsType);
+            IList<VariableSpan> spans = data.GetActualBays();
 
-            VariableSpanFemResultsService.ResultsContainer resultsByMembers = resultsService.ResultsByMembers[usedCombination] as VariableSpanFemResultsService.ResultsContainer;
-            VariableSpanFemResultsService.BayResult leftMemberResults = resultsByMembers.BaysForces[i];
+            VariableSpanFemResultsService.ResultsContainer resultsByMembers = resultsService.GetResults(usedCombination) as VariableSpanFemResultsService.ResultsContainer;
+            VariableSpanFemResultsService.BayResult leftMemberResults = resultsByMembers.Bays[i];
             // Support i + 1 is the support between bay i and bay i + 1. Support i + 2 is the far
             // support of the next bay.
-            VariableSpanFemResultsService.SupportResult middleMemberResults = resultsByMembers.SupportsForces[i + 1];
-            VariableSpanFemResultsService.SupportResult rightMemberResults = resultsByMembers.SupportsForces[i + 2];
+            VariableSpanFemResultsService.SupportResult middleMemberResults = resultsByMembers.Supports[i + 1];
+            VariableSpanFemResultsService.SupportResult rightMemberResults = resultsByMembers.Supports[i + 2];
 
             VariableSpan leftSpan = spans[i];
             VariableSpan rightSpan = spans[i + 1];
@@ -280,8 +280,8 @@ namespace Pelvilor.CalcController.Purlins
                 new SectionForces(0,
                     true,
                     true,
-                    middleMemberResults.ForcesLeft[4],
-                    middleMemberResults.ForcesLeft[2],
+                    middleMemberResults.LeftForces[4],
+                    middleMemberResults.LeftForces[2],
                     SameSpanController.ComputeMomentDemand(middleMemberResults, leftSpan.OverlapEnd),
                     0),
 
@@ -296,16 +296,16 @@ namespace Pelvilor.CalcController.Purlins
                 new SectionForces(2,
                     true,
                     false,
-                    middleMemberResults.ForcesRight[4],
-                    middleMemberResults.ForcesRight[2],
+                    middleMemberResults.RightForces[4],
+                    middleMemberResults.RightForces[2],
                     SameSpanController.ComputeSecondaryMomentDemand(middleMemberResults, rightSpan.OverlapBeg),
                     0),
 
                 new SectionForces(3,
                     true,
                     false,
-                    rightMemberResults.ForcesLeft != null ? rightMemberResults.ForcesLeft[4] : 0,
-                    rightMemberResults.ForcesLeft != null ? rightMemberResults.ForcesLeft[2] : 0,
+                    rightMemberResults.LeftForces != null ? rightMemberResults.LeftForces[4] : 0,
+                    rightMemberResults.LeftForces != null ? rightMemberResults.LeftForces[2] : 0,
                     SameSpanController.ComputeMomentDemand(rightMemberResults, rightSpan.OverlapEnd),
                     0),
 
@@ -321,7 +321,7 @@ namespace Pelvilor.CalcController.Purlins
             // The negative-deflection info comes only from the left bay i.
             NegativeDeflectionInfo[] ndi = new NegativeDeflectionInfo[1]
             {
-               resultsByMembers.BaysForces[i].GetNegativeDeflectionInfo(),
+               resultsByMembers.Bays[i].NegativeDeflection,
             };
 
             return (sectionForces, ndi);

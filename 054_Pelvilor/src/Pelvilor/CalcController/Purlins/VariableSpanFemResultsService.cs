@@ -376,6 +376,7 @@ namespace Pelvilor.CalcController.Purlins
 
                 if (i < DangerousCombinationsNegativeVariableBay.Count)
                 {
+                    stateSls = new DangerousCombinationUlsSls();
                     DangerousCombination searchCombination = DangerousCombinationsNegativeVariableBay[i];
                     if (specialLoadSituation != LoadSituationType.All &&
                         specialLoadSituation != searchCombination.LoadSituation) continue;
@@ -801,6 +802,7 @@ namespace Pelvilor.CalcController.Purlins
                 _femResultsCounter++;
                 var dangerousCombination = new DangerousCombination
                 {
+                    Id = _femResultsCounter,
                     CombiDescr = combiDescr,
                     LoadSituation = loadSituation,
                     Coeffs = coefficients,
