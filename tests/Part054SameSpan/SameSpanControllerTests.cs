@@ -92,6 +92,15 @@ namespace ZalveVan.Tests.Part054SameSpan
         }
 
         [Fact]
+        public void ASystemWithoutAStandardCalculationFailsInsteadOfGivingEmptyResults()
+        {
+            AddProfile();
+            var data = Data();
+            data.System = TalvedexSystem.Butt;
+            Assert.Throws<NotSupportedException>(() => new SameSpanController(CancellationToken.None, null, "").Calculate(data));
+        }
+
+        [Fact]
         public void ElongatedBaysBeyondTheFourthAddTheirOverlapsToTheCombinedLoad()
         {
             // 2 * (0.5 + 6 + 0.3 + 0.064) * 10 = 137.28 for up to four bays; each bay beyond adds (6 + 0.6 + 0.064) * 10.
