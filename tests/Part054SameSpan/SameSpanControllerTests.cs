@@ -20,7 +20,9 @@ namespace ZalveVan.Tests.Part054SameSpan
         {
             var values = new double[69];
             values[(int)ProfileChar.Iy] = 5.5e-6; values[(int)ProfileChar.Iz] = 8e-7; values[(int)ProfileChar.A] = 7.6e-4;
-            values[(int)ProfileChar.Wy] = 5.5e-5; values[(int)ProfileChar.St] = 0.2; values[(int)ProfileChar.m] = 6.0;
+            values[(int)ProfileChar.St] = 0.2; values[(int)ProfileChar.t] = 0.002; values[(int)ProfileChar.m] = 6.0;
+            // The section checks read the bending resistance (N m) under Wel_y and the area under Aeff_D.
+            values[(int)ProfileChar.Wel_y] = 17000; values[(int)ProfileChar.Aeff_D] = 7e-4;
             ProfilesZ.GetInstance(CountryCode.CZ)[Profile] = new ProfileChars { Name = Profile, Type = ProfileType.Z, Values = values };
         }
 

@@ -4,7 +4,10 @@ using System.IO;
 using System.Linq;
 using CI.StructModel.Libraries.CrossSection;
 using CI.StructModel.Structure;
+using System.Threading;
+using Pelvilor.CalcController;
 using Pelvilor.CalcController.Purlins;
+using Pelvilor.DataModel.Profiles;
 using Pelvilor.DataModel;
 using Pelvilor.DataModel.Purlins;
 using Xunit;
@@ -19,21 +22,53 @@ namespace ZalveVan.Tests.Part054SameSpan
         public void Dispose() => Directory.Delete(dir, true);
 
         /// <summary>
-        /// Three 6 m spans as the variable-span controller runs them: model, FEM, results service,
-        /// then the section forces its checks take.
+        /// Three 6 m spans of the same-span test's profile under its loads and combinations.
         /// </summary>
-        [Fact]
-        public void ThreeEqualSpansCarryTheUlsLoadAsAContinuousBeam()
+        private static VariableSpanData Data()
         {
             SameSpanControllerTests.AddProfile();
             var profile = SameSpanControllerTests.Profile;
-            var data = new VariableSpanData
+            return new VariableSpanData
             {
                 CountryCode = CountryCode.CZ, LoadWidth = 1.5, DeadLoad = 300, SnowLoad = 1000, WindUplift = 600, NumberOfBays = 3,
                 LoadSituation = LoadSituationType.UDP, NeglectSelfWeight = true, DeflectionLimit = 200, DeflectionLimit2 = 150,
                 CombinationsAndLoadCases = SameSpanControllerTests.Data().CombinationsAndLoadCases,
                 Bays = new List<VariableSpan> { new VariableSpanFirst { Length = 6, Profile = profile }, new VariableSpan { Length = 6, Profile = profile }, new VariableSpanLast { Length = 6, Profile = profile } },
             };
+        }
+
+        /// <summary>
+        /// The variable-span calculation as its screen runs it: model, FEM, results service and
+        /// the section checks of each bay.
+        /// </summary>
+        [Fact]
+        public void ThreeEqualSpansAreCheckedUnderTheUlsLoadOfAContinuousBeam()
+        {
+            var data = Data();
+            // Sleeved purlins: 0.6 m overlaps over the inner supports.
+            data.Bays[0].OverlapEnd = data.Bays[1].OverlapBeg = data.Bays[1].OverlapEnd = data.Bays[2].OverlapBeg = 0.6;
+            ProfilesZ.GetInstance(CountryCode.CZ).SetMaterial(3.5e8, 4.2e8);
+            var controller = new VariableSpanController(CancellationToken.None, null, dir);
+            controller.SetServices(new VariableSpanStructuralModelBuilder(), new FemService(), new VariableSpanFemResultsService(), new VariableSpanCheckService());
+
+            var results = (CheckResults)controller.Calculate(data);
+
+            // The ULS combination and the SLS one each keep their own pair, and each is checked
+            // over the two bays that have a bay after them.
+            Assert.Equal(2, results.CombiResults.Count);
+            var uls = results.CombiResults[0];
+            Assert.Equal(new[] { 1.35f, 1.5f }, uls.Combination.Uls.Coeffs.Where(c => c != 0));
+            Assert.Equal(2, uls.BaysResults.Count);
+            var bay = uls.BaysResults[0];
+            Assert.True(bay.LeftLap.InternalForces[0] < 0 && bay.Span.InternalForces[0] > 0);
+            // Bending governs over the support: |M| / Mc with Mc = 17000 N m.
+            Assert.Equal(-bay.LeftLap.InternalForces[0] / 17000.0, bay.LeftLap.RatioUls, 5);
+        }
+
+        [Fact]
+        public void TheEndSupportOfThreeEqualSpansCarriesFourTenthsOfTheSpanLoad()
+        {
+            var data = Data();
             var criticals = VariableSpanController.GetCriticalCombinations(data);
             IDictionary<int, TypeOfLoadCase> map = new Dictionary<int, TypeOfLoadCase>();
             var param = new VariableSpanStructuralModelBuilder().Build(data, dir, out IDictionary<IElement1D, ICrossSection> stiffnesses, ref map);
@@ -41,16 +76,9 @@ namespace ZalveVan.Tests.Part054SameSpan
             var service = new VariableSpanFemResultsService();
             service.InitializeResults(param, data, criticals, map, true);
 
-            // The ULS combination and the SLS one each keep their own pair.
-            var combinations = service.GetDangerousCombinations();
-            Assert.Equal(2, combinations.Count);
-            var uls = combinations[0];
-            Assert.Equal(new[] { 1.35f, 1.5f }, uls.Uls.Coeffs.Where(c => c != 0));
-            // End support of a three-span continuous beam: 0.4 q L, q = (1.35 * 300 + 1.5 * 1000) * 1.5 N/m.
-            var supports = ((VariableSpanFemResultsService.ResultsContainer)service.GetResults(uls)).Supports;
+            // 0.4 q L of a three-span continuous beam, q = (1.35 * 300 + 1.5 * 1000) * 1.5 N/m.
+            var supports = ((VariableSpanFemResultsService.ResultsContainer)service.GetResults(service.GetDangerousCombinations()[0])).Supports;
             Assert.Equal(0.4 * 2857.5 * 6, supports[0].Reactions[2], 0.005 * 6858);
-            var (forces, _) = VariableSpanController.BuildSectionForces(uls, service, data, 0);
-            Assert.True(forces[0].M < 0 && forces[1].M > 0);
         }
     }
 }
