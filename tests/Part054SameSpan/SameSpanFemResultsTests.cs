@@ -1,0 +1,49 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Pelvilor.CalcController.Purlins;
+using Pelvilor.DataModel;
+using Pelvilor.DataModel.Purlins;
+using Xunit;
+
+namespace ZalveVan.Tests.Part054SameSpan
+{
+    /// <summary>
+    /// The FEM results of the same-span model as the XLS export writes them (its workbook code
+    /// shows errors in a WPF message box, so the export itself does not run here).
+    /// </summary>
+    [Collection("ProfileCatalogues")]
+    public class SameSpanFemResultsTests : IDisposable
+    {
+        private readonly string dir = Directory.CreateTempSubdirectory("samespanfem").FullName;
+
+        public void Dispose() => Directory.Delete(dir, true);
+
+        [Fact]
+        public void EachBayGivesTheFieldMomentAndDeflectionThatTheExportWrites()
+        {
+            SameSpanControllerTests.AddProfile();
+            var data = SameSpanControllerTests.Data();
+            data.System = TalvedexSystem.Sleeved;
+            data.ExtendedData = Enumerable.Range(0, 3).Select(i => new SameSpanDataExtended { Profile = SameSpanControllerTests.Profile, StrutsCount = 1 }).ToArray();
+            var criticals = SameSpanController.GetCriticalCombinations(data);
+            IDictionary<int, TypeOfLoadCase> map = new Dictionary<int, TypeOfLoadCase>();
+            var (param, spans, _) = new SameSpanStructuralModelBuilder().Build(data, dir, ref map);
+            new FemService().Calculate(param);
+            data.System = TalvedexSystem.Z;
+            var results = new SameSpanFemResultsService();
+            results.InitializeResults(param, data, spans);
+
+            var dangerous = results.GetDangerousCombinationsNew(criticals, map);
+
+            // The sleeves take no moment here, so each bay is a simple 6 m span:
+            // ULS q = (1.35 * 300 + 1.5 * 1000) * 1.5 N/m, M = q L^2 / 8 (export row 69 / 1000);
+            // SLS q = 1300 * 1.5 N/m, w = 5 q L^4 / (384 E I) (export row 80).
+            var uls = (SameSpanFemResultsService.SpanResults)results.GetResults(dangerous[0]);
+            Assert.Equal(2857.5 * 36 / 8, uls.Bays[0].Forces[1].Values[4], 0.001 * 12859);
+            var sls = dangerous.Single(d => d.Uls == null);
+            Assert.Equal(5 * 1950 * Math.Pow(6, 4) / (384 * 2.1e11 * 5.5e-6), -SameSpanController.GetCheckDeflection(sls, results, 0), 1e-5);
+        }
+    }
+}
