@@ -61,7 +61,11 @@ namespace Pelvilor.DataModel
         CN,
         Universal,
         Norms30,
-        Norms30ExWynikiKonsultacji
+        Norms30ExWynikiKonsultacji,
+        TH,
+        ID,
+        MY,
+        CL
     };
 
 }

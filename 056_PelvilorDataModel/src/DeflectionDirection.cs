@@ -14,6 +14,7 @@ namespace Pelvilor.DataModel
         Cas1,
         Cas2,
         Upwards,
-        Downwards
+        Downwards,
+        Positive
     }
 }

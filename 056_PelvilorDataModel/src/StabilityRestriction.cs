@@ -22,7 +22,7 @@ namespace Pelvilor.DataModel
         FEM,
         Distorsion,
         Lateral,
-        SandwichPanel
-
+        SandwichPanel,
+        SelfStabilityEffect
     }
 }

@@ -46,6 +46,8 @@ namespace Pelvilor.DataModel
         Xzb,
         SpannerMF,
         Eaves,
-        AachenerSplice
+        AachenerSplice,
+        TalveDex,
+        ClassLiner
     }
 }

@@ -25,6 +25,7 @@ namespace Pelvilor.DataModel
         JustCalculate,
         CompareWithIdealizedState,
         BasicMaterials, Purlin, CalculationMenu,
-        UMFacade
+        UMFacade,
+        GustCoefficient
     }
 }

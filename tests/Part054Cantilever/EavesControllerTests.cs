@@ -20,7 +20,7 @@ namespace ZalveVan.Tests.Part054Cantilever
             values[(int)ProfileChar.Iz] = 6.0e-7 * scale;
             values[(int)ProfileChar.It] = 9.2e-10 * scale;
             values[(int)ProfileChar.Iw] = 5.0e-9 * scale;
-            values[(int)ProfileChar.Wy] = 1.0e4 * scale;
+            values[(int)ProfileChar.Wy] = values[(int)ProfileChar.MyCapEff] = 1.0e4 * scale;
             values[(int)ProfileChar.Wz] = 2.0e3 * scale;
             values[(int)ProfileChar.St] = 0.2;
             values[(int)ProfileChar.Hp] = 0.07;
@@ -29,7 +29,7 @@ namespace ZalveVan.Tests.Part054Cantilever
             values[(int)ProfileChar.m] = 5.4 * scale;
             values[(int)ProfileChar.Aeff_D] = 6.0e-4 * scale;
             values[(int)ProfileChar.IyEff_D] = 4.0e-6 * scale;
-            values[(int)ProfileChar.WzEffU] = 2.0e3 * scale;
+            values[(int)ProfileChar.WzEffU] = values[(int)ProfileChar.MzCapEff] = 2.0e3 * scale;
             values[(int)ProfileChar.Rgy] = 0.08;
             values[(int)ProfileChar.Rgz] = 0.03;
             return new ProfileChars { Name = name, Type = ProfileType.Z, Values = values };

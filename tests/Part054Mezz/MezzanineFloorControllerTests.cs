@@ -34,7 +34,7 @@ namespace ZalveVan.Tests.Part054Mezz
             values[(int)ProfileChar.It] = 1e-9;
             values[(int)ProfileChar.Iw] = 1e-9;
             // The section checks read Wel_y as the moment resistance (W·fy).
-            values[(int)ProfileChar.Wy] = wy * 3.5e8;
+            values[(int)ProfileChar.MyCapEff] = wy * 3.5e8;
             values[(int)ProfileChar.Wz] = wy / 5;
             values[(int)ProfileChar.WyEffC] = wy;
             values[(int)ProfileChar.WyEffT] = wy;

@@ -138,6 +138,10 @@ namespace Pelvilor.DataModel.Purlins
         SLSWUOd,
         SLSLDd,
         SLSCHQPD,
-        SLSCHQPLD
+        SLSCHQPLD,
+        P1,
+        P2,
+        Accidental_OptionalOpeningLeeward,
+        Accidental_OptionalOpeningVertWall
     }
 }
