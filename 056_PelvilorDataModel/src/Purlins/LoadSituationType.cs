@@ -123,6 +123,13 @@ namespace Pelvilor.DataModel.Purlins
         ULS_Bottom_Side,
         Fire,
         Wind1,
-        Wind2
+        Wind2,
+        WindOnlyPositive,
+        WindOnlyNegative,
+        WindOnlyNegativeSecond,
+        WindMissingPositive,
+        WindMissingNegative,
+        WindWithDisturbances,
+        WindAdditional
     }
 }
