@@ -3,6 +3,12 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Collections.Specialized;
+using System.ComponentModel;
+using System.Linq;
+using System.Windows;
+using System.Windows.Controls;
+using CommonServiceLocator;
 using Prism.Ioc;
 
 namespace Prism.Regions
@@ -81,6 +87,28 @@ namespace Prism.Regions
         public RegionManager(IContainerProvider container)
         {
             _container = container;
+        }
+
+        /// <summary>
+        /// Names the region that a ContentControl shows: its last active view, or else the first view it holds.
+        /// </summary>
+        public static readonly DependencyProperty RegionNameProperty = DependencyProperty.RegisterAttached(
+            "RegionName", typeof(string), typeof(RegionManager), new PropertyMetadata(null, OnRegionNameChanged));
+
+        public static string GetRegionName(DependencyObject element) => (string)element.GetValue(RegionNameProperty);
+
+        public static void SetRegionName(DependencyObject element, string value) => element.SetValue(RegionNameProperty, value);
+
+        private static void OnRegionNameChanged(DependencyObject element, DependencyPropertyChangedEventArgs e)
+        {
+            if (element is ContentControl host && e.NewValue is string regionName && !DesignerProperties.GetIsInDesignMode(host))
+            {
+                var region = (Region)ServiceLocator.Current.GetInstance<IRegionManager>().Regions[regionName];
+                void Show(object sender, NotifyCollectionChangedEventArgs args) => host.Content = region.ActiveViews.LastOrDefault() ?? region.Views.FirstOrDefault();
+                region.Views.CollectionChanged += Show;
+                region.ActiveViews.CollectionChanged += Show;
+                Show(null, null);
+            }
         }
 
         public IRegionCollection Regions => this;
