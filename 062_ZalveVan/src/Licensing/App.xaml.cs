@@ -98,6 +98,7 @@ namespace Licensing
 
 			var tabService = this.Container.Resolve<ITabService>();
 			ITab newTab = tabService.NewTab();
+			newTab.ChangePage(new DefaultTabPage(this.Container.Resolve<HomeView>()));
 			newTab.Activate();
 			NotifyNewVersion();
 			Logger.Info(newTab.ToString());
