@@ -59,7 +59,9 @@ namespace Pelvilor.DataModel
         /// </summary>
         IND,
         CN,
-        Universal
+        Universal,
+        USA1,
+        USA2
     };
 
 }

@@ -19,7 +19,10 @@ namespace Pelvilor.DataModel
         DisplacementBending = PanelsMW,
         C_by_sheeting = None + 1,
         LatError,
-        FEM
+        FEM,
+        IntermediateBracing,
+        Both,
+        HorizontalStable
 
     }
 }

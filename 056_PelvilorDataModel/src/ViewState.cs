@@ -24,6 +24,7 @@ namespace Pelvilor.DataModel
         DXF,
         JustCalculate,
         CompareWithIdealizedState,
-        BasicMaterials, Purlin, CalculationMenu
+        BasicMaterials, Purlin, CalculationMenu,
+        Calculation
     }
 }

@@ -5,13 +5,10 @@ using Prism.Regions;
 using Pelvilor.Common;
 using Pelvilor.Common.Events;
 using Pelvilor.Common.Tabs;
-using Pelvilor.Common.UI.Controls;
 using Pelvilor.DataModel;
 using Pelvilor.Purlins.Project;
 using Pelvilor.Purlins.Services;
-using Pelvilor.Purlins.UI.Views;
 using Pelvilor.Resources.Properties;
-using Pelvilor.Common.Logger;
 using PrideZa.Diagnostics;
 
 namespace Pelvilor.Purlins.ViewModels
@@ -31,7 +28,7 @@ namespace Pelvilor.Purlins.ViewModels
 
             ActionCommand =
                 new DelegateCommand<Modules?>(
-                    arg => OpenSubmodule(_purlinsTabPageService.GetTabPageContext(arg.Value, applicationSettings.CountryCode)),
+                    arg => OpenSubmodule(_purlinsTabPageService.New(_purlinsTabPageService.GetViewByModule(arg.Value), applicationSettings.CountryCode)),
                     CanExecuteAction);
 
             // The order here is the order the modules are listed on the home screen.
@@ -78,7 +75,7 @@ namespace Pelvilor.Purlins.ViewModels
                 case Pelvilor.Purlins.Project.Modules.WindModule:
                     // Read at evaluation time, so the result follows the current country setting
                     // rather than the one at construction.
-                    return _applicationSettings.CountryCode != CountryCode.Denmark;
+                    return _applicationSettings.CountryCode != Pelvilor.DataModel.CountryCode.DK;
                 default:
                     return false;
             }

@@ -37,7 +37,7 @@ namespace Pelvilor.Purlins.Views
             switch (selectedPage)
             {
                 case WallCladdingType.WithTrays:
-                case WallCladdingType.WithSheets:
+                case WallCladdingType.Sheeting:
                     return _withoutCladdingTemplate;
                 case WallCladdingType.Suspended:
                     return _suspendedCladdingTemplate;
