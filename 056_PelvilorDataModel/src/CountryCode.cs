@@ -60,6 +60,8 @@ namespace Pelvilor.DataModel
         IND,
         CN,
         Universal,
+        Norms30,
+        Norms30ExWynikiKonsultacji,
         USA1,
         USA2
     };
