@@ -10,7 +10,7 @@ namespace Pelvilor.Purlins.ViewModels.SameSpan.Results
     /// <summary>
     /// Derived classes own the result list and decide how far scrolling can go.
     /// </summary>
-    public abstract class ResultsViewModel : ViewModelBase
+    public abstract class ResultsViewModel : MyToolkit.Mvvm.ViewModelBase
     {
         #region Constants
 
@@ -35,7 +35,7 @@ namespace Pelvilor.Purlins.ViewModels.SameSpan.Results
         {
             ScrollUpCommand = new DelegateCommand(ScrollUp, CanScrollUp);
             ScrollDownCommand = new DelegateCommand(ScrollDown, CanScrollDown);
-            KeyScrollCommand = new DelegateCommand<int>(KeyScroll);
+            KeyScrollCommand = new Prism.Commands.DelegateCommand<int>(KeyScroll);
             InfoCommand = new DelegateCommand(ShowInfo);
         }
 
@@ -45,7 +45,7 @@ namespace Pelvilor.Purlins.ViewModels.SameSpan.Results
 
         public DelegateCommand InfoCommand { get; }
 
-        public DelegateCommand<int> KeyScrollCommand { get; }
+        public Prism.Commands.DelegateCommand<int> KeyScrollCommand { get; }
 
         public DelegateCommand ScrollDownCommand { get; }
 
