@@ -1,7 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using Pelvilor.Purlins.ViewModels.Eaves;
-using Pelvilor.Purlins.ViewModels.Eaves.Gravity;
 using System.CodeDom.Compiler;
 using System.Runtime.CompilerServices;
 using System.Runtime.Versioning;
