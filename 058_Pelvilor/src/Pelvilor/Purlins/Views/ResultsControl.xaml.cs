@@ -4,7 +4,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Markup;
 
-using Pelvilor.Purlins.DataModel;
 using Pelvilor.Purlins.ViewModels;
 
 namespace Pelvilor.Purlins.Views
