@@ -44,6 +44,10 @@ namespace Pelvilor.DataModel
         SingleSpan,
         Sys1,
         Xzb,
-        SpannerMF
+        SpannerMF,
+        CS250_275,
+        CS350_275,
+        ModZ,
+        ModZ_2
     }
 }

@@ -26,6 +26,8 @@ namespace Pelvilor.DataModel
         CompareWithIdealizedState,
         BasicMaterials, Purlin, CalculationMenu,
         UMFacade,
-        Calculation
+        Calculation,
+        Span,
+        DoubleSpan
     }
 }

@@ -65,7 +65,9 @@ namespace Pelvilor.Common.Scene
         public enum SupportDraw
         {
             Fixed,
-            Free
+            Free,
+            Wall,
+            RigidSection
         }
 
         public class SupportInfo

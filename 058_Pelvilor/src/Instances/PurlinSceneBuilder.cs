@@ -60,7 +60,7 @@ namespace Instances
         /// </summary>
         public UIElement CreateEavesView(EavesData calcData)
         {
-            return Plot2D(CreateBaseScene(ViewState.Eaves,
+            return Plot2D(CreateBaseScene(ViewState.EavesPurlin,
                                                       TalvedexSystem.CS250_275,
                                                       calcData.BeamLength,
                                                       calcData.BeamLength,
@@ -149,7 +149,7 @@ namespace Instances
             var drawCanvas = new DrawingCanvas()
             {
                 Scene2D = scene,
-                RenderType = RenderType.Plot
+                RenderType = RenderType.Report
             };
 
            
@@ -403,8 +403,8 @@ namespace Instances
                                       isUniformSnow, isWindComponent, viewState == ViewState.Span,
                                       viewState,
 
-                                      memberLineWidth: memberLineWidth,
-                                      heightOffset: heightOffset);
+                                      heightOffset,
+                                      memberLineWidth);
         }
 
         /// <summary>
@@ -503,7 +503,7 @@ namespace Instances
         /// </summary>
         private static void generateEndConditions(ViewState viewState, TalvedexSystem talvedexSystem, double span, double beamLength, Action<double> handlerBeamLength, IList<WindSnowScene.MemberInfo> memberList, IList<WindSnowScene.SupportInfo> supportList, IList<WindSnowScene.SupportNodeInfo> nodeList, bool isWindComponent=false,bool shiftDimension=false)
         {
-            if (viewState == ViewState.Eaves)
+            if (viewState == ViewState.EavesPurlin)
             {
                 memberList.Add(new WindSnowScene.MemberInfo()
                 {
@@ -525,13 +525,13 @@ namespace Instances
                 {
                     Position = 0,
                     Name = "11/899",
-                    Alignment = Common.Scene.Alignment.Left
+                    Alignment = Common.Scene.Alignment.TopLeft
                 });
                 nodeList.Add(new WindSnowScene.SupportNodeInfo()
                 {
                     Position = span,
                     Name = "11/902",
-                    Alignment = Common.Scene.Alignment.Left
+                    Alignment = Common.Scene.Alignment.TopLeft
                 });
             }
             else if (viewState == ViewState.DoubleSpan)
@@ -704,79 +704,79 @@ namespace Instances
                         {
                             Position = 0,
                             Name = "11/899",
-                            Alignment = Common.Scene.Alignment.Left
+                            Alignment = Common.Scene.Alignment.TopLeft
                         });
                         nodeList.Add(new WindSnowScene.SupportNodeInfo()
                         {
                             Position = span,
                             Name = "11/902",
-                            Alignment = Common.Scene.Alignment.Right
+                            Alignment = Common.Scene.Alignment.TopRight
                         });
                         nodeList.Add(new WindSnowScene.SupportNodeInfo()
                         {
                             Position = span,
                             Name = "11/905",
-                            Alignment = Common.Scene.Alignment.Center
+                            Alignment = Common.Scene.Alignment.TopCenter
                         });
                         nodeList.Add(new WindSnowScene.SupportNodeInfo()
                         {
                             Position = span * 2,
                             Name = "11/908",
-                            Alignment = Common.Scene.Alignment.Right
+                            Alignment = Common.Scene.Alignment.TopRight
                         });
                         nodeList.Add(new WindSnowScene.SupportNodeInfo()
                         {
                             Position = span * 2,
                             Name = "15/535",
-                            Alignment = Common.Scene.Alignment.Center
+                            Alignment = Common.Scene.Alignment.TopCenter
                         });
                         nodeList.Add(new WindSnowScene.SupportNodeInfo()
                         {
                             Position = span * 3,
                             Name = "15/538",
-                            Alignment = Common.Scene.Alignment.Right
+                            Alignment = Common.Scene.Alignment.TopRight
                         });
                         nodeList.Add(new WindSnowScene.SupportNodeInfo()
                         {
                             Position = span * 3,
                             Name = "15/541",
-                            Alignment = Common.Scene.Alignment.Center
+                            Alignment = Common.Scene.Alignment.TopCenter
                         });
                         nodeList.Add(new WindSnowScene.SupportNodeInfo()
                         {
                             Position = span * 4,
                             Name = "15/544",
-                            Alignment = Common.Scene.Alignment.Right
+                            Alignment = Common.Scene.Alignment.TopRight
                         });
                         nodeList.Add(new WindSnowScene.SupportNodeInfo()
                         {
                             Position = span * 4,
                             Name = "15/547",
-                            Alignment = Common.Scene.Alignment.Center
+                            Alignment = Common.Scene.Alignment.TopCenter
                         });
                         nodeList.Add(new WindSnowScene.SupportNodeInfo()
                         {
                             Position = span * 5,
                             Name = "15/550",
-                            Alignment = Common.Scene.Alignment.Right
+                            Alignment = Common.Scene.Alignment.TopRight
                         });
                         nodeList.Add(new WindSnowScene.SupportNodeInfo()
                         {
                             Position = span * 5,
                             Name = "15/555",
-                            Alignment = Common.Scene.Alignment.Center
+                            Alignment = Common.Scene.Alignment.TopCenter
                         });
                         nodeList.Add(new WindSnowScene.SupportNodeInfo()
                         {
                             Position = span * 6,
                             Name = "15/560",
-                            Alignment = Common.Scene.Alignment.Right
+                            Alignment = Common.Scene.Alignment.TopRight
                         });
                         nodeList.Add(new WindSnowScene.SupportNodeInfo()
                         {
                             Position = span * 6,
                             Name = "15/565",
-                            Alignment = Common.Scene.Alignment.Center
+                            Alignment = Common.Scene.Alignment.TopCenter
                         });
                         break;
                     // CS350_275 alternates 0.9-span members with 0.2-span connectors. 0.9 + 0.2 +
@@ -874,62 +874,62 @@ namespace Instances
                         {
                             Position = 0,
                             Name = "11/899",
-                            Alignment = Common.Scene.Alignment.Left
+                            Alignment = Common.Scene.Alignment.TopLeft
                         });
                         nodeList.Add(new WindSnowScene.SupportNodeInfo()
                         {
                             Position = span,
                             Name = "11/902",
-                            Alignment = Common.Scene.Alignment.Left
+                            Alignment = Common.Scene.Alignment.TopLeft
                         });
                         nodeList.Add(new WindSnowScene.SupportNodeInfo()
                         {
                             Position = span * 2,
                             Name = "11/905",
-                            Alignment = Common.Scene.Alignment.Right
+                            Alignment = Common.Scene.Alignment.TopRight
 
                         });
                         nodeList.Add(new WindSnowScene.SupportNodeInfo()
                         {
                             Position = span * 2,
                             Name = "11/908",
-                            Alignment = Common.Scene.Alignment.Center
+                            Alignment = Common.Scene.Alignment.TopCenter
                         });
                         nodeList.Add(new WindSnowScene.SupportNodeInfo()
                         {
                             Position = span * 3,
                             Name = "15/535",
-                            Alignment = Common.Scene.Alignment.Left
+                            Alignment = Common.Scene.Alignment.TopLeft
                         });
                         nodeList.Add(new WindSnowScene.SupportNodeInfo()
                         {
                             Position = span * 4,
                             Name = "15/538",
-                            Alignment = Common.Scene.Alignment.Right
+                            Alignment = Common.Scene.Alignment.TopRight
                         });
                         nodeList.Add(new WindSnowScene.SupportNodeInfo()
                         {
                             Position = span * 4,
                             Name = "15/541",
-                            Alignment = Common.Scene.Alignment.Center
+                            Alignment = Common.Scene.Alignment.TopCenter
                         });
                         nodeList.Add(new WindSnowScene.SupportNodeInfo()
                         {
                             Position = span * 5,
                             Name = "15/544",
-                            Alignment = Common.Scene.Alignment.Left
+                            Alignment = Common.Scene.Alignment.TopLeft
                         });
                         nodeList.Add(new WindSnowScene.SupportNodeInfo()
                         {
                             Position = span * 6,
                             Name = "15/547",
-                            Alignment = Common.Scene.Alignment.Right
+                            Alignment = Common.Scene.Alignment.TopRight
                         });
                         nodeList.Add(new WindSnowScene.SupportNodeInfo()
                         {
                             Position = span * 6,
                             Name = "15/550",
-                            Alignment = Common.Scene.Alignment.Center
+                            Alignment = Common.Scene.Alignment.TopCenter
                         });
                         break;
                     // ModZ draws a 0.9-span first member, then five repeats of a 0.2-span
@@ -1032,43 +1032,43 @@ namespace Instances
                         {
                             Position = 0,
                             Name = "11/899",
-                            Alignment = Common.Scene.Alignment.Left
+                            Alignment = Common.Scene.Alignment.TopLeft
                         });
                         nodeList.Add(new WindSnowScene.SupportNodeInfo()
                         {
                             Position = span,
                             Name = "11/902",
-                            Alignment = Common.Scene.Alignment.Left
+                            Alignment = Common.Scene.Alignment.TopLeft
                         });
                         nodeList.Add(new WindSnowScene.SupportNodeInfo()
                         {
                             Position = span * 2,
                             Name = "11/905",
-                            Alignment = Common.Scene.Alignment.Left
+                            Alignment = Common.Scene.Alignment.TopLeft
                         });
                         nodeList.Add(new WindSnowScene.SupportNodeInfo()
                         {
                             Position = span * 3,
                             Name = "11/908",
-                            Alignment = Common.Scene.Alignment.Left
+                            Alignment = Common.Scene.Alignment.TopLeft
                         });
                         nodeList.Add(new WindSnowScene.SupportNodeInfo()
                         {
                             Position = span * 4,
                             Name = "15/535",
-                            Alignment = Common.Scene.Alignment.Left
+                            Alignment = Common.Scene.Alignment.TopLeft
                         });
                         nodeList.Add(new WindSnowScene.SupportNodeInfo()
                         {
                             Position = span * 5,
                             Name = "15/538",
-                            Alignment = Common.Scene.Alignment.Left
+                            Alignment = Common.Scene.Alignment.TopLeft
                         });
                         nodeList.Add(new WindSnowScene.SupportNodeInfo()
                         {
                             Position = span * 6,
                             Name = "15/541",
-                            Alignment = Common.Scene.Alignment.Left
+                            Alignment = Common.Scene.Alignment.TopLeft
                         });
                         break;
                     // ModZ_2 member lengths add up to 6.2 spans: 0.85 + 0.45 + 0.55, then four
@@ -1163,43 +1163,43 @@ namespace Instances
                         {
                             Position = 0,
                             Name = "11/899",
-                            Alignment = Common.Scene.Alignment.Left
+                            Alignment = Common.Scene.Alignment.TopLeft
                         });
                         nodeList.Add(new WindSnowScene.SupportNodeInfo()
                         {
                             Position = span,
                             Name = "11/902",
-                            Alignment = Common.Scene.Alignment.Left
+                            Alignment = Common.Scene.Alignment.TopLeft
                         });
                         nodeList.Add(new WindSnowScene.SupportNodeInfo()
                         {
                             Position = span * 2,
                             Name = "11/905",
-                            Alignment = Common.Scene.Alignment.Left
+                            Alignment = Common.Scene.Alignment.TopLeft
                         });
                         nodeList.Add(new WindSnowScene.SupportNodeInfo()
                         {
                             Position = span * 3,
                             Name = "11/908",
-                            Alignment = Common.Scene.Alignment.Left
+                            Alignment = Common.Scene.Alignment.TopLeft
                         });
                         nodeList.Add(new WindSnowScene.SupportNodeInfo()
                         {
                             Position = span * 4,
                             Name = "15/535",
-                            Alignment = Common.Scene.Alignment.Left
+                            Alignment = Common.Scene.Alignment.TopLeft
                         });
                         nodeList.Add(new WindSnowScene.SupportNodeInfo()
                         {
                             Position = span * 5,
                             Name = "15/538",
-                            Alignment = Common.Scene.Alignment.Left
+                            Alignment = Common.Scene.Alignment.TopLeft
                         });
                         nodeList.Add(new WindSnowScene.SupportNodeInfo()
                         {
                             Position = span * 6,
                             Name = "15/541",
-                            Alignment = Common.Scene.Alignment.Left
+                            Alignment = Common.Scene.Alignment.TopLeft
                         });
                         break;
 
@@ -1215,7 +1215,7 @@ namespace Instances
         /// </summary>
         private static void generateBaseEndConditions(ViewState viewState, TalvedexSystem talvedexSystem, double span, double beamLength, Action<double> handlerBeamLength, IList<WindSnowScene.MemberInfo> memberList, IList<WindSnowScene.SupportInfo> supportList, IList<WindSnowScene.SupportNodeInfo> nodeList, bool isWindComponent = false, bool shiftDimension = false)
         {
-            if (viewState == ViewState.Eaves)
+            if (viewState == ViewState.EavesPurlin)
             {
                 memberList.Add(new WindSnowScene.MemberInfo()
                 {
@@ -1237,13 +1237,13 @@ namespace Instances
                 {
                     Position = 0,
                     Name = "11/899",
-                    Alignment = Common.Scene.Alignment.Left
+                    Alignment = Common.Scene.Alignment.TopLeft
                 });
                 nodeList.Add(new WindSnowScene.SupportNodeInfo()
                 {
                     Position = span,
                     Name = "11/902",
-                    Alignment = Common.Scene.Alignment.Left
+                    Alignment = Common.Scene.Alignment.TopLeft
                 });
             }
             else if (viewState == ViewState.DoubleSpan)
@@ -1345,13 +1345,13 @@ namespace Instances
                         {
                             Position = 0,
                             Name = "11/899",
-                            Alignment = Common.Scene.Alignment.Left
+                            Alignment = Common.Scene.Alignment.TopLeft
                         });
                         nodeList.Add(new WindSnowScene.SupportNodeInfo()
                         {
                             Position = span,
                             Name = "11/902",
-                            Alignment = Common.Scene.Alignment.Left
+                            Alignment = Common.Scene.Alignment.TopLeft
                         });
                         break;
                     // 0.9 + 0.2 + 0.9 adds up to 2 spans, so the connector sits over the middle
@@ -1391,19 +1391,19 @@ namespace Instances
                         {
                             Position = 0,
                             Name = "11/899",
-                            Alignment = Common.Scene.Alignment.Left
+                            Alignment = Common.Scene.Alignment.TopLeft
                         });
                         nodeList.Add(new WindSnowScene.SupportNodeInfo()
                         {
                             Position = span,
                             Name = "11/902",
-                            Alignment = Common.Scene.Alignment.Left
+                            Alignment = Common.Scene.Alignment.TopLeft
                         });
                         nodeList.Add(new WindSnowScene.SupportNodeInfo()
                         {
                             Position = span * 2,
                             Name = "11/905",
-                            Alignment = Common.Scene.Alignment.Left
+                            Alignment = Common.Scene.Alignment.TopLeft
                         });
                         break;
                     // 0.85 + 0.3 + 0.75 + 0.2 + 0.8 + 0.2 + 0.75 + 0.3 + 0.85 adds up to 5 spans,
@@ -1486,37 +1486,37 @@ namespace Instances
                         {
                             Position = 0,
                             Name = "11/899",
-                            Alignment = Common.Scene.Alignment.Left
+                            Alignment = Common.Scene.Alignment.TopLeft
                         });
                         nodeList.Add(new WindSnowScene.SupportNodeInfo()
                         {
                             Position = span,
                             Name = "11/902",
-                            Alignment = Common.Scene.Alignment.Left
+                            Alignment = Common.Scene.Alignment.TopLeft
                         });
                         nodeList.Add(new WindSnowScene.SupportNodeInfo()
                         {
                             Position = span * 2,
                             Name = "11/905",
-                            Alignment = Common.Scene.Alignment.Left
+                            Alignment = Common.Scene.Alignment.TopLeft
                         });
                         nodeList.Add(new WindSnowScene.SupportNodeInfo()
                         {
                             Position = span * 3,
                             Name = "11/905",
-                            Alignment = Common.Scene.Alignment.Left
+                            Alignment = Common.Scene.Alignment.TopLeft
                         });
                         nodeList.Add(new WindSnowScene.SupportNodeInfo()
                         {
                             Position = span * 4,
                             Name = "11/902",
-                            Alignment = Common.Scene.Alignment.Left
+                            Alignment = Common.Scene.Alignment.TopLeft
                         });
                         nodeList.Add(new WindSnowScene.SupportNodeInfo()
                         {
                             Position = span * 5,
                             Name = "11/899",
-                            Alignment = Common.Scene.Alignment.Left
+                            Alignment = Common.Scene.Alignment.TopLeft
                         });
                         break;
                     // 0.85 + 0.45 + 0.55 + 0.3 + 0.7 + 0.3 + 0.85 adds up to 4 spans, with
@@ -1581,31 +1581,31 @@ namespace Instances
                         {
                             Position = 0,
                             Name = "11/899",
-                            Alignment = Common.Scene.Alignment.Left
+                            Alignment = Common.Scene.Alignment.TopLeft
                         });
                         nodeList.Add(new WindSnowScene.SupportNodeInfo()
                         {
                             Position = span,
                             Name = "11/902",
-                            Alignment = Common.Scene.Alignment.Left
+                            Alignment = Common.Scene.Alignment.TopLeft
                         });
                         nodeList.Add(new WindSnowScene.SupportNodeInfo()
                         {
                             Position = span * 2,
                             Name = "11/905",
-                            Alignment = Common.Scene.Alignment.Left
+                            Alignment = Common.Scene.Alignment.TopLeft
                         });
                         nodeList.Add(new WindSnowScene.SupportNodeInfo()
                         {
                             Position = span * 3,
                             Name = "11/902",
-                            Alignment = Common.Scene.Alignment.Left
+                            Alignment = Common.Scene.Alignment.TopLeft
                         });
                         nodeList.Add(new WindSnowScene.SupportNodeInfo()
                         {
                             Position = span * 4,
                             Name = "11/899",
-                            Alignment = Common.Scene.Alignment.Left
+                            Alignment = Common.Scene.Alignment.TopLeft
                         });
                         break;
                 }
