@@ -48,6 +48,10 @@ namespace Pelvilor.DataModel
         Eaves,
         AachenerSplice,
         TalveDex,
-        ClassLiner
+        ClassLiner,
+        CS250_275,
+        CS350_275,
+        ModZ,
+        ModZ_2
     }
 }
