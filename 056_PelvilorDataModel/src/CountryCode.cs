@@ -65,7 +65,9 @@ namespace Pelvilor.DataModel
         TH,
         ID,
         MY,
-        CL
+        CL,
+        USA1,
+        USA2
     };
 
 }

@@ -23,6 +23,9 @@ namespace Pelvilor.DataModel
         Distorsion,
         Lateral,
         SandwichPanel,
-        SelfStabilityEffect
+        SelfStabilityEffect,
+        IntermediateBracing,
+        Both,
+        HorizontalStable
     }
 }

@@ -26,6 +26,9 @@ namespace Pelvilor.DataModel
         CompareWithIdealizedState,
         BasicMaterials, Purlin, CalculationMenu,
         UMFacade,
-        GustCoefficient
+        GustCoefficient,
+        Calculation,
+        Span,
+        DoubleSpan
     }
 }

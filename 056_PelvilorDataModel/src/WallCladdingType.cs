@@ -14,6 +14,7 @@ namespace Pelvilor.DataModel
         Panels,
         Eaves,
         InsulatedLight,
-        Wbs
+        Wbs,
+        WithTrays
     }
 }
