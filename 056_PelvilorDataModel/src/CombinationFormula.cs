@@ -22,6 +22,11 @@ namespace Pelvilor.DataModel
         DownForceDesignAnd,
         DownForceUpLift,
         BendingPlusTension,
-        Accidental
+        Accidental,
+        Standard,
+        LifeTime,
+        P1P2,
+        SLS,
+        PD
     }
 }

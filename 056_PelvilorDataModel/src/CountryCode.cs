@@ -61,7 +61,14 @@ namespace Pelvilor.DataModel
         CN,
         Universal,
         Norms30,
-        Norms30ExWynikiKonsultacji, Unspecified, Default, SL
+        Norms30ExWynikiKonsultacji,
+        TH,
+        ID,
+        MY,
+        CL,
+        USA1,
+        USA2,
+        Unspecified, Default, SL
     };
 
 }

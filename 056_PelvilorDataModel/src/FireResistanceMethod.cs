@@ -14,6 +14,10 @@ namespace Pelvilor.DataModel
         Resistance = ResistanceDomain,
         Lod,
         Simplified,
-        NormativeTables
+        NormativeTables,
+        Method1,
+        ReinforcedBeam,
+        PurlinSpecific,
+        EN1993_1_2_paragraph_4_2_3_4_table_4_13
     }
 }

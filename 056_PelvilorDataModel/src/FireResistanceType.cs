@@ -10,5 +10,8 @@ namespace Pelvilor.DataModel
         R30,
         FromUpFlanch,
         HangingOnMessage,
+        Unloaded,
+        HeatingToDecayTemperature,
+        HeatingToCollapse
     }
 }

@@ -25,6 +25,11 @@ namespace Pelvilor.DataModel
         JustCalculate,
         CompareWithIdealizedState,
         BasicMaterials, Purlin, CalculationMenu,
-        UMFacade, MonopitchRoofView, GabledRoofView, SidewallsView, EndwallsView, Editable, View, Calculate, Wind_NormalWallLocalContruction01, Wind_NormalWallLocalContruction02, V6, V7
+        UMFacade,
+        GustCoefficient,
+        Calculation,
+        Span,
+        DoubleSpan,
+        MonopitchRoofView, GabledRoofView, SidewallsView, EndwallsView, Editable, View, Wind_NormalWallLocalContruction01, Wind_NormalWallLocalContruction02, V6, V7
     }
 }

@@ -134,6 +134,14 @@ namespace Pelvilor.DataModel.Purlins
         AccidentalUpDown,
         AccidentalUpDownPartOne,
         WupsideDownAccidental,
-        WupsideDownAccidentalPartOne
+        WupsideDownAccidentalPartOne,
+        SLSWUOd,
+        SLSLDd,
+        SLSCHQPD,
+        SLSCHQPLD,
+        P1,
+        P2,
+        Accidental_OptionalOpeningLeeward,
+        Accidental_OptionalOpeningVertWall
     }
 }

@@ -342,7 +342,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                 this.CanvasEvlatra = new Canvas();
                 // The stored result lists are emptied only in the Calculate view state. Otherwise
                 // only the canvas and flag are reset.
-                if (this.ViewState == ViewState.Calculate)
+                if (this.ViewState == ViewState.Calculation)
                 {
                     ((WindLoad)Model).Evlatra.LongitudinalWind = new List<EvlatraZoneResult>();
                 }
@@ -359,7 +359,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                 if (this.RadioButtonZoneDataCheck != RadioButtonZoneData.Border)
                 {
                     this.CanvasEvlatraCross = new Canvas();
-                    if (this.ViewState == ViewState.Calculate)
+                    if (this.ViewState == ViewState.Calculation)
                     {
                         ((WindLoad)Model).Evlatra.CrossWind = new List<EvlatraZoneResult>();
                     }
