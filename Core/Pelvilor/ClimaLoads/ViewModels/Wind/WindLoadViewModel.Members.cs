@@ -243,8 +243,6 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
         public ZoneTypes IndexSelectBoxCross { get => indexSelectBoxCross; set => Set(ref indexSelectBoxCross, value); }
         private ZoneTypes indexSelectBoxLongitudinal;
         public ZoneTypes IndexSelectBoxLongitudinal { get => indexSelectBoxLongitudinal; set => Set(ref indexSelectBoxLongitudinal, value); }
-        private bool isAdvanceTab;
-        public bool IsAdvanceTab { get => isAdvanceTab; set => Set(ref isAdvanceTab, value); }
         private bool isChecked;
         public bool IsChecked { get => isChecked; set => Set(ref isChecked, value); }
         private bool isChecked2;
@@ -398,8 +396,6 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
         public Canvas SmallModel { get => smallModel; set => Set(ref smallModel, value); }
         private string smallModelDescription;
         public string SmallModelDescription { get => smallModelDescription; set => Set(ref smallModelDescription, value); }
-        private WindCalcBase smallModelDrawing;
-        public WindCalcBase SmallModelDrawing { get => smallModelDrawing; set => Set(ref smallModelDrawing, value); }
         private bool standartOrMapsOpening;
         public bool StandartOrMapsOpening { get => standartOrMapsOpening; set => Set(ref standartOrMapsOpening, value); }
         private Type subView;
