@@ -143,7 +143,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
         {
           SelectBoxItems = Calc.GetZoneLongitudinalForSelectBox(Zone, null);
           RaisePropertyChanged(() => SelectBoxItems);
-          SelectedZone = ZoneTypes.None;
+          SelectedZoneLongitudinal = ZoneTypes.None;
 
           ArbitraryZoneLongitudinals.Clear();
           // Calc.Model is assigned again right before drawing, so the plan uses the current model.
@@ -159,7 +159,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
           FloorPlanCross = Calc.GetZoneModelCross(OnRectangleMouseLeftButtonDown2, GetModel(), EaveZoneShapeCross, Zone);
 
           SelectBoxItems = Calc.GetZoneLongitudinalForSelectBox(Zone, GetModel());
-          SelectedZone = ZoneTypes.None;
+          SelectedZoneLongitudinal = ZoneTypes.None;
           SelectedZoneCross = ZoneTypes.None;
           RaisePropertyChanged(() => SelectedZoneCross);
         }

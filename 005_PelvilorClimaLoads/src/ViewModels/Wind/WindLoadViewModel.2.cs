@@ -20,13 +20,13 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
             logger = IdeaDiagnostics.GetLogger("ClimaLoads");
 
             ResultMap = new Dictionary<TypeRegion, WLTRegionResult> { };
-            OverhangResult = new GrutterOverhangResult() { };
+            GrutterOverhang = new GrutterOverhangResult() { };
             windCalcRoofTypes = new WindCalcRoofTypes();
             // The same model instance is shared by the roof-type, overhang and atic calculators,
             // so a change made through one is seen by the others.
             var model = GetModel();
             windCalcRoofTypes.Model = model;
-            OverhangCalc = new WindCalcGrutterOverhang { Model = model };
+            GrutterOverhangCalc = new WindCalcGrutterOverhang { Model = model };
             // The four lists start empty so that the diagrams built from them below start with no
             // zones rather than failing on null.
             EvlatraResult = new EvlatraResult
@@ -36,8 +36,8 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                 LongitudinalWallWind = new List<EvlatraZoneResult> { },
                 CrossWallWind = new List<EvlatraZoneResult> { }
             };
-            IndexSelectBoxCross = ZoneTypes.None;
-            IndexSelectBoxLongitudinal = ZoneTypes.None;
+            SelectedZoneCross = ZoneTypes.None;
+            SelectedZoneLongitudinal = ZoneTypes.None;
             IsChecked = true; 
             IsChecked2 = false; 
             IsCheckedWallHorizontal = false; 
@@ -48,7 +48,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
             IsCheckedThree = false; 
             IsCheckedDragForce = false; 
             
-            Atic = new WindCalcAtic { Model = model };
+            AticCalc = new WindCalcAtic { Model = model };
             // Read from the roof-type calculator, so it has to come after its Model is assigned.
             AticWith = windCalcRoofTypes.AticWith; 					
             OverhangWith = 444; 							
@@ -149,16 +149,16 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
             if (IndexNavigator == RadioButtonZoneData.Roof)
             {
                 // No model is passed here, unlike the earlier call that filled these items.
-                SelectBoxLongitudinalItems = ((WindCalcBase)this.ScreenShoter).GetZoneLongitudinalForSelectBox(Width, null);
+                SelectBoxLongitudinalItems = ((WindCalcBase)this.GrutterOverhangCalc).GetZoneLongitudinalForSelectBox(Width, null);
                 this.ZoneFloorPlanWind.Children.Clear();
 
-                ZoneFloorPlanWind = this.ScreenShoter.ZoneFloorPlanGutterOverhang(OnRectangleMouseLeftButtonDown, SelectedZoneLongitudinal, OverhangWithIndex == RadioButtonsOverhang.CalculateWith);
+                ZoneFloorPlanWind = this.GrutterOverhangCalc.ZoneFloorPlanGutterOverhang(OnRectangleMouseLeftButtonDown, SelectedZoneLongitudinal, OverhangWithIndex == RadioButtonsOverhang.CalculateWith);
                 ZoneFloorPlanWind2 = new Canvas();
             }
                         
             // default indexes
-            IndexSelectBoxCross = ZoneTypes.None;
-            IndexSelectBoxLongitudinal = ZoneTypes.None;
+            SelectedZoneCross = ZoneTypes.None;
+            SelectedZoneLongitudinal = ZoneTypes.None;
             // Change notice is raised only for the cross items.
             RaisePropertyChanged(() => SelectBoxCrossItems);
 

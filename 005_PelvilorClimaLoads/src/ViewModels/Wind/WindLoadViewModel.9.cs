@@ -146,16 +146,16 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
             var model = this.GetModel();
 
             // The calculator works on the same model object, which is then written back.
-            this.CalcGutterOverhang.Model = model;
-            this.CalcGutterOverhang.Calulate();
+            this.GrutterOverhangCalc.Model = model;
+            this.GrutterOverhangCalc.Calulate();
             this.SetModel(model);
 
-            this.CanvasGutterOverhangFront = this.CalcGutterOverhang.FloorPlanGutterOverhang(this.OverhangType == RadioButtonsOverhang.Overhang);
-            this.CanvasGutterOverhangBack = this.CalcGutterOverhang.FloorPlanGutterOverhangBackSide(this.OverhangType == RadioButtonsOverhang.Overhang);
+            this.CanvasGutterOverhangFront = this.GrutterOverhangCalc.FloorPlanGutterOverhang(this.OverhangType == RadioButtonsOverhang.Overhang);
+            this.CanvasGutterOverhangBack = this.GrutterOverhangCalc.FloorPlanGutterOverhangBackSide(this.OverhangType == RadioButtonsOverhang.Overhang);
             // Set here and reset by Clean, this flag tracks whether gutter and overhang results
             // exist.
             this.GutterResultCheck = true;
-            this.CanvasGutterOverhang = this.CalcGutterOverhang.CanvasGutterOverhang();
+            this.CanvasGutterOverhang = this.GrutterOverhangCalc.CanvasGutterOverhang();
         }
 
         /// <summary>
@@ -165,12 +165,12 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
         {
             var Model = this.GetModel();
 
-            this.CalcAtic.Model = Model;
-            this.CalcAtic.Calulate(this.SelectedAtic);
+            this.AticCalc.Model = Model;
+            this.AticCalc.Calulate(this.SelectedAtic);
             this.SetModel(Model);
 
-            this.CanvasAtic = this.CalcAtic.CanvasAtic();
-            this.CanvasAticPlan = this.CalcAtic.CanvasAticPlan();
+            this.CanvasAtic = this.AticCalc.CanvasAtic();
+            this.CanvasAticPlan = this.AticCalc.CanvasAticPlan();
         }
 
         /// <summary>
@@ -180,7 +180,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
         protected void OnRectangleMouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
             Rectangle rectangle = (Rectangle)sender;
-            this.PressedRectangle = (ZoneTypes)rectangle.Tag;
+            this.SelectedZoneLongitudinal = (ZoneTypes)rectangle.Tag;
             Canvas canvas = (Canvas)rectangle.Parent;
             // All zones on the canvas are unmarked first, so only the clicked rectangle stays
             // marked.
@@ -194,7 +194,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
         protected void OnRectangleMouseLeftButtonDown2(object sender, MouseButtonEventArgs e)
         {
             Rectangle rectangle = (Rectangle)sender;
-            this.PressedRectangle2 = (ZoneTypes)rectangle.Tag;
+            this.SelectedZoneCross = (ZoneTypes)rectangle.Tag;
             Canvas canvas = (Canvas)rectangle.Parent;
             this.Calc.UnPickZones(canvas);
             this.Calc.MarkRectangle(rectangle);
@@ -206,7 +206,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
 
             if (this.RadioButtonZoneDataCheck == RadioButtonZoneData.Border)
             {
-                this.CalcGutterOverhang.CalulateEvlatra(ref model, this.OverhangType == RadioButtonsOverhang.Overhang);
+                this.GrutterOverhangCalc.CalulateEvlatra(ref model, this.OverhangType == RadioButtonsOverhang.Overhang);
             }
             else if (this.RadioButtonZoneDataCheck == RadioButtonZoneData.WallAB)
             {
@@ -252,8 +252,8 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
 
             if (this.RadioButtonZoneDataCheck == RadioButtonZoneData.Border)
             {
-                this.CalcGutterOverhang.Model = model;
-                this.CanvasZone = this.CalcGutterOverhang.ZoneFloorPlanGutterOverhang(this.OnRectangleMouseLeftButtonDown, this.PressedRectangle, this.OverhangType == RadioButtonsOverhang.Overhang);
+                this.GrutterOverhangCalc.Model = model;
+                this.CanvasZone = this.GrutterOverhangCalc.ZoneFloorPlanGutterOverhang(this.OnRectangleMouseLeftButtonDown, this.SelectedZoneLongitudinal, this.OverhangType == RadioButtonsOverhang.Overhang);
                 // Border mode has no cross-wind zone diagram, so it gets an empty canvas and the
                 // cross-wind check is turned off.
                 this.CanvasZoneCross = new Canvas();
@@ -263,8 +263,8 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
             {
                 // Cross wind is not offered for arched or nearly flat roofs.
                 this.CrossWindCheck = this.RoofType != RadioButtonsRoofType.ArchedRoof && !(this.RoofType == RadioButtonsRoofType.nearlyflat);
-                this.CanvasZone = this.Calc.GetZoneModel(this.OnRectangleMouseLeftButtonDown, model, this.PressedRectangle, this.ViewState);
-                this.CanvasZoneCross = this.Calc.GetZoneModelCross(this.OnRectangleMouseLeftButtonDown2, model, this.PressedRectangle2, this.ViewState);
+                this.CanvasZone = this.Calc.GetZoneModel(this.OnRectangleMouseLeftButtonDown, model, this.SelectedZoneLongitudinal, this.ViewState);
+                this.CanvasZoneCross = this.Calc.GetZoneModelCross(this.OnRectangleMouseLeftButtonDown2, model, this.SelectedZoneCross, this.ViewState);
                 this.CanvasEvlatraCross = this.Calc.GetEvlatraModel(((WindLoad)Model).Evlatra.CrossWind);
             }
         }
@@ -320,7 +320,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
             
             if (index <= 9)
             {
-                this.GutterResult = new GrutterOverhangResult();
+                this.GrutterOverhang = new GrutterOverhangResult();
                 this.CanvasGutterOverhangFront = new Canvas();
                 this.CanvasGutterOverhangBack = new Canvas();
                 this.GutterResultCheck = false;

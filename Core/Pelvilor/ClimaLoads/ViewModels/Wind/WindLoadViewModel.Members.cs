@@ -19,47 +19,47 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
     /// </summary>
     public partial class WindLoadViewModel
     {
-        private double angleAlpha;
-        private double angleAlpha1;
-        private double angleAlpha2;
-        private double aticPressureA;
-        private double aticPressureB;
-        private double aticPressureC;
-        private double aticPressureD;
-        private double cpiInternalPressure;
-        private double cpiInternalSuction;
-        private double cpiWallInternalPressure;
-        private double cpiWallInternalSuction;
-        private EvlatraResult evlatra;
-        private GrutterOverhangResult grutterOverhang;
-        private double heightArc;
-        private double heightAtic;
-        private double heightH1;
-        private double heightH2;
-        private double heightWallToArc;
-        private double lengthB;
-        private double lengthOverhang;
-        private double lengthWallB;
-        private double maximumDynamicPressureAtic;
-        private double maximumDynamicPressureAticWall;
-        private double maximumDynamicPressureRoof;
-        private double maximumDynamicPressureShield;
-        private double maximumDynamicPressureWall;
-        private double phi;
-        private bool printRoofCpe;
-        private bool printRoofCpi;
-        private bool printRoofW10;
-        private double radiusArc;
-        private Dictionary<TypeRegion, WLTRegionResult> regionResults2;
-        private RadioButtonsAtic selectedAtic;
-        private RadioButtonsOverhang selectedRoofOverhang;
-        private RadioButtonsOverhang selectedWallOverhang;
-        private ZoneTypes selectedZoneCross;
-        private ZoneTypes selectedZoneLongitudinal;
-        private RadioButtonShelterSettings shelterSettings;
-        private double wideD;
-        private double wideWallD;
-        private RadioButtonZoneData zoneData;
+        private ref double angleAlpha => ref windwardCoefficient;
+        private ref double angleAlpha1 => ref leewardCoefficient;
+        private ref double angleAlpha2 => ref sideCoefficient;
+        private ref double aticPressureA => ref atticHeight;
+        private ref double aticPressureB => ref atticWidth;
+        private ref double aticPressureC => ref atticLength;
+        private ref double aticPressureD => ref atticPitch;
+        private ref double cpiInternalPressure => ref shapeFactor;
+        private ref double cpiInternalSuction => ref sizeFactor;
+        private ref double cpiWallInternalPressure => ref densityFactor;
+        private ref double cpiWallInternalSuction => ref gustResponseFactor;
+        private ref EvlatraResult evlatra => ref evlatraOutput;
+        private ref GrutterOverhangResult grutterOverhang => ref gutterOverhangResult;
+        private ref double heightArc => ref roofCoefficient;
+        private ref double heightAtic => ref zoneHeight;
+        private ref double heightH1 => ref dynamicResponseFactor;
+        private ref double heightH2 => ref terrainRoughness;
+        private ref double heightWallToArc => ref correctionFactor;
+        private ref double lengthB => ref zoneLength;
+        private ref double lengthOverhang => ref gutterOverhangLength;
+        private ref double lengthWallB => ref topographicFactor;
+        private ref double maximumDynamicPressureAtic => ref pressureCoefficientD;
+        private ref double maximumDynamicPressureAticWall => ref zoneAreaFactor;
+        private ref double maximumDynamicPressureRoof => ref pressureCoefficientA;
+        private ref double maximumDynamicPressureShield => ref pressureCoefficientC;
+        private ref double maximumDynamicPressureWall => ref pressureCoefficientB;
+        private ref double phi => ref shelterFactorResult;
+        private ref bool printRoofCpe => ref isZoneVisible;
+        private ref bool printRoofCpi => ref isShelterVisible;
+        private ref bool printRoofW10 => ref isOverhangVisible;
+        private ref double radiusArc => ref frictionCoefficient;
+        private ref Dictionary<TypeRegion, WLTRegionResult> regionResults2 => ref regionResults;
+        private ref RadioButtonsAtic selectedAtic => ref atticSelection;
+        private ref RadioButtonsOverhang selectedRoofOverhang => ref overhangSelection;
+        private ref RadioButtonsOverhang selectedWallOverhang => ref gutterOverhangSelection;
+        private ref ZoneTypes selectedZoneCross => ref zoneTypeSecondary;
+        private ref ZoneTypes selectedZoneLongitudinal => ref zoneType;
+        private ref RadioButtonShelterSettings shelterSettings => ref shelterSelection;
+        private ref double wideD => ref zoneWidth;
+        private ref double wideWallD => ref altitudeFactor;
+        private ref RadioButtonZoneData zoneData => ref zoneSelection;
         private bool addedHeightToAtic;
         public bool AddedHeightToAtic { get => addedHeightToAtic; set => Set(ref addedHeightToAtic, value); }
         private bool addedHeightToStructure;
@@ -76,8 +76,6 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
         public double AngleConversionFactor { get => angleConversionFactor; set => Set(ref angleConversionFactor, value); }
         private bool arbitraryZoneLongitudinalsButtonEnabled;
         public bool ArbitraryZoneLongitudinalsButtonEnabled { get => arbitraryZoneLongitudinalsButtonEnabled; set => Set(ref arbitraryZoneLongitudinalsButtonEnabled, value); }
-        private WindCalcAtic atic;
-        public WindCalcAtic Atic { get => atic; set => Set(ref atic, value); }
         private double aticHeight;
         public double AticHeight { get => aticHeight; set => Set(ref aticHeight, value); }
         private double aticHight;
@@ -98,10 +96,6 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
         public double BottomBeamEavesHeight2 { get => bottomBeamEavesHeight2; set => Set(ref bottomBeamEavesHeight2, value); }
         private double bottomBeamEavesHeight3;
         public double BottomBeamEavesHeight3 { get => bottomBeamEavesHeight3; set => Set(ref bottomBeamEavesHeight3, value); }
-        private WindCalcAtic calcAtic;
-        public WindCalcAtic CalcAtic { get => calcAtic; set => Set(ref calcAtic, value); }
-        private WindCalcGrutterOverhang calcGutterOverhang;
-        public WindCalcGrutterOverhang CalcGutterOverhang { get => calcGutterOverhang; set => Set(ref calcGutterOverhang, value); }
         private double calculatedRefHeightWall;
         public double CalculatedRefHeightWall { get => calculatedRefHeightWall; set => Set(ref calculatedRefHeightWall, value); }
         private Canvas canvasBuildingFromSide;
@@ -223,8 +217,6 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
         public int FloorPlanLongitudinalWindZw { get => floorPlanLongitudinalWindZw; set => Set(ref floorPlanLongitudinalWindZw, value); }
         private double frictionForce;
         public double FrictionForce { get => frictionForce; set => Set(ref frictionForce, value); }
-        private GrutterOverhangResult gutterResult;
-        public GrutterOverhangResult GutterResult { get => gutterResult; set => Set(ref gutterResult, value); }
         private bool gutterResultCheck;
         public bool GutterResultCheck { get => gutterResultCheck; set => Set(ref gutterResultCheck, value); }
         private bool hasErrorFloorPlanGutterOverhangWith;
@@ -239,10 +231,6 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
         public double HeightToDepth { get => heightToDepth; set => Set(ref heightToDepth, value); }
         private RadioButtonZoneData indexNavigator;
         public RadioButtonZoneData IndexNavigator { get => indexNavigator; set => Set(ref indexNavigator, value); }
-        private ZoneTypes indexSelectBoxCross;
-        public ZoneTypes IndexSelectBoxCross { get => indexSelectBoxCross; set => Set(ref indexSelectBoxCross, value); }
-        private ZoneTypes indexSelectBoxLongitudinal;
-        public ZoneTypes IndexSelectBoxLongitudinal { get => indexSelectBoxLongitudinal; set => Set(ref indexSelectBoxLongitudinal, value); }
         private bool isChecked;
         public bool IsChecked { get => isChecked; set => Set(ref isChecked, value); }
         private bool isChecked2;
@@ -311,16 +299,12 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
         public ObservableCollection<NavigatorItemViewModel> Navigator { get => navigator; set => Set(ref navigator, value); }
         private ICommand nextPrevStepCommand;
         public ICommand NextPrevStepCommand { get => nextPrevStepCommand; set => Set(ref nextPrevStepCommand, value); }
-        private WindCalcGrutterOverhang overhangCalc;
-        public WindCalcGrutterOverhang OverhangCalc { get => overhangCalc; set => Set(ref overhangCalc, value); }
         private double overhangDepth;
         public double OverhangDepth { get => overhangDepth; set => Set(ref overhangDepth, value); }
         private double overhangHeight;
         public double OverhangHeight { get => overhangHeight; set => Set(ref overhangHeight, value); }
         private double overhangHeight1;
         public double OverhangHeight1 { get => overhangHeight1; set => Set(ref overhangHeight1, value); }
-        private GrutterOverhangResult overhangResult;
-        public GrutterOverhangResult OverhangResult { get => overhangResult; set => Set(ref overhangResult, value); }
         private RadioButtonsOverhang overhangType;
         public RadioButtonsOverhang OverhangType { get => overhangType; set => Set(ref overhangType, value); }
         private double overhangWith;
@@ -343,10 +327,6 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
         public double Pitch6 { get => pitch6; set => Set(ref pitch6, value); }
         private double pitch7;
         public double Pitch7 { get => pitch7; set => Set(ref pitch7, value); }
-        private ZoneTypes pressedRectangle;
-        public ZoneTypes PressedRectangle { get => pressedRectangle; set => Set(ref pressedRectangle, value); }
-        private ZoneTypes pressedRectangle2;
-        public ZoneTypes PressedRectangle2 { get => pressedRectangle2; set => Set(ref pressedRectangle2, value); }
         private bool radioButtonsEaves;
         public bool RadioButtonsEaves { get => radioButtonsEaves; set => Set(ref radioButtonsEaves, value); }
         private bool radioButtonsRidge;
@@ -372,16 +352,12 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
         public double RoofSlopePercentage { get => roofSlopePercentage; set => Set(ref roofSlopePercentage, value); }
         private double roofTilt;
         public double RoofTilt { get => roofTilt; set => Set(ref roofTilt, value); }
-        private WindCalcGrutterOverhang screenShoter;
-        public WindCalcGrutterOverhang ScreenShoter { get => screenShoter; set => Set(ref screenShoter, value); }
         private List<ListItemData> selectBoxItems;
         public List<ListItemData> SelectBoxItems { get => selectBoxItems; set => Set(ref selectBoxItems, value); }
         private List<ListItemData> selectBoxLongitudinalItems;
         public List<ListItemData> SelectBoxLongitudinalItems { get => selectBoxLongitudinalItems; set => Set(ref selectBoxLongitudinalItems, value); }
         private int selectedTabIndex;
         public int SelectedTabIndex { get => selectedTabIndex; set => Set(ref selectedTabIndex, value); }
-        private ZoneTypes selectedZone;
-        public ZoneTypes SelectedZone { get => selectedZone; set => Set(ref selectedZone, value); }
         private Canvas showZone;
         public Canvas ShowZone { get => showZone; set => Set(ref showZone, value); }
         private Canvas showZoneCross;
