@@ -7,10 +7,10 @@ namespace ZalveVan.Tests.Part005
 {
     public class WindLoadViewModelTests
     {
-        // The wind view model does not load without WPF (its FindVisualChildren/FindParent constrain T
-        // to DependencyObject), so this runs the steps of its
-        // OnCalculate (roughness length, terrain factor, basic velocity, roughness factor, mean
-        // velocity, turbulence, peak pressure) on WindCalcBase as it chains them.
+        // The wind view model does not load without WPF (its FindVisualChildren and FindParent
+        // constrain T to DependencyObject), so this runs the steps of its OnCalculate (roughness
+        // length, terrain factor, basic velocity, roughness factor, mean velocity, turbulence, peak
+        // pressure) on WindCalcBase as it chains them.
         [Fact]
         public void CalculateStepsGiveThePeakVelocityPressureOfTheTerrainCategory()
         {

@@ -210,7 +210,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
         {
             // Order matters: roughness and base speed feed the roughness coefficients, those feed
             // the mean speeds and turbulence, and both feed the peak pressures at the end.
-            TerrainRoughnesstypeA = WindCalcBase.SetTerain(TerrainType);
+            TerrainRoughnesstypeA = WindCalcBase.SetTerain(TTerrain);
             FieldCoefficient = WindCalcBase.FieldCoefficient(BaseFactor);
             BaseWindSpeed =WindCalcBase.BaseWindSpeed(WindDistrict,climat,TerrainRoughnesstype);
             KZSpeedA = WindCalcBase.TerrainRoughnessCoefficient(UsePressure, TerrainRoughnesstypeA, BaseFactor);

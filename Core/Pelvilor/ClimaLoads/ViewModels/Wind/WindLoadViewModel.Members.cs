@@ -408,14 +408,13 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
         public double TerrainRoughnesstype { get => terrainRoughnesstype; set => Set(ref terrainRoughnesstype, value); }
         private double terrainRoughnesstypeA;
         public double TerrainRoughnesstypeA { get => terrainRoughnesstypeA; set => Set(ref terrainRoughnesstypeA, value); }
-        public TypeTerrain TerrainType { get; set; }
         private RadioButtonsMultiSpanRoof typeRoofMultiSpan;
         public RadioButtonsMultiSpanRoof TypeRoofMultiSpan { get => typeRoofMultiSpan; set => Set(ref typeRoofMultiSpan, value); }
         private double usePressure;
         public double UsePressure { get => usePressure; set => Set(ref usePressure, value); }
         private double verifyCpeRoof;
         public double VerifyCpeRoof { get => verifyCpeRoof; set => Set(ref verifyCpeRoof, value); }
-        public ViewState ViewState { get; set; }
+        public ViewState ViewState { get => viewState; set => Set(ref viewState, value); }
         private double voltDistance;
         public double VoltDistance { get => voltDistance; set => Set(ref voltDistance, value); }
         private double voltDistance1;
