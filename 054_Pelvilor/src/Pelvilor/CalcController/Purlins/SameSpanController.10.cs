@@ -222,7 +222,7 @@ namespace Pelvilor.CalcController.Purlins
             {
               // The dangerous combination from the rafters model is matched back to the user's
               // combination by limit-state equality. The first match wins.
-              var newDangerousCombiCriticals = combinationCriticals.FirstOrDefault(f => f.Index == combi.IndexOfCombinationCriticalUls);
+              var newDangerousCombiCriticals = combinationCriticals.FirstOrDefault(f => f.Index == (combi.Uls != null ? combi.IndexOfCombinationCriticalUls : combi.IndexOfCombinationCriticalChar));
               InputParams newInputParams = BuildInputParams(purlinData, i, newDangerousCombiCriticals);
 
               IList<SectionForces> listSectionForces = null;
