@@ -21,7 +21,9 @@ namespace Pelvilor.DataModel
         LatError,
         FEM,
         Distorsion,
-        Lateral
+        Lateral,
+        Purline,
+        DoubleMW
 
     }
 }

@@ -51,7 +51,7 @@ namespace CI
     /// <summary>
     /// True when value is above other by more than precision.
     /// </summary>
-    public static bool IsGreater(this double value, double other, double precision)
+    public static bool IsGreater(this double value, double other, double precision = 1e-10)
     {
       return value > other + precision;
     }

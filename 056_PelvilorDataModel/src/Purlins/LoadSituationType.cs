@@ -134,6 +134,12 @@ namespace Pelvilor.DataModel.Purlins
         AccidentalUpDown,
         AccidentalUpDownPartOne,
         WupsideDownAccidental,
-        WupsideDownAccidentalPartOne
+        WupsideDownAccidentalPartOne,
+        FundamentalStandard,
+        ExtremeSnow,
+        AccidentalSnow1,
+        ExtremeWind,
+        Deflection,
+        DeflectionSpecial
     }
 }

@@ -328,7 +328,7 @@ namespace Instances
                     type = data.SandwichPanelDataMW;
                 }
 
-                this.WriteProfilePictures(type, data.PurlinStability, sb, profile_sandwich_assigment.Values);
+                this.WriteSandwichPanels(type, data.PurlinStability, sb, profile_sandwich_assigment.Values);
 
                 sb.AppendLine(HtmlHelper.EndChapterContent());
                 sb.AppendLine(HtmlHelper.EndChapter());
@@ -508,7 +508,7 @@ namespace Instances
                 sb.AppendFormat("<td>{0}</td>",
                     this.GetFlangeStability(data.PurlinStability));
                 sb.AppendFormat("<td>{0}</td>",
-                    this.GetImposedLoadTitle(data.CountryCode));
+                    this.GetImposedLoadName(data.CountryCode));
                 sb.AppendFormat("<td>{0}</td>",
                     ToString(
                         isAccidental

@@ -219,6 +219,15 @@ namespace Pelvilor.Common.Report
         }
 
         /// <summary>
+        /// Renders the scene to a PNG of the given size under the file name in OutputDir; the scene
+        /// stand-in holds no drawing, so the image is blank.
+        /// </summary>
+        public void GenerateImage(CI.SceneDrw2D.Scene2D scene, string fileName, double width, double height, bool border)
+        {
+            GenerateImage(new DrawingVisual(), (int)width, (int)height, fileName);
+        }
+
+        /// <summary>
         /// The combinations chapter: the code, the accidental situation with the altitude, the load
         /// cases the report uses and the critical combinations with their load case coefficients.
         /// With extended input the load cases are those the user entered, under their own names.

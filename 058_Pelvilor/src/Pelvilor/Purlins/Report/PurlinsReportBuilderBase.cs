@@ -194,6 +194,14 @@ namespace Pelvilor.Purlins.Report
         /// The converter's result is used as a resource key. If it does not return a string, the
         /// cast yields null and that null is passed to GetString.
         /// </summary>
+        /// <summary>
+        /// The content with the arrow of the deflection's direction sign after it (or before it).
+        /// </summary>
+        protected static string GetContentWithDeflectionArrow(object content, double direction, bool arrowAfter)
+        {
+            return arrowAfter ? content + " " + GetDeflectionArrow(direction) : GetDeflectionArrow(direction) + " " + content;
+        }
+
         protected string GetImposedLoadName(CountryCode countryCode)
         {
             return GetString(Converters.ImposedLoadResourceKeyConverter.Instance.Convert(countryCode, typeof(string), null, Culture) as string);

@@ -1,0 +1,8 @@
+namespace CI.Graph2D
+{
+    public enum TypeHatch
+    {
+        None,
+        Full
+    }
+}

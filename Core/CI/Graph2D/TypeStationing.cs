@@ -1,0 +1,8 @@
+namespace CI.Graph2D
+{
+    public enum TypeStationing
+    {
+        None,
+        Sections
+    }
+}
