@@ -22,8 +22,12 @@ namespace Pelvilor.DataModel
         FEM,
         Distorsion,
         Lateral,
+        SandwichPanel,
+        SelfStabilityEffect,
+        IntermediateBracing,
+        Both,
+        HorizontalStable,
         Purline,
         DoubleMW
-
     }
 }

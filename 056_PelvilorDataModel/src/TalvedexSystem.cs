@@ -44,6 +44,14 @@ namespace Pelvilor.DataModel
         SingleSpan,
         Sys1,
         Xzb,
-        SpannerMF
+        SpannerMF,
+        Eaves,
+        AachenerSplice,
+        TalveDex,
+        ClassLiner,
+        CS250_275,
+        CS350_275,
+        ModZ,
+        ModZ_2
     }
 }

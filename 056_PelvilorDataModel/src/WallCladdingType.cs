@@ -12,6 +12,9 @@ namespace Pelvilor.DataModel
         SheetingSeleced,
         Sheeting,
         Panels,
-        Eaves
+        Eaves,
+        InsulatedLight,
+        Wbs,
+        WithTrays
     }
 }
