@@ -802,7 +802,6 @@ namespace Pelvilor.CalcController.Purlins
                 _femResultsCounter++;
                 var dangerousCombination = new DangerousCombination
                 {
-                    Id = _femResultsCounter,
                     CombiDescr = combiDescr,
                     LoadSituation = loadSituation,
                     Coeffs = coefficients,
