@@ -87,6 +87,34 @@ namespace ZalveVan.Tests.Part054SameSpan
             Assert.Equal("C1", profile.CombinationCriticalDownLoad.Name);
         }
 
+        /// <summary>
+        /// The other systems' checks (ElongationCalculator for ZM, PurlinCheck for ZSigmaMix, the
+        /// sleeved-butt path for Sigma): the bending check under uplift stands to the one under
+        /// download as the design loads do, 900 / 2857.5 N/m.
+        /// </summary>
+        [Theory]
+        [InlineData(TalvedexSystem.ZM)]
+        [InlineData(TalvedexSystem.ZSigmaMix)]
+        [InlineData(TalvedexSystem.Sigma)]
+        public void EachSystemChecksTheProfileInBendingUnderBothDesignLoads(TalvedexSystem system)
+        {
+            AddProfile();
+            ProfilesZ.GetInstance(CountryCode.CZ).SetMaterial(3.5e8, 4.2e8);
+            var data = Data();
+            data.System = system;
+
+            var results = new SameSpanController(CancellationToken.None, null, "").Calculate(data);
+
+            var profiles = results is SameSpanResultsHebSelsalix heb ? heb.ProfileResultsEnd.Concat(heb.ProfileResultsInner) : ((SameSpanResultsSleevedButt)results).ProfileResults;
+            var checks = profiles.Where(p => p.Profile == Profile).ToList();
+            Assert.NotEmpty(checks);
+            Assert.All(checks, p =>
+            {
+                Assert.InRange(p.C1D, 0.1, 1);
+                Assert.Equal(900 / 2857.5, p.C1U / p.C1D, 4);
+            });
+        }
+
         [Fact]
         public void CalculateRefusesAModelThatIsNoSameSpanData()
         {
