@@ -10,7 +10,7 @@ namespace Pelvilor.DataModel.Purlins
         FullyEffective = Full,
         Reduced = EffectiveD,
         Positive = Effective,
-        TorsionalBendingStiffness,
-        WithFixtureDeflection = 3
+        TorsionalBendingStiffness = 4,
+        WithFixtureDeflection = 8
     }
 }
