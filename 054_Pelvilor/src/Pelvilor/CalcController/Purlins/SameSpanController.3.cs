@@ -183,9 +183,9 @@ namespace Pelvilor.CalcController.Purlins
                     else
                     {
 
-                        // Takes the largest moment magnitude over load cases 1 and 2. This throws
-                        // if no section force has either load case.
-                        var mVector_1_2 = sectionForcesList.Where(sf => sf.SectionIndex == 1 || sf.SectionIndex == 2).Max(sf => Math.Abs(sf.M));
+                        // Takes the largest moment magnitude over sections 1 and 2. This throws
+                        // if no section force has either id.
+                        var mVector_1_2 = sectionForcesList.Where(sf => sf.SectionId == 1 || sf.SectionId == 2).Max(sf => Math.Abs(sf.M));
 
                         int strutsCount = purlinSerie.ExtendedData[0].StrutsCount;
                         // l1 is the bay length split by the strut count. For example, a 6 m bay
