@@ -2,8 +2,9 @@ namespace Pelvilor.CalcController.Checks
 {
     /// <summary>
     /// Ids of the load cases in the same-span structural model, in the order
-    /// SameSpanStructuralModelBuilder creates them (self weight 1, dead 2, additional 3, imposed 4,
-    /// snow 5, wind pressure 6, wind uplift 7, accidental snow 8 and 9).
+    /// SameSpanStructuralModelBuilder creates them without a second imposed case (self weight 1,
+    /// dead 2, additional 3, imposed 4, snow 5, wind pressure 6, wind uplift 7, accidental snow 8
+    /// and 9).
     /// </summary>
     public static class Constants
     {
