@@ -29,6 +29,7 @@ namespace Pelvilor.DataModel
         GustCoefficient,
         Calculation,
         Span,
-        DoubleSpan
+        DoubleSpan,
+        MonopitchRoofView, GabledRoofView, SidewallsView, EndwallsView, Editable, View, Wind_NormalWallLocalContruction01, Wind_NormalWallLocalContruction02, V6, V7
     }
 }
