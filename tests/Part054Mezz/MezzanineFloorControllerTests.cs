@@ -158,5 +158,38 @@ namespace ZalveVan.Tests.Part054Mezz
                 Assert.NotNull(Assert.Single(results.LoadingResults).FireResistance);
             }
         }
+
+        [Fact]
+        public void FloorBeamJointBoltsAreCheckedForTheBeamEndShear()
+        {
+            var data = Floor(MezzanineFloorModule.FLOOR_BEAM);
+            data.ProfileGirderBeamName = Heavy;
+            data.ConnectionType = ConnectionType.Fin;
+            data.BeamConnPlateThickness = 0.008;
+            data.Gap = 0.01;
+            data.BeamFinPlateWeldSize = 0.004;
+            using (var controller = new Controller(CancellationToken.None, null, System.IO.Path.GetTempPath()))
+            {
+                var results = (FloorBeamResults)controller.Calculate(data);
+                // The joint is checked for the profile chosen in the results view.
+                results.SelectedResultIndex = results.ProfileResults.ToList().FindIndex(r => r.Profile == Light);
+                var joint = Assert.Single(controller.CalculateConnection(data, results));
+
+                var end = results.ProfileResults[results.SelectedResultIndex].Fem.Forces[0];
+                var bolt = Assert.Single(joint.Results.Bolts.Values);
+                // Two M20 bolts 50 mm apart in the 150 mm web share the beam end's shear; its moment,
+                // with the shear's 10 mm lever arm to the girder, gives each M / 0.05 across. Bearing
+                // on the 1.5 mm web (fu 420 MPa, 2.5 fu d t / 1.25 = 25.2 kN) governs over the bolt's
+                // shear (0.6 fub As / 1.25 = 94.08 kN).
+                double force = System.Math.Sqrt(System.Math.Pow(end.V / 2, 2) + System.Math.Pow((end.M + end.V * 0.01) / 0.05, 2));
+                Assert.Equal(force, bolt.BoltShearForces[0], 6);
+                Assert.Equal(force / 25200, bolt.MaxUnityCheck, 9);
+                Assert.Equal(force / 94080, bolt.UnityCheckShearMax, 9);
+                Assert.Equal(bolt.MaxUnityCheck <= 1, joint.Results.Summary[1].CheckStatus);
+                var load = Assert.Single(joint.Load);
+                Assert.Equal(("Base", "beam"), (load.Name, load.MemberName));
+                Assert.Equal(-end.V, load.Vz, 9);
+            }
+        }
     }
 }

@@ -1,19 +1,13 @@
 using System;
 using System.Collections.Generic;
-using System.Windows.Media.Media3D;
-using SyneLin.Connections;
+using Point3D = System.Windows.Media.Media3D.Point3D;
 using SyneLin.Connections.Data;
 using SyneLin.OpenModel;
-using SyneLin.OpenModel.CrossSection;
-using SyneLin.OpenModel.Material;
-using SyneLin.OpenModel.Parameters;
 using SyneLin.ConnectionService.Model;
 using Pelvilor.CalcController.ConnectionBuilder;
 using Pelvilor.DataModel;
 using Pelvilor.DataModel.MezzanineFloors;
 using Pelvilor.DataModel.Profiles;
-using SyneLin.Connections.Data.PlateEditor;
-using SyneLin.Connections.Model;
 using CountryCode = Pelvilor.DataModel.CountryCode;
 
 
@@ -94,7 +88,7 @@ namespace PurlinChecks
             double eccentricity = 0;
             if(finPlateLength.HasValue == false)
             {
-                eccentricity = profile[ProfileChar.w] / 2 + profile[ProfileChar.lb4] - profile[ProfileChar.tw] - profile[ProfileChar.r] - plateThickness / 2;
+                eccentricity = profile[ProfileChar.w] / 2 + profile[ProfileChar.Ld] - profile[ProfileChar.t] - profile[ProfileChar.t] - plateThickness / 2;
             }
             
 
@@ -122,7 +116,7 @@ namespace PurlinChecks
 
 
 
-            double profileWidth = profile.Width;
+            double profileWidth = profile[ProfileChar.h];
             var additionalCalc =
                 BoltGaugeCalculator.FinPlateRecalc(profileWidth);
             double rowsDistance = additionalCalc.Item1;

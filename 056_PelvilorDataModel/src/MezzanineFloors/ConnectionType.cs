@@ -6,6 +6,8 @@ namespace Pelvilor.DataModel.MezzanineFloors
         /// Cleat is 0 and is the default value.
         /// </summary>
         Cleat,
-        Fin
+        Fin,
+        Welded,
+        Bolted
     }
 }

@@ -8,6 +8,7 @@ namespace Pelvilor.DataModel.MezzanineFloors
         IPE = 1,
         HEA,
         SHS_a,
-        SHS_b
+        SHS_b,
+        TopFlange_CutByBeam
     }
 }

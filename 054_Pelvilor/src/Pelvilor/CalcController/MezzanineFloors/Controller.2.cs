@@ -1,4 +1,3 @@
-using CI.SimpleDictionaries;
 using SyneLin.Connections.Data;
 using SyneLin.ConnectionService.Model;
 using Pelvilor.CalcController.Checks;
@@ -8,23 +7,15 @@ using Pelvilor.DataModel;
 using Pelvilor.DataModel.MezzanineFloors;
 using Pelvilor.DataModel.Profiles;
 using Pelvilor.Resources.Properties;
+using Pelvilor.Resources.Localizable;
 using System.Linq;
 using CI;
 using System.Threading;
-using CI.BasicTypes.PolyLine;
-using CI.MathExtension.BasicLineTypes;
 using System;
-using SyneLin.IdeaProject.IdeaAnalysis.Utils;
 
 using System.Collections.Generic;
-using Geometry = CI.Geometry2D.Geometry2D;
-using ConnPoint = System.Tuple<int, int>;
 using System.IO;
-using PrideZa.ConnectionChecks.ResultsReader.Snapshot;
-using SyneLin.Connections.Geometry.ConnectionPoints;
-using CI.MathExtension;
 using SyneLin.ConnectionService;
-using SyneLin.ConnectionService.Connection;
 using PurlinChecks;
 
 namespace Pelvilor.CalcController.MezzanineFloors
@@ -70,18 +61,18 @@ namespace Pelvilor.CalcController.MezzanineFloors
 
             var connCalculator = Calculator.Create(System.Threading.Thread.CurrentThread.CurrentUICulture);
 
-            var connectionParams = new ConnectionContext(matSafetyFactors.GammaM0, matSafetyFactors.GammaM1, fu);
+            var connectionParams = new ConnectionContext(gamma_M5, gamma_M0, fu);
             // setup operace
             List<CalcCaseData> caseData = null;
             var results_Export = new ConnectionsResults();
-            if (data.SelectedModule == MezzanineFloorModule.BeamToGirder)
+            if (data.SelectedModule == MezzanineFloorModule.FLOOR_BEAM)
             {
                 FloorBeamResults floorBeamResults = results as FloorBeamResults;
                 // Only the currently selected floor-beam result is checked.
-                var floorBeamResult = floorBeamResults[floorBeamResults.SelectedId];
-                var femResult = floorBeamResult.FemResults;
+                var floorBeamResult = floorBeamResults.ProfileResults[floorBeamResults.SelectedResultIndex];
+                var femResult = floorBeamResult.Fem;
                 // The first section force is taken as the beam's left end.
-                SectionForces beamSectionForceLeft = femResult.SectionsForces[0];
+                SectionForces beamSectionForceLeft = femResult.Forces[0];
                 SectionForces beamSectionForceRight = null;
                 // The second load case, built from the right-end section forces, exists only when
                 // extra load forces are enabled and at least one is defined. Otherwise only the
@@ -90,7 +81,7 @@ namespace Pelvilor.CalcController.MezzanineFloors
                 {
                     if (data.LoadForces.Any())
                     {
-                        beamSectionForceRight = femResult.SectionsForces[femResult.SectionsForces.Count - 1];
+                        beamSectionForceRight = femResult.Forces[femResult.Forces.Count - 1];
                     }
                 }
 
@@ -106,8 +97,8 @@ namespace Pelvilor.CalcController.MezzanineFloors
                 plate.DoubleCleat = data.DoubleCleat;
                 ConnectionParameters connection = plate;
 
-                var connPair = connBeamInput.CreateIdeaConnection(data.CountryCode, floorBeamResult.FEMResult,
-                    data.ProfileGirderBeamName, connectionParams, data.FloorBeamLength, 6.0, connection, false, data.BeamStabRest == StabilityRestriction.Suppresion);
+                var connPair = connBeamInput.CreateIdeaConnection(data.CountryCode, floorBeamResult.Profile,
+                    data.ProfileGirderBeamName, connectionParams, data.FloorBeamLength, 6.0, connection, false, data.BeamStabRest == StabilityRestriction.Restrained);
                 CustConnectionInput custConnInput = connPair.ConnectionInput;
 
                 caseData = new List<SyneLin.Connections.Data.CalcCaseData>();
@@ -133,15 +124,15 @@ namespace Pelvilor.CalcController.MezzanineFloors
                 var connRes = connCalculator.DoConnectionCalculation(custConnInput, caseData, enableReport: false, connectionId: 0, reportMpaPath: reportMpaPath);
                 // Load effects are exported with member names looked up by the beam keys of this
                 // connection. The names therefore follow the beams that the builder created.
-                connRes.SetLoadEffects(ConvertLoadEffect_Export(caseData, (custConnInput.ConnectionData.BeamProperties.Items
+                connRes.Load = (ConvertLoadEffect_Export(caseData, (custConnInput.ConnectionData.BeamProperties.Items
                         .Select(kvp => new { Key = kvp.Key, Value = kvp.Value.Name })
                         .ToDictionary(x => x.Key, x => x.Value))));
                 results_Export.Add(connRes);
             }
-            else if (data.SelectedModule == MezzanineFloorModule.GirderToColumn)
+            else if (data.SelectedModule == MezzanineFloorModule.FLOOR_STRUCTURE)
             {
                 List<ConnectionPoint> connectionPointsA = BuildConnectionPointsFromData(data);
-                CancellationToken ct = GetCancellationToken();
+                CancellationToken ct = CancellationToken;
                 // Cancellation is checked before the first joint and again before each further
                 // joint. A cancelled run therefore throws and returns no partial results.
                 if (ct.IsCancellationRequested)
@@ -150,13 +141,13 @@ namespace Pelvilor.CalcController.MezzanineFloors
                 }
 
                 FloorStructureResults _floorStructureResult = results as FloorStructureResults;
-                GirdersResults girdersResult = _floorStructureResult.GirdersResults;
-                GirderResults girderResult = girdersResult[girdersResult.SelectedId];
+                GirdersResults girdersResult = _floorStructureResult.Girders;
+                GirderResults girderResult = girdersResult.ProfileResults[girdersResult.SelectedResultIndex];
 
                 // A girder plate thickness is passed only for combined girders. For other girder
                 // types it stays null.
                 double? girderPlateThickness = null;
-                if (data.GirderType == GirderTypeEnum.Combined)
+                if (data.GirderType == GirderTypeEnum.Doubled)
                 {
                     girderPlateThickness = data.GirderConnPlateThickness;
                 }
@@ -165,17 +156,17 @@ namespace Pelvilor.CalcController.MezzanineFloors
 
                 string crossSectionTypeOfColumn = GetProfilePillowName(data);
                 bool notch = HasValidBeamSpacing(data);
-                double clearance = CalculateSpanRatio(data, girderResult.Girder.Profile);
+                double clearance = CalculateSpanRatio(data, girderResult.Extreme.Profile);
                 // Vytvoření IdeaCustomConnection z dat připojení k průvlaku
                 CustConnectionInput custConnInput = connColumnInput.CreateConnectionInput(
-                       data.CountryCode, girderResult.Girder.Profile, girderPlateThickness, crossSectionTypeOfColumn,
-                       matSafetyFactors.GammaM0, matSafetyFactors.GammaM1, fu,
+                       data.CountryCode, girderResult.Extreme.Profile, girderPlateThickness, crossSectionTypeOfColumn,
+                       gamma_M5, gamma_M0, fu,
                        data.GirderLength, 4.0, data.GirderConnPlateThickness,
                        data.BetweenPillarAndGirder, data.NumOfGirderConnNuts, data.NumOfConnBoltsColumns, data.DistToFirstGirderConnPlateNut,
                        data.DimBetweenGirderConnNuts, data.StructureFinPlateWeldSize, notch, clearance, data.CrossSectionTypeOfColumn);
 
-                SectionForces girderSectionForceLeft = girderResult.FemResults.SectionsForces[0];
-                SectionForces girderSectionForceRight = girderResult.FemResults.SectionsForces[girderResult.FemResults.SectionsForces.Count - 1];
+                SectionForces girderSectionForceLeft = girderResult.Fem.Forces[0];
+                SectionForces girderSectionForceRight = girderResult.Fem.Forces[girderResult.Fem.Forces.Count - 1];
                 // The same sign rule applies here: the left end is negated and the right end is
                 // taken as is. The normal force is compressive-negated in both cases.
                 caseData = connColumnInput.CreateCalcCases(
@@ -196,8 +187,8 @@ namespace Pelvilor.CalcController.MezzanineFloors
 
                 var connResColumn = connCalculator.DoConnectionCalculation(custConnInput, caseData, enableReport: false,
                     connectionId: 0, reportMpaPath: reportThreadWorking ? string.Format("{0}_{1}", reportMpaPath, 1) : null);
-                connResColumn.SetJointType(JointType.GirderToColumn);
-                connResColumn.SetLoadEffects(ConvertLoadEffect_Export(caseData, (custConnInput.ConnectionData.BeamProperties.Items
+                connResColumn.ConnType = JointType.GirderToColumn;
+                connResColumn.Load = (ConvertLoadEffect_Export(caseData, (custConnInput.ConnectionData.BeamProperties.Items
                         .Select(kvp => new { Key = kvp.Key, Value = kvp.Value.Name })
                         .ToDictionary(x => x.Key, x => x.Value))));
                 results_Export.Add(connResColumn);
@@ -213,28 +204,28 @@ namespace Pelvilor.CalcController.MezzanineFloors
                     ConnectionPoint tb = connectionPointsA[i];
                     // When beams meet from both sides, side A's beam identifies which girder
                     // section forces belong to this point.
-                    var correspondingBeamId = tb.IdA ?? tb.IdB;
+                    var correspondingBeamId = tb.BeamA ?? tb.BeamB;
                     // The code reads the first two girder sections with this beam id as the girder
                     // sides on either side of the joint. At least two sections must match, or the
                     // indexing below fails.
                     var beamElementsBothSides =
-                        girderResult.FemResults.SectionsForces.Where(sf => sf.BeamId == correspondingBeamId).ToArray();
+                        girderResult.Fem.Forces.Where(sf => sf.SectionId.IsEqual(correspondingBeamId.DistanceToTheFirstBeamFromOrigin, SameConnectionTolerance)).ToArray();
 
                     // Create custom connection
-                    if (tb.IdA != null && tb.IdB != null)
+                    if (tb.BeamA != null && tb.BeamB != null)
                     {
-                        var floorStructureResultsA = _floorStructureResult.FloorStructureResultsCollectionA;
-                        Beam beam = tb.IdA.Beam;
+                        var floorStructureResultsA = _floorStructureResult.BeamsA;
+                        Beam beam = tb.BeamA.BeamM;
                         FloorBeamResults beamResultsA = floorStructureResultsA[beam.BeamGroupId];
-                        var beamResult = beamResultsA[beamResultsA.SelectedId];
+                        var beamResult = beamResultsA.ProfileResults[beamResultsA.SelectedResultIndex];
                         // The section with the largest shear is taken as the design end of beam A.
-                        SectionForces beamSection = beamResult.FemResults.SectionsForces.MaxByOrDefault(x => x.V);
+                        SectionForces beamSection = beamResult.Fem.Forces.MaxByOrDefault(x => x.V);
 
-                        var floorStructureResultsB = _floorStructureResult.FloorStructureResultsCollectionB;
-                        Beam beamA = tb.IdB.Beam;
+                        var floorStructureResultsB = _floorStructureResult.BeamsB;
+                        Beam beamA = tb.BeamB.BeamM;
                         FloorBeamResults beamResultsB = floorStructureResultsB[beamA.BeamGroupId];
-                        var beamResult2 = beamResultsB[beamResultsB.SelectedId];
-                        SectionForces beamSection2 = beamResult2.FemResults.SectionsForces.MaxByOrDefault(x => x.V);
+                        var beamResult2 = beamResultsB.ProfileResults[beamResultsB.SelectedResultIndex];
+                        SectionForces beamSection2 = beamResult2.Fem.Forces.MaxByOrDefault(x => x.V);
 
                         BoltGaugeCalculator _connBeamInput = new BoltGaugeCalculator();
 
@@ -249,9 +240,9 @@ namespace Pelvilor.CalcController.MezzanineFloors
 
                         BeamConnectionOptions connection = plates;
 
-                        var connPairCustom = _connBeamInput.CreateIdeaConnection(data.CountryCode, beamResult.FEMResult, beamResult2.FEMResult,
-                            girderResult.Girder.Profile, connectionParams, data.FloorBeamLengthA, data.FloorBeamLengthB, data.GirderLength, connection, true,
-                            data.BeamAStabRest == StabilityRestriction.Suppresion, data.BeamBStabRest == StabilityRestriction.Suppresion);
+                        var connPairCustom = _connBeamInput.CreateIdeaConnection(data.CountryCode, beamResult.Profile, beamResult2.Profile,
+                            girderResult.Extreme.Profile, connectionParams, data.FloorBeamLengthA, data.FloorBeamLengthB, data.GirderLength, connection, true,
+                            data.BeamAStabRest == StabilityRestriction.Restrained, data.BeamBStabRest == StabilityRestriction.Restrained);
                         custConnInput = connPairCustom.ConnectionInput;
 
                         // The girder-side torsion is the difference between the two beams' end
@@ -272,21 +263,21 @@ namespace Pelvilor.CalcController.MezzanineFloors
                         // A one-sided joint takes its plate group, results, length, stability
                         // restriction and distance all from the side whose id is set. These must
                         // stay consistent with one another.
-                        var floorStructureResults = tb.IdA != null ? data.BeamsGroupsA : data.BeamsGroupsB;
-                        var floorBeamResults = tb.IdA != null ?
-                            _floorStructureResult.FloorStructureResultsCollectionA :
-                            _floorStructureResult.FloorStructureResultsCollectionB;
-                        double beamLength = tb.IdA != null ? data.FloorBeamLengthA : data.FloorBeamLengthB;
-                        var beamStabRest = tb.IdA != null ? data.BeamAStabRest : data.BeamBStabRest;
-                        double distance = tb.IdA != null ? data.BeamDistToGirderA : data.BeamDistToGirderB;
-                        FloorBeamResults beamResults = floorBeamResults[correspondingBeamId.Beam.BeamGroupId];
-                        var beamResult = beamResults[beamResults.SelectedId];
-                        SectionForces beamSection = beamResult.FemResults.SectionsForces.MaxByOrDefault(x => x.V);
+                        var floorStructureResults = tb.BeamA != null ? data.BeamsGroupsA : data.BeamsGroupsB;
+                        var floorBeamResults = tb.BeamA != null ?
+                            _floorStructureResult.BeamsA :
+                            _floorStructureResult.BeamsB;
+                        double beamLength = tb.BeamA != null ? data.FloorBeamLengthA : data.FloorBeamLengthB;
+                        var beamStabRest = tb.BeamA != null ? data.BeamAStabRest : data.BeamBStabRest;
+                        double distance = tb.BeamA != null ? data.BeamDistToGirderA : data.BeamDistToGirderB;
+                        FloorBeamResults beamResults = floorBeamResults[correspondingBeamId.BeamM.BeamGroupId];
+                        var beamResult = beamResults.ProfileResults[beamResults.SelectedResultIndex];
+                        SectionForces beamSection = beamResult.Fem.Forces.MaxByOrDefault(x => x.V);
 
                         var connAB = new BoltGaugeCalculator();
                         var plates = new ConnectionParameters();
                         plates.Type = ConnectionType.Fin;
-                        plates.Tw = floorStructureResults[correspondingBeamId.Beam.BeamGroupId].PlateThickness;
+                        plates.Tw = floorStructureResults[correspondingBeamId.BeamM.BeamGroupId].PlateThickness;
                         plates.TwCol = girderPlateThickness;
                         plates.DistEx = distance;
                         // This one-sided fin plate is always given a zero weld size, unlike the
@@ -296,8 +287,8 @@ namespace Pelvilor.CalcController.MezzanineFloors
                         plates.DoubleCleat = data.DoubleCleat;
                         ConnectionParameters connection = plates;
 
-                        var connPairCustom = connAB.CreateIdeaConnection(data.CountryCode, beamResult.FEMResult, girderResult.Girder.Profile,
-                            connectionParams, beamLength, data.GirderLength, connection, true, beamStabRest == StabilityRestriction.Suppresion);
+                        var connPairCustom = connAB.CreateIdeaConnection(data.CountryCode, beamResult.Profile, girderResult.Extreme.Profile,
+                            connectionParams, beamLength, data.GirderLength, connection, true, beamStabRest == StabilityRestriction.Restrained);
                         custConnInput = connPairCustom.ConnectionInput;
                         // The returned value is used as a lever arm. The girder shear multiplied
                         // by it is subtracted on one side and added on the other, so the imbalance
@@ -322,12 +313,12 @@ namespace Pelvilor.CalcController.MezzanineFloors
                     // uses 0. Only these joints request a report from the calculation.
                     var connRes = connCalculator.DoConnectionCalculation(custConnInput, caseData, enableReport: true,
                         connectionId: i + 1, reportMpaPath: reportThreadWorking ? string.Format("{0}_{1}", reportMpaPath, i + 2) : null);
-                    connRes.SetJointType(JointType.FloorBeamToGirder);
+                    connRes.ConnType = JointType.FloorBeamToGirder;
                     // The intersection and position of each joint are copied from its connection
                     // point so that results can be traced back to the floor layout.
-                    connRes.SetIntersectionWithPrimaryMember(tb.Intersection);
-                    connRes.SetPosition(tb.Position);
-                    connRes.SetLoadEffects(ConvertLoadEffect_Export(caseData, (custConnInput.ConnectionData.BeamProperties.Items
+                    connRes.BeamAIndex = tb.BeamAIndex;
+                    connRes.BeamBIndex = tb.BeamBIndex;
+                    connRes.Load = (ConvertLoadEffect_Export(caseData, (custConnInput.ConnectionData.BeamProperties.Items
                             .Select(kvp => new { Key = kvp.Key, Value = kvp.Value.Name })
                             .ToDictionary(x => x.Key, x => x.Value))));
                     results_Export.Add(connRes);

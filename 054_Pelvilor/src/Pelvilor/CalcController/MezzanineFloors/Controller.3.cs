@@ -13,6 +13,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using SyneLin.ConnectionService.Model;
 
 namespace Pelvilor.CalcController.MezzanineFloors
 {

@@ -114,5 +114,11 @@ namespace Pelvilor.CalcController.MezzanineFloors
         {
             return loadForces.Where(load => load.SDistance >= 0 && load.SDistance <= data.GirderLength);
         }
+
+        /// <summary>The loads of a joint's cases, one per force on a member, under the member's name.</summary>
+        private static IList<ConnectionLoad> ConvertLoadEffect_Export(List<SyneLin.Connections.Data.CalcCaseData> cases, Dictionary<int, string> memberNames)
+        {
+            return cases.SelectMany(c => c.ForcesOnSegments.Select(f => new ConnectionLoad { Name = c.Name, MemberName = memberNames[f.BeamSegmentId], Nx = f.N, Vy = f.Qy, Vz = f.Qz, Mx = f.Mx, My = f.My, Mz = f.Mz })).ToList();
+        }
     }
 }

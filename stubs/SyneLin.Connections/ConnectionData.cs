@@ -1,0 +1,328 @@
+// Stands in for the outside joint-calculation library's joint data (SyneLin.Connections.Data):
+// the members of a joint, the operations that make its plates, bolts, cuts and restraints, and the
+// load cases given to the calculation. Only the members the program's joint builders set and the
+// calculator reads.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Media.Media3D;
+using SyneLin.OpenModel;
+
+namespace SyneLin.Connections.Data
+{
+    public class ConnectionData
+    {
+        public BeamPropertiesCollection BeamProperties { get; } = new BeamPropertiesCollection();
+
+        /// <summary>The operations in the order they were added, each with its command type.</summary>
+        public List<KeyValuePair<Guid, object>> Operations { get; } = new List<KeyValuePair<Guid, object>>();
+
+        public object AddOperation(Guid commandType, object operation)
+        {
+            Operations.Add(new KeyValuePair<Guid, object>(commandType, operation));
+            return operation;
+        }
+    }
+
+    public class BeamPropertiesCollection
+    {
+        public Dictionary<int, CreateSegmentCommandData> Items { get; } = new Dictionary<int, CreateSegmentCommandData>();
+
+        public void Add(int id, CreateSegmentCommandData segment)
+        {
+            Items.Add(id, segment);
+        }
+    }
+
+    public static class ConnectionCmdTypes
+    {
+        public static readonly Guid FinPlateCommand2Guid = new Guid("6b0e4a0c-2f5e-4a71-9d35-0d1f5c0a0001");
+        public static readonly Guid ConnectorGridCommandGuid = new Guid("6b0e4a0c-2f5e-4a71-9d35-0d1f5c0a0002");
+        public static readonly Guid CutBeamCommandGuid = new Guid("6b0e4a0c-2f5e-4a71-9d35-0d1f5c0a0003");
+        public static readonly Guid GeneralPlateCommandGuid = new Guid("6b0e4a0c-2f5e-4a71-9d35-0d1f5c0a0004");
+        public static readonly Guid LateralTorsionalRestraintCommandGuid = new Guid("6b0e4a0c-2f5e-4a71-9d35-0d1f5c0a0005");
+    }
+
+    public enum PlacementDefinitionType { FromGlobalCoordinates }
+
+    public enum ForcesIn { EndPoint, StartPoint }
+
+    public enum PositionCode { Rightwards, Leftwards }
+
+    public enum PositionRelatedTo { CntPlate }
+
+    public enum CoordinateSystemMethod { AlwaysShear }
+
+    public enum BoltShearType { AfterSlip }
+
+    public enum WeldTypeCode { NoWeld, Fillet, DoubleFillet }
+
+    public enum Fastener { Bolt }
+
+    public enum CutMethod { BoltsColumn, BoltsPlate }
+
+    public enum PlateShapeCode { HorizontalShape }
+
+    public enum ConnectionPartType { Beam_Web }
+
+    public enum PlateRelatedTo { FlangesCntLine }
+
+    /// <summary>A connected member of the joint.</summary>
+    public class CreateSegmentCommandData
+    {
+        public string Name { get; set; }
+
+        public string CrossSectionType { get; set; }
+
+        public double InsertPointOnRefLine { get; set; }
+
+        public PlacementDefinitionType PlacementDefinition { get; set; }
+
+        public double AngleAlpha { get; set; }
+
+        public double AngleBeta { get; set; }
+
+        public double Length { get; set; }
+
+        public double TheoreticalLengthY { get; set; }
+
+        public double TheoreticalLengthZ { get; set; }
+
+        public ForcesIn ForceIn { get; set; }
+
+        public double EccentricityBeginY { get; set; }
+
+        public double EccentricityEndY { get; set; }
+    }
+
+    public class ValueCount
+    {
+        public double Value { get; set; }
+
+        public static ValueCount Create(double value)
+        {
+            return new ValueCount { Value = value };
+        }
+    }
+
+    /// <summary>
+    /// Bolt rows or columns: positions from the plate's centre line (m). Given as numbers, the
+    /// first is a position and each next one the step from the one before.
+    /// </summary>
+    public class NumberGroups
+    {
+        public IList<double> Positions { get; private set; }
+
+        public static NumberGroups Create(IEnumerable<double> firstAndSteps)
+        {
+            var positions = new List<double>();
+            foreach (var value in firstAndSteps)
+            {
+                positions.Add(positions.Count == 0 ? value : positions[positions.Count - 1] + value);
+            }
+
+            return new NumberGroups { Positions = positions };
+        }
+
+        public static NumberGroups Create(List<ValueCount> positions)
+        {
+            return new NumberGroups { Positions = positions.Select(x => x.Value).ToList() };
+        }
+    }
+
+    public class AnchoringEditorData2
+    {
+        public static AnchoringEditorData2 Default => new AnchoringEditorData2();
+    }
+
+    /// <summary>A bolt pattern of rows and columns; a symmetric pattern is mirrored about the centre line.</summary>
+    public class FasteningData
+    {
+        public NumberGroups Cols { get; set; }
+
+        public PositionRelatedTo ColsPosition { get; set; }
+
+        public Symmetry ColsSymmetry { get; set; }
+
+        public CoordinateSystemMethod CoordinateSystem { get; set; }
+
+        public string FastenerName { get; set; }
+
+        public NumberGroups Rows { get; set; }
+
+        public PositionRelatedTo RowsPosition { get; set; }
+
+        public Symmetry RowsSymmetry { get; set; }
+
+        public BoltShearType BoltInteraction { get; set; }
+
+        public AnchoringEditorData2 EditorData { get; set; }
+    }
+
+    public class WeldData
+    {
+        public WeldTypeCode WeldType { get; set; }
+
+        public double Size { get; set; }
+
+        public double BeginOffset { get; set; }
+
+        public double EndOffset { get; set; }
+
+        public double IntermittentGap { get; set; }
+
+        public double IntermittentLength { get; set; }
+    }
+
+    /// <summary>A fin plate welded to the related member and bolted to Member1.</summary>
+    public class FinPlateData
+    {
+        public string Name { get; set; }
+
+        /// <summary>Bolted or welded to the supported member, as the caller's own enum.</summary>
+        public Enum ConnectionType { get; set; }
+
+        public bool CreateNotch { get; set; }
+
+        public double Gap { get; set; }
+
+        public int OperationId { get; set; }
+
+        public string Member1 { get; set; }
+
+        public string Member1Part { get; set; }
+
+        public double OffsetBottom { get; set; }
+
+        public double OffsetTop { get; set; }
+
+        public double Overlap { get; set; }
+
+        public PositionCode PositionCode { get; set; }
+
+        public string PlateMaterialName { get; set; }
+
+        public string RelatedMember { get; set; }
+
+        public double Thickness { get; set; }
+
+        public FasteningData Fastening { get; set; }
+
+        public WeldData PlateWeld { get; set; }
+
+        public WeldData MemberWeld { get; set; }
+    }
+
+    public class ConnectorGridData
+    {
+        public int OperationId { get; set; }
+
+        public string Name { get; set; }
+
+        public Fastener FastenerType { get; set; }
+
+        public FasteningData Fastening { get; set; }
+
+        public string ConnectedPlatesPath { get; set; }
+    }
+
+    public class CutBeamData
+    {
+        public int OperationId { get; set; }
+
+        public bool Imported { get; set; }
+
+        public string Name { get; set; }
+
+        public string CuttingObjectPath { get; set; }
+
+        public CutMethod Method { get; set; }
+
+        public string ModifiedObjectPath { get; set; }
+
+        public double Offset { get; set; }
+
+        public WeldData Weld { get; set; }
+
+        public WeldData FlangesWeld { get; set; }
+    }
+
+    public class GeneralPlateData
+    {
+        public string Name { get; set; }
+
+        public int OperationId { get; set; }
+
+        public string PlateMaterialName { get; set; }
+
+        public double Thickness { get; set; }
+
+        public PlateShapeCode Shape { get; set; }
+
+        public double ShapeParam1 { get; set; }
+
+        public double ShapeParam2 { get; set; }
+
+        public double ShapeParam3 { get; set; }
+
+        public double ShapeParam4 { get; set; }
+
+        public WeldData Weld { get; set; }
+
+        public Point3D LocJointPoint { get; set; }
+
+        public Point3D LocJointRotation { get; set; }
+
+        public PositionCode LocLocation { get; set; }
+
+        public string LocMemberPath { get; set; }
+
+        public string LocPlatePath { get; set; }
+
+        public ConnectionPartType LocType { get; set; }
+
+        public PlateRelatedTo LocRelatedTo { get; set; }
+    }
+
+    /// <summary>A lateral-torsional restraint of a member's plate.</summary>
+    public class LateralTorsionalRestraintData
+    {
+        public int OperationId { get; set; }
+
+        public string Name { get; set; }
+
+        public string RestrainedPlatePath { get; set; }
+    }
+
+    /// <summary>Internal forces on a member of the joint (N, N m).</summary>
+    public class InternalForceOnSegmentData
+    {
+        public int BeamSegmentId { get; set; }
+
+        public double Position { get; set; }
+
+        public double N { get; set; }
+
+        public double Qy { get; set; }
+
+        public double Qz { get; set; }
+
+        public double Mx { get; set; }
+
+        public double My { get; set; }
+
+        public double Mz { get; set; }
+    }
+
+    /// <summary>One load case of the joint: the forces on its members.</summary>
+    public class CalcCaseData
+    {
+        public int Id { get; set; }
+
+        public string Name { get; set; }
+
+        public List<InternalForceOnSegmentData> ForcesOnSegments { get; set; }
+
+        public List<InternalForceOnSegmentData> ForcesPercentageOnSegments { get; set; }
+    }
+}

@@ -1,0 +1,52 @@
+// Stands in for the outside joint-calculation library's open model (SyneLin.OpenModel): the
+// materials, cross-sections and bolt assemblies a joint is built from. Only the members the
+// program's joint builders set and the calculator reads.
+namespace SyneLin.OpenModel
+{
+    public enum Symmetry
+    {
+        Custom,
+        SymmetricLeftRight,
+        SymmetricUpDown
+    }
+
+    /// <summary>A steel grade: modulus, yield and ultimate strength (Pa).</summary>
+    public class Material
+    {
+        public int Id { get; set; }
+
+        public string Name { get; set; }
+
+        public double E { get; set; }
+
+        public double Fy { get; set; }
+
+        public double Fu { get; set; }
+    }
+
+    /// <summary>A member's cross-section by its profile name, with the web thickness a bolt bears on (m).</summary>
+    public class CrossSection
+    {
+        public int Id { get; set; }
+
+        public string Name { get; set; }
+
+        public Material Material { get; set; }
+
+        public double WebThickness { get; set; }
+    }
+
+    /// <summary>A bolt with its diameter, tensile stress area (m, m2) and grade material.</summary>
+    public class BoltAssembly
+    {
+        public int Id { get; set; }
+
+        public string Name { get; set; }
+
+        public double Diameter { get; set; }
+
+        public double TensileStressArea { get; set; }
+
+        public Material BoltGrade { get; set; }
+    }
+}
