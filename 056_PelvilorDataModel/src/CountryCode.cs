@@ -61,7 +61,13 @@ namespace Pelvilor.DataModel
         CN,
         Universal,
         Norms30,
-        Norms30ExWynikiKonsultacji
+        Norms30ExWynikiKonsultacji,
+        TH,
+        ID,
+        MY,
+        CL,
+        USA1,
+        USA2
     };
 
 }

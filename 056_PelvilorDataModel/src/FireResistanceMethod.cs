@@ -16,6 +16,8 @@ namespace Pelvilor.DataModel
         Simplified,
         NormativeTables,
         Method1,
-        ReinforcedBeam
+        ReinforcedBeam,
+        PurlinSpecific,
+        EN1993_1_2_paragraph_4_2_3_4_table_4_13
     }
 }

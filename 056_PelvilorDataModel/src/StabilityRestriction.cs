@@ -21,7 +21,11 @@ namespace Pelvilor.DataModel
         LatError,
         FEM,
         Distorsion,
-        Lateral
-
+        Lateral,
+        SandwichPanel,
+        SelfStabilityEffect,
+        IntermediateBracing,
+        Both,
+        HorizontalStable
     }
 }
