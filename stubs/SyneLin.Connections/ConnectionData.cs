@@ -5,7 +5,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Windows.Media.Media3D;
 using SyneLin.OpenModel;
 
 namespace SyneLin.Connections.Data
@@ -282,6 +281,16 @@ namespace SyneLin.Connections.Data
         public ConnectionPartType LocType { get; set; }
 
         public PlateRelatedTo LocRelatedTo { get; set; }
+    }
+
+    /// <summary>A point or rotation of a plate's location (m, rad).</summary>
+    public struct Point3D
+    {
+        public double X { get; set; }
+
+        public double Y { get; set; }
+
+        public double Z { get; set; }
     }
 
     /// <summary>A lateral-torsional restraint of a member's plate.</summary>

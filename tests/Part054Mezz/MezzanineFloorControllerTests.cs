@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
+using Pelvilor.CalcController.Checks;
 using Pelvilor.CalcController.MezzanineFloors;
 using Pelvilor.DataModel;
 using Pelvilor.DataModel.MezzanineFloors;
@@ -189,6 +190,63 @@ namespace ZalveVan.Tests.Part054Mezz
                 var load = Assert.Single(joint.Load);
                 Assert.Equal(("Base", "beam"), (load.Name, load.MemberName));
                 Assert.Equal(-end.V, load.Vz, 9);
+            }
+        }
+
+        [Fact]
+        public void FloorStructureJointsAreTheGirderToColumnJointAndOnePerBeam()
+        {
+            var data = Floor(MezzanineFloorModule.FLOOR_STRUCTURE);
+            data.FloorStructureType = FloorStructureTypeEnum.OneSide;
+            data.FloorBeamLengthA = 4.0;
+            data.BeamADeflectionLimit = 250;
+            data.GirderLength = 6.0;
+            data.GirderDeflectionLimit = 250;
+            data.GirderDeflectionLimit2 = 300;
+            data.GirderType = GirderTypeEnum.Single;
+            data.BeamsGroupsA = new List<BeamsGroup> { new BeamsGroup { ProfileName = Heavy, LoadWidth = 1.5, PlateThickness = 0.006 } };
+            data.BeamsA = Enumerable.Range(0, 3).Select(i => new Beam { DistanceToPrevious = 1.5, BeamGroupId = 0 }).ToList();
+            data.BeamsB = new List<Beam>();
+            data.ProfilePillowName = "HEA200";
+            ProfilesI.GetInstance(CountryCode.Cz)["HEA200"] = Profile("HEA200", 0.19, 6.5e-3, 3.7e-5, 3.9e-4, 42.3);
+            data.CrossSectionTypeOfColumn = CrossSectionTypeOfColumn.HEA;
+            (data.GirderConnPlateThickness, data.BetweenPillarAndGirder, data.StructureFinPlateWeldSize) = (0.01, 0.01, 0.005);
+            (data.NumOfGirderConnNuts, data.NumOfConnBoltsColumns, data.DistToFirstGirderConnPlateNut, data.DimBetweenGirderConnNuts) = (2, 1, 0.04, 0.06);
+            using (var controller = new Controller(CancellationToken.None, null, System.IO.Path.GetTempPath()))
+            {
+                var structure = (FloorStructureResults)controller.Calculate(data);
+                structure.Girders = controller.CalculateGirders(data, structure);
+                structure.Girders.SelectedResultIndex = 0;
+
+                var joints = controller.CalculateConnection(data, structure);
+
+                Assert.Equal(new[] { JointType.GirderToColumn, JointType.FloorBeamToGirder, JointType.FloorBeamToGirder, JointType.FloorBeamToGirder }, joints.Select(j => j.ConnType));
+                Assert.Equal(new[] { 0, 1, 2, 3 }, joints.Select(j => j.ConnectionIndex));
+                Assert.Equal(new[] { 1, 2 }, joints.Skip(2).Select(j => j.BeamAIndex));
+                // The girder's end shear on two bolts 150 mm apart in its 250 mm web, the lever arm
+                // being the 10 mm gap to the column; bearing on the 3 mm web governs
+                // (2.5 fu d t / 1.25 = 50.4 kN).
+                var forces = structure.Girders.ProfileResults[0].Fem.Forces;
+                double Bolt(SectionForces end) => System.Math.Sqrt(System.Math.Pow(end.V / 2, 2) + System.Math.Pow((end.M + end.V * 0.01) / 0.15, 2));
+                double force = System.Math.Max(Bolt(forces[0]), Bolt(forces[forces.Count - 1]));
+                Assert.Equal(force / 50400, Assert.Single(joints[0].Results.Bolts.Values).MaxUnityCheck, 9);
+                Assert.Equal(2, joints[0].Load.Count);
+            }
+        }
+
+        [Fact]
+        public void CancelledFloorStructureJointsReturnNothing()
+        {
+            var data = Floor(MezzanineFloorModule.FLOOR_STRUCTURE);
+            data.GirderLength = 6.0;
+            data.BeamsGroupsA = new List<BeamsGroup> { new BeamsGroup { ProfileName = Heavy } };
+            data.BeamsA = new List<Beam> { new Beam { DistanceToPrevious = 3, BeamGroupId = 0 } };
+            data.BeamsB = new List<Beam>();
+            using (var source = new CancellationTokenSource())
+            using (var controller = new Controller(source.Token, null, System.IO.Path.GetTempPath()))
+            {
+                source.Cancel();
+                Assert.Throws<System.OperationCanceledException>(() => controller.CalculateConnection(data, new FloorStructureResults()));
             }
         }
     }

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Point3D = System.Windows.Media.Media3D.Point3D;
 using SyneLin.Connections.Data;
 using SyneLin.OpenModel;
 using SyneLin.ConnectionService.Model;
