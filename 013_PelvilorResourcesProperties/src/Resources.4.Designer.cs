@@ -1781,5 +1781,113 @@ namespace Pelvilor.Resources.Properties
                 return ResourceManager.GetString("UM_Trimmer", resourceCulture); 
             } 
         }
+
+        /// <summary>
+        ///   Looks up a localized string.
+        /// </summary>
+        public static string LoadDistributedForcesMinDistance1st {
+            get {
+                return ResourceManager.GetString("LoadDistributedForcesMinDistance1st", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string.
+        /// </summary>
+        public static string MF_CleatCollisionAction {
+            get {
+                return ResourceManager.GetString("MF_CleatCollisionAction", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string.
+        /// </summary>
+        public static string MF_CleatCollisionMessage {
+            get {
+                return ResourceManager.GetString("MF_CleatCollisionMessage", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string.
+        /// </summary>
+        public static string MF_Load {
+            get {
+                return ResourceManager.GetString("MF_Load", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string.
+        /// </summary>
+        public static string MF_WarningC_ {
+            get {
+                return ResourceManager.GetString("MF_WarningC_", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string.
+        /// </summary>
+        public static string MF_WarningNotch {
+            get {
+                return ResourceManager.GetString("MF_WarningNotch", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string.
+        /// </summary>
+        public static string MakeStructureSymetricalWarning {
+            get {
+                return ResourceManager.GetString("MakeStructureSymetricalWarning", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string.
+        /// </summary>
+        public static string MaxBeamDimensionWarning {
+            get {
+                return ResourceManager.GetString("MaxBeamDimensionWarning", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string.
+        /// </summary>
+        public static string NextBeamDimensionToolTip {
+            get {
+                return ResourceManager.GetString("NextBeamDimensionToolTip", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string.
+        /// </summary>
+        public static string OppositeBeamsTooCloseErr {
+            get {
+                return ResourceManager.GetString("OppositeBeamsTooCloseErr", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string.
+        /// </summary>
+        public static string PreviousBeamDimensionToolTip {
+            get {
+                return ResourceManager.GetString("PreviousBeamDimensionToolTip", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string.
+        /// </summary>
+        public static string Side {
+            get {
+                return ResourceManager.GetString("Side", resourceCulture);
+            }
+        }
     }
 }

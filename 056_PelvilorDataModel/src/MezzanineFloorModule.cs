@@ -9,6 +9,7 @@ namespace Pelvilor.DataModel
         FLOOR_STRUCTURE,
         Support,
         Floor,
-        SelfLocked
+        SelfLocked,
+        FireBeam
     }
 }

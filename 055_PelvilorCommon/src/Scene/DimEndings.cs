@@ -8,5 +8,11 @@ namespace Pelvilor.Common.Scene
         LeftOpen,
         RightOpen,
         BothClosed,
+        StartTickEndArrow,
+        External,
+        Start,
+        End,
+        Point,
+        Triangle,
     }
 }

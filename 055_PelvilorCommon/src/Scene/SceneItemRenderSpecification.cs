@@ -16,6 +16,8 @@ namespace Pelvilor.Common.Scene
         /// <summary>
         /// Items will be rendered in View only.
         /// </summary>
-        OnlyForView = 2
+        OnlyForView = 2,
+        BeforeModules = 3,
+        SimpleSymmetry = 4
     }
 }

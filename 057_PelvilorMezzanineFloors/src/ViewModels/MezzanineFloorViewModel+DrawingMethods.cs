@@ -155,8 +155,8 @@ namespace Pelvilor.MezzanineFloors.ViewModels
             DrawConnection(scene, X, Y, 0, ConnectionOrientation.LeftEndOfBeam, false, true, Scene2D.DefaultPen, MainColor, Brushes.LightGray);
             DrawConnection(scene, X + b + FloorBeamLength, Y, 0, ConnectionOrientation.RightEndOfBeam, false, showButton: false, Scene2D.DefaultPen, MainColor, Brushes.LightGray);
 
-            scene.AddText("1", new Point(X + b, Y + d), 18, Brushes.Black, new SolidColorBrush(Color.FromArgb(0, 250, 250, 250)), null, Alignment.Left, true);
-            scene.AddText("2", new Point(X + FloorBeamLength, Y + d), 18, Brushes.Black, new SolidColorBrush(Color.FromArgb(0, 250, 250, 250)), null, Alignment.Right, true);
+            scene.AddText("1", new Point(X + b, Y + d), 18, Brushes.Black, new SolidColorBrush(Color.FromArgb(0, 250, 250, 250)), null, Alignment.MiddleLeft, true);
+            scene.AddText("2", new Point(X + FloorBeamLength, Y + d), 18, Brushes.Black, new SolidColorBrush(Color.FromArgb(0, 250, 250, 250)), null, Alignment.MiddleRight, true);
 
             double repWidth = 0.5;
             double distAboveFloorBeam = MinDistBetweenBeams;
@@ -193,10 +193,10 @@ namespace Pelvilor.MezzanineFloors.ViewModels
                         // loadId still counts the skipped ones, so labels match the list position.
                         if (!(lfc.Value.IsEqual(0.0) && lfc.Value2.IsEqual(0.0)))
                         {
-                            DrawArrow(loadArrowX, beamTop, scene, repWidth, widthOfLoads, null, SceneItemRenderSpecification.ONLY_SCREEN);
+                            DrawArrow(loadArrowX, beamTop, scene, repWidth, widthOfLoads, null, SceneItemRenderSpecification.OnlyForView);
                             string text = Resources.Properties.Resources.ForceShort + loadId.ToString();
                             string tag = "PF" + loadId.ToString();
-                            scene.AddText(text, new Point(loadArrowX - myOffsetX, beamTop), 12, Brushes.Black, new SolidColorBrush(Color.FromArgb(0, 250, 250, 250)), null, Alignment.BottomRight, true, tag, SceneItemRenderSpecification.ONLY_SCREEN);
+                            scene.AddText(text, new Point(loadArrowX - myOffsetX, beamTop), 12, Brushes.Black, new SolidColorBrush(Color.FromArgb(0, 250, 250, 250)), null, Alignment.BottomRight, true, tag, SceneItemRenderSpecification.OnlyForView);
                             break;
                         }
                     }
@@ -227,20 +227,20 @@ namespace Pelvilor.MezzanineFloors.ViewModels
                             continue;
                         }
 
-                        scene.AddText(Resources.Properties.Resources.DistributedShort + (i + 1).ToString(), new Point(loadArrowX + DistributedForces[i].Dx2 / 2, Y - distAboveFloorBeam), 12, Brushes.Black, Brushes.Transparent, null, Alignment.TopCenter, isTranslatePanel: false, null, SceneItemRenderSpecification.ONLY_SCREEN);
-                        DrawArrow(loadArrowX, Y - distAboveFloorBeam, scene, distAboveFloorBeam, widthOfLoads, null, SceneItemRenderSpecification.ONLY_SCREEN);
+                        scene.AddText(Resources.Properties.Resources.DistributedShort + (i + 1).ToString(), new Point(loadArrowX + DistributedForces[i].Dx2 / 2, Y - distAboveFloorBeam), 12, Brushes.Black, Brushes.Transparent, null, Alignment.TopCenter, isTranslatePanel: false, null, SceneItemRenderSpecification.OnlyForView);
+                        DrawArrow(loadArrowX, Y - distAboveFloorBeam, scene, distAboveFloorBeam, widthOfLoads, null, SceneItemRenderSpecification.OnlyForView);
 
                         // A middle arrow is added only when the load is longer than a tenth of the
                         // beam length, so short loads do not get crowded arrows.
                         if (DistributedForces[i].Dx2 > FloorBeamLength / 10)
                         {
-                            DrawArrow(loadArrowX + DistributedForces[i].Dx2 / 2, Y - distAboveFloorBeam, scene, distAboveFloorBeam, widthOfLoads, null, SceneItemRenderSpecification.ONLY_SCREEN);
+                            DrawArrow(loadArrowX + DistributedForces[i].Dx2 / 2, Y - distAboveFloorBeam, scene, distAboveFloorBeam, widthOfLoads, null, SceneItemRenderSpecification.OnlyForView);
                         }
 
-                        DrawArrow(loadArrowX + DistributedForces[i].Dx2, Y - distAboveFloorBeam, scene, distAboveFloorBeam, widthOfLoads, null, SceneItemRenderSpecification.ONLY_SCREEN);
+                        DrawArrow(loadArrowX + DistributedForces[i].Dx2, Y - distAboveFloorBeam, scene, distAboveFloorBeam, widthOfLoads, null, SceneItemRenderSpecification.OnlyForView);
 
                         var pen = new Pen(Brushes.Black, Scene2D.DefaultPen.Thickness * 2);
-                        scene.AddLine(new Point(loadArrowX, Y - distAboveFloorBeam), new Point(loadArrowX + DistributedForces[i].Dx2, Y - distAboveFloorBeam), pen, null, SceneItemRenderSpecification.ONLY_SCREEN);
+                        scene.AddLine(new Point(loadArrowX, Y - distAboveFloorBeam), new Point(loadArrowX + DistributedForces[i].Dx2, Y - distAboveFloorBeam), pen, null, SceneItemRenderSpecification.OnlyForView);
 
                         if (i < DistributedForces.Count - 1)
                         {
@@ -261,7 +261,7 @@ namespace Pelvilor.MezzanineFloors.ViewModels
             if (!LoadForcesEnabled)
             {
                 // An invisible 1-unit line keeps the scene non-empty when loads are switched off.
-                scene.AddLine(new Point(), new Point(1, 0), new Pen(Brushes.Transparent, 0), null, SceneItemRenderSpecification.ONLY_SCREEN);
+                scene.AddLine(new Point(), new Point(1, 0), new Pen(Brushes.Transparent, 0), null, SceneItemRenderSpecification.OnlyForView);
                 return;
             }
             _ = new MemberPiontLoadScene2D(scene, X, Y, FloorBeamLength, LoadForces, this.DistributedForces, 2);
@@ -469,7 +469,7 @@ namespace Pelvilor.MezzanineFloors.ViewModels
                 string strLiveNut = CreateMLCname(d, BeamConnPlateThickness);
                 if (ConnectionType == ConnectionType.PinnedBoltAtBothSides)
                 {
-                    scene.AddText(strLiveNut, pointCp + (vec0 / 2), 12, Brushes.Black, Brushes.Transparent, null, Alignment.RightBottom, false);
+                    scene.AddText(strLiveNut, pointCp + (vec0 / 2), 12, Brushes.Black, Brushes.Transparent, null, Alignment.BottomRight, false);
                 }
             }
 

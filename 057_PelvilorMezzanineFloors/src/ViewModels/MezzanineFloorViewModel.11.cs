@@ -27,7 +27,7 @@ namespace Pelvilor.MezzanineFloors.ViewModels
 
             // Wind and the UK static case apply to the single-beam layout on screen only. Every
             // other combination falls to the point-force cases.
-            if (data.SelectedModule == MezzanineFloorModule.SingleBeam && !report)
+            if (data.SelectedModule == DataModel.MezzanineFloorModule.FLOOR_BEAM && !report)
             {
                 result.Add(TypeOfLoadCase.Wind90);
                 result.Add(TypeOfLoadCase.Wind180);
@@ -67,7 +67,7 @@ namespace Pelvilor.MezzanineFloors.ViewModels
             // Face loads are tied to the same loading area as snow or UDL: roof gives XMin, floor
             // gives XMax, and both give XMinMax. For example, single beam, floor area, not a
             // report, non-UK gives SelfWeight, Dead, Live, Wind90, Wind180, UDL, FaceLoadXMax.
-            if (data.SelectedModule == MezzanineFloorModule.SingleBeam)
+            if (data.SelectedModule == DataModel.MezzanineFloorModule.FLOOR_BEAM)
             {
                 switch (data.LoadingArea)
                 {
@@ -108,7 +108,7 @@ namespace Pelvilor.MezzanineFloors.ViewModels
                 this.Set(nameof(this.Version), ref this.version, value);
             }
         }
-        public MezzanineFloorModule SelectedModule
+        public DataModel.MezzanineFloorModule SelectedModule
         {
             get
             {

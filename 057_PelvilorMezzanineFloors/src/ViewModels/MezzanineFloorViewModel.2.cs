@@ -432,7 +432,7 @@ namespace Pelvilor.MezzanineFloors.ViewModels
         {
             sheet.SetText(8 + i, 24, selectedResult.ProfileResult.Profile); // Select profile #
 
-            if (data.SelectedModule == MezzanineFloorModule.FireBeam)
+            if (data.SelectedModule == DataModel.MezzanineFloorModule.FireBeam)
             {
                 sheet.SetText(8 + i, 21, selectedResult.ProfileResult.Name);
                 sheet.SetNumber(8 + i, 22, selectedResult.LoadWidth);

@@ -153,7 +153,7 @@ namespace Pelvilor.MezzanineFloors.ViewModels
                 // Two-way binding, so editing this dimension in the drawing writes back to
                 // BeamDistToGirderB.
                 BindingBase binDimCon = new ValidationBinding("BeamDistToGirderB") { Source = this, Mode = BindingMode.TwoWay, Converter = UnitConverters.PLConverter };
-                scene.AddDimension(new Point(gW, 0), new Point(gW + BeamDistToGirderB, 0), 22, false, DimTextPosition.Top, binDimCon, null, FontSizeWhole, DefaultPen, MainColor, null, DimEndings.StartTickEndArrow);
+                scene.AddDimension(new Point(gW, 0), new Point(gW + BeamDistToGirderB, 0), 22, false, DimTextPosition.Above, binDimCon, null, FontSizeWhole, DefaultPen, MainColor, null, DimEndings.StartTickEndArrow);
 
                 // Outer end of the plate: the beam start, plus the distance to the bolt line, plus
                 // the end distance past the bolts.
@@ -179,8 +179,8 @@ namespace Pelvilor.MezzanineFloors.ViewModels
                 BindingBase binDimB = new Binding() { Converter = UnitConverters.PLConverter, Mode = BindingMode.OneTime };
                 // Dimension at y = -0.100, above the beam: girder web to bolt line, then bolt line
                 // to plate end.
-                scene.AddDimension(new Point(gT, -0.100), new Point(pointX - connPlateCenterSymB, -0.100), 22.1, false, DimTextPosition.Top, binDimB, null, FontSizeDetail, DefaultPen, MainColor, null, DimEndings.StartTickEndArrow);
-                scene.AddDimension(new Point(pointX - connPlateCenterSymB, -0.100), new Point(pointX, -0.100), 22.1, false, DimTextPosition.Top, binDimB, null, FontSizeDetail, DefaultPen, MainColor, null, DimEndings.StartTickEndArrow);
+                scene.AddDimension(new Point(gT, -0.100), new Point(pointX - connPlateCenterSymB, -0.100), 22.1, false, DimTextPosition.Above, binDimB, null, FontSizeDetail, DefaultPen, MainColor, null, DimEndings.StartTickEndArrow);
+                scene.AddDimension(new Point(pointX - connPlateCenterSymB, -0.100), new Point(pointX, -0.100), 22.1, false, DimTextPosition.Above, binDimB, null, FontSizeDetail, DefaultPen, MainColor, null, DimEndings.StartTickEndArrow);
             }
             //beam A
             if (currentBeamIndexA != -1)
@@ -233,7 +233,7 @@ namespace Pelvilor.MezzanineFloors.ViewModels
                 DrawProfileFrontBack(scene, beamRightEdge, 0, aa, beamProfileNameA, ProfileOrientation.Left, orientationBeamA, Brushes.WhiteSmoke, true, topCrecs, botCrecs);
 
                 BindingBase binDimCon = new ValidationBinding("BeamDistToGirderA") { Source = this, Mode = BindingMode.TwoWay, Converter = UnitConverters.PLConverter };
-                scene.AddDimension(new Point(-gW - GirderConnPlateThickness, 0), new Point(-gW - GirderConnPlateThickness - BeamDistToGirderA, 0), 22, false, DimTextPosition.Top, binDimCon, null, FontSizeWhole, DefaultPen, MainColor, null, DimEndings.StartTickEndArrow);
+                scene.AddDimension(new Point(-gW - GirderConnPlateThickness, 0), new Point(-gW - GirderConnPlateThickness - BeamDistToGirderA, 0), 22, false, DimTextPosition.Above, binDimCon, null, FontSizeWhole, DefaultPen, MainColor, null, DimEndings.StartTickEndArrow);
 
                 // Mirror of side B's plate end, so the sign of every term is flipped.
                 double pointX = -GirderConnPlateThickness - gW - BeamDistToGirderA - innerDistToNutsA - connPlateCenterSymA;
@@ -251,8 +251,8 @@ namespace Pelvilor.MezzanineFloors.ViewModels
                 DrawNutFront(scene, pointX + connPlateCenterSymA, connPlateBottomDistA + (connPlateCenterSymA) + connPlateDistBetweenNutsA, Brushes.WhiteSmoke);
 
                 BindingBase binDimB = new Binding() { Converter = UnitConverters.PLConverter, Mode = BindingMode.OneTime };
-                scene.AddDimension(new Point(-(GirderConnPlateThickness + gT), -0.100), new Point(pointX + connPlateCenterSymA, -0.100), 22.1, false, DimTextPosition.Top, binDimB, null, FontSizeDetail, DefaultPen, MainColor, null, DimEndings.StartTickEndArrow);
-                scene.AddDimension(new Point(pointX + connPlateCenterSymA, -0.100), new Point(pointX, -0.100), 22.1, false, DimTextPosition.Top, binDimB, null, FontSizeDetail, DefaultPen, MainColor, null, DimEndings.StartTickEndArrow);
+                scene.AddDimension(new Point(-(GirderConnPlateThickness + gT), -0.100), new Point(pointX + connPlateCenterSymA, -0.100), 22.1, false, DimTextPosition.Above, binDimB, null, FontSizeDetail, DefaultPen, MainColor, null, DimEndings.StartTickEndArrow);
+                scene.AddDimension(new Point(pointX + connPlateCenterSymA, -0.100), new Point(pointX, -0.100), 22.1, false, DimTextPosition.Above, binDimB, null, FontSizeDetail, DefaultPen, MainColor, null, DimEndings.StartTickEndArrow);
             }
             // Drawn after the beams, so the girder section covers the beam ends that lap behind it
             // when notched.
@@ -309,21 +309,21 @@ namespace Pelvilor.MezzanineFloors.ViewModels
             if (currentBeamIndexA != -1)
             {
                 scene.AddText(Pelvilor.Resources.Properties.Resources.Side + " A", new Point(-GirderConnPlateThickness - gW - BeamDistToGirderA - aa, -0.010), 14, Brushes.Black, Brushes.Transparent, null, Alignment.BottomLeft);
-                scene.AddText(beamProfileNameA, new Point(-GirderConnPlateThickness - gW - BeamDistToGirderA - aa / 2, beamHeightA + 0.010), 12, Brushes.Black, Brushes.Transparent, null, Alignment.Top);
+                scene.AddText(beamProfileNameA, new Point(-GirderConnPlateThickness - gW - BeamDistToGirderA - aa / 2, beamHeightA + 0.010), 12, Brushes.Black, Brushes.Transparent, null, Alignment.TopCenter);
                 // This uses chBeamA directly. If A's profile didn't resolve, a null here throws
                 // even though B's values were used above.
                 string beamNameA = CreateMLCname(chBeamA[ProfileChar.h], plateThicknessA);
                 // The label is centred over the span from the girder face to the plate end on side
                 // A.
-                scene.AddText(beamNameA, new Point(-GirderConnPlateThickness - (gW + BeamDistToGirderA + innerDistToNutsA + connPlateCenterSymA) / 2, connPlateBottomDistA + (connPlateHeightA / 2)), 12, Brushes.Black, Brushes.Transparent, null, Alignment.Center);
+                scene.AddText(beamNameA, new Point(-GirderConnPlateThickness - (gW + BeamDistToGirderA + innerDistToNutsA + connPlateCenterSymA) / 2, connPlateBottomDistA + (connPlateHeightA / 2)), 12, Brushes.Black, Brushes.Transparent, null, Alignment.MiddleCenter);
             }
 
             if (currentBeamIndexB != -1)
             {
                 scene.AddText(Pelvilor.Resources.Properties.Resources.Side + " B", new Point(gW + BeamDistToGirderB + bb, -0.010), 14, Brushes.Black, Brushes.Transparent, null, Alignment.BottomRight);
-                scene.AddText(beamProfileNameB, new Point(gW + BeamDistToGirderB + bb / 2, beamHeightB + 0.010), 12, Brushes.Black, Brushes.Transparent, null, Alignment.Top);
+                scene.AddText(beamProfileNameB, new Point(gW + BeamDistToGirderB + bb / 2, beamHeightB + 0.010), 12, Brushes.Black, Brushes.Transparent, null, Alignment.TopCenter);
                 string beamName = CreateMLCname(chBeamB[ProfileChar.h], plateThicknessB);
-                scene.AddText(beamName, new Point((gW + BeamDistToGirderB + connPlateCenterSymB + innerDistToNutsB) / 2, connPlateBottomDistB + (connPlateHeightB / 2)), 12, Brushes.Black, Brushes.Transparent, null, Alignment.Center);
+                scene.AddText(beamName, new Point((gW + BeamDistToGirderB + connPlateCenterSymB + innerDistToNutsB) / 2, connPlateBottomDistB + (connPlateHeightB / 2)), 12, Brushes.Black, Brushes.Transparent, null, Alignment.MiddleCenter);
             }
 
             string girderProfileName = "";
@@ -331,7 +331,7 @@ namespace Pelvilor.MezzanineFloors.ViewModels
             {
                 girderProfileName = "2x ";
             }
-            scene.AddText(girderProfileName + ProfileGirderStructureName, new Point(-GirderConnPlateThickness / 2, -0.010), 12, Brushes.Black, Brushes.Transparent, null, Alignment.Bottom);
+            scene.AddText(girderProfileName + ProfileGirderStructureName, new Point(-GirderConnPlateThickness / 2, -0.010), 12, Brushes.Black, Brushes.Transparent, null, Alignment.BottomCenter);
 
             // Distance each vertical dimension is set out from its measured edge. It also sets the
             // spacing between the stacked chains.
@@ -347,29 +347,29 @@ namespace Pelvilor.MezzanineFloors.ViewModels
                 dimX = gW + BeamDistToGirderB + innerDistToNutsB;
                 // Three-part chain up the plate: edge distance, distance between bolts, then edge
                 // distance. Each part is set out so its line clears the bolts.
-                scene.AddDimension(new Point(dimX + connPlateCenterSymB, connPlateBottomDistB), new Point(dimX + connPlateCenterSymB, connPlateBottomDistB + (connPlateCenterSymB)), connPlateCenterSymB + dimOverHangX, true, DimTextPosition.Bottom, binding, null, FontSizeDetail, DefaultPen, Brushes.Black, null, DimEndings.StartTickEndArrow);
-                scene.AddDimension(new Point(dimX, connPlateBottomDistB + (connPlateCenterSymB)), new Point(dimX, connPlateBottomDistB + (connPlateHeightB) - (connPlateCenterSymB)), 2 * connPlateCenterSymB + dimOverHangX, true, DimTextPosition.Bottom, binding, null, FontSizeDetail, DefaultPen, Brushes.Black, null, DimEndings.StartTickEndArrow);
-                scene.AddDimension(new Point(dimX + connPlateCenterSymB, connPlateBottomDistB + (connPlateHeightB) - (connPlateCenterSymB)), new Point(dimX + connPlateCenterSymB, connPlateBottomDistB + (connPlateHeightB)), connPlateCenterSymB + dimOverHangX, true, DimTextPosition.Bottom, binding, null, FontSizeDetail, DefaultPen, Brushes.Black, null, DimEndings.StartTickEndArrow);
+                scene.AddDimension(new Point(dimX + connPlateCenterSymB, connPlateBottomDistB), new Point(dimX + connPlateCenterSymB, connPlateBottomDistB + (connPlateCenterSymB)), connPlateCenterSymB + dimOverHangX, true, DimTextPosition.Below, binding, null, FontSizeDetail, DefaultPen, Brushes.Black, null, DimEndings.StartTickEndArrow);
+                scene.AddDimension(new Point(dimX, connPlateBottomDistB + (connPlateCenterSymB)), new Point(dimX, connPlateBottomDistB + (connPlateHeightB) - (connPlateCenterSymB)), 2 * connPlateCenterSymB + dimOverHangX, true, DimTextPosition.Below, binding, null, FontSizeDetail, DefaultPen, Brushes.Black, null, DimEndings.StartTickEndArrow);
+                scene.AddDimension(new Point(dimX + connPlateCenterSymB, connPlateBottomDistB + (connPlateHeightB) - (connPlateCenterSymB)), new Point(dimX + connPlateCenterSymB, connPlateBottomDistB + (connPlateHeightB)), connPlateCenterSymB + dimOverHangX, true, DimTextPosition.Below, binding, null, FontSizeDetail, DefaultPen, Brushes.Black, null, DimEndings.StartTickEndArrow);
 
                 dimX = gW + BeamDistToGirderB + bb;
                 // At the outer end of the beam: the gap above the plate, the gap below it, then
                 // the whole beam height one overhang further out.
-                scene.AddDimension(new Point(dimX, 0), new Point(dimX, connPlateBottomDistB), dimOverHangX, true, DimTextPosition.Bottom, binding, null, FontSizeDetail, DefaultPen, Brushes.Black, null, DimEndings.StartTickEndArrow);
-                scene.AddDimension(new Point(dimX, beamHeightB - connPlateBottomDistB), new Point(dimX, beamHeightB), dimOverHangX, true, DimTextPosition.Bottom, binding, null, FontSizeDetail, DefaultPen, Brushes.Black, null, DimEndings.StartTickEndArrow);
-                scene.AddDimension(new Point(dimX + dimOverHangX, 0), new Point(dimX + dimOverHangX, beamHeightB), dimOverHangX, true, DimTextPosition.Bottom, binding, null, FontSizeDetail, DefaultPen, Brushes.Black, null, DimEndings.StartTickEndArrow);
+                scene.AddDimension(new Point(dimX, 0), new Point(dimX, connPlateBottomDistB), dimOverHangX, true, DimTextPosition.Below, binding, null, FontSizeDetail, DefaultPen, Brushes.Black, null, DimEndings.StartTickEndArrow);
+                scene.AddDimension(new Point(dimX, beamHeightB - connPlateBottomDistB), new Point(dimX, beamHeightB), dimOverHangX, true, DimTextPosition.Below, binding, null, FontSizeDetail, DefaultPen, Brushes.Black, null, DimEndings.StartTickEndArrow);
+                scene.AddDimension(new Point(dimX + dimOverHangX, 0), new Point(dimX + dimOverHangX, beamHeightB), dimOverHangX, true, DimTextPosition.Below, binding, null, FontSizeDetail, DefaultPen, Brushes.Black, null, DimEndings.StartTickEndArrow);
 
                 return;
             }
             dimX = -GirderConnPlateThickness - gW - BeamDistToGirderA - innerDistToNutsA;
-            scene.AddDimension(new Point(dimX - connPlateCenterSymA, connPlateBottomDistA), new Point(dimX - connPlateCenterSymA, connPlateBottomDistA + (connPlateCenterSymA)), connPlateCenterSymA + dimOverHangX, true, DimTextPosition.Top, binding, null, FontSizeDetail, DefaultPen, Brushes.Black, null, DimEndings.StartTickEndArrow);
-            scene.AddDimension(new Point(dimX, connPlateBottomDistA + (connPlateCenterSymA)), new Point(dimX, connPlateBottomDistA + (connPlateHeightA) - (connPlateCenterSymA)), 2 * connPlateCenterSymA + dimOverHangX, true, DimTextPosition.Top, binding, null, FontSizeDetail, DefaultPen, Brushes.Black, null, DimEndings.StartTickEndArrow);
-            scene.AddDimension(new Point(dimX - connPlateCenterSymA, connPlateBottomDistA + (connPlateHeightA) - (connPlateCenterSymA)), new Point(dimX - connPlateCenterSymA, connPlateBottomDistA + (connPlateHeightA)), connPlateCenterSymA + dimOverHangX, true, DimTextPosition.Top, binding, null, FontSizeDetail, DefaultPen, Brushes.Black, null, DimEndings.StartTickEndArrow);
+            scene.AddDimension(new Point(dimX - connPlateCenterSymA, connPlateBottomDistA), new Point(dimX - connPlateCenterSymA, connPlateBottomDistA + (connPlateCenterSymA)), connPlateCenterSymA + dimOverHangX, true, DimTextPosition.Above, binding, null, FontSizeDetail, DefaultPen, Brushes.Black, null, DimEndings.StartTickEndArrow);
+            scene.AddDimension(new Point(dimX, connPlateBottomDistA + (connPlateCenterSymA)), new Point(dimX, connPlateBottomDistA + (connPlateHeightA) - (connPlateCenterSymA)), 2 * connPlateCenterSymA + dimOverHangX, true, DimTextPosition.Above, binding, null, FontSizeDetail, DefaultPen, Brushes.Black, null, DimEndings.StartTickEndArrow);
+            scene.AddDimension(new Point(dimX - connPlateCenterSymA, connPlateBottomDistA + (connPlateHeightA) - (connPlateCenterSymA)), new Point(dimX - connPlateCenterSymA, connPlateBottomDistA + (connPlateHeightA)), connPlateCenterSymA + dimOverHangX, true, DimTextPosition.Above, binding, null, FontSizeDetail, DefaultPen, Brushes.Black, null, DimEndings.StartTickEndArrow);
 
             dimX = -GirderConnPlateThickness - gW - BeamDistToGirderA - aa;
-            scene.AddDimension(new Point(dimX, 0), new Point(dimX, connPlateBottomDistA), dimOverHangX, true, DimTextPosition.Top, binding, null, FontSizeDetail, DefaultPen, Brushes.Black, null, DimEndings.StartTickEndArrow);
+            scene.AddDimension(new Point(dimX, 0), new Point(dimX, connPlateBottomDistA), dimOverHangX, true, DimTextPosition.Above, binding, null, FontSizeDetail, DefaultPen, Brushes.Black, null, DimEndings.StartTickEndArrow);
             // Uses beamHeightB. That matches A, because the heights were copied across above.
-            scene.AddDimension(new Point(dimX, beamHeightA - connPlateBottomDistA), new Point(dimX, beamHeightB), dimOverHangX, true, DimTextPosition.Top, binding, null, FontSizeDetail, DefaultPen, Brushes.Black, null, DimEndings.StartTickEndArrow);
-            scene.AddDimension(new Point(dimX - dimOverHangX, 0), new Point(dimX - dimOverHangX, beamHeightA), dimOverHangX, true, DimTextPosition.Top, binding, null, FontSizeDetail, DefaultPen, Brushes.Black, null, DimEndings.StartTickEndArrow);
+            scene.AddDimension(new Point(dimX, beamHeightA - connPlateBottomDistA), new Point(dimX, beamHeightB), dimOverHangX, true, DimTextPosition.Above, binding, null, FontSizeDetail, DefaultPen, Brushes.Black, null, DimEndings.StartTickEndArrow);
+            scene.AddDimension(new Point(dimX - dimOverHangX, 0), new Point(dimX - dimOverHangX, beamHeightA), dimOverHangX, true, DimTextPosition.Above, binding, null, FontSizeDetail, DefaultPen, Brushes.Black, null, DimEndings.StartTickEndArrow);
         }
     }
 }

@@ -156,7 +156,7 @@ public partial class MezzanineFloorViewModel : ModuleViewModel<MezzanineFloorsDa
         // Editable gap between column face and girder. It also drives the plate width and the nut
         // positions, so the whole detail shifts when it changes.
         BindingBase dimBinding2 = new ValidationBinding(GetBindingPath(() => BetweenPillarAndGirder)) { Source = this, Mode = BindingMode.TwoWay, Converter = UnitConverters.PLConverter };
-        scene.AddDimension(new Point(0, 0), new Point(BetweenPillarAndGirder, 0), distB + t, true, DimTextPosition.Top, dimBinding2, null, FontSizeDetail, Scene2D.DefaultPen, MainColor, null, DimEndings.External);
+        scene.AddDimension(new Point(0, 0), new Point(BetweenPillarAndGirder, 0), distB + t, true, DimTextPosition.Above, dimBinding2, null, FontSizeDetail, Scene2D.DefaultPen, MainColor, null, DimEndings.External);
         scene.AddDimension(new Point(BetweenPillarAndGirder, profileGirderStructureHeight), new Point(BetweenPillarAndGirder + DistToFirstGirderConnPlateNut, profileGirderStructureHeight), distB + t, true, DimTextPosition.Left, dimBinding4, null, FontSizeDetail, Scene2D.DefaultPen, MainColor, null, DimEndings.External);
         scene.AddDimension(new Point(GirderConnPlateLength - distNut, profileGirderStructureHeight), new Point(GirderConnPlateLength, profileGirderStructureHeight), distB + t, true, DimTextPosition.Left, dimBinding4, null, FontSizeDetail, Scene2D.DefaultPen, null, null, DimEndings.External);
         scene.AddDimension(new Point(GirderConnPlateLength, distHoles), new Point(GirderConnPlateLength, distHoles + distNut), x, true, DimTextPosition.Left, dimBinding4, null, FontSizeDetail, Scene2D.DefaultPen, null, null, DimEndings.External);
@@ -191,7 +191,7 @@ public partial class MezzanineFloorViewModel : ModuleViewModel<MezzanineFloorsDa
         }
 
         scene.AddText(prefix + ProfileGirderStructureName, new Point(BetweenPillarAndGirder + distBA / 2, -0.01), 12,
-            Brushes.Black, Brushes.Transparent, null, Alignment.UpCenter);
+            Brushes.Black, Brushes.Transparent, null, Alignment.TopCenter);
 
         // Falls back to the fixed label "HEA300" only when ProfileName is null. Its getter returns
         // "" for unknown section types, so then the label is empty.
@@ -441,9 +441,9 @@ public partial class MezzanineFloorViewModel : ModuleViewModel<MezzanineFloorsDa
         {
             switch (SelectedModule)
             {
-                case MezzanineFloorModule.FLOOR_BEAM:
+                case DataModel.MezzanineFloorModule.FLOOR_BEAM:
                     return Pelvilor.Resources.Properties.Resources.FloorBeam;
-                case MezzanineFloorModule.FLOOR_STRUCTURE:
+                case DataModel.MezzanineFloorModule.FLOOR_STRUCTURE:
                     return Pelvilor.Resources.Properties.Resources.FloorStructure;
                 default:
                     return null;
@@ -457,9 +457,9 @@ public partial class MezzanineFloorViewModel : ModuleViewModel<MezzanineFloorsDa
         {
             switch (SelectedModule)
             {
-                case MezzanineFloorModule.FLOOR_BEAM:
+                case DataModel.MezzanineFloorModule.FLOOR_BEAM:
                     return "Mezzanine beam";
-                case MezzanineFloorModule.FLOOR_STRUCTURE:
+                case DataModel.MezzanineFloorModule.FLOOR_STRUCTURE:
                 default:
                     return "Mezzanine structure";
             }

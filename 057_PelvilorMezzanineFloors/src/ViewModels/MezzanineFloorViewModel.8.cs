@@ -294,7 +294,7 @@ namespace Pelvilor.MezzanineFloors.ViewModels
       this.DisableErrorsValidation();
       FireResistanceData original = this.FireResistanceData;
       // A null return means the dialog was cancelled, and the current data is kept.
-      FireResistanceData fireResistanceData = service.ShowFireResistanceDialog(original, this.BeamStabRest, this.CountryCode, this.SelectedModule == MezzanineFloorModule.Structure);
+      FireResistanceData fireResistanceData = service.ShowFireResistanceDialog(original, this.BeamStabRest, this.CountryCode, this.SelectedModule == DataModel.MezzanineFloorModule.FLOOR_STRUCTURE);
       if (fireResistanceData != null)
       {
         this.FireResistanceData = fireResistanceData;
@@ -316,7 +316,7 @@ namespace Pelvilor.MezzanineFloors.ViewModels
       {
         Resources.Properties.Resources.MF_WarningNotch
       };
-      if (this.SelectedModule == MezzanineFloorModule.Structure)
+      if (this.SelectedModule == DataModel.MezzanineFloorModule.FLOOR_STRUCTURE)
       {
         items.Add(Resources.Properties.Resources.MF_WarningC_);
       }
@@ -476,7 +476,7 @@ namespace Pelvilor.MezzanineFloors.ViewModels
     {
       if (this.Results == null)
         return;
-      if (this.SelectedModule == MezzanineFloorModule.Beam)
+      if (this.SelectedModule == DataModel.MezzanineFloorModule.FLOOR_BEAM)
       {
         // In the Beam module nothing changes unless a beam result is selected.
         if (!(this.Results is FloorBeamResults results) || results.SelectedResultIndex < 0)
@@ -599,7 +599,7 @@ namespace Pelvilor.MezzanineFloors.ViewModels
         this.FloorBeamLengthOffset = vm.Data.FloorBeamLengthOffset;
         // In the Beam module only DistorsionBeamA is taken from the dialog. The beam B and girder
         // values keep their previous settings.
-        if (this.SelectedModule == MezzanineFloorModule.Beam)
+        if (this.SelectedModule == DataModel.MezzanineFloorModule.FLOOR_BEAM)
         {
           this.DistorsionBeamA = vm.Data.DistorsionBeamA;
         }
@@ -669,12 +669,12 @@ namespace Pelvilor.MezzanineFloors.ViewModels
           this.UpdateGirderProfile();
         }
         // The scene is refreshed from results except in the whole view of the Structure module.
-        if (this.SelectedModule != MezzanineFloorModule.Structure || this.FloorStructureView != FloorStructureViewEnum.Whole)
+        if (this.SelectedModule != DataModel.MezzanineFloorModule.FLOOR_STRUCTURE || this.FloorStructureView != FloorStructureViewEnum.Whole)
         {
           this.ResultChangedUpdateScene();
           // In the Beam module the girder profile is updated a second time after the scene
           // refresh, because the refresh may change the beam profile.
-          if (this.SelectedModule == MezzanineFloorModule.Beam)
+          if (this.SelectedModule == DataModel.MezzanineFloorModule.FLOOR_BEAM)
             this.UpdateGirderProfile();
         }
         // This forces WPF to re-query CanCalculate and CanReport, whose outcome depends on the

@@ -152,7 +152,7 @@ namespace Pelvilor.MezzanineFloors.ViewModels
                     EventLabel = GetGaLabel(model, p),
                     FireResistanceType = this.FireResistanceData?.FireResistanceType,
                     FireResistanceMethod = this.FireResistanceData?.FireResistanceMethod,
-                    StabilityRestriction = SelectedModule == MezzanineFloorModule.FLOOR_BEAM ? this.BeamStabRest : this.BeamAStabRest,
+                    StabilityRestriction = SelectedModule == DataModel.MezzanineFloorModule.FLOOR_BEAM ? this.BeamStabRest : this.BeamAStabRest,
                     PointLoad = LoadForcesEnabled, //true/false
                     CLogEventInformationCombination = info,
                 };
@@ -257,7 +257,7 @@ namespace Pelvilor.MezzanineFloors.ViewModels
             MezzanineFloorsReportBuilderBase rb;
             ReportImages reportImages;
 
-            if (SelectedModule == MezzanineFloorModule.FLOOR_BEAM)
+            if (SelectedModule == DataModel.MezzanineFloorModule.FLOOR_BEAM)
             {
                 rb = new FloorBeamReportBuilder(reportFolder, GetReportCulture(), type);
 
@@ -330,7 +330,7 @@ namespace Pelvilor.MezzanineFloors.ViewModels
                 EventLabel = this.GetGaLabel(model, "C"), // FB connection type options Cleat/Fin + notch or without, FS model FB/FS
                 FireResistanceType = this.FireResistanceData?.FireResistanceType,
                 FireResistanceMethod = this.FireResistanceData?.FireResistanceMethod,
-                StabilityRestriction = SelectedModule == MezzanineFloorModule.FLOOR_BEAM ? this.BeamStabRest : this.BeamAStabRest,
+                StabilityRestriction = SelectedModule == DataModel.MezzanineFloorModule.FLOOR_BEAM ? this.BeamStabRest : this.BeamAStabRest,
                 PointLoad = LoadForcesEnabled, //true/false
             };
             LogEventInformationC(logEvent);
@@ -403,7 +403,7 @@ namespace Pelvilor.MezzanineFloors.ViewModels
         /// </summary>
         private string ValidateViewModel(MezzanineFloorsData model)
         {
-            if (model.SelectedModule == MezzanineFloorModule.FLOOR_STRUCTURE)
+            if (model.SelectedModule == DataModel.MezzanineFloorModule.FLOOR_STRUCTURE)
             {
                 List<BeamWrapper> wrappersA = new List<BeamWrapper>();
                 List<BeamWrapper> wrappersB = new List<BeamWrapper>();
@@ -775,7 +775,7 @@ namespace Pelvilor.MezzanineFloors.ViewModels
                 return;
             IsDrawing = true;
 
-            if (SelectedModule == MezzanineFloorModule.FLOOR_BEAM)
+            if (SelectedModule == DataModel.MezzanineFloorModule.FLOOR_BEAM)
             {
                 this.DrawSceneFloorBeam();
             }

@@ -90,7 +90,7 @@ namespace Pelvilor.MezzanineFloors.ViewModels
         private IList<ListItemData> purlinStabilityItems;
         private object resultsErrorMessage;
         private int version;
-        private MezzanineFloorModule selectedModule;
+        private DataModel.MezzanineFloorModule selectedModule;
         private double deadLoad;
         private double liveLoad;
         private double suplementaryLoad;
@@ -239,7 +239,7 @@ namespace Pelvilor.MezzanineFloors.ViewModels
                         worksheet.SetNumber(22, 11, 0); //only for girder
                         worksheet.SetNumber(23, 11, 0); //only for girder
 
-                        if (model.SelectedModule == MezzanineFloorModule.GirderBeam )
+                        if (model.SelectedModule == DataModel.MezzanineFloorModule.FLOOR_STRUCTURE )
                         {
                             worksheet.SetNumber(7, 11, model.GirderLength);
                             worksheet.SetNumber(9, 5, 0);
@@ -341,7 +341,7 @@ namespace Pelvilor.MezzanineFloors.ViewModels
                         }
                         worksheet.SetNumber(25, 5, model.Ss * 1000);
                         //leave 10 empty only for varying
-                        if (model.SelectedModule == MezzanineFloorModule.FLOOR_BEAM)
+                        if (model.SelectedModule == DataModel.MezzanineFloorModule.FLOOR_BEAM)
                         {
                             // Boolean options go to the sheet as 1 or 0.
                             worksheet.SetNumber(17, 5, model.DistorsionBeamA ? 1 : 0);//distorsion distortional_buckling_a?0:1
@@ -379,7 +379,7 @@ namespace Pelvilor.MezzanineFloors.ViewModels
                         //zde skipnout model.EtaX - at se neupdatuje Mfite spreadsheet
                         if (model.FireResistanceData != null && model.FireResistanceData.FireResistanceType != FireResistanceType.None)
                         {
-                            if (model.SelectedModule == MezzanineFloorModule.GirderBeam)
+                            if (model.SelectedModule == DataModel.MezzanineFloorModule.FLOOR_STRUCTURE)
                             {
                                 switch (model.FireResistanceData.FireResistanceType)
                                 {
@@ -421,7 +421,7 @@ namespace Pelvilor.MezzanineFloors.ViewModels
 
                         // A fully restrained floor beam is exported with zero struts; every other
                         // case writes the entered number.
-                        if (model.SelectedModule == MezzanineFloorModule.FLOOR_BEAM && model.BeamStabRest == StabilityRestriction.Full)
+                        if (model.SelectedModule == DataModel.MezzanineFloorModule.FLOOR_BEAM && model.BeamStabRest == StabilityRestriction.Full)
                         {
                             worksheet.SetNumber(9, 16, 0);
                         }
@@ -524,7 +524,7 @@ namespace Pelvilor.MezzanineFloors.ViewModels
                         worksheetBeams.ClearContent(8, 21, 22, 45);
                         ProfileResult profileResult = null;
 
-                        if (model.SelectedModule == MezzanineFloorModule.FLOOR_BEAM) //profileresults are already defined
+                        if (model.SelectedModule == DataModel.MezzanineFloorModule.FLOOR_BEAM) //profileresults are already defined
                         {
                             worksheetBeams.SetNumber(8, 23, model.FloorBeamCentres);
                             worksheetBeams.SetNumber(8, 24, model.FloorBeamLength);
@@ -551,7 +551,7 @@ namespace Pelvilor.MezzanineFloors.ViewModels
                             else
                                 worksheet.SetText(27, 7, "Nenašel jsem žádné výsledky. Je příklad spočítaný?");
                         }
-                        else if (model.SelectedModule == MezzanineFloorModule.GirderBeam)
+                        else if (model.SelectedModule == DataModel.MezzanineFloorModule.FLOOR_STRUCTURE)
                         {
                             // Row 9, column 17 tells the sheet which module the results belong to:
                             // 0 for a floor beam, 1 for a girder beam.

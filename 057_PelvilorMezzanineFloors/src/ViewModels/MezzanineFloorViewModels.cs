@@ -95,7 +95,7 @@ namespace Pelvilor.MezzanineFloors.ViewModels
                         // LoadWidthOfFirstBeam.
                         if (!Walls[0])
                             scene.AddDimension(new Point(-BeamsCroppedLength * 3 / 4, Y - heightOfStruct - BeamsCroppedLength),
-                                new Point(0 - pillowLength / 2, Y - heightOfStruct - BeamsCroppedLength), 22, false, DimTextPosition.Top, vb, null, FontSizeWhole, Scene2D.DefaultPen, DimParameterColor, null, DimEndings.End, renderSpecification: SceneItemRenderSpecification.SimpleSymmetry,
+                                new Point(0 - pillowLength / 2, Y - heightOfStruct - BeamsCroppedLength), 22, false, DimTextPosition.Above, vb, null, FontSizeWhole, Scene2D.DefaultPen, DimParameterColor, null, DimEndings.End, renderSpecification: SceneItemRenderSpecification.SimpleSymmetry,
                             textDefinition: Pelvilor.Resources.Properties.Resources.PreviousBeamDimensionToolTip, enabled: !Walls[0]);
                     }
 
@@ -103,7 +103,7 @@ namespace Pelvilor.MezzanineFloors.ViewModels
                     // at the pillow edge instead of at 0.
                     double addForStarting = 0;
                     if (At == 0) addForStarting = pillowLength / 2;
-                    DrawBeamDimension(scene, oldCumulDimA - addForStarting, CumulDimA, Y - heightOfStruct - BeamsCroppedLength, "", "BeamsA", At, DimTextPosition.Top, MainColor, DimParameterColor);
+                    DrawBeamDimension(scene, oldCumulDimA - addForStarting, CumulDimA, Y - heightOfStruct - BeamsCroppedLength, "", "BeamsA", At, DimTextPosition.Above, MainColor, DimParameterColor);
 
                     if (Bt == 0)
                     {
@@ -111,10 +111,10 @@ namespace Pelvilor.MezzanineFloors.ViewModels
                         // On side B this dimension also hides while both sides are edited as one.
                         if (EditBothSidesOfStructure == false && !Walls[2])
                             scene.AddDimension(new Point(-BeamsCroppedLength * 3 / 4, Y + heightOfStruct + BeamsCroppedLength),
-                                new Point(0 - pillowLength / 2, Y + heightOfStruct + BeamsCroppedLength), 22, false, DimTextPosition.Bottom, vb, null, FontSizeWhole, Scene2D.DefaultPen, DimParameterColor, null, DimEndings.Start, renderSpecification: SceneItemRenderSpecification.SimpleSymmetry,
+                                new Point(0 - pillowLength / 2, Y + heightOfStruct + BeamsCroppedLength), 22, false, DimTextPosition.Below, vb, null, FontSizeWhole, Scene2D.DefaultPen, DimParameterColor, null, DimEndings.Start, renderSpecification: SceneItemRenderSpecification.SimpleSymmetry,
                                 textDefinition: Pelvilor.Resources.Properties.Resources.PreviousBeamDimensionToolTip, enabled: !EditBothSidesOfStructure && !Walls[2]);
                     }
-                    DrawBeamDimension(scene, oldCumulDimB - addForStarting, CumulDimB, Y + heightOfStruct + BeamsCroppedLength, "", "BeamsB", Bt, DimTextPosition.Bottom, MainColor, DimParameterColor, EditBothSidesOfStructure == false);
+                    DrawBeamDimension(scene, oldCumulDimB - addForStarting, CumulDimB, Y + heightOfStruct + BeamsCroppedLength, "", "BeamsB", Bt, DimTextPosition.Below, MainColor, DimParameterColor, EditBothSidesOfStructure == false);
 
                     // The old positions must be saved before advancing, because the next dimension
                     // starts at the previous joint.
@@ -145,13 +145,13 @@ namespace Pelvilor.MezzanineFloors.ViewModels
                         var vb = new ValidationBinding("BeamsA.LoadWidthOfFirstBeam") { Source = this, Mode = BindingMode.TwoWay, Converter = UnitConverters.GLConverter };
                         if (!Walls[0])
                             scene.AddDimension(new Point(-BeamsCroppedLength * 3 / 4, Y - heightOfStruct - BeamsCroppedLength),
-                                new Point(0 - pillowLength / 2, Y - heightOfStruct - BeamsCroppedLength), 22, false, DimTextPosition.Top, vb, null, FontSizeWhole, Scene2D.DefaultPen, DimParameterColor, null, DimEndings.End, renderSpecification: SceneItemRenderSpecification.SimpleSymmetry,
+                                new Point(0 - pillowLength / 2, Y - heightOfStruct - BeamsCroppedLength), 22, false, DimTextPosition.Above, vb, null, FontSizeWhole, Scene2D.DefaultPen, DimParameterColor, null, DimEndings.End, renderSpecification: SceneItemRenderSpecification.SimpleSymmetry,
                                 textDefinition: Pelvilor.Resources.Properties.Resources.PreviousBeamDimensionToolTip);
-                        DrawBeamDimension(scene, oldCumulDimA - pillowLength / 2, CumulDimA, Y - heightOfStruct - BeamsCroppedLength, "", "BeamsA", At, DimTextPosition.Top, MainColor, DimParameterColor);
+                        DrawBeamDimension(scene, oldCumulDimA - pillowLength / 2, CumulDimA, Y - heightOfStruct - BeamsCroppedLength, "", "BeamsA", At, DimTextPosition.Above, MainColor, DimParameterColor);
                     }
                     else
                     {
-                        DrawBeamDimension(scene, oldCumulDimA, CumulDimA, Y - heightOfStruct - BeamsCroppedLength, "", "BeamsA", At, DimTextPosition.Top, MainColor, DimParameterColor);
+                        DrawBeamDimension(scene, oldCumulDimA, CumulDimA, Y - heightOfStruct - BeamsCroppedLength, "", "BeamsA", At, DimTextPosition.Above, MainColor, DimParameterColor);
                     }
 
                     oldCumulDimA = CumulDimA;
@@ -175,13 +175,13 @@ namespace Pelvilor.MezzanineFloors.ViewModels
                     {
                         var vb = new ValidationBinding("BeamsB.LoadWidthOfFirstBeam") { Source = this, Mode = BindingMode.TwoWay, Converter = UnitConverters.GLConverter };
                         scene.AddDimension(new Point(-BeamsCroppedLength * 3 / 4, Y + heightOfStruct + BeamsCroppedLength),
-                            new Point(0 - pillowLength / 2, Y + heightOfStruct + BeamsCroppedLength), 22, false, DimTextPosition.Bottom, vb, null, FontSizeWhole, Scene2D.DefaultPen, DimParameterColor, null, DimEndings.Start, renderSpecification: SceneItemRenderSpecification.SimpleSymmetry,
+                            new Point(0 - pillowLength / 2, Y + heightOfStruct + BeamsCroppedLength), 22, false, DimTextPosition.Below, vb, null, FontSizeWhole, Scene2D.DefaultPen, DimParameterColor, null, DimEndings.Start, renderSpecification: SceneItemRenderSpecification.SimpleSymmetry,
                             textDefinition: Pelvilor.Resources.Properties.Resources.PreviousBeamDimensionToolTip, enabled: !EditBothSidesOfStructure);
-                        DrawBeamDimension(scene, oldCumulDimB - pillowLength / 2, CumulDimB, Y + heightOfStruct + BeamsCroppedLength, "", "BeamsB", Bt, DimTextPosition.Bottom, MainColor, DimParameterColor, Enabled: !EditBothSidesOfStructure);
+                        DrawBeamDimension(scene, oldCumulDimB - pillowLength / 2, CumulDimB, Y + heightOfStruct + BeamsCroppedLength, "", "BeamsB", Bt, DimTextPosition.Below, MainColor, DimParameterColor, Enabled: !EditBothSidesOfStructure);
                     }
                     else
                     {
-                        DrawBeamDimension(scene, oldCumulDimB, CumulDimB, Y + heightOfStruct + BeamsCroppedLength, "", "BeamsB", Bt, DimTextPosition.Bottom, MainColor, DimParameterColor, Enabled: !EditBothSidesOfStructure);
+                        DrawBeamDimension(scene, oldCumulDimB, CumulDimB, Y + heightOfStruct + BeamsCroppedLength, "", "BeamsB", Bt, DimTextPosition.Below, MainColor, DimParameterColor, Enabled: !EditBothSidesOfStructure);
                     }
                     oldCumulDimB = CumulDimB;
                     CumulDimB += BeamsB[++Bt];
@@ -198,34 +198,34 @@ namespace Pelvilor.MezzanineFloors.ViewModels
             ValidationBinding vbLast = new ValidationBinding("LastDimensionA") { Source = this, Mode = BindingMode.OneWay, Converter = UnitConverters.GLConverter };
             var vbLastBeam = new ValidationBinding("BeamsA.LoadWidthOfLastBeam") { Source = this, Mode = BindingMode.TwoWay, Converter = UnitConverters.GLConverter };
             scene.AddDimension(new Point(oldCumulDimA, Y - heightOfStruct - BeamsCroppedLength), new Point(CumulDimA + pillowLength / 2, Y - heightOfStruct - BeamsCroppedLength), 22,
-                false, DimTextPosition.Top, vbLast, fontSize: FontSizeWhole, tColor: MainColor, parameterColor: DimParameterColor, renderSpecification: SceneItemRenderSpecification.SimpleSymmetry, enabled: true);
+                false, DimTextPosition.Above, vbLast, fontSize: FontSizeWhole, tColor: MainColor, parameterColor: DimParameterColor, renderSpecification: SceneItemRenderSpecification.SimpleSymmetry, enabled: true);
             // The edge distance after the last beam is editable only where Walls[1] is false.
             if (!Walls[1]) scene.AddDimension(new Point(CumulDimA + pillowLength / 2, Y - heightOfStruct - BeamsCroppedLength), new Point(CumulDimA + BeamsCroppedLength * 3 / 4 + pillowLength / 2, Y - heightOfStruct - BeamsCroppedLength), 22,
-                    false, DimTextPosition.Top, vbLastBeam, null, FontSizeWhole, Scene2D.DefaultPen, DimParameterColor, null, DimEndings.Start, renderSpecification: SceneItemRenderSpecification.SimpleSymmetry, textDefinition: Pelvilor.Resources.Properties.Resources.NextBeamDimensionToolTip, enabled: !Walls[1]);
+                    false, DimTextPosition.Above, vbLastBeam, null, FontSizeWhole, Scene2D.DefaultPen, DimParameterColor, null, DimEndings.Start, renderSpecification: SceneItemRenderSpecification.SimpleSymmetry, textDefinition: Pelvilor.Resources.Properties.Resources.NextBeamDimensionToolTip, enabled: !Walls[1]);
 
             if (FloorStructureType == FloorStructureTypeEnum.BothSides)
             {
                 vbLast = new ValidationBinding("LastDimensionB") { Source = this, Mode = BindingMode.OneWay, Converter = UnitConverters.GLConverter };
                 vbLastBeam = new ValidationBinding("BeamsB.LoadWidthOfLastBeam") { Source = this, Mode = BindingMode.TwoWay, Converter = UnitConverters.GLConverter };
                 scene.AddDimension(new Point(oldCumulDimB, Y + heightOfStruct + BeamsCroppedLength), new Point(CumulDimB + pillowLength / 2, Y + heightOfStruct + BeamsCroppedLength), 22,
-                    false, DimTextPosition.Bottom, vbLast, fontSize: FontSizeWhole, tColor: MainColor, parameterColor: DimParameterColor, renderSpecification: SceneItemRenderSpecification.SimpleSymmetry, enabled: !EditBothSidesOfStructure);
+                    false, DimTextPosition.Below, vbLast, fontSize: FontSizeWhole, tColor: MainColor, parameterColor: DimParameterColor, renderSpecification: SceneItemRenderSpecification.SimpleSymmetry, enabled: !EditBothSidesOfStructure);
                 // Unlike side A, the end point here omits the half-pillow offset.
                 if (!Walls[3] && !EditBothSidesOfStructure) scene.AddDimension(new Point(CumulDimB + pillowLength / 2, Y + heightOfStruct + BeamsCroppedLength), new Point(CumulDimB + BeamsCroppedLength * 3 / 4, Y + heightOfStruct + BeamsCroppedLength), 22,
-                        false, DimTextPosition.Bottom, vbLastBeam, null, FontSizeWhole, Scene2D.DefaultPen, DimParameterColor, null, DimEndings.End, renderSpecification: SceneItemRenderSpecification.SimpleSymmetry, textDefinition: Pelvilor.Resources.Properties.Resources.NextBeamDimensionToolTip, enabled: !Walls[3] && !EditBothSidesOfStructure);
+                        false, DimTextPosition.Below, vbLastBeam, null, FontSizeWhole, Scene2D.DefaultPen, DimParameterColor, null, DimEndings.End, renderSpecification: SceneItemRenderSpecification.SimpleSymmetry, textDefinition: Pelvilor.Resources.Properties.Resources.NextBeamDimensionToolTip, enabled: !Walls[3] && !EditBothSidesOfStructure);
             }
 
             //Výpočet délky A
             ValidationBinding vb2 = new ValidationBinding("FloorBeamLengthA") { Source = this, Mode = BindingMode.TwoWay, Converter = UnitConverters.GLConverter };
             // The vertical beam length dimensions are placed at X - pillowLength, left of the
             // girder, from the girder axis Y out to the cropped beam end.
-            scene.AddDimension(new Point(X - pillowLength, Y), new Point(X - pillowLength, Y - heightOfStruct - BeamsCroppedLength), 22, false, DimTextPosition.Top, vb2, null, FontSizeWhole, Scene2D.DefaultPen, MainColor, null, DimEndings.Start,
+            scene.AddDimension(new Point(X - pillowLength, Y), new Point(X - pillowLength, Y - heightOfStruct - BeamsCroppedLength), 22, false, DimTextPosition.Above, vb2, null, FontSizeWhole, Scene2D.DefaultPen, MainColor, null, DimEndings.Start,
                     renderSpecification: SceneItemRenderSpecification.SimpleSymmetry);
 
             if (FloorStructureType == FloorStructureTypeEnum.BothSides)
             {
                 //Výpočet délky B
                 vb2 = new ValidationBinding("FloorBeamLengthB") { Source = this, Mode = BindingMode.TwoWay, Converter = UnitConverters.GLConverter };
-                scene.AddDimension(new Point(X - pillowLength, Y), new Point(X - pillowLength, Y + heightOfStruct + BeamsCroppedLength), 22, false, DimTextPosition.Top, vb2, null, FontSizeWhole, Scene2D.DefaultPen, MainColor, null, DimEndings.End,
+                scene.AddDimension(new Point(X - pillowLength, Y), new Point(X - pillowLength, Y + heightOfStruct + BeamsCroppedLength), 22, false, DimTextPosition.Above, vb2, null, FontSizeWhole, Scene2D.DefaultPen, MainColor, null, DimEndings.End,
                         renderSpecification: SceneItemRenderSpecification.SimpleSymmetry);
             }
         }
@@ -299,7 +299,7 @@ namespace Pelvilor.MezzanineFloors.ViewModels
                 }
                 scene.AddRectangle(new Rect(point, new Size(ConnPlateThickness, DistanceToGirder)), Scene2D.DefaultPen, color: color);
                 //text trámu
-                scene.AddText(BeamDesc, new Point(X, Y - BeamsCroppedLength), 15, Brushes.Black, new SolidColorBrush(Color.FromArgb((byte)250, (byte)250, (byte)250, (byte)250)), null, Alignment.Top);
+                scene.AddText(BeamDesc, new Point(X, Y - BeamsCroppedLength), 15, Brushes.Black, new SolidColorBrush(Color.FromArgb((byte)250, (byte)250, (byte)250, (byte)250)), null, Alignment.TopCenter);
                 //text spoje
                 bool enabled = ConnId != 0;
                 // Alpha 0 makes the label background fully transparent, so the joint text does not
@@ -334,9 +334,9 @@ namespace Pelvilor.MezzanineFloors.ViewModels
                 }
                 scene.AddRectangle(new Rect(point, new Size(ConnPlateThickness, DistanceToGirder)), Scene2D.DefaultPen, color: color);
                 //text trámu
-                scene.AddText(BeamDesc, new Point(X, Y + BeamsCroppedLength), 15, Brushes.Black, new SolidColorBrush(Color.FromArgb(250, 250, 250, 250)), null, Alignment.Bottom);
+                scene.AddText(BeamDesc, new Point(X, Y + BeamsCroppedLength), 15, Brushes.Black, new SolidColorBrush(Color.FromArgb(250, 250, 250, 250)), null, Alignment.BottomCenter);
                 //text spoje
-                scene.AddText(" " + ConnDesc, new Point(X + thickness / 2, Y + 0.01), 12, MainColor, new SolidColorBrush(Color.FromArgb(0, 250, 250, 250)), null, Alignment.RightTop, true, id: ConnId);
+                scene.AddText(" " + ConnDesc, new Point(X + thickness / 2, Y + 0.01), 12, MainColor, new SolidColorBrush(Color.FromArgb(0, 250, 250, 250)), null, Alignment.TopRight, true, id: ConnId);
 
                 //nevykreslený polygon pro mišku v návrhovém režimu
                 scene.AddRectangle(new Rect(new Point(X - thickness / 2, Y - heightOfStruct),
