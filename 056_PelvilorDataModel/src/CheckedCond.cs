@@ -24,7 +24,8 @@ namespace Pelvilor.DataModel
         LoadNotIntroduced = C1_0Struct,
         CheckDesignBehaviourOfDownFlange = 1 << 4,
         CheckLateralBucklingAllowanceOfDownFlange = 1 << 5,
-        CheckDistortionBucklingAllowanceOfDownFlange = 1 << 6
+        CheckDistortionBucklingAllowanceOfDownFlange = 1 << 6,
+        Snizit_Lcr_na_0_9_vzdalenosti_prurazu = 1 << 7
     }
 
 }

@@ -30,6 +30,9 @@ namespace Pelvilor.DataModel
         Split = 1 << 15,
         Skylight = 1 << 16,
         E = 1 << 17,
-        KP = 1 << 18
+        KP = 1 << 18,
+        Kombi = 1 << 19,
+        Old = 1 << 20,
+        Ruce = 1 << 21
     }
 }

@@ -61,7 +61,10 @@ namespace Pelvilor.DataModel
         CN,
         Universal,
         Norms30,
-        Norms30ExWynikiKonsultacji
+        Norms30ExWynikiKonsultacji,
+        AE1,
+        BE1,
+        BE2
     };
 
 }

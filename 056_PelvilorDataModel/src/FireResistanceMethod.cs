@@ -14,6 +14,9 @@ namespace Pelvilor.DataModel
         Resistance = ResistanceDomain,
         Lod,
         Simplified,
-        NormativeTables
+        NormativeTables,
+        Performance,
+        Simple,
+        Time
     }
 }

@@ -21,7 +21,7 @@ namespace Pelvilor.DataModel
         LatError,
         FEM,
         Distorsion,
-        Lateral
-
+        Lateral,
+        Rk0
     }
 }

@@ -42,6 +42,15 @@ namespace Pelvilor.DataModel
         Efloor = 25,
         Symmetrical = 26,
         Q_navrhová,
-        Q_provozní
+        Q_provozní,
+        AdditionalLoad,
+        GenServiceLoad,
+        GenServiceOneLoad,
+        GeneratedLoad,
+        GravityIcLoad,
+        GravityLoad,
+        HorizontalLoad,
+        PreasureLoad,
+        PrestressingLoad
     }
 }

@@ -12,6 +12,7 @@ namespace Pelvilor.DataModel
         SheetingSeleced,
         Sheeting,
         Panels,
-        Eaves
+        Eaves,
+        SandwichWallPanel
     }
 }

@@ -32,7 +32,10 @@ namespace Pelvilor.DataModel.Profiles
         Sigma = 1 << 25,
         R = 1 << 26,
         All = ~None,
-        Any = All
+        Any = All,
+        OrderRightLeft = 1 << 27,
+        PFS = 1 << 28,
+        Round = 1 << 29
     }
 
 

@@ -16,6 +16,7 @@ namespace Pelvilor.DataModel.Purlins
         StateAtWorkability = SLS,
         SKSLS = 5,
         DeflectionULS,
-        Atic
+        Atic,
+        SST
     }
 }

@@ -10,6 +10,7 @@ namespace Pelvilor.DataModel.Purlins
         FullyEffective = Full,
         Reduced = EffectiveD,
         Positive = Effective,
-        TorsionalBendingStiffness
+        TorsionalBendingStiffness,
+        AfterReleasing
     }
 }

@@ -5,6 +5,15 @@ namespace Pelvilor.DataModel.Universal
         /// <summary>
         /// LivingArea is 0 and is the default value.
         /// </summary>
-        LivingArea, ShoppingArea, StorageArea
+        LivingArea, ShoppingArea, StorageArea,
+        Athena,
+        CategoryA,
+        CategoryC,
+        CornerX,
+        CornerXY,
+        CornerY,
+        Delta,
+        Gamma,
+        Roof
     }
 }

@@ -15,6 +15,21 @@ namespace Pelvilor.DataModel.Universal
         Cold = Roof,
         LightWeight = Wall,
         Universal = 3,
-        Staircase = 4
+        Staircase = 4,
+        Eurocodes,
+        EurocodesNB,
+        FEM,
+        Grasp,
+        IBC,
+        Limit_State_Universal_Module,
+        Limit_State_Universal_Module_Kombi,
+        Old_SLS_ULS_EN_1990,
+        RFEM,
+        SAFIR86,
+        SCIA,
+        System1004,
+        System2,
+        UserSpecified,
+        Z
     }
 }

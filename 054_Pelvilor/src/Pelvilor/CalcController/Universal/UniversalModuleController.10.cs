@@ -8,12 +8,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Pelvilor.Common.Results;
-using Pelvilor.DataModel.Girts;
-using Pelvilor.DataModel.Casings;
-using Pelvilor.DataModel.Beams;
-using Pelvilor.DataModel.PlateGirders;
 using Pelvilor.DataModel.Universal;
-using SyneLin.OpenModel.Geometry2D;
 using Pelvilor.CalcController;
 using PurlinChecks;
 

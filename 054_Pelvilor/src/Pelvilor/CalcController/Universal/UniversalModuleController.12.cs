@@ -1,30 +1,18 @@
+using Combination = Pelvilor.Common.Results.Combination;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using CI;
 using Pelvilor.CalcController.Checks;
 using Pelvilor.CalcController.Combinations;
-using Pelvilor.CalcController.Common.ResultExtractors;
-using Pelvilor.CalcController.Eurocode;
-using Pelvilor.CalcController.Materials.SteelProps;
 using Pelvilor.CalcController.Results;
-using Pelvilor.CalcController.Settings;
-using Pelvilor.CalcController.Tools.Geometry;
-using Pelvilor.CalcController.Universal.DTO;
-using Pelvilor.CalcController.Universal.Enums;
-using Pelvilor.CalcController.Universal.Standardization;
-using Pelvilor.CalcController.Universal.Tools;
-using Pelvilor.CalcController.Universal.Validators;
 using Pelvilor.Common;
-using Pelvilor.Common.DiagnosticUtility;
-using Pelvilor.Common.Extensions;
 using Pelvilor.Common.Helpers;
 using Pelvilor.Common.Results;
 using Pelvilor.DataModel;
 using Pelvilor.DataModel.Profiles;
 using Pelvilor.DataModel.Purlins;
 using Pelvilor.DataModel.Universal;
-using Pelvilor.Tools;
 using PurlinChecks;
 
 namespace Pelvilor.CalcController.Universal

@@ -1,14 +1,10 @@
+using Combination = Pelvilor.Common.Results.Combination;
 using CI;
-using Pelvilor.CalcController.CalcColdRollFormed;
 using Pelvilor.CalcController.Checks;
 using Pelvilor.CalcController.Combinations;
 using Pelvilor.CalcController.Common;
-using Pelvilor.CalcController.Custom;
-using Pelvilor.CalcController.Exceptions;
-using Pelvilor.CalcController.HotRolled;
 using Pelvilor.Common.Properties;
 using Pelvilor.Common.Results;
-using Pelvilor.CalcController.Internal.Report;
 using Pelvilor.DataModel;
 using Pelvilor.DataModel.Profiles;
 using Pelvilor.DataModel.Purlins;

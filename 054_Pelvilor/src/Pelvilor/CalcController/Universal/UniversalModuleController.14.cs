@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
-using CI.BasicTypes;
 using Pelvilor.DataModel;
 using Pelvilor.DataModel.Profiles;
 using Pelvilor.DataModel.Universal;

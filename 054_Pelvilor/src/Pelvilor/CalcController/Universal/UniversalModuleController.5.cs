@@ -2,13 +2,9 @@ using Pelvilor.CalcController;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Pelvilor.DataModel.Enums;
 using CI;
-using Pelvilor.TrussGenerator;
-using Pelvilor.CalcController.CalcPresenters;
 using Pelvilor.DataModel.Universal;
 using Pelvilor.DataModel;
-using AnalysisModel.Designer;
 using Pelvilor.Common;
 
 namespace Pelvilor.CalcController.Universal

@@ -7,15 +7,9 @@ using Pelvilor.Common;
 using Pelvilor.Common.Results;
 using Pelvilor.DataModel.Universal;
 using Pelvilor.DataModel.Profiles;
-using Pelvilor.DataModel.CSS;
 using System.Windows.Media.Media3D;
-using Pelvilor.Resources.Pelvilor;
 using System.Security.Cryptography;
-using ModelCreator.Utils;
-using Pelvilor.CalcController.CSS;
-using static Pelvilor.CalcController.IStructuralElement;
 using Pelvilor.Resources;
-using Pelvilor.Resources.PelvilorHL;
 using PrideZa.Diagnostics;
 using PurlinChecks;
 

@@ -1,13 +1,9 @@
 using CI;
 using PrideZa.Diagnostics;
-using Pelvilor.CalcController.CodeChecks;
 using Pelvilor.CalcController.Checks;
-using Pelvilor.CalcController.CodeChecks.EN;
 using Pelvilor.Common;
 using Pelvilor.Common.Results;
 using Pelvilor.DataModel;
-using Pelvilor.DataModel.Code;
-using Pelvilor.DataModel.SteelMaterials;
 using Pelvilor.DataModel.Universal;
 using Pelvilor.Resources;
 using PurlinChecks;
@@ -350,11 +346,11 @@ namespace Pelvilor.CalcController.Universal
             double value = 0;
             switch (loadAreaType)
             {
-                case LoadAreaType.Lc_None:
+                case LoadAreaType.ZeroValue:
                     return 0;
-                case LoadAreaType.Lc:
+                case LoadAreaType.Load1:
                     return lc;
-                case LoadAreaType.Lc2:
+                case LoadAreaType.Load2:
                     return lc2;
             }
 
