@@ -24,6 +24,8 @@ namespace Pelvilor.CalcController.Universal
 		internal int maxWz { get; set; } = -1;
 		internal int minRVy { get; set; } = -1;
 		internal int maxRVy { get; set; } = -1;
+		internal int minMx { get; set; } = -1;
+		internal int maxMx { get; set; } = -1;
 
 		/// <summary>
 		/// Keeps only the section index of each extreme, so the full states can be rebuilt later

@@ -28,6 +28,8 @@ namespace Pelvilor.CalcController.Universal
         public Checks.SectionForces3D MaxVy { get; set; }
         public Checks.SectionForces3D MinMy { get; set; }
         public Checks.SectionForces3D MaxMy { get; set; }
+        public Checks.SectionForces3D MinMx { get; set; }
+        public Checks.SectionForces3D MaxMx { get; set; }
         /// <summary>
         /// Starts as an empty list so Set can clear and fill it without a null check.
         /// </summary>

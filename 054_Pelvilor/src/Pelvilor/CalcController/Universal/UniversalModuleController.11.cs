@@ -22,50 +22,50 @@ namespace Pelvilor.CalcController.Universal
             Func<double, double> funkcVz;
             funkcVz = ProfileCheckCalculator3.CreateTriangularLoadCurve(posCoeff, x, L, 1);
 
-            combiSectionForces.Ny_positive = CombineSectionForces(resFunkcVz, funkcVz, combiSectionForces.Ny_positive, forceResults, combiIndCoeff.Ny_positive);
+            combiSectionForces.MaxN = CombineSectionForces(resFunkcVz, funkcVz, combiSectionForces.MaxN, forceResults, combiIndCoeff.maxN);
 
-            combiSectionForces.Ny_negative = CombineSectionForces(resFunkcVz, funkcVz, combiSectionForces.Ny_negative, forceResults, combiIndCoeff.Ny_negative);
+            combiSectionForces.MinN = CombineSectionForces(resFunkcVz, funkcVz, combiSectionForces.MinN, forceResults, combiIndCoeff.minN);
 
-            combiSectionForces.Vz_positive = CombineSectionForces(resFunkcVz, funkcVz, combiSectionForces.Vz_positive, forceResults, combiIndCoeff.Vz_positive);
+            combiSectionForces.MaxVz = CombineSectionForces(resFunkcVz, funkcVz, combiSectionForces.MaxVz, forceResults, combiIndCoeff.maxVz);
 
-            combiSectionForces.Vz_negative = CombineSectionForces(resFunkcVz, funkcVz, combiSectionForces.Vz_negative, forceResults, combiIndCoeff.Vz_negative);
+            combiSectionForces.MinVz = CombineSectionForces(resFunkcVz, funkcVz, combiSectionForces.MinVz, forceResults, combiIndCoeff.minVz);
 
-            combiSectionForces.My_positive = CombineSectionForces(resFunkcVz, funkcVz, combiSectionForces.My_positive, forceResults, combiIndCoeff.My_positive);
+            combiSectionForces.MaxM = CombineSectionForces(resFunkcVz, funkcVz, combiSectionForces.MaxM, forceResults, combiIndCoeff.maxM);
 
-            combiSectionForces.My_negative = CombineSectionForces(resFunkcVz, funkcVz, combiSectionForces.My_negative, forceResults, combiIndCoeff.My_negative);
+            combiSectionForces.MinM = CombineSectionForces(resFunkcVz, funkcVz, combiSectionForces.MinM, forceResults, combiIndCoeff.minM);
 
-            combiSectionForces.Vy_positive = CombineSectionForces(resFunkcVz, funkcVz, combiSectionForces.Vy_positive, forceResults, combiIndCoeff.Vy_positive);
+            combiSectionForces.MaxV = CombineSectionForces(resFunkcVz, funkcVz, combiSectionForces.MaxV, forceResults, combiIndCoeff.maxV);
 
-            combiSectionForces.Vy_negative = CombineSectionForces(resFunkcVz, funkcVz, combiSectionForces.Vy_negative, forceResults, combiIndCoeff.Vy_negative);
+            combiSectionForces.MinV = CombineSectionForces(resFunkcVz, funkcVz, combiSectionForces.MinV, forceResults, combiIndCoeff.minV);
 
-            combiSectionForces.Mz_positive = CombineSectionForces(resFunkcVz, funkcVz, combiSectionForces.Mz_positive, forceResults, combiIndCoeff.Mz_positive);
+            combiSectionForces.MaxMz = CombineSectionForces(resFunkcVz, funkcVz, combiSectionForces.MaxMz, forceResults, combiIndCoeff.maxMz);
 
-            combiSectionForces.Mz_negative = CombineSectionForces(resFunkcVz, funkcVz, combiSectionForces.Mz_negative, forceResults, combiIndCoeff.Mz_negative);
+            combiSectionForces.MinMz = CombineSectionForces(resFunkcVz, funkcVz, combiSectionForces.MinMz, forceResults, combiIndCoeff.minMz);
 
-            combiSectionForces.Mx_positive = CombineSectionForces(resFunkcVz, funkcVz, combiSectionForces.Mx_positive, forceResults, combiIndCoeff.Mx_positive);
+            combiSectionForces.MaxMx = CombineSectionForces(resFunkcVz, funkcVz, combiSectionForces.MaxMx, forceResults, combiIndCoeff.maxMx);
 
-            combiSectionForces.Mx_negative = CombineSectionForces(resFunkcVz, funkcVz, combiSectionForces.Mx_negative, forceResults, combiIndCoeff.Mx_negative);
+            combiSectionForces.MinMx = CombineSectionForces(resFunkcVz, funkcVz, combiSectionForces.MinMx, forceResults, combiIndCoeff.minMx);
 
-            combiSectionForces.Wz_positive = CombineSectionForces(resFunkcVz, funkcVz, combiSectionForces.Wz_positive, forceResults, combiIndCoeff.Wz_positive);
+            combiSectionForces.MaxWz = CombineSectionForces(resFunkcVz, funkcVz, combiSectionForces.MaxWz, forceResults, combiIndCoeff.maxWz);
 
-            combiSectionForces.Wz_negative = CombineSectionForces(resFunkcVz, funkcVz, combiSectionForces.Wz_negative, forceResults, combiIndCoeff.Wz_negative);
+            combiSectionForces.MinWz = CombineSectionForces(resFunkcVz, funkcVz, combiSectionForces.MinWz, forceResults, combiIndCoeff.minWz);
 
             // ImportantSections are matched by position j. Entries that already exist get the load
             // added in place. Indices beyond the current count create new entries seeded from the
             // combination result.
-            int i = combiSectionForces.ImportantSections.Count;
+            int i = combiSectionForces.Results.Count;
             int j = 0;
-            while (j < combiIndCoeff.ImportantSections.Count)
+            while (j < combiIndCoeff.Check.Count)
             {
-                int k = combiIndCoeff.ImportantSections[j];
+                int k = combiIndCoeff.Check[j];
                 if (j < i)
                 {
-                    SectionForces3D value = combiSectionForces.ImportantSections[j];
-                    combiSectionForces.ImportantSections[j] = CombineSectionForces(resFunkcVz, funkcVz, value, forceResults, k);
+                    SectionForces3D value = combiSectionForces.Results[j];
+                    combiSectionForces.Results[j] = CombineSectionForces(resFunkcVz, funkcVz, value, forceResults, k);
                 }
                 else
                 {
-                    combiSectionForces.ImportantSections.Add(CombineSectionForces(resFunkcVz, funkcVz, null, forceResults, k));
+                    combiSectionForces.Results.Add(CombineSectionForces(resFunkcVz, funkcVz, null, forceResults, k));
                 }
 
                 j++;

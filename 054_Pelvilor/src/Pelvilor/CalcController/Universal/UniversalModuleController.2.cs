@@ -139,20 +139,20 @@ namespace Pelvilor.CalcController.Universal
             SectionForces3D mzMax;
             SectionForces3D mzMin;
             loadCaseCombiResults.Results.MinMaxByOrDefault(result => result.CriticalForces[CriticalForcesType.Force].BendingMoment.Z, out mzMin, out mzMax);
-            combination.NRealMax = nRealMax;
-            combination.NRealMin = nRealMin;
-            combination.NMax = nMax;
-            combination.NMin = nMin;
-            combination.VyMax = nyMax;
-            combination.VyMin = nyMin;
-            combination.MxMax = mxMax;
-            combination.MxMin = mxMin;
-            combination.VzMax = nzMax;
-            combination.VzMin = nzMin;
-            combination.MyMax = myMax;
-            combination.MyMin = myMin;
-            combination.MzMax = mzMax;
-            combination.MzMin = mzMin;
+            combination.MaxNx = nRealMax;
+            combination.MinNx = nRealMin;
+            combination.MaxN = nMax;
+            combination.MinN = nMin;
+            combination.MaxVy = nyMax;
+            combination.MinVy = nyMin;
+            combination.MaxMx = mxMax;
+            combination.MinMx = mxMin;
+            combination.MaxVz = nzMax;
+            combination.MinVz = nzMin;
+            combination.MaxMy = myMax;
+            combination.MinMy = myMin;
+            combination.MaxMz = mzMax;
+            combination.MinMz = mzMin;
             // Only FEM results flagged as displacement forces go into the displacement list here;
             // the beam formula path adds the max-N results instead.
             loadCaseCombiResults.Results.Where(res => res.IsDisplacementForces).ForEach(disp => combination.DisplacementForcesList.Add(disp));
@@ -172,12 +172,12 @@ namespace Pelvilor.CalcController.Universal
             SectionForces3D combinationEnergyMin;
             loadCaseCombiResults.Results.MinMaxByOrDefault(result => result.CriticalForces[CriticalForcesType.Force].BendingMoment.Y, out combinationEnergyMin, out combinationEnergyMax);
 
-            combination.NMax = combinationFilterMax;
-            combination.NMin = combinationFilterMin;
-            combination.MxMax = combinationRealMax;
-            combination.MxMin = combinationRealMin;
-            combination.MyMax = combinationEnergyMax;
-            combination.MyMin = combinationEnergyMin;
+            combination.MaxN = combinationFilterMax;
+            combination.MinN = combinationFilterMin;
+            combination.MaxMx = combinationRealMax;
+            combination.MinMx = combinationRealMin;
+            combination.MaxMy = combinationEnergyMax;
+            combination.MinMy = combinationEnergyMin;
 
             loadCaseCombiResults.Results.Where(IsMaxNForce).ForEach(r => combination.DisplacementForcesList.Add(r));
           }

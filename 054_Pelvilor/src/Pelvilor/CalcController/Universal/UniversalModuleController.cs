@@ -48,10 +48,10 @@ namespace Pelvilor.CalcController.Universal
             // dictionaries, or the lookups below fail.
             BeamResults beamResults = new BeamResults {BeamId = mb.Id};
 
-            IDictionary<TypeOfLoadCase, double> loads1 = data.GetLoadDictionary();
-            IDictionary<TypeOfLoadCase, double> partialFactors1 = data.GetLoadDictionary2();
-            IDictionary<TypeOfLoadCase, double> loads2 = data.GetKombiLoadDictionary();
-            IDictionary<TypeOfLoadCase, double> partialFactors2 = data.GetKombiLoadDictionary();
+            IDictionary<TypeOfLoadCase, double> loads1 = GetLoadings(data);
+            IDictionary<TypeOfLoadCase, double> partialFactors1 = GetLoadings2(data);
+            IDictionary<TypeOfLoadCase, double> loads2 = GetLoadingsZ(data);
+            IDictionary<TypeOfLoadCase, double> partialFactors2 = GetLoadingsZ(data);
 
             if (profileWeight != null)
             {
@@ -81,7 +81,7 @@ namespace Pelvilor.CalcController.Universal
 
             // Used with GetPosition to map each load width's begin and end points onto positions
             // along the member.
-            bool isHorizontal = point1.IsHorizontal(point2);
+            bool isHorizontal = MemberDataHelper.IsHorizontal(point1, point2);
 
 
             // Both factors stay 1, so each trapezoidal load is applied with a factor of 1.
@@ -131,7 +131,7 @@ namespace Pelvilor.CalcController.Universal
                             loadWidth = loadWithWidth.Distance * MemberDataHelper.GetLeftLoadWidth(data, mb, loadWithWidth);
                             // The area type decides which of the two dictionary values applies, or
                             // none.
-                            LoadAreaType loadAreaType = LoadAreaHelper.GetLoadAreaType(data.LoadAreas, data.Geometry.Width, data.Geometry.Length, point1,
+                            LoadAreaType loadAreaType = LoadAreasCenterTestProvider.GetLoadAreaType(data.LoadAreas, data.Geometry.Width, data.Geometry.Length, point1,
                                 point2, loadWidth, true);
                             // Under the Kombi system, generated and additional loads take their
                             // values from the Kombi dictionaries and act in Y rather than Z.
@@ -168,7 +168,7 @@ namespace Pelvilor.CalcController.Universal
                         {
                             loadWidth = loadWithWidth.Distance * MemberDataHelper.GetRightLoadWidth(data, mb, loadWithWidth);
 
-                            LoadAreaType loadAreaType = LoadAreaHelper.GetLoadAreaType(data.LoadAreas, data.Geometry.Width, data.Geometry.Length, point1, point2, loadWidth, false);
+                            LoadAreaType loadAreaType = LoadAreasCenterTestProvider.GetLoadAreaType(data.LoadAreas, data.Geometry.Width, data.Geometry.Length, point1, point2, loadWidth, false);
 
                             if (data.UniversalDataSystem == UniversalDataSystem.Limit_State_Universal_Module_Kombi)
                             {
@@ -382,7 +382,7 @@ namespace Pelvilor.CalcController.Universal
                     break;
             }
 
-            return EuroCombinationHelper.GetCriticalCombinations(data.CountryCode, combinationStructure, combinations, data.CombinationsAndLoadCases.LoadCases);
+            return GetCriticalCombinations(data.CountryCode, combinationStructure, combinations, data.CombinationsAndLoadCases.LoadCases);
         }
     }
 }
