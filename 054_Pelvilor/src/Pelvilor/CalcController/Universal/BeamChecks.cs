@@ -61,4 +61,28 @@ public class BeamChecks
 
     [DataMember]
     public int Level { get; internal set; }
+
+    [DataMember]
+    public double MaxTxCsn { get; set; }
+
+    [DataMember]
+    public double MaxTxCsnP { get; set; }
+
+    [DataMember]
+    public double MaxTxWindP { get; set; }
+
+    [DataMember]
+    public double MaxTxWindN { get; set; }
+
+    [DataMember]
+    public double MaxLxTopPos { get; set; }
+
+    [DataMember]
+    public double MaxLxBotPos { get; set; }
+
+    [DataMember]
+    public double MaxLxTopNeg { get; set; }
+
+    [DataMember]
+    public double MaxLxBotNeg { get; set; }
 }

@@ -40,7 +40,7 @@ namespace Pelvilor.CalcController.Universal
                 throw new ArgumentNullException("Неизвестный тип модели");
             }
 
-            IServiceInputParam inputParam = DataTools.InitializeServiceInput(projectWorkingPath);
+            IServiceInputParam inputParam = CreateServiceInputParam(projectWorkingPath);
 
             IStructuralModel structuralModel = inputParam.StructuralModel;
             IGeomItemFactory3D geomItemFactory = structuralModel.GeomItemFactory;
@@ -95,7 +95,9 @@ namespace Pelvilor.CalcController.Universal
                     // tuples[0] below assumes at least one point, and a member needs two points to
                     // get any element.
                     IList<(IPoint3D, bool)> tuples = this.PointsBuilderMethod(geomItemFactory, memberData, points, pointsOnMember, universalModel.Geometry.Width, universalModel.Geometry.Length);
-                    List<(double, double, bool)> list = pointsOnMember[memberData.Id].Distinct((MemberImportantPoint first, MemberImportantPoint second) => first.BeginPos == second.BeginPos).Where((MemberImportantPoint importantPoint) => !importantPoint.FromPointForces).ToList<MemberImportantPoint>().ForDisplacement(memberData);
+                    List<(double, double, bool)> list;
+                    List<MemberImportantPoint> list0 = pointsOnMember[memberData.Id].Distinct((MemberImportantPoint first, MemberImportantPoint second) => first.BeginPos == second.BeginPos).Where((MemberImportantPoint importantPoint) => !importantPoint.FromPointForces).ToList<MemberImportantPoint>();
+                    list = UniversalModuleController.GetSegments(list0, memberData);
                     ValueTuple<IPoint3D, bool> item = tuples[0];
                     // Each consecutive pair of nodes becomes one element, so n nodes give n-1
                     // elements. Item becomes the end node of the last element, which chains the
@@ -358,7 +360,7 @@ namespace Pelvilor.CalcController.Universal
                 {
                     // Self weight is applied along the whole member, from relative position 0 to
                     // 1, in the local Z direction.
-                    loadingFactory.CreateLoad(sectionReactionCase, num4, idMemberPointRelation[memberData.Id], 0.0, 1.0, Direction.Y, LoadDirection.LD_Z_Loc);
+                    BuildLoadOnLine(loadingFactory, sectionReactionCase, num4, idMemberPointRelation[memberData.Id], 0.0, 1.0, Direction.Y, LoadDirection.LD_Z_Loc);
                 }
                 sectionReactionCase = loadingFactory.CreateLoadCase(2);
                 sectionReactionCase.LoadType = LoadCaseType.Fixed;
@@ -450,13 +452,13 @@ namespace Pelvilor.CalcController.Universal
                             // the forces after it keep their places.
                             if (!pointForce.Value.IsEqual(0.0, 1E-10))
                             {
-                                loadingFactory.CreateLoad(loadCases[TypeOfLoadCase.PressureQp], memberPolyLine, position + pointForce.DistanceToPrevious / memberLength, pointForce.Value, Direction.Z);
+                                BuildPointLoadOnLine(loadingFactory, loadCases[TypeOfLoadCase.PressureQp], memberPolyLine, position + pointForce.DistanceToPrevious / memberLength, pointForce.Value, Direction.Z);
                             }
                             if (!pointForce.Value2.IsEqual(0.0, 1E-10))
                             {
                                 // Suction is applied with its sign reversed, opposite to pressure,
                                 // on the same Z axis.
-                                loadingFactory.CreateLoad(loadCases[TypeOfLoadCase.SuctionQm], memberPolyLine, position + pointForce.DistanceToPrevious / memberLength, -pointForce.Value2, Direction.Z);
+                                BuildPointLoadOnLine(loadingFactory, loadCases[TypeOfLoadCase.SuctionQm], memberPolyLine, position + pointForce.DistanceToPrevious / memberLength, -pointForce.Value2, Direction.Z);
                             }
                             // Point forces are expected in order along the member; the running
                             // position assumes it.
@@ -542,16 +544,16 @@ namespace Pelvilor.CalcController.Universal
             }
             // The load area type depends on where the member and this loaded strip sit within the
             // width and length, which selects the main value or the edge value below.
-            LoadAreaType type = universalModel.LoadAreas.GetType(universalModel.Geometry.Width, universalModel.Geometry.Length, memberBeginPoint, memberEndPoint, num, isLeft);
+            LoadAreaType type = LoadAreasCenterTestProvider.GetLoadAreaType(universalModel.LoadAreas, universalModel.Geometry.Width, universalModel.Geometry.Length, memberBeginPoint, memberEndPoint, num, isLeft);
             double num2 = 0.0;
-            num2 = LoadAreaHelper.GetLoadValue(type, special[key], status[key]);
+            num2 = UniversalModuleController.GetLoadValue(type, special[key], status[key]);
             if (num2.IsEqual(0.0, 1E-10))
             {
                 return;
             }
             // The zone begin and end are converted to relative positions along the member. Torsion
             // loads act in Y; every other case acts in Z.
-            loadingFactory.CreateLoad(loadCase2, num2 * num, idMemberPointRelation[memberData.Id], MemberDataHelper.GetPosition(isHorizontal, memberData, zoneData.BeginPoint.Position), MemberDataHelper.GetPosition(isHorizontal, memberData, zoneData.EndPoint.Position), (key == TypeOfLoadCase.TypicalTorsionMx) ? Direction.Y : Direction.Z, LoadDirection.LD_Z_Loc);
+            BuildLoadOnLine(loadingFactory, loadCase2, num2 * num, idMemberPointRelation[memberData.Id], MemberDataHelper.GetPosition(isHorizontal, memberData, zoneData.BeginPoint.Position), MemberDataHelper.GetPosition(isHorizontal, memberData, zoneData.EndPoint.Position), (key == TypeOfLoadCase.TypicalTorsionMx) ? Direction.Y : Direction.Z, LoadDirection.LD_Z_Loc);
         }
 
         /// <summary>

@@ -167,7 +167,7 @@ namespace Pelvilor.CalcController.Universal
                 x0 = sf.SectionId;
 
                 // important points
-                MemberImportantPoint delegatePoint = delegatePoints.FirstOrDefault(p => p.Position == x0);
+                MemberImportantPoint delegatePoint = delegatePoints.FirstOrDefault(p => p.BeginPos == x0);
                 if (delegatePoint != null)
                 {
                     if (delegatePoint.LocalEffect)

@@ -352,7 +352,7 @@ namespace Pelvilor.CalcController.Universal
 
             // Members are grouped by level order, and each group is calculated as one level
             // configuration.
-            var configList = data.Geometry.Members.GroupBy(mm => mm.Level.Order).ToList();
+            var configList = data.Geometry.Members.GroupBy(mm => mm.LevelOfCalculation).ToList();
 
             Logger.LogDebug(TextResources.GetText(3789), configList.Count);
 
@@ -385,7 +385,7 @@ namespace Pelvilor.CalcController.Universal
         {
             DataTools.ReadYieldAndModulus(ProfilesM.GetInstance(data.CountryCode), out double yieldStrength, out double elasticModulus);
 
-            var configList = data.Geometry.Members.GroupBy(mm => mm.Level.Order).ToList();
+            var configList = data.Geometry.Members.GroupBy(mm => mm.LevelOfCalculation).ToList();
 
             Logger.LogDebug(TextResources.GetText(3789), configList.Count);
 
@@ -425,7 +425,7 @@ namespace Pelvilor.CalcController.Universal
                     case 0:
                         // The key is the index, a localized separator and the profile name. Any
                         // key that is found makes validation fail.
-                        if (calculationUniversalModuleData.ProfilList.TryGetValue(i + TextResources.GetText(3733) + configuration.Profiles[0].Name, out hasThinnedEdge))
+                        if (calculationUniversalModuleData.ProfilList.TryGetValue(i + TextResources.GetText(3733) + configuration.ProfileChars[0].Name, out hasThinnedEdge))
                         {
                             return false;
                         }
@@ -433,14 +433,14 @@ namespace Pelvilor.CalcController.Universal
                         break;
 
                     case 1:
-                        if (calculationUniversalModuleData.ProfilList.TryGetValue(i + TextResources.GetText(3733) + configuration.Profiles[1].Name, out hasThinnedEdge))
+                        if (calculationUniversalModuleData.ProfilList.TryGetValue(i + TextResources.GetText(3733) + configuration.ProfileChars[1].Name, out hasThinnedEdge))
                         {
                             return false;
                         }
 
                         break;
                     case 2:
-                        if (calculationUniversalModuleData.ProfilList.TryGetValue(i + TextResources.GetText(3733) + configuration.Profiles[2].Name, out hasThinnedEdge))
+                        if (calculationUniversalModuleData.ProfilList.TryGetValue(i + TextResources.GetText(3733) + configuration.ProfileChars[2].Name, out hasThinnedEdge))
                         {
                             return false;
                         }

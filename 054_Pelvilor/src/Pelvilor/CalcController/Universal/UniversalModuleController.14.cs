@@ -56,8 +56,8 @@ namespace Pelvilor.CalcController.Universal
 
                 // One result per combination is appended, so results stay in the same order as the
                 // ProfileList.
-                LevelResults result = BuildLevelResults(data, calcContext, checkCalculator, memberLevels, calculationParams.CheckLongitudinalStability, calculationParams.PlasticCheckLongitudinalStability, calculationParams.FeQuadraticTorsion, calculationParams.FeHigerOrder, calculationParams.ChecksMapper, actMembersProfiles);
-                results.LevelResultsCollection.Add(result);
+                LevelResults result = BuildLevelResults(data, calcContext, checkCalculator, memberLevels, calculationParams.CheckLongitudinalStability, calculationParams.PlasticCheckLongitudinalStability, calculationParams.FeQuadraticTorsion, calculationParams.FeHigerOrder, calculationParams.checkMapHelper, actMembersProfiles);
+                results.LevelResults.Add(result);
             }
 
 

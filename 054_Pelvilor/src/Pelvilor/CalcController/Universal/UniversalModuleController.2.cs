@@ -30,12 +30,12 @@ namespace Pelvilor.CalcController.Universal
     public void GetCalculationData(UniversalData data, List<IGrouping<int, MemberData>> levelCalc, out CalculationUniversalModuleData cUMData)
     {
       cUMData = new CalculationUniversalModuleData();
-      cUMData.UniversalData = data;
+      cUMData.Data = data;
       System.Diagnostics.Stopwatch stopwatch = Stopwatch.StartNew();
       IDictionary<int, double> memberBayLength = new Dictionary<int, double>();
 
       // Throws if the model has no members, since Max on an empty sequence has no value.
-      cUMData.MaxConcreteSectionIndex = data.Geometry.Members.Max(memberData => memberData.SectionTo);
+      cUMData.MaxLevel = data.Geometry.Members.Max(memberData => memberData.LevelOfCalculation);
       foreach (MemberData memberData in data.Geometry.Members)
       {
         double bayLength = MemberDataHelper.GetBayLength(data, memberData);
@@ -51,14 +51,14 @@ namespace Pelvilor.CalcController.Universal
 
       List<BeamResults> beamResultsList = new List<BeamResults>();
       Logger.LogDebug("Performing FEM");
-      cUMData.MemberImportantPoints = new Dictionary<int, List<MemberImportantPoint>>();
+      cUMData.PointsOnMember = new Dictionary<int, List<MemberImportantPoint>>();
       var profileMemberWeights = new List<ProfileMemberWeight>();
       foreach (MemberData memberData in data.Geometry.Members)
       {
         // Important points must exist for every member before either calculation path, because
         // both take this dictionary as input.
         List<MemberImportantPoint> memberImportantPoints = MemberDataHelper.GetMemberImportantPoints(data, memberData);
-        cUMData.MemberImportantPoints.Add(memberData.Id, memberImportantPoints);
+        cUMData.PointsOnMember.Add(memberData.Id, memberImportantPoints);
       }
 
       stopwatch.Stop();
@@ -66,10 +66,10 @@ namespace Pelvilor.CalcController.Universal
 
       if (data.UniversalDataSystem == UniversalDataSystem.FEM)
       {
-        cUMData.GroupLoadCasesResults = new Dictionary<int, IDictionary<string, BeamResults>>();
+        cUMData.ResultsSWOnMember = new Dictionary<int, IDictionary<string, BeamResults>>();
         // The local alias points to the same dictionary, so results the FEM service writes into it
         // land in cUMData.
-        IDictionary<int, IDictionary<string, BeamResults>> groupLoadCasesResults = cUMData.GroupLoadCasesResults;
+        IDictionary<int, IDictionary<string, BeamResults>> groupLoadCasesResults = cUMData.ResultsSWOnMember;
         this.ExecuteFemCalculation(data, cUMData, ref beamResultsList, materialStrength, ref groupLoadCasesResults);
 
         // With no beam results from the FEM run there is nothing to envelope, so the method
@@ -81,35 +81,35 @@ namespace Pelvilor.CalcController.Universal
       }
       else
       {
-        cUMData.GroupLoadCasesResults = MemberCalculation.GetBeamResultsByMembers(data, materialStrength, cUMData.MemberImportantPoints);
+        cUMData.ResultsSWOnMember = MemberCalculation.GetBeamResultsByMembers(data, materialStrength, cUMData.PointsOnMember);
         foreach (MemberData memberData in data.Geometry.Members)
         {
-          BeamResults beamResults = LoaddataItems.GetBeamResults(data, memberData, cUMData.MemberImportantPoints);
+          BeamResults beamResults = LoaddataItems.GetBeamResults(data, memberData, cUMData.PointsOnMember);
           beamResultsList.Add(beamResults);
         }
 
         Logger.LogDebug("Arrange load cases from all combinations.");
         // Arranges load cases on the beam results already gathered, so it must follow the
         // per-member loop and come before the reactions are built.
-        CheckBeamsHydroChecks.GetBeamLoadCases(data, beamResultsList, cUMData.MemberImportantPoints);
-        cUMData.Results.ReactionsLoadCase = BuildLoadCaseReactions(data, beamResultsList, cUMData.MemberImportantPoints, cUMData.GroupLoadCasesResults);
+        CheckBeamsHydroChecks.GetBeamLoadCases(data, beamResultsList, cUMData.PointsOnMember);
+        cUMData.Reactions.ReactionsLoadCase = BuildLoadCaseReactions(data, beamResultsList, cUMData.PointsOnMember, cUMData.ResultsSWOnMember);
         stopwatch.Stop();
         stopwatch.Start();
       }
 
       // Combinations and envelopes
-      cUMData.LoadCaseCombiSectionsList = SumBeamResults(cUMData.LoadCaseCombiResults, beamResultsList);
+      cUMData.MembersResultsCombination = SumBeamResults(cUMData.Combinations, beamResultsList);
 
-      cUMData.ProfileCharsTableList = new List<ProfileChars[]>();
+      cUMData.CssList = new List<ProfileChars[]>();
 
       foreach (MemberData memberData in data.Geometry.Members)
       {
-        for (int j = 0; j < cUMData.LoadCaseCombiResults.Count; j++)
+        for (int j = 0; j < cUMData.Combinations.Count; j++)
         {
           // Indexes the section list by Id - 1, so member ids must run from 1 without gaps in the
           // same order as the combination sections; a missing or out-of-order id reads another
           // member's envelope or throws.
-          LoadCaseCombiResults loadCaseCombiResults = cUMData.LoadCaseCombiSectionsList[memberData.Id - 1].LoadCaseCombiResults[j];
+          LoadCaseCombiResults loadCaseCombiResults = cUMData.MembersResultsCombination[memberData.Id - 1].LoadCaseCombiResults[j];
 
           CombinationResultsExtremeSectionForces combination;
           if (data.UniversalDataSystem == UniversalDataSystem.FEM)
@@ -188,20 +188,20 @@ namespace Pelvilor.CalcController.Universal
 
           // Level 0 is passed for every member, and combination.GetMinResults() supplies the
           // section demands used to pick profiles.
-          cUMData.ProfileCharsTable.AddProfileCharsByMember(memberData, 0, cUMData.LoadCaseCombiResults[j].Index, combination.GetMinResults());
+          cUMData.ProfileCharsTable.AddProfileCharsByMember(memberData, 0, cUMData.Combinations[j].Index, combination.GetMinResults());
         }
       }
 
       stopwatch.Stop();
       stopwatch.Start();
 
-      foreach (ProfileChars[] tableProfileCharsArray in cUMData.ProfileCharsTableList)
+      foreach (ProfileChars[] tableProfileCharsArray in cUMData.CssList)
       {
         var profileMemberWeight = new ProfileMemberWeight();
-        profileMemberWeight.Profiles = tableProfileCharsArray;
+        profileMemberWeight.ProfileChars = tableProfileCharsArray;
         // One slot per level group. This assumes the levels are exactly 1..levelCalc.Count; a
         // level above the group count overflows the array.
-        profileMemberWeight.ProfileLengths = new double[levelCalc.Count];
+        profileMemberWeight.Weight = new double[levelCalc.Count];
         foreach (var parameter in levelCalc)
         {
           foreach (MemberData memberId in parameter)
@@ -211,8 +211,8 @@ namespace Pelvilor.CalcController.Universal
             // 6.0 bay and 12.5 per unit the member adds 75.0.
             double num = tableProfileCharsArray[memberId.LevelOfCalculation - 1].Values[15];
             double value = memberBayLength[memberId.Id] * num;
-            profileMemberWeight.Weight += value;
-            profileMemberWeight.ProfileLengths[memberId.LevelOfCalculation - 1] += value;
+            profileMemberWeight.SumWeight += value;
+            profileMemberWeight.Weight[memberId.LevelOfCalculation - 1] += value;
           }
         }
 
@@ -224,7 +224,7 @@ namespace Pelvilor.CalcController.Universal
 
       // Sorts ascending, so the lightest candidate profile set comes first; ties keep their table
       // order because OrderBy is stable.
-      cUMData.ProfileWeightsList = profileMemberWeights.OrderBy(p => p.Weight).ToList();
+      cUMData.SortedProfilesMembersWeight = profileMemberWeights.OrderBy(p => p.SumWeight).ToList();
       stopwatch.Stop();
     }
 
@@ -252,7 +252,7 @@ namespace Pelvilor.CalcController.Universal
       IDictionary<int, TypeOfLoadCase> typeOfLoadCaseNatureDictionary = new Dictionary<int, TypeOfLoadCase>();
       // Fills typeOfLoadCaseNatureDictionary, which the result readers below need to classify load
       // cases.
-      IServiceInputParam serviceInputParam = new UniversalModuleModelCreatorService().CreateAnalyticalInputModel(data, this.TempFemFilesLocation, calculationUniversalModuleData.MemberImportantPoints, materialStrength, ref typeOfLoadCaseNatureDictionary);
+      IServiceInputParam serviceInputParam = new UniversalModuleModelCreatorService().CreateAnalyticalInputModel(data, this.TempFemFilesLocation, calculationUniversalModuleData.PointsOnMember, materialStrength, ref typeOfLoadCaseNatureDictionary);
       // Results are read only after this call returns, so the order of solve, read and reactions
       // must stay as it is.
       this.CalculationService.PerformCalculation(serviceInputParam, null, null, 40);
@@ -261,7 +261,7 @@ namespace Pelvilor.CalcController.Universal
       object obj = universalModelFemResultsService.GetResults(ref beamResultsList, materialStrength, ref groupLoadCasesResults, typeOfLoadCaseNatureDictionary);
       var members = serviceInputParam.StructuralModel.ContainerStorage.GetContainer<IMember1D>().ToArray();
       // The member range is 0 to count - 1, covering every 1D member in the analytical model.
-      calculationUniversalModuleData.Results.ReactionsLoadCase = universalModelFemResultsService.CreateAssumedReactionLoadCase(data, 0, members.Count() - 1, groupLoadCasesResults, typeOfLoadCaseNatureDictionary);
+      calculationUniversalModuleData.Reactions.ReactionsLoadCase = universalModelFemResultsService.CreateAssumedReactionLoadCase(data, 0, members.Count() - 1, groupLoadCasesResults, typeOfLoadCaseNatureDictionary);
       // The input model is released only on success. If an earlier step throws, it is not
       // disposed.
       CommonHelper.DisposeServiceInputParam(serviceInputParam);

@@ -105,7 +105,7 @@ namespace Pelvilor.CalcController.Universal
                     // Čtení extrémů z profilu nosníku a tvorba extremů na členech
                     var importantPointsMembers = memberImportantPoints[memberData.Id];
                     var importantPointsMembersDistinct = importantPointsMembers
-                        .Distinct((x, y) => x.PositionLocation == y.PositionLocation).Where(p => p.PositionLocation != 0).ToList();
+                        .Distinct((x, y) => x.BeginPos == y.BeginPos).Where(p => p.PositionLocation != 0).ToList();
 
                     var extremesPurlin = ExtremesWallForces.GetExtremeWallForces();
                     // k starts at -1 and is advanced before the fire filter. This keeps it equal
@@ -261,7 +261,7 @@ namespace Pelvilor.CalcController.Universal
                                 // point per position, and position 0 is excluded. An empty result
                                 // means the member has no intermediate restraint points.
                                 var gkkResult = GetGkks(importantPointsMembers
-                                    .Distinct((x, y) => x.PositionLocation == y.PositionLocation).Where(p => p.PositionLocation != 0).ToList(), memberData);
+                                    .Distinct((x, y) => x.BeginPos == y.BeginPos).Where(p => p.PositionLocation != 0).ToList(), memberData);
                                 // For SAFIR86 without restraint points, the critical forces are
                                 // collected once over the full bay at index 0.
                                 if (inputData.UniversalDataSystem == UniversalDataSystem.SAFIR86 && !gkkResult.Any())
@@ -540,10 +540,10 @@ namespace Pelvilor.CalcController.Universal
 
                     var beamChecks = new BeamChecks();
                     beamChecks.ProfileResult = new List<ProfileResult>();
-                    beamChecks.BeamNumber = memberData.Id;
+                    beamChecks.BeamId = memberData.Id;
                     // The stored level is one lower than the member's LevelOfCalculation. For
                     // example, level 1 is stored as 0.
-                    beamChecks.LevelOfCalculation = memberData.LevelOfCalculation - 1;
+                    beamChecks.Level = memberData.LevelOfCalculation - 1;
                     beamChecks.Name = memberData.Name;
                     beamChecks.MaxTxCsn = maxLoadedTopFlangeLPosCsn;
                     beamChecks.MaxTxCsnP = maxLoadedTopFlangeLNegCsn;

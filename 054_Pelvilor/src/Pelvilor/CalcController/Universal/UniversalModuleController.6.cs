@@ -30,7 +30,7 @@ namespace Pelvilor.CalcController.Universal
             bool isBeam = connection.Key[0] == 'B';
             // The check is looked up by connection.Id, not by the number parsed from the key. If
             // no check has that MemberId, Find returns null and the reads below throw.
-            BeamChecks _beamCheck = beamChecks.BeamChecks.Find(x => x.MemberId == connection.Id);
+            BeamChecks _beamCheck = beamChecks.BeamChecks.Find(x => x.BeamId == connection.Id);
 
             #region Common UI
 
@@ -49,10 +49,10 @@ namespace Pelvilor.CalcController.Universal
             // The starting strength values come from this connection's own check. They are summed
             // with the next member's check further down when one is set.
             results.ConnectionCommonUI = ConnectionUMType.Variant01;
-            results.RCStrengthCommonUI = _beamCheck.C11;
-            results.NStrengthCommonUI = _beamCheck.RT;
-            results.VzStrengthCommonUI = _beamCheck.MaxVz;
-            results.VyStrengthCommonUI = _beamCheck.MaxVy;
+            results.RCStrengthCommonUI = _beamCheck.maxVzU;
+            results.NStrengthCommonUI = _beamCheck.BeginVyU;
+            results.VzStrengthCommonUI = _beamCheck.maxVzD;
+            results.VyStrengthCommonUI = _beamCheck.EndVyU;
             results.AdditionalCommonUI = false;
 
             // When a next connected member is given, its check is added to each strength value.
@@ -63,11 +63,11 @@ namespace Pelvilor.CalcController.Universal
                 // number is used as the MemberId.
                 string keyNext = connection.ConnectedMemberNext.Remove(0, 1);
                 int indexBeamNext = Convert.ToInt16(keyNext);
-                BeamChecks checkBeamNext = beamChecks.BeamChecks.Find(x => x.MemberId == indexBeamNext);
-                results.RCStrengthCommonUI = results.RCStrengthCommonUI + checkBeamNext.C11;
-                results.NStrengthCommonUI = results.NStrengthCommonUI + checkBeamNext.RT;
-                results.VzStrengthCommonUI = results.VzStrengthCommonUI + checkBeamNext.MaxVz;
-                results.VyStrengthCommonUI = results.VyStrengthCommonUI + checkBeamNext.MaxVy;
+                BeamChecks checkBeamNext = beamChecks.BeamChecks.Find(x => x.BeamId == indexBeamNext);
+                results.RCStrengthCommonUI = results.RCStrengthCommonUI + checkBeamNext.maxVzU;
+                results.NStrengthCommonUI = results.NStrengthCommonUI + checkBeamNext.BeginVyU;
+                results.VzStrengthCommonUI = results.VzStrengthCommonUI + checkBeamNext.maxVzD;
+                results.VyStrengthCommonUI = results.VyStrengthCommonUI + checkBeamNext.EndVyU;
             }
 
             #endregion
@@ -96,7 +96,7 @@ namespace Pelvilor.CalcController.Universal
 
                 // Above 15000 the line, geometry and detailing sections are enabled. This test is
                 // separate from the size bands below and does not depend on them.
-                if(_beamCheck.C11 > 15000 || _beamCheck.MaxVz > 15000)
+                if(_beamCheck.maxVzU > 15000 || _beamCheck.maxVzD > 15000)
                 {
                     results.ConnectionLineUI = true;
                     results.GeometryCommonUI = true;
@@ -106,9 +106,9 @@ namespace Pelvilor.CalcController.Universal
                 // The bands are checked in order, and a later matching band overwrites the values
                 // of an earlier one. At exactly 20000 only the first band applies, and above 20000
                 // it no longer applies because of the Max checks that follow.
-                if(_beamCheck.C11 <= 20000)
+                if(_beamCheck.maxVzU <= 20000)
                 {
-                    if(_beamCheck.MaxVz <= 20000)
+                    if(_beamCheck.maxVzD <= 20000)
                     {
                         results.NearestColumnCommonUI = 6;
                         results.RCDesignCommonUI = 6;
@@ -118,9 +118,9 @@ namespace Pelvilor.CalcController.Universal
                 }
                 // The band uses the larger of C11 and MaxVz. For example, C11 25000 with MaxVz
                 // 5000 falls in the 20000–40000 band and gives size 8.
-                if(System.Math.Max(_beamCheck.C11,_beamCheck.MaxVz) > 20000)
+                if(System.Math.Max(_beamCheck.maxVzU,_beamCheck.maxVzD) > 20000)
                 {
-                    if(System.Math.Max(_beamCheck.C11,_beamCheck.MaxVz)<= 40000)
+                    if(System.Math.Max(_beamCheck.maxVzU,_beamCheck.maxVzD)<= 40000)
                     {
                         results.NearestColumnCommonUI = 8;
                         results.RCDesignCommonUI = 8;
@@ -129,9 +129,9 @@ namespace Pelvilor.CalcController.Universal
                     }
                 }
 
-                if(System.Math.Max(_beamCheck.C11,_beamCheck.MaxVz) > 40000)
+                if(System.Math.Max(_beamCheck.maxVzU,_beamCheck.maxVzD) > 40000)
                 {
-                    if(System.Math.Max(_beamCheck.C11,_beamCheck.MaxVz)<= 60000)
+                    if(System.Math.Max(_beamCheck.maxVzU,_beamCheck.maxVzD)<= 60000)
                     {
                         results.NearestColumnCommonUI = 10;
                         results.RCDesignCommonUI = 10;
@@ -142,7 +142,7 @@ namespace Pelvilor.CalcController.Universal
 
                 // Above 60000 the sizes stay at 10, the same as the band below. Connection
                 // reinforcement and the connected-members section are added on top of that.
-                if(System.Math.Max(_beamCheck.C11,_beamCheck.MaxVz) > 60000)
+                if(System.Math.Max(_beamCheck.maxVzU,_beamCheck.maxVzD) > 60000)
                 {
                     results.NearestColumnCommonUI = 10;
                     results.RCDesignCommonUI = 10;
@@ -159,7 +159,7 @@ namespace Pelvilor.CalcController.Universal
                     //Panel
                     #region Panel
 
-                    if(_beamCheck.RT > 15000 || _beamCheck.MaxVy > 15000)
+                    if(_beamCheck.BeginVyU > 15000 || _beamCheck.EndVyU > 15000)
                     {
                         results.ConnectionLineUI = true;
                         results.GeometryCommonUI = true;
@@ -167,9 +167,9 @@ namespace Pelvilor.CalcController.Universal
                     }
 
                     // This band ladder is the same as the beam one, but it uses RT and MaxVy.
-                    if(_beamCheck.RT <= 20000)
+                    if(_beamCheck.BeginVyU <= 20000)
                     {
-                        if(_beamCheck.MaxVy <= 20000)
+                        if(_beamCheck.EndVyU <= 20000)
                         {
                             results.NearestColumnCommonUI = 6;
                             results.RCDesignCommonUI = 6;
@@ -177,9 +177,9 @@ namespace Pelvilor.CalcController.Universal
                             results.SteelReinforcementCommonUI = 4;
                         }
                     }
-                    if(System.Math.Max(_beamCheck.RT,_beamCheck.MaxVy) > 20000)
+                    if(System.Math.Max(_beamCheck.BeginVyU,_beamCheck.EndVyU) > 20000)
                     {
-                        if(System.Math.Max(_beamCheck.RT,_beamCheck.MaxVy)<= 40000)
+                        if(System.Math.Max(_beamCheck.BeginVyU,_beamCheck.EndVyU)<= 40000)
                         {
                             results.NearestColumnCommonUI = 8;
                             results.RCDesignCommonUI = 8;
@@ -187,9 +187,9 @@ namespace Pelvilor.CalcController.Universal
                             results.SteelReinforcementCommonUI = 8;
                         }
                     }
-                    if(System.Math.Max(_beamCheck.RT,_beamCheck.MaxVy) > 40000)
+                    if(System.Math.Max(_beamCheck.BeginVyU,_beamCheck.EndVyU) > 40000)
                     {
-                        if(System.Math.Max(_beamCheck.RT,_beamCheck.MaxVy)<= 60000)
+                        if(System.Math.Max(_beamCheck.BeginVyU,_beamCheck.EndVyU)<= 60000)
                         {
                             results.NearestColumnCommonUI = 10;
                             results.RCDesignCommonUI = 10;
@@ -197,7 +197,7 @@ namespace Pelvilor.CalcController.Universal
                             results.SteelReinforcementCommonUI = 10;
                         }
                     }
-                    if(System.Math.Max(_beamCheck.RT,_beamCheck.MaxVy) > 60000)
+                    if(System.Math.Max(_beamCheck.BeginVyU,_beamCheck.EndVyU) > 60000)
                     {
                         results.NearestColumnCommonUI = 10;
                         results.RCDesignCommonUI = 10;
@@ -219,8 +219,8 @@ namespace Pelvilor.CalcController.Universal
                 // null and member.Id throws.
                 var member = um.Geometry.Members.Find(x => x.Id == connection.Id);
                 
-                BeamChecks _beamCheckBeam = beamChecks.BeamChecks.Find(x => x.MemberId == member.Id);
-                var beam = _beamCheckBeam.MainResult;
+                BeamChecks _beamCheckBeam = beamChecks.BeamChecks.Find(x => x.BeamId == member.Id);
+                var beam = _beamCheckBeam.ProfileResult;
                 // Profile data is read only when the first main result has a profile. Otherwise
                 // the result keeps only the common values set above.
                 if (beam[0].Profile != null)
@@ -232,7 +232,7 @@ namespace Pelvilor.CalcController.Universal
                     
                     // The panel profile is taken from this connection's check result, not from the
                     // member's check. The two can differ.
-                    ProfileResult beamPanelData = _beamCheck.MainResult[0];
+                    ProfileResult beamPanelData = _beamCheck.ProfileResult[0];
                     var profileTypePanel = beamPanelData.Profile.GetProfileType(um.CountryCode);
                     var profileCharsPanel = profileTypePanel.GetProfiles(um.CountryCode)[beamPanelData.Profile];
                     if (member.DoubleProfile)
@@ -252,13 +252,13 @@ namespace Pelvilor.CalcController.Universal
                             // With a next member, the connection checks run only when all four
                             // values are at most 3000. Exceeding any one of them skips the checks
                             // and keeps the defaults above.
-                            if (_beamCheck.C11 <= 3000)
+                            if (_beamCheck.maxVzU <= 3000)
                             {
-                                if (_beamCheck.MaxVz <= 3000)
+                                if (_beamCheck.maxVzD <= 3000)
                                 {
-                                    if (_beamCheck.RT <= 3000)
+                                    if (_beamCheck.BeginVyU <= 3000)
                                     {
-                                        if (_beamCheck.MaxVy <= 3000)
+                                        if (_beamCheck.EndVyU <= 3000)
                                         {
                                             ApplyConnectionChecks(um.UniversalDataSystem, results, profileType, profileChars, profileTypePanel, profileCharsPanel);
                                         }
@@ -278,11 +278,11 @@ namespace Pelvilor.CalcController.Universal
                             {
                                 // The connection checks and the reinforcement flags below are
                                 // independent tests. Between 3000 and 15000 neither one applies.
-                                if (_beamCheck.C11 <= 3000 && _beamCheck.MaxVz <= 3000)
+                                if (_beamCheck.maxVzU <= 3000 && _beamCheck.maxVzD <= 3000)
                                 {
                                     ApplyConnectionChecks(um.UniversalDataSystem, results, profileType, profileChars, profileTypePanel, profileCharsPanel);
                                 }
-                                if (_beamCheck.C11 > 15000 || _beamCheck.MaxVz > 15000)
+                                if (_beamCheck.maxVzU > 15000 || _beamCheck.maxVzD > 15000)
                                 {
                                     results.ConnectionReinforcementCommonUI = 1;
                                     results.ConnectedMembersCommonUI = true;
@@ -293,11 +293,11 @@ namespace Pelvilor.CalcController.Universal
                             }
                             else
                             {
-                                if(_beamCheck.RT <= 3000 && _beamCheck.MaxVy <= 3000)
+                                if(_beamCheck.BeginVyU <= 3000 && _beamCheck.EndVyU <= 3000)
                                 {
                                     ApplyConnectionChecks(um.UniversalDataSystem, results, profileType, profileChars, profileTypePanel, profileCharsPanel);
                                 }
-                                if (_beamCheck.RT > 15000 || _beamCheck.MaxVy > 15000)
+                                if (_beamCheck.BeginVyU > 15000 || _beamCheck.EndVyU > 15000)
                                 {
                                     results.ConnectionReinforcementCommonUI = 1;
                                     results.ConnectedMembersCommonUI = true;
@@ -324,13 +324,13 @@ namespace Pelvilor.CalcController.Universal
                             results.DoubleProfileCommonUI = false;
                             results.MasterConnectionCommonUI = MasterConnectionUMType.Variant03;
 
-                            if (_beamCheck.C11 <= 3000)
+                            if (_beamCheck.maxVzU <= 3000)
                             {
-                                if (_beamCheck.MaxVz <= 3000)
+                                if (_beamCheck.maxVzD <= 3000)
                                 {
-                                    if (_beamCheck.RT <= 3000)
+                                    if (_beamCheck.BeginVyU <= 3000)
                                     {
-                                        if (_beamCheck.MaxVy <= 3000)
+                                        if (_beamCheck.EndVyU <= 3000)
                                         {
                                             ApplyConnectionChecks(um.UniversalDataSystem, results, profileType, profileChars, profileTypePanel, profileCharsPanel);
                                         }
@@ -349,7 +349,7 @@ namespace Pelvilor.CalcController.Universal
                             // An RO of 0.002 or more keeps column size 8 and the load section.
                             // Anything below that switches them to size 6 and hides the load
                             // section.
-                            if (profileChars[ProfileChar.RO] >= 0.002)
+                            if (profileChars[ProfileChar.Thickness] >= 0.002)
                             {
                                 results.NearestColumnCommonUI = 8;                                
                                 results.LoadCommonUI = true;
@@ -364,14 +364,14 @@ namespace Pelvilor.CalcController.Universal
                             results.DetailingCommonUI = true;
                             if (isBeam)
                             {
-                                if (_beamCheck.C11 <= 3000)
+                                if (_beamCheck.maxVzU <= 3000)
                                 {
-                                    if (_beamCheck.MaxVz <= 3000)
+                                    if (_beamCheck.maxVzD <= 3000)
                                     {
                                         ApplyConnectionChecks(um.UniversalDataSystem, results, profileType, profileChars, profileTypePanel, profileCharsPanel);
                                     }
                                 }
-                                if (_beamCheck.C11 > 15000 || _beamCheck.MaxVz > 15000)
+                                if (_beamCheck.maxVzU > 15000 || _beamCheck.maxVzD > 15000)
                                 {
                                     results.ConnectionReinforcementCommonUI = 1;
                                     results.ConnectedMembersCommonUI = true;
@@ -382,11 +382,11 @@ namespace Pelvilor.CalcController.Universal
                             }
                             else
                             {
-                                if (_beamCheck.RT <= 3000 && _beamCheck.MaxVy <= 3000)
+                                if (_beamCheck.BeginVyU <= 3000 && _beamCheck.EndVyU <= 3000)
                                 {
                                     ApplyConnectionChecks(um.UniversalDataSystem, results, profileType, profileChars, profileTypePanel, profileCharsPanel);
                                 }
-                                if (_beamCheck.RT > 15000 || _beamCheck.MaxVy > 15000)
+                                if (_beamCheck.BeginVyU > 15000 || _beamCheck.EndVyU > 15000)
                                 {
                                     results.ConnectionReinforcementCommonUI = 1;
                                     results.ConnectedMembersCommonUI = true;
@@ -400,7 +400,7 @@ namespace Pelvilor.CalcController.Universal
                             // above, so it overrides a type that the call may have chosen.
                             results.ConnectionCommonUI = ConnectionUMType.Variant03;
                             // A panel PU of 0.202 or less enables the line and detailing sections.
-                            if (profileCharsPanel[ProfileChar.PU] <= 0.202)
+                            if (profileCharsPanel[ProfileChar.Height] <= 0.202)
                             {
                                 results.ConnectionLineUI = true;
                                 results.DetailingCommonUI = true;
@@ -408,7 +408,7 @@ namespace Pelvilor.CalcController.Universal
                             } 
                             // For PFS profiles, the same PU limit also enables the
                             // connected-members section.
-                            if (profileType == ProfileType.PFS && profileCharsPanel[ProfileChar.PU] <= 0.202)
+                            if (profileType == ProfileType.PFS && profileCharsPanel[ProfileChar.Height] <= 0.202)
                             {
                                 results.ConnectedMembersCommonUI = true;
                                 results.ConnectionLineUI = true;

@@ -37,17 +37,17 @@ namespace Pelvilor.CalcController.Universal
                 return; // skip other checks
 
             CacheSlot56.Set(beamConnRes, true);
-            CacheSlot124.Set(beamConnRes, profileCharsConnMember[ProfileChar.Diameter]);
+            CacheSlot124.Set(beamConnRes, profileCharsConnMember[ProfileChar.Height]);
 
             // No further flag is set when the main member is round, when a round connected member
             // has a diameter up to 0.262, or when the main member is more than 0.007 thicker than
             // the connected one.
             if (profileTypesMainMember == ProfileType.Round
-                || (profileTypesConnMember == ProfileType.Round && profileCharsConnMember[ProfileChar.Diameter] <= 0.262)
+                || (profileTypesConnMember == ProfileType.Round && profileCharsConnMember[ProfileChar.Height] <= 0.262)
                 || profileCharsMainMember[ProfileChar.Thickness] - profileCharsConnMember[ProfileChar.Thickness] > 0.007)
                 return;
             // Connected diameters above 0.432 are excluded as well.
-            if (profileCharsConnMember[ProfileChar.Diameter] > 0.432)
+            if (profileCharsConnMember[ProfileChar.Height] > 0.432)
                 return;                                // In excel not checked in this case
             CacheSlot108.Set(beamConnRes, true);
         }
@@ -187,14 +187,14 @@ namespace Pelvilor.CalcController.Universal
                 // FirstOrDefault returns null for a result whose member id is absent from the
                 // geometry, and the coordinate comparison below then dereferences it.
                 MemberData importantMember = data.Geometry.Members
-                    .FirstOrDefault(m => m.Id == member.MemberId);
+                    .FirstOrDefault(m => m.Id == member.BeamId);
                 foreach (LoadCaseCombiResults item in member.LoadCaseCombiResults)
                 {
                     // Load-case entries are shared across members: the first existing entry whose
                     // LoadCase is compatible with this result's type is reused, so one entry
                     // collects reactions of every member for that case.
                     LoadCasesReaction3D planeReactions =
-                        loadCasesReaction3DCollections.FirstOrDefault(p => p.LoadCase.IsCompatible(item.TypeOfLoadCase));
+                        loadCasesReaction3DCollections.FirstOrDefault(p => p.TypeOfLoadCase == item.TypeOfLoadCase);
                     if (planeReactions == null)
                     {
                         planeReactions = new LoadCasesReaction3D();
@@ -252,7 +252,7 @@ namespace Pelvilor.CalcController.Universal
                     foreach (LoadCaseCombiResults item in p.Value.LoadCaseCombiResults)
                     {
                         LoadCasesReaction3D planeReactions =
-                            loadCasesReaction3DCollections.FirstOrDefault(e => e.LoadCase.IsCompatible(item.TypeOfLoadCase));
+                            loadCasesReaction3DCollections.FirstOrDefault(e => e.TypeOfLoadCase == item.TypeOfLoadCase);
                         if (planeReactions == null)
                         {
                             planeReactions = new LoadCasesReaction3D();
@@ -311,7 +311,7 @@ namespace Pelvilor.CalcController.Universal
         public static void UpdateAllResultsByReactions(UniversalData data, List<BeamResults> beamsResults, 
             IDictionary<int, List<MemberImportantPoint>> pointsOnMember)
         {
-            var groupMembers = data.Geometry.Members.GroupBy(p => p.NameOfProfile).ToList();
+            var groupMembers = data.Geometry.Members.GroupBy(p => p.Name).ToList();
 
             // Profile groups are walked from the last group to the first, so reactions are added
             // in reverse order of the profile names' first appearance.
@@ -338,7 +338,7 @@ namespace Pelvilor.CalcController.Universal
                     // and point.
                     double lenthUsed = MemberDataHelper.GetBayLength(data, member);
 
-                    foreach (var reaction in beamsResults.Find(m => m.MemberId == member.Id).LoadCaseCombiResults)
+                    foreach (var reaction in beamsResults.Find(m => m.BeamId == member.Id).LoadCaseCombiResults)
                     {
                         k++;
 
@@ -350,10 +350,10 @@ namespace Pelvilor.CalcController.Universal
                                 continue;
                             }
 
-                            var reactionForSpecificFrame = beamsResults.Find(m => m.MemberId == importantPoint.MemberData.Id)
+                            var reactionForSpecificFrame = beamsResults.Find(m => m.BeamId == importantPoint.MemberData.Id)
                                                                        .LoadCaseCombiResults[k];
 
-                            double VyResultCap = BeamResultsHelper.GetReactionInModelCoord(member, importantPoint.MemberData, reactionForSpecificFrame.Rz1, reactionForSpecificFrame.Rz2);
+                            double VyResultCap = GetReactionInCrossPoint(member, importantPoint.MemberData, reactionForSpecificFrame.Rz1, reactionForSpecificFrame.Rz2);
 
                             // For SCIA data the load-case combination results at positions 6 and 7
                             // are applied along the Y axis; every other position, and every

@@ -32,7 +32,7 @@ namespace Pelvilor.CalcController.Universal
             var resultPoints = pointsOnMember[mb.Id];
             // Points without an end position are not treated as members resting on this one and
             // are ignored.
-            var resultPointsForCurrentMembers = resultPoints.Where(x => x.EndPos != null).ToList();
+            var resultPointsForCurrentMembers = resultPoints.Where(x => x.ConnectionPoint).ToList();
             // Only the first load case combination of the self-weight results is used, keyed by
             // member id and then by the name of that member's profile; a missing member or profile
             // name throws.
@@ -56,7 +56,7 @@ namespace Pelvilor.CalcController.Universal
                     // force it puts on mb.
                     double splitForceLocal = InstanceHolder61.DivideMemberEndForceIntoComponents(mb, resultPoint.MemberData, rz1, rz2);
                     var length2 = MemberDataHelper.GetBayLength(data, resultPoint.MemberData);
-                    var resultPoints2 = pointsOnMember[resultPoint.MemberData.Id].Where(x => x.EndPos != null).ToList();
+                    var resultPoints2 = pointsOnMember[resultPoint.MemberData.Id].Where(x => x.ConnectionPoint).ToList();
                     if (resultPoints2.Any())
                     {
                         foreach (var resultPoint2 in resultPoints2)

@@ -64,10 +64,10 @@ namespace Pelvilor.CalcController.Universal
                 {
                     foreach (MemberData member in MasterRafterList[i].AsEnumerable().OrderBy(x => x.Id))
                     {
-                        mattingProfilesDictionary.Add(member.Id, WeightOfProfField.ProfilesOfMembers[profileIndex]);
+                        mattingProfilesDictionary.Add(member.Id, WeightOfProfField.ProfileChars[profileIndex]);
                     }
                 }
-                levResult = BuildLevelResults(data, context, checkCalculator, MasterRafterList, calculationData.LoadCombinations, calculationData.CombinationResults, calculationData.LoadCaseResults, calculationData.CheckSections, calculationData.ChecksMapper, mattingProfilesDictionary);
+                levResult = BuildLevelResults(data, context, checkCalculator, MasterRafterList, calculationData.LoadCombinations, calculationData.CombinationResults, calculationData.LoadCaseResults, calculationData.CheckSections, calculationData.checkMapHelper, mattingProfilesDictionary);
 
                 // A set fails when its worst check ratio exceeds 1. On failure the lower bound
                 // moves up to the current index; on success the upper bound moves down. The next
@@ -139,14 +139,14 @@ namespace Pelvilor.CalcController.Universal
                     {
                         foreach (MemberData member in MasterRafterList[ik].AsEnumerable().OrderBy(x => x.Id))
                         {
-                            mattingProfilesDictionary.Add(member.Id, wProfF.ProfilesOfMembers[profileIndex]);
+                            mattingProfilesDictionary.Add(member.Id, wProfF.ProfileChars[profileIndex]);
                         }
                     }
 
                     // Sets that fail ValidateLoadCaseNames are skipped without building results.
                     if (ValidateLoadCaseNames(calculationData, wProfF))
                     {
-                        LevelResults levelResult = BuildLevelResults(data, context, checkCalculator, MasterRafterList, calculationData.LoadCombinations, calculationData.CombinationResults, calculationData.LoadCaseResults, calculationData.CheckSections, calculationData.ChecksMapper, mattingProfilesDictionary);
+                        LevelResults levelResult = BuildLevelResults(data, context, checkCalculator, MasterRafterList, calculationData.LoadCombinations, calculationData.CombinationResults, calculationData.LoadCaseResults, calculationData.CheckSections, calculationData.checkMapHelper, mattingProfilesDictionary);
                         
                         if (levelResult.AllVerified)
                         {
@@ -163,21 +163,21 @@ namespace Pelvilor.CalcController.Universal
                                 switch (ind)
                                 {
                                     case 0:
-                                        if (levelResult.BeamChecks.Where(v => v.MemberIndex == ind).Where(v => v.Verified != true).Any())
+                                        if (levelResult.BeamChecks.Where(v => v.BeamId == ind).Where(v => v.Verified != true).Any())
                                         {
-                                            calculationData.ChecksMapper.AddMessage(ind.ToString() + " " + wProfF.ProfilesOfMembers[0].Name, true);
+                                            calculationData.checkMapHelper.AddMessage(ind.ToString() + " " + wProfF.ProfileChars[0].Name, true);
                                         }
                                         break;
                                     case 1:
-                                        if (levelResult.BeamChecks.Where(v => v.MemberIndex == ind).Where(v => v.Verified != true).Any())
+                                        if (levelResult.BeamChecks.Where(v => v.BeamId == ind).Where(v => v.Verified != true).Any())
                                         {
-                                            calculationData.ChecksMapper.AddMessage(ind.ToString() + " " + wProfF.ProfilesOfMembers[1].Name, true);
+                                            calculationData.checkMapHelper.AddMessage(ind.ToString() + " " + wProfF.ProfileChars[1].Name, true);
                                         }
                                         break;
                                     case 2:
-                                        if (levelResult.BeamChecks.Where(v => v.MemberIndex == ind).Where(v => v.Verified != true).Any())
+                                        if (levelResult.BeamChecks.Where(v => v.BeamId == ind).Where(v => v.Verified != true).Any())
                                         {
-                                            calculationData.ChecksMapper.AddMessage(ind.ToString() + " " + wProfF.ProfilesOfMembers[2].Name, true);
+                                            calculationData.checkMapHelper.AddMessage(ind.ToString() + " " + wProfF.ProfileChars[2].Name, true);
                                         }
                                         break;
                                 }
@@ -205,10 +205,10 @@ namespace Pelvilor.CalcController.Universal
                         {
                             foreach (MemberData member in MasterRafterList[ik].AsEnumerable().OrderBy(x => x.Id))
                             {
-                                mattingProfilesDictionary.Add(member.Id, wProfF.ProfilesOfMembers[profileIndex]);
+                                mattingProfilesDictionary.Add(member.Id, wProfF.ProfileChars[profileIndex]);
                             }
                         }
-                        LevelResults levelResult = BuildLevelResults(data, context, checkCalculator, MasterRafterList, calculationData.LoadCombinations, calculationData.CombinationResults, calculationData.LoadCaseResults, calculationData.CheckSections, calculationData.ChecksMapper, mattingProfilesDictionary);
+                        LevelResults levelResult = BuildLevelResults(data, context, checkCalculator, MasterRafterList, calculationData.LoadCombinations, calculationData.CombinationResults, calculationData.LoadCaseResults, calculationData.CheckSections, calculationData.checkMapHelper, mattingProfilesDictionary);
                         if (levelResult.AllVerified)
                         {
                             calculationData.SetCurrentIndex(i);
@@ -222,7 +222,7 @@ namespace Pelvilor.CalcController.Universal
             SetStep(3, Pelvilor.Resources.Properties.Resources.CalculatingFEM + "Z-1265");
             sw.Stop();
             // The stored result can still fail a check when no candidate passed every check.
-            resultContainer.Checks.Add(lastSuccess);
+            resultContainer.LevelResults.Add(lastSuccess);
             sw.Start();
         }
 
