@@ -62,6 +62,12 @@ namespace Pelvilor.DataModel
         Universal,
         Norms30,
         Norms30ExWynikiKonsultacji,
+        TH,
+        ID,
+        MY,
+        CL,
+        USA1,
+        USA2,
         AE1,
         BE1,
         BE2

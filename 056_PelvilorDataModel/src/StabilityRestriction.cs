@@ -22,6 +22,11 @@ namespace Pelvilor.DataModel
         FEM,
         Distorsion,
         Lateral,
+        SandwichPanel,
+        SelfStabilityEffect,
+        IntermediateBracing,
+        Both,
+        HorizontalStable,
         Rk0
     }
 }

@@ -25,6 +25,10 @@ namespace Pelvilor.DataModel
         JustCalculate,
         CompareWithIdealizedState,
         BasicMaterials, Purlin, CalculationMenu,
-        UMFacade
+        UMFacade,
+        GustCoefficient,
+        Calculation,
+        Span,
+        DoubleSpan
     }
 }

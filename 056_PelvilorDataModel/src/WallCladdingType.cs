@@ -13,6 +13,9 @@ namespace Pelvilor.DataModel
         Sheeting,
         Panels,
         Eaves,
+        InsulatedLight,
+        Wbs,
+        WithTrays,
         SandwichWallPanel
     }
 }

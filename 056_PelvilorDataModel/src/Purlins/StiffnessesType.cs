@@ -11,6 +11,7 @@ namespace Pelvilor.DataModel.Purlins
         Reduced = EffectiveD,
         Positive = Effective,
         TorsionalBendingStiffness,
+        WithFixtureDeflection = 3,
         AfterReleasing
     }
 }
