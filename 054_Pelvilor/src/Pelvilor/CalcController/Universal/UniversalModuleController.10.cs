@@ -19,7 +19,7 @@ public partial class UniversalModuleController : CalculationController
 	private static void ApplyFireResistance(UniversalData universalData, MemberData memberData, SectionForces3D[] sectionForces, double fireParameterA, double fireParameterB, ProfileCheckCalculator3 checkCalculator, CalcContext calcContext, ProfileChars profileChars, ProfileResult[] profileResults, double coefficient1, double coefficient2, double length, CombinationCritical combinationCritical = null)
 	{
 		ProfileFireCalculation fireCalculation = new ProfileFireCalculation(new SteelTemperatureCalculator(), fireParameterA, fireParameterB);
-		ProfileResult[] array = calcContext.CreateProfileResults(memberData, checkCalculator, sectionForces, coefficient1, coefficient2, 0.0, combinationCritical, null, profileChars, 0.0, length);
+		ProfileResult[] array = calcContext.CheckCombinationLoads(memberData, checkCalculator, sectionForces, coefficient1, coefficient2, 0.0, combinationCritical, null, profileChars, 0, length);
 		FireResistanceMethod fireResistanceMethod = universalData.FireResistanceData.FireResistanceMethod;
 		// Rk0 stability forces the Performance method unless that command-line switch is present,
 		// and only for the duration of this call.
@@ -31,7 +31,7 @@ public partial class UniversalModuleController : CalculationController
 		// profile.
 		bool flag = memberData.DoubleProfile && profileChars.Type != ProfileType.OrderRightLeft;
 		FireResistance[] array2 = fireCalculation.CalculateAllResistances(profileChars, array, universalData.FireResistanceData, flag, false);
-		ProfileResult[] array3 = calcContext.CreateProfileResults(memberData, fireCalculation, sectionForces, coefficient1, coefficient2, 0.0, combinationCritical, null, profileChars, 0.0, length);
+		ProfileResult[] array3 = calcContext.CheckCombinationLoads(memberData, fireCalculation, sectionForces, coefficient1, coefficient2, 0.0, combinationCritical, null, profileChars, 0, length);
 		// Runs over the shorter of the two arrays; any extra entries in profileResults are left
 		// untouched.
 		for (int i = 0; i < array2.Count() && i < profileResults.Count(); i++)
@@ -62,7 +62,7 @@ public partial class UniversalModuleController : CalculationController
 	private static (double, double) GetFireResistanceCoefficients(UniversalData universalData, MemberData memberData, SectionForces3D[] sectionForces, double fireParameterA, double fireParameterB, ProfileCheckCalculator3 checkCalculator, CalcContext calcContext, ProfileChars profileChars, ProfileResult[] profileResults, double coefficient1, double coefficient2, double extraValue1, double extraValue2, CombinationCritical combinationCritical = null)
 	{
 		ProfileFireCalculation fireCalculation = new ProfileFireCalculation(new SteelTemperatureCalculator(), fireParameterA, fireParameterB);
-		ProfileResult[] array = calcContext.CreateProfileResultsForSection(memberData, checkCalculator, sectionForces, coefficient1, coefficient2, 0.0, combinationCritical, null, profileChars, extraValue1, extraValue2);
+		ProfileResult[] array = calcContext.CalculateUpliftProfileResult(memberData, checkCalculator, sectionForces, coefficient1, coefficient2, 0.0, combinationCritical, null, profileChars, extraValue1, extraValue2);
 		FireResistanceMethod fireResistanceMethod = universalData.FireResistanceData.FireResistanceMethod;
 		// Unlike ApplyFireResistance, no command-line switch can stop the Rk0 override here.
 		if (memberData.PurlinStability == StabilityRestriction.Rk0)
@@ -71,7 +71,7 @@ public partial class UniversalModuleController : CalculationController
 		}
 		bool flag = memberData.DoubleProfile && profileChars.Type != ProfileType.OrderRightLeft;
 		FireResistance[] array2 = fireCalculation.CalculateAllResistances(profileChars, array, universalData.FireResistanceData, flag, false);
-		ProfileResult[] array3 = calcContext.CreateProfileResultsForSection(memberData, fireCalculation, sectionForces, coefficient1, coefficient2, 0.0, combinationCritical, null, profileChars, extraValue1, extraValue2);
+		ProfileResult[] array3 = calcContext.CalculateUpliftProfileResult(memberData, fireCalculation, sectionForces, coefficient1, coefficient2, 0.0, combinationCritical, null, profileChars, extraValue1, extraValue2);
 		// The values are combined with Math.Max against what is already stored, so repeated calls
 		// keep the governing value across sections. profileResults[0].FireResistance must already
 		// be set.

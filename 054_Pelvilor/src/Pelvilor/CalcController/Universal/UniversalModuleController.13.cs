@@ -360,7 +360,7 @@ namespace Pelvilor.CalcController.Universal
             // Set to null first so that, while the calculation is being prepared, a read of the
             // property never returns data from an earlier run.
             this.CalculationUniversalModuleData = null;
-            this.PrepareCalculationData(data, configList, out CalculationUniversalModuleData calculationData);
+            this.GetCalculationData(data, configList, out CalculationUniversalModuleData calculationData);
             this.CalculationUniversalModuleData = calculationData;
 
             CalcContext calcContext;
@@ -368,7 +368,7 @@ namespace Pelvilor.CalcController.Universal
             {
                 // IBC uses a WindOnlyCalculator context. All other systems use the base
                 // CalcContext.
-                calcContext = new WindOnlyCalculator(data, data.CountryCode);
+                calcContext = new CalcContext(data, data.CountryCode);
             }
             else
             {
@@ -391,13 +391,13 @@ namespace Pelvilor.CalcController.Universal
 
             var result = new UniversalModuleResults() { LevelResults = new List<LevelResults>() };
             this.CalculationUniversalModuleData = null;
-            this.PrepareCalculationData(data, configList, out CalculationUniversalModuleData calculationData);
+            this.GetCalculationData(data, configList, out CalculationUniversalModuleData calculationData);
             this.CalculationUniversalModuleData = calculationData;
 
             CalcContext calcContext;
             if (data.UniversalDataSystem == UniversalDataSystem.IBC)
             {
-                calcContext = new WindOnlyCalculator(data, data.CountryCode);
+                calcContext = new CalcContext(data, data.CountryCode);
             }
             else
             {
@@ -406,7 +406,7 @@ namespace Pelvilor.CalcController.Universal
 
             var checkCalculator = new ProfileCheckCalculator3(yieldStrength, elasticModulus);
             // Reports the number of combinations before the module results are calculated.
-            this.OnBeamComparingRatioChanged(calculationData.Combinations.Count);
+            this.MaxProgress = calculationData.Combinations.Count;
 
             CalculateModuleResults(data, configList, result, calculationData, calcContext, checkCalculator);
 
@@ -418,14 +418,14 @@ namespace Pelvilor.CalcController.Universal
             bool hasThinnedEdge;
             // Looks up at most the first three profile thicknesses. Any index from 3 upward falls
             // through the switch and is not checked.
-            for (int i = 0; i < calculationUniversalModuleData.ProfilThickness.Length; i++)
+            for (int i = 0; i < configuration.ProfileChars.Length; i++)
             {
                 switch (i)
                 {
                     case 0:
                         // The key is the index, a localized separator and the profile name. Any
                         // key that is found makes validation fail.
-                        if (calculationUniversalModuleData.ProfilList.TryGetValue(i + TextResources.GetText(3733) + configuration.ProfileChars[0].Name, out hasThinnedEdge))
+                        if (calculationUniversalModuleData.checkMapHelper.TryGetFlag(i + TextResources.GetText(3733) + configuration.ProfileChars[0].Name, out hasThinnedEdge))
                         {
                             return false;
                         }
@@ -433,14 +433,14 @@ namespace Pelvilor.CalcController.Universal
                         break;
 
                     case 1:
-                        if (calculationUniversalModuleData.ProfilList.TryGetValue(i + TextResources.GetText(3733) + configuration.ProfileChars[1].Name, out hasThinnedEdge))
+                        if (calculationUniversalModuleData.checkMapHelper.TryGetFlag(i + TextResources.GetText(3733) + configuration.ProfileChars[1].Name, out hasThinnedEdge))
                         {
                             return false;
                         }
 
                         break;
                     case 2:
-                        if (calculationUniversalModuleData.ProfilList.TryGetValue(i + TextResources.GetText(3733) + configuration.ProfileChars[2].Name, out hasThinnedEdge))
+                        if (calculationUniversalModuleData.checkMapHelper.TryGetFlag(i + TextResources.GetText(3733) + configuration.ProfileChars[2].Name, out hasThinnedEdge))
                         {
                             return false;
                         }

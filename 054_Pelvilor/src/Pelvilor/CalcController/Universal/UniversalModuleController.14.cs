@@ -17,25 +17,25 @@ namespace Pelvilor.CalcController.Universal
             int i = 0;
             // Progress is reported roughly every hundredth combination; with fewer than 100
             // combinations this is 0 and no progress is reported.
-            var countToThousand = calculationParams.ProfileList.Count / 100;
+            var countToThousand = calculationParams.CssList.Count / 100;
 
             Dictionary<int, ProfileChars> actMembersProfiles = new Dictionary<int, ProfileChars>();
 
 
-            foreach (ProfileChars[] combination in calculationParams.ProfileList)
+            foreach (ProfileChars[] combination in calculationParams.CssList)
             {
                 i++;
 
                 // Checked once per combination so a long FEM run can be stopped between analyses;
                 // the throw propagates an OperationCanceledException to the caller.
-                if (CancellationTokenSource.IsCancellationRequested)
+                if (CancellationToken.IsCancellationRequested)
                 {
-                    CancellationTokenSource.ThrowIfCancellationRequested();
+                    CancellationToken.ThrowIfCancellationRequested();
                 }
 
                 if (countToThousand != 0 && i % countToThousand == 0)
                 {
-                    ReadCurrent(i, Pelvilor.Resources.Properties.Resources.CalculatingFEM + ": " + combination[0]);
+                    ReportProgress(i, Pelvilor.Resources.Properties.Resources.CalculatingFEM + ": " + combination[0]);
                 }
 
                 // Reused for each combination; cleared so Add does not throw on ids from the
@@ -56,7 +56,7 @@ namespace Pelvilor.CalcController.Universal
 
                 // One result per combination is appended, so results stay in the same order as the
                 // ProfileList.
-                LevelResults result = BuildLevelResults(data, calcContext, checkCalculator, memberLevels, calculationParams.CheckLongitudinalStability, calculationParams.PlasticCheckLongitudinalStability, calculationParams.FeQuadraticTorsion, calculationParams.FeHigerOrder, calculationParams.checkMapHelper, actMembersProfiles);
+                LevelResults result = BuildLevelResults(data, calcContext, checkCalculator, memberLevels, calculationParams.Combinations, calculationParams.PointsOnMember, calculationParams.ResultsSWOnMember, calculationParams.MembersResultsCombination, calculationParams.checkMapHelper, actMembersProfiles);
                 results.LevelResults.Add(result);
             }
 
@@ -78,28 +78,28 @@ namespace Pelvilor.CalcController.Universal
             var profilesZ = ProfilesZ.GetInstance(data.CountryCode);
             foreach (var item in profilesZ)
             {
-                double argument = item.Value.GetWeight();
+                double argument = item.Value[ProfileChar.Weight];
                 profileWeight.Add(item.Key, argument);
             }
 
             var profilesC = ProfilesC.GetInstance(data.CountryCode);
             foreach (var item in profilesC)
             {
-                double argument = item.Value.GetWeight();
+                double argument = item.Value[ProfileChar.Weight];
                 profileWeight.Add(item.Key, argument);
             }
 
             var profilesCp = ProfilesCp.GetInstance(data.CountryCode);
             foreach (var item in profilesCp)
             {
-                double argument = item.Value.GetWeight();
+                double argument = item.Value[ProfileChar.Weight];
                 profileWeight.Add(item.Key, argument);
             }
 
             var profilesM = ProfilesM.GetInstance(data.CountryCode);
             foreach (var item in profilesM)
             {
-                double argument = item.Value.GetWeight();
+                double argument = item.Value[ProfileChar.Weight];
                 profileWeight.Add(item.Key, argument);
             }
 
@@ -112,14 +112,14 @@ namespace Pelvilor.CalcController.Universal
                 profilesF = ProfilesF.GetInstance(data.CountryCode);
                 foreach (var item in profilesF)
                 {
-                    double argument = item.Value.GetWeight();
+                    double argument = item.Value[ProfileChar.Weight];
                     profileWeight.Add(item.Key, argument);
                 }
 
                 profilesFU = ProfilesFU.GetInstance(data.CountryCode);
                 foreach (var item in profilesFU)
                 {
-                    double argument = item.Value.GetWeight();
+                    double argument = item.Value[ProfileChar.Weight];
                     profileWeight.Add(item.Key, argument);
                 }
             }
@@ -177,7 +177,7 @@ namespace Pelvilor.CalcController.Universal
 
             // Sorting by weight makes combination index order follow weight, so lower indices mean
             // lighter profiles.
-            crossSectionListSorted = crossSectionListSorted.OrderBy(x => x.Value.GetWeight()).ToList();
+            crossSectionListSorted = crossSectionListSorted.OrderBy(x => x.Value[ProfileChar.Weight]).ToList();
 
             //Profile check list definition
             var combinations = BuildProfileCombinations(data, crossSectionListSorted, data.ProfileType, data.ProfileTypeSecondary);
@@ -256,14 +256,14 @@ namespace Pelvilor.CalcController.Universal
             var profileList = profileListAll.Select(kvp => kvp.Value).ToArray();
             // Distinct weights, in the weight order of the input list, are handed to the validity
             // check.
-            List<double> weights = profileListAll.Select(kvp => kvp.Value.GetWeight()).Distinct().ToList();
+            List<double> weights = profileListAll.Select(kvp => kvp.Value[ProfileChar.Weight]).Distinct().ToList();
 
             Dictionary<string, ProfileChars> profileListDictionary = new Dictionary<string, ProfileChars>();
             foreach (var kvp in profileListAll)
             {
                 profileListDictionary.Add(kvp.Key, kvp.Value);
             }
-            IList<GroupOfProfilesDepth> groupOfProfilesDepth = CalculationUniversalModuleData.CalculateGroupOfProfilesDepth(profileListDictionary);
+            IList<GroupOfProfilesDepth> groupOfProfilesDepth = GetGroupOfProfilesDepth(profileListDictionary);
 
             // One group per member id, so the number of indices in each combination equals the
             // number of distinct ids.

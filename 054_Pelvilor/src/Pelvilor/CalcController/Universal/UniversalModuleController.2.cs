@@ -242,29 +242,29 @@ namespace Pelvilor.CalcController.Universal
       {
         // Create does not fail if the folder already exists. Any failure is rethrown as a generic
         // Exception naming the path, and the inner error is dropped.
-        new DirectoryInfo(this.TempFemFilesLocation).Create();
+        new DirectoryInfo(this.ProjectWorkingDir).Create();
       }
       catch
       {
-        throw new Exception(string.Format("Working directory location not found at: \"{0}\"", this.TempFemFilesLocation));
+        throw new Exception(string.Format("Working directory location not found at: \"{0}\"", this.ProjectWorkingDir));
       }
 
       IDictionary<int, TypeOfLoadCase> typeOfLoadCaseNatureDictionary = new Dictionary<int, TypeOfLoadCase>();
       // Fills typeOfLoadCaseNatureDictionary, which the result readers below need to classify load
       // cases.
-      IServiceInputParam serviceInputParam = new UniversalModuleModelCreatorService().CreateAnalyticalInputModel(data, this.TempFemFilesLocation, calculationUniversalModuleData.PointsOnMember, materialStrength, ref typeOfLoadCaseNatureDictionary);
+      IServiceInputParam serviceInputParam = new UniversalModelStructuralModelBuilder().Build(data, this.ProjectWorkingDir, calculationUniversalModuleData.PointsOnMember, materialStrength, ref typeOfLoadCaseNatureDictionary);
       // Results are read only after this call returns, so the order of solve, read and reactions
       // must stay as it is.
-      this.CalculationService.PerformCalculation(serviceInputParam, null, null, 40);
+      this.FemService.Calculate(serviceInputParam, null, null, 40);
       UniversalModelFemResultsService universalModelFemResultsService = new UniversalModelFemResultsService();
-      universalModelFemResultsService.AssignHydroModuleAdvancedMode(serviceInputParam, data);
+      universalModelFemResultsService.InitializeResults(serviceInputParam, data);
       object obj = universalModelFemResultsService.GetResults(ref beamResultsList, materialStrength, ref groupLoadCasesResults, typeOfLoadCaseNatureDictionary);
       var members = serviceInputParam.StructuralModel.ContainerStorage.GetContainer<IMember1D>().ToArray();
       // The member range is 0 to count - 1, covering every 1D member in the analytical model.
-      calculationUniversalModuleData.Reactions.ReactionsLoadCase = universalModelFemResultsService.CreateAssumedReactionLoadCase(data, 0, members.Count() - 1, groupLoadCasesResults, typeOfLoadCaseNatureDictionary);
+      calculationUniversalModuleData.Reactions.ReactionsLoadCase = universalModelFemResultsService.GetReaction(data, 0, members.Count() - 1, groupLoadCasesResults, typeOfLoadCaseNatureDictionary);
       // The input model is released only on success. If an earlier step throws, it is not
       // disposed.
-      CommonHelper.DisposeServiceInputParam(serviceInputParam);
+      Close(serviceInputParam);
     }
   }
 }

@@ -399,7 +399,7 @@ namespace Pelvilor.CalcController.Universal
                 // sets that hold only wind and cladding cases.
                 if(data.UniversalDataSystem==UniversalDataSystem.Z)
                 {
-                    calculator = new WindOnlyCalculator(data, data.CountryCode);
+                    calculator = new CalcContext(data, data.CountryCode);
                 } else
                 {
                     calculator = new CalcContext(data, data.CountryCode);

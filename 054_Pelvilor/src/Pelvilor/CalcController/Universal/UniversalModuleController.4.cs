@@ -105,7 +105,7 @@ namespace Pelvilor.CalcController.Universal
                     // Čtení extrémů z profilu nosníku a tvorba extremů na členech
                     var importantPointsMembers = memberImportantPoints[memberData.Id];
                     var importantPointsMembersDistinct = importantPointsMembers
-                        .Distinct((x, y) => x.BeginPos == y.BeginPos).Where(p => p.PositionLocation != 0).ToList();
+                        .Distinct((x, y) => x.BeginPos == y.BeginPos).Where(p => p.BeginPos != 0).ToList();
 
                     var extremesPurlin = ExtremesWallForces.GetExtremeWallForces();
                     // k starts at -1 and is advanced before the fire filter. This keeps it equal
@@ -254,14 +254,14 @@ namespace Pelvilor.CalcController.Universal
                                     }
                                 }
 
-                                var resultsProfile = context.GetSeuResultsBeam(memberData, calculator,
+                                var resultsProfile = context.CheckCombinationLoads(memberData, calculator,
                                         TKDZ, deltaUWind, deltaUOs, deltaOther, purlinZP,
                                         null, seuprofilerCalculation, 0, memberBayLength);
                                 // This uses the same filter as importantPointsMembersDistinct: one
                                 // point per position, and position 0 is excluded. An empty result
                                 // means the member has no intermediate restraint points.
                                 var gkkResult = GetGkks(importantPointsMembers
-                                    .Distinct((x, y) => x.BeginPos == y.BeginPos).Where(p => p.PositionLocation != 0).ToList(), memberData);
+                                    .Distinct((x, y) => x.BeginPos == y.BeginPos).Where(p => p.BeginPos != 0).ToList(), memberData);
                                 // For SAFIR86 without restraint points, the critical forces are
                                 // collected once over the full bay at index 0.
                                 if (inputData.UniversalDataSystem == UniversalDataSystem.SAFIR86 && !gkkResult.Any())
@@ -322,7 +322,7 @@ namespace Pelvilor.CalcController.Universal
 
                                         // The segment length is passed both as the buckling length
                                         // and as the bay length for the reduced check.
-                                        var resultsProfileRed = context.GetSeuResultsBeamReduced(memberData,
+                                        var resultsProfileRed = context.CalculateUpliftProfileResult(memberData,
                                             calculator, tksRed, deltaUWind,
                                             deltaUOs, deltaOther, purlinZP, null, seuprofilerCalculation, memberBayLengthGkk, memberBayLengthGkk);
 

@@ -23,37 +23,37 @@ namespace Pelvilor.CalcController.Universal
         internal void CalculateLevels(UniversalData data, List<IGrouping<int, MemberData>> MasterRafterList, UniversalModuleResults resultContainer, CalculationUniversalModuleData calculationData, CalcContext context, ProfileCheckCalculator3 checkCalculator)
         {
             Stopwatch sw = Stopwatch.StartNew();
-            SetPercentage(4);
+            MaxProgress = 4;
 
             Logger.LogDebug("Zjistuju tvar ram");
             // The search starts at the middle of the candidate list. The upper bound starts one
             // past the last index, so a midpoint can reach the end of the list.
-            calculationData.SetCurrentIndex(calculationData.GetCrossSections().Count / 2);
-            int IndexOfLowestCrossSection = calculationData.GetCurrentIndex();
-            int LastSuccessIndex = calculationData.GetCrossSections().Count;
+            calculationData.IndexLevelResults = calculationData.SortedProfilesMembersWeight.Count / 2;
+            int IndexOfLowestCrossSection = calculationData.IndexLevelResults;
+            int LastSuccessIndex = calculationData.SortedProfilesMembersWeight.Count;
 
             int IndexOfLowestCrossSectionSuccess = 0;
 
             LevelResults lastSuccess = null;
 
-            SetStep(1, Pelvilor.Resources.Properties.Resources.CalculatingFEM + "Z-1249");
+            ReportProgress(1, Pelvilor.Resources.Properties.Resources.CalculatingFEM + "Z-1249");
 
             bool verified = true;
 
             Dictionary<int, ProfileChars> mattingProfilesDictionary = new Dictionary<int, ProfileChars>();
             // Without candidate sets there is nothing to size, and no result is added to the
             // container.
-            if (calculationData.WalkingBeam == null)
+            if (calculationData.SortedProfilesMembersWeight == null)
                 return;
             while (verified)
             {
                 ProfileMemberWeight WeightOfProfField;
                 
-                WeightOfProfField = calculationData.WalkingBeam[calculationData.GetCurrentIndex()];
+                WeightOfProfField = calculationData.SortedProfilesMembersWeight[calculationData.IndexLevelResults];
 
                 LevelResults levResult;
 
-                _cancelationTokenSource.Token.ThrowIfCancellationRequested();
+                CancellationToken.ThrowIfCancellationRequested();
 
                 mattingProfilesDictionary.Clear();
                 // The groups are walked in reverse while profileIndex counts up, so the last group
@@ -67,49 +67,49 @@ namespace Pelvilor.CalcController.Universal
                         mattingProfilesDictionary.Add(member.Id, WeightOfProfField.ProfileChars[profileIndex]);
                     }
                 }
-                levResult = BuildLevelResults(data, context, checkCalculator, MasterRafterList, calculationData.LoadCombinations, calculationData.CombinationResults, calculationData.LoadCaseResults, calculationData.CheckSections, calculationData.checkMapHelper, mattingProfilesDictionary);
+                levResult = BuildLevelResults(data, context, checkCalculator, MasterRafterList, calculationData.Combinations, calculationData.PointsOnMember, calculationData.ResultsSWOnMember, calculationData.MembersResultsCombination, calculationData.checkMapHelper, mattingProfilesDictionary);
 
                 // A set fails when its worst check ratio exceeds 1. On failure the lower bound
                 // moves up to the current index; on success the upper bound moves down. The next
                 // index is the midpoint, e.g. bounds 5 and 10 give 7.
                 if (levResult.MaxCheck > 1d)
                 {
-                    IndexOfLowestCrossSectionSuccess = calculationData.GetCurrentIndex();
-                    calculationData.SetCurrentIndex((LastSuccessIndex + IndexOfLowestCrossSectionSuccess) / 2);
+                    IndexOfLowestCrossSectionSuccess = calculationData.IndexLevelResults;
+                    calculationData.IndexLevelResults = (LastSuccessIndex + IndexOfLowestCrossSectionSuccess) / 2;
                 }
                 else
                 {
-                    LastSuccessIndex = calculationData.GetCurrentIndex();
-                    calculationData.SetCurrentIndex((LastSuccessIndex + IndexOfLowestCrossSectionSuccess) / 2);
+                    LastSuccessIndex = calculationData.IndexLevelResults;
+                    calculationData.IndexLevelResults = (LastSuccessIndex + IndexOfLowestCrossSectionSuccess) / 2;
                 }
 
                 // The bisection ends when the midpoint stops moving. If no pass has run yet, the
                 // last computed result is kept so that lastSuccess is never null after this loop,
                 // even when that result failed.
-                if (IndexOfLowestCrossSection == calculationData.GetCurrentIndex())
+                if (IndexOfLowestCrossSection == calculationData.IndexLevelResults)
                 {
                     if (lastSuccess == null)
                         lastSuccess = levResult;
                     break;
                 }
-                IndexOfLowestCrossSection = calculationData.GetCurrentIndex();
+                IndexOfLowestCrossSection = calculationData.IndexLevelResults;
                 lastSuccess = levResult;
             }
 
             sw.Stop();
-            SetStep(2, Pelvilor.Resources.Properties.Resources.CalculatingFEM);
+            ReportProgress(2, Pelvilor.Resources.Properties.Resources.CalculatingFEM);
             sw.Start();
 
             // The starting weight is taken two places below the bisection result when that index
             // exists, otherwise from the first candidate. FirstOrDefault throws here on an empty
             // list because .Weight is read from null.
             double ClearSectionPurlin = 0;
-            ClearSectionPurlin = calculationData.WalkingBeam.FirstOrDefault().Weight;
+            ClearSectionPurlin = calculationData.SortedProfilesMembersWeight.FirstOrDefault().SumWeight;
             if (IndexOfLowestCrossSection > 1)
             {
-                ClearSectionPurlin = calculationData.WalkingBeam[IndexOfLowestCrossSection - 2].Weight;
+                ClearSectionPurlin = calculationData.SortedProfilesMembersWeight[IndexOfLowestCrossSection - 2].SumWeight;
             }
-            double referenceWeight = calculationData.WalkingBeam[IndexOfLowestCrossSection].Weight;
+            double referenceWeight = calculationData.SortedProfilesMembersWeight[IndexOfLowestCrossSection].SumWeight;
             // The downward search continues while the candidate weight is above this percentage of
             // the reference weight. The default is 70 percent, and the settings value is used only
             // when the "-s" argument is present.
@@ -120,20 +120,20 @@ namespace Pelvilor.CalcController.Universal
                 if (CommandLineArgs.Contains("-s"))
                     percentToVer = calculationData.Data.CalculationSettings.PercentageIterationLimit;
             }
-            int i_b = calculationData.GetCurrentIndex();
+            int i_b = calculationData.IndexLevelResults;
             // The index steps down one at a time from where the bisection stopped. Each verified
             // set lowers referenceWeight, which also lowers the weight at which the loop stops.
             // The index is checked against zero after each step, so the list is never read at -1.
             while (ClearSectionPurlin > referenceWeight * percentToVer / 100)
             {
-                ClearSectionPurlin = calculationData.WalkingBeam[calculationData.GetCurrentIndex()].Weight;
+                ClearSectionPurlin = calculationData.SortedProfilesMembersWeight[calculationData.IndexLevelResults].SumWeight;
                 // Only sets lighter than lastSuccess.wByUls are evaluated. If lastSuccess is null
                 // the lifted comparison is false and nothing is evaluated.
                 if (ClearSectionPurlin < lastSuccess?.wByUls)
                 {
-                    _cancelationTokenSource.Token.ThrowIfCancellationRequested();
+                    CancellationToken.ThrowIfCancellationRequested();
 
-                    ProfileMemberWeight wProfF = calculationData.WalkingBeam[calculationData.GetCurrentIndex()];
+                    ProfileMemberWeight wProfF = calculationData.SortedProfilesMembersWeight[calculationData.IndexLevelResults];
                     mattingProfilesDictionary.Clear();
                     for (int ik = MasterRafterList.Count - 1, profileIndex = 0; ik >= 0; --ik, ++profileIndex)
                     {
@@ -146,38 +146,38 @@ namespace Pelvilor.CalcController.Universal
                     // Sets that fail ValidateLoadCaseNames are skipped without building results.
                     if (ValidateLoadCaseNames(calculationData, wProfF))
                     {
-                        LevelResults levelResult = BuildLevelResults(data, context, checkCalculator, MasterRafterList, calculationData.LoadCombinations, calculationData.CombinationResults, calculationData.LoadCaseResults, calculationData.CheckSections, calculationData.checkMapHelper, mattingProfilesDictionary);
+                        LevelResults levelResult = BuildLevelResults(data, context, checkCalculator, MasterRafterList, calculationData.Combinations, calculationData.PointsOnMember, calculationData.ResultsSWOnMember, calculationData.MembersResultsCombination, calculationData.checkMapHelper, mattingProfilesDictionary);
                         
                         if (levelResult.AllVerified)
                         {
                             lastSuccess = levelResult;
-                            referenceWeight = wProfF.Weight;
+                            referenceWeight = wProfF.SumWeight;
                         }
                         else
                         {
                             // For a set that fails, a message is recorded for each of the first
                             // three member groups that has an unverified check. Groups with an
                             // index of 3 or more are not reported.
-                            for (int ind = 0; ind < calculationData.MemberGroupCount; ind++)
+                            for (int ind = 0; ind < calculationData.MaxLevel; ind++)
                             {
                                 switch (ind)
                                 {
                                     case 0:
-                                        if (levelResult.BeamChecks.Where(v => v.BeamId == ind).Where(v => v.Verified != true).Any())
+                                        if (levelResult.BeamChecks.Where(v => v.BeamId == ind).Where(v => v.Status != true).Any())
                                         {
-                                            calculationData.checkMapHelper.AddMessage(ind.ToString() + " " + wProfF.ProfileChars[0].Name, true);
+                                            calculationData.checkMapHelper.AddFlag(ind.ToString() + " " + wProfF.ProfileChars[0].Name, true);
                                         }
                                         break;
                                     case 1:
-                                        if (levelResult.BeamChecks.Where(v => v.BeamId == ind).Where(v => v.Verified != true).Any())
+                                        if (levelResult.BeamChecks.Where(v => v.BeamId == ind).Where(v => v.Status != true).Any())
                                         {
-                                            calculationData.checkMapHelper.AddMessage(ind.ToString() + " " + wProfF.ProfileChars[1].Name, true);
+                                            calculationData.checkMapHelper.AddFlag(ind.ToString() + " " + wProfF.ProfileChars[1].Name, true);
                                         }
                                         break;
                                     case 2:
-                                        if (levelResult.BeamChecks.Where(v => v.BeamId == ind).Where(v => v.Verified != true).Any())
+                                        if (levelResult.BeamChecks.Where(v => v.BeamId == ind).Where(v => v.Status != true).Any())
                                         {
-                                            calculationData.checkMapHelper.AddMessage(ind.ToString() + " " + wProfF.ProfileChars[2].Name, true);
+                                            calculationData.checkMapHelper.AddFlag(ind.ToString() + " " + wProfF.ProfileChars[2].Name, true);
                                         }
                                         break;
                                 }
@@ -185,8 +185,8 @@ namespace Pelvilor.CalcController.Universal
                         }
                     }
                 }
-                calculationData.SetCurrentIndex(calculationData.GetCurrentIndex() - 1);
-                if (calculationData.GetCurrentIndex() < 0)
+                calculationData.IndexLevelResults = calculationData.IndexLevelResults - 1;
+                if (calculationData.IndexLevelResults < 0)
                     break;
             }
 
@@ -197,9 +197,9 @@ namespace Pelvilor.CalcController.Universal
                 // taken. If none passes, the failing result is kept.
                 if (!lastSuccess.AllVerified)
                 {
-                    for (int i = i_b; i < calculationData.WalkingBeam.Count; i++)
+                    for (int i = i_b; i < calculationData.SortedProfilesMembersWeight.Count; i++)
                     {
-                        ProfileMemberWeight wProfF = calculationData.WalkingBeam[i];
+                        ProfileMemberWeight wProfF = calculationData.SortedProfilesMembersWeight[i];
                         mattingProfilesDictionary.Clear();
                         for (int ik = MasterRafterList.Count - 1, profileIndex = 0; ik >= 0; --ik, ++profileIndex)
                         {
@@ -208,10 +208,10 @@ namespace Pelvilor.CalcController.Universal
                                 mattingProfilesDictionary.Add(member.Id, wProfF.ProfileChars[profileIndex]);
                             }
                         }
-                        LevelResults levelResult = BuildLevelResults(data, context, checkCalculator, MasterRafterList, calculationData.LoadCombinations, calculationData.CombinationResults, calculationData.LoadCaseResults, calculationData.CheckSections, calculationData.checkMapHelper, mattingProfilesDictionary);
+                        LevelResults levelResult = BuildLevelResults(data, context, checkCalculator, MasterRafterList, calculationData.Combinations, calculationData.PointsOnMember, calculationData.ResultsSWOnMember, calculationData.MembersResultsCombination, calculationData.checkMapHelper, mattingProfilesDictionary);
                         if (levelResult.AllVerified)
                         {
-                            calculationData.SetCurrentIndex(i);
+                            calculationData.IndexLevelResults = i;
                             lastSuccess = levelResult;
                             break;
                         }
@@ -219,7 +219,7 @@ namespace Pelvilor.CalcController.Universal
                 }
             }
             
-            SetStep(3, Pelvilor.Resources.Properties.Resources.CalculatingFEM + "Z-1265");
+            ReportProgress(3, Pelvilor.Resources.Properties.Resources.CalculatingFEM + "Z-1265");
             sw.Stop();
             // The stored result can still fail a check when no candidate passed every check.
             resultContainer.LevelResults.Add(lastSuccess);
