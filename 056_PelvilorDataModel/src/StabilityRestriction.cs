@@ -28,6 +28,7 @@ namespace Pelvilor.DataModel
         Both,
         HorizontalStable,
         Purline,
-        DoubleMW
+        DoubleMW,
+        Rk0
     }
 }

@@ -2,10 +2,8 @@ using CI;
 using CI.Geometry2D;
 using Pelvilor.CalcController.Checks;
 using Pelvilor.CalcController.Common;
-using Pelvilor.CalcController.Profiles;
 using Pelvilor.Common.Results;
 using Pelvilor.DataModel.Profiles;
-using Pelvilor.DataModel.Tables;
 using Pelvilor.DataModel.Universal;
 using PurlinChecks;
 using System;
@@ -401,7 +399,7 @@ namespace Pelvilor.CalcController.Universal
                 // sets that hold only wind and cladding cases.
                 if(data.UniversalDataSystem==UniversalDataSystem.Z)
                 {
-                    calculator = new WindOnlyCalculator(data, data.CountryCode);
+                    calculator = new CalcContext(data, data.CountryCode);
                 } else
                 {
                     calculator = new CalcContext(data, data.CountryCode);

@@ -1,13 +1,9 @@
 using CI;
 using PrideZa.Diagnostics;
-using Pelvilor.CalcController.CodeChecks;
 using Pelvilor.CalcController.Checks;
-using Pelvilor.CalcController.CodeChecks.EN;
 using Pelvilor.Common;
 using Pelvilor.Common.Results;
 using Pelvilor.DataModel;
-using Pelvilor.DataModel.Code;
-using Pelvilor.DataModel.SteelMaterials;
 using Pelvilor.DataModel.Universal;
 using Pelvilor.Resources;
 using PurlinChecks;
@@ -52,10 +48,10 @@ namespace Pelvilor.CalcController.Universal
             // dictionaries, or the lookups below fail.
             BeamResults beamResults = new BeamResults {BeamId = mb.Id};
 
-            IDictionary<TypeOfLoadCase, double> loads1 = data.GetLoadDictionary();
-            IDictionary<TypeOfLoadCase, double> partialFactors1 = data.GetLoadDictionary2();
-            IDictionary<TypeOfLoadCase, double> loads2 = data.GetKombiLoadDictionary();
-            IDictionary<TypeOfLoadCase, double> partialFactors2 = data.GetKombiLoadDictionary();
+            IDictionary<TypeOfLoadCase, double> loads1 = GetLoadings(data);
+            IDictionary<TypeOfLoadCase, double> partialFactors1 = GetLoadings2(data);
+            IDictionary<TypeOfLoadCase, double> loads2 = GetLoadingsZ(data);
+            IDictionary<TypeOfLoadCase, double> partialFactors2 = GetLoadingsZ(data);
 
             if (profileWeight != null)
             {
@@ -85,7 +81,7 @@ namespace Pelvilor.CalcController.Universal
 
             // Used with GetPosition to map each load width's begin and end points onto positions
             // along the member.
-            bool isHorizontal = point1.IsHorizontal(point2);
+            bool isHorizontal = MemberDataHelper.IsHorizontal(point1, point2);
 
 
             // Both factors stay 1, so each trapezoidal load is applied with a factor of 1.
@@ -135,7 +131,7 @@ namespace Pelvilor.CalcController.Universal
                             loadWidth = loadWithWidth.Distance * MemberDataHelper.GetLeftLoadWidth(data, mb, loadWithWidth);
                             // The area type decides which of the two dictionary values applies, or
                             // none.
-                            LoadAreaType loadAreaType = LoadAreaHelper.GetLoadAreaType(data.LoadAreas, data.Geometry.Width, data.Geometry.Length, point1,
+                            LoadAreaType loadAreaType = LoadAreasCenterTestProvider.GetLoadAreaType(data.LoadAreas, data.Geometry.Width, data.Geometry.Length, point1,
                                 point2, loadWidth, true);
                             // Under the Kombi system, generated and additional loads take their
                             // values from the Kombi dictionaries and act in Y rather than Z.
@@ -172,7 +168,7 @@ namespace Pelvilor.CalcController.Universal
                         {
                             loadWidth = loadWithWidth.Distance * MemberDataHelper.GetRightLoadWidth(data, mb, loadWithWidth);
 
-                            LoadAreaType loadAreaType = LoadAreaHelper.GetLoadAreaType(data.LoadAreas, data.Geometry.Width, data.Geometry.Length, point1, point2, loadWidth, false);
+                            LoadAreaType loadAreaType = LoadAreasCenterTestProvider.GetLoadAreaType(data.LoadAreas, data.Geometry.Width, data.Geometry.Length, point1, point2, loadWidth, false);
 
                             if (data.UniversalDataSystem == UniversalDataSystem.Limit_State_Universal_Module_Kombi)
                             {
@@ -350,11 +346,11 @@ namespace Pelvilor.CalcController.Universal
             double value = 0;
             switch (loadAreaType)
             {
-                case LoadAreaType.Lc_None:
+                case LoadAreaType.ZeroValue:
                     return 0;
-                case LoadAreaType.Lc:
+                case LoadAreaType.Load1:
                     return lc;
-                case LoadAreaType.Lc2:
+                case LoadAreaType.Load2:
                     return lc2;
             }
 
@@ -386,7 +382,7 @@ namespace Pelvilor.CalcController.Universal
                     break;
             }
 
-            return EuroCombinationHelper.GetCriticalCombinations(data.CountryCode, combinationStructure, combinations, data.CombinationsAndLoadCases.LoadCases);
+            return GetCriticalCombinations(data.CountryCode, combinationStructure, combinations, data.CombinationsAndLoadCases.LoadCases);
         }
     }
 }
