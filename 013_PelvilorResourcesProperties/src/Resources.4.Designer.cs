@@ -1762,6 +1762,48 @@ namespace Pelvilor.Resources.Properties
             }
         }
 
+        public static string RoofApex {
+            get {
+                return ResourceManager.GetString("RoofApex", resourceCulture);
+            }
+        }
+
+        public static string SideWall {
+            get {
+                return ResourceManager.GetString("SideWall", resourceCulture);
+            }
+        }
+
+        public static string MaximumStruts {
+            get {
+                return ResourceManager.GetString("MaximumStruts", resourceCulture);
+            }
+        }
+
+        public static string SecondStrut {
+            get {
+                return ResourceManager.GetString("SecondStrut", resourceCulture);
+            }
+        }
+
+        public static string ThirdStrut {
+            get {
+                return ResourceManager.GetString("ThirdStrut", resourceCulture);
+            }
+        }
+
+        public static string FourthStrut {
+            get {
+                return ResourceManager.GetString("FourthStrut", resourceCulture);
+            }
+        }
+
+        public static string FifthStrut {
+            get {
+                return ResourceManager.GetString("FifthStrut", resourceCulture);
+            }
+        }
+
         /// <summary>
         ///   Looks up a localized string similar to Combination settings.
         /// </summary>

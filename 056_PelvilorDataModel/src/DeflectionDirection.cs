@@ -15,6 +15,7 @@ namespace Pelvilor.DataModel
         Cas2,
         Upwards,
         Downwards,
-        Positive
+        Positive,
+        LoadInDirectionsOfAxes
     }
 }

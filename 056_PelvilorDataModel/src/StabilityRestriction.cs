@@ -26,6 +26,7 @@ namespace Pelvilor.DataModel
         SelfStabilityEffect,
         IntermediateBracing,
         Both,
-        HorizontalStable
+        HorizontalStable,
+        PartiallyRestricted
     }
 }

@@ -143,6 +143,18 @@ namespace Pelvilor.DataModel
         ContrW,
         ExpW,
         ExpQ,
-        ExpI
+        ExpI,
+        LC1,
+        LC2,
+        LC4,
+        LC5,
+        LC8,
+        LC9,
+        LC10,
+        LC11,
+        LC12,
+        LC13,
+        LC15,
+        LC22
     }
 }

@@ -10,5 +10,6 @@ namespace Pelvilor.DataModel.Snow
         PerpendicularSnow,
         AlongSpan = ParallelSnow,
         AcrossCentres = PerpendicularSnow,
+        OneSlope,
     }
 }

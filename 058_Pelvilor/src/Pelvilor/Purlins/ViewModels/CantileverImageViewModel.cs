@@ -197,10 +197,10 @@ namespace Pelvilor.Purlins.ViewModels
             // loads by Lcant + Lspan.
             Lcant = model.Lcant;
             Lspan = model.Lspan;
-            // Only the Old system counts as a hinge; every other value gives false.
-            IsHinge = (model.TalvedexSystem == TalvedexSystem.Old);
-            UpdateLeftPanelLayout(model.AwindFrontUp, model.AwindBackUp);
-            UpdateSpanLayout(model.AwindFrontDown, model.Asnow, model.AwindBackDown);
+            // Only the butt-jointed system counts as a hinge; every other value gives false.
+            IsHinge = (model.PurlinSystem == TalvedexSystem.Butt);
+            UpdateLeftPanelLayout(model.IsWindExtended, model.WindUpliftEndLength);
+            UpdateSpanLayout(model.IsWindExtended, model.WindPressureEndLength, model.SnowAccuLength);
             ApplyCountryVisibility(model.CountryCode);
 
             // The view is brought up to date above before subscribing. From here on the handler
@@ -287,18 +287,17 @@ namespace Pelvilor.Purlins.ViewModels
             {
                 Lspan = _cantileverModel.Lspan;
             }
-            else if (args.PropertyName == nameof(CantileverViewModel.AwindFrontUp) || args.PropertyName == nameof(CantileverViewModel.AwindBackUp))
+            else if (args.PropertyName == nameof(CantileverViewModel.IsWindExtended) || args.PropertyName == nameof(CantileverViewModel.WindUpliftEndLength))
             {
-                UpdateLeftPanelLayout(_cantileverModel.AwindFrontUp, _cantileverModel.AwindBackUp);
+                UpdateLeftPanelLayout(_cantileverModel.IsWindExtended, _cantileverModel.WindUpliftEndLength);
             }
-            else if (args.PropertyName == nameof(CantileverViewModel.AwindFrontDown) || args.PropertyName == nameof(CantileverViewModel.Asnow)
-                || args.PropertyName == nameof(CantileverViewModel.AwindBackDown))
+            else if (args.PropertyName == nameof(CantileverViewModel.WindPressureEndLength) || args.PropertyName == nameof(CantileverViewModel.SnowAccuLength))
             {
-                UpdateSpanLayout(_cantileverModel.AwindFrontDown, _cantileverModel.Asnow, _cantileverModel.AwindBackDown);
+                UpdateSpanLayout(_cantileverModel.IsWindExtended, _cantileverModel.WindPressureEndLength, _cantileverModel.SnowAccuLength);
             }
-            else if (args.PropertyName == nameof(CantileverViewModel.TalvedexSystem))
+            else if (args.PropertyName == nameof(CantileverViewModel.PurlinSystem))
             {
-                IsHinge = (_cantileverModel.TalvedexSystem == TalvedexSystem.Old);
+                IsHinge = (_cantileverModel.PurlinSystem == TalvedexSystem.Butt);
             }
             else if(args.PropertyName == nameof(_cantileverModel.CountryCode))
             {
@@ -310,9 +309,9 @@ namespace Pelvilor.Purlins.ViewModels
                 Lcant = _cantileverModel.Lcant;
                 // Lengths come first so both layout calls below divide by the new beam length.
                 Lspan = _cantileverModel.Lspan;
-                UpdateLeftPanelLayout(_cantileverModel.AwindFrontUp, _cantileverModel.AwindBackUp);
-                UpdateSpanLayout(_cantileverModel.AwindFrontDown, _cantileverModel.Asnow, _cantileverModel.AwindBackDown);
-                IsHinge = (_cantileverModel.TalvedexSystem == TalvedexSystem.Old);
+                UpdateLeftPanelLayout(_cantileverModel.IsWindExtended, _cantileverModel.WindUpliftEndLength);
+                UpdateSpanLayout(_cantileverModel.IsWindExtended, _cantileverModel.WindPressureEndLength, _cantileverModel.SnowAccuLength);
+                IsHinge = (_cantileverModel.PurlinSystem == TalvedexSystem.Butt);
             }
         }
 

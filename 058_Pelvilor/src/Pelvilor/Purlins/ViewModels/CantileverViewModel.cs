@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Data;
@@ -29,6 +30,7 @@ using Pelvilor.DataModel.Snow;
 using Pelvilor.Purlins.Project;
 using Pelvilor.Purlins.Views.Cantilever;
 using Pelvilor.Resources.Properties;
+using Prism.Commands;
 
 using static System.Math;
 
@@ -842,15 +844,14 @@ namespace Pelvilor.Purlins.ViewModels
 	public override void InitializeViewModel(CountryCode countryCode)
 	{
 	    var message = ProfilesHelper.InitializeProfiles(ProfilesZ.GetInstance(countryCode), 
-							    DataModel.Profiles.ProfileType.Z, 
-							    validateLength: true);
+							    DataModel.Profiles.ProfileType.Z);
 	    if (!string.IsNullOrEmpty(message))
 	    {
 		Progress?.SetEndProgress(message);
 	    }
 
 	    CountryCode = countryCode; 
-	    PurlinSystem = TalvedexSystem.PurlinSpan1;
+	    PurlinSystem = TalvedexSystem.Butt;
 
 	    if (ProfilesHelper.IsMyDain(out _))
 	    {
@@ -871,22 +872,22 @@ namespace Pelvilor.Purlins.ViewModels
 	    Lspan = 6;
 	    Lcant = 1.5;
 	    Centres = 1;
-	    SpanDeflectionLimit = PurlinDesignViewModel.GetPurlinLimitDeflection(countryCode);
-	    SpanDeflectionLimit2 = PurlinDesignViewModel.GetPurlinCantLimitDeflection(countryCode);
-	    CantDeflectionLimit = PurlinDesignViewModel.GetPurlinLimitDeflection(countryCode);
-	    CantDeflectionLimit2 = PurlinDesignViewModel.GetPurlinCantLimitDeflection(countryCode);
+	    SpanDeflectionLimit = Common.InitializeHelper.DefaultDeflectionLimit(countryCode);
+	    SpanDeflectionLimit2 = Common.InitializeHelper.DefaultDeflectionLimit2(countryCode);
+	    CantDeflectionLimit = Common.InitializeHelper.DefaultDeflectionLimit(countryCode);
+	    CantDeflectionLimit2 = Common.InitializeHelper.DefaultDeflectionLimit2(countryCode);
 	    DeadLoad = 270;
 	    // Slope is stored in radians, here 15 degrees.
 	    Slope = PI * 15 / 180;
 	    var loadViewModel = LoadViewModel.CreateForCountry(countryCode);
 	    IsNormalForce = false;
-	    ImposedLoad = loadViewModel.ImposedLoad1;
+	    ImposedLoad = loadViewModel.ImposedLoad;
 	    ImposedLoad2 = loadViewModel.ImposedLoad2;
-	    SupplementaryLoad = loadViewModel.Qm;
-	    SnowLoad = loadViewModel.QuasiSn_k1;
-	    WindPressure = loadViewModel.WindP_qp_e;
-	    WindUplift = loadViewModel.WindP_qp_i;
-	    if (countryCode == CountryCode.AT)
+	    SupplementaryLoad = loadViewModel.SupplementaryLoad;
+	    SnowLoad = loadViewModel.SnowLoad;
+	    WindPressure = loadViewModel.WindPressure;
+	    WindUplift = loadViewModel.WindUplift;
+	    if (countryCode == CountryCode.At)
 	    {
 		SnowData = new SnowLoad();
 		SnowData.IsSnowLoadAcc2 = true;
@@ -907,7 +908,7 @@ namespace Pelvilor.Purlins.ViewModels
 	    StrutsFirstBay = 0;
 	    StrutsSecondBay = 0;
 	    CalculationSettings = CantileverCalculationSettings.DefaultCantilever(countryCode);
-	    CombinationsAndLoadCases = CombinationGenerator.InitCombinationsAndLoadCases(countryCode, CombinationStructure.Basic);
+	    CombinationsAndLoadCases = CombinationGenerator.InitCombinationsAndLoadCases(countryCode, CombinationStructure.Roof);
 	    // The seismic accidental combinations are removed from the freshly generated set before
 	    // first use.
 	    GenerateCombinations(CombinationsAndLoadCases);
@@ -1122,7 +1123,7 @@ namespace Pelvilor.Purlins.ViewModels
 	{
 	    get
 	    {
-		if (PurlinSystem == TalvedexSystem.PurlinSpan1)
+		if (PurlinSystem == TalvedexSystem.Butt)
 		    return Visibility.Hidden;
 
 		return Visibility.Visible;
@@ -1148,7 +1149,7 @@ namespace Pelvilor.Purlins.ViewModels
 	{
 	    get 
 	    {
-		return CountryCode == CountryCode.AT;
+		return CountryCode == CountryCode.At;
 	    }
 	}
 
@@ -1167,7 +1168,7 @@ namespace Pelvilor.Purlins.ViewModels
 	{
 	    get
 	    {
-		return CountryCode == CountryCode.AT || CountryCode == CountryCode.CZ;
+		return CountryCode == CountryCode.At || CountryCode == CountryCode.CZ;
 	    }
 	}
 
@@ -1175,7 +1176,7 @@ namespace Pelvilor.Purlins.ViewModels
 	{
 	    get
 	    {
-		return CountryCode == CountryCode.AT || CountryCode == CountryCode.DE;
+		return CountryCode == CountryCode.At || CountryCode == CountryCode.DE;
 	    }
 	}
 
@@ -1231,7 +1232,7 @@ namespace Pelvilor.Purlins.ViewModels
 		    continue;
 
 		// For PurlinSpan2 and PurlinSpan3, the roof-apex and side-wall categories are left out.
-		if ((Model.PurlinSystem == TalvedexSystem.PurlinSpan2 || Model.PurlinSystem == TalvedexSystem.PurlinSpan3) &&
+		if ((Model.PurlinSystem == TalvedexSystem.Sleeved || Model.PurlinSystem == TalvedexSystem.Heb) &&
 		    (viewitem.Category == Pelvilor.Resources.Properties.Resources.RoofApex ||
 		     viewitem.Category == Pelvilor.Resources.Properties.Resources.SideWall))
 		    continue;
@@ -1352,7 +1353,7 @@ namespace Pelvilor.Purlins.ViewModels
 		    new ListItemData(ReinforcementType.Partial, Resources.Properties.Resources.CA_ReinforcementThird),
 		};
 
-		if (PurlinSystem == TalvedexSystem.PurlinSpan1)
+		if (PurlinSystem == TalvedexSystem.Butt)
 		{
 		    reinforcements.Add(new ListItemData(ReinforcementType.Full, Resources.Properties.Resources.CA_ReinforcementFull));
 		}
@@ -1383,7 +1384,7 @@ namespace Pelvilor.Purlins.ViewModels
 	    base.Options();
 
 	    CantileverSettingsViewModel vm = new CantileverSettingsViewModel(CalculationSettings);
-	    vm.InitializeFy(ProfilesZ.GetInstance(CountryCode).Fy);
+	    vm.Fy = ProfilesZ.GetInstance(CountryCode).Fy;
 
 	    DialogWindow dialog = new DialogWindow(true, false)
 	    {
@@ -1402,7 +1403,7 @@ namespace Pelvilor.Purlins.ViewModels
 		ProfilesZ profiles = ProfilesZ.GetInstance(CountryCode);
 		// The profile material is changed on the shared per-country profile instance, so the
 		// change reaches every user of that instance.
-		profiles.SetMaterial(vm.GetProfileMaterial(), profiles.Fu);
+		profiles.SetMaterial(vm.Fy, profiles.Fu);
 		((SameSpanDataCalculationSettings)CalculationSettings).SelsalixElongation = vm.GetSelsalixElongation();
 
 		// The new settings invalidate any earlier results.
@@ -1469,7 +1470,7 @@ namespace Pelvilor.Purlins.ViewModels
 		    return Results != null;
 		case ActionType.SandwichPanel:
 		    // Panel data applies only to restricted or protected purlins.
-		    if (PurlinStability == StabilityRestriction.PartiallyRestricted || PurlinStability == StabilityRestriction.Unrestricted)
+		    if (PurlinStability == StabilityRestriction.PartiallyRestricted || PurlinStability == StabilityRestriction.NonRestrained)
 			return false;
 		    return true;
 		case ActionType.SnowLoadBasic:
@@ -1511,7 +1512,7 @@ namespace Pelvilor.Purlins.ViewModels
 	    float psi0 = 1;
 	    var combiSettings = new CombiProvider.CombiSettings
 	    {
-		LoadSituation = LoadSituationType.Standard,
+		LoadSituation = LoadSituationType.Roof,
 		Psi0 = psi0
 	    };
 	    var z = CantileverCombiTools.GetLoadsForSnowLoad(GetModel());
@@ -1653,7 +1654,7 @@ namespace Pelvilor.Purlins.ViewModels
 	{
 	    var workingDir = Path.Combine(GetProjectItem().WorkingDir, "Report");
 	    var reportBuilder = new CantileverReportBuilder(workingDir, GetReportCulture());
-	    var beamResults = SelectedResults.GetBayResult(BayType.First) as CantileverBeamResults;
+	    var beamResults = SelectedResults.GetBayResult(BayType.End) as CantileverBeamResults;
 	    var projectItem = GetProjectItem();
 	    var model = GetModel();
 	    var userInfo = ProjectItemExtensions.GetUserInfo(projectItem);
@@ -1673,9 +1674,9 @@ namespace Pelvilor.Purlins.ViewModels
 	    // load types stay as they were taken when the report was first opened.
 	    Action<DateTime, ReportBuilderBase.ReportActionType, Action<string>> onReportAction = (dateTime, actionType, update) =>
 	    {
-		if (actionType == ReportBuilderBase.ReportActionType.ProjectNote)
+		if (actionType == ReportBuilderBase.ReportActionType.Comment)
 		    OnProjectNote();
-		else if (actionType == ReportBuilderBase.ReportActionType.CombinationSettings)
+		else if (actionType == ReportBuilderBase.ReportActionType.CombinationType)
 		    OnCombinationReportSettings(model.CombinationsAndLoadCases, true, false, true);
 		else
 		    userInfo = UpdateInfo(dateTime, projectItem, userInfo);
@@ -1800,7 +1801,7 @@ namespace Pelvilor.Purlins.ViewModels
 
 		// For systems other than PurlinSpan1 the full reinforcement option is not offered, so an
 		// active reinforcement is pinned to one third of the span.
-		if (PurlinSystem != TalvedexSystem.PurlinSpan1)
+		if (PurlinSystem != TalvedexSystem.Butt)
 		{
 		    if (IsReinforcement && !CI.Extension.IsEqual(ReinforcementEndPosition, 1.0 / 3.0, 1e-10))
 		    {
@@ -1914,18 +1915,18 @@ namespace Pelvilor.Purlins.ViewModels
 	    var model = GetModel();
 	    var combiStructDict = new Dictionary<CombinationStructure, CombinationsAndLoadCases>();
 	    var dialogService = ServiceLocator.GetInstance<IDialogService>();
-	    combiStructDict.Add(CombinationStructure.Basic, CombinationsAndLoadCases);
+	    combiStructDict.Add(CombinationStructure.Roof, CombinationsAndLoadCases);
 	    var settings = new LoadCaseSettings()
 	    {
 		Altitude = model.SnowData.Altitude,
 		OneRoofBuilding_SK = model.CombinationsAndLoadCases.OneRoofBuilding_SK,
 		Psi1AndPsi2_SK = model.CombinationsAndLoadCases.Psi1AndPsi2_SK,
 		DeflectionDirection = DeflectionDirection.LoadInDirectionsOfAxes,
-		CombinationStructure = CombinationStructure.Basic
+		CombinationStructure = CombinationStructure.Roof
 	    };
 	    var synopsis = GetLoadCasesSynopsis(false, model);
 	    if (dialogService.ShowCombinationDialog(model.CountryCode, "Cantilever", ref settings, synopsis, combiStructDict,
-		 CombinationStructure.Basic, (combis) =>
+		 CombinationStructure.Roof, (combis) =>
 		 {
 		     // Seismic cases are removed from every combination set the dialog regenerates.
 		     GenerateCombinations(combis);
@@ -1997,7 +1998,7 @@ namespace Pelvilor.Purlins.ViewModels
 	    }
 	    if (model.IsSnowLoadAccidental2 || !isIntUser)
 	    {
-		if (model.CountryCode == CountryCode.AT)
+		if (model.CountryCode == CountryCode.At)
 		    synopsis.Add(TypeOfLoadCase.LC12);
 	    }
 	    synopsis.Add(TypeOfLoadCase.LC13);
@@ -2019,8 +2020,8 @@ namespace Pelvilor.Purlins.ViewModels
 	    var toRemove = new List<DataModel.Combination>();
 	    // Matches are collected first, because removing items while enumerating the same
 	    // collection would throw.
-	    foreach (var item in cl.CombinationsAccidental.Combinations.Where(c => c.LoadSituation == LoadSituationType.Seismic ||
-										 c.LoadSituation == LoadSituationType.SeismicLimited))
+	    foreach (var item in cl.CombinationsAccidental.Combinations.Where(c => c.LoadSituation == LoadSituationType.Seism ||
+										 c.LoadSituation == LoadSituationType.Seism2))
 	    {
 		toRemove.Add(item);
 	    }
@@ -2029,6 +2030,18 @@ namespace Pelvilor.Purlins.ViewModels
 	    {
 		cl.CombinationsAccidental.Combinations.Remove(item);
 	    }
+	}
+
+	private CancellationTokenSource CreateCancellationTokenSource()
+	{
+	    // The progress view's Break button cancels the source handed to it.
+	    return Progress.CancellationTokenSource = new CancellationTokenSource();
+	}
+
+	private void OnExportResults(BayType bayType)
+	{
+	    // No spreadsheet test template exists for the cantilever (the same-span and trimmer
+	    // screens export into theirs), so there is nothing to export.
 	}
 
 	private bool Profiles_Predicate(string c)
