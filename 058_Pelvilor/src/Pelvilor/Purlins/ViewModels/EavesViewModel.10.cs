@@ -5,21 +5,13 @@ using System.Diagnostics.CodeAnalysis;
 using System.Windows;
 using Instances;
 using Pelvilor.Common;
-using Pelvilor.Common.Comands;
 using Pelvilor.Common.Helpers;
-using Pelvilor.Common.Messaging;
-using Pelvilor.Common.Messaging.Messages.Snow;
 using Pelvilor.Common.Tabs;
 using Pelvilor.Common.ViewModels;
-using Pelvilor.Common.Watermark;
 using Pelvilor.DataModel;
 using Pelvilor.DataModel.Purlins;
 using Pelvilor.DataModel.Snow;
-using Pelvilor.Purlins.Managers;
 using Syncfusion.XlsIO;
-using Pelvilor.DataModel.ShellLoads;
-using Pelvilor.DataModel.ClimaLoads;
-using Pelvilor.DataModel.Projects;
 
 namespace Pelvilor.Purlins.ViewModels {
 	public partial class EavesViewModel : ModuleViewModel<EavesData>, INotifyDataErrorInfo, ITabEventHandler {

@@ -1,9 +1,7 @@
 using Pelvilor.Common;
-using Pelvilor.Purlins.ViewModels.Interfaces;
 using Pelvilor.ClimaLoads;
 using Pelvilor.DataModel;
 using Pelvilor.DataModel.Purlins;
-using Pelvilor.Resources.Exceptions;
 using Pelvilor.Resources.Properties;
 using Pelvilor.Common.Combinations;
 using System;
@@ -13,13 +11,10 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Input;
 using Pelvilor.CalcController;
-using Pelvilor.Common.Logger;
 using Pelvilor.Common.Tabs;
-using Pelvilor.Common.Tabs.EventArgs;
 using Pelvilor.Purlins.Project;
 using System.Reflection;
 using PrideZa.Diagnostics;
-using Sentry;
 
 namespace Pelvilor.Purlins.ViewModels
 {
@@ -29,7 +24,7 @@ namespace Pelvilor.Purlins.ViewModels
         /// Runs as async void from the calculate command, so an exception rethrown from here is not
         /// returned to any caller.
         /// </summary>
-        protected override async void OnCalculate(object obj)
+        protected async void OnCalculate(object obj)
         {
             string result = null;
             try

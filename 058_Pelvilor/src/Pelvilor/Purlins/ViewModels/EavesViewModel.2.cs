@@ -1,5 +1,4 @@
 using CI.Common;
-using PrideZa.Diagnostics.ErrorDiagnostics;
 using Prism.Commands;
 using Prism.Events;
 using Pelvilor.Common;
@@ -7,21 +6,14 @@ using Pelvilor.Common.Events;
 using Pelvilor.DataModel;
 using Pelvilor.DataModel.Purlins;
 using Pelvilor.DataModel.Snow;
-using Pelvilor.Purlins.ViewModels.Map;
 using Pelvilor.Resources.Properties;
-using Pelvilor.WallCladding;
 using Syncfusion.XlsIO;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows;
-using Pelvilor.Climaloads.ViewModels;
-using Pelvilor.DataModel.Climaloads;
 using Pelvilor.ClimaLoads.Services;
-using Pelvilor.Common.TabsManager;
 using Pelvilor.Common.Tabs;
-using Pelvilor.DataModel.Climaloads.Wind;
 using Unity;
-using Pelvilor.Common.Modules;
 
 namespace Pelvilor.Purlins.ViewModels
 {

@@ -9,12 +9,8 @@ using System.Windows.Controls;
 using Instances;
 using Pelvilor.CalcController;
 using Pelvilor.Common;
-using Pelvilor.Common.Attributes;
-using Pelvilor.Common.Contracts;
 using Pelvilor.Common.Events;
 using Pelvilor.Common.Tabs;
-using Pelvilor.Common.ViewModelBase;
-using Pelvilor.Common.ViewModelBase.Mvvm.Commands.Handler;
 using Pelvilor.DataModel;
 using Pelvilor.DataModel.Purlins;
 using Pelvilor.Purlins.Project;
@@ -153,6 +149,8 @@ namespace Pelvilor.Purlins.ViewModels
 		{
 			return validator.GetErrors(propertyName);
 		}
+
+		bool INotifyDataErrorInfo.HasErrors => validator.HasErrors();
 
 		/// <summary>
 		/// Reuses the existing model instance when there is one, so earlier callers holding it see

@@ -11,7 +11,6 @@ using Pelvilor.Common.Helpers;
 using Pelvilor.Common.Tabs;
 using Pelvilor.DataModel;
 using Pelvilor.DataModel.Purlins;
-using Pelvilor.Purlins.Tools;
 using Syncfusion.XlsIO;
 
 namespace Pelvilor.Purlins.ViewModels;

@@ -26,7 +26,7 @@ namespace Pelvilor.Purlins.ViewModels
 
 		private const double DeltaLength = 1E-3;
 
-		private readonly Validator validator;
+		private readonly Pelvilor.Common.Validation.Validator validator;
 		private CancellationTokenSource cancellationTokenSource;
 		private SideRailsOnlineLinkData linkData;
 		private SubscriptionToken eventSubscription;
@@ -131,7 +131,7 @@ namespace Pelvilor.Purlins.ViewModels
 
 			// The validator is created after the commands and the error messages are registered,
 			// and its ErrorsChanged is forwarded through OnErrorsChanged.
-			validator = new Validator(this);
+			validator = new Pelvilor.Common.Validation.Validator(this);
 			validator.ErrorsChanged += OnErrorsChanged;
 			// AcceptChanges runs last so the state after construction counts as unchanged.
 			AcceptChanges();
