@@ -1762,6 +1762,12 @@ namespace Pelvilor.Resources.Properties
             }
         }
 
+        public static string ntf_NonStandardSpacingMessage {
+            get {
+                return ResourceManager.GetString("ntf_NonStandardSpacingMessage", resourceCulture);
+            }
+        }
+
         public static string RoofApex {
             get {
                 return ResourceManager.GetString("RoofApex", resourceCulture);

@@ -32,6 +32,10 @@ namespace Pelvilor.Purlins.ViewModels.Cantilever.Results
         /// </summary>
         private static bool CanShowMessage = true;
 
+        public bool HasResults { get; private set; }
+
+        public StabilityRestriction NutnostStability { get; private set; }
+
         public ICollectionView LoadingResults
         {
             get => m_loadingResults;
