@@ -29,6 +29,7 @@ namespace Pelvilor.DataModel
         HorizontalStable,
         Purline,
         DoubleMW,
-        Rk0
+        Rk0,
+        PartiallyRestricted
     }
 }
