@@ -18,11 +18,11 @@ namespace Pelvilor.CalcController.Wind
         public WindLoad Model { get; set; }
 
         /// <summary>
-        /// Unmarks every zone drawn on the floor plan.
+        /// Unmarks every zone drawn on the floor plan (none while no plan is drawn).
         /// </summary>
         public void UnPickZones(Canvas canvas)
         {
-            foreach (var shape in canvas.Children.OfType<Shape>())
+            foreach (var shape in canvas?.Children.OfType<Shape>() ?? Enumerable.Empty<Shape>())
             {
                 shape.Stroke = Brushes.Black;
                 shape.StrokeThickness = 1;
@@ -36,7 +36,7 @@ namespace Pelvilor.CalcController.Wind
         /// </summary>
         public void MarkRectangle(Canvas canvas, ZoneTypes zone)
         {
-            foreach (var shape in canvas.Children.OfType<Shape>().Where(s => s.Tag is ZoneTypes z && z == zone))
+            foreach (var shape in canvas?.Children.OfType<Shape>().Where(s => s.Tag is ZoneTypes z && z == zone) ?? Enumerable.Empty<Shape>())
                 DrawSelectedBorder(shape);
         }
 
