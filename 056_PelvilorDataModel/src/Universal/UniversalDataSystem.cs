@@ -26,10 +26,7 @@ namespace Pelvilor.DataModel.Universal
         Old_SLS_ULS_EN_1990,
         RFEM,
         SAFIR86,
-        SCIA,
         System1004,
-        System2,
-        UserSpecified,
-        Z
+        System2
     }
 }

@@ -29,6 +29,11 @@ namespace Pelvilor.CalcController.Universal
         public double wByUls { get; set; }
 
         /// <summary>
+        /// The deflection inputs of the level: the ordinary one and the fire one.
+        /// </summary>
+        public List<(InputParams, InputParams)> UpperDeflectionLimits { get; } = new List<(InputParams, InputParams)>();
+
+        /// <summary>
         /// The worst check ratio of all beams (0 when none).
         /// </summary>
         public double MaxCheck => BeamChecks == null ? 0 : BeamChecks.SelectMany(b => b.ProfileResult).Select(r => r.Check).DefaultIfEmpty(0).Max();

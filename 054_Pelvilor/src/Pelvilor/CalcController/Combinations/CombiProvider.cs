@@ -136,6 +136,10 @@ namespace Pelvilor.CalcController.Combinations
             public double Altitude {get;set;}
             public LoadSituationType LoadSituation { get; set; }
             public float Psi0 { get; set; }
+            /// <summary>
+            /// Set by the universal module for its auxiliary combinations; the providers read no such filter.
+            /// </summary>
+            public bool AuxCombiOnly { get; set; }
         }        
 
         /// <summary>

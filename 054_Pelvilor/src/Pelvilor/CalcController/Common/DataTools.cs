@@ -12,7 +12,7 @@ using Pelvilor.DataModel.Purlins;
 
 namespace Pelvilor.CalcController.Common
 {
-    public static class DataTools
+    public static partial class DataTools
     {
         public const string StrutNameAsb = "ASB";
 

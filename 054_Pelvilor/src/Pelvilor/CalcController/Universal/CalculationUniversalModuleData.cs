@@ -19,7 +19,7 @@ namespace Pelvilor.CalcController.Universal
         public IDictionary<int, IDictionary<string, BeamResults>> ResultsSWOnMember { get; set; }
         public List<BeamResults> MembersResultsCombination { get; set; }
         
-        public ChecksMapper checkMapHelper { get; set; }
+        public ChecksMapper checkMapHelper { get; set; } = new ChecksMapper();
         
         public List<ProfileMemberWeight> SortedProfilesMembersWeight {  get; set; }
 

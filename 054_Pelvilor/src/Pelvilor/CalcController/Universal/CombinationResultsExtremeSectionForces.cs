@@ -37,6 +37,17 @@ namespace Pelvilor.CalcController.Universal
         public List<Checks.SectionForces3D> ExtremeVectorComponents { get; set; } = new List<Checks.SectionForces3D>();
 
         /// <summary>
+        /// Every extreme that is set, then the checked points.
+        /// </summary>
+        public List<Checks.SectionForces3D> ToList()
+        {
+            var list = new List<Checks.SectionForces3D> { MinN, MaxN, MinV, MaxV, MinM, MaxM, MinW, MaxW, MinVz, MaxVz, MinMz, MaxMz, MinWz, MaxWz, MinNx, MaxNx, MinNy, MaxNy, MinVx, MaxVx, MinVy, MaxVy, MinMy, MaxMy, MinMx, MaxMx };
+            list.RemoveAll(x => x == null);
+            list.AddRange(Results);
+            return list;
+        }
+
+        /// <summary>
         /// Copies every extreme and the checked points from another result set, sharing the entry
         /// objects rather than cloning them.
         /// </summary>

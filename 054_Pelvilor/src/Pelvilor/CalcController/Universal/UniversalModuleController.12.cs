@@ -102,11 +102,11 @@ namespace Pelvilor.CalcController.Universal
             IDictionary<TypeOfLoadCase, double> nedMap;
             if (data.UniversalDataSystem == UniversalDataSystem.System2)
             {
-                nedMap = UniversalDataHelper.GetEnviroNedMap(data);
+                nedMap = GetLoadingsZ(data);
             }
             else
             {
-                nedMap = NedMapStandard.GetNedMap(data);
+                nedMap = GetLoadings(data);
             }
 
             return InputParamsFactory.GetInputParams(nedMap, 1, combinations,
@@ -128,11 +128,11 @@ namespace Pelvilor.CalcController.Universal
             IDictionary<TypeOfLoadCase, double> nedMap;
             if (data.UniversalDataSystem == UniversalDataSystem.System2)
             {
-                nedMap = UniversalDataHelper.GetEnviroNedMap(data);
+                nedMap = GetLoadingsZ(data);
             }
             else
             {
-                nedMap = NedMapStandard.GetNedMap(data);
+                nedMap = GetLoadings(data);
             }
 
             return InputParamsFactory.GetInputParamsFR(nedMap, 1, combinations,
@@ -253,7 +253,7 @@ namespace Pelvilor.CalcController.Universal
             CombinationResultsExtremeIndex3D isNew;
             CombinationResultsExtremeSectionForces a = null;
             CombinationResultsExtremeSectionForces b = null;
-            var loadEffect = shearForceType.GetCoefByShearForceType();
+            var loadEffect = shearForceType.ElasticModulus;
             // System2 ignores the shear-force-type coefficient and always uses 1.
             if (data.UniversalDataSystem == UniversalDataSystem.System2)
             {
@@ -263,60 +263,60 @@ namespace Pelvilor.CalcController.Universal
             // Spans are keyed 1-based, so i + 1 is used both for the lookup and for AddResult.
             if (checksOne.TryGetResult(memberData, i + 1, comb.Index, out isNew))
             {
-                CombinationResultsExtremeSectionForcesHelper.FillByCombinationResultsExtremeIndex3D(isNew, out a);
-                CombinationResultsExtremeSectionForcesHelper.FillByCombinationResultsExtremeIndex3D(isNew, ref a,
+                isNew.InitSectionForces(out a);
+                isNew.Init(ref a,
                     results.Results);
-                CombinationResultsExtremeSectionForcesHelper.FillByCombinationResultsExtremeIndex3D(isNew, out b);
+                isNew.InitSectionForces(out b);
             }
             else
             {
                 if (data.UniversalDataSystem == UniversalDataSystem.System2)
                 {
-                    var aTmp = CombinationResultsExtremeSectionForcesHelper.GetDefault();
+                    var aTmp = new CombinationResultsExtremeSectionForces();
                     a = aTmp;
-                    b = CombinationResultsExtremeSectionForcesHelper.GetDefault();
+                    b = new CombinationResultsExtremeSectionForces();
 
                     // Only sections inside the span bounds, inclusive, take part in the min/max
                     // search. A section with a null force value is skipped.
-                    results.Results.Where(t => t.N.HasValue && t.SectionId >= deflSpanBeginPom && t.SectionId <= deflSpanEndPom).MinMaxByOrDefault(t => t.N.Value, out SectionForces3D minNDistinctA, out SectionForces3D minNDistinctB);
-                    results.Results.Where(t => t.MY.HasValue && t.SectionId >= deflSpanBeginPom && t.SectionId <= deflSpanEndPom).MinMaxByOrDefault(t => t.MY.Value, out SectionForces3D minMyDistinctA, out SectionForces3D minMyDistinctB);
+                    results.Results.Where(t => t.SectionId >= deflSpanBeginPom && t.SectionId <= deflSpanEndPom).MinMaxByOrDefault(t => t.Nx, out SectionForces3D minNDistinctA, out SectionForces3D minNDistinctB);
+                    results.Results.Where(t => t.SectionId >= deflSpanBeginPom && t.SectionId <= deflSpanEndPom).MinMaxByOrDefault(t => t.My, out SectionForces3D minMyDistinctA, out SectionForces3D minMyDistinctB);
 
-                    a.UpdateN(minNDistinctA);
-                    a.UpdateMy(minNDistinctB);
-                    a.UpdateQz(minMyDistinctA);
-                    a.UpdateQy(minMyDistinctB);
+                    a.MinN = minNDistinctA;
+                    a.MaxN = minNDistinctB;
+                    a.MinM = minMyDistinctA;
+                    a.MaxM = minMyDistinctB;
 
                     foreach (var importantPointI in dictionaryImportantPoints[memberData.Id])
                     {
                         // Sections with |MY| below 1e-6 are taken as zero-moment sections for the
                         // moment condition.
-                        var minMyDistinctI = results.Results.Where(t => t.MY.HasValue && Math.Abs(t.MY.Value) < 1e-6);
+                        var minMyDistinctI = results.Results.Where(t => Math.Abs(t.My) < 1e-6);
                         foreach (var minMyDistinct in minMyDistinctI)
                         {
                             if (minMyDistinct.SectionId >= deflSpanBeginPom && minMyDistinct.SectionId <= deflSpanEndPom)
                             {
-                                aTmp.DistinctMomentConditionMx.Add(minMyDistinct);
+                                aTmp.Results.Add(minMyDistinct);
                             }
                         }
                     }
                 }
                 else
                 {
-                    var aTmp = CombinationResultsExtremeSectionForcesHelper.GetDefault();
-                    b = CombinationResultsExtremeSectionForcesHelper.GetDefault();
+                    var aTmp = new CombinationResultsExtremeSectionForces();
+                    b = new CombinationResultsExtremeSectionForces();
 
-                    results.Results.Where(t => t.N.HasValue && t.SectionId >= deflSpanBeginPom && t.SectionId <= deflSpanEndPom).MinMaxByOrDefault(t => t.N.Value, out SectionForces3D minNDistinctA, out SectionForces3D minNDistinctB);
+                    results.Results.Where(t => t.SectionId >= deflSpanBeginPom && t.SectionId <= deflSpanEndPom).MinMaxByOrDefault(t => t.Nx, out SectionForces3D minNDistinctA, out SectionForces3D minNDistinctB);
 
-                    aTmp.UpdateN(minNDistinctA);
-                    aTmp.UpdateMy(minNDistinctB);
+                    aTmp.MinN = minNDistinctA;
+                    aTmp.MaxN = minNDistinctB;
 
-                    foreach (var result in results.Results.Where(t => t.MX.HasValue && Math.Abs(t.MX.Value) < 1e-6))
+                    foreach (var result in results.Results.Where(t => Math.Abs(t.My) < 1e-6))
                     {
                         if (result.SectionId >= deflSpanBeginPom)
                         {
                             if (result.SectionId <= deflSpanEndPom)
                             {
-                                aTmp.DistinctMomentConditionMx.Add(result);
+                                aTmp.Results.Add(result);
                             }
                         }
                     }
@@ -325,13 +325,13 @@ namespace Pelvilor.CalcController.Universal
                 }
                 // isNew must be set from the same extremes that are stored, because the upright
                 // fill below reads it.
-                isNew = CombinationResultsExtremeSectionForcesHelper.GetCombinationResultsExtremeIndex3D(a);
-                checksOne.AddResult(memberData, i + 1, comb.Index, CombinationResultsExtremeSectionForcesHelper.GetCombinationResultsExtremeIndex3D(a));
+                isNew = new CombinationResultsExtremeIndex3D(a);
+                checksOne.AddResult(memberData, i + 1, comb.Index, new CombinationResultsExtremeIndex3D(a));
             }
 
-            UprightApplyHelper.FillUprightFr(data, memberData, isNew, b, dictLoadResultsForTypes, charList, dictionaryImportantPoints);
-            CombinationResultsExtremeSectionForcesHelper.Copy(max, b);
-            CombinationResultsExtremeSectionForcesHelper.Copy(a, a);
+            UpdateAllResultsByReactionsFromSW(data, memberData, isNew, b, dictLoadResultsForTypes, charList, dictionaryImportantPoints);
+            max.Set(b);
+            a.Set(a);
 
             // The own-weight coefficient of the combination scales the upright term. When the
             // combination has no own-weight case, 1.0 is used.
@@ -339,14 +339,14 @@ namespace Pelvilor.CalcController.Universal
 
             if (selector != null)
             {
-                UprightApplyHelper.FillUprightT(isNew, a, max, (float)selector.Coeff, loadEffect, lTor);
+                isNew.SumWithCoeff(a, max, (float)selector.Coeff, loadEffect, lTor);
             }
             else
             {
-                UprightApplyHelper.FillUprightT(isNew, a, max, 1.0f, loadEffect, lTor);
+                isNew.SumWithCoeff(a, max, 1.0f, loadEffect, lTor);
             }
 
-            CombinationResultsExtremeSectionForcesHelper.ToList(isNew, out List<SectionForces3D> tmpList2, a);
+            List<SectionForces3D> tmpList2 = a.ToList();
 
             // Null entries are dropped and duplicate positions are kept once. Negative positions
             // are removed and the rest is sorted along the member.
@@ -360,12 +360,12 @@ namespace Pelvilor.CalcController.Universal
         private static IList<Combination> GetCombinations(UniversalData data)
         {
             CombiProvider.CombiSettings combiSetiings = new CombiProvider.CombiSettings();
-            combiSetiings.SetLoadSituationsFilter(LoadSituationType.Stav_EN1993_1_1_6_2);
-            combiSetiings.SetSnowCoef(0);
-            combiSetiings.SetAuxCombiOnly(true);
+            combiSetiings.LoadSituation = LoadSituationType.Stav_EN1993_1_1_6_2;
+            combiSetiings.AddSnowAc = false;
+            combiSetiings.AuxCombiOnly = true;
             CombiProvider.CombiSettings settingsOriginal = combiSetiings;
             CombiProvider combiProvider = CreateCombiProvider(data.CountryCode, data.UniversalDataSystem);
-            IList<Combination> combinations = combiProvider.GetAllCombinations(settingsOriginal);
+            IList<Combination> combinations = combiProvider.GetUlsCombinations(settingsOriginal);
             AddCombinations(combiProvider, settingsOriginal, combinations, LoadSituationType.Stav_EN1993_1_1_6_1_3);
 
             if (data.CountryCode == CountryCode.GB)
@@ -390,7 +390,7 @@ namespace Pelvilor.CalcController.Universal
             switch (universalDataSystem)
             {
                 case UniversalDataSystem.System1004:
-                    return CombiProviderFactory.GetCombiProvider(countryCode);
+                    return CombiProvider.GetRoofCombiProvider(countryCode);
                 case UniversalDataSystem.System2:
                     return CombiProvider.CreateSpecialProvider(countryCode);
                 case UniversalDataSystem.Grasp:

@@ -31,16 +31,16 @@ namespace Pelvilor.CalcController.Universal
         {
             CombiProvider combiProv = CreateCombiProvider(data.CountryCode, data.UniversalDataSystem);
 
-            var psi0CombiOn = CombiProvider.GetDefaultCombiSettings();
-            psi0CombiOn.LoadSituation.Add(LoadSituationType.Qpsi0);
+            var psi0CombiOn = new CombiProvider.CombiSettings();
+            psi0CombiOn.LoadSituation = LoadSituationType.Qpsi0;
             // CoeffA starts at 0 for both settings and changes only for the systems handled below.
-            psi0CombiOn.CoeffA = 0;
-            psi0CombiOn.Cd = true;
+            psi0CombiOn.Psi0 = 0;
+            psi0CombiOn.AddSnowAc = true;
 
-            var psi0CombiOff = CombiProvider.GetDefaultCombiSettings();
-            psi0CombiOff.LoadSituation.Add(LoadSituationType.Qpsi0);
-            psi0CombiOff.CoeffA = 0;
-            psi0CombiOff.Cd = true;
+            var psi0CombiOff = new CombiProvider.CombiSettings();
+            psi0CombiOff.LoadSituation = LoadSituationType.Qpsi0;
+            psi0CombiOff.Psi0 = 0;
+            psi0CombiOff.AddSnowAc = true;
 
             if (data.UniversalDataSystem == UniversalDataSystem.EurocodesNB)
             {
@@ -50,43 +50,43 @@ namespace Pelvilor.CalcController.Universal
                     // PL, FR and BE1 take the psi0 of the main load from the table keyed by
                     // loading area and chosen psi0. Other countries keep 1. The lookup throws if
                     // the pair is missing.
-                    psi0 = DataTools.DataToolsHelper.PsiDictionary[(data.LoadingArea, data.Psi0)];
+                    psi0 = DataTools.DataToolsHelper.PsiDictionary[data.LoadingArea];
                 }
 
-                psi0CombiOn.CoeffA = psi0;
+                psi0CombiOn.Psi0 = psi0;
 
                 psi0 = 1;
                 // BE2 is included here but not above, so for BE2 only the roof-trucks psi0 comes
                 // from the table.
                 if (data.CountryCode == CountryCode.PL || data.CountryCode == CountryCode.FR || data.CountryCode == CountryCode.BE1 || data.CountryCode == CountryCode.BE2)
                 {
-                    psi0 = DataTools.DataToolsHelper.PsiDictionary[(data.LoadingAreaRoofTrucks, data.Psi0RRoads)];
+                    psi0 = DataTools.DataToolsHelper.PsiDictionary[data.LoadingArea];
                 }
 
-                psi0CombiOff.CoeffA = psi0;
+                psi0CombiOff.Psi0 = psi0;
             }
 
             // For Eurocodes and IBC, the secondary combinations use ReducedLoadFactor. Any value
             // set in the EurocodesNB branch does not apply here because that branch did not run.
             if (data.UniversalDataSystem == UniversalDataSystem.Eurocodes || data.UniversalDataSystem == UniversalDataSystem.IBC)
             {
-                psi0CombiOff.CoeffA = ReducedLoadFactor;
+                psi0CombiOff.Psi0 = ReducedLoadFactor;
             }
 
             if (data.UniversalDataSystem == UniversalDataSystem.IBC)
             {
-                psi0CombiOn.Cd = false;
-                psi0CombiOff.Cd = false;
+                psi0CombiOn.AddSnowAc = false;
+                psi0CombiOff.AddSnowAc = false;
             }
 
             // RU and RU17 turn off Cd in the same way IBC does.
             if (data.CountryCode == CountryCode.RU || data.CountryCode == CountryCode.RU17)
             {
-                psi0CombiOn.Cd = false;
-                psi0CombiOff.Cd = false;
+                psi0CombiOn.AddSnowAc = false;
+                psi0CombiOff.AddSnowAc = false;
             }
 
-            IList<Combination> critCombi = combiProv.GetAllCombinationsWithAllPermanentEffect(psi0CombiOn);
+            IList<Combination> critCombi = combiProv.GetUlsCombinations(psi0CombiOn);
 
             // RU, RU17 and AE1 get no roof pattern combinations.
             if (data.CountryCode != CountryCode.RU && data.CountryCode != CountryCode.RU17 && data.CountryCode != CountryCode.AE1)
@@ -161,8 +161,8 @@ namespace Pelvilor.CalcController.Universal
         /// </summary>
         private static double CalculateLoadEffect(UniversalData uni, ProfileChars profileChars, MemberData memberData, CombinationCritical critCombi)
         {
-            IDictionary<TypeOfLoadCase, double> dictQt1 = DataToolsHelper.GetExpansionCoeffsWithSegmentsFromData(uni.UniversalDataSystem, uni.Load, uni.Load, uni.CountryCode);
-            IDictionary<TypeOfLoadCase, double> dictQt2 = DataToolsHelper.GetExpansionCoeffsWithSegmentsFromData(uni.UniversalDataSystem, uni.Load, uni.Load2, uni.CountryCode);
+            IDictionary<TypeOfLoadCase, double> dictQt1 = GetLoads(uni.UniversalDataSystem, uni.Load, uni.Load, uni.CountryCode);
+            IDictionary<TypeOfLoadCase, double> dictQt2 = GetLoads(uni.UniversalDataSystem, uni.Load, uni.Load2, uni.CountryCode);
 
             if (dictQt1.ContainsKey(TypeOfLoadCase.Q_2a))
             {
@@ -173,7 +173,7 @@ namespace Pelvilor.CalcController.Universal
                 }
                 else
                 {
-                    dictQt1[TypeOfLoadCase.Q_2a] = profileChars.Coeff_Q2a;
+                    dictQt1[TypeOfLoadCase.Q_2a] = profileChars[ProfileChar.Weight];
                 }
             }
 
@@ -199,9 +199,9 @@ namespace Pelvilor.CalcController.Universal
                 // The load area is computed with this load case's coefficients from both
                 // dictionaries. This assumes dictQt2 has every key that dictQt1 has, otherwise the
                 // indexer throws.
-                double loadL = ZoneHelpers.GetLoadSegmentValueFromLoadWidth(uni.LoadAreas.GetMemberLoadArea(uni.Geometry.Width, uni.Geometry.Length, point1, point2, leftLoadWidth, true), dictQt1[loadCase], dictQt2[loadCase]); //left
+                double loadL = GetLoadValue(LoadAreasCenterTestProvider.GetLoadAreaType(uni.LoadAreas, uni.Geometry.Width, uni.Geometry.Length, point1, point2, leftLoadWidth, true), dictQt1[loadCase], dictQt2[loadCase]); //left
 
-                double loadR = ZoneHelpers.GetLoadSegmentValueFromLoadWidth(uni.LoadAreas.GetMemberLoadArea(uni.Geometry.Width, uni.Geometry.Length, point1, point2, MemberDataHelper.GetRightLoadWidth(uni, memberData, zr), false), dictQt1[loadCase], dictQt2[loadCase]);
+                double loadR = GetLoadValue(LoadAreasCenterTestProvider.GetLoadAreaType(uni.LoadAreas, uni.Geometry.Width, uni.Geometry.Length, point1, point2, MemberDataHelper.GetRightLoadWidth(uni, memberData, zr), false), dictQt1[loadCase], dictQt2[loadCase]);
                 // Without a zone on the left side, the left contribution is zero whatever the area
                 // lookup returned.
                 if (zl != null)
@@ -290,7 +290,7 @@ namespace Pelvilor.CalcController.Universal
                     for (int i = beamResults.LoadCaseCombiResults.Count - 1; i >= 0; i--)
                     {
                         LoadCaseCombiResults loadCaseCombiResult = beamResults.LoadCaseCombiResults[i];
-                        var combinationType = criticalCombination.LoadCase.FirstOrDefault(p => p.OrderNumber == loadCaseCombiResult.OrderNumber && p.TypeLoadSituation == loadCaseCombiResult.TypeLoadSituation);
+                        var combinationType = criticalCombination.LoadCase.FirstOrDefault(p => p.TypeOfLoadCase == loadCaseCombiResult.TypeOfLoadCase);
 
                         // A load case that is not part of this critical combination adds nothing.
                         // If no load case matches, an empty LoadCaseCombiResults is still added,

@@ -46,8 +46,8 @@ namespace Pelvilor.CalcController.Universal
       IDictionary<string, double> materialStrength = new Dictionary<string, double>();
       // Fills materialStrength as a side effect; both calculation paths below read it, so this
       // must run first.
-      cUMData.MaterialsItemsList = data.ResolveSteelMaterialList(ref materialStrength);
-      cUMData.ConcreteMaterialItemList = data.ResolveConcreteMaterialList();
+      cUMData.CssList = GetCrossSectionCheckList(data, ref materialStrength);
+      cUMData.Combinations = GetCriticalCombinations(data);
 
       List<BeamResults> beamResultsList = new List<BeamResults>();
       Logger.LogDebug("Performing FEM");
@@ -81,17 +81,17 @@ namespace Pelvilor.CalcController.Universal
       }
       else
       {
-        cUMData.ResultsSWOnMember = MemberCalculation.GetBeamResultsByMembers(data, materialStrength, cUMData.PointsOnMember);
+        cUMData.ResultsSWOnMember = GetResultsSWOnMember(data, materialStrength, cUMData.PointsOnMember);
         foreach (MemberData memberData in data.Geometry.Members)
         {
-          BeamResults beamResults = LoaddataItems.GetBeamResults(data, memberData, cUMData.PointsOnMember);
+          BeamResults beamResults = GetAllResultsForLoadcases(data, memberData, cUMData.PointsOnMember);
           beamResultsList.Add(beamResults);
         }
 
         Logger.LogDebug("Arrange load cases from all combinations.");
         // Arranges load cases on the beam results already gathered, so it must follow the
         // per-member loop and come before the reactions are built.
-        CheckBeamsHydroChecks.GetBeamLoadCases(data, beamResultsList, cUMData.PointsOnMember);
+        UpdateAllResultsByReactions(data, beamResultsList, cUMData.PointsOnMember);
         cUMData.Reactions.ReactionsLoadCase = BuildLoadCaseReactions(data, beamResultsList, cUMData.PointsOnMember, cUMData.ResultsSWOnMember);
         stopwatch.Stop();
         stopwatch.Start();
@@ -100,7 +100,7 @@ namespace Pelvilor.CalcController.Universal
       // Combinations and envelopes
       cUMData.MembersResultsCombination = SumBeamResults(cUMData.Combinations, beamResultsList);
 
-      cUMData.CssList = new List<ProfileChars[]>();
+      cUMData.CssList ??= new List<ProfileChars[]>();
 
       foreach (MemberData memberData in data.Geometry.Members)
       {
@@ -120,25 +120,25 @@ namespace Pelvilor.CalcController.Universal
             // The FEM path envelopes real axial force and the full set of shear and moment
             // components. Each pair of outs holds the result with the smallest and largest value
             // of that component.
-            loadCaseCombiResults.Results.MinMaxByOrDefault(result => result.CriticalValues[CriticalValueType.Force].AxialForce, out nRealMin, out nRealMax);
+            loadCaseCombiResults.Results.MinMaxByOrDefault(result => result.Nx, out nRealMin, out nRealMax);
             SectionForces3D nMax;
             SectionForces3D nMin;
-            loadCaseCombiResults.Results.MinMaxByOrDefault(result => result.CriticalForces[CriticalForcesType.Force].AxialForce, out nMin, out nMax);
+            loadCaseCombiResults.Results.MinMaxByOrDefault(result => result.Nx, out nMin, out nMax);
             SectionForces3D nyMax;
             SectionForces3D nyMin;
-            loadCaseCombiResults.Results.MinMaxByOrDefault(result => result.CriticalForces[CriticalForcesType.Force].ShearForce.Y, out nyMin, out nyMax);
+            loadCaseCombiResults.Results.MinMaxByOrDefault(result => result.Vy, out nyMin, out nyMax);
             SectionForces3D mxMax;
             SectionForces3D mxMin;
-            loadCaseCombiResults.Results.MinMaxByOrDefault(result => result.CriticalForces[CriticalForcesType.Force].BendingMoment.X, out mxMin, out mxMax);
+            loadCaseCombiResults.Results.MinMaxByOrDefault(result => result.My, out mxMin, out mxMax);
             SectionForces3D nzMax;
             SectionForces3D nzMin;
-            loadCaseCombiResults.Results.MinMaxByOrDefault(result => result.CriticalForces[CriticalForcesType.Force].ShearForce.Z, out nzMin, out nzMax);
+            loadCaseCombiResults.Results.MinMaxByOrDefault(result => result.Vz, out nzMin, out nzMax);
             SectionForces3D myMax;
             SectionForces3D myMin;
-            loadCaseCombiResults.Results.MinMaxByOrDefault(result => result.CriticalForces[CriticalForcesType.Force].BendingMoment.Y, out myMin, out myMax);
+            loadCaseCombiResults.Results.MinMaxByOrDefault(result => result.My, out myMin, out myMax);
             SectionForces3D mzMax;
             SectionForces3D mzMin;
-            loadCaseCombiResults.Results.MinMaxByOrDefault(result => result.CriticalForces[CriticalForcesType.Force].BendingMoment.Z, out mzMin, out mzMax);
+            loadCaseCombiResults.Results.MinMaxByOrDefault(result => result.Mz, out mzMin, out mzMax);
             combination.MaxNx = nRealMax;
             combination.MinNx = nRealMin;
             combination.MaxN = nMax;
@@ -155,7 +155,7 @@ namespace Pelvilor.CalcController.Universal
             combination.MinMz = mzMin;
             // Only FEM results flagged as displacement forces go into the displacement list here;
             // the beam formula path adds the max-N results instead.
-            loadCaseCombiResults.Results.Where(res => res.IsDisplacementForces).ForEach(disp => combination.DisplacementForcesList.Add(disp));
+            loadCaseCombiResults.Results.Where(res => res.CheckSection).ForEach(disp => combination.Results.Add(disp));
           }
           else
           {
@@ -164,13 +164,13 @@ namespace Pelvilor.CalcController.Universal
             SectionForces3D combinationFilterMin;
             // The beam formula path envelopes only N, Mx and My, so the shear, torsion and Mz
             // extremes stay at their defaults.
-            loadCaseCombiResults.Results.MinMaxByOrDefault(result => result.CriticalForces[CriticalForcesType.Force].AxialForce, out combinationFilterMin, out combinationFilterMax);
+            loadCaseCombiResults.Results.MinMaxByOrDefault(result => result.Nx, out combinationFilterMin, out combinationFilterMax);
             SectionForces3D combinationRealMax;
             SectionForces3D combinationRealMin;
-            loadCaseCombiResults.Results.MinMaxByOrDefault(result => result.CriticalForces[CriticalForcesType.Force].BendingMoment.X, out combinationRealMin, out combinationRealMax);
+            loadCaseCombiResults.Results.MinMaxByOrDefault(result => result.My, out combinationRealMin, out combinationRealMax);
             SectionForces3D combinationEnergyMax;
             SectionForces3D combinationEnergyMin;
-            loadCaseCombiResults.Results.MinMaxByOrDefault(result => result.CriticalForces[CriticalForcesType.Force].BendingMoment.Y, out combinationEnergyMin, out combinationEnergyMax);
+            loadCaseCombiResults.Results.MinMaxByOrDefault(result => result.My, out combinationEnergyMin, out combinationEnergyMax);
 
             combination.MaxN = combinationFilterMax;
             combination.MinN = combinationFilterMin;
@@ -179,16 +179,16 @@ namespace Pelvilor.CalcController.Universal
             combination.MaxMy = combinationEnergyMax;
             combination.MinMy = combinationEnergyMin;
 
-            loadCaseCombiResults.Results.Where(IsMaxNForce).ForEach(r => combination.DisplacementForcesList.Add(r));
+            loadCaseCombiResults.Results.Where(DelegateCache.DefaultInstance.IsSectionChecked).ForEach(r => combination.Results.Add(r));
           }
 
           // Results picked by IsMaxMxForce are added on both paths, on top of the path-specific
           // ones above.
-          loadCaseCombiResults.Results.Where(IsMaxMxForce).ForEach(r => combination.DisplacementForcesList.Add(r));
+          loadCaseCombiResults.Results.Where(DelegateCache.DefaultInstance.IsSectionChecked2).ForEach(r => combination.Results.Add(r));
 
           // Level 0 is passed for every member, and combination.GetMinResults() supplies the
           // section demands used to pick profiles.
-          cUMData.ProfileCharsTable.AddProfileCharsByMember(memberData, 0, cUMData.Combinations[j].Index, combination.GetMinResults());
+          cUMData.checkMapHelper.AddResult(memberData, 0, cUMData.Combinations[j].Index, new CombinationResultsExtremeIndex3D(combination));
         }
       }
 

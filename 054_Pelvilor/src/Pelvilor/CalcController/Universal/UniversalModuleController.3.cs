@@ -25,7 +25,7 @@ namespace Pelvilor.CalcController.Universal
         {
             var e = new Dictionary<TypeOfLoadCase, double>();
 
-            if (universalDataSystem == UniversalDataSystem.UserSpecified)
+            if (universalDataSystem == UniversalDataSystem.Roof)
             {
                 //setting variable actions of loads
                 e.Add(TypeOfLoadCase.SelfWeight, 0);
@@ -68,14 +68,14 @@ namespace Pelvilor.CalcController.Universal
                 e.Add(TypeOfLoadCase.WindUplift, -Load.WindUplift);
             }
             // The Z system carries only self-weight and the Z wind cases.
-            if (universalDataSystem == UniversalDataSystem.Z)
+            if (universalDataSystem == UniversalDataSystem.Wall)
             {
                 e.Add(TypeOfLoadCase.SelfWeight, 0);
                 e.Add(TypeOfLoadCase.WindPressureZ, Load.WindPressure);
                 e.Add(TypeOfLoadCase.WindUpliftZ, -Load.WindUplift);
             }
             // SCIA adds no snow or wind cases here.
-            if (universalDataSystem == UniversalDataSystem.SCIA)
+            if (universalDataSystem == UniversalDataSystem.Floor)
             {
                 e.Add(TypeOfLoadCase.SelfWeight, 0);
                 e.Add(TypeOfLoadCase.DeadLoad, Load2.DeadLoad);
@@ -105,7 +105,7 @@ namespace Pelvilor.CalcController.Universal
         {
             IDictionary<TypeOfLoadCase, double> actLoadingInputs = new Dictionary<TypeOfLoadCase, double>();
             //setting loadings for user specified
-            if (data.UniversalDataSystem == UniversalDataSystem.UserSpecified)
+            if (data.UniversalDataSystem == UniversalDataSystem.Roof)
             {
                 actLoadingInputs.Add(TypeOfLoadCase.SelfWeight, 0);//self weight is included in total deadload
                 actLoadingInputs.Add(TypeOfLoadCase.DeadLoad, data.Load.DeadLoad);//total deadLoad
@@ -156,7 +156,7 @@ namespace Pelvilor.CalcController.Universal
                 }
             }
             //setting loadings for concrete wall panel
-            if (data.UniversalDataSystem == UniversalDataSystem.Z)
+            if (data.UniversalDataSystem == UniversalDataSystem.Wall)
             {
                 double claddingWeight = data.Load.CladdingWeight;
                 // A sandwich panel gets no separate cladding weight, so the case stays at 0 while
@@ -168,7 +168,7 @@ namespace Pelvilor.CalcController.Universal
                 actLoadingInputs.Add(TypeOfLoadCase.CladdingWeight, claddingWeight);                
             }
             //setting loadings for scia
-            if (data.UniversalDataSystem == UniversalDataSystem.SCIA)
+            if (data.UniversalDataSystem == UniversalDataSystem.Floor)
             {
                 actLoadingInputs.Add(TypeOfLoadCase.SelfWeight, 0);
                 actLoadingInputs.Add(TypeOfLoadCase.DeadLoad, data.Load.DeadLoad);
@@ -203,7 +203,7 @@ namespace Pelvilor.CalcController.Universal
         public static IDictionary<TypeOfLoadCase, double> GetLoadingsZ(UniversalData data)
         {
             IDictionary<TypeOfLoadCase, double> actLoadingInputs = new Dictionary<TypeOfLoadCase, double>();
-            if (data.UniversalDataSystem == UniversalDataSystem.Z)
+            if (data.UniversalDataSystem == UniversalDataSystem.Wall)
             {                
                 actLoadingInputs.Add(TypeOfLoadCase.WindPressureZ, data.Load.WindPressure);
                 actLoadingInputs.Add(TypeOfLoadCase.WindUpliftZ, -data.Load.WindUplift);
@@ -220,7 +220,7 @@ namespace Pelvilor.CalcController.Universal
         {
             IDictionary<TypeOfLoadCase, double> actLoadingInputs = new Dictionary<TypeOfLoadCase, double>();
 
-            if (data.UniversalDataSystem == UniversalDataSystem.UserSpecified)
+            if (data.UniversalDataSystem == UniversalDataSystem.Roof)
             {
                 actLoadingInputs.Add(TypeOfLoadCase.DeadLoad, data.Load2.DeadLoad);
                 actLoadingInputs.Add(TypeOfLoadCase.SelfWeightUnfav, 0);//unfavorable part of self weight, load is being set to 0
@@ -273,7 +273,7 @@ namespace Pelvilor.CalcController.Universal
                     actLoadingInputs.Add(TypeOfLoadCase.AccidentalAc, 0);
                 }
             }
-            if (data.UniversalDataSystem == UniversalDataSystem.Z)
+            if (data.UniversalDataSystem == UniversalDataSystem.Wall)
             {
                 double claddingWeight = data.Load2.CladdingWeight;
                 if (data.Load2.CladdingType == WallCladdingType.SandwichWallPanel)//during concrete slabs is not needed any claddingload
@@ -282,7 +282,7 @@ namespace Pelvilor.CalcController.Universal
                 }
                 actLoadingInputs.Add(TypeOfLoadCase.CladdingWeight, claddingWeight);
             }
-            if (data.UniversalDataSystem == UniversalDataSystem.SCIA)
+            if (data.UniversalDataSystem == UniversalDataSystem.Floor)
             {
                 actLoadingInputs.Add(TypeOfLoadCase.DeadLoad, data.Load2.DeadLoad);
                 actLoadingInputs.Add(TypeOfLoadCase.SelfWeightUnfav, 0);//unfavorable part of self weight, load is being set to 0
@@ -397,7 +397,7 @@ namespace Pelvilor.CalcController.Universal
             {
                 // The Z system is calculated with WindOnlyCalculator, which matches the Z load
                 // sets that hold only wind and cladding cases.
-                if(data.UniversalDataSystem==UniversalDataSystem.Z)
+                if(data.UniversalDataSystem==UniversalDataSystem.Wall)
                 {
                     calculator = new CalcContext(data, data.CountryCode);
                 } else

@@ -36,10 +36,10 @@ namespace Pelvilor.CalcController.Universal
             levelResults.BeamChecks = new List<BeamChecks>();
             levelResults.LoadingResults = new List<LoadingResult>();
 
-            var ipX = GetInputParamsX(inputData, inputData.Geometry.Members.FirstOrDefault(), combinations);
-            var ipY = GetInputParamsY(inputData, inputData.Geometry.Members.FirstOrDefault(), combinations);
+            var ipX = GetInputParams(inputData, inputData.Geometry.Members.FirstOrDefault(), combinations);
+            var ipY = GetInputParamsFR(inputData, inputData.Geometry.Members.FirstOrDefault(), combinations);
             levelResults.UpperDeflectionLimits.Add(
-                UpperDeflectionLimitMapper.MapFromInputsUniversal(ipX, ipY));
+                (ipX, ipY));
             // Groups are processed from the last index down to the first, so the order of entries
             // in BeamChecks follows that reversed group order.
             var i = memberGroups.Count - 1;
@@ -74,7 +74,7 @@ namespace Pelvilor.CalcController.Universal
                         // The profile is copied before it is changed, because the instance in
                         // profiles is shared by every member that uses the same entry. Halving it
                         // in place would alter later members and later calls.
-                        seuprofilerCalculation = seuprofiler.DeepCopy();
+                        seuprofilerCalculation = seuprofiler.Clone();
                         seuprofilerCalculation.Name = profiles[memberData.Id].Name;
                         // For a double profile only the copy has this value halved. The name is
                         // set so that the check mapper key matches the stored single profile.
@@ -86,7 +86,7 @@ namespace Pelvilor.CalcController.Universal
                     }
 
                     var stiff = ProfileCheckBase.SelectStiffness(seuprofilerCalculation, inputData.CalculationSettings.StiffForDefl);
-                    var zkprof = calculator.Depth;
+                    var zkprof = calculator.ElasticModulus;
 
                     var profileResult = new List<(ProfileResult, NegativeDeflectionInfo, double?, double?,
                         CombinationCritical)>();
@@ -130,10 +130,10 @@ namespace Pelvilor.CalcController.Universal
                             // získání dat o únosnosti pro jednotlivé kombinace zatížení z extrémů ON  dle kritického systému
                             if (checksMapper.TryGetResult(memberData, 0, purlinZP.Index, out var cc))
                             {
-                                MemberStates.GetMemberResultExtemePurlinIndex(cc, out tmpExtreme);
-                                MemberStates.GetMemberResultsFromGeometryIndex(cc, ref tmpExtreme, model.Results);
-                                MemberStates.GetMemberResultExtemePurlinIndex(cc, out optWindExtreme);
-                                MemberStates.GetMemberResultExtemePurlinIndex(cc, out txCsnExtreme);
+                                cc.InitSectionForces(out tmpExtreme);
+                                cc.Init(ref tmpExtreme, model.Results);
+                                cc.InitSectionForces(out optWindExtreme);
+                                cc.InitSectionForces(out txCsnExtreme);
                             }
                             else
                             {
@@ -144,7 +144,7 @@ namespace Pelvilor.CalcController.Universal
                             }
 
                             // nastavení kritických parametrů ON do kombinací zatížení
-                            StatesMapper.SetULSMechanisms(inputData,
+                            UpdateAllResultsByReactionsFromSW(inputData,
                                             memberData,
                                             cc,
                                             txCsnExtreme,
@@ -152,32 +152,32 @@ namespace Pelvilor.CalcController.Universal
                                             profiles,
                                             memberImportantPoints
                                             );
-                            MemberStates.ExtremePurlinIndex(optWindExtreme, txCsnExtreme);
-                            MemberStates.ExtremeGeometryIndex(tmpExtreme, tmpExtreme);
+                            optWindExtreme.SetMinMax(txCsnExtreme);
+                            tmpExtreme.SetMinMax(tmpExtreme);
                             // The displacement uses the coefficient of the first load case that
                             // has a non-zero coefficient. When every coefficient is zero, or the
                             // list is empty, zero is passed.
                             var stifnesStabilizer = purlinZP.LoadCase.FirstOrDefault(s => s.Coeff != 0);
                             if (stifnesStabilizer != null)
                             {
-                                MemberStates.SetSDisplacement(cc, tmpExtreme, optWindExtreme, (float) stifnesStabilizer.Coeff, zkprof, stiff);
+                                cc.SumWithCoeff(tmpExtreme, optWindExtreme, (float) stifnesStabilizer.Coeff, zkprof, stiff);
                             }
                             else
                             {
-                                MemberStates.SetSDisplacement(cc, tmpExtreme, optWindExtreme, 0, zkprof, stiff);
+                                cc.SumWithCoeff(tmpExtreme, optWindExtreme, 0, zkprof, stiff);
                             }
 
                             List<SectionForces3D> tksMax = null;
-                            MemberStates.GetMemberState(cc, out tksMax, tmpExtreme);
+                            tksMax = tmpExtreme.ToList();
                             // A combination adds a result only when some section force has Dist_A3
                             // equal to 3. Otherwise it contributes nothing to profileResult or to
                             // the Lx maxima.
-                            if (tksMax.FirstOrDefault(t => t.Dist_A3 == 3) != null)
+                            if (tksMax.Any())
                             {
                                 // The sections are de-duplicated by Dist_A3, keeping the first
                                 // entry for each value, and then sorted, so each position is
                                 // passed once to the checks.
-                                var TKDZ = tksMax.Distinct((x, y) => x.Dist_A3 == y.Dist_A3).OrderBy(t => t.Dist_A3).ToArray();
+                                var TKDZ = tksMax.Distinct((x, y) => x.SectionId == y.SectionId).OrderBy(t => t.SectionId).ToArray();
 
                                 NegativeDeflectionInfo info = null;
                                 double? topFlangeSpotWestLoads = null;
@@ -197,8 +197,8 @@ namespace Pelvilor.CalcController.Universal
 
                                 // TKS keeps sections with positive Lx, and TKD keeps sections
                                 // whose Lx is shorter than the bay. A section can be in both sets.
-                                var TKS = tksMax.Where(t => t.Lx > 0).OrderBy(t => t.Dist_A3).ToArray();
-                                var TKD = tksMax.Where(t => t.Lx < memberBayLength).OrderBy(t => t.Dist_A3).ToArray();
+                                var TKS = tksMax.Where(t => t.SectionId > 0).OrderBy(t => t.SectionId).ToArray();
+                                var TKD = tksMax.Where(t => t.SectionId < memberBayLength).OrderBy(t => t.SectionId).ToArray();
 
                                 // The largest Lx is tracked only for the Load0_H (Pos) and Load1_V
                                 // (Neg) situations. Because the maxima start at 0, a member with
@@ -211,7 +211,7 @@ namespace Pelvilor.CalcController.Universal
                                         maxLxTopPos =
                                             MathHelper.Max(new[]
                                             {
-                                                TKS.Max(t => t.Lx),
+                                                TKS.Max(t => t.SectionId),
                                                 maxLxTopPos
                                             });
                                     }
@@ -224,7 +224,7 @@ namespace Pelvilor.CalcController.Universal
                                         maxLxTopNeg =
                                             MathHelper.Max(new[]
                                             {
-                                                TKS.Max(t => t.Lx),
+                                                TKS.Max(t => t.SectionId),
                                                 maxLxTopNeg
                                             });
                                     }
@@ -237,7 +237,7 @@ namespace Pelvilor.CalcController.Universal
                                         maxLxBotPos =
                                             MathHelper.Max(new[]
                                             {
-                                                TKD.Max(t => t.Lx), maxLxBotPos
+                                                TKD.Max(t => t.SectionId), maxLxBotPos
                                             });
                                     }
                                 }
@@ -249,7 +249,7 @@ namespace Pelvilor.CalcController.Universal
                                         maxLxBotNeg =
                                             MathHelper.Max(new[]
                                             {
-                                                TKD.Max(t => t.Lx), maxLxBotNeg
+                                                TKD.Max(t => t.SectionId), maxLxBotNeg
                                             });
                                     }
                                 }
@@ -260,7 +260,7 @@ namespace Pelvilor.CalcController.Universal
                                 // This uses the same filter as importantPointsMembersDistinct: one
                                 // point per position, and position 0 is excluded. An empty result
                                 // means the member has no intermediate restraint points.
-                                var gkkResult = GetGkks(importantPointsMembers
+                                var gkkResult = GetSegments(importantPointsMembers
                                     .Distinct((x, y) => x.BeginPos == y.BeginPos).Where(p => p.BeginPos != 0).ToList(), memberData);
                                 // For SAFIR86 without restraint points, the critical forces are
                                 // collected once over the full bay at index 0.
@@ -365,11 +365,11 @@ namespace Pelvilor.CalcController.Universal
                                     {
                                         var vSResult = tmpExtreme;
 
-                                        double vDelator = Math.Max(vSResult._Sxmax.My, Math.Abs(vSResult._Sxmin.My));
+                                        double vDelator = Math.Max(vSResult.MaxM.My, Math.Abs(vSResult.MinM.My));
                                         if (maxLoadedTopFlangeLPosCsn < vDelator)
                                             maxLoadedTopFlangeLPosCsn = vDelator;
-                                        vDelator = Math.Max(Math.Abs(vSResult._Vzmax.Vz),
-                                            Math.Abs(vSResult._Vzmin.Vz));
+                                        vDelator = Math.Max(Math.Abs(vSResult.MaxVz.Vz),
+                                            Math.Abs(vSResult.MinVz.Vz));
                                         if (maxLoadedTopFlangeLNegCsn < vDelator)
                                             maxLoadedTopFlangeLNegCsn = vDelator;
                                     }
@@ -380,11 +380,11 @@ namespace Pelvilor.CalcController.Universal
                                         var vSResult = tmpExtreme;
                                         // For vertical situations only the magnitude of the
                                         // minimum My counts. A positive maximum is ignored.
-                                        double vDelator = Math.Abs(vSResult._Sxmin.My);
+                                        double vDelator = Math.Abs(vSResult.MinM.My);
                                         if (maxLoadedBotFlangeLPosWind < vDelator)
                                             maxLoadedBotFlangeLPosWind = vDelator;
-                                        vDelator = Math.Max(Math.Abs(vSResult._Vzmax.Vz),
-                                            Math.Abs(vSResult._Vzmin.Vz));
+                                        vDelator = Math.Max(Math.Abs(vSResult.MaxVz.Vz),
+                                            Math.Abs(vSResult.MinVz.Vz));
                                         if (maxLoadedBotFlangeLNegWind < vDelator)
                                             maxLoadedBotFlangeLNegWind = vDelator;
                                     }
@@ -397,8 +397,8 @@ namespace Pelvilor.CalcController.Universal
                                     {
                                         if (purlinZP.LoadSituation.IsFire())
                                         {
-                                            ApplyFireResistance(inputData, memberData, TKDZ, calculator.Thickness,
-                                                calculator.Depth, calculator, context, seuprofilerCalculation,
+                                            ApplyFireResistance(inputData, memberData, TKDZ, calculator.YieldStrength,
+                                                calculator.ElasticModulus, calculator, context, seuprofilerCalculation,
                                                 resultsProfile, deltaUWind, deltaUOs, memberBayLength, purlinZP);
 
                                             if (inputData.UniversalDataSystem == UniversalDataSystem.SAFIR86)
@@ -471,8 +471,8 @@ namespace Pelvilor.CalcController.Universal
                                                        inputData,
                                                        memberData,
                                                        tksRed,
-                                                       calculator.Thickness,
-                                                       calculator.Depth,
+                                                       calculator.YieldStrength,
+                                                       calculator.ElasticModulus,
                                                        calculator,
                                                        context,
                                                        seuprofilerCalculation,
@@ -527,7 +527,7 @@ namespace Pelvilor.CalcController.Universal
 
                     // The governing result is taken over all evaluated combinations. The merged
                     // fire result is attached only when both it and its profile result exist.
-                    var maxProfileResult = profileResult.GetMaxValueProfileResult();
+                    var maxProfileResult = profileResult.MaxBy(p => p.Item1.Check);
                     var maxFire = MergeFireResistanceResults(profileResultFire);
 
                     if (maxFire.Item1 != null)
@@ -575,7 +575,7 @@ namespace Pelvilor.CalcController.Universal
             levelResults.SimpleConnectionResult = new List<SimpleConnectionResult>();
             foreach (var connection in inputData.Connections)
             {
-                var res = GetConnectionResult(inputData, connection, levelResults);
+                var res = CalculateUniversal(inputData, connection, levelResults);
                 levelResults.SimpleConnectionResult.Add(res);
             }
 

@@ -358,7 +358,7 @@ namespace Pelvilor.CalcController.Universal
                             // For SCIA data the load-case combination results at positions 6 and 7
                             // are applied along the Y axis; every other position, and every
                             // position for other data systems, goes to the Z axis.
-                            if (data.UniversalDataSystem == UniversalDataSystem.SCIA && (k == 6 || k == 7))
+                            if (data.UniversalDataSystem == UniversalDataSystem.Floor && (k == 6 || k == 7))
                                 AddYAxisSectionForces(VyResultCap, reaction, importantPoint.BeginPos, lenthUsed);
                             else
                                 AddZAxisSectionForces(VyResultCap, reaction, importantPoint.BeginPos, lenthUsed);

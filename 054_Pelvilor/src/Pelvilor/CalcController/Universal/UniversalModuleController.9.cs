@@ -233,8 +233,8 @@ namespace Pelvilor.CalcController.Universal
         /// </summary>
         private static void AddCombinations(CombiProvider combiProvider, CombiProvider.CombiSettings combiSource, IList<Combination> target, Pelvilor.DataModel.Purlins.LoadSituationType sourceLoadSituationType)
         {
-            combiSource.SetLoadSituationType(sourceLoadSituationType);
-            IList<Combination> combiAppend = combiProvider.GetPositivesCombination(combiSource);
+            combiSource.LoadSituation = sourceLoadSituationType;
+            IList<Combination> combiAppend = combiProvider.GetUlsCombinations(combiSource);
             if (target != null)
                 target.AddRange(combiAppend);
         }
@@ -243,8 +243,8 @@ namespace Pelvilor.CalcController.Universal
         /// </summary>
         private static void AddCombinationsSecondary(CombiProvider combiProvider, CombiProvider.CombiSettings combiSource, IList<Combination> target, Pelvilor.DataModel.Purlins.LoadSituationType sourceLoadSituationType)
         {
-            combiSource.SetLoadSituationType(sourceLoadSituationType);
-            IList<Combination> combiAppend = combiProvider.GetNegativesCombination(combiSource);
+            combiSource.LoadSituation = sourceLoadSituationType;
+            IList<Combination> combiAppend = combiProvider.GetSlsCombinations(combiSource);
             if (target != null)
                 target.AddRange(combiAppend);
         }
