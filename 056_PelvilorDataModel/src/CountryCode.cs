@@ -68,6 +68,7 @@ namespace Pelvilor.DataModel
         CL,
         USA1,
         USA2,
+        Unspecified, Default, SL,
         AE1,
         BE1,
         BE2

@@ -27,6 +27,9 @@ namespace Pelvilor.DataModel
         IntermediateBracing,
         Both,
         HorizontalStable,
-        Rk0
+        Purline,
+        DoubleMW,
+        Rk0,
+        PartiallyRestricted
     }
 }

@@ -194,6 +194,18 @@ namespace Pelvilor.DataModel
         Xm,
         Xp,
         Ym,
-        Yp
+        Yp,
+        LC1,
+        LC2,
+        LC4,
+        LC5,
+        LC8,
+        LC9,
+        LC10,
+        LC11,
+        LC12,
+        LC13,
+        LC15,
+        LC22
     }
 }
