@@ -44,5 +44,15 @@ namespace ZalveVan.Tests.Part054Trimmer
             Assert.Equal(2.0, System.Math.Abs(dead.Rz1), 3);
             Assert.Equal(2.0, System.Math.Abs(dead.Rz2), 3);
         }
+    
+
+        [Fact]
+        public void GreatBritainGetsNoFireCheckParameters()
+        {
+            var (data, member) = Trimmer();
+            data.CountryCode = CountryCode.GB;
+
+            Assert.Null(UniversalModuleController.GetInputParamsFR(data, member, new List<Pelvilor.CalcController.Checks.CombinationCritical>()));
+        }
     }
 }

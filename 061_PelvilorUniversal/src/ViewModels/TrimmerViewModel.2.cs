@@ -4,24 +4,17 @@ using System.Linq;
 using Pelvilor.CalcController.Universal;
 using Pelvilor.Common;
 using Pelvilor.Common.Universal;
-using Pelvilor.DataModel.Projects;
 using Pelvilor.DataModel.Universal;
 using Pelvilor.CalcController;
 using System.Collections;
 using CI.Geometry3D;
 using System.Windows;
 using System.Windows.Input;
-using CalculationOV;
 using Pelvilor.DataModel.Profiles;
 using Pelvilor.DataModel;
-using PSS.Managers.Helpers;
-using SCD.Common.Serializing;
-using Pelvilor.DataModel.Messaging;
 using MyToolkit.Mvvm;
-using Pelvilor.Tracing;
 using Pelvilor.Resources.Properties;
 using Pelvilor.Common.Scene;
-using Pelvilor.CalcController.Universal.UniversalResultsControlls;
 
 namespace Pelvilor.Universal.ViewModels
 {

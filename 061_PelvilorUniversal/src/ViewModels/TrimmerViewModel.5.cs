@@ -7,7 +7,6 @@ using Pelvilor.Common;
 using Pelvilor.Common.Scene;
 using Pelvilor.Common.Views;
 using Pelvilor.DataModel;
-using Pelvilor.DataModel.Extensions;
 using Pelvilor.DataModel.Profiles;
 using Pelvilor.DataModel.Universal;
 using System;

@@ -1,7 +1,6 @@
 #region using
 
 using CI;
-using CI.BasicTypes.Geometry;
 using Pelvilor.CalcController.Checks;
 using Pelvilor.CalcController.Results;
 using Pelvilor.CalcController.Universal;
