@@ -12,21 +12,13 @@ namespace Pelvilor.Purlins.ViewModels
     using Instances;
     using MyToolkit.Messaging;
     using Pelvilor.CalcController;
-    using Pelvilor.CalcController.Properties;
     using Pelvilor.Common;
-    using Pelvilor.Common.Extensions;
-    using Pelvilor.Common.Infrastructure;
-    using Pelvilor.Common.Infrastructure.Events;
     using Pelvilor.Common.Scene;
     using Pelvilor.DataModel;
     using Pelvilor.DataModel.Profiles;
-    using Pelvilor.Purlins.Messages;
     using CalcControllerPurlins = Pelvilor.CalcController.Purlins;
     using DataModelPurlins = Pelvilor.DataModel.Purlins;
     using Resources = Pelvilor.Resources.Properties.Resources;
-    using ResultsPurlins = Pelvilor.Purlins.Results.Purlins;
-    using ResultsView = Pelvilor.Purlins.Results.Views;
-    using StructuralAnalysis = Pelvilor.ClimaLoads.StructuralAnalysis.Models;
     using ViewsPurlins = Pelvilor.Purlins.Views;
 
     /// <summary>

@@ -4,7 +4,6 @@ using Pelvilor.CalcController;
 using Pelvilor.CalcController.Purlins;
 using Pelvilor.Common;
 using Pelvilor.Common.Scene;
-using Pelvilor.DataModel.Basics;
 using Pelvilor.DataModel.Profiles;
 using Pelvilor.DataModel.Purlins;
 using Pelvilor.Resources.Properties;

@@ -9,7 +9,6 @@ using Pelvilor.Common.Scene;
 using Pelvilor.DataModel;
 using Pelvilor.DataModel.Purlins;
 using Pelvilor.CalcController.Purlins;
-using Pelvilor.Purlins.Resources;
 using Action = System.Action;
 
 namespace Pelvilor.Purlins.ViewModels

@@ -5,8 +5,8 @@ namespace Pelvilor.Purlins.ViewModels
     using System.Linq;
     using System.Windows;
     using System.Windows.Media;
-    using Common;
-    using Common.Helpers;
+    using Pelvilor.Common;
+    using Pelvilor.Common.Helpers;
     using DataModel;
     using DataModel.Profiles;
     using DataModel.Purlins;
@@ -14,13 +14,8 @@ namespace Pelvilor.Purlins.ViewModels
     using MyToolkit.Mvvm;
     using CalcController.Combinations;
     using MyToolkit.Model;
-    using DataModel.PurlinsPA;
-    using Support;
     using MyToolkit.Multilingual;
-    using DataModel.Insulation;
     using Resources;
-    using DataModel.LoadGenerator;
-    using Feedback;
 
     public sealed partial class VariableSpanDataViewModel : ModuleViewModel<VariableSpanData>
     {
