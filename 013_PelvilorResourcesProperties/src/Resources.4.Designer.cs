@@ -1768,6 +1768,120 @@ namespace Pelvilor.Resources.Properties
             }
         }
 
+        public static string VS_BayLengthValidationMessage {
+            get {
+                return ResourceManager.GetString("VS_BayLengthValidationMessage", resourceCulture);
+            }
+        }
+
+        public static string VS_BayLengthValidationMessage2 {
+            get {
+                return ResourceManager.GetString("VS_BayLengthValidationMessage2", resourceCulture);
+            }
+        }
+
+        public static string VS_BayMinLengthInnerValidationMessage {
+            get {
+                return ResourceManager.GetString("VS_BayMinLengthInnerValidationMessage", resourceCulture);
+            }
+        }
+
+        public static string VS_BayMinLengthOuterValidationMessage {
+            get {
+                return ResourceManager.GetString("VS_BayMinLengthOuterValidationMessage", resourceCulture);
+            }
+        }
+
+        public static string VS_ExceededMaxNumberOfProfiles {
+            get {
+                return ResourceManager.GetString("VS_ExceededMaxNumberOfProfiles", resourceCulture);
+            }
+        }
+
+        public static string VS_LoadSituationAcExsd {
+            get {
+                return ResourceManager.GetString("VS_LoadSituationAcExsd", resourceCulture);
+            }
+        }
+
+        public static string VS_LoadSituationAcExsdTT {
+            get {
+                return ResourceManager.GetString("VS_LoadSituationAcExsdTT", resourceCulture);
+            }
+        }
+
+        public static string VS_LoadSituationAcExsf {
+            get {
+                return ResourceManager.GetString("VS_LoadSituationAcExsf", resourceCulture);
+            }
+        }
+
+        public static string VS_LoadSituationAcExsfTT {
+            get {
+                return ResourceManager.GetString("VS_LoadSituationAcExsfTT", resourceCulture);
+            }
+        }
+
+        public static string VS_LoadSituationAll {
+            get {
+                return ResourceManager.GetString("VS_LoadSituationAll", resourceCulture);
+            }
+        }
+
+        public static string VS_LoadSituationAllTT {
+            get {
+                return ResourceManager.GetString("VS_LoadSituationAllTT", resourceCulture);
+            }
+        }
+
+        public static string VS_LoadSituationUdp {
+            get {
+                return ResourceManager.GetString("VS_LoadSituationUdp", resourceCulture);
+            }
+        }
+
+        public static string VS_LoadSituationUdpTT {
+            get {
+                return ResourceManager.GetString("VS_LoadSituationUdpTT", resourceCulture);
+            }
+        }
+
+        public static string VS_LoadSituationWupl {
+            get {
+                return ResourceManager.GetString("VS_LoadSituationWupl", resourceCulture);
+            }
+        }
+
+        public static string VS_LoadSituationWuplTT {
+            get {
+                return ResourceManager.GetString("VS_LoadSituationWuplTT", resourceCulture);
+            }
+        }
+
+        public static string VS_NegativedeflectionWarning {
+            get {
+                return ResourceManager.GetString("VS_NegativedeflectionWarning", resourceCulture);
+            }
+        }
+
+        public static string VS_NormalForceValidationMessage {
+            get {
+                return ResourceManager.GetString("VS_NormalForceValidationMessage", resourceCulture);
+            }
+        }
+
+        public static string VS_NotEnaughStruts {
+            get {
+                return ResourceManager.GetString("VS_NotEnaughStruts", resourceCulture);
+            }
+        }
+
+        public static string tabName_CombinationsAccSnow {
+            get {
+                return ResourceManager.GetString("tabName_CombinationsAccSnow", resourceCulture);
+            }
+        }
+
         public static string RoofApex {
             get {
                 return ResourceManager.GetString("RoofApex", resourceCulture);

@@ -71,7 +71,11 @@ namespace Pelvilor.DataModel
         Unspecified, Default, SL,
         AE1,
         BE1,
-        BE2
+        BE2,
+        Common,
+        Germany_GrKn,
+        Philippines,
+        EU_AtDeUkLu
     };
 
 }

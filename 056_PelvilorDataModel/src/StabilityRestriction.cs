@@ -30,6 +30,9 @@ namespace Pelvilor.DataModel
         Purline,
         DoubleMW,
         Rk0,
-        PartiallyRestricted
+        PartiallyRestricted,
+        At1Flange,
+        Stability,
+        Sls
     }
 }

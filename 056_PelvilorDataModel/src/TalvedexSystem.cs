@@ -52,6 +52,7 @@ namespace Pelvilor.DataModel
         CS250_275,
         CS350_275,
         ModZ,
-        ModZ_2
+        ModZ_2,
+        BBB
     }
 }

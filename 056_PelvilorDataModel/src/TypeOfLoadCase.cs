@@ -206,6 +206,11 @@ namespace Pelvilor.DataModel
         LC12,
         LC13,
         LC15,
-        LC22
+        LC22,
+        WindBone_QW,
+        SnowCombiA_QS,
+        SnowCombiG_QS,
+        Temperature_TAS,
+        WindBreakerAccidental_QW
     }
 }

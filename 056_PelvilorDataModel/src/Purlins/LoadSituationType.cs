@@ -175,6 +175,10 @@ namespace Pelvilor.DataModel.Purlins
         Uk2,
         Uk4,
         Uk5,
-        Um
+        Um,
+        DEW,
+        DEWinPress,
+        Independent,
+        LoadingDownUp
     }
 }

@@ -8,6 +8,8 @@ namespace Pelvilor.DataModel.Purlins
         Standard,
         ModifStandard,
         UserInput,
-        Ignore
+        Ignore,
+        Cut,
+        Yes_IndependentMembers
     }
 }

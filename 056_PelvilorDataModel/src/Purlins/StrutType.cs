@@ -6,6 +6,8 @@ namespace Pelvilor.DataModel.Purlins
         /// Explicit values keep stored numbers stable when members are reordered.
         /// </summary>
         HCS = 0,
-        ASB = 1
+        ASB = 1,
+        Z,
+        U
     }
 }

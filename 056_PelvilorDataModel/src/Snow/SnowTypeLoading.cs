@@ -11,5 +11,7 @@ namespace Pelvilor.DataModel.Snow
         AlongSpan = ParallelSnow,
         AcrossCentres = PerpendicularSnow,
         OneSlope,
+        Drifts,
+        Purlin
     }
 }

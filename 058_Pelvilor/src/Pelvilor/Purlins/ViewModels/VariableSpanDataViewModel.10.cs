@@ -25,14 +25,14 @@ namespace Pelvilor.Purlins.ViewModels
                 this.UpdateOverlaps(this.Overlaps);
             }
 
-            if (this.StrutsInput == StrutsInputType.Connections)
+            if (this.StrutsInput == StrutsInputType.UserInput)
             {
                 this.UpdateStruts(this.StrutsInput);
             }
 
             var model = this.GetModel();
             var validateResult = VariableSpanDataTools.Validate(model, out var validateResultData);
-            if (validateResult != VariableSpanDataValidation.OK)
+            if (validateResult != VariableSpanDataValidation.Ok)
             {
                 this.ShowValidationMessage(validateResult, validateResultData);
                 return;
@@ -118,6 +118,7 @@ namespace Pelvilor.Purlins.ViewModels
         {
             Primary = 0,
             Secondary = 1,
+            Full
         }
     }
 }

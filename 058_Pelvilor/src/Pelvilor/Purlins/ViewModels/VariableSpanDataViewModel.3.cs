@@ -53,7 +53,7 @@ namespace Pelvilor.Purlins.ViewModels
 
             // Single-span mode follows the strut input type. It is true only for individual strut
             // input.
-            this.SingleSpan = this.strutsInputType == DataModelPurlins.StrutsInputType.Individual;
+            this.SingleSpan = this.strutsInputType == DataModelPurlins.StrutsInputType.UserInput;
 
             this.RaisePropertyChanged(nameof(this.StrutsInputVisibility));
 
@@ -112,11 +112,11 @@ namespace Pelvilor.Purlins.ViewModels
                 // country also gets only the base three.
                 if (this.CountryCode != CountryCode.Common)
                 {
-                    if (this.CountryCode != CountryCode.Talvedex)
+                    if (this.CountryCode != CountryCode.TalveDex)
                     {
                         switch (this.CountryCode)
                         {
-                            case CountryCode.Denmark:
+                            case CountryCode.DK:
                                 items1.Add(
                                     new ListItemData
                                         {
@@ -125,7 +125,7 @@ namespace Pelvilor.Purlins.ViewModels
                                             ToolTip = Resources.VS_LoadSituationAcExsdTT
                                         });
                                 break;
-                            case CountryCode.Germany:
+                            case CountryCode.De:
                                 items1.Add(
                                     new ListItemData
                                         {
@@ -513,7 +513,7 @@ namespace Pelvilor.Purlins.ViewModels
                     this.UpdateStruts(oldValue);
                     this.UpdateStruts();
                     this.RaisePropertyChanged(nameof(this.StrutInput));
-                    this.SingleSpan = this.strutsInputType == DataModelPurlins.StrutsInputType.Individual;
+                    this.SingleSpan = this.strutsInputType == DataModelPurlins.StrutsInputType.UserInput;
                 }
             }
         }
@@ -584,8 +584,8 @@ namespace Pelvilor.Purlins.ViewModels
 
                     // These flags are recalculated after every confirmed dialog, even if nothing
                     // changed. NumberOfBaysChanged is true only for fixed overlaps.
-                    this.NumberOfBaysChanged = this.overlapsType == DataModelPurlins.OverlapsType.FixedOverlaps;
-                    this.SingleSpan = this.strutsInputType == DataModelPurlins.StrutsInputType.Individual;
+                    this.NumberOfBaysChanged = this.overlapsType == DataModelPurlins.OverlapsType.Standard;
+                    this.SingleSpan = this.strutsInputType == DataModelPurlins.StrutsInputType.UserInput;
                 }
             }
         }
@@ -653,7 +653,7 @@ namespace Pelvilor.Purlins.ViewModels
                 case ActionType.SandwichPanel:
                     // The sandwich panel action is unavailable when stability is restrained at
                     // only one flange or at no flange.
-                    if (this.Data_StabilityRestriction == DataModel.StabilityRestriction.At1Flange || this.Data_StabilityRestriction == DataModel.StabilityRestriction.AtNoFlange)
+                    if (this.Data_StabilityRestriction == DataModel.StabilityRestriction.At1Flange || this.Data_StabilityRestriction == DataModel.StabilityRestriction.None)
                     {
                         return false;
                     }

@@ -135,7 +135,7 @@ namespace Pelvilor.Purlins.ViewModels
 			DistanceToBending = 100.0;
 			MaxInternalSupport = 200.0;
 			MaxExtensionOverEave = 600.0;
-			OverlapsType = OverlapsType.Overlaps;
+			OverlapsType = OverlapsType.Standard;
 			LoadSituationType = LoadSituationType.Independent;
 			IsDefaultSandwichPanelDims = false;
 			StiffnessesType = StiffnessesType.UserInput;
@@ -152,7 +152,7 @@ namespace Pelvilor.Purlins.ViewModels
 				new VariableSpan() {Length = 12.5},
 				new VariableSpanLast() {Length = 10.0}
 			});
-			var isCroMSK = country == CountryCode.Cro || country == CountryCode.Msk;
+			var isCroMSK = country == CountryCode.HR || country == CountryCode.RuMos;
 			if (ProfilesHelper.IsMyDain(out var myDain))
 			{
 				// The first profile whose key matches the filter prefix is used. If none matches,

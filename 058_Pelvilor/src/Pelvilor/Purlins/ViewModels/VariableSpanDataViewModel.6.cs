@@ -259,7 +259,7 @@ namespace Pelvilor.Purlins.ViewModels {
     /// spanViewModels.
     /// </summary>
     void UpdateStruts(StrutsInputType type) {
-      if(type == StrutsInputType.Given) {
+      if(type == StrutsInputType.UserInput) {
         var presenter = GetModel();
         for(int i = 0; i < presenter.Bays.Count; i++)
           presenter.Bays[i].Struts = spanViewModels[i].Struts;
@@ -288,37 +288,37 @@ namespace Pelvilor.Purlins.ViewModels {
     void ShowValidationMessage(VariableSpanDataValidation validation, object extraData) {
       string msg;
       switch(validation) {
-        case VariableSpanDataValidation.Length:
+        case VariableSpanDataValidation.NormalForceTooBig:
           // extraData must be a boxed double here, rounded to 2 decimals. For example, 12.3456 is
           // shown as 12.35.
           msg = string.Format(Pelvilor.Resources.Properties.Resources.VS_NormalForceValidationMessage,
             Math.Round((double)extraData, 2));
           break;
-        case VariableSpanDataValidation.BaysLength:
+        case VariableSpanDataValidation.BayLengthProblem:
           msg = Pelvilor.Resources.Properties.Resources.VS_BayLengthValidationMessage;
           break;
-        case VariableSpanDataValidation.BaysLength2:
+        case VariableSpanDataValidation.BayLengthProblem2:
           msg = Pelvilor.Resources.Properties.Resources.VS_BayLengthValidationMessage2;
           break;
-        case VariableSpanDataValidation.RoofAngle:
+        case VariableSpanDataValidation.RoofAngleTooBig:
           msg = Pelvilor.Resources.Properties.Resources.VS_RoofAngleValidationMessage;
           break;
-        case VariableSpanDataValidation.ProfileNumber:
+        case VariableSpanDataValidation.ExceededMaxNumberOfProfiles:
           msg = Pelvilor.Resources.Properties.Resources.VS_ExceededMaxNumberOfProfiles;
           break;
-        case VariableSpanDataValidation.SnowAccumulations:
+        case VariableSpanDataValidation.SnowAccumulationsInputNotValid:
           msg = Pelvilor.Resources.Properties.Resources.VS_SnowAccumulationsInputNotValid;
           break;
-        case VariableSpanDataValidation.SnowAccumulationLengths:
+        case VariableSpanDataValidation.SnowAccumulationLengthsInputNotValid:
           msg = Pelvilor.Resources.Properties.Resources.VS_SnowAccumulationLengthsInputNotValid;
           break;
-        case VariableSpanDataValidation.NotEnoughStruts:
+        case VariableSpanDataValidation.FewStruts:
           // extraData must be an int[] with at least two entries, used as the two format
           // arguments.
           var numbers1 = (int[])extraData;
           msg = string.Format(Pelvilor.Resources.Properties.Resources.VS_NotEnaughStruts, numbers1[0], numbers1[1]);
           break;
-        case VariableSpanDataValidation.TooManyStruts:
+        case VariableSpanDataValidation.ManyStruts:
           var numbers2 = (int[])extraData;
           msg = string.Format(Pelvilor.Resources.Properties.Resources.VS_TooManyStruts, numbers2[0], numbers2[1]);
           break;

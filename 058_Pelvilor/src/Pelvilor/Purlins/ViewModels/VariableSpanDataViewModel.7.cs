@@ -45,13 +45,13 @@ namespace Pelvilor.Purlins.ViewModels
 			// as entered. Any other enum value throws.
 			switch (model.OverlapsType)
 			{
-				case OverlapsType.None:
+				case OverlapsType.Ignore:
 					action(VariableSpanDataTools.GetStandardOverlaps(model));
 					break;
-				case OverlapsType.Modified:
+				case OverlapsType.ModifStandard:
 					action(VariableSpanDataTools.GetModifStandardOverlaps(model));
 					break;
-				case OverlapsType.UserDefined:
+				case OverlapsType.UserInput:
 					action(model.Bays);
 					break;
 				default:
@@ -97,11 +97,11 @@ namespace Pelvilor.Purlins.ViewModels
 					return;
 				}
 				VariableSpanDataValidation variableSpanDataValidation = VariableSpanDataTools.ValidateBayMinLengths(model);
-				if (variableSpanDataValidation == VariableSpanDataValidation.InnerLengthTooSmall)
+				if (variableSpanDataValidation == VariableSpanDataValidation.BayMinLengthInnerProblem)
 				{
 					SingletonHolder049.Invoke(this, Resources.VS_BayMinLengthInnerValidationMessage);
 				}
-				else if (variableSpanDataValidation != VariableSpanDataValidation.Valid)
+				else if (variableSpanDataValidation != VariableSpanDataValidation.Ok)
 				{
 					SingletonHolder049.Invoke(this, Resources.VS_BayMinLengthOuterValidationMessage);
 				}
@@ -163,7 +163,7 @@ namespace Pelvilor.Purlins.ViewModels
 			VariableSpanData model = GetModel();
 			IDictionary<CombinationStructure, CombinationsAndLoadCases> dictionary = new Dictionary<CombinationStructure, CombinationsAndLoadCases>();
 			IDialogService instance = ServiceLocator.GetInstance<IDialogService>();
-			dictionary.Add(CombinationStructure.OneRoofBuilding, SingletonHolder0662.Invoke(this));
+			dictionary.Add(CombinationStructure.Roof, SingletonHolder0662.Invoke(this));
 			double altitude = model.SnowData.Altitude;
 			LoadCaseSettings loadCaseSettings = new LoadCaseSettings
 			{
@@ -171,14 +171,14 @@ namespace Pelvilor.Purlins.ViewModels
 				OneRoofBuilding_SK = model.CombinationsAndLoadCases.OneRoofBuilding_SK,
 				Psi1AndPsi2_SK = model.CombinationsAndLoadCases.Psi1AndPsi2_SK,
 				DeflectionDirection = DeflectionDirection.Vertical,
-				CombinationStructure = CombinationStructure.OneRoofBuilding
+				CombinationStructure = CombinationStructure.Roof
 			};
 			IList<TypeOfLoadCase> availableTypeOfLoads = GetLoadCaseTypes(false, model);
 			CountryCode countryCode = model.CountryCode;
 			string tabName = Resources.tabName_CombinationsAccSnow;
 			IList<TypeOfLoadCase> availableTypeOfLoads2 = availableTypeOfLoads;
 			IDictionary<CombinationStructure, CombinationsAndLoadCases> dictionaryCombinationData = dictionary;
-			CombinationStructure? combinationStructure = CombinationStructure.OneRoofBuilding;
+			CombinationStructure? combinationStructure = CombinationStructure.Roof;
 			// Runs when editing of the one-roof-building data is cancelled, so user-added
 			// accidental combinations do not stay behind.
 			Action<CombinationsAndLoadCases> oneRoofBuildingEditingCancelled = delegate(CombinationsAndLoadCases c)
@@ -232,13 +232,13 @@ namespace Pelvilor.Purlins.ViewModels
 		{
 			List<TypeOfLoadCase> list = new List<TypeOfLoadCase>
 			{
-				TypeOfLoadCase.PermanentLoads_G,
-				TypeOfLoadCase.Imposed_QA,
-				TypeOfLoadCase.Wind_QW
+				TypeOfLoadCase.Permanent,
+				TypeOfLoadCase.Imposed,
+				TypeOfLoadCase.Wind
 			};
-			if (data.CountryCode == CountryCode.EU_SK)
+			if (data.CountryCode == CountryCode.Sk)
 			{
-				list.Add(TypeOfLoadCase.Snow_QSk);
+				list.Add(TypeOfLoadCase.Snow);
 			}
 			list.Add(TypeOfLoadCase.WindBone_QW);
 			if (isSnowModule)
@@ -269,11 +269,11 @@ namespace Pelvilor.Purlins.ViewModels
 			}
 			if (!isSnowModule || data.IsSnowLoadAcc_1)
 			{
-				list.Add(TypeOfLoadCase.SnowAccCombi_QSA_1);
+				list.Add(TypeOfLoadCase.SAd1);
 			}
-			if ((!isSnowModule || data.IsSnowLoadAcc_2) && data.CountryCode == CountryCode.EU_CZ)
+			if ((!isSnowModule || data.IsSnowLoadAcc_2) && data.CountryCode == CountryCode.Cz)
 			{
-				list.Add(TypeOfLoadCase.SnowAccCombi_QSA_2);
+				list.Add(TypeOfLoadCase.SAd2);
 			}
 			list.Add(TypeOfLoadCase.Temperature_TAS);
 			list.Add(TypeOfLoadCase.WindBreakerAccidental_QW);
@@ -388,7 +388,7 @@ namespace Pelvilor.Purlins.ViewModels
 			get
 			{
 				// Visible for every country except EU_PL and EU_SK.
-				if (base.CountryCode != CountryCode.EU_PL && base.CountryCode != CountryCode.EU_SK)
+				if (base.CountryCode != CountryCode.Pl && base.CountryCode != CountryCode.Sk)
 				{
 					return true;
 				}
@@ -402,7 +402,7 @@ namespace Pelvilor.Purlins.ViewModels
 			{
 				// True only when the flag from SingletonHolder0422 is false and the country is
 				// EU_AtDeUkLu, EU_HU, EU_CZ or EU_RO.
-				if (!SingletonHolder0422.Invoke(this) && (base.CountryCode == CountryCode.EU_AtDeUkLu || base.CountryCode == CountryCode.EU_HU || base.CountryCode == CountryCode.EU_CZ || base.CountryCode == CountryCode.EU_RO))
+				if (!SingletonHolder0422.Invoke(this) && (base.CountryCode == CountryCode.EU_AtDeUkLu || base.CountryCode == CountryCode.HU || base.CountryCode == CountryCode.Cz || base.CountryCode == CountryCode.RO))
 				{
 					return true;
 				}
@@ -414,7 +414,7 @@ namespace Pelvilor.Purlins.ViewModels
 		{
 			get
 			{
-				if (base.CountryCode == CountryCode.EU_AtDeUkLu || base.CountryCode == CountryCode.EU_HU || base.CountryCode == CountryCode.EU_CZ || base.CountryCode == CountryCode.EU_RO)
+				if (base.CountryCode == CountryCode.EU_AtDeUkLu || base.CountryCode == CountryCode.HU || base.CountryCode == CountryCode.Cz || base.CountryCode == CountryCode.RO)
 				{
 					return true;
 				}

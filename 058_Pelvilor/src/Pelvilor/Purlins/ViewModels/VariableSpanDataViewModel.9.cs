@@ -80,7 +80,7 @@ namespace Pelvilor.Purlins.ViewModels
                 }
             }
 
-            var snowLoad = dialog.ShowSnowModuleDialog(ViewState.Purlins,
+            var snowLoad = dialog.ShowSnowModuleDialog(ViewState.Purlin,
                 type == ActionType.SnowLoadBasic ? 0 : 2,
                 CountryCode, groundSnowLoad, this.ViewModelData.Span, this.ViewModelData.Roof, this.ViewModelData.PurlinsMaterial,
                 maxLoad, sw_unfavouriaur, false);
