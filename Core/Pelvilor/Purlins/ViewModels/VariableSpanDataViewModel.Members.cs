@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows;
+using Pelvilor.CalcController;
 using Pelvilor.Common;
 using Pelvilor.DataModel;
 using Pelvilor.DataModel.Purlins;
@@ -101,5 +102,119 @@ namespace Pelvilor.Purlins.ViewModels
         public double PelvilorSnowAcExsdAccuRight => this.SnowAcExsdAccuRight;
         public double PelvilorSnowAcExsdAccuRightLength => this.SnowAcExsdAccuRightLength;
         public double PelvilorSnowAcExsfAccuLeft => this.SnowAcExsfAccuLeft;
+
+        public ProgressViewModel CalculationProgress { get; set; }
+        public ProgressViewModel ProgressViewModel => this.CalculationProgress;
+        public ICheckResults CheckResults { get => this.checkResults; set => this.checkResults = value; }
+        public OverlapsType Overlaps => this.OverlapsType;
+        private string AdvancedAISCVersion => this.CountryCode.ToString();
+        private StabilityRestriction StabilityRestrictions => this.PurlinStability;
+        public bool ExtendedInput { get; set; }
+        public bool IsSettingsExtended => this.ExtendedInput;
+        public string NoteLine { get; set; }
+        public double SlopeAroundX => this.RoofAngle;
+        public double Data_SlopeAroundX => this.RoofAngle;
+        public StabilityRestriction Data_StabilityRestriction => this.PurlinStability;
+        public StabilityRestriction Design { get => this.PurlinStability; set => this.PurlinStability = value; }
+        public bool IsBusy { get; set; }
+        public bool IsCalculating { get => this.IsBusy; set => this.IsBusy = value; }
+        public bool IsCalculated { get; set; }
+        public bool IsOutputVisible => this.checkResults != null;
+        public bool IsSupportingDataVisible => !string.IsNullOrEmpty(this.WeightOfBeam);
+        public bool IsLoadSituationVisible { get; set; } = true;
+        public bool SingleSpan { get; set; }
+        public bool NumberOfBaysChanged { get; set; }
+        public Visibility StrutsInputVisibility => this.StrutsInput == StrutsInputType.UserInput ? Visibility.Visible : Visibility.Collapsed;
+        public Visibility AffectedArea_85_15Visibility { get; set; } = Visibility.Collapsed;
+        public Visibility InitialImperfectionVisibility { get; set; } = Visibility.Collapsed;
+        public Visibility LateralInitialImperfectionVisibility { get; set; } = Visibility.Collapsed;
+        public object Loader { get; set; }
+        public object SafetyController { get; set; }
+        public string StrutsWarning { get; set; }
+        public string Message { get; set; }
+        public double? ResultLength { get; set; }
+        public bool IncludeSnowLoadForAccidentalCases { get; set; }
+        public string TrapezoidCode { get; set; } = string.Empty;
+        public double SLSLimit { get; set; }
+        public double BracingSpacing { get; set; }
+        public double Eccentricity { get; set; }
+        public bool EnableSandwichPanelNearEaves { get; set; }
+        public bool EnableSandwichPanelBehindEaves { get; set; }
+        public bool SandwichPanelUplift { get; set; }
+        public bool SandwichPanelDownward { get; set; }
+        public double LoadFactorGravity { get; set; }
+        public double LoadFactorClimate { get; set; }
+        public int BayNo { get; set; }
+        public double FlangeBracing { get; set; }
+        public double CTo { get; set; }
+        public double CToEnd { get; set; }
+        public double CToInternal { get; set; }
+        public double C1 { get; set; }
+        public double C1Internal { get; set; }
+        public double C2 { get; set; }
+        public double C2Internal { get; set; }
+        public double C3 { get; set; }
+        public double C3Internal { get; set; }
+        public double DistanceToBending { get; set; }
+        public double MaxInternalSupport { get; set; }
+        public double MaxExtensionOverEave { get; set; }
+        public bool IsDefaultSandwichPanelDims { get; set; }
+        public double[] SnowRoof { get; set; }
+        public bool StabilityRestrictionAndPurlinHeightEquality { get; set; }
+        public bool RoofStabilityRestriction { get; set; }
+        public bool DimensionsAngleEquality { get; set; }
+        public bool RoofSlopeRestriction { get; set; }
+        public ValueLengthInput RightCellHeightLimit { get; } = new ValueLengthInput();
+        public ValueLengthInput RightCellHeightLimitRoof { get; } = new ValueLengthInput();
+        public ValueLengthInput AngleAB { get; } = new ValueLengthInput();
+        public ValueLengthInput AngleABRoof { get; } = new ValueLengthInput();
+        public bool SelfweightOfSheeting { get; set; }
+        public bool SelfweightOfStraps { get; set; }
+        public ValueLengthInput ModuleSheetingData { get; } = new ValueLengthInput();
+        public ValueLengthInput ModuleStrapsData { get; } = new ValueLengthInput();
+        public double BuildingLength => this.GetTotalBayLength();
+        public double SnowAccumulationLengthSouth => this.SnowAccuLeftLength;
+        public double SnowAccumulationLengthEave => this.SnowAccuRightLength;
+        public ValueLengthInput SnowAccumulationLengthSouth1 { get; } = new ValueLengthInput();
+        public ValueLengthInput SnowAccumulationLengthNorth1 { get; } = new ValueLengthInput();
+        public ValueLengthInput SnowAccumulationLengthEave1 { get; } = new ValueLengthInput();
+        public ValueLengthInput SnowAccumulationLengthRidge1 { get; } = new ValueLengthInput();
+        public bool IsAcExsdSituation => this.LoadSituation == LoadSituationType.ACEXSD;
+        public bool IsAcExsfSituation => this.LoadSituation == LoadSituationType.ACEXSF;
+        public double Drifts_s1 { get; set; }
+        public double DriftsHalfQ { get; set; }
+        public bool IsDriftsChecked { get; set; }
+        public bool IsDriftsHalfQChecked { get; set; }
+        public double DriftsAcc11 { get; set; }
+        public double DriftsAcc21 { get; set; }
+        public bool IsDriftsAcc11Checked { get; set; }
+        public bool IsDriftsAcc12Checked { get; set; }
+        public bool IsDriftsAcc21Checked { get; set; }
+        public bool IsDriftsAcc22Checked { get; set; }
+        public ValueLengthInput Drifts_S21 { get; } = new ValueLengthInput();
+        public ValueLengthInput Drifts_S22 { get; } = new ValueLengthInput();
+        public ValueLengthInput DriftsAcc11Short { get; } = new ValueLengthInput();
+        public ValueLengthInput DriftsAcc12Short { get; } = new ValueLengthInput();
+        public ValueLengthInput DriftsAcc21Short { get; } = new ValueLengthInput();
+        public ValueLengthInput DriftsAcc22Short { get; } = new ValueLengthInput();
+        public bool IsSnowLoadAcc1 { get; set; }
+        public bool IsSnowLoadAcc2 { get; set; }
+
+        /// <summary>A value over a length (a drift peak and its extent, a limit and its span).</summary>
+        public sealed class ValueLengthInput
+        {
+            public double Value { get; set; }
+            public double Length { get; set; }
+        }
+
+        private static class StringUtils
+        {
+            internal const string Ellipsis = "...";
+        }
+
+        private static class MainToolbarConstants
+        {
+            internal const string EventActionCalculation = "Calculation";
+        }
     }
 }
