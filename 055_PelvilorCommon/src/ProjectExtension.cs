@@ -7,7 +7,8 @@ namespace Pelvilor.Common {
 		SideRails,
 		MezzanineFloors,
 		Universal,
-		PurlinsSideRailsLink
+		PurlinsSideRailsLink,
+		Talvedex
 	}
 
 	/// <summary>

@@ -188,14 +188,14 @@ namespace Pelvilor.Common
                 return String.Empty;
             }
 
-            public static string ValidateMinMaxValue(double value, double min, double max, double tolerance)
+            public static string ValidateMinMaxValue(double value, double min, double max, double tolerance = 0)
             {
                 if (value < min - tolerance || value > max + tolerance)
                     return String.Format(Resources.Properties.Resources.ErrMsgValueOutOfRange, min, max);
                 return String.Empty;
             }
 
-            public static string ValidateMinValue(double value, double min, double tolerance)
+            public static string ValidateMinValue(double value, double min, double tolerance = 0)
             {
                 if (value < min - tolerance)
                     return String.Format(Resources.Properties.Resources.ErrMsgValueIsLessThan, min, String.Empty);

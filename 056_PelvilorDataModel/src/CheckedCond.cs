@@ -24,7 +24,13 @@ namespace Pelvilor.DataModel
         LoadNotIntroduced = C1_0Struct,
         CheckDesignBehaviourOfDownFlange = 1 << 4,
         CheckLateralBucklingAllowanceOfDownFlange = 1 << 5,
-        CheckDistortionBucklingAllowanceOfDownFlange = 1 << 6
+        CheckDistortionBucklingAllowanceOfDownFlange = 1 << 6,
+        LTVY = 1 << 7,
+        LTVZ = 1 << 8,
+        Mrk = 1 << 9,
+        SLSDeflection = 1 << 10,
+        TouchingFlanges = 1 << 11,
+        ULS = 1 << 12
     }
 
 }

@@ -27,6 +27,7 @@ namespace Pelvilor.DataModel
         LifeTime,
         P1P2,
         SLS,
-        PD
+        PD,
+        Frequent
     }
 }

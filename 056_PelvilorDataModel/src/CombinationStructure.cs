@@ -30,6 +30,7 @@ namespace Pelvilor.DataModel
         Split = 1 << 15,
         Skylight = 1 << 16,
         E = 1 << 17,
-        KP = 1 << 18
+        KP = 1 << 18,
+        BuildingStructure
     }
 }

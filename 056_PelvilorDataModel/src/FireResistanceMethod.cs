@@ -18,6 +18,7 @@ namespace Pelvilor.DataModel
         Method1,
         ReinforcedBeam,
         PurlinSpecific,
-        EN1993_1_2_paragraph_4_2_3_4_table_4_13
+        EN1993_1_2_paragraph_4_2_3_4_table_4_13,
+        NFP
     }
 }

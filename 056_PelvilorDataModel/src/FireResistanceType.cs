@@ -12,6 +12,8 @@ namespace Pelvilor.DataModel
         HangingOnMessage,
         Unloaded,
         HeatingToDecayTemperature,
-        HeatingToCollapse
+        HeatingToCollapse,
+        TemperatureDep,
+        TemperatureIndep
     }
 }

@@ -8,5 +8,9 @@ namespace Pelvilor.DataModel
         BothSides,
         OneSide,
         SteelDeck,
+        Independent,
+        FX,
+        Normal,
+        ComposedBeamSetOfBeams
     }
 }

@@ -6,6 +6,11 @@ namespace Pelvilor.DataModel
         /// Doubled is 0 and is the default value.
         /// </summary>
         Doubled, 
-        Single
+        Single,
+        Lattice,
+        ScrewedSideways,
+        TypeOne,
+        TypeTwo,
+        WeldedSideways
     }
 }

@@ -26,6 +26,12 @@ namespace Pelvilor.DataModel
         SelfStabilityEffect,
         IntermediateBracing,
         Both,
-        HorizontalStable
+        HorizontalStable,
+        AllSupportedPurlin,
+        Common,
+        Full,
+        LateralBuckling,
+        Partial,
+        x
     }
 }

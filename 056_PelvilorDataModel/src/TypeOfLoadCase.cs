@@ -143,6 +143,17 @@ namespace Pelvilor.DataModel
         ContrW,
         ExpW,
         ExpQ,
-        ExpI
+        ExpI,
+        Live,
+        Wind90,
+        Wind180,
+        UKStatic,
+        UDL,
+        SnowAndUDL,
+        FaceLoadXMin,
+        FaceLoadXMax,
+        FaceLoadXMinMax,
+        uRatioNew,
+        sRatio
     }
 }

@@ -42,6 +42,8 @@ namespace Pelvilor.DataModel
         Efloor = 25,
         Symmetrical = 26,
         Q_navrhová,
-        Q_provozní
+        Q_provozní,
+        WN,
+        WNP
     }
 }

@@ -8,6 +8,8 @@ namespace Pelvilor.DataModel.MezzanineFloors
         Cleat,
         Fin,
         Welded,
-        Bolted
+        Bolted,
+        Clamp,
+        PinnedBoltAtBothSides
     }
 }

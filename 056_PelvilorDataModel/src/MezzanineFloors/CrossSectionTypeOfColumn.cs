@@ -9,6 +9,15 @@ namespace Pelvilor.DataModel.MezzanineFloors
         HEA,
         SHS_a,
         SHS_b,
-        TopFlange_CutByBeam
+        TopFlange_CutByBeam,
+        SHS,
+        RHS,
+        RectangularTube,
+        SquareTube,
+        Tube,
+        TubeWith2Ch,
+        SHS_CVUT,
+        SHS_Equal_IPE,
+        SHS_Not_Equal_IPE
     }
 }

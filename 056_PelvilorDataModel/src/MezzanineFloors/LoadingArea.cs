@@ -10,6 +10,11 @@ namespace Pelvilor.DataModel.MezzanineFloors
         StorageArea,
         Permanent,
         TemporaryA,
-        TemporaryB
+        TemporaryB,
+        Offices,
+        Area6to10p,
+        FloorArea,
+        RoofArea,
+        RoofAndFloorArea
     }
 }

@@ -6,6 +6,7 @@ namespace Pelvilor.DataModel.MezzanineFloors
         /// TopFlange is 0 and is the default value.
         /// </summary>
         TopFlange,
-        Web
+        Web,
+        Left
     }
 }

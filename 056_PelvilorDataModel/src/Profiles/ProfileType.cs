@@ -31,6 +31,8 @@ namespace Pelvilor.DataModel.Profiles
         UChannel = 1 << 24,
         Sigma = 1 << 25,
         R = 1 << 26,
+        Free = 1 << 27,
+        Quarter = 1 << 28,
         All = ~None,
         Any = All
     }

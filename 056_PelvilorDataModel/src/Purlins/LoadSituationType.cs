@@ -142,6 +142,9 @@ namespace Pelvilor.DataModel.Purlins
         P1,
         P2,
         Accidental_OptionalOpeningLeeward,
-        Accidental_OptionalOpeningVertWall
+        Accidental_OptionalOpeningVertWall,
+        AccidentPartly,
+        GammaQd,
+        GammaUniform
     }
 }

@@ -11,6 +11,8 @@ namespace Pelvilor.DataModel.Purlins
         Reduced = EffectiveD,
         Positive = Effective,
         TorsionalBendingStiffness,
-        WithFixtureDeflection = 3
+        WithFixtureDeflection = 3,
+        NonCracked,
+        qz
     }
 }

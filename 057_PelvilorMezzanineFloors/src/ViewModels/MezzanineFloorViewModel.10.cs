@@ -724,7 +724,7 @@ namespace Pelvilor.MezzanineFloors.ViewModels
            
             IDialogService dialogService = this.ServiceLocator.GetInstance<IDialogService>();
 
-            clsByStructure.Add(CombinationStructure.MezzanineFloor, this.CombinationsAndLoadCases);
+            clsByStructure.Add(CombinationStructure.Floor, this.CombinationsAndLoadCases);
 
             // Altitude is fixed at 400 for this module's load case settings.
             double Altitude = 400;
@@ -734,14 +734,14 @@ namespace Pelvilor.MezzanineFloors.ViewModels
                 OneRoofBuilding_SK = model.CombinationsAndLoadCases.OneRoofBuilding_SK,
                 Psi1AndPsi2_SK = model.CombinationsAndLoadCases.Psi1AndPsi2_SK,
 
-                DeflectionDirection = DeflectionDirection.Down
+                DeflectionDirection = DeflectionDirection.Downwards
             };
 
             var loadCases = this.GetAvailableLoadCases(false, model);
 
             // Model and results change only when the dialog returns true; cancelling leaves them
             // as they were.
-            if (dialogService.ShowCombinationDialog(model.CountryCode, "UM_Floor", ref settings, loadCases, clsByStructure, CombinationStructure.MezzanineFloor))
+            if (dialogService.ShowCombinationDialog(model.CountryCode, "UM_Floor", ref settings, loadCases, clsByStructure, CombinationStructure.Floor))
             {
                 // Old results no longer match the new combinations, so they are hidden and
                 // cleared.

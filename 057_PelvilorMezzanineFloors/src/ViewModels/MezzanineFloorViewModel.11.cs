@@ -21,7 +21,7 @@ namespace Pelvilor.MezzanineFloors.ViewModels
         private static IList<TypeOfLoadCase> GetAvailableLoadCases(bool report, MezzanineFloorsData data)
         {
             List<TypeOfLoadCase> result = new List<TypeOfLoadCase>();
-            result.Add(TypeOfLoadCase.SelfWeight);
+            result.Add(TypeOfLoadCase.SW);
             result.Add(TypeOfLoadCase.Dead);
             result.Add(TypeOfLoadCase.Live);
 
@@ -1135,7 +1135,7 @@ namespace Pelvilor.MezzanineFloors.ViewModels
                 case CrossSectionTypeOfColumn.IPE:
                     this.profileIPEName = model.ProfilePillowName;
                     break;
-                case CrossSectionTypeOfColumn.HE:
+                case CrossSectionTypeOfColumn.HEA:
                     this.profileHEName = model.ProfilePillowName;
                     break;
                 case CrossSectionTypeOfColumn.SquareTube:
@@ -1249,7 +1249,7 @@ namespace Pelvilor.MezzanineFloors.ViewModels
                 case CrossSectionTypeOfColumn.IPE:
                     model.ProfilePillowName = this.ProfileIPEName;
                     break;
-                case CrossSectionTypeOfColumn.HE:
+                case CrossSectionTypeOfColumn.HEA:
                     model.ProfilePillowName = this.ProfileHEName;
                     break;
                 case CrossSectionTypeOfColumn.SquareTube:

@@ -93,19 +93,19 @@ namespace Pelvilor.MezzanineFloors.ViewModels
             // writes no live load.
             switch (data.LoadingArea)  // LIVE LOAD
             {
-                case LoadingArea.Residential:
+                case LoadingArea.LivingArea:
                     sheetKombinace.SetNumber(9, 42, Math.Abs(data.LiveLoad / 1000));  // QA
                     break;
                 case LoadingArea.Offices:
                     sheetKombinace.SetNumber(10, 42, Math.Abs(data.LiveLoad / 1000)); // QB
                     break;
-                case LoadingArea.ShoppingCenter:
+                case LoadingArea.ShoppingArea:
                     sheetKombinace.SetNumber(11, 42, Math.Abs(data.LiveLoad / 1000)); // QC
                     break;
             }
             
             // ULS
-            var combiUls = combinations.Where(c => c.CombinationFormula == CombinationFormula.ULS).ToList();
+            var combiUls = combinations.Where(c => c.CombinationFormula == CombinationFormula.DefaultULS).ToList();
             for (int i = 0; i < combiUls.Count; i++)
             {
                 CombinationCritical combination = combiUls[i];
@@ -163,7 +163,7 @@ namespace Pelvilor.MezzanineFloors.ViewModels
             // Quasi-permanent
             sheetKombinace.ClearContent(38, 3, 44, 6);
             sheetKombinace.ClearContent(38, 9, 44, 9);
-            var combiQuasiPermanent = combinations.Where(c => c.CombinationFormula == CombinationFormula.Deflection && c.DeflectionDirection == DeflectionDirection.Up).ToList();
+            var combiQuasiPermanent = combinations.Where(c => c.CombinationFormula == CombinationFormula.DefaultSLS && c.DeflectionDirection == DeflectionDirection.Upwards).ToList();
             for (int i = 0; i <  combiQuasiPermanent.Count; i++)
             {
                 var combination = combiQuasiPermanent[i];
@@ -178,7 +178,7 @@ namespace Pelvilor.MezzanineFloors.ViewModels
             // Deflection
             sheetKombinace.ClearContent(46, 3, 47, 6);
             sheetKombinace.ClearContent(46, 9, 47, 9);
-            combiQuasiPermanent = combinations.Where(c => c.CombinationFormula == CombinationFormula.Deflection && c.DeflectionDirection == DeflectionDirection.Down).ToList();
+            combiQuasiPermanent = combinations.Where(c => c.CombinationFormula == CombinationFormula.DefaultSLS && c.DeflectionDirection == DeflectionDirection.Downwards).ToList();
             for (int i = 0; i < combiQuasiPermanent.Count; i++)
             {
                 var combination = combiQuasiPermanent[i];
@@ -200,7 +200,7 @@ namespace Pelvilor.MezzanineFloors.ViewModels
             {
                 InputParams paramFR = Controller.GetInputParamsFR(data, combinations);
 
-                var combiFire = combinations.Where(c => c.CombinationFormula == CombinationFormula.Exceptional && (c.LoadSituation == LoadSituationType.GammaQd || c.LoadSituation == LoadSituationType.GammaUniform)).ToList();
+                var combiFire = combinations.Where(c => c.CombinationFormula == CombinationFormula.DefaultAccidental && (c.LoadSituation == LoadSituationType.GammaQd || c.LoadSituation == LoadSituationType.GammaUniform)).ToList();
                 for (int i = 0; i < combiFire.Count; i++)
                 {
                     var combination = combiFire[i];
@@ -228,7 +228,7 @@ namespace Pelvilor.MezzanineFloors.ViewModels
             // Acc
             sheetKombinace.ClearContent(65, 3, 68, 6);
             sheetKombinace.ClearContent(65, 9, 68, 9);
-            var combiAcc = combinations.Where(c => c.CombinationFormula == CombinationFormula.Exceptional && (c.LoadSituation == LoadSituationType.Accident || c.LoadSituation == LoadSituationType.AccidentPartly)).ToList();
+            var combiAcc = combinations.Where(c => c.CombinationFormula == CombinationFormula.DefaultAccidental && (c.LoadSituation == LoadSituationType.Accidental || c.LoadSituation == LoadSituationType.AccidentPartly)).ToList();
             for (int i = 0; i < combiAcc.Count; i++)
             {
                 var combination = combiAcc[i];
@@ -650,7 +650,7 @@ namespace Pelvilor.MezzanineFloors.ViewModels
         /// </summary>
         private void DrawSceneFloorBeam()
         {
-            if (FloorBeamView == FloorBeamViewEnum.Overview)
+            if (FloorBeamView == FloorBeamViewEnum.Whole)
             {
                 var sceneFloor = new Scene2D(null);
                 var sceneSection = new Scene2D(null);

@@ -48,7 +48,7 @@ namespace Pelvilor.MezzanineFloors.ViewModels {
 
       var contour2 = new List<Point>();
       for (int i = 0; i < contour.Count; i++) {
-        if (or == ConnectionOrientation.Right) {
+        if (or == ConnectionOrientation.RightEndOfBeam) {
           contour2.Add(new Point(X + contour[i].X, Y + contour[i].Y));
         } else {
           contour2.Add(new Point(X - contour[i].X, Y + contour[i].Y));

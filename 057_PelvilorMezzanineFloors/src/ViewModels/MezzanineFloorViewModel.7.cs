@@ -127,7 +127,7 @@ public partial class MezzanineFloorViewModel : ModuleViewModel<MezzanineFloorsDa
         double lastX = -1;
         // Two-way binding, so editing this dimension in the drawing writes back into
         // DimBetweenGirderConnNuts and is validated there.
-        BindingBase dimBinding10 = new ValidationBinding(GetBindingPath(() => DimBetweenGirderConnNuts)) { Source = this, Mode = BindingMode.TwoWay, NotifyOnValidationError = true, ValidatesOnDataErrors = true, Converter = UnitConverters.PLConverter };
+        BindingBase dimBinding10 = new ValidationBinding(nameof(DimBetweenGirderConnNuts)) { Source = this, Mode = BindingMode.TwoWay, NotifyOnValidationError = true, ValidatesOnDataErrors = true, Converter = UnitConverters.PLConverter };
         // With NumOfConnBoltsColumns at 0 no nuts are drawn and no spacing dimension appears.
         for (int i = 0; i < NumOfConnBoltsColumns; i++)
         {
@@ -155,7 +155,7 @@ public partial class MezzanineFloorViewModel : ModuleViewModel<MezzanineFloorsDa
 
         // Editable gap between column face and girder. It also drives the plate width and the nut
         // positions, so the whole detail shifts when it changes.
-        BindingBase dimBinding2 = new ValidationBinding(GetBindingPath(() => BetweenPillarAndGirder)) { Source = this, Mode = BindingMode.TwoWay, Converter = UnitConverters.PLConverter };
+        BindingBase dimBinding2 = new ValidationBinding(nameof(BetweenPillarAndGirder)) { Source = this, Mode = BindingMode.TwoWay, Converter = UnitConverters.PLConverter };
         scene.AddDimension(new Point(0, 0), new Point(BetweenPillarAndGirder, 0), distB + t, true, DimTextPosition.Above, dimBinding2, null, FontSizeDetail, Scene2D.DefaultPen, MainColor, null, DimEndings.External);
         scene.AddDimension(new Point(BetweenPillarAndGirder, profileGirderStructureHeight), new Point(BetweenPillarAndGirder + DistToFirstGirderConnPlateNut, profileGirderStructureHeight), distB + t, true, DimTextPosition.Left, dimBinding4, null, FontSizeDetail, Scene2D.DefaultPen, MainColor, null, DimEndings.External);
         scene.AddDimension(new Point(GirderConnPlateLength - distNut, profileGirderStructureHeight), new Point(GirderConnPlateLength, profileGirderStructureHeight), distB + t, true, DimTextPosition.Left, dimBinding4, null, FontSizeDetail, Scene2D.DefaultPen, null, null, DimEndings.External);
@@ -209,7 +209,7 @@ public partial class MezzanineFloorViewModel : ModuleViewModel<MezzanineFloorsDa
         switch (CrossSectionTypeOfColumn)
         {
             case CrossSectionTypeOfColumn.IPE:
-            case CrossSectionTypeOfColumn.HE:
+            case CrossSectionTypeOfColumn.HEA:
                 profileDim1 = ProfilePillow.Values[1];
                 profileDim2 = ProfilePillow.Values[0];
                 profilePlate = ProfilePillow.Values[4];
@@ -505,7 +505,7 @@ public partial class MezzanineFloorViewModel : ModuleViewModel<MezzanineFloorsDa
             {
                 case CrossSectionTypeOfColumn.IPE:
                     return ProfileIPEName;
-                case CrossSectionTypeOfColumn.HE:
+                case CrossSectionTypeOfColumn.HEA:
                     return ProfileHEName;
                 case CrossSectionTypeOfColumn.SHS:
                 case CrossSectionTypeOfColumn.RHS:
@@ -520,7 +520,7 @@ public partial class MezzanineFloorViewModel : ModuleViewModel<MezzanineFloorsDa
                 case CrossSectionTypeOfColumn.IPE:
                     ProfileIPEName = value;
                     break;
-                case CrossSectionTypeOfColumn.HE:
+                case CrossSectionTypeOfColumn.HEA:
                     ProfileHEName = value;
                     break;
                 case CrossSectionTypeOfColumn.SHS:

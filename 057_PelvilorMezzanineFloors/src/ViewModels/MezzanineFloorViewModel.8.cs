@@ -147,7 +147,7 @@ namespace Pelvilor.MezzanineFloors.ViewModels
                 break;
               }
               break;
-            case CrossSectionTypeOfColumn.HE:
+            case CrossSectionTypeOfColumn.HEA:
               if (!this.allProfiles.Contains((object) this.ProfileHEName))
               {
                 this.ProfileHEName = strings.FirstOrDefault<string>();
@@ -181,7 +181,7 @@ namespace Pelvilor.MezzanineFloors.ViewModels
                   if (str.StartsWith("IPE"))
                     return true;
                   break;
-                case CrossSectionTypeOfColumn.HE:
+                case CrossSectionTypeOfColumn.HEA:
                   if (str.StartsWith("HE"))
                     return true;
                   break;
@@ -690,15 +690,15 @@ namespace Pelvilor.MezzanineFloors.ViewModels
       if (this.CountryCode == CountryCode.CA)
         wantedUILoadCases = (IList<TypeOfUILoadCase>) new List<TypeOfUILoadCase>()
         {
-          TypeOfUILoadCase.Dead,
-          TypeOfUILoadCase.Live,
-          TypeOfUILoadCase.Snow
+          TypeOfUILoadCase.DLr,
+          TypeOfUILoadCase.IL,
+          TypeOfUILoadCase.SN
         };
       else
         wantedUILoadCases = (IList<TypeOfUILoadCase>) new List<TypeOfUILoadCase>()
         {
-          TypeOfUILoadCase.Dead,
-          TypeOfUILoadCase.Live
+          TypeOfUILoadCase.DLr,
+          TypeOfUILoadCase.IL
         };
       LoadForcesViewModel loadForcesViewModel = new LoadForcesViewModel(this.LoadForces, (IEnumerable<DistributedForce>) this.DistributedForces, wantedUILoadCases, this.FloorBeamLength, this.Talvedex);
       DialogWindow dialogWindow = new DialogWindow(false, false)

@@ -205,10 +205,10 @@ namespace Pelvilor.MezzanineFloors.ViewModels
                 string label = string.Empty;
                 switch (data.ConnectionType)
                 {
-                    case ConnectionType.CleatType:
+                    case ConnectionType.Cleat:
                         label = "Cleat";
                         break;
-                    case ConnectionType.FinPlateType:
+                    case ConnectionType.Fin:
                         label = "Fin";
                         break;
                 }
@@ -301,7 +301,7 @@ namespace Pelvilor.MezzanineFloors.ViewModels
                         var detail = new Scene2D();
                         switch (connection.ConnType)
                         {
-                            case JointType.Girder:
+                            case JointType.GirderToColumn:
                                 DrawDetailGirderConnection(detail);
                                 break;
                             default:

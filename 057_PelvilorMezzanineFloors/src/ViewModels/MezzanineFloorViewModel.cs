@@ -252,7 +252,7 @@ namespace Pelvilor.MezzanineFloors.ViewModels
                             worksheet.SetNumber(11, 11, surfaceLoadConv(model.DeadLoad));
                             worksheet.SetNumber(12, 11, surfaceLoadConv(model.SuplementaryLoad));
                             worksheet.SetNumber(14, 11, surfaceLoadConv(model.LiveLoad));
-                            if (model.FloorStructureType == FloorStructureTypeEnum.Steel)
+                            if (model.FloorStructureType == FloorStructureTypeEnum.SteelDeck)
                             {
                                 // The girder type is written only for steel floor structures; for
                                 // other types the cell keeps the 0 set above.
@@ -469,7 +469,7 @@ namespace Pelvilor.MezzanineFloors.ViewModels
                                     switch (item.TypeOfLoadCase01)
                                     {
                                         // DL and AL take Value, while the other cases take Value2.
-                                        case TypeOfUILoadCase.DL: //from here are vars switched !
+                                        case TypeOfUILoadCase.DLr: //from here are vars switched !
                                             vm.ValuePDL = item.Value;
                                             break;
                                         case TypeOfUILoadCase.AL:
@@ -487,7 +487,7 @@ namespace Pelvilor.MezzanineFloors.ViewModels
                                         case TypeOfUILoadCase.WN:
                                             vm.ValuePWU = item.Value2;
                                             break;
-                                        case TypeOfUILoadCase.LL:
+                                        case TypeOfUILoadCase.IL:
                                             vm.ValuePLL = item.Value2;
                                             break;
                                     }

@@ -58,7 +58,9 @@ namespace Pelvilor.Common.Report
         {
             Date,
             Comment,
-            CombinationType
+            CombinationType,
+            EditComb,
+            EditNote
         }
 
         public CultureInfo Culture { get; }

@@ -44,9 +44,9 @@ namespace Pelvilor.Common.Scene
             return Add(new UIElementItem(element, position, prop, binding, isSelectable, alignment, renderSpec));
         }
 
-        public ISceneItem AddLine(Point from, Point to, Pen pen, object tag = null, SceneItemRenderSpecification renderSpec = SceneItemRenderSpecification.None, bool isSelectable = false)
+        public ISceneItem AddLine(Point from, Point to, Pen pen = null, object tag = null, SceneItemRenderSpecification renderSpec = SceneItemRenderSpecification.None, bool isSelectable = false)
         {
-            return Add(new Line2D(from, to, pen, tag, isSelectable, renderSpec));
+            return Add(new Line2D(from, to, pen ?? DefaultPen, tag, isSelectable, renderSpec));
         }
 
         public ISceneItem AddPolygon(IList<Point> points, Pen pen, Brush brush, object tag = null, SceneItemRenderSpecification renderSpec = SceneItemRenderSpecification.None)
@@ -72,6 +72,12 @@ namespace Pelvilor.Common.Scene
         ISceneItem IScene2D.AddText(string text, Point position, double fontSize, SolidColorBrush background, SolidColorBrush foreground, BindingBase valueBinding, Alignment alignment, bool isSelectable, object tag, SceneItemRenderSpecification renderSpec)
         {
             return AddText(text, position, fontSize, background, foreground, valueBinding, alignment, isSelectable, tag, renderSpec);
+        }
+
+        /// <summary>AddText on a transparent ground.</summary>
+        public Text2D AddText(string text, Point position, double fontSize, SolidColorBrush background)
+        {
+            return AddText(text, position, fontSize, background, Brushes.Transparent);
         }
 
         /// <summary>
