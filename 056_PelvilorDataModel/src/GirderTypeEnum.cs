@@ -11,6 +11,7 @@ namespace Pelvilor.DataModel
         ScrewedSideways,
         TypeOne,
         TypeTwo,
-        WeldedSideways
+        WeldedSideways,
+        ShearBearing
     }
 }

@@ -227,7 +227,7 @@ namespace Pelvilor.MezzanineFloors.ViewModels
                             continue;
                         }
 
-                        scene.AddText(Resources.Properties.Resources.DistributedShort + (i + 1).ToString(), new Point(loadArrowX + DistributedForces[i].Dx2 / 2, Y - distAboveFloorBeam), 12, Brushes.Black, Brushes.Transparent, null, Alignment.TopCenter, isTranslatePanel: false, null, SceneItemRenderSpecification.OnlyForView);
+                        scene.AddText(Resources.Properties.Resources.DistributedShort + (i + 1).ToString(), new Point(loadArrowX + DistributedForces[i].Dx2 / 2, Y - distAboveFloorBeam), 12, Brushes.Black, Brushes.Transparent, null, Alignment.TopCenter, isSelectable: false, null, SceneItemRenderSpecification.OnlyForView);
                         DrawArrow(loadArrowX, Y - distAboveFloorBeam, scene, distAboveFloorBeam, widthOfLoads, null, SceneItemRenderSpecification.OnlyForView);
 
                         // A middle arrow is added only when the load is longer than a tenth of the

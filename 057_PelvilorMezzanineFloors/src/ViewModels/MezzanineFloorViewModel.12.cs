@@ -165,7 +165,7 @@ namespace Pelvilor.MezzanineFloors.ViewModels
                         // After the re-check, UnityCheckShearMax becomes the largest of its old
                         // value, the shear check and the bearing check, so it never drops below
                         // what was saved.
-                        b.UnityCheckShearMax = MathHelper.Max(new double[] { b.UnityCheckShearMax, b.UnityCheckShear, b.UnityCheckBearing });
+                        b.UnityCheckShearMax = MathHelper.Max(new double[] { b.UnityCheckShearMax, b.UnityCheckShearMax, b.UnityCheckBearing });
                     }
                 }
             }

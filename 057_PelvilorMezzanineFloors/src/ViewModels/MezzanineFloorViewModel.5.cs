@@ -26,7 +26,7 @@ public partial class MezzanineFloorViewModel : ModuleViewModel<MezzanineFloorsDa
         // different widths.
         ProfileChars beamProfileChars = ProfileBeamName?.GetProfileChars(CountryCode);
         ProfileChars girderProfileCharse = ProfileGirderStructureName?.GetProfileChars(CountryCode);
-        double bw = beamProfileChars[ProfileChar.Width];
+        double bw = beamProfileChars[ProfileChar.Hp];
         SolidColorBrush stc = Brushes.Gray;
         // The stroke thickness is lineThickness * 15 * scale: 0.003 normally and 0.006 with a
         // wall, because the wall case doubles scale.
@@ -182,7 +182,7 @@ public partial class MezzanineFloorViewModel : ModuleViewModel<MezzanineFloorsDa
     /// </summary>
     private void DrawGirder(Scene2D scene, double Xp, double Xdim, double X1, double Y, Brush color)
     {
-        double bw = ProfileGirderStructure[ProfileChar.Width];
+        double bw = ProfileGirderStructure[ProfileChar.Hp];
         double GirderConnPlateThickness_L = 0;
         if (GirderType == GirderTypeEnum.ScrewedSideways)
             GirderConnPlateThickness_L = GirderConnPlateThickness;

@@ -382,12 +382,12 @@ namespace Pelvilor.MezzanineFloors.ViewModels
                         // parts are copied, so beam or girder results are not recalculated.
                         if (results is FloorBeamResults floorBeamResults)
                         {
-                            connectionResult = await calculationController.CalculateConnection(model, results);
+                            connectionResult = calculationController.CalculateConnection(model, results);
                             return new FloorBeamResults { LoadingResults = floorBeamResults.LoadingResults, ProfileResults = floorBeamResults.ProfileResults, SelectedResultIndex = floorBeamResults.SelectedResultIndex, Connections = connectionResult, Reactions = floorBeamResults.Reactions };
                         }
                         else
                         {
-                            connectionResult = await calculationController.CalculateConnection(model, results);
+                            connectionResult = calculationController.CalculateConnection(model, results);
                             FloorStructureResults floorStructureResultsWithConnection = results as FloorStructureResults;
                             return new FloorStructureResults { BeamsA = floorStructureResultsWithConnection.BeamsA, BeamsB = floorStructureResultsWithConnection.BeamsB, BeamsReactions = floorStructureResultsWithConnection.BeamsReactions, Girders = floorStructureResultsWithConnection.Girders, Connections = connectionResult, RefProfileHeight = floorStructureResultsWithConnection.RefProfileHeight };
                         }
@@ -419,10 +419,10 @@ namespace Pelvilor.MezzanineFloors.ViewModels
                     double lastBeamDistance = 0;
                     // With beams on both sides, A and B positions are merged and sorted so
                     // neighbours from opposite sides can be compared.
-                    var orderedWrappers = wrappersA.Concat(wrappersB).OrderBy(b => b.DistanceFrom0).ToArray();
+                    var orderedWrappers = wrappersA.Concat(wrappersB).OrderBy(b => b.DistanceToTheFirstBeamFromOrigin).ToArray();
                     for (int i = 0; i < orderedWrappers.Length; i++)
                     {
-                        double distance = orderedWrappers[i].DistanceFrom0 - lastBeamDistance;
+                        double distance = orderedWrappers[i].DistanceToTheFirstBeamFromOrigin - lastBeamDistance;
                         // Gaps under 0.001 count as the same position. Beams opposite each other
                         // at one point are allowed; only near misses between 0.001 and 0.15 are
                         // rejected.
@@ -430,14 +430,14 @@ namespace Pelvilor.MezzanineFloors.ViewModels
                         {
                             return string.Format(Resources.Properties.Resources.OppositeBeamsTooCloseErr, 0.15);
                         }
-                        lastBeamDistance = orderedWrappers[i].DistanceFrom0;
+                        lastBeamDistance = orderedWrappers[i].DistanceToTheFirstBeamFromOrigin;
                     }
                 }
 
                 //beam is not so close to a column (even considering column reduction settings)
                 double reductionOfColumn = model.BetweenPillarAndGirder + model.DistToFirstGirderConnPlateNut + (model.NumOfConnBoltsColumns - 1) * model.DimBetweenGirderConnNuts;
                 // Reads the first beam of each side, so both sides must have at least one beam.
-                if (wrappersA[0].DistanceFrom0 - reductionOfColumn < 0.15 || wrappersB[0].DistanceFrom0 - reductionOfColumn < 0.15)
+                if (wrappersA[0].DistanceToTheFirstBeamFromOrigin - reductionOfColumn < 0.15 || wrappersB[0].DistanceToTheFirstBeamFromOrigin - reductionOfColumn < 0.15)
                     return string.Format(Resources.Properties.Resources.FirstBeamTooCloseToColumnErr, 0.15);
             }
             return null;

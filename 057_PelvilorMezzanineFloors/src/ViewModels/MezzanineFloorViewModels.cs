@@ -297,7 +297,7 @@ namespace Pelvilor.MezzanineFloors.ViewModels
                 {
                     point = new Point(X - thickness / 2 + epsilon, Y - DistanceToGirder);
                 }
-                scene.AddRectangle(new Rect(point, new Size(ConnPlateThickness, DistanceToGirder)), Scene2D.DefaultPen, color: color);
+                scene.AddRectangle(new Rect(point, new Size(ConnPlateThickness, DistanceToGirder)), Scene2D.DefaultPen, brush: color);
                 //text trámu
                 scene.AddText(BeamDesc, new Point(X, Y - BeamsCroppedLength), 15, Brushes.Black, new SolidColorBrush(Color.FromArgb((byte)250, (byte)250, (byte)250, (byte)250)), null, Alignment.TopCenter);
                 //text spoje
@@ -332,11 +332,11 @@ namespace Pelvilor.MezzanineFloors.ViewModels
                 {
                     point = new Point(X - thickness / 2 + epsilon, Y);
                 }
-                scene.AddRectangle(new Rect(point, new Size(ConnPlateThickness, DistanceToGirder)), Scene2D.DefaultPen, color: color);
+                scene.AddRectangle(new Rect(point, new Size(ConnPlateThickness, DistanceToGirder)), Scene2D.DefaultPen, brush: color);
                 //text trámu
                 scene.AddText(BeamDesc, new Point(X, Y + BeamsCroppedLength), 15, Brushes.Black, new SolidColorBrush(Color.FromArgb(250, 250, 250, 250)), null, Alignment.BottomCenter);
                 //text spoje
-                scene.AddText(" " + ConnDesc, new Point(X + thickness / 2, Y + 0.01), 12, MainColor, new SolidColorBrush(Color.FromArgb(0, 250, 250, 250)), null, Alignment.TopRight, true, id: ConnId);
+                scene.AddText(" " + ConnDesc, new Point(X + thickness / 2, Y + 0.01), 12, MainColor, new SolidColorBrush(Color.FromArgb(0, 250, 250, 250)), null, Alignment.TopRight, true, tag: ConnId);
 
                 //nevykreslený polygon pro mišku v návrhovém režimu
                 scene.AddRectangle(new Rect(new Point(X - thickness / 2, Y - heightOfStruct),

@@ -24,6 +24,8 @@ namespace ConModeler.ConnectionPlugIn
 
         public double UnityCheckShearMax { get; set; }
 
+        public double UnityCheckBearing { get; set; }
+
         public double InteractionTensionShear { get; set; }
 
         public double MaxUnityCheck { get; set; }

@@ -1,5 +1,5 @@
-// Stands in for the outside joint-calculation library's calculator (a finite-element joint
-// engine, not rebuilt here). It checks the built joint by the textbook rules of EN 1993-1-8 and
+// The joints' calculator. It stands in for the outside joint-calculation library's finite-element
+// engine, which it would hand the joint to (not rebuilt here): it checks the built joint by the textbook rules of EN 1993-1-8 and
 // hands the outcome back as the program's ConnectionResult: the bolts of each plate as an elastic
 // bolt group under the member's shear, axial force and the moment of the shear's lever arm (the gap),
 // each bolt's shear (Fv,Rd = 0.6 fub As / gM2) and bearing on the plate and on the member's web
@@ -14,7 +14,7 @@ using SyneLin.Connections.Data;
 using SyneLin.ConnectionService.Model;
 using SyneLin.OpenModel;
 
-namespace SyneLin.ConnectionService
+namespace Pelvilor.CalcController.ConnectionBuilder
 {
     internal sealed class Calculator
     {
@@ -32,6 +32,29 @@ namespace SyneLin.ConnectionService
         public static Calculator Create(CultureInfo culture)
         {
             return new Calculator(culture);
+        }
+
+        /// <summary>Readies the joint engine; the textbook checks need nothing loaded.</summary>
+        public static void Initialize()
+        {
+        }
+
+        /// <summary>
+        /// Each bolt's utilisation is the largest of its shear, bearing, tension and interaction
+        /// checks; the bolts' summaries pass when every bolt does.
+        /// </summary>
+        public static void ReEvaluateBoltsCheck(IEnumerable<BoltCheckResData> bolts, IEnumerable<SummaryCheckResData> summaries)
+        {
+            foreach (var bolt in bolts)
+            {
+                bolt.MaxUnityCheck = new[] { bolt.UnityCheckShearMax, bolt.UnityCheckBearing, bolt.UnityCheckTension, bolt.InteractionTensionShear }.Max();
+                bolt.CheckStatus = bolt.MaxUnityCheck <= 1.0;
+            }
+
+            foreach (var summary in summaries)
+            {
+                summary.CheckStatus = bolts.All(b => b.CheckStatus);
+            }
         }
 
         public ConnectionResult DoConnectionCalculation(CustConnectionInput input, List<CalcCaseData> cases, bool enableReport, int connectionId, string reportMpaPath)
@@ -74,9 +97,8 @@ namespace SyneLin.ConnectionService
                     BoltShearForces = new List<double> { perPlane },
                     BoltBearingResistance = Math.Min(fbRdPlate, fbRdWeb),
                     UnityCheckShearMax = shearUc,
-                    MaxUnityCheck = Math.Max(shearUc, bearingUc)
+                    UnityCheckBearing = bearingUc
                 };
-                boltCheck.CheckStatus = boltCheck.MaxUnityCheck <= 1.0;
                 results.Bolts[results.Bolts.Count + 1] = boltCheck;
 
                 // The plate's gross section in shear over the bolts' height.
@@ -95,7 +117,8 @@ namespace SyneLin.ConnectionService
             }
 
             results.Summary[0] = new SummaryCheckResData { CheckStatus = results.Plates.Values.All(p => p.CheckStatus) };
-            results.Summary[1] = new SummaryCheckResData { CheckStatus = results.Bolts.Values.All(b => b.CheckStatus) };
+            results.Summary[1] = new SummaryCheckResData();
+            ReEvaluateBoltsCheck(results.Bolts.Values, new[] { results.Summary[1] });
             results.Summary[2] = new SummaryCheckResData { CheckStatus = results.Welds.Values.All(w => w.CheckStatus) };
             return new ConnectionResult { ConnectionIndex = connectionId, Results = results };
         }
