@@ -150,7 +150,7 @@ namespace Pelvilor.MezzanineFloors.ViewModels
                 beamLength = FloorBeamLength - t - StrutHolderThickness;
             }
 
-            DrawProfileFrontBack(scene, startX, Y, beamLength, ProfileBeamName, ProfileOrientation.Right, ProfileView.Front, Brushes.WhiteSmoke);
+            DrawProfileFrontBack(scene, startX, Y, beamLength, ProfileBeamName, ProfileOrientation.Right, ProfileView.Front, Brushes.WhiteSmoke, false, null, null);
 
             DrawConnection(scene, X, Y, 0, ConnectionOrientation.LeftEndOfBeam, false, true, Scene2D.DefaultPen, MainColor, Brushes.LightGray);
             DrawConnection(scene, X + b + FloorBeamLength, Y, 0, ConnectionOrientation.RightEndOfBeam, false, showButton: false, Scene2D.DefaultPen, MainColor, Brushes.LightGray);

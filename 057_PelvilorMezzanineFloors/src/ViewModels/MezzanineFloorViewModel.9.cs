@@ -1,6 +1,7 @@
 using MyToolkit.Messaging;
 using Pelvilor.CalcController;
 using Pelvilor.CalcController.Checks;
+using Pelvilor.CalcController.ConnectionBuilder;
 using Pelvilor.CalcController.MezzanineFloors;
 using Pelvilor.Common;
 using Pelvilor.Common.Combinations;
@@ -355,7 +356,7 @@ namespace Pelvilor.MezzanineFloors.ViewModels
             });
 
             DateTime date = ModuleViewModel<MezzanineFloorsData>.GetDateTimeForProject(projectItem, userInfo, project);
-            ShowReport(html, date, htmlCallBack, true);
+            ShowReport(html, date, htmlCallBack);
         }
 
         /// <summary>

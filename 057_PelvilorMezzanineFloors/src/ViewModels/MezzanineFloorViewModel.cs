@@ -225,7 +225,7 @@ namespace Pelvilor.MezzanineFloors.ViewModels
                         #endregion
                         // Converts surface loads to the spreadsheet's unit before writing. Rows
                         // 11, 12 and 14 hold dead, supplementary and live load.
-                        Func<double, double> surfaceLoadConv = UnitConverters.SurfaceLoadConverter;
+                        Func<double, double> surfaceLoadConv = v => v / UnitConverters.SurfaceLoadConverter.Factor;
 
                         worksheet.SetNumber(11, pocXls, surfaceLoadConv(model.DeadLoad));
                         worksheet.SetNumber(12, pocXls, surfaceLoadConv(model.SuplementaryLoad));
@@ -441,7 +441,7 @@ namespace Pelvilor.MezzanineFloors.ViewModels
                         // parameters and the combination sheet are built from the critical
                         // combinations found here.
                         Pelvilor.CalcController.Checks.InputParams inputParams = Controller.GetInputParams(model, results);
-                        var loadings = Controller.GetLoadings(model, false);
+                        var loadings = MezzanineFloorsData.CalculateSelfWeightAndPermanentLoad(model, false);
 
                         FillCombinationsToExcel(model, worksheetCombinations, results, inputParams, loadings);
                         #endregion
@@ -588,7 +588,7 @@ namespace Pelvilor.MezzanineFloors.ViewModels
                             // when no beams exist.
                             if (profileResult != null)
                             {
-                                ExportProfileResultsGirder(model, worksheetBeams, worksheetFire, girderBeamsResults);
+                                ExportProfileResultsGirder(model, worksheetBeams, worksheetBeams, worksheetFire, girderBeamsResults);
                             }
                         }
 
