@@ -217,10 +217,10 @@ public partial class MezzanineFloorViewModel : ModuleViewModel<MezzanineFloorsDa
         // Alpha 0 makes the label background fully transparent. The labels number the two girder
         // ends 1 and 2.
         scene.AddText("1", new Point(Xp - 0.2, Y + StrutHolderDiameter), 14, Brushes.Black,
-            new SolidColorBrush(Color.FromArgb(0, 250, 250, 250)), null, Alignment.MiddleLeft, isCopyable: true);
+            new SolidColorBrush(Color.FromArgb(0, 250, 250, 250)), null, Alignment.MiddleLeft, isSelectable: true);
         scene.AddText("2", new Point(Xp + 0.2 + GirderLength, Y + StrutHolderDiameter), 14,
             Brushes.Black, new SolidColorBrush(Color.FromArgb(0, 250, 250, 250)), null, Alignment.MiddleRight,
-            isCopyable: true);
+            isSelectable: true);
     }
 
     /// <summary>

@@ -95,8 +95,8 @@ namespace Pelvilor.MezzanineFloors.ViewModels
                         // LoadWidthOfFirstBeam.
                         if (!Walls[0])
                             scene.AddDimension(new Point(-BeamsCroppedLength * 3 / 4, Y - heightOfStruct - BeamsCroppedLength),
-                                new Point(0 - pillowLength / 2, Y - heightOfStruct - BeamsCroppedLength), 22, false, DimTextPosition.Above, vb, null, FontSizeWhole, Scene2D.DefaultPen, DimParameterColor, null, DimEndings.End, renderSpecification: SceneItemRenderSpecification.SimpleSymmetry,
-                            textDefinition: Pelvilor.Resources.Properties.Resources.PreviousBeamDimensionToolTip, enabled: !Walls[0]);
+                                new Point(0 - pillowLength / 2, Y - heightOfStruct - BeamsCroppedLength), 22, false, DimTextPosition.Above, vb, null, FontSizeWhole, Scene2D.DefaultPen, DimParameterColor, null, DimEndings.End, renderSpec: SceneItemRenderSpecification.SimpleSymmetry,
+                            tooltip: Pelvilor.Resources.Properties.Resources.PreviousBeamDimensionToolTip, enebled: !Walls[0]);
                     }
 
                     // Only the first dimension is extended back by half the pillow, so it starts
@@ -111,8 +111,8 @@ namespace Pelvilor.MezzanineFloors.ViewModels
                         // On side B this dimension also hides while both sides are edited as one.
                         if (EditBothSidesOfStructure == false && !Walls[2])
                             scene.AddDimension(new Point(-BeamsCroppedLength * 3 / 4, Y + heightOfStruct + BeamsCroppedLength),
-                                new Point(0 - pillowLength / 2, Y + heightOfStruct + BeamsCroppedLength), 22, false, DimTextPosition.Below, vb, null, FontSizeWhole, Scene2D.DefaultPen, DimParameterColor, null, DimEndings.Start, renderSpecification: SceneItemRenderSpecification.SimpleSymmetry,
-                                textDefinition: Pelvilor.Resources.Properties.Resources.PreviousBeamDimensionToolTip, enabled: !EditBothSidesOfStructure && !Walls[2]);
+                                new Point(0 - pillowLength / 2, Y + heightOfStruct + BeamsCroppedLength), 22, false, DimTextPosition.Below, vb, null, FontSizeWhole, Scene2D.DefaultPen, DimParameterColor, null, DimEndings.Start, renderSpec: SceneItemRenderSpecification.SimpleSymmetry,
+                                tooltip: Pelvilor.Resources.Properties.Resources.PreviousBeamDimensionToolTip, enebled: !EditBothSidesOfStructure && !Walls[2]);
                     }
                     DrawBeamDimension(scene, oldCumulDimB - addForStarting, CumulDimB, Y + heightOfStruct + BeamsCroppedLength, "", "BeamsB", Bt, DimTextPosition.Below, MainColor, DimParameterColor, EditBothSidesOfStructure == false);
 
@@ -145,8 +145,8 @@ namespace Pelvilor.MezzanineFloors.ViewModels
                         var vb = new ValidationBinding("BeamsA.LoadWidthOfFirstBeam") { Source = this, Mode = BindingMode.TwoWay, Converter = UnitConverters.GLConverter };
                         if (!Walls[0])
                             scene.AddDimension(new Point(-BeamsCroppedLength * 3 / 4, Y - heightOfStruct - BeamsCroppedLength),
-                                new Point(0 - pillowLength / 2, Y - heightOfStruct - BeamsCroppedLength), 22, false, DimTextPosition.Above, vb, null, FontSizeWhole, Scene2D.DefaultPen, DimParameterColor, null, DimEndings.End, renderSpecification: SceneItemRenderSpecification.SimpleSymmetry,
-                                textDefinition: Pelvilor.Resources.Properties.Resources.PreviousBeamDimensionToolTip);
+                                new Point(0 - pillowLength / 2, Y - heightOfStruct - BeamsCroppedLength), 22, false, DimTextPosition.Above, vb, null, FontSizeWhole, Scene2D.DefaultPen, DimParameterColor, null, DimEndings.End, renderSpec: SceneItemRenderSpecification.SimpleSymmetry,
+                                tooltip: Pelvilor.Resources.Properties.Resources.PreviousBeamDimensionToolTip);
                         DrawBeamDimension(scene, oldCumulDimA - pillowLength / 2, CumulDimA, Y - heightOfStruct - BeamsCroppedLength, "", "BeamsA", At, DimTextPosition.Above, MainColor, DimParameterColor);
                     }
                     else
@@ -175,8 +175,8 @@ namespace Pelvilor.MezzanineFloors.ViewModels
                     {
                         var vb = new ValidationBinding("BeamsB.LoadWidthOfFirstBeam") { Source = this, Mode = BindingMode.TwoWay, Converter = UnitConverters.GLConverter };
                         scene.AddDimension(new Point(-BeamsCroppedLength * 3 / 4, Y + heightOfStruct + BeamsCroppedLength),
-                            new Point(0 - pillowLength / 2, Y + heightOfStruct + BeamsCroppedLength), 22, false, DimTextPosition.Below, vb, null, FontSizeWhole, Scene2D.DefaultPen, DimParameterColor, null, DimEndings.Start, renderSpecification: SceneItemRenderSpecification.SimpleSymmetry,
-                            textDefinition: Pelvilor.Resources.Properties.Resources.PreviousBeamDimensionToolTip, enabled: !EditBothSidesOfStructure);
+                            new Point(0 - pillowLength / 2, Y + heightOfStruct + BeamsCroppedLength), 22, false, DimTextPosition.Below, vb, null, FontSizeWhole, Scene2D.DefaultPen, DimParameterColor, null, DimEndings.Start, renderSpec: SceneItemRenderSpecification.SimpleSymmetry,
+                            tooltip: Pelvilor.Resources.Properties.Resources.PreviousBeamDimensionToolTip, enebled: !EditBothSidesOfStructure);
                         DrawBeamDimension(scene, oldCumulDimB - pillowLength / 2, CumulDimB, Y + heightOfStruct + BeamsCroppedLength, "", "BeamsB", Bt, DimTextPosition.Below, MainColor, DimParameterColor, Enabled: !EditBothSidesOfStructure);
                     }
                     else
@@ -198,20 +198,20 @@ namespace Pelvilor.MezzanineFloors.ViewModels
             ValidationBinding vbLast = new ValidationBinding("LastDimensionA") { Source = this, Mode = BindingMode.OneWay, Converter = UnitConverters.GLConverter };
             var vbLastBeam = new ValidationBinding("BeamsA.LoadWidthOfLastBeam") { Source = this, Mode = BindingMode.TwoWay, Converter = UnitConverters.GLConverter };
             scene.AddDimension(new Point(oldCumulDimA, Y - heightOfStruct - BeamsCroppedLength), new Point(CumulDimA + pillowLength / 2, Y - heightOfStruct - BeamsCroppedLength), 22,
-                false, DimTextPosition.Above, vbLast, fontSize: FontSizeWhole, tColor: MainColor, parameterColor: DimParameterColor, renderSpecification: SceneItemRenderSpecification.SimpleSymmetry, enabled: true);
+                false, DimTextPosition.Above, vbLast, null, FontSizeWhole, Scene2D.DefaultPen, MainColor, DimParameterColor, renderSpec: SceneItemRenderSpecification.SimpleSymmetry, enebled: true);
             // The edge distance after the last beam is editable only where Walls[1] is false.
             if (!Walls[1]) scene.AddDimension(new Point(CumulDimA + pillowLength / 2, Y - heightOfStruct - BeamsCroppedLength), new Point(CumulDimA + BeamsCroppedLength * 3 / 4 + pillowLength / 2, Y - heightOfStruct - BeamsCroppedLength), 22,
-                    false, DimTextPosition.Above, vbLastBeam, null, FontSizeWhole, Scene2D.DefaultPen, DimParameterColor, null, DimEndings.Start, renderSpecification: SceneItemRenderSpecification.SimpleSymmetry, textDefinition: Pelvilor.Resources.Properties.Resources.NextBeamDimensionToolTip, enabled: !Walls[1]);
+                    false, DimTextPosition.Above, vbLastBeam, null, FontSizeWhole, Scene2D.DefaultPen, DimParameterColor, null, DimEndings.Start, renderSpec: SceneItemRenderSpecification.SimpleSymmetry, tooltip: Pelvilor.Resources.Properties.Resources.NextBeamDimensionToolTip, enebled: !Walls[1]);
 
             if (FloorStructureType == FloorStructureTypeEnum.BothSides)
             {
                 vbLast = new ValidationBinding("LastDimensionB") { Source = this, Mode = BindingMode.OneWay, Converter = UnitConverters.GLConverter };
                 vbLastBeam = new ValidationBinding("BeamsB.LoadWidthOfLastBeam") { Source = this, Mode = BindingMode.TwoWay, Converter = UnitConverters.GLConverter };
                 scene.AddDimension(new Point(oldCumulDimB, Y + heightOfStruct + BeamsCroppedLength), new Point(CumulDimB + pillowLength / 2, Y + heightOfStruct + BeamsCroppedLength), 22,
-                    false, DimTextPosition.Below, vbLast, fontSize: FontSizeWhole, tColor: MainColor, parameterColor: DimParameterColor, renderSpecification: SceneItemRenderSpecification.SimpleSymmetry, enabled: !EditBothSidesOfStructure);
+                    false, DimTextPosition.Below, vbLast, null, FontSizeWhole, Scene2D.DefaultPen, MainColor, DimParameterColor, renderSpec: SceneItemRenderSpecification.SimpleSymmetry, enebled: !EditBothSidesOfStructure);
                 // Unlike side A, the end point here omits the half-pillow offset.
                 if (!Walls[3] && !EditBothSidesOfStructure) scene.AddDimension(new Point(CumulDimB + pillowLength / 2, Y + heightOfStruct + BeamsCroppedLength), new Point(CumulDimB + BeamsCroppedLength * 3 / 4, Y + heightOfStruct + BeamsCroppedLength), 22,
-                        false, DimTextPosition.Below, vbLastBeam, null, FontSizeWhole, Scene2D.DefaultPen, DimParameterColor, null, DimEndings.End, renderSpecification: SceneItemRenderSpecification.SimpleSymmetry, textDefinition: Pelvilor.Resources.Properties.Resources.NextBeamDimensionToolTip, enabled: !Walls[3] && !EditBothSidesOfStructure);
+                        false, DimTextPosition.Below, vbLastBeam, null, FontSizeWhole, Scene2D.DefaultPen, DimParameterColor, null, DimEndings.End, renderSpec: SceneItemRenderSpecification.SimpleSymmetry, tooltip: Pelvilor.Resources.Properties.Resources.NextBeamDimensionToolTip, enebled: !Walls[3] && !EditBothSidesOfStructure);
             }
 
             //Výpočet délky A
@@ -255,8 +255,8 @@ namespace Pelvilor.MezzanineFloors.ViewModels
 
 
 
-            scene.AddDimension(new Point(X1, Y), new Point(X2, Y), 22, false, DimensionOrientation, vb, vbpar, fontSize: FontSizeWhole,
-                tColor: color, parameterColor: parameterColor, renderSpecification: SceneItemRenderSpecification.SimpleSymmetry, enabled: Enabled);
+            scene.AddDimension(new Point(X1, Y), new Point(X2, Y), 22, false, DimensionOrientation, vb, vbpar, FontSizeWhole,
+                Scene2D.DefaultPen, color, parameterColor, renderSpec: SceneItemRenderSpecification.SimpleSymmetry, enebled: Enabled);
         }
 
         private void DrawBeam(Scene2D scene, double X, double Y, double DistanceToGirder, double ConnPlateThickness, string ProfileBeamName, int BeamId, int ConnId,

@@ -1,9 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
-using Pelvilor.MezzanineFloors.ViewModels;
 
-namespace Pelvilor.MezzanineFloors.LoadForces
+namespace Pelvilor.MezzanineFloors.ViewModels
 {
     /// <summary>
     /// The forces of the girder's joints as the editor binds them: each force's values (left
