@@ -30,6 +30,12 @@ namespace Pelvilor.DataModel
         Purline,
         DoubleMW,
         Rk0,
-        PartiallyRestricted
+        PartiallyRestricted,
+        AllSupportedPurlin,
+        Common,
+        Full,
+        LateralBuckling,
+        Partial,
+        x
     }
 }

@@ -206,6 +206,17 @@ namespace Pelvilor.DataModel
         LC12,
         LC13,
         LC15,
-        LC22
+        LC22,
+        Live,
+        Wind90,
+        Wind180,
+        UKStatic,
+        UDL,
+        SnowAndUDL,
+        FaceLoadXMin,
+        FaceLoadXMax,
+        FaceLoadXMinMax,
+        uRatioNew,
+        sRatio
     }
 }

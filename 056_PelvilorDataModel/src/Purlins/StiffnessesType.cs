@@ -12,6 +12,8 @@ namespace Pelvilor.DataModel.Purlins
         Positive = Effective,
         TorsionalBendingStiffness = 4,
         WithFixtureDeflection = 8,
-        AfterReleasing = 16
+        AfterReleasing = 16,
+        NonCracked = 32,
+        qz = 64
     }
 }

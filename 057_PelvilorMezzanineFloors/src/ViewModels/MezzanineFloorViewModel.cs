@@ -225,7 +225,7 @@ namespace Pelvilor.MezzanineFloors.ViewModels
                         #endregion
                         // Converts surface loads to the spreadsheet's unit before writing. Rows
                         // 11, 12 and 14 hold dead, supplementary and live load.
-                        Func<double, double> surfaceLoadConv = UnitConverters.SurfaceLoadConverter;
+                        Func<double, double> surfaceLoadConv = v => v / UnitConverters.SurfaceLoadConverter.Factor;
 
                         worksheet.SetNumber(11, pocXls, surfaceLoadConv(model.DeadLoad));
                         worksheet.SetNumber(12, pocXls, surfaceLoadConv(model.SuplementaryLoad));
@@ -252,7 +252,7 @@ namespace Pelvilor.MezzanineFloors.ViewModels
                             worksheet.SetNumber(11, 11, surfaceLoadConv(model.DeadLoad));
                             worksheet.SetNumber(12, 11, surfaceLoadConv(model.SuplementaryLoad));
                             worksheet.SetNumber(14, 11, surfaceLoadConv(model.LiveLoad));
-                            if (model.FloorStructureType == FloorStructureTypeEnum.Steel)
+                            if (model.FloorStructureType == FloorStructureTypeEnum.SteelDeck)
                             {
                                 // The girder type is written only for steel floor structures; for
                                 // other types the cell keeps the 0 set above.
@@ -441,7 +441,7 @@ namespace Pelvilor.MezzanineFloors.ViewModels
                         // parameters and the combination sheet are built from the critical
                         // combinations found here.
                         Pelvilor.CalcController.Checks.InputParams inputParams = Controller.GetInputParams(model, results);
-                        var loadings = Controller.GetLoadings(model, false);
+                        var loadings = MezzanineFloorsData.CalculateSelfWeightAndPermanentLoad(model, false);
 
                         FillCombinationsToExcel(model, worksheetCombinations, results, inputParams, loadings);
                         #endregion
@@ -469,7 +469,7 @@ namespace Pelvilor.MezzanineFloors.ViewModels
                                     switch (item.TypeOfLoadCase01)
                                     {
                                         // DL and AL take Value, while the other cases take Value2.
-                                        case TypeOfUILoadCase.DL: //from here are vars switched !
+                                        case TypeOfUILoadCase.DLr: //from here are vars switched !
                                             vm.ValuePDL = item.Value;
                                             break;
                                         case TypeOfUILoadCase.AL:
@@ -487,7 +487,7 @@ namespace Pelvilor.MezzanineFloors.ViewModels
                                         case TypeOfUILoadCase.WN:
                                             vm.ValuePWU = item.Value2;
                                             break;
-                                        case TypeOfUILoadCase.LL:
+                                        case TypeOfUILoadCase.IL:
                                             vm.ValuePLL = item.Value2;
                                             break;
                                     }
@@ -588,7 +588,7 @@ namespace Pelvilor.MezzanineFloors.ViewModels
                             // when no beams exist.
                             if (profileResult != null)
                             {
-                                ExportProfileResultsGirder(model, worksheetBeams, worksheetFire, girderBeamsResults);
+                                ExportProfileResultsGirder(model, worksheetBeams, worksheetBeams, worksheetFire, girderBeamsResults);
                             }
                         }
 
