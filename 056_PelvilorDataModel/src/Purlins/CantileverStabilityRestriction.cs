@@ -6,6 +6,9 @@ namespace Pelvilor.DataModel.Purlins
         /// NotRestrained is 0 and is the default value.
         /// </summary>
         NotRestrained,    ProfileU,   Profile2L,   Profile1L,
-        Flexible
+        Flexible,
+        CantileverRestrainedPurlin,
+        WithSandwichPanelFixed,
+        SandwichPanelAdjacent
     }
 }

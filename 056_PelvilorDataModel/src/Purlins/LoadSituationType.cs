@@ -142,6 +142,7 @@ namespace Pelvilor.DataModel.Purlins
         P1,
         P2,
         Accidental_OptionalOpeningLeeward,
-        Accidental_OptionalOpeningVertWall
+        Accidental_OptionalOpeningVertWall,
+        LS8_T_SLS
     }
 }

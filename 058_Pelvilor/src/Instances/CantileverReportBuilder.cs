@@ -27,6 +27,7 @@ using Pelvilor.Resources.Properties;
 using DimTextPosition = Pelvilor.Common.Scene.DimTextPosition;
 using Alignment = Pelvilor.Common.Scene.Alignment;
 using LCRow = System.ValueTuple<string, object>;
+using CheckValueConverter = Pelvilor.Common.Converters.CheckValueConverter;
 
 namespace Instances
 {
@@ -44,6 +45,9 @@ namespace Instances
         private const string sandwichPanelFileName = "SandwichPanel";
 
         private const int totalDemoWidthLength = 12;
+        private const string StringFormat = "0";
+        private const string HeaderRowTemplate = "<th>{0}</th>";
+        private const string HeaderRowTemplateBase = "<th>{0}</th>";
         private CantileverData cantileverData;
 
         public CantileverReportBuilder(string finalPath, CultureInfo culture) : base(finalPath, culture)
@@ -142,7 +146,7 @@ namespace Instances
 
             // The sandwich-panel chapter appears only for the two panel stability options;
             // WriteNotes adds the matching note under the same condition.
-            if (cantileverData.PurlinStability == StabilityRestriction.WithSandwichPanelFixed || cantileverData.PurlinStability == StabilityRestriction.SandwichPanelAdjacent)
+            if (cantileverData.PurlinStability == StabilityRestriction.PanelsPUR_PIR || cantileverData.PurlinStability == StabilityRestriction.PanelsMW)
             {
                 sb.AppendLine(HtmlHelper.ChapterHeader(2, this.GetString(ReportLocalization.Purlins_Report_Chapter_SandwichPanel), sandwichPanelFileName, false, false, Culture, null));
 
@@ -155,7 +159,7 @@ namespace Instances
 
                 // The fixed panel option uses the PUR panel data and the adjacent option the MW
                 // panel data.
-                this.WriteSandwichPanel((cantileverData.PurlinStability == StabilityRestriction.WithSandwichPanelFixed) ?
+                this.WriteSandwichPanelData((cantileverData.PurlinStability == StabilityRestriction.PanelsPUR_PIR) ?
                     cantileverData.SandwichPanelDataPUR : cantileverData.SandwichPanelDataMW,
                     cantileverData.PurlinStability, sb, enumbays);
 
@@ -242,7 +246,7 @@ namespace Instances
 
             _ = sb.AppendFormat(Pelvilor.Common.Report.EN1993.Chapter111_16Report.Embed, this.GetString(ReportLocalization.Purlins_Report_Header_Notes_CantileverPart));
 
-            if (cantileverData.PurlinStability == StabilityRestriction.WithSandwichPanelFixed || cantileverData.PurlinStability == StabilityRestriction.SandwichPanelAdjacent)
+            if (cantileverData.PurlinStability == StabilityRestriction.PanelsPUR_PIR || cantileverData.PurlinStability == StabilityRestriction.PanelsMW)
             {
                 _ = sb.AppendFormat(Pelvilor.Common.Report.EN1993.Chapter111_16Report.Embed, this.GetString(ReportLocalization.Purlins_Report_Header_Notes_SandwichPanel));
             }
@@ -280,8 +284,8 @@ namespace Instances
             var dimOffset = new Vector(0.0, cantileverData.Lspan / 25);
             // The two dimensions are chained: cantilever length, then span length, both lifted
             // above the beam by dimOffset.
-            _ = scene.AddDimension(pointFrom + dimOffset, pointTo + dimOffset, scale, false, DimTextPosition.AtFixUp, null, null, totalDemoWidthLength, pen);
-            _ = scene.AddDimension(pointTo + dimOffset, pointEnd + dimOffset, scale, false, DimTextPosition.AtFixUp, null, null, totalDemoWidthLength, pen);
+            _ = scene.AddDimension(pointFrom + dimOffset, pointTo + dimOffset, scale, false, DimTextPosition.Above, null, null, totalDemoWidthLength, pen);
+            _ = scene.AddDimension(pointTo + dimOffset, pointEnd + dimOffset, scale, false, DimTextPosition.Above, null, null, totalDemoWidthLength, pen);
 
             if (cantileverData.IsReinforcement)
             {
@@ -334,11 +338,11 @@ namespace Instances
 
             // dimensions
             var dimOffset = new Vector(0.0, cantileverData.Lspan / 25);
-            _ = scene.AddDimension(pointFrom + dimOffset, pointTo + dimOffset, scale, false, DimTextPosition.AtFixUp, null, null, totalDemoWidthLength, pen);
-            _ = scene.AddDimension(pointTo + dimOffset, pointStart + dimOffset, scale, false, DimTextPosition.AtFixUp, null, null, totalDemoWidthLength, pen);
+            _ = scene.AddDimension(pointFrom + dimOffset, pointTo + dimOffset, scale, false, DimTextPosition.Above, null, null, totalDemoWidthLength, pen);
+            _ = scene.AddDimension(pointTo + dimOffset, pointStart + dimOffset, scale, false, DimTextPosition.Above, null, null, totalDemoWidthLength, pen);
             // The third dimension uses a OneTime binding and a single end mark, because it
             // measures an open-ended continuation rather than a closed length.
-            _ = scene.AddDimension(pointStart + dimOffset, pointApex + dimOffset, scale, false, DimTextPosition.AtFixUp, new Binding() { Mode = BindingMode.OneTime }, null, totalDemoWidthLength, pen, endMarks: DimEndings.OneMark);
+            _ = scene.AddDimension(pointStart + dimOffset, pointApex + dimOffset, scale, false, DimTextPosition.Above, new Binding() { Mode = BindingMode.OneTime }, null, totalDemoWidthLength, pen, ends: DimEndings.RightOpen);
 
             if (cantileverData.IsReinforcement)
             {
@@ -379,9 +383,9 @@ namespace Instances
 
             // dimensions
             var dimOffset = new Vector(0.0, cantileverData.Lspan / 25);
-            _ = scene.AddDimension(pointFrom + dimOffset, pointTo + dimOffset, scale, false, DimTextPosition.AtFixUp, null, null, totalDemoWidthLength, pen);
-            _ = scene.AddDimension(pointTo + dimOffset, pointEnd + dimOffset, scale, false, DimTextPosition.AtFixUp, null, null, totalDemoWidthLength, pen);
-            _ = scene.AddDimension(pointEnd + dimOffset, pointEndSelsalix + dimOffset, scale, false, DimTextPosition.AtFixUp, new Binding() { Mode = BindingMode.OneTime }, null, totalDemoWidthLength, pen, endMarks: DimEndings.OneMark);
+            _ = scene.AddDimension(pointFrom + dimOffset, pointTo + dimOffset, scale, false, DimTextPosition.Above, null, null, totalDemoWidthLength, pen);
+            _ = scene.AddDimension(pointTo + dimOffset, pointEnd + dimOffset, scale, false, DimTextPosition.Above, null, null, totalDemoWidthLength, pen);
+            _ = scene.AddDimension(pointEnd + dimOffset, pointEndSelsalix + dimOffset, scale, false, DimTextPosition.Above, new Binding() { Mode = BindingMode.OneTime }, null, totalDemoWidthLength, pen, ends: DimEndings.RightOpen);
 
             if (cantileverData.IsReinforcement)
             {
@@ -398,7 +402,7 @@ namespace Instances
         private static void ExportSupport(Scene2D scene, Point pointStart, double scale, bool mirror = false)
         {
             var trianglePoints = new Point[] { pointStart, new Point(pointStart.X - scale / 2, pointStart.Y + scale), new Point(pointStart.X + scale / 2, pointStart.Y + scale), pointStart };
-            ISceneItem trinagle = scene.AddPolygon(trianglePoints, pen: Scene2D.DefaultPen);
+            ISceneItem trinagle = scene.AddPolygon(trianglePoints, pen: Scene2D.DefaultPen, brush: null);
 
             if (mirror)
             {
@@ -427,7 +431,7 @@ namespace Instances
             imageViewModel.IsSameSpan = cantileverData.PurlinSystem == TalvedexSystem.SameSpan;
             imageViewModel.SetSnowExtension(cantileverData.IsSnowExtended, cantileverData.SnowAccuLength);
             imageViewModel.SetWindExtension(cantileverData.IsWindExtended, cantileverData.WindUpliftEndLength, cantileverData.WindPressureEndLength);
-            imageViewModel.SetCountryCode(cantileverData.CountryCode);
+            imageViewModel.ApplyCountryVisibility(cantileverData.CountryCode);
             imageViewModel.SetCulture(Culture);
         }
 
@@ -461,12 +465,12 @@ namespace Instances
                     ExportCantileverVerticalImage(scene, cantileverData);
                     break;
 
-                case TalvedexSystem.SleevedBeam:
-                case TalvedexSystem.ContinuousBeam:
+                case TalvedexSystem.Sleeved:
+                case TalvedexSystem.Heb:
                     ExportStandardVerticalImage(scene, cantileverData);
                     break;
 
-                case TalvedexSystem.StandardBeam:
+                case TalvedexSystem.Butt:
                     ExportVerticalImage(scene, cantileverData);
                     break;
             }
@@ -510,7 +514,7 @@ namespace Instances
         {
             switch (type)
             {
-                case CantileverStabilityRestriction.CantileverFreePurlin:
+                case CantileverStabilityRestriction.NotRestrained:
                     return Resources.ResourceManager.GetString(ReportLocalization.Purlins_Report_Beam_TypeCantileverFree, Culture);
 
                 case CantileverStabilityRestriction.CantileverRestrainedPurlin:
@@ -538,7 +542,7 @@ namespace Instances
                 return string.Empty;
             }
 
-            var profileResult = cantileverBeamRes.Bays.MaxByOrDefault(bay => ProfilesExtensions.GetProfileChars(bay.Profile, bay.ProfileType, cantileverData.CountryCode)[ProfileChar.WeightPerLength]);
+            var profileResult = cantileverBeamRes.Bays.MaxByOrDefault(bay => ProfilesExtensions.GetProfileChars(bay.Profile, bay.ProfileType, cantileverData.CountryCode)[ProfileChar.Weight]);
 
             if (profileResult != null)
             {
@@ -618,7 +622,7 @@ namespace Instances
                         float shear = section.Values[0][2];
 
                         var point = default(PointGraph2D);
-                        point.Set(offset + lastSection.Dx - section.Dx, moment, 1d, false, null);
+                        point.Set(offset + lastSection.Dx - section.Dx, moment, 1, false, null);
                         // The index returned by AddValue is stored in MinMax together with the
                         // combination, so the extreme point can later be found again for its
                         // label.
@@ -626,7 +630,7 @@ namespace Instances
                         momentAll.Evaluate(momentIndex, moment, combi);
 
                         point = default(PointGraph2D);
-                        point.Set(offset + lastSection.Dx - section.Dx, shear, 1d, false, null);
+                        point.Set(offset + lastSection.Dx - section.Dx, shear, 1, false, null);
                         int shearIndex = graph.AddValue(2, combi, point);
 
                         // The first and last sections are also tracked separately, so bay-end
@@ -729,7 +733,7 @@ namespace Instances
                                 float value = section.Values[0][2];
 
                                 var point = default(PointGraph2D);
-                                point.Set(offset + lastSection.Dx - section.Dx, value, 1d, false, null);
+                                point.Set(offset + lastSection.Dx - section.Dx, value, 1, false, null);
                                 int valueIndex = graph.AddValue(0, combi, point);
                                 deflection.Evaluate(valueIndex, value, combi);
                             }
@@ -865,13 +869,13 @@ namespace Instances
                 case TalvedexSystem.SameSpan:
                     return GetString(ReportLocalization.Common_Report_BeamSameSpan);
 
-                case TalvedexSystem.SleevedBeam:
+                case TalvedexSystem.Sleeved:
                     return GetString(ReportLocalization.Common_Report_BeamSleeved);
 
-                case TalvedexSystem.ContinuousBeam:
+                case TalvedexSystem.Heb:
                     return GetString(ReportLocalization.Common_Report_BeamContinuous);
 
-                case TalvedexSystem.StandardBeam:
+                case TalvedexSystem.Butt:
                     return GetString(ReportLocalization.Common_Report_BeamStandard);
 
                 default:
@@ -883,10 +887,10 @@ namespace Instances
         {
             switch (cantileverData.PurlinSystem)
             {
-                case TalvedexSystem.SleevedBeam:
+                case TalvedexSystem.Sleeved:
                     return SameSpanDataExtensions.GetSleevedOverlap(profileChars);
 
-                case TalvedexSystem.ContinuousBeam:
+                case TalvedexSystem.Heb:
                     return SameSpanDataExtensions.GetHebOverlap(profileChars);
 
                 default:
@@ -1004,11 +1008,11 @@ namespace Instances
                 geometryRows.Add((GetString(StringTable.DecodeString(30253)), ToString(GetFillZone(cantileverData), UnitConverters.GLConverter, lengthFormat, true)));
             }
 
-            if (cantileverData.PurlinSystem == TalvedexSystem.SleevedBeam || cantileverData.PurlinSystem == TalvedexSystem.ContinuousBeam)
+            if (cantileverData.PurlinSystem == TalvedexSystem.Sleeved || cantileverData.PurlinSystem == TalvedexSystem.Heb)
             {
                 geometryRows.Add((GetString(StringTable.DecodeString(30290)), GetCriticalCombination(cantileverData, cantileverBeamResults)));
             }
-            else if (cantileverData.PurlinSystem == TalvedexSystem.StandardBeam)
+            else if (cantileverData.PurlinSystem == TalvedexSystem.Butt)
             {
                 // This cast assumes standard-beam data always carry
                 // SameSpanDataCalculationSettings. The overlap lengths here come from the
@@ -1024,7 +1028,7 @@ namespace Instances
             var loadRows = new ReportRowList();
             loadRows.AddRow(GetString(StringTable.DecodeString(30361)), ToString(cantileverData.DeadLoad, UnitConverters.SurfaceLoadConverter, TemplateCheckWITResult.Instance, true));
             loadRows.AddRow(GetString(StringTable.DecodeString(30384)), ToString(cantileverData.SupplementaryLoad, UnitConverters.SurfaceLoadConverter, TemplateCheckWITResult.Instance, true));
-            loadRows.AddRow(this.GetImposedLoadLabel(cantileverData.CountryCode), ToString(cantileverData.ImposedLoad, UnitConverters.SurfaceLoadConverter, TemplateCheckWITResult.Instance, true));
+            loadRows.AddRow(this.GetImposedLoadName(cantileverData.CountryCode), ToString(cantileverData.ImposedLoad, UnitConverters.SurfaceLoadConverter, TemplateCheckWITResult.Instance, true));
 
             // Slovak output lists a second imposed load and no snow rows; every other country
             // lists snow and, if set, accidental snow.
@@ -1177,7 +1181,7 @@ namespace Instances
 
             // A length that is zero within 1e-10 is written as a fixed cell instead of a formatted
             // value.
-            if (ExtensionPF.IsEqualF(length, 0d, 1e-10))
+            if (Extension.IsEqual(length, 0d, 1e-10))
             {
                 _ = sb.AppendFormat(StringTable.DecodeString(31175));
             }
@@ -1274,8 +1278,8 @@ namespace Instances
             // True for no restraint and for both panel options. In that case the fourth and sixth
             // rows use the plain criteria, and the fourth row is built as a formula otherwise.
             bool restrainedOrPanel = cantileverData.PurlinStability == StabilityRestriction.NonRestrained
-                || cantileverData.PurlinStability == StabilityRestriction.WithSandwichPanelFixed
-                || cantileverData.PurlinStability == StabilityRestriction.SandwichPanelAdjacent;
+                || cantileverData.PurlinStability == StabilityRestriction.PanelsPUR_PIR
+                || cantileverData.PurlinStability == StabilityRestriction.PanelsMW;
 
             _ = sb.AppendLine(HtmlHelper.BeginTable());
             _ = sb.AppendLine(HtmlHelper.BeginTableHeader());
@@ -1398,7 +1402,7 @@ namespace Instances
             {
                 if (combination.IsCombinationUsed)
                 {
-                    if (combination.LoadSituation == LoadSituationType.LS1_T_ULS)
+                    if (combination.LoadSituation == LoadSituationType.UDP)
                     {
                         var tmpData = canttileverFemResultsService.GetBaysForces(currentProfile, combination.Index); 
                         CombiBasesULSPos.AddRange(tmpData.Data.ToList());
@@ -1410,7 +1414,7 @@ namespace Instances
             {
                 if (combination.IsCombinationUsed)
                 {
-                    if (combination.LoadSituation == LoadSituationType.LS5_T_ULS || combination.LoadSituation == LoadSituationType.LS6_T_ULS)
+                    if (combination.LoadSituation == LoadSituationType.FireUDP || combination.LoadSituation == LoadSituationType.FireWUPL)
                     {
                         var tmpData = canttileverFemResultsService.GetBaysForces(currentProfile, combination.Index);
                         if (tmpData != null)
@@ -1428,7 +1432,7 @@ namespace Instances
             {
                 if (combination.IsCombinationUsed)
                 {
-                    if (combination.LoadSituation == LoadSituationType.LS1_T_ULS)
+                    if (combination.LoadSituation == LoadSituationType.UDP)
                     {
                         var tmpData = canttileverFemResultsService.GetBaysDeformations(currentProfile, combination.Index);
                         if (tmpData != null)
@@ -1456,7 +1460,7 @@ namespace Instances
 
             foreach (var combination in cantileverData.CombinationsAndLoadCases.CombinationsULS.Combinations)
             {
-                if (combination.LoadSituation == LoadSituationType.LS2_T_ULS)
+                if (combination.LoadSituation == LoadSituationType.WUPL)
                 {
                     var tmpData = canttileverFemResultsService.GetBaysForces(currentProfile, combination.Index);
                     if (tmpData != null)
@@ -1470,7 +1474,7 @@ namespace Instances
 
             foreach (var combination in cantileverData.CombinationsAndLoadCases.CombinationsSLS.Combinations)
             {
-                if (combination.LoadSituation == LoadSituationType.LS2_T_ULS)
+                if (combination.LoadSituation == LoadSituationType.WUPL)
                 {
                     var tmpData = canttileverFemResultsService.GetBaysDeformations(currentProfile, combination.Index);
                     if (tmpData != null)

@@ -210,5 +210,18 @@ namespace Pelvilor.Purlins.Report
             sb.AppendFormat(HtmlHelper.GenerateTableData(), Vallue);
             sb.AppendLine(HtmlHelper.EndTableRow());
         }
+
+        /// <summary>
+        /// Renders the scene, fitted into the given size on a drawing canvas, to a PNG under the
+        /// file name in OutputDir.
+        /// </summary>
+        public void GenerateImage(Pelvilor.Common.Scene.Scene2D scene, string fileName, double width, double height, bool border)
+        {
+            var canvas = new Pelvilor.Common.Scene.DrawingCanvas { Width = width, Height = height, RenderType = Pelvilor.Common.Scene.RenderType.Report };
+            canvas.Measure(new System.Windows.Size(width, height));
+            canvas.Arrange(new System.Windows.Rect(0, 0, width, height));
+            canvas.Scene2D = scene;
+            GenerateImage(canvas, (int)width, (int)height, fileName);
+        }
     }
 }

@@ -190,6 +190,41 @@ namespace Pelvilor.Purlins.ViewModels
             IsHinge = true;
         }
 
+        /// <summary>
+        /// The screen's view model the picture follows; the image view hands it on here.
+        /// </summary>
+        public CantileverViewModel Model
+        {
+            get => _cantileverModel;
+            set
+            {
+                if (value != null)
+                    RegisterModel(value);
+            }
+        }
+
+        public bool IsSameSpan { get; set; }
+
+        private double snowExtensionLength;
+
+        /// <summary>
+        /// The report's picture: the snow drift's length, drawn by SetWindExtension's span layout.
+        /// </summary>
+        internal void SetSnowExtension(bool isSnowExtended, double snowAccuLength)
+        {
+            snowExtensionLength = isSnowExtended ? snowAccuLength : 0;
+        }
+
+        /// <summary>
+        /// The report's picture: the uplift end over the whole beam and the pressure end with the
+        /// snow drift over the span, as RegisterModel lays them out for the screen.
+        /// </summary>
+        internal void SetWindExtension(bool isWindExtended, double windUpliftEndLength, double windPressureEndLength)
+        {
+            UpdateLeftPanelLayout(isWindExtended, windUpliftEndLength);
+            UpdateSpanLayout(isWindExtended, windPressureEndLength, snowExtensionLength);
+        }
+
         public void RegisterModel(CantileverViewModel model)
         {
             _cantileverModel = model;
