@@ -67,7 +67,11 @@ namespace Pelvilor.DataModel
         MY,
         CL,
         USA1,
-        USA2
+        USA2,
+        Unspecified, Default, SL,
+        AE1,
+        BE1,
+        BE2
     };
 
 }

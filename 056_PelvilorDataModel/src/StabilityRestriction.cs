@@ -27,6 +27,9 @@ namespace Pelvilor.DataModel
         IntermediateBracing,
         Both,
         HorizontalStable,
+        Purline,
+        DoubleMW,
+        Rk0,
         PartiallyRestricted
     }
 }

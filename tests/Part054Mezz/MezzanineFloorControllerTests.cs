@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
+using Pelvilor.CalcController.Checks;
 using Pelvilor.CalcController.MezzanineFloors;
 using Pelvilor.DataModel;
 using Pelvilor.DataModel.MezzanineFloors;
@@ -156,6 +157,96 @@ namespace ZalveVan.Tests.Part054Mezz
                 Assert.Equal(light.ProfileResult.C1D / ky, fire.ProfileResult.C1D, 6);
                 Assert.NotNull(light.FemFireResistance);
                 Assert.NotNull(Assert.Single(results.LoadingResults).FireResistance);
+            }
+        }
+
+        [Fact]
+        public void FloorBeamJointBoltsAreCheckedForTheBeamEndShear()
+        {
+            var data = Floor(MezzanineFloorModule.FLOOR_BEAM);
+            data.ProfileGirderBeamName = Heavy;
+            data.ConnectionType = ConnectionType.Fin;
+            data.BeamConnPlateThickness = 0.008;
+            data.Gap = 0.01;
+            data.BeamFinPlateWeldSize = 0.004;
+            using (var controller = new Controller(CancellationToken.None, null, System.IO.Path.GetTempPath()))
+            {
+                var results = (FloorBeamResults)controller.Calculate(data);
+                // The joint is checked for the profile chosen in the results view.
+                results.SelectedResultIndex = results.ProfileResults.ToList().FindIndex(r => r.Profile == Light);
+                var joint = Assert.Single(controller.CalculateConnection(data, results));
+
+                var end = results.ProfileResults[results.SelectedResultIndex].Fem.Forces[0];
+                var bolt = Assert.Single(joint.Results.Bolts.Values);
+                // Two M20 bolts 50 mm apart in the 150 mm web share the beam end's shear; its moment,
+                // with the shear's 10 mm lever arm to the girder, gives each M / 0.05 across. Bearing
+                // on the 1.5 mm web (fu 420 MPa, 2.5 fu d t / 1.25 = 25.2 kN) governs over the bolt's
+                // shear (0.6 fub As / 1.25 = 94.08 kN).
+                double force = System.Math.Sqrt(System.Math.Pow(end.V / 2, 2) + System.Math.Pow((end.M + end.V * 0.01) / 0.05, 2));
+                Assert.Equal(force, bolt.BoltShearForces[0], 6);
+                Assert.Equal(force / 25200, bolt.MaxUnityCheck, 9);
+                Assert.Equal(force / 94080, bolt.UnityCheckShearMax, 9);
+                Assert.Equal(bolt.MaxUnityCheck <= 1, joint.Results.Summary[1].CheckStatus);
+                var load = Assert.Single(joint.Load);
+                Assert.Equal(("Base", "beam"), (load.Name, load.MemberName));
+                Assert.Equal(-end.V, load.Vz, 9);
+            }
+        }
+
+        [Fact]
+        public void FloorStructureJointsAreTheGirderToColumnJointAndOnePerBeam()
+        {
+            var data = Floor(MezzanineFloorModule.FLOOR_STRUCTURE);
+            data.FloorStructureType = FloorStructureTypeEnum.OneSide;
+            data.FloorBeamLengthA = 4.0;
+            data.BeamADeflectionLimit = 250;
+            data.GirderLength = 6.0;
+            data.GirderDeflectionLimit = 250;
+            data.GirderDeflectionLimit2 = 300;
+            data.GirderType = GirderTypeEnum.Single;
+            data.BeamsGroupsA = new List<BeamsGroup> { new BeamsGroup { ProfileName = Heavy, LoadWidth = 1.5, PlateThickness = 0.006 } };
+            data.BeamsA = Enumerable.Range(0, 3).Select(i => new Beam { DistanceToPrevious = 1.5, BeamGroupId = 0 }).ToList();
+            data.BeamsB = new List<Beam>();
+            data.ProfilePillowName = "HEA200";
+            ProfilesI.GetInstance(CountryCode.Cz)["HEA200"] = Profile("HEA200", 0.19, 6.5e-3, 3.7e-5, 3.9e-4, 42.3);
+            data.CrossSectionTypeOfColumn = CrossSectionTypeOfColumn.HEA;
+            (data.GirderConnPlateThickness, data.BetweenPillarAndGirder, data.StructureFinPlateWeldSize) = (0.01, 0.01, 0.005);
+            (data.NumOfGirderConnNuts, data.NumOfConnBoltsColumns, data.DistToFirstGirderConnPlateNut, data.DimBetweenGirderConnNuts) = (2, 1, 0.04, 0.06);
+            using (var controller = new Controller(CancellationToken.None, null, System.IO.Path.GetTempPath()))
+            {
+                var structure = (FloorStructureResults)controller.Calculate(data);
+                structure.Girders = controller.CalculateGirders(data, structure);
+                structure.Girders.SelectedResultIndex = 0;
+
+                var joints = controller.CalculateConnection(data, structure);
+
+                Assert.Equal(new[] { JointType.GirderToColumn, JointType.FloorBeamToGirder, JointType.FloorBeamToGirder, JointType.FloorBeamToGirder }, joints.Select(j => j.ConnType));
+                Assert.Equal(new[] { 0, 1, 2, 3 }, joints.Select(j => j.ConnectionIndex));
+                Assert.Equal(new[] { 1, 2 }, joints.Skip(2).Select(j => j.BeamAIndex));
+                // The girder's end shear on two bolts 150 mm apart in its 250 mm web, the lever arm
+                // being the 10 mm gap to the column; bearing on the 3 mm web governs
+                // (2.5 fu d t / 1.25 = 50.4 kN).
+                var forces = structure.Girders.ProfileResults[0].Fem.Forces;
+                double Bolt(SectionForces end) => System.Math.Sqrt(System.Math.Pow(end.V / 2, 2) + System.Math.Pow((end.M + end.V * 0.01) / 0.15, 2));
+                double force = System.Math.Max(Bolt(forces[0]), Bolt(forces[forces.Count - 1]));
+                Assert.Equal(force / 50400, Assert.Single(joints[0].Results.Bolts.Values).MaxUnityCheck, 9);
+                Assert.Equal(2, joints[0].Load.Count);
+            }
+        }
+
+        [Fact]
+        public void CancelledFloorStructureJointsReturnNothing()
+        {
+            var data = Floor(MezzanineFloorModule.FLOOR_STRUCTURE);
+            data.GirderLength = 6.0;
+            data.BeamsGroupsA = new List<BeamsGroup> { new BeamsGroup { ProfileName = Heavy } };
+            data.BeamsA = new List<Beam> { new Beam { DistanceToPrevious = 3, BeamGroupId = 0 } };
+            data.BeamsB = new List<Beam>();
+            using (var source = new CancellationTokenSource())
+            using (var controller = new Controller(source.Token, null, System.IO.Path.GetTempPath()))
+            {
+                source.Cancel();
+                Assert.Throws<System.OperationCanceledException>(() => controller.CalculateConnection(data, new FloorStructureResults()));
             }
         }
     }
