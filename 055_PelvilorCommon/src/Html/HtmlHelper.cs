@@ -503,6 +503,23 @@ namespace Pelvilor.Common.Html
 		}
 
 		/// <summary>
+		/// Formats of a table's label, value and header cells; {0} takes the content.
+		/// </summary>
+		public static string GetTableCell() => GenerateTableData();
+
+		public static string GetValueCell() => "<td class=\"right\">{0}</td>";
+
+		public static string GetValueCell1() => GenerateTableData();
+
+		public static string GetTableHeaderCell() => "<th>{0}</th>";
+
+		public static string HeaderCell1Template => "<th>{0}</th>";
+
+		public static string TableHeaderCellTemplate => "<th>{0}</th>";
+
+		public static string TableHeaderCellResistanceTemplate => "<th colspan=\"2\">{0}</th>";
+
+		/// <summary>
 		/// A non-breaking space keeps the empty cell from collapsing.
 		/// </summary>
 		public static string GetEmptyCell(int colspan)

@@ -10,6 +10,7 @@ using Pelvilor.DataModel;
 using Pelvilor.DataModel.Profiles;
 using Pelvilor.DataModel.Purlins;
 using Pelvilor.Purlins.Report;
+using R = Pelvilor.Resources;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -37,6 +38,9 @@ namespace Instances
         private EavesData _Purlin;
         private const string c_dimensionsImage1 = "Dimensions";
         private const string c_sameSpanDataSimpleImage = "SameSpanDataSimple.png";
+        private const string _ImgTemplate = "<img src=\"{0}\" />";
+        private const string ImageEave01TempFileName = "Eave01.png";
+        private const string SameSpanData04TempFileName = "SameSpanData04.png";
     
         public EavesPurlinReport(string eaveFileName, System.Globalization.CultureInfo culture)
             : base(eaveFileName, culture)
@@ -194,7 +198,7 @@ namespace Instances
         {
             // The chapter is written only for the two partially stabilised states. Every other
             // stability state adds nothing.
-            if (purlin.PurlinStability == StabilityRestriction.PartiallyStabilizedStatic || purlin.PurlinStability == StabilityRestriction.PartiallyStabilizedSandwich)
+            if (purlin.PurlinStability == StabilityRestriction.PanelsPUR_PIR || purlin.PurlinStability == StabilityRestriction.PanelsMW)
             {
                 sb.AppendLine(HtmlHelper.NewLine);
                 sb.AppendLine(HtmlHelper.ChapterHeader(2,
@@ -205,7 +209,7 @@ namespace Instances
                 sb.AppendLine(HtmlHelper.BeginChapterContent(StringTable.DecodeString(31957), false));
                 // PartiallyStabilizedStatic takes the PUR panel data. PartiallyStabilizedSandwich,
                 // the only other state reaching here, takes the MW panel data.
-                SandwichPanelData sandwichPanelData = purlin.PurlinStability == StabilityRestriction.PartiallyStabilizedStatic
+                SandwichPanelData sandwichPanelData = purlin.PurlinStability == StabilityRestriction.PanelsPUR_PIR
                     ? purlin.SandwichPanelDataPUR
                     : purlin.SandwichPanelDataMW;
                 WriteSandwichPanelData(sandwichPanelData, purlin.PurlinStability, sb, new[] { profileResult });
@@ -317,8 +321,8 @@ namespace Instances
             // state falls to the else branch, which writes a formula instead of the fixed
             // three-line block.
             bool isStabilizedOrNone = stability == StabilityRestriction.NonRestrained
-                || stability == StabilityRestriction.PartiallyStabilizedStatic
-                || stability == StabilityRestriction.PartiallyStabilizedSandwich;
+                || stability == StabilityRestriction.PanelsPUR_PIR
+                || stability == StabilityRestriction.PanelsMW;
             if (isStabilizedOrNone)
             {
                 sb.Append(StringTable.DecodeString(26375));
@@ -412,7 +416,7 @@ namespace Instances
                     sb.AppendFormat(HtmlHelper.GetValueCell1(), GetString(StringTable.DecodeString(35438)));
                     sb.AppendLine(HtmlHelper.EndTableRow());
                 }
-                if (_Purlin.FireResistanceData.FireResistanceMethod == FireResistanceMethod.ReducedResistance)
+                if (_Purlin.FireResistanceData.FireResistanceMethod == FireResistanceMethod.ResistanceDomain)
                 {
                     sb.AppendLine(HtmlHelper.BeginTableRow());
                     sb.Append(StringTable.DecodeString(35491));
@@ -520,7 +524,7 @@ namespace Instances
             sb.AppendLine(HtmlHelper.BeginTableRow());
             sb.AppendFormat(HtmlHelper.GetTableCell(), GetString(R.Strings.PropertyWindLoadWidthDw));
             sb.AppendFormat(HtmlHelper.GetValueCell(), ToString(EavesDataTools.GetWallWindLoadWidth(purlin), UnitConverters.GLConverter));
-            sb.AppendFormat(HtmlHelper.GetTableCell(), GetString(R.Strings.PropertyOption, WallOptionsConverter.GetConverter(purlin.CountryCode)));
+            sb.AppendFormat(HtmlHelper.GetTableCell(), GetImposedLoadName(purlin.CountryCode));
             sb.AppendFormat(HtmlHelper.GetValueCell(), ToString(roofLoad.ImposedLoad, UnitConverters.SurfaceLoadConverter));
             sb.AppendFormat(HtmlHelper.GetEmptyCell(2));
             sb.AppendLine(HtmlHelper.EndTableRow());
@@ -660,8 +664,8 @@ namespace Instances
             // aborts the whole report build.
             var resourceId = type switch
             {
-                WallCladdingType.CladdingSheets => R.Strings.CladdingTypeSheetCladding,
-                WallCladdingType.SandwichPanels => R.Strings.CladdingTypeSandwichElements,
+                WallCladdingType.Sheeting => R.Strings.CladdingTypeSheetCladding,
+                WallCladdingType.SandwichWallPanel => R.Strings.CladdingTypeSandwichElements,
                 WallCladdingType.No => R.Strings.MenuWindPressureCoefficientForNoCladding,
                 _ => throw new ArgumentOutOfRangeException(nameof(type))
             };
@@ -807,7 +811,7 @@ namespace Instances
                 sb.AppendFormat("<li>{0}</li>", GetString(R.Strings.EavesSnowLoadGEhl_NotStabilized));
             }
             sb.AppendFormat("<li>{0}</li>", GetString(R.Strings.EavesSnowLoadUpliftBreakingrmTorq));
-            if (_Purlin.PurlinStability == StabilityRestriction.PartiallyStabilizedStatic || _Purlin.PurlinStability == StabilityRestriction.PartiallyStabilizedSandwich)
+            if (_Purlin.PurlinStability == StabilityRestriction.PanelsPUR_PIR || _Purlin.PurlinStability == StabilityRestriction.PanelsMW)
             {
                 sb.AppendFormat("<li>{0}</li>", GetString(R.Strings.SPPBucklingLateralToRigidr));
             }

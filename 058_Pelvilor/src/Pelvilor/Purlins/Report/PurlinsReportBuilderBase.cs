@@ -220,6 +220,24 @@ namespace Pelvilor.Purlins.Report
         }
 
         /// <summary>
+        /// The span data picture's texts: a caption, the loads drawn upward only, snow drifts and
+        /// placement left out, the profile name and the material line.
+        /// </summary>
+        protected static SpanDataViewModel CreateEaveDataViewModel() => new SpanDataViewModel();
+
+        protected static void FillSameSpanDataSimpleViewModel(SpanDataViewModel viewModel, string caption) => viewModel.CommonData.Caption = caption;
+
+        protected static void FillUpOnly(SpanDataViewModel viewModel) => viewModel.UpOnly = true;
+
+        protected static void HideSnowDrifts(SpanDataViewModel viewModel) => viewModel.SnowDriftsHidden = true;
+
+        protected static void HidePlacement(SpanDataViewModel viewModel) => viewModel.PlacementHidden = true;
+
+        protected static void FillProfileNameInSvg(SpanDataViewModel viewModel, string profileName) => viewModel.CommonData.ProfileA = profileName;
+
+        protected static void FillMaterialText(SpanDataViewModel viewModel, string material) => viewModel.Material = material;
+
+        /// <summary>
         /// Renders the scene, fitted into the given size on a drawing canvas, to a PNG under the
         /// file name in OutputDir.
         /// </summary>
