@@ -67,7 +67,7 @@ namespace Pelvilor.DataModel
         MY,
         CL,
         USA1,
-        USA2
+        USA2, Unspecified, Default, SL
     };
 
 }

@@ -29,6 +29,6 @@ namespace Pelvilor.DataModel
         GustCoefficient,
         Calculation,
         Span,
-        DoubleSpan
+        DoubleSpan, MonopitchRoofView, GabledRoofView, SidewallsView, EndwallsView, Editable, View, Calculate, Wind_NormalWallLocalContruction01, Wind_NormalWallLocalContruction02, V6, V7
     }
 }
