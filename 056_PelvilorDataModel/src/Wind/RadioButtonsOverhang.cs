@@ -7,6 +7,6 @@ namespace Pelvilor.DataModel.Wind
         /// </summary>
         Top,
         Left,
-        Gutter, Overhang, OverhangDisplayY, Longitudinal, CalculateWith
+        Gutter, Overhang, OverhangDisplayY, Longitudinal, CalculateWith, OverhangWithOutputOfFlatSandLoad
     }
 }

@@ -1,6 +1,6 @@
 namespace Pelvilor.ClimaLoads.ViewModels.Wind
 {
-    public class NavigatorItemViewModel
+    public partial class NavigatorItemViewModel
     {
         public object Page { get; set; }
         public bool IsEnabled { get; set; }

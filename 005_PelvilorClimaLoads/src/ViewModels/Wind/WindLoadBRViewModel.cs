@@ -12,7 +12,7 @@ using static Pelvilor.Common.ViewModelBase;
 
 namespace Pelvilor.ClimaLoads.ViewModels.Wind
 {
-    public class WindLoadBRViewModel : WindLoadViewModel
+    public partial class WindLoadBRViewModel : WindLoadViewModel
     {
         private readonly IIdeaLogger Logger = IdeaDiagnostics.GetLogger("Pelvilor.ClimaLoads");
 
@@ -29,14 +29,14 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
             this.CpiWallInternalPressure = 60d;
             this.CpiInternalSuction = 20d;
             this.CpiInternalPressure = 60d;
-            this.TypeTerrain = TypeTerrain.T3;
-            this.BuildingGroup = BuildingGroup.II;
-            this.BuildingClass = BuildingClass.III;
+            this.TTerrain = TypeTerrain.T3;
+            this.BuildingGroup = BuildingGroup.BG2;
+            this.BuildingClass = BuildingClass.C;
             this.Season = 1d;
             // These defaults are assigned before the handler is attached near the end of the
             // constructor, so setting GabledRoof here does not yet trigger ChangeRoofType or the
             // zone reset.
-            this.GroupBR = RadioButtonsRoofType.SaddleRoof;
+            this.RoofType = RadioButtonsRoofType.SaddleRoof;
             this.GabledRoof = true;
 
             // The roof-types calculator receives the model built from the defaults just assigned.
@@ -45,7 +45,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
             this.windCalcRoofTypes.Model = model;
 
             // inicializace jednotlivých pohledů
-            _navigationItems = new ObservableCollection<NavigatorItemViewModel>()
+            Navigator = new ObservableCollection<NavigatorItemViewModel>()
             {
                 new NavigatorItemViewModel()
                 {
@@ -53,93 +53,84 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                     // ChangeRoofType and PrintReport also test specific values (1, 3, 5, 8). These
                     // numbers must therefore keep matching the page order: 3 roof Cpe, 4 Cpi, 5
                     // roof W10, 6 to 8 the wall pages.
-                    ViewIndex = 0,
-                    Name = Resources.Properties.Resources.CommonData,
-                    IsVisible = true,
-                    ViewModel = new Views.Wind.CommonDataInputBRView(),
+                    Id = 0,
+                    Header = Properties.Resources.CommonInput,
+                    Page = new Views.Wind.CommonDataInputBRView(),
                     PrintChecked = false,
                     SubCaption = false,
-                    ViewState = this.ViewState,
+                    OpenFromModule = this.ViewState,
                 },
                 new NavigatorItemViewModel()
                 {
-                    ViewIndex = 1,
-                    Name = Resources.Properties.Resources.Roof_Type,
-                    IsVisible = true,
-                    ViewModel = new Views.Wind.RoofTypeBRView(),
+                    Id = 1,
+                    Header = Properties.Resources.RoofType,
+                    Page = new Views.Wind.RoofTypeBRView(),
                     PrintChecked = false,
                     SubCaption = false,
-                    ViewState = this.ViewState,
+                    OpenFromModule = this.ViewState,
                 },
                 new NavigatorItemViewModel()
                 {
-                    ViewIndex = 2,
-                    Name = Resources.Properties.Resources.MultiSpanRoof,
-                    IsVisible = true,
-                    ViewModel = new Views.Wind.MultiSpanRoofBRType(),
+                    Id = 2,
+                    Header = Properties.Resources.MultiSpanRoofType,
+                    Page = new Views.Wind.MultiSpanRoofBRType(),
                     PrintChecked = false,
                     SubCaption = false,
-                    ViewState = this.ViewState,
+                    OpenFromModule = this.ViewState,
                 },
                 new NavigatorItemViewModel()
                 {
-                    ViewIndex = 3,
-                    Name = Resources.Properties.Resources.FlatRoofCpe,
-                    IsVisible = true,
-                    ViewModel = new Views.Wind.FlatRoofCpe(),
+                    Id = 3,
+                    Header = Properties.Resources.FlatRoofCpe,
+                    Page = new Views.Wind.FlatRoofCpe(),
                     PrintChecked = true,
                     SubCaption = false,
-                    ViewState = this.ViewState,
+                    OpenFromModule = this.ViewState,
                 },
                 new NavigatorItemViewModel()
                 {
-                    ViewIndex = 4,
-                    Name = Resources.Properties.Resources.PlanRoof_Cpi,
-                    IsVisible = true,
-                    ViewModel = new Views.Wind.RoofCpi(),
+                    Id = 4,
+                    Header = Properties.Resources.RoofCpi,
+                    Page = new Views.Wind.RoofCpi(),
                     PrintChecked = true,
                     SubCaption = false,
-                    ViewState = this.ViewState,
+                    OpenFromModule = this.ViewState,
                 },
                 new NavigatorItemViewModel()
                 {
-                    ViewIndex = 5,
-                    Name = Resources.Properties.Resources.PlanRoof_W10,
-                    IsVisible = true,
-                    ViewModel = new Views.Wind.RoofW10BR(),
+                    Id = 5,
+                    Header = Properties.Resources.RoofW10,
+                    Page = new Views.Wind.RoofW10BR(),
                     PrintChecked = true,
                     SubCaption = false,
-                    ViewState = this.ViewState,
+                    OpenFromModule = this.ViewState,
                 },
                 new NavigatorItemViewModel()
                 {
-                    ViewIndex = 6,
-                    Name = Resources.Properties.Resources.PlanWall_Cpe,
-                    IsVisible = true,
-                    ViewModel = new Views.Wind.WallCpeBR(),
+                    Id = 6,
+                    Header = Properties.Resources.WallCpe,
+                    Page = new Views.Wind.WallCpeBR(),
                     PrintChecked = false,
                     SubCaption = true,
-                    ViewState = this.ViewState,
+                    OpenFromModule = this.ViewState,
                 },
                 new NavigatorItemViewModel()
                 {
-                    ViewIndex = 7,
-                    Name = Resources.Properties.Resources.PlanWall_Cpi,
-                    IsVisible = true,
-                    ViewModel = new Views.Wind.WallCpiBR(),
+                    Id = 7,
+                    Header = Properties.Resources.WallCpi,
+                    Page = new Views.Wind.WallCpiBR(),
                     PrintChecked = false,
                     SubCaption = true,
-                    ViewState = this.ViewState,
+                    OpenFromModule = this.ViewState,
                 },
                 new NavigatorItemViewModel()
                 {
-                    ViewIndex = 8,
-                    Name = Resources.Properties.Resources.PlanWall_W10,
-                    IsVisible = true,
-                    ViewModel = new Views.Wind.WallW10BR(),
+                    Id = 8,
+                    Header = Properties.Resources.WallW10,
+                    Page = new Views.Wind.WallW10BR(),
                     PrintChecked = false,
                     SubCaption = true,
-                    ViewState = this.ViewState,
+                    OpenFromModule = this.ViewState,
                 }
 
             };
@@ -150,21 +141,21 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                 // Wall zone canvases are built only for the two wall-wind zone states; in any
                 // other state they are left as they are. In the cross state, the rotated zones go
                 // into the gutter-overhang canvases.
-                if (ZoneStateModel == RadioButtonZoneData.Wall)
+                if (IndexNavigator == RadioButtonZoneData.Wall)
                 {
-                    this.ZoneFloorPlanInternalWall = calcBRWall.GetZoneModel(model);
-                    this.ZoneFloorPlanInternalWallCross = calcBRWall.GetZoneModelCross(model);
+                    this.ZoneModel = calcBRWall.GetZoneModel(model);
+                    this.ZoneModelCross = calcBRWall.GetZoneModelCross(model);
                 }
-                else if (ZoneStateModel == RadioButtonZoneData.WallTransverse)
+                else if (IndexNavigator == RadioButtonZoneData.WallTransverse)
                 {
-                    this.ZoneFloorPlanGutterOverhang = calcBRWall.GetZoneRotateModel(model);
-                    this.ZoneFloorPlanGutterOverhangCross = calcBRWall.GetZoneRotateModelCross(model);
+                    this.FloorPlan = calcBRWall.GetZoneRotateModel(model);
+                    this.FloorPlanCross = calcBRWall.GetZoneRotateModelCross(model);
                 }
             }
 
             this.PropertyChanged += Wall_PropertyChanged;
 
-            // ChangeRoofType indexes NavigationItems[2] and [3], so it must run after the page
+            // ChangeRoofType indexes Navigator[2] and [3], so it must run after the page
             // list is built. It runs before ChangeSpanType, which calls Calc.GetType() without a
             // null check and relies on Calc being assigned by then.
             this.ChangeRoofType();
@@ -181,7 +172,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
         /// </summary>
         private void Wall_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
         {
-            if (e.PropertyName == nameof(LengthB) || e.PropertyName == nameof(WideD) || e.PropertyName == nameof(HeightRidge) || e.PropertyName == nameof(HeightWall))
+            if (e.PropertyName == nameof(LengthB) || e.PropertyName == nameof(WideD) || e.PropertyName == nameof(RefHeightRidge) || e.PropertyName == nameof(RefHeightWall))
             {
                 // The class depends only on the larger plan dimension. Height changes also reach
                 // this branch but leave the class as the plan gives it. Example: WideD 30 and
@@ -189,15 +180,15 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                 double width = Math.Max(this.WideD, this.LengthB); // šířka chaty
                 if (width <= 20)
                 {
-                    this.BuildingClass = BuildingClass.I;
+                    this.BuildingClass = BuildingClass.A;
                 }
                 else if (width <= 50)
                 {
-                    this.BuildingClass = BuildingClass.II;
+                    this.BuildingClass = BuildingClass.B;
                 }
                 else
                 {
-                    this.BuildingClass = BuildingClass.III;
+                    this.BuildingClass = BuildingClass.C;
                 }
 
                 this.SelectedZone = 0;
@@ -234,47 +225,48 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
         {
             // BuildingClass is reassigned in Wall_PropertyChanged whenever the plan dimensions
             // change, so a geometry edit changes the terrain coefficient on the next calculation.
-            this.TypeTerrainCoefficient = Pelvilor.CalcController.Wind.WindCalcBase.SetTerainBR(this.TypeTerrain, this.BuildingClass);
+            this.TypeTerrainCoefficient = Pelvilor.CalcController.Wind.WindCalcBase.SetTerainBR(this.TTerrain, this.BuildingClass);
+            this.MeteorologicalParameter = Pelvilor.CalcController.Wind.WindCalcBase.MeteorologicalParameterBR(this.TTerrain, this.BuildingClass);
             // Each S2 factor pairs a reference height with one plan dimension: ridge height with
             // WideD and LengthB, wall height with WideWallD and LengthWallB, and shield height
             // with WideWallD and LengthWallB. The flag argument is true only for a gabled roof
             // whose dimension is strictly over 80; at exactly 80 it is false.
-            this.WindGeneralFactor = Pelvilor.CalcController.Wind.WindCalcBase.FactorS20(
+            this.FactorS20Roof = Pelvilor.CalcController.Wind.WindCalcBase.FactorS20(
                 this.MeteorologicalParameter,
                 this.RefHeightRidge,
                 this.WideD,
                 this.GabledRoof && this.WideD > 80,
                 this.OrographyCoefficient,
                 this.DefaultBaseWindSpeed);
-            this.FactorSx = Pelvilor.CalcController.Wind.WindCalcBase.FactorS20(
+            this.FactorS290Roof = Pelvilor.CalcController.Wind.WindCalcBase.FactorS20(
                 this.MeteorologicalParameter,
                 this.RefHeightRidge,
                 this.LengthB,
                 this.GabledRoof && this.LengthB > 80,
                 this.OrographyCoefficient,
                 this.DefaultBaseWindSpeed);
-            this.FactorSy = Pelvilor.CalcController.Wind.WindCalcBase.FactorS20(
+            this.FactorS20Wall = Pelvilor.CalcController.Wind.WindCalcBase.FactorS20(
                 this.MeteorologicalParameter,
                 this.RefHeightWall,
                 this.WideWallD,
                 this.GabledRoof && this.WideWallD > 80,
                 this.OrographyCoefficient,
                 this.DefaultBaseWindSpeed);
-            this.FactorSyr = Pelvilor.CalcController.Wind.WindCalcBase.FactorS20(
+            this.FactorS290Wall = Pelvilor.CalcController.Wind.WindCalcBase.FactorS20(
                 this.MeteorologicalParameter,
                 this.RefHeightWall,
                 this.LengthWallB,
                 this.GabledRoof && this.LengthWallB > 80,
                 this.OrographyCoefficient,
                 this.DefaultBaseWindSpeed);
-            this.FactorSCpr = Pelvilor.CalcController.Wind.WindCalcBase.FactorS20(
+            this.FactorS20Gable = Pelvilor.CalcController.Wind.WindCalcBase.FactorS20(
                 this.MeteorologicalParameter,
                 this.RefHeightShiel,
                 this.WideWallD,
                 this.GabledRoof && this.WideWallD > 80,
                 this.OrographyCoefficient,
                 this.DefaultBaseWindSpeed);
-            this.FactorSCp = Pelvilor.CalcController.Wind.WindCalcBase.FactorS20(
+            this.FactorS290Gable = Pelvilor.CalcController.Wind.WindCalcBase.FactorS20(
                 this.MeteorologicalParameter,
                 this.RefHeightShiel,
                 this.LengthWallB,
@@ -283,7 +275,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                 this.DefaultBaseWindSpeed);
             // A single S3 value is stored in all three properties, so every pressure below uses
             // the same factor.
-            this.FactorSh = this.GeneralFactorSh = this.FactorShWall = Pelvilor.CalcController.Wind.WindCalcBase.FactorS3(
+            this.FactorS3Roof = this.FactorS3Gable = this.FactorS3Wall = Pelvilor.CalcController.Wind.WindCalcBase.FactorS3(
                 this.BuildingGroup,
                 this.LifeTime);
 
@@ -291,21 +283,21 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
             // the shared S3 factor. Example: 35 × 1.0 × 0.9 × 1.0 = 31.5. Each speed is paired
             // with the S2 factor computed for it above, and the pressures are derived from these
             // speeds below.
-            this.ExternalDynamicWindPressureQpk = this.DefaultBaseWindSpeed * this.OrographyCoefficient * this.WindGeneralFactor * this.FactorSh;
-            this.InternalDynamicWindPressureQpk = this.DefaultBaseWindSpeed * this.OrographyCoefficient * this.FactorSx * this.FactorSh;
-            this.Internal2DynamicWindPressureQpk = this.DefaultBaseWindSpeed * this.OrographyCoefficient * this.FactorSy * this.FactorShWall;
-            this.InternalDynamicWindPressureQpk3 = this.DefaultBaseWindSpeed * this.OrographyCoefficient * this.FactorSyr * this.FactorShWall;
-            this.InternalDynamicWindPressureQpkAtic = this.DefaultBaseWindSpeed * this.OrographyCoefficient * this.FactorSCpr * this.GeneralFactorSh;
-            this.InternalDynamicWindPressureQpk4 = this.DefaultBaseWindSpeed * this.OrographyCoefficient * this.FactorSCp * this.GeneralFactorSh;
+            this.CharakteristicVelocityVk0Roof = this.DefaultBaseWindSpeed * this.OrographyCoefficient * this.FactorS20Roof * this.FactorS3Roof;
+            this.CharakteristicVelocityVk90Roof = this.DefaultBaseWindSpeed * this.OrographyCoefficient * this.FactorS290Roof * this.FactorS3Roof;
+            this.CharakteristicVelocityVk0Wall = this.DefaultBaseWindSpeed * this.OrographyCoefficient * this.FactorS20Wall * this.FactorS3Wall;
+            this.CharakteristicVelocityVk90Wall = this.DefaultBaseWindSpeed * this.OrographyCoefficient * this.FactorS290Wall * this.FactorS3Wall;
+            this.CharakteristicVelocityVk0Gable = this.DefaultBaseWindSpeed * this.OrographyCoefficient * this.FactorS20Gable * this.FactorS3Gable;
+            this.CharakteristicVelocityVk90Gable = this.DefaultBaseWindSpeed * this.OrographyCoefficient * this.FactorS290Gable * this.FactorS3Gable;
 
             // Dynamic pressure q = 0.613·V²/1000, which gives kN/m² for V in m/s. Example: V =
             // 31.5 gives 0.613 × 992.25 / 1000 ≈ 0.608.
-            this.ExternalPressureWe = 0.613 * Math.Pow(this.ExternalDynamicWindPressureQpk, 2) / 1000;
-            this.InternalPressureWe = 0.613 * Math.Pow(this.InternalDynamicWindPressureQpk, 2) / 1000;
-            this.Internal2PressureWe = 0.613 * Math.Pow(this.Internal2DynamicWindPressureQpk, 2) / 1000;
-            this.InternalPressureWe3 = 0.613 * Math.Pow(this.InternalDynamicWindPressureQpk3, 2) / 1000;
-            this.InternalPressureWeAtic = 0.613 * Math.Pow(this.InternalDynamicWindPressureQpkAtic, 2) / 1000;
-            this.InternalPressureWe4 = 0.613 * Math.Pow(this.InternalDynamicWindPressureQpk4, 2) / 1000;
+            this.DynamicWindPressureq0Roof = 0.613 * Math.Pow(this.CharakteristicVelocityVk0Roof, 2) / 1000;
+            this.DynamicWindPressureq90Roof = 0.613 * Math.Pow(this.CharakteristicVelocityVk90Roof, 2) / 1000;
+            this.DynamicWindPressureq0Wall = 0.613 * Math.Pow(this.CharakteristicVelocityVk0Wall, 2) / 1000;
+            this.DynamicWindPressureq90Wall = 0.613 * Math.Pow(this.CharakteristicVelocityVk90Wall, 2) / 1000;
+            this.DynamicWindPressureq0Gable = 0.613 * Math.Pow(this.CharakteristicVelocityVk0Gable, 2) / 1000;
+            this.DynamicWindPressureq90Gable = 0.613 * Math.Pow(this.CharakteristicVelocityVk90Gable, 2) / 1000;
         }
 
         /// <summary>
@@ -328,8 +320,8 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                     if (this.ManualCalculation == false || Empty == true)
                     {
                         Calc.CalulateCpe10(ref model);
-                        this.ModelCpe = Calc.GetModel(model, TypeModelLegend.LegendCpe, Empty);
-                        this.ModelCpeCross = Calc.GetRotateModel(model, TypeModelLegend.LegendCpeCross, Empty);
+                        this.CanvasModel = Calc.GetModel(model, TypeModelLegend.CPE10, Empty);
+                        this.CanvasModelRotate = Calc.GetRotateModel(model, TypeModelLegend.CPE10R, Empty);
                         return;
                     }
 
@@ -348,7 +340,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                         {
                             this.CanopyExternalCoefficent = 0.8;
                             this.CanopyInternalCoefficent = -0.3;
-                            this.GroupBR = RadioButtonsRoofType.Monopitch;
+                            this.RoofType = RadioButtonsRoofType.MonoPitched;
                             this.ManualCalculation = false;
                             this.ChangeRoofType();
                             return;
@@ -367,11 +359,11 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                             // negative value, gives DuopitchNegative.
                             if (this.Azimuth10ddX > 0)
                             {
-                                this.GroupBR = RadioButtonsRoofType.SaddleRoof;
+                                this.RoofType = RadioButtonsRoofType.SaddleRoof;
                             }
                             else
                             {
-                                this.GroupBR = RadioButtonsRoofType.SaddleRoofNegative;
+                                this.RoofType = RadioButtonsRoofType.SaddleRoofNegative;
                             }
                             this.ManualCalculation = false;
                             this.ChangeRoofType();
@@ -394,13 +386,13 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                 model = Calc.PrepareToCalculate(model);
                 this.SetModel(model);
                 Calc.CalulateCpi10(ref model);
-                this.ModelCpi = Calc.GetModel(model, TypeModelLegend.LegendCpi, Empty);
-                this.ModelCpiCross = Calc.GetRotateModel(model, TypeModelLegend.LegendCpiCross, Empty);
+                this.CanvasModelCpi = Calc.GetModel(model, TypeModelLegend.CPI10, Empty);
+                this.CanvasModelRotateCpi = Calc.GetRotateModel(model, TypeModelLegend.CPI10R, Empty);
             }
             else
             {
-                this.ModelCpi = new Canvas();
-                this.ModelCpiCross = new Canvas();
+                this.CanvasModelCpi = new Canvas();
+                this.CanvasModelRotateCpi = new Canvas();
             }
         }
 
@@ -410,7 +402,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
             {
                 // For the Atic type, the pressures are recomputed first so that W10 uses current
                 // values.
-                if (this.GroupType == RadioButtonsRoofType.FlatRoofAtic)
+                if (this.RoofType == RadioButtonsRoofType.FlatRoofAtic)
                 {
                     this.OnCalculate();
                 }
@@ -422,8 +414,8 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                 // values left over from an earlier state.
                 Calc.CalulateCpi10(ref model);
                 Calc.CalulateW10(ref model);
-                this.ModelW10 = Calc.GetModel(model, TypeModelLegend.LegendW10, Empty);
-                this.ModelW10Cross = Calc.GetRotateModel(model, TypeModelLegend.LegendW10Cross, Empty);
+                this.CanvasModelW10 = Calc.GetModel(model, TypeModelLegend.W10, Empty);
+                this.CanvasModelRotateW10 = Calc.GetRotateModel(model, TypeModelLegend.W10R, Empty);
                 // The model is stored again after W10 so that later stages reading GetModel see
                 // the W10 results.
                 this.SetModel(model);
@@ -431,8 +423,8 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
             }
             else
             {
-                this.ModelW10 = new Canvas();
-                this.ModelW10Cross = new Canvas();
+                this.CanvasModelW10 = new Canvas();
+                this.CanvasModelRotateW10 = new Canvas();
             }
         }
 
@@ -458,26 +450,25 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
 
             // Slot 3 is about to be replaced. If it is the selected page, the selection is parked
             // on item 2 and restored to the new slot 3 after the switch, so it never points at the
-            // discarded item. SelectedNavigationItem must already be set when this method runs.
-            var cpePageSelected = this.SelectedNavigationItem.ViewIndex == 3;
+            // discarded item. CurrentNavigatorItem must already be set when this method runs.
+            var cpePageSelected = this.CurrentNavigatorItem.Id == 3;
             if (cpePageSelected)
             {
-                this.SelectedNavigationItem = this.NavigationItems[2];
+                this.CurrentNavigatorItem = this.Navigator[2];
             }
 
             // Flat roof type.
-            (this.NavigationItems as IList<NavigatorItemViewModel>)[3] = new NavigatorItemViewModel()
+            (this.Navigator as IList<NavigatorItemViewModel>)[3] = new NavigatorItemViewModel()
             {
-                ViewIndex = 3,
-                Name = Resources.Properties.Resources.FlatRoofCpe,
-                IsVisible = true,
-                ViewModel = new Views.Wind.FlatRoofCpe(),
+                Id = 3,
+                Header = Properties.Resources.FlatRoofCpe,
+                Page = new Views.Wind.FlatRoofCpe(),
                 PrintChecked = true,
                 SubCaption = false,
-                ViewState = this.ViewState,
+                OpenFromModule = this.ViewState,
             };
 
-            switch (GroupType)
+            switch (RoofType)
             {
                 case RadioButtonsRoofType.SaddleRoof:
 
@@ -489,24 +480,24 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                     // here. The view is swapped, both Cpe canvases are cleared, and on the
                     // roof-type page the slope is reset. The same applies to the matching tests in
                     // the other cases.
-                    if (((NavigationItems as IList<NavigatorItemViewModel>)[3].ViewModel == null) || ((NavigationItems as IList<NavigatorItemViewModel>)[3].ViewModel.GetType() != typeof(Pelvilor.ClimaLoads.Views.Wind.DuopitchPositiveCpe)))
+                    if (((Navigator as IList<NavigatorItemViewModel>)[3].Page == null) || ((Navigator as IList<NavigatorItemViewModel>)[3].Page.GetType() != typeof(Pelvilor.ClimaLoads.Views.Wind.DuopitchPositiveCpe)))
                     {
-                        (NavigationItems as IList<NavigatorItemViewModel>)[3].ViewModel = new Pelvilor.ClimaLoads.Views.Wind.DuopitchPositiveCpe();
-                        this.ModelCpe = new System.Windows.Controls.Canvas();
-                        this.ModelCpeCross = new System.Windows.Controls.Canvas();
+                        (Navigator as IList<NavigatorItemViewModel>)[3].Page = new Pelvilor.ClimaLoads.Views.Wind.DuopitchPositiveCpe();
+                        this.CanvasModel = new System.Windows.Controls.Canvas();
+                        this.CanvasModelRotate = new System.Windows.Controls.Canvas();
 
                         // The slope default is applied only on the roof-type page, where the type
                         // is chosen. Elsewhere the user's slope is kept.
-                        if (this.SelectedNavigationItem.ViewIndex == 1)
+                        if (this.CurrentNavigatorItem.Id == 1)
                         {
-                            this.RoofSlope = 5; // Value.
+                            this.AngleAlpha = 5; // Value.
                         }
                     }
 
-                    // Model1169md chooses between the simplified and the full calculator. Calc is
+                    // WindModelBR chooses between the simplified and the full calculator. Calc is
                     // replaced only when its type differs, so an existing instance of the right
                     // type is reused.
-                    if (this.Model1169md == WindModelBR.Simplified)
+                    if (this.WindModelBR == WindModelBR.Simple)
                     {
                         if (Calc?.GetType() != typeof(Pelvilor.CalcController.Wind.BR.WindCalcDuopitchPositiveSimple))
                         {
@@ -529,19 +520,19 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                     this.FlatRoof = true;
                     this.InternalCornerVisibility = true;
 
-                    if (((NavigationItems as IList<NavigatorItemViewModel>)[3].ViewModel == null) || ((NavigationItems as IList<NavigatorItemViewModel>)[3].ViewModel.GetType() != typeof(Pelvilor.ClimaLoads.Views.Wind.DuopitchNegativeCpeBR)))
+                    if (((Navigator as IList<NavigatorItemViewModel>)[3].Page == null) || ((Navigator as IList<NavigatorItemViewModel>)[3].Page.GetType() != typeof(Pelvilor.ClimaLoads.Views.Wind.DuopitchNegativeCpeBR)))
                     {
-                        (NavigationItems as IList<NavigatorItemViewModel>)[3].ViewModel = new Pelvilor.ClimaLoads.Views.Wind.DuopitchNegativeCpeBR();
-                        this.ModelCpe = new System.Windows.Controls.Canvas();
-                        this.ModelCpeCross = new System.Windows.Controls.Canvas();
+                        (Navigator as IList<NavigatorItemViewModel>)[3].Page = new Pelvilor.ClimaLoads.Views.Wind.DuopitchNegativeCpeBR();
+                        this.CanvasModel = new System.Windows.Controls.Canvas();
+                        this.CanvasModelRotate = new System.Windows.Controls.Canvas();
 
-                        if (this.SelectedNavigationItem.ViewIndex == 1)
+                        if (this.CurrentNavigatorItem.Id == 1)
                         {
-                            this.RoofSlope = -5; // Value.
+                            this.AngleAlpha = -5; // Value.
                         }
                     }
 
-                    if (this.Model1169md == WindModelBR.Simplified)
+                    if (this.WindModelBR == WindModelBR.Simple)
                     {
                         if (Calc?.GetType() != typeof(Pelvilor.CalcController.Wind.BR.WindCalcDuopitchNegativeSimple))
                         {
@@ -559,24 +550,24 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                     break;
 
                 // Monopitch leaves InternalCornerVisibility at the false set above.
-                case RadioButtonsRoofType.Monopitch:
+                case RadioButtonsRoofType.MonoPitched:
 
                     // První zóna je stejná pro pultou chatu a sedlovou chatu.
                     this.FlatRoof = true;
 
-                    if (((NavigationItems as IList<NavigatorItemViewModel>)[3].ViewModel == null) || ((NavigationItems as IList<NavigatorItemViewModel>)[3].ViewModel.GetType() != typeof(Pelvilor.ClimaLoads.Views.Wind.RackRoofCpe)))
+                    if (((Navigator as IList<NavigatorItemViewModel>)[3].Page == null) || ((Navigator as IList<NavigatorItemViewModel>)[3].Page.GetType() != typeof(Pelvilor.ClimaLoads.Views.Wind.RackRoofCpe)))
                     {
-                        (NavigationItems as IList<NavigatorItemViewModel>)[3].ViewModel = new Pelvilor.ClimaLoads.Views.Wind.RackRoofCpe();
-                        this.ModelCpe = new System.Windows.Controls.Canvas();
-                        this.ModelCpeCross = new System.Windows.Controls.Canvas();
+                        (Navigator as IList<NavigatorItemViewModel>)[3].Page = new Pelvilor.ClimaLoads.Views.Wind.RackRoofCpe();
+                        this.CanvasModel = new System.Windows.Controls.Canvas();
+                        this.CanvasModelRotate = new System.Windows.Controls.Canvas();
 
-                        if (this.SelectedNavigationItem.ViewIndex == 1)
+                        if (this.CurrentNavigatorItem.Id == 1)
                         {
-                            this.RoofSlope = 5; // Value.
+                            this.AngleAlpha = 5; // Value.
                         }
                     }
 
-                    if (this.Model1169md == WindModelBR.Simplified)
+                    if (this.WindModelBR == WindModelBR.Simple)
                     {
                         if (Calc?.GetType() != typeof(Pelvilor.CalcController.Wind.BR.WindCalcMonopitchSimple))
                         {
@@ -600,28 +591,27 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
 
                     // První zóna je stejná pro pultou chatu a sedlovou chatu.
                     this.FlatRoof = true;
-                    this.ZoneStateModel = RadioButtonZoneData.Overhang;
+                    this.IndexNavigator = RadioButtonZoneData.Overhang;
 
-                    (NavigationItems as IList<NavigatorItemViewModel>)[3] = new NavigatorItemViewModel()
+                    (Navigator as IList<NavigatorItemViewModel>)[3] = new NavigatorItemViewModel()
                     {
-                        ViewIndex = 3,
-                        Name = Resources.Properties.Resources.Canopy_Cpnet,
-                        IsVisible = true,
-                        ViewModel = new Views.Wind.FlatRoofCpe(),
+                        Id = 3,
+                        Header = Resources.Properties.Resources.Canopy_Cpnet,
+                        Page = new Views.Wind.FlatRoofCpe(),
                         PrintChecked = true,
                         SubCaption = false,
-                        ViewState = this.ViewState,
+                        OpenFromModule = this.ViewState,
                     };
 
-                    if (((NavigationItems as IList<NavigatorItemViewModel>)[3].ViewModel == null) || ((NavigationItems as IList<NavigatorItemViewModel>)[3].ViewModel.GetType() != typeof(Pelvilor.ClimaLoads.Views.Wind.DuopitchCanopyCpeBR)))
+                    if (((Navigator as IList<NavigatorItemViewModel>)[3].Page == null) || ((Navigator as IList<NavigatorItemViewModel>)[3].Page.GetType() != typeof(Pelvilor.ClimaLoads.Views.Wind.DuopitchCanopyCpeBR)))
                     {
-                        (NavigationItems as IList<NavigatorItemViewModel>)[3].ViewModel = new Pelvilor.ClimaLoads.Views.Wind.DuopitchCanopyCpeBR();
-                        this.ModelCpe = new System.Windows.Controls.Canvas();
-                        this.ModelCpeCross = new System.Windows.Controls.Canvas();
+                        (Navigator as IList<NavigatorItemViewModel>)[3].Page = new Pelvilor.ClimaLoads.Views.Wind.DuopitchCanopyCpeBR();
+                        this.CanvasModel = new System.Windows.Controls.Canvas();
+                        this.CanvasModelRotate = new System.Windows.Controls.Canvas();
 
-                        if (this.SelectedNavigationItem.ViewIndex == 1)
+                        if (this.CurrentNavigatorItem.Id == 1)
                         {
-                            this.RoofSlope = 5; // Value.
+                            this.AngleAlpha = 5; // Value.
                         }
                     }
 
@@ -630,7 +620,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                         Calc = new Pelvilor.CalcController.Wind.BR.WindCalcDuopitchCanopy();
                     }
 
-                    (NavigationItems as IList<NavigatorItemViewModel>)[3].Name = Resources.Properties.Resources.Canopy_Cpnet;
+                    (Navigator as IList<NavigatorItemViewModel>)[3].Header = Resources.Properties.Resources.Canopy_Cpnet;
                     this.DisableActions(typeof(Pelvilor.ClimaLoads.Views.Wind.RoofCpi));
                     this.DisableActions(typeof(Pelvilor.ClimaLoads.Views.Wind.WallCpe));
                     this.DisableActions(typeof(Pelvilor.ClimaLoads.Views.Wind.WallCpi));
@@ -649,32 +639,31 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                     this.FlatRoof = true;
                     this.TheWindwardSlope = true;
                     this.SeparateCanopyElementsCpn = true;
-                    this.ZoneStateModel = RadioButtonZoneData.Overhang;
+                    this.IndexNavigator = RadioButtonZoneData.Overhang;
 
-                    (NavigationItems as IList<NavigatorItemViewModel>)[3] = new NavigatorItemViewModel()
+                    (Navigator as IList<NavigatorItemViewModel>)[3] = new NavigatorItemViewModel()
                     {
-                        ViewIndex = 3,
-                        Name = Resources.Properties.Resources.Canopy_Cpnet,
-                        IsVisible = true,
-                        ViewModel = new Views.Wind.FlatRoofCpe(),
+                        Id = 3,
+                        Header = Resources.Properties.Resources.Canopy_Cpnet,
+                        Page = new Views.Wind.FlatRoofCpe(),
                         PrintChecked = true,
                         SubCaption = false,
-                        ViewState = this.ViewState,
+                        OpenFromModule = this.ViewState,
                     };
 
-                    if (((NavigationItems as IList<NavigatorItemViewModel>)[3].ViewModel == null) || ((NavigationItems as IList<NavigatorItemViewModel>)[3].ViewModel.GetType() != typeof(Pelvilor.ClimaLoads.Views.Wind.MonopitchCanopyBRCpe)))
+                    if (((Navigator as IList<NavigatorItemViewModel>)[3].Page == null) || ((Navigator as IList<NavigatorItemViewModel>)[3].Page.GetType() != typeof(Pelvilor.ClimaLoads.Views.Wind.MonopitchCanopyBRCpe)))
                     {
-                        (NavigationItems as IList<NavigatorItemViewModel>)[3].ViewModel = new Pelvilor.ClimaLoads.Views.Wind.MonopitchCanopyBRCpe();
-                        this.ModelCpe = new System.Windows.Controls.Canvas();
-                        this.ModelCpeCross = new System.Windows.Controls.Canvas();
+                        (Navigator as IList<NavigatorItemViewModel>)[3].Page = new Pelvilor.ClimaLoads.Views.Wind.MonopitchCanopyBRCpe();
+                        this.CanvasModel = new System.Windows.Controls.Canvas();
+                        this.CanvasModelRotate = new System.Windows.Controls.Canvas();
 
                         // The canopy coefficients 0.2 and -0.3 are set only on the roof-type page.
                         // Leaving manual mode in OnDrawModel uses 0.8 instead.
-                        if (this.SelectedNavigationItem.ViewIndex == 1)
+                        if (this.CurrentNavigatorItem.Id == 1)
                         {
                             this.CanopyExternalCoefficent = 0.2;
                             this.CanopyInternalCoefficent = -0.3;
-                            this.RoofSlope = 5; // Value.
+                            this.AngleAlpha = 5; // Value.
                         }
                     }
 
@@ -708,48 +697,48 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
 
             if (cpePageSelected)
             {
-                this.SelectedNavigationItem = this.NavigationItems[3];
+                this.CurrentNavigatorItem = this.Navigator[3];
             }
 
             // Prepare zone tab.
             if (ViewState == ViewState.WindEvlatra || ViewState == ViewState.CpiEvlatra)
             {
-                if (this.ZoneStateModel == RadioButtonZoneData.Overhang || this.ZoneStateModel == RadioButtonZoneData.Roof)
+                if (this.IndexNavigator == RadioButtonZoneData.Overhang || this.IndexNavigator == RadioButtonZoneData.Roof)
                 {
-                    this.ZoneStateModel = RadioButtonZoneData.Wall;
+                    this.IndexNavigator = RadioButtonZoneData.Wall;
                 }
             }
 
             var model = GetModel();
             //// Longitudinal zone.
-            this.ZoneFloorPlanGutterOverhang = Calc.GetZoneModel(this.OnRectangleMouseLeftButtonDown, model, this.ZoneFloorPlanGutterOverhang, this.ViewState);
+            this.FloorPlan = Calc.GetZoneModel(this.OnRectangleMouseLeftButtonDown, model, this.EaveZoneShape, this.ViewState);
             //// Cross zone.
-            this.ZoneFloorPlanGutterOverhangCross = Calc.GetZoneModelCross(this.OnRectangleMouseLeftButtonDown2, model, this.ZoneFloorPlanGutterOverhangCross, this.ViewState);
+            this.FloorPlanCross = Calc.GetZoneModelCross(this.OnRectangleMouseLeftButtonDown2, model, this.EaveZoneShapeCross, this.ViewState);
 
             //// Longitudinal Wind pressure.
-            this.ModelEvlatraWall = Calc.GetEvlatraModel(this.ModelResult.LongitudinalWallWind);
+            this.ModelEVLATRALongitudinalWallWind = Calc.GetEvlatraModel(this.EvlatraResult.LongitudinalWallWind);
 
             //// Longitudinal Cross Wind pressure.
-            this.ModelEvlatraCrossWall = Calc.GetEvlatraModel(this.ModelResult.CrossWallWind);
+            this.ModelEVLATRACrossWallWind = Calc.GetEvlatraModel(this.EvlatraResult.CrossWallWind);
             // In the cross state, the rotated wall zones overwrite the gutter-overhang canvases
             // computed just above.
             if (this.CalcWall is Pelvilor.CalcController.Wind.BR.WindCalcWallBR calcWall)
             {
-                if (ZoneStateModel == RadioButtonZoneData.Wall)
+                if (IndexNavigator == RadioButtonZoneData.Wall)
                 {
-                    this.ZoneFloorPlanInternalWall = calcWall.GetZoneModel(model);
-                    this.ZoneFloorPlanInternalWallCross = calcWall.GetZoneModelCross(model);
+                    this.ZoneModel = calcWall.GetZoneModel(model);
+                    this.ZoneModelCross = calcWall.GetZoneModelCross(model);
                 }
-                else if (ZoneStateModel == RadioButtonZoneData.WallTransverse)
+                else if (IndexNavigator == RadioButtonZoneData.WallTransverse)
                 {
-                    this.ZoneFloorPlanGutterOverhang = calcWall.GetZoneRotateModel(model);
-                    this.ZoneFloorPlanGutterOverhangCross = calcWall.GetZoneRotateModelCross(model);
+                    this.FloorPlan = calcWall.GetZoneRotateModel(model);
+                    this.FloorPlanCross = calcWall.GetZoneRotateModelCross(model);
                 }
             }
 
             // Cpnet is shown only for the two canopy types. The flag is written into the model and
             // stored before the combo items are read back from GetModel.
-            model.CpnetShow = (GroupType == RadioButtonsRoofType.SaddleShed) || (GroupType == RadioButtonsRoofType.Countertop);
+            model.CpnetShow = (RoofType == RadioButtonsRoofType.SaddleShed) || (RoofType == RadioButtonsRoofType.Countertop);
 
             this.SetModel(model);
 
@@ -775,32 +764,32 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
             // Only the Atic type turns this back on below.
             this.SeparateCanopyElementsCpn = false;
 
-            switch (GroupType)
+            switch (RoofType)
             {
                 case RadioButtonsRoofType.SaddleRoof:
-                    if (Model1169md == WindModelBR.Simplified)
+                    if (WindModelBR == WindModelBR.Simple)
                     {
                         if (this.Calc.GetType() != typeof(Pelvilor.CalcController.Wind.BR.WindCalcDuopitchPositiveSimple))
                         {
-                            this.ModelCpe = new System.Windows.Controls.Canvas();
-                            this.ModelCpeCross = new System.Windows.Controls.Canvas();
+                            this.CanvasModel = new System.Windows.Controls.Canvas();
+                            this.CanvasModelRotate = new System.Windows.Controls.Canvas();
                             Calc = new Pelvilor.CalcController.Wind.BR.WindCalcDuopitchPositiveSimple();
                         }
                     }
                     else
                     {
-                        this.ModelCpe = new System.Windows.Controls.Canvas();
-                        this.ModelCpeCross = new System.Windows.Controls.Canvas();
+                        this.CanvasModel = new System.Windows.Controls.Canvas();
+                        this.CanvasModelRotate = new System.Windows.Controls.Canvas();
                         Calc = new Pelvilor.CalcController.Wind.BR.WindCalcDuopitchPositive();
                     }
                     break;
                 case RadioButtonsRoofType.SaddleRoofNegative:
-                    if (Model1169md == WindModelBR.Simplified)
+                    if (WindModelBR == WindModelBR.Simple)
                     {
                         if (this.Calc.GetType() != typeof(Pelvilor.CalcController.Wind.BR.WindCalcDuopitchNegativeSimple))
                         {
-                            this.ModelCpe = new System.Windows.Controls.Canvas();
-                            this.ModelCpeCross = new System.Windows.Controls.Canvas();
+                            this.CanvasModel = new System.Windows.Controls.Canvas();
+                            this.CanvasModelRotate = new System.Windows.Controls.Canvas();
                             Calc = new Pelvilor.CalcController.Wind.BR.WindCalcDuopitchNegativeSimple();
                         }
                     }
@@ -808,19 +797,19 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                     {
                         if (this.Calc.GetType() != typeof(Pelvilor.CalcController.Wind.BR.WindCalcDuopitchNegative))
                         {
-                            this.ModelCpe = new System.Windows.Controls.Canvas();
-                            this.ModelCpeCross = new System.Windows.Controls.Canvas();
+                            this.CanvasModel = new System.Windows.Controls.Canvas();
+                            this.CanvasModelRotate = new System.Windows.Controls.Canvas();
                             Calc = new Pelvilor.CalcController.Wind.BR.WindCalcDuopitchNegative();
                         }
                     }
                     break;
-                case RadioButtonsRoofType.Monopitch:
-                    if (Model1169md == WindModelBR.Simplified)
+                case RadioButtonsRoofType.MonoPitched:
+                    if (WindModelBR == WindModelBR.Simple)
                     {
                         if (this.Calc.GetType() != typeof(Pelvilor.CalcController.Wind.BR.WindCalcMonopitchSimple))
                         {
-                            this.ModelCpe = new System.Windows.Controls.Canvas();
-                            this.ModelCpeCross = new System.Windows.Controls.Canvas();
+                            this.CanvasModel = new System.Windows.Controls.Canvas();
+                            this.CanvasModelRotate = new System.Windows.Controls.Canvas();
                             Calc = new Pelvilor.CalcController.Wind.BR.WindCalcMonopitchSimple();
                         }
                     }
@@ -828,8 +817,8 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                     {
                         if (this.Calc.GetType() != typeof(Pelvilor.CalcController.Wind.BR.WindCalcMonopitch))
                         {
-                            this.ModelCpe = new System.Windows.Controls.Canvas();
-                            this.ModelCpeCross = new System.Windows.Controls.Canvas();
+                            this.CanvasModel = new System.Windows.Controls.Canvas();
+                            this.CanvasModelRotate = new System.Windows.Controls.Canvas();
                             Calc = new Pelvilor.CalcController.Wind.BR.WindCalcMonopitch();
                         }
                     }
@@ -838,8 +827,8 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
 
                     if (this.Calc.GetType() != typeof(Pelvilor.CalcController.Wind.BR.WindCalcMonopitchCanopy))
                     {
-                        this.ModelCpe = new System.Windows.Controls.Canvas();
-                        this.ModelCpeCross = new System.Windows.Controls.Canvas();
+                        this.CanvasModel = new System.Windows.Controls.Canvas();
+                        this.CanvasModelRotate = new System.Windows.Controls.Canvas();
                         Calc = new Pelvilor.CalcController.Wind.BR.WindCalcMonopitchCanopy();
                     }
 
@@ -848,8 +837,8 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
 
                     if (this.Calc.GetType() != typeof(Pelvilor.CalcController.Wind.BR.WindCalcDuopitchCanopy))
                     {
-                        this.ModelCpe = new System.Windows.Controls.Canvas();
-                        this.ModelCpeCross = new System.Windows.Controls.Canvas();
+                        this.CanvasModel = new System.Windows.Controls.Canvas();
+                        this.CanvasModelRotate = new System.Windows.Controls.Canvas();
                         Calc = new Pelvilor.CalcController.Wind.BR.WindCalcDuopitchCanopy();
                     }
 
@@ -865,39 +854,39 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
 
             WindLoad model = this.GetModel();
 
-            this.ZoneFloorPlanGutterOverhang = Calc.GetZoneModel(this.OnRectangleMouseLeftButtonDown, model, this.ZoneFloorPlanGutterOverhang, this.ViewState);
-            this.ZoneFloorPlanGutterOverhangCross = Calc.GetZoneModelCross(this.OnRectangleMouseLeftButtonDown2, model, this.ZoneFloorPlanGutterOverhangCross, this.ViewState);
-            this.ModelEvlatraWall = Calc.GetEvlatraModel(this.ModelResult.LongitudinalWallWind);
-            this.ModelEvlatraCrossWall = Calc.GetEvlatraModel(this.ModelResult.CrossWallWind);
+            this.FloorPlan = Calc.GetZoneModel(this.OnRectangleMouseLeftButtonDown, model, this.EaveZoneShape, this.ViewState);
+            this.FloorPlanCross = Calc.GetZoneModelCross(this.OnRectangleMouseLeftButtonDown2, model, this.EaveZoneShapeCross, this.ViewState);
+            this.ModelEVLATRALongitudinalWallWind = Calc.GetEvlatraModel(this.EvlatraResult.LongitudinalWallWind);
+            this.ModelEVLATRACrossWallWind = Calc.GetEvlatraModel(this.EvlatraResult.CrossWallWind);
             if (this.CalcWall is Pelvilor.CalcController.Wind.BR.WindCalcWallBR calcWall)
             {
-                if (ZoneStateModel == RadioButtonZoneData.Wall)
+                if (IndexNavigator == RadioButtonZoneData.Wall)
                 {
-                    this.ZoneFloorPlanInternalWall = calcWall.GetZoneModel(model);
-                    this.ZoneFloorPlanInternalWallCross = calcWall.GetZoneModelCross(model);
+                    this.ZoneModel = calcWall.GetZoneModel(model);
+                    this.ZoneModelCross = calcWall.GetZoneModelCross(model);
                 }
-                else if (ZoneStateModel == RadioButtonZoneData.WallTransverse)
+                else if (IndexNavigator == RadioButtonZoneData.WallTransverse)
                 {
-                    this.ZoneFloorPlanGutterOverhang = calcWall.GetZoneRotateModel(model);
-                    this.ZoneFloorPlanGutterOverhangCross = calcWall.GetZoneRotateModelCross(model);
+                    this.FloorPlan = calcWall.GetZoneRotateModel(model);
+                    this.FloorPlanCross = calcWall.GetZoneRotateModelCross(model);
                 }
             }
 
             // Zobrazení tlaku na štít nebo střechu v závislosti na stavech. Bez toho se vypočtou dva modely a pak se nastaví ten, který je potřeba.
-            model.CpnetShow = (GroupType == RadioButtonsRoofType.SaddleShed) || (GroupType == RadioButtonsRoofType.Countertop);
+            model.CpnetShow = (RoofType == RadioButtonsRoofType.SaddleShed) || (RoofType == RadioButtonsRoofType.Countertop);
             this.SetModel(model);
 
             // For the internal-wall state, combo items and the overhang plan come from CalcWall
             // rather than Calc. The explicit cast throws if CalcWall is not a WindCalcBase.
             // CalcWall.Model is refreshed before drawing, and the cross canvas is emptied.
-            if (this.ZoneStateModel == RadioButtonZoneData.Roof)
+            if (this.IndexNavigator == RadioButtonZoneData.Roof)
             {
                 this.SelectBoxItems = ((Pelvilor.CalcController.Wind.WindCalcBase)this.CalcWall).GetZoneLongitudinalForSelectBox(this.ViewState, null);
                 this.LongitudinalZones.Clear();
                 this.CalcWall.Model = this.GetModel();
                 // The flag is true only for OverhangWithOutputOfFlatSandLoad.
-                this.ZoneFloorPlanGutterOverhang = this.CalcWall.ZoneFloorPlanGutterOverhang(this.OnRectangleMouseLeftButtonDown, this.ZoneFloorPlanGutterOverhang, this.OverhangType == RadioButtonsOverhang.OverhangWithOutputOfFlatSandLoad);
-                this.ZoneFloorPlanGutterOverhangCross = new System.Windows.Controls.Canvas();
+                this.FloorPlan = this.CalcWall.ZoneFloorPlanGutterOverhang(this.OnRectangleMouseLeftButtonDown, this.EaveZoneShape, this.OverhangType == RadioButtonsOverhang.OverhangWithOutputOfFlatSandLoad);
+                this.FloorPlanCross = new System.Windows.Controls.Canvas();
             }
 
             // Longitudinal
@@ -944,39 +933,36 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
         /// </summary>
         public override void AddWallPages()
         {
-            var index = this.GetNavigationItemIndex(typeof(Pelvilor.ClimaLoads.Views.Wind.WallCpeBR), typeof(Pelvilor.ClimaLoads.Views.Wind.RoofW10BR));
+            var index = this.FindPrevPageIndex(typeof(Pelvilor.ClimaLoads.Views.Wind.WallCpeBR), typeof(Pelvilor.ClimaLoads.Views.Wind.RoofW10BR));
             if (index >= 0)
             {
 
-                (this.NavigationItems as IList<NavigatorItemViewModel>).Insert(++index, new NavigatorItemViewModel()
+                (this.Navigator as IList<NavigatorItemViewModel>).Insert(++index, new NavigatorItemViewModel()
                 {
-                    ViewIndex = 6,
-                    Name = Resources.Properties.Resources.PlanWall_Cpe,
-                    IsVisible = true,
-                    ViewModel = new Views.Wind.WallCpeBR(),
+                    Id = 6,
+                    Header = Properties.Resources.WallCpe,
+                    Page = new Views.Wind.WallCpeBR(),
                     PrintChecked = false,
                     SubCaption = true,
-                    ViewState = this.ViewState,
+                    OpenFromModule = this.ViewState,
                 });
-                (this.NavigationItems as IList<NavigatorItemViewModel>).Insert(++index, new NavigatorItemViewModel()
+                (this.Navigator as IList<NavigatorItemViewModel>).Insert(++index, new NavigatorItemViewModel()
                 {
-                    ViewIndex = 7,
-                    Name = Resources.Properties.Resources.PlanWall_Cpi,
-                    IsVisible = true,
-                    ViewModel = new Views.Wind.WallCpiBR(),
+                    Id = 7,
+                    Header = Properties.Resources.WallCpi,
+                    Page = new Views.Wind.WallCpiBR(),
                     PrintChecked = false,
                     SubCaption = true,
-                    ViewState = this.ViewState,
+                    OpenFromModule = this.ViewState,
                 });
-                (this.NavigationItems as IList<NavigatorItemViewModel>).Insert(++index, new NavigatorItemViewModel()
+                (this.Navigator as IList<NavigatorItemViewModel>).Insert(++index, new NavigatorItemViewModel()
                 {
-                    ViewIndex = 8,
-                    Name = Resources.Properties.Resources.PlanWall_W10,
-                    IsVisible = true,
-                    ViewModel = new Views.Wind.WallW10BR(),
+                    Id = 8,
+                    Header = Properties.Resources.WallW10,
+                    Page = new Views.Wind.WallW10BR(),
                     PrintChecked = false,
                     SubCaption = true,
-                    ViewState = this.ViewState,
+                    OpenFromModule = this.ViewState,
                 });
             }
         }
@@ -1000,7 +986,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                      item = 0d;
                      if (this.DefaultBaseWindSpeed < item - 0.001)
                      {
-                         result = string.Format(Resources.Properties.Resources.ErrMsgValueIsLessThan, item, string.Empty);
+                         result = string.Format(Pelvilor.Resources.Properties.Resources.ErrMsgValueIsLessThan, item, string.Empty);
                      }
                  })
                 .AddAction(() => (object)this.SeasonCoefficient, () =>
@@ -1008,7 +994,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                      item = 0.01;
                      if (this.SeasonCoefficient < item - 0.001)
                      {
-                         result = string.Format(Resources.Properties.Resources.ErrMsgValueIsLessThan, item, string.Empty);
+                         result = string.Format(Pelvilor.Resources.Properties.Resources.ErrMsgValueIsLessThan, item, string.Empty);
                      }
                  })
                 .AddAction(() => (object)this.WindDirectionCoefficient, () =>
@@ -1016,7 +1002,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                      item = 0.01;
                      if (this.WindDirectionCoefficient < item - 0.001)
                      {
-                         result = string.Format(Resources.Properties.Resources.ErrMsgValueIsLessThan, item, string.Empty);
+                         result = string.Format(Pelvilor.Resources.Properties.Resources.ErrMsgValueIsLessThan, item, string.Empty);
                      }
                  })
                 .AddAction(() => (object)this.OrographyCoefficient, () =>
@@ -1024,7 +1010,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                      item = 0.01;
                      if (this.OrographyCoefficient < item - 0.001)
                      {
-                         result = string.Format(Resources.Properties.Resources.ErrMsgValueIsLessThan, item, string.Empty);
+                         result = string.Format(Pelvilor.Resources.Properties.Resources.ErrMsgValueIsLessThan, item, string.Empty);
                      }
                  })
                 .AddAction(() => (object)this.CpiWallInternalSuction, () =>
@@ -1067,7 +1053,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                     item = 0d;
                     if (this.WideD < item - 0.001)
                     {
-                        result = string.Format(Resources.Properties.Resources.ErrMsgValueIsLessThan, item, string.Empty);
+                        result = string.Format(Pelvilor.Resources.Properties.Resources.ErrMsgValueIsLessThan, item, string.Empty);
                     }
                 })
                 .AddAction(() => (object)this.LengthB, () =>
@@ -1075,7 +1061,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                     item = 0d;
                     if (this.LengthB < item - 0.001)
                     {
-                        result = string.Format(Resources.Properties.Resources.ErrMsgValueIsLessThan, item, string.Empty);
+                        result = string.Format(Pelvilor.Resources.Properties.Resources.ErrMsgValueIsLessThan, item, string.Empty);
                     }
                 })
                 .AddAction(() => (object)this.HeightArc, () =>
@@ -1083,7 +1069,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                     item = 0d;
                     if (this.HeightArc < item - 0.001)
                     {
-                        result = string.Format(Resources.Properties.Resources.ErrMsgValueIsLessThan, item, string.Empty);
+                        result = string.Format(Pelvilor.Resources.Properties.Resources.ErrMsgValueIsLessThan, item, string.Empty);
                     }
                 })
                 .AddAction(() => (object)this.Phi, () =>
@@ -1178,7 +1164,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
 
             var contentPrintSetting = new Views.Wind.PrintSettingBRView() { DataContext = model };
 
-            contentPrintSetting.SetVisibilityModel(this.ViewState);
+            contentPrintSetting.SetVisibityOfItems(this.ViewState);
 
             var dialogWindow = new DialogWindow(true, false)
             {
@@ -1199,7 +1185,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                 this.PrintCpnetTable = contentPrintSettingView.FirstItemCheckBox.IsChecked.Value;
 
                 // Canopies never print the plan-roof Cpnet table, whatever the dialog shows.
-                if (this.GroupType == RadioButtonsRoofType.SaddleShed || this.GroupType == RadioButtonsRoofType.Countertop)
+                if (this.RoofType == RadioButtonsRoofType.SaddleShed || this.RoofType == RadioButtonsRoofType.Countertop)
                 {
                     this.PrintCpnetTablePlanRoof = false;
                 }
@@ -1252,67 +1238,63 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
         {
             if (ViewState == ViewState.WindEvlatra || ViewState == ViewState.CpiEvlatra)
             {
-                var index = this.GetNavigationItemIndex(typeof(Pelvilor.ClimaLoads.Views.Wind.EvlatraBR), typeof(Pelvilor.ClimaLoads.Views.Wind.WallW10BR));
+                var index = this.FindPrevPageIndex(typeof(Pelvilor.ClimaLoads.Views.Wind.EvlatraBR), typeof(Pelvilor.ClimaLoads.Views.Wind.WallW10BR));
                 if (index >= 0)
                 {
-                    (this.NavigationItems as IList<NavigatorItemViewModel>).Insert(++index, new NavigatorItemViewModel()
+                    (this.Navigator as IList<NavigatorItemViewModel>).Insert(++index, new NavigatorItemViewModel()
                     {
-                        ViewIndex = index,
-                        Name = Resources.Properties.Resources.PressureDistribution,
-                        IsVisible = true,
-                        ViewModel = new Views.Wind.EvlatraWallBR(),
+                        Id = index,
+                        Header = Properties.Resources.Evlatra,
+                        Page = new Views.Wind.EvlatraWallBR(),
                         PrintChecked = false,
                         SubCaption = true,
-                        ViewState = this.ViewState,
+                        OpenFromModule = this.ViewState,
                     });
                 }
 
                 if (index < 0)
                 {
-                    index = this.GetNavigationItemIndex(typeof(Pelvilor.ClimaLoads.Views.Wind.Evlatra), typeof(Pelvilor.ClimaLoads.Views.Wind.RoofW10BR));
+                    index = this.FindPrevPageIndex(typeof(Pelvilor.ClimaLoads.Views.Wind.Evlatra), typeof(Pelvilor.ClimaLoads.Views.Wind.RoofW10BR));
                     index++;
-                    (this.NavigationItems as IList<NavigatorItemViewModel>).Insert(index, new NavigatorItemViewModel()
+                    (this.Navigator as IList<NavigatorItemViewModel>).Insert(index, new NavigatorItemViewModel()
                     {
-                        ViewIndex = 11,
-                        Name = Resources.Properties.Resources.PressureDistribution,
-                        IsVisible = true,
-                        ViewModel = new Views.Wind.EvlatraWallBR(),
+                        Id = 11,
+                        Header = Properties.Resources.Evlatra,
+                        Page = new Views.Wind.EvlatraWallBR(),
                         PrintChecked = false,
                         SubCaption = true,
-                        ViewState = this.ViewState,
+                        OpenFromModule = this.ViewState,
                     });
                 }
             }
             else
             {
-                var index = this.GetNavigationItemIndex(typeof(Pelvilor.ClimaLoads.Views.Wind.EvlatraBR), typeof(Pelvilor.ClimaLoads.Views.Wind.WallW10BR));
+                var index = this.FindPrevPageIndex(typeof(Pelvilor.ClimaLoads.Views.Wind.EvlatraBR), typeof(Pelvilor.ClimaLoads.Views.Wind.WallW10BR));
                 if (index >= 0)
                 {
-                    (this.NavigationItems as IList<NavigatorItemViewModel>).Insert(++index, new NavigatorItemViewModel()
+                    (this.Navigator as IList<NavigatorItemViewModel>).Insert(++index, new NavigatorItemViewModel()
                     {
-                        ViewIndex = index,
-                        Name = Resources.Properties.Resources.PressureDistribution,
-                        IsVisible = true,
-                        ViewModel = new Views.Wind.EvlatraBR(),
+                        Id = index,
+                        Header = Properties.Resources.Evlatra,
+                        Page = new Views.Wind.EvlatraBR(),
                         PrintChecked = true,
                         SubCaption = false,
-                        ViewState = this.ViewState,
+                        OpenFromModule = this.ViewState,
                     });
                 }
 
                 if (index < 0)
                 {
-                    index = this.GetNavigationItemIndex(typeof(Pelvilor.ClimaLoads.Views.Wind.Evlatra), typeof(Pelvilor.ClimaLoads.Views.Wind.RoofW10BR));
+                    index = this.FindPrevPageIndex(typeof(Pelvilor.ClimaLoads.Views.Wind.Evlatra), typeof(Pelvilor.ClimaLoads.Views.Wind.RoofW10BR));
                     index++;
-                    (this.NavigationItems as IList<NavigatorItemViewModel>).Insert(index, new NavigatorItemViewModel()
+                    (this.Navigator as IList<NavigatorItemViewModel>).Insert(index, new NavigatorItemViewModel()
                     {
-                        ViewIndex = 9,
-                        Name = Resources.Properties.Resources.PressureDistribution,
-                        IsVisible = true,
-                        ViewModel = new Views.Wind.EvlatraBR(),
+                        Id = 9,
+                        Header = Properties.Resources.Evlatra,
+                        Page = new Views.Wind.EvlatraBR(),
                         PrintChecked = true,
                         SubCaption = false,
-                        ViewState = this.ViewState,
+                        OpenFromModule = this.ViewState,
                     });
                 }
             }
@@ -1332,16 +1314,16 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
             switch (obj)
             {
                 case ActionType.Calculate:
-                    Logger.LogDebug(string.Format("ViewState {0}", this.SelectedNavigationItem.ViewIndex), null);
+                    Logger.LogDebug(string.Format("ViewState {0}", this.CurrentNavigatorItem.Id), null);
 
-                    if (this.SelectedNavigationItem.ViewIndex >= 0)
+                    if (this.CurrentNavigatorItem.Id >= 0)
                     {
                         Logger.LogDebug("ViewIndex >= 0: OnCalculate", null);
                         OnCalculate();
                         this.AutoCalculation = true;
                     }
 
-                    if (this.SelectedNavigationItem.ViewIndex >= 1)
+                    if (this.CurrentNavigatorItem.Id >= 1)
                     {
                         Logger.LogDebug("ViewIndex >= 1: ChangeRoofType", null);
                         this.ChangeRoofType();
@@ -1349,43 +1331,43 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                         this.ChangeSpanType();
                     }
 
-                    if (this.SelectedNavigationItem.ViewIndex >= 3)
+                    if (this.CurrentNavigatorItem.Id >= 3)
                     {
                         Logger.LogDebug("ViewIndex >= 3: OnDrawModel", null);
                         OnDrawModel(false);
                     }
 
-                    if (this.SelectedNavigationItem.ViewIndex >= 4)
+                    if (this.CurrentNavigatorItem.Id >= 4)
                     {
                         Logger.LogDebug("ViewIndex >= 4: OnCalculateCpi", null);
                         OnCalculateCpi(false);
                     }
 
-                    if (this.SelectedNavigationItem.ViewIndex >= 5)
+                    if (this.CurrentNavigatorItem.Id >= 5)
                     {
                         Logger.LogDebug("ViewIndex >= 5: OnCalculateW10", null);
                         this.OnCalculateW10(false);
                     }
 
-                    if (this.SelectedNavigationItem.ViewIndex >= 6)
+                    if (this.CurrentNavigatorItem.Id >= 6)
                     {
                         Logger.LogDebug("ViewIndex >= 6: OnCalculateWallCpe", null);
                         this.OnCalculateWallCpe(false);
                     }
 
-                    if (this.SelectedNavigationItem.ViewIndex >= 7)
+                    if (this.CurrentNavigatorItem.Id >= 7)
                     {
                         Logger.LogDebug("ViewIndex >= 7: OnCalculateWallCpi", null);
                         this.OnCalculateWallCpi(false);
                     }
 
-                    if (this.SelectedNavigationItem.ViewIndex >= 8)
+                    if (this.CurrentNavigatorItem.Id >= 8)
                     {
                         Logger.LogDebug("ViewIndex >= 8: OnCalculateWallW10", null);
                         this.OnCalculateWallW10(false);
                     }
 
-                    if (this.SelectedNavigationItem.ViewIndex >= 9)
+                    if (this.CurrentNavigatorItem.Id >= 9)
                     {
                         Logger.LogDebug("ViewIndex >= 9: OnCalculateEvlatra", null);
                         OnCalculateEvlatra();
@@ -1394,7 +1376,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                     // && binds tighter than ||, so this reads as ViewIndex >= 9, or ViewIndex >= 8
                     // with the EvlatraWallBR page selected. For ViewIndex 9 and above, this block and
                     // the one before it both run OnCalculateEvlatra.
-                    if (this.SelectedNavigationItem.ViewIndex >= 9 || this.SelectedNavigationItem.ViewIndex >= 8 && this.SelectedNavigationItem.ViewModel is Views.Wind.EvlatraWallBR)
+                    if (this.CurrentNavigatorItem.Id >= 9 || this.CurrentNavigatorItem.Id >= 8 && this.CurrentNavigatorItem.Page is Views.Wind.EvlatraWallBR)
                     {
                         Logger.LogDebug("ViewIndex >= 9: OnCalculateEvlatra", null);
                         OnCalculateEvlatra();
@@ -1415,7 +1397,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
 
                 case ActionType.ShelterSettings:
                     Logger.LogDebug("case ActionType.ShelterSettings:", null);
-                    ShelterSettings();
+                    OnShowShelterSettings();
                     break;
 
                 case ActionType.Confirm:
@@ -1436,18 +1418,18 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
         {
             var model = GetModel();
 
-            if (this.ZoneStateModel == RadioButtonZoneData.Roof)
+            if (this.IndexNavigator == RadioButtonZoneData.Roof)
             {
-                this.CalcWall.CalulateEvlatra(ref model, this.OverhangType == RadioButtonsOverhang.OverhangWithOutputOfFlatSandLoad);
+                this.CalcWall.CalulateEvlatra(ref model);
             }
-            else if (this.ZoneStateModel == RadioButtonZoneData.Wall)
+            else if (this.IndexNavigator == RadioButtonZoneData.Wall)
             {
                 if (this.CalcWall is Pelvilor.CalcController.Wind.BR.WindCalcWallBR calcWall)
                 {
                     calcWall.CalulateEvlatra(ref model);
                 }
             }
-            else if (this.ZoneStateModel == RadioButtonZoneData.WallTransverse)
+            else if (this.IndexNavigator == RadioButtonZoneData.WallTransverse)
             {
                 if (this.CalcWall is Pelvilor.CalcController.Wind.BR.WindCalcWallBR calcWallCross)
                 {
@@ -1460,33 +1442,33 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
             }
             this.SetModel(model);
 
-            this.ModelEvlatra = Calc.GetEvlatraModel(this.ModelResult.LongitudinalWind);
+            this.ModelEVLATRALongitudinalWind = Calc.GetEvlatraModel(this.EvlatraResult.LongitudinalWind);
 
             this.EvlatraCalculate = true;
 
-            this.ModelEvlatraWall = Calc.GetEvlatraModel(this.ModelResult.LongitudinalWallWind);
+            this.ModelEVLATRALongitudinalWallWind = Calc.GetEvlatraModel(this.EvlatraResult.LongitudinalWallWind);
 
-            this.ModelEvlatraCrossWall = Calc.GetEvlatraModel(this.ModelResult.CrossWallWind);
+            this.ModelEVLATRACrossWallWind = Calc.GetEvlatraModel(this.EvlatraResult.CrossWallWind);
 
             if (this.CalcWall is Pelvilor.CalcController.Wind.BR.WindCalcWallBR calcWall2)
             {
-                if (ZoneStateModel == RadioButtonZoneData.Wall)
+                if (IndexNavigator == RadioButtonZoneData.Wall)
                 {
-                    this.ZoneFloorPlanInternalWall = calcWall2.GetZoneModel(model);
-                    this.ZoneFloorPlanInternalWallCross = calcWall2.GetZoneModelCross(model);
+                    this.ZoneModel = calcWall2.GetZoneModel(model);
+                    this.ZoneModelCross = calcWall2.GetZoneModelCross(model);
                 }
-                else if (ZoneStateModel == RadioButtonZoneData.WallTransverse)
+                else if (IndexNavigator == RadioButtonZoneData.WallTransverse)
                 {
-                    this.ZoneFloorPlanInternalWall = calcWall2.GetZoneRotateModel(model);
-                    this.ZoneFloorPlanInternalWallCross = calcWall2.GetZoneRotateModelCross(model);
+                    this.ZoneModel = calcWall2.GetZoneRotateModel(model);
+                    this.ZoneModelCross = calcWall2.GetZoneRotateModelCross(model);
                 }
             }
 
-            if (ZoneStateModel == RadioButtonZoneData.Roof)
+            if (IndexNavigator == RadioButtonZoneData.Roof)
             {
                 this.CalcWall.Model = model;
-                this.ZoneFloorPlanGutterOverhang = this.CalcWall.ZoneFloorPlanGutterOverhang(this.OnRectangleMouseLeftButtonDown, this.ZoneFloorPlanGutterOverhang, this.OverhangType == RadioButtonsOverhang.OverhangWithOutputOfFlatSandLoad);
-                this.ZoneFloorPlanGutterOverhangCross = new System.Windows.Controls.Canvas();
+                this.FloorPlan = this.CalcWall.ZoneFloorPlanGutterOverhang(this.OnRectangleMouseLeftButtonDown, this.EaveZoneShape, this.OverhangType == RadioButtonsOverhang.OverhangWithOutputOfFlatSandLoad);
+                this.FloorPlanCross = new System.Windows.Controls.Canvas();
                 // In the internal-wall state, the overhang plan replaces the pressure diagram,
                 // which is hidden.
                 this.ModelEvlatraVisibility = false;
@@ -1494,11 +1476,11 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
             else
             {
                 // The roof pressure diagram is shown for every type except DuopitchCanopy.
-                this.ModelEvlatraVisibility = GroupType != RadioButtonsRoofType.SaddleShed;
+                this.ModelEvlatraVisibility = RoofType != RadioButtonsRoofType.SaddleShed;
 
-                this.ZoneFloorPlanGutterOverhang = Calc.GetZoneModel(this.OnRectangleMouseLeftButtonDown, model, this.ZoneFloorPlanGutterOverhang, this.ViewState);
-                this.ZoneFloorPlanGutterOverhangCross = Calc.GetZoneModelCross(this.OnRectangleMouseLeftButtonDown2, model, this.ZoneFloorPlanGutterOverhangCross, this.ViewState);
-                this.ModelEvlatraCrossWind = Calc.GetEvlatraModel(this.ModelResult.CrossWind);
+                this.FloorPlan = Calc.GetZoneModel(this.OnRectangleMouseLeftButtonDown, model, this.EaveZoneShape, this.ViewState);
+                this.FloorPlanCross = Calc.GetZoneModelCross(this.OnRectangleMouseLeftButtonDown2, model, this.EaveZoneShapeCross, this.ViewState);
+                this.ModelEVLATRACrossWind = Calc.GetEvlatraModel(this.EvlatraResult.CrossWind);
             }
         }
 
@@ -1508,18 +1490,17 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
         /// </summary>
         public override void AddCpiPage()
         {
-            var index = this.GetNavigationItemIndex(typeof(Pelvilor.ClimaLoads.Views.Wind.RoofCpi), typeof(Pelvilor.ClimaLoads.Views.Wind.RoofW10BR));
+            var index = this.FindPrevPageIndex(typeof(Pelvilor.ClimaLoads.Views.Wind.RoofCpi), typeof(Pelvilor.ClimaLoads.Views.Wind.RoofW10BR));
             if (index >= 0)
             {
-                (this.NavigationItems as IList<NavigatorItemViewModel>).Insert(index, new NavigatorItemViewModel()
+                (this.Navigator as IList<NavigatorItemViewModel>).Insert(index, new NavigatorItemViewModel()
                 {
-                    ViewIndex = 4,
-                    Name = Resources.Properties.Resources.PlanRoof_Cpi,
-                    IsVisible = true,
-                    ViewModel = new Views.Wind.RoofCpi(),
+                    Id = 4,
+                    Header = Properties.Resources.RoofCpi,
+                    Page = new Views.Wind.RoofCpi(),
                     PrintChecked = true,
                     SubCaption = false,
-                    ViewState = this.ViewState,
+                    OpenFromModule = this.ViewState,
                 });
             }
         }
