@@ -14,8 +14,8 @@ namespace Pelvilor.Common.Report.Language
     }
 
     /// <summary>
-    /// The wind report in the report culture (Holders.WindLoadReportBuilder), with the screen's
-    /// formula values written as extra columns beside the model's values.
+    /// The wind report in the report culture (Holders.WindLoadReportBuilder); the screen's formula
+    /// values are handed on to the builder's columns.
     /// </summary>
     public class ReportLanguage
     {
