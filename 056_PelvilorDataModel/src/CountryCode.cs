@@ -68,7 +68,10 @@ namespace Pelvilor.DataModel
         CL,
         USA1,
         USA2,
-        Unspecified, Default, SL
+        Unspecified, Default, SL,
+        AE1,
+        BE1,
+        BE2
     };
 
 }

@@ -26,6 +26,10 @@ namespace Pelvilor.DataModel
         SelfStabilityEffect,
         IntermediateBracing,
         Both,
-        HorizontalStable
+        HorizontalStable,
+        Purline,
+        DoubleMW,
+        Rk0,
+        PartiallyRestricted
     }
 }

@@ -15,6 +15,7 @@ namespace Pelvilor.DataModel
         Eaves,
         InsulatedLight,
         Wbs,
-        WithTrays
+        WithTrays,
+        SandwichWallPanel
     }
 }

@@ -11,6 +11,7 @@ namespace Pelvilor.DataModel.Purlins
         Reduced = EffectiveD,
         Positive = Effective,
         TorsionalBendingStiffness = 4,
-        WithFixtureDeflection = 8
+        WithFixtureDeflection = 8,
+        AfterReleasing = 16
     }
 }

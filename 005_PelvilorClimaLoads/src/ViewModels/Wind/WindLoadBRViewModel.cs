@@ -191,17 +191,17 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                     this.BuildingClass = BuildingClass.C;
                 }
 
-                this.SelectedZone = 0;
+                this.SetSelectBoxLongitudinalSelectedIndex(0);
             }
 
             else if (e.PropertyName == nameof(HeightAtic))
             {
-                this.SelectedZone = 0;
+                this.SetSelectBoxLongitudinalSelectedIndex(0);
             }
 
             if (e.PropertyName == nameof(GabledRoof))
             {
-                this.SelectedZone = 0;
+                this.SetSelectBoxLongitudinalSelectedIndex(0);
                 // ChangeRoofType also resets SelectedZone at its end and rebuilds the zone lists
                 // for the current geometry.
                 this.ChangeRoofType();
@@ -748,7 +748,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
             this.RaisePropertyChanged(() => this.SelectBoxCrossItems);
 
             // Reset zone combo box item index pro refresh.
-            this.SelectedZone = 0;
+            this.SetSelectBoxLongitudinalSelectedIndex(0);
         }
 
         /// <summary>
@@ -896,7 +896,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                 this.SelectBoxCrossItems = Calc.GetZoneCrossForSelectBox(this.ViewState);
                 this.RaisePropertyChanged(() => this.SelectBoxCrossItems);
             }
-            this.SelectedZone = 0;
+            this.SetSelectBoxLongitudinalSelectedIndex(0);
         }
 
         /// <summary>
