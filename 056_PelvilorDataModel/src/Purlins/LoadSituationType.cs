@@ -175,6 +175,9 @@ namespace Pelvilor.DataModel.Purlins
         Uk2,
         Uk4,
         Uk5,
-        Um
+        Um,
+        AccidentPartly,
+        GammaQd,
+        GammaUniform
     }
 }
