@@ -13,7 +13,6 @@ using Pelvilor.DataModel.Purlins;
 using Pelvilor.Common.Tabs;
 using Pelvilor.DataModel.Profiles;
 using Pelvilor.Purlins.Project;
-using Pelvilor.Purlins.Views.SameSpan;
 using Pelvilor.Resources.Properties;
 
 namespace Pelvilor.Purlins.ViewModels

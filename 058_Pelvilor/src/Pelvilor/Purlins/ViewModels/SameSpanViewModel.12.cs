@@ -8,7 +8,6 @@ using Instances;
 using MyToolkit.Messaging;
 using Pelvilor.CalcController;
 using Pelvilor.CalcController.Checks;
-using Pelvilor.CalcController.Loads;
 using Pelvilor.CalcController.Purlins;
 using Pelvilor.CalcController.Results;
 using Pelvilor.ClimaLoads.Services;

@@ -4,7 +4,6 @@ using Pelvilor.CalcController;
 using Pelvilor.CalcController.Checks;
 using Pelvilor.Common;
 using Pelvilor.Common.Tabs;
-using Pelvilor.Common.Utilities;
 using Pelvilor.DataModel;
 using Pelvilor.DataModel.Profiles;
 using Pelvilor.DataModel.Purlins;

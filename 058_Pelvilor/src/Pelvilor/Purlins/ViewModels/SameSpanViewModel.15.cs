@@ -8,7 +8,6 @@ using Pelvilor.ClimaLoads.Services;
 using Pelvilor.Common.LoadForces;
 using Pelvilor.Common.Tabs;
 using Pelvilor.DataModel;
-using Pelvilor.DataModel.Building;
 using Pelvilor.DataModel.Profiles;
 using Pelvilor.DataModel.Purlins;
 using Pelvilor.Purlins.Views;

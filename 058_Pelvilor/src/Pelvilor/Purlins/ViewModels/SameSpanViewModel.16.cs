@@ -5,17 +5,11 @@ using Instances;
 using MyToolkit.Messaging;
 using Pelvilor.CalcController;
 using Pelvilor.CalcController.Checks;
-using Pelvilor.CalcController.Reports.DataForReport;
 using Pelvilor.Common;
-using Pelvilor.Common.ReportModels;
-using Pelvilor.Common.Utils;
-using Pelvilor.Common.ViewModelBase.CustomEventArgs;
 using Pelvilor.DataModel;
 using Pelvilor.DataModel.Purlins;
 using Pelvilor.DataModel.Wind;
-using Pelvilor.Purlins.Properties;
 using Pelvilor.Resources.Properties;
-using Utils = Pelvilor.CalcController.Utils;
 
 namespace Pelvilor.Purlins.ViewModels
 {

@@ -3,22 +3,12 @@ using Microsoft.Win32;
 using MyToolkit.Command;
 using MyToolkit.Mvvm;
 using Pelvilor.Common;
-using Pelvilor.Common.Interfaces;
-using Pelvilor.Common.Main;
-using Pelvilor.Common.Materials;
-using Pelvilor.Common.MVVM;
-using Pelvilor.Common.Note;
 using Pelvilor.Common.Report;
 using Pelvilor.Common.Validation;
 using Pelvilor.ClimaLoads.ViewModels;
 using Pelvilor.Common.Combinations;
-using Pelvilor.DataModel.ClimaLoads;
 using Pelvilor.DataModel;
 using Pelvilor.DataModel.Purlins;
-using Pelvilor.Purlins.ModelController;
-using Pelvilor.Purlins.Reports;
-using Pelvilor.Resources.Services;
-using Pelvilor.Utilities;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -30,8 +20,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using Pelvilor.CalcController;
 using Pelvilor.CalcController.Checks;
-using Pelvilor.CalcController.CheckResults;
-using Pelvilor.CalcController.CheckResults.TalvedexOnePointOneResults;
 
 namespace Pelvilor.Purlins.ViewModels
 {
@@ -44,7 +32,7 @@ namespace Pelvilor.Purlins.ViewModels
 		/// Runs as async void, so every failure must be caught here; an escaping exception would
 		/// not reach any caller.
 		/// </summary>
-		public override async void CalculateAsync(object parameter)
+		public async void CalculateAsync(object parameter)
 		{
 			try
 			{

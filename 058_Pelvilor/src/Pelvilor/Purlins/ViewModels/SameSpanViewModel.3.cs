@@ -1,23 +1,15 @@
 using System;
 using System.Collections.Generic;
 using Pelvilor.Common;
-using Pelvilor.Common.Interface;
 using Pelvilor.DataModel.Wind;
 using Pelvilor.Purlins.Views;
 
 using Microsoft.Win32;
 using Pelvilor.DataModel;
-using Pelvilor.DataModel.Common;
-using Pelvilor.DataModel.Common.Helpers;
-using Pelvilor.DataModel.Common.Validation;
-using Pelvilor.DataModel.Termoizolations;
 using Pelvilor.DataModel.Purlins;
-using Pelvilor.DataModel.Purlins.Settings;
 using Pelvilor.DataModel.Snow;
 using System.Windows.Input;
 using System.ComponentModel.Design;
-using DataModel.Settings;
-using Pelvilor.Common.FileModel;
 using Instances;
 
 namespace Pelvilor.Purlins.ViewModels

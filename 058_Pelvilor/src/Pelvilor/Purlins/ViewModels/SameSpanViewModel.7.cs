@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Instances;
-using LinqExtensions;
 using Pelvilor.DataModel;
 using Pelvilor.Resources;
 using Pelvilor.Common;

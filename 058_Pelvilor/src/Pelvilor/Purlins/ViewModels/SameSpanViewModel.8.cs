@@ -12,7 +12,6 @@ using Pelvilor.DataModel.Wind;
 using Pelvilor.Common.Helpers;
 using System.Windows.Media;
 using Pelvilor.Common.Wind;
-using Sentry;
 using WindLoad = Pelvilor.DataModel.Wind.WindLoad;
 using WindZoneHelper = Pelvilor.Common.Wind.WindZonesHelper;
 

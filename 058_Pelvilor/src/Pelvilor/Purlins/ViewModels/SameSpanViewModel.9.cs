@@ -9,9 +9,7 @@ using Pelvilor.Common.Scene;
 using Pelvilor.DataModel;
 using Pelvilor.DataModel.Purlins;
 using Pelvilor.DataModel.Wind;
-using Pelvilor.Resources.Calculators;
 using CI;
-using CI.Model;
 using MyToolkit;
 using Prism.Commands;
 
