@@ -226,11 +226,11 @@ namespace Pelvilor.Purlins.ViewModels
             // for StabilityRestriction.IntoDetail.
             if (BottomFlangeRestraint == DataModel.StabilityRestriction.IntoDetail)
             {
-               PurlinSettings.Distorsion = true;
+               CalculationSettings.Distorsion = true;
             }
             else
             {
-               PurlinSettings.Distorsion = false;
+               CalculationSettings.Distorsion = false;
             }
             RaisePropertyChanged(StringTable.DecodeString(13482));
          }
@@ -441,7 +441,7 @@ namespace Pelvilor.Purlins.ViewModels
             // forced and locked. At or below RoofAngleMax, special metal is chosen, and it is also
             // locked when the angle is under RoofAngleMin. The checks run in this order, so the
             // last one that applies decides whether the type stays editable.
-            if (RoofAngle * 180 / Math.PI > PurlinSettings.RoofAngleMax * 180 / Math.PI)
+            if (RoofAngle * 180 / Math.PI > CalculationSettings.RoofAngleMax * 180 / Math.PI)
             {
                SelectedRoofType = RoofType.TrapezeSheeting;
                RaisePropertyChanged(StringTable.DecodeString(15757));
@@ -450,13 +450,13 @@ namespace Pelvilor.Purlins.ViewModels
             }
 
 
-            if (RoofAngle * 180 / Math.PI <= PurlinSettings.RoofAngleMax * 180 / Math.PI)
+            if (RoofAngle * 180 / Math.PI <= CalculationSettings.RoofAngleMax * 180 / Math.PI)
             {
                SelectedRoofType = RoofType.SpecialMetal;
                RaisePropertyChanged(StringTable.DecodeString(15757));
             }
 
-            if (RoofAngle * 180 / Math.PI < PurlinSettings.RoofAngleMin * 180 / Math.PI)
+            if (RoofAngle * 180 / Math.PI < CalculationSettings.RoofAngleMin * 180 / Math.PI)
             {
                SelectedRoofType = RoofType.SpecialMetal;
                RaisePropertyChanged(StringTable.DecodeString(15757));
