@@ -25,7 +25,13 @@ namespace Pelvilor.DataModel
         CheckDesignBehaviourOfDownFlange = 1 << 4,
         CheckLateralBucklingAllowanceOfDownFlange = 1 << 5,
         CheckDistortionBucklingAllowanceOfDownFlange = 1 << 6,
-        Snizit_Lcr_na_0_9_vzdalenosti_prurazu = 1 << 7
+        Snizit_Lcr_na_0_9_vzdalenosti_prurazu = 1 << 7,
+        LTVY = 1 << 8,
+        LTVZ = 1 << 9,
+        Mrk = 1 << 10,
+        SLSDeflection = 1 << 11,
+        TouchingFlanges = 1 << 12,
+        ULS = 1 << 13
     }
 
 }

@@ -33,6 +33,12 @@ namespace Pelvilor.DataModel
         PartiallyRestricted,
         At1Flange,
         Stability,
-        Sls
+        Sls,
+        AllSupportedPurlin,
+        Common,
+        Full,
+        LateralBuckling,
+        Partial,
+        x
     }
 }

@@ -211,6 +211,17 @@ namespace Pelvilor.DataModel
         SnowCombiA_QS,
         SnowCombiG_QS,
         Temperature_TAS,
-        WindBreakerAccidental_QW
+        WindBreakerAccidental_QW,
+        Live,
+        Wind90,
+        Wind180,
+        UKStatic,
+        UDL,
+        SnowAndUDL,
+        FaceLoadXMin,
+        FaceLoadXMax,
+        FaceLoadXMinMax,
+        uRatioNew,
+        sRatio
     }
 }

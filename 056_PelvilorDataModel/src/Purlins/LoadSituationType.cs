@@ -179,6 +179,10 @@ namespace Pelvilor.DataModel.Purlins
         DEW,
         DEWinPress,
         Independent,
-        LoadingDownUp
+        LoadingDownUp,
+        AccidentPartly,
+        GammaQd,
+        GammaUniform,
+        LS8_T_SLS
     }
 }

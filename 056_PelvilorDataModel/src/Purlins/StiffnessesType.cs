@@ -13,6 +13,8 @@ namespace Pelvilor.DataModel.Purlins
         TorsionalBendingStiffness = 4,
         WithFixtureDeflection = 8,
         AfterReleasing = 16,
-        UserInput
+        UserInput,
+        NonCracked = 32,
+        qz = 64
     }
 }
