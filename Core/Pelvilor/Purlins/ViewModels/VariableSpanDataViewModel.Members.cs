@@ -1,8 +1,11 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.ComponentModel;
 using System.Windows;
+using System.Windows.Input;
 using Pelvilor.CalcController;
 using Pelvilor.Common;
+using Pelvilor.Common.Scene;
 using Pelvilor.DataModel;
 using Pelvilor.DataModel.Purlins;
 
@@ -112,7 +115,7 @@ namespace Pelvilor.Purlins.ViewModels
         public bool ExtendedInput { get; set; }
         public bool IsSettingsExtended => this.ExtendedInput;
         public string NoteLine { get; set; }
-        public double SlopeAroundX => this.RoofAngle;
+        public double SlopeAroundX { get => this.RoofAngle; set => this.RoofAngle = value; }
         public double Data_SlopeAroundX => this.RoofAngle;
         public StabilityRestriction Data_StabilityRestriction => this.PurlinStability;
         public StabilityRestriction Design { get => this.PurlinStability; set => this.PurlinStability = value; }
@@ -215,6 +218,196 @@ namespace Pelvilor.Purlins.ViewModels
         private static class MainToolbarConstants
         {
             internal const string EventActionCalculation = "Calculation";
+        }
+
+        public ICommand CalculateCommand { get; }
+        public IEnumerable<ListItemData> LoadSituationTypesForComboBox => this.LoadSituationItems;
+
+        private void AfterCountrySwitched(CountryCode countryCode) => this.CountryCode = countryCode;
+
+        private void OpenHelp() => Help.ShowHelp("VariableSpan.html");
+
+        /// <summary>Reads a stored application setting by its name.</summary>
+        private static class ApplicationSettings
+        {
+            internal static T GetSetting<T>(string name) =>
+                (T)typeof(IApplicationSettings).GetProperty(name).GetValue(CommonServiceLocator.ServiceLocator.Current.GetInstance<IApplicationSettings>());
+        }
+
+        public WindSnowScene SnowDriftsScene => this.Scene2DSnowLeft;
+        public WindSnowScene AccidentalSnowScene => this.Scene2DSnowRight;
+        public IEnumerable<int> StrutResults => this.spanViewModels?.Select(x => x.Struts);
+
+        protected override string Title => Pelvilor.Resources.Properties.Resources.Purlins;
+        protected override string Subtitle => Pelvilor.Resources.Properties.Resources.TabTitle_VariableSpan;
+        protected override string EventCategory => "Steel Purlins - Variable Span";
+
+        /// <summary>The inputs are checked as a whole by VariableSpanDataTools.Validate when calculating.</summary>
+        protected override PropertyError? ValidateProperty(string propertyName, int index = -1) => null;
+
+        public override void InitializeViewModel(CountryCode countryCode)
+        {
+            this.CountryCode = countryCode;
+            this.ApplyCountryDefaults(countryCode);
+        }
+
+        public override VariableSpanData GetModel() => new VariableSpanData
+            {
+                Version = this.Version,
+                CountryCode = this.CountryCode,
+                Altitude = this.Altitude,
+                Bays = this.Bays,
+                DeadLoad = this.DeadLoad,
+                DeflectionLimit = this.DeflectionLimit,
+                DeflectionLimit2 = this.DeflectionLimit2,
+                ImposedLoad = this.ImposedLoad,
+                ImposedLoad2 = this.ImposedLoad2,
+                IsNormalForce = this.IsNormalForce,
+                IsPointForce = this.IsPointForce,
+                IsSecondOrder = this.IsSecondOrder,
+                IsSnowAccumulation = this.IsSnowAccumulation,
+                IsSnowAccumulationLeftEnd = this.IsSnowAccumulationLeftEnd,
+                IsSnowAccumulationRightEnd = this.IsSnowAccumulationRightEnd,
+                LoadSituation = this.LoadSituation,
+                LoadWidth = this.LoadWidth,
+                NeglectSelfWeight = this.NeglectSelfWeight,
+                NormalForce = this.NormalForce,
+                NumberOfBays = this.NumberOfBays,
+                OverlapsType = this.OverlapsType,
+                PurlinStability = this.PurlinStability,
+                RoofAngle = this.RoofAngle,
+                SimpleAnalysisModel = this.SimpleAnalysisModel,
+                SnowAccuLeft = this.SnowAccuLeft,
+                SnowAccuLeftLength = this.SnowAccuLeftLength,
+                SnowAccuRight = this.SnowAccuRight,
+                SnowAccuRightLength = this.SnowAccuRightLength,
+                SnowAcExsdAccuLeft = this.SnowAcExsdAccuLeft,
+                SnowAcExsdAccuLeftLength = this.SnowAcExsdAccuLeftLength,
+                SnowAcExsdAccuRight = this.SnowAcExsdAccuRight,
+                SnowAcExsdAccuRightLength = this.SnowAcExsdAccuRightLength,
+                SnowAcExsfAccuLeft = this.SnowAcExsfAccuLeft,
+                SnowAcExsfAccuLeftLength = this.SnowAcExsfAccuLeftLength,
+                SnowAcExsfAccuRight = this.SnowAcExsfAccuRight,
+                SnowAcExsfAccuRightLength = this.SnowAcExsfAccuRightLength,
+                SnowLoad = this.SnowLoad,
+                SnowLoadAcExsf = this.SnowLoadAcExsf,
+                StiffForDefl = this.StiffForDefl,
+                StrutsInput = this.StrutsInput,
+                SupplementaryLoad = this.SupplementaryLoad,
+                WindPressure = this.WindPressure,
+                WindUplift = this.WindUplift,
+                BayForcesExtremeCoeff = this.BayForcesExtremeCoeff,
+                SandwichPanelDataPUR = this.SandwichPanelDataPUR,
+                SandwichPanelDataMW = this.SandwichPanelDataMW,
+                Condition_ForSP = this.Condition_ForSP,
+                ProjectNote = this.ProjectNote,
+                FireResistanceData = this.FireResistanceData,
+                IsSnowDriftsLeft = this.IsSnowDriftsLeft,
+                IsSnowDriftsRight = this.IsSnowDriftsRight,
+                IsSnowDriftsAcc1Left = this.IsSnowDriftsAcc1Left,
+                IsSnowDriftsAcc2Left = this.IsSnowDriftsAcc2Left,
+                IsSnowDriftsAcc1Right = this.IsSnowDriftsAcc1Right,
+                IsSnowDriftsAcc2Right = this.IsSnowDriftsAcc2Right,
+                SnowDriftsLeft = this.SnowDriftsLeft,
+                SnowDriftsRight = this.SnowDriftsRight,
+                SnowData = this.SnowData,
+                NumberOfWindZonesUplift = this.NumberOfWindZonesUplift,
+                WindZonesUplift = this.WindZonesUplift,
+                NumberOfWindZonesPressure = this.NumberOfWindZonesPressure,
+                WindZonesPressure = this.WindZonesPressure,
+                SnowLoadAcc1 = this.SnowLoadAcc1,
+                SnowLoadAcc2 = this.SnowLoadAcc2,
+                SnowDriftsAcc1Left = this.SnowDriftsAcc1Left,
+                SnowDriftsAcc2Left = this.SnowDriftsAcc2Left,
+                SnowDriftsAcc1Right = this.SnowDriftsAcc1Right,
+                SnowDriftsAcc2Right = this.SnowDriftsAcc2Right,
+                IsSnowLoadAcc_1 = this.IsSnowLoadAcc_1,
+                IsSnowLoadAcc_2 = this.IsSnowLoadAcc_2,
+                IsLoadForces = this.IsLoadForces,
+                LoadForces = this.LoadForces,
+                CombinationsAndLoadCases = this.CombinationsAndLoadCases,
+                CalculationSettings = this.CalculationSettings,
+                ProfileDepth = this.ProfileDepth,
+            };
+
+        public override void SetModel(VariableSpanData model)
+        {
+            this.CountryCode = model.CountryCode;
+            this.Version = model.Version;
+            this.Altitude = model.Altitude;
+            this.Bays = model.Bays;
+            this.DeadLoad = model.DeadLoad;
+            this.DeflectionLimit = model.DeflectionLimit;
+            this.DeflectionLimit2 = model.DeflectionLimit2;
+            this.ImposedLoad = model.ImposedLoad;
+            this.ImposedLoad2 = model.ImposedLoad2;
+            this.IsNormalForce = model.IsNormalForce;
+            this.IsPointForce = model.IsPointForce;
+            this.IsSecondOrder = model.IsSecondOrder;
+            this.IsSnowAccumulation = model.IsSnowAccumulation;
+            this.IsSnowAccumulationLeftEnd = model.IsSnowAccumulationLeftEnd;
+            this.IsSnowAccumulationRightEnd = model.IsSnowAccumulationRightEnd;
+            this.LoadSituation = model.LoadSituation;
+            this.LoadWidth = model.LoadWidth;
+            this.NeglectSelfWeight = model.NeglectSelfWeight;
+            this.NormalForce = model.NormalForce;
+            this.NumberOfBays = model.NumberOfBays;
+            this.OverlapsType = model.OverlapsType;
+            this.PurlinStability = model.PurlinStability;
+            this.RoofAngle = model.RoofAngle;
+            this.SimpleAnalysisModel = model.SimpleAnalysisModel;
+            this.SnowAccuLeft = model.SnowAccuLeft;
+            this.SnowAccuLeftLength = model.SnowAccuLeftLength;
+            this.SnowAccuRight = model.SnowAccuRight;
+            this.SnowAccuRightLength = model.SnowAccuRightLength;
+            this.SnowAcExsdAccuLeft = model.SnowAcExsdAccuLeft;
+            this.SnowAcExsdAccuLeftLength = model.SnowAcExsdAccuLeftLength;
+            this.SnowAcExsdAccuRight = model.SnowAcExsdAccuRight;
+            this.SnowAcExsdAccuRightLength = model.SnowAcExsdAccuRightLength;
+            this.SnowAcExsfAccuLeft = model.SnowAcExsfAccuLeft;
+            this.SnowAcExsfAccuLeftLength = model.SnowAcExsfAccuLeftLength;
+            this.SnowAcExsfAccuRight = model.SnowAcExsfAccuRight;
+            this.SnowAcExsfAccuRightLength = model.SnowAcExsfAccuRightLength;
+            this.SnowLoad = model.SnowLoad;
+            this.SnowLoadAcExsf = model.SnowLoadAcExsf;
+            this.StiffForDefl = model.StiffForDefl;
+            this.StrutsInput = model.StrutsInput;
+            this.SupplementaryLoad = model.SupplementaryLoad;
+            this.WindPressure = model.WindPressure;
+            this.WindUplift = model.WindUplift;
+            this.BayForcesExtremeCoeff = model.BayForcesExtremeCoeff;
+            this.SandwichPanelDataPUR = model.SandwichPanelDataPUR;
+            this.SandwichPanelDataMW = model.SandwichPanelDataMW;
+            this.Condition_ForSP = model.Condition_ForSP;
+            this.ProjectNote = model.ProjectNote;
+            this.FireResistanceData = model.FireResistanceData;
+            this.IsSnowDriftsLeft = model.IsSnowDriftsLeft;
+            this.IsSnowDriftsRight = model.IsSnowDriftsRight;
+            this.IsSnowDriftsAcc1Left = model.IsSnowDriftsAcc1Left;
+            this.IsSnowDriftsAcc2Left = model.IsSnowDriftsAcc2Left;
+            this.IsSnowDriftsAcc1Right = model.IsSnowDriftsAcc1Right;
+            this.IsSnowDriftsAcc2Right = model.IsSnowDriftsAcc2Right;
+            this.SnowDriftsLeft = model.SnowDriftsLeft;
+            this.SnowDriftsRight = model.SnowDriftsRight;
+            this.SnowData = model.SnowData;
+            this.NumberOfWindZonesUplift = model.NumberOfWindZonesUplift;
+            this.WindZonesUplift = model.WindZonesUplift;
+            this.NumberOfWindZonesPressure = model.NumberOfWindZonesPressure;
+            this.WindZonesPressure = model.WindZonesPressure;
+            this.SnowLoadAcc1 = model.SnowLoadAcc1;
+            this.SnowLoadAcc2 = model.SnowLoadAcc2;
+            this.SnowDriftsAcc1Left = model.SnowDriftsAcc1Left;
+            this.SnowDriftsAcc2Left = model.SnowDriftsAcc2Left;
+            this.SnowDriftsAcc1Right = model.SnowDriftsAcc1Right;
+            this.SnowDriftsAcc2Right = model.SnowDriftsAcc2Right;
+            this.IsSnowLoadAcc_1 = model.IsSnowLoadAcc_1;
+            this.IsSnowLoadAcc_2 = model.IsSnowLoadAcc_2;
+            this.IsLoadForces = model.IsLoadForces;
+            this.LoadForces = model.LoadForces;
+            this.CombinationsAndLoadCases = model.CombinationsAndLoadCases;
+            this.CalculationSettings = model.CalculationSettings;
+            this.ProfileDepth = model.ProfileDepth;
+            this.UpdateSpans(model);
         }
     }
 }

@@ -286,7 +286,7 @@ namespace Pelvilor.Purlins.ViewModels
                 {
                     var profiles = ProfilesZ.GetInstance(this.CountryCode).Values.Where(this.MatchesProfilePrefix);
                     this.listItems =
-                        profiles.Select(x => new ListItemData { Value = x.Profile, DisplayValue = x.Profile }).ToArray();
+                        profiles.Select(x => new ListItemData { Value = x.Name, DisplayValue = x.Name }).ToArray();
                 }
 
                 return this.listItems;

@@ -462,7 +462,7 @@ namespace Pelvilor.Purlins.ViewModels
                 var span = spans[i];
                 var viewModel = this.spanViewModels[span.Index];
 
-                viewModel.OverlapBegin = span.OverlapBeg;
+                viewModel.OverlapBeg = span.OverlapBeg;
                 viewModel.OverlapEnd = span.OverlapEnd;
             }
         }
