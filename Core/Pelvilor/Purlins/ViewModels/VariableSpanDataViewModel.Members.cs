@@ -8,6 +8,7 @@ using Pelvilor.Common;
 using Pelvilor.Common.Scene;
 using Pelvilor.DataModel;
 using Pelvilor.DataModel.Purlins;
+using Pelvilor.DataModel.Snow;
 
 namespace Pelvilor.Purlins.ViewModels
 {
@@ -408,6 +409,65 @@ namespace Pelvilor.Purlins.ViewModels
             this.CalculationSettings = model.CalculationSettings;
             this.ProfileDepth = model.ProfileDepth;
             this.UpdateSpans(model);
+        }
+
+        public WindSnowScene ClimaLoadsLayout => this.Scene2DSnowLeft;
+        public WindSnowScene ExtendedClimaLoadsLayout => this.Scene2DSnowRight;
+        public ICheckResults Results => this.checkResults;
+        public ResultMessage ModelResult { get; } = new ResultMessage();
+        public object ViewModelResult { get; set; }
+        public ScreenData Data { get; } = new ScreenData();
+        public SnowLoad MeatModel => this.SnowData;
+        public SnowDialogData ViewModelData => new SnowDialogData(this);
+        private double ParameterSnowLoadGroundOrdinarySituationPermanent => this.SnowLoad;
+        private double ParameterSnowLoadAccidental1 => this.SnowLoadAcc1;
+        private double ParameterSnowLoadAccidental2 => this.SnowLoadAcc2;
+        private double p1, p2, p3, p4;
+
+        /// <summary>The largest snow value already entered, seeding the snow dialog.</summary>
+        private double GetMaxSnowFromInputs() => System.Math.Max(this.SnowLoad, System.Math.Max(this.SnowLoadAcc1, this.SnowLoadAcc2));
+
+        public sealed class ResultMessage
+        {
+            public string Message { get; set; }
+        }
+
+        /// <summary>The screen-level inputs whose changes the model listener follows.</summary>
+        public sealed class ScreenData
+        {
+            public StabilityRestriction? StabilityRestriction { get; set; }
+            public bool? ExtendedPurlin { get; set; }
+            public object LoadSettings { get; set; }
+            public object SurroundingConditions { get; set; }
+            public double RoofSlope { get; set; }
+        }
+
+        /// <summary>What the snow dialog is opened with: the current snow model and its accidental flags.</summary>
+        public sealed class SnowDialogData
+        {
+            private readonly VariableSpanDataViewModel owner;
+
+            public SnowDialogData(VariableSpanDataViewModel owner) => this.owner = owner;
+
+            public SnowLoad Span => this.owner.SnowData;
+            public bool Roof => this.owner.IsSnowLoadAcc_1;
+            public bool PurlinsMaterial => this.owner.IsSnowLoadAcc_2;
+            public SnowLoad SnowLoad { get => this.owner.SnowData; set => this.owner.SnowData = value; }
+        }
+
+        private static class Translations
+        {
+            internal const string SnowDriftsA = nameof(SnowDriftsA);
+            internal const string SnowDriftsB = nameof(SnowDriftsB);
+            internal const string SnowDriftsC = nameof(SnowDriftsC);
+            internal const string SnowDriftsD = nameof(SnowDriftsD);
+            internal const string SnowDriftsE = nameof(SnowDriftsE);
+            internal const string SnowDriftsF = nameof(SnowDriftsF);
+        }
+
+        private static class LogService
+        {
+            internal const string LOG_ACTION_PDFGENERATE = "PdfGenerate";
         }
     }
 }

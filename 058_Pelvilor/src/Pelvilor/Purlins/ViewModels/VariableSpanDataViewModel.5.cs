@@ -45,7 +45,7 @@ namespace Pelvilor.Purlins.ViewModels
                 Action<DateTime, ReportBuilderBase.ReportActionType, Action<string>?> ActionsReportExecute
                     = (date, type, action) =>
                      {
-                         var fileName = projectItem.Name.GetValidFileName();
+                         var fileName = projectItem.FileName.GetValidFileName();
                          action?.Invoke(fileName);
                      };
 

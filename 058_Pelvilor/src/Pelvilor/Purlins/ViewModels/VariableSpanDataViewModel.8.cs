@@ -195,23 +195,23 @@ namespace Pelvilor.Purlins.ViewModels
                     // falling from the drift value to the base load, then the flat remainder.
                     loadsUpper.Add(new PurlinSceneBuilder.LineLoadData
                     {
-                        LoadValue = snowDriftsForDrawing.Value,
-                        LoadValueEnd = p1LoadValue,
-                        LoadValueChanged = value => snowDriftsForDrawing.Value = Math.Max(value, p1LoadValue),
+                        ValueBeg = snowDriftsForDrawing.Value,
+                        ValueEnd = p1LoadValue,
+                        Handler = value => snowDriftsForDrawing.Value = Math.Max(value, p1LoadValue),
                         Length = snowDriftsForDrawing.Length,
-                        LengthChanged = value => snowDriftsForDrawing.Length = Math.Min(value, xOffsetForDrawing),
-                        ShowArrows = true
+                        HandlerLength = value => snowDriftsForDrawing.Length = Math.Min(value, xOffsetForDrawing),
+                        Dimension = true
                     });
 
                     // The flat part has no LengthChanged, so only the drift length is editable.
                     // Its length follows from P2 minus the drift.
                     loadsUpper.Add(new PurlinSceneBuilder.LineLoadData
                     {
-                        LoadValue = p1LoadValue,
-                        LoadValueEnd = p1LoadValue,
-                        LoadValueChanged = setSnowDriftsValue,
+                        ValueBeg = p1LoadValue,
+                        ValueEnd = p1LoadValue,
+                        Handler = setSnowDriftsValue,
                         Length = lengthForP2Load,
-                        ShowArrows = false
+                        Dimension = false
                     });
                 }
                 else
@@ -221,20 +221,20 @@ namespace Pelvilor.Purlins.ViewModels
                     // base load to the drift value at the end, mirroring the left-eave order.
                     loadsUpper.Add(new PurlinSceneBuilder.LineLoadData
                     {
-                        LoadValue = p1LoadValue,
-                        LoadValueEnd = p1LoadValue,
-                        LoadValueChanged = setSnowDriftsValue,
+                        ValueBeg = p1LoadValue,
+                        ValueEnd = p1LoadValue,
+                        Handler = setSnowDriftsValue,
                         Length = lengthForP2Load,
-                        ShowArrows = false
+                        Dimension = false
                     });
                     loadsUpper.Add(new PurlinSceneBuilder.LineLoadData
                     {
-                        LoadValue = p1LoadValue,
-                        LoadValueEnd = snowDriftsForDrawing.Value,
-                        LoadValueChanged = value => snowDriftsForDrawing.Value = Math.Max(value, p1LoadValue),
+                        ValueBeg = p1LoadValue,
+                        ValueEnd = snowDriftsForDrawing.Value,
+                        Handler = value => snowDriftsForDrawing.Value = Math.Max(value, p1LoadValue),
                         Length = snowDriftsForDrawing.Length,
-                        LengthChanged = value => snowDriftsForDrawing.Length = Math.Min(value, xOffsetForDrawing),
-                        ShowArrows = true
+                        HandlerLength = value => snowDriftsForDrawing.Length = Math.Min(value, xOffsetForDrawing),
+                        Dimension = true
                     });
                 }
             }
@@ -246,9 +246,9 @@ namespace Pelvilor.Purlins.ViewModels
                 {
                     loadsUpper.Add(new PurlinSceneBuilder.LineLoadData
                     {
-                        LoadValue = p1LoadValue,
-                        LoadValueEnd = p1LoadValue,
-                        LoadValueChanged = setSnowDriftsValue,
+                        ValueBeg = p1LoadValue,
+                        ValueEnd = p1LoadValue,
+                        Handler = setSnowDriftsValue,
                         Length = lengthForP2Load
                     });
                 }
@@ -256,9 +256,9 @@ namespace Pelvilor.Purlins.ViewModels
                 {
                     loadsUpper.Add(new PurlinSceneBuilder.LineLoadData
                     {
-                        LoadValue = p1LoadValue,
-                        LoadValueEnd = p1LoadValue,
-                        LoadValueChanged = setSnowDriftsValue,
+                        ValueBeg = p1LoadValue,
+                        ValueEnd = p1LoadValue,
+                        Handler = setSnowDriftsValue,
                         Length = lengthForP2Load
                     });
                 }
