@@ -1768,6 +1768,18 @@ namespace Pelvilor.Resources.Properties
             }
         }
 
+        public static string VS_LapsStandard {
+            get {
+                return ResourceManager.GetString("VS_LapsStandard", resourceCulture);
+            }
+        }
+
+        public static string VS_LapsModifStandard {
+            get {
+                return ResourceManager.GetString("VS_LapsModifStandard", resourceCulture);
+            }
+        }
+
         public static string VS_BayLengthValidationMessage {
             get {
                 return ResourceManager.GetString("VS_BayLengthValidationMessage", resourceCulture);

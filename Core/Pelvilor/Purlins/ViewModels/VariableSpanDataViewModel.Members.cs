@@ -140,6 +140,7 @@ namespace Pelvilor.Purlins.ViewModels
         public bool IncludeSnowLoadForAccidentalCases { get; set; }
         public string TrapezoidCode { get; set; } = string.Empty;
         public double SLSLimit { get; set; }
+        public double YieldStrength { get; set; }
         public double BracingSpacing { get; set; }
         public double Eccentricity { get; set; }
         public bool EnableSandwichPanelNearEaves { get; set; }
@@ -413,7 +414,7 @@ namespace Pelvilor.Purlins.ViewModels
 
         public WindSnowScene ClimaLoadsLayout => this.Scene2DSnowLeft;
         public WindSnowScene ExtendedClimaLoadsLayout => this.Scene2DSnowRight;
-        public ICheckResults Results => this.checkResults;
+        public ResultMessage Results => this.ModelResult;
         public ResultMessage ModelResult { get; } = new ResultMessage();
         public object ViewModelResult { get; set; }
         public ScreenData Data { get; } = new ScreenData();
@@ -469,5 +470,15 @@ namespace Pelvilor.Purlins.ViewModels
         {
             internal const string LOG_ACTION_PDFGENERATE = "PdfGenerate";
         }
+    }
+}
+
+namespace Pelvilor.Purlins.ViewModels
+{
+    internal static class FileNameExtensions
+    {
+        /// <summary>The name with the characters a file name may not hold removed.</summary>
+        public static string GetValidFileName(this string name) =>
+            string.Concat(System.IO.Path.GetFileNameWithoutExtension(name).Split(System.IO.Path.GetInvalidFileNameChars()));
     }
 }

@@ -89,7 +89,7 @@ namespace Pelvilor.Purlins.ViewModels
                     msg = null;
 
                 if (CommandLineArgs.Contains("nosave"))
-                    Pelvilor.Common.ProjectItemExtensions.Save(this, this.GetProjectItem().WorkingDir);
+                    this.SaveToProject();
 
             }
             catch (OperationCanceledException)

@@ -637,7 +637,7 @@ namespace Pelvilor.Purlins.ViewModels
 
                     // Calculation is allowed only when no loader is set and the project item
                     // service reports that it is not busy.
-                    var busy = this.Loader == null ? !this.ServiceLocator.Resolve<IProjectItemService>().IsBusy
+                    var busy = this.Loader == null ? !this.CalculationProgress.IsBusy
                                        : false;
 
                     return busy;

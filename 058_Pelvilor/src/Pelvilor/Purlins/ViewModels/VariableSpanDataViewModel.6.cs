@@ -122,7 +122,7 @@ namespace Pelvilor.Purlins.ViewModels {
       }
       else if(e.PropertyName == "CalculationMethod") {
         var model = GetModel();
-        StrutType = VariableSpanDataTools.GetStrutType(model);
+        StrutsType = VariableSpanDataTools.GetStrutType(model);
       } else {
         // Any property not matched above refreshes the struts. That includes the snow and
         // roof-angle names tested below.

@@ -28,7 +28,7 @@ namespace Pelvilor.Purlins.ViewModels
 			VariableSpanData model = GetModel();
 			// The total is shown only when every bay has a weight. If any weight is null, nothing
 			// is reported, and no partial sum is shown.
-			if (!model.Bays.Any((VariableSpan x) => x.Weight is null))
+			if (!model.Bays.Any((VariableSpan x) => x.Profile is null))
 			{
 				// Sums the per-bay weights, then rounds to one decimal, so 123.456 is shown as
 				// 123.5.
@@ -121,7 +121,7 @@ namespace Pelvilor.Purlins.ViewModels
 			VariableSpanData model = GetModel();
 			// Profile counts are checked only when every bay has a single-lap profile. Otherwise
 			// the current message is left untouched.
-			if (model.Bays.Any((VariableSpan x) => x.SingleLapProfile is null))
+			if (model.Bays.Any((VariableSpan x) => x.Profile is null))
 			{
 				return;
 			}
@@ -289,7 +289,7 @@ namespace Pelvilor.Purlins.ViewModels
 		private static void RemoveAccidentalCombinations(CombinationsAndLoadCases combinationData)
 		{
 			List<Combination> list = new List<Combination>();
-			foreach (Combination combination in combinationData.CombinationsAccidental.Combinations.Where((Combination x) => x.UserCombination))
+			foreach (Combination combination in combinationData.CombinationsAccidental.Combinations.Where((Combination x) => x.UserLoadCases != null))
 			{
 				list.Add(combination);
 			}

@@ -422,6 +422,8 @@ namespace Pelvilor.Purlins.ViewModels
 
             public double Deflection { get; set; }
 
+            public string ReportError { get; set; }
+
             public double RatioSls { get; set; }
 
             public Brush RatioSlsForeground { get; set; }

@@ -152,6 +152,8 @@ namespace Pelvilor.Purlins.ViewModels
 			}
 		}
 
+		public bool ReinforcementEnable { get; set; }
+
 		internal VariableSpan Model { get; private set; }
 
 		private void InitIsReinforcement()
