@@ -1,10 +1,13 @@
+using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.ComponentModel;
 using System.Windows;
 using System.Windows.Input;
 using Pelvilor.CalcController;
 using Pelvilor.Common;
+using Pelvilor.Common.Report;
 using Pelvilor.Common.Scene;
 using Pelvilor.DataModel;
 using Pelvilor.DataModel.Purlins;
@@ -227,7 +230,7 @@ namespace Pelvilor.Purlins.ViewModels
 
         private void AfterCountrySwitched(CountryCode countryCode) => this.CountryCode = countryCode;
 
-        private void OpenHelp() => Help.ShowHelp("VariableSpan.html");
+        private void OpenHelp() => Help.ShowHelp(HelpTopics.VariableSpanTopic);
 
         /// <summary>Reads a stored application setting by its name.</summary>
         private static class ApplicationSettings
@@ -470,13 +473,80 @@ namespace Pelvilor.Purlins.ViewModels
         {
             internal const string LOG_ACTION_PDFGENERATE = "PdfGenerate";
         }
+
+        public LoadSituationType LoadSituationType { get => this.LoadSituation; set => this.LoadSituation = value; }
+        public StiffnessesType StiffnessesType { get => this.StiffForDefl; set => this.StiffForDefl = value; }
+        public double Climate { get; set; }
+        public double Wind { get; set; }
+        public SandwichPanelData SlsSandwichPanel { get; set; }
+        public SandwichPanelData FlsSandwichPanel { get; set; }
+        public SpanResultsViewModel[] SpanResults { get; set; }
+        public IEnumerable<SpanResultsViewModel> SpanRes => this.SpanResults;
+        public bool ShowSpanRes => this.SpanResults != null;
+
+        private VariableSpanCalculation VsController => new VariableSpanCalculation(this);
+
+        private void PrepareNextErrorsValidation() => this.Errors.Clear();
+
+        private void HandleReportAction(DateTime date, ReportBuilderBase.ReportActionType type, Action<string> action) =>
+            action?.Invoke(this.GetProjectItem().FileName.GetValidFileName());
+
+        /// <summary>The calculation that CalculateAsync runs: the screen's own run of VariableSpanController.</summary>
+        private sealed class VariableSpanCalculation
+        {
+            private readonly VariableSpanDataViewModel owner;
+
+            public VariableSpanCalculation(VariableSpanDataViewModel owner) => this.owner = owner;
+
+            public ICheckResults Calculate(VariableSpanData data, string label, CalledFrom calledFrom) =>
+                this.owner.RunCalculation(data, this.owner.cancellationSource?.Token ?? default, null, CultureInfo.CurrentUICulture);
+        }
+
+        private enum CalledFrom
+        {
+            SPLT_Program,
+        }
+
+        /// <summary>A message of the screen's error list, with its help page.</summary>
+        public sealed class HelpMessage
+        {
+            public string Message { get; set; }
+            public string Tooltip { get; set; }
+            public string Topic { get; set; }
+        }
+
+        /// <summary>The defaults of another version's climate and wind inputs; nothing in this version holds them.</summary>
+        private static class ModuleViewModel
+        {
+            internal static double GetDefaultLoad(CountryCode countryCode) => 0d;
+            internal static double GetDefaultWindLoad(CountryCode countryCode) => 0d;
+        }
     }
 }
 
 namespace Pelvilor.Purlins.ViewModels
 {
+    using System;
+    using System.Collections.Generic;
+    using Pelvilor.Common;
+
     internal static class FileNameExtensions
     {
+        /// <summary>Adds a message to the screen's error list, under no property.</summary>
+        public static void Insert(this IDictionary<string, List<PropertyError>> errors, VariableSpanDataViewModel.HelpMessage message)
+        {
+            if (!errors.TryGetValue(string.Empty, out var list))
+            {
+                errors.Add(string.Empty, list = new List<PropertyError>());
+            }
+
+            list.Add(new PropertyError { Error = message.Message });
+        }
+
+        /// <summary>The exception as a message of the error list.</summary>
+        public static VariableSpanDataViewModel.HelpMessage GetTranslatedObj(this Exception exception) =>
+            new VariableSpanDataViewModel.HelpMessage { Message = exception.Message, Topic = HelpTopics.VariableSpanTopic };
+
         /// <summary>The name with the characters a file name may not hold removed.</summary>
         public static string GetValidFileName(this string name) =>
             string.Concat(System.IO.Path.GetFileNameWithoutExtension(name).Split(System.IO.Path.GetInvalidFileNameChars()));

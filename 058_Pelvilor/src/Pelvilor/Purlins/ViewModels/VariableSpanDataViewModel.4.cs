@@ -64,7 +64,7 @@ namespace Pelvilor.Purlins.ViewModels
 						{
 							Message = msg,
 							Tooltip = tip,
-							Topic = HelpTopics.Purlins_TapVar_Bugs,
+							Topic = HelpTopics.VariableSpanTopic,
 						});
 
 				if (SpanResultsViewModel.GetRefMIyAndRdMRationSls(bayResultsVM) > 1)
@@ -320,7 +320,7 @@ namespace Pelvilor.Purlins.ViewModels
 			catch (OperationCanceledException)
 			{
 			}
-			catch (CalcControllerException exception)
+			catch (CalculationException exception)
 			{
 				Errors.Insert(exception.GetTranslatedObj());
 			}
@@ -360,7 +360,7 @@ namespace Pelvilor.Purlins.ViewModels
 					var combiResult = combi;
 					for (int i = 0; i < combiResult.BaysResults.Count; i++)
 					{
-						ICheckResultsCombiBay currentBay = combiResult.BaysResults[i];
+						ICheckResultsBay currentBay = combiResult.BaysResults[i];
 						if (currentBay.WuplNegativeDeflStatus == 1)
 						{
 							// Storing i + 1 lets zero mean "not flagged" and gives 1-based bay
