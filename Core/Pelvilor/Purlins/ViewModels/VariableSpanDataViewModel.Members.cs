@@ -475,6 +475,7 @@ namespace Pelvilor.Purlins.ViewModels
         }
 
         public LoadSituationType LoadSituationType { get => this.LoadSituation; set => this.LoadSituation = value; }
+        public StrutsInputType StrutsInputType { get => this.StrutsInput; set => this.StrutsInput = value; }
         public StiffnessesType StiffnessesType { get => this.StiffForDefl; set => this.StiffForDefl = value; }
         public double Climate { get; set; }
         public double Wind { get; set; }
@@ -507,6 +508,11 @@ namespace Pelvilor.Purlins.ViewModels
             SPLT_Program,
         }
 
+        /// <summary>A licence refusal met while calculating; caught with the other calculation errors.</summary>
+        public sealed class LicenseControllerException : Exception
+        {
+        }
+
         /// <summary>A message of the screen's error list, with its help page.</summary>
         public sealed class HelpMessage
         {
@@ -520,6 +526,60 @@ namespace Pelvilor.Purlins.ViewModels
         {
             internal static double GetDefaultLoad(CountryCode countryCode) => 0d;
             internal static double GetDefaultWindLoad(CountryCode countryCode) => 0d;
+        }
+
+        /// <summary>The marks ApplyCheckResults sets on a bay's results row.</summary>
+        public partial class SpanResultsViewModel
+        {
+            public bool HasError { get; set; }
+            public bool IsChecked { get; set; }
+            public bool IsCritical { get; set; }
+            public System.Windows.Media.Brush ReducedDeflectionForeground { get; set; }
+
+            public static void SetHasError(SpanResultsViewModel row, bool value) => row.HasError = value;
+            public static void SetFactor(SpanResultsViewModel row, double value) => row.RatioUls = value;
+            public static void SetIsChecked(SpanResultsViewModel row, bool value) => row.IsChecked = value;
+            public static void SetIsCritical(SpanResultsViewModel row, bool value) => row.IsCritical = value;
+            public static double GetRefMIyAndRdMRationSls(SpanResultsViewModel row) => row.RatioSls;
+            public static void SetFgSlsMoment(SpanResultsViewModel row, System.Windows.Media.Brush value) => row.RatioSlsForeground = value;
+            public static void SetInfoMomentSls(SpanResultsViewModel row, string value) => row.TooltipSls = value;
+            public static double GetRefWQZRElaRdWQZRElaRatio(SpanResultsViewModel row) => row.Deflection;
+            public static void SetFgReducedDeflection(SpanResultsViewModel row, System.Windows.Media.Brush value) => row.ReducedDeflectionForeground = value;
+            public static void SetInfoLateral(SpanResultsViewModel row, string value) => row.TooltipUls = value;
+        }
+
+        /// <summary>
+        /// A bay's results over the checked combinations: its factor is the largest ULS ratio of its
+        /// sections, an error a factor above 1, and the critical bay the one with the largest factor.
+        /// </summary>
+        private static class ResultsHelpers
+        {
+            private static IEnumerable<ICheckResultsBay> Bays(int bay, ICheckResults results) =>
+                (results as ICheckResultsVariableSpan)?.CombiResults.Where(c => bay < c.BaysResults.Count).Select(c => c.BaysResults[bay])
+                ?? Enumerable.Empty<ICheckResultsBay>();
+
+            private static double Factor(ICheckResultsBay bay) =>
+                new[] { bay.LeftLap, bay.Span, bay.RightLap, bay.Support }.Where(s => s != null).Select(s => s.RatioUls).DefaultIfEmpty().Max();
+
+            internal static double GetBayFactor(int bay, ICheckResults results) => Bays(bay, results).Select(Factor).DefaultIfEmpty().Max();
+
+            internal static bool HasBayError(int bay, ICheckResults results, out string message, out string tip)
+            {
+                var factor = GetBayFactor(bay, results);
+                message = factor > 1 ? $"{Pelvilor.Resources.Properties.Resources.VSR_Bay} {bay + 1}: {factor:0.00} > 1" : null;
+                tip = message;
+                return message != null;
+            }
+
+            internal static bool IsCriticalCombi(int bay, ICheckResults results, out bool isCritical)
+            {
+                var bays = (results as ICheckResultsVariableSpan)?.CombiResults.Select(c => c.BaysResults.Count).DefaultIfEmpty().Max() ?? 0;
+                var factor = GetBayFactor(bay, results);
+                isCritical = Enumerable.Range(0, bays).All(other => GetBayFactor(other, results) <= factor);
+                return Bays(bay, results).Any();
+            }
+
+            internal static bool IsNegDeflExceeded(int bay, ICheckResults results) => Bays(bay, results).Any(b => b.NegativeDeflStatus == 1);
         }
     }
 }
@@ -542,6 +602,10 @@ namespace Pelvilor.Purlins.ViewModels
 
             list.Add(new PropertyError { Error = message.Message });
         }
+
+        /// <summary>Drops the results of the previous run before the next one fills the service again.</summary>
+        public static void SaveBeforeCalculate(this Pelvilor.CalcController.Purlins.VariableSpanFemResultsService service, Pelvilor.DataModel.Purlins.VariableSpanData data, string workingDir) =>
+            service.SetFemResults(null);
 
         /// <summary>The exception as a message of the error list.</summary>
         public static VariableSpanDataViewModel.HelpMessage GetTranslatedObj(this Exception exception) =>

@@ -64,7 +64,7 @@ namespace Pelvilor.Purlins.ViewModels
 			VariableSpanData model = GetModel();
 			// Struts are filled in only once every bay has a strut value. The result's Index
 			// selects the matching span view model, so the two lists must share indexing.
-			if (!model.Bays.Any((VariableSpan x) => x.Struts is null))
+			if (!model.Bays.Any((VariableSpan x) => (int?)x.Struts is null))
 			{
 				IList<VariableSpan> numberOfStruts = VariableSpanDataTools.GetNumberOfStruts(model);
 				int i = 0;

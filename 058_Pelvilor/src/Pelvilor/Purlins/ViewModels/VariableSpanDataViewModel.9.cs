@@ -409,7 +409,7 @@ namespace Pelvilor.Purlins.ViewModels
         /// Holds the per-span results shown in the span list, such as the deflection and the SLS
         /// and ULS ratios with their colours and tooltips.
         /// </summary>
-        public class SpanResultsViewModel
+        public partial class SpanResultsViewModel
         {
             public SpanResultsViewModel()
             {

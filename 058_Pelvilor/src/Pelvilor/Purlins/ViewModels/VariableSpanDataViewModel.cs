@@ -306,7 +306,7 @@ namespace Pelvilor.Purlins.ViewModels
             ApplyCountryDefaults(countryCode);
             // The action command is created only after the country defaults are in place.
             // CanExecuteAction can therefore not be queried against fields that are still unset.
-            CalculateCommand = new DelegateCommand<ActionType>(this.ExecuteAction, this.CanExecuteAction);
+            CalculateCommand = new Prism.Commands.DelegateCommand<ActionType>(this.ExecuteAction, this.CanExecuteAction);
             this.InfoCommand = new DelegateCommand(() => OpenHelp());
             CalculationProgress = new ProgressViewModel();
             // The handler is attached only after the country calls above. Any change notifications
