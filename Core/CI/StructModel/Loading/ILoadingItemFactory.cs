@@ -35,7 +35,7 @@ namespace CI.StructModel.Loading
 
     /// <summary>
     /// The model's load groups by name, after creating the default groups LG1 to LG4 when the model
-    /// has none.
+    /// has none of them.
     /// </summary>
     IDictionary<string, ILoadGroup> InitializeLoadGroup();
   }

@@ -56,7 +56,7 @@ namespace CI.StructModel.Loading
 
     public IDictionary<string, ILoadGroup> InitializeLoadGroup()
     {
-      if (storage.GetContainer<ILoadGroup>().Count == 0)
+      if (!GetLoadGroups().ContainsKey("LG1"))
       {
         for (int i = 1; i <= DefaultLoadGroupCount; i++)
         {

@@ -1,0 +1,70 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Pelvilor.CalcController.Purlins;
+using Pelvilor.CalcController.Universal;
+using Pelvilor.Common.Results;
+using Pelvilor.DataModel;
+using Pelvilor.DataModel.Profiles;
+using Pelvilor.DataModel.Universal;
+using Xunit;
+
+namespace ZalveVan.Tests.Part054Trimmer
+{
+    [Collection("ProfileCatalogues")]
+    public class UniversalModelFemTests : IDisposable
+    {
+        private readonly string dir = Directory.CreateTempSubdirectory("trimmerfem").FullName;
+        private readonly string name = UniversalModelStructuralModelBuilder.CssCalculatedName;
+
+        public UniversalModelFemTests()
+        {
+            var values = new double[69];
+            values[(int)ProfileChar.Iy] = 3e-6;
+            values[(int)ProfileChar.Iz] = 1e-7;
+            values[(int)ProfileChar.A] = 5e-4;
+            ProfilesC.GetInstance(CountryCode.Cz)[name] = new ProfileChars { Name = name, Type = ProfileType.C, Values = values };
+        }
+
+        public void Dispose()
+        {
+            ProfilesC.GetInstance(CountryCode.Cz).Remove(name);
+            Directory.Delete(dir, true);
+        }
+
+        private static Positions P(double x) => new Positions { Position = x };
+
+        [Fact]
+        public void TrimmerOnTheFemCarriesAMidspanForceAsASimplySupportedBeam()
+        {
+            var member = new MemberData
+            {
+                Id = 1, Name = "T1", X1 = P(0), Y1 = P(0.5), X2 = P(1), Y2 = P(0.5), LevelOfCalculation = 1,
+                LoadWidthLeft = new List<ZoneData>(), LoadWidthRight = new List<ZoneData>()
+            };
+            var data = new UniversalData { CountryCode = CountryCode.Cz, UniversalDataSystem = UniversalDataSystem.Roof, LoadingArea = LoadingArea.CornerX, CalculationSettings = new CalculationSettingsUniversalModel() };
+            data.Geometry.Width = 4;
+            data.Geometry.Length = 2;
+            data.Geometry.Members.Add(member);
+            data.IsLoadForces = true;
+            data.PointForces = new List<PointForce> { new PointForce { MemberId = 1, DistanceToPrevious = 2, Value = 1000 } };
+            var points = new Dictionary<int, List<MemberImportantPoint>> { { 1, MemberDataHelper.GetMemberImportantPoints(data, member) } };
+            var weights = new Dictionary<string, double> { { name, 1000 } };
+            IDictionary<int, TypeOfLoadCase> map = new Dictionary<int, TypeOfLoadCase>();
+
+            var param = new UniversalModelStructuralModelBuilder().Build(data, dir, points, weights, ref map);
+            new FemService().Calculate(param);
+            var service = new UniversalModelFemResultsService();
+            service.InitializeResults(param, data);
+            var results = new List<BeamResults>();
+            IDictionary<int, IDictionary<string, BeamResults>> sw = new Dictionary<int, IDictionary<string, BeamResults>>();
+            service.GetResults(ref results, weights, ref sw, map);
+
+            // 1 kN at midspan of 4 m: M = PL/4 = 1 kNm, V = P/2.
+            var pressure = results.Single().LoadCaseCombiResults.Single(r => r.TypeOfLoadCase == TypeOfLoadCase.PressureQp);
+            Assert.Equal(1000, pressure.Results.Max(s => Math.Abs(s.My)), 3);
+            Assert.Equal(500, pressure.Results.Max(s => Math.Abs(s.Vz)), 3);
+        }
+    }
+}
