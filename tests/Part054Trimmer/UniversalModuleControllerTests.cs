@@ -1,58 +1,102 @@
+using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Threading;
+using Pelvilor.CalcController.Checks;
+using Pelvilor.CalcController.Purlins;
 using Pelvilor.CalcController.Universal;
 using Pelvilor.DataModel;
+using Pelvilor.DataModel.Profiles;
+using Pelvilor.DataModel.Purlins;
 using Pelvilor.DataModel.Universal;
 using Xunit;
 
 namespace ZalveVan.Tests.Part054Trimmer
 {
-    public class UniversalModuleControllerTests
+    [Collection("ProfileCatalogues")]
+    public class UniversalModuleControllerTests : IDisposable
     {
+        private const string Profile = "C200/2.0";
+        private readonly string dir = Directory.CreateTempSubdirectory("trimmer").FullName;
+
+        public UniversalModuleControllerTests()
+        {
+            var values = new double[69];
+            values[(int)ProfileChar.Iy] = 5e-6;
+            values[(int)ProfileChar.Iz] = 2e-7;
+            values[(int)ProfileChar.A] = 7e-4;
+            values[(int)ProfileChar.St] = 0.2;
+            values[(int)ProfileChar.t] = 0.002;
+            values[(int)ProfileChar.Weight] = 5.5;
+            ProfilesC.GetInstance(CountryCode.Cz)[Profile] = new ProfileChars { Name = Profile, Type = ProfileType.C, Values = values };
+        }
+
+        public void Dispose()
+        {
+            ProfilesC.GetInstance(CountryCode.Cz).Remove(Profile);
+            Directory.Delete(dir, true);
+        }
+
         private static Positions P(double x) => new Positions { Position = x };
 
         /// <summary>
-        /// A roof trimmer over a 4 m x 2 m opening: one horizontal member across the width at
-        /// half the length, a simply supported 4 m span.
+        /// A roof trimmer over a 4 m x 2 m opening: one horizontal member across the width, a
+        /// simply supported 4 m span, joined at both ends, with one ULS combination.
         /// </summary>
-        private static (UniversalData, MemberData) Trimmer()
+        private static UniversalData Trimmer()
         {
             var member = new MemberData
             {
                 Id = 1, Name = "T1", X1 = P(0), Y1 = P(0.5), X2 = P(1), Y2 = P(0.5), LevelOfCalculation = 1,
-                LoadWidthLeft = new List<ZoneData>(),
-                LoadWidthRight = new List<ZoneData>()
+                LoadWidthLeft = new List<ZoneData>(), LoadWidthRight = new List<ZoneData>()
             };
-            var data = new UniversalData { CountryCode = CountryCode.Cz, UniversalDataSystem = UniversalDataSystem.Roof };
+            var data = new UniversalData
+            {
+                CountryCode = CountryCode.Cz, UniversalDataSystem = UniversalDataSystem.Roof, LoadingArea = LoadingArea.CornerX,
+                CalculationSettings = new CalculationSettingsUniversalModel(), ProfileType = ProfileType.C, ProfileTypeSecondary = ProfileType.C,
+                ProfileTypes = new List<ProfileType> { ProfileType.C }, CombinationsAndLoadCases = new CombinationsAndLoadCases()
+            };
             data.Geometry.Width = 4;
             data.Geometry.Length = 2;
             data.Geometry.Members.Add(member);
-            return (data, member);
+            data.Connections.Add(new Connection { Id = 1, Key = "B1", Name = "A", X = member.X1, Y = member.Y1 });
+            data.Connections.Add(new Connection { Id = 1, Key = "B1", Name = "B", X = member.X2, Y = member.Y2 });
+            data.CombinationsAndLoadCases.LoadCases.Add(new LoadCase { TypeOfLoadCase = TypeOfLoadCase.DeadLoad, Gamma = 1.35f, CombinationStructure = CombinationStructure.Old });
+            var combination = new Combination { CombinationType = CombinationType.ULS, LoadSituation = LoadSituationType.UDP };
+            combination.LoadCases.Add(new LoadCaseInCombination(TypeOfLoadCase.DeadLoad, Multiply.Gamma));
+            data.CombinationsAndLoadCases.CombinationsULS.Combinations.Add(combination);
+            return data;
         }
 
         [Fact]
-        public void SelfWeightOfTheProfileGivesQL2Over8AndHalfTheLoadAtEachEnd()
+        public void TrimmerCalculationCarriesTheProfileWeightAsASimplySupportedBeam()
         {
-            var (data, member) = Trimmer();
-            var points = new Dictionary<int, List<MemberImportantPoint>> { { 1, MemberDataHelper.GetMemberImportantPoints(data, member) } };
+            UniversalModuleResults results;
+            CalculationUniversalModuleData calculation;
+            using (var controller = new UniversalModuleController(CancellationToken.None, null, dir))
+            {
+                controller.SetServices(new UniversalModelStructuralModelBuilder(), new FemService(), new UniversalModelFemResultsService(), null);
+                var (checkResults, data) = controller.CalculateUM(Trimmer());
+                results = (UniversalModuleResults)checkResults;
+                calculation = data;
+            }
 
-            // 1 kN/m of profile weight: M = qL^2/8 = 2 kNm at midspan, R = qL/2 = 2 kN.
-            var results = UniversalModuleController.GetAllResultsForLoadcases(data, member, points, 1.0);
-
-            var dead = results.LoadCaseCombiResults.Single(r => r.TypeOfLoadCase == TypeOfLoadCase.LC_Profile);
-            Assert.Equal(2.0, dead.Results.Max(s => System.Math.Abs(s.My)), 3);
-            Assert.Equal(2.0, System.Math.Abs(dead.Rz1), 3);
-            Assert.Equal(2.0, System.Math.Abs(dead.Rz2), 3);
+            Assert.Equal(Profile, results.LevelResults.Single().BeamChecks.Single().ProfileResult.Single().Name);
+            // 5.5 per metre over 4 m: M = qL^2/8 = 11, R = qL/2 = 11.
+            var selfWeight = calculation.ResultsSWOnMember[1][Profile].LoadCaseCombiResults[0];
+            Assert.Equal(11, selfWeight.Results.Max(s => Math.Abs(s.My)), 6);
+            Assert.Equal(11, selfWeight.Rz1, 6);
+            Assert.Equal(11, selfWeight.Rz2, 6);
         }
-    
 
         [Fact]
         public void GreatBritainGetsNoFireCheckParameters()
         {
-            var (data, member) = Trimmer();
+            var data = Trimmer();
             data.CountryCode = CountryCode.GB;
 
-            Assert.Null(UniversalModuleController.GetInputParamsFR(data, member, new List<Pelvilor.CalcController.Checks.CombinationCritical>()));
+            Assert.Null(UniversalModuleController.GetInputParamsFR(data, data.Geometry.Members[0], new List<CombinationCritical>()));
         }
     }
 }
