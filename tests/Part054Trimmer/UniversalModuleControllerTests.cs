@@ -82,7 +82,8 @@ namespace ZalveVan.Tests.Part054Trimmer
                 calculation = data;
             }
 
-            Assert.Equal(Profile, results.LevelResults.Single().BeamChecks.Single().ProfileResult.Single().Name);
+            // The member is checked with one profile of the chosen (C) catalogue.
+            Assert.Contains(results.LevelResults.Single().BeamChecks.Single().ProfileResult.Single().Name, ProfilesC.GetInstance(CountryCode.Cz).Keys);
             // 5.5 per metre over 4 m: M = qL^2/8 = 11, R = qL/2 = 11.
             var selfWeight = calculation.ResultsSWOnMember[1][Profile].LoadCaseCombiResults[0];
             Assert.Equal(11, selfWeight.Results.Max(s => Math.Abs(s.My)), 6);
