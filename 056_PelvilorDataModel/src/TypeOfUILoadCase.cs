@@ -51,6 +51,8 @@ namespace Pelvilor.DataModel
         GravityLoad,
         HorizontalLoad,
         PreasureLoad,
-        PrestressingLoad
+        PrestressingLoad,
+        WN,
+        WNP
     }
 }
