@@ -75,11 +75,11 @@ public class MemberPiontLoadScene2D
         scene.AddPolygon(polygon,
             Scene2D.DefaultPen,
             Brushes.Transparent,
-            Tag: null);
+            tag: null);
         scene.AddPolygon(MovePolygon(polygon, new Vector(FloorBeamLength, 0)),
            Scene2D.DefaultPen,
            Brushes.Transparent,
-           Tag: null);
+           tag: null);
         // This line under the right support only is drawn at the same height as the dimension
         // baseline.
         scene.AddLine(new Point(X + FloorBeamLength - width / 2, Y + heigth + heigth2), new Point(X + FloorBeamLength + width / 2, Y + heigth + heigth / 4), Scene2D.DefaultPen);
@@ -141,9 +141,9 @@ public class MemberPiontLoadScene2D
                         {
                             scene.AddDimension(new Point(prev_x, Y + heigth + heigth2),
                                     new Point(local_x, Y + heigth + heigth2),
-                                    20,
-                                        DefaultPen: textpen,
-                                        DefaultBrush: MainColor);
+                                    20, false, DimTextPosition.Above,
+                                        pen: textpen,
+                                        colorLine: MainColor);
 
                         }
                         string tag = "PF" + n.ToString();
@@ -157,7 +157,7 @@ public class MemberPiontLoadScene2D
 
                         DrawArrow(scene, local_x, Y - len, len, offsetx3, pen2);
                         scene.AddText(Pelvilor.Resources.Properties.Resources.ForceShort + n.ToString(), new Point(local_x - offsetx4, Y - len), FontSizeWhole, Brushes.Black,
-                                      Brushes.Transparent, Alignment: Alignment.RightCenter, Tag: tag);
+                                      Brushes.Transparent, alignment: Alignment.MiddleRight, tag: tag);
                         break;
                     }
                 }
@@ -194,10 +194,10 @@ public class MemberPiontLoadScene2D
                     {
                         scene.AddDimension(new Point(prevDx2, Y + heigth + heigth2 * 10),
                             new Point(prevDx1, Y + heigth + heigth2 * 10),
-                            10,
-                                DefaultPen: textpen,
-                                DefaultBrush: MainColor,
-                                DimLabelText: bind);
+                            10, false, DimTextPosition.Above,
+                                pen: textpen,
+                                colorLine: MainColor,
+                                text: bind);
                     }
 
                     // The label binding is OneTime, so editing Dx2 later does not update the
@@ -210,10 +210,10 @@ public class MemberPiontLoadScene2D
                     };
                     scene.AddDimension(new Point(prevDx1, Y + heigth + heigth2 * 10),
                         new Point(prevDx1 + distributedForcesViewModels[k].Dx2, Y + heigth + heigth2 * 10),
-                            10,
-                                DefaultPen: textpen,
-                                DefaultBrush: MainColor,
-                                DimLabelText: bind);
+                            10, false, DimTextPosition.Above,
+                                pen: textpen,
+                                colorLine: MainColor,
+                                text: bind);
                 }
 
                 string tag = "DF" + (k + 1).ToString();
@@ -222,8 +222,8 @@ public class MemberPiontLoadScene2D
                     FontSizeWhole,
                     Brushes.Black,
                     Brushes.Transparent,
-                    Alignment: Alignment.TopCenter,
-                    Tag: tag);
+                    alignment: Alignment.TopCenter,
+                    tag: tag);
                 DrawArrow(scene, prevDx1, Y - offsetZ1, offsetZ1, offsetx3, pen);
                 // The arrow count depends on the segment length relative to the beam: two end
                 // arrows, plus one middle arrow above 1/10 of the beam, or three quarter-point

@@ -113,8 +113,8 @@ namespace Pelvilor.MezzanineFloors.ViewModels
                 var ser = CombiProvider.EvaluateNew(loads, new List<CombinationCritical> { combination });
 
                 sheetKombinace.SetValue(6 + MoveAccId(i, combination, usrcombi), 5, combination.Description);
-                sheetKombinace.SetNumber(6 + MoveAccId(i, combination, usrcombi), 6, Math.Abs(ser.MaxVMaxM / 1000));
-                sheetKombinace.SetNumber(6 + MoveAccId(i, combination, usrcombi), 9, Math.Abs(ser.MinDefl / 1000));
+                sheetKombinace.SetNumber(6 + MoveAccId(i, combination, usrcombi), 6, Math.Abs(ser.max / 1000));
+                sheetKombinace.SetNumber(6 + MoveAccId(i, combination, usrcombi), 9, Math.Abs(ser.min / 1000));
 
             }
             
@@ -141,8 +141,8 @@ namespace Pelvilor.MezzanineFloors.ViewModels
                 var ser = CombiProvider.EvaluateNew(loads, new List<CombinationCritical> { combination });
 
                 sheetKombinace.SetValue(19 + MoveAccId(i, combination, usrcombi), 5, combination.Description);
-                sheetKombinace.SetNumber(19 + MoveAccId(i, combination, usrcombi), 6, Math.Abs(ser.MaxVMaxM / 1000));
-                sheetKombinace.SetNumber(19 + MoveAccId(i, combination, usrcombi), 9, Math.Abs(ser.MinDefl / 1000));
+                sheetKombinace.SetNumber(19 + MoveAccId(i, combination, usrcombi), 6, Math.Abs(ser.max / 1000));
+                sheetKombinace.SetNumber(19 + MoveAccId(i, combination, usrcombi), 9, Math.Abs(ser.min / 1000));
             }
 
             // Frequent
@@ -156,8 +156,8 @@ namespace Pelvilor.MezzanineFloors.ViewModels
                 var ser = CombiProvider.EvaluateNew(loads, new List<CombinationCritical> { combination });
 
                 sheetKombinace.SetValue(26 + MoveAccId(i, combination, usrcombi), 5, combination.Description);
-                sheetKombinace.SetNumber(26 + MoveAccId(i, combination, usrcombi), 6, Math.Abs(ser.MaxVMaxM / 1000));
-                sheetKombinace.SetNumber(26 + MoveAccId(i, combination, usrcombi), 9, Math.Abs(ser.MinDefl / 1000));
+                sheetKombinace.SetNumber(26 + MoveAccId(i, combination, usrcombi), 6, Math.Abs(ser.max / 1000));
+                sheetKombinace.SetNumber(26 + MoveAccId(i, combination, usrcombi), 9, Math.Abs(ser.min / 1000));
             }
 
             // Quasi-permanent
@@ -171,8 +171,8 @@ namespace Pelvilor.MezzanineFloors.ViewModels
                 var ser = CombiProvider.EvaluateNew(loads, new List<CombinationCritical> { combination });
 
                 sheetKombinace.SetValue(38 + MoveAccId(i, combination, usrcombi), 5, combination.Description);
-                sheetKombinace.SetNumber(38 + MoveAccId(i, combination, usrcombi), 6, Math.Abs(ser.MaxVMaxM / 1000));
-                sheetKombinace.SetNumber(38 + MoveAccId(i, combination, usrcombi), 9, Math.Abs(ser.MinDefl / 1000));
+                sheetKombinace.SetNumber(38 + MoveAccId(i, combination, usrcombi), 6, Math.Abs(ser.max / 1000));
+                sheetKombinace.SetNumber(38 + MoveAccId(i, combination, usrcombi), 9, Math.Abs(ser.min / 1000));
             }
 
             // Deflection
@@ -188,8 +188,8 @@ namespace Pelvilor.MezzanineFloors.ViewModels
                 // This block writes from row 48 although rows 46 to 47 were cleared above, so the
                 // cleared range and the written rows differ here.
                 sheetKombinace.SetValue(48 + MoveAccId(i, combination, usrcombi), 5, combination.Description);
-                sheetKombinace.SetNumber(48 + MoveAccId(i, combination, usrcombi), 6, Math.Abs(ser.MaxVMaxM / 1000));
-                sheetKombinace.SetNumber(48 + MoveAccId(i, combination, usrcombi), 9, Math.Abs(ser.MinDefl / 1000));
+                sheetKombinace.SetNumber(48 + MoveAccId(i, combination, usrcombi), 6, Math.Abs(ser.max / 1000));
+                sheetKombinace.SetNumber(48 + MoveAccId(i, combination, usrcombi), 9, Math.Abs(ser.min / 1000));
             }
 
 
@@ -208,8 +208,8 @@ namespace Pelvilor.MezzanineFloors.ViewModels
                     var ser = CombiProvider.EvaluateNew(loads, new List<CombinationCritical> { combination });
 
                     sheetKombinace.SetValue(53 + MoveAccId(i, combination, usrcombi), 5, combination.Description);
-                    sheetKombinace.SetNumber(53 + MoveAccId(i, combination, usrcombi), 6, Math.Abs(ser.MaxVMaxM / 1000));
-                    sheetKombinace.SetNumber(53 + MoveAccId(i, combination, usrcombi), 9, Math.Abs(ser.MinDefl / 1000));
+                    sheetKombinace.SetNumber(53 + MoveAccId(i, combination, usrcombi), 6, Math.Abs(ser.max / 1000));
+                    sheetKombinace.SetNumber(53 + MoveAccId(i, combination, usrcombi), 9, Math.Abs(ser.min / 1000));
                 }
 
                 // Unlike the plain download combination above, this one is read without a null
@@ -236,8 +236,8 @@ namespace Pelvilor.MezzanineFloors.ViewModels
                 var ser = CombiProvider.EvaluateNew(loads, new List<CombinationCritical> { combination });
 
                 sheetKombinace.SetValue(65 + MoveAccId(i, combination, usrcombi), 5, combination.Description);
-                sheetKombinace.SetNumber(65 + MoveAccId(i, combination, usrcombi), 6, Math.Abs(ser.MaxVMaxM / 1000));
-                sheetKombinace.SetNumber(65 + MoveAccId(i, combination, usrcombi), 9, Math.Abs(ser.MinDefl / 1000));
+                sheetKombinace.SetNumber(65 + MoveAccId(i, combination, usrcombi), 6, Math.Abs(ser.max / 1000));
+                sheetKombinace.SetNumber(65 + MoveAccId(i, combination, usrcombi), 9, Math.Abs(ser.min / 1000));
             }
 
             sheetKombinace.ClearContent(30, 43, 53, 47);

@@ -5,7 +5,6 @@ using System.Windows;
 using System.Windows.Data;
 using System.Windows.Media;
 using System.Windows.Threading;
-using CalculationOptions = Pelvilor.DataModel.MezzanineFloors.CalculationOptions;
 using Pelvilor.CalcController.Combinations;
 using Pelvilor.CalcController.MezzanineFloors;
 using Pelvilor.Common;
@@ -18,7 +17,6 @@ using Pelvilor.DataModel.Purlins;
 using Pelvilor.Spreadsheet;
 using System.Windows.Controls;
 using Pelvilor.Resources;
-using ServiceProvider = Pelvilor.Common.ServiceLocator.Resolver;
 
 using static Pelvilor.DataModel.MezzanineFloors.MezzanineFloorsData;
 using CheckedCond = Pelvilor.DataModel.CheckedCond;
