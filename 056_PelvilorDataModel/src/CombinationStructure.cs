@@ -31,6 +31,9 @@ namespace Pelvilor.DataModel
         Skylight = 1 << 16,
         E = 1 << 17,
         KP = 1 << 18,
-        BuildingStructure
+        Kombi = 1 << 19,
+        Old = 1 << 20,
+        Ruce = 1 << 21,
+        BuildingStructure = 1 << 22
     }
 }

@@ -43,6 +43,15 @@ namespace Pelvilor.DataModel
         Symmetrical = 26,
         Q_navrhová,
         Q_provozní,
+        AdditionalLoad,
+        GenServiceLoad,
+        GenServiceOneLoad,
+        GeneratedLoad,
+        GravityIcLoad,
+        GravityLoad,
+        HorizontalLoad,
+        PreasureLoad,
+        PrestressingLoad,
         WN,
         WNP
     }

@@ -34,7 +34,10 @@ namespace Pelvilor.DataModel.Profiles
         Free = 1 << 27,
         Quarter = 1 << 28,
         All = ~None,
-        Any = All
+        Any = All,
+        OrderRightLeft = 1 << 27,
+        PFS = 1 << 28,
+        Round = 1 << 29
     }
 
 

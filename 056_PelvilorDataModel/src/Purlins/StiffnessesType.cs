@@ -10,9 +10,10 @@ namespace Pelvilor.DataModel.Purlins
         FullyEffective = Full,
         Reduced = EffectiveD,
         Positive = Effective,
-        TorsionalBendingStiffness,
-        WithFixtureDeflection = 3,
-        NonCracked,
-        qz
+        TorsionalBendingStiffness = 4,
+        WithFixtureDeflection = 8,
+        AfterReleasing = 16,
+        NonCracked = 32,
+        qz = 64
     }
 }

@@ -31,10 +31,10 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
             this.SetModel(Model);
             this.Calc.CalulateCpi10(ref Model);
 
-            Canvas CanvasCpi = this.Calc.GetModel(Model, TypeModelLegend.LegendCpi, Empty);
+            Canvas CanvasCpi = this.Calc.GetModel(Model, TypeModelLegend.CPI10, Empty);
             this.CanvasWindResultCpi10 = CanvasCpi;
 
-            Canvas CanvasRCpi = this.Calc.GetRotateModel(Model, TypeModelLegend.LegendRCpi, Empty);
+            Canvas CanvasRCpi = this.Calc.GetRotateModel(Model, TypeModelLegend.CPI10R, Empty);
             this.CanvasWindResultRCpi10 = CanvasRCpi;
         }
 
@@ -47,7 +47,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
             // model is prepared.
             if (this.RoofType == RadioButtonsRoofType.FlatRoof)
             {
-                this.CalculateWallCpe();
+                this.OnCalculateWallCpe();
             }
 
             var Model = this.GetModel();
@@ -56,10 +56,10 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
             this.Calc.CalulateCpi10(ref Model);
             this.Calc.CalulateW10(ref Model);
 
-            Canvas CanvasW10 = this.Calc.GetModel(Model, TypeModelLegend.LegendW10, Empty);
+            Canvas CanvasW10 = this.Calc.GetModel(Model, TypeModelLegend.W10, Empty);
             this.CanvasWindResultW10 = CanvasW10;
 
-            Canvas CanvasRW10 = this.Calc.GetRotateModel(Model, TypeModelLegend.LegendRW10, Empty);
+            Canvas CanvasRW10 = this.Calc.GetRotateModel(Model, TypeModelLegend.W10R, Empty);
             this.CanvasWindResultRW10 = CanvasRW10;
             // The model is written back again so the computed W10 values persist.
             this.SetModel(Model);
@@ -91,16 +91,16 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
 
             this.CalcWall.CalulateCpe10(ref model);
 
-            var CanvasCpe = this.CalcWall.GetModel(model, TypeModelLegend.LegendCpeWall, Empty);
+            var CanvasCpe = this.CalcWall.GetModel(model, TypeModelLegend.CPE10, Empty);
             this.CanvasWindResultCpeWall = CanvasCpe;
 
-            var CanvasRCpe = this.CalcWall.GetRotateModel(model, TypeModelLegend.LegendRCpeWall, Empty);
+            var CanvasRCpe = this.CalcWall.GetRotateModel(model, TypeModelLegend.CPE10R, Empty);
             this.CanvasWindResultRCpeWall = CanvasRCpe;
 
             // The floor-plan canvases are read from a fresh GetModel call, not from the local
             // model used above.
-            this.CanvasRoofFloorplan = this.GetModel().CanvasRoofFloorplan;
-            this.CanvasRoofFloorplanRotate = this.GetModel().CanvasRoofFloorplanRotate;
+            this.CanvasRoofFloorplan = WindCalcRoofTypes.CanvasRoofFloorplan;
+            this.CanvasRoofFloorplanRotate = WindCalcRoofTypes.CanvasRoofFloorplanRotate;
         }
 
         /// <summary>
@@ -113,10 +113,10 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
             this.CalcWall.CalulateCpe10(ref Model);
             this.CalcWall.CalulateCpi10(ref Model);
 
-            var CanvasCpi = this.CalcWall.GetModel(Model, TypeModelLegend.LegendCpi, Empty);
+            var CanvasCpi = this.CalcWall.GetModel(Model, TypeModelLegend.CPI10, Empty);
             this.CanvasWindResultCpiWall = CanvasCpi;
 
-            var CanvasRCpi = this.CalcWall.GetRotateModel(Model, TypeModelLegend.LegendRCpi, Empty);
+            var CanvasRCpi = this.CalcWall.GetRotateModel(Model, TypeModelLegend.CPI10R, Empty);
             this.CanvasWindResultRCpiWall = CanvasRCpi;
         }
 
@@ -131,10 +131,10 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
             this.CalcWall.CalulateCpi10(ref Model);
             this.CalcWall.CalulateW10(ref Model);
 
-            var CanvasW10 = this.CalcWall.GetModel(Model, TypeModelLegend.LegendW10, Empty);
+            var CanvasW10 = this.CalcWall.GetModel(Model, TypeModelLegend.W10, Empty);
             this.CanvasWindResultW10Wall = CanvasW10;
 
-            var CanvasRW10 = this.CalcWall.GetRotateModel(Model, TypeModelLegend.LegendRW10, Empty);
+            var CanvasRW10 = this.CalcWall.GetRotateModel(Model, TypeModelLegend.W10R, Empty);
             this.CanvasWindResultRW10Wall = CanvasRW10;
         }
 
@@ -146,16 +146,16 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
             var model = this.GetModel();
 
             // The calculator works on the same model object, which is then written back.
-            this.CalcGutterOverhang.Model = model;
-            this.CalcGutterOverhang.Calulate();
+            this.GrutterOverhangCalc.Model = model;
+            this.GrutterOverhangCalc.Calulate();
             this.SetModel(model);
 
-            this.CanvasGutterOverhangFront = this.CalcGutterOverhang.FloorPlanGutterOverhang(this.OverhangType == RadioButtonsOverhang.Overhang);
-            this.CanvasGutterOverhangBack = this.CalcGutterOverhang.FloorPlanGutterOverhangBackSide(this.OverhangType == RadioButtonsOverhang.Overhang);
+            this.CanvasGutterOverhangFront = this.GrutterOverhangCalc.FloorPlanGutterOverhang(this.OverhangType == RadioButtonsOverhang.Overhang);
+            this.CanvasGutterOverhangBack = this.GrutterOverhangCalc.FloorPlanGutterOverhangBackSide(this.OverhangType == RadioButtonsOverhang.Overhang);
             // Set here and reset by Clean, this flag tracks whether gutter and overhang results
             // exist.
             this.GutterResultCheck = true;
-            this.CanvasGutterOverhang = this.CalcGutterOverhang.CanvasGutterOverhang();
+            this.CanvasGutterOverhang = this.GrutterOverhangCalc.CanvasGutterOverhang();
         }
 
         /// <summary>
@@ -165,12 +165,12 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
         {
             var Model = this.GetModel();
 
-            this.CalcAtic.Model = Model;
-            this.CalcAtic.Calulate(this.IsAdvanceTab);
+            this.AticCalc.Model = Model;
+            this.AticCalc.Calulate(this.SelectedAtic);
             this.SetModel(Model);
 
-            this.CanvasAtic = this.CalcAtic.CanvasAtic();
-            this.CanvasAticPlan = this.CalcAtic.CanvasAticPlan();
+            this.CanvasAtic = this.AticCalc.CanvasAtic();
+            this.CanvasAticPlan = this.AticCalc.CanvasAticPlan();
         }
 
         /// <summary>
@@ -180,7 +180,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
         protected void OnRectangleMouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
             Rectangle rectangle = (Rectangle)sender;
-            this.PressedRectangle = (ZoneTypes)rectangle.Tag;
+            this.SelectedZoneLongitudinal = (ZoneTypes)rectangle.Tag;
             Canvas canvas = (Canvas)rectangle.Parent;
             // All zones on the canvas are unmarked first, so only the clicked rectangle stays
             // marked.
@@ -194,7 +194,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
         protected void OnRectangleMouseLeftButtonDown2(object sender, MouseButtonEventArgs e)
         {
             Rectangle rectangle = (Rectangle)sender;
-            this.PressedRectangle2 = (ZoneTypes)rectangle.Tag;
+            this.SelectedZoneCross = (ZoneTypes)rectangle.Tag;
             Canvas canvas = (Canvas)rectangle.Parent;
             this.Calc.UnPickZones(canvas);
             this.Calc.MarkRectangle(rectangle);
@@ -206,7 +206,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
 
             if (this.RadioButtonZoneDataCheck == RadioButtonZoneData.Border)
             {
-                this.CalcGutterOverhang.CalulateEvlatra(ref model, this.OverhangType == RadioButtonsOverhang.Overhang);
+                this.GrutterOverhangCalc.CalulateEvlatra(ref model, this.OverhangType == RadioButtonsOverhang.Overhang);
             }
             else if (this.RadioButtonZoneDataCheck == RadioButtonZoneData.WallAB)
             {
@@ -231,10 +231,10 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
 
             this.SetModel(model);
             // The Evlatra result lists are read through the Model property after SetModel.
-            this.CanvasEvlatra = this.Calc.GetEvlatraModel(((WindLoad)Model).LongitudinalWind);
+            this.CanvasEvlatra = this.Calc.GetEvlatraModel(((WindLoad)Model).Evlatra.LongitudinalWind);
             this.LongitudinalWindCheck = true;
-            this.CanvasEvlatraWall = this.Calc.GetEvlatraModel(((WindLoad)Model).LongitudinalWallWind);
-            this.CanvasEvlatraWallCross = this.Calc.GetEvlatraModel(((WindLoad)Model).CrossWallWind);
+            this.CanvasEvlatraWall = this.Calc.GetEvlatraModel(((WindLoad)Model).Evlatra.LongitudinalWallWind);
+            this.CanvasEvlatraWallCross = this.Calc.GetEvlatraModel(((WindLoad)Model).Evlatra.CrossWallWind);
 
             if (this.CalcWall is WindCalcWall wallCalc2)
             {
@@ -252,8 +252,8 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
 
             if (this.RadioButtonZoneDataCheck == RadioButtonZoneData.Border)
             {
-                this.CalcGutterOverhang.Model = model;
-                this.CanvasZone = this.CalcGutterOverhang.ZoneFloorPlanGutterOverhang(this.OnRectangleMouseLeftButtonDown, this.PressedRectangle, this.OverhangType == RadioButtonsOverhang.Overhang);
+                this.GrutterOverhangCalc.Model = model;
+                this.CanvasZone = this.GrutterOverhangCalc.ZoneFloorPlanGutterOverhang(this.OnRectangleMouseLeftButtonDown, this.SelectedZoneLongitudinal, this.OverhangType == RadioButtonsOverhang.Overhang);
                 // Border mode has no cross-wind zone diagram, so it gets an empty canvas and the
                 // cross-wind check is turned off.
                 this.CanvasZoneCross = new Canvas();
@@ -263,9 +263,9 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
             {
                 // Cross wind is not offered for arched or nearly flat roofs.
                 this.CrossWindCheck = this.RoofType != RadioButtonsRoofType.ArchedRoof && !(this.RoofType == RadioButtonsRoofType.nearlyflat);
-                this.CanvasZone = this.Calc.GetZoneModel(this.OnRectangleMouseLeftButtonDown, model, this.PressedRectangle, this.ViewState);
-                this.CanvasZoneCross = this.Calc.GetZoneModelCross(this.OnRectangleMouseLeftButtonDown2, model, this.PressedRectangle2, this.ViewState);
-                this.CanvasEvlatraCross = this.Calc.GetEvlatraModel(((WindLoad)Model).CrossWind);
+                this.CanvasZone = this.Calc.GetZoneModel(this.OnRectangleMouseLeftButtonDown, model, this.SelectedZoneLongitudinal, this.ViewState);
+                this.CanvasZoneCross = this.Calc.GetZoneModelCross(this.OnRectangleMouseLeftButtonDown2, model, this.SelectedZoneCross, this.ViewState);
+                this.CanvasEvlatraCross = this.Calc.GetEvlatraModel(((WindLoad)Model).Evlatra.CrossWind);
             }
         }
 
@@ -278,19 +278,19 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
             if (index <= 0)
             {
                 this.WindResultW10Check = false;
-                this.CalculateWallCpe();
+                this.OnCalculateWallCpe();
             }
 
             if (index <= 1)
             {
-                this.CalculateW10();
+                this.OnCalculateW10();
             }
 
             if (index <= 3)
             {
                 // Passing true builds empty diagrams, which clears the results while keeping the
                 // canvases in place.
-                this.OnCalculateCpe(true);
+                this.OnDrawModel(true);
             }
 
             if (index <= 4)
@@ -320,7 +320,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
             
             if (index <= 9)
             {
-                this.GutterResult = new GrutterOverhangResult();
+                this.GrutterOverhang = new GrutterOverhangResult();
                 this.CanvasGutterOverhangFront = new Canvas();
                 this.CanvasGutterOverhangBack = new Canvas();
                 this.GutterResultCheck = false;
@@ -342,9 +342,9 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                 this.CanvasEvlatra = new Canvas();
                 // The stored result lists are emptied only in the Calculate view state. Otherwise
                 // only the canvas and flag are reset.
-                if (this.ViewState == ViewState.Calculate)
+                if (this.ViewState == ViewState.Calculation)
                 {
-                    ((WindLoad)Model).LongitudinalWind = new List<EvlatraZoneResult>();
+                    ((WindLoad)Model).Evlatra.LongitudinalWind = new List<EvlatraZoneResult>();
                 }
 
                 this.LongitudinalWindCheck = false;
@@ -359,9 +359,9 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                 if (this.RadioButtonZoneDataCheck != RadioButtonZoneData.Border)
                 {
                     this.CanvasEvlatraCross = new Canvas();
-                    if (this.ViewState == ViewState.Calculate)
+                    if (this.ViewState == ViewState.Calculation)
                     {
-                        ((WindLoad)Model).CrossWind = new List<EvlatraZoneResult>();
+                        ((WindLoad)Model).Evlatra.CrossWind = new List<EvlatraZoneResult>();
                     }
 
                     this.CrossWindCheck = false;

@@ -341,7 +341,7 @@ namespace Pelvilor.CalcController.SideRails
             combList.AddRange(data.CombinationsAndLoadCases.CombinationsULS.Combinations);
             combList.AddRange(data.CombinationsAndLoadCases.CombinationsSLS.Combinations);
             combList.AddRange(data.CombinationsAndLoadCases.CombinationsAccidental.Combinations);
-            return combList.GetCriticalCombinations(data.CountryCode, CombinationStructure.Wall, data.CombinationsAndLoadCases.LoadCases);
+            return GetCriticalProvider.GetEavesCriticalLoadCombination(data.CountryCode, CombinationStructure.Wall, combList, data.CombinationsAndLoadCases.LoadCases);
         }
 
         private ISameSpanResults CalculateBase(SideRailsData2 data)

@@ -30,12 +30,12 @@ namespace Pelvilor.CalcController.Universal
     public void GetCalculationData(UniversalData data, List<IGrouping<int, MemberData>> levelCalc, out CalculationUniversalModuleData cUMData)
     {
       cUMData = new CalculationUniversalModuleData();
-      cUMData.UniversalData = data;
+      cUMData.Data = data;
       System.Diagnostics.Stopwatch stopwatch = Stopwatch.StartNew();
       IDictionary<int, double> memberBayLength = new Dictionary<int, double>();
 
       // Throws if the model has no members, since Max on an empty sequence has no value.
-      cUMData.MaxConcreteSectionIndex = data.Geometry.Members.Max(memberData => memberData.SectionTo);
+      cUMData.MaxLevel = data.Geometry.Members.Max(memberData => memberData.LevelOfCalculation);
       foreach (MemberData memberData in data.Geometry.Members)
       {
         double bayLength = MemberDataHelper.GetBayLength(data, memberData);
@@ -46,19 +46,19 @@ namespace Pelvilor.CalcController.Universal
       IDictionary<string, double> materialStrength = new Dictionary<string, double>();
       // Fills materialStrength as a side effect; both calculation paths below read it, so this
       // must run first.
-      cUMData.MaterialsItemsList = data.ResolveSteelMaterialList(ref materialStrength);
-      cUMData.ConcreteMaterialItemList = data.ResolveConcreteMaterialList();
+      cUMData.CssList = GetCrossSectionCheckList(data, ref materialStrength);
+      cUMData.Combinations = GetCriticalCombinations(data);
 
       List<BeamResults> beamResultsList = new List<BeamResults>();
       Logger.LogDebug("Performing FEM");
-      cUMData.MemberImportantPoints = new Dictionary<int, List<MemberImportantPoint>>();
+      cUMData.PointsOnMember = new Dictionary<int, List<MemberImportantPoint>>();
       var profileMemberWeights = new List<ProfileMemberWeight>();
       foreach (MemberData memberData in data.Geometry.Members)
       {
         // Important points must exist for every member before either calculation path, because
         // both take this dictionary as input.
         List<MemberImportantPoint> memberImportantPoints = MemberDataHelper.GetMemberImportantPoints(data, memberData);
-        cUMData.MemberImportantPoints.Add(memberData.Id, memberImportantPoints);
+        cUMData.PointsOnMember.Add(memberData.Id, memberImportantPoints);
       }
 
       stopwatch.Stop();
@@ -66,10 +66,10 @@ namespace Pelvilor.CalcController.Universal
 
       if (data.UniversalDataSystem == UniversalDataSystem.FEM)
       {
-        cUMData.GroupLoadCasesResults = new Dictionary<int, IDictionary<string, BeamResults>>();
+        cUMData.ResultsSWOnMember = new Dictionary<int, IDictionary<string, BeamResults>>();
         // The local alias points to the same dictionary, so results the FEM service writes into it
         // land in cUMData.
-        IDictionary<int, IDictionary<string, BeamResults>> groupLoadCasesResults = cUMData.GroupLoadCasesResults;
+        IDictionary<int, IDictionary<string, BeamResults>> groupLoadCasesResults = cUMData.ResultsSWOnMember;
         this.ExecuteFemCalculation(data, cUMData, ref beamResultsList, materialStrength, ref groupLoadCasesResults);
 
         // With no beam results from the FEM run there is nothing to envelope, so the method
@@ -81,35 +81,35 @@ namespace Pelvilor.CalcController.Universal
       }
       else
       {
-        cUMData.GroupLoadCasesResults = MemberCalculation.GetBeamResultsByMembers(data, materialStrength, cUMData.MemberImportantPoints);
+        cUMData.ResultsSWOnMember = GetResultsSWOnMember(data, materialStrength, cUMData.PointsOnMember);
         foreach (MemberData memberData in data.Geometry.Members)
         {
-          BeamResults beamResults = LoaddataItems.GetBeamResults(data, memberData, cUMData.MemberImportantPoints);
+          BeamResults beamResults = GetAllResultsForLoadcases(data, memberData, cUMData.PointsOnMember);
           beamResultsList.Add(beamResults);
         }
 
         Logger.LogDebug("Arrange load cases from all combinations.");
         // Arranges load cases on the beam results already gathered, so it must follow the
         // per-member loop and come before the reactions are built.
-        CheckBeamsHydroChecks.GetBeamLoadCases(data, beamResultsList, cUMData.MemberImportantPoints);
-        cUMData.Results.ReactionsLoadCase = BuildLoadCaseReactions(data, beamResultsList, cUMData.MemberImportantPoints, cUMData.GroupLoadCasesResults);
+        UpdateAllResultsByReactions(data, beamResultsList, cUMData.PointsOnMember);
+        cUMData.Reactions.ReactionsLoadCase = BuildLoadCaseReactions(data, beamResultsList, cUMData.PointsOnMember, cUMData.ResultsSWOnMember);
         stopwatch.Stop();
         stopwatch.Start();
       }
 
       // Combinations and envelopes
-      cUMData.LoadCaseCombiSectionsList = SumBeamResults(cUMData.LoadCaseCombiResults, beamResultsList);
+      cUMData.MembersResultsCombination = SumBeamResults(cUMData.Combinations, beamResultsList);
 
-      cUMData.ProfileCharsTableList = new List<ProfileChars[]>();
+      cUMData.CssList ??= new List<ProfileChars[]>();
 
       foreach (MemberData memberData in data.Geometry.Members)
       {
-        for (int j = 0; j < cUMData.LoadCaseCombiResults.Count; j++)
+        for (int j = 0; j < cUMData.Combinations.Count; j++)
         {
           // Indexes the section list by Id - 1, so member ids must run from 1 without gaps in the
           // same order as the combination sections; a missing or out-of-order id reads another
           // member's envelope or throws.
-          LoadCaseCombiResults loadCaseCombiResults = cUMData.LoadCaseCombiSectionsList[memberData.Id - 1].LoadCaseCombiResults[j];
+          LoadCaseCombiResults loadCaseCombiResults = cUMData.MembersResultsCombination[memberData.Id - 1].LoadCaseCombiResults[j];
 
           CombinationResultsExtremeSectionForces combination;
           if (data.UniversalDataSystem == UniversalDataSystem.FEM)
@@ -120,42 +120,42 @@ namespace Pelvilor.CalcController.Universal
             // The FEM path envelopes real axial force and the full set of shear and moment
             // components. Each pair of outs holds the result with the smallest and largest value
             // of that component.
-            loadCaseCombiResults.Results.MinMaxByOrDefault(result => result.CriticalValues[CriticalValueType.Force].AxialForce, out nRealMin, out nRealMax);
+            loadCaseCombiResults.Results.MinMaxByOrDefault(result => result.Nx, out nRealMin, out nRealMax);
             SectionForces3D nMax;
             SectionForces3D nMin;
-            loadCaseCombiResults.Results.MinMaxByOrDefault(result => result.CriticalForces[CriticalForcesType.Force].AxialForce, out nMin, out nMax);
+            loadCaseCombiResults.Results.MinMaxByOrDefault(result => result.Nx, out nMin, out nMax);
             SectionForces3D nyMax;
             SectionForces3D nyMin;
-            loadCaseCombiResults.Results.MinMaxByOrDefault(result => result.CriticalForces[CriticalForcesType.Force].ShearForce.Y, out nyMin, out nyMax);
+            loadCaseCombiResults.Results.MinMaxByOrDefault(result => result.Vy, out nyMin, out nyMax);
             SectionForces3D mxMax;
             SectionForces3D mxMin;
-            loadCaseCombiResults.Results.MinMaxByOrDefault(result => result.CriticalForces[CriticalForcesType.Force].BendingMoment.X, out mxMin, out mxMax);
+            loadCaseCombiResults.Results.MinMaxByOrDefault(result => result.My, out mxMin, out mxMax);
             SectionForces3D nzMax;
             SectionForces3D nzMin;
-            loadCaseCombiResults.Results.MinMaxByOrDefault(result => result.CriticalForces[CriticalForcesType.Force].ShearForce.Z, out nzMin, out nzMax);
+            loadCaseCombiResults.Results.MinMaxByOrDefault(result => result.Vz, out nzMin, out nzMax);
             SectionForces3D myMax;
             SectionForces3D myMin;
-            loadCaseCombiResults.Results.MinMaxByOrDefault(result => result.CriticalForces[CriticalForcesType.Force].BendingMoment.Y, out myMin, out myMax);
+            loadCaseCombiResults.Results.MinMaxByOrDefault(result => result.My, out myMin, out myMax);
             SectionForces3D mzMax;
             SectionForces3D mzMin;
-            loadCaseCombiResults.Results.MinMaxByOrDefault(result => result.CriticalForces[CriticalForcesType.Force].BendingMoment.Z, out mzMin, out mzMax);
-            combination.NRealMax = nRealMax;
-            combination.NRealMin = nRealMin;
-            combination.NMax = nMax;
-            combination.NMin = nMin;
-            combination.VyMax = nyMax;
-            combination.VyMin = nyMin;
-            combination.MxMax = mxMax;
-            combination.MxMin = mxMin;
-            combination.VzMax = nzMax;
-            combination.VzMin = nzMin;
-            combination.MyMax = myMax;
-            combination.MyMin = myMin;
-            combination.MzMax = mzMax;
-            combination.MzMin = mzMin;
+            loadCaseCombiResults.Results.MinMaxByOrDefault(result => result.Mz, out mzMin, out mzMax);
+            combination.MaxNx = nRealMax;
+            combination.MinNx = nRealMin;
+            combination.MaxN = nMax;
+            combination.MinN = nMin;
+            combination.MaxVy = nyMax;
+            combination.MinVy = nyMin;
+            combination.MaxMx = mxMax;
+            combination.MinMx = mxMin;
+            combination.MaxVz = nzMax;
+            combination.MinVz = nzMin;
+            combination.MaxMy = myMax;
+            combination.MinMy = myMin;
+            combination.MaxMz = mzMax;
+            combination.MinMz = mzMin;
             // Only FEM results flagged as displacement forces go into the displacement list here;
             // the beam formula path adds the max-N results instead.
-            loadCaseCombiResults.Results.Where(res => res.IsDisplacementForces).ForEach(disp => combination.DisplacementForcesList.Add(disp));
+            loadCaseCombiResults.Results.Where(res => res.CheckSection).ForEach(disp => combination.Results.Add(disp));
           }
           else
           {
@@ -164,44 +164,44 @@ namespace Pelvilor.CalcController.Universal
             SectionForces3D combinationFilterMin;
             // The beam formula path envelopes only N, Mx and My, so the shear, torsion and Mz
             // extremes stay at their defaults.
-            loadCaseCombiResults.Results.MinMaxByOrDefault(result => result.CriticalForces[CriticalForcesType.Force].AxialForce, out combinationFilterMin, out combinationFilterMax);
+            loadCaseCombiResults.Results.MinMaxByOrDefault(result => result.Nx, out combinationFilterMin, out combinationFilterMax);
             SectionForces3D combinationRealMax;
             SectionForces3D combinationRealMin;
-            loadCaseCombiResults.Results.MinMaxByOrDefault(result => result.CriticalForces[CriticalForcesType.Force].BendingMoment.X, out combinationRealMin, out combinationRealMax);
+            loadCaseCombiResults.Results.MinMaxByOrDefault(result => result.My, out combinationRealMin, out combinationRealMax);
             SectionForces3D combinationEnergyMax;
             SectionForces3D combinationEnergyMin;
-            loadCaseCombiResults.Results.MinMaxByOrDefault(result => result.CriticalForces[CriticalForcesType.Force].BendingMoment.Y, out combinationEnergyMin, out combinationEnergyMax);
+            loadCaseCombiResults.Results.MinMaxByOrDefault(result => result.My, out combinationEnergyMin, out combinationEnergyMax);
 
-            combination.NMax = combinationFilterMax;
-            combination.NMin = combinationFilterMin;
-            combination.MxMax = combinationRealMax;
-            combination.MxMin = combinationRealMin;
-            combination.MyMax = combinationEnergyMax;
-            combination.MyMin = combinationEnergyMin;
+            combination.MaxN = combinationFilterMax;
+            combination.MinN = combinationFilterMin;
+            combination.MaxMx = combinationRealMax;
+            combination.MinMx = combinationRealMin;
+            combination.MaxMy = combinationEnergyMax;
+            combination.MinMy = combinationEnergyMin;
 
-            loadCaseCombiResults.Results.Where(IsMaxNForce).ForEach(r => combination.DisplacementForcesList.Add(r));
+            loadCaseCombiResults.Results.Where(DelegateCache.DefaultInstance.IsSectionChecked).ForEach(r => combination.Results.Add(r));
           }
 
           // Results picked by IsMaxMxForce are added on both paths, on top of the path-specific
           // ones above.
-          loadCaseCombiResults.Results.Where(IsMaxMxForce).ForEach(r => combination.DisplacementForcesList.Add(r));
+          loadCaseCombiResults.Results.Where(DelegateCache.DefaultInstance.IsSectionChecked2).ForEach(r => combination.Results.Add(r));
 
           // Level 0 is passed for every member, and combination.GetMinResults() supplies the
           // section demands used to pick profiles.
-          cUMData.ProfileCharsTable.AddProfileCharsByMember(memberData, 0, cUMData.LoadCaseCombiResults[j].Index, combination.GetMinResults());
+          cUMData.checkMapHelper.AddResult(memberData, 0, cUMData.Combinations[j].Index, new CombinationResultsExtremeIndex3D(combination));
         }
       }
 
       stopwatch.Stop();
       stopwatch.Start();
 
-      foreach (ProfileChars[] tableProfileCharsArray in cUMData.ProfileCharsTableList)
+      foreach (ProfileChars[] tableProfileCharsArray in cUMData.CssList)
       {
         var profileMemberWeight = new ProfileMemberWeight();
-        profileMemberWeight.Profiles = tableProfileCharsArray;
+        profileMemberWeight.ProfileChars = tableProfileCharsArray;
         // One slot per level group. This assumes the levels are exactly 1..levelCalc.Count; a
         // level above the group count overflows the array.
-        profileMemberWeight.ProfileLengths = new double[levelCalc.Count];
+        profileMemberWeight.Weight = new double[levelCalc.Count];
         foreach (var parameter in levelCalc)
         {
           foreach (MemberData memberId in parameter)
@@ -211,8 +211,8 @@ namespace Pelvilor.CalcController.Universal
             // 6.0 bay and 12.5 per unit the member adds 75.0.
             double num = tableProfileCharsArray[memberId.LevelOfCalculation - 1].Values[15];
             double value = memberBayLength[memberId.Id] * num;
-            profileMemberWeight.Weight += value;
-            profileMemberWeight.ProfileLengths[memberId.LevelOfCalculation - 1] += value;
+            profileMemberWeight.SumWeight += value;
+            profileMemberWeight.Weight[memberId.LevelOfCalculation - 1] += value;
           }
         }
 
@@ -224,7 +224,7 @@ namespace Pelvilor.CalcController.Universal
 
       // Sorts ascending, so the lightest candidate profile set comes first; ties keep their table
       // order because OrderBy is stable.
-      cUMData.ProfileWeightsList = profileMemberWeights.OrderBy(p => p.Weight).ToList();
+      cUMData.SortedProfilesMembersWeight = profileMemberWeights.OrderBy(p => p.SumWeight).ToList();
       stopwatch.Stop();
     }
 
@@ -242,29 +242,29 @@ namespace Pelvilor.CalcController.Universal
       {
         // Create does not fail if the folder already exists. Any failure is rethrown as a generic
         // Exception naming the path, and the inner error is dropped.
-        new DirectoryInfo(this.TempFemFilesLocation).Create();
+        new DirectoryInfo(this.ProjectWorkingDir).Create();
       }
       catch
       {
-        throw new Exception(string.Format("Working directory location not found at: \"{0}\"", this.TempFemFilesLocation));
+        throw new Exception(string.Format("Working directory location not found at: \"{0}\"", this.ProjectWorkingDir));
       }
 
       IDictionary<int, TypeOfLoadCase> typeOfLoadCaseNatureDictionary = new Dictionary<int, TypeOfLoadCase>();
       // Fills typeOfLoadCaseNatureDictionary, which the result readers below need to classify load
       // cases.
-      IServiceInputParam serviceInputParam = new UniversalModuleModelCreatorService().CreateAnalyticalInputModel(data, this.TempFemFilesLocation, calculationUniversalModuleData.MemberImportantPoints, materialStrength, ref typeOfLoadCaseNatureDictionary);
+      IServiceInputParam serviceInputParam = new UniversalModelStructuralModelBuilder().Build(data, this.ProjectWorkingDir, calculationUniversalModuleData.PointsOnMember, materialStrength, ref typeOfLoadCaseNatureDictionary);
       // Results are read only after this call returns, so the order of solve, read and reactions
       // must stay as it is.
-      this.CalculationService.PerformCalculation(serviceInputParam, null, null, 40);
+      this.FemService.Calculate(serviceInputParam, null, null, 40);
       UniversalModelFemResultsService universalModelFemResultsService = new UniversalModelFemResultsService();
-      universalModelFemResultsService.AssignHydroModuleAdvancedMode(serviceInputParam, data);
+      universalModelFemResultsService.InitializeResults(serviceInputParam, data);
       object obj = universalModelFemResultsService.GetResults(ref beamResultsList, materialStrength, ref groupLoadCasesResults, typeOfLoadCaseNatureDictionary);
       var members = serviceInputParam.StructuralModel.ContainerStorage.GetContainer<IMember1D>().ToArray();
       // The member range is 0 to count - 1, covering every 1D member in the analytical model.
-      calculationUniversalModuleData.Results.ReactionsLoadCase = universalModelFemResultsService.CreateAssumedReactionLoadCase(data, 0, members.Count() - 1, groupLoadCasesResults, typeOfLoadCaseNatureDictionary);
+      calculationUniversalModuleData.Reactions.ReactionsLoadCase = universalModelFemResultsService.GetReaction(data, 0, members.Count() - 1, groupLoadCasesResults, typeOfLoadCaseNatureDictionary);
       // The input model is released only on success. If an earlier step throws, it is not
       // disposed.
-      CommonHelper.DisposeServiceInputParam(serviceInputParam);
+      Close(serviceInputParam);
     }
   }
 }
