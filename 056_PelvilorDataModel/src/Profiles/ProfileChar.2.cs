@@ -114,6 +114,12 @@ namespace Pelvilor.DataModel.Profiles
         sw = Ifz_Z,
         A_req_w = Wz,
         ShearCenterZ = zm,
-        Zs = zm
+        Zs = zm,
+        has2 = Count + 1,
+        has3,
+        has4,
+        has5,
+        FBeamToAsbHcsDist,
+        R1
     }
 }

@@ -30,7 +30,7 @@ namespace Pelvilor.MezzanineFloors.ViewModels
 
             string datRow = ProfilesM.GetInstance(CountryCode).GetEqualOrClosestUp(DefaultBeamProfileNameString).Name;
             ProfileChars beamProfileChars = datRow.GetProfileChars(CountryCode);
-            double dBeam = beamProfileChars[ProfileChar.BFmm];
+            double dBeam = beamProfileChars[ProfileChar.b];
 
             double profileBeamCutLength = distBetweenBeamCentres;
             double nx = 2.0 / 3.0;
@@ -56,7 +56,7 @@ namespace Pelvilor.MezzanineFloors.ViewModels
             // Scene width: the first beam, three centre gaps for the two beam pairs, and a strut
             // holder width on each side.
             double W = singleBeamLength + (2 * numberOfBeams - 1) * distBetweenBeamCentres + 2 * strutWidth;
-            double uBeam = beamProfileChars[ProfileChar.Ymm];
+            double uBeam = beamProfileChars[ProfileChar.ym];
             double distHAsbHcs = beamProfileChars[ProfileChar.FBeamToAsbHcsDist];
             double asbhcsLength = singleBeamLength + distBetweenBeamCentres + 2 * thickness;
             // Height of the tie below the top line, taken as a fraction of the profile's Ymm
@@ -309,7 +309,7 @@ namespace Pelvilor.MezzanineFloors.ViewModels
                 double u = profileGirderBeamMutable.Values[4];
                 _ = profileGirderBeamMutable.Values[3];
                 var profileBeam = ProfileBeamName.GetProfileChars(CountryCode);
-                double egb = profileBeam[ProfileChar.Ymm];
+                double egb = profileBeam[ProfileChar.ym];
                 double topFlangeHeight = FloorBeamToGirderHelper.GetTopFlangeHeight(profileBeam);
 
                 // With a notch the beam starts BoltToBeamEdgeDist before the shifted bolt line, so
@@ -359,7 +359,7 @@ namespace Pelvilor.MezzanineFloors.ViewModels
             // 120 mm plate with nuts 70 mm apart gives 25 mm.
             double oCp = (wCp - distBetweenNuts) / 2;
             double innerDistToNuts = GetInnerDistToNuts(pfcBeam);
-            double d = pfcBeam[ProfileChar.Ymm];
+            double d = pfcBeam[ProfileChar.ym];
 
             // Centres the connection plate vertically on the beam depth.
             double hCp2 = (d - wCp) / 2;

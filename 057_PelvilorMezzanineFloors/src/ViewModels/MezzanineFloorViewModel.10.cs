@@ -306,7 +306,7 @@ namespace Pelvilor.MezzanineFloors.ViewModels
         {
             // The profile height is converted to whole millimetres before matching, so 0.142 m
             // becomes 142; any height not listed falls through and returns 0.
-            double Height = Convert.ToInt32(Profile[ProfileChar.has] * 1000);
+            double Height = Convert.ToInt32(Profile[ProfileChar.h] * 1000);
 
             switch (Height)
             {
@@ -351,7 +351,7 @@ namespace Pelvilor.MezzanineFloors.ViewModels
 
         private double GetConnPlateDistBetweenNuts(ProfileChars Profile)
         {
-            double Height = Convert.ToInt32(Profile[ProfileChar.has] * 1000);
+            double Height = Convert.ToInt32(Profile[ProfileChar.h] * 1000);
 
             switch (Height)
             {
@@ -415,8 +415,8 @@ namespace Pelvilor.MezzanineFloors.ViewModels
             // Profile is dereferenced right after this, so a null ProfileName throws here rather
             // than drawing nothing.
             ProfileChars Profile = ProfileName?.GetProfileChars(this.CountryCode);
-            double height = Profile[ProfileChar.has], width = Profile[ProfileChar.has2], width2 = Profile[ProfileChar.has3], height2 = Profile[ProfileChar.has4], height3 = Profile[ProfileChar.has5],
-                Thickness = Profile[ProfileChar.pas];
+            double height = Profile[ProfileChar.h], width = Profile[ProfileChar.has2], width2 = Profile[ProfileChar.has3], height2 = Profile[ProfileChar.has4], height3 = Profile[ProfileChar.has5],
+                Thickness = Profile[ProfileChar.t];
 
             double L = 0;
             // Only C profiles get a sloped lip of length L; for other types L stays 0 and the lip
@@ -504,7 +504,7 @@ namespace Pelvilor.MezzanineFloors.ViewModels
             double Length, string ProfileName, ProfileOrientation Or, ProfileView View, Brush color, bool Opened, System.Windows.Rect? topNotch, System.Windows.Rect? botNotch)
         {
             ProfileChars Profile = ProfileName?.GetProfileChars(this.CountryCode);
-            double Height = Profile[ProfileChar.has], Height2 = Profile[ProfileChar.has5], Height3 = Profile[ProfileChar.has4];
+            double Height = Profile[ProfileChar.h], Height2 = Profile[ProfileChar.has5], Height3 = Profile[ProfileChar.has4];
 
             double Uhlopricka = 0;
             double Pas = 0;

@@ -247,11 +247,12 @@ namespace Pelvilor.DataModel.MezzanineFloors
 
         /// <summary>
         /// The load width that beam <paramref name="index"/> carries on its right side: half the gap
-        /// to the next beam, or the last beam's load width for the last one.
+        /// to the next beam, or for the last one the last beam's load width (half the rest to the
+        /// girder end where a wall stands there).
         /// </summary>
         public double TransferLoadToTheRight(int index)
         {
-            return index + 1 < Beams.Count ? Beams[index + 1].DistanceToPrevious / 2.0 : LoadWidthOfLastBeam;
+            return index + 1 < Beams.Count ? Beams[index + 1].DistanceToPrevious / 2.0 : WallsLast ? this[Beams.Count] / 2.0 : LoadWidthOfLastBeam;
         }
     }
 }

@@ -144,17 +144,24 @@ namespace Pelvilor.CalcController.MezzanineFloors
 		/// <summary>
 		/// Sestaví body přípojů stropnic k průvlaku pro stropnice na jedné nebo obou stranách průvlaku
 		/// </summary>
-		public static List<ConnectionPoint> BuildConnectionPoints(BeamCollection BeamsA, BeamCollection BeamsB, double girderLength, FloorStructureTypeEnum type)
+		public static List<ConnectionPoint> BuildConnectionPoints(BeamCollection BeamsA, BeamCollection BeamsB, double girderLength, FloorStructureTypeEnum type, List<bool> walls = null)
 		{
+			// The walls at the girder's ends, two per side (start, end), default none.
+			walls = walls ?? new List<bool>();
+			while (walls.Count < 4)
+			{
+				walls.Add(false);
+			}
+
 			var beams = new List<BeamWrapper>(BeamsA.Count);
-			InitializeBeamWrappers(BeamsA.Beams, BeamsA.BeamsGroups, beams, Constants.TOP_FLANGE, girderLength, BeamsA.LoadWidthOfFirstBeam, BeamsA.LoadWidthOfLastBeam);
+			InitializeBeamWrappers(BeamsA.Beams, BeamsA.BeamsGroups, beams, Constants.TOP_FLANGE, girderLength, BeamsA.LoadWidthOfFirstBeam, BeamsA.LoadWidthOfLastBeam, walls[0], walls[1]);
 
 			var jousicaWrapper2 = new List<BeamWrapper>(BeamsB.Count);
 			if (type == FloorStructureTypeEnum.BothSides)
 			{
 				// Side B joists are anchored to the bottom flange key, side A to the top flange,
 				// so the two sides stay distinguishable after merging.
-				InitializeBeamWrappers(BeamsB.Beams, BeamsB.BeamsGroups, jousicaWrapper2, Constants.BOTTOM_FLANGE, girderLength, BeamsB.LoadWidthOfFirstBeam, BeamsB.LoadWidthOfLastBeam);
+				InitializeBeamWrappers(BeamsB.Beams, BeamsB.BeamsGroups, jousicaWrapper2, Constants.BOTTOM_FLANGE, girderLength, BeamsB.LoadWidthOfFirstBeam, BeamsB.LoadWidthOfLastBeam, walls[2], walls[3]);
 			}
 
 			return MergeConnectionPoints(beams, jousicaWrapper2);

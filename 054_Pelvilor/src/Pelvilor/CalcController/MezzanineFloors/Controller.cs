@@ -55,10 +55,12 @@ namespace Pelvilor.CalcController.MezzanineFloors
         /// <param name="girderLength">The girder length.</param>
         /// <param name="firstBeamLoadWidth">The load width of the first beam.</param>
         /// <param name="lastBeamLoadWidth">The load width of the last beam.</param>
+        /// <param name="wallFirst">Whether a wall stands at the girder start.</param>
+        /// <param name="wallLast">Whether a wall stands at the girder end.</param>
         public static void InitializeBeamWrappers(List<Pelvilor.DataModel.MezzanineFloors.Beam> beams, List<Pelvilor.DataModel.MezzanineFloors.BeamsGroup> beamsGroup, List<BeamWrapper> beamsWrapper, string beamsName, 
-                                                    double girderLength, double firstBeamLoadWidth, double lastBeamLoadWidth)
+                                                    double girderLength, double firstBeamLoadWidth, double lastBeamLoadWidth, bool wallFirst = false, bool wallLast = false)
         {
-            var beamsCollection = new BeamCollection(beamsName);
+            var beamsCollection = new BeamCollection(beamsName) { WallsFirst = wallFirst, WallsLast = wallLast };
             beamsCollection.SetGirderLength(girderLength);
             beamsCollection.SetFirstBeamLoadWidth(firstBeamLoadWidth);
             beamsCollection.SetLastBeamLoadWidth(lastBeamLoadWidth);
