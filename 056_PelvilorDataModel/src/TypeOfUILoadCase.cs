@@ -51,8 +51,6 @@ namespace Pelvilor.DataModel
         GravityLoad,
         HorizontalLoad,
         PreasureLoad,
-        PrestressingLoad,
-        WN,
-        WNP
+        PrestressingLoad
     }
 }

@@ -737,7 +737,7 @@ namespace Pelvilor.MezzanineFloors.ViewModels
                 DeflectionDirection = DeflectionDirection.Downwards
             };
 
-            var loadCases = this.GetAvailableLoadCases(false, model);
+            var loadCases = GetAvailableLoadCases(false, model);
 
             // Model and results change only when the dialog returns true; cancelling leaves them
             // as they were.

@@ -230,7 +230,7 @@ public partial class MezzanineFloorViewModel : ModuleViewModel<MezzanineFloorsDa
     private void DrawPillow(Scene2D scene, double X, double Y, PillowOrientation Or, Brush color)
     {
         double length = 0, width = 0, thickness = 0;
-        GetProfileDim(out length, out width, out thickness);
+        GetProfileDim(ref length, ref width, ref thickness);
         double plateLength = GirderConnPlateLength;
 
         IList<Point> points;

@@ -8,6 +8,7 @@ using Pelvilor.CalcController.MezzanineFloors;
 using Pelvilor.Common;
 using Pelvilor.Common.FireResistance;
 using Pelvilor.Common.Scene;
+using Pelvilor.Common.LoadForces;
 using Pelvilor.Common.SideRailsDesigner;
 using Pelvilor.DataModel;
 using Pelvilor.DataModel.MezzanineFloors;
@@ -638,8 +639,8 @@ namespace Pelvilor.MezzanineFloors.ViewModels
       this.PropertyChanged += new PropertyChangedEventHandler(this.MezzanineFloorViewModel_PropertyChanged);
       this.Progress = new ProgressViewModel();
       this.DetailRulesCommand = (ICommand) new DelegateCommand(new Action(this.OnDetailRules));
-      this.ExportResultsCommand = (ICommand) new DelegateCommand<BayType>(new Action<BayType>(this.OnExportResults));
-      this.EditForcesCommand = (ICommand) new DelegateCommand<string>((Action<string>) (p => this.OnRunEditForcesCommand()));
+      this.ExportResultsCommand = (ICommand) new Prism.Commands.DelegateCommand<BayType>(new Action<BayType>(this.OnExportResults));
+      this.EditForcesCommand = (ICommand) new Prism.Commands.DelegateCommand<string>((Action<string>) (p => this.OnRunEditForcesCommand()));
       this.GirderJointLoads = new LoadForcesCollection();
       this.ApplyCommand = (ICommand) new DelegateCommand((Action) (() =>
       {
@@ -651,11 +652,11 @@ namespace Pelvilor.MezzanineFloors.ViewModels
         // The joint loads are set up for the same number of beams, starting with zero distances.
         this.GirderJointLoads.Init(this.NumberOfBeamsInit, 0.0, 0.0, 0, int.MaxValue);
       }));
-      this.CalculateCommand = (ICommand) new DelegateCommand<string>((Action<string>) (p => this.OnCalculate(p)), new Predicate<string>(this.CanCalculate));
+      this.CalculateCommand = (ICommand) new Prism.Commands.DelegateCommand<string>((Action<string>) (p => this.OnCalculate(p)), new Func<string, bool>(this.CanCalculate));
       // Cancelling does nothing when no calculation is running and the token source is null.
-      this.BreakCommand = (ICommand) new DelegateCommand<string>((Action<string>) (p => this.cancellationTokenSource?.Cancel()));
-      this.ReportCommand = (ICommand) new DelegateCommand<string>((Action<string>) (type => this.OnReport(type)), new Predicate<string>(this.CanReport));
-      this.FireResistanceCommand = (ICommand) new DelegateCommand<string>((Action<string>) (p => this.OnRunFireResistance()), new Predicate<string>(this.CanRunFireResistance));
+      this.BreakCommand = (ICommand) new Prism.Commands.DelegateCommand<string>((Action<string>) (p => this.cancellationTokenSource?.Cancel()));
+      this.ReportCommand = (ICommand) new Prism.Commands.DelegateCommand<string>((Action<string>) (type => this.OnReport(type)), new Func<string, bool>(this.CanReport));
+      this.FireResistanceCommand = (ICommand) new Prism.Commands.DelegateCommand<string>((Action<string>) (p => this.OnRunFireResistance()), new Func<string, bool>(this.CanRunFireResistance));
       this.ResultsEventAggregator = (IEventAggregator) new EventAggregator();
       this.ResultsEventAggregator.GetEvent<ResultsChanged>().Subscribe((Action<DeleteResultsChangedType>) (type =>
       {
@@ -690,15 +691,15 @@ namespace Pelvilor.MezzanineFloors.ViewModels
       if (this.CountryCode == CountryCode.CA)
         wantedUILoadCases = (IList<TypeOfUILoadCase>) new List<TypeOfUILoadCase>()
         {
-          TypeOfUILoadCase.DLr,
-          TypeOfUILoadCase.IL,
-          TypeOfUILoadCase.SN
+          TypeOfUILoadCase.PDL,
+          TypeOfUILoadCase.PIL,
+          TypeOfUILoadCase.PSN
         };
       else
         wantedUILoadCases = (IList<TypeOfUILoadCase>) new List<TypeOfUILoadCase>()
         {
-          TypeOfUILoadCase.DLr,
-          TypeOfUILoadCase.IL
+          TypeOfUILoadCase.PDL,
+          TypeOfUILoadCase.PIL
         };
       LoadForcesViewModel loadForcesViewModel = new LoadForcesViewModel(this.LoadForces, (IEnumerable<DistributedForce>) this.DistributedForces, wantedUILoadCases, this.FloorBeamLength, this.Talvedex);
       DialogWindow dialogWindow = new DialogWindow(false, false)

@@ -469,25 +469,25 @@ namespace Pelvilor.MezzanineFloors.ViewModels
                                     switch (item.TypeOfLoadCase01)
                                     {
                                         // DL and AL take Value, while the other cases take Value2.
-                                        case TypeOfUILoadCase.DLr: //from here are vars switched !
+                                        case TypeOfUILoadCase.PDL: //from here are vars switched !
                                             vm.ValuePDL = item.Value;
                                             break;
                                         case TypeOfUILoadCase.AL:
                                             vm.ValuePAL = item.Value;
                                             break;
-                                        case TypeOfUILoadCase.IL:
+                                        case TypeOfUILoadCase.PIL:
                                             vm.ValuePIL = item.Value2;
                                             break;
-                                        case TypeOfUILoadCase.SN:
+                                        case TypeOfUILoadCase.PSN:
                                             vm.ValuePSN = item.Value2;
                                             break;
-                                        case TypeOfUILoadCase.WNP:
+                                        case TypeOfUILoadCase.PWP:
                                             vm.ValuePWP = item.Value2;
                                             break;
-                                        case TypeOfUILoadCase.WN:
+                                        case TypeOfUILoadCase.PWU:
                                             vm.ValuePWU = item.Value2;
                                             break;
-                                        case TypeOfUILoadCase.IL:
+                                        case TypeOfUILoadCase.PLL:
                                             vm.ValuePLL = item.Value2;
                                             break;
                                     }

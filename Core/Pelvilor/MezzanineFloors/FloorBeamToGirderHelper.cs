@@ -1,6 +1,6 @@
 using Pelvilor.DataModel.Profiles;
 
-namespace Pelvilor.CalcController.MezzanineFloors
+namespace Pelvilor.MezzanineFloors
 {
     /// <summary>Sizes of a floor beam's end where it meets the girder.</summary>
     public static class FloorBeamToGirderHelper
