@@ -178,6 +178,7 @@ namespace Pelvilor.DataModel.Purlins
         Um,
         AccidentPartly,
         GammaQd,
-        GammaUniform
+        GammaUniform,
+        LS8_T_SLS
     }
 }

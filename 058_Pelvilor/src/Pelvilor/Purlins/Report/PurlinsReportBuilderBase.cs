@@ -218,5 +218,36 @@ namespace Pelvilor.Purlins.Report
             sb.AppendFormat(HtmlHelper.GenerateTableData(), Vallue);
             sb.AppendLine(HtmlHelper.EndTableRow());
         }
+
+        /// <summary>
+        /// The span data picture's texts: a caption, the loads drawn upward only, snow drifts and
+        /// placement left out, the profile name and the material line.
+        /// </summary>
+        protected static SpanDataViewModel CreateEaveDataViewModel() => new SpanDataViewModel();
+
+        protected static void FillSameSpanDataSimpleViewModel(SpanDataViewModel viewModel, string caption) => viewModel.CommonData.Caption = caption;
+
+        protected static void FillUpOnly(SpanDataViewModel viewModel) => viewModel.UpOnly = true;
+
+        protected static void HideSnowDrifts(SpanDataViewModel viewModel) => viewModel.SnowDriftsHidden = true;
+
+        protected static void HidePlacement(SpanDataViewModel viewModel) => viewModel.PlacementHidden = true;
+
+        protected static void FillProfileNameInSvg(SpanDataViewModel viewModel, string profileName) => viewModel.CommonData.ProfileA = profileName;
+
+        protected static void FillMaterialText(SpanDataViewModel viewModel, string material) => viewModel.Material = material;
+
+        /// <summary>
+        /// Renders the scene, fitted into the given size on a drawing canvas, to a PNG under the
+        /// file name in OutputDir.
+        /// </summary>
+        public void GenerateImage(Pelvilor.Common.Scene.Scene2D scene, string fileName, double width, double height, bool border)
+        {
+            var canvas = new Pelvilor.Common.Scene.DrawingCanvas { Width = width, Height = height, RenderType = Pelvilor.Common.Scene.RenderType.Report };
+            canvas.Measure(new System.Windows.Size(width, height));
+            canvas.Arrange(new System.Windows.Rect(0, 0, width, height));
+            canvas.Scene2D = scene;
+            GenerateImage(canvas, (int)width, (int)height, fileName);
+        }
     }
 }
