@@ -115,11 +115,7 @@ namespace Pelvilor.DataModel.Profiles
         A_req_w = Wz,
         ShearCenterZ = zm,
         Zs = zm,
-        has2 = Count + 1,
-        has3,
-        has4,
-        has5,
-        FBeamToAsbHcsDist,
+        FBeamToAsbHcsDist = Count + 1,
         R1
     }
 }

@@ -415,7 +415,7 @@ namespace Pelvilor.MezzanineFloors.ViewModels
             // Profile is dereferenced right after this, so a null ProfileName throws here rather
             // than drawing nothing.
             ProfileChars Profile = ProfileName?.GetProfileChars(this.CountryCode);
-            double height = Profile[ProfileChar.h], width = Profile[ProfileChar.has2], width2 = Profile[ProfileChar.has3], height2 = Profile[ProfileChar.has4], height3 = Profile[ProfileChar.has5],
+            double height = Profile[ProfileChar.h], width = Profile[ProfileChar.Hp], width2 = Profile[ProfileChar.Dp], height2 = Profile[ProfileChar.Lh], height3 = Profile[ProfileChar.Ld],
                 Thickness = Profile[ProfileChar.t];
 
             double L = 0;
@@ -504,7 +504,7 @@ namespace Pelvilor.MezzanineFloors.ViewModels
             double Length, string ProfileName, ProfileOrientation Or, ProfileView View, Brush color, bool Opened, System.Windows.Rect? topNotch, System.Windows.Rect? botNotch)
         {
             ProfileChars Profile = ProfileName?.GetProfileChars(this.CountryCode);
-            double Height = Profile[ProfileChar.h], Height2 = Profile[ProfileChar.has5], Height3 = Profile[ProfileChar.has4];
+            double Height = Profile[ProfileChar.h], Height2 = Profile[ProfileChar.Ld], Height3 = Profile[ProfileChar.Lh];
 
             double Uhlopricka = 0;
             double Pas = 0;
