@@ -114,6 +114,8 @@ namespace Pelvilor.DataModel.Profiles
         sw = Ifz_Z,
         A_req_w = Wz,
         ShearCenterZ = zm,
-        Zs = zm
+        Zs = zm,
+        FBeamToAsbHcsDist = Count + 1,
+        R1
     }
 }
