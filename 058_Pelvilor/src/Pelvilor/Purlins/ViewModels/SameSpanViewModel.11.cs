@@ -23,12 +23,12 @@ namespace Pelvilor.Purlins.ViewModels
     {
       base.Options();
 
-      if (Material == null)
-        Material = GetCalculationSettings(CountryCode);
+      if (CalculationSettings == null)
+        CalculationSettings = GetCalculationSettings(CountryCode);
 
-      // The dialog edits the current Material, so it is created first when missing; Fy comes from
+      // The dialog edits the current CalculationSettings, so it is created first when missing; Fy comes from
       // the country's Z profile table.
-      var dlgModel = new SameSpanSettingsViewModel(Material) { Fy = ProfilesZ.GetInstance(CountryCode).Fy };
+      var dlgModel = new SameSpanSettingsViewModel(CalculationSettings) { Fy = ProfilesZ.GetInstance(CountryCode).Fy };
 
       var dlg = new DialogWindow(true) { Title = Resources.Properties.Resources.MenuOptions.Replace("...", string.Empty), Button = MessageBoxButton.OKCancel };
       dlg.Content = new SameSpanOptionsView() { DataContext = dlgModel };
@@ -37,14 +37,14 @@ namespace Pelvilor.Purlins.ViewModels
       {
         // Only an OK result applies changes; Cancel leaves settings, material and results
         // untouched.
-        Material = dlgModel.ToSettings();
+        CalculationSettings = dlgModel.ToSettings();
         var profilesInstance = ProfilesZ.GetInstance(CountryCode);
         // Yield comes from the dialog while the ultimate strength keeps the profile table's
         // existing Fu value.
         profilesInstance.SetMaterial(dlgModel.GetMaterialData(), profilesInstance.Fu);
         // Overlap elongation is written to both the settings and the data so later calculations
         // and reopening agree.
-        Material.SelsalixElongation = Data.OverlapElongation = dlgModel.GetOverlapElongation();
+        CalculationSettings.SelsalixElongation = Data.OverlapElongation = dlgModel.GetOverlapElongation();
         // Settings changed, so earlier results no longer match them and are dropped.
         Results = null;
       }
@@ -115,7 +115,7 @@ namespace Pelvilor.Purlins.ViewModels
       RaisePropertiesChanged(new string[] { nameof(SnowLoadMax) });
 
       // Runs after the elongation floor so the data gets the settings value.
-      Data.OverlapElongation = Material.SelsalixElongation;
+      Data.OverlapElongation = CalculationSettings.SelsalixElongation;
     }
 
     private static bool IsSingleWidth(string standardLoadDistribution)

@@ -101,12 +101,12 @@ namespace Pelvilor.Purlins.ViewModels
                 // result is the same as comparing the radian values directly. The roof type is
                 // enabled only while the pitch lies within the section's minimum and maximum,
                 // bounds included.
-                if (this.RoofAngle * 180 / Math.PI > Sections.RoofAngleMax * 180 / Math.PI)
+                if (this.RoofAngle * 180 / Math.PI > CalculationSettings.RoofAngleMax * 180 / Math.PI)
                 {
                     this.isEnabledFlag = false;
                 }
 
-                if (this.RoofAngle * 180 / Math.PI < Sections.RoofAngleMin * 180 / Math.PI)
+                if (this.RoofAngle * 180 / Math.PI < CalculationSettings.RoofAngleMin * 180 / Math.PI)
                 {
                     this.isEnabledFlag = false;
                 }

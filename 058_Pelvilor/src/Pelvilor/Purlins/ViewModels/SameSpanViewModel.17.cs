@@ -46,7 +46,7 @@ namespace Pelvilor.Purlins.ViewModels
 
 				// Default settings are filled in only when none were chosen, so user settings are
 				// kept.
-				if (ProfileMat == null) ProfileMat = GetCalculationSettings(CountryCode);
+				if (CalculationSettings == null) CalculationSettings = GetCalculationSettings(CountryCode);
 				SameSpanData model = GetModel();
 				// A fresh token source per run, shared with the progress view so its cancel button
 				// stops this calculation.
@@ -72,7 +72,7 @@ namespace Pelvilor.Purlins.ViewModels
 					foreach (var span in range)
 					{
 						model.BayLength = span;
-						checkResults = CheckTalvedex(model, cancellationSource.Token, pr);
+						checkResults = CreateResults(model, cancellationSource.Token, pr);
 					}
 				}
 				else
@@ -97,7 +97,7 @@ namespace Pelvilor.Purlins.ViewModels
 
 					// Only the normal path runs on a worker thread; the performance loop above
 					// runs the checks synchronously on the calling thread.
-					checkResults = await Task.Factory.StartNew(() => CheckTalvedex(model, cancellationSource.Token, pr));
+					checkResults = await Task.Factory.StartNew(() => CreateResults(model, cancellationSource.Token, pr));
 				}
 
 				// Deflection warnings apply only when the purlin has some stability restraint.

@@ -29,10 +29,10 @@ namespace Pelvilor.Purlins.ViewModels
             ItemModelType = ModelTypes.PurlinProject;
 
             CountryCode = countryCode;
-            DataCalculationSettings = GetCalculationSettings(CountryCode);
+            CalculationSettings = GetCalculationSettings(CountryCode);
             System = TalvedexSystem.BBv21;
 
-            RaisePropertiesChanged(nameof(DataCalculationSettings));
+            RaisePropertiesChanged(nameof(CalculationSettings));
             PurlinStability = StabilityRestriction.None;
             SpanLength = 6;
             OverlappingWidth = 1;
@@ -131,8 +131,8 @@ namespace Pelvilor.Purlins.ViewModels
             IsSnow = false;
             DisableF120F240Sheathing = true;
 
-            // This copies from DataCalculationSettings, which must already be assigned above.
-            CalculationSettings.OverlapElongation = DataCalculationSettings.SelsalixElongation;
+            // This copies from CalculationSettings, which must already be assigned above.
+            CalculationSettings.OverlapElongation = CalculationSettings.SelsalixElongation;
 
             // The combinations are built for the roof structure of the given country.
             CombinationsAndLoadCases = CombinationGenerator.InitCombinationsAndLoadCases(countryCode, CombinationStructure.Roof);

@@ -2,6 +2,7 @@ using System;
 using System.Windows;
 using System.Windows.Input;
 using Prism.Events;
+using Prism.Commands;
 using System.Collections.Generic;
 using Pelvilor.Common;
 using Pelvilor.DataModel;
@@ -149,9 +150,9 @@ namespace Pelvilor.Purlins.ViewModels
         public SameSpanViewModel()
             : base(null)
         {
-            // CanExecuteAction gates ActionCommand, so the bound controls enable and disable with
+            // CanAction gates ActionCommand, so the bound controls enable and disable with
             // it instead of each checking state on its own.
-            ActionCommand = new DelegateCommand<ActionType>(ExecuteAction, CanExecuteAction);
+            ActionCommand = new DelegateCommand<ActionType>(OptionsAction, CanAction);
             ExportResultsCommand = new DelegateCommand<BayType>(WriteSameSpanReport);
             ApplyRoofWindZoneCommand = new DelegateCommand<EvlatraZoneResult>(HighlightZone);
             BreakCommand = new DelegateCommand<string>(CancelOperation);

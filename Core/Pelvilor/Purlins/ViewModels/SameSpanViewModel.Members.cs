@@ -1,0 +1,189 @@
+using System.Collections.Generic;
+using System.Windows;
+using Pelvilor.Common;
+using Pelvilor.DataModel;
+using Pelvilor.DataModel.Purlins;
+using Pelvilor.DataModel.Snow;
+using Pelvilor.DataModel.Wind;
+
+namespace Pelvilor.Purlins.ViewModels
+{
+    /// <summary>
+    /// Members of the same-span view model that its pieces use and no piece holds: the screen's
+    /// inputs and states as properties, in their smallest working form.
+    /// </summary>
+    public sealed partial class SameSpanViewModel
+    {
+        public TalvedexSystem TalvedexSystem => System;
+
+        public bool IsExtendedMode { get; set; }
+
+        public bool IsExtended { get; set; }
+
+        public bool Extend { get; set; }
+
+        public int BaysCount_Uplift2 => NumberOfWindZonesUplift2;
+
+        public int BaysCount_Pressure => NumberOfWindZonesPressure;
+
+        public int BaysCount_Pressure2 => NumberOfWindZonesPressure2;
+
+        public bool ResultsVisible => Results != null;
+
+        public double Distance { get; set; }
+
+        public bool IsDistance { get; set; }
+
+        public WindLoad SelectedWindLoad { get; set; }
+
+        public bool IsWindLoadDefined { get; set; }
+
+        public bool IsWindLoadActive { get; set; }
+
+        public bool IsWindLoadAvailable { get; set; }
+
+        public bool IsWindLoadCurrent { get; set; }
+
+        public bool IsResultValid { get; set; }
+
+        public Visibility MsgBoxVisibility { get; set; }
+
+        public Visibility ServiceAccess { get; set; }
+
+        public bool IsProfileLocked { get; set; }
+
+        public string ProfilePrefix { get; set; }
+
+        public string FirstProfile { get; set; }
+
+        public string SecondProfile { get; set; }
+
+        public string ThirdProfile { get; set; }
+
+        public bool IsSnowLoadEnabled { get; set; }
+
+        public bool IsSnowLoadModified { get; set; }
+
+        public bool IsStabilityModified { get; set; }
+
+        public bool IsSpacingResetPending { get; set; }
+
+        public bool IsRoofTypeEditable { get; set; }
+
+        public RoofType SelectedRoofType { get; set; }
+
+        public bool IsLeftEndDefined { get; set; }
+
+        public bool IsRightEndDefined { get; set; }
+
+        public SnowDrifts SnowDriftsZoneA { get; set; }
+
+        public SnowDrifts SnowDriftsZoneB { get; set; }
+
+        public SnowLoad SnowLoadParameters { get; set; }
+
+        public SnowLoad SnowLoadParameters2 { get; set; }
+
+        public double OverlappingWidth { get; set; }
+
+        public List<WindZone> WindZones { get; set; }
+
+        public int WindZonesCountValue { get; set; }
+
+        public int WindZonesSelectedIndexValue { get; set; }
+
+        public bool IsSelfWeight { get; set; }
+
+        public bool LogInitialization { get; set; }
+
+        public bool IsWind { get; set; }
+
+        public bool IsSnow { get; set; }
+
+        public bool DisableF120F240Sheathing { get; set; }
+
+        public bool IsAutomaticInput { get; set; }
+
+        public bool IsAutomaticInputAcc1 { get; set; }
+
+        public bool IsAutomaticInputAcc2 { get; set; }
+
+        public double SnowLoadAcc1 { get; set; }
+
+        public double SnowLoadAcc2 { get; set; }
+
+        public bool IsSnowLoadAcc1Locked { get; set; }
+
+        public bool IsSnowLoadAcc1Enabled { get; set; }
+
+        public bool IsSnowLoadAcc2Locked { get; set; }
+
+        public double SpanLength { get; set; }
+
+        public double SecondSpanLength { get; set; }
+
+        public double LeftInput { get; set; }
+
+        public double RightInput { get; set; }
+
+        public double SecondLeftInput { get; set; }
+
+        public double SecondRightInput { get; set; }
+
+        public bool UseProfileHeight { get; set; }
+
+        public double ProjectSpacing { get; set; }
+
+        public double GammaRoofHeightReduction { get; set; }
+
+        public bool UseWindLoad { get; set; }
+
+        public WindLoad ReportWindLoad { get; set; }
+
+        public double MaxSuction { get; set; }
+
+        public double MaxPressure { get; set; }
+
+        public int MaxPressureCount { get; set; }
+
+        public int MaxSuctionCount { get; set; }
+
+        public bool WindLoadFromModuleValid { get; set; }
+
+        public bool IsWindLoadFromModuleValid { get; set; }
+
+        public bool IsWindZoneCalculationValid { get; set; }
+
+        public bool IsWindActionMarksEnable { get; set; }
+
+        public int WorkingDataZonesCombinedCount { get; set; }
+
+        public int WorkingDataZonesCount { get; set; }
+
+        public string LastChanged { get; set; }
+
+        public Struts EnabledStruts { get; set; }
+
+        public bool ForcesWasChanged { get; set; }
+
+        public string FilterText { get; set; }
+
+        public string UpperBound { get; set; }
+
+        public bool IsSnowSlats { get; set; }
+
+        public bool IsClimaLoadsEnabled { get; set; }
+
+        public bool PurlinHookedToTrapezoidSheeting { get; set; }
+
+        private sealed partial class ValidationContext
+        {
+            public SameSpanViewModel ViewModel;
+            public string ValidationMessage;
+            public bool HasError;
+            public double MinAngleDegrees;
+            public double MaxAngleDegrees;
+            public ListItemData RoofAngleLabel;
+        }
+    }
+}
