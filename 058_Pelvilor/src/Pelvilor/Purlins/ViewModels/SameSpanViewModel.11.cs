@@ -338,7 +338,7 @@ namespace Pelvilor.Purlins.ViewModels
     {
       switch (actionType)
       {
-        case ActionType.Calculate: ShowReportAsync(); break;
+        case ActionType.Calculate: CalculateAsync(null); break;
         case ActionType.BriefReport: ShowSameSpanReport(); break;
         case ActionType.WindLoad: ShowWindLoadDialog2(); break;
         case ActionType.WindLoadBase: ShowWindLoadDialog(); break;

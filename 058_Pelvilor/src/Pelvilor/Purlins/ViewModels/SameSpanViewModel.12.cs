@@ -31,8 +31,8 @@ namespace Pelvilor.Purlins.ViewModels
         /// </summary>
         private void ShowSameSpanReport()
         {
-            var resEnd = ProjectItemModel.GetBayResult?.Invoke(BayType.End) as ProfileResult;
-            var resInter = ProjectItemModel.GetBayResult?.Invoke(BayType.Inner) as ProfileResult;
+            var resEnd = SelectedResults.GetBayResult?.Invoke(BayType.End) as ProfileResult;
+            var resInter = SelectedResults.GetBayResult?.Invoke(BayType.Inner) as ProfileResult;
 
             var reportFile = Path.Combine(GetProjectItem().WorkingDir, Constants.TCreportName);
             var reportBuilder = new SameSpanReportBuilder(reportFile, GetReportCulture());
@@ -76,83 +76,6 @@ namespace Pelvilor.Purlins.ViewModels
             ShowReport(docMark, GetDateTimeForProject(projItem, userInfo, projectInfo), (date, actionType, onCompleted) =>
             {
             });
-        }
-
-        /// <summary>
-        /// Runs the check in the background and publishes the results. Being async void, every
-        /// failure must be caught here, so cancellation and errors are turned into a
-        /// finished-with-null notice and a message box.
-        /// </summary>
-        private async void ShowReportAsync()
-        {
-            var model = GetModel();
-            if (model == null)
-                return;
-
-            // Nothing to calculate unless at least one of the four load cases has an ultimate load
-            // case selected.
-            if (model.LoadCase1.SelLoadCaseUltimate == null && model.LoadCase2.SelLoadCaseUltimate == null &&
-                model.LoadCase3.SelLoadCaseUltimate == null && model.LoadCase4.SelLoadCaseUltimate == null)
-                return;
-
-            try
-            {
-                // A new token source for each run, so a cancel from an earlier run does not stop
-                // this one.
-                OperationCancelationToken = new global::System.Threading.CancellationTokenSource();
-
-                var loads = SameSpanController.GetCASFileLoads(model, 0.0, this.CoordinateType(), OperationCancelationToken.Token);
-                // With no result lines there are no load levels to check, so this is reported as
-                // an error.
-                if (loads.TotalResultLines == 0)
-                {
-                    throw new Exception(Resources.Properties.Resources.CommonEx_NoLoadLevels);
-                }
-
-                LoadCasesPurlinsController loadController = this.ConstructLoadCasesPurlinsController();
-
-                SameSpanController purlin = SameSpanController.Create(model, this.UnitsSystem, loads, this.CalcBaseAccessor, Constants.RModulePurlins);
-
-                OnCalculationStarted(ProjItem, ModuleIndex, purlin, loadController);
-                Logger.Information("START - Purlins calculation");
-
-                checkResults = await Task.Run(() => purlin.GetResults(OperationCancelationToken.Token));
-                // The check is done, so the token is cancelled at once and any work still tied to
-                // it stops.
-                OperationCancelationToken?.Cancel();
-                // An error carried inside the results is raised again so it goes through the same
-                // error path as a thrown exception.
-                if (checkResults?.Error != null)
-                {
-                    throw new Exception(checkResults.Error.Message);
-                }
-
-                if (checkResults == null || checkResults.Combinations == null)
-                {
-                    throw new Exception(Resources.Resources.VS_SameSpanMsg09);
-                }
-
-                // The load forces are sent out only after a run that gave combinations.
-                Messenger.Default.Send(new LoadForcesMessage() { LoadForceList = SameSpanController.SimpleLoads, Source = GetType() });
-                OnCalculationFinished(ProjItem, ModuleIndex, checkResults);
-
-                WarnNegativeDeflections(checkResults, Constants.NumberOfCheckNegativeDeflections);
-            }
-            catch (OperationCanceledException)
-            {
-                Logger.Warning("Purlins calculation cancelled.");
-                OnCalculationFinished(ProjItem, ModuleIndex, null);
-                this.BMessageBoxService.ShowWarning(Resources.Resources.VS_SolutionFndNotGlobal, Resources.Resources.VS_PurlinsLbl06, true);
-            }
-            catch (Exception e)
-            {
-                Logger.Error($"Purlins calculation failed. Exception:{e}.");
-
-                this.CreateCalcInternalError(Constants.RModuleStringTimber, e);
-
-                OnCalculationFinished(ProjItem, ModuleIndex, null);
-                this.BMessageBoxService.ShowError(e.Message, Constants.RModuleStringTimber);
-            }
         }
 
         /// <summary>

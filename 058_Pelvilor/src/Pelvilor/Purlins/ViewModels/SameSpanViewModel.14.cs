@@ -289,11 +289,11 @@ namespace Pelvilor.Purlins.ViewModels
             ProfileResult cantileverVm = null;
             // The external bay result is used first, and the internal one only when no external
             // result exists.
-            if (this.Results.GetBayResult(BayType.End) is ProfileResult resultOut)
+            if (this.SelectedResults.GetBayResult(BayType.End) is ProfileResult resultOut)
             {
                 cantileverVm = resultOut;
             }
-            else if (this.Results.GetBayResult(BayType.Inner) is ProfileResult resultIn)
+            else if (this.SelectedResults.GetBayResult(BayType.Inner) is ProfileResult resultIn)
             {
                 cantileverVm = resultIn;
             }

@@ -338,9 +338,9 @@ namespace Pelvilor.Purlins.ViewModels
 
         public bool DoubleProfile0
         {
-            // These properties index SpanDatas at 0 to 2, so SpanDatas must hold at least three
+            // These properties index ExtendedData at 0 to 2, so ExtendedData must hold at least three
             // entries.
-            get { return SpanDatas[0].DoubleProfile; }
+            get { return ExtendedData[0].DoubleProfile; }
             set
             {
                 if (DoubleProfile0 == value)
@@ -348,14 +348,14 @@ namespace Pelvilor.Purlins.ViewModels
                     return;
                 }
 
-                SpanDatas[0].DoubleProfile = value;
+                ExtendedData[0].DoubleProfile = value;
                 RaisePropertyChanged(() => DoubleProfile0);
             }
         }
 
         public bool DoubleProfile1
         {
-            get { return SpanDatas[1].DoubleProfile; }
+            get { return ExtendedData[1].DoubleProfile; }
             set
             {
                 if (DoubleProfile1 == value)
@@ -363,7 +363,7 @@ namespace Pelvilor.Purlins.ViewModels
                     return;
                 }
 
-                SpanDatas[1].DoubleProfile = value;
+                ExtendedData[1].DoubleProfile = value;
 
                 RaisePropertyChanged(() => DoubleProfile1);
             }
@@ -371,7 +371,7 @@ namespace Pelvilor.Purlins.ViewModels
 
         public bool DoubleProfile2
         {
-            get { return SpanDatas[2].DoubleProfile; }
+            get { return ExtendedData[2].DoubleProfile; }
             set
             {
                 if (DoubleProfile2 == value)
@@ -379,7 +379,7 @@ namespace Pelvilor.Purlins.ViewModels
                     return;
                 }
 
-                SpanDatas[2].DoubleProfile = value;
+                ExtendedData[2].DoubleProfile = value;
 
                 RaisePropertyChanged(() => DoubleProfile2);
             }
@@ -387,7 +387,7 @@ namespace Pelvilor.Purlins.ViewModels
 
         public string Profile0
         {
-            get { return SpanDatas[0].Profile; }
+            get { return ExtendedData[0].Profile; }
             set
             {
                 if (string.Equals(Profile0, value, StringComparison.Ordinal))
@@ -395,7 +395,7 @@ namespace Pelvilor.Purlins.ViewModels
                     return;
                 }
 
-                SpanDatas[0].Profile = value;
+                ExtendedData[0].Profile = value;
 
                 // Besides Profile0, the "Profile12" and ProfileDepth names are raised, so controls
                 // bound to them refresh when the first span's profile changes.
@@ -408,7 +408,7 @@ namespace Pelvilor.Purlins.ViewModels
 
         public string Profile1
         {
-            get { return SpanDatas[1].Profile; }
+            get { return ExtendedData[1].Profile; }
             set
             {
                 if (string.Equals(Profile1, value, StringComparison.Ordinal))
@@ -416,7 +416,7 @@ namespace Pelvilor.Purlins.ViewModels
                     return;
                 }
 
-                SpanDatas[1].Profile = value;
+                ExtendedData[1].Profile = value;
 
                 RaisePropertyChanged(() => Profile1);
             }
@@ -424,7 +424,7 @@ namespace Pelvilor.Purlins.ViewModels
 
         public string Profile2
         {
-            get { return SpanDatas[2].Profile; }
+            get { return ExtendedData[2].Profile; }
             set
             {
                 if (string.Equals(Profile2, value, StringComparison.Ordinal))
@@ -432,7 +432,7 @@ namespace Pelvilor.Purlins.ViewModels
                     return;
                 }
 
-                SpanDatas[2].Profile = value;
+                ExtendedData[2].Profile = value;
 
                 RaisePropertyChanged(() => Profile2);
             }
@@ -551,7 +551,7 @@ namespace Pelvilor.Purlins.ViewModels
 
         public int StrutsCount0
         {
-            get { return SpanDatas[0].StrutsCount; }
+            get { return ExtendedData[0].StrutsCount; }
             set
             {
                 if (StrutsCount0 == value)
@@ -559,7 +559,7 @@ namespace Pelvilor.Purlins.ViewModels
                     return;
                 }
 
-                SpanDatas[0].StrutsCount = value;
+                ExtendedData[0].StrutsCount = value;
 
                 RaisePropertyChanged(() => StrutsCount0);
             }
@@ -567,7 +567,7 @@ namespace Pelvilor.Purlins.ViewModels
 
         public int StrutsCount1
         {
-            get { return SpanDatas[1].StrutsCount; }
+            get { return ExtendedData[1].StrutsCount; }
             set
             {
                 if (StrutsCount1 == value)
@@ -575,7 +575,7 @@ namespace Pelvilor.Purlins.ViewModels
                     return;
                 }
 
-                SpanDatas[1].StrutsCount = value;
+                ExtendedData[1].StrutsCount = value;
 
                 RaisePropertyChanged(() => StrutsCount1);
             }
@@ -583,7 +583,7 @@ namespace Pelvilor.Purlins.ViewModels
 
         public int StrutsCount2
         {
-            get { return SpanDatas[2].StrutsCount; }
+            get { return ExtendedData[2].StrutsCount; }
             set
             {
                 if (StrutsCount2 == value)
@@ -591,7 +591,7 @@ namespace Pelvilor.Purlins.ViewModels
                     return;
                 }
 
-                SpanDatas[2].StrutsCount = value;
+                ExtendedData[2].StrutsCount = value;
 
                 RaisePropertyChanged(() => StrutsCount2);
             }
@@ -603,7 +603,7 @@ namespace Pelvilor.Purlins.ViewModels
 
         public double WindPressure0
         {
-            get { return SpanDatas[0].WindPressure; }
+            get { return ExtendedData[0].WindPressure; }
             set
             {
                 if (WindPressure0 == value)
@@ -611,7 +611,7 @@ namespace Pelvilor.Purlins.ViewModels
                     return;
                 }
 
-                SpanDatas[0].WindPressure = value;
+                ExtendedData[0].WindPressure = value;
 
                 // A wind pressure typed in by hand switches off the computed wind load, which
                 // keeps it from being overwritten.
@@ -623,7 +623,7 @@ namespace Pelvilor.Purlins.ViewModels
 
         public double WindPressure1
         {
-            get { return SpanDatas[1].WindPressure; }
+            get { return ExtendedData[1].WindPressure; }
             set
             {
                 if (WindPressure1 == value)
@@ -631,7 +631,7 @@ namespace Pelvilor.Purlins.ViewModels
                     return;
                 }
 
-                SpanDatas[1].WindPressure = value;
+                ExtendedData[1].WindPressure = value;
 
                 calculateWindLoad = false;
                 RaisePropertyChanged(() => WindPressure1);
@@ -640,7 +640,7 @@ namespace Pelvilor.Purlins.ViewModels
 
         public double WindPressure2
         {
-            get { return SpanDatas[2].WindPressure; }
+            get { return ExtendedData[2].WindPressure; }
             set
             {
                 if (WindPressure2 == value)
@@ -648,7 +648,7 @@ namespace Pelvilor.Purlins.ViewModels
                     return;
                 }
 
-                SpanDatas[2].WindPressure = value;
+                ExtendedData[2].WindPressure = value;
 
                 calculateWindLoad = false;
                 RaisePropertyChanged(() => WindPressure2);

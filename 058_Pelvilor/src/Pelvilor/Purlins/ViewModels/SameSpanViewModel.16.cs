@@ -19,57 +19,57 @@ namespace Pelvilor.Purlins.ViewModels
 
         #region Props
 
-        #region WindUplifts
+        #region ExtendedData
 
         public double WindUplift0
         {
-            get => this.WindUplifts[0].WindUplift;
+            get => this.ExtendedData[0].WindUplift;
             set
             {
-                if (WindUplifts[0].WindUplift == value)
+                if (ExtendedData[0].WindUplift == value)
                 {
                     return;
                 }
 
-                this.WindUplifts[0].WindUplift = value;
+                this.ExtendedData[0].WindUplift = value;
                 // A wind uplift entered by hand clears calculateWindLoad, so this zone keeps the
                 // typed value until the flag is set again.
                 calculateWindLoad = false;
-                // The notification names the indexed entry, so bindings to WindUplifts[0] refresh
+                // The notification names the indexed entry, so bindings to ExtendedData[0] refresh
                 // along with this property.
-                RaisePropertyChanged(nameof(WindUplifts) + "[0]");
+                RaisePropertyChanged(nameof(ExtendedData) + "[0]");
             }
         }
 
         public double WindUplift1
         {
-            get => this.WindUplifts[1].WindUplift;
+            get => this.ExtendedData[1].WindUplift;
             set
             {
-                if (WindUplifts[1].WindUplift == value)
+                if (ExtendedData[1].WindUplift == value)
                 {
                     return;
                 }
 
-                this.WindUplifts[1].WindUplift = value;
+                this.ExtendedData[1].WindUplift = value;
                 calculateWindLoad = false;
-                RaisePropertyChanged(nameof(WindUplifts) + "[1]");
+                RaisePropertyChanged(nameof(ExtendedData) + "[1]");
             }
         }
 
         public double WindUplift2
         {
-            get => this.WindUplifts[2].WindUplift;
+            get => this.ExtendedData[2].WindUplift;
             set
             {
-                if (WindUplifts[2].WindUplift == value)
+                if (ExtendedData[2].WindUplift == value)
                 {
                     return;
                 }
 
-                this.WindUplifts[2].WindUplift = value;
+                this.ExtendedData[2].WindUplift = value;
                 calculateWindLoad = false;
-                RaisePropertyChanged(nameof(WindUplifts) + "[2]");
+                RaisePropertyChanged(nameof(ExtendedData) + "[2]");
             }
         }
 

@@ -77,9 +77,9 @@ namespace Pelvilor.Purlins.ViewModels
         {
             // Without results, or without a way to fetch a bay result, nothing is copied and the
             // bays keep their current values.
-            if (CalculationResults == null || CalculationResults.GetBayResult == null) return;
-            var result = CalculationResults.GetBayResult(BayType.End) as ProfileResult;
-            var resultUp = CalculationResults.GetBayResult(BayType.Inner) as ProfileResult;
+            if (SelectedResults == null || SelectedResults.GetBayResult == null) return;
+            var result = SelectedResults.GetBayResult(BayType.End) as ProfileResult;
+            var resultUp = SelectedResults.GetBayResult(BayType.Inner) as ProfileResult;
 
             // The end-bay result is required; a missing internal-bay result only changes the
             // source for the other bays.
