@@ -44,7 +44,7 @@ namespace Pelvilor.Purlins.ViewModels
         profilesInstance.SetMaterial(dlgModel.GetMaterialData(), profilesInstance.Fu);
         // Overlap elongation is written to both the settings and the data so later calculations
         // and reopening agree.
-        CalculationSettings.SelsalixElongation = Data.OverlapElongation = dlgModel.GetOverlapElongation();
+        CalculationSettings.SelsalixElongation = Model.OverlapElongation = dlgModel.GetOverlapElongation();
         // Settings changed, so earlier results no longer match them and are dropped.
         Results = null;
       }
@@ -115,7 +115,7 @@ namespace Pelvilor.Purlins.ViewModels
       RaisePropertiesChanged(new string[] { nameof(SnowLoadMax) });
 
       // Runs after the elongation floor so the data gets the settings value.
-      Data.OverlapElongation = CalculationSettings.SelsalixElongation;
+      Model.OverlapElongation = CalculationSettings.SelsalixElongation;
     }
 
     private static bool IsSingleWidth(string standardLoadDistribution)
@@ -205,9 +205,9 @@ namespace Pelvilor.Purlins.ViewModels
           // A fire resistance setting other than NO rules out the cantilever; with no restriction
           // object the cantilever is allowed.
           var canUseCantilever = true;
-          if (PurlinStabilityRestriction != null)
+          if (FireResistanceData != null)
           {
-            if (PurlinStabilityRestriction.FireResistanceType != FireResistanceType.None)
+            if (FireResistanceData.FireResistanceType != FireResistanceType.None)
               canUseCantilever = false;
           }
 
@@ -222,7 +222,7 @@ namespace Pelvilor.Purlins.ViewModels
         case ActionType.SandwichPanel:
           // The sandwich panel editor is only for panel restraint options, not plain restrained or
           // non-restrained.
-          return (Restriction != StabilityRestriction.Restrained && Restriction != StabilityRestriction.NonRestrained) ? true : false;
+          return (PurlinStability != StabilityRestriction.Restrained && PurlinStability != StabilityRestriction.NonRestrained) ? true : false;
 
         case ActionType.FireResistance:
           return true;
@@ -272,9 +272,9 @@ namespace Pelvilor.Purlins.ViewModels
         var isEn = true;
         if (!CommandLineArgs.Contains("--ps"))
         {
-          if (PurlinStabilityRestriction != null)
+          if (FireResistanceData != null)
           {
-            if (PurlinStabilityRestriction.FireResistanceType != FireResistanceType.None && PurlinStabilityRestriction.FireResistanceMethod == FireResistanceMethod.NMin)
+            if (FireResistanceData.FireResistanceType != FireResistanceType.None && FireResistanceData.FireResistanceMethod == FireResistanceMethod.NMin)
               isEn = false;
           }
         }
@@ -316,9 +316,9 @@ namespace Pelvilor.Purlins.ViewModels
         var isEn = true;
         if (!CommandLineArgs.Contains("--ps"))
         {
-          if (PurlinStabilityRestriction != null)
+          if (FireResistanceData != null)
           {
-            if (PurlinStabilityRestriction.FireResistanceType != FireResistanceType.None && PurlinStabilityRestriction.FireResistanceMethod == FireResistanceMethod.NMin)
+            if (FireResistanceData.FireResistanceType != FireResistanceType.None && FireResistanceData.FireResistanceMethod == FireResistanceMethod.NMin)
               isEn = false;
           }
         }

@@ -143,7 +143,7 @@ namespace Pelvilor.Purlins.ViewModels
             }
 
             RaisePropertyChanged(StringTable.DecodeString(17670));
-            Data.TalvedexSystem = TalvedexSystem;
+            Model.System = TalvedexSystem;
             RaisePropertyChanged(StringTable.DecodeString(17501));
             RaisePropertyChanged(StringTable.DecodeString(16604));
             RaisePropertyChanged(StringTable.DecodeString(17733));
@@ -204,7 +204,7 @@ namespace Pelvilor.Purlins.ViewModels
             }
 
 
-            Data.BayLength = BayLength;
+            Model.BayLength = BayLength;
 
             RaisePropertyChanged(StringTable.DecodeString(17501));
 

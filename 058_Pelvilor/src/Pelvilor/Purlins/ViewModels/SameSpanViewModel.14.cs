@@ -110,12 +110,12 @@ namespace Pelvilor.Purlins.ViewModels
 
             // Slope is in radians and the limit is 60 degrees. For example, 1.1 rad is about 63
             // degrees and is flagged.
-            if (Slope * 180 / Math.PI > 60 && InputValues == null)
+            if (RoofAngle * 180 / Math.PI > 60 && InputValues == null)
             {
                 base.ErrorTextForErrorSum = string.Format(Resources.Properties.Resources.SS_ErrorAngle);
             }
             // If input values exist, their snow slats flag can excuse a steep slope.
-            if (Slope * 180 / Math.PI > 60 && InputValues != null)
+            if (RoofAngle * 180 / Math.PI > 60 && InputValues != null)
             {
                 if (!(InputValues.IsSnowSlats))
                 {
@@ -154,7 +154,7 @@ namespace Pelvilor.Purlins.ViewModels
             eavesViewmodel.UpdateCriticalBucklingFactor(this.CoatingMaterial);
             eavesViewmodel.UpdateDeflectionLimits(DesignDefaults.GetDeflectionLimits(GetCountryCode()));
             eavesViewmodel.UpdateLoadFactors(DesignDefaults.GetLoadFactors(GetCountryCode()));
-            eavesViewmodel.UpdateStabilityRestriction(this.StabilyRestriction);
+            eavesViewmodel.UpdateStabilityRestriction(this.PurlinStability);
             eavesViewmodel.UpdateDeflectionLimits(this.DeflectionLimits);
             eavesViewmodel.UpdateLoadFactors(this.LoadFactors);
 
@@ -190,7 +190,7 @@ namespace Pelvilor.Purlins.ViewModels
             eavesViewmodel.UpdateSnowSlatsLoad(0.5);
             eavesViewmodel.UpdateEdgeDistance(100);
             eavesViewmodel.UpdateCleatHeight(150);
-            eavesViewmodel.UpdateSlope(this.Slope);
+            eavesViewmodel.UpdateSlope(this.RoofAngle);
 
             // Start from the cleared strut flags, then drop any strut that the bay length does not
             // allow.
@@ -272,8 +272,8 @@ namespace Pelvilor.Purlins.ViewModels
             cantilevervm.UpdateStrutsSelection(this.DistanceFromRightEave);
             cantilevervm.UpdateCriticalBucklingFactor(this.CoatingMaterial);
             cantilevervm.UpdateLastSystem(this.System);
-            cantilevervm.UpdateStabilityRestriction(this.StabilyRestriction);
-            cantilevervm.UpdateSlope(this.Slope);
+            cantilevervm.UpdateStabilityRestriction(this.PurlinStability);
+            cantilevervm.UpdateSlope(this.RoofAngle);
             cantilevervm.UpdateOverWriteStability(this.IsOverWriteStab_C);
             cantilevervm.UpdateWriteStabilityInputsToPDF(this.IsWriteStabilityInputsToPDF);
             cantilevervm.UpdateDeflectionLimits(this.DeflectionLimits);
@@ -320,7 +320,7 @@ namespace Pelvilor.Purlins.ViewModels
             this.DisableErrorsValidation();
 
             FireResistanceData origFireResistanceData = this.FireResistanceData;
-            FireResistanceData resultFireResistanceData = dialogService.ShowFireResistanceDialog(origFireResistanceData, this.StabilyRestriction, base.CountryCode, false);
+            FireResistanceData resultFireResistanceData = dialogService.ShowFireResistanceDialog(origFireResistanceData, this.PurlinStability, base.CountryCode, false);
 
             // A null result means the dialog was closed without saving. The data stays as it was
             // and nothing is logged.
@@ -332,7 +332,7 @@ namespace Pelvilor.Purlins.ViewModels
                 {
                     EventAction = "SaveFireResistance",
                     EventLabel = this.System.ToString(),
-                    StabilityRestriction = this.StabilyRestriction,
+                    StabilityRestriction = this.PurlinStability,
                     FireResistanceType = this.FireResistanceData?.FireResistanceType,
                     FireResistanceMethod = this.FireResistanceData?.FireResistanceMethod,
                 };

@@ -88,20 +88,20 @@ namespace Pelvilor.Purlins.ViewModels
             // ProfileHeight is scaled by 1000 for the depth field, e.g. 0.25 gives "250", which
             // ValidateProfileDepth later parses as an int.
             this.ProfileDepth = (result.ProfileHeight * 1000).ToString();
-            this.StrutsCalculationResult[0].Profile = result.Profile;
-            this.StrutsCalculationResult[0].StrutsCount = result.StrutsCount;
-            this.StrutsCalculationResult[0].DoubleProfile = this.DoubleProfile;
+            this.ExtendedData[0].Profile = result.Profile;
+            this.ExtendedData[0].StrutsCount = result.StrutsCount;
+            this.ExtendedData[0].DoubleProfile = this.DoubleProfile;
 
             // Every bay except index 0 gets the internal-bay result, or the end-bay result when no
             // internal-bay result exists.
             string profileForAll = resultUp == null ? result.Profile : resultUp.Profile;
             int strutssCountForAll = resultUp == null ? result.StrutsCount : resultUp.StrutsCount;
             // Index 0 is skipped because it already holds the end-bay result set above.
-            for (int i = this.StrutsCalculationResult.Length - 1; i > 0; i--)
+            for (int i = this.ExtendedData.Length - 1; i > 0; i--)
             {
-                this.StrutsCalculationResult[i].Profile = profileForAll;
-                this.StrutsCalculationResult[i].StrutsCount = strutssCountForAll;
-                this.StrutsCalculationResult[i].DoubleProfile = this.DoubleProfile;
+                this.ExtendedData[i].Profile = profileForAll;
+                this.ExtendedData[i].StrutsCount = strutssCountForAll;
+                this.ExtendedData[i].DoubleProfile = this.DoubleProfile;
             }
 
             // These notifications refresh the formatted description properties after the bay
@@ -152,9 +152,9 @@ namespace Pelvilor.Purlins.ViewModels
 
             // Struts upper and lower limits
             if (this.RoofType == RoofType.TrapezoidalWith3Waves)
-                result = SameSpanDataTools.GetStrutsLimits3D(this.bayLength, this.WindAlphaInRad, this.StrutsCount, out lowerBound, out upperBound);
+                result = SameSpanDataTools.GetStrutsLimits3D(this.bayLength, this.RoofAngle, this.StrutsCount, out lowerBound, out upperBound);
             else
-                result = SameSpanDataTools.GetStrutsLimits(this.bayLength, this.WindAlphaInRad, out lowerBound, out upperBound);
+                result = SameSpanDataTools.GetStrutsLimits(this.bayLength, this.RoofAngle, out lowerBound, out upperBound);
 
             if (!string.IsNullOrEmpty(result))
                 result = Resources.Properties.Resources.ResourceManager.GetString(result);
@@ -389,7 +389,7 @@ namespace Pelvilor.Purlins.ViewModels
                 if (msg == string.Empty)
                 {
                     // Check is value in bounds
-                    foreach (SameSpanDataExtended item in this.StrutsCalculationResult)
+                    foreach (SameSpanDataExtended item in this.ExtendedData)
                     {
                         // Counts out of range are reset to the lower bound, not to the nearest
                         // bound.
@@ -467,7 +467,7 @@ namespace Pelvilor.Purlins.ViewModels
             DisableErrorsValidation();
             IProjectItem projectItem = GetProjectItem();
             // The dialog takes the angle in degrees, so radians are converted, e.g. π/6 gives 30.
-            var windLoad = dialogService.ShowWindModuleDialog(ViewState.Edit, projectItem, CountryCode, this.WindLoad, this.WindAlphaInRad / Math.PI * 180, true);
+            var windLoad = dialogService.ShowWindModuleDialog(ViewState.Edit, projectItem, CountryCode, this.WindLoad, this.RoofAngle / Math.PI * 180, true);
 
             // A null result means the dialog was cancelled and the current wind settings are left
             // as they are.
@@ -483,7 +483,7 @@ namespace Pelvilor.Purlins.ViewModels
                 RaisePropertyChanged(StringTable.DecodeString(17083));
                 this.ReportWindLoad = windLoad;
                 // The angle returned in degrees is stored back in radians, e.g. 30 gives π/6.
-                this.WindAlphaInRad = windLoad.AngleAlpha / 180 * Math.PI;
+                this.RoofAngle = windLoad.AngleAlpha / 180 * Math.PI;
             }
 
             EnableErrorsValidation();
