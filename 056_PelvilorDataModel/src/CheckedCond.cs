@@ -25,7 +25,11 @@ namespace Pelvilor.DataModel
         CheckDesignBehaviourOfDownFlange = 1 << 4,
         CheckLateralBucklingAllowanceOfDownFlange = 1 << 5,
         CheckDistortionBucklingAllowanceOfDownFlange = 1 << 6,
-        Snizit_Lcr_na_0_9_vzdalenosti_prurazu = 1 << 7
+        Snizit_Lcr_na_0_9_vzdalenosti_prurazu = 1 << 7,
+        Bending = 1 << 8,
+        Shear = 1 << 9,
+        WebBearing = 1 << 10,
+        WebCrippling = 1 << 11
     }
 
 }

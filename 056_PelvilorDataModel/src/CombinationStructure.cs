@@ -33,6 +33,7 @@ namespace Pelvilor.DataModel
         KP = 1 << 18,
         Kombi = 1 << 19,
         Old = 1 << 20,
-        Ruce = 1 << 21
+        Ruce = 1 << 21,
+        WithoutEquipment = 1 << 22
     }
 }

@@ -71,7 +71,8 @@ namespace Pelvilor.DataModel
         Unspecified, Default, SL,
         AE1,
         BE1,
-        BE2
+        BE2,
+        IT, CzBratislava, EgyptianCode, PE, Serbian
     };
 
 }

@@ -21,6 +21,7 @@ namespace Pelvilor.DataModel
         EN1993_1_2_paragraph_4_2_3_4_table_4_13,
         Performance,
         Simple,
-        Time
+        Time,
+        AdvancedMethod, NMin
     }
 }

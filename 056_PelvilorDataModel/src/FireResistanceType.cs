@@ -12,6 +12,7 @@ namespace Pelvilor.DataModel
         HangingOnMessage,
         Unloaded,
         HeatingToDecayTemperature,
-        HeatingToCollapse
+        HeatingToCollapse,
+        WithConstantNormalForce, WithConstantNormalStress
     }
 }

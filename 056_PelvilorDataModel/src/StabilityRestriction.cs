@@ -30,6 +30,7 @@ namespace Pelvilor.DataModel
         Purline,
         DoubleMW,
         Rk0,
-        PartiallyRestricted
+        PartiallyRestricted,
+        AC, ContinuousElement, HighSandwihPanel, IntoDetail, LiteSandwichPanel, Stress, System, Uninvolved
     }
 }

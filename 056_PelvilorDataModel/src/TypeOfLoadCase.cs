@@ -206,6 +206,7 @@ namespace Pelvilor.DataModel
         LC12,
         LC13,
         LC15,
-        LC22
+        LC22,
+        ImposedLoadAcces, ImposedLoadBearingConstructions, ImposedLoadE, Load201a, Load201b, Load201c, Load209a, Load210a, Load210b, Load401a, Load401b, Load401c, Load401d, PermanentLoad, R, R2, SnowAc, SnowAcTransition, SnowMoreThenThousand, SnowTransition, UserLoad3, WindNormal, WindSuction
     }
 }

@@ -51,6 +51,7 @@ namespace Pelvilor.DataModel
         GravityLoad,
         HorizontalLoad,
         PreasureLoad,
-        PrestressingLoad
+        PrestressingLoad,
+        TAcces, TAtticLivingRoom_CH, TAtticOffice_ST, TAtticStorageNot_ST, TAtticStorage_ST, TAttic_H18, TRoofAccess
     }
 }

@@ -30,6 +30,7 @@ namespace Pelvilor.DataModel
         Calculation,
         Span,
         DoubleSpan,
-        MonopitchRoofView, GabledRoofView, SidewallsView, EndwallsView, Editable, View, Wind_NormalWallLocalContruction01, Wind_NormalWallLocalContruction02, V6, V7
+        MonopitchRoofView, GabledRoofView, SidewallsView, EndwallsView, Editable, View, Wind_NormalWallLocalContruction01, Wind_NormalWallLocalContruction02, V6, V7,
+        Edit, Model2016, Roof, Snow, Wind
     }
 }

@@ -175,6 +175,7 @@ namespace Pelvilor.DataModel.Purlins
         Uk2,
         Uk4,
         Uk5,
-        Um
+        Um,
+        SnowAnd50Wind
     }
 }

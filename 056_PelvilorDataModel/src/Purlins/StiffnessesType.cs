@@ -12,6 +12,7 @@ namespace Pelvilor.DataModel.Purlins
         Positive = Effective,
         TorsionalBendingStiffness = 4,
         WithFixtureDeflection = 8,
-        AfterReleasing = 16
+        AfterReleasing = 16,
+        Deformation
     }
 }

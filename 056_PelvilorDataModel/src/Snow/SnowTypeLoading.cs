@@ -11,5 +11,6 @@ namespace Pelvilor.DataModel.Snow
         AlongSpan = ParallelSnow,
         AcrossCentres = PerpendicularSnow,
         OneSlope,
+        Basic, Drifts
     }
 }

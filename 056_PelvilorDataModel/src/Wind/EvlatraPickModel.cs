@@ -12,7 +12,8 @@ namespace Pelvilor.DataModel.Wind
         [EnumMember]
         Longitudinal = 0,
         [EnumMember(Value = "Cross")]
-        Transverse = 1
+        Transverse = 1,
+        Internal, External, RightBays, Roof
     }
 
 

@@ -17,6 +17,7 @@ namespace Pelvilor.DataModel.Wind
         SaddleRoofNegative,
         Vertical_with_Overhang,
         Vertical_without_Overhang,
-        MultiArch, DualArch, MonoPitched, MultiSpan, SingleMonopitch, DoublePitch, Hipped, Pyramid, Conical, StandingSeamMetalRoof, IsolatedPitchedRoof, CpnetRoof, notnull, nearlyflat, Shed, NewZenit, MonolithArc, GableAttic
+        MultiArch, DualArch, MonoPitched, MultiSpan, SingleMonopitch, DoublePitch, Hipped, Pyramid, Conical, StandingSeamMetalRoof, IsolatedPitchedRoof, CpnetRoof, notnull, nearlyflat, Shed, NewZenit, MonolithArc, GableAttic,
+        TwoPitchITME, TwoPitchITMG
     }
 }

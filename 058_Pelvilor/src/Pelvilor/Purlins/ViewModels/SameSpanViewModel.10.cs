@@ -47,7 +47,7 @@ namespace Pelvilor.Purlins.ViewModels
       // A span is too short when the smaller of the two counts is under 4, or under 5 for CZ and
       // UK; e.g. (6, 3) is too short everywhere and (6, 4) only in CZ and UK.
       int minCount = 4;
-      if (CountryCode == CountryCode.CZ || CountryCode == CountryCode.UK)
+      if (CountryCode == CountryCode.CZ || CountryCode == CountryCode.GB)
       {
         minCount = 5;
       }
@@ -169,7 +169,7 @@ namespace Pelvilor.Purlins.ViewModels
     {
       // Wind zone counts run from 1 to 3, or from 1 to 4 for CZ and UK.
       int maxBays = 3;
-      if ((CountryCode == CountryCode.CZ || CountryCode == CountryCode.UK))
+      if ((CountryCode == CountryCode.CZ || CountryCode == CountryCode.GB))
       {
         maxBays = 4;
       }
@@ -271,7 +271,7 @@ namespace Pelvilor.Purlins.ViewModels
       get
       {
         // UK never shows snow inputs, whatever the clip setting.
-        if (CountryCode == CountryCode.UK) return Visibility.Collapsed;
+        if (CountryCode == CountryCode.GB) return Visibility.Collapsed;
         return Model.IsClipUsed ? Visibility.Visible : Visibility.Collapsed;
       }
     }
@@ -280,7 +280,7 @@ namespace Pelvilor.Purlins.ViewModels
     {
       get
       {
-        if (CountryCode == CountryCode.UK) return false;
+        if (CountryCode == CountryCode.GB) return false;
         return true;
       }
     }
@@ -308,7 +308,7 @@ namespace Pelvilor.Purlins.ViewModels
         // The permanent drawing needs clips and at least one accidental snow load; IT is included
         // here and for the first accidental load but not for the second.
         if (CountryCode == CountryCode.DE || CountryCode == CountryCode.CH ||
-            CountryCode == CountryCode.AT || CountryCode == CountryCode.SK || CountryCode == CountryCode.IT)
+            CountryCode == CountryCode.At || CountryCode == CountryCode.SK || CountryCode == CountryCode.IT)
         {
           if (this.Model.IsClipUsed)
           {
@@ -330,7 +330,7 @@ namespace Pelvilor.Purlins.ViewModels
       get
       {
         if (CountryCode == CountryCode.DE || CountryCode == CountryCode.CH ||
-            CountryCode == CountryCode.AT || CountryCode == CountryCode.SK)
+            CountryCode == CountryCode.At || CountryCode == CountryCode.SK)
         {
           if (!this.Model.IsClipUsed)
             return Visibility.Visible;
@@ -344,7 +344,7 @@ namespace Pelvilor.Purlins.ViewModels
       get
       {
         if (CountryCode == CountryCode.DE || CountryCode == CountryCode.CH ||
-            CountryCode == CountryCode.AT || CountryCode == CountryCode.SK || CountryCode == CountryCode.IT)
+            CountryCode == CountryCode.At || CountryCode == CountryCode.SK || CountryCode == CountryCode.IT)
         {
           if (this.Model.GeometryModel != null)
           {
@@ -362,7 +362,7 @@ namespace Pelvilor.Purlins.ViewModels
       get
       {
         if (CountryCode == CountryCode.DE || CountryCode == CountryCode.CH ||
-            CountryCode == CountryCode.AT || CountryCode == CountryCode.SK)
+            CountryCode == CountryCode.At || CountryCode == CountryCode.SK)
         {
           if (this.Model.GeometryModel != null)
           {
@@ -389,7 +389,7 @@ namespace Pelvilor.Purlins.ViewModels
       get {
         // IT, PT, UK and CZ always hide fire resistance. For other countries it shows only when
         // the shared flag exists and holds true; a missing or null entry hides it.
-        if ((CountryCode == CountryCode.IT) || (CountryCode == CountryCode.PT) || (CountryCode == CountryCode.UK) || (CountryCode == CountryCode.CZ))
+        if ((CountryCode == CountryCode.IT) || (CountryCode == CountryCode.PT) || (CountryCode == CountryCode.GB) || (CountryCode == CountryCode.CZ))
           return Visibility.Collapsed;
         else if (SharedDataStore.Instance.Data.ContainsKey((int)GlobalParam.FIRE_RESISTANCE))
         {

@@ -59,7 +59,7 @@ namespace Pelvilor.Purlins.ViewModels
                     return;
                 }
             }
-            else if (roofType == RoofType.Pitched)
+            else if (roofType == RoofType.PitchedRoof)
             {
                 // Pitched roofs start from an empty message, so the double bending check below can
                 // still run.
@@ -203,13 +203,13 @@ namespace Pelvilor.Purlins.ViewModels
                 strutsInRange[i] = true;
             }
             // Only the first and second struts are checked; the range never excludes strut 3 or 4.
-            if (eavesViewmodel.Struts.HasFlag(Struts.First) && !strutsInRange[1])
+            if (eavesViewmodel.Struts.HasFlag(Struts.S0) && !strutsInRange[1])
             {
-                eavesViewmodel.Struts &= ~Struts.First;
+                eavesViewmodel.Struts &= ~Struts.S0;
             }
-            if (eavesViewmodel.Struts.HasFlag(Struts.Second) && !strutsInRange[2])
+            if (eavesViewmodel.Struts.HasFlag(Struts.S1) && !strutsInRange[2])
             {
-                eavesViewmodel.Struts &= ~Struts.Second;
+                eavesViewmodel.Struts &= ~Struts.S1;
             }
 
             eavesViewmodel.FormingMachineMaxLengthMm = this.FormingMachineMaxLengthMm;

@@ -279,7 +279,7 @@ namespace Pelvilor.Purlins.ViewModels
             if (model.IsSnowLoadAc  || !isWind)
             {
                 typesOfLoadCases.Add(TypeOfLoadCase.SnowAc);
-                if (model.CountryCode == CountryCode.Czech)
+                if (model.CountryCode == CountryCode.Cz)
                 {
                     typesOfLoadCases.Add(TypeOfLoadCase.SnowAcTransition);
                 }

@@ -200,9 +200,9 @@ namespace Pelvilor.Purlins.ViewModels
         private Struts ClearStrutsFlag()
         {
             Struts struts = this.Struts;
-            if (struts.HasFlag(Struts.First))
+            if (struts.HasFlag(Struts.S0))
             {
-                struts &= ~Struts.First;
+                struts &= ~Struts.S0;
             }
 
             return struts;

@@ -120,7 +120,7 @@ namespace Pelvilor.Purlins.ViewModels
                         {
                             switch (densityModel.FireResistanceData.FireResistanceMethod)
                             {
-                                case FireResistanceMethod.SimplifiedMethod:
+                                case FireResistanceMethod.Simplified:
                                     worksheet.SetNumber(25, 24, 0.0);
                                     break;
                                 case FireResistanceMethod.AdvancedMethod:
@@ -217,7 +217,7 @@ namespace Pelvilor.Purlins.ViewModels
                             // The method choice is read from the input model, not from the result,
                             // so the simplified method fills the fire block in columns 8 to 12 and
                             // every other method fills columns 17 to 22.
-                            if (densityModel.FireResistanceData.FireResistanceMethod == FireResistanceMethod.SimplifiedMethod)
+                            if (densityModel.FireResistanceData.FireResistanceMethod == FireResistanceMethod.Simplified)
                             {
                                 worksheet.SetNumber(42, 8, bayResult.FireResistance.ProfileResult.C1D);
                                 worksheet.SetNumber(42, 9, bayResult.FireResistance.ProfileResult.C2D);

@@ -52,7 +52,7 @@ namespace Pelvilor.Purlins.ViewModels
             SnowLoad = LoadViewModel.GetSnowLoad(loadsType);
             WpZone2Uplift = LoadViewModel.GetLoadZone2Uplift(loadsType);
             WpZone3Uplift = LoadViewModel.GetLoadZone3Uplift(loadsType);
-            Struts = Struts.StrutsOff;
+            Struts = Struts.Nil;
 
             //Fire
             FireResistance = FireResistanceViewModel.GetDefault(countryCode);

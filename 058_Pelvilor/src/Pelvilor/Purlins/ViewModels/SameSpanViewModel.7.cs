@@ -326,7 +326,7 @@ namespace Pelvilor.Purlins.ViewModels
             // returns null here.
             if (message != string.Empty) return message;
 
-            struts = Struts.None;
+            struts = Struts.Nil;
             // This builds a flag set of every allowed count; each flag's enum member name is a
             // prefix followed by the count, so the bounds must stay within 0–4 to match the
             // five-element array.
@@ -444,7 +444,7 @@ namespace Pelvilor.Purlins.ViewModels
                 CheckProfileAgainstLimits(ref errMessage, LeftInput, RightInput, SpanLength);
                 CheckProfileAgainstLimits(ref errMessage, SecondLeftInput, SecondRightInput, SecondSpanLength);
             }
-            else if (Struts == Struts.None)
+            else if (Struts == Struts.Nil)
             {
                 errMessage = Resources.Properties.Resources.SR_InvalidStrutCount;
             }

@@ -166,7 +166,7 @@ namespace Pelvilor.Purlins.ViewModels
         {
             double minAbsValue;
             double maxAbsValue;
-            if (CountryCode == CountryCode.BrazilianCode || CountryCode == CountryCode.EgyptianCode)
+            if (CountryCode == CountryCode.Br || CountryCode == CountryCode.EgyptianCode)
             {
                 if (roofType == RadioButtonsRoofType.TwoPitchITMG || roofType == RadioButtonsRoofType.TwoPitchITME)
                 {

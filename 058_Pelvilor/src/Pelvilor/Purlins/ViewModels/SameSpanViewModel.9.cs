@@ -406,7 +406,7 @@ namespace Pelvilor.Purlins.ViewModels
             }
         }
 
-        public bool IsVisisbleImposedLoad2 => CountryCode == CountryCode.BR;
+        public bool IsVisisbleImposedLoad2 => CountryCode == CountryCode.Br;
 
         /// <summary>
         /// BR and PE share the BR wind view model. Every other country uses the base model.
@@ -415,7 +415,7 @@ namespace Pelvilor.Purlins.ViewModels
         {
             switch (countryCode)
             {
-                case CountryCode.BR:
+                case CountryCode.Br:
                 case CountryCode.PE:
                     return new WindLoadBRViewModel();
                 default:
