@@ -34,6 +34,10 @@ namespace Pelvilor.DataModel
         Kombi = 1 << 19,
         Old = 1 << 20,
         Ruce = 1 << 21,
+<<<<<<< HEAD
         WithoutEquipment = 1 << 22
+=======
+        BuildingStructure
+>>>>>>> main
     }
 }

@@ -22,6 +22,10 @@ namespace Pelvilor.DataModel
         Performance,
         Simple,
         Time,
+<<<<<<< HEAD
         AdvancedMethod, NMin
+=======
+        NFP
+>>>>>>> main
     }
 }

@@ -13,6 +13,11 @@ namespace Pelvilor.DataModel
         Unloaded,
         HeatingToDecayTemperature,
         HeatingToCollapse,
+<<<<<<< HEAD
         WithConstantNormalForce, WithConstantNormalStress
+=======
+        TemperatureDep,
+        TemperatureIndep
+>>>>>>> main
     }
 }

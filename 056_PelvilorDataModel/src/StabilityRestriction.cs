@@ -31,6 +31,15 @@ namespace Pelvilor.DataModel
         DoubleMW,
         Rk0,
         PartiallyRestricted,
+<<<<<<< HEAD
         AC, ContinuousElement, HighSandwihPanel, IntoDetail, LiteSandwichPanel, Stress, System, Uninvolved
+=======
+        AllSupportedPurlin,
+        Common,
+        Full,
+        LateralBuckling,
+        Partial,
+        x
+>>>>>>> main
     }
 }

@@ -207,6 +207,20 @@ namespace Pelvilor.DataModel
         LC13,
         LC15,
         LC22,
+<<<<<<< HEAD
         ImposedLoadAcces, ImposedLoadBearingConstructions, ImposedLoadE, Load201a, Load201b, Load201c, Load209a, Load210a, Load210b, Load401a, Load401b, Load401c, Load401d, PermanentLoad, R, R2, SnowAc, SnowAcTransition, SnowMoreThenThousand, SnowTransition, UserLoad3, WindNormal, WindSuction
+=======
+        Live,
+        Wind90,
+        Wind180,
+        UKStatic,
+        UDL,
+        SnowAndUDL,
+        FaceLoadXMin,
+        FaceLoadXMax,
+        FaceLoadXMinMax,
+        uRatioNew,
+        sRatio
+>>>>>>> main
     }
 }

@@ -52,6 +52,11 @@ namespace Pelvilor.DataModel
         HorizontalLoad,
         PreasureLoad,
         PrestressingLoad,
+<<<<<<< HEAD
         TAcces, TAtticLivingRoom_CH, TAtticOffice_ST, TAtticStorageNot_ST, TAtticStorage_ST, TAttic_H18, TRoofAccess
+=======
+        WN,
+        WNP
+>>>>>>> main
     }
 }

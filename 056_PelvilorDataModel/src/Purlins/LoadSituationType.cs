@@ -176,6 +176,13 @@ namespace Pelvilor.DataModel.Purlins
         Uk4,
         Uk5,
         Um,
+<<<<<<< HEAD
         SnowAnd50Wind
+=======
+        AccidentPartly,
+        GammaQd,
+        GammaUniform,
+        LS8_T_SLS
+>>>>>>> main
     }
 }

@@ -26,7 +26,7 @@ public partial class MezzanineFloorViewModel : ModuleViewModel<MezzanineFloorsDa
         // different widths.
         ProfileChars beamProfileChars = ProfileBeamName?.GetProfileChars(CountryCode);
         ProfileChars girderProfileCharse = ProfileGirderStructureName?.GetProfileChars(CountryCode);
-        double bw = beamProfileChars[ProfileChar.Width];
+        double bw = beamProfileChars[ProfileChar.Hp];
         SolidColorBrush stc = Brushes.Gray;
         // The stroke thickness is lineThickness * 15 * scale: 0.003 normally and 0.006 with a
         // wall, because the wall case doubles scale.
@@ -182,7 +182,7 @@ public partial class MezzanineFloorViewModel : ModuleViewModel<MezzanineFloorsDa
     /// </summary>
     private void DrawGirder(Scene2D scene, double Xp, double Xdim, double X1, double Y, Brush color)
     {
-        double bw = ProfileGirderStructure[ProfileChar.Width];
+        double bw = ProfileGirderStructure[ProfileChar.Hp];
         double GirderConnPlateThickness_L = 0;
         if (GirderType == GirderTypeEnum.ScrewedSideways)
             GirderConnPlateThickness_L = GirderConnPlateThickness;
@@ -217,10 +217,10 @@ public partial class MezzanineFloorViewModel : ModuleViewModel<MezzanineFloorsDa
         // Alpha 0 makes the label background fully transparent. The labels number the two girder
         // ends 1 and 2.
         scene.AddText("1", new Point(Xp - 0.2, Y + StrutHolderDiameter), 14, Brushes.Black,
-            new SolidColorBrush(Color.FromArgb(0, 250, 250, 250)), null, Alignment.MiddleLeft, isCopyable: true);
+            new SolidColorBrush(Color.FromArgb(0, 250, 250, 250)), null, Alignment.MiddleLeft, isSelectable: true);
         scene.AddText("2", new Point(Xp + 0.2 + GirderLength, Y + StrutHolderDiameter), 14,
             Brushes.Black, new SolidColorBrush(Color.FromArgb(0, 250, 250, 250)), null, Alignment.MiddleRight,
-            isCopyable: true);
+            isSelectable: true);
     }
 
     /// <summary>
