@@ -26,19 +26,16 @@ namespace Pelvilor.DataModel
         CheckLateralBucklingAllowanceOfDownFlange = 1 << 5,
         CheckDistortionBucklingAllowanceOfDownFlange = 1 << 6,
         Snizit_Lcr_na_0_9_vzdalenosti_prurazu = 1 << 7,
-<<<<<<< HEAD
-        Bending = 1 << 8,
-        Shear = 1 << 9,
-        WebBearing = 1 << 10,
-        WebCrippling = 1 << 11
-=======
         LTVY = 1 << 8,
         LTVZ = 1 << 9,
         Mrk = 1 << 10,
         SLSDeflection = 1 << 11,
         TouchingFlanges = 1 << 12,
-        ULS = 1 << 13
->>>>>>> main
+        ULS = 1 << 13,
+        Bending = 1 << 14,
+        Shear = 1 << 15,
+        WebBearing = 1 << 16,
+        WebCrippling = 1 << 17
     }
 
 }

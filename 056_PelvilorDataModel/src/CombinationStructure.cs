@@ -34,10 +34,7 @@ namespace Pelvilor.DataModel
         Kombi = 1 << 19,
         Old = 1 << 20,
         Ruce = 1 << 21,
-<<<<<<< HEAD
+        BuildingStructure,
         WithoutEquipment = 1 << 22
-=======
-        BuildingStructure
->>>>>>> main
     }
 }

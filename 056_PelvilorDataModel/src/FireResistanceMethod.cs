@@ -22,10 +22,7 @@ namespace Pelvilor.DataModel
         Performance,
         Simple,
         Time,
-<<<<<<< HEAD
+        NFP,
         AdvancedMethod, NMin
-=======
-        NFP
->>>>>>> main
     }
 }

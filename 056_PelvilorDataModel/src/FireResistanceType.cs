@@ -13,11 +13,8 @@ namespace Pelvilor.DataModel
         Unloaded,
         HeatingToDecayTemperature,
         HeatingToCollapse,
-<<<<<<< HEAD
-        WithConstantNormalForce, WithConstantNormalStress
-=======
         TemperatureDep,
-        TemperatureIndep
->>>>>>> main
+        TemperatureIndep,
+        WithConstantNormalForce, WithConstantNormalStress
     }
 }

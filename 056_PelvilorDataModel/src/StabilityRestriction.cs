@@ -31,15 +31,12 @@ namespace Pelvilor.DataModel
         DoubleMW,
         Rk0,
         PartiallyRestricted,
-<<<<<<< HEAD
-        AC, ContinuousElement, HighSandwihPanel, IntoDetail, LiteSandwichPanel, Stress, System, Uninvolved
-=======
         AllSupportedPurlin,
         Common,
         Full,
         LateralBuckling,
         Partial,
-        x
->>>>>>> main
+        x,
+        AC, ContinuousElement, HighSandwihPanel, IntoDetail, LiteSandwichPanel, Stress, System, Uninvolved
     }
 }

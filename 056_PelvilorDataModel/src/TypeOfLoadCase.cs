@@ -207,9 +207,6 @@ namespace Pelvilor.DataModel
         LC13,
         LC15,
         LC22,
-<<<<<<< HEAD
-        ImposedLoadAcces, ImposedLoadBearingConstructions, ImposedLoadE, Load201a, Load201b, Load201c, Load209a, Load210a, Load210b, Load401a, Load401b, Load401c, Load401d, PermanentLoad, R, R2, SnowAc, SnowAcTransition, SnowMoreThenThousand, SnowTransition, UserLoad3, WindNormal, WindSuction
-=======
         Live,
         Wind90,
         Wind180,
@@ -220,7 +217,7 @@ namespace Pelvilor.DataModel
         FaceLoadXMax,
         FaceLoadXMinMax,
         uRatioNew,
-        sRatio
->>>>>>> main
+        sRatio,
+        ImposedLoadAcces, ImposedLoadBearingConstructions, ImposedLoadE, Load201a, Load201b, Load201c, Load209a, Load210a, Load210b, Load401a, Load401b, Load401c, Load401d, PermanentLoad, R, R2, SnowAc, SnowAcTransition, SnowMoreThenThousand, SnowTransition, UserLoad3, WindNormal, WindSuction
     }
 }

@@ -52,11 +52,8 @@ namespace Pelvilor.DataModel
         HorizontalLoad,
         PreasureLoad,
         PrestressingLoad,
-<<<<<<< HEAD
-        TAcces, TAtticLivingRoom_CH, TAtticOffice_ST, TAtticStorageNot_ST, TAtticStorage_ST, TAttic_H18, TRoofAccess
-=======
         WN,
-        WNP
->>>>>>> main
+        WNP,
+        TAcces, TAtticLivingRoom_CH, TAtticOffice_ST, TAtticStorageNot_ST, TAtticStorage_ST, TAttic_H18, TRoofAccess
     }
 }

@@ -176,13 +176,10 @@ namespace Pelvilor.DataModel.Purlins
         Uk4,
         Uk5,
         Um,
-<<<<<<< HEAD
-        SnowAnd50Wind
-=======
         AccidentPartly,
         GammaQd,
         GammaUniform,
-        LS8_T_SLS
->>>>>>> main
+        LS8_T_SLS,
+        SnowAnd50Wind
     }
 }

@@ -13,11 +13,8 @@ namespace Pelvilor.DataModel.Purlins
         TorsionalBendingStiffness = 4,
         WithFixtureDeflection = 8,
         AfterReleasing = 16,
-<<<<<<< HEAD
-        Deformation
-=======
         NonCracked = 32,
-        qz = 64
->>>>>>> main
+        qz = 64,
+        Deformation
     }
 }
