@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Windows;
 using Pelvilor.Common;
 using Pelvilor.DataModel;
@@ -69,8 +71,6 @@ namespace Pelvilor.Purlins.ViewModels
         public bool IsSpacingResetPending { get; set; }
 
         public bool IsRoofTypeEditable { get; set; }
-
-        public RoofType SelectedRoofType { get; set; }
 
         public bool IsLeftEndDefined { get; set; }
 
@@ -175,6 +175,16 @@ namespace Pelvilor.Purlins.ViewModels
         public bool IsClimaLoadsEnabled { get; set; }
 
         public bool PurlinHookedToTrapezoidSheeting { get; set; }
+
+        /// <summary>
+        /// The message of the sum check shown under the inputs; empty when the inputs pass.
+        /// </summary>
+        public string ErrorTextForErrorSum { get; set; }
+
+        /// <summary>
+        /// The number of struts chosen: one per position flag set in Struts.
+        /// </summary>
+        public int StrutsCount => Enum.GetValues(typeof(Struts)).Cast<Struts>().Count(s => s > Struts.Nil && Struts.HasFlag(s));
 
         private sealed partial class ValidationContext
         {

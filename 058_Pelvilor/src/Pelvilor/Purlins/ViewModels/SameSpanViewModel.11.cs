@@ -92,7 +92,7 @@ namespace Pelvilor.Purlins.ViewModels
       if (SelsalixElongation < 10.0)
         SelsalixElongation = 10.0;
 
-      if (WindLoad != null)
+      if (WindData != null)
       {
         if (IsWindLoadActive)
         {
@@ -100,8 +100,8 @@ namespace Pelvilor.Purlins.ViewModels
           // property notifications, can overwrite them; they are restored afterwards.
           var roofSpan = Span;
           var roofDistance = Distance;
-          SelectedWindLoad = WindLoad;
-          SelectZoneFromWindLoad(WindLoad);
+          SelectedWindLoad = WindData;
+          SelectZoneFromWindLoad(WindData);
           IsWindLoadDefined = true;
           IsDistance = true;
           RaisePropertyChanged(nameof(IsDistance));
@@ -199,7 +199,7 @@ namespace Pelvilor.Purlins.ViewModels
           return CountryCode != CountryCode.EN;
 
         case ActionType.Cantilever:
-          if (SelectRoofType == RoofType.MonoPitchedRoof)
+          if (RoofType == RoofType.MonoPitchedRoof)
             return false;
 
           // A fire resistance setting other than NO rules out the cantilever; with no restriction
@@ -214,7 +214,7 @@ namespace Pelvilor.Purlins.ViewModels
           return (Results != null && !(Results is SameSpanResultsExtended) && !Extend) && canUseCantilever;
 
         case ActionType.Eaves:
-          if (SelectRoofType == RoofType.MonoPitchedRoof)
+          if (RoofType == RoofType.MonoPitchedRoof)
             return false;
 
           return (Results != null && !(Results is SameSpanResultsExtended) && !Extend);

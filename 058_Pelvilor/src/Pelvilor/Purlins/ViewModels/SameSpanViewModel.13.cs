@@ -443,7 +443,7 @@ namespace Pelvilor.Purlins.ViewModels
             // last one that applies decides whether the type stays editable.
             if (RoofAngle * 180 / Math.PI > CalculationSettings.RoofAngleMax * 180 / Math.PI)
             {
-               SelectedRoofType = RoofType.TrapezeSheeting;
+               RoofType = RoofType.TrapezeSheeting;
                RaisePropertyChanged(StringTable.DecodeString(15757));
                IsRoofTypeEditable = false;
 
@@ -452,13 +452,13 @@ namespace Pelvilor.Purlins.ViewModels
 
             if (RoofAngle * 180 / Math.PI <= CalculationSettings.RoofAngleMax * 180 / Math.PI)
             {
-               SelectedRoofType = RoofType.SpecialMetal;
+               RoofType = RoofType.SpecialMetal;
                RaisePropertyChanged(StringTable.DecodeString(15757));
             }
 
             if (RoofAngle * 180 / Math.PI < CalculationSettings.RoofAngleMin * 180 / Math.PI)
             {
-               SelectedRoofType = RoofType.SpecialMetal;
+               RoofType = RoofType.SpecialMetal;
                RaisePropertyChanged(StringTable.DecodeString(15757));
                IsRoofTypeEditable = false;
 

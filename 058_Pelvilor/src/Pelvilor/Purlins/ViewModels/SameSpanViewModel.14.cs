@@ -44,16 +44,16 @@ namespace Pelvilor.Purlins.ViewModels
         {
             // Clear the message first so a message from an earlier run never stays after its cause
             // is gone.
-            base.ErrorTextForErrorSum = null;
+            ErrorTextForErrorSum = null;
 
             if (this.System == TalvedexSystem.Selsalix)
             {
                 // For Selsalix, too few struts is reported alone and ends the check; no other
                 // message is set.
-                int strutsCountMin = GetStrutsCountMin();
-                if (base.StrutsCount < strutsCountMin)
+                int strutsCountMin = GetMinStrutCount();
+                if (StrutsCount < strutsCountMin)
                 {
-                    base.ErrorTextForErrorSum = string.Format(Resources.Properties.Resources.SS_ErrorSelsalix);
+                    ErrorTextForErrorSum = string.Format(Resources.Properties.Resources.SS_ErrorSelsalix);
                     this.RaisePropertyChanged(nameof(this.ErrorTextForErrorSum));
 
                     return;
@@ -75,7 +75,7 @@ namespace Pelvilor.Purlins.ViewModels
                     // message is shown.
                     if (!IsSnowSlats)
                     {
-                        base.ErrorTextForErrorSum = string.Format(Resources.Properties.Resources.SS_DoubleBendingIsUsed);
+                        ErrorTextForErrorSum = string.Format(Resources.Properties.Resources.SS_DoubleBendingIsUsed);
                     }
                 }
             }
@@ -89,13 +89,13 @@ namespace Pelvilor.Purlins.ViewModels
         private void ValidateRoofAngleRules()
         {
             // Start from no message so that leaving early below still clears an old one.
-            base.ErrorTextForErrorSum = null;
+            ErrorTextForErrorSum = null;
             if (System == TalvedexSystem.Selsalix)
             {
-                int strutsCountMin = GetStrutsCountMin();
-                if (base.StrutsCount < strutsCountMin)
+                int strutsCountMin = GetMinStrutCount();
+                if (StrutsCount < strutsCountMin)
                 {
-                    base.ErrorTextForErrorSum = string.Format(Resources.Properties.Resources.SS_ErrorSelsalix);
+                    ErrorTextForErrorSum = string.Format(Resources.Properties.Resources.SS_ErrorSelsalix);
                     this.RaisePropertyChanged(nameof(this.ErrorTextForErrorSum));
                     return;
                 }
@@ -106,28 +106,28 @@ namespace Pelvilor.Purlins.ViewModels
             {
                 return;
             }
-            base.ErrorTextForErrorSum = null;
+            ErrorTextForErrorSum = null;
 
             // Slope is in radians and the limit is 60 degrees. For example, 1.1 rad is about 63
             // degrees and is flagged.
             if (RoofAngle * 180 / Math.PI > 60 && InputValues == null)
             {
-                base.ErrorTextForErrorSum = string.Format(Resources.Properties.Resources.SS_ErrorAngle);
+                ErrorTextForErrorSum = string.Format(Resources.Properties.Resources.SS_ErrorAngle);
             }
             // If input values exist, their snow slats flag can excuse a steep slope.
             if (RoofAngle * 180 / Math.PI > 60 && InputValues != null)
             {
                 if (!(InputValues.IsSnowSlats))
                 {
-                    base.ErrorTextForErrorSum = string.Format(Resources.Properties.Resources.SS_ErrorAngle);
+                    ErrorTextForErrorSum = string.Format(Resources.Properties.Resources.SS_ErrorAngle);
                 }
             }
             // Double bending is only reported when the angle check passed.
-            if (string.IsNullOrEmpty(base.ErrorTextForErrorSum))
+            if (string.IsNullOrEmpty(ErrorTextForErrorSum))
             {
                 if (this.RoofType == RoofType.ConstantHeight)
                 {
-                    base.ErrorTextForErrorSum = string.Format(Resources.Properties.Resources.SS_DoubleBendingIsUsed);
+                    ErrorTextForErrorSum = string.Format(Resources.Properties.Resources.SS_DoubleBendingIsUsed);
                 }
             }
             this.RaisePropertyChanged(nameof(this.ErrorTextForErrorSum));
@@ -283,7 +283,7 @@ namespace Pelvilor.Purlins.ViewModels
             cantilevervm.FormingMachineIsExpandedMode = this.FormingMachineIsExpandedMode;
             cantilevervm.FormingMachineMaxLengthMm = this.FormingMachineMaxLengthMm;
             ((SameSpanDataCalculationSettings)cantilevervm.CalculationSettings).SelsalixElongation =
-                ((SameSpanData)this.Dm).SelsalixElongation;
+                this.Model.SelsalixElongation;
 
             // apply profile - first eave bay result
             ProfileResult cantileverVm = null;

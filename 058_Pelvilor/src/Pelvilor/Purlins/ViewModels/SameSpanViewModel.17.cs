@@ -36,7 +36,7 @@ namespace Pelvilor.Purlins.ViewModels
 		{
 			try
 			{
-				ProgressViewModelHelper.SetStartProgress(progress);
+				ProgressViewModelHelper.SetStartProgress(Progress);
 				string validationError = ValidateProfileDepth();
 				if (!string.IsNullOrEmpty(validationError))
 				{
@@ -51,7 +51,7 @@ namespace Pelvilor.Purlins.ViewModels
 				// A fresh token source per run, shared with the progress view so its cancel button
 				// stops this calculation.
 				cancellationSource = new CancellationTokenSource();
-				progress.CancellationTokenSource = cancellationSource;
+				Progress.CancellationTokenSource = cancellationSource;
 				var pr = new Progress<ProgressChangedEventArgs>(OnProgressChanged);
 				ICheckResults checkResults = null;
 				// Performance mode reruns the checks for a series of bay lengths and keeps only
@@ -120,7 +120,7 @@ namespace Pelvilor.Purlins.ViewModels
 			finally
 			{
 				// Progress is ended on success, validation failure, cancellation and error alike.
-				ProgressViewModelHelper.SetEndProgress(progress);
+				ProgressViewModelHelper.SetEndProgress(Progress);
 			}
 		}
 	}

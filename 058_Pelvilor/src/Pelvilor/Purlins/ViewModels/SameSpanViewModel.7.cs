@@ -467,7 +467,7 @@ namespace Pelvilor.Purlins.ViewModels
             DisableErrorsValidation();
             IProjectItem projectItem = GetProjectItem();
             // The dialog takes the angle in degrees, so radians are converted, e.g. π/6 gives 30.
-            var windLoad = dialogService.ShowWindModuleDialog(ViewState.Edit, projectItem, CountryCode, this.WindLoad, this.RoofAngle / Math.PI * 180, true);
+            var windLoad = dialogService.ShowWindModuleDialog(ViewState.Edit, projectItem, CountryCode, this.WindData, this.RoofAngle / Math.PI * 180, true);
 
             // A null result means the dialog was cancelled and the current wind settings are left
             // as they are.
@@ -475,7 +475,7 @@ namespace Pelvilor.Purlins.ViewModels
             {
                 logEvent = new CLogEventInformation { EventAction = StringTable.DecodeString(14747), EventLabel = WindLoadViewModel.GetFormatedRoofType(windLoad.RoofType) };
                 LogEventInformationC(logEvent);
-                this.WindLoad = windLoad;
+                this.WindData = windLoad;
                 this.SelectedWindLoad = windLoad;
                 SelectZoneFromWindLoad(windLoad);
                 this.UseWindLoad = true;

@@ -92,7 +92,7 @@ namespace Pelvilor.Purlins.ViewModels
                 // The roof geometry is validated first, so the minimum bay count below is worked
                 // out from the current geometry.
                 ViewModel.ValidateRoofGeometry();
-                int num = ViewModel.GetMinimumNumberOfBays();
+                int num = ViewModel.BaysCountMin;
                 if (Instances.Sentinel08.Invoke(ViewModel) < num)
                 {
                     ValidationMessage = string.Format(Pelvilor.Resources.Properties.Resources.SS_ValidErr_NumberOfBays, num);

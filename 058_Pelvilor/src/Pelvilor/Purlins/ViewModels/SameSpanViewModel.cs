@@ -156,7 +156,7 @@ namespace Pelvilor.Purlins.ViewModels
             ExportResultsCommand = new DelegateCommand<BayType>(WriteSameSpanReport);
             ApplyRoofWindZoneCommand = new DelegateCommand<EvlatraZoneResult>(HighlightZone);
             BreakCommand = new DelegateCommand<string>(CancelOperation);
-            ProgressBarManager = new ProgressViewModel();
+            Progress = new ProgressViewModel();
             RegisterPropertyErrorMessage();
             AcceptChanges();
             // Subscribed after AcceptChanges, so change notifications raised earlier in
