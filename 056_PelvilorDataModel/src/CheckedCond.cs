@@ -31,7 +31,11 @@ namespace Pelvilor.DataModel
         Mrk = 1 << 10,
         SLSDeflection = 1 << 11,
         TouchingFlanges = 1 << 12,
-        ULS = 1 << 13
+        ULS = 1 << 13,
+        Bending = 1 << 14,
+        Shear = 1 << 15,
+        WebBearing = 1 << 16,
+        WebCrippling = 1 << 17
     }
 
 }

@@ -34,6 +34,7 @@ namespace Pelvilor.DataModel
         Kombi = 1 << 19,
         Old = 1 << 20,
         Ruce = 1 << 21,
-        BuildingStructure = 1 << 22
+        BuildingStructure = 1 << 22,
+        WithoutEquipment = 1 << 23
     }
 }

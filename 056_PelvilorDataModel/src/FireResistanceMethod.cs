@@ -22,6 +22,7 @@ namespace Pelvilor.DataModel
         Performance,
         Simple,
         Time,
-        NFP
+        NFP,
+        AdvancedMethod, NMin
     }
 }

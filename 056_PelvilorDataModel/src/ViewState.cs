@@ -30,6 +30,7 @@ namespace Pelvilor.DataModel
         Calculation,
         Span,
         DoubleSpan,
-        MonopitchRoofView, GabledRoofView, SidewallsView, EndwallsView, Editable, View, Wind_NormalWallLocalContruction01, Wind_NormalWallLocalContruction02, V6, V7, WindLaser, WindDynamic, VerticalStatic, Horizontal, WindEvlatra, CpiEvlatra
+        MonopitchRoofView, GabledRoofView, SidewallsView, EndwallsView, Editable, View, Wind_NormalWallLocalContruction01, Wind_NormalWallLocalContruction02, V6, V7, WindLaser, WindDynamic, VerticalStatic, Horizontal, WindEvlatra, CpiEvlatra,
+        Edit, Model2016, Roof, Snow, Wind
     }
 }

@@ -179,6 +179,7 @@ namespace Pelvilor.DataModel.Purlins
         AccidentPartly,
         GammaQd,
         GammaUniform,
-        LS8_T_SLS
+        LS8_T_SLS,
+        SnowAnd50Wind
     }
 }

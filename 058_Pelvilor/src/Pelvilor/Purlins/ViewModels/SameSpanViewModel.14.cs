@@ -44,22 +44,22 @@ namespace Pelvilor.Purlins.ViewModels
         {
             // Clear the message first so a message from an earlier run never stays after its cause
             // is gone.
-            base.ErrorTextForErrorSum = null;
+            ErrorTextForErrorSum = null;
 
             if (this.System == TalvedexSystem.Selsalix)
             {
                 // For Selsalix, too few struts is reported alone and ends the check; no other
                 // message is set.
-                int strutsCountMin = GetStrutsCountMin();
-                if (base.StrutsCount < strutsCountMin)
+                int strutsCountMin = GetMinStrutCount();
+                if (StrutsCount < strutsCountMin)
                 {
-                    base.ErrorTextForErrorSum = string.Format(Resources.Properties.Resources.SS_ErrorSelsalix);
+                    ErrorTextForErrorSum = string.Format(Resources.Properties.Resources.SS_ErrorSelsalix);
                     this.RaisePropertyChanged(nameof(this.ErrorTextForErrorSum));
 
                     return;
                 }
             }
-            else if (roofType == RoofType.Pitched)
+            else if (roofType == RoofType.PitchedRoof)
             {
                 // Pitched roofs start from an empty message, so the double bending check below can
                 // still run.
@@ -75,7 +75,7 @@ namespace Pelvilor.Purlins.ViewModels
                     // message is shown.
                     if (!IsSnowSlats)
                     {
-                        base.ErrorTextForErrorSum = string.Format(Resources.Properties.Resources.SS_DoubleBendingIsUsed);
+                        ErrorTextForErrorSum = string.Format(Resources.Properties.Resources.SS_DoubleBendingIsUsed);
                     }
                 }
             }
@@ -89,13 +89,13 @@ namespace Pelvilor.Purlins.ViewModels
         private void ValidateRoofAngleRules()
         {
             // Start from no message so that leaving early below still clears an old one.
-            base.ErrorTextForErrorSum = null;
+            ErrorTextForErrorSum = null;
             if (System == TalvedexSystem.Selsalix)
             {
-                int strutsCountMin = GetStrutsCountMin();
-                if (base.StrutsCount < strutsCountMin)
+                int strutsCountMin = GetMinStrutCount();
+                if (StrutsCount < strutsCountMin)
                 {
-                    base.ErrorTextForErrorSum = string.Format(Resources.Properties.Resources.SS_ErrorSelsalix);
+                    ErrorTextForErrorSum = string.Format(Resources.Properties.Resources.SS_ErrorSelsalix);
                     this.RaisePropertyChanged(nameof(this.ErrorTextForErrorSum));
                     return;
                 }
@@ -106,28 +106,28 @@ namespace Pelvilor.Purlins.ViewModels
             {
                 return;
             }
-            base.ErrorTextForErrorSum = null;
+            ErrorTextForErrorSum = null;
 
             // Slope is in radians and the limit is 60 degrees. For example, 1.1 rad is about 63
             // degrees and is flagged.
-            if (Slope * 180 / Math.PI > 60 && InputValues == null)
+            if (RoofAngle * 180 / Math.PI > 60 && InputValues == null)
             {
-                base.ErrorTextForErrorSum = string.Format(Resources.Properties.Resources.SS_ErrorAngle);
+                ErrorTextForErrorSum = string.Format(Resources.Properties.Resources.SS_ErrorAngle);
             }
             // If input values exist, their snow slats flag can excuse a steep slope.
-            if (Slope * 180 / Math.PI > 60 && InputValues != null)
+            if (RoofAngle * 180 / Math.PI > 60 && InputValues != null)
             {
                 if (!(InputValues.IsSnowSlats))
                 {
-                    base.ErrorTextForErrorSum = string.Format(Resources.Properties.Resources.SS_ErrorAngle);
+                    ErrorTextForErrorSum = string.Format(Resources.Properties.Resources.SS_ErrorAngle);
                 }
             }
             // Double bending is only reported when the angle check passed.
-            if (string.IsNullOrEmpty(base.ErrorTextForErrorSum))
+            if (string.IsNullOrEmpty(ErrorTextForErrorSum))
             {
                 if (this.RoofType == RoofType.ConstantHeight)
                 {
-                    base.ErrorTextForErrorSum = string.Format(Resources.Properties.Resources.SS_DoubleBendingIsUsed);
+                    ErrorTextForErrorSum = string.Format(Resources.Properties.Resources.SS_DoubleBendingIsUsed);
                 }
             }
             this.RaisePropertyChanged(nameof(this.ErrorTextForErrorSum));
@@ -154,7 +154,7 @@ namespace Pelvilor.Purlins.ViewModels
             eavesViewmodel.UpdateCriticalBucklingFactor(this.CoatingMaterial);
             eavesViewmodel.UpdateDeflectionLimits(DesignDefaults.GetDeflectionLimits(GetCountryCode()));
             eavesViewmodel.UpdateLoadFactors(DesignDefaults.GetLoadFactors(GetCountryCode()));
-            eavesViewmodel.UpdateStabilityRestriction(this.StabilyRestriction);
+            eavesViewmodel.UpdateStabilityRestriction(this.PurlinStability);
             eavesViewmodel.UpdateDeflectionLimits(this.DeflectionLimits);
             eavesViewmodel.UpdateLoadFactors(this.LoadFactors);
 
@@ -190,7 +190,7 @@ namespace Pelvilor.Purlins.ViewModels
             eavesViewmodel.UpdateSnowSlatsLoad(0.5);
             eavesViewmodel.UpdateEdgeDistance(100);
             eavesViewmodel.UpdateCleatHeight(150);
-            eavesViewmodel.UpdateSlope(this.Slope);
+            eavesViewmodel.UpdateSlope(this.RoofAngle);
 
             // Start from the cleared strut flags, then drop any strut that the bay length does not
             // allow.
@@ -203,13 +203,13 @@ namespace Pelvilor.Purlins.ViewModels
                 strutsInRange[i] = true;
             }
             // Only the first and second struts are checked; the range never excludes strut 3 or 4.
-            if (eavesViewmodel.Struts.HasFlag(Struts.First) && !strutsInRange[1])
+            if (eavesViewmodel.Struts.HasFlag(Struts.S0) && !strutsInRange[1])
             {
-                eavesViewmodel.Struts &= ~Struts.First;
+                eavesViewmodel.Struts &= ~Struts.S0;
             }
-            if (eavesViewmodel.Struts.HasFlag(Struts.Second) && !strutsInRange[2])
+            if (eavesViewmodel.Struts.HasFlag(Struts.S1) && !strutsInRange[2])
             {
-                eavesViewmodel.Struts &= ~Struts.Second;
+                eavesViewmodel.Struts &= ~Struts.S1;
             }
 
             eavesViewmodel.FormingMachineMaxLengthMm = this.FormingMachineMaxLengthMm;
@@ -272,8 +272,8 @@ namespace Pelvilor.Purlins.ViewModels
             cantilevervm.UpdateStrutsSelection(this.DistanceFromRightEave);
             cantilevervm.UpdateCriticalBucklingFactor(this.CoatingMaterial);
             cantilevervm.UpdateLastSystem(this.System);
-            cantilevervm.UpdateStabilityRestriction(this.StabilyRestriction);
-            cantilevervm.UpdateSlope(this.Slope);
+            cantilevervm.UpdateStabilityRestriction(this.PurlinStability);
+            cantilevervm.UpdateSlope(this.RoofAngle);
             cantilevervm.UpdateOverWriteStability(this.IsOverWriteStab_C);
             cantilevervm.UpdateWriteStabilityInputsToPDF(this.IsWriteStabilityInputsToPDF);
             cantilevervm.UpdateDeflectionLimits(this.DeflectionLimits);
@@ -283,17 +283,17 @@ namespace Pelvilor.Purlins.ViewModels
             cantilevervm.FormingMachineIsExpandedMode = this.FormingMachineIsExpandedMode;
             cantilevervm.FormingMachineMaxLengthMm = this.FormingMachineMaxLengthMm;
             ((SameSpanDataCalculationSettings)cantilevervm.CalculationSettings).SelsalixElongation =
-                ((SameSpanData)this.Dm).SelsalixElongation;
+                this.Model.SelsalixElongation;
 
             // apply profile - first eave bay result
             ProfileResult cantileverVm = null;
             // The external bay result is used first, and the internal one only when no external
             // result exists.
-            if (this.Results.GetBayResult(BayType.End) is ProfileResult resultOut)
+            if (this.SelectedResults.GetBayResult(BayType.End) is ProfileResult resultOut)
             {
                 cantileverVm = resultOut;
             }
-            else if (this.Results.GetBayResult(BayType.Inner) is ProfileResult resultIn)
+            else if (this.SelectedResults.GetBayResult(BayType.Inner) is ProfileResult resultIn)
             {
                 cantileverVm = resultIn;
             }
@@ -320,7 +320,7 @@ namespace Pelvilor.Purlins.ViewModels
             this.DisableErrorsValidation();
 
             FireResistanceData origFireResistanceData = this.FireResistanceData;
-            FireResistanceData resultFireResistanceData = dialogService.ShowFireResistanceDialog(origFireResistanceData, this.StabilyRestriction, base.CountryCode, false);
+            FireResistanceData resultFireResistanceData = dialogService.ShowFireResistanceDialog(origFireResistanceData, this.PurlinStability, base.CountryCode, false);
 
             // A null result means the dialog was closed without saving. The data stays as it was
             // and nothing is logged.
@@ -332,7 +332,7 @@ namespace Pelvilor.Purlins.ViewModels
                 {
                     EventAction = "SaveFireResistance",
                     EventLabel = this.System.ToString(),
-                    StabilityRestriction = this.StabilyRestriction,
+                    StabilityRestriction = this.PurlinStability,
                     FireResistanceType = this.FireResistanceData?.FireResistanceType,
                     FireResistanceMethod = this.FireResistanceData?.FireResistanceMethod,
                 };

@@ -36,7 +36,7 @@ namespace Pelvilor.Purlins.ViewModels
 		{
 			try
 			{
-				ProgressViewModelHelper.SetStartProgress(progress);
+				ProgressViewModelHelper.SetStartProgress(Progress);
 				string validationError = ValidateProfileDepth();
 				if (!string.IsNullOrEmpty(validationError))
 				{
@@ -46,12 +46,12 @@ namespace Pelvilor.Purlins.ViewModels
 
 				// Default settings are filled in only when none were chosen, so user settings are
 				// kept.
-				if (ProfileMat == null) ProfileMat = GetCalculationSettings(CountryCode);
+				if (CalculationSettings == null) CalculationSettings = GetCalculationSettings(CountryCode);
 				SameSpanData model = GetModel();
 				// A fresh token source per run, shared with the progress view so its cancel button
 				// stops this calculation.
 				cancellationSource = new CancellationTokenSource();
-				progress.CancellationTokenSource = cancellationSource;
+				Progress.CancellationTokenSource = cancellationSource;
 				var pr = new Progress<ProgressChangedEventArgs>(OnProgressChanged);
 				ICheckResults checkResults = null;
 				// Performance mode reruns the checks for a series of bay lengths and keeps only
@@ -72,7 +72,7 @@ namespace Pelvilor.Purlins.ViewModels
 					foreach (var span in range)
 					{
 						model.BayLength = span;
-						checkResults = CheckTalvedex(model, cancellationSource.Token, pr);
+						checkResults = CreateResults(model, cancellationSource.Token, pr);
 					}
 				}
 				else
@@ -97,7 +97,7 @@ namespace Pelvilor.Purlins.ViewModels
 
 					// Only the normal path runs on a worker thread; the performance loop above
 					// runs the checks synchronously on the calling thread.
-					checkResults = await Task.Factory.StartNew(() => CheckTalvedex(model, cancellationSource.Token, pr));
+					checkResults = await Task.Factory.StartNew(() => CreateResults(model, cancellationSource.Token, pr));
 				}
 
 				// Deflection warnings apply only when the purlin has some stability restraint.
@@ -120,7 +120,7 @@ namespace Pelvilor.Purlins.ViewModels
 			finally
 			{
 				// Progress is ended on success, validation failure, cancellation and error alike.
-				ProgressViewModelHelper.SetEndProgress(progress);
+				ProgressViewModelHelper.SetEndProgress(Progress);
 			}
 		}
 	}
