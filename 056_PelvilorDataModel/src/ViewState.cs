@@ -30,6 +30,6 @@ namespace Pelvilor.DataModel
         Calculation,
         Span,
         DoubleSpan,
-        MonopitchRoofView, GabledRoofView, SidewallsView, EndwallsView, Editable, View, Wind_NormalWallLocalContruction01, Wind_NormalWallLocalContruction02, V6, V7, WindLaser, WindDynamic, VerticalStatic, Horizontal, WindEvlatra, CpiEvlatra
+        MonopitchRoofView, GabledRoofView, SidewallsView, EndwallsView, Editable, View, Wind_NormalWallLocalContruction01, Wind_NormalWallLocalContruction02, V6, V7, WindLaser, WindDynamic, VerticalStatic, Horizontal, WindEvlatra, CpiEvlatra, Wall, WallISO, Roof, RoofISO, Facades
     }
 }
