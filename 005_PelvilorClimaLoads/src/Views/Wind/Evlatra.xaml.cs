@@ -17,13 +17,13 @@ namespace Pelvilor.ClimaLoads.Views.Wind
         /// </summary>
         private void Confirm_Click(object sender, RoutedEventArgs e)
         {
-            this.CloseEvlatraView(EvlatraPickModel.A1, ViewState.Facades);
+            this.CloseEvlatraView(EvlatraPickModel.Longitudinal, ViewState.Facades);
 
         }
 
         private void ConfirmCross_Click(object sender, RoutedEventArgs e)
         {
-            this.CloseEvlatraView(EvlatraPickModel.B1, ViewState.Facades);
+            this.CloseEvlatraView(EvlatraPickModel.Transverse, ViewState.Facades);
         }
     }
 }

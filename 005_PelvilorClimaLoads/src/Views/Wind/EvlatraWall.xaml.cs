@@ -20,12 +20,12 @@ namespace Pelvilor.ClimaLoads.Views.Wind
         /// </summary>
         private void Confirm_Click(object sender, RoutedEventArgs e)
         {
-            CloseEvlatraView(EvlatraPickModel.A1, ViewState.Wall);
+            CloseEvlatraView(EvlatraPickModel.Longitudinal, ViewState.Wall);
         }
 
         private void ConfirmCross_Click(object sender, RoutedEventArgs e)
         {
-            CloseEvlatraView(EvlatraPickModel.B1, ViewState.Wall);
+            CloseEvlatraView(EvlatraPickModel.Transverse, ViewState.Wall);
         }
     }
 }
