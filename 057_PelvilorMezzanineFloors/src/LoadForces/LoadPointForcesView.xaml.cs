@@ -1,5 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
+using Pelvilor.Purlins.ViewModels;
 using Telerik.Windows.Controls;
 
 namespace Pelvilor.MezzanineFloors.LoadForces
