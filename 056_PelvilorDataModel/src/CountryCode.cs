@@ -72,6 +72,7 @@ namespace Pelvilor.DataModel
         AE1,
         BE1,
         BE2,
+        IT, CzBratislava, EgyptianCode, PE, Serbian,
         Common,
         Germany_GrKn,
         Philippines,

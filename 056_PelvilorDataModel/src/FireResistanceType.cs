@@ -14,6 +14,7 @@ namespace Pelvilor.DataModel
         HeatingToDecayTemperature,
         HeatingToCollapse,
         TemperatureDep,
-        TemperatureIndep
+        TemperatureIndep,
+        WithConstantNormalForce, WithConstantNormalStress
     }
 }

@@ -39,6 +39,7 @@ namespace Pelvilor.DataModel
         Full,
         LateralBuckling,
         Partial,
-        x
+        x,
+        AC, ContinuousElement, HighSandwihPanel, IntoDetail, LiteSandwichPanel, Stress, System, Uninvolved
     }
 }

@@ -53,6 +53,7 @@ namespace Pelvilor.DataModel
         PreasureLoad,
         PrestressingLoad,
         WN,
-        WNP
+        WNP,
+        TAcces, TAtticLivingRoom_CH, TAtticOffice_ST, TAtticStorageNot_ST, TAtticStorage_ST, TAttic_H18, TRoofAccess
     }
 }

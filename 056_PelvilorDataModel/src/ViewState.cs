@@ -31,6 +31,8 @@ namespace Pelvilor.DataModel
         Span,
         DoubleSpan,
         MonopitchRoofView, GabledRoofView, SidewallsView, EndwallsView, Editable, View, Wind_NormalWallLocalContruction01, Wind_NormalWallLocalContruction02, V6, V7, WindLaser, WindDynamic, VerticalStatic, Horizontal, WindEvlatra, CpiEvlatra,
-        Graphical_topDown
+        Edit, Model2016, Roof, Snow, Wind,
+        Graphical_topDown,
+        Wall, WallISO, RoofISO, Facades
     }
 }

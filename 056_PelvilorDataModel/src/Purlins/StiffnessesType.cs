@@ -15,6 +15,7 @@ namespace Pelvilor.DataModel.Purlins
         AfterReleasing = 16,
         UserInput,
         NonCracked = 32,
-        qz = 64
+        qz = 64,
+        Deformation
     }
 }

@@ -11,7 +11,7 @@ namespace Pelvilor.DataModel.Snow
         AlongSpan = ParallelSnow,
         AcrossCentres = PerpendicularSnow,
         OneSlope,
-        Drifts,
+        Basic, Drifts,
         Purlin
     }
 }
