@@ -226,6 +226,9 @@ namespace Pelvilor.Purlins.ViewModels
         }
 
         public ICommand CalculateCommand { get; }
+        public Func<bool> IsComplete { get => this.IsValid; set => this.IsValid = value; }
+        public bool IsExtendedInputEnabled => this.ExtendedInput;
+        public ICheckResults CalculationResult => this.checkResults;
         public IEnumerable<ListItemData> LoadSituationTypesForComboBox => this.LoadSituationItems;
 
         private void AfterCountrySwitched(CountryCode countryCode) => this.CountryCode = countryCode;

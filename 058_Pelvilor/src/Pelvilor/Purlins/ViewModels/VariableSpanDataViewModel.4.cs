@@ -16,6 +16,7 @@ using Pelvilor.DataModel;
 using Pelvilor.DataModel.Purlins;
 using Pelvilor.DataModel.Profiles;
 using Pelvilor.Purlins.Views;
+using VariableSpan = Pelvilor.DataModel.Purlins.VariableSpan;
 using Pelvilor.Resources.Properties;
 
 namespace Pelvilor.Purlins.ViewModels
