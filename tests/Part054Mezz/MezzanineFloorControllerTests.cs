@@ -249,5 +249,24 @@ namespace ZalveVan.Tests.Part054Mezz
                 Assert.Throws<System.OperationCanceledException>(() => controller.CalculateConnection(data, new FloorStructureResults()));
             }
         }
+
+        [Fact]
+        public void FloorBeamWithPointForcesIsCheckedAtBothEnds()
+        {
+            var data = Floor(MezzanineFloorModule.FLOOR_BEAM);
+            (data.ProfileGirderBeamName, data.ConnectionType, data.BeamConnPlateThickness, data.Gap) = (Heavy, ConnectionType.Fin, 0.008, 0.01);
+            data.LoadForcesEnabled = true;
+            data.LoadForces.Add(new Pelvilor.DataModel.Purlins.LoadForce { DistanceToPrevious = 1, Value = 2000, TypeOfLoadCase01 = TypeOfUILoadCase.PDL });
+            using (var controller = new Controller(CancellationToken.None, null, System.IO.Path.GetTempPath()))
+            {
+                var results = (FloorBeamResults)controller.Calculate(data);
+                results.SelectedResultIndex = results.ProfileResults.ToList().FindIndex(r => r.Profile == Heavy);
+                var forces = results.ProfileResults[results.SelectedResultIndex].Fem.Forces;
+
+                var joint = Assert.Single(controller.CalculateConnection(data, results));
+                // The left end goes in negated, the right end as it stands.
+                Assert.Equal(new[] { ("Base", -forces[0].V), ("Check", forces[forces.Count - 1].V) }, joint.Load.Select(l => (l.Name, l.Vz)));
+            }
+        }
     }
 }
