@@ -1,9 +1,10 @@
 // The joints' calculator. It stands in for the outside joint-calculation library's finite-element
-// engine, which it would hand the joint to (not rebuilt here): it checks the built joint by the textbook rules of EN 1993-1-8 and
-// hands the outcome back as the program's ConnectionResult: the bolts of each plate as an elastic
-// bolt group under the member's shear, axial force and the moment of the shear's lever arm (the gap),
-// each bolt's shear (Fv,Rd = 0.6 fub As / gM2) and bearing on the plate and on the member's web
-// (Fb,Rd = 2.5 ab fu d t / gM2), the plates' shear stress and the fillet welds (fu / (sqrt(3) bw gM2)).
+// engine (not rebuilt here) that the joint would be handed to: it checks the built joint by the
+// textbook rules of EN 1993-1-8 and hands the outcome back as the program's ConnectionResult: the
+// bolts of each plate as an elastic bolt group under the member's shear, axial force and the moment
+// of the shear's lever arm (the gap), each bolt's shear (Fv,Rd = 0.6 fub As / gM2) and bearing on the
+// plate and on the member's web (Fb,Rd = 2.5 ab fu d t / gM2), the plates' shear stress and the
+// fillet welds (fu / (sqrt(3) bw gM2)).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
