@@ -193,8 +193,8 @@ namespace ZalveVan.Tests.Part054Mezz
             }
         }
 
-        [Fact]
-        public void FloorStructureJointsAreTheGirderToColumnJointAndOnePerBeam()
+        // A 6 m girder on HEA 200 columns carrying three floor beams 1.5 m apart on side A.
+        private static MezzanineFloorsData Structure()
         {
             var data = Floor(MezzanineFloorModule.FLOOR_STRUCTURE);
             data.FloorStructureType = FloorStructureTypeEnum.OneSide;
@@ -212,6 +212,13 @@ namespace ZalveVan.Tests.Part054Mezz
             data.CrossSectionTypeOfColumn = CrossSectionTypeOfColumn.HEA;
             (data.GirderConnPlateThickness, data.BetweenPillarAndGirder, data.StructureFinPlateWeldSize) = (0.01, 0.01, 0.005);
             (data.NumOfGirderConnNuts, data.NumOfConnBoltsColumns, data.DistToFirstGirderConnPlateNut, data.DimBetweenGirderConnNuts) = (2, 1, 0.04, 0.06);
+            return data;
+        }
+
+        [Fact]
+        public void FloorStructureJointsAreTheGirderToColumnJointAndOnePerBeam()
+        {
+            var data = Structure();
             using (var controller = new Controller(CancellationToken.None, null, System.IO.Path.GetTempPath()))
             {
                 var structure = (FloorStructureResults)controller.Calculate(data);
@@ -266,6 +273,35 @@ namespace ZalveVan.Tests.Part054Mezz
                 var joint = Assert.Single(controller.CalculateConnection(data, results));
                 // The left end goes in negated, the right end as it stands.
                 Assert.Equal(new[] { ("Base", -forces[0].V), ("Check", forces[forces.Count - 1].V) }, joint.Load.Select(l => (l.Name, l.Vz)));
+            }
+        }
+
+        [Fact]
+        public void BeamsMeetingOnTheGirderTwistItByTheirEndMoments()
+        {
+            var data = Structure();
+            data.FloorStructureType = FloorStructureTypeEnum.BothSides;
+            (data.FloorBeamLengthB, data.BeamBDeflectionLimit, data.BeamDistToGirderA, data.BeamDistToGirderB) = (3.0, 250, 0.01, 0.02);
+            data.BeamsGroupsB = new List<BeamsGroup> { new BeamsGroup { ProfileName = Heavy, LoadWidth = 1.5, PlateThickness = 0.006 } };
+            data.BeamsB = data.BeamsA.ToList();
+            using (var controller = new Controller(CancellationToken.None, null, System.IO.Path.GetTempPath()))
+            {
+                var structure = (FloorStructureResults)controller.Calculate(data);
+                structure.Girders = controller.CalculateGirders(data, structure);
+                structure.Girders.SelectedResultIndex = 0;
+
+                var joints = controller.CalculateConnection(data, structure);
+
+                // One joint per pair of beams; the girder takes the difference of the beams' end
+                // moments V L / 2, beam B also its shear on its plate's lever arm (half the girder's
+                // 70 mm width, its 20 mm gap and the 40 mm edge distance).
+                Assert.Equal(4, joints.Count);
+                double V(IList<FloorBeamResults> side) => side[0].ProfileResults[side[0].SelectedResultIndex].Fem.Forces.Max(f => f.V);
+                double vA = V(structure.BeamsA), vB = V(structure.BeamsB);
+                var loads = joints[1].Load;
+                Assert.Equal(vA * 4 / 2 - vB * 3 / 2, loads[0].Mx, 6);
+                Assert.Equal("beam B", loads[3].MemberName);
+                Assert.Equal(vB * (0.035 + 0.02 + 0.04), loads[3].Mx, 9);
             }
         }
     }
