@@ -31,11 +31,15 @@ namespace Pelvilor.DataModel
         DoubleMW,
         Rk0,
         PartiallyRestricted,
+        At1Flange,
+        Stability,
+        Sls,
         AllSupportedPurlin,
         Common,
         Full,
         LateralBuckling,
         Partial,
-        x
+        x,
+        AC, ContinuousElement, HighSandwihPanel, IntoDetail, LiteSandwichPanel, Stress, System, Uninvolved
     }
 }

@@ -207,6 +207,11 @@ namespace Pelvilor.DataModel
         LC13,
         LC15,
         LC22,
+        WindBone_QW,
+        SnowCombiA_QS,
+        SnowCombiG_QS,
+        Temperature_TAS,
+        WindBreakerAccidental_QW,
         Live,
         Wind90,
         Wind180,
@@ -217,6 +222,7 @@ namespace Pelvilor.DataModel
         FaceLoadXMax,
         FaceLoadXMinMax,
         uRatioNew,
-        sRatio
+        sRatio,
+        ImposedLoadAcces, ImposedLoadBearingConstructions, ImposedLoadE, Load201a, Load201b, Load201c, Load209a, Load210a, Load210b, Load401a, Load401b, Load401c, Load401d, PermanentLoad, R, R2, SnowAc, SnowAcTransition, SnowMoreThenThousand, SnowTransition, UserLoad3, WindNormal, WindSuction
     }
 }

@@ -51,6 +51,9 @@ namespace Pelvilor.DataModel
         GravityLoad,
         HorizontalLoad,
         PreasureLoad,
-        PrestressingLoad
+        PrestressingLoad,
+        WN,
+        WNP,
+        TAcces, TAtticLivingRoom_CH, TAtticOffice_ST, TAtticStorageNot_ST, TAtticStorage_ST, TAttic_H18, TRoofAccess
     }
 }

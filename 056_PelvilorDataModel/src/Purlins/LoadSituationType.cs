@@ -176,9 +176,14 @@ namespace Pelvilor.DataModel.Purlins
         Uk4,
         Uk5,
         Um,
+        DEW,
+        DEWinPress,
+        Independent,
+        LoadingDownUp,
         AccidentPartly,
         GammaQd,
         GammaUniform,
-        LS8_T_SLS
+        LS8_T_SLS,
+        SnowAnd50Wind
     }
 }

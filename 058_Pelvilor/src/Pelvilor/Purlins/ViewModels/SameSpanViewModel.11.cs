@@ -23,12 +23,12 @@ namespace Pelvilor.Purlins.ViewModels
     {
       base.Options();
 
-      if (Material == null)
-        Material = GetCalculationSettings(CountryCode);
+      if (CalculationSettings == null)
+        CalculationSettings = GetCalculationSettings(CountryCode);
 
-      // The dialog edits the current Material, so it is created first when missing; Fy comes from
+      // The dialog edits the current CalculationSettings, so it is created first when missing; Fy comes from
       // the country's Z profile table.
-      var dlgModel = new SameSpanSettingsViewModel(Material) { Fy = ProfilesZ.GetInstance(CountryCode).Fy };
+      var dlgModel = new SameSpanSettingsViewModel(CalculationSettings) { Fy = ProfilesZ.GetInstance(CountryCode).Fy };
 
       var dlg = new DialogWindow(true) { Title = Resources.Properties.Resources.MenuOptions.Replace("...", string.Empty), Button = MessageBoxButton.OKCancel };
       dlg.Content = new SameSpanOptionsView() { DataContext = dlgModel };
@@ -37,14 +37,14 @@ namespace Pelvilor.Purlins.ViewModels
       {
         // Only an OK result applies changes; Cancel leaves settings, material and results
         // untouched.
-        Material = dlgModel.ToSettings();
+        CalculationSettings = dlgModel.ToSettings();
         var profilesInstance = ProfilesZ.GetInstance(CountryCode);
         // Yield comes from the dialog while the ultimate strength keeps the profile table's
         // existing Fu value.
         profilesInstance.SetMaterial(dlgModel.GetMaterialData(), profilesInstance.Fu);
         // Overlap elongation is written to both the settings and the data so later calculations
         // and reopening agree.
-        Material.SelsalixElongation = Data.OverlapElongation = dlgModel.GetOverlapElongation();
+        CalculationSettings.SelsalixElongation = Model.OverlapElongation = dlgModel.GetOverlapElongation();
         // Settings changed, so earlier results no longer match them and are dropped.
         Results = null;
       }
@@ -92,7 +92,7 @@ namespace Pelvilor.Purlins.ViewModels
       if (SelsalixElongation < 10.0)
         SelsalixElongation = 10.0;
 
-      if (WindLoad != null)
+      if (WindData != null)
       {
         if (IsWindLoadActive)
         {
@@ -100,8 +100,8 @@ namespace Pelvilor.Purlins.ViewModels
           // property notifications, can overwrite them; they are restored afterwards.
           var roofSpan = Span;
           var roofDistance = Distance;
-          SelectedWindLoad = WindLoad;
-          SelectZoneFromWindLoad(WindLoad);
+          SelectedWindLoad = WindData;
+          SelectZoneFromWindLoad(WindData);
           IsWindLoadDefined = true;
           IsDistance = true;
           RaisePropertyChanged(nameof(IsDistance));
@@ -115,7 +115,7 @@ namespace Pelvilor.Purlins.ViewModels
       RaisePropertiesChanged(new string[] { nameof(SnowLoadMax) });
 
       // Runs after the elongation floor so the data gets the settings value.
-      Data.OverlapElongation = Material.SelsalixElongation;
+      Model.OverlapElongation = CalculationSettings.SelsalixElongation;
     }
 
     private static bool IsSingleWidth(string standardLoadDistribution)
@@ -199,22 +199,22 @@ namespace Pelvilor.Purlins.ViewModels
           return CountryCode != CountryCode.EN;
 
         case ActionType.Cantilever:
-          if (SelectRoofType == RoofType.MonoPitchedRoof)
+          if (RoofType == RoofType.MonoPitchedRoof)
             return false;
 
           // A fire resistance setting other than NO rules out the cantilever; with no restriction
           // object the cantilever is allowed.
           var canUseCantilever = true;
-          if (PurlinStabilityRestriction != null)
+          if (FireResistanceData != null)
           {
-            if (PurlinStabilityRestriction.FireResistanceType != FireResistanceType.None)
+            if (FireResistanceData.FireResistanceType != FireResistanceType.None)
               canUseCantilever = false;
           }
 
           return (Results != null && !(Results is SameSpanResultsExtended) && !Extend) && canUseCantilever;
 
         case ActionType.Eaves:
-          if (SelectRoofType == RoofType.MonoPitchedRoof)
+          if (RoofType == RoofType.MonoPitchedRoof)
             return false;
 
           return (Results != null && !(Results is SameSpanResultsExtended) && !Extend);
@@ -222,7 +222,7 @@ namespace Pelvilor.Purlins.ViewModels
         case ActionType.SandwichPanel:
           // The sandwich panel editor is only for panel restraint options, not plain restrained or
           // non-restrained.
-          return (Restriction != StabilityRestriction.Restrained && Restriction != StabilityRestriction.NonRestrained) ? true : false;
+          return (PurlinStability != StabilityRestriction.Restrained && PurlinStability != StabilityRestriction.NonRestrained) ? true : false;
 
         case ActionType.FireResistance:
           return true;
@@ -272,9 +272,9 @@ namespace Pelvilor.Purlins.ViewModels
         var isEn = true;
         if (!CommandLineArgs.Contains("--ps"))
         {
-          if (PurlinStabilityRestriction != null)
+          if (FireResistanceData != null)
           {
-            if (PurlinStabilityRestriction.FireResistanceType != FireResistanceType.None && PurlinStabilityRestriction.FireResistanceMethod == FireResistanceMethod.NMin)
+            if (FireResistanceData.FireResistanceType != FireResistanceType.None && FireResistanceData.FireResistanceMethod == FireResistanceMethod.NMin)
               isEn = false;
           }
         }
@@ -316,9 +316,9 @@ namespace Pelvilor.Purlins.ViewModels
         var isEn = true;
         if (!CommandLineArgs.Contains("--ps"))
         {
-          if (PurlinStabilityRestriction != null)
+          if (FireResistanceData != null)
           {
-            if (PurlinStabilityRestriction.FireResistanceType != FireResistanceType.None && PurlinStabilityRestriction.FireResistanceMethod == FireResistanceMethod.NMin)
+            if (FireResistanceData.FireResistanceType != FireResistanceType.None && FireResistanceData.FireResistanceMethod == FireResistanceMethod.NMin)
               isEn = false;
           }
         }
@@ -338,7 +338,7 @@ namespace Pelvilor.Purlins.ViewModels
     {
       switch (actionType)
       {
-        case ActionType.Calculate: ShowReportAsync(); break;
+        case ActionType.Calculate: CalculateAsync(null); break;
         case ActionType.BriefReport: ShowSameSpanReport(); break;
         case ActionType.WindLoad: ShowWindLoadDialog2(); break;
         case ActionType.WindLoadBase: ShowWindLoadDialog(); break;
