@@ -32,6 +32,7 @@ namespace Pelvilor.DataModel
         DoubleSpan,
         MonopitchRoofView, GabledRoofView, SidewallsView, EndwallsView, Editable, View, Wind_NormalWallLocalContruction01, Wind_NormalWallLocalContruction02, V6, V7, WindLaser, WindDynamic, VerticalStatic, Horizontal, WindEvlatra, CpiEvlatra,
         Edit, Model2016, Roof, Snow, Wind,
-        Graphical_topDown
+        Graphical_topDown,
+        Wall, WallISO, RoofISO, Facades
     }
 }
