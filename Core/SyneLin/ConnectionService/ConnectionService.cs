@@ -1,4 +1,4 @@
-// Stands in for the outside joint-calculation library's input (SyneLin.ConnectionService.Model):
+// The joint-calculation library's input (SyneLin.ConnectionService.Model), which no part of the first commit holds:
 // a joint's materials, cross-sections, bolts, members and operations with its mesh setup, as the
 // program's joint builders fill it for the calculator.
 using System.Collections.Generic;
