@@ -36,6 +36,7 @@ namespace Pelvilor.DataModel
         Full,
         LateralBuckling,
         Partial,
-        x
+        x,
+        AC, ContinuousElement, HighSandwihPanel, IntoDetail, LiteSandwichPanel, Stress, System, Uninvolved
     }
 }

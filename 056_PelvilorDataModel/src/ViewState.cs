@@ -30,6 +30,8 @@ namespace Pelvilor.DataModel
         Calculation,
         Span,
         DoubleSpan,
-        MonopitchRoofView, GabledRoofView, SidewallsView, EndwallsView, Editable, View, Wind_NormalWallLocalContruction01, Wind_NormalWallLocalContruction02, V6, V7, WindLaser, WindDynamic, VerticalStatic, Horizontal, WindEvlatra, CpiEvlatra, Wall, WallISO, Roof, RoofISO, Facades
+        MonopitchRoofView, GabledRoofView, SidewallsView, EndwallsView, Editable, View, Wind_NormalWallLocalContruction01, Wind_NormalWallLocalContruction02, V6, V7, WindLaser, WindDynamic, VerticalStatic, Horizontal, WindEvlatra, CpiEvlatra,
+        Edit, Model2016, Roof, Snow, Wind,
+        Graphical_topDown, Wall, WallISO, RoofISO, Facades
     }
 }

@@ -14,6 +14,7 @@ namespace Pelvilor.DataModel.Purlins
         WithFixtureDeflection = 8,
         AfterReleasing = 16,
         NonCracked = 32,
-        qz = 64
+        qz = 64,
+        Deformation
     }
 }
