@@ -72,7 +72,11 @@ namespace Pelvilor.DataModel
         AE1,
         BE1,
         BE2,
-        IT, CzBratislava, EgyptianCode, PE, Serbian
+        IT, CzBratislava, EgyptianCode, PE, Serbian,
+        Common,
+        Germany_GrKn,
+        Philippines,
+        EU_AtDeUkLu
     };
 
 }

@@ -11,6 +11,7 @@ namespace Pelvilor.DataModel.Snow
         AlongSpan = ParallelSnow,
         AcrossCentres = PerpendicularSnow,
         OneSlope,
-        Basic, Drifts
+        Basic, Drifts,
+        Purlin
     }
 }

@@ -12,21 +12,13 @@ namespace Pelvilor.Purlins.ViewModels
     using Instances;
     using MyToolkit.Messaging;
     using Pelvilor.CalcController;
-    using Pelvilor.CalcController.Properties;
     using Pelvilor.Common;
-    using Pelvilor.Common.Extensions;
-    using Pelvilor.Common.Infrastructure;
-    using Pelvilor.Common.Infrastructure.Events;
     using Pelvilor.Common.Scene;
     using Pelvilor.DataModel;
     using Pelvilor.DataModel.Profiles;
-    using Pelvilor.Purlins.Messages;
     using CalcControllerPurlins = Pelvilor.CalcController.Purlins;
     using DataModelPurlins = Pelvilor.DataModel.Purlins;
     using Resources = Pelvilor.Resources.Properties.Resources;
-    using ResultsPurlins = Pelvilor.Purlins.Results.Purlins;
-    using ResultsView = Pelvilor.Purlins.Results.Views;
-    using StructuralAnalysis = Pelvilor.ClimaLoads.StructuralAnalysis.Models;
     using ViewsPurlins = Pelvilor.Purlins.Views;
 
     /// <summary>
@@ -61,7 +53,7 @@ namespace Pelvilor.Purlins.ViewModels
 
             // Single-span mode follows the strut input type. It is true only for individual strut
             // input.
-            this.SingleSpan = this.strutsInputType == DataModelPurlins.StrutsInputType.Individual;
+            this.SingleSpan = this.strutsInputType == DataModelPurlins.StrutsInputType.UserInput;
 
             this.RaisePropertyChanged(nameof(this.StrutsInputVisibility));
 
@@ -120,11 +112,11 @@ namespace Pelvilor.Purlins.ViewModels
                 // country also gets only the base three.
                 if (this.CountryCode != CountryCode.Common)
                 {
-                    if (this.CountryCode != CountryCode.Talvedex)
+                    if (this.CountryCode != CountryCode.TalveDex)
                     {
                         switch (this.CountryCode)
                         {
-                            case CountryCode.Denmark:
+                            case CountryCode.DK:
                                 items1.Add(
                                     new ListItemData
                                         {
@@ -133,7 +125,7 @@ namespace Pelvilor.Purlins.ViewModels
                                             ToolTip = Resources.VS_LoadSituationAcExsdTT
                                         });
                                 break;
-                            case CountryCode.Germany:
+                            case CountryCode.De:
                                 items1.Add(
                                     new ListItemData
                                         {
@@ -294,7 +286,7 @@ namespace Pelvilor.Purlins.ViewModels
                 {
                     var profiles = ProfilesZ.GetInstance(this.CountryCode).Values.Where(this.MatchesProfilePrefix);
                     this.listItems =
-                        profiles.Select(x => new ListItemData { Value = x.Profile, DisplayValue = x.Profile }).ToArray();
+                        profiles.Select(x => new ListItemData { Value = x.Name, DisplayValue = x.Name }).ToArray();
                 }
 
                 return this.listItems;
@@ -521,7 +513,7 @@ namespace Pelvilor.Purlins.ViewModels
                     this.UpdateStruts(oldValue);
                     this.UpdateStruts();
                     this.RaisePropertyChanged(nameof(this.StrutInput));
-                    this.SingleSpan = this.strutsInputType == DataModelPurlins.StrutsInputType.Individual;
+                    this.SingleSpan = this.strutsInputType == DataModelPurlins.StrutsInputType.UserInput;
                 }
             }
         }
@@ -592,8 +584,8 @@ namespace Pelvilor.Purlins.ViewModels
 
                     // These flags are recalculated after every confirmed dialog, even if nothing
                     // changed. NumberOfBaysChanged is true only for fixed overlaps.
-                    this.NumberOfBaysChanged = this.overlapsType == DataModelPurlins.OverlapsType.FixedOverlaps;
-                    this.SingleSpan = this.strutsInputType == DataModelPurlins.StrutsInputType.Individual;
+                    this.NumberOfBaysChanged = this.overlapsType == DataModelPurlins.OverlapsType.Standard;
+                    this.SingleSpan = this.strutsInputType == DataModelPurlins.StrutsInputType.UserInput;
                 }
             }
         }
@@ -645,7 +637,7 @@ namespace Pelvilor.Purlins.ViewModels
 
                     // Calculation is allowed only when no loader is set and the project item
                     // service reports that it is not busy.
-                    var busy = this.Loader == null ? !this.ServiceLocator.Resolve<IProjectItemService>().IsBusy
+                    var busy = this.Loader == null ? !this.CalculationProgress.IsBusy
                                        : false;
 
                     return busy;
@@ -661,7 +653,7 @@ namespace Pelvilor.Purlins.ViewModels
                 case ActionType.SandwichPanel:
                     // The sandwich panel action is unavailable when stability is restrained at
                     // only one flange or at no flange.
-                    if (this.Data_StabilityRestriction == DataModel.StabilityRestriction.At1Flange || this.Data_StabilityRestriction == DataModel.StabilityRestriction.AtNoFlange)
+                    if (this.Data_StabilityRestriction == DataModel.StabilityRestriction.At1Flange || this.Data_StabilityRestriction == DataModel.StabilityRestriction.None)
                     {
                         return false;
                     }

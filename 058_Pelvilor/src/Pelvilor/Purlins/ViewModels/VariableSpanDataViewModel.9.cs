@@ -5,8 +5,8 @@ namespace Pelvilor.Purlins.ViewModels
     using System.Linq;
     using System.Windows;
     using System.Windows.Media;
-    using Common;
-    using Common.Helpers;
+    using Pelvilor.Common;
+    using Pelvilor.Common.Helpers;
     using DataModel;
     using DataModel.Profiles;
     using DataModel.Purlins;
@@ -14,13 +14,8 @@ namespace Pelvilor.Purlins.ViewModels
     using MyToolkit.Mvvm;
     using CalcController.Combinations;
     using MyToolkit.Model;
-    using DataModel.PurlinsPA;
-    using Support;
     using MyToolkit.Multilingual;
-    using DataModel.Insulation;
     using Resources;
-    using DataModel.LoadGenerator;
-    using Feedback;
 
     public sealed partial class VariableSpanDataViewModel : ModuleViewModel<VariableSpanData>
     {
@@ -85,7 +80,7 @@ namespace Pelvilor.Purlins.ViewModels
                 }
             }
 
-            var snowLoad = dialog.ShowSnowModuleDialog(ViewState.Purlins,
+            var snowLoad = dialog.ShowSnowModuleDialog(ViewState.Purlin,
                 type == ActionType.SnowLoadBasic ? 0 : 2,
                 CountryCode, groundSnowLoad, this.ViewModelData.Span, this.ViewModelData.Roof, this.ViewModelData.PurlinsMaterial,
                 maxLoad, sw_unfavouriaur, false);
@@ -427,6 +422,8 @@ namespace Pelvilor.Purlins.ViewModels
 
             public double Deflection { get; set; }
 
+            public string ReportError { get; set; }
+
             public double RatioSls { get; set; }
 
             public Brush RatioSlsForeground { get; set; }
@@ -467,7 +464,7 @@ namespace Pelvilor.Purlins.ViewModels
                 var span = spans[i];
                 var viewModel = this.spanViewModels[span.Index];
 
-                viewModel.OverlapBegin = span.OverlapBeg;
+                viewModel.OverlapBeg = span.OverlapBeg;
                 viewModel.OverlapEnd = span.OverlapEnd;
             }
         }
