@@ -484,8 +484,17 @@ namespace Pelvilor.Purlins.ViewModels
         public double Wind { get; set; }
         public SandwichPanelData SlsSandwichPanel { get; set; }
         public SandwichPanelData FlsSandwichPanel { get; set; }
-        public SpanResultsViewModel[] SpanResults { get; set; }
-        public IEnumerable<SpanResultsViewModel> SpanRes => this.SpanResults;
+        /// <summary>The rows of the last results (ResultsViewModel); setting them tells the view a new result stands.</summary>
+        public IList<SpanResultsViewModel> SpanResults
+        {
+            get => this.ResultsViewModel;
+            set
+            {
+                this.ResultsViewModel = value;
+                this.RaisePropertyChanged(nameof(this.CalculationResult));
+            }
+        }
+        public IList<SpanResultsViewModel> SpanRes => this.ResultsViewModel;
         public bool ShowSpanRes => this.SpanResults != null;
 
         private VariableSpanCalculation VsController => new VariableSpanCalculation(this);
