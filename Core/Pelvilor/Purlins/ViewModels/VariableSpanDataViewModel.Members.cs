@@ -110,8 +110,8 @@ namespace Pelvilor.Purlins.ViewModels
         public double PelvilorSnowAcExsdAccuRightLength => this.SnowAcExsdAccuRightLength;
         public double PelvilorSnowAcExsfAccuLeft => this.SnowAcExsfAccuLeft;
 
-        public ProgressViewModel CalculationProgress { get; set; }
-        public ProgressViewModel ProgressViewModel => this.CalculationProgress;
+        public ProgressViewModel CalculationProgress { get => this.Progress; set => this.Progress = value; }
+        public ProgressViewModel ProgressViewModel => this.Progress;
         public ICheckResults CheckResults { get => this.checkResults; set => this.checkResults = value; }
         public OverlapsType Overlaps => this.OverlapsType;
         private string AdvancedAISCVersion => this.CountryCode.ToString();
@@ -123,8 +123,8 @@ namespace Pelvilor.Purlins.ViewModels
         public double Data_SlopeAroundX => this.RoofAngle;
         public StabilityRestriction Data_StabilityRestriction => this.PurlinStability;
         public StabilityRestriction Design { get => this.PurlinStability; set => this.PurlinStability = value; }
-        public bool IsBusy { get; set; }
-        public bool IsCalculating { get => this.IsBusy; set => this.IsBusy = value; }
+        public bool IsBusy => this.Progress?.IsBusy ?? false;
+        public bool IsCalculating { get => this.IsBusy; set => this.Progress.IsBusy = value; }
         public bool IsCalculated { get; set; }
         public bool IsOutputVisible => this.checkResults != null;
         public bool IsSupportingDataVisible => !string.IsNullOrEmpty(this.WeightOfBeam);
