@@ -336,6 +336,7 @@ namespace Pelvilor.Purlins.ViewModels
                 CombinationsAndLoadCases = this.CombinationsAndLoadCases,
                 CalculationSettings = this.CalculationSettings,
                 ProfileDepth = this.ProfileDepth,
+                TestValues = this.TestValues,
             };
 
         public override void SetModel(VariableSpanData model)
@@ -415,6 +416,7 @@ namespace Pelvilor.Purlins.ViewModels
             this.CombinationsAndLoadCases = model.CombinationsAndLoadCases;
             this.CalculationSettings = model.CalculationSettings;
             this.ProfileDepth = model.ProfileDepth;
+            this.TestValues = model.TestValues;
             this.UpdateSpans(model);
         }
 
