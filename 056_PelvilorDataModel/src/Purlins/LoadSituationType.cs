@@ -178,7 +178,6 @@ namespace Pelvilor.DataModel.Purlins
         Um,
         DEW,
         DEWinPress,
-        Independent,
         LoadingDownUp,
         AccidentPartly,
         GammaQd,

@@ -122,7 +122,7 @@ namespace Pelvilor.Purlins.ViewModels
         public double SlopeAroundX { get => this.RoofAngle; set => this.RoofAngle = value; }
         public double Data_SlopeAroundX => this.RoofAngle;
         public StabilityRestriction Data_StabilityRestriction => this.PurlinStability;
-        public StabilityRestriction Design { get => this.PurlinStability; set => this.PurlinStability = value; }
+        public StabilityRestriction Design { get; set; }
         public bool IsBusy => this.Progress?.IsBusy ?? false;
         public bool IsCalculating { get => this.IsBusy; set => this.Progress.IsBusy = value; }
         public bool IsCalculated { get; set; }

@@ -118,7 +118,7 @@ namespace Pelvilor.Purlins.ViewModels
 			EnableSandwichPanelBehindEaves = false;
 			SandwichPanelUplift = true;
 			SandwichPanelDownward = true;
-			LoadSituationType = LoadSituationType.Independent;
+			LoadSituationType = LoadSituationType.All;
 			LoadFactorGravity = 1.0;
 			LoadFactorClimate = 10000.0;
 			// BayNo has to match the eight spans created below. FormatedOverlapForGA then yields
@@ -137,7 +137,7 @@ namespace Pelvilor.Purlins.ViewModels
 			MaxInternalSupport = 200.0;
 			MaxExtensionOverEave = 600.0;
 			OverlapsType = OverlapsType.Standard;
-			LoadSituationType = LoadSituationType.Independent;
+			LoadSituationType = LoadSituationType.All;
 			IsDefaultSandwichPanelDims = false;
 			StiffnessesType = StiffnessesType.UserInput;
 			// The default spans are symmetric: 10 + 12.5 + 12.5 + 9.5 + 9.5 + 12.5 + 12.5 + 10 =
