@@ -1,7 +1,7 @@
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
+using Pelvilor.CalcController.Common;
 using Pelvilor.Common;
 using Pelvilor.DataModel;
 using Pelvilor.DataModel.Purlins;
@@ -162,7 +162,7 @@ namespace Pelvilor.Purlins.ViewModels
 
         public string LastChanged { get; set; }
 
-        public Struts EnabledStruts { get; set; }
+        public bool[] EnabledStruts { get; set; }
 
         public bool ForcesWasChanged { get; set; }
 
@@ -182,9 +182,9 @@ namespace Pelvilor.Purlins.ViewModels
         public string ErrorTextForErrorSum { get; set; }
 
         /// <summary>
-        /// The number of struts chosen: one per position flag set in Struts.
+        /// The number of struts chosen: the largest count Struts holds (each flag stands for a count).
         /// </summary>
-        public int StrutsCount => Enum.GetValues(typeof(Struts)).Cast<Struts>().Count(s => s > Struts.Nil && Struts.HasFlag(s));
+        public int StrutsCount => DataTools.GetStrutsCount(Struts).DefaultIfEmpty().Max();
 
         private sealed partial class ValidationContext
         {

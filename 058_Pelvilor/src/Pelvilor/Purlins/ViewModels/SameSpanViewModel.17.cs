@@ -115,12 +115,12 @@ namespace Pelvilor.Purlins.ViewModels
 #pragma warning restore RCS1075
 			catch (Exception ex)
 			{
-				var id = logger.LogError("Error in ViewModel SameSpanViewModel", ex);
+				logger.LogError("Error in ViewModel SameSpanViewModel", ex);
 			}
 			finally
 			{
 				// Progress is ended on success, validation failure, cancellation and error alike.
-				ProgressViewModelHelper.SetEndProgress(Progress);
+				ProgressViewModelHelper.SetEndProgress(Progress, string.Empty);
 			}
 		}
 	}

@@ -152,7 +152,7 @@ namespace Pelvilor.Purlins.ViewModels
 
             // Struts upper and lower limits
             if (this.RoofType == RoofType.TrapezoidalWith3Waves)
-                result = SameSpanDataTools.GetStrutsLimits3D(this.bayLength, this.RoofAngle, this.StrutsCount, out lowerBound, out upperBound);
+                result = SameSpanDataTools.GetStrutsLimits3D(this.bayLength, this.RoofAngle, this.PurlinStability, out lowerBound, out upperBound);
             else
                 result = SameSpanDataTools.GetStrutsLimits(this.bayLength, this.RoofAngle, out lowerBound, out upperBound);
 
@@ -343,7 +343,7 @@ namespace Pelvilor.Purlins.ViewModels
                 this.EnabledStruts = enabledStruts;
                 IList<int> currentCounts = DataTools.GetStrutsCount(this.Struts);
                 IList<int> allowedCounts = DataTools.GetStrutsCount(struts);
-                if (!currentCounts.IsSubsetOf(allowedCounts))
+                if (!new HashSet<int>(currentCounts).IsSubsetOf(allowedCounts))
                     this.Struts = struts;
             }
 
