@@ -186,6 +186,8 @@ namespace Pelvilor.Purlins.ViewModels
         /// </summary>
         public int StrutsCount => DataTools.GetStrutsCount(Struts).DefaultIfEmpty().Max();
 
+        public IEnumerable<ListItemData> WindZonesForPresentation { get; set; }
+
         private sealed partial class ValidationContext
         {
             public SameSpanViewModel ViewModel;
@@ -194,6 +196,19 @@ namespace Pelvilor.Purlins.ViewModels
             public double MinAngleDegrees;
             public double MaxAngleDegrees;
             public ListItemData RoofAngleLabel;
+
+            /// <summary>
+            /// The bay-length bounds depend on the system, so a new system has the bay length checked again.
+            /// </summary>
+            internal void RaiseUpdatedProperties()
+            {
+                ViewModel.RaisePropertyChanged(nameof(BayLength));
+            }
+
+            internal void UpdateValidationState()
+            {
+                ValidationMessage = ViewModel.ValidateBayLength();
+            }
         }
     }
 }
