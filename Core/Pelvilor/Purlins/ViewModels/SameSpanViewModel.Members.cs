@@ -186,6 +186,10 @@ namespace Pelvilor.Purlins.ViewModels
         /// </summary>
         public int StrutsCount => DataTools.GetStrutsCount(Struts).DefaultIfEmpty().Max();
 
+        public SandwichPanelData SelectedSandwichPanelStress { get; set; }
+
+        public SandwichPanelData SelectedSandwichPanelSystem { get; set; }
+
         public IEnumerable<ListItemData> WindZonesForPresentation { get; set; }
 
         private sealed partial class ValidationContext

@@ -55,10 +55,10 @@ namespace Pelvilor.Purlins.ViewModels
             Struts = Struts.Nil;
 
             //Fire
-            FireResistance = FireResistanceViewModel.GetDefault(countryCode);
+            FireResistanceData = FireResistanceViewModel.GetDefault(countryCode);
             // All three entries start identical and take the current wind pressure and uplift
             // values.
-            Dimensions = new[]
+            ExtendedData = new[]
             {
                 new SameSpanDataExtended
                 {
