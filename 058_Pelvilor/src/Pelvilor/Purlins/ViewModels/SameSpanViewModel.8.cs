@@ -37,7 +37,7 @@ namespace Pelvilor.Purlins.ViewModels
         private void ShowWindLoadDialog2()
         {
             CLogEventInformation eventInformation =
-                new CLogEventInformation() { EventAction = "Wind Catalogue button clicked", EventLabel = Model.Span.ToString() };
+                new CLogEventInformation() { EventAction = "Wind Catalogue button clicked", EventLabel = Model.BayLength.ToString() };
             LogEventInformationC(eventInformation);
             IDialogService dialogService = ServiceLocator.GetInstance<IDialogService>();
             // Validation stays off while the dialog is open and is re-enabled afterwards, whether
@@ -48,24 +48,24 @@ namespace Pelvilor.Purlins.ViewModels
 
             // The slope is converted from radians to degrees for the dialog. For example, π/6
             // becomes 30.
-            result = dialogService.ShowWindModuleDialog(ViewState.Model2016, projectItem, CountryCode, Model.Load,
-                    Model.AngleAlpha / Math.PI * 180, false);
+            result = dialogService.ShowWindModuleDialog(ViewState.Model2016, projectItem, CountryCode, Model.WindData,
+                    Model.RoofAngle / Math.PI * 180, false);
 
             if (result != null)
             {
                 //new Model from WindClima was set
                 eventInformation = new CLogEventInformation() { EventAction = "Wind Catalogue button clicked", EventLabel = WindLoadViewModel.GetFormatedRoofType(result.RoofType) };
                 LogEventInformationC(eventInformation);
-                // The zone lists are rebuilt from the new result before Model.Load is replaced.
+                // The zone lists are rebuilt from the new result before Model.WindData is replaced.
                 // RefreshZoneLists reads the Model lists but takes the load as a parameter.
                 RefreshZoneLists(result);
                 IsWindLoadFromModuleValid = true;
                 IsWindZoneCalculationValid = true;
                 RaisePropertyChanged("IsWindLoadFromModuleValid");
-                Model.Load = result;
+                Model.WindData = result;
                 // The slope is converted back from degrees to radians. For example, 30 becomes π/6
                 // (about 0.5236).
-                Model.AngleAlpha = result.AngleAlpha / 180 * Math.PI;
+                Model.RoofAngle = result.AngleAlpha / 180 * Math.PI;
             }
 
             IsWindActionMarksEnable = true;
@@ -74,21 +74,21 @@ namespace Pelvilor.Purlins.ViewModels
 
         private void RecalculateWindLoadIfNeeded()
         {
-            if (Model.Load != null)
+            if (Model.WindData != null)
             {
                 if (calculateWindLoad)
                 {
                     // The wind is recalculated only when the Evlatra result or either wind direction
                     // is missing. Otherwise the stored results are reused.
-                    if (Model.Load?.Evlatra == null || (Model.Load.Evlatra.LongitudinalWind == null || Model.Load.Evlatra.CrossWind == null))
+                    if (Model.WindData?.Evlatra == null || (Model.WindData.Evlatra.LongitudinalWind == null || Model.WindData.Evlatra.CrossWind == null))
                     {
                         // Recalculate the wind
                         var windController = CreateWindLoadViewModel(CountryCode);
-                        windController.SetModel(Model.Load);
+                        windController.SetModel(Model.WindData);
                         windController.Calculate();
-                        Model.Load = windController.GetModel();
+                        Model.WindData = windController.GetModel();
                     }
-                    RefreshZoneLists(Model.Load);
+                    RefreshZoneLists(Model.WindData);
                 }
             }
         }
@@ -128,7 +128,7 @@ namespace Pelvilor.Purlins.ViewModels
         {
             // Values are updated before the early returns below, so pressure and suction change
             // even when no list item gets highlighted.
-            UpdateZoneValues(windzone, Model.Load.RoofType);
+            UpdateZoneValues(windzone, Model.WindData.RoofType);
             if (RoofWindZones == null)
             {
                 return;
@@ -198,7 +198,7 @@ namespace Pelvilor.Purlins.ViewModels
             MaxPressure = Math.Round(Math.Abs(maxAbsValue) * 0.1, 0) / 0.1;
             // The chosen zone name is stored on the load, so SelectZoneFromWindLoad can find this
             // zone again later.
-            Model.Load.RoofWindZoneMark = windZone.Name;
+            Model.WindData.RoofWindZoneMark = windZone.Name;
         }
 
         /// <summary>
@@ -213,21 +213,21 @@ namespace Pelvilor.Purlins.ViewModels
             {
                 if (windLoad.RoofType == RadioButtonsRoofType.TwoPitchITMG)
                 {
-                    FillWindZoneLists(windLoad.Evlatra.LongitudinalWind.AsReadOnly(), windLoad.RoofType, Model.MaxPressureZones,
-                        Model.MaxSuctionZones);
+                    FillWindZoneLists(windLoad.Evlatra.LongitudinalWind.AsReadOnly(), windLoad.RoofType, Model.WindZonesPressure,
+                        Model.WindZonesUplift);
                 }
                 else
                 {
-                    FillWindZoneLists(windLoad.Evlatra.CrossWind.AsReadOnly(), windLoad.RoofType, Model.MaxPressureZones, Model.MaxSuctionZones);
+                    FillWindZoneLists(windLoad.Evlatra.CrossWind.AsReadOnly(), windLoad.RoofType, Model.WindZonesPressure, Model.WindZonesUplift);
                 }
             }
             else
             {
-                FillWindZoneLists(windLoad.Evlatra.LongitudinalWind.AsReadOnly(), windLoad.RoofType, Model.MaxPressureZones, Model.MaxSuctionZones);
+                FillWindZoneLists(windLoad.Evlatra.LongitudinalWind.AsReadOnly(), windLoad.RoofType, Model.WindZonesPressure, Model.WindZonesUplift);
             }
 
-            MaxPressureCount = Model.MaxPressureZones.Count;
-            MaxSuctionCount = Model.MaxSuctionZones.Count;
+            MaxPressureCount = Model.WindZonesPressure.Count;
+            MaxSuctionCount = Model.WindZonesUplift.Count;
             RaisePropertyChanged("MaxPressureCount");
             RaisePropertyChanged("MaxSuctionCount");
 
