@@ -13,6 +13,7 @@ namespace Pelvilor.DataModel.Purlins
         TorsionalBendingStiffness = 4,
         WithFixtureDeflection = 8,
         AfterReleasing = 16,
+        UserInput,
         NonCracked = 32,
         qz = 64,
         Deformation
