@@ -2063,5 +2063,461 @@ namespace Pelvilor.Resources.Properties
                 return ResourceManager.GetString("Side", resourceCulture);
             }
         }
+
+        public static string Accident_1 {
+            get {
+                return ResourceManager.GetString("Accident_1", resourceCulture);
+            }
+        }
+
+        public static string Accident_2 {
+            get {
+                return ResourceManager.GetString("Accident_2", resourceCulture);
+            }
+        }
+
+        public static string Angle_ {
+            get {
+                return ResourceManager.GetString("Angle_", resourceCulture);
+            }
+        }
+
+        public static string Bath_ {
+            get {
+                return ResourceManager.GetString("Bath_", resourceCulture);
+            }
+        }
+
+        public static string Bay {
+            get {
+                return ResourceManager.GetString("Bay", resourceCulture);
+            }
+        }
+
+        public static string Bottom_Web {
+            get {
+                return ResourceManager.GetString("Bottom_Web", resourceCulture);
+            }
+        }
+
+        public static string Buckling_reduction_factor {
+            get {
+                return ResourceManager.GetString("Buckling_reduction_factor", resourceCulture);
+            }
+        }
+
+        public static string CR_FullSnowLoad {
+            get {
+                return ResourceManager.GetString("CR_FullSnowLoad", resourceCulture);
+            }
+        }
+
+        public static string CR_ImposedLoad_PartialSnowLoad {
+            get {
+                return ResourceManager.GetString("CR_ImposedLoad_PartialSnowLoad", resourceCulture);
+            }
+        }
+
+        public static string Calculation_settings {
+            get {
+                return ResourceManager.GetString("Calculation_settings", resourceCulture);
+            }
+        }
+
+        public static string CheckDeflectionUnit {
+            get {
+                return ResourceManager.GetString("CheckDeflectionUnit", resourceCulture);
+            }
+        }
+
+        public static string Check_Result {
+            get {
+                return ResourceManager.GetString("Check_Result", resourceCulture);
+            }
+        }
+
+        public static string Dead_load {
+            get {
+                return ResourceManager.GetString("Dead_load", resourceCulture);
+            }
+        }
+
+        public static string Distance02 {
+            get {
+                return ResourceManager.GetString("Distance02", resourceCulture);
+            }
+        }
+
+        public static string Dn_c {
+            get {
+                return ResourceManager.GetString("Dn_c", resourceCulture);
+            }
+        }
+
+        public static string Double_Profile {
+            get {
+                return ResourceManager.GetString("Double_Profile", resourceCulture);
+            }
+        }
+
+        public static string Ds_c {
+            get {
+                return ResourceManager.GetString("Ds_c", resourceCulture);
+            }
+        }
+
+        public static string FireCalculation {
+            get {
+                return ResourceManager.GetString("FireCalculation", resourceCulture);
+            }
+        }
+
+        public static string FireCheck {
+            get {
+                return ResourceManager.GetString("FireCheck", resourceCulture);
+            }
+        }
+
+        public static string Flange {
+            get {
+                return ResourceManager.GetString("Flange", resourceCulture);
+            }
+        }
+
+        public static string GUA_DeflectionOfSecondSnowLoadCase {
+            get {
+                return ResourceManager.GetString("GUA_DeflectionOfSecondSnowLoadCase", resourceCulture);
+            }
+        }
+
+        public static string Identical_z {
+            get {
+                return ResourceManager.GetString("Identical_z", resourceCulture);
+            }
+        }
+
+        public static string Input_values {
+            get {
+                return ResourceManager.GetString("Input_values", resourceCulture);
+            }
+        }
+
+        public static string Joint {
+            get {
+                return ResourceManager.GetString("Joint", resourceCulture);
+            }
+        }
+
+        public static string Joint1 {
+            get {
+                return ResourceManager.GetString("Joint1", resourceCulture);
+            }
+        }
+
+        public static string Joint2 {
+            get {
+                return ResourceManager.GetString("Joint2", resourceCulture);
+            }
+        }
+
+        public static string Joint_ {
+            get {
+                return ResourceManager.GetString("Joint_", resourceCulture);
+            }
+        }
+
+        public static string Joints {
+            get {
+                return ResourceManager.GetString("Joints", resourceCulture);
+            }
+        }
+
+        public static string Length1 {
+            get {
+                return ResourceManager.GetString("Length1", resourceCulture);
+            }
+        }
+
+        public static string Live_load_deflection {
+            get {
+                return ResourceManager.GetString("Live_load_deflection", resourceCulture);
+            }
+        }
+
+        public static string Load0 {
+            get {
+                return ResourceManager.GetString("Load0", resourceCulture);
+            }
+        }
+
+        public static string Load1 {
+            get {
+                return ResourceManager.GetString("Load1", resourceCulture);
+            }
+        }
+
+        public static string Load2 {
+            get {
+                return ResourceManager.GetString("Load2", resourceCulture);
+            }
+        }
+
+        public static string LoadCR {
+            get {
+                return ResourceManager.GetString("LoadCR", resourceCulture);
+            }
+        }
+
+        public static string Load_ {
+            get {
+                return ResourceManager.GetString("Load_", resourceCulture);
+            }
+        }
+
+        public static string Loads {
+            get {
+                return ResourceManager.GetString("Loads", resourceCulture);
+            }
+        }
+
+        public static string Model {
+            get {
+                return ResourceManager.GetString("Model", resourceCulture);
+            }
+        }
+
+        public static string Nd {
+            get {
+                return ResourceManager.GetString("Nd", resourceCulture);
+            }
+        }
+
+        public static string Normal {
+            get {
+                return ResourceManager.GetString("Normal", resourceCulture);
+            }
+        }
+
+        public static string Notes {
+            get {
+                return ResourceManager.GetString("Notes", resourceCulture);
+            }
+        }
+
+        public static string Notes1 {
+            get {
+                return ResourceManager.GetString("Notes1", resourceCulture);
+            }
+        }
+
+        public static string Notes2 {
+            get {
+                return ResourceManager.GetString("Notes2", resourceCulture);
+            }
+        }
+
+        public static string Notes3 {
+            get {
+                return ResourceManager.GetString("Notes3", resourceCulture);
+            }
+        }
+
+        public static string Notes4 {
+            get {
+                return ResourceManager.GetString("Notes4", resourceCulture);
+            }
+        }
+
+        public static string Notes6 {
+            get {
+                return ResourceManager.GetString("Notes6", resourceCulture);
+            }
+        }
+
+        public static string Outside {
+            get {
+                return ResourceManager.GetString("Outside", resourceCulture);
+            }
+        }
+
+        public static string Overlap {
+            get {
+                return ResourceManager.GetString("Overlap", resourceCulture);
+            }
+        }
+
+        public static string OverlapBETA1_NoneCaption {
+            get {
+                return ResourceManager.GetString("OverlapBETA1_NoneCaption", resourceCulture);
+            }
+        }
+
+        public static string Profile {
+            get {
+                return ResourceManager.GetString("Profile", resourceCulture);
+            }
+        }
+
+        public static string Profile_ {
+            get {
+                return ResourceManager.GetString("Profile_", resourceCulture);
+            }
+        }
+
+        public static string Purlin_Calculate_Report_Title {
+            get {
+                return ResourceManager.GetString("Purlin_Calculate_Report_Title", resourceCulture);
+            }
+        }
+
+        public static string Reinforce {
+            get {
+                return ResourceManager.GetString("Reinforce", resourceCulture);
+            }
+        }
+
+        public static string Sandwich_Panel_Data {
+            get {
+                return ResourceManager.GetString("Sandwich_Panel_Data", resourceCulture);
+            }
+        }
+
+        public static string Segment {
+            get {
+                return ResourceManager.GetString("Segment", resourceCulture);
+            }
+        }
+
+        public static string Selsalix {
+            get {
+                return ResourceManager.GetString("Selsalix", resourceCulture);
+            }
+        }
+
+        public static string SnowDrifts {
+            get {
+                return ResourceManager.GetString("SnowDrifts", resourceCulture);
+            }
+        }
+
+        public static string Snow_Normal_value_ {
+            get {
+                return ResourceManager.GetString("Snow_Normal_value_", resourceCulture);
+            }
+        }
+
+        public static string StrutsTitle {
+            get {
+                return ResourceManager.GetString("StrutsTitle", resourceCulture);
+            }
+        }
+
+        public static string Supplementary_ {
+            get {
+                return ResourceManager.GetString("Supplementary_", resourceCulture);
+            }
+        }
+
+        public static string Talvedex {
+            get {
+                return ResourceManager.GetString("Talvedex", resourceCulture);
+            }
+        }
+
+        public static string Top_Web {
+            get {
+                return ResourceManager.GetString("Top_Web", resourceCulture);
+            }
+        }
+
+        public static string Trapeze_Section_Forces {
+            get {
+                return ResourceManager.GetString("Trapeze_Section_Forces", resourceCulture);
+            }
+        }
+
+        public static string Value {
+            get {
+                return ResourceManager.GetString("Value", resourceCulture);
+            }
+        }
+
+        public static string Values {
+            get {
+                return ResourceManager.GetString("Values", resourceCulture);
+            }
+        }
+
+        public static string Web_Compression {
+            get {
+                return ResourceManager.GetString("Web_Compression", resourceCulture);
+            }
+        }
+
+        public static string Web_Tension {
+            get {
+                return ResourceManager.GetString("Web_Tension", resourceCulture);
+            }
+        }
+
+        public static string Web_Tension_Web {
+            get {
+                return ResourceManager.GetString("Web_Tension_Web", resourceCulture);
+            }
+        }
+
+        public static string Weight_ {
+            get {
+                return ResourceManager.GetString("Weight_", resourceCulture);
+            }
+        }
+
+        public static string Width {
+            get {
+                return ResourceManager.GetString("Width", resourceCulture);
+            }
+        }
+
+        public static string WindP {
+            get {
+                return ResourceManager.GetString("WindP", resourceCulture);
+            }
+        }
+
+        public static string WindPress {
+            get {
+                return ResourceManager.GetString("WindPress", resourceCulture);
+            }
+        }
+
+        public static string WindU {
+            get {
+                return ResourceManager.GetString("WindU", resourceCulture);
+            }
+        }
+
+        public static string WindZones {
+            get {
+                return ResourceManager.GetString("WindZones", resourceCulture);
+            }
+        }
+
+        public static string WindZones1 {
+            get {
+                return ResourceManager.GetString("WindZones1", resourceCulture);
+            }
+        }
+
+        public static string WindZones11 {
+            get {
+                return ResourceManager.GetString("WindZones11", resourceCulture);
+            }
+        }
+
+        public static string Zone {
+            get {
+                return ResourceManager.GetString("Zone", resourceCulture);
+            }
+        }
     }
 }

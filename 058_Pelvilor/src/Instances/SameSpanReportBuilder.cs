@@ -19,7 +19,7 @@ using Pelvilor.Purlins.Report;
 using Pelvilor.Purlins.Report.SameSpan;
 using Pelvilor.Purlins.ViewModels;
 using static Pelvilor.Common.UnitConverters;
-using Resources = Pelvilor.ClimaLoads.Properties.Resources;
+using Resources = Pelvilor.Resources.Properties.Resources;
 
 namespace Instances
 {
