@@ -2519,5 +2519,161 @@ namespace Pelvilor.Resources.Properties
                 return ResourceManager.GetString("Zone", resourceCulture);
             }
         }
+
+        public static string Bucking_factor1Format {
+            get {
+                return ResourceManager.GetString("Bucking_factor1Format", resourceCulture);
+            }
+        }
+
+        public static string Bucking_factorFormat {
+            get {
+                return ResourceManager.GetString("Bucking_factorFormat", resourceCulture);
+            }
+        }
+
+        public static string CalculationSettingsHeaderId {
+            get {
+                return ResourceManager.GetString("CalculationSettingsHeaderId", resourceCulture);
+            }
+        }
+
+        public static string Cell {
+            get {
+                return ResourceManager.GetString("Cell", resourceCulture);
+            }
+        }
+
+        public static string CloseParenthesis {
+            get {
+                return ResourceManager.GetString("CloseParenthesis", resourceCulture);
+            }
+        }
+
+        public static string Deflection2chars {
+            get {
+                return ResourceManager.GetString("Deflection2chars", resourceCulture);
+            }
+        }
+
+        public static string EmptyColTag {
+            get {
+                return ResourceManager.GetString("EmptyColTag", resourceCulture);
+            }
+        }
+
+        public static string ForceFormat {
+            get {
+                return ResourceManager.GetString("ForceFormat", resourceCulture);
+            }
+        }
+
+        public static string Format3QuoteAtr {
+            get {
+                return ResourceManager.GetString("Format3QuoteAtr", resourceCulture);
+            }
+        }
+
+        public static string FormatDelimiter {
+            get {
+                return ResourceManager.GetString("FormatDelimiter", resourceCulture);
+            }
+        }
+
+        public static string FormatTableRColEnd2 {
+            get {
+                return ResourceManager.GetString("FormatTableRColEnd2", resourceCulture);
+            }
+        }
+
+        public static string HyphenSeparator {
+            get {
+                return ResourceManager.GetString("HyphenSeparator", resourceCulture);
+            }
+        }
+
+        public static string ImgWidth {
+            get {
+                return ResourceManager.GetString("ImgWidth", resourceCulture);
+            }
+        }
+
+        public static string JoinString {
+            get {
+                return ResourceManager.GetString("JoinString", resourceCulture);
+            }
+        }
+
+        public static string NormalForceFormat {
+            get {
+                return ResourceManager.GetString("NormalForceFormat", resourceCulture);
+            }
+        }
+
+        public static string OneNumTag {
+            get {
+                return ResourceManager.GetString("OneNumTag", resourceCulture);
+            }
+        }
+
+        public static string OpenParenthesis {
+            get {
+                return ResourceManager.GetString("OpenParenthesis", resourceCulture);
+            }
+        }
+
+        public static string Purlin_main_titleFormat {
+            get {
+                return ResourceManager.GetString("Purlin_main_titleFormat", resourceCulture);
+            }
+        }
+
+        public static string PxDeflectionDivisor {
+            get {
+                return ResourceManager.GetString("PxDeflectionDivisor", resourceCulture);
+            }
+        }
+
+        public static string StringTwoWordsWithSpace {
+            get {
+                return ResourceManager.GetString("StringTwoWordsWithSpace", resourceCulture);
+            }
+        }
+
+        public static string TableBreakLine {
+            get {
+                return ResourceManager.GetString("TableBreakLine", resourceCulture);
+            }
+        }
+
+        public static string TwoNumTag {
+            get {
+                return ResourceManager.GetString("TwoNumTag", resourceCulture);
+            }
+        }
+
+        public static string cThree {
+            get {
+                return ResourceManager.GetString("cThree", resourceCulture);
+            }
+        }
+
+        public static string tabTableBorderWidthAuto {
+            get {
+                return ResourceManager.GetString("tabTableBorderWidthAuto", resourceCulture);
+            }
+        }
+
+        public static string tbWindZones {
+            get {
+                return ResourceManager.GetString("tbWindZones", resourceCulture);
+            }
+        }
+
+        public static string wL350Format {
+            get {
+                return ResourceManager.GetString("wL350Format", resourceCulture);
+            }
+        }
     }
 }

@@ -54,6 +54,7 @@ namespace Pelvilor.DataModel
         PrestressingLoad,
         WN,
         WNP,
-        TAcces, TAtticLivingRoom_CH, TAtticOffice_ST, TAtticStorageNot_ST, TAtticStorage_ST, TAttic_H18, TRoofAccess
+        TAcces, TAtticLivingRoom_CH, TAtticOffice_ST, TAtticStorageNot_ST, TAtticStorage_ST, TAttic_H18, TRoofAccess,
+        ForceLf, ForceLf2, ForceLf2Hook, ForceLf3, ForceMf, ForceMf2, ForceMf3
     }
 }

@@ -6,6 +6,7 @@ namespace Pelvilor.DataModel.Purlins
         /// RegularSlope is 0 and is the default value.
         /// </summary>
         RegularSlope,   SteepSlope,
-        Flat, MonoPitchedRoof, PitchedRoof, SpecialMetal, TrapezeSheeting, ConstantHeight, CantileverRoof, DEPSWithTwoMembers, TrapezoidalWith3Waves
+        Flat, MonoPitchedRoof, PitchedRoof, SpecialMetal, TrapezeSheeting, ConstantHeight, CantileverRoof, DEPSWithTwoMembers, TrapezoidalWith3Waves,
+        Single
     }
 }

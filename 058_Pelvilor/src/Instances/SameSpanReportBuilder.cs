@@ -37,6 +37,16 @@ namespace Instances
         private const string SameSpanDataWindUpPictureName = "SameSpanDataWindUp.png";
         private const string SameSpanDataWindPressPictureName = "SameSpanDataWindPress.png";
         private const string SameSpanDataPopinLoadsPictureName = "SameSpanDataPopinLoads.png";
+        private const string Header1TextId = "SameSpanData";
+        private const string HeaderCell = "<th>{0}</th>";
+        private const string HeaderModelCell = "<th>{0}</th>";
+        private const string OneColumnHeaderFormat = "<th>{0}</th>";
+        private const string RowCellFormat = "<td>{0}</td>";
+        private const string RowCellNormalBorderFormat = "<td>{0}</td>";
+        private const string ContinuousString = "-";
+        private const string HeaderGLoand = "<th colspan='{1}'>{0}</th>";
+        private const string HeaderMultlineCell = "<th>{0}</th>";
+        private const string OneColumnFormat = "<td>{0} {1}</td>";
 
         public SameSpanReportBuilder(string outputFileName, System.Globalization.CultureInfo culture)
             : base(outputFileName, culture)
@@ -76,7 +86,7 @@ namespace Instances
             string header = string.Format(
                 this.GetString(Resources.Purlin_main_titleFormat),
                 sameSpanData.System.ToString().ToUpper(), fireResistance,
-                GetString(sameSpanData.System == TalvedexSystem.Talvedex ? Resources.Talvedex : Resources.Selsalix), reinforcedProfile);
+                GetString(sameSpanData.System == TalvedexSystem.TalveDex ? Resources.Talvedex : Resources.Selsalix), reinforcedProfile);
             sb.AppendLine(HtmlHelper.Header1(header));
 
             this.WriteCountryCode(sameSpanData.CountryCode, sb);
@@ -130,7 +140,7 @@ namespace Instances
                 // The PUR panel data is used only for RestrainedPL. Every other sandwich-panel
                 // restriction uses the MW data.
                 SandwichPanelData sandwichPanelDataStabilityAdapter = sameSpanData.PurlinStability ==
-                                                                      StabilityRestriction.RestrainedPL
+                                                                      StabilityRestriction.PanelsPUR_PIR
                     ? sameSpanData.SandwichPanelDataPUR
                     : sameSpanData.SandwichPanelDataMW;
                 WriteSandwichPanelData(this, sandwichPanelDataStabilityAdapter, sameSpanData.PurlinStability, sb, profileResultsTemp.Values);
@@ -466,7 +476,7 @@ namespace Instances
 
         private string GetProfileName(string profile, string descriptionUp, SameSpanData sameSpanData, int? indexExtended = null)
         {
-            if (sameSpanData.System == TalvedexSystem.Talvedex)
+            if (sameSpanData.System == TalvedexSystem.TalveDex)
             {
                 // Without an index, the single-input DoubleProfile flag decides. With an index,
                 // the flag of that extended entry decides. Either way, the prefix applies only to
@@ -507,7 +517,7 @@ namespace Instances
                     {
                         fireResistaneCheck = string.Format(RowCellFormat,
                             ToString(r2x.FireResistance.ProfileResult.Check,
-                                CheckValueConverter.Instance, Resources.Nd, true));
+                                Pelvilor.Common.Converters.CheckValueConverter.Instance, Resources.Nd, true));
                     }
 
                 }
@@ -516,7 +526,7 @@ namespace Instances
             string profileName = r2x.Profile;
             // The outer check already requires indexExtended, so only the per-entry DoubleProfile
             // flag matters here. Non-extended rows never get the prefix in this table.
-            if (indexExtended.HasValue && sameSpanData.System == TalvedexSystem.Talvedex)
+            if (indexExtended.HasValue && sameSpanData.System == TalvedexSystem.TalveDex)
             {
                 if (!indexExtended.HasValue && sameSpanData.DoubleProfile || indexExtended.HasValue && sameSpanData.ExtendedData[indexExtended.Value].DoubleProfile)
                 {
@@ -537,11 +547,11 @@ namespace Instances
                 caption2,
                 profileName,
                 ToString(r2x.UnitWeight, LineWeightConverter, null, true),
-                ToString(r2x.DownloadCheck, CheckValueConverter.Instance, Resources.Nd, true),
-                ToString(r2x.UpliftCheck, CheckValueConverter.Instance, Resources.Nd, true),
+                ToString(r2x.DownloadCheck, Pelvilor.Common.Converters.CheckValueConverter.Instance, Resources.Nd, true),
+                ToString(r2x.UpliftCheck, Pelvilor.Common.Converters.CheckValueConverter.Instance, Resources.Nd, true),
                 FormatDeflectionCheck(
                     r2x.Deflection,
-                    r2x.DeflectionCheck, CheckValueConverter.Instance, Resources.Nd, true),
+                    r2x.DeflectionCheck, Pelvilor.Common.Converters.CheckValueConverter.Instance, Resources.Nd, true),
                 ToString(r2x.Deflection, DeflectConverter, Resources.Nd, true),
                 GetStatus(r2x.Status),
                 strutsCount,
@@ -675,8 +685,8 @@ namespace Instances
                 sb.AppendFormat(Resources.Notes, this.GetString(Resources.Notes1));
 
             sb.AppendFormat(Resources.Notes, this.GetString(Resources.Notes4));
-            if (this.sameSpanData.PurlinStability == StabilityRestriction.RestrainedPL
-                || this.sameSpanData.PurlinStability == StabilityRestriction.RestrainedMW)
+            if (this.sameSpanData.PurlinStability == StabilityRestriction.PanelsPUR_PIR
+                || this.sameSpanData.PurlinStability == StabilityRestriction.PanelsMW)
                 sb.AppendFormat(Resources.Notes, this.GetString(Resources.Notes6));
         }
 
@@ -869,7 +879,7 @@ namespace Instances
 
             sb.AppendLine(HtmlHelper.BeginTableHeader());
             sb.AppendLine(HtmlHelper.BeginTableRow());
-            sb.AppendFormat(HeaderModelCell, GetString(Pelvilor.Common.Resources.Model));
+            sb.AppendFormat(HeaderModelCell, GetString(Resources.Model));
             sb.AppendFormat(HeaderModelCell, GetString(Resources.Profile));
             sb.AppendFormat(HeaderModelCell, GetString(Resources.Weight_));
 
@@ -901,7 +911,7 @@ namespace Instances
         {
             List<(string Unit, object value)> loadRows = new List<(string, object)>();
             loadRows.Add((GetString(Resources.Span), ToString(sameSpanData.BayLength, GLConverter, Resources.Format3QuoteAtr, true)));
-            loadRows.Add((GetString(Pelvilor.Common.Resources.Width), ToString(sameSpanData.LoadWidth, GLConverter, Resources.Format3QuoteAtr, true)));
+            loadRows.Add((GetString(Resources.Width), ToString(sameSpanData.LoadWidth, GLConverter, Resources.Format3QuoteAtr, true)));
 
             loadRows.Add((GetString(Resources.Joint_), sameSpanData.BaysCount));
             loadRows.Add((GetString(Resources.Angle_), ToString(sameSpanData.RoofAngle, AngleConverter, null, true)));
@@ -950,7 +960,7 @@ namespace Instances
                 }
             }
 
-            if (sameSpanData.System == TalvedexSystem.Talvedex)
+            if (sameSpanData.System == TalvedexSystem.TalveDex)
             {
                 if (!sameSpanData.IsExtendedInput)
                 {
@@ -1269,7 +1279,7 @@ namespace Instances
                     List<LoadForceViewModel> forceViewModels = new List<LoadForceViewModel>();
                     foreach (var row in groups)
                     {
-                        LoadForceViewModel loadRow = LoadForceViewModel.Create(0, null, null, sameSpanData.CountryCode);
+                        LoadForceViewModel loadRow = new LoadForceViewModel(0, null, null, sameSpanData.CountryCode);
                         // The position and bay come from the first entry of the group. All entries
                         // in a group are taken to share them.
                         loadRow.DistanceToPrevious = row.FirstOrDefault().DistanceToPrevious;
@@ -1381,13 +1391,13 @@ namespace Instances
                 {
                    WriteTableText(sb, data.WindZonesPressure, data.NumberOfWindZonesPressure,
                         data.WindZonesUplift, data.NumberOfWindZonesUplift, 
-                        GetString(Resources.WindZones1, Pelvilor.ClimaLoads.Properties.Resources.ResourceManager));
+                        Pelvilor.ClimaLoads.Properties.Resources.ResourceManager.GetString(Resources.WindZones1, Culture));
                 }
 
                 if (data.CalculateWindLoad2)
                 {
                     WriteTableText(sb, data.WindZonesPressure2, data.NumberOfWindZonesPressure2,
-                        data.WindZonesUplift2, data.NumberOfWindZonesUplift2, GetString(Resources.WindZones11, Pelvilor.ClimaLoads.Properties.Resources.ResourceManager));
+                        data.WindZonesUplift2, data.NumberOfWindZonesUplift2, Pelvilor.ClimaLoads.Properties.Resources.ResourceManager.GetString(Resources.WindZones11, Culture));
                 }
 
                 return;
