@@ -930,7 +930,7 @@ namespace Instances
             List<(string Caption, object value)> loadRows2 = new List<(string Caption, object value)>();
             loadRows2.Add((GetString(Resources.Dead_load), ToString(sameSpanData.DeadLoad, SurfaceLoadConverter, Resources.Nd, true)));
             loadRows2.Add((GetString(Resources.Supplementary_), ToString(sameSpanData.SupplementaryLoad, SurfaceLoadConverter, Resources.Nd, true)));
-            loadRows2.Add((GetString(sameSpanData.CountryCode).LocalizedRoof() + Resources.Load_, ToString(sameSpanData.ImposedLoad, SurfaceLoadConverter, Resources.Nd, true)));
+            loadRows2.Add((GetImposedLoadName(sameSpanData.CountryCode) + Resources.Load_, ToString(sameSpanData.ImposedLoad, SurfaceLoadConverter, Resources.Nd, true)));
             // CR replaces the snow row with the partial snow imposed load.
             if (sameSpanData.CountryCode != CountryCode.CR)
             {
