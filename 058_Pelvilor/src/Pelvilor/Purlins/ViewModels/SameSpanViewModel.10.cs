@@ -76,7 +76,7 @@ namespace Pelvilor.Purlins.ViewModels
 
         numberOfWindZonesUplift = value;
         RaisePropertyChanged(() => NumberOfWindZonesUpliftVM);
-        if (EnsureWindZoneCount(Model.WindZones, value))
+        if (EnsureWindZoneCount(Model.WindZonesUplift, value))
           RaisePropertiesChanged(nameof(BaysCount));
         // An empty property name tells listeners that every property changed, so all bindings
         // refresh after the zone count moves.
@@ -219,7 +219,7 @@ namespace Pelvilor.Purlins.ViewModels
       {
         // The deflection limit is the span divided by its divisor, e.g. 6000 / 200 = 30. A divisor
         // of zero gives infinity rather than an exception, since this is double division.
-        return Model.L / Model.DefLinNumerator;
+        return Model.BayLength / Model.DeflectionLimit;
       }
     }
 
@@ -227,7 +227,7 @@ namespace Pelvilor.Purlins.ViewModels
     {
       get
       {
-        return Model.L / Model.DefLinNumerator2;
+        return Model.BayLength / Model.DeflectionLimit2;
       }
     }
 

@@ -98,7 +98,7 @@ namespace Pelvilor.Purlins.ViewModels
         {
           // Span and distance are saved first because selecting the wind load and zone, and the
           // property notifications, can overwrite them; they are restored afterwards.
-          var roofSpan = Span;
+          var roofSpan = BayLength;
           var roofDistance = Distance;
           SelectedWindLoad = WindData;
           SelectZoneFromWindLoad(WindData);
@@ -106,7 +106,7 @@ namespace Pelvilor.Purlins.ViewModels
           IsDistance = true;
           RaisePropertyChanged(nameof(IsDistance));
           RaisePropertyChanged(nameof(RoofType));
-          Span = roofSpan;
+          BayLength = roofSpan;
           Distance = roofDistance;
         }
       }
