@@ -1064,6 +1064,48 @@ namespace Pelvilor.Resources.Properties {
             }
         }
         
+        public static string UM_Primary {
+            get {
+                return ResourceManager.GetString("UM_Primary", resourceCulture);
+            }
+        }
+        
+        public static string UM_ReverseConnection {
+            get {
+                return ResourceManager.GetString("UM_ReverseConnection", resourceCulture);
+            }
+        }
+        
+        public static string UM_RolledConnection {
+            get {
+                return ResourceManager.GetString("UM_RolledConnection", resourceCulture);
+            }
+        }
+        
+        public static string UM_Secondary {
+            get {
+                return ResourceManager.GetString("UM_Secondary", resourceCulture);
+            }
+        }
+        
+        public static string UM_Single {
+            get {
+                return ResourceManager.GetString("UM_Single", resourceCulture);
+            }
+        }
+        
+        public static string UM_StandardConnection {
+            get {
+                return ResourceManager.GetString("UM_StandardConnection", resourceCulture);
+            }
+        }
+        
+        public static string UM_WarningNotch {
+            get {
+                return ResourceManager.GetString("UM_WarningNotch", resourceCulture);
+            }
+        }
+        
         public static string UM_Doubled {
             get {
                 return ResourceManager.GetString("UM_Doubled", resourceCulture);

@@ -17,7 +17,8 @@ namespace Pelvilor.DataModel
         Heb,
         Butt,
         Scada,
-        ColumnStandard
+        ColumnStandard,
+        Whole
 
     }
 }

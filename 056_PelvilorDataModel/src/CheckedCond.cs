@@ -35,7 +35,10 @@ namespace Pelvilor.DataModel
         Bending = 1 << 14,
         Shear = 1 << 15,
         WebBearing = 1 << 16,
-        WebCrippling = 1 << 17
+        WebCrippling = 1 << 17,
+        WindowDeflectionActive = 1 << 18,
+        ProfileUsageActive = 1 << 19,
+        DeflectionActive = 1 << 20
     }
 
 }

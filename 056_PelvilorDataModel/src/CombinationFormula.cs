@@ -28,6 +28,9 @@ namespace Pelvilor.DataModel
         P1P2,
         SLS,
         PD,
-        Frequent
+        Frequent,
+        Rare,
+        Special,
+        Basic
     }
 }

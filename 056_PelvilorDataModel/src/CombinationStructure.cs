@@ -35,6 +35,9 @@ namespace Pelvilor.DataModel
         Old = 1 << 20,
         Ruce = 1 << 21,
         BuildingStructure = 1 << 22,
-        WithoutEquipment = 1 << 23
+        WithoutEquipment = 1 << 23,
+        OnePelvilor = 1 << 24,
+        TwoPelvilorsTrimmer = 1 << 25,
+        TwoPelvilors = 1 << 26
     }
 }

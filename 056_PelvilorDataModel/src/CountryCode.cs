@@ -76,7 +76,15 @@ namespace Pelvilor.DataModel
         Common,
         Germany_GrKn,
         Philippines,
-        EU_AtDeUkLu
+        EU_AtDeUkLu,
+        ENV56,
+        ENV55,
+        EE,
+        LT,
+        SVK,
+        SVN,
+        DNK,
+        ITN
     };
 
 }

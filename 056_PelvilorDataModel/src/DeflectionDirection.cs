@@ -16,6 +16,9 @@ namespace Pelvilor.DataModel
         Upwards,
         Downwards,
         Positive,
-        LoadInDirectionsOfAxes
+        LoadInDirectionsOfAxes,
+        Perpendicular,
+        Down,
+        Up
     }
 }

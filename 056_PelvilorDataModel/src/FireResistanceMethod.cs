@@ -23,6 +23,9 @@ namespace Pelvilor.DataModel
         Simple,
         Time,
         NFP,
-        AdvancedMethod, NMin
+        AdvancedMethod, NMin,
+        MethodTemperatureReduction,
+        Method42,
+        NormTemp
     }
 }

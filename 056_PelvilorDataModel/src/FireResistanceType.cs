@@ -15,6 +15,9 @@ namespace Pelvilor.DataModel
         HeatingToCollapse,
         TemperatureDep,
         TemperatureIndep,
-        WithConstantNormalForce, WithConstantNormalStress
+        WithConstantNormalForce, WithConstantNormalStress,
+        ProtectedSurface,
+        UnprotectedSurface,
+        Standard
     }
 }

@@ -8,6 +8,7 @@ namespace Pelvilor.DataModel
         Yes,
         No,
         FoundationConnection,
-        ColumnBaseConnection
+        ColumnBaseConnection,
+        Standard
     }
 }

@@ -40,6 +40,9 @@ namespace Pelvilor.DataModel
         LateralBuckling,
         Partial,
         x,
-        AC, ContinuousElement, HighSandwihPanel, IntoDetail, LiteSandwichPanel, Stress, System, Uninvolved
+        AC, ContinuousElement, HighSandwihPanel, IntoDetail, LiteSandwichPanel, Stress, System, Uninvolved,
+        SupportAndCompression,
+        Top,
+        Bottom
     }
 }

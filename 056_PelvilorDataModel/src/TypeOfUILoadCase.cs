@@ -54,6 +54,20 @@ namespace Pelvilor.DataModel
         PrestressingLoad,
         WN,
         WNP,
-        TAcces, TAtticLivingRoom_CH, TAtticOffice_ST, TAtticStorageNot_ST, TAtticStorage_ST, TAttic_H18, TRoofAccess
+        TAcces, TAtticLivingRoom_CH, TAtticOffice_ST, TAtticStorageNot_ST, TAtticStorage_ST, TAttic_H18, TRoofAccess,
+        LOAD,
+        QWALL,
+        FORCE,
+        SURFACE,
+        TEMPERATURE,
+        SNOW_TO_WALL,
+        PARTAREA,
+        PermanentLoad,
+        ImposedLoad,
+        WindPressurenAC,
+        ImposedLoad2,
+        SnowLoadAC,
+        WindUpliftnAC,
+        LiveLoad
     }
 }

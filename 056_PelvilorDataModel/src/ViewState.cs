@@ -33,6 +33,11 @@ namespace Pelvilor.DataModel
         MonopitchRoofView, GabledRoofView, SidewallsView, EndwallsView, Editable, View, Wind_NormalWallLocalContruction01, Wind_NormalWallLocalContruction02, V6, V7, WindLaser, WindDynamic, VerticalStatic, Horizontal, WindEvlatra, CpiEvlatra,
         Edit, Model2016, Roof, Snow, Wind,
         Graphical_topDown,
-        Wall, WallISO, RoofISO, Facades
+        Wall, WallISO, RoofISO, Facades,
+        WindWall,
+        WindRoof,
+        UniversalModuleRoofPurlin,
+        UniversalModuleWallGirt,
+        MultiSpan
     }
 }

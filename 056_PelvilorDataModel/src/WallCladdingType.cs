@@ -16,6 +16,7 @@ namespace Pelvilor.DataModel
         InsulatedLight,
         Wbs,
         WithTrays,
-        SandwichWallPanel
+        SandwichWallPanel,
+        LightweightWall
     }
 }

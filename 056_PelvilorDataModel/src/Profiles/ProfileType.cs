@@ -37,7 +37,10 @@ namespace Pelvilor.DataModel.Profiles
         Any = All,
         OrderRightLeft = 1 << 27,
         PFS = 1 << 28,
-        Round = 1 << 29
+        Round = 1 << 29,
+        Hat = 1 << 8,
+        Joist = 1 << 9,
+        AISC = 1 << 30
     }
 
 

@@ -184,6 +184,11 @@ namespace Pelvilor.DataModel.Purlins
         GammaQd,
         GammaUniform,
         LS8_T_SLS,
-        SnowAnd50Wind
+        SnowAnd50Wind,
+        ReliabilityInspection,
+        FireHogging,
+        FireSagging,
+        SeismicLimitApplicability,
+        Seismic
     }
 }

@@ -16,6 +16,8 @@ namespace Pelvilor.DataModel.Purlins
         UserInput,
         NonCracked = 32,
         qz = 64,
-        Deformation
+        Deformation,
+        Mean,
+        postStressPhase
     }
 }

@@ -14,6 +14,16 @@ namespace Pelvilor.DataModel.Universal
         CornerY,
         Delta,
         Gamma,
-        Roof
+        Roof,
+        Full,
+        Leeward,
+        Windward,
+        Both,
+        Green,
+        Blue,
+        Red,
+        A,
+        B,
+        C
     }
 }

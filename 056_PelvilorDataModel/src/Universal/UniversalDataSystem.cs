@@ -27,6 +27,25 @@ namespace Pelvilor.DataModel.Universal
         RFEM,
         SAFIR86,
         System1004,
-        System2
+        System2,
+        MetricSection,
+        MetricStructure3,
+        UsaSection,
+        MBD10,
+        UniversalModule2,
+        UniversalModule1,
+        UniversalModule3,
+        Mezzanine,
+        Israel,
+        USA,
+        Norm,
+        ClimaLoad,
+        HullDesign,
+        SumDesign,
+        Z_Steel,
+        Default,
+        Wood,
+        EuroCode,
+        Legacy
     }
 }

@@ -18,6 +18,8 @@ namespace Pelvilor.DataModel.Wind
         Vertical_with_Overhang,
         Vertical_without_Overhang,
         MultiArch, DualArch, MonoPitched, MultiSpan, SingleMonopitch, DoublePitch, Hipped, Pyramid, Conical, StandingSeamMetalRoof, IsolatedPitchedRoof, CpnetRoof, notnull, nearlyflat, Shed, NewZenit, MonolithArc, GableAttic,
-        TwoPitchITME, TwoPitchITMG
+        TwoPitchITME, TwoPitchITMG,
+        Domed,
+        Monopitched
     }
 }

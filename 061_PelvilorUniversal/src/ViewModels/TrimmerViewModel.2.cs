@@ -646,15 +646,15 @@ namespace Pelvilor.Universal.ViewModels
 
         public IEnumerable<ListItemData> RoofWindZones
         {
-            get { return js; }
+            get { return roofWindZones; }
             set
             {
-                if (Equals(js, value))
+                if (Equals(roofWindZones, value))
                 {
                     return;
                 }
                 var before = RoofWindZones;
-                js = value;
+                roofWindZones = value;
                 OnPropertyChanged(nameof(RoofWindZones), before, RoofWindZones);
             }
         }
@@ -851,10 +851,10 @@ namespace Pelvilor.Universal.ViewModels
 
         public UM_Scene2DSettingsViewModel Scene2DSettings
         {
-            get { return jt; }
+            get { return scene2DSettings; }
             private set
             {
-                if (Equals(jt, value))
+                if (Equals(scene2DSettings, value))
                 {
                     return;
                 }
@@ -865,7 +865,7 @@ namespace Pelvilor.Universal.ViewModels
                 var before2 = LoadArea;
                 var before3 = Scene2DSettingsStruts;
                 var before4 = Scene2DSettingsPointForce;
-                jt = value;
+                scene2DSettings = value;
                 OnPropertyChanged(nameof(LoadArea), before2, LoadArea);
                 OnPropertyChanged(nameof(Scene2DSettingsStruts), before3, Scene2DSettingsStruts);
                 OnPropertyChanged(nameof(Scene2DSettingsPointForce), before4, Scene2DSettingsPointForce);

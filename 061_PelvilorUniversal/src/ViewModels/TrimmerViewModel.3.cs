@@ -72,16 +72,16 @@ namespace Pelvilor.Universal.ViewModels
 
             if (universalDataSystem == UniversalDataSystem.Roof)
             {
-                ProfileTypes = new List<ProfileType>() { ProfileType.Cprofile, ProfileType.ZedProfile, ProfileType.Sigma, ProfileType.Box, ProfileType.Hat };
-                ProfileType = ProfileType.ZedProfile | ProfileType.Sigma;
-                ProfileTypeSecondary = ProfileType.ZedProfile | ProfileType.Sigma;
+                ProfileTypes = new List<ProfileType>() { ProfileType.C, ProfileType.Z, ProfileType.Sigma, ProfileType.SHS, ProfileType.Hat };
+                ProfileType = ProfileType.Z | ProfileType.Sigma;
+                ProfileTypeSecondary = ProfileType.Z | ProfileType.Sigma;
                 CombinationsAndLoadCases = CombinationGenerator.InitCombinationsAndLoadCases(countryCode, CombinationStructure.Roof);
             }
             if (universalDataSystem == UniversalDataSystem.Wall)
             {
-                ProfileTypes = new List<ProfileType>() { ProfileType.Cprofile, ProfileType.ZedProfile, ProfileType.Sigma, ProfileType.Box, ProfileType.Hat };
-                ProfileType = ProfileType.ZedProfile | ProfileType.Sigma;
-                ProfileTypeSecondary = ProfileType.ZedProfile | ProfileType.Sigma;
+                ProfileTypes = new List<ProfileType>() { ProfileType.C, ProfileType.Z, ProfileType.Sigma, ProfileType.SHS, ProfileType.Hat };
+                ProfileType = ProfileType.Z | ProfileType.Sigma;
+                ProfileTypeSecondary = ProfileType.Z | ProfileType.Sigma;
                 CombinationsAndLoadCases = CombinationGenerator.InitCombinationsAndLoadCases(countryCode, CombinationStructure.Wall);
             }
             if (universalDataSystem == UniversalDataSystem.Floor)
@@ -89,7 +89,7 @@ namespace Pelvilor.Universal.ViewModels
                 // Floors only offer the extra profile families when the command line contains that
                 // switch. `CanOptions` uses the same switch.
                 if (CommandLineArgs.Contains("talvedex"))
-                    ProfileTypes = new List<ProfileType>() { ProfileType.Joist, ProfileType.Sigma, ProfileType.Box, ProfileType.Hat };
+                    ProfileTypes = new List<ProfileType>() { ProfileType.Joist, ProfileType.Sigma, ProfileType.SHS, ProfileType.Hat };
                 else
                     ProfileTypes = new List<ProfileType>() { ProfileType.Joist, ProfileType.Sigma };
                 ProfileType = ProfileType.Joist | ProfileType.Sigma;

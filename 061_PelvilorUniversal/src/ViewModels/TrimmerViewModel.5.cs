@@ -274,14 +274,14 @@ namespace Pelvilor.Universal.ViewModels
 				if (UniversalDataSystem == UniversalDataSystem.Roof ||
 					 UniversalDataSystem == UniversalDataSystem.Wall)
 				{
-					ProfileType = ProfileType.CB200_500x20_75;
-					ProfileTypeSecondary = ProfileType.CB200_500x20_75;
+					ProfileType = ProfileType.C;
+					ProfileTypeSecondary = ProfileType.C;
 				}
 
 				if (UniversalDataSystem == UniversalDataSystem.Mezzanine)
 				{
-					ProfileType = ProfileType.C400_600x20_400;
-					ProfileTypeSecondary = ProfileType.C400_600x20_400;
+					ProfileType = ProfileType.C;
+					ProfileTypeSecondary = ProfileType.C;
 				}
 
 				var info = new CLogEventInformation()

@@ -32,8 +32,8 @@ namespace Pelvilor.Universal.ViewModels
         /// ZSigma is the starting profile type for both the primary and the secondary member.
         /// </summary>
         private List<ProfileType> _profileTypes;
-        private ProfileType _profileType = ProfileType.ZSigma;
-        private ProfileType _profileTypeSecondary = ProfileType.ZSigma;
+        private ProfileType _profileType = ProfileType.Z | ProfileType.Sigma;
+        private ProfileType _profileTypeSecondary = ProfileType.Z | ProfileType.Sigma;
         private Lazy<UniversalModelFemResultsService> femResultsService = new Lazy<UniversalModelFemResultsService>();
         private CalculationUniversalModuleData calculationUniversalModuleData;
         private CancellationTokenSource cancellationTokenSource;
@@ -95,11 +95,11 @@ namespace Pelvilor.Universal.ViewModels
         {
             ProjectController = projectController;
 
-            SelectTemplateCommand = new DelegateCommand<string>((p) => OnRunSelectTemplateCommand(), CanRunSelectTemplateCommand);
-            SaveTemplateCommand = new DelegateCommand<string>((p) => OnRunSaveTemplateCommand(), CanRunSaveTemplateCommand);
-            ApplyRoofWindZoneCommand = new DelegateCommand<EvlatraZoneResult>(ApplyRoofWindZone);
-            ApplyWallWindZoneCommand = new DelegateCommand<EvlatraZoneResult>(ApplyWallWindZone);
-            ExportResultsCommand = new DelegateCommand<BayType>(OnExportResults);
+            SelectTemplateCommand = new Prism.Commands.DelegateCommand<string>((p) => OnRunSelectTemplateCommand(), CanRunSelectTemplateCommand);
+            SaveTemplateCommand = new Prism.Commands.DelegateCommand<string>((p) => OnRunSaveTemplateCommand(), CanRunSaveTemplateCommand);
+            ApplyRoofWindZoneCommand = new Prism.Commands.DelegateCommand<EvlatraZoneResult>(ApplyRoofWindZone);
+            ApplyWallWindZoneCommand = new Prism.Commands.DelegateCommand<EvlatraZoneResult>(ApplyWallWindZone);
+            ExportResultsCommand = new Prism.Commands.DelegateCommand<BayType>(OnExportResults);
 
             Progress = new ProgressViewModel();
 
@@ -110,8 +110,8 @@ namespace Pelvilor.Universal.ViewModels
 
             // Cancellation reaches only a calculation that created cancellationTokenSource. With
             // none running, the null check makes this a no-op.
-            BreakCommand = new DelegateCommand<string>((p) => { cancellationTokenSource?.Cancel(); });
-            ActionCommand = new DelegateCommand<ActionType>(OnAction, CanAction);
+            BreakCommand = new Prism.Commands.DelegateCommand<string>((p) => { cancellationTokenSource?.Cancel(); });
+            ActionCommand = new Prism.Commands.DelegateCommand<ActionType>(OnAction, CanAction);
             DetailRulesCommand = new DelegateCommand(OnDetailRules);
 
         }

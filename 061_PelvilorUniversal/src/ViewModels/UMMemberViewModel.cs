@@ -42,7 +42,7 @@ namespace Pelvilor.Universal.ViewModels
                 _StrutsCount = currentMember.Struts[segId - 1].StrutsCount;
             }
 
-            ActionCommand = new DelegateCommand<string>(OnAction, CanAction);
+            ActionCommand = new Prism.Commands.DelegateCommand<string>(OnAction, CanAction);
         }
 
         private void OnAction(string obj)

@@ -448,11 +448,11 @@ namespace Pelvilor.Universal.ViewModels.Results
                 // the AISC table.
                 if (CalculationUniversalModuleData.Data.UniversalDataSystem == UniversalDataSystem.MetricSection)
                 {
-                    AllCss = UniversalModuleController.GetAllCrossSectionList(calculationUniversalModuleData.Data.CountryCode, ProfileType.U);
+                    AllCss = UniversalModuleController.GetAllCrossSectionList(calculationUniversalModuleData.Data.CountryCode, ProfileType.UChannel);
                 }
                 if (CalculationUniversalModuleData.Data.UniversalDataSystem == UniversalDataSystem.MetricStructure3)
                 {
-                    AllCss = UniversalModuleController.GetAllCrossSectionList(calculationUniversalModuleData.Data.CountryCode, ProfileType.U);
+                    AllCss = UniversalModuleController.GetAllCrossSectionList(calculationUniversalModuleData.Data.CountryCode, ProfileType.UChannel);
                 }
 
                 if (CalculationUniversalModuleData.Data.UniversalDataSystem == UniversalDataSystem.UsaSection)
@@ -589,7 +589,7 @@ namespace Pelvilor.Universal.ViewModels.Results
                         #region PROFILE_TYPES_USA
                         if (CalculationUniversalModuleData.Data.UniversalDataSystem == UniversalDataSystem.UsaSection)
                         {
-                            test.Add(ProfileType.Mem);
+                            test.Add(ProfileType.M);
                             if (calculationUniversalModuleData.Data.CountryCode != CountryCode.TR)
                             {
                                 test.Add(ProfileType.Cp);
@@ -1166,7 +1166,7 @@ namespace Pelvilor.Universal.ViewModels.Results
             if (universalDataSystem == UniversalDataSystem.UsaSection)
             {
                 var profileTypeQuery = profileType;
-                if ((profileTypeQuery & ProfileType.Mem) != 0)
+                if ((profileTypeQuery & ProfileType.M) != 0)
                 {
                     foreach (var item in ProfilesM.GetInstance(countryCode))
                         result.Add(item.Key, item.Value);

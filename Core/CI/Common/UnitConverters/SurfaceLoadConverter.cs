@@ -10,5 +10,8 @@ namespace CI.Common.UnitConverters
         public SurfaceLoadConverter() : base("kN/m<sup>2</sup>", 1e3, 2)
         {
         }
+
+        /// <summary>The SI value in the display unit, rounded to four places (the export sheet's cells).</summary>
+        public double ConvertFromSi4(double value) => System.Math.Round(value / Factor, 4);
     }
 }

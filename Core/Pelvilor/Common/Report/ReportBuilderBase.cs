@@ -60,7 +60,9 @@ namespace Pelvilor.Common.Report
             Comment,
             CombinationType,
             EditComb,
-            EditNote
+            EditNote,
+            Note,
+            SettingsCombination
         }
 
         public CultureInfo Culture { get; }

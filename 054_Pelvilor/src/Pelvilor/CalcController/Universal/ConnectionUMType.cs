@@ -8,5 +8,9 @@ public enum ConnectionUMType
     Variant01,
     Variant02,
     Variant03,
-    Variant04
+    Variant04,
+    RovnyKoneckReverse,
+    UHelnikStandard,
+    UHelnikNotch,
+    Vlozene
 }

@@ -8,5 +8,13 @@ public enum MasterConnectionUMType
     Variant01,
     Variant02,
     Variant03,
-    Variant04
+    Variant04,
+    RolledConnection,
+    OneSideConnection,
+    OneSideConnectionDouble,
+    TwoSideConnection,
+    Single,
+    Double,
+    Reverse,
+    RovnyKonecReverse
 }
