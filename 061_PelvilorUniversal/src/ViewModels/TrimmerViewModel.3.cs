@@ -299,7 +299,7 @@ namespace Pelvilor.Universal.ViewModels
             using (var controller = new UniversalModuleController(CancellationToken.None, null, projectItem.WorkingDir))
             {
                 controller.SetServices(new UniversalModelStructuralModelBuilder(), new FemService(), femResultsService.Value, null);
-                controller.GetCalculationData(data, levels, ref calculationUniversalModuleData);
+                controller.GetCalculationData(data, levels, out calculationUniversalModuleData);
             }
             calculationUniversalModuleData.Results = results;
             calculationUniversalModuleData.ViewModel = this;
@@ -354,12 +354,12 @@ namespace Pelvilor.Universal.ViewModels
         /// </summary>
         internal static double GetBayLength(UniversalData data, MemberData memberData)
         {
-            var start = new Point()
+            var start = new System.Windows.Point()
             {
                 X = memberData.X1.Position * data.Geometry.Width,
                 Y = memberData.Y1.Position * data.Geometry.Length
             };
-            var end = new Point()
+            var end = new System.Windows.Point()
             {
                 X = memberData.X2.Position * data.Geometry.Width,
                 Y = memberData.Y2.Position * data.Geometry.Length
@@ -753,7 +753,7 @@ namespace Pelvilor.Universal.ViewModels
             };
 
             var reportDate = ModuleViewModel<UniversalData>.GetDateTimeForProject(projectItem, userInfo, project);
-            ShowReport(html, reportDate, updateHtml, true);
+            ShowReport(html, reportDate, updateHtml);
         }
 
         /// <summary>

@@ -401,7 +401,7 @@ namespace Pelvilor.Universal.ViewModels
 				calculationUniversalModuleData.Results = results;
 				calculationUniversalModuleData.ViewModel = this;
 				RaisePropertyChanged("CalculationUniversalModuleData");
-				base.ResultsVisibility = Visibility.Visible;
+				ResultsVisibility = Visibility.Visible;
 				Scene2DSettings.Connections = true;
 				RaisePropertiesChanged("");
 				CommandManager.InvalidateRequerySuggested();
@@ -543,7 +543,7 @@ namespace Pelvilor.Universal.ViewModels
 				};
 				break;
 			}
-			UniversalData universalData = DialogService.ShowMemberEditUMDialog(model, base.CountryCode, isStandartMemberEdit: false, masterpage, page, presentedLoadingTypesOfUILoadCase);
+			UniversalData universalData = DialogService.ShowMemberEditUMDialog(model, base.CountryCode, false, masterpage, page, presentedLoadingTypesOfUILoadCase);
 			if (universalData != null)
 			{
 				UniversalData editedModel = universalData;
@@ -551,10 +551,10 @@ namespace Pelvilor.Universal.ViewModels
 				// attached again or geometry edits would no longer clear results.
 				Geometry = new GeometryViewModel(editedModel.Geometry);
 				Geometry.GeometryChangedEvent += OnGeometryUpdated;
-				base.PointForces = editedModel.PointForces;
+				PointForces = editedModel.PointForces;
 				// The point-force layer is switched on only when some force is non-zero beyond
 				// 1E-09. It is never switched off here.
-				if (base.PointForces.Any((PointForce c) => !c.Value.IsZero(1E-09) || !c.Value2.IsZero(1E-09)))
+				if (PointForces.Any((PointForce c) => !c.Value.IsZero(1E-09) || !c.Value2.IsZero(1E-09)))
 				{
 					Scene2DSettings.PointForce = true;
 					IsLoadForces = true;
@@ -590,7 +590,7 @@ namespace Pelvilor.Universal.ViewModels
 				{
 					// Points at the same distance along the member count once. For n distinct
 					// points, n-1 struts are added, indexed from 1.
-					List<MemberImportantPoint> list = MemberDataHelper.GetMemberImportantPoints(data, member).Distinct((MemberImportantPoint v, MemberImportantPoint u) => v.LDistance == u.LDistance).ToList();
+					List<MemberImportantPoint> list = MemberDataHelper.GetMemberImportantPoints(data, member).Distinct((MemberImportantPoint v, MemberImportantPoint u) => v.BeginPos == u.BeginPos).ToList();
 					for (int i = 0; i < list.Count - 1; i++)
 					{
 						member.Struts.Add(new StrutsData

@@ -134,21 +134,21 @@ namespace Pelvilor.Universal.ViewModels
 						newMember.LoadWidthLeft = new List<Zone>();
 						newMember.LoadWidthRight = new List<Zone>();
 
-						// Horizontal members take their zone ends from the Direct points and all
-						// other members from the Indirect points. Loading reads the zones back
+						// Horizontal members find their zone ends by X position and all
+						// other members by Y position. Loading reads the zones back
 						// along X for horizontal members and along Y otherwise, so these two
 						// choices must stay paired.
 						foreach (var zone in m.LoadWidthLeft)
 						{
 							if (isHorizontal)
 							{
-								begin = templateBase.Points.Find(p => p.X == zone.DirectBeginPoint.X && p.Y == zone.DirectBeginPoint.Y);
-								end = templateBase.Points.Find(p => p.X == zone.DirectEndPoint.X && p.Y == zone.DirectEndPoint.Y);
+								begin = templateBase.Points.Find(p => p.X == zone.BeginPoint.Position);
+								end = templateBase.Points.Find(p => p.X == zone.EndPoint.Position);
 							}
 							else
 							{
-								begin = templateBase.Points.Find(p => p.X == zone.IndirectBeginPoint.X && p.Y == zone.IndirectBeginPoint.Y);
-								end = templateBase.Points.Find(p => p.X == zone.IndirectEndPoint.X && p.Y == zone.IndirectEndPoint.Y);
+								begin = templateBase.Points.Find(p => p.Y == zone.BeginPoint.Position);
+								end = templateBase.Points.Find(p => p.Y == zone.EndPoint.Position);
 							}
 
 							newMember.LoadWidthLeft.Add(new Zone
@@ -164,13 +164,13 @@ namespace Pelvilor.Universal.ViewModels
 						{
 							if (isHorizontal)
 							{
-								begin = templateBase.Points.Find(p => p.X == zone.DirectBeginPoint.X && p.Y == zone.DirectBeginPoint.Y);
-								end = templateBase.Points.Find(p => p.X == zone.DirectEndPoint.X && p.Y == zone.DirectEndPoint.Y);
+								begin = templateBase.Points.Find(p => p.X == zone.BeginPoint.Position);
+								end = templateBase.Points.Find(p => p.X == zone.EndPoint.Position);
 							}
 							else
 							{
-								begin = templateBase.Points.Find(p => p.X == zone.IndirectBeginPoint.X && p.Y == zone.IndirectBeginPoint.Y);
-								end = templateBase.Points.Find(p => p.X == zone.IndirectEndPoint.X && p.Y == zone.IndirectEndPoint.Y);
+								begin = templateBase.Points.Find(p => p.Y == zone.BeginPoint.Position);
+								end = templateBase.Points.Find(p => p.Y == zone.EndPoint.Position);
 							}
 
 							newMember.LoadWidthRight.Add(new Zone

@@ -609,16 +609,16 @@ namespace Pelvilor.Universal.ViewModels
                                 secondCounter++;
                             }
                             var pointList = memberPoints[m1.Id];
-                            // Only points at member-local position 0 count as anchorages, meaning
+                            // Only points that carry a connected member count as anchorages, meaning
                             // crossings where another member starts on this one.
-                            var anchorageList = MemberDataHelper.GetMemberImportantPoints(model, m1).Where(x => x.MemberLocalPosition < GlobalConstants.Precision16).ToList();
+                            var anchorageList = MemberDataHelper.GetMemberImportantPoints(model, m1).Where(x => x.MemberData != null).ToList();
                             secondCounter = 0;
                             worksheetEnter.SetNumber(8 + i, 49, 0);
                             // Points closer together than Precision5 are merged, and only those
                             // within the relative range 0 to 1 are kept. With fewer than two
                             // segments there are no inner supports, so the full length in mm goes
                             // to column 49.
-                            var segments = UniversalModuleController.GetSegments(pointList.Distinct((x, y) => x.X.IsEqual(y.X, GlobalConstants.Precision5)).Where(x => x.X > -GlobalConstants.Precision5 && x.X <= 1 + GlobalConstants.Precision5).ToList(), m1);
+                            var segments = UniversalModuleController.GetSegments(pointList.Distinct((x, y) => (x.BeginPos / length).IsEqual(y.BeginPos / length, GlobalConstants.Precision5)).Where(x => x.BeginPos / length > -GlobalConstants.Precision5 && x.BeginPos / length <= 1 + GlobalConstants.Precision5).ToList(), m1);
                             if (segments.Count < 2)
                             {
                                 worksheetEnter.SetNumber(8 + i, 49, length * 1000);
@@ -677,7 +677,7 @@ namespace Pelvilor.Universal.ViewModels
                                         // lcResults is the result of the member anchored at this
                                         // crossing. If none is found, GetLoadCaseResults receives
                                         // null.
-                                        var lcResults = allResults.Find(x => x.AnchorFrom == anchorage.MemberData);
+                                        var lcResults = allResults.Find(x => x.BeamId == anchorage.MemberData.Id);
                                         var lcResult = GetLoadCaseResults(lcResults, TypeOfLoadCase.VyzivaHG);
                                         double reaction = UniversalModuleController.GetReactionInCrossPoint(m1, anchorage.MemberData, lcResult.Rz1, lcResult.Rz2);
                                         // For ClimaLoad the dead-load and transfer reactions are
@@ -851,10 +851,8 @@ namespace Pelvilor.Universal.ViewModels
                             {
                                 if (model.IsLoadForces)
                                 {
-                                    // Only forces whose X lies strictly between the member's
-                                    // relative X ends are included. A force exactly at an end is
-                                    // skipped.
-                                    IEnumerable<PointForce> forces = model.PointForces.Where(x => m1.X1.Position < x.Point.X && m1.X2.Position > x.Point.X);
+                                    // Only the forces placed on this member are included.
+                                    IEnumerable<PointForce> forces = model.PointForces.Where(x => x.MemberId == m1.Id);
                                     secondCounter = 0;
                                     // This clears from the member's block down to row 200, so
                                     // later members' rows are cleared again before they are

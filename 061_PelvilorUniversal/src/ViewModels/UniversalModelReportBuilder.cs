@@ -241,7 +241,7 @@ namespace Pelvilor.Universal.ViewModels
             combinationCriticals.ToList(), criticalCombinationsIndex, true)
       };
 
-      WriteCombiDescriptionChapter(data.CountryCode, critCombinations, data.CombinationsAndLoadCases, availableLoadCases.ToList(), sb);
+      WriteCombiDescriptionChapter(data.CountryCode, critCombinations, data.CombinationsAndLoadCases, availableLoadCases.ToList(), sb, false);
 
       // Maps beam id to the profile of its first result. Add throws if BeamChecks holds the same
       // BeamId twice. The reaction lookups below depend on this map to match reactions by

@@ -918,7 +918,7 @@ namespace Pelvilor.Universal.ViewModels.Results
             {
                 var levelResults = UniversalModuleController.CheckForLevel(calculationUniversalModuleData.Data, null, null,
                     levels, calculationUniversalModuleData.Combinations, calculationUniversalModuleData.PointsOnMember, calculationUniversalModuleData.ResultsSWOnMember,
-                    calculationUniversalModuleData.MembersResultsCombination, calculationUniversalModuleData.checkMapHelper, updateCs: dictionary);
+                    calculationUniversalModuleData.MembersResultsCombination, calculationUniversalModuleData.checkMapHelper, profiles: dictionary);
                 (calculationUniversalModuleData.Results as UniversalModuleResults).LevelResults[0] = levelResults;
 
                 List<ProfileResultViewModel> presentedResults = new List<ProfileResultViewModel>(6);

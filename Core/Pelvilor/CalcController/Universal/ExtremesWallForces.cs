@@ -23,6 +23,21 @@ namespace Pelvilor.CalcController.Universal
         public Dictionary<int, ExtremesSection3DForces> SectionForcesCombinationsFW2 { get; set; }
 
         /// <summary>
+        /// The ClimaLoad export's rows for down-load and uplift, and the same under fire (FR).
+        /// </summary>
+        [DataMember]
+        public List<WallSectionForces> DownLoadForces { get; set; } = new List<WallSectionForces>();
+
+        [DataMember]
+        public List<WallSectionForces> UpliftForces { get; set; } = new List<WallSectionForces>();
+
+        [DataMember]
+        public List<WallSectionForces> DownLoadForcesFR { get; set; } = new List<WallSectionForces>();
+
+        [DataMember]
+        public List<WallSectionForces> UpliftForcesFR { get; set; } = new List<WallSectionForces>();
+
+        /// <summary>
         /// A new record with every dictionary empty, ready to collect the combinations.
         /// </summary>
         public static ExtremesWallForces GetExtremeWallForces()

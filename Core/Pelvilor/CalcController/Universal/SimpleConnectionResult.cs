@@ -50,5 +50,6 @@ namespace Pelvilor.CalcController.Universal
         [DataMember] public bool UseTCAngle { get; set; }
         [DataMember] public bool UseTCAngleReverse { get; set; }
         [DataMember] public bool DoubleProfile { get; set; }
+        [DataMember] public double HeightOfProfile { get; set; }
     }
 }
