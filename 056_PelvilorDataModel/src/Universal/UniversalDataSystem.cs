@@ -35,7 +35,6 @@ namespace Pelvilor.DataModel.Universal
         UniversalModule2,
         UniversalModule1,
         UniversalModule3,
-        Mezzanine,
         Israel,
         USA,
         Norm,

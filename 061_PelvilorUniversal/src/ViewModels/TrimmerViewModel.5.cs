@@ -59,7 +59,7 @@ namespace Pelvilor.Universal.ViewModels
 								templateBase = new WallTemplate();
 								break;
 							}
-						case UniversalDataSystem.Mezzanine:
+						case UniversalDataSystem.Floor:
 							{
 								templateBase = new MezzanineTemplate();
 								break;
@@ -259,7 +259,7 @@ namespace Pelvilor.Universal.ViewModels
 						templateType = typeof(WallTemplate);
 						break;
 					}
-				case UniversalDataSystem.Mezzanine:
+				case UniversalDataSystem.Floor:
 					{
 						templateType = typeof(MezzanineTemplate);
 						break;
@@ -278,7 +278,7 @@ namespace Pelvilor.Universal.ViewModels
 					ProfileTypeSecondary = ProfileType.C;
 				}
 
-				if (UniversalDataSystem == UniversalDataSystem.Mezzanine)
+				if (UniversalDataSystem == UniversalDataSystem.Floor)
 				{
 					ProfileType = ProfileType.C;
 					ProfileTypeSecondary = ProfileType.C;
@@ -534,7 +534,7 @@ namespace Pelvilor.Universal.ViewModels
 				case UniversalDataSystem.Wall:
 					combinationStructure = CombinationStructure.TwoPelvilorsTrimmer;
 					break;
-				case UniversalDataSystem.Mezzanine:
+				case UniversalDataSystem.Floor:
 					combinationStructure = CombinationStructure.TwoPelvilors;  
 					deflectionDirection = DeflectionDirection.Perpendicular;
 					break;
