@@ -81,9 +81,7 @@ namespace Pelvilor.DataModel
         ENV55,
         EE,
         LT,
-        SVK,
         SVN,
-        DNK,
         ITN
     };
 

@@ -17,8 +17,6 @@ namespace Pelvilor.DataModel
         Downwards,
         Positive,
         LoadInDirectionsOfAxes,
-        Perpendicular,
-        Down,
-        Up
+        Perpendicular
     }
 }

@@ -19,7 +19,6 @@ namespace Pelvilor.DataModel.Wind
         Vertical_without_Overhang,
         MultiArch, DualArch, MonoPitched, MultiSpan, SingleMonopitch, DoublePitch, Hipped, Pyramid, Conical, StandingSeamMetalRoof, IsolatedPitchedRoof, CpnetRoof, notnull, nearlyflat, Shed, NewZenit, MonolithArc, GableAttic,
         TwoPitchITME, TwoPitchITMG,
-        Domed,
-        Monopitched
+        Domed
     }
 }

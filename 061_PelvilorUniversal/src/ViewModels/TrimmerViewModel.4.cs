@@ -307,7 +307,7 @@ namespace Pelvilor.Universal.ViewModels
 			// roof types read uplift from Pressure and pressure from a positive Sucction.
 			if (base.CountryCode == CountryCode.ENV56 || base.CountryCode == CountryCode.ENV55)
 			{
-				if (roofType == RadioButtonsRoofType.Domed || roofType == RadioButtonsRoofType.Monopitched)
+				if (roofType == RadioButtonsRoofType.Domed || roofType == RadioButtonsRoofType.MonoPitched)
 				{
 					uplift = Math.Abs(MathHelper.Min(0.0, item.Pressure, item.Sucction));
 					pressure = Math.Abs(MathHelper.Max(0.0, item.Pressure, item.Sucction));

@@ -75,7 +75,7 @@ namespace Pelvilor.Universal.ViewModels
                             // Row 13 takes the second imposed load and is filled only for the SVK
                             // national annex. For other countries it keeps whatever the template
                             // already holds.
-                            if (model.CountryCode == CountryCode.SVK)
+                            if (model.CountryCode == CountryCode.Sk)
                             {
                                 worksheetEnter.SetNumber(13, 5, tmp.surfaceLoadConv.ConvertFromSi4(model.Load.ImposedLoad2));
                             }
@@ -91,7 +91,7 @@ namespace Pelvilor.Universal.ViewModels
                                 worksheetEnter.SetNumber(10, 6, tmp.surfaceLoadConv.ConvertFromSi4(model.Load.WindPressure));
                                 worksheetEnter.SetNumber(11, 6, tmp.surfaceLoadConv.ConvertFromSi4(model.Load.WindUplift));
                                 worksheetEnter.SetNumber(12, 6, tmp.surfaceLoadConv.ConvertFromSi4(model.Load2.ImposedLoad));
-                                if (model.CountryCode == CountryCode.SVK)
+                                if (model.CountryCode == CountryCode.Sk)
                                 {
                                     worksheetEnter.SetNumber(13, 6, tmp.surfaceLoadConv.ConvertFromSi4(model.Load2.ImposedLoad2));
                                 }
@@ -726,7 +726,7 @@ namespace Pelvilor.Universal.ViewModels
                                         // Outside SVK, column 31 uses Vitr600 and VyzivaVitrMaj1
                                         // combined with Vitr600Misto. SVK uses Vitr300 combined
                                         // with VyzivaVitrP300 instead.
-                                        if (model.CountryCode != CountryCode.SVK)
+                                        if (model.CountryCode != CountryCode.Sk)
                                         {
                                             lcResult = GetLoadCaseResults(lcResults, TypeOfLoadCase.Vitr300);
                                             if (lcResult != null)
@@ -777,7 +777,7 @@ namespace Pelvilor.Universal.ViewModels
                                             worksheetEnter.SetNumber(37 + i * 11 + secondCounter, 30, reaction);
                                         }
 
-                                        if (model.CountryCode != CountryCode.SVK)
+                                        if (model.CountryCode != CountryCode.Sk)
                                         {
                                             lcResult = GetLoadCaseResults(lcResults, TypeOfLoadCase.Vitr600);
                                             if (lcResult != null)

@@ -159,7 +159,7 @@ namespace Pelvilor.Universal.ViewModels
             sheetKombinace.ClearContent(38, 9, 44, 9);
             // Frequent downward combinations are always evaluated with loads, even for Z_Steel,
             // unlike every other group.
-            List<CombinationCritical> frequentDownCombinations = combinations.Where((CombinationCritical c) => c.CombinationFormula == CombinationFormula.Frequent && c.DeflectionDirection == DeflectionDirection.Down).ToList();
+            List<CombinationCritical> frequentDownCombinations = combinations.Where((CombinationCritical c) => c.CombinationFormula == CombinationFormula.Frequent && c.DeflectionDirection == DeflectionDirection.Downwards).ToList();
             for (int l = 0; l < frequentDownCombinations.Count; l++)
             {
                 CombinationCritical combination4 = frequentDownCombinations[l];
@@ -170,7 +170,7 @@ namespace Pelvilor.Universal.ViewModels
             }
             sheetKombinace.ClearContent(46, 3, 47, 6);
             sheetKombinace.ClearContent(46, 9, 47, 9);
-            List<CombinationCritical> frequentUpCombinations = combinations.Where((CombinationCritical c) => c.CombinationFormula == CombinationFormula.Frequent && c.DeflectionDirection == DeflectionDirection.Up).ToList();
+            List<CombinationCritical> frequentUpCombinations = combinations.Where((CombinationCritical c) => c.CombinationFormula == CombinationFormula.Frequent && c.DeflectionDirection == DeflectionDirection.Upwards).ToList();
             for (int m = 0; m < frequentUpCombinations.Count; m++)
             {
                 CombinationCritical combination5 = frequentUpCombinations[m];
@@ -346,7 +346,7 @@ namespace Pelvilor.Universal.ViewModels
         {
             get
             {
-                if (UniversalDataSystem == UniversalDataSystem.Default && base.CountryCode != CountryCode.DNK)
+                if (UniversalDataSystem == UniversalDataSystem.Default && base.CountryCode != CountryCode.DK)
                 {
                     return true;
                 }
@@ -362,7 +362,7 @@ namespace Pelvilor.Universal.ViewModels
         {
             get
             {
-                if (UniversalDataSystem == UniversalDataSystem.Default && base.CountryCode == CountryCode.DNK)
+                if (UniversalDataSystem == UniversalDataSystem.Default && base.CountryCode == CountryCode.DK)
                 {
                     return true;
                 }
