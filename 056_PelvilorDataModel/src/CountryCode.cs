@@ -76,7 +76,13 @@ namespace Pelvilor.DataModel
         Common,
         Germany_GrKn,
         Philippines,
-        EU_AtDeUkLu
+        EU_AtDeUkLu,
+        ENV56,
+        ENV55,
+        EE,
+        LT,
+        SVN,
+        ITN
     };
 
 }

@@ -55,6 +55,20 @@ namespace Pelvilor.DataModel
         WN,
         WNP,
         TAcces, TAtticLivingRoom_CH, TAtticOffice_ST, TAtticStorageNot_ST, TAtticStorage_ST, TAttic_H18, TRoofAccess,
-        ForceLf, ForceLf2, ForceLf2Hook, ForceLf3, ForceMf, ForceMf2, ForceMf3
+        ForceLf, ForceLf2, ForceLf2Hook, ForceLf3, ForceMf, ForceMf2, ForceMf3,
+        LOAD,
+        QWALL,
+        FORCE,
+        SURFACE,
+        TEMPERATURE,
+        SNOW_TO_WALL,
+        PARTAREA,
+        PermanentLoad,
+        ImposedLoad,
+        WindPressurenAC,
+        ImposedLoad2,
+        SnowLoadAC,
+        WindUpliftnAC,
+        LiveLoad
     }
 }

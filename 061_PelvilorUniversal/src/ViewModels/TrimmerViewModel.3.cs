@@ -72,16 +72,16 @@ namespace Pelvilor.Universal.ViewModels
 
             if (universalDataSystem == UniversalDataSystem.Roof)
             {
-                ProfileTypes = new List<ProfileType>() { ProfileType.Cprofile, ProfileType.ZedProfile, ProfileType.Sigma, ProfileType.Box, ProfileType.Hat };
-                ProfileType = ProfileType.ZedProfile | ProfileType.Sigma;
-                ProfileTypeSecondary = ProfileType.ZedProfile | ProfileType.Sigma;
+                ProfileTypes = new List<ProfileType>() { ProfileType.C, ProfileType.Z, ProfileType.Sigma, ProfileType.SHS, ProfileType.Hat };
+                ProfileType = ProfileType.Z | ProfileType.Sigma;
+                ProfileTypeSecondary = ProfileType.Z | ProfileType.Sigma;
                 CombinationsAndLoadCases = CombinationGenerator.InitCombinationsAndLoadCases(countryCode, CombinationStructure.Roof);
             }
             if (universalDataSystem == UniversalDataSystem.Wall)
             {
-                ProfileTypes = new List<ProfileType>() { ProfileType.Cprofile, ProfileType.ZedProfile, ProfileType.Sigma, ProfileType.Box, ProfileType.Hat };
-                ProfileType = ProfileType.ZedProfile | ProfileType.Sigma;
-                ProfileTypeSecondary = ProfileType.ZedProfile | ProfileType.Sigma;
+                ProfileTypes = new List<ProfileType>() { ProfileType.C, ProfileType.Z, ProfileType.Sigma, ProfileType.SHS, ProfileType.Hat };
+                ProfileType = ProfileType.Z | ProfileType.Sigma;
+                ProfileTypeSecondary = ProfileType.Z | ProfileType.Sigma;
                 CombinationsAndLoadCases = CombinationGenerator.InitCombinationsAndLoadCases(countryCode, CombinationStructure.Wall);
             }
             if (universalDataSystem == UniversalDataSystem.Floor)
@@ -89,7 +89,7 @@ namespace Pelvilor.Universal.ViewModels
                 // Floors only offer the extra profile families when the command line contains that
                 // switch. `CanOptions` uses the same switch.
                 if (CommandLineArgs.Contains("talvedex"))
-                    ProfileTypes = new List<ProfileType>() { ProfileType.Joist, ProfileType.Sigma, ProfileType.Box, ProfileType.Hat };
+                    ProfileTypes = new List<ProfileType>() { ProfileType.Joist, ProfileType.Sigma, ProfileType.SHS, ProfileType.Hat };
                 else
                     ProfileTypes = new List<ProfileType>() { ProfileType.Joist, ProfileType.Sigma };
                 ProfileType = ProfileType.Joist | ProfileType.Sigma;
@@ -299,7 +299,7 @@ namespace Pelvilor.Universal.ViewModels
             using (var controller = new UniversalModuleController(CancellationToken.None, null, projectItem.WorkingDir))
             {
                 controller.SetServices(new UniversalModelStructuralModelBuilder(), new FemService(), femResultsService.Value, null);
-                controller.GetCalculationData(data, levels, ref calculationUniversalModuleData);
+                controller.GetCalculationData(data, levels, out calculationUniversalModuleData);
             }
             calculationUniversalModuleData.Results = results;
             calculationUniversalModuleData.ViewModel = this;
@@ -354,12 +354,12 @@ namespace Pelvilor.Universal.ViewModels
         /// </summary>
         internal static double GetBayLength(UniversalData data, MemberData memberData)
         {
-            var start = new Point()
+            var start = new System.Windows.Point()
             {
                 X = memberData.X1.Position * data.Geometry.Width,
                 Y = memberData.Y1.Position * data.Geometry.Length
             };
-            var end = new Point()
+            var end = new System.Windows.Point()
             {
                 X = memberData.X2.Position * data.Geometry.Width,
                 Y = memberData.Y2.Position * data.Geometry.Length
@@ -753,7 +753,7 @@ namespace Pelvilor.Universal.ViewModels
             };
 
             var reportDate = ModuleViewModel<UniversalData>.GetDateTimeForProject(projectItem, userInfo, project);
-            ShowReport(html, reportDate, updateHtml, true);
+            ShowReport(html, reportDate, updateHtml);
         }
 
         /// <summary>
