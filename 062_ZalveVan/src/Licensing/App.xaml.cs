@@ -77,6 +77,7 @@ namespace Licensing
 			moduleCatalog.AddModule(new ModuleInfo() { ModuleType = typeof(Pelvilor.Purlins.PurlinsModule).AssemblyQualifiedName, ModuleName = typeof(Pelvilor.Purlins.PurlinsModule).Name, InitializationMode = InitializationMode.WhenAvailable });
 			moduleCatalog.AddModule(new ModuleInfo() { ModuleType = typeof(Pelvilor.MezzanineFloors.MezzanineFloorModule).AssemblyQualifiedName, ModuleName = typeof(Pelvilor.MezzanineFloors.MezzanineFloorModule).Name, InitializationMode = InitializationMode.WhenAvailable });
 			moduleCatalog.AddModule(new ModuleInfo() { ModuleType = typeof(Pelvilor.SideRails.SideRailsModule).AssemblyQualifiedName, ModuleName = typeof(Pelvilor.SideRails.SideRailsModule).Name, InitializationMode = InitializationMode.WhenAvailable });
+			moduleCatalog.AddModule(new ModuleInfo() { ModuleType = typeof(Pelvilor.Universal.UniversalModule).AssemblyQualifiedName, ModuleName = typeof(Pelvilor.Universal.UniversalModule).Name, InitializationMode = InitializationMode.WhenAvailable });
 		}
 
 		protected override System.Windows.Window CreateShell()

@@ -154,6 +154,15 @@ namespace Pelvilor.Purlins.ViewModels
         public double LoadFactorClimate { get; set; }
         public int BayNo { get; set; }
         public double FlangeBracing { get; set; }
+
+        /// <summary>
+        /// Whether the results show a flange-bending check under download (plus) or uplift (minus), for which the
+        /// results control hides its summary rows. No check of this version's variable-span calculation is one,
+        /// so the rows stay shown.
+        /// </summary>
+        public bool FlangeBendingPlus() => false;
+
+        public bool FlangeBendingMinus() => false;
         public double CTo { get; set; }
         public double CToEnd { get; set; }
         public double CToInternal { get; set; }
