@@ -380,7 +380,7 @@ namespace Pelvilor.Purlins.ViewModels
     {
       get
       {
-        return FireResistanceHelper.FireResistanceInfo(Model.FireResistanceModel);
+        return FireResistanceHelper.FireResistanceInfo(Model.FireResistanceData);
       }
     }
 
@@ -429,10 +429,10 @@ namespace Pelvilor.Purlins.ViewModels
         // geometry model.
         if (System == TalvedexSystem.Astro)
         {
-          if (Model.L < 3)
+          if (Model.BayLength < 3)
             return false;
         }
-        if (Model.PurlinRoofType == RoofType.CantileverRoof)
+        if (Model.RoofType == RoofType.CantileverRoof)
           return false;
 
         return true;
