@@ -224,7 +224,7 @@ namespace Pelvilor.Purlins.ViewModels
             var temppie = base[StringTable.DecodeString(13482)];
             // Distortion in the purlin settings follows the bottom flange restraint and is on only
             // for StabilityRestriction.IntoDetail.
-            if (BottomFlangeRestraint == DataModel.StabilityRestriction.IntoDetail)
+            if (PurlinStability == DataModel.StabilityRestriction.IntoDetail)
             {
                CalculationSettings.Distorsion = true;
             }
@@ -365,17 +365,17 @@ namespace Pelvilor.Purlins.ViewModels
             {
                // Enabling snow load creates a country default only when none exists, so a snow
                // load that was already entered is kept and only flagged as modified.
-               if (SnowLoad == null)
+               if (SnowData == null)
                {
 
                   SnowRegionProvider snowRegionProvider = new SnowRegionProvider(CountryCode);
-                  SnowLoad = new SnowLoad();
-                  snowRegionProvider.SetDefault(SnowLoad);
+                  SnowData = new SnowLoad();
+                  snowRegionProvider.SetDefault(SnowData);
 
 
                }
                IsSnowLoadModified = true;
-               SnowLoad.IsSnowLoadAcc1 = true;
+               SnowData.IsSnowLoadAcc1 = true;
 
 
             }
@@ -504,15 +504,15 @@ namespace Pelvilor.Purlins.ViewModels
 
             if (eventData.PropertyName == StringTable.DecodeString(15738))
             {
-               if (SnowLoad != null)
+               if (SnowData != null)
                {
-                  if (SnowLoad.SnowLoadResults != null)
+                  if (SnowData.SnowLoadResults != null)
                   {
                      // The stored purlin snow results are cleared here, so that snow loads
                      // calculated for the previous inputs are not used again.
-                     if (SnowLoad.SnowLoadResults.PurlinsSnowResult.Any())
+                     if (SnowData.SnowLoadResults.PurlinsSnowResult.Any())
                      {
-                        SnowLoad.SnowLoadResults?.PurlinsSnowResult.Clear();
+                        SnowData.SnowLoadResults?.PurlinsSnowResult.Clear();
                      }
                   }
                }
