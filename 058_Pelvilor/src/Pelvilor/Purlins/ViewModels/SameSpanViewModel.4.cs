@@ -30,7 +30,7 @@ namespace Pelvilor.Purlins.ViewModels
                 if (File.Exists(AppSettings.SameSpanExcelTestFile))
                 {
                     string file = AppSettings.SameSpanExcelTestFile;
-                    SameSpanData densityModel = base.GetModel();
+                    SameSpanData densityModel = GetModel();
                     ExcelEngine excelEngine = new ExcelEngine();
                     // Charts are not parsed when the workbook is opened, so chart objects are not
                     // loaded for editing.
@@ -154,8 +154,8 @@ namespace Pelvilor.Purlins.ViewModels
                     // parameters and the output sheet, so both use the same set.
                     IList<CombinationCritical> criticalCombinations = SameSpanController.GetCriticalCombinations(densityModel);
                     InputParams inputParams = SameSpanController.GetInputParams(densityModel, criticalCombinations);
-                    IDictionary<TypeOfLoadCase, double> loadings = SameSpanController.GetLoadings(densityModel);
-                    this.FillCombinationSheet(densityModel, sheet2, criticalCombinations, inputParams, loadings);
+                    IDictionary<TypeOfLoadCase, double> loadings = SameSpanController.GetLoadings(densityModel, null);
+                    FillCombinationSheet(densityModel, sheet2, criticalCombinations, inputParams, loadings);
                     // Result cells are cleared first so that values left over from an earlier
                     // export never survive into a run that produces no result.
                     worksheet.Range[30, 3, 30, 5].Clear(ExcelClearOptions.ClearContent);
@@ -310,7 +310,7 @@ namespace Pelvilor.Purlins.ViewModels
             {
                 // Any failure while filling, saving or opening the workbook is reported only by
                 // its message text.
-                Common.MessageBox.Show(ex.Message, SpanFormResources.ERROR);
+                Pelvilor.Common.MessageBox.Show(ex.Message, SpanFormResources.ERROR);
             }
         }
 
