@@ -351,9 +351,9 @@ namespace Pelvilor.Purlins.ViewModels
           break;
         case ActionType.Cantilever: OpenCantileverTab(); break;
         case ActionType.Eaves: OpenEavesTab(); break;
-        case ActionType.SandwichPanel: EditSandwichPanel(); break;
+        case ActionType.SandwichPanel: EditData(); break;
         case ActionType.FireResistance: EditFireResistance(); break;
-        case ActionType.PointLoad: PointLoad(); break;
+        case ActionType.PointLoad: LoadForce(); break;
         case ActionType.DoubleBendingInfo: Help.ShowHelp("SameSpan.DoubleBendingInfo.htm"); break;
 
         // Every action that CanAction can enable needs a case here or it throws.

@@ -114,8 +114,8 @@ namespace Pelvilor.Purlins.ViewModels
             // The AC stability restriction edits the second sandwich panel; every other
             // restriction edits the first. The write-back below has to use the same split.
             SandwichPanelData sandwichPanelData = PurlinStability != StabilityRestriction.AC
-                ? SandwichPanelType1
-                : SandwichPanelType2;
+                ? SandwichPanelDataPUR
+                : SandwichPanelDataMW;
 
             var newData = dialogService.ShowSandwichPanelDialog(sandwichPanelData);
             if (newData != null)
@@ -130,9 +130,9 @@ namespace Pelvilor.Purlins.ViewModels
                         });
                 
                 if (PurlinStability == StabilityRestriction.AC)
-                    SandwichPanelType2 = newData;
+                    SandwichPanelDataMW = newData;
                 else
-                    SandwichPanelType1 = newData;
+                    SandwichPanelDataPUR = newData;
             }
 
             EnableErrorsValidation();
