@@ -16,6 +16,7 @@ namespace Pelvilor.DataModel
         Upwards,
         Downwards,
         Positive,
-        LoadInDirectionsOfAxes
+        LoadInDirectionsOfAxes,
+        Perpendicular
     }
 }

@@ -178,12 +178,16 @@ namespace Pelvilor.DataModel.Purlins
         Um,
         DEW,
         DEWinPress,
-        Independent,
         LoadingDownUp,
         AccidentPartly,
         GammaQd,
         GammaUniform,
         LS8_T_SLS,
-        SnowAnd50Wind
+        SnowAnd50Wind,
+        ReliabilityInspection,
+        FireHogging,
+        FireSagging,
+        SeismicLimitApplicability,
+        Seismic
     }
 }

@@ -59,7 +59,7 @@ namespace Pelvilor.Universal.ViewModels
 								templateBase = new WallTemplate();
 								break;
 							}
-						case UniversalDataSystem.Mezzanine:
+						case UniversalDataSystem.Floor:
 							{
 								templateBase = new MezzanineTemplate();
 								break;
@@ -134,21 +134,21 @@ namespace Pelvilor.Universal.ViewModels
 						newMember.LoadWidthLeft = new List<Zone>();
 						newMember.LoadWidthRight = new List<Zone>();
 
-						// Horizontal members take their zone ends from the Direct points and all
-						// other members from the Indirect points. Loading reads the zones back
+						// Horizontal members find their zone ends by X position and all
+						// other members by Y position. Loading reads the zones back
 						// along X for horizontal members and along Y otherwise, so these two
 						// choices must stay paired.
 						foreach (var zone in m.LoadWidthLeft)
 						{
 							if (isHorizontal)
 							{
-								begin = templateBase.Points.Find(p => p.X == zone.DirectBeginPoint.X && p.Y == zone.DirectBeginPoint.Y);
-								end = templateBase.Points.Find(p => p.X == zone.DirectEndPoint.X && p.Y == zone.DirectEndPoint.Y);
+								begin = templateBase.Points.Find(p => p.X == zone.BeginPoint.Position);
+								end = templateBase.Points.Find(p => p.X == zone.EndPoint.Position);
 							}
 							else
 							{
-								begin = templateBase.Points.Find(p => p.X == zone.IndirectBeginPoint.X && p.Y == zone.IndirectBeginPoint.Y);
-								end = templateBase.Points.Find(p => p.X == zone.IndirectEndPoint.X && p.Y == zone.IndirectEndPoint.Y);
+								begin = templateBase.Points.Find(p => p.Y == zone.BeginPoint.Position);
+								end = templateBase.Points.Find(p => p.Y == zone.EndPoint.Position);
 							}
 
 							newMember.LoadWidthLeft.Add(new Zone
@@ -164,13 +164,13 @@ namespace Pelvilor.Universal.ViewModels
 						{
 							if (isHorizontal)
 							{
-								begin = templateBase.Points.Find(p => p.X == zone.DirectBeginPoint.X && p.Y == zone.DirectBeginPoint.Y);
-								end = templateBase.Points.Find(p => p.X == zone.DirectEndPoint.X && p.Y == zone.DirectEndPoint.Y);
+								begin = templateBase.Points.Find(p => p.X == zone.BeginPoint.Position);
+								end = templateBase.Points.Find(p => p.X == zone.EndPoint.Position);
 							}
 							else
 							{
-								begin = templateBase.Points.Find(p => p.X == zone.IndirectBeginPoint.X && p.Y == zone.IndirectBeginPoint.Y);
-								end = templateBase.Points.Find(p => p.X == zone.IndirectEndPoint.X && p.Y == zone.IndirectEndPoint.Y);
+								begin = templateBase.Points.Find(p => p.Y == zone.BeginPoint.Position);
+								end = templateBase.Points.Find(p => p.Y == zone.EndPoint.Position);
 							}
 
 							newMember.LoadWidthRight.Add(new Zone
@@ -259,7 +259,7 @@ namespace Pelvilor.Universal.ViewModels
 						templateType = typeof(WallTemplate);
 						break;
 					}
-				case UniversalDataSystem.Mezzanine:
+				case UniversalDataSystem.Floor:
 					{
 						templateType = typeof(MezzanineTemplate);
 						break;
@@ -274,14 +274,14 @@ namespace Pelvilor.Universal.ViewModels
 				if (UniversalDataSystem == UniversalDataSystem.Roof ||
 					 UniversalDataSystem == UniversalDataSystem.Wall)
 				{
-					ProfileType = ProfileType.CB200_500x20_75;
-					ProfileTypeSecondary = ProfileType.CB200_500x20_75;
+					ProfileType = ProfileType.C;
+					ProfileTypeSecondary = ProfileType.C;
 				}
 
-				if (UniversalDataSystem == UniversalDataSystem.Mezzanine)
+				if (UniversalDataSystem == UniversalDataSystem.Floor)
 				{
-					ProfileType = ProfileType.C400_600x20_400;
-					ProfileTypeSecondary = ProfileType.C400_600x20_400;
+					ProfileType = ProfileType.C;
+					ProfileTypeSecondary = ProfileType.C;
 				}
 
 				var info = new CLogEventInformation()
@@ -534,7 +534,7 @@ namespace Pelvilor.Universal.ViewModels
 				case UniversalDataSystem.Wall:
 					combinationStructure = CombinationStructure.TwoPelvilorsTrimmer;
 					break;
-				case UniversalDataSystem.Mezzanine:
+				case UniversalDataSystem.Floor:
 					combinationStructure = CombinationStructure.TwoPelvilors;  
 					deflectionDirection = DeflectionDirection.Perpendicular;
 					break;

@@ -1,10 +1,13 @@
+using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.ComponentModel;
 using System.Windows;
 using System.Windows.Input;
 using Pelvilor.CalcController;
 using Pelvilor.Common;
+using Pelvilor.Common.Report;
 using Pelvilor.Common.Scene;
 using Pelvilor.DataModel;
 using Pelvilor.DataModel.Purlins;
@@ -107,8 +110,8 @@ namespace Pelvilor.Purlins.ViewModels
         public double PelvilorSnowAcExsdAccuRightLength => this.SnowAcExsdAccuRightLength;
         public double PelvilorSnowAcExsfAccuLeft => this.SnowAcExsfAccuLeft;
 
-        public ProgressViewModel CalculationProgress { get; set; }
-        public ProgressViewModel ProgressViewModel => this.CalculationProgress;
+        public ProgressViewModel CalculationProgress { get => this.Progress; set => this.Progress = value; }
+        public ProgressViewModel ProgressViewModel => this.Progress;
         public ICheckResults CheckResults { get => this.checkResults; set => this.checkResults = value; }
         public OverlapsType Overlaps => this.OverlapsType;
         private string AdvancedAISCVersion => this.CountryCode.ToString();
@@ -119,9 +122,9 @@ namespace Pelvilor.Purlins.ViewModels
         public double SlopeAroundX { get => this.RoofAngle; set => this.RoofAngle = value; }
         public double Data_SlopeAroundX => this.RoofAngle;
         public StabilityRestriction Data_StabilityRestriction => this.PurlinStability;
-        public StabilityRestriction Design { get => this.PurlinStability; set => this.PurlinStability = value; }
-        public bool IsBusy { get; set; }
-        public bool IsCalculating { get => this.IsBusy; set => this.IsBusy = value; }
+        public StabilityRestriction Design { get; set; }
+        public bool IsBusy => this.Progress?.IsBusy ?? false;
+        public bool IsCalculating { get => this.IsBusy; set => this.Progress.IsBusy = value; }
         public bool IsCalculated { get; set; }
         public bool IsOutputVisible => this.checkResults != null;
         public bool IsSupportingDataVisible => !string.IsNullOrEmpty(this.WeightOfBeam);
@@ -223,11 +226,14 @@ namespace Pelvilor.Purlins.ViewModels
         }
 
         public ICommand CalculateCommand { get; }
+        public Func<bool> IsComplete { get => this.IsValid; set => this.IsValid = value; }
+        public bool IsExtendedInputEnabled => this.ExtendedInput;
+        public ICheckResults CalculationResult => this.checkResults;
         public IEnumerable<ListItemData> LoadSituationTypesForComboBox => this.LoadSituationItems;
 
         private void AfterCountrySwitched(CountryCode countryCode) => this.CountryCode = countryCode;
 
-        private void OpenHelp() => Help.ShowHelp("VariableSpan.html");
+        private void OpenHelp() => Help.ShowHelp(HelpTopics.VariableSpanTopic);
 
         /// <summary>Reads a stored application setting by its name.</summary>
         private static class ApplicationSettings
@@ -330,6 +336,7 @@ namespace Pelvilor.Purlins.ViewModels
                 CombinationsAndLoadCases = this.CombinationsAndLoadCases,
                 CalculationSettings = this.CalculationSettings,
                 ProfileDepth = this.ProfileDepth,
+                TestValues = this.TestValues,
             };
 
         public override void SetModel(VariableSpanData model)
@@ -409,6 +416,7 @@ namespace Pelvilor.Purlins.ViewModels
             this.CombinationsAndLoadCases = model.CombinationsAndLoadCases;
             this.CalculationSettings = model.CalculationSettings;
             this.ProfileDepth = model.ProfileDepth;
+            this.TestValues = model.TestValues;
             this.UpdateSpans(model);
         }
 
@@ -470,13 +478,153 @@ namespace Pelvilor.Purlins.ViewModels
         {
             internal const string LOG_ACTION_PDFGENERATE = "PdfGenerate";
         }
+
+        public LoadSituationType LoadSituationType { get => this.LoadSituation; set => this.LoadSituation = value; }
+        public StrutsInputType StrutsInputType { get => this.StrutsInput; set => this.StrutsInput = value; }
+        public StiffnessesType StiffnessesType { get => this.StiffForDefl; set => this.StiffForDefl = value; }
+        public double Climate { get; set; }
+        public double Wind { get; set; }
+        public SandwichPanelData SlsSandwichPanel { get; set; }
+        public SandwichPanelData FlsSandwichPanel { get; set; }
+        /// <summary>The rows of the last results (ResultsViewModel); setting them tells the view a new result stands.</summary>
+        public IList<SpanResultsViewModel> SpanResults
+        {
+            get => this.ResultsViewModel;
+            set
+            {
+                this.ResultsViewModel = value;
+                this.RaisePropertyChanged(nameof(this.CalculationResult));
+            }
+        }
+        public IList<SpanResultsViewModel> SpanRes => this.ResultsViewModel;
+        public bool ShowSpanRes => this.SpanResults != null;
+
+        private VariableSpanCalculation VsController => new VariableSpanCalculation(this);
+
+        private void PrepareNextErrorsValidation() => this.Errors.Clear();
+
+        private void HandleReportAction(DateTime date, ReportBuilderBase.ReportActionType type, Action<string> action) =>
+            action?.Invoke(this.GetProjectItem().FileName.GetValidFileName());
+
+        /// <summary>The calculation that CalculateAsync runs: the screen's own run of VariableSpanController.</summary>
+        private sealed class VariableSpanCalculation
+        {
+            private readonly VariableSpanDataViewModel owner;
+
+            public VariableSpanCalculation(VariableSpanDataViewModel owner) => this.owner = owner;
+
+            public ICheckResults Calculate(VariableSpanData data, string label, CalledFrom calledFrom) =>
+                this.owner.RunCalculation(data, this.owner.cancellationSource?.Token ?? default, null, CultureInfo.CurrentUICulture);
+        }
+
+        private enum CalledFrom
+        {
+            SPLT_Program,
+        }
+
+        /// <summary>A licence refusal met while calculating; caught with the other calculation errors.</summary>
+        public sealed class LicenseControllerException : Exception
+        {
+        }
+
+        /// <summary>A message of the screen's error list, with its help page.</summary>
+        public sealed class HelpMessage
+        {
+            public string Message { get; set; }
+            public string Tooltip { get; set; }
+            public string Topic { get; set; }
+        }
+
+        /// <summary>The defaults of another version's climate and wind inputs; nothing in this version holds them.</summary>
+        private static class ModuleViewModel
+        {
+            internal static double GetDefaultLoad(CountryCode countryCode) => 0d;
+            internal static double GetDefaultWindLoad(CountryCode countryCode) => 0d;
+        }
+
+        /// <summary>The marks ApplyCheckResults sets on a bay's results row.</summary>
+        public partial class SpanResultsViewModel
+        {
+            public bool HasError { get; set; }
+            public bool IsChecked { get; set; }
+            public bool IsCritical { get; set; }
+            public System.Windows.Media.Brush ReducedDeflectionForeground { get; set; }
+
+            public static void SetHasError(SpanResultsViewModel row, bool value) => row.HasError = value;
+            public static void SetFactor(SpanResultsViewModel row, double value) => row.RatioUls = value;
+            public static void SetIsChecked(SpanResultsViewModel row, bool value) => row.IsChecked = value;
+            public static void SetIsCritical(SpanResultsViewModel row, bool value) => row.IsCritical = value;
+            public static double GetRefMIyAndRdMRationSls(SpanResultsViewModel row) => row.RatioSls;
+            public static void SetFgSlsMoment(SpanResultsViewModel row, System.Windows.Media.Brush value) => row.RatioSlsForeground = value;
+            public static void SetInfoMomentSls(SpanResultsViewModel row, string value) => row.TooltipSls = value;
+            public static double GetRefWQZRElaRdWQZRElaRatio(SpanResultsViewModel row) => row.Deflection;
+            public static void SetFgReducedDeflection(SpanResultsViewModel row, System.Windows.Media.Brush value) => row.ReducedDeflectionForeground = value;
+            public static void SetInfoLateral(SpanResultsViewModel row, string value) => row.TooltipUls = value;
+        }
+
+        /// <summary>
+        /// A bay's results over the checked combinations: its factor is the largest ULS ratio of its
+        /// sections, an error a factor above 1, and the critical bay the one with the largest factor.
+        /// </summary>
+        private static class ResultsHelpers
+        {
+            private static IEnumerable<ICheckResultsBay> Bays(int bay, ICheckResults results) =>
+                (results as ICheckResultsVariableSpan)?.CombiResults.Where(c => bay < c.BaysResults.Count).Select(c => c.BaysResults[bay])
+                ?? Enumerable.Empty<ICheckResultsBay>();
+
+            private static double Factor(ICheckResultsBay bay) =>
+                new[] { bay.LeftLap, bay.Span, bay.RightLap, bay.Support }.Where(s => s != null).Select(s => s.RatioUls).DefaultIfEmpty().Max();
+
+            internal static double GetBayFactor(int bay, ICheckResults results) => Bays(bay, results).Select(Factor).DefaultIfEmpty().Max();
+
+            internal static bool HasBayError(int bay, ICheckResults results, out string message, out string tip)
+            {
+                var factor = GetBayFactor(bay, results);
+                message = factor > 1 ? $"{Pelvilor.Resources.Properties.Resources.VSR_Bay} {bay + 1}: {factor:0.00} > 1" : null;
+                tip = message;
+                return message != null;
+            }
+
+            internal static bool IsCriticalCombi(int bay, ICheckResults results, out bool isCritical)
+            {
+                var bays = (results as ICheckResultsVariableSpan)?.CombiResults.Select(c => c.BaysResults.Count).DefaultIfEmpty().Max() ?? 0;
+                var factor = GetBayFactor(bay, results);
+                isCritical = Enumerable.Range(0, bays).All(other => GetBayFactor(other, results) <= factor);
+                return Bays(bay, results).Any();
+            }
+
+            internal static bool IsNegDeflExceeded(int bay, ICheckResults results) => Bays(bay, results).Any(b => b.NegativeDeflStatus == 1);
+        }
     }
 }
 
 namespace Pelvilor.Purlins.ViewModels
 {
+    using System;
+    using System.Collections.Generic;
+    using Pelvilor.Common;
+
     internal static class FileNameExtensions
     {
+        /// <summary>Adds a message to the screen's error list, under no property.</summary>
+        public static void Insert(this IDictionary<string, List<PropertyError>> errors, VariableSpanDataViewModel.HelpMessage message)
+        {
+            if (!errors.TryGetValue(string.Empty, out var list))
+            {
+                errors.Add(string.Empty, list = new List<PropertyError>());
+            }
+
+            list.Add(new PropertyError { Error = message.Message });
+        }
+
+        /// <summary>Drops the results of the previous run before the next one fills the service again.</summary>
+        public static void SaveBeforeCalculate(this Pelvilor.CalcController.Purlins.VariableSpanFemResultsService service, Pelvilor.DataModel.Purlins.VariableSpanData data, string workingDir) =>
+            service.SetFemResults(null);
+
+        /// <summary>The exception as a message of the error list.</summary>
+        public static VariableSpanDataViewModel.HelpMessage GetTranslatedObj(this Exception exception) =>
+            new VariableSpanDataViewModel.HelpMessage { Message = exception.Message, Topic = HelpTopics.VariableSpanTopic };
+
         /// <summary>The name with the characters a file name may not hold removed.</summary>
         public static string GetValidFileName(this string name) =>
             string.Concat(System.IO.Path.GetFileNameWithoutExtension(name).Split(System.IO.Path.GetInvalidFileNameChars()));

@@ -16,6 +16,7 @@ using Pelvilor.DataModel;
 using Pelvilor.DataModel.Purlins;
 using Pelvilor.DataModel.Profiles;
 using Pelvilor.Purlins.Views;
+using VariableSpan = Pelvilor.DataModel.Purlins.VariableSpan;
 using Pelvilor.Resources.Properties;
 
 namespace Pelvilor.Purlins.ViewModels
@@ -64,7 +65,7 @@ namespace Pelvilor.Purlins.ViewModels
 						{
 							Message = msg,
 							Tooltip = tip,
-							Topic = HelpTopics.Purlins_TapVar_Bugs,
+							Topic = HelpTopics.VariableSpanTopic,
 						});
 
 				if (SpanResultsViewModel.GetRefMIyAndRdMRationSls(bayResultsVM) > 1)
@@ -117,7 +118,7 @@ namespace Pelvilor.Purlins.ViewModels
 			EnableSandwichPanelBehindEaves = false;
 			SandwichPanelUplift = true;
 			SandwichPanelDownward = true;
-			LoadSituationType = LoadSituationType.Independent;
+			LoadSituationType = LoadSituationType.All;
 			LoadFactorGravity = 1.0;
 			LoadFactorClimate = 10000.0;
 			// BayNo has to match the eight spans created below. FormatedOverlapForGA then yields
@@ -136,7 +137,7 @@ namespace Pelvilor.Purlins.ViewModels
 			MaxInternalSupport = 200.0;
 			MaxExtensionOverEave = 600.0;
 			OverlapsType = OverlapsType.Standard;
-			LoadSituationType = LoadSituationType.Independent;
+			LoadSituationType = LoadSituationType.All;
 			IsDefaultSandwichPanelDims = false;
 			StiffnessesType = StiffnessesType.UserInput;
 			// The default spans are symmetric: 10 + 12.5 + 12.5 + 9.5 + 9.5 + 12.5 + 12.5 + 10 =
@@ -320,7 +321,7 @@ namespace Pelvilor.Purlins.ViewModels
 			catch (OperationCanceledException)
 			{
 			}
-			catch (CalcControllerException exception)
+			catch (CalculationException exception)
 			{
 				Errors.Insert(exception.GetTranslatedObj());
 			}
@@ -360,7 +361,7 @@ namespace Pelvilor.Purlins.ViewModels
 					var combiResult = combi;
 					for (int i = 0; i < combiResult.BaysResults.Count; i++)
 					{
-						ICheckResultsCombiBay currentBay = combiResult.BaysResults[i];
+						ICheckResultsBay currentBay = combiResult.BaysResults[i];
 						if (currentBay.WuplNegativeDeflStatus == 1)
 						{
 							// Storing i + 1 lets zero mean "not flagged" and gives 1-based bay
