@@ -2675,5 +2675,17 @@ namespace Pelvilor.Resources.Properties
                 return ResourceManager.GetString("wL350Format", resourceCulture);
             }
         }
+
+        public static string TabPurlins {
+            get {
+                return ResourceManager.GetString("TabPurlins", resourceCulture);
+            }
+        }
+
+        public static string ReinforceCCShort {
+            get {
+                return ResourceManager.GetString("ReinforceCCShort", resourceCulture);
+            }
+        }
     }
 }
