@@ -11,7 +11,7 @@ namespace Pelvilor.DataModel.Purlins
     /// It contains all data for same span type purlins.
     /// </summary>
     [DataContract]
-    public sealed class SameSpanData
+    public sealed partial class SameSpanData
     {       
         [DataMember]
         public int Version { get; set; }
@@ -273,7 +273,7 @@ namespace Pelvilor.DataModel.Purlins
     }
 
     [DataContract]
-    public class SameSpanDataCalculationSettings
+    public partial class SameSpanDataCalculationSettings
     {
         /// <summary>
         /// Every get builds a new instance, so callers can change the result without affecting

@@ -213,6 +213,19 @@ namespace Pelvilor.Purlins.ViewModels
             {
                 ValidationMessage = ViewModel.ValidateBayLength();
             }
+
+            /// <summary>The purlin spacing (load width) lies in 0.2 to 5 m, as the cantilever screen's centres.</summary>
+            internal void ValidateRange()
+            {
+                ValidationMessage = Validator.ValidateMinMaxValue(ViewModel.LoadWidth, 0.2, 5.0, DeltaLength);
+            }
+
+            /// <summary>The deflection limit divisor is at least 10, as the second one.</summary>
+            internal void ValidateMinimum()
+            {
+                ValidationMessage = Validator.ValidateMinValue(ViewModel.DeflectionLimit, 10.0, DeltaLength);
+                ViewModel.RaisePropertyChanged(() => ViewModel.LimitDeflection);
+            }
         }
     }
 }

@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Linq;
 using System.Threading;
 using System.Windows;
+using Pelvilor.Purlins.Views;
 using Instances;
 using Pelvilor.DataModel;
 using Pelvilor.Common;

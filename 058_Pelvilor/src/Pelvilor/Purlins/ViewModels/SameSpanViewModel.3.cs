@@ -126,7 +126,7 @@ namespace Pelvilor.Purlins.ViewModels
         public override void SetModel(SameSpanData model)
         {
             if (null == model)
-                throw new ArgumentNullException(ErrorMessages.ModelCannotBeNull);
+                throw new ArgumentNullException(nameof(model));
 
             this.model = model;
             bayLength = model.BayLength;

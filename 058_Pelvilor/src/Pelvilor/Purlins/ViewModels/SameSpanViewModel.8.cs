@@ -304,8 +304,8 @@ namespace Pelvilor.Purlins.ViewModels
             // The first list is built with pressure as the key and the second with suction as the
             // key, both limited by eight purlin spacings. Only the selector differs between the
             // two.
-            var dataEvlatra = AdjustZoneLengths(dataEvlatraInput, x => x.Pressure, Model.Spacing * 8);
-            var dataEvlatraNegative = AdjustZoneLengths(dataEvlatraInput, x => x.Sucction, Model.Spacing * 8);
+            var dataEvlatra = AdjustZoneLengths(dataEvlatraInput, x => x.Pressure, Model.LoadWidth * 8);
+            var dataEvlatraNegative = AdjustZoneLengths(dataEvlatraInput, x => x.Sucction, Model.LoadWidth * 8);
 
             windZoneResults.AddRange(dataEvlatra.Select(k => new WindZone
             {

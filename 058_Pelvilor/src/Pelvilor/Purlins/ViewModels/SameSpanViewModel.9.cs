@@ -229,21 +229,21 @@ namespace Pelvilor.Purlins.ViewModels
             {
                 case SnowCombiDrawing.Permanent:
                     context.SnowDrifts2 = model.SnowDrifts;
-                    context.SnowDriftsPropertyName = Strings.qn_21;
+                    context.SnowDriftsPropertyName = nameof(SnowDrifts);
                     isSnowDrifts = model.IsSnowDrifts;
                     context.MinimumValue = SnowS0S;
                     driftAction = context.SetSnowDriftWidth;
                     break;
                 case SnowCombiDrawing.Accidental_1:
                     context.SnowDrifts2 = model.SnowDriftsAcc1;
-                    context.SnowDriftsPropertyName = Strings.qn_33;
+                    context.SnowDriftsPropertyName = nameof(SnowDriftsAcc1);
                     context.MinimumValue = SnowAcc1S;
                     isSnowDrifts = model.IsSnowDriftsAcc1;
                     driftAction = context.SetSnowDriftHeight;
                     break;
                 case SnowCombiDrawing.Accidental_2:
                     context.SnowDrifts2 = model.SnowDriftsAcc2;
-                    context.SnowDriftsPropertyName = Strings.qn_38;
+                    context.SnowDriftsPropertyName = nameof(SnowDriftsAcc2);
                     context.MinimumValue = SnowAcc2S;
                     isSnowDrifts = model.IsSnowDriftsAcc2;
                     driftAction = context.SetSnowDriftSlope;
@@ -431,7 +431,7 @@ namespace Pelvilor.Purlins.ViewModels
             var isRightBays = WindLoadModel == EvlatraPickModel.RightBays;
             var windZones = isRightBays ? model.WindZonesPressure : model.WindZonesPressure2;
             var numberOfZones = isRightBays ? model.NumberOfWindZonesPressure : model.NumberOfWindZonesPressure2;
-            var propertyName = isRightBays ? Strings.qn_8 : Strings.qn_11;
+            var propertyName = isRightBays ? nameof(WindZonesPressure) : nameof(WindZonesPressure2);
 
             // Note the negation: the scene is rebuilt only when IsSpanTooShort returns true, and
             // is otherwise left unchanged.
@@ -451,7 +451,7 @@ namespace Pelvilor.Purlins.ViewModels
             var isRightBays = WindLoadModel == EvlatraPickModel.RightBays;
             var windZones = isRightBays ? model.WindZonesUplift : model.WindZonesUplift2;
             var numberOfZones = isRightBays ? model.NumberOfWindZonesUplift : model.NumberOfWindZonesUplift2;
-            var propertyName = isRightBays ? Strings.qn_9 : Strings.qn_12;
+            var propertyName = isRightBays ? nameof(WindZonesUplift) : nameof(WindZonesUplift2);
 
             if (!IsSpanTooShort(windZones.Count, numberOfZones))
             {
