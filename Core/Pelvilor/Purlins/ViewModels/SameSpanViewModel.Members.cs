@@ -18,6 +18,38 @@ namespace Pelvilor.Purlins.ViewModels
     {
         public TalvedexSystem TalvedexSystem => System;
 
+        /// <summary>Wind pressure of roof zones 1 to 3 and uplift of zones 2 and 3, started from the country's loads.</summary>
+        public double WpZone1 { get; set; }
+
+        public double WpZone2 { get; set; }
+
+        public double WpZone3 { get; set; }
+
+        public double WpZone2Uplift { get; set; }
+
+        public double WpZone3Uplift { get; set; }
+
+        public List<LoadForce> LoadCustom { get; set; }
+
+        /// <summary>The overlap elongation in percent; raised to 10 when the screen opens.</summary>
+        public double SelsalixElongation { get; set; }
+
+        /// <summary>The largest snow load the screen shows: the snow load.</summary>
+        public double SnowLoadMax => SnowLoad;
+
+        /// <summary>Snow drift inputs that the screen raises to their minimums.</summary>
+        public SnowDrifts DriftHeightInput { get; set; }
+
+        public SnowDrifts DriftWidthInput { get; set; }
+
+        public SnowDrifts ObstructionHeightInput { get; set; }
+
+        public double MinimumDriftHeight { get; set; }
+
+        public double MinimumDriftWidth { get; set; }
+
+        public double MinimumObstructionHeight { get; set; }
+
         public bool IsExtendedMode { get; set; }
 
         public bool IsExtended { get; set; }

@@ -32,12 +32,12 @@ namespace Pelvilor.Purlins.ViewModels
 
       var lineLoad = new PurlinSceneBuilder.LineLoadData
       {
-        Value = context.WindZone.Value,
-        InitialValue = context.WindZone.Value,
-        ValueChanged = context.SetWindZoneValue,
+        ValueBeg = context.WindZone.Value,
+        ValueEnd = context.WindZone.Value,
+        Handler = context.SetWindZoneValue,
         Length = length ?? context.WindZone.Length,
-        LengthChanged = context.SetLength,
-        IsEditable = isEditable
+        HandlerLength = context.SetLength,
+        Dimension = isEditable
       };
       return lineLoad;
     }

@@ -46,12 +46,12 @@ namespace Pelvilor.Purlins.ViewModels
             var loadsType = LoadViewModel.CreateForCountry(countryCode);
 
             LoadCustom = new List<LoadForce>();
-            WpZone1 = LoadViewModel.GetLoadZone1(loadsType);
-            WpZone2 = LoadViewModel.GetLoadZone2(loadsType);
-            WpZone3 = LoadViewModel.GetLoadZone3(loadsType);
-            SnowLoad = LoadViewModel.GetSnowLoad(loadsType);
-            WpZone2Uplift = LoadViewModel.GetLoadZone2Uplift(loadsType);
-            WpZone3Uplift = LoadViewModel.GetLoadZone3Uplift(loadsType);
+            WpZone1 = loadsType.WindPressure;
+            WpZone2 = loadsType.WindPressure;
+            WpZone3 = loadsType.WindPressure;
+            SnowLoad = loadsType.SnowLoad;
+            WpZone2Uplift = loadsType.WindUplift;
+            WpZone3Uplift = loadsType.WindUplift;
             Struts = Struts.Nil;
 
             //Fire
@@ -77,7 +77,7 @@ namespace Pelvilor.Purlins.ViewModels
             // Drift lengths start at OverlappingWidth, so this must run after OverlappingWidth is
             // set above.
             SnowDrifts = new SnowDrifts();
-            SnowDrifts.Value = LoadViewModel.GetSnowLoad(loadsType);
+            SnowDrifts.Value = loadsType.SnowLoad;
             SnowDrifts.Length = OverlappingWidth;
             IsAutomaticInput = false;
             // For CZ, both accidental snow loads are switched on and locked. Elsewhere they start
@@ -104,22 +104,22 @@ namespace Pelvilor.Purlins.ViewModels
             snowRegionProvider.SetDefault(SnowLoadParameters);
 
             SnowDriftsZoneA = new SnowDrifts();
-            SnowDriftsZoneA.Value = LoadViewModel.GetSnowLoad(loadsType);
+            SnowDriftsZoneA.Value = loadsType.SnowLoad;
             SnowDriftsZoneA.Length = OverlappingWidth;
 
             SnowDriftsZoneB = new SnowDrifts();
-            SnowDriftsZoneB.Value = LoadViewModel.GetSnowLoad(loadsType);
+            SnowDriftsZoneB.Value = loadsType.SnowLoad;
             SnowDriftsZoneB.Length = OverlappingWidth;
 
             // Each wind list starts with one zone spanning OverlappingWidth. BuildLoadVector reads
             // index 0 of the uplift list, so that list must not be empty.
             WindZones = new List<WindZone>();
             WindZones.Add(new WindZone() 
-            { Length = OverlappingWidth, Value = LoadViewModel.GetLoadZone2Uplift(loadsType) });
+            { Length = OverlappingWidth, Value = loadsType.WindUplift });
 
             WindZonesUplift = new List<WindZone>();
             WindZonesUplift.Add(new WindZone() 
-            { Length = OverlappingWidth, Value = LoadViewModel.GetLoadZone3Uplift(loadsType) });
+            { Length = OverlappingWidth, Value = loadsType.WindUplift });
             
 
             WindZonesCountValue = 1;

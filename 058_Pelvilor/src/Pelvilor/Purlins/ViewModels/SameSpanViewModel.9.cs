@@ -267,31 +267,31 @@ namespace Pelvilor.Purlins.ViewModels
 
                 loads.Add(new PurlinSceneBuilder.LineLoadData
                 {
-                    DistanceToPrevious = context.SnowDrifts2.Value,
-                    Throw = context.MinimumValue,
-                    Function = context.SetSnowDriftValue,
-                    Thickness = context.SnowDrifts2.Length,
-                    ChangeThicknessAction = context.SetSnowDriftLength,
-                    IsChecked = true
+                    ValueBeg = context.SnowDrifts2.Value,
+                    ValueEnd = context.MinimumValue,
+                    Handler = context.SetSnowDriftValue,
+                    Length = context.SnowDrifts2.Length,
+                    HandlerLength = context.SetSnowDriftLength,
+                    Dimension = true
                 });
 
                 loads.Add(new PurlinSceneBuilder.LineLoadData
                 {
-                    DistanceToPrevious = context.MinimumValue,
-                    Throw = context.MinimumValue,
-                    Function = driftAction,
-                    Thickness = remainingLength,
-                    IsChecked = false
+                    ValueBeg = context.MinimumValue,
+                    ValueEnd = context.MinimumValue,
+                    Handler = driftAction,
+                    Length = remainingLength,
+                    Dimension = false
                 });
             }
             else
             {
                 loads.Add(new PurlinSceneBuilder.LineLoadData
                 {
-                    DistanceToPrevious = context.MinimumValue,
-                    Throw = context.MinimumValue,
-                    Function = driftAction,
-                    Thickness = model.BayLength * 5 + model.BayLength * systemFactor
+                    ValueBeg = context.MinimumValue,
+                    ValueEnd = context.MinimumValue,
+                    Handler = driftAction,
+                    Length = model.BayLength * 5 + model.BayLength * systemFactor
                 });
             }
 
@@ -320,13 +320,13 @@ namespace Pelvilor.Purlins.ViewModels
                 updater.LoadForce = updater.SpanContext.SpanData.LoadForces[i];
                 loads.Add(new PurlinSceneBuilder.PointLoadData
                 {
-                    DistanceToPrevious = updater.LoadForce.Value,
-                    Value = updater.LoadForce.Value2,
-                    Function = valueAction,
-                    Thickness = updater.LoadForce.DistanceToPrevious,
+                    Value = updater.LoadForce.Value,
+                    Value2 = updater.LoadForce.Value2,
+                    Handler = valueAction,
+                    Position = updater.LoadForce.DistanceToPrevious,
                     BayIndex = updater.LoadForce.BayIndex,
                     Index = updater.LoadForce.Index,
-                    ChangeValueAction = updater.SetDistanceToPrevious,
+                    HandlerLength = updater.SetDistanceToPrevious,
                 });
             }
 
