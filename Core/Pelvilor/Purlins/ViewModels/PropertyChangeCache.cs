@@ -9,8 +9,8 @@ namespace Pelvilor.Purlins.ViewModels
     /// </summary>
     internal static class PropertyChangeCache
     {
-        internal static readonly PropertyChangedEventArgs BracketForm = new PropertyChangedEventArgs(nameof(SameSpanViewModel.BracketForm));
-        internal static readonly PropertyChangedEventArgs BracketType = new PropertyChangedEventArgs(nameof(SameSpanViewModel.BracketType));
+        internal static readonly PropertyChangedEventArgs BracketForm = new PropertyChangedEventArgs("BracketForm");
+        internal static readonly PropertyChangedEventArgs BracketType = new PropertyChangedEventArgs("BracketType");
         internal static readonly PropertyChangedEventArgs CalculateWindLoad = new PropertyChangedEventArgs(nameof(SameSpanViewModel.CalculateWindLoad));
         internal static readonly PropertyChangedEventArgs CalculateWindLoad2 = new PropertyChangedEventArgs(nameof(SameSpanViewModel.CalculateWindLoad2));
         internal static readonly PropertyChangedEventArgs CalculationSettings = new PropertyChangedEventArgs(nameof(SameSpanViewModel.CalculationSettings));
@@ -21,9 +21,9 @@ namespace Pelvilor.Purlins.ViewModels
         internal static readonly PropertyChangedEventArgs ChangedArgs12 = new PropertyChangedEventArgs(nameof(SameSpanViewModel.TalvedexSystem));
         internal static readonly PropertyChangedEventArgs CombinationsAndLoadCases = new PropertyChangedEventArgs(nameof(SameSpanViewModel.CombinationsAndLoadCases));
         internal static readonly PropertyChangedEventArgs CombinationsAndLoadCasesDependent = new PropertyChangedEventArgs(nameof(SameSpanViewModel.UserCombinationUsed));
-        internal static readonly PropertyChangedEventArgs DefinitionOfJyLetter = new PropertyChangedEventArgs(nameof(SameSpanViewModel.DefinitionOfJyLetter));
-        internal static readonly PropertyChangedEventArgs Deflection_FundamentalValue = new PropertyChangedEventArgs(nameof(SameSpanViewModel.Deflection_FundamentalValue));
-        internal static readonly PropertyChangedEventArgs Deflection_SlippedForm = new PropertyChangedEventArgs(nameof(SameSpanViewModel.Deflection_SlippedForm));
+        internal static readonly PropertyChangedEventArgs DefinitionOfJyLetter = new PropertyChangedEventArgs("DefinitionOfJyLetter");
+        internal static readonly PropertyChangedEventArgs Deflection_FundamentalValue = new PropertyChangedEventArgs("Deflection_FundamentalValue");
+        internal static readonly PropertyChangedEventArgs Deflection_SlippedForm = new PropertyChangedEventArgs("Deflection_SlippedForm");
         internal static readonly PropertyChangedEventArgs ExtendedData = new PropertyChangedEventArgs(nameof(SameSpanViewModel.ExtendedData));
         internal static readonly PropertyChangedEventArgs ExtendedDataDependent1 = new PropertyChangedEventArgs(nameof(SameSpanViewModel.ExtendedData));
         internal static readonly PropertyChangedEventArgs ExtendedDataDependent2 = new PropertyChangedEventArgs(nameof(SameSpanViewModel.ExtendedData));
@@ -41,11 +41,11 @@ namespace Pelvilor.Purlins.ViewModels
         internal static readonly PropertyChangedEventArgs ExtendedDataDependent14 = new PropertyChangedEventArgs(nameof(SameSpanViewModel.ExtendedData));
         internal static readonly PropertyChangedEventArgs ExtendedDataDependent15 = new PropertyChangedEventArgs(nameof(SameSpanViewModel.ExtendedData));
         internal static readonly PropertyChangedEventArgs ExtendedDataDependent16 = new PropertyChangedEventArgs(nameof(SameSpanViewModel.ExtendedData));
-        internal static readonly PropertyChangedEventArgs FireResistance = new PropertyChangedEventArgs(nameof(SameSpanViewModel.FireResistance));
+        internal static readonly PropertyChangedEventArgs FireResistance = new PropertyChangedEventArgs("FireResistance");
         internal static readonly PropertyChangedEventArgs FireResistanceData = new PropertyChangedEventArgs(nameof(SameSpanViewModel.FireResistanceData));
         internal static readonly PropertyChangedEventArgs FirstStartExtendedInput = new PropertyChangedEventArgs(nameof(SameSpanViewModel.FirstStartExtendedInput));
         internal static readonly PropertyChangedEventArgs IsExtenededOptimization = new PropertyChangedEventArgs(nameof(SameSpanViewModel.IsExtenededOptimization));
-        internal static readonly PropertyChangedEventArgs IsFireResistanceOnLeftLoadedField = new PropertyChangedEventArgs(nameof(SameSpanViewModel.IsFireResistanceOnLeftLoadedField));
+        internal static readonly PropertyChangedEventArgs IsFireResistanceOnLeftLoadedField = new PropertyChangedEventArgs("IsFireResistanceOnLeftLoadedField");
         internal static readonly PropertyChangedEventArgs IsLoadForces = new PropertyChangedEventArgs(nameof(SameSpanViewModel.IsLoadForces));
         internal static readonly PropertyChangedEventArgs IsSnowDrifts = new PropertyChangedEventArgs(nameof(SameSpanViewModel.IsSnowDrifts));
         internal static readonly PropertyChangedEventArgs IsSnowDriftsAcc1 = new PropertyChangedEventArgs(nameof(SameSpanViewModel.IsSnowDriftsAcc1));
@@ -53,16 +53,16 @@ namespace Pelvilor.Purlins.ViewModels
         internal static readonly PropertyChangedEventArgs IsValidWindCalculated = new PropertyChangedEventArgs(nameof(SameSpanViewModel.IsValidWindCalculated));
         internal static readonly PropertyChangedEventArgs IsWindCalculated = new PropertyChangedEventArgs(nameof(SameSpanViewModel.IsWindCalculated));
         internal static readonly PropertyChangedEventArgs LoadForces = new PropertyChangedEventArgs(nameof(SameSpanViewModel.LoadForces));
-        internal static readonly PropertyChangedEventArgs LoadingTypeForm = new PropertyChangedEventArgs(nameof(SameSpanViewModel.LoadingTypeForm));
-        internal static readonly PropertyChangedEventArgs Measure = new PropertyChangedEventArgs(nameof(SameSpanViewModel.Measure));
+        internal static readonly PropertyChangedEventArgs LoadingTypeForm = new PropertyChangedEventArgs("LoadingTypeForm");
+        internal static readonly PropertyChangedEventArgs Measure = new PropertyChangedEventArgs("Measure");
         internal static readonly PropertyChangedEventArgs NumberOfWindZonesPressure = new PropertyChangedEventArgs(nameof(SameSpanViewModel.NumberOfWindZonesPressure));
         internal static readonly PropertyChangedEventArgs NumberOfWindZonesPressure2 = new PropertyChangedEventArgs(nameof(SameSpanViewModel.NumberOfWindZonesPressure2));
         internal static readonly PropertyChangedEventArgs NumberOfWindZonesUplift = new PropertyChangedEventArgs(nameof(SameSpanViewModel.NumberOfWindZonesUplift));
         internal static readonly PropertyChangedEventArgs NumberOfWindZonesUplift2 = new PropertyChangedEventArgs(nameof(SameSpanViewModel.NumberOfWindZonesUplift2));
-        internal static readonly PropertyChangedEventArgs PressureCheck = new PropertyChangedEventArgs(nameof(SameSpanViewModel.PressureCheck));
-        internal static readonly PropertyChangedEventArgs PressureCheckInputDataResultStatus2_Header = new PropertyChangedEventArgs(nameof(SameSpanViewModel.PressureCheckInputDataResultStatus2_Header));
-        internal static readonly PropertyChangedEventArgs PressureCheckInputDataResultStatus_Header = new PropertyChangedEventArgs(nameof(SameSpanViewModel.PressureCheckInputDataResultStatus_Header));
-        internal static readonly PropertyChangedEventArgs Profile = new PropertyChangedEventArgs(nameof(SameSpanViewModel.Profile));
+        internal static readonly PropertyChangedEventArgs PressureCheck = new PropertyChangedEventArgs("PressureCheck");
+        internal static readonly PropertyChangedEventArgs PressureCheckInputDataResultStatus2_Header = new PropertyChangedEventArgs("PressureCheckInputDataResultStatus2_Header");
+        internal static readonly PropertyChangedEventArgs PressureCheckInputDataResultStatus_Header = new PropertyChangedEventArgs("PressureCheckInputDataResultStatus_Header");
+        internal static readonly PropertyChangedEventArgs Profile = new PropertyChangedEventArgs("Profile");
         internal static readonly PropertyChangedEventArgs ProjectNote = new PropertyChangedEventArgs(nameof(SameSpanViewModel.ProjectNote));
         internal static readonly PropertyChangedEventArgs ReferencedWindData = new PropertyChangedEventArgs(nameof(SameSpanViewModel.ReferencedWindData));
         internal static readonly PropertyChangedEventArgs ReinforceProfile = new PropertyChangedEventArgs(nameof(SameSpanViewModel.ReinforceProfile));
@@ -73,13 +73,13 @@ namespace Pelvilor.Purlins.ViewModels
         internal static readonly PropertyChangedEventArgs SnowDrifts = new PropertyChangedEventArgs(nameof(SameSpanViewModel.SnowDrifts));
         internal static readonly PropertyChangedEventArgs SnowDriftsAcc1 = new PropertyChangedEventArgs(nameof(SameSpanViewModel.SnowDriftsAcc1));
         internal static readonly PropertyChangedEventArgs SnowDriftsAcc2 = new PropertyChangedEventArgs(nameof(SameSpanViewModel.SnowDriftsAcc2));
-        internal static readonly PropertyChangedEventArgs SnowZone = new PropertyChangedEventArgs(nameof(SameSpanViewModel.SnowZone));
+        internal static readonly PropertyChangedEventArgs SnowZone = new PropertyChangedEventArgs("SnowZone");
         internal static readonly PropertyChangedEventArgs Struts = new PropertyChangedEventArgs(nameof(SameSpanViewModel.Struts));
-        internal static readonly PropertyChangedEventArgs StrutsYesOrNo = new PropertyChangedEventArgs(nameof(SameSpanViewModel.StrutsYesOrNo));
+        internal static readonly PropertyChangedEventArgs StrutsYesOrNo = new PropertyChangedEventArgs("StrutsYesOrNo");
         internal static readonly PropertyChangedEventArgs SupplementaryLoad = new PropertyChangedEventArgs(nameof(SameSpanViewModel.SupplementaryLoad));
-        internal static readonly PropertyChangedEventArgs UpliftCheckInputDataResultStatus2_Header = new PropertyChangedEventArgs(nameof(SameSpanViewModel.UpliftCheckInputDataResultStatus2_Header));
-        internal static readonly PropertyChangedEventArgs UpliftCheckInputDataResultStatus_Header = new PropertyChangedEventArgs(nameof(SameSpanViewModel.UpliftCheckInputDataResultStatus_Header));
-        internal static readonly PropertyChangedEventArgs Weight = new PropertyChangedEventArgs(nameof(SameSpanViewModel.Weight));
+        internal static readonly PropertyChangedEventArgs UpliftCheckInputDataResultStatus2_Header = new PropertyChangedEventArgs("UpliftCheckInputDataResultStatus2_Header");
+        internal static readonly PropertyChangedEventArgs UpliftCheckInputDataResultStatus_Header = new PropertyChangedEventArgs("UpliftCheckInputDataResultStatus_Header");
+        internal static readonly PropertyChangedEventArgs Weight = new PropertyChangedEventArgs("Weight");
         internal static readonly PropertyChangedEventArgs WindData = new PropertyChangedEventArgs(nameof(SameSpanViewModel.WindData));
         internal static readonly PropertyChangedEventArgs WindPressure = new PropertyChangedEventArgs(nameof(SameSpanViewModel.WindPressure));
         internal static readonly PropertyChangedEventArgs WindUplift = new PropertyChangedEventArgs(nameof(SameSpanViewModel.WindUplift));

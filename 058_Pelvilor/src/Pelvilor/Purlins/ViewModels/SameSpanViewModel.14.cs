@@ -139,11 +139,11 @@ namespace Pelvilor.Purlins.ViewModels
         private void OpenEavesTab()
         {
             IPurlinsTabPageService tabPageService = ServiceLocator.GetInstance<IPurlinsTabPageService>();
-            IControl Module = tabPageService.GetPage(Pelvilor.Purlins.Project.Modules.EavesPurlin);
+            IControl Module = tabPageService.GetViewByModule(Pelvilor.Purlins.Project.Modules.EavesPurlin);
             ITabService tabService = ServiceLocator.GetInstance<ITabService>();
             // The new tab joins the active tab's group, so there must be an active tab.
-            Tab newEavesTab = tabService.NewTab(tabService.ActiveTab.TabGroup, false);
-            newEavesTab.ChangePage(tabPageService.CreatePage(Module, GetCountryCode()));
+            ITab newEavesTab = tabService.NewTab(tabService.ActiveTab.TabGroup, false);
+            newEavesTab.ChangePage(tabPageService.New(Module, GetCountryCode()));
 
             EavesViewModel eavesViewmodel = (EavesViewModel)Module.ViewModel;
 
@@ -252,11 +252,11 @@ namespace Pelvilor.Purlins.ViewModels
         private void OpenCantileverTab()
         {
             IPurlinsTabPageService ss = ServiceLocator.GetInstance<IPurlinsTabPageService>();
-            IControl Module = ss.GetPage(Pelvilor.Purlins.Project.Modules.Cantilever);
+            IControl Module = ss.GetViewByModule(Pelvilor.Purlins.Project.Modules.Cantilever);
             ITabService tabService = ServiceLocator.GetInstance<ITabService>();
             // Opens in the active tab's group, as in the eaves case.
-            Tab newEavesTab = tabService.NewTab(tabService.ActiveTab.TabGroup, false);
-            newEavesTab.ChangePage(ss.CreatePage(Module, GetCountryCode()));
+            ITab newEavesTab = tabService.NewTab(tabService.ActiveTab.TabGroup, false);
+            newEavesTab.ChangePage(ss.New(Module, GetCountryCode()));
 
             CantileverViewModel cantilevervm = (CantileverViewModel)Module.ViewModel;
             cantilevervm.UpdateViewState(ViewState.Cantilever);

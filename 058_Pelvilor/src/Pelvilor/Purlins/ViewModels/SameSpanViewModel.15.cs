@@ -62,17 +62,13 @@ namespace Pelvilor.Purlins.ViewModels
             }
 
             var viewModel = new LoadForcesViewModel(
-                ServiceLocator.GetInstance<IListLoadCasesService>(),
-                ServiceLocator.GetInstance<IDialogService>(),
+                LoadForces ?? new List<LoadForce>(),
+                BayLength,
                 data,
                 CountryCode,
                 typesOfUILoadCases,
                 false,
                 true);
-
-            // The flag is cleared after construction, so changes the user makes in the dialog can
-            // be told apart from those made during setup.
-            viewModel.IsChanged = false;
 
             var dialog = new DialogWindow(false, false) {
                 Width = 900,
@@ -88,9 +84,9 @@ namespace Pelvilor.Purlins.ViewModels
                 // On OK, the defined forces from all sub-view-models replace the stored list
                 // entirely. Clearing checkResults forces a fresh check against the new loads.
                 var preResults = new List<LoadForce>();
-                foreach (var loads in viewModel.LoadForceViewModels)
+                foreach (var loads in viewModel.LoadForces)
                 {
-                    preResults.AddRange(loads.GetDefinedData());
+                    preResults.AddRange(loads.ToLoadForce());
                 }
 
                 LoadForces = preResults;
@@ -101,7 +97,7 @@ namespace Pelvilor.Purlins.ViewModels
 
             // Runs whether the dialog returned OK or Cancel, so the sub-view-models are dropped
             // once the dialog closes.
-            viewModel.LoadForceViewModels.Clear();
+            viewModel.LoadForces.Clear();
         }
 
         private void EditData()
