@@ -5,7 +5,8 @@ namespace Pelvilor.Purlins.ViewModels
     /// <summary>
     /// The change arguments the same-span view model's setters hand to OnSourcePropertyChanged2, one per
     /// property. The ExtendedDataDependent entries stand for the values read from the extended data, which
-    /// no piece names apart: they carry ExtendedData itself, so what is bound to it reads it again.
+    /// no piece names apart: they carry ExtendedData itself, so what is bound to it reads it again. Names that no
+    /// property of this version holds and nothing binds are announced by name.
     /// </summary>
     internal static class PropertyChangeCache
     {

@@ -50,6 +50,16 @@ namespace Pelvilor.Purlins.ViewModels
 
         public double MinimumObstructionHeight { get; set; }
 
+        /// <summary>The uniform snow load each drift drawing falls to: permanent, first and second accidental.</summary>
+        public double SnowS0S => SnowLoad;
+
+        public double SnowAcc1S => SnowLoadAc;
+
+        public double SnowAcc2S => SnowLoadAcc_2;
+
+        /// <summary>Whether the wind zones are laid out symmetrically; a symmetric layout draws non-uniform zones.</summary>
+        public bool IsSymmetrical { get; set; }
+
         public bool IsExtendedMode { get; set; }
 
         public bool IsExtended { get; set; }

@@ -125,7 +125,7 @@ namespace Pelvilor.Purlins.ViewModels
                 string warningPointsName = String.Join(" ,", problemRow.Where(x => !String.IsNullOrEmpty(x)));
                 var negWarning = new NegativeDeflectionWarning();
                 negWarning.Tag = string.Format(Resources.Properties.Resources.VS_NegativedeflectionWarning, warningPointsName);
-                new DialogWindow(isCancelButtonActive: true, modal: false) { Button = MessageBoxButton.OK, Content = negWarning }.ShowDialog();
+                new DialogWindow(true, false) { Button = MessageBoxButton.OK, Content = negWarning }.ShowDialog();
             }
         }
 

@@ -309,20 +309,14 @@ namespace Pelvilor.Purlins.ViewModels
 
             windZoneResults.AddRange(dataEvlatra.Select(k => new WindZone
             {
-                Zone = k.Name.MapWindZoneName(),
-                Pressure = k.Pressure,
-                Suction = k.Sucction,
-                AMSType = k.AMSType,
-                NonAMSLimit = k.NonAMSLimit
+                Value = k.Pressure,
+                Length = k.Length
             }));
 
             windZoneResultsCombined.AddRange(dataEvlatraNegative.Select(k => new WindZone
             {
-                Zone = k.Name.MapWindZoneName(),
-                Pressure = k.Pressure,
-                Suction = k.Sucction,
-                AMSType = k.AMSType,
-                NonAMSLimit = k.NonAMSLimit
+                Value = k.Sucction,
+                Length = k.Length
             }));
         }
 
