@@ -1,4 +1,5 @@
 using Pelvilor.Common;
+using Prism.Commands;
 using System;
 using System.ComponentModel;
 using System.Security;
@@ -94,12 +95,12 @@ namespace App
             // if the user settings are remembered, copy them
             // to class properties
 
-            if (view.RememberUserSettings && !string.IsNullOrEmpty(view.User.UserName))
+            if (view.RememberMe && !string.IsNullOrEmpty(view.UserCredentials.UserName))
             {
-                this.UserName = view.User.UserName;
-                this.ProxyUserName = view.Server.ProxyUserName;
-                this.IpAddress = view.Server.ServerName;
-                this.Port = view.Server.Port;
+                this.UserName = view.UserCredentials.UserName;
+                this.ProxyUserName = view.ProxySettings.UserName;
+                this.IpAddress = view.ProxySettings.IpAddress;
+                this.Port = view.ProxySettings.Port;
             }
             else
             {
@@ -107,8 +108,8 @@ namespace App
                 this.SubmitIsEnabled = false;
             }
 
-            this.KeepUserSignedIn = view.KeepMeSignedIn;
-            this.RememberUser = view.RememberUserSettings;
+            this.KeepUserSignedIn = view.KeepUserSignedIn;
+            this.RememberUser = view.RememberMe;
 
             // Computed once at construction, so the countdown does not update while the dialog
             // stays open.

@@ -11,6 +11,9 @@ namespace App
     using System.Threading;
     using System.Windows;
     using Pelvilor.Common;
+    using Prism.Commands;
+    using MessageBox = Pelvilor.Common.MessageBox;
+    using Window = System.Windows.Window;
 
     internal sealed class ModuleViewModel : INotifyPropertyChanged
     {
@@ -35,8 +38,8 @@ namespace App
                 {
                     // The stored password is protected. It is unprotected into a SecureString and
                     // then turned into plain text for Authenticate.
-                    SecureString secureString = ProtectedStringCodec.UnprotectSecureString(this.Form.Account.Password);
-                    this.profileStore.Authenticate(this.Form.Account.UserName, ProtectedStringCodec.ConvertToPlainText(secureString), true);
+                    SecureString secureString = ProtectedStringCodec.UnprotectSecureString(this.Form.UserCredentials.Password);
+                    this.profileStore.Authenticate(this.Form.UserCredentials.UserName, ProtectedStringCodec.ConvertToPlainText(secureString), true);
                     this.profileStore.Commit();
                     this.profileStore.CheckLicense(false);
                     // If the check fails after re-authenticating, the form is enabled again and

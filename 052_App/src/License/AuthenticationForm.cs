@@ -15,6 +15,7 @@ namespace License
         public bool RememberMe { get; set; }
         public bool KeepUserSignedIn { get; set; }
         public bool SignedIn { get; set; }
+        public bool IsEnabled { get; set; }
     }
 
     public class ProxySettings
