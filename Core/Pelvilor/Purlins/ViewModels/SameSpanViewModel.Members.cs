@@ -269,5 +269,18 @@ namespace Pelvilor.Purlins.ViewModels
                 ViewModel.RaisePropertyChanged(() => ViewModel.LimitDeflection);
             }
         }
+
+        private sealed partial class LengthUpdateContext
+        {
+            /// <summary>A zone length edited in the scene; as the value, a negative length is ignored.</summary>
+            internal void SetLength(double length)
+            {
+                if (length >= 0.0)
+                {
+                    WindZone.Length = length;
+                }
+                ViewModel.RaisePropertiesChanged(PropertyName);
+            }
+        }
     }
 }

@@ -131,6 +131,8 @@ namespace Pelvilor.Purlins.ViewModels
             public bool IsExtendedInput { get; internal set; }
 
             public TalvedexSystem System { get; internal set; }
+
+            public bool KnifeEdgeJoints { get; internal set; }
         }
 
         #endregion
