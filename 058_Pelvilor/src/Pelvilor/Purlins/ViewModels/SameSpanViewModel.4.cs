@@ -40,7 +40,7 @@ namespace Pelvilor.Purlins.ViewModels
                     worksheet.SetValue(5, 5, string.Format("Data version {0}", (object)Assembly.GetExecutingAssembly().GetName().Version));
                     worksheet.SetValue(5, 6, DateTime.Now.ToString(SpanFormResources.Test_date_format));
                     worksheet.SetValue(5, 7, DateTime.Now.ToString(SpanFormResources.Test_time_format));
-                    Func<double, double> func = UnitConverters.SurfaceLoadConverter;
+                    Func<double, double> func = load => load / UnitConverters.SurfaceLoadConverter.Factor;
                     worksheet.SetNumber(8, 5, densityModel.LoadWidth);
                     worksheet.SetNumber(9, 5, densityModel.BayLength);
                     worksheet.SetNumber(10, 5, densityModel.DeflectionLimit);
