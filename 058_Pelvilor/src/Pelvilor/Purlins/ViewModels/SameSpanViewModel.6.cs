@@ -241,8 +241,8 @@ namespace Pelvilor.Purlins.ViewModels
             SnowLoadParameters.RoofAngle = roofAngle;
             // The action type chooses between the basic and the advanced snow module. The drift
             // and basic result paths below both depend on what the dialog returns.
-            var snowLoadViewModel = dialogService.ShowSnowModuleDialog(ViewState.Roof, type == ActionType.SnowLoadBasic ? SnowModuleType.Basic : SnowModuleType.Advanced,
-                CountryCode, loadWidth2, SnowLoadParameters, SnowLoadParameters2, AverageSnowParameters, envelopeValue,  snowLoadQ, isDepsWithTwoMembers);
+            var snowLoadViewModel = dialogService.ShowSnowModuleDialog(ViewState.Roof, type == ActionType.SnowLoadBasic ? 0 : 2,
+                CountryCode, loadWidth2, SnowLoadParameters, IsSnowLoadAc, IsSnowLoadAcc_2, envelopeValue,  snowLoadQ, isDepsWithTwoMembers);
 
             if (snowLoadViewModel != null)
             {
