@@ -29,7 +29,7 @@ namespace Pelvilor.Purlins.ViewModels
 
       // The dialog edits the current CalculationSettings, so it is created first when missing; Fy comes from
       // the country's Z profile table.
-      var dlgModel = new SameSpanSettingsViewModel(CalculationSettings) { Fy = ProfilesZ.GetInstance(CountryCode).Fy };
+      var dlgModel = new SameSpanSettingsViewModel(CalculationSettings) { YieldStrength = ProfilesZ.GetInstance(CountryCode).Fy };
 
       var dlg = new DialogWindow(true) { Title = Resources.Properties.Resources.MenuOptions.Replace("...", string.Empty), Button = MessageBoxButton.OKCancel };
       dlg.Content = new SameSpanOptionsView() { DataContext = dlgModel };
@@ -42,7 +42,7 @@ namespace Pelvilor.Purlins.ViewModels
         var profilesInstance = ProfilesZ.GetInstance(CountryCode);
         // Yield comes from the dialog while the ultimate strength keeps the profile table's
         // existing Fu value.
-        profilesInstance.SetMaterial(dlgModel.GetMaterialData(), profilesInstance.Fu);
+        profilesInstance.SetMaterial(dlgModel.YieldStrength, profilesInstance.Fu);
         // Overlap elongation is written to both the settings and the data so later calculations
         // and reopening agree.
         CalculationSettings.SelsalixElongation = Model.OverlapElongation = dlgModel.GetOverlapElongation();
@@ -73,7 +73,7 @@ namespace Pelvilor.Purlins.ViewModels
     protected override ProjectItemBase CreateProjectItem()
     {
       var module = Modules.SameSpans;
-      var projectItem = module.ToProjectItem();
+      var projectItem = new PurlinsProjectItem(module);
       projectItem.Info = new ProjectInfo() { Module = module.ToString() };
       return projectItem;
     }
