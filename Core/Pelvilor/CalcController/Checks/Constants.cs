@@ -13,5 +13,8 @@ namespace Pelvilor.CalcController.Checks
         public const int QWMEAN = 6;
         public const int SNOWACC1 = 8;
         public const int SNOWACC2 = 9;
+
+        /// <summary>The same-span report's name in the project's working folder, and its log event's action.</summary>
+        public const string TCreportName = "Report";
     }
 }

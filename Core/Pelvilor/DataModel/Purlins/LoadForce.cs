@@ -36,5 +36,9 @@ namespace Pelvilor.DataModel.Purlins
         /// </summary>
         [DataMember]
         public MezzanineFloors.LocalEffectPosition LocalEffect { get; set; }
+
+        /// <summary>A force shown apart from the bay's others; the same-span screen's load list then grows taller.</summary>
+        [DataMember]
+        public bool Separated { get; set; }
     }
 }

@@ -35,6 +35,9 @@ namespace Pelvilor.DataModel.Purlins
         public List<WindZone> WorkingDataZonesCombined { get; set; }
 
         public List<WindZone> WorkingDataZones { get; set; }
+
+        /// <summary>The colour digit of a negative-deflection line the user has not set; a digit under 4 warns of a failing bay.</summary>
+        public const int DefaultNegativeDeflectionColors = 0;
     }
 
     public partial class SameSpanDataCalculationSettings

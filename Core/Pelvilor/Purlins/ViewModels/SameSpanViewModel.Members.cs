@@ -234,6 +234,56 @@ namespace Pelvilor.Purlins.ViewModels
 
         public IEnumerable<ListItemData> WindZonesForPresentation { get; set; }
 
+        /// <summary>The kind of project item this screen edits.</summary>
+        public ModelTypes ItemModelType { get; set; }
+
+        /// <summary>The load of the service access, dropped when the combinations dialog hides the access.</summary>
+        public double? ServiceAccessLoad { get; set; }
+
+        /// <summary>The summary of the loads; a change of a load input drops it.</summary>
+        public string LoadSummary { get; set; }
+
+        /// <summary>The package chosen from the results; new results drop the choice.</summary>
+        public object SelectedPackage { get; set; }
+
+        /// <summary>The sheeting chosen for the roof; a roof angle change drops the choice.</summary>
+        public ListItemData SelectedSheeting { get; set; }
+
+        /// <summary>The restraints of the top and bottom flange in extended mode, one item per bay, the first reset to its default.</summary>
+        public List<ListItemData> TopRestraints { get; } = new List<ListItemData> { new ListItemData { Value = DefaultTopRestraint } };
+
+        public List<ListItemData> BottomRestraints { get; } = new List<ListItemData> { new ListItemData { Value = DefaultBottomRestraint } };
+
+        /// <summary>The sheeting restrains the top flange; the bottom flange is free.</summary>
+        private const StabilityRestriction DefaultTopRestraint = StabilityRestriction.Restrained;
+
+        private const StabilityRestriction DefaultBottomRestraint = StabilityRestriction.NonRestrained;
+
+        /// <summary>The inputs of the extended mode only: a change of one drops simple results.</summary>
+        private static readonly string[] ExtendedFieldnames = { nameof(ProfileDepth), nameof(TopRestraints), nameof(BottomRestraints), nameof(DoubleProfile) };
+
+        /// <summary>An input that only the extended mode shows.</summary>
+        private static bool FieldnamesVisible(string propertyName) => ExtendedFieldnames.Contains(propertyName);
+
+        /// <summary>An input that the extended mode hides: the struts, which its bays set one by one.</summary>
+        private static bool FieldnamesInvisible(string propertyName) => propertyName == nameof(Struts) || propertyName == nameof(IsStrutEnabled);
+
+        /// <summary>The profile depth in mm; the scene draws the member 1/30 of it wide, 1 when no depth is given.</summary>
+        private double System_h => double.TryParse(ProfileDepth, out var depth) && depth > 0 ? depth : 30;
+
+        /// <summary>The label item of a resource string, by the string's name.</summary>
+        internal ListItemData GetItemByName(string name) => new ListItemData(name, Resources.Properties.Resources.ResourceManager.GetString(name) ?? name);
+
+        /// <summary>The fewest bays of a system, as the side rails take it: CP65 2, CP100 5, every other system 1.</summary>
+        private int GetMinBaysNum() => System == TalvedexSystem.CP65 ? 2 : System == TalvedexSystem.CP100 ? 5 : 1;
+
+        /// <summary>The bays are recounted to the given count, or the current one, and raised to the system's fewest.</summary>
+        private void RecalculateBaysCount(int? baysCount)
+        {
+            BaysCount = global::System.Math.Max(baysCount ?? BaysCount, GetMinBaysNum());
+            RaisePropertyChanged(nameof(BaysCountMin));
+        }
+
         private sealed partial class ValidationContext
         {
             public SameSpanViewModel ViewModel;

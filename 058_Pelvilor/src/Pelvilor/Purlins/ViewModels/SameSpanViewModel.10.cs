@@ -460,7 +460,7 @@ namespace Pelvilor.Purlins.ViewModels
       {
         // The stability items are built on first read and reused afterwards.
         if (listItems2 == null)
-          InitPurlinStabilityItems();
+          PopulateStabilityRestrictionList();
 
         return listItems2;
       }

@@ -80,7 +80,7 @@ namespace Pelvilor.Purlins.ViewModels
 
     protected override void OnModuleTabPageCreated(IModuleTabPageContext ctx)
     {
-      UpdateSystem(System);
+      SelectSystem(System);
     }
 
     protected override void OnOpened()

@@ -34,7 +34,7 @@ namespace Pelvilor.Purlins.ViewModels
             var resEnd = SelectedResults.GetBayResult?.Invoke(BayType.End) as ProfileResult;
             var resInter = SelectedResults.GetBayResult?.Invoke(BayType.Inner) as ProfileResult;
 
-            var reportFile = Path.Combine(GetProjectItem().WorkingDir, Constants.TCreportName);
+            var reportFile = Path.Combine(GetProjectItem().WorkingDir, CalcController.Checks.Constants.TCreportName);
             var reportBuilder = new SameSpanReportBuilder(reportFile, GetReportCulture());
 
             var projItem = GetProjectItem();
@@ -54,7 +54,7 @@ namespace Pelvilor.Purlins.ViewModels
             var criticalCombinations = SameSpanController.GetCriticalCombinations(model);
 
             // The index of the last end load case sets how many load cases the report lists.
-            var lastIdx = GetEndLoadCaseIndex(true, model);
+            var lastIdx = GetTypesOfLoadCases(true, model);
 
             var docMark = reportBuilder.BuildReport(model, lastIdx, criticalCombinations, userInfo,
                 projItem.Info,
@@ -63,7 +63,7 @@ namespace Pelvilor.Purlins.ViewModels
             // log event
             var logEventInfo = new CLogEventInformation
             {
-                EventAction = Constants.TCreportName,
+                EventAction = CalcController.Checks.Constants.TCreportName,
                 EventLabel = System.ToString(),
                 StabilityRestriction = model.PurlinStability,
                 FireResistanceType = model.FireResistanceData?.FireResistanceType,

@@ -129,7 +129,7 @@ namespace Pelvilor.Purlins.ViewModels
          // re-raised, so bindings never show results computed for the previous system.
          if (eventData.PropertyName == StringTable.DecodeString(15909))
          {
-            ApplyTalvedexSystem(TalvedexSystem);
+            SelectSystem(TalvedexSystem);
 
             Results = null;
             IsResultValid = false;
