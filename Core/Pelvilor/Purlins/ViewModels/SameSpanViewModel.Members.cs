@@ -284,6 +284,45 @@ namespace Pelvilor.Purlins.ViewModels
             RaisePropertyChanged(nameof(BaysCountMin));
         }
 
+        /// <summary>The snow inputs that the eaves and cantilever screens take over: the altitude and the snow slats.</summary>
+        public SnowLoad InputValues => SnowData;
+
+        /// <summary>The two deflection limits (span divisors), handed on to the eaves and cantilever screens.</summary>
+        public double[] DeflectionLimits => new[] { DeflectionLimit, DeflectionLimit2 };
+
+        /// <summary>The eave inputs handed on to the eaves and cantilever screens, as the user set them.</summary>
+        public double ZedEave { get; set; }
+
+        public double GammaM1 { get; set; } = 1.0;
+
+        public double GammaM1top { get; set; } = 1.0;
+
+        public double MaterialProtectUnit { get; set; }
+
+        public double MaterialEaveDefLimit { get; set; }
+
+        public double LeftEave { get; set; }
+
+        public double RightEave { get; set; }
+
+        public double DistanceFromRightEave { get; set; }
+
+        public double CoatingMaterial { get; set; }
+
+        public double FormingMachineMaxLengthMm { get; set; }
+
+        public bool FormingMachineIsExpandedMode { get; set; }
+
+        public bool IsExpandFlangeToEave { get; set; }
+
+        public bool IsUsedStabilityToRestricted_C { get; set; }
+
+        public bool IsEaveDeflectionLimitationRequired { get; set; }
+
+        public bool IsOverWriteStab_C { get; set; }
+
+        public bool IsWriteStabilityInputsToPDF { get; set; }
+
         private sealed partial class ValidationContext
         {
             public SameSpanViewModel ViewModel;
