@@ -277,14 +277,14 @@ namespace Pelvilor.Purlins.ViewModels {
 			// Only a string UserState replaces the message. Any other non-null type sets the
 			// message to null.
 			if (e.UserState != null) {
-				this.BusyState.Message = e.UserState as string;
+				this.ProgressViewModel.Message = e.UserState as string;
 			}
 
 			// A negative percentage keeps the busy indicator in its current mode, so callers can
 			// report a message without a value.
 			if (e.ProgressPercentage >= 0) {
-				this.BusyState.IsIndeterminate = false;
-				this.BusyState.Value = e.ProgressPercentage;
+				this.ProgressViewModel.IsIndeterminate = false;
+				this.ProgressViewModel.Value = e.ProgressPercentage;
 			}
         }
 

@@ -1,0 +1,94 @@
+using System;
+using System.Collections.Generic;
+using System.Linq.Expressions;
+using System.Reflection;
+using System.Windows;
+using Expression = System.Linq.Expressions.Expression;
+using Pelvilor.CalcController;
+using Pelvilor.Common;
+using Pelvilor.Common.Scene;
+using Pelvilor.DataModel;
+using Pelvilor.DataModel.Purlins;
+using Pelvilor.DataModel.Snow;
+using Pelvilor.DataModel.Wind;
+
+namespace Pelvilor.Purlins.ViewModels
+{
+    /// <summary>
+    /// Members of the eaves purlin view model that its pieces use and no piece holds: the screen's
+    /// inputs and snow-diagram values as notifying properties over the pieces' fields, and the
+    /// smallest helpers its lines call.
+    /// </summary>
+    public partial class EavesViewModel
+    {
+        /// <summary>One snow load of the eaves diagram: the drift value and the basic snow value.</summary>
+        public class ZetLoad
+        {
+            public double SnowValue { get; set; }
+            public double BasicSnowValue { get; set; }
+        }
+
+        /// <summary>One stepped snow load of the diagram: its value and its length.</summary>
+        public class SnowStep
+        {
+            public double Value { get; set; }
+            public double Length { get; set; }
+        }
+
+        private double selectedPS, selectedAccSI1, selectedAccSI2, distanceEavesToRidgeAxis, eavesHeight, pressure, sucction, alfa;
+        private bool distanceEavesToRidgeAxisLock, selctedSI1Lock, selctedSI2Lock, hasPlacementErrors;
+        private ZetLoad selectedZetLoad = new ZetLoad();
+        private SnowStep selectedStep = new SnowStep(), selectedStepAcc1 = new SnowStep(), selectedStepAcc2 = new SnowStep();
+        private WindSnowScene snowScene, basicSnowScene;
+        private LoadViewModel roofLoadViewModel;
+        private WindLoad referencedWindData;
+        private IEnumerable<ListItemData> windZones, wallWindZones;
+
+        /// <summary>Raises PropertyChanged for the name, handing the old and new values to OnPropertyChanged first.</summary>
+        private void Notify(string propertyName, object oldValue = null, object newValue = null)
+        {
+            this.OnPropertyChanged(propertyName, oldValue, newValue);
+            this.RaisePropertyChanged(propertyName);
+        }
+
+        /// <summary>Sets the property that the expression names (also a nested one) on the object it is read from.</summary>
+        private void SetValue<T>(Expression<Func<T>> property, T value)
+        {
+            var member = (MemberExpression)property.Body;
+            object target = Expression.Lambda(member.Expression).Compile().DynamicInvoke();
+            ((PropertyInfo)member.Member).SetValue(target, value);
+        }
+
+        public double SelectedPS { get => selectedPS; set => Set(ref selectedPS, value); }
+        public double SelectedAccSI_1 { get => selectedAccSI1; set => Set(ref selectedAccSI1, value); }
+        public double SelectedAccSI_2 { get => selectedAccSI2; set => Set(ref selectedAccSI2, value); }
+        public double DistanceEavesToRidgeAxis { get => distanceEavesToRidgeAxis; set => Set(ref distanceEavesToRidgeAxis, value); }
+        public double EavesHeight { get => eavesHeight; set => Set(ref eavesHeight, value); }
+        public double Pressure { get => pressure; set => Set(ref pressure, value); }
+        public double Sucction { get => sucction; set => Set(ref sucction, value); }
+        public double Alfa { get => alfa; set => Set(ref alfa, value); }
+        public bool DistanceEavesToRidgeAxisLock { get => distanceEavesToRidgeAxisLock; set => Set(ref distanceEavesToRidgeAxisLock, value); }
+        public bool SelctedSI1Lock { get => selctedSI1Lock; set => Set(ref selctedSI1Lock, value); }
+        public bool SelctedSI2Lock { get => selctedSI2Lock; set => Set(ref selctedSI2Lock, value); }
+        public bool HasPlacementErrors { get => hasPlacementErrors; set => Set(ref hasPlacementErrors, value); }
+        public ZetLoad SelectedZetLoad { get => selectedZetLoad; set => Set(ref selectedZetLoad, value); }
+        public SnowStep SelectedStep { get => selectedStep; set => Set(ref selectedStep, value); }
+        public SnowStep SelectedStepAcc1 { get => selectedStepAcc1; set => Set(ref selectedStepAcc1, value); }
+        public SnowStep SelectedStepAcc2 { get => selectedStepAcc2; set => Set(ref selectedStepAcc2, value); }
+        public WindSnowScene SnowScene { get => snowScene; set => Set(ref snowScene, value); }
+        public WindSnowScene BasicSnowScene { get => basicSnowScene; set => Set(ref basicSnowScene, value); }
+        public LoadViewModel RoofLoad { get => roofLoadViewModel; set => Set(ref roofLoadViewModel, value); }
+        public WindLoad ReferencedWindData { get => referencedWindData; set => Set(ref referencedWindData, value); }
+        public IEnumerable<ListItemData> WindZones { get => windZones; set => Set(ref windZones, value); }
+        public IEnumerable<ListItemData> WallWindZones { get => wallWindZones; set => Set(ref wallWindZones, value); }
+
+        public ProgressViewModel ProgressViewModel { get => progressViewModel; set => Set(ref progressViewModel, value); }
+        public SnowLoad SnowLoad { get => snowLoad; set => Set(ref snowLoad, value); }
+        public WindLoad WindLoad { get => windLoad; set => Set(ref windLoad, value); }
+        public Struts Struts { get => struts; set => Set(ref struts, value); }
+        public LoadViewModel LoadViewModel { get => loadViewModel; set => Set(ref loadViewModel, value); }
+        public ICheckResults CheckResults { get => checkResults; set => Set(ref checkResults, value); }
+        public EavesCalculationSettings CalculationSettings { get => calculationSettings; set => Set(ref calculationSettings, value); }
+        public WallCladdingType WallCladdingType { get => wallCladdingType; set => Set(ref wallCladdingType, value); }
+    }
+}
