@@ -90,5 +90,49 @@ namespace Pelvilor.Purlins.ViewModels
         public ICheckResults CheckResults { get => checkResults; set => Set(ref checkResults, value); }
         public EavesCalculationSettings CalculationSettings { get => calculationSettings; set => Set(ref calculationSettings, value); }
         public WallCladdingType WallCladdingType { get => wallCladdingType; set => Set(ref wallCladdingType, value); }
+        private Visibility isSnowDriftsVisibilityMember;
+        public Visibility IsSnowDriftsVisibility { get => isSnowDriftsVisibilityMember; set => Set(ref isSnowDriftsVisibilityMember, value); }
+        private Visibility extendedInputVisibilityMember;
+        public Visibility ExtendedInputVisibility { get => extendedInputVisibilityMember; set => Set(ref extendedInputVisibilityMember, value); }
+        private Visibility accidentalSnowVisibilityMember;
+        public Visibility AccidentalSnowVisibility { get => accidentalSnowVisibilityMember; set => Set(ref accidentalSnowVisibilityMember, value); }
+        private Visibility systemizationMember;
+        public Visibility Systemization { get => systemizationMember; set => Set(ref systemizationMember, value); }
+        private Visibility briefReportVisibilityMember;
+        public Visibility BriefReportVisibility { get => briefReportVisibilityMember; set => Set(ref briefReportVisibilityMember, value); }
+        private Visibility resultsVisibilityMember;
+        public Visibility ResultsVisibility { get => resultsVisibilityMember; set => Set(ref resultsVisibilityMember, value); }
+        private double firstSpanMember;
+        public double FirstSpan { get => firstSpanMember; set => Set(ref firstSpanMember, value); }
+        private double secondSpanMember;
+        public double SecondSpan { get => secondSpanMember; set => Set(ref secondSpanMember, value); }
+        private double beamLength1Member;
+        public double BeamLength1 { get => beamLength1Member; set => Set(ref beamLength1Member, value); }
+        private double beamLength2Member;
+        public double BeamLength2 { get => beamLength2Member; set => Set(ref beamLength2Member, value); }
+        private double centres1Member;
+        public double Centres1 { get => centres1Member; set => Set(ref centres1Member, value); }
+        private double loadHorizontalDistanceMember;
+        public double LoadHorizontalDistance { get => loadHorizontalDistanceMember; set => Set(ref loadHorizontalDistanceMember, value); }
+        private double panelsEavesDownwardLoadCharacteristicMember;
+        public double PanelsEavesDownwardLoadCharacteristic { get => panelsEavesDownwardLoadCharacteristicMember; set => Set(ref panelsEavesDownwardLoadCharacteristicMember, value); }
+        private double frameDownwardLoadCharacteristicMember;
+        public double FrameDownwardLoadCharacteristic { get => frameDownwardLoadCharacteristicMember; set => Set(ref frameDownwardLoadCharacteristicMember, value); }
+        private double deadEavesLeftMember;
+        public double DeadEavesLeft { get => deadEavesLeftMember; set => Set(ref deadEavesLeftMember, value); }
+        private double deadEavesRightMember;
+        public double DeadEavesRight { get => deadEavesRightMember; set => Set(ref deadEavesRightMember, value); }
+        private double stabilityBracingMinimalSpacingMember;
+        public double StabilityBracingMinimalSpacing { get => stabilityBracingMinimalSpacingMember; set => Set(ref stabilityBracingMinimalSpacingMember, value); }
+        private double maximalBattingDistanceMember;
+        public double MaximalBattingDistance { get => maximalBattingDistanceMember; set => Set(ref maximalBattingDistanceMember, value); }
+        private bool isSnowLoadInExtendedInputMember;
+        public bool IsSnowLoadInExtendedInput { get => isSnowLoadInExtendedInputMember; set => Set(ref isSnowLoadInExtendedInputMember, value); }
+        private bool isSnowDefinedMember;
+        public bool IsSnowDefined { get => isSnowDefinedMember; set => Set(ref isSnowDefinedMember, value); }
+        private bool isMultispanExclusiveMember;
+        public bool IsMultispanExclusive { get => isMultispanExclusiveMember; set => Set(ref isMultispanExclusiveMember, value); }
+        private bool[] isStrutCalculatedMember;
+        public bool[] IsStrutCalculated { get => isStrutCalculatedMember; set => Set(ref isStrutCalculatedMember, value); }
     }
 }

@@ -56,7 +56,7 @@ namespace Pelvilor.Purlins.ViewModels
 
                 // The calculation runs on a pool thread; a cancellation there surfaces at the
                 // await as OperationCanceledException.
-                Task<ICheckResults> entryTask = Task.Factory.StartNew(() => CalculateUtils.CalculateEaves(modelCopy, cancellationToken, progress));
+                Task<ICheckResults> entryTask = Task.Factory.StartNew(() => RunEavesCalculation(modelCopy, cancellationToken, progress));
 
                 var check = await entryTask;
                 

@@ -393,7 +393,7 @@ namespace Pelvilor.Purlins.ViewModels
 			switch (action)
 			{
 				case ActionType.Calculate:
-					this.CalculateAsync();
+					this.OnCalculate(null);
 					break;
 				case ActionType.Cancel:
 					// Cancel does nothing when no calculation has created a token source.
@@ -431,7 +431,7 @@ namespace Pelvilor.Purlins.ViewModels
 
 			var fireResistanceData = this.FireResistanceData;
 
-			var result = dlgService.ShowFireResistanceDialog(fireResistanceData, this.PurlinUtilization, this.CountryCode, false);
+			var result = dlgService.ShowFireResistanceDialog(fireResistanceData, this.StabilityRestriction, this.CountryCode, false);
 			// A null result means the dialog was dismissed, so the data is kept and nothing is
 			// logged.
 			if (result != null)
