@@ -82,7 +82,10 @@ namespace Pelvilor.DataModel
         EE,
         LT,
         SVN,
-        ITN
+        ITN,
+        Korea,
+        Jordan,
+        SriLanka
     };
 
 }

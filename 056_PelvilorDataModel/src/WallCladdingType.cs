@@ -17,6 +17,8 @@ namespace Pelvilor.DataModel
         Wbs,
         WithTrays,
         SandwichWallPanel,
-        LightweightWall
+        LightweightWall,
+        Girt,
+        Suspended_on_heavy_rail
     }
 }

@@ -460,7 +460,7 @@ namespace Pelvilor.Purlins.ViewModels
             {
                 // These four countries never show fire resistance input, whatever the shared store
                 // holds.
-                if (CountryCode == CountryCode.AT || CountryCode == CountryCode.CH || CountryCode == CountryCode.HU || CountryCode == CountryCode.US)
+                if (CountryCode == CountryCode.At || CountryCode == CountryCode.CH || CountryCode == CountryCode.HU || CountryCode == CountryCode.US)
                 {
                     return Visibility.Collapsed;
                 }

@@ -88,12 +88,12 @@ namespace Pelvilor.Purlins.ViewModels
 			};
 			// The Czech code gets an extra eaves cladding case and, at line 90, no snow cases at
 			// all; every other country gets snow by altitude instead.
-			if (model.CountryCode == CountryCode.CZE)
+			if (model.CountryCode == CountryCode.CZ)
 			{
 				workwithList.Add(TypeOfLoadCase.EavesClaffing);
 			}
 			workwithList.Add(TypeOfLoadCase.Eaves);
-			if (model.CountryCode != CountryCode.CZE)
+			if (model.CountryCode != CountryCode.CZ)
 			{
 				if (forSGU)
 				{
@@ -124,7 +124,7 @@ namespace Pelvilor.Purlins.ViewModels
 				{
 					workwithList.Add(TypeOfLoadCase.Accident1Situation);
 				}
-				if (model.IsSnowLoadAcc2 && model.CountryCode == CountryCode.SVK)
+				if (model.IsSnowLoadAcc2 && model.CountryCode == CountryCode.SK)
 				{
 					workwithList.Add(TypeOfLoadCase.Accident2Situation);
 				}
@@ -132,7 +132,7 @@ namespace Pelvilor.Purlins.ViewModels
 			else
 			{
 				workwithList.Add(TypeOfLoadCase.Accident1Situation);
-				if (model.CountryCode == CountryCode.SVK)
+				if (model.CountryCode == CountryCode.SK)
 				{
 					workwithList.Add(TypeOfLoadCase.Accident2Situation);
 				}

@@ -477,7 +477,7 @@ namespace Pelvilor.Purlins.ViewModels
 			cachedListItems = new List<ListItemData>();
 			// These countries, or the NBCPurlin command-line argument, get the two sandwich panel
 			// options on top of restrained and non-restrained.
-			if (this.CountryCode == CountryCode.China || CountryCode == CountryCode.Korea || this.CountryCode == CountryCode.SriLanka || this.CountryCode == CountryCode.Jordan || CommandLineArgs.Contains(Pelvilor.CX.ApplicationConstants.NBCPurlin))
+			if (this.CountryCode == CountryCode.CN || CountryCode == CountryCode.Korea || this.CountryCode == CountryCode.SriLanka || this.CountryCode == CountryCode.Jordan || CommandLineArgs.Contains(Pelvilor.CX.ApplicationConstants.NBCPurlin))
 			{
 				cachedListItems.Add(new ListItemData()
 				{

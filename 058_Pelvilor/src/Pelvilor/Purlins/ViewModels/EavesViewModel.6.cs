@@ -66,9 +66,9 @@ namespace Pelvilor.Purlins.ViewModels
                 otherLCOSELC = true;
             }
 
-            if (GetCountryCode() != CountryCode.usUS)
+            if (GetCountryCode() != CountryCode.US)
             {
-                if (GetCountryCode() == CountryCode.cCZ)
+                if (GetCountryCode() == CountryCode.CZ)
                 {
                     if (GetBuildingData().CombinationsULS.CombinationsFormula != CombinationsFormula.R)
                     {
@@ -159,7 +159,7 @@ namespace Pelvilor.Purlins.ViewModels
             double sucction;
 
             // UK and US
-            if ((CountryCode == CountryCode.ukUK) || (CountryCode == CountryCode.usUS))
+            if ((CountryCode == CountryCode.GB) || (CountryCode == CountryCode.US))
             {
                 if ((type == RadioButtonsRoofType.DE) || (type == RadioButtonsRoofType.IE))
                 {

@@ -246,7 +246,7 @@ namespace Pelvilor.Purlins.ViewModels
                         case WallCladdingType.Sheeting:
                             sheet.SetNumber(22, 18, 1.0);
                             break;
-                        case WallCladdingType.Panel:
+                        case WallCladdingType.Panels:
                             sheet.SetNumber(22, 18, 2.0);
                             break;
                     }
@@ -266,7 +266,7 @@ namespace Pelvilor.Purlins.ViewModels
                     sheet.SetNumber(23, 5, conv(data.WindUplift));
                     // Panel cladding uses the eaves-lining weight and height. Other cladding types
                     // use the cladding weight and wall loading height in the same two cells.
-                    if (data.CladdingType == WallCladdingType.Panel)
+                    if (data.CladdingType == WallCladdingType.Panels)
                     {
                         sheet.SetNumber(24, 5, conv(data.EavesLiningWeight));
                         sheet.SetNumber(25, 5, data.EavesLiningHeight);

@@ -79,7 +79,7 @@ namespace Pelvilor.Purlins.ViewModels
             SnowDrifts = new SnowDrifts();
             // The drift peak starts at the current uniform snow load, so a new drift begins with
             // no jump in load.
-            SnowDrifts.Value = LoadViewModel.SnowLoadValue;
+            SnowDrifts.Value = LoadViewModel.SnowLoad;
             SnowDrifts.Length = 4;
             IsOpeningSnowDriftBottom = false;
 
@@ -103,11 +103,11 @@ namespace Pelvilor.Purlins.ViewModels
             }
 
             SnowCombiDrawing_SnowDriftDistRight = new SnowDrifts();
-            SnowCombiDrawing_SnowDriftDistRight.Value = LoadViewModel.SnowLoadValue;
+            SnowCombiDrawing_SnowDriftDistRight.Value = LoadViewModel.SnowLoad;
             SnowCombiDrawing_SnowDriftDistRight.Length = 4;
 
             SnowCombiDrawing_SnowDriftDistLeftDrawing_Acc2 = new SnowDrifts();
-            SnowCombiDrawing_SnowDriftDistLeftDrawing_Acc2.Value = LoadViewModel.SnowLoadValue;
+            SnowCombiDrawing_SnowDriftDistLeftDrawing_Acc2.Value = LoadViewModel.SnowLoad;
             SnowCombiDrawing_SnowDriftDistLeftDrawing_Acc2.Length = 4;
 
             // The property changes below are raised after every input above is set, so bound views
@@ -207,7 +207,7 @@ namespace Pelvilor.Purlins.ViewModels
         {
             get
             {
-                if (CountryCode == CountryCode.INT
+                if (CountryCode == CountryCode.EN
                     || CountryCode == CountryCode.SK
                     || CountryCode == CountryCode.PL
                     || CountryCode == CountryCode.CZ)
@@ -227,7 +227,7 @@ namespace Pelvilor.Purlins.ViewModels
         {
             get
             {
-                if (CountryCode == CountryCode.INT
+                if (CountryCode == CountryCode.EN
                     || CountryCode == CountryCode.SK
                     || CountryCode == CountryCode.PL
                     || CountryCode == CountryCode.CZ)
@@ -249,7 +249,7 @@ namespace Pelvilor.Purlins.ViewModels
         {
             get
             {
-                if (CountryCode == CountryCode.INT
+                if (CountryCode == CountryCode.EN
                     || CountryCode == CountryCode.SK
                     || CountryCode == CountryCode.PL
                     || CountryCode == CountryCode.CZ)
@@ -271,7 +271,7 @@ namespace Pelvilor.Purlins.ViewModels
         {
             get
             {
-                if (CountryCode == CountryCode.INT
+                if (CountryCode == CountryCode.EN
                     || CountryCode == CountryCode.SK
                     || CountryCode == CountryCode.PL
                     || CountryCode == CountryCode.CZ)
@@ -325,7 +325,7 @@ namespace Pelvilor.Purlins.ViewModels
         {
             get
             {
-                if (CountryCode == CountryCode.INT
+                if (CountryCode == CountryCode.EN
                     || CountryCode == CountryCode.PL
                     || CountryCode == CountryCode.CZ
                     || CountryCode == CountryCode.SK)
@@ -363,7 +363,7 @@ namespace Pelvilor.Purlins.ViewModels
         {
             get
             {
-                if (CountryCode == CountryCode.INT
+                if (CountryCode == CountryCode.EN
                     || CountryCode == CountryCode.PL
                     || CountryCode == CountryCode.CZ
                     || CountryCode == CountryCode.SK)
@@ -421,9 +421,9 @@ namespace Pelvilor.Purlins.ViewModels
                 case SnowCombiDrawing.Permanent:
                     {
                         state.Drifts = SnowDrifts;
-                        state.PropertyName = nameof(LoadViewModel.SnowLoadValue);
+                        state.PropertyName = nameof(LoadViewModel.SnowLoad);
                         hasDrift = IsPermanent_Accidental;
-                        state.MinimumValue = LoadViewModel.SnowLoadValue;
+                        state.MinimumValue = LoadViewModel.SnowLoad;
                         loadIntervalCallback = state.ApplyWindwardSnowLoad;
 
                         break;
