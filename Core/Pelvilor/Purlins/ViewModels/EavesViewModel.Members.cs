@@ -134,5 +134,50 @@ namespace Pelvilor.Purlins.ViewModels
         public bool IsMultispanExclusive { get => isMultispanExclusiveMember; set => Set(ref isMultispanExclusiveMember, value); }
         private bool[] isStrutCalculatedMember;
         public bool[] IsStrutCalculated { get => isStrutCalculatedMember; set => Set(ref isStrutCalculatedMember, value); }
+        private SameSpanData referencedSameSpanMember;
+        public SameSpanData ReferencedSameSpan { get => referencedSameSpanMember; set => Set(ref referencedSameSpanMember, value); }
+        private string referencedSameSpanPathMember;
+        public string ReferencedSameSpanPath { get => referencedSameSpanPathMember; set => Set(ref referencedSameSpanPathMember, value); }
+        private string projectNoteMember;
+        public string ProjectNote { get => projectNoteMember; set => Set(ref projectNoteMember, value); }
+        private string snowButtonToolTipMember;
+        public string SnowButtonToolTip { get => snowButtonToolTipMember; set => Set(ref snowButtonToolTipMember, value); }
+        private string basicSnowButtonToolTipMember;
+        public string BasicSnowButtonToolTip { get => basicSnowButtonToolTipMember; set => Set(ref basicSnowButtonToolTipMember, value); }
+        private SnowDrifts snowCombiDrawing_SnowDriftDistRightMember;
+        public SnowDrifts SnowCombiDrawing_SnowDriftDistRight { get => snowCombiDrawing_SnowDriftDistRightMember; set => Set(ref snowCombiDrawing_SnowDriftDistRightMember, value); }
+        private SnowDrifts snowCombiDrawing_SnowDriftDistLeftDrawing_Acc2Member;
+        public SnowDrifts SnowCombiDrawing_SnowDriftDistLeftDrawing_Acc2 { get => snowCombiDrawing_SnowDriftDistLeftDrawing_Acc2Member; set => Set(ref snowCombiDrawing_SnowDriftDistLeftDrawing_Acc2Member, value); }
+        private double angleMember;
+        public double Angle { get => angleMember; set => Set(ref angleMember, value); }
+        private double accidentalSnowLoad_1Member;
+        public double AccidentalSnowLoad_1 { get => accidentalSnowLoad_1Member; set => Set(ref accidentalSnowLoad_1Member, value); }
+        private double accidentalSnowLoad_2Member;
+        public double AccidentalSnowLoad_2 { get => accidentalSnowLoad_2Member; set => Set(ref accidentalSnowLoad_2Member, value); }
+        private double spansMember;
+        public double Spans { get => spansMember; set => Set(ref spansMember, value); }
+        private double rafterMember;
+        public double Rafter { get => rafterMember; set => Set(ref rafterMember, value); }
+        private bool isPermanent_AccidentalMember;
+        public bool IsPermanent_Accidental { get => isPermanent_AccidentalMember; set => Set(ref isPermanent_AccidentalMember, value); }
+        private bool isPermanentWithAccidental_1_1Member;
+        public bool IsPermanentWithAccidental_1_1 { get => isPermanentWithAccidental_1_1Member; set => Set(ref isPermanentWithAccidental_1_1Member, value); }
+        private bool isPermanentWithAccidental_1_2Member;
+        public bool IsPermanentWithAccidental_1_2 { get => isPermanentWithAccidental_1_2Member; set => Set(ref isPermanentWithAccidental_1_2Member, value); }
+        private bool isVisible_SnowDrawingPermanent_SnowLoadShowAcc1Member;
+        public bool IsVisible_SnowDrawingPermanent_SnowLoadShowAcc1 { get => isVisible_SnowDrawingPermanent_SnowLoadShowAcc1Member; set => Set(ref isVisible_SnowDrawingPermanent_SnowLoadShowAcc1Member, value); }
+        private bool isVisible_SnowDrawingPermanent_SnowLoadShowAcc2Member;
+        public bool IsVisible_SnowDrawingPermanent_SnowLoadShowAcc2 { get => isVisible_SnowDrawingPermanent_SnowLoadShowAcc2Member; set => Set(ref isVisible_SnowDrawingPermanent_SnowLoadShowAcc2Member, value); }
+        private bool hasRoofSlopeChangedForAcc1Member;
+        public bool HasRoofSlopeChangedForAcc1 { get => hasRoofSlopeChangedForAcc1Member; set => Set(ref hasRoofSlopeChangedForAcc1Member, value); }
+        private bool isWindCalculatedMember;
+        public bool IsWindCalculated { get => isWindCalculatedMember; set => Set(ref isWindCalculatedMember, value); }
+        private SandwichPanelData sandwichPanelMember;
+        public SandwichPanelData SandwichPanel { get => sandwichPanelMember; set => Set(ref sandwichPanelMember, value); }
+        private SandwichPanelData internalSandwichPanelMember;
+        public SandwichPanelData InternalSandwichPanel { get => internalSandwichPanelMember; set => Set(ref internalSandwichPanelMember, value); }
+        private Visibility resultVisibilityMember;
+        public Visibility ResultVisibility { get => resultVisibilityMember; set => Set(ref resultVisibilityMember, value); }
+        public IDictionary<ViewState, WindLoad> ViewStates { get; } = new Dictionary<ViewState, WindLoad>();
     }
 }

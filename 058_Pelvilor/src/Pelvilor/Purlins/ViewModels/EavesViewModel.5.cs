@@ -198,7 +198,7 @@ namespace Pelvilor.Purlins.ViewModels
 						if (!isStrutCalculated.SequenceEqual(IsStrutCalculated))
 						{
 							IsStrutCalculated = isStrutCalculated;
-							var newStruts = DataTools.GetStrutsCount(Display);
+							var newStruts = DataTools.GetStrutsCount(Struts);
 							var oldStruts = DataTools.GetStrutsCount(struts);
 							if (!newStruts.IsSubsetOf(oldStruts))
 							{
@@ -405,7 +405,7 @@ namespace Pelvilor.Purlins.ViewModels
                 if (!isStrutCalculated.SequenceEqual(IsStrutCalculated))
                 {
                     IsStrutCalculated = isStrutCalculated;
-                    var newStruts = DataTools.GetStrutsCount(Display);
+                    var newStruts = DataTools.GetStrutsCount(Struts);
                     var oldStruts = DataTools.GetStrutsCount(struts);
                     if (!newStruts.IsSubsetOf(oldStruts))
                     {

@@ -93,8 +93,8 @@ namespace Pelvilor.Purlins.ViewModels
                 SnowRegionProvider snowRegionProvider2 = new SnowRegionProvider(CountryCode);
                 SnowLoad = new SnowLoad();
                 snowRegionProvider2.SetDefault(snowLoad);
-                SnowLoadViewModel.IsSnowLoadAcc2 = true;
-                SnowLoadViewModel.IsSnowLoadAcc1 = true;
+                SnowLoad.IsSnowLoadAcc2 = true;
+                SnowLoad.IsSnowLoadAcc1 = true;
             }
             else
             {
@@ -232,9 +232,9 @@ namespace Pelvilor.Purlins.ViewModels
                     || CountryCode == CountryCode.PL
                     || CountryCode == CountryCode.CZ)
                 {
-                    if (SnowLoadViewModel != null)
+                    if (SnowLoad != null)
                     {
-                        if (SnowLoadViewModel.IsSnowLoadAcc1 || SnowLoadViewModel.IsSnowLoadAcc2)
+                        if (SnowLoad.IsSnowLoadAcc1 || SnowLoad.IsSnowLoadAcc2)
                         {
                             return Visibility.Visible;
                         }
@@ -254,9 +254,9 @@ namespace Pelvilor.Purlins.ViewModels
                     || CountryCode == CountryCode.PL
                     || CountryCode == CountryCode.CZ)
                 {
-                    if (SnowLoadViewModel != null)
+                    if (SnowLoad != null)
                     {
-                        if (SnowLoadViewModel.IsSnowLoadAcc1)
+                        if (SnowLoad.IsSnowLoadAcc1)
                         {
                             return Visibility.Visible;
                         }
@@ -276,7 +276,7 @@ namespace Pelvilor.Purlins.ViewModels
                     || CountryCode == CountryCode.PL
                     || CountryCode == CountryCode.CZ)
                 {
-                    if (SnowLoadViewModel != null && SnowLoadViewModel.IsSnowLoadAcc2)
+                    if (SnowLoad != null && SnowLoad.IsSnowLoadAcc2)
                     {
                         return Visibility.Visible;
                     }
