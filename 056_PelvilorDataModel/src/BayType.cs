@@ -18,7 +18,7 @@ namespace Pelvilor.DataModel
         Butt,
         Scada,
         ColumnStandard,
-        Whole
-
+        Whole,
+        EX1
     }
 }

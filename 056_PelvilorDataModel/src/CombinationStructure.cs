@@ -38,6 +38,8 @@ namespace Pelvilor.DataModel
         WithoutEquipment = 1 << 23,
         OnePelvilor = 1 << 24,
         TwoPelvilorsTrimmer = 1 << 25,
-        TwoPelvilors = 1 << 26
+        TwoPelvilors = 1 << 26,
+        SGN = 1 << 27,
+        BasicWithAccidentalAND = 1 << 28
     }
 }

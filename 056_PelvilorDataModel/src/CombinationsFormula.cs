@@ -13,6 +13,8 @@ namespace Pelvilor.DataModel
         ULS02_SABS,
         Combination,
         ANZ,
-        EuropeEnglish
+        EuropeEnglish,
+        R,
+        Eurocode_731_732
     }
 }

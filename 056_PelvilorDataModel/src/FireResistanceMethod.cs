@@ -26,6 +26,9 @@ namespace Pelvilor.DataModel
         AdvancedMethod, NMin,
         MethodTemperatureReduction,
         Method42,
-        NormTemp
+        NormTemp,
+        air,
+        water,
+        GlassFibre
     }
 }

@@ -18,6 +18,8 @@ namespace Pelvilor.DataModel
         WithConstantNormalForce, WithConstantNormalStress,
         ProtectedSurface,
         UnprotectedSurface,
-        Standard
+        Standard,
+        IntermediateSupports,
+        FFSupport
     }
 }

@@ -43,6 +43,13 @@ namespace Pelvilor.DataModel
         AC, ContinuousElement, HighSandwihPanel, IntoDetail, LiteSandwichPanel, Stress, System, Uninvolved,
         SupportAndCompression,
         Top,
-        Bottom
+        Bottom,
+        Reduced,
+        Wind,
+        Uplift,
+        UnitedRestraining,
+        NonRestrainedSW2,
+        NonRestrainedSW3,
+        FixedUnitedGirth
     }
 }

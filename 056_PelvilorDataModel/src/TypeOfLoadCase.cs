@@ -271,6 +271,18 @@ namespace Pelvilor.DataModel
         MistniYMin,
         ImposedA,
         SnowA,
-        General
+        General,
+        SnowA1,
+        SnowB,
+        Accident1Situation,
+        Accident2Situation,
+        RoofSandwichPanels,
+        RoofLoad,
+        MaxQsUpperLower,
+        GBaseCombi,
+        EavesClaffing,
+        Eaves,
+        Claffing,
+        BiU
     }
 }

@@ -38,6 +38,11 @@ namespace Pelvilor.DataModel
         WindRoof,
         UniversalModuleRoofPurlin,
         UniversalModuleWallGirt,
-        MultiSpan
+        MultiSpan,
+        EavesWind,
+        Calculation_Roof,
+        Calculation_Wall_Roof,
+        Window1A_basic,
+        Window1A_extended
     }
 }

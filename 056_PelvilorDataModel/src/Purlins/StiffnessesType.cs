@@ -18,6 +18,7 @@ namespace Pelvilor.DataModel.Purlins
         qz = 64,
         Deformation,
         Mean,
-        postStressPhase
+        postStressPhase,
+        EffectProposed
     }
 }

@@ -12,6 +12,8 @@ namespace Pelvilor.DataModel.Snow
         AcrossCentres = PerpendicularSnow,
         OneSlope,
         Basic, Drifts,
-        Purlin
+        Purlin,
+        Eaves,
+        Stepped
     }
 }

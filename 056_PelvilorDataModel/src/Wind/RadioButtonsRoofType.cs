@@ -19,6 +19,8 @@ namespace Pelvilor.DataModel.Wind
         Vertical_without_Overhang,
         MultiArch, DualArch, MonoPitched, MultiSpan, SingleMonopitch, DoublePitch, Hipped, Pyramid, Conical, StandingSeamMetalRoof, IsolatedPitchedRoof, CpnetRoof, notnull, nearlyflat, Shed, NewZenit, MonolithArc, GableAttic,
         TwoPitchITME, TwoPitchITMG,
-        Domed
+        Domed,
+        IE,
+        DE
     }
 }

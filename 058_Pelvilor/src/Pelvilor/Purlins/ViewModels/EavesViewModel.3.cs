@@ -33,7 +33,7 @@ namespace Pelvilor.Purlins.ViewModels
 				Altitude = SnowData.Altitude,
 				OneRoofBuilding_SK = model.CombinationsAndLoadCases.OneRoofBuilding_SK,
 				Psi1AndPsi2_SK = model.CombinationsAndLoadCases.Psi1AndPsi2_SK,
-				DeflectionDirection = DeflectionDirection.MinusDown,
+				DeflectionDirection = DeflectionDirection.Downwards,
 				CombinationStructure = CombinationStructure.SGN
 			};
 			// Called with forSGU false, so every snow and accidental case the country allows is

@@ -332,10 +332,10 @@ namespace Pelvilor.Purlins.ViewModels
 					case EvlatraPickModel.Longitudinal:
 						// Wall wind takes the wall result lists, and roof and eaves wind take the
 						// roof result lists, for the same pick direction.
-						zoneResults = windType == ViewState.WallWind ? windLoad.Evlatra.LongitudinalWallWind : windLoad.Evlatra.LongitudinalWind;
+						zoneResults = windType == ViewState.WindWall ? windLoad.Evlatra.LongitudinalWallWind : windLoad.Evlatra.LongitudinalWind;
 						break;
 					case EvlatraPickModel.Transverse:
-						zoneResults = windType == ViewState.WallWind ? windLoad.Evlatra.CrossWallWind : windLoad.Evlatra.CrossWind;
+						zoneResults = windType == ViewState.WindWall ? windLoad.Evlatra.CrossWallWind : windLoad.Evlatra.CrossWind;
 						break;
 					default:
 						throw new ArgumentOutOfRangeException(nameof(windLoad));
@@ -344,7 +344,7 @@ namespace Pelvilor.Purlins.ViewModels
 
 			IEnumerable<ListItemData> zones = WindZonesHelper.GetWindZonesForPresentation(zoneResults);
 			// Wall wind fills WallWindZones only, and the other view states fill WindZones.
-			if (windType == ViewState.WallWind)
+			if (windType == ViewState.WindWall)
 			{
 				WallWindZones = zones;
 				return;
@@ -359,10 +359,10 @@ namespace Pelvilor.Purlins.ViewModels
 			{
 				switch (viewState)
 				{
-					case ViewState.RoofWind:
+					case ViewState.WindRoof:
 					case ViewState.EavesWind:
 						return windLoad.Evlatra.EvlatraPick;
-					case ViewState.WallWind:
+					case ViewState.WindWall:
 						return windLoad.Evlatra.EvlatraPickWall;
 				}
 			}

@@ -94,7 +94,7 @@ namespace Pelvilor.Purlins.ViewModels
 
             OnlineModuleLinkEventArgs message = new OnlineModuleLinkEventArgs
             {
-                Target = LinkModules.SideRails,
+                Target = LinkModules.SideRailsWall,
                 CountryCode = GetCountryCode(),
                 Data = linkData
             };
