@@ -2687,5 +2687,29 @@ namespace Pelvilor.Resources.Properties
                 return ResourceManager.GetString("ReinforceCCShort", resourceCulture);
             }
         }
+
+        public static string MainTabsFile {
+            get {
+                return ResourceManager.GetString("MainTabsFile", resourceCulture);
+            }
+        }
+
+        public static string EVENT_ACTION_WIND_UPDATE_MASTER {
+            get {
+                return ResourceManager.GetString("EVENT_ACTION_WIND_UPDATE_MASTER", resourceCulture);
+            }
+        }
+
+        public static string COMMON_Eaves_purlin_label {
+            get {
+                return ResourceManager.GetString("COMMON_Eaves_purlin_label", resourceCulture);
+            }
+        }
+
+        public static string BinoStatica {
+            get {
+                return ResourceManager.GetString("BinoStatica", resourceCulture);
+            }
+        }
     }
 }

@@ -38,7 +38,10 @@ namespace Pelvilor.DataModel
         WebCrippling = 1 << 17,
         WindowDeflectionActive = 1 << 18,
         ProfileUsageActive = 1 << 19,
-        DeflectionActive = 1 << 20
+        DeflectionActive = 1 << 20,
+        Defl1 = 1 << 21,
+        Defl2 = 1 << 22,
+        Defl3 = 1 << 23
     }
 
 }

@@ -13,9 +13,6 @@ namespace Pelvilor.DataModel.MezzanineFloors
         C2     = 1 << 1,
         C3     = 1 << 2,
         C1_0Struct = 1 << 3,
-        All    = 0b_1111,
-        Defl1 = 1 << 4,
-        Defl2 = 1 << 5,
-        Defl3 = 1 << 6
+        All    = 0b_1111
     }
 }
