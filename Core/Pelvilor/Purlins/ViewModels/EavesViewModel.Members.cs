@@ -26,19 +26,14 @@ namespace Pelvilor.Purlins.ViewModels
         {
             public double SnowValue { get; set; }
             public double BasicSnowValue { get; set; }
-        }
-
-        /// <summary>One stepped snow load of the diagram: its value and its length.</summary>
-        public class SnowStep
-        {
-            public double Value { get; set; }
-            public double Length { get; set; }
+            public double SelectedSI { get; set; }
         }
 
         private double selectedPS, selectedAccSI1, selectedAccSI2, distanceEavesToRidgeAxis, eavesHeight, pressure, sucction, alfa;
         private bool distanceEavesToRidgeAxisLock, selctedSI1Lock, selctedSI2Lock, hasPlacementErrors;
         private ZetLoad selectedZetLoad = new ZetLoad();
-        private SnowStep selectedStep = new SnowStep(), selectedStepAcc1 = new SnowStep(), selectedStepAcc2 = new SnowStep();
+        private SnowDrifts fixingDistance, stabilityBracing, battening;
+        private SnowDrifts selectedStep = new SnowDrifts(), selectedStepAcc1 = new SnowDrifts(), selectedStepAcc2 = new SnowDrifts();
         private WindSnowScene snowScene, basicSnowScene;
         private LoadViewModel roofLoadViewModel;
         private WindLoad referencedWindData;
@@ -66,15 +61,22 @@ namespace Pelvilor.Purlins.ViewModels
         public double EavesHeight { get => eavesHeight; set => Set(ref eavesHeight, value); }
         public double Pressure { get => pressure; set => Set(ref pressure, value); }
         public double Sucction { get => sucction; set => Set(ref sucction, value); }
+        private double snowBase, selectedSC;
+        public double SnowBase { get => snowBase; set => Set(ref snowBase, value); }
+        public double SelectedSC { get => selectedSC; set => Set(ref selectedSC, value); }
         public double Alfa { get => alfa; set => Set(ref alfa, value); }
         public bool DistanceEavesToRidgeAxisLock { get => distanceEavesToRidgeAxisLock; set => Set(ref distanceEavesToRidgeAxisLock, value); }
         public bool SelctedSI1Lock { get => selctedSI1Lock; set => Set(ref selctedSI1Lock, value); }
         public bool SelctedSI2Lock { get => selctedSI2Lock; set => Set(ref selctedSI2Lock, value); }
         public bool HasPlacementErrors { get => hasPlacementErrors; set => Set(ref hasPlacementErrors, value); }
         public ZetLoad SelectedZetLoad { get => selectedZetLoad; set => Set(ref selectedZetLoad, value); }
-        public SnowStep SelectedStep { get => selectedStep; set => Set(ref selectedStep, value); }
-        public SnowStep SelectedStepAcc1 { get => selectedStepAcc1; set => Set(ref selectedStepAcc1, value); }
-        public SnowStep SelectedStepAcc2 { get => selectedStepAcc2; set => Set(ref selectedStepAcc2, value); }
+        /// <summary>The fixing distance, stability bracing and battening spacing: a value that the spans' limits raise.</summary>
+        public SnowDrifts FixingDistance { get => fixingDistance; set => Set(ref fixingDistance, value); }
+        public SnowDrifts StabilityBracing { get => stabilityBracing; set => Set(ref stabilityBracing, value); }
+        public SnowDrifts BatteningSpacing { get => battening; set => Set(ref battening, value); }
+        public SnowDrifts SelectedStep { get => selectedStep; set => Set(ref selectedStep, value); }
+        public SnowDrifts SelectedStepAcc1 { get => selectedStepAcc1; set => Set(ref selectedStepAcc1, value); }
+        public SnowDrifts SelectedStepAcc2 { get => selectedStepAcc2; set => Set(ref selectedStepAcc2, value); }
         public WindSnowScene SnowScene { get => snowScene; set => Set(ref snowScene, value); }
         public WindSnowScene BasicSnowScene { get => basicSnowScene; set => Set(ref basicSnowScene, value); }
         public LoadViewModel RoofLoad { get => roofLoadViewModel; set => Set(ref roofLoadViewModel, value); }
