@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq.Expressions;
 using System.Reflection;
 using System.Windows;
+using System.Windows.Input;
 using Expression = System.Linq.Expressions.Expression;
 using Pelvilor.CalcController;
 using Pelvilor.Common;
@@ -181,5 +182,21 @@ namespace Pelvilor.Purlins.ViewModels
         private Visibility resultVisibilityMember;
         public Visibility ResultVisibility { get => resultVisibilityMember; set => Set(ref resultVisibilityMember, value); }
         public IDictionary<ViewState, WindLoad> ViewStates { get; } = new Dictionary<ViewState, WindLoad>();
+        private string sourceId;
+        public string SourceId { get => sourceId; set => Set(ref sourceId, value); }
+        public ICommand ImportCommand { get; private set; }
+        public ICommand ReferenceCommand { get; private set; }
+        public ICommand ImportWindCommand { get; private set; }
+        public ICommand SideRailsWallLinkCommand { get; private set; }
+        private double tiedHeightMember;
+        public double TiedHeight { get => tiedHeightMember; set => Set(ref tiedHeightMember, value); }
+        private double spanLengthMember;
+        public double SpanLength { get => spanLengthMember; set => Set(ref spanLengthMember, value); }
+        private double loadWidthMember;
+        public double LoadWidth { get => loadWidthMember; set => Set(ref loadWidthMember, value); }
+        private double panelsEavesDownwardLoadMember;
+        public double PanelsEavesDownwardLoad { get => panelsEavesDownwardLoadMember; set => Set(ref panelsEavesDownwardLoadMember, value); }
+        private double panelsDownwardLoadCharacteristicMember;
+        public double PanelsDownwardLoadCharacteristic { get => panelsDownwardLoadCharacteristicMember; set => Set(ref panelsDownwardLoadCharacteristicMember, value); }
     }
 }

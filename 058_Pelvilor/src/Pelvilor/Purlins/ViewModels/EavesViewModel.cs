@@ -121,9 +121,9 @@ namespace Pelvilor.Purlins.ViewModels
 			ActionCommand = new DelegateCommand<ActionType>(ExecuteAction, CanExecuteAction);
 			ApplyRoofWindZoneCommand = new DelegateCommand<EvlatraZoneResult>(HighlightWindZone);
 			ApplyWallWindZoneCommand = new DelegateCommand<EvlatraZoneResult>(SetWallWindZone);
-			ImportCommand = new DelegateCommand<Modules>(OnModuleChanged);
-			ImportWindCommand = new DelegateCommand<ViewState?>(CalculateWindLoad, CanEditSnowLoad);
-			ReferenceCommand = new DelegateCommand<Modules>(ResetWindState, IsModuleEnabled);
+			ImportCommand = new Prism.Commands.DelegateCommand<Modules>(OnModuleChanged);
+			ImportWindCommand = new Prism.Commands.DelegateCommand<ViewState?>(CalculateWindLoad, CanEditSnowLoad);
+			ReferenceCommand = new Prism.Commands.DelegateCommand<Modules>(ResetWindState, IsModuleEnabled);
 			SideRailsWallLinkCommand = new DelegateCommand(LinkOnlineModule, HasNonSandwichCladding);
 			CladdingEditor = new DelegateCommand(OpenCladdingEditor);
 			ExportResultsCommand = new DelegateCommand(ExportCalculationToExcel);
