@@ -198,5 +198,31 @@ namespace Pelvilor.Purlins.ViewModels
         public double PanelsEavesDownwardLoad { get => panelsEavesDownwardLoadMember; set => Set(ref panelsEavesDownwardLoadMember, value); }
         private double panelsDownwardLoadCharacteristicMember;
         public double PanelsDownwardLoadCharacteristic { get => panelsDownwardLoadCharacteristicMember; set => Set(ref panelsDownwardLoadCharacteristicMember, value); }
+        private double wind_BoltRowDistanceMember;
+        public double Wind_BoltRowDistance { get => wind_BoltRowDistanceMember; set => Set(ref wind_BoltRowDistanceMember, value); }
+        private double wind_BoltColumnDistanceMember;
+        public double Wind_BoltColumnDistance { get => wind_BoltColumnDistanceMember; set => Set(ref wind_BoltColumnDistanceMember, value); }
+        private double uplift_BoltRowDistanceMember;
+        public double Uplift_BoltRowDistance { get => uplift_BoltRowDistanceMember; set => Set(ref uplift_BoltRowDistanceMember, value); }
+        private double uplift_BoltColumnDistanceMember;
+        public double Uplift_BoltColumnDistance { get => uplift_BoltColumnDistanceMember; set => Set(ref uplift_BoltColumnDistanceMember, value); }
+        private double swSteelThicknessMember;
+        public double SwSteelThickness { get => swSteelThicknessMember; set => Set(ref swSteelThicknessMember, value); }
+        private double swReductionMember;
+        public double SwReduction { get => swReductionMember; set => Set(ref swReductionMember, value); }
+        private double accidentalSnow_RuleMember;
+        public double AccidentalSnow_Rule { get => accidentalSnow_RuleMember; set => Set(ref accidentalSnow_RuleMember, value); }
+        private double dimensionLMember;
+        public double DimensionL { get => dimensionLMember; set => Set(ref dimensionLMember, value); }
+        private double localInternalTransitionMember;
+        public double LocalInternalTransition { get => localInternalTransitionMember; set => Set(ref localInternalTransitionMember, value); }
+        private bool isOpeningSnowDriftBottomMember;
+        public bool IsOpeningSnowDriftBottom { get => isOpeningSnowDriftBottomMember; set => Set(ref isOpeningSnowDriftBottomMember, value); }
+        private bool membraneActionMember;
+        public bool MembraneAction { get => membraneActionMember; set => Set(ref membraneActionMember, value); }
+        private string windUpliftStrutsHashMember;
+        public string WindUpliftStrutsHash { get => windUpliftStrutsHashMember; set => Set(ref windUpliftStrutsHashMember, value); }
+        private Struts planeMember;
+        public Struts Plane { get => planeMember; set => Set(ref planeMember, value); }
     }
 }
