@@ -577,7 +577,7 @@ namespace Pelvilor.Purlins.ViewModels
 			var userInfo = projItem.GetUserInfo();
 			var projectInfo = projItem.GetProjectInfo(ProjectController);
 			var combinations = EavesController.GetCriticalCombinations(model);
-			var loadCases = this.GetTypeOfLoadCases(true, model);
+			var loadCases = GetTypeOfLoadCases(true, model);
 			var result = downloadHelper.BuildReport(model, loadCases, combinations, userInfo, projItem.Info, projectInfo, this.CheckResults, profileResult, this.CreateCladdingPanel());
 			// The log entry holds the inputs that shaped the report: cladding, stability, fire
 			// protection and extended input.

@@ -198,8 +198,8 @@ namespace Pelvilor.Purlins.ViewModels
 						if (!isStrutCalculated.SequenceEqual(IsStrutCalculated))
 						{
 							IsStrutCalculated = isStrutCalculated;
-							var newStruts = DataTools.GetStrutsCount(Struts);
-							var oldStruts = DataTools.GetStrutsCount(struts);
+							var newStruts = Struts.GetStrutsCount();
+							var oldStruts = struts.GetStrutsCount();
 							if (!newStruts.IsSubsetOf(oldStruts))
 							{
 								Struts = struts;
@@ -405,8 +405,8 @@ namespace Pelvilor.Purlins.ViewModels
                 if (!isStrutCalculated.SequenceEqual(IsStrutCalculated))
                 {
                     IsStrutCalculated = isStrutCalculated;
-                    var newStruts = DataTools.GetStrutsCount(Struts);
-                    var oldStruts = DataTools.GetStrutsCount(struts);
+                    var newStruts = Struts.GetStrutsCount();
+                    var oldStruts = struts.GetStrutsCount();
                     if (!newStruts.IsSubsetOf(oldStruts))
                     {
                         Struts = struts;

@@ -28,7 +28,7 @@ namespace Pelvilor.Purlins.ViewModels
             set
             {
                 model.CladdingType = value;
-                OnPropertyChanged();
+                RaisePropertyChanged();
             }
         }
         public double CladdingWeight
@@ -40,7 +40,7 @@ namespace Pelvilor.Purlins.ViewModels
             set
             {
                 model.CladdingWeight = value;
-                OnPropertyChanged();
+                RaisePropertyChanged();
             }
         }
         public double EavesLiningWeight
@@ -52,7 +52,7 @@ namespace Pelvilor.Purlins.ViewModels
             set
             {
                 model.EavesLiningWeight = value;
-                OnPropertyChanged();
+                RaisePropertyChanged();
             }
         }
         public bool IsGutter
@@ -64,7 +64,7 @@ namespace Pelvilor.Purlins.ViewModels
             set
             {
                 model.IsGutter = value;
-                OnPropertyChanged();
+                RaisePropertyChanged();
             }
         }
         public StabilityRestriction PurlinStability
@@ -76,7 +76,7 @@ namespace Pelvilor.Purlins.ViewModels
             set
             {
                 model.PurlinStability = value;
-                OnPropertyChanged();
+                RaisePropertyChanged();
             }
         }
         public ICheckResults Results
@@ -88,7 +88,7 @@ namespace Pelvilor.Purlins.ViewModels
             set
             {
                 model.Results = value;
-                OnPropertyChanged();
+                RaisePropertyChanged();
             }
         }
 
