@@ -275,7 +275,7 @@ namespace Pelvilor.Purlins.ViewModels
 
 		public override ICheckResults GetResults()
 		{
-			return calculationResult;
+			return checkResults;
 		}
 
 		/// <summary>

@@ -239,7 +239,7 @@ namespace Pelvilor.Purlins.ViewModels
 			// Any change not returned from above invalidates earlier output: results are hidden
 			// and cleared so a stale calculation is never shown against edited input.
 			ResultsVisibility = Visibility.Collapsed;
-			CalculationResults = null;
+			CheckResults = null;
 		}
 
 		protected void OnPropertyChanged(string propertyName, object before, object after)
@@ -435,7 +435,7 @@ namespace Pelvilor.Purlins.ViewModels
 
 			RaisePropertyChanged(propertyName);
 			ResultsVisibility = Visibility.Collapsed;
-			CalculationResults = null;
+			CheckResults = null;
 		}
 
 		private void ResetWindState(Project.Modules moduleName)
