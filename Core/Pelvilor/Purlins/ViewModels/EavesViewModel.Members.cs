@@ -55,6 +55,9 @@ namespace Pelvilor.Purlins.ViewModels
             ((PropertyInfo)member.Member).SetValue(target, value);
         }
 
+        /// <summary>Sets this view model's property of the given name.</summary>
+        private void SetValue(string propertyName, object value) => GetType().GetProperty(propertyName).SetValue(this, value);
+
         public double SelectedPS { get => selectedPS; set => Set(ref selectedPS, value); }
         public double SelectedAccSI_1 { get => selectedAccSI1; set => Set(ref selectedAccSI1, value); }
         public double SelectedAccSI_2 { get => selectedAccSI2; set => Set(ref selectedAccSI2, value); }
@@ -224,5 +227,11 @@ namespace Pelvilor.Purlins.ViewModels
         public string WindUpliftStrutsHash { get => windUpliftStrutsHashMember; set => Set(ref windUpliftStrutsHashMember, value); }
         private Struts planeMember;
         public Struts Plane { get => planeMember; set => Set(ref planeMember, value); }
+        private double lengthMember;
+        public double Length { get => lengthMember; set => Set(ref lengthMember, value); }
+        private double thicknessMember;
+        public double Thickness { get => thicknessMember; set => Set(ref thicknessMember, value); }
+        private int flexuralMembersMember;
+        public int FlexuralMembers { get => flexuralMembersMember; set => Set(ref flexuralMembersMember, value); }
     }
 }
