@@ -82,7 +82,7 @@ namespace Pelvilor.Purlins.ViewModels
 			string zone = null;
 			// Zone pressures are applied before any list checks, so they take effect even when the
 			// zone list is missing or has no matching entry.
-			ApplyRoofZonePressures(windZone, PurlinWindParameters.RoofType);
+			ApplyRoofZonePressures(windZone, WindLoad.RoofType);
 			if (WindZones == null)
 			{
 				return;
@@ -125,7 +125,7 @@ namespace Pelvilor.Purlins.ViewModels
 			this.Sucction = Math.Round(Math.Abs(windZone.Sucction) * 0.1, 0) / 0.1;
 			// The zone mark is stored before the list checks, so it is kept even when the zone
 			// cannot be highlighted.
-			PurlinWindParameters.WallWindZoneMark = windZone.Name;
+			WindLoad.WallWindZoneMark = windZone.Name;
 
 			string zone = null;
 			if (WallWindZones == null)

@@ -146,7 +146,7 @@ namespace Pelvilor.Purlins.ViewModels
                 // same wind data.
                 if (data.IsWindCalculated)
                 {
-                    SetValue(() => WindData, data.WindData);
+                    SetValue(() => WindLoad, data.WindData);
                     ApplyWindZoneResult(ViewState.Calculation_Roof, data.WindData);
                     ApplyWindZoneResult(ViewState.Calculation_Wall_Roof, data.WindData);
                 }
@@ -188,7 +188,7 @@ namespace Pelvilor.Purlins.ViewModels
             // on exact halves).
             SetValue(() => WindUplift, Math.Round(Math.Abs(pressure) * 0.1, 0) / 0.1);
             SetValue(() => WindPressure, Math.Round(Math.Abs(sucction) * 0.1, 0) / 0.1);
-            GetWindData().RoofWindZoneMark = zone.Name;
+            WindLoad.RoofWindZoneMark = zone.Name;
         }
 
         private void ApplyWindZoneResult(ViewState type, WindLoad wind)
