@@ -131,8 +131,8 @@ namespace Pelvilor.Purlins.ViewModels
                 SetValue(() => SpanLength, data.BayLength);
                 SetValue(() => PurlinStability, data.PurlinStability);
                 SetValue(() => RoofAngle, data.RoofAngle);
-                SetValue(() => DeadLoad.RoofDeadLoad, data.DeadLoad);
-                SetValue(() => DeadLoad.AdditionalDeadLoad, data.SupplementaryLoad);
+                SetValue(() => RoofLoad.DeadLoad, data.DeadLoad);
+                SetValue(() => RoofLoad.SupplementaryLoad, data.SupplementaryLoad);
                 SetValue(() => SnowLoad.Pk, data.ImposedLoad);
                 SetValue(() => SnowLoad.UserPk, data.ImposedLoad2);
                 SetValue(() => SnowLoad.Sk, data.SnowLoad);
