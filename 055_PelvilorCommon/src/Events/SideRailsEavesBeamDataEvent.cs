@@ -24,7 +24,14 @@ namespace Pelvilor.Common.Events
             /// </summary>
             Saved,
             SaveModel,
-            SaveOnline
+            SaveOnline,
+            OTHER_CHANGED,
+            SETTING_CHANGED,
+            CALCULATION_FAILED,
+            CALCULATION_SUCCEEDED,
+            BuildingModelinChanged,
+            GetDataRequest,
+            UpdateModel
         }
 
         /// <summary>
