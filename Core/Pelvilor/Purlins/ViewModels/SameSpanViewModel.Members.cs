@@ -18,6 +18,48 @@ namespace Pelvilor.Purlins.ViewModels
     {
         public TalvedexSystem TalvedexSystem => System;
 
+        /// <summary>Wind pressure of roof zones 1 to 3 and uplift of zones 2 and 3, started from the country's loads.</summary>
+        public double WpZone1 { get; set; }
+
+        public double WpZone2 { get; set; }
+
+        public double WpZone3 { get; set; }
+
+        public double WpZone2Uplift { get; set; }
+
+        public double WpZone3Uplift { get; set; }
+
+        public List<LoadForce> LoadCustom { get; set; }
+
+        /// <summary>The overlap elongation in percent; raised to 10 when the screen opens.</summary>
+        public double SelsalixElongation { get; set; }
+
+        /// <summary>The largest snow load the screen shows: the snow load.</summary>
+        public double SnowLoadMax => SnowLoad;
+
+        /// <summary>Snow drift inputs that the screen raises to their minimums.</summary>
+        public SnowDrifts DriftHeightInput { get; set; }
+
+        public SnowDrifts DriftWidthInput { get; set; }
+
+        public SnowDrifts ObstructionHeightInput { get; set; }
+
+        public double MinimumDriftHeight { get; set; }
+
+        public double MinimumDriftWidth { get; set; }
+
+        public double MinimumObstructionHeight { get; set; }
+
+        /// <summary>The uniform snow load each drift drawing falls to: permanent, first and second accidental.</summary>
+        public double SnowS0S => SnowLoad;
+
+        public double SnowAcc1S => SnowLoadAc;
+
+        public double SnowAcc2S => SnowLoadAcc_2;
+
+        /// <summary>Whether the wind zones are laid out symmetrically; a symmetric layout draws non-uniform zones.</summary>
+        public bool IsSymmetrical { get; set; }
+
         public bool IsExtendedMode { get; set; }
 
         public bool IsExtended { get; set; }
@@ -212,6 +254,32 @@ namespace Pelvilor.Purlins.ViewModels
             internal void UpdateValidationState()
             {
                 ValidationMessage = ViewModel.ValidateBayLength();
+            }
+
+            /// <summary>The purlin spacing (load width) lies in 0.2 to 5 m, as the cantilever screen's centres.</summary>
+            internal void ValidateRange()
+            {
+                ValidationMessage = Validator.ValidateMinMaxValue(ViewModel.LoadWidth, 0.2, 5.0, DeltaLength);
+            }
+
+            /// <summary>The deflection limit divisor is at least 10, as the second one.</summary>
+            internal void ValidateMinimum()
+            {
+                ValidationMessage = Validator.ValidateMinValue(ViewModel.DeflectionLimit, 10.0, DeltaLength);
+                ViewModel.RaisePropertyChanged(() => ViewModel.LimitDeflection);
+            }
+        }
+
+        private sealed partial class LengthUpdateContext
+        {
+            /// <summary>A zone length edited in the scene; as the value, a negative length is ignored.</summary>
+            internal void SetLength(double length)
+            {
+                if (length >= 0.0)
+                {
+                    WindZone.Length = length;
+                }
+                ViewModel.RaisePropertiesChanged(PropertyName);
             }
         }
     }

@@ -229,21 +229,21 @@ namespace Pelvilor.Purlins.ViewModels
             {
                 case SnowCombiDrawing.Permanent:
                     context.SnowDrifts2 = model.SnowDrifts;
-                    context.SnowDriftsPropertyName = Strings.qn_21;
+                    context.SnowDriftsPropertyName = nameof(SnowDrifts);
                     isSnowDrifts = model.IsSnowDrifts;
                     context.MinimumValue = SnowS0S;
                     driftAction = context.SetSnowDriftWidth;
                     break;
                 case SnowCombiDrawing.Accidental_1:
                     context.SnowDrifts2 = model.SnowDriftsAcc1;
-                    context.SnowDriftsPropertyName = Strings.qn_33;
+                    context.SnowDriftsPropertyName = nameof(SnowDriftsAcc1);
                     context.MinimumValue = SnowAcc1S;
                     isSnowDrifts = model.IsSnowDriftsAcc1;
                     driftAction = context.SetSnowDriftHeight;
                     break;
                 case SnowCombiDrawing.Accidental_2:
                     context.SnowDrifts2 = model.SnowDriftsAcc2;
-                    context.SnowDriftsPropertyName = Strings.qn_38;
+                    context.SnowDriftsPropertyName = nameof(SnowDriftsAcc2);
                     context.MinimumValue = SnowAcc2S;
                     isSnowDrifts = model.IsSnowDriftsAcc2;
                     driftAction = context.SetSnowDriftSlope;
@@ -267,31 +267,31 @@ namespace Pelvilor.Purlins.ViewModels
 
                 loads.Add(new PurlinSceneBuilder.LineLoadData
                 {
-                    DistanceToPrevious = context.SnowDrifts2.Value,
-                    Throw = context.MinimumValue,
-                    Function = context.SetSnowDriftValue,
-                    Thickness = context.SnowDrifts2.Length,
-                    ChangeThicknessAction = context.SetSnowDriftLength,
-                    IsChecked = true
+                    ValueBeg = context.SnowDrifts2.Value,
+                    ValueEnd = context.MinimumValue,
+                    Handler = context.SetSnowDriftValue,
+                    Length = context.SnowDrifts2.Length,
+                    HandlerLength = context.SetSnowDriftLength,
+                    Dimension = true
                 });
 
                 loads.Add(new PurlinSceneBuilder.LineLoadData
                 {
-                    DistanceToPrevious = context.MinimumValue,
-                    Throw = context.MinimumValue,
-                    Function = driftAction,
-                    Thickness = remainingLength,
-                    IsChecked = false
+                    ValueBeg = context.MinimumValue,
+                    ValueEnd = context.MinimumValue,
+                    Handler = driftAction,
+                    Length = remainingLength,
+                    Dimension = false
                 });
             }
             else
             {
                 loads.Add(new PurlinSceneBuilder.LineLoadData
                 {
-                    DistanceToPrevious = context.MinimumValue,
-                    Throw = context.MinimumValue,
-                    Function = driftAction,
-                    Thickness = model.BayLength * 5 + model.BayLength * systemFactor
+                    ValueBeg = context.MinimumValue,
+                    ValueEnd = context.MinimumValue,
+                    Handler = driftAction,
+                    Length = model.BayLength * 5 + model.BayLength * systemFactor
                 });
             }
 
@@ -320,13 +320,13 @@ namespace Pelvilor.Purlins.ViewModels
                 updater.LoadForce = updater.SpanContext.SpanData.LoadForces[i];
                 loads.Add(new PurlinSceneBuilder.PointLoadData
                 {
-                    DistanceToPrevious = updater.LoadForce.Value,
-                    Value = updater.LoadForce.Value2,
-                    Function = valueAction,
-                    Thickness = updater.LoadForce.DistanceToPrevious,
+                    Value = updater.LoadForce.Value,
+                    Value2 = updater.LoadForce.Value2,
+                    Handler = valueAction,
+                    Position = updater.LoadForce.DistanceToPrevious,
                     BayIndex = updater.LoadForce.BayIndex,
                     Index = updater.LoadForce.Index,
-                    ChangeValueAction = updater.SetDistanceToPrevious,
+                    HandlerLength = updater.SetDistanceToPrevious,
                 });
             }
 
@@ -431,7 +431,7 @@ namespace Pelvilor.Purlins.ViewModels
             var isRightBays = WindLoadModel == EvlatraPickModel.RightBays;
             var windZones = isRightBays ? model.WindZonesPressure : model.WindZonesPressure2;
             var numberOfZones = isRightBays ? model.NumberOfWindZonesPressure : model.NumberOfWindZonesPressure2;
-            var propertyName = isRightBays ? Strings.qn_8 : Strings.qn_11;
+            var propertyName = isRightBays ? nameof(WindZonesPressure) : nameof(WindZonesPressure2);
 
             // Note the negation: the scene is rebuilt only when IsSpanTooShort returns true, and
             // is otherwise left unchanged.
@@ -451,7 +451,7 @@ namespace Pelvilor.Purlins.ViewModels
             var isRightBays = WindLoadModel == EvlatraPickModel.RightBays;
             var windZones = isRightBays ? model.WindZonesUplift : model.WindZonesUplift2;
             var numberOfZones = isRightBays ? model.NumberOfWindZonesUplift : model.NumberOfWindZonesUplift2;
-            var propertyName = isRightBays ? Strings.qn_9 : Strings.qn_12;
+            var propertyName = isRightBays ? nameof(WindZonesUplift) : nameof(WindZonesUplift2);
 
             if (!IsSpanTooShort(windZones.Count, numberOfZones))
             {
