@@ -82,7 +82,7 @@ namespace Pelvilor.Purlins.ViewModels
 			string zone = null;
 			// Zone pressures are applied before any list checks, so they take effect even when the
 			// zone list is missing or has no matching entry.
-			ApplyRoofZonePressures(windZone, PurlinWindParameters.RoofType);
+			ApplyRoofZonePressures(windZone, WindLoad.RoofType);
 			if (WindZones == null)
 			{
 				return;
@@ -125,7 +125,7 @@ namespace Pelvilor.Purlins.ViewModels
 			this.Sucction = Math.Round(Math.Abs(windZone.Sucction) * 0.1, 0) / 0.1;
 			// The zone mark is stored before the list checks, so it is kept even when the zone
 			// cannot be highlighted.
-			PurlinWindParameters.WallWindZoneMark = windZone.Name;
+			WindLoad.WallWindZoneMark = windZone.Name;
 
 			string zone = null;
 			if (WallWindZones == null)
@@ -332,10 +332,10 @@ namespace Pelvilor.Purlins.ViewModels
 					case EvlatraPickModel.Longitudinal:
 						// Wall wind takes the wall result lists, and roof and eaves wind take the
 						// roof result lists, for the same pick direction.
-						zoneResults = windType == ViewState.WallWind ? windLoad.Evlatra.LongitudinalWallWind : windLoad.Evlatra.LongitudinalWind;
+						zoneResults = windType == ViewState.WindWall ? windLoad.Evlatra.LongitudinalWallWind : windLoad.Evlatra.LongitudinalWind;
 						break;
 					case EvlatraPickModel.Transverse:
-						zoneResults = windType == ViewState.WallWind ? windLoad.Evlatra.CrossWallWind : windLoad.Evlatra.CrossWind;
+						zoneResults = windType == ViewState.WindWall ? windLoad.Evlatra.CrossWallWind : windLoad.Evlatra.CrossWind;
 						break;
 					default:
 						throw new ArgumentOutOfRangeException(nameof(windLoad));
@@ -344,7 +344,7 @@ namespace Pelvilor.Purlins.ViewModels
 
 			IEnumerable<ListItemData> zones = WindZonesHelper.GetWindZonesForPresentation(zoneResults);
 			// Wall wind fills WallWindZones only, and the other view states fill WindZones.
-			if (windType == ViewState.WallWind)
+			if (windType == ViewState.WindWall)
 			{
 				WallWindZones = zones;
 				return;
@@ -359,10 +359,10 @@ namespace Pelvilor.Purlins.ViewModels
 			{
 				switch (viewState)
 				{
-					case ViewState.RoofWind:
+					case ViewState.WindRoof:
 					case ViewState.EavesWind:
 						return windLoad.Evlatra.EvlatraPick;
-					case ViewState.WallWind:
+					case ViewState.WindWall:
 						return windLoad.Evlatra.EvlatraPickWall;
 				}
 			}
@@ -393,7 +393,7 @@ namespace Pelvilor.Purlins.ViewModels
 			switch (action)
 			{
 				case ActionType.Calculate:
-					this.CalculateAsync();
+					this.OnCalculate(null);
 					break;
 				case ActionType.Cancel:
 					// Cancel does nothing when no calculation has created a token source.
@@ -431,7 +431,7 @@ namespace Pelvilor.Purlins.ViewModels
 
 			var fireResistanceData = this.FireResistanceData;
 
-			var result = dlgService.ShowFireResistanceDialog(fireResistanceData, this.PurlinUtilization, this.CountryCode, false);
+			var result = dlgService.ShowFireResistanceDialog(fireResistanceData, this.stabilityRestriction, this.CountryCode, false);
 			// A null result means the dialog was dismissed, so the data is kept and nothing is
 			// logged.
 			if (result != null)
@@ -477,7 +477,7 @@ namespace Pelvilor.Purlins.ViewModels
 			cachedListItems = new List<ListItemData>();
 			// These countries, or the NBCPurlin command-line argument, get the two sandwich panel
 			// options on top of restrained and non-restrained.
-			if (this.CountryCode == CountryCode.China || CountryCode == CountryCode.Korea || this.CountryCode == CountryCode.SriLanka || this.CountryCode == CountryCode.Jordan || CommandLineArgs.Contains(Pelvilor.CX.ApplicationConstants.NBCPurlin))
+			if (this.CountryCode == CountryCode.CN || CountryCode == CountryCode.Korea || this.CountryCode == CountryCode.SriLanka || this.CountryCode == CountryCode.Jordan || CommandLineArgs.Contains(Pelvilor.CX.ApplicationConstants.NBCPurlin))
 			{
 				cachedListItems.Add(new ListItemData()
 				{
@@ -577,7 +577,7 @@ namespace Pelvilor.Purlins.ViewModels
 			var userInfo = projItem.GetUserInfo();
 			var projectInfo = projItem.GetProjectInfo(ProjectController);
 			var combinations = EavesController.GetCriticalCombinations(model);
-			var loadCases = this.GetTypeOfLoadCases(true, model);
+			var loadCases = GetTypeOfLoadCases(true, model);
 			var result = downloadHelper.BuildReport(model, loadCases, combinations, userInfo, projItem.Info, projectInfo, this.CheckResults, profileResult, this.CreateCladdingPanel());
 			// The log entry holds the inputs that shaped the report: cladding, stability, fire
 			// protection and extended input.

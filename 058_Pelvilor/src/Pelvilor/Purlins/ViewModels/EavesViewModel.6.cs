@@ -66,9 +66,9 @@ namespace Pelvilor.Purlins.ViewModels
                 otherLCOSELC = true;
             }
 
-            if (GetCountryCode() != CountryCode.usUS)
+            if (GetCountryCode() != CountryCode.US)
             {
-                if (GetCountryCode() == CountryCode.cCZ)
+                if (GetCountryCode() == CountryCode.CZ)
                 {
                     if (GetBuildingData().CombinationsULS.CombinationsFormula != CombinationsFormula.R)
                     {
@@ -94,7 +94,7 @@ namespace Pelvilor.Purlins.ViewModels
 
             OnlineModuleLinkEventArgs message = new OnlineModuleLinkEventArgs
             {
-                Target = LinkModules.SideRails,
+                Target = LinkModules.SideRailsWall,
                 CountryCode = GetCountryCode(),
                 Data = linkData
             };
@@ -131,8 +131,8 @@ namespace Pelvilor.Purlins.ViewModels
                 SetValue(() => SpanLength, data.BayLength);
                 SetValue(() => PurlinStability, data.PurlinStability);
                 SetValue(() => RoofAngle, data.RoofAngle);
-                SetValue(() => DeadLoad.RoofDeadLoad, data.DeadLoad);
-                SetValue(() => DeadLoad.AdditionalDeadLoad, data.SupplementaryLoad);
+                SetValue(() => RoofLoad.DeadLoad, data.DeadLoad);
+                SetValue(() => RoofLoad.SupplementaryLoad, data.SupplementaryLoad);
                 SetValue(() => SnowLoad.Pk, data.ImposedLoad);
                 SetValue(() => SnowLoad.UserPk, data.ImposedLoad2);
                 SetValue(() => SnowLoad.Sk, data.SnowLoad);
@@ -146,7 +146,7 @@ namespace Pelvilor.Purlins.ViewModels
                 // same wind data.
                 if (data.IsWindCalculated)
                 {
-                    SetValue(() => WindData, data.WindData);
+                    SetValue(() => WindLoad, data.WindData);
                     ApplyWindZoneResult(ViewState.Calculation_Roof, data.WindData);
                     ApplyWindZoneResult(ViewState.Calculation_Wall_Roof, data.WindData);
                 }
@@ -159,7 +159,7 @@ namespace Pelvilor.Purlins.ViewModels
             double sucction;
 
             // UK and US
-            if ((CountryCode == CountryCode.ukUK) || (CountryCode == CountryCode.usUS))
+            if ((CountryCode == CountryCode.GB) || (CountryCode == CountryCode.US))
             {
                 if ((type == RadioButtonsRoofType.DE) || (type == RadioButtonsRoofType.IE))
                 {
@@ -188,7 +188,7 @@ namespace Pelvilor.Purlins.ViewModels
             // on exact halves).
             SetValue(() => WindUplift, Math.Round(Math.Abs(pressure) * 0.1, 0) / 0.1);
             SetValue(() => WindPressure, Math.Round(Math.Abs(sucction) * 0.1, 0) / 0.1);
-            GetWindData().RoofWindZoneMark = zone.Name;
+            WindLoad.RoofWindZoneMark = zone.Name;
         }
 
         private void ApplyWindZoneResult(ViewState type, WindLoad wind)

@@ -28,7 +28,7 @@ namespace Pelvilor.Purlins.ViewModels
             set
             {
                 model.CladdingType = value;
-                OnPropertyChanged();
+                RaisePropertyChanged();
             }
         }
         public double CladdingWeight
@@ -40,7 +40,7 @@ namespace Pelvilor.Purlins.ViewModels
             set
             {
                 model.CladdingWeight = value;
-                OnPropertyChanged();
+                RaisePropertyChanged();
             }
         }
         public double EavesLiningWeight
@@ -52,7 +52,7 @@ namespace Pelvilor.Purlins.ViewModels
             set
             {
                 model.EavesLiningWeight = value;
-                OnPropertyChanged();
+                RaisePropertyChanged();
             }
         }
         public bool IsGutter
@@ -64,7 +64,7 @@ namespace Pelvilor.Purlins.ViewModels
             set
             {
                 model.IsGutter = value;
-                OnPropertyChanged();
+                RaisePropertyChanged();
             }
         }
         public StabilityRestriction PurlinStability
@@ -76,7 +76,7 @@ namespace Pelvilor.Purlins.ViewModels
             set
             {
                 model.PurlinStability = value;
-                OnPropertyChanged();
+                RaisePropertyChanged();
             }
         }
         public ICheckResults Results
@@ -88,7 +88,7 @@ namespace Pelvilor.Purlins.ViewModels
             set
             {
                 model.Results = value;
-                OnPropertyChanged();
+                RaisePropertyChanged();
             }
         }
 
@@ -246,7 +246,7 @@ namespace Pelvilor.Purlins.ViewModels
                         case WallCladdingType.Sheeting:
                             sheet.SetNumber(22, 18, 1.0);
                             break;
-                        case WallCladdingType.Panel:
+                        case WallCladdingType.Panels:
                             sheet.SetNumber(22, 18, 2.0);
                             break;
                     }
@@ -266,7 +266,7 @@ namespace Pelvilor.Purlins.ViewModels
                     sheet.SetNumber(23, 5, conv(data.WindUplift));
                     // Panel cladding uses the eaves-lining weight and height. Other cladding types
                     // use the cladding weight and wall loading height in the same two cells.
-                    if (data.CladdingType == WallCladdingType.Panel)
+                    if (data.CladdingType == WallCladdingType.Panels)
                     {
                         sheet.SetNumber(24, 5, conv(data.EavesLiningWeight));
                         sheet.SetNumber(25, 5, data.EavesLiningHeight);

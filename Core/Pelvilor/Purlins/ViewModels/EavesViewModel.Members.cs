@@ -1,0 +1,237 @@
+using System;
+using System.Collections.Generic;
+using System.Linq.Expressions;
+using System.Reflection;
+using System.Windows;
+using System.Windows.Input;
+using Expression = System.Linq.Expressions.Expression;
+using Pelvilor.CalcController;
+using Pelvilor.Common;
+using Pelvilor.Common.Scene;
+using Pelvilor.DataModel;
+using Pelvilor.DataModel.Purlins;
+using Pelvilor.DataModel.Snow;
+using Pelvilor.DataModel.Wind;
+
+namespace Pelvilor.Purlins.ViewModels
+{
+    /// <summary>
+    /// Members of the eaves purlin view model that its pieces use and no piece holds: the screen's
+    /// inputs and snow-diagram values as notifying properties over the pieces' fields, and the
+    /// smallest helpers its lines call.
+    /// </summary>
+    public partial class EavesViewModel
+    {
+        /// <summary>One snow load of the eaves diagram: the drift value and the basic snow value.</summary>
+        public class ZetLoad
+        {
+            public double SnowValue { get; set; }
+            public double BasicSnowValue { get; set; }
+            public double SelectedSI { get; set; }
+        }
+
+        private double selectedPS, selectedAccSI1, selectedAccSI2, distanceEavesToRidgeAxis, eavesHeight, pressure, sucction, alfa;
+        private bool distanceEavesToRidgeAxisLock, selctedSI1Lock, selctedSI2Lock, hasPlacementErrors;
+        private ZetLoad selectedZetLoad = new ZetLoad();
+        private SnowDrifts fixingDistance, stabilityBracing, battening;
+        private SnowDrifts selectedStep = new SnowDrifts(), selectedStepAcc1 = new SnowDrifts(), selectedStepAcc2 = new SnowDrifts();
+        private WindSnowScene snowScene, basicSnowScene;
+        private LoadViewModel roofLoadViewModel;
+        private WindLoad referencedWindData;
+        private IEnumerable<ListItemData> windZones, wallWindZones;
+
+        /// <summary>Raises PropertyChanged for the name, handing the old and new values to OnPropertyChanged first.</summary>
+        private void Notify(string propertyName, object oldValue = null, object newValue = null)
+        {
+            this.OnPropertyChanged(propertyName, oldValue, newValue);
+            this.RaisePropertyChanged(propertyName);
+        }
+
+        /// <summary>Sets the property that the expression names (also a nested one) on the object it is read from.</summary>
+        private void SetValue<T>(Expression<Func<T>> property, T value)
+        {
+            var member = (MemberExpression)property.Body;
+            object target = Expression.Lambda(member.Expression).Compile().DynamicInvoke();
+            ((PropertyInfo)member.Member).SetValue(target, value);
+        }
+
+        /// <summary>Sets this view model's property of the given name.</summary>
+        private void SetValue(string propertyName, object value) => GetType().GetProperty(propertyName).SetValue(this, value);
+
+        public double SelectedPS { get => selectedPS; set => Set(ref selectedPS, value); }
+        public double SelectedAccSI_1 { get => selectedAccSI1; set => Set(ref selectedAccSI1, value); }
+        public double SelectedAccSI_2 { get => selectedAccSI2; set => Set(ref selectedAccSI2, value); }
+        public double DistanceEavesToRidgeAxis { get => distanceEavesToRidgeAxis; set => Set(ref distanceEavesToRidgeAxis, value); }
+        public double EavesHeight { get => eavesHeight; set => Set(ref eavesHeight, value); }
+        public double Pressure { get => pressure; set => Set(ref pressure, value); }
+        public double Sucction { get => sucction; set => Set(ref sucction, value); }
+        private double snowBase, selectedSC;
+        public double SnowBase { get => snowBase; set => Set(ref snowBase, value); }
+        public double SelectedSC { get => selectedSC; set => Set(ref selectedSC, value); }
+        public double Alfa { get => alfa; set => Set(ref alfa, value); }
+        public bool DistanceEavesToRidgeAxisLock { get => distanceEavesToRidgeAxisLock; set => Set(ref distanceEavesToRidgeAxisLock, value); }
+        public bool SelctedSI1Lock { get => selctedSI1Lock; set => Set(ref selctedSI1Lock, value); }
+        public bool SelctedSI2Lock { get => selctedSI2Lock; set => Set(ref selctedSI2Lock, value); }
+        public bool HasPlacementErrors { get => hasPlacementErrors; set => Set(ref hasPlacementErrors, value); }
+        public ZetLoad SelectedZetLoad { get => selectedZetLoad; set => Set(ref selectedZetLoad, value); }
+        /// <summary>The fixing distance, stability bracing and battening spacing: a value that the spans' limits raise.</summary>
+        public SnowDrifts FixingDistance { get => fixingDistance; set => Set(ref fixingDistance, value); }
+        public SnowDrifts StabilityBracing { get => stabilityBracing; set => Set(ref stabilityBracing, value); }
+        public SnowDrifts BatteningSpacing { get => battening; set => Set(ref battening, value); }
+        public SnowDrifts SelectedStep { get => selectedStep; set => Set(ref selectedStep, value); }
+        public SnowDrifts SelectedStepAcc1 { get => selectedStepAcc1; set => Set(ref selectedStepAcc1, value); }
+        public SnowDrifts SelectedStepAcc2 { get => selectedStepAcc2; set => Set(ref selectedStepAcc2, value); }
+        public WindSnowScene SnowScene { get => snowScene; set => Set(ref snowScene, value); }
+        public WindSnowScene BasicSnowScene { get => basicSnowScene; set => Set(ref basicSnowScene, value); }
+        public LoadViewModel RoofLoad { get => roofLoadViewModel; set => Set(ref roofLoadViewModel, value); }
+        public WindLoad ReferencedWindData { get => referencedWindData; set => Set(ref referencedWindData, value); }
+        public IEnumerable<ListItemData> WindZones { get => windZones; set => Set(ref windZones, value); }
+        public IEnumerable<ListItemData> WallWindZones { get => wallWindZones; set => Set(ref wallWindZones, value); }
+
+        public ProgressViewModel ProgressViewModel { get => progressViewModel; set => Set(ref progressViewModel, value); }
+        public SnowLoad SnowLoad { get => snowLoad; set => Set(ref snowLoad, value); }
+        public WindLoad WindLoad { get => windLoad; set => Set(ref windLoad, value); }
+        public Struts Struts { get => struts; set => Set(ref struts, value); }
+        public LoadViewModel LoadViewModel { get => loadViewModel; set => Set(ref loadViewModel, value); }
+        public ICheckResults CheckResults { get => checkResults; set => Set(ref checkResults, value); }
+        public EavesCalculationSettings CalculationSettings { get => calculationSettings; set => Set(ref calculationSettings, value); }
+        public WallCladdingType WallCladdingType { get => wallCladdingType; set => Set(ref wallCladdingType, value); }
+        private Visibility isSnowDriftsVisibilityMember;
+        public Visibility IsSnowDriftsVisibility { get => isSnowDriftsVisibilityMember; set => Set(ref isSnowDriftsVisibilityMember, value); }
+        private Visibility extendedInputVisibilityMember;
+        public Visibility ExtendedInputVisibility { get => extendedInputVisibilityMember; set => Set(ref extendedInputVisibilityMember, value); }
+        private Visibility accidentalSnowVisibilityMember;
+        public Visibility AccidentalSnowVisibility { get => accidentalSnowVisibilityMember; set => Set(ref accidentalSnowVisibilityMember, value); }
+        private Visibility systemizationMember;
+        public Visibility Systemization { get => systemizationMember; set => Set(ref systemizationMember, value); }
+        private Visibility briefReportVisibilityMember;
+        public Visibility BriefReportVisibility { get => briefReportVisibilityMember; set => Set(ref briefReportVisibilityMember, value); }
+        private Visibility resultsVisibilityMember;
+        public Visibility ResultsVisibility { get => resultsVisibilityMember; set => Set(ref resultsVisibilityMember, value); }
+        private double firstSpanMember;
+        public double FirstSpan { get => firstSpanMember; set => Set(ref firstSpanMember, value); }
+        private double secondSpanMember;
+        public double SecondSpan { get => secondSpanMember; set => Set(ref secondSpanMember, value); }
+        private double beamLength1Member;
+        public double BeamLength1 { get => beamLength1Member; set => Set(ref beamLength1Member, value); }
+        private double beamLength2Member;
+        public double BeamLength2 { get => beamLength2Member; set => Set(ref beamLength2Member, value); }
+        private double centres1Member;
+        public double Centres1 { get => centres1Member; set => Set(ref centres1Member, value); }
+        private double loadHorizontalDistanceMember;
+        public double LoadHorizontalDistance { get => loadHorizontalDistanceMember; set => Set(ref loadHorizontalDistanceMember, value); }
+        private double panelsEavesDownwardLoadCharacteristicMember;
+        public double PanelsEavesDownwardLoadCharacteristic { get => panelsEavesDownwardLoadCharacteristicMember; set => Set(ref panelsEavesDownwardLoadCharacteristicMember, value); }
+        private double frameDownwardLoadCharacteristicMember;
+        public double FrameDownwardLoadCharacteristic { get => frameDownwardLoadCharacteristicMember; set => Set(ref frameDownwardLoadCharacteristicMember, value); }
+        private double deadEavesLeftMember;
+        public double DeadEavesLeft { get => deadEavesLeftMember; set => Set(ref deadEavesLeftMember, value); }
+        private double deadEavesRightMember;
+        public double DeadEavesRight { get => deadEavesRightMember; set => Set(ref deadEavesRightMember, value); }
+        private double stabilityBracingMinimalSpacingMember;
+        public double StabilityBracingMinimalSpacing { get => stabilityBracingMinimalSpacingMember; set => Set(ref stabilityBracingMinimalSpacingMember, value); }
+        private double maximalBattingDistanceMember;
+        public double MaximalBattingDistance { get => maximalBattingDistanceMember; set => Set(ref maximalBattingDistanceMember, value); }
+        private bool isSnowLoadInExtendedInputMember;
+        public bool IsSnowLoadInExtendedInput { get => isSnowLoadInExtendedInputMember; set => Set(ref isSnowLoadInExtendedInputMember, value); }
+        private bool isSnowDefinedMember;
+        public bool IsSnowDefined { get => isSnowDefinedMember; set => Set(ref isSnowDefinedMember, value); }
+        private bool isMultispanExclusiveMember;
+        public bool IsMultispanExclusive { get => isMultispanExclusiveMember; set => Set(ref isMultispanExclusiveMember, value); }
+        private bool[] isStrutCalculatedMember;
+        public bool[] IsStrutCalculated { get => isStrutCalculatedMember; set => Set(ref isStrutCalculatedMember, value); }
+        private SameSpanData referencedSameSpanMember;
+        public SameSpanData ReferencedSameSpan { get => referencedSameSpanMember; set => Set(ref referencedSameSpanMember, value); }
+        private string referencedSameSpanPathMember;
+        public string ReferencedSameSpanPath { get => referencedSameSpanPathMember; set => Set(ref referencedSameSpanPathMember, value); }
+        private string projectNoteMember;
+        public string ProjectNote { get => projectNoteMember; set => Set(ref projectNoteMember, value); }
+        private string snowButtonToolTipMember;
+        public string SnowButtonToolTip { get => snowButtonToolTipMember; set => Set(ref snowButtonToolTipMember, value); }
+        private string basicSnowButtonToolTipMember;
+        public string BasicSnowButtonToolTip { get => basicSnowButtonToolTipMember; set => Set(ref basicSnowButtonToolTipMember, value); }
+        private SnowDrifts snowCombiDrawing_SnowDriftDistRightMember;
+        public SnowDrifts SnowCombiDrawing_SnowDriftDistRight { get => snowCombiDrawing_SnowDriftDistRightMember; set => Set(ref snowCombiDrawing_SnowDriftDistRightMember, value); }
+        private SnowDrifts snowCombiDrawing_SnowDriftDistLeftDrawing_Acc2Member;
+        public SnowDrifts SnowCombiDrawing_SnowDriftDistLeftDrawing_Acc2 { get => snowCombiDrawing_SnowDriftDistLeftDrawing_Acc2Member; set => Set(ref snowCombiDrawing_SnowDriftDistLeftDrawing_Acc2Member, value); }
+        private double angleMember;
+        public double Angle { get => angleMember; set => Set(ref angleMember, value); }
+        private double accidentalSnowLoad_1Member;
+        public double AccidentalSnowLoad_1 { get => accidentalSnowLoad_1Member; set => Set(ref accidentalSnowLoad_1Member, value); }
+        private double accidentalSnowLoad_2Member;
+        public double AccidentalSnowLoad_2 { get => accidentalSnowLoad_2Member; set => Set(ref accidentalSnowLoad_2Member, value); }
+        private double spansMember;
+        public double Spans { get => spansMember; set => Set(ref spansMember, value); }
+        private double rafterMember;
+        public double Rafter { get => rafterMember; set => Set(ref rafterMember, value); }
+        private bool isPermanent_AccidentalMember;
+        public bool IsPermanent_Accidental { get => isPermanent_AccidentalMember; set => Set(ref isPermanent_AccidentalMember, value); }
+        private bool isPermanentWithAccidental_1_1Member;
+        public bool IsPermanentWithAccidental_1_1 { get => isPermanentWithAccidental_1_1Member; set => Set(ref isPermanentWithAccidental_1_1Member, value); }
+        private bool isPermanentWithAccidental_1_2Member;
+        public bool IsPermanentWithAccidental_1_2 { get => isPermanentWithAccidental_1_2Member; set => Set(ref isPermanentWithAccidental_1_2Member, value); }
+        private bool isVisible_SnowDrawingPermanent_SnowLoadShowAcc1Member;
+        public bool IsVisible_SnowDrawingPermanent_SnowLoadShowAcc1 { get => isVisible_SnowDrawingPermanent_SnowLoadShowAcc1Member; set => Set(ref isVisible_SnowDrawingPermanent_SnowLoadShowAcc1Member, value); }
+        private bool isVisible_SnowDrawingPermanent_SnowLoadShowAcc2Member;
+        public bool IsVisible_SnowDrawingPermanent_SnowLoadShowAcc2 { get => isVisible_SnowDrawingPermanent_SnowLoadShowAcc2Member; set => Set(ref isVisible_SnowDrawingPermanent_SnowLoadShowAcc2Member, value); }
+        private bool hasRoofSlopeChangedForAcc1Member;
+        public bool HasRoofSlopeChangedForAcc1 { get => hasRoofSlopeChangedForAcc1Member; set => Set(ref hasRoofSlopeChangedForAcc1Member, value); }
+        private bool isWindCalculatedMember;
+        public bool IsWindCalculated { get => isWindCalculatedMember; set => Set(ref isWindCalculatedMember, value); }
+        private SandwichPanelData sandwichPanelMember;
+        public SandwichPanelData SandwichPanel { get => sandwichPanelMember; set => Set(ref sandwichPanelMember, value); }
+        private SandwichPanelData internalSandwichPanelMember;
+        public SandwichPanelData InternalSandwichPanel { get => internalSandwichPanelMember; set => Set(ref internalSandwichPanelMember, value); }
+        private Visibility resultVisibilityMember;
+        public Visibility ResultVisibility { get => resultVisibilityMember; set => Set(ref resultVisibilityMember, value); }
+        public IDictionary<ViewState, WindLoad> ViewStates { get; } = new Dictionary<ViewState, WindLoad>();
+        private string sourceId;
+        public string SourceId { get => sourceId; set => Set(ref sourceId, value); }
+        public ICommand ImportCommand { get; private set; }
+        public ICommand ReferenceCommand { get; private set; }
+        public ICommand ImportWindCommand { get; private set; }
+        public ICommand SideRailsWallLinkCommand { get; private set; }
+        private double tiedHeightMember;
+        public double TiedHeight { get => tiedHeightMember; set => Set(ref tiedHeightMember, value); }
+        private double spanLengthMember;
+        public double SpanLength { get => spanLengthMember; set => Set(ref spanLengthMember, value); }
+        private double loadWidthMember;
+        public double LoadWidth { get => loadWidthMember; set => Set(ref loadWidthMember, value); }
+        private double panelsEavesDownwardLoadMember;
+        public double PanelsEavesDownwardLoad { get => panelsEavesDownwardLoadMember; set => Set(ref panelsEavesDownwardLoadMember, value); }
+        private double panelsDownwardLoadCharacteristicMember;
+        public double PanelsDownwardLoadCharacteristic { get => panelsDownwardLoadCharacteristicMember; set => Set(ref panelsDownwardLoadCharacteristicMember, value); }
+        private double wind_BoltRowDistanceMember;
+        public double Wind_BoltRowDistance { get => wind_BoltRowDistanceMember; set => Set(ref wind_BoltRowDistanceMember, value); }
+        private double wind_BoltColumnDistanceMember;
+        public double Wind_BoltColumnDistance { get => wind_BoltColumnDistanceMember; set => Set(ref wind_BoltColumnDistanceMember, value); }
+        private double uplift_BoltRowDistanceMember;
+        public double Uplift_BoltRowDistance { get => uplift_BoltRowDistanceMember; set => Set(ref uplift_BoltRowDistanceMember, value); }
+        private double uplift_BoltColumnDistanceMember;
+        public double Uplift_BoltColumnDistance { get => uplift_BoltColumnDistanceMember; set => Set(ref uplift_BoltColumnDistanceMember, value); }
+        private double swSteelThicknessMember;
+        public double SwSteelThickness { get => swSteelThicknessMember; set => Set(ref swSteelThicknessMember, value); }
+        private double swReductionMember;
+        public double SwReduction { get => swReductionMember; set => Set(ref swReductionMember, value); }
+        private double accidentalSnow_RuleMember;
+        public double AccidentalSnow_Rule { get => accidentalSnow_RuleMember; set => Set(ref accidentalSnow_RuleMember, value); }
+        private double dimensionLMember;
+        public double DimensionL { get => dimensionLMember; set => Set(ref dimensionLMember, value); }
+        private double localInternalTransitionMember;
+        public double LocalInternalTransition { get => localInternalTransitionMember; set => Set(ref localInternalTransitionMember, value); }
+        private bool isOpeningSnowDriftBottomMember;
+        public bool IsOpeningSnowDriftBottom { get => isOpeningSnowDriftBottomMember; set => Set(ref isOpeningSnowDriftBottomMember, value); }
+        private bool membraneActionMember;
+        public bool MembraneAction { get => membraneActionMember; set => Set(ref membraneActionMember, value); }
+        private string windUpliftStrutsHashMember;
+        public string WindUpliftStrutsHash { get => windUpliftStrutsHashMember; set => Set(ref windUpliftStrutsHashMember, value); }
+        private Struts planeMember;
+        public Struts Plane { get => planeMember; set => Set(ref planeMember, value); }
+        private double lengthMember;
+        public double Length { get => lengthMember; set => Set(ref lengthMember, value); }
+        private double thicknessMember;
+        public double Thickness { get => thicknessMember; set => Set(ref thicknessMember, value); }
+        private int flexuralMembersMember;
+        public int FlexuralMembers { get => flexuralMembersMember; set => Set(ref flexuralMembersMember, value); }
+    }
+}
