@@ -3,7 +3,7 @@ using System;
 namespace Pelvilor.DataModel.Profiles
 {
     [Flags]
-    public enum ProfileType
+    public enum ProfileType : long
     {
         None   = 0,
         Z      = 1 << 0,
@@ -35,8 +35,8 @@ namespace Pelvilor.DataModel.Profiles
         Quarter = 1 << 28,
         All = ~None,
         Any = All,
-        OrderRightLeft = 1 << 27,
-        PFS = 1 << 28,
+        OrderRightLeft = 1L << 31,
+        PFS = 1L << 32,
         Round = 1 << 29,
         Hat = 1 << 8,
         Joist = 1 << 9,
