@@ -9,9 +9,6 @@ namespace Pelvilor.DataModel
         ResistanceDomain,
         StandardTemperatureTime,
         Appoximate,
-        Approximate = Appoximate,
-        Critical = CriticalTemperature,
-        Resistance = ResistanceDomain,
         Lod,
         Simplified,
         NormativeTables,
@@ -29,6 +26,9 @@ namespace Pelvilor.DataModel
         NormTemp,
         air,
         water,
-        GlassFibre
+        GlassFibre,
+        Approximate = Appoximate,
+        Critical = CriticalTemperature,
+        Resistance = ResistanceDomain
     }
 }

@@ -15,7 +15,6 @@ namespace Pelvilor.DataModel
         WindModule,
         SideRailsWall,
         SideRailsMember,
-        EavesPurlins = EavesPurlin,
         /// <summary>
         /// Where a scene is drawn: on screen (Default), for print, or for DXF export.
         /// </summary>
@@ -43,6 +42,7 @@ namespace Pelvilor.DataModel
         Calculation_Roof,
         Calculation_Wall_Roof,
         Window1A_basic,
-        Window1A_extended
+        Window1A_extended,
+        EavesPurlins = EavesPurlin
     }
 }

@@ -6,12 +6,12 @@ namespace Pelvilor.DataModel.Universal
         /// OneSide is 0 and is the default value.
         /// </summary>
         OneSide, BothSide, None,
-        StandardFlange = OneSide,
-        NarrowFlange = None,
-        ThickFlange = BothSide,
         UnbracedFromTop,
         FreeFlangeMin,
         FreeFlangeMax,
-        ContinuousRestrained
+        ContinuousRestrained,
+        StandardFlange = OneSide,
+        NarrowFlange = None,
+        ThickFlange = BothSide
     }
 }
