@@ -262,8 +262,8 @@ namespace Pelvilor.Purlins.ViewModels
             cantilevervm.UpdateViewState(ViewState.Cantilever);
             // Right eave becomes the cantilever length and left eave the span, with signs
             // unchanged, unlike the eaves module.
-            cantilevervm.ChangeLength(this.RightEave);
-            cantilevervm.ChangeSpan(this.LeftEave);
+            cantilevervm.Lcant = this.RightEave;
+            cantilevervm.Lspan = this.LeftEave;
             cantilevervm.UpdateMaterialParamanetrDeflectionDesignLoad(this.MaterialEaveDefLimit);
             cantilevervm.UpdateGammaM1Top(this.GammaM1top);
             cantilevervm.UpdateMaterialParamanetr(this.MaterialProtectUnit);
@@ -271,9 +271,9 @@ namespace Pelvilor.Purlins.ViewModels
             cantilevervm.UpdateInput(this.ZedEave);
             cantilevervm.UpdateStrutsSelection(this.DistanceFromRightEave);
             cantilevervm.UpdateCriticalBucklingFactor(this.CoatingMaterial);
-            cantilevervm.UpdateLastSystem(this.System);
-            cantilevervm.UpdateStabilityRestriction(this.PurlinStability);
-            cantilevervm.UpdateSlope(this.RoofAngle);
+            cantilevervm.PurlinSystem = this.System;
+            cantilevervm.PurlinStability = this.PurlinStability;
+            cantilevervm.Slope = this.RoofAngle;
             cantilevervm.UpdateOverWriteStability(this.IsOverWriteStab_C);
             cantilevervm.UpdateWriteStabilityInputsToPDF(this.IsWriteStabilityInputsToPDF);
             cantilevervm.UpdateDeflectionLimits(this.DeflectionLimits);
@@ -301,7 +301,7 @@ namespace Pelvilor.Purlins.ViewModels
             // With no bay result, the cantilever keeps its own profile and strut count.
             if (cantileverVm != null)
             {
-                cantilevervm.Profil = cantileverVm.Profile;
+                cantilevervm.Profile = cantileverVm.Profile;
                 // The profile name must have at least 3 characters, or Substring throws.
                 cantilevervm.GalsaTorAnalasys = cantileverVm.Profile.Substring(0, 3);
                 cantilevervm.StrutCountByReference = cantileverVm.StrutsCount;
@@ -309,7 +309,7 @@ namespace Pelvilor.Purlins.ViewModels
             }
 
             cantilevervm.IsExpandFlangeToCantilever = this.IsExpandFlangeToEave;
-            cantilevervm.InputValues.Altitude = this.InputValues.Altitude;
+            cantilevervm.Altitude = this.InputValues.Altitude;
         }
 
         private void EditFireResistance()
