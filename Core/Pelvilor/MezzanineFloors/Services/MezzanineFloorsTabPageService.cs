@@ -13,7 +13,7 @@ namespace Pelvilor.MezzanineFloors.Services
     /// Opens mezzanine floor tabs. Both modules are shown by the one mezzanine floor view, whose
     /// view model switches between the floor beam and the floor structure.
     /// </summary>
-    internal partial class MezzanineFloorsTabPageService : BaseTabPageService, IMezzanineFloorsTabPageService
+    internal class MezzanineFloorsTabPageService : BaseTabPageService, IMezzanineFloorsTabPageService
     {
         protected override Type HomeViewType => typeof(MezzanineFloorsHomeView);
 
@@ -61,21 +61,16 @@ namespace Pelvilor.MezzanineFloors.Services
             switch (module)
             {
                 case Modules.FloorBeam:
-                    SelectModule(view, DataModel.MezzanineFloorModule.FLOOR_BEAM);
+                    view.ViewModel.SelectedModule = DataModel.MezzanineFloorModule.FLOOR_BEAM;
                     return view;
 
                 case Modules.FloorStructure:
-                    SelectModule(view, DataModel.MezzanineFloorModule.FLOOR_STRUCTURE);
+                    view.ViewModel.SelectedModule = DataModel.MezzanineFloorModule.FLOOR_STRUCTURE;
                     return view;
 
                 default:
                     throw new NotImplementedException();
             }
         }
-
-        /// <summary>
-        /// Sets the view model's module (MezzanineFloorsTabPageService.ViewModel.cs, built with the view model).
-        /// </summary>
-        partial void SelectModule(MezzanineFloorsHomeView view, DataModel.MezzanineFloorModule module);
     }
 }

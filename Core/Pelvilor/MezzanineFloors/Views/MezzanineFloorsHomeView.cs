@@ -1,5 +1,6 @@
 using CommonServiceLocator;
 using Pelvilor.Common;
+using Pelvilor.MezzanineFloors.ViewModels;
 
 namespace Pelvilor.MezzanineFloors.Views
 {
@@ -7,18 +8,17 @@ namespace Pelvilor.MezzanineFloors.Views
     /// The mezzanine floor screen: its view model shows the module selection first, then the floor
     /// beam or the floor structure. The home page and both modules' tabs use it.
     /// </summary>
-    public partial class MezzanineFloorsHomeView : ModuleViewBase
+    public class MezzanineFloorsHomeView : ModuleViewBase
     {
         public MezzanineFloorsHomeView(IServiceLocator serviceLocator)
         {
-            AddViewModel();
+            Resources["ViewModel"] = new MezzanineFloorViewModel();
             Initialize(serviceLocator);
         }
 
         /// <summary>
-        /// Puts the MezzanineFloorViewModel under the "ViewModel" resource (MezzanineFloorsHomeView.ViewModel.cs,
-        /// built with the view model).
+        /// The mezzanine floor view model held in the ViewModel resource.
         /// </summary>
-        partial void AddViewModel();
+        public new MezzanineFloorViewModel ViewModel => (MezzanineFloorViewModel)base.ViewModel;
     }
 }

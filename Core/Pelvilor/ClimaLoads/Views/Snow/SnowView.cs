@@ -1,4 +1,5 @@
 using CommonServiceLocator;
+using Pelvilor.ClimaLoads.ViewModels.Snow;
 using Pelvilor.Common;
 
 namespace Pelvilor.ClimaLoads.Views.Snow
@@ -7,17 +8,12 @@ namespace Pelvilor.ClimaLoads.Views.Snow
     /// View of the snow-load module: it holds its SnowViewModel under the "ViewModel" resource that
     /// ModuleViewBase reads, and hands the service locator on to it.
     /// </summary>
-    public partial class SnowView : ModuleViewBase
+    public class SnowView : ModuleViewBase
     {
         public SnowView(IServiceLocator serviceLocator)
         {
-            AddViewModel();
+            Resources["ViewModel"] = new SnowViewModel();
             Initialize(serviceLocator);
         }
-
-        /// <summary>
-        /// Puts the SnowViewModel under the "ViewModel" resource (SnowView.ViewModel.cs, built with the view model).
-        /// </summary>
-        partial void AddViewModel();
     }
 }

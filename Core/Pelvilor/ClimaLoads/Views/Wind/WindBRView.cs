@@ -1,4 +1,5 @@
 using CommonServiceLocator;
+using Pelvilor.ClimaLoads.ViewModels.Wind;
 using Pelvilor.Common;
 
 namespace Pelvilor.ClimaLoads.Views.Wind
@@ -7,17 +8,12 @@ namespace Pelvilor.ClimaLoads.Views.Wind
     /// View of the wind-load module for Br and Ar: it holds its WindLoadBRViewModel under the
     /// "ViewModel" resource that ModuleViewBase reads, and hands the service locator on to it.
     /// </summary>
-    public partial class WindBRView : ModuleViewBase
+    public class WindBRView : ModuleViewBase
     {
         public WindBRView(IServiceLocator serviceLocator)
         {
-            AddViewModel();
+            Resources["ViewModel"] = new WindLoadBRViewModel();
             Initialize(serviceLocator);
         }
-
-        /// <summary>
-        /// Puts the WindLoadBRViewModel under the "ViewModel" resource (WindBRView.ViewModel.cs, built with the view model).
-        /// </summary>
-        partial void AddViewModel();
     }
 }

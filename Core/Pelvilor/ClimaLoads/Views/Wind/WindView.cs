@@ -1,4 +1,5 @@
 using CommonServiceLocator;
+using Pelvilor.ClimaLoads.ViewModels.Wind;
 using Pelvilor.Common;
 
 namespace Pelvilor.ClimaLoads.Views.Wind
@@ -7,17 +8,12 @@ namespace Pelvilor.ClimaLoads.Views.Wind
     /// View of the wind-load (EN) module: it holds its WindLoadViewModel under the "ViewModel" resource that
     /// ModuleViewBase reads, and hands the service locator on to it.
     /// </summary>
-    public partial class WindView : ModuleViewBase
+    public class WindView : ModuleViewBase
     {
         public WindView(IServiceLocator serviceLocator)
         {
-            AddViewModel();
+            Resources["ViewModel"] = new WindLoadViewModel();
             Initialize(serviceLocator);
         }
-
-        /// <summary>
-        /// Puts the WindLoadViewModel under the "ViewModel" resource (WindView.ViewModel.cs, built with the view model).
-        /// </summary>
-        partial void AddViewModel();
     }
 }

@@ -1,9 +1,0 @@
-using Pelvilor.ClimaLoads.ViewModels.Snow;
-
-namespace Pelvilor.ClimaLoads.Views.Snow
-{
-    public partial class SnowView
-    {
-        partial void AddViewModel() => Resources["ViewModel"] = new SnowViewModel();
-    }
-}
