@@ -240,7 +240,7 @@ namespace PurlinChecks
             double deflectionLimit, double deflectionLimit2, double ned, float psi0 = 0.0f, bool addSnowAc = false,
             IDictionary<TypeOfLoadCase, double> loads4combi = null)
         {
-            return new InputParams(loads, loadWidth, combinations, deflectionLimit, deflectionLimit2, ned, psi0, addSnowAc, loads4combi);
+            return GetInputParams(loads, loadWidth, combinations, deflectionLimit, deflectionLimit2, ned, psi0, addSnowAc, loads4combi);
         }
 
         /// <summary>Design input from loadings listed by load case: entry i is the loading of (TypeOfLoadCase)i.</summary>

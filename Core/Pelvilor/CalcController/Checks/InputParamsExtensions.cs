@@ -20,7 +20,7 @@ namespace Pelvilor.CalcController.Checks
         public static InputParams CalculateInputParamsFR(this IDictionary<TypeOfLoadCase, double> loads, double loadWidth, IList<CombinationCritical> combinations,
             double deflectionLimit, double deflectionLimit2, double ned, float psi0, bool addSnowAc)
         {
-            return new InputParams(loads, loadWidth, combinations, deflectionLimit, deflectionLimit2, ned, psi0, addSnowAc);
+            return loads.CalculateInputParams(loadWidth, combinations, deflectionLimit, deflectionLimit2, ned, psi0, addSnowAc);
         }
     }
 }
