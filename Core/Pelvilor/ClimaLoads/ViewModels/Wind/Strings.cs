@@ -1,3 +1,5 @@
+using Pelvilor.Common;
+
 namespace Pelvilor.ClimaLoads.ViewModels.Wind
 {
     /// <summary>
@@ -5,6 +7,6 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
     /// </summary>
     public static class Strings
     {
-        public const string HelpWindMain = "vitr.html";
+        public const string HelpWindMain = HelpTopics.WindTopic;
     }
 }
