@@ -36,6 +36,9 @@ namespace Pelvilor.DataModel.Purlins
 
         public List<WindZone> WorkingDataZones { get; set; }
 
+        /// <summary>The purlin projects of the span: the bays of the extended input.</summary>
+        public ICollection<SameSpanDataExtended> PurlinProjects => ExtendedData;
+
         /// <summary>The colour digit of a negative-deflection line the user has not set; a digit under 4 warns of a failing bay.</summary>
         public const int DefaultNegativeDeflectionColors = 0;
     }

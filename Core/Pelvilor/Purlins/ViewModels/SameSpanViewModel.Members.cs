@@ -323,6 +323,26 @@ namespace Pelvilor.Purlins.ViewModels
 
         public bool IsWriteStabilityInputsToPDF { get; set; }
 
+        /// <summary>The steel grade (yield strength, Pa) the screen starts with.</summary>
+        public double SteelGrade { get; set; }
+
+        /// <summary>The alpha factor of the calculation settings.</summary>
+        public double Alpha { get => CalculationSettings.AlphaZg; set => CalculationSettings.AlphaZg = value; }
+
+        /// <summary>The bay profile inputs in screen order, end bay first.</summary>
+        public List<ListItemData> Order { get; } = new List<ListItemData> { new ListItemData(nameof(Profile0), null), new ListItemData(nameof(Profile1), null), new ListItemData(nameof(Profile2), null) };
+
+        /// <summary>The type of the same span: its purlin system's name; the extended results show its first three letters as the roof type.</summary>
+        public string SameSpanType => System.ToString();
+
+        public string RoofTypes { get; set; }
+
+        /// <summary>The load factors handed to the eaves and cantilever screens: the screen's combinations and load cases.</summary>
+        public CombinationsAndLoadCases LoadFactors => CombinationsAndLoadCases;
+
+        /// <summary>The climate loads handed to the eaves screen: the screen's snow and wind data.</summary>
+        public ClimaLoadSettings ClimaLoadSettings => new ClimaLoadSettings { SnowData = SnowData, WindData = WindData };
+
         private sealed partial class ValidationContext
         {
             public SameSpanViewModel ViewModel;

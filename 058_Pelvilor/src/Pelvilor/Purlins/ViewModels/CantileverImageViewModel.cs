@@ -10,7 +10,7 @@ namespace Pelvilor.Purlins.ViewModels
     /// <summary>
     /// ViewModel class creating cantilvered images
     /// </summary>
-    public class CantileverImageViewModel : ViewModelBase
+    public partial class CantileverImageViewModel : ViewModelBase
     {
         #region Public properties, events
 
