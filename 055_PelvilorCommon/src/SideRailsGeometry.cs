@@ -292,7 +292,7 @@ namespace Pelvilor.Common
 
 		private void InitSubGeometries()
 		{
-			if (this.TalvedexSystem == TalvedexSystem.Continuous)
+			if (this.TalvedexSystem != TalvedexSystem.Cleats)
 			{
 				this.SubGeometries = new SideRailsSubGeometry[] { new SideRailsSubGeometry(this) };
 				return;

@@ -139,7 +139,8 @@ namespace ZalveVan.Tests.Part054SideRails
         [Fact]
         public void WallDesign()
         {
-            var geometry = new SideRailsGeometry(TalvedexSystem.Continuous);
+            // The wall screen builds its geometry with its own system (Butt by default).
+            var geometry = new SideRailsGeometry(TalvedexSystem.Butt);
 
             var results = Controller().CalculateWall(Data(TalvedexSystem.Butt), geometry);
 
