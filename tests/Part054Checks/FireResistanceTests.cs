@@ -46,5 +46,34 @@ namespace ZalveVan.Tests.Part054Checks
         {
             Assert.Equal(expected, SteelTemperatureCalculator.CriticalTemperature(ratio), 0);
         }
+
+        [Fact]
+        public void FireInteractionAddsTheAxialForceAtTheCentroidShift()
+        {
+            var values = ThinPurlin().Values;
+            values[(int)ProfileChar.Iy] = 5.0e-6;
+            values[(int)ProfileChar.Iz] = 6.0e-7;
+            values[(int)ProfileChar.It] = 1.5e-9;
+            values[(int)ProfileChar.Iw] = 5.0e-9;
+            values[(int)ProfileChar.Wy] = 5.0e-5;
+            values[(int)ProfileChar.Wz] = 1.0e-5;
+            values[(int)ProfileChar.eNy] = 0.02;
+            values[(int)ProfileChar.Aeff] = 6.0e-4;
+            values[(int)ProfileChar.Rgy] = 0.08;
+            values[(int)ProfileChar.Rgz] = 0.03;
+            values[(int)ProfileChar.MyCapEff] = 16000;
+            values[(int)ProfileChar.MzCapEff] = 3000;
+            var profile = new ProfileChars { Name = "Z200/2.0", Values = values };
+            var calculation = new ProfileFireCalculation(new SteelTemperatureCalculator(), 3.5e8, 2.1e11);
+            var y = new ProfileCheckCalculator3.StabilityLoadData { Lcr = 6, Mh1 = 1000 };
+            var z = new ProfileCheckCalculator3.StabilityLoadData { Lcr = 3 };
+            var parameters = new ProfileCheckCalculator3.CheckParameters();
+
+            double bending = calculation.CalculateBiaxialInteraction(profile, y, z, z, 0, parameters).Item2;
+            double withAxial = calculation.CalculateBiaxialInteraction(profile, y, z, z, 10000, parameters).Item2;
+
+            // N·eNy = 10 kN · 20 mm = 200 Nm beside the 1000 Nm bending moment.
+            Assert.Equal(0.2, (withAxial - bending) / bending, 6);
+        }
     }
 }

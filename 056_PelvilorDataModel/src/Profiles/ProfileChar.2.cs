@@ -92,7 +92,7 @@ namespace Pelvilor.DataModel.Profiles
         iz = Rgz,
         i_z = Rgz,
         Wel_y = MyCapEff,
-        wel_y = Wy,
+        wel_y = eNy,
         Wel_z = Wz,
         Thickness = t,
         Weight = m,
@@ -115,6 +115,9 @@ namespace Pelvilor.DataModel.Profiles
         A_req_w = Wz,
         ShearCenterZ = zm,
         Zs = zm,
+        /// <summary>
+        /// FBeamToAsbHcsDist and R1 are in no section table (past Count): their readers take 0.
+        /// </summary>
         FBeamToAsbHcsDist = Count + 1,
         R1
     }

@@ -57,7 +57,7 @@ namespace Pelvilor.MezzanineFloors.ViewModels
             // holder width on each side.
             double W = singleBeamLength + (2 * numberOfBeams - 1) * distBetweenBeamCentres + 2 * strutWidth;
             double uBeam = beamProfileChars[ProfileChar.ym];
-            double distHAsbHcs = beamProfileChars[ProfileChar.FBeamToAsbHcsDist];
+            double distHAsbHcs = beamProfileChars.Values.ElementAtOrDefault((int)ProfileChar.FBeamToAsbHcsDist);
             double asbhcsLength = singleBeamLength + distBetweenBeamCentres + 2 * thickness;
             // Height of the tie below the top line, taken as a fraction of the profile's Ymm
             // value: two thirds for ASB/HCS, half otherwise.

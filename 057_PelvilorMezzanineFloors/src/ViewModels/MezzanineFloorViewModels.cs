@@ -268,8 +268,8 @@ namespace Pelvilor.MezzanineFloors.ViewModels
 
             var thickness = profilechars[ProfileChar.H];
             // Despite its name, this value is the profile's R1 characteristic. It offsets the
-            // connection plate from the beam edge.
-            var epsilon = profilechars[ProfileChar.R1];
+            // connection plate from the beam edge; the section tables hold no R1 column, so it is 0.
+            var epsilon = profilechars.Values.ElementAtOrDefault((int)ProfileChar.R1);
             var heightOfStruct = profilechars_beamstructure[ProfileChar.H];
 
             //Kreslení nosníku nahoře
