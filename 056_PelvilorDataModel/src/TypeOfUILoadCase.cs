@@ -69,6 +69,7 @@ namespace Pelvilor.DataModel
         ImposedLoad2,
         SnowLoadAC,
         WindUpliftnAC,
-        LiveLoad
+        LiveLoad,
+        Temporary
     }
 }

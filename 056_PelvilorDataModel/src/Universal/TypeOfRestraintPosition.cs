@@ -10,6 +10,7 @@ namespace Pelvilor.DataModel.Universal
         /// The column scene's name for Inset: the restraints start at the column's edge.
         /// </summary>
         LeftBeginning = Inset,
-        UpperFlange = Oversail
+        UpperFlange = Oversail,
+        Strut = 2
     }
 }

@@ -20,7 +20,6 @@ namespace CI.StructModel.Loading
     CatHGrassRoof,
     Roofed,
     Wind,
-    Wind_no_1,
-    LoCNo
+    Wind_no_1
   }
 }

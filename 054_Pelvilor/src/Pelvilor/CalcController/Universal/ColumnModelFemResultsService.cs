@@ -3,15 +3,12 @@ using System.Collections.Generic;
 using System.Linq;
 using CI.DataModel;
 using CI.Geometry3D;
-using CI.ModelStorage.ProjectManager;
 using GALVENO.Results;
-using CI.ResultsReader;
 using GALVENO.Services.Common;
 using CI.StructModel;
 using CI.StructModel.Loading;
 using CI.StructModel.Structure;
 using Pelvilor.CalcController.Checks;
-using Pelvilor.CalcController.Properties;
 using Pelvilor.Common.Results;
 using Pelvilor.DataModel;
 using Pelvilor.DataModel.Profiles;
@@ -152,7 +149,7 @@ namespace Pelvilor.CalcController.Universal
                             if (_facadeData.DoubleProfile)
                                 forces3D.Nx *= 2.0;
                         }
-                        if (loadCaseCombiResults.TypeOfLoadCase == TypeOfLoadCase.SNOW)
+                        if (loadCaseCombiResults.TypeOfLoadCase == TypeOfLoadCase.Dead)
                         {
                             if (_facadeData.IsHeightOfWall)
                                 forces3D.Nx += _facadeData.HeightOfWall * _facadeData.LoadWidth * _facadeData.ColumnWeight;
@@ -160,7 +157,7 @@ namespace Pelvilor.CalcController.Universal
                         forces3D.Vy = numArray[1];
                         forces3D.Vz = numArray[2];
                         forces3D.My = numArray[4];
-                        if (loadCaseCombiResults.TypeOfLoadCase == TypeOfLoadCase.SNOW)
+                        if (loadCaseCombiResults.TypeOfLoadCase == TypeOfLoadCase.Dead)
                             forces3D.My += numSection;
                         forces3D.Mz = numArray[5];
                         // The same numArray variable now receives displacements; index 2 is read
@@ -216,7 +213,7 @@ namespace Pelvilor.CalcController.Universal
                 _femSettingsUls = new ResultsSettings()
                 {
                     ResultsSettingsGlobal =
-                    (IResultsSettingsGlobal)new ResultsSettingsGlobal()
+                    new ResultsSettingsGlobal()
                 };
                 // Internal forces and deformations are read in local member axes with a 2D solver
                 // dimension.
@@ -237,7 +234,7 @@ namespace Pelvilor.CalcController.Universal
                 var resultsSettings = new ResultsSettings()
                 {
                     ResultsSettingsGlobal =
-                    (IResultsSettingsGlobal)new ResultsSettingsGlobal()
+                    new ResultsSettingsGlobal()
                 };
                 _femSettingsSupport = resultsSettings;
                 _femSettingsSupport.TypeResults = TypeResults.Reactions;
@@ -259,7 +256,7 @@ namespace Pelvilor.CalcController.Universal
                 var resultsSettings = new ResultsSettings()
                 {
                     ResultsSettingsGlobal =
-                    (IResultsSettingsGlobal)new ResultsSettingsGlobal()
+                    new ResultsSettingsGlobal()
                 };
                 _femSettingsLoad = resultsSettings;
                 _femSettingsLoad.ResultsSettingsGlobal.DeformationDirection = DeformationDirection.Local;
@@ -402,7 +399,7 @@ namespace Pelvilor.CalcController.Universal
                 // num1 picks the reaction component: self-weight and snow cases store component 2
                 // in Rx without sign change. All other cases stay at 0 and store the negated
                 // component 0 in Rz; case 1 is never selected here.
-                if (typeOfLoadCase == TypeOfLoadCase.SELFWEIGHT || typeOfLoadCase == TypeOfLoadCase.SNOW)
+                if (typeOfLoadCase == TypeOfLoadCase.SW || typeOfLoadCase == TypeOfLoadCase.Dead)
                     num1 = 2;
                 for (var index = 0; index < array1.Length; ++index)
                 {
@@ -427,7 +424,7 @@ namespace Pelvilor.CalcController.Universal
                     reaction3D.MemberId = 1;
                     // Wall load is added only at supports with an even index in the support
                     // container, so this relies on the order in which supports are stored.
-                    if (typeOfLoadCase == TypeOfLoadCase.SNOW && _facadeData.IsHeightOfWall && index % 2 == 0)
+                    if (typeOfLoadCase == TypeOfLoadCase.Dead && _facadeData.IsHeightOfWall && index % 2 == 0)
                         reaction3D.Rx += _facadeData.HeightOfWall * _facadeData.LoadWidth * _facadeData.ColumnWeight;
                     item.NodeReaction3D.Add(reaction3D);
                 }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using CI;
 using CI.Geometry2D;
 using CI.Geometry3D;
 using CI.StructModel;
@@ -27,7 +28,7 @@ namespace Pelvilor.CalcController.Universal
             if (data == null)
                 throw new System.ArgumentNullException("data");
 
-            var inputParams = HelperService.GetCleanProject(projectWorkingPath);
+            var inputParams = CreateServiceInputParam(projectWorkingPath);
 
             var geometry = inputParams.StructuralModel.GeomItemFactory;
             var structure = inputParams.StructuralModel.StructureItemFactory;
@@ -40,7 +41,7 @@ namespace Pelvilor.CalcController.Universal
                 inputParams.StructuralModel.ContainerStorage.BeginTransaction(CI.DataModel.TransactionType.Edit);
 
                 DataTools.ReadYieldAndModulus(ProfilesC.GetInstance(data.CountryCode), out double yield, out double modulus);
-                var steel = CreateSteel(inputParams.StructuralModel.MaterialFactory, yield, modulus);
+                var steel = CreateMaterial(inputParams.StructuralModel.MaterialFactory, yield, modulus);
                 IDictionary<int, CI.StructModel.Loading.ILoadCase> loadCases = new Dictionary<int, CI.StructModel.Loading.ILoadCase>();
                 var sectionsDict = new Dictionary<string, ICrossSection>();
                 var lines = new Dictionary<int, IPolyLine3D>();
@@ -67,19 +68,19 @@ namespace Pelvilor.CalcController.Universal
                         element.LineSegment = line3d;
                         // Sections are shared by profile name through the dictionary, so repeated
                         // names reuse one section.
-                        element.CrossSectionBegin = element.CrossSectionEnd = GetOrAddCrossSection(profile.Name, sectionsDict, steel, data.CalculationSettings.StiffForDefl == StiffnessesType.Effectiveness, data.CountryCode);
+                        element.CrossSectionBegin = element.CrossSectionEnd = GetOrAddCrossSection(profile.Name, sectionsDict, steel, data.CalculationSettings.StiffForDefl == StiffnessesType.Effective, data.CountryCode);
                         elements.Add(element);
                         ptLast = pt1;
                     }
 
                     var member = structure.CreateMember1D();
                     member.Elements1D = elements;
-                    ModelTools.SetMemberLocalizations(member, geometry);
+                    CreateGeometry(member, geometry);
                     // Lines are keyed by the same counter used for the X coordinate, so the key is
                     // unique per profile.
                     lines.Add(coefficient, member.Geometry);
                     coefficient++;
-                    ModelTools.SetIdeaName(member, PurlinChecks.TextResources.GetText(2773));
+                    SetName(member, PurlinChecks.TextResources.GetText(2773));
 
                     for (int i = 0; i < pts.Count; i++)
                     {
@@ -104,7 +105,7 @@ namespace Pelvilor.CalcController.Universal
                 }
 
                 // Loading
-                IDictionary<string, CI.StructModel.Loading.ILoadGroup> groups = Loading.CreateDefaultLoadGroups(loadingFactory);
+                IDictionary<string, CI.StructModel.Loading.ILoadGroup> groups = CreateLoadGroups(loadingFactory);
 
                 CI.DataModel.IContainer<IMember1D> mmr = inputParams.StructuralModel.ContainerStorage.GetContainer<IMember1D>();
 
@@ -114,32 +115,32 @@ namespace Pelvilor.CalcController.Universal
                 // look up cases 9 and 10 by these keys.
                 var loadcase = loadingFactory.CreateLoadCase(1);
                 loadcase.LoadType = CI.StructModel.Loading.LoadCaseType.force_load;
-                loadcase.Type = CI.StructModel.Loading.LoadCaseSubType.LoCNo;
+                loadcase.Type = CI.StructModel.Loading.LoadCaseSubType.SelfWeight;
                 loadcase.Variable = CI.StructModel.Loading.VariableType.UnFavourable;
-                loadcase.LoadGroup = groups["SW"];
-                ModelTools.SetIdeaName(loadcase, "Selfweight");
+                loadcase.LoadGroup = groups["Permanent"];
+                SetName(loadcase, "Selfweight");
                 loadCases.Add(1, loadcase);
                 // The caller's map is keyed by the model id of each case. It must not already hold
                 // these ids, or Add throws.
-                loadCaseSM_ToTypeLoadCaseMap.Add(loadcase.Id, TypeOfLoadCase.SelfWeight);
+                loadCaseSM_ToTypeLoadCaseMap.Add(loadcase.Id, TypeOfLoadCase.SW);
 
                 loadcase = loadingFactory.CreateLoadCase();
                 loadcase.LoadType = CI.StructModel.Loading.LoadCaseType.force_load;
                 loadcase.Type = CI.StructModel.Loading.LoadCaseSubType.Roofed;
                 loadcase.Variable = CI.StructModel.Loading.VariableType.UnFavourable;
-                loadcase.LoadGroup = groups["SW"];
-                ModelTools.SetIdeaName(loadcase, "SDL");
+                loadcase.LoadGroup = groups["Permanent"];
+                SetName(loadcase, "SDL");
                 loadCases.Add(2, loadcase);
-                loadCaseSM_ToTypeLoadCaseMap.Add(loadcase.Id, TypeOfLoadCase.Sheeting);
+                loadCaseSM_ToTypeLoadCaseMap.Add(loadcase.Id, TypeOfLoadCase.Dead);
 
                 loadcase = loadingFactory.CreateLoadCase(7);
                 loadcase.LoadType = CI.StructModel.Loading.LoadCaseType.climatic_load;
                 loadcase.Type = CI.StructModel.Loading.LoadCaseSubType.Wind;
                 loadcase.Variable = CI.StructModel.Loading.VariableType.Climatic;
-                loadcase.LoadGroup = groups["V"];
-                ModelTools.SetIdeaName(loadcase, "BuildingX");
+                loadcase.LoadGroup = groups["Wind"];
+                SetName(loadcase, "BuildingX");
                 loadCases.Add(7, loadcase);
-                loadCaseSM_ToTypeLoadCaseMap.Add(loadcase.Id, TypeOfLoadCase.Building_Effect_X);
+                loadCaseSM_ToTypeLoadCaseMap.Add(loadcase.Id, TypeOfLoadCase.WPw);
 
                 // One running position is shared across the loops and reset per member before use.
                 var temp = 0.0;
@@ -163,7 +164,7 @@ namespace Pelvilor.CalcController.Universal
                             // the gap to the next one. Example: gaps 2.0 and 3.0, pressure 0.5,
                             // load width 6 gives (1.0 + 1.5) * 0.5 * 6 = 7.5.
                             double loadForce = (data.PositionsOfRestraint[i].DistanceToPrevious / 2.0 + data.PositionsOfRestraint[i + 1].DistanceToPrevious / 2.0) * data.WindPressure * data.LoadWidth;
-                            Loading.CreateLoadDistributedNormal(
+                            BuildPointLoadOnLine(
                                 inputParams.StructuralModel.LoadingFactory,
                                 loadcase,
                                 item.Value,
@@ -180,7 +181,7 @@ namespace Pelvilor.CalcController.Universal
                     {
                         // Without struts, wind is a uniform line load over the full relative
                         // length 0 to 1 of the member.
-                        Loading.CreateLoadLineNormalForce(inputParams.StructuralModel.LoadingFactory, loadcase, data.WindPressure * data.LoadWidth, item.Value, 0, 1, Direction.X, CI.StructModel.Loading.LoadDirection.BOTH);
+                        BuildLoadOnLine(inputParams.StructuralModel.LoadingFactory, loadcase, data.WindPressure * data.LoadWidth, item.Value, 0, 1, Direction.X, CI.StructModel.Loading.LoadDirection.BOTH);
                     }
                 }
 
@@ -188,10 +189,10 @@ namespace Pelvilor.CalcController.Universal
                 loadcase.LoadType = CI.StructModel.Loading.LoadCaseType.climatic_load;
                 loadcase.Type = CI.StructModel.Loading.LoadCaseSubType.Wind;
                 loadcase.Variable = CI.StructModel.Loading.VariableType.Climatic;
-                loadcase.LoadGroup = groups["V"];
-                ModelTools.SetIdeaName(loadcase, "BuildingX -");
+                loadcase.LoadGroup = groups["Wind"];
+                SetName(loadcase, "BuildingX -");
                 loadCases.Add(8, loadcase);
-                loadCaseSM_ToTypeLoadCaseMap.Add(loadcase.Id, TypeOfLoadCase.Building_Suction_X);
+                loadCaseSM_ToTypeLoadCaseMap.Add(loadcase.Id, TypeOfLoadCase.WUw);
 
                 
                 foreach (KeyValuePair<int, IPolyLine3D> item in lines)
@@ -207,7 +208,7 @@ namespace Pelvilor.CalcController.Universal
                             // Same tributary rule as the pressure case, using uplift and the
                             // opposite sign so the suction case pushes the other way.
                             double loadForce = (data.PositionsOfRestraint[i].DistanceToPrevious / 2.0 + data.PositionsOfRestraint[i + 1].DistanceToPrevious / 2.0) * data.WindUplift * data.LoadWidth;
-                            Loading.CreateLoadDistributedNormal(
+                            BuildPointLoadOnLine(
                                 inputParams.StructuralModel.LoadingFactory,
                                 loadcase,
                                 item.Value,
@@ -222,7 +223,7 @@ namespace Pelvilor.CalcController.Universal
                     {
                         // Uplift is negated so this case acts against the pressure line load of
                         // the previous case.
-                        Loading.CreateLoadLineNormalForce(inputParams.StructuralModel.LoadingFactory, loadcase, -data.WindUplift * data.LoadWidth, item.Value, 0, 1, Direction.X, CI.StructModel.Loading.LoadDirection.BOTH);
+                        BuildLoadOnLine(inputParams.StructuralModel.LoadingFactory, loadcase, -data.WindUplift * data.LoadWidth, item.Value, 0, 1, Direction.X, CI.StructModel.Loading.LoadDirection.BOTH);
                     }
                 }
 
@@ -231,19 +232,19 @@ namespace Pelvilor.CalcController.Universal
                 loadcase.LoadType = CI.StructModel.Loading.LoadCaseType.climatic_load;
                 loadcase.Type = CI.StructModel.Loading.LoadCaseSubType.Wind;
                 loadcase.Variable = CI.StructModel.Loading.VariableType.Climatic;
-                loadcase.LoadGroup = groups["V"];
+                loadcase.LoadGroup = groups["Wind"];
                 loadCases.Add(9, loadcase);
-                loadCaseSM_ToTypeLoadCaseMap.Add(loadcase.Id, TypeOfLoadCase.Building_Effect_Y);
-                ModelTools.SetIdeaName(loadcase, "BuildingY");
+                loadCaseSM_ToTypeLoadCaseMap.Add(loadcase.Id, TypeOfLoadCase.LineLoad_Wind_pressure2);
+                SetName(loadcase, "BuildingY");
 
                 loadcase = loadingFactory.CreateLoadCase(10);
                 loadcase.LoadType = CI.StructModel.Loading.LoadCaseType.climatic_load;
                 loadcase.Type = CI.StructModel.Loading.LoadCaseSubType.Wind;
                 loadcase.Variable = CI.StructModel.Loading.VariableType.Climatic;
-                loadcase.LoadGroup = groups["V"];
+                loadcase.LoadGroup = groups["Wind"];
                 loadCases.Add(10, loadcase);
-                loadCaseSM_ToTypeLoadCaseMap.Add(loadcase.Id, TypeOfLoadCase.Building_Suction_Y);
-                ModelTools.SetIdeaName(loadcase, "BuildingY_-");
+                loadCaseSM_ToTypeLoadCaseMap.Add(loadcase.Id, TypeOfLoadCase.LineLoad_Wind_suction2);
+                SetName(loadcase, "BuildingY_-");
 
 
 
@@ -263,7 +264,7 @@ namespace Pelvilor.CalcController.Universal
                             // the model.
                             if (!force.Value.IsEqual(0, 1e-10))
                             {
-                                Loading.CreateLoadDistributedNormal(
+                                BuildPointLoadOnLine(
                                 inputParams.StructuralModel.LoadingFactory,
                                 loadCases[10],
                                 pline,
@@ -277,7 +278,7 @@ namespace Pelvilor.CalcController.Universal
                                 // with the opposite sign. Both cases must exist before this loop,
                                 // or the dictionary lookup throws.
                                 if (force.TypeOfLoadCase02 == TypeOfUILoadCase.Temporary)
-                                    Loading.CreateLoadDistributedNormal(
+                                    BuildPointLoadOnLine(
                                 inputParams.StructuralModel.LoadingFactory,
                                 loadCases[10],
                                 pline,
@@ -286,7 +287,7 @@ namespace Pelvilor.CalcController.Universal
                                 Direction.Z);
 
                                 else
-                                    Loading.CreateLoadDistributedNormal(
+                                    BuildPointLoadOnLine(
                                 inputParams.StructuralModel.LoadingFactory,
                                 loadCases[9],
                                 pline,
@@ -308,9 +309,14 @@ namespace Pelvilor.CalcController.Universal
             }
             finally
             {
-                ModelTools.FinalizeModel(inputParams.StructuralModel);
+                Steel_Thin_Walled_Structures.setDocmentSettings(inputParams.StructuralModel);
                 inputParams.StructuralModel.ContainerStorage.EndTransaction();
             }
+        }
+
+        public override GALVENO.Services.Common.IServiceInputParam Build(object model, string projectWorkingPath, out IDictionary<IElement1D, ICrossSection> effectiveStiffnesses)
+        {
+            throw new NotSupportedException();
         }
 
         private double TypeLoadToSign(LoadForce force)
@@ -328,7 +334,7 @@ namespace Pelvilor.CalcController.Universal
         /// </summary>
         private double TypeLoadToSign(TypeOfUILoadCase loadCase)
         {
-            if (loadCase == TypeOfUILoadCase.Live)
+            if (loadCase == TypeOfUILoadCase.LiveLoad)
             {
                 return 1.0;
             }
