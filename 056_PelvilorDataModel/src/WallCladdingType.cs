@@ -19,6 +19,7 @@ namespace Pelvilor.DataModel
         SandwichWallPanel,
         LightweightWall,
         Girt,
-        Suspended_on_heavy_rail
+        Suspended_on_heavy_rail,
+        LiberatedSheeting
     }
 }

@@ -40,7 +40,7 @@ namespace PurlinChecks
             // Max throws InvalidOperationException on an empty sequence, so an empty sectionForces
             // array fails here, before the Any checks below are reached.
             var maxNormalForce = list.Max((SectionForces3D force) => force.Nx);
-            if (combination.CombinationType == CombinationType.AtSupportTension3)
+            if (combination.CombinationType == CombinationType.ULS)
             {
                 if (this.IsPositiveLoadSituation(combination))
                 {
@@ -79,7 +79,7 @@ namespace PurlinChecks
                             var momentY = Math.Abs(force.My);
                             var momentZ = Math.Abs(force.Mz);
                             var ratio = 0.0;
-                            if (purlinStability == StabilityRestriction.StabilityLengthBasedonBlocking)
+                            if (purlinStability == StabilityRestriction.FEM)
                             {
                                 // With a blocking-based stability length, the buckling parameters
                                 // take the mode index, step value, classified length ratio and bay
@@ -115,7 +115,7 @@ namespace PurlinChecks
             // The down and uplift blocks test the load situation separately rather than as
             // if/else. A combination that satisfies both predicates runs both checks on the same
             // entries.
-            if (combination.CombinationType == CombinationType.AtSupportTension3)
+            if (combination.CombinationType == CombinationType.ULS)
             {
                 if (this.IsNegativeLoadSituation(combination))
                 {
@@ -140,7 +140,7 @@ namespace PurlinChecks
                             var momentY = Math.Abs(force.My);
                             var momentZ = Math.Abs(force.Mz);
                             var ratio = 0.0;
-                            if (purlinStability == StabilityRestriction.StabilityLengthBasedonBlocking)
+                            if (purlinStability == StabilityRestriction.FEM)
                             {
                                 var parameters = new ProfileCheckCalculator3.BucklingParameters();
                                 InstanceHolder1112.c4b4a9b57e2cf43911d0d352e2916ab93(parameters, bayLength);
@@ -171,19 +171,19 @@ namespace PurlinChecks
             // Rafter combinations only record deflections; the support checks above do not run for
             // them. Example: entries with Wz -3.2, 0.5 and 4.1 give DeflectionD 4.1 and
             // DeflectionU -3.2 (the signed minimum). Deflection2 is 3.2 for CZE and 4.1 for SVK.
-            if (combination.CombinationType == CombinationType.OnRafter)
+            if (combination.CombinationType == CombinationType.SLS)
             {
                 var maxDeflection = list.Max((SectionForces3D force) => force.Wz);
                 var minDeflection = list.Min((SectionForces3D force) => force.Wz);
-                if (combination.LoadSituation == LoadSituationType.Down)
+                if (combination.LoadSituation == LoadSituationType.LIVE1)
                 {
                     result.DeflectionD = maxDeflection;
                 }
-                if (combination.LoadSituation == LoadSituationType.Up)
+                if (combination.LoadSituation == LoadSituationType.LIVE2)
                 {
                     result.DeflectionU = minDeflection;
                 }
-                if (combination.LoadSituation == LoadSituationType.SymetricSSarka100)
+                if (combination.LoadSituation == LoadSituationType.LEVER_SLS)
                 {
                     // Deflection2 is set only for CZE with SymetricSSarka100 or for SVK with
                     // SecondarySEZ3m. Every other country and load situation keeps the value the
@@ -193,7 +193,7 @@ namespace PurlinChecks
                         result.Deflection2 = Math.Abs(minDeflection);
                     }
                 }
-                if (combination.LoadSituation == LoadSituationType.SecondarySEZ3m)
+                if (combination.LoadSituation == LoadSituationType.SKZ1_SLS)
                 {
                     if (universalData.CountryCode == CountryCode.Sk)
                     {
@@ -226,7 +226,7 @@ namespace PurlinChecks
             var modeIndex = 0;
             var purlinStability = memberData.PurlinStability;
             var maxNormalForce = list.Max((SectionForces3D force) => force.Nx);
-            if (combination.CombinationType == CombinationType.AtSupportTension3)
+            if (combination.CombinationType == CombinationType.ULS)
             {
                 if (this.IsPositiveLoadSituation(combination))
                 {
@@ -240,7 +240,7 @@ namespace PurlinChecks
                             var momentY = Math.Abs(force.My);
                             var momentZ = Math.Abs(force.Mz);
                             var ratio = 0.0;
-                            if (purlinStability == StabilityRestriction.StabilityLengthBasedonBlocking)
+                            if (purlinStability == StabilityRestriction.FEM)
                             {
                                 var parameters = new ProfileCheckCalculator3.BucklingParameters();
                                 StaticSelfHolder003.c4b4a9b57e2cf43911d0d352e2916ab93(parameters, modeIndex);
@@ -269,7 +269,7 @@ namespace PurlinChecks
                     }
                 }
             }
-            if (combination.CombinationType == CombinationType.AtSupportTension3)
+            if (combination.CombinationType == CombinationType.ULS)
             {
                 if (this.IsNegativeLoadSituation(combination))
                 {
@@ -285,7 +285,7 @@ namespace PurlinChecks
                             var momentY = Math.Abs(force.My);
                             var momentZ = Math.Abs(force.Mz);
                             var ratio = 0.0;
-                            if (purlinStability == StabilityRestriction.StabilityLengthBasedonBlocking)
+                            if (purlinStability == StabilityRestriction.FEM)
                             {
                                 var parameters = new ProfileCheckCalculator3.BucklingParameters();
                                 InstanceHolder1112.c4b4a9b57e2cf43911d0d352e2916ab93(parameters, bayLength);
