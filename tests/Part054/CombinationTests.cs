@@ -87,7 +87,19 @@ namespace ZalveVan.Tests.Part054
             Assert.Equal(1.35, permanent.Multiply(Multiply.Gamma | Multiply.Psi0, uls, CountryCode.CZ), 5);
             Assert.Equal(1.5 * 0.7, wind.Multiply(Multiply.Multiply5, uls, CountryCode.CZ), 5);
             Assert.Equal(0, permanent.Multiply(Multiply.Psi1, uls, CountryCode.CZ));
-            Assert.Equal(1, permanent.Multiply(Multiply.Psi1 | Multiply.OneFactor, uls, CountryCode.CZ));
+            Assert.Equal(1, permanent.Multiply(Multiply.Psi1 | Multiply.zero, uls, CountryCode.CZ));
+        }
+
+        [Fact]
+        public void DefaultServiceabilityCombinationsTakeTheirLoadsAtFactorOne()
+        {
+            // The generated SLS set marks its loads with the no-factor flag (32), which Multiply reads as 1.
+            var defaults = CombinationGenerator.InitCombinationsAndLoadCases(CountryCode.CZ, CombinationStructure.Roof);
+            var sls = Pelvilor.CalcController.CalculationController.GetCriticalCombinations(CountryCode.CZ, CombinationStructure.Roof,
+                defaults.CombinationsSLS.Combinations, defaults.LoadCases).SelectMany(c => c.LoadCase).ToList();
+
+            Assert.NotEmpty(sls);
+            Assert.All(sls, lc => Assert.Equal(1, lc.Coeff));
         }
 
         [Fact]

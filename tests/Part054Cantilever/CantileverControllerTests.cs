@@ -34,9 +34,9 @@ namespace ZalveVan.Tests.Part054Cantilever
             combinations.CombinationsULS.Combinations.Add(Combination(1, CombinationType.ULS, LoadSituationType.UDP,
                 (TypeOfLoadCase.SW, Multiply.Gamma), (TypeOfLoadCase.DLr, Multiply.Gamma), (TypeOfLoadCase.SN1, Multiply.Gamma)));
             combinations.CombinationsULS.Combinations.Add(Combination(2, CombinationType.ULS, LoadSituationType.WUPL,
-                (TypeOfLoadCase.SW, Multiply.OneFactor), (TypeOfLoadCase.DLr, Multiply.OneFactor), (TypeOfLoadCase.WUr, Multiply.Gamma)));
+                (TypeOfLoadCase.SW, Multiply.zero), (TypeOfLoadCase.DLr, Multiply.zero), (TypeOfLoadCase.WUr, Multiply.Gamma)));
             combinations.CombinationsSLS.Combinations.Add(Combination(3, CombinationType.SLS, LoadSituationType.UDP,
-                (TypeOfLoadCase.SW, Multiply.OneFactor), (TypeOfLoadCase.DLr, Multiply.OneFactor), (TypeOfLoadCase.SN1, Multiply.OneFactor)));
+                (TypeOfLoadCase.SW, Multiply.zero), (TypeOfLoadCase.DLr, Multiply.zero), (TypeOfLoadCase.SN1, Multiply.zero)));
             return new CantileverData
             {
                 CountryCode = CountryCode.Cz,

@@ -75,9 +75,9 @@ namespace ZalveVan.Tests.Part054Cantilever
             result.CombinationsULS.Combinations.Add(Combination(1, CombinationType.ULS, LoadSituationType.UDP, LoadSituationType.UDP,
                 (TypeOfLoadCase.SW, Multiply.Gamma), (TypeOfLoadCase.DLr, Multiply.Gamma), (TypeOfLoadCase.DLw, Multiply.Gamma), (TypeOfLoadCase.SN1, Multiply.Gamma), (TypeOfLoadCase.WPw, Multiply.Gamma)));
             result.CombinationsULS.Combinations.Add(Combination(2, CombinationType.ULS, LoadSituationType.WUPL, LoadSituationType.WUPL,
-                (TypeOfLoadCase.SW, Multiply.OneFactor), (TypeOfLoadCase.DLr, Multiply.OneFactor), (TypeOfLoadCase.WUr, Multiply.Gamma), (TypeOfLoadCase.WUw, Multiply.Gamma)));
+                (TypeOfLoadCase.SW, Multiply.zero), (TypeOfLoadCase.DLr, Multiply.zero), (TypeOfLoadCase.WUr, Multiply.Gamma), (TypeOfLoadCase.WUw, Multiply.Gamma)));
             result.CombinationsSLS.Combinations.Add(Combination(3, CombinationType.SLS, LoadSituationType.UDP, LoadSituationType.UDP,
-                (TypeOfLoadCase.SW, Multiply.OneFactor), (TypeOfLoadCase.DLr, Multiply.OneFactor), (TypeOfLoadCase.DLw, Multiply.OneFactor), (TypeOfLoadCase.SN1, Multiply.OneFactor)));
+                (TypeOfLoadCase.SW, Multiply.zero), (TypeOfLoadCase.DLr, Multiply.zero), (TypeOfLoadCase.DLw, Multiply.zero), (TypeOfLoadCase.SN1, Multiply.zero)));
             return result;
         }
 
@@ -121,7 +121,7 @@ namespace ZalveVan.Tests.Part054Cantilever
             data.SnowDriftsAcc1 = new SnowDrifts { Value = 1200, Length = 2 };
             data.CombinationsAndLoadCases.LoadCases.Add(new LoadCase("SAd1", TypeOfLoadCase.SAd1, CombinationStructure.Roof, 1f, 1f, 1f, 1f, 1f));
             data.CombinationsAndLoadCases.CombinationsAccidental.Combinations.Add(Combination(4, CombinationType.ULS, LoadSituationType.Accidental, LoadSituationType.Accidental,
-                (TypeOfLoadCase.SW, Multiply.OneFactor), (TypeOfLoadCase.DLr, Multiply.OneFactor), (TypeOfLoadCase.SAd1, Multiply.OneFactor)));
+                (TypeOfLoadCase.SW, Multiply.zero), (TypeOfLoadCase.DLr, Multiply.zero), (TypeOfLoadCase.SAd1, Multiply.zero)));
 
             var input = EavesController.GetInputParamsEaves(data, CI.Geometry3D.Axis.Z, EavesController.GetCriticalCombinations(data).Select(c => c.Z).ToList());
 

@@ -69,7 +69,7 @@ namespace ZalveVan.Tests.Part054Mezz
             foreach (var type in cases)
                 data.LoadCases.Add(new LoadCase(type.ToString(), type, CombinationStructure.Floor, type == TypeOfLoadCase.ILab ? 1.5f : 1.35f, 1, 0.7f, 0.5f, 0.3f));
             data.CombinationsULS.Combinations.Add(new Combination { Id = 1, CombinationType = CombinationType.ULS, LoadCases = cases.Select(c => new LoadCaseInCombination(c, Multiply.Gamma)).ToList() });
-            data.CombinationsSLS.Combinations.Add(new Combination { Id = 2, CombinationType = CombinationType.SLS, LoadCases = cases.Select(c => new LoadCaseInCombination(c, Multiply.OneFactor)).ToList() });
+            data.CombinationsSLS.Combinations.Add(new Combination { Id = 2, CombinationType = CombinationType.SLS, LoadCases = cases.Select(c => new LoadCaseInCombination(c, Multiply.zero)).ToList() });
             return data;
         }
 

@@ -64,8 +64,8 @@ namespace ZalveVan.Tests.Part054SameSpan
                 },
             };
             data.CombinationsAndLoadCases.CombinationsULS.Combinations.Add(Combi(1, CombinationType.ULS, LoadSituationType.UDP, (TypeOfLoadCase.DLr, Multiply.gamma), (TypeOfLoadCase.SN1, Multiply.gamma)));
-            data.CombinationsAndLoadCases.CombinationsULS.Combinations.Add(Combi(2, CombinationType.ULS, LoadSituationType.WUPL, (TypeOfLoadCase.DLr, Multiply.OneFactor), (TypeOfLoadCase.WUr, Multiply.gamma)));
-            data.CombinationsAndLoadCases.CombinationsSLS.Combinations.Add(Combi(3, CombinationType.SLS, LoadSituationType.UDP, (TypeOfLoadCase.DLr, Multiply.OneFactor), (TypeOfLoadCase.SN1, Multiply.OneFactor)));
+            data.CombinationsAndLoadCases.CombinationsULS.Combinations.Add(Combi(2, CombinationType.ULS, LoadSituationType.WUPL, (TypeOfLoadCase.DLr, Multiply.zero), (TypeOfLoadCase.WUr, Multiply.gamma)));
+            data.CombinationsAndLoadCases.CombinationsSLS.Combinations.Add(Combi(3, CombinationType.SLS, LoadSituationType.UDP, (TypeOfLoadCase.DLr, Multiply.zero), (TypeOfLoadCase.SN1, Multiply.zero)));
             return data;
         }
 

@@ -103,8 +103,8 @@ namespace ZalveVan.Tests.Part054SideRails
                 LoadCases = { new LoadCaseInCombination(TypeOfLoadCase.DLw, dead), new LoadCaseInCombination(wind, windFactor) },
             };
             combinations.CombinationsULS.Combinations.Add(Co(1, CombinationType.ULS, Multiply.Gamma, TypeOfLoadCase.WPw, Multiply.Gamma));
-            combinations.CombinationsULS.Combinations.Add(Co(2, CombinationType.ULS, Multiply.OneFactor, TypeOfLoadCase.WUw, Multiply.Gamma));
-            combinations.CombinationsSLS.Combinations.Add(Co(3, CombinationType.SLS, Multiply.OneFactor, TypeOfLoadCase.WPw, Multiply.OneFactor));
+            combinations.CombinationsULS.Combinations.Add(Co(2, CombinationType.ULS, Multiply.zero, TypeOfLoadCase.WUw, Multiply.Gamma));
+            combinations.CombinationsSLS.Combinations.Add(Co(3, CombinationType.SLS, Multiply.zero, TypeOfLoadCase.WPw, Multiply.zero));
             return combinations;
         }
 
@@ -193,7 +193,7 @@ namespace ZalveVan.Tests.Part054SideRails
             data.CombinationsAndLoadCases.CombinationsAccidental.Combinations.Add(new Combination
             {
                 Index = 4, Name = "CO4", CombinationType = CombinationType.ULS, LoadSituation = LoadSituationType.FireUDP, LoadSituationHorizontal = LoadSituationType.FireWUPL,
-                LoadCases = { new LoadCaseInCombination(TypeOfLoadCase.DLw, Multiply.OneFactor), new LoadCaseInCombination(TypeOfLoadCase.WUw, Multiply.OneFactor) },
+                LoadCases = { new LoadCaseInCombination(TypeOfLoadCase.DLw, Multiply.zero), new LoadCaseInCombination(TypeOfLoadCase.WUw, Multiply.zero) },
             });
 
             var plain = (SameSpanResultsSleevedButt)Controller().Calculate(data);

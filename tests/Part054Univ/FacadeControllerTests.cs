@@ -68,7 +68,7 @@ namespace ZalveVan.Tests.Part054Univ
             var result = new CombinationsAndLoadCases();
             result.LoadCases.Add(new LoadCase { TypeOfLoadCase = TypeOfLoadCase.SW, Gamma = 1.35f, CombinationStructure = CombinationStructure.Wall });
             result.LoadCases.Add(new LoadCase { TypeOfLoadCase = TypeOfLoadCase.WPw, Gamma = 1.5f, CombinationStructure = CombinationStructure.Wall });
-            foreach (var (type, multiply) in new[] { (CombinationType.ULS, Multiply.Gamma), (CombinationType.SLS, Multiply.OneFactor) })
+            foreach (var (type, multiply) in new[] { (CombinationType.ULS, Multiply.Gamma), (CombinationType.SLS, Multiply.zero) })
             {
                 var combination = new Combination { CombinationType = type, LoadSituation = LoadSituationType.WindOnlyPositive };
                 combination.LoadCases.Add(new LoadCaseInCombination(TypeOfLoadCase.SW, multiply));

@@ -22,7 +22,7 @@ namespace ZalveVan.Tests.Part055
             Assert.Equal(1.35f, gammaXi.Gamma, 3);
             Assert.Equal(0.85f, gammaXi.Psi, 3);
 
-            var unfavourable = Row(Multiply.Gamma | Multiply.OneFactor);
+            var unfavourable = Row(Multiply.Gamma | Multiply.zero);
             Assert.Equal(1f, unfavourable.Gamma, 3);
             Assert.Equal(1f, unfavourable.Psi, 3);
         }

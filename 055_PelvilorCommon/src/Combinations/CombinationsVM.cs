@@ -246,7 +246,7 @@ namespace Pelvilor.Common.Combinations
                             }
                             // Unfavourable forces Gamma to 1 after any Gamma flag. Psi falls back
                             // to 1 unless Psi is also set, in which case ξ is used.
-                            if (lcC.Multiply.HasFlag(Multiply.OneFactor))
+                            if (lcC.Multiply.HasFlag(Multiply.zero))
                             {
                                 lcc.Gamma = 1;
                                 lcc.Psi = 1;
@@ -295,7 +295,7 @@ namespace Pelvilor.Common.Combinations
                             }
                             // Unfavourable resets Gamma to 1 even when the Gamma flag was set. Its
                             // Psi branch only reassigns the existing default of 1.
-                            if(lcC.Multiply.HasFlag(Multiply.OneFactor))
+                            if(lcC.Multiply.HasFlag(Multiply.zero))
                             {
                                 lcc.Gamma = 1;
                                 if (lcC.Multiply.HasFlag(Multiply.ξ))

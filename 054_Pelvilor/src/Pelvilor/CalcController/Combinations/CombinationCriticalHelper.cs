@@ -106,9 +106,9 @@ namespace Pelvilor.CalcController.Combinations
                     res = lc.Psi2;
             }
 
-            // OneFactor leaves an existing product unchanged but turns an empty product into 1
+            // The zero flag (no factor) leaves an existing product unchanged but turns an empty product into 1
             // instead of the 0 fallback.
-            if ((multiply & Pelvilor.DataModel.Multiply.OneFactor) == Pelvilor.DataModel.Multiply.OneFactor)
+            if ((multiply & Pelvilor.DataModel.Multiply.zero) == Pelvilor.DataModel.Multiply.zero)
             {
                 if (res != null)
                     res *= 1;
