@@ -340,8 +340,8 @@ namespace Pelvilor.Purlins.ViewModels
         /// <summary>The load factors handed to the eaves and cantilever screens: the screen's combinations and load cases.</summary>
         public CombinationsAndLoadCases LoadFactors => CombinationsAndLoadCases;
 
-        /// <summary>The climate loads handed to the eaves screen: the screen's snow and wind data.</summary>
-        public ClimaLoadSettings ClimaLoadSettings => new ClimaLoadSettings { SnowData = SnowData, WindData = WindData };
+        /// <summary>The climate loads handed to the eaves screen: the screen's data, with its snow and wind data.</summary>
+        public SameSpanData ClimaLoadSettings => Model;
 
         private sealed partial class ValidationContext
         {
