@@ -75,5 +75,24 @@ namespace ZalveVan.Tests.Part054Checks
             // N·eNy = 10 kN · 20 mm = 200 Nm beside the 1000 Nm bending moment.
             Assert.Equal(0.2, (withAxial - bending) / bending, 6);
         }
+
+        [Fact]
+        public void RestrainedFlangeSlendernessUsesTheFreeFlangesRadiusOfGyration()
+        {
+            var values = ThinPurlin().Values;
+            values[(int)ProfileChar.Iz] = 6.0e-7;
+            values[(int)ProfileChar.It] = 1.5e-9;
+            values[(int)ProfileChar.Iw] = 5.0e-9;
+            values[(int)ProfileChar.MyCapEff] = 16000;
+            values[(int)ProfileChar.Ifz_Z] = 1.5e-7;
+            values[(int)ProfileChar.Rgfz_Z] = 0.03;
+            var profile = new ProfileChars { Name = "Z200/2.0", Values = values };
+            var calculation = new ProfileCheckCalculator3(3.5e8, 2.1e11);
+            var parameters = new ProfileCheckCalculator3.CheckParameters { CheckedConditions = CheckedCond.Restraint | CheckedCond.Struts, Struts = 2 };
+
+            // λf = 3 m / (30 mm · 76.9) = 1.3 stays under λc0·Mc/M = 0.5 · 16 / 5 = 1.6: no reduction.
+            Assert.False(calculation.IsLocalBucklingCritical(profile, 3, 5000, parameters));
+            Assert.True(calculation.IsLocalBucklingCritical(profile, 6, 5000, parameters));
+        }
     }
 }
