@@ -202,9 +202,9 @@ namespace Pelvilor.SideRails.Services
             }
             else if (endBayResult != null)
             {
-                // Both Hebson variants label the first profile as the end bay. Every other system
+                // Both Heb variants label the first profile as the end bay. Every other system
                 // shows one selected profile.
-                var profileTitle = data.TalvedexSystem == TalvedexSystem.Hebson || data.TalvedexSystem == TalvedexSystem.HebsonButtJoints ? GetString("SSR_SelectedProfileEndBay") : GetString("SSR_SelectedProfile");
+                var profileTitle = data.TalvedexSystem == TalvedexSystem.Heb || data.TalvedexSystem == TalvedexSystem.HebsonButtJoints ? GetString("SSR_SelectedProfileEndBay") : GetString("SSR_SelectedProfile");
                 imageViewModel.Profile1 = GetProfileNameInImage(endBayResult.Profile, profileTitle);
                 if (innBayResult != null)
                 {
@@ -214,13 +214,13 @@ namespace Pelvilor.SideRails.Services
 
             SameSpanImageBase img;
             // HebsonButtJoints falls to the default case and gets the butt image, while the label
-            // at the end-bay title step treats it like Hebson.
+            // at the end-bay title step treats it like Heb.
             switch (data.TalvedexSystem)
             {
                 case TalvedexSystem.Sleeved:
                     img = new SleevedImage();
                     break;
-                case TalvedexSystem.Hebson:
+                case TalvedexSystem.Heb:
                     img = new HebImage();
                     break;
                 default:
@@ -252,7 +252,7 @@ namespace Pelvilor.SideRails.Services
                     case TalvedexSystem.Sleeved:
                         img = new SleevedExtImage();
                         break;
-                    case TalvedexSystem.Hebson:
+                    case TalvedexSystem.Heb:
                         img = new HebExtImage();
                         break;
                     default:
@@ -623,13 +623,13 @@ namespace Pelvilor.SideRails.Services
                         }
                     }
 
-                    if (data.TalvedexSystem == TalvedexSystem.Hebson && scaleResults != null)
+                    if (data.TalvedexSystem == TalvedexSystem.Heb && scaleResults != null)
                     {
                         for (var i = 0; i < scaleResults.ProfileResults.Count; i++)
                         {
                             var profileResult = scaleResults.ProfileResults[i];
                             var sleevedAttach = string.Empty;
-                            // For Hebson the first profile (end bay) passes false and all others
+                            // For Heb the first profile (end bay) passes false and all others
                             // pass true. Sleeved always passes true.
                             sleevedAttach = profileResult.Profile.GetProfileSleeved(i != 0, data.CountryCode) + " mm";
                             values2.Add((
@@ -651,9 +651,9 @@ namespace Pelvilor.SideRails.Services
                         );
                     }
 
-                    // A non-extended Hebson system reads result2, so the inner-bay result must be
+                    // A non-extended Heb system reads result2, so the inner-bay result must be
                     // present. HebsonButtJoints gets no sleeve rows.
-                    if (data.TalvedexSystem == TalvedexSystem.Hebson)
+                    if (data.TalvedexSystem == TalvedexSystem.Heb)
                     {
                         var sleevedAttach = string.Empty;
                         sleevedAttach = result.Profile.GetProfileSleeved(false, data.CountryCode) + " mm";
