@@ -343,8 +343,8 @@ public partial class MezzanineFloorViewModel : ModuleViewModel<MezzanineFloorsDa
 
           FireResistanceData = FireResistanceViewModel.GetDefault(countryCode);
 
-          CheckedConditionsBeam = CheckedCond.Mrk | CheckedCond.ULS | CheckedCond.SLSDeflection;
-          CheckedConditionsGirder = CheckedCond.Mrk | CheckedCond.ULS | CheckedCond.SLSDeflection;
+          CheckedConditionsBeam = CheckedCond.C1 | CheckedCond.C2 | CheckedCond.C3;
+          CheckedConditionsGirder = CheckedCond.C1 | CheckedCond.C2 | CheckedCond.C3;
           Km = 1.04;
           KmTh = BoltShiftWithNotchX;
           Kcp = 1.09;

@@ -346,9 +346,9 @@ namespace Pelvilor.MezzanineFloors.ViewModels
                             // Boolean options go to the sheet as 1 or 0.
                             worksheet.SetNumber(17, 5, model.DistorsionBeamA ? 1 : 0);//distorsion distortional_buckling_a?0:1
                             worksheet.SetNumber(17, 6, model.DistorsionBeamB ? 1 : 0); //distortison distortional_buckling_b?0:1
-                            worksheet.SetNumber(41, 5, model.CheckedConditionsBeam.HasFlag(CheckedCond.LTVZ) ? 1 : 0);
-                            worksheet.SetNumber(42, 5, model.CheckedConditionsBeam.HasFlag(CheckedCond.LTVY) ? 1 : 0);
-                            worksheet.SetNumber(43, 5, model.CheckedConditionsBeam.HasFlag(CheckedCond.TouchingFlanges) ? 1 : 0);
+                            worksheet.SetNumber(41, 5, model.CheckedConditionsBeam.HasFlag(CheckedCond.C1) ? 1 : 0);
+                            worksheet.SetNumber(42, 5, model.CheckedConditionsBeam.HasFlag(CheckedCond.C2) ? 1 : 0);
+                            worksheet.SetNumber(43, 5, model.CheckedConditionsBeam.HasFlag(CheckedCond.C3) ? 1 : 0);
                             // Only the NonCracked flag is tested; other StiffnessesType flags are
                             // not exported.
                             worksheet.SetNumber(27, 5, model.StiffForDefl.HasFlag(StiffnessesType.NonCracked) ? 1 : 0);
@@ -360,13 +360,13 @@ namespace Pelvilor.MezzanineFloors.ViewModels
                             worksheet.SetNumber(17, 6, model.DistorsionBeamB ? 1 : 0);//distortison distortional_buckling_b?0:1
                             worksheet.SetNumber(17, 11, model.DistorsionGirder ? 1 : 0);//distortional buckling of girder?0:1
                             worksheet.SetNumber(27, 5, model.StiffForDefl.HasFlag(StiffnessesType.NonCracked) ? 1 : 0);
-                            worksheet.SetNumber(41, 5, model.CheckedConditionsBeam.HasFlag(CheckedCond.LTVZ) ? 1 : 0);
-                            worksheet.SetNumber(42, 5, model.CheckedConditionsBeam.HasFlag(CheckedCond.LTVY) ? 1 : 0);
-                            worksheet.SetNumber(43, 5, model.CheckedConditionsBeam.HasFlag(CheckedCond.TouchingFlanges) ? 1 : 0);
+                            worksheet.SetNumber(41, 5, model.CheckedConditionsBeam.HasFlag(CheckedCond.C1) ? 1 : 0);
+                            worksheet.SetNumber(42, 5, model.CheckedConditionsBeam.HasFlag(CheckedCond.C2) ? 1 : 0);
+                            worksheet.SetNumber(43, 5, model.CheckedConditionsBeam.HasFlag(CheckedCond.C3) ? 1 : 0);
                             
-                            worksheet.SetNumber(41, 11, model.CheckedConditionsGirder.HasFlag(CheckedCond.LTVZ) ? 1 : 0);
-                            worksheet.SetNumber(42, 11, model.CheckedConditionsGirder.HasFlag(CheckedCond.LTVY) ? 1 : 0);
-                            worksheet.SetNumber(43, 11, model.CheckedConditionsGirder.HasFlag(CheckedCond.TouchingFlanges) ? 1 : 0);
+                            worksheet.SetNumber(41, 11, model.CheckedConditionsGirder.HasFlag(CheckedCond.C1) ? 1 : 0);
+                            worksheet.SetNumber(42, 11, model.CheckedConditionsGirder.HasFlag(CheckedCond.C2) ? 1 : 0);
+                            worksheet.SetNumber(43, 11, model.CheckedConditionsGirder.HasFlag(CheckedCond.C3) ? 1 : 0);
                         }
 
                         // Material values come from the profile set of the selected country.
