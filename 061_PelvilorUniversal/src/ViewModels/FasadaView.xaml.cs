@@ -2035,9 +2035,9 @@ namespace Pelvilor.Universal.ViewModels
                         sheetZadani.SetNumber(14, 10, data.CalculationSettings.MedConnectionkReduction);
 
                         sheetZadani.SetNumber(15, 32, (data.CalculationSettings.Distorsion ? 1 : 0));
-                        sheetZadani.SetNumber(22, 32, (data.CalculationSettings.CheckedConditions.HasFlag(CheckedCond.CheckDesignBehaviourOfDownFlange) ? 1 : 0));
-                        sheetZadani.SetNumber(23, 32, (data.CalculationSettings.CheckedConditions.HasFlag(CheckedCond.CheckLateralBucklingAllowanceOfDownFlange) ? 1 : 0));
-                        sheetZadani.SetNumber(24, 32, (data.CalculationSettings.CheckedConditions.HasFlag(CheckedCond.CheckDistortionBucklingAllowanceOfDownFlange) ? 1 : 0));
+                        sheetZadani.SetNumber(22, 32, (data.CalculationSettings.CheckedConditions.HasFlag(CheckedCond.C1) ? 1 : 0));
+                        sheetZadani.SetNumber(23, 32, (data.CalculationSettings.CheckedConditions.HasFlag(CheckedCond.C2) ? 1 : 0));
+                        sheetZadani.SetNumber(24, 32, (data.CalculationSettings.CheckedConditions.HasFlag(CheckedCond.C3) ? 1 : 0));
                         sheetZadani.SetNumber(16, 32, (data.CalculationSettings.StiffForDefl.HasFlag(StiffnessesType.TorsionalBendingStiffness) ? 1 : 0));
 
                         // Požární odolnost
