@@ -85,16 +85,25 @@ namespace ZalveVan.Tests.Part054Univ
         }
 
         [Fact]
-        public void StrutsTakeTheWindOfHalfTheGapsOnEachSide()
+        public void StrutsTakeTheWindOfHalfTheGapsOnEachSideAcrossTheColumn()
         {
+            var data = Column(TypeOfRestraintPosition.Strut);
             IDictionary<int, TypeOfLoadCase> map = new Dictionary<int, TypeOfLoadCase>();
-            var param = new ColumnModelStructuralModelBuilder().Build(Column(TypeOfRestraintPosition.Strut), dir, new List<ProfileChars> { profile }, ref map);
+            var param = new ColumnModelStructuralModelBuilder().Build(data, dir, new List<ProfileChars> { profile }, ref map);
 
             var loadCases = param.StructuralModel.ContainerStorage.GetContainer<ILoadCase>().GetElements();
             var pressure = loadCases[map.Single(m => m.Value == TypeOfLoadCase.WPw).Key];
             Assert.Empty(pressure.LoadsOnLine);
-            // Gaps of 2 m: (1 + 1) 400 1.5 = 1200 at the inner restraints 2 m and 4 m up.
-            Assert.Equal(new[] { (2.0, -1200.0), (4.0, -1200.0) }, pressure.PointLoadsOnLine.Select(p => (Math.Round(p.RelativePosition * 6, 6), p.Fz)));
+            // Gaps of 2 m: (1 + 1) 400 1.5 = 1200 at the inner restraints 2 m and 4 m up, across
+            // the column (global X, as the line load without struts), not along it.
+            Assert.Equal(new[] { (2.0, 1200.0, 0.0), (4.0, 1200.0, 0.0) }, pressure.PointLoadsOnLine.Select(p => (Math.Round(p.RelativePosition * 6, 6), p.Fx, p.Fz)));
+
+            new FemService().Calculate(param);
+            var service = new ColumnModelFemResultsService();
+            service.InitializeResults(param, data);
+            var reactions = service.GetLoadCaseReactions(map).ToDictionary(r => r.TypeOfLoadCase, r => r.NodeReaction3D);
+            Assert.Equal(2 * 1200, reactions[TypeOfLoadCase.WPw].Sum(r => r.Rz), 2);
+            Assert.Equal(-2 * 1800, reactions[TypeOfLoadCase.WUw].Sum(r => r.Rz), 2);
         }
     }
 }

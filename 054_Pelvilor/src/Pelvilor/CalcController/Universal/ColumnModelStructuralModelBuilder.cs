@@ -164,7 +164,7 @@ namespace Pelvilor.CalcController.Universal
                             // the gap to the next one. Example: gaps 2.0 and 3.0, pressure 0.5,
                             // load width 6 gives (1.0 + 1.5) * 0.5 * 6 = 7.5.
                             double loadForce = (data.PositionsOfRestraint[i].DistanceToPrevious / 2.0 + data.PositionsOfRestraint[i + 1].DistanceToPrevious / 2.0) * data.WindPressure * data.LoadWidth;
-                            BuildPointLoadOnLine(
+                            CreateLoadDistributedNormal(
                                 inputParams.StructuralModel.LoadingFactory,
                                 loadcase,
                                 item.Value,
@@ -208,7 +208,7 @@ namespace Pelvilor.CalcController.Universal
                             // Same tributary rule as the pressure case, using uplift and the
                             // opposite sign so the suction case pushes the other way.
                             double loadForce = (data.PositionsOfRestraint[i].DistanceToPrevious / 2.0 + data.PositionsOfRestraint[i + 1].DistanceToPrevious / 2.0) * data.WindUplift * data.LoadWidth;
-                            BuildPointLoadOnLine(
+                            CreateLoadDistributedNormal(
                                 inputParams.StructuralModel.LoadingFactory,
                                 loadcase,
                                 item.Value,
@@ -264,7 +264,7 @@ namespace Pelvilor.CalcController.Universal
                             // the model.
                             if (!force.Value.IsEqual(0, 1e-10))
                             {
-                                BuildPointLoadOnLine(
+                                CreateLoadDistributedNormal(
                                 inputParams.StructuralModel.LoadingFactory,
                                 loadCases[10],
                                 pline,
@@ -278,7 +278,7 @@ namespace Pelvilor.CalcController.Universal
                                 // with the opposite sign. Both cases must exist before this loop,
                                 // or the dictionary lookup throws.
                                 if (force.TypeOfLoadCase02 == TypeOfUILoadCase.Temporary)
-                                    BuildPointLoadOnLine(
+                                    CreateLoadDistributedNormal(
                                 inputParams.StructuralModel.LoadingFactory,
                                 loadCases[10],
                                 pline,
@@ -287,7 +287,7 @@ namespace Pelvilor.CalcController.Universal
                                 Direction.Z);
 
                                 else
-                                    BuildPointLoadOnLine(
+                                    CreateLoadDistributedNormal(
                                 inputParams.StructuralModel.LoadingFactory,
                                 loadCases[9],
                                 pline,
