@@ -73,18 +73,22 @@ namespace GALVENO.Results
           values[i] += coefficient.LcCoeff * caseValues[i];
         }
       }
-      // Displacements asked in local axes turn from the global X and Z into the member's axes
-      // (x along the member from its first point to its last, z across it).
+      // Displacements asked in local axes turn from the global X and Z into the member's axes: x
+      // along the member from its first point to its last, z across it, pointing up (global Z on
+      // a member along X either way, global -X on one standing along Z).
       if (type == TypeResults.EUTDeformations && item is IMember1D member && member.Elements1D.Count > 0 && Settings?.ResultsSettingsGlobal?.DeformationDirection == DeformationDirection.Local)
       {
         IPoint3D begin = member.Elements1D[0].LineSegment.StartPoint;
         IPoint3D end = member.Elements1D[member.Elements1D.Count - 1].LineSegment.EndPoint;
         double length = Math.Sqrt(Math.Pow(end.X - begin.X, 2) + Math.Pow(end.Z - begin.Z, 2));
-        double c = (end.X - begin.X) / length;
-        double s = (end.Z - begin.Z) / length;
-        float ux = values[0];
-        values[0] = (float)(c * ux + s * values[2]);
-        values[2] = (float)(-s * ux + c * values[2]);
+        if (length > 0)
+        {
+          double c = (end.X - begin.X) / length;
+          double s = (end.Z - begin.Z) / length;
+          float ux = values[0];
+          values[0] = (float)(c * ux + s * values[2]);
+          values[2] = (float)((c < 0 ? -1 : 1) * (-s * ux + c * values[2]));
+        }
       }
     }
 

@@ -365,7 +365,8 @@ namespace Pelvilor.CalcController.Purlins
 
 		/// <summary>
 		/// A point force normal to the member: Direction.Z is the member's own z, across it in the XZ
-		/// plane (global Z on a member along X, global -X on one standing along Z); X and Y stay global.
+		/// plane and pointing up (global Z on a member along X either way, global -X on one standing
+		/// along Z); X and Y stay global.
 		/// </summary>
 		protected static void CreateLoadDistributedNormal(ILoadingItemFactory lif, ILoadCase loadCase, IPolyLine3D line, double relPos, double f, Direction direction)
 		{
@@ -377,8 +378,9 @@ namespace Pelvilor.CalcController.Purlins
 			IPoint3D begin = line.Segments[0].StartPoint;
 			IPoint3D end = line.Segments[line.Segments.Count - 1].EndPoint;
 			double length = Math.Sqrt((end.X - begin.X) * (end.X - begin.X) + (end.Z - begin.Z) * (end.Z - begin.Z));
-			BuildPointLoadOnLine(lif, loadCase, line, relPos, -f * (end.Z - begin.Z) / length, Direction.X);
-			BuildPointLoadOnLine(lif, loadCase, line, relPos, f * (end.X - begin.X) / length, Direction.Z);
+			double up = end.X < begin.X ? -f : f;
+			BuildPointLoadOnLine(lif, loadCase, line, relPos, -up * (end.Z - begin.Z) / length, Direction.X);
+			BuildPointLoadOnLine(lif, loadCase, line, relPos, up * (end.X - begin.X) / length, Direction.Z);
 		}
 
 		protected static ICrossSection CreateCrossSection(string pfCss, IMaterial material, bool effective, CountryCode countryCode)
