@@ -92,7 +92,7 @@ namespace Pelvilor.CalcController.Universal
             _resultProvider.ClearTemporaryResultsInProvider();
             var readResultsFromSolver = _resultProvider.ReadResultsFromSolver(_femSettingsUls, _analysisModelManagerData);
             var numSection = 0.0;
-            // Extra moment from the eccentric wall load, added to My of every snow section. The
+            // Extra moment from the eccentric wall load, added to My of every section of the Dead (wall) case. The
             // wall height taken is at most 1.5; with ColumnWeight 2, LoadWidth 3,
             // ColumnExcentricity 0.1 and HeightOfWall 4 it gives 2 * 3 * 0.1 * 1.5 = 0.9.
             if (facadeData.IsHeightOfWall)
@@ -138,7 +138,7 @@ namespace Pelvilor.CalcController.Universal
                             forces3D.CheckSection = true;
                         forces3D.SectionIndex = sectionIndex;
                         // Normal force from the solver is not used; Nx is built here only from
-                        // self-weight for load case 1 and from the wall load for snow, and is zero
+                        // self-weight for load case 1 and from the wall load for the Dead (wall) case, and is zero
                         // for all other cases.
                         forces3D.Nx = 0.0;
                         if (loadCase.Id == 1)
@@ -396,7 +396,7 @@ namespace Pelvilor.CalcController.Universal
                 combiCoefficient.LcCoeff = 1f;
                 combiDescription.CombiRule[cnt] = combiCoefficient;
                 var num1 = 0;
-                // num1 picks the reaction component: self-weight and snow cases store component 2
+                // num1 picks the reaction component: self-weight and Dead (wall) cases store component 2
                 // in Rx without sign change. All other cases stay at 0 and store the negated
                 // component 0 in Rz; case 1 is never selected here.
                 if (typeOfLoadCase == TypeOfLoadCase.SW || typeOfLoadCase == TypeOfLoadCase.Dead)
