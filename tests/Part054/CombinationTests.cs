@@ -103,6 +103,14 @@ namespace ZalveVan.Tests.Part054
         }
 
         [Fact]
+        public void CombinationLabelsNameTheLoadSituationsOfTheDataModel()
+        {
+            var combination = new Combination { Index = 3, Id = 17, LoadSituation = LoadSituationType.UDP, LoadSituationHorizontal = LoadSituationType.FireUDP };
+
+            Assert.Equal("KZ3 (17) (UDP FireUDP)", ExtensionMethods.GetCombinationVMName(combination));
+        }
+
+        [Fact]
         public void SlovakServiceabilityUsesItsOwnPsi0()
         {
             var wind = Case(CountryCode.SK, TypeOfLoadCase.Wind);
@@ -117,7 +125,7 @@ namespace ZalveVan.Tests.Part054
         public void RoofProviderReturnsTheGoverningUlsRow()
         {
             var provider = CombiProvider.GetRoofCombiProvider(CountryCode.CZ);
-            var settings = new CombiProvider.CombiSettings { LoadSituation = LoadSituationType.Roof, Altitude = 1200, Psi0 = 0.7f };
+            var settings = new CombiProvider.CombiSettings { LoadSituation = LoadSituationType.UDP, Altitude = 1200, Psi0 = 0.7f };
             IList<double> values = new double[] { 1, 1, 1, 0.5, 2, 1, 0 };
 
             var all = provider.GetUlsCombinations(null, settings);
@@ -133,7 +141,7 @@ namespace ZalveVan.Tests.Part054
         {
             var provider = CombiProvider.GetRoofCombiProvider(CountryCode.PL);
 
-            var rows = provider.GetSlsCombinations(null, new CombiProvider.CombiSettings { LoadSituation = LoadSituationType.EmergencyWind });
+            var rows = provider.GetSlsCombinations(null, new CombiProvider.CombiSettings { LoadSituation = LoadSituationType.FireWUPL });
             Assert.All(rows.Single(), c => Assert.Equal(0f, c));
             Assert.Throws<NotImplementedException>(() =>
                 provider.GetSlsCombinations(null, new CombiProvider.CombiSettings { LoadSituation = LoadSituationType.All }));

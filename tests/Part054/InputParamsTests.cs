@@ -61,7 +61,7 @@ namespace ZalveVan.Tests.Part054
         public void AccidentalSnowCountsOnlyWhenAddedAndNothingLiftsWithoutNegativeLoad()
         {
             var snow = Combination(CombinationType.ULS, LoadSituationType.UDP, (TypeOfLoadCase.Dead, 1.35), (TypeOfLoadCase.SN1, 1.5));
-            var accidental = Combination(CombinationType.ULS, LoadSituationType.SnowAccidental, (TypeOfLoadCase.Dead, 1.0), (TypeOfLoadCase.SAd1, 1.0));
+            var accidental = Combination(CombinationType.ULS, LoadSituationType.ACEXSD, (TypeOfLoadCase.Dead, 1.0), (TypeOfLoadCase.SAd1, 1.0));
             var combinations = new List<CombinationCritical> { snow, accidental };
 
             var without = new InputParams(Loads, 1.0, combinations, 200, 250, 0, 0f, false, null);

@@ -99,7 +99,7 @@ namespace ZalveVan.Tests.Part054SideRails
             combinations.LoadCases.Add(new LoadCase("WUw", TypeOfLoadCase.WUw, CombinationStructure.Wall, 1.5f, 1f, 0.6f, 0.2f, 0f));
             Combination Co(int index, CombinationType type, Multiply dead, TypeOfLoadCase wind, Multiply windFactor) => new Combination
             {
-                Index = index, Name = "CO" + index, CombinationType = type, LoadSituation = LoadSituationType.Roof, LoadSituationHorizontal = LoadSituationType.Wind,
+                Index = index, Name = "CO" + index, CombinationType = type, LoadSituation = LoadSituationType.UDP, LoadSituationHorizontal = LoadSituationType.WUPL,
                 LoadCases = { new LoadCaseInCombination(TypeOfLoadCase.DLw, dead), new LoadCaseInCombination(wind, windFactor) },
             };
             combinations.CombinationsULS.Combinations.Add(Co(1, CombinationType.ULS, Multiply.Gamma, TypeOfLoadCase.WPw, Multiply.Gamma));
@@ -131,8 +131,8 @@ namespace ZalveVan.Tests.Part054SideRails
             var pairs = SideRailsCalculation.GetCriticalCombinations(Data(TalvedexSystem.Butt));
 
             Assert.Equal(3, pairs.Count);
-            Assert.All(pairs, pair => Assert.Equal(LoadSituationType.Roof, pair.Item1.LoadSituation));
-            Assert.All(pairs, pair => Assert.Equal(LoadSituationType.Wind, pair.Item2.LoadSituation));
+            Assert.All(pairs, pair => Assert.Equal(LoadSituationType.UDP, pair.Item1.LoadSituation));
+            Assert.All(pairs, pair => Assert.Equal(LoadSituationType.WUPL, pair.Item2.LoadSituation));
             Assert.Equal(1.35, pairs[0].Item1.LoadCase.Single(lc => lc.TypeOfLoadCase == TypeOfLoadCase.DLw).Coeff, 6);
         }
 

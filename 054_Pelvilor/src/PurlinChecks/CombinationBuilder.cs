@@ -223,13 +223,13 @@ namespace PurlinChecks
 
 
             // pořadí ve vstupním seznamu zátěžných stavů je dáno pořadím v ENUM
-            addFromCalc(LoadSituationType.Roof);
-            addFromCalc(LoadSituationType.Wind);
+            addFromCalc(LoadSituationType.UDP);
+            addFromCalc(LoadSituationType.WUPL);
 
             if (loadSituation12Enable)
             {
-                addFromCalc(LoadSituationType.EmergencyFacade);
-                addFromCalc(LoadSituationType.EmergencyWind);
+                addFromCalc(LoadSituationType.FireUDP);
+                addFromCalc(LoadSituationType.FireWUPL);
             }
 
             if (countryCode == CountryCode.GB)
@@ -364,13 +364,13 @@ namespace PurlinChecks
 
 
             // pořadí ve vstupním seznamu zátěžných stavů je dáno pořadím v ENUM
-            addFromCalc(LoadSituationType.Roof);
-            addFromCalc(LoadSituationType.Wind);
+            addFromCalc(LoadSituationType.UDP);
+            addFromCalc(LoadSituationType.WUPL);
 
             if (loadSituation12Enable)
             {
-                addFromCalc(LoadSituationType.EmergencyFacade);
-                addFromCalc(LoadSituationType.EmergencyWind);
+                addFromCalc(LoadSituationType.FireUDP);
+                addFromCalc(LoadSituationType.FireWUPL);
             }
 
             if (countryCode == CountryCode.GB)

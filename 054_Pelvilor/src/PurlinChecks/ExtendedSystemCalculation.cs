@@ -514,7 +514,7 @@ namespace PurlinChecks
                         profileResult.Deflection2 = criticalFiniteElement.Deflection;
                     }
 
-                    if (criticalFiniteElement.LoadSituationTypeChar == LoadSituationType.SnowAccidental)
+                    if (criticalFiniteElement.LoadSituationTypeChar == LoadSituationType.ACEXSD)
                     {
                         if (SpanData.CountryCode == CountryCode.IE)
                         {

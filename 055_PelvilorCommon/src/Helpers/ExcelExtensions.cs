@@ -26,22 +26,22 @@ public static class ExcelExtensions
         // Only the UDP and WUPL situations distinguish ULS from SLS; any other combination type
         // there is labelled SLS.
         switch (combination.LoadSituation) {
-            case LoadSituationType.SitUDP:
+            case LoadSituationType.UDP:
                 if (combination.CombinationType == CombinationType.ULS)
                     combiType = "ULS UDP";
                 else
                     combiType = "SLS UDP";
                 break;
-            case LoadSituationType.SitWUPL:
+            case LoadSituationType.WUPL:
                 if (combination.CombinationType == CombinationType.ULS)
                     combiType = "ULS WUPL";
                 else
                     combiType = "SLS WUPL";
                 break;
-            case LoadSituationType.SitUDPFire:
+            case LoadSituationType.FireUDP:
                 combiType = "FIRE UDP";
                 break;
-            case LoadSituationType.SitWUPLFire:
+            case LoadSituationType.FireWUPL:
                 combiType = "FIRE WUPL";
                 break;
             // Snow and snow-fire situations share the same "SNOW" label.

@@ -63,8 +63,8 @@ namespace Pelvilor.CalcController.Checks
             var selection = loads4combi ?? loads;
             foreach (var combination in combinations ?? new List<CombinationCritical>())
             {
-                if (!addSnowAc && (combination.LoadSituation == LoadSituationType.SnowAccidental
-                                   || combination.LoadSituation == LoadSituationType.SnowAccidentalWithWind))
+                if (!addSnowAc && (combination.LoadSituation == LoadSituationType.ACEXSD
+                                   || combination.LoadSituation == LoadSituationType.ACEXSF))
                     continue;
                 double load = GetLoad(selection, combination, loadWidth);
                 if (combination.CombinationType == CombinationType.SLS || combination.CombinationType == CombinationType.Deflection

@@ -16,7 +16,7 @@ namespace Pelvilor.CalcController.Universal
         internal static IList<CombinationCritical> Invoke(CountryCode countryCode)
         {
             var provider = CombiProvider.CreateBaseProvider(countryCode);
-            var settings = new CombiProvider.CombiSettings { LoadSituation = LoadSituationType.Roof };
+            var settings = new CombiProvider.CombiSettings { LoadSituation = LoadSituationType.UDP };
             return provider.GetUlsCombinations(settings).Concat(provider.GetSlsCombinations(settings))
                 .Select((combination, i) => new CombinationCritical
                 {

@@ -29,18 +29,18 @@ namespace Pelvilor.CalcController.Combinations
         {
             switch (settings.LoadSituation)
             {
-                case LoadSituationType.Roof:
+                case LoadSituationType.UDP:
                     return GetSlsRoofCombinations(values);
-                case LoadSituationType.Wind:
+                case LoadSituationType.WUPL:
                     return GetSlsWuplCombinations();
-                case LoadSituationType.ImposedLoadOnly:
+                case LoadSituationType.ILOnly:
                     return GetSlsILOnlyCombinations();
-                case LoadSituationType.WindUpliftOnly:
+                case LoadSituationType.WUOnly:
                     return GetSlsWUOnlyCombinations();
-                case LoadSituationType.EmergencyFacade:
-                case LoadSituationType.EmergencyWind:
-                case LoadSituationType.ManipulationWithWind:
-                case LoadSituationType.ManipulationWithAccessories:
+                case LoadSituationType.FireUDP:
+                case LoadSituationType.FireWUPL:
+                case LoadSituationType.ACCI_1:
+                case LoadSituationType.ACCI_2:
                     return EmptyCombinations;
                 default:
                     throw new NotImplementedException(string.Format("Unknown load situation type: {0} (CombiProvider: {1}). WBASC12692.", settings.LoadSituation, this));
@@ -56,24 +56,24 @@ namespace Pelvilor.CalcController.Combinations
         {
             switch (settings.LoadSituation)
             {
-                case LoadSituationType.Roof:
+                case LoadSituationType.UDP:
                     return GetUlsRoofCombinations(values, settings.Altitude, settings.Psi0, settings.AddSnowAc);
-                case LoadSituationType.Wind:
+                case LoadSituationType.WUPL:
                     return GetUlsWuplCombinations();
-                case LoadSituationType.SnowAccidental:
+                case LoadSituationType.ACEXSD:
                     return GetUlsAcExsdCombinations();
-                case LoadSituationType.SnowAccidentalWithWind:
+                case LoadSituationType.ACEXSF:
                     return GetUlsAcExsfCombinations();
-                case LoadSituationType.ImposedLoadOnly:
-                case LoadSituationType.WindUpliftOnly:
+                case LoadSituationType.ILOnly:
+                case LoadSituationType.WUOnly:
                     return EmptyCombinations;
-                case LoadSituationType.EmergencyFacade:
+                case LoadSituationType.FireUDP:
                     return GetUlsEmergencyFacadeCombinations(values, settings.Psi0);
-                case LoadSituationType.EmergencyWind:
+                case LoadSituationType.FireWUPL:
                     return GetUlsEmergencyWindCombinations(values, settings.Psi0);
-                case LoadSituationType.ManipulationWithWind:
+                case LoadSituationType.ACCI_1:
                     return GetUlsManipulationWindCombinations(values, settings.Psi0);
-                case LoadSituationType.ManipulationWithAccessories:
+                case LoadSituationType.ACCI_2:
                     return GetUlsManipulationAccessoriesCombinations(values, settings.Psi0);
                 default:
                     throw new NotImplementedException(string.Format("Unknown load situation type: {0} (CombiProvider: {1}). WBASC12692.", settings.LoadSituation, this));

@@ -303,7 +303,7 @@ namespace Pelvilor.CalcController.Purlins
             data.IsSnowAccumulation = false;
             data.IsSnowAccumulationLeftEnd = true;
             data.IsSnowAccumulationRightEnd = true;
-            data.LoadSituation = LoadSituationType.Roof;
+            data.LoadSituation = LoadSituationType.UDP;
             data.LoadWidth = 1;
             data.NormalForce = 10000;
             data.NumberOfBays = 8;
@@ -322,7 +322,7 @@ namespace Pelvilor.CalcController.Purlins
             data.OverlapsType = Standard;
             // This second assignment replaces the Commonly value set above, so defaults start in
             // the Ultimate situation.
-            data.LoadSituation = LoadSituationType.Roof;
+            data.LoadSituation = LoadSituationType.UDP;
             data.IsSecondOrder = true;
             data.StiffForDefl = StiffnessesType.Effective;
 
@@ -368,7 +368,7 @@ namespace Pelvilor.CalcController.Purlins
             switch (loadCombination)
             {
                 case LoadSituationType.Accidental:
-                case LoadSituationType.SnowAccidental:
+                case LoadSituationType.ACEXSD:
                     return true;
             }
 
@@ -588,7 +588,7 @@ namespace Pelvilor.CalcController.Purlins
             // Ultimate and Temporary factor sets are taken together, so the worst combination of
             // both situations is looked at. Each factor array must be at least as long as the load
             // vector.
-            var factors = GetLoadFactorsIn(data, LoadSituationType.Roof).Concat(GetLoadFactorsIn(data, LoadSituationType.Wind));
+            var factors = GetLoadFactorsIn(data, LoadSituationType.UDP).Concat(GetLoadFactorsIn(data, LoadSituationType.WUPL));
             return CalculateStrutLoad(loads, factors);
         }
 
