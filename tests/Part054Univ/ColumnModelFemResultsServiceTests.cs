@@ -79,19 +79,31 @@ namespace ZalveVan.Tests.Part054Univ
             Assert.All(cases[TypeOfLoadCase.Dead], s => Assert.Equal(2 * 1.5 * 0.1 * 1.5, s.My, 6));
             Assert.Equal(new[] { true, true }, cases[TypeOfLoadCase.WPw].Where(s => s.CheckSection).Select(s => s.CheckSection));
             Assert.Equal(600 * 6, Math.Abs(cases[TypeOfLoadCase.WPw].First().Vz - cases[TypeOfLoadCase.WPw].Last().Vz), 0);
+            // The deflection is read in the column's own axes: across it, q L^4 / 24 E I at the end
+            // that the supports leave free to move (held against rotation).
+            Assert.Equal(600 * Math.Pow(6, 4) / (24 * 210e9 * 3e-6), cases[TypeOfLoadCase.WPw].Max(x => Math.Abs(x.Wz)), 6);
         }
 
         [Fact]
-        public void StrutsTakeTheWindOfHalfTheGapsOnEachSide()
+        public void StrutsTakeTheWindOfHalfTheGapsOnEachSideAcrossTheColumn()
         {
+            var data = Column(TypeOfRestraintPosition.Strut);
             IDictionary<int, TypeOfLoadCase> map = new Dictionary<int, TypeOfLoadCase>();
-            var param = new ColumnModelStructuralModelBuilder().Build(Column(TypeOfRestraintPosition.Strut), dir, new List<ProfileChars> { profile }, ref map);
+            var param = new ColumnModelStructuralModelBuilder().Build(data, dir, new List<ProfileChars> { profile }, ref map);
 
             var loadCases = param.StructuralModel.ContainerStorage.GetContainer<ILoadCase>().GetElements();
             var pressure = loadCases[map.Single(m => m.Value == TypeOfLoadCase.WPw).Key];
             Assert.Empty(pressure.LoadsOnLine);
-            // Gaps of 2 m: (1 + 1) 400 1.5 = 1200 at the inner restraints 2 m and 4 m up.
-            Assert.Equal(new[] { (2.0, -1200.0), (4.0, -1200.0) }, pressure.PointLoadsOnLine.Select(p => (Math.Round(p.RelativePosition * 6, 6), p.Fz)));
+            // Gaps of 2 m: (1 + 1) 400 1.5 = 1200 at the inner restraints 2 m and 4 m up, across
+            // the column (global X, as the line load without struts), not along it.
+            Assert.Equal(new[] { (2.0, 1200.0, 0.0), (4.0, 1200.0, 0.0) }, pressure.PointLoadsOnLine.Select(p => (Math.Round(p.RelativePosition * 6, 6), p.Fx, p.Fz)));
+
+            new FemService().Calculate(param);
+            var service = new ColumnModelFemResultsService();
+            service.InitializeResults(param, data);
+            var reactions = service.GetLoadCaseReactions(map).ToDictionary(r => r.TypeOfLoadCase, r => r.NodeReaction3D);
+            Assert.Equal(2 * 1200, reactions[TypeOfLoadCase.WPw].Sum(r => r.Rz), 2);
+            Assert.Equal(-2 * 1800, reactions[TypeOfLoadCase.WUw].Sum(r => r.Rz), 2);
         }
     }
 }
