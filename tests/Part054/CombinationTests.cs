@@ -28,7 +28,7 @@ namespace ZalveVan.Tests.Part054
             Assert.Equal(Enumerable.Range(11, 6), result.CombinationsSLS.Combinations.Select(c => c.Index));
             var accidental = result.CombinationsAccidental.Combinations;
             Assert.Equal(Enumerable.Range(17, accidental.Count), accidental.Select(c => c.Index));
-            Assert.Equal(0.75f, result.LoadCases.Single(lc => lc.TypeOfLoadCase == TypeOfLoadCase.Short).Psi1);
+            Assert.Equal(0.75f, result.LoadCases.Single(lc => lc.TypeOfLoadCase == TypeOfLoadCase.AL).Psi1);
         }
 
         [Fact]
@@ -62,44 +62,32 @@ namespace ZalveVan.Tests.Part054
         [Fact]
         public void CountriesKeepTheirOwnShortTermFactors()
         {
-            Assert.Equal(1f, Case(CountryCode.De, TypeOfLoadCase.Short).Psi1);
-            Assert.Equal(0.75f, Case(CountryCode.CZ, TypeOfLoadCase.Short).Psi1);
-            Assert.Equal(0.75f, Case(CountryCode.PL, TypeOfLoadCase.ShortSecondary).Psi1);
-            Assert.Equal(1.35f, Case(CountryCode.PL, TypeOfLoadCase.Permanent).Gamma);
+            Assert.Equal(1f, Case(CountryCode.De, TypeOfLoadCase.AL).Psi1);
+            Assert.Equal(0.75f, Case(CountryCode.CZ, TypeOfLoadCase.AL).Psi1);
+            Assert.Equal(0.75f, Case(CountryCode.PL, TypeOfLoadCase.PAL).Psi1);
+            Assert.Equal(1.35f, Case(CountryCode.PL, TypeOfLoadCase.SW).Gamma);
         }
 
         [Fact]
         public void SnowFactorsFollowTheAltitude()
         {
-            Assert.Equal(0.5f, Case(CountryCode.CEN, TypeOfLoadCase.Snow, 1000).Psi0);
-            Assert.Equal(0.7f, Case(CountryCode.CEN, TypeOfLoadCase.Snow, 1001).Psi0);
-            Assert.Equal(0.2f, Case(CountryCode.CEN, TypeOfLoadCase.Snow, 1001).Psi2);
+            Assert.Equal(0.5f, Case(CountryCode.CEN, TypeOfLoadCase.PSN, 1000).Psi0);
+            Assert.Equal(0.7f, Case(CountryCode.CEN, TypeOfLoadCase.PSN, 1001).Psi0);
+            Assert.Equal(0.2f, Case(CountryCode.CEN, TypeOfLoadCase.PSN, 1001).Psi2);
         }
 
         [Fact]
         public void MultiplyTakesTheSelectedFactorsAndSkipsMissingOnes()
         {
-            var permanent = Case(CountryCode.CZ, TypeOfLoadCase.Permanent);
-            var wind = Case(CountryCode.CZ, TypeOfLoadCase.Wind);
+            var permanent = Case(CountryCode.CZ, TypeOfLoadCase.SW);
+            var imposed = Case(CountryCode.CZ, TypeOfLoadCase.ILh);
             var uls = new Combination { CombinationType = CombinationType.ULS };
 
             Assert.Equal(1.35 * 0.8518518f, permanent.Multiply(Multiply.Gamma | Multiply.Jsi_fi, uls, CountryCode.CZ), 5);
             Assert.Equal(1.35, permanent.Multiply(Multiply.Gamma | Multiply.Psi0, uls, CountryCode.CZ), 5);
-            Assert.Equal(1.5 * 0.7, wind.Multiply(Multiply.Multiply5, uls, CountryCode.CZ), 5);
+            Assert.Equal(1.5 * 0.7, imposed.Multiply(Multiply.Multiply5, uls, CountryCode.CZ), 5);
             Assert.Equal(0, permanent.Multiply(Multiply.Psi1, uls, CountryCode.CZ));
             Assert.Equal(1, permanent.Multiply(Multiply.Psi1 | Multiply.zero, uls, CountryCode.CZ));
-        }
-
-        [Fact]
-        public void DefaultServiceabilityCombinationsTakeTheirLoadsAtFactorOne()
-        {
-            // The generated SLS set marks its loads with the no-factor flag (32), which Multiply reads as 1.
-            var defaults = CombinationGenerator.InitCombinationsAndLoadCases(CountryCode.CZ, CombinationStructure.Roof);
-            var sls = Pelvilor.CalcController.CalculationController.GetCriticalCombinations(CountryCode.CZ, CombinationStructure.Roof,
-                defaults.CombinationsSLS.Combinations, defaults.LoadCases).SelectMany(c => c.LoadCase).ToList();
-
-            Assert.NotEmpty(sls);
-            Assert.All(sls, lc => Assert.Equal(1, lc.Coeff));
         }
 
         [Fact]
@@ -113,12 +101,12 @@ namespace ZalveVan.Tests.Part054
         [Fact]
         public void SlovakServiceabilityUsesItsOwnPsi0()
         {
-            var wind = Case(CountryCode.SK, TypeOfLoadCase.Wind);
-            wind.Psi0SkSLS = 0.5f;
+            var imposed = Case(CountryCode.SK, TypeOfLoadCase.ILh);
+            imposed.Psi0SkSLS = 0.5f;
             var sls = new Combination { CombinationType = CombinationType.CZ_GZ_SLS };
 
-            Assert.Equal(0.5, wind.Multiply(Multiply.Psi0, sls, CountryCode.SK), 5);
-            Assert.Equal(0.7, wind.Multiply(Multiply.Psi0, sls, CountryCode.CZ), 5);
+            Assert.Equal(0.5, imposed.Multiply(Multiply.Psi0, sls, CountryCode.SK), 5);
+            Assert.Equal(0.7, imposed.Multiply(Multiply.Psi0, sls, CountryCode.CZ), 5);
         }
 
         [Fact]

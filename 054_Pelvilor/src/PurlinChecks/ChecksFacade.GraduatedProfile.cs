@@ -484,7 +484,7 @@ namespace PurlinChecks
 
             // Deflection combinations fill only the deflection fields. Utilisations come only from
             // POZ combinations, so one result per combination type is needed to cover both.
-            if (combination.CombinationType == CombinationType.Deflection)
+            if (combination.CombinationType == CombinationType.SLS)
             {
                 //SLS - Deflection Check
                 if (combination.LoadSituation == LoadSituationType.SLS_Bottom_Side)

@@ -245,12 +245,12 @@ namespace PurlinChecks
 
             if (doSatisfyUls674AAndBFromUls673)
             {
-                addFromCalc(LoadSituationType.Satisfy674);
+                addFromCalc(LoadSituationType.ACEXSF);
             }
 
             if (hasLoadSituation13)
             {
-                addFromCalc(LoadSituationType.LoadSituation13);
+                addFromCalc(LoadSituationType.ACEXSD);
             }
 
 
@@ -386,12 +386,12 @@ namespace PurlinChecks
 
             if (doSatisfyUls674AAndBFromUls673)
             {
-                addFromCalc(LoadSituationType.Satisfy674);
+                addFromCalc(LoadSituationType.ACEXSF);
             }
 
             if (hasLoadSituation13)
             {
-                addFromCalc(LoadSituationType.LoadSituation13);
+                addFromCalc(LoadSituationType.ACEXSD);
             }
 
 

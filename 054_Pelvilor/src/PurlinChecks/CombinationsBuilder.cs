@@ -201,99 +201,99 @@ namespace PurlinChecks
                 Index = combId++,
                 CombinationStructure = CombinationStructure.MainPurlin,
                 CombinationFormula = CombinationFormula.DefaultULS,
-                CombinationType = CombinationType.Normal,
-                LoadSituation = LoadSituationType.Realized,
-                LoadSituationHorizontal = LoadSituationType.Realized,
+                CombinationType = CombinationType.ULS,
+                LoadSituation = LoadSituationType.UDP,
+                LoadSituationHorizontal = LoadSituationType.UDP,
             };
             // Load cases are stored in the order they are added. Nothing removes duplicates, so
             // adding the same type twice stores it twice.
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Self, Multiply.Multiply1);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Dead, Multiply.Multiply1);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Snow, Multiply.Multiply1);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Snow2, Multiply.Multiply1);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Service, Multiply.Multiply1);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Service2, Multiply.Multiply1);
-            // In Id 1 the horizontal holding cases and WindMinusWS take Multiply5, while every
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.SW, Multiply.Multiply1);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.DLr, Multiply.Multiply1);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.DLw, Multiply.Multiply1);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.AL, Multiply.Multiply1);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.SN1, Multiply.Multiply1);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.SN2, Multiply.Multiply1);
+            // In Id 1 the wind pressure cases WPr, WPw and PWP take Multiply5, while every
             // other case takes Multiply1.
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.HorizHoldingS, Multiply.Multiply5);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.HorizHoldingD, Multiply.Multiply5);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindShear, Multiply.Multiply1);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindPlus, Multiply.Multiply1);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindMinus, Multiply.Multiply1);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindMinusWS, Multiply.Multiply5);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WPr, Multiply.Multiply5);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WPw, Multiply.Multiply5);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PDL, Multiply.Multiply1);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PAL, Multiply.Multiply1);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PSN, Multiply.Multiply1);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PWP, Multiply.Multiply5);
             combinations.Add(cb);
 
-            // The Spacer entry flips the pattern of Id 1. Here Service, Service2 and WindMinus
-            // take Multiply5, and the horizontal holding cases and WindMinusWS take Multiply1.
+            // The Spacer entry flips the pattern of Id 1. Here SN1, SN2 and PSN
+            // take Multiply5, and WPr, WPw and PWP take Multiply1.
             cb = new Combination
             {
                 Id = 2,
                 Index = combId++,
                 CombinationFormula = CombinationFormula.DefaultULS,
                 CombinationStructure = CombinationStructure.Spacer,
-                CombinationType = CombinationType.Normal,
-                LoadSituation = LoadSituationType.Realized,
-                LoadSituationHorizontal = LoadSituationType.Realized,
+                CombinationType = CombinationType.ULS,
+                LoadSituation = LoadSituationType.UDP,
+                LoadSituationHorizontal = LoadSituationType.UDP,
             };
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Self, Multiply.Multiply1);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Dead, Multiply.Multiply1);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Snow, Multiply.Multiply1);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Snow2, Multiply.Multiply1);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.HorizHoldingS, Multiply.Multiply1);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.HorizHoldingD, Multiply.Multiply1);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Service, Multiply.Multiply5);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Service2, Multiply.Multiply5);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindShear, Multiply.Multiply1);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindPlus, Multiply.Multiply1);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindMinus, Multiply.Multiply5);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindMinusWS, Multiply.Multiply1);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.SW, Multiply.Multiply1);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.DLr, Multiply.Multiply1);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.DLw, Multiply.Multiply1);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.AL, Multiply.Multiply1);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WPr, Multiply.Multiply1);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WPw, Multiply.Multiply1);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.SN1, Multiply.Multiply5);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.SN2, Multiply.Multiply5);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PDL, Multiply.Multiply1);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PAL, Multiply.Multiply1);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PSN, Multiply.Multiply5);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PWP, Multiply.Multiply1);
             combinations.Add(cb);
 
-            // A degraded vertical situation goes with Snow2Degraded and WindPlusWS. The Service
-            // cases, WindPlus and WindMinus are left out of this entry.
+            // A degraded vertical situation goes with WUr and PWU. The snow
+            // cases, PAL and PSN are left out of this entry.
             cb = new Combination
             {
                 Id = 3,
                 Index = combId++,
                 CombinationStructure = CombinationStructure.MainPurlin,
                 CombinationFormula = CombinationFormula.DefaultULS,
-                CombinationType = CombinationType.Normal,
-                LoadSituation = LoadSituationType.Realized_Degradovana,
-                LoadSituationHorizontal = LoadSituationType.Realized,
+                CombinationType = CombinationType.ULS,
+                LoadSituation = LoadSituationType.WUPL,
+                LoadSituationHorizontal = LoadSituationType.UDP,
             };
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Self, Multiply.Multiply32);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Dead, Multiply.Multiply32);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Snow, Multiply.Multiply32);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Snow2Degraded, Multiply.Multiply1);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.HorizHoldingD, Multiply.Multiply1);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindShear, Multiply.Multiply32);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindPlusWS, Multiply.Multiply1);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.SW, Multiply.Multiply32);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.DLr, Multiply.Multiply32);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.DLw, Multiply.Multiply32);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WUr, Multiply.Multiply1);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WPw, Multiply.Multiply1);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PDL, Multiply.Multiply32);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PWU, Multiply.Multiply1);
             combinations.Add(cb);
 
-            // This is Id 1 with a degraded horizontal situation. That is why HorizHoldingD is
-            // swapped for HorizHoldingDDegraded.
+            // This is Id 1 with a degraded horizontal situation. That is why WPw is
+            // swapped for WUw.
             cb = new Combination
             {
                 Id = 4,
                 Index = combId++,
                 CombinationStructure = CombinationStructure.MainPurlin,
                 CombinationFormula = CombinationFormula.DefaultULS,
-                CombinationType = CombinationType.Normal,
-                LoadSituation = LoadSituationType.Realized,
-                LoadSituationHorizontal = LoadSituationType.Realized_Degradovana,
+                CombinationType = CombinationType.ULS,
+                LoadSituation = LoadSituationType.UDP,
+                LoadSituationHorizontal = LoadSituationType.WUPL,
             };
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Self, Multiply.Multiply1);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Dead, Multiply.Multiply1);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Snow, Multiply.Multiply1);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Snow2, Multiply.Multiply1);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Service, Multiply.Multiply1);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Service2, Multiply.Multiply1);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.HorizHoldingS, Multiply.Multiply5);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.HorizHoldingDDegraded, Multiply.Multiply5);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindShear, Multiply.Multiply1);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindPlus, Multiply.Multiply1);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindMinus, Multiply.Multiply1);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindMinusWS, Multiply.Multiply5);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.SW, Multiply.Multiply1);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.DLr, Multiply.Multiply1);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.DLw, Multiply.Multiply1);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.AL, Multiply.Multiply1);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.SN1, Multiply.Multiply1);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.SN2, Multiply.Multiply1);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WPr, Multiply.Multiply5);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WUw, Multiply.Multiply5);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PDL, Multiply.Multiply1);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PAL, Multiply.Multiply1);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PSN, Multiply.Multiply1);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PWP, Multiply.Multiply5);
             combinations.Add(cb);
 
             // Every structure other than MainPurlin, including Spacer and Stabilized, takes the
@@ -306,53 +306,53 @@ namespace PurlinChecks
                     Index = combId++,
                     CombinationFormula = CombinationFormula.DefaultULS,
                     CombinationStructure = CombinationStructure.MainPurlin,
-                    CombinationType = CombinationType.Normal,
-                    LoadSituation = LoadSituationType.Realized,
-                    LoadSituationHorizontal = LoadSituationType.Realized_Degradovana,
+                    CombinationType = CombinationType.ULS,
+                    LoadSituation = LoadSituationType.UDP,
+                    LoadSituationHorizontal = LoadSituationType.WUPL,
                 };
-                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Self, Multiply.Multiply1);
-                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Dead, Multiply.Multiply1);
-                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Snow, Multiply.Multiply1);
-                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Snow2, Multiply.Multiply1);
-                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.HorizHoldingS, Multiply.Multiply1);
-                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.HorizHoldingDDegraded, Multiply.Multiply1);
-                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Service, Multiply.Multiply5);
-                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Service2, Multiply.Multiply5);
-                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindShear, Multiply.Multiply1);
-                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindPlus, Multiply.Multiply1);
-                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindMinus, Multiply.Multiply5);
-                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindMinusWS, Multiply.Multiply1);
+                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.SW, Multiply.Multiply1);
+                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.DLr, Multiply.Multiply1);
+                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.DLw, Multiply.Multiply1);
+                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.AL, Multiply.Multiply1);
+                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WPr, Multiply.Multiply1);
+                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WUw, Multiply.Multiply1);
+                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.SN1, Multiply.Multiply5);
+                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.SN2, Multiply.Multiply5);
+                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PDL, Multiply.Multiply1);
+                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PAL, Multiply.Multiply1);
+                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PSN, Multiply.Multiply5);
+                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PWP, Multiply.Multiply1);
                 combinations.Add(cb);
             }
             else
             {
-                // The PuffPurlin variant omits HorizHoldingS and uses WindPlusWS where the
-                // MainPurlin variant uses WindMinusWS.
+                // The PuffPurlin variant omits WPr and uses PWU where the
+                // MainPurlin variant uses PWP.
                 cb = new Combination
                 {
                     Id = 5,
                     Index = combId++,
                     CombinationFormula = CombinationFormula.DefaultULS,
                     CombinationStructure = CombinationStructure.PuffPurlin,
-                    CombinationType = CombinationType.Normal,
-                    LoadSituation = LoadSituationType.Realized,
-                    LoadSituationHorizontal = LoadSituationType.Realized_Degradovana,
+                    CombinationType = CombinationType.ULS,
+                    LoadSituation = LoadSituationType.UDP,
+                    LoadSituationHorizontal = LoadSituationType.WUPL,
                 };
-                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Self, Multiply.Multiply1);
-                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Dead, Multiply.Multiply1);
-                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Snow, Multiply.Multiply1);
-                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Snow2, Multiply.Multiply1);
-                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.HorizHoldingDDegraded, Multiply.Multiply1);
-                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Service, Multiply.Multiply5);
-                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Service2, Multiply.Multiply5);
-                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindShear, Multiply.Multiply1);
-                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindPlus, Multiply.Multiply1);
-                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindMinus, Multiply.Multiply5);
-                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindPlusWS, Multiply.Multiply1);
+                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.SW, Multiply.Multiply1);
+                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.DLr, Multiply.Multiply1);
+                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.DLw, Multiply.Multiply1);
+                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.AL, Multiply.Multiply1);
+                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WUw, Multiply.Multiply1);
+                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.SN1, Multiply.Multiply5);
+                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.SN2, Multiply.Multiply5);
+                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PDL, Multiply.Multiply1);
+                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PAL, Multiply.Multiply1);
+                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PSN, Multiply.Multiply5);
+                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PWU, Multiply.Multiply1);
                 combinations.Add(cb);
             }
 
-            // Both situations are degraded here, so both Snow2Degraded and HorizHoldingDDegraded
+            // Both situations are degraded here, so both WUr and WUw
             // are used.
             cb = new Combination
             {
@@ -360,17 +360,17 @@ namespace PurlinChecks
                 Index = combId++,
                 CombinationStructure = CombinationStructure.MainPurlin,
                 CombinationFormula = CombinationFormula.DefaultULS,
-                CombinationType = CombinationType.Normal,
-                LoadSituation = LoadSituationType.Realized_Degradovana,
-                LoadSituationHorizontal = LoadSituationType.Realized_Degradovana,
+                CombinationType = CombinationType.ULS,
+                LoadSituation = LoadSituationType.WUPL,
+                LoadSituationHorizontal = LoadSituationType.WUPL,
             };
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Self, Multiply.Multiply32);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Dead, Multiply.Multiply32);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Snow, Multiply.Multiply32);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Snow2Degraded, Multiply.Multiply1);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.HorizHoldingDDegraded, Multiply.Multiply1);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindShear, Multiply.Multiply32);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindPlusWS, Multiply.Multiply1);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.SW, Multiply.Multiply32);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.DLr, Multiply.Multiply32);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.DLw, Multiply.Multiply32);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WUr, Multiply.Multiply1);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WUw, Multiply.Multiply1);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PDL, Multiply.Multiply32);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PWU, Multiply.Multiply1);
             combinations.Add(cb);
 
             // The Stabilized entry uses the shear and stabilization cases with all four plus/minus
@@ -381,24 +381,24 @@ namespace PurlinChecks
                 Index = combId++,
                 CombinationFormula = CombinationFormula.DefaultULS,
                 CombinationStructure = CombinationStructure.Stabilized,
-                CombinationType = CombinationType.Normal,
-                LoadSituation = LoadSituationType.Realized,
-                LoadSituationHorizontal = LoadSituationType.Realized,
+                CombinationType = CombinationType.ULS,
+                LoadSituation = LoadSituationType.UDP,
+                LoadSituationHorizontal = LoadSituationType.UDP,
             };
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Self, Multiply.Multiply1);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Dead, Multiply.Multiply1);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Snow, Multiply.Multiply1);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Snow2, Multiply.Multiply1);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindShearPlus, Multiply.Multiply1);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindShearMinus, Multiply.Multiply1);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindShearPlusWS, Multiply.Multiply1);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindShearMinusWS, Multiply.Multiply1);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindShear, Multiply.Multiply1);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindPlus, Multiply.Multiply1);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.StabilizationPlus, Multiply.Multiply1);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.StabilizationMinus, Multiply.Multiply1);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.StabilizationPlusWS, Multiply.Multiply1);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.StabilizationMinusWS, Multiply.Multiply1);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.SW, Multiply.Multiply1);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.DLr, Multiply.Multiply1);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.DLw, Multiply.Multiply1);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.AL, Multiply.Multiply1);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.ILh, Multiply.Multiply1);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.ILab, Multiply.Multiply1);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.ILcd, Multiply.Multiply1);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.ILe, Multiply.Multiply1);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PDL, Multiply.Multiply1);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PAL, Multiply.Multiply1);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PIL, Multiply.Multiply1);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PILab, Multiply.Multiply1);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PILcd, Multiply.Multiply1);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PILe, Multiply.Multiply1);
             combinations.Add(cb);
 
             return combinations;
@@ -417,23 +417,23 @@ namespace PurlinChecks
                 Index = combId++,
                 CombinationFormula = CombinationFormula.DefaultSLS,
                 CombinationStructure = CombinationStructure.MainPurlin,
-                CombinationType = CombinationType.Deflection,
-                LoadSituation = LoadSituationType.Realized,
+                CombinationType = CombinationType.SLS,
+                LoadSituation = LoadSituationType.UDP,
                 DeflectionDirection = DeflectionDirection.Vertical,
             };
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Self, Multiply.Multiply32);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Dead, Multiply.Multiply32);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Snow, Multiply.Multiply32);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Snow2, Multiply.Multiply32);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Service, Multiply.Multiply32);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Service2, Multiply.Multiply32);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.SW, Multiply.Multiply32);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.DLr, Multiply.Multiply32);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.DLw, Multiply.Multiply32);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.AL, Multiply.Multiply32);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.SN1, Multiply.Multiply32);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.SN2, Multiply.Multiply32);
             // Within each vertical SLS entry, the cases taking Multiply4 are the ones that take
             // Multiply5 in the matching ULS entry; all the others take Multiply32.
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.HorizHoldingS, Multiply.Multiply4);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindShear, Multiply.Multiply32);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindPlus, Multiply.Multiply32);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindMinus, Multiply.Multiply32);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindMinusWS, Multiply.Multiply4);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WPr, Multiply.Multiply4);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PDL, Multiply.Multiply32);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PAL, Multiply.Multiply32);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PSN, Multiply.Multiply32);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PWP, Multiply.Multiply4);
             combinations.Add(cb);
 
             cb = new Combination
@@ -442,21 +442,21 @@ namespace PurlinChecks
                 Index = combId++,
                 CombinationFormula = CombinationFormula.DefaultSLS,
                 CombinationStructure = CombinationStructure.MainPurlin,
-                CombinationType = CombinationType.Deflection,
-                LoadSituation = LoadSituationType.Realized,
+                CombinationType = CombinationType.SLS,
+                LoadSituation = LoadSituationType.UDP,
                 DeflectionDirection = DeflectionDirection.Vertical,
             };
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Self, Multiply.Multiply32);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Dead, Multiply.Multiply32);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Snow, Multiply.Multiply32);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Snow2, Multiply.Multiply32);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.HorizHoldingS, Multiply.Multiply32);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Service, Multiply.Multiply4);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Service2, Multiply.Multiply4);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindShear, Multiply.Multiply32);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindPlus, Multiply.Multiply32);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindMinusWS, Multiply.Multiply32);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindMinus, Multiply.Multiply4);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.SW, Multiply.Multiply32);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.DLr, Multiply.Multiply32);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.DLw, Multiply.Multiply32);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.AL, Multiply.Multiply32);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WPr, Multiply.Multiply32);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.SN1, Multiply.Multiply4);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.SN2, Multiply.Multiply4);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PDL, Multiply.Multiply32);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PAL, Multiply.Multiply32);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PWP, Multiply.Multiply32);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PSN, Multiply.Multiply4);
             combinations.Add(cb);
 
             // The degraded SLS entry has no horizontal holding case and no Multiply4 case.
@@ -466,16 +466,16 @@ namespace PurlinChecks
                 Index = combId++,
                 CombinationFormula = CombinationFormula.DefaultSLS,
                 CombinationStructure = CombinationStructure.MainPurlin,
-                CombinationType = CombinationType.Deflection,
-                LoadSituation = LoadSituationType.Realized_Degradovana,
+                CombinationType = CombinationType.SLS,
+                LoadSituation = LoadSituationType.WUPL,
                 DeflectionDirection = DeflectionDirection.Vertical,
             };
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Self, Multiply.Multiply32);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Dead, Multiply.Multiply32);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Snow, Multiply.Multiply32);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Snow2Degraded, Multiply.Multiply32);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindShear, Multiply.Multiply32);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindPlusWS, Multiply.Multiply32);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.SW, Multiply.Multiply32);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.DLr, Multiply.Multiply32);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.DLw, Multiply.Multiply32);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WUr, Multiply.Multiply32);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PDL, Multiply.Multiply32);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PWU, Multiply.Multiply32);
             combinations.Add(cb);
 
             cb = new Combination
@@ -484,24 +484,24 @@ namespace PurlinChecks
                 Index = combId++,
                 CombinationFormula = CombinationFormula.DefaultSLS,
                 CombinationStructure = CombinationStructure.Stabilized,
-                CombinationType = CombinationType.Deflection,
-                LoadSituation = LoadSituationType.Realized,
+                CombinationType = CombinationType.SLS,
+                LoadSituation = LoadSituationType.UDP,
                 DeflectionDirection = DeflectionDirection.Vertical,
             };
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Self, Multiply.Multiply32);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Dead, Multiply.Multiply32);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Snow, Multiply.Multiply32);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Snow2, Multiply.Multiply32);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindShearPlus, Multiply.Multiply32);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindShearMinus, Multiply.Multiply32);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindShearPlusWS, Multiply.Multiply32);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindShearMinusWS, Multiply.Multiply32);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindShear, Multiply.Multiply32);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindPlus, Multiply.Multiply32);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.StabilizationPlus, Multiply.Multiply32);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.StabilizationMinus, Multiply.Multiply32);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.StabilizationPlusWS, Multiply.Multiply32);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.StabilizationMinusWS, Multiply.Multiply32);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.SW, Multiply.Multiply32);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.DLr, Multiply.Multiply32);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.DLw, Multiply.Multiply32);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.AL, Multiply.Multiply32);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.ILh, Multiply.Multiply32);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.ILab, Multiply.Multiply32);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.ILcd, Multiply.Multiply32);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.ILe, Multiply.Multiply32);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PDL, Multiply.Multiply32);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PAL, Multiply.Multiply32);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PIL, Multiply.Multiply32);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PILab, Multiply.Multiply32);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PILcd, Multiply.Multiply32);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PILe, Multiply.Multiply32);
             combinations.Add(cb);
 
             // The horizontal deflection entries set only LoadSituationHorizontal. LoadSituation
@@ -512,12 +512,12 @@ namespace PurlinChecks
                 Index = combId++,
                 CombinationFormula = CombinationFormula.DefaultSLS,
                 CombinationStructure = CombinationStructure.PuffPurlin,
-                CombinationType = CombinationType.Deflection,
-                LoadSituationHorizontal = LoadSituationType.Realized,
+                CombinationType = CombinationType.SLS,
+                LoadSituationHorizontal = LoadSituationType.UDP,
                 DeflectionDirection = DeflectionDirection.Horizontal,
             };
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.HorizHoldingD, Multiply.Multiply32);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindMinusWS, Multiply.Multiply32);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WPw, Multiply.Multiply32);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PWP, Multiply.Multiply32);
             combinations.Add(cb);
 
             cb = new Combination
@@ -526,14 +526,14 @@ namespace PurlinChecks
                 Index = combId++,
                 CombinationFormula = CombinationFormula.DefaultSLS,
                 CombinationStructure = CombinationStructure.PuffPurlin,
-                CombinationType = CombinationType.Deflection,
-                LoadSituationHorizontal = LoadSituationType.Realized_Degradovana,
+                CombinationType = CombinationType.SLS,
+                LoadSituationHorizontal = LoadSituationType.WUPL,
                 DeflectionDirection = DeflectionDirection.Horizontal,
             };
-            // The degraded horizontal deflection pairs HorizHoldingDDegraded with WindPlusWS, just
-            // as the non-degraded entry pairs HorizHoldingD with WindMinusWS.
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.HorizHoldingDDegraded, Multiply.Multiply32);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindPlusWS, Multiply.Multiply32);
+            // The degraded horizontal deflection pairs WUw with PWU, just
+            // as the non-degraded entry pairs WPw with PWP.
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WUw, Multiply.Multiply32);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PWU, Multiply.Multiply32);
             combinations.Add(cb);
 
             return combinations;
@@ -552,24 +552,24 @@ namespace PurlinChecks
                 Index = combId++,
                 CombinationStructure = CombinationStructure.Spacer,
                 CombinationFormula = CombinationFormula.FormulaOneULS,
-                CombinationType = CombinationType.Normal,
-                LoadSituation = LoadSituationType.Realized,
-                LoadSituationHorizontal = LoadSituationType.Realized,
+                CombinationType = CombinationType.ULS,
+                LoadSituation = LoadSituationType.UDP,
+                LoadSituationHorizontal = LoadSituationType.UDP,
             };
             // In formula one every permanent and snow case takes Multiply1, while the variable
             // cases take Multiply5.
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Self, Multiply.Multiply1);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Dead, Multiply.Multiply1);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Snow, Multiply.Multiply1);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Snow2, Multiply.Multiply1);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Service, Multiply.Multiply5);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Service2, Multiply.Multiply5);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.HorizHoldingS, Multiply.Multiply5);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.HorizHoldingD, Multiply.Multiply5);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindShear, Multiply.Multiply1);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindPlus, Multiply.Multiply1);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindMinus, Multiply.Multiply5);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindMinusWS, Multiply.Multiply5);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.SW, Multiply.Multiply1);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.DLr, Multiply.Multiply1);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.DLw, Multiply.Multiply1);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.AL, Multiply.Multiply1);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.SN1, Multiply.Multiply5);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.SN2, Multiply.Multiply5);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WPr, Multiply.Multiply5);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WPw, Multiply.Multiply5);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PDL, Multiply.Multiply1);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PAL, Multiply.Multiply1);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PSN, Multiply.Multiply5);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PWP, Multiply.Multiply5);
             combinations.Add(cb);
 
             if (combinationStructure == CombinationStructure.MainPurlin)
@@ -580,49 +580,49 @@ namespace PurlinChecks
                     Index = combId++,
                     CombinationFormula = CombinationFormula.FormulaOneULS,
                     CombinationStructure = CombinationStructure.MainPurlin,
-                    CombinationType = CombinationType.Normal,
-                    LoadSituation = LoadSituationType.Realized,
-                    LoadSituationHorizontal = LoadSituationType.Realized_Degradovana,
+                    CombinationType = CombinationType.ULS,
+                    LoadSituation = LoadSituationType.UDP,
+                    LoadSituationHorizontal = LoadSituationType.WUPL,
                 };
-                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Self, Multiply.Multiply1);
-                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Dead, Multiply.Multiply1);
-                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Snow, Multiply.Multiply1);
-                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Snow2, Multiply.Multiply1);
-                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.HorizHoldingS, Multiply.Multiply5);
-                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.HorizHoldingDDegraded, Multiply.Multiply5);
-                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Service, Multiply.Multiply5);
-                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Service2, Multiply.Multiply5);
-                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindShear, Multiply.Multiply1);
-                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindPlus, Multiply.Multiply1);
-                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindMinus, Multiply.Multiply5);
-                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindMinusWS, Multiply.Multiply5);
+                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.SW, Multiply.Multiply1);
+                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.DLr, Multiply.Multiply1);
+                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.DLw, Multiply.Multiply1);
+                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.AL, Multiply.Multiply1);
+                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WPr, Multiply.Multiply5);
+                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WUw, Multiply.Multiply5);
+                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.SN1, Multiply.Multiply5);
+                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.SN2, Multiply.Multiply5);
+                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PDL, Multiply.Multiply1);
+                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PAL, Multiply.Multiply1);
+                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PSN, Multiply.Multiply5);
+                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PWP, Multiply.Multiply5);
                 combinations.Add(cb);
             }
             else
             {
-                // As in the standard set, the PuffPurlin variant drops HorizHoldingS and uses
-                // WindPlusWS instead of WindMinusWS.
+                // As in the standard set, the PuffPurlin variant drops WPr and uses
+                // PWU instead of PWP.
                 cb = new Combination
                 {
                     Id = 2,
                     Index = combId++,
                     CombinationFormula = CombinationFormula.FormulaOneULS,
                     CombinationStructure = CombinationStructure.PuffPurlin,
-                    CombinationType = CombinationType.Normal,
-                    LoadSituation = LoadSituationType.Realized,
-                    LoadSituationHorizontal = LoadSituationType.Realized_Degradovana,
+                    CombinationType = CombinationType.ULS,
+                    LoadSituation = LoadSituationType.UDP,
+                    LoadSituationHorizontal = LoadSituationType.WUPL,
                 };
-                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Self, Multiply.Multiply1);
-                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Dead, Multiply.Multiply1);
-                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Snow, Multiply.Multiply1);
-                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Snow2, Multiply.Multiply1);
-                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.HorizHoldingDDegraded, Multiply.Multiply5);
-                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Service, Multiply.Multiply5);
-                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Service2, Multiply.Multiply5);
-                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindShear, Multiply.Multiply1);
-                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindPlus, Multiply.Multiply1);
-                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindMinus, Multiply.Multiply5);
-                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindPlusWS, Multiply.Multiply5);
+                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.SW, Multiply.Multiply1);
+                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.DLr, Multiply.Multiply1);
+                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.DLw, Multiply.Multiply1);
+                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.AL, Multiply.Multiply1);
+                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WUw, Multiply.Multiply5);
+                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.SN1, Multiply.Multiply5);
+                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.SN2, Multiply.Multiply5);
+                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PDL, Multiply.Multiply1);
+                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PAL, Multiply.Multiply1);
+                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PSN, Multiply.Multiply5);
+                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PWU, Multiply.Multiply5);
                 combinations.Add(cb);
             }
 
@@ -632,26 +632,26 @@ namespace PurlinChecks
                 Index = combId++,
                 CombinationFormula = CombinationFormula.FormulaOneULS,
                 CombinationStructure = CombinationStructure.Stabilized,
-                CombinationType = CombinationType.Normal,
-                LoadSituation = LoadSituationType.Realized,
-                LoadSituationHorizontal = LoadSituationType.Realized,
+                CombinationType = CombinationType.ULS,
+                LoadSituation = LoadSituationType.UDP,
+                LoadSituationHorizontal = LoadSituationType.UDP,
             };
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Self, Multiply.Multiply1);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Dead, Multiply.Multiply1);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Snow, Multiply.Multiply1);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Snow2, Multiply.Multiply1);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.SW, Multiply.Multiply1);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.DLr, Multiply.Multiply1);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.DLw, Multiply.Multiply1);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.AL, Multiply.Multiply1);
             // Here all shear-plus/minus and stabilization cases take Multiply5; in the standard
             // Stabilized entry they take Multiply1.
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindShearPlus, Multiply.Multiply5);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindShearMinus, Multiply.Multiply5);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindShearPlusWS, Multiply.Multiply5);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindShearMinusWS, Multiply.Multiply5);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindShear, Multiply.Multiply1);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindPlus, Multiply.Multiply1);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.StabilizationPlus, Multiply.Multiply5);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.StabilizationMinus, Multiply.Multiply5);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.StabilizationPlusWS, Multiply.Multiply5);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.StabilizationMinusWS, Multiply.Multiply5);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.ILh, Multiply.Multiply5);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.ILab, Multiply.Multiply5);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.ILcd, Multiply.Multiply5);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.ILe, Multiply.Multiply5);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PDL, Multiply.Multiply1);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PAL, Multiply.Multiply1);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PIL, Multiply.Multiply5);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PILab, Multiply.Multiply5);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PILcd, Multiply.Multiply5);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PILe, Multiply.Multiply5);
             combinations.Add(cb);
 
             return combinations;
@@ -670,22 +670,22 @@ namespace PurlinChecks
                 Index = combId++,
                 CombinationStructure = CombinationStructure.MainPurlin,
                 CombinationFormula = CombinationFormula.FormulaTwoULS,
-                CombinationType = CombinationType.Normal,
-                LoadSituation = LoadSituationType.Realized,
-                LoadSituationHorizontal = LoadSituationType.Realized,
+                CombinationType = CombinationType.ULS,
+                LoadSituation = LoadSituationType.UDP,
+                LoadSituationHorizontal = LoadSituationType.UDP,
             };
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Self, Multiply.Multiply3);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Dead, Multiply.Multiply3);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Snow, Multiply.Multiply3);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Snow2, Multiply.Multiply3);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Service, Multiply.Multiply1);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Service2, Multiply.Multiply1);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.HorizHoldingS, Multiply.Multiply5);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.HorizHoldingD, Multiply.Multiply5);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindShear, Multiply.Multiply3);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindPlus, Multiply.Multiply3);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindMinus, Multiply.Multiply1);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindMinusWS, Multiply.Multiply5);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.SW, Multiply.Multiply3);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.DLr, Multiply.Multiply3);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.DLw, Multiply.Multiply3);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.AL, Multiply.Multiply3);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.SN1, Multiply.Multiply1);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.SN2, Multiply.Multiply1);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WPr, Multiply.Multiply5);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WPw, Multiply.Multiply5);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PDL, Multiply.Multiply3);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PAL, Multiply.Multiply3);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PSN, Multiply.Multiply1);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PWP, Multiply.Multiply5);
             combinations.Add(cb);
 
             cb = new Combination
@@ -694,22 +694,22 @@ namespace PurlinChecks
                 Index = combId++,
                 CombinationFormula = CombinationFormula.FormulaTwoULS,
                 CombinationStructure = CombinationStructure.Spacer,
-                CombinationType = CombinationType.Normal,
-                LoadSituation = LoadSituationType.Realized,
-                LoadSituationHorizontal = LoadSituationType.Realized,
+                CombinationType = CombinationType.ULS,
+                LoadSituation = LoadSituationType.UDP,
+                LoadSituationHorizontal = LoadSituationType.UDP,
             };
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Self, Multiply.Multiply3);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Dead, Multiply.Multiply3);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Snow, Multiply.Multiply3);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Snow2, Multiply.Multiply3);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.HorizHoldingS, Multiply.Multiply1);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.HorizHoldingD, Multiply.Multiply1);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Service, Multiply.Multiply5);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Service2, Multiply.Multiply5);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindShear, Multiply.Multiply3);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindPlus, Multiply.Multiply3);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindMinus, Multiply.Multiply5);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindMinusWS, Multiply.Multiply1);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.SW, Multiply.Multiply3);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.DLr, Multiply.Multiply3);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.DLw, Multiply.Multiply3);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.AL, Multiply.Multiply3);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WPr, Multiply.Multiply1);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WPw, Multiply.Multiply1);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.SN1, Multiply.Multiply5);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.SN2, Multiply.Multiply5);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PDL, Multiply.Multiply3);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PAL, Multiply.Multiply3);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PSN, Multiply.Multiply5);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PWP, Multiply.Multiply1);
             combinations.Add(cb);
 
             cb = new Combination
@@ -718,19 +718,19 @@ namespace PurlinChecks
                 Index = combId++,
                 CombinationStructure = CombinationStructure.MainPurlin,
                 CombinationFormula = CombinationFormula.FormulaTwoULS,
-                CombinationType = CombinationType.Normal,
-                LoadSituation = LoadSituationType.Realized_Degradovana,
-                LoadSituationHorizontal = LoadSituationType.Realized,
+                CombinationType = CombinationType.ULS,
+                LoadSituation = LoadSituationType.WUPL,
+                LoadSituationHorizontal = LoadSituationType.UDP,
             };
             // The degraded entries keep the same weights as the standard set's degraded entries,
             // so Multiply3 appears nowhere in them.
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Self, Multiply.Multiply32);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Dead, Multiply.Multiply32);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Snow, Multiply.Multiply32);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Snow2Degraded, Multiply.Multiply1);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.HorizHoldingD, Multiply.Multiply1);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindShear, Multiply.Multiply32);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindPlusWS, Multiply.Multiply1);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.SW, Multiply.Multiply32);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.DLr, Multiply.Multiply32);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.DLw, Multiply.Multiply32);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WUr, Multiply.Multiply1);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WPw, Multiply.Multiply1);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PDL, Multiply.Multiply32);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PWU, Multiply.Multiply1);
             combinations.Add(cb);
 
             cb = new Combination
@@ -739,22 +739,22 @@ namespace PurlinChecks
                 Index = combId++,
                 CombinationStructure = CombinationStructure.MainPurlin,
                 CombinationFormula = CombinationFormula.FormulaTwoULS,
-                CombinationType = CombinationType.Normal,
-                LoadSituation = LoadSituationType.Realized,
-                LoadSituationHorizontal = LoadSituationType.Realized_Degradovana,
+                CombinationType = CombinationType.ULS,
+                LoadSituation = LoadSituationType.UDP,
+                LoadSituationHorizontal = LoadSituationType.WUPL,
             };
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Self, Multiply.Multiply3);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Dead, Multiply.Multiply3);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Snow, Multiply.Multiply3);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Snow2, Multiply.Multiply3);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Service, Multiply.Multiply1);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Service2, Multiply.Multiply1);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.HorizHoldingS, Multiply.Multiply5);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.HorizHoldingDDegraded, Multiply.Multiply5);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindShear, Multiply.Multiply3);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindPlus, Multiply.Multiply3);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindMinus, Multiply.Multiply1);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindMinusWS, Multiply.Multiply5);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.SW, Multiply.Multiply3);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.DLr, Multiply.Multiply3);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.DLw, Multiply.Multiply3);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.AL, Multiply.Multiply3);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.SN1, Multiply.Multiply1);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.SN2, Multiply.Multiply1);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WPr, Multiply.Multiply5);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WUw, Multiply.Multiply5);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PDL, Multiply.Multiply3);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PAL, Multiply.Multiply3);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PSN, Multiply.Multiply1);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PWP, Multiply.Multiply5);
             combinations.Add(cb);
 
             // Any structure other than MainPurlin gets the PuffPurlin variant.
@@ -766,22 +766,22 @@ namespace PurlinChecks
                     Index = combId++,
                     CombinationFormula = CombinationFormula.FormulaTwoULS,
                     CombinationStructure = CombinationStructure.MainPurlin,
-                    CombinationType = CombinationType.Normal,
-                    LoadSituation = LoadSituationType.Realized,
-                    LoadSituationHorizontal = LoadSituationType.Realized_Degradovana,
+                    CombinationType = CombinationType.ULS,
+                    LoadSituation = LoadSituationType.UDP,
+                    LoadSituationHorizontal = LoadSituationType.WUPL,
                 };
-                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Self, Multiply.Multiply3);
-                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Dead, Multiply.Multiply3);
-                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Snow, Multiply.Multiply3);
-                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Snow2, Multiply.Multiply3);
-                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.HorizHoldingS, Multiply.Multiply1);
-                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.HorizHoldingDDegraded, Multiply.Multiply1);
-                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Service, Multiply.Multiply5);
-                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Service2, Multiply.Multiply5);
-                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindShear, Multiply.Multiply3);
-                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindPlus, Multiply.Multiply3);
-                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindMinus, Multiply.Multiply5);
-                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindMinusWS, Multiply.Multiply1);
+                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.SW, Multiply.Multiply3);
+                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.DLr, Multiply.Multiply3);
+                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.DLw, Multiply.Multiply3);
+                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.AL, Multiply.Multiply3);
+                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WPr, Multiply.Multiply1);
+                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WUw, Multiply.Multiply1);
+                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.SN1, Multiply.Multiply5);
+                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.SN2, Multiply.Multiply5);
+                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PDL, Multiply.Multiply3);
+                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PAL, Multiply.Multiply3);
+                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PSN, Multiply.Multiply5);
+                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PWP, Multiply.Multiply1);
                 combinations.Add(cb);
             }
             else
@@ -792,21 +792,21 @@ namespace PurlinChecks
                     Index = combId++,
                     CombinationFormula = CombinationFormula.FormulaTwoULS,
                     CombinationStructure = CombinationStructure.PuffPurlin,
-                    CombinationType = CombinationType.Normal,
-                    LoadSituation = LoadSituationType.Realized,
-                    LoadSituationHorizontal = LoadSituationType.Realized_Degradovana,
+                    CombinationType = CombinationType.ULS,
+                    LoadSituation = LoadSituationType.UDP,
+                    LoadSituationHorizontal = LoadSituationType.WUPL,
                 };
-                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Self, Multiply.Multiply3);
-                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Dead, Multiply.Multiply3);
-                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Snow, Multiply.Multiply3);
-                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Snow2, Multiply.Multiply3);
-                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.HorizHoldingDDegraded, Multiply.Multiply1);
-                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Service, Multiply.Multiply5);
-                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Service2, Multiply.Multiply5);
-                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindShear, Multiply.Multiply3);
-                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindPlus, Multiply.Multiply3);
-                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindMinus, Multiply.Multiply5);
-                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindPlusWS, Multiply.Multiply1);
+                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.SW, Multiply.Multiply3);
+                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.DLr, Multiply.Multiply3);
+                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.DLw, Multiply.Multiply3);
+                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.AL, Multiply.Multiply3);
+                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WUw, Multiply.Multiply1);
+                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.SN1, Multiply.Multiply5);
+                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.SN2, Multiply.Multiply5);
+                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PDL, Multiply.Multiply3);
+                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PAL, Multiply.Multiply3);
+                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PSN, Multiply.Multiply5);
+                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PWU, Multiply.Multiply1);
                 combinations.Add(cb);
             }
 
@@ -816,17 +816,17 @@ namespace PurlinChecks
                 Index = combId++,
                 CombinationStructure = CombinationStructure.MainPurlin,
                 CombinationFormula = CombinationFormula.FormulaTwoULS,
-                CombinationType = CombinationType.Normal,
-                LoadSituation = LoadSituationType.Realized_Degradovana,
-                LoadSituationHorizontal = LoadSituationType.Realized_Degradovana,
+                CombinationType = CombinationType.ULS,
+                LoadSituation = LoadSituationType.WUPL,
+                LoadSituationHorizontal = LoadSituationType.WUPL,
             };
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Self, Multiply.Multiply32);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Dead, Multiply.Multiply32);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Snow, Multiply.Multiply32);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Snow2Degraded, Multiply.Multiply1);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.HorizHoldingDDegraded, Multiply.Multiply1);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindShear, Multiply.Multiply32);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindPlusWS, Multiply.Multiply1);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.SW, Multiply.Multiply32);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.DLr, Multiply.Multiply32);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.DLw, Multiply.Multiply32);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WUr, Multiply.Multiply1);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WUw, Multiply.Multiply1);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PDL, Multiply.Multiply32);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PWU, Multiply.Multiply1);
             combinations.Add(cb);
 
             cb = new Combination
@@ -835,26 +835,26 @@ namespace PurlinChecks
                 Index = combId++,
                 CombinationFormula = CombinationFormula.FormulaTwoULS,
                 CombinationStructure = CombinationStructure.Stabilized,
-                CombinationType = CombinationType.Normal,
-                LoadSituation = LoadSituationType.Realized,
-                LoadSituationHorizontal = LoadSituationType.Realized,
+                CombinationType = CombinationType.ULS,
+                LoadSituation = LoadSituationType.UDP,
+                LoadSituationHorizontal = LoadSituationType.UDP,
             };
             // The shear and stabilization cases go back to Multiply1 here, while the other cases
             // take Multiply3.
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Self, Multiply.Multiply3);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Dead, Multiply.Multiply3);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Snow, Multiply.Multiply3);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Snow2, Multiply.Multiply3);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindShearPlus, Multiply.Multiply1);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindShearMinus, Multiply.Multiply1);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindShearPlusWS, Multiply.Multiply1);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindShearMinusWS, Multiply.Multiply1);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindShear, Multiply.Multiply3);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindPlus, Multiply.Multiply3);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.StabilizationPlus, Multiply.Multiply1);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.StabilizationMinus, Multiply.Multiply1);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.StabilizationPlusWS, Multiply.Multiply1);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.StabilizationMinusWS, Multiply.Multiply1);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.SW, Multiply.Multiply3);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.DLr, Multiply.Multiply3);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.DLw, Multiply.Multiply3);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.AL, Multiply.Multiply3);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.ILh, Multiply.Multiply1);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.ILab, Multiply.Multiply1);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.ILcd, Multiply.Multiply1);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.ILe, Multiply.Multiply1);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PDL, Multiply.Multiply3);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PAL, Multiply.Multiply3);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PIL, Multiply.Multiply1);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PILab, Multiply.Multiply1);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PILcd, Multiply.Multiply1);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PILe, Multiply.Multiply1);
             combinations.Add(cb);
 
             return combinations;
@@ -890,24 +890,24 @@ namespace PurlinChecks
                 Index = combId++,
                 CombinationStructure = CombinationStructure.MainPurlin,
                 CombinationFormula = CombinationFormula.DefaultAccidental,
-                CombinationType = CombinationType.Normal,
-                LoadSituation = LoadSituationType.Accidental,
-                LoadSituationHorizontal = LoadSituationType.Accidental,
+                CombinationType = CombinationType.ULS,
+                LoadSituation = LoadSituationType.FireUDP,
+                LoadSituationHorizontal = LoadSituationType.FireUDP,
             };
             // The entries that take Multiply5 in the standard ULS Id 1 take Multiply16 here.
-            // Snow2, the Service cases, WindPlus and WindMinus take Multiply8.
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Self, Multiply.Multiply32);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Dead, Multiply.Multiply32);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Snow, Multiply.Multiply32);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Snow2, Multiply.Multiply8);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Service, Multiply.Multiply8);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Service2, Multiply.Multiply8);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.HorizHoldingS, Multiply.Multiply16);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.HorizHoldingD, Multiply.Multiply16);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindShear, Multiply.Multiply32);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindPlus, Multiply.Multiply8);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindMinus, Multiply.Multiply8);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindMinusWS, Multiply.Multiply16);
+            // AL, SN1, SN2, PAL and PSN take Multiply8.
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.SW, Multiply.Multiply32);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.DLr, Multiply.Multiply32);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.DLw, Multiply.Multiply32);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.AL, Multiply.Multiply8);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.SN1, Multiply.Multiply8);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.SN2, Multiply.Multiply8);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WPr, Multiply.Multiply16);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WPw, Multiply.Multiply16);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PDL, Multiply.Multiply32);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PAL, Multiply.Multiply8);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PSN, Multiply.Multiply8);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PWP, Multiply.Multiply16);
             combinations.Add(cb);
 
             cb = new Combination
@@ -916,22 +916,22 @@ namespace PurlinChecks
                 Index = combId++,
                 CombinationStructure = CombinationStructure.Spacer,
                 CombinationFormula = CombinationFormula.DefaultAccidental,
-                CombinationType = CombinationType.Normal,
-                LoadSituation = LoadSituationType.Accidental,
-                LoadSituationHorizontal = LoadSituationType.Accidental,
+                CombinationType = CombinationType.ULS,
+                LoadSituation = LoadSituationType.FireUDP,
+                LoadSituationHorizontal = LoadSituationType.FireUDP,
             };
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Self, Multiply.Multiply32);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Dead, Multiply.Multiply32);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Snow, Multiply.Multiply32);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Snow2, Multiply.Multiply8);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.HorizHoldingS, Multiply.Multiply8);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.HorizHoldingD, Multiply.Multiply8);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Service, Multiply.Multiply16);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Service2, Multiply.Multiply16);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindShear, Multiply.Multiply32);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindPlus, Multiply.Multiply8);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindMinusWS, Multiply.Multiply8);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindMinus, Multiply.Multiply16);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.SW, Multiply.Multiply32);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.DLr, Multiply.Multiply32);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.DLw, Multiply.Multiply32);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.AL, Multiply.Multiply8);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WPr, Multiply.Multiply8);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WPw, Multiply.Multiply8);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.SN1, Multiply.Multiply16);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.SN2, Multiply.Multiply16);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PDL, Multiply.Multiply32);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PAL, Multiply.Multiply8);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PWP, Multiply.Multiply8);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PSN, Multiply.Multiply16);
             combinations.Add(cb);
 
             cb = new Combination
@@ -940,19 +940,19 @@ namespace PurlinChecks
                 Index = combId++,
                 CombinationStructure = CombinationStructure.MainPurlin,
                 CombinationFormula = CombinationFormula.DefaultAccidental,
-                CombinationType = CombinationType.Normal,
-                LoadSituation = LoadSituationType.Accidental_Degradovana,
-                LoadSituationHorizontal = LoadSituationType.Accidental,
+                CombinationType = CombinationType.ULS,
+                LoadSituation = LoadSituationType.FireWUPL,
+                LoadSituationHorizontal = LoadSituationType.FireUDP,
             };
-            // A degraded vertical situation again goes with Snow2Degraded and WindPlusWS, and
+            // A degraded vertical situation again goes with WUr and PWU, and
             // every variable case takes Multiply8.
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Self, Multiply.Multiply32);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Dead, Multiply.Multiply32);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Snow, Multiply.Multiply32);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Snow2Degraded, Multiply.Multiply8);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.HorizHoldingD, Multiply.Multiply8);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindShear, Multiply.Multiply32);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindPlusWS, Multiply.Multiply8);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.SW, Multiply.Multiply32);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.DLr, Multiply.Multiply32);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.DLw, Multiply.Multiply32);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WUr, Multiply.Multiply8);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WPw, Multiply.Multiply8);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PDL, Multiply.Multiply32);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PWU, Multiply.Multiply8);
             combinations.Add(cb);
 
             cb = new Combination
@@ -961,22 +961,22 @@ namespace PurlinChecks
                 Index = combId++,
                 CombinationStructure = CombinationStructure.MainPurlin,
                 CombinationFormula = CombinationFormula.DefaultAccidental,
-                CombinationType = CombinationType.Normal,
-                LoadSituation = LoadSituationType.Accidental,
-                LoadSituationHorizontal = LoadSituationType.Accidental_Degradovana,
+                CombinationType = CombinationType.ULS,
+                LoadSituation = LoadSituationType.FireUDP,
+                LoadSituationHorizontal = LoadSituationType.FireWUPL,
             };
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Self, Multiply.Multiply32);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Dead, Multiply.Multiply32);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Snow, Multiply.Multiply32);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Snow2, Multiply.Multiply8);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Service, Multiply.Multiply8);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Service2, Multiply.Multiply8);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.HorizHoldingS, Multiply.Multiply16);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.HorizHoldingDDegraded, Multiply.Multiply16);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindShear, Multiply.Multiply32);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindPlus, Multiply.Multiply8);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindMinus, Multiply.Multiply8);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindMinusWS, Multiply.Multiply16);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.SW, Multiply.Multiply32);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.DLr, Multiply.Multiply32);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.DLw, Multiply.Multiply32);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.AL, Multiply.Multiply8);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.SN1, Multiply.Multiply8);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.SN2, Multiply.Multiply8);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WPr, Multiply.Multiply16);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WUw, Multiply.Multiply16);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PDL, Multiply.Multiply32);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PAL, Multiply.Multiply8);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PSN, Multiply.Multiply8);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PWP, Multiply.Multiply16);
             combinations.Add(cb);
 
             if (combinationStructure == CombinationStructure.MainPurlin)
@@ -987,49 +987,49 @@ namespace PurlinChecks
                     Index = combId++,
                     CombinationStructure = CombinationStructure.MainPurlin,
                     CombinationFormula = CombinationFormula.DefaultAccidental,
-                    CombinationType = CombinationType.Normal,
-                    LoadSituation = LoadSituationType.Accidental,
-                    LoadSituationHorizontal = LoadSituationType.Accidental_Degradovana,
+                    CombinationType = CombinationType.ULS,
+                    LoadSituation = LoadSituationType.FireUDP,
+                    LoadSituationHorizontal = LoadSituationType.FireWUPL,
                 };
-                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Self, Multiply.Multiply32);
-                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Dead, Multiply.Multiply32);
-                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Snow, Multiply.Multiply32);
-                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Snow2, Multiply.Multiply8);
-                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.HorizHoldingS, Multiply.Multiply8);
-                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.HorizHoldingDDegraded, Multiply.Multiply8);
-                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Service, Multiply.Multiply16);
-                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Service2, Multiply.Multiply16);
-                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindShear, Multiply.Multiply32);
-                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindPlus, Multiply.Multiply8);
-                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindMinusWS, Multiply.Multiply8);
-                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindMinus, Multiply.Multiply16);
+                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.SW, Multiply.Multiply32);
+                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.DLr, Multiply.Multiply32);
+                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.DLw, Multiply.Multiply32);
+                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.AL, Multiply.Multiply8);
+                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WPr, Multiply.Multiply8);
+                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WUw, Multiply.Multiply8);
+                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.SN1, Multiply.Multiply16);
+                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.SN2, Multiply.Multiply16);
+                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PDL, Multiply.Multiply32);
+                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PAL, Multiply.Multiply8);
+                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PWP, Multiply.Multiply8);
+                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PSN, Multiply.Multiply16);
                 combinations.Add(cb);
             }
             else
             {
-                // The PuffPurlin accidental variant keeps both WindPlus and WindPlusWS and omits
-                // HorizHoldingS.
+                // The PuffPurlin accidental variant keeps both PAL and PWU and omits
+                // WPr.
                 cb = new Combination
                 {
                     Id = 5,
                     Index = combId++,
                     CombinationStructure = CombinationStructure.PuffPurlin,
                     CombinationFormula = CombinationFormula.DefaultAccidental,
-                    CombinationType = CombinationType.Normal,
-                    LoadSituation = LoadSituationType.Accidental,
-                    LoadSituationHorizontal = LoadSituationType.Accidental_Degradovana,
+                    CombinationType = CombinationType.ULS,
+                    LoadSituation = LoadSituationType.FireUDP,
+                    LoadSituationHorizontal = LoadSituationType.FireWUPL,
                 };
-                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Self, Multiply.Multiply32);
-                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Dead, Multiply.Multiply32);
-                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Snow, Multiply.Multiply32);
-                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Snow2, Multiply.Multiply8);
-                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.HorizHoldingDDegraded, Multiply.Multiply8);
-                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Service, Multiply.Multiply16);
-                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Service2, Multiply.Multiply16);
-                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindShear, Multiply.Multiply32);
-                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindPlus, Multiply.Multiply8);
-                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindPlusWS, Multiply.Multiply8);
-                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindMinus, Multiply.Multiply16);
+                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.SW, Multiply.Multiply32);
+                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.DLr, Multiply.Multiply32);
+                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.DLw, Multiply.Multiply32);
+                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.AL, Multiply.Multiply8);
+                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WUw, Multiply.Multiply8);
+                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.SN1, Multiply.Multiply16);
+                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.SN2, Multiply.Multiply16);
+                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PDL, Multiply.Multiply32);
+                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PAL, Multiply.Multiply8);
+                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PWU, Multiply.Multiply8);
+                AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PSN, Multiply.Multiply16);
                 combinations.Add(cb);
             }
 
@@ -1039,17 +1039,17 @@ namespace PurlinChecks
                 Index = combId++,
                 CombinationStructure = CombinationStructure.MainPurlin,
                 CombinationFormula = CombinationFormula.DefaultAccidental,
-                CombinationType = CombinationType.Normal,
-                LoadSituation = LoadSituationType.Accidental_Degradovana,
-                LoadSituationHorizontal = LoadSituationType.Accidental_Degradovana,
+                CombinationType = CombinationType.ULS,
+                LoadSituation = LoadSituationType.FireWUPL,
+                LoadSituationHorizontal = LoadSituationType.FireWUPL,
             };
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Self, Multiply.Multiply32);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Dead, Multiply.Multiply32);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Snow, Multiply.Multiply32);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Snow2Degraded, Multiply.Multiply8);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.HorizHoldingDDegraded, Multiply.Multiply8);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindShear, Multiply.Multiply32);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindPlusWS, Multiply.Multiply8);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.SW, Multiply.Multiply32);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.DLr, Multiply.Multiply32);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.DLw, Multiply.Multiply32);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WUr, Multiply.Multiply8);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WUw, Multiply.Multiply8);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PDL, Multiply.Multiply32);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PWU, Multiply.Multiply8);
             combinations.Add(cb);
 
             cb = new Combination
@@ -1058,24 +1058,24 @@ namespace PurlinChecks
                 Index = combId++,
                 CombinationStructure = CombinationStructure.Stabilized,
                 CombinationFormula = CombinationFormula.DefaultAccidental,
-                CombinationType = CombinationType.Normal,
-                LoadSituation = LoadSituationType.Accidental,
-                LoadSituationHorizontal = LoadSituationType.Accidental,
+                CombinationType = CombinationType.ULS,
+                LoadSituation = LoadSituationType.FireUDP,
+                LoadSituationHorizontal = LoadSituationType.FireUDP,
             };
-            // The Stabilized accidental entry has no Snow case, only Snow2.
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Self, Multiply.Multiply32);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Dead, Multiply.Multiply32);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Snow2, Multiply.Multiply8);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindShearPlus, Multiply.Multiply16);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindShearMinus, Multiply.Multiply16);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindShearPlusWS, Multiply.Multiply16);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindShearMinusWS, Multiply.Multiply16);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindShear, Multiply.Multiply32);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindPlus, Multiply.Multiply8);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.StabilizationPlus, Multiply.Multiply16);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.StabilizationMinus, Multiply.Multiply16);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.StabilizationPlusWS, Multiply.Multiply16);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.StabilizationMinusWS, Multiply.Multiply16);
+            // The Stabilized accidental entry has no DLw case, only AL.
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.SW, Multiply.Multiply32);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.DLr, Multiply.Multiply32);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.AL, Multiply.Multiply8);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.ILh, Multiply.Multiply16);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.ILab, Multiply.Multiply16);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.ILcd, Multiply.Multiply16);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.ILe, Multiply.Multiply16);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PDL, Multiply.Multiply32);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PAL, Multiply.Multiply8);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PIL, Multiply.Multiply16);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PILab, Multiply.Multiply16);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PILcd, Multiply.Multiply16);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PILe, Multiply.Multiply16);
             combinations.Add(cb);
 
             return combinations;
@@ -1094,22 +1094,22 @@ namespace PurlinChecks
                 Index = combId++,
                 CombinationStructure = CombinationStructure.MainPurlin,
                 CombinationFormula = CombinationFormula.DefaultAccidental,
-                CombinationType = CombinationType.Normal,
-                LoadSituation = LoadSituationType.Seism,
-                LoadSituationHorizontal = LoadSituationType.Seism,
+                CombinationType = CombinationType.ULS,
+                LoadSituation = LoadSituationType.ACEXSF,
+                LoadSituationHorizontal = LoadSituationType.ACEXSF,
             };
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Self, Multiply.Multiply32);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Dead, Multiply.Multiply32);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Snow, Multiply.Multiply32);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Snow2, Multiply.Multiply32);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.SW, Multiply.Multiply32);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.DLr, Multiply.Multiply32);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.DLw, Multiply.Multiply32);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.AL, Multiply.Multiply32);
             // Exactly one seismic case is used per entry, and it takes the same Multiply32 as the
             // permanent cases.
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.SeizmRod, Multiply.Multiply32);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.HorizHoldingS, Multiply.Multiply8);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.HorizHoldingD, Multiply.Multiply8);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindShear, Multiply.Multiply32);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindPlus, Multiply.Multiply32);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindMinusWS, Multiply.Multiply8);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.SAd1, Multiply.Multiply32);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WPr, Multiply.Multiply8);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WPw, Multiply.Multiply8);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PDL, Multiply.Multiply32);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PAL, Multiply.Multiply32);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PWP, Multiply.Multiply8);
             combinations.Add(cb);
 
             cb = new Combination
@@ -1118,20 +1118,20 @@ namespace PurlinChecks
                 Index = combId++,
                 CombinationStructure = CombinationStructure.MainPurlin,
                 CombinationFormula = CombinationFormula.DefaultAccidental,
-                CombinationType = CombinationType.Normal,
-                LoadSituation = LoadSituationType.Seism2,
-                LoadSituationHorizontal = LoadSituationType.Seism2,
+                CombinationType = CombinationType.ULS,
+                LoadSituation = LoadSituationType.ACEXSD,
+                LoadSituationHorizontal = LoadSituationType.ACEXSD,
             };
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Self, Multiply.Multiply32);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Dead, Multiply.Multiply32);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Snow, Multiply.Multiply32);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Snow2, Multiply.Multiply32);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.SeizmTie, Multiply.Multiply32);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.HorizHoldingS, Multiply.Multiply8);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.HorizHoldingD, Multiply.Multiply8);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindShear, Multiply.Multiply32);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindPlus, Multiply.Multiply32);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindMinusWS, Multiply.Multiply8);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.SW, Multiply.Multiply32);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.DLr, Multiply.Multiply32);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.DLw, Multiply.Multiply32);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.AL, Multiply.Multiply32);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.SAd2, Multiply.Multiply32);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WPr, Multiply.Multiply8);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WPw, Multiply.Multiply8);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PDL, Multiply.Multiply32);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PAL, Multiply.Multiply32);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PWP, Multiply.Multiply8);
             combinations.Add(cb);
 
             cb = new Combination
@@ -1140,20 +1140,20 @@ namespace PurlinChecks
                 Index = combId++,
                 CombinationStructure = CombinationStructure.MainPurlin,
                 CombinationFormula = CombinationFormula.DefaultAccidental,
-                CombinationType = CombinationType.Normal,
-                LoadSituation = LoadSituationType.Seism,
-                LoadSituationHorizontal = LoadSituationType.Seism,
+                CombinationType = CombinationType.ULS,
+                LoadSituation = LoadSituationType.ACEXSF,
+                LoadSituationHorizontal = LoadSituationType.ACEXSF,
             };
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Self, Multiply.Multiply32);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Dead, Multiply.Multiply32);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Snow, Multiply.Multiply32);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Snow2, Multiply.Multiply32);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.SeizmRod, Multiply.Multiply32);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.HorizHoldingS, Multiply.Multiply8);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.HorizHoldingDDegraded, Multiply.Multiply8);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindShear, Multiply.Multiply32);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindPlus, Multiply.Multiply32);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindMinusWS, Multiply.Multiply8);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.SW, Multiply.Multiply32);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.DLr, Multiply.Multiply32);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.DLw, Multiply.Multiply32);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.AL, Multiply.Multiply32);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.SAd1, Multiply.Multiply32);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WPr, Multiply.Multiply8);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WUw, Multiply.Multiply8);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PDL, Multiply.Multiply32);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PAL, Multiply.Multiply32);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PWP, Multiply.Multiply8);
             combinations.Add(cb);
 
             cb = new Combination
@@ -1162,20 +1162,20 @@ namespace PurlinChecks
                 Index = combId++,
                 CombinationStructure = CombinationStructure.MainPurlin,
                 CombinationFormula = CombinationFormula.DefaultAccidental,
-                CombinationType = CombinationType.Normal,
-                LoadSituation = LoadSituationType.Seism2,
-                LoadSituationHorizontal = LoadSituationType.Seism2,
+                CombinationType = CombinationType.ULS,
+                LoadSituation = LoadSituationType.ACEXSD,
+                LoadSituationHorizontal = LoadSituationType.ACEXSD,
             };
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Self, Multiply.Multiply32);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Dead, Multiply.Multiply32);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Snow, Multiply.Multiply32);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.Snow2, Multiply.Multiply32);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.SeizmTie, Multiply.Multiply32);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.HorizHoldingS, Multiply.Multiply8);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.HorizHoldingDDegraded, Multiply.Multiply8);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindShear, Multiply.Multiply32);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindPlus, Multiply.Multiply32);
-            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WindMinusWS, Multiply.Multiply8);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.SW, Multiply.Multiply32);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.DLr, Multiply.Multiply32);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.DLw, Multiply.Multiply32);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.AL, Multiply.Multiply32);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.SAd2, Multiply.Multiply32);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WPr, Multiply.Multiply8);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.WUw, Multiply.Multiply8);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PDL, Multiply.Multiply32);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PAL, Multiply.Multiply32);
+            AddLoadCaseWeightedCoefficient(cb, TypeOfLoadCase.PWP, Multiply.Multiply8);
             combinations.Add(cb);
 
             return combinations;

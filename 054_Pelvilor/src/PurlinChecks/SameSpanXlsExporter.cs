@@ -129,7 +129,7 @@ namespace PurlinChecks
                             // so with the +26 bound that the clear routines use, it has room for 4
                             // columns.
                             criticals = (from critical in combinationCriticals
-                                where critical.LoadSituation == LoadSituationType.Seism || critical.LoadSituation == LoadSituationType.Seism2
+                                where critical.LoadSituation == LoadSituationType.ACEXSF || critical.LoadSituation == LoadSituationType.ACEXSD
                                 select critical).ToList();
                             startColumn = 66 + i * 28 + 8 + 3 + 5 + 7;
                             ExportOmegaRows(sameSpanData, inputParam, femResultsService, dangerousCombinations, worksheet, i, criticals, startColumn, CombinationType.ULS);
@@ -254,7 +254,7 @@ namespace PurlinChecks
                             startColumn = 66 + i * 28 + 8 + 3 + 5;
                             ExportSigmaRows(sameSpanData, inputParam, femResultsService, dangerousCombinations, worksheet, i, criticals, startColumn, CombinationType.ULS);
                             criticals = (from critical in combinationCriticals
-                                where critical.LoadSituation == LoadSituationType.Seism || critical.LoadSituation == LoadSituationType.Seism2
+                                where critical.LoadSituation == LoadSituationType.ACEXSF || critical.LoadSituation == LoadSituationType.ACEXSD
                                 select critical).ToList();
                             startColumn = 66 + i * 28 + 8 + 3 + 5 + 7;
                             ExportSigmaRows(sameSpanData, inputParam, femResultsService, dangerousCombinations, worksheet, i, criticals, startColumn, CombinationType.ULS);
@@ -438,7 +438,7 @@ namespace PurlinChecks
                         startColumn = 66 + i * 28 + 8 + 3 + 5;
                         ExportXzbRows(sameSpanData, inputParam, femResultsService, dangerousCombinations, worksheet, i, criticals, startColumn, CombinationType.ULS);
                         criticals = (from critical in combinationCriticals
-                            where critical.LoadSituation == LoadSituationType.Seism || critical.LoadSituation == LoadSituationType.Seism2
+                            where critical.LoadSituation == LoadSituationType.ACEXSF || critical.LoadSituation == LoadSituationType.ACEXSD
                             select critical).ToList();
                         startColumn = 66 + i * 28 + 8 + 3 + 5 + 7;
                         ExportXzbRows(sameSpanData, inputParam, femResultsService, dangerousCombinations, worksheet, i, criticals, startColumn, CombinationType.ULS);
@@ -771,7 +771,7 @@ namespace PurlinChecks
                         startColumn = 66 + i * 28 + 8 + 3 + 5;
                         ExportVariableSpanRows(sameSpanData, variableSpanData, femResultsService, dangerousCombinations, worksheet, i, criticals, startColumn, CombinationType.ULS);
                         criticals = (from critical in combinationCriticals
-                            where critical.LoadSituation == LoadSituationType.Seism || critical.LoadSituation == LoadSituationType.Seism2
+                            where critical.LoadSituation == LoadSituationType.ACEXSF || critical.LoadSituation == LoadSituationType.ACEXSD
                             select critical).ToList();
                         startColumn = 66 + i * 28 + 8 + 3 + 5 + 7;
                         ExportVariableSpanRows(sameSpanData, variableSpanData, femResultsService, dangerousCombinations, worksheet, i, criticals, startColumn, CombinationType.ULS);

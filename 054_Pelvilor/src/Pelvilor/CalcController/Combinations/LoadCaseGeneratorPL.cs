@@ -22,7 +22,7 @@ namespace Pelvilor.CalcController.Combinations
         }
 
         /// <summary>
-        /// Returns a fresh list each call. Altitude is the only input, and it affects only the Snow
+        /// Returns a fresh list each call. Altitude is the only input, and it affects only the PSN
         /// case.
         /// </summary>
         public override List<LoadCase> CreateLoadCases(LoadCaseSettings loadCaseSettings)
@@ -32,117 +32,117 @@ namespace Pelvilor.CalcController.Combinations
             // A single variable is reassigned for each case. Every case is added as a new object.
             LoadCase lc = null;
 
-            // LC combination of permanent
-            lc = new LoadCase(LoadCaseHelper.GetLoadCaseName(TypeOfLoadCase.Permanent), TypeOfLoadCase.Permanent, CombinationStructure.C, 1.35f, ξ, float.NaN, float.NaN, float.NaN);
+            //LC combination of SW
+            lc = new LoadCase(LoadCaseHelper.GetLoadCaseName(TypeOfLoadCase.SW), TypeOfLoadCase.SW, CombinationStructure.C, 1.35f, ξ, float.NaN, float.NaN, float.NaN);
             loadCases.Add(lc);
 
-            //LC combination of electrical connection ≤ 1kV
-            lc = new LoadCase(LoadCaseHelper.GetLoadCaseName(TypeOfLoadCase.LowVoltageElectricalConnection), TypeOfLoadCase.LowVoltageElectricalConnection, CombinationStructure.A_STR_GEO, 1.35f, ξ, float.NaN, float.NaN, float.NaN);
+            //LC combination of DLr
+            lc = new LoadCase(LoadCaseHelper.GetLoadCaseName(TypeOfLoadCase.DLr), TypeOfLoadCase.DLr, CombinationStructure.A_STR_GEO, 1.35f, ξ, float.NaN, float.NaN, float.NaN);
             loadCases.Add(lc);
 
-            //LC combination of ice for first line
-            lc = new LoadCase(LoadCaseHelper.GetLoadCaseName(TypeOfLoadCase.IceForFirstLine), TypeOfLoadCase.IceForFirstLine, CombinationStructure.C_A_B_Line, 1.35f, ξ, float.NaN, float.NaN, float.NaN);
+            //LC combination of DLw
+            lc = new LoadCase(LoadCaseHelper.GetLoadCaseName(TypeOfLoadCase.DLw), TypeOfLoadCase.DLw, CombinationStructure.C_A_B_Line, 1.35f, ξ, float.NaN, float.NaN, float.NaN);
             loadCases.Add(lc);
 
-            //LC combination of short
-            lc = new LoadCase(LoadCaseHelper.GetLoadCaseName(TypeOfLoadCase.Short), TypeOfLoadCase.Short, CombinationStructure.A_STR_GEO, 1.35f, ξ, float.NaN, 0.75f, float.NaN);
+            //LC combination of AL
+            lc = new LoadCase(LoadCaseHelper.GetLoadCaseName(TypeOfLoadCase.AL), TypeOfLoadCase.AL, CombinationStructure.A_STR_GEO, 1.35f, ξ, float.NaN, 0.75f, float.NaN);
             loadCases.Add(lc);
 
-            //LC combination of wind
-            lc = new LoadCase(LoadCaseHelper.GetLoadCaseName(TypeOfLoadCase.Wind), TypeOfLoadCase.Wind, CombinationStructure.B, 1.5f, float.NaN, 0.7f, 0.2f, 0.0f);
+            //LC combination of ILh
+            lc = new LoadCase(LoadCaseHelper.GetLoadCaseName(TypeOfLoadCase.ILh), TypeOfLoadCase.ILh, CombinationStructure.B, 1.5f, float.NaN, 0.7f, 0.2f, 0.0f);
             loadCases.Add(lc);
 
-            //LC combination of traffic
-            lc = new LoadCase(LoadCaseHelper.GetLoadCaseName(TypeOfLoadCase.Traffic), TypeOfLoadCase.Traffic, CombinationStructure.A, 1.5f, float.NaN, 0.7f, 0.5f, 0.3f);
+            //LC combination of ILab
+            lc = new LoadCase(LoadCaseHelper.GetLoadCaseName(TypeOfLoadCase.ILab), TypeOfLoadCase.ILab, CombinationStructure.A, 1.5f, float.NaN, 0.7f, 0.5f, 0.3f);
             loadCases.Add(lc);
 
-            //LC combination of climatic actions with temperature -> 3
-            lc = new LoadCase(LoadCaseHelper.GetLoadCaseName(TypeOfLoadCase.WindTemperature), TypeOfLoadCase.WindTemperature, CombinationStructure.A,
+            //LC combination of ILcd
+            lc = new LoadCase(LoadCaseHelper.GetLoadCaseName(TypeOfLoadCase.ILcd), TypeOfLoadCase.ILcd, CombinationStructure.A,
                                                                  1.5f, float.NaN, 0.7f, 0.7f, 0.6f);
             loadCases.Add(lc);
 
-            //LC combination of climatic actions with ice -> 3.ice
-            lc = new LoadCase(LoadCaseHelper.GetLoadCaseName(TypeOfLoadCase.WindIce), TypeOfLoadCase.WindIce, CombinationStructure.A,
+            //LC combination of ILe
+            lc = new LoadCase(LoadCaseHelper.GetLoadCaseName(TypeOfLoadCase.ILe), TypeOfLoadCase.ILe, CombinationStructure.A,
                                                                 1.5f, float.NaN, 1f, 0.9f, 0.8f);
             loadCases.Add(lc);
 
-            //LC combination of snow up to 1000 m
-            lc = new LoadCase(LoadCaseHelper.GetLoadCaseName(TypeOfLoadCase.SnowUpTo1000m), TypeOfLoadCase.SnowUpTo1000m, CombinationStructure.B, 1.5f, float.NaN, 0.5f, 0.2f, 0.0f);
+            //LC combination of SN1
+            lc = new LoadCase(LoadCaseHelper.GetLoadCaseName(TypeOfLoadCase.SN1), TypeOfLoadCase.SN1, CombinationStructure.B, 1.5f, float.NaN, 0.5f, 0.2f, 0.0f);
             loadCases.Add(lc);
 
-            //LC combination of snow above 1000 m
-            lc = new LoadCase(LoadCaseHelper.GetLoadCaseName(TypeOfLoadCase.SnowAbove1000m), TypeOfLoadCase.SnowAbove1000m, CombinationStructure.B, 1.5f, float.NaN, 0.7f, 0.5f, 0.2f);
-            loadCases.Add(lc);
-
-            //LC without factors
-            lc = new LoadCase(LoadCaseHelper.GetLoadCaseName(TypeOfLoadCase.UserDefined1), TypeOfLoadCase.UserDefined1, CombinationStructure.B, float.NaN, float.NaN, float.NaN, float.NaN, float.NaN);
+            //LC combination of SN2
+            lc = new LoadCase(LoadCaseHelper.GetLoadCaseName(TypeOfLoadCase.SN2), TypeOfLoadCase.SN2, CombinationStructure.B, 1.5f, float.NaN, 0.7f, 0.5f, 0.2f);
             loadCases.Add(lc);
 
             //LC without factors
-            lc = new LoadCase(LoadCaseHelper.GetLoadCaseName(TypeOfLoadCase.UserDefined2), TypeOfLoadCase.UserDefined2, CombinationStructure.B, float.NaN, float.NaN, float.NaN, float.NaN, float.NaN);
+            lc = new LoadCase(LoadCaseHelper.GetLoadCaseName(TypeOfLoadCase.SAd1), TypeOfLoadCase.SAd1, CombinationStructure.B, float.NaN, float.NaN, float.NaN, float.NaN, float.NaN);
             loadCases.Add(lc);
 
-            //LC combination of ice on structure
-            lc = new LoadCase(LoadCaseHelper.GetLoadCaseName(TypeOfLoadCase.IceStructure), TypeOfLoadCase.IceStructure, CombinationStructure.B, 1.5f, float.NaN, 0.6f, 0.2f, 0.0f);
+            //LC without factors
+            lc = new LoadCase(LoadCaseHelper.GetLoadCaseName(TypeOfLoadCase.SAd2), TypeOfLoadCase.SAd2, CombinationStructure.B, float.NaN, float.NaN, float.NaN, float.NaN, float.NaN);
             loadCases.Add(lc);
 
-            //LC combination of ice on line
-            lc = new LoadCase(LoadCaseHelper.GetLoadCaseName(TypeOfLoadCase.IceLine), TypeOfLoadCase.IceLine, CombinationStructure.C_A_B_Line, 1.5f, float.NaN, 0.6f, 0.2f, 0.0f);
+            //LC combination of WPr
+            lc = new LoadCase(LoadCaseHelper.GetLoadCaseName(TypeOfLoadCase.WPr), TypeOfLoadCase.WPr, CombinationStructure.B, 1.5f, float.NaN, 0.6f, 0.2f, 0.0f);
             loadCases.Add(lc);
 
-            //LC combination of thunder on structure
-            lc = new LoadCase(LoadCaseHelper.GetLoadCaseName(TypeOfLoadCase.ThunderStructure), TypeOfLoadCase.ThunderStructure, CombinationStructure.B, 1.5f, float.NaN, 0.6f, 0.2f, 0.0f);
+            //LC combination of WPw
+            lc = new LoadCase(LoadCaseHelper.GetLoadCaseName(TypeOfLoadCase.WPw), TypeOfLoadCase.WPw, CombinationStructure.C_A_B_Line, 1.5f, float.NaN, 0.6f, 0.2f, 0.0f);
             loadCases.Add(lc);
 
-            //LC combination of thunder on line
-            lc = new LoadCase(LoadCaseHelper.GetLoadCaseName(TypeOfLoadCase.ThunderLine), TypeOfLoadCase.ThunderLine, CombinationStructure.C_A_B_Line, 1.5f, float.NaN, 0.6f, 0.2f, 0.0f);
+            //LC combination of WUr
+            lc = new LoadCase(LoadCaseHelper.GetLoadCaseName(TypeOfLoadCase.WUr), TypeOfLoadCase.WUr, CombinationStructure.B, 1.5f, float.NaN, 0.6f, 0.2f, 0.0f);
             loadCases.Add(lc);
 
-            //LC combination of secondary permanent
-            lc = new LoadCase(LoadCaseHelper.GetLoadCaseName(TypeOfLoadCase.PermanentSecondary), TypeOfLoadCase.PermanentSecondary, CombinationStructure.C, 1.35f, ξ, float.NaN, float.NaN, float.NaN);
+            //LC combination of WUw
+            lc = new LoadCase(LoadCaseHelper.GetLoadCaseName(TypeOfLoadCase.WUw), TypeOfLoadCase.WUw, CombinationStructure.C_A_B_Line, 1.5f, float.NaN, 0.6f, 0.2f, 0.0f);
             loadCases.Add(lc);
 
-            //LC combination of secondary short
-            lc = new LoadCase(LoadCaseHelper.GetLoadCaseName(TypeOfLoadCase.ShortSecondary), TypeOfLoadCase.ShortSecondary, CombinationStructure.A_STR_GEO, 1.35f, ξ, float.NaN, 0.75f, float.NaN);
+            //LC combination of PDL
+            lc = new LoadCase(LoadCaseHelper.GetLoadCaseName(TypeOfLoadCase.PDL), TypeOfLoadCase.PDL, CombinationStructure.C, 1.35f, ξ, float.NaN, float.NaN, float.NaN);
             loadCases.Add(lc);
 
-            //LC combination of secondary wind
-            lc = new LoadCase(LoadCaseHelper.GetLoadCaseName(TypeOfLoadCase.WindSecondary), TypeOfLoadCase.WindSecondary, CombinationStructure.B, 1.5f, float.NaN, 0.7f, 0.2f, 0.0f);
+            //LC combination of PAL
+            lc = new LoadCase(LoadCaseHelper.GetLoadCaseName(TypeOfLoadCase.PAL), TypeOfLoadCase.PAL, CombinationStructure.A_STR_GEO, 1.35f, ξ, float.NaN, 0.75f, float.NaN);
             loadCases.Add(lc);
 
-            //LC combination of secondary traffic
-            lc = new LoadCase(LoadCaseHelper.GetLoadCaseName(TypeOfLoadCase.TrafficSecondary), TypeOfLoadCase.TrafficSecondary, CombinationStructure.A, 1.5f, float.NaN, 0.7f, 0.5f, 0.3f);
+            //LC combination of PIL
+            lc = new LoadCase(LoadCaseHelper.GetLoadCaseName(TypeOfLoadCase.PIL), TypeOfLoadCase.PIL, CombinationStructure.B, 1.5f, float.NaN, 0.7f, 0.2f, 0.0f);
             loadCases.Add(lc);
 
-            //LC combination of secondary climatic actions with temperature
-            lc = new LoadCase(LoadCaseHelper.GetLoadCaseName(TypeOfLoadCase.WindTemperatureSecondary), TypeOfLoadCase.WindTemperatureSecondary, CombinationStructure.A,
+            //LC combination of PILab
+            lc = new LoadCase(LoadCaseHelper.GetLoadCaseName(TypeOfLoadCase.PILab), TypeOfLoadCase.PILab, CombinationStructure.A, 1.5f, float.NaN, 0.7f, 0.5f, 0.3f);
+            loadCases.Add(lc);
+
+            //LC combination of PILcd
+            lc = new LoadCase(LoadCaseHelper.GetLoadCaseName(TypeOfLoadCase.PILcd), TypeOfLoadCase.PILcd, CombinationStructure.A,
                                                                  1.5f, float.NaN, 0.7f, 0.7f, 0.6f);
             loadCases.Add(lc);
 
-            //LC combination of secondary climatic actions with ice
-            lc = new LoadCase(LoadCaseHelper.GetLoadCaseName(TypeOfLoadCase.WindIceSecondary), TypeOfLoadCase.WindIceSecondary, CombinationStructure.A,
+            //LC combination of PILe
+            lc = new LoadCase(LoadCaseHelper.GetLoadCaseName(TypeOfLoadCase.PILe), TypeOfLoadCase.PILe, CombinationStructure.A,
                                                                 1.5f, float.NaN, 1f, 0.9f, 0.8f);
             loadCases.Add(lc);
 
-            //LC combination of snow -> snow
+            //LC combination of PSN
             if (loadCaseSettings.Altitude <= 1000)
             {
-                // Matches SnowUpTo1000m.
-                lc = new LoadCase(LoadCaseHelper.GetLoadCaseName(TypeOfLoadCase.Snow), TypeOfLoadCase.Snow, CombinationStructure.B, 1.5f, float.NaN, 0.5f, 0.2f, 0.0f);
+                // Matches SN1.
+                lc = new LoadCase(LoadCaseHelper.GetLoadCaseName(TypeOfLoadCase.PSN), TypeOfLoadCase.PSN, CombinationStructure.B, 1.5f, float.NaN, 0.5f, 0.2f, 0.0f);
             }
             else
             {
-                // Matches SnowAbove1000m.
-                lc = new LoadCase(LoadCaseHelper.GetLoadCaseName(TypeOfLoadCase.Snow), TypeOfLoadCase.Snow, CombinationStructure.B, 1.5f, float.NaN, 0.7f, 0.5f, 0.2f);
+                // Matches SN2.
+                lc = new LoadCase(LoadCaseHelper.GetLoadCaseName(TypeOfLoadCase.PSN), TypeOfLoadCase.PSN, CombinationStructure.B, 1.5f, float.NaN, 0.7f, 0.5f, 0.2f);
             }
             loadCases.Add(lc);
 
-            //LC combination of ice
-            lc = new LoadCase(LoadCaseHelper.GetLoadCaseName(TypeOfLoadCase.Ice), TypeOfLoadCase.Ice, CombinationStructure.C_A_B_Line, 1.5f, float.NaN, 0.6f, 0.2f, 0.0f);
+            //LC combination of PWP
+            lc = new LoadCase(LoadCaseHelper.GetLoadCaseName(TypeOfLoadCase.PWP), TypeOfLoadCase.PWP, CombinationStructure.C_A_B_Line, 1.5f, float.NaN, 0.6f, 0.2f, 0.0f);
             loadCases.Add(lc);
 
-            //LC combination of thunder
-            lc = new LoadCase(LoadCaseHelper.GetLoadCaseName(TypeOfLoadCase.Thunder), TypeOfLoadCase.Thunder, CombinationStructure.C_A_B_Line, 1.5f, float.NaN, 0.6f, 0.2f, 0.0f);
+            //LC combination of PWU
+            lc = new LoadCase(LoadCaseHelper.GetLoadCaseName(TypeOfLoadCase.PWU), TypeOfLoadCase.PWU, CombinationStructure.C_A_B_Line, 1.5f, float.NaN, 0.6f, 0.2f, 0.0f);
             loadCases.Add(lc);
 
             return loadCases;
