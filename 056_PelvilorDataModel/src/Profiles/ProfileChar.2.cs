@@ -92,7 +92,7 @@ namespace Pelvilor.DataModel.Profiles
         iz = Rgz,
         i_z = Rgz,
         Wel_y = MyCapEff,
-        wel_y = Wy,
+        wel_y = eNy,
         Wel_z = Wz,
         Thickness = t,
         Weight = m,
@@ -101,7 +101,7 @@ namespace Pelvilor.DataModel.Profiles
         b = Hp,
         y0 = ym,
         z0 = zm,
-        ifz = Ifz_Z,
+        ifz = Rgfz_Z,
         Weff_y_top = WyEffC,
         Weff_y_bot = WyEffT,
         Wdist_top = WyEffC_D,
@@ -111,10 +111,13 @@ namespace Pelvilor.DataModel.Profiles
         ey2 = eNz,
         Wtor = Wy,
         Ww = Wz,
-        sw = Ifz_Z,
+        sw = Rgfz_Z,
         A_req_w = Wz,
         ShearCenterZ = zm,
         Zs = zm,
+        /// <summary>
+        /// FBeamToAsbHcsDist and R1 are in no section table (past Count): their readers take 0.
+        /// </summary>
         FBeamToAsbHcsDist = Count + 1,
         R1
     }
