@@ -14,7 +14,7 @@ namespace PurlinChecks
     /// Builds the checks' InputParams and loading summaries, and reads the line loads (N/m) that a
     /// check applies to a profile. A member's own weight is not among the loadings: each load adds
     /// the profile's self weight (mass per metre times 10) times the coefficient of the self-weight
-    /// case (G) in the governing combination of that load; with no such combination the load is 0.
+    /// case (SW) in the governing combination of that load; with no such combination the load is 0.
     /// Design loads use the ULS combinations (down load positive, uplift negative); the
     /// characteristic loads use the serviceability combination, as a down load when the total
     /// presses and as an uplift when it lifts. Loads with a roof angle split the self weight, which
@@ -60,7 +60,7 @@ namespace PurlinChecks
         {
             if (combination == null)
                 return 0.0;
-            var selfWeightCase = combination.LoadCase?.FirstOrDefault(lc => lc.TypeOfLoadCase == TypeOfLoadCase.G);
+            var selfWeightCase = combination.LoadCase?.FirstOrDefault(lc => lc.TypeOfLoadCase == TypeOfLoadCase.SW);
             return load + selfWeight * (selfWeightCase?.Coeff ?? 0.0);
         }
 

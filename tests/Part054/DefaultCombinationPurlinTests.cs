@@ -8,6 +8,7 @@ using Pelvilor.CalcController.Combinations;
 using Pelvilor.CalcController.Purlins;
 using Pelvilor.DataModel;
 using Pelvilor.DataModel.Purlins;
+using Pelvilor.DataModel.Profiles;
 using ZalveVan.Tests.Part054SameSpan;
 using Xunit;
 
@@ -39,9 +40,14 @@ namespace ZalveVan.Tests.Part054
             // Uplift: 300 - 1.5 * 600 = -600 Pa; characteristic: 300 + 1000 + 0.6 * 400 = 1540 Pa.
             Assert.Equal(-600, loading.UlsUplift, 3);
             Assert.Equal(1540, loading.Sls, 3);
-            var profile = Assert.Single(results.ProfileResults, p => p.Profile == SameSpanControllerTests.Profile);
-            Assert.Equal(CombinationFormula.FormulaTwoULS, profile.CombinationCriticalDownLoad.CombinationFormula);
-            Assert.Equal(LoadSituationType.WUPL, profile.CombinationCriticalUplift.LoadSituation);
+
+            // The checks add the profile's self weight (60 N/m) at the combination's SW factor:
+            // 3307.5 + 1.15 * 60 N/m down, -900 + 1.0 * 60 N/m up.
+            ProfilesZ.GetInstance(CountryCode.CZ).SetMaterial(3.5e8, 4.2e8);
+            data.System = TalvedexSystem.ZM;
+            var bending = (SameSpanResultsHebSelsalix)new SameSpanController(CancellationToken.None, null, "").Calculate(data);
+            Assert.All(bending.ProfileResultsEnd.Concat(bending.ProfileResultsInner).Where(p => p.Profile == SameSpanControllerTests.Profile),
+                p => Assert.Equal(840 / (3307.5 + 0.8518518 * 1.35 * 60), p.C1U / p.C1D, 4));
         }
 
         /// <summary>

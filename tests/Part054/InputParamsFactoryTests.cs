@@ -23,20 +23,20 @@ namespace ZalveVan.Tests.Part054
         }
 
         // Loadings per m² as the purlin controllers build them (downward positive, uplift negated);
-        // the member's self weight is the G case of the combinations, not a loading.
+        // the member's self weight is the SW case of the combinations, not a loading.
         private static readonly Dictionary<TypeOfLoadCase, double> Loads = new Dictionary<TypeOfLoadCase, double>
         {
             { TypeOfLoadCase.Dead, 500 }, { TypeOfLoadCase.SN1, 1000 }, { TypeOfLoadCase.WUr, -2000 }
         };
 
         private static readonly CombinationCritical Snow = Combination(CombinationType.ULS, LoadSituationType.UDP,
-            (TypeOfLoadCase.G, 1.35), (TypeOfLoadCase.Dead, 1.35), (TypeOfLoadCase.SN1, 1.5));
+            (TypeOfLoadCase.SW, 1.35), (TypeOfLoadCase.Dead, 1.35), (TypeOfLoadCase.SN1, 1.5));
 
         private static readonly CombinationCritical Uplift = Combination(CombinationType.ULS, LoadSituationType.WUPL,
-            (TypeOfLoadCase.G, 1.0), (TypeOfLoadCase.Dead, 1.0), (TypeOfLoadCase.WUr, 1.5));
+            (TypeOfLoadCase.SW, 1.0), (TypeOfLoadCase.Dead, 1.0), (TypeOfLoadCase.WUr, 1.5));
 
         private static readonly CombinationCritical Service = Combination(CombinationType.SLS, LoadSituationType.UDP,
-            (TypeOfLoadCase.G, 1.0), (TypeOfLoadCase.Dead, 1.0), (TypeOfLoadCase.SN1, 1.0));
+            (TypeOfLoadCase.SW, 1.0), (TypeOfLoadCase.Dead, 1.0), (TypeOfLoadCase.SN1, 1.0));
 
         // 20 kg/m: a self weight of 200 N/m.
         private static ProfileChars Profile()
@@ -74,7 +74,7 @@ namespace ZalveVan.Tests.Part054
             Assert.True(InputParamsFactory.GetQdChar(input, Profile()) < InputParamsFactory.GetQd(input, Profile()));
             Assert.Equal(0, InputParamsFactory.GetQuChar(input, Profile()));
 
-            var windService = Combination(CombinationType.SLS, LoadSituationType.WUPL, (TypeOfLoadCase.G, 1.0), (TypeOfLoadCase.Dead, 1.0), (TypeOfLoadCase.WUr, 1.0));
+            var windService = Combination(CombinationType.SLS, LoadSituationType.WUPL, (TypeOfLoadCase.SW, 1.0), (TypeOfLoadCase.Dead, 1.0), (TypeOfLoadCase.WUr, 1.0));
             var lifting = new InputParams(Loads, 1.5, new List<CombinationCritical> { windService }, 200, 250, 0, 0f, false, null);
             Assert.Equal(1.5 * (500 - 2000) + 200, InputParamsFactory.GetQuChar(lifting, Profile()), 6);
             Assert.Equal(0, InputParamsFactory.GetQdChar(lifting, Profile()));
@@ -83,8 +83,8 @@ namespace ZalveVan.Tests.Part054
         [Fact]
         public void SameCombinationMeansTheSameLoadCasesWithTheSameCoefficients()
         {
-            var copy = Combination(CombinationType.ULS, LoadSituationType.UDP, (TypeOfLoadCase.G, 1.35), (TypeOfLoadCase.Dead, 1.35), (TypeOfLoadCase.SN1, 1.5));
-            var other = Combination(CombinationType.ULS, LoadSituationType.UDP, (TypeOfLoadCase.G, 1.0), (TypeOfLoadCase.Dead, 1.35), (TypeOfLoadCase.SN1, 1.5));
+            var copy = Combination(CombinationType.ULS, LoadSituationType.UDP, (TypeOfLoadCase.SW, 1.35), (TypeOfLoadCase.Dead, 1.35), (TypeOfLoadCase.SN1, 1.5));
+            var other = Combination(CombinationType.ULS, LoadSituationType.UDP, (TypeOfLoadCase.SW, 1.0), (TypeOfLoadCase.Dead, 1.35), (TypeOfLoadCase.SN1, 1.5));
 
             Assert.True(InputParamsFactory.IsSameCombination(Snow, copy));
             Assert.False(InputParamsFactory.IsSameCombination(Snow, other));

@@ -64,7 +64,7 @@ namespace ZalveVan.Tests.Part054Mezz
         // one ULS combination (their gammas) and one deflection combination (all at 1).
         private static CombinationsAndLoadCases Combinations()
         {
-            var cases = new[] { TypeOfLoadCase.G, TypeOfLoadCase.DLr, TypeOfLoadCase.AL, TypeOfLoadCase.ILab };
+            var cases = new[] { TypeOfLoadCase.SW, TypeOfLoadCase.DLr, TypeOfLoadCase.AL, TypeOfLoadCase.ILab };
             var data = new CombinationsAndLoadCases { CombinationStructure = CombinationStructure.Floor };
             foreach (var type in cases)
                 data.LoadCases.Add(new LoadCase(type.ToString(), type, CombinationStructure.Floor, type == TypeOfLoadCase.ILab ? 1.5f : 1.35f, 1, 0.7f, 0.5f, 0.3f));

@@ -668,7 +668,7 @@ namespace PurlinChecks
 
             if (input.CombinationCritical != null) 
             {
-                var l0 = input.CombinationCritical.LoadCase.FirstOrDefault(lc => lc.TypeOfLoadCase == TypeOfLoadCase.G);
+                var l0 = input.CombinationCritical.LoadCase.FirstOrDefault(lc => lc.TypeOfLoadCase == TypeOfLoadCase.SW);
                 
                 if (l0 != null) {
                     selfWeightLoad += w * l0.Coeff;
@@ -678,7 +678,7 @@ namespace PurlinChecks
             // From here on, w is the self weight factored for serviceability. Its unfactored value
             // is no longer available below.
             if (input.CombinationServiceability != null) {
-                var l0 = input.CombinationServiceability.LoadCase.FirstOrDefault(lc => lc.TypeOfLoadCase == TypeOfLoadCase.G);
+                var l0 = input.CombinationServiceability.LoadCase.FirstOrDefault(lc => lc.TypeOfLoadCase == TypeOfLoadCase.SW);
 
                 if (l0 != null) {
                     w *= l0.Coeff;

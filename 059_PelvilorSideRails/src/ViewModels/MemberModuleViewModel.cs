@@ -1105,7 +1105,7 @@ namespace Pelvilor.SideRails.ViewModels
         {
             return new List<TypeOfLoadCase>
             {
-                TypeOfLoadCase.G,
+                TypeOfLoadCase.SW,
                 TypeOfLoadCase.DLw,
                 TypeOfLoadCase.WPw,
                 TypeOfLoadCase.WUw,

@@ -105,7 +105,7 @@ namespace Pelvilor.CalcController.MezzanineFloors
                 var group = groupResults[beam.BeamGroupId];
                 var profileName = group.ProfileResults[group.SelectedResultIndex].Profile;
                 var profile = profiles.First(p => p.Name == profileName);
-                forceWrappers.Add(new LoadForceWrapper { Type = LoadType.SelfWeight, TypeOfLoadCase = TypeOfLoadCase.G, SValue = InputParamsFactory.GetSelfWeight(profile) * beamLength / 2.0, SDistance = position });
+                forceWrappers.Add(new LoadForceWrapper { Type = LoadType.SelfWeight, TypeOfLoadCase = TypeOfLoadCase.SW, SValue = InputParamsFactory.GetSelfWeight(profile) * beamLength / 2.0, SDistance = position });
             }
         }
 

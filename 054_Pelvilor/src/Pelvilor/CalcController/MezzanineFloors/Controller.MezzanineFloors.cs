@@ -35,7 +35,7 @@ namespace Pelvilor.CalcController.MezzanineFloors
             if (mezzanineFloorsData.GirderType == GirderTypeEnum.Doubled)
                 loadFactor *= 2;
             // Throws if no fire load case exists, because FirstOrDefault then yields null.
-            var fireForceCoef = loadFactor * inputParams.LoadCase.FirstOrDefault(loadCase => loadCase.TypeOfLoadCase == TypeOfLoadCase.G).Coeff;
+            var fireForceCoef = loadFactor * inputParams.LoadCase.FirstOrDefault(loadCase => loadCase.TypeOfLoadCase == TypeOfLoadCase.SW).Coeff;
 
             List<(double X, double Place)> ultimateMomentLoads, normalMomentLoads;
             List<SectionForces> forceses;
