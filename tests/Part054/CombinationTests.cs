@@ -23,12 +23,23 @@ namespace ZalveVan.Tests.Part054
             var result = CombinationGenerator.CreateDefault(CountryCode.CZ, settings, CombinationStructure.MainPurlin, CombinationsFormula.EC0, false);
 
             Assert.Equal(CombinationStructure.MainPurlin, settings.CombinationStructure);
-            Assert.Equal(CombinationsFormula.EN1900_EN1991, result.CombinationsULS.CombinationsFormula);
+            Assert.Equal(CombinationsFormula.e610ab, result.CombinationsULS.CombinationsFormula);
             Assert.Equal(Enumerable.Range(1, 10), result.CombinationsULS.Combinations.Select(c => c.Index));
             Assert.Equal(Enumerable.Range(11, 6), result.CombinationsSLS.Combinations.Select(c => c.Index));
             var accidental = result.CombinationsAccidental.Combinations;
             Assert.Equal(Enumerable.Range(17, accidental.Count), accidental.Select(c => c.Index));
             Assert.Equal(0.75f, result.LoadCases.Single(lc => lc.TypeOfLoadCase == TypeOfLoadCase.AL).Psi1);
+        }
+
+        [Fact]
+        public void FormulaSixTenGivesTheSingleFormulaSet()
+        {
+            // The menu's default combinations and the editor's reset ask for e610.
+            var result = CombinationGenerator.CreateDefault(CountryCode.CZ, new LoadCaseSettings(), CombinationStructure.Roof, CombinationsFormula.e610, false);
+
+            Assert.Equal(CombinationsFormula.e610, result.CombinationsULS.CombinationsFormula);
+            Assert.Equal(7, result.CombinationsULS.Combinations.Count);
+            Assert.All(result.CombinationsULS.Combinations, c => Assert.Equal(CombinationFormula.DefaultULS, c.CombinationFormula));
         }
 
         [Fact]

@@ -30,7 +30,7 @@ namespace PurlinChecks
             combinations.CombinationReportSettingsUser = new CombinationReportSettings {ReportType = ReportTypeEnum.KritickaKombinaceStrana};
 
             // The counter is shared by the ULS, SLS and accidental builders and passed by ref, so
-            // Index runs on without gaps across every built-in group. With the ULS02_SABS set the
+            // Index runs on without gaps across every built-in group. With the e610 set the
             // 7 ULS entries take 1..7, SLS takes 8..14 and accidental takes 15..21, or 15..25 for
             // MainPurlin. With the EC set, formula one takes 1..3, formula two takes 4..10, SLS
             // takes 11..17 and accidental takes 18..24, or 18..28 for MainPurlin. A group loaded
@@ -38,9 +38,9 @@ namespace PurlinChecks
             // lower.
             var combType = 1;
 
-            // Only ULS02_SABS selects the standard ULS set. Every other formula value falls
+            // Only e610 selects the standard ULS set. Every other formula value falls
             // through to the two-formula EC set.
-            if (combinationType == CombinationsFormula.ULS02_SABS)
+            if (combinationType == CombinationsFormula.e610)
             {
                 //ULS
                 if (combinations.UserCombinations)
@@ -134,7 +134,7 @@ namespace PurlinChecks
         }
 
         /// <summary>
-        /// Builds the standard ULS set and stamps the group with ULS02_SABS. The formula is set
+        /// Builds the standard ULS set and stamps the group with e610. The formula is set
         /// only on this built-in path; a loaded user group keeps whatever its file held.
         /// </summary>
         private static void SetCombinationsULS(CombinationStructure combinationStructure, CombinationsAndLoadCases combinations, ref int combType)
@@ -142,19 +142,19 @@ namespace PurlinChecks
             List<Combination> combsULS = CreateStandardUlsCombinations(combinationStructure, ref combType);
 
             combinations.CombinationsULS.Combinations.AddRange(combsULS);
-            combinations.CombinationsULS.CombinationsFormula = CombinationsFormula.ULS02_SABS;
+            combinations.CombinationsULS.CombinationsFormula = CombinationsFormula.e610;
         }
 
         /// <summary>
         /// Both EC formulas go into the same ULS group, with formula one first, so formula-two
-        /// Index values follow on after it. The group formula is set once, to EN1900_EN1991, and
+        /// Index values follow on after it. The group formula is set once, to e610ab, and
         /// covers both lists.
         /// </summary>
         private static void SetCombinationsULS_EC(CombinationStructure combinationStructure, CombinationsAndLoadCases combinations, ref int combType)
         {
             List<Combination> combs = CreateFormulaOneUlsCombinations(combinationStructure, ref combType);
             combinations.CombinationsULS.Combinations.AddRange(combs);
-            combinations.CombinationsULS.CombinationsFormula = CombinationsFormula.EN1900_EN1991;
+            combinations.CombinationsULS.CombinationsFormula = CombinationsFormula.e610ab;
 
             List<Combination> combs2 = CreateFormulaTwoUlsCombinations(combinationStructure, ref combType);
             combinations.CombinationsULS.Combinations.AddRange(combs2);
