@@ -687,15 +687,15 @@ namespace Pelvilor.Common.Combinations
                     loadCasesInCombiVMFiltered = new ObservableCollection<LoadCaseInCombiVM>();
                     foreach (var loadCase in LoadCasesInCombiVM)
                     {
-                        // Altitude 1000 is the switch point. At 1000 or above, ControlLoadSnow is
-                        // hidden and CurProfileLoadSnow is shown. Below 1000 it is the reverse.
-                        // For example, altitude 999.9 keeps ControlLoadSnow.
-                        if (loadCase.TypeOfLoadCase == TypeOfLoadCase.SnowUpTo1000m && Altitude >= 1000)
+                        // Altitude 1000 is the switch point. At 1000 or above, SN1 is
+                        // hidden and SN2 is shown. Below 1000 it is the reverse.
+                        // For example, altitude 999.9 keeps SN1.
+                        if (loadCase.TypeOfLoadCase == TypeOfLoadCase.SN1 && Altitude >= 1000)
                         {
                             continue;
                         }
 
-                        if (loadCase.TypeOfLoadCase == TypeOfLoadCase.SnowAbove1000m && Altitude < 1000)
+                        if (loadCase.TypeOfLoadCase == TypeOfLoadCase.SN2 && Altitude < 1000)
                         {
                             continue;
                         }
