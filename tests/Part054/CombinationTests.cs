@@ -54,8 +54,12 @@ namespace ZalveVan.Tests.Part054
         }
 
         [Fact]
-        public void RussiaHasNoCombinationSet()
+        public void TheEuropeanDefaultGetsTheEnSetAndRussiaNone()
         {
+            // CEN is the start's country for any system language it does not list.
+            var en = CombinationGenerator.CreateDefault(CountryCode.CEN, new LoadCaseSettings(), CombinationStructure.Roof, CombinationsFormula.EC0, false);
+            Assert.Equal(10, en.CombinationsULS.Combinations.Count);
+
             Assert.Throws<NotImplementedException>(() =>
                 CombinationGenerator.CreateDefault(CountryCode.RU, new LoadCaseSettings(), CombinationStructure.Roof, CombinationsFormula.EC0, false));
         }

@@ -12,8 +12,8 @@ namespace PurlinChecks
         }
 
         /// <summary>
-        /// CZ, FR, PL, SK, HU and DE all get CombinationsBuilder; LU gets
-        /// StandardCombinationProvider.
+        /// CZ, FR, PL, SK, HU, DE and the European default CEN all get CombinationsBuilder (the
+        /// EN 1990 set over LoadCaseGeneratorCEN's cases); LU gets StandardCombinationProvider.
         /// </summary>
         public static CombinationFactory ForCountry(CountryCode countryCode)
         {
@@ -23,6 +23,7 @@ namespace PurlinChecks
                 case CountryCode.FR:
                 case CountryCode.PL:
                 case CountryCode.SK:
+                case CountryCode.CEN:
                     return new CombinationsBuilder();
                 case CountryCode.HU:
                     return new CombinationsBuilder();
@@ -30,8 +31,7 @@ namespace PurlinChecks
                     return new CombinationsBuilder();
                 case CountryCode.LU:
                     return new StandardCombinationProvider();
-                // RU throws, while any country not listed returns null, so callers must handle
-                // both outcomes.
+                // RU throws; a country not listed returns null.
                 case CountryCode.RU:
                     throw new NotImplementedException();
             }
