@@ -2700,6 +2700,18 @@ namespace Pelvilor.Resources.Properties
             }
         }
 
+        public static string EVENT_ACTION_SELECT_ITEMC {
+            get {
+                return ResourceManager.GetString("EVENT_ACTION_SELECT_ITEMC", resourceCulture);
+            }
+        }
+
+        public static string MESSAGE_WIND_NOT_CALC {
+            get {
+                return ResourceManager.GetString("MESSAGE_WIND_NOT_CALC", resourceCulture);
+            }
+        }
+
         public static string COMMON_Eaves_purlin_label {
             get {
                 return ResourceManager.GetString("COMMON_Eaves_purlin_label", resourceCulture);

@@ -12,6 +12,9 @@ namespace Pelvilor.Common.Scene
 {
     public class WindSnowScene : Scene2D
     {
+        /// <summary>A shallow copy: the change notifications of the eaves screen hand on the scene as it stood.</summary>
+        public WindSnowScene Clone() => (WindSnowScene)MemberwiseClone();
+
         public static Pen ArrowPen { get; } = new Pen(Brushes.Gray, 1);
         public static Pen ArrowPenPL { get; } = new Pen(Brushes.Gray, 2);
 

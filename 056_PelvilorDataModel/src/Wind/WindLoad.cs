@@ -671,6 +671,10 @@ namespace Pelvilor.DataModel.Wind
         public double Length { get; set; }
         public double Pressure { get; set; }
         public double Sucction { get; set; }
+
+        /// <summary>The member the zone is picked for; null where the wind module marks none.</summary>
+        public MemberTypes? MemberType { get; set; }
+
         public string Name
         {
             // The name comes only from Region; Zone and Mark play no part in it.

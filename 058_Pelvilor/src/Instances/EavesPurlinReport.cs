@@ -48,6 +48,13 @@ namespace Instances
         }
 
         /// <summary>
+        /// The report view's refresh: hands back the page this builder last saved (it keeps no
+        /// inputs to build it again).
+        /// </summary>
+        public void GetReportCommands(DateTime date, ReportActionType actionType, Action<string> onCompleted) =>
+            onCompleted?.Invoke(System.IO.Path.Combine(OutputDir, OutputFileName));
+
+        /// <summary>
         /// This writes the chapters in a fixed order and returns the result of saving the file.
         /// Fire and reaction chapters are conditional, and the notes chapter always comes last.
         /// </summary>

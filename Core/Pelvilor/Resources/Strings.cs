@@ -55,5 +55,10 @@ namespace Pelvilor.Resources
         public const string PropertyWindLoadWidthDw = nameof(PropertyWindLoadWidthDw);
         public const string PurlPropertyNoSJO = nameof(PurlPropertyNoSJO);
         public const string SPPBucklingLateralToRigidr = nameof(SPPBucklingLateralToRigidr);
+
+        /// <summary>The eaves screen's input messages: strut count, roof self weight, deflection limit.</summary>
+        public const string SV = nameof(SV);
+        public const string OON = nameof(OON);
+        public const string NDLI = nameof(NDLI);
     }
 }

@@ -16,5 +16,8 @@ namespace Pelvilor.CalcController.Checks
 
         /// <summary>The same-span report's name in the project's working folder, and its log event's action.</summary>
         public const string TCreportName = "Report";
+
+        /// <summary>Joins the two combinations of a critical pair (Z and Y) in the eaves export.</summary>
+        public const string MultiLoadSeparator = " / ";
     }
 }

@@ -6,6 +6,7 @@ using System.Windows;
 using System.Windows.Input;
 using Expression = System.Linq.Expressions.Expression;
 using Pelvilor.CalcController;
+using Pelvilor.CalcController.Results;
 using Pelvilor.Common;
 using Pelvilor.Common.Scene;
 using Pelvilor.DataModel;
@@ -193,8 +194,6 @@ namespace Pelvilor.Purlins.ViewModels
         public ICommand SideRailsWallLinkCommand { get; private set; }
         private double tiedHeightMember;
         public double TiedHeight { get => tiedHeightMember; set => Set(ref tiedHeightMember, value); }
-        private double spanLengthMember;
-        public double SpanLength { get => spanLengthMember; set => Set(ref spanLengthMember, value); }
         private double loadWidthMember;
         public double LoadWidth { get => loadWidthMember; set => Set(ref loadWidthMember, value); }
         private double panelsEavesDownwardLoadMember;
@@ -225,13 +224,130 @@ namespace Pelvilor.Purlins.ViewModels
         public bool MembraneAction { get => membraneActionMember; set => Set(ref membraneActionMember, value); }
         private string windUpliftStrutsHashMember;
         public string WindUpliftStrutsHash { get => windUpliftStrutsHashMember; set => Set(ref windUpliftStrutsHashMember, value); }
-        private Struts planeMember;
-        public Struts Plane { get => planeMember; set => Set(ref planeMember, value); }
         private double lengthMember;
         public double Length { get => lengthMember; set => Set(ref lengthMember, value); }
         private double thicknessMember;
         public double Thickness { get => thicknessMember; set => Set(ref thicknessMember, value); }
         private int flexuralMembersMember;
         public int FlexuralMembers { get => flexuralMembersMember; set => Set(ref flexuralMembersMember, value); }
+        /// <summary>Takes the progress view model the calculation reports to.</summary>
+        private void InitializePrintModule(ProgressViewModel progress) => ProgressViewModel = progress;
+
+        /// <summary>The results view's pick of a result per bay, read by the report and the export.</summary>
+        private ISelectedResultsProvider GetDesignViewModel() => selectedResultsProvider;
+
+        /// <summary>Keeps the wind data the wind dialog gave for the view, also as the data the eaves input references.</summary>
+        private void UpdatePanelsEavesWindUplift(ViewState viewState, WindLoad wind)
+        {
+            ViewStates[viewState] = wind;
+            ReferencedWindData = wind;
+        }
+
+        /// <summary>A value converter handed in by reference.</summary>
+        private struct ConverterHolder
+        {
+            public System.Windows.Data.IValueConverter Converter;
+        }
+
+        /// <summary>
+        /// The snow drawing being edited: its drift, its uniform (minimum) load, and the callbacks
+        /// that write a dragged value back to the screen's input and redraw.
+        /// </summary>
+        private sealed class SnowDrawingState
+        {
+            public EavesViewModel Owner;
+            public SnowDrifts Drifts;
+            public string PropertyName;
+            public double MinimumValue;
+
+            public void SetDriftValue(double value) { Drifts.Value = value; Owner.RebuildSnowLoadCases(); }
+            public void SetDriftLength(double value) { Drifts.Length = value; Owner.RebuildSnowLoadCases(); }
+            public void SetDriftOffset(double value) { Owner.BeamLength = value; Owner.RebuildSnowLoadCases(); }
+            public void ApplyWindwardSnowLoad(double value) { Owner.LoadViewModel.SnowLoad = value; Owner.RebuildSnowLoadCases(); }
+            public void ApplyLeewardSnowLoad(double value) { Owner.AccidentalSnowLoad_1 = value; Owner.RebuildSnowLoadCases(); }
+            public void ApplyRoofSnowLoad(double value) { Owner.AccidentalSnowLoad_2 = value; Owner.RebuildSnowLoadCases(); }
+        }
+
+        // The same-span screen's hand-over (SameSpanViewModel.OpenEavesTab) sets the eaves inputs below.
+
+        /// <summary>The eaves beam spans the same-span screen's bay.</summary>
+        public void ChangeModuleInputData(double bayLength) => BeamLength = bayLength;
+
+        public double CriticalBucklingFactor { get; private set; }
+
+        public void UpdateCriticalBucklingFactor(double factor) => CriticalBucklingFactor = factor;
+
+        /// <summary>The two vertical deflection limits (span divisors), in that order.</summary>
+        public void UpdateDeflectionLimits(double[] limits)
+        {
+            VerticalDeflectionLimit = limits[0];
+            VerticalDeflectionLimit2 = limits[1];
+        }
+
+        /// <summary>The load cases with their factors, and the combinations over them.</summary>
+        public void UpdateLoadFactors(CombinationsAndLoadCases loadFactors) => CombinationsAndLoadCases = loadFactors;
+
+        public void UpdateStabilityRestriction(StabilityRestriction stability) => PurlinStability = stability;
+
+        public bool IsUsedStabilityToRestricted { get; private set; }
+
+        public void UpdateUsedStabilityToRestricted(bool value) => IsUsedStabilityToRestricted = value;
+
+        public bool IsEaveDeflectionLimitationRequired { get; private set; }
+
+        public void UpdateEaveDeflectionLimitation(bool value) => IsEaveDeflectionLimitationRequired = value;
+
+        public void UpdateFromFfireResistanceData(FireResistanceData data) => FireResistanceData = data;
+
+        /// <summary>The snow and wind of the same-span screen's climate loads.</summary>
+        public void UpdateClimaLoads(SameSpanData climaLoads)
+        {
+            SnowData = climaLoads.SnowData;
+            WindLoad = climaLoads.WindData;
+        }
+
+        /// <summary>Keeps the climate loads' wind data for the view state.</summary>
+        public void UpdateViewState(ViewState viewState, SameSpanData climaLoads) => ViewStates[viewState] = climaLoads.WindData;
+
+        // InitializeViewModel sets these inputs with the same defaults, in the same order, under
+        // the names it gives them.
+        public void UpdateVariableLoadFactor(double value) => TiedHeight = value;
+        public void UpdateMaxEavesBeamLength(double value) => Length = value;
+        public void UpdateMaxStrutsCount(int value) => FlexuralMembers = value;
+        public void UpdateMaxStrutSpacing(double value) => Thickness = value;
+        public void UpdateUseDefaultSheeting(bool value) => MembraneAction = value;
+        public void UpdateSheetingLoad(double value) => SwReduction = value;
+        public void UpdateServiceLoad(double value) => SwSteelThickness = value;
+        public void UpdateSupportWidth(double value) => Wind_BoltRowDistance = value;
+        public void UpdateSnowSlatsLoad(double value) => Wind_BoltColumnDistance = value;
+        public void UpdateEdgeDistance(double value) => Uplift_BoltRowDistance = value;
+        public void UpdateCleatHeight(double value) => Uplift_BoltColumnDistance = value;
+
+        public void UpdateSlope(double roofAngle) => RoofAngle = roofAngle;
+
+        public bool IsExpandFlangeToEave { get; private set; }
+
+        public void UpdateIsExpandFlangeToEave(bool value) => IsExpandFlangeToEave = value;
+
+        public double FormingMachineMaxLengthMm { get; set; }
+
+        public bool FormingMachineIsExpandedMode { get; set; }
+
+        /// <summary>The eave inputs the same-span screen hands on.</summary>
+        public EavesInputData InputData { get; } = new EavesInputData();
+
+        /// <summary>The snow input (altitude and region).</summary>
+        public SnowLoad InputValues => SnowData;
+
+        public class EavesInputData
+        {
+            public double ZedEave { get; set; }
+            public double GammaM1 { get; set; }
+            public double GammaM1Top { get; set; }
+            public double MaterialProtectUnit { get; set; }
+            public double MaterialEaveDefLimit { get; set; }
+            public double SupportDepth { get; set; }
+            public double ContinuousDepth { get; set; }
+        }
     }
 }

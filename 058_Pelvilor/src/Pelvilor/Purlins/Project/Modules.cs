@@ -22,6 +22,7 @@ namespace Pelvilor.Purlins.Project
         Cantilever,
         SnowAccumulationModule,
         WindModule,
-        SideRails
+        SideRails,
+        TG
     }
 }

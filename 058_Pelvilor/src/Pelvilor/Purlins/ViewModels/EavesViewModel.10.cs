@@ -30,12 +30,12 @@ namespace Pelvilor.Purlins.ViewModels {
             #region build state description data
 
             var column = new PurlinSceneBuilder.LineLoadData();
-            column.Value = this.SelectedZetLoad.SnowValue;
-            column.InitialValue = this.SelectedZetLoad.SnowValue;
-            column.ValueSetter = this.ApplyAcc1Offset;
+            column.ValueBeg = this.SelectedZetLoad.SnowValue;
+            column.ValueEnd = this.SelectedZetLoad.SnowValue;
+            column.Handler = this.ApplyAcc1Offset;
             column.Length = this.SelectedPS;
-            column.LengthSetter = this.ApplyDistance1Offset;
-            column.IsLocked = false;
+            column.HandlerLength = this.ApplyDistance1Offset;
+            column.Dimension = false;
             dialogData.Add(column);
 
 			#endregion
@@ -60,12 +60,12 @@ namespace Pelvilor.Purlins.ViewModels {
             #region build state description data
 
             var column = new PurlinSceneBuilder.LineLoadData();
-            column.Value = this.SelectedZetLoad.BasicSnowValue;
-            column.InitialValue = this.SelectedZetLoad.BasicSnowValue;
-            column.ValueSetter = this.ApplyAcc1Drift;
+            column.ValueBeg = this.SelectedZetLoad.BasicSnowValue;
+            column.ValueEnd = this.SelectedZetLoad.BasicSnowValue;
+            column.Handler = this.ApplyAcc1Drift;
             column.Length = this.SelectedPS;
-            column.LengthSetter = this.ApplyAcc1Distance;
-            column.IsLocked = false;
+            column.HandlerLength = this.ApplyAcc1Distance;
+            column.Dimension = false;
             dialogData.Add(column);
 
 			#endregion
@@ -94,12 +94,12 @@ namespace Pelvilor.Purlins.ViewModels {
             // in Eaves mode.
             var snowData =
 				dialogService.ShowSnowModuleDialog(ViewState.EavesPurlins,
-					actionType == ActionType.SnowLoadBasic ? SnowTypeLoading.Stepped : SnowTypeLoading.Eaves,
+					(int)(actionType == ActionType.SnowLoadBasic ? SnowTypeLoading.Stepped : SnowTypeLoading.Eaves),
 					this.CountryCode,
 					this.cachedSnowBase,
 					this.SnowLoad,
-					this.SelectedSC,
-					this.Alfa,
+					this.IsSnowLoadAcc1,
+					this.IsSnowLoadAcc2,
 					0,
 					0,
 					false);

@@ -68,7 +68,7 @@ namespace Pelvilor.Purlins.ViewModels
                 CLogEventInformation clogEventInformation = new CLogEventInformation
                 {
                     EventAction = Resources.Properties.Resources.BinoStatica,
-                    EventLabel = Module.GetType().ToString(),
+                    EventLabel = GetType().ToString(),
                     StabilityRestriction = modelCopy.PurlinStability,
                     FireResistanceType = modelCopy.FireResistanceData?.FireResistanceType,
                     FireResistanceMethod = modelCopy.FireResistanceData?.FireResistanceMethod,

@@ -71,7 +71,7 @@ namespace Pelvilor.Purlins.ViewModels
 
                 // The girt option is offered only when the wall cladding is not already "none";
                 // the self-bearing and suspended options are always listed.
-                if (!DataModelExtensions.IsWallCladdingNone(this))
+                if (WallCladdingType != WallCladdingType.No)
                 {
                     items.Add(new ListItemData()
                     {

@@ -300,13 +300,13 @@ namespace Pelvilor.Purlins.ViewModels
 			eavesOptions.Distorsion = CalculationSettings.Distorsion;
 			eavesOptions.StiffForDefl = CalculationSettings.StiffForDefl;
 			eavesOptions.SimpleButtBeam = CalculationSettings.SimpleButtBeam;
-			eavesOptions.C1i = CalculationSettings.C1i;
-			eavesOptions.C2i = CalculationSettings.C2i;
-			eavesOptions.C3i = CalculationSettings.C3i;
+			eavesOptions.C1 = CalculationSettings.C1i;
+			eavesOptions.C2 = CalculationSettings.C2i;
+			eavesOptions.C3 = CalculationSettings.C3i;
 			eavesOptions.AlphaZg = CalculationSettings.AlphaZg;
 			eavesOptions.CheckedConditions = CalculationSettings.CheckedConditions;
 			EavesSettingsModel eavesOptions2 = eavesOptions;
-			DialogWindow dialogWindow = new DialogWindow(fixedSize: true)
+			DialogWindow dialogWindow = new DialogWindow(isScalable: false)
 			{
 				Title = Resources.Properties.Resources.MenuOptions.Replace("##", string.Empty),
 				Button = MessageBoxButton.OKCancel,
@@ -322,9 +322,9 @@ namespace Pelvilor.Purlins.ViewModels
 				CalculationSettings.Distorsion = eavesOptions2.Distorsion;
 				CalculationSettings.StiffForDefl = eavesOptions2.StiffForDefl;
 				CalculationSettings.SimpleButtBeam = eavesOptions2.SimpleButtBeam;
-				CalculationSettings.C1i = eavesOptions2.C1i;
-				CalculationSettings.C2i = eavesOptions2.C2i;
-				CalculationSettings.C3i = eavesOptions2.C3i;
+				CalculationSettings.C1i = eavesOptions2.C1;
+				CalculationSettings.C2i = eavesOptions2.C2;
+				CalculationSettings.C3i = eavesOptions2.C3;
 				CalculationSettings.AlphaZg = eavesOptions2.AlphaZg;
 				CalculationSettings.CheckedConditions = eavesOptions2.CheckedConditions;
 				Results = null;
@@ -350,7 +350,7 @@ namespace Pelvilor.Purlins.ViewModels
 			{
 				return eavesBeamProjectItem;
 			}
-			PurlinsProjectItem obj = ProjectUtils.Create(Modules.EavesPurlin);
+			PurlinsProjectItem obj = new PurlinsProjectItem(Modules.EavesPurlin);
 			obj.Info = new ProjectInfo
 			{
 				Module = Modules.EavesPurlin.ToString(),
@@ -361,7 +361,7 @@ namespace Pelvilor.Purlins.ViewModels
 
 		protected override void OnModuleTabPageCreated(IModuleTabPageContext ctx)
 		{
-			ctx.HelpTopic = HelpTopics.HelpTopic;
+			ctx.HelpTopic = HelpTopics.EavesBeamTopic;
 		}
 
 		protected override void OnOpened()
@@ -403,20 +403,20 @@ namespace Pelvilor.Purlins.ViewModels
 			Validator.GetEmpty().AddAction("Struts", delegate
 			{
 				// Valid strut counts are 0, 1 and 2.
-				if (Struts < 0 || Struts > 2)
+				if (Struts < 0 || (int)Struts > 2)
 				{
-					text = Strings.SV;
+					text = Resources.Strings.SV;
 					presence = true;
 				}
 			}).AddAction("RoofLoad", delegate
 			{
 				// An inactive or missing roof load is reported as an error too, not only a
 				// negative governing self weight.
-				if (RoofLoad != null && RoofLoad.IsActive)
+				if (RoofLoad != null)
 				{
-					if (RoofLoad.SW_goverVal < 0.0)
+					if (RoofLoad.DeadLoad < 0.0)
 					{
-						text = Strings.OON;
+						text = Resources.Strings.OON;
 						presence = true;
 					}
 				}
@@ -431,7 +431,7 @@ namespace Pelvilor.Purlins.ViewModels
 					// The deflection limit must be between 1 and 1000 inclusive.
 					if (VerticalDeflectionLimit < 1.0 || VerticalDeflectionLimit > 1000.0)
 					{
-						text = Strings.NDLI;
+						text = Resources.Strings.NDLI;
 						presence = true;
 					}
 				})

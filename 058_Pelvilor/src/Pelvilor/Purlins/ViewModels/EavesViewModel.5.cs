@@ -34,7 +34,7 @@ namespace Pelvilor.Purlins.ViewModels
 
 		    // The dialog edits the outer panel under Reduced restriction and the internal panel
 		    // otherwise. The result is written back to the same property below.
-		    var modelInfo = StabilityRestriction == StabilityRestriction.Reduced
+		    var modelInfo = PurlinStability == StabilityRestriction.Reduced
 		        ? SandwichPanel
 		        : InternalSandwichPanel;
 
@@ -43,12 +43,12 @@ namespace Pelvilor.Purlins.ViewModels
 		    {
 		        var eventInfo = new CLogEventInformation()
 		        {
-		            EventAction = Common.UIResources.EVENT_ACTION_SELECT_ITEMC,
+		            EventAction = __Resources.EVENT_ACTION_SELECT_ITEMC,
 		            EventLabel = WallCladdingType.ToString()
 		        };
 		        LogEventInformationC(eventInfo);
 
-		        if (StabilityRestriction == StabilityRestriction.Reduced)
+		        if (PurlinStability == StabilityRestriction.Reduced)
 		        {
 		            SandwichPanel = sandwichPanelData;
 		        }
@@ -68,7 +68,7 @@ namespace Pelvilor.Purlins.ViewModels
 
 		private void OnModuleChanged(Project.Modules moduleName)
 		{
-			if (moduleName == Project.Modules.Purlins) BrowseForFile();
+			if (moduleName == Project.Modules.SameSpans) BrowseForFile();
 		}
 
 		private void CalculateWindLoad(ViewState? viewState)
@@ -84,7 +84,7 @@ namespace Pelvilor.Purlins.ViewModels
 				// The angle is held in radians, while the wind dialog takes and returns degrees.
 				// For example 0.2618 rad is passed as 15° and converted back on return.
 				WindLoad windModuleData = dialogService.ShowWindModuleDialog(viewState.Value, projectItem, CountryCode,
-					DimensionL,
+					WindLoad,
 					Angle / Math.PI * 180, false);
 				if (windModuleData != null)
 				{
@@ -107,7 +107,7 @@ namespace Pelvilor.Purlins.ViewModels
 				// Any failure in the wind dialog or in applying its result is reported as "wind
 				// not calculated". The finally block still re-enables validation.
 				MessageBoxResult messageBoxResult = dialogService.ShowMessageBox(
-				Resources.Lang.Errors.MESSAGE_WIND_NOT_CALC,
+				__Resources.MESSAGE_WIND_NOT_CALC,
 				null,
 				MessageBoxButton.OK,
 				MessageBoxImage.None);
@@ -152,16 +152,14 @@ namespace Pelvilor.Purlins.ViewModels
 				SetModel(eavesBeamProjectItem.EavesBeam);
 
 			propertyBinder = new PropertyBinder(this, linkData, true)
-				.Bind(nameof(Model), nameof(SideRailsOnlineLinkData.EavesBeam))
-				.Bind(nameof(CountryCode), nameof(SideRailsOnlineLinkData.CountryCode))
-				.Bind(nameof(LimitState), nameof(SideRailsOnlineLinkData.LimitState))
-				.Bind(nameof(Steels), nameof(SideRailsOnlineLinkData.Steels))
-				.Bind(nameof(WindLoad), nameof(SideRailsOnlineLinkData.WindLoad))
-				.Bind(nameof(IsWindCalculated), nameof(SideRailsOnlineLinkData.IsWindCalculated))
-				.Bind(nameof(WindUpliftCr_w1), nameof(SideRailsOnlineLinkData.WindUpliftCr_w1))
-				.Bind(nameof(WindUpliftCr_w2), nameof(SideRailsOnlineLinkData.WindUpliftCr_w2))
-				.Bind(nameof(WindUpliftCr_w3), nameof(SideRailsOnlineLinkData.WindUpliftCr_w3))
-				.Bind(nameof(WindUpliftCr_w4), nameof(SideRailsOnlineLinkData.WindUpliftCr_w4));
+				.Bind(nameof(BeamLength), nameof(SideRailsOnlineLinkData.Span))
+				.Bind(nameof(CladdingType), nameof(SideRailsOnlineLinkData.CladdingType))
+				.Bind(nameof(CladdingWeight), nameof(SideRailsOnlineLinkData.CladdingWeight))
+				.Bind(nameof(WindLoad), nameof(SideRailsOnlineLinkData.WindData))
+				.Bind(nameof(WindPressure), nameof(SideRailsOnlineLinkData.WindPressure))
+				.Bind(nameof(WindUplift), nameof(SideRailsOnlineLinkData.WindUplift))
+				.Bind(nameof(DistanceToSideRails), nameof(SideRailsOnlineLinkData.DistanceToSideRails))
+				.Bind(nameof(WallLoadingHeight), nameof(SideRailsOnlineLinkData.WallLoadingHeight));
 
 			// The link data is the source at connect time, so its values overwrite this view
 			// model's before the tab is activated.
@@ -208,7 +206,7 @@ namespace Pelvilor.Purlins.ViewModels
 
 						break;
 					}
-				case nameof(Model.Weight):
+				case "Weight":
 					RaisePropertyChanged(nameof(PanelsDownwardLoadCharacteristic));
 					RaisePropertyChanged(nameof(PanelsEavesDownwardLoadCharacteristic));
 					RaisePropertyChanged(nameof(FrameDownwardLoadCharacteristic));
@@ -220,7 +218,7 @@ namespace Pelvilor.Purlins.ViewModels
 				case nameof(IsWindCalculated):
 					UpdateSnowLoadAcc1();
 					break;
-				case nameof(Model.SpanInfo):
+				case "SpanInfo":
 					if (FixingDistance != null && FirstSpan > FixingDistance.Value)
 					{
 						FixingDistance.Value = FirstSpan;
@@ -249,7 +247,7 @@ namespace Pelvilor.Purlins.ViewModels
 				RaisePropertyChanged(StringTable.DecodeString(13611));
 				cachedListItems = null;
 				RaisePropertyChanged(StringTable.DecodeString(13648));
-				RaisePropertyChanged(nameof(StabilityRestriction));
+				RaisePropertyChanged(nameof(PurlinStability));
 			}
 
 			// These derived load properties are only re-raised and return early, so they never
@@ -262,12 +260,12 @@ namespace Pelvilor.Purlins.ViewModels
 				return;
 			}
 
-			if (propertyName == nameof(StabilityRestriction))
+			if (propertyName == nameof(PurlinStability))
 			{
 				// Full stability restriction forces distortion on, creating default settings first
 				// if none exist. Any other value switches distortion off only when settings
 				// already exist, so no settings object is created for it.
-				if (StabilityRestriction == StabilityRestriction.Full)
+				if (PurlinStability == StabilityRestriction.Full)
 				{
 					if (EavesCalculationSettings == null)
 						EavesCalculationSettings = EavesCalculationSettings.Default;
@@ -290,19 +288,19 @@ namespace Pelvilor.Purlins.ViewModels
 
             // Inputs that affect the beam's span, support or weight rebuild both accidental snow
             // loads and the snow load cases before the per-property handling below.
-            if (propertyName == nameof(EavesData.SpanInfo) ||
-                propertyName == nameof(EavesData.FixingDistance) ||
-                propertyName == nameof(EavesData.BeamType) ||
-                propertyName == nameof(EavesData.EavesBeamStatic) ||
-                propertyName == nameof(EavesData.BatteningWeight) ||
-                propertyName == nameof(EavesData.EavesBeamSteels))
+            if (propertyName == "SpanInfo" ||
+                propertyName == nameof(FixingDistance) ||
+                propertyName == "BeamType" ||
+                propertyName == "EavesBeamStatic" ||
+                propertyName == "BatteningWeight" ||
+                propertyName == "EavesBeamSteels")
             {
                 UpdateSnowLoadAcc1();
                 UpdateSnowLoadAcc2();
                 RebuildSnowLoadCases();
             }
 
-			if (propertyName == nameof(EavesData.SpanInfo))
+			if (propertyName == "SpanInfo")
 			{
 				RaisePropertyChanged(nameof(Spans));
 				RaisePropertyChanged(nameof(FirstSpan));
@@ -313,7 +311,7 @@ namespace Pelvilor.Purlins.ViewModels
 				return;
 			}
 
-			if (propertyName == nameof(EavesData.FixingDistance))
+			if (propertyName == nameof(FixingDistance))
 			{
 				if (FixingDistance != null)
                 {
@@ -328,24 +326,24 @@ namespace Pelvilor.Purlins.ViewModels
                 }
 			}
 
-            if (propertyName == nameof(EavesData.SnowLoadAcc))
+            if (propertyName == nameof(EavesData.IsSnowLoadAcc1))
             {
                 if (IsSnowLoadAcc1)
                 {
                     // A missing accidental snow load is created with the country's default snow
                     // region values before its flag is set.
-                    if (SnowLoadAcc1 == null)
+                    if (SnowLoad == null)
                     {
                         var snowRegionProvider = new SnowRegionProvider(CountryCode);
-                        SnowLoadAcc1 = new DataModel.Snow.SnowLoad();
-                        snowRegionProvider.SetDefault(SnowLoadAcc1);
+                        SnowLoad = new DataModel.Snow.SnowLoad();
+                        snowRegionProvider.SetDefault(SnowLoad);
                     }
 
-                    SnowLoadAcc1.IsSnowLoadAcc1 = true;
+                    SnowLoad.IsSnowLoadAcc1 = true;
                     // For SK the second accidental snow flag is set together with the first.
                     if (CountryCode == CountryCode.SK)
                     {
-                        SnowLoadAcc1.IsSnowLoadAcc2 = true;
+                        SnowLoad.IsSnowLoadAcc2 = true;
                     }
                 }
 
@@ -353,7 +351,7 @@ namespace Pelvilor.Purlins.ViewModels
                 RaisePropertyChanged(nameof(FirstSpan));
             }
 
-            if (propertyName == nameof(EavesData.BatteningSpacing))
+            if (propertyName == nameof(BatteningSpacing))
             {
                 if (BatteningSpacing != null)
                 {
@@ -367,7 +365,7 @@ namespace Pelvilor.Purlins.ViewModels
                 }
             }
 
-			if (propertyName == nameof(EavesData.StabilityBracing))
+			if (propertyName == nameof(StabilityBracing))
 			{
 				if (StabilityBracing != null)
                 {
@@ -386,7 +384,7 @@ namespace Pelvilor.Purlins.ViewModels
 			{
 				// Under a "UnitTest" command-line argument the full band 0..4 is used instead of
 				// asking GetPurlinSpacingBand, so all five strut slots are always marked.
-				var isUnitTest = Common.CommandLineArgs.Contains("UnitTest");
+				var isUnitTest = Pelvilor.Common.CommandLineArgs.Contains("UnitTest");
 				var minIndex = 0;
 				var maxIndex = 4;
 				if (!isUnitTest)
@@ -427,7 +425,7 @@ namespace Pelvilor.Purlins.ViewModels
 				RaisePropertyChanged(nameof(DeadEavesRight));
 				return;
 			}
-			else if (propertyName == nameof(EavesData.BeamType))
+			else if (propertyName == "BeamType")
 			{
 				RaisePropertyChanged(propertyName);
 				return;
@@ -440,18 +438,18 @@ namespace Pelvilor.Purlins.ViewModels
 
 		private void ResetWindState(Project.Modules moduleName)
 		{
-			if (moduleName == Project.Modules.Purlins)
+			if (moduleName == Project.Modules.SameSpans)
 			{
 				// Only wind data produced by the wind calculation is discarded, and the uplift
 				// hash and eaves wind load are always reset. This method dereferences WindLoad, so
 				// it must not be null when the Purlins module is signalled.
-				if (WindLoad.IsWindCalculated)
+				if (IsWindCalculated)
 				{
 					WindLoad = null;
 				}
 
 				WindUpliftStrutsHash = string.Empty;
-				EavesWindLoad = null;
+				ReferencedWindData = null;
 			}
 		}
 	}

@@ -61,7 +61,7 @@ namespace Pelvilor.Purlins.ViewModels
             // formula is not the country's expected one: R for CZ, Eurocode_731_732 for others
             // except US, which is never checked.
             bool otherLCOSELC = false;
-            if (GetBuildingData().UserCombinations)
+            if (CombinationsAndLoadCases.UserCombinations)
             {
                 otherLCOSELC = true;
             }
@@ -70,14 +70,14 @@ namespace Pelvilor.Purlins.ViewModels
             {
                 if (GetCountryCode() == CountryCode.CZ)
                 {
-                    if (GetBuildingData().CombinationsULS.CombinationsFormula != CombinationsFormula.R)
+                    if (CombinationsAndLoadCases.CombinationsULS.CombinationsFormula != CombinationsFormula.R)
                     {
                         otherLCOSELC = true;
                     }
                 }
                 else
                 {
-                    if (GetBuildingData().CombinationsULS.CombinationsFormula !=
+                    if (CombinationsAndLoadCases.CombinationsULS.CombinationsFormula !=
                         CombinationsFormula.Eurocode_731_732)
                     {
                         otherLCOSELC = true;
@@ -88,7 +88,7 @@ namespace Pelvilor.Purlins.ViewModels
            
             if (otherLCOSELC)
             {
-                var result = Common.MessageBox.Show(Resources.Properties.Resources.COMBI_SRToEaves,
+                var result = Pelvilor.Common.MessageBox.Show(Resources.Properties.Resources.COMBI_SRToEaves,
                     null, MessageBoxButton.OK);
             }
 
@@ -128,13 +128,13 @@ namespace Pelvilor.Purlins.ViewModels
             if (data != null)
             {
                 SetValue(() => SourceId, sourceId);
-                SetValue(() => SpanLength, data.BayLength);
+                SetValue(() => BeamLength, data.BayLength);
                 SetValue(() => PurlinStability, data.PurlinStability);
                 SetValue(() => RoofAngle, data.RoofAngle);
                 SetValue(() => RoofLoad.DeadLoad, data.DeadLoad);
                 SetValue(() => RoofLoad.SupplementaryLoad, data.SupplementaryLoad);
-                SetValue(() => SnowLoad.Pk, data.ImposedLoad);
-                SetValue(() => SnowLoad.UserPk, data.ImposedLoad2);
+                SetValue(() => RoofLoad.ImposedLoad, data.ImposedLoad);
+                SetValue(() => RoofLoad.ImposedLoad2, data.ImposedLoad2);
                 SetValue(() => SnowLoad.Sk, data.SnowLoad);
                 // Stored as magnitudes; the source may keep uplift and pressure with a sign.
                 SetValue(() => WindUplift, Math.Abs(data.WindUplift));

@@ -125,7 +125,7 @@ namespace Pelvilor.Purlins.ViewModels
 
                     // Every surface load goes through this converter before it is written. Plain
                     // lengths, counts and flags are written unconverted.
-                    Func<double, double> conv = Common.UnitConverters.SurfaceLoadConverter;
+                    Func<double, double> conv = Pelvilor.Common.UnitConverters.SurfaceLoadConverter.ConvertFromSi4;
                     sheet.SetNumber(8, 5, data.Centres);
                     sheet.SetNumber(9, 5, data.BeamLength);
                     sheet.SetNumber(10, 5, data.VerticalDeflectionLimit);
@@ -503,7 +503,7 @@ namespace Pelvilor.Purlins.ViewModels
                 // Any failure during export, such as an open error, a missing sheet or an empty
                 // result list, ends here. The message text is shown and nothing else happens, so a
                 // partly filled workbook is not saved.
-                var result = Common.MessageBox.Show(e.Message, "Ошибка выгрузки");
+                var result = Pelvilor.Common.MessageBox.Show(e.Message, "Ошибка выгрузки");
             }
         }
     }

@@ -109,22 +109,22 @@ public partial class EavesViewModel : ModuleViewModel<EavesData>, INotifyDataErr
         // Keeps a pair only if at least one of its two combinations gives a positive result in at
         // least one axis. Pairs where every result is zero or negative get no row.
         var withValue = dataCritComb.Where(comb =>
-                CombiProvider.Evaluate(loadingZ, new List<CombinationCritical>()
+                CombiProvider.EvaluateNew(loadingZ, new List<CombinationCritical>()
                 {
                     comb.Item1
-                }).result > 0 ||
-                CombiProvider.Evaluate(loadingZ, new List<CombinationCritical>()
+                }).max > 0 ||
+                CombiProvider.EvaluateNew(loadingZ, new List<CombinationCritical>()
                 {
                     comb.Item2
-                }).result > 0 ||
-                CombiProvider.Evaluate(loadingY, new List<CombinationCritical>()
+                }).max > 0 ||
+                CombiProvider.EvaluateNew(loadingY, new List<CombinationCritical>()
                 {
                     comb.Item1
-                }).result > 0 ||
-                CombiProvider.Evaluate(loadingY, new List<CombinationCritical>()
+                }).max > 0 ||
+                CombiProvider.EvaluateNew(loadingY, new List<CombinationCritical>()
                 {
                     comb.Item2
-                }).result > 0)
+                }).max > 0)
             .ToList();
 
         for (var i = 0; i < withValue.Count; i++)

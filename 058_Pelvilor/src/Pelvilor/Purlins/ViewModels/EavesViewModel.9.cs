@@ -39,13 +39,11 @@ namespace Pelvilor.Purlins.ViewModels
             }
             // The roof angle is in radians: 0.2617993877991494 is π/12, which is 15°.
             RoofAngle = 0.2617993877991494;
-            Span = 6;
+            BeamLength = 6;
             // This value does not last. Setting LoadWidthOrigin at line 68 also writes
             // LoadHorizontalDistance, so the value that stands after initialisation is 800.
             LoadHorizontalDistance = 1;
-            Plane = Struts._14;
-            Material = MaterialsE.GetInstance(countryCode).GetFirst();
-            Reliability = ReliabilityE.GetInstance(countryCode).GetFirst();
+            Struts = Struts.S0 | Struts.S1 | Struts.S2 | Struts.S3;
             TiedHeight = 1.6;
             Length = 8;
             FlexuralMembers = 3;
@@ -68,9 +66,9 @@ namespace Pelvilor.Purlins.ViewModels
 
             AccidentalSnow_Rule = 800;
             LoadWidthOrigin = 800;
-            WindPanel = SandwichPanelViewModel.GetDefault(StabilityRestriction.Wind);
-            UpliftPanel = SandwichPanelViewModel.GetDefault(StabilityRestriction.Uplift);
-            FireResistance = FireResistanceViewModel.GetDefault(countryCode);
+            SandwichPanelDataPUR = SandwichPanelViewModel.GetDefault(StabilityRestriction.Wind);
+            SandwichPanelDataMW = SandwichPanelViewModel.GetDefault(StabilityRestriction.Uplift);
+            FireResistanceData = FireResistanceViewModel.GetDefault(countryCode);
 
             // The country-dependent getters below read this property, so nothing before this line
             // can rely on them.
@@ -453,7 +451,7 @@ namespace Pelvilor.Purlins.ViewModels
             List<PurlinSceneBuilder.LineLoadData> loads = new List<PurlinSceneBuilder.LineLoadData>();
             // The span is used up in order: first the drift, then the uniform load for whatever
             // length is left.
-            double remainingLength = Span;
+            double remainingLength = BeamLength;
             if (hasDrift)
             {
                 double driftLength = state.Drifts.Length;
@@ -461,9 +459,9 @@ namespace Pelvilor.Purlins.ViewModels
                 // taken from the straight line between the drift peak at 0 and the minimum at the
                 // full drift length. For example, a peak of 2, a minimum of 1, a drift length of 4
                 // and a span of 3 give 2 + (1 − 2) × 3/4 = 1.25.
-                if (state.Drifts.Length > Span)
+                if (state.Drifts.Length > BeamLength)
                 {
-                    driftLength = Span;
+                    driftLength = BeamLength;
                     state.MinimumValue = MathHelper.Interpolate(0.0, state.Drifts.Value, state.Drifts.Length, state.MinimumValue, driftLength);
                 }
                 // When the drift covers the whole span, the uniform segment added below has a
@@ -473,38 +471,38 @@ namespace Pelvilor.Purlins.ViewModels
                 // each have their own setters, so dragging either one updates the drift.
                 loads.Add(new PurlinSceneBuilder.LineLoadData
                 {
-                    StartLoad = state.Drifts.Value,
-                    EndLoad = state.MinimumValue,
-                    LoadChanged = state.SetDriftValue,
+                    ValueBeg = state.Drifts.Value,
+                    ValueEnd = state.MinimumValue,
+                    Handler = state.SetDriftValue,
                     Length = driftLength,
-                    LengthChanged = state.SetDriftLength,
-                    IsDrift = true
+                    HandlerLength = state.SetDriftLength,
+                    Dimension = true
                 });
                 // The uniform segment starts at the drift's end value, so the diagram has no step
                 // where the two segments meet.
                 loads.Add(new PurlinSceneBuilder.LineLoadData
                 {
-                    StartLoad = state.MinimumValue,
-                    EndLoad = state.MinimumValue,
-                    LoadChanged = loadIntervalCallback,
+                    ValueBeg = state.MinimumValue,
+                    ValueEnd = state.MinimumValue,
+                    Handler = loadIntervalCallback,
                     Length = remainingLength,
-                    IsDrift = false
+                    Dimension = false
                 });
             }
             else
             {
                 loads.Add(new PurlinSceneBuilder.LineLoadData
                 {
-                    StartLoad = state.MinimumValue,
-                    EndLoad = state.MinimumValue,
-                    LoadChanged = loadIntervalCallback,
-                    Length = Span
+                    ValueBeg = state.MinimumValue,
+                    ValueEnd = state.MinimumValue,
+                    Handler = loadIntervalCallback,
+                    Length = BeamLength
                 });
             }
 
             // Assigning the scene sends a change notification through the setter. The extra raise
             // below refreshes bindings even when Equals judges the new scene equal to the old one.
-            Scene2DSnow = PurlinSceneBuilder.CreateSnowLoadScene(ViewState.Snow, TalvedexSystem.Quatro, Span, Span, state.SetDriftOffset, loads, false, false, 0.0, true, 1.0);
+            Scene2DSnow = PurlinSceneBuilder.CreateSnowLoadScene(ViewState.Snow, TalvedexSystem.Quatro, BeamLength, BeamLength, state.SetDriftOffset, loads, false, false, 0.0, true, 1.0);
             RaisePropertiesChanged(nameof(Scene2DSnow));
         }
     }

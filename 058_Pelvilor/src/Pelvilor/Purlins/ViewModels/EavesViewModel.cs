@@ -118,9 +118,9 @@ namespace Pelvilor.Purlins.ViewModels
 		{
 			model = new EavesData();
 			InitializePrintModule(new ProgressViewModel());
-			ActionCommand = new DelegateCommand<ActionType>(ExecuteAction, CanExecuteAction);
-			ApplyRoofWindZoneCommand = new DelegateCommand<EvlatraZoneResult>(HighlightWindZone);
-			ApplyWallWindZoneCommand = new DelegateCommand<EvlatraZoneResult>(SetWallWindZone);
+			ActionCommand = new Prism.Commands.DelegateCommand<ActionType>(ExecuteAction, CanExecuteAction);
+			ApplyRoofWindZoneCommand = new Prism.Commands.DelegateCommand<EvlatraZoneResult>(HighlightWindZone);
+			ApplyWallWindZoneCommand = new Prism.Commands.DelegateCommand<EvlatraZoneResult>(SetWallWindZone);
 			ImportCommand = new Prism.Commands.DelegateCommand<Modules>(OnModuleChanged);
 			ImportWindCommand = new Prism.Commands.DelegateCommand<ViewState?>(CalculateWindLoad, CanEditSnowLoad);
 			ReferenceCommand = new Prism.Commands.DelegateCommand<Modules>(ResetWindState, IsModuleEnabled);

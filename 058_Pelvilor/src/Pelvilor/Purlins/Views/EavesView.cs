@@ -11,6 +11,7 @@ namespace Pelvilor.Purlins.Views
 
         private void InitializeComponent()
         {
+            Resources["ViewModel"] = new ViewModels.EavesViewModel();
             Content = actionPanel;
         }
     }
