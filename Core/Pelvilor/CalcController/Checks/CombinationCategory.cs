@@ -1,3 +1,5 @@
+using Pelvilor.CalcController.Purlins;
+using Pelvilor.DataModel;
 using Pelvilor.DataModel.Purlins;
 
 namespace Pelvilor.CalcController.Checks
@@ -22,14 +24,14 @@ namespace Pelvilor.CalcController.Checks
         extension(CombinationCritical combination)
         {
             /// <summary>
-            /// The category of the combination's load situation: the snow-accidental situations are
-            /// accidental, the fire ones fire, the handling ones (ACCI_1/2) construction; the rest basic.
+            /// The category of the combination's load situation: fire (IsFire), accidental (the
+            /// accidental and accidental-snow situations, ACCI_1/2 among them), seismic; the rest basic.
             /// </summary>
             public CombinationCategory Category => combination.LoadSituation switch
             {
-                LoadSituationType.ACEXSF or LoadSituationType.ACEXSD => CombinationCategory.AccidentalEqStrength,
-                LoadSituationType.FireUDP or LoadSituationType.FireWUPL => CombinationCategory.FireResistanceEqStrength,
-                LoadSituationType.ACCI_1 or LoadSituationType.ACCI_2 => CombinationCategory.ConstructionDesignSituation,
+                var s when s.IsFire() => CombinationCategory.FireResistanceEqStrength,
+                var s when s.IsAccidental() || s is LoadSituationType.ACEXSF or LoadSituationType.ACCI_1 or LoadSituationType.ACCI_2 => CombinationCategory.AccidentalEqStrength,
+                LoadSituationType.Seism or LoadSituationType.Seism2 => CombinationCategory.SeismicEqStrength,
                 _ => CombinationCategory.BasicEqStrength,
             };
         }

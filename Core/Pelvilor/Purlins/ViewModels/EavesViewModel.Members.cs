@@ -37,7 +37,6 @@ namespace Pelvilor.Purlins.ViewModels
         private SnowDrifts fixingDistance, stabilityBracing, battening;
         private SnowDrifts selectedStep = new SnowDrifts(), selectedStepAcc1 = new SnowDrifts(), selectedStepAcc2 = new SnowDrifts();
         private WindSnowScene snowScene, basicSnowScene;
-        private LoadViewModel roofLoadViewModel;
         private WindLoad referencedWindData;
         private IEnumerable<ListItemData> windZones, wallWindZones;
 
@@ -84,7 +83,8 @@ namespace Pelvilor.Purlins.ViewModels
         public SnowDrifts SelectedStepAcc2 { get => selectedStepAcc2; set => Set(ref selectedStepAcc2, value); }
         public WindSnowScene SnowScene { get => snowScene; set => Set(ref snowScene, value); }
         public WindSnowScene BasicSnowScene { get => basicSnowScene; set => Set(ref basicSnowScene, value); }
-        public LoadViewModel RoofLoad { get => roofLoadViewModel; set => Set(ref roofLoadViewModel, value); }
+        /// <summary>The roof loads: the same view model as LoadViewModel (InitializeViewModel creates it, SetModel refills it).</summary>
+        public LoadViewModel RoofLoad { get => loadViewModel; set => Set(ref loadViewModel, value); }
         public WindLoad ReferencedWindData { get => referencedWindData; set => Set(ref referencedWindData, value); }
         public IEnumerable<ListItemData> WindZones { get => windZones; set => Set(ref windZones, value); }
         public IEnumerable<ListItemData> WallWindZones { get => wallWindZones; set => Set(ref wallWindZones, value); }

@@ -39,17 +39,16 @@ namespace Pelvilor.Purlins.ViewModels
                 linkData.ProjectItem.Info.CreatedDate = DateTime.Now;
                 linkData.ProjectItem.Info.ModifiedDate = DateTime.Now;
                 propertyBinder = new PropertyBinder(this, linkData, true)
-                    .Bind("Length", "SpanLength")
-                    .Bind("RoofAngle", "RoofAngle")
-                    .Bind("PurlinDepth", "PurlinDepth")
+                    .Bind(nameof(BeamLength), nameof(SideRailsOnlineLinkData.Span))
+                    .Bind(nameof(CladdingType), nameof(SideRailsOnlineLinkData.CladdingType))
+                    .Bind(nameof(CladdingWeight), nameof(SideRailsOnlineLinkData.CladdingWeight))
                     .Bind(StringTable.DecodeString(13310), StringTable.DecodeString(14907))
-                    .Bind("StabilityString", "StabilityString")
-                    .Bind("PurlinSLs.SteelGrade", "PurlinSLs.SteelGrade")
+                    .Bind(nameof(WindLoad), nameof(SideRailsOnlineLinkData.WindData))
+                    .Bind(nameof(WindPressure), nameof(SideRailsOnlineLinkData.WindPressure))
 
-                    .Bind("PurlinULs.SteelGrade", "PurlinULs.SteelGrade")
-                    .Bind("LoadWidth", "LoadWidth")
-                    .Bind("DesignCode", "DesignCode")
-                    .Bind("CorrosionZone", "CorrosionZone")
+                    .Bind(nameof(WindUplift), nameof(SideRailsOnlineLinkData.WindUplift))
+                    .Bind(nameof(DistanceToSideRails), nameof(SideRailsOnlineLinkData.DistanceToSideRails))
+                    .Bind(nameof(WallLoadingHeight), nameof(SideRailsOnlineLinkData.WallLoadingHeight))
                     ;
                 // Pushes this screen's current values into linkData once, when the link is first
                 // created; later links reuse the same binder and data.

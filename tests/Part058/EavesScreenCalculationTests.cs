@@ -1,0 +1,104 @@
+using System.Linq;
+using System.Threading;
+using Pelvilor.CalcController.Checks;
+using Pelvilor.CalcController.Purlins;
+using Pelvilor.DataModel;
+using Pelvilor.DataModel.Profiles;
+using Pelvilor.DataModel.Purlins;
+using Pelvilor.DataModel.Snow;
+using Xunit;
+using static ZalveVan.Tests.Part054Cantilever.EavesControllerTests;
+
+namespace ZalveVan.Tests.Part058
+{
+    /// <summary>
+    /// The computing under the eaves screen (EavesViewModel holds WPF types, so it is followed in
+    /// the code): the data its GetModel builds after InitializeViewModel and the same-span
+    /// hand-over, run as its calculate runs it (EavesController with the EavesCheckService).
+    /// </summary>
+    [Collection("ProfileCatalogues")]
+    public class EavesScreenCalculationTests
+    {
+        private static LoadCase Case(TypeOfLoadCase type, float gamma) => new LoadCase(type.ToString(), type, CombinationStructure.Roof, gamma, 0.85f, 0.6f, 0.5f, 0f);
+
+        private static Combination Combination(int id, CombinationType type, LoadSituationType situation, params (TypeOfLoadCase, Multiply)[] cases) => new Combination
+        {
+            Id = id, CombinationType = type, LoadSituation = situation, LoadSituationHorizontal = situation,
+            LoadCases = cases.Select(c => new LoadCaseInCombination(c.Item1, c.Item2)).ToList()
+        };
+
+        /// <summary>The same-span screen's load cases and combinations, which UpdateLoadFactors hands on.</summary>
+        private static CombinationsAndLoadCases SameSpanCombinations()
+        {
+            var result = new CombinationsAndLoadCases();
+            foreach (var type in new[] { TypeOfLoadCase.SW, TypeOfLoadCase.DLr, TypeOfLoadCase.SN1, TypeOfLoadCase.WUr, TypeOfLoadCase.SAd1 })
+                result.LoadCases.Add(Case(type, type == TypeOfLoadCase.SAd1 ? 1f : type <= TypeOfLoadCase.DLr ? 1.35f : 1.5f));
+            result.CombinationsULS.Combinations.Add(Combination(1, CombinationType.ULS, LoadSituationType.UDP,
+                (TypeOfLoadCase.SW, Multiply.Gamma), (TypeOfLoadCase.DLr, Multiply.Gamma), (TypeOfLoadCase.SN1, Multiply.Gamma)));
+            result.CombinationsULS.Combinations.Add(Combination(2, CombinationType.ULS, LoadSituationType.WUPL,
+                (TypeOfLoadCase.SW, Multiply.OneFactor), (TypeOfLoadCase.DLr, Multiply.OneFactor), (TypeOfLoadCase.WUr, Multiply.Gamma)));
+            result.CombinationsAccidental.Combinations.Add(Combination(3, CombinationType.ULS, LoadSituationType.Accidental,
+                (TypeOfLoadCase.SW, Multiply.OneFactor), (TypeOfLoadCase.DLr, Multiply.OneFactor), (TypeOfLoadCase.SAd1, Multiply.OneFactor)));
+            return result;
+        }
+
+        /// <summary>
+        /// GetModel's data for a new Czech tab opened from a 7.5 m same-span bay: InitializeViewModel's
+        /// struts 1 to 4 and roof angle, the roof loads and limits the hand-over passes, and
+        /// accidental snow ticked.
+        /// </summary>
+        private static EavesData ScreenData() => new EavesData
+        {
+            Version = 3,
+            CountryCode = CountryCode.Cz,
+            Centres = 1.5,
+            BeamLength = 7.5,
+            Struts = Struts.S0 | Struts.S1 | Struts.S2 | Struts.S3,
+            RoofAngle = 0.2617993877991494,
+            CladdingType = WallCladdingType.Sheeting,
+            WallLoadingHeight = 1.0,
+            DistanceToSideRails = 2.0,
+            CladdingWeight = 150,
+            WindPressure = 500,
+            WindUplift = 700,
+            VerticalDeflectionLimit = 200,
+            VerticalDeflectionLimit2 = 250,
+            RoofLoad = new LoadData { DeadLoad = 200, SupplementaryLoad = 100, SnowLoad = 800, WindPressure = 600, WindUplift = 200 },
+            SnowData = new SnowLoad { IsSnowLoadAcc1 = true },
+            IsSnowLoadAcc1 = true,
+            SnowLoadAcc1 = 1200,
+            SnowDriftsAcc1 = new SnowDrifts { Value = 1200, Length = 2 },
+            CombinationsAndLoadCases = SameSpanCombinations(),
+            CalculationSettings = EavesCalculationSettings.Default,
+        };
+
+        [Fact]
+        public void TheScreensCalculateChecksEveryProfileForEachStrutCountItOffers()
+        {
+            var profiles = ProfilesE.GetInstance(CountryCode.Cz);
+            profiles.Clear();
+            profiles.SetMaterial(3.5e8, 4.2e8);
+            profiles["E200/2.0"] = Profile("E200/2.0", 1);
+            profiles["E200/3.0"] = Profile("E200/3.0", 1.5);
+
+            var results = (SameSpanResultsSleevedButt)new EavesCheckService().DoCheck(ScreenData(), null, ".", CancellationToken.None, null);
+
+            // Struts 1 to 4, each over both profiles, in that order.
+            Assert.Equal(8, results.ProfileResults.Count);
+            Assert.Equal(Enumerable.Repeat(new[] { "E200/2.0", "E200/3.0" }, 4).SelectMany(p => p), results.ProfileResults.Select(r => r.Profile));
+            Assert.All(results.ProfileResults, r => Assert.True(r.Check > 0));
+            Assert.Equal(TalvedexSystem.Eaves, results.System);
+        }
+
+        [Fact]
+        public void TheExportFilesEachCriticalPairUnderTheDesignSituationOfItsLoads()
+        {
+            var pairs = EavesController.GetCriticalCombinations(ScreenData());
+
+            Assert.Contains(pairs, p => p.Item1.LoadSituation == LoadSituationType.UDP && p.Item1.Category == CombinationCategory.BasicEqStrength);
+            Assert.Contains(pairs, p => p.Item1.LoadSituation == LoadSituationType.WUPL && p.Item1.Category == CombinationCategory.BasicEqStrength);
+            Assert.Contains(pairs, p => p.Item1.Category == CombinationCategory.AccidentalEqStrength);
+            Assert.DoesNotContain(pairs, p => p.Item1.Category == CombinationCategory.FireResistanceEqStrength);
+        }
+    }
+}
