@@ -65,9 +65,8 @@ namespace Pelvilor.Purlins.ViewModels
         public double EavesHeight { get => eavesHeight; set => Set(ref eavesHeight, value); }
         public double Pressure { get => pressure; set => Set(ref pressure, value); }
         public double Sucction { get => sucction; set => Set(ref sucction, value); }
-        private double snowBase, selectedSC;
+        private double snowBase;
         public double SnowBase { get => snowBase; set => Set(ref snowBase, value); }
-        public double SelectedSC { get => selectedSC; set => Set(ref selectedSC, value); }
         public double Alfa { get => alfa; set => Set(ref alfa, value); }
         public bool DistanceEavesToRidgeAxisLock { get => distanceEavesToRidgeAxisLock; set => Set(ref distanceEavesToRidgeAxisLock, value); }
         public bool SelctedSI1Lock { get => selctedSI1Lock; set => Set(ref selctedSI1Lock, value); }
@@ -214,8 +213,6 @@ namespace Pelvilor.Purlins.ViewModels
         public double SwReduction { get => swReductionMember; set => Set(ref swReductionMember, value); }
         private double accidentalSnow_RuleMember;
         public double AccidentalSnow_Rule { get => accidentalSnow_RuleMember; set => Set(ref accidentalSnow_RuleMember, value); }
-        private double dimensionLMember;
-        public double DimensionL { get => dimensionLMember; set => Set(ref dimensionLMember, value); }
         private double localInternalTransitionMember;
         public double LocalInternalTransition { get => localInternalTransitionMember; set => Set(ref localInternalTransitionMember, value); }
         private bool isOpeningSnowDriftBottomMember;
