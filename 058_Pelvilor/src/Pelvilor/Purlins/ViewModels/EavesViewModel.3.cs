@@ -376,15 +376,15 @@ namespace Pelvilor.Purlins.ViewModels
 			{
 				LinkOnlineModule();
 			}
-			// Wind zone results are applied for both the basic and the extended view. The angle is
+			// Wind zone results are applied for both the roof and the wall view. The angle is
 			// stored in degrees in the wind data and converted to radians here, so 30 becomes
 			// about 0.5236.
 			if (ReferencedWindData != null)
 			{
-				ViewStates.Add(ViewState.Window1A_basic, ReferencedWindData);
-				ApplyWindZoneResult(ViewState.Window1A_basic, ReferencedWindData);
-				ViewStates.Add(ViewState.Window1A_extended, ReferencedWindData);
-				ApplyWindZoneResult(ViewState.Window1A_extended, ReferencedWindData);
+				ViewStates.Add(ViewState.WindRoof, ReferencedWindData);
+				ApplyWindZoneResult(ViewState.WindRoof, ReferencedWindData);
+				ViewStates.Add(ViewState.WindWall, ReferencedWindData);
+				ApplyWindZoneResult(ViewState.WindWall, ReferencedWindData);
 				RoofAngle = ReferencedWindData.AngleAlpha / 180.0 * Math.PI;
 			}
 			// Snow and accidental load cases are rebuilt after the wind data and roof angle are

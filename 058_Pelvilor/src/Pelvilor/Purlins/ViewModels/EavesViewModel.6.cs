@@ -146,8 +146,8 @@ namespace Pelvilor.Purlins.ViewModels
                 if (data.IsWindCalculated)
                 {
                     SetValue(() => WindLoad, data.WindData);
-                    ApplyWindZoneResult(ViewState.Calculation_Roof, data.WindData);
-                    ApplyWindZoneResult(ViewState.Calculation_Wall_Roof, data.WindData);
+                    ApplyWindZoneResult(ViewState.WindRoof, data.WindData);
+                    ApplyWindZoneResult(ViewState.WindWall, data.WindData);
                 }
             }
         }
@@ -199,14 +199,14 @@ namespace Pelvilor.Purlins.ViewModels
             IList<EvlatraZoneResult> resultsInUse;
             switch (source)
             {
-                case EvlatraPickModel.Purlins_EavesLeft_Tab:
-                    resultsInUse = (type == ViewState.Calculation_Wall_Roof
+                case EvlatraPickModel.Longitudinal:
+                    resultsInUse = (type == ViewState.WindWall
                             ? wind.Evlatra.LongitudinalWallWind
                             : wind.Evlatra.LongitudinalWind)
                         .AsReadOnly();
                     break;
-                case EvlatraPickModel.Purlins_EavesRight_Tab:
-                    resultsInUse = (type == ViewState.Calculation_Wall_Roof
+                case EvlatraPickModel.Transverse:
+                    resultsInUse = (type == ViewState.WindWall
                             ? wind.Evlatra.CrossWallWind
                             : wind.Evlatra.CrossWind)
                         .AsReadOnly();
@@ -215,7 +215,7 @@ namespace Pelvilor.Purlins.ViewModels
                     throw new NotSupportedException();
             }
 
-            if (type == ViewState.Calculation_Wall_Roof)
+            if (type == ViewState.WindWall)
             {
                 if (resultsInUse.Any())
                 {
