@@ -91,6 +91,19 @@ namespace ZalveVan.Tests.Part058
         }
 
         [Fact]
+        public void WithoutAStrutCountNoProfileIsChecked()
+        {
+            // The screen refuses to calculate such input (GetStrutCountError, SR_InvalidStrutCount):
+            // beneath it the check would have no strut count to run.
+            var data = ScreenData();
+            data.Struts = Struts.Nil;
+
+            var results = (SameSpanResultsSleevedButt)new EavesCheckService().DoCheck(data, null, ".", CancellationToken.None, null);
+
+            Assert.Empty(results.ProfileResults);
+        }
+
+        [Fact]
         public void TheExportFilesEachCriticalPairUnderTheDesignSituationOfItsLoads()
         {
             var pairs = EavesController.GetCriticalCombinations(ScreenData());
