@@ -431,7 +431,7 @@ namespace Pelvilor.Purlins.ViewModels
 
 			var fireResistanceData = this.FireResistanceData;
 
-			var result = dlgService.ShowFireResistanceDialog(fireResistanceData, this.stabilityRestriction, this.CountryCode, false);
+			var result = dlgService.ShowFireResistanceDialog(fireResistanceData, this.PurlinStability, this.CountryCode, false);
 			// A null result means the dialog was dismissed, so the data is kept and nothing is
 			// logged.
 			if (result != null)
