@@ -106,8 +106,8 @@ namespace Pelvilor.Purlins.ViewModels
         public Visibility Systemization { get => systemizationMember; set => Set(ref systemizationMember, value); }
         private Visibility briefReportVisibilityMember;
         public Visibility BriefReportVisibility { get => briefReportVisibilityMember; set => Set(ref briefReportVisibilityMember, value); }
-        private Visibility resultsVisibilityMember;
-        public Visibility ResultsVisibility { get => resultsVisibilityMember; set => Set(ref resultsVisibilityMember, value); }
+        /// <summary>The results panel: shown after a calculation, hidden when an input changes.</summary>
+        public Visibility ResultsVisibility { get => resultsVisibility; set => Set(ref resultsVisibility, value); }
         private double firstSpanMember;
         public double FirstSpan { get => firstSpanMember; set => Set(ref firstSpanMember, value); }
         private double secondSpanMember;
@@ -178,12 +178,6 @@ namespace Pelvilor.Purlins.ViewModels
         public bool HasRoofSlopeChangedForAcc1 { get => hasRoofSlopeChangedForAcc1Member; set => Set(ref hasRoofSlopeChangedForAcc1Member, value); }
         private bool isWindCalculatedMember;
         public bool IsWindCalculated { get => isWindCalculatedMember; set => Set(ref isWindCalculatedMember, value); }
-        private SandwichPanelData sandwichPanelMember;
-        public SandwichPanelData SandwichPanel { get => sandwichPanelMember; set => Set(ref sandwichPanelMember, value); }
-        private SandwichPanelData internalSandwichPanelMember;
-        public SandwichPanelData InternalSandwichPanel { get => internalSandwichPanelMember; set => Set(ref internalSandwichPanelMember, value); }
-        private Visibility resultVisibilityMember;
-        public Visibility ResultVisibility { get => resultVisibilityMember; set => Set(ref resultVisibilityMember, value); }
         public IDictionary<ViewState, WindLoad> ViewStates { get; } = new Dictionary<ViewState, WindLoad>();
         private string sourceId;
         public string SourceId { get => sourceId; set => Set(ref sourceId, value); }

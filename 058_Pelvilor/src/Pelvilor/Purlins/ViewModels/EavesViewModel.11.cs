@@ -77,7 +77,7 @@ namespace Pelvilor.Purlins.ViewModels
                 };
                 LogEventInformationC(clogEventInformation);
 
-                ResultVisibility = Visibility.Visible;
+                ResultsVisibility = Visibility.Visible;
                 // Asks WPF to recheck command CanExecute now that results are present.
                 CommandManager.InvalidateRequerySuggested();
             }

@@ -32,11 +32,11 @@ namespace Pelvilor.Purlins.ViewModels
 		    // whether or not the dialog was cancelled.
 		    DisableErrorsValidation();
 
-		    // The dialog edits the outer panel under Reduced restriction and the internal panel
-		    // otherwise. The result is written back to the same property below.
-		    var modelInfo = PurlinStability == StabilityRestriction.Reduced
-		        ? SandwichPanel
-		        : InternalSandwichPanel;
+		    // The dialog edits the PUR/PIR panel under that stability and the mineral-wool panel
+		    // otherwise, as the checks pick them. The result is written back to the same property below.
+		    var modelInfo = PurlinStability == StabilityRestriction.PanelsPUR_PIR
+		        ? SandwichPanelDataPUR
+		        : SandwichPanelDataMW;
 
 		    var sandwichPanelData = dialogService.ShowSandwichPanelDialog(modelInfo);
 		    if (sandwichPanelData != null)
@@ -48,13 +48,13 @@ namespace Pelvilor.Purlins.ViewModels
 		        };
 		        LogEventInformationC(eventInfo);
 
-		        if (PurlinStability == StabilityRestriction.Reduced)
+		        if (PurlinStability == StabilityRestriction.PanelsPUR_PIR)
 		        {
-		            SandwichPanel = sandwichPanelData;
+		            SandwichPanelDataPUR = sandwichPanelData;
 		        }
 		        else
 		        {
-		            InternalSandwichPanel = sandwichPanelData;
+		            SandwichPanelDataMW = sandwichPanelData;
 		        }
 		    }
 
