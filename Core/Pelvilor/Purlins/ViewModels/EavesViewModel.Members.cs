@@ -291,14 +291,14 @@ namespace Pelvilor.Purlins.ViewModels
         public void UpdateFromFfireResistanceData(FireResistanceData data) => FireResistanceData = data;
 
         /// <summary>The snow and wind of the same-span screen's climate loads.</summary>
-        public void UpdateClimaLoads(ClimaLoadSettings climaLoads)
+        public void UpdateClimaLoads(SameSpanData climaLoads)
         {
             SnowData = climaLoads.SnowData;
             WindLoad = climaLoads.WindData;
         }
 
         /// <summary>Keeps the climate loads' wind data for the view state.</summary>
-        public void UpdateViewState(ViewState viewState, ClimaLoadSettings climaLoads) => ViewStates[viewState] = climaLoads.WindData;
+        public void UpdateViewState(ViewState viewState, SameSpanData climaLoads) => ViewStates[viewState] = climaLoads.WindData;
 
         // InitializeViewModel sets these inputs with the same defaults, in the same order, under
         // the names it gives them.
