@@ -35,7 +35,6 @@ namespace Pelvilor.Purlins.ViewModels {
             column.Handler = this.ApplyAcc1Offset;
             column.Length = this.SelectedPS;
             column.HandlerLength = this.ApplyDistance1Offset;
-            column.Dimension = false;
             dialogData.Add(column);
 
 			#endregion
@@ -65,7 +64,6 @@ namespace Pelvilor.Purlins.ViewModels {
             column.Handler = this.ApplyAcc1Drift;
             column.Length = this.SelectedPS;
             column.HandlerLength = this.ApplyAcc1Distance;
-            column.Dimension = false;
             dialogData.Add(column);
 
 			#endregion
