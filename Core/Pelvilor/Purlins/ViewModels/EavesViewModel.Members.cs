@@ -112,10 +112,9 @@ namespace Pelvilor.Purlins.ViewModels
         public double FirstSpan { get => firstSpanMember; set => Set(ref firstSpanMember, value); }
         private double secondSpanMember;
         public double SecondSpan { get => secondSpanMember; set => Set(ref secondSpanMember, value); }
-        private double beamLength1Member;
-        public double BeamLength1 { get => beamLength1Member; set => Set(ref beamLength1Member, value); }
-        private double beamLength2Member;
-        public double BeamLength2 { get => beamLength2Member; set => Set(ref beamLength2Member, value); }
+        /// <summary>The deflections the two limits allow over the beam (its length over each span divisor).</summary>
+        public double BeamLength1 => BeamLength / VerticalDeflectionLimit;
+        public double BeamLength2 => BeamLength / VerticalDeflectionLimit2;
         private double centres1Member;
         public double Centres1 { get => centres1Member; set => Set(ref centres1Member, value); }
         private double loadHorizontalDistanceMember;
