@@ -1,6 +1,7 @@
 using System.Linq;
 using System.Threading;
 using Pelvilor.CalcController.Checks;
+using Pelvilor.CalcController.Combinations;
 using Pelvilor.CalcController.Purlins;
 using Pelvilor.DataModel;
 using Pelvilor.DataModel.Profiles;
@@ -27,7 +28,7 @@ namespace ZalveVan.Tests.Part058
             LoadCases = cases.Select(c => new LoadCaseInCombination(c.Item1, c.Item2)).ToList()
         };
 
-        /// <summary>The same-span screen's load cases and combinations, which UpdateLoadFactors hands on.</summary>
+        /// <summary>Load cases and combinations as the same-span screen may hand them on (UpdateLoadFactors), with an accidental snow one.</summary>
         private static CombinationsAndLoadCases SameSpanCombinations()
         {
             var result = new CombinationsAndLoadCases();
@@ -44,10 +45,10 @@ namespace ZalveVan.Tests.Part058
 
         /// <summary>
         /// GetModel's data for a new Czech tab opened from a 7.5 m same-span bay: InitializeViewModel's
-        /// struts 1 to 4 and roof angle, the roof loads and limits the hand-over passes, and
-        /// accidental snow ticked.
+        /// struts 1 to 4, roof angle and default combinations, the roof loads and limits the
+        /// hand-over passes, and accidental snow ticked.
         /// </summary>
-        private static EavesData ScreenData() => new EavesData
+        private static EavesData ScreenData(CombinationsAndLoadCases combinations = null) => new EavesData
         {
             Version = 3,
             CountryCode = CountryCode.Cz,
@@ -68,7 +69,7 @@ namespace ZalveVan.Tests.Part058
             IsSnowLoadAcc1 = true,
             SnowLoadAcc1 = 1200,
             SnowDriftsAcc1 = new SnowDrifts { Value = 1200, Length = 2 },
-            CombinationsAndLoadCases = SameSpanCombinations(),
+            CombinationsAndLoadCases = combinations ?? CombinationGenerator.InitCombinationsAndLoadCases(CountryCode.Cz, CombinationStructure.BasicWithAccidentalAND),
             CalculationSettings = EavesCalculationSettings.Default,
         };
 
@@ -106,12 +107,17 @@ namespace ZalveVan.Tests.Part058
         [Fact]
         public void TheExportFilesEachCriticalPairUnderTheDesignSituationOfItsLoads()
         {
-            var pairs = EavesController.GetCriticalCombinations(ScreenData());
+            var pairs = EavesController.GetCriticalCombinations(ScreenData(SameSpanCombinations()));
 
             Assert.Contains(pairs, p => p.Item1.LoadSituation == LoadSituationType.UDP && p.Item1.Category == CombinationCategory.BasicEqStrength);
             Assert.Contains(pairs, p => p.Item1.LoadSituation == LoadSituationType.WUPL && p.Item1.Category == CombinationCategory.BasicEqStrength);
             Assert.Contains(pairs, p => p.Item1.Category == CombinationCategory.AccidentalEqStrength);
             Assert.DoesNotContain(pairs, p => p.Item1.Category == CombinationCategory.FireResistanceEqStrength);
+
+            // The screen's default combinations hold fire ones: those go to the fire rows.
+            var fire = EavesController.GetCriticalCombinations(ScreenData()).Where(p => p.Item1.LoadSituation.IsFire()).ToList();
+            Assert.NotEmpty(fire);
+            Assert.All(fire, p => Assert.Equal(CombinationCategory.FireResistanceEqStrength, p.Item1.Category));
         }
     }
 }
