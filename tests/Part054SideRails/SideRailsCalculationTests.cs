@@ -78,7 +78,7 @@ namespace ZalveVan.Tests.Part054SideRails
             BayCount = 4,
             BayLength = 6,
             Centres = 1.5,
-            CladdingType = WallCladdingType.Standard,
+            CladdingType = WallCladdingType.Suspended,
             CladdingWeight = 150,
             DeflectionLimit = 200,
             TalvedexSystem = system,

@@ -24,10 +24,10 @@ namespace ZalveVan.Tests.Part055
             var geometry = Wall();
             var validator = new SideRailsGeometryValidator();
 
-            Assert.False(validator.Validate(geometry, 100, WallCladdingType.Standard).AnyErrors());
+            Assert.False(validator.Validate(geometry, 100, WallCladdingType.Suspended).AnyErrors());
 
             geometry.Width = 15;
-            var result = validator.Validate(geometry, 100, WallCladdingType.Standard);
+            var result = validator.Validate(geometry, 100, WallCladdingType.Suspended);
             Assert.Equal(15, geometry.SubGeometries[0].Columns.Sum(c => c.Width), 9);
             Assert.True(result.HasError(Errors.WallWidthOutOfRange));
             Assert.True(result.HasError(Errors.InvalidStrutCount));
@@ -45,7 +45,7 @@ namespace ZalveVan.Tests.Part055
             Assert.Equal(10, geometry.Height, 9);
 
             geometry.Height = 25;
-            var result = new SideRailsGeometryValidator().Validate(geometry, 100, WallCladdingType.Standard);
+            var result = new SideRailsGeometryValidator().Validate(geometry, 100, WallCladdingType.Suspended);
             Assert.True(result.HasError(Errors.WallHeightOutOfRange));
             Assert.True(result.HasError(Errors.RowHeightOutOfRange));
         }
@@ -56,9 +56,11 @@ namespace ZalveVan.Tests.Part055
             var validator = new SideRailsGeometryValidator();
             var bare = new SideRailsGeometry(TalvedexSystem.Continuous);
 
-            Assert.True(validator.Validate(bare, 100, WallCladdingType.Standard).HasError(Errors.MoreStiffenersRequired));
-            Assert.True(validator.Validate(Wall(), 600, WallCladdingType.Standard).HasError(Errors.StiffenersRequiredEverywhere));
-            Assert.True(validator.Validate(Wall(), 900, WallCladdingType.Standard).HasError(Errors.NonStandardCladding));
+            var suspended = validator.Validate(bare, 100, WallCladdingType.Suspended);
+            Assert.True(suspended.HasError(Errors.MoreStiffenersRequired));
+            Assert.NotEmpty(suspended.GetWarningMessages(CultureInfo.InvariantCulture));
+            Assert.True(validator.Validate(Wall(), 600, WallCladdingType.Suspended).HasError(Errors.StiffenersRequiredEverywhere));
+            Assert.True(validator.Validate(Wall(), 900, WallCladdingType.Suspended).HasError(Errors.NonStandardCladding));
 
             var selfBearing = validator.Validate(Wall(), 100, WallCladdingType.SelfBearing);
             Assert.True(selfBearing.HasError(Errors.SelfBearingWeightTransfer));
@@ -78,7 +80,7 @@ namespace ZalveVan.Tests.Part055
             var geometry = Wall();
             var rows = geometry.SubGeometries[0].SubRows;
             var validator = new SideRailsGeometryValidator();
-            validator.Validate(geometry, 100, WallCladdingType.Standard);
+            validator.Validate(geometry, 100, WallCladdingType.Suspended);
             rows[2].IsHole = true;
 
             Assert.False(validator.CanMakeAHole(rows[0]));

@@ -157,7 +157,7 @@ namespace Pelvilor.Common.SideRailsDesigner
         /// </summary>
         private void ValidateCladdingWeightRules(SideRailsSubGeometry subGeometry)
         {
-            if (_claddingType == WallCladdingType.Standard) // StandardCladding
+            if (_claddingType == WallCladdingType.Suspended) // StandardCladding
             {
                 // For standard cladding over 500 and up to 800, only full stiffening is checked,
                 // and the spacing rule below is skipped.
@@ -230,7 +230,7 @@ namespace Pelvilor.Common.SideRailsDesigner
             SideRailsLoads firstLoading = subGeometry.Loads[0];
             // With an eaves beam on standard cladding, the first load may extend past the spacing
             // by up to min(LoadingHeight, max distance) before an error is raised.
-            if (_geometry.HasEavesBeam &&  _claddingType == WallCladdingType.Standard)
+            if (_geometry.HasEavesBeam &&  _claddingType == WallCladdingType.Suspended)
             {
                 if (firstLoading.HasStiffener && ((firstLoading.Height - Math.Min(subGeometry.LoadingHeight, maxStiffenerDistance)) > maxStiffenerDistance))
                 {

@@ -102,7 +102,7 @@ namespace Pelvilor.Common.SideRailsDesigner
                     _validator.StiffenersPartLength);
 
             }
-            if (_claddingType == WallCladdingType.Standard)
+            if (_claddingType == WallCladdingType.Suspended)
             {
                 return string.Format(
                     GetString(culture, "SR_CladdingRuleStiffenersSuspended"),
@@ -122,7 +122,7 @@ namespace Pelvilor.Common.SideRailsDesigner
                     _claddingWeight, _geometry.Width, _validator.MinimumNumberOfStiffenersPerPartLength,
                     _validator.StiffenersPartLength);
             }
-            if (_claddingType == WallCladdingType.Standard)
+            if (_claddingType == WallCladdingType.Suspended)
             {
                 return string.Format(
                     GetString(culture, "SR_CladdingRuleStiffenersAboveHoleSuspended"),

@@ -221,7 +221,7 @@ namespace Pelvilor.Common.SideRailsDesigner
 
             // The total loading-height dimension is only shown for standard cladding with an eaves
             // beam, when some load is stiffened or above a hole.
-            if (hasWarrning && _geometry.HasEavesBeam && _claddingType == WallCladdingType.Standard)
+            if (hasWarrning && _geometry.HasEavesBeam && _claddingType == WallCladdingType.Suspended)
             {
                 var dim = CreateDimension(new Point(_width + MainColumnWidth, 0), new Point(_width + MainColumnWidth, _geometry.WallLoadingHeight),
                 90, DimTextPosition.Below, _geometry.WallLoadingHeight, null, ignoreBound: true);
