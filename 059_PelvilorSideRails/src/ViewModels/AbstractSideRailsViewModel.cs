@@ -493,13 +493,13 @@ namespace Pelvilor.SideRails.ViewModels
                 return;
             }
 
-            // Without an Sl1 profile result, nothing is changed.
-            if (SelectedResults.GetBayResult(BayType.Sl1) is not ProfileResult r1)
+            // Without an end-bay profile result, nothing is changed.
+            if (SelectedResults.GetBayResult(BayType.End) is not ProfileResult r1)
             {
                 return;
             }
 
-            var r2 = SelectedResults.GetBayResult(BayType.Sl2) as ProfileResult;
+            var r2 = SelectedResults.GetBayResult(BayType.Inner) as ProfileResult;
 
             // ProfileDepth must be set before the rows are filled. Its change handler resets every
             // row to the smallest profile of the new depth, and the lines below then overwrite
@@ -507,7 +507,7 @@ namespace Pelvilor.SideRails.ViewModels
             ProfileDepth = (r1.ProfileHeight * 1000).ToString();
             ExtendedData[0].Profile = r1.Profile;
             ExtendedData[0].StrutsCount = r1.StrutsCount;
-            // The rows after the first use the Sl2 result and fall back to Sl1 when there is none.
+            // The rows after the first use the inner-bay result and fall back to the end bay when there is none.
             var profile = r2 is null ? r1.Profile : r2.Profile;
             var strutsCount = r2 is null ? r1.StrutsCount : r2.StrutsCount;
             for (var i = 1; i < ExtendedData.Length; i++)

@@ -428,8 +428,8 @@ namespace Pelvilor.SideRails.ViewModels
                     InitGeometry();
                     break;
                 case nameof(OuterFlangeStability):
-                    // Distortion is calculated only for the self-stability restriction.
-                    if (OuterFlangeStability == StabilityRestriction.SelfStabilityEffect)
+                    // Distortion is calculated only for a non-restrained outer flange, as on the member screen.
+                    if (OuterFlangeStability == StabilityRestriction.NonRestrained)
                     {
                         CalculationSettings.Distorsion = true;
                     }
