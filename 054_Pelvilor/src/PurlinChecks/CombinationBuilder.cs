@@ -223,13 +223,13 @@ namespace PurlinChecks
 
 
             // pořadí ve vstupním seznamu zátěžných stavů je dáno pořadím v ENUM
-            addFromCalc(LoadSituationType.Roof);
-            addFromCalc(LoadSituationType.Wind);
+            addFromCalc(LoadSituationType.UDP);
+            addFromCalc(LoadSituationType.WUPL);
 
             if (loadSituation12Enable)
             {
-                addFromCalc(LoadSituationType.EmergencyFacade);
-                addFromCalc(LoadSituationType.EmergencyWind);
+                addFromCalc(LoadSituationType.FireUDP);
+                addFromCalc(LoadSituationType.FireWUPL);
             }
 
             if (countryCode == CountryCode.GB)
@@ -245,12 +245,12 @@ namespace PurlinChecks
 
             if (doSatisfyUls674AAndBFromUls673)
             {
-                addFromCalc(LoadSituationType.Satisfy674);
+                addFromCalc(LoadSituationType.ACEXSF);
             }
 
             if (hasLoadSituation13)
             {
-                addFromCalc(LoadSituationType.LoadSituation13);
+                addFromCalc(LoadSituationType.ACEXSD);
             }
 
 
@@ -364,13 +364,13 @@ namespace PurlinChecks
 
 
             // pořadí ve vstupním seznamu zátěžných stavů je dáno pořadím v ENUM
-            addFromCalc(LoadSituationType.Roof);
-            addFromCalc(LoadSituationType.Wind);
+            addFromCalc(LoadSituationType.UDP);
+            addFromCalc(LoadSituationType.WUPL);
 
             if (loadSituation12Enable)
             {
-                addFromCalc(LoadSituationType.EmergencyFacade);
-                addFromCalc(LoadSituationType.EmergencyWind);
+                addFromCalc(LoadSituationType.FireUDP);
+                addFromCalc(LoadSituationType.FireWUPL);
             }
 
             if (countryCode == CountryCode.GB)
@@ -386,12 +386,12 @@ namespace PurlinChecks
 
             if (doSatisfyUls674AAndBFromUls673)
             {
-                addFromCalc(LoadSituationType.Satisfy674);
+                addFromCalc(LoadSituationType.ACEXSF);
             }
 
             if (hasLoadSituation13)
             {
-                addFromCalc(LoadSituationType.LoadSituation13);
+                addFromCalc(LoadSituationType.ACEXSD);
             }
 
 
