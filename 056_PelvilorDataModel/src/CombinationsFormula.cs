@@ -9,8 +9,6 @@ namespace Pelvilor.DataModel
         e610ab = 1,
         EC0 = 2,
         SK,
-        EN1900_EN1991,
-        ULS02_SABS,
         Combination,
         ANZ,
         EuropeEnglish,

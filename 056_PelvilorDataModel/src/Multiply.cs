@@ -15,7 +15,6 @@ namespace Pelvilor.DataModel
         psi1  = 0b_001000,
         psi2  = 0b_010000,
         zero  = 0b_100000,
-        OneFactor = 0b_1000000,
         Gamma = gamma,
         Jsi_fi = ξ,
         Psi0 = psi0,

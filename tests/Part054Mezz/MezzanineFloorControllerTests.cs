@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using Pelvilor.CalcController.Checks;
+using Pelvilor.CalcController.Combinations;
 using Pelvilor.CalcController.MezzanineFloors;
 using Pelvilor.DataModel;
 using Pelvilor.DataModel.MezzanineFloors;
@@ -93,6 +94,25 @@ namespace ZalveVan.Tests.Part054Mezz
                 Assert.InRange(light.DeflectionD, 5 * qk * 256 / (384 * 2.1e11 * 3.0e-6), 0.016);
                 Assert.Equal(4.0 / 250, light.LimitDeflectionD, 9);
                 Assert.Equal(4.0 * 3.4, light.TotalWeight, 9);
+            }
+        }
+
+        /// <summary>
+        /// The screen's default building-structure combinations reach the floor beam under the
+        /// data model's load cases: 6.10b with the living area's imposed load (ILab) leading,
+        /// 0.85 * 1.35 * (500 + 250) + 1.5 * 2500, and 3250 characteristic.
+        /// </summary>
+        [Fact]
+        public void TheScreensDefaultCombinationsGiveTheFloorBeamItsDesignLoads()
+        {
+            var data = Floor(MezzanineFloorModule.FLOOR_BEAM);
+            data.CombinationsAndLoadCases = CombinationGenerator.InitCombinationsAndLoadCases(data.CountryCode, CombinationStructure.BuildingStructure);
+            using (var controller = new Controller(CancellationToken.None, null, System.IO.Path.GetTempPath()))
+            {
+                var loading = Assert.Single(((FloorBeamResults)controller.Calculate(data)).LoadingResults);
+
+                Assert.Equal(0.8518518 * 1.35 * 750 + 3750, loading.UlsDownload, 2);
+                Assert.Equal(3250, loading.Sls, 6);
             }
         }
 

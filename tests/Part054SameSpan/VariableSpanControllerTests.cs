@@ -6,6 +6,7 @@ using CI.StructModel.Libraries.CrossSection;
 using CI.StructModel.Structure;
 using System.Threading;
 using Pelvilor.CalcController;
+using Pelvilor.CalcController.Combinations;
 using Pelvilor.CalcController.Purlins;
 using Pelvilor.DataModel.Profiles;
 using Pelvilor.DataModel;
@@ -63,6 +64,34 @@ namespace ZalveVan.Tests.Part054SameSpan
             Assert.True(bay.LeftLap.InternalForces[0] < 0 && bay.Span.InternalForces[0] > 0);
             // Bending governs over the support: |M| / Mc with Mc = 17000 N m.
             Assert.Equal(-bay.LeftLap.InternalForces[0] / 17000.0, bay.LeftLap.RatioUls, 5);
+        }
+
+        /// <summary>
+        /// The screen's default roof combinations reach the bays under the data model's load cases:
+        /// doubling the dead load and snow adds, at the support, the 6.10b share with snow leading
+        /// (0.85 * 1.35 * 300 + 1.5 * 1000) in the ULS combination against 300 + 1000 in the
+        /// characteristic one.
+        /// </summary>
+        [Fact]
+        public void TheScreensDefaultCombinationsLoadTheBaysWithTheDesignDeadLoadAndSnow()
+        {
+            var data = Data();
+            data.CombinationsAndLoadCases = CombinationGenerator.InitCombinationsAndLoadCases(data.CountryCode, CombinationStructure.Roof);
+            (double Uls, double Sls) SupportMoments()
+            {
+                var controller = new VariableSpanController(CancellationToken.None, null, dir);
+                controller.SetServices(new VariableSpanStructuralModelBuilder(), new FemService(), new VariableSpanFemResultsService(), new VariableSpanCheckService());
+                var results = (CheckResults)controller.Calculate(data);
+                return (results.CombiResults[0].BaysResults[0].LeftLap.InternalForces[0], results.CombiResults[1].BaysResults[0].LeftLap.InternalForces[0]);
+            }
+
+            var single = SupportMoments();
+            data.DeadLoad *= 2;
+            data.SnowLoad *= 2;
+            var twice = SupportMoments();
+
+            Assert.True(twice.Uls < single.Uls);
+            Assert.Equal((0.8518518 * 1.35 * 300 + 1500) / 1300, (twice.Uls - single.Uls) / (twice.Sls - single.Sls), 4);
         }
 
         [Fact]

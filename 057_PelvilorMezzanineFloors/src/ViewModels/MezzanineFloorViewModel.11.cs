@@ -22,8 +22,8 @@ namespace Pelvilor.MezzanineFloors.ViewModels
         {
             List<TypeOfLoadCase> result = new List<TypeOfLoadCase>();
             result.Add(TypeOfLoadCase.SW);
-            result.Add(TypeOfLoadCase.Dead);
-            result.Add(TypeOfLoadCase.Live);
+            result.Add(TypeOfLoadCase.DLr);
+            result.Add(TypeOfUILoadCase.IL.GetTypeOfLoadCase(false, data.CountryCode, data.LoadingArea));
 
             // Wind and the UK static case apply to the single-beam layout on screen only. Every
             // other combination falls to the point-force cases.
@@ -66,7 +66,7 @@ namespace Pelvilor.MezzanineFloors.ViewModels
 
             // Face loads are tied to the same loading area as snow or UDL: roof gives XMin, floor
             // gives XMax, and both give XMinMax. For example, single beam, floor area, not a
-            // report, non-UK gives SelfWeight, Dead, Live, Wind90, Wind180, UDL, FaceLoadXMax.
+            // report, non-UK gives SW, DLr, ILh, Wind90, Wind180, UDL, FaceLoadXMax.
             if (data.SelectedModule == DataModel.MezzanineFloorModule.FLOOR_BEAM)
             {
                 switch (data.LoadingArea)

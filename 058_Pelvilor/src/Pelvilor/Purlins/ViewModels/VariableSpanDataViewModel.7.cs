@@ -224,17 +224,17 @@ namespace Pelvilor.Purlins.ViewModels
 
 		/// <summary>
 		/// Builds the load case types for the combination dialog. The order of entries follows the
-		/// order of the Add calls. Snow_QSk is added only for EU_SK and SnowAccCombi_QSA_2 only for
-		/// EU_CZ. Outside the snow module, both snow combinations A and G and accidental snow case
-		/// 1 are always included.
+		/// order of the Add calls. Snow is added only for Sk and SAd2 only for Cz. Outside the snow
+		/// module, both snow cases (SN1 up to 1000 m, SN2 above) and accidental snow case SAd1 are
+		/// always included.
 		/// </summary>
 		private static IList<TypeOfLoadCase> GetLoadCaseTypes(bool isSnowModule, VariableSpanData data)
 		{
 			List<TypeOfLoadCase> list = new List<TypeOfLoadCase>
 			{
-				TypeOfLoadCase.Permanent,
-				TypeOfLoadCase.Imposed,
-				TypeOfLoadCase.Wind
+				TypeOfLoadCase.SW, TypeOfLoadCase.DLr, TypeOfLoadCase.AL,
+				TypeOfLoadCase.ILh,
+				TypeOfLoadCase.WPr, TypeOfLoadCase.WUr
 			};
 			if (data.CountryCode == CountryCode.Sk)
 			{
@@ -251,21 +251,21 @@ namespace Pelvilor.Purlins.ViewModels
 					data.SnowData = new SnowLoad();
 					snowRegionProvider.SetDefault(data.SnowData);
 				}
-				// Below 1000.0 altitude only combination A is offered; at 1000.0 and above only
-				// combination G is offered. For example, 999.9 gives A and 1000.0 gives G.
+				// Below 1000.0 altitude only SN1 is offered; at 1000.0 and above only SN2 is
+				// offered. For example, 999.9 gives SN1 and 1000.0 gives SN2.
 				if (data.SnowData.Altitude < 1000.0)
 				{
-					list.Add(TypeOfLoadCase.SnowCombiA_QS);
+					list.Add(TypeOfLoadCase.SN1);
 				}
 				else
 				{
-					list.Add(TypeOfLoadCase.SnowCombiG_QS);
+					list.Add(TypeOfLoadCase.SN2);
 				}
 			}
 			else
 			{
-				list.Add(TypeOfLoadCase.SnowCombiA_QS);
-				list.Add(TypeOfLoadCase.SnowCombiG_QS);
+				list.Add(TypeOfLoadCase.SN1);
+				list.Add(TypeOfLoadCase.SN2);
 			}
 			if (!isSnowModule || data.IsSnowLoadAcc_1)
 			{
