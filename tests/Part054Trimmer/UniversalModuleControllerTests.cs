@@ -62,9 +62,9 @@ namespace ZalveVan.Tests.Part054Trimmer
             data.Geometry.Members.Add(member);
             data.Connections.Add(new Connection { Id = 1, Key = "B1", Name = "A", X = member.X1, Y = member.Y1 });
             data.Connections.Add(new Connection { Id = 1, Key = "B1", Name = "B", X = member.X2, Y = member.Y2 });
-            data.CombinationsAndLoadCases.LoadCases.Add(new LoadCase { TypeOfLoadCase = TypeOfLoadCase.DeadLoad, Gamma = 1.35f, CombinationStructure = CombinationStructure.Old });
+            data.CombinationsAndLoadCases.LoadCases.Add(new LoadCase { TypeOfLoadCase = TypeOfLoadCase.DLr, Gamma = 1.35f, CombinationStructure = CombinationStructure.Old });
             var combination = new Combination { CombinationType = CombinationType.ULS, LoadSituation = LoadSituationType.UDP };
-            combination.LoadCases.Add(new LoadCaseInCombination(TypeOfLoadCase.DeadLoad, Multiply.Gamma));
+            combination.LoadCases.Add(new LoadCaseInCombination(TypeOfLoadCase.DLr, Multiply.Gamma));
             data.CombinationsAndLoadCases.CombinationsULS.Combinations.Add(combination);
             return data;
         }
@@ -89,6 +89,31 @@ namespace ZalveVan.Tests.Part054Trimmer
             Assert.Equal(11, selfWeight.Results.Max(s => Math.Abs(s.My)), 6);
             Assert.Equal(11, selfWeight.Rz1, 6);
             Assert.Equal(11, selfWeight.Rz2, 6);
+        }
+
+        /// <summary>
+        /// The trimmer screen's default roof combinations reach the member: the calculation runs
+        /// through them, and the checks get the 6.10b design loads of the roof's dead load
+        /// (300 Pa), snow (1000 Pa) and uplift (600 Pa).
+        /// </summary>
+        [Fact]
+        public void TheScreensDefaultCombinationsGiveTheMemberItsDesignLoads()
+        {
+            var data = Trimmer();
+            data.CombinationsAndLoadCases = Pelvilor.CalcController.Combinations.CombinationGenerator.InitCombinationsAndLoadCases(data.CountryCode, CombinationStructure.Roof);
+            data.Load.DeadLoad = 300;
+            data.Load.SnowLoad = 1000;
+            data.Load.WindUplift = 600;
+            using (var controller = new UniversalModuleController(CancellationToken.None, null, dir))
+            {
+                controller.SetServices(new UniversalModelStructuralModelBuilder(), new FemService(), new UniversalModelFemResultsService(), null);
+                Assert.NotEmpty(((UniversalModuleResults)controller.CalculateUM(data).Item1).LevelResults.Single().BeamChecks.Single().ProfileResult);
+            }
+
+            var input = UniversalModuleController.GetInputParams(data, data.Geometry.Members[0], UniversalModuleController.GetCriticalCombinations(data));
+
+            Assert.Equal(0.8518518 * 1.35 * 300 + 1.5 * 1000, input.DesignLoadDownLoad, 2);
+            Assert.Equal(300 - 1.5 * 600, input.DesignLoadUplift, 3);
         }
 
         [Fact]

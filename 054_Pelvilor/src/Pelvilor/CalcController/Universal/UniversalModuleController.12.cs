@@ -335,7 +335,7 @@ namespace Pelvilor.CalcController.Universal
 
             // The own-weight coefficient of the combination scales the upright term. When the
             // combination has no own-weight case, 1.0 is used.
-            LoadCaseCalc selector = comb.LoadCase.FirstOrDefault(x => x.TypeOfLoadCase == TypeOfLoadCase.OwnWeight);
+            LoadCaseCalc selector = comb.LoadCase.FirstOrDefault(x => x.TypeOfLoadCase == TypeOfLoadCase.SW);
 
             if (selector != null)
             {

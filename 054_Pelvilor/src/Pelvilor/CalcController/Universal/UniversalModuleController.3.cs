@@ -28,9 +28,9 @@ namespace Pelvilor.CalcController.Universal
             if (universalDataSystem == UniversalDataSystem.Roof)
             {
                 //setting variable actions of loads
-                e.Add(TypeOfLoadCase.SelfWeight, 0);
-                e.Add(TypeOfLoadCase.DeadLoad, Load2.DeadLoad);
-                e.Add(TypeOfLoadCase.SupplementaryLoad, Load2.SupplementaryLoad);
+                e.Add(TypeOfLoadCase.SW, 0);
+                e.Add(TypeOfLoadCase.DLr, Load2.DeadLoad);
+                e.Add(TypeOfLoadCase.AL, Load2.SupplementaryLoad);
 
                 switch (countryCode)
                 {
@@ -41,12 +41,12 @@ namespace Pelvilor.CalcController.Universal
                         e.Add(TypeOfLoadCase.LiveLoad, Load2.ImposedLoad2);
                         break;
                     default://EC1 (and others)
-                        e.Add(TypeOfLoadCase.LiveLoad, Load2.ImposedLoad);
+                        e.Add(TypeOfLoadCase.ILh, Load2.ImposedLoad);
                         break;
                 }
                 if (Load.SnowData == null)
                 {
-                    e.Add(TypeOfLoadCase.SnowLoad, Load2.SnowLoad);
+                    e.Add(TypeOfLoadCase.SN1, Load2.SnowLoad);
                 }
                 else
                 {
@@ -54,32 +54,32 @@ namespace Pelvilor.CalcController.Universal
                     // otherwise under SnowLoad. With no snow data it always goes under SnowLoad.
                     if (Load.SnowData.Altitude >= 1000)
                     {
-                        e.Add(TypeOfLoadCase.SnowLoad2, Load2.SnowLoad);//snow loads are automatically entered here, basic standart
+                        e.Add(TypeOfLoadCase.SN2, Load2.SnowLoad);//snow loads are automatically entered here, basic standart
                     }
                     else
                     {
-                        e.Add(TypeOfLoadCase.SnowLoad, Load2.SnowLoad);//snow loads are automatically entered here, basic standart
+                        e.Add(TypeOfLoadCase.SN1, Load2.SnowLoad);//snow loads are automatically entered here, basic standart
                     }
                 }
 
-                e.Add(TypeOfLoadCase.WindPressure, Load.WindPressure);
+                e.Add(TypeOfLoadCase.WPr, Load.WindPressure);
                 // Uplift is stored negated so that it acts opposite to wind pressure. A positive
                 // input becomes a negative load.
-                e.Add(TypeOfLoadCase.WindUplift, -Load.WindUplift);
+                e.Add(TypeOfLoadCase.WUr, -Load.WindUplift);
             }
             // The Z system carries only self-weight and the Z wind cases.
             if (universalDataSystem == UniversalDataSystem.Wall)
             {
-                e.Add(TypeOfLoadCase.SelfWeight, 0);
-                e.Add(TypeOfLoadCase.WindPressureZ, Load.WindPressure);
-                e.Add(TypeOfLoadCase.WindUpliftZ, -Load.WindUplift);
+                e.Add(TypeOfLoadCase.SW, 0);
+                e.Add(TypeOfLoadCase.WPw, Load.WindPressure);
+                e.Add(TypeOfLoadCase.WUw, -Load.WindUplift);
             }
             // SCIA adds no snow or wind cases here.
             if (universalDataSystem == UniversalDataSystem.Floor)
             {
-                e.Add(TypeOfLoadCase.SelfWeight, 0);
-                e.Add(TypeOfLoadCase.DeadLoad, Load2.DeadLoad);
-                e.Add(TypeOfLoadCase.SupplementaryLoad, Load2.SupplementaryLoad);
+                e.Add(TypeOfLoadCase.SW, 0);
+                e.Add(TypeOfLoadCase.DLr, Load2.DeadLoad);
+                e.Add(TypeOfLoadCase.AL, Load2.SupplementaryLoad);
 
                 switch (countryCode)
                 {
@@ -107,10 +107,10 @@ namespace Pelvilor.CalcController.Universal
             //setting loadings for user specified
             if (data.UniversalDataSystem == UniversalDataSystem.Roof)
             {
-                actLoadingInputs.Add(TypeOfLoadCase.SelfWeight, 0);//self weight is included in total deadload
-                actLoadingInputs.Add(TypeOfLoadCase.DeadLoad, data.Load.DeadLoad);//total deadLoad
+                actLoadingInputs.Add(TypeOfLoadCase.SW, 0);//self weight is included in total deadload
+                actLoadingInputs.Add(TypeOfLoadCase.DLr, data.Load.DeadLoad);//total deadLoad
                 actLoadingInputs.Add(TypeOfLoadCase.SelfWeightUnfav, 0);//unfavorable part of self weight, load is being set to 0
-                actLoadingInputs.Add(TypeOfLoadCase.SupplementaryLoad, data.Load.SupplementaryLoad);
+                actLoadingInputs.Add(TypeOfLoadCase.AL, data.Load.SupplementaryLoad);
                 actLoadingInputs.Add(TypeOfLoadCase.SupplementaryLoad2, 0);//unfavorable part of supplementary load, load is being set to 0
                 switch (data.CountryCode)
                 {
@@ -121,38 +121,38 @@ namespace Pelvilor.CalcController.Universal
                         actLoadingInputs.Add(TypeOfLoadCase.LiveLoadUnfav2, 0);//unfavorable part of live load, load is being set to 0
                         break;
                     default://EC1 (and others)
-                        actLoadingInputs.Add(TypeOfLoadCase.LiveLoad, data.Load.ImposedLoad);
+                        actLoadingInputs.Add(TypeOfLoadCase.ILh, data.Load.ImposedLoad);
                         actLoadingInputs.Add(TypeOfLoadCase.LiveLoadUnfav, 0);//unfavorable part of live load, load is being set to 0
                         break;
                 }
                 if (data.Load.SnowData == null)
                 {
-                    actLoadingInputs.Add(TypeOfLoadCase.SnowLoad, data.Load.SnowLoad);
+                    actLoadingInputs.Add(TypeOfLoadCase.SN1, data.Load.SnowLoad);
                 }
                 else
                 {
                     if (data.Load.SnowData.Altitude >= 1000)
                     {
-                        actLoadingInputs.Add(TypeOfLoadCase.SnowLoad2, data.Load.SnowLoad);//snow loads are automatically entered here, basic standard
+                        actLoadingInputs.Add(TypeOfLoadCase.SN2, data.Load.SnowLoad);//snow loads are automatically entered here, basic standard
                     }
                     else
                     {
-                        actLoadingInputs.Add(TypeOfLoadCase.SnowLoad, data.Load.SnowLoad);//snow loads are automatically entered here, basic standard
+                        actLoadingInputs.Add(TypeOfLoadCase.SN1, data.Load.SnowLoad);//snow loads are automatically entered here, basic standard
                     }
                 }
                 actLoadingInputs.Add(TypeOfLoadCase.SnowLoadUnfav, 0);//unfavorable part of snow load, load is being set to 0
-                actLoadingInputs.Add(TypeOfLoadCase.WindPressure, data.Load.WindPressure);
+                actLoadingInputs.Add(TypeOfLoadCase.WPr, data.Load.WindPressure);
                 actLoadingInputs.Add(TypeOfLoadCase.WindPressureUnfav, 0);//load is being set to 0
                 actLoadingInputs.Add(TypeOfLoadCase.WindUpliftUnfav, 0);//load is being set to 0
-                actLoadingInputs.Add(TypeOfLoadCase.WindUplift, -data.Load.WindUplift); 
+                actLoadingInputs.Add(TypeOfLoadCase.WUr, -data.Load.WindUplift); 
                 // AccidentalAc is always present, and it is 0 when accidental snow is off.
                 if (data.Load.IsSnowLoadAc)
                 {
-                    actLoadingInputs.Add(TypeOfLoadCase.AccidentalAc, data.Load.SnowLoadAc);
+                    actLoadingInputs.Add(TypeOfLoadCase.SAd1, data.Load.SnowLoadAc);
                 }
                 else
                 {
-                    actLoadingInputs.Add(TypeOfLoadCase.AccidentalAc, 0);
+                    actLoadingInputs.Add(TypeOfLoadCase.SAd1, 0);
                 }
             }
             //setting loadings for concrete wall panel
@@ -165,15 +165,15 @@ namespace Pelvilor.CalcController.Universal
                 {
                     claddingWeight = 0;
                 }
-                actLoadingInputs.Add(TypeOfLoadCase.CladdingWeight, claddingWeight);                
+                actLoadingInputs.Add(TypeOfLoadCase.DLw, claddingWeight);                
             }
             //setting loadings for scia
             if (data.UniversalDataSystem == UniversalDataSystem.Floor)
             {
-                actLoadingInputs.Add(TypeOfLoadCase.SelfWeight, 0);
-                actLoadingInputs.Add(TypeOfLoadCase.DeadLoad, data.Load.DeadLoad);
+                actLoadingInputs.Add(TypeOfLoadCase.SW, 0);
+                actLoadingInputs.Add(TypeOfLoadCase.DLr, data.Load.DeadLoad);
                 actLoadingInputs.Add(TypeOfLoadCase.SelfWeightUnfav, 0);//unfavorable part of self weight, load is being set to 0
-                actLoadingInputs.Add(TypeOfLoadCase.SupplementaryLoad, data.Load.SupplementaryLoad);
+                actLoadingInputs.Add(TypeOfLoadCase.AL, data.Load.SupplementaryLoad);
                 actLoadingInputs.Add(TypeOfLoadCase.SupplementaryLoad2, 0);//unfavorable part of supplementary load, load is being set to 0
                 // The SCIA live load case follows the loading area. An area not listed adds no
                 // live load case at all.
@@ -205,8 +205,8 @@ namespace Pelvilor.CalcController.Universal
             IDictionary<TypeOfLoadCase, double> actLoadingInputs = new Dictionary<TypeOfLoadCase, double>();
             if (data.UniversalDataSystem == UniversalDataSystem.Wall)
             {                
-                actLoadingInputs.Add(TypeOfLoadCase.WindPressureZ, data.Load.WindPressure);
-                actLoadingInputs.Add(TypeOfLoadCase.WindUpliftZ, -data.Load.WindUplift);
+                actLoadingInputs.Add(TypeOfLoadCase.WPw, data.Load.WindPressure);
+                actLoadingInputs.Add(TypeOfLoadCase.WUw, -data.Load.WindUplift);
             }
 
             return actLoadingInputs;
