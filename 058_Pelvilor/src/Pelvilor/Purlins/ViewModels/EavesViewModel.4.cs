@@ -245,7 +245,7 @@ namespace Pelvilor.Purlins.ViewModels
 			}
 			else
 			{
-				panel = new CladdingView();
+				panel = new Views.Eaves.Image.SuspendedWallCladdingImage();
 			}
 
 			panel.DataContext = this;
@@ -431,7 +431,7 @@ namespace Pelvilor.Purlins.ViewModels
 
 			var fireResistanceData = this.FireResistanceData;
 
-			var result = dlgService.ShowFireResistanceDialog(fireResistanceData, this.stabilityRestriction, this.CountryCode, false);
+			var result = dlgService.ShowFireResistanceDialog(fireResistanceData, this.PurlinStability, this.CountryCode, false);
 			// A null result means the dialog was dismissed, so the data is kept and nothing is
 			// logged.
 			if (result != null)
@@ -571,7 +571,7 @@ namespace Pelvilor.Purlins.ViewModels
 			EavesPurlinReport downloadHelper = new EavesPurlinReport(mainTabsHref, this.GetReportCulture());
 			// The cast gives null when the bay result is not a ProfileResult, and that null is
 			// passed to the report.
-			var profileResult = this.ProjectController.GetBayResult(BayType.EX1) as ProfileResult;
+			var profileResult = this.GetDesignViewModel().GetBayResult?.Invoke(BayType.EX1) as ProfileResult;
 			IProjectItem projItem = GetProjectItem();
 			EavesData model = this.GetModel();
 			var userInfo = projItem.GetUserInfo();
