@@ -37,9 +37,9 @@ namespace ZalveVan.Tests.Part058
             result.CombinationsULS.Combinations.Add(Combination(1, CombinationType.ULS, LoadSituationType.UDP,
                 (TypeOfLoadCase.SW, Multiply.Gamma), (TypeOfLoadCase.DLr, Multiply.Gamma), (TypeOfLoadCase.SN1, Multiply.Gamma)));
             result.CombinationsULS.Combinations.Add(Combination(2, CombinationType.ULS, LoadSituationType.WUPL,
-                (TypeOfLoadCase.SW, Multiply.OneFactor), (TypeOfLoadCase.DLr, Multiply.OneFactor), (TypeOfLoadCase.WUr, Multiply.Gamma)));
+                (TypeOfLoadCase.SW, Multiply.zero), (TypeOfLoadCase.DLr, Multiply.zero), (TypeOfLoadCase.WUr, Multiply.Gamma)));
             result.CombinationsAccidental.Combinations.Add(Combination(3, CombinationType.ULS, LoadSituationType.Accidental,
-                (TypeOfLoadCase.SW, Multiply.OneFactor), (TypeOfLoadCase.DLr, Multiply.OneFactor), (TypeOfLoadCase.SAd1, Multiply.OneFactor)));
+                (TypeOfLoadCase.SW, Multiply.zero), (TypeOfLoadCase.DLr, Multiply.zero), (TypeOfLoadCase.SAd1, Multiply.zero)));
             return result;
         }
 
