@@ -1512,7 +1512,7 @@ namespace Pelvilor.Purlins.ViewModels
 	    float psi0 = 1;
 	    var combiSettings = new CombiProvider.CombiSettings
 	    {
-		LoadSituation = LoadSituationType.Roof,
+		LoadSituation = LoadSituationType.UDP,
 		Psi0 = psi0
 	    };
 	    var z = CantileverCombiTools.GetLoadsForSnowLoad(GetModel());

@@ -3,7 +3,8 @@ using System.Windows.Controls;
 namespace Pelvilor.Purlins.Views
 {
     /// <summary>
-    /// The markup of SameSpanView in code (the first commit holds no SameSpanView.xaml).
+    /// The markup of SameSpanView in code (the first commit holds no SameSpanView.xaml): its view model
+    /// as the resource ModuleViewBase reads.
     /// </summary>
     public partial class SameSpanView
     {
@@ -11,6 +12,7 @@ namespace Pelvilor.Purlins.Views
 
         private void InitializeComponent()
         {
+            Resources["ViewModel"] = new ViewModels.SameSpanViewModel();
             Content = buttonPanel;
         }
     }
