@@ -115,6 +115,33 @@ namespace ZalveVan.Tests.Part054SameSpan
             });
         }
 
+        /// <summary>
+        /// The restrained Z purlin's bending check C4 is the span moment of the partial-fixity
+        /// pattern over the effective modulus at the yield strength: 2857.5 N/m * 6² / 8.8 =
+        /// 11689.8 N m over 4.8e-5 m³ * 350 MPa = 0.696. It reads the catalogue's yield strength and
+        /// the section's iy (Rgy), effective moduli (WyEffC/T) and free-flange values (Ifz_Z,
+        /// Rgfz_Z, Wfz1_Z); a catalogue without them (as the bare profile above) gives NaN.
+        /// </summary>
+        [Fact]
+        public void TheZPurlinsBendingCheckIsTheSpanMomentOverTheEffectiveModulusAtTheYieldStrength()
+        {
+            AddProfile();
+            var catalogue = ProfilesZ.GetInstance(CountryCode.CZ);
+            var values = catalogue[Profile].Values;
+            values[(int)ProfileChar.Rgy] = 0.085; values[(int)ProfileChar.WyEffC] = 4.8e-5; values[(int)ProfileChar.WyEffT] = 5.2e-5;
+            values[(int)ProfileChar.Ifz_Z] = 1.5e-7; values[(int)ProfileChar.Rgfz_Z] = 0.02; values[(int)ProfileChar.Wfz1_Z] = 4e-6;
+            values[(int)ProfileChar.IyEff_D] = 5e-6;
+            catalogue.SetMaterial(3.5e8, 4.2e8);
+
+            var results = (SameSpanResultsSleevedButt)new SameSpanController(CancellationToken.None, null, "").Calculate(Data());
+
+            var profile = Assert.Single(results.ProfileResults, p => p.Profile == Profile);
+            Assert.Equal(2857.5 * 36 / 8.8 / (4.8e-5 * 3.5e8), profile.C4D, 3);
+            Assert.InRange(profile.C4U, 0.1, 1);
+            // Deflection governs: 5 * 1950 N/m * 6⁴ / (384 * 210 GPa * 5e-6 m⁴) = 31.3 mm over L/200 = 30 mm.
+            Assert.Equal(5 * 1950 * 1296 / (384 * 2.1e11 * 5e-6) / 0.03, profile.Check, 4);
+        }
+
         [Fact]
         public void CalculateRefusesAModelThatIsNoSameSpanData()
         {
