@@ -203,6 +203,14 @@ namespace ZalveVan.Tests.Part054SideRails
 
             Assert.Null(plain.ProfileResults.Single(r => r.Name == Profile).FireResistance);
             Assert.NotNull(fire.ProfileResults.Single(r => r.Name == Profile).FireResistance);
+            data.FireResistanceData.FireResistanceMethod = FireResistanceMethod.ResistanceDomain;
+            var domain = (SameSpanResultsSleevedButt)Controller().Calculate(data);
+            var a = fire.ProfileResults.Single(r => r.Name == Profile).FireResistance.ProfileResult;
+            var b = domain.ProfileResults.Single(r => r.Name == Profile).FireResistance.ProfileResult;
+            // The critical-temperature method keeps the section ratios of the fire loads at room
+            // temperature; the resistance domain reduces the capacities. Both take C4U from the fire run.
+            Assert.True(a.C1U < b.C1U);
+            Assert.Equal(b.C4U, a.C4U, 9);
         }
 
         [Fact]

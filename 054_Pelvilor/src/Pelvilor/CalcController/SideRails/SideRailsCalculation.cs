@@ -303,9 +303,9 @@ namespace Pelvilor.CalcController.SideRails
                 // Results are zeroed so the fire combination cannot govern the ordinary check.
                 profileResult[i].SetResultsTo(0);
                 profileResult[i].FireResistance = fireCalc[i];
-                // In the purlin-specific method the ambient-under-fire-loads result is kept, but
+                // In the critical-temperature method the ambient-under-fire-loads result is kept, but
                 // the C4D and C4U values are taken from the fire calculator run.
-                if (data.FireResistanceData.FireResistanceMethod == FireResistanceMethod.PurlinSpecific)
+                if (data.FireResistanceData.FireResistanceMethod == FireResistanceMethod.CriticalTemperature)
                 {
                     profileResult[i].FireResistance.ProfileResult = fireProfileResult[i];
                     profileResult[i].FireResistance.ProfileResult.C4D = profileResult1[i].C4D;
