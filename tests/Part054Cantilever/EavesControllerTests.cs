@@ -157,5 +157,28 @@ namespace ZalveVan.Tests.Part054Cantilever
                 Assert.Throws<ArgumentNullException>(() => controller.Calculate(new SameSpanData()));
             }
         }
+            [Fact]
+        public void TheCriticalTemperatureMethodKeepsTheRoomTemperatureRatiosOfTheFireLoads()
+        {
+            var profiles = ProfilesE.GetInstance(CountryCode.Cz);
+            profiles.Clear();
+            profiles.SetMaterial(3.5e8, 4.2e8);
+            profiles["E200/2.0"] = Profile("E200/2.0", 1);
+            var data = Data();
+            data.CombinationsAndLoadCases.CombinationsAccidental.Combinations.Add(Combination(4, CombinationType.ULS, LoadSituationType.FireUDP, LoadSituationType.FireWUPL,
+                (TypeOfLoadCase.SW, Multiply.zero), (TypeOfLoadCase.DLr, Multiply.zero), (TypeOfLoadCase.DLw, Multiply.zero)));
+            ProfileResult Fire(FireResistanceMethod method)
+            {
+                data.FireResistanceData = new FireResistanceData { FireResistanceType = FireResistanceType.R30, FireResistanceMethod = method };
+                using var controller = new EavesController(CancellationToken.None, null, ".");
+                return ((SameSpanResultsSleevedButt)controller.Calculate(data)).ProfileResults[0].FireResistance.ProfileResult;
+            }
+
+            var critical = Fire(FireResistanceMethod.CriticalTemperature);
+            var domain = Fire(FireResistanceMethod.ResistanceDomain);
+
+            // The resistance domain checks with the capacities reduced by the fire.
+            Assert.True(critical.C1D < domain.C1D);
+        }
     }
 }

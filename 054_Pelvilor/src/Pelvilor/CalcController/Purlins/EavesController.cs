@@ -214,9 +214,9 @@ namespace Pelvilor.CalcController.Purlins
                 // attached FireResistance.
                 profileResult[i].SetResultsTo(0);
                 profileResult[i].FireResistance = fireResistances[i];
-                // The simplified method reports the ambient-material results but takes C4U, and
+                // The critical-temperature method reports the ambient-material results but takes C4U, and
                 // C4D for sandwich panels only, from the fire calculation.
-                if (purlinData.FireResistanceData.FireResistanceMethod == FireResistanceMethod.Simplified)
+                if (purlinData.FireResistanceData.FireResistanceMethod == FireResistanceMethod.CriticalTemperature)
                 {
                     profileResult[i].FireResistance.ProfileResult = result[i];
                     if (purlinData.PurlinStability.IsSandwichPanel())
