@@ -6,6 +6,7 @@ using System.Windows;
 using System.Windows.Input;
 using Expression = System.Linq.Expressions.Expression;
 using Pelvilor.CalcController;
+using Pelvilor.CalcController.Results;
 using Pelvilor.Common;
 using Pelvilor.Common.Scene;
 using Pelvilor.DataModel;
@@ -36,7 +37,6 @@ namespace Pelvilor.Purlins.ViewModels
         private SnowDrifts fixingDistance, stabilityBracing, battening;
         private SnowDrifts selectedStep = new SnowDrifts(), selectedStepAcc1 = new SnowDrifts(), selectedStepAcc2 = new SnowDrifts();
         private WindSnowScene snowScene, basicSnowScene;
-        private LoadViewModel roofLoadViewModel;
         private WindLoad referencedWindData;
         private IEnumerable<ListItemData> windZones, wallWindZones;
 
@@ -65,9 +65,8 @@ namespace Pelvilor.Purlins.ViewModels
         public double EavesHeight { get => eavesHeight; set => Set(ref eavesHeight, value); }
         public double Pressure { get => pressure; set => Set(ref pressure, value); }
         public double Sucction { get => sucction; set => Set(ref sucction, value); }
-        private double snowBase, selectedSC;
+        private double snowBase;
         public double SnowBase { get => snowBase; set => Set(ref snowBase, value); }
-        public double SelectedSC { get => selectedSC; set => Set(ref selectedSC, value); }
         public double Alfa { get => alfa; set => Set(ref alfa, value); }
         public bool DistanceEavesToRidgeAxisLock { get => distanceEavesToRidgeAxisLock; set => Set(ref distanceEavesToRidgeAxisLock, value); }
         public bool SelctedSI1Lock { get => selctedSI1Lock; set => Set(ref selctedSI1Lock, value); }
@@ -83,7 +82,8 @@ namespace Pelvilor.Purlins.ViewModels
         public SnowDrifts SelectedStepAcc2 { get => selectedStepAcc2; set => Set(ref selectedStepAcc2, value); }
         public WindSnowScene SnowScene { get => snowScene; set => Set(ref snowScene, value); }
         public WindSnowScene BasicSnowScene { get => basicSnowScene; set => Set(ref basicSnowScene, value); }
-        public LoadViewModel RoofLoad { get => roofLoadViewModel; set => Set(ref roofLoadViewModel, value); }
+        /// <summary>The roof loads: the same view model as LoadViewModel (InitializeViewModel creates it, SetModel refills it).</summary>
+        public LoadViewModel RoofLoad { get => loadViewModel; set => Set(ref loadViewModel, value); }
         public WindLoad ReferencedWindData { get => referencedWindData; set => Set(ref referencedWindData, value); }
         public IEnumerable<ListItemData> WindZones { get => windZones; set => Set(ref windZones, value); }
         public IEnumerable<ListItemData> WallWindZones { get => wallWindZones; set => Set(ref wallWindZones, value); }
@@ -106,16 +106,15 @@ namespace Pelvilor.Purlins.ViewModels
         public Visibility Systemization { get => systemizationMember; set => Set(ref systemizationMember, value); }
         private Visibility briefReportVisibilityMember;
         public Visibility BriefReportVisibility { get => briefReportVisibilityMember; set => Set(ref briefReportVisibilityMember, value); }
-        private Visibility resultsVisibilityMember;
-        public Visibility ResultsVisibility { get => resultsVisibilityMember; set => Set(ref resultsVisibilityMember, value); }
+        /// <summary>The results panel: shown after a calculation, hidden when an input changes.</summary>
+        public Visibility ResultsVisibility { get => resultsVisibility; set => Set(ref resultsVisibility, value); }
         private double firstSpanMember;
         public double FirstSpan { get => firstSpanMember; set => Set(ref firstSpanMember, value); }
         private double secondSpanMember;
         public double SecondSpan { get => secondSpanMember; set => Set(ref secondSpanMember, value); }
-        private double beamLength1Member;
-        public double BeamLength1 { get => beamLength1Member; set => Set(ref beamLength1Member, value); }
-        private double beamLength2Member;
-        public double BeamLength2 { get => beamLength2Member; set => Set(ref beamLength2Member, value); }
+        /// <summary>The deflections the two limits allow over the beam (its length over each span divisor).</summary>
+        public double BeamLength1 => BeamLength / VerticalDeflectionLimit;
+        public double BeamLength2 => BeamLength / VerticalDeflectionLimit2;
         private double centres1Member;
         public double Centres1 { get => centres1Member; set => Set(ref centres1Member, value); }
         private double loadHorizontalDistanceMember;
@@ -178,12 +177,6 @@ namespace Pelvilor.Purlins.ViewModels
         public bool HasRoofSlopeChangedForAcc1 { get => hasRoofSlopeChangedForAcc1Member; set => Set(ref hasRoofSlopeChangedForAcc1Member, value); }
         private bool isWindCalculatedMember;
         public bool IsWindCalculated { get => isWindCalculatedMember; set => Set(ref isWindCalculatedMember, value); }
-        private SandwichPanelData sandwichPanelMember;
-        public SandwichPanelData SandwichPanel { get => sandwichPanelMember; set => Set(ref sandwichPanelMember, value); }
-        private SandwichPanelData internalSandwichPanelMember;
-        public SandwichPanelData InternalSandwichPanel { get => internalSandwichPanelMember; set => Set(ref internalSandwichPanelMember, value); }
-        private Visibility resultVisibilityMember;
-        public Visibility ResultVisibility { get => resultVisibilityMember; set => Set(ref resultVisibilityMember, value); }
         public IDictionary<ViewState, WindLoad> ViewStates { get; } = new Dictionary<ViewState, WindLoad>();
         private string sourceId;
         public string SourceId { get => sourceId; set => Set(ref sourceId, value); }
@@ -193,8 +186,6 @@ namespace Pelvilor.Purlins.ViewModels
         public ICommand SideRailsWallLinkCommand { get; private set; }
         private double tiedHeightMember;
         public double TiedHeight { get => tiedHeightMember; set => Set(ref tiedHeightMember, value); }
-        private double spanLengthMember;
-        public double SpanLength { get => spanLengthMember; set => Set(ref spanLengthMember, value); }
         private double loadWidthMember;
         public double LoadWidth { get => loadWidthMember; set => Set(ref loadWidthMember, value); }
         private double panelsEavesDownwardLoadMember;
@@ -215,8 +206,6 @@ namespace Pelvilor.Purlins.ViewModels
         public double SwReduction { get => swReductionMember; set => Set(ref swReductionMember, value); }
         private double accidentalSnow_RuleMember;
         public double AccidentalSnow_Rule { get => accidentalSnow_RuleMember; set => Set(ref accidentalSnow_RuleMember, value); }
-        private double dimensionLMember;
-        public double DimensionL { get => dimensionLMember; set => Set(ref dimensionLMember, value); }
         private double localInternalTransitionMember;
         public double LocalInternalTransition { get => localInternalTransitionMember; set => Set(ref localInternalTransitionMember, value); }
         private bool isOpeningSnowDriftBottomMember;
@@ -225,13 +214,130 @@ namespace Pelvilor.Purlins.ViewModels
         public bool MembraneAction { get => membraneActionMember; set => Set(ref membraneActionMember, value); }
         private string windUpliftStrutsHashMember;
         public string WindUpliftStrutsHash { get => windUpliftStrutsHashMember; set => Set(ref windUpliftStrutsHashMember, value); }
-        private Struts planeMember;
-        public Struts Plane { get => planeMember; set => Set(ref planeMember, value); }
         private double lengthMember;
         public double Length { get => lengthMember; set => Set(ref lengthMember, value); }
         private double thicknessMember;
         public double Thickness { get => thicknessMember; set => Set(ref thicknessMember, value); }
         private int flexuralMembersMember;
         public int FlexuralMembers { get => flexuralMembersMember; set => Set(ref flexuralMembersMember, value); }
+        /// <summary>Takes the progress view model the calculation reports to.</summary>
+        private void InitializePrintModule(ProgressViewModel progress) => ProgressViewModel = progress;
+
+        /// <summary>The results view's pick of a result per bay, read by the report and the export.</summary>
+        private ISelectedResultsProvider GetDesignViewModel() => selectedResultsProvider;
+
+        /// <summary>Keeps the wind data the wind dialog gave for the view, also as the data the eaves input references.</summary>
+        private void UpdatePanelsEavesWindUplift(ViewState viewState, WindLoad wind)
+        {
+            ViewStates[viewState] = wind;
+            ReferencedWindData = wind;
+        }
+
+        /// <summary>A value converter handed in by reference.</summary>
+        private struct ConverterHolder
+        {
+            public System.Windows.Data.IValueConverter Converter;
+        }
+
+        /// <summary>
+        /// The snow drawing being edited: its drift, its uniform (minimum) load, and the callbacks
+        /// that write a dragged value back to the screen's input and redraw.
+        /// </summary>
+        private sealed class SnowDrawingState
+        {
+            public EavesViewModel Owner;
+            public SnowDrifts Drifts;
+            public string PropertyName;
+            public double MinimumValue;
+
+            public void SetDriftValue(double value) { Drifts.Value = value; Owner.RebuildSnowLoadCases(); }
+            public void SetDriftLength(double value) { Drifts.Length = value; Owner.RebuildSnowLoadCases(); }
+            public void SetDriftOffset(double value) { Owner.BeamLength = value; Owner.RebuildSnowLoadCases(); }
+            public void ApplyWindwardSnowLoad(double value) { Owner.LoadViewModel.SnowLoad = value; Owner.RebuildSnowLoadCases(); }
+            public void ApplyLeewardSnowLoad(double value) { Owner.AccidentalSnowLoad_1 = value; Owner.RebuildSnowLoadCases(); }
+            public void ApplyRoofSnowLoad(double value) { Owner.AccidentalSnowLoad_2 = value; Owner.RebuildSnowLoadCases(); }
+        }
+
+        // The same-span screen's hand-over (SameSpanViewModel.OpenEavesTab) sets the eaves inputs below.
+
+        /// <summary>The eaves beam spans the same-span screen's bay.</summary>
+        public void ChangeModuleInputData(double bayLength) => BeamLength = bayLength;
+
+        public double CriticalBucklingFactor { get; private set; }
+
+        public void UpdateCriticalBucklingFactor(double factor) => CriticalBucklingFactor = factor;
+
+        /// <summary>The two vertical deflection limits (span divisors), in that order.</summary>
+        public void UpdateDeflectionLimits(double[] limits)
+        {
+            VerticalDeflectionLimit = limits[0];
+            VerticalDeflectionLimit2 = limits[1];
+        }
+
+        /// <summary>The load cases with their factors, and the combinations over them.</summary>
+        public void UpdateLoadFactors(CombinationsAndLoadCases loadFactors) => CombinationsAndLoadCases = loadFactors;
+
+        public void UpdateStabilityRestriction(StabilityRestriction stability) => PurlinStability = stability;
+
+        public bool IsUsedStabilityToRestricted { get; private set; }
+
+        public void UpdateUsedStabilityToRestricted(bool value) => IsUsedStabilityToRestricted = value;
+
+        public bool IsEaveDeflectionLimitationRequired { get; private set; }
+
+        public void UpdateEaveDeflectionLimitation(bool value) => IsEaveDeflectionLimitationRequired = value;
+
+        public void UpdateFromFfireResistanceData(FireResistanceData data) => FireResistanceData = data;
+
+        /// <summary>The snow and wind of the same-span screen's climate loads.</summary>
+        public void UpdateClimaLoads(SameSpanData climaLoads)
+        {
+            SnowData = climaLoads.SnowData;
+            WindLoad = climaLoads.WindData;
+        }
+
+        /// <summary>Keeps the climate loads' wind data for the view state.</summary>
+        public void UpdateViewState(ViewState viewState, SameSpanData climaLoads) => ViewStates[viewState] = climaLoads.WindData;
+
+        // InitializeViewModel sets these inputs with the same defaults, in the same order, under
+        // the names it gives them.
+        public void UpdateVariableLoadFactor(double value) => TiedHeight = value;
+        public void UpdateMaxEavesBeamLength(double value) => Length = value;
+        public void UpdateMaxStrutsCount(int value) => FlexuralMembers = value;
+        public void UpdateMaxStrutSpacing(double value) => Thickness = value;
+        public void UpdateUseDefaultSheeting(bool value) => MembraneAction = value;
+        public void UpdateSheetingLoad(double value) => SwReduction = value;
+        public void UpdateServiceLoad(double value) => SwSteelThickness = value;
+        public void UpdateSupportWidth(double value) => Wind_BoltRowDistance = value;
+        public void UpdateSnowSlatsLoad(double value) => Wind_BoltColumnDistance = value;
+        public void UpdateEdgeDistance(double value) => Uplift_BoltRowDistance = value;
+        public void UpdateCleatHeight(double value) => Uplift_BoltColumnDistance = value;
+
+        public void UpdateSlope(double roofAngle) => RoofAngle = roofAngle;
+
+        public bool IsExpandFlangeToEave { get; private set; }
+
+        public void UpdateIsExpandFlangeToEave(bool value) => IsExpandFlangeToEave = value;
+
+        public double FormingMachineMaxLengthMm { get; set; }
+
+        public bool FormingMachineIsExpandedMode { get; set; }
+
+        /// <summary>The eave inputs the same-span screen hands on.</summary>
+        public EavesInputData InputData { get; } = new EavesInputData();
+
+        /// <summary>The snow input (altitude and region).</summary>
+        public SnowLoad InputValues => SnowData;
+
+        public class EavesInputData
+        {
+            public double ZedEave { get; set; }
+            public double GammaM1 { get; set; }
+            public double GammaM1Top { get; set; }
+            public double MaterialProtectUnit { get; set; }
+            public double MaterialEaveDefLimit { get; set; }
+            public double SupportDepth { get; set; }
+            public double ContinuousDepth { get; set; }
+        }
     }
 }

@@ -68,7 +68,7 @@ namespace Pelvilor.Purlins.ViewModels
                 CLogEventInformation clogEventInformation = new CLogEventInformation
                 {
                     EventAction = Resources.Properties.Resources.BinoStatica,
-                    EventLabel = Module.GetType().ToString(),
+                    EventLabel = GetType().ToString(),
                     StabilityRestriction = modelCopy.PurlinStability,
                     FireResistanceType = modelCopy.FireResistanceData?.FireResistanceType,
                     FireResistanceMethod = modelCopy.FireResistanceData?.FireResistanceMethod,
@@ -77,7 +77,7 @@ namespace Pelvilor.Purlins.ViewModels
                 };
                 LogEventInformationC(clogEventInformation);
 
-                ResultVisibility = Visibility.Visible;
+                ResultsVisibility = Visibility.Visible;
                 // Asks WPF to recheck command CanExecute now that results are present.
                 CommandManager.InvalidateRequerySuggested();
             }

@@ -39,17 +39,16 @@ namespace Pelvilor.Purlins.ViewModels
                 linkData.ProjectItem.Info.CreatedDate = DateTime.Now;
                 linkData.ProjectItem.Info.ModifiedDate = DateTime.Now;
                 propertyBinder = new PropertyBinder(this, linkData, true)
-                    .Bind("Length", "SpanLength")
-                    .Bind("RoofAngle", "RoofAngle")
-                    .Bind("PurlinDepth", "PurlinDepth")
+                    .Bind(nameof(BeamLength), nameof(SideRailsOnlineLinkData.Span))
+                    .Bind(nameof(CladdingType), nameof(SideRailsOnlineLinkData.CladdingType))
+                    .Bind(nameof(CladdingWeight), nameof(SideRailsOnlineLinkData.CladdingWeight))
                     .Bind(StringTable.DecodeString(13310), StringTable.DecodeString(14907))
-                    .Bind("StabilityString", "StabilityString")
-                    .Bind("PurlinSLs.SteelGrade", "PurlinSLs.SteelGrade")
+                    .Bind(nameof(WindLoad), nameof(SideRailsOnlineLinkData.WindData))
+                    .Bind(nameof(WindPressure), nameof(SideRailsOnlineLinkData.WindPressure))
 
-                    .Bind("PurlinULs.SteelGrade", "PurlinULs.SteelGrade")
-                    .Bind("LoadWidth", "LoadWidth")
-                    .Bind("DesignCode", "DesignCode")
-                    .Bind("CorrosionZone", "CorrosionZone")
+                    .Bind(nameof(WindUplift), nameof(SideRailsOnlineLinkData.WindUplift))
+                    .Bind(nameof(DistanceToSideRails), nameof(SideRailsOnlineLinkData.DistanceToSideRails))
+                    .Bind(nameof(WallLoadingHeight), nameof(SideRailsOnlineLinkData.WallLoadingHeight))
                     ;
                 // Pushes this screen's current values into linkData once, when the link is first
                 // created; later links reuse the same binder and data.
@@ -61,7 +60,7 @@ namespace Pelvilor.Purlins.ViewModels
             // formula is not the country's expected one: R for CZ, Eurocode_731_732 for others
             // except US, which is never checked.
             bool otherLCOSELC = false;
-            if (GetBuildingData().UserCombinations)
+            if (CombinationsAndLoadCases.UserCombinations)
             {
                 otherLCOSELC = true;
             }
@@ -70,14 +69,14 @@ namespace Pelvilor.Purlins.ViewModels
             {
                 if (GetCountryCode() == CountryCode.CZ)
                 {
-                    if (GetBuildingData().CombinationsULS.CombinationsFormula != CombinationsFormula.R)
+                    if (CombinationsAndLoadCases.CombinationsULS.CombinationsFormula != CombinationsFormula.R)
                     {
                         otherLCOSELC = true;
                     }
                 }
                 else
                 {
-                    if (GetBuildingData().CombinationsULS.CombinationsFormula !=
+                    if (CombinationsAndLoadCases.CombinationsULS.CombinationsFormula !=
                         CombinationsFormula.Eurocode_731_732)
                     {
                         otherLCOSELC = true;
@@ -88,7 +87,7 @@ namespace Pelvilor.Purlins.ViewModels
            
             if (otherLCOSELC)
             {
-                var result = Common.MessageBox.Show(Resources.Properties.Resources.COMBI_SRToEaves,
+                var result = Pelvilor.Common.MessageBox.Show(Resources.Properties.Resources.COMBI_SRToEaves,
                     null, MessageBoxButton.OK);
             }
 
@@ -128,13 +127,13 @@ namespace Pelvilor.Purlins.ViewModels
             if (data != null)
             {
                 SetValue(() => SourceId, sourceId);
-                SetValue(() => SpanLength, data.BayLength);
+                SetValue(() => BeamLength, data.BayLength);
                 SetValue(() => PurlinStability, data.PurlinStability);
                 SetValue(() => RoofAngle, data.RoofAngle);
                 SetValue(() => RoofLoad.DeadLoad, data.DeadLoad);
                 SetValue(() => RoofLoad.SupplementaryLoad, data.SupplementaryLoad);
-                SetValue(() => SnowLoad.Pk, data.ImposedLoad);
-                SetValue(() => SnowLoad.UserPk, data.ImposedLoad2);
+                SetValue(() => RoofLoad.ImposedLoad, data.ImposedLoad);
+                SetValue(() => RoofLoad.ImposedLoad2, data.ImposedLoad2);
                 SetValue(() => SnowLoad.Sk, data.SnowLoad);
                 // Stored as magnitudes; the source may keep uplift and pressure with a sign.
                 SetValue(() => WindUplift, Math.Abs(data.WindUplift));
@@ -147,8 +146,8 @@ namespace Pelvilor.Purlins.ViewModels
                 if (data.IsWindCalculated)
                 {
                     SetValue(() => WindLoad, data.WindData);
-                    ApplyWindZoneResult(ViewState.Calculation_Roof, data.WindData);
-                    ApplyWindZoneResult(ViewState.Calculation_Wall_Roof, data.WindData);
+                    ApplyWindZoneResult(ViewState.WindRoof, data.WindData);
+                    ApplyWindZoneResult(ViewState.WindWall, data.WindData);
                 }
             }
         }
@@ -200,14 +199,14 @@ namespace Pelvilor.Purlins.ViewModels
             IList<EvlatraZoneResult> resultsInUse;
             switch (source)
             {
-                case EvlatraPickModel.Purlins_EavesLeft_Tab:
-                    resultsInUse = (type == ViewState.Calculation_Wall_Roof
+                case EvlatraPickModel.Longitudinal:
+                    resultsInUse = (type == ViewState.WindWall
                             ? wind.Evlatra.LongitudinalWallWind
                             : wind.Evlatra.LongitudinalWind)
                         .AsReadOnly();
                     break;
-                case EvlatraPickModel.Purlins_EavesRight_Tab:
-                    resultsInUse = (type == ViewState.Calculation_Wall_Roof
+                case EvlatraPickModel.Transverse:
+                    resultsInUse = (type == ViewState.WindWall
                             ? wind.Evlatra.CrossWallWind
                             : wind.Evlatra.CrossWind)
                         .AsReadOnly();
@@ -216,7 +215,7 @@ namespace Pelvilor.Purlins.ViewModels
                     throw new NotSupportedException();
             }
 
-            if (type == ViewState.Calculation_Wall_Roof)
+            if (type == ViewState.WindWall)
             {
                 if (resultsInUse.Any())
                 {
