@@ -7,6 +7,7 @@ using Pelvilor.CalcController.Universal;
 using Pelvilor.Common.Results;
 using Pelvilor.DataModel;
 using Pelvilor.DataModel.Profiles;
+using Pelvilor.DataModel.Purlins;
 using Pelvilor.DataModel.Universal;
 using Xunit;
 
@@ -24,6 +25,8 @@ namespace ZalveVan.Tests.Part054Trimmer
             values[(int)ProfileChar.Iy] = 3e-6;
             values[(int)ProfileChar.Iz] = 1e-7;
             values[(int)ProfileChar.A] = 5e-4;
+            values[(int)ProfileChar.IyEff] = 1.5e-6;
+            values[(int)ProfileChar.IzEff] = 1e-7;
             ProfilesC.GetInstance(CountryCode.Cz)[name] = new ProfileChars { Name = name, Type = ProfileType.C, Values = values };
         }
 
@@ -35,15 +38,15 @@ namespace ZalveVan.Tests.Part054Trimmer
 
         private static Positions P(double x) => new Positions { Position = x };
 
-        [Fact]
-        public void TrimmerOnTheFemCarriesAMidspanForceAsASimplySupportedBeam()
+        // The trimmer's 4 m member with 1 kN at midspan, solved on the FEM: its pressure load case.
+        private LoadCaseCombiResults MidspanForce(StiffnessesType stiffness)
         {
             var member = new MemberData
             {
                 Id = 1, Name = "T1", X1 = P(0), Y1 = P(0.5), X2 = P(1), Y2 = P(0.5), LevelOfCalculation = 1,
                 LoadWidthLeft = new List<ZoneData>(), LoadWidthRight = new List<ZoneData>()
             };
-            var data = new UniversalData { CountryCode = CountryCode.Cz, UniversalDataSystem = UniversalDataSystem.Roof, LoadingArea = LoadingArea.CornerX, CalculationSettings = new CalculationSettingsUniversalModel() };
+            var data = new UniversalData { CountryCode = CountryCode.Cz, UniversalDataSystem = UniversalDataSystem.Roof, LoadingArea = LoadingArea.CornerX, CalculationSettings = new CalculationSettingsUniversalModel { StiffForDefl = stiffness } };
             data.Geometry.Width = 4;
             data.Geometry.Length = 2;
             data.Geometry.Members.Add(member);
@@ -61,10 +64,25 @@ namespace ZalveVan.Tests.Part054Trimmer
             IDictionary<int, IDictionary<string, BeamResults>> sw = new Dictionary<int, IDictionary<string, BeamResults>>();
             service.GetResults(ref results, weights, ref sw, map);
 
+            return results.Single().LoadCaseCombiResults.Single(r => r.TypeOfLoadCase == TypeOfLoadCase.PressureQp);
+        }
+
+        [Fact]
+        public void TrimmerOnTheFemCarriesAMidspanForceAsASimplySupportedBeam()
+        {
+            var pressure = MidspanForce(StiffnessesType.Full);
+
             // 1 kN at midspan of 4 m: M = PL/4 = 1 kNm, V = P/2.
-            var pressure = results.Single().LoadCaseCombiResults.Single(r => r.TypeOfLoadCase == TypeOfLoadCase.PressureQp);
             Assert.Equal(1000, pressure.Results.Max(s => Math.Abs(s.My)), 3);
             Assert.Equal(500, pressure.Results.Max(s => Math.Abs(s.Vz)), 3);
+        }
+
+        [Fact]
+        public void EffectiveStiffnessForDeflectionTakesTheEffectiveInertia()
+        {
+            // The effective inertia is half the gross one, so the midspan deflection doubles.
+            Assert.Equal(2 * MidspanForce(StiffnessesType.Full).Results.Max(s => Math.Abs(s.Wz)),
+                MidspanForce(StiffnessesType.Effective).Results.Max(s => Math.Abs(s.Wz)), 6);
         }
     }
 }

@@ -109,9 +109,9 @@ namespace Pelvilor.CalcController.Universal
                         IElement1D referenceBegin = structureItemFactory.CreateElement1D();
                         referenceBegin.LineSegment = lineSegment3D;
                         // All elements share one cross-section object, cached in sections by
-                        // designation. StiffForDefl set to AfterReleasing is passed on when the
+                        // designation. StiffForDefl set to Effective is passed on when the
                         // section is first created.
-                        referenceBegin.CrossSectionBegin = (referenceBegin.CrossSectionEnd = GetOrAddCrossSection(designation, sections, steel, universalModel.CalculationSettings.StiffForDefl == StiffnessesType.AfterReleasing, universalModel.CountryCode));
+                        referenceBegin.CrossSectionBegin = (referenceBegin.CrossSectionEnd = GetOrAddCrossSection(designation, sections, steel, universalModel.CalculationSettings.StiffForDefl == StiffnessesType.Effective, universalModel.CountryCode));
                         element1DS.Add(referenceBegin);
                         item = valueTuple;
                     }
