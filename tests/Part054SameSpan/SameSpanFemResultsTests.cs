@@ -2,9 +2,13 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using Pelvilor.CalcController;
+using Pelvilor.CalcController.Checks;
 using Pelvilor.CalcController.Purlins;
 using Pelvilor.DataModel;
+using Pelvilor.DataModel.Profiles;
 using Pelvilor.DataModel.Purlins;
+using PurlinChecks;
 using Xunit;
 
 namespace ZalveVan.Tests.Part054SameSpan
@@ -44,6 +48,55 @@ namespace ZalveVan.Tests.Part054SameSpan
             Assert.Equal(2857.5 * 36 / 8, uls.Bays[0].Forces[1].Values[4], 0.001 * 12859);
             var sls = dangerous.Single(d => d.Uls == null);
             Assert.Equal(5 * 1950 * Math.Pow(6, 4) / (384 * 2.1e11 * 5.5e-6), -SameSpanController.GetCheckDeflection(sls, results, 0), 1e-5);
+        }
+    
+
+        /// <summary>
+        /// The Z checks' FEM branch (the extended same-span run hands it each dangerous combination
+        /// of the model) takes the FEM forces for the situations the program's combinations carry:
+        /// the download check under UDP, the uplift check under WUPL, the deflection under the SLS
+        /// UDP. Fed the closed-form branch's partial-fixity forces, it gives that branch's checks.
+        /// </summary>
+        [Fact]
+        public void TheZChecksFemBranchTakesTheForcesOfTheDownAndUpliftCombinations()
+        {
+            SameSpanControllerTests.AddProfile();
+            var data = SameSpanControllerTests.Data();
+            data.System = TalvedexSystem.Sleeved;
+            data.ExtendedData = Enumerable.Range(0, 3).Select(i => new SameSpanDataExtended { Profile = SameSpanControllerTests.Profile, StrutsCount = 1 }).ToArray();
+            var criticals = SameSpanController.GetCriticalCombinations(data);
+            IDictionary<int, TypeOfLoadCase> map = new Dictionary<int, TypeOfLoadCase>();
+            var (param, spans, _) = new SameSpanStructuralModelBuilder().Build(data, dir, ref map);
+            new FemService().Calculate(param);
+            data.System = TalvedexSystem.Z;
+            var results = new SameSpanFemResultsService();
+            results.InitializeResults(param, data, spans);
+            var dangerous = results.GetDangerousCombinationsNew(criticals, map);
+            var catalogue = ProfilesZ.GetInstance(CountryCode.CZ);
+            catalogue.SetMaterial(3.5e8, 4.2e8);
+            var profile = catalogue[SameSpanControllerTests.Profile];
+            var calculator = new ProfileCheckCalculator3(catalogue.Fy, catalogue.E);
+            var input = SameSpanController.GetInputParams(data, criticals);
+            using var checks = new CheckKeys(data, data.CountryCode);
+            var closedForm = checks.CalculateCombinations(calculator, input, null, null, null, profile, 1)[0];
+            ProfileResult Fem(LoadSituationType situation, double q)
+            {
+                var combi = dangerous.Single(d => (d.Uls ?? d.Char).LoadSituation == situation && (d.Uls == null) == q.Equals(0));
+                return checks.CalculateCombinations(calculator, input, null, null, new FemResultsForcesAndDeformations
+                {
+                    ListSectionForces = CheckKeys.CreateSimpleSupportForces(q, data.BayLength), LoadSituationTypeUls = combi.Uls?.LoadSituation,
+                    LoadSituationTypeChar = combi.Char?.LoadSituation, Deflection = SameSpanController.GetCheckDeflection(combi, results, 0), Qdd = q, Qud = q, Combi = combi,
+                }, profile, 1)[0];
+            }
+
+            var down = Fem(LoadSituationType.UDP, InputParamsFactory.GetQd(input, profile));
+            Assert.InRange(down.C1D, 0.1, 1);
+            Assert.Equal(closedForm.C1D, down.C1D, 9);
+            var up = Fem(LoadSituationType.WUPL, InputParamsFactory.GetQu(input, profile));
+            Assert.InRange(up.C1U, 0.1, 1);
+            Assert.Equal(closedForm.C1U, up.C1U, 9);
+            // The bay's FEM deflection under the SLS combination, 5 q L^4 / (384 E I) as above.
+            Assert.Equal(5 * 1950 * Math.Pow(6, 4) / (384 * 2.1e11 * 5.5e-6), Fem(LoadSituationType.UDP, 0).DeflectionD, 1e-5);
         }
     }
 }

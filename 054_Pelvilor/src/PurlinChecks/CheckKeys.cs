@@ -106,7 +106,7 @@ namespace PurlinChecks
 					// FEM results feed this check only for the downward situations listed. For any
 					// other situation, list stays null and the downward check is skipped.
 					LoadSituationType? loadSituationType = pFemResults.LoadSituationTypeUls;
-					if (loadSituationType == LoadSituationType.Cnb_Fundamental || loadSituationType == LoadSituationType.DownwardCompression
+					if (loadSituationType == LoadSituationType.UDP || loadSituationType == LoadSituationType.DownwardCompression
 						|| loadSituationType == LoadSituationType.DownwardVariantA || loadSituationType == LoadSituationType.DownwardVariantB)
 					{
 						list = pFemResults.ListSectionForces;
@@ -187,7 +187,7 @@ namespace PurlinChecks
 					LoadSituationType? loadSituationType = pFemResults.LoadSituationTypeUls;
 					// Uplift uses FEM sections only for the upward situations. Otherwise the
 					// uplift check is skipped when FEM results are present.
-					if (loadSituationType == LoadSituationType.Cnb_Uplift1 || loadSituationType == LoadSituationType.UpwardCompression)
+					if (loadSituationType == LoadSituationType.WUPL || loadSituationType == LoadSituationType.UpwardCompression)
 					{
 						shearForces = pFemResults.ListSectionForces;
 						SectionForcesHelper.SetNormalForce(shearForces, 0.0);
@@ -272,13 +272,13 @@ namespace PurlinChecks
 				}
 				else
 				{
-					if (pFemResults.LoadSituationTypeChar == LoadSituationType.Cnb_Fundamental)
+					if (pFemResults.LoadSituationTypeChar == LoadSituationType.UDP)
 					{
 						// Downward deflection is stored as an absolute value, while uplift below
 						// is stored with its sign flipped.
 						result.DeflectionD = Math.Abs(pFemResults.Deflection);
 					}
-					if (pFemResults.LoadSituationTypeChar == LoadSituationType.Swb_Uplift1)
+					if (pFemResults.LoadSituationTypeChar == LoadSituationType.WUPL)
 					{
 						result.DeflectionU = -pFemResults.Deflection;
 					}

@@ -217,7 +217,7 @@ namespace PurlinChecks
                     // Finite-element forces are taken only for downward-type critical situations.
                     // For any other situation forcesDown stays null, the downward block below is
                     // skipped and FindDownIndex is not called.
-                    if (criticalFiniteElement.LoadSituationTypeUls == LoadSituationType.Cnb_Fundamental || criticalFiniteElement.LoadSituationTypeUls == LoadSituationType.DesignPurlinsLevel0 || criticalFiniteElement.LoadSituationTypeUls == LoadSituationType.Level0NegPossitive || criticalFiniteElement.LoadSituationTypeUls == LoadSituationType.Level0PossitiveNeg)
+                    if (criticalFiniteElement.LoadSituationTypeUls == LoadSituationType.UDP || criticalFiniteElement.LoadSituationTypeUls == LoadSituationType.DesignPurlinsLevel0 || criticalFiniteElement.LoadSituationTypeUls == LoadSituationType.Level0NegPossitive || criticalFiniteElement.LoadSituationTypeUls == LoadSituationType.Level0PossitiveNeg)
                     {
                         forcesDown = criticalFiniteElement.ListSectionForces;
                         negativeDeflectionInfo = criticalFiniteElement.NegativeDeflection;
@@ -359,7 +359,7 @@ namespace PurlinChecks
                 {
                     // Only Up and DesignPurlinsLevel3 situations supply uplift forces. Otherwise
                     // forcesUp stays null and FindUpIndex is not called.
-                    if (criticalFiniteElement.LoadSituationTypeUls == LoadSituationType.Cnb_Uplift1 || criticalFiniteElement.LoadSituationTypeUls == LoadSituationType.DesignPurlinsLevel3)
+                    if (criticalFiniteElement.LoadSituationTypeUls == LoadSituationType.WUPL || criticalFiniteElement.LoadSituationTypeUls == LoadSituationType.DesignPurlinsLevel3)
                     {
                         forcesUp = criticalFiniteElement.ListSectionForces;
                         SectionForcesHelper.SetNormalForce(forcesUp, 0);
@@ -499,12 +499,12 @@ namespace PurlinChecks
                     // call, chosen by the characteristic situation, and the others keep their
                     // values. Down stores the magnitude and Up stores the negated value.
                     // Deflection2 is set only for Snow in GB or SnowAccidental in IE.
-                    if (criticalFiniteElement.LoadSituationTypeChar == LoadSituationType.Cnb_Fundamental)
+                    if (criticalFiniteElement.LoadSituationTypeChar == LoadSituationType.UDP)
                     {
                         profileResult.DeflectionD = Math.Abs(criticalFiniteElement.Deflection);
                     }
 
-                    if (criticalFiniteElement.LoadSituationTypeChar == LoadSituationType.Swb_Uplift1)
+                    if (criticalFiniteElement.LoadSituationTypeChar == LoadSituationType.WUPL)
                     {
                         profileResult.DeflectionU = -criticalFiniteElement.Deflection;
                     }

@@ -85,7 +85,7 @@ namespace PurlinChecks
                 {
                     // Only these minus situations are downward FEM cases. Their section forces
                     // replace the formula forces for the downward check.
-                    if (femResultsForcesAndDeformations.LoadSituationTypeUls == LoadSituationType.Cnb_Fundamental
+                    if (femResultsForcesAndDeformations.LoadSituationTypeUls == LoadSituationType.UDP
                         || femResultsForcesAndDeformations.LoadSituationTypeUls == LoadSituationType.UlsAc1_minusWithPlus_BeamWithDoubleBlind
                         || femResultsForcesAndDeformations.LoadSituationTypeUls == LoadSituationType.UlsAc2_minusWithPlus_BeamWithDoubleBlind
                         || femResultsForcesAndDeformations.LoadSituationTypeUls == LoadSituationType.UlsAc4_minusWithPlus_BeamWithDoubleBlind)
@@ -380,7 +380,7 @@ namespace PurlinChecks
                 {
                     // Only these plus situations are uplift FEM cases. Their Qud load replaces the
                     // factory uplift load.
-                    if (femResultsForcesAndDeformations.LoadSituationTypeUls == LoadSituationType.Cnb_Uplift1
+                    if (femResultsForcesAndDeformations.LoadSituationTypeUls == LoadSituationType.WUPL
                         || femResultsForcesAndDeformations.LoadSituationTypeUls == LoadSituationType.UlsAc1_plusWithMinus_BeamWithDoubleBlind)
                     {
                         purlinSectionForcesNegative = femResultsForcesAndDeformations.ListSectionForces;
@@ -683,13 +683,13 @@ namespace PurlinChecks
                 {
                     // An FEM case fills only the deflection that matches its characteristic load
                     // situation; the others keep their earlier values.
-                    if (femResultsForcesAndDeformations.LoadSituationTypeChar == LoadSituationType.Cnb_Fundamental)
+                    if (femResultsForcesAndDeformations.LoadSituationTypeChar == LoadSituationType.UDP)
                     {
                         // Downward deflection is stored as a magnitude.
                         resultForFirstSpan.DeflectionD = Math.Abs(femResultsForcesAndDeformations.Deflection);
                     }
 
-                    if (femResultsForcesAndDeformations.LoadSituationTypeChar == LoadSituationType.Swb_Uplift1)
+                    if (femResultsForcesAndDeformations.LoadSituationTypeChar == LoadSituationType.WUPL)
                     {
                         // Uplift is stored negated, so a positive value means upward movement.
                         resultForFirstSpan.DeflectionU = -femResultsForcesAndDeformations.Deflection;
@@ -715,12 +715,12 @@ namespace PurlinChecks
                 }
                 else
                 {
-                    if (femResultsForcesAndDeformations.LoadSituationTypeChar == LoadSituationType.Cnb_Fundamental)
+                    if (femResultsForcesAndDeformations.LoadSituationTypeChar == LoadSituationType.UDP)
                     {
                         resultForAllSpans.DeflectionD = Math.Abs(femResultsForcesAndDeformations.Deflection);
                     }
 
-                    if (femResultsForcesAndDeformations.LoadSituationTypeChar == LoadSituationType.Swb_Uplift1)
+                    if (femResultsForcesAndDeformations.LoadSituationTypeChar == LoadSituationType.WUPL)
                     {
                         resultForAllSpans.DeflectionU = -femResultsForcesAndDeformations.Deflection;
                     }

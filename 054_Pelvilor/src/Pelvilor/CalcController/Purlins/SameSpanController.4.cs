@@ -131,7 +131,7 @@ namespace Pelvilor.CalcController.Purlins
 				return;
 			}
 
-			if (combinationCritical.LoadSituation == LoadSituationType.Cnb_Fundamental)
+			if (combinationCritical.LoadSituation == LoadSituationType.UDP)
 			{
 				if (combinationCritical.CombinationType == CombinationType.SLS)
 				{
@@ -171,7 +171,7 @@ namespace Pelvilor.CalcController.Purlins
 				}
 			}
 
-			if (combinationCritical.LoadSituation == LoadSituationType.Cnb_Uplift1)
+			if (combinationCritical.LoadSituation == LoadSituationType.WUPL)
 			{
 				if (combinationCritical.CombinationType == CombinationType.SLS)
 				{
