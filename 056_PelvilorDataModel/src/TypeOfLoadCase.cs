@@ -173,7 +173,7 @@ namespace Pelvilor.DataModel
         FaceLoadXMinMax,
         uRatioNew,
         sRatio,
-        ImposedLoadAcces, ImposedLoadBearingConstructions, ImposedLoadE, Load201a, Load201b, Load201c, Load209a, Load210a, Load210b, Load401a, Load401b, Load401c, Load401d, PermanentLoad, R, R2, SnowAc, SnowAcTransition, SnowMoreThenThousand, SnowTransition, UserLoad3, WindNormal, WindSuction,
+        ImposedLoadAcces, ImposedLoadBearingConstructions, Load201a, Load201b, Load201c, Load209a, Load210a, Load210b, Load401a, Load401b, Load401c, Load401d, R, R2, UserLoad3,
         TensileSealingForce,
         ForceWeb,
         ForceFlange,

@@ -221,7 +221,7 @@ namespace Pelvilor.Purlins.ViewModels
         /// <summary>
         /// Builds the load-case types offered to the combination dialog. Order matters, since it is
         /// the order they are added in. Call this with isWind = false to get the full set: both
-        /// snow transition cases, snow AC, and the fixed 201/209/210 cases. Call it with isWind =
+        /// snow cases (SN1, SN2), accidental snow, and the fixed 201/209/210 cases. Call it with isWind =
         /// true to get the one snow case that matches the altitude, plus the PF cases available for
         /// the stored load forces. This method also mutates the model by filling in default
         /// SnowData when none exists.
@@ -230,9 +230,9 @@ namespace Pelvilor.Purlins.ViewModels
         {
             var typesOfLoadCases = new List<TypeOfLoadCase>
             {
-                TypeOfLoadCase.PermanentLoad,
+                TypeOfLoadCase.SW, TypeOfLoadCase.DLr, TypeOfLoadCase.AL,
                 TypeOfLoadCase.ImposedLoadBearingConstructions,
-                TypeOfLoadCase.ImposedLoadE
+                TypeOfLoadCase.ILe
             };
 
             if (model.CountryCode == CountryCode.CzBratislava)
@@ -256,17 +256,17 @@ namespace Pelvilor.Purlins.ViewModels
                     // thousand".
                     if (model.SnowData.Altitude < 1000)
                     {
-                        typesOfLoadCases.Add(TypeOfLoadCase.SnowTransition);
+                        typesOfLoadCases.Add(TypeOfLoadCase.SN1);
                     }
                     else
                     {
-                        typesOfLoadCases.Add(TypeOfLoadCase.SnowMoreThenThousand);
+                        typesOfLoadCases.Add(TypeOfLoadCase.SN2);
                     }
                 }
                 else
                 {
-                    typesOfLoadCases.Add(TypeOfLoadCase.SnowTransition);
-                    typesOfLoadCases.Add(TypeOfLoadCase.SnowMoreThenThousand);
+                    typesOfLoadCases.Add(TypeOfLoadCase.SN1);
+                    typesOfLoadCases.Add(TypeOfLoadCase.SN2);
                 }
             }
 
@@ -274,16 +274,16 @@ namespace Pelvilor.Purlins.ViewModels
             // With isWind false this branch is always taken, whatever IsSnowLoadAc holds.
             if (model.IsSnowLoadAc  || !isWind)
             {
-                typesOfLoadCases.Add(TypeOfLoadCase.SnowAc);
+                typesOfLoadCases.Add(TypeOfLoadCase.SAd1);
                 if (model.CountryCode == CountryCode.Cz)
                 {
-                    typesOfLoadCases.Add(TypeOfLoadCase.SnowAcTransition);
+                    typesOfLoadCases.Add(TypeOfLoadCase.SAd2);
                 }
             }
 
-            typesOfLoadCases.Add(TypeOfLoadCase.WindNormal);
+            typesOfLoadCases.Add(TypeOfLoadCase.WPr);
 
-            typesOfLoadCases.Add(TypeOfLoadCase.WindSuction);
+            typesOfLoadCases.Add(TypeOfLoadCase.WUr);
 
             if (isWind)
             {
