@@ -39,10 +39,6 @@ namespace Pelvilor.DataModel
         UniversalModuleWallGirt,
         MultiSpan,
         EavesWind,
-        Calculation_Roof,
-        Calculation_Wall_Roof,
-        Window1A_basic,
-        Window1A_extended,
         EavesPurlins = EavesPurlin
     }
 }

@@ -13,9 +13,7 @@ namespace Pelvilor.DataModel.Wind
         Longitudinal = 0,
         [EnumMember(Value = "Cross")]
         Transverse = 1,
-        Internal, External, RightBays, Roof,
-        Purlins_EavesLeft_Tab,
-        Purlins_EavesRight_Tab
+        Internal, External, RightBays, Roof
     }
 
 
