@@ -9,11 +9,7 @@ namespace Pelvilor.DataModel
         NonRestrained,
         PanelsPUR_PIR,
         PanelsMW,
-        /// <summary>
-        /// No restraint chosen: the member is checked on the plain unrestrained path.
-        /// </summary>
         None,
-        NoRestriction = NonRestrained,
         NoRestrictionPositiveSandwich = PanelsPUR_PIR,
         ShearBearing = PanelsPUR_PIR,
         DisplacementBending = PanelsMW,

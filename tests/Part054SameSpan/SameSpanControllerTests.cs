@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
+using Pelvilor.CalcController.Checks;
 using Pelvilor.CalcController.Purlins;
 using Pelvilor.DataModel;
 using Pelvilor.DataModel.Profiles;
@@ -125,13 +126,7 @@ namespace ZalveVan.Tests.Part054SameSpan
         [Fact]
         public void TheZPurlinsBendingCheckIsTheSpanMomentOverTheEffectiveModulusAtTheYieldStrength()
         {
-            AddProfile();
-            var catalogue = ProfilesZ.GetInstance(CountryCode.CZ);
-            var values = catalogue[Profile].Values;
-            values[(int)ProfileChar.Rgy] = 0.085; values[(int)ProfileChar.WyEffC] = 4.8e-5; values[(int)ProfileChar.WyEffT] = 5.2e-5;
-            values[(int)ProfileChar.Ifz_Z] = 1.5e-7; values[(int)ProfileChar.Rgfz_Z] = 0.02; values[(int)ProfileChar.Wfz1_Z] = 4e-6;
-            values[(int)ProfileChar.IyEff_D] = 5e-6;
-            catalogue.SetMaterial(3.5e8, 4.2e8);
+            AddSectionValues();
 
             var results = (SameSpanResultsSleevedButt)new SameSpanController(CancellationToken.None, null, "").Calculate(Data());
 
@@ -140,6 +135,45 @@ namespace ZalveVan.Tests.Part054SameSpan
             Assert.InRange(profile.C4U, 0.1, 1);
             // Deflection governs: 5 * 1950 N/m * 6⁴ / (384 * 210 GPa * 5e-6 m⁴) = 31.3 mm over L/200 = 30 mm.
             Assert.Equal(5 * 1950 * 1296 / (384 * 2.1e11 * 5e-6) / 0.03, profile.Check, 4);
+        }
+
+        internal static void AddSectionValues()
+        {
+            AddProfile();
+            var catalogue = ProfilesZ.GetInstance(CountryCode.CZ);
+            var values = catalogue[Profile].Values;
+            values[(int)ProfileChar.Rgy] = 0.085; values[(int)ProfileChar.WyEffC] = 4.8e-5; values[(int)ProfileChar.WyEffT] = 5.2e-5;
+            values[(int)ProfileChar.Ifz_Z] = 1.5e-7; values[(int)ProfileChar.Rgfz_Z] = 0.02; values[(int)ProfileChar.Wfz1_Z] = 4e-6;
+            values[(int)ProfileChar.IyEff_D] = 5e-6; values[(int)ProfileChar.MzCapEff] = 3000;
+            catalogue.SetMaterial(3.5e8, 4.2e8);
+        }
+
+        /// <summary>
+        /// A restrained purlin (the data model's default, as after a sandwich panel is worked out)
+        /// takes the composite check that PurlinCheck's combination piece reads as
+        /// default(StabilityRestriction); the non-restrained one the interaction between struts.
+        /// So the Sigma span gives that piece's bending check in the simple piece (steep roof) and
+        /// in the Sigma system's checks (ExtendedSystemCalculation), both pieces.
+        /// </summary>
+        [Theory]
+        [InlineData(TalvedexSystem.ZSigmaMix, RoofType.SteepSlope)]
+        [InlineData(TalvedexSystem.Sigma, RoofType.RegularSlope)]
+        [InlineData(TalvedexSystem.Sigma, RoofType.SteepSlope)]
+        public void ARestrainedPurlinTakesTheCompositeCheckInEachPiece(TalvedexSystem system, RoofType roof)
+        {
+            AddSectionValues();
+            ProfileResult SigmaSpan(TalvedexSystem s, RoofType r)
+            {
+                var data = Data();
+                data.System = s;
+                data.RoofType = r;
+                var results = new SameSpanController(CancellationToken.None, null, "").Calculate(data);
+                return (results is SameSpanResultsHebSelsalix heb ? heb.ProfileResultsEnd : ((SameSpanResultsSleevedButt)results).ProfileResults).Single(p => p.Profile == Profile);
+            }
+
+            var composite = SigmaSpan(TalvedexSystem.ZSigmaMix, RoofType.RegularSlope).C4D;
+            Assert.InRange(composite, 0.1, 1);
+            Assert.Equal(composite, SigmaSpan(system, roof).C4D, 9);
         }
 
         [Fact]

@@ -76,10 +76,10 @@ namespace PurlinChecks
             // when no governing check point is found.
             SectionForces extremeMasks = maxMasks.MaxByCustom(x => Math.Abs(x.M));
             double maxMx;
-            // Unrestrained interior spans use the composite resistance path; the cantilever span
-            // (index 0) and restrained spans use the interaction ratio from buckling coefficient
-            // rows instead.
-            if (stabilityCase == StabilityRestriction.NonRestrained && span.Index != 0)
+            // Restrained interior spans (the default, also after a sandwich panel) use the composite
+            // resistance path; the cantilever span (index 0) and non-restrained spans use the
+            // interaction ratio from buckling coefficient rows instead.
+            if (stabilityCase == StabilityRestriction.Restrained && span.Index != 0)
             {
                 var bucklingParameters = new ProfileCheckCalculator3.BucklingParameters
                 {
@@ -162,9 +162,9 @@ namespace PurlinChecks
             SectionForces extremeMasksM = maxMasks.MaxByCustom(x => Math.Abs(x.M));
             double maxMx;
 
-            if (stabilityCase == StabilityRestriction.NonRestrained && span.Index != 0)
+            if (stabilityCase == StabilityRestriction.Restrained && span.Index != 0)
             {
-                // For uplift on an interior span with no restraint, the first two force rows are
+                // For uplift on a restrained interior span, the first two force rows are
                 // checked separately: row 0 with the standard end condition, row 1 with the
                 // reduced one. At least two rows are required, or indexing throws.
                 extremeMasksM = maxMasks[0];

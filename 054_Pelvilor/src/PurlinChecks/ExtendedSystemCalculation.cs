@@ -316,7 +316,7 @@ namespace PurlinChecks
 
                     if (filtered.Any()) maxNotSuppressed = filtered.Max(c => Math.Abs(c.M));
 
-                    if (stability == StabilityRestriction.NonRestrained)
+                    if (stability == StabilityRestriction.Restrained)
                     {
                         var parameters = new ProfileCheckCalculator3.BucklingParameters();
                         StaticSelfHolder003.Invoke(parameters, indexC);
@@ -340,7 +340,7 @@ namespace PurlinChecks
                     }
                     else
                     {
-                        // When stability is not Unrestrained, the interaction ratio takes the
+                        // When stability is not Restrained, the interaction ratio takes the
                         // largest absolute moment over all sections, whatever their suppression
                         // flags.
                         IEnumerable<ProfileCheckCalculator3.CheckParameters> checkParameters = ConvertRows(GetLtbCoefficientSets(indexC, SpanData.CalculationSettings), ch, SpanData.CalculationSettings, false, GetBucklingFactors, indexC);
@@ -442,7 +442,7 @@ namespace PurlinChecks
                     }
 
                     double resistanceUp;
-                    if (stability == StabilityRestriction.NonRestrained)
+                    if (stability == StabilityRestriction.Restrained)
                     {
                         var parameters = new ProfileCheckCalculator3.BucklingParameters();
                         InstanceHolder1112.Invoke(parameters, SpanData.BayLength);
@@ -583,7 +583,7 @@ namespace PurlinChecks
 
                     IList<Calibration> checksDown = calculator.CalculateSectionChecks3D(forcesDown, ch, SpanData.CalculationSettings.Distorsion, false, true);
                     double resistance;
-                    if (stability == StabilityRestriction.NonRestrained)
+                    if (stability == StabilityRestriction.Restrained)
                     {
                         var parameters = new ProfileCheckCalculator3.BucklingParameters();
                         StaticSelfHolder003.Invoke(parameters, indexC);
@@ -633,7 +633,7 @@ namespace PurlinChecks
                     }
 
                     double resistanceUp;
-                    if (stability == StabilityRestriction.NonRestrained)
+                    if (stability == StabilityRestriction.Restrained)
                     {
                         var parameters = new ProfileCheckCalculator3.BucklingParameters();
                         InstanceHolder1112.Invoke(parameters, SpanData.BayLength);

@@ -173,7 +173,7 @@ namespace PurlinChecks
                 var exsistingLoadSandwichPanel = calculator.CalculateSandwichPanel(StabilityRestriction, profile, totalLoadD, isU, sandwichPanelData, withSandwich, 1);
                 // The restriction is reset before the outcome is checked, so a later call does not
                 // repeat the panel calculation even when it returns null.
-                StabilityRestriction = StabilityRestriction.NoRestriction;
+                StabilityRestriction = StabilityRestriction.Restrained;
 
                 if (exsistingLoadSandwichPanel != null)
                 {

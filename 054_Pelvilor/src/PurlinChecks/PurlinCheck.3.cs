@@ -136,10 +136,10 @@ namespace PurlinChecks
                         SingletonHolder071.Invoke(innerBucklingParams, new ProfileCheckCalculator3.BetaFireResistanceFunc(GetWebFactors));
 
                         double endBayResistance = 0.0;
-                        // When the panel does not restrain the purlin, the composite resistance is
-                        // used. Otherwise the stability resistance is used, which takes the
-                        // downward load with the uplift slot set to 0.
-                        if (purlinStability == StabilityRestriction.None)
+                        // A restrained purlin, and one on a sandwich panel (QLTBarg is then the
+                        // panel's stiffness), takes the composite resistance. Otherwise the stability
+                        // resistance is used, which takes the downward load with the uplift slot set to 0.
+                        if (purlinStability == StabilityRestriction.Restrained)
                             endBayResistance = calculator.CalculateCompositeResistance(profileB, endBucklingParams, downLoad, normalForce, myA, mzA, false, QLTBarg, true, endBayOverCapacity, ProfileCheckCalculator3.EndCondition.Reduced);
                         else
                             endBayResistance = ComputeSecondaryCheck(calculator, this.SpanData, profileB, downLoad, 0.0, downLateralLoad, false, equivalentBracingSpacing, SelfInstanceHolder005.Invoke(loadCase1), new double?());
@@ -157,7 +157,7 @@ namespace PurlinChecks
                             innerBayOverCapacity = true;
 
                         double innerBayResistance = 0.0;
-                        if (purlinStability == StabilityRestriction.None)
+                        if (purlinStability == StabilityRestriction.Restrained)
                             innerBayResistance = calculator.CalculateCompositeResistance(profileB, innerBucklingParams, downLoad, normalForce, myB, mzB, false, QLTBarg, false, innerBayOverCapacity, ProfileCheckCalculator3.EndCondition.Reduced);
                         else
                             innerBayResistance = ComputeGoverningCheck(calculator, this.SpanData, profileB, downLoad, 0.0, downLateralLoad, false, equivalentBracingSpacing, SelfInstanceHolder005.Invoke(loadCase1), new double?());
@@ -233,7 +233,7 @@ namespace PurlinChecks
                     double endBayUpResistance = 0.0;
                     // For uplift, gfl from the panel goes into the composite resistance, whereas
                     // the downward case passes QLTBarg.
-                    if (purlinStability == StabilityRestriction.None)
+                    if (purlinStability == StabilityRestriction.Restrained)
                         endBayUpResistance = calculator.CalculateCompositeResistance(profileB, endUpBucklingParams, upLoad, normalForce, myUpA, mzUpA, true, gfl, true, endBayOverCapacity, ProfileCheckCalculator3.EndCondition.Reduced);
                     else
                         endBayUpResistance = ComputeSecondaryCheck(calculator, this.SpanData, profileB, 0.0, upLoad, upLateralLoad, true, equivalentBracingSpacing, SelfInstanceHolder005.Invoke(loadCase1), new double?());
@@ -247,7 +247,7 @@ namespace PurlinChecks
                     ApplySandwichPanel(calculator, profileB, innerBayResult, this.SpanData.SandwichPanelDataPUR, this.SpanData.SandwichPanelDataMW, this.SpanData.BayLength, this.SpanData.CalculationSettings.Condition_ForSP, false, ref purlinStability, ref QLTBarg, ref gfl);
 
                     double innerBayUpResistance = 0.0;
-                    if (purlinStability == StabilityRestriction.None)
+                    if (purlinStability == StabilityRestriction.Restrained)
                         innerBayUpResistance = calculator.CalculateCompositeResistance(profileB, innerUpBucklingParams, upLoad, normalForce, myUpB, mzUpB, true, gfl, false, innerBayOverCapacity, ProfileCheckCalculator3.EndCondition.Reduced);
                     else
                         innerBayUpResistance = ComputeGoverningCheck(calculator, this.SpanData, profileB, 0.0, upLoad, upLateralLoad, true, equivalentBracingSpacing, SelfInstanceHolder005.Invoke(loadCase1), new double?());
