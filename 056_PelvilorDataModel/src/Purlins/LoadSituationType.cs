@@ -47,8 +47,6 @@ namespace Pelvilor.DataModel.Purlins
         PsiPlusWithPlus,
         CzechUls_G,
         CzechUls_NoWind,
-        D1,
-        D2,
         D2_D1,
         D3,
         D3_D1,

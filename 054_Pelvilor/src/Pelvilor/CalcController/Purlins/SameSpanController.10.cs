@@ -250,10 +250,10 @@ namespace Pelvilor.CalcController.Purlins
               double? maxDownloadReaction = null;
               NegativeDeflectionInfo negativeDeflection = null;
 
-              // Uplift-type situations (D1 and the combinations that include D1) read negative
-              // deflection and the uplift reaction. D2 reads the download reaction. Any other
+              // Uplift-type situations (WUPL and the combinations that include it) read negative
+              // deflection and the uplift reaction. UDP reads the download reaction. Any other
               // situation leaves both reactions null.
-              if (combi.Uls?.LoadSituation == LoadSituationType.D1
+              if (combi.Uls?.LoadSituation == LoadSituationType.WUPL
                 || combi.Uls?.LoadSituation == LoadSituationType.D2_D1
                 || combi.Uls?.LoadSituation == LoadSituationType.D3_D1
                 )
@@ -262,7 +262,7 @@ namespace Pelvilor.CalcController.Purlins
 
                 maxUpliftReaction = ReadFemValue(combi, modelCreator, i);
               }
-              else if (combi.Uls?.LoadSituation == LoadSituationType.D2)
+              else if (combi.Uls?.LoadSituation == LoadSituationType.UDP)
               {
                 maxDownloadReaction = ReadFemValue(combi, modelCreator, i);
               }
@@ -284,15 +284,15 @@ namespace Pelvilor.CalcController.Purlins
                 // Only these ULS or characteristic situations run a full check. Every other
                 // combination gets an empty ProfileResult. That empty result still goes into
                 // tripleDefCombCriticals and takes part in choosing the critical result.
-                if (combi.Uls?.LoadSituation == LoadSituationType.D1
-                    || combi.Uls?.LoadSituation == LoadSituationType.D2
+                if (combi.Uls?.LoadSituation == LoadSituationType.WUPL
+                    || combi.Uls?.LoadSituation == LoadSituationType.UDP
                     || combi.Uls?.LoadSituation == LoadSituationType.D2_D1
                     || combi.Uls?.LoadSituation == LoadSituationType.D3
                     || combi.Uls?.LoadSituation == LoadSituationType.D3_D1
                     || combi.Uls?.LoadSituation == LoadSituationType.D4
                     || combi.Char?.LoadSituation == LoadSituationType.D4
-                    || combi.Char?.LoadSituation == LoadSituationType.D1
-                    || combi.Char?.LoadSituation == LoadSituationType.D2
+                    || combi.Char?.LoadSituation == LoadSituationType.WUPL
+                    || combi.Char?.LoadSituation == LoadSituationType.UDP
                     )
                 {
                   // If GetMapLoad is true, the check runs on input parameters rebuilt for this
