@@ -144,7 +144,7 @@ namespace ZalveVan.Tests.Part054SameSpan
             var values = catalogue[Profile].Values;
             values[(int)ProfileChar.Rgy] = 0.085; values[(int)ProfileChar.WyEffC] = 4.8e-5; values[(int)ProfileChar.WyEffT] = 5.2e-5;
             values[(int)ProfileChar.Ifz_Z] = 1.5e-7; values[(int)ProfileChar.Rgfz_Z] = 0.02; values[(int)ProfileChar.Wfz1_Z] = 4e-6;
-            values[(int)ProfileChar.IyEff_D] = 5e-6; values[(int)ProfileChar.MzCapEff] = 3000;
+            values[(int)ProfileChar.IyEff_D] = 5e-6; values[(int)ProfileChar.MzCapEff] = 3000; values[(int)ProfileChar.Ifc] = 1.5e-7;
             catalogue.SetMaterial(3.5e8, 4.2e8);
         }
 
@@ -174,6 +174,27 @@ namespace ZalveVan.Tests.Part054SameSpan
             var composite = SigmaSpan(TalvedexSystem.ZSigmaMix, RoofType.RegularSlope).C4D;
             Assert.InRange(composite, 0.1, 1);
             Assert.Equal(composite, SigmaSpan(system, roof).C4D, 9);
+        }
+
+        /// <summary>
+        /// ZM (ElongationCalculator) reads the same restraint under two more names of other versions;
+        /// restrained, it takes the composite check too, below the interaction between struts of
+        /// the non-restrained purlin (the simple piece, steep roof).
+        /// </summary>
+        [Fact]
+        public void RestraintLowersTheZMPurlinsBendingCheck()
+        {
+            AddSectionValues();
+            double EndSpan(StabilityRestriction restraint)
+            {
+                var data = Data();
+                data.System = TalvedexSystem.ZM;
+                data.RoofType = RoofType.SteepSlope;
+                data.PurlinStability = restraint;
+                return ((SameSpanResultsHebSelsalix)new SameSpanController(CancellationToken.None, null, "").Calculate(data)).ProfileResultsEnd.Single(p => p.Profile == Profile).C4D;
+            }
+
+            Assert.InRange(EndSpan(StabilityRestriction.Restrained), 0.1, 0.9 * EndSpan(StabilityRestriction.NonRestrained));
         }
 
         [Fact]

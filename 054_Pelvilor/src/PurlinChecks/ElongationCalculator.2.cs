@@ -79,7 +79,7 @@ namespace PurlinChecks
             double sectionForcesMax1 = sectionForcesDown.Where(DelegateFilters.Instance.IsEndBayForce).Max(DelegateFilters.Instance.AbsMomentOfForce);
             double sectionForcesMaxEndBay = sectionForcesDown.Where(DelegateFilters.Instance.IsEndBayNotLapForce).Max(DelegateFilters.Instance.AbsMomentOfEndBayForce);
             double ratioPositive;
-            if (stability == StabilityRestriction.None)
+            if (stability == StabilityRestriction.Restrained)
             {
                 isCompressionFlangeRestrained = false;
                 // A normal force of exactly zero skips the capacity test and leaves the flange
@@ -113,7 +113,7 @@ namespace PurlinChecks
             double sectionForcesMax2 = sectionForcesDown.Where(DelegateFilters.Instance.IsNotEndBayForce).Max(DelegateFilters.Instance.AbsMomentOfNonEndBayForce);
             double sectionForcesMaxLap = sectionForcesDown.Where(DelegateFilters.Instance.IsNotEndBayAndLapForce).Max(DelegateFilters.Instance.AbsMomentOfLapForce);
             double ratioNegative;
-            if (stability == StabilityRestriction.None)
+            if (stability == StabilityRestriction.Restrained)
             {
                 isTensionFlangeRestrained = false;
                 // This is the same test as for the positive result, but it uses the moment at the
@@ -167,7 +167,7 @@ namespace PurlinChecks
             // upward checks use sandwichFactor2.
             ApplySandwichPanel(state.Section, profileChars, profileResult, SpanData.SandwichPanelDataPUR, SpanData.SandwichPanelDataMW, SpanData.BayLength, SpanData.CalculationSettings.Condition_ForSP, true, ref stability, ref sandwichFactor1, ref sandwichFactor2);
             double ratioPositiveUp;
-            if (stability == StabilityRestriction.None)
+            if (stability == StabilityRestriction.Restrained)
             {
                 // The fixed positions into sectionForcesUp (0, 4, and 5 and 6 later) assume
                 // BuildSectionForces returns at least seven entries in a stable order. A shorter
@@ -205,7 +205,7 @@ namespace PurlinChecks
             sandwichFactor2 = null;
             ApplySandwichPanel(state.Section, profileChars, profileResult2, SpanData.SandwichPanelDataPUR, SpanData.SandwichPanelDataMW, SpanData.BayLength, SpanData.CalculationSettings.Condition_ForSP, false, ref stability, ref sandwichFactor1, ref sandwichFactor2);
             double ratioNegativeUp;
-            if (stability == StabilityRestriction.None)
+            if (stability == StabilityRestriction.Restrained)
             {
                 // The reduced-end-condition case uses the larger of the moments at positions 5 and
                 // 6.

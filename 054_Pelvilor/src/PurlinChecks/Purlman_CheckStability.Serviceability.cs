@@ -118,7 +118,7 @@ namespace PurlinChecks
                 // Only NoDoublling computes the composite resistance here from the extracted
                 // moments. Any other stability state goes to the same-span maximum capacity, with
                 // the alternate variant for the end bay.
-                if (purlinStability == StabilityRestriction.None)
+                if (purlinStability == StabilityRestriction.Restrained)
                 {
                     // The flag computed earlier used the moment at position 4. Under NoDoublling
                     // it is recomputed from the largest end-bay moment outside the lap, and that
@@ -149,7 +149,7 @@ namespace PurlinChecks
                 double internalBayMz = downForces3D.Where(DelegateFilters.Instance.IsNotEndBayForce3DCheck).Max(DelegateFilters.Instance.AbsMzOfNotEndBayForce3D);
                 double internalBayLapMy = downForces3D.Where(DelegateFilters.Instance.IsNotEndBayAndLapForce3D).Max(DelegateFilters.Instance.AbsMyOfLapForce3D);
                 double internalBayCapacity;
-                if (purlinStability == StabilityRestriction.None)
+                if (purlinStability == StabilityRestriction.Restrained)
                 {
                     internalBayCapacityExceeded = false;
                     normalForce = SelfInstanceHolder005.Invoke(inputParams);
@@ -202,7 +202,7 @@ namespace PurlinChecks
                 upRestraint = null;
                 ApplySandwichPanel(state.Section, prChars, endBayResult, SpanData.SandwichPanelDataPUR, SpanData.SandwichPanelDataMW, SpanData.BayLength, SpanData.CalculationSettings.Condition_ForSP, true, ref purlinStability, ref downRestraint, ref upRestraint);
                 double endBayUpliftCapacity;
-                if (purlinStability == StabilityRestriction.None)
+                if (purlinStability == StabilityRestriction.Restrained)
                 {
                     // Moments are taken as absolute values, because uplift can reverse their sign.
                     double supportMy = Math.Abs(upliftForces3D[4].My);
@@ -238,7 +238,7 @@ namespace PurlinChecks
                 upRestraint = null;
                 ApplySandwichPanel(state.Section, prChars, internalBayResult, SpanData.SandwichPanelDataPUR, SpanData.SandwichPanelDataMW, SpanData.BayLength, SpanData.CalculationSettings.Condition_ForSP, false, ref purlinStability, ref downRestraint, ref upRestraint);
                 double internalBayUpliftCapacity;
-                if (purlinStability == StabilityRestriction.None)
+                if (purlinStability == StabilityRestriction.Restrained)
                 {
                     // The internal support moment is the larger of positions 5 and 6. My and Mz
                     // are maximised separately, so the two can come from different supports.
