@@ -116,6 +116,38 @@ namespace ZalveVan.Tests.Part054Trimmer
             Assert.Equal(300 - 1.5 * 600, input.DesignLoadUplift, 3);
         }
 
+        /// <summary>
+        /// A floor trimmer with the screen's floor defaults (dead 350 Pa, supplementary 150 Pa,
+        /// live load 5000 Pa) over a storage area: under the default floor combinations the live
+        /// load is the storage area's imposed case (ILe), both in the member's load cases and in
+        /// the checks' design load, where its psi0 of 1.0 makes 6.10a govern.
+        /// </summary>
+        [Fact]
+        public void AFloorsLiveLoadReachesTheChecksAsItsLoadingAreasImposedCase()
+        {
+            var data = Trimmer();
+            data.UniversalDataSystem = UniversalDataSystem.Floor;
+            data.LoadingArea = LoadingArea.StorageArea;
+            data.CombinationsAndLoadCases = Pelvilor.CalcController.Combinations.CombinationGenerator.InitCombinationsAndLoadCases(data.CountryCode, CombinationStructure.Floor);
+            data.Load.DeadLoad = 350;
+            data.Load.SupplementaryLoad = 150;
+            data.Load.ImposedLoad = 750;
+            data.Load.LiveLoad = 5000;
+            CalculationUniversalModuleData calculation;
+            using (var controller = new UniversalModuleController(CancellationToken.None, null, dir))
+            {
+                controller.SetServices(new UniversalModelStructuralModelBuilder(), new FemService(), new UniversalModelFemResultsService(), null);
+                var (checkResults, cumData) = controller.CalculateUM(data);
+                Assert.NotEmpty(((UniversalModuleResults)checkResults).LevelResults.Single().BeamChecks.Single().ProfileResult);
+                calculation = cumData;
+            }
+
+            var member = UniversalModuleController.GetAllResultsForLoadcases(data, data.Geometry.Members[0], calculation.PointsOnMember);
+            Assert.Contains(member.LoadCaseCombiResults, r => r.TypeOfLoadCase == TypeOfLoadCase.ILe);
+            var input = UniversalModuleController.GetInputParams(data, data.Geometry.Members[0], UniversalModuleController.GetCriticalCombinations(data));
+            Assert.Equal(1.35 * 500 + 1.5 * 1.0 * 5000, input.DesignLoadDownLoad, 2);
+        }
+
         [Fact]
         public void GreatBritainGetsNoFireCheckParameters()
         {

@@ -15,7 +15,6 @@ namespace Pelvilor.DataModel.Universal
         Delta,
         Gamma,
         Roof,
-        Full,
         Leeward,
         Windward,
         Both,

@@ -97,7 +97,7 @@ namespace Pelvilor.Universal.ViewModels
                 CombinationsAndLoadCases = CombinationGenerator.InitCombinationsAndLoadCases(countryCode, CombinationStructure.Floor);
             }
 
-            LoadingArea = LoadingArea.Full;
+            LoadingArea = LoadingArea.LivingArea;
             PointForces = new List<PointForce>();
 
             // With no template given, the default roof template is read from the folder of the

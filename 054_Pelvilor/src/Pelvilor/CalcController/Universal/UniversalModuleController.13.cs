@@ -161,8 +161,8 @@ namespace Pelvilor.CalcController.Universal
         /// </summary>
         private static double CalculateLoadEffect(UniversalData uni, ProfileChars profileChars, MemberData memberData, CombinationCritical critCombi)
         {
-            IDictionary<TypeOfLoadCase, double> dictQt1 = GetLoads(uni.UniversalDataSystem, uni.Load, uni.Load, uni.CountryCode);
-            IDictionary<TypeOfLoadCase, double> dictQt2 = GetLoads(uni.UniversalDataSystem, uni.Load, uni.Load2, uni.CountryCode);
+            IDictionary<TypeOfLoadCase, double> dictQt1 = GetLoads(uni.UniversalDataSystem, uni.Load, uni.Load, uni.CountryCode, uni.LoadingArea);
+            IDictionary<TypeOfLoadCase, double> dictQt2 = GetLoads(uni.UniversalDataSystem, uni.Load, uni.Load2, uni.CountryCode, uni.LoadingArea);
 
             if (dictQt1.ContainsKey(TypeOfLoadCase.Q_2a))
             {

@@ -19,9 +19,10 @@ namespace Pelvilor.CalcController.Universal
         /// <summary>
         /// Gathers the characteristic loads by case for the chosen system. Wind and snow data come
         /// from Load, while dead, supplementary, imposed and snow values come from Load2. A system
-        /// other than the three handled returns an empty dictionary.
+        /// other than the three handled returns an empty dictionary. A floor's live load goes under
+        /// the imposed case of its loading area, as GetLoadings keys it.
         /// </summary>
-        public static IDictionary<TypeOfLoadCase, double> GetLoads(UniversalDataSystem universalDataSystem, Load Load, Load Load2, CountryCode countryCode)
+        public static IDictionary<TypeOfLoadCase, double> GetLoads(UniversalDataSystem universalDataSystem, Load Load, Load Load2, CountryCode countryCode, LoadingArea loadingArea)
         {
             var e = new Dictionary<TypeOfLoadCase, double>();
 
@@ -88,7 +89,7 @@ namespace Pelvilor.CalcController.Universal
                         e.Add(TypeOfLoadCase.LiveLoad, Load2.ImposedLoad2);
                         break;
                     default://EC1 (and others)
-                        e.Add(TypeOfLoadCase.LiveLoad, Load2.ImposedLoad);
+                        e.Add(loadingArea == LoadingArea.StorageArea ? TypeOfLoadCase.ILe : loadingArea == LoadingArea.ShoppingArea ? TypeOfLoadCase.ILcd : TypeOfLoadCase.ILab, Load2.LiveLoad);
                         break;
                 }
             }
@@ -175,20 +176,20 @@ namespace Pelvilor.CalcController.Universal
                 actLoadingInputs.Add(TypeOfLoadCase.SelfWeightUnfav, 0);//unfavorable part of self weight, load is being set to 0
                 actLoadingInputs.Add(TypeOfLoadCase.AL, data.Load.SupplementaryLoad);
                 actLoadingInputs.Add(TypeOfLoadCase.SupplementaryLoad2, 0);//unfavorable part of supplementary load, load is being set to 0
-                // The SCIA live load case follows the loading area. An area not listed adds no
-                // live load case at all.
+                // The live load case follows the loading area (categories A/B, C/D, E). An area
+                // not listed adds no live load case at all.
                 switch (data.LoadingArea)
                 {
-                    case LoadingArea.Athena:
-                        actLoadingInputs.Add(TypeOfLoadCase.LiveLoadC, data.Load.LiveLoad);
+                    case LoadingArea.LivingArea:
+                        actLoadingInputs.Add(TypeOfLoadCase.ILab, data.Load.LiveLoad);
                         actLoadingInputs.Add(TypeOfLoadCase.LiveLoadCunfav, 0);
                         break;
-                    case LoadingArea.Gamma:
-                        actLoadingInputs.Add(TypeOfLoadCase.LiveLoadD, data.Load.LiveLoad);
+                    case LoadingArea.ShoppingArea:
+                        actLoadingInputs.Add(TypeOfLoadCase.ILcd, data.Load.LiveLoad);
                         actLoadingInputs.Add(TypeOfLoadCase.LiveLoadDunfav, 0);
                         break;
-                    case LoadingArea.Delta:
-                        actLoadingInputs.Add(TypeOfLoadCase.LiveLoadGrQ, data.Load.LiveLoad);
+                    case LoadingArea.StorageArea:
+                        actLoadingInputs.Add(TypeOfLoadCase.ILe, data.Load.LiveLoad);
                         actLoadingInputs.Add(TypeOfLoadCase.LiveLoadGrQUnfav, 0);
                         break;
                 }

@@ -48,8 +48,8 @@ namespace Pelvilor.CalcController.Universal
             // dictionaries, or the lookups below fail.
             BeamResults beamResults = new BeamResults {BeamId = mb.Id};
 
-            IDictionary<TypeOfLoadCase, double> loads1 = GetLoads(data.UniversalDataSystem, data.Load, data.Load, data.CountryCode);
-            IDictionary<TypeOfLoadCase, double> partialFactors1 = GetLoads(data.UniversalDataSystem, data.Load, data.Load2, data.CountryCode);
+            IDictionary<TypeOfLoadCase, double> loads1 = GetLoads(data.UniversalDataSystem, data.Load, data.Load, data.CountryCode, data.LoadingArea);
+            IDictionary<TypeOfLoadCase, double> partialFactors1 = GetLoads(data.UniversalDataSystem, data.Load, data.Load2, data.CountryCode, data.LoadingArea);
             IDictionary<TypeOfLoadCase, double> loads2 = GetLoadingsZ(data);
             IDictionary<TypeOfLoadCase, double> partialFactors2 = GetLoadingsZ(data);
 
