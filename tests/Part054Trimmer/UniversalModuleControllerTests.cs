@@ -148,6 +148,30 @@ namespace ZalveVan.Tests.Part054Trimmer
             Assert.Equal(1.35 * 500 + 1.5 * 1.0 * 5000, input.DesignLoadDownLoad, 2);
         }
 
+        /// <summary>
+        /// France's roof carries two imposed loads: the first under ILh, the second under ILe,
+        /// and under the default French roof combinations both act in the member's load cases
+        /// and in the checks' design load.
+        /// </summary>
+        [Fact]
+        public void AFrenchRoofCarriesBothImposedLoads()
+        {
+            var data = Trimmer();
+            data.CountryCode = CountryCode.FR;
+            data.CombinationsAndLoadCases = Pelvilor.CalcController.Combinations.CombinationGenerator.InitCombinationsAndLoadCases(data.CountryCode, CombinationStructure.Roof);
+            data.Load.DeadLoad = 300;
+            data.Load.ImposedLoad = 750;
+            data.Load.ImposedLoad2 = 1000;
+            var member = data.Geometry.Members[0];
+            var points = new Dictionary<int, List<MemberImportantPoint>> { [member.Id] = MemberDataHelper.GetMemberImportantPoints(data, member) };
+
+            var cases = UniversalModuleController.GetAllResultsForLoadcases(data, member, points).LoadCaseCombiResults.Select(r => r.TypeOfLoadCase);
+            Assert.Contains(TypeOfLoadCase.ILh, cases);
+            Assert.Contains(TypeOfLoadCase.ILe, cases);
+            var input = UniversalModuleController.GetInputParams(data, member, UniversalModuleController.GetCriticalCombinations(data));
+            Assert.Equal(0.8518518 * 1.35 * 300 + 1.5 * (750 + 1000), input.DesignLoadDownLoad, 2);
+        }
+
         [Fact]
         public void GreatBritainGetsNoFireCheckParameters()
         {

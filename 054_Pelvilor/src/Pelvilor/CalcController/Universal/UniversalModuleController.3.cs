@@ -35,11 +35,11 @@ namespace Pelvilor.CalcController.Universal
 
                 switch (countryCode)
                 {
-                    // France splits imposed load into a GrQ case and a second live load case.
-                    // Other countries get a single live load case.
+                    // France splits imposed load into two cases (ILh and ILe, as the purlin
+                    // controllers key a second imposed load). Other countries get a single case.
                     case CountryCode.FR:
-                        e.Add(TypeOfLoadCase.LiveLoadGrQ, Load2.ImposedLoad);
-                        e.Add(TypeOfLoadCase.LiveLoad, Load2.ImposedLoad2);
+                        e.Add(TypeOfLoadCase.ILh, Load2.ImposedLoad);
+                        e.Add(TypeOfLoadCase.ILe, Load2.ImposedLoad2);
                         break;
                     default://EC1 (and others)
                         e.Add(TypeOfLoadCase.ILh, Load2.ImposedLoad);
@@ -84,11 +84,7 @@ namespace Pelvilor.CalcController.Universal
 
                 switch (countryCode)
                 {
-                    case CountryCode.FR:
-                        e.Add(TypeOfLoadCase.LiveLoadGrQ, Load2.ImposedLoad);
-                        e.Add(TypeOfLoadCase.LiveLoad, Load2.ImposedLoad2);
-                        break;
-                    default://EC1 (and others)
+                    default://EC1 (France too: a floor's one live load, as GetLoadings keys it)
                         e.Add(loadingArea == LoadingArea.StorageArea ? TypeOfLoadCase.ILe : loadingArea == LoadingArea.ShoppingArea ? TypeOfLoadCase.ILcd : TypeOfLoadCase.ILab, Load2.LiveLoad);
                         break;
                 }
@@ -116,9 +112,9 @@ namespace Pelvilor.CalcController.Universal
                 switch (data.CountryCode)
                 {
                     case CountryCode.FR:                        
-                        actLoadingInputs.Add(TypeOfLoadCase.LiveLoadGrQ, data.Load.ImposedLoad);
+                        actLoadingInputs.Add(TypeOfLoadCase.ILh, data.Load.ImposedLoad);
                         actLoadingInputs.Add(TypeOfLoadCase.LiveLoadGrQUnfav, 0);//unfavorable part of GrQ load, load is being set to 0
-                        actLoadingInputs.Add(TypeOfLoadCase.LiveLoad, data.Load.ImposedLoad2);
+                        actLoadingInputs.Add(TypeOfLoadCase.ILe, data.Load.ImposedLoad2);
                         actLoadingInputs.Add(TypeOfLoadCase.LiveLoadUnfav2, 0);//unfavorable part of live load, load is being set to 0
                         break;
                     default://EC1 (and others)
