@@ -700,15 +700,15 @@ namespace Pelvilor.CalcController
         }
 
         /// <summary>
-        /// This is the score used to pick the governing download fire result. For standard
-        /// temperature-time it is the largest of 0, the resistance time divided by the achieved
+        /// This is the score used to pick the governing download fire result. For the critical
+        /// temperature method it is the largest of 0, the resistance time divided by the achieved
         /// download time, and C4D. For example, 30 over 60 gives 0.5, which loses to a C4D of 0.7.
         /// For other methods it is DownloadCheck, floored at 0.
         /// </summary>
         private static double CriticalTemperatureDownload(FireResistance fireResistance)
         {
             double crt = 0;
-            if (fireResistance.FireResistanceMethod == Pelvilor.DataModel.FireResistanceMethod.StandardTemperatureTime)
+            if (fireResistance.FireResistanceMethod == Pelvilor.DataModel.FireResistanceMethod.CriticalTemperature)
             {
                 double resTime = fireResistance.FireResistanceType.GetResistanceTime();
                 double crtEn = 0;
@@ -746,15 +746,15 @@ namespace Pelvilor.CalcController
         }
 
         /// <summary>
-        /// This is the score used to pick the governing uplift fire result. For standard
-        /// temperature-time it is the largest of 0, the resistance time divided by the achieved
+        /// This is the score used to pick the governing uplift fire result. For the critical
+        /// temperature method it is the largest of 0, the resistance time divided by the achieved
         /// uplift time, and C4U. For example, 60 over 45 gives about 1.33. For other methods it is
         /// UpliftCheck, floored at 0.
         /// </summary>
         private static double CriticalTemperatureUplift(FireResistance fireResistance)
         {
             double crt = 0;
-            if (fireResistance.FireResistanceMethod == Pelvilor.DataModel.FireResistanceMethod.StandardTemperatureTime)
+            if (fireResistance.FireResistanceMethod == Pelvilor.DataModel.FireResistanceMethod.CriticalTemperature)
             {
                 double resTime = fireResistance.FireResistanceType.GetResistanceTime();
                 double crtEn = 0;
