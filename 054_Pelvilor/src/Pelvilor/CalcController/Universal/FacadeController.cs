@@ -438,9 +438,9 @@ namespace Pelvilor.CalcController.Universal
                 // resistance.
                 results[l].SetResultsTo(0);
                 results[l].FireResistance = fireResistances[l];
-                // The simplified method keeps the normal check results and takes only C4U from the
+                // The critical-temperature method keeps the normal check results and takes only C4U from the
                 // fire results. Both C4 values are 0 for an unconnected flange.
-                if (data.FireResistanceData.FireResistanceMethod == FireResistanceMethod.Simplified)
+                if (data.FireResistanceData.FireResistanceMethod == FireResistanceMethod.CriticalTemperature)
                 {
                     results[l].FireResistance.ProfileResult = normalResults[l];
                     if (data.FlangeType == FlangeType.None)

@@ -40,9 +40,9 @@ public partial class UniversalModuleController : CalculationController
 			// member.
 			profileResults[i].SetResultsTo(0.0);
 			profileResults[i].FireResistance = array2[i];
-			if (universalData.FireResistanceData.FireResistanceMethod == FireResistanceMethod.Simple)
+			if (universalData.FireResistanceData.FireResistanceMethod == FireResistanceMethod.CriticalTemperature)
 			{
-				// Simple method: keep the ambient check results but take C4U from the fire
+				// Critical-temperature method: keep the ambient check results but take C4U from the fire
 				// calculation and drop C4D.
 				profileResults[i].FireResistance.ProfileResult = array[i];
 				profileResults[i].FireResistance.ProfileResult.C4D = 0.0;
@@ -75,7 +75,7 @@ public partial class UniversalModuleController : CalculationController
 		// The values are combined with Math.Max against what is already stored, so repeated calls
 		// keep the governing value across sections. profileResults[0].FireResistance must already
 		// be set.
-		if (universalData.FireResistanceData.FireResistanceMethod == FireResistanceMethod.Simple)
+		if (universalData.FireResistanceData.FireResistanceMethod == FireResistanceMethod.CriticalTemperature)
 		{
 			profileResults[0].FireResistance.ProfileResult.C4D = 0.0;
 			profileResults[0].FireResistance.ProfileResult.C4U = Math.Max(profileResults[0].FireResistance.ProfileResult.C4U, array3[0].C4U);

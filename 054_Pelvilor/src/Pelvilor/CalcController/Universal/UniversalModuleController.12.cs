@@ -145,14 +145,14 @@ namespace Pelvilor.CalcController.Universal
         }
 
         /// <summary>
-        /// Fire ratio for downward load. With the time method it is the largest of 0, the required
+        /// Fire ratio for downward load. With the critical-temperature method it is the largest of 0, the required
         /// resistance time divided by the downward time, and the profile C4D value. For example, a
         /// resistance time of 30 and FR_timeDownLoad of 60 gives 0.5.
         /// </summary>
         private static double GetFireDownLoadCheck(FireResistance fireResistance)
         {
             double check = 0;
-            if (fireResistance.FireResistanceMethod == FireResistanceMethod.Time)
+            if (fireResistance.FireResistanceMethod == FireResistanceMethod.CriticalTemperature)
             {
                 double resistanceTime = FireResistanceDataExtensions.GetResistanceTime(fireResistance.FireResistanceType);
                 double timeCheck = 0;
@@ -182,7 +182,7 @@ namespace Pelvilor.CalcController.Universal
             }
             else
             {
-                // Without the time method the profile uplift check is returned, floored at 0.
+                // Without the critical-temperature method the profile uplift check is returned, floored at 0.
                 check = Math.Max(check, fireResistance.ProfileResult.UpliftCheck);
             }
 
@@ -196,7 +196,7 @@ namespace Pelvilor.CalcController.Universal
         private static double GetFireUpliftCheck(FireResistance fireResistance)
         {
             double check = 0;
-            if (fireResistance.FireResistanceMethod == FireResistanceMethod.Time)
+            if (fireResistance.FireResistanceMethod == FireResistanceMethod.CriticalTemperature)
             {
                 double resistanceTime = FireResistanceDataExtensions.GetResistanceTime(fireResistance.FireResistanceType);
                 double timeCheck = 0;
