@@ -89,6 +89,9 @@ namespace ZalveVan.Tests.Part054Trimmer
             Assert.Equal(11, selfWeight.Results.Max(s => Math.Abs(s.My)), 6);
             Assert.Equal(11, selfWeight.Rz1, 6);
             Assert.Equal(11, selfWeight.Rz2, 6);
+            // The export's per-member results carry the profile's weight under the self-weight case.
+            var exported = UniversalModuleController.GetAllResultsForLoadcases(calculation.Data, calculation.Data.Geometry.Members[0], calculation.PointsOnMember, 5.5);
+            Assert.Equal(11, exported.LoadCaseCombiResults.Single(r => r.TypeOfLoadCase == TypeOfLoadCase.SW).Rz1, 6);
         }
 
         /// <summary>

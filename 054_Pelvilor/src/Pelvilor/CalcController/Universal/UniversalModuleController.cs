@@ -57,10 +57,10 @@ namespace Pelvilor.CalcController.Universal
             {
                 // A given profile weight replaces the stored self-weight and is doubled for a
                 // double profile, e.g. 0.15 becomes 0.30.
-                loads1[TypeOfLoadCase.LC_Profile] = (double) profileWeight;
+                loads1[TypeOfLoadCase.SW] = (double) profileWeight;
                 if (mb.DoubleProfile)
                 {
-                    loads1[TypeOfLoadCase.LC_Profile] *= 2;
+                    loads1[TypeOfLoadCase.SW] *= 2;
                 }
             }
 
@@ -109,7 +109,7 @@ namespace Pelvilor.CalcController.Universal
                 // Self-weight acts on the whole member (0 to 1) and ignores load widths. A zero
                 // weight leaves the case with no results and no reactions set, because this branch
                 // never reaches BuildSectionForces.
-                if (loadType.Key == TypeOfLoadCase.LC_Profile)
+                if (loadType.Key == TypeOfLoadCase.SW)
                 {
                     if (!loadType.Value.IsZero(1e-9))
                     {
