@@ -116,7 +116,6 @@ namespace Pelvilor.DataModel
         LC_Horizontal_Load,
         LC_Pressure_Load,
         LC_Prestress_Load,
-        LC_Profile,
         LC_Service,
         LiveLoad,
         LiveLoadC,
