@@ -17,12 +17,6 @@ namespace Pelvilor.DataModel.Universal
         Roof,
         Leeward,
         Windward,
-        Both,
-        Green,
-        Blue,
-        Red,
-        A,
-        B,
-        C
+        Both
     }
 }

@@ -38,12 +38,6 @@ namespace Pelvilor.DataModel.Universal
         Israel,
         USA,
         Norm,
-        ClimaLoad,
-        HullDesign,
-        SumDesign,
-        Z_Steel,
-        Default,
-        Wood,
         EuroCode,
         Legacy
     }

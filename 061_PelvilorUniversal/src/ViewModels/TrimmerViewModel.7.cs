@@ -60,7 +60,7 @@ namespace Pelvilor.Universal.ViewModels
                     // new system needs a new code and block here and in the template.
                     switch (model.UniversalDataSystem)
                     {
-                        case UniversalDataSystem.SumDesign:
+                        case UniversalDataSystem.Roof:
                             worksheetEnter.SetNumber(15, 4, 0);
                             // Surface loads are stored in SI units in the model and converted for
                             // the sheet with ConvertFromSi4. Column 5 holds the first load set and
@@ -99,7 +99,7 @@ namespace Pelvilor.Universal.ViewModels
 
                             break;
 
-                        case UniversalDataSystem.ClimaLoad:
+                        case UniversalDataSystem.Wall:
                             worksheetEnter.SetNumber(15, 4, 1); //zvoleno zatížení climaload
                             worksheetEnter.SetNumber(9, 12, tmp.surfaceLoadConv.ConvertFromSi4(model.Load.WindPressure));
                             worksheetEnter.SetNumber(10, 12, tmp.surfaceLoadConv.ConvertFromSi4(model.Load.WindUplift));
@@ -110,26 +110,26 @@ namespace Pelvilor.Universal.ViewModels
                             }
                             break;
 
-                        case UniversalDataSystem.HullDesign:
+                        case UniversalDataSystem.Floor:
 
                             worksheetEnter.SetNumber(15, 4, 2); //zvoleno hull zatížení
                             worksheetEnter.SetNumber(6, 19, tmp.surfaceLoadConv.ConvertFromSi4(model.Load.DeadLoad)); // zatížení
                             worksheetEnter.SetNumber(7, 19, tmp.surfaceLoadConv.ConvertFromSi4(model.Load.SupplementaryLoad));
                             worksheetEnter.SetNumber(9, 19, tmp.surfaceLoadConv.ConvertFromSi4(model.Load.LiveLoad));
 
-                            // The loading area is written as 0 for green, 1 for blue and 2 for
-                            // red. Any other value leaves (10,19) as it was in the template.
+                            // The loading area is written as 0 for living, 1 for shopping and 2 for
+                            // storage areas. Any other value leaves (10,19) as it was in the template.
                             switch (model.LoadingArea)
                             {
-                                case LoadingArea.Green:
+                                case LoadingArea.LivingArea:
                                     worksheetEnter.SetNumber(10, 19, 0);
                                     break;
 
-                                case LoadingArea.Blue:
+                                case LoadingArea.ShoppingArea:
                                     worksheetEnter.SetNumber(10, 19, 1);
                                     break;
 
-                                case LoadingArea.Red:
+                                case LoadingArea.StorageArea:
                                     worksheetEnter.SetNumber(10, 19, 2);
                                     break;
                             }
@@ -370,11 +370,11 @@ namespace Pelvilor.Universal.ViewModels
                             worksheetEnter.SetNumber(8 + i, 82, testResult.maxMyU / 1000);
                             worksheetEnter.SetNumber(8 + i, 83, testResult.maxVzU / 1000);
 
-                            // Wall forces are written only for ClimaLoad. Each list fills at most
+                            // Wall forces are written only for walls. Each list fills at most
                             // the rows from 15 + i * 9, so a list longer than nine entries spills
                             // into the next member's block. Lcrz from all four lists shares column
                             // 31, so the last list written wins.
-                            if (model.UniversalDataSystem == UniversalDataSystem.ClimaLoad)
+                            if (model.UniversalDataSystem == UniversalDataSystem.Wall)
                             {
                                 for (int j = 0; j < testResult.ExtremesWallForces.DownLoadForces.Count; j++)
                                 {
@@ -680,9 +680,9 @@ namespace Pelvilor.Universal.ViewModels
                                         var lcResults = allResults.Find(x => x.BeamId == anchorage.MemberData.Id);
                                         var lcResult = GetLoadCaseResults(lcResults, TypeOfLoadCase.VyzivaHG);
                                         double reaction = UniversalModuleController.GetReactionInCrossPoint(m1, anchorage.MemberData, lcResult.Rz1, lcResult.Rz2);
-                                        // For ClimaLoad the dead-load and transfer reactions are
+                                        // For a wall the dead-load and transfer reactions are
                                         // written as 0.
-                                        if (model.UniversalDataSystem == UniversalDataSystem.ClimaLoad)
+                                        if (model.UniversalDataSystem == UniversalDataSystem.Wall)
                                         {
                                             reaction = 0;
                                         }
@@ -702,7 +702,7 @@ namespace Pelvilor.Universal.ViewModels
                                             }
                                         }
 
-                                        if (model.UniversalDataSystem == UniversalDataSystem.ClimaLoad)
+                                        if (model.UniversalDataSystem == UniversalDataSystem.Wall)
                                         {
                                             reaction = 0;
                                         }

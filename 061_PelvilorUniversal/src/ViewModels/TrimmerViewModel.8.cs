@@ -40,7 +40,7 @@ namespace Pelvilor.Universal.ViewModels
             bool userCombinations = data.CombinationsAndLoadCases.UserCombinations;
             switch (data.UniversalDataSystem)
             {
-                case UniversalDataSystem.Default:
+                case UniversalDataSystem.Roof:
                     sheetKombinace.SetNumber(5, 42, Math.Abs(data.Load.DeadLoad / 1000.0));
                     sheetKombinace.SetNumber(7, 42, Math.Abs(data.Load.SupplementaryLoad / 1000.0));
                     sheetKombinace.SetNumber(8, 42, Math.Abs(data.Load.ImposedLoad / 1000.0));
@@ -59,25 +59,25 @@ namespace Pelvilor.Universal.ViewModels
                     sheetKombinace.SetNumber(16, 42, Math.Abs(data.Load.WindPressure / 1000.0));
                     sheetKombinace.SetNumber(18, 42, Math.Abs(data.Load.WindUplift / 1000.0));
                     break;
-                case UniversalDataSystem.Z_Steel:
+                case UniversalDataSystem.Wall:
                     sheetKombinace.SetNumber(6, 42, Math.Abs(data.Load.CladdingWeight / 1000.0));
                     sheetKombinace.SetNumber(17, 42, Math.Abs(data.Load.WindPressure / 1000.0));
                     sheetKombinace.SetNumber(19, 42, Math.Abs(data.Load.WindUplift / 1000.0));
                     break;
-                case UniversalDataSystem.Wood:
+                case UniversalDataSystem.Floor:
                     sheetKombinace.SetNumber(5, 42, Math.Abs(data.Load.DeadLoad / 1000.0));
                     sheetKombinace.SetNumber(7, 42, Math.Abs(data.Load.SupplementaryLoad / 1000.0));
                     // Live load takes row 9, 10 or 11 by loading area; any other area writes no
                     // live load.
                     switch (data.LoadingArea)
                     {
-                        case DataModel.Universal.LoadingArea.A:
+                        case DataModel.Universal.LoadingArea.LivingArea:
                             sheetKombinace.SetNumber(9, 42, Math.Abs(data.Load.LiveLoad / 1000.0));
                             break;
-                        case DataModel.Universal.LoadingArea.B:
+                        case DataModel.Universal.LoadingArea.ShoppingArea:
                             sheetKombinace.SetNumber(10, 42, Math.Abs(data.Load.LiveLoad / 1000.0));
                             break;
-                        case DataModel.Universal.LoadingArea.C:
+                        case DataModel.Universal.LoadingArea.StorageArea:
                             sheetKombinace.SetNumber(11, 42, Math.Abs(data.Load.LiveLoad / 1000.0));
                             break;
                     }
@@ -88,9 +88,9 @@ namespace Pelvilor.Universal.ViewModels
             {
                 CombinationCritical combination = basicCombinations[i];
                 IDictionary<TypeOfLoadCase, double> sourceLoads = loads;
-                // Z_Steel combinations are evaluated against loadsZ and every other system against
+                // Wall combinations are evaluated against loadsZ and every other system against
                 // loads; this choice repeats in each group below.
-                if (data.UniversalDataSystem == UniversalDataSystem.Z_Steel)
+                if (data.UniversalDataSystem == UniversalDataSystem.Wall)
                 {
                     sourceLoads = loadsZ;
                 }
@@ -119,7 +119,7 @@ namespace Pelvilor.Universal.ViewModels
             for (int j = 0; j < accidentalCombinations.Count; j++)
             {
                 CombinationCritical combination2 = accidentalCombinations[j];
-                if (data.UniversalDataSystem == UniversalDataSystem.Z_Steel)
+                if (data.UniversalDataSystem == UniversalDataSystem.Wall)
                 {
                     (double capacityAndStability, _, double deformation, _) = CombiProvider.EvaluateNew(loadsZ, new List<CombinationCritical> { combination2 });
                     sheetKombinace.SetValue(19 + MoveAccId(j, combination2, userCombinations), 5, combination2.Description);
@@ -140,7 +140,7 @@ namespace Pelvilor.Universal.ViewModels
             for (int k = 0; k < rareCombinations.Count; k++)
             {
                 CombinationCritical combination3 = rareCombinations[k];
-                if (data.UniversalDataSystem == UniversalDataSystem.Z_Steel)
+                if (data.UniversalDataSystem == UniversalDataSystem.Wall)
                 {
                     (double capacityAndStability, _, double deformation, _) = CombiProvider.EvaluateNew(loadsZ, new List<CombinationCritical> { combination3 });
                     sheetKombinace.SetValue(26 + MoveAccId(k, combination3, userCombinations), 5, combination3.Description);
@@ -157,7 +157,7 @@ namespace Pelvilor.Universal.ViewModels
             }
             sheetKombinace.ClearContent(38, 3, 44, 6);
             sheetKombinace.ClearContent(38, 9, 44, 9);
-            // Frequent downward combinations are always evaluated with loads, even for Z_Steel,
+            // Frequent downward combinations are always evaluated with loads, even for walls,
             // unlike every other group.
             List<CombinationCritical> frequentDownCombinations = combinations.Where((CombinationCritical c) => c.CombinationFormula == CombinationFormula.Frequent && c.DeflectionDirection == DeflectionDirection.Downwards).ToList();
             for (int l = 0; l < frequentDownCombinations.Count; l++)
@@ -175,7 +175,7 @@ namespace Pelvilor.Universal.ViewModels
             {
                 CombinationCritical combination5 = frequentUpCombinations[m];
                 IDictionary<TypeOfLoadCase, double> sourceLoads2 = loads;
-                if (data.UniversalDataSystem == UniversalDataSystem.Z_Steel)
+                if (data.UniversalDataSystem == UniversalDataSystem.Wall)
                 {
                     sourceLoads2 = loadsZ;
                 }
@@ -198,7 +198,7 @@ namespace Pelvilor.Universal.ViewModels
                 {
                     CombinationCritical fireCombination = combisFireMom[n];
                     IDictionary<TypeOfLoadCase, double> sourceLoads3 = loads;
-                    if (data.UniversalDataSystem == UniversalDataSystem.Z_Steel)
+                    if (data.UniversalDataSystem == UniversalDataSystem.Wall)
                     {
                         sourceLoads3 = loadsZ;
                     }
@@ -226,7 +226,7 @@ namespace Pelvilor.Universal.ViewModels
             {
                 CombinationCritical combination6 = seismicCombinations[s];
                 IDictionary<TypeOfLoadCase, double> sourceLoads4 = loads;
-                if (data.UniversalDataSystem == UniversalDataSystem.Z_Steel)
+                if (data.UniversalDataSystem == UniversalDataSystem.Wall)
                 {
                     sourceLoads4 = loadsZ;
                 }
@@ -266,9 +266,9 @@ namespace Pelvilor.Universal.ViewModels
                     }
                 }
             }
-            // Only SVN with the Default system passes the two flags as 1 or 0; every other case
+            // Only SVN with the roof system passes the two flags as 1 or 0; every other case
             // writes 0 to both. The altitude is written in both branches whenever SnowData exists.
-            if (data.CountryCode == CountryCode.SVN && data.UniversalDataSystem == UniversalDataSystem.Default)
+            if (data.CountryCode == CountryCode.SVN && data.UniversalDataSystem == UniversalDataSystem.Roof)
             {
                 sheetKombinace.SetNumber(3, 52, (double)(data.CombinationsAndLoadCases.OneRoofBuilding_SK ? 1 : 0));
                 sheetKombinace.SetNumber(4, 52, (double)(data.CombinationsAndLoadCases.Psi1AndPsi2_SK ? 1 : 0));
@@ -340,13 +340,13 @@ namespace Pelvilor.Universal.ViewModels
         }
 
         /// <summary>
-        /// Snow inputs are shown only for the Default system outside DNK.
+        /// Snow inputs are shown only for the roof system outside DNK.
         /// </summary>
         public bool SnowDataVisible
         {
             get
             {
-                if (UniversalDataSystem == UniversalDataSystem.Default && base.CountryCode != CountryCode.DK)
+                if (UniversalDataSystem == UniversalDataSystem.Roof && base.CountryCode != CountryCode.DK)
                 {
                     return true;
                 }
@@ -355,14 +355,14 @@ namespace Pelvilor.Universal.ViewModels
         }
 
         /// <summary>
-        /// The second deflection limit is shown only for the Default system in DNK, the reverse of
+        /// The second deflection limit is shown only for the roof system in DNK, the reverse of
         /// the snow inputs.
         /// </summary>
         public bool DeflectionLimit2Visible
         {
             get
             {
-                if (UniversalDataSystem == UniversalDataSystem.Default && base.CountryCode == CountryCode.DK)
+                if (UniversalDataSystem == UniversalDataSystem.Roof && base.CountryCode == CountryCode.DK)
                 {
                     return true;
                 }
