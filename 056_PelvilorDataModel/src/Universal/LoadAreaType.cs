@@ -5,9 +5,6 @@ namespace Pelvilor.DataModel.Universal
         /// <summary>
         /// ZeroValue is 0 and is the default value.
         /// </summary>
-        ZeroValue = 0, Load1 = 1, Load2 = 2,
-        Green,
-        Blue,
-        Red
+        ZeroValue = 0, Load1 = 1, Load2 = 2
     }
 }

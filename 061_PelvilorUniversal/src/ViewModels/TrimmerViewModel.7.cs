@@ -276,15 +276,15 @@ namespace Pelvilor.Universal.ViewModels
                                 var pomer = lzLeft.Distance * MemberDataHelper.GetLeftLoadWidth(model, m1, lzLeft);
                                 switch (LoadAreasCenterTestProvider.GetLoadAreaType(model.LoadAreas, model.Geometry.Width, model.Geometry.Length, p1, p2, pomer, true))
                                 {
-                                    case LoadAreaType.Green:
+                                    case LoadAreaType.ZeroValue:
                                         worksheetEnter.SetNumber(8 + i, 25, 0);
                                         break;
 
-                                    case LoadAreaType.Blue:
+                                    case LoadAreaType.Load1:
                                         worksheetEnter.SetNumber(8 + i, 25, 1);
                                         break;
 
-                                    case LoadAreaType.Red:
+                                    case LoadAreaType.Load2:
                                         worksheetEnter.SetNumber(8 + i, 25, 2);
                                         break;
                                 }
@@ -299,15 +299,15 @@ namespace Pelvilor.Universal.ViewModels
                                 worksheetEnter.SetNumber(8 + i, 26, pomer);
                                 switch (LoadAreasCenterTestProvider.GetLoadAreaType(model.LoadAreas, model.Geometry.Width, model.Geometry.Length, p1, p2, pomer, false))
                                 {
-                                    case LoadAreaType.Green:
+                                    case LoadAreaType.ZeroValue:
                                         worksheetEnter.SetNumber(8 + i, 27, 0);
                                         break;
 
-                                    case LoadAreaType.Blue:
+                                    case LoadAreaType.Load1:
                                         worksheetEnter.SetNumber(8 + i, 27, 1);
                                         break;
 
-                                    case LoadAreaType.Red:
+                                    case LoadAreaType.Load2:
                                         worksheetEnter.SetNumber(8 + i, 27, 2);
                                         break;
                                 }
@@ -545,15 +545,15 @@ namespace Pelvilor.Universal.ViewModels
                                     var pomer = zone.Distance * MemberDataHelper.GetLeftLoadWidth(model, m1, zone);
                                     switch (LoadAreasCenterTestProvider.GetLoadAreaType(model.LoadAreas, model.Geometry.Width, model.Geometry.Length, p1, p2, pomer, true))
                                     {
-                                        case LoadAreaType.Green:
+                                        case LoadAreaType.ZeroValue:
                                             worksheetEnter.SetNumber(32 + i * 7 + secondCounter, 42, 0);
                                             break;
 
-                                        case LoadAreaType.Blue:
+                                        case LoadAreaType.Load1:
                                             worksheetEnter.SetNumber(32 + i * 7 + secondCounter, 42, 1);
                                             break;
 
-                                        case LoadAreaType.Red:
+                                        case LoadAreaType.Load2:
                                             worksheetEnter.SetNumber(32 + i * 7 + secondCounter, 42, 2);
                                             break;
                                     }
@@ -587,15 +587,15 @@ namespace Pelvilor.Universal.ViewModels
                                     var pomer = zone.Distance * MemberDataHelper.GetRightLoadWidth(model, m1, zone);
                                     switch (LoadAreasCenterTestProvider.GetLoadAreaType(model.LoadAreas, model.Geometry.Width, model.Geometry.Length, p1, p2, pomer, false))
                                     {
-                                        case LoadAreaType.Green:
+                                        case LoadAreaType.ZeroValue:
                                             worksheetEnter.SetNumber(32 + i * 7 + secondCounter, 44, 0);
                                             break;
 
-                                        case LoadAreaType.Blue:
+                                        case LoadAreaType.Load1:
                                             worksheetEnter.SetNumber(32 + i * 7 + secondCounter, 44, 1);
                                             break;
 
-                                        case LoadAreaType.Red:
+                                        case LoadAreaType.Load2:
                                             worksheetEnter.SetNumber(32 + i * 7 + secondCounter, 44, 2);
                                             break;
                                     }
