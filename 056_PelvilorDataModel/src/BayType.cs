@@ -18,7 +18,7 @@ namespace Pelvilor.DataModel
         Butt,
         Scada,
         ColumnStandard,
-        Whole,
-        EX1
+        Whole
+
     }
 }

@@ -1,11 +1,14 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Linq.Expressions;
 using System.Reflection;
 using System.Windows;
 using System.Windows.Input;
 using Expression = System.Linq.Expressions.Expression;
+using CI;
 using Pelvilor.CalcController;
+using Pelvilor.CalcController.Purlins;
 using Pelvilor.CalcController.Results;
 using Pelvilor.Common;
 using Pelvilor.Common.Scene;
@@ -93,7 +96,22 @@ namespace Pelvilor.Purlins.ViewModels
         public WindLoad WindLoad { get => windLoad; set => Set(ref windLoad, value); }
         public Struts Struts { get => struts; set => Set(ref struts, value); }
         public LoadViewModel LoadViewModel { get => loadViewModel; set => Set(ref loadViewModel, value); }
-        public ICheckResults CheckResults { get => checkResults; set => Set(ref checkResults, value); }
+        /// <summary>
+        /// The check results. Setting them hands the selected profile result on to the report and
+        /// the export (GetDesignViewModel): this screen has no results view to pick one, so it is the
+        /// results views' default pick, the lightest profile that passes, else the closest to passing.
+        /// </summary>
+        public ICheckResults CheckResults
+        {
+            get => checkResults;
+            set
+            {
+                Set(ref checkResults, value);
+                var profiles = (value as SameSpanResultsSleevedButt)?.ProfileResults;
+                var selected = profiles?.Where(r => r.Status).MinByOrDefault(r => r.UnitWeight) ?? profiles?.MinByOrDefault(r => r.Check);
+                selectedResultsProvider.GetBayResult = bay => selected;
+            }
+        }
         public EavesCalculationSettings CalculationSettings { get => calculationSettings; set => Set(ref calculationSettings, value); }
         public WallCladdingType WallCladdingType { get => wallCladdingType; set => Set(ref wallCladdingType, value); }
         private Visibility isSnowDriftsVisibilityMember;

@@ -571,7 +571,7 @@ namespace Pelvilor.Purlins.ViewModels
 			EavesPurlinReport downloadHelper = new EavesPurlinReport(mainTabsHref, this.GetReportCulture());
 			// The cast gives null when the bay result is not a ProfileResult, and that null is
 			// passed to the report.
-			var profileResult = this.GetDesignViewModel().GetBayResult?.Invoke(BayType.EX1) as ProfileResult;
+			var profileResult = this.GetDesignViewModel().GetBayResult(BayType.Inner) as ProfileResult;
 			IProjectItem projItem = GetProjectItem();
 			EavesData model = this.GetModel();
 			var userInfo = projItem.GetUserInfo();
