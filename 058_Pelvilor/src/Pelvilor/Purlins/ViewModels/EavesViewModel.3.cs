@@ -45,7 +45,7 @@ namespace Pelvilor.Purlins.ViewModels
 				// Accepting the dialog drops the current results and hides the systemization,
 				// since they were computed with the old combination settings.
 				Systemization = Visibility.Collapsed;
-				Results = null;
+				CheckResults = null;
 				// The altitude restored at line 50 is overwritten here by the dialog value, so
 				// after OK the dialog's altitude is the one kept.
 				SnowData.Altitude = loadCaseSettings.Altitude;
@@ -327,7 +327,7 @@ namespace Pelvilor.Purlins.ViewModels
 				CalculationSettings.C3i = eavesOptions2.C3;
 				CalculationSettings.AlphaZg = eavesOptions2.AlphaZg;
 				CalculationSettings.CheckedConditions = eavesOptions2.CheckedConditions;
-				Results = null;
+				CheckResults = null;
 				Systemization = Visibility.Collapsed;
 			}
 		}
@@ -338,7 +338,7 @@ namespace Pelvilor.Purlins.ViewModels
 		/// </summary>
 		public override void SetResults(ICheckResults results)
 		{
-			Results = results;
+			CheckResults = results;
 			Systemization = Visibility.Visible;
 		}
 
