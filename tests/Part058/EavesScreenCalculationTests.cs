@@ -1,13 +1,21 @@
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
 using System.Linq;
+using System.Text;
 using System.Threading;
+using CI;
+using Instances;
 using Pelvilor.CalcController.Checks;
 using Pelvilor.CalcController.Combinations;
 using Pelvilor.CalcController.Purlins;
+using Pelvilor.Common.Profiles;
 using Pelvilor.DataModel;
 using Pelvilor.DataModel.Profiles;
 using Pelvilor.DataModel.Purlins;
 using Pelvilor.DataModel.Snow;
 using Xunit;
+using Report = Pelvilor.Common.Report.ReportBuilderBase.CriticalCombinationsReport;
 using static ZalveVan.Tests.Part054Cantilever.EavesControllerTests;
 
 namespace ZalveVan.Tests.Part058
@@ -118,6 +126,42 @@ namespace ZalveVan.Tests.Part058
             var fire = EavesController.GetCriticalCombinations(ScreenData()).Where(p => p.Item1.LoadSituation.IsFire()).ToList();
             Assert.NotEmpty(fire);
             Assert.All(fire, p => Assert.Equal(CombinationCategory.FireResistanceEqStrength, p.Item1.Category));
+        }
+
+        [Fact]
+        public void TheBriefReportTakesTheProfileTheScreenHandsOnWithTheCombinationsThatGovernIt()
+        {
+            var profiles = ProfilesE.GetInstance(CountryCode.Cz);
+            profiles.Clear();
+            profiles.SetMaterial(3.5e8, 4.2e8);
+            profiles["E200/2.0"] = Profile("E200/2.0", 1);
+            profiles["E200/3.0"] = Profile("E200/3.0", 1.5);
+            var data = ScreenData(SameSpanCombinations());
+            var results = (SameSpanResultsSleevedButt)new EavesCheckService().DoCheck(data, null, ".", CancellationToken.None, null);
+
+            // What the screen's CheckResults hands on to the report: the lightest passing profile,
+            // else the closest to passing.
+            var selected = results.ProfileResults.Where(r => r.Status).MinByOrDefault(r => r.UnitWeight) ?? results.ProfileResults.MinByOrDefault(r => r.Check);
+
+            // BuildReport's chapters over that result (its pictures and converted value cells are WPF).
+            var report = new EavesPurlinReport(Path.GetTempPath(), CultureInfo.InvariantCulture);
+            var indexes = new List<int>();
+            selected.AddCriticalCombinationsIndex(indexes);
+            var criticals = EavesController.GetCriticalCombinations(data);
+            var loadCases = data.CombinationsAndLoadCases.LoadCases.Select(l => l.TypeOfLoadCase).ToList();
+            var html = new StringBuilder();
+            report.WriteCombiDescriptionChapter(data.CountryCode, new Report { CriticalCombinationsIndex = indexes, CriticalCombinationsDouble = Report.GetExtremeCombinationCriticals(data.CombinationsAndLoadCases, criticals, indexes) },
+                data.CombinationsAndLoadCases, loadCases, html, false);
+            report.WriteReactionChapter(data.CountryCode, data.CombinationsAndLoadCases, criticals.Select(c => c.Item1).ToList(), loadCases,
+                results.Reactions.ReactionsLoadCase, null, new Dictionary<int, string> { { 1, selected.Profile } }, html, false);
+
+            string text = html.ToString();
+            // The combinations that govern its snow download and its wind uplift; the accidental
+            // snow one governs neither.
+            Assert.Contains("1.35·SW + 1.35·DLr + 1.50·SN1", text);
+            Assert.Contains("1.00·SW + 1.00·DLr + 1.50·WUr", text);
+            Assert.DoesNotContain("·SAd1", text);
+            Assert.Contains(selected.Profile, text);
         }
     }
 }

@@ -12,27 +12,24 @@ namespace Pelvilor.CalcController.Purlins
     public static class PurlinHelpers
     {
         /// <summary>
-        /// The entry whose profile result has the highest utilisation (Check); the first one on a tie,
-        /// the default for an empty list.
+        /// The per-combination results merged into the governing one, with the combinations that
+        /// govern download, uplift and deflection: the same merge as the other purlin and rail
+        /// checks (CheckResultsHelper.CombineExtremeNew). Its combinations stand in the profile
+        /// result, so the last item stays null.
         /// </summary>
         public static (ProfileResult, NegativeDeflectionInfo, double?, double?, CombinationCritical) GetCriticalResult(
             IList<(ProfileResult, NegativeDeflectionInfo, double?, double?, CombinationCritical)> results)
         {
-            return results.Aggregate(default((ProfileResult, NegativeDeflectionInfo, double?, double?, CombinationCritical)),
-                (best, next) => best.Item1 == null || next.Item1.Check > best.Item1.Check ? next : best);
+            var combined = CheckResultsHelper.CombineExtremeNew(results.ToList());
+            return (combined.profileResult, combined.negativeDeflectionResults, combined.Max_NuzDeflection, combined.Min_NuzDeflection, null);
         }
 
         /// <summary>
-        /// The fire resistance, with its combination, of the entry whose fire result has the highest
-        /// utilisation; (null, null) when no entry has one.
+        /// The fire results merged as the other checks merge them (CheckResultsHelper.CombineExtremeFireNew).
         /// </summary>
-        public static (FireResistance, CombinationCritical) GetCriticalFireResistance(
-            IList<(ProfileResult, NegativeDeflectionInfo, double?, double?, CombinationCritical)> results)
-        {
-            var critical = results.Where(r => r.Item1?.FireResistance?.ProfileResult != null)
-                .OrderByDescending(r => r.Item1.FireResistance.ProfileResult.Check).FirstOrDefault();
-            return (critical.Item1?.FireResistance, critical.Item5);
-        }
+        public static (FireResistance, NegativeDeflectionInfo, double?, double?) GetCriticalFireResistance(
+            IList<(ProfileResult, NegativeDeflectionInfo, double?, double?, CombinationCritical)> results) =>
+            CheckResultsHelper.CombineExtremeFireNew(results.ToList());
 
         public static bool IsFirstAcc(EavesData data) => data.CanBeAccidental1();
 
