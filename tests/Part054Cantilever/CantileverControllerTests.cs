@@ -96,6 +96,9 @@ namespace ZalveVan.Tests.Part054Cantilever
                 Assert.Equal(0.02, thin[0].LimitDeflectionD, 9);
                 Assert.Equal(2, results.Reactions.ModelSWReaction3D.Count);
                 Assert.Equal(new[] { "Z200/2.0", "Z200/3.0" }, results.FemResults.Keys.OrderBy(k => k));
+                // Each span's forces are read again under the combination that governs its download.
+                Assert.All(thin, r => Assert.NotNull(r.CombinationCriticalDownLoad));
+                Assert.All(results.BeamResults[0].Forces, f => Assert.NotEmpty(f.ForcesDownload));
             }
         }
     }
