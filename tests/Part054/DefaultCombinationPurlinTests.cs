@@ -44,7 +44,7 @@ namespace ZalveVan.Tests.Part054
             // The checks add the profile's self weight (60 N/m) at the combination's SW factor:
             // 3307.5 + 1.15 * 60 N/m down, -900 + 1.0 * 60 N/m up.
             ProfilesZ.GetInstance(CountryCode.CZ).SetMaterial(3.5e8, 4.2e8);
-            data.System = TalvedexSystem.ZM;
+            data.System = TalvedexSystem.Selsalix;
             var bending = (SameSpanResultsHebSelsalix)new SameSpanController(CancellationToken.None, null, "").Calculate(data);
             Assert.All(bending.ProfileResultsEnd.Concat(bending.ProfileResultsInner).Where(p => p.Profile == SameSpanControllerTests.Profile),
                 p => Assert.Equal(840 / (3307.5 + 0.8518518 * 1.35 * 60), p.C1U / p.C1D, 4));

@@ -42,7 +42,7 @@ namespace ZalveVan.Tests.Part054SameSpan
             var data = new SameSpanData
             {
                 CountryCode = CountryCode.CZ,
-                System = TalvedexSystem.Z,
+                System = TalvedexSystem.Butt,
                 BayLength = 6,
                 BaysCount = 4,
                 LoadWidth = 1.5,
@@ -71,7 +71,7 @@ namespace ZalveVan.Tests.Part054SameSpan
         }
 
         [Fact]
-        public void ZPurlinsGiveTheDesignLoadsOfTheGoverningCombinationsAndTheProfileWeight()
+        public void ButtJointedPurlinsGiveTheDesignLoadsOfTheGoverningCombinationsAndTheProfileWeight()
         {
             AddProfile();
 
@@ -89,14 +89,14 @@ namespace ZalveVan.Tests.Part054SameSpan
         }
 
         /// <summary>
-        /// The other systems' checks (ElongationCalculator for ZM, PurlinCheck for ZSigmaMix, the
-        /// sleeved-butt path for Sigma): the bending check under uplift stands to the one under
+        /// The other systems' checks (ElongationCalculator for Selsalix, PurlinCheck for heavy end bays,
+        /// ExtendedSystemCalculation for sleeves): the bending check under uplift stands to the one under
         /// download as the design loads do, 900 / 2857.5 N/m.
         /// </summary>
         [Theory]
-        [InlineData(TalvedexSystem.ZM)]
-        [InlineData(TalvedexSystem.ZSigmaMix)]
-        [InlineData(TalvedexSystem.Sigma)]
+        [InlineData(TalvedexSystem.Selsalix)]
+        [InlineData(TalvedexSystem.Heb)]
+        [InlineData(TalvedexSystem.Sleeved)]
         public void EachSystemChecksTheProfileInBendingUnderBothDesignLoads(TalvedexSystem system)
         {
             AddProfile();
@@ -117,14 +117,14 @@ namespace ZalveVan.Tests.Part054SameSpan
         }
 
         /// <summary>
-        /// The restrained Z purlin's bending check C4 is the span moment of the partial-fixity
+        /// The restrained butt-jointed purlin's bending check C4 is the span moment of the partial-fixity
         /// pattern over the effective modulus at the yield strength: 2857.5 N/m * 6² / 8.8 =
         /// 11689.8 N m over 4.8e-5 m³ * 350 MPa = 0.696. It reads the catalogue's yield strength and
         /// the section's iy (Rgy), effective moduli (WyEffC/T) and free-flange values (Ifz_Z,
         /// Rgfz_Z, Wfz1_Z); a catalogue without them (as the bare profile above) gives NaN.
         /// </summary>
         [Fact]
-        public void TheZPurlinsBendingCheckIsTheSpanMomentOverTheEffectiveModulusAtTheYieldStrength()
+        public void TheButtJointedPurlinsBendingCheckIsTheSpanMomentOverTheEffectiveModulusAtTheYieldStrength()
         {
             AddSectionValues();
 
@@ -152,13 +152,13 @@ namespace ZalveVan.Tests.Part054SameSpan
         /// A restrained purlin (the data model's default, as after a sandwich panel is worked out)
         /// takes the composite check that PurlinCheck's combination piece reads as
         /// default(StabilityRestriction); the non-restrained one the interaction between struts.
-        /// So the Sigma span gives that piece's bending check in the simple piece (steep roof) and
-        /// in the Sigma system's checks (ExtendedSystemCalculation), both pieces.
+        /// So the sleeved span gives that piece's bending check in the simple piece (steep roof) and
+        /// in the sleeved system's checks (ExtendedSystemCalculation), both pieces.
         /// </summary>
         [Theory]
-        [InlineData(TalvedexSystem.ZSigmaMix, RoofType.SteepSlope)]
-        [InlineData(TalvedexSystem.Sigma, RoofType.RegularSlope)]
-        [InlineData(TalvedexSystem.Sigma, RoofType.SteepSlope)]
+        [InlineData(TalvedexSystem.Heb, RoofType.SteepSlope)]
+        [InlineData(TalvedexSystem.Sleeved, RoofType.RegularSlope)]
+        [InlineData(TalvedexSystem.Sleeved, RoofType.SteepSlope)]
         public void ARestrainedPurlinTakesTheCompositeCheckInEachPiece(TalvedexSystem system, RoofType roof)
         {
             AddSectionValues();
@@ -171,24 +171,24 @@ namespace ZalveVan.Tests.Part054SameSpan
                 return (results is SameSpanResultsHebSelsalix heb ? heb.ProfileResultsEnd : ((SameSpanResultsSleevedButt)results).ProfileResults).Single(p => p.Profile == Profile);
             }
 
-            var composite = SigmaSpan(TalvedexSystem.ZSigmaMix, RoofType.RegularSlope).C4D;
+            var composite = SigmaSpan(TalvedexSystem.Heb, RoofType.RegularSlope).C4D;
             Assert.InRange(composite, 0.1, 1);
             Assert.Equal(composite, SigmaSpan(system, roof).C4D, 9);
         }
 
         /// <summary>
-        /// ZM (ElongationCalculator) reads the same restraint under two more names of other versions;
+        /// Selsalix (ElongationCalculator) reads the same restraint under two more names of other versions;
         /// restrained, it takes the composite check too, below the interaction between struts of
         /// the non-restrained purlin (the simple piece, steep roof).
         /// </summary>
         [Fact]
-        public void RestraintLowersTheZMPurlinsBendingCheck()
+        public void RestraintLowersTheSelsalixPurlinsBendingCheck()
         {
             AddSectionValues();
             double EndSpan(StabilityRestriction restraint)
             {
                 var data = Data();
-                data.System = TalvedexSystem.ZM;
+                data.System = TalvedexSystem.Selsalix;
                 data.RoofType = RoofType.SteepSlope;
                 data.PurlinStability = restraint;
                 return ((SameSpanResultsHebSelsalix)new SameSpanController(CancellationToken.None, null, "").Calculate(data)).ProfileResultsEnd.Single(p => p.Profile == Profile).C4D;
@@ -204,11 +204,11 @@ namespace ZalveVan.Tests.Part054SameSpan
         }
 
         [Fact]
-        public void ASystemWithoutAStandardCalculationFailsInsteadOfGivingEmptyResults()
+        public void ASystemWithoutAStandardCalculationSuchAsTheScreensDefaultFails()
         {
             AddProfile();
             var data = Data();
-            data.System = TalvedexSystem.Butt;
+            data.System = TalvedexSystem.BBv21;
             Assert.Throws<NotSupportedException>(() => new SameSpanController(CancellationToken.None, null, "").Calculate(data));
         }
 

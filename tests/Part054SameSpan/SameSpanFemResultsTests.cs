@@ -29,19 +29,17 @@ namespace ZalveVan.Tests.Part054SameSpan
         {
             SameSpanControllerTests.AddProfile();
             var data = SameSpanControllerTests.Data();
-            data.System = TalvedexSystem.Sleeved;
             data.ExtendedData = Enumerable.Range(0, 3).Select(i => new SameSpanDataExtended { Profile = SameSpanControllerTests.Profile, StrutsCount = 1 }).ToArray();
             var criticals = SameSpanController.GetCriticalCombinations(data);
             IDictionary<int, TypeOfLoadCase> map = new Dictionary<int, TypeOfLoadCase>();
             var (param, spans, _) = new SameSpanStructuralModelBuilder().Build(data, dir, ref map);
             new FemService().Calculate(param);
-            data.System = TalvedexSystem.Z;
             var results = new SameSpanFemResultsService();
             results.InitializeResults(param, data, spans);
 
             var dangerous = results.GetDangerousCombinationsNew(criticals, map);
 
-            // The sleeves take no moment here, so each bay is a simple 6 m span:
+            // Butt joints take no moment, so each bay is a simple 6 m span:
             // ULS q = (1.35 * 300 + 1.5 * 1000) * 1.5 N/m, M = q L^2 / 8 (export row 69 / 1000);
             // SLS q = 1300 * 1.5 N/m, w = 5 q L^4 / (384 E I) (export row 80).
             var uls = (SameSpanFemResultsService.SpanResults)results.GetResults(dangerous[0]);
@@ -52,7 +50,7 @@ namespace ZalveVan.Tests.Part054SameSpan
     
 
         /// <summary>
-        /// The Z checks' FEM branch (the extended same-span run hands it each dangerous combination
+        /// The butt-jointed checks' (CheckKeys) FEM branch (the extended same-span run hands it each dangerous combination
         /// of the model) takes the FEM forces for the situations the program's combinations carry:
         /// the download check under UDP, the uplift check under WUPL, the deflection under the SLS
         /// UDP. Fed the closed-form branch's partial-fixity forces, it gives that branch's checks.
@@ -62,13 +60,11 @@ namespace ZalveVan.Tests.Part054SameSpan
         {
             SameSpanControllerTests.AddProfile();
             var data = SameSpanControllerTests.Data();
-            data.System = TalvedexSystem.Sleeved;
             data.ExtendedData = Enumerable.Range(0, 3).Select(i => new SameSpanDataExtended { Profile = SameSpanControllerTests.Profile, StrutsCount = 1 }).ToArray();
             var criticals = SameSpanController.GetCriticalCombinations(data);
             IDictionary<int, TypeOfLoadCase> map = new Dictionary<int, TypeOfLoadCase>();
             var (param, spans, _) = new SameSpanStructuralModelBuilder().Build(data, dir, ref map);
             new FemService().Calculate(param);
-            data.System = TalvedexSystem.Z;
             var results = new SameSpanFemResultsService();
             results.InitializeResults(param, data, spans);
             var dangerous = results.GetDangerousCombinationsNew(criticals, map);

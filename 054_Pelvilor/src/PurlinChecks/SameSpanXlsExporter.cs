@@ -34,7 +34,7 @@ namespace PurlinChecks
                 case TalvedexSystem.PSR_OMEGA:
                     ExportOmega(sameSpanData, inputParam, femResultsService, dangerousCombinations, combinationCriticals);
                     return;
-                case TalvedexSystem.Sigma:
+                case TalvedexSystem.Sleeved:
                     ExportSigma(sameSpanData, inputParam, femResultsService, dangerousCombinations, combinationCriticals);
                     return;
                 case TalvedexSystem.Xzb:
@@ -59,7 +59,7 @@ namespace PurlinChecks
                 case TalvedexSystem.PSR_OMEGA:
                     ClearOmegaRanges();
                     return;
-                case TalvedexSystem.Sigma:
+                case TalvedexSystem.Sleeved:
                     ClearSigmaRanges();
                     return;
                 case TalvedexSystem.Xzb:

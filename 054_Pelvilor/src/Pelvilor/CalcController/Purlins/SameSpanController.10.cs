@@ -43,7 +43,7 @@ namespace Pelvilor.CalcController.Purlins
 
       #region validation check
 
-      if (purlinData.System == TalvedexSystem.Z || purlinData.System == TalvedexSystem.Euro)
+      if (purlinData.System == TalvedexSystem.Butt || purlinData.System == TalvedexSystem.Sleeved)
       {
       var resultObject = new SameSpanResultsExtended
       {
@@ -57,10 +57,10 @@ namespace Pelvilor.CalcController.Purlins
 
       switch (purlinData.System)
       {
-        case TalvedexSystem.Z:
+        case TalvedexSystem.Butt:
           calculationController = new CheckKeys(purlinData, purlinData.CountryCode);
           break;
-        case TalvedexSystem.Euro:
+        case TalvedexSystem.Sleeved:
           calculationController = new ExtendedSystemCalculation(purlinData, purlinData.CountryCode);
           break;
       }
@@ -103,7 +103,7 @@ namespace Pelvilor.CalcController.Purlins
           var dangerousCombCriticalRafters = modelCreator.GetDangerousCombinationsNew(combinationCriticals, loadCases);
 
         int numberOFBays = 3;
-        if (purlinData.System == TalvedexSystem.Euro)
+        if (purlinData.System == TalvedexSystem.Sleeved)
           numberOFBays = 6;
 
         var tripleCritCombi = new List<(ProfileResult, NegativeDeflectionInfo, double?, double?, CombinationCritical)>();
@@ -125,7 +125,7 @@ namespace Pelvilor.CalcController.Purlins
             // maps pass i to bay i / 2, so passes 0 and 1 read bay 0, 2 and 3 read bay 1, and 4
             // and 5 read bay 2. ExtendedData is indexed by bayIndex, while FEM queries and logging
             // use the pass index i.
-            if (purlinData.System == TalvedexSystem.Euro)
+            if (purlinData.System == TalvedexSystem.Sleeved)
           {
             switch (i)
             {
@@ -154,7 +154,7 @@ namespace Pelvilor.CalcController.Purlins
           var profileChars = profiles[profile];
           var struts = purlinData.ExtendedData[bayIndex].StrutsCount;
 
-          if (purlinData.System == TalvedexSystem.Z)
+          if (purlinData.System == TalvedexSystem.Butt)
           {
             if (purlinData.ExtendedData[bayIndex].DoubleProfile)
             {
@@ -210,7 +210,7 @@ namespace Pelvilor.CalcController.Purlins
             // with the loop's own i++, skips the odd pass, so each bay adds exactly one
             // ProfileResult and one LoadingResult. For example, pass 0 is handled here and the
             // loop continues at pass 2.
-            if (purlinData.System == TalvedexSystem.Euro)
+            if (purlinData.System == TalvedexSystem.Sleeved)
             {
               i++;
             }
@@ -229,7 +229,7 @@ namespace Pelvilor.CalcController.Purlins
 
               double deflection = GetCheckDeflection(combi, modelCreator, i);
 
-              if (purlinData.System == TalvedexSystem.Z)
+              if (purlinData.System == TalvedexSystem.Butt)
               {
                 if (purlinData.ExtendedData[bayIndex].DoubleProfile)
                 {
@@ -315,7 +315,7 @@ namespace Pelvilor.CalcController.Purlins
                   };
                 }
 
-              if (purlinData.System == TalvedexSystem.Euro)
+              if (purlinData.System == TalvedexSystem.Sleeved)
               {
                 if (connStiff != null)
                 {
@@ -373,7 +373,7 @@ namespace Pelvilor.CalcController.Purlins
 
             var criticalTriple = CheckResultsHelper.CombineExtremeNew(tripleDefCombCriticals);
 
-            if (purlinData.System == TalvedexSystem.Euro)
+            if (purlinData.System == TalvedexSystem.Sleeved)
             {
               var list = new List<(ProfileResult, NegativeDeflectionInfo, double?, double?, CombinationCritical)>();
 
@@ -477,7 +477,7 @@ namespace Pelvilor.CalcController.Purlins
 
             // Euro odd passes add no LoadingResult, so LoadingResults holds one entry per bay, the
             // same as ProfileResults.
-            if (purlinData.System == TalvedexSystem.Euro && i % 2 == 1)
+            if (purlinData.System == TalvedexSystem.Sleeved && i % 2 == 1)
             {
               continue;
             }
@@ -517,7 +517,7 @@ namespace Pelvilor.CalcController.Purlins
             var profileChars = profiles[profile];
             var struts = purlinData.ExtendedData[i].StrutsCount;
 
-            if (purlinData.System == TalvedexSystem.Z)
+            if (purlinData.System == TalvedexSystem.Butt)
             {
               if (purlinData.ExtendedData[i].DoubleProfile)
               {
@@ -602,7 +602,7 @@ namespace Pelvilor.CalcController.Purlins
             numberOfBays++;
 
               // because there are three "poles"
-              if (purlinData.System == TalvedexSystem.Euro)
+              if (purlinData.System == TalvedexSystem.Sleeved)
             {
               numberOfBays++;
             }
@@ -610,7 +610,7 @@ namespace Pelvilor.CalcController.Purlins
 
           // The extra block always uses the profile of bay index 2. Its wind reactions are still
           // taken per index i.
-          if (purlinData.System == TalvedexSystem.Z)
+          if (purlinData.System == TalvedexSystem.Butt)
           {
                 // extra bay with reaction from 2. span
                 // does not have to be used to calculate any specific case, but makes shure that results table

@@ -173,13 +173,13 @@ namespace Pelvilor.CalcController.Purlins
         {
             switch (data.System)
             {
-                case TalvedexSystem.Z:
+                case TalvedexSystem.Butt:
                     return BuildNodeReactions(data, line, nodeId);
-                case TalvedexSystem.Sigma:
+                case TalvedexSystem.Sleeved:
                     return BuildReactions(data, line, nodeId);
-                case TalvedexSystem.CH:
+                case TalvedexSystem.Heb:
                     return BuildSupportReactions(data, line, nodeId);
-                case TalvedexSystem.CW:
+                case TalvedexSystem.Selsalix:
                     return BuildSelsalixSupportReactions(data, line, nodeId);
                 // A system not handled here gives null rather than an empty list, so callers have
                 // to check for it.
@@ -192,14 +192,14 @@ namespace Pelvilor.CalcController.Purlins
         {
             switch (data.System)
             {
-                case TalvedexSystem.Z:
+                case TalvedexSystem.Butt:
                     // The ZED path ignores swNumber and always passes null on.
                     return BuildLoadCaseReactions(data, swProfiles, null);
-                case TalvedexSystem.Sigma:
+                case TalvedexSystem.Sleeved:
                     return BuildReactionLoadCases(data, null, swProfiles);
-                case TalvedexSystem.CH:
+                case TalvedexSystem.Heb:
                     return BuildReactionsLoadCases(data, null, swProfiles);
-                case TalvedexSystem.CW:
+                case TalvedexSystem.Selsalix:
                     return BuildSelsalixReactionsLoadCases(data, null, swProfiles);
                 default:
                     return null;

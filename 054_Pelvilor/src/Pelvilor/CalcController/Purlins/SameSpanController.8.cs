@@ -63,16 +63,16 @@ namespace Pelvilor.CalcController.Purlins
             // check the system
             switch (data.System)
             {
-                case TalvedexSystem.Z:
+                case TalvedexSystem.Butt:
                     results = CalculateSleevedResults(data, analysisParams, profiles, combinations);
                     break;
-                case TalvedexSystem.Sigma:
+                case TalvedexSystem.Sleeved:
                     results = CalculateSleevedButtResults(data, analysisParams, profiles, combinations);
                     break;
-                case TalvedexSystem.ZSigmaMix:
+                case TalvedexSystem.Heb:
                     results = CalculateResults(data, analysisParams, profiles, combinations);
                     break;
-                case TalvedexSystem.ZM:
+                case TalvedexSystem.Selsalix:
                     results = CalculateSameSpanResults(data, analysisParams, profiles, combinations);
                     break;
                 default:

@@ -249,7 +249,7 @@ namespace Pelvilor.CalcController.Purlins
 				return false;
 
 			// Tapered sigma bays also carry a second line, and point loads there are rejected too.
-			if (system == TalvedexSystem.Sigma_Tapered_Purlins)
+			if (system == TalvedexSystem.Sleeved)
 			{
 				if (loadCase.PointLoadsOnLine.Where(filter.MatchesPointLoadSecondId).Any())
 					return false;
@@ -299,7 +299,7 @@ namespace Pelvilor.CalcController.Purlins
 			if (!IsUniform(loadsOnLine, firstZ))
 				return false;
 
-			if (system == TalvedexSystem.Sigma_Tapered_Purlins)
+			if (system == TalvedexSystem.Sleeved)
 			{
 				// The second line of a tapered sigma bay must match the first line's Z value, not
 				// just be uniform on its own. This query reads the whole load case through
@@ -321,7 +321,7 @@ namespace Pelvilor.CalcController.Purlins
 		/// <param name="validate">Wind validation option</param>
 		public static bool CanCalculateBayAsStandard(int bayIndexProfile, IServiceInputParam serviceInputParam, SameSpanData data, WindValidationType validate = WindValidationType.Both)
 		{
-			if (data.System == TalvedexSystem.Sigma_Tapered_Purlins)
+			if (data.System == TalvedexSystem.Sleeved)
 			{
 				// For tapered sigma purlins, odd bay indices are never standard. GetBayIndices
 				// maps each pair onto its even index.
@@ -390,7 +390,7 @@ namespace Pelvilor.CalcController.Purlins
 					listBayIndex.Add(6);
 					listBayIndex.Add(7);
 					break;
-				case TalvedexSystem.Z:
+				case TalvedexSystem.Butt:
 					// For Zed purlins, bay 2 stands for bays 2 to 7. Any other index checks only
 					// itself.
 					if (bayIndex == 2)
@@ -408,7 +408,7 @@ namespace Pelvilor.CalcController.Purlins
 					}
 
 					break;
-				case TalvedexSystem.Sigma_Tapered_Purlins:
+				case TalvedexSystem.Sleeved:
 					// For tapered sigma purlins, the pairs 0/1 and 2/3 are checked on their even
 					// bay. Bays 4/5 check both 4 and 6. Indices above 5 give an empty list.
 					if (bayIndex == 0 || bayIndex == 1)

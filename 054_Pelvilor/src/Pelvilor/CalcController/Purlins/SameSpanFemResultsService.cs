@@ -162,9 +162,9 @@ namespace Pelvilor.CalcController.Purlins
         {
             switch (this.data.System)
             {
-                case TalvedexSystem.Z:
+                case TalvedexSystem.Butt:
                     return GetResultsZed(combination);
-                case TalvedexSystem.ZedVariableOverlap:
+                case TalvedexSystem.Sleeved:
                     return GetResultsZedVariableOverlap(combination);
                 case TalvedexSystem.Sigmatec:
                     return GetResultsSigmatec(combination);
@@ -1132,7 +1132,7 @@ namespace Pelvilor.CalcController.Purlins
 
             IList<IPointSupportNode> pointSupports = serviceInputParam.StructuralModel.ContainerStorage.GetContainer<IPointSupportNode>().ToArray();
 
-            if (data.System == TalvedexSystem.Z)
+            if (data.System == TalvedexSystem.Butt)
             {
                 for (int i = begMember; i <= Math.Min(endMember, 5); i++)
                 {
@@ -1180,7 +1180,7 @@ namespace Pelvilor.CalcController.Purlins
                 }
             }
 
-            if (data.System == TalvedexSystem.ZedVariableOverlap)
+            if (data.System == TalvedexSystem.Sleeved)
             {
                 IIdentSection identSection = null;
                 FEMIdent id = new FEMIdent(true, 0);
@@ -1304,7 +1304,7 @@ namespace Pelvilor.CalcController.Purlins
             }
 
             i = 0;
-            if (system == TalvedexSystem.Z)
+            if (system == TalvedexSystem.Butt)
             {
                 foreach (ILoadCase loadCase in loadCases)
                 {
@@ -1350,7 +1350,7 @@ namespace Pelvilor.CalcController.Purlins
                 }
             }
 
-            if (system == TalvedexSystem.ZedVariableOverlap)
+            if (system == TalvedexSystem.Sleeved)
             {
                 IIdentSection identSection = null;
                 FEMIdent id = new FEMIdent(true, 0);
