@@ -24,7 +24,7 @@ namespace PurlinChecks
 		{
 			get
 			{
-				return TalvedexSystem.SingleSpan;
+				return TalvedexSystem.Butt;
 			}
 		}
 

@@ -20,7 +20,7 @@ namespace PurlinChecks
         {
         }
 
-        protected override TalvedexSystem TalvedexType => TalvedexSystem.Sys1;
+        protected override TalvedexSystem TalvedexType => TalvedexSystem.Sleeved;
 
         /// <summary>
         /// For indexC 1–4 these pairs equal the first values of the two sets in

@@ -10,7 +10,7 @@ namespace PurlinChecks
 
         protected override Pelvilor.DataModel.TalvedexSystem TalvedexType {
             get {
-                return Pelvilor.DataModel.TalvedexSystem.Z;
+                return Pelvilor.DataModel.TalvedexSystem.Heb;
             }
         }
 
