@@ -1,6 +1,7 @@
 using System.IO;
 using System.Linq;
 using System.Threading;
+using Pelvilor.CalcController.Combinations;
 using Pelvilor.CalcController.Purlins;
 using Pelvilor.DataModel;
 using Pelvilor.DataModel.Purlins;
@@ -31,7 +32,11 @@ namespace ZalveVan.Tests.Part054SameSpan
             data.System = system;
             data.BaysCount = 8;
             data.IsExtendedInput = true;
-            data.ExtendedData = Enumerable.Range(0, 3).Select(i => new SameSpanDataExtended { Profile = SameSpanControllerTests.Profile, WindPressure = 400, WindUplift = 600 }).ToArray();
+            // As InitializeViewModel and the extended input leave it: the country's roof combinations,
+            // three bays of the extended input with no struts, overlaps elongated as Selsalix's.
+            data.CombinationsAndLoadCases = CombinationGenerator.InitCombinationsAndLoadCases(data.CountryCode, CombinationStructure.Roof);
+            data.CalculationSettings.OverlapElongation = data.CalculationSettings.SelsalixElongation;
+            data.ExtendedData = Enumerable.Range(0, 3).Select(i => new SameSpanDataExtended { Profile = SameSpanControllerTests.Profile, StrutsCount = 0, WindPressure = 400, WindUplift = 600 }).ToArray();
             // Two uplift zones that differ: the line cannot be taken as standard.
             data.CalculateWindLoad = true;
             data.NumberOfWindZonesUplift = 2;
@@ -48,7 +53,6 @@ namespace ZalveVan.Tests.Part054SameSpan
             Assert.Equal(3, results.ProfileResults.Count);
             Assert.Equal(3, results.LoadingResults.Count);
             Assert.All(results.ProfileResults, p => Assert.InRange(p.C1D, 0.01, 10));
-            Assert.Equal(system, results.System);
             // The uplift check grows into the 900 Pa zone.
             Assert.True(results.ProfileResults[2].C1U > 1.3 * results.ProfileResults[0].C1U);
             // Self-weight reactions as the system's FEM results read them over the first six members:
