@@ -82,12 +82,8 @@ namespace Pelvilor.CalcController.Universal
                 e.Add(TypeOfLoadCase.DLr, Load2.DeadLoad);
                 e.Add(TypeOfLoadCase.AL, Load2.SupplementaryLoad);
 
-                switch (countryCode)
-                {
-                    default://EC1 (France too: a floor's one live load, as GetLoadings keys it)
-                        e.Add(loadingArea == LoadingArea.StorageArea ? TypeOfLoadCase.ILe : loadingArea == LoadingArea.ShoppingArea ? TypeOfLoadCase.ILcd : TypeOfLoadCase.ILab, Load2.LiveLoad);
-                        break;
-                }
+                // One live load in every country (France too), under its loading area's case as GetLoadings keys it.
+                e.Add(loadingArea == LoadingArea.StorageArea ? TypeOfLoadCase.ILe : loadingArea == LoadingArea.ShoppingArea ? TypeOfLoadCase.ILcd : TypeOfLoadCase.ILab, Load2.LiveLoad);
             }
             return e;
         }
