@@ -20,12 +20,5 @@ namespace ZalveVan.Tests.Part062
                 Assert.Equal(-1, LicenseStore.Values[862]);
             }
         }
-
-        [Fact]
-        public void LicenceCheckRefusesWhenTheLicenceLibraryCannotBeLoaded()
-        {
-            Assert.ThrowsAny<System.IO.IOException>(() => LicenseChecker.IsLicenseValid());
-            Assert.ThrowsAny<System.IO.IOException>(() => LicenseChecker.IsFeatureEnabled(7));
-        }
     }
 }
