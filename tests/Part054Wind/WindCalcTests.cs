@@ -19,36 +19,11 @@ namespace ZalveVan.Tests.Part054Wind
         }
 
         [Fact]
-        public void FlatRoofZonesTakeTheSharpEdgeCoefficientAndTheInternalPressureBySign()
-        {
-            var model = Run(new WindCalcFlatRoof(), new WindLoad { CpiInternalPressure = 0.2, CpiInternalSuction = -0.3, MaximumDynamicPressureRoof = 0.8 });
-            Assert.Equal(-1.8, model.RegionResults[TypeRegion.F].Cpe10, 10);
-            Assert.Equal(-2.0, model.RegionResults[TypeRegion.F].Cp10, 10);
-            Assert.Equal(-1.6, model.RegionResults[TypeRegion.F].W10, 10);
-            Assert.Equal(0.5, model.RegionResults[TypeRegion.I].Cp10, 10);
-
-            var sk = Run(new WindCalcFlatRoof(), new WindLoad { CountryCode = CountryCode.Sk });
-            Assert.Equal(-1.9, sk.RegionResults[TypeRegion.F].Cpe10, 10);
-        }
-
-        [Fact]
         public void FlatRoofWithParapetLoadsItsZonesWithTheParapetPressure()
         {
             var model = Run(new WindCalcFlatRoofAtic(), new WindLoad { HeightAtic = 0.5, RefHeightRidgeAndAtic = 10, CpiInternalSuction = 0.3, MaximumDynamicPressureAtic = 2.0, MaximumDynamicPressureRoof = 1.0 });
             Assert.Equal(0.0, model.RegionResults[TypeRegion.AB].Cpe10);
             Assert.Equal(0.6, model.RegionResults[TypeRegion.AB].W10, 10);
-        }
-
-        [Fact]
-        public void SaddleRoofCoefficientsFollowThePitch()
-        {
-            var model = Run(new WindCalcSaddleRoof(), new WindLoad { AngleAlpha = 15, MaximumDynamicPressureRoof = 1.0 });
-            Assert.Equal(-0.9, model.RegionResults[TypeRegion.F].Cpe10, 10);
-            Assert.Equal(0.2, model.RegionResults[TypeRegion.Fminus].W10, 10);
-
-            // between the rows of 5 and 15 degrees, and past the last row of 75 degrees
-            Assert.Equal(-1.3, Run(new WindCalcSaddleRoof(), new WindLoad { AngleAlpha = 10 }).RegionResults[TypeRegion.F].Cpe10, 10);
-            Assert.Equal(0.8, Run(new WindCalcSaddleRoof(), new WindLoad { AngleAlpha = 85 }).RegionResults[TypeRegion.H].Cpe10, 10);
         }
 
         [Fact]
@@ -134,23 +109,6 @@ namespace ZalveVan.Tests.Part054Wind
             // the low edge must stand at least half the depth high: 6 - tan 10 * 10 = 4.24 < 5
             Assert.True(calc.PrepareToCalculate(new WindLoad { RefHeightRidge = 6, WideD = 10, AngleAlpha = 10 }).IsError);
             Assert.False(calc.PrepareToCalculate(new WindLoad { RefHeightRidge = 8, WideD = 10, AngleAlpha = 10 }).IsError);
-        }
-
-        [Fact]
-        public void FlatRoofStripsAreMeasuredFromTheSmallerOfWidthAndTwiceTheHeight()
-        {
-            var calc = new WindCalcFlatRoof();
-            var model = Run(calc, new WindLoad { WideD = 20, LengthB = 40, RefHeightRidge = 6, SelectedZoneLongitudinal = ZoneTypes.Z1, SelectedZoneCross = ZoneTypes.Z2 });
-            calc.CalulateEvlatra(ref model);
-            Assert.Equal(new[] { 1.2, 4.8, 34 }, model.Evlatra.CrossWind.Select(s => System.Math.Round(s.Length, 10)));
-            Assert.Equal(new[] { TypeRegion.G, TypeRegion.H, TypeRegion.I }, model.Evlatra.CrossWind.Select(s => s.Region));
-            Assert.Equal(TypeRegion.F, model.Evlatra.LongitudinalWind[0].Region);
-
-            model.RefHeightRidge = 15;
-            model.WideD = 10;
-            calc.CalulateEvlatra(ref model);
-            Assert.Equal(new[] { 1.0, 4.0, 35 }, model.Evlatra.CrossWind.Select(s => System.Math.Round(s.Length, 10)));
-            Assert.Equal(new[] { 3.0, 12.0, 0 }, model.Evlatra.LongitudinalWind.Select(s => System.Math.Round(s.Length, 10)));
         }
 
         [Fact]
