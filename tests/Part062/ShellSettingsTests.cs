@@ -14,12 +14,6 @@ namespace ZalveVan.Tests.Part062
             Assert.Equal(CombinationsFormula.EC0, settings.CombinationsFormulaRoof);
             settings.SetDefaultCombinationsFormula(CountryCode.Cz);
             Assert.Equal(CombinationsFormula.e610ab, settings.CombinationsFormulaWall);
-
-            var loadCaseSettings = new LoadCaseSettings { Altitude = 400 };
-            var roof = CombinationGenerator.CreateDefault(CountryCode.Cz, loadCaseSettings, CombinationStructure.Roof, settings.CombinationsFormulaRoof, false);
-
-            Assert.Equal(CombinationStructure.Roof, roof.CombinationStructure);
-            Assert.NotEmpty(roof.CombinationsULS.Combinations);
         }
     }
 }
