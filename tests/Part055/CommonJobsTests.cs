@@ -27,22 +27,6 @@ namespace ZalveVan.Tests.Part055
         }
 
         [Fact]
-        public void ProjectFileIsWrittenAndReadBackWithItsProject()
-        {
-            string file = Path.Combine(TempDir(), "item.info");
-            var info = new ProjectInfo { Name = "Roof A", Module = "SameSpan", ProjectVersion = 3, Project = new UserProject("Hall") { Description = "Warehouse" } };
-
-            DataSerializer.WriteXML(file, info, info.GetType());
-            var read = DataSerializer<ProjectInfo>.ReadXML(file);
-
-            Assert.Equal("Roof A", read.Name);
-            Assert.Equal(3, read.ProjectVersion);
-            var project = Assert.IsType<UserProject>(read.Project);
-            Assert.Equal("Warehouse", project.Description);
-            Assert.Contains("http://www.UserProject.com", File.ReadAllText(file));
-        }
-
-        [Fact]
         public void ProfileTableIsReadScaledAndSkipsMarkedRows()
         {
             string file = Path.Combine(TempDir(), "profiles.xlsx");

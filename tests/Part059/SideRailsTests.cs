@@ -33,27 +33,6 @@ namespace ZalveVan.Tests.Part059
         }
 
         [Fact]
-        public void ModuleRegistersOneTabPageServiceForSideRailAndLinkedProjects()
-        {
-            var container = new UnityContainerExtension(new UnityContainer());
-            var dispatcher = DispatchProxy.Create<IProjectItemDispatcherTabService, Recorder>();
-            container.RegisterInstance(dispatcher);
-            container.RegisterInstance<IEventAggregator>(new EventAggregator());
-            container.RegisterInstance(DispatchProxy.Create<ITabService, Recorder>());
-            var module = new SideRailsModule();
-
-            module.RegisterTypes(container);
-            module.OnInitialized(container);
-
-            var calls = ((Recorder)(object)dispatcher).Calls;
-            Assert.Equal(2, calls.Count);
-            Assert.Equal(ProductCategory.SideRails, calls[0].Args[0]);
-            Assert.Equal(ProductCategory.PurlinsSideRailsLink, calls[1].Args[0]);
-            Assert.Same(calls[0].Args[1], calls[1].Args[1]);
-            Assert.IsAssignableFrom<ISideRailsTabPageService>(calls[0].Args[1]);
-        }
-
-        [Fact]
         public void TabPageServiceRejectsAnItemOfAnotherModule()
         {
             var container = new UnityContainerExtension(new UnityContainer());

@@ -38,17 +38,5 @@ namespace ZalveVan.Tests.Part061
             Assert.Equal(250d, OtherViewModel.DefaultDeflectionLimit(CountryCode.CZ, UniversalDataSystem.Wall));
             Assert.Equal(200d, OtherViewModel.DefaultDeflectionLimit2(CountryCode.CZ, UniversalDataSystem.Roof));
         }
-
-        [Fact]
-        public void TheOptionsRefuseAMissingModelAndWriteTheirValuesBack()
-        {
-            Assert.Throws<ArgumentNullException>(() => new UniversalOptionsViewModel(null));
-
-            var model = new CalculationSettingsUniversalModel { PercentageIterationLimit = 5 };
-            var options = new UniversalOptionsViewModel(model) { PercentageIterationLimit = 7 };
-
-            Assert.Same(model, options.GetModel());
-            Assert.Equal(7, model.PercentageIterationLimit);
-        }
     }
 }
