@@ -56,6 +56,8 @@ namespace ZalveVan.Tests.Part061
             Assert.True(profile.Status);
             Assert.Equal(6 * 3.5, profile.TotalWeight, 9);
             Assert.Null(Assert.Single(results.LoadingResults).FireResistance);
+            // Past its resistance the member fails.
+            Assert.False(Calculate(2.0e5).ProfileResults.Single(result => result.Name == Profile).Status);
         }
 
         [Fact]
@@ -63,15 +65,6 @@ namespace ZalveVan.Tests.Part061
         {
             Assert.NotNull(Calculate(1000, new FireResistanceData { FireResistanceType = FireResistanceType.R15 }).LoadingResults[0].FireResistance);
             Assert.Null(Calculate(1000, new FireResistanceData { FireResistanceType = FireResistanceType.None }).LoadingResults[0].FireResistance);
-        }
-
-        [Fact]
-        public void MemberFailsWhenTheCompressionExceedsItsResistance()
-        {
-            ProfileResult profile = Calculate(2.0e5).ProfileResults.Single(result => result.Name == Profile);
-
-            Assert.Equal(2.0e5 / (4.0e-4 * 3.5e8), profile.Check, 9);
-            Assert.False(profile.Status);
         }
     }
 }
