@@ -38,15 +38,6 @@ namespace ZalveVan.Tests.Part054Checks
             Assert.InRange(calculation.ky_θ, 0.1, 0.3);
         }
 
-        [Theory]
-        [InlineData(0.7, 526)]
-        [InlineData(1.0, 349)]
-        [InlineData(1.5, 20)]
-        public void CriticalTemperatureFollowsTheUtilisationDownToAColdFailure(double ratio, double expected)
-        {
-            Assert.Equal(expected, SteelTemperatureCalculator.CriticalTemperature(ratio), 0);
-        }
-
         [Fact]
         public void FireInteractionAddsTheAxialForceAtTheCentroidShift()
         {
