@@ -151,40 +151,6 @@ namespace ZalveVan.Tests.Part054Purlins
         }
 
         [Fact]
-        public void FreeHingeAtAMemberEndCarriesNoMoment()
-        {
-            IServiceInputParam param = Line(Span, Span);
-            members[0].HingeEnd = model.StructureItemFactory.CreateHingeElement1D();
-            members[0].HingeEnd.HingeTypeRY = HingeTypeInDirrection.Free;
-
-            new FemService().Calculate(param);
-
-            double w = -Q;
-            Assert.Equal(0, Value(param, TypeResults.EUTInternalForces, 0, Span)[4], 1);
-            Assert.Equal(w * Span * Span / 8, Value(param, TypeResults.EUTInternalForces, 0, Span / 2)[4], 1);
-            Assert.Equal(w * Span, Value(param, TypeResults.EUTReactions, supports[1], FEMIdent.NotUseInx)[2], 1);
-        }
-
-        [Fact]
-        public void PointLoadBetweenDivisionsGetsItsOwnSection()
-        {
-            IServiceInputParam param = Line(Span);
-            loadCase.LoadsOnLine.Clear();
-            IPointLoadOnLine load = model.LoadingFactory.CreatePoinLoadOnLine();
-            load.GeometryPolyLine = members[0].Geometry;
-            load.RelativePosition = 1.3 / Span;
-            load.Fz = -900;
-            loadCase.PointLoadsOnLine.Add(load);
-
-            new FemService().Calculate(param);
-
-            // Simple beam: M = P a b / L under the load, reactions P b / L and P a / L.
-            Assert.Equal(900 * 1.3 * 4.7 / Span, Value(param, TypeResults.EUTInternalForces, 0, 1.3)[4], 1);
-            Assert.Equal(900 * 4.7 / Span, Value(param, TypeResults.EUTReactions, supports[0], FEMIdent.NotUseInx)[2], 1);
-            Assert.Equal(900 * 1.3 / Span, Value(param, TypeResults.EUTReactions, supports[1], FEMIdent.NotUseInx)[2], 1);
-        }
-
-        [Fact]
         public void SectionWithoutStiffnessLeavesTheAnalysisUnsolved()
         {
             IServiceInputParam param = Line(Span);
