@@ -27,6 +27,18 @@ namespace ZalveVan.Tests.Part054Wind
         }
 
         [Fact]
+        public void SaddleRoofCoefficientsFollowThePitch()
+        {
+            var model = Run(new WindCalcSaddleRoof(), new WindLoad { AngleAlpha = 15, MaximumDynamicPressureRoof = 1.0 });
+            Assert.Equal(-0.9, model.RegionResults[TypeRegion.F].Cpe10, 10);
+            Assert.Equal(0.2, model.RegionResults[TypeRegion.Fminus].W10, 10);
+
+            // between the rows of 5 and 15 degrees, and past the last row of 75 degrees
+            Assert.Equal(-1.3, Run(new WindCalcSaddleRoof(), new WindLoad { AngleAlpha = 10 }).RegionResults[TypeRegion.F].Cpe10, 10);
+            Assert.Equal(0.8, Run(new WindCalcSaddleRoof(), new WindLoad { AngleAlpha = 85 }).RegionResults[TypeRegion.H].Cpe10, 10);
+        }
+
+        [Fact]
         public void BrazilianMonopitchRoofLoadsItsRegionsWithTheDirectionPressureInPascal()
         {
             var calc = new WindCalcMonopitch();
