@@ -762,14 +762,14 @@ namespace Pelvilor.SideRails.ViewModels
                 Value = StabilityRestriction.Restrained
             });
 
-            // Non-restrained is disabled while fire resistance uses the table 4.13 method, unless
+            // Non-restrained is disabled while fire resistance uses the critical-temperature method, unless
             // talvedex is present.
             bool isEnabled = true;
             if (!CommandLineArgs.Contains("talvedex"))
             {
                 if (this.FireResistanceData is not null
                     && this.FireResistanceData.FireResistanceType != FireResistanceType.None
-                    && this.FireResistanceData.FireResistanceMethod == FireResistanceMethod.EN1993_1_2_paragraph_4_2_3_4_table_4_13)
+                    && this.FireResistanceData.FireResistanceMethod == FireResistanceMethod.CriticalTemperature)
                 {
                     isEnabled = false;
                 }
@@ -1233,9 +1233,9 @@ namespace Pelvilor.SideRails.ViewModels
                             // fire resistance results
                             if (bay.FireResistance != null)
                             {
-                                // The table method fills its own block with critical temperature,
+                                // The critical-temperature method fills its own block with critical temperature,
                                 // θ_m and a time divided by 60, so 1800 becomes 30.
-                                if (data.FireResistanceData.FireResistanceMethod == FireResistanceMethod.EN1993_1_2_paragraph_4_2_3_4_table_4_13)
+                                if (data.FireResistanceData.FireResistanceMethod == FireResistanceMethod.CriticalTemperature)
                                 {
                                     // C downloading
                                     sheetZadani.SetNumber(23, 16, bay.FireResistance.ProfileResult.C1D);
