@@ -117,7 +117,7 @@ namespace Pelvilor.SideRails.Services
             if (fireResistanceData != null
                 && fireResistanceData.FireResistanceType != FireResistanceType.None)
             {
-                if (fireResistanceData.FireResistanceMethod == FireResistanceMethod.Lod)
+                if (fireResistanceData.FireResistanceMethod == FireResistanceMethod.CriticalTemperature)
                 {
                     var value = GetFireResistaneCheck(bayResult);
                     // Formatting through "{0}" turns a null check value into an empty cell instead
@@ -126,7 +126,7 @@ namespace Pelvilor.SideRails.Services
                 }
                 else
                 {
-                    // Outside the Lod method this reads bayResult.FireResistance.ProfileResult, so
+                    // Outside the critical-temperature method this reads bayResult.FireResistance.ProfileResult, so
                     // that object must be set whenever fire resistance is active.
                     fireResult = string.Format("{0}", ToString(bayResult.FireResistance.ProfileResult.Check,
                         CheckValueConverter.Instance, "default"));
