@@ -35,5 +35,14 @@ namespace ZalveVan.Tests.Part054
             Assert.Equal(500, combined.profileResult.θ_critDownLoad);
             Assert.Equal(1200, combined.profileResult.FR_timeDownLoad);
         }
+            [Fact]
+        public void TheCriticalTemperatureTimeCountsInTheProfilesOverallCheck()
+        {
+            // R30 needs 1800 s; the critical temperature is reached after 1200 s: 1.5.
+            var result = Entry(1200, 0.3, 500).Item1;
+
+            Assert.Equal(1.5, result.Check, 9);
+            Assert.False(result.Status);
+        }
     }
 }

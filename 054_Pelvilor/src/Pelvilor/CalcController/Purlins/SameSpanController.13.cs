@@ -56,10 +56,10 @@ namespace Pelvilor.CalcController.Purlins
             for (int i = 0; i < fireResistances.Count(); i++)
             {
                 profileResults[i].FireResistance = fireResistances[i];
-                // With the approximate method, the profile result comes from the normal run, and
+                // With the critical-temperature method, the profile result comes from the normal run, and
                 // only the C4 terms are taken from the fire run. Any other method uses the fire
                 // run result as a whole.
-                if (data.FireResistanceData.FireResistanceMethod == FireResistanceMethod.Approximate)
+                if (data.FireResistanceData.FireResistanceMethod == FireResistanceMethod.CriticalTemperature)
                 {
                     profileResults[i].FireResistance.ProfileResult = analysisResultsStandard.Item1[i].Item1;
                     if (data.PurlinStability.IsSandwichPanel())

@@ -210,9 +210,9 @@ namespace Pelvilor.CalcController.Checks
                 double check = MathHelper.Max(UlsCheck, DeflectionCheck, ConnectionCheck);
                 if( FireResistance != null && FireResistance.ProfileResult != null )
                 {
-                    // Approximate method: utilisation is required time divided by reached time,
+                    // Critical-temperature method: utilisation is required time divided by reached time,
                     // e.g. 30 required and 45 reached give 0.67.
-                    if( FireResistance.FireResistanceMethod == FireResistanceMethod.Appoximate )
+                    if( FireResistance.FireResistanceMethod == FireResistanceMethod.CriticalTemperature )
                     {
                         double resistanceTime = FireResistance.FireResistanceType.GetResistanceTime();
                         double checkFR = 0;
