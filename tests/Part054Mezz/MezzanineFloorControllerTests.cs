@@ -164,7 +164,7 @@ namespace ZalveVan.Tests.Part054Mezz
         public void FireClassAddsTheFireCheckOfEachProfile()
         {
             var data = Floor(MezzanineFloorModule.FLOOR_BEAM);
-            data.FireResistanceData = new FireResistanceData { FireResistanceType = FireResistanceType.R30, FireResistanceMethod = FireResistanceMethod.CriticalTemperature };
+            data.FireResistanceData = new FireResistanceData { FireResistanceType = FireResistanceType.R30, FireResistanceMethod = FireResistanceMethod.ResistanceDomain };
             using (var controller = new Controller(CancellationToken.None, null, System.IO.Path.GetTempPath()))
             {
                 var results = (FloorBeamResults)controller.Calculate(data);
@@ -172,11 +172,16 @@ namespace ZalveVan.Tests.Part054Mezz
                 var fire = light.ProfileResult.FireResistance;
                 // The thin unprotected section nearly follows the ISO 834 gas temperature at 30 min.
                 Assert.InRange(fire.θ_m, 800, 20 + 345 * System.Math.Log10(8 * 30 + 1));
-                // In fire the bending resistance falls by ky,θ (EN 1993-1-2 Table 3.1, 800-900 °C).
+                // In the resistance domain the bending resistance falls by ky,θ (EN 1993-1-2 Table 3.1, 800-900 °C).
                 double ky = 0.11 - 0.05 * (fire.θ_m - 800) / 100;
                 Assert.Equal(light.ProfileResult.C1D / ky, fire.ProfileResult.C1D, 6);
                 Assert.NotNull(light.FemFireResistance);
                 Assert.NotNull(Assert.Single(results.LoadingResults).FireResistance);
+
+                // The critical-temperature method keeps the room-temperature ratios of the fire loads.
+                data.FireResistanceData.FireResistanceMethod = FireResistanceMethod.CriticalTemperature;
+                var critical = ((FloorBeamResults)controller.Calculate(data)).ProfileResults.Single(r => r.Profile == Light);
+                Assert.Equal(light.ProfileResult.C1D, critical.ProfileResult.FireResistance.ProfileResult.C1D, 6);
             }
         }
 

@@ -271,10 +271,10 @@ namespace Pelvilor.CalcController.MezzanineFloors
             {
                 floorBeamResult.ProfileResult.FireResistance = fireResistance[i];
                 floorBeamResult.FemFireResistance = fireResistanceFloorBeam.Fem;
-                // Under Method1 the ambient profile result is kept, and only the C4 values are
+                // Under the critical-temperature method the ambient profile result is kept, and only the C4 values are
                 // taken from the fire run. For non-sandwich stabilisation, C4D is set to zero. Any
                 // other method uses the full fire-run result.
-                if (mezzanineFloorsData.FireResistanceData.FireResistanceMethod == FireResistanceMethod.Method1)
+                if (mezzanineFloorsData.FireResistanceData.FireResistanceMethod == FireResistanceMethod.CriticalTemperature)
                 {
                     floorBeamResult.ProfileResult.FireResistance.ProfileResult = profileResult;
                     if (mezzanineFloorsData.BeamStabRest.IsSandwichPanel())

@@ -141,7 +141,7 @@ namespace Pelvilor.CalcController.MezzanineFloors
 
 			bool avoidCritic = false;
 			//Pokud se jedná o tabulkovou metodu, tak kombinace zatížení určím podle toho jestli má požární odolnoust hlavu.
-			if (FireResistanceMethod.Simplified == data.FireResistanceData.FireResistanceMethod)
+			if (FireResistanceMethod.CriticalTemperature == data.FireResistanceData.FireResistanceMethod)
 			{
 				avoidCritic = TryApplyFireResistance(
 					data, forces, chars, inputParams, fireCalculation);
@@ -160,9 +160,9 @@ namespace Pelvilor.CalcController.MezzanineFloors
 				girderResults.FemFireResistance = girderResultsUsedForFireReg.Fem;
 				girderResults.UpdateFireResistanceMethod = avoidCritic;
 
-				if (fireResistanceMethod == FireResistanceMethod.Simplified)
+				if (fireResistanceMethod == FireResistanceMethod.CriticalTemperature)
 				{
-					// In the simplified method the profile result comes from the normal-checker
+					// In the critical-temperature method the profile result comes from the normal-checker
 					// run, and only C4D/C4U are taken from the fire run.
 					girderResults.Extreme.FireResistance.ProfileResult = girderResultsFireResistanceMin.Extreme;
 					if (data.BeamStabRest.IsSandwichPanel())
