@@ -1705,7 +1705,7 @@ namespace Pelvilor.Universal.ViewModels
             bool isEnabled = true;
             this.stabilityItems.Add(new ListItemData { DisplayValue = Resources.Properties.Resources.UM_FlangeBothSide, ToolTip = Resources.Properties.Resources.UM_FlangeBothSide, Value = FlangeType.BothSide, IsEnabled = isEnabled });
 
-            if (!CommandLineArgs.Contains("talvedex") && FireResistanceData != null && FireResistanceData.FireResistanceType != FireResistanceType.None && FireResistanceData.FireResistanceMethod == FireResistanceMethod.NormativeTables)
+            if (!CommandLineArgs.Contains("talvedex") && FireResistanceData != null && FireResistanceData.FireResistanceType != FireResistanceType.None && FireResistanceData.FireResistanceMethod == FireResistanceMethod.CriticalTemperature)
             {
                 isEnabled = false;
             }
@@ -2172,7 +2172,7 @@ namespace Pelvilor.Universal.ViewModels
                                 sheetZadani.SetNumber(12, 31, (double)surfaceLoadConv.Convert(MathHelper.Max(extremes.FacadeExtremeResultsU_FR.MaxVz1, extremes.FacadeExtremeResultsU_FR.MaxVz2, extremes.FacadeExtremeResultsU_FR.MaxVz3), typeof(double), "double", null));
                                 sheetZadani.SetNumber(12, 32, (double)surfaceLoadConv.Convert(extremes.FacadeExtremeResultsU_FR.MaxNx, typeof(double), "double", null));
 
-                                if (method == FireResistanceMethod.NormativeTables)
+                                if (method == FireResistanceMethod.CriticalTemperature)
                                 {
                                     // Max    Kondice    C1a    C2a    C3a    ?crit [°C]    ?m [°C]    R [min]
                                     sheetZadani.SetNumber(22, 11, selectedResult.FireResistance.ProfileResult.C1D);

@@ -749,9 +749,9 @@ namespace Pelvilor.Universal.ViewModels
 
       if (fireResistanceData.IsFireResistance() && bayResult.FireResistance != null)
       {
-        // With the NormTemp method the fire cell shows the result of GetFireResistaneCheck. Any
+        // With the critical-temperature method the fire cell shows the result of GetFireResistaneCheck. Any
         // other method shows the fire profile check formatted like the other ratios.
-        if (bayResult.FireResistance.FireResistanceMethod == FireResistanceMethod.NormTemp)
+        if (bayResult.FireResistance.FireResistanceMethod == FireResistanceMethod.CriticalTemperature)
         {
           var utilization = GetFireResistaneCheck(bayResult);
           fireRes = $"{(utilization)}";

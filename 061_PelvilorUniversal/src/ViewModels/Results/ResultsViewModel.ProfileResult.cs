@@ -260,7 +260,7 @@ public class ProfileResultViewModel : ViewModelBase {
         get {
             if (FireResistance == null)
                 return "";
-            if (FireResistance.FireResistanceMethod == FireResistanceMethod.NormativeTables) {
+            if (FireResistance.FireResistanceMethod == FireResistanceMethod.CriticalTemperature) {
                 var resistanceTime = FireResistance.FireResistanceType.GetResistanceTime();
                 double value;
                 double indicator;
