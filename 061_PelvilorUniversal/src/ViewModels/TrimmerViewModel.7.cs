@@ -186,7 +186,7 @@ namespace Pelvilor.Universal.ViewModels
                         }
 
                         worksheetEnter.SetNumber(23, 16, 0); // metoda 4.2
-                        if (model.FireResistanceData.FireResistanceMethod == FireResistanceMethod.MethodTemperatureReduction)
+                        if (model.FireResistanceData.FireResistanceMethod == FireResistanceMethod.ResistanceDomain)
                         {
                             worksheetEnter.SetNumber(23, 16, 1); // metoda eft
                         }
@@ -467,7 +467,7 @@ namespace Pelvilor.Universal.ViewModels
                             // the guard above.
                             if (m1.PurlinStability == StabilityRestriction.Bottom)
                             {
-                                FireResistanceMethod = FireResistanceMethod.MethodTemperatureReduction;
+                                FireResistanceMethod = FireResistanceMethod.ResistanceDomain;
                             }
 
                             if (profileResult.FireResistance != null && profileResult.FireResistance.ProfileResult != null)
@@ -476,7 +476,7 @@ namespace Pelvilor.Universal.ViewModels
                                 // uplift, including the critical temperature and the time in
                                 // minutes (seconds / 60). EFT uses columns 58 to 63 and 72 to 77
                                 // and writes no temperatures.
-                                if (FireResistanceMethod == FireResistanceMethod.Method42)
+                                if (FireResistanceMethod == FireResistanceMethod.CriticalTemperature)
                                 {
                                     worksheetEnter.SetNumber(8 + i, 50, profileResult.FireResistance.ProfileResult.C1D);
                                     worksheetEnter.SetNumber(8 + i, 51, profileResult.FireResistance.ProfileResult.C2D);
