@@ -257,9 +257,9 @@ namespace Pelvilor.MezzanineFloors.ViewModels
       });
       bool flag = true;
       // Without the talvedex switch, the non-restrained option is disabled when a fire resistance
-      // type other than None is used with the NFP method. Without fire resistance data it stays
+      // type other than None is used with the critical-temperature method. Without fire resistance data it stays
       // enabled.
-      if (!CommandLineArgs.Contains("talvedex") && this.FireResistanceData != null && this.FireResistanceData.FireResistanceType != FireResistanceType.None && this.FireResistanceData.FireResistanceMethod == FireResistanceMethod.NFP)
+      if (!CommandLineArgs.Contains("talvedex") && this.FireResistanceData != null && this.FireResistanceData.FireResistanceType != FireResistanceType.None && this.FireResistanceData.FireResistanceMethod == FireResistanceMethod.CriticalTemperature)
         flag = false;
       this.purlinStabilityItems.Add(new ListItemData()
       {

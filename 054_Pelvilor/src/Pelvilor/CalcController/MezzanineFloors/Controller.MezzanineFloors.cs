@@ -59,11 +59,11 @@ namespace Pelvilor.CalcController.MezzanineFloors
                     mezzanineFloorsData.CanChangeLateralBucklingLength,
                     1);
 
-                // The first critical segment switches the method to a reinforced beam and stops
+                // The first critical segment switches the method to the resistance domain and stops
                 // the walk.
                 if (fireCalculation.IsLocalBucklingCritical(beamProfile, endPosition - startPosition, moment, checkParameters))
                 {
-                    mezzanineFloorsData.FireResistanceData.FireResistanceMethod = FireResistanceMethod.ReinforcedBeam;
+                    mezzanineFloorsData.FireResistanceData.FireResistanceMethod = FireResistanceMethod.ResistanceDomain;
                     return true;
                 }
 
