@@ -89,6 +89,9 @@ namespace ZalveVan.Tests.Part054Trimmer
             Assert.Equal(11, selfWeight.Results.Max(s => Math.Abs(s.My)), 6);
             Assert.Equal(11, selfWeight.Rz1, 6);
             Assert.Equal(11, selfWeight.Rz2, 6);
+            // The export's per-member results carry the profile's weight under the self-weight case.
+            var exported = UniversalModuleController.GetAllResultsForLoadcases(calculation.Data, calculation.Data.Geometry.Members[0], calculation.PointsOnMember, 5.5);
+            Assert.Equal(11, exported.LoadCaseCombiResults.Single(r => r.TypeOfLoadCase == TypeOfLoadCase.SW).Rz1, 6);
         }
 
         /// <summary>
@@ -114,6 +117,62 @@ namespace ZalveVan.Tests.Part054Trimmer
 
             Assert.Equal(0.8518518 * 1.35 * 300 + 1.5 * 1000, input.DesignLoadDownLoad, 2);
             Assert.Equal(300 - 1.5 * 600, input.DesignLoadUplift, 3);
+        }
+
+        /// <summary>
+        /// A floor trimmer with the screen's floor defaults (dead 350 Pa, supplementary 150 Pa,
+        /// live load 5000 Pa) over a storage area: under the default floor combinations the live
+        /// load is the storage area's imposed case (ILe), both in the member's load cases and in
+        /// the checks' design load, where its psi0 of 1.0 makes 6.10a govern.
+        /// </summary>
+        [Fact]
+        public void AFloorsLiveLoadReachesTheChecksAsItsLoadingAreasImposedCase()
+        {
+            var data = Trimmer();
+            data.UniversalDataSystem = UniversalDataSystem.Floor;
+            data.LoadingArea = LoadingArea.StorageArea;
+            data.CombinationsAndLoadCases = Pelvilor.CalcController.Combinations.CombinationGenerator.InitCombinationsAndLoadCases(data.CountryCode, CombinationStructure.Floor);
+            data.Load.DeadLoad = 350;
+            data.Load.SupplementaryLoad = 150;
+            data.Load.ImposedLoad = 750;
+            data.Load.LiveLoad = 5000;
+            CalculationUniversalModuleData calculation;
+            using (var controller = new UniversalModuleController(CancellationToken.None, null, dir))
+            {
+                controller.SetServices(new UniversalModelStructuralModelBuilder(), new FemService(), new UniversalModelFemResultsService(), null);
+                var (checkResults, cumData) = controller.CalculateUM(data);
+                Assert.NotEmpty(((UniversalModuleResults)checkResults).LevelResults.Single().BeamChecks.Single().ProfileResult);
+                calculation = cumData;
+            }
+
+            var member = UniversalModuleController.GetAllResultsForLoadcases(data, data.Geometry.Members[0], calculation.PointsOnMember);
+            Assert.Contains(member.LoadCaseCombiResults, r => r.TypeOfLoadCase == TypeOfLoadCase.ILe);
+            var input = UniversalModuleController.GetInputParams(data, data.Geometry.Members[0], UniversalModuleController.GetCriticalCombinations(data));
+            Assert.Equal(1.35 * 500 + 1.5 * 1.0 * 5000, input.DesignLoadDownLoad, 2);
+        }
+
+        /// <summary>
+        /// France's roof carries two imposed loads: the first under ILh, the second under ILe,
+        /// and under the default French roof combinations both act in the member's load cases
+        /// and in the checks' design load.
+        /// </summary>
+        [Fact]
+        public void AFrenchRoofCarriesBothImposedLoads()
+        {
+            var data = Trimmer();
+            data.CountryCode = CountryCode.FR;
+            data.CombinationsAndLoadCases = Pelvilor.CalcController.Combinations.CombinationGenerator.InitCombinationsAndLoadCases(data.CountryCode, CombinationStructure.Roof);
+            data.Load.DeadLoad = 300;
+            data.Load.ImposedLoad = 750;
+            data.Load.ImposedLoad2 = 1000;
+            var member = data.Geometry.Members[0];
+            var points = new Dictionary<int, List<MemberImportantPoint>> { [member.Id] = MemberDataHelper.GetMemberImportantPoints(data, member) };
+
+            var cases = UniversalModuleController.GetAllResultsForLoadcases(data, member, points).LoadCaseCombiResults.Select(r => r.TypeOfLoadCase);
+            Assert.Contains(TypeOfLoadCase.ILh, cases);
+            Assert.Contains(TypeOfLoadCase.ILe, cases);
+            var input = UniversalModuleController.GetInputParams(data, member, UniversalModuleController.GetCriticalCombinations(data));
+            Assert.Equal(0.8518518 * 1.35 * 300 + 1.5 * (750 + 1000), input.DesignLoadDownLoad, 2);
         }
 
         [Fact]

@@ -15,15 +15,8 @@ namespace Pelvilor.DataModel.Universal
         Delta,
         Gamma,
         Roof,
-        Full,
         Leeward,
         Windward,
-        Both,
-        Green,
-        Blue,
-        Red,
-        A,
-        B,
-        C
+        Both
     }
 }
