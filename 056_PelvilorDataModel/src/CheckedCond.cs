@@ -23,16 +23,9 @@ namespace Pelvilor.DataModel
         ShearBuckling = C3,
         LoadNotIntroduced = C1_0Struct,
         Snizit_Lcr_na_0_9_vzdalenosti_prurazu = 1 << 7,
-        Bending = 1 << 14,
-        Shear = 1 << 15,
-        WebBearing = 1 << 16,
-        WebCrippling = 1 << 17,
         WindowDeflectionActive = 1 << 18,
         ProfileUsageActive = 1 << 19,
-        DeflectionActive = 1 << 20,
-        Defl1 = 1 << 21,
-        Defl2 = 1 << 22,
-        Defl3 = 1 << 23
+        DeflectionActive = 1 << 20
     }
 
 }

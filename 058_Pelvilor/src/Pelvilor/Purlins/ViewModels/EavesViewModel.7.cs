@@ -186,9 +186,9 @@ namespace Pelvilor.Purlins.ViewModels
                     sheet.SetNumber(15, 29, (data.CalculationSettings.Distorsion == true) ? 1 : 0);
                     sheet.SetNumber(17, 29, (data.CalculationSettings.SimpleButtBeam == true) ? 1 : 0);
                     sheet.SetNumber(19, 29, (data.CalculationSettings.StiffForDefl.HasFlag(StiffnessesType.EffectProposed)) == true ? 1 : 0);
-                    sheet.SetNumber(33, 26, (data.CalculationSettings.CheckedConditions.HasFlag(CheckedCond.Defl1)) == true ? 1 : 0);
-                    sheet.SetNumber(34, 26, (data.CalculationSettings.CheckedConditions.HasFlag(CheckedCond.Defl2)) == true ? 1 : 0);
-                    sheet.SetNumber(35, 26, (data.CalculationSettings.CheckedConditions.HasFlag(CheckedCond.Defl3)) == true ? 1 : 0);
+                    sheet.SetNumber(33, 26, (data.CalculationSettings.CheckedConditions.HasFlag(CheckedCond.C1)) == true ? 1 : 0);
+                    sheet.SetNumber(34, 26, (data.CalculationSettings.CheckedConditions.HasFlag(CheckedCond.C2)) == true ? 1 : 0);
+                    sheet.SetNumber(35, 26, (data.CalculationSettings.CheckedConditions.HasFlag(CheckedCond.C3)) == true ? 1 : 0);
                     // These defaults are written first on purpose. The fire block below overwrites
                     // the same two cells only for a fire type it recognises, so the order matters.
                     sheet.SetNumber(22, 10, 3); // макс расстояние между связями

@@ -106,9 +106,9 @@ namespace Pelvilor.Purlins.ViewModels
                     worksheet.SetNumber(20, 10, 0.0);
                     worksheet.SetNumber(15, 29, densityModel.CalculationSettings.Distorsion ? 1.0 : 0.0);
                     worksheet.SetNumber(19, 29, densityModel.CalculationSettings.StiffForDefl.HasFlag((Enum)StiffnessesType.Deformation) ? 1.0 : 0.0);
-                    worksheet.SetNumber(33, 26, densityModel.CalculationSettings.CheckedConditions.HasFlag((Enum)CheckedCond.Bending) ? 1.0 : 0.0);
-                    worksheet.SetNumber(34, 26, densityModel.CalculationSettings.CheckedConditions.HasFlag((Enum)CheckedCond.Shear) ? 1.0 : 0.0);
-                    worksheet.SetNumber(35, 26, densityModel.CalculationSettings.CheckedConditions.HasFlag((Enum)CheckedCond.WebCrippling) ? 1.0 : 0.0);
+                    worksheet.SetNumber(33, 26, densityModel.CalculationSettings.CheckedConditions.HasFlag((Enum)CheckedCond.C1) ? 1.0 : 0.0);
+                    worksheet.SetNumber(34, 26, densityModel.CalculationSettings.CheckedConditions.HasFlag((Enum)CheckedCond.C2) ? 1.0 : 0.0);
+                    worksheet.SetNumber(35, 26, densityModel.CalculationSettings.CheckedConditions.HasFlag((Enum)CheckedCond.C3) ? 1.0 : 0.0);
                     worksheet.SetNumber(17, 29, densityModel.CalculationSettings.SimpleButtBeam ? 1.0 : 0.0);
                     // Defaults mean no fire load case with zero force; they are overwritten below
                     // only when fire data exist and the type is nonzero.
@@ -181,8 +181,8 @@ namespace Pelvilor.Purlins.ViewModels
                         // With bending checked and no struts, the bending flag in cell (33,26) is
                         // replaced by the web-bearing flag, so the later write wins over the one
                         // made from the settings.
-                        if (densityModel.CalculationSettings.CheckedConditions.HasFlag((Enum)CheckedCond.Bending) && bayResult.StrutsCount == 0)
-                            worksheet.SetNumber(33, 26, densityModel.CalculationSettings.CheckedConditions.HasFlag((Enum)CheckedCond.WebBearing) ? 1.0 : 0.0);
+                        if (densityModel.CalculationSettings.CheckedConditions.HasFlag((Enum)CheckedCond.C1) && bayResult.StrutsCount == 0)
+                            worksheet.SetNumber(33, 26, densityModel.CalculationSettings.CheckedConditions.HasFlag((Enum)CheckedCond.C1_0Struct) ? 1.0 : 0.0);
                         worksheet.SetText(14, 10, bayResult.Profile);
                         worksheet.SetNumber(30, 3, func(results.LoadingResults[0].Sls));
                         worksheet.SetNumber(30, 4, func(results.LoadingResults[0].UlsDownload));
