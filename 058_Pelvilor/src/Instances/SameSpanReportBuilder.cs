@@ -505,10 +505,10 @@ namespace Instances
             {
                 if (sameSpanData.FireResistanceData.FireResistanceType != FireResistanceType.None)
                 {
-                    // The simple method prints a value derived from the profile result. Any other
+                    // The critical-temperature method prints a value derived from the profile result. Any other
                     // method prints the check ratio from the fire-resistance result, which must
                     // then be non-null.
-                    if (sameSpanData.FireResistanceData.FireResistanceMethod == FireResistanceMethod.Simple)
+                    if (sameSpanData.FireResistanceData.FireResistanceMethod == FireResistanceMethod.CriticalTemperature)
                     {
                         var k = this.GetFireResistaneCheck(r2x);
                         fireResistaneCheck = string.Format(RowCellFormat, k);

@@ -120,10 +120,10 @@ namespace Pelvilor.Purlins.ViewModels
                         {
                             switch (densityModel.FireResistanceData.FireResistanceMethod)
                             {
-                                case FireResistanceMethod.Simplified:
+                                case FireResistanceMethod.CriticalTemperature:
                                     worksheet.SetNumber(25, 24, 0.0);
                                     break;
-                                case FireResistanceMethod.AdvancedMethod:
+                                case FireResistanceMethod.ResistanceDomain:
                                     worksheet.SetNumber(25, 24, 1.0);
                                     break;
                             }
@@ -215,9 +215,9 @@ namespace Pelvilor.Purlins.ViewModels
                         if (bayResult.FireResistance != null)
                         {
                             // The method choice is read from the input model, not from the result,
-                            // so the simplified method fills the fire block in columns 8 to 12 and
+                            // so the critical-temperature method fills the fire block in columns 8 to 12 and
                             // every other method fills columns 17 to 22.
-                            if (densityModel.FireResistanceData.FireResistanceMethod == FireResistanceMethod.Simplified)
+                            if (densityModel.FireResistanceData.FireResistanceMethod == FireResistanceMethod.CriticalTemperature)
                             {
                                 worksheet.SetNumber(42, 8, bayResult.FireResistance.ProfileResult.C1D);
                                 worksheet.SetNumber(42, 9, bayResult.FireResistance.ProfileResult.C2D);
