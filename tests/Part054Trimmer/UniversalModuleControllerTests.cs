@@ -175,6 +175,41 @@ namespace ZalveVan.Tests.Part054Trimmer
             Assert.Equal(0.8518518 * 1.35 * 300 + 1.5 * (750 + 1000), input.DesignLoadDownLoad, 2);
         }
 
+        /// <summary>
+        /// The trimmer's checks take the screen's ULS situations: a downward (UDP) combination fills
+        /// the downward checks, an uplift (WUPL) one the uplift checks. The 4 m member under the
+        /// default download of 1845 N/m (1 m wide) carries M = 1845 * 4² / 8 = 3690 N m, so its
+        /// bending check C1 is M over the section's moment capacity (16.8 kN m): 0.22; under the
+        /// uplift of 600 N/m, 1200 N m over it. The restrained member (the default) takes the
+        /// composite stability check C4.
+        /// </summary>
+        [Fact]
+        public void TheChecksTakeTheScreensDownwardAndUpliftSituations()
+        {
+            var data = Trimmer();
+            var profile = ProfilesC.GetInstance(CountryCode.Cz)[Profile];
+            profile.Values[(int)ProfileChar.MyCapEff] = 16800;
+            profile.Values[(int)ProfileChar.Aeff_D] = 6e-4;
+            foreach (var (column, value) in new[] { (ProfileChar.Rgy, 0.085), (ProfileChar.WyEffC, 4.8e-5), (ProfileChar.WyEffT, 5.2e-5), (ProfileChar.Ifz_Z, 1.5e-7),
+                (ProfileChar.Rgfz_Z, 0.02), (ProfileChar.Wfz1_Z, 4e-6), (ProfileChar.IyEff_D, 5e-6), (ProfileChar.MzCapEff, 3000), (ProfileChar.Ifc, 1.5e-7) })
+                profile.Values[(int)column] = value;
+            var context = new PurlinChecks.CalcContext(data, data.CountryCode);
+            var calculator = new PurlinChecks.ProfileCheckCalculator3(3.5e8, 2.1e11);
+            SectionForces3D[] Forces(double q) => new[]
+            {
+                new SectionForces3D { SectionId = 0, Vz = q * 2 },
+                new SectionForces3D { SectionId = 2, My = q * 16 / 8, Wz = q * 1e-5 }
+            };
+            ProfileResult Check(double q, LoadSituationType situation) => context.CheckCombinationLoads(data.Geometry.Members[0], calculator, Forces(q), 0, 0, 0,
+                new CombinationCritical { CombinationType = CombinationType.ULS, LoadSituation = situation }, null, profile, 0, 4).Single();
+
+            var down = Check(1845, LoadSituationType.UDP);
+            Assert.Equal(3690 / 16800.0, down.C1D, 6);
+            Assert.InRange(down.C4D, 0.01, 10);
+            Assert.Equal(3690 / 16800.0, down.UlsCheck, 6);
+            Assert.Equal(1200 / 16800.0, Check(-600, LoadSituationType.WUPL).C1U, 6);
+        }
+
         [Fact]
         public void GreatBritainGetsNoFireCheckParameters()
         {

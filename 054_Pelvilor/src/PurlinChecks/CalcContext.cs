@@ -77,7 +77,7 @@ namespace PurlinChecks
 
             double result;
 
-            if (stability == StabilityRestriction.FEM)
+            if (stability == StabilityRestriction.Restrained)
             {
               var bucklingParameters = new ProfileCheckCalculator3.BucklingParameters
               {
@@ -86,8 +86,8 @@ namespace PurlinChecks
                 UniversalModuleCase = ClassifyLoadRatio(nUpliftEldevia, bayLength),
                 BayLength = bayLength,
                 Eta = GetCoefficientsA,
-                KappaR = ComputeRatioFactor,
-                M0fz = ComputeMomentTerm,
+                GetKappaRSpecial = ComputeRatioFactor,
+                GetM0fzSpecial = ComputeMomentTerm,
                 Distorsion = purlinData.Distorsion,
                 BetaFireResistance = GetFactorTuple
               };
@@ -146,7 +146,7 @@ namespace PurlinChecks
 
               // Unlike the positive branch, this set uses GetCoefficients and adds L0. It also
               // passes true where the positive branch passes false.
-              if (stability == StabilityRestriction.FEM)
+              if (stability == StabilityRestriction.Restrained)
               {
                 var bucklingParameters = new ProfileCheckCalculator3.BucklingParameters
                 {
@@ -155,9 +155,9 @@ namespace PurlinChecks
                   Struts = solutionMethod,
                   UniversalModuleCase = ClassifyLoadRatio(nUpliftEldevia, bayLength),
                   Eta = GetCoefficients,
-                  KappaR = ComputeRatioFactor,
+                  GetKappaRSpecial = ComputeRatioFactor,
                   L0 = PassThrough,
-                  M0fz = ComputeMomentTerm,
+                  GetM0fzSpecial = ComputeMomentTerm,
                   Distorsion = purlinData.Distorsion,
                   BetaFireResistance = GetFactorTuple
                 };
@@ -181,19 +181,19 @@ namespace PurlinChecks
         }
       }
       // Max and Min throw on an empty sequence, so forces must not be empty for SLS combinations.
-      // For example, w values -3, 1 and 5 give 5 for LIVE1 and DeflectionU -3 for LIVE2. They give
+      // For example, w values -3, 1 and 5 give 5 for UDP and DeflectionU -3 for WUPL. They give
       // Deflection2 3 for LEVER_SLS in SK, and 5 for SKZ1_SLS in HR.
       if (combCrit.CombinationType == CombinationType.SLS)
       {
         var maxDeflection = forcesChecked.Max(m => m.w);
         var minDeflection = forcesChecked.Min(m => m.w);
 
-        if (combCrit.LoadSituation == LoadSituationType.LIVE1)
+        if (combCrit.LoadSituation == LoadSituationType.UDP)
         {
           profileResult.DeflectionD = maxDeflection;
         }
 
-        if (combCrit.LoadSituation == LoadSituationType.LIVE2)
+        if (combCrit.LoadSituation == LoadSituationType.WUPL)
         {
           profileResult.DeflectionU = minDeflection;
         }
@@ -223,13 +223,13 @@ namespace PurlinChecks
       return parameters;
     }
     /// <summary>
-    /// LIVE2 and LEVER count as negative. This set and the positive set share no member, so the
+    /// WUPL and LEVER count as negative. This set and the positive set share no member, so the
     /// order of the if and else-if above does not matter. Any other situation skips the ULS checks
     /// entirely.
     /// </summary>
     protected bool IsNegativeLoadSituation(CombinationCritical designCombination)
     {
-      if (designCombination.LoadSituation == LoadSituationType.LIVE2 || designCombination.LoadSituation == LoadSituationType.LEVER)
+      if (designCombination.LoadSituation == LoadSituationType.WUPL || designCombination.LoadSituation == LoadSituationType.LEVER)
       {
         return true;
       }
@@ -237,7 +237,7 @@ namespace PurlinChecks
     }
     protected bool IsPositiveLoadSituation(CombinationCritical designCombination)
     {
-      if (designCombination.LoadSituation == LoadSituationType.LIVE1 || designCombination.LoadSituation == LoadSituationType.SKZ1 || designCombination.LoadSituation == LoadSituationType.SKZ2 || designCombination.LoadSituation == LoadSituationType.FC1)
+      if (designCombination.LoadSituation == LoadSituationType.UDP || designCombination.LoadSituation == LoadSituationType.SKZ1 || designCombination.LoadSituation == LoadSituationType.SKZ2 || designCombination.LoadSituation == LoadSituationType.FC1)
       {
         return true;
       }
@@ -309,7 +309,7 @@ namespace PurlinChecks
               }
 
               double result;
-              if (stability == StabilityRestriction.FEM)
+              if (stability == StabilityRestriction.Restrained)
               {
                 // Distorsion is not set here, unlike in CheckCombinationLoads.
                 var bucklingParameters = new ProfileCheckCalculator3.BucklingParameters
@@ -319,8 +319,8 @@ namespace PurlinChecks
                   Lcrz = stepValue,
                   BayLength = bayLength,
                   Eta = GetCoefficientsA,
-                  KappaR = ComputeRatioFactor,
-                  M0fz = ComputeMomentTerm,
+                  GetKappaRSpecial = ComputeRatioFactor,
+                  GetM0fzSpecial = ComputeMomentTerm,
                   BetaFireResistance = GetFactorTuple
                 };
                 result = calculator.CalculateCompositeResistanceDetailed(profileChars, bucklingParameters, nMax, normalForce, criticalMoment, false, true, null, ProfileCheckCalculator3.EndCondition.Reduced, false, cilindricalBending);
@@ -361,7 +361,7 @@ namespace PurlinChecks
                   cilindricalBending = false;
                 }
 
-                if (stability == StabilityRestriction.FEM)
+                if (stability == StabilityRestriction.Restrained)
                 {
                   var bucklingParameters = new ProfileCheckCalculator3.BucklingParameters
                   {
@@ -370,9 +370,9 @@ namespace PurlinChecks
                     Struts = solutionMethod,
                     UniversalModuleCase = ClassifyLoadRatio(nUpliftEldevia, bayLength),
                     Eta = GetCoefficients,
-                    KappaR = ComputeRatioFactor,
+                    GetKappaRSpecial = ComputeRatioFactor,
                     L0 = PassThrough,
-                    M0fz = ComputeMomentTerm,
+                    GetM0fzSpecial = ComputeMomentTerm,
                     BetaFireResistance = GetFactorTuple
                   };
                   result = calculator.CalculateCompositeResistanceDetailed(profileChars, bucklingParameters, nMax, normalForce, criticalMoment, true, true, null, ProfileCheckCalculator3.EndCondition.Reduced, false, cilindricalBending);
