@@ -79,7 +79,7 @@ namespace PurlinChecks
                             var momentY = Math.Abs(force.My);
                             var momentZ = Math.Abs(force.Mz);
                             var ratio = 0.0;
-                            if (purlinStability == StabilityRestriction.FEM)
+                            if (purlinStability == StabilityRestriction.Restrained)
                             {
                                 // With a blocking-based stability length, the buckling parameters
                                 // take the mode index, step value, classified length ratio and bay
@@ -140,7 +140,7 @@ namespace PurlinChecks
                             var momentY = Math.Abs(force.My);
                             var momentZ = Math.Abs(force.Mz);
                             var ratio = 0.0;
-                            if (purlinStability == StabilityRestriction.FEM)
+                            if (purlinStability == StabilityRestriction.Restrained)
                             {
                                 var parameters = new ProfileCheckCalculator3.BucklingParameters();
                                 InstanceHolder1112.c4b4a9b57e2cf43911d0d352e2916ab93(parameters, bayLength);
@@ -175,11 +175,11 @@ namespace PurlinChecks
             {
                 var maxDeflection = list.Max((SectionForces3D force) => force.Wz);
                 var minDeflection = list.Min((SectionForces3D force) => force.Wz);
-                if (combination.LoadSituation == LoadSituationType.LIVE1)
+                if (combination.LoadSituation == LoadSituationType.UDP)
                 {
                     result.DeflectionD = maxDeflection;
                 }
-                if (combination.LoadSituation == LoadSituationType.LIVE2)
+                if (combination.LoadSituation == LoadSituationType.WUPL)
                 {
                     result.DeflectionU = minDeflection;
                 }
@@ -240,7 +240,7 @@ namespace PurlinChecks
                             var momentY = Math.Abs(force.My);
                             var momentZ = Math.Abs(force.Mz);
                             var ratio = 0.0;
-                            if (purlinStability == StabilityRestriction.FEM)
+                            if (purlinStability == StabilityRestriction.Restrained)
                             {
                                 var parameters = new ProfileCheckCalculator3.BucklingParameters();
                                 StaticSelfHolder003.c4b4a9b57e2cf43911d0d352e2916ab93(parameters, modeIndex);
@@ -285,7 +285,7 @@ namespace PurlinChecks
                             var momentY = Math.Abs(force.My);
                             var momentZ = Math.Abs(force.Mz);
                             var ratio = 0.0;
-                            if (purlinStability == StabilityRestriction.FEM)
+                            if (purlinStability == StabilityRestriction.Restrained)
                             {
                                 var parameters = new ProfileCheckCalculator3.BucklingParameters();
                                 InstanceHolder1112.c4b4a9b57e2cf43911d0d352e2916ab93(parameters, bayLength);
