@@ -17,7 +17,7 @@ namespace ZalveVan.Tests.Part062
             string kept = File.Exists(file) ? File.ReadAllText(file) : null;
             try
             {
-                File.Delete(file);
+                if (File.Exists(file)) File.Delete(file);
                 var defaults = new PelvilorDiagnosticsSettings();
                 Assert.True(File.Exists(file));
                 Assert.Equal(LogLevel.Debug, defaults.DefaultLogLevel);
@@ -33,7 +33,7 @@ namespace ZalveVan.Tests.Part062
             }
             finally
             {
-                if (kept != null) File.WriteAllText(file, kept); else File.Delete(file);
+                if (kept != null) File.WriteAllText(file, kept); else if (File.Exists(file)) File.Delete(file);
             }
         }
 
