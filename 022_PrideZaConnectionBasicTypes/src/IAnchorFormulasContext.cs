@@ -1,6 +1,5 @@
 using CI.Connections.Data.Detailing;
 using SyneLin.OpenModel;
-using SyneLin.OpenModel.Connection;
 using PrideZa.ConnectionBasicTypes;
 using PrideZa.ConnectionBasicTypes.Check.Anchors;
 using PrideZa.ConnectionBasicTypes.Check.DTO;

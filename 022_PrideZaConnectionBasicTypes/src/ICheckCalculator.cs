@@ -1,9 +1,6 @@
 using PrideZa.ConnectionBasicTypes.Check.DTO;
-using SyneLin.OpenModel.Connection;
 using System.Collections.Generic;
 using SyneLin.OpenModel;
-using SyneLin.OpenModel.Geometry2D;
-using SyneLin.OpenModel.Code;
 
 #nullable enable
 namespace PrideZa.ConnectionBasicTypes;

@@ -5,7 +5,7 @@ namespace PrideZa.ConnectionBasicTypes
     /// <summary>
     /// Common results data interface for fastener calculator class
     /// </summary>
-    public interface IFastenerCheckResData
+    public partial interface IFastenerCheckResData
     {
         /// <summary>
         /// Gets or sets forces on fastener in each load case 

@@ -5,6 +5,6 @@ namespace PrideZa.ConnectionBasicTypes;
 /// <summary>
 /// Marker base for bolt and anchor results, so fasteners can be handled together.
 /// </summary>
-public interface IFastenerCheckResData : IBaseCheckResData
+public partial interface IFastenerCheckResData : IBaseCheckResData
 {
 }

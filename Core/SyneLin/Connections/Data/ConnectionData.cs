@@ -52,9 +52,12 @@ namespace SyneLin.Connections.Data
 
     public enum CoordinateSystemMethod { AlwaysShear }
 
-    public enum BoltShearType { AfterSlip }
+    /// <summary>How a bolt grid carries shear; TypeB is a preloaded (slip-resistant) grid.</summary>
+    public enum BoltShearType { AfterSlip, None, Bearing, Normal, SHEAR, PRELOADED_SHEAR, Preload, Friction, TypeB, Category_A, Category_B, Category_C }
 
-    public enum WeldTypeCode { NoWeld, Fillet, DoubleFillet }
+    /// <summary>A weld's kind, as flags: a fillet on one or both sides, a full or partial butt, a fillet over a butt, intermittent.</summary>
+    [Flags]
+    public enum WeldTypeCode { NoWeld = 0, None = 0, Fillet = 1, DoubleFillet = 2, Butt = 4, PartialPenetrationButt = 8, FilletButt = 16, Intermittent = 32, CopedFlatBar = 64 }
 
     public enum Fastener { Bolt }
 

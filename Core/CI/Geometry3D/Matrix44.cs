@@ -1,0 +1,77 @@
+using System;
+
+namespace CI.Geometry3D
+{
+    /// <summary>
+    /// A local coordinate system held as its origin and three orthonormal axes in the global system.
+    /// </summary>
+    public class Matrix44 : IMatrix44
+    {
+        /// <summary>The global system.</summary>
+        public Matrix44()
+            : this(new Point3D(0, 0, 0), new Vector3D(1, 0, 0), new Vector3D(0, 1, 0), new Vector3D(0, 0, 1))
+        {
+        }
+
+        public Matrix44(IMatrix44 other)
+            : this(new Point3D(other.Origin.X, other.Origin.Y, other.Origin.Z), other.AxisX, other.AxisY, other.AxisZ)
+        {
+        }
+
+        public Matrix44(IPoint3D origin, Vector3D axisX, Vector3D axisY, Vector3D axisZ)
+        {
+            Origin = origin;
+            AxisX = axisX.Normalize;
+            AxisY = axisY.Normalize;
+            AxisZ = axisZ.Normalize;
+        }
+
+        public IPoint3D Origin { get; private set; }
+
+        public Vector3D AxisX { get; private set; }
+
+        public Vector3D AxisY { get; private set; }
+
+        public Vector3D AxisZ { get; private set; }
+
+        /// <summary>
+        /// Turns the system's axes by the angle (radians, right-handed) about the axis through its origin.
+        /// </summary>
+        public void Rotate(double angle, Vector3D axis)
+        {
+            Vector3D k = axis.Normalize;
+            AxisX = Rotated(AxisX, k, angle);
+            AxisY = Rotated(AxisY, k, angle);
+            AxisZ = Rotated(AxisZ, k, angle);
+        }
+
+        public IPoint3D TransformToGCS(IPoint3D point)
+        {
+            Vector3D v = TransformToGCS(new Vector3D(point.X, point.Y, point.Z));
+            return new Point3D(Origin.X + v.DirectionX, Origin.Y + v.DirectionY, Origin.Z + v.DirectionZ);
+        }
+
+        public IPoint3D TransformToLCS(IPoint3D point)
+        {
+            Vector3D v = TransformToLCS(new Vector3D(point.X - Origin.X, point.Y - Origin.Y, point.Z - Origin.Z));
+            return new Point3D(v.DirectionX, v.DirectionY, v.DirectionZ);
+        }
+
+        public Vector3D TransformToGCS(Vector3D vector)
+        {
+            return AxisX * vector.DirectionX + AxisY * vector.DirectionY + AxisZ * vector.DirectionZ;
+        }
+
+        public Vector3D TransformToLCS(Vector3D vector)
+        {
+            return new Vector3D(vector | AxisX, vector | AxisY, vector | AxisZ);
+        }
+
+        /// <summary>Rodrigues' rotation of v about the unit axis k.</summary>
+        private static Vector3D Rotated(Vector3D v, Vector3D k, double angle)
+        {
+            double cos = Math.Cos(angle), sin = Math.Sin(angle);
+            return v * cos + (k * v) * sin + k * ((k | v) * (1 - cos));
+        }
+    }
+}

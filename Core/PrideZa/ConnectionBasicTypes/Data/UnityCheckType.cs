@@ -1,0 +1,13 @@
+namespace PrideZa.ConnectionBasicTypes.Data
+{
+    /// <summary>
+    /// Which maximum a unity check also updates besides the total one.
+    /// </summary>
+    public enum UnityCheckType
+    {
+        Total,
+        Tension,
+        Shear,
+        Strength
+    }
+}

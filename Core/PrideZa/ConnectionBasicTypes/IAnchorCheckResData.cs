@@ -1,0 +1,9 @@
+namespace PrideZa.ConnectionBasicTypes
+{
+    /// <summary>
+    /// An anchor's check result: a bolt's result with the anchor's own formulas' values.
+    /// </summary>
+    public interface IAnchorCheckResData : IBoltCheckResData, IAnchorFormulasContext, IStandOffAnchorFormulasContext
+    {
+    }
+}

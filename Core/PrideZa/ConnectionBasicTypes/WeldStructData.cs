@@ -1,0 +1,13 @@
+using System.Collections.Generic;
+using SyneLin.Connections.Model;
+
+namespace PrideZa.ConnectionBasicTypes
+{
+    /// <summary>
+    /// The welds of a connection that the weld checks take, by the weld's id.
+    /// </summary>
+    public class WeldStructData
+    {
+        public IDictionary<int, IOpenWeld> ConnectionWelds { get; set; } = new Dictionary<int, IOpenWeld>();
+    }
+}

@@ -1,0 +1,16 @@
+namespace SyneLin.Connections.Data
+{
+    /// <summary>
+    /// The kind of an anchor's embedded end.
+    /// </summary>
+    public enum AnchorType
+    {
+        Bolt,
+        WasherPlateRectangular,
+        WasherPlateCircular,
+        HeadedStud,
+        BentReinforcement,
+        Anchor1,
+        Anchor2
+    }
+}

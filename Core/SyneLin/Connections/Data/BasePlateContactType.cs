@@ -1,0 +1,15 @@
+namespace SyneLin.Connections.Data
+{
+    /// <summary>
+    /// How a base plate bears on the concrete.
+    /// </summary>
+    public enum BasePlateContactType
+    {
+        Direct,
+        Mortar,
+        MortarFlatPacking,
+        Grouted,
+        StandOff,
+        Gap
+    }
+}

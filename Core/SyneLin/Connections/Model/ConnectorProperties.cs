@@ -1,0 +1,32 @@
+using CI.StructModel.Libraries.Material;
+
+namespace SyneLin.Connections.Model
+{
+    /// <summary>
+    /// A connector assembly's properties (m, m2, Pa): its diameter, hole, areas, grade and material.
+    /// </summary>
+    public class ConnectorProperties
+    {
+        public string BoltAssemblyName { get; set; }
+
+        public string GradeName { get; set; }
+
+        public double Diameter { get; set; }
+
+        public double BoreHole { get; set; }
+
+        public double ConnectorTensileArea { get; set; }
+
+        public double ConnectorGrossArea { get; set; }
+
+        public double fy { get; set; }
+
+        public double fu { get; set; }
+
+        public double E { get; set; } = 2.1e11;
+
+        public double Elongation { get; set; }
+
+        public IMaterial Material { get; set; }
+    }
+}

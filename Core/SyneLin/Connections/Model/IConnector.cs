@@ -1,0 +1,21 @@
+using CI.Geometry3D;
+
+namespace SyneLin.Connections.Model
+{
+    /// <summary>
+    /// A bolt, anchor or pin of a connector grid: its id, its assembly's properties, its length and
+    /// its position in the grid's system.
+    /// </summary>
+    public interface IConnector
+    {
+        int UniqueId { get; }
+
+        ConnectorProperties Properties { get; }
+
+        double Length { get; }
+
+        IPoint3D PositionInGrid { get; }
+
+        IConnector Clone();
+    }
+}

@@ -1,0 +1,31 @@
+using SyneLin.Connections.Data;
+
+namespace SyneLin.Connections.Model
+{
+    /// <summary>
+    /// A grid of anchors through a base plate into a concrete block: the anchors' kind and ends, the
+    /// base plate's contact with the concrete and how the base plate's shear is carried.
+    /// </summary>
+    public interface IOpenAnchorGrid : IOpenGrid
+    {
+        IConcreteBlock ConcreteBlock { get; }
+
+        IOpenPlate BasePlate { get; }
+
+        BasePlateContact BasePlateContact { get; }
+
+        AnchorType AnchorTypeData { get; }
+
+        bool ShearPlaneThread { get; }
+
+        ShearForceTransferMethods ShearForceTransfer { get; }
+
+        IShearIron ShearIron { get; }
+
+        double HeadedStudHeadDiameter { get; }
+
+        double AnchorWasherPlateSize { get; }
+
+        IOpenAnchorGrid CloneOpenAnchorGrid();
+    }
+}

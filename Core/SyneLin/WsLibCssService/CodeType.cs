@@ -1,0 +1,22 @@
+namespace SyneLin.WsLibCssService
+{
+    /// <summary>
+    /// The design code a connection is checked to. Several names stand for one code: IS, IND and
+    /// CodeType_IS are the Indian code, HK and HK_10137 the Hong Kong code, AS the Australian one.
+    /// </summary>
+    public enum CodeType
+    {
+        EN = 0,
+        AISC = 1,
+        CSA = 2,
+        SNIP = 3,
+        CHN = 4,
+        AS = 5,
+        IND = 6,
+        HK = 7,
+        EN2023 = 8,
+        IS = IND,
+        CodeType_IS = IND,
+        HK_10137 = HK
+    }
+}
