@@ -1,6 +1,7 @@
-using GALVENO.DataModel;
-using GALVENO.Geometry3D;
-using GALVENO.StructModel.Loading;
+using CI;
+using CI.DataModel;
+using CI.Geometry3D;
+using CI.StructModel.Loading;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,5 +1,5 @@
-using GALVENO.Geometry3D;
-using GALVENO.StructModel.Loading;
+using CI.Geometry3D;
+using CI.StructModel.Loading;
 
 namespace GALVENO.Results
 {

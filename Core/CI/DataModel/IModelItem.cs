@@ -1,3 +1,5 @@
+using System;
+
 namespace CI.DataModel
 {
   /// <summary>
@@ -8,5 +10,11 @@ namespace CI.DataModel
     int Id { get; set; }
 
     string Name { get; set; }
+
+    /// <summary>
+    /// The container the item is kept in: an Id is unique only within it (none, for an item kept
+    /// in no container).
+    /// </summary>
+    Guid ContainerID => Guid.Empty;
   }
 }

@@ -1,3 +1,5 @@
+using System;
+
 namespace CI.DataModel
 {
   /// <summary>
@@ -8,6 +10,8 @@ namespace CI.DataModel
     public int Id { get; set; }
 
     public string Name { get; set; }
+
+    public Guid ContainerID { get; set; }
 
     public void SetName(string name)
     {

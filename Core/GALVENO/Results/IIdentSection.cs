@@ -6,5 +6,9 @@ namespace GALVENO.Results
   public interface IIdentSection
   {
     double GetDx();
+
+    void SetDx(double dx);
+
+    IIdentSection Clone();
   }
 }

@@ -59,7 +59,11 @@ namespace GALVENO.Results
   {
     Local,
     Global,
-    GlobalCoordSystem
+    GlobalCoordSystem,
+    /// <summary>
+    /// A diagram drawn in the direction its force acts in.
+    /// </summary>
+    ForceDirection
   }
 
   public enum InternalForcesSolverDimensional
@@ -77,6 +81,10 @@ namespace GALVENO.Results
     Local,
     Global,
     GlobalCoordSystem,
-    Zplus
+    Zplus,
+    /// <summary>
+    /// A deflection diagram drawn along the member's y axis.
+    /// </summary>
+    y
   }
 }

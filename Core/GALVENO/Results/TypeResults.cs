@@ -11,6 +11,7 @@ namespace GALVENO.Results
     EUTInternalForces,
     EUTReactions,
     EUTDeformations,
+    InternalForce = EUTInternalForces,
     InternalForces = EUTInternalForces,
     Internalforces = EUTInternalForces,
     Deformation = EUTDeformations,

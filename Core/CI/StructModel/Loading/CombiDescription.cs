@@ -18,6 +18,11 @@ namespace CI.StructModel.Loading
 
     public int Id { get; set; }
 
+    /// <summary>
+    /// The kind of the combination, which with the Id tells it from the load cases.
+    /// </summary>
+    public int Type { get; set; }
+
     public string Description { get; set; }
 
     public List<CombiCoefficient> CombiRule { get; set; } = new List<CombiCoefficient>();

@@ -1,0 +1,14 @@
+using System;
+
+namespace GALVENO.Results
+{
+  /// <summary>
+  /// One result quantity: its name, unit, scale and the direction of its diagram.
+  /// </summary>
+  public interface IResultsProperty : IEquatable<IResultsProperty>
+  {
+    string Name { get; set; }
+
+    int ID { get; set; }
+  }
+}

@@ -1,0 +1,10 @@
+namespace GALVENO.Results.Presenter
+{
+  /// <summary>
+  /// The results a presenter shows, with the settings they were read with.
+  /// </summary>
+  public interface IResultsData
+  {
+    IResultsSettings ResultsSettings { get; }
+  }
+}
