@@ -1,4 +1,3 @@
-using System;
 using Pelvilor.CalcController.Wind;
 using Pelvilor.DataModel.Wind;
 using Xunit;
@@ -8,26 +7,59 @@ namespace ZalveVan.Tests.Part005
     public class WindLoadViewModelTests
     {
         // The wind view model does not load without WPF (its FindVisualChildren and FindParent
-        // constrain T to DependencyObject), so this runs the steps of its OnCalculate (roughness
-        // length, terrain factor, basic velocity, roughness factor, mean velocity, turbulence, peak
-        // pressure) on WindCalcBase as it chains them.
-        [Fact]
-        public void CalculateStepsGiveThePeakVelocityPressureOfTheTerrainCategory()
+        // constrain T to DependencyObject), so this runs the steps of its OnCalculate (terrain,
+        // terrain factor, basic velocity, roughness factor, mean velocity, turbulence, peak
+        // pressure) on WindCalcBase as it chains them for one reference height.
+        private static double PeakPressure(WindLoad load, double height)
         {
-            double z0 = WindCalcBase.SetTerain(TypeTerrain.T2);
-            double kr = WindCalcBase.FieldCoefficient(z0);
-            double vb = WindCalcBase.BaseWindSpeed(25, 1, 1);
-            double cr = WindCalcBase.TerrainRoughnessCoefficient(10, z0, kr);
-            double vm = WindCalcBase.AverageWindSpeed(vb, cr, 1);
-            double iv = WindCalcBase.TurbulenceIntensity(cr, z0, kr);
+            Terrain terrain = WindCalcBase.SetTerain(load.TTerrain);
+            double kr = WindCalcBase.FieldCoefficient(terrain.Z0);
+            double vb = WindCalcBase.BaseWindSpeed(load.DefaultBaseWindSpeed, load.WindDirectionCoefficient, load.SeasonCoefficient);
+            double cr = WindCalcBase.TerrainRoughnessCoefficient(height, terrain, kr);
+            double vm = WindCalcBase.AverageWindSpeed(vb, cr, load.OrographyCoefficient);
+            return WindCalcBase.MaximumDynamicPressure(vm, WindCalcBase.TurbulenceIntensity(cr, terrain.Z0, kr));
+        }
 
-            Assert.Equal(0.19, kr, 10);
-            Assert.Equal(0.19 * Math.Log(200), cr, 10);
-            // qp(10) = ce(10) qb = 2.35 * 0.39 kN/m2 (EN 1991-1-4, figure 4.2).
-            Assert.Equal(0.919, WindCalcBase.MaximumDynamicPressure(vm, iv), 3);
+        private static WindLoad Run(WindCalcBase calc, WindLoad model)
+        {
+            model = calc.PrepareToCalculate(model);
+            calc.CalulateCpe10(ref model);
+            calc.CalulateCpi10(ref model);
+            calc.CalulateW10(ref model);
+            return model;
+        }
 
-            // Category IV (z0 = 1 m) has the largest terrain factor.
-            Assert.Equal(0.234, WindCalcBase.FieldCoefficient(WindCalcBase.SetTerain(TypeTerrain.T4)), 3);
+        [Fact]
+        public void CalculateGivesThePeakPressuresThatTheRoofAndWallLoadsMultiply()
+        {
+            // 24 x 12 x 8 m, terrain II, vb0 = 25 m/s: qp(8) = 0.864 kN/m2 (EN 1991-1-4, 4.3-4.5)
+            var load = new WindLoad
+            {
+                TTerrain = TypeTerrain.T2, DefaultBaseWindSpeed = 25, RefHeightRidge = 8, RefHeightWall = 8, RefHeightShiel = 8,
+                LengthB = 24, WideD = 12, LengthWallB = 24, WideWallD = 12, CpiInternalPressure = 0.2, CpiWallInternalSuction = -0.3
+            };
+            load.MaximumDynamicPressureRoof = PeakPressure(load, load.RefHeightRidge);
+            load.MaximumDynamicPressureWall = load.MaximumDynamicPressureShield = PeakPressure(load, load.RefHeightWall);
+            Assert.Equal(0.864, load.MaximumDynamicPressureRoof, 3);
+
+            // flat roof F: qp (cpe,10 -1.8 - cpi 0.2); wall A: qp (-1.2 - 0.3)
+            Assert.Equal(0.864 * -2.0, Run(new WindCalcFlatRoof(), load).RegionResults[TypeRegion.F].W10, 3);
+            Assert.Equal(0.864 * -1.5, Run(new WindCalcWall(), load).RegionResults[TypeRegion.A_50_WallButLongitudial].W10, 3);
+
+            // 60 x 30 x 12 m, terrain III, vb0 = 27.5 m/s: qp(12) = 0.865 kN/m2
+            Assert.Equal(0.865, PeakPressure(new WindLoad { TTerrain = TypeTerrain.T3, DefaultBaseWindSpeed = 27.5 }, 12), 3);
+        }
+
+        [Fact]
+        public void BelowTheMinimumHeightThePeakPressureIsThatOfZmin()
+        {
+            // terrain III (zmin = 5 m): 3 m takes cr(zmin) and Iv(zmin), qp = 0.500 kN/m2 (EN 4.3.2)
+            var load = new WindLoad { TTerrain = TypeTerrain.T3, DefaultBaseWindSpeed = 25 };
+            Assert.Equal(0.500, PeakPressure(load, 3), 3);
+            Assert.Equal(PeakPressure(load, 5), PeakPressure(load, 3), 10);
+
+            // the screen's default input (no heights, terrain 0, zmin = 1 m) gives a finite qp
+            Assert.Equal(0.708, PeakPressure(new WindLoad { DefaultBaseWindSpeed = 25 }, 0), 3);
         }
     }
 }

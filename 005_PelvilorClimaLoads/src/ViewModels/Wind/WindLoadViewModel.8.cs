@@ -209,37 +209,37 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
         protected virtual void OnCalculate()
         {
             // Order matters: roughness and base speed feed the roughness coefficients, those feed
-            // the mean speeds and turbulence, and both feed the peak pressures at the end.
-            TerrainRoughnesstypeA = WindCalcBase.SetTerain(TTerrain);
-            FieldCoefficient = WindCalcBase.FieldCoefficient(BaseFactor);
-            BaseWindSpeed =WindCalcBase.BaseWindSpeed(WindDistrict,climat,TerrainRoughnesstype);
-            KZSpeedA = WindCalcBase.TerrainRoughnessCoefficient(UsePressure, TerrainRoughnesstypeA, BaseFactor);
-            KZspeedTypeC = WindCalcBase.TerrainRoughnessCoefficient(UsePressure, TerrainRoughnessC, BaseFactor);
-            KZspeedTypeCSvesa = WindCalcBase.TerrainRoughnessCoefficient(UsePressure, terrainroughnessC_sves, BaseFactor);
-            KZSpeedTypeA = WindCalcBase.TerrainRoughnessCoefficient(UsePressure, TerrainRoughnessA, BaseFactor);
-            // This coefficient uses the summed roughness TerrainRoughnessC +
-            // terrainRoughnessCH_sves, matching the turbulence value for C35.
-            KZSpeedTypeASvesa = WindCalcBase.TerrainRoughnessCoefficient(UsePressure, TerrainRoughnessC + terrainRoughnessCH_sves, BaseFactor);
+            // the mean speeds and turbulence, and both feed the peak pressures at the end. Each
+            // reference height (ridge, wall, shield, parapet roof, parapet top) gets its own set.
+            terrain = WindCalcBase.SetTerain(TTerrain);
+            FieldCoefficient = WindCalcBase.FieldCoefficient(terrain.Z0);
+            BaseWindSpeed =WindCalcBase.BaseWindSpeed(DefaultBaseWindSpeed, WindDirectionCoefficient, SeasonCoefficient);
+            TerrainRoughnessCoefficientRoof = WindCalcBase.TerrainRoughnessCoefficient(RefHeightRidge, terrain, FieldCoefficient);
+            TerrainRoughnessCoefficientWall = WindCalcBase.TerrainRoughnessCoefficient(RefHeightWall, terrain, FieldCoefficient);
+            TerrainRoughnessCoefficientShield = WindCalcBase.TerrainRoughnessCoefficient(RefHeightShiel, terrain, FieldCoefficient);
+            TerrainRoughnessCoefficientAtic = WindCalcBase.TerrainRoughnessCoefficient(RefHeightRidgeAndAtic, terrain, FieldCoefficient);
+            // The parapet's own pressure is taken at its top: the wall height plus the parapet.
+            TerrainRoughnessCoefficientAticWall = WindCalcBase.TerrainRoughnessCoefficient(RefHeightWall + HeightAtic, terrain, FieldCoefficient);
 
-            WindSpeedType_A_z10 = WindCalcBase.AverageWindSpeed(BaseWindSpeed, KZSpeedA, z10);
-            WindSpeedType_A_z20 = WindCalcBase.AverageWindSpeed(KZ_20, KZSpeedA, z10);
-            WindSpeedType_A_z350 = WindCalcBase.AverageWindSpeed(KZ_350, KZSpeedA, z10);
-            WindSpeedType_C_z20 = WindCalcBase.AverageWindSpeed(KZ_20_, KZSpeedA, z10);
-            WindSpeedType_C_z350 = WindCalcBase.AverageWindSpeed(KZ_350_, KZSpeedA, z10);
+            AverageWindSpeedRoof = WindCalcBase.AverageWindSpeed(BaseWindSpeed, TerrainRoughnessCoefficientRoof, OrographyCoefficient);
+            AverageWindSpeedWall = WindCalcBase.AverageWindSpeed(BaseWindSpeed, TerrainRoughnessCoefficientWall, OrographyCoefficient);
+            AverageWindSpeedShield = WindCalcBase.AverageWindSpeed(BaseWindSpeed, TerrainRoughnessCoefficientShield, OrographyCoefficient);
+            AverageWindSpeedAtic = WindCalcBase.AverageWindSpeed(BaseWindSpeed, TerrainRoughnessCoefficientAtic, OrographyCoefficient);
+            AverageWindSpeedAticWall = WindCalcBase.AverageWindSpeed(BaseWindSpeed, TerrainRoughnessCoefficientAticWall, OrographyCoefficient);
 
-            TerrainPulsatType_A = WindCalcBase.TurbulenceIntensity(KZSpeedA, TerrainRoughnesstypeA, BaseFactor);
-            TerrainPulsatType_A_Wide = WindCalcBase.TurbulenceIntensity(KZSpeedA, TerrainRoughnessC, BaseFactor);
-            TerrainPulsatType_C25 = WindCalcBase.TurbulenceIntensity(KZSpeedA, terrainroughnessC_sves, BaseFactor);
-            TerrainPulsatType_C20 = WindCalcBase.TurbulenceIntensity(KZSpeedA, TerrainRoughnessA, BaseFactor);
-            TerrainPulsatType_C35 = WindCalcBase.TurbulenceIntensity(KZSpeedA, TerrainRoughnessC + terrainRoughnessCH_sves, BaseFactor);
+            TurbulenceIntensityRoof = WindCalcBase.TurbulenceIntensity(TerrainRoughnessCoefficientRoof, terrain.Z0, FieldCoefficient);
+            TurbulenceIntensityWall = WindCalcBase.TurbulenceIntensity(TerrainRoughnessCoefficientWall, terrain.Z0, FieldCoefficient);
+            TurbulenceIntensityShield = WindCalcBase.TurbulenceIntensity(TerrainRoughnessCoefficientShield, terrain.Z0, FieldCoefficient);
+            TurbulenceIntensityAtic = WindCalcBase.TurbulenceIntensity(TerrainRoughnessCoefficientAtic, terrain.Z0, FieldCoefficient);
+            TurbulenceIntensityAticWall = WindCalcBase.TurbulenceIntensity(TerrainRoughnessCoefficientAticWall, terrain.Z0, FieldCoefficient);
 
             // Each peak pressure pairs one mean speed with one turbulence value computed above, so
-            // both must already be current.
-            TerrainQmaxType_A_20 = WindCalcBase.MaximumDynamicPressure(WindSpeedType_A_z10, TerrainPulsatType_A);
-            TerrainQmaxType_A_Wide = WindCalcBase.MaximumDynamicPressure(WindSpeedType_A_z20, TerrainPulsatType_A_Wide);
-            TerrainQmaxType_A_350 = WindCalcBase.MaximumDynamicPressure(WindSpeedType_A_z350, TerrainPulsatType_C25);
-            TerrainQmaxType_B = WindCalcBase.MaximumDynamicPressure(WindSpeedType_C_z20, TerrainPulsatType_C20);
-            TerrainQmaxType_B_HAtik = WindCalcBase.MaximumDynamicPressure(WindSpeedType_C_z350, TerrainPulsatType_C35);
+            // both must already be current. The roof and wall calculators multiply these.
+            MaximumDynamicPressureRoof = WindCalcBase.MaximumDynamicPressure(AverageWindSpeedRoof, TurbulenceIntensityRoof);
+            MaximumDynamicPressureWall = WindCalcBase.MaximumDynamicPressure(AverageWindSpeedWall, TurbulenceIntensityWall);
+            MaximumDynamicPressureShield = WindCalcBase.MaximumDynamicPressure(AverageWindSpeedShield, TurbulenceIntensityShield);
+            MaximumDynamicPressureAtic = WindCalcBase.MaximumDynamicPressure(AverageWindSpeedAtic, TurbulenceIntensityAtic);
+            MaximumDynamicPressureAticWall = WindCalcBase.MaximumDynamicPressure(AverageWindSpeedAticWall, TurbulenceIntensityAticWall);
         }
 
         /// <summary>

@@ -53,15 +53,16 @@ namespace Pelvilor.CalcController.Wind
         }
 
         /// <summary>
-        /// Roughness length z0 [m] of the terrain category (EN 1991-1-4, table 4.1).
+        /// Roughness length z0 and minimum height zmin [m] of the terrain category (EN 1991-1-4,
+        /// table 4.1).
         /// </summary>
-        public static double SetTerain(TypeTerrain terrain) => terrain switch
+        public static Terrain SetTerain(TypeTerrain terrain) => terrain switch
         {
-            TypeTerrain.T0 => 0.003,
-            TypeTerrain.T1 => 0.01,
-            TypeTerrain.T2 => 0.05,
-            TypeTerrain.T3 => 0.3,
-            _ => 1.0
+            TypeTerrain.T0 => new Terrain { Type = terrain.ToString(), Z0 = 0.003, Zmin = 1 },
+            TypeTerrain.T1 => new Terrain { Type = terrain.ToString(), Z0 = 0.01, Zmin = 1 },
+            TypeTerrain.T2 => new Terrain { Type = terrain.ToString(), Z0 = 0.05, Zmin = 2 },
+            TypeTerrain.T3 => new Terrain { Type = terrain.ToString(), Z0 = 0.3, Zmin = 5 },
+            _ => new Terrain { Type = terrain.ToString(), Z0 = 1.0, Zmin = 10 }
         };
 
         /// <summary>
@@ -75,9 +76,9 @@ namespace Pelvilor.CalcController.Wind
         public static double BaseWindSpeed(double fundamentalSpeed, double directionFactor, double seasonFactor) => directionFactor * seasonFactor * fundamentalSpeed;
 
         /// <summary>
-        /// Roughness factor cr(z) = kr ln(z / z0) (4.4).
+        /// Roughness factor cr(z) = kr ln(z / z0) (4.4); below zmin the factor at zmin, cr(zmin).
         /// </summary>
-        public static double TerrainRoughnessCoefficient(double height, double z0, double kr) => kr * Math.Log(height / z0);
+        public static double TerrainRoughnessCoefficient(double height, Terrain terrain, double kr) => kr * Math.Log(Math.Max(height, terrain.Zmin) / terrain.Z0);
 
         /// <summary>
         /// Mean wind velocity vm(z) = cr(z) co(z) vb (4.3).
@@ -86,7 +87,7 @@ namespace Pelvilor.CalcController.Wind
 
         /// <summary>
         /// Turbulence intensity Iv(z) = kI / (co ln(z / z0)), with kI = co = 1: kr / cr(z) (4.7); z0 is
-        /// the roughness length cr(z) was taken with.
+        /// the roughness length cr(z) was taken with (below zmin, Iv(zmin) as cr(zmin) gives it).
         /// </summary>
         public static double TurbulenceIntensity(double roughnessFactor, double z0, double kr) => kr / roughnessFactor;
 

@@ -82,8 +82,6 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
         public double AticHight { get => aticHight; set => Set(ref aticHight, value); }
         private double aticWith;
         public double AticWith { get => aticWith; set => Set(ref aticWith, value); }
-        private double baseFactor;
-        public double BaseFactor { get => baseFactor; set => Set(ref baseFactor, value); }
         private double beamEavesHeight;
         public double BeamEavesHeight { get => beamEavesHeight; set => Set(ref beamEavesHeight, value); }
         private double beamEavesHeight1;
@@ -174,7 +172,6 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
         public Canvas CanvasZone { get => canvasZone; set => Set(ref canvasZone, value); }
         private Canvas canvasZoneCross;
         public Canvas CanvasZoneCross { get => canvasZoneCross; set => Set(ref canvasZoneCross, value); }
-        public double climat { get; set; }
         private double cpeRoof;
         public double CpeRoof { get => cpeRoof; set => Set(ref cpeRoof, value); }
         private bool crossWindCheck;
@@ -263,24 +260,6 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
         public bool IsHeightToStructureVisible { get => isHeightToStructureVisible; set => Set(ref isHeightToStructureVisible, value); }
         private bool isHeightToVisible;
         public bool IsHeightToVisible { get => isHeightToVisible; set => Set(ref isHeightToVisible, value); }
-        private double kZ_20;
-        public double KZ_20 { get => kZ_20; set => Set(ref kZ_20, value); }
-        private double kZ_20_;
-        public double KZ_20_ { get => kZ_20_; set => Set(ref kZ_20_, value); }
-        private double kZ_350;
-        public double KZ_350 { get => kZ_350; set => Set(ref kZ_350, value); }
-        private double kZ_350_;
-        public double KZ_350_ { get => kZ_350_; set => Set(ref kZ_350_, value); }
-        private double kZSpeedA;
-        public double KZSpeedA { get => kZSpeedA; set => Set(ref kZSpeedA, value); }
-        private double kZSpeedTypeA;
-        public double KZSpeedTypeA { get => kZSpeedTypeA; set => Set(ref kZSpeedTypeA, value); }
-        private double kZSpeedTypeASvesa;
-        public double KZSpeedTypeASvesa { get => kZSpeedTypeASvesa; set => Set(ref kZSpeedTypeASvesa, value); }
-        private double kZspeedTypeC;
-        public double KZspeedTypeC { get => kZspeedTypeC; set => Set(ref kZspeedTypeC, value); }
-        private double kZspeedTypeCSvesa;
-        public double KZspeedTypeCSvesa { get => kZspeedTypeCSvesa; set => Set(ref kZspeedTypeCSvesa, value); }
         private bool longitudinalWindCheck;
         public bool LongitudinalWindCheck { get => longitudinalWindCheck; set => Set(ref longitudinalWindCheck, value); }
         private bool menuEnabled;
@@ -378,40 +357,8 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
         public Type SubView { get => subView; set => Set(ref subView, value); }
         private TypeTerrain terrainCategory;
         public TypeTerrain TerrainCategory { get => terrainCategory; set => Set(ref terrainCategory, value); }
-        private double terrainPulsatType_A;
-        public double TerrainPulsatType_A { get => terrainPulsatType_A; set => Set(ref terrainPulsatType_A, value); }
-        private double terrainPulsatType_A_Wide;
-        public double TerrainPulsatType_A_Wide { get => terrainPulsatType_A_Wide; set => Set(ref terrainPulsatType_A_Wide, value); }
-        private double terrainPulsatType_C20;
-        public double TerrainPulsatType_C20 { get => terrainPulsatType_C20; set => Set(ref terrainPulsatType_C20, value); }
-        private double terrainPulsatType_C25;
-        public double TerrainPulsatType_C25 { get => terrainPulsatType_C25; set => Set(ref terrainPulsatType_C25, value); }
-        private double terrainPulsatType_C35;
-        public double TerrainPulsatType_C35 { get => terrainPulsatType_C35; set => Set(ref terrainPulsatType_C35, value); }
-        private double terrainQmaxType_A_20;
-        public double TerrainQmaxType_A_20 { get => terrainQmaxType_A_20; set => Set(ref terrainQmaxType_A_20, value); }
-        private double terrainQmaxType_A_350;
-        public double TerrainQmaxType_A_350 { get => terrainQmaxType_A_350; set => Set(ref terrainQmaxType_A_350, value); }
-        private double terrainQmaxType_A_Wide;
-        public double TerrainQmaxType_A_Wide { get => terrainQmaxType_A_Wide; set => Set(ref terrainQmaxType_A_Wide, value); }
-        private double terrainQmaxType_B;
-        public double TerrainQmaxType_B { get => terrainQmaxType_B; set => Set(ref terrainQmaxType_B, value); }
-        private double terrainQmaxType_B_HAtik;
-        public double TerrainQmaxType_B_HAtik { get => terrainQmaxType_B_HAtik; set => Set(ref terrainQmaxType_B_HAtik, value); }
-        private double terrainRoughnessA;
-        public double TerrainRoughnessA { get => terrainRoughnessA; set => Set(ref terrainRoughnessA, value); }
-        private double terrainRoughnessC;
-        public double TerrainRoughnessC { get => terrainRoughnessC; set => Set(ref terrainRoughnessC, value); }
-        public double terrainroughnessC_sves { get; set; }
-        public double terrainRoughnessCH_sves { get; set; }
-        private double terrainRoughnesstype;
-        public double TerrainRoughnesstype { get => terrainRoughnesstype; set => Set(ref terrainRoughnesstype, value); }
-        private double terrainRoughnesstypeA;
-        public double TerrainRoughnesstypeA { get => terrainRoughnesstypeA; set => Set(ref terrainRoughnesstypeA, value); }
         private RadioButtonsMultiSpanRoof typeRoofMultiSpan;
         public RadioButtonsMultiSpanRoof TypeRoofMultiSpan { get => typeRoofMultiSpan; set => Set(ref typeRoofMultiSpan, value); }
-        private double usePressure;
-        public double UsePressure { get => usePressure; set => Set(ref usePressure, value); }
         private double verifyCpeRoof;
         public double VerifyCpeRoof { get => verifyCpeRoof; set => Set(ref verifyCpeRoof, value); }
         public ViewState ViewState { get => viewState; set => Set(ref viewState, value); }
@@ -425,8 +372,6 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
         public double WallBeltWidth { get => wallBeltWidth; set => Set(ref wallBeltWidth, value); }
         private ViewState width;
         public ViewState Width { get => width; set => Set(ref width, value); }
-        private double windDistrict;
-        public double WindDistrict { get => windDistrict; set => Set(ref windDistrict, value); }
         private Canvas windLoadViewModelCrossCanvas;
         public Canvas WindLoadViewModelCrossCanvas { get => windLoadViewModelCrossCanvas; set => Set(ref windLoadViewModelCrossCanvas, value); }
         private Canvas windLoadViewModelCrossCanvasEVLATRA;
@@ -453,17 +398,6 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
         public bool WindResultW10Check { get => windResultW10Check; set => Set(ref windResultW10Check, value); }
         private double windSpeed;
         public double WindSpeed { get => windSpeed; set => Set(ref windSpeed, value); }
-        private double windSpeedType_A_z10;
-        public double WindSpeedType_A_z10 { get => windSpeedType_A_z10; set => Set(ref windSpeedType_A_z10, value); }
-        private double windSpeedType_A_z20;
-        public double WindSpeedType_A_z20 { get => windSpeedType_A_z20; set => Set(ref windSpeedType_A_z20, value); }
-        private double windSpeedType_A_z350;
-        public double WindSpeedType_A_z350 { get => windSpeedType_A_z350; set => Set(ref windSpeedType_A_z350, value); }
-        private double windSpeedType_C_z20;
-        public double WindSpeedType_C_z20 { get => windSpeedType_C_z20; set => Set(ref windSpeedType_C_z20, value); }
-        private double windSpeedType_C_z350;
-        public double WindSpeedType_C_z350 { get => windSpeedType_C_z350; set => Set(ref windSpeedType_C_z350, value); }
-        public double z10 { get; set; }
         private ViewState zone;
         public ViewState Zone { get => zone; set => Set(ref zone, value); }
         private Canvas zoneBuildingFromSide;
