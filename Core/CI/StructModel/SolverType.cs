@@ -5,6 +5,11 @@ namespace CI.StructModel
   /// </summary>
   public enum SolverType
   {
-    K2Solver
+    K2Solver,
+
+    /// <summary>
+    /// Another analysis program, whose results are read back by its own reader.
+    /// </summary>
+    AxisVM
   }
 }

@@ -2,6 +2,7 @@ using App.Holders;
 using CI;
 using CI.Common;
 using CI.StructModel;
+using GALVENO.Services.Common;
 using System.Collections.Generic;
 using System.IO;
 

@@ -11,6 +11,8 @@ namespace GALVENO.Services.Common
 
     public const string K2SolverRelativeResultLocation = "K2";
 
+    public const string AxisRelativeResultLocation = "AxisResults";
+
     public static string GetAnalysisModelDir(string workingDirectory)
     {
       return Path.Combine(workingDirectory, AnalysisModelDirectory);
