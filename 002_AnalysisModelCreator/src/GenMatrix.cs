@@ -1,4 +1,3 @@
-using CI.Math;
 
 namespace AnalysisModelCreator
 {

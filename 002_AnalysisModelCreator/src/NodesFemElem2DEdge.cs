@@ -1,6 +1,5 @@
 using AnalysisModel;
 using CI.Geometry3D;
-using CI.Loading.Elements2D;
 
 namespace AnalysisModelCreator
 {

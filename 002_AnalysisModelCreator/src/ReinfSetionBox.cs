@@ -1,12 +1,8 @@
 using AnalysisModel;
-using GALVENO.Services.Concrete;
 using GALVENO.Services.Concrete.ReinforcedSection;
 using CI.ServiceTypes.Concrete;
-using Dispatch;
-using StructuralAnalysisDispatch;
 using System.Numerics;
 using System.Windows;
-using BHpoint = CI.Geometry2D.IPoint2D;
 
 namespace AnalysisModelCreator
 {

@@ -1,8 +1,6 @@
 using CI;
 using CI.Geometry2D;
-using GALVENO.Services.Concrete;
 using CI.ServiceTypes.Concrete;
-using Dispatch;
 using System;
 using System.Linq;
 using System.Windows;

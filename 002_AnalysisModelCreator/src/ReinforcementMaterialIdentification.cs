@@ -1,5 +1,4 @@
 using CI;
-using StructuralAnalysisDispatch;
 using System.Collections.Generic;
 
 namespace AnalysisModelCreator

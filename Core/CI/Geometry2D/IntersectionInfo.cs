@@ -1,0 +1,12 @@
+namespace CI.Geometry2D
+{
+  /// <summary>
+  /// How two segments meet.
+  /// </summary>
+  public enum IntersectionInfo
+  {
+    NoIntersection,
+    Intersection,
+    Parallel
+  }
+}
