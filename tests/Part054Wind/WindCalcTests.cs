@@ -70,19 +70,33 @@ namespace ZalveVan.Tests.Part054Wind
         }
 
         [Fact]
-        public void RackRoofTakesTheCountertopTableAndTheOtherSpanScalesItsUpwindCoefficientsBySpanType()
+        public void MonopitchRoofGivesItsZonesFGHFromTheMonopitchTable()
         {
-            // H from the 90 degree table between 5 and 15 degrees; G is 0 and so takes the suction
+            // 10 degrees, EN 1991-1-4 Table 7.3a: at 0 degrees F, G, H suction -1.3, -1.0, -0.45 and
+            // pressure +0.1; at 180 degrees F, G, H -2.4, -1.3, -0.85; Table 7.3b at 90 Fup -2.25,
+            // Flow -1.85, G -1.85, H -0.7, I -0.6 and no pressure
             var model = Run(new WindCalcRackRoof(), new WindLoad { AngleAlpha = 10, CpiInternalPressure = 0.2, CpiInternalSuction = -0.3, MaximumDynamicPressureRoof = 0.8 });
-            Assert.Equal(-0.7, model.RegionResults[TypeRegion.H].Cpe10, 10);
-            Assert.Equal(-0.72, model.RegionResults[TypeRegion.H].W10, 10);
+            var expected = new (TypeRegion Region, double Cpe10)[]
+            {
+                (TypeRegion.D, -1.3), (TypeRegion.A, 0.1), (TypeRegion.J_1, -1.0), (TypeRegion.J, 0.1), (TypeRegion.N_2, -0.45), (TypeRegion.N_1, 0.1),
+                (TypeRegion.F, -2.4), (TypeRegion.K, -1.3), (TypeRegion.N_3, -0.85),
+                (TypeRegion.H, -2.25), (TypeRegion.I, -1.85), (TypeRegion.J_2, -1.85), (TypeRegion.N_5, -0.7), (TypeRegion.O_1, -0.6), (TypeRegion.P_x, 0),
+            };
+            foreach (var (region, cpe10) in expected)
+                Assert.Equal(cpe10, model.RegionResults[region].Cpe10, 10);
+            // the eaves strip's suction: qp (cpe -1.3 - cpi 0.2); G's zero pressure row takes the internal suction
+            Assert.Equal(0.8 * -1.5, model.RegionResults[TypeRegion.D].W10, 10);
             Assert.Equal(0.24, model.RegionResults[TypeRegion.G].W10, 10);
+            // past the last pitch of a pressure row, EN's single value of 75 degrees
+            Assert.Equal(0.8, Run(new WindCalcRackRoof(), new WindLoad { AngleAlpha = 80 }).RegionResults[TypeRegion.N_1].Cpe10, 10);
 
             // a positive 0 degree value of a countertop span turns into -0.4, the 180 degree ones take 0.6 of the table
             var other = new WindLoad { AngleAlpha = 10, SpanType = RadioButtonsMultiSpanRoof.Countertop };
             new WindCalcRackRoofOtherSpan().CalulateCpe10(ref other);
-            Assert.Equal(-0.4, other.RegionResults[TypeRegion.H].Cpe10, 10);
-            Assert.Equal(0.6 * -0.85, other.RegionResults[TypeRegion.Z3R].Cpe10, 10);
+            Assert.Equal(-0.4, other.RegionResults[TypeRegion.Z1PZR].Cpe10, 10);
+            Assert.Equal(0.6 * -0.45, other.RegionResults[TypeRegion.Z2ZR].Cpe10, 10);
+            Assert.Equal(0.6 * -2.4, other.RegionResults[TypeRegion.Z3R].Cpe10, 10);
+            Assert.Equal(-0.7, other.RegionResults[TypeRegion.Z3].Cpe10, 10);
         }
 
         [Fact]

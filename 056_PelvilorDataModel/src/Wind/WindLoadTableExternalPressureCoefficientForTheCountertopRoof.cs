@@ -19,19 +19,22 @@ namespace Pelvilor.DataModel.Wind
             this.Phi0 = new WLTTypeRoof();
             {
                 var region = new WLTRegion();
-                // Each pair is {pitch in degrees, coefficient}. The plain F row has only four
-                // points, 5 to 45 degrees, while Fminus runs to 75. A pitch above 45 therefore
-                // finds no point in this row.
+                // Each pair is {pitch in degrees, coefficient}. At 60 and 75 degrees EN 1991-1-4
+                // Table 7.3a gives one value, +0.7 and +0.8, which both rows of a zone hold.
                 region.Cpe10.AddValues(
                     new[] {5d, 0},
                     new[] {15d, 0.2},
                     new[] { 30d, 0.7 },
-                    new[] { 45d, 0.7 });
+                    new[] { 45d, 0.7 },
+                    new[] { 60d, 0.7 },
+                    new[] { 75d, 0.8 });
                 region.Cpe1.AddValues(
                     new[] { 5d, 0 },
                     new[] { 15d, 0.2 },
                     new[] { 30d, 0.7 },
-                    new[] { 45d, 0.7 });
+                    new[] { 45d, 0.7 },
+                    new[] { 60d, 0.7 },
+                    new[] { 75d, 0.8 });
                 // The zone key must be unique within one WLTTypeRoof. A second Add under the same
                 // TypeRegion would collide with the entry that is already there.
                 this.Phi0.Regions.Add(TypeRegion.F, region);
@@ -62,12 +65,16 @@ namespace Pelvilor.DataModel.Wind
                     new[] { 5d, 0 },
                     new[] { 15d, 0.2 },
                     new[] { 30d, 0.7 },
-                    new[] { 45d, 0.7 });
+                    new[] { 45d, 0.7 },
+                    new[] { 60d, 0.7 },
+                    new[] { 75d, 0.8 });
                 region.Cpe1.AddValues(
                     new[] { 5d, 0 },
                     new[] { 15d, 0.2 },
                     new[] { 30d, 0.7 },
-                    new[] { 45d, 0.7 });
+                    new[] { 45d, 0.7 },
+                    new[] { 60d, 0.7 },
+                    new[] { 75d, 0.8 });
                 this.Phi0.Regions.Add(TypeRegion.G, region);
             }
             {
@@ -97,12 +104,16 @@ namespace Pelvilor.DataModel.Wind
                     new[] { 5d, 0 },
                     new[] { 15d, 0.2 },
                     new[] { 30d, 0.4 },
-                    new[] { 45d, 0.6 });
+                    new[] { 45d, 0.6 },
+                    new[] { 60d, 0.7 },
+                    new[] { 75d, 0.8 });
                 region.Cpe1.AddValues(
                     new[] { 5d, 0 },
                     new[] { 15d, 0.2 },
                     new[] { 30d, 0.4 },
-                    new[] { 45d, 0.6 });
+                    new[] { 45d, 0.6 },
+                    new[] { 60d, 0.7 },
+                    new[] { 75d, 0.8 });
                 this.Phi0.Regions.Add(TypeRegion.H, region);
             }
             {

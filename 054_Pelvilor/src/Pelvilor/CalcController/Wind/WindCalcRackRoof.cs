@@ -22,8 +22,7 @@ namespace Pelvilor.CalcController.Wind
     {
         /// <summary>
         /// These regions are the ones CalulateCpi10 and CalulateW10 walk through. Each one must
-        /// already be a key in RegionResults, and E is not among them even though it is used as a
-        /// table row.
+        /// already be a key in RegionResults.
         /// </summary>
         private List<TypeRegion> loadRegionsW10 = new List<TypeRegion>()
             {
@@ -758,27 +757,31 @@ namespace Pelvilor.CalcController.Wind
             }
 
             // Every region follows the same pattern: overwrite Cpe10 if the key exists, otherwise
-            // add a new result. Recalculating therefore never throws on a duplicate key.
+            // add a new result. Recalculating therefore never throws on a duplicate key. The table
+            // rows are the zones of EN 1991-1-4 Tables 7.3a/7.3b: A/D, J/J_1 and N_1/N_2 are the
+            // pressure/suction of F, G and H at 0 degrees; F, K and N_3 are F, G and H at 180; the
+            // cross-wind strips H and I are Fup and Flow, J_2 is G, N_5 is H and O_1 is I at 90.
+            // A row the table lacks (the 90 degree pressures) gives 0, as EN gives none.
             if (model.RegionResults.ContainsKey(TypeRegion.A))
-                model.RegionResults[TypeRegion.A].Cpe10 = PressureCoefficientForTheCountertopRoof.Phi0.GetValue(TypeRegion.A, model.AngleAlpha);
+                model.RegionResults[TypeRegion.A].Cpe10 = PressureCoefficientForTheCountertopRoof.Phi0.GetValue(TypeRegion.F, model.AngleAlpha);
             else
             {
-                double d = PressureCoefficientForTheCountertopRoof.Phi0.GetValue(TypeRegion.A, model.AngleAlpha);
+                double d = PressureCoefficientForTheCountertopRoof.Phi0.GetValue(TypeRegion.F, model.AngleAlpha);
                 model.RegionResults.Add(TypeRegion.A, new WLTRegionResult() { Cpe10 = d });
             }
             if (model.RegionResults.ContainsKey(TypeRegion.D))
-                model.RegionResults[TypeRegion.D].Cpe10 = PressureCoefficientForTheCountertopRoof.Phi0.GetValue(TypeRegion.D, model.AngleAlpha);
+                model.RegionResults[TypeRegion.D].Cpe10 = PressureCoefficientForTheCountertopRoof.Phi0.GetValue(TypeRegion.Fminus, model.AngleAlpha);
             else
             {
-                double d = PressureCoefficientForTheCountertopRoof.Phi0.GetValue(TypeRegion.D, model.AngleAlpha);
+                double d = PressureCoefficientForTheCountertopRoof.Phi0.GetValue(TypeRegion.Fminus, model.AngleAlpha);
                 model.RegionResults.Add(TypeRegion.D, new WLTRegionResult() { Cpe10 = d });
             }
             // F is scaled by the span factor from GetSpanKoeficientPhi180 and read from the Phi180
-            // table with row A. K (row J) and N_3 (row N_1) are built the same way.
+            // table with row F. K (row G) and N_3 (row H) are built the same way.
             if (model.RegionResults.ContainsKey(TypeRegion.F))
-                model.RegionResults[TypeRegion.F].Cpe10 = GetSpanKoeficientPhi180(model) * PressureCoefficientForTheCountertopRoof.Phi180.GetValue(TypeRegion.A, model.AngleAlpha);
+                model.RegionResults[TypeRegion.F].Cpe10 = GetSpanKoeficientPhi180(model) * PressureCoefficientForTheCountertopRoof.Phi180.GetValue(TypeRegion.F, model.AngleAlpha);
             else
-                model.RegionResults.Add(TypeRegion.F, new WLTRegionResult() { Cpe10 = GetSpanKoeficientPhi180(model) * PressureCoefficientForTheCountertopRoof.Phi180.GetValue(TypeRegion.A, model.AngleAlpha) });
+                model.RegionResults.Add(TypeRegion.F, new WLTRegionResult() { Cpe10 = GetSpanKoeficientPhi180(model) * PressureCoefficientForTheCountertopRoof.Phi180.GetValue(TypeRegion.F, model.AngleAlpha) });
 
             // G, L and N_4 are fixed at zero and never read from a table.
             if (model.RegionResults.ContainsKey(TypeRegion.G))
@@ -787,113 +790,113 @@ namespace Pelvilor.CalcController.Wind
                 model.RegionResults.Add(TypeRegion.G, new WLTRegionResult() { Cpe10 = 0 });
 
             if (model.RegionResults.ContainsKey(TypeRegion.H))
-                model.RegionResults[TypeRegion.H].Cpe10 = PressureCoefficientForTheCountertopRoof.Phi90.GetValue(TypeRegion.H, model.AngleAlpha);
+                model.RegionResults[TypeRegion.H].Cpe10 = PressureCoefficientForTheCountertopRoof.Phi90.GetValue(TypeRegion.Fup, model.AngleAlpha);
             else
-                model.RegionResults.Add(TypeRegion.H, new WLTRegionResult() { Cpe10 = PressureCoefficientForTheCountertopRoof.Phi90.GetValue(TypeRegion.H, model.AngleAlpha) });
+                model.RegionResults.Add(TypeRegion.H, new WLTRegionResult() { Cpe10 = PressureCoefficientForTheCountertopRoof.Phi90.GetValue(TypeRegion.Fup, model.AngleAlpha) });
 
             if (model.RegionResults.ContainsKey(TypeRegion.I))
-                model.RegionResults[TypeRegion.I].Cpe10 = PressureCoefficientForTheCountertopRoof.Phi90.GetValue(TypeRegion.I, model.AngleAlpha);
+                model.RegionResults[TypeRegion.I].Cpe10 = PressureCoefficientForTheCountertopRoof.Phi90.GetValue(TypeRegion.Flow, model.AngleAlpha);
             else
-                model.RegionResults.Add(TypeRegion.I, new WLTRegionResult() { Cpe10 = PressureCoefficientForTheCountertopRoof.Phi90.GetValue(TypeRegion.I, model.AngleAlpha) });
+                model.RegionResults.Add(TypeRegion.I, new WLTRegionResult() { Cpe10 = PressureCoefficientForTheCountertopRoof.Phi90.GetValue(TypeRegion.Flow, model.AngleAlpha) });
 
             if (model.RegionResults.ContainsKey(TypeRegion.I_1))
-                model.RegionResults[TypeRegion.I_1].Cpe10 = PressureCoefficientForTheCountertopRoof.Phi90.GetValue(TypeRegion.I_1, model.AngleAlpha);
+                model.RegionResults[TypeRegion.I_1].Cpe10 = PressureCoefficientForTheCountertopRoof.Phi90.GetValue(TypeRegion.Fupminus, model.AngleAlpha);
             else
-                model.RegionResults.Add(TypeRegion.I_1, new WLTRegionResult() { Cpe10 = 0 });
+                model.RegionResults.Add(TypeRegion.I_1, new WLTRegionResult() { Cpe10 = PressureCoefficientForTheCountertopRoof.Phi90.GetValue(TypeRegion.Fupminus, model.AngleAlpha) });
 
             if (model.RegionResults.ContainsKey(TypeRegion.I_2))
-                model.RegionResults[TypeRegion.I_2].Cpe10 = PressureCoefficientForTheCountertopRoof.Phi90.GetValue(TypeRegion.I_2, model.AngleAlpha);
+                model.RegionResults[TypeRegion.I_2].Cpe10 = PressureCoefficientForTheCountertopRoof.Phi90.GetValue(TypeRegion.Flowminus, model.AngleAlpha);
             else
-                model.RegionResults.Add(TypeRegion.I_2, new WLTRegionResult() { Cpe10 = 0 });
+                model.RegionResults.Add(TypeRegion.I_2, new WLTRegionResult() { Cpe10 = PressureCoefficientForTheCountertopRoof.Phi90.GetValue(TypeRegion.Flowminus, model.AngleAlpha) });
 
             if (model.RegionResults.ContainsKey(TypeRegion.J))
-                model.RegionResults[TypeRegion.J].Cpe10 = PressureCoefficientForTheCountertopRoof.Phi0.GetValue(TypeRegion.J, model.AngleAlpha);
+                model.RegionResults[TypeRegion.J].Cpe10 = PressureCoefficientForTheCountertopRoof.Phi0.GetValue(TypeRegion.G, model.AngleAlpha);
             else
             {
-                double d = PressureCoefficientForTheCountertopRoof.Phi0.GetValue(TypeRegion.J, model.AngleAlpha);
+                double d = PressureCoefficientForTheCountertopRoof.Phi0.GetValue(TypeRegion.G, model.AngleAlpha);
                 model.RegionResults.Add(TypeRegion.J, new WLTRegionResult() { Cpe10 = d });
             }
             if (model.RegionResults.ContainsKey(TypeRegion.J_1))
-                model.RegionResults[TypeRegion.J_1].Cpe10 = PressureCoefficientForTheCountertopRoof.Phi0.GetValue(TypeRegion.J_1, model.AngleAlpha);
+                model.RegionResults[TypeRegion.J_1].Cpe10 = PressureCoefficientForTheCountertopRoof.Phi0.GetValue(TypeRegion.Gminus, model.AngleAlpha);
             else
             {
-                double d = PressureCoefficientForTheCountertopRoof.Phi0.GetValue(TypeRegion.J_1, model.AngleAlpha);
+                double d = PressureCoefficientForTheCountertopRoof.Phi0.GetValue(TypeRegion.Gminus, model.AngleAlpha);
                 model.RegionResults.Add(TypeRegion.J_1, new WLTRegionResult() { Cpe10 = d });
             }
-            // J_2 takes its value from the Phi90 table using row J, not a row of its own.
+            // J_2 takes its value from the Phi90 table using row G, not a row of its own.
             if (model.RegionResults.ContainsKey(TypeRegion.J_2))
-                model.RegionResults[TypeRegion.J_2].Cpe10 = PressureCoefficientForTheCountertopRoof.Phi90.GetValue(TypeRegion.J, model.AngleAlpha);
+                model.RegionResults[TypeRegion.J_2].Cpe10 = PressureCoefficientForTheCountertopRoof.Phi90.GetValue(TypeRegion.G, model.AngleAlpha);
             else
-                model.RegionResults.Add(TypeRegion.J_2, new WLTRegionResult() { Cpe10 = PressureCoefficientForTheCountertopRoof.Phi90.GetValue(TypeRegion.J, model.AngleAlpha) });
+                model.RegionResults.Add(TypeRegion.J_2, new WLTRegionResult() { Cpe10 = PressureCoefficientForTheCountertopRoof.Phi90.GetValue(TypeRegion.G, model.AngleAlpha) });
             if (model.RegionResults.ContainsKey(TypeRegion.J_x))
-                model.RegionResults[TypeRegion.J_x].Cpe10 = PressureCoefficientForTheCountertopRoof.Phi90.GetValue(TypeRegion.J_x, model.AngleAlpha);
+                model.RegionResults[TypeRegion.J_x].Cpe10 = PressureCoefficientForTheCountertopRoof.Phi90.GetValue(TypeRegion.GRminus, model.AngleAlpha);
             else
-                model.RegionResults.Add(TypeRegion.J_x, new WLTRegionResult() { Cpe10 = 0 });
+                model.RegionResults.Add(TypeRegion.J_x, new WLTRegionResult() { Cpe10 = PressureCoefficientForTheCountertopRoof.Phi90.GetValue(TypeRegion.GRminus, model.AngleAlpha) });
             if (model.RegionResults.ContainsKey(TypeRegion.K))
-                model.RegionResults[TypeRegion.K].Cpe10 = GetSpanKoeficientPhi180(model) * PressureCoefficientForTheCountertopRoof.Phi180.GetValue(TypeRegion.J, model.AngleAlpha);
+                model.RegionResults[TypeRegion.K].Cpe10 = GetSpanKoeficientPhi180(model) * PressureCoefficientForTheCountertopRoof.Phi180.GetValue(TypeRegion.G, model.AngleAlpha);
             else
-                model.RegionResults.Add(TypeRegion.K, new WLTRegionResult() { Cpe10 = GetSpanKoeficientPhi180(model) * PressureCoefficientForTheCountertopRoof.Phi180.GetValue(TypeRegion.J, model.AngleAlpha) });
+                model.RegionResults.Add(TypeRegion.K, new WLTRegionResult() { Cpe10 = GetSpanKoeficientPhi180(model) * PressureCoefficientForTheCountertopRoof.Phi180.GetValue(TypeRegion.G, model.AngleAlpha) });
             if (model.RegionResults.ContainsKey(TypeRegion.L))
                 model.RegionResults[TypeRegion.L].Cpe10 = 0;
             else
                 model.RegionResults.Add(TypeRegion.L, new WLTRegionResult() { Cpe10 = 0 });
             if (model.RegionResults.ContainsKey(TypeRegion.N_1))
-                model.RegionResults[TypeRegion.N_1].Cpe10 = PressureCoefficientForTheCountertopRoof.Phi0.GetValue(TypeRegion.N_1, model.AngleAlpha);
+                model.RegionResults[TypeRegion.N_1].Cpe10 = PressureCoefficientForTheCountertopRoof.Phi0.GetValue(TypeRegion.H, model.AngleAlpha);
             else
             {
-                double d = PressureCoefficientForTheCountertopRoof.Phi0.GetValue(TypeRegion.N_1, model.AngleAlpha);
+                double d = PressureCoefficientForTheCountertopRoof.Phi0.GetValue(TypeRegion.H, model.AngleAlpha);
                 model.RegionResults.Add(TypeRegion.N_1, new WLTRegionResult() { Cpe10 = d });
             }
             if (model.RegionResults.ContainsKey(TypeRegion.N_2))
-                model.RegionResults[TypeRegion.N_2].Cpe10 = PressureCoefficientForTheCountertopRoof.Phi0.GetValue(TypeRegion.N_2, model.AngleAlpha);
+                model.RegionResults[TypeRegion.N_2].Cpe10 = PressureCoefficientForTheCountertopRoof.Phi0.GetValue(TypeRegion.Hminus, model.AngleAlpha);
             else
             {
-                double d = PressureCoefficientForTheCountertopRoof.Phi0.GetValue(TypeRegion.N_2, model.AngleAlpha);
+                double d = PressureCoefficientForTheCountertopRoof.Phi0.GetValue(TypeRegion.Hminus, model.AngleAlpha);
                 model.RegionResults.Add(TypeRegion.N_2, new WLTRegionResult() { Cpe10 = d });
             }
             if (model.RegionResults.ContainsKey(TypeRegion.N_3))
-                model.RegionResults[TypeRegion.N_3].Cpe10 = GetSpanKoeficientPhi180(model) * PressureCoefficientForTheCountertopRoof.Phi180.GetValue(TypeRegion.N_1, model.AngleAlpha);
+                model.RegionResults[TypeRegion.N_3].Cpe10 = GetSpanKoeficientPhi180(model) * PressureCoefficientForTheCountertopRoof.Phi180.GetValue(TypeRegion.H, model.AngleAlpha);
             else
-                model.RegionResults.Add(TypeRegion.N_3, new WLTRegionResult() { Cpe10 = GetSpanKoeficientPhi180(model) * PressureCoefficientForTheCountertopRoof.Phi180.GetValue(TypeRegion.N_1, model.AngleAlpha) });
+                model.RegionResults.Add(TypeRegion.N_3, new WLTRegionResult() { Cpe10 = GetSpanKoeficientPhi180(model) * PressureCoefficientForTheCountertopRoof.Phi180.GetValue(TypeRegion.H, model.AngleAlpha) });
             if (model.RegionResults.ContainsKey(TypeRegion.N_4))
                 model.RegionResults[TypeRegion.N_4].Cpe10 = 0;
             else
                 model.RegionResults.Add(TypeRegion.N_4, new WLTRegionResult() { Cpe10 = 0 });
-            // N_5 reads the Phi90 table with row N_1.
+            // N_5 reads the Phi90 table with row H.
             if (model.RegionResults.ContainsKey(TypeRegion.N_5))
-                model.RegionResults[TypeRegion.N_5].Cpe10 = PressureCoefficientForTheCountertopRoof.Phi90.GetValue(TypeRegion.N_1, model.AngleAlpha);
+                model.RegionResults[TypeRegion.N_5].Cpe10 = PressureCoefficientForTheCountertopRoof.Phi90.GetValue(TypeRegion.H, model.AngleAlpha);
             else
-                model.RegionResults.Add(TypeRegion.N_5, new WLTRegionResult() { Cpe10 = PressureCoefficientForTheCountertopRoof.Phi90.GetValue(TypeRegion.N_1, model.AngleAlpha) });
+                model.RegionResults.Add(TypeRegion.N_5, new WLTRegionResult() { Cpe10 = PressureCoefficientForTheCountertopRoof.Phi90.GetValue(TypeRegion.H, model.AngleAlpha) });
             if (model.RegionResults.ContainsKey(TypeRegion.O_y))
-                model.RegionResults[TypeRegion.O_y].Cpe10 = PressureCoefficientForTheCountertopRoof.Phi90.GetValue(TypeRegion.O_y, model.AngleAlpha);
+                model.RegionResults[TypeRegion.O_y].Cpe10 = PressureCoefficientForTheCountertopRoof.Phi90.GetValue(TypeRegion.HRminus, model.AngleAlpha);
             else
-                model.RegionResults.Add(TypeRegion.O_y, new WLTRegionResult() { Cpe10 = 0 });
+                model.RegionResults.Add(TypeRegion.O_y, new WLTRegionResult() { Cpe10 = PressureCoefficientForTheCountertopRoof.Phi90.GetValue(TypeRegion.HRminus, model.AngleAlpha) });
 
-            // The country switch changes only O_1. SK reads row O_1, and other countries read row
-            // E. P_x is handled the same way in both branches.
+            // The country switch changes only O_1. SK reads row IR, and other countries read row
+            // I. P_x is handled the same way in both branches.
             if (model.CountryCode == CountryCode.SK)
             {
                 if (model.RegionResults.ContainsKey(TypeRegion.O_1))
-                    model.RegionResults[TypeRegion.O_1].Cpe10 = PressureCoefficientForTheCountertopRoof.Phi90.GetValue(TypeRegion.O_1, model.AngleAlpha);
+                    model.RegionResults[TypeRegion.O_1].Cpe10 = PressureCoefficientForTheCountertopRoof.Phi90.GetValue(TypeRegion.IR, model.AngleAlpha);
                 else
-                    model.RegionResults.Add(TypeRegion.O_1, new WLTRegionResult() { Cpe10 = PressureCoefficientForTheCountertopRoof.Phi90.GetValue(TypeRegion.O_1, model.AngleAlpha) });
+                    model.RegionResults.Add(TypeRegion.O_1, new WLTRegionResult() { Cpe10 = PressureCoefficientForTheCountertopRoof.Phi90.GetValue(TypeRegion.IR, model.AngleAlpha) });
 
                 if (model.RegionResults.ContainsKey(TypeRegion.P_x))
-                    model.RegionResults[TypeRegion.P_x].Cpe10 = PressureCoefficientForTheCountertopRoof.Phi90.GetValue(TypeRegion.P_x, model.AngleAlpha);
+                    model.RegionResults[TypeRegion.P_x].Cpe10 = PressureCoefficientForTheCountertopRoof.Phi90.GetValue(TypeRegion.IRminus, model.AngleAlpha);
                 else
-                    model.RegionResults.Add(TypeRegion.P_x, new WLTRegionResult() { Cpe10 = 0 });
+                    model.RegionResults.Add(TypeRegion.P_x, new WLTRegionResult() { Cpe10 = PressureCoefficientForTheCountertopRoof.Phi90.GetValue(TypeRegion.IRminus, model.AngleAlpha) });
             }
             else
             {
                 if (model.RegionResults.ContainsKey(TypeRegion.O_1))
-                    model.RegionResults[TypeRegion.O_1].Cpe10 = PressureCoefficientForTheCountertopRoof.Phi90.GetValue(TypeRegion.E, model.AngleAlpha);
+                    model.RegionResults[TypeRegion.O_1].Cpe10 = PressureCoefficientForTheCountertopRoof.Phi90.GetValue(TypeRegion.I, model.AngleAlpha);
                 else
-                    model.RegionResults.Add(TypeRegion.O_1, new WLTRegionResult() { Cpe10 = PressureCoefficientForTheCountertopRoof.Phi90.GetValue(TypeRegion.E, model.AngleAlpha) });
+                    model.RegionResults.Add(TypeRegion.O_1, new WLTRegionResult() { Cpe10 = PressureCoefficientForTheCountertopRoof.Phi90.GetValue(TypeRegion.I, model.AngleAlpha) });
 
                 if (model.RegionResults.ContainsKey(TypeRegion.P_x))
-                    model.RegionResults[TypeRegion.P_x].Cpe10 = PressureCoefficientForTheCountertopRoof.Phi90.GetValue(TypeRegion.P_x, model.AngleAlpha);
+                    model.RegionResults[TypeRegion.P_x].Cpe10 = PressureCoefficientForTheCountertopRoof.Phi90.GetValue(TypeRegion.IRminus, model.AngleAlpha);
                 else
-                    model.RegionResults.Add(TypeRegion.P_x, new WLTRegionResult() { Cpe10 = 0 });
+                    model.RegionResults.Add(TypeRegion.P_x, new WLTRegionResult() { Cpe10 = PressureCoefficientForTheCountertopRoof.Phi90.GetValue(TypeRegion.IRminus, model.AngleAlpha) });
             }
         }
 

@@ -150,7 +150,10 @@ namespace Pelvilor.CalcController.Wind
         /// Fills in Cpe10 for every region this span uses. For each region the entry is updated if
         /// it exists and added if it doesn't, so other fields already stored on an entry are kept.
         /// CalulateEvlatra reads W10 through the dictionary indexer, which throws KeyNotFoundException
-        /// for a missing key, so this method has to have run first.
+        /// for a missing key, so this method has to have run first. The table rows are the zones of
+        /// EN 1991-1-4 Tables 7.3a/7.3b: H/Z1R, Z1LZ/Z1PZ and Z1PZR/Z2ZR are the pressure/suction of
+        /// F, G and H at 0 degrees, Z3R, Z5L and Z1LZR F, G and H at 180, Z2R and Z5 Fup and Flow,
+        /// Z2Z G, Z3 H and Z5LR I at 90.
         /// </summary>
         public override void CalulateCpe10(ref WindLoad model)
         {
@@ -160,12 +163,12 @@ namespace Pelvilor.CalcController.Wind
                 // Regions read from the Phi0 table are the only ones passed through
                 // ApplySpanKoeficientPhi0. The raw value is stored first and then overwritten with
                 // the adjusted one, so the adjustment happens exactly once per call.
-                model.RegionResults[TypeRegion.H].Cpe10 = table.Phi0.GetValue(TypeRegion.H, model.AngleAlpha);
+                model.RegionResults[TypeRegion.H].Cpe10 = table.Phi0.GetValue(TypeRegion.F, model.AngleAlpha);
                 model.RegionResults[TypeRegion.H].Cpe10 = ApplySpanKoeficientPhi0(model, model.RegionResults[TypeRegion.H].Cpe10);
             }
             else
             {
-                var value = table.Phi0.GetValue(TypeRegion.H, model.AngleAlpha);
+                var value = table.Phi0.GetValue(TypeRegion.F, model.AngleAlpha);
                 model.RegionResults.Add(TypeRegion.H, new WLTRegionResult
                 {
                     Cpe10 = ApplySpanKoeficientPhi0(model, value)
@@ -174,12 +177,12 @@ namespace Pelvilor.CalcController.Wind
 
             if (model.RegionResults.ContainsKey(TypeRegion.Z1R))
             {
-                model.RegionResults[TypeRegion.Z1R].Cpe10 = table.Phi0.GetValue(TypeRegion.Z1R, model.AngleAlpha);
+                model.RegionResults[TypeRegion.Z1R].Cpe10 = table.Phi0.GetValue(TypeRegion.Fminus, model.AngleAlpha);
                 model.RegionResults[TypeRegion.Z1R].Cpe10 = ApplySpanKoeficientPhi0(model, model.RegionResults[TypeRegion.Z1R].Cpe10);
             }
             else
             {
-                var value = table.Phi0.GetValue(TypeRegion.Z1R, model.AngleAlpha);
+                var value = table.Phi0.GetValue(TypeRegion.Fminus, model.AngleAlpha);
                 model.RegionResults.Add(TypeRegion.Z1R, new WLTRegionResult
                 {
                     Cpe10 = ApplySpanKoeficientPhi0(model, value)
@@ -189,15 +192,15 @@ namespace Pelvilor.CalcController.Wind
             if (model.RegionResults.ContainsKey(TypeRegion.Z3R))
             {
                 // Regions read from the Phi180 table are multiplied by GetSpanKoeficientPhi180(model)
-                // and are not adjusted. Z3R takes the value looked up under H, not under its own
+                // and are not adjusted. Z3R takes the value looked up under F, not under its own
                 // key.
-                model.RegionResults[TypeRegion.Z3R].Cpe10 = GetSpanKoeficientPhi180(model) * table.Phi180.GetValue(TypeRegion.H, model.AngleAlpha);
+                model.RegionResults[TypeRegion.Z3R].Cpe10 = GetSpanKoeficientPhi180(model) * table.Phi180.GetValue(TypeRegion.F, model.AngleAlpha);
             }
             else
             {
                 model.RegionResults.Add(TypeRegion.Z3R, new WLTRegionResult
                 {
-                    Cpe10 = GetSpanKoeficientPhi180(model) * table.Phi180.GetValue(TypeRegion.H, model.AngleAlpha)
+                    Cpe10 = GetSpanKoeficientPhi180(model) * table.Phi180.GetValue(TypeRegion.F, model.AngleAlpha)
                 });
             }
 
@@ -218,25 +221,25 @@ namespace Pelvilor.CalcController.Wind
             if (model.RegionResults.ContainsKey(TypeRegion.Z2R))
             {
                 // Regions read from the Phi90 table are stored unadjusted and unscaled.
-                model.RegionResults[TypeRegion.Z2R].Cpe10 = table.Phi90.GetValue(TypeRegion.Z2R, model.AngleAlpha);
+                model.RegionResults[TypeRegion.Z2R].Cpe10 = table.Phi90.GetValue(TypeRegion.Fup, model.AngleAlpha);
             }
             else
             {
                 model.RegionResults.Add(TypeRegion.Z2R, new WLTRegionResult
                 {
-                    Cpe10 = table.Phi90.GetValue(TypeRegion.Z2R, model.AngleAlpha)
+                    Cpe10 = table.Phi90.GetValue(TypeRegion.Fup, model.AngleAlpha)
                 });
             }
 
             if (model.RegionResults.ContainsKey(TypeRegion.Z5))
             {
-                model.RegionResults[TypeRegion.Z5].Cpe10 = table.Phi90.GetValue(TypeRegion.Z5, model.AngleAlpha);
+                model.RegionResults[TypeRegion.Z5].Cpe10 = table.Phi90.GetValue(TypeRegion.Flow, model.AngleAlpha);
             }
             else
             {
                 model.RegionResults.Add(TypeRegion.Z5, new WLTRegionResult
                 {
-                    Cpe10 = table.Phi90.GetValue(TypeRegion.Z5, model.AngleAlpha)
+                    Cpe10 = table.Phi90.GetValue(TypeRegion.Flow, model.AngleAlpha)
                 });
             }
 
@@ -266,12 +269,12 @@ namespace Pelvilor.CalcController.Wind
 
             if (model.RegionResults.ContainsKey(TypeRegion.Z1LZ))
             {
-                model.RegionResults[TypeRegion.Z1LZ].Cpe10 = table.Phi0.GetValue(TypeRegion.Z1LZ, model.AngleAlpha);
+                model.RegionResults[TypeRegion.Z1LZ].Cpe10 = table.Phi0.GetValue(TypeRegion.G, model.AngleAlpha);
                 model.RegionResults[TypeRegion.Z1LZ].Cpe10 = ApplySpanKoeficientPhi0(model, model.RegionResults[TypeRegion.Z1LZ].Cpe10);
             }
             else
             {
-                var value = table.Phi0.GetValue(TypeRegion.Z1LZ, model.AngleAlpha);
+                var value = table.Phi0.GetValue(TypeRegion.G, model.AngleAlpha);
                 model.RegionResults.Add(TypeRegion.Z1LZ, new WLTRegionResult
                 {
                     Cpe10 = ApplySpanKoeficientPhi0(model, value)
@@ -280,12 +283,12 @@ namespace Pelvilor.CalcController.Wind
 
             if (model.RegionResults.ContainsKey(TypeRegion.Z1PZ))
             {
-                model.RegionResults[TypeRegion.Z1PZ].Cpe10 = table.Phi0.GetValue(TypeRegion.Z1PZ, model.AngleAlpha);
+                model.RegionResults[TypeRegion.Z1PZ].Cpe10 = table.Phi0.GetValue(TypeRegion.Gminus, model.AngleAlpha);
                 model.RegionResults[TypeRegion.Z1PZ].Cpe10 = ApplySpanKoeficientPhi0(model, model.RegionResults[TypeRegion.Z1PZ].Cpe10);
             }
             else
             {
-                var value = table.Phi0.GetValue(TypeRegion.Z1PZ, model.AngleAlpha);
+                var value = table.Phi0.GetValue(TypeRegion.Gminus, model.AngleAlpha);
                 model.RegionResults.Add(TypeRegion.Z1PZ, new WLTRegionResult
                 {
                     Cpe10 = ApplySpanKoeficientPhi0(model, value)
@@ -294,14 +297,14 @@ namespace Pelvilor.CalcController.Wind
 
             if (model.RegionResults.ContainsKey(TypeRegion.Z2Z))
             {
-                // Z2Z uses the Phi90 value looked up under Z1LZ, not under its own key.
-                model.RegionResults[TypeRegion.Z2Z].Cpe10 = table.Phi90.GetValue(TypeRegion.Z1LZ, model.AngleAlpha);
+                // Z2Z uses the Phi90 value looked up under G, not under its own key.
+                model.RegionResults[TypeRegion.Z2Z].Cpe10 = table.Phi90.GetValue(TypeRegion.G, model.AngleAlpha);
             }
             else
             {
                 model.RegionResults.Add(TypeRegion.Z2Z, new WLTRegionResult
                 {
-                    Cpe10 = table.Phi90.GetValue(TypeRegion.Z1LZ, model.AngleAlpha)
+                    Cpe10 = table.Phi90.GetValue(TypeRegion.G, model.AngleAlpha)
                 });
             }
 
@@ -319,14 +322,14 @@ namespace Pelvilor.CalcController.Wind
 
             if (model.RegionResults.ContainsKey(TypeRegion.Z5L))
             {
-                // Z5L takes the Phi180 value looked up under Z1LZ, scaled by GetSpanKoeficientPhi180.
-                model.RegionResults[TypeRegion.Z5L].Cpe10 = GetSpanKoeficientPhi180(model) * table.Phi180.GetValue(TypeRegion.Z1LZ, model.AngleAlpha);
+                // Z5L takes the Phi180 value looked up under G, scaled by GetSpanKoeficientPhi180.
+                model.RegionResults[TypeRegion.Z5L].Cpe10 = GetSpanKoeficientPhi180(model) * table.Phi180.GetValue(TypeRegion.G, model.AngleAlpha);
             }
             else
             {
                 model.RegionResults.Add(TypeRegion.Z5L, new WLTRegionResult
                 {
-                    Cpe10 = GetSpanKoeficientPhi180(model) * table.Phi180.GetValue(TypeRegion.Z1LZ, model.AngleAlpha)
+                    Cpe10 = GetSpanKoeficientPhi180(model) * table.Phi180.GetValue(TypeRegion.G, model.AngleAlpha)
                 });
             }
 
@@ -344,12 +347,12 @@ namespace Pelvilor.CalcController.Wind
 
             if (model.RegionResults.ContainsKey(TypeRegion.Z1PZR))
             {
-                model.RegionResults[TypeRegion.Z1PZR].Cpe10 = table.Phi0.GetValue(TypeRegion.Z1PZR, model.AngleAlpha);
+                model.RegionResults[TypeRegion.Z1PZR].Cpe10 = table.Phi0.GetValue(TypeRegion.H, model.AngleAlpha);
                 model.RegionResults[TypeRegion.Z1PZR].Cpe10 = ApplySpanKoeficientPhi0(model, model.RegionResults[TypeRegion.Z1PZR].Cpe10);
             }
             else
             {
-                var value = table.Phi0.GetValue(TypeRegion.Z1PZR, model.AngleAlpha);
+                var value = table.Phi0.GetValue(TypeRegion.H, model.AngleAlpha);
                 model.RegionResults.Add(TypeRegion.Z1PZR, new WLTRegionResult
                 {
                     Cpe10 = ApplySpanKoeficientPhi0(model, value)
@@ -358,12 +361,12 @@ namespace Pelvilor.CalcController.Wind
 
             if (model.RegionResults.ContainsKey(TypeRegion.Z2ZR))
             {
-                model.RegionResults[TypeRegion.Z2ZR].Cpe10 = table.Phi0.GetValue(TypeRegion.Z2ZR, model.AngleAlpha);
+                model.RegionResults[TypeRegion.Z2ZR].Cpe10 = table.Phi0.GetValue(TypeRegion.Hminus, model.AngleAlpha);
                 model.RegionResults[TypeRegion.Z2ZR].Cpe10 = ApplySpanKoeficientPhi0(model, model.RegionResults[TypeRegion.Z2ZR].Cpe10);
             }
             else
             {
-                var value = table.Phi0.GetValue(TypeRegion.Z2ZR, model.AngleAlpha);
+                var value = table.Phi0.GetValue(TypeRegion.Hminus, model.AngleAlpha);
                 model.RegionResults.Add(TypeRegion.Z2ZR, new WLTRegionResult
                 {
                     Cpe10 = ApplySpanKoeficientPhi0(model, value)
@@ -384,28 +387,28 @@ namespace Pelvilor.CalcController.Wind
 
             if (model.RegionResults.ContainsKey(TypeRegion.Z1LZR))
             {
-                // Z1LZR takes the Phi180 value looked up under Z1PZR, scaled by
+                // Z1LZR takes the Phi180 value looked up under H, scaled by
                 // GetSpanKoeficientPhi180.
-                model.RegionResults[TypeRegion.Z1LZR].Cpe10 = GetSpanKoeficientPhi180(model) * table.Phi180.GetValue(TypeRegion.Z1PZR, model.AngleAlpha);
+                model.RegionResults[TypeRegion.Z1LZR].Cpe10 = GetSpanKoeficientPhi180(model) * table.Phi180.GetValue(TypeRegion.H, model.AngleAlpha);
             }
             else
             {
                 model.RegionResults.Add(TypeRegion.Z1LZR, new WLTRegionResult
                 {
-                    Cpe10 = GetSpanKoeficientPhi180(model) * table.Phi180.GetValue(TypeRegion.Z1PZR, model.AngleAlpha)
+                    Cpe10 = GetSpanKoeficientPhi180(model) * table.Phi180.GetValue(TypeRegion.H, model.AngleAlpha)
                 });
             }
 
             if (model.RegionResults.ContainsKey(TypeRegion.Z3))
             {
-                // Z3 uses the Phi90 value looked up under Z1PZR.
-                model.RegionResults[TypeRegion.Z3].Cpe10 = table.Phi90.GetValue(TypeRegion.Z1PZR, model.AngleAlpha);
+                // Z3 uses the Phi90 value looked up under H.
+                model.RegionResults[TypeRegion.Z3].Cpe10 = table.Phi90.GetValue(TypeRegion.H, model.AngleAlpha);
             }
             else
             {
                 model.RegionResults.Add(TypeRegion.Z3, new WLTRegionResult
                 {
-                    Cpe10 = table.Phi90.GetValue(TypeRegion.Z1PZR, model.AngleAlpha)
+                    Cpe10 = table.Phi90.GetValue(TypeRegion.H, model.AngleAlpha)
                 });
             }
 
@@ -423,14 +426,14 @@ namespace Pelvilor.CalcController.Wind
 
             if (model.RegionResults.ContainsKey(TypeRegion.Z5LR))
             {
-                // Z5LR uses the Phi90 value looked up under Z1P.
-                model.RegionResults[TypeRegion.Z5LR].Cpe10 = table.Phi90.GetValue(TypeRegion.Z1P, model.AngleAlpha);
+                // Z5LR uses the Phi90 value looked up under I.
+                model.RegionResults[TypeRegion.Z5LR].Cpe10 = table.Phi90.GetValue(TypeRegion.I, model.AngleAlpha);
             }
             else
             {
                 model.RegionResults.Add(TypeRegion.Z5LR, new WLTRegionResult
                 {
-                    Cpe10 = table.Phi90.GetValue(TypeRegion.Z1P, model.AngleAlpha)
+                    Cpe10 = table.Phi90.GetValue(TypeRegion.I, model.AngleAlpha)
                 });
             }
 
