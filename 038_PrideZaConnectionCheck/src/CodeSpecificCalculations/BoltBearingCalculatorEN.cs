@@ -1,5 +1,4 @@
 using PrideZa.ConnectionBasicTypes;
-using PrideZa.ConnectionCheck.CodeSpecificCalculations.Interfaces;
 using SyneLin.Connections.Model;
 
 namespace PrideZa.ConnectionCheck.CodeSpecificCalculations;

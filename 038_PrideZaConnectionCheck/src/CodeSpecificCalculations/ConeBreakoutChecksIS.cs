@@ -1,5 +1,4 @@
 using PrideZa.ConnectionBasicTypes;
-using PrideZa.ConnectionCheck.CodeSpecificCalculations.Interfaces;
 using PrideZa.ConnectionCheck.Common;
 using PrideZa.ConnectionCheck.GeometricCalculations.ConeBreakoutAreas;
 

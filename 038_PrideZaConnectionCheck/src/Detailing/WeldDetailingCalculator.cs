@@ -1,6 +1,5 @@
 using CI;
 using CI.Connections.Data.Detailing;
-using SyneLin.Connections.Commands;
 using SyneLin.Connections.Data;
 using SyneLin.Connections.Model;
 using PrideZa.ConnectionBasicTypes;

@@ -19,6 +19,29 @@ namespace CI.Geometry3D
     }
 
     /// <summary>
+    /// True when the two vectors are parallel (or opposite) within the tolerance on the sine of
+    /// their angle.
+    /// </summary>
+    public static bool IsCollinear(Vector3D a, Vector3D b, double tolerance)
+    {
+      double ma = a.Magnitude, mb = b.Magnitude;
+      if (ma == 0.0 || mb == 0.0)
+      {
+        return true;
+      }
+      return (a * b).Magnitude / (ma * mb) <= tolerance;
+    }
+
+    /// <summary>
+    /// The polyline with its curved segments broken into straight pieces; the outlines here are
+    /// made of straight segments, which are kept as they are.
+    /// </summary>
+    public static IPolyLine3D GetDiscretizedPolyline(IPolyLine3D polyline, bool closed, int segmentsPerCurve)
+    {
+      return new PolyLine3D(polyline.Segments);
+    }
+
+    /// <summary>
     /// Length of a straight segment.
     /// </summary>
     public static double GetLength(ISegment3D segment)

@@ -8,5 +8,7 @@ namespace CI.Geometry3D
     IPoint3D StartPoint { get; set; }
 
     IPoint3D EndPoint { get; set; }
+
+    SegmentType SegmentType { get; }
   }
 }

@@ -4,6 +4,18 @@ namespace CI.Geometry3D
 {
   public class LineSegment3D : ModelItem, ILineSegment3D
   {
+    public LineSegment3D()
+    {
+    }
+
+    public LineSegment3D(IPoint3D startPoint, IPoint3D endPoint)
+    {
+      StartPoint = startPoint;
+      EndPoint = endPoint;
+    }
+
+    public SegmentType SegmentType => SegmentType.Line;
+
     public IPoint3D StartPoint { get; set; }
 
     public IPoint3D EndPoint { get; set; }

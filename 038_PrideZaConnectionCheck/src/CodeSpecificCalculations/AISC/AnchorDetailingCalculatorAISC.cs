@@ -1,13 +1,9 @@
 using CI.Connections.Data.Detailing;
-using SyneLin.Connections.Compatibility;
 using PrideZa.ConnectionBasicTypes.Check;
 using PrideZa.ConnectionBasicTypes.Check.Helpers;
-using Connection = SyneLin.OpenModel.Connection;
-using PrideZa.ConnectionBasicTypes.Validation.Attributes;
 using AnalysisModelCreatorConnection.GenericCalculators;
 using SyneLin.Connections.Model;
 using SyneLin.Connections.Data;
-using SyneLin.OpenModel.Geometry2D;
 using System;
 using CI.Geometry2D;
 using PrideZa.ConnectionCheck.Detailing.Constraints;

@@ -3,8 +3,6 @@ using PrideZa.ConnectionBasicTypes.SharedSettings.Models;
 using PrideZa.ConnectionCheck.Detailing;
 using PrideZa.ConnectionCheck.Detailing.Data;
 using SyneLin.Connections.Data;
-using RS = SyneLin.OpenModel.Connection;
-using SyneLin.OpenModel.Geometry2D;
 using SyneLin.Connections.Model;
 using System;
 using System.Collections.Generic;

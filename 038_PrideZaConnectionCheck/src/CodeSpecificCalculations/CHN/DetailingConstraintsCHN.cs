@@ -4,8 +4,6 @@ using PrideZa.ConnectionCheck.Detailing;
 using PrideZa.ConnectionCheck.Detailing.Data;
 using SyneLin.Connections.Model;
 using SyneLin.Connections.Data;
-using RS = SyneLin.OpenModel.Connection;
-using SyneLin.OpenModel.Geometry2D;
 using System;
 using System.Collections.Generic;
 using PrideZa.ConnectionCheck.Detailing.Constraints;

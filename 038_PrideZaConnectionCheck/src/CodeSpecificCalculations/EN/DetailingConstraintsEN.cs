@@ -10,7 +10,6 @@ using CI.StructModel.Libraries.Material;
 using SyneLin.Connections.Data;
 using SyneLin.Connections.Model;
 
-using PrideZa.BasicTypes;
 using PrideZa.ConnectionBasicTypes;
 using PrideZa.ConnectionBasicTypes.SharedSettings.Models;
 using PrideZa.ConnectionCheck.Detailing;

@@ -12,7 +12,6 @@ using SyneLin.Connections.Model;
 using PrideZa.ConnectionCheck.Detailing;
 using PrideZa.ConnectionCheck.Detailing.Data;
 using PrideZa.ConnectionBasicTypes;
-using PrideZa.BasicTypes;
 
 /// <summary>
 /// Calculates pin detailing data for EN model code.

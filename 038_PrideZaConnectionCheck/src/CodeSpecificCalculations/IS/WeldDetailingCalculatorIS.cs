@@ -1,5 +1,4 @@
 using CI.Connections.Data.Detailing;
-using CI.StructModel.Libraries.Weld;
 using SyneLin.Connections.Model;
 using PrideZa.ConnectionBasicTypes;
 using PrideZa.ConnectionCheck.Detailing.Data;

@@ -1,6 +1,5 @@
 using CI.Geometry3D;
 using ConModeler.ConnectionPlugIn;
-using SyneLin.Connections.Commands;
 using SyneLin.Connections.Data;
 using SyneLin.Connections.Model;
 using PrideZa.ConnectionBasicTypes;

@@ -11,6 +11,7 @@ namespace SyneLin.Connections.Data
         HeadedStud,
         BentReinforcement,
         Anchor1,
-        Anchor2
+        Anchor2,
+        Hook
     }
 }

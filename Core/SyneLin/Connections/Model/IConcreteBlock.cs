@@ -12,6 +12,11 @@ namespace SyneLin.Connections.Model
 
         double Depth { get; }
 
+        CI.StructModel.Libraries.Material.IMatConcrete Material { get; }
+
+        /// <summary>The block's top face, in the global system.</summary>
+        IRegion3D Geometry { get; }
+
         IMatrix44 LCS { get; }
     }
 }

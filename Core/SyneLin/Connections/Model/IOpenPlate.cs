@@ -4,7 +4,7 @@ using CI.StructModel.Libraries.Material;
 namespace SyneLin.Connections.Model
 {
     /// <summary>
-    /// A plate of a connection: its id, name, thickness, material and system.
+    /// A plate of a connection: its id, name, thickness, material, system, outline and welds.
     /// </summary>
     public interface IOpenPlate
     {
@@ -14,7 +14,15 @@ namespace SyneLin.Connections.Model
 
         double Thickness { get; }
 
-        IMatSteel Material { get; }
+        IMaterial Material { get; }
+
+        /// <summary>The plate of the joint model this one stands for.</summary>
+        IPlate Plate { get; }
+
+        /// <summary>The welds on the plate.</summary>
+        System.Collections.Generic.IList<IOpenWeld> MyWelds { get; }
+
+        IRegion3D Geometry { get; }
 
         IMatrix44 LCS { get; }
     }

@@ -3,7 +3,7 @@ using SyneLin.Connections.Data;
 namespace SyneLin.Connections.Model
 {
     /// <summary>
-    /// A weld of a connection: its id, name, kind and size (throat, m).
+    /// A weld of a connection: its id, name, kind, size (throat, m), placement, material, line and the parts it joins.
     /// </summary>
     public interface IOpenWeld
     {
@@ -14,5 +14,13 @@ namespace SyneLin.Connections.Model
         WeldTypeCode WeldType { get; }
 
         double Size { get; }
+
+        WeldLinePlacemet Placement { get; }
+
+        WeldMaterial Material { get; }
+
+        IWeldGeometry Geometry { get; }
+
+        System.Collections.Generic.IList<IWeldable> ConnectedParts { get; }
     }
 }

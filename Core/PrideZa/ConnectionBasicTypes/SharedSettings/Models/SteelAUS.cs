@@ -1,0 +1,28 @@
+namespace PrideZa.ConnectionBasicTypes.SharedSettings.Models
+{
+    /// <summary>
+    /// The steel connection settings under AS 4100, with the code's default values.
+    /// </summary>
+    public class SteelAUS : Steel
+    {
+        public CalculationSettings Calculation { get; set; } = new CalculationSettings();
+
+        public class CalculationSettings
+        {
+            public ChecksSettings Checks { get; set; } = new ChecksSettings();
+        }
+
+        /// <summary>Detailing limits.</summary>
+        public class ChecksSettings
+        {
+            /// <summary>Bolt spacing as a multiple of the bolt diameter (AS 4100 9.6.1: 2.5 df).</summary>
+            public double DistanceBetweenBolts { get; set; } = 2.5;
+
+            /// <summary>Edge distance as a multiple of the bolt diameter (AS 4100 Table 9.6.2, sheared edge: 1.75 df; rolled: 1.5 df).</summary>
+            public double DistanceBetweenBoltsAndEdge { get; set; } = 1.5;
+
+            /// <summary>Anchor spacing as a multiple of the anchor diameter.</summary>
+            public double AnchorDetailingMinimumPitch { get; set; } = 4;
+        }
+    }
+}

@@ -1,0 +1,22 @@
+namespace PrideZa.ConnectionBasicTypes.SharedSettings.Models
+{
+    /// <summary>
+    /// The steel connection settings under the Hong Kong steel code, with the code's default values.
+    /// </summary>
+    public class SteelHKG : Steel
+    {
+        public CalculationSettings Calculation { get; set; } = new CalculationSettings();
+
+        public class CalculationSettings
+        {
+            public ChecksSettings Checks { get; set; } = new ChecksSettings();
+        }
+
+        /// <summary>Detailing limits.</summary>
+        public class ChecksSettings
+        {
+            /// <summary>Bolt spacing as a multiple of the bolt diameter (2.5 d).</summary>
+            public double DistanceBetweenBolts { get; set; } = 2.5;
+        }
+    }
+}
