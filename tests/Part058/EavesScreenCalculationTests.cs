@@ -11,6 +11,7 @@ using Pelvilor.CalcController.Combinations;
 using Pelvilor.CalcController.Purlins;
 using Pelvilor.Common.Profiles;
 using Pelvilor.DataModel;
+using CountryCode = Pelvilor.DataModel.CountryCode;
 using Pelvilor.DataModel.Profiles;
 using Pelvilor.DataModel.Purlins;
 using Pelvilor.DataModel.Snow;

@@ -1,4 +1,3 @@
-using CI.BasicTypes;
 using SyneLin.MprlModel.CrossSections.Characteristics;
 using System.ComponentModel;
 using System.Text.Json;

@@ -1,4 +1,3 @@
-using CI.BasicTypes;
 using System.ComponentModel;
 using SyneLin.MprlModel.CrossSections.Characteristics;
 using System.Text.Json;

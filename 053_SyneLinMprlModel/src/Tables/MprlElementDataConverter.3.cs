@@ -1,3 +1,5 @@
+using System;
+using System.Linq;
 using CI;
 using SyneLin.MprlModel;
 using SyneLin.MprlModel.DataContract;

@@ -1,25 +1,7 @@
 using SyneLin.MprlModel;
 using SyneLin.MprlModel.DataContract;
 using SyneLin.MprlModel.Material;
-using SyneLin.MprlModel.Material.Concrete;
 using SyneLin.MprlModel.Material.Reinforcement;
-using SyneLin.MprlModel.Material.SteelContinuous;
-using SyneLin.MprlModel.Section.AnyPlate;
-using SyneLin.MprlModel.Section.Bar;
-using SyneLin.MprlModel.Section.Cfs;
-using SyneLin.MprlModel.Section.Circle;
-using SyneLin.MprlModel.Section.CircleHollow;
-using SyneLin.MprlModel.Section.Composite;
-using SyneLin.MprlModel.Section.CompositeCfs;
-using SyneLin.MprlModel.Section.Concrete;
-using SyneLin.MprlModel.Section.CustomSection;
-using SyneLin.MprlModel.Section.Cuboid;
-using SyneLin.MprlModel.Section.Flat;
-using SyneLin.MprlModel.Section.General;
-using SyneLin.MprlModel.Section.NationalSection;
-using SyneLin.MprlModel.Section.Tube;
-using SyneLin.MprlModel.Section.Wall;
-using SyneLin.MprlModel.Section.Wood;
 using System;
 using System.Linq;
 

@@ -1,28 +1,15 @@
-using ApiMprl;
 using CI;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using CI.StructModel.Libraries.Material;
 using CI.StructModel.Libraries.Material.ECEN;
-using CI.StructModel.Libraries.Material.EC_GB;
 using CI.StructModel.Libraries.Material.SIA;
-using CI.StructModel.Libraries.Material.ACI;
-using CI.StructModel.Libraries.Material.AUSTROADS;
-using CI.StructModel.Libraries.Material.AS;
-using CI.StructModel.Libraries.Material.CHINA;
-using CI.StructModel.Libraries.Material.CSA;
-using CI.StructModel.Libraries.Material.CEB;
 using CI.StructModel.Libraries.Material.GFRP;
-using CIRebarUtils.BasicComponents.Tables;
-using CIRebarUtils.BasicComponents;
 using SyneLin.MprlModel;
-using SyneLin.MprlModel.Rebar;
 
 using SyneLin.MprlModel.SteelStrands;
 using SyneLin.MprlModel.Material;
-using SyneLin.OpenModel.Connection;
-using SyneLin.OpenModel.Connection.ComponentDescription;
 using SyneLin.MprlModel.DataContract;
 
 namespace SyneLin.MprlModel.Tables

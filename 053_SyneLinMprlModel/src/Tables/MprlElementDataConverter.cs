@@ -13,12 +13,7 @@ using SyneLin.MprlModel.Material.HKG;
 using SyneLin.MprlModel.Material.IS;
 using SyneLin.MprlModel.Material.RUS;
 using SyneLin.MprlModel.Mat.Concrete;
-using SyneLin.MprlModel.Mat.Steel;
-using SyneLin.MprlModel.Mat.Timber;
 using SyneLin.MprlModel.Mat.Weld;
-using SyneLin.OpenModel.Mprl;
-using SyneLin.OpenModelXml.Mprl;
-using PrideZa.ConnectionBasicTypes.Data;
 
 namespace SyneLin.MprlModel.Tables;
 

@@ -6,6 +6,7 @@ using Pelvilor.DataModel.Purlins;
 using Pelvilor.CalcController.Checks;
 using Pelvilor.DataModel.Profiles;
 using Pelvilor.DataModel;
+using CountryCode = Pelvilor.DataModel.CountryCode;
 using CI;
 namespace PurlinChecks
 {

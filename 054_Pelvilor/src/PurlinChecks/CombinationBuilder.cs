@@ -12,6 +12,7 @@ using Pelvilor.CalcController;
 using Pelvilor.CalcController.Checks;
 using System.Collections.Generic;
 using Pelvilor.DataModel;
+using CountryCode = Pelvilor.DataModel.CountryCode;
 using System.Diagnostics;
 
 namespace PurlinChecks

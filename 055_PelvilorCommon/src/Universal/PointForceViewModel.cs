@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using CI;
 using Pelvilor.DataModel;
+using CountryCode = Pelvilor.DataModel.CountryCode;
 using Pelvilor.DataModel.Universal;
 
 namespace Pelvilor.Common.Universal

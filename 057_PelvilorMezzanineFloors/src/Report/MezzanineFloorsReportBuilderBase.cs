@@ -15,6 +15,7 @@ using Pelvilor.Common.FireResistance;
 using Pelvilor.Common.Html;
 using Pelvilor.Common.Scene;
 using Pelvilor.DataModel;
+using CountryCode = Pelvilor.DataModel.CountryCode;
 using Pelvilor.DataModel.MezzanineFloors;
 using Pelvilor.DataModel.Profiles;
 using Pelvilor.MezzanineFloors.ViewModels.Results;

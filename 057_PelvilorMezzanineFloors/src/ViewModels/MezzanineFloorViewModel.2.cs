@@ -3,6 +3,7 @@ using Microsoft.Win32;
 using Pelvilor.Common;using Pelvilor.Common.Helpers;
 using Pelvilor.Common.Scene;
 using Pelvilor.DataModel;
+using CountryCode = Pelvilor.DataModel.CountryCode;
 using Pelvilor.DataModel.MezzanineFloors;
 using Pelvilor.DataModel.Profiles;
 using Pelvilor.DataModel.Purlins;

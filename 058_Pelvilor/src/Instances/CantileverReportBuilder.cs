@@ -18,6 +18,7 @@ using Pelvilor.Common.Html;
 using Pelvilor.Common.Profiles;
 using Pelvilor.Common.Scene;
 using Pelvilor.DataModel;
+using CountryCode = Pelvilor.DataModel.CountryCode;
 using Pelvilor.DataModel.Profiles;
 using Pelvilor.DataModel.Purlins;
 using Pelvilor.Purlins.Report;

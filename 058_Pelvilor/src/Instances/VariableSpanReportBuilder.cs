@@ -11,6 +11,7 @@ namespace Instances
     using Pelvilor.Common.Html;
     using Pelvilor.Common.Report;
     using Pelvilor.DataModel;
+    using CountryCode = Pelvilor.DataModel.CountryCode;
     using Pelvilor.DataModel.Profiles;
     using Pelvilor.DataModel.Purlins;
     using Pelvilor.Purlins.Report;

@@ -14,6 +14,7 @@ using Pelvilor.CalcController.Common;
 using Pelvilor.CalcController.Results;
 using Pelvilor.CalcController.SideRails;
 using Pelvilor.DataModel;
+using CountryCode = Pelvilor.DataModel.CountryCode;
 using Pelvilor.DataModel.Purlins;
 using Pelvilor.DataModel.SideRails;
 using Pelvilor.Resources.Properties;

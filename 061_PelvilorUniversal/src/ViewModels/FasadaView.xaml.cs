@@ -29,6 +29,7 @@ using Pelvilor.Common.Universal;
 using Pelvilor.Common.Validation;
 using Pelvilor.Common.Wind;
 using Pelvilor.DataModel;
+using CountryCode = Pelvilor.DataModel.CountryCode;
 using Pelvilor.DataModel.Profiles;
 using Pelvilor.DataModel.Purlins;
 using Pelvilor.DataModel.Universal;

@@ -12,6 +12,7 @@ using Pelvilor.Common.Helpers;
 using Pelvilor.Common.Universal;
 using Pelvilor.Common.Wind;
 using Pelvilor.DataModel;
+using CountryCode = Pelvilor.DataModel.CountryCode;
 using Pelvilor.DataModel.Purlins;
 using Pelvilor.DataModel.Snow;
 using Pelvilor.DataModel.Universal;

@@ -7,6 +7,7 @@ using Pelvilor.Common;
 using Pelvilor.Common.Scene;
 using Pelvilor.Common.Views;
 using Pelvilor.DataModel;
+using CountryCode = Pelvilor.DataModel.CountryCode;
 using Pelvilor.DataModel.Profiles;
 using Pelvilor.DataModel.Universal;
 using System;

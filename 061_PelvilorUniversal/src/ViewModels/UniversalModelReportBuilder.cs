@@ -11,6 +11,7 @@ using Pelvilor.Common.Report;
 using Pelvilor.Common.Scene;
 using Pelvilor.Common.Universal;
 using Pelvilor.DataModel;
+using CountryCode = Pelvilor.DataModel.CountryCode;
 using Pelvilor.DataModel.Profiles;
 using Pelvilor.DataModel.Purlins;
 using Pelvilor.DataModel.Universal;

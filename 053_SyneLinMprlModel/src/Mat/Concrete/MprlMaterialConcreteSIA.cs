@@ -1,3 +1,4 @@
+using CI;
 using CI.DataModel;
 using CI.StructModel.Libraries.Material;
 using CI.StructModel.Libraries.Material.SIA;

@@ -9,6 +9,7 @@ using Pelvilor.Common.Converters;
 using Pelvilor.Common.Helpers;
 using Pelvilor.Common.Profiles;
 using Pelvilor.DataModel;
+using CountryCode = Pelvilor.DataModel.CountryCode;
 using Pelvilor.DataModel.Profiles;
 using Pelvilor.Resources.Properties;
 

@@ -6,6 +6,7 @@ using Pelvilor.CalcController.Results;
 using Pelvilor.CalcController.Universal;
 using Pelvilor.Common;
 using Pelvilor.DataModel;
+using CountryCode = Pelvilor.DataModel.CountryCode;
 using Pelvilor.DataModel.Profiles;
 using Pelvilor.DataModel.Universal;
 using Pelvilor.Resources;

@@ -3,6 +3,7 @@ using System.Text;
 using CI;
 using Pelvilor.CalcController.Checks;
 using Pelvilor.DataModel;
+using CountryCode = Pelvilor.DataModel.CountryCode;
 using Pelvilor.DataModel.Purlins;
 
 namespace Pelvilor.CalcController.Combinations

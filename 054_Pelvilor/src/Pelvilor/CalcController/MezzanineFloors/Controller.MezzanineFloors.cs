@@ -4,6 +4,7 @@ using System.Linq;
 using Pelvilor.CalcController.Checks;
 using Pelvilor.Common;
 using Pelvilor.DataModel;
+using CountryCode = Pelvilor.DataModel.CountryCode;
 using Pelvilor.DataModel.MezzanineFloors;
 using Pelvilor.DataModel.Profiles;
 using Pelvilor.Resources;

@@ -13,6 +13,7 @@ namespace Pelvilor.CalcController.Purlins
 	using Pelvilor.CalcController.Common;
 	using Pelvilor.Common.Helpers;
 	using Pelvilor.DataModel;
+	using CountryCode = Pelvilor.DataModel.CountryCode;
 	using Pelvilor.DataModel.Profiles;
 	using Pelvilor.DataModel.Purlins;
 	using Pelvilor.Resources;

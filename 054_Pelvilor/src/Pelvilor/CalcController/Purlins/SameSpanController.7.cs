@@ -9,6 +9,7 @@ using Pelvilor.CalcController.Checks;
 using Pelvilor.CalcController.Purlins;
 using Pelvilor.Common;
 using Pelvilor.DataModel;
+using CountryCode = Pelvilor.DataModel.CountryCode;
 using Pelvilor.DataModel.Profiles;
 using Pelvilor.DataModel.Purlins;
 

@@ -15,6 +15,7 @@ using PrideZa.Diagnostics;
 using Pelvilor.Common;
 using Pelvilor.Common.Helpers;
 using Pelvilor.DataModel;
+using CountryCode = Pelvilor.DataModel.CountryCode;
 using Pelvilor.DataModel.Profiles;
 using Pelvilor.DataModel.Purlins;
 using System;

@@ -15,6 +15,7 @@ using CI.StructModel.Structure;
 using Pelvilor.CalcController.Checks;
 using Pelvilor.Common.Helpers;
 using Pelvilor.DataModel;
+using CountryCode = Pelvilor.DataModel.CountryCode;
 using Pelvilor.DataModel.Purlins;
 using PurlinChecks;
 

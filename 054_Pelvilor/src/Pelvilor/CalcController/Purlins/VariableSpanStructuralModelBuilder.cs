@@ -6,6 +6,7 @@ using CI.StructModel.Libraries.Material;
 using CI.StructModel.Loading;
 using CI.StructModel.Structure;
 using Pelvilor.DataModel;
+using CountryCode = Pelvilor.DataModel.CountryCode;
 using Pelvilor.DataModel.MezzanineFloors;
 using Pelvilor.DataModel.Profiles;
 using Pelvilor.DataModel.Purlins;

@@ -10,6 +10,7 @@ using Pelvilor.CalcController.Purlins;
 using Pelvilor.Common;
 using Pelvilor.Common.FireResistance;
 using Pelvilor.DataModel;
+using CountryCode = Pelvilor.DataModel.CountryCode;
 using Pelvilor.DataModel.Profiles;
 using Pelvilor.DataModel.Purlins;
 using Pelvilor.DataModel.SideRails;

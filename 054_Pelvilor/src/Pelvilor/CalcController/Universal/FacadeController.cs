@@ -6,6 +6,7 @@ using Pelvilor.Common.FireResistance;
 using Pelvilor.Common.Helpers;
 using Pelvilor.Common.Results;
 using Pelvilor.DataModel;
+using CountryCode = Pelvilor.DataModel.CountryCode;
 using Pelvilor.DataModel.Purlins;
 using Pelvilor.DataModel.Universal;
 using Pelvilor.DataModel.Profiles;

@@ -9,6 +9,7 @@ using CI.StructModel.Structure;
 using Pelvilor.CalcController.Common;
 using Pelvilor.CalcController.Purlins;
 using Pelvilor.DataModel;
+using CountryCode = Pelvilor.DataModel.CountryCode;
 using Pelvilor.DataModel.Profiles;
 using Pelvilor.DataModel.Purlins;
 using Pelvilor.DataModel.Universal;

@@ -10,6 +10,7 @@ using Pelvilor.Common;
 using Pelvilor.Common.Helpers;
 using Pelvilor.Common.Results;
 using Pelvilor.DataModel;
+using CountryCode = Pelvilor.DataModel.CountryCode;
 using Pelvilor.DataModel.Profiles;
 using Pelvilor.DataModel.Purlins;
 using Pelvilor.DataModel.Universal;

@@ -6,6 +6,7 @@ using Pelvilor.CalcController.Common;
 using Pelvilor.Common.Properties;
 using Pelvilor.Common.Results;
 using Pelvilor.DataModel;
+using CountryCode = Pelvilor.DataModel.CountryCode;
 using Pelvilor.DataModel.Profiles;
 using Pelvilor.DataModel.Purlins;
 using Pelvilor.DataModel.Universal;

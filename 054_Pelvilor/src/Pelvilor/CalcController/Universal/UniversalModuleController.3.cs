@@ -11,6 +11,7 @@ using System.Collections.Generic;
 using System.Linq;
 
 using Pelvilor.DataModel;
+using CountryCode = Pelvilor.DataModel.CountryCode;
 
 namespace Pelvilor.CalcController.Universal
 {

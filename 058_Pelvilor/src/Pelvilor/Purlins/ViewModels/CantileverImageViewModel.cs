@@ -1,5 +1,6 @@
 using MyToolkit.Mvvm;
 using Pelvilor.DataModel;
+using CountryCode = Pelvilor.DataModel.CountryCode;
 using System.ComponentModel;
 using System.Globalization;
 using System.Windows;

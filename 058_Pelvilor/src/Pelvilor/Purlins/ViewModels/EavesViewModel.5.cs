@@ -11,6 +11,7 @@ using Pelvilor.Common;
 using Pelvilor.Common.Events;
 using Pelvilor.Common.Tabs;
 using Pelvilor.DataModel;
+using CountryCode = Pelvilor.DataModel.CountryCode;
 using Pelvilor.DataModel.Purlins;
 using Pelvilor.DataModel.Wind;
 using Pelvilor.CalcController;

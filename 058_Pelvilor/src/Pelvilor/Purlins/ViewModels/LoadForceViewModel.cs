@@ -2,6 +2,7 @@ using CI;
 using Pelvilor.Common;
 using Pelvilor.Common.Helpers;
 using Pelvilor.DataModel;
+using CountryCode = Pelvilor.DataModel.CountryCode;
 using Pelvilor.DataModel.Purlins;
 using Pelvilor.Resources.Properties;
 using System;

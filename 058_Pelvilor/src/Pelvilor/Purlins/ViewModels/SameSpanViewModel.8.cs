@@ -7,6 +7,7 @@ using PrideZa.Diagnostics;
 using Pelvilor.ClimaLoads.ViewModels.Wind;
 using Pelvilor.Common;
 using Pelvilor.DataModel;
+using CountryCode = Pelvilor.DataModel.CountryCode;
 using Pelvilor.DataModel.Purlins;
 using Pelvilor.DataModel.Wind;
 using Pelvilor.Common.Helpers;

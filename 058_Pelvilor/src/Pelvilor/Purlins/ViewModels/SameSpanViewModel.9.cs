@@ -7,6 +7,7 @@ using Pelvilor.ClimaLoads.ViewModels.Wind;
 using Pelvilor.Common;
 using Pelvilor.Common.Scene;
 using Pelvilor.DataModel;
+using CountryCode = Pelvilor.DataModel.CountryCode;
 using Pelvilor.DataModel.Purlins;
 using Pelvilor.DataModel.Wind;
 using CI;

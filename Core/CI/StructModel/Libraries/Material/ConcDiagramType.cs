@@ -1,0 +1,13 @@
+namespace CI.StructModel.Libraries.Material
+{
+  /// <summary>
+  /// The stress-strain diagram of a concrete.
+  /// </summary>
+  public enum ConcDiagramType
+  {
+    Bilinear,
+    Parabolic,
+    DefinedByUser,
+    ElasicPlastic,
+  }
+}

@@ -1,0 +1,13 @@
+namespace CI.StructModel.Libraries.Material.GFRP
+{
+  /// <summary>
+  /// The aggregate of a concrete reinforced with GFRP.
+  /// </summary>
+  public enum ConcAggregateTypeGFRP
+  {
+    Quartzite,
+    Limestone,
+    Sandstone,
+    Basalt,
+  }
+}

@@ -1,0 +1,15 @@
+namespace CI.Units
+{
+  /// <summary>
+  /// The unit system a library table's values are given in.
+  /// </summary>
+  public enum EUnitSystem
+  {
+    SI = 0,
+    Metric = SI,
+    METRIC = SI,
+    EUS = 1,
+    IMPERIAL = EUS,
+    NonSI = EUS,
+  }
+}

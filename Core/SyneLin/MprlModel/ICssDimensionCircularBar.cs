@@ -1,0 +1,10 @@
+namespace SyneLin.MprlModel
+{
+  /// <summary>
+  /// Diameter of a round bar (m).
+  /// </summary>
+  public interface ICssDimensionCircularBar : IDimension
+  {
+    double D { get; set; }
+  }
+}

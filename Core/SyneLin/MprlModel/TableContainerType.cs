@@ -1,0 +1,27 @@
+using System;
+
+namespace SyneLin.MprlModel
+{
+  /// <summary>
+  /// The kinds of table containers of the library; flags, so a filter may ask for several.
+  /// The tct..., ...Tables and singular names are the same kinds under the names other files use.
+  /// </summary>
+  [Flags]
+  public enum TableContainerType
+  {
+    None = 0,
+    CrossSection = 1,
+    Material = 2,
+    PlateThickness = 4,
+    SteelStrand = 8,
+    Fastener = 16,
+    GeneralAnchor = 32,
+    tctCrossSection = CrossSection,
+    tctMaterial = Material,
+    tctPlateThickness = PlateThickness,
+    tctSteelStrands = SteelStrand,
+    tctFasteners = Fastener,
+    CrosssectionTables = CrossSection,
+    MaterialTables = Material,
+  }
+}
