@@ -52,7 +52,7 @@ namespace PrideZa.AppErrorHandler
 
                 // Use tags to convert to URL if troubleshooting service failed
                 supportCenterUrl = supportCenterUrlProvider.ConvertTagsToUrl(
-                    UrlConversionMode.Internetshortcut,
+                    UrlConversionMode.Desktop,
                     tags,
                     exceptionType,
                     exceptionMessage);

@@ -10,7 +10,7 @@ using System.Threading.Tasks;
 /// Runs named jobs on the thread pool and lets a caller await all of them once. Jobs must be added
 /// before Complete is called; adding one afterwards fails the assertion.
 /// </summary>
-public class BackgroundDispatcher : IBackgroundDispatcher
+public partial class BackgroundDispatcher : IBackgroundDispatcher
 {
 	private readonly string performanceTransactionPrefix;
 
@@ -19,11 +19,6 @@ public class BackgroundDispatcher : IBackgroundDispatcher
 	private List<Task> backgroundTasks = new List<Task>();
 
 	private static readonly IIdeaLogger ideaLogger = IdeaDiagnostics.GetLogger("common.backgrounddispatcher");
-
-	public BackgroundDispatcher(string performanceTransactionPrefix)
-	{
-		this.performanceTransactionPrefix = performanceTransactionPrefix;
-	}
 
 	public void AddJob(string jobName, Action<IPerformanceTransaction> job)
 	{

@@ -9,7 +9,7 @@ namespace PrideZa.ApplicationBase
     /// Runs queued asynchronous work items one after another on a single dedicated background
     /// thread. That thread does not keep the process alive.
     /// </summary>
-    public class BackgroundDispatcher : IBackgroundDispatcher
+    public partial class BackgroundDispatcher : IBackgroundDispatcher
     {
         protected readonly BlockingCollection<Func<Task>> backroungQueue = new();
         protected readonly CancellationTokenSource cancellationTokenSource = new();
@@ -19,6 +19,7 @@ namespace PrideZa.ApplicationBase
             // The suffix is appended directly, for example "app.init." becomes
             // "app.init.Dispatcher".
             this.name = name + "Dispatcher";
+            this.performanceTransactionPrefix = name;
             InitializeWorker();        
         }
 

@@ -5,11 +5,7 @@ using System;
 /// <summary>
 /// Creates the application together with the service provider that its services come from.
 /// </summary>
-public interface IAppFactory
+public partial interface IAppFactory
 {
-	string AppType { get; }
-
 	IServiceProvider ServiceProvider { get; }
-
-	System.Windows.Application CreateApp();
 }

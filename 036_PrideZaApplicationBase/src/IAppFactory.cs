@@ -3,7 +3,7 @@ namespace PrideZa.ApplicationBase
     /// <summary>
     /// Represents an interface for creating application instances.
     /// </summary>
-    public interface IAppFactory
+    public partial interface IAppFactory
     {
         /// <summary>
         /// The full type name of the application the factory creates, used to tell factories apart.

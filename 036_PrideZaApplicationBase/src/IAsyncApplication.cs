@@ -11,7 +11,7 @@ namespace PrideZa.ApplicationBase
     /// The contract between an asynchronous startup host and a WPF application. Implementations are
     /// expected to derive from System.Windows.Application, as AppFactoryBase requires.
     /// </summary>
-    public interface IAsyncApplication
+    public partial interface IAsyncApplication
     {
         /// <summary>
         /// The application's logger, available from construction onward.

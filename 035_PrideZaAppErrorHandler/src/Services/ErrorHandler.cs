@@ -302,7 +302,7 @@ public class ErrorHandler : IErrorHandler
 			{
 				AppLogger = appLogger,
 				Exception = exception,
-				AppVersion = TextTools.FormatData(System.Reflection.Assembly.GetExecutingAssembly().GetName().Version),
+				AppVersion = CI.Common.TextTools.FormatData(System.Reflection.Assembly.GetExecutingAssembly().GetName().Version),
 				SentryId = sentryId.Value
 			}, loggingSeverity);
 			ideaLogger.LogDebug("Obtained result {Status} from Troubleshooting service for {ExceptionType}: '{ExceptionMessage}'", returnValue.Status, nonAggregatedExceptionType, nonAggregatedExceptionMessage);

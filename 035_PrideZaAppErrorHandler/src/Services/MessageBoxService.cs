@@ -69,7 +69,7 @@ public class MessageBoxService : IErrorHandlerMessageBoxService
 			try
 			{
 				ideaLogger.LogDebug("Initializing MessageBox");
-				IdeaMessageBox ideaMessageBox = new IdeaMessageBox(owner, DefaultOwner, title, message, design, showUnderDialog: false, troubleShootingServiceQueryTask);
+				IdeaMessageBox ideaMessageBox = new IdeaMessageBox(owner, DefaultOwner, title, message, design, showYesNoDialog: false, troubleShootingServiceQueryTask);
 				await ShowInternal(ideaMessageBox, reportedExceptionType, showDialogUnderInvisibleWindow, () => ideaMessageBox.WaitForDialogToClose());
 			}
 			catch (Exception ex)

@@ -40,6 +40,14 @@ namespace PrideZa.Diagnostics
 
         void LogCritical(string message, Exception exception = null, params object[] propertyValues);
 
+        /// <summary>
+        /// Logs a failure at the given level; one of Error or above is also reported to Sentry, whose
+        /// event id comes back (empty when Sentry is not set up).
+        /// </summary>
+        Sentry.SentryId? Log(LogLevel level, string message, Exception exception, object[] propertyValues);
+
+        Sentry.SentryId? Log(LogLevel level, string message, Exception exception, Action<IIdeaAttachmentAppender> appendAttachments);
+
         void Debug(string message, Exception exception = null);
 
         void DebugFormat(string format, params object[] args);

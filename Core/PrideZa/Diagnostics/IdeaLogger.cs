@@ -89,6 +89,19 @@ namespace PrideZa.Diagnostics
 
         public void LogCritical(string message, Exception exception = null, params object[] propertyValues) => Write(LogLevel.Critical, message, exception, propertyValues);
 
+        public Sentry.SentryId? Log(LogLevel level, string message, Exception exception, object[] propertyValues)
+        {
+            Write(level, message, exception, propertyValues);
+            return level >= LogLevel.Error && exception != null ? Sentry.SentrySdk.CaptureException(exception) : null;
+        }
+
+        public Sentry.SentryId? Log(LogLevel level, string message, Exception exception, Action<IIdeaAttachmentAppender> appendAttachments)
+        {
+            Sentry.SentryId? id = Log(level, message, exception, (object[])null);
+            appendAttachments?.Invoke(new AttachmentAppender());
+            return id;
+        }
+
         public void Debug(string message, Exception exception = null) => Write(LogLevel.Debug, message, exception, null);
 
         public void DebugFormat(string format, params object[] args) => Write(LogLevel.Debug, string.Format(CultureInfo.InvariantCulture, format, args), null, null);

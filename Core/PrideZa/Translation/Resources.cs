@@ -11,5 +11,13 @@ namespace PrideZa.Translation
     {
       get { return "The solver run was interrupted."; }
     }
+
+    /// <summary>
+    /// Where a newer version of the program is downloaded (no scheme: the caller adds https).
+    /// </summary>
+    public static string IdeaDownloadURL
+    {
+      get { return "updates.example/downloads"; }
+    }
   }
 }
