@@ -80,6 +80,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                 // name.
                 string filePath = Path.Combine(GetProjectItem().WorkingDir, ClimaLoads.Properties.Resources.Report_xlsx);
                 var excelWorker = new Holders.WindLoadReportBuilder(filePath, GetReportCulture());
+                excelWorker.Canvases = GetReportCanvases();
 
                 // The first eight columns carry the print flags chosen in the dialog; the rest
                 // carry calculated values.

@@ -477,6 +477,22 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
         private static T FindChild<T>(DependencyObject parent, string name) where T : FrameworkElement =>
             parent == null ? null : FindVisualChildren<T>(parent).FirstOrDefault(child => child.Name == name);
 
+        /// <summary>
+        /// The drawings of the screen's pages under the keys the wind report reads them by; a page
+        /// not drawn yet gives an empty drawing, which the report leaves out or prints blank.
+        /// </summary>
+        private Dictionary<string, Canvas> GetReportCanvases() => new Dictionary<string, Canvas>()
+        {
+            { "RoofCpe", SmallLoadView }, { "RoofCpeSide", SmallLoadViewRotate },
+            { "RoofCpi", CanvasWindResultCpi10 }, { "RoofCpiSide", CanvasWindResultRCpi10 },
+            { "RoofW10", CanvasWindResultW10 }, { "RoofW10Side", CanvasWindResultRW10 },
+            { "WindCpe", CanvasWindResultCpeWall }, { "WindCpeSide", CanvasWindResultRCpeWall },
+            { "WindCpi", CanvasWindResultCpiWall }, { "WindCpiSide", CanvasWindResultRCpiWall },
+            { "WindW10", CanvasWindResultW10Wall }, { "WindW10Side", CanvasWindResultRW10Wall },
+            { "GutterOverhang", CanvasGutterOverhang }, { "GutterOverhangRoofCpe", CanvasGutterOverhangFront },
+            { "GutterOverhangWall", CanvasGutterOverhangBack }, { "Atic", CanvasAtic }, { "AticSide", CanvasAticPlan },
+        }.ToDictionary(drawing => drawing.Key, drawing => drawing.Value ?? new Canvas());
+
         // Summary values of the wind report's columns.
         private object GetComplementWall() => WideWallD;
         private object GetKatCategory() => TTerrain;
