@@ -1,7 +1,7 @@
 namespace CI.DataModel
 {
   /// <summary>
-  /// An object that hands out a shallow copy of itself.
+  /// An item that gives a copy of itself.
   /// </summary>
   public interface ICopyable
   {
