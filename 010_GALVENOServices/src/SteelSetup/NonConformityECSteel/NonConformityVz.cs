@@ -22,7 +22,7 @@ namespace GALVENO.Services.SteelSetup.NonConformityECSteel
 
         protected override Guid GetMyGuid()
         {
-            return typeof( NonConformityIssueSteelExample ).GUID;
+            return typeof( NonConformityVz ).GUID;
         }
     }
 }

@@ -2,7 +2,7 @@ using System;
 using GALVENO.Services.Setup.Steel.ECEN;
 using GALVENO.Services.Steel.SIA;
 using GALVENO.SWCCCheckData;
-using GALVENO.DataModel;
+using CI.DataModel;
 using GALVENO.Services;
 
 namespace GALVENO.Services.Setup.Steel.SIA

@@ -1,0 +1,10 @@
+namespace GALVENO.SWCCCheckData
+{
+  /// <summary>
+  /// How a member's fire resistance is computed.
+  /// </summary>
+  public enum CalculationModel
+  {
+    Simple
+  }
+}
