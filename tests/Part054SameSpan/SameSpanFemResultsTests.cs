@@ -47,7 +47,35 @@ namespace ZalveVan.Tests.Part054SameSpan
             var sls = dangerous.Single(d => d.Uls == null);
             Assert.Equal(5 * 1950 * Math.Pow(6, 4) / (384 * 2.1e11 * 5.5e-6), -SameSpanController.GetCheckDeflection(sls, results, 0), 1e-5);
         }
-    
+
+
+        /// <summary>
+        /// The extended input's sleeved line (as CreateResults builds it): each sleeve joins two bays
+        /// with the spring the hinge table gives for the profile's depth (ProfileCalculator, the 202 mm
+        /// row), so the support under it takes nearly the two-span continuous beam's q L^2 / 8:
+        /// M = q L^2 / 8 * (2 L / 3 E I) / (2 L / 3 E I + 1 / k).
+        /// </summary>
+        [Fact]
+        public void TheSleevesCarryTheSupportMomentOfTheirSpring()
+        {
+            SameSpanControllerTests.AddProfile();
+            var profile = ProfilesZ.GetInstance(CountryCode.CZ)[SameSpanControllerTests.Profile];
+            profile.Values[(int)ProfileChar.St] = 0.202;
+            profile.Values[(int)ProfileChar.Hp] = 0.06;
+            var data = SameSpanControllerTests.Data();
+            data.System = TalvedexSystem.Sleeved;
+            data.ExtendedData = Enumerable.Range(0, 3).Select(i => new SameSpanDataExtended { Profile = SameSpanControllerTests.Profile, StrutsCount = 1 }).ToArray();
+            IDictionary<int, TypeOfLoadCase> map = new Dictionary<int, TypeOfLoadCase>();
+            var (param, spans, stiffnesses) = new SameSpanStructuralModelBuilder().Build(data, dir, ref map);
+            new FemService().Calculate(param);
+            var results = new SameSpanFemResultsService();
+            results.InitializeResults(param, data, spans);
+            var uls = (SameSpanFemResultsService.SpanResults)results.GetResults(results.GetDangerousCombinationsNew(SameSpanController.GetCriticalCombinations(data), map)[0]);
+
+            double k = stiffnesses[0].Stiffness, flexibility = 2 * 6 / (3 * 2.1e11 * 5.5e-6);
+            Assert.True(Math.Abs(k) > 1e6);
+            Assert.Equal(-2857.5 * 36 / 8 * flexibility / (flexibility + 1 / k), uls.Bays[0].Forces[2].Values[4], 0.005 * 12859);
+        }
 
         /// <summary>
         /// The butt-jointed checks' (CheckKeys) FEM branch (the extended same-span run hands it each dangerous combination

@@ -72,14 +72,14 @@ namespace PurlinChecks
         }
 
         /// <summary>
-        /// Returns the three table values for the section thickness.
+        /// Returns the three table values for the section depth (0.202 m reads row 202).
         /// </summary>
         private (double h1, double h2, double h3) GetHValues(ProfileChars web_ChosenProfileChars)
         {
             double h1, h2, h3;
-            // The scaled thickness is truncated toward zero, not rounded, so only values landing
+            // The depth in millimetres is truncated toward zero, not rounded, so only values landing
             // exactly on a listed integer select a row.
-            switch ((int)(web_ChosenProfileChars[ProfileChar.t] * 1000))
+            switch ((int)(web_ChosenProfileChars[ProfileChar.St] * 1000))
             {
                 case 122:
                     {

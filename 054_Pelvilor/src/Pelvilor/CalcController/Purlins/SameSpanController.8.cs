@@ -28,11 +28,11 @@ namespace Pelvilor.CalcController.Purlins
             if (!data.IsExtendedInput)
             {
                 var profiles = profs.Select(p => p.Value).ToArray();
-                // For bays longer than 6, profiles with A below 125 are left out. If no profile
+                // For bays longer than 6, profiles less than 125 mm deep are left out. If no profile
                 // qualifies, the calculation gets an empty list.
                 if (data.BayLength > 6)
                 {
-                    profiles = profiles.Where(p => 125 <= p[ProfileChar.A]).ToArray();
+                    profiles = profiles.Where(p => 125 <= p[ProfileChar.St] * 1000).ToArray();
                 }
 
                 results = CalculateByTalvedexSystem(data, profiles, combinations);
