@@ -44,7 +44,7 @@ namespace Pelvilor.DataModel
         CS350_275,
         ModZ,
         ModZ_2,
-        Astro, BBv21, CBeam, Default, IBeam, MC, Metpanel, Metroll, Nature, Purlins, SelsalixPlus, Standard, System400, System430, System480, System530, Z300, Z500, ZBeam,
+        Astro, CBeam, Default, IBeam, MC, Metpanel, Metroll, Nature, Purlins, SelsalixPlus, Standard, System400, System430, System480, System530, Z300, Z500, ZBeam,
         BBB,
         Metlapii, SelsalixSleeved,
         Quatro

@@ -204,11 +204,11 @@ namespace ZalveVan.Tests.Part054SameSpan
         }
 
         [Fact]
-        public void ASystemWithoutAStandardCalculationSuchAsTheScreensDefaultFails()
+        public void ASystemWithoutAStandardCalculationFails()
         {
             AddProfile();
             var data = Data();
-            data.System = TalvedexSystem.BBv21;
+            data.System = TalvedexSystem.Continuous;
             Assert.Throws<NotSupportedException>(() => new SameSpanController(CancellationToken.None, null, "").Calculate(data));
         }
 

@@ -18,16 +18,20 @@ namespace Pelvilor.Purlins.ViewModels
     {
         public TalvedexSystem TalvedexSystem => System;
 
-        /// <summary>Wind pressure of roof zones 1 to 3 and uplift of zones 2 and 3, started from the country's loads.</summary>
-        public double WpZone1 { get; set; }
+        /// <summary>
+        /// The roof loads under the names the screen's defaults and its snow dialog's load vector use
+        /// (dead, supplementary and imposed load at the vector's places 1 to 3, as the cantilever's
+        /// GetLoadsForSnowLoad), then wind pressure and uplift.
+        /// </summary>
+        public double WpZone1 { get => DeadLoad; set => DeadLoad = value; }
 
-        public double WpZone2 { get; set; }
+        public double WpZone2 { get => SupplementaryLoad; set => SupplementaryLoad = value; }
 
-        public double WpZone3 { get; set; }
+        public double WpZone3 { get => ImposedLoad; set => ImposedLoad = value; }
 
-        public double WpZone2Uplift { get; set; }
+        public double WpZone2Uplift { get => WindPressure; set => WindPressure = value; }
 
-        public double WpZone3Uplift { get; set; }
+        public double WpZone3Uplift { get => WindUplift; set => WindUplift = value; }
 
         public List<LoadForce> LoadCustom { get; set; }
 
@@ -126,7 +130,8 @@ namespace Pelvilor.Purlins.ViewModels
 
         public SnowLoad SnowLoadParameters2 { get; set; }
 
-        public double OverlappingWidth { get; set; }
+        /// <summary>The purlin spacing (LoadWidthOrigin and the snow results write it): the load width.</summary>
+        public double OverlappingWidth { get => LoadWidth; set => LoadWidth = value; }
 
         public List<WindZone> WindZones { get; set; }
 
@@ -160,7 +165,8 @@ namespace Pelvilor.Purlins.ViewModels
 
         public bool IsSnowLoadAcc2Locked { get; set; }
 
-        public double SpanLength { get; set; }
+        /// <summary>The span the screen starts with: the bay length.</summary>
+        public double SpanLength { get => BayLength; set => BayLength = value; }
 
         public double SecondSpanLength { get; set; }
 

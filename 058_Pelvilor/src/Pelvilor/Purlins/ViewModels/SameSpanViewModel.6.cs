@@ -30,7 +30,7 @@ namespace Pelvilor.Purlins.ViewModels
 
             CountryCode = countryCode;
             CalculationSettings = GetCalculationSettings(CountryCode);
-            System = TalvedexSystem.BBv21;
+            System = TalvedexSystem.Butt;
 
             RaisePropertiesChanged(nameof(CalculationSettings));
             PurlinStability = StabilityRestriction.None;
@@ -46,13 +46,13 @@ namespace Pelvilor.Purlins.ViewModels
             var loadsType = LoadViewModel.CreateForCountry(countryCode);
 
             LoadCustom = new List<LoadForce>();
-            WpZone1 = loadsType.WindPressure;
-            WpZone2 = loadsType.WindPressure;
-            WpZone3 = loadsType.WindPressure;
+            WpZone1 = loadsType.DeadLoad;
+            WpZone2 = loadsType.SupplementaryLoad;
+            WpZone3 = loadsType.ImposedLoad;
             SnowLoad = loadsType.SnowLoad;
-            WpZone2Uplift = loadsType.WindUplift;
+            WpZone2Uplift = loadsType.WindPressure;
             WpZone3Uplift = loadsType.WindUplift;
-            Struts = Struts.Nil;
+            Struts = Struts.S0;
 
             //Fire
             FireResistanceData = FireResistanceViewModel.GetDefault(countryCode);
