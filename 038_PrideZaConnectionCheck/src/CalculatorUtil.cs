@@ -475,7 +475,7 @@ namespace PrideZa.ConnectionCheck
         {
             // Only the in-grid X and Y are used. The anchor is placed on the block's LCS plane at
             // Z = 0.
-            return concreteBlock.LCS.TransformToGCS(new Point3D { X = connector.PositionInGrid.X, Y = connector.PositionInGrid.Y, Z = 0.0 });
+            return concreteBlock.LCS.TransformToGCS(new CI.Geometry3D.Point3D { X = connector.PositionInGrid.X, Y = connector.PositionInGrid.Y, Z = 0.0 });
         }
 
         /// <summary>

@@ -43,7 +43,7 @@ namespace CI
     /// <summary>
     /// True when value is below other by more than precision.
     /// </summary>
-    public static bool IsLesser(this double value, double other, double precision)
+    public static bool IsLesser(this double value, double other, double precision = 1e-10)
     {
       return value < other - precision;
     }
@@ -70,6 +70,20 @@ namespace CI
     public static bool IsGreaterOrEqual(this double value, double other, double precision = 1e-10)
     {
       return value >= other - precision;
+    }
+
+    /// <summary>
+    /// The items of all the groups, group after group.
+    /// </summary>
+    public static IEnumerable<T> Flatten<TKey, T>(this IEnumerable<System.Linq.IGrouping<TKey, T>> groups)
+    {
+      foreach (System.Linq.IGrouping<TKey, T> group in groups)
+      {
+        foreach (T item in group)
+        {
+          yield return item;
+        }
+      }
     }
 
     /// <summary>

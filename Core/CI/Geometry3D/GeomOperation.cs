@@ -19,6 +19,14 @@ namespace CI.Geometry3D
     }
 
     /// <summary>
+    /// The vector from the second point to the first.
+    /// </summary>
+    public static Vector3D Subtract(IPoint3D a, IPoint3D b)
+    {
+      return new Vector3D(a.X - b.X, a.Y - b.Y, a.Z - b.Z);
+    }
+
+    /// <summary>
     /// True when the two vectors are parallel (or opposite) within the tolerance on the sine of
     /// their angle.
     /// </summary>

@@ -13,6 +13,14 @@ namespace PrideZa.Translation
     }
 
     /// <summary>
+    /// Message for a key that a dictionary lacks: the key, the dictionary's name and the keys it has.
+    /// </summary>
+    public static string DictionaryKeyNotFoundExceptionMessage
+    {
+      get { return "The key '{0}' is not in {1} (its keys: {2})."; }
+    }
+
+    /// <summary>
     /// Where a newer version of the program is downloaded (no scheme: the caller adds https).
     /// </summary>
     public static string IdeaDownloadURL

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using CI.ServiceTypes;
 using CI.StructModel.Libraries.Material;
 using SyneLin.Connections.Data;
 using SyneLin.Connections.Model;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using CI.ServiceTypes;
 using SyneLin.Connections.Data;
 using SyneLin.Connections.Model;
 using PrideZa.ConnectionBasicTypes;

@@ -17,5 +17,8 @@ namespace SyneLin.Connections.Model
         IPoint3D PositionInGrid { get; }
 
         IConnector Clone();
+
+        /// <summary>The kind of the connector's hole in the plate.</summary>
+        BoltHoleType GetSlottedHoleByPlateId(int plateId);
     }
 }

@@ -26,6 +26,13 @@ namespace SyneLin.Connections.Model
 
         double AnchorWasherPlateSize { get; }
 
+        double AnchorHookLength { get; }
+
+        double ReinforcementMandrelDiameter { get; }
+
+        /// <summary>The face of the concrete block the grid's base plate bears on.</summary>
+        int ConcreteBlockSurfaceId { get; }
+
         IOpenAnchorGrid CloneOpenAnchorGrid();
     }
 }

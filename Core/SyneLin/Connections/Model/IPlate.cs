@@ -13,5 +13,8 @@ namespace SyneLin.Connections.Model
         PartType PartType { get; }
 
         IMatrix44 LCS { get; }
+
+        /// <summary>The plate's name for a report when it has none: its assembly's name with its own short name and number.</summary>
+        string GetAssemblyNameCombinedWithShortPlateNameWithSequenceNumber();
     }
 }

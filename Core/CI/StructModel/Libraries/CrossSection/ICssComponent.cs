@@ -9,5 +9,8 @@ namespace CI.StructModel.Libraries.CrossSection
   public interface ICssComponent : IModelItem
   {
     IMaterial Material { get; set; }
+
+    /// <summary>The component's shape; a component given by its material alone has none.</summary>
+    CI.Geometry2D.IRegion2D Geometry => null;
   }
 }

@@ -14,5 +14,11 @@ namespace CI.StructModel.Libraries.Material
     double G { get; set; }
 
     double Poisson { get; set; }
+
+    /// <summary>The yield strength for a plate of the thickness; the grades here give one value for every thickness.</summary>
+    double GetFy(double thickness) => fy;
+
+    /// <summary>The ultimate strength for a plate of the thickness.</summary>
+    double GetFu(double thickness) => fu;
   }
 }

@@ -1,0 +1,126 @@
+using System.Collections.Generic;
+using System.Linq;
+using CI.Geometry3D;
+using CI.StructModel.Libraries.Material;
+using PrideZa.ConnectionBasicTypes;
+using SyneLin.Connections.Data;
+using SyneLin.Connections.Model;
+using Point3D = CI.Geometry3D.Point3D;
+
+namespace ZalveVan.Tests.Part038
+{
+    /// <summary>A small joint model for the connection checks' tests: plates, grids, anchors and a concrete block.</summary>
+    internal static class ConnectionModel
+    {
+        public static IPolyLine3D Rectangle(double x0, double y0, double x1, double y1, double z = 0.0)
+        {
+            var p = new[] { new Point3D(x0, y0, z), new Point3D(x1, y0, z), new Point3D(x1, y1, z), new Point3D(x0, y1, z) };
+            return new PolyLine3D(Enumerable.Range(0, 4).Select(i => (ISegment3D)new LineSegment3D(p[i], p[(i + 1) % 4])));
+        }
+
+        public static Connector Bolt(int id, double x, double y, double d = 0.02, double d0 = 0.022, double fub = 8e8, double fyb = 6.4e8, double length = 0.06)
+        {
+            return new Connector
+            {
+                UniqueId = id,
+                Length = length,
+                PositionInGrid = new Point3D(x, y, 0),
+                Properties = new ConnectorProperties
+                {
+                    BoltAssemblyName = "M" + (d * 1000).ToString("0") + " 8.8",
+                    GradeName = "8.8",
+                    Diameter = d,
+                    BoreHole = d0,
+                    ConnectorGrossArea = System.Math.PI * d * d / 4,
+                    ConnectorTensileArea = 0.78 * System.Math.PI * d * d / 4,
+                    fu = fub,
+                    fy = fyb
+                }
+            };
+        }
+
+        public static MatSteel Steel(double fy = 2.35e8, double fu = 3.6e8)
+        {
+            return new MatSteel { fy = fy, fu = fu, E = 2.1e11 };
+        }
+    }
+
+    internal class Connector : IConnector
+    {
+        public int UniqueId { get; set; }
+        public ConnectorProperties Properties { get; set; }
+        public double Length { get; set; }
+        public IPoint3D PositionInGrid { get; set; }
+        public BoltHoleType HoleType { get; set; }
+        public IConnector Clone() => (IConnector)MemberwiseClone();
+        public BoltHoleType GetSlottedHoleByPlateId(int plateId) => HoleType;
+    }
+
+    internal class JointPlate : IOpenPlate, IPlate
+    {
+        public int UniqueId { get; set; }
+        public string Name { get; set; }
+        public double Thickness { get; set; }
+        public IMaterial Material { get; set; }
+        public IMatrix44 LCS { get; set; } = new Matrix44();
+        public IPlate Plate => this;
+        public IList<IOpenWeld> MyWelds { get; } = new List<IOpenWeld>();
+        public IRegion3D Geometry { get; set; }
+        public object Assembly { get; set; }
+        public PartType PartType { get; set; }
+        public string GetAssemblyNameCombinedWithShortPlateNameWithSequenceNumber() => Name;
+    }
+
+    internal class GridPart : IOpenConnectorGridPart
+    {
+        public IOpenPlate Plate { get; set; }
+    }
+
+    internal class Grid : IOpenConnectorGrid, IOpenAnchorGrid
+    {
+        public int Id { get; set; }
+        public IList<IConnector> Fasteners { get; } = new List<IConnector>();
+        public IList<IOpenConnectorGridPart> ConnectedParts { get; } = new List<IOpenConnectorGridPart>();
+        public IMatrix44 LCS { get; set; } = new Matrix44();
+        public BoltShearType ApplyInteractionBolt { get; set; } = BoltShearType.Bearing;
+        public IConcreteBlock ConcreteBlock { get; set; }
+        public IOpenPlate BasePlate { get; set; }
+        public BasePlateContact BasePlateContact { get; set; }
+        public AnchorType AnchorTypeData { get; set; }
+        public bool ShearPlaneThread { get; set; } = true;
+        public ShearForceTransferMethods ShearForceTransfer { get; set; } = ShearForceTransferMethods.Anchors;
+        public IShearIron ShearIron { get; set; }
+        public double HeadedStudHeadDiameter { get; set; }
+        public double AnchorWasherPlateSize { get; set; }
+        public double AnchorHookLength { get; set; }
+        public double ReinforcementMandrelDiameter { get; set; }
+        public int ConcreteBlockSurfaceId { get; set; }
+        public IOpenAnchorGrid CloneOpenAnchorGrid() => (IOpenAnchorGrid)MemberwiseClone();
+    }
+
+    internal class Concrete : CI.DataModel.ModelItem, IMatConcrete
+    {
+        public double Fc { get; set; } = 2.5e7;
+        public double UnitMass { get; set; } = 2400;
+    }
+
+    internal class ConcreteBlock : IConcreteBlock
+    {
+        public int UniqueId { get; set; }
+        public double Depth { get; set; }
+        public IMatrix44 LCS { get; set; } = new Matrix44();
+        public IMatConcrete Material { get; set; } = new Concrete();
+        public IRegion3D Geometry { get; set; }
+    }
+
+    internal class ConnectorData : IConnectorData
+    {
+        public IEnumerable<IOpenConnectorGrid> Grids { get; set; } = new List<IOpenConnectorGrid>();
+        public IEnumerable<IOpenAnchorGrid> AnchorGrids { get; set; } = new List<IOpenAnchorGrid>();
+        public IEnumerable<IOpenPinGrid> PinGrids { get; set; } = new List<IOpenPinGrid>();
+        public IEnumerable<IOpenConnectorGrid> BoltsAndPreloadedBoltsGrids { get; set; } = new List<IOpenConnectorGrid>();
+        public IDictionary<int, IMatrix44> BoltsLCS { get; set; } = new Dictionary<int, IMatrix44>();
+        public IList<int> FillerPlates { get; set; } = new List<int>();
+        public IEnumerable<IConnector> ConnectorsInBending { get; set; } = new List<IConnector>();
+    }
+}
