@@ -1,16 +1,32 @@
 // Stand-in for Telerik UI for WPF (Telerik.Windows.Controls.GridView): RadGridView and its rows and
-// columns as a plain WPF DataGrid. Filtering has no UI here, so its events are never raised.
+// columns as a plain WPF DataGrid, its commands and its keyboard command provider. Filtering has no UI here, so its events are never raised.
 using System;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
+using System.Windows.Input;
 using Telerik.Windows.Controls.GridView;
 using Telerik.Windows.Data;
 
 namespace Telerik.Windows.Controls
 {
-    public class RadGridView : DataGrid
+    /// <summary>The grid's commands, as routed commands.</summary>
+    public static class RadGridViewCommands
+    {
+        public static RoutedUICommand BeginEdit { get; } = new RoutedUICommand("BeginEdit", "BeginEdit", typeof(RadGridViewCommands));
+
+        public static RoutedUICommand CommitEdit { get; } = new RoutedUICommand("CommitEdit", "CommitEdit", typeof(RadGridViewCommands));
+
+        public static RoutedUICommand CancelRowEdit { get; } = new RoutedUICommand("CancelRowEdit", "CancelRowEdit", typeof(RadGridViewCommands));
+
+        public static RoutedUICommand MoveNext { get; } = new RoutedUICommand("MoveNext", "MoveNext", typeof(RadGridViewCommands));
+
+        public static RoutedUICommand MoveDown { get; } = new RoutedUICommand("MoveDown", "MoveDown", typeof(RadGridViewCommands));
+    }
+
+    public class RadGridView : GridViewDataControl
     {
         /// <summary>Raised after the selected cells change, as the grid's own event args.</summary>
         public new event EventHandler<GridViewSelectedCellsChangedEventArgs> SelectedCellsChanged;
@@ -57,6 +73,31 @@ namespace Telerik.Windows.Controls
 
 namespace Telerik.Windows.Controls.GridView
 {
+    /// <summary>The base of the data grids.</summary>
+    public class GridViewDataControl : DataGrid
+    {
+    }
+
+    /// <summary>The commands a grid runs for a key: Enter commits and moves down, Tab moves on, Escape cancels, F2 edits.</summary>
+    public class DefaultKeyboardCommandProvider
+    {
+        public DefaultKeyboardCommandProvider(GridViewDataControl grid)
+        {
+        }
+
+        public virtual IEnumerable<ICommand> ProvideCommandsForKey(Key key)
+        {
+            switch (key)
+            {
+                case Key.Return: return new List<ICommand> { RadGridViewCommands.CommitEdit, RadGridViewCommands.MoveDown };
+                case Key.Tab: return new List<ICommand> { RadGridViewCommands.MoveNext };
+                case Key.Escape: return new List<ICommand> { RadGridViewCommands.CancelRowEdit };
+                case Key.F2: return new List<ICommand> { RadGridViewCommands.BeginEdit };
+                default: return new List<ICommand>();
+            }
+        }
+    }
+
     public class GridViewRow : DataGridRow
     {
         /// <summary>The grid that holds this row.</summary>

@@ -162,9 +162,9 @@ namespace SyneLin.Controls.CartesianChart
     {
       if (string.IsNullOrEmpty(axis?.Style?.UnitConverter))
         return null;
-      // The converter is resolved by name from the CI.Common assembly and namespace; the type
+      // The converter is resolved by name from the CI.Common.UnitConverters namespace of the program; the type
       // needs a public parameterless constructor.
-      var type = Type.GetType($"CI.Common.UnitConverters.{axis.Style.UnitConverter}, CI.Common");
+      var type = Type.GetType($"CI.Common.UnitConverters.{axis.Style.UnitConverter}");
       if (type == null)
         return null;
       return Activator.CreateInstance(type) as IValueConverter;

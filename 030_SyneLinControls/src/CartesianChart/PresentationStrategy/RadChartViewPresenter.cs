@@ -381,7 +381,7 @@ namespace SyneLin.Controls.CartesianChart.PresentationStrategy
                 // The converter name from the style is inserted verbatim as both the element type
                 // and the resource key, so it must be a class name in CI.Common.UnitConverters
                 // with a public parameterless constructor, or XamlReader.Parse throws.
-                string xaml = "<DataTemplate xmlns='http://schemas.microsoft.com/winfx/2006/xaml/presentation' xmlns:x='http://schemas.microsoft.com/winfx/2006/xaml' xmlns:conv='clr-namespace:CI.Common.UnitConverters;assembly=CI.Common'>" +
+                string xaml = "<DataTemplate xmlns='http://schemas.microsoft.com/winfx/2006/xaml/presentation' xmlns:x='http://schemas.microsoft.com/winfx/2006/xaml' xmlns:conv='clr-namespace:CI.Common.UnitConverters;assembly=ZalveVan'>" +
                     "<DataTemplate.Resources>" +
                     $"<conv:{model.Style.UnitConverter} x:Key=\"{model.Style.UnitConverter}\" />" +
                     "</DataTemplate.Resources>" +
