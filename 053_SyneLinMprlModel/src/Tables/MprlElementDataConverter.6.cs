@@ -144,17 +144,17 @@ namespace SyneLin.MprlModel.Tables
 				}
 				case CountryCode.ACI:
 				{
-					var prop_NumberOfWires = GetData(sourceData, "IMatPrestressSteelACI.NumberOfWires");
-					var prop_Diameter = GetData(sourceData, "IMatPrestressSteelACI.Diameter");
-					var prop_Area = GetData(sourceData, "IMatPrestressSteelACI.Area");
-					var prop_Fpy = GetData(sourceData, "IMatPrestressSteelACI.Fpy");
-					var prop_Fpu = GetData(sourceData, "IMatPrestressSteelACI.Fpu");
-					var prop_Epspu = GetData(sourceData, "IMatPrestressSteelACI.Epspu");
-					var prop_Type = GetData(sourceData, "IMatPrestressSteelACI.Type");
-					var prop_Production = GetData(sourceData, "IMatPrestressSteelACI.Production");
-					var prop_Diagram = GetData(sourceData, "IMatPrestressSteelACI.DiagramType");
-					var prop_Surface = GetData(sourceData, "IMatPrestressSteelACI.SurfaceCharacteristic");
-					var prop_RelTableType = GetData(sourceData, "IMatPrestressSteelACI.RelaxationTableType");
+					var prop_NumberOfWires = GetData(sourceData, "IMprlSteelStrandsACI.NumberOfWires");
+					var prop_Diameter = GetData(sourceData, "IMprlSteelStrandsACI.Diameter");
+					var prop_Area = GetData(sourceData, "IMprlSteelStrandsACI.Area");
+					var prop_Fpy = GetData(sourceData, "IMprlSteelStrandsACI.Fpy");
+					var prop_Fpu = GetData(sourceData, "IMprlSteelStrandsACI.Fpu");
+					var prop_Epspu = GetData(sourceData, "IMprlSteelStrandsACI.Epspu");
+					var prop_Type = GetData(sourceData, "IMprlSteelStrandsACI.Type");
+					var prop_Production = GetData(sourceData, "IMprlSteelStrandsACI.Production");
+					var prop_Diagram = GetData(sourceData, "IMprlSteelStrandsACI.DiagramType");
+					var prop_Surface = GetData(sourceData, "IMprlSteelStrandsACI.SurfaceCharacteristic");
+					var prop_RelTableType = GetData(sourceData, "IMprlSteelStrandsACI.RelaxationTableType");
 					
 					if (prop_NumberOfWires == null || prop_Diameter == null || prop_Area == null || prop_Fpy == null || prop_Fpu == null || prop_Epspu == null ||
 						prop_Type == null || prop_Production == null || prop_Diagram == null || prop_Surface == null || prop_RelTableType == null)
@@ -175,11 +175,11 @@ namespace SyneLin.MprlModel.Tables
 						DiagramType = ConvertReinfDiagramType(prop_Diagram.Value as string),
 						SurfaceCharacteristic = ConvertSurfaceCharacteristicTypeACI(prop_Surface.Value as string),
 						RelaxationTableType = ConvertRelaxationTableTypeACI(prop_RelTableType.Value as string),
-						RelaxationTable = GetRelaxationTable<MprlRelaxationTableACI>(sourceData, "IMatPrestressSteelACI")
+						RelaxationTable = GetRelaxationTable<MprlRelaxationTableACI>(sourceData, "IMprlSteelStrandsACI")
 					};
 
-					var prop_ClassRelax = GetData(sourceData, "IMatPrestressSteelACI.UserRelaxation.Class");
-					var prop_Ro1000 = GetData(sourceData, "IMatPrestressSteelACI.UserRelaxation.Ro1000");
+					var prop_ClassRelax = GetData(sourceData, "IMprlSteelStrandsACI.UserRelaxation.Class");
+					var prop_Ro1000 = GetData(sourceData, "IMprlSteelStrandsACI.UserRelaxation.Ro1000");
 
 					if (prop_ClassRelax != null && prop_Ro1000 != null)
 					{
@@ -196,16 +196,16 @@ namespace SyneLin.MprlModel.Tables
 				{
 					var material = new MprlMaterialPrestressingAUS();
 
-					var prop_Diameter = GetData(sourceData, "IMatPrestressingAUS.Diameter");
-					var prop_Area = GetData(sourceData, "IMatPrestressingAUS.Area");
-					var prop_Fpy = GetData(sourceData, "IMatPrestressingAUS.Fpy");
-					var prop_Fpb = GetData(sourceData, "IMatPrestressingAUS.Fpb");
-					var prop_EpsilonPb = GetData(sourceData, "IMatPrestressingAUS.EpsilonPb");
-					var prop_Type = GetData(sourceData, "IMatPrestressingAUS.Type");
-					var prop_Production = GetData(sourceData, "IMatPrestressingAUS.Production");
-					var prop_RelaxationClass = GetData(sourceData, "IMatPrestressingAUS.RelaxationClass");
-					var prop_Rho1000 = GetData(sourceData, "IMatPrestressingAUS.Rho1000");
-					var prop_RelaxationTableType = GetData(sourceData, "IMatPrestressingAUS.RelaxationTableType");
+					var prop_Diameter = GetData(sourceData, "IMprlPrestressingAUS.Diameter");
+					var prop_Area = GetData(sourceData, "IMprlPrestressingAUS.Area");
+					var prop_Fpy = GetData(sourceData, "IMprlPrestressingAUS.Fpy");
+					var prop_Fpb = GetData(sourceData, "IMprlPrestressingAUS.Fpb");
+					var prop_EpsilonPb = GetData(sourceData, "IMprlPrestressingAUS.EpsilonPb");
+					var prop_Type = GetData(sourceData, "IMprlPrestressingAUS.Type");
+					var prop_Production = GetData(sourceData, "IMprlPrestressingAUS.Production");
+					var prop_RelaxationClass = GetData(sourceData, "IMprlPrestressingAUS.RelaxationClass");
+					var prop_Rho1000 = GetData(sourceData, "IMprlPrestressingAUS.Rho1000");
+					var prop_RelaxationTableType = GetData(sourceData, "IMprlPrestressingAUS.RelaxationTableType");
 					
 					// RelaxationTableType is read below but is not part of this check. A record
 					// without it passes and reaches the conversion with a null property.
@@ -223,12 +223,12 @@ namespace SyneLin.MprlModel.Tables
 					material.RelaxationClass = ConvertRelaxationClassTypeAUS(prop_RelaxationClass.Value as string);
 					material.Rho1000 = (double)prop_Rho1000.Value;
 					material.RelaxationTableType = ConvertRelaxationTableTypeAUS(prop_RelaxationTableType.Value as string);
-					material.RelaxationTable = GetRelaxationTable<MprlRelaxationTableAUS>(sourceData, "IMatPrestressingAUS");
+					material.RelaxationTable = GetRelaxationTable<MprlRelaxationTableAUS>(sourceData, "IMprlPrestressingAUS");
 					
-					var prop_ClassRelax = GetData(sourceData, "IMatPrestressingAUS.UserRelaxation.Class");
+					var prop_ClassRelax = GetData(sourceData, "IMprlPrestressingAUS.UserRelaxation.Class");
 					// The user relaxation value is stored under the key Rho1000 for this code,
 					// while the European and American codes use Ro1000.
-					var prop_Ro1000 = GetData(sourceData, "IMatPrestressingAUS.UserRelaxation.Rho1000");
+					var prop_Ro1000 = GetData(sourceData, "IMprlPrestressingAUS.UserRelaxation.Rho1000");
 
 					if (prop_ClassRelax != null && prop_Ro1000 != null)
 					{

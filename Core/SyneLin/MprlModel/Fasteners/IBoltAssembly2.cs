@@ -1,4 +1,4 @@
-namespace CI.StructModel.Libraries.Fastener
+namespace SyneLin.MprlModel.Fasteners
 {
   /// <summary>
   /// A bolt assembly by its own dimensions (m, m2).

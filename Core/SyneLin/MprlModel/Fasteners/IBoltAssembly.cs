@@ -1,6 +1,6 @@
 using System;
 
-namespace CI.StructModel.Libraries.Fastener
+namespace SyneLin.MprlModel.Fasteners
 {
   /// <summary>
   /// A bolt assembly by the library ids of its bolt, grade, nut and washers.
