@@ -94,6 +94,59 @@ namespace ZalveVan.Tests.Part054SameSpan
             Assert.Equal((0.8518518 * 1.35 * 300 + 1500) / 1300, (twice.Uls - single.Uls) / (twice.Sls - single.Sls), 4);
         }
 
+        private CheckResults Calculate(VariableSpanData data)
+        {
+            ProfilesZ.GetInstance(CountryCode.CZ).SetMaterial(3.5e8, 4.2e8);
+            var controller = new VariableSpanController(CancellationToken.None, null, dir);
+            controller.SetServices(new VariableSpanStructuralModelBuilder(), new FemService(), new VariableSpanFemResultsService(), new VariableSpanCheckService());
+            return (CheckResults)controller.Calculate(data);
+        }
+
+        /// <summary>
+        /// The screen starts with standard overlaps (its default OverlapsType) and puts them on its
+        /// bays before it calculates (ProcessOverlaps, UpdateOverlaps): 6 m spans lap over their
+        /// inner supports, and the lap sections are checked with them (a 0 lap divides the lap
+        /// moment by 0).
+        /// </summary>
+        [Fact]
+        public void TheScreensStandardOverlapsGiveTheLapsTheirChecks()
+        {
+            var data = Data();
+            Assert.Equal(OverlapsType.Standard, data.OverlapsType);
+            var overlaps = VariableSpanDataTools.GetStandardOverlaps(data);
+            for (int i = 0; i < overlaps.Count; i++)
+            {
+                data.Bays[i].OverlapBeg = overlaps[i].OverlapBeg;
+                data.Bays[i].OverlapEnd = overlaps[i].OverlapEnd;
+            }
+            Assert.True(data.Bays[0].OverlapEnd > 0 && data.Bays[1].OverlapBeg > 0);
+
+            var bay = Calculate(data).CombiResults[0].BaysResults[0];
+
+            Assert.All(new[] { bay.LeftLap, bay.Span, bay.RightLap, bay.Support }, s => Assert.InRange(s.RatioUls, 0.01, 10));
+        }
+
+        /// <summary>
+        /// Under the characteristic combination each bay gets its largest deflection (mm) and its
+        /// ratio to L / 200: the end span of three equal continuous spans (no laps) sags
+        /// 0.006884 q L^4 / E I, q = 1300 Pa * 1.5 m and the model's self weight (A * 7850 kg/m3 * g).
+        /// </summary>
+        [Fact]
+        public void TheCharacteristicCombinationGivesEachBayItsDeflectionAndItsRatioToTheLimit()
+        {
+            var data = Data();
+            data.OverlapsType = OverlapsType.UserInput;
+
+            var results = Calculate(data).CombiResults;
+
+            // The ULS combination's bays carry no SLS values; the characteristic one's do.
+            Assert.All(results[0].BaysResults, b => Assert.Equal(0, b.RatioSls));
+            var sls = results[1].BaysResults[0];
+            double w = 0.006884 * (1950 + 7850 * 9.81 * 7.6e-4) * Math.Pow(6, 4) / (2.1e11 * 5.5e-6);
+            Assert.Equal(w * 1000, Math.Abs(sls.Deflection), 0.01 * w * 1000);
+            Assert.Equal(w / (6.0 / 200), sls.RatioSls, 2);
+        }
+
         [Fact]
         public void TheEndSupportOfThreeEqualSpansCarriesFourTenthsOfTheSpanLoad()
         {

@@ -14,7 +14,9 @@ namespace Pelvilor.CalcController.Purlins
     /// Check service of the variable-span module: for each dangerous combination of the FEM results
     /// and each bay that has a bay after it, the cross-section checks of the five sections that
     /// VariableSpanController.BuildSectionForces reads (lap ends and field of the bay, and the far
-    /// support), each section's ratio being its largest check.
+    /// support), each section's ratio being its largest check; under a characteristic (SLS critical)
+    /// combination also the bay's largest deflection (mm, as the FEM gives its sign) and its ratio to
+    /// the limit L / DeflectionLimit (the screen's rows and the report read both).
     /// </summary>
     public class VariableSpanCheckService : ICheckService
     {
@@ -29,6 +31,7 @@ namespace Pelvilor.CalcController.Purlins
             foreach (var combination in service.GetDangerousCombinations())
             {
                 var baysResults = new List<ICheckResultsBay>();
+                var deformed = combination.Uls is DangerousCombination { CombinationType: CombinationType.SLS } ? ((VariableSpanFemResultsService.ResultsContainer)service.GetResults(combination)).Bays : null;
                 for (int i = 0; i + 1 < bays.Count; i++)
                 {
                     ct.ThrowIfCancellationRequested();
@@ -39,7 +42,12 @@ namespace Pelvilor.CalcController.Purlins
                         InternalForces = new[] { (float)forces[s].M, (float)forces[s].V },
                         RatioUls = new[] { checks[s].Weight, checks[s].Offset, checks[s].Scale, checks[s].Bias, checks[s].Tolerance, checks[s].Limit }.Max(),
                     };
-                    baysResults.Add(new CheckResultsBay { LeftLap = Section(0), Span = Section(1), RightLap = Section(2), Support = Section(3) });
+                    float deflection = deformed?[i].DangerousSectionDeform[2] * 1000 ?? 0;
+                    baysResults.Add(new CheckResultsBay
+                    {
+                        LeftLap = Section(0), Span = Section(1), RightLap = Section(2), Support = Section(3),
+                        Deflection = deflection, RatioSls = Math.Abs(deflection) / 1000 / (bays[i].Length / data.DeflectionLimit),
+                    });
                 }
                 combinations.Add(new CheckResultsCombi { Combination = combination, BaysResults = baysResults, IsDownload = combination.Uls?.LoadSituation != LoadSituationType.WUPL });
             }

@@ -551,7 +551,7 @@ namespace Pelvilor.Purlins.ViewModels
             internal static double GetDefaultWindLoad(CountryCode countryCode) => 0d;
         }
 
-        /// <summary>The marks ApplyCheckResults sets on a bay's results row.</summary>
+        /// <summary>The marks ApplyCheckResults sets on a bay's results row; both SLS readings are the deflection's ratio to its limit.</summary>
         public partial class SpanResultsViewModel
         {
             public bool HasError { get; set; }
@@ -566,7 +566,7 @@ namespace Pelvilor.Purlins.ViewModels
             public static double GetRefMIyAndRdMRationSls(SpanResultsViewModel row) => row.RatioSls;
             public static void SetFgSlsMoment(SpanResultsViewModel row, System.Windows.Media.Brush value) => row.RatioSlsForeground = value;
             public static void SetInfoMomentSls(SpanResultsViewModel row, string value) => row.TooltipSls = value;
-            public static double GetRefWQZRElaRdWQZRElaRatio(SpanResultsViewModel row) => row.Deflection;
+            public static double GetRefWQZRElaRdWQZRElaRatio(SpanResultsViewModel row) => row.RatioSls;
             public static void SetFgReducedDeflection(SpanResultsViewModel row, System.Windows.Media.Brush value) => row.ReducedDeflectionForeground = value;
             public static void SetInfoLateral(SpanResultsViewModel row, string value) => row.TooltipUls = value;
         }

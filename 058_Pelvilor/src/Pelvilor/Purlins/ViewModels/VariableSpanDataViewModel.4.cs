@@ -54,6 +54,8 @@ namespace Pelvilor.Purlins.ViewModels
 
 				SpanResultsViewModel.SetFactor(
 					bayResultsVM, ResultsHelpers.GetBayFactor(i, checkResults));
+				bayResultsVM.RatioSls = Instances.BayResultReader.GetSlsRatio(i, checkResults);
+				bayResultsVM.Deflection = Instances.BayResultReader.GetDeformation(i, checkResults, out _);
 				bool isCritical;
 				SpanResultsViewModel.SetIsChecked(
 					bayResultsVM, ResultsHelpers.IsCriticalCombi(i, checkResults, out isCritical));

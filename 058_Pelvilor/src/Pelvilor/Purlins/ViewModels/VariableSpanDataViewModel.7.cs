@@ -41,11 +41,11 @@ namespace Pelvilor.Purlins.ViewModels
 		{
 			VariableSpanData model = GetModel();
 			Action<IList<VariableSpan>> action = UpdateOverlaps;
-			// None and Modified derive overlaps from the model, while UserDefined passes the bays
-			// as entered. Any other enum value throws.
+			// Standard and ModifStandard derive overlaps from the model, while UserInput passes the
+			// bays as entered. Any other enum value throws.
 			switch (model.OverlapsType)
 			{
-				case OverlapsType.Ignore:
+				case OverlapsType.Standard:
 					action(VariableSpanDataTools.GetStandardOverlaps(model));
 					break;
 				case OverlapsType.ModifStandard:
