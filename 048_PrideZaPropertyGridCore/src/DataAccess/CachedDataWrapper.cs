@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using PrideZa.PropertyGrid.Common;
 using PrideZa.PropertyGrid.DataAccess;
 

@@ -11,11 +11,11 @@ namespace PrideZa.PropertyGrid.Core.DataAccess
         /// The service and context refer to each other, so the service receives the context only
         /// after it is built.
         /// </summary>
-        internal static DataAccessContext Create(State state, DataAccessManager dataAccessManager, bool isInitialization)
+        internal static DataAccessContext Create(State state, DataAccessManager dataAccessManager, bool includeNotActiveProperty)
         {
             var dataAccessService = new DataAccessService(dataAccessManager);
             var scope = new PropertyChangeScope();
-            var context = new DataAccessContext(state, scope, dataAccessService, isInitialization);
+            var context = new DataAccessContext(state, scope, dataAccessService, includeNotActiveProperty);
             dataAccessService.SetContext(context);
             return context;
         }

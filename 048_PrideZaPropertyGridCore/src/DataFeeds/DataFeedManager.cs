@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using PrideZa.PropertyGrid.DataFeeds;
 
 namespace PrideZa.PropertyGrid.Core.DataFeeds

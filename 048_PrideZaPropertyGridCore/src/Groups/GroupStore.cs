@@ -1,3 +1,4 @@
+using System;
 using PrideZa.PropertyGrid.Common;
 using PrideZa.PropertyGrid.Common.StoreActions;
 

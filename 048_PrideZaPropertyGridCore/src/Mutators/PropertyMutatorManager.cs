@@ -1,3 +1,6 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
 using PrideZa.Diagnostics;
 using PrideZa.PropertyGrid.Common;
 using PrideZa.PropertyGrid.Core.DataAccess;

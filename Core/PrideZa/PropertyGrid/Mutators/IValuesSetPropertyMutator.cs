@@ -1,0 +1,12 @@
+using PrideZa.PropertyGrid.Common;
+
+namespace PrideZa.PropertyGrid.Mutators
+{
+    /// <summary>
+    /// Runs once values were set.
+    /// </summary>
+    public interface IValuesSetPropertyMutator : IPropertyMutator
+    {
+        IPropertyMutatorOutput OnValuesSet(IPropertyServiceContext context);
+    }
+}
