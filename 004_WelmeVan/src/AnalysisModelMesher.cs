@@ -185,5 +185,94 @@ namespace WelmeVan
             GC.KeepAlive(this);
         }
 
+        /// <summary>
+        /// Meshes the region (outline, holes, inner lines and points, given in its LCS) into
+        /// triangles about elementSize long, finer within the refinement points: the new nodes,
+        /// in global coordinates, go to analysisNodes (a node already there at the same place is
+        /// shared) and the triangles to analysisFemElement2D.
+        /// </summary>
+        public void GenerateMesh()
+        {
+            ArrayPoints pointBoundary = new ArrayPoints();
+            WritePoints(pointBoundary.Points, nodeOutline);
+            WritePoints(pointBoundary.Points, holesLines);
+            WritePointsChecked(pointBoundary, innerLines);
+            WritePointsChecked(pointBoundary, innerPoints);
+
+            List<int> boundarySegments = new List<int>();
+            int start = 0;
+            List<IList<CI.Geometry3D.IPoint3D>> loops = new List<IList<CI.Geometry3D.IPoint3D>> { nodeOutline };
+            loops.AddRange(holesLines);
+            foreach (IList<CI.Geometry3D.IPoint3D> loop in loops)
+            {
+                for (int i = 0; i < loop.Count; i++)
+                {
+                    boundarySegments.Add(start + i);
+                    boundarySegments.Add(start + ((i + 1) % loop.Count));
+                }
+                start += loop.Count;
+            }
+
+            List<int> innerSegments = new List<int>();
+            foreach (ZeinerLine line in pointBoundary.InnerLinesInx)
+            {
+                innerSegments.Add(line.From - 1);
+                innerSegments.Add(line.To - 1);
+            }
+
+            List<double[]> refinements = new List<double[]>();
+            foreach (RefinePoint pt in RefinementPoints.Points)
+            {
+                CI.Geometry3D.IPoint3D local = lcsRegion.TransformToLCS(pt.Point);
+                refinements.Add(new[] { local.X, local.Y, pt.r, pt.din });
+            }
+
+            List<double> x = new List<double>();
+            List<double> y = new List<double>();
+            foreach (CI.Geometry3D.IPoint3D pt in pointBoundary.Points)
+            {
+                x.Add(pt.X);
+                y.Add(pt.Y);
+            }
+
+            IList<int[]> triangles = Triangulator.Triangulate(x, y, boundarySegments, innerSegments, refinements, elementSize, out IList<double> meshX, out IList<double> meshY);
+            int[] nodeIds = new int[meshX.Count];
+            for (int i = 0; i < meshX.Count; i++)
+            {
+                CI.Geometry3D.IPoint3D global = lcsRegion.TransformToGCS(new CI.Geometry3D.Point3D(meshX[i], meshY[i], 0));
+                int found = -1;
+                for (int j = 0; j < analysisNodes.Count && found < 0; j++)
+                {
+                    if (CI.Extension.IsZero(analysisNodes[j].X - global.X, 1e-9) && CI.Extension.IsZero(analysisNodes[j].Y - global.Y, 1e-9) && CI.Extension.IsZero(analysisNodes[j].Z - global.Z, 1e-9))
+                    {
+                        found = j;
+                    }
+                }
+
+                if (found < 0)
+                {
+                    Node nd = new Node((CI.Geometry3D.Point3D)global);
+                    analysisNodes.Add(nd);
+                    nd.Id = analysisNodes.Count;
+                    found = analysisNodes.Count - 1;
+                }
+                nodeIds[i] = ((CI.DataModel.IModelItem)analysisNodes[found]).Id;
+            }
+
+            foreach (int[] t in triangles)
+            {
+                FemElement2D element = new FemElement2D();
+                element.ID = analysisFemElement2D.Count + 1;
+                element.IdNode0 = nodeIds[t[0]];
+                element.IdNode1 = nodeIds[t[1]];
+                element.IdNode2 = nodeIds[t[2]];
+                element.Area = 0.5 * Math.Abs(((meshX[t[1]] - meshX[t[0]]) * (meshY[t[2]] - meshY[t[0]])) - ((meshY[t[1]] - meshY[t[0]]) * (meshX[t[2]] - meshX[t[0]])));
+                analysisFemElement2D.Add(element);
+            }
+
+            /* Keep this to make sure we're not garbage collected. */
+            GC.KeepAlive(this);
+        }
+
     }
 }
