@@ -11,7 +11,7 @@ namespace GALVENO.UI.Results
 		public GALVENO.Results.CheckResultsSettings Range { get; set; }
 		public double Scale { get; set; }
 		public bool ToDraw { get; set; }
-        public DataModel.IModelItem SelectedLoad { get; set; }
+        public CI.DataModel.IModelItem SelectedLoad { get; set; }
 
         /// <summary>
         /// Shallow copy: reference-typed members such as SelectedLoad are shared with the original,

@@ -1,6 +1,6 @@
-using GALVENO.Common.CheckMember;
-using GALVENO.DataModel;
-using GALVENO.StructModel.Structure;
+using CI.Common.CheckMember;
+using CI.DataModel;
+using CI.StructModel.Structure;
 
 namespace GALVENO.UI.Services
 {

@@ -1,5 +1,4 @@
 using System;
-using System.ComponentModel;
 
 namespace CI.DataModel
 {
@@ -7,11 +6,9 @@ namespace CI.DataModel
   /// Base of the stored items of a model: an Id in its container, a name (its default name where
   /// none is given), change notification and a copy.
   /// </summary>
-  public abstract class ElementBase : PersistentBase, IModelItem, ICopyable, INotifyPropertyChanged
+  public abstract class ElementBase : PersistentBase, IModelItem, ICopyable
   {
     private string name;
-
-    public event PropertyChangedEventHandler PropertyChanged;
 
     public int Id { get; set; }
 
@@ -36,7 +33,7 @@ namespace CI.DataModel
 
     protected void OnPropertyChanged(string propertyName)
     {
-      PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
+      NotifyPropertyChanged(propertyName);
     }
   }
 }

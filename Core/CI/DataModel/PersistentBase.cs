@@ -1,11 +1,15 @@
+using System.ComponentModel;
+
 namespace CI.DataModel
 {
   /// <summary>
-  /// Base of the objects kept in a project's storage: told when they are stored and loaded, and
-  /// marked when they change so that the next commit writes them.
+  /// Base of the objects kept in a project's storage: told when they are stored and loaded, marked
+  /// when they change so that the next commit writes them, and telling their views of changes.
   /// </summary>
-  public abstract class PersistentBase
+  public abstract class PersistentBase : INotifyPropertyChanged
   {
+    public event PropertyChangedEventHandler PropertyChanged;
+
     public bool IsModified { get; private set; }
 
     public virtual void OnLoad()
@@ -21,6 +25,11 @@ namespace CI.DataModel
     public virtual void Modify()
     {
       IsModified = true;
+    }
+
+    protected void NotifyPropertyChanged(string propertyName)
+    {
+      PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
     }
   }
 }

@@ -1,4 +1,4 @@
-using GALVENO.DataModel;
+using CI.DataModel;
 
 namespace GALVENO.UI.Presentation2D.CrossSection
 {
