@@ -1,8 +1,9 @@
 // Replacement of the K2 solver's analysis model. The K2 engine is an outside native program that
 // cannot be had here; this class holds what StructuralAnalysisDispatch generates from the structural
-// model and solves it itself: a linear, first-order beam FEM in the global XZ plane (axial force,
-// shear Vz, bending My; Euler-Bernoulli bars, each bar cut into MeshSetupData.BarDiv parts, consistent
-// loads integrated exactly, member-end hinges about y and flexible RY supports as springs).
+// model and solves it itself: a linear, first-order beam FEM (Euler-Bernoulli bars with axial force,
+// torsion and bending about both axes, each bar cut into MeshSetupData.BarDiv parts, consistent loads
+// integrated exactly, member-end hinges about y and flexible RY supports as springs) in the axes the
+// model uses: a plane frame, a grid or a space frame (see BeamSolver); a mechanism is refused.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -108,14 +109,15 @@ namespace AnalysisModel
           new XAttribute("A", Num(p.AreaCrosssection)), new XAttribute("Ixx", Num(p.Ixx)), new XAttribute("Iyy", Num(p.Iyy)), new XAttribute("Izz", Num(p.Izz)))),
         Bars.Select(b => new XElement("Bar", new XAttribute("Member", b.MemberId), new XAttribute("Start", b.MemberStart),
           new XAttribute("Physical", b.IdPhysicalType1D), Point("Beg", b.Begin), Point("End", b.End),
-          new XAttribute("HingeBegin", Num(b.HingeBeginStiffness)), new XAttribute("HingeEnd", Num(b.HingeEndStiffness)))),
+          new XAttribute("HingeBegin", Num(b.HingeBeginStiffness)), new XAttribute("HingeEnd", Num(b.HingeEndStiffness)),
+          new XAttribute("HingeBeginRz", Num(b.HingeBeginStiffnessRz)), new XAttribute("HingeEndRz", Num(b.HingeEndStiffnessRz)))),
         Supports.Select(s => new XElement("Support", new XAttribute("Id", s.Id), Point("At", s.Position),
           new XAttribute("Fixed", string.Join(",", s.Fixed.Select(f => f ? "1" : "0"))), new XAttribute("SpringRY", Num(s.SpringRY)))),
         LoadCases.Select(lc => new XElement("LoadCase", new XAttribute("Id", lc.Id),
           lc.LineLoads.Select(l => new XElement("Line", new XAttribute("Member", l.MemberId), new XAttribute("From", Num(l.From)), new XAttribute("To", Num(l.To)),
-            new XAttribute("Qx", $"{Num(l.QxBegin)},{Num(l.QxEnd)}"), new XAttribute("Qz", $"{Num(l.QzBegin)},{Num(l.QzEnd)}"))),
+            new XAttribute("Qx", $"{Num(l.QxBegin)},{Num(l.QxEnd)}"), new XAttribute("Qy", $"{Num(l.QyBegin)},{Num(l.QyEnd)}"), new XAttribute("Qz", $"{Num(l.QzBegin)},{Num(l.QzEnd)}"))),
           lc.PointLoads.Select(p => new XElement("Point", new XAttribute("Member", p.MemberId), new XAttribute("At", Num(p.Position)),
-            new XAttribute("Fx", Num(p.Fx)), new XAttribute("Fz", Num(p.Fz)))))));
+            new XAttribute("Fx", Num(p.Fx)), new XAttribute("Fy", Num(p.Fy)), new XAttribute("Fz", Num(p.Fz)))))));
       root.Save(InputFilePath);
     }
 
@@ -266,6 +268,13 @@ namespace AnalysisModel
 
       public double HingeEndStiffness { get; set; } = double.PositiveInfinity;
 
+      /// <summary>
+      /// The hinges about z at the bar's start and end: infinity for none, 0 for a free hinge.
+      /// </summary>
+      public double HingeBeginStiffnessRz { get; set; } = double.PositiveInfinity;
+
+      public double HingeEndStiffnessRz { get; set; } = double.PositiveInfinity;
+
       public double Length => Math.Sqrt(Math.Pow(End[0] - Begin[0], 2) + Math.Pow(End[1] - Begin[1], 2) + Math.Pow(End[2] - Begin[2], 2));
     }
 
@@ -298,6 +307,10 @@ namespace AnalysisModel
 
       public double QxEnd { get; set; }
 
+      public double QyBegin { get; set; }
+
+      public double QyEnd { get; set; }
+
       public double QzBegin { get; set; }
 
       public double QzEnd { get; set; }
@@ -310,6 +323,8 @@ namespace AnalysisModel
       public double Position { get; set; }
 
       public double Fx { get; set; }
+
+      public double Fy { get; set; }
 
       public double Fz { get; set; }
     }
@@ -328,8 +343,9 @@ namespace AnalysisModel
       public double Dx { get; set; }
 
       /// <summary>
-      /// N, Vy, Vz, Mx, My, Mz; Vz at a member's start is the upward force the member gets there,
-      /// My is positive where the bottom is in tension.
+      /// N, Vy, Vz, Mx, My, Mz in the bar's axes (x along it; z up, or -X on a bar standing up
+      /// along Z): N is positive in tension; Vz at a member's start is the force along z that the
+      /// member gets there (V = dM/dx), My is positive where the bottom (-z) is in tension.
       /// </summary>
       public float[] Forces { get; set; }
 

@@ -73,10 +73,12 @@ namespace AnalysisModelCreator
           if (i == 0)
           {
             bar.HingeBeginStiffness = HingeStiffness(member.HingeBegin);
+            bar.HingeBeginStiffnessRz = member.HingeBegin?.HingeTypeRZ == HingeTypeInDirrection.Free ? 0 : double.PositiveInfinity;
           }
           if (i == member.Elements1D.Count - 1)
           {
             bar.HingeEndStiffness = HingeStiffness(member.HingeEnd);
+            bar.HingeEndStiffnessRz = member.HingeEnd?.HingeTypeRZ == HingeTypeInDirrection.Free ? 0 : double.PositiveInfinity;
           }
           model.Bars.Add(bar);
           start += bar.Length;
@@ -114,6 +116,8 @@ namespace AnalysisModelCreator
             To = load.RelativeEndPosition * length,
             QxBegin = load.Bimp.X,
             QxEnd = load.Eimp.X,
+            QyBegin = load.Bimp.Y,
+            QyEnd = load.Eimp.Y,
             QzBegin = load.Bimp.Z,
             QzEnd = load.Eimp.Z
           });
@@ -126,6 +130,7 @@ namespace AnalysisModelCreator
             MemberId = member.Id,
             Position = load.RelativePosition * memberLengths[member.Id],
             Fx = load.Fx,
+            Fy = load.Fy,
             Fz = load.Fz
           });
         }

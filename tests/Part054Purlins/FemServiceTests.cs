@@ -151,6 +151,18 @@ namespace ZalveVan.Tests.Part054Purlins
         }
 
         [Fact]
+        public void AModelThatNothingHoldsInOneDirectionIsRefused()
+        {
+            IServiceInputParam param = Line(Span, Span);
+            supports[0].SupportTypeX = SupportTypeInDirrection.Free;
+
+            // No support holds the line along X: the solver names the free direction, changes nothing.
+            var error = Assert.Throws<InvalidOperationException>(() => new FemService().Calculate(param));
+            Assert.EndsWith(") in X.", error.Message);
+            Assert.Null(param.ProjectResultManager);
+        }
+
+        [Fact]
         public void SectionWithoutStiffnessLeavesTheAnalysisUnsolved()
         {
             IServiceInputParam param = Line(Span);

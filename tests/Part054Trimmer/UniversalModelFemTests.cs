@@ -25,6 +25,8 @@ namespace ZalveVan.Tests.Part054Trimmer
             values[(int)ProfileChar.Iy] = 3e-6;
             values[(int)ProfileChar.Iz] = 1e-7;
             values[(int)ProfileChar.A] = 5e-4;
+            // Its loads act in Y and Z, so the member is solved in space and twists: It of a thin C.
+            values[(int)ProfileChar.It] = 5.6e-10;
             values[(int)ProfileChar.IyEff] = 1.5e-6;
             values[(int)ProfileChar.IzEff] = 1e-7;
             ProfilesC.GetInstance(CountryCode.Cz)[name] = new ProfileChars { Name = name, Type = ProfileType.C, Values = values };

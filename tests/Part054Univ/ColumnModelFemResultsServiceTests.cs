@@ -79,9 +79,9 @@ namespace ZalveVan.Tests.Part054Univ
             Assert.All(cases[TypeOfLoadCase.Dead], s => Assert.Equal(2 * 1.5 * 0.1 * 1.5, s.My, 6));
             Assert.Equal(new[] { true, true }, cases[TypeOfLoadCase.WPw].Where(s => s.CheckSection).Select(s => s.CheckSection));
             Assert.Equal(600 * 6, Math.Abs(cases[TypeOfLoadCase.WPw].First().Vz - cases[TypeOfLoadCase.WPw].Last().Vz), 0);
-            // The deflection is read in the column's own axes: across it, q L^4 / 24 E I at the end
-            // that the supports leave free to move (held against rotation).
-            Assert.Equal(600 * Math.Pow(6, 4) / (24 * 210e9 * 3e-6), cases[TypeOfLoadCase.WPw].Max(x => Math.Abs(x.Wz)), 6);
+            // The deflection is read in the column's own axes: across it, 5 q L^4 / 384 E I at
+            // midspan of the column held across at both ends.
+            Assert.Equal(5 * 600 * Math.Pow(6, 4) / (384 * 210e9 * 3e-6), cases[TypeOfLoadCase.WPw].Max(x => Math.Abs(x.Wz)), 6);
         }
 
         [Fact]

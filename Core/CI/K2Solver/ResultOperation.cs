@@ -1,6 +1,6 @@
 // Part of the replacement of the K2 solver (see SolverRunner): the result files it writes already
-// hold the deformations along the members and the forces in the members' XZ plane, which are the
-// principal ones as the replacement bends no bar about z, so both conversions copy the file.
+// hold the deformations along the members and the forces in the members' own axes (their principal
+// axes, as the replacement takes each section's y and z as principal), so both conversions copy the file.
 using System.IO;
 using AnalysisModel;
 using CI.StructModel;

@@ -88,19 +88,20 @@ namespace Pelvilor.CalcController.Universal
                         point.GeoPoint = pts[i];
                         point.Name = (i + 1).ToString();
                         point.SupportTypeRX = CI.StructModel.Structure.SupportTypeInDirrection.Yes;
-                        point.SupportTypeRY = CI.StructModel.Structure.SupportTypeInDirrection.Yes;
+                        point.SupportTypeRY = CI.StructModel.Structure.SupportTypeInDirrection.No;
                         point.SupportTypeRZ = CI.StructModel.Structure.SupportTypeInDirrection.No;
                         point.SupportTypeZ = CI.StructModel.Structure.SupportTypeInDirrection.Yes;
 
 
-                        // The first node is left free in Z while the others are held in Z, and
-                        // both nodes are held in rotation about X and Y but not Z.
+                        // The first node is left free in Z while the others are held in Z; both
+                        // nodes are held across (X, the wind's direction) and about X only.
                         if (i == 0)
                         {
                             point.SupportTypeZ = CI.StructModel.Structure.SupportTypeInDirrection.No;
                         }
 
-                        point.SupportTypeY = point.SupportTypeX = CI.StructModel.Structure.SupportTypeInDirrection.No;
+                        point.SupportTypeY = CI.StructModel.Structure.SupportTypeInDirrection.No;
+                        point.SupportTypeX = CI.StructModel.Structure.SupportTypeInDirrection.Yes;
                     }
                 }
 

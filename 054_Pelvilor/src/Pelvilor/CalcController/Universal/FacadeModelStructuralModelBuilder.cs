@@ -111,14 +111,15 @@ namespace Pelvilor.CalcController.Universal
 
                     SetName(myLine, "Profile");
                     // A support node goes on every point, including the inner support of a two-bay
-                    // beam. RX and RY are fixed, RZ is free, and X and Y are free everywhere.
+                    // beam. RX is fixed, RY and RZ are free; X (across the member, the wind's direction)
+                    // is held everywhere and Y is free, so the member is a simple or continuous beam.
                     for (int i = 0; i < _Points.Count; i++)
                     {
                         IPointSupportNode node = structItemFactory.CreatePointSupportNode();
                         node.GeoPoint = _Points[i];
                         (node as IModelItem).Name = (i + 1).ToString();
                         (node as ISupportGeneral).SupportTypeRX = CI.StructModel.Structure.SupportTypeInDirrection.Yes;
-                        (node as ISupportGeneral).SupportTypeRY = CI.StructModel.Structure.SupportTypeInDirrection.Yes;
+                        (node as ISupportGeneral).SupportTypeRY = CI.StructModel.Structure.SupportTypeInDirrection.Nothing;
                         (node as ISupportGeneral).SupportTypeRZ = CI.StructModel.Structure.SupportTypeInDirrection.Nothing;
                         (node as ISupportGeneral).SupportTypeZ = CI.StructModel.Structure.SupportTypeInDirrection.Yes;
                         // Only the first node is left free in Z; every later node keeps Z fixed.
@@ -127,7 +128,8 @@ namespace Pelvilor.CalcController.Universal
                             (node as ISupportGeneral).SupportTypeZ = CI.StructModel.Structure.SupportTypeInDirrection.Nothing;
                         }
 
-                        (node as ISupportGeneral).SupportTypeY = (node as ISupportGeneral).SupportTypeX = CI.StructModel.Structure.SupportTypeInDirrection.Nothing;
+                        (node as ISupportGeneral).SupportTypeY = CI.StructModel.Structure.SupportTypeInDirrection.Nothing;
+                        (node as ISupportGeneral).SupportTypeX = CI.StructModel.Structure.SupportTypeInDirrection.Yes;
 
                     }
 
