@@ -107,6 +107,7 @@ namespace ZalveVan.Tests.Part038
     internal class ConcreteBlock : IConcreteBlock
     {
         public int UniqueId { get; set; }
+        public string Name { get; set; } = "CB";
         public double Depth { get; set; }
         public IMatrix44 LCS { get; set; } = new Matrix44();
         public IMatConcrete Material { get; set; } = new Concrete();

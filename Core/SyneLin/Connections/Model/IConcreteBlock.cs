@@ -10,6 +10,8 @@ namespace SyneLin.Connections.Model
     {
         int UniqueId { get; }
 
+        string Name { get; }
+
         double Depth { get; }
 
         CI.StructModel.Libraries.Material.IMatConcrete Material { get; }

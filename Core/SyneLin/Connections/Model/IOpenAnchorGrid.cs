@@ -16,8 +16,6 @@ namespace SyneLin.Connections.Model
 
         AnchorType AnchorTypeData { get; }
 
-        bool ShearPlaneThread { get; }
-
         ShearForceTransferMethods ShearForceTransfer { get; }
 
         IShearIron ShearIron { get; }

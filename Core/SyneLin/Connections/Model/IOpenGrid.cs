@@ -15,5 +15,8 @@ namespace SyneLin.Connections.Model
         IList<IOpenConnectorGridPart> ConnectedParts { get; }
 
         IMatrix44 LCS { get; }
+
+        /// <summary>Whether a shear plane passes through the connectors' thread.</summary>
+        bool ShearPlaneThread { get; }
     }
 }

@@ -17,6 +17,25 @@ namespace PrideZa.ConnectionBasicTypes.SharedSettings.Models
         public class AnalysisSettings
         {
             public CodeFactorsSettings CodeFactors { get; set; } = new CodeFactorsSettings();
+
+            public AnalysisGeneralSettings AnalysisGeneral { get; set; } = new AnalysisGeneralSettings();
+
+            public ConcreteBlockSettings ConcreteBlock { get; set; } = new ConcreteBlockSettings();
+        }
+
+        public class AnalysisGeneralSettings
+        {
+            /// <summary>Whether the anchors' concrete failures (cone, edge, pry-out) are checked.</summary>
+            public PrideZa.ConnectionBasicTypes.Data.ConeBreakoutCheckType ConcreteBreakoutResistance { get; set; } = PrideZa.ConnectionBasicTypes.Data.ConeBreakoutCheckType.Physical;
+        }
+
+        /// <summary>The concrete under base plates (EN 1992-4, EN 1993-1-8 6.2.5).</summary>
+        public class ConcreteBlockSettings
+        {
+            public bool CrackedConcrete { get; set; } = true;
+
+            /// <summary>The joint coefficient beta_j of the grout (EN 1993-1-8 6.2.5 (7)).</summary>
+            public double Betaj { get; set; } = 2.0 / 3.0;
         }
 
         /// <summary>Partial safety factors.</summary>
@@ -27,6 +46,15 @@ namespace PrideZa.ConnectionBasicTypes.SharedSettings.Models
             public double GammaM2 { get; set; } = 1.25;
 
             public double GammaM3 { get; set; } = 1.25;
+
+            /// <summary>The concrete's partial factor (EN 1992-1-1 2.4.2.4).</summary>
+            public double GammaC { get; set; } = 1.5;
+
+            /// <summary>The factor for the installation safety of anchors (EN 1992-4 4.4.2.1).</summary>
+            public double GammaInst { get; set; } = 1.0;
+
+            /// <summary>The long-term factor on the concrete's compressive strength (EN 1992-1-1 3.1.6).</summary>
+            public double AlphaCC { get; set; } = 1.0;
         }
 
         /// <summary>Detailing limits.</summary>
