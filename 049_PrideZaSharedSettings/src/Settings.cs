@@ -1,3 +1,8 @@
+using System.Linq;
+using System;
+using System.Collections.Generic;
+using System.Threading;
+using System.Threading.Tasks;
 using System.Linq.Expressions;
 using PrideZa.Diagnostics;
 using PrideZa.SharedSettings.Exceptions;
@@ -370,7 +375,7 @@ namespace PrideZa.SharedSettings
             {
                 var keysWithNoValues = keyTypesWithValues
                     .Where(x => x.Value is null)
-                    .Select(x => x.Key);
+                    .Select(x => x.Key.Key);
                 string missingKeysString = string.Join(", ", keysWithNoValues);
                 ideaLogger.LogDebug("The value could not be fecthed for the following keys: {Keys}", missingKeysString);
                 throw new MissingKeysException($"Keys {missingKeysString} were not found in any settings provider.");

@@ -1,3 +1,4 @@
+using System;
 using CI;
 using SyneLin.WsLibCssService;
 

@@ -1,3 +1,4 @@
+using System;
 using GALVENO.Services.Setup;
 using CI.StructModel.CodeEditions;
 

@@ -1,3 +1,4 @@
+using PrideZa.SharedSettings.Services;
 using PrideZa.SharedSettings.Models;
 
 namespace PrideZa.SharedSettings.Providers;

@@ -1,3 +1,7 @@
+using System.Linq;
+using System.Collections.Generic;
+using System.Threading;
+using System.Threading.Tasks;
 using PrideZa.SharedSettings.Extensions;
 using PrideZa.SharedSettings.Models;
 

@@ -1,3 +1,8 @@
+using System;
+using System.IO;
+using System.Collections.Generic;
+using System.Threading;
+using System.Threading.Tasks;
 using PrideZa.Diagnostics;
 using PrideZa.SharedSettings.Helpers;
 using PrideZa.SharedSettings.Models;

@@ -1,3 +1,5 @@
+using System.Threading;
+using System.Threading.Tasks;
 using PrideZa.SharedSettings.Models;
 using PrideZa.SharedSettings.Providers;
 

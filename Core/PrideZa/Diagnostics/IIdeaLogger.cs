@@ -22,6 +22,8 @@ namespace PrideZa.Diagnostics
 
         void LogInformation(string message, Action<IIdeaAttachmentAppender> appendAttachments);
 
+        void LogInformation(string message, Exception exception, params object[] propertyValues);
+
         void LogInfo(string message, params object[] propertyValues);
 
         /// <summary>

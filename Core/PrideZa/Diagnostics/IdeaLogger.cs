@@ -69,6 +69,8 @@ namespace PrideZa.Diagnostics
             appendAttachments?.Invoke(new AttachmentAppender());
         }
 
+        public void LogInformation(string message, Exception exception, params object[] propertyValues) => Write(LogLevel.Information, message, exception, propertyValues);
+
         public void LogInfo(string message, params object[] propertyValues) => Write(LogLevel.Information, message, null, propertyValues);
 
         public void LogWarning(string message, params object[] propertyValues)

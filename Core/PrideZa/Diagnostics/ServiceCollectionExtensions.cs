@@ -1,4 +1,5 @@
 using Microsoft.Extensions.DependencyInjection;
+using PrideZa.Diagnostics.Internal;
 
 namespace PrideZa.Diagnostics
 {
@@ -9,7 +10,7 @@ namespace PrideZa.Diagnostics
         /// </summary>
         public static IServiceCollection AddDiagnosticsServices(this IServiceCollection services)
         {
-            return services;
+            return services.AddSingleton<IIdeaWindowsInformationGetter, IdeaWindowsInformationGetter>();
         }
     }
 }

@@ -17,6 +17,15 @@ namespace SyneLin.WsLibCssService
         EN2023 = 8,
         IS = IND,
         CodeType_IS = IND,
-        HK_10137 = HK
+        HK_10137 = HK,
+        EC2 = EN,
+        UsConcrete = AISC,
+        Canada = CSA,
+        Australia = AS,
+        Russia = SNIP,
+        China = CHN,
+        India = IND,
+        HongKong = HK,
+        SingaporeConcrete = EN
     }
 }
