@@ -1,10 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Media;
-using GALVENO.DataModel;
-using GALVENO.Geometry3D;
-using GALVENO.GraphicModel;
-using GALVENO.BasicTypes.Order;
+using CI.DataModel;
+using CI.Geometry3D;
+using CI.GraphicModel;
 
 
 namespace GALVENO.Presenter
@@ -13,7 +12,7 @@ namespace GALVENO.Presenter
     /// Selection and colouring operations on drawn model entities, with an event raised when
     /// drawing finishes.
     /// </summary>
-    public interface IModelPresenter1
+    public interface IModelPresenter
     {
 
         event EventHandler FinishedDrawing;
@@ -28,8 +27,6 @@ namespace GALVENO.Presenter
         void UnSelectAll();
 
         void InvertSelection(List<IDrawEntity> drawEntityList);
-
-        void RemoveEdgeBase(List<IDrawEntity> drawEntityList);
 
         void SetSelectedEntityZoomFit(IModelItem element);
     }

@@ -1,5 +1,5 @@
-using GALVENO.DataModel;
-using GALVENO.GraphicModel;
+using CI.DataModel;
+using CI.GraphicModel;
 using System.Collections.Generic;
 
 namespace GALVENO.Presenter

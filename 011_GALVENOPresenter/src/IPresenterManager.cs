@@ -1,6 +1,6 @@
 using System;
-using GALVENO.GraphicModel;
-using GALVENO.DataModel;
+using CI.GraphicModel;
+using CI.DataModel;
 
 namespace GALVENO.Presenter
 {

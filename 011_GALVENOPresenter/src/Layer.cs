@@ -1,5 +1,5 @@
-using GALVENO.DataModel;
-using GALVENO.GraphicModel;
+using CI.DataModel;
+using CI.GraphicModel;
 
 namespace GALVENO.Presenter
 {

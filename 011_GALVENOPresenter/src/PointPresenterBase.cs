@@ -1,5 +1,5 @@
-using GALVENO.DataModel;
-using GALVENO.Geometry3D;
+using CI.DataModel;
+using CI.Geometry3D;
 
 namespace GALVENO.Presenter
 {

@@ -1,7 +1,7 @@
-using GALVENO.DataModel;
-using GALVENO.GADrawingEntities;
-using GALVENO.GraphicModel;
-using GALVENO.PresentationStrategy;
+using CI.DataModel;
+using CI.GADrawingEntities;
+using CI.GraphicModel;
+using CI.PresentationStrategy;
 using System;
 using System.Collections.Generic;
 using System.Windows.Media;

@@ -1,18 +1,15 @@
-using GALVENO.DataModel;
-using GALVENO.Geometry3D;
-using GALVENO.GraphicModel;
-using GALVENO.GraphicModel.Geometry.DrawEntity;
-using GALVENO.GraphicModel.GraphicEntities;
-using GALVENO.GraphicModel.Strategy.PointStrategy;
-using GALVENO.GraphicModel.Strategy.SegmentStrategy;
-using GALVENO.PresentationStrategy;
+using CI.DataModel;
+using CI.Geometry3D;
+using CI.GraphicModel;
+using CI.GraphicModel.Strategy.PointStrategy;
+using CI.GraphicModel.Strategy.SegmentStrategy;
+using CI.PresentationStrategy;
 using System;
 using System.Collections.Generic;
 using System.Windows.Media;
-using GALVENO.StructModel.Structure;
-using GALVENO.GADrawingEntities;
+using CI.StructModel.Structure;
+using CI.GADrawingEntities;
 using GALVENO.Presenter.Segment;
-using GALVENO.StructModel.Create;
 
 namespace GALVENO.Presenter.Grid
 {
@@ -22,7 +19,7 @@ namespace GALVENO.Presenter.Grid
     /// </summary>
     public class GridPresenter : IPresenter,IGridDrawStrategyData
     {
-        public GridPresenter(GALVENO.GADrawingEntities.GridBlock gridBlock)
+        public GridPresenter(CI.GADrawingEntities.GridBlock gridBlock)
         {
             this.gridBlock = gridBlock;
         }
@@ -36,7 +33,7 @@ namespace GALVENO.Presenter.Grid
 
         public virtual Enum TypeStrategy
         {
-            get { return GALVENO.GraphicModel.GridStrategy.Basic; }
+            get { return CI.GraphicModel.GridStrategy.Basic; }
         }
 
         public string FontFamilyName
@@ -155,10 +152,10 @@ namespace GALVENO.Presenter.Grid
             set { this.gridBlock = value as GridBlock; }
         }
 
-        public GALVENO.GraphicModel.IDrawEntity PrepareDrawEntity()
+        public CI.GraphicModel.IDrawEntity PrepareDrawEntity()
         {
 
-            GALVENO.GraphicModel.IDrawStrategy pointStrategy = GALVENO.PresentationStrategy.StrategyFactory.GetGridStrategy(this.TypeStrategy);
+            CI.GraphicModel.IDrawStrategy pointStrategy = CI.PresentationStrategy.StrategyFactory.GetGridStrategy(this.TypeStrategy);
             if (pointStrategy != null)
             {
                 return pointStrategy.BuildDrawElement(this);
@@ -169,7 +166,7 @@ namespace GALVENO.Presenter.Grid
         /// <summary>
         /// X lines are added before Y lines, so the list order follows that sequence.
         /// </summary>
-        public IList<GALVENO.GraphicModel.IDrawEntity> PrepareAssociatedDrawEntities()
+        public IList<CI.GraphicModel.IDrawEntity> PrepareAssociatedDrawEntities()
         {
             IList<IDrawEntity> drawEntityList = new List<IDrawEntity>();
             CreateGridEdge(drawEntityList, gridBlock.GridLinesAlongX);

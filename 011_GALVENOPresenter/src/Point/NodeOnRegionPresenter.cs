@@ -1,10 +1,10 @@
-using GALVENO.BasicTypes.BaseEnums;
-using GALVENO.DataModel;
-using GALVENO.Geometry3D;
-using GALVENO.Geometry3D.GeometryModel;
-using GALVENO.GraphicModel;
-using GALVENO.GraphicModel.Strategy.PointStrategy;
-using GALVENO.PresentationStrategy;
+using CI.BasicTypes.BaseEnums;
+using CI.DataModel;
+using CI.Geometry3D;
+using CI.Geometry3D.GeometryModel;
+using CI.GraphicModel;
+using CI.GraphicModel.Strategy.PointStrategy;
+using CI.PresentationStrategy;
 
 namespace GALVENO.Presenter.Point {
     /// <summary>

@@ -1,10 +1,10 @@
-using GALVENO.DataModel;
-using GALVENO.Geometry3D;
-using GALVENO.Geometry3D.GeometryModel;
-using GALVENO.GraphicModel;
-using GALVENO.GraphicModel.Strategy.FaceStrategy;
-using GALVENO.GraphicModel.Strategy.PointStrategy;
-using GALVENO.PresentationStrategy;
+using CI.DataModel;
+using CI.Geometry3D;
+using CI.Geometry3D.GeometryModel;
+using CI.GraphicModel;
+using CI.GraphicModel.Strategy.FaceStrategy;
+using CI.GraphicModel.Strategy.PointStrategy;
+using CI.PresentationStrategy;
 
 namespace GALVENO.Presenter.Point {
     /// <summary>

@@ -2,12 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Media;
 
-using GALVENO.BasicTypes.BaseEnums;
-using GALVENO.DataModel;
-using GALVENO.Geometry3D;
-using GALVENO.GraphicModel;
-using GALVENO.GraphicModel.Strategy.PointStrategy;
-using GALVENO.PresentationStrategy;
+using CI.BasicTypes.BaseEnums;
+using CI.DataModel;
+using CI.Geometry3D;
+using CI.GraphicModel;
+using CI.GraphicModel.Strategy.PointStrategy;
+using CI.PresentationStrategy;
 
 namespace GALVENO.Presenter.Point {
     /// <summary>

@@ -1,15 +1,15 @@
 using System.Collections.Generic;
 using System.Windows.Media;
 
-using GALVENO.BasicTypes.BaseEnums;
-using GALVENO.DataModel;
-using GALVENO.Geometry3D;
-using GALVENO.GraphicModel;
-using GALVENO.GraphicModel.Strategy.PointStrategy;
-using GALVENO.GraphicModel.Strategy.PolylineStrategy;
-using GALVENO.PresentationStrategy;
-using GALVENO.StructModel.Libraries.CrossSection;
-using GALVENO.StructModel.Structure;
+using CI.BasicTypes.BaseEnums;
+using CI.DataModel;
+using CI.Geometry3D;
+using CI.GraphicModel;
+using CI.GraphicModel.Strategy.PointStrategy;
+using CI.GraphicModel.Strategy.PolylineStrategy;
+using CI.PresentationStrategy;
+using CI.StructModel.Libraries.CrossSection;
+using CI.StructModel.Structure;
 
 namespace GALVENO.Presenter.Point {
     /// <summary>

@@ -1,5 +1,5 @@
-using GALVENO.Geometry3D;
-using GALVENO.GraphicModel.Strategy.PointStrategy;
+using CI.Geometry3D;
+using CI.GraphicModel.Strategy.PointStrategy;
 using System;
 using System.Windows.Media;
 

@@ -1,10 +1,10 @@
-using GALVENO.DataModel;
-using GALVENO.Geometry3D;
-using GALVENO.GraphicModel;
-using GALVENO.GraphicModel.Strategy.PointStrategy;
-using GALVENO.GraphicModel.Strategy.SegmentStrategy;
-using GALVENO.PresentationStrategy;
-using GALVENO.StructModel.Structure;
+using CI.DataModel;
+using CI.Geometry3D;
+using CI.GraphicModel;
+using CI.GraphicModel.Strategy.PointStrategy;
+using CI.GraphicModel.Strategy.SegmentStrategy;
+using CI.PresentationStrategy;
+using CI.StructModel.Structure;
 using System;
 using System.Collections.Generic;
 using System.Windows.Media;
@@ -18,7 +18,7 @@ namespace GALVENO.Presenter.Point
     /// draw strategy.
     /// </summary>
     public class PointSupportPresenter : IPresenter,
-                    GALVENO.GraphicModel.Strategy.PointStrategy.IPointSupportDrawStrategyData
+                    CI.GraphicModel.Strategy.PointStrategy.IPointSupportDrawStrategyData
     {
         /// <summary>
         /// Labels auto-hide by default; the same flag is handed to the strategy factory when
@@ -189,32 +189,32 @@ namespace GALVENO.Presenter.Point
             get { return ViewSetup.ScaleXYZ; }
         }
 
-        public GALVENO.StructModel.Structure.SupportTypeInDirrection X
+        public CI.StructModel.Structure.SupportTypeInDirrection X
         {
             get { return PointSupport.SupportTypeX; }
         }
 
-        public GALVENO.StructModel.Structure.SupportTypeInDirrection Y
+        public CI.StructModel.Structure.SupportTypeInDirrection Y
         {
             get { return PointSupport.SupportTypeY; }
         }
 
-        public GALVENO.StructModel.Structure.SupportTypeInDirrection Z
+        public CI.StructModel.Structure.SupportTypeInDirrection Z
         {
             get { return PointSupport.SupportTypeZ; }
         }
 
-        public GALVENO.StructModel.Structure.SupportTypeInDirrection Rx
+        public CI.StructModel.Structure.SupportTypeInDirrection Rx
         {
             get { return PointSupport.SupportTypeRX; }
         }
 
-        public GALVENO.StructModel.Structure.SupportTypeInDirrection Ry
+        public CI.StructModel.Structure.SupportTypeInDirrection Ry
         {
             get { return PointSupport.SupportTypeRY; }
         }
 
-        public GALVENO.StructModel.Structure.SupportTypeInDirrection Rz
+        public CI.StructModel.Structure.SupportTypeInDirrection Rz
         {
             get { return PointSupport.SupportTypeRZ; }
         }
@@ -240,7 +240,7 @@ namespace GALVENO.Presenter.Point
             set { this.PointSupport = value as ISupportGeneral; }
         }
 
-        public GALVENO.GraphicModel.IDrawEntity PrepareDrawEntity()
+        public CI.GraphicModel.IDrawEntity PrepareDrawEntity()
         {
 
             IDrawStrategy strategy = StrategyFactory.GetPointStrategy(TypeStrategy, _autoHideLabels);
@@ -254,7 +254,7 @@ namespace GALVENO.Presenter.Point
             return null;
         }
 
-        public IList<GALVENO.GraphicModel.IDrawEntity> PrepareAssociatedDrawEntities()
+        public IList<CI.GraphicModel.IDrawEntity> PrepareAssociatedDrawEntities()
         {
             return new List<IDrawEntity>();
         }

@@ -1,10 +1,10 @@
-using GALVENO.DataModel;
-using GALVENO.Geometry3D;
-using GALVENO.GraphicModel;
-using GALVENO.GraphicModel.Strategy.PointStrategy;
-using GALVENO.GraphicModel.Strategy.SegmentStrategy;
-using GALVENO.PresentationStrategy;
-using GALVENO.StructModel.Structure;
+using CI.DataModel;
+using CI.Geometry3D;
+using CI.GraphicModel;
+using CI.GraphicModel.Strategy.PointStrategy;
+using CI.GraphicModel.Strategy.SegmentStrategy;
+using CI.PresentationStrategy;
+using CI.StructModel.Structure;
 using System;
 using System.Collections.Generic;
 using System.Windows.Media;
@@ -16,7 +16,7 @@ namespace GALVENO.Presenter.Point
     /// Supplies a lateral restraint's position, orientation, length and repetition data to the
     /// restraint draw strategy.
     /// </summary>
-    public class RestraintPointPresenter : IPresenter, GALVENO.GraphicModel.Strategy.PointStrategy.IRestraintPointDrawStrategyData
+    public class RestraintPointPresenter : IPresenter, CI.GraphicModel.Strategy.PointStrategy.IRestraintPointDrawStrategyData
     {
         /// <summary>
         /// Without a restrained member, LocalX and LocalY stay at their global defaults.
@@ -169,7 +169,7 @@ namespace GALVENO.Presenter.Point
 
 
         #region IRestraintPointDrawStrategyData Members
-        public GALVENO.StructModel.Structure.LTBRestraintOrientation Orientation
+        public CI.StructModel.Structure.LTBRestraintOrientation Orientation
         {
             get { return this.pointRestraint.RestraintOrientation; }
         }
@@ -209,7 +209,7 @@ namespace GALVENO.Presenter.Point
 
         public IList<IPolyLine3D> Member1DCrossSection { get { return this.member1DCrossSection; } }
 
-        public GALVENO.StructModel.Structure.LTBRestraintType RestraintType { get {return this.pointRestraint.RestraintType; } }
+        public CI.StructModel.Structure.LTBRestraintType RestraintType { get {return this.pointRestraint.RestraintType; } }
 
         public IMember1D RestrainedMember { get { return this.restrainedMember; } }
         #endregion
@@ -224,7 +224,7 @@ namespace GALVENO.Presenter.Point
         }
 
 
-        public GALVENO.GraphicModel.IDrawEntity PrepareDrawEntity()
+        public CI.GraphicModel.IDrawEntity PrepareDrawEntity()
         {
             // Restraint labels are always auto-hidden.
             IDrawStrategy strategy = StrategyFactory.GetPointStrategy(this.TypeStrategy, true);
@@ -233,7 +233,7 @@ namespace GALVENO.Presenter.Point
             return null;
         }
 
-        public IList<GALVENO.GraphicModel.IDrawEntity> PrepareAssociatedDrawEntities()
+        public IList<CI.GraphicModel.IDrawEntity> PrepareAssociatedDrawEntities()
         {
             return new List<IDrawEntity>();
         }

@@ -1,6 +1,6 @@
-using GALVENO.Geometry3D;
-using GALVENO.Geometry3D.GeometryModel;
-using GALVENO.GraphicModel.Strategy.PointStrategy;
+using CI.Geometry3D;
+using CI.Geometry3D.GeometryModel;
+using CI.GraphicModel.Strategy.PointStrategy;
 using GALVENO.Presenter;
 
 namespace GALVENO.Presenter.Point
@@ -8,7 +8,7 @@ namespace GALVENO.Presenter.Point
     /// <summary>
     /// Draws a slider as a model support symbol built from its radius and three heights.
     /// </summary>
-    public class SliderPresenter : NodePresenterBase, GALVENO.GraphicModel.Strategy.PointStrategy.ISliderDrawStrategyData
+    public class SliderPresenter : NodePresenterBase, CI.GraphicModel.Strategy.PointStrategy.ISliderDrawStrategyData
     {
         public SliderPresenter(Slider slider)
         {
@@ -34,7 +34,7 @@ namespace GALVENO.Presenter.Point
         public override Vector3D LocalY { get{ return new Vector3D(0, 0, 1); } }
 
         public override IPoint3D BasePoint { get{ return Slider.BasePointOnLine; } }
-        public override GALVENO.DataModel.IModelItem ActualDataElement
+        public override CI.DataModel.IModelItem ActualDataElement
         {
             get { return this.Slider; }
             set { this.Slider = value as Slider; }

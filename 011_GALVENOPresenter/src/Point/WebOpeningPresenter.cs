@@ -1,10 +1,10 @@
-using GALVENO.DataModel;
-using GALVENO.Geometry3D;
-using GALVENO.GraphicModel;
-using GALVENO.GraphicModel.Strategy.PointStrategy;
-using GALVENO.GraphicModel.Strategy.SegmentStrategy;
-using GALVENO.PresentationStrategy;
-using GALVENO.StructModel.Structure;
+using CI.DataModel;
+using CI.Geometry3D;
+using CI.GraphicModel;
+using CI.GraphicModel.Strategy.PointStrategy;
+using CI.GraphicModel.Strategy.SegmentStrategy;
+using CI.PresentationStrategy;
+using CI.StructModel.Structure;
 using System;
 using System.Collections.Generic;
 using System.Windows.Media;
@@ -16,7 +16,7 @@ namespace GALVENO.Presenter.Point
     /// Supplies a beam web opening's shape, size and position along its member line to the web
     /// opening draw strategy.
     /// </summary>
-    public class WebOpeningPresenter : IPresenter, GALVENO.GraphicModel.Strategy.PointStrategy.IWebOpeningDrawStrategyData
+    public class WebOpeningPresenter : IPresenter, CI.GraphicModel.Strategy.PointStrategy.IWebOpeningDrawStrategyData
     {
         /// <summary>
         /// With no draw setup, ScaleXYZ is 1.
@@ -105,11 +105,11 @@ namespace GALVENO.Presenter.Point
                 int index;
                 // Position is searched on the polyline each time the property is read; the
                 // parameter and index results are not used.
-                ISegment3D  segment=GALVENO.Geometry3D.GeomOperation.GetSegmentAtPosition(xposition.PolyLine, 
+                ISegment3D  segment=CI.Geometry3D.GeomOperation.GetSegmentAtPosition(xposition.PolyLine, 
                     xposition.Position,out dParameter, out index);
                 
-                Vector3D vectorX= GALVENO.Geometry3D.GeomOperation.GetVectorX(segment);
-                if (GALVENO.Geometry3D.GeomOperation.IsZeroVector(vectorX, 0.0001))
+                Vector3D vectorX= CI.Geometry3D.GeomOperation.GetVectorX(segment);
+                if (CI.Geometry3D.GeomOperation.IsZeroVector(vectorX, 0.0001))
                     return new Vector3D(1, 0, 0);
                 else
                     return vectorX;
@@ -126,11 +126,11 @@ namespace GALVENO.Presenter.Point
                 IPointOnLine xposition = this.BaseOpening.XPosition;
                 double dParameter = 0;
                 int index;
-                ISegment3D segment = GALVENO.Geometry3D.GeomOperation.GetSegmentAtPosition(xposition.PolyLine,
+                ISegment3D segment = CI.Geometry3D.GeomOperation.GetSegmentAtPosition(xposition.PolyLine,
                     xposition.Position, out dParameter, out index);
 
-                Vector3D vectorX = GALVENO.Geometry3D.GeomOperation.GetVectorY(segment);
-                if (GALVENO.Geometry3D.GeomOperation.IsZeroVector(vectorX, 0.0001))
+                Vector3D vectorX = CI.Geometry3D.GeomOperation.GetVectorY(segment);
+                if (CI.Geometry3D.GeomOperation.IsZeroVector(vectorX, 0.0001))
                     return new Vector3D(0, 1, 0);
                 else
                     return vectorX;
@@ -184,7 +184,7 @@ namespace GALVENO.Presenter.Point
 
         #region IWebOpeningDrawStrategyData Members
 
-        public GALVENO.StructModel.Structure.WebOpeningShape WebOpeningShape 
+        public CI.StructModel.Structure.WebOpeningShape WebOpeningShape 
         {
             get { return BaseOpening.Shape; }
         }
@@ -204,7 +204,7 @@ namespace GALVENO.Presenter.Point
             set { this.BaseOpening = value as IWebOpening; }
         }
 
-        public GALVENO.GraphicModel.IDrawEntity PrepareDrawEntity()
+        public CI.GraphicModel.IDrawEntity PrepareDrawEntity()
         {
 
             IDrawStrategy strategy = StrategyFactory.GetPointStrategy(TypeStrategy, true);
@@ -215,7 +215,7 @@ namespace GALVENO.Presenter.Point
             return null;
         }
 
-        public IList<GALVENO.GraphicModel.IDrawEntity> PrepareAssociatedDrawEntities()
+        public IList<CI.GraphicModel.IDrawEntity> PrepareAssociatedDrawEntities()
         {
             return new List<IDrawEntity>();
         }

@@ -1,8 +1,8 @@
-using GALVENO.DataModel;
-using GALVENO.Geometry3D;
-using GALVENO.GraphicModel;
-using GALVENO.GraphicModel.Strategy;
-using GALVENO.PresentationStrategy;
+using CI.DataModel;
+using CI.Geometry3D;
+using CI.GraphicModel;
+using CI.GraphicModel.Strategy;
+using CI.PresentationStrategy;
 using System.Windows.Media;
 
 namespace GALVENO.Presenter.Polyline

@@ -2,18 +2,17 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-using GALVENO.BasicTypes.BaseEnums;
-using GALVENO.DataModel;
-using GALVENO.Geometry3D;
-using GALVENO.GraphicModel;
-using GALVENO.GraphicModel.Strategy.FaceStrategy;
-using GALVENO.GraphicModel.Strategy.PointStrategy;
-using GALVENO.GraphicModel.Strategy.PolylineStrategy;
-using GALVENO.PresentationStrategy;
-using GALVENO.StructModel.Structure;
+using CI.BasicTypes.BaseEnums;
+using CI.DataModel;
+using CI.Geometry3D;
+using CI.GraphicModel;
+using CI.GraphicModel.Strategy.FaceStrategy;
+using CI.GraphicModel.Strategy.PointStrategy;
+using CI.GraphicModel.Strategy.PolylineStrategy;
+using CI.PresentationStrategy;
+using CI.StructModel.Structure;
 
-using Member1D = GALVENO.StructModel.Structure.Member.Member1D;
-using Setup = GALVENO.StructModel.Structure.Setup;
+using Member1D = CI.StructModel.Structure.Member1D;
 
 namespace GALVENO.Presenter.Polyline {
     /// <summary>

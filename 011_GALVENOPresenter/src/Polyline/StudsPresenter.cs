@@ -1,20 +1,15 @@
 using System.Collections.Generic;
 using System.Windows.Media;
 
-using GALVENO.BasicTypes.BaseEnums;
-using GALVENO.CommonController;
-using GALVENO.DataModel;
-using GALVENO.DataModel.Items;
-using GALVENO.Geometry3D;
-using GALVENO.GraphicModel;
-using GALVENO.GraphicModel.Strategy.PolylineStrategy;
-using GALVENO.PresentationStrategy;
-using GALVENO.StructModel.Libraries;
-using GALVENO.StructModel.Libraries.CrossSection;
-using GALVENO.StructModel.Structure;
-using GALVENO.StructModel.Structure.Member;
-using GALVENO.StructModel.Structure.Setup;
-using GALVENO.StructModel.Structure.Supports;
+using CI.BasicTypes.BaseEnums;
+using CI.DataModel;
+using CI.Geometry3D;
+using CI.GraphicModel;
+using CI.GraphicModel.Strategy.PolylineStrategy;
+using CI.PresentationStrategy;
+using CI.StructModel.Libraries;
+using CI.StructModel.Libraries.CrossSection;
+using CI.StructModel.Structure;
 
 namespace GALVENO.Presenter.Polyline {
     /// <summary>

@@ -1,5 +1,5 @@
-using GALVENO.GraphicModel;
-using GALVENO.PresentationStrategy;
+using CI.GraphicModel;
+using CI.PresentationStrategy;
 
 namespace GALVENO.Presenter.Region
 {

@@ -1,6 +1,6 @@
-using GALVENO.GADrawingEntities;
-using GALVENO.Geometry3D;
-using GALVENO.GraphicModel.Strategy.SegmentStrategy;
+using CI.GADrawingEntities;
+using CI.Geometry3D;
+using CI.GraphicModel.Strategy.SegmentStrategy;
 
 namespace GALVENO.Presenter.Segment
 {

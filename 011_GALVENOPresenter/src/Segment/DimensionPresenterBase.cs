@@ -1,11 +1,11 @@
 using System.Windows.Media;
-using GALVENO.GADrawingEntities;
-using GALVENO.GraphicModel;
-using GALVENO.GraphicModel.Strategy.SegmentStrategy;
-using GALVENO.PresentationStrategy;
+using CI.GADrawingEntities;
+using CI.GraphicModel;
+using CI.GraphicModel.Strategy.SegmentStrategy;
+using CI.PresentationStrategy;
 using System;
 using System.Collections.Generic;
-using GALVENO.DataModel;
+using CI.DataModel;
 
 namespace GALVENO.Presenter.Segment
 {

@@ -1,8 +1,8 @@
 using System;
-using GALVENO.DataModel;
-using GALVENO.Geometry3D;
-using GALVENO.GraphicModel;
-using GALVENO.GraphicModel.Strategy;
+using CI.DataModel;
+using CI.Geometry3D;
+using CI.GraphicModel;
+using CI.GraphicModel.Strategy;
 using System.Windows.Media;
 
 namespace GALVENO.Presenter.Segment

@@ -66,5 +66,87 @@ namespace CI.Geometry3D
       }
       return null;
     }
+      /// <summary>
+    /// The segment at a relative position along the polyline (0 its start, 1 its end), its index,
+    /// and the position's parameter along it (0 at its start, 1 at its end).
+    /// </summary>
+    public static ISegment3D GetSegmentAtPosition(IPolyLine3D polyline, double relativePosition, out double parameter, out int index)
+    {
+      parameter = 0.0;
+      index = -1;
+      double rest = Math.Max(0.0, Math.Min(1.0, relativePosition)) * GetLength(polyline);
+      for (int i = 0; i < polyline.Segments.Count; i++)
+      {
+        double length = GetLength(polyline.Segments[i]);
+        index = i;
+        if (rest <= length || i == polyline.Segments.Count - 1)
+        {
+          parameter = length > 0.0 ? Math.Min(1.0, rest / length) : 0.0;
+          return polyline.Segments[i];
+        }
+        rest -= length;
+      }
+      return null;
+    }
+
+    /// <summary>
+    /// The unit vector along the segment, from its start to its end.
+    /// </summary>
+    public static Vector3D GetVectorX(ISegment3D segment)
+    {
+      var x = new Vector3D(segment.EndPoint.X - segment.StartPoint.X, segment.EndPoint.Y - segment.StartPoint.Y, segment.EndPoint.Z - segment.StartPoint.Z);
+      return IsZeroVector(x, 1e-12) ? x : x.Normalize;
+    }
+
+    /// <summary>
+    /// The unit vector across the segment, level: global Z times its x (global Y for a vertical segment).
+    /// </summary>
+    public static Vector3D GetVectorY(ISegment3D segment)
+    {
+      Vector3D x = GetVectorX(segment);
+      if (IsZeroVector(x, 1e-12))
+      {
+        return x;
+      }
+      var z = new Vector3D(0, 0, 1);
+      return IsCollinear(x, z, 1e-9) ? new Vector3D(0, 1, 0) : (z * x).Normalize;
+    }
+
+    /// <summary>
+    /// The local system at a relative position along the polyline: its origin there, x along the
+    /// segment, y level across it and z up; null for a polyline with no length.
+    /// </summary>
+    public static Matrix44 GetLCSMatrix(IPolyLine3D polyline, double relativePosition)
+    {
+      ISegment3D segment = polyline.Segments.Count > 0 ? GetSegmentAtPosition(polyline, relativePosition, out _, out _) : null;
+      if (segment == null || IsZeroVector(GetVectorX(segment), 1e-12))
+      {
+        return null;
+      }
+      Vector3D x = GetVectorX(segment);
+      Vector3D y = GetVectorY(segment);
+      return new Matrix44(GetPointOnPolyLine(polyline, relativePosition), x, y, x * y);
+    }
+
+    public static bool IsZeroVector(Vector3D vector, double precision)
+    {
+      return vector.Magnitude <= precision;
+    }
+
+    /// <summary>
+    /// True when the two vectors lie along one line, either way.
+    /// </summary>
+    public static bool IsCollinear(Vector3D a, Vector3D b, double precision)
+    {
+      return (a * b).Magnitude <= precision * a.Magnitude * b.Magnitude;
+    }
+
+    /// <summary>
+    /// The point moved by the vector.
+    /// </summary>
+    public static IPoint3D Add(IPoint3D point, Vector3D vector)
+    {
+      return new Point3D(point.X + vector.DirectionX, point.Y + vector.DirectionY, point.Z + vector.DirectionZ);
+    }
   }
 }

@@ -26,13 +26,13 @@ namespace CI.Geometry3D
             AxisZ = axisZ.Normalize;
         }
 
-        public IPoint3D Origin { get; private set; }
+        public IPoint3D Origin { get; set; }
 
-        public Vector3D AxisX { get; private set; }
+        public Vector3D AxisX { get; set; }
 
-        public Vector3D AxisY { get; private set; }
+        public Vector3D AxisY { get; set; }
 
-        public Vector3D AxisZ { get; private set; }
+        public Vector3D AxisZ { get; set; }
 
         /// <summary>
         /// Turns the system's axes by the angle (radians, right-handed) about the axis through its origin.

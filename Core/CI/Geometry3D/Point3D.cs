@@ -8,6 +8,11 @@ namespace CI.Geometry3D
     {
     }
 
+    public Point3D(IPoint3D source)
+      : this(source.X, source.Y, source.Z)
+    {
+    }
+
     public Point3D(double x, double y, double z)
     {
       X = x;

@@ -14,6 +14,11 @@ namespace CI.StructModel.Structure
 
     IPolyLine3D Geometry { get; set; }
 
+    /// <summary>
+    /// The member's local system at a relative position along it (0 its start, 1 its end).
+    /// </summary>
+    IMatrix44 GetLcsOnPosition(double relativePosition);
+
     IHingeElement1D HingeBegin { get; set; }
 
     IHingeElement1D HingeEnd { get; set; }

@@ -10,6 +10,11 @@ namespace CI.StructModel.Structure
 
     public IPolyLine3D Geometry { get; set; }
 
+    public IMatrix44 GetLcsOnPosition(double relativePosition)
+    {
+      return GeomOperation.GetLCSMatrix(Geometry, relativePosition);
+    }
+
     public IHingeElement1D HingeBegin { get; set; }
 
     public IHingeElement1D HingeEnd { get; set; }

@@ -1,0 +1,10 @@
+namespace CI.GraphicModel
+{
+  /// <summary>
+  /// How a grid is drawn.
+  /// </summary>
+  public enum GridStrategy
+  {
+    Basic
+  }
+}

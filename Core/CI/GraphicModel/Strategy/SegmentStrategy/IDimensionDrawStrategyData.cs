@@ -1,0 +1,11 @@
+using CI.GraphicModel;
+
+namespace CI.GraphicModel.Strategy.SegmentStrategy
+{
+  /// <summary>
+  /// A dimension line to draw.
+  /// </summary>
+  public interface IDimensionDrawStrategyData : IDrawStrategyData
+  {
+  }
+}

@@ -1,0 +1,12 @@
+namespace CI.PresentationStrategy
+{
+  /// <summary>
+  /// How a line item is drawn.
+  /// </summary>
+  public enum PolylineStrategyTypes
+  {
+    RestraintLine,
+    SteelMemberData,
+    Studs
+  }
+}
