@@ -116,7 +116,7 @@ namespace PurlinChecks
             var (css, profile, _) = MakeSectionByProfileName(id, profileName, countryCode, input.Materials[1], input.Materials[2]);
             input.CssComponets.Add(css.Id, css);
             input.ConnectionData.BeamProperties.Add(id, new CreateSegmentCommandData { Name = name, CrossSectionType = $"{css.Id}", ForceIn = ForcesIn.StartPoint, TheoreticalLengthY = length, TheoreticalLengthZ = length });
-            double rowsDistance = FinPlateRecalc(profile[ProfileChar.h]).Item1;
+            double rowsDistance = FinPlateRecalc(Value(profile, ProfileChar.h)).Item1;
             for (int i = 0; i < (doubleCleat ? 2 : 1); i++)
             {
                 input.ConnectionData.AddOperation(ConnectionCmdTypes.FinPlateCommand2Guid, new FinPlateData
@@ -140,7 +140,7 @@ namespace PurlinChecks
             }
 
             var girder = input.CssComponets[1];
-            double girderWidth = girder.Name.GetProfileChars(girder.Name.GetProfileType(countryCode), countryCode)[ProfileChar.Hp];
+            double girderWidth = Value(girder.Name.GetProfileChars(girder.Name.GetProfileType(countryCode), countryCode), ProfileChar.Hp);
             return girderWidth / 2 + gap + EdgeDistance;
         }
     }

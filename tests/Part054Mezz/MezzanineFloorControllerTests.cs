@@ -189,7 +189,8 @@ namespace ZalveVan.Tests.Part054Mezz
         public void FloorBeamJointBoltsAreCheckedForTheBeamEndShear()
         {
             var data = Floor(MezzanineFloorModule.FLOOR_BEAM);
-            data.ProfileGirderBeamName = Heavy;
+            // The screen's default girder, from the program's I table (its sizes only).
+            data.ProfileGirderBeamName = "IPE300";
             data.ConnectionType = ConnectionType.Fin;
             data.BeamConnPlateThickness = 0.008;
             data.Gap = 0.01;
@@ -218,7 +219,8 @@ namespace ZalveVan.Tests.Part054Mezz
             }
         }
 
-        // A 6 m girder on HEA 200 columns carrying three floor beams 1.5 m apart on side A.
+        // A 6 m girder on the screen's default SHS 100/100/5.0 columns (from the program's SHS
+        // table, which holds only their size and wall) carrying three floor beams 1.5 m apart on side A.
         private static MezzanineFloorsData Structure()
         {
             var data = Floor(MezzanineFloorModule.FLOOR_STRUCTURE);
@@ -232,9 +234,8 @@ namespace ZalveVan.Tests.Part054Mezz
             data.BeamsGroupsA = new List<BeamsGroup> { new BeamsGroup { ProfileName = Heavy, LoadWidth = 1.5, PlateThickness = 0.006 } };
             data.BeamsA = Enumerable.Range(0, 3).Select(i => new Beam { DistanceToPrevious = 1.5, BeamGroupId = 0 }).ToList();
             data.BeamsB = new List<Beam>();
-            data.ProfilePillowName = "HEA200";
-            ProfilesI.GetInstance(CountryCode.Cz)["HEA200"] = Profile("HEA200", 0.19, 6.5e-3, 3.7e-5, 3.9e-4, 42.3);
-            data.CrossSectionTypeOfColumn = CrossSectionTypeOfColumn.HEA;
+            data.ProfilePillowName = "SHS100/100/5.0";
+            data.CrossSectionTypeOfColumn = CrossSectionTypeOfColumn.SHS;
             (data.GirderConnPlateThickness, data.BetweenPillarAndGirder, data.StructureFinPlateWeldSize) = (0.01, 0.01, 0.005);
             (data.NumOfGirderConnNuts, data.NumOfConnBoltsColumns, data.DistToFirstGirderConnPlateNut, data.DimBetweenGirderConnNuts) = (2, 1, 0.04, 0.06);
             return data;
@@ -263,6 +264,10 @@ namespace ZalveVan.Tests.Part054Mezz
                 double force = System.Math.Max(Bolt(forces[0]), Bolt(forces[forces.Count - 1]));
                 Assert.Equal(force / 50400, Assert.Single(joints[0].Results.Bolts.Values).MaxUnityCheck, 9);
                 Assert.Equal(2, joints[0].Load.Count);
+                // Each floor beam goes on the girder with its end shear, q L / 2 of its ULS line
+                // load (the area loads over its 1.5 m width and its own weight), not its midspan.
+                double q = (1.35 * (500 + 250) + 1.5 * 2500) * 1.5 + 1.35 * 90;
+                Assert.All(joints.Skip(1), j => Assert.Equal(-q * 4.0 / 2, j.Load.Single(l => l.MemberName == "beam").Vz, 2));
             }
         }
 

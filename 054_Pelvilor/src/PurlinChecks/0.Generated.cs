@@ -264,8 +264,8 @@ namespace PurlinChecks
                     PlateMaterialName = $"{materialPlates.Id}",
                     Thickness = plateThickness,
                     Shape = PlateShapeCode.HorizontalShape, 
-                    ShapeParam1 = columnProfile[ProfileChar.h] / 2 + columnProfile[ProfileChar.h] / 4,
-                    ShapeParam2 = columnProfile[ProfileChar.h] / 2 + gap + boltEdgeDist + horDist * (noOfCols - 1) + stiffenerEdge,
+                    ShapeParam1 = Value(columnProfile, ProfileChar.h) / 2 + Value(columnProfile, ProfileChar.h) / 4,
+                    ShapeParam2 = Value(columnProfile, ProfileChar.h) / 2 + gap + boltEdgeDist + horDist * (noOfCols - 1) + stiffenerEdge,
                     ShapeParam3 = stiffenerWidth / 2,
                     ShapeParam4 = stiffenerWidth / 2,
                     Weld = new() { 
@@ -288,7 +288,7 @@ namespace PurlinChecks
 
 
 
-                double horDistBeamFlange = columnProfile[ProfileChar.h] / 2 + gap;
+                double horDistBeamFlange = Value(columnProfile, ProfileChar.h) / 2 + gap;
                 // ConnectorGrid operation
                 ConnectorGridData connectorGrid = new ConnectorGridData()
                 {

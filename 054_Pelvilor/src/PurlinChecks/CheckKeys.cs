@@ -43,6 +43,18 @@ namespace PurlinChecks
 			return sectionForces;
 		}
 
+		/// <summary>
+		/// The partial-fixity forces of CreateSimpleSupportForces for a load q that is negative
+		/// downwards, the sign of BuildSectionForcesFromLoads: the support section's shear and
+		/// reaction are the support's upward force, -qL/2.
+		/// </summary>
+		internal static IList<SectionForces> CalculateContinuousSectionForces(double q, double bayLength, double normalForce = 0.0)
+		{
+			IList<SectionForces> sectionForces = CreateSimpleSupportForces(q, bayLength, normalForce);
+			sectionForces[0].V = sectionForces[0].P = -sectionForces[0].V;
+			return sectionForces;
+		}
+
 		internal static IList<SectionForces> CreateSimpleButtForces(double q, double bayLength, double normalForce = 0.0)
 		{
 			SectionForces[] sectionForces = new SectionForces[2];

@@ -251,7 +251,7 @@ namespace PurlinChecks
                 sectionForces = SectionForcesHelper.SetNormalForce(ProfileCheckCalculator3.BuildSectionForcesFromPairs(-e, null,
                     calculationLength, 0), -input.NormalForce);
             } else {
-                sectionForces = CheckKeys.CreateSimpleSupportForces(-e,
+                sectionForces = CheckKeys.CalculateContinuousSectionForces(-e,
                                           calculationLength,
                                           -input.NormalForce);
             }

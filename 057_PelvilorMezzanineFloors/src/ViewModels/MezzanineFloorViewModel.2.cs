@@ -106,7 +106,7 @@ namespace Pelvilor.MezzanineFloors.ViewModels
             }
             
             // ULS
-            var combiUls = combinations.Where(c => c.CombinationFormula == CombinationFormula.DefaultULS).ToList();
+            var combiUls = combinations.Where(c => c.CombinationFormula == CombinationFormula.FormulaOneULS || c.CombinationFormula == CombinationFormula.FormulaTwoULS).ToList();
             for (int i = 0; i < combiUls.Count; i++)
             {
                 CombinationCritical combination = combiUls[i];

@@ -50,8 +50,26 @@ namespace Pelvilor.CalcController.ConnectionBuilder
         {
             ProfileType type = profileName.GetProfileType(countryCode);
             ProfileChars profile = profileName.GetProfileChars(type, countryCode);
-            var css = new CrossSection { Id = id, Name = profileName, Material = material, WebThickness = profile[ProfileChar.t] };
+            var css = new CrossSection { Id = id, Name = profileName, Material = material, WebThickness = Value(profile, ProfileChar.t) };
             return (css, profile, type);
+        }
+
+        /// <summary>
+        /// A size of the section from its own table: an I section's (ProfileIChar) and a square
+        /// hollow section's (ProfileSHSChar) hold only the height, the width and the thicknesses
+        /// (t is the web's, or the wall's); a cold-formed one holds every ProfileChar.
+        /// </summary>
+        protected static double Value(ProfileChars profile, ProfileChar value)
+        {
+            if (profile.Type == ProfileType.I)
+            {
+                return profile.Values[(int)(value == ProfileChar.t ? ProfileIChar.Ts : value == ProfileChar.Hp ? ProfileIChar.Hp : value == ProfileChar.St ? ProfileIChar.St : (ProfileIChar)value)];
+            }
+            if (profile.Type == ProfileType.SHS)
+            {
+                return profile.Values[(int)(value == ProfileChar.t ? ProfileSHSChar.T : value == ProfileChar.Hp || value == ProfileChar.St ? ProfileSHSChar.H : (ProfileSHSChar)value)];
+            }
+            return profile[value];
         }
 
         /// <summary>A fin plate of the given length standing for the member's end.</summary>
