@@ -4,11 +4,9 @@ using System.Linq;
 using SyneLin.Connections;
 using SyneLin.Connections.Model;
 using SyneLin.Connections.Data;
-using CI.Common.Exceptions;
 using PrideZa.ConnectionBasicTypes;
 using CI;
 using CI.Analysis;
-using CI.BasicTypes;
 using CI.Common;
 using CI.Connections.Data.AutoDesign;
 using CI.Connections.Data.Detailing;
@@ -477,7 +475,7 @@ namespace PrideZa.ConnectionCheck
         {
             // Only the in-grid X and Y are used. The anchor is placed on the block's LCS plane at
             // Z = 0.
-            return concreteBlock.LCS.TransformToGCS(new Point3D { X = connector.PositionInGrid.X, Y = connector.PositionInGrid.Y, Z = 0.0 });
+            return concreteBlock.LCS.TransformToGCS(new CI.Geometry3D.Point3D { X = connector.PositionInGrid.X, Y = connector.PositionInGrid.Y, Z = 0.0 });
         }
 
         /// <summary>
