@@ -165,14 +165,6 @@ namespace CI.Geometry3D
     }
 
     /// <summary>
-    /// True when the two vectors lie along one line, either way.
-    /// </summary>
-    public static bool IsCollinear(Vector3D a, Vector3D b, double precision)
-    {
-      return (a * b).Magnitude <= precision * a.Magnitude * b.Magnitude;
-    }
-
-    /// <summary>
     /// The point moved by the vector.
     /// </summary>
     public static IPoint3D Add(IPoint3D point, Vector3D vector)
