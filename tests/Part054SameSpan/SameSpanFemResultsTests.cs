@@ -50,6 +50,35 @@ namespace ZalveVan.Tests.Part054SameSpan
 
 
         /// <summary>
+        /// The export's ULS blocks (SameSpanXlsExporter.ExportSigma; its error branch opens a WPF
+        /// message box, so it does not run here) take the ULS criticals of the download and uplift
+        /// situations under 6.10a/6.10b (the combination builder's first and second formula) and write,
+        /// for each, the span results of its dangerous FEM combination: the screen's default roof
+        /// combinations give both situations, each with its FEM combination.
+        /// </summary>
+        [Fact]
+        public void TheExportsUlsBlocksFindTheDownloadAndUpliftCombinationsOfTheScreensDefaults()
+        {
+            SameSpanControllerTests.AddProfile();
+            var data = SameSpanControllerTests.Data();
+            data.CombinationsAndLoadCases = Pelvilor.CalcController.Combinations.CombinationGenerator.InitCombinationsAndLoadCases(data.CountryCode, CombinationStructure.Roof);
+            data.ExtendedData = Enumerable.Range(0, 3).Select(i => new SameSpanDataExtended { Profile = SameSpanControllerTests.Profile, StrutsCount = 1 }).ToArray();
+            var criticals = SameSpanController.GetCriticalCombinations(data);
+            IDictionary<int, TypeOfLoadCase> map = new Dictionary<int, TypeOfLoadCase>();
+            var (param, spans, _) = new SameSpanStructuralModelBuilder().Build(data, dir, ref map);
+            new FemService().Calculate(param);
+            var results = new SameSpanFemResultsService();
+            results.InitializeResults(param, data, spans);
+            var dangerous = results.GetDangerousCombinationsNew(criticals, map);
+
+            var uls = criticals.Where(c => c.CombinationType == CombinationType.ULS && (c.LoadSituation == LoadSituationType.UDP || c.LoadSituation == LoadSituationType.WUPL)
+                && (c.CombinationFormula == CombinationFormula.FormulaOneULS || c.CombinationFormula == CombinationFormula.FormulaTwoULS)).ToList();
+            Assert.Contains(uls, c => c.LoadSituation == LoadSituationType.UDP);
+            Assert.Contains(uls, c => c.LoadSituation == LoadSituationType.WUPL);
+            Assert.All(uls, c => Assert.NotNull(results.GetResults(dangerous.First(d => d.IndexOfCombinationCriticalUls == c.Index))));
+        }
+
+        /// <summary>
         /// The extended input's sleeved line (as CreateResults builds it): each sleeve joins two bays
         /// with the spring the hinge table gives for the profile's depth (ProfileCalculator, the 202 mm
         /// row), so the support under it takes nearly the two-span continuous beam's q L^2 / 8:

@@ -92,11 +92,11 @@ namespace PurlinChecks
                         }
                         for (int i = 0; i < 3; i++)
                         {
-                            // First group: ULS criticals from the Imposed1 or Imposed2 situations
+                            // First group: ULS criticals from the download (UDP) or uplift (WUPL) situations
                             // that use formula 6.10a or 6.10.2 with xi 0.85. The list is rebuilt
                             // on every span pass, but it does not depend on i.
                             List<CombinationCritical> criticals = (from critical in combinationCriticals
-                                where critical.CombinationType == CombinationType.ULS && (critical.LoadSituation == LoadSituationType.LIVE1 || critical.LoadSituation == LoadSituationType.LIVE2) && (critical.CombinationFormula == CombinationFormula.e610a || critical.CombinationFormula == CombinationFormula.e610b)
+                                where critical.CombinationType == CombinationType.ULS && (critical.LoadSituation == LoadSituationType.UDP || critical.LoadSituation == LoadSituationType.WUPL) && (critical.CombinationFormula == CombinationFormula.FormulaOneULS || critical.CombinationFormula == CombinationFormula.FormulaTwoULS)
                                 select critical).ToList();
                             // Each of the three spans has a block that is 28 columns wide,
                             // starting at column 66. Inside a block the groups start at these
@@ -107,7 +107,7 @@ namespace PurlinChecks
                             // Second group: the same ULS imposed situations, but only formula
                             // 6.10b. These go 8 columns after the block start.
                             criticals = (from critical in combinationCriticals
-                                where critical.CombinationType == CombinationType.ULS && (critical.LoadSituation == LoadSituationType.LIVE1 || critical.LoadSituation == LoadSituationType.LIVE2) && critical.CombinationFormula == CombinationFormula.e610b
+                                where critical.CombinationType == CombinationType.ULS && (critical.LoadSituation == LoadSituationType.UDP || critical.LoadSituation == LoadSituationType.WUPL) && critical.CombinationFormula == CombinationFormula.FormulaTwoULS
                                 select critical).ToList();
                             startColumn = 66 + i * 28 + 8;
                             ExportOmegaRows(sameSpanData, inputParam, femResultsService, dangerousCombinations, worksheet, i, criticals, startColumn, CombinationType.ULS);
@@ -234,12 +234,12 @@ namespace PurlinChecks
                         for (int i = 0; i < 3; i++)
                         {
                             List<CombinationCritical> criticals = (from critical in combinationCriticals
-                                where critical.CombinationType == CombinationType.ULS && (critical.LoadSituation == LoadSituationType.LIVE1 || critical.LoadSituation == LoadSituationType.LIVE2) && (critical.CombinationFormula == CombinationFormula.e610a || critical.CombinationFormula == CombinationFormula.e610b)
+                                where critical.CombinationType == CombinationType.ULS && (critical.LoadSituation == LoadSituationType.UDP || critical.LoadSituation == LoadSituationType.WUPL) && (critical.CombinationFormula == CombinationFormula.FormulaOneULS || critical.CombinationFormula == CombinationFormula.FormulaTwoULS)
                                 select critical).ToList();
                             int startColumn = 66 + i * 28;
                             ExportSigmaRows(sameSpanData, inputParam, femResultsService, dangerousCombinations, worksheet, i, criticals, startColumn, CombinationType.ULS);
                             criticals = (from critical in combinationCriticals
-                                where critical.CombinationType == CombinationType.ULS && (critical.LoadSituation == LoadSituationType.LIVE1 || critical.LoadSituation == LoadSituationType.LIVE2) && critical.CombinationFormula == CombinationFormula.e610b
+                                where critical.CombinationType == CombinationType.ULS && (critical.LoadSituation == LoadSituationType.UDP || critical.LoadSituation == LoadSituationType.WUPL) && critical.CombinationFormula == CombinationFormula.FormulaTwoULS
                                 select critical).ToList();
                             startColumn = 66 + i * 28 + 8;
                             ExportSigmaRows(sameSpanData, inputParam, femResultsService, dangerousCombinations, worksheet, i, criticals, startColumn, CombinationType.ULS);
@@ -418,12 +418,12 @@ namespace PurlinChecks
                     for (int i = 0; i < 3; i++)
                     {
                         List<CombinationCritical> criticals = (from critical in combinationCriticals
-                            where critical.CombinationType == CombinationType.ULS && (critical.LoadSituation == LoadSituationType.LIVE1 || critical.LoadSituation == LoadSituationType.LIVE2) && (critical.CombinationFormula == CombinationFormula.e610a || critical.CombinationFormula == CombinationFormula.e610b)
+                            where critical.CombinationType == CombinationType.ULS && (critical.LoadSituation == LoadSituationType.UDP || critical.LoadSituation == LoadSituationType.WUPL) && (critical.CombinationFormula == CombinationFormula.FormulaOneULS || critical.CombinationFormula == CombinationFormula.FormulaTwoULS)
                             select critical).ToList();
                         int startColumn = 66 + i * 28;
                         ExportXzbRows(sameSpanData, inputParam, femResultsService, dangerousCombinations, worksheet, i, criticals, startColumn, CombinationType.ULS);
                         criticals = (from critical in combinationCriticals
-                            where critical.CombinationType == CombinationType.ULS && (critical.LoadSituation == LoadSituationType.LIVE1 || critical.LoadSituation == LoadSituationType.LIVE2) && critical.CombinationFormula == CombinationFormula.e610b
+                            where critical.CombinationType == CombinationType.ULS && (critical.LoadSituation == LoadSituationType.UDP || critical.LoadSituation == LoadSituationType.WUPL) && critical.CombinationFormula == CombinationFormula.FormulaTwoULS
                             select critical).ToList();
                         startColumn = 66 + i * 28 + 8;
                         ExportXzbRows(sameSpanData, inputParam, femResultsService, dangerousCombinations, worksheet, i, criticals, startColumn, CombinationType.ULS);
@@ -751,12 +751,12 @@ namespace PurlinChecks
                     for (int i = 0; i < 3; i++)
                     {
                         List<CombinationCritical> criticals = (from critical in combinationCriticals
-                            where critical.CombinationType == CombinationType.ULS && (critical.LoadSituation == LoadSituationType.LIVE1 || critical.LoadSituation == LoadSituationType.LIVE2) && (critical.CombinationFormula == CombinationFormula.e610a || critical.CombinationFormula == CombinationFormula.e610b)
+                            where critical.CombinationType == CombinationType.ULS && (critical.LoadSituation == LoadSituationType.UDP || critical.LoadSituation == LoadSituationType.WUPL) && (critical.CombinationFormula == CombinationFormula.FormulaOneULS || critical.CombinationFormula == CombinationFormula.FormulaTwoULS)
                             select critical).ToList();
                         int startColumn = 66 + i * 28;
                         ExportVariableSpanRows(sameSpanData, variableSpanData, femResultsService, dangerousCombinations, worksheet, i, criticals, startColumn, CombinationType.ULS);
                         criticals = (from critical in combinationCriticals
-                            where critical.CombinationType == CombinationType.ULS && (critical.LoadSituation == LoadSituationType.LIVE1 || critical.LoadSituation == LoadSituationType.LIVE2) && critical.CombinationFormula == CombinationFormula.e610b
+                            where critical.CombinationType == CombinationType.ULS && (critical.LoadSituation == LoadSituationType.UDP || critical.LoadSituation == LoadSituationType.WUPL) && critical.CombinationFormula == CombinationFormula.FormulaTwoULS
                             select critical).ToList();
                         startColumn = 66 + i * 28 + 8;
                         ExportVariableSpanRows(sameSpanData, variableSpanData, femResultsService, dangerousCombinations, worksheet, i, criticals, startColumn, CombinationType.ULS);
