@@ -40,6 +40,27 @@ namespace CI.Geometry3D
     }
 
     /// <summary>
+    /// True when the point lies on the straight segment, within tolerance of it: relativePosition
+    /// is then where, 0 at its start and 1 at its end.
+    /// </summary>
+    public static bool IsPointOnSegment(ISegment3D segment, IPoint3D point, ref double relativePosition, double tolerance = 1e-6)
+    {
+      IPoint3D a = segment.StartPoint;
+      IPoint3D b = segment.EndPoint;
+      double dx = b.X - a.X, dy = b.Y - a.Y, dz = b.Z - a.Z;
+      double length2 = dx * dx + dy * dy + dz * dz;
+      double t = length2 > 0.0 ? ((point.X - a.X) * dx + (point.Y - a.Y) * dy + (point.Z - a.Z) * dz) / length2 : 0.0;
+      double tc = Math.Max(0.0, Math.Min(1.0, t));
+      if (GetLength(new Point3D(a.X + dx * tc, a.Y + dy * tc, a.Z + dz * tc), point) > tolerance)
+      {
+        return false;
+      }
+
+      relativePosition = tc;
+      return true;
+    }
+
+    /// <summary>
     /// The point at a relative position along the polyline: 0 is its start, 1 its end, and 0.5 the
     /// point at half its length. Positions outside 0..1 are taken to the nearer end.
     /// </summary>

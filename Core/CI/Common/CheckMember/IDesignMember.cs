@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using CI.DataModel;
 
 namespace CI.Common.CheckMember
@@ -7,5 +8,9 @@ namespace CI.Common.CheckMember
   /// </summary>
   public interface IDesignMember : IModelItem
   {
+    /// <summary>
+    /// The members of the structure it is made of, in their order along it.
+    /// </summary>
+    IList<IModelItem> Members { get; }
   }
 }
