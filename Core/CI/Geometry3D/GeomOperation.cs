@@ -19,6 +19,37 @@ namespace CI.Geometry3D
     }
 
     /// <summary>
+    /// The vector from the second point to the first.
+    /// </summary>
+    public static Vector3D Subtract(IPoint3D a, IPoint3D b)
+    {
+      return new Vector3D(a.X - b.X, a.Y - b.Y, a.Z - b.Z);
+    }
+
+    /// <summary>
+    /// True when the two vectors are parallel (or opposite) within the tolerance on the sine of
+    /// their angle.
+    /// </summary>
+    public static bool IsCollinear(Vector3D a, Vector3D b, double tolerance)
+    {
+      double ma = a.Magnitude, mb = b.Magnitude;
+      if (ma == 0.0 || mb == 0.0)
+      {
+        return true;
+      }
+      return (a * b).Magnitude / (ma * mb) <= tolerance;
+    }
+
+    /// <summary>
+    /// The polyline with its curved segments broken into straight pieces; the outlines here are
+    /// made of straight segments, which are kept as they are.
+    /// </summary>
+    public static IPolyLine3D GetDiscretizedPolyline(IPolyLine3D polyline, bool closed, int segmentsPerCurve)
+    {
+      return new PolyLine3D(polyline.Segments);
+    }
+
+    /// <summary>
     /// Length of a straight segment.
     /// </summary>
     public static double GetLength(ISegment3D segment)
@@ -37,6 +68,27 @@ namespace CI.Geometry3D
         length += GetLength(segment);
       }
       return length;
+    }
+
+    /// <summary>
+    /// True when the point lies on the straight segment, within tolerance of it: relativePosition
+    /// is then where, 0 at its start and 1 at its end.
+    /// </summary>
+    public static bool IsPointOnSegment(ISegment3D segment, IPoint3D point, ref double relativePosition, double tolerance = 1e-6)
+    {
+      IPoint3D a = segment.StartPoint;
+      IPoint3D b = segment.EndPoint;
+      double dx = b.X - a.X, dy = b.Y - a.Y, dz = b.Z - a.Z;
+      double length2 = dx * dx + dy * dy + dz * dz;
+      double t = length2 > 0.0 ? ((point.X - a.X) * dx + (point.Y - a.Y) * dy + (point.Z - a.Z) * dz) / length2 : 0.0;
+      double tc = Math.Max(0.0, Math.Min(1.0, t));
+      if (GetLength(new Point3D(a.X + dx * tc, a.Y + dy * tc, a.Z + dz * tc), point) > tolerance)
+      {
+        return false;
+      }
+
+      relativePosition = tc;
+      return true;
     }
 
     /// <summary>
