@@ -10,6 +10,7 @@ using PrideZa.ConnectionBasicTypes.SharedSettings;
 using PrideZa.ConnectionBasicTypes.SharedSettings.Models;
 using PrideZa.ConnectionCheck;
 using PrideZa.ConnectionCheck.CodeSpecificCalculations;
+using PrideZa.ConnectionCheck.CodeSpecificCalculations.EN;
 using PrideZa.ConnectionCheck.Detailing;
 using PrideZa.ConnectionCheck.Detailing.Data;
 using PrideZa.ConnectionCheck.GeometricCalculations.AnchorsInteractionBetweenBasePlates;

@@ -1,0 +1,10 @@
+namespace SyneLin.ConnectionCalculator
+{
+    /// <summary>
+    /// A weld's data in the analysis model. Its members come with the parts that build the analysis
+    /// model (003).
+    /// </summary>
+    public interface IWeldData
+    {
+    }
+}

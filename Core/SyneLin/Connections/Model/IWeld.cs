@@ -1,0 +1,10 @@
+namespace SyneLin.Connections.Model
+{
+    /// <summary>
+    /// A weld of the joint model, as the analysis model takes it. Its members come with the parts
+    /// that build the analysis model (003).
+    /// </summary>
+    public interface IWeld
+    {
+    }
+}
