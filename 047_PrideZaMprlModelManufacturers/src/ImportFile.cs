@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using PrideZa.MprlModelManufacturers.Validators;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Serialization;

@@ -1,3 +1,4 @@
+using System;
 using FluentValidation;
 using PrideZa.MprlModelManufacturers.Validators;
 using Newtonsoft.Json;

@@ -8,7 +8,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using static SyneLin.MprlModel.StorageManager;
+using SyneLin.MprlModel.StorageManager;
 
 namespace PrideZa.MprlModelManufacturers
 {
@@ -25,7 +25,7 @@ namespace PrideZa.MprlModelManufacturers
 
 		public string Path { get; set; }
 
-		public StorageType StorageType => StorageManager.StorageType.Manufacturers;
+		public StorageType StorageType => StorageType.Manufacturers;
 
 		public SyneLin.MprlService.ConversionTable.IMprlConversionTablesIndex ConversionTables
 		{

@@ -1,3 +1,4 @@
+using System;
 using SyneLin.MprlModel;
 
 namespace PrideZa.MprlModelManufacturers;

@@ -1,3 +1,5 @@
+using System.Linq;
+using System;
 using CI.Common.UnitConverters;
 
 namespace PrideZa.MprlModelManufacturers;

@@ -1,3 +1,5 @@
+using System.Linq;
+using System;
 using System.Security.Cryptography;
 using System.Text;
 using CI.MPRL.MprlModel_v2.GeneralAnchor;

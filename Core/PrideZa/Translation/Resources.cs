@@ -19,5 +19,20 @@ namespace PrideZa.Translation
     {
       get { return "updates.example/downloads"; }
     }
+
+    public static string ManufacturerDatabase_Anchors
+    {
+      get { return "Anchors"; }
+    }
+
+    public static string ManufacturerDatabase_AnchorGrades
+    {
+      get { return "Anchor grades"; }
+    }
+
+    public static string ManufacturerDatabase_EpoxyGrades
+    {
+      get { return "Epoxy grades"; }
+    }
   }
 }

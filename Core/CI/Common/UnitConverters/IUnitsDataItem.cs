@@ -1,0 +1,12 @@
+using System.Collections.Generic;
+
+namespace CI.Common.UnitConverters
+{
+  /// <summary>
+  /// A quantity and the units it may be given in.
+  /// </summary>
+  public interface IUnitsDataItem
+  {
+    IList<UnitItem> AvailableUnits { get; }
+  }
+}

@@ -1,0 +1,20 @@
+namespace SyneLin.MprlModel.StorageManager
+{
+  /// <summary>
+  /// The kinds of library stores. Xml is the XmlFile kind, MprlStorageAggregate the MultiStorage kind,
+  /// under the names other files use.
+  /// </summary>
+  public enum StorageType
+  {
+    Memory = 0,
+    Perst = 1,
+    BuiltinFile = 2,
+    XmlFile = 3,
+    Xml = XmlFile,
+    XamlUserTable = 4,
+    UserMprlDbJson = 5,
+    Manufacturers = 6,
+    MultiStorage = 7,
+    MprlStorageAggregate = MultiStorage,
+  }
+}
