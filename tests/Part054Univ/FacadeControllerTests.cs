@@ -106,6 +106,39 @@ namespace ZalveVan.Tests.Part054Univ
             Assert.Equal(32371.2, small.ShearResistance, 6);
         }
 
+        /// <summary>
+        /// The wall screen's default combinations (UDP, WUPL, the wind-only SLS ones and fire) reach
+        /// the checks: a 4.2 m member under 650 / -900 Pa over 1.5 m.
+        /// </summary>
+        [Fact]
+        public void TheScreensDefaultCombinationsCheckTheProfiles()
+        {
+            const string name = "C200/2.0 facade";
+            var profiles = ProfilesC.GetInstance(CountryCode.Cz);
+            profiles.SetMaterial(3.5e8, 4.2e8);
+            var profile = Part054Cantilever.EavesControllerTests.Profile(name, 1);
+            profile.Type = ProfileType.C;
+            profiles[name] = profile;
+            var data = Data();
+            (data.BayLength, data.WindPressure, data.WindUplift) = (4.2, 650, 900);
+            data.CombinationsAndLoadCases = Pelvilor.CalcController.Combinations.CombinationGenerator.InitCombinationsAndLoadCases(CountryCode.Cz, CombinationStructure.Wall);
+            FacadeResults results;
+            using (var controller = new FacadeController(CancellationToken.None, null, dir))
+            {
+                results = (FacadeResults)controller.Calculate(data);
+            }
+            profiles.Remove(name);
+
+            var result = results.ProfileResults.Single(r => r.Profile == name);
+            // ULS: 1.5 x 900 Pa x 1.5 m of suction, M = q L^2 / 8 over the profile's moment resistance.
+            Assert.Equal(1.5 * 1350 * 4.2 * 4.2 / 8 / 1.0e4, result.C1D, 2);
+            Assert.Equal(result.C1D, result.C1U, 2);
+            // SLS: the wind-only combinations bend the member across, 5 q L^4 / 384 E I each way.
+            double deflection = 5 * Math.Pow(4.2, 4) / (384 * 2.1e11 * 4.5e-6);
+            Assert.Equal(975 * deflection, result.DeflectionD, 6);
+            Assert.Equal(-1350 * deflection, result.DeflectionU, 6);
+        }
+
         [Fact]
         public void CriticalCombinationsTakeTheFactorsTheirFlagsSelect()
         {

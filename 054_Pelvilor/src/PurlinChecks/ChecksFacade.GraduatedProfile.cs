@@ -487,12 +487,13 @@ namespace PurlinChecks
             if (combination.CombinationType == CombinationType.SLS)
             {
                 //SLS - Deflection Check
-                if (combination.LoadSituation == LoadSituationType.SLS_Bottom_Side)
+                // The wall's wind-only combinations (All) give both the downward and the upward deflection.
+                if (combination.LoadSituation == LoadSituationType.UDP || combination.LoadSituation == LoadSituationType.All)
                 {
                     // The downward deflection is stored as a magnitude.
                     resultProfile.DeflectionD = Math.Abs(cachedSect.Max(x => (x.w)));
                 }
-                if (combination.LoadSituation == LoadSituationType.SLS_Top_Side)
+                if (combination.LoadSituation == LoadSituationType.WUPL || combination.LoadSituation == LoadSituationType.All)
                 {
                     // The upward deflection keeps its sign, because the minimum w is stored
                     // without Math.Abs.
@@ -688,12 +689,12 @@ namespace PurlinChecks
         }
 
         /// <summary>
-        /// Only the top-side SLS and ULS situations count as uplift. The gravity branch is not
+        /// Only the uplift (WUPL) and top-side situations count as uplift. The gravity branch is not
         /// entered for them.
         /// </summary>
         protected bool IsUpliftSituation(CombinationCritical combination)
         {
-            if (combination.LoadSituation == LoadSituationType.SLS_Top_Side ||
+            if (combination.LoadSituation == LoadSituationType.WUPL ||
                 combination.LoadSituation == LoadSituationType.ULS_Top_Side)
             {
                 return true;
@@ -704,9 +705,9 @@ namespace PurlinChecks
         protected bool IsGravitySituation(CombinationCritical combination)
         {
             // Fire and accidental situations are checked on the gravity side only.
-            if (combination.LoadSituation == LoadSituationType.SLS_Bottom_Side ||
+            if (combination.LoadSituation == LoadSituationType.UDP ||
                 combination.LoadSituation == LoadSituationType.ULS_Bottom_Side ||
-                combination.LoadSituation == LoadSituationType.Fire ||
+                combination.LoadSituation.IsFire() ||
                 combination.LoadSituation == LoadSituationType.Accidental)
             {
                 return true;

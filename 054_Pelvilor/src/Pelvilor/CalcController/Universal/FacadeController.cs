@@ -476,7 +476,7 @@ namespace Pelvilor.CalcController.Universal
         {
             // Each load situation family accumulates maxima into its own bucket. Other situations
             // leave rez unchanged.
-            if (currCombination.LoadSituation == LoadSituationType.WindOnlyPositive || currCombination.LoadSituation == LoadSituationType.WindOnlyNegative || currCombination.LoadSituation == LoadSituationType.WindOnlyNegativeSecond)
+            if (currCombination.LoadSituation == LoadSituationType.All || currCombination.LoadSituation == LoadSituationType.UDP || currCombination.LoadSituation == LoadSituationType.WUPL)
             {
                 // Section positions are fixed: 0 and 1 are moments, 2 to 4 are shears, and 5 is
                 // the axial force.
@@ -524,9 +524,9 @@ namespace Pelvilor.CalcController.Universal
             double q = 0;
 
             // Only these wind situations produce a load. Any other situation gives 0.
-            if (combination.LoadSituation == LoadSituationType.WindOnlyPositive ||
-                combination.LoadSituation == LoadSituationType.WindMissingNegative ||
-                combination.LoadSituation == LoadSituationType.WindAdditional ||
+            if (combination.LoadSituation == LoadSituationType.All ||
+                combination.LoadSituation == LoadSituationType.UDP ||
+                combination.LoadSituation == LoadSituationType.WUPL ||
                 combination.LoadSituation == LoadSituationType.WindWithDisturbances ||
                 combination.LoadSituation == LoadSituationType.WindMissingPositive)
             {
@@ -541,9 +541,9 @@ namespace Pelvilor.CalcController.Universal
         {
             double q = 0;
 
-            if (combination.LoadSituation == LoadSituationType.WindOnlyPositive ||
-                combination.LoadSituation == LoadSituationType.WindMissingNegative ||
-                combination.LoadSituation == LoadSituationType.WindAdditional ||
+            if (combination.LoadSituation == LoadSituationType.All ||
+                combination.LoadSituation == LoadSituationType.UDP ||
+                combination.LoadSituation == LoadSituationType.WUPL ||
                 combination.LoadSituation == LoadSituationType.WindWithDisturbances ||
                 combination.LoadSituation == LoadSituationType.WindMissingPositive)
             {

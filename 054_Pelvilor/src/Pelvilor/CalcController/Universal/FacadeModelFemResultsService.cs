@@ -443,7 +443,9 @@ namespace Pelvilor.CalcController.Universal
                 _rsll.TypeResults = TypeResults.InternalForces;
                 _rsll.ResultsSettingsGlobal.InternalForcesSettings.InternalForcesSolverDimensional = InternalForcesSolverDimensional.ThreeDimensional;
                 _rsll.ResultsSettingsGlobal.InternalForcesSettings.UseUserDefinedForces = false;
-                _rsll.ResultsSettingsGlobal.DeformationDirection = DeformationDirection.GlobalCoordSystem;
+                // The member stands along Z: its deflection across it (Wz) is read in its own axes,
+                // as the column's results are.
+                _rsll.ResultsSettingsGlobal.DeformationDirection = DeformationDirection.Local;
             }
 
             //magic line for definition of internal forces 
