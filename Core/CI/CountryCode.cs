@@ -2,7 +2,7 @@ namespace CI
 {
   /// <summary>
   /// The design codes and countries a library element belongs to. Several names stand for one code (the
-  /// names differ between the library's tables and converters), so a stored name always parses back to it.
+  /// names differ between the library's tables and converters), so a stored name always parses back to it. The D_ names are those of the workspace's design code settings.
   /// </summary>
   public enum CountryCode
   {
@@ -39,5 +39,16 @@ namespace CI
     General = 15,
     All = 16,
     Global = 17,
+    Slovakia = 18,
+    D_NONE = None,
+    D_DEFAULT = ECEN,
+    D_SLOVAKIA = Slovakia,
+    D_AMERICAN = ACI,
+    D_CANADA = CAN,
+    D_AUSTRALIA = AUS,
+    D_RU = RUS,
+    D_CHINA = CHN,
+    D_INDIA = IND,
+    D_HK = HKG,
   }
 }

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using CI.BasicTypes;
 using SyneLin.WsBaseCore;
 using System.IO;
 using PrideZa.Diagnostics;

@@ -20,7 +20,7 @@ namespace SyneLin.WsBaseCore
 
 		[DebuggerStepThrough()]
 		[DebuggerNonUserCode()]
-		internal static ActivityResolver ListIcon(string filePath)
+		internal static WinVerifyTrustResult ListIcon(string filePath)
 		{
 			DomainOptions value = null;
 			ViewLayout ptr = null;
@@ -51,7 +51,7 @@ namespace SyneLin.WsBaseCore
 		[DebuggerStepThrough()]
 		[DebuggerNonUserCode()]
 		[DllImport("wintrust.dll", EntryPoint = "WinVerifyTrust", CharSet = CharSet.Unicode, ExactSpelling = true)]
-		private static extern ActivityResolver ListIcon([InAttribute()] IntPtr hwnd, [InAttribute()][MarshalAsAttribute(UnmanagedType.LPStruct)] Guid pgActionID, [InAttribute()] ViewLayout trustData);
+		private static extern WinVerifyTrustResult ListIcon([InAttribute()] IntPtr hwnd, [InAttribute()][MarshalAsAttribute(UnmanagedType.LPStruct)] Guid pgActionID, [InAttribute()] ViewLayout trustData);
 
 	}
 }

@@ -12,23 +12,23 @@ namespace SyneLin.WsBaseCore
 
 		private System.IntPtr sipClientData = System.IntPtr.Zero;
 
-		private EditorSet uiChoice = EditorSet.None;
+		private WinTrustDataUIChoice uiChoice = WinTrustDataUIChoice.None;
 
-		private NetworkLayout revocationChecks;
+		private WinTrustDataRevocationChecks revocationChecks;
 
-		private RegistryHelper unionChoice = RegistryHelper.File;
+		private WinTrustDataUnionChoice unionChoice = WinTrustDataUnionChoice.File;
 
 		private System.IntPtr fileInfoPtr;
 
-		private DockingPaneList stateAction;
+		private WinTrustDataStateAction stateAction;
 
 		private System.IntPtr stateData = System.IntPtr.Zero;
 
 		private string urlReference;
 
-		private RegistryProvider providerFlags = RegistryProvider.RevocationCheckChainExcludeRoot;
+		private WinTrustDataProvFlags providerFlags = WinTrustDataProvFlags.RevocationCheckChainExcludeRoot;
 
-		private PluginTable uiContext;
+		private WinTrustDataUIContext uiContext;
 
 		public ViewLayout(DomainOptions _fileInfo)
 		{
@@ -36,7 +36,7 @@ namespace SyneLin.WsBaseCore
 				(System.Environment.OSVersion.Version.Major == 6 && System.Environment.OSVersion.Version.Minor > 1) ||
 				(System.Environment.OSVersion.Version.Major == 6 && System.Environment.OSVersion.Version.Minor == 1 && !string.IsNullOrEmpty(System.Environment.OSVersion.ServicePack)))
 			{
-				providerFlags |= RegistryProvider.DisableMD2andMD4;
+				providerFlags |= WinTrustDataProvFlags.DisableMD2andMD4;
 			}
 
 			DomainOptions fileInfo = _fileInfo;

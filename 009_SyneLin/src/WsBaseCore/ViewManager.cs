@@ -8,11 +8,9 @@ using System.Reflection;
 using System.Collections.Generic;
 
 using System.Security.Cryptography;
-using SyneLin.WsBasicTypes.Migration;
 
-using CI.BasicTypes;
 using System.IO.Compression;
-using CI.HelpView;
+using SyneLin.WsBase;
 
 namespace SyneLin.WsBaseCore
 {
@@ -50,7 +48,7 @@ namespace SyneLin.WsBaseCore
                   GetStr(() => XmlFileInfo.UncheckPackage(139));
       var unit = Assembly.GetExecutingAssembly().GetName().Version.ToString();
 
-      result = ImageInvoker.DoInitialize(appName, unit, dll);
+      result = ConnectionEditor.DoInitialize(appName, unit, dll);
     }
 
     public void Enable()
@@ -66,12 +64,12 @@ namespace SyneLin.WsBaseCore
       {
         // Must run first, because GetStringIV and GetError read controls, which Initialize sets.
         Initialize();
-        ImageInvoker.DoPhdl_RAIW(GetStringKey(), true);
-        ImageInvoker.DoPhdl_RVLIW(GetStringIV(), true);
-        ImageInvoker.DoPhdl_RPLIW(GetStringMode(), GetError(), true);
-        ImageInvoker.DoPhdl_SDOTFA();
-        ImageInvoker.DoPhdl_SAC(1);
-        ImageInvoker.DoPhdl_StaCS();
+        ConnectionEditor.DoPhdl_RAIW(GetStringKey(), true);
+        ConnectionEditor.DoPhdl_RVLIW(GetStringIV(), true);
+        ConnectionEditor.DoPhdl_RPLIW(GetStringMode(), GetError(), true);
+        ConnectionEditor.DoPhdl_SDOTFA();
+        ConnectionEditor.DoPhdl_SAC(1);
+        ConnectionEditor.DoPhdl_StaCS();
         enable = true;
       }
     }
@@ -186,7 +184,7 @@ namespace SyneLin.WsBaseCore
       {
         if (disposing)
         {
-          int len = ControlInvoker.UncheckPackage();
+          int len = ConnectionEditor.DoPhdl_StoCS();
         }
 
         this.disposed = true;

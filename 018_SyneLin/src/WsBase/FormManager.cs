@@ -1,5 +1,12 @@
 using System.Windows;
 using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using System.Text;
+using System.Threading;
+using CI.Common;
+using SyneLin.WsBasicTypes.Data;
 
 namespace SyneLin.WsBase
 {
@@ -10,14 +17,17 @@ namespace SyneLin.WsBase
     internal sealed class DockingPaneTree
     {
         protected internal static readonly DockingPaneTree parentReason;
+        internal static string ClearNode(UriBuilder uri) => uri.Path;
     }
     internal sealed class DomainResolver
     {
         protected internal static readonly DomainResolver parentReason;
+        internal static void ClearNode(VersionData data, string value) => data.NALicenseType = value;
     }
     internal sealed class DriveContext
     {
         protected internal static readonly DriveContext parentReason;
+        internal static void ClearNode(VersionData data, bool value) => data.Is = value;
     }
     internal sealed class DriveProvider
     {
@@ -26,6 +36,7 @@ namespace SyneLin.WsBase
     internal sealed class DriveType
     {
         protected internal static readonly DriveType parentReason;
+        internal static object ClearNode(MethodInfo method, object target, object[] args) => method.Invoke(target, args);
     }
     /// <summary>
     /// Success is zero and every other member is a fixed nonzero value, so callers compare against
@@ -76,6 +87,7 @@ namespace SyneLin.WsBase
     internal sealed class EditorSite
     {
         protected internal static readonly EditorSite parentReason;
+        internal static string ClearNode(UriBuilder uri) => uri.Fragment;
     }
     internal sealed class EmulatorContext
     {
@@ -84,6 +96,7 @@ namespace SyneLin.WsBase
     internal sealed class FormDesigner
     {
         protected internal static readonly FormDesigner parentReason;
+        internal static void ClearNode(VersionData data, string value) => data.Name = value;
     }
     internal sealed class FormManager
     {
@@ -104,6 +117,7 @@ namespace SyneLin.WsBase
     internal sealed class FunctionSite
     {
         protected internal static readonly FunctionSite parentReason;
+        internal static string ClearNode(Func<string> source) => source();
     }
     internal sealed class FunctionToken
     {
@@ -116,6 +130,7 @@ namespace SyneLin.WsBase
     internal sealed class GroupEventArgs
     {
         protected internal static readonly GroupEventArgs parentReason;
+        internal static void ClearNode(VersionData data, string value) => data.ID = value;
     }
     internal sealed class IconInvoker
     {
@@ -128,6 +143,7 @@ namespace SyneLin.WsBase
     internal sealed class ImageSerializer
     {
         internal static readonly ImageSerializer parentReason;
+        internal static string ClearNode(string directory, string folder, string shared, string name) => Path.Combine(directory, folder, shared, name);
     }
     internal sealed class LineFactory
     {
@@ -168,10 +184,12 @@ namespace SyneLin.WsBase
     internal sealed class Options
     {
         protected internal static readonly Options parentReason;
+        internal static PropertyInfo ClearNode(Type type, string name, BindingFlags flags) => type.GetProperty(name, flags);
     }
     internal sealed class OptionsStack
     {
         internal static readonly OptionsStack parentReason;
+        internal static void ClearNode(object syncRoot) => Monitor.Exit(syncRoot);
     }
     internal sealed class Outline
     {
@@ -184,10 +202,12 @@ namespace SyneLin.WsBase
     internal sealed class PackageService
     {
         protected internal static readonly PackageService parentReason;
+        internal static void ClearNode(IEnumerator<KeyValuePair<int, object>> e) => e.Dispose();
     }
     internal sealed class PaneResolver
     {
         protected internal static readonly PaneResolver parentReason;
+        internal static void ClearNode(VersionData data, string value) => data.NAActivationType = value;
     }
     /// <summary>
     /// Each member is a distinct power of two, so values combine with bitwise OR. For example,
@@ -217,14 +237,17 @@ namespace SyneLin.WsBase
     internal sealed class ProcessLayout
     {
         protected internal static readonly ProcessLayout parentReason;
+        internal static Version ClearNode(AssemblyName name) => name.Version;
     }
     internal sealed class ProjectAttribute
     {
         internal static readonly ProjectAttribute parentReason;
+        internal static string ClearNode(string a, string b) => string.Concat(a, b);
     }
     internal sealed class ProjectContext
     {
         internal static readonly ProjectContext parentReason;
+        internal static string ClearNode(string value) => Uri.UnescapeDataString(value);
     }
     internal sealed class QueueCollection
     {
@@ -237,6 +260,7 @@ namespace SyneLin.WsBase
     internal sealed class ReferenceEditor
     {
         internal static readonly ReferenceEditor parentReason;
+        internal static VersionData ClearNode() => new VersionData();
     }
     internal sealed class ReferenceLoader
     {
@@ -245,6 +269,7 @@ namespace SyneLin.WsBase
     internal sealed class ReferenceOptions
     {
         protected internal static readonly ReferenceOptions parentReason;
+        internal static bool ClearNode(IEnumerator<KeyValuePair<int, object>> e) => e.MoveNext();
     }
     internal sealed class ReferenceResolver
     {
@@ -261,6 +286,7 @@ namespace SyneLin.WsBase
     internal sealed class ResourceHelper
     {
         protected internal static readonly ResourceHelper parentReason;
+        internal static void ClearNode(VersionData data, string value) => data.Vs = value;
     }
     internal sealed class ResourceQueue
     {
@@ -277,30 +303,37 @@ namespace SyneLin.WsBase
     internal sealed class ServerDictionary
     {
         internal static readonly ServerDictionary parentReason;
+        internal static string ClearNode(string format, object a, object b) => string.Format(format, a, b);
     }
     internal sealed class ServerList
     {
         protected internal static readonly ServerList parentReason;
+        internal static int ClearNode(Func<int> source) => source();
     }
     internal sealed class ServerResolver
     {
         internal static readonly ServerResolver parentReason;
+        internal static string ClearNode(string[] parts) => string.Concat(parts);
     }
     internal sealed class SolutionResolver
     {
         internal static readonly SolutionResolver parentReason;
+        internal static Type ClearNode(string name) => Type.GetType(name);
     }
     internal sealed class SolutionSet
     {
         protected internal static readonly SolutionSet parentReason;
+        internal static AssemblyName ClearNode(Assembly assembly) => assembly.GetName();
     }    
     internal sealed class StoreEventArgs
     {
         internal static readonly StoreEventArgs parentReason;
+        internal static bool ClearNode() => Environment.Is64BitProcess;
     }
     internal sealed class StoreFactory
     {
         internal static readonly StoreFactory parentReason;
+        internal static void ClearNode(object syncRoot, ref bool lockTaken) => Monitor.Enter(syncRoot, ref lockTaken);
     }
     internal sealed class StoreLayout
     {
@@ -309,10 +342,12 @@ namespace SyneLin.WsBase
     internal sealed class StoreLoader
     {
         protected internal static readonly StoreLoader parentReason;
+        internal static bool ClearNode(IDictionary<int, object> data, int key, ref object value) { bool found = data.TryGetValue(key, out object v); value = v; return found; }
     }
     internal sealed class StreamSite
     {
         protected internal static readonly StreamSite parentReason;
+        internal static void ClearNode(VersionData data, DateTime value) => data.Date = value;
     }
     internal sealed class StubAttribute
     {
@@ -321,22 +356,27 @@ namespace SyneLin.WsBase
     internal sealed class SymbolAttribute
     {
         protected internal static readonly SymbolAttribute parentReason;
+        internal static KeyValuePair<int, object> ClearNode(IEnumerator<KeyValuePair<int, object>> e) => e.Current;
     }
     internal sealed class SymbolSettings
     {
         protected internal static readonly SymbolSettings parentReason;
+        internal static string ClearNode(VersionData data) => data.Name;
     }
     internal sealed class TemplateEditor
     {
         protected internal static readonly TemplateEditor parentReason;
+        internal static object ClearNode(PropertyInfo property, object target) => property.GetValue(target);
     }
     internal sealed class TextFileEventArgs
     {
         protected internal static readonly TextFileEventArgs parentReason;
+        internal static StringBuilder ClearNode(StringBuilder sb, string value) => sb.Append(value);
     }
     internal sealed class TextFileSerializer
     {
         internal static readonly TextFileSerializer parentReason;
+        internal static DE ClearNode() => DE.Instance;
     }
     internal sealed class ToolbarOptions
     {
@@ -357,6 +397,7 @@ namespace SyneLin.WsBase
     internal sealed class TreeNode
     {
         internal static readonly TreeNode parentReason;
+        internal static UriBuilder ClearNode(string uri) => new UriBuilder(uri);
     }
     internal sealed class TreeNodeManager
     {
@@ -373,14 +414,17 @@ namespace SyneLin.WsBase
     internal sealed class VectorCollection
     {
         internal static readonly VectorCollection parentReason;
+        internal static string ClearNode(string path) => Path.GetDirectoryName(path);
     }
     internal sealed class View
     {
         protected internal static readonly View parentReason;
+        internal static IDictionary<int, object> ClearNode(DE de) => de.Data;
     }
     internal sealed class ViewDesigner
     {
         internal static readonly ViewDesigner parentReason;
+        internal static int ClearNode() => ConnectionEditor.DoPhdl_StoCS();
     }
     internal sealed class WindowQueue
     {
@@ -397,6 +441,7 @@ namespace SyneLin.WsBase
     internal sealed class XmlFileTree
     {
         internal static readonly XmlFileTree parentReason;
+        internal static List<VersionData> ClearNode() => new List<VersionData>();
     }
     /// <summary>
     /// CurrentProjectFilePath can be set by any holder of this interface, and the contract gives no

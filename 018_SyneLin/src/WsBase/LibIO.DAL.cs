@@ -5,7 +5,6 @@ namespace SyneLin.WsBase
     using System.Security.Cryptography;
     using System.Text;
 
-    using CI.BasicTypes;
     using CI.SceneDrw2D;
     using SyneLin.Controls;
     using SyneLin.Common;

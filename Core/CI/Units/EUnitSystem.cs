@@ -11,5 +11,7 @@ namespace CI.Units
     EUS = 1,
     IMPERIAL = EUS,
     NonSI = EUS,
+    EUS_SI = SI,
+    EUS_ImperialUS = EUS,
   }
 }

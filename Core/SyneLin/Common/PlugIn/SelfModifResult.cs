@@ -1,0 +1,9 @@
+namespace SyneLin.Common.PlugIn
+{
+  /// <summary>
+  /// The answer of a data recorder to a self modification of its data.
+  /// </summary>
+  public class SelfModifResult
+  {
+  }
+}

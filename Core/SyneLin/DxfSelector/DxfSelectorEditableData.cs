@@ -1,0 +1,9 @@
+namespace SyneLin.DxfSelector
+{
+  /// <summary>
+  /// The part of a DXF drawing the selector offers for editing.
+  /// </summary>
+  public class DxfSelectorEditableData
+  {
+  }
+}

@@ -1,0 +1,9 @@
+namespace SyneLin.DxfSelector
+{
+  /// <summary>
+  /// The setup of the DXF selector.
+  /// </summary>
+  public class DxfSelectorSetup
+  {
+  }
+}

@@ -1,0 +1,9 @@
+namespace SyneLin
+{
+  /// <summary>
+  /// The checked project a workspace model is synchronized with.
+  /// </summary>
+  public interface IIdeaProject
+  {
+  }
+}
