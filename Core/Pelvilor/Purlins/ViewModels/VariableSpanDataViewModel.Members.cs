@@ -142,7 +142,8 @@ namespace Pelvilor.Purlins.ViewModels
         public double? ResultLength { get; set; }
         public bool IncludeSnowLoadForAccidentalCases { get; set; }
         public string TrapezoidCode { get; set; } = string.Empty;
-        public double SLSLimit { get; set; }
+        /// <summary>The serviceability limit the screen starts with (270): the deflection limit's span divisor.</summary>
+        public double SLSLimit { get => DeflectionLimit; set => DeflectionLimit = value; }
         public double YieldStrength { get; set; }
         public double BracingSpacing { get; set; }
         public double Eccentricity { get; set; }
