@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using SyneLin.Connections.Data;
 using SyneLin.OpenModel;
+using SyneLin.OpenModel.CrossSection;
+using SyneLin.OpenModel.Material;
 using SyneLin.ConnectionService.Model;
 using Pelvilor.CalcController.ConnectionBuilder;
 using Pelvilor.DataModel;

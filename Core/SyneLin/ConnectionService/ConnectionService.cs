@@ -4,6 +4,8 @@
 using System.Collections.Generic;
 using SyneLin.Connections.Data;
 using SyneLin.OpenModel;
+using SyneLin.OpenModel.CrossSection;
+using SyneLin.OpenModel.Material;
 
 namespace SyneLin.ConnectionService.Model
 {

@@ -10,32 +10,6 @@ namespace SyneLin.OpenModel
         SymmetricUpDown
     }
 
-    /// <summary>A steel grade: modulus, yield and ultimate strength (Pa).</summary>
-    public class Material
-    {
-        public int Id { get; set; }
-
-        public string Name { get; set; }
-
-        public double E { get; set; }
-
-        public double Fy { get; set; }
-
-        public double Fu { get; set; }
-    }
-
-    /// <summary>A member's cross-section by its profile name, with the web thickness a bolt bears on (m).</summary>
-    public class CrossSection
-    {
-        public int Id { get; set; }
-
-        public string Name { get; set; }
-
-        public Material Material { get; set; }
-
-        public double WebThickness { get; set; }
-    }
-
     /// <summary>A bolt with its diameter, tensile stress area (m, m2) and grade material.</summary>
     public class BoltAssembly
     {
@@ -47,6 +21,6 @@ namespace SyneLin.OpenModel
 
         public double TensileStressArea { get; set; }
 
-        public Material BoltGrade { get; set; }
+        public Material.Material BoltGrade { get; set; }
     }
 }

@@ -14,6 +14,8 @@ using Pelvilor.CalcController.MezzanineFloors;
 using SyneLin.Connections.Data;
 using SyneLin.ConnectionService.Model;
 using SyneLin.OpenModel;
+using SyneLin.OpenModel.CrossSection;
+using SyneLin.OpenModel.Material;
 
 namespace Pelvilor.CalcController.ConnectionBuilder
 {

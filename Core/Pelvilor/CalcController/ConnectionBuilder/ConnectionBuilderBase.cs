@@ -4,6 +4,8 @@ using Pelvilor.DataModel.Profiles;
 using SyneLin.Connections.Data;
 using SyneLin.ConnectionService.Model;
 using SyneLin.OpenModel;
+using SyneLin.OpenModel.CrossSection;
+using SyneLin.OpenModel.Material;
 
 namespace Pelvilor.CalcController.ConnectionBuilder
 {

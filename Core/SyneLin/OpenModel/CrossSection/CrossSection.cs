@@ -1,0 +1,16 @@
+// The joint-calculation library's open-model cross-section (SyneLin.OpenModel.CrossSection), which no part
+// of the first commit holds: only the members the program's joint builders set and the calculator reads.
+namespace SyneLin.OpenModel.CrossSection
+{
+    /// <summary>A member's cross-section by its profile name, with the web thickness a bolt bears on (m).</summary>
+    public class CrossSection
+    {
+        public int Id { get; set; }
+
+        public string Name { get; set; }
+
+        public Material.Material Material { get; set; }
+
+        public double WebThickness { get; set; }
+    }
+}
