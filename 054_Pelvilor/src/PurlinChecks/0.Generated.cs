@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using SyneLin.Connections.Data;
 using SyneLin.OpenModel;
+using SyneLin.OpenModel.CrossSection;
+using SyneLin.OpenModel.Material;
 using SyneLin.ConnectionService.Model;
 using Pelvilor.CalcController.ConnectionBuilder;
 using Pelvilor.DataModel;
@@ -264,8 +266,8 @@ namespace PurlinChecks
                     PlateMaterialName = $"{materialPlates.Id}",
                     Thickness = plateThickness,
                     Shape = PlateShapeCode.HorizontalShape, 
-                    ShapeParam1 = columnProfile[ProfileChar.h] / 2 + columnProfile[ProfileChar.h] / 4,
-                    ShapeParam2 = columnProfile[ProfileChar.h] / 2 + gap + boltEdgeDist + horDist * (noOfCols - 1) + stiffenerEdge,
+                    ShapeParam1 = Value(columnProfile, ProfileChar.h) / 2 + Value(columnProfile, ProfileChar.h) / 4,
+                    ShapeParam2 = Value(columnProfile, ProfileChar.h) / 2 + gap + boltEdgeDist + horDist * (noOfCols - 1) + stiffenerEdge,
                     ShapeParam3 = stiffenerWidth / 2,
                     ShapeParam4 = stiffenerWidth / 2,
                     Weld = new() { 
@@ -288,7 +290,7 @@ namespace PurlinChecks
 
 
 
-                double horDistBeamFlange = columnProfile[ProfileChar.h] / 2 + gap;
+                double horDistBeamFlange = Value(columnProfile, ProfileChar.h) / 2 + gap;
                 // ConnectorGrid operation
                 ConnectorGridData connectorGrid = new ConnectorGridData()
                 {
