@@ -2,34 +2,43 @@ namespace CI
 {
   /// <summary>
   /// The design codes and countries a library element belongs to. Several names stand for one code (the
-  /// names differ between the library's tables and converters), so a stored name always parses back to it.
+  /// names differ between the library's tables and converters), so a stored name always parses back to it. The D_ names are those of the workspace's design code settings.
   /// </summary>
   public enum CountryCode
   {
     None = 0,
     ECEN = 1,
+    Europe = ECEN,
     CEN = ECEN,
     EN = ECEN,
     gbEN = ECEN,
     CorrespondingEuropean = ECEN,
     SIA = 2,
+    Singapore = SIA,
     GFRP = 3,
+    Gfrp = GFRP,
     ACI = 4,
+    UnitedStates = ACI,
     ASTM = ACI,
     usAISC = ACI,
     CAN = 5,
+    Canada = CAN,
     czCSN = CAN,
     AUS = 6,
+    Australia = AUS,
     auAS = AUS,
     RUS = 7,
+    Russia = RUS,
     ruSNIP = RUS,
     CHN = 8,
     cnGB = CHN,
     China = CHN,
     IRC = CHN,
     IND = 9,
+    India = IND,
     inIS = IND,
     HKG = 10,
+    HongKong = HKG,
     hkBS = HKG,
     Malaysia = HKG,
     GER = 11,
@@ -39,5 +48,16 @@ namespace CI
     General = 15,
     All = 16,
     Global = 17,
+    Slovakia = 18,
+    D_NONE = None,
+    D_DEFAULT = ECEN,
+    D_SLOVAKIA = Slovakia,
+    D_AMERICAN = ACI,
+    D_CANADA = CAN,
+    D_AUSTRALIA = AUS,
+    D_RU = RUS,
+    D_CHINA = CHN,
+    D_INDIA = IND,
+    D_HK = HKG,
   }
 }

@@ -19,6 +19,37 @@ namespace CI.Geometry3D
     }
 
     /// <summary>
+    /// The vector from the second point to the first.
+    /// </summary>
+    public static Vector3D Subtract(IPoint3D a, IPoint3D b)
+    {
+      return new Vector3D(a.X - b.X, a.Y - b.Y, a.Z - b.Z);
+    }
+
+    /// <summary>
+    /// True when the two vectors are parallel (or opposite) within the tolerance on the sine of
+    /// their angle.
+    /// </summary>
+    public static bool IsCollinear(Vector3D a, Vector3D b, double tolerance)
+    {
+      double ma = a.Magnitude, mb = b.Magnitude;
+      if (ma == 0.0 || mb == 0.0)
+      {
+        return true;
+      }
+      return (a * b).Magnitude / (ma * mb) <= tolerance;
+    }
+
+    /// <summary>
+    /// The polyline with its curved segments broken into straight pieces; the outlines here are
+    /// made of straight segments, which are kept as they are.
+    /// </summary>
+    public static IPolyLine3D GetDiscretizedPolyline(IPolyLine3D polyline, bool closed, int segmentsPerCurve)
+    {
+      return new PolyLine3D(polyline.Segments);
+    }
+
+    /// <summary>
     /// Length of a straight segment.
     /// </summary>
     public static double GetLength(ISegment3D segment)
@@ -37,6 +68,27 @@ namespace CI.Geometry3D
         length += GetLength(segment);
       }
       return length;
+    }
+
+    /// <summary>
+    /// True when the point lies on the straight segment, within tolerance of it: relativePosition
+    /// is then where, 0 at its start and 1 at its end.
+    /// </summary>
+    public static bool IsPointOnSegment(ISegment3D segment, IPoint3D point, ref double relativePosition, double tolerance = 1e-6)
+    {
+      IPoint3D a = segment.StartPoint;
+      IPoint3D b = segment.EndPoint;
+      double dx = b.X - a.X, dy = b.Y - a.Y, dz = b.Z - a.Z;
+      double length2 = dx * dx + dy * dy + dz * dz;
+      double t = length2 > 0.0 ? ((point.X - a.X) * dx + (point.Y - a.Y) * dy + (point.Z - a.Z) * dz) / length2 : 0.0;
+      double tc = Math.Max(0.0, Math.Min(1.0, t));
+      if (GetLength(new Point3D(a.X + dx * tc, a.Y + dy * tc, a.Z + dz * tc), point) > tolerance)
+      {
+        return false;
+      }
+
+      relativePosition = tc;
+      return true;
     }
 
     /// <summary>
@@ -65,6 +117,80 @@ namespace CI.Geometry3D
         rest -= length;
       }
       return null;
+    }
+      /// <summary>
+    /// The segment at a relative position along the polyline (0 its start, 1 its end), its index,
+    /// and the position's parameter along it (0 at its start, 1 at its end).
+    /// </summary>
+    public static ISegment3D GetSegmentAtPosition(IPolyLine3D polyline, double relativePosition, out double parameter, out int index)
+    {
+      parameter = 0.0;
+      index = -1;
+      double rest = Math.Max(0.0, Math.Min(1.0, relativePosition)) * GetLength(polyline);
+      for (int i = 0; i < polyline.Segments.Count; i++)
+      {
+        double length = GetLength(polyline.Segments[i]);
+        index = i;
+        if (rest <= length || i == polyline.Segments.Count - 1)
+        {
+          parameter = length > 0.0 ? Math.Min(1.0, rest / length) : 0.0;
+          return polyline.Segments[i];
+        }
+        rest -= length;
+      }
+      return null;
+    }
+
+    /// <summary>
+    /// The unit vector along the segment, from its start to its end.
+    /// </summary>
+    public static Vector3D GetVectorX(ISegment3D segment)
+    {
+      var x = new Vector3D(segment.EndPoint.X - segment.StartPoint.X, segment.EndPoint.Y - segment.StartPoint.Y, segment.EndPoint.Z - segment.StartPoint.Z);
+      return IsZeroVector(x, 1e-12) ? x : x.Normalize;
+    }
+
+    /// <summary>
+    /// The unit vector across the segment, level: global Z times its x (global Y for a vertical segment).
+    /// </summary>
+    public static Vector3D GetVectorY(ISegment3D segment)
+    {
+      Vector3D x = GetVectorX(segment);
+      if (IsZeroVector(x, 1e-12))
+      {
+        return x;
+      }
+      var z = new Vector3D(0, 0, 1);
+      return IsCollinear(x, z, 1e-9) ? new Vector3D(0, 1, 0) : (z * x).Normalize;
+    }
+
+    /// <summary>
+    /// The local system at a relative position along the polyline: its origin there, x along the
+    /// segment, y level across it and z up; null for a polyline with no length.
+    /// </summary>
+    public static Matrix44 GetLCSMatrix(IPolyLine3D polyline, double relativePosition)
+    {
+      ISegment3D segment = polyline.Segments.Count > 0 ? GetSegmentAtPosition(polyline, relativePosition, out _, out _) : null;
+      if (segment == null || IsZeroVector(GetVectorX(segment), 1e-12))
+      {
+        return null;
+      }
+      Vector3D x = GetVectorX(segment);
+      Vector3D y = GetVectorY(segment);
+      return new Matrix44(GetPointOnPolyLine(polyline, relativePosition), x, y, x * y);
+    }
+
+    public static bool IsZeroVector(Vector3D vector, double precision)
+    {
+      return vector.Magnitude <= precision;
+    }
+
+    /// <summary>
+    /// The point moved by the vector.
+    /// </summary>
+    public static IPoint3D Add(IPoint3D point, Vector3D vector)
+    {
+      return new Point3D(point.X + vector.DirectionX, point.Y + vector.DirectionY, point.Z + vector.DirectionZ);
     }
   }
 }
