@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using AnalysisModelCreatorConnection;
 using AnalysisModelCreatorConnection.GenericCalculators;
 using CI.Analysis;

@@ -4,7 +4,6 @@ using System.Windows;
 using System.Collections.Generic;
 using CI.Geometry3D;
 using CI.Analysis;
-using SyneLin.Analysis;
 using SyneLin.OpenModel;
 using SyneLin.Connections;
 using SyneLin.Connections.Model;

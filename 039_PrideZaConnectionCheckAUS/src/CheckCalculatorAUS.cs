@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using SyneLin.Connections.Model;
-using SyneLin.OpenModel.Geometry2D;
 using SyneLin.WsLibCssService;
 using PrideZa.ConnectionCheck;
 using PrideZa.ConnectionCheck.CodeSpecificCalculations;

@@ -5,5 +5,7 @@ namespace PrideZa.ConnectionBasicTypes
     /// </summary>
     public interface IAnchorCheckResData : IBoltCheckResData, IAnchorFormulasContext, IStandOffAnchorFormulasContext
     {
+        /// <summary>The kind of the anchor's embedded end.</summary>
+        SyneLin.Connections.Data.AnchorType AnchorType { get; set; }
     }
 }

@@ -1,19 +1,27 @@
 // The joints' calculator. It stands in for the outside joint-calculation library's finite-element
 // engine (not rebuilt here) that the joint would be handed to: it checks the built joint by the
-// textbook rules of EN 1993-1-8 and hands the outcome back as the program's ConnectionResult: the
-// bolts of each plate as an elastic bolt group under the member's shear, axial force and the moment
-// of the shear's lever arm (the gap), each bolt's shear (Fv,Rd = 0.6 fub As / gM2) and bearing on the
-// plate and on the member's web (Fb,Rd = 2.5 ab fu d t / gM2), the plates' shear stress and the
-// fillet welds (fu / (sqrt(3) bw gM2)).
+// rules of EN 1993-1-8 and hands the outcome back as the program's ConnectionResult: the bolts of
+// each plate as an elastic bolt group under the member's shear, axial force and the moment of the
+// shear's lever arm (the gap), and the plates' shear stress; each bolt's shear, tension and bearing
+// on the plates and the member's web, and the fillet welds (the directional method), go to the EN
+// check calculator's BoltCalculatorEN and WeldCalculatorEN.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using CI.Analysis;
+using CI.Geometry3D;
+using CI.StructModel.Libraries.Material;
 using ConModeler.ConnectionPlugIn;
+using PrideZa.ConnectionBasicTypes;
+using PrideZa.ConnectionBasicTypes.SharedSettings.Models;
+using PrideZa.ConnectionCheckEN;
 using Pelvilor.CalcController.MezzanineFloors;
 using SyneLin.Connections.Data;
 using SyneLin.ConnectionService.Model;
+using SyneLin.Connections.Model;
 using SyneLin.OpenModel;
+using Material = SyneLin.OpenModel.Material.Material;
 using SyneLin.OpenModel.CrossSection;
 using SyneLin.OpenModel.Material;
 
@@ -21,9 +29,8 @@ namespace Pelvilor.CalcController.ConnectionBuilder
 {
     internal sealed class Calculator
     {
-        private const double GammaM2 = 1.25;
-        private const double BetaW = 0.8;
         private const double LimitPlasticStrain = 0.05;
+        private static readonly SteelEN Settings = new SteelEN();
 
         private Calculator(CultureInfo culture)
         {
@@ -73,10 +80,6 @@ namespace Pelvilor.CalcController.ConnectionBuilder
                 CrossSection member = input.CssComponets[int.Parse(input.ConnectionData.BeamProperties.Items[memberId].CrossSectionType, CultureInfo.InvariantCulture)];
                 var bolts = BoltPositions(plate.Fastening);
 
-                double fvRd = 0.6 * bolt.BoltGrade.Fu * bolt.TensileStressArea / GammaM2;
-                double fbRdPlate = Bearing(bolt, plateMaterial, plate.Thickness);
-                double fbRdWeb = Bearing(bolt, member.Material, member.WebThickness);
-                results.BoltsInfo[bolt.Id] = new BoltInfoResDataInfo { Name = bolt.Name, BoltShearResistance = fvRd, BoltTensionResistance = 0.9 * bolt.BoltGrade.Fu * bolt.TensileStressArea / GammaM2 };
                 results.PlatesInfo[plateMaterial.Id] = new PlateInfoResDataInfo { Name = plateMaterial.Name, MaterialFy = plateMaterial.Fy, LimitPlasticStrain = LimitPlasticStrain };
 
                 double maxBolt = 0, maxV = 0, maxN = 0;
@@ -91,16 +94,16 @@ namespace Pelvilor.CalcController.ConnectionBuilder
                 }
 
                 double perPlane = maxBolt / platesOnMember;
-                double bearingUc = Math.Max(perPlane / fbRdPlate, maxBolt / fbRdWeb);
-                double shearUc = perPlane / fvRd;
+                BoltCheckResDataExt en = CheckBolt(bolt, plate, plateMaterial, member, platesOnMember, perPlane);
+                results.BoltsInfo[bolt.Id] = new BoltInfoResDataInfo { Name = bolt.Name, BoltShearResistance = en.BoltShearResistance, BoltTensionResistance = en.BoltTensionResistance };
                 var boltCheck = new BoltCheckResData
                 {
                     Name = plate.Name,
                     BoltAssemblyName = bolt.Name,
                     BoltShearForces = new List<double> { perPlane },
-                    BoltBearingResistance = Math.Min(fbRdPlate, fbRdWeb),
-                    UnityCheckShearMax = shearUc,
-                    UnityCheckBearing = bearingUc
+                    BoltBearingResistance = en.BoltBearingResistance,
+                    UnityCheckShearMax = en.UnityCheckShearMax,
+                    UnityCheckBearing = en.UnityCheckBearing
                 };
                 results.Bolts[results.Bolts.Count + 1] = boltCheck;
 
@@ -112,10 +115,10 @@ namespace Pelvilor.CalcController.ConnectionBuilder
 
                 if (plate.PlateWeld != null && plate.PlateWeld.Size > 0)
                 {
-                    // Two fillets along the plate's height.
-                    double tau = Math.Sqrt(maxV * maxV + maxN * maxN) / platesOnMember / (2 * plate.PlateWeld.Size * height);
-                    double uc = tau / (plateMaterial.Fu / (Math.Sqrt(3) * BetaW * GammaM2));
-                    results.Welds[results.Welds.Count + 1] = new WeldCheckResData { MaxUnityCheck = uc, CheckStatus = uc <= 1.0 };
+                    // Two fillets along the plate's height: the shear along them, the axial force across.
+                    double area = 2 * plate.PlateWeld.Size * height * platesOnMember;
+                    WeldCheckResDataExt weld = CheckWeld(plate, plateMaterial, maxV / area, maxN / area, height);
+                    results.Welds[results.Welds.Count + 1] = new WeldCheckResData { MaxUnityCheck = weld.MaxUnityCheck, CheckStatus = weld.CheckStatus };
                 }
             }
 
@@ -126,11 +129,38 @@ namespace Pelvilor.CalcController.ConnectionBuilder
             return new ConnectionResult { ConnectionIndex = connectionId, Results = results };
         }
 
-        /// <summary>k1 = 2.5, ab = min(fub / fu, 1).</summary>
-        private static double Bearing(BoltAssembly bolt, Material material, double thickness)
+        /// <summary>
+        /// A bolt of the plate, by EN 1993-1-8 Table 3.4: through the fin plate(s) and the member's web,
+        /// its shear in each plane (one fin plate: one plane; two: the web between them), its thread in
+        /// the shear planes and no end distance reducing its bearing.
+        /// </summary>
+        private static BoltCheckResDataExt CheckBolt(BoltAssembly bolt, FinPlateData plate, Material plateMaterial, CrossSection member, int platesOnMember, double perPlane)
         {
-            double alphaB = Math.Min(bolt.BoltGrade.Fu / material.Fu, 1.0);
-            return 2.5 * alphaB * material.Fu * bolt.Diameter * thickness / GammaM2;
+            var fin = new JointPlate(1, plate.Name, plate.Thickness, plateMaterial);
+            var web = new JointPlate(2, member.Name, member.WebThickness, member.Material);
+            var plates = platesOnMember > 1 ? new List<IOpenConnectorGridPart> { fin, web, fin } : new List<IOpenConnectorGridPart> { fin, web };
+            var forces = new BoltInternalForcesShearPlanes(new IInternalForce[] { new InternalForce(0, 0, perPlane, 0, 0, 0) });
+            if (platesOnMember > 1)
+            {
+                forces.Add(new InternalForce(0, 0, -perPlane, 0, 0, 0));
+            }
+
+            var result = new BoltCheckResDataExt();
+            var calculator = new BoltCalculatorEN(result, Settings);
+            calculator.Initialize(new JointBolt(bolt), plates, new KeyValuePair<int, string>(1, "ULS"), forces, new Matrix44(), null, null, null);
+            calculator.ExecuteChecks();
+            return result;
+        }
+
+        /// <summary>The plate's two fillet welds by EN 1993-1-8 4.5.3.2, with the shear v along them and the normal stress n across (half on the throat's normal, half its shear).</summary>
+        private static WeldCheckResDataExt CheckWeld(FinPlateData plate, Material plateMaterial, double v, double n, double height)
+        {
+            var stresses = new WeldStressValuesElements { new WeldStressValuesElement { SigmaPerpendicular = n / Math.Sqrt(2), TauPerpendicular = n / Math.Sqrt(2), TauParallel = v, Length = height } };
+            var result = new WeldCheckResDataExt();
+            var calculator = new WeldCalculatorEN(result, Settings);
+            calculator.Initialize(new JointWeld(plate, new JointPlate(1, plate.Name, plate.Thickness, plateMaterial)), stresses, new KeyValuePair<int, string>(1, "ULS"));
+            calculator.ExecuteChecks();
+            return result;
         }
 
         /// <summary>Rows mirrored about the centre line where the pattern is symmetric, each row with every column.</summary>
@@ -143,6 +173,77 @@ namespace Pelvilor.CalcController.ConnectionBuilder
             }
 
             return rows.SelectMany(z => fastening.Cols.Positions.Select(x => (x, z))).ToList();
+        }
+
+        /// <summary>A plate (or web) a bolt passes through, as the EN calculator reads it.</summary>
+        private sealed class JointPlate : IOpenPlate, IPlate, IOpenConnectorGridPart
+        {
+            public JointPlate(int id, string name, double thickness, Material material)
+            {
+                UniqueId = id;
+                Name = name;
+                Thickness = thickness;
+                Material = new MatSteel { fy = material.Fy, fu = material.Fu, E = material.E };
+            }
+
+            public int UniqueId { get; }
+            public string Name { get; }
+            public double Thickness { get; }
+            public IMaterial Material { get; }
+            public IMatrix44 LCS { get; } = new Matrix44();
+            public IPlate Plate => this;
+            IOpenPlate IOpenConnectorGridPart.Plate => this;
+            public IList<IOpenWeld> MyWelds { get; } = new List<IOpenWeld>();
+            public IRegion3D Geometry => null;
+            public object Assembly => null;
+            public PartType PartType => PartType.General;
+            public string GetAssemblyNameCombinedWithShortPlateNameWithSequenceNumber() => Name;
+        }
+
+        /// <summary>A bolt of the joint, as the EN calculator reads it (its hole 2 mm over its diameter).</summary>
+        private sealed class JointBolt : IConnector
+        {
+            public JointBolt(BoltAssembly bolt)
+            {
+                Properties = new ConnectorProperties
+                {
+                    BoltAssemblyName = bolt.Name,
+                    GradeName = bolt.BoltGrade.Name,
+                    Diameter = bolt.Diameter,
+                    BoreHole = bolt.Diameter + 0.002,
+                    ConnectorTensileArea = bolt.TensileStressArea,
+                    ConnectorGrossArea = Math.PI * bolt.Diameter * bolt.Diameter / 4,
+                    fu = bolt.BoltGrade.Fu,
+                    fy = bolt.BoltGrade.Fy
+                };
+            }
+
+            public int UniqueId => 1;
+            public ConnectorProperties Properties { get; }
+            public double Length => 0.0;
+            public IPoint3D PositionInGrid { get; } = new CI.Geometry3D.Point3D(0, 0, 0);
+            public IConnector Clone() => this;
+            public BoltHoleType GetSlottedHoleByPlateId(int plateId) => BoltHoleType.Standard;
+        }
+
+        /// <summary>The fin plate's double fillet weld, as the EN calculator reads it.</summary>
+        private sealed class JointWeld : IOpenWeld
+        {
+            public JointWeld(FinPlateData plate, JointPlate part)
+            {
+                Name = plate.Name;
+                Size = plate.PlateWeld.Size;
+                ConnectedParts = new List<IWeldable> { part };
+            }
+
+            public int UniqueId => 1;
+            public string Name { get; }
+            public SyneLin.Connections.Data.WeldTypeCode WeldType => SyneLin.Connections.Data.WeldTypeCode.DoubleFillet;
+            public double Size { get; }
+            public WeldLinePlacemet Placement => WeldLinePlacemet.Centre;
+            public WeldMaterial Material => null;
+            public IWeldGeometry Geometry => null;
+            public IList<IWeldable> ConnectedParts { get; }
         }
 
         /// <summary>The largest resultant of the elastic bolt group: N and V shared equally, M by the polar moment.</summary>
