@@ -7,6 +7,8 @@ namespace SyneLin.ConnectionBuilder
     using SyneLin.Connections;
     using SyneLin.Connections.Model;
     using Microsoft.CSharp.RuntimeBinder;
+    using Microsoft.CodeAnalysis.CSharp.Scripting;
+    using Microsoft.CodeAnalysis.Scripting;
 
     /// <summary>
     /// Resolves values by walking dotted paths over a connection model. Dispose only drops its
@@ -61,14 +63,22 @@ namespace SyneLin.ConnectionBuilder
             }
         }
 
+        /// <summary>
+        /// Scripts are C#: they see the model as Model and the context as Context.
+        /// </summary>
+        private static readonly ScriptOptions Options = ScriptOptions.Default
+            .AddReferences(typeof(ConnectionScriptEngine).Assembly)
+            .AddImports("System", "System.Linq", "SyneLin.Connections", "SyneLin.Connections.Model");
+
         public object Evaluate(string script)
         {
-            throw SelfHolder067.Invoke();
+            return CSharpScript.EvaluateAsync(script, Options, new ConnectionScriptGlobals { Model = this.model, Context = this.context }).GetAwaiter().GetResult();
         }
 
         public IConnectionModel Execute(IScriptExecutionContext context, string actionScript)
         {
-            throw SelfHolder067.Invoke();
+            CSharpScript.RunAsync(actionScript, Options, new ConnectionScriptGlobals { Model = this.model, Context = context }).GetAwaiter().GetResult();
+            return this.model;
         }
 
         /// <summary>
