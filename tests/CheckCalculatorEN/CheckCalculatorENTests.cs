@@ -12,6 +12,7 @@ using SyneLin.Connections.Model;
 using SyneLin.WsLibCssService;
 using Xunit;
 using ZalveVan.Tests.Part038;
+using ConnectionModel = ZalveVan.Tests.Part038.ConnectionModel;
 
 namespace ZalveVan.Tests.CheckCalculatorEN
 {
