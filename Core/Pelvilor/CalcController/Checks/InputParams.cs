@@ -9,8 +9,9 @@ namespace Pelvilor.CalcController.Checks
     /// Design input of a member check, built from the member's loadings (one value per load case,
     /// per square metre, positive downward, uplift negative) and the critical combinations. Each
     /// combination's load is the sum of its coefficients times the loadings, times the load width
-    /// (N/m). Among the ULS combinations the largest positive load governs the down load (Qdd) and
-    /// the most negative one the uplift (Qud); among the serviceability combinations (SLS,
+    /// (N/m). Among the ULS combinations the largest load that is not negative governs the down load
+    /// (Qdd; the first of equal ones, so a member with no loadings but its own weight still has one)
+    /// and the most negative one the uplift (Qud); among the serviceability combinations (SLS,
     /// Deflection, CZ_GZ_SLS) the largest in magnitude governs.
     /// </summary>
     public class InputParams
@@ -73,7 +74,7 @@ namespace Pelvilor.CalcController.Checks
                     if (CombinationCriticalSLS == null || System.Math.Abs(load) > System.Math.Abs(GetLoad(selection, CombinationCriticalSLS, loadWidth)))
                         CombinationCriticalSLS = combination;
                 }
-                else if (load > 0 && (CombinationCriticalDownLoad == null || load > GetLoad(selection, CombinationCriticalDownLoad, loadWidth)))
+                else if (load >= 0 && (CombinationCriticalDownLoad == null || load > GetLoad(selection, CombinationCriticalDownLoad, loadWidth)))
                 {
                     CombinationCriticalDownLoad = combination;
                 }
