@@ -2,12 +2,13 @@ namespace Licensing
 {
     /// <summary>
     /// The licensing code's hidden string table, read by number. The table is not held here, so
-    /// nothing is decoded: every number gives null.
+    /// nothing is decoded: Get gives null for every number, GetString empty text (the licence
+    /// client's log formats, file names and exception data keys read through it).
     /// </summary>
     internal static class ResourceStrings
     {
         internal static string Get(int index) => null;
 
-        internal static string GetString(int index) => null;
+        internal static string GetString(int index) => string.Empty;
     }
 }

@@ -52,7 +52,7 @@ namespace Licensing
 
             var proxySettings = new PrideZa.License.Tools.ProxySettings();
             proxySettings.UseProxy = isProxyDefined;
-            proxySettings.HostName = isProxyDefined ? proxyHostName : string.Empty;
+            proxySettings.IpAddress = isProxyDefined ? proxyHostName : string.Empty;
             // The port is stored as text, or as an empty string when there is no proxy.
             proxySettings.Port = isProxyDefined ? proxyPort.ToString() : string.Empty;
 
@@ -60,9 +60,9 @@ namespace Licensing
             proxySettings.Password = isProxyPasswordDefined ? PasswordProtection.Encrypt(proxyPassword) : string.Empty;
 
             var authenticationForm = new PrideZa.License.Tools.AuthenticationForm();
-            authenticationForm.Credentials = userCredentials;
-            authenticationForm.Proxy = proxySettings;
-            authenticationForm.RememberUser = rememberUser;
+            authenticationForm.UserCredentials = userCredentials;
+            authenticationForm.ProxySettings = proxySettings;
+            authenticationForm.RememberMe = rememberUser;
             authenticationForm.KeepUserSignedIn = keepUserSignedIn;
             authenticationForm.SignedIn = signedIn;
             authenticationForm.Modules = modules;
@@ -129,7 +129,7 @@ namespace Licensing
                         }
 
                         // A file without Credentials throws here, so the load returns null.
-                        Logger.LogDebug(string.Format(ResourceStrings.GetString(0x13FE), new object[] { authenticationFile, loadedAuthForm.Credentials.UserName, loadedAuthForm.RememberUser, loadedAuthForm.KeepUserSignedIn, loadedAuthForm.SignedIn }), null);
+                        Logger.LogDebug(string.Format(ResourceStrings.GetString(0x13FE), new object[] { authenticationFile, loadedAuthForm.UserCredentials.UserName, loadedAuthForm.RememberMe, loadedAuthForm.KeepUserSignedIn, loadedAuthForm.SignedIn }), null);
 
                         // The finally block closes the reader before the form is returned.
                         return loadedAuthForm;

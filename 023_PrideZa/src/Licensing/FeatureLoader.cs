@@ -8,7 +8,7 @@ using System.Xml.Serialization;
 
 namespace Licensing
 {
-    internal class FeatureLoader : IFeatureSource
+    internal class FeatureLoader : IFeatureSource, IAvailableFeaturesCache
     {
         private static readonly IIdeaLogger logger = IdeaLogger.GetLogger("PrideZaLicense", LoggerCreationOptions.PrideZaLogsOrEmptyLoggerForTest);
 
@@ -67,7 +67,7 @@ namespace Licensing
             (string CacheFolder, string FeaturesFile) = GenLicenseStore.GetCachePath("CacheFolder");
             if (features != null)
             {
-                List<string> list = features.Select(f => f.FeatureId.ToString()).ToList();
+                List<string> list = features.Select(f => f.Id.ToString()).ToList();
                 logger.Debug(string.Concat(new string[]
                 {
                     "Storing [",

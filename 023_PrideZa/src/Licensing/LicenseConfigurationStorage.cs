@@ -71,7 +71,7 @@ namespace Licensing
 
 				// The nine module flags are copied from the edited options, so the stored session
 				// carries the callback's module choices.
-				var modules = Modules.GetInstance();
+				var modules = new Modules();
 				modules.CEx = backup.CEx;
 				modules.CEn = backup.CEn;
 				modules.PEx = backup.PEx;
@@ -82,7 +82,7 @@ namespace Licensing
 				modules.Edu = backup.Edu;
 				modules.Deve = backup.Deve;
 
-				authenticationXmlStorage.SaveUserSessionAsync(backup.Username, backup.Password, backup.SignedIn, backup.RememberUsername, backup.KeepSeatReserved, backup.ProxyUrl, backup.ProxyPort, backup.ProxyUsername, backup.ProxyPassword, modules);
+				authenticationXmlStorage.StoreLicenseOptions(backup.Username, backup.Password, backup.SignedIn, backup.RememberUsername, backup.KeepSeatReserved, backup.ProxyUrl, backup.ProxyPort, backup.ProxyUsername, backup.ProxyPassword, modules);
 
 				logger?.Info("Saved configuration");
 
@@ -111,7 +111,7 @@ namespace Licensing
 			{
 				logger?.Info($"Saving configuration: {backup}");
 
-				var modules = Modules.GetInstance();
+				var modules = new Modules();
 				modules.CEx = backup.CEx;
 				modules.CEn = backup.CEn;
 				modules.PEx = backup.PEx;
@@ -122,7 +122,7 @@ namespace Licensing
 				modules.Edu = backup.Edu;
 				modules.Deve = backup.Deve;
 
-				authenticationXmlStorage.SaveUserSessionAsync(backup.Username, backup.Password, backup.SignedIn, backup.RememberUsername, backup.KeepSeatReserved, backup.ProxyUrl, backup.ProxyPort, backup.ProxyUsername, backup.ProxyPassword, modules);
+				authenticationXmlStorage.StoreLicenseOptions(backup.Username, backup.Password, backup.SignedIn, backup.RememberUsername, backup.KeepSeatReserved, backup.ProxyUrl, backup.ProxyPort, backup.ProxyUsername, backup.ProxyPassword, modules);
 
 				logger?.Info("Saved configuration");
 
@@ -145,7 +145,7 @@ namespace Licensing
 			{
 				// A null form falls through to the defaults below without an error log. A throw
 				// anywhere in the mapping is logged and also ends in the defaults.
-				var form = authenticationXmlStorage.LoadAuthenticationForm();
+				var form = authenticationXmlStorage.LoadLicenseOptions();
 				if (form != null)
 				{
 					// A null User or Modules on the form throws here and is caught, giving
@@ -154,15 +154,15 @@ namespace Licensing
 					// as "abc" makes int.Parse throw, which also ends in the defaults.
 					options = new ConfigurationOptions
 					{
-						Username = form.User.Username,
-						Password = PasswordEncryption.Decrypt(form.User.Password),
-						UseProxy = form.Proxy != null && form.Proxy.UseProxy,
-						ProxyUrl = form.Proxy != null ? form.Proxy.Url : null,
-						ProxyPort = form.Proxy != null && !string.IsNullOrEmpty(form.Proxy.Port) ? int.Parse(form.Proxy.Port) : 0,
-						ProxyUsername = form.Proxy != null ? form.Proxy.Username : null,
-						ProxyPassword = form.Proxy != null ? PasswordEncryption.Decrypt(form.Proxy.Password) : null,
-						RememberUsername = form.RememberUsername,
-						KeepSeatReserved = form.KeepSeatReserved,
+						Username = form.UserCredentials.UserName,
+						Password = PasswordProtection.Decrypt(form.UserCredentials.Password),
+						UseProxy = form.ProxySettings != null && form.ProxySettings.UseProxy,
+						ProxyUrl = form.ProxySettings != null ? form.ProxySettings.IpAddress : null,
+						ProxyPort = form.ProxySettings != null && !string.IsNullOrEmpty(form.ProxySettings.Port) ? int.Parse(form.ProxySettings.Port) : 0,
+						ProxyUsername = form.ProxySettings != null ? form.ProxySettings.UserName : null,
+						ProxyPassword = form.ProxySettings != null ? PasswordProtection.Decrypt(form.ProxySettings.Password) : null,
+						RememberUsername = form.RememberMe,
+						KeepSeatReserved = form.KeepUserSignedIn,
 						SignedIn = form.SignedIn,
 						CEx = form.Modules.CEx,
 						CEn = form.Modules.CEn,

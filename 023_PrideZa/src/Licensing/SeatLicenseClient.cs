@@ -9,6 +9,7 @@ using System.Threading.Tasks;
 using PrideZa.Common;
 using PrideZa.Diagnostics;
 using PrideZa.License.Seat;
+using PrideZa.License.Tools;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Newtonsoft.Json.Serialization;
@@ -157,7 +158,7 @@ namespace Licensing
 			}
 		}
 
-		public async Task<SeatToken> ReserveSeatAsync(List<IFeature> requestedFeatures, ProductMajorVersion productVersion, string hardwareId, AnalyticsData analyticsDataModel, CancellationToken cancellationToken)
+		public async Task<SeatToken> ReserveSeatAsync(List<IFeature> requestedFeatures, ProductMajorVersion productVersion, string hardwareId, AnalyticalDataModel analyticsDataModel, CancellationToken cancellationToken)
 		{
 			// Features sharing an Id are sent once. For example, three requested features where
 			// two share an Id give two entries.
@@ -211,7 +212,7 @@ namespace Licensing
 			}
 		}
 
-		public async Task ReleaseSeatAsync(SeatToken seatToken, AnalyticsData analyticsDataModel, CancellationToken cancellationToken)
+		public async Task ReleaseSeatAsync(SeatToken seatToken, AnalyticalDataModel analyticsDataModel, CancellationToken cancellationToken)
 		{
 			logger.LogInformation(ResourceStrings.Get(17964), new object[]
 			{
@@ -253,7 +254,7 @@ namespace Licensing
 			}
 		}
 
-		public async Task<SeatToken> RefreshSeatAsync(SeatToken seatToken, AnalyticsData analyticsDataModel, CancellationToken cancellationToken)
+		public async Task<SeatToken> RefreshSeatAsync(SeatToken seatToken, AnalyticalDataModel analyticsDataModel, CancellationToken cancellationToken)
 		{
 			logger.LogInformation(ResourceStrings.Get(17129), new object[]
 			{
@@ -346,21 +347,21 @@ namespace Licensing
 
 			public string HardwareId { get; set; }
 
-			public AnalyticsData AnalyticsData { get; set; }
+			public AnalyticalDataModel AnalyticsData { get; set; }
 		}
 
 		private class ReleaseSeatRequest
 		{
 			public string ReservationToken { get; set; }
 
-			public AnalyticsData AnalyticsData { get; set; }
+			public AnalyticalDataModel AnalyticsData { get; set; }
 		}
 
 		private class RefreshSeatRequest
 		{
 			public string ReservationToken { get; set; }
 
-			public AnalyticsData AnalyticsData { get; set; }
+			public AnalyticalDataModel AnalyticsData { get; set; }
 		}
 
 		private class SeatReservationResponse

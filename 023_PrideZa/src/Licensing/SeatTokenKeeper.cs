@@ -90,7 +90,7 @@ namespace Licensing
                             {
                                 // On success the token returned by the server replaces the local
                                 // one and is saved below.
-                                seatToken = await accountApiWebServiceClient.ReserveSeat(seatToken, CreateReservationInfo(false), cancellationToken);
+                                seatToken = await accountApiWebServiceClient.RefreshSeatAsync(seatToken, CreateReservationInfo(false), cancellationToken);
                             }
                             catch (Exception ex)
                             {
@@ -103,7 +103,7 @@ namespace Licensing
                                 bool rethrow = true;
                                 if (baseException is InvalidTokenException invalidTokenException)
                                 {
-                                    Logger.LogInformation(ResourceStrings.Get(37105), seatToken.ToString(), invalidTokenException.ReturnCode);
+                                    Logger.LogInformation(ResourceStrings.Get(37105), seatToken.ToString(), invalidTokenException.RecoveryType);
                                     try
                                     {
                                         Logger.LogDebug(ResourceStrings.Get(37283));
@@ -121,7 +121,7 @@ namespace Licensing
                                     catch (Exception claimException)
                                     {
                                         Logger.LogError(ResourceStrings.Get(37463), claimException);
-                                        Logger.LogError(ResourceStrings.Get(37603), invalidTokenException.ReturnCode);
+                                        Logger.LogError(ResourceStrings.Get(37603), null, invalidTokenException.RecoveryType);
                                         // The claim failed too, so the seat is dropped and the
                                         // original renewal exception is rethrown, not
                                         // claimException.

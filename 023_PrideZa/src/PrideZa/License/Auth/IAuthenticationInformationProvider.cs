@@ -1,3 +1,4 @@
+using PrideZa.License.Abstractions;
 namespace PrideZa.License.Auth;
 
 /// <summary>
@@ -10,4 +11,9 @@ public interface IAuthenticationInformationProvider
     /// </summary>
     /// <returns>Instance of <see cref="AuthenticatedUserInformation"/>.</returns>
     AuthenticatedUserInformation GetAuthenticatedUserInformation();
+
+    /// <summary>
+    /// Reads the signed-in user when the licence client starts.
+    /// </summary>
+    void Initialize();
 }

@@ -1,3 +1,4 @@
+using PrideZa.License.Abstractions;
 namespace PrideZa.License.Auth;
 
 /// <summary>

@@ -1,0 +1,7 @@
+namespace PrideZa.Common.Tools
+{
+    public interface IUserInformationGetter
+    {
+        string GetWindowsUserName();
+    }
+}

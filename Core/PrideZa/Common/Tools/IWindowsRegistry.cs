@@ -1,0 +1,7 @@
+namespace PrideZa.Common.Tools
+{
+    public interface IWindowsRegistry
+    {
+        IWindowsRegistryKey CurrentUser { get; }
+    }
+}

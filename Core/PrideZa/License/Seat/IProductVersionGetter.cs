@@ -1,0 +1,7 @@
+namespace PrideZa.License.Seat
+{
+    public interface IProductVersionGetter
+    {
+        ProductMajorVersion GetProductMajorVersion();
+    }
+}
