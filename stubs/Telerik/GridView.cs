@@ -98,10 +98,14 @@ namespace Telerik.Windows.Controls.GridView
         }
     }
 
-    public class GridViewRow : DataGridRow
+    public abstract class GridViewRowItem : DataGridRow
     {
         /// <summary>The grid that holds this row.</summary>
-        public RadGridView GridViewDataControl => ItemsControl.ItemsControlFromItemContainer(this) as RadGridView;
+        public GridViewDataControl GridViewDataControl => ItemsControl.ItemsControlFromItemContainer(this) as GridViewDataControl;
+    }
+
+    public class GridViewRow : GridViewRowItem
+    {
     }
 
     public class GridViewSelectedCellsChangedEventArgs : EventArgs

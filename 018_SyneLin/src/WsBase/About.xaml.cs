@@ -2,7 +2,6 @@ using System.Management;
 using System.Windows;
 using PrideZa.Translation;
 using System.Windows.Controls.Primitives;
-using CI.MainAppResources;
 using PrideZa.Diagnostics;
 
 namespace SyneLin.WsBase

@@ -1,5 +1,4 @@
 using Prism.Events;
-using Prism.Regions.Behaviors;
 using System.Windows;
 using System.Windows.Controls;
 

@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using SyneLin.Controls.Helpers;
 
 namespace SyneLin.WsBase.Controls.Ws
 {
