@@ -12,7 +12,7 @@ using SyneLin.Connections.Model;
 using SyneLin.WsLibCssService;
 using Xunit;
 using ZalveVan.Tests.Part038;
-using ConnectionModel = ZalveVan.Tests.Part038.ConnectionModel;
+using JointModel = ZalveVan.Tests.Part038.JointModel;
 
 namespace ZalveVan.Tests.CheckCalculatorEN
 {
@@ -31,9 +31,9 @@ namespace ZalveVan.Tests.CheckCalculatorEN
         private static (ConnectorData Data, ConnectorLoadData Loads) BoltedJoint(double tension, double shear)
         {
             var grid = new Grid { Id = 1 };
-            grid.ConnectedParts.Add(new GridPart { Plate = new JointPlate { UniqueId = 1, Name = "EP", Thickness = 0.01, Material = ConnectionModel.Steel(), Geometry = new Region3D(ConnectionModel.Rectangle(-0.1, -0.1, 0.1, 0.1)) } });
-            grid.ConnectedParts.Add(new GridPart { Plate = new JointPlate { UniqueId = 2, Name = "FL", Thickness = 0.01, Material = ConnectionModel.Steel(), Geometry = new Region3D(ConnectionModel.Rectangle(-0.1, -0.1, 0.1, 0.1)) } });
-            grid.Fasteners.Add(ConnectionModel.Bolt(1, 0, 0));
+            grid.ConnectedParts.Add(new GridPart { Plate = new JointPlate { UniqueId = 1, Name = "EP", Thickness = 0.01, Material = JointModel.Steel(), Geometry = new Region3D(JointModel.Rectangle(-0.1, -0.1, 0.1, 0.1)) } });
+            grid.ConnectedParts.Add(new GridPart { Plate = new JointPlate { UniqueId = 2, Name = "FL", Thickness = 0.01, Material = JointModel.Steel(), Geometry = new Region3D(JointModel.Rectangle(-0.1, -0.1, 0.1, 0.1)) } });
+            grid.Fasteners.Add(JointModel.Bolt(1, 0, 0));
             var data = new ConnectorData { Grids = new[] { grid }, BoltsAndPreloadedBoltsGrids = new[] { grid }, BoltsLCS = { [1] = new Matrix44() } };
             var loads = new ConnectorLoadData { LoadCases = { [1] = "ULS" } };
             loads.BoltInternalForcesLoadCases[1] = new BoltInternalForces { BoltsForces = { [1] = Forces(tension, shear) } };
@@ -59,11 +59,11 @@ namespace ZalveVan.Tests.CheckCalculatorEN
             Assert.True(bolt.IsDetailingStatusOK);
 
             // Anchor M20 4.6 with hef = 0.2 m in the middle of a 1 m block of C25, 20 kN tension.
-            var block = new ConcreteBlock { UniqueId = 5, Depth = 0.6, Geometry = new Region3D(ConnectionModel.Rectangle(0, 0, 1, 1)) };
-            var basePlate = new JointPlate { UniqueId = 9, Name = "BP", Thickness = 0.02, Material = ConnectionModel.Steel(), Geometry = new Region3D(ConnectionModel.Rectangle(0.3, 0.3, 0.7, 0.7)) };
+            var block = new ConcreteBlock { UniqueId = 5, Depth = 0.6, Geometry = new Region3D(JointModel.Rectangle(0, 0, 1, 1)) };
+            var basePlate = new JointPlate { UniqueId = 9, Name = "BP", Thickness = 0.02, Material = JointModel.Steel(), Geometry = new Region3D(JointModel.Rectangle(0.3, 0.3, 0.7, 0.7)) };
             var grid = new Grid { Id = 2, ConcreteBlock = block, BasePlate = basePlate, AnchorTypeData = AnchorType.Bolt };
             grid.ConnectedParts.Add(new GridPart { Plate = basePlate });
-            grid.Fasteners.Add(ConnectionModel.Bolt(7, 0.5, 0.5, fub: 4e8, fyb: 2.4e8, length: 0.2));
+            grid.Fasteners.Add(JointModel.Bolt(7, 0.5, 0.5, fub: 4e8, fyb: 2.4e8, length: 0.2));
             var anchorData = new ConnectorData { AnchorGrids = new[] { grid }, BoltsLCS = { [7] = new Matrix44() } };
             var anchorLoads = new ConnectorLoadData { LoadCases = { [1] = "ULS" } };
             anchorLoads.BoltInternalForcesLoadCases[1] = new BoltInternalForces { BoltsForces = { [7] = Forces(20e3, 0) } };
@@ -83,10 +83,9 @@ namespace ZalveVan.Tests.CheckCalculatorEN
 
             // A fillet weld of S235 parts (beta_w = 0.8) with sigma_perp 100, tau_perp 50 and tau_par 80 MPa.
             var weld = new Weld { UniqueId = 3, Name = "W1", WeldType = WeldTypeCode.DoubleFillet, Size = 0.005, Material = new WeldMaterial { Name = "S235" }, Geometry = new WeldLine(new LineSegment3D(new CI.Geometry3D.Point3D(0, 0, 0), new CI.Geometry3D.Point3D(0.2, 0, 0))) };
-            weld.ConnectedParts.Add((IWeldable)boltData.Grids.First().ConnectedParts[0].Plate);
-            weld.ConnectedParts.Add((IWeldable)boltData.Grids.First().ConnectedParts[1].Plate);
+            weld.ConnectedParts = boltData.Grids.First().ConnectedParts.Select(p => (IWeldable)p.Plate).ToArray();
             var weldLoads = new WeldLoadData { LoadCases = { [1] = "ULS" } };
-            weldLoads.WeldResultValuesLoadCases[1] = new WeldResultValues { WeldStresses = { [3] = new WeldStressValuesElements { new WeldStressValuesElement { SigmaPerpendicular = 100e6, TauPerpendicular = 50e6, TauParallel = 80e6, Length = 0.2 } } } };
+            weldLoads.WeldResultValuesLoadCases[1] = new WeldResultValues { WeldStresses = { [3] = new WeldStressValuesElements { [0] = new WeldStressValuesElement { SigmaPerpendicular = 100e6, Tauy = 50e6, Taux = 80e6, ElementArea = 0.2 * 0.005 } } } };
             var weldResult = (WeldCheckResDataExt)checker.CheckWelds(new WeldStructData { ConnectionWelds = { [3] = weld } }, weldLoads, null)[3];
             Assert.Equal(Math.Sqrt(100 * 100 + 3 * (50 * 50 + 80 * 80)) / (360 / (0.8 * 1.25)), weldResult.UnityCheckWeld, 9);
             Assert.Equal(weldResult.UnityCheckWeld, weldResult.MaxUnityCheck, 9);
@@ -111,7 +110,7 @@ namespace ZalveVan.Tests.CheckCalculatorEN
         public WeldLinePlacemet Placement { get; set; }
         public WeldMaterial Material { get; set; }
         public IWeldGeometry Geometry { get; set; }
-        public IList<IWeldable> ConnectedParts { get; } = new List<IWeldable>();
+        public IWeldable[] ConnectedParts { get; set; }
     }
 
     internal class WeldLine : IWeldGeometry

@@ -37,10 +37,10 @@ namespace ZalveVan.Tests.Part038
         [Fact]
         public void BoltNearerToThePlateEdgeThanEnMinimumIsReported()
         {
-            var plate = new JointPlate { UniqueId = 1, Name = "EP1", Thickness = 0.01, Material = ConnectionModel.Steel(), Geometry = new Region3D(ConnectionModel.Rectangle(0, 0, 0.2, 0.2)) };
+            var plate = new JointPlate { UniqueId = 1, Name = "EP1", Thickness = 0.01, Material = JointModel.Steel(), Geometry = new Region3D(JointModel.Rectangle(0, 0, 0.2, 0.2)) };
             var grid = new Grid { Id = 1 };
             grid.ConnectedParts.Add(new GridPart { Plate = plate });
-            Connector nearEdge = ConnectionModel.Bolt(1, 0.02, 0.1), inside = ConnectionModel.Bolt(2, 0.1, 0.1);
+            Connector nearEdge = JointModel.Bolt(1, 0.02, 0.1), inside = JointModel.Bolt(2, 0.1, 0.1);
             grid.Fasteners.Add(nearEdge);
             grid.Fasteners.Add(inside);
             var data = new ConnectorData { Grids = new[] { grid }, BoltsAndPreloadedBoltsGrids = new[] { grid } };
@@ -59,10 +59,10 @@ namespace ZalveVan.Tests.Part038
         [Fact]
         public void ConeBreakoutAreaOfAnAnchorGroupNearAnEdgeIsCutByTheEdge()
         {
-            var block = new ConcreteBlock { UniqueId = 7, Depth = 0.6, Geometry = new Region3D(ConnectionModel.Rectangle(0, 0, 1, 1)) };
+            var block = new ConcreteBlock { UniqueId = 7, Depth = 0.6, Geometry = new Region3D(JointModel.Rectangle(0, 0, 1, 1)) };
             var grid = new Grid { Id = 3, ConcreteBlock = block, BasePlate = new JointPlate { UniqueId = 9, Thickness = 0.02 }, AnchorTypeData = SyneLin.Connections.Data.AnchorType.WasherPlateRectangular };
-            grid.Fasteners.Add(ConnectionModel.Bolt(11, 0.1, 0.45, length: 0.1));
-            grid.Fasteners.Add(ConnectionModel.Bolt(12, 0.1, 0.55, length: 0.1));
+            grid.Fasteners.Add(JointModel.Bolt(11, 0.1, 0.45, length: 0.1));
+            grid.Fasteners.Add(JointModel.Bolt(12, 0.1, 0.55, length: 0.1));
             var loads = new ConnectorLoadData { LoadCases = { [1] = "LC1" } };
             var forces = new BoltInternalForces();
             foreach (IConnector a in grid.Fasteners)
@@ -92,9 +92,9 @@ namespace ZalveVan.Tests.Part038
         public void EffectiveEmbedmentIsReducedNearThreeEdges()
         {
             // A 0.2 m wide block with one anchor in its corner strip: three edges nearer than 1.5 hef.
-            var block = new ConcreteBlock { UniqueId = 8, Depth = 0.6, Geometry = new Region3D(ConnectionModel.Rectangle(0, 0, 0.2, 1)) };
+            var block = new ConcreteBlock { UniqueId = 8, Depth = 0.6, Geometry = new Region3D(JointModel.Rectangle(0, 0, 0.2, 1)) };
             var grid = new Grid { Id = 4, ConcreteBlock = block, BasePlate = new JointPlate { UniqueId = 10 } };
-            grid.Fasteners.Add(ConnectionModel.Bolt(21, 0.1, 0.1, length: 0.2));
+            grid.Fasteners.Add(JointModel.Bolt(21, 0.1, 0.1, length: 0.2));
             var loads = new ConnectorLoadData { LoadCases = { [1] = "LC1" } };
             loads.BoltInternalForcesLoadCases[1] = new BoltInternalForces { BoltsForces = { [21] = new BoltInternalForcesShearPlanes(new IInternalForce[] { new InternalForce(1e4, 0, 0, 0, 0, 0) }) } };
 

@@ -1,12 +1,8 @@
 using CI.Analysis;
-using CI.Geometry;
 using CI.Geometry3D;
-using CI.ModelGeometry3D;
 using CI.StructModel.Libraries.Material;
 using SyneLin.Connections.Model;
-using SyneLin.Connections.Model.Bolt.HotDip;
 using SyneLin.ConnectionCalculator;
-using SyneLin.ConnectionCalculator.Calculators;
 using SyneLin.ConnectionCalculator.Helpers;
 using PrideZa.ConnectionBasicTypes;
 using PrideZa.ConnectionBasicTypes.Check.Anchors;

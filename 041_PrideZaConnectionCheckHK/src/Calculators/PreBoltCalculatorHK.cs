@@ -1,7 +1,5 @@
 using CI.Analysis;
-using CI.Geometry;
 using CI.Geometry3D;
-using CI.ModelGeometry3D;
 using CI.StructModel.Libraries.Material;
 using SyneLin.Connections.Model;
 using SyneLin.ConnectionCalculator;

@@ -704,6 +704,8 @@ namespace PrideZa.ConnectionBasicTypes
 
         public bool Anchor { get; set; }
 
+        public double BearingResistance { get; set; }
+
         public AnchorType AnchorType { get; set; }
 
         public double BoltMomentForce { get; set; }

@@ -158,6 +158,8 @@ namespace PrideZa.ConnectionBasicTypes
 
         public WeldingTypeSNIP WeldingTypeSNIP { get; set; }
 
+        public WeldCheckMethodHK WeldCheckMethodHK { get; set; }
+
         public double WeldLongitudinalForce { get; set; }
 
         public double WeldLongitudinalResistance { get; set; }

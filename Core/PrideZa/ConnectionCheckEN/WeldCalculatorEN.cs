@@ -38,8 +38,8 @@ namespace PrideZa.ConnectionCheckEN
             ctx.WeldType2 = weld.WeldType;
             ctx.MaterialName = weld.Material?.Name;
             ctx.Thickness = CalculatorUtil.GetWeldThickness(weld);
-            ctx.Length = weld.Geometry != null ? GeomOperation.GetLength(weld.Geometry.Line1) : elements.Sum(e => e.Length);
-            ctx.LengthElem = elements.Count > 0 ? elements.Max(e => e.Length) : 0.0;
+            ctx.Length = weld.Geometry != null ? GeomOperation.GetLength(weld.Geometry.Line1) : elements.Values.Sum(e => e.ElementArea) / ctx.Thickness;
+            ctx.LengthElem = elements.Count > 0 ? elements.Values.Max(e => e.ElementArea) / ctx.Thickness : 0.0;
             ctx.FuBaseMetal = CalculatorUtil.GetWeldBaseMetalUltimateStrength(weld);
             ctx.GammaM2 = steelSettings.Calculation.Analysis.CodeFactors.GammaM2;
             ctx.GammaM0 = steelSettings.Calculation.Analysis.CodeFactors.GammaM0;
@@ -52,9 +52,9 @@ namespace PrideZa.ConnectionCheckEN
             ctx.SigmaPerpendicularResistance = 0.9 * ctx.FuBaseMetal / ctx.GammaM2;
             ctx.UnityCheckWeld = 0.0;
             ctx.UnityCheckStress = 0.0;
-            foreach (WeldStressValuesElement e in elements)
+            foreach (WeldStressValuesElement e in elements.Values)
             {
-                double equivalent = Math.Sqrt(e.SigmaPerpendicular * e.SigmaPerpendicular + 3.0 * (e.TauPerpendicular * e.TauPerpendicular + e.TauParallel * e.TauParallel));
+                double equivalent = Math.Sqrt(e.SigmaPerpendicular * e.SigmaPerpendicular + 3.0 * (e.Tauy * e.Tauy + e.Taux * e.Taux));
                 double ucEquivalent = equivalent / ctx.EquivalentStressResistance;
                 double ucSigma = Math.Abs(e.SigmaPerpendicular) / ctx.SigmaPerpendicularResistance;
                 if (Math.Max(ucEquivalent, ucSigma) >= Math.Max(ctx.UnityCheckWeld, ctx.UnityCheckStress))
@@ -63,8 +63,8 @@ namespace PrideZa.ConnectionCheckEN
                     ctx.UnityCheckStress = ucSigma;
                     ctx.MaxEquivalentStress = equivalent;
                     ctx.SigmaPerpendicular = e.SigmaPerpendicular;
-                    ctx.Taux = e.TauPerpendicular;
-                    ctx.Tauy = e.TauParallel;
+                    ctx.Taux = e.Taux;
+                    ctx.Tauy = e.Tauy;
                 }
             }
 

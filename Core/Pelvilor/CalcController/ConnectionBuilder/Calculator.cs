@@ -155,7 +155,7 @@ namespace Pelvilor.CalcController.ConnectionBuilder
         /// <summary>The plate's two fillet welds by EN 1993-1-8 4.5.3.2, with the shear v along them and the normal stress n across (half on the throat's normal, half its shear).</summary>
         private static WeldCheckResDataExt CheckWeld(FinPlateData plate, Material plateMaterial, double v, double n, double height)
         {
-            var stresses = new WeldStressValuesElements { new WeldStressValuesElement { SigmaPerpendicular = n / Math.Sqrt(2), TauPerpendicular = n / Math.Sqrt(2), TauParallel = v, Length = height } };
+            var stresses = new WeldStressValuesElements { [0] = new WeldStressValuesElement { SigmaPerpendicular = n / Math.Sqrt(2), Tauy = n / Math.Sqrt(2), Taux = v, ElementArea = height * plate.PlateWeld.Size } };
             var result = new WeldCheckResDataExt();
             var calculator = new WeldCalculatorEN(result, Settings);
             calculator.Initialize(new JointWeld(plate, new JointPlate(1, plate.Name, plate.Thickness, plateMaterial)), stresses, new KeyValuePair<int, string>(1, "ULS"));
@@ -224,6 +224,7 @@ namespace Pelvilor.CalcController.ConnectionBuilder
             public IPoint3D PositionInGrid { get; } = new CI.Geometry3D.Point3D(0, 0, 0);
             public IConnector Clone() => this;
             public BoltHoleType GetSlottedHoleByPlateId(int plateId) => BoltHoleType.Standard;
+            public double GetMaxSlottedHoleSizeFactor() => 1.0;
         }
 
         /// <summary>The fin plate's double fillet weld, as the EN calculator reads it.</summary>
@@ -233,7 +234,7 @@ namespace Pelvilor.CalcController.ConnectionBuilder
             {
                 Name = plate.Name;
                 Size = plate.PlateWeld.Size;
-                ConnectedParts = new List<IWeldable> { part };
+                ConnectedParts = new IWeldable[] { part };
             }
 
             public int UniqueId => 1;
@@ -243,7 +244,7 @@ namespace Pelvilor.CalcController.ConnectionBuilder
             public WeldLinePlacemet Placement => WeldLinePlacemet.Centre;
             public WeldMaterial Material => null;
             public IWeldGeometry Geometry => null;
-            public IList<IWeldable> ConnectedParts { get; }
+            public IWeldable[] ConnectedParts { get; }
         }
 
         /// <summary>The largest resultant of the elastic bolt group: N and V shared equally, M by the polar moment.</summary>

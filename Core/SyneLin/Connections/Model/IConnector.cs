@@ -20,5 +20,8 @@ namespace SyneLin.Connections.Model
 
         /// <summary>The kind of the connector's hole in the plate.</summary>
         BoltHoleType GetSlottedHoleByPlateId(int plateId);
+
+        /// <summary>The length of the connector's longest slotted hole as a multiple of its round hole (1 with no slot).</summary>
+        double GetMaxSlottedHoleSizeFactor();
     }
 }

@@ -21,6 +21,6 @@ namespace SyneLin.Connections.Model
 
         IWeldGeometry Geometry { get; }
 
-        System.Collections.Generic.IList<IWeldable> ConnectedParts { get; }
+        IWeldable[] ConnectedParts { get; }
     }
 }

@@ -9,7 +9,20 @@ namespace PrideZa.ConnectionBasicTypes.SharedSettings.Models
 
         public class CalculationSettings
         {
+            public AnalysisSettings Analysis { get; set; } = new AnalysisSettings();
+
             public ChecksSettings Checks { get; set; } = new ChecksSettings();
+        }
+
+        public class AnalysisSettings
+        {
+            public AnalysisGeneralSettings AnalysisGeneral { get; set; } = new AnalysisGeneralSettings();
+        }
+
+        public class AnalysisGeneralSettings
+        {
+            /// <summary>How fillet welds are checked.</summary>
+            public PrideZa.ConnectionBasicTypes.Data.WeldCheckMethodHK FilletWeldCheck { get; set; } = PrideZa.ConnectionBasicTypes.Data.WeldCheckMethodHK.FilletWeldCheck;
         }
 
         /// <summary>Detailing limits.</summary>

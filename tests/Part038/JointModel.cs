@@ -10,7 +10,7 @@ using Point3D = CI.Geometry3D.Point3D;
 namespace ZalveVan.Tests.Part038
 {
     /// <summary>A small joint model for the connection checks' tests: plates, grids, anchors and a concrete block.</summary>
-    internal static class ConnectionModel
+    internal static class JointModel
     {
         public static IPolyLine3D Rectangle(double x0, double y0, double x1, double y1, double z = 0.0)
         {
@@ -54,6 +54,7 @@ namespace ZalveVan.Tests.Part038
         public BoltHoleType HoleType { get; set; }
         public IConnector Clone() => (IConnector)MemberwiseClone();
         public BoltHoleType GetSlottedHoleByPlateId(int plateId) => HoleType;
+        public double GetMaxSlottedHoleSizeFactor() => 1.0;
     }
 
     internal class JointPlate : IOpenPlate, IPlate
