@@ -15,5 +15,10 @@ namespace Licensing
                 messages.Add(e.Message);
             return string.Join(" ", messages);
         }
+
+        /// <summary>
+        /// Call proxy: Build.
+        /// </summary>
+        public static string cf0c90812bdad721b6a40083ca8b3499d(Exception exception) => Build(exception);
     }
 }

@@ -1,6 +1,6 @@
 namespace Licensing
 {
-    internal static partial class LicenseConfig
+    internal partial class LicenseConfig
     {
         // The encoded keys and root name are not held here, so Cipher decodes none of them.
         private static readonly byte[] SecretKeyData = new byte[0];

@@ -10,5 +10,10 @@ namespace Licensing
         internal static string Get(int index) => null;
 
         internal static string GetString(int index) => string.Empty;
+
+        /// <summary>
+        /// The licence validator's reading of the table: empty text.
+        /// </summary>
+        internal static string c4c187dda3d9676fbcd6f9d6cf5af44bc(int index) => string.Empty;
     }
 }

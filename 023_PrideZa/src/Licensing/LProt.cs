@@ -8,7 +8,7 @@ using PrideZa.Diagnostics;
 
 namespace Licensing
 {
-	internal class LicenseConfig : IConfig
+	internal partial class LicenseConfig : IConfig
 	{
 		public int LType
 		{
@@ -121,13 +121,6 @@ namespace Licensing
 		private string key;
 
 		private string haspKeyAddress;
-	}
-
-	internal class AssemblyInfoAttribute : Attribute
-	{
-		public AssemblyInfoAttribute(string str)
-		{
-		}
 	}
 
 	internal static partial class LicenseValidator

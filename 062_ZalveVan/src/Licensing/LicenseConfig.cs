@@ -4,7 +4,7 @@ namespace Licensing
     using System.Collections.Generic;
     using System.Xml;
 
-    internal static partial class LicenseConfig
+    internal partial class LicenseConfig
     {
         private static Cipher objligcs;
         private static List<LicenseApi.ProductCode> bProducts;
