@@ -208,6 +208,7 @@ namespace Pelvilor.Purlins.ViewModels
             // The country code goes through SetCountryCode rather than a field assignment, and
             // GetModel reads it back through GetCountryCode, so both directions share that logic.
             SetCountryCode(model.CountryCode);
+            profilesLayoutBinder.CopyFirstToSecond();
 
             // One refresh after all fields are set, so the screen never sees a half-loaded project
             // and bindings re-read every property at once.

@@ -122,6 +122,7 @@ namespace Pelvilor.Purlins.ViewModels
         /// </summary>
         private bool[] previousStruts = { false, false, false, false, false };
         private ProfilesLayoutModel profilesLayout = new ProfilesLayoutModel();
+        private readonly PropertyBinder profilesLayoutBinder;
 
         private double loadWidth2 = -1;
 
@@ -159,6 +160,8 @@ namespace Pelvilor.Purlins.ViewModels
             Progress = new ProgressViewModel();
             RegisterPropertyErrorMessage();
             AcceptChanges();
+            // The profiles layout shows the overlaps of the screen's bay length and system.
+            profilesLayoutBinder = new PropertyBinder(this, (object)ProfilesLayout).Bind("BayLength", "BayLength").Bind("System", "TalvedexSystem");
             // Subscribed after AcceptChanges, so change notifications raised earlier in
             // construction never reach OnSourcePropertyChanged2.
             PropertyChanged += OnSourcePropertyChanged2;
