@@ -33,7 +33,7 @@ namespace SyneLin.MprlManager {
 		/// </summary>
 		public IMprlElement GetMprlElement(string elementName, Guid mprlTableId, IMprlFilter filter=null, string[] nameConversionTable=null) {
 			var header= GetMprlElementHeader(elementName, mprlTableId, filter, nameConversionTable);
-			return header==null ? null : StorageFactory.Instance.GetStorage(TypeOfMprlStorage, null, null).GetMprlElement(header);
+			return header==null ? null : StorageFactory.Instance.GetStorage(TypeOfMprlStorage, null, null).GetElement(header);
 		}
 
 		public IMprlElementHeader GetMprlElementHeader(string elementName, Guid mprlTableId, IMprlFilter filter= null, string[] nameConversionTable=null) {
@@ -44,21 +44,21 @@ namespace SyneLin.MprlManager {
 			var storage = StorageFactory.Instance.GetStorage(TypeOfMprlStorage, null, null);
 			if(!Guid.Equals(mprlTableId,Guid.Empty)) {
 				// find in table
-				var resultList = storage.GetMprlInTable(mprlTableId);
+				var resultList = storage.GetTable(mprlTableId);
 				if(resultList==null) {
 					return null;
 				}
-				return resultList.FirstOrDefault(a => String.Equals(a.Ident,elementName));
+				return resultList.FirstOrDefault(a => String.Equals(a.Name,elementName));
 			}
-			return storage.GetMprlElementHeaderByFilter(filter,elementName,nameConversionTable);
+			return storage.SearchElement(filter,elementName,nameConversionTable);
 		}
 
 		public System.Collections.Generic.IList<IMprlElementHeader> GetMprlElementsFromTable(Guid uniqueTableId) {
-			return StorageFactory.Instance.GetStorage(TypeOfMprlStorage, null, null).GetMprlInTable(uniqueTableId);
+			return StorageFactory.Instance.GetStorage(TypeOfMprlStorage, null, null).GetTable(uniqueTableId);
 		}
 
 		public IMprlElement GetMprlElement(IMprlElementHeader header) {
-			return StorageFactory.Instance.GetStorage(TypeOfMprlStorage, null, null).GetMprlElement(header);
+			return StorageFactory.Instance.GetStorage(TypeOfMprlStorage, null, null).GetElement(header);
 		}
 
 		/// <summary>

@@ -27,11 +27,11 @@ namespace SyneLin.MprlManager {
 		public static List<(string name, string id, string ident, string crossText)> GetAllMaterialsInNamedStructure(CI.CountryCode countryCode) {
 			var results = new List<(string name, string id, string ident, string crossText)>();
 			
-			results.AddRange(GetMaterials(MaterialType.Mat,countryCode));
-			results.AddRange(GetMaterials(MaterialType.MatSys,countryCode));
-			results.AddRange(GetMaterials(MaterialType.Mat2003,countryCode));
-			results.AddRange(GetMaterials(MaterialType.MatOld,countryCode));
-			results.AddRange(GetMaterials(MaterialType.MatStahl,countryCode));
+			results.AddRange(GetMaterials(MaterialType.Steel,countryCode));
+			results.AddRange(GetMaterials(MaterialType.Concrete,countryCode));
+			results.AddRange(GetMaterials(MaterialType.Reinforcement,countryCode));
+			results.AddRange(GetMaterials(MaterialType.Welding,countryCode));
+			results.AddRange(GetMaterials(MaterialType.Bolt,countryCode));
 
 			return results;
 		}
@@ -39,15 +39,15 @@ namespace SyneLin.MprlManager {
 		public static List<(string name, string id, string ident, string group)> GetMaterials(MaterialType materialType, CI.CountryCode ciCountryCode) {
 			var storage = StorageFactory.Instance.GetStorage(StorageType.Memory, null, null);
 			var filter = new MprlFilter();
-			filter.MprlTypeFilter = TableContainerType.MaterialTables;
-			filter.MaterialTypeFilter = materialType;
+			filter.ContainerType = TableContainerType.MaterialTables;
+			filter.MaterialFilter = materialType;
 			filter.CountryCodeFilter = ciCountryCode;
-			var tables = storage.GetMprlElementsIdList(filter);
+			var tables = storage.GetDatabaseTree(filter);
 
 			var resultList = new List<(string name, string id, string ident, string group)>();
 			foreach(var entry in tables) {
-				foreach(var mat in storage.GetMprlInTable(entry.UniqueId)) {
-					resultList.Add((mat.Ident, materialType.ToString(), mat.MatName.ToString(), entry.UniqueId.ToString()));
+				foreach(var mat in storage.GetTable(entry.TableUniqueID)) {
+					resultList.Add((mat.Name, materialType.ToString(), mat.Name, entry.TableUniqueID.ToString()));
 				}
 			}
 
@@ -72,15 +72,15 @@ namespace SyneLin.MprlManager {
 		public static List<(string name, string crossText, string id, string ident, string italianCode)> GetCrossections(CI.CountryCode ciCountryCode) {
 			var storage = StorageFactory.Instance.GetStorage(StorageType.Memory, null, null);
 			var filter = new MprlFilter();
-			filter.MprlTypeFilter = TableContainerType.CrosssectionTables;
+			filter.ContainerType = TableContainerType.CrosssectionTables;
 			filter.CrosssectionFilter = CssType.AllBuildingWithIntl;
 			filter.CountryCodeFilter = ciCountryCode;
-			var tables = storage.GetMprlElementsIdList(filter);
+			var tables = storage.GetDatabaseTree(filter);
 
 			var resultList = new List<(string name, string crossText, string id, string ident, string italianCode)>();
 			foreach(var entry in tables) {
-				foreach(var mat in storage.GetMprlInTable(entry.UniqueId)) {
-					resultList.Add((mat.Ident, mat.MatName.ToString(), entry.UniqueId.ToString(), entry.CrossText, entry.CrossItalian.ToString()));
+				foreach(var mat in storage.GetTable(entry.TableUniqueID)) {
+					resultList.Add((mat.Name, mat.Name, entry.TableUniqueID.ToString(), entry.TableName, entry.GroupName));
 				}
 			}
 

@@ -13,6 +13,7 @@ namespace CI
     EN = ECEN,
     gbEN = ECEN,
     CorrespondingEuropean = ECEN,
+    EC8 = ECEN,
     SIA = 2,
     Singapore = SIA,
     GFRP = 3,

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Pelvilor.CalcController.ConnectionBuilder;
 using Pelvilor.DataModel;
+using CountryCode = Pelvilor.DataModel.CountryCode;
 using Pelvilor.DataModel.MezzanineFloors;
 using Pelvilor.DataModel.Profiles;
 using SyneLin.Connections.Data;

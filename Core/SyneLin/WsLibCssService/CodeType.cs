@@ -15,6 +15,7 @@ namespace SyneLin.WsLibCssService
         IND = 6,
         HK = 7,
         EN2023 = 8,
+        EC8 = 9,
         IS = IND,
         CodeType_IS = IND,
         HK_10137 = HK,

@@ -1,5 +1,6 @@
 using System;
 using Pelvilor.DataModel;
+using CountryCode = Pelvilor.DataModel.CountryCode;
 using Pelvilor.DataModel.Profiles;
 using SyneLin.Connections.Data;
 using SyneLin.ConnectionService.Model;

@@ -7,7 +7,7 @@ namespace SyneLin.MprlModel.StorageManager
 {
   /// <summary>
   /// Opens the library's stores, each kind and file once: a manufacturer's catalogues from their JSON
-  /// folder, every other kind from its XML file (an in-memory store has none). The Perst kind, a
+  /// folder, every other kind from its XML file (one without a file starts empty). The Perst kind, a
   /// database engine that no registry serves, reads the built-in library's XML file as the built-in
   /// kind does.
   /// </summary>

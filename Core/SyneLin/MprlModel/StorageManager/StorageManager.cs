@@ -9,7 +9,8 @@ namespace SyneLin.MprlModel.StorageManager
 {
   /// <summary>
   /// Gives the library's stores together and where each kind is kept: the built-in library beside the
-  /// program, the user's tables and the manufacturers' catalogues in the user's local application data.
+  /// program (the in-memory kind reads it too), the user's tables and the manufacturers' catalogues in
+  /// the user's local application data.
   /// </summary>
   public class StorageManager
   {
@@ -22,6 +23,7 @@ namespace SyneLin.MprlModel.StorageManager
       {
         case StorageType.BuiltinFile:
         case StorageType.Perst:
+        case StorageType.Memory:
           return Path.Combine(AppContext.BaseDirectory, "MPRLData.xml");
         case StorageType.XamlUserTable:
         case StorageType.UserMprlDbJson:

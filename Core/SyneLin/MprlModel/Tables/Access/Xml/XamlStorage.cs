@@ -25,7 +25,7 @@ namespace SyneLin.MprlModel.Tables.Access.Xml
   /// </summary>
   public class XamlStorage : IStorage
   {
-    private const string TypeAttribute = "Type";
+    private const string TypeAttribute = "_type";
 
     public XamlStorage(StorageType storageType, string path)
     {

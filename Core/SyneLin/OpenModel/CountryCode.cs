@@ -1,0 +1,21 @@
+namespace SyneLin.OpenModel
+{
+  /// <summary>
+  /// The design code of an open model; each name is also a name of CI.CountryCode (EC8, the seismic
+  /// Eurocode, goes with the European code).
+  /// </summary>
+  public enum CountryCode
+  {
+    None = 0,
+    ECEN,
+    SIA,
+    ACI,
+    CAN,
+    AUS,
+    RUS,
+    CHN,
+    IND,
+    HKG,
+    EC8,
+  }
+}
