@@ -12,12 +12,12 @@ namespace PrideZa.License.Seat
     /// The seat kept by the seat token keeper: the one stored and trusted, else one reserved now for
     /// the features the licence configuration asks for.
     /// </summary>
-    public class SeatStatusProvider : ISeatStatusProvider
+    internal class SeatStatusProvider : ISeatStatusProvider
     {
         private readonly SeatTokenKeeper seatTokenKeeper;
         private readonly IConfigurationStorage configurationStorage;
 
-        internal SeatStatusProvider(SeatTokenKeeper seatTokenKeeper, IConfigurationStorage configurationStorage)
+        public SeatStatusProvider(SeatTokenKeeper seatTokenKeeper, IConfigurationStorage configurationStorage)
         {
             this.seatTokenKeeper = seatTokenKeeper;
             this.configurationStorage = configurationStorage;
