@@ -5,14 +5,13 @@ namespace SyneLin.WsLib
     using System.Windows.Controls;
     using System.Windows.Media.Imaging;
 
-    using CI.BasicTypes;
     using CI.SceneDrw2D;
     using PrideZa.Common;
     using SyneLin.Common;
     using CI.ControlLibraryWpf;
     using SyneLin.Controls.PropertyGrid;
     using SyneLin.Controls;
-    using CI.ServicesCommon;
+    using GALVENO.UI.Common;
 
     /// <summary>
     /// Property grid item whose combo lists the definition's enum records, drawn with the supplied

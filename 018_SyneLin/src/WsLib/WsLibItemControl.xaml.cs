@@ -3,7 +3,6 @@ namespace SyneLin.WsLib
 	using System.Collections.Generic;
 	using System.Windows;
 	using System.Windows.Controls;
-	using CI.BasicTypes;
     using CI.SceneDrw2D;
     using PrideZa.Common;
     using SyneLin.Common;

@@ -4,7 +4,6 @@ namespace SyneLin.WsLib
     using System.Windows;
     using System.Windows.Controls;
 
-    using CI.BasicTypes;
     using SyneLin.Controls;
     using PrideZa.Common;
     using SyneLin.Common;

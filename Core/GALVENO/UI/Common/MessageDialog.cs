@@ -11,5 +11,22 @@ namespace GALVENO.UI.Common
     {
       MessageBox.Show(message, string.Empty, MessageBoxButton.OK, MessageBoxImage.Error);
     }
+
+    /// <summary>
+    /// Shows the message on the user interface's thread, from any thread.
+    /// </summary>
+    public static void MessageTreadSafe(string title, string message, MessageDesign design)
+    {
+      var image = design == MessageDesign.ERROR ? MessageBoxImage.Error : design == MessageDesign.WARNING ? MessageBoxImage.Warning : MessageBoxImage.Information;
+      var dispatcher = Application.Current?.Dispatcher;
+      if (dispatcher != null && !dispatcher.CheckAccess())
+      {
+        dispatcher.Invoke(() => MessageBox.Show(message, title, MessageBoxButton.OK, image));
+      }
+      else
+      {
+        MessageBox.Show(message, title, MessageBoxButton.OK, image);
+      }
+    }
   }
 }
