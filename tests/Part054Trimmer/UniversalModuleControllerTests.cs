@@ -84,14 +84,14 @@ namespace ZalveVan.Tests.Part054Trimmer
 
             // The member is checked with one profile of the chosen (C) catalogue.
             Assert.Contains(results.LevelResults.Single().BeamChecks.Single().ProfileResult.Single().Name, ProfilesC.GetInstance(CountryCode.Cz).Keys);
-            // 5.5 per metre over 4 m: M = qL^2/8 = 11, R = qL/2 = 11.
+            // 5.5 kg per metre, 55 N/m, over 4 m: M = qL^2/8 = 110, R = qL/2 = 110.
             var selfWeight = calculation.ResultsSWOnMember[1][Profile].LoadCaseCombiResults[0];
-            Assert.Equal(11, selfWeight.Results.Max(s => Math.Abs(s.My)), 6);
-            Assert.Equal(11, selfWeight.Rz1, 6);
-            Assert.Equal(11, selfWeight.Rz2, 6);
+            Assert.Equal(110, selfWeight.Results.Max(s => Math.Abs(s.My)), 6);
+            Assert.Equal(110, selfWeight.Rz1, 6);
+            Assert.Equal(110, selfWeight.Rz2, 6);
             // The export's per-member results carry the profile's weight under the self-weight case.
-            var exported = UniversalModuleController.GetAllResultsForLoadcases(calculation.Data, calculation.Data.Geometry.Members[0], calculation.PointsOnMember, 5.5);
-            Assert.Equal(11, exported.LoadCaseCombiResults.Single(r => r.TypeOfLoadCase == TypeOfLoadCase.SW).Rz1, 6);
+            var exported = UniversalModuleController.GetAllResultsForLoadcases(calculation.Data, calculation.Data.Geometry.Members[0], calculation.PointsOnMember, 55);
+            Assert.Equal(110, exported.LoadCaseCombiResults.Single(r => r.TypeOfLoadCase == TypeOfLoadCase.SW).Rz1, 6);
         }
 
         /// <summary>

@@ -174,7 +174,7 @@ namespace Pelvilor.CalcController.Universal
                 }
                 else
                 {
-                    dictQt1[TypeOfLoadCase.Q_2a] = profileChars[ProfileChar.Weight];
+                    dictQt1[TypeOfLoadCase.Q_2a] = profileChars[ProfileChar.Weight] * 10;
                 }
             }
 

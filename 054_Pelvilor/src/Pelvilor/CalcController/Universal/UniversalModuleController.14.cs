@@ -73,33 +73,34 @@ namespace Pelvilor.CalcController.Universal
             var typeOfProfiles = data.ProfileType;
 
             // Weights are collected for every profile family of the country regardless of the
-            // chosen types; Dictionary.Add throws if the passed dictionary already holds a key or
+            // chosen types, as the line loads of the members' own weight: the catalogue's mass per
+            // metre (kg/m) times 10 (N/m), as the facade and the checks take it; Dictionary.Add throws if the passed dictionary already holds a key or
             // two families share one.
             var profilesZ = ProfilesZ.GetInstance(data.CountryCode);
             foreach (var item in profilesZ)
             {
-                double argument = item.Value[ProfileChar.Weight];
+                double argument = item.Value[ProfileChar.Weight] * 10;
                 profileWeight.Add(item.Key, argument);
             }
 
             var profilesC = ProfilesC.GetInstance(data.CountryCode);
             foreach (var item in profilesC)
             {
-                double argument = item.Value[ProfileChar.Weight];
+                double argument = item.Value[ProfileChar.Weight] * 10;
                 profileWeight.Add(item.Key, argument);
             }
 
             var profilesCp = ProfilesCp.GetInstance(data.CountryCode);
             foreach (var item in profilesCp)
             {
-                double argument = item.Value[ProfileChar.Weight];
+                double argument = item.Value[ProfileChar.Weight] * 10;
                 profileWeight.Add(item.Key, argument);
             }
 
             var profilesM = ProfilesM.GetInstance(data.CountryCode);
             foreach (var item in profilesM)
             {
-                double argument = item.Value[ProfileChar.Weight];
+                double argument = item.Value[ProfileChar.Weight] * 10;
                 profileWeight.Add(item.Key, argument);
             }
 
@@ -112,14 +113,14 @@ namespace Pelvilor.CalcController.Universal
                 profilesF = ProfilesF.GetInstance(data.CountryCode);
                 foreach (var item in profilesF)
                 {
-                    double argument = item.Value[ProfileChar.Weight];
+                    double argument = item.Value[ProfileChar.Weight] * 10;
                     profileWeight.Add(item.Key, argument);
                 }
 
                 profilesFU = ProfilesFU.GetInstance(data.CountryCode);
                 foreach (var item in profilesFU)
                 {
-                    double argument = item.Value[ProfileChar.Weight];
+                    double argument = item.Value[ProfileChar.Weight] * 10;
                     profileWeight.Add(item.Key, argument);
                 }
             }
