@@ -4,9 +4,6 @@ using System;
 using System.Text;
 using System.Runtime.InteropServices;
 using SyneLin.Connections.Services;
-using SyneLin.OpenModel.Geometry3D;
-using SyneLin.OpenModel.Connection;
-using SyneLin.Connections.Geometry;
 
 
 

@@ -69,13 +69,13 @@ namespace SyneLin.Connections.PDesign
         {
           if (preDesignType == PreDesignType.Predesign)
           {
-            solidData = GetPredesign(commandData.GetSet(), pDInput);
+            solidData = CalculatePreDesignEquations(commandData.CommandData, pDInput);
           }
           else
           {
             // The working-point check runs first so that predesign works on its output.
-            solidData = GetWorkingPointCheck(commandData.GetSet(), pDInput);
-            solidData = GetPredesign(solidData, pDInput);
+            solidData = CalculateInitDesignEquations(commandData.CommandData, pDInput);
+            solidData = CalculatePreDesignEquations(solidData, pDInput);
           }
         }
         catch (Exception)

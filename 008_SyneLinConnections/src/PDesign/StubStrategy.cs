@@ -1,16 +1,8 @@
 using CI.ApplicationSettings.PreDesign;
-using CI.StructuralElements;
 using SyneLin.Connections.Data;
 using SyneLin.OpenModel;
-using SyneLin.OpenModel.Annotation;
-using SyneLin.OpenModel.Connection;
 using SyneLin.OpenModel.CrossSection;
-using SyneLin.OpenModel.Geometry2D;
-using SyneLin.OpenModel.Geometry3D;
-using SyneLin.OpenModel.Loading;
 using SyneLin.OpenModel.Material;
-using SyneLin.OpenModel.Result;
-using PrideZa.ConDesignProposer.Common;
 using PrideZa.ConnectionBasicTypes;
 using PrideZa.Diagnostics;
 using System;
@@ -74,7 +66,7 @@ namespace SyneLin.Connections.PDesign
         public SyneLin.Connections.Data.IConnectionCmdData GetCmdData(IPDInput pDInput, PreDesignType preDesignType)
         {
             // Stored on the instance, so each call replaces the previous input.
-            this.beamSegmentData = pDInput.GetConnectionInput() as IBeamSegmentStubParam;
+            this.beamSegmentData = pDInput.ConnectionInput as IBeamSegmentStubParam;
 
             if (this.beamSegmentData == null)
             {

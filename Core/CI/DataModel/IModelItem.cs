@@ -16,5 +16,13 @@ namespace CI.DataModel
     /// in no container).
     /// </summary>
     Guid ContainerID => Guid.Empty;
+
+    /// <summary>
+    /// Tells the item's container that the item changed (items whose container keeps no record of
+    /// changes do nothing).
+    /// </summary>
+    void Modify()
+    {
+    }
   }
 }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using SyneLin.Connections;
 
 namespace SyneLin.Connections.Model
 {
@@ -10,5 +11,10 @@ namespace SyneLin.Connections.Model
     IDictionary<int, IConnectedBeam> Beams { get; }
 
     IDictionary<int, IPlate> Plates { get; }
+
+    /// <summary>
+    /// The member an operation's solid belongs to; an error when the connection does not hold it.
+    /// </summary>
+    IConnectedBeam GetPrimaryBeam(IScriptExecutionContext context, ISolidParam solidParam);
   }
 }

@@ -1,0 +1,13 @@
+namespace CI.ApplicationSettings.PreDesign
+{
+  /// <summary>
+  /// The input of a design strategy: the operation's parameters it designs.
+  /// </summary>
+  public interface IPDInput
+  {
+    object ConnectionInput { get; }
+
+    /// <summary>The operation's parameters, made when the connection has none yet.</summary>
+    object FindOrCreateParameters();
+  }
+}

@@ -1,0 +1,9 @@
+namespace SyneLin.Connections.Data
+{
+  /// <summary>
+  /// The data of a member's stub operation.
+  /// </summary>
+  public class BeamSegmentStubData : IConnectionCmdData
+  {
+  }
+}

@@ -1,0 +1,10 @@
+namespace SyneLin.Connections.Services
+{
+  /// <summary>
+  /// The messages of the connection operations' errors.
+  /// </summary>
+  public enum ErrorMessages
+  {
+    FunctionAparamNotOfTheTypeError
+  }
+}
