@@ -38,5 +38,10 @@ namespace Pelvilor.SideRails.Views
         panelFireExport.Children.Add(sp);
       }
     }
+
+    /// <summary>
+    /// Runs the view model's ModuleView_Loaded, which reads an opened item's saved results once.
+    /// </summary>
+    private void MemberModuleView_Loaded(object sender, RoutedEventArgs e) => ((MemberModuleViewModel)DataContext).ModuleView_Loaded.Execute(null);
   }
 }

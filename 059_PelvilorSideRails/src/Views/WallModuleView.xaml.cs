@@ -21,5 +21,10 @@ namespace Pelvilor.SideRails.Views
         normalForceRow.IsVisible = true;
       }
     }
+
+    /// <summary>
+    /// Runs the view model's ModuleView_Loaded, which reads an opened item's saved results once.
+    /// </summary>
+    private void WallModuleView_Loaded(object sender, System.Windows.RoutedEventArgs e) => ((WallModuleViewModel)DataContext).ModuleView_Loaded.Execute(null);
   }
 }
