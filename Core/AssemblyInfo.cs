@@ -1,3 +1,4 @@
 using System.Runtime.CompilerServices;
 
 [assembly: InternalsVisibleTo("ZalveVan.Tests")]
+[assembly: InternalsVisibleTo("SignIn")]
