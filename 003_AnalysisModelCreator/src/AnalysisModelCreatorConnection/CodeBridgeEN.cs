@@ -6,7 +6,7 @@ using SyneLin.ConnectionCalculator.Helpers;
 using SyneLin.Connections.Model;
 using MathNet.Numerics;
 using System;
-using ConnectorProperties = PrideZa.ConnectionBasicTypes.Connector.ConnectorProperties;
+using ConnectorProperties = SyneLin.Connections.Model.ConnectorProperties;
 using PrideZa.ConnectionBasicTypes.SharedSettings.Models;
 using AnalysisModel;
 

@@ -5,7 +5,7 @@ using CI.StructModel.Libraries.Material;
 using CI.StructModel.Libraries.Material.ECEN;
 using MathNet.Numerics;
 using System;
-using ConnectorProperties = PrideZa.ConnectionBasicTypes.Connector.ConnectorProperties;
+using ConnectorProperties = SyneLin.Connections.Model.ConnectorProperties;
 using PrideZa.ConnectionBasicTypes.SharedSettings.Models;
 using AnalysisModel;
 using PrideZa.AppErrorHandler;

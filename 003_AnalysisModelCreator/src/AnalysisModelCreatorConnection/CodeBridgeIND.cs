@@ -1,5 +1,4 @@
 using System;
-using inc.CAMap.StructModel.Shared.CodeBridge;
 using SyneLin.ConnectionCalculator;
 using SyneLin.Connections.Model;
 using MathNet.Numerics;
