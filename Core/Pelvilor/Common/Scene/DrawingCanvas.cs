@@ -31,10 +31,16 @@ namespace Pelvilor.Common.Scene
 
         public Canvas Canvas { get; }
 
+        /// <summary>
+        /// A dependency property, so that a view binds the scene its view model holds.
+        /// </summary>
+        public static readonly DependencyProperty Scene2DProperty = DependencyProperty.Register(nameof(Scene2D), typeof(IScene2D), typeof(DrawingCanvas),
+            new PropertyMetadata(null, (d, e) => { var canvas = (DrawingCanvas)d; canvas.scene2D = (IScene2D)e.NewValue; canvas.Redraw(); }));
+
         public IScene2D Scene2D
         {
             get => scene2D;
-            set { scene2D = value; Redraw(); }
+            set => SetValue(Scene2DProperty, value);
         }
 
         /// <summary>
