@@ -1,3 +1,4 @@
+using System;
 using PrideZa.UserMprl.Data;
 using PrideZa.UserMprl.Infrastructure;
 

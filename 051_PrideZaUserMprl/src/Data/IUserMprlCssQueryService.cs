@@ -1,3 +1,6 @@
+using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
 using PrideZa.UserMprl.Infrastructure.Entities;
 
 namespace PrideZa.UserMprl.Data

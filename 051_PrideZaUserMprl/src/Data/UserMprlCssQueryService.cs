@@ -1,3 +1,7 @@
+using System.Linq;
+using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
 using PrideZa.UserMprl.Infrastructure;
 using PrideZa.UserMprl.Infrastructure.Entities;
 using Microsoft.EntityFrameworkCore;

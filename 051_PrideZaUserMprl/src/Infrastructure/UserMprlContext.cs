@@ -1,3 +1,5 @@
+using System;
+using System.Linq;
 #nullable enable
 
 using PrideZa.UserMprl.Infrastructure.Config;

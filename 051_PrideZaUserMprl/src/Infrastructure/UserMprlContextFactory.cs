@@ -1,3 +1,5 @@
+using System.IO;
+using System.Threading.Tasks;
 using PrideZa.UserMprl.Infrastructure.ManualVersionMigrations;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Design;
