@@ -44,6 +44,9 @@ namespace ZalveVan.Tests.Part055
             Assert.DoesNotContain("CO1", html);
             Assert.Contains("1.00·SW + 1.50·SN1", html);
             Assert.Contains("450 m", html);
+            // Each table the chapter opens is closed.
+            Assert.Equal(2, html.Split("<table").Length - 1);
+            Assert.Equal(2, html.Split("</table>").Length - 1);
         }
 
         [Fact]
@@ -59,6 +62,7 @@ namespace ZalveVan.Tests.Part055
             Assert.Contains("Z200", html);
             Assert.Contains("5.40", html);
             Assert.Contains("19.00", html);
+            Assert.Equal(html.Split("<table").Length, html.Split("</table>").Length);
         }
 
         [Fact]

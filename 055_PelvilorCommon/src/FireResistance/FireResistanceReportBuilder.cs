@@ -254,9 +254,9 @@ namespace Pelvilor.Common.FireResistance
             if (profile.FireResistance.FireResistanceMethod == FireResistanceMethod.CriticalTemperature)
             {
                 var pResult = profile.FireResistance.ProfileResult;
-                // The largest of the download (D) and uplift (U) checks C1, C2, C3 and C5 is taken
-                // as the reported μ0.
-                second2.Add((GetString("FR_MaxRatio_CriticalTemperature") + " μ<sub>0</sub>", false, 0, ToString(MathHelper.Max(new[] { pResult.C1D, pResult.C2D, pResult.C3D, pResult.C5D, pResult.C1U, pResult.C2U, pResult.C3U, pResult.C5U }), "F3")));
+                // The largest of the download (D) and uplift (U) checks C1, C2, C5, C6 and C7, the
+                // ratios the fire check (ProfileFireCalculation) takes, is the reported μ0.
+                second2.Add((GetString("FR_MaxRatio_CriticalTemperature") + " μ<sub>0</sub>", false, 0, ToString(MathHelper.Max(new[] { pResult.C1D, pResult.C2D, pResult.C5D, pResult.C6D, pResult.C7D, pResult.C1U, pResult.C2U, pResult.C5U, pResult.C6U, pResult.C7U }), "F3")));
             }
             else
             {

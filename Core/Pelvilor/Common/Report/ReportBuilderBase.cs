@@ -247,7 +247,6 @@ namespace Pelvilor.Common.Report
                 sb.AppendFormat(Culture, "<p>{0}: {1:0} m</p>", GetString("COMBI_Altitude"), report.Altitude);
             }
 
-            sb.AppendLine(HtmlHelper.BeginTable());
             HtmlHelper.AppendHeaderTableLine(sb, GetString("LoadCase"), GetString("TableOfLoadCases"));
             foreach (TypeOfLoadCase loadCase in loadCases ?? new List<TypeOfLoadCase>())
             {
@@ -264,7 +263,6 @@ namespace Pelvilor.Common.Report
                 criticals.Add(second);
             }
 
-            sb.AppendLine(HtmlHelper.BeginTable());
             HtmlHelper.AppendHeaderTableLine(sb, GetString("CombinationShortName"), GetString("Combinations"), GetString("COMBI_CoeffCombination"));
             foreach (CombinationCritical critical in criticals.Where(c => c != null))
             {
@@ -291,7 +289,6 @@ namespace Pelvilor.Common.Report
                 sb.AppendFormat("<p>{0}</p>", Encode(string.Join(", ", profiles.Values)));
 
             IList<LoadCasesReaction3D> reactions = (reactionsLoadCase ?? new List<LoadCasesReaction3D>()).Where(r => loadCases == null || loadCases.Contains(r.TypeOfLoadCase)).ToList();
-            sb.AppendLine(HtmlHelper.BeginTable());
             HtmlHelper.AppendHeaderTableLine(sb, GetString("LoadCase"), "Node", "Rx", "Ry", "Rz");
             foreach (LoadCasesReaction3D reaction in reactions)
                 WriteReactionRows(sb, reaction.TypeOfLoadCase.ToString(), reaction.NodeReaction3D);
