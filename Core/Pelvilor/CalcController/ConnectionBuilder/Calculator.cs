@@ -22,6 +22,7 @@ using SyneLin.ConnectionService.Model;
 using SyneLin.Connections.Model;
 using SyneLin.OpenModel;
 using Material = SyneLin.OpenModel.Material.Material;
+using MatSteel = CI.StructModel.Libraries.Material.MatSteel;
 using SyneLin.OpenModel.CrossSection;
 using SyneLin.OpenModel.Material;
 
