@@ -95,9 +95,9 @@ namespace ZalveVan.ViewModels
         /// <summary>
         /// Opening needs exactly one selected row; export needs at least one.
         /// </summary>
-        private bool CanOpenProjectCommand(ObservableCollection<object> selection) => selection.Count == 1;
+        private bool CanOpenProjectCommand(ObservableCollection<object> selection) => selection?.Count == 1;
 
-        private bool CanSerializeCommand(ObservableCollection<object> selection) => selection.Any();
+        private bool CanSerializeCommand(ObservableCollection<object> selection) => selection?.Any() == true;
 
         private ObservableCollection<ProjectViewModel> InitProjects()
         {

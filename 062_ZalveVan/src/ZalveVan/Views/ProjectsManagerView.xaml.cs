@@ -93,6 +93,9 @@ namespace ZalveVan.Views
 
 		private void OpenProject_Click(object sender, RoutedEventArgs e)
 		{
+			// The view model opens the selected project; the window closes after it.
+			if (DataContext is ViewModels.ProjectsManagerViewModel vm && vm.OpenProjectCommand.CanExecute(RadGridView1.SelectedItems))
+				vm.OpenProjectCommand.Execute(RadGridView1.SelectedItems);
 			Close();
 		}
 
@@ -102,6 +105,8 @@ namespace ZalveVan.Views
 		/// </summary>
 		private void RadGridView1_SelectedCellsChanged(object sender, GridViewSelectedCellsChangedEventArgs e)
 		{
+			// Export is offered while rows are selected.
+			((DataContext as ViewModels.ProjectsManagerViewModel)?.SerializeCommand as Prism.Commands.DelegateCommandBase)?.RaiseCanExecuteChanged();
 			foreach (var item in this.RadGridView1.Items)
 			{
 				GridViewRow row = (GridViewRow)this.RadGridView1.ItemContainerGenerator.ContainerFromItem(item);
