@@ -73,7 +73,7 @@ namespace SyneLin.MprlManager {
 			var storage = StorageFactory.Instance.GetStorage(StorageType.Memory, null, null);
 			var filter = new MprlFilter();
 			filter.ContainerType = TableContainerType.CrosssectionTables;
-			filter.CrosssectionFilter = CssType.AllBuildingWithIntl;
+			filter.CrossSectionTypeFilter = CssType.AllBuildingWithIntl;
 			filter.CountryCodeFilter = ciCountryCode;
 			var tables = storage.GetDatabaseTree(filter);
 

@@ -11,6 +11,6 @@ namespace SyneLin.MprlModel
 
     CI.CountryCode CountryCodeFilter { get; set; }
 
-    CssType CrosssectionFilter { get; set; }
+    CssType CrossSectionTypeFilter { get; set; }
   }
 }

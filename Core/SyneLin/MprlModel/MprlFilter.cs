@@ -13,6 +13,6 @@ namespace SyneLin.MprlModel
 
     public CI.CountryCode CountryCodeFilter { get; set; } = CI.CountryCode.None;
 
-    public CssType CrosssectionFilter { get; set; } = CssType.cstAll;
+    public CssType CrossSectionTypeFilter { get; set; } = CssType.cstAll;
   }
 }

@@ -4,7 +4,8 @@ namespace SyneLin.MprlModel
 {
   /// <summary>
   /// The kinds of table containers of the library; flags, so a filter may ask for several.
-  /// The tct..., ...Tables and singular names are the same kinds under the names other files use.
+  /// The tct..., ...Tables, plural and singular names are the same kinds under the names other files
+  /// use; the fundament bolts and the general anchors' cross-sections are the manufacturers' anchors.
   /// </summary>
   [Flags]
   public enum TableContainerType
@@ -23,5 +24,8 @@ namespace SyneLin.MprlModel
     tctFasteners = Fastener,
     CrosssectionTables = CrossSection,
     MaterialTables = Material,
+    CrossSections = CrossSection,
+    FundamentBolt = GeneralAnchor,
+    GeneralAnchorCrossSection = GeneralAnchor,
   }
 }

@@ -151,7 +151,7 @@ namespace SyneLin.MprlModel.Tables.Access.Xml
           return (filter.MaterialFilter == MaterialType.mtAll || material.MaterialType == MaterialType.mtAll || material.MaterialType == filter.MaterialFilter)
             && (filter.CountryCodeFilter == CI.CountryCode.None || material.CountryCode == CI.CountryCode.None || material.CountryCode == filter.CountryCodeFilter);
         case MprlCssElementHeaderTable css:
-          return filter.CrosssectionFilter == CssType.cstAll || css.CrossSectionType == CssType.cstAll || css.CrossSectionType == filter.CrosssectionFilter;
+          return filter.CrossSectionTypeFilter == CssType.cstAll || css.CrossSectionType == CssType.cstAll || css.CrossSectionType == filter.CrossSectionTypeFilter;
       }
       return true;
     }
