@@ -1,3 +1,4 @@
+using GenericCalculators = AnalysisModelCreatorConnection.GenericCalculators;
 using ArgumentNullException = System.ArgumentNullException;
 using InvalidCastException = System.InvalidCastException;
 using AnalysisModelCreatorConnection;
@@ -429,7 +430,7 @@ public class AnchorCalculatorIS : IAnchorCalculatorIS
 
 	public void ExecuteChecks()
 	{
-		IAnchorageType anchorageCalculation = anchorageTypeFactory.GetAnchorageCalculation(ctx);
+		IAnchorageCalculation anchorageCalculation = anchorageTypeFactory.GetAnchorageCalculation(ctx);
 		anchorageCalculation.ExecuteResistanceChecks(this);
 		UnityCheckManager.SetCheckStatus(ctx);
 	}

@@ -8,6 +8,10 @@ namespace PrideZa.ConnectionBasicTypes.Data
         Total,
         Tension,
         Shear,
-        Strength
+        Strength,
+        StrengthPositive,
+        Stability,
+        Bending,
+        BendingTorsion
     }
 }
