@@ -38,6 +38,47 @@ namespace ZalveVan.Tests.Part062
         }
 
         [Fact]
+        public void TheLogTakesEachLoggersLevelFromTheDiagnosticsSettingsFile()
+        {
+            string root = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            string saved = Environment.GetEnvironmentVariable("XDG_DATA_HOME");
+            Directory.CreateDirectory(root);
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", root);
+            try
+            {
+                Directory.CreateDirectory(CommonHelpers.LocalApplicationDataPath());
+                File.WriteAllText(Path.Combine(CommonHelpers.LocalApplicationDataPath(), "DiagnosticsSettings.xml"),
+                    "<settings><setting name=\"DefaultLogWriterLevel\"><value>Information</value></setting>"
+                    + "<setting name=\"LoggerLevels\"><name>shell.quiet</name><value>Error</value></setting></settings>");
+                string logs = Path.Combine(root, "logs");
+
+                using (InitDiagnostics.InitLogger(false, true, logs, false, LoggerCreationOptions.None))
+                {
+                    IIdeaLogger quiet = IdeaDiagnostics.GetLogger("shell.quiet");
+                    quiet.LogDebug("quiet debug");
+                    quiet.LogInformation("quiet information");
+                    quiet.LogError("quiet error");
+                    IIdeaLogger other = IdeaDiagnostics.GetLogger("shell.other");
+                    other.LogDebug("other debug");
+                    other.LogInformation("other information");
+                }
+
+                string log = File.ReadAllText(Assert.Single(Directory.GetFiles(logs)));
+                Assert.Contains("quiet error", log);
+                Assert.Contains("other information", log);
+                Assert.DoesNotContain("quiet debug", log);
+                Assert.DoesNotContain("quiet information", log);
+                Assert.DoesNotContain("other debug", log);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("XDG_DATA_HOME", saved);
+                if (Directory.Exists(root))
+                    Directory.Delete(root, true);
+            }
+        }
+
+        [Fact]
         public void EnvironmentTypeTakesOnlyTheListedValuesElseProduction()
         {
             var getter = new PelvilorCurrentUserInformationGetter();

@@ -5,5 +5,9 @@ namespace PrideZa.Diagnostics
     /// </summary>
     public interface IIdeaDiagnosticsSettings
     {
+        /// <summary>
+        /// The lowest level that the named logger writes.
+        /// </summary>
+        LogLevel GetRequiredLogLevelByLoggerName(string name);
     }
 }

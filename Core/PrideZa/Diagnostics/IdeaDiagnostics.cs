@@ -19,6 +19,7 @@ namespace PrideZa.Diagnostics
 
         private static bool initialized;
         private static LogLevel minimumLevel = LogLevel.Debug;
+        private static IIdeaDiagnosticsSettings settings;
         private static bool appendToFile;
         private static string logDirectory;
 
@@ -85,7 +86,7 @@ namespace PrideZa.Diagnostics
                 return true;
             }
 
-            return level >= minimumLevel && level != LogLevel.None;
+            return level >= (settings?.GetRequiredLogLevelByLoggerName(logger.LoggerName) ?? minimumLevel) && level != LogLevel.None;
         }
 
         internal static void Write(IdeaLogger logger, LogLevel level, string text, LoggerCreationOptions options)
@@ -114,15 +115,17 @@ namespace PrideZa.Diagnostics
         }
 
         /// <summary>
-        /// Sends the messages to the log files in the folder given (the default one when empty).
+        /// Sends the messages to the log files in the folder given (the default one when empty), each
+        /// logger's from the level the program's settings give it (from level when there are none).
         /// </summary>
-        internal static void Initialize(string directory, LogLevel level, LoggerCreationOptions options)
+        internal static void Initialize(string directory, LogLevel level, LoggerCreationOptions options, IIdeaDiagnosticsSettings programSettings)
         {
             lock (sync)
             {
                 CloseWriters();
                 logDirectory = string.IsNullOrEmpty(directory) ? null : directory;
                 minimumLevel = level;
+                settings = programSettings;
                 appendToFile = (options & LoggerCreationOptions.AppendToFile) != 0;
                 initialized = true;
             }
@@ -138,6 +141,7 @@ namespace PrideZa.Diagnostics
                 CloseWriters();
                 initialized = false;
                 minimumLevel = LogLevel.Debug;
+                settings = null;
                 logDirectory = null;
             }
         }
