@@ -41,5 +41,25 @@ namespace ZalveVan.Tests.Part062
             Assert.IsType<SideRailsData2>(reopened.Data);
             Assert.Equal(3, reopened.Info.CurrentDataVersion);
         }
+
+        [Fact]
+        public void ProjectInfoEditedForPrintingIsInTheProjectFileAfterReopening()
+        {
+            var controller = new ProjectController(null, null);
+            var project = (ZalveVan.Project.Project)controller.CreateProject(root, "Hall A");
+            controller.SaveProject();
+            var info = new ZalveVan.ViewModels.ProjectInfoViewModel(controller, null, false);
+            info.SetProject(controller.Project);
+            info.Author = "J. Novak";
+            info.Description = "new roof";
+
+            info.UpdateProject(controller.Project);
+            controller.SaveProject();
+            controller.CloseProject();
+            controller.OpenProject(project.Path);
+
+            Assert.Equal("J. Novak", controller.Project.Author);
+            Assert.Equal("new roof", controller.Project.Description);
+        }
     }
 }

@@ -138,20 +138,20 @@ namespace Pelvilor.Universal.ViewModels
       {
         sb.AppendLine(HtmlHelper.PageBreak);
       }
-      // The connection page is printed unless the active report settings ask for the Standard
-      // connection type. The user settings are used when user combinations are on, and the default
+      // The connection page is printed unless the active report settings ask for no connection
+      // page. The user settings are used when user combinations are on, and the default
       // settings otherwise.
       bool isConnectionPage = true;
       if (data.CombinationsAndLoadCases.UserCombinations)
       {
-        if (data.CombinationsAndLoadCases.CombinationReportSettingsUser.ReportConnectionType == ReportConnectionEnum.Standard)
+        if (data.CombinationsAndLoadCases.CombinationReportSettingsUser.ReportConnectionType == ReportConnectionEnum.No)
         {
           isConnectionPage = false;
         }
       }
       else
       {
-        if (data.CombinationsAndLoadCases.CombinationReportSettings.ReportConnectionType == ReportConnectionEnum.Standard)
+        if (data.CombinationsAndLoadCases.CombinationReportSettings.ReportConnectionType == ReportConnectionEnum.No)
         {
           isConnectionPage = false;
         }

@@ -359,12 +359,14 @@ namespace ZalveVan.Services
 						IProject project = _projectController.CreateUserProject(projectInfoVm.Name);
 						projectInfoVm.UpdateProject(project);
 						projectInfoVm.UpdateProject(_projectController.Project);
+						_projectController.SaveProject();
 						pi.Info.Project = project;
 					}
 				}
 				else if (_projectController.Project != null)
 				{
 					projectInfoVm.UpdateProject(_projectController.Project);
+					_projectController.SaveProject();
 				}
 			}
 		}
@@ -703,7 +705,7 @@ namespace ZalveVan.Services
 			{
 				ReportType = combinationReportSettings.ReportType,
 				ReportReactionType = combinationReportSettings.ReportReactionType,
-				ReportConnectionType = combinationReportSettings.ReportConnectionType == ReportConnectionEnum.FoundationConnection,
+				ReportConnectionType = combinationReportSettings.ReportConnectionType != ReportConnectionEnum.No,
 				DefaultCombination = !userCombination,
 				ExtremeVisible = extremeVisible,
 				ConnectionVisible = connectionVisible,
@@ -721,9 +723,8 @@ namespace ZalveVan.Services
 				// The settings object is changed in place, and only on OK.
 				combinationReportSettings.ReportType = vm.ReportType;
 				combinationReportSettings.ReportReactionType = vm.ReportReactionType;
-				// Only FoundationConnection round-trips; any other connection type is stored as
-				// ColumnBaseConnection after OK.
-				combinationReportSettings.ReportConnectionType = vm.ReportConnectionType ? ReportConnectionEnum.FoundationConnection : ReportConnectionEnum.ColumnBaseConnection;
+				// The reports leave the connection page out when the settings say No.
+				combinationReportSettings.ReportConnectionType = vm.ReportConnectionType ? ReportConnectionEnum.Yes : ReportConnectionEnum.No;
 			}
 		}
 

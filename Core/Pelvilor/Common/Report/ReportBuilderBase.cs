@@ -423,7 +423,8 @@ namespace Pelvilor.Common.Report
 
             private static bool ReportsAll(CombinationsAndLoadCases combinationsAndLoadCases)
             {
-                return combinationsAndLoadCases?.CombinationReportSettings?.ReportType == ReportTypeEnum.All;
+                CombinationReportSettings settings = combinationsAndLoadCases?.UserCombinations == true ? combinationsAndLoadCases.CombinationReportSettingsUser : combinationsAndLoadCases?.CombinationReportSettings;
+                return settings?.ReportType == ReportTypeEnum.All;
             }
         }
 
