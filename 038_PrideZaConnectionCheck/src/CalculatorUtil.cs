@@ -1312,6 +1312,13 @@ namespace PrideZa.ConnectionCheck
             return shearForceTransferMethod == ShearForceTransferMethods.ShearLug;
         }
 
+        public static bool IsShearForceTransferMethodSupported(SyneLin.WsLibCssService.CodeType codeType, ShearForceTransferMethods shearForceTransferMethod)
+        {
+            // Base plate friction is checked under every code; the Australian code also checks a shear lug.
+            return shearForceTransferMethod == ShearForceTransferMethods.Friction
+                || codeType == SyneLin.WsLibCssService.CodeType.AS && shearForceTransferMethod == ShearForceTransferMethods.ShearLug;
+        }
+
         public static double GetAnchorYieldStrength(IOpenAnchorGrid anchorGrid, IConnector connector)
         {
             if(AnchorCalculatorHelper.IsReinforcementAnchor(anchorGrid.AnchorTypeData))

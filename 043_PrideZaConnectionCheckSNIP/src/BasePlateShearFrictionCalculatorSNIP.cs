@@ -1,3 +1,6 @@
+using System.Linq;
+using System;
+using System.Collections.Generic;
 using CI.Geometry3D;
 using SyneLin.Connections.Model;
 using PrideZa.ConnectionBasicTypes;

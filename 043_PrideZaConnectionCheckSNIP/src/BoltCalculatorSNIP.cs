@@ -1,3 +1,6 @@
+using System.Linq;
+using System;
+using System.Collections.Generic;
 using CI.Analysis;
 using CI.Connections.Data.Detailing;
 using CI.Geometry3D;

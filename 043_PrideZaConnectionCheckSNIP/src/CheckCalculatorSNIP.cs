@@ -1,6 +1,5 @@
 using AnalysisModelCreatorConnection;
 using CI.Analysis;
-using CI.Connections.Data.Anchors;
 using CI.Connections.Data.Detailing;
 using CI.Geometry3D;
 using CI.StructModel.CodeEditions;

@@ -1,3 +1,6 @@
+using System.Linq;
+using System;
+using System.Collections.Generic;
 using SyneLin.Connections.Model;
 using SyneLin.ConnectionCalculator;
 using PrideZa.ConnectionBasicTypes;

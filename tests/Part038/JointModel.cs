@@ -45,9 +45,13 @@ namespace ZalveVan.Tests.Part038
         }
     }
 
-    internal class Connector : IConnector
+    internal class Connector : IConnector, IConnectionPart
     {
         public int UniqueId { get; set; }
+        public int Id { get; set; }
+        public string Name { get; set; }
+        public object Parameters { get; set; }
+        public bool IsValidForAnalysis { get; set; } = true;
         public ConnectorProperties Properties { get; set; }
         public double Length { get; set; }
         public IPoint3D PositionInGrid { get; set; }

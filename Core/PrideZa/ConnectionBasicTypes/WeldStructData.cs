@@ -9,5 +9,8 @@ namespace PrideZa.ConnectionBasicTypes
     public class WeldStructData
     {
         public IDictionary<int, IOpenWeld> ConnectionWelds { get; set; } = new Dictionary<int, IOpenWeld>();
+
+        /// <summary>The welds' lengths where the analysis gives them.</summary>
+        public IDictionary<IOpenWeld, double> WeldLengths { get; set; } = new Dictionary<IOpenWeld, double>();
     }
 }

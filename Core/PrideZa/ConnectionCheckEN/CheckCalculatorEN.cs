@@ -245,7 +245,7 @@ namespace PrideZa.ConnectionCheckEN
                 foreach (KeyValuePair<int, ConcreteBlockStressData> stress in stresses)
                 {
                     IOpenAnchorGrid grid = CalculatorUtil.GetAnchorGrid(connectorData.AnchorGrids, stress);
-                    if (grid == null || grid.ShearForceTransfer != ShearForceTransferMethods.Friction || !shears.TryGetValue(stress.Key, out BasePlateShearDataItem shear))
+                    if (grid == null || grid.ShearForceTransfer != ShearForceTransferMethods.Friction || !shears.TryGetValue(stress.Key, out Vector3D shear))
                     {
                         continue;
                     }
@@ -257,9 +257,9 @@ namespace PrideZa.ConnectionCheckEN
                         LoadCaseId = loadCase.Key,
                         LoadCase = loadCase.Value,
                         ShearForceTransferMethod = grid.ShearForceTransfer,
-                        Vx = shear.Vx,
-                        Vy = shear.Vy,
-                        V = Math.Sqrt(shear.Vx * shear.Vx + shear.Vy * shear.Vy),
+                        Vx = shear.DirectionX,
+                        Vy = shear.DirectionY,
+                        V = Math.Sqrt(shear.DirectionX * shear.DirectionX + shear.DirectionY * shear.DirectionY),
                         Nsd = stress.Value.NormalForceResultant,
                         FrictionCoefficient = steelSettings.CalculationCommon.Analysis.ConcreteBlock.FrictionCoefficientConcrete
                     };

@@ -12,6 +12,9 @@ namespace CI.Connections.Data.Detailing
 
         public string RelatedItem { get; set; }
 
+        /// <summary>The element (plate) the broken rule was found in.</summary>
+        public string TargetElementName { get; set; }
+
         public bool IsRecommendation { get; set; }
     }
 }
