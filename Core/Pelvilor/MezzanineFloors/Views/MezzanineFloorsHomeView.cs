@@ -5,13 +5,14 @@ using Pelvilor.MezzanineFloors.ViewModels;
 namespace Pelvilor.MezzanineFloors.Views
 {
     /// <summary>
-    /// The mezzanine floor screen: its view model shows the module selection first, then the floor
-    /// beam or the floor structure. The home page and both modules' tabs use it.
+    /// The mezzanine floor screen (its markup in MezzanineFloorsHomeView.xaml): the floor beam and
+    /// the floor structure, each under its module. The home page and both modules' tabs use it.
     /// </summary>
-    public class MezzanineFloorsHomeView : ModuleViewBase
+    public partial class MezzanineFloorsHomeView : ModuleViewBase
     {
         public MezzanineFloorsHomeView(IServiceLocator serviceLocator)
         {
+            InitializeComponent();
             Resources["ViewModel"] = new MezzanineFloorViewModel();
             Initialize(serviceLocator);
         }
