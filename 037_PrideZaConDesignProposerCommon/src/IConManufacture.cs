@@ -1,3 +1,4 @@
+using PrideZa.ConDesignProposer.Common.Impl;
 using System.Collections.Generic;
 
 namespace PrideZa.ConDesignProposer.Common
