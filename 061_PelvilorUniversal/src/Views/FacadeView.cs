@@ -9,11 +9,14 @@ namespace Pelvilor.Universal.Views
     /// The Facade module's tab; it makes its FacadeViewModel from the services the container hands
     /// in.
     /// </summary>
-    public class FacadeView : UserControl, IControl
+    public partial class FacadeView : UserControl, IControl
     {
         public FacadeView(IProjectController projectController, IEventAggregator eventAggregator, IDialogService dialogService)
         {
+            InitializeComponent();
             DataContext = new FacadeViewModel(projectController, eventAggregator, dialogService);
+            // ModuleView_Loaded reads an opened item's saved results once the tab is shown.
+            Loaded += (s, e) => ((FacadeViewModel)DataContext).ModuleView_Loaded.Execute(null);
         }
 
         public IModuleViewModel ViewModel => (IModuleViewModel)DataContext;

@@ -9,11 +9,14 @@ namespace Pelvilor.Universal.Views
     /// The StiffeningMember module's tab; it makes its StiffeningMemberViewModel from the services the
     /// container hands in.
     /// </summary>
-    public class StiffeningMemberView : UserControl, IControl
+    public partial class StiffeningMemberView : UserControl, IControl
     {
         public StiffeningMemberView(IProjectController projectController, IEventAggregator eventAggregator, IDialogService dialogService)
         {
+            InitializeComponent();
             DataContext = new StiffeningMemberViewModel(projectController, eventAggregator, dialogService);
+            // ModuleView_Loaded reads an opened item's saved results once the tab is shown.
+            Loaded += (s, e) => ((StiffeningMemberViewModel)DataContext).ModuleView_Loaded.Execute(null);
         }
 
         public IModuleViewModel ViewModel => (IModuleViewModel)DataContext;

@@ -6,10 +6,11 @@ namespace Pelvilor.Universal.Views
     /// <summary>
     /// The Universal product's home tab (the shell opens it from its UniversalModuleButton).
     /// </summary>
-    internal class UniversalHomeView : UserControl
+    internal partial class UniversalHomeView : UserControl
     {
         public UniversalHomeView(UniversalHomeViewModel viewModel)
         {
+            InitializeComponent();
             DataContext = viewModel;
         }
     }

@@ -15,6 +15,8 @@ namespace Pelvilor.MezzanineFloors.Views
             InitializeComponent();
             Resources["ViewModel"] = new MezzanineFloorViewModel();
             Initialize(serviceLocator);
+            // ModuleView_Loaded reads an opened item's saved results once the tab is shown.
+            Loaded += (s, e) => ViewModel.ModuleView_Loaded.Execute(null);
         }
 
         /// <summary>
