@@ -15,31 +15,29 @@ namespace Pelvilor.DataModel
         ROOF = Roof,
         WALL = Wall,
         FLOOR = Floor,
-        A = 1 << 3,
-        A_STR_GEO = 1 << 4,
-        B = 1 << 5,
-        C = 1 << 6,
-        C_A_B_Line = 1 << 7,
-        MainPurlin = 1 << 8,
-        Spacer = 1 << 9,
-        PuffPurlin = 1 << 10,
-        Stabilized = 1 << 11,
-        Truss = 1 << 12,
-        Pitched = 1 << 13,
-        Parallel_Roof = 1 << 14,
-        Split = 1 << 15,
-        Skylight = 1 << 16,
+        /// <summary>
+        /// The names the load case generators and the combination builders give their cases and
+        /// combinations: one EN 1990 set serves the roof, wall and floor alike (each screen's
+        /// available load cases pick its own), so each carries all three, as the combination
+        /// editor filters them.
+        /// </summary>
+        A = Roof | Wall | Floor,
+        A_STR_GEO = A,
+        B = A,
+        C = A,
+        C_A_B_Line = A,
+        MainPurlin = A,
+        Spacer = A,
+        PuffPurlin = A,
+        Stabilized = A,
+        Truss = A,
+        Pitched = A,
+        Parallel_Roof = A,
+        Split = A,
         E = 1 << 17,
         KP = 1 << 18,
         Kombi = 1 << 19,
         Old = 1 << 20,
-        Ruce = 1 << 21,
-        BuildingStructure = 1 << 22,
-        WithoutEquipment = 1 << 23,
-        OnePelvilor = 1 << 24,
-        TwoPelvilorsTrimmer = 1 << 25,
-        TwoPelvilors = 1 << 26,
-        SGN = 1 << 27,
-        BasicWithAccidentalAND = 1 << 28
+        Ruce = 1 << 21
     }
 }

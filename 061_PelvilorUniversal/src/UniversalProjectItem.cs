@@ -128,7 +128,7 @@ namespace Pelvilor.Universal
                         if (data.UniversalDataSystem == UniversalDataSystem.Roof)
                             data.CombinationsAndLoadCases = CombinationGenerator.InitCombinationsAndLoadCases(data.CountryCode, CombinationStructure.Roof);
                         if (data.UniversalDataSystem == UniversalDataSystem.Floor)
-                            data.CombinationsAndLoadCases = CombinationGenerator.InitCombinationsAndLoadCases(data.CountryCode, CombinationStructure.Skylight);
+                            data.CombinationsAndLoadCases = CombinationGenerator.InitCombinationsAndLoadCases(data.CountryCode, CombinationStructure.Floor);
                         if (data.UniversalDataSystem == UniversalDataSystem.Wall)
                             data.CombinationsAndLoadCases = CombinationGenerator.InitCombinationsAndLoadCases(data.CountryCode, CombinationStructure.Wall);
                     }
@@ -296,7 +296,7 @@ namespace Pelvilor.Universal
                     if (data2.CombinationsAndLoadCases == null)
                     {
                         CombinationGenerator.UpdateCombinationSettings(data2.CountryCode);
-                        data2.CombinationsAndLoadCases = CombinationGenerator.InitCombinationsAndLoadCases(data2.CountryCode, CombinationStructure.Skylight);
+                        data2.CombinationsAndLoadCases = CombinationGenerator.InitCombinationsAndLoadCases(data2.CountryCode, CombinationStructure.Wall);
                     }
 
                     // LoadForces must not be null here; indexes run from 1.
@@ -364,7 +364,7 @@ namespace Pelvilor.Universal
                     {
                         // Unlike the other modules, UpdateCombinationSettings is not called before
                         // this.
-                        data3.CombinationsAndLoadCases = CombinationGenerator.InitCombinationsAndLoadCases(data3.CountryCode, CombinationStructure.Skylight);
+                        data3.CombinationsAndLoadCases = CombinationGenerator.InitCombinationsAndLoadCases(data3.CountryCode, CombinationStructure.Wall);
                     }
 
                     // Every ULS, SLS and accidental combination is switched on; the three groups

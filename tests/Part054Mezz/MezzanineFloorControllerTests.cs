@@ -106,7 +106,7 @@ namespace ZalveVan.Tests.Part054Mezz
         public void TheScreensDefaultCombinationsGiveTheFloorBeamItsDesignLoads()
         {
             var data = Floor(MezzanineFloorModule.FLOOR_BEAM);
-            data.CombinationsAndLoadCases = CombinationGenerator.InitCombinationsAndLoadCases(data.CountryCode, CombinationStructure.BuildingStructure);
+            data.CombinationsAndLoadCases = CombinationGenerator.InitCombinationsAndLoadCases(data.CountryCode, CombinationStructure.Floor);
             using (var controller = new Controller(CancellationToken.None, null, System.IO.Path.GetTempPath()))
             {
                 var loading = Assert.Single(((FloorBeamResults)controller.Calculate(data)).LoadingResults);

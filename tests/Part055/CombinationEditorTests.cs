@@ -1,5 +1,9 @@
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.Linq;
+using System.Reflection;
+using Pelvilor.CalcController;
+using Pelvilor.CalcController.Combinations;
 using Pelvilor.Common.Combinations;
 using Pelvilor.DataModel;
 using Xunit;
@@ -25,6 +29,39 @@ namespace ZalveVan.Tests.Part055
             var unfavourable = Row(Multiply.Gamma | Multiply.zero);
             Assert.Equal(1f, unfavourable.Gamma, 3);
             Assert.Equal(1f, unfavourable.Psi, 3);
+        }
+
+        private static object Editor(CombinationViewModel editor, string method, params object[] args)
+            => typeof(CombinationViewModel).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(editor, args);
+
+        /// <summary>
+        /// The editor's roof page over the default roof data: its structure filters keep every load
+        /// case and combination, and what OK writes back in user mode (a snow factor edited in a row,
+        /// a combination switched off) is what the checks take, under the names the editor shows.
+        /// </summary>
+        [Fact]
+        public void RoofPageShowsTheDefaultSetAndItsUserEditsReachTheChecks()
+        {
+            var data = CombinationGenerator.InitCombinationsAndLoadCases(CountryCode.CZ, CombinationStructure.Roof);
+            var editor = new CombinationViewModel();
+            var loadCases = (List<LoadCaseVM>)Editor(editor, "GenerateLoadcaseVM", data.LoadCases, CombinationStructure.Roof);
+            var rows = (ObservableCollection<CombinationsVM>)Editor(editor, "GenerateCombinationsVM", data.CombinationsULS, loadCases, CombinationStructure.Roof);
+            Assert.Equal(data.LoadCases.Count, loadCases.Count);
+            Assert.Equal(data.CombinationsULS.Combinations.Count, rows.Count);
+
+            var snowRow = rows.First(r => r.LoadCasesInCombiVM.Any(l => l.TypeOfLoadCase == TypeOfLoadCase.SN1 && l.Psi == 1f));
+            snowRow.LoadCasesInCombiVM.Single(l => l.TypeOfLoadCase == TypeOfLoadCase.SN1).Gamma = 1.65f;
+            rows.Last().IsCombinationUsed = false;
+            var page = new TypeCombinationsViewModel(editor) { Combinations = rows, LoadCases = loadCases };
+
+            var user = CalculationController.GetCriticalCombinations(CountryCode.CZ, CombinationStructure.Roof, page.GetCombinations(true).Combinations, page.GetLoadCases());
+            var defaults = CalculationController.GetCriticalCombinations(CountryCode.CZ, CombinationStructure.Roof, page.GetCombinations(false).Combinations, page.GetLoadCases());
+
+            Assert.Equal(rows.Count - 1, user.Count);
+            var snow = user.Single(c => c.Name == snowRow.CombiInfo);
+            Assert.Equal(1.65, snow.LoadCase.Single(l => l.TypeOfLoadCase == TypeOfLoadCase.SN1).Coeff, 5);
+            Assert.Equal(1.5, defaults.Single(c => c.Name == snowRow.CombiInfo).LoadCase.Single(l => l.TypeOfLoadCase == TypeOfLoadCase.SN1).Coeff, 5);
+            Assert.Equal(rows.Take(rows.Count - 1).Select(r => r.CombiInfo), user.Select(c => c.Name));
         }
     }
 }

@@ -78,7 +78,7 @@ namespace ZalveVan.Tests.Part058
             IsSnowLoadAcc1 = true,
             SnowLoadAcc1 = 1200,
             SnowDriftsAcc1 = new SnowDrifts { Value = 1200, Length = 2 },
-            CombinationsAndLoadCases = combinations ?? CombinationGenerator.InitCombinationsAndLoadCases(CountryCode.Cz, CombinationStructure.BasicWithAccidentalAND),
+            CombinationsAndLoadCases = combinations ?? CombinationGenerator.InitCombinationsAndLoadCases(CountryCode.Cz, CombinationStructure.Roof),
             CalculationSettings = EavesCalculationSettings.Default,
         };
 

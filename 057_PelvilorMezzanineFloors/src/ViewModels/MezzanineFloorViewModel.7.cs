@@ -365,7 +365,7 @@ public partial class MezzanineFloorViewModel : ModuleViewModel<MezzanineFloorsDa
           // after initialization
           _initializedVM = true;
 
-          CombinationsAndLoadCases = CombinationGenerator.InitCombinationsAndLoadCases(CountryCode, CombinationStructure.BuildingStructure);
+          CombinationsAndLoadCases = CombinationGenerator.InitCombinationsAndLoadCases(CountryCode, CombinationStructure.Floor);
 
           Errors.Clear();
 

@@ -521,7 +521,7 @@ namespace Pelvilor.Universal.ViewModels
 
 			var settings = new Dictionary<CombinationStructure, CombinationsAndLoadCases>();
 
-			var combinationStructure = CombinationStructure.OnePelvilor;
+			var combinationStructure = CombinationStructure.Roof;
 			// Wall leaves the deflection direction at the enum default. Roof and Mezzanine use
 			// Perpendicular.
 			var deflectionDirection = default(DeflectionDirection);
@@ -529,14 +529,14 @@ namespace Pelvilor.Universal.ViewModels
 			switch (data.UniversalDataSystem)
 			{
 				case UniversalDataSystem.Roof:
-					combinationStructure = CombinationStructure.OnePelvilor;
+					combinationStructure = CombinationStructure.Roof;
 					deflectionDirection = DeflectionDirection.Perpendicular;
 					break;
 				case UniversalDataSystem.Wall:
-					combinationStructure = CombinationStructure.TwoPelvilorsTrimmer;
+					combinationStructure = CombinationStructure.Wall;
 					break;
 				case UniversalDataSystem.Floor:
-					combinationStructure = CombinationStructure.TwoPelvilors;  
+					combinationStructure = CombinationStructure.Floor;  
 					deflectionDirection = DeflectionDirection.Perpendicular;
 					break;
 			}

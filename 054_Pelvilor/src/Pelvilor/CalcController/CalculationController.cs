@@ -16,6 +16,7 @@ using System.Windows;
 using GALVENO.Services.Common;
 using CI.StructModel;
 using Pelvilor.CalcController.Combinations;
+using Pelvilor.Common.Combinations;
 
 namespace Pelvilor.CalcController
 {
@@ -181,16 +182,24 @@ namespace Pelvilor.CalcController
 		}
 
 		/// <summary>
-		/// One critical combination per combination, in the given order (Index is the position):
-		/// each load case of the combination gets the factor its Multiply flags select from the
-		/// load case of that type, preferring the one defined for the structure.
+		/// One critical combination per combination switched on in the editor, in the given order
+		/// (Index is the position), named as the editor names it: each load case of the combination
+		/// gets the factor its Multiply flags select from the load case of that type, preferring the
+		/// one defined for the structure; a user combination (the editor writes its rows as
+		/// UserLoadCases) takes the factors of its rows, gamma times psi (xi for permanent loads).
 		/// </summary>
 		public static IList<CombinationCritical> GetCriticalCombinations(CountryCode countryCode, CombinationStructure structure, IList<DataModel.Combination> combinations, IList<DataModel.LoadCase> loadCases)
 		{
 			var result = new List<CombinationCritical>();
-			foreach (var combination in combinations)
+			foreach (var combination in combinations.Where(c => c.IsCombinationUsed))
 			{
-				var critical = new CombinationCritical { Id = combination.Id, Index = result.Count, Name = combination.Name, CombinationFormula = combination.CombinationFormula, CombinationType = combination.CombinationType, LoadSituation = combination.LoadSituation ?? default, DeflectionDirection = combination.DeflectionDirection, Description = combination.Description, LoadCase = new List<LoadCaseCalc>() };
+				var critical = new CombinationCritical { Id = combination.Id, Index = result.Count, Name = combination.Name ?? combination.CombiInfo ?? combination.GetDefaulCombinationName(countryCode), CombinationFormula = combination.CombinationFormula, CombinationType = combination.CombinationType, LoadSituation = combination.LoadSituation ?? default, DeflectionDirection = combination.DeflectionDirection, Description = combination.Description, LoadCase = new List<LoadCaseCalc>() };
+				if (combination.UserLoadCases != null)
+				{
+					critical.LoadCase.AddRange(combination.UserLoadCases.Select(u => new LoadCaseCalc { TypeOfLoadCase = u.TypeOfLoadCase, Coeff = u.Gamma * (u.TypeOfLoadCase.IsPermanent() ? u.ξ : u.Psi0) }));
+					result.Add(critical);
+					continue;
+				}
 				foreach (var item in combination.LoadCases)
 				{
 					var loadCase = loadCases.FirstOrDefault(c => c.TypeOfLoadCase == item.TypeOfLoadCase && (c.CombinationStructure & structure) != 0) ?? loadCases.FirstOrDefault(c => c.TypeOfLoadCase == item.TypeOfLoadCase);

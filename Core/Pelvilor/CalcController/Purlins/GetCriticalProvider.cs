@@ -24,7 +24,7 @@ namespace Pelvilor.CalcController.Purlins
                 Id = c.Id, Index = c.Index, Name = c.Name, Description = c.Description, CombinationFormula = c.CombinationFormula,
                 LoadCases = c.LoadCases, CombinationType = c.CombinationType, LoadSituation = c.LoadSituationHorizontal ?? c.LoadSituation,
                 CombinationStructure = c.CombinationStructure, DeflectionDirection = c.DeflectionDirection, UserLoadCases = c.UserLoadCases,
-                IsCombinationUsed = c.IsCombinationUsed
+                IsCombinationUsed = c.IsCombinationUsed, CombiInfo = c.CombiInfo
             }).ToList();
             return CalculationController.GetCriticalCombinations(countryCode, structure, combinations, loadCases)
                 .Zip(CalculationController.GetCriticalCombinations(countryCode, structure, horizontal, loadCases))

@@ -26,7 +26,7 @@ namespace Pelvilor.Purlins.ViewModels
 			EavesData model = GetModel();
 			IDictionary<CombinationStructure, CombinationsAndLoadCases> combinationsAndLoadCases = new Dictionary<CombinationStructure, CombinationsAndLoadCases>();
 			IDialogService instance = ServiceLocator.GetInstance<IDialogService>();
-			combinationsAndLoadCases.Add(CombinationStructure.SGN, CombinationsAndLoadCases);
+			combinationsAndLoadCases.Add(CombinationStructure.Roof, CombinationsAndLoadCases);
 			double altitude = model.SnowData.Altitude;
 			CalcController.Combinations.LoadCaseSettings loadCaseSettings = new CalcController.Combinations.LoadCaseSettings
 			{
@@ -34,12 +34,12 @@ namespace Pelvilor.Purlins.ViewModels
 				OneRoofBuilding_SK = model.CombinationsAndLoadCases.OneRoofBuilding_SK,
 				Psi1AndPsi2_SK = model.CombinationsAndLoadCases.Psi1AndPsi2_SK,
 				DeflectionDirection = DeflectionDirection.Downwards,
-				CombinationStructure = CombinationStructure.SGN
+				CombinationStructure = CombinationStructure.Roof
 			};
 			// Called with forSGU false, so every snow and accidental case the country allows is
 			// listed, not only those the current inputs select.
 			IList<TypeOfLoadCase> typesOfLoadCases = GetTypeOfLoadCases(false, model);
-			if (instance.ShowCombinationDialog(model.CountryCode, Resources.Properties.Resources.COMMON_Eaves_purlin_label, ref loadCaseSettings, typesOfLoadCases, combinationsAndLoadCases, CombinationStructure.SGN, null))
+			if (instance.ShowCombinationDialog(model.CountryCode, Resources.Properties.Resources.COMMON_Eaves_purlin_label, ref loadCaseSettings, typesOfLoadCases, combinationsAndLoadCases, CombinationStructure.Roof, null))
 			{
 				SnowData.Altitude = altitude;
 				// Accepting the dialog drops the current results and hides the systemization,

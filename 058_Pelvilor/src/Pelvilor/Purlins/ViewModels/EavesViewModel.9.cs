@@ -122,7 +122,7 @@ namespace Pelvilor.Purlins.ViewModels
 
             // The combinations are built last, from the country and a basic-plus-accidental
             // structure.
-            CombinationsAndLoadCases = CombinationGenerator.InitCombinationsAndLoadCases(countryCode, CombinationStructure.BasicWithAccidentalAND);
+            CombinationsAndLoadCases = CombinationGenerator.InitCombinationsAndLoadCases(countryCode, CombinationStructure.Roof);
         }
 
         public WindSnowScene Scene2DPressure

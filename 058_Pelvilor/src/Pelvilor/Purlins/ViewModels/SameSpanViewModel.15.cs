@@ -172,7 +172,7 @@ namespace Pelvilor.Purlins.ViewModels
 
             var dialogService = ServiceLocator.GetInstance<IDialogService>();
 
-            combinationsAndLoadCases.Add(CombinationStructure.WithoutEquipment, CombinationsAndLoadCases);
+            combinationsAndLoadCases.Add(CombinationStructure.Roof, CombinationsAndLoadCases);
 
             // Falls back to 400 when no snow data exists. Note that GetTypesOfLoadCases below
             // creates default snow data on the model when it is missing.
@@ -198,7 +198,7 @@ namespace Pelvilor.Purlins.ViewModels
                 ref loadCaseSettings,
                 typesOfLoadCases,
                 combinationsAndLoadCases,
-                CombinationStructure.WithoutEquipment))
+                CombinationStructure.Roof))
             {
                 // Accepting the dialog hides service access and discards its load.
                 ServiceAccess = Visibility.Collapsed;
