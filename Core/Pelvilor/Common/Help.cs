@@ -11,8 +11,16 @@ namespace Pelvilor.Common
     {
         public static void ShowHelp(string topic)
         {
-            string path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Help", string.IsNullOrEmpty(topic) ? "index.html" : topic);
-            Process.Start(new ProcessStartInfo(path) { UseShellExecute = true });
+            Process.Start(new ProcessStartInfo(PagePath(topic)) { UseShellExecute = true });
+        }
+
+        /// <summary>
+        /// The topic's page: index.html for no topic, an .html page for a topic named without extension.
+        /// </summary>
+        internal static string PagePath(string topic)
+        {
+            string page = string.IsNullOrEmpty(topic) ? "index.html" : topic;
+            return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Help", Path.HasExtension(page) ? page : page + ".html");
         }
     }
 }

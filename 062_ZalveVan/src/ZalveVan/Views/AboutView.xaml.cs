@@ -25,7 +25,7 @@ namespace ZalveVan.Views
 		void OnRequestNavigate(object sender, RequestNavigateEventArgs e)
 		{
 			// Opens the link's absolute URI through the shell.
-			Process.Start(new ProcessStartInfo(e.Uri.AbsoluteUri));
+			Process.Start(new ProcessStartInfo(e.Uri.AbsoluteUri) { UseShellExecute = true });
 			// Marked handled so no other navigation handler acts on it.
 			e.Handled = true;
 		}
