@@ -36,18 +36,18 @@ namespace ZalveVan.ViewModels
             }
         }
         /// <summary>
-        /// Sends a HEAD request; any exception, including a network failure, counts as not
-        /// reachable.
+        /// Sends a HEAD request (a file address: opens the file); any exception, including a network
+        /// failure or a missing file, counts as not reachable.
         /// </summary>
         private static bool CheckUrlStatus(string website)
         {
             try
             {
-                var request = HttpWebRequest.Create(website) as HttpWebRequest;
+                var request = WebRequest.Create(website);
                 request.Method = "HEAD";
-                using (var response = (HttpWebResponse)request.GetResponse())
+                using (var response = request.GetResponse())
                 {
-                    return (response.StatusCode == HttpStatusCode.OK);
+                    return !(response is HttpWebResponse httpResponse) || httpResponse.StatusCode == HttpStatusCode.OK;
                 }
             }
             catch (Exception)
@@ -56,12 +56,23 @@ namespace ZalveVan.ViewModels
             }
         }
 
+        /// <summary>
+        /// The feed's address (the RssFeedUrl setting, a relative one from the program's folder), or
+        /// null when its check does not answer reachable within five seconds.
+        /// </summary>
+        internal static string GetReachableFeedAddress()
+        {
+            string address = new Uri(new Uri(AppDomain.CurrentDomain.BaseDirectory), Properties.Settings.Default.RssFeedUrl).AbsoluteUri;
+            var check = Task.Factory.StartNew(() => CheckUrlStatus(address));
+            return check.Wait(5000) && check.Result ? address : null;
+        }
+
         private void LoadRssFeed()
         {
-            // Wait(5000) returns true when the check finishes within five seconds; otherwise the
-            // invariant-culture value of the same resource key is used as the feed source.
-            var isOnline = Task.Factory.StartNew(() => CheckUrlStatus(Properties.Resources.RssFeedUrl)).Wait(5000);
-            var source = isOnline ? Properties.Resources.RssFeedUrl : Properties.Resources.ResourceManager.GetString("RssFeedUrl", CultureInfo.InvariantCulture);
+            // An unreachable feed leaves the news empty.
+            var source = GetReachableFeedAddress();
+            if (source == null)
+                return;
 
             var provider = new XmlDataProvider
             {
