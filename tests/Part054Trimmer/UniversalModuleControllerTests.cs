@@ -210,6 +210,47 @@ namespace ZalveVan.Tests.Part054Trimmer
             Assert.Equal(1200 / 16800.0, Check(-600, LoadSituationType.WUPL).C1U, 6);
         }
 
+        /// <summary>
+        /// Point loads entered in the member editor on the 4 m roof trimmer: 1 kN dead at 1 m, 2 kN
+        /// snow and 0.4 kN uplift at 3 m. Each loads the member under its point load case as a
+        /// simply supported span (R = P (L - a) / L), uplift upwards; a second member carries none
+        /// of them but keeps the same cases.
+        /// </summary>
+        [Fact]
+        public void PointLoadsFromTheMemberEditorLoadTheMemberTheyAreOn()
+        {
+            var data = Trimmer();
+            var other = new MemberData { Id = 2, Name = "T2", X1 = P(0), Y1 = P(0.25), X2 = P(1), Y2 = P(0.25), LevelOfCalculation = 1, LoadWidthLeft = new List<ZoneData>(), LoadWidthRight = new List<ZoneData>() };
+            data.Geometry.Members.Add(other);
+            data.PointForces = new List<PointForce>();
+            data.IsLoadForces = true;
+            var editor = new Pelvilor.Common.Universal.MemberEditViewModel
+            {
+                StrutsDataAll = data.Geometry.Members.ToDictionary(m => m.Id, m => new System.Collections.ObjectModel.ObservableCollection<Pelvilor.Common.Universal.StrutsDataViewModel>()),
+                LoadForcesAll = new Dictionary<int, System.Collections.ObjectModel.ObservableCollection<Pelvilor.Common.Universal.PointForceViewModel>>
+                {
+                    [1] = new() { new(1, null, data.CountryCode) { DistanceToPrevious = 1, ValuePDL = 1000 }, new(2, null, data.CountryCode) { DistanceToPrevious = 2, ValuePSN = 2000, ValuePWU = 400 } },
+                    [2] = new(),
+                }
+            };
+            // What the dialog's OnOpen sets before the user edits (it builds the dialog's pages too).
+            typeof(Pelvilor.Common.Universal.MemberEditViewModel).GetProperty("Data").SetValue(editor, data);
+            typeof(Pelvilor.Common.Universal.MemberEditViewModel).GetProperty("Members").SetValue(editor, new System.Collections.ObjectModel.ObservableCollection<Pelvilor.Common.Universal.MemberDataEditViewModel>(data.Geometry.Members.Select((m, i) => new Pelvilor.Common.Universal.MemberDataEditViewModel(i + 1, m))));
+            editor.GetResult();
+            var points = data.Geometry.Members.ToDictionary(m => m.Id, m => MemberDataHelper.GetMemberImportantPoints(data, m));
+
+            var loaded = UniversalModuleController.GetAllResultsForLoadcases(data, data.Geometry.Members[0], points).LoadCaseCombiResults;
+            var free = UniversalModuleController.GetAllResultsForLoadcases(data, other, points).LoadCaseCombiResults;
+
+            Pelvilor.Common.Results.LoadCaseCombiResults Case(TypeOfLoadCase type) => loaded.Single(r => r.TypeOfLoadCase == type);
+            Assert.Equal((750, 250), (Case(TypeOfLoadCase.PDL).Rz1, Case(TypeOfLoadCase.PDL).Rz2));
+            Assert.Equal(750, Case(TypeOfLoadCase.PDL).Results.Max(r => Math.Abs(r.My)), 6);
+            Assert.Equal((500, 1500), (Case(TypeOfLoadCase.PSN).Rz1, Case(TypeOfLoadCase.PSN).Rz2));
+            Assert.Equal((-100, -300), (Case(TypeOfLoadCase.PWU).Rz1, Case(TypeOfLoadCase.PWU).Rz2));
+            Assert.Equal(loaded.Select(r => r.TypeOfLoadCase), free.Select(r => r.TypeOfLoadCase));
+            Assert.All(free, r => Assert.Equal(0, r.Rz1 + r.Rz2));
+        }
+
         [Fact]
         public void GreatBritainGetsNoFireCheckParameters()
         {

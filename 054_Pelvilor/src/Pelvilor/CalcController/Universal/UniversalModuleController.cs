@@ -9,6 +9,7 @@ using Pelvilor.Resources;
 using PurlinChecks;
 using System.Linq;
 using UniversalData = Pelvilor.DataModel.Universal.UniversalData;
+using FloorArea = Pelvilor.DataModel.MezzanineFloors.LoadingArea;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -52,6 +53,21 @@ namespace Pelvilor.CalcController.Universal
             IDictionary<TypeOfLoadCase, double> partialFactors1 = GetLoads(data.UniversalDataSystem, data.Load, data.Load2, data.CountryCode, data.LoadingArea);
             IDictionary<TypeOfLoadCase, double> loads2 = GetLoadingsZ(data);
             IDictionary<TypeOfLoadCase, double> partialFactors2 = GetLoadingsZ(data);
+
+            // The user's point loads (MemberEditViewModel writes them through PointForceViewModel.ToPointForce)
+            // load the member under the data model's point load cases, a floor's imposed one by its loading
+            // area as GetLoads keys it; every member gets every such case, so the members' load cases keep
+            // one order (UpdateAllResultsByReactions reads them by position).
+            FloorArea? area = data.UniversalDataSystem != UniversalDataSystem.Floor ? null : data.LoadingArea == LoadingArea.StorageArea ? FloorArea.StorageArea : data.LoadingArea == LoadingArea.ShoppingArea ? FloorArea.ShoppingArea : FloorArea.LivingArea;
+            TypeOfLoadCase PointCase(TypeOfUILoadCase type) => type.GetTypeOfLoadCase(true, data.CountryCode, area);
+            bool pointCases = data.IsLoadForces && data.PointForces != null && (data.UniversalDataSystem == UniversalDataSystem.Roof || data.UniversalDataSystem == UniversalDataSystem.Wall || data.UniversalDataSystem == UniversalDataSystem.Floor);
+            foreach (var (value, type) in pointCases ? data.PointForces.SelectMany(p => new[] { (p.Value, p.TypeOfLoadCase01), (p.Value2, p.TypeOfLoadCase02) }) : Enumerable.Empty<(double, TypeOfUILoadCase)>())
+            {
+                if (!value.IsEqual(0, 1e-10) && loads1.TryAdd(PointCase(type), 0))
+                {
+                    partialFactors1.Add(PointCase(type), 0);
+                }
+            }
 
             if (profileWeight != null)
             {
@@ -199,7 +215,7 @@ namespace Pelvilor.CalcController.Universal
                         {
                             // A force with a generated or additional load in either slot is
                             // dropped from every load case, both its values included.
-                            var pointsForces = data.PointForces.Where(p => p.TypeOfLoadCase01 != TypeOfUILoadCase.GeneratedLoad && p.TypeOfLoadCase01 != TypeOfUILoadCase.AdditionalLoad &&
+                            var pointsForces = data.PointForces.Where(p => p.MemberId == mb.Id && p.TypeOfLoadCase01 != TypeOfUILoadCase.GeneratedLoad && p.TypeOfLoadCase01 != TypeOfUILoadCase.AdditionalLoad &&
                                                                           p.TypeOfLoadCase02 != TypeOfUILoadCase.GeneratedLoad && p.TypeOfLoadCase02 != TypeOfUILoadCase.AdditionalLoad);
                             // Each force sits at the running sum of DistanceToPrevious; with
                             // distances 1.0 and 2.5 the forces act at 1.0 and 3.5. x restarts at 0
@@ -310,6 +326,17 @@ namespace Pelvilor.CalcController.Universal
                                             }
                                         }
                                     }
+                                }
+
+                                if (pointCases && !pf.Value.IsEqual(0, 1e-10) && PointCase(pf.TypeOfLoadCase01) == loadType.Key)
+                                {
+                                    ApplyUniformLoad(pointsOnMember[mb.Id], pf.Value, results, ref n, ref n12, x + pf.DistanceToPrevious, bayLength);
+                                }
+
+                                // Uplift (WP) acts against the other point loads, as the purlins' point loads do.
+                                if (pointCases && !pf.Value2.IsEqual(0, 1e-10) && PointCase(pf.TypeOfLoadCase02) == loadType.Key)
+                                {
+                                    ApplyUniformLoad(pointsOnMember[mb.Id], pf.TypeOfLoadCase02 == TypeOfUILoadCase.WP ? -pf.Value2 : pf.Value2, results, ref n, ref n12, x + pf.DistanceToPrevious, bayLength);
                                 }
 
                                 // Advances for every force, including zero or unmatched ones, so
