@@ -20,7 +20,9 @@ namespace Pelvilor.Purlins.Views
             button.SetBinding(ButtonBase.CommandParameterProperty, new Binding("Value"));
             var modules = new ItemsControl { ItemTemplate = new DataTemplate { VisualTree = button } };
             modules.SetBinding(ItemsControl.ItemsSourceProperty, new Binding("Modules"));
-            Content = modules;
+            var header = new TextBlock();
+            header.SetBinding(TextBlock.TextProperty, new Binding("Header"));
+            Content = new StackPanel { Children = { header, modules } };
             ViewModelLocator.SetAutoWireViewModel(this, true);
         }
     }
