@@ -5,5 +5,7 @@ namespace AnalysisModel
     /// </summary>
     public interface IMeshSetup
     {
+        /// <summary>The service factor of a friction joint's slip force.</summary>
+        double ServiceFactor_Mf { get; }
     }
 }

@@ -6,5 +6,9 @@ namespace SyneLin.ConnectionCalculator
     /// </summary>
     public interface IWeldData
     {
+        /// <summary>The weld metal's ultimate strength (Pa).</summary>
+        double Fuw { get; }
+
+        SyneLin.Connections.Model.IOpenWeld Weld { get; }
     }
 }

@@ -6,5 +6,8 @@ namespace CI.StructModel.CodeEditions
     public interface ICodeEditionData
     {
         ConcreteCodeEdition ConcreteEdition { get; }
+
+        /// <summary>The steel code's edition (None where the data gives none).</summary>
+        SteelCodeEdition SteelEdition => SteelCodeEdition.None;
     }
 }

@@ -28,5 +28,8 @@ namespace SyneLin.Connections.Model
         public double Elongation { get; set; }
 
         public IMaterial Material { get; set; }
+
+        /// <summary>The properties a user gave a general anchor (none for a library assembly).</summary>
+        public System.Collections.Generic.IList<SyneLin.MprlModel.DataContract.PropertyDescriptor> CustomProperties { get; set; }
     }
 }

@@ -6,5 +6,11 @@ namespace SyneLin.Connections.Model
     /// </summary>
     public interface IWeld
     {
+        CI.StructModel.Libraries.Material.IMaterial Material { get; }
+
+        SyneLin.Connections.Data.WeldTypeCode WeldType { get; }
+
+        /// <summary>The weld as the checks take it.</summary>
+        IOpenWeld ToOpenWeld();
     }
 }

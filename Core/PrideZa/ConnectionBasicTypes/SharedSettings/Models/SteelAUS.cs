@@ -9,7 +9,32 @@ namespace PrideZa.ConnectionBasicTypes.SharedSettings.Models
 
         public class CalculationSettings
         {
+            public AnalysisSettings Analysis { get; set; } = new AnalysisSettings();
+
             public ChecksSettings Checks { get; set; } = new ChecksSettings();
+        }
+
+        public class AnalysisSettings
+        {
+            public CodeFactorsSettings CodeFactors { get; set; } = new CodeFactorsSettings();
+
+            public ConcreteBlockSettings ConcreteBlock { get; set; } = new ConcreteBlockSettings();
+        }
+
+        public class ConcreteBlockSettings
+        {
+            public PrideZa.ConnectionBasicTypes.Data.AnchorTensileCalculationAUS AnchorTensileCalculation { get; set; } = PrideZa.ConnectionBasicTypes.Data.AnchorTensileCalculationAUS.BreakoutAndSteel;
+        }
+
+        /// <summary>The capacity factors of AS 4100 Table 3.4.</summary>
+        public class CodeFactorsSettings
+        {
+            public double BoltsInTensionAndShear { get; set; } = 0.8;
+
+            public double StructuralSteelPlyInBearing { get; set; } = 0.9;
+
+            /// <summary>Welds of category SP.</summary>
+            public double Welds { get; set; } = 0.8;
         }
 
         /// <summary>Detailing limits.</summary>

@@ -9,7 +9,32 @@ namespace PrideZa.ConnectionBasicTypes.SharedSettings.Models
 
         public class CalculationSettings
         {
+            public AnalysisSettings Analysis { get; set; } = new AnalysisSettings();
+
             public ChecksSettings Checks { get; set; } = new ChecksSettings();
+        }
+
+        public class AnalysisSettings
+        {
+            public CodeFactorsSettings CodeFactors { get; set; } = new CodeFactorsSettings();
+
+            public AnalysisGeneralSettings AnalysisGeneral { get; set; } = new AnalysisGeneralSettings();
+        }
+
+        public class AnalysisGeneralSettings
+        {
+            /// <summary>Whether a weld's base metal is checked at the fusion face too (CSA S16 13.13.2.2).</summary>
+            public bool BaseMetalCapacityAtFusionFace { get; set; } = true;
+        }
+
+        /// <summary>The resistance factors of CSA S16 13.1.</summary>
+        public class CodeFactorsSettings
+        {
+            public double BoltsPhib { get; set; } = 0.8;
+
+            public double StructuralSteelPhi { get; set; } = 0.9;
+
+            public double WeldPhiw { get; set; } = 0.67;
         }
 
         /// <summary>Detailing limits.</summary>

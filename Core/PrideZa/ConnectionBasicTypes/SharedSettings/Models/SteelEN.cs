@@ -55,6 +55,9 @@ namespace PrideZa.ConnectionBasicTypes.SharedSettings.Models
 
             /// <summary>The long-term factor on the concrete's compressive strength (EN 1992-1-1 3.1.6).</summary>
             public double AlphaCC { get; set; } = 1.0;
+
+            /// <summary>The partial factor of a joint's resistance to horizontal tying (EN 1993-1-8 2.2 (2), structural integrity).</summary>
+            public double GammaMu { get; set; } = 1.1;
         }
 
         /// <summary>Detailing limits.</summary>
@@ -68,6 +71,9 @@ namespace PrideZa.ConnectionBasicTypes.SharedSettings.Models
 
             /// <summary>Anchor spacing as a multiple of the anchor diameter.</summary>
             public double AnchorDetailingMinimumPitch { get; set; } = 4;
+
+            /// <summary>The factor on the tension resistance of anchors with cut threads (EN 1993-1-8 3.6.1 (3): 0.85).</summary>
+            public double DecreasingNRdsOfAnchorsCutThread { get; set; } = 0.85;
         }
     }
 }

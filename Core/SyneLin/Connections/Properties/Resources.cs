@@ -1,0 +1,11 @@
+namespace SyneLin.Connections.Properties
+{
+  /// <summary>
+  /// The connection library's message texts.
+  /// </summary>
+  public static class Resources
+  {
+    /// <summary>The weld material {0} gives a correlation factor beta_w of zero.</summary>
+    public static string BetawZero => "The welding material {0} has no correlation factor beta_w (it is zero).";
+  }
+}
