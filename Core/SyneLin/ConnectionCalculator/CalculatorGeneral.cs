@@ -1,7 +1,7 @@
 namespace SyneLin.ConnectionCalculator
 {
     /// <summary>
-    /// Values of bolts that several codes share.
+    /// Values and resistances of bolts that several codes share.
     /// </summary>
     public static class CalculatorGeneral
     {
@@ -9,6 +9,16 @@ namespace SyneLin.ConnectionCalculator
         public static double GetPreloadedForce(double fu)
         {
             return 0.7 * fu;
+        }
+
+        /// <summary>
+        /// A bolt's tension resistance k2 fub As / gamma_M2 (EN 1993-1-8 Table 3.4), times the factor where
+        /// one is given (NaN: none).
+        /// </summary>
+        public static double BoltTensionResistance(double k2, double fub, double tensionArea, double gammaM2, double factor)
+        {
+            double resistance = k2 * fub * tensionArea / gammaM2;
+            return double.IsNaN(factor) ? resistance : resistance * factor;
         }
     }
 }
