@@ -1,6 +1,3 @@
-using CI.StructModel.Utils;
-using SyneLin.OpenModel.Model;
-using PrideZa.CSS;
 using PrideZa.CssData.Data;
 using PrideZa.CssData.Factories;
 using PrideZa.CssData.Serialization;

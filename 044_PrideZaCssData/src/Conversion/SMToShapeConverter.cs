@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using SyneLin.CssConnectionData;
 using SyneLin.WsLibCssService;
 using SyneLin.WsLibCssService.Gcss;
 using CI.DataModel;
@@ -10,12 +9,10 @@ using CI.StructModel.Libraries.CrossSection.ThinWall;
 using CI.StructModel.Libraries.Material;
 using CI.Geometry2D;
 using CI.Geometry2D.Shapes.Steel;
-using CI.StructModel.Libraries.CrossSection.Handlers;
 using SyneLin.GeometricItems;
 using ICrossSection = CI.StructModel.Libraries.CrossSection.ICrossSection;
 using IRegion2D = CI.Geometry2D.IRegion2D;
 using Region2D = CI.Geometry2D.Region2D;
-using IMatGeneral = CI.StructModel.Libraries.Material.IMatGeneral;
 using IMatConcrete = CI.StructModel.Libraries.Material.IMatConcrete;
 using Polyline = PrideZa.CssData.Shapes.Polyline;
 using Segment = PrideZa.CssData.Shapes.Segment;
@@ -29,7 +26,6 @@ using SyneLin.GcssModeler;
 using static PrideZa.CssData.Shapes.GeneralCrossSectionShapeData;
 using SyneLin.Connections.Data;
 using PrideZa.Diagnostics;
-using CI.Geometry2D.Converter;
 
 namespace PrideZa.CssData.Conversion
 {
@@ -752,10 +748,10 @@ namespace PrideZa.CssData.Conversion
             else
             {
                 ShapeThinWalledRectangularHollow shapeThinWalledRHS =  new(
-                    height: rhs.Depth,
-                    width: rhs.Width,
-                    thickness: rhs.Thickness,
-                    cornerRadius: rhs.InnerRadius
+                    Height: rhs.Depth,
+                    Width: rhs.Width,
+                    Thickness: rhs.Thickness,
+                    InnerRadius: rhs.InnerRadius
                 );
                 return shapeThinWalledRHS;
             }
@@ -861,11 +857,11 @@ namespace PrideZa.CssData.Conversion
 			if (crossSectionCFU != null)
 			{
 				return new ShapeThinWalledU(
-					width: crossSectionCFU.Width, 
-					height: crossSectionCFU.Height, 
-					thickness: crossSectionCFU.Thickness,
-					radius: crossSectionCFU.Radius,
-					mirrorZ: crossSectionCFU.MirrorZ);
+					Width: crossSectionCFU.Width, 
+					Height: crossSectionCFU.Height, 
+					Thickness: crossSectionCFU.Thickness,
+					Radius: crossSectionCFU.Radius,
+					MirrorZ: crossSectionCFU.MirrorZ);
 			}
             // CF 2C
             CrossSectionCF2Co cf2c = crossSection as CrossSectionCF2Co;
@@ -891,8 +887,8 @@ namespace PrideZa.CssData.Conversion
 			if (crossSectionCHS != null)
 			{
 				var circHollow = new ShapeThinWalledCircularHollow(
-					diameter: crossSectionCHS.Diameter,
-					thickness: crossSectionCHS.Thickness);
+					Diameter: crossSectionCHS.Diameter,
+					Thickness: crossSectionCHS.Thickness);
 
 				return circHollow;
 			} 
@@ -953,17 +949,17 @@ namespace PrideZa.CssData.Conversion
                 materials.Add(GetWeldMaterial(crossSection, 3));
                 // MirrorY is always false for this box.
                 return new ShapeSteelBoxWeb(
-					upperFlWidth:     crossSectionBoxWeb.UpperFlangeWidth,
-					upperFlThickness: crossSectionBoxWeb.UpperFlangeThickness,
-					lowerFlWidth:     crossSectionBoxWeb.BottomFlangeWidth,
-					lowerFlThickness: crossSectionBoxWeb.BottomFlangeThickness,
-					webThickness:     crossSectionBoxWeb.WebThickness,
-					webDistance:      crossSectionBoxWeb.FlangeDistance,
-					mirrorY:          false,
-					weldTop:      GetWeld(crossSectionBoxWeb, 0),
-					weldBottom:   GetWeld(crossSectionBoxWeb, 2),
-					weldInner:    GetWeld(crossSectionBoxWeb, 1),
-					weldOuter:    GetWeld(crossSectionBoxWeb, 3)
+					TopFlangeWidth:     crossSectionBoxWeb.UpperFlangeWidth,
+					TopFlangeThickness: crossSectionBoxWeb.UpperFlangeThickness,
+					BottomFlangeWidth:     crossSectionBoxWeb.BottomFlangeWidth,
+					BottomFlangeThickness: crossSectionBoxWeb.BottomFlangeThickness,
+					WebThickness:     crossSectionBoxWeb.WebThickness,
+					FlangeDistance:      crossSectionBoxWeb.FlangeDistance,
+					MirrorY:          false,
+					TopLeft:      GetWeld(crossSectionBoxWeb, 0),
+					TopRight:   GetWeld(crossSectionBoxWeb, 2),
+					BottomLeft:    GetWeld(crossSectionBoxWeb, 1),
+					BottomRight:    GetWeld(crossSectionBoxWeb, 3)
 				);
 			}
 			#endregion
@@ -1066,24 +1062,24 @@ namespace PrideZa.CssData.Conversion
 
 		/// <summary>
 		/// A missing weld, a null material or a negative material id gives a null entry, so the
-		/// list positions stay aligned. The type is always GENERAL.
+		/// list positions stay aligned. The type is always the weld kind, as the shapes' weld slots take.
 		/// </summary>
 		private static (IMaterial, MaterialType) GetWeldMaterial(ICrossSection crossSection, int index)
         {
             if (index >= crossSection.Welds.Count)
             {
-                return (null, MaterialType.GENERAL);
+                return (null, MaterialType.WeldJoined);
             }
             var material = crossSection.Welds[index].Material;
             if (material == null)
             {
-                return (null, MaterialType.GENERAL);
+                return (null, MaterialType.WeldJoined);
             }
 			if (material.Id < 0)
             {
-                return (null, MaterialType.GENERAL);
+                return (null, MaterialType.WeldJoined);
             }
-            return (material, MaterialType.GENERAL);
+            return (material, MaterialType.WeldJoined);
         }
 
 		/// <summary>

@@ -89,7 +89,7 @@ public class CssInfoFactory
 		// CssName is usually empty for the composed sections, however we store the name of the item
 		string name = css.Name;
 
-		return new PrideZa.CssData.Data.CssInfoComposed(shape, materialSlots, name: name, GetParent(css), cssRef);
+		return new PrideZa.CssData.Data.CssInfoComposed(shape, materialSlots, UserName: name, GetParent(css), cssRef);
 	}
 
 	private static PrideZa.CssData.Data.CssInfoComposed CreateComposed(PrideZa.CssData.Shapes.ICssShape shape, PrideZa.CssData.Serialization.CssObjectData cssData, int[] materials, Type componentType)
@@ -104,7 +104,7 @@ public class CssInfoFactory
 	{
 		// CssName is usually empty for the parametric sections, however we store the name of the item
 		string name = css.Name;
-		return new PrideZa.CssData.Data.CssInfo(shape, materialSlots, name: name, GetParent(css));
+		return new PrideZa.CssData.Data.CssInfo(shape, materialSlots, UserName: name, GetParent(css));
 	}
 
 	private static PrideZa.CssData.Data.CssInfo CreateParametric(PrideZa.CssData.Shapes.ICssShape shape, PrideZa.CssData.Serialization.CssObjectData cssData, int[] materials)

@@ -1,3 +1,4 @@
+using System;
 using PrideZa.CssData.Shapes;
 using System.Diagnostics.CodeAnalysis;
 using System.Xml;

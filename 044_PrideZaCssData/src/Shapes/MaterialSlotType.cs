@@ -14,5 +14,12 @@ public enum MaterialSlotType
 
 	Weld,
 
-	Timber
+	Timber,
+
+	/// <summary>
+	/// The steel of a cold-formed section, under the names the thin-walled shapes use.
+	/// </summary>
+	Plain = Steel,
+
+	CfsStud = Steel
 }

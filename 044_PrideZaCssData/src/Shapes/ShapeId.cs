@@ -1,4 +1,4 @@
-using PrideZa.CssData.Shapes.FlangedCrossSections.CommonShapes;
+using System;
 
 namespace PrideZa.CssData.Shapes;
 

@@ -1,3 +1,5 @@
+using System;
+
 namespace PrideZa.CssData.Shapes;
 
 /// <summary>

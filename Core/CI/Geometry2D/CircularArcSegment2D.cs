@@ -6,7 +6,7 @@ namespace CI.Geometry2D
     /// A circular arc segment of a 2D polyline: it runs from the end of the previous segment through
     /// Point to EndPoint.
     /// </summary>
-    public class CircularArcSegment2D
+    public class CircularArcSegment2D : ISegment2D
     {
         public CircularArcSegment2D(Point endPoint, Point point)
         {

@@ -42,5 +42,20 @@ namespace PrideZa.Translation
     {
       get { return "Epoxy grades"; }
     }
+
+    public static string UserMprl_BoxWeb
+    {
+      get { return "Box web"; }
+    }
+
+    public static string UserMprl_CFGen
+    {
+      get { return "CF general"; }
+    }
+
+    public static string UserMprl_TimberRect
+    {
+      get { return "Timber rectangle"; }
+    }
   }
 }

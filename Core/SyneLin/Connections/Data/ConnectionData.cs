@@ -55,9 +55,17 @@ namespace SyneLin.Connections.Data
     /// <summary>How a bolt grid carries shear; TypeB is a preloaded (slip-resistant) grid.</summary>
     public enum BoltShearType { AfterSlip, None, Bearing, Normal, SHEAR, PRELOADED_SHEAR, Preload, Friction, TypeB, Category_A, Category_B, Category_C }
 
-    /// <summary>A weld's kind, as flags: a fillet on one or both sides, a full or partial butt, a fillet over a butt, intermittent.</summary>
+    /// <summary>A weld's kind, as flags: a fillet on one or both sides, a full or partial butt, a fillet over a butt, intermittent;
+    /// the kinds of a welded cross-section's welds (bevel, partial penetration from the rear, at a haunch, rear fillet, contact,
+    /// the butt grooves and corner welds). The pairs of names are one kind under the names the section converters use.</summary>
     [Flags]
-    public enum WeldTypeCode { NoWeld = 0, None = 0, Fillet = 1, DoubleFillet = 2, Butt = 4, PartialPenetrationButt = 8, FilletButt = 16, Intermittent = 32, CopedFlatBar = 64 }
+    public enum WeldTypeCode
+    {
+        NoWeld = 0, None = 0, Fillet = 1, DoubleFillet = 2, Butt = 4, PartialPenetrationButt = 8, FilletButt = 16, Intermittent = 32, CopedFlatBar = 64,
+        FilletDouble = DoubleFillet, CornerFillet = Fillet, CornerDoubleFillet = DoubleFillet, Pjp = PartialPenetrationButt,
+        Bevel = 128, ButtSingleBevel = Bevel, ButtDoubleBevel = 256, PjpRear = 512, LengthAtHaunch = 1024, FilletRear = 2048, Contact = 4096,
+        JSquareGroove = 8192, JGroove = 16384, VGroove = 32768, UGroove = 65536, CornerConcave = 131072, CornerFlush = 262144,
+    }
 
     public enum Fastener { Bolt }
 

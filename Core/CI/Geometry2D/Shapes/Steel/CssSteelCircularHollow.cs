@@ -1,10 +1,25 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
 namespace CI.Geometry2D.Shapes.Steel
 {
-    /// <summary>
-    /// The shape of a circular hollow section, by its outer radius.
-    /// </summary>
-    public class CssSteelCircularHollow
+  /// <summary>
+  /// A circular hollow section by its outer radius and wall thickness, centred at the origin.
+  /// (No file of the first commit holds this shape: its dimensions are those its callers read.)
+  /// </summary>
+  public class CssSteelCircularHollow : CI.Geometry2D.ParametricRegion2D
+  {
+    public double Radius { get; set; }
+
+    public double Thickness { get; set; }
+
+    public override double TorsionConstant => Math.PI / 2 * (Math.Pow(Radius, 4) - Math.Pow(Radius - Thickness, 4));
+
+    protected override IEnumerable<Contour> GetLocalContours()
     {
-        public double Radius { get; set; }
+      yield return Ellipse(0, 0, Radius, Radius);
+      yield return Ellipse(0, 0, Radius - Thickness, Radius - Thickness, hole: true);
     }
+  }
 }

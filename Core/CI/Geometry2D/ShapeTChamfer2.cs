@@ -1,0 +1,33 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace CI.Geometry2D
+{
+  /// <summary>
+  /// A T (flange Width, depth TopFlangeWidth, web WallWidth, total Height) with chamfers
+  /// TopFlangeHaunch2 high, WallHaunch1 wide on the left and WallHaunch2 on the right.
+  /// (No file of the first commit holds this shape: its dimensions are those its callers read.)
+  /// </summary>
+  public class ShapeTChamfer2 : ParametricRegion2D
+  {
+    public double Width { get; set; }
+
+    public double Height { get; set; }
+
+    public double TopFlangeWidth { get; set; }
+
+    public double WallWidth { get; set; }
+
+    public double TopFlangeHaunch2 { get; set; }
+
+    public double WallHaunch1 { get; set; }
+
+    public double WallHaunch2 { get; set; }
+
+    protected override IEnumerable<Contour> GetLocalContours()
+    {
+      yield return Polygon(TOutline(Width, Height, TopFlangeWidth, WallWidth, WallHaunch1, TopFlangeHaunch2, WallHaunch2));
+    }
+  }
+}

@@ -1,0 +1,19 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using CI.Geometry2D;
+using CI.StructModel.Libraries.Material;
+
+namespace CI.StructModel.Libraries.CrossSection
+{
+  /// <summary>
+  /// Two angles back to back forming a T, their short legs up (ShortLegUp), mirrored by MirrorY.
+  /// (No file of the first commit holds this class.)
+  /// </summary>
+  public class CrossSection2Lt : PairCrossSection
+  {
+    public bool ShortLegUp { get; set; }
+
+    public bool MirrorY { get; set; }
+  }
+}

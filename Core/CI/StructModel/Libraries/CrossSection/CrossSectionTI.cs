@@ -1,0 +1,17 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using CI.Geometry2D;
+using CI.StructModel.Libraries.Material;
+
+namespace CI.StructModel.Libraries.CrossSection
+{
+  /// <summary>
+  /// A T cut from a rolled I: CrossSection is the I it is cut from.
+  /// (No file of the first commit holds this class.)
+  /// </summary>
+  public class CrossSectionTI : CrossSection
+  {
+    public ICrossSection CrossSection { get; set; }
+  }
+}

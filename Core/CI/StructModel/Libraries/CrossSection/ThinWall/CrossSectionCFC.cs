@@ -1,0 +1,30 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using CI.Geometry2D;
+using CI.StructModel.Libraries.Material;
+using CI.StructModel.Libraries.CrossSection;
+
+namespace CI.StructModel.Libraries.CrossSection.ThinWall
+{
+  /// <summary>
+  /// A cold-formed C: web Height, flanges Width, lips Lip; mirrored about its z axis by MirrorZ.
+  /// (No file of the first commit holds this class.)
+  /// </summary>
+  public class CrossSectionCFC : AbstractCrossSectionCF
+  {
+    public double Width { get; set; }
+
+    public double Height { get; set; }
+
+    public double Lip { get; set; }
+
+    public bool MirrorZ { get; set; }
+
+    protected override IEnumerable<List<(double Y, double Z)>> GetCenterlines()
+    {
+      double bc = Width - Thickness, hc = Height - Thickness, cc = Lip - Thickness / 2;
+      yield return Mirror(Lipped(new List<(double Y, double Z)> { (bc, -hc / 2), (0, -hc / 2), (0, hc / 2), (bc, hc / 2) }, cc), MirrorZ, false);
+    }
+  }
+}

@@ -1,0 +1,9 @@
+namespace CI.StructModel.Libraries.Material
+{
+  /// <summary>
+  /// Timber.
+  /// </summary>
+  public interface IMatTimber : IMaterial
+  {
+  }
+}
