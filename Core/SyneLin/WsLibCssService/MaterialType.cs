@@ -1,13 +1,14 @@
 namespace SyneLin.WsLibCssService
 {
   /// <summary>
-  /// The kinds of material a cross-section's slot takes. The pairs of names are one kind under the
-  /// names the converters use.
+  /// The kind of a library material, as a cross-section's slot takes it. The names standing for one
+  /// value are one kind under the names the converters use.
   /// </summary>
   public enum MaterialType
   {
     GENERAL = 0,
     eSTEEL = 1,
+    Steel = eSTEEL,
     SteelMetal = eSTEEL,
     eCONCRETE = 2,
     FinalConcrete = eCONCRETE,
