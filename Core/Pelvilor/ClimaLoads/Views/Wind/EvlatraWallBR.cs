@@ -3,10 +3,14 @@ using System.Windows.Controls;
 namespace Pelvilor.ClimaLoads.Views.Wind
 {
     /// <summary>
-    /// A page of the wind (BR) screen (its XAML is not in the first commit); its data context is
+    /// A page of the wind (BR) screen (its markup in EvlatraWallBR.xaml); its data context is
     /// the WindLoadBRViewModel.
     /// </summary>
-    public class EvlatraWallBR : UserControl
+    public partial class EvlatraWallBR : UserControl
     {
+        public EvlatraWallBR()
+        {
+            InitializeComponent();
+        }
     }
 }

@@ -3,10 +3,14 @@ using System.Windows.Controls;
 namespace Pelvilor.ClimaLoads.Views.Wind
 {
     /// <summary>
-    /// A page of the wind (EN) screen (its XAML is not in the first commit); its data context is
+    /// A page of the wind (EN) screen (its markup in WallCpe.xaml); its data context is
     /// the WindLoadViewModel.
     /// </summary>
-    public class WallCpe : UserControl
+    public partial class WallCpe : UserControl
     {
+        public WallCpe()
+        {
+            InitializeComponent();
+        }
     }
 }
