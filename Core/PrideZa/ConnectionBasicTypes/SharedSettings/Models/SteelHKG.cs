@@ -17,6 +17,16 @@ namespace PrideZa.ConnectionBasicTypes.SharedSettings.Models
         public class AnalysisSettings
         {
             public AnalysisGeneralSettings AnalysisGeneral { get; set; } = new AnalysisGeneralSettings();
+
+            public CodeFactorsSettings CodeFactors { get; set; } = new CodeFactorsSettings();
+        }
+
+        /// <summary>The material factors on the steel's yield and ultimate strengths (design strength min(fy / 1.0, fu / 1.2)).</summary>
+        public class CodeFactorsSettings
+        {
+            public double GammaM1 { get; set; } = 1.0;
+
+            public double GammaM2 { get; set; } = 1.2;
         }
 
         public class AnalysisGeneralSettings
