@@ -7,7 +7,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using CI.StructModel.Libraries.CrossSection;
-using CI.StructModel.Members;
 
 namespace StructuralModelTools
 {
@@ -32,9 +31,9 @@ namespace StructuralModelTools
 			if (connectionPoint.ConnectedMembers().Count > 0)
 			{
 				// Set sphere radius. If CP has members sets as max cross-sectional diagonal from members (bounding box Sqrt(height²+width²)) * sphereRadiusMultiplicator.
-				double csDiagonal = connectionPoint.ConnectedMembers().Max(m => GetElements(m.GetDesignMember() as IDesignMember).Select(e => e?.CrossSection()).Where(c => c != null).MaxOrDefault(c =>
+				double csDiagonal = connectionPoint.ConnectedMembers().Max(m => GetElements(m.GetDesignMember() as IDesignMember).Select(e => e?.CrossSectionBegin).Where(c => c != null).MaxOrDefault(c =>
 				{
-					System.Windows.Rect bb = c.BoundingBox();
+					System.Windows.Rect bb = c.GetBoundingRect();
 					return Math.Sqrt(Math.Pow(bb.Width, 2) + Math.Pow(bb.Height, 2));
 				}, 0));
 				// Diagonals of 0.01 or less keep the default instead of scaling a near-zero
@@ -74,7 +73,7 @@ namespace StructuralModelTools
 
 		private static bool IsElementInsideOfSphere(this IElement1D e, IPoint3D centre, double radius)
 		{
-			var ll = e.Line();
+			var ll = e.LineSegment;
 
 			// An element is inside only when both end points are, with zero tolerance.
 			if (ll.StartPoint.IsInsideSphere(centre, radius, 0))
@@ -87,7 +86,7 @@ namespace StructuralModelTools
 
 		private static int GetNumberOfSphereIntersections(this IElement1D e, IPoint3D centre, double radius)
 		{
-			var ll = e.Line();
+			var ll = e.LineSegment;
 			var intersections = ll.StartPoint.DistanceBetween(ll.EndPoint, centre, radius);
 			// A null result counts as no crossing.
 			if (intersections == null)
@@ -105,7 +104,7 @@ namespace StructuralModelTools
 				return Enumerable.Empty<IElement1D>();
 			}
 
-			return designMember.OfType<IMember1D>().SelectMany(m => m.Children1D());
+			return designMember.Members.OfType<IMember1D>().SelectMany(m => m.Elements1D);
 		}
 	}
 }

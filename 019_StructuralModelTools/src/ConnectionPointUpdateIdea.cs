@@ -2,7 +2,6 @@ using CI.Common.CheckMember;
 using CI.DataModel;
 using CI.Geometry3D;
 using GALVENO.Services.Common;
-using GALVENO.Services.Import.OpenModel;
 using CI.StructModel;
 using CI.StructModel.Structure;
 using CI.StructModel.Structure.SteelStructure;
@@ -60,7 +59,7 @@ namespace StructuralModelTools
 			{
 				//Find same connection point by id
 				List<IConnectedMember> newStructConnectedMembersList = new List<IConnectedMember>();
-				IConnectionPoint strConPoint = fromCP.Items.Values.Where(c => { return c.GetUniqueId() == conIOM.Id; }).FirstOrDefault();
+				IConnectionPoint strConPoint = fromCP.Items.Values.Where(c => { return c.Id == conIOM.Id; }).FirstOrDefault();
 
 				// A point is rebuilt only when its member count in iFrom equals the open model's;
 				// otherwise it is left out of iTo.
@@ -74,7 +73,7 @@ namespace StructuralModelTools
 					foreach (var connectedMemberIOM in conIOM.ConnectedMember)
 					{
 						var connectedMemberIOM_notOpenSTAAD = connectedMemberIOM;
-						strConPoint.ConnectedMembers().Where(m => { return m.GetDesignMember().GetUniqueId() == connectedMemberIOM_notOpenSTAAD.MemberRef.Id; }).FirstOrDefault();
+						strConPoint.ConnectedMembers().Where(m => { return m.GetDesignMember().Id == connectedMemberIOM_notOpenSTAAD.MemberRef.Id; }).FirstOrDefault();
 
 						strM1Ds.Items.TryGetValue(connectedMemberIOM.MemberRef.Id, out IMember1D member1D);
 						// Members missing from iTo are logged and skipped, so the new point can

@@ -1,8 +1,6 @@
 using CI.BasicTypes;
 using CI.ServiceTypes;
-using CI.Common.Types;
 using CI.DataModel;
-using CI.Material;
 using System.Xml.Serialization;
 
 

@@ -206,6 +206,23 @@ namespace CI
     }
 
     /// <summary>
+    /// The largest value of the selector over the items; defaultValue when there are none.
+    /// </summary>
+    public static double MaxOrDefault<T>(this IEnumerable<T> items, Func<T, double> selector, double defaultValue)
+    {
+      bool any = false;
+      double max = defaultValue;
+      foreach (T item in items)
+      {
+        double value = selector(item);
+        max = any ? Math.Max(max, value) : value;
+        any = true;
+      }
+
+      return max;
+    }
+
+    /// <summary>
     /// The index of the first item that matches, or -1.
     /// </summary>
     public static int FirstIndexOf<T>(this IEnumerable<T> items, Func<T, bool> predicate)

@@ -2,7 +2,7 @@ using CI.Geometry3D;
 using CI.StructModel.Creator;
 using CI.StructModel.Libraries.CrossSection;
 using CI.StructModel.Structure;
-using SyneLin.OpenModel.Model;
+using CI;
 using PrideZa.Diagnostics;
 using System;
 using System.Collections.Generic;
@@ -30,10 +30,10 @@ namespace StructuralModelTools.Creator
                 {
                     ideaLogger.Warning("Member [" + member.Id + "], tapered span is not supported as flexible member.");
                     double sumElementLength = 0;
-                    List<double> xElementStart = new List<double>(member.Elements1D().Count);
-                    for (int elementIndex = 0; elementIndex < member.Elements1D().Count; elementIndex++)
+                    List<double> xElementStart = new List<double>(member.Elements1D.Count);
+                    for (int elementIndex = 0; elementIndex < member.Elements1D.Count; elementIndex++)
                     {
-                        double element1DLength = GeomOperation.GetLength(member.Elements1D()[elementIndex].Segment);
+                        double element1DLength = GeomOperation.GetLength(member.Elements1D[elementIndex].LineSegment);
                         sumElementLength += element1DLength;
                         if (mergeMemberElements)
                         {
@@ -55,7 +55,7 @@ namespace StructuralModelTools.Creator
                         ICrossSection crossSectionEnd = taperedSpan.CrossSectionEnd;
                         // element ends that are in the span
                         foreach (
-                            double splitPoint in xElementStart.SkipWhile(x => Mathematic.AbsolutelyLowerOrEqual(x, spanStart, 1e-10)).TakeWhile(x => Mathematic.AbsolutelyLower(x, spanEnd, 1e-10)).ToArray())
+                            double splitPoint in xElementStart.SkipWhile(x => x.IsLesserOrEqual(spanStart, 1e-10)).TakeWhile(x => x.IsLesser(spanEnd, 1e-10)).ToArray())
                         {
                             ICrossSection splitCrossSection = null;
                             if (crossSection != crossSectionEnd && crossSectionEnd != null)
@@ -77,7 +77,7 @@ namespace StructuralModelTools.Creator
                             }
 
                             Span spanPart = new SpanGenerated { Name = taperedSpan.Name, AbsoluteStart = absSpanStart / sumElementLength, AbsoluteEnd = splitPoint / sumElementLength, CrossSection = crossSection, CrossSectionEnd = splitCrossSection };
-                            if (Mathematic.AbsolutelyLowerOrEqual(spanPart.AbsoluteEnd, 1d, 1e-10))
+                            if (spanPart.AbsoluteEnd.IsLesserOrEqual(1d, 1e-10))
                             {
                                 result.Add(CreateSpanElement(member, spanPart));
                             }
@@ -88,7 +88,7 @@ namespace StructuralModelTools.Creator
 
                         //create span element
                         Span lastSpanPart = new SpanGenerated { Name = taperedSpan.Name, AbsoluteStart = absSpanStart / sumElementLength, AbsoluteEnd = taperedSpan.AbsoluteEnd, CrossSection = crossSection, CrossSectionEnd = crossSectionEnd };
-                        if (Mathematic.AbsolutelyLowerOrEqual(lastSpanPart.AbsoluteEnd, 1d, 1e-10))
+                        if (lastSpanPart.AbsoluteEnd.IsLesserOrEqual(1d, 1e-10))
                         {
                             result.Add(CreateSpanElement(member, lastSpanPart));
                         }
@@ -99,7 +99,7 @@ namespace StructuralModelTools.Creator
             }
 
             ideaLogger.Warning("Member [" + member.Id + "] has no discontinuous cross-section on elements.");
-            return member.Elements1D().Select(e =>
+            return member.Elements1D.Select(e =>
             {
                 SpanElement spanElement = new SpanElement(e.Name);
                 spanElement.CrossSection = member.CrossSection;
@@ -109,7 +109,7 @@ namespace StructuralModelTools.Creator
                 spanElement.EccentricityEndX = e.EccentricityEndX;
                 spanElement.EccentricityEndY = e.EccentricityEndY;
                 spanElement.EccentricityEndZ = e.EccentricityEndZ;
-                spanElement.Segment = e.Segment;
+                spanElement.Segment = e.LineSegment;
                 spanElement.RotationRx = e.RotationRx;
                 return spanElement;
             }).ToArray();
@@ -132,23 +132,23 @@ namespace StructuralModelTools.Creator
             for (int i = 0; i < spans.Count; i++)
             {
                 double absSpanStart = resolvedSpans.Count == 0 ? 0 : resolvedSpans[resolvedSpans.Count - 1].AbsoluteEnd;
-                if (Mathematic.AbsolutelyGreaterOrEqual(absSpanStart, 1d, 1e-10))
+                if (absSpanStart.IsGreaterOrEqual(1d, 1e-10))
                 {
                     //member end reached - no more spans
                     break;
                 }
                 ISpan actualSpan = spans[i];
                 double absSpanEnd = Math.Min(actualSpan.AbsoluteStart, actualSpan.AbsoluteEnd);
-                if (Mathematic.AbsolutelyLower(absSpanStart, absSpanEnd, 1e-10))
+                if (absSpanStart.IsLesser(absSpanEnd, 1e-10))
                 {
                     //gap before the actual span
                     Span newSpan = new SpanGenerated { AbsoluteStart = absSpanStart, AbsoluteEnd = absSpanEnd, CrossSection = memberCrossSection };
                     resolvedSpans.Add(newSpan);
                 }
-                else if (Mathematic.AbsolutelyGreater(absSpanStart, absSpanEnd, 1e-10))
+                else if (absSpanStart.IsGreater(absSpanEnd, 1e-10))
                 {
                     double halfSpanLength = Math.Max(actualSpan.AbsoluteStart, actualSpan.AbsoluteEnd);
-                    if (!Mathematic.AbsolutelyLowerOrEqual(absSpanStart, halfSpanLength, 1e-10))
+                    if (!absSpanStart.IsLesserOrEqual(halfSpanLength, 1e-10))
                     {
                         // span is already covered
                         continue;
@@ -189,17 +189,17 @@ namespace StructuralModelTools.Creator
 
             // resolve the end
             ISpan lastSpan = resolvedSpans.Last();
-            if (Mathematic.AbsolutelyLower(lastSpan.AbsoluteEnd, 1d, 1e-10))
+            if (lastSpan.AbsoluteEnd.IsLesser(1d, 1e-10))
             {
                 // fill the rest of the member
                 Span fixedSpan = new SpanGenerated { AbsoluteStart = lastSpan.AbsoluteEnd, AbsoluteEnd = 1, CrossSection = memberCrossSection };
                 resolvedSpans.Add(fixedSpan);
             }
-            else if (Mathematic.AbsolutelyGreater(lastSpan.AbsoluteEnd, 1d, 1e-10))
+            else if (lastSpan.AbsoluteEnd.IsGreater(1d, 1e-10))
             {
                 // trim the last span to the member end
                 Span newSpan = new SpanGenerated { Name = lastSpan.Name, AbsoluteStart = lastSpan.AbsoluteStart, AbsoluteEnd = 1, CrossSection = lastSpan.CrossSection, CrossSectionEnd = lastSpan.CrossSectionEnd };
-                if (Mathematic.AbsolutelyEqual(newSpan.AbsoluteStart, newSpan.AbsoluteEnd, 1e-10))
+                if (newSpan.AbsoluteStart.IsEqual(newSpan.AbsoluteEnd, 1e-10))
                 {
                     // remove bad length span
                     resolvedSpans.RemoveAt(resolvedSpans.Count - 1);
@@ -222,9 +222,9 @@ namespace StructuralModelTools.Creator
         private static IList<ISpan> GetValidSpans(IList<ISpan> spans)
         {
             return spans.Where(s =>
-                (Mathematic.AbsolutelyGreaterOrEqual(s.AbsoluteStart, 0d, 1e-10) || Mathematic.AbsolutelyGreaterOrEqual(s.AbsoluteEnd, 0d, 1e-10)) &&
-                (Mathematic.AbsolutelyLowerOrEqual(s.AbsoluteStart, 1d, 1e-10) || Mathematic.AbsolutelyLowerOrEqual(s.AbsoluteEnd, 1d, 1e-10)) &&
-                !Mathematic.AbsolutelyEqual(s.AbsoluteStart, s.AbsoluteEnd, 1e-10)).ToArray();
+                (s.AbsoluteStart.IsGreaterOrEqual(0d, 1e-10) || s.AbsoluteEnd.IsGreaterOrEqual(0d, 1e-10)) &&
+                (s.AbsoluteStart.IsLesserOrEqual(1d, 1e-10) || s.AbsoluteEnd.IsLesserOrEqual(1d, 1e-10)) &&
+                !s.AbsoluteStart.IsEqual(s.AbsoluteEnd, 1e-10)).ToArray();
         }
 
         /// <summary>
@@ -239,8 +239,8 @@ namespace StructuralModelTools.Creator
             if (alignment == Alignment.Center)
                 return new Point(0, 0);
 
-            Rect currentRectangle = currentCrossSection.BoundingRectangle();
-            Rect baseRectangle = baseCrossSection.BoundingRectangle();
+            Rect currentRectangle = currentCrossSection.GetBoundingRect();
+            Rect baseRectangle = baseCrossSection.GetBoundingRect();
 
             double eY = 0;
             double eZ = 0;
@@ -301,10 +301,10 @@ namespace StructuralModelTools.Creator
                             CalculateAlignmentEccentricity(alignment, alignCrossSection, memberCrossSection);
             }
 
-            var midPoints = GeomOperation.GetSegments(member.Polyline, s.AbsoluteStart, s.AbsoluteEnd);
+            var midPoints = GeomOperation.GetSegments(member.Geometry, s.AbsoluteStart, s.AbsoluteEnd);
             ISegment3D segment3D;
             // Take the second segment if the span does not start at the member start
-            if (Mathematic.AbsolutelyGreater(s.AbsoluteStart, 0, tolerance) && midPoints.Count > 1)
+            if (s.AbsoluteStart.IsGreater(0, tolerance) && midPoints.Count > 1)
                 segment3D = midPoints[1];
             else
                 segment3D = midPoints[0];
@@ -319,7 +319,7 @@ namespace StructuralModelTools.Creator
             spanElement.Segment = segment3D;
 
             // Additional eccentricity is inherited only in case of short element
-            if (GeomOperation.GetSegmentAt(member.Polyline, s.AbsoluteStart + 0.001, out double _, out int _) is ISegment3D segment)
+            if (GeomOperation.GetSegmentAtPosition(member.Geometry, s.AbsoluteStart + 0.001, out double _, out int _) is ISegment3D segment)
             {
                 if (member.GetElement1D(segment) is IElement1D element)
                 {

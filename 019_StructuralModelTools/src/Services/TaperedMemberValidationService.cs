@@ -34,16 +34,16 @@ namespace StructuralModelTools.Services
         public IEnumerable<INonConformityIssue> ValidateDesignMember(IDesignMember designMember)
         {
             ideaLogger?.Info($"{nameof(ValidateDesignMember)}: '{designMember}'");
-            var spanElementCreator = SpanElementCreator.Create();
+            var spanElementCreator = new SpanElementCreator();
             var retIssues = new List<INonConformityIssue>();
 
-            foreach (var m1d in designMember.OfType<IMember1D>())
+            foreach (var m1d in designMember.Members.OfType<IMember1D>())
             {
-                if (m1d.IsTapered())
+                if (m1d.IsMemberTapered())
                 {
-                    var taperedMember = m1d.AsTaperedMember();
+                    var taperedMember = m1d.MemberTapered();
                     // Tapered members without spans are skipped and produce no issues.
-                    if (taperedMember?.Spans?.Count() > 0)
+                    if (taperedMember?.TaperedSpans?.Count() > 0)
                     {
                         // The member's own cross-section is checked before its spans. An
                         // unsupported member section ends validation immediately, without removing
@@ -54,7 +54,7 @@ namespace StructuralModelTools.Services
                             return retIssues;
                         }
 
-                        var spans = m1d.AsTaperedMember().Spans;
+                        var spans = m1d.MemberTapered().TaperedSpans;
 
                         // Find "invalid" cross-sections
                         foreach (var span in spans)
@@ -81,7 +81,7 @@ namespace StructuralModelTools.Services
                         {
                             // The first component of the member's cross-section provides the base
                             // material that every span is compared against.
-                            if (TaperedMemberValidationService.ValidateMaterial(designMember, m1d.CrossSection.CrossSectionComponent.Components[0].Material, span, spanIdx) is INonConformityIssue nonMemberSupoortIssueMaterial)
+                            if (TaperedMemberValidationService.ValidateMaterial(designMember, m1d.CrossSection.Components.Items[0].Material, span, spanIdx) is INonConformityIssue nonMemberSupoortIssueMaterial)
                             {
                                 retIssues.Add(nonMemberSupoortIssueMaterial);
                             }
@@ -108,7 +108,7 @@ namespace StructuralModelTools.Services
 
                         // The sub-member elements are ordered along the member, so each element is
                         // checked against the next one at their shared joint.
-                        var spanElements = spanElementCreator.GetCssSubMemberElements(m1d, true);
+                        var spanElements = spanElementCreator.GetElements(m1d, true);
                         for (int i = 0; i < spanElements.Count - 1; i++)
                         {
                             var spanElement = spanElements[i];
@@ -249,7 +249,7 @@ namespace StructuralModelTools.Services
             {
                 case CrossSectionType.RolledI:
                 case CrossSectionType.RolledI2:
-                    return GetPlates(crossSection.CrossSectionComponent.Components[0].Geometry as CssSteelShapeIrec);
+                    return GetPlates(crossSection.Components.Items[0].Geometry as CssSteelShapeIrec);
                 case CrossSectionType.Iw:
                 case CrossSectionType.Iwn:
                     return GetPlatesFromRectangleComponents(crossSection);
@@ -262,12 +262,12 @@ namespace StructuralModelTools.Services
         {
             // The order is top flange, bottom flange, web. Both ends produce the same order, which
             // makes the pairing by index meaningful.
-            return new double[] { geom.Tf, geom.Tf, geom.Tw };
+            return new double[] { geom.FlangeThickness, geom.FlangeThickness, geom.WebThickness };
         }
 
         private static IList<double> GetPlatesFromRectangleComponents(ICrossSection crossSection)
         {
-            var components = crossSection.CrossSectionComponent.Components;
+            var components = crossSection.Components.Items;
             // Non-rectangular components are dropped, so indices count rectangles only. Each
             // plate's thickness is taken as the smaller of its width and height.
             return components
@@ -329,8 +329,8 @@ namespace StructuralModelTools.Services
             // overlap, that is, when the first span reaches past the start of the next one.
             // Touching spans or spans with a gap pass. For example, 0–2.5 followed by 2.4–5
             // overlaps by 0.1.
-            double span1End = Math.Max(span1.StartPosition, span1.EndPosition);
-            double span2Start = Math.Min(span2.StartPosition, span2.EndPosition);
+            double span1End = Math.Max(span1.AbsoluteStart, span1.AbsoluteEnd);
+            double span2Start = Math.Min(span2.AbsoluteStart, span2.AbsoluteEnd);
             if (span1End - span2Start > 1e-10)
             {
                 return designMember.CreateTaperedSpanInterfacePositionIssue(span1Index, span2Index);
@@ -354,11 +354,11 @@ namespace StructuralModelTools.Services
             {
                 // Components are paired by index up to the shorter list. Extra components at one
                 // end are not compared.
-                int count = Math.Min(startCss.CrossSectionComponent.Components.Count, endCss.CrossSectionComponent.Components.Count);
+                int count = Math.Min(startCss.Components.Items.Count, endCss.Components.Items.Count);
                 for (int i = 0; i < count; i++)
                 {
-                    var startComponent = startCss.CrossSectionComponent.Components[i];
-                    var endComponent = endCss.CrossSectionComponent.Components[i];
+                    var startComponent = startCss.Components.Items[i];
+                    var endComponent = endCss.Components.Items[i];
                     if (!ValidateMaterial(startComponent.Material, endComponent.Material))
                     {
                         return designMember.CreateTaperedSpanMaterialIssue(spanIndex);
@@ -372,7 +372,7 @@ namespace StructuralModelTools.Services
         {
             if (crossSection != null)
             {
-                foreach (var component in crossSection.CrossSectionComponent.Components)
+                foreach (var component in crossSection.Components.Items)
                 {
                     if (!ValidateMaterialType(baseMaterial, component.Material))
                     {
@@ -404,7 +404,7 @@ namespace StructuralModelTools.Services
             if (crossSection != null)
             {
                 // A section with no components raises no issue.
-                if (crossSection.CrossSectionComponent.Components.Count > 0)
+                if (crossSection.Components.Items.Count > 0)
                 {
                     switch (crossSection.CrossSectionType)
                     {
@@ -413,7 +413,7 @@ namespace StructuralModelTools.Services
                         case CrossSectionType.Composite:
                             // General and composite sections are accepted only when they have a
                             // single component.
-                            if (crossSection.CrossSectionComponent.Components.Count > 1)
+                            if (crossSection.Components.Items.Count > 1)
                             {
                                 return designMember.CreateMemberCrossSectionNonConformityIssue(crossSection);
                             }
@@ -433,7 +433,7 @@ namespace StructuralModelTools.Services
                             return designMember.CreateMemberCrossSectionNonConformityIssue(crossSection);
                     }
                     // Any other type is still rejected when its first component is thin-walled.
-                    if (crossSection.CrossSectionComponent.Components[0].Geometry is CssSteelShapeThinWall)
+                    if (crossSection.Components.Items[0].Geometry is CssSteelShapeThinWall)
                     {
                         return designMember.CreateMemberCrossSectionNonConformityIssue(crossSection);
                     }

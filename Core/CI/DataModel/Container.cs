@@ -15,6 +15,14 @@ namespace CI.DataModel
 
     public int Count => order.Count;
 
+    public bool Locked { get; set; }
+
+    public void RemoveContainedIds()
+    {
+      elements.Clear();
+      order.Clear();
+    }
+
     public void Add(T item)
     {
       int id = 0;

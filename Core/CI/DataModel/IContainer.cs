@@ -10,5 +10,16 @@ namespace CI.DataModel
     int Count { get; }
 
     IDictionary<int, T> GetElements();
+
+    /// <summary>The items by Id (GetElements).</summary>
+    IDictionary<int, T> Items => GetElements();
+
+    /// <summary>Set while the container's items are not to be edited.</summary>
+    bool Locked { get; set; }
+
+    void Add(T item);
+
+    /// <summary>Removes all the items.</summary>
+    void RemoveContainedIds();
   }
 }

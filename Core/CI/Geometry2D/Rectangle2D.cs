@@ -8,7 +8,7 @@ namespace CI.Geometry2D
   /// A solid rectangle, centred at the origin.
   /// (No file of the first commit holds this shape: its dimensions are those its callers read.)
   /// </summary>
-  public class Rectangle2D : ParametricRegion2D
+  public class Rectangle2D : ParametricRegion2D, IRectangularShape
   {
     public double Width { get; set; }
 

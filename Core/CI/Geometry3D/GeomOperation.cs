@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 
 namespace CI.Geometry3D
 {
@@ -191,6 +192,81 @@ namespace CI.Geometry3D
     public static IPoint3D Add(IPoint3D point, Vector3D vector)
     {
       return new Point3D(point.X + vector.DirectionX, point.Y + vector.DirectionY, point.Z + vector.DirectionZ);
+    }
+
+    /// <summary>
+    /// The polyline's segments cut at the two relative positions (0 its start, 1 its end): the
+    /// pieces before the first, between the two and after the second, in order along it; pieces of
+    /// no length are left out, so a position at the polyline's start gives no piece before it.
+    /// </summary>
+    public static IList<ISegment3D> GetSegments(IPolyLine3D polyline, double relativeStart, double relativeEnd)
+    {
+      double length = GetLength(polyline);
+      var cuts = new List<double> { Math.Min(relativeStart, relativeEnd) * length, Math.Max(relativeStart, relativeEnd) * length };
+      var pieces = new List<ISegment3D>();
+      double at = 0.0;
+      foreach (ISegment3D segment in polyline.Segments)
+      {
+        double segmentLength = GetLength(segment);
+        IPoint3D a = segment.StartPoint, b = segment.EndPoint;
+        double from = 0.0;
+        foreach (double cut in cuts)
+        {
+          double t = segmentLength > 0.0 ? (cut - at) / segmentLength : 0.0;
+          if (t > from + 1e-10 && t < 1.0 - 1e-10)
+          {
+            pieces.Add(new LineSegment3D(PointAt(a, b, from), PointAt(a, b, t)));
+            from = t;
+          }
+        }
+        if (1.0 - from > 1e-10 && segmentLength > 0.0)
+        {
+          pieces.Add(new LineSegment3D(PointAt(a, b, from), b));
+        }
+        at += segmentLength;
+      }
+      return pieces;
+    }
+
+    private static IPoint3D PointAt(IPoint3D a, IPoint3D b, double t)
+    {
+      return t <= 0.0 ? a : new Point3D(a.X + (b.X - a.X) * t, a.Y + (b.Y - a.Y) * t, a.Z + (b.Z - a.Z) * t);
+    }
+
+    /// <summary>
+    /// True when the point is within the sphere (its radius widened by the tolerance).
+    /// </summary>
+    public static bool IsInsideSphere(this IPoint3D point, IPoint3D centre, double radius, double tolerance)
+    {
+      return GetLength(point, centre) <= radius + tolerance;
+    }
+
+    /// <summary>
+    /// The points where the line from the point to the end crosses the sphere's surface (none, one
+    /// or two, in order from the point); null where it does not cross it.
+    /// </summary>
+    public static IList<IPoint3D> DistanceBetween(this IPoint3D start, IPoint3D end, IPoint3D centre, double radius)
+    {
+      double dx = end.X - start.X, dy = end.Y - start.Y, dz = end.Z - start.Z;
+      double fx = start.X - centre.X, fy = start.Y - centre.Y, fz = start.Z - centre.Z;
+      double a = dx * dx + dy * dy + dz * dz, b = 2 * (fx * dx + fy * dy + fz * dz), c = fx * fx + fy * fy + fz * fz - radius * radius;
+      double discriminant = b * b - 4 * a * c;
+      if (a <= 0.0 || discriminant < 0.0)
+      {
+        return null;
+      }
+
+      var points = new List<IPoint3D>();
+      double root = Math.Sqrt(discriminant);
+      foreach (double t in discriminant == 0.0 ? new[] { -b / (2 * a) } : new[] { (-b - root) / (2 * a), (-b + root) / (2 * a) })
+      {
+        if (t >= 0.0 && t <= 1.0)
+        {
+          points.Add(PointAt(start, end, t));
+        }
+      }
+
+      return points.Count > 0 ? points : null;
     }
   }
 }

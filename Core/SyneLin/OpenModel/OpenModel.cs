@@ -1,8 +1,21 @@
 // The joint-calculation library's open model (SyneLin.OpenModel), which no part of the first commit holds: the
-// materials, cross-sections and bolt assemblies a joint is built from. Only the members the
+// materials, cross-sections and bolt assemblies a joint is built from, and the model's connection points. Only the members the
 // program's joint builders set and the calculator reads.
 namespace SyneLin.OpenModel
 {
+  /// <summary>
+  /// A structural model in the open model's form: here, its connection points.
+  /// </summary>
+  public class OpenModel
+  {
+    public System.Collections.Generic.List<Connection.ConnectionPoint> ConnectionPoints { get; set; } = new System.Collections.Generic.List<Connection.ConnectionPoint>();
+
+    public System.Collections.Generic.IEnumerable<Connection.ConnectionPoint> GetConnectionPoints()
+    {
+      return ConnectionPoints;
+    }
+  }
+
     public enum Symmetry
     {
         Custom,

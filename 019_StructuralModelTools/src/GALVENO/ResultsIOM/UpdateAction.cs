@@ -1,5 +1,4 @@
 using CI.BasicTypes;
-using CI.CrossSection;
 using CI.Geometry3D;
 using CI.ServiceTypes;
 

@@ -11,5 +11,19 @@ namespace CI.StructModel.Structure
     public ICrossSection CrossSectionBegin { get; set; }
 
     public ICrossSection CrossSectionEnd { get; set; }
+
+    public double EccentricityBeginX { get; set; }
+
+    public double EccentricityBeginY { get; set; }
+
+    public double EccentricityBeginZ { get; set; }
+
+    public double EccentricityEndX { get; set; }
+
+    public double EccentricityEndY { get; set; }
+
+    public double EccentricityEndZ { get; set; }
+
+    public double RotationRx { get; set; }
   }
 }

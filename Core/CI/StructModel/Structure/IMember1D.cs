@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using CI.DataModel;
 using CI.Geometry3D;
+using CI.StructModel.Libraries.CrossSection;
 
 namespace CI.StructModel.Structure
 {
@@ -13,6 +14,12 @@ namespace CI.StructModel.Structure
     IList<IElement1D> Elements1D { get; set; }
 
     IPolyLine3D Geometry { get; set; }
+
+    /// <summary>The member's cross-section (that of its spans' gaps where it is tapered).</summary>
+    ICrossSection CrossSection { get; set; }
+
+    /// <summary>The point of differing cross-sections that stays on the member's line.</summary>
+    Alignment Alignment { get; set; }
 
     /// <summary>
     /// The member's local system at a relative position along it (0 its start, 1 its end).

@@ -1,14 +1,23 @@
 using System.Collections.Generic;
 using CI.DataModel;
 using CI.Geometry3D;
+using CI.StructModel.Libraries.CrossSection;
 
 namespace CI.StructModel.Structure
 {
-  public class Member1D : ModelItem, IMember1D
+  public class Member1D : ModelItem, IMember1D, IMemberTapered
   {
     public IList<IElement1D> Elements1D { get; set; } = new List<IElement1D>();
 
     public IPolyLine3D Geometry { get; set; }
+
+    public ICrossSection CrossSection { get; set; }
+
+    public Alignment Alignment { get; set; }
+
+    public bool IsTapered { get; set; }
+
+    public IList<ISpan> TaperedSpans { get; } = new List<ISpan>();
 
     public IMatrix44 GetLcsOnPosition(double relativePosition)
     {

@@ -13,6 +13,12 @@ namespace GALVENO.Services.Common
       StructModelWorkingDirectory = structModelWorkingDirectory;
     }
 
+    /// <summary>The containers of the param's structural model.</summary>
+    public static CI.DataModel.IContainerStorage Create(IServiceInputParam param)
+    {
+      return param.StructuralModel.ContainerStorage;
+    }
+
     public IStructuralModel StructuralModel { get; set; }
 
     public string StructModelWorkingDirectory { get; }

@@ -3,7 +3,8 @@ namespace CI.StructModel.Libraries.CrossSection
   /// <summary>
   /// The kind of a cross-section: not yet known, general (solid or cold-formed; eGeneralCss is the
   /// general section under the name the section builder gives it), a T, and the rolled angle,
-  /// channel, tubes and I of a parametric section.
+  /// channel, tubes and I of a parametric section (RolledI, RolledCHS and RolledRHS are their names
+  /// as the tapered member validation takes them), the welded I's, the cold-formed and box sections.
   /// </summary>
   public enum CrossSectionType
   {
@@ -17,5 +18,22 @@ namespace CI.StructModel.Libraries.CrossSection
     eCHS,
     eRHS,
     eIarc,
+    RolledI2,
+    Iw,
+    Iwn,
+    GeneralSteel,
+    Composite,
+    CFAngle,
+    CFChannel,
+    CFZ,
+    CFSigma,
+    CFOmega,
+    BoxFl,
+    BoxWeb,
+    BoxDelta,
+    BoxTriangle,
+    RolledI = eIarc,
+    RolledCHS = eCHS,
+    RolledRHS = eRHS,
   }
 }

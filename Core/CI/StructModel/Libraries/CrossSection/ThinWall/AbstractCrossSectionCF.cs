@@ -79,7 +79,7 @@ namespace CI.StructModel.Libraries.CrossSection.ThinWall
     /// The sheet along a centreline: a strip of the thickness over each straight part and each
     /// rounded bend.
     /// </summary>
-    private sealed class Strip : ParametricRegion2D
+    private sealed class Strip : CssSteelShapeThinWall
     {
       private readonly List<(double Y, double Z)> line;
       private readonly double t;

@@ -1,0 +1,17 @@
+namespace GALVENO.Services.NonConformity
+{
+  public class ElementNonConformityIssue : INonConformityIssue
+  {
+    public ElementNonConformityIssue(string elementXPath, string messageMarkupString)
+    {
+      ElementXPath = elementXPath;
+      MessageMarkupString = messageMarkupString;
+    }
+
+    public string ElementXPath { get; }
+
+    public string MessageMarkupString { get; }
+
+    public override string ToString() => MessageMarkupString;
+  }
+}

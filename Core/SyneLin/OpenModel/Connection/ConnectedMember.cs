@@ -1,0 +1,13 @@
+namespace SyneLin.OpenModel.Connection
+{
+  /// <summary>
+  /// A member meeting a connection point of the open model.
+  /// </summary>
+  public class ConnectedMember
+  {
+    public ReferenceElement MemberRef { get; set; }
+
+    /// <summary>Where the member meets the point.</summary>
+    public int LocationFlag { get; set; }
+  }
+}
