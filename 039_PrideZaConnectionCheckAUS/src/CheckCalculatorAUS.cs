@@ -165,10 +165,10 @@ namespace PrideZa.ConnectionCheckAUS
                     // no load case data, so its outcome is the same for every load case.
                     if (steelSettings.CalculationCommon.Analysis.AnalysisGeneral.Detailing)
                     {
-                        AnchorDetailingData detailingData = new AnchorDetailingData(connectorData: CalculatorUtil.GetConnectorsWithCommonConnectedPlates(connector, connectorData.AnchorGrids), allConnectedPlatesToConnector: allConnectedPlatesOnThis, globalLCS: anchorToLCS);
+                        AnchorDetailingData detailingData = new AnchorDetailingData(allConnectors: CalculatorUtil.GetConnectorsWithCommonConnectedPlates(connector, connectorData.AnchorGrids), connectorGridParts: allConnectedPlatesOnThis, gridsLCS: anchorToLCS);
                         IDetailingChecks detailingChecks = new DetailingChecksAnchor(connector);
 
-                        AnchorDetailingCalculator detailingChecksCalculator = new AnchorDetailingCalculator(connector: connector, detailingData: detailingData, detailingConstraints: detailingConstraints, detailingChecksAnchor: (DetailingChecksAnchor)detailingChecks);
+                        AnchorDetailingCalculator detailingChecksCalculator = new AnchorDetailingCalculator(currentConnector: connector, anchorDetailingData: detailingData, anchorDetailingConstraints: detailingConstraints, detailingChecks: (DetailingChecksAnchor)detailingChecks);
                         detailingChecksCalculator.ExecuteChecks();
 
                         // Both flags and the detailing object are stored on the result so they can
@@ -228,12 +228,12 @@ namespace PrideZa.ConnectionCheckAUS
                     if (steelSettings.CalculationCommon.Analysis.AnalysisGeneral.Detailing)
                     {
                         IList<IConnector> connectorsWithCommonPlates = CalculatorUtil.GetConnectorsWithCommonConnectedPlates(connector, connectorData.Grids);
-                        BoltDetailingData detailingData = new BoltDetailingData(myBolt: connector, boltsOnPlates: connectorsWithCommonPlates, allConnectedPlatesToConnector: allConnectedPlatesConnector, globalLCS: anchorToLCS, connectorData: connectorData);
+                        BoltDetailingData detailingData = new BoltDetailingData(connector: connector, allConnectors: connectorsWithCommonPlates, connectorGridParts: allConnectedPlatesConnector, gridsLCS: anchorToLCS, connectorData: connectorData);
                         IDetailingChecks detailingChecks = new DetailingChecksBolt(connector);
 
                         // The bolt result is passed to the detailing calculator, so that
                         // calculator can write into it before the status flags are set below.
-                        BoltDetailingCalculator detailingChecksCalculator = new BoltDetailingCalculator(connector: connector, detailingData: detailingData, detailingConstraints: detailingConstraints, result: boltRes, detailingChecksBolt: (DetailingChecksBolt)detailingChecks);
+                        BoltDetailingCalculator detailingChecksCalculator = new BoltDetailingCalculator(currentConnector: connector, boltDetailingData: detailingData, boltDetailingConstraints: detailingConstraints, baseCheckResData: boltRes, boltDetailingChecks: (DetailingChecksBolt)detailingChecks);
                         detailingChecksCalculator.ExecuteChecks();
 
                         boltRes.IsDetailingStatusOK = detailingChecks.AreAllDetailingChecksSatisfying();
@@ -281,10 +281,10 @@ namespace PrideZa.ConnectionCheckAUS
                         if (steelSettings.CalculationCommon.Analysis.AnalysisGeneral.Detailing)
                         {
                             IList<IConnector> connectorsWithCommonPlates = CalculatorUtil.GetConnectorsWithCommonConnectedPlates(connector, connectorData.Grids);
-                            BoltDetailingData detailingData = new BoltDetailingData(myBolt: connector, boltsOnPlates: connectorsWithCommonPlates, allConnectedPlatesToConnector: allConnectedPlatesConnector, globalLCS: anchorToLCS, connectorData: connectorData);
+                            BoltDetailingData detailingData = new BoltDetailingData(connector: connector, allConnectors: connectorsWithCommonPlates, connectorGridParts: allConnectedPlatesConnector, gridsLCS: anchorToLCS, connectorData: connectorData);
                             IDetailingChecks detailingChecks = new DetailingChecksBolt(connector);
 
-                            BoltDetailingCalculator detailingChecksCalculator = new BoltDetailingCalculator(connector: connector, detailingData: detailingData, detailingConstraints: detailingConstraints, result: preboltRes, detailingChecksBolt: (DetailingChecksBolt)detailingChecks);
+                            BoltDetailingCalculator detailingChecksCalculator = new BoltDetailingCalculator(currentConnector: connector, boltDetailingData: detailingData, boltDetailingConstraints: detailingConstraints, baseCheckResData: preboltRes, boltDetailingChecks: (DetailingChecksBolt)detailingChecks);
                             detailingChecksCalculator.ExecuteChecks();
 
                             preboltRes.IsDetailingStatusOK = detailingChecks.AreAllDetailingChecksSatisfying();

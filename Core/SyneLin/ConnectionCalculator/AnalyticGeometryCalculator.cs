@@ -16,6 +16,12 @@ namespace SyneLin.ConnectionCalculator
             return new Point3D(point.X, point.Y, point.Z);
         }
 
+        /// <summary>A point of a section's plane as a 3D point in that plane (Z = 0).</summary>
+        public static IPoint3D ConvertPointToIPoint3D(System.Windows.Point point)
+        {
+            return new Point3D(point.X, point.Y, 0.0);
+        }
+
         public static Vector3D GetVectorFromPoints(IPoint3D from, IPoint3D to)
         {
             return new Vector3D(to.X - from.X, to.Y - from.Y, to.Z - from.Z);

@@ -1,10 +1,10 @@
 namespace SyneLin.ConnectionCalculator
 {
     /// <summary>
-    /// A weld's data in the analysis model. Its members come with the parts that build the analysis
-    /// model (003).
+    /// A weld's data in the analysis model: the ultimate strength it is designed with.
     /// </summary>
     public interface IWeldData
     {
+        double Fuw { get; }
     }
 }

@@ -1,10 +1,10 @@
 namespace SyneLin.Connections.Model
 {
     /// <summary>
-    /// A weld of the joint model, as the analysis model takes it. Its members come with the parts
-    /// that build the analysis model (003).
+    /// A weld of the joint model, as the analysis model takes it: its material.
     /// </summary>
     public interface IWeld
     {
+        CI.StructModel.Libraries.Material.IMaterial Material { get; }
     }
 }

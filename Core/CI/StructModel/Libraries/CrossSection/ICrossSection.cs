@@ -10,5 +10,8 @@ namespace CI.StructModel.Libraries.CrossSection
     ICssCharacteristics CssCharact { get; set; }
 
     ICssComponents Components { get; }
+
+    /// <summary>The section's extent in its plane; a section given without a shape has none.</summary>
+    System.Windows.Rect Bounds => System.Windows.Rect.Empty;
   }
 }

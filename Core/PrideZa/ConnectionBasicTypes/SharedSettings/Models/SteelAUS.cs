@@ -9,7 +9,50 @@ namespace PrideZa.ConnectionBasicTypes.SharedSettings.Models
 
         public class CalculationSettings
         {
+            public AnalysisSettings Analysis { get; set; } = new AnalysisSettings();
+
             public ChecksSettings Checks { get; set; } = new ChecksSettings();
+        }
+
+        public class AnalysisSettings
+        {
+            public CodeFactorsSettings CodeFactors { get; set; } = new CodeFactorsSettings();
+
+            public AnalysisGeneralSettings AnalysisGeneral { get; set; } = new AnalysisGeneralSettings();
+
+            public ConcreteBlockSettings ConcreteBlock { get; set; } = new ConcreteBlockSettings();
+        }
+
+        /// <summary>Capacity factors phi (AS 4100 Table 3.4; AS 3600 for the concrete).</summary>
+        public class CodeFactorsSettings
+        {
+            /// <summary>Plies of structural steel in bearing.</summary>
+            public double StructuralSteelPlyInBearing { get; set; } = 0.9;
+
+            public double BoltsInTensionAndShear { get; set; } = 0.8;
+
+            /// <summary>The slip of preloaded bolts.</summary>
+            public double PreloadedBolts { get; set; } = 0.7;
+
+            /// <summary>Fillet welds of category SP.</summary>
+            public double Welds { get; set; } = 0.8;
+
+            public double ConcreteInBearing { get; set; } = 0.6;
+
+            /// <summary>The anchors' concrete failures.</summary>
+            public double AnchorsConcreteFailureModes { get; set; } = 0.7;
+        }
+
+        public class AnalysisGeneralSettings
+        {
+            public PrideZa.ConnectionBasicTypes.Data.ConeBreakoutCheckType ConcreteBreakoutResistance { get; set; } = PrideZa.ConnectionBasicTypes.Data.ConeBreakoutCheckType.Physical;
+        }
+
+        public class ConcreteBlockSettings
+        {
+            public bool CrackedConcrete { get; set; } = true;
+
+            public PrideZa.ConnectionBasicTypes.Data.AnchorTensileCalculationAUS AnchorTensileCalculation { get; set; } = PrideZa.ConnectionBasicTypes.Data.AnchorTensileCalculationAUS.BreakoutAndSteel;
         }
 
         /// <summary>Detailing limits.</summary>
