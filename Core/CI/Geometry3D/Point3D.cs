@@ -25,5 +25,11 @@ namespace CI.Geometry3D
     public double Y { get; set; }
 
     public double Z { get; set; }
+
+    /// <summary>True when each coordinate differs from the other point's by at most the tolerance.</summary>
+    public bool IsEqualWithTolerance(IPoint3D other, double tolerance)
+    {
+      return System.Math.Abs(X - other.X) <= tolerance && System.Math.Abs(Y - other.Y) <= tolerance && System.Math.Abs(Z - other.Z) <= tolerance;
+    }
   }
 }

@@ -27,6 +27,11 @@ namespace SyneLin.WsLibCssService
         China = CHN,
         India = IND,
         HongKong = HK,
-        SingaporeConcrete = EN
+        SingaporeConcrete = EN,
+        EN1993_2005 = EN,
+        AISC_2005 = AISC,
+        CAN = CSA,
+        AUS = AS,
+        PRC = CHN
     }
 }

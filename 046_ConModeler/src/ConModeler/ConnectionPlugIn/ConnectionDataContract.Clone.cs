@@ -1,6 +1,5 @@
 using SyneLin.Common;
 using SyneLin.Common.Parameters;
-using CI.WsTypes;
 using ConModeler.ConnectionPlugIn.DataContract.CostEstimationData;
 
 namespace ConModeler.ConnectionPlugIn

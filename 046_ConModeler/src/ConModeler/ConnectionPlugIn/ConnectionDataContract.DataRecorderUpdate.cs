@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System;
 using SyneLin.Common.Parameters;
-using CI.WsTypes;
 
 namespace ConModeler.ConnectionPlugIn
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
 using SyneLin.Common.Parameters;
-using CI.WsTypes;
 using ConModeler.ConnectionPlugIn.DataContract.CostEstimationData;
 
 namespace ConModeler.ConnectionPlugIn

@@ -3,6 +3,7 @@ using System.Runtime.Serialization;
 using System.Text.Json.Serialization;
 using CI;
 using CI.StructModel.CodeEditions;
+using SyneLin.WsLibCssService;
 
 namespace ConModeler.ConnectionPlugIn
 {

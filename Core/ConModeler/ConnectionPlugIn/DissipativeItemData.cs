@@ -1,0 +1,45 @@
+using System;
+using System.Runtime.Serialization;
+using SyneLin.Common;
+using SyneLin.WsLib;
+
+namespace ConModeler.ConnectionPlugIn
+{
+    /// <summary>
+    /// A library command of the connection (Ident type: cnDissipativeItem): the command's type (CommandId) and
+    /// its data as a library item.
+    /// </summary>
+    [Serializable]
+    [WsDataRecordAttribute]
+    [DataContract]
+    public class DissipativeItemData
+    {
+        [DataMember]
+        public int Id { get; set; }
+
+        [DataMember]
+        public string Name { get; set; }
+
+        [DataMember]
+        public Guid CommandId { get; set; }
+
+        [DataMember]
+        public bool IsActive { get; set; } = true;
+
+        [DataMember]
+        public LibItemData Data { get; set; }
+
+        /// <summary>
+        /// Copies every field onto an existing instance; Data is cloned, so the copy never shares
+        /// the library item.
+        /// </summary>
+        public static void Copy(DissipativeItemData from, DissipativeItemData to)
+        {
+            to.Id = from.Id;
+            to.Name = from.Name;
+            to.CommandId = from.CommandId;
+            to.IsActive = from.IsActive;
+            to.Data = from.Data?.Clone();
+        }
+    }
+}

@@ -1,0 +1,22 @@
+using System;
+using System.Runtime.Serialization;
+
+namespace SyneLin.OpenModel.Geometry3D
+{
+    /// <summary>
+    /// A point of the open model in global coordinates.
+    /// </summary>
+    [Serializable]
+    [DataContract]
+    public class Point3D
+    {
+        [DataMember]
+        public double X { get; set; }
+
+        [DataMember]
+        public double Y { get; set; }
+
+        [DataMember]
+        public double Z { get; set; }
+    }
+}
