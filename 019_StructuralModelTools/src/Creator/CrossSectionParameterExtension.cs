@@ -22,7 +22,7 @@ namespace StructuralModelTools.Creator
 			"StructuralModelTools.Creator.CrossSectionParameterExtension", LoggerCreationOptions.None);
 		private static T GetParam<T>(this CrossSectionParameter css, string name) where T : Parameter
 		{
-			var param = css.Parameters.Where(x => x.Name.IsSameOc(name)).FirstOrDefault();
+			var param = css.Parameters.Where(x => string.Equals(x.Name, name, StringComparison.OrdinalIgnoreCase)).FirstOrDefault();
 
             if(param is null)
 			{
@@ -41,7 +41,7 @@ namespace StructuralModelTools.Creator
 		{
 			// Only parameters of type R count, so one with the right name but another type gives
 			// None instead of an error.
-			return css.Parameters.Where(x => x.Name.IsSameOc(name)).OfType<R>().Select(selector).ToOption();
+			return css.Parameters.Where(x => string.Equals(x.Name, name, StringComparison.OrdinalIgnoreCase)).OfType<R>().Select(selector).ToOption();
 		}
 
 		public static double GetParamDouble(this CrossSectionParameter css, string name)
@@ -149,15 +149,15 @@ namespace StructuralModelTools.Creator
 			// The table id lookup runs first. A missing or unparsable TableId, or a null header
 			// from that lookup, falls back to a search by name over all cross-section containers.
 			var cssheaderOption = css.GetTableIdOption()
-				.Bind(x => Optional(storage.LoadCrossSectionHeader(uniqueName, x, table)))
+				.Bind(x => Optional(storage.SearchElementInTable(uniqueName, x, table)))
 				.Otherwise(() =>
 				{
 					var filter = new MprlFilter();
-					filter.ContainerType = TableContainerType.TableContainerCrossSection;
-					return Optional(storage.GetHeaders(filter, uniqueName, table));
+					filter.ContainerType = TableContainerType.CrossSection;
+					return Optional(storage.SearchElement(filter, uniqueName, table));
 				});
 			// The name handed back is the header's ConvertId, not the UniqueName parameter.
-			var cssImprlHeader = cssheaderOption.Map(x => x.ConvertId);
+			var cssImprlHeader = cssheaderOption.Map(x => x.Name);
 
             if (cssImprlHeader.IsNone)
 			{

@@ -4,11 +4,14 @@
 namespace SyneLin.OpenModel
 {
   /// <summary>
-  /// A structural model in the open model's form: here, its connection points.
+  /// A structural model in the open model's form: here, its connection points and naming.
   /// </summary>
   public class OpenModel
   {
     public System.Collections.Generic.List<Connection.ConnectionPoint> ConnectionPoints { get; set; } = new System.Collections.Generic.List<Connection.ConnectionPoint>();
+
+    /// <summary>How the model's items are named for the program it comes from; null where not given.</summary>
+    public ConnectivityData Connectivity { get; set; }
 
     public System.Collections.Generic.IEnumerable<Connection.ConnectionPoint> GetConnectionPoints()
     {

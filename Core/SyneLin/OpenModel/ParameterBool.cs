@@ -1,0 +1,7 @@
+namespace SyneLin.OpenModel
+{
+  public class ParameterBool : Parameter
+  {
+    public bool Value { get; set; }
+  }
+}

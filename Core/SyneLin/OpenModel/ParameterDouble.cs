@@ -1,0 +1,7 @@
+namespace SyneLin.OpenModel
+{
+  public class ParameterDouble : Parameter
+  {
+    public double Value { get; set; }
+  }
+}

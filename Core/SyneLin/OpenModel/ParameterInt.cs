@@ -1,0 +1,7 @@
+namespace SyneLin.OpenModel
+{
+  public class ParameterInt : Parameter
+  {
+    public int Value { get; set; }
+  }
+}

@@ -1,0 +1,7 @@
+namespace SyneLin.OpenModel
+{
+  public class ParameterReferenceElement : Parameter
+  {
+    public ReferenceElement Value { get; set; }
+  }
+}

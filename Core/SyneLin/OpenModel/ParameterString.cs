@@ -1,0 +1,7 @@
+namespace SyneLin.OpenModel
+{
+  public class ParameterString : Parameter
+  {
+    public string Value { get; set; }
+  }
+}
