@@ -11,7 +11,7 @@ namespace PrideZa.CssData.Conversion
         /// as does a null argument. Paired and boxed variants map to the section type of their
         /// single component shape.
         /// </summary>
-        public static CssType? GetMprlCssType(Type type)
+        public static CssType? GetMprlCssType(this Type type)
         {
 			if (type == typeof(ShapeSteelAngle) ||
 				type == typeof(ShapeSteelPairLt) ||

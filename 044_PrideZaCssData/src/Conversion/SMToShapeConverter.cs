@@ -631,7 +631,7 @@ namespace PrideZa.CssData.Conversion
 					iHaunchChamferAssym.Bw,
 					iHaunchChamferAssym.Bwh,
 					iHaunchChamferAssym.H,
-					iHaunchChamferAssym.Bwh,
+					iHaunchChamferAssym.Htfh,
 					iHaunchChamferAssym.Htf,
 					iHaunchChamferAssym.Btfl,
 					iHaunchChamferAssym.Btfr

@@ -25,7 +25,27 @@ namespace CI.Geometry2D
 
     public double R1 { get; set; }
 
-    public override double TorsionConstant => (2 * Width * Math.Pow(FlangeThickness, 3) + (Height - 2 * FlangeThickness) * Math.Pow(WebThickness, 3)) / 3;
+    /// <summary>
+    /// The flanges' and web's b t^3 / 3 with the root fillets' share (El Darwish and Johnston).
+    /// </summary>
+    public override double TorsionConstant => 2 * Width * Math.Pow(FlangeThickness, 3) / 3 + (Height - 2 * FlangeThickness) * Math.Pow(WebThickness, 3) / 3
+      + 2 * FilletTorsion(FlangeThickness, WebThickness, Arc) - 0.42 * Math.Pow(FlangeThickness, 4);
+
+    /// <summary>
+    /// The torsion constant a web-to-flange junction with its root fillets adds (El Darwish and
+    /// Johnston's alpha D^4).
+    /// </summary>
+    internal static double FilletTorsion(double tf, double tw, double r)
+    {
+      if (tf <= 0)
+      {
+        return 0;
+      }
+
+      double alpha = -0.042 + 0.2204 * tw / tf + 0.1355 * r / tf - 0.0865 * r * tw / (tf * tf) - 0.0725 * tw * tw / (tf * tf);
+      double d = (Math.Pow(tf + r, 2) + tw * (r + tw / 4)) / (2 * r + tf);
+      return alpha * Math.Pow(d, 4);
+    }
 
     protected override IEnumerable<Contour> GetLocalContours()
     {

@@ -28,7 +28,11 @@ namespace CI.Geometry2D
 
     public bool MirrorY { get; set; }
 
-    public override double TorsionConstant => (Width * Math.Pow(Tf, 3) + (Height - Tf) * Math.Pow(Tw, 3)) / 3;
+    /// <summary>
+    /// The flange's and web's b t^3 / 3 with the root fillets' share (El Darwish and Johnston).
+    /// </summary>
+    public override double TorsionConstant => (Width * Math.Pow(Tf, 3) + (Height - Tf) * Math.Pow(Tw, 3)) / 3
+      + CssSteelShapeIrec.FilletTorsion(Tf, Tw, R) - 0.21 * Math.Pow(Tf, 4);
 
     protected override IEnumerable<Contour> GetLocalContours()
     {

@@ -97,7 +97,7 @@ namespace CI.Geometry2D
     /// The points with the corner at index rounded by an arc of the radius (a fillet at a re-entrant
     /// corner adds material, at an outer corner takes it off); a zero radius leaves the corner.
     /// </summary>
-    protected static List<(double Y, double Z)> Round(List<(double Y, double Z)> points, int index, double radius, int arcPoints = 6)
+    protected static List<(double Y, double Z)> Round(List<(double Y, double Z)> points, int index, double radius, int arcPoints = 16)
     {
       if (radius <= 0)
       {
@@ -126,11 +126,16 @@ namespace CI.Geometry2D
       double sweep = a1 - a0;
       while (sweep > Math.PI) sweep -= 2 * Math.PI;
       while (sweep < -Math.PI) sweep += 2 * Math.PI;
+      // The points between the arc's ends stand a little out of it, so that the chords take in the
+      // arc's own area (the sector of each chord that of its angle).
+      double step = Math.Abs(sweep) / arcPoints;
+      double outer = radius * Math.Sqrt(step / Math.Sin(step));
       var arc = new List<(double Y, double Z)>();
       for (int i = 0; i <= arcPoints; i++)
       {
         double ang = a0 + sweep * i / arcPoints;
-        arc.Add((c.Y + radius * Math.Cos(ang), c.Z + radius * Math.Sin(ang)));
+        double r = i == 0 || i == arcPoints ? radius : outer;
+        arc.Add((c.Y + r * Math.Cos(ang), c.Z + r * Math.Sin(ang)));
       }
 
       var result = new List<(double Y, double Z)>(points);

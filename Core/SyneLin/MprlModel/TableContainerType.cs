@@ -25,6 +25,7 @@ namespace SyneLin.MprlModel
     CrosssectionTables = CrossSection,
     MaterialTables = Material,
     CrossSections = CrossSection,
+    eCrossSection = CrossSection,
     FundamentBolt = GeneralAnchor,
     GeneralAnchorCrossSection = GeneralAnchor,
   }

@@ -18,6 +18,7 @@ using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using Segment = PrideZa.CssData.Shapes.Segment;
+using MaterialType = SyneLin.WsLibCssService.MaterialType;
 
 public static class SMConvert
 {
@@ -95,7 +96,7 @@ public static class SMConvert
     /// Generally convert a css (css shapes serialisation format) from IdbaCss service into a SM cross-section
     /// </summary>
     /// <param name="name">Name of the cross-section</param>
-    public static ICrossSection ToSM(CssInfo cssInfo, IReadOnlyList<IMaterial> materials, string name, IGetMprlElement getMprlElement)
+    public static ICrossSection ToSM(this CssInfo cssInfo, IReadOnlyList<IMaterial> materials, string name, IGetMprlElement getMprlElement)
     {
         // A new factory and catalogue manager are created for every call. Nothing is shared
         // between conversions.
@@ -460,7 +461,7 @@ public static class SMConvert
                 case ShapeConcreteIHaunchChamfer shape:
                     return cssFactory.CreateBeamShapeIHaunchChamfer(shape.Bbf, shape.Hbf, shape.Hbfh, shape.Bw, shape.H, shape.Htfh, shape.Htf, shape.Btf, shape.Bwh, material);
                 case ShapeConcreteIHaunchChamferAsym shape:
-                    return cssFactory.CreateBeamShapeIHaunchChamferAssym(shape.Bbf, shape.Hbf, shape.Hbfh, shape.Bw, shape.Bwh, shape.H, shape.Bwh, shape.Htf, shape.Btfl, shape.Btfr, material);
+                    return cssFactory.CreateBeamShapeIHaunchChamferAssym(shape.Bbf, shape.Hbf, shape.Hbfh, shape.Bw, shape.Bwh, shape.H, shape.Htfh, shape.Htf, shape.Btfl, shape.Btfr, material);
                 case ShapeConcreteBox shape:
                     return cssFactory.CreateBeamShapeBox(shape.Bw, shape.Bw2, shape.Bw3, shape.H2, shape.C, shape.C2, shape.Htf, shape.Hf, shape.Hf2, shape.O, material);
                 case ShapeConcreteBox1 shape:

@@ -151,11 +151,11 @@ namespace CI.Geometry2D.Characteristics
         cut = (lo + hi) / 2;
         if (Side(contours, coord, cut, true).a > total / 2)
         {
-          hi = cut;
+          lo = cut;
         }
         else
         {
-          lo = cut;
+          hi = cut;
         }
       }
 
@@ -183,7 +183,7 @@ namespace CI.Geometry2D.Characteristics
         var m = Moments(clipped);
         double sign = c.Hole ? -1 : 1;
         a += sign * m.a;
-        s += sign * (ReferenceEquals(coord, null) ? 0 : (IsZ(coord) ? m.sz : m.sy));
+        s += sign * (IsZ(coord) ? m.sz : m.sy);
       }
 
       return (a, s);
