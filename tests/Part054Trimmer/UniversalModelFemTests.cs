@@ -79,6 +79,34 @@ namespace ZalveVan.Tests.Part054Trimmer
             Assert.Equal(500, pressure.Results.Max(s => Math.Abs(s.Vz)), 3);
         }
 
+        /// <summary>
+        /// The user's struts, one in each of the member's two gaps: a trimmer across the 4 m width
+        /// carries a member resting at its start and one at 2 m, and a point load at 1.5 m. The
+        /// model gets a strut (held across the member) at the middle of each gap, 1 m and 3 m; the
+        /// load point and the member meeting its start make no gap of their own.
+        /// </summary>
+        [Fact]
+        public void TheUsersStrutsStandInTheMiddleOfTheirGaps()
+        {
+            var data = new UniversalData { CountryCode = CountryCode.Cz, UniversalDataSystem = UniversalDataSystem.Roof, LoadingArea = LoadingArea.CornerX, CalculationSettings = new CalculationSettingsUniversalModel() };
+            data.Geometry.Width = 4;
+            data.Geometry.Length = 2;
+            data.Geometry.Members.Add(new MemberData { Id = 1, Name = "T1", X1 = P(0), Y1 = P(0.5), X2 = P(1), Y2 = P(0.5), LevelOfCalculation = 2, LoadWidthLeft = new List<ZoneData>(), LoadWidthRight = new List<ZoneData>(),
+                Struts = new List<StrutsData> { new StrutsData { Index = 1, StrutsCount = 1 }, new StrutsData { Index = 2, StrutsCount = 1 } } });
+            foreach (var (id, x) in new[] { (2, 0.0), (3, 0.5) })
+                data.Geometry.Members.Add(new MemberData { Id = id, Name = "T" + id, X1 = P(x), Y1 = P(0.5), X2 = P(x), Y2 = P(1), LevelOfCalculation = 1, LoadWidthLeft = new List<ZoneData>(), LoadWidthRight = new List<ZoneData>() });
+            data.IsLoadForces = true;
+            data.PointForces = new List<PointForce> { new PointForce { MemberId = 1, DistanceToPrevious = 1.5, Value = 1000, TypeOfLoadCase01 = TypeOfUILoadCase.VL } };
+            var points = data.Geometry.Members.ToDictionary(m => m.Id, m => MemberDataHelper.GetMemberImportantPoints(data, m));
+            IDictionary<int, TypeOfLoadCase> map = new Dictionary<int, TypeOfLoadCase>();
+
+            var model = new UniversalModelStructuralModelBuilder().Build(data, dir, points, new Dictionary<string, double> { { name, 1000 } }, ref map).StructuralModel;
+
+            var struts = model.ContainerStorage.GetContainer<CI.StructModel.Structure.IPointSupportNode>()
+                .Where(s => s.SupportTypeY == CI.StructModel.Structure.SupportTypeInDirrection.Supported && s.SupportTypeZ == CI.StructModel.Structure.SupportTypeInDirrection.Free);
+            Assert.Equal(new[] { 1.0, 3.0 }, struts.Select(s => s.GeoPoint.X).OrderBy(x => x));
+        }
+
         [Fact]
         public void EffectiveStiffnessForDeflectionTakesTheEffectiveInertia()
         {

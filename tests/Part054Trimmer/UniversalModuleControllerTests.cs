@@ -251,6 +251,50 @@ namespace ZalveVan.Tests.Part054Trimmer
             Assert.All(free, r => Assert.Equal(0, r.Rz1 + r.Rz2));
         }
 
+        /// <summary>
+        /// The user's struts reach the checks: two struts in the 4 m trimmer's one gap cut it into
+        /// three braced lengths, over which its stability check (C4) is taken, so the check falls.
+        /// The steel's strength and modulus (the M catalogue's, empty here) are set for the run.
+        /// </summary>
+        [Fact]
+        public void TheUsersStrutsShortenTheLengthsTheStabilityCheckTakes()
+        {
+            var profile = ProfilesC.GetInstance(CountryCode.Cz)[Profile];
+            foreach (var (column, value) in new[] { (ProfileChar.MyCapEff, 16800), (ProfileChar.Aeff_D, 6e-4), (ProfileChar.Rgy, 0.085), (ProfileChar.WyEffC, 4.8e-5), (ProfileChar.WyEffT, 5.2e-5),
+                (ProfileChar.Ifz_Z, 1.5e-7), (ProfileChar.Rgfz_Z, 0.02), (ProfileChar.Wfz1_Z, 4e-6), (ProfileChar.IyEff_D, 5e-6), (ProfileChar.MzCapEff, 3000), (ProfileChar.Ifc, 1.5e-7) })
+                profile.Values[(int)column] = value;
+            var steel = ProfilesM.GetInstance(CountryCode.Cz);
+            var (fy, e) = (steel.Fy, steel.E);
+            steel.GetType().GetProperty("Fy").SetValue(steel, 3.5e8);
+            steel.GetType().GetProperty("E").SetValue(steel, 2.1e11);
+            double C4(int struts)
+            {
+                var data = Trimmer();
+                data.CombinationsAndLoadCases = Pelvilor.CalcController.Combinations.CombinationGenerator.InitCombinationsAndLoadCases(data.CountryCode, CombinationStructure.Roof);
+                data.Geometry.Members[0].Struts = new List<StrutsData> { new StrutsData { Index = 1, StrutsCount = struts } };
+                data.IsLoadForces = true;
+                data.PointForces = new List<PointForce> { new PointForce { MemberId = 1, DistanceToPrevious = 2, Value = 2000, TypeOfLoadCase01 = TypeOfUILoadCase.VL } };
+                using var controller = new UniversalModuleController(CancellationToken.None, null, dir);
+                controller.SetServices(new UniversalModelStructuralModelBuilder(), new FemService(), new UniversalModelFemResultsService(), null);
+                return ((UniversalModuleResults)controller.CalculateUM(data).Item1).LevelResults.Single().BeamChecks.Single().ProfileResult.Single().C4D;
+            }
+
+            double unbraced, braced;
+            try
+            {
+                unbraced = C4(0);
+                braced = C4(2);
+            }
+            finally
+            {
+                steel.GetType().GetProperty("Fy").SetValue(steel, fy);
+                steel.GetType().GetProperty("E").SetValue(steel, e);
+            }
+            // 2 kN dead at midspan: 1.35 x 2 kN x 4 m / 4 = 2.7 kN m (with the profile's weight) over the section's 16.8 kN m.
+            Assert.InRange(unbraced, 2700 / 16800.0, 3000 / 16800.0);
+            Assert.InRange(braced, 0.01, unbraced * 0.9);
+        }
+
         [Fact]
         public void GreatBritainGetsNoFireCheckParameters()
         {

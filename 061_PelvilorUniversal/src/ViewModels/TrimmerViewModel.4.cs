@@ -589,9 +589,10 @@ namespace Pelvilor.Universal.ViewModels
 				// exist already.
 				if (member.Struts == null || !member.Struts.Any())
 				{
-					// Points at the same distance along the member count once. For n distinct
-					// points, n-1 struts are added, indexed from 1.
-					List<MemberImportantPoint> list = MemberDataHelper.GetMemberImportantPoints(data, member).Distinct((MemberImportantPoint v, MemberImportantPoint u) => v.BeginPos == u.BeginPos).ToList();
+					// Points at the same distance along the member count once, point loads not
+					// (the gaps the scene, the model and the checks take). For n distinct points,
+					// n-1 struts are added, indexed from 1.
+					List<MemberImportantPoint> list = MemberDataHelper.GetMemberImportantPoints(data, member).Where((MemberImportantPoint v) => !v.FromPointForces).Distinct((MemberImportantPoint v, MemberImportantPoint u) => v.BeginPos == u.BeginPos).ToList();
 					for (int i = 0; i < list.Count - 1; i++)
 					{
 						member.Struts.Add(new StrutsData

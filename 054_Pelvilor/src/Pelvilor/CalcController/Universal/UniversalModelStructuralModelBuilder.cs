@@ -559,7 +559,8 @@ namespace Pelvilor.CalcController.Universal
 
         /// <summary>
         /// Returns the member's nodes in order along its axis. These are its non-point-force
-        /// important points plus evenly spaced strut points, each tagged true when it comes from a
+        /// important points, one per position (so Struts[i] is the user's i-th gap, as the scene
+        /// draws it), plus evenly spaced strut points, each tagged true when it comes from a
         /// strut.
         /// </summary>
         private IList<(IPoint3D, bool)> PointsBuilderMethod(IGeomItemFactory3D geomItemFactory, MemberData memberData, IList<IPoint3D> points, IDictionary<int, List<MemberImportantPoint>> pointsOnMember, double width, double length)
@@ -568,7 +569,7 @@ namespace Pelvilor.CalcController.Universal
             IList<(double, bool)> list = new List<(double, bool)>();
             bool isHor = memberData.IsHorizontal();
             List<MemberImportantPoint> list2 = pointsOnMember[memberData.Id];
-            List<MemberImportantPoint> list3 = list2.Where((MemberImportantPoint importantPoint) => !importantPoint.FromPointForces).ToList<MemberImportantPoint>();
+            List<MemberImportantPoint> list3 = list2.Where((MemberImportantPoint importantPoint) => !importantPoint.FromPointForces).Distinct((MemberImportantPoint first, MemberImportantPoint second) => first.BeginPos == second.BeginPos).ToList<MemberImportantPoint>();
             for (int k = 0; k < list3.Count; k++)
             {
                 MemberImportantPoint memberImportantPoint = list3[k];

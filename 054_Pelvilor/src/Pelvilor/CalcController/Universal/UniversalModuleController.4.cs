@@ -257,11 +257,17 @@ namespace Pelvilor.CalcController.Universal
                                 var resultsProfile = context.CheckCombinationLoads(memberData, calculator,
                                         TKDZ, deltaUWind, deltaUOs, deltaOther, purlinZP,
                                         null, seuprofilerCalculation, 0, memberBayLength);
-                                // This uses the same filter as importantPointsMembersDistinct: one
-                                // point per position, and position 0 is excluded. An empty result
-                                // means the member has no intermediate restraint points.
+                                // The member's gaps as the user's struts are given for them (one
+                                // point per position, point loads left out, from the member's
+                                // start, as the FEM model and the scene take them), each split by
+                                // its struts.
                                 var gkkResult = GetSegments(importantPointsMembers
-                                    .Distinct((x, y) => x.BeginPos == y.BeginPos).Where(p => p.BeginPos != 0).ToList(), memberData);
+                                    .Distinct((x, y) => x.BeginPos == y.BeginPos).Where(p => !p.FromPointForces).ToList(), memberData);
+                                // A member in one unbraced piece keeps its full-bay check.
+                                if (gkkResult.Count == 1 && !gkkResult[0].Item3)
+                                {
+                                    gkkResult.Clear();
+                                }
                                 // For SAFIR86 without restraint points, the critical forces are
                                 // collected once over the full bay at index 0.
                                 if (inputData.UniversalDataSystem == UniversalDataSystem.SAFIR86 && !gkkResult.Any())
