@@ -16,6 +16,9 @@ namespace CI.StructModel.Libraries.CrossSection
 
     ICssComponents Components { get; }
 
+    /// <summary>The section's extent in its plane; a section given without a shape has none.</summary>
+    System.Windows.Rect Bounds => System.Windows.Rect.Empty;
+
     CrossSectionType CrossSectionType { get => default; set { } }
 
     FabricationType Fabrication { get => default; set { } }
