@@ -7,9 +7,6 @@ namespace Pelvilor.DataModel
         /// </summary>
         ULS = 0,
         SLS = 1,
-        Accidental = 2,
-        Construction,
-        Erection,
-        Execution
+        Accidental = 2
     }
 }

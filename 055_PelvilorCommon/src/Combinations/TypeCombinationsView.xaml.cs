@@ -155,13 +155,13 @@ namespace Pelvilor.Common.Combinations
 
             switch (dataVM.CurrentCombinationGroup)
             {
-                case CombinationGroup.Construction:
+                case CombinationGroup.ULS:
                     combination.CombinationType = PurlinsCombinationType.ULS;
                     break;
-                case CombinationGroup.Erection:
+                case CombinationGroup.SLS:
                     combination.CombinationType = PurlinsCombinationType.SLS;
                     break;
-                case CombinationGroup.Execution:
+                case CombinationGroup.Accidental:
                     combination.CombinationType = PurlinsCombinationType.ULS;
                     break;
             }
