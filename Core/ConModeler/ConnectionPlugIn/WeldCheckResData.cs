@@ -8,5 +8,9 @@ namespace ConModeler.ConnectionPlugIn
         public double MaxUnityCheck { get; set; }
 
         public bool CheckStatus { get; set; }
+
+        public double GammaM2 { get; set; }
+
+        public double GammaMfi { get; set; }
     }
 }

@@ -6,6 +6,17 @@ namespace SyneLin.ConnectionCalculator
     public static class CalculatorGeneral
     {
         /// <summary>The design strength of a preloaded bolt's steel, 0.7 of its tensile strength (Rbh = 0.7 Rbun).</summary>
+        /// <summary>
+        /// EN 1993-1-8 Table 3.4: alpha_v = 0.6, or 0.5 for the classes 4.8, 5.8, 6.8 and 10.9 when
+        /// the shear plane passes through the thread.
+        /// </summary>
+        public static double GetAlfav(string gradeName, bool crossThread)
+        {
+            string grade = (gradeName ?? string.Empty).Trim();
+            bool lowDuctility = grade.EndsWith("4.8") || grade.EndsWith("5.8") || grade.EndsWith("6.8") || grade.EndsWith("10.9");
+            return crossThread && lowDuctility ? 0.5 : 0.6;
+        }
+
         public static double GetPreloadedForce(double fu)
         {
             return 0.7 * fu;

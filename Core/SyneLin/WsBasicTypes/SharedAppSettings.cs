@@ -17,5 +17,19 @@ namespace SyneLin.WsBasicTypes
       get => (string)this[nameof(FavoritesCrossSections)];
       set => this[nameof(FavoritesCrossSections)] = value;
     }
+
+    /// <summary>The steel palette's state as XML; empty until the palette is first saved.</summary>
+    [UserScopedSetting]
+    [DefaultSettingValue("")]
+    public string SteelPaletteSettings
+    {
+      get => (string)this[nameof(SteelPaletteSettings)];
+      set => this[nameof(SteelPaletteSettings)] = value;
+    }
+
+    /// <summary>The steel palette's state a new user starts with.</summary>
+    [ApplicationScopedSetting]
+    [DefaultSettingValue("<PaletteSettingData />")]
+    public string SteelPaletteSettingsDefault => (string)this[nameof(SteelPaletteSettingsDefault)];
   }
 }

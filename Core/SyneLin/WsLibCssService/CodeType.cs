@@ -32,6 +32,10 @@ namespace SyneLin.WsLibCssService
         AISC_2005 = AISC,
         CAN = CSA,
         AUS = AS,
-        PRC = CHN
+        PRC = CHN,
+        Eurocode = EN,
+        GermanSpecificA = 10,
+        GermanSpecificB = 11,
+        GermanModified = 12
     }
 }

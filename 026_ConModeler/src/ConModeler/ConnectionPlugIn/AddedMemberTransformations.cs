@@ -1,6 +1,7 @@
 using System;
 using SyneLin.Connections.Data;
 using SyneLin.OpenModel.Geometry3D;
+using Point3D = SyneLin.OpenModel.Geometry3D.Point3D;
 using SyneLin.WsLib;
 
 namespace ConModeler.ConnectionPlugIn

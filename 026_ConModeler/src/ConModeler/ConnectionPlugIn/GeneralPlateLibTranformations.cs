@@ -2,6 +2,7 @@ namespace ConModeler.ConnectionPlugIn
 {
 	using SyneLin.Connections.Data;
 	using SyneLin.OpenModel.Geometry3D;
+	using Point3D = SyneLin.OpenModel.Geometry3D.Point3D;
 	using SyneLin.WsLib;
 
 	public static class GeneralPlateLibTranformations

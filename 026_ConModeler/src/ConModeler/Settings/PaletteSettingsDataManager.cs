@@ -4,6 +4,7 @@ using System.Text;
 using System.Xml;
 using System.Xml.Serialization;
 using SyneLin.WsBase.Properties;
+using SyneLin.WsBasicTypes;
 using ConModeler.ConnectionPlugIn;
 
 namespace ConModeler.Settings

@@ -80,5 +80,13 @@ namespace PrideZa.ConnectionBasicTypes
 		/// </summary>
 		/// <value>The force per length converter.</value>
 		public IValueConverter F_LConverter => new CI.Common.UnitConverters.F_LConverter();
+
+		public IValueConverter ThicknessConverter => new CI.Common.UnitConverters.PlateThicknessConverter();
+
+		public IValueConverter GeometryLengthConverter => new CI.Common.UnitConverters.GLConverter();
+
+		public IValueConverter MassToVolumeConverter => new CI.Common.UnitConverters.MassToVolumeConverter();
+
+		public IValueConverter ShortTimeConverter => new CI.Common.UnitConverters.ShortTimeConverter();
 	}
 }

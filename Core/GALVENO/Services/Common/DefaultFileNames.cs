@@ -13,6 +13,8 @@ namespace GALVENO.Services.Common
 
     public const string AxisRelativeResultLocation = "AxisResults";
 
+    public const string ModelerDataDirectory = "ModelerData";
+
     public static string GetAnalysisModelDir(string workingDirectory)
     {
       return Path.Combine(workingDirectory, AnalysisModelDirectory);

@@ -2,6 +2,7 @@ using ConModeler.Data;
 using SyneLin.Common;
 using System.IO;
 using CI.Common;
+using GALVENO.Services.Common;
 
 namespace PrideZa.ConnectionChecks.Service
 {

@@ -1,0 +1,34 @@
+using System;
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+using SyneLin.WsBasicTypes.Data;
+
+namespace ConModeler.Data
+{
+    /// <summary>
+    /// The connection modeller's project: its connections by id and the record of who saved it
+    /// with which version, sealed by a token and its hash.
+    /// </summary>
+    [Serializable]
+    [DataContract]
+    public class ConDataContract
+    {
+        [DataMember]
+        public Dictionary<int, ConnData> Connections { get; set; } = new Dictionary<int, ConnData>();
+
+        [DataMember]
+        public int Version { get; set; }
+
+        [DataMember]
+        public bool IsStudent { get; set; }
+
+        [DataMember]
+        public string Token { get; set; }
+
+        [DataMember]
+        public string SecurityString { get; set; }
+
+        [DataMember]
+        public List<VersionData> UsersHistory { get; set; }
+    }
+}
