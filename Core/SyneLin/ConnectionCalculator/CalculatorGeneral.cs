@@ -11,6 +11,12 @@ namespace SyneLin.ConnectionCalculator
             return 0.7 * fu;
         }
 
+        /// <summary>A preloaded bolt's preload force, 0.7 fu times its tensile area.</summary>
+        public static double GetPreloadedForce(double fu, double tensionArea)
+        {
+            return GetPreloadedForce(fu) * tensionArea;
+        }
+
         /// <summary>
         /// A bolt's tension resistance k2 fub As / gamma_M2 (EN 1993-1-8 Table 3.4), times the factor where
         /// one is given (NaN: none).

@@ -106,6 +106,20 @@ namespace SyneLin.ConnectionCalculator
             return numberOfBolts > 0;
         }
 
+        /// <summary>The number of bolts that pass through the same plates as the bolt, by the plates each connector joins.</summary>
+        public static bool GetNumberOfPreBoltsOnCommonPlates(int connectorId, IDictionary<int, IList<IPlate>> connectedPlates, out int numberOfBolts)
+        {
+            numberOfBolts = 0;
+            if (!connectedPlates.TryGetValue(connectorId, out IList<IPlate> plates))
+            {
+                return false;
+            }
+
+            var ids = plates.Select(p => p.UniqueId).OrderBy(i => i).ToList();
+            numberOfBolts = connectedPlates.Values.Count(p => p.Select(x => x.UniqueId).OrderBy(i => i).SequenceEqual(ids));
+            return numberOfBolts > 0;
+        }
+
         /// <summary>Rwf = 0.55 Rwun / gamma_wm.</summary>
         public static double GetWeldMetalStrength(double fuw, double gammaM)
         {

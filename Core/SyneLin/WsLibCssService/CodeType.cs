@@ -2,7 +2,8 @@ namespace SyneLin.WsLibCssService
 {
     /// <summary>
     /// The design code a connection is checked to. Several names stand for one code: IS, IND and
-    /// CodeType_IS are the Indian code, HK and HK_10137 the Hong Kong code, AS the Australian one.
+    /// CodeType_IS are the Indian code, HK and HK_10137 the Hong Kong code, AS the Australian one; DefaultEurope and Euro the EN
+    /// code, USA the American one.
     /// </summary>
     public enum CodeType
     {
@@ -27,6 +28,9 @@ namespace SyneLin.WsLibCssService
         China = CHN,
         India = IND,
         HongKong = HK,
-        SingaporeConcrete = EN
+        SingaporeConcrete = EN,
+        DefaultEurope = EN,
+        Euro = EN,
+        USA = AISC
     }
 }

@@ -169,11 +169,26 @@ namespace SyneLin.Connections.Data
         public AnchoringEditorData2 EditorData { get; set; }
     }
 
-    public class WeldData
+    /// <summary>A weld of an operation; in the analysis model also the weld's data the code bridges read.</summary>
+    public class WeldData : SyneLin.ConnectionCalculator.IWeldData
     {
         public WeldTypeCode WeldType { get; set; }
 
         public double Size { get; set; }
+
+        public double Fuw { get; set; }
+
+        public SyneLin.Connections.Model.IOpenWeld Weld { get; set; }
+
+        public string MaterialName { get; set; }
+
+        public double ConnectedMatFu { get; set; }
+
+        public double Length { get; set; }
+
+        public IList<SyneLin.Connections.Model.IWeldable> ConnectedParts { get; set; }
+
+        public SyneLin.MprlModel.Material.CHN.WeldLoadTypeCHN WeldLoadTypeCHN => (Weld?.Material?.WeldingMaterial as CI.StructModel.Libraries.Material.CHN.IWeldingMaterialCHN)?.Loading ?? SyneLin.MprlModel.Material.CHN.WeldLoadTypeCHN.Static;
 
         public double BeginOffset { get; set; }
 

@@ -1,11 +1,15 @@
 namespace SyneLin.Connections.Model
 {
     /// <summary>
-    /// Whether a part lies in a dissipative zone of a seismic design (its material's overstrength applies).
+    /// The setting of a dissipative zone of a seismic design: whether its material's strain hardening
+    /// applies, the hardening factor and the code's connection coefficient.
     /// </summary>
-    public enum DissipativeZoneSetting
+    public class DissipativeZoneSetting
     {
-        None,
-        Dissipative
+        public bool ApplyStrainHardening { get; set; }
+
+        public double StrainHardeningFactor { get; set; } = 1.0;
+
+        public double ConnectionCoeff { get; set; } = 1.0;
     }
 }

@@ -9,7 +9,22 @@ namespace PrideZa.ConnectionBasicTypes.SharedSettings.Models
 
         public class CalculationSettings
         {
+            public AnalysisSettings Analysis { get; set; } = new AnalysisSettings();
+
             public ChecksSettings Checks { get; set; } = new ChecksSettings();
+        }
+
+        public class AnalysisSettings
+        {
+            public CodeFactorsSettings CodeFactors { get; set; } = new CodeFactorsSettings();
+        }
+
+        /// <summary>The anchors' partial factors on steel failure (JGJ 145 Table 4.3.10's lower bounds: 1.4 in tension, 1.25 in shear).</summary>
+        public class CodeFactorsSettings
+        {
+            public double GammaRsN { get; set; } = 1.4;
+
+            public double GammaRsV { get; set; } = 1.25;
         }
 
         /// <summary>Detailing limits.</summary>
