@@ -31,6 +31,11 @@ namespace SyneLin.WsLibCssService
         SingaporeConcrete = EN,
         DefaultEurope = EN,
         Euro = EN,
-        USA = AISC
+        USA = AISC,
+        EN1993_2005 = EN,
+        AISC_2005 = AISC,
+        CAN = CSA,
+        AUS = AS,
+        PRC = CHN
     }
 }
