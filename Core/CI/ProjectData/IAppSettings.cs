@@ -1,0 +1,9 @@
+namespace CI.ProjectData
+{
+    /// <summary>
+    /// The application settings of a project.
+    /// </summary>
+    public interface IAppSettings
+    {
+    }
+}
