@@ -201,7 +201,7 @@ namespace SyneLin.Connections.Commands
 
 		private static double GetBeamWidth(IConnectedBeam connectedBeam)
 		{
-			Rect beamRectangle = CI.Geometry2D.Extension.GetBoundingBox2D(connectedBeam.GetCrossSectionOutline());
+			Rect beamRectangle = CI.Geometry2D.GeomTools2D.GetBoundingBox2D(connectedBeam.GetCrossSectionOutline());
 			return beamRectangle.Width;
 		}
 

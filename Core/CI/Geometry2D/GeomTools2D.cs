@@ -8,6 +8,9 @@ namespace CI.Geometry2D
   /// </summary>
   public static class GeomTools2D
   {
+    /// <summary>The bounding rectangle of the polygon's points.</summary>
+    public static System.Windows.Rect GetBoundingBox2D(IPolygon2D polygon) => polygon.Bounds;
+
     /// <summary>
     /// The point where the line through p1 along d1 crosses the line through p2 along d2
     /// (NaN coordinates when they are parallel).

@@ -11,5 +11,8 @@ namespace CI.Geometry2D
     Point StartPoint { get; set; }
 
     IList<ISegment2D> Segments { get; }
+
+    /// <summary>The number of segments.</summary>
+    int Count => Segments.Count;
   }
 }

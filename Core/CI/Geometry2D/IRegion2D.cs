@@ -5,5 +5,7 @@ namespace CI.Geometry2D
     /// </summary>
     public interface IRegion2D
     {
+        /// <summary>The region's outline; a shape given by its parameters has none of its own (see the region's contours).</summary>
+        IPolyLine2D Outline => null;
     }
 }

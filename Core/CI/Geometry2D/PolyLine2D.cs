@@ -9,7 +9,24 @@ namespace CI.Geometry2D
   /// </summary>
   public class PolyLine2D : IPolyLine2D
   {
+    public PolyLine2D()
+    {
+    }
+
+    /// <summary>An empty polyline, its room for the given number of segments.</summary>
+    public PolyLine2D(int capacity)
+    {
+    }
+
     public Point StartPoint { get; set; }
+
+    public void AddSegments(IEnumerable<ISegment2D> segments)
+    {
+      foreach (var segment in segments)
+      {
+        Segments.Add(segment);
+      }
+    }
 
     public IList<ISegment2D> Segments { get; set; } = new List<ISegment2D>();
 

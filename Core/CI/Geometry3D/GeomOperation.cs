@@ -1,4 +1,7 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
+using WM = System.Windows.Media.Media3D;
 
 namespace CI.Geometry3D
 {
@@ -191,6 +194,184 @@ namespace CI.Geometry3D
     public static IPoint3D Add(IPoint3D point, Vector3D vector)
     {
       return new Point3D(point.X + vector.DirectionX, point.Y + vector.DirectionY, point.Z + vector.DirectionZ);
+    }
+
+    /// <summary>A copy of the segment with points of its own.</summary>
+    public static ISegment3D CopySegment(ISegment3D segment)
+    {
+      switch (segment)
+      {
+        case IArcSegment3D arc:
+          return new ArcSegment3D(new Point3D(arc.StartPoint), new Point3D(arc.Point), new Point3D(arc.EndPoint));
+        default:
+          return new LineSegment3D(new Point3D(segment.StartPoint), new Point3D(segment.EndPoint));
+      }
+    }
+
+    /// <summary>The vertices of the polyline in order: each segment's start, and the last end when the polyline is open.</summary>
+    public static List<IPoint3D> GetPoints(IPolyLine3D polyline)
+    {
+      var points = new List<IPoint3D>();
+      if (polyline == null || polyline.Segments.Count == 0)
+      {
+        return points;
+      }
+      foreach (ISegment3D segment in polyline.Segments)
+      {
+        points.Add(segment.StartPoint);
+      }
+      IPoint3D last = polyline.Segments[polyline.Segments.Count - 1].EndPoint;
+      if (GetLength(last, polyline.Segments[0].StartPoint) > 1e-10)
+      {
+        points.Add(last);
+      }
+      return points;
+    }
+
+    /// <summary>Each point object of the segments once.</summary>
+    public static List<IPoint3D> GetDistinctPoints(IEnumerable<ISegment3D> segments)
+    {
+      var points = new List<IPoint3D>();
+      foreach (ISegment3D segment in segments)
+      {
+        foreach (IPoint3D p in segment is IArcSegment3D arc ? new[] { arc.StartPoint, arc.Point, arc.EndPoint } : new[] { segment.StartPoint, segment.EndPoint })
+        {
+          if (!points.Any(q => ReferenceEquals(q, p)))
+          {
+            points.Add(p);
+          }
+        }
+      }
+      return points;
+    }
+
+    /// <summary>The normal of the polygon through the points (Newell's method), its length twice the area enclosed.</summary>
+    public static Vector3D GetNormal(IList<IPoint3D> points)
+    {
+      double nx = 0, ny = 0, nz = 0;
+      for (int i = 0; i < points.Count; i++)
+      {
+        IPoint3D a = points[i], b = points[(i + 1) % points.Count];
+        nx += (a.Y - b.Y) * (a.Z + b.Z);
+        ny += (a.Z - b.Z) * (a.X + b.X);
+        nz += (a.X - b.X) * (a.Y + b.Y);
+      }
+      return new Vector3D(nx, ny, nz);
+    }
+
+    /// <summary>The area the closed outline encloses.</summary>
+    public static double GetArea(IPolyLine3D outline) => GetNormal(GetPoints(outline)).Magnitude / 2.0;
+
+    /// <summary>
+    /// Where the point lies against the closed planar outline: on an edge (SegmentCrossed),
+    /// inside (Inside), off its plane or outside it (Outside).
+    /// </summary>
+    public static IntersectionResults GetPointPosition(IPolyLine3D outline, IPoint3D point, double tolerance)
+    {
+      var points = GetPoints(outline);
+      if (points.Count < 3)
+      {
+        return IntersectionResults.Outside;
+      }
+      foreach (ISegment3D segment in outline.Segments)
+      {
+        double t = 0;
+        if (IsPointOnSegment(segment, point, ref t, tolerance))
+        {
+          return IntersectionResults.SegmentCrossed;
+        }
+      }
+      Vector3D normal = GetNormal(points).Normalize;
+      if (Math.Abs((point - points[0]) | normal) > tolerance)
+      {
+        return IntersectionResults.Outside;
+      }
+      // Even-odd crossing count in the plane's own 2D system.
+      Vector3D u = (points[1] - points[0]).Normalize;
+      if (u.Magnitude < 1e-12)
+      {
+        return IntersectionResults.Outside;
+      }
+      Vector3D v = normal * u;
+      double px = (point - points[0]) | u, py = (point - points[0]) | v;
+      bool inside = false;
+      for (int i = 0, j = points.Count - 1; i < points.Count; j = i++)
+      {
+        double xi = (points[i] - points[0]) | u, yi = (points[i] - points[0]) | v;
+        double xj = (points[j] - points[0]) | u, yj = (points[j] - points[0]) | v;
+        if ((yi > py) != (yj > py) && px < (xj - xi) * (py - yi) / (yj - yi) + xi)
+        {
+          inside = !inside;
+        }
+      }
+      return inside ? IntersectionResults.Inside : IntersectionResults.Outside;
+    }
+
+    /// <summary>The Media3D point of the point.</summary>
+    public static WM.Point3D ToMediaPoint(IPoint3D point) => new WM.Point3D(point.X, point.Y, point.Z);
+
+    /// <summary>The point where the line through the point in the direction meets the plane (NaN when parallel).</summary>
+    public static WM.Point3D IntersectLineWithPlane(Plane3D plane, WM.Point3D point, WM.Vector3D direction) => plane.GetIntersection(point, direction);
+
+    public static bool IsZero(double value, double precision) => Math.Abs(value) <= precision;
+
+    /// <summary>Copies the coordinates of the Media3D point into the point.</summary>
+    public static void CopyTo(WM.Point3D source, IPoint3D target)
+    {
+      target.X = source.X;
+      target.Y = source.Y;
+      target.Z = source.Z;
+    }
+
+    /// <summary>Moves every point of the polyline by the vector.</summary>
+    public static void Move(IPolyLine3D polyline, WM.Vector3D vector)
+    {
+      foreach (IPoint3D p in GetDistinctPoints(polyline.Segments))
+      {
+        p.X += vector.X;
+        p.Y += vector.Y;
+        p.Z += vector.Z;
+      }
+    }
+
+    /// <summary>Moves the point by the vector.</summary>
+    public static void Add(IPoint3D point, ref WM.Vector3D vector)
+    {
+      point.X += vector.X;
+      point.Y += vector.Y;
+      point.Z += vector.Z;
+    }
+
+    /// <summary>The point moved by the vector.</summary>
+    public static IPoint3D Add(Point3D point, Vector3D vector) => Add((IPoint3D)point, vector);
+
+    public static Vector3D Multiply(Vector3D vector, double factor) => vector * factor;
+
+    /// <summary>The region moved from the system into the global one (its points taken as local to it).</summary>
+    public static void TransformToGCS(IMatrix44 lcs, IRegion3D region) => region.Transform(lcs);
+
+    /// <summary>The vector of the segment, from its start to its end.</summary>
+    public static WM.Vector3D GetDirection(ISegment3D segment) => new WM.Vector3D(segment.EndPoint.X - segment.StartPoint.X, segment.EndPoint.Y - segment.StartPoint.Y, segment.EndPoint.Z - segment.StartPoint.Z);
+
+    /// <summary>The angle between the vectors (radians, 0 to pi).</summary>
+    public static double GetAngle(Vector3D a, Vector3D b)
+    {
+      double m = a.Magnitude * b.Magnitude;
+      return m > 0 ? Math.Acos(Math.Max(-1.0, Math.Min(1.0, (a | b) / m))) : 0.0;
+    }
+
+    /// <summary>The point at the relative position along the segment (0 its start, 1 its end).</summary>
+    public static IPoint3D GetPointOnSegment(ISegment3D segment, double relativePosition)
+    {
+      IPoint3D a = segment.StartPoint, b = segment.EndPoint;
+      return new Point3D(a.X + (b.X - a.X) * relativePosition, a.Y + (b.Y - a.Y) * relativePosition, a.Z + (b.Z - a.Z) * relativePosition);
+    }
+
+    /// <summary>Point when the point lies on the segment within the tolerance, else NoIntersection.</summary>
+    public static IntersectionResults GetIntersection(ISegment3D segment, IPoint3D point, double tolerance, double parameterTolerance, bool extend)
+    {
+      double t = 0;
+      return IsPointOnSegment(segment, point, ref t, tolerance) ? IntersectionResults.Point : IntersectionResults.NoIntersection;
     }
   }
 }

@@ -5,13 +5,13 @@ namespace CI.Geometry3D
     /// </summary>
     public interface IMatrix44
     {
-        IPoint3D Origin { get; }
+        IPoint3D Origin { get; set; }
 
-        Vector3D AxisX { get; }
+        Vector3D AxisX { get; set; }
 
-        Vector3D AxisY { get; }
+        Vector3D AxisY { get; set; }
 
-        Vector3D AxisZ { get; }
+        Vector3D AxisZ { get; set; }
 
         /// <summary>The point given in this system, in the global system.</summary>
         IPoint3D TransformToGCS(IPoint3D point);

@@ -13,5 +13,8 @@ namespace CI.Geometry3D
     void Add(ISegment3D segment);
 
     double GetLength();
+
+    /// <summary>The segment at the index.</summary>
+    ISegment3D this[int index] => Segments[index];
   }
 }

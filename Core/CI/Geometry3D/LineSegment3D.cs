@@ -14,6 +14,8 @@ namespace CI.Geometry3D
       EndPoint = endPoint;
     }
 
+    public static LineSegment3D New(IPoint3D startPoint, IPoint3D endPoint) => new LineSegment3D(startPoint, endPoint);
+
     public SegmentType SegmentType => SegmentType.Line;
 
     public IPoint3D StartPoint { get; set; }

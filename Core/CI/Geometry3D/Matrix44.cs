@@ -35,6 +35,23 @@ namespace CI.Geometry3D
         public Vector3D AxisZ { get; set; }
 
         /// <summary>
+        /// A system at the origin with x along axisX and y in the plane of axisX and axisY.
+        /// </summary>
+        public static Matrix44 CreateTranslation(IPoint3D origin, Vector3D axisX, Vector3D axisY)
+        {
+            Vector3D z = (axisX * axisY).Normalize;
+            return new Matrix44(new Point3D(origin.X, origin.Y, origin.Z), axisX, z * axisX.Normalize, z);
+        }
+
+        public void SetOrigin(IPoint3D origin) => Origin = new Point3D(origin.X, origin.Y, origin.Z);
+
+        public void SetXAxis(Vector3D axis) => AxisX = axis.Normalize;
+
+        public void SetYAxis(Vector3D axis) => AxisY = axis.Normalize;
+
+        public void SetZAxis(Vector3D axis) => AxisZ = axis.Normalize;
+
+        /// <summary>
         /// Turns the system's axes by the angle (radians, right-handed) about the axis through its origin.
         /// </summary>
         public void Rotate(double angle, Vector3D axis)

@@ -19,6 +19,11 @@ namespace CI.Geometry3D
       DirectionZ = z;
     }
 
+    public Vector3D(Vector3D source)
+      : this(source.DirectionX, source.DirectionY, source.DirectionZ)
+    {
+    }
+
     public double DirectionX { get; set; }
     public double DirectionY { get; set; }
     public double DirectionZ { get; set; }
@@ -34,6 +39,21 @@ namespace CI.Geometry3D
         return m > 0.0 ? new Vector3D(DirectionX / m, DirectionY / m, DirectionZ / m) : new Vector3D(0, 0, 0);
       }
     }
+
+    /// <summary>The length of the vector.</summary>
+    public double Length => Magnitude;
+
+    /// <summary>The unit vector of the same direction.</summary>
+    public Vector3D Normalized => Normalize;
+
+    /// <summary>The unit vector of the same direction.</summary>
+    public Vector3D GetNormalized() => Normalize;
+
+    /// <summary>The cross product with the other vector.</summary>
+    public Vector3D Cross(Vector3D other) => this * other;
+
+    /// <summary>The cross product with the other vector.</summary>
+    public Vector3D GetCrossProduct(Vector3D other) => this * other;
 
     public static Vector3D operator +(Vector3D a, Vector3D b) => new Vector3D(a.DirectionX + b.DirectionX, a.DirectionY + b.DirectionY, a.DirectionZ + b.DirectionZ);
 
