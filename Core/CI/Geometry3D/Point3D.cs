@@ -50,5 +50,11 @@ namespace CI.Geometry3D
 
     /// <summary>The vector from b to a.</summary>
     public static Vector3D operator -(Point3D a, IPoint3D b) => new Vector3D(a.X - b.X, a.Y - b.Y, a.Z - b.Z);
+
+    /// <summary>True when each coordinate differs from the other point's by at most the tolerance.</summary>
+    public bool IsEqualWithTolerance(IPoint3D other, double tolerance)
+    {
+      return System.Math.Abs(X - other.X) <= tolerance && System.Math.Abs(Y - other.Y) <= tolerance && System.Math.Abs(Z - other.Z) <= tolerance;
+    }
   }
 }
