@@ -3,9 +3,6 @@ using System.Linq.Expressions;
 using SyneLin.WsLibCssService.Grcs;
 using SyneLin.WsLibCssService.SceneDrw2D.Base;
 using SyneLin.WsLibCssService.SceneDrw2D.Geometries2D;
-using SyneLin.WsLibCssService.SceneDrw2D.Items;
-using SyneLin.WsLibCssService.SceneDrw2D.PointRoles;
-using SyneLin.WsLibCssService.Shapes;
 using Unity;
 
 namespace SyneLin.Grcs
