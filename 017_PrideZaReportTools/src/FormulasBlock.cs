@@ -8,7 +8,8 @@ namespace PrideZa.ReportTools
 	{
 		Header,
 		Body,
-		PlainHtml
+		PlainHtml,
+		CData
 	}
 	
 	/// <summary>

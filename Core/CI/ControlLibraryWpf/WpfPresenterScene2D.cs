@@ -16,6 +16,11 @@ namespace CI.ControlLibraryWpf
     public Scene2D Scene { get; set; }
 
     /// <summary>
+    /// A text laid over the scene (the program's edition, as a beta, trial or student version).
+    /// </summary>
+    public string WaterMark { get; set; }
+
+    /// <summary>
     /// Fits the view to the whole scene, with the margin given; nothing is drawn, so nothing moves.
     /// </summary>
     public void ZoomAll(int margin)

@@ -1,3 +1,4 @@
+using PrideZa.ConnectionBasicTypes.Data;
 using System.Collections.Generic;
 
 namespace ConModeler.ConnectionPlugIn
@@ -5,10 +6,8 @@ namespace ConModeler.ConnectionPlugIn
     /// <summary>
     /// Check of one bolt of a connection: its forces, resistances and unity checks.
     /// </summary>
-    public class BoltCheckResData
+    public class BoltCheckResData : BaseCheckResData
     {
-        public string Name { get; set; }
-
         public string BoltAssemblyName { get; set; }
 
         public double BoltTensionForce { get; set; }
@@ -27,10 +26,6 @@ namespace ConModeler.ConnectionPlugIn
         public double UnityCheckBearing { get; set; }
 
         public double InteractionTensionShear { get; set; }
-
-        public double MaxUnityCheck { get; set; }
-
-        public bool CheckStatus { get; set; }
 
         // The values of the code's formulas the report shows beside the check.
         public double Fub { get; set; }
@@ -152,5 +147,107 @@ namespace ConModeler.ConnectionPlugIn
         public bool Grouting { get; set; }
 
         public bool AnchorShear { get; set; }
+
+        public bool Anchor { get; set; }
+
+        public double Angle { get; set; }
+
+        public double BearingAreaPullOut { get; set; }
+
+        public double BearingCoeff { get; set; }
+
+        public double BearingCriticalDist { get; set; }
+
+        public double BearingForce { get; set; }
+
+        public double BearingPlateFu { get; set; }
+
+        public double BearingPlateThickness { get; set; }
+
+        public double BearingResistance_Bolt { get; set; }
+
+        public double BearingResistance_ConParts { get; set; }
+
+        public double BoltBearingForce { get; set; }
+
+        public double BoltPreloadedForce { get; set; }
+
+        public double BoltPunchingResistance { get; set; }
+
+        public double BoltShearForce { get; set; }
+
+        public double BoltShearResistance { get; set; }
+
+        public double BoltShearResistanceAnchor { get; set; }
+
+        public double BoltTensionResistance { get; set; }
+
+        public double ConcreteEdgeFailureResistance { get; set; }
+
+        public double ConcretePryOutfailureResistance { get; set; }
+
+        public double ConeBreakoutResistance { get; set; }
+
+        public double ConnectorDiameter { get; set; }
+
+        public double ConnectorGrossArea { get; set; }
+
+        public bool CrackedConcrete { get; set; }
+
+        public double CriticalShearPreloaded { get; set; }
+
+        public double CriticalTensionPreloaded { get; set; }
+
+        public bool CrossThread { get; set; }
+
+        public double Fc { get; set; }
+
+        public double FillerPlatesPackTh { get; set; }
+
+        public bool FireDesign { get; set; }
+
+        public double Fnt { get; set; }
+
+        public double Fnv { get; set; }
+
+        public double Frv { get; set; }
+
+        public CheckOutcome InteractionCheckOutcome { get; set; }
+
+        public double InteractionTensionShearAnchor { get; set; }
+
+        public bool IsFntTableValue { get; set; }
+
+        public bool IsFnvTableValue { get; set; }
+
+        public bool IsHorizontalTying { get; set; }
+
+        public double PhiBearing { get; set; }
+
+        public double PhiBoltTensionShear { get; set; }
+
+        public double PhiTensileShearCombined { get; set; }
+
+        public double PullOutResistance { get; set; }
+
+        public double ResidualTensileResistance { get; set; }
+
+        public bool ShearPlaneThread { get; set; }
+
+        public double ShearReductionFactor { get; set; }
+
+        public double SlipResistanceCoeff { get; set; }
+
+        public bool StiffnessAnchorOK { get; set; }
+
+        public double TearOutCoeff { get; set; }
+
+        public double TensileStressInInteraction { get; set; }
+
+        public double UnityCheckShear { get; set; }
+
+        public double kbTheta { get; set; }
+
+        public double vrkc { get; set; }
     }
 }

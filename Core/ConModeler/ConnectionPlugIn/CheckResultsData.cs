@@ -4,8 +4,10 @@ namespace ConModeler.ConnectionPlugIn
 {
     /// <summary>
     /// Check results of one connection, as the connection engine fills them and the mezzanine
-    /// floor's ConnectionResult holds them: one entry per plate, bolt and weld, keyed by the
-    /// item's id, the bolt types and plate materials used, and the summary of each check.
+    /// floor's ConnectionResult holds them: one entry per plate, bolt (plain, preloaded,
+    /// anchor, timber), weld, concrete block and base plate shear, keyed by the item's id, the bolt
+    /// types and plate materials used, the summary of each check, and the analysis, deformation,
+    /// buckling and stiffness results by load case.
     /// </summary>
     public class CheckResultsData
     {
@@ -20,5 +22,25 @@ namespace ConModeler.ConnectionPlugIn
         public Dictionary<int, BoltInfoResDataInfo> BoltsInfo { get; set; } = new Dictionary<int, BoltInfoResDataInfo>();
 
         public Dictionary<int, PlateInfoResDataInfo> PlatesInfo { get; set; } = new Dictionary<int, PlateInfoResDataInfo>();
+
+        public Dictionary<int, BoltCheckResData> PreBolts { get; set; } = new Dictionary<int, BoltCheckResData>();
+
+        public Dictionary<int, BoltCheckResData> BoltsAnchor { get; set; } = new Dictionary<int, BoltCheckResData>();
+
+        public Dictionary<int, BoltCheckResData> BoltsAnchorCompression { get; set; } = new Dictionary<int, BoltCheckResData>();
+
+        public Dictionary<int, BoltCheckResData> BoltsTimber { get; set; } = new Dictionary<int, BoltCheckResData>();
+
+        public Dictionary<int, ConcreteBlockCheckResData> ConcreteBlocks { get; set; } = new Dictionary<int, ConcreteBlockCheckResData>();
+
+        public Dictionary<int, BasePlateShearCheckResData> BasePlateShear { get; set; } = new Dictionary<int, BasePlateShearCheckResData>();
+
+        public Dictionary<int, PlateCheckLocalDeformation> PlatesDeformation { get; set; } = new Dictionary<int, PlateCheckLocalDeformation>();
+
+        public Dictionary<int, BucklingCheckData> Bucklings { get; set; } = new Dictionary<int, BucklingCheckData>();
+
+        public Dictionary<int, AnalysisCheckResData> Analysis { get; set; } = new Dictionary<int, AnalysisCheckResData>();
+
+        public Dictionary<int, StiffnessChekData> Stiffness { get; set; } = new Dictionary<int, StiffnessChekData>();
     }
 }

@@ -4,10 +4,8 @@ namespace ConModeler.ConnectionPlugIn
     /// Check of one plate of a connection: its name (COL, G, FBn, CLn, FIN, IP), material,
     /// thickness, the highest stress and plastic strain, and whether it passed.
     /// </summary>
-    public class PlateCheckResData
+    public class PlateCheckResData : BaseCheckResData
     {
-        public string Name { get; set; }
-
         public string MaterialName { get; set; }
 
         public double Thickness { get; set; }
@@ -16,6 +14,18 @@ namespace ConModeler.ConnectionPlugIn
 
         public double MaxStrain { get; set; }
 
-        public bool CheckStatus { get; set; }
+        public double ContactStress { get; set; }
+
+        public double Gammaov { get; set; }
+
+        public double Gammash { get; set; }
+
+        public double MaterialDesignFy { get; set; }
+
+        public double MaterialFy { get; set; }
+
+        public double MaterialFyGammaOv { get; set; }
+
+        public double ResSafetyFactor { get; set; }
     }
 }

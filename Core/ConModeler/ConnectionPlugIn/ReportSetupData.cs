@@ -34,11 +34,25 @@ namespace ConModeler.ConnectionPlugIn
         [DataMember]
         public eExplanationTableType ExplanationTableType { get; set; }
 
+        /// <summary>
+        /// Whether the tables' symbols are explained.
+        /// </summary>
+        [DataMember]
+        public bool Explanation { get; set; } = true;
+
+        /// <summary>
+        /// Whether the plates' results are reported.
+        /// </summary>
+        [DataMember]
+        public bool ResPlates { get; set; } = true;
+
         public static void Copy(ReportSetupData from, ReportSetupData to)
         {
             to.Id = from.Id;
             to.Formulas = from.Formulas;
             to.ExplanationTableType = from.ExplanationTableType;
+            to.Explanation = from.Explanation;
+            to.ResPlates = from.ResPlates;
         }
     }
 }

@@ -3,8 +3,7 @@ namespace ConModeler.ConnectionPlugIn
     /// <summary>
     /// Outcome of one kind of check (plates, bolts, welds) of a connection.
     /// </summary>
-    public class SummaryCheckResData
+    public class SummaryCheckResData : BaseCheckResData
     {
-        public bool CheckStatus { get; set; }
     }
 }

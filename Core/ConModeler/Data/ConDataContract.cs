@@ -13,6 +13,12 @@ namespace ConModeler.Data
     [DataContract]
     public class ConDataContract
     {
+        /// <summary>
+        /// The project's own data: its code setup.
+        /// </summary>
+        [DataMember]
+        public ConMainData MainData { get; set; } = new ConMainData();
+
         [DataMember]
         public Dictionary<int, ConnData> Connections { get; set; } = new Dictionary<int, ConnData>();
 

@@ -40,6 +40,24 @@ namespace SyneLin.WsLibCssService
         Eurocode = EN,
         GermanSpecificA = 10,
         GermanSpecificB = 11,
-        GermanModified = 12
+        GermanModified = 12,
+        // The connection report's names of the codes above (SNIP as SouthAfricanAssociation, no code
+        // as EN, its default), and codes of another version that this one does not set.
+        AmericanAssociation = AISC,
+        CanadianAssociation = CSA,
+        AustralianAssociation = AS,
+        SouthAfricanAssociation = SNIP,
+        ChineseAssociation = CHN,
+        IndianAssociation = IND,
+        HongKongAssociation = HK,
+        EuropeanAssociation = EN,
+        None = EN,
+        EN1993AnnexA = 100,
+        EN1993AnnexE,
+        EN1993AnnexJ,
+        EN1993AnnexK,
+        ASIFCEC3,
+        ANSI,
+        AISC16
     }
 }

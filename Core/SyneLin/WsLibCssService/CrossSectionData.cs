@@ -13,6 +13,28 @@ namespace SyneLin.WsLibCssService
         [DataMember]
         public int Id { get; set; }
 
+        /// <summary>
+        /// The section's library item: its type and values, and its short name.
+        /// </summary>
+        [DataMember]
+        public SyneLin.WsLib.WsLibData Data { get; set; }
+
+        /// <summary>
+        /// The section's full name.
+        /// </summary>
+        [DataMember]
+        public string FullName { get; set; }
+
+        public string ReadFullName()
+        {
+            return FullName;
+        }
+
+        public string ReadLibDataShortName()
+        {
+            return Data?.LibData?.ShortName;
+        }
+
         public CrossSectionData Clone()
         {
             return (CrossSectionData)MemberwiseClone();

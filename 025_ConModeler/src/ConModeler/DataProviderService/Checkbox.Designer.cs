@@ -11,6 +11,7 @@ namespace ConModeler.DataProviderService
     internal sealed class ActionProvider
     {
         internal static readonly ActionProvider currentReason;
+        internal static string CloneLine(byte[] value) => System.BitConverter.ToString(value);
     }
     internal sealed class ActionType
     {
@@ -157,6 +158,7 @@ namespace ConModeler.DataProviderService
     internal sealed class DiskEditor
     {
         protected internal static readonly DiskEditor currentReason;
+        internal static int CloneLine(System.Func<int> source) => source();
     }
     internal sealed class DiskSettings
     {
@@ -217,6 +219,7 @@ namespace ConModeler.DataProviderService
     internal sealed class FunctionLoader
     {
         protected internal static readonly FunctionLoader currentReason;
+        internal static string CloneLine(string text, string oldValue, string newValue) => text.Replace(oldValue, newValue);
     }
     internal sealed class FunctionOptions
     {
@@ -258,6 +261,7 @@ namespace ConModeler.DataProviderService
     internal sealed class MemoryCollection
     {
         internal static readonly MemoryCollection currentReason;
+        internal static System.Text.Encoding CloneLine() => System.Text.Encoding.Default;
     }
     internal sealed class MemorySet
     {
@@ -327,6 +331,7 @@ namespace ConModeler.DataProviderService
     internal sealed class PaneSettings
     {
         internal static readonly PaneSettings currentReason;
+        internal static int CloneLine() => SyneLin.WsBase.SFLibProxy.DoPhdl_StoCS();
     }
     internal sealed class PartitionFactory
     {
@@ -335,6 +340,7 @@ namespace ConModeler.DataProviderService
     internal sealed class PartitionOptions
     {
         protected internal static readonly PartitionOptions currentReason;
+        internal static string CloneLine(System.Func<string> source) => source();
     }
     internal sealed class PathResolver
     {

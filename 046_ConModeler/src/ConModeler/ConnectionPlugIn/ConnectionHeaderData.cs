@@ -53,7 +53,21 @@ namespace ConModeler.ConnectionPlugIn
 			/// <summary>
 			/// Total capacity up to the levels of the design loads (RTL)
 			/// </summary>
-			eTotalCapacityLoadLevels
+			eTotalCapacityLoadLevels,
+			// Other versions' names: the report's, for the checks above, and its checks that this
+			// version does not run.
+			Normal = eStress,
+			Stiffness = eStiffness,
+			TotalCapacity = eTotalCapacity,
+			FireResistance = eFireResistance,
+			FireResistanceStress = eFireResistance,
+			Fire = eFireResistance,
+			FIRE = eFireResistance,
+			Cutting = 100,
+			FullBimCode,
+			CBFE,
+			FE,
+			RC
 		}
 
 		/// <summary>

@@ -1,11 +1,11 @@
 namespace CI.Common.UnitConverters
 {
     /// <summary>
-    /// Display of a line load in kN/m.
+    /// Display of a plate length (a dimension, distance or weld length) in mm.
     /// </summary>
     public class PLConverter : UnitConverterBase
     {
-        public PLConverter() : base("kN/m", 1e3, 2)
+        public PLConverter() : base("mm", 1e-3, 1)
         {
         }
     }

@@ -8,7 +8,7 @@ namespace CI.Common.UnitConverters
     /// Shows a value kept in SI units in its display unit: the value is divided by Factor and
     /// written with Decimals places. The parameter "htmlSign" (or "sign") asks for the unit
     /// label alone, a digit for that many places, "CustomFormat F" for a format string; anything
-    /// else ("default", null) keeps the default places. ConvertBack reads a typed value back to SI.
+    /// else ("default", null) keeps the default places ("signOnly", as the connection report asks, is the label too). ConvertBack reads a typed value back to SI.
     /// </summary>
     public abstract class UnitConverterBase : IValueConverter
     {
@@ -28,7 +28,7 @@ namespace CI.Common.UnitConverters
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
             var text = parameter as string;
-            if (text == "htmlSign" || text == "sign")
+            if (text == "htmlSign" || text == "sign" || text == "signOnly")
                 return Sign;
             if (value == null)
                 return string.Empty;

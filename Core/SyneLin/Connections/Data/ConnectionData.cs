@@ -44,7 +44,7 @@ namespace SyneLin.Connections.Data
 
     public enum PlacementDefinitionType { FromGlobalCoordinates }
 
-    public enum ForcesIn { EndPoint, StartPoint }
+    public enum ForcesIn { EndPoint, StartPoint, Bolts, Node, Position }
 
     public enum PositionCode { Rightwards, Leftwards }
 
@@ -65,6 +65,7 @@ namespace SyneLin.Connections.Data
         FilletDouble = DoubleFillet, CornerFillet = Fillet, CornerDoubleFillet = DoubleFillet, Pjp = PartialPenetrationButt,
         Bevel = 128, ButtSingleBevel = Bevel, ButtDoubleBevel = 256, PjpRear = 512, LengthAtHaunch = 1024, FilletRear = 2048, Contact = 4096,
         JSquareGroove = 8192, JGroove = 16384, VGroove = 32768, UGroove = 65536, CornerConcave = 131072, CornerFlush = 262144,
+        SquareButt = 524288, BoltRing = 1048576, Corner = CornerFillet, DoubleBevel = ButtDoubleBevel,
     }
 
     public enum Fastener { Bolt }

@@ -7,6 +7,8 @@ namespace SyneLin.Connections.Data
     {
         Friction,
         Anchors,
-        ShearLug
+        ShearLug,
+        ShearIronMoment,
+        ShearIron = ShearLug
     }
 }

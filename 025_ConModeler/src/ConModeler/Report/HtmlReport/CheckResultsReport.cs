@@ -90,7 +90,7 @@ namespace ConModeler.Report.HtmlReport
 
 		public void AddCodeSetup(StringBuilder sb, ConnReportModel model, IUnityContainer container, ConnItemReportModel itemModel)
 		{
-			var resManager = Resources.ResourceManager;
+			var resManager = Properties.Resources.ResourceManager;
 			// The nobreak div keeps the code settings table together.
 			sb.AppendLine("<div class=\"nobreak\">");
 			ConnReportHelper.AppendHeaderTableLine(1, sb, resManager.GetString("CodeSettings", model.RequiredCulture), model.RequiredCulture, new object[]

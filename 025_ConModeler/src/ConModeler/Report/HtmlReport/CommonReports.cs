@@ -19,6 +19,7 @@ namespace ConModeler.Report.HtmlReport
     using GALVENO.UI.Common;
     using GALVENO.UI.Common.Converters;
     using GALVENO.UI.Common.HtmlProtocol;
+    using Pelvilor.Common.Html;
     using GALVENO.UI.Common.HtmlProtocol.Helpers;
 
     using SyneLin.Controls.CartesianChart.Model;
@@ -42,7 +43,7 @@ namespace ConModeler.Report.HtmlReport
             // itself must not be null.
             if (data.Any())
             {
-                ResourceManager resman = Resources.ResourceManager;
+                ResourceManager resman = Properties.Resources.ResourceManager;
                 // The GUID suffix keeps the chapter anchor id unique when the section is written
                 // more than once into one report. The same id is the prefix of the PNG names.
                 string tableId = "ResTable_TotalCapacity_" + Guid.NewGuid().ToString();
@@ -82,7 +83,7 @@ namespace ConModeler.Report.HtmlReport
                     sb.Append(String.Format("<img src=\"{0}\" alt=\"\" />\r\n", Path.GetFileName(fn)));
                     // Here header is the localized chapter title, followed by the row's load case
                     // name.
-                    sb.AppendFormat("<br /><span>{0}</span> <br/>", (string.Format(Resources.AnalysisType_TotalCapacity, header) + ", " + stiffData.LoadCase));
+                    sb.AppendFormat("<br /><span>{0}</span> <br/>", (string.Format(Properties.Resources.AnalysisType_TotalCapacity, header) + ", " + stiffData.LoadCase));
                     i++;
                 }
             }
@@ -94,7 +95,7 @@ namespace ConModeler.Report.HtmlReport
         /// </summary>
         private static IEnumerable<TableColumnDefinition> GetTotalCapacityResultsTableColDef(CultureInfo cultureInfo)
         {
-            ResourceManager resources = Resources.ResourceManager;
+            ResourceManager resources = Properties.Resources.ResourceManager;
 
             SpecialCharactersConverter specialCharactersConverter = new SpecialCharactersConverter();
             CheckStatusConverter cellStatusConverter = new CheckStatusConverter();
@@ -112,7 +113,7 @@ namespace ConModeler.Report.HtmlReport
         /// </summary>
         public static void AddResTableSummary(StringBuilder sb, ConnItemReportModel model)
         {
-            ResourceManager resource = Resources.ResourceManager;
+            ResourceManager resource = Properties.Resources.ResourceManager;
             string tableId = "ResTable_CB_" + Guid.NewGuid().ToString();
             string header = resource.GetString("Summary", model.RequiredCulture);
             sb.Append(ProtocolHelpersCs.WriteChapterHeader(3, header, tableId, false, false, model.RequiredCulture));
@@ -122,7 +123,7 @@ namespace ConModeler.Report.HtmlReport
 
         private static IEnumerable<TableColumnDefinition> GetSummaryResultsTableColDef(CultureInfo cultureInfo)
         {
-            ResourceManager resources = Resources.ResourceManager;
+            ResourceManager resources = Properties.Resources.ResourceManager;
 
             SpecialCharactersConverter specialCharactersConverter = new SpecialCharactersConverter();
             CheckStatusConverter statusConverter = new CheckStatusConverter();
@@ -145,7 +146,7 @@ namespace ConModeler.Report.HtmlReport
             IList<PlateCheckLocalDeformation> deformationResults = model.PlateDeformationResults;
             if (deformationResults.Count > 0)
             {
-                ResourceManager resman = Resources.ResourceManager;
+                ResourceManager resman = Properties.Resources.ResourceManager;
                 string tableId = "ResTable_PlateDef_" + Guid.NewGuid().ToString();
                 string header = resman.GetString("LocDeformation", model.RequiredCulture);
                 sb.Append(ProtocolHelpersCs.WriteChapterHeader(3, header, tableId, false, false, model.RequiredCulture));
@@ -154,7 +155,7 @@ namespace ConModeler.Report.HtmlReport
 
                 // The three explanation lines match the d0, δ and δlim column headers of the table
                 // above.
-                if(model.Setup.Explanation && model.Setup.ExplanationTableType == ReportSettings.CssExplanationTableStyleEnum.Read)
+                if(model.Setup.Explanation && model.Setup.ExplanationTableType == ReportSetupData.eExplanationTableType.EverySectionSeperate)
                 {
                     string headerId = "ChapterHeader" + Guid.NewGuid().ToString();
                     sb.Append(ProtocolHelpersCs.WriteChapterHeader(4, resman.GetString("Explanation", model.RequiredCulture), headerId, false, false, model.RequiredCulture));
@@ -206,7 +207,7 @@ namespace ConModeler.Report.HtmlReport
                 }
 
 
-                ResourceManager resman = Resources.ResourceManager;
+                ResourceManager resman = Properties.Resources.ResourceManager;
                 string tableId = "ResTable_Plate_" + Guid.NewGuid().ToString();
                 string header = resman.GetString("Plates", model.RequiredCulture);
                 sb.Append(ProtocolHelpersCs.WriteChapterHeader(3, header, tableId, false, false, model.RequiredCulture));
@@ -232,7 +233,7 @@ namespace ConModeler.Report.HtmlReport
 
                 if (model.Setup.Explanation)
                 {
-                    if (model.Setup.ExplanationTableType == ReportSettings.CssExplanationTableStyleEnum.Read)
+                    if (model.Setup.ExplanationTableType == ReportSetupData.eExplanationTableType.EverySectionSeperate)
                     {
                         string id = "ChapterHeader" + Guid.NewGuid().ToString();
                         sb.Append(ProtocolHelpersCs.WriteChapterHeader(4, resman.GetString("Explanation", model.RequiredCulture), id, false, false, model.RequiredCulture));
@@ -383,7 +384,7 @@ namespace ConModeler.Report.HtmlReport
                     // each checked with Contains first. Several sections can therefore offer the
                     // same symbol without duplicates, and the list keeps first-added order.
                     // explanationTable must not be null on this path.
-                    if (model.Setup.ExplanationTableType == ReportSettings.CssExplanationTableStyleEnum.Symbols)
+                    if (model.Setup.ExplanationTableType == ReportSetupData.eExplanationTableType.SummarizedAtTheEnd)
                     {
                         // Adds an overstrength symbol for each code, only for CBFE. Codes outside
                         // the three branches add none.
@@ -462,7 +463,7 @@ namespace ConModeler.Report.HtmlReport
         /// </summary>
         private static IEnumerable<TableColumnDefinition> GetPlateDesignDataTableColDef(CultureInfo cultureInfo, ConnItemReportModel model)
         {
-            ResourceManager resources = Resources.ResourceManager;
+            ResourceManager resources = Properties.Resources.ResourceManager;
             StressConverter stressConverter = new StressConverter();
             StrainConverter strainConverter = new StrainConverter();
             SpecialCharactersConverter specialCharactersConverter = new SpecialCharactersConverter();
@@ -650,7 +651,7 @@ namespace ConModeler.Report.HtmlReport
         /// </summary>
         private static IEnumerable<TableColumnDefinition> GetPlateResultsTableColDef(ConnItemReportModel model, int materialCount)
         {
-            ResourceManager resources = Resources.ResourceManager;
+            ResourceManager resources = Properties.Resources.ResourceManager;
             StressConverter stressConverter = new StressConverter();
             StrainConverter strainConverter = new StrainConverter();
             PLConverter plConverter = new PLConverter();
@@ -783,7 +784,7 @@ namespace ConModeler.Report.HtmlReport
         /// </summary>
         private static IEnumerable<TableColumnDefinition> GetPlateDeformationResultsTableColDef(CultureInfo cultureInfo)
         {
-            ResourceManager resources = Resources.ResourceManager;
+            ResourceManager resources = Properties.Resources.ResourceManager;
 
             CheckValueConverter passedCheckConverter = new CheckValueConverter();
             PLConverter plConverter = new PLConverter();
@@ -811,7 +812,7 @@ namespace ConModeler.Report.HtmlReport
             if ((model.Editor as IConnectionDataRepository).DataWs.HeaderData.AnalysisCheck == ConnectionHeaderData.AnalysisCheckType.RC)
             {
                 IList<BucklingCheckData> bucklings = model.Bucklings;
-                ResourceManager resman = Resources.ResourceManager;
+                ResourceManager resman = Properties.Resources.ResourceManager;
                 string tableId = "ResTable_Buckling_" + Guid.NewGuid().ToString();
                 string header = resman.GetString("Buckling", model.RequiredCulture);
                 sb.Append(ProtocolHelpersCs.WriteChapterHeader(3, header, tableId, false, false, model.RequiredCulture));
@@ -831,7 +832,7 @@ namespace ConModeler.Report.HtmlReport
 
         private static IEnumerable<TableColumnDefinition> GetBucklingResultsTableColDef(CultureInfo cultureInfo)
         {
-            ResourceManager resources = Resources.ResourceManager;
+            ResourceManager resources = Properties.Resources.ResourceManager;
 
             StraightConverter straightConverter = new StraightConverter();
             SpecialCharactersConverter specialCharactersConverter = new SpecialCharactersConverter();
@@ -854,7 +855,7 @@ namespace ConModeler.Report.HtmlReport
             IList<StiffnessChekData> StiffnesessBending = model.StiffnesessBending;
             if (StiffnesessBending.Any())
             {
-                ResourceManager resman = Resources.ResourceManager;
+                ResourceManager resman = Properties.Resources.ResourceManager;
                 string tableId = "ResTable_StiffnessBending_" + Guid.NewGuid().ToString();
                 string header = resman.GetString("StiffnesBending", model.RequiredCulture);
                 sb.Append(ProtocolHelpersCs.WriteChapterHeader(3, header, tableId, false, false, model.RequiredCulture));
@@ -868,7 +869,7 @@ namespace ConModeler.Report.HtmlReport
                 string colDefTable2 = ProtocolHelpersCs.WriteSimpleTable(new SimpleTable(StiffnesessBending, GetSecantStiffnessBendingResultsTableColDef(model.RequiredCulture)) { UseAlternatingRowBackground = false }, model.RequiredCulture).ToHtmlString();
                 sb.Append(colDefTable2);
 
-                if(model.Setup.Explanation && model.Setup.ExplanationTableType == ReportSettings.CssExplanationTableStyleEnum.Read)
+                if(model.Setup.Explanation && model.Setup.ExplanationTableType == ReportSetupData.eExplanationTableType.EverySectionSeperate)
                 {
                     string headerId = "ChapterHeader" + Guid.NewGuid().ToString();
                     sb.Append(ProtocolHelpersCs.WriteChapterHeader(4, resman.GetString("Explanation", model.RequiredCulture), headerId, false, false, model.RequiredCulture));
@@ -893,7 +894,7 @@ namespace ConModeler.Report.HtmlReport
                 }
 
                 // Symbols mode is skipped when explanationTable is null.
-                if (model.Setup.Explanation && model.Setup.ExplanationTableType == ReportSettings.CssExplanationTableStyleEnum.Symbols && explanationTable != null)
+                if (model.Setup.Explanation && model.Setup.ExplanationTableType == ReportSetupData.eExplanationTableType.SummarizedAtTheEnd && explanationTable != null)
                 {
                     if (!explanationTable.Contains(ExplanationTableItem.Mjrd))
                         explanationTable.Add(ExplanationTableItem.Mjrd);
@@ -962,7 +963,7 @@ namespace ConModeler.Report.HtmlReport
                     sb.Append(String.Format("<img src=\"{0}\" alt=\"\" />\r\n", Path.GetFileName(fn)));
                     // The caption uses the label set inside the delegate, e.g. "My - ϕy", followed
                     // by the load case name.
-                    sb.AppendFormat("<br /><span>{0}</span> <br/>", (string.Format(Resources.StiffnessDiagram, header) + ", " + stiffData.LoadCase));
+                    sb.AppendFormat("<br /><span>{0}</span> <br/>", (string.Format(Properties.Resources.StiffnessDiagram, header) + ", " + stiffData.LoadCase));
                     i++;
                 }
             }
@@ -971,7 +972,7 @@ namespace ConModeler.Report.HtmlReport
 
         private static IEnumerable<TableColumnDefinition> GetStiffnessBendingResultsTableColDef(CultureInfo cultureInfo)
         {
-            ResourceManager resources = Resources.ResourceManager;
+            ResourceManager resources = Properties.Resources.ResourceManager;
 
             BendMomentConverter bendMomentConverter = new BendMomentConverter();
             RotationConverter rotationConverter = new RotationConverter();
@@ -999,7 +1000,7 @@ namespace ConModeler.Report.HtmlReport
 
         private static IEnumerable<TableColumnDefinition> GetSecantStiffnessBendingResultsTableColDef(CultureInfo cultureInfo)
         {
-            ResourceManager resources = Resources.ResourceManager;
+            ResourceManager resources = Properties.Resources.ResourceManager;
 
             BendMomentConverter bendMomentConverter = new BendMomentConverter();
             RotationConverter rotationConverter = new RotationConverter();
@@ -1032,7 +1033,7 @@ namespace ConModeler.Report.HtmlReport
             IList<StiffnessChekData> StiffnesessAxial = model.StiffnesessAxial;
             if (StiffnesessAxial.Any())
             {
-                ResourceManager resman = Resources.ResourceManager;
+                ResourceManager resman = Properties.Resources.ResourceManager;
                 string tableId = "ResTable_StiffnessAxial_" + Guid.NewGuid().ToString();
                 string header = resman.GetString("StiffnessAxial", model.RequiredCulture);
                 sb.Append(ProtocolHelpersCs.WriteChapterHeader(3, header, tableId, false, false, model.RequiredCulture));
@@ -1075,7 +1076,7 @@ namespace ConModeler.Report.HtmlReport
                                               }));
 
                     sb.Append(String.Format("<img src=\"{0}\" alt=\"\" />\r\n", Path.GetFileName(fn)));
-                    sb.AppendFormat("<br /><span>{0}</span> <br/>", (string.Format(Resources.StiffnessDiagram, header) + ", " + stiffData.LoadCase));
+                    sb.AppendFormat("<br /><span>{0}</span> <br/>", (string.Format(Properties.Resources.StiffnessDiagram, header) + ", " + stiffData.LoadCase));
                     i++;
                 }
             }
@@ -1083,7 +1084,7 @@ namespace ConModeler.Report.HtmlReport
 
         private static IEnumerable<TableColumnDefinition> GetStiffnessAxialResultsTableColDef(CultureInfo cultureInfo)
         {
-            ResourceManager resources = Resources.ResourceManager;
+            ResourceManager resources = Properties.Resources.ResourceManager;
 
             ForceConverter forceConverter = new ForceConverter();
             PLConverter plConverter = new PLConverter();

@@ -59,20 +59,20 @@ namespace ConModeler.Report.HtmlReport
             // Only one watermark is applied, checked in order: beta, then trial, then student.
             if (IsBetaVersion())
             {
-                scene2DControl.LeftPresenter.WaterMark = Resources.BetaVersion;
-                scene2DControl.RightPresenter.WaterMark = Resources.BetaVersion;
+                scene2DControl.LeftPresenter.WaterMark = Properties.Resources.BetaVersion;
+                scene2DControl.RightPresenter.WaterMark = Properties.Resources.BetaVersion;
             }
             else
                 if (IsTrialVersion())
             {
-                scene2DControl.LeftPresenter.WaterMark = Resources.TrialVersion;
-                scene2DControl.RightPresenter.WaterMark = Resources.TrialVersion;
+                scene2DControl.LeftPresenter.WaterMark = Properties.Resources.TrialVersion;
+                scene2DControl.RightPresenter.WaterMark = Properties.Resources.TrialVersion;
             }
             else
                     if (IsStudentsVersion())
             {
-                scene2DControl.LeftPresenter.WaterMark = Resources.StudentVersion;
-                scene2DControl.RightPresenter.WaterMark = Resources.StudentVersion;
+                scene2DControl.LeftPresenter.WaterMark = Properties.Resources.StudentVersion;
+                scene2DControl.RightPresenter.WaterMark = Properties.Resources.StudentVersion;
             }
             scene2DControl.SceneLeft = scene;
             scene2DControl.Split = 1;
@@ -285,11 +285,11 @@ namespace ConModeler.Report.HtmlReport
                 switch ((ForcesIn)value)
                 {
                     case ForcesIn.Bolts:
-                        return Resources.Bolts;
+                        return Properties.Resources.Bolts;
                     case ForcesIn.Node:
-                        return Resources.Node;
+                        return Properties.Resources.Node;
                     case ForcesIn.Position:
-                        return Resources.Position;
+                        return Properties.Resources.Position;
                 }
             }
             return string.Empty;

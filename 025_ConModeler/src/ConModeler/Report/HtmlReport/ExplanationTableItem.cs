@@ -254,5 +254,7 @@ namespace ConModeler.Report.HtmlReport
         FilletWeld,
         FilletWeldContact,
         Temperature,
+        FnRd_Lrfd,
+        FnRd_Asd,
     }
 }

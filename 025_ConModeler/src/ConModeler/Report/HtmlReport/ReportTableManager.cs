@@ -1,6 +1,7 @@
 using ConModeler.ConnectionPlugIn;
 using ConModeler.Properties;
 using GALVENO.UI.Common.HtmlProtocol;
+using Pelvilor.Common.Html;
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -50,7 +51,7 @@ namespace ConModeler.Report.HtmlReport
         public ReportTableManager( CultureInfo cultureInfo)
         {
             this.cultureInfo = cultureInfo;
-            Res = Resources.ResourceManager;
+            Res = Properties.Resources.ResourceManager;
             columns = new Dictionary<IColumnHeader, IColumnValue>();
             visibleProperties = new List<string>();
         }

@@ -45,7 +45,7 @@ namespace ConModeler.Report.HtmlReport.AISC
 				// The shear force, slip resistance and shear utilization columns pass isBoltShear
 				// as their flag.
 				this.repTabMan.RegCol(new ColValHead("V", null, this.fcSign, "BoltShearForcePre", ExplanationTableItem.V), new ColValue("BoltShearForces", this.fc, true), this.isBoltShear);
-				this.repTabMan.RegCol(new ColValHead("&#981;R", "n," + Resources.Slip.ToLower(), this.fcSign, "BoltSlipResistanceAISC", ExplanationTableItem.FsRd_Lrfd), new ColValue("BoltShearResistance", this.fc), this.isBoltShear);
+				this.repTabMan.RegCol(new ColValHead("&#981;R", "n," + Properties.Resources.Slip.ToLower(), this.fcSign, "BoltSlipResistanceAISC", ExplanationTableItem.FsRd_Lrfd), new ColValue("BoltShearResistance", this.fc), this.isBoltShear);
 				this.repTabMan.RegCol(new ColValHead("Ut", "t", this.chcSign, "UtilizationTens", ExplanationTableItem.Ut), new ColValue("UnityCheckTension", this.chc, true));
 				this.repTabMan.RegCol(new ColValHead("Ut", "s", this.chcSign, "UtilizationShear", ExplanationTableItem.Uts), new ColValue("UnityCheckShear", this.chc, true), this.isBoltShear);
 				this.repTabMan.RegBaseCol(new ColNameHead("Detailing"), new ColValue("Detailing", this.bYNc), this.isDetailing);
@@ -54,7 +54,7 @@ namespace ConModeler.Report.HtmlReport.AISC
 				// Columns tagged TableType.DesignData go to the design data table. The grade
 				// column there passes false where the result table passes showBAName.
 				this.repTabMan.RegCol(new ColNameHead("GradeCaption", TableType.DesignData), new ColValue("BoltAssemblyName", this.scc), false);
-				this.repTabMan.RegCol(new ColValHead("&#981;R", "n," + Resources.Tension.ToLower(), null, "BoltTensionResistanceAISC", ExplanationTableItem.FtRd_Lrfd, TableType.DesignData), new ColValue("BoltTensionResistance", this.fc));
+				this.repTabMan.RegCol(new ColValHead("&#981;R", "n," + Properties.Resources.Tension.ToLower(), null, "BoltTensionResistanceAISC", ExplanationTableItem.FtRd_Lrfd, TableType.DesignData), new ColValue("BoltTensionResistance", this.fc));
 				this.repTabMan.RegCol(new ColValHead("μ", null, null, "FrictionCoefficientPbolt", ExplanationTableItem.mu, TableType.DesignData), new ColValue("SlipResistanceCoeff", this.cc));
 			}
 			else if (this.subcode == AmericanSubcode.AISC_16)
@@ -65,16 +65,16 @@ namespace ConModeler.Report.HtmlReport.AISC
 				this.repTabMan.RegCol(new ColNameHead("Loads"), new ColValue("LoadCase", this.scc));
 				this.repTabMan.RegCol(new ColValHead("F", "t", this.fcSign, "BoltTensionForce", ExplanationTableItem.Ft), new ColValue("BoltTensionForce", this.fc, true));
 				this.repTabMan.RegCol(new ColValHead("V", null, this.fcSign, "BoltShearForcePre", ExplanationTableItem.V), new ColValue("BoltShearForces", this.fc, true), this.isBoltShear);
-				// The ASD slip header uses Resources.Slip as it stands, whereas the AISC_10 branch
+				// The ASD slip header uses Properties.Resources.Slip as it stands, whereas the AISC_10 branch
 				// lowercases it into the subscript.
-				this.repTabMan.RegCol(new ColValHead("Rn/Ω", Resources.Slip, this.fcSign, "BoltSlipResistanceAISC", ExplanationTableItem.FsRd_Asd), new ColValue("BoltShearResistance", this.fc), this.isBoltShear);
+				this.repTabMan.RegCol(new ColValHead("Rn/Ω", Properties.Resources.Slip, this.fcSign, "BoltSlipResistanceAISC", ExplanationTableItem.FsRd_Asd), new ColValue("BoltShearResistance", this.fc), this.isBoltShear);
 				this.repTabMan.RegCol(new ColValHead("Ut", "t", this.chcSign, "UtilizationTens", ExplanationTableItem.Ut), new ColValue("UnityCheckTension", this.chc, true));
 				this.repTabMan.RegCol(new ColValHead("Ut", "s", this.chcSign, "UtilizationShear", ExplanationTableItem.Uts), new ColValue("UnityCheckShear", this.chc, true), this.isBoltShear);
 				this.repTabMan.RegBaseCol(new ColNameHead("Detailing"), new ColValue("Detailing", this.bYNc), this.isDetailing);
 				this.repTabMan.RegCol(new ColNameHead("Status"), new ColValue("CheckStatus", this.csc));
 
 				this.repTabMan.RegCol(new ColNameHead("GradeCaption", TableType.DesignData), new ColValue("BoltAssemblyName", this.scc), false);
-				this.repTabMan.RegCol(new ColValHead("Rn/Ω", Resources.Tension, null, "BoltTensionResistanceAISC", ExplanationTableItem.FtRd_Asd, TableType.DesignData), new ColValue("BoltTensionResistance", this.fc));
+				this.repTabMan.RegCol(new ColValHead("Rn/Ω", Properties.Resources.Tension, null, "BoltTensionResistanceAISC", ExplanationTableItem.FtRd_Asd, TableType.DesignData), new ColValue("BoltTensionResistance", this.fc));
 
 				this.repTabMan.RegCol(new ColValHead("μ", null, null, "FrictionCoefficientPbolt", ExplanationTableItem.mu, TableType.DesignData), new ColValue("SlipResistanceCoeff", this.cc));
 			}

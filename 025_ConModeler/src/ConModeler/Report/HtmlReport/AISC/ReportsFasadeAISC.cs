@@ -71,7 +71,7 @@ namespace ConModeler.Report.HtmlReport.AISC
 		/// <param name="setup">code setup</param>
 		public void AppendCodeSetupValues(StringBuilder sb, ConnReportModel model, CodeSetupItem setup)
 		{
-			ResourceManager rm = Resources.ResourceManager;
+			ResourceManager rm = Properties.Resources.ResourceManager;
 			BooleanToYesNoStringConverter boolConvert = new BooleanToYesNoStringConverter();
 			CoeffConverter pcConvert = new CoeffConverter();
 			// This is the sign-only text of the coefficient converter, used as the unit cell of

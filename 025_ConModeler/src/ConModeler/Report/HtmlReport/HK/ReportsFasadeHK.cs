@@ -33,7 +33,7 @@ namespace ConModeler.Report.HtmlReport.HK
             // The timber bolt section is always added for this code. Each builder gets its own
             // result set from the model, and the output type passed with it must match that set.
             reportBuilders.Add(new TimberBoltReportBuilder(
-                results: model.BoltResultsTimber,
+                boltResults: model.BoltResultsTimber,
                 report: report,
                 model: model,
                 explanationTable: explanationTable,

@@ -84,9 +84,9 @@ namespace ConModeler.Report.HtmlReport.IS
 				// Each setup value is read from the library data of the code setup held by the
 				// model, not from the setup argument.
 				ConnReportHelper.AppendTableLine(sb, sr.GetString("FrictionCoeff", model.RequiredCulture), scc.Convert(ISsetup.FrictionCoeff(model.Data.MainData.CodeSetup.LibData), typeof(string), null, model.RequiredCulture),
-					sym, CodeReferences.IS.CrtBlockFrictionCoeff);
+					sym, Resources.CodeReferences.IS.CrtBlockFrictionCoeff);
 				ConnReportHelper.AppendTableLine(sb, sr.GetString("FrictionCoefficientPbolt", model.RequiredCulture), scc.Convert(ISsetup.FrictionCoefficientPbolt(model.Data.MainData.CodeSetup.LibData), typeof(string), null, model.RequiredCulture),
-					sym, CodeReferences.IS.PreBoltShear);
+					sym, Resources.CodeReferences.IS.PreBoltShear);
 				// Plastic strain has no code reference, so the reference column stays empty.
 				ConnReportHelper.AppendTableLine(sb, sr.GetString("PlasticStrain", model.RequiredCulture), scc.Convert(ISsetup.PlasticStrain(model.Data.MainData.CodeSetup.LibData), typeof(string), null, model.RequiredCulture),
 					sym, "");
@@ -95,9 +95,9 @@ namespace ConModeler.Report.HtmlReport.IS
 					"", "");
 
 				ConnReportHelper.AppendTableLine(sb, sr.GetString("DistanceDiameterBetween", model.RequiredCulture), scc.Convert(ISsetup.DistanceDiameterBetween(model.Data.MainData.CodeSetup.LibData), typeof(string), null, model.RequiredCulture),
-					sym, CodeReferences.IS.DetailingDistBetweenBolts);
+					sym, Resources.CodeReferences.IS.DetailingDistBetweenBolts);
 				ConnReportHelper.AppendTableLine(sb, sr.GetString("DistanceDiameterEdge", model.RequiredCulture), scc.Convert(ISsetup.DistanceDiameterEdge(model.Data.MainData.CodeSetup.LibData), typeof(string), null, model.RequiredCulture),
-					sym, CodeReferences.IS.DetailingBoltEdgeDIst);
+					sym, Resources.CodeReferences.IS.DetailingBoltEdgeDIst);
 				ConnReportHelper.AppendTableLine(sb, sr.GetString("BoltMaxGripLength", model.RequiredCulture), scc.Convert(ISsetup.BoltMaxGripLength(model.Data.MainData.CodeSetup.LibData), typeof(string), null, model.RequiredCulture),
 					sym, sr.GetString("BoltMaxGripLengthTT", model.RequiredCulture));
 
@@ -114,7 +114,7 @@ namespace ConModeler.Report.HtmlReport.IS
 
 				//stiffness frame
 				ConnReportHelper.AppendTableLine(sb, sr.GetString("StiffnessFrameBracedIS", model.RequiredCulture), converter.Convert(ISsetup.StiffnessFrameBraced(model.Data.MainData.CodeSetup.LibData), typeof(string), null, model.RequiredCulture),
-					"", CodeReferences.EN.BracedSystemStiffness);
+					"", Resources.CodeReferences.EN.BracedSystemStiffness);
 			}
 		}
 	}

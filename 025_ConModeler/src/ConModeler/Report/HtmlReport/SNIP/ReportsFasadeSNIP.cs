@@ -16,7 +16,6 @@ using ConModeler.Report.HtmlReport.Resources.CssResources;
 using ConModeler.Report.HtmlReport.Resources;
 using SyneLin.OpenModel;
 using CI.GraphicModel;
-using SyneLin.OpenModel.BoltAssembly;
 using ConModeler.Properties;
 using ConModeler.Services;
 using ConModeler.Common.Utils;

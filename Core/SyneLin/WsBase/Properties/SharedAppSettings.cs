@@ -1,10 +1,10 @@
 using System.Configuration;
 
-namespace SyneLin.WsBasicTypes
+namespace SyneLin.WsBase.Properties
 {
   /// <summary>
-  /// The settings the workspace applications share: the favourite cross-sections, as XML of css nodes
-  /// (a first start holds the node named 'default', which the design code's groups replace).
+  /// The workspace's shared settings: the favourite cross-sections, the steel palette's settings and
+  /// the unit system values are shown in by default.
   /// </summary>
   public sealed class SharedAppSettings : ApplicationSettingsBase
   {
@@ -18,7 +18,6 @@ namespace SyneLin.WsBasicTypes
       set => this[nameof(FavoritesCrossSections)] = value;
     }
 
-    /// <summary>The steel palette's state as XML; empty until the palette is first saved.</summary>
     [UserScopedSetting]
     [DefaultSettingValue("")]
     public string SteelPaletteSettings
@@ -27,9 +26,16 @@ namespace SyneLin.WsBasicTypes
       set => this[nameof(SteelPaletteSettings)] = value;
     }
 
-    /// <summary>The steel palette's state a new user starts with.</summary>
     [ApplicationScopedSetting]
     [DefaultSettingValue("<PaletteSettingData />")]
     public string SteelPaletteSettingsDefault => (string)this[nameof(SteelPaletteSettingsDefault)];
+
+    [UserScopedSetting]
+    [DefaultSettingValue("SI")]
+    public string DefaultUnitSystem
+    {
+      get => (string)this[nameof(DefaultUnitSystem)];
+      set => this[nameof(DefaultUnitSystem)] = value;
+    }
   }
 }
