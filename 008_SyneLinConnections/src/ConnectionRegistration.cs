@@ -3,7 +3,6 @@ namespace SyneLin.Connections
   using Commands;
   using Data;
   using PrideZa.Plugin.Utilities;
-  using StructCommands;
   using Unity;
   using System;
   using System.Collections.Generic;

@@ -2,10 +2,6 @@ using System.Text;
 
 using SyneLin.OpenModel.Connection;
 using SyneLin.OpenModel;
-using SyneLin.OpenModel.Geometry3D;
-using SyneLin.OpenModel.Geometry2D;
-using SyneLin.OpenModel.Connectivity;
-using SyneLin.OpenModel.Code;
 using SyneLin.Common.Parameters;
 using SyneLin.Connections.Data;
 using SyneLin.Connections.Model;

@@ -572,6 +572,11 @@ namespace SyneLin.Connections
 		#endregion AssignValueFromAttributeToNode
 
 		/// <summary>
+		/// True when the two values differ by no more than the tolerance.
+		/// </summary>
+		public static bool AlmostEqual(double value, double other, double tolerance) => Math.Abs(value - other) <= tolerance;
+
+		/// <summary>
 		/// Extension on any reference type; true when the instance is not null.
 		/// </summary>
 		public static bool Exist<T>(this T instance) where T : class

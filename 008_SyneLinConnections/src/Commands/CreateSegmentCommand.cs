@@ -8,7 +8,6 @@ using SyneLin.Connections.Model;
 using SyneLin.Connections.NonConformity;
 using System.Runtime.InteropServices;
 using CI.Geometry2D;
-using CI.Geometry2D.Ex;
 using GALVENO.Services.NonConformity;
 using CI.StructModel.Libraries.Material;
 

@@ -1,22 +1,11 @@
-using CI.Common.Extensions;
-using CI.Common.ModelChecking;
-using CI.Common.ModelDefinition;
-using CI.Common.StandardDefinitions;
 using CI.Geometry2D;
-using CI.Geometry2D.Polygon;
 using CI.Geometry3D;
 using CI.GraphicModel;
-using CI.GraphicModel.Settings;
 using CI.StructModel;
 using CI.StructModel.Libraries.CrossSection;
 using CI.StructModel.Libraries.Material;
-using SyneLin.Connections.Calculations.FE;
-using SyneLin.Connections.Commands.ScriptActions;
-using SyneLin.Connections.Drawings;
 using SyneLin.Connections.Messages;
 using SyneLin.Connections.Model;
-using SyneLin.Connections.Model.Exceptions;
-using SyneLin.Connections.Settings;
 using SyneLin.OpenModel;
 using SyneLin.OpenModel.CrossSection;
 using SyneLin.OpenModel.Material;
@@ -29,7 +18,6 @@ using System.Xml.Serialization;
 
 namespace SyneLin.Connections.Commands
 {
-    [Guid("6DCB734A-A964-4A82-94B7-1E80B7431D46")]
     public sealed partial class StiffenerCommand : ConnectionCommandBase
     {
         /// <summary>

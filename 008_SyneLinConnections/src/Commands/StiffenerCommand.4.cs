@@ -1,10 +1,6 @@
 using CI.Geometry3D;
 using SyneLin.Connections.Model;
-using PrideZa.ConnectionBasicTypes.Connection;
-using PrideZa.ConnectionBasicTypes.Connection.Nodes.BrepBuilder;
-using PrideZa.ConnectionBasicTypes.ConnectionTemplate.Templates.TubularJointTemplates.Parameters;
 using PrideZa.Geometry3D;
-using PrideZa.Intl;
 
 namespace SyneLin.Connections.Commands
 {

@@ -7,7 +7,6 @@ using SyneLin.Connections.Data;
 using SyneLin.Connections.Extension;
 using SyneLin.Connections.Geometry;
 using SyneLin.Connections.Model;
-using SyneLin.OpenModel.Parameters;
 using System;
 using System.Linq;
 using Point3D = System.Windows.Media.Media3D.Point3D;

@@ -14,12 +14,8 @@ namespace SyneLin.Connections.Commands
     using PrideZa.ConDesignProposer;
 
     using Model;
-  using Model.Parameters;
   using Point3D = CI.Geometry3D.Point3D;
   using Vector3D = CI.Geometry3D.Vector3D;
-  using Material = CI.Material.Material;
-  using                     SyneLin.OpenModel.Geometry3D;
-  using                     GeomPoint2D = CI.Geometry2D.Point2D;
   using                     GeomPoint3D = CI.Geometry3D.IPoint3D;
 
   /// <summary>

@@ -3,7 +3,6 @@ using CI.Geometry3D;
 using ClipperLib;
 using SyneLin.Connections.Data;
 using SyneLin.Connections.Model;
-using SyneLin.Connections.Param;
 using StructuralModelTools.Helpers.ConnectionBasicTypesExtensions;
 using StructuralModelTools.Helpers.SyneLin.Connections.Model.PlateBasicTypesExtensions;
 using System;

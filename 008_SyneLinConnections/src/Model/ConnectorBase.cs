@@ -95,6 +95,16 @@ namespace SyneLin.Connections.Model
         }
 
         public IConnectorProperties Properties { get; set; }
+
+        ConnectorProperties IConnector.Properties => Properties as ConnectorProperties;
+
+        CI.Geometry3D.IPoint3D IConnector.PositionInGrid => new CI.Geometry3D.Point3D(0.0, PositionInGrid.X, PositionInGrid.Y);
+
+        public virtual IConnector Clone() => (IConnector)MemberwiseClone();
+
+        public virtual BoltHoleType GetSlottedHoleByPlateId(int plateId) => BoltHoleType.Standard;
+
+        public virtual double GetMaxSlottedHoleSizeFactor() => 1.0;
         #endregion
 
         #region IConnectionPart - interface

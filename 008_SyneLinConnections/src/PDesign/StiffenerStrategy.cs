@@ -1,8 +1,5 @@
 using CI.ApplicationSettings.PreDesign;
-using CI.Extension;
 using CI.Geometry2D.Shapes.Steel;
-using CI.Machine.Container;
-using CI.Resources;
 using SyneLin.Connections.Data;
 using SyneLin.Connections.Model;
 using OM = CI.StructModel;

@@ -8,7 +8,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using System.Windows.Media.Media3D;
-using ConnectionServices.Eyeshot2Geometry;
 using CI.Geometry2D;
 
 namespace SyneLin.Connections.Tools

@@ -16,5 +16,11 @@ namespace CI.Geometry3D
 
     /// <summary>The segment at the index.</summary>
     ISegment3D this[int index] => Segments[index];
+
+    void AddSegment(ISegment3D segment) => Segments.Add(segment);
+
+    void InsertSegment(int index, ISegment3D segment) => Segments.Insert(index, segment);
+
+    ISegment3D GetSegment(int index) => Segments[index];
   }
 }

@@ -33,6 +33,9 @@ namespace CI.Geometry3D
       }
     }
 
+    /// <summary>A system taken where a plane is wanted: its x-y plane, the whole system kept (see <see cref="SystemPlane"/>).</summary>
+    public static implicit operator Plane3D(Matrix44 system) => new SystemPlane(system);
+
     public WM.Point3D PointOnPlane { get => Point; set => Point = value; }
 
     public WM.Point3D Origin { get => Point; set => Point = value; }

@@ -11,6 +11,11 @@ namespace SyneLin.Connections
   {
     IScriptExecutionContext Context { get; }
 
+    IScriptExecutionContext ScriptContext => Context;
+
+    /// <summary>Runs the script's statements on the model in the engine's context.</summary>
+    IConnectionModel Execute(string actionScript) => Execute(Context, actionScript);
+
     IConnectionModel Model { get; set; }
 
     /// <summary>The value of the script (an expression) over the model.</summary>

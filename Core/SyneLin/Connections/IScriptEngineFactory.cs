@@ -8,5 +8,7 @@ namespace SyneLin.Connections
   public interface IScriptEngineFactory
   {
     IConnectionScriptEngine CreateScriptEngine(IScriptExecutionContext context, IConnectionModel connectionModel);
+
+    IConnectionScriptEngine CreateConnectionScriptEngine(IScriptExecutionContext context, IConnectionModel connectionModel) => CreateScriptEngine(context, connectionModel);
   }
 }

@@ -1,9 +1,37 @@
+using System.Collections.Generic;
+using SyneLin.Connections.Model;
+using SyneLin.Connections.NonConformity;
+
 namespace SyneLin.Connections
 {
   /// <summary>
-  /// The context a connection's operations and scripts run in.
+  /// The context a connection's operations and scripts run in: the model they change, the
+  /// operation that runs, the analysis' mesh size factor and active element, and the
+  /// non-conformities and warnings the operations raise.
   /// </summary>
   public interface IScriptExecutionContext
   {
+    IConnectionModel Model { get; }
+
+    double MeshSizeFactor { get; }
+
+    /// <summary>The structural element the connection is designed for (-1: none).</summary>
+    int ActiveElementId { get; }
+
+    int CurrentOperationID { get; }
+
+    int BimIdMode { get; }
+
+    ICollection<OperationError> NonConformities { get; }
+
+    ICollection<OperationError> OperationWarningCollection { get; }
+
+    ICollection<OperationError> OperationLog { get; }
+
+    void SetCurrentOperationID(int operationId);
+
+    int GetMaxID();
+
+    void FinishModel(IConnectionModel model, bool full);
   }
 }

@@ -177,7 +177,7 @@ namespace Pelvilor.CalcController.ConnectionBuilder
         }
 
         /// <summary>A plate (or web) a bolt passes through, as the EN calculator reads it.</summary>
-        private sealed class JointPlate : IOpenPlate, IPlate, IOpenConnectorGridPart
+        private sealed class JointPlate : SyneLin.Connections.Model.Plate, IOpenPlate, IOpenConnectorGridPart
         {
             public JointPlate(int id, string name, double thickness, Material material)
             {
@@ -185,20 +185,13 @@ namespace Pelvilor.CalcController.ConnectionBuilder
                 Name = name;
                 Thickness = thickness;
                 Material = new MatSteel { fy = material.Fy, fu = material.Fu, E = material.E };
+                PartType = SyneLin.Connections.Model.PartType.General;
             }
 
-            public int UniqueId { get; }
-            public string Name { get; }
-            public double Thickness { get; }
-            public IMaterial Material { get; }
-            public IMatrix44 LCS { get; } = new Matrix44();
             public IPlate Plate => this;
             IOpenPlate IOpenConnectorGridPart.Plate => this;
             public IList<IOpenWeld> MyWelds { get; } = new List<IOpenWeld>();
-            public IRegion3D Geometry => null;
-            public object Assembly => null;
-            public PartType PartType => PartType.General;
-            public string GetAssemblyNameCombinedWithShortPlateNameWithSequenceNumber() => Name;
+            IRegion3D IOpenPlate.Geometry => null;
         }
 
         /// <summary>A bolt of the joint, as the EN calculator reads it (its hole 2 mm over its diameter).</summary>

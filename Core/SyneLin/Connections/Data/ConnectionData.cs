@@ -21,6 +21,31 @@ namespace SyneLin.Connections.Data
             Operations.Add(new KeyValuePair<Guid, object>(commandType, operation));
             return operation;
         }
+
+        /// <summary>The version of the builder the connection was made with.</summary>
+        public int BuilderVersion { get; set; }
+
+        public ConnectionSettings Settings { get; set; } = new ConnectionSettings();
+
+        /// <summary>The operations in the order they run (their ids and commands).</summary>
+        public ManufacturingSequenceData ManufacturingSequence { get; set; } = new ManufacturingSequenceData();
+
+        /// <summary>The operations' data by operation id.</summary>
+        public ConnectionPropData ConnectionProperties { get; set; } = new ConnectionPropData();
+
+        public ManufacturingSequenceData Manufacturings { get => ManufacturingSequence; set => ManufacturingSequence = value; }
+
+        public ConnectionPropData Properties { get => ConnectionProperties; set => ConnectionProperties = value; }
+
+        /// <summary>The groups of parts at one temperature.</summary>
+        public IList<SyneLin.Connections.Model.TemperatureComponent> TemperatureComponents { get; } = new List<SyneLin.Connections.Model.TemperatureComponent>();
+
+        /// <summary>Applies a design proposal (the operations a design gives) to the connection's data: its sequence and operations' data replace these.</summary>
+        public void ApplyConnectionDesign(ManufacturingSequenceData sequence, ConnectionPropData properties)
+        {
+            ManufacturingSequence = sequence;
+            ConnectionProperties = properties;
+        }
     }
 
     public class BeamPropertiesCollection
@@ -40,13 +65,21 @@ namespace SyneLin.Connections.Data
         public static readonly Guid CutBeamCommandGuid = new Guid("6b0e4a0c-2f5e-4a71-9d35-0d1f5c0a0003");
         public static readonly Guid GeneralPlateCommandGuid = new Guid("6b0e4a0c-2f5e-4a71-9d35-0d1f5c0a0004");
         public static readonly Guid LateralTorsionalRestraintCommandGuid = new Guid("6b0e4a0c-2f5e-4a71-9d35-0d1f5c0a0005");
+        public static readonly Guid CreateSegmentCommandGuid = new Guid("0EFB645E-FF7C-4DA6-BFA1-B7FC2E568C09");
+        public static readonly Guid StiffenerCommandGuid = new Guid("6DCB734A-A964-4A82-94B7-1E80B7431D46");
+        public static readonly Guid TemperatureCommandGuid = new Guid("52946361-E9C7-4220-A5F2-089CA56B6287");
+        public static readonly Guid AddedMemberCommandGuid = new Guid("6b0e4a0c-2f5e-4a71-9d35-0d1f5c0a0006");
+        public static readonly Guid DissipativeZoneCommandGuid = new Guid("6b0e4a0c-2f5e-4a71-9d35-0d1f5c0a0007");
     }
 
-    public enum PlacementDefinitionType { FromGlobalCoordinates }
+    public enum PlacementDefinitionType { FromGlobalCoordinates, Lcs }
 
     public enum ForcesIn { EndPoint, StartPoint }
 
-    public enum PositionCode { Rightwards, Leftwards }
+    /// <summary>Where a part stands: to the right or left (of a plate's centre line, the mezzanine joints' names), on
+    /// one side of a member or both, placed by the program (Auto) or by the user (Custom).</summary>
+    [Flags]
+    public enum PositionCode { Rightwards = 0, Leftwards = 1, Auto = 2, LeftSide = 4, RightSide = 8, BothSides = LeftSide | RightSide, Custom = 16 }
 
     public enum PositionRelatedTo { CntPlate }
 
@@ -65,21 +98,49 @@ namespace SyneLin.Connections.Data
         FilletDouble = DoubleFillet, CornerFillet = Fillet, CornerDoubleFillet = DoubleFillet, Pjp = PartialPenetrationButt,
         Bevel = 128, ButtSingleBevel = Bevel, ButtDoubleBevel = 256, PjpRear = 512, LengthAtHaunch = 1024, FilletRear = 2048, Contact = 4096,
         JSquareGroove = 8192, JGroove = 16384, VGroove = 32768, UGroove = 65536, CornerConcave = 131072, CornerFlush = 262144,
+        Type1A = 524288, Type2 = 1048576, ContourPart = 2097152, BlockVertex = 4194304, Vertex = 8388608,
     }
 
     public enum Fastener { Bolt }
 
-    public enum CutMethod { BoltsColumn, BoltsPlate }
+    public enum CutMethod { BoltsColumn, BoltsPlate, NotGiven, Surface }
 
-    public enum PlateShapeCode { HorizontalShape }
+    public enum PlateShapeCode { HorizontalShape, Rectangular, Triangular, Chamfer, Circle, OwnerShape }
 
-    public enum ConnectionPartType { Beam_Web }
+    /// <summary>The kind of a part of a connection, as flags: a plate of a member (flange, web, the bearing member's
+    /// column plates), a plate the connection adds (stiffener, rib, end, base, cap, cleat, tongue, doubler, widener...),
+    /// timber parts, a negative volume, and the kinds of a plate's area the analysis marks (arcs, edge and ending
+    /// stiffeners).</summary>
+    [Flags]
+    public enum ConnectionPartType : long
+    {
+        Unknown = 0, Unspecified = Unknown, Beam_Web = 1L << 0, Plate = 1L << 1, NegativeVolume = 1L << 2, Stiffener = 1L << 3, Rib = 1L << 4,
+        Widener = 1L << 5, Other = 1L << 6, Column_Web = 1L << 7, Original = 1L << 8, OpeningPlate = 1L << 9, ExternalPlate = 1L << 10,
+        Doubler = 1L << 11, Column_TopFlange = 1L << 12, Column_BottomFlange = 1L << 13, Beam = 1L << 14, Web = 1L << 15,
+        UserDefinedSS = 1L << 16, UserDefined = 1L << 17, TonguePlate = 1L << 18, TimberGusset = 1L << 19, TimberConnectingPlate = 1L << 20,
+        TimberBase = 1L << 21, StiffnerInCut = 1L << 22, MemberPlate = 1L << 23, InsertedPlate = 1L << 24, Flange = 1L << 25,
+        EndingStiffener = 1L << 26, EdgeStiffener = 1L << 27, Diagonal = 1L << 28, ConnectingElement = 1L << 29, CleatOfBeam = 1L << 30,
+        Cleat = 1L << 31, CapPlate = 1L << 32, BasePlate = 1L << 33, Auxiliary = 1L << 34, Arc = 1L << 35, General = 1L << 36,
+        Circular = 1L << 37, ArcSegment = 1L << 38, BeamArc = 1L << 39, RodWeld = 1L << 40,
+    }
 
     public enum PlateRelatedTo { FlangesCntLine }
 
     /// <summary>A connected member of the joint.</summary>
-    public class CreateSegmentCommandData
+    public class CreateSegmentCommandData : ConnectionCmdData
     {
+        /// <summary>The member's cross-section.</summary>
+        public CI.StructModel.Libraries.CrossSection.ICrossSection CrossSection { get; set; }
+
+        /// <summary>True for the joint's bearing member.</summary>
+        public bool IsBearing { get; set; }
+
+        /// <summary>True for a member continuous through the joint.</summary>
+        public bool IsContinuous { get; set; }
+
+        /// <summary>Where the joint lies along the whole member (0 its start, 1 its end).</summary>
+        public double RelativePosition { get; set; }
+
         public string Name { get; set; }
 
         public string CrossSectionType { get; set; }
@@ -142,12 +203,17 @@ namespace SyneLin.Connections.Data
 
     public class AnchoringEditorData2
     {
+        /// <summary>The editors of the bolt grids, one a grid in the grids' order.</summary>
+        public List<object> BoltGridEditors { get; set; } = new List<object>();
+
         public static AnchoringEditorData2 Default => new AnchoringEditorData2();
     }
 
     /// <summary>A bolt pattern of rows and columns; a symmetric pattern is mirrored about the centre line.</summary>
-    public class FasteningData
+    public class FasteningData : ConnectionCmdData
     {
+        public AnchoringEditorData2 AnchoringEditor2 { get => EditorData; set => EditorData = value; }
+
         public NumberGroups Cols { get; set; }
 
         public PositionRelatedTo ColsPosition { get; set; }
@@ -170,7 +236,7 @@ namespace SyneLin.Connections.Data
     }
 
     /// <summary>A weld of an operation; in the analysis model also the weld's data the code bridges read.</summary>
-    public class WeldData : SyneLin.ConnectionCalculator.IWeldData
+    public class WeldData : ConnectionCmdData, SyneLin.ConnectionCalculator.IWeldData
     {
         public WeldTypeCode WeldType { get; set; }
 
@@ -200,7 +266,7 @@ namespace SyneLin.Connections.Data
     }
 
     /// <summary>A fin plate welded to the related member and bolted to Member1.</summary>
-    public class FinPlateData
+    public class FinPlateData : ConnectionCmdData
     {
         public string Name { get; set; }
 
@@ -238,7 +304,7 @@ namespace SyneLin.Connections.Data
         public WeldData MemberWeld { get; set; }
     }
 
-    public class ConnectorGridData
+    public class ConnectorGridData : ConnectionCmdData
     {
         public int OperationId { get; set; }
 
@@ -251,7 +317,7 @@ namespace SyneLin.Connections.Data
         public string ConnectedPlatesPath { get; set; }
     }
 
-    public class CutBeamData
+    public class CutBeamData : ConnectionCmdData
     {
         public int OperationId { get; set; }
 
@@ -272,7 +338,7 @@ namespace SyneLin.Connections.Data
         public WeldData FlangesWeld { get; set; }
     }
 
-    public class GeneralPlateData
+    public class GeneralPlateData : ConnectionCmdData
     {
         public string Name { get; set; }
 
@@ -320,7 +386,7 @@ namespace SyneLin.Connections.Data
     }
 
     /// <summary>A lateral-torsional restraint of a member's plate.</summary>
-    public class LateralTorsionalRestraintData
+    public class LateralTorsionalRestraintData : ConnectionCmdData
     {
         public int OperationId { get; set; }
 

@@ -6,5 +6,9 @@ namespace SyneLin.Connections.Data
   public interface ICommandData<out T>
   {
     T CommandData { get; }
+
+    T GetSet() => CommandData;
+
+    T GetData() => CommandData;
   }
 }

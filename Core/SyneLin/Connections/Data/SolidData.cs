@@ -3,7 +3,7 @@ namespace SyneLin.Connections.Data
   /// <summary>
   /// The data of a solid (negative volume) operation: its cutting size and gap (m).
   /// </summary>
-  public class SolidData : IConnectionCmdData
+  public class SolidData : ConnectionCmdData
   {
     public double Cutting { get; set; }
 

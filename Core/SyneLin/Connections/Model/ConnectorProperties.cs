@@ -5,8 +5,16 @@ namespace SyneLin.Connections.Model
     /// <summary>
     /// A connector assembly's properties (m, m2, Pa): its diameter, hole, areas, grade and material.
     /// </summary>
-    public class ConnectorProperties
+    public class ConnectorProperties : IConnectorProperties
     {
+        public int Id { get; set; }
+
+        public int GetId() => Id;
+
+        public double GetDiameter() => Diameter;
+
+        public double GetYieldStrength() => fy;
+
         public string BoltAssemblyName { get; set; }
 
         public string GradeName { get; set; }

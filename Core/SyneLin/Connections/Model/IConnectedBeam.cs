@@ -1,12 +1,158 @@
+using System.Collections.Generic;
+using CI.Geometry2D;
+using CI.Geometry3D;
+using CI.StructModel.Libraries.CrossSection;
+using CI.StructModel.Libraries.Material;
+using SyneLin.Connections.Data;
+using SyneLin.Connections.Topology;
+
 namespace SyneLin.Connections.Model
 {
-    /// <summary>
-    /// A member connected in the joint, by the kind of its cross-section.
-    /// </summary>
-    public interface IConnectedBeam
-    {
-        bool IsHollowSection();
+  /// <summary>
+  /// A member connected in a joint: its cross-section and material, its system (x along its axis
+  /// away from the joint's node, y and z the section's axes), its axis line, where it stands in
+  /// the joint (ended or continuous, bearing or not) and the plates it is made of in the joint
+  /// (keyed 1 top flange, 2 bottom flange, 3 web for an I section). Several names stand for one
+  /// value, as the library's callers name them: the system (LCS, SectionMatrix, CoordSystem,
+  /// GetLCS), the axis (BeamAxis, CenterLine, Axis, GetLine) and the plates (Plates,
+  /// ConnectedPlates).
+  /// </summary>
+  public interface IConnectedBeam : IConnectionPart
+  {
+    bool IsHollowSection();
 
-        bool IsRod();
-    }
+    bool IsRod();
+
+    string Label { get; set; }
+
+    int InnerType { get; set; }
+
+    double TranslucenOpacity { get; set; }
+
+    BeamType BeamType { get; set; }
+
+    BeamType GetBeamType() => BeamType;
+
+    /// <summary>True for the joint's bearing member (the one the others are connected to).</summary>
+    bool IsBearing { get; set; }
+
+    bool IsSectionChanged { get; set; }
+
+    bool IsElasticSectionSet { get; set; }
+
+    bool IsIncludeEffectiveWeb { get; set; }
+
+    ICrossSection CrossSection { get; set; }
+
+    ICrossSection OriginalCrossSection { get; set; }
+
+    IMaterial Material { get; }
+
+    IDictionary<int, IPlate> Plates { get; set; }
+
+    IDictionary<int, IPlate> ConnectedPlates { get; }
+
+    IMatrix44 LCS { get; set; }
+
+    IMatrix44 SectionMatrix { get; }
+
+    IMatrix44 CoordSystem { get; }
+
+    /// <summary>The system of the member's section plane: x and y the section's y and z, z along the member.</summary>
+    IMatrix44 CoordinateSystemWorld { get; }
+
+    /// <summary>The member's system as a transformation (its origin the offset, its axes the rows).</summary>
+    IMatrix44 Transform { get; }
+
+    StraightLine BeamAxis { get; }
+
+    BeamLine CenterLine { get; }
+
+    StraightLine Axis { get; }
+
+    /// <summary>The axis the member's section turns about (its own axis).</summary>
+    object RotationAxis { get; }
+
+    /// <summary>The member's axis within the joint, from the node out to its end there.</summary>
+    ISegment3D Segment { get; }
+
+    IList<ISegment3D> Segments { get; }
+
+    BeamEnd BeamEnds { get; set; }
+
+    ConnectedBeamPosition Position { get; set; }
+
+    IConnectedBeamPosition BeamPosition { get; }
+
+    ICircumscribedBox CircumscribedBox { get; set; }
+
+    ICircumscribedBox BoundingBox { get; }
+
+    IConnectionModel ParentConnectionModel { get; set; }
+
+    /// <summary>The plates of the joint, the member's included.</summary>
+    Plates Connection { get; }
+
+    /// <summary>The member as the plane of its web and its section.</summary>
+    BeamMember Member { get; }
+
+    IList<IUncoiledSegment> UncoiledSegments { get; }
+
+    /// <summary>The stiffeners placed on the member.</summary>
+    PlateGroup StiffeningThisMember { get; }
+
+    IList<SupportedEdge> SupportedEdges { get; }
+
+    PlateGroup ConnectedBeamSegment { get; }
+
+    IList<object> CutOperations { get; }
+
+    object Properties { get; set; }
+
+    object Operation { get; set; }
+
+    object Params { get; set; }
+
+    IPoint3D LocCutOutPoint { get; set; }
+
+    bool IsPrimary();
+
+    bool IsSecondary();
+
+    bool IsSelected();
+
+    bool IsMainMember();
+
+    bool IsStub();
+
+    bool IsColumn();
+
+    bool IsPlateMember();
+
+    bool IsColumnWebHorizontal();
+
+    bool IsColumnWebVertical();
+
+    StraightLine GetLine();
+
+    IMatrix44 GetLCS() => LCS;
+
+    IMatrix44 GetGlobalTransformationMatrix() => LCS;
+
+    IList<SupportedEdge> GetSupportedEdges() => SupportedEdges;
+
+    ICrossSection GetCrossSection() => CrossSection;
+
+    PlateGroup GetParts() => new PlateGroup(Plates.Values);
+
+    /// <summary>The member's web plate (the first plate of the web kind, else the last plate).</summary>
+    IPlate GetWebPlate();
+
+    /// <summary>The outline of the member's section in its section plane.</summary>
+    IPolygon2D GetCrossSectionOutline();
+
+    int GetId() => Id;
+
+    string GetName() => Name;
+  }
 }

@@ -1,20 +1,121 @@
 using System.Collections.Generic;
+using CI.Geometry3D;
+using CI.StructModel.Libraries.Material;
 using SyneLin.Connections;
+using SyneLin.Connections.Data;
 
 namespace SyneLin.Connections.Model
 {
   /// <summary>
-  /// A connection: its members and plates by id.
+  /// A connection: its members, plates, welds, fastener grids and clashes by id, the parameters of
+  /// the operations that made them, and the services that add parts to it (Builder, Object2Ds,
+  /// Factory, Tools, FastenerBuilder). Several names stand for one collection, as the library's
+  /// callers name them: the members (Beams, ConnectedBeams, Members), the welds (Welds,
+  /// WeldableList) and the clashes (PlateWeldClashes, and to add to, Clashes and CSInterfaceList).
   /// </summary>
   public interface IConnectionModel
   {
     IDictionary<int, IConnectedBeam> Beams { get; }
 
+    IDictionary<int, IConnectedBeam> ConnectedBeams { get; }
+
+    IDictionary<int, IConnectedBeam> Members { get; }
+
     IDictionary<int, IPlate> Plates { get; }
+
+    IDictionary<int, IWeld> Welds { get; }
+
+    IDictionary<int, IWeld> WeldableList { get; }
+
+    IDictionary<int, IFastenerGrid> FastenerGrids { get; }
+
+    IDictionary<int, IPlateWeldClash> PlateWeldClashes { get; }
+
+    ICollection<IPlateWeldClash> Clashes { get; }
+
+    ICollection<IPlateWeldClash> CSInterfaceList { get; }
+
+    /// <summary>The parameters of the operations the user gave, by operation id.</summary>
+    IDictionary<int, object> UserDefinedParameters { get; }
+
+    IDictionary<int, object> ModifiableParams { get; }
+
+    /// <summary>The operations' parameters by operation id, as the builder ran them.</summary>
+    IDictionary<int, object> Params { get; }
+
+    IDictionary<int, object> ParamsInt { get; }
+
+    IDictionary<int, object> PartToOperationIdMapping { get; }
+
+    ConnectionData ConnectionData { get; }
+
+    string ScriptForTest { get; set; }
+
+    int BuilderVersion { get; }
+
+    int GeneratingIdeaConVersion { get; set; }
+
+    ConnectionModelServices Builder { get; }
+
+    ConnectionModelServices Object2Ds { get; }
+
+    ConnectionModelServices Factory { get; }
+
+    ConnectionModelServices Tools { get; }
+
+    ConnectionModelServices FastenerBuilder { get; }
 
     /// <summary>
     /// The member an operation's solid belongs to; an error when the connection does not hold it.
     /// </summary>
     IConnectedBeam GetPrimaryBeam(IScriptExecutionContext context, ISolidParam solidParam);
+
+    IConnectionModel GetModel();
+
+    ConnectionModelServices GetPlateFactory();
+
+    /// <summary>Adds the plate to the connection, as a plate of the member when one is given, and gives it back.</summary>
+    IPlate AddPlate(IConnectedBeam member, IPlate plate);
+
+    IPlate AddNewPlateSurface(IScriptExecutionContext context, IPlate plate);
+
+    void DeleteWeld(IWeld weld);
+
+    IEnumerable<IConnectedBeam> GetBeams();
+
+    IEnumerable<IConnectedBeam> GetMembers();
+
+    IEnumerable<IPlate> GetPlates();
+
+    IEnumerable<IWeld> GetWelds();
+
+    IEnumerable<IFastenerGrid> GetFastenerGrids();
+
+    IEnumerable<IFastenerGrid> GetFastenerGrids(IPlate plate);
+
+    IEnumerable<IConcreteBlock> GetConcreteBlocks();
+
+    ICollection<IWeld> GetDetailableWelds();
+
+    IEnumerable<IFastenerGrid> GetDetailableFasteners();
+
+    object GetOperations();
+
+    IDictionary<int, IPlate> ConnectedPlates();
+
+    /// <summary>The members in order of their ids.</summary>
+    IEnumerable<IConnectedBeam> GetOrderedBeams(IEnumerable<IConnectedBeam> beams);
+
+    /// <summary>The members among the given that are connected to others of the connection (by a weld or a fastener grid).</summary>
+    IEnumerable<IConnectedBeam> GetConnectedBeams(IEnumerable<IConnectedBeam> beams);
+
+    IConnectedBeam GetMemberFromOperation(int operationId);
+
+    /// <summary>The members as the topology reads them.</summary>
+    IEnumerable<IConnectedBeam> GetTopologyModel();
+
+    IPoint3D GetLocCutOutPoint(IConnectedBeam beam);
+
+    void InvalidateCache();
   }
 }

@@ -10,6 +10,9 @@ namespace SyneLin.Connections.Model
 
     int Id { get; set; }
 
+    /// <summary>The operation that made the part.</summary>
+    int OperationId => 0;
+
     string Name { get; set; }
 
     object Parameters { get; set; }

@@ -1,16 +1,36 @@
+using CI.StructModel.Libraries.Material;
+using SyneLin.Connections.Data;
+
 namespace SyneLin.Connections.Model
 {
-    /// <summary>
-    /// A weld of the joint model, as the analysis model takes it. Its members come with the parts
-    /// that build the analysis model (003).
-    /// </summary>
-    public interface IWeld
-    {
-        CI.StructModel.Libraries.Material.IMaterial Material { get; }
+  /// <summary>
+  /// A weld of a connection: the parts it joins (Welded, Weldables: the part welded to first, the
+  /// welded part second), its kind, the parameters it was made with and its geometry (the weld's
+  /// line on the first part and the welded edge of the second).
+  /// </summary>
+  public interface IWeld : IConnectionPart
+  {
+    IMaterial Material { get; set; }
 
-        SyneLin.Connections.Data.WeldTypeCode WeldType { get; }
+    WeldTypeCode WeldType { get; set; }
 
-        /// <summary>The weld as the checks take it.</summary>
-        IOpenWeld ToOpenWeld();
-    }
+    WeldLinePlacemet WeldMyAxis { get; set; }
+
+    IWeldable[] Welded { get; set; }
+
+    IWeldable[] Weldables { get; }
+
+    object Param { get; set; }
+
+    int BIMId { get; set; }
+
+    WeldGeometry WeldGeometry { get; set; }
+
+    WeldGeometry Geometry { get; set; }
+
+    object GetWeldParam() => Param;
+
+    /// <summary>The weld as the checks take it.</summary>
+    IOpenWeld ToOpenWeld();
+  }
 }

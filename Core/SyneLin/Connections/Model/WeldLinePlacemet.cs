@@ -8,6 +8,7 @@ namespace SyneLin.Connections.Model
         Centre,
         Edge,
         TWO_WELDS,
-        Async
+        Async,
+        Middle = Centre
     }
 }

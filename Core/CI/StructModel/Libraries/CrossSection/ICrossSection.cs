@@ -16,8 +16,17 @@ namespace CI.StructModel.Libraries.CrossSection
 
     ICssComponents Components { get; }
 
+    /// <summary>The section's components under the names the connection library reads them.</summary>
+    ICssComponents Shape => Components;
+
+    ICssComponents Section => Components;
+
+    ICssComponents CrossSectionComponent => Components;
+
+    System.Windows.Rect BoundingRect => Bounds;
+
     /// <summary>The section's extent in its plane; a section given without a shape has none.</summary>
-    System.Windows.Rect Bounds => System.Windows.Rect.Empty;
+    System.Windows.Rect Bounds => CI.StructModel.BasicTypes.CrossSectionHelper.ComputeAbsoluteRectangle(this);
 
     CrossSectionType CrossSectionType { get => default; set { } }
 

@@ -8,5 +8,11 @@ namespace CI.StructModel.Libraries.CrossSection
   public interface ICssComponents
   {
     IList<ICssComponent> Items { get; }
+
+    IList<ICssComponent> Components => Items;
+
+    ICssComponent this[int index] => Items[index];
+
+    int Count => Items.Count;
   }
 }

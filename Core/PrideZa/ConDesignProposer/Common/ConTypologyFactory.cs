@@ -1,0 +1,48 @@
+using System.Linq;
+using System.Text;
+using SyneLin.Connections.Model;
+
+namespace PrideZa.ConDesignProposer.Common
+{
+    /// <summary>
+    /// Makes a connection's typology: the bearing member and the others in the order of their
+    /// ids, each at its node (its place in that order); the typology's text lists them.
+    /// </summary>
+    public class ConTypologyFactory
+    {
+        private ConTypology last;
+
+        public ConTypology Create(IConnectionModel model, object settings)
+        {
+            var typology = new ConTypology();
+            var beams = model.Beams.Values.OrderBy(b => b.Id).ToList();
+            var bearing = beams.FirstOrDefault(b => b.IsBearing) ?? beams.FirstOrDefault();
+            if (bearing != null)
+            {
+                typology.BearingMember = new ConTypologyMember { BeamId = bearing.Id, ConnectedBeamId = bearing.Id };
+            }
+            int node = 1;
+            foreach (var beam in beams.Where(b => b != bearing))
+            {
+                typology.ConnectedMembers.Add(new ConTypologyMember { BeamId = beam.Id, ConnectedBeamId = beam.Id, NodeId = node++ });
+            }
+            last = typology;
+            return typology;
+        }
+
+        /// <summary>The last typology made, as text: the bearing member, then the others with their nodes.</summary>
+        public string GetConTypologyString()
+        {
+            if (last == null)
+            {
+                return string.Empty;
+            }
+            var text = new StringBuilder("B" + last.BearingMember.BeamId);
+            foreach (var member in last.ConnectedMembers)
+            {
+                text.Append(";M" + member.BeamId + "@" + member.NodeId);
+            }
+            return text.ToString();
+        }
+    }
+}

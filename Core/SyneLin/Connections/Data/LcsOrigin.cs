@@ -1,0 +1,14 @@
+namespace SyneLin.Connections.Data
+{
+  /// <summary>
+  /// A system's origin.
+  /// </summary>
+  public class LcsOrigin
+  {
+    public double X { get; set; }
+
+    public double Y { get; set; }
+
+    public double Z { get; set; }
+  }
+}

@@ -1,0 +1,10 @@
+namespace SyneLin.Connections.Messages
+{
+  /// <summary>
+  /// The texts of the connection commands' messages to the user.
+  /// </summary>
+  public static class Tr
+  {
+    public static string AMemberOfASupportedWebCannotBeStiffened => "A member whose web carries the connection cannot be stiffened.";
+  }
+}

@@ -1,0 +1,91 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using CI.Geometry2D;
+using CI.Geometry3D;
+using CI.StructModel.Libraries.CrossSection;
+using CI.StructModel.Libraries.Material;
+using SyneLin.Connections.Data;
+using WM = System.Windows.Media.Media3D;
+
+namespace SyneLin.Connections.Model
+{
+  /// <summary>
+  /// Checks and makings of a connection's members.
+  /// </summary>
+  public static class ConnectedBeamTools
+  {
+    /// <summary>Every member given (none skipped) must have a cross-section.</summary>
+    public static void CheckBeams(IEnumerable<IConnectedBeam> beams)
+    {
+      foreach (var beam in beams.Where(b => b != null))
+      {
+        if (beam.CrossSection == null)
+        {
+          throw new ArgumentException(string.Format("Member {0} has no cross-section.", beam.Name));
+        }
+      }
+    }
+
+    public static void CheckBeamSection(IEnumerable<IConnectedBeam> beams) => CheckBeams(beams);
+
+    /// <summary>True for a member of circular hollow section.</summary>
+    public static bool IsHollowCircular(IConnectedBeam beam) => beam.CrossSection?.Components?.Items.Any(c => c.Geometry is CI.Geometry2D.Shapes.Steel.CssSteelCircularHollow) == true || (beam.IsHollowSection() && beam.UncoiledSegments.Count > 4);
+
+    /// <summary>True when the section has characteristics given for its elastic design.</summary>
+    public static bool IsElasticSectionAvailable(ICrossSection crossSection) => crossSection?.CssCharact != null;
+
+    /// <summary>
+    /// The centre line of the section the operation names (the section itself goes out): the line
+    /// through the centre of its components' extent.
+    /// </summary>
+    public static ICssCenterLine GetOriginalCenterLine(IScriptExecutionContext context, ICreateSegmentParam param, out ICrossSection originalCrossSection)
+    {
+      originalCrossSection = param.CrossSection;
+      return new CssCenterLine(originalCrossSection);
+    }
+
+    /// <summary>A member of the whole section (a concrete or composite one) placed by its parameters.</summary>
+    public static IConnectedBeam CreateCrossSectionBeamWithLcsCore(IScriptExecutionContext context, IConnectionModel model, IBeamProperties beamParams, ICrossSection crossSection, bool addToModel)
+    {
+      return BeamFactory.CreateSteelBeamWithLcsCore(context, model, new CssCenterLine(crossSection), beamParams, crossSection, false, addToModel);
+    }
+
+    /// <summary>Cuts of the member by its box: the member's plates are kept within its length in the joint.</summary>
+    public static void AddCutByBoxes(IConnectedBeam beam)
+    {
+      if (!beam.CutOperations.Contains(beam.CircumscribedBox))
+      {
+        beam.CutOperations.Add(beam.CircumscribedBox);
+      }
+    }
+
+    /// <summary>
+    /// The indices of the plate's outline edges at which the member meets it: the first edge that
+    /// the member's axis plane crosses, and the next one.
+    /// </summary>
+    public static void GetConnectedEdgesIndex(IConnectedBeam beam, IPlate plate, out int connectionIndex, out int startBoltIndex)
+    {
+      connectionIndex = -1;
+      startBoltIndex = -1;
+      var plane = new Plane3D(beam.LCS.Origin.ToPoint3D(), beam.LCS.AxisX.ToMediaVector3D());
+      var segments = plate.Region.Outline.Segments;
+      for (int i = 0; i < segments.Count; i++)
+      {
+        double d1 = plane.GetDistanceToPoint(segments[i].StartPoint), d2 = plane.GetDistanceToPoint(segments[i].EndPoint);
+        if (d1 * d2 <= 0)
+        {
+          if (connectionIndex < 0)
+          {
+            connectionIndex = i;
+          }
+          else
+          {
+            startBoltIndex = i;
+            return;
+          }
+        }
+      }
+    }
+  }
+}

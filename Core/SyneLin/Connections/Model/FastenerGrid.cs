@@ -1,0 +1,29 @@
+using System.Collections.Generic;
+using System.Windows;
+
+namespace SyneLin.Connections.Model
+{
+  /// <summary>
+  /// A grid of connectors through plates (see <see cref="IFastenerGrid"/>).
+  /// </summary>
+  public class FastenerGrid : ConnectionPartBase, IFastenerGrid
+  {
+    public IList<IConnector> Connectors { get; } = new List<IConnector>();
+
+    public IList<FastenerGridPart> Parts { get; } = new List<FastenerGridPart>();
+
+    public IList<FastenerGridPart> ConnectorParts => Parts;
+
+    public IList<FastenerGridPart> FastenerGridParts => Parts;
+
+    public int BIMId { get; set; }
+
+    public Rect MinRectF { get; set; }
+
+    public object Operation { get; set; }
+
+    public IConnectorProperties ConnectorProperties { get; set; }
+
+    public IConnectorProperties GetSpecialConnectorProperties() => ConnectorProperties;
+  }
+}

@@ -1,0 +1,19 @@
+namespace SyneLin.Connections.Model
+{
+  /// <summary>
+  /// A plate a fastener grid passes through.
+  /// </summary>
+  public class FastenerGridPart
+  {
+    public FastenerGridPart(IPlate plate)
+    {
+      Plate = plate;
+    }
+
+    public IPlate Plate { get; }
+
+    public IPlate Fastened => Plate;
+
+    public IConnectionPart ChildPart => Plate;
+  }
+}

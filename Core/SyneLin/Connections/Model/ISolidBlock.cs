@@ -1,0 +1,10 @@
+namespace SyneLin.Connections.Model
+{
+  /// <summary>
+  /// A solid block of a connection, by the triangulation of its surface.
+  /// </summary>
+  public interface ISolidBlock
+  {
+    SolidTriangulation Triangulation { get; }
+  }
+}

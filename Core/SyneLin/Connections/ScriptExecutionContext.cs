@@ -1,0 +1,35 @@
+using System.Collections.Generic;
+using SyneLin.Connections.Model;
+using SyneLin.Connections.NonConformity;
+
+namespace SyneLin.Connections
+{
+  /// <summary>
+  /// The context a connection's operations run in (see <see cref="IScriptExecutionContext"/>).
+  /// </summary>
+  public class ScriptExecutionContext : IScriptExecutionContext
+  {
+    public IConnectionModel Model { get; set; }
+
+    public double MeshSizeFactor { get; set; } = 0.25;
+
+    public int ActiveElementId { get; set; } = -1;
+
+    public int CurrentOperationID { get; private set; }
+
+    public int BimIdMode { get; set; } = -1;
+
+    public ICollection<OperationError> NonConformities { get; } = new List<OperationError>();
+
+    public ICollection<OperationError> OperationWarningCollection { get; } = new List<OperationError>();
+
+    public ICollection<OperationError> OperationLog { get; } = new List<OperationError>();
+
+    public void SetCurrentOperationID(int operationId) => CurrentOperationID = operationId;
+
+    public int GetMaxID() => CurrentOperationID;
+
+    /// <summary>Ends the model's building: its members' boxes are made anew from the plates they hold now.</summary>
+    public void FinishModel(IConnectionModel model, bool full) => model.InvalidateCache();
+  }
+}

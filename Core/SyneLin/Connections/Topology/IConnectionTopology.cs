@@ -1,0 +1,19 @@
+using System.Collections.Generic;
+
+namespace SyneLin.Connections.Topology
+{
+  /// <summary>
+  /// A connection's topology: its members in order and how they stand (bearing, ended or
+  /// continuous), with a checksum of that arrangement.
+  /// </summary>
+  public interface IConnectionTopology
+  {
+    /// <summary>The members in their topology's order; with all, the bearing one too.</summary>
+    IEnumerable<ConnectionTopologyMember> GetMembers(bool all);
+
+    /// <summary>A checksum of the members' arrangement (their count, bearing flags and positions), the same for connections of one typology.</summary>
+    ulong GetPartialTypologyChecksum();
+
+    ConnectionTopology ToConTopology();
+  }
+}

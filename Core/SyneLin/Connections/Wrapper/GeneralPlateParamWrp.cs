@@ -1,0 +1,15 @@
+using SyneLin.Connections.Data;
+
+namespace SyneLin.Connections.Wrapper
+{
+  /// <summary>
+  /// The parameters the data of the library's GeneralPlate operation makes for a model.
+  /// </summary>
+  public class GeneralPlateParamWrp : ParamWrapper<GeneralPlateData>
+  {
+    public GeneralPlateParamWrp(IConnectionScriptEngine engine, GeneralPlateData data)
+      : base(engine, data)
+    {
+    }
+  }
+}
