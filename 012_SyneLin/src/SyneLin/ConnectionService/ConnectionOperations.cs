@@ -1,12 +1,8 @@
-using CI.ServicesCommon;
 using SyneLin.Connections;
 using SyneLin.Connections.Data;
 using SyneLin.Connections.FireResistanceModel;
 using SyneLin.Connections.Model;
-using SyneLin.Connections.Scripting;
 using SyneLin.Connections.SeismicModel;
-using SyneLin.ConnectionService.TemplateLibrary;
-using SyneLin.ConnectionService.Utils;
 using PrideZa.ConDesignProposer.Common;
 using PrideZa.Diagnostics;
 using System;
