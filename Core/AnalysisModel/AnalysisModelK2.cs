@@ -61,6 +61,115 @@ namespace AnalysisModel
     /// </summary>
     public IDictionary<int, LoadCaseResults> Results { get; } = new Dictionary<int, LoadCaseResults>();
 
+    public SolverAnalysisType AnalysisType { get; set; }
+
+    public IList<CI.Geometry3D.IPoint3D> Nodes { get; } = new List<CI.Geometry3D.IPoint3D>();
+
+    public IDictionary<int, CI.Geometry3D.IPoint3D> MapedNodes { get; } = new Dictionary<int, CI.Geometry3D.IPoint3D>();
+
+    /// <summary>Gathers the nodes by their ids.</summary>
+    public void RefreshMappedNodes()
+    {
+      MapedNodes.Clear();
+      foreach (CI.Geometry3D.IPoint3D node in Nodes)
+      {
+        MapedNodes[node.Id] = node;
+      }
+    }
+
+    public List<IFemElement1D> FemElements1D { get; } = new List<IFemElement1D>();
+
+    public IList<IFemElement2D> FemElements2D { get; } = new List<IFemElement2D>();
+
+    public IList<IFemElement1D> CBushs { get; } = new List<IFemElement1D>();
+
+    public IList<ICGap> CGaps { get; } = new List<ICGap>();
+
+    public IList<IPGap> PGaps { get; } = new List<IPGap>();
+
+    public IList<IPBush> PBushs { get; } = new List<IPBush>();
+
+    public IList<IPBush20> PBushs20 { get; } = new List<IPBush20>();
+
+    public IList<IPBush21> PBushs21 { get; } = new List<IPBush21>();
+
+    public IList<IContactElement> ContactElements { get; } = new List<IContactElement>();
+
+    public IList<ICord2R> Cord2Rs { get; } = new List<ICord2R>();
+
+    public IList<IElementsList> ElementsLists { get; } = new List<IElementsList>();
+
+    public IElementsList EigbIgnoreList { get; set; }
+
+    IList<SolverLoadCase> IAnalysisModel.LoadCases => SolverLoadCases;
+
+    /// <summary>The connection model's load cases (the frame's are LoadCases).</summary>
+    public IList<SolverLoadCase> SolverLoadCases { get; } = new List<SolverLoadCase>();
+
+    public IList<IMaterialNonlinearity> MaterialsNel { get; } = new List<IMaterialNonlinearity>();
+
+    public IList<IMaterialNonlinearity> MaterialsNelWelds { get; } = new List<IMaterialNonlinearity>();
+
+    public IList<IMaterialDiagram> MaterialsDiagram { get; } = new List<IMaterialDiagram>();
+
+    public IList<IMaterial30> MaterialsFoundation { get; } = new List<IMaterial30>();
+
+    public IList<MaterialIso> MaterialsIso { get; } = new List<MaterialIso>();
+
+    public IList<IMpc> Mpcs { get; } = new List<IMpc>();
+
+    public IList<INlparm6> NlParm6s { get; } = new List<INlparm6>();
+
+    public IList<IRbe3> Rbes3 { get; } = new List<IRbe3>();
+
+    public IList<ISinglePointConstraint> SinglePointsConstraint { get; } = new List<ISinglePointConstraint>();
+
+    public IList<ISpring> Springs { get; } = new List<ISpring>();
+
+    public IDictionary<int, IList<IFemElement2D>> MapStructuralElem2D { get; } = new Dictionary<int, IList<IFemElement2D>>();
+
+    public IDictionary<int, HashSet<int>> MapBasePlateAnchorNodeIds { get; } = new Dictionary<int, HashSet<int>>();
+
+    public IDictionary<int, Node> MapBeamReferenceNode { get; } = new Dictionary<int, Node>();
+
+    public IDictionary<int, IList<int>> MapConnectorElement { get; } = new Dictionary<int, IList<int>>();
+
+    public IList<Tuple<int, int>> MapContactPairs { get; } = new List<Tuple<int, int>>();
+
+    public IDictionary<int, int> MapCrtBlock { get; } = new Dictionary<int, int>();
+
+    public IDictionary<CI.Geometry3D.ISegment3D, IList<CI.Geometry3D.IPoint3D>> MapLineNodes { get; } = new Dictionary<CI.Geometry3D.ISegment3D, IList<CI.Geometry3D.IPoint3D>>();
+
+    public IDictionary<int, (Node, Node)> MapPinElementNodes { get; } = new Dictionary<int, (Node, Node)>();
+
+    public IDictionary<int, IList<int>> MapShearSprings { get; } = new Dictionary<int, IList<int>>();
+
+    public IDictionary<int, IList<int>> MapSubsoil { get; } = new Dictionary<int, IList<int>>();
+
+    public IDictionary<int, IList<int>> MapSupportSprings { get; } = new Dictionary<int, IList<int>>();
+
+    public IDictionary<int, IList<IFemElement2D>> MapWeldElements { get; } = new Dictionary<int, IList<IFemElement2D>>();
+
+    public IDictionary<int, IList<CI.Geometry3D.IPoint3D>> MapWeldPoints { get; } = new Dictionary<int, IList<CI.Geometry3D.IPoint3D>>();
+
+    public IList<CBcond> CBconds { get; } = new List<CBcond>();
+
+    public IList<Csdefc> Csdefcs { get; } = new List<Csdefc>();
+
+    public IList<Eigb> Eigbs { get; } = new List<Eigb>();
+
+    public IList<Pshell> Pshells { get; } = new List<Pshell>();
+
+    public IList<Rbe2> Rbes { get; } = new List<Rbe2>();
+
+    public IList<Rbe2> RbesWeld { get; } = new List<Rbe2>();
+
+    /// <summary>The reference nodes of each member, by the member's id, then by the node's id.</summary>
+    public IDictionary<int, IDictionary<int, Node>> MapReferencePoints { get; } = new Dictionary<int, IDictionary<int, Node>>();
+
+    /// <summary>The analysis materials of the model's materials, by the model material's id.</summary>
+    public IDictionary<int, MaterialIso> MapMaterials { get; } = new Dictionary<int, MaterialIso>();
+
     public void Clear()
     {
       PhysicalTypes1D.Clear();

@@ -1,33 +1,49 @@
 namespace AnalysisModel
 {
     /// <summary>
-    /// A bush (spring) element's property in the analysis model. Its members come with the parts that
-    /// build the analysis model (003).
+    /// A nonlinear spring property of a bolt or anchor (PBUSH20): stiffnesses in tension, compression
+    /// and shear, their limit forces and deformations, the preload and friction.
     /// </summary>
-    public interface IPBush20
+    public interface IPBush20 : IAnalysisElemBase
     {
-        /// <summary>The kind of the bush's stiffness (ePbushType).</summary>
         int Mtype { get; set; }
 
-        /// <summary>Whether the bush transfers load by friction.</summary>
         bool Fric { get; set; }
 
-        /// <summary>The preload force (N).</summary>
         double Fpre { get; set; }
 
-        /// <summary>The friction coefficient.</summary>
         double Mu { get; set; }
 
-        /// <summary>The force at which the bush slips (N).</summary>
         double FLS { get; set; }
 
-        /// <summary>The bush's shear stiffness (N/m).</summary>
         double KS { get; set; }
 
-        /// <summary>The slip at the ultimate limit state (m).</summary>
         double Uls { get; set; }
 
-        /// <summary>The factor of the stiffness after slip.</summary>
         double Mmm { get; set; }
+
+        double KT { get; set; }
+
+        double KTN { get; set; }
+
+        double KTC { get; set; }
+
+        double KSN { get; set; }
+
+        double FLT { get; set; }
+
+        double FLC { get; set; }
+
+        double Ult { get; set; }
+
+        double Alpha { get; set; }
+
+        double Beta { get; set; }
+
+        bool Prestr { get; set; }
+
+        double Rft { get; set; }
+
+        bool Ucrit { get; set; }
     }
 }

@@ -177,5 +177,119 @@ namespace AnalysisModelCreator
     {
       return new[] { point.X, point.Y, point.Z };
     }
+
+    // The analysis model of a connection (ConnectionAnalysisDispatch): the numbering of its items, its
+    // nodes, springs and properties, and the texts of its messages.
+
+    /// <summary>The id the connection's 1D elements are numbered from.</summary>
+    protected const int originElemen1DId = 1;
+
+    protected MeshSetupData meshSetup;
+
+    protected int lastElemen1DId = originElemen1DId;
+
+    /// <summary>The next property id (shell, 1D and spring properties share one numbering).</summary>
+    protected int lastPropertyId = 1;
+
+    protected int lastMaterialId = 1;
+
+    protected int lastCord2RId = 1;
+
+    protected int lastElementListId = 1;
+
+    /// <summary>The ids of the plates that are modelled as rigid (base plates on a rigid foundation).</summary>
+    protected IList<int> rigidPlates = new List<int>();
+
+    /// <summary>The thickness of a member's plates by the plate's id (the flange's for the web).</summary>
+    protected IDictionary<int, double> mapThicknessPlateBeams = new Dictionary<int, double>();
+
+    /// <summary>The analysis materials of each material by the plate thickness.</summary>
+    protected IDictionary<IMaterial, IDictionary<double, MaterialIso>> mapMaterialsThickness = new Dictionary<IMaterial, IDictionary<double, MaterialIso>>();
+
+    /// <summary>A spring of the node's component (1-6) to the ground; returns its id.</summary>
+    protected int AddSpring(IAnalysisModel analysisModel, int node, double stiffness, int component)
+    {
+      return AddSpring(analysisModel, node, 0, stiffness, component);
+    }
+
+    /// <summary>A spring between the same component (1-6) of two nodes; returns its id.</summary>
+    protected int AddSpring(IAnalysisModel analysisModel, int node1, int node2, double stiffness, int component)
+    {
+      int id = analysisModel.Springs.Count == 0 ? 1 : analysisModel.Springs.Max(s => s.ID) + 1;
+      analysisModel.Springs.Add(new Spring { ID = id, IdNode1 = node1, IdNode2 = node2, Stiffness = stiffness, Component = component });
+      return id;
+    }
+
+    /// <summary>
+    /// The id of the node at the point: a node already there (within 1e-9) or a new one with the next id. The
+    /// point takes the node's id; the node goes to createdNodes where one is given.
+    /// </summary>
+    protected int AddNodeGenerated(IPoint3D point, IList<IPoint3D> nodes, IList<IPoint3D> createdNodes = null)
+    {
+      IPoint3D node = nodes.FirstOrDefault(n => Math.Abs(n.X - point.X) < 1e-9 && Math.Abs(n.Y - point.Y) < 1e-9 && Math.Abs(n.Z - point.Z) < 1e-9);
+      if (node == null)
+      {
+        point.Id = nodes.Count == 0 ? 1 : nodes[nodes.Count - 1].Id + 1;
+        node = CreateAnalysisNode(point);
+        nodes.Add(node);
+      }
+      point.Id = node.Id;
+      createdNodes?.Add(node);
+      return node.Id;
+    }
+
+    /// <summary>A node at the point, with the point's id.</summary>
+    protected Node CreateAnalysisNode(IPoint3D point)
+    {
+      return new Node { X = point.X, Y = point.Y, Z = point.Z, Id = point.Id };
+    }
+
+    /// <summary>Adds a 1D property (once) with the next property id; returns its id.</summary>
+    protected int AddPhysicalTypes1D(PhysicalType1DGeneral property, IAnalysisModel analysisModel)
+    {
+      var model = (AnalysisModelK2)analysisModel;
+      if (property is PhysicalType1D frame && !model.PhysicalTypes1D.Contains(frame))
+      {
+        property.ID = lastPropertyId++;
+        model.PhysicalTypes1D.Add(frame);
+      }
+      return property.ID;
+    }
+
+    /// <summary>The relative positions a segment's mesh starts from: its two ends.</summary>
+    protected IList<double> GetInitialRelativePositions()
+    {
+      return new List<double> { 0.0, 1.0 };
+    }
+
+    /// <summary>For each segment, the element size of each of its parts between its relative positions.</summary>
+    protected IDictionary<ISegment3D, IList<double>> SetSegmentSizes(IDictionary<ISegment3D, IList<double>> relativePositions, IDictionary<ISegment3D, double> elementSizes)
+    {
+      var sizes = new Dictionary<ISegment3D, IList<double>>();
+      foreach (KeyValuePair<ISegment3D, IList<double>> segment in relativePositions)
+      {
+        double size = elementSizes.TryGetValue(segment.Key, out double s) ? s : double.PositiveInfinity;
+        sizes.Add(segment.Key, Enumerable.Repeat(size, Math.Max(0, segment.Value.Count - 1)).ToList());
+      }
+      return sizes;
+    }
+
+    protected string ButtWeldWarning() => "A butt weld cannot be made between the edge and the surface of";
+
+    protected string FireAnalysisInterruption() => "The fire analysis is interrupted";
+
+    protected string ReductionFactor() => "reduction factor";
+
+    protected string YieldStrength() => "yield strength";
+
+    protected string TemperatureText() => "temperature";
+
+    protected string ExceedStandardRange() => "exceeds the range of the standard";
+
+    protected string BoltText() => "Bolt";
+
+    protected string PlateText() => "Plate";
+
+    protected string WeldText() => "Weld";
   }
 }

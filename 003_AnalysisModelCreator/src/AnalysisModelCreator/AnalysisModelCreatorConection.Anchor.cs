@@ -9,7 +9,6 @@ using SyneLin.Connections.Model;
 using SyneLin.ConnectionCalculator;
 using CI.DataModel;
 using SyneLin.Connections.Data;
-using SyneLin.Connections.ExceptionHelper;
 using Sentry.Protocol;
 using AnalysisModelCreatorConnection;
 using AnalysisModelCreatorConnection.GenericCalculators;

@@ -6,7 +6,7 @@ namespace AnalysisModelCreator
 
     using AnalysisModel;
     using AnalysisModelCreatorConnection;
-    using AnalysisModelMesher;
+    using WelmeVan;
     using CI;
     using CI.DataModel;
     using CI.Geometry3D;
@@ -21,7 +21,6 @@ namespace AnalysisModelCreator
     using SyneLin.Connections.Model;
     using PrideZa.Diagnostics;
 
-    using IBeamProperties = SyneLin.Connections.IBeamProperties;
 
     /// <summary>
     /// Class for the creation of the analysis model out of connection model.

@@ -6,19 +6,15 @@ using CI;
 using CI.Common;
 using CI.DataModel;
 using CI.Geometry3D;
-using CI.StructuralElements;
 using WelmeVan;
 using SyneLin.Connections.Commands;
 using SyneLin.Connections.Data;
 using SyneLin.Connections.Model;
 using SyneLin.Connections.Properties;
 using PrideZa.Diagnostics;
-using RhinoOperation;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using AnalysisModel.SectionShape;
-using AnalysisModel.BasicTypes;
 
 public partial class ConnectionAnalysisDispatch : StructuralAnalysisDispatch
 {

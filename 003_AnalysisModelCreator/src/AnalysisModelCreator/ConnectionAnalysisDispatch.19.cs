@@ -2,12 +2,8 @@ using AnalysisModel;
 using CI;
 using CI.Common;
 using CI.DataModel;
-using CI.ExternalModel;
 using CI.Geometry2D;
 using CI.Geometry3D;
-using CI.Math;
-using CI.Physical3D;
-using CI.StructModel.Result;
 using CI.StructModel.Structure;
 using WelmeVan;
 using SyneLin.Connections.Model;
@@ -18,7 +14,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using AnalysisModelCreatorConnection;
-using WelmeVan.IMB3Api.V1;
 
 namespace AnalysisModelCreator
 {

@@ -6,10 +6,7 @@ using WelmeVan;
 using SyneLin.Connections;
 using SyneLin.Connections.Data;
 using SyneLin.Connections.Model;
-using SyneLin.Connections.Material;
 using SyneLin.ConnectionCalculator;
-using SyneLin.ConnectionCalculator.Filtration;
-using SyneLin.DataConversion;
 using SyneLin.OpenModel;
 using SyneLin.OpenModel.Connection;
 using CI.Geometry2D;
@@ -18,17 +15,14 @@ using SyneLin.Connections.Properties;
 using PrideZa.AppErrorHandler;
 using PrideZa.Diagnostics;
 using CI.Common;
-using CI.BasicTypes.Identifier;
-using CI.StructModel.Common;
 using CI.StructModel.Structure;
-using CI.Material;
 using MathNet.Numerics.LinearAlgebra;
-using OpenModel = SyneLin.OpenModel.Model;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Linq.Expressions;
 using System.Threading;
+using Point3D = CI.Geometry3D.Point3D;
 
 namespace AnalysisModelCreator
 {

@@ -9,8 +9,6 @@ using CI.Common.UnitConverters;
 using CI.DataModel;
 using CI.Geometry3D;
 using CI.StructModel;
-using CI.StructModel.Libraries.Crosssection;
-using CI.StructModel.Libraries.Loading;
 using CI.StructModel.Libraries.Material;
 using CI.StructModel.Structure.FireExposure;
 using CI.Units;

@@ -2,7 +2,6 @@ using AnalysisModel;
 using AnalysisModelCreatorConnection;
 using CI;
 using CI.DataModel;
-using CI.ModelCore.Mesh3D;
 using CI.StructModel.Libraries.CrossSection;
 using SyneLin.Connections.Model;
 using System.Collections;

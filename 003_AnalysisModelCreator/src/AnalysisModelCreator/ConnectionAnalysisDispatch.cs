@@ -9,22 +9,15 @@ using CI.BasicTypes;
 using CI.Common;
 using CI.DataModel;
 using CI.Geometry3D;
-using CI.Material;
 using CI.StructModel.Libraries.Material;
-using CI.StructuralElements;
 using CI.Geometry2D;
 using AnalysisModel;
 using CI.StructModel.Libraries.CrossSection;
 using AnalysisModelCreatorConnection;
-using SyneLin.ConnectionCalculator.BoltCalc;
 using Sentry;
 using PrideZa.Diagnostics;
 using CI.StructModel.CodeEditions;
-using AnalysisModelMesher.NSections.Mesh;
-using SyneLin.ConnectionCalculator.ModelCheckCalculators;
-using CI.StructModel.CrossSection;
 using SyneLin.ConnectionCalculator;
-using CI.StructuralElements.NSections;
 
 using MathNet.Numerics;
 

@@ -1,6 +1,5 @@
 using AnalysisModel;
 using CI.DataModel;
-using CI.ExternalModel;
 using CI.Geometry3D;
 using SyneLin.Connections.Model;
 using System.Collections.Generic;

@@ -3,7 +3,7 @@ namespace CI.Geometry3D
   /// <summary>
   /// A point in 3D space.
   /// </summary>
-  public interface IPoint3D
+  public interface IPoint3D : CI.DataModel.IModelItem
   {
     double X { get; set; }
 

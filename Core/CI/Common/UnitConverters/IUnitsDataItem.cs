@@ -8,5 +8,8 @@ namespace CI.Common.UnitConverters
   public interface IUnitsDataItem
   {
     IList<UnitItem> AvailableUnits { get; }
+
+    /// <summary>The unit values are shown in (the first one).</summary>
+    UnitItem SelectedUnit => AvailableUnits[0];
   }
 }

@@ -1,3 +1,5 @@
+using System.Linq;
+
 namespace CI.Common.UnitConverters
 {
   /// <summary>
@@ -8,5 +10,17 @@ namespace CI.Common.UnitConverters
     public static UnitDataControler Instance { get; } = new UnitDataControler();
 
     public UnitsData UnitsData { get; } = new UnitsData();
+
+    /// <summary>The units of a quantity.</summary>
+    public IUnitsDataItem UnitDataObject(UnitsEnum quantity)
+    {
+      switch (quantity)
+      {
+        case UnitsEnum.Temperature:
+          return UnitsData.Data.OfType<TemperatureUnit>().First();
+        default:
+          throw new System.ArgumentOutOfRangeException(nameof(quantity));
+      }
+    }
   }
 }

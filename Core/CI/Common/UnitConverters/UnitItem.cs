@@ -18,6 +18,12 @@ namespace CI.Common.UnitConverters
     /// <summary>
     /// A value in this unit, in SI units.
     /// </summary>
+    /// <summary>The value (in the base unit) in this unit.</summary>
+    public double Convert(double value)
+    {
+      return value / Factor;
+    }
+
     public double ConvertBack(double value)
     {
       return value * Factor;

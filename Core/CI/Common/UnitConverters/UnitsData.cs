@@ -7,6 +7,6 @@ namespace CI.Common.UnitConverters
   /// </summary>
   public class UnitsData
   {
-    public IList<IUnitsDataItem> Data { get; } = new List<IUnitsDataItem> { new LengthUnit(), new ForceUnit(), new PressUnit() };
+    public IList<IUnitsDataItem> Data { get; } = new List<IUnitsDataItem> { new LengthUnit(), new ForceUnit(), new PressUnit(), new TemperatureUnit() };
   }
 }

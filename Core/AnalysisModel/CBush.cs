@@ -1,0 +1,16 @@
+using System;
+
+namespace AnalysisModel
+{
+  /// <summary>
+  /// A spring element (CBUSH) between two nodes, with its spring property and its x direction.
+  /// </summary>
+  [Serializable]
+  public class CBush : FemElement1D
+  {
+    public CBush()
+      : base(FemElement1DType.Beam)
+    {
+    }
+  }
+}

@@ -1,0 +1,32 @@
+using System;
+
+namespace AnalysisModel
+{
+  /// <summary>
+  /// A single-point constraint (SPC) of a node: the components (0-2 translations, 3-5 rotations) it fixes,
+  /// each at a given value.
+  /// </summary>
+  [Serializable]
+  public class SinglePointConstraint : AnalysisElemBase, ISinglePointConstraint
+  {
+    public int ID { get; set; }
+
+    public int IdNode { get; set; }
+
+    public bool[] Constrained { get; } = new bool[6];
+
+    public double[] Values { get; } = new double[6];
+
+    public void FreeAll()
+    {
+      Array.Clear(Constrained, 0, Constrained.Length);
+      Array.Clear(Values, 0, Values.Length);
+    }
+
+    public void SetConstraintInDirrection(int direction, double value = 0.0)
+    {
+      Constrained[direction] = true;
+      Values[direction] = value;
+    }
+  }
+}

@@ -1,0 +1,12 @@
+using System.Collections.Generic;
+using System.Windows;
+
+namespace SyneLin.ConnectionCalculator.FireDesign
+{
+    /// <summary>
+    /// A curve by its points (x, y).
+    /// </summary>
+    public interface ITemperatureCurve2D : IReadOnlyList<Point>
+    {
+    }
+}
