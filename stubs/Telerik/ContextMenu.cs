@@ -29,6 +29,11 @@ namespace Telerik.Windows.Controls
 
         public event EventHandler<RadRoutedEventArgs> ItemClick;
 
+        public static RadContextMenu GetContextMenu(UIElement element)
+        {
+            return ((FrameworkElement)element).ContextMenu as RadContextMenu;
+        }
+
         public static void SetContextMenu(UIElement element, RadContextMenu menu)
         {
             ((FrameworkElement)element).ContextMenu = menu;

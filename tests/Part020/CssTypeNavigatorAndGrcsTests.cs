@@ -28,6 +28,7 @@ namespace ZalveVan.Tests.Part020
             vm.SelectCommand.Execute();
 
             Assert.Equal((ShapeSteelI.Id, ShapeSteelI.TypeName), (chosen.Id, chosen.Data.Type));
+            Assert.Contains(new CssTypeNavigatorVM(MaterialType.SteelMetal, false, false, true, CodeType.EN, null).Items, x => x.Id == ShapeSteelGcss.Id);
         }
 
         [Fact]

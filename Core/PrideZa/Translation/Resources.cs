@@ -57,5 +57,50 @@ namespace PrideZa.Translation
     {
       get { return "Timber rectangle"; }
     }
+
+    public static string CssTypeNavigator_basic
+    {
+      get { return "Basic"; }
+    }
+
+    public static string CssTypeNavigator_advanced
+    {
+      get { return "Advanced"; }
+    }
+
+    public static string CssTypeNavigator_rolled
+    {
+      get { return "Rolled"; }
+    }
+
+    public static string CssTypeNavigator_rolled_c
+    {
+      get { return "Welded, composed"; }
+    }
+
+    public static string CssTypeNavigator_coldformed
+    {
+      get { return "Cold-formed"; }
+    }
+
+    public static string CssTypeNavigator_composite
+    {
+      get { return "Composite"; }
+    }
+
+    public static string CssTypeNavigator_drdCss
+    {
+      get { return "General"; }
+    }
+
+    public static string CssTypeNavigator_timber
+    {
+      get { return "Timber"; }
+    }
+
+    public static string CssTypeNavigator_gcssC
+    {
+      get { return "General concrete"; }
+    }
   }
 }

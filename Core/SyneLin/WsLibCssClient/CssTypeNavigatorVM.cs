@@ -2,16 +2,15 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Prism.Commands;
-using PrideZa.CssData.Conversion;
-using PrideZa.CssData.Shapes;
+using SyneLin.MprlClient.ViewModel;
 using SyneLin.WsLibCssService;
 
 namespace SyneLin.WsLibCssClient
 {
   /// <summary>
   /// The cross-section type navigator's model (no file of the first commit holds this class): the
-  /// kinds of cross-section the filter lets through, by their names; choosing one hands its id and
-  /// name to the result.
+  /// buttons of the cross-section picker's catalogue (<see cref="CssDialogData"/>) on the tabs the
+  /// filter lets through, by their captions; choosing one hands its id and caption to the result.
   /// </summary>
   public class CssTypeNavigatorVM
   {
@@ -21,12 +20,8 @@ namespace SyneLin.WsLibCssClient
     {
       this.onResult = onResult;
       DesignCode = designCode;
-      Items = ShapeIdsLookup.Type2Guid
-        .Where(x => x.Key != typeof(ShapeNull))
-        .Where(x => Offered(x.Key, materialFilter, onlySimpleCss, compositeCss, drDesignCss))
-        .Select(x => new Item(x.Value, (string)x.Key.GetField("TypeName").GetValue(null)))
-        .OrderBy(x => x.Title)
-        .ToList();
+      var tabs = Tabs(materialFilter, onlySimpleCss, compositeCss, drDesignCss);
+      Items = CssDialogData.Buttons.Where(b => tabs.Contains(b.Tab)).Select(b => new Item(b.Id, b.Caption)).ToList();
       SelectCommand = new DelegateCommand(Select, () => Selected != null);
     }
 
@@ -44,28 +39,38 @@ namespace SyneLin.WsLibCssClient
     }
 
     /// <summary>
-    /// A kind is offered when its main material slot takes the filter's material; a general
-    /// section only with drDesignCss; a composite (concrete on steel) only with compositeCss; a
-    /// section of parts (pairs, boxes, general) not with onlySimpleCss.
+    /// The tabs of the material (steel: rolled, welded and composed, cold-formed; concrete: basic
+    /// and advanced; timber; any material: all of these); the composite tab with compositeCss and
+    /// the general sections' tab with drDesignCss; onlySimpleCss leaves out the welded and composed,
+    /// composite and general ones.
     /// </summary>
-    private static bool Offered(Type type, MaterialType material, bool onlySimpleCss, bool compositeCss, bool drDesignCss)
+    private static HashSet<CssDialogTabs> Tabs(MaterialType material, bool onlySimpleCss, bool compositeCss, bool drDesignCss)
     {
-      if (type == typeof(ShapeSteelGcss) || type == typeof(ShapeGeneralCrossSectionComponent))
+      var steel = new[] { CssDialogTabs.SteelRolled, CssDialogTabs.SteelWeldedComposed, CssDialogTabs.ColdFormed };
+      var concrete = new[] { CssDialogTabs.ConcreteBasic, CssDialogTabs.ConcreteAdvanced };
+      var tabs = new HashSet<CssDialogTabs>(material switch
       {
-        return drDesignCss && !onlySimpleCss;
+        MaterialType.SteelMetal => steel,
+        MaterialType.FinalConcrete => concrete,
+        MaterialType.Wood => new[] { CssDialogTabs.Timber },
+        _ => steel.Concat(concrete).Append(CssDialogTabs.Timber),
+      });
+      if (compositeCss)
+      {
+        tabs.Add(CssDialogTabs.Composite);
       }
 
-      if (type.Name.StartsWith("ShapeConcreteComposite"))
+      if (drDesignCss)
       {
-        return compositeCss && !onlySimpleCss;
+        tabs.Add(CssDialogTabs.DRD);
       }
 
-      if (onlySimpleCss && ShapeId.GetSubShapeId(type) != null)
+      if (onlySimpleCss)
       {
-        return false;
+        tabs.ExceptWith(new[] { CssDialogTabs.SteelWeldedComposed, CssDialogTabs.Composite, CssDialogTabs.DRD });
       }
 
-      return material == MaterialType.GENERAL || ShapeId.GetMaterialSlots(type)[0].ToMaterialType() == material;
+      return tabs;
     }
 
     public sealed record Item(Guid Id, string Title);

@@ -3,7 +3,6 @@ using System.Windows.Controls;
 using System.Windows.Media.Animation;
 
 using Telerik.Windows.Controls;
-using Telerik.Windows.Controls.Navigation;
 
 namespace SyneLin.MprlEditor.View
 {

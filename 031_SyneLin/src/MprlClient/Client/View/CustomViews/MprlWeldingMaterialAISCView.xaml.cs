@@ -1,7 +1,5 @@
 using GALVENO.UI;
 using GALVENO.UI.Common;
-using GALVENO.UI.MaterialProperties;
-using SyneLin.MprlClient.Client.ViewModel;
 using System.Windows.Controls;
 
 

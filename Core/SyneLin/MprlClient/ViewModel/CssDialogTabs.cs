@@ -1,0 +1,18 @@
+namespace SyneLin.MprlClient.ViewModel
+{
+  /// <summary>
+  /// The tabs of the cross-section picker (no file of the first commit holds this enum; its values
+  /// are those the picker's catalogue names).
+  /// </summary>
+  public enum CssDialogTabs
+  {
+    ConcreteBasic,
+    ConcreteAdvanced,
+    SteelRolled,
+    SteelWeldedComposed,
+    ColdFormed,
+    Composite,
+    DRD,
+    Timber,
+  }
+}
