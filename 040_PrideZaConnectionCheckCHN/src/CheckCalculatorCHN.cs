@@ -1,3 +1,7 @@
+using System;
+using System.Linq;
+using SyneLin.ConnectionCalculator.Utils;
+using System.Collections.Generic;
 using AnalysisModelCreatorConnection;
 using CI.Analysis;
 using CI.Connections.Data.Detailing;

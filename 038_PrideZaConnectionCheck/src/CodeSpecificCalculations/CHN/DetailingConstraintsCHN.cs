@@ -72,8 +72,8 @@ namespace PrideZa.ConnectionCheck.CodeSpecificCalculations.CHN
 			{
 				return boltShearType switch
 				{
-					BoltShearType.Category_A or BoltShearType.Category_B => steelSettings.Calculation.Checks.BoltToEdgeDistancePerpendicularToLoadBearing * boreHole,
-					BoltShearType.Category_C => steelSettings.Calculation.Checks.BoltToEdgeDistancePerpendicularToLoadPreloaded * boreHole,
+					BoltShearType.Category_A or BoltShearType.Category_B or BoltShearType.SHEAR => steelSettings.Calculation.Checks.BoltToEdgeDistancePerpendicularToLoadBearing * boreHole,
+					BoltShearType.Category_C or BoltShearType.PRELOADED_SHEAR => steelSettings.Calculation.Checks.BoltToEdgeDistancePerpendicularToLoadPreloaded * boreHole,
 					_ => throw new NotSupportedException($"Unexpected BoltShearType: '{boltShearType}'")
 				};
 			}

@@ -9,7 +9,42 @@ namespace PrideZa.ConnectionBasicTypes.SharedSettings.Models
 
         public class CalculationSettings
         {
+            public AnalysisSettings Analysis { get; set; } = new AnalysisSettings();
+
             public ChecksSettings Checks { get; set; } = new ChecksSettings();
+        }
+
+        public class AnalysisSettings
+        {
+            public CodeFactorsSettings CodeFactors { get; set; } = new CodeFactorsSettings();
+
+            public AnalysisGeneralSettings AnalysisGeneral { get; set; } = new AnalysisGeneralSettings();
+
+            public ConcreteBlockSettings ConcreteBlock { get; set; } = new ConcreteBlockSettings();
+        }
+
+        /// <summary>The anchors' partial factors (JGJ 145 Table 4.3.10).</summary>
+        public class CodeFactorsSettings
+        {
+            public double GammaRsN { get; set; } = 1.2;
+
+            public double GammaRsV { get; set; } = 1.2;
+
+            public double GammaRcN { get; set; } = 2.15;
+
+            public double GammaRcV { get; set; } = 1.8;
+
+            public double GammaRcp { get; set; } = 1.8;
+        }
+
+        public class AnalysisGeneralSettings
+        {
+            public PrideZa.ConnectionBasicTypes.Data.ConeBreakoutCheckType ConcreteBreakoutResistance { get; set; } = PrideZa.ConnectionBasicTypes.Data.ConeBreakoutCheckType.Physical;
+        }
+
+        public class ConcreteBlockSettings
+        {
+            public bool IsCrackedConcrete { get; set; } = true;
         }
 
         /// <summary>Detailing limits.</summary>
