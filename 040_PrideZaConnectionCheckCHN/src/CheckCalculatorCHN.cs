@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using SyneLin.ConnectionCalculator.Utils;
 using System.Collections.Generic;
 using AnalysisModelCreatorConnection;
 using CI.Analysis;

@@ -2,7 +2,8 @@ namespace SyneLin.WsLibCssService
 {
     /// <summary>
     /// The design code a connection is checked to. Several names stand for one code: IS, IND and
-    /// CodeType_IS are the Indian code, HK and HK_10137 the Hong Kong code, AS the Australian one.
+    /// CodeType_IS are the Indian code, HK and HK_10137 the Hong Kong code, AS the Australian one; DefaultEurope and Euro the EN
+    /// code, USA the American one.
     /// </summary>
     public enum CodeType
     {
@@ -28,10 +29,17 @@ namespace SyneLin.WsLibCssService
         India = IND,
         HongKong = HK,
         SingaporeConcrete = EN,
+        DefaultEurope = EN,
+        Euro = EN,
+        USA = AISC,
         EN1993_2005 = EN,
         AISC_2005 = AISC,
         CAN = CSA,
         AUS = AS,
-        PRC = CHN
+        PRC = CHN,
+        Eurocode = EN,
+        GermanSpecificA = 10,
+        GermanSpecificB = 11,
+        GermanModified = 12
     }
 }

@@ -4,7 +4,6 @@ using CI.Geometry3D;
 using CI.StructModel.Libraries.Material.CHN;
 using SyneLin.Connections.Data;
 using SyneLin.Connections.Model;
-using SyneLin.ConnectionCalculator.Utils;
 using PrideZa.ConnectionBasicTypes;
 using PrideZa.ConnectionBasicTypes.Check;
 using PrideZa.ConnectionBasicTypes.Check.Anchors;

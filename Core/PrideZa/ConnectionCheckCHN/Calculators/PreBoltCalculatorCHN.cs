@@ -5,7 +5,6 @@ using PrideZa.ConnectionBasicTypes;
 using PrideZa.ConnectionBasicTypes.SharedSettings.Models;
 using PrideZa.ConnectionCheck;
 using SyneLin.ConnectionCalculator;
-using SyneLin.ConnectionCalculator.Utils;
 using SyneLin.Connections.Model;
 
 namespace PrideZa.ConnectionCheckCHN.Calculators

@@ -23,12 +23,13 @@ namespace PrideZa.ConnectionBasicTypes.SharedSettings.Models
             public ConcreteBlockSettings ConcreteBlock { get; set; } = new ConcreteBlockSettings();
         }
 
-        /// <summary>The anchors' partial factors (JGJ 145 Table 4.3.10).</summary>
+        /// <summary>The anchors' partial factors (JGJ 145 Table 4.3.10): on steel failure the lower bounds
+        /// 1.4 in tension and 1.25 in shear; on concrete failure 2.15 (cone), 1.8 (edge, pry-out).</summary>
         public class CodeFactorsSettings
         {
-            public double GammaRsN { get; set; } = 1.2;
+            public double GammaRsN { get; set; } = 1.4;
 
-            public double GammaRsV { get; set; } = 1.2;
+            public double GammaRsV { get; set; } = 1.25;
 
             public double GammaRcN { get; set; } = 2.15;
 
