@@ -17,14 +17,35 @@ namespace PrideZa.ConnectionBasicTypes.SharedSettings.Models
         public class AnalysisSettings
         {
             public CodeFactorsSettings CodeFactors { get; set; } = new CodeFactorsSettings();
+
+            public AnalysisGeneralSettings AnalysisGeneral { get; set; } = new AnalysisGeneralSettings();
+
+            public ConcreteBlockSettings ConcreteBlock { get; set; } = new ConcreteBlockSettings();
         }
 
-        /// <summary>The anchors' partial factors on steel failure (JGJ 145 Table 4.3.10's lower bounds: 1.4 in tension, 1.25 in shear).</summary>
+        /// <summary>The anchors' partial factors (JGJ 145 Table 4.3.10): on steel failure the lower bounds
+        /// 1.4 in tension and 1.25 in shear; on concrete failure 2.15 (cone), 1.8 (edge, pry-out).</summary>
         public class CodeFactorsSettings
         {
             public double GammaRsN { get; set; } = 1.4;
 
             public double GammaRsV { get; set; } = 1.25;
+
+            public double GammaRcN { get; set; } = 2.15;
+
+            public double GammaRcV { get; set; } = 1.8;
+
+            public double GammaRcp { get; set; } = 1.8;
+        }
+
+        public class AnalysisGeneralSettings
+        {
+            public PrideZa.ConnectionBasicTypes.Data.ConeBreakoutCheckType ConcreteBreakoutResistance { get; set; } = PrideZa.ConnectionBasicTypes.Data.ConeBreakoutCheckType.Physical;
+        }
+
+        public class ConcreteBlockSettings
+        {
+            public bool IsCrackedConcrete { get; set; } = true;
         }
 
         /// <summary>Detailing limits.</summary>
