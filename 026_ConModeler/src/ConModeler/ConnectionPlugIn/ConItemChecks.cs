@@ -42,6 +42,8 @@ using System.Linq;
 using System.Reflection;
 using System.Windows;
 using System.Windows.Data;
+using PrideZa.ConnectionBasicTypes.SharedSettings;
+using Unity;
 
 namespace ConModeler.ConnectionPlugIn
 {
@@ -106,43 +108,46 @@ namespace ConModeler.ConnectionPlugIn
             switch (code)
             {
                 case CodeType.AISC:
-                    checkCalculatorType = Assembly.Load("PrideZa.ConnectionCheckAISC")
+                    checkCalculatorType = Assembly.GetExecutingAssembly()
                         .GetType("PrideZa.ConnectionCheckAISC.CheckCalculatorAISC");
                     break;
                 case CodeType.CAN:
-                    _ = Assembly.Load("PrideZa.ConnectionCheckCanada");
-                    checkCalculatorType = Assembly.Load("PrideZa.ConnectionCheckCanada")
+                    _ = Assembly.GetExecutingAssembly();
+                    checkCalculatorType = Assembly.GetExecutingAssembly()
                         .GetType("PrideZa.ConnectionCheckCanada.CheckCalculatorCAN");
                     break;
                 case CodeType.AUS:
-                    checkCalculatorType = Assembly.Load("PrideZa.ConnectionCheckAUS")
+                    checkCalculatorType = Assembly.GetExecutingAssembly()
                         .GetType("PrideZa.ConnectionCheckAUS.CheckCalculatorAUS");
                     break;
                 case CodeType.SNIP:
-                    checkCalculatorType = Assembly.Load("PrideZa.ConnectionCheckSNIP")
+                    checkCalculatorType = Assembly.GetExecutingAssembly()
                         .GetType("PrideZa.ConnectionCheckSNIP.CheckCalculatorSNIP");
                     break;
                 case CodeType.PRC:
-                    checkCalculatorType = Assembly.Load("PrideZa.ConnectionCheckCHN")
+                    checkCalculatorType = Assembly.GetExecutingAssembly()
                         .GetType("PrideZa.ConnectionCheckCHN.CheckCalculatorCHN");
                     break;
                 case CodeType.IS:
-                    checkCalculatorType = Assembly.Load("PrideZa.QuaroMex")
+                    checkCalculatorType = Assembly.GetExecutingAssembly()
                         .GetType("PrideZa.QuaroMex.CheckCalculatorIS");
                     break;
                 case CodeType.HK:
-                    checkCalculatorType = Assembly.Load("PrideZa.ConnectionCheckHK")
+                    checkCalculatorType = Assembly.GetExecutingAssembly()
                         .GetType("PrideZa.ConnectionCheckHK.CheckCalculatorHK");
                     break;
                 // CodeType.EN and any code not listed use the EN calculator.
                 default:
-                    checkCalculatorType = Assembly.Load("PrideZa.ConnectionCheckEN")
+                    checkCalculatorType = Assembly.GetExecutingAssembly()
                         .GetType("PrideZa.ConnectionCheckEN.CheckCalculatorEN");
                     break;
             }
             // A type name that is not found gives null, and CreateInstance then throws. The as
-            // cast returns null if the type does not implement ICheckCalculator.
-            var obj = Activator.CreateInstance(checkCalculatorType);
+            // cast returns null if the type does not implement ICheckCalculator. Each calculator
+            // takes the code's bridge, editions, steel settings and detailing constraints.
+            var header = connItemPersitence.DataWs.HeaderData;
+            var steelSettings = connItemPersitence.Owner.Container.Resolve<ISteelSettingsProvider>();
+            var obj = Activator.CreateInstance(checkCalculatorType, CodeBridgeFactory.CreateCodeBridge(code, steelSettings, header.CodeEditionData, (int)header.AnalysisCheck), header.CodeEditionData, steelSettings, PrideZa.ConnectionCheck.Detailing.DetailingFactory.CreateConstraints(code, steelSettings));
             return obj as ICheckCalculator;
         }
 
