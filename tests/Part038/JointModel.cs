@@ -61,19 +61,11 @@ namespace ZalveVan.Tests.Part038
         public double GetMaxSlottedHoleSizeFactor() => 1.0;
     }
 
-    internal class JointPlate : IOpenPlate, IPlate
+    internal class JointPlate : SyneLin.Connections.Model.Plate, IOpenPlate
     {
-        public int UniqueId { get; set; }
-        public string Name { get; set; }
-        public double Thickness { get; set; }
-        public IMaterial Material { get; set; }
-        public IMatrix44 LCS { get; set; } = new Matrix44();
         public IPlate Plate => this;
         public IList<IOpenWeld> MyWelds { get; } = new List<IOpenWeld>();
-        public IRegion3D Geometry { get; set; }
-        public object Assembly { get; set; }
-        public PartType PartType { get; set; }
-        public string GetAssemblyNameCombinedWithShortPlateNameWithSequenceNumber() => Name;
+        public new IRegion3D Geometry { get; set; }
     }
 
     internal class GridPart : IOpenConnectorGridPart

@@ -3,7 +3,6 @@ using CI.Geometry3D;
 using CI.StructModel.Libraries.CrossSection;
 using CI.StructModel.Libraries.Material;
 using SyneLin.Connections.Data;
-using WM = System.Windows.Media.Media3D;
 
 namespace SyneLin.Connections.Model
 {
@@ -143,12 +142,6 @@ namespace SyneLin.Connections.Model
     void RefreshPolygonOutline();
 
     Plane3D GetPlateGeometry();
-
-    /// <summary>The face of the plate (half its thickness off its mid-plane) on the side of the point.</summary>
-    PlateSurface GetSurface(ref WM.Point3D point);
-
-    /// <summary>The face of the plate away from the point.</summary>
-    PlateSurface GetOuterSurface(ref WM.Point3D point);
 
     /// <summary>The plate's x-y side: its system's y axis as the outward direction of its edge.</summary>
     PlateSide GetSideXY();

@@ -239,10 +239,6 @@ namespace SyneLin.Connections.Model
 
     public Plane3D GetPlateGeometry() => Plane;
 
-    public PlateSurface GetSurface(ref WM.Point3D point) => Face(ref point, true);
-
-    public PlateSurface GetOuterSurface(ref WM.Point3D point) => Face(ref point, false);
-
     public PlateSide GetSideXY() => new PlateSide(LCS.AxisY.ToMediaVector3D());
 
     public Plate Clone()
@@ -270,16 +266,5 @@ namespace SyneLin.Connections.Model
       Region = r;
     }
 
-    private PlateSurface Face(ref WM.Point3D point, bool towards)
-    {
-      Plane3D mid = Plane;
-      double side = mid.GetDistanceToPoint(ref point) >= 0 ? 1.0 : -1.0;
-      if (!towards)
-      {
-        side = -side;
-      }
-      Plane3D face = mid.MoveAlongZ(side * Thickness / 2.0);
-      return new PlateSurface(this, face.Point, face.Normal);
-    }
   }
 }
