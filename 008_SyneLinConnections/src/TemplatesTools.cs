@@ -29,16 +29,16 @@ namespace SyneLin.Connections
 		/// </summary>
 		public const int ShearIronCssTagLen = 19;
 		public const int ColumnPathTagLen = 12;
-		public const int ParameterIdLen = 13; //<parameter_id>12345</parameter_id>
-		public const int OperationIdLen = 13; //<operation_id>12345</operation_id> or
+		public const int ParameterIdLen = 14; //<parameter_id>12345</parameter_id>
+		public const int OperationIdLen = 14; //<operation_id>12345</operation_id> or
 		                                      //<operationId>12345</operationId>
-		public const int PropertyIdLen = 11; //<property_id>12345</property_id>
-		public const int BeamByOperationLen = 18; //operationId_OF_BEAMS_ONLY(12345)
+		public const int PropertyIdLen = 13; //<property_id>12345</property_id>
+		public const int BeamByOperationLen = 26; //operationId_OF_BEAMS_ONLY(12345): the marker is 26 characters
 		public const int PartByOperationLen = 18; //OPERATION_ID("12345")
 		public const int WorkPlaneByOperationLen = 23; //CoordinateSystem("12345")
 		public const int ConcreteBlockByOperationLen = 27; //ConcreteBlockSupport_OPERATION_ID("12345")
 		public const int GetPlateByIdLen = 9; //GetPlate(
-		public const int GetPlateByInxLen = 14; //GetPlateByIndex(
+		public const int GetPlateByInxLen = 16; //GetPlateByIndex(
 		/// <summary>
 		/// The first ')' after a marker ends its number.
 		/// </summary>

@@ -1,10 +1,10 @@
+using CI;
+
 namespace Singletons
 {
-  /// <summary>
-  /// Call proxy: whether two values are equal within the tolerance.
-  /// </summary>
-  internal static class Sentinel085
+  /// <summary>Obfuscated call proxy: hands on to CI.Extension.IsEqual.</summary>
+  public static class Sentinel085
   {
-    internal static bool AreNearlyEqual(double value, double other, double tolerance) => System.Math.Abs(value - other) <= tolerance;
+    public static bool AreNearlyEqual(double a, double b, double precision) => a.IsEqual(b, precision);
   }
 }

@@ -4,7 +4,6 @@ using CI.GraphicModel;
 using CI.StructModel;
 using CI.StructModel.Libraries.CrossSection;
 using CI.StructModel.Libraries.Material;
-using SyneLin.Connections.Messages;
 using SyneLin.Connections.Model;
 using SyneLin.OpenModel;
 using SyneLin.OpenModel.CrossSection;
@@ -15,6 +14,7 @@ using PrideZa.Diagnostics;
 using System;
 using System.Runtime.InteropServices;
 using System.Xml.Serialization;
+using SyneLin.Connections.Data;
 
 namespace SyneLin.Connections.Commands
 {

@@ -1,6 +1,7 @@
 using CI.Geometry3D;
 using SyneLin.Connections.Model;
 using PrideZa.Geometry3D;
+using ConnectionPartType = SyneLin.Connections.Data.ConnectionPartType;
 
 namespace SyneLin.Connections.Commands
 {

@@ -5,6 +5,7 @@ using CI;
 using CI.Geometry3D;
 using SyneLin.Connections.Geometry;
 using SyneLin.Connections.Model;
+using SyneLin.Connections.Data;
 
 namespace SyneLin.Connections.Commands
 {

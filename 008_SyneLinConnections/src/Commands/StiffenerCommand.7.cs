@@ -3,6 +3,7 @@ using System;
 using SyneLin.Connections.Data;
 using SyneLin.Connections.Model;
 using WM = System.Windows.Media.Media3D;
+using Point3D = CI.Geometry3D.Point3D;
 
 namespace SyneLin.Connections.Commands
 {

@@ -11,6 +11,7 @@ namespace SyneLin.Connections.Commands
   using CI.StructModel.Libraries.Material;
 
   using SyneLin.OpenModel;
+  using SyneLin.Connections.Data;
     using PrideZa.ConDesignProposer;
 
     using Model;
@@ -236,6 +237,49 @@ namespace SyneLin.Connections.Commands
       /// </summary>
       internal double MirroredZLength => (this.MirrorZ ? -1 : 1) * this.ChamferSize;
 
+      /// <summary>The names the other pieces read these values under.</summary>
+      internal IScriptExecutionContext ExecutionContext { get => this.Context; set => this.Context = value; }
+
+      internal IConnectionModel ConnectionModel { get => this.Model; set => this.Model = value; }
+
+      internal IConnectionModel Connection { get => this.Model; set => this.Model = value; }
+
+      internal IStiffenerParam Parameter { get => this.Parameters; set => this.Parameters = value; }
+
+      internal IStiffenerParam Stiffener { get => this.Parameters; set => this.Parameters = value; }
+
+      internal Rect Bounds { get => this.CssBounds; set => this.CssBounds = value; }
+
+      internal double FirstThickness { get => this.TopFlangeThickness; set => this.TopFlangeThickness = value; }
+
+      internal double SecondThickness { get => this.BottomFlangeThickness; set => this.BottomFlangeThickness = value; }
+
+      internal double ThirdThickness { get => this.WebThickness; set => this.WebThickness = value; }
+
+      internal bool IsMirroredY { get => this.MirrorY; set => this.MirrorY = value; }
+
+      internal bool IsMirroredZ { get => this.MirrorZ; set => this.MirrorZ = value; }
+
+      internal bool IsMirrored => this.MirrorZ;
+
+      internal SyneLin.Connections.Model.IPlate[] Plates { get => this.ConnectedPlates; set => this.ConnectedPlates = value; }
+
+      internal SyneLin.Connections.Model.IPlate[] WebEndPlates { get => this.ConnectedPlates; set => this.ConnectedPlates = value; }
+
+      internal IConnectedBeam Beam { get; set; }
+
+      internal IConnectedBeam Member { get => this.Beam; set => this.Beam = value; }
+
+      internal bool CutHoles { get; set; }
+
+      internal PlateShapeCode PlateShape { get; set; }
+
+      internal double ExtensionThickness { get; set; }
+
+      internal bool IsWeldedToFlange { get; set; }
+
+      internal double WebEndCutHeight => this.ChamferSize;
+
       #endregion Properties
     }
 
@@ -275,6 +319,29 @@ namespace SyneLin.Connections.Commands
       /// Tubular member from which it is calculated.
       /// </summary>
       internal IConnectedBeam TubeMember { get; set; }
+
+      /// <summary>The names the other pieces read these values under.</summary>
+      internal IScriptExecutionContext ExecutionContext { get => this.Context; set => this.Context = value; }
+
+      internal IConnectionModel ConnectionModel { get => this.Model; set => this.Model = value; }
+
+      internal IConnectionModel Connection { get => this.Model; set => this.Model = value; }
+
+      internal IStiffenerParam Parameter { get => this.Parameters; set => this.Parameters = value; }
+
+      internal IStiffenerParam Definition { get => this.Parameters; set => this.Parameters = value; }
+
+      internal IConnectedBeam Beam { get => this.TubeMember; set => this.TubeMember = value; }
+
+      internal IConnectedBeam Member { get => this.TubeMember; set => this.TubeMember = value; }
+
+      internal IConnectedBeam coupledBeam => this.TubeMember;
+
+      internal double StiffenerThickness => this.Thickness;
+
+      internal WeldTypeCode weldType => this.Parameters.Weld.WeldType;
+
+      internal PlateSideCode sidesMask => this.Parameters.Side;
 
       #endregion Properties
     }

@@ -429,7 +429,7 @@ namespace SyneLin.Connections.Commands
                         .Select(c => (c, c.Region));
 
                 var missingPlateMyWelds = beamPlatessBr
-                        .Select(c => (c.Item1, c.Item2.Outline.Segments));
+                        .Select(c => (c.Item1, c.Item2.Outline.Segments.AsEnumerable()));
 
                 var missingPlateMyWelds2 = beamPlatessBr
                     .Select(c => (c.Item1, c.Item2.Openings

@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Media3D = System.Windows.Media.Media3D;
+using SyneLin.Connections.Data;
 
 namespace SyneLin.Connections.Model
 {

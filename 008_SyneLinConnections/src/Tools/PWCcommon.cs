@@ -14,7 +14,7 @@ namespace SyneLin.Connections.Tools
 			IEnumerable<IConnectedBeam> beamsWithBoltOperations = model.GetDetailableFasteners().SelectMany(c => c.ConnectorParts.Select(d => d.Fastened.Parent as IConnectedBeam)).Where(c => c != null);
 			// A beam counts when any of its plates has a Template that differs from its
 			// CrossSection.
-			IEnumerable<IConnectedBeam> beamsWithPlateOperations = calculatedBeams.Where(c => c.Plates().FirstOrDefault(d => d.Template != d.CrossSection) != null);
+			IEnumerable<IConnectedBeam> beamsWithPlateOperations = calculatedBeams.Where(c => c.Plates.Values.FirstOrDefault(d => d.Template != d.CrossSection) != null);
 			IEnumerable<object> beamJoinOperations = ((IEnumerable<object>)model.GetOperations()).Where(c => c is ICutBeamParam);
 			List<IConnectedBeam> beamsCutted = calculatedBeams.Where(c => c.CutOperations.Count > 0).ToList<IConnectedBeam>();
 			if (beamJoinOperations.Any())

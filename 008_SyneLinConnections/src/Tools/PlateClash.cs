@@ -9,6 +9,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Media3D = System.Windows.Media.Media3D;
+using ConnectionPartType = SyneLin.Connections.Data.ConnectionPartType;
 
 namespace SyneLin.Connections.Tools
 {
@@ -391,8 +392,8 @@ namespace SyneLin.Connections.Tools
             LineSegment3D segmentba = new(pp, pp3);
 
             regionClash.Outline = new PolyLine3D(new List<ISegment3D> { segmentAC, segmentcd, segmentdb, segmentba });
-            Vector3D vector3D = (pp2 - pp3).Normalize();
-            Vector3D vector3D2 = (pp - pp3).Normalize();
+            Vector3D vector3D = (pp2 - pp3).Normalize;
+            Vector3D vector3D2 = (pp - pp3).Normalize;
             Matrix44 testOfCollision = Matrix44.CreateTranslation(pp3, vector3D, vector3D2);
             if (regionClash.IntersectsWithPlane(testOfCollision))
             {

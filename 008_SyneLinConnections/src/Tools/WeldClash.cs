@@ -316,7 +316,7 @@ namespace SyneLin.Connections.Tools
 
               if (intersections.Count > 0)
               {
-                var shouldWeldBePlateClash = !intersections.SelectMany((x) => new IPoint3D[] { new CI.Geometry3D.Point3D(x.P1), new CI.Geometry3D.Point3D(x.P2) }).All((x) => planesAtIntersection.Any((y) => y.AlmostEqualTo(x, 1e-6)));
+                var shouldWeldBePlateClash = !intersections.SelectMany((x) => new IPoint3D[] { x.P1.ToPoint3D(), x.P2.ToPoint3D() }).All((x) => planesAtIntersection.Any((y) => y.AlmostEqualTo(x, 1e-6)));
                 var distances = intersections.Select((x) => Math.Abs((x.P1 - x.P2).Length));
 
                 // A clash needs at least one intersection end off every weld vertex, and no

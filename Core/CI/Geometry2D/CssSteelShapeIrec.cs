@@ -19,6 +19,9 @@ namespace CI.Geometry2D
 
     public double WebThickness { get; set; }
 
+    /// <summary>The bottom flange's thickness (the section's flanges are alike).</summary>
+    public double TfBottom => FlangeThickness;
+
     public double TapperF { get; set; }
 
     public double Arc { get; set; }

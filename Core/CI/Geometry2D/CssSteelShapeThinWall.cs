@@ -5,5 +5,10 @@ namespace CI.Geometry2D
   /// </summary>
   public abstract class CssSteelShapeThinWall : ParametricRegion2D
   {
+    /// <summary>The wall's thickness.</summary>
+    public double Tw { get; set; }
+
+    /// <summary>The bottom flange's width.</summary>
+    public double BfBottom { get; set; }
   }
 }

@@ -9,6 +9,15 @@ namespace CI.Geometry2D
   /// </summary>
   public class Region2D : ParametricRegion2D
   {
+    public Region2D()
+    {
+    }
+
+    public Region2D(IPolyLine2D outline)
+    {
+      Outline = outline;
+    }
+
     public IPolyLine2D Outline { get; set; } = new PolyLine2D();
 
     public IList<IPolyLine2D> Openings { get; set; } = new List<IPolyLine2D>();

@@ -334,6 +334,15 @@ namespace CI.Geometry3D
       }
     }
 
+    /// <summary>Moves every vertex of the polygon by the vector.</summary>
+    public static void Move(Polygon3D polygon, WM.Vector3D vector)
+    {
+      for (int i = 0; i < polygon.Count; i++)
+      {
+        polygon[i] += vector;
+      }
+    }
+
     /// <summary>Moves the point by the vector.</summary>
     public static void Add(IPoint3D point, ref WM.Vector3D vector)
     {

@@ -15,7 +15,11 @@ namespace CI.Geometry3D
 
     IEnumerable<ISegment3D> Segments { get; }
 
-    void Transform(IMatrix44 lcs);
+    /// <summary>Moves the region from the system into the global one and gives it back.</summary>
+    IRegion3D Transform(IMatrix44 lcs);
+
+    /// <summary>True when the system's origin lies in the region.</summary>
+    bool IsPointInside(IMatrix44 coordSystem);
 
     bool IsSolid();
 

@@ -62,7 +62,7 @@ namespace CI.Geometry3D
     }
 
     /// <summary>Moves the region from the given system into the global one: its points taken as local to it.</summary>
-    public void Transform(IMatrix44 lcs)
+    public IRegion3D Transform(IMatrix44 lcs)
     {
       foreach (var point in GeomOperation.GetDistinctPoints(Segments))
       {
@@ -71,6 +71,7 @@ namespace CI.Geometry3D
         point.Y = g.Y;
         point.Z = g.Z;
       }
+      return this;
     }
 
     /// <summary>True when the origin of the system lies in the region (on its plane, inside its outline).</summary>

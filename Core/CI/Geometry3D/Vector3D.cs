@@ -55,6 +55,9 @@ namespace CI.Geometry3D
     /// <summary>The cross product with the other vector.</summary>
     public Vector3D GetCrossProduct(Vector3D other) => this * other;
 
+    /// <summary>The vector as a Media3D vector.</summary>
+    public static implicit operator System.Windows.Media.Media3D.Vector3D(Vector3D v) => new System.Windows.Media.Media3D.Vector3D(v.DirectionX, v.DirectionY, v.DirectionZ);
+
     public static Vector3D operator +(Vector3D a, Vector3D b) => new Vector3D(a.DirectionX + b.DirectionX, a.DirectionY + b.DirectionY, a.DirectionZ + b.DirectionZ);
 
     public static Vector3D operator -(Vector3D a, Vector3D b) => new Vector3D(a.DirectionX - b.DirectionX, a.DirectionY - b.DirectionY, a.DirectionZ - b.DirectionZ);

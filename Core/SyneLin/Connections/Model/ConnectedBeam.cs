@@ -118,7 +118,7 @@ namespace SyneLin.Connections.Model
 
     public IConnectionModel ParentConnectionModel { get; set; }
 
-    public Plates Connection => new Plates(ParentConnectionModel?.Plates.Values ?? Plates.Values);
+    public BeamConnection Connection => new BeamConnection(ParentConnectionModel?.Plates.Values ?? Plates.Values);
 
     public BeamMember Member => new BeamMember(this);
 

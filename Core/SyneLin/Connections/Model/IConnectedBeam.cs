@@ -17,7 +17,7 @@ namespace SyneLin.Connections.Model
   /// GetLCS), the axis (BeamAxis, CenterLine, Axis, GetLine) and the plates (Plates,
   /// ConnectedPlates).
   /// </summary>
-  public interface IConnectedBeam : IConnectionPart
+  public interface IConnectedBeam : IConnectedPart
   {
     bool IsHollowSection();
 
@@ -90,8 +90,8 @@ namespace SyneLin.Connections.Model
 
     IConnectionModel ParentConnectionModel { get; set; }
 
-    /// <summary>The plates of the joint, the member's included.</summary>
-    Plates Connection { get; }
+    /// <summary>The connection the member is in (its plates, the member's included).</summary>
+    BeamConnection Connection { get; }
 
     /// <summary>The member as the plane of its web and its section.</summary>
     BeamMember Member { get; }

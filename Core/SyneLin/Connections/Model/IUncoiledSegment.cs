@@ -12,6 +12,6 @@ namespace SyneLin.Connections.Model
 
     IPlate Plate { get; }
 
-    PlateFlange Flange { get; }
+    UncoiledFlange Flange { get; }
   }
 }

@@ -39,10 +39,10 @@ namespace SyneLin.Connections.Model
     }
 
     /// <summary>Welds the stiffener to the plate along the stiffener's edges of the given indices.</summary>
-    public static List<IWeld> CreateStiffnerWeldToMemberEdge(IConnectedBeam member, Plates connection, IPlate stiffener, IPlate plate, IWeldDataParam weld, int[] edgeIndices, bool flip)
+    public static List<IWeld> CreateStiffnerWeldToMemberEdge(IConnectedBeam member, IConnectionModel connection, IPlate stiffener, IPlate plate, IWeldDataParam weld, int[] edgeIndices, bool flip)
     {
       var welds = new List<IWeld>();
-      IConnectionModel model = member?.ParentConnectionModel;
+      IConnectionModel model = connection ?? member?.ParentConnectionModel;
       if (model == null)
       {
         return welds;

@@ -20,6 +20,9 @@ namespace CI.Geometry2D.Shapes.Steel
 
     public double Tf { get; set; }
 
+    /// <summary>The flange's width.</summary>
+    public double Bf => Width;
+
     public double FlangeTaper { get; set; }
 
     public double Rw { get; set; }

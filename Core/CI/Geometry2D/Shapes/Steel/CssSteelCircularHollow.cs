@@ -14,6 +14,11 @@ namespace CI.Geometry2D.Shapes.Steel
 
     public double Thickness { get; set; }
 
+    /// <summary>The outer diameter and radius, as the connection commands read them.</summary>
+    public double Diameter => 2 * Radius;
+
+    public double OuterRadius => Radius;
+
     public override double TorsionConstant => Math.PI / 2 * (Math.Pow(Radius, 4) - Math.Pow(Radius - Thickness, 4));
 
     protected override IEnumerable<Contour> GetLocalContours()

@@ -1,4 +1,4 @@
-namespace SyneLin.Connections.Messages
+namespace SyneLin.Connections.Model
 {
   /// <summary>
   /// The texts of the connection commands' messages to the user.

@@ -1,0 +1,22 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows;
+using CI.Geometry3D;
+using CI.StructModel.Libraries.CrossSection;
+using CI.StructModel.Libraries.Material;
+using SyneLin.Connections;
+using SyneLin.Connections.Data;
+using SyneLin.Connections.Model;
+using WM = System.Windows.Media.Media3D;
+
+namespace Singletons
+{
+  /// <summary>
+  /// Call proxy: a Media3D point as a point.
+  /// </summary>
+  internal static class InstanceHolder0252
+  {
+    internal static IPoint3D Invoke(WM.Point3D point) => point.ToIPoint3D();
+  }
+}

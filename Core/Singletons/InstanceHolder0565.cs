@@ -1,0 +1,22 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows;
+using CI.Geometry3D;
+using CI.StructModel.Libraries.CrossSection;
+using CI.StructModel.Libraries.Material;
+using SyneLin.Connections;
+using SyneLin.Connections.Data;
+using SyneLin.Connections.Model;
+using WM = System.Windows.Media.Media3D;
+
+namespace Singletons
+{
+  /// <summary>
+  /// Call proxy: a new list of plates.
+  /// </summary>
+  internal static class InstanceHolder0565
+  {
+    internal static List<IPlate> Invoke() => new List<IPlate>();
+  }
+}
