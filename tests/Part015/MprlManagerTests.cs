@@ -10,6 +10,8 @@ using Xunit;
 
 namespace ZalveVan.Tests.Part015
 {
+    // The library store without a file is one per process (StorageFactory.Instance): its tests run one at a time.
+    [Collection("Mprl store")]
     public class MprlManagerTests
     {
         [Fact]

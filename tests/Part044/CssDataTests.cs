@@ -23,6 +23,8 @@ using Xunit;
 
 namespace ZalveVan.Tests.Part044
 {
+    // The library store without a file is one per process (StorageFactory.Instance): its tests run one at a time.
+    [Collection("Mprl store")]
     public class CssDataTests
     {
         private static readonly MatSteel Steel = new MatSteel { Id = 3, Name = "S 235" };

@@ -21,6 +21,8 @@ using Xunit;
 
 namespace ZalveVan.Tests.Part045
 {
+    // The library store without a file is one per process (StorageFactory.Instance): its tests run one at a time.
+    [Collection("Mprl store")]
     public class CrossSectionAssemblyTests
     {
         private static readonly MatSteel Steel = new MatSteel { Id = 1, Name = "S 355" };
