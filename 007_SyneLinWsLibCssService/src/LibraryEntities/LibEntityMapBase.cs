@@ -14,7 +14,7 @@ namespace SyneLin.WsLibCssService.LibraryEntities
 	/// Keeps the service-side dictionary and the persistent container in step. Each handler unhooks
 	/// the opposite side while it copies, so a change is never echoed back.
 	/// </summary>
-	public class LibEntityMapBase<WK,WV,SK,SV>
+	public partial class LibEntityMapBase<WK,WV,SK,SV>
 		where WV : class
 		where SV : class
 	{
@@ -215,7 +215,7 @@ namespace SyneLin.WsLibCssService.LibraryEntities
 						}
 						break;
 					case NotifyCollectionChangedAction.Reset:
-						wsEntities.Clear();
+						structItemDict.Clear();
 						break;
 				}
 			}

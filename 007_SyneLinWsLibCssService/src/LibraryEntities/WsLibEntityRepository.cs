@@ -8,7 +8,6 @@ using System.Threading;
 using CI;
 using CI.DataModel;
 using CI.DataStorage;
-using CI.Material;
 using CI.StructModel;
 using CI.StructModel.Libraries.CrossSection;
 using CI.StructModel.Libraries.Material;
@@ -18,13 +17,12 @@ using SyneLin.MPRL;
 using SyneLin.MprlClient;
 using SyneLin.WsBaseCore;
 using SyneLin.WsBasicTypes;
-using SyneLin.WsResources;
 using PrideZa;
 using PrideZa.Diagnostics;
 
 namespace SyneLin.WsLibCssService.LibraryEntities
 {
-	public class WsLibEntityRepository : IWsLibEntityRepository, ILibEntityRepository, IContainerStorage, IDisposable
+	public partial class WsLibEntityRepository : IWsLibEntityRepository, ILibEntityRepository, IContainerStorage, IDisposable
 	{
 		readonly IIdeaLogger ideaLogger = LogManager.CreateIdeaLogger(nameof(WsLibEntityRepository));
 		Dictionary<Guid, object> containersMap;
@@ -238,7 +236,7 @@ namespace SyneLin.WsLibCssService.LibraryEntities
 		{
 			const int currentFileVersion = 1;
 
-			int fileVersion = libraryData.FileVersion;
+			int fileVersion = libraryData.Version;
 
 			if (fileVersion >= currentFileVersion)
 				return;
@@ -247,7 +245,7 @@ namespace SyneLin.WsLibCssService.LibraryEntities
 			if (fileVersion < 1)
 				MigrateDataToVersion1(libraryData);
 
-			libraryData.FileVersion = currentFileVersion;
+			libraryData.Version = currentFileVersion;
 		}
 
 		private static void MigrateDataToVersion1(LibEntityRepositoryData libraryData)

@@ -5,22 +5,42 @@ namespace CI.DataModel
 {
   /// <summary>
   /// A container of model items. An item added with Id 0 gets the next free Id (1, 2, ...); an item
-  /// that already has an Id keeps it, and a later one with the same Id replaces it.
+  /// that already has an Id keeps it, and a later one with the same Id replaces it. A container made
+  /// over a map keeps its items in that map, so the map's owner sees each change.
   /// </summary>
-  public class Container<T> : IContainer<T>
+  public class Container<T> : IContainer<T>, IContainer
   {
-    private readonly Dictionary<int, T> elements = new Dictionary<int, T>();
-    private readonly List<T> order = new List<T>();
+    private readonly IDictionary<int, T> elements;
     private int maxId;
 
-    public int Count => order.Count;
+    public Container()
+    {
+      elements = new Dictionary<int, T>();
+    }
+
+    public Container(int id, IDictionary<int, T> elements)
+    {
+      ContainerId = id;
+      this.elements = elements;
+    }
+
+    /// <summary>The container's own Id, given by its owner.</summary>
+    public int ContainerId { get; }
+
+    public int Count => elements.Count;
 
     public bool Locked { get; set; }
+
+    public HashSet<int> ChangedObjectData { get; set; }
 
     public void RemoveContainedIds()
     {
       elements.Clear();
-      order.Clear();
+    }
+
+    public void Clear()
+    {
+      elements.Clear();
     }
 
     public void Add(T item)
@@ -38,20 +58,30 @@ namespace CI.DataModel
       {
         id = NextId();
       }
+      AddWithId(item, id);
+    }
 
+    public void AddWithId(T item, int id)
+    {
       if (id > maxId)
       {
         maxId = id;
       }
-      if (elements.TryGetValue(id, out T old))
-      {
-        order[order.IndexOf(old)] = item;
-      }
-      else
-      {
-        order.Add(item);
-      }
       elements[id] = item;
+      ChangedObjectData?.Add(id);
+    }
+
+    void IContainer.AddWithId(object item, int id)
+    {
+      AddWithId((T)item, id);
+    }
+
+    public IEnumerable<KeyValuePair<int, object>> GetEntries()
+    {
+      foreach (KeyValuePair<int, T> pair in elements)
+      {
+        yield return new KeyValuePair<int, object>(pair.Key, pair.Value);
+      }
     }
 
     public IDictionary<int, T> GetElements()
@@ -61,7 +91,7 @@ namespace CI.DataModel
 
     public IEnumerator<T> GetEnumerator()
     {
-      return order.GetEnumerator();
+      return elements.Values.GetEnumerator();
     }
 
     IEnumerator IEnumerable.GetEnumerator()
@@ -71,6 +101,13 @@ namespace CI.DataModel
 
     private int NextId()
     {
+      foreach (int key in elements.Keys)
+      {
+        if (key > maxId)
+        {
+          maxId = key;
+        }
+      }
       return maxId + 1;
     }
   }

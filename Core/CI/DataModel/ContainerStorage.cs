@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace CI.DataModel
 {
@@ -23,10 +24,12 @@ namespace CI.DataModel
       Transaction = null;
     }
 
+    public IDictionary<Guid, object> Containers => containers.ToDictionary(c => c.Key.GUID, c => c.Value);
+
     /// <summary>
     /// The container of the kind; an empty one when nothing of that kind was added yet.
     /// </summary>
-    public IContainer<T> GetContainer<T>()
+    public IContainer<T> GetContainer<T>() where T : class
     {
       return GetOrAdd<T>();
     }
@@ -34,11 +37,19 @@ namespace CI.DataModel
     /// <summary>
     /// False when nothing of that kind was ever added.
     /// </summary>
-    public bool TryGetContainer<T>(out IContainer<T> container)
+    public bool TryGetContainer<T>(out IContainer<T> container) where T : class
     {
       bool found = containers.TryGetValue(typeof(T), out object value);
       container = found ? (IContainer<T>)value : null;
       return found;
+    }
+
+    /// <summary>
+    /// The container of the kind with that GUID; null when nothing of that kind was added yet.
+    /// </summary>
+    public IContainer GetContainer(Guid containerType)
+    {
+      return containers.FirstOrDefault(c => c.Key.GUID == containerType).Value as IContainer;
     }
 
     public T Add<T>(T item)

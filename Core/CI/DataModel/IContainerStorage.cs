@@ -1,3 +1,6 @@
+using System;
+using System.Collections.Generic;
+
 namespace CI.DataModel
 {
   /// <summary>
@@ -5,12 +8,18 @@ namespace CI.DataModel
   /// </summary>
   public interface IContainerStorage
   {
+    /// <summary>The containers by the GUID of the kind of item they hold.</summary>
+    IDictionary<Guid, object> Containers { get; }
+
     void BeginTransaction(TransactionType type = TransactionType.Write);
 
     void EndTransaction();
 
-    IContainer<T> GetContainer<T>();
+    IContainer<T> GetContainer<T>() where T : class;
 
-    bool TryGetContainer<T>(out IContainer<T> container);
+    bool TryGetContainer<T>(out IContainer<T> container) where T : class;
+
+    /// <summary>The container of the kind with that GUID.</summary>
+    IContainer GetContainer(Guid containerType);
   }
 }

@@ -13,6 +13,18 @@ namespace SyneLin.WsLibCssService
         [DataMember]
         public int Id { get; set; }
 
+        /// <summary>The assembly's name in the library.</summary>
+        [DataMember]
+        public string Data1 { get; set; }
+
+        /// <summary>The assembly's bolt.</summary>
+        [DataMember]
+        public BoltRecord Data2 { get; set; }
+
+        /// <summary>The grip (the thickness the bolt clamps), in metres; null when the record gives none.</summary>
+        [DataMember]
+        public double? Data3 { get; set; }
+
         public object Clone()
         {
             return MemberwiseClone();

@@ -23,6 +23,7 @@ using SyneLin.Connections.Model;
 using SyneLin.OpenModel;
 using Material = SyneLin.OpenModel.Material.Material;
 using MatSteel = CI.StructModel.Libraries.Material.MatSteel;
+using BoltAssembly = SyneLin.OpenModel.BoltAssembly;
 using SyneLin.OpenModel.CrossSection;
 using SyneLin.OpenModel.Material;
 

@@ -1,7 +1,7 @@
 namespace SyneLin.MprlModel.StorageManager
 {
   /// <summary>
-  /// The kinds of library stores. Xml is the XmlFile kind, MprlStorageAggregate the MultiStorage kind,
+  /// The kinds of library stores (Meta: the main store of the model's containers). Xml is the XmlFile kind, MprlStorageAggregate the MultiStorage kind,
   /// under the names other files use.
   /// </summary>
   public enum StorageType
@@ -16,5 +16,6 @@ namespace SyneLin.MprlModel.StorageManager
     Manufacturers = 6,
     MultiStorage = 7,
     MprlStorageAggregate = MultiStorage,
+    Meta = 8,
   }
 }

@@ -18,7 +18,7 @@ namespace CI.StructModel.Libraries.CrossSection
   /// shapes, placed as the section stands, so that its section values are computed from them. A
   /// section created is added to the storage given (none: it is kept by no model).
   /// </summary>
-  public class CssFactory
+  public class CssFactory : ICssFactory
   {
     private readonly IContainerStorage storage;
     private readonly IMprlManager mprlManager;
