@@ -1,10 +1,7 @@
 using CI.Geometry3D;
 using SyneLin.Connections.Model;
-using PrideZa.ConnectionBasicTypes.Connection;
-using PrideZa.ConnectionBasicTypes.Connection.Nodes.BrepBuilder;
-using PrideZa.ConnectionBasicTypes.ConnectionTemplate.Templates.TubularJointTemplates.Parameters;
 using PrideZa.Geometry3D;
-using PrideZa.Intl;
+using ConnectionPartType = SyneLin.Connections.Data.ConnectionPartType;
 
 namespace SyneLin.Connections.Commands
 {
