@@ -3,7 +3,6 @@ using CI.Geometry3D;
 using ClipperLib;
 using SyneLin.Connections.Data;
 using SyneLin.Connections.Model;
-using SyneLin.Connections.Param;
 using StructuralModelTools.Helpers.ConnectionBasicTypesExtensions;
 using StructuralModelTools.Helpers.SyneLin.Connections.Model.PlateBasicTypesExtensions;
 using System;
@@ -430,7 +429,7 @@ namespace SyneLin.Connections.Commands
                         .Select(c => (c, c.Region));
 
                 var missingPlateMyWelds = beamPlatessBr
-                        .Select(c => (c.Item1, c.Item2.Outline.Segments));
+                        .Select(c => (c.Item1, c.Item2.Outline.Segments.AsEnumerable()));
 
                 var missingPlateMyWelds2 = beamPlatessBr
                     .Select(c => (c.Item1, c.Item2.Openings

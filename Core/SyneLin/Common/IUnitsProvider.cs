@@ -1,9 +1,9 @@
 namespace SyneLin.Common
 {
-    /// <summary>
-    /// The units a library item's values are edited in; the code setup items are made with it.
-    /// </summary>
-    public interface IUnitsProvider
-    {
-    }
+  /// <summary>
+  /// The units a service shows its values in, registered in the container the service resolves from.
+  /// </summary>
+  public interface IUnitsProvider
+  {
+  }
 }
