@@ -11,7 +11,6 @@ namespace ConModeler.DataProviderService
     internal sealed class ActionProvider
     {
         internal static readonly ActionProvider currentReason;
-        internal static string CloneLine(byte[] value) => System.BitConverter.ToString(value);
     }
     internal sealed class ActionType
     {
@@ -219,7 +218,6 @@ namespace ConModeler.DataProviderService
     internal sealed class FunctionLoader
     {
         protected internal static readonly FunctionLoader currentReason;
-        internal static string CloneLine(string text, string oldValue, string newValue) => text.Replace(oldValue, newValue);
     }
     internal sealed class FunctionOptions
     {
@@ -261,7 +259,6 @@ namespace ConModeler.DataProviderService
     internal sealed class MemoryCollection
     {
         internal static readonly MemoryCollection currentReason;
-        internal static System.Text.Encoding CloneLine() => System.Text.Encoding.Default;
     }
     internal sealed class MemorySet
     {

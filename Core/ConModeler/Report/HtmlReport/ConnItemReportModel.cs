@@ -13,6 +13,8 @@ namespace ConModeler.Report.HtmlReport
     /// </summary>
     public class ConnItemReportModel
     {
+        private IList<WeldCheckResDataAdapter> weldResults;
+
         public ConnItemReportModel(IConnEditorItem editor, CheckResultsData results, ReportSetupData setup, CultureInfo requiredCulture, string outputDir)
         {
             Editor = editor;
@@ -25,7 +27,6 @@ namespace ConModeler.Report.HtmlReport
             BoltResultsAnchor = Sorted(results.BoltsAnchor).Cast<BaseCheckResData>().ToList();
             BoltsAnchorCompression = Sorted(results.BoltsAnchorCompression).Cast<BaseCheckResData>().ToList();
             BoltResultsTimber = Sorted(results.BoltsTimber).Cast<BaseCheckResData>().ToList();
-            WeldResults = Sorted(results.Welds).Select(w => new WeldCheckResDataAdapter(w, requiredCulture)).ToList();
             ExtremeWeldResult = results.Welds.Values.OrderByDescending(w => w.MaxUnityCheck).FirstOrDefault();
             ConcreteBlockResults = Sorted(results.ConcreteBlocks).Cast<BaseCheckResData>().ToList();
             BasePlateShear = Sorted(results.BasePlateShear).Cast<BaseCheckResData>().ToList();
@@ -63,7 +64,11 @@ namespace ConModeler.Report.HtmlReport
 
         public IList<BaseCheckResData> BoltResultsTimber { get; }
 
-        public IList<WeldCheckResDataAdapter> WeldResults { get; }
+        /// <summary>
+        /// The welds' results as the report writes them (with their throats' and legs' text), made
+        /// when the report first reads them.
+        /// </summary>
+        public IList<WeldCheckResDataAdapter> WeldResults => weldResults ??= Sorted(Results.Welds).Select(w => new WeldCheckResDataAdapter(w, RequiredCulture)).ToList();
 
         public WeldCheckResData ExtremeWeldResult { get; }
 

@@ -4,7 +4,6 @@ namespace ConModeler.Report.HtmlReport
 	using ConModeler.Report.HtmlReport.Common;
 	using ConModeler.Report.HtmlReport.Common.ReportHelpers;
 	using SyneLin.Connections.Data;
-	using PrideZa.ExchangeModel;
 	using System.Collections.Generic;
 	using System.Text;
 	using Unity;

@@ -6,7 +6,6 @@ using GALVENO.UI.Common.HtmlProtocol.Helpers;
 using SyneLin.Connections;
 using SyneLin.Connections.Model;
 using SyneLin.Connections.Data;
-using SyneLin.ConnectionCalculator.Model;
 using SyneLin.WsLibCssService;
 using System.Web;
 

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Text;
 
 using ConModeler.ConnectionPlugIn;
-using ConModeler.Resources;
 using PrideZa.ConnectionBasicTypes.Data;
 
 namespace ConModeler.Report.HtmlReport.CAN

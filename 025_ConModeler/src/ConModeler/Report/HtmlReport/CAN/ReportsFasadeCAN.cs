@@ -1,10 +1,7 @@
 using System.Collections.Generic;
 using System.Text;
 using ConModeler.ConnectionPlugIn;
-using ConModeler.Report.HtmlReport.Common.CheckReports.CAN;
-using ConModeler.Report.HtmlReport.Common.CheckReports.CAN.Bolt;
 using ConModeler.Report.HtmlReport.Common.ReportHelpers;
-using ConModeler.Resources;
 using PrideZa.ConnectionBasicTypes.Data;
 using Unity;
 

@@ -1,4 +1,3 @@
-using ConModeler.Common;
 using Unity;
 using ConModeler.Report.HtmlReport.Common.ReportHelpers;
 using CI.ApplicationSettings.FireDesign;
@@ -12,13 +11,10 @@ using System.Text;
 using ConModeler.ConnectionPlugIn;
 using System.Resources;
 using System.Windows;
-using ConModeler.Report.HtmlReport.Resources.CssResources;
 using ConModeler.Report.HtmlReport.Resources;
 using SyneLin.OpenModel;
 using CI.GraphicModel;
 using ConModeler.Properties;
-using ConModeler.Services;
-using ConModeler.Common.Utils;
 
 namespace ConModeler.Report.HtmlReport.SNIP
 {

@@ -6,12 +6,8 @@ using GALVENO.UI.Common.Converters;
 using ConModeler.ConnectionPlugIn;
 using ConModeler.Properties;
 using ConModeler.Report.HtmlReport.Common.ReportHelpers;
-using ConModeler.Report.HtmlReport.Resources.CssResources;
 using SyneLin.OpenModel;
 using PrideZa.ConnectionBasicTypes.Data;
-using GALVENO.UI.Common.MVVM;
-using SyneLin.ResultsObjectModel;
-using ConModeler.Common.BasicClasses;
 
 namespace ConModeler.Report.HtmlReport.SNIP
 {

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Text;
 using ConModeler.ConnectionPlugIn;
-using Logger = ConModeler.ConnectionPlugIn.Log;
 using ConModeler.Report.HtmlReport.Resources;
 using PrideZa.ConnectionBasicTypes;
 using PrideZa.Plugin;
@@ -10,7 +9,6 @@ using CI.Common.UnitConverters;
 using GALVENO.UI.Common.Converters;
 using SyneLin.WsLibCssService;
 using System.CodeDom;
-using PrideZa.ConnectionBasicTypes.Check.Bolt;
 using System.Resources;
 
 namespace ConModeler.Report.HtmlReport.IS.ReportBuilders

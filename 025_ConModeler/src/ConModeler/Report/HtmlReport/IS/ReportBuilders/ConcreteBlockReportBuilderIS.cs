@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using Logger = ConModeler.ConnectionPlugIn.Log;
 using ConModeler.ConnectionPlugIn;
 using ConModeler.Report.HtmlReport.Resources;
 using PrideZa.Plugin;
@@ -9,7 +8,6 @@ using PrideZa.ConnectionBasicTypes;
 using CI.Common.UnitConverters;
 using GALVENO.UI.Common.Converters;
 using PrideZa.ConnectionBasicTypes.Data;
-using PrideZa.ConnectionBasicTypes.Check.Bearing;
 using System.Resources;
 using PrideZa.ConnectionPlugIn;
 using SyneLin.WsLibCssService;

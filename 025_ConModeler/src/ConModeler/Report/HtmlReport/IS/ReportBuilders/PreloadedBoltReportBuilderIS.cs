@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Text;
-using Logger = ConModeler.ConnectionPlugIn.Log;
 using ConModeler.ConnectionPlugIn;
 using ConModeler.Report.HtmlReport.Resources;
 using SyneLin.WsLibCssService;

@@ -1,10 +1,6 @@
-using CI.ServicesPresent.Formulas;
 using ConModeler.ConnectionPlugIn;
 using ConModeler.Report.HtmlReport.Common.FormulaHelpers;
 using ConModeler.Report.HtmlReport.Common.ReportHelpers;
-using SyneLin.OpenModel.Geometry;
-using SyneLin.OpenModel.Result;
-using SyneLin.OpenModel.Weld;
 using SyneLin.WsLibCssService;
 using PrideZa.ConnectionBasicTypes;
 using PrideZa.ConnectionBasicTypes.Check;
