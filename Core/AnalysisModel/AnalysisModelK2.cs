@@ -167,8 +167,8 @@ namespace AnalysisModel
     /// <summary>The reference nodes of each member, by the member's id, then by the node's id.</summary>
     public IDictionary<int, IDictionary<int, Node>> MapReferencePoints { get; } = new Dictionary<int, IDictionary<int, Node>>();
 
-    /// <summary>The analysis materials of the model's materials, by the model material's id.</summary>
-    public IDictionary<int, MaterialIso> MapMaterials { get; } = new Dictionary<int, MaterialIso>();
+    /// <summary>The ids of the analysis materials of the structure's materials.</summary>
+    public IDictionary<CI.StructModel.Libraries.Material.IMaterial, int> MapMaterials { get; } = new Dictionary<CI.StructModel.Libraries.Material.IMaterial, int>();
 
     public void Clear()
     {

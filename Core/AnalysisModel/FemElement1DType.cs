@@ -7,5 +7,6 @@ namespace AnalysisModel
   {
     Beam,
     Rod,
+    Beam2Node,
   }
 }

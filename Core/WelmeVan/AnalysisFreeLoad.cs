@@ -67,13 +67,13 @@ namespace WelmeVan
     }
 
     /// <summary>Forgets the loads in the direction (0 x, 1 y, 2 z).</summary>
-    public void ResetAll(int direction)
+    public void ResetAll(int direction = 2)
     {
       loads[direction].Clear();
     }
 
     /// <summary>Spreads a force at the point to the nodes of the element it stands on; false when it stands on none.</summary>
-    public bool AddPointLoad(IPoint3D point, double value, int direction)
+    public bool AddPointLoad(IPoint3D point, double value, int direction = 2)
     {
       foreach (int[] ids in elements)
       {
@@ -92,7 +92,7 @@ namespace WelmeVan
     }
 
     /// <summary>Spreads a line load running linearly from value1 at point1 to value2 at point2 (force per length).</summary>
-    public void AddLineLoad(IPoint3D point1, IPoint3D point2, double value1, double value2, int direction)
+    public void AddLineLoad(IPoint3D point1, IPoint3D point2, double value1, double value2, int direction = 2)
     {
       double length = Math.Sqrt(Math.Pow(point2.X - point1.X, 2) + Math.Pow(point2.Y - point1.Y, 2));
       const int pieces = 200;

@@ -57,7 +57,7 @@ namespace ZalveVan.Tests.Part038
         public IPoint3D PositionInGrid { get; set; }
         public BoltHoleType HoleType { get; set; }
         public IConnector Clone() => (IConnector)MemberwiseClone();
-        public BoltHoleType GetSlottedHoleByPlateId(int plateId) => HoleType;
+        public ISlottedHoleProperties GetSlottedHoleByPlateId(int plateId) => new SlottedHoleProperties { HoleType = HoleType };
         public double GetMaxSlottedHoleSizeFactor() => 1.0;
     }
 

@@ -94,7 +94,7 @@ namespace AnalysisModelCreator
 
             double c1 = CalcBoltC1(connector);
             double c2 = CalcBoltC2(connector);
-            BoltData boltData = this.CreateBoltData(connector, anchorGrid, modelWithPlates: true, this.meshSetup.ApplyBetapBoltShearResistance);
+            BoltData boltData = this.CreateBoltData(connector, anchorGrid, isAnchor: true, this.meshSetup.ApplyBetapBoltShearResistance);
             double FTRD = codeBridge.BoltTensionResistance(boltData, anchorGrid.ToSimpleConnectorGrid(), connector);
             // AdaptBoltProp runs before the FLC, KTC and shear values below, so those lines
             // override whatever it set for them.
@@ -170,7 +170,7 @@ namespace AnalysisModelCreator
                 }
             }
 
-            BoltData boltData = CreateBoltData(connector, grid, modelWithPlates: true, meshSetup.ApplyBetapBoltShearResistance);
+            BoltData boltData = CreateBoltData(connector, grid, isAnchor: true, meshSetup.ApplyBetapBoltShearResistance);
             // Lb is set to the same length so the buckling coefficient below uses the free length
             // of the anchor.
             boltData.Lb = length;

@@ -434,7 +434,7 @@ namespace AnalysisModelCreator
 			// 199.8; when X is within 0.0001 of zero, the scaled value stays near zero, so it is
 			// shifted by 0.01 instead.
 			orig.X = orig.X * 0.999;	// Move P2 node to prevent the error of having 2 the same elements
-			if (Extension.IsEqual(orig.X, 0.0, 0.0001))
+			if (CI.Extension.IsEqual(orig.X, 0.0, 0.0001))
 			{
 				orig.X = orig.X + 0.01;  // Move P2 node to prevent the error of having 2 the same elements
 			}

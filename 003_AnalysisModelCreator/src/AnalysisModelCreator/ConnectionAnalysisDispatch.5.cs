@@ -261,7 +261,7 @@ namespace AnalysisModelCreator
 			if (SigmaLimIsInfinity)
 			{
 				// Set WARNING TO state!!! calculations is not possible
-				throw new IdeaInformationException(Resources.SafetyFactorZero);
+				throw new IdeaInformationException(SyneLin.Connections.Properties.Resources.SafetyFactorZero);
 			}
 
 			if (kcoeff == 0.0)

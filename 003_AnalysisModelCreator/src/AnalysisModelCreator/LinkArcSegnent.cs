@@ -31,7 +31,8 @@ namespace AnalysisModelCreator
 		public enum LinkTypeEnum
 		{
 			Mpc,
-			Rbe3
+			Rbe3,
+			rigidLink
 		}
 	}
 }

@@ -102,7 +102,7 @@ namespace SyneLin.Connections.Model
 
         public virtual IConnector Clone() => (IConnector)MemberwiseClone();
 
-        public virtual BoltHoleType GetSlottedHoleByPlateId(int plateId) => BoltHoleType.Standard;
+        public virtual ISlottedHoleProperties GetSlottedHoleByPlateId(int plateId) => null;
 
         public virtual double GetMaxSlottedHoleSizeFactor() => 1.0;
         #endregion

@@ -73,6 +73,20 @@ namespace CI.Geometry2D
       }
     }
 
+    /// <summary>The intersection of the subjects with the clips, as regions.</summary>
+    public IEnumerable<IRegion2D> Intersection()
+    {
+      AddClipType = true;
+      return CreateRegions().ToList();
+    }
+
+    /// <summary>The intersection of the subjects with the clips, as polygons.</summary>
+    public IEnumerable<IPolygon2D> IntersectionPolygons()
+    {
+      AddClipType = true;
+      return Execute().ToList();
+    }
+
     /// <summary>The results of the operation as polygons (outlines and openings alike).</summary>
     public IEnumerable<IPolygon2D> Execute()
     {

@@ -14,5 +14,19 @@ namespace CI.Geometry2D
 
     /// <summary>The number of segments.</summary>
     int Count => Segments.Count;
+
+    /// <summary>The rectangle around the polyline's points.</summary>
+    Rect Bounds
+    {
+      get
+      {
+        var rect = Rect.Empty;
+        foreach (var p in PolyLine2D.GetPoints(this))
+        {
+          rect.Union(new Point(p.Y, p.Z));
+        }
+        return rect;
+      }
+    }
   }
 }

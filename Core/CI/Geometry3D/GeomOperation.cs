@@ -457,5 +457,195 @@ namespace CI.Geometry3D
 
       return points.Count > 0 ? points : null;
     }
+
+    // The analysis model's measures (ConnectionAnalysisDispatch).
+
+    public static double Distance(IPoint3D a, IPoint3D b) => GetLength(a, b);
+
+    public static bool IsEqual(IPoint3D a, IPoint3D b, double tolerance) => GetLength(a, b) <= tolerance;
+
+    public static bool IsEqual(Vector3D a, Vector3D b, double tolerance) => Math.Abs(a.DirectionX - b.DirectionX) <= tolerance && Math.Abs(a.DirectionY - b.DirectionY) <= tolerance && Math.Abs(a.DirectionZ - b.DirectionZ) <= tolerance;
+
+    public static bool IsNaN(WM.Point3D point) => double.IsNaN(point.X) || double.IsNaN(point.Y) || double.IsNaN(point.Z);
+
+    public static WM.Vector3D ToMediaVector(Vector3D vector) => new WM.Vector3D(vector.DirectionX, vector.DirectionY, vector.DirectionZ);
+
+    /// <summary>The point at the relative position between a and b.</summary>
+    public static IPoint3D GetLinearPoint(IPoint3D a, IPoint3D b, double relativePosition) => GetPointOnSegment(new LineSegment3D(a, b), relativePosition);
+
+    /// <summary>The point at the relative position on the segment.</summary>
+    public static bool GetPointOnSegment(ISegment3D segment, double relativePosition, ref IPoint3D point)
+    {
+      if (segment == null)
+      {
+        return false;
+      }
+      point = GetPointOnSegment(segment, relativePosition);
+      return true;
+    }
+
+    /// <summary>Whether the point lies on the segment within the tolerance (beyond its ends too when extended); its relative position on it.</summary>
+    public static bool IsPointOnSegment(ISegment3D segment, IPoint3D point, ref double relativePosition, double tolerance, double parameterTolerance, bool extend)
+    {
+      if (!GetPerpendicuralPoint(segment, point, ref relativePosition))
+      {
+        return false;
+      }
+      IPoint3D foot = GetPointOnSegment(segment, relativePosition);
+      bool within = relativePosition >= -parameterTolerance && relativePosition <= 1.0 + parameterTolerance;
+      return GetLength(foot, point) <= tolerance && (extend || within);
+    }
+
+    /// <summary>The relative position of the point's foot on the segment's line; false for a segment of no length.</summary>
+    public static bool GetPerpendicuralPoint(ISegment3D segment, IPoint3D point, ref double relativePosition)
+    {
+      Vector3D d = Subtract(segment.EndPoint, segment.StartPoint);
+      double l2 = d | d;
+      if (l2 < 1e-24)
+      {
+        return false;
+      }
+      relativePosition = (Subtract(point, segment.StartPoint) | d) / l2;
+      return true;
+    }
+
+    /// <summary>The angle (rad, 0 to 2 pi) that turns a into b clockwise about the normal.</summary>
+    public static double GetClockwiseAngle(Vector3D a, Vector3D b, Vector3D normal)
+    {
+      double angle = Math.Atan2(((a * b) | normal.Normalize), a | b);
+      angle = -angle;
+      return angle < 0 ? angle + (2 * Math.PI) : angle;
+    }
+
+    /// <summary>The polyline's points (its segments' starts and its last end).</summary>
+    public static IList<IPoint3D> GetPolylinePoints(IPolyLine3D polyline) => GetPoints(polyline);
+
+    /// <summary>Adds the polyline's points to the list (the closing point too where asked for).</summary>
+    public static void ConvertPolylineToPointList(IPolyLine3D polyline, IList<IPoint3D> points, bool closed, double angleStep)
+    {
+      var all = GetPoints(polyline);
+      foreach (IPoint3D point in all)
+      {
+        points.Add(point);
+      }
+      if (closed && all.Count > 0)
+      {
+        points.Add(all[0]);
+      }
+    }
+
+    /// <summary>The segments of the region's outline and openings.</summary>
+    public static IEnumerable<ISegment3D> GetAllSegments(IRegion3D region) => region.Outline.Segments.Concat(region.Openings.SelectMany(o => o.Segments));
+
+    /// <summary>The system at the relative position on the segment: x along it.</summary>
+    public static IMatrix44 GetTransformation(ISegment3D segment, double relativePosition)
+    {
+      var lcs = GetLCSMatrix(segment.StartPoint, segment.EndPoint);
+      lcs.Origin = GetPointOnSegment(segment, relativePosition);
+      return lcs;
+    }
+
+    /// <summary>The system with x from a to b and z as near global Z as it may be (global Y for a vertical x).</summary>
+    public static Matrix44 GetLCSMatrix(IPoint3D a, IPoint3D b)
+    {
+      Vector3D x = Subtract(b, a).Normalize;
+      Vector3D up = Math.Abs(x.DirectionZ) > 0.999999 ? new Vector3D(0, 1, 0) : new Vector3D(0, 0, 1);
+      Vector3D y = (up * x).Normalize;
+      Vector3D z = (x * y).Normalize;
+      return new Matrix44(new Point3D(a.X, a.Y, a.Z), x, y, z);
+    }
+
+    /// <summary>The system with x from a to b and c in its xy plane.</summary>
+    public static Matrix44 GetLCSMatrix(IPoint3D a, IPoint3D b, IPoint3D c) => GetLCSMatrix(a, b, c, Plane.XY);
+
+    /// <summary>The system with x from a to b and c in its xy (or xz) plane, on the positive side.</summary>
+    public static Matrix44 GetLCSMatrix(IPoint3D a, IPoint3D b, IPoint3D c, Plane plane)
+    {
+      Vector3D x = Subtract(b, a).Normalize;
+      Vector3D v = Subtract(c, a);
+      Vector3D n = (x * v).Normalize;
+      if (plane == Plane.XZ)
+      {
+        Vector3D y = n * -1.0;
+        return new Matrix44(new Point3D(a.X, a.Y, a.Z), x, y, (x * y).Normalize);
+      }
+      return new Matrix44(new Point3D(a.X, a.Y, a.Z), x, (n * x).Normalize, n);
+    }
+
+    /// <summary>The region's system: its LCS.</summary>
+    public static Matrix44 MatrixRegion(IRegion3D region) => new Matrix44(region.LCS);
+
+    /// <summary>The polyline in the system's xy plane.</summary>
+    public static CI.Geometry2D.IPolyLine2D ConvertTo2D(IMatrix44 lcs, IPolyLine3D polyline) => CI.Geometry2D.GeometryTools.ConvertTo2D(polyline, lcs);
+
+    /// <summary>Whether the closed outline runs anticlockwise about its system's z (global Z for a level one).</summary>
+    public static bool IsAntiClockwise(IPolyLine3D outline)
+    {
+      Vector3D normal = GetNormal(GetPoints(outline));
+      Vector3D axis = Math.Abs(normal.DirectionZ) > 1e-12 ? new Vector3D(0, 0, 1) : Math.Abs(normal.DirectionY) > 1e-12 ? new Vector3D(0, 1, 0) : new Vector3D(1, 0, 0);
+      return (normal | axis) > 0;
+    }
+
+    /// <summary>Where the point lies against the region: on an edge (onSegment), inside (insideRegion) or out of it (Out).</summary>
+    public static IntersectionResults IsPointOn(IRegion3D region, IPoint3D point, double tolerance)
+    {
+      foreach (IPolyLine3D opening in region.Openings)
+      {
+        var inOpening = GetPointPosition(opening, point, tolerance);
+        if (inOpening == IntersectionResults.SegmentCrossed)
+        {
+          return IntersectionResults.onSegment;
+        }
+        if (inOpening == IntersectionResults.Inside)
+        {
+          return IntersectionResults.Out;
+        }
+      }
+      switch (GetPointPosition(region.Outline, point, tolerance))
+      {
+        case IntersectionResults.SegmentCrossed:
+          return IntersectionResults.onSegment;
+        case IntersectionResults.Inside:
+          return IntersectionResults.insideRegion;
+        default:
+          return IntersectionResults.Out;
+      }
+    }
+
+    /// <summary>Whether the point lies on the polyline (onSegment, OnBorderNode at a vertex) or not (Out).</summary>
+    public static IntersectionResults IsPointOn(this IPolyLine3D polyline, IPoint3D point, double tolerance, double parameterTolerance, bool extend)
+    {
+      foreach (ISegment3D segment in polyline.Segments)
+      {
+        if (GetLength(segment.StartPoint, point) <= tolerance || GetLength(segment.EndPoint, point) <= tolerance)
+        {
+          return IntersectionResults.OnBorderNode;
+        }
+        double t = 0;
+        if (IsPointOnSegment(segment, point, ref t, tolerance, parameterTolerance, extend))
+        {
+          return IntersectionResults.onSegment;
+        }
+      }
+      return IntersectionResults.Out;
+    }
+
+    /// <summary>Whether the line lies on the region (Overlap: each of its points inside or on its outline, collected), else Out.</summary>
+    public static IntersectionResults Intersect(IRegion3D region, IPolyLine3D line, ICollection<IPolyLine3D> parts)
+    {
+      if (line == null || line.Segments.Count == 0)
+      {
+        return IntersectionResults.Out;
+      }
+      foreach (IPoint3D point in GetPoints(line))
+      {
+        if (IsPointOn(region, point, 1e-6) == IntersectionResults.Out)
+        {
+          return IntersectionResults.Out;
+        }
+      }
+      parts.Add(line);
+      return IntersectionResults.Overlap;
+    }
   }
 }

@@ -24,5 +24,11 @@ namespace CI.Geometry3D
 
         /// <summary>The global vector in this system.</summary>
         Vector3D TransformToLCS(Vector3D vector);
+
+        /// <summary>Turns the system's axes by the angle (rad) about the axis.</summary>
+        void Rotate(double angle, Vector3D axis);
+
+        /// <summary>Makes the system the global one (at the origin).</summary>
+        void SetToIdentity();
     }
 }

@@ -14,5 +14,12 @@ namespace CI.Geometry3D
     NoIntersection,
     FoundNoCrossing,
     PointsNotAtSameSide,
+    Out,
+    insideRegion,
+    onSegment,
+    OnBorderNode,
+    OnBorderCurve,
+    TOUCH,
+    Overlap,
   }
 }

@@ -51,6 +51,14 @@ namespace CI.Geometry3D
 
         public void SetZAxis(Vector3D axis) => AxisZ = axis.Normalize;
 
+        public void SetToIdentity()
+        {
+            Origin = new Point3D(0, 0, 0);
+            AxisX = new Vector3D(1, 0, 0);
+            AxisY = new Vector3D(0, 1, 0);
+            AxisZ = new Vector3D(0, 0, 1);
+        }
+
         /// <summary>
         /// Turns the system's axes by the angle (radians, right-handed) about the axis through its origin.
         /// </summary>

@@ -13,6 +13,12 @@ namespace CI.Geometry3D
     /// <summary>Moves every point of the polyline by the vector.</summary>
     public static void Move(this IPolyLine3D polyline, WM.Vector3D vector) => GeomOperation.Move(polyline, vector);
 
+    /// <summary>The polyline in the system's xy plane.</summary>
+    public static CI.Geometry2D.IPolyLine2D ConvertTo2D(this IPolyLine3D polyline, IMatrix44 lcs) => CI.Geometry2D.GeometryTools.ConvertTo2D(polyline, lcs);
+
+    /// <summary>The segment's unit direction.</summary>
+    public static Vector3D GetVectorX(this ISegment3D segment) => GeomOperation.GetVectorX(segment);
+
     public static void Translate(this IPolyLine3D polyline, WM.Vector3D vector) => GeomOperation.Move(polyline, vector);
 
     /// <summary>A copy of the polyline running the other way.</summary>

@@ -65,6 +65,9 @@ namespace SyneLin.ConnectionCalculator
 
         public IConnector Connector { get; set; }
 
+        /// <summary>The anchor's elongation length (m).</summary>
+        public double Lb { get; set; }
+
         /// <summary>The bolts of the grid, by their connectors' unique ids.</summary>
         public IDictionary<int, IConnector> AllConnectors { get; set; } = new Dictionary<int, IConnector>();
 

@@ -40,7 +40,7 @@ namespace SyneLin.ConnectionCalculator
         /// <summary>kbs: 1.0 in standard holes, 0.7 in oversized or short slotted ones, 0.5 in long slotted ones.</summary>
         public static double GetBearingResistanceReductionFactor(IConnector connector, IOpenPlate plate)
         {
-            switch (connector.GetSlottedHoleByPlateId(plate.UniqueId))
+            switch (connector.GetSlottedHoleByPlateId(plate.UniqueId).GetHoleType())
             {
                 case BoltHoleType.OversizeRound:
                 case BoltHoleType.ShortSlotted:

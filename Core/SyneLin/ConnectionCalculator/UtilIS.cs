@@ -25,7 +25,7 @@ namespace SyneLin.ConnectionCalculator
         /// <summary>The bearing reduction of a hole: 0.7 for an oversize or short slotted one, 0.5 for a long slot.</summary>
         public static double GetBearingResistanceReductionFactor(IConnector connector, IOpenPlate plate)
         {
-            switch (connector.GetSlottedHoleByPlateId(plate.UniqueId))
+            switch (connector.GetSlottedHoleByPlateId(plate.UniqueId).GetHoleType())
             {
                 case BoltHoleType.OversizeRound:
                 case BoltHoleType.ShortSlotted:

@@ -21,5 +21,9 @@ namespace CI.StructModel.Structure
     /// Spring stiffness of the rotation about Y when SupportTypeRY is Flexible.
     /// </summary>
     double FlexibleStiffnessRY { get; set; }
+
+    double FlexibleStiffnessY { get; set; }
+
+    double FlexibleStiffnessRX { get; set; }
   }
 }

@@ -31,5 +31,9 @@ namespace CI.StructModel.Structure
     public SupportTypeInDirrection SupportTypeRZ { get; set; }
 
     public double FlexibleStiffnessRY { get; set; }
+
+    public double FlexibleStiffnessY { get; set; }
+
+    public double FlexibleStiffnessRX { get; set; }
   }
 }

@@ -11,6 +11,7 @@ namespace CI.StructModel.Structure
     Supported = Rigid,
     Yes = Rigid,
     No = Free,
-    Nothing = Free
+    Nothing = Free,
+    Restrained = Rigid
   }
 }

@@ -218,7 +218,7 @@ namespace Pelvilor.CalcController.ConnectionBuilder
             public double Length => 0.0;
             public IPoint3D PositionInGrid { get; } = new CI.Geometry3D.Point3D(0, 0, 0);
             public IConnector Clone() => this;
-            public BoltHoleType GetSlottedHoleByPlateId(int plateId) => BoltHoleType.Standard;
+            public ISlottedHoleProperties GetSlottedHoleByPlateId(int plateId) => null;
             public double GetMaxSlottedHoleSizeFactor() => 1.0;
         }
 

@@ -10,6 +10,11 @@ namespace SyneLin.Connections.Data
         MortarFlatPacking,
         Grouted,
         StandOff,
-        Gap
+        Gap,
+        BasePlateContact,
+        ConcreteContact,
+        With_Grout,
+        With_Shim,
+        ByParameter
     }
 }

@@ -86,7 +86,7 @@ namespace SyneLin.Connections.Data
     public enum CoordinateSystemMethod { AlwaysShear }
 
     /// <summary>How a bolt grid carries shear; TypeB is a preloaded (slip-resistant) grid.</summary>
-    public enum BoltShearType { AfterSlip, None, Bearing, Normal, SHEAR, PRELOADED_SHEAR, Preload, Friction, TypeB, Category_A, Category_B, Category_C }
+    public enum BoltShearType { AfterSlip, None, Bearing, Normal, SHEAR, PRELOADED_SHEAR, Preload, Friction, TypeB, Category_A, Category_B, Category_C, DistortationalStiffness, ShearLoadFromConnectedPart, ShankInShearPlane, ThreadsInShearPlane, ThreadsOutShearPlane, MixtShankThreadsShearPlane }
 
     /// <summary>A weld's kind, as flags: a fillet on one or both sides, a full or partial butt, a fillet over a butt, intermittent;
     /// the kinds of a welded cross-section's welds (bevel, partial penetration from the rear, at a haunch, rear fillet, contact,
@@ -99,6 +99,7 @@ namespace SyneLin.Connections.Data
         Bevel = 128, ButtSingleBevel = Bevel, ButtDoubleBevel = 256, PjpRear = 512, LengthAtHaunch = 1024, FilletRear = 2048, Contact = 4096,
         JSquareGroove = 8192, JGroove = 16384, VGroove = 32768, UGroove = 65536, CornerConcave = 131072, CornerFlush = 262144,
         Type1A = 524288, Type2 = 1048576, ContourPart = 2097152, BlockVertex = 4194304, Vertex = 8388608,
+        Coped = 16777216, Hollow = 33554432, DoubleBevelFillet = 67108864, PartialPenetrationBevel = 134217728, IntermittentWeld = Intermittent, CONTACT = Contact,
     }
 
     public enum Fastener { Bolt }
@@ -360,9 +361,9 @@ namespace SyneLin.Connections.Data
 
         public WeldData Weld { get; set; }
 
-        public Point3D LocJointPoint { get; set; }
+        public SyneLin.ConnectionService.Model.Point3D LocJointPoint { get; set; }
 
-        public Point3D LocJointRotation { get; set; }
+        public SyneLin.ConnectionService.Model.Point3D LocJointRotation { get; set; }
 
         public PositionCode LocLocation { get; set; }
 
@@ -373,16 +374,6 @@ namespace SyneLin.Connections.Data
         public ConnectionPartType LocType { get; set; }
 
         public PlateRelatedTo LocRelatedTo { get; set; }
-    }
-
-    /// <summary>A point or rotation of a plate's location (m, rad).</summary>
-    public struct Point3D
-    {
-        public double X { get; set; }
-
-        public double Y { get; set; }
-
-        public double Z { get; set; }
     }
 
     /// <summary>A lateral-torsional restraint of a member's plate.</summary>
@@ -400,7 +391,8 @@ namespace SyneLin.Connections.Data
     {
         public int BeamSegmentId { get; set; }
 
-        public double Position { get; set; }
+        /// <summary>The member's reference point the forces act at (its id).</summary>
+        public int Position { get; set; }
 
         public double N { get; set; }
 

@@ -7,6 +7,10 @@ namespace SyneLin.Connections.Data
     {
         Friction,
         Anchors,
-        ShearLug
+        ShearLug,
+        Auto,
+        BasePlateContactAndConcreteBlock,
+        WeldsTransmitShearForces,
+        With_Weld
     }
 }

@@ -15,5 +15,11 @@ namespace SyneLin.Connections.Data
 
         /// <summary>A full penetration butt weld (which the checks take as strong as the joined parts).</summary>
         public static bool IsButtWeld(this WeldTypeCode weldType) => weldType.HasFlag(WeldTypeCode.Butt);
+
+        /// <summary>A weld on the rear side of the joint.</summary>
+        public static bool IsRear(this WeldTypeCode weldType) => (weldType & (WeldTypeCode.PjpRear | WeldTypeCode.FilletRear)) != 0;
+
+        /// <summary>A partial penetration weld from one side only.</summary>
+        public static bool IsOneSidePJP(this WeldTypeCode weldType) => weldType.IsPJP() && !weldType.HasFlag(WeldTypeCode.PjpRear);
     }
 }

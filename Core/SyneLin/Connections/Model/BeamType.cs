@@ -1,12 +1,22 @@
 namespace SyneLin.Connections.Model
 {
   /// <summary>
-  /// What a connected member is: a structural member, a stub, or a solid block.
+  /// What a connected member is, as flags: a structural member, a stub, a solid block, a member joined by a
+  /// hinge, a cable or a diagonal, rigid links, a bolt assembly, a shear iron, one not defined yet, or none.
   /// </summary>
+  [System.Flags]
   public enum BeamType
   {
-    Structural,
-    Stub,
-    Solid,
+    Structural = 0,
+    Stub = 1,
+    Solid = 2,
+    Hinged = 4,
+    Cable = 8,
+    Diagonal = 16,
+    RigidLinks = 32,
+    Bolt_assembly = 64,
+    ShearIron = 128,
+    ToBeDefined = 256,
+    Null = 512,
   }
 }

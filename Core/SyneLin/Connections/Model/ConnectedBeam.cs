@@ -42,6 +42,10 @@ namespace SyneLin.Connections.Model
 
     public bool IsHollowSection() => HollowSection;
 
+    public IDictionary<int, IWeld> InternalWelds { get; } = new Dictionary<int, IWeld>();
+
+    public bool IsUncoiled { get; set; }
+
     public bool IsRod() => Rod;
 
     public string Label { get; set; }

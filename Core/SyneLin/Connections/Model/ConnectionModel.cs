@@ -40,6 +40,10 @@ namespace SyneLin.Connections.Model
 
     public IDictionary<int, IFastenerGrid> FastenerGrids { get; } = new Dictionary<int, IFastenerGrid>();
 
+    public IDictionary<int, IDissipativeZone> DissipativeZones { get; } = new Dictionary<int, IDissipativeZone>();
+
+    public IDictionary<int, ILateralTorsionalRestraintArea> LateralTorsionalRestraintAreas { get; } = new Dictionary<int, ILateralTorsionalRestraintArea>();
+
     public IDictionary<int, IPlateWeldClash> PlateWeldClashes { get; } = new Dictionary<int, IPlateWeldClash>();
 
     public ICollection<IPlateWeldClash> Clashes { get; }

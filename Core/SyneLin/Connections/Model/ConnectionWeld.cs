@@ -32,6 +32,10 @@ namespace SyneLin.Connections.Model
 
     public IOpenWeld ToOpenWeld() => new OpenWeld(this);
 
+    public bool UseMPC { get; set; } = true;
+
+    public IWeld Clone() => (IWeld)MemberwiseClone();
+
     /// <summary>The weld as the checks read it.</summary>
     private sealed class OpenWeld : IOpenWeld, IWeldGeometry
     {

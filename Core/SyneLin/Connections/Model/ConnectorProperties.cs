@@ -35,6 +35,20 @@ namespace SyneLin.Connections.Model
 
         public double Elongation { get; set; }
 
+        /// <summary>Poisson's ratio of the connector's steel.</summary>
+        public double Ny { get; set; } = 0.3;
+
+        public double HeadDiameter { get; set; }
+
+        public double NutThickness { get; set; }
+
+        public double WasherDiameter { get; set; }
+
+        public double WasherThickness { get; set; }
+
+        /// <summary>The diameter the connector bears on the plates with (its washer's, else its head's).</summary>
+        public double ConnectorContactDiameter => WasherDiameter > 0 ? WasherDiameter : HeadDiameter;
+
         public IMaterial Material { get; set; }
 
         /// <summary>The properties a user gave a general anchor (none for a library assembly).</summary>

@@ -24,6 +24,9 @@ namespace SyneLin.Connections.Model
 
     public IConnectorProperties ConnectorProperties { get; set; }
 
+    /// <summary>The grid's system: x and y in the first plate, z along the connectors.</summary>
+    public CI.Geometry3D.IMatrix44 LCS { get; set; } = new CI.Geometry3D.Matrix44();
+
     public IConnectorProperties GetSpecialConnectorProperties() => ConnectorProperties;
   }
 }

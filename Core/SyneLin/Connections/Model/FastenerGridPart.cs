@@ -3,7 +3,7 @@ namespace SyneLin.Connections.Model
   /// <summary>
   /// A plate a fastener grid passes through.
   /// </summary>
-  public class FastenerGridPart
+  public class FastenerGridPart : IConnectorGridPart
   {
     public FastenerGridPart(IPlate plate)
     {

@@ -151,6 +151,35 @@ namespace SyneLin.Connections.Model
     /// <summary>The outline of the member's section in its section plane.</summary>
     IPolygon2D GetCrossSectionOutline();
 
+    /// <summary>The point where the member meets the connection (its system's origin).</summary>
+    IPoint3D ConnectionPoint => LCS.Origin;
+
+    /// <summary>The member's axis in the connection, from its connection point along its x axis.</summary>
+    IPolyLine3D ReferenceLine => new PolyLine3D(new[] { Segment });
+
+    /// <summary>Where the member's reference point lies along it (0 its start, 0.5 its middle, 1 its end).</summary>
+    double PositionOnRefLine => BeamPosition.X0;
+
+    /// <summary>The member's box in its own system.</summary>
+    ICircumscribedBox BoundingBoxInLcs => CircumscribedBox;
+
+    /// <summary>The welds between the member's own plates (of a welded section), by their ids.</summary>
+    IDictionary<int, IWeld> InternalWelds { get; }
+
+    /// <summary>The member is made of its section's uncoiled plates (a cold-formed section).</summary>
+    bool IsUncoiled { get; set; }
+
+    /// <summary>The member ends at the connection with its end point (its reference point at its end).</summary>
+    bool IsConnectedByEndPoint() => (Position & ConnectedBeamPosition.Ended) != 0 && PositionOnRefLine > 0.5;
+
+    /// <summary>The member runs on through the connection.</summary>
+    bool IsContinuous() => (Position & ConnectedBeamPosition.Continuous) != 0;
+
+    bool IsTimberSection() => Material is CI.StructModel.Libraries.Material.IMatTimber;
+
+    /// <summary>A hollow section of one closed wall (round or rectangular tube).</summary>
+    bool IsTube() => IsHollowSection();
+
     int GetId() => Id;
 
     string GetName() => Name;

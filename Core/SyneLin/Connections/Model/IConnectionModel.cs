@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using CI.Geometry3D;
 using CI.StructModel.Libraries.Material;
 using SyneLin.Connections;
@@ -117,5 +118,78 @@ namespace SyneLin.Connections.Model
     IPoint3D GetLocCutOutPoint(IConnectedBeam beam);
 
     void InvalidateCache();
+
+    /// <summary>The fastener grids, as the analysis model names them.</summary>
+    IDictionary<int, IFastenerGrid> ConnectorGrids => FastenerGrids;
+
+    /// <summary>Every plate: the connection's and its members', by their ids.</summary>
+    IDictionary<int, IPlate> AllPlates
+    {
+      get
+      {
+        var all = new Dictionary<int, IPlate>(Plates);
+        foreach (IPlate plate in Beams.Values.SelectMany(b => b.Plates.Values))
+        {
+          all[plate.UniqueId] = plate;
+        }
+        return all;
+      }
+    }
+
+    /// <summary>Every connector of the fastener grids, by its id.</summary>
+    IDictionary<int, IConnector> AllConnectors
+    {
+      get
+      {
+        var all = new Dictionary<int, IConnector>();
+        foreach (IConnector connector in FastenerGrids.Values.SelectMany(g => g.Connectors))
+        {
+          all[connector.UniqueId] = connector;
+        }
+        return all;
+      }
+    }
+
+    /// <summary>Every part (members, plates, welds, fastener grids), by its id.</summary>
+    IDictionary<int, IConnectionPart> Parts
+    {
+      get
+      {
+        var all = new Dictionary<int, IConnectionPart>();
+        foreach (IConnectionPart part in Beams.Values.Cast<IConnectionPart>().Concat(AllPlates.Values).Concat(Welds.Values).Concat(FastenerGrids.Values))
+        {
+          all[part.UniqueId] = part;
+        }
+        return all;
+      }
+    }
+
+    IDictionary<int, IDissipativeZone> DissipativeZones { get; }
+
+    IDictionary<int, ILateralTorsionalRestraintArea> LateralTorsionalRestraintAreas { get; }
+
+    /// <summary>The member the connection is analysed for: its bearing member, else its first.</summary>
+    IConnectedBeam GetAnalysedBeam() => Beams.Values.FirstOrDefault(b => b.IsBearing) ?? Beams.Values.FirstOrDefault();
+
+    /// <summary>The plates each connector joins, by the connector's id.</summary>
+    IDictionary<int, IList<IPlate>> GetFastenerPlates()
+    {
+      var plates = new Dictionary<int, IList<IPlate>>();
+      foreach (IFastenerGrid grid in FastenerGrids.Values)
+      {
+        foreach (IConnector connector in grid.Connectors)
+        {
+          plates[connector.UniqueId] = grid.Parts.Select(p => p.Plate).ToList();
+        }
+      }
+      return plates;
+    }
+
+    /// <summary>The temperature of the temperature component the plates belong to (the hottest where several), else the temperature given.</summary>
+    double GetTemperatureFromConnectedPlatesTemperatureComponents(IList<IPlate> plates, double temperature)
+    {
+      var components = ConnectionData?.TemperatureComponents.Where(c => c.Parts.Any(p => plates.Contains(p as IPlate))).ToList();
+      return components != null && components.Count > 0 ? components.Max(c => c.Temperature) : temperature;
+    }
   }
 }

@@ -18,8 +18,8 @@ namespace SyneLin.Connections.Model
 
         IConnector Clone();
 
-        /// <summary>The kind of the connector's hole in the plate.</summary>
-        BoltHoleType GetSlottedHoleByPlateId(int plateId);
+        /// <summary>The connector's hole in the plate where it is no standard round hole (null for a standard one).</summary>
+        ISlottedHoleProperties GetSlottedHoleByPlateId(int plateId);
 
         /// <summary>The length of the connector's longest slotted hole as a multiple of its round hole (1 with no slot).</summary>
         double GetMaxSlottedHoleSizeFactor();

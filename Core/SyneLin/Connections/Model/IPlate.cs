@@ -156,5 +156,22 @@ namespace SyneLin.Connections.Model
     double GetThickness() => Thickness;
 
     string GetName() => Name;
+
+    /// <summary>A negative volume (it cuts the parts it meets and is no part itself).</summary>
+    bool IsNegative() => (PartType & ConnectionPartType.NegativeVolume) != 0;
+
+    /// <summary>The plate's region before the analysis model's changes (its geometry).</summary>
+    IRegion3D OriginalGeometry => Geometry;
+
+    /// <summary>The box of the plate's outline in its own system.</summary>
+    BoundingBox3D GetBoundingBox()
+    {
+      var box = new BoundingBox3D();
+      foreach (IPoint3D point in GeomOperation.GetPoints(Outline ?? Geometry?.Outline))
+      {
+        box.Add(LCS.TransformToLCS(point));
+      }
+      return box;
+    }
   }
 }

@@ -32,5 +32,24 @@ namespace SyneLin.Connections.Model
 
     /// <summary>The weld as the checks take it.</summary>
     IOpenWeld ToOpenWeld();
+
+    /// <summary>The parts the weld joins.</summary>
+    IWeldable[] ConnectedParts => Welded;
+
+    WeldLinePlacemet Placement => WeldMyAxis;
+
+    /// <summary>The weld's throat thickness (m).</summary>
+    double Size { get; }
+
+    /// <summary>The weld is modelled by constraints between the meshes it joins.</summary>
+    bool UseMPC { get; set; }
+
+    /// <summary>The weld's line as the analysis model meshes it.</summary>
+    WeldGeometry AdaptedGeometry => Geometry;
+
+    IWeld Clone();
+
+    /// <summary>A fillet weld of any kind (single, double, rear, concave).</summary>
+    bool IsWeldTypeOneOfFilletWelds() => (WeldType & (WeldTypeCode.Fillet | WeldTypeCode.DoubleFillet | WeldTypeCode.FilletRear | WeldTypeCode.CornerConcave | WeldTypeCode.DoubleBevelFillet)) != 0;
   }
 }

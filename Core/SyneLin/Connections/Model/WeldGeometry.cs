@@ -30,6 +30,15 @@ namespace SyneLin.Connections.Model
     public IPolyLine3D PolyLine { get => CentralPlane; set => CentralPlane = value; }
 
     /// <summary>The geometry with its two lines exchanged (the weld seen from the other part).</summary>
+    /// <summary>The weld's line on its first part (its centre line).</summary>
+    public IPolyLine3D Line1 { get => CenterLine; set => CenterLine = value; }
+
+    /// <summary>The weld's line on its second part (its central plane's line).</summary>
+    public IPolyLine3D Line2 { get => CentralPlane; set => CentralPlane = value; }
+
+    /// <summary>The edge of the plate the weld runs along (none for a weld on a member's profile).</summary>
+    public ISegment3D RelatedPltEdge { get; set; }
+
     public WeldGeometry CreateFlippedWeldGeometry() => new WeldGeometry { CenterLine = CentralPlane, CentralPlane = CenterLine };
   }
 }

@@ -9,6 +9,12 @@ namespace SyneLin.Connections.Model
         Edge,
         TWO_WELDS,
         Async,
-        Middle = Centre
+        Middle = Centre,
+        LinearPlacement,
+        FreeVector,
+        Biseling,
+        toBase,
+        toSlabFace,
+        toOpositSlabFace
     }
 }

@@ -46,5 +46,6 @@ namespace CI.StructModel.Libraries.CrossSection
     RolledI = eIarc,
     RolledCHS = eCHS,
     RolledRHS = eRHS,
+    ColdFormedPZK,
   }
 }

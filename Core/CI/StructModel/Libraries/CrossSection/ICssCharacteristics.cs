@@ -39,5 +39,8 @@ namespace CI.StructModel.Libraries.CrossSection
     double Wpl1 => 0;
 
     double Wpl2 => 0;
+
+    /// <summary>The warping constant (0 for a section that gives none).</summary>
+    double Iw => 0;
   }
 }

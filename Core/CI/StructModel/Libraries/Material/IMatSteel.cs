@@ -20,5 +20,8 @@ namespace CI.StructModel.Libraries.Material
 
     /// <summary>The ultimate strength for a plate of the thickness.</summary>
     double GetFu(double thickness) => fu;
+
+    /// <summary>A high-strength steel: yield strength above 460 MPa (EN 1993-1-12).</summary>
+    bool IsHighStrengthSteel() => fy > 460e6 + 1.0;
   }
 }

@@ -11,5 +11,20 @@ namespace CI.StructModel.Libraries.Material
     SyneLin.WsLibCssService.MaterialType MaterialType => this is IMatSteel ? SyneLin.WsLibCssService.MaterialType.Steel
       : this is IMatConcrete ? SyneLin.WsLibCssService.MaterialType.eCONCRETE
       : this is IWeldingMaterial ? SyneLin.WsLibCssService.MaterialType.eWELD : SyneLin.WsLibCssService.MaterialType.GENERAL;
+
+    /// <summary>The modulus of elasticity (Pa); a material that gives none has NaN.</summary>
+    double E => double.NaN;
+
+    /// <summary>The shear modulus (Pa); a material that gives none has NaN.</summary>
+    double G => double.NaN;
+
+    /// <summary>Poisson's ratio; a material that gives none has NaN.</summary>
+    double Poisson => double.NaN;
+
+    /// <summary>The density (kg/m3); a material that gives none has 0.</summary>
+    double UnitMass => 0.0;
+
+    /// <summary>The coefficient of thermal expansion (1/K); a material that gives none has 0.</summary>
+    double ThermalExpansion => 0.0;
   }
 }

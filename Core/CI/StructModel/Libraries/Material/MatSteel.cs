@@ -13,5 +13,9 @@ namespace CI.StructModel.Libraries.Material
     public double G { get; set; }
 
     public double Poisson { get; set; }
+
+    public double UnitMass { get; set; } = 7850.0;
+
+    public double ThermalExpansion { get; set; } = 1.2e-5;
   }
 }

@@ -1,0 +1,12 @@
+namespace CI.Geometry3D
+{
+  /// <summary>
+  /// A plane of a system's axes.
+  /// </summary>
+  public enum Plane
+  {
+    XY,
+    XZ,
+    YZ
+  }
+}
