@@ -1,3 +1,5 @@
+using CI.ApplicationSettings;
+
 namespace CI.ProjectData
 {
     /// <summary>
@@ -5,5 +7,9 @@ namespace CI.ProjectData
     /// </summary>
     public interface IAppSettings
     {
+        /// <summary>
+        /// The settings of one group (the fire design's are ISteelFireDesignSettings).
+        /// </summary>
+        object GetSettings(SettingsType type);
     }
 }

@@ -1,6 +1,7 @@
 using CI.Common;
 using CI.Geometry2D;
 using GALVENO.Services.Steel.FireDesign;
+using ITemperatureCurve2D = SyneLin.ConnectionCalculator.FireDesign.ITemperatureCurve2D;
 using CI.StructModel.Libraries.Material;
 using CI.StructModel.Libraries.Material.American;
 using CI.StructModel.Libraries.Material.Canada;
