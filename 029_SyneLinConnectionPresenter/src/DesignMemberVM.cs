@@ -5,8 +5,6 @@ using CI.StructModel.Structure;
 using CI.Common.CheckMember;
 using StructuralModelTools;
 using GALVENO.Services.Common;
-using CI.StructModel.Attributes;
-using CI.StructModel.Attributes.CrossSection;
 using StructuralModelTools.Creator;
 using System.Linq;
 using CI;

@@ -25,6 +25,8 @@ namespace CI.DataModel
 
     void UpdateDataElement(IModelItem item);
 
+    void RemoveDataElements(IEnumerable<IModelItem> items);
+
     void Notify();
   }
 }

@@ -18,5 +18,8 @@ namespace CI.GraphicModel
     void HideScene(IScene3D scene);
 
     void Clear();
+
+    /// <summary>Takes the scene into the view.</summary>
+    void Add(IScene3D scene);
   }
 }

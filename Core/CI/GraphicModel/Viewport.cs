@@ -30,6 +30,11 @@ namespace CI.GraphicModel
       }
     }
 
+    public void Add(IScene3D scene)
+    {
+      ShowScene(scene);
+    }
+
     public void HideScene(IScene3D scene)
     {
       Scenes.Remove(scene);

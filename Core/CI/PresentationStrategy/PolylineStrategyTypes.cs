@@ -7,6 +7,7 @@ namespace CI.PresentationStrategy
   {
     RestraintLine,
     SteelMemberData,
-    Studs
+    Studs,
+    Cylindric
   }
 }

@@ -11,12 +11,17 @@ namespace CI.PresentationStrategy
   {
     private static readonly IDrawStrategy Strategy = new EmptyStrategy();
 
-    public static IDrawStrategy GetPointStrategy(Enum type, bool autoHideLabels)
+    public static IDrawStrategy GetPointStrategy(Enum type, bool autoHideLabels = false)
     {
       return Strategy;
     }
 
     public static IDrawStrategy GetSegmentStrategy(Enum type)
+    {
+      return Strategy;
+    }
+
+    public static IDrawStrategy GetRegionStrategy(Enum type)
     {
       return Strategy;
     }

@@ -1,7 +1,7 @@
 namespace CI.GraphicModel.Strategy.PointStrategy
 {
   /// <summary>
-  /// How a point item is drawn.
+  /// How a point item is drawn; a label's alignments are flags added to its kind.
   /// </summary>
   public enum PointStrategyTypes
   {
@@ -12,6 +12,17 @@ namespace CI.GraphicModel.Strategy.PointStrategy
     Notch,
     WebOpening,
     Support,
-    Restraint
+    Restraint,
+    Bolt,
+    BoltThroughTimber,
+    Anchor,
+    Pin,
+    HollowPoint,
+    SolidPoint,
+    PointLoadArrows3D,
+    Label,
+    LeftTop = 1 << 8,
+    Bottom = 1 << 9,
+    TopLeftAlignVertical = 1 << 10,
   }
 }
