@@ -5,6 +5,7 @@ using SyneLin.MprlModel.CrossSections;
 using SyneLin.MprlModel.DataContract;
 using SyneLin.MprlModel.Mat.Concrete;
 using SyneLin.MprlModel.Material.RUS;
+using SyneLin.MprlModel.Mat.Weld;
 using SyneLin.MprlModel.SteelStrands;
 using SyneLin.MprlModel.Tables;
 using Xunit;

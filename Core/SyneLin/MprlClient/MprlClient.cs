@@ -40,5 +40,8 @@ namespace SyneLin.MprlClient
       if (window.ShowDialog() == true)
         SelectedItem = window.SelectedHeader;
     }
+
+    /// <summary>ShowSelectableMpr under the name other callers give it.</summary>
+    public void ShowDialog(IMprlFilter filter, Window parentWnd) => ShowSelectableMpr(filter, parentWnd);
   }
 }

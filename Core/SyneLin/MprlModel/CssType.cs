@@ -37,5 +37,12 @@ namespace SyneLin.MprlModel
     CircularBar = 9,
     cstCircularBar = CircularBar,
     SteelRound = CircularBar,
+    I = I_Profile,
+    CHS = CircularHollow,
+    RHS = RectangularHollow,
+    SHS = SquareHollow,
+    T = TSection,
+    FlatPlate = WideFlatPlate,
+    Bar = CircularBar,
   }
 }

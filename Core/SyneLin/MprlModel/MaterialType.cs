@@ -21,5 +21,8 @@ namespace SyneLin.MprlModel
     BoltGrade = Bolt,
     mtBoltAssemblyGrade = Bolt,
     HeadedStud = 7,
+    ShearStud = HeadedStud,
+    Weld = Welding,
+    Timber = 8,
   }
 }

@@ -22,6 +22,7 @@ namespace SyneLin.MprlModel
     tctPlateThickness = PlateThickness,
     tctSteelStrands = SteelStrand,
     tctFasteners = Fastener,
+    Bolts = Fastener,
     CrosssectionTables = CrossSection,
     MaterialTables = Material,
     CrossSections = CrossSection,

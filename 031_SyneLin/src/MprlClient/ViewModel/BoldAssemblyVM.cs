@@ -5,7 +5,6 @@ using CommunityToolkit.Mvvm.Input;
 using SyneLin.MprlModel;
 using SyneLin.MprlModel.Fasteners;
 using SyneLin.MprlModel.StorageManager;
-using SyneLin.MprlModel.Utilities;
 using PrideZa.NotificationBase.Vm;
 
 namespace SyneLin.MprlClient.ViewModel

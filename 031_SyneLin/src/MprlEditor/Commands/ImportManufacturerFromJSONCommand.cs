@@ -71,7 +71,7 @@ namespace SyneLin.MprlEditor.Commands
             // return null.
             return e.Errors.FirstOrDefault(
                 error => error.ErrorCode == "EqualValidator" &&
-                         error.PropertyName == nameof(ManufacturerJsonDesc.DocumentVersion));
+                         error.PropertyName == nameof(ImportFile.DocumentVersion));
         }
     }
 }

@@ -4,7 +4,6 @@ using SyneLin.MprlClient.ViewModel;
 using SyneLin.MprlEditor.ViewModel;
 using SyneLin.MprlEditor.Util;
 using SyneLin.MprlModel;
-using SyneLin.MprlModel.Services;
 using SyneLin.MprlModel.StorageManager;
 using PrideZa.Mvvm.Command;
 using PrideZa.Mvvm.Messenger;

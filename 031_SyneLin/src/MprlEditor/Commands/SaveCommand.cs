@@ -1,6 +1,5 @@
 using SyneLin.MprlView.CustomViews;
 using SyneLin.MprlModel;
-using SyneLin.MprlModel.Services;
 using SyneLin.MprlModel.StorageManager;
 using PrideZa.Mvvm.Command;
 using PrideZa.Mvvm.Messenger;

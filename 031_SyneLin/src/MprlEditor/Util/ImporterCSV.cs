@@ -1,19 +1,11 @@
-using SyneLin.Controls.Dialogs;
-using SyneLin.Controls.Navigation;
 using SyneLin.MprlClient.Editor.DataManagers;
-using SyneLin.MprlClient.ExceptionShielding;
 using SyneLin.MprlModel;
 using SyneLin.MprlModel.DataContract;
-using SyneLin.MprlModel.Liaison;
 using SyneLin.MprlModel.Mat;
-using SyneLin.MprlModel.Mat.CH;
 using SyneLin.MprlModel.Mat.Concrete;
-using SyneLin.MprlModel.Mat.Steel;
 using SyneLin.MprlModel.Mat.Timber;
 using SyneLin.MprlModel.StorageManager;
 using SyneLin.MprlModel.Tables.Access.Xml;
-using SyneLin.OneClickDesign.Model;
-using SyneLin.OneClickDesign.Model.Xml;
 using PrideZa.DataAccess;
 using Microsoft.Win32;
 using System;
@@ -114,7 +106,7 @@ namespace SyneLin.MprlEditor.Util
         /// beside the group file and named "&lt;groupFileWithoutExtension&gt;.&lt;uid&gt;.csv", so
         /// "Beams.csv" with uid "A1" gives "Beams.A1.csv".
         /// </summary>
-        public static bool ImportTableGroupFromFile(IStorage storage, string fileName)
+        public static bool ImportTableGroupFromFile(IStorage storage, string fileName = null)
         {
             string delimiter = ";";
             string outFile;
@@ -187,7 +179,7 @@ namespace SyneLin.MprlEditor.Util
         /// line 12 the "Data" marker, and rows follow from line 13. Returns null on any failure,
         /// after showing a message. Rows imported before a failure are not removed.
         /// </summary>
-        public static DatabaseTableDescription ImportTableFromFile(IStorage storage, string tableDataFileName, string tableGroupName)
+        public static DatabaseTableDescription ImportTableFromFile(IStorage storage, string tableDataFileName = null, string tableGroupName = null)
         {
             DatabaseTableDescription description = new DatabaseTableDescription();
 

@@ -3,7 +3,6 @@ using PrideZa.DataAccess;
 using PrideZa.MprlModelManufacturers;
 using PrideZa.MprlModelManufacturers.Factories;
 using PrideZa.MprlModelManufacturers.Interfaces;
-using PrideZa.MprlModelManufacturers.Mapper;
 using Microsoft.Win32;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Serialization;
@@ -73,7 +72,7 @@ namespace SyneLin.MprlEditor.Util
             description.TableUniqueID = AnchorGradeCatalogMapper.GenerateGuidFromStrings(
                 importFile.Manufacturer,
                 importFile.CatalogVersion,
-                TableType.Anchor.ToString());
+                TableType.Anchors.ToString());
             return description;
         }
 

@@ -78,7 +78,7 @@ public partial class MainViewModel : ObservableObject
 		CSVSettingsCommand = new MprlClient.Editor.Commands.CSVSettingsCommand();
 	}
 
-	public void RegenerateView(DatabaseTableDescription toBeSelected)
+	public void RegenerateView(DatabaseTableDescription toBeSelected = null)
 	{
 		// Capture the selection before Refresh, because the tree items are rebuilt and the new
 		// ones are found again by matching their Tag values.

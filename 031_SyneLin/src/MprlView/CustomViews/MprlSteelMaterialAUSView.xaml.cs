@@ -1,5 +1,3 @@
-using CI.BasicTypes.Numeric.Units;
-using CI.BasicTypes.Structural;
 using System.Windows.Controls;
 
 namespace SyneLin.MprlView.CustomViews;

@@ -1,4 +1,5 @@
 using System.Linq;
+using CI.Units;
 
 namespace CI.Common.UnitConverters
 {

@@ -18,5 +18,6 @@ namespace SyneLin.MprlModel.Fasteners
     bool WasherAtHeat { get; set; }
     bool WasherAtNut { get; set; }
     bool Preloaded { get; set; }
+    CI.CountryCode CountryCode { get; set; }
   }
 }

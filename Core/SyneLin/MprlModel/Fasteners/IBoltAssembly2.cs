@@ -14,5 +14,6 @@ namespace SyneLin.MprlModel.Fasteners
     double TensileStressArea { get; set; }
     double NutThickness { get; set; }
     double WasherThickness { get; set; }
+    bool Preloaded { get; set; }
   }
 }

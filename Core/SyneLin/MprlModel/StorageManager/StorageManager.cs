@@ -42,6 +42,14 @@ namespace SyneLin.MprlModel.StorageManager
       return new MprlStorageAggregate(storages.Select(s => StorageFactory.Instance.GetStorage(s.Key, s.Value, conversionTables)));
     }
 
+    /// <summary>
+    /// The store of that kind at its default place.
+    /// </summary>
+    public IStorage GetStorageByType(StorageType storageType)
+    {
+      return StorageFactory.Instance.GetStorage(storageType, null, null);
+    }
+
     public void CloseAll()
     {
       StorageFactory.Instance.CloseAll();

@@ -12,6 +12,7 @@ namespace SyneLin.MprlModel.StorageManager
     XmlFile = 3,
     Xml = XmlFile,
     XamlUserTable = 4,
+    User = XamlUserTable,
     UserMprlDbJson = 5,
     Manufacturers = 6,
     MultiStorage = 7,

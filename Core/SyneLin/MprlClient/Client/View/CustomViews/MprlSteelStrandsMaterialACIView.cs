@@ -1,0 +1,17 @@
+using System.Windows.Controls;
+using SyneLin.MprlClient.View;
+
+namespace SyneLin.MprlClient.Client.View.CustomViews
+{
+  /// <summary>
+  /// The view of a library element that the property presenter factory gives (no file of the first
+  /// commit holds it): the plainest editor of its values.
+  /// </summary>
+  public class MprlSteelStrandsMaterialACIView : UserControl
+  {
+    public MprlSteelStrandsMaterialACIView()
+    {
+      Content = new ElementPropertiesPanel();
+    }
+  }
+}
