@@ -8,6 +8,10 @@ namespace SyneLin.Connections.Data
         Friction,
         Anchors,
         ShearLug,
+        Auto,
+        BasePlateContactAndConcreteBlock,
+        WeldsTransmitShearForces,
+        With_Weld,
         ShearIronMoment,
         ShearIron = ShearLug
     }
