@@ -457,5 +457,30 @@ namespace CI.Geometry3D
 
       return points.Count > 0 ? points : null;
     }
+
+    /// <summary>The vertices of the polyline in order (see <see cref="GetPoints"/>).</summary>
+    public static IList<IPoint3D> GetPolylinePoints(IPolyLine3D polyline) => GetPoints(polyline);
+
+    /// <summary>
+    /// The local system at a relative position along the segment (0 its start, 1 its end): its
+    /// origin there, x along the segment, y level across it and z up.
+    /// </summary>
+    public static IMatrix44 GetTransformation(ISegment3D segment, double relativePosition)
+    {
+      Vector3D x = GetVectorX(segment);
+      Vector3D y = GetVectorY(segment);
+      return new Matrix44(GetPointOnSegment(segment, relativePosition), x, y, x * y);
+    }
+
+    /// <summary>Moves every point of the region's outline and openings by the vector.</summary>
+    public static void Move(IRegion3D region, Vector3D vector)
+    {
+      foreach (IPoint3D p in GetDistinctPoints(region.Segments))
+      {
+        p.X += vector.DirectionX;
+        p.Y += vector.DirectionY;
+        p.Z += vector.DirectionZ;
+      }
+    }
   }
 }

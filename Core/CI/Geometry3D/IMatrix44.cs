@@ -24,5 +24,8 @@ namespace CI.Geometry3D
 
         /// <summary>The global vector in this system.</summary>
         Vector3D TransformToLCS(Vector3D vector);
+
+        /// <summary>Turns the axes by the angle (radians) about the axis through the origin.</summary>
+        void Rotate(double angle, Vector3D axis);
     }
 }

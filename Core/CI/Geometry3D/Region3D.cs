@@ -18,6 +18,17 @@ namespace CI.Geometry3D
       Outline = outline;
     }
 
+    /// <summary>A copy of the source region: its outline and openings with points of their own.</summary>
+    public Region3D(IRegion3D source)
+    {
+      Outline = new PolyLine3D(source.Outline);
+      foreach (IPolyLine3D opening in source.Openings)
+      {
+        Openings.Add(new PolyLine3D(opening));
+      }
+      CoordinateSystem = (source as Region3D)?.CoordinateSystem;
+    }
+
     public IPolyLine3D Outline { get; set; }
 
     public IList<IPolyLine3D> Openings { get; set; } = new List<IPolyLine3D>();

@@ -100,6 +100,14 @@ namespace SyneLin.Connections.Model
 
     public IList<ISegment3D> Segments => new List<ISegment3D> { Segment };
 
+    public IPolyLine3D ReferenceLine => new PolyLine3D(Segments);
+
+    public double PositionOnRefLine => RelativePosition;
+
+    public IPoint3D ConnectionPoint => GeomOperation.GetPointOnPolyLine(ReferenceLine, RelativePosition);
+
+    public IBeamSegmentStub Stub { get; set; }
+
     public BeamEnd BeamEnds { get; set; }
 
     public ConnectedBeamPosition Position { get; set; } = ConnectedBeamPosition.Ended;

@@ -78,6 +78,18 @@ namespace SyneLin.Connections.Model
 
     IList<ISegment3D> Segments { get; }
 
+    /// <summary>The beam's reference line, from its start to its end.</summary>
+    IPolyLine3D ReferenceLine { get; }
+
+    /// <summary>Where the connection lies along the reference line (0 its start, 1 its end, 0.5 a beam going through).</summary>
+    double PositionOnRefLine { get; }
+
+    /// <summary>The connection's point on the reference line.</summary>
+    IPoint3D ConnectionPoint { get; }
+
+    /// <summary>The stub segment the beam ends in, if any.</summary>
+    IBeamSegmentStub Stub { get; set; }
+
     BeamEnd BeamEnds { get; set; }
 
     ConnectedBeamPosition Position { get; set; }

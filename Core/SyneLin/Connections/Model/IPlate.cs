@@ -64,6 +64,8 @@ namespace SyneLin.Connections.Model
 
     IRegion3D Region { get; set; }
 
+    void ResetGeometry(IRegion3D region);
+
     PlateRegion Geometry { get; }
 
     PlateRegion Contour { get; }

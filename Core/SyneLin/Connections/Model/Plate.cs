@@ -96,6 +96,9 @@ namespace SyneLin.Connections.Model
       set => region = value ?? new PlateRegion();
     }
 
+    /// <summary>Gives the plate the region as its geometry.</summary>
+    public void ResetGeometry(IRegion3D newRegion) => Region = newRegion;
+
     /// <summary>The outline region as the plate region the callers read (its contour and welded edges).</summary>
     public PlateRegion Geometry
     {
