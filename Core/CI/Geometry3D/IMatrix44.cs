@@ -25,7 +25,10 @@ namespace CI.Geometry3D
         /// <summary>The global vector in this system.</summary>
         Vector3D TransformToLCS(Vector3D vector);
 
-        /// <summary>Turns the axes by the angle (radians) about the axis through the origin.</summary>
+        /// <summary>Turns the system's axes by the angle (rad) about the axis.</summary>
         void Rotate(double angle, Vector3D axis);
+
+        /// <summary>Makes the system the global one (at the origin).</summary>
+        void SetToIdentity();
     }
 }

@@ -42,6 +42,10 @@ namespace SyneLin.Connections.Model
 
     public bool IsHollowSection() => HollowSection;
 
+    public IDictionary<int, IWeld> InternalWelds { get; } = new Dictionary<int, IWeld>();
+
+    public bool IsUncoiled { get; set; }
+
     public bool IsRod() => Rod;
 
     public string Label { get; set; }
@@ -99,12 +103,6 @@ namespace SyneLin.Connections.Model
     public ISegment3D Segment => new LineSegment3D(new CI.Geometry3D.Point3D(LCS.Origin), LCS.TransformToGCS(new CI.Geometry3D.Point3D(Length, 0, 0)));
 
     public IList<ISegment3D> Segments => new List<ISegment3D> { Segment };
-
-    public IPolyLine3D ReferenceLine => new PolyLine3D(Segments);
-
-    public double PositionOnRefLine => RelativePosition;
-
-    public IPoint3D ConnectionPoint => GeomOperation.GetPointOnPolyLine(ReferenceLine, RelativePosition);
 
     public IBeamSegmentStub Stub { get; set; }
 
