@@ -2,10 +2,7 @@ namespace SyneLin.WsLibCssService.Gcss.Report.Views
 {
     using System.CodeDom.Compiler;
     using System.Web;
-    using System.Web.Security;
-    using System.Web.UI;
     using System.Web.WebPages;
-    using System.Web.WebPages.Html;
 
     #line hidden
     
