@@ -537,6 +537,17 @@ namespace CI.Geometry3D
     /// <summary>The segments of the region's outline and openings.</summary>
     public static IEnumerable<ISegment3D> GetAllSegments(IRegion3D region) => region.Outline.Segments.Concat(region.Openings.SelectMany(o => o.Segments));
 
+    /// <summary>Moves every point of the region's outline and openings by the vector.</summary>
+    public static void Move(IRegion3D region, Vector3D vector)
+    {
+      foreach (IPoint3D p in GetDistinctPoints(region.Segments))
+      {
+        p.X += vector.DirectionX;
+        p.Y += vector.DirectionY;
+        p.Z += vector.DirectionZ;
+      }
+    }
+
     /// <summary>The system at the relative position on the segment: x along it.</summary>
     public static IMatrix44 GetTransformation(ISegment3D segment, double relativePosition)
     {

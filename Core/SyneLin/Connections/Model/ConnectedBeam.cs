@@ -104,6 +104,8 @@ namespace SyneLin.Connections.Model
 
     public IList<ISegment3D> Segments => new List<ISegment3D> { Segment };
 
+    public IBeamSegmentStub Stub { get; set; }
+
     public BeamEnd BeamEnds { get; set; }
 
     public ConnectedBeamPosition Position { get; set; } = ConnectedBeamPosition.Ended;
