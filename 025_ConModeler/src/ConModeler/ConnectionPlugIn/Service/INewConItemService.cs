@@ -2,7 +2,6 @@ using ConModeler.Data;
 using SyneLin.Common;
 using SyneLin.Common.Parameters;
 using SyneLin.MprlModel;
-using SyneLin.Utils;
 using SyneLin.WsLib;
 using SyneLin.WsLibCssService;
 using System;
