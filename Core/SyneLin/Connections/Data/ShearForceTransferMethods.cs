@@ -11,6 +11,8 @@ namespace SyneLin.Connections.Data
         Auto,
         BasePlateContactAndConcreteBlock,
         WeldsTransmitShearForces,
-        With_Weld
+        With_Weld,
+        ShearIronMoment,
+        ShearIron = ShearLug
     }
 }

@@ -78,6 +78,9 @@ namespace SyneLin.Connections.Model
 
     IList<ISegment3D> Segments { get; }
 
+    /// <summary>The stub segment the beam ends in, if any.</summary>
+    IBeamSegmentStub Stub { get; set; }
+
     BeamEnd BeamEnds { get; set; }
 
     ConnectedBeamPosition Position { get; set; }

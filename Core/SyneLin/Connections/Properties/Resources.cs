@@ -25,5 +25,14 @@ namespace SyneLin.Connections.Properties
 
     /// <summary>A partial safety factor of zero.</summary>
     public static string SafetyFactorZero => "A partial safety factor is zero; set it in the code settings.";
+
+    /// <summary>The base plate's shear is transferred by the anchors.</summary>
+    public static string Anchors => "Anchors";
+
+    /// <summary>The base plate's shear is transferred by friction.</summary>
+    public static string Friction => "Friction";
+
+    /// <summary>The base plate's shear is transferred by a shear lug.</summary>
+    public static string ShearIron => "Shear lug";
   }
 }
