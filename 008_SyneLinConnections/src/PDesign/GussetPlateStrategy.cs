@@ -74,14 +74,14 @@ namespace SyneLin.Connections.PDesign
         {
           if (preDesignType == PreDesignType.Predesign)
           {
-            gussetData = GetPredesign(commandData.GetSet(), pDInput);
+            gussetData = CalculatePreDesignEquations(commandData.GetSet(), pDInput);
           }
           else
           {
             // The working-point check runs first, so predesign starts from the checked values and
             // not from the original set.
-            gussetData = GetWorkingPointCheck(commandData.GetSet(), pDInput);
-            gussetData = GetPredesign(gussetData, pDInput);
+            gussetData = CalculateInitDesignEquations(commandData.GetSet(), pDInput);
+            gussetData = CalculatePreDesignEquations(gussetData, pDInput);
           }
         }
         catch (Exception)
@@ -196,7 +196,7 @@ namespace SyneLin.Connections.PDesign
       var group = pDInput.GetConnectionData().GetWelds();
       // Only the first weld whose parameter matches is sized, using the same Vweld as the length.
       // If GetWeld gives no value, the current size is kept.
-      var welds = group?.Values?.Where(w => w.GetWeldParam() == _gussetParam?.GetDoubleFilletWeldParam()).ToList();
+      var welds = group?.Where(w => w.GetWeldParam() == _gussetParam?.GetDoubleFilletWeldParam()).ToList();
 
       if (welds?.Count > 0)
       {
@@ -207,7 +207,7 @@ namespace SyneLin.Connections.PDesign
       }
 
       var group2 = pDInput.GetConnectionData().GetWelds();
-      var welds2 = group2?.Values?.Where(w => w.GetWeldParam() == _gussetParam?.GetFilletWeldParam()).ToList();
+      var welds2 = group2?.Where(w => w.GetWeldParam() == _gussetParam?.GetFilletWeldParam()).ToList();
 
       if (welds2?.Count > 0)
       {

@@ -9,5 +9,11 @@ namespace CI.ApplicationSettings.PreDesign
 
     /// <summary>The operation's parameters, made when the connection has none yet.</summary>
     object FindOrCreateParameters();
+
+    /// <summary>The connection the operation belongs to.</summary>
+    SyneLin.Connections.Model.IConnectionModel GetConnectionData();
+
+    /// <summary>The design code the connection is designed to.</summary>
+    SyneLin.WsLibCssService.CodeType GetCodeType();
   }
 }

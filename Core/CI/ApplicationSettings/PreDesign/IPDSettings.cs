@@ -15,5 +15,8 @@ namespace CI.ApplicationSettings.PreDesign
     double GetMinSize_mm();
 
     PreferredRounding GetPreferedRounding();
+
+    /// <summary>The share of a member's yield resistance (area times yield strength) that its gusset's welds carry.</summary>
+    double GetGussetIws();
   }
 }

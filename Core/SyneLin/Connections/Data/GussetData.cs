@@ -6,6 +6,12 @@ namespace SyneLin.Connections.Data
   /// </summary>
   public class GussetData : PlateDataBase
   {
+    /// <summary>The operation that made the member the gusset is on.</summary>
+    public int MemberOperationId { get; set; }
+
+    /// <summary>The name of the plate the gusset is cut from.</summary>
+    public string CutPlateName { get; set; }
+
     public double CutTopLength { get; set; }
 
     public double CutBottom { get; set; }

@@ -87,6 +87,8 @@ namespace SyneLin.Connections.Model
 
     IEnumerable<IPlate> GetPlates();
 
+    PlateGroup GetParts() => new PlateGroup(Plates.Values);
+
     IEnumerable<IWeld> GetWelds();
 
     IEnumerable<IFastenerGrid> GetFastenerGrids();

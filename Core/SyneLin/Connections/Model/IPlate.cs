@@ -151,7 +151,7 @@ namespace SyneLin.Connections.Model
     /// <summary>Sets the plate's outline (and openings) from an editor's region, given in the plate's system.</summary>
     void ApplyEditorRegion(IScriptExecutionContext context, IConnectionModel model, IRegion3D region, object editorData, IList<int> connectedParts);
 
-    IMaterial GetMaterial() => Material;
+    new IMaterial GetMaterial() => Material;
 
     double GetThickness() => Thickness;
 

@@ -14,5 +14,7 @@ namespace SyneLin.Connections.Model
         double Thickness { get; }
 
         IMaterial Material { get; }
+
+        IMaterial GetMaterial() => Material;
     }
 }

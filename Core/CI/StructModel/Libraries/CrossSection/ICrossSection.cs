@@ -16,6 +16,8 @@ namespace CI.StructModel.Libraries.CrossSection
 
     ICssComponents Components { get; }
 
+    ICssCharacteristics GetCharacteristics() => CssCharact;
+
     /// <summary>The section's components under the names the connection library reads them.</summary>
     ICssComponents Shape => Components;
 

@@ -8,6 +8,8 @@ namespace CI.StructModel.Libraries.CrossSection
   {
     double A { get; }
 
+    double GetArea() => A;
+
     double Ix { get; }
 
     double Iy { get; }

@@ -15,6 +15,8 @@ namespace CI.StructModel.Libraries.Material
 
     double Poisson { get; set; }
 
+    double GetYieldStrength() => fy;
+
     /// <summary>The yield strength for a plate of the thickness; the grades here give one value for every thickness.</summary>
     double GetFy(double thickness) => fy;
 

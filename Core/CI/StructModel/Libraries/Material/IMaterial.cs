@@ -11,5 +11,7 @@ namespace CI.StructModel.Libraries.Material
     SyneLin.WsLibCssService.MaterialType MaterialType => this is IMatSteel ? SyneLin.WsLibCssService.MaterialType.Steel
       : this is IMatConcrete ? SyneLin.WsLibCssService.MaterialType.eCONCRETE
       : this is IWeldingMaterial ? SyneLin.WsLibCssService.MaterialType.eWELD : SyneLin.WsLibCssService.MaterialType.GENERAL;
+
+    string GetName() => Name;
   }
 }
