@@ -157,6 +157,7 @@ namespace ConModeler.DataProviderService
     internal sealed class DiskEditor
     {
         protected internal static readonly DiskEditor currentReason;
+        internal static int CloneLine(System.Func<int> source) => source();
     }
     internal sealed class DiskSettings
     {
@@ -327,6 +328,7 @@ namespace ConModeler.DataProviderService
     internal sealed class PaneSettings
     {
         internal static readonly PaneSettings currentReason;
+        internal static int CloneLine() => SyneLin.WsBase.SFLibProxy.DoPhdl_StoCS();
     }
     internal sealed class PartitionFactory
     {
@@ -335,6 +337,7 @@ namespace ConModeler.DataProviderService
     internal sealed class PartitionOptions
     {
         protected internal static readonly PartitionOptions currentReason;
+        internal static string CloneLine(System.Func<string> source) => source();
     }
     internal sealed class PathResolver
     {

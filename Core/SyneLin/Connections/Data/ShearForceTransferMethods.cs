@@ -7,6 +7,12 @@ namespace SyneLin.Connections.Data
     {
         Friction,
         Anchors,
-        ShearLug
+        ShearLug,
+        Auto,
+        BasePlateContactAndConcreteBlock,
+        WeldsTransmitShearForces,
+        With_Weld,
+        ShearIronMoment,
+        ShearIron = ShearLug
     }
 }

@@ -42,6 +42,10 @@ namespace SyneLin.Connections.Model
 
     public bool IsHollowSection() => HollowSection;
 
+    public IDictionary<int, IWeld> InternalWelds { get; } = new Dictionary<int, IWeld>();
+
+    public bool IsUncoiled { get; set; }
+
     public bool IsRod() => Rod;
 
     public string Label { get; set; }
@@ -99,6 +103,8 @@ namespace SyneLin.Connections.Model
     public ISegment3D Segment => new LineSegment3D(new CI.Geometry3D.Point3D(LCS.Origin), LCS.TransformToGCS(new CI.Geometry3D.Point3D(Length, 0, 0)));
 
     public IList<ISegment3D> Segments => new List<ISegment3D> { Segment };
+
+    public IBeamSegmentStub Stub { get; set; }
 
     public BeamEnd BeamEnds { get; set; }
 
