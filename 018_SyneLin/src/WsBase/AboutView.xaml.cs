@@ -1,4 +1,4 @@
-using SyneLin.WsCommon;
+using PrideZa.Diagnostics.UserEvents;
 using PrideZa.Translation;
 using PrideZa.Diagnostics;
 using PrideZa.License.Seat;

@@ -102,5 +102,26 @@ namespace PrideZa.Translation
     {
       get { return "General concrete"; }
     }
+
+    /// <summary>
+    /// The edition line of the About view in a beta environment.
+    /// </summary>
+    public static string Beta
+    {
+      get { return "Beta version"; }
+    }
+
+    /// <summary>
+    /// Message when a link of the About view cannot be opened.
+    /// </summary>
+    public static string OpenHyperLinkError
+    {
+      get { return "The link could not be opened."; }
+    }
+
+    public static string CommonDictionary_Error
+    {
+      get { return "Error"; }
+    }
   }
 }

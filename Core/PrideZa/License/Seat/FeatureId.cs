@@ -2,7 +2,8 @@ namespace PrideZa.License.Seat
 {
     /// <summary>
     /// The licensed features a seat is reserved for: the modules, and the trial, education and
-    /// development modes.
+    /// development modes; and the connection modeller's two editions (CM_CSFCO, CM_CSFS), which a seat
+    /// holds as the server gives them and no setting asks for.
     /// </summary>
     public enum FeatureId
     {
@@ -14,6 +15,8 @@ namespace PrideZa.License.Seat
         SEn,
         Deve,
         Edu,
-        Trial
+        Trial,
+        CM_CSFCO,
+        CM_CSFS
     }
 }

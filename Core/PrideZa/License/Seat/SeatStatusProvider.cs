@@ -10,7 +10,7 @@ namespace PrideZa.License.Seat
 {
     /// <summary>
     /// The seat kept by the seat token keeper: the one stored and trusted, else one reserved now for
-    /// the features the licence configuration asks for.
+    /// the features the licence configuration asks for (the connection modeller's editions have no setting).
     /// </summary>
     internal class SeatStatusProvider : ISeatStatusProvider
     {
@@ -29,7 +29,7 @@ namespace PrideZa.License.Seat
             if (token == null)
             {
                 IConfigurationOptions options = configurationStorage.LoadConfigurationOptions();
-                FeatureId[] requested = Enum.GetValues<FeatureId>().Where(options.GetFeatureRequestedStatus).ToArray();
+                FeatureId[] requested = Enum.GetValues<FeatureId>().Where(id => id < FeatureId.CM_CSFCO && options.GetFeatureRequestedStatus(id)).ToArray();
                 token = await seatTokenKeeper.ReserveFeaturesAsync(requested, cancellationToken, signInMode);
             }
 

@@ -12,7 +12,7 @@ public static class ISeatStatusProviderExtension
     private static readonly IIdeaLogger Logger = IdeaLogManager.GetLogger<IdeaLogger>();
 
     public static ISeatStatus GetSeatStatus(this ISeatStatusProvider seatStatusProvider,
-        Auth.EmbeddedOperationMode signInMode)
+        Auth.EmbeddedOperationMode signInMode = Auth.EmbeddedOperationMode.StandaloneMode)
     {
             try
             {
