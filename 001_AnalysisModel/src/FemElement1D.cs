@@ -14,6 +14,11 @@ namespace AnalysisModel
     /// <summary>
     /// Eccentricities, length and angle start at zero, and short format is the default.
     /// </summary>
+    public FemElement1D()
+      : this(FemElement1DType.Beam)
+    {
+    }
+
     public FemElement1D(FemElement1DType type)     
     {
       Type = type;

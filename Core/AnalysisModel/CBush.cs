@@ -12,5 +12,8 @@ namespace AnalysisModel
       : base(FemElement1DType.Beam)
     {
     }
+
+    /// <summary>The spring's place between its two nodes (0 at the first, 1 at the second).</summary>
+    public double RelPosition { get; set; }
   }
 }

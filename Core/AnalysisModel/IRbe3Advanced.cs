@@ -1,14 +1,10 @@
 namespace AnalysisModel
 {
   /// <summary>
-  /// An interpolation element whose grid nodes each have their own components.
+  /// An interpolation element whose grid nodes each have their own components (an interpolation element of the model's Rbes3 too).
   /// </summary>
-  public interface IRbe3Advanced : IAnalysisElemBase
+  public interface IRbe3Advanced : IRbe3
   {
-    int GridNode { get; set; }
-
-    string ComponentNumbers { get; set; }
-
     void AddGridNode(int node, double weight, string componentNumbers);
   }
 }

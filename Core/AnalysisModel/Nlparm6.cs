@@ -19,5 +19,8 @@ namespace AnalysisModel
     public int Mdiv { get; set; } = 3;
 
     public bool Ucrit { get; set; }
+
+    /// <summary>The card's EXCONALL switch, which the joint's capacity analyses set.</summary>
+    public bool ExconAll { get; set; }
   }
 }

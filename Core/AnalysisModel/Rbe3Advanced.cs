@@ -7,19 +7,20 @@ namespace AnalysisModel
   /// An interpolation element whose grid nodes each have their own weight and components.
   /// </summary>
   [Serializable]
-  public class Rbe3Advanced : AnalysisElemBase, IRbe3Advanced
+  public class Rbe3Advanced : Rbe3, IRbe3Advanced
   {
-    public int ID { get; set; }
+    public Rbe3Advanced()
+    {
+      ComponentNumbers = "123456";
+    }
 
-    public int GridNode { get; set; }
-
-    public string ComponentNumbers { get; set; } = "123456";
-
-    public IList<(int Node, double Weight, string ComponentNumbers)> GridNodes { get; } = new List<(int, double, string)>();
+    /// <summary>The components of each grid node.</summary>
+    public IDictionary<int, string> GridNodeComponents { get; } = new Dictionary<int, string>();
 
     public void AddGridNode(int node, double weight, string componentNumbers)
     {
-      GridNodes.Add((node, weight, componentNumbers));
+      AddWeight(node, weight);
+      GridNodeComponents[node] = componentNumbers;
     }
   }
 }

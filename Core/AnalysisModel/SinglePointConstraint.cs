@@ -17,6 +17,21 @@ namespace AnalysisModel
 
     public double[] Values { get; } = new double[6];
 
+    /// <summary>The constrained components (1-6) as one string of digits, as the card writes them ("123456" for all).</summary>
+    public string CreateSupString()
+    {
+      var components = new System.Text.StringBuilder();
+      for (int i = 0; i < Constrained.Length; i++)
+      {
+        if (Constrained[i])
+        {
+          components.Append(i + 1);
+        }
+      }
+
+      return components.ToString();
+    }
+
     public void FreeAll()
     {
       Array.Clear(Constrained, 0, Constrained.Length);

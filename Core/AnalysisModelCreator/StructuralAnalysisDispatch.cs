@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
 using AnalysisModel;
 using CI.Geometry3D;
 using CI.StructModel;
@@ -10,6 +11,8 @@ using CI.StructModel.Libraries.CrossSection;
 using CI.StructModel.Libraries.Material;
 using CI.StructModel.Loading;
 using CI.StructModel.Structure;
+using SyneLin.Connections.Model;
+using WelmeVan;
 
 namespace AnalysisModelCreator
 {
@@ -272,6 +275,247 @@ namespace AnalysisModelCreator
         sizes.Add(segment.Key, Enumerable.Repeat(size, Math.Max(0, segment.Value.Count - 1)).ToList());
       }
       return sizes;
+    }
+
+    /// <summary>The nodes in the region's system, each a node of its own id (as AnalysisFreeLoad reads them).</summary>
+    protected IList<IPoint3D> CreateTransformedNodesForRegion(IList<IPoint3D> nodes, IRegion3D region)
+    {
+      return CreateTransformedNodesForRegion(nodes, region.LCS);
+    }
+
+    /// <summary>The nodes in the system's local coordinates, each a node of its own id.</summary>
+    protected IList<IPoint3D> CreateTransformedNodesForRegion(IList<IPoint3D> nodes, IMatrix44 lcs)
+    {
+      var local = new List<IPoint3D>(nodes.Count);
+      foreach (IPoint3D node in nodes)
+      {
+        IPoint3D point = lcs.TransformToLCS(node);
+        local.Add(new Node { X = point.X, Y = point.Y, Z = point.Z, Id = node.Id });
+      }
+      return local;
+    }
+
+    /// <summary>Adds the region's system as a coordinate system of the model; returns its id.</summary>
+    protected int AddRegionLCS(IRegion3D region, IAnalysisModel analysisModel)
+    {
+      IMatrix44 lcs = region.LCS;
+      var cord = new Cord2R
+      {
+        ID = lastCord2RId++,
+        PointOrigin = lcs.Origin,
+        PointZ = lcs.TransformToGCS(new Point3D(0, 0, 1)),
+        PointZX = lcs.TransformToGCS(new Point3D(1, 0, 0))
+      };
+      analysisModel.Cord2Rs.Add(cord);
+      return cord.ID;
+    }
+
+    /// <summary>Gives each material that has none an isotropic analysis material with the next id, mapped in MapMaterials.</summary>
+    protected void AddMaterialsContainer(AnalysisModelK2 analysisModel, IEnumerable<IMaterial> materials)
+    {
+      foreach (IMaterial material in materials)
+      {
+        if (material == null || analysisModel.MapMaterials.ContainsKey(material))
+        {
+          continue;
+        }
+
+        var iso = new MaterialIso { ID = lastMaterialId++, Emodulus = material.E, Gmodulus = material.G, Nu = material.Poisson, Rho = material.UnitMass, A = material.ThermalExpansion };
+        analysisModel.MaterialsIso.Add(iso);
+        analysisModel.MapMaterials.Add(material, iso.ID);
+      }
+    }
+
+    /// <summary>
+    /// A weld's strengths: the lowest ultimate strength of the parts it joins, the steel of the strongest of them
+    /// (whose grade decides the strain limit) and the weld's own ultimate strength.
+    /// </summary>
+    protected void WeldsMaterial(IWeld weld, out double steelMatMinFu, out IMatSteel steelMaterial, out double weldMatFu)
+    {
+      steelMatMinFu = AnalysisModelCreatorConnection.AnalysisModelCreatorOperations.GetWeldedItemsMinFu(weld);
+      steelMaterial = weld.ConnectedParts.OfType<IPlate>().Select(p => p.Material).OfType<IMatSteel>().OrderByDescending(m => m.fy).FirstOrDefault();
+      weldMatFu = AnalysisModelCreatorConnection.AnalysisModelCreatorOperations.GetWeldMaterialFu(weld);
+    }
+
+    /// <summary>
+    /// Adds to each segment of a group the relative positions where another segment of the group starts or ends
+    /// on it, so that meshes meeting there share their nodes.
+    /// </summary>
+    protected void UpdateRelativePositions(IDictionary<ISegment3D, IList<double>> relativePositions, CancellationToken cancellationToken)
+    {
+      var ends = relativePositions.Keys.SelectMany(s => new[] { s.StartPoint, s.EndPoint }).ToList();
+      foreach (KeyValuePair<ISegment3D, IList<double>> segment in relativePositions)
+      {
+        cancellationToken.ThrowIfCancellationRequested();
+        foreach (IPoint3D end in ends)
+        {
+          double position = 0.0;
+          if (GeomOperation.IsPointOnSegment(segment.Key, end, ref position, 1e-6) && position > 1e-6 && position < 1.0 - 1e-6)
+          {
+            InsertPosition(segment.Value, position);
+          }
+        }
+      }
+    }
+
+    /// <summary>
+    /// The relative positions of each segment's mesh: its own and the added ones, each part between two of them
+    /// divided into equal pieces no longer than the part's element size.
+    /// </summary>
+    protected IDictionary<ISegment3D, IList<double>> AddInterMediatePoints(IDictionary<ISegment3D, IList<double>> relativePositions, IDictionary<ISegment3D, IList<double>> segmentSizes, IDictionary<ISegment3D, IList<AddPosition>> addedPositions, IDictionary<ISegment3D, IMatrix44> nonUniformSegments, IAnalysisModel analysisModel)
+    {
+      var result = new Dictionary<ISegment3D, IList<double>>();
+      foreach (KeyValuePair<ISegment3D, IList<double>> segment in relativePositions)
+      {
+        var positions = new List<double>(segment.Value);
+        if (addedPositions.TryGetValue(segment.Key, out IList<AddPosition> added))
+        {
+          foreach (AddPosition position in added)
+          {
+            InsertPosition(positions, position.RelativePosition);
+          }
+        }
+
+        double length = GeomOperation.GetLength(segment.Key);
+        segmentSizes.TryGetValue(segment.Key, out IList<double> sizes);
+        var divided = new List<double>();
+        for (int i = 0; i < positions.Count - 1; i++)
+        {
+          double size = sizes != null && sizes.Count > 0 ? sizes[Math.Min(i, sizes.Count - 1)] : double.PositiveInfinity;
+          double part = positions[i + 1] - positions[i];
+          int pieces = size > 0 && !double.IsInfinity(size) ? Math.Max(1, (int)Math.Ceiling((length * part / size) - 1e-9)) : 1;
+          for (int k = 0; k < pieces; k++)
+          {
+            divided.Add(positions[i] + (part * k / pieces));
+          }
+        }
+
+        if (positions.Count > 0)
+        {
+          divided.Add(positions[positions.Count - 1]);
+        }
+        result.Add(segment.Key, divided);
+      }
+      return result;
+    }
+
+    /// <summary>The points of each segment at its relative positions (from its end where reversed).</summary>
+    protected void CreatePointsFromRelativePositions(IDictionary<ISegment3D, IList<double>> relativePositions, IDictionary<ISegment3D, IList<IPoint3D>> points, IList<IPoint3D> existingNodes, bool reversed)
+    {
+      foreach (KeyValuePair<ISegment3D, IList<double>> segment in relativePositions)
+      {
+        var segmentPoints = new List<IPoint3D>();
+        foreach (double position in reversed ? segment.Value.Reverse() : segment.Value)
+        {
+          IPoint3D point = GeomOperation.GetPointOnSegment(segment.Key, reversed ? 1.0 - position : position);
+          IPoint3D node = existingNodes?.FirstOrDefault(n => GeomOperation.IsEqual(n, point, 1e-9));
+          segmentPoints.Add(node ?? new Point3D(point.X, point.Y, point.Z));
+        }
+        points[segment.Key] = segmentPoints;
+      }
+    }
+
+    /// <summary>Makes the segments' points nodes of the model (a node already at a point is shared): each point in the lists becomes its node.</summary>
+    protected void AddNodesToAnalysisModelLocal(IDictionary<ISegment3D, IList<IPoint3D>> segmentPoints, IList<IPoint3D> analysisNodes)
+    {
+      foreach (IList<IPoint3D> points in segmentPoints.Values)
+      {
+        for (int i = 0; i < points.Count; i++)
+        {
+          int id = AddNodeGenerated(points[i], analysisNodes);
+          points[i] = analysisNodes.Last(n => n.Id == id);
+        }
+      }
+    }
+
+    /// <summary>
+    /// Meshes each element of the member (a plate's region) into shell elements: its outline, openings and inner
+    /// lines through the nodes already made on their segments, finer about the holes' refinement points, and no
+    /// coarser than a tube's wall allows (16 elements about its width); the elements take the member's id as their
+    /// shell property's and are mapped to it.
+    /// </summary>
+    protected void MeshMember2D(IMember2D member, AnalysisModelK2 analysisModel, IDictionary<ISegment3D, IList<IPoint3D>> lineNodes, double elementSize, IDictionary<IRegion3D, IDictionary<RefinePoint, IList<IPoint3D>>> holeRefinements, IDictionary<int, double> tubeFlags = null)
+    {
+      if (tubeFlags != null && tubeFlags.TryGetValue(member.Id, out double tubeWidth) && tubeWidth > 0)
+      {
+        elementSize = Math.Min(elementSize, Math.PI * tubeWidth / 16.0);
+      }
+
+      foreach (IElement2D element in member.Elements2D)
+      {
+        IRegion3D region = element.GeometricRegion;
+        var lcs = new Matrix44(region.LCS);
+        var elements = new List<IFemElement2D>();
+        var mesher = new AnalysisModelMesher(elementSize, LocalLoop(region.Outline, lineNodes, lcs, true), elements, analysisModel.Nodes, lcs);
+        foreach (IPolyLine3D opening in region.Openings)
+        {
+          mesher.AddHole(LocalLoop(opening, lineNodes, lcs, true));
+        }
+
+        foreach (IPolyLine3D line in element.InnerLines ?? new List<IPolyLine3D>())
+        {
+          mesher.AddInnerLine(LocalLoop(line, lineNodes, lcs, false));
+        }
+
+        if (holeRefinements != null && holeRefinements.TryGetValue(region, out IDictionary<RefinePoint, IList<IPoint3D>> refinements))
+        {
+          foreach (RefinePoint refinement in refinements.Keys)
+          {
+            mesher.AddRefinementPoint(refinement);
+          }
+        }
+
+        mesher.GenerateMesh();
+        int id = analysisModel.FemElements2D.Count == 0 ? 1 : analysisModel.FemElements2D.Max(e => e.ID) + 1;
+        if (!analysisModel.MapStructuralElem2D.TryGetValue(member.Id, out IList<IFemElement2D> mapped))
+        {
+          mapped = new List<IFemElement2D>();
+          analysisModel.MapStructuralElem2D.Add(member.Id, mapped);
+        }
+
+        foreach (IFemElement2D femElement in elements)
+        {
+          femElement.ID = id++;
+          femElement.IdPshell = member.Id;
+          analysisModel.FemElements2D.Add(femElement);
+          mapped.Add(femElement);
+        }
+      }
+    }
+
+    /// <summary>The polyline's points in the system (its segments' mesh nodes where they have them), without the closing point of a loop.</summary>
+    private static IList<IPoint3D> LocalLoop(IPolyLine3D polyline, IDictionary<ISegment3D, IList<IPoint3D>> lineNodes, IMatrix44 lcs, bool closed)
+    {
+      var points = new List<IPoint3D>();
+      foreach (ISegment3D segment in polyline.Segments)
+      {
+        IList<IPoint3D> nodes = lineNodes != null && lineNodes.TryGetValue(segment, out IList<IPoint3D> n) && n.Count > 1 ? n : new List<IPoint3D> { segment.StartPoint, segment.EndPoint };
+        if (nodes.Count > 1 && GeomOperation.IsEqual(nodes[nodes.Count - 1], segment.StartPoint, 1e-9))
+        {
+          nodes = nodes.Reverse().ToList();
+        }
+        points.AddRange(nodes.Take(nodes.Count - 1));
+      }
+
+      if (!closed && polyline.Segments.Count > 0)
+      {
+        points.Add(polyline.Segments[polyline.Segments.Count - 1].EndPoint);
+      }
+      return points.Select(p => lcs.TransformToLCS(p)).ToList();
+    }
+
+    private static void InsertPosition(IList<double> positions, double position)
+    {
+      if (positions.Any(p => Math.Abs(p - position) < 1e-9))
+      {
+        return;
+      }
+      int index = 0;
+      while (index < positions.Count && positions[index] < position)
+      {
+        index++;
+      }
+      positions.Insert(index, position);
     }
 
     protected string ButtWeldWarning() => "A butt weld cannot be made between the edge and the surface of";

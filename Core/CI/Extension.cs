@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace CI
 {
@@ -22,6 +23,22 @@ namespace CI
     public static bool IsZero(this float value, float precision)
     {
       return Math.Abs(value) <= precision;
+    }
+
+    /// <summary>
+    /// True when the selector gives all items one value (or there is at most one item).
+    /// </summary>
+    public static bool AllEqual<T, TKey>(this IEnumerable<T> items, Func<T, TKey> selector)
+    {
+      return items.Select(selector).Distinct().Take(2).Count() <= 1;
+    }
+
+    /// <summary>
+    /// True when value is zero within 1e-10.
+    /// </summary>
+    public static bool IsEqual(this double value)
+    {
+      return value.IsZero();
     }
 
     /// <summary>

@@ -104,6 +104,9 @@ namespace WelmeVan
       }
     }
 
+    /// <summary>The nodes' shares of the loads in the direction, those of at least 0.001.</summary>
+    public IList<ForceInNode> GetAnalysedLoad(EAnalysedComponent component) => GetAnalysedLoad((int)component, 0.001);
+
     /// <summary>The nodes' shares of the loads in the direction, those of at least the tolerance.</summary>
     public IList<ForceInNode> GetAnalysedLoad(int direction, double tolerance)
     {

@@ -129,8 +129,8 @@ namespace AnalysisModelCreator
 
                 if (AnalysisModelCreatorOperations.GetRODparts(
                     itemWeld.Value,
-                    out connectedBeamProp,
-                    out edgePlateProp)
+                    ref connectedBeamProp,
+                    ref edgePlateProp)
                     && connectedBeamProp == connectedBeam)
                 {
                     // Keeps the longest adapted weld line linking this rod to an edge plate, with

@@ -610,7 +610,7 @@ namespace AnalysisModelCreator
         /// </summary>
         public void AddSpc(IAnalysisModel analysisModel)
         {
-            this.ConnectSpcFullFix(this.supportedPointsFullFix, analysisModel, 1);
+            ConnectSpcFullFix(this.supportedPointsFullFix, analysisModel, 1);
             this.ConnectSpcFreeX(this.supportedPointsFreeX, analysisModel);
             ConnectSpcFreeZ(this.supportedPointsFreeZ, analysisModel, 1);
             this.ConnectSpcFixRxRyRz(this.supportedPointsFixRxRyRz, analysisModel);

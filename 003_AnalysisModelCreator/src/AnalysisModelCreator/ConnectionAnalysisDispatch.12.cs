@@ -659,7 +659,7 @@ namespace AnalysisModelCreator
 							bool fixY = (support.Flags & BeamSegmentEndFlags.FixedZ) == BeamSegmentEndFlags.FixedZ;
 							bool fixZ = (support.Flags & BeamSegmentEndFlags.FixedX) == BeamSegmentEndFlags.FixedX;
 
-							Matrix44 lcs = beam.Value.LCS;
+							Matrix44 lcs = beam.Value.LCS as Matrix44;
 							// The support conditions are expressed in the beam's local coordinate
 							// system.
 							endRef.McID = AddNodeCoordSystem(analysisModel, beam.Value.LCS);

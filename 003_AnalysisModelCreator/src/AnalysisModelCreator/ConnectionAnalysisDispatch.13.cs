@@ -204,7 +204,7 @@ namespace AnalysisModelCreator
 				supportPoints.Add(supportMaster);
 
 				// add spc
-				this.ConnectSpcFullFix(supportPoints, analysisModel, 1);
+				ConnectSpcFullFix(supportPoints, analysisModel, 1);
 
 
 				// add support with springs

@@ -92,7 +92,7 @@ namespace AnalysisModelCreator
             IList<IPoint3D> upperLineUid = null;
             IList<IPoint3D> lowerLineUid = null;
             int lasFemElem2Did = GetLasFemElem2DId(analysisModel);
-            IWeldGeometry geometry = (wld.WeldType.HasFlag(WeldTypeCode.IntermittentWeld)) ? (wld as IIntermittentWeld).GetIntermittentSegments() : wld.Geometry;
+            WeldGeometry geometry = (wld.WeldType.HasFlag(WeldTypeCode.IntermittentWeld)) ? (wld as IIntermittentWeld).GetIntermittentSegments() as WeldGeometry : wld.Geometry;
             int count = geometry.Line1.Count;
             // The per-segment lists are created on the first call only, one per segment, and are
             // indexed by segment below.

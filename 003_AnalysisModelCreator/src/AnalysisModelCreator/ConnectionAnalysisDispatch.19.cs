@@ -127,7 +127,7 @@ namespace AnalysisModelCreator
 		/// footprint; unlinked nodes on uncoiled plates are queued for arc links.
 		/// </summary>
 		private void AddRbe3Links(IList<AnalysisModel.Node> nds, IPlate plateArea, Matrix44 lcsEdge, double plateEdgeThicknessOri, bool oneSide, IAnalysisModel analysisModel, RodWeldEdge rodWeldEdge,
-			IPlate buttWeldPlateEdge, bool pjpButt, double wldSize)
+			IPlate buttWeldPlateEdge = null, bool pjpButt = false, double wldSize = 0.0)
 		{
 			bool isHollowSection = PartHollowSection(plateArea, connectionModel);
 			double unitImpuls = 1;

@@ -74,7 +74,7 @@ namespace AnalysisModelCreator
 		private void PrepareFastenerPointsCoordinatesInPlatesMiddlePlanes(IConnector connector, IPlate plate0, IPlate plate1, IFastenerGrid grid, out IPoint3D pnd0, out IPoint3D pnd1)
 		{
 			// estimate position in fastener system
-			Point connPoint = connector.PositionInGrid;
+			Point connPoint = connector.PositionInGrid.InGridPlane();
 			IPoint3D lpnd = new Point3D(connPoint.X, connPoint.Y, 0);
 			// The grid position has local Z = 0 and is mapped to global coordinates through the
 			// grid contact LCS.

@@ -79,7 +79,7 @@ namespace AnalysisModelCreator
 						IList<IPoint3D> points = new List<IPoint3D>();
 						foreach (IConnector connector in connectors)
 						{
-							System.Windows.Point connectorPos = connector.PositionInGrid;
+							System.Windows.Point connectorPos = connector.PositionInGrid.InGridPlane();
 
 							var point = new Point3D(connectorPos.X, connectorPos.Y, 0);
 
@@ -110,7 +110,7 @@ namespace AnalysisModelCreator
 
 							foreach (IConnector connector in connectors)
 							{
-								System.Windows.Point connectorPos = connector.PositionInGrid;
+								System.Windows.Point connectorPos = connector.PositionInGrid.InGridPlane();
 
 								var point = new Point3D(connectorPos.X, connectorPos.Y, 0);
 

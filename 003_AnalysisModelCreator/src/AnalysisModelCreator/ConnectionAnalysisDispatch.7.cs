@@ -9,6 +9,7 @@ using CI.StructModel.Libraries.CrossSection;
 using CI.StructModel.Structure;
 using SyneLin.Connections.Commands;
 using SyneLin.Connections.Model;
+using SyneLin.Connections.Data;
 
 namespace AnalysisModelCreator
 {

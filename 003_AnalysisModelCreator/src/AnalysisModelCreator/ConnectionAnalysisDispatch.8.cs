@@ -77,16 +77,16 @@ namespace AnalysisModelCreator
                         else if (part is SyneLin.Connections.Model.IConnectedBeam beam)
                         {
                             double flangeThickness = AnalysisModelCreatorOperations.GetFlangeThickness(beam);
-                            foreach (var plate in beam.Plates)
+                            foreach (var beamPlate in beam.Plates)
                             {
-                                IMaterial materialCloned = AnalysisModelCreatorOperations.CloneMaterial(plate.Value.Material as CI.StructModel.Libraries.Material.IMatSteel);
+                                IMaterial materialCloned = AnalysisModelCreatorOperations.CloneMaterial(beamPlate.Value.Material as CI.StructModel.Libraries.Material.IMatSteel);
 
                                 materialCloned.Id = maxMatId++;
-                                listCapacityMat.Add(plate.Value.UniqueId, new Tuple<IMaterial, SyneLin.Connections.Model.DissipativeZoneSetting>(materialCloned, setting));
-                                AddMaterialThickness(materialCloned, plate.Value.Thickness, false);
+                                listCapacityMat.Add(beamPlate.Value.UniqueId, new Tuple<IMaterial, SyneLin.Connections.Model.DissipativeZoneSetting>(materialCloned, setting));
+                                AddMaterialThickness(materialCloned, beamPlate.Value.Thickness, false);
                                 // A beam plate is also registered at the flange thickness, so both
                                 // thickness entries exist for the clone.
-                                if (flangeThickness != plate.Value.Thickness)
+                                if (flangeThickness != beamPlate.Value.Thickness)
                                 {
                                     AddMaterialThickness(materialCloned, flangeThickness, false);
                                 }

@@ -196,7 +196,7 @@ namespace AnalysisModelCreator
                     foreach (IConnector anchor1 in fasteners)
                     {
                         // create intersection points for both plates
-                        Point p = anchor1.PositionInGrid;
+                        Point p = anchor1.PositionInGrid.InGridPlane();
                         Point3D pcs = new Point3D(p.X, p.Y, 0);
                         IPoint3D pgcs = grid.LCS.TransformToGCS(pcs);
                         IPoint3D pGcs1 = new Point3D(pgcs.X, pgcs.Y, pgcs.Z);
@@ -360,7 +360,7 @@ namespace AnalysisModelCreator
 
                     foreach (IConnector anchor in fasteners)
                     {
-                        Point p = anchor.PositionInGrid;
+                        Point p = anchor.PositionInGrid.InGridPlane();
                         Point3D pcs = new Point3D(p.X, p.Y, 0);
                         IPoint3D pgcs = grid.LCS.TransformToGCS(pcs);
                         IPoint3D pGcs = new Point3D(pgcs.X, pgcs.Y, pgcs.Z);
@@ -515,7 +515,7 @@ namespace AnalysisModelCreator
                     foreach (IConnector anchor in fasteners)
                     {
                         // create intersection points for both plates
-                        Point p = anchor.PositionInGrid;
+                        Point p = anchor.PositionInGrid.InGridPlane();
                         Point3D pcs = new Point3D(p.X, p.Y, 0);
                         IPoint3D pgcs = grid.LCS.TransformToGCS(pcs);
                         IPoint3D pGcs = new Point3D(pgcs.X, pgcs.Y, pgcs.Z);

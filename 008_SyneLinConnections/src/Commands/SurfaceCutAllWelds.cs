@@ -611,7 +611,7 @@ namespace SyneLin.Connections.Commands
             IPoint3D checkCenterPload = MathTools.MiddlePoint3d(ref origPosProj1, ref origPosProj2).ToIPoint3D();
             checkCenterPload = modifiedBeam.CoordSystem.FromWorld(checkCenterPload);
 
-            checkCenterPload.Add(projDirection);
+            checkCenterPload = checkCenterPload.Add(projDirection);
 
             var pointLocation = boundingBox.PointLocation(checkCenterPload);
 

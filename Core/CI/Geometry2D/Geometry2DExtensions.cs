@@ -228,6 +228,8 @@ namespace CI.Geometry2D
 
     public static IPolyLine3D ConvertToPolyLine3D(this IPolyLine2D polyline, IMatrix44 lcs) => polyline.ToPolyLine3D(lcs);
 
+    public static IPolyLine3D ConvertTo3D(this IPolyLine2D polyline, IMatrix44 lcs) => polyline.ToPolyLine3D(lcs);
+
     /// <summary>The 3D polyline taken into the x-y plane of the system (its z dropped).</summary>
     public static IPolyLine2D ConvertToPolyLine2D(this IPolyLine3D polyline, IMatrix44 lcs)
     {

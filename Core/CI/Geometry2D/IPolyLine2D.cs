@@ -15,6 +15,21 @@ namespace CI.Geometry2D
     /// <summary>The number of segments.</summary>
     int Count => Segments.Count;
 
+    /// <summary>The polyline's length (its arcs by eight chords each).</summary>
+    double Length
+    {
+      get
+      {
+        var points = PolyLine2D.GetPoints(this);
+        double length = 0.0;
+        for (int i = 1; i < points.Count; i++)
+        {
+          length += System.Math.Sqrt(System.Math.Pow(points[i].Y - points[i - 1].Y, 2) + System.Math.Pow(points[i].Z - points[i - 1].Z, 2));
+        }
+        return length;
+      }
+    }
+
     /// <summary>The rectangle around the polyline's points.</summary>
     Rect Bounds
     {

@@ -14,6 +14,9 @@ namespace CI.Geometry3D
 
     double GetLength();
 
+    /// <summary>The number of segments.</summary>
+    int Count => Segments.Count;
+
     /// <summary>The segment at the index.</summary>
     ISegment3D this[int index] => Segments[index];
 

@@ -70,6 +70,9 @@ namespace CI.Geometry3D
             AxisZ = Rotated(AxisZ, k, angle);
         }
 
+        /// <summary>The point, given in the system's local coordinates, in global coordinates.</summary>
+        public Point3D TransformToGCS(Point3D point) => new Point3D(TransformToGCS((IPoint3D)point));
+
         public IPoint3D TransformToGCS(IPoint3D point)
         {
             Vector3D v = TransformToGCS(new Vector3D(point.X, point.Y, point.Z));

@@ -50,13 +50,20 @@ namespace CI.Geometry3D
     /// <summary>The vector from the point to the other.</summary>
     public static Vector3D VectorTo(this IPoint3D point, IPoint3D other) => new Vector3D(other.X - point.X, other.Y - point.Y, other.Z - point.Z);
 
-    /// <summary>Moves the point by the vector.</summary>
-    public static void Add(this IPoint3D point, Vector3D vector)
+    /// <summary>The point moved by the vector (the point itself stays).</summary>
+    public static IPoint3D Add(this IPoint3D point, Vector3D vector)
     {
-      point.X += vector.DirectionX;
-      point.Y += vector.DirectionY;
-      point.Z += vector.DirectionZ;
+      return new Point3D(point.X + vector.DirectionX, point.Y + vector.DirectionY, point.Z + vector.DirectionZ);
     }
+
+    /// <summary>The vector from the other point to the point.</summary>
+    public static Vector3D Subtract(this IPoint3D point, IPoint3D other) => new Vector3D(point.X - other.X, point.Y - other.Y, point.Z - other.Z);
+
+    /// <summary>The Media3D point in the system's local coordinates.</summary>
+    public static WM.Point3D TransformToLCS(this IMatrix44 lcs, WM.Point3D point) => lcs.TransformToLCS(point.ToPoint3D()).ToPoint3D();
+
+    /// <summary>The Media3D point, given in the system's local coordinates, in global coordinates.</summary>
+    public static WM.Point3D TransformToGCS(this IMatrix44 lcs, WM.Point3D point) => lcs.TransformToGCS(point.ToPoint3D()).ToPoint3D();
 
     public static bool IsEqual(this IPoint3D point, IPoint3D other, double tolerance) => GeomOperation.GetLength(point, other) <= tolerance;
 

@@ -25,8 +25,12 @@ namespace CI.Geometry3D
     /// <summary>The directions of the region's axes (its plane is the x-y plane).</summary>
     public CoordSystemByVector CoordinateSystem { get; set; }
 
-    /// <summary>The region's system: at the start of its outline, with z normal to its plane.</summary>
-    public IMatrix44 LCS => LocalCoordinateSystem;
+    /// <summary>The region's system: at the start of its outline, with z normal to its plane (set: the directions of its axes).</summary>
+    public IMatrix44 LCS
+    {
+      get => LocalCoordinateSystem;
+      set => CoordinateSystem = value as CoordSystemByVector ?? new CoordSystemByVector(value.AxisX, value.AxisY, value.AxisZ);
+    }
 
     /// <summary>The region's system: at the start of its outline, x along its first segment, z normal to its plane.</summary>
     public IMatrix44 LocalCoordinateSystem

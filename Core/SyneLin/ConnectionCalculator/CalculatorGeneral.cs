@@ -1,3 +1,5 @@
+using System;
+
 namespace SyneLin.ConnectionCalculator
 {
     /// <summary>
@@ -36,6 +38,29 @@ namespace SyneLin.ConnectionCalculator
         {
             double resistance = k2 * fub * tensionArea / gammaM2;
             return double.IsNaN(factor) ? resistance : resistance * factor;
+        }
+
+        /// <summary>
+        /// The buckling reduction factor chi of an anchor in compression over its free length Lb (EN 1993-1-1, 6.3.1.2,
+        /// curve c): a circular rod of the tension area's diameter, pinned at both ends; 1 with no free length.
+        /// </summary>
+        public static double CalculateBucklingCoeff(BoltData boltData)
+        {
+            if (boltData.Lb <= 0 || boltData.TensionArea <= 0 || boltData.Fyb <= 0)
+            {
+                return 1.0;
+            }
+
+            double diameter = Math.Sqrt(4.0 * boltData.TensionArea / Math.PI);
+            double slenderness = boltData.Lb / (diameter / 4.0) / (Math.PI * Math.Sqrt(2.1e11 / boltData.Fyb));
+            double phi = 0.5 * (1.0 + (0.49 * (slenderness - 0.2)) + (slenderness * slenderness));
+            return Math.Min(1.0, 1.0 / (phi + Math.Sqrt((phi * phi) - (slenderness * slenderness))));
+        }
+
+        /// <summary>The compression resistance chi A f_y / gamma of an anchor.</summary>
+        public static double CompressionResistance(double fy, double area, double bucklingCoeff, double gamma)
+        {
+            return bucklingCoeff * area * fy / gamma;
         }
     }
 }

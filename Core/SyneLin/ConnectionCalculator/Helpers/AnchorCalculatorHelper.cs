@@ -13,6 +13,8 @@ namespace SyneLin.ConnectionCalculator.Helpers
 
         public static bool IsReinforcementAnchor(AnchorType anchorType) => anchorType == AnchorType.BentReinforcement;
 
+        public static bool IsHeadedStudOrReinforcementAnchor(AnchorType anchorType) => IsHeadedStudAnchor(anchorType) || IsReinforcementAnchor(anchorType);
+
         public static bool IsGeneralAnchor(AnchorType anchorType) => anchorType == AnchorType.Anchor1 || anchorType == AnchorType.Anchor2;
 
         public static bool IsCircularWasherPlateAnchor(AnchorType anchorType) => anchorType == AnchorType.WasherPlateCircular;

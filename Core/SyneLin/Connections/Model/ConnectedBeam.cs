@@ -198,5 +198,12 @@ namespace SyneLin.Connections.Model
       }
       return result;
     }
+
+    /// <summary>How the member's ends are held in the analysis: its position in the joint and its supported edges' conditions.</summary>
+    public BeamProperties GetBeamProperties() => new BeamProperties
+    {
+      SupportCode = Position,
+      SegmentEndBehavior = SupportedEdges.Aggregate(BeamSegmentEndFlags.None, (flags, edge) => flags | edge.Flags)
+    };
   }
 }

@@ -27,6 +27,9 @@ namespace SyneLin.Connections.Model
       }
     }
 
+    /// <summary>The plate's kind and name, as a message names it.</summary>
+    public static string GetPartTypeNameWithSequence(IPlate plate) => $"{plate.PartType} {plate.Name}";
+
     public static void CheckBeamSection(IEnumerable<IConnectedBeam> beams) => CheckBeams(beams);
 
     /// <summary>True for a member of circular hollow section.</summary>

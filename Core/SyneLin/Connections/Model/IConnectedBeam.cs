@@ -175,6 +175,9 @@ namespace SyneLin.Connections.Model
     /// <summary>The member runs on through the connection.</summary>
     bool IsContinuous() => (Position & ConnectedBeamPosition.Continuous) != 0;
 
+    /// <summary>The plastic axial resistance of the member's section (area times its steel's yield strength).</summary>
+    double Npl() => (CrossSection?.CssCharact?.A ?? 0.0) * ((Material as IMatSteel)?.fy ?? 0.0);
+
     bool IsTimberSection() => Material is CI.StructModel.Libraries.Material.IMatTimber;
 
     /// <summary>A hollow section of one closed wall (round or rectangular tube).</summary>

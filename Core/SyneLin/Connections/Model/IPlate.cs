@@ -27,7 +27,7 @@ namespace SyneLin.Connections.Model
 
     new IMaterial Material { get; set; }
 
-    object Assembly { get; }
+    IConnectionPart Assembly { get; }
 
     ConnectionPartType PartType { get; set; }
 

@@ -27,7 +27,7 @@ namespace SyneLin.Connections.Model
 
     public IMaterial Material { get; set; }
 
-    public object Assembly => Owner;
+    public IConnectionPart Assembly => Owner;
 
     public ConnectionPartType PartType { get; set; }
 

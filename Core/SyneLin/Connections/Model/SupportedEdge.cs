@@ -22,7 +22,7 @@ namespace SyneLin.Connections.Model
     public IPlate Plate { get; set; }
 
     /// <summary>Which of the member's ends the edge lies at (0 its start, 1 its end).</summary>
-    public int Position { get; set; }
+    public double Position { get; set; }
 
     /// <summary>The directions the edge is held in.</summary>
     public BeamSegmentEndFlags Flags { get; set; }
