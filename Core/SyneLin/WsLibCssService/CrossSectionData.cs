@@ -34,6 +34,28 @@ namespace SyneLin.WsLibCssService
             }
         }
 
+        /// <summary>
+        /// The section's library item: its type and values, and its short name.
+        /// </summary>
+        [DataMember]
+        public SyneLin.WsLib.WsLibData Data { get; set; }
+
+        /// <summary>
+        /// The section's full name; its name where none is kept.
+        /// </summary>
+        [DataMember]
+        public string FullName { get; set; }
+
+        public string ReadFullName()
+        {
+            return FullName ?? Name;
+        }
+
+        public string ReadLibDataShortName()
+        {
+            return Data?.LibData?.ShortName;
+        }
+
         public CrossSectionData Clone()
         {
             return (CrossSectionData)MemberwiseClone();
