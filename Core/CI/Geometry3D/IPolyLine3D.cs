@@ -25,8 +25,5 @@ namespace CI.Geometry3D
     void InsertSegment(int index, ISegment3D segment) => Segments.Insert(index, segment);
 
     ISegment3D GetSegment(int index) => Segments[index];
-
-    /// <summary>The number of segments.</summary>
-    int Count => Segments.Count;
   }
 }
