@@ -40,6 +40,8 @@ namespace ZalveVan.Tests.Part025
 
             public IConnectionEditorContext ActualContext => this;
 
+            public SyneLin.Connections.IConnectionOperations ConnectionOperations => null;
+
             public IConnectionModel ConnectionModel => null;
 
             public CI.ApplicationSettings.PreDesign.PreferredRounding Rounding => default;

@@ -1,8 +1,9 @@
 namespace ConModeler.ConnectionPlugIn
 {
     /// <summary>
-    /// How a connection's pictures are drawn: the load case whose results they show, and whether
-    /// the bolts' forces and the analysis mesh are drawn.
+    /// How a connection's pictures are drawn: the load case whose results they show, whether the
+    /// bolts' forces and the analysis mesh are drawn, which presentation of the results is shown and
+    /// whether the model is shown deformed.
     /// </summary>
     public class ConnectionDrawingSetup
     {
@@ -11,5 +12,9 @@ namespace ConModeler.ConnectionPlugIn
         public bool BoltForces { get; set; }
 
         public bool DrawMesh { get; set; }
+
+        public eSelectedPresentation SelectedPresentation { get; set; }
+
+        public bool AnalysisModelDeformed { get; set; }
     }
 }

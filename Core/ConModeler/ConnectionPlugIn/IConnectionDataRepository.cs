@@ -1,3 +1,5 @@
+using SyneLin.Connections;
+
 namespace ConModeler.ConnectionPlugIn
 {
     /// <summary>
@@ -6,5 +8,8 @@ namespace ConModeler.ConnectionPlugIn
     public interface IConnectionDataRepository
     {
         ConnectionDataContract DataWs { get; }
+
+        /// <summary>The connection model's operations: the model they built and act on.</summary>
+        IConnectionOperations ConnectionOperations { get; }
     }
 }

@@ -2,7 +2,8 @@ namespace SyneLin.Connections.Model
 {
   /// <summary>
   /// What a connected member is, as flags: a structural member, a stub, a solid block, a member joined by a
-  /// hinge, a cable or a diagonal, rigid links, a bolt assembly, a shear iron, one not defined yet, or none.
+  /// hinge, a cable or a diagonal, rigid links, a bolt assembly, a shear iron, one not defined yet, none,
+  /// the member that owns the connection, or a joint member.
   /// </summary>
   [System.Flags]
   public enum BeamType
@@ -18,5 +19,7 @@ namespace SyneLin.Connections.Model
     ShearIron = 128,
     ToBeDefined = 256,
     Null = 512,
+    OwnerBeam = 1024,
+    Joint = 2048,
   }
 }

@@ -76,6 +76,8 @@ namespace SyneLin.Connections.Model
 
     public IDictionary<int, IPlate> Plates { get; set; } = new Dictionary<int, IPlate>();
 
+    public IList<ISolidBlock> Solids { get; } = new List<ISolidBlock>();
+
     public IDictionary<int, IPlate> ConnectedPlates => Plates;
 
     public IMatrix44 LCS

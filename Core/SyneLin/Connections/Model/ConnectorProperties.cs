@@ -23,6 +23,9 @@ namespace SyneLin.Connections.Model
 
         public double BoreHole { get; set; }
 
+        /// <summary>The hole's size as a multiple of the standard round hole (1 for a standard one).</summary>
+        public double SizeFactor { get; set; } = 1.0;
+
         public double ConnectorTensileArea { get; set; }
 
         public double ConnectorGrossArea { get; set; }

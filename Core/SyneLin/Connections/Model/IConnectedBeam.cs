@@ -52,6 +52,9 @@ namespace SyneLin.Connections.Model
 
     IDictionary<int, IPlate> ConnectedPlates { get; }
 
+    /// <summary>The member's solid blocks.</summary>
+    IList<ISolidBlock> Solids { get; }
+
     IMatrix44 LCS { get; set; }
 
     IMatrix44 SectionMatrix { get; }

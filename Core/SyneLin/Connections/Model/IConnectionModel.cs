@@ -78,6 +78,13 @@ namespace SyneLin.Connections.Model
     /// <summary>Adds the plate to the connection, as a plate of the member when one is given, and gives it back.</summary>
     IPlate AddPlate(IConnectedBeam member, IPlate plate);
 
+    /// <summary>The fastener grids through the plate; null when none goes through it.</summary>
+    IList<IFastenerGrid> GetConnectorGridByPlate(IPlate plate)
+    {
+      var grids = FastenerGrids.Values.Where(grid => grid.Parts.Any(part => part.Plate == plate)).ToList();
+      return grids.Count > 0 ? grids : null;
+    }
+
     IPlate AddNewPlateSurface(IScriptExecutionContext context, IPlate plate);
 
     void DeleteWeld(IWeld weld);

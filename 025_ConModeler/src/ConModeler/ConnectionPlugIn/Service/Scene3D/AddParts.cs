@@ -7,7 +7,6 @@ using CI.Geometry3D;
 using SyneLin.Connections;
 using SyneLin.Connections.Model;
 using SyneLin.ConnectionPresenter;
-using SyneLin.ConnectionPresenter.Connection;
 using SyneLin.Presentation.Scene3D;
 
 namespace ConModeler.ConnectionPlugIn.Service.Scene3D

@@ -105,7 +105,7 @@ namespace ConModeler.ConnectionPlugIn.Service.Scene3D
 
 							// The concrete region takes the axes of the base plate.
 							CI.Geometry3D.IMatrix44 m = ag.BasePlate.LCS as CI.Geometry3D.Matrix44;
-							(el2d.GeometricRegion as CI.Geometry3D.Region3D).LCS = new CI.Geometry3D.CoordSystemByVector(m.AxisX, m.AxisY, m.AxisZ);
+							(el2d.GeometricRegion as CI.Geometry3D.Region3D).CoordinateSystem = new CI.Geometry3D.CoordSystemByVector(m.AxisX, m.AxisY, m.AxisZ);
 
 							target.AddDataElement(el2d);
 							cache.Add(el2d);
