@@ -52,6 +52,9 @@ namespace SyneLin.Connections.Model
 
     IDictionary<int, IPlate> ConnectedPlates { get; }
 
+    /// <summary>The member's solid blocks.</summary>
+    IList<ISolidBlock> Solids { get; }
+
     IMatrix44 LCS { get; set; }
 
     IMatrix44 SectionMatrix { get; }
@@ -177,6 +180,9 @@ namespace SyneLin.Connections.Model
 
     /// <summary>The member runs on through the connection.</summary>
     bool IsContinuous() => (Position & ConnectedBeamPosition.Continuous) != 0;
+
+    /// <summary>The plastic axial resistance of the member's section (area times its steel's yield strength).</summary>
+    double Npl() => (CrossSection?.CssCharact?.A ?? 0.0) * ((Material as IMatSteel)?.fy ?? 0.0);
 
     bool IsTimberSection() => Material is CI.StructModel.Libraries.Material.IMatTimber;
 
