@@ -41,6 +41,16 @@ namespace ZalveVan.Tests.Part026
         }
 
         [Fact]
+        public void FireDesign_ByAISC_DegradesPlatesByTableA421()
+        {
+            var settings = new FireSettings { MaterialDegradationSteelPlates = SteelMaterialDegradationType.MatDegAISC };
+            var fire = new FireDesignService(new AppSettings { Fire = settings }).GetFireDesignService(true);
+
+            Assert.Equal(0.66, fire.FirePlate.GetPlatekyTheta(538 + Kelvin), 6);
+            Assert.Equal((0.66 + 0.35) / 2, fire.FirePlate.GetPlatekyTheta(593.5 + Kelvin), 6);
+        }
+
+        [Fact]
         public void FireDesign_WithoutFireOrForAnAmericanWeld_LeavesStrengthsWhole()
         {
             var settings = new FireSettings { MaterialDegradationWelds = SteelMaterialDegradationType.MatDegAISC };

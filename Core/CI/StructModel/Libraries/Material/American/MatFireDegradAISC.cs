@@ -1,32 +1,99 @@
 using System;
+using System.Windows;
 using SyneLin.ConnectionCalculator.FireDesign;
 
 namespace CI.StructModel.Libraries.Material.American
 {
     /// <summary>
-    /// Steel and bolts at elevated temperature by AISC 360 Appendix 4. The appendix's tables are not
-    /// held by the program (no file of it gives them), so asking for them is refused with the reason.
+    /// Steel at elevated temperature by AISC 360 Appendix 4: the reduction factors of Table
+    /// (kE, kp, ky), interpolated linearly between the tabulated temperatures, and the stress-strain
+    /// relation of 4.2.3b (the elliptic branch from the proportional limit to the yield strain 0.02,
+    /// then Fy(T) up to the strain 0.15). Temperatures are given in kelvin. The bolts' factors of
+    /// Table are not held by the program (no file of it gives them), so asking for them is
+    /// refused with the reason.
     /// </summary>
     public static class MatFireDegradAISC
     {
+        private const double Kelvin = 273.15;
+
+        // AISC 360 Table: temperature (C), kE, kp, ky.
+        private static readonly double[] SteelT = { 20, 93, 204, 316, 399, 427, 538, 649, 760, 871, 982, 1093, 1204 };
+        private static readonly double[] SteelKE = { 1.0, 1.0, 0.9, 0.78, 0.7, 0.67, 0.49, 0.22, 0.11, 0.07, 0.05, 0.02, 0.0 };
+        private static readonly double[] SteelKp = { 1.0, 1.0, 0.8, 0.58, 0.42, 0.4, 0.29, 0.13, 0.06, 0.04, 0.03, 0.01, 0.0 };
+        private static readonly double[] SteelKy = { 1.0, 1.0, 1.0, 1.0, 1.0, 0.94, 0.66, 0.35, 0.16, 0.07, 0.04, 0.02, 0.0 };
+
+        private const double EpsY = 0.02;
+        private const double EpsU = 0.15;
+
         public static double GetBoltFireDegradAISC(double temperature)
         {
-            throw NotHeld();
+            throw new NotSupportedException("The bolt strengths of AISC 360 Table A-4.2.2 are not held by the program; choose the EN 1993-1-2 degradation for bolts in the fire design settings.");
         }
 
+        /// <summary>
+        /// fyTemp is kp (proportional limit), fyTheta ky (yield strength), factorSlope kE (modulus),
+        /// cTheta the yield strain 0.02.
+        /// </summary>
         public static void GetSteelThermalStressStrainReductionFactorsAISC(double temperature, out double fyTemp, out double fyTheta, out double factorSlope, out double cTheta)
         {
-            throw NotHeld();
+            double t = temperature - Kelvin;
+            fyTemp = Interpolate(SteelT, SteelKp, t);
+            fyTheta = Interpolate(SteelT, SteelKy, t);
+            factorSlope = Interpolate(SteelT, SteelKE, t);
+            cTheta = EpsY;
         }
 
+        /// <summary>
+        /// The stress-strain diagram at the temperature, with the yield strength Fy / safetyFactor.
+        /// </summary>
         public static ITemperatureCurve2D GetSteelMaterialFireDegradAISC(double temperature, IMatSteel matSteel, double safetyFactor)
         {
-            throw NotHeld();
+            GetSteelThermalStressStrainReductionFactorsAISC(temperature, out double kp, out double ky, out double kE, out double epsY);
+            double fy = matSteel.fy / (safetyFactor > 0 ? safetyFactor : 1.0);
+            double fyT = ky * fy;
+            double fpT = kp * fy;
+            double eT = kE * matSteel.E;
+            var curve = new TemperatureCurve2D { Temperature = temperature };
+            curve.Add(new Point(0, 0));
+            if (eT <= 0 || fyT <= 0)
+            {
+                curve.Add(new Point(EpsY, 0));
+                return curve;
+            }
+
+            double epsP = fpT / eT;
+            curve.Add(new Point(epsP, fpT));
+            double c = Math.Pow(fyT - fpT, 2) / ((epsY - epsP) * eT - 2 * (fyT - fpT));
+            double a = Math.Sqrt((epsY - epsP) * (epsY - epsP + c / eT));
+            double b = Math.Sqrt(c * (epsY - epsP) * eT + c * c);
+            const int steps = 8;
+            for (int i = 1; i < steps; i++)
+            {
+                double eps = epsP + (epsY - epsP) * i / steps;
+                curve.Add(new Point(eps, fpT - c + (b / a) * Math.Sqrt(Math.Max(0, a * a - Math.Pow(epsY - eps, 2)))));
+            }
+
+            curve.Add(new Point(epsY, fyT));
+            curve.Add(new Point(EpsU, fyT));
+            return curve;
         }
 
-        private static Exception NotHeld()
+        private static double Interpolate(double[] x, double[] y, double t)
         {
-            return new NotSupportedException("The material degradation tables of AISC 360 Appendix 4 are not held by the program; choose the EN 1993-1-2 degradation in the fire design settings.");
+            if (t <= x[0])
+            {
+                return y[0];
+            }
+
+            for (int i = 1; i < x.Length; i++)
+            {
+                if (t <= x[i])
+                {
+                    return y[i - 1] + (y[i] - y[i - 1]) * (t - x[i - 1]) / (x[i] - x[i - 1]);
+                }
+            }
+
+            return y[y.Length - 1];
         }
     }
 }
