@@ -487,14 +487,22 @@ namespace AnalysisModelCreator
     private static IList<IPoint3D> LocalLoop(IPolyLine3D polyline, IDictionary<ISegment3D, IList<IPoint3D>> lineNodes, IMatrix44 lcs, bool closed)
     {
       var points = new List<IPoint3D>();
-      foreach (ISegment3D segment in polyline.Segments)
+      IPoint3D current = null;
+      for (int i = 0; i < polyline.Segments.Count; i++)
       {
+        ISegment3D segment = polyline.Segments[i];
         IList<IPoint3D> nodes = lineNodes != null && lineNodes.TryGetValue(segment, out IList<IPoint3D> n) && n.Count > 1 ? n : new List<IPoint3D> { segment.StartPoint, segment.EndPoint };
-        if (nodes.Count > 1 && GeomOperation.IsEqual(nodes[nodes.Count - 1], segment.StartPoint, 1e-9))
+        // A segment may run against the loop (one edge of two plates): it is followed from the loop's point.
+        ISegment3D next = polyline.Segments.Count > 1 ? polyline.Segments[(i + 1) % polyline.Segments.Count] : null;
+        bool reverse = current == null
+          ? next != null && (GeomOperation.IsEqual(nodes[0], next.StartPoint, 1e-9) || GeomOperation.IsEqual(nodes[0], next.EndPoint, 1e-9))
+          : !GeomOperation.IsEqual(nodes[0], current, 1e-9) && GeomOperation.IsEqual(nodes[nodes.Count - 1], current, 1e-9);
+        if (reverse)
         {
           nodes = nodes.Reverse().ToList();
         }
         points.AddRange(nodes.Take(nodes.Count - 1));
+        current = nodes[nodes.Count - 1];
       }
 
       if (!closed && polyline.Segments.Count > 0)
