@@ -6,7 +6,7 @@ namespace SyneLin.Connections.Model
     /// How a base plate bears on the concrete: directly, on a mortar or grout layer of a thickness,
     /// on stand-off anchors, or over a gap.
     /// </summary>
-    public class BasePlateContact
+    public class BasePlateContact : IBasePlateContact
     {
         public BasePlateContactType Type { get; set; }
 

@@ -18,5 +18,8 @@ namespace SyneLin.Connections.Model
     ShearIron = 128,
     ToBeDefined = 256,
     Null = 512,
+    LocalStub = 1024,
+    Fictitious = 2048,
+    ConnectedBeam = Structural,
   }
 }

@@ -7,5 +7,6 @@ namespace SyneLin.Connections.Model
   {
     PlateClash,
     WeldClash,
+    TriangleHole,
   }
 }

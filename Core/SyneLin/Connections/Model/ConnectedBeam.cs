@@ -106,6 +106,8 @@ namespace SyneLin.Connections.Model
 
     public IBeamSegmentStub Stub { get; set; }
 
+    public IList<ISolidBlock> Solids { get; } = new List<ISolidBlock>();
+
     public BeamEnd BeamEnds { get; set; }
 
     public ConnectedBeamPosition Position { get; set; } = ConnectedBeamPosition.Ended;

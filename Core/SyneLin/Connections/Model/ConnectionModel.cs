@@ -68,7 +68,7 @@ namespace SyneLin.Connections.Model
 
     public int GeneratingIdeaConVersion { get; set; }
 
-    public List<IConcreteBlock> ConcreteBlocks { get; } = new List<IConcreteBlock>();
+    public IDictionary<int, IConcreteBlock> ConcreteBlocks { get; } = new Dictionary<int, IConcreteBlock>();
 
     public ConnectionModelServices Builder => services;
 
@@ -123,7 +123,7 @@ namespace SyneLin.Connections.Model
 
     public IEnumerable<IFastenerGrid> GetFastenerGrids(IPlate plate) => FastenerGrids.Values.Where(g => g.Parts.Any(p => p.Plate == plate));
 
-    public IEnumerable<IConcreteBlock> GetConcreteBlocks() => ConcreteBlocks;
+    public IEnumerable<IConcreteBlock> GetConcreteBlocks() => ConcreteBlocks.Values;
 
     public ICollection<IWeld> GetDetailableWelds() => Welds.Values.Where(w => w.WeldType != WeldTypeCode.NoWeld).ToList();
 

@@ -45,7 +45,7 @@ namespace SyneLin.Connections.Model
     public IWeld CreateWeld(IScriptExecutionContext context, IWeldable first, IWeldable second, IWeldDataParam param)
     {
       int id = NextId();
-      var weld = new ConnectionWeld
+      var weld = new Weld
       {
         Id = id,
         UniqueId = id,

@@ -40,6 +40,11 @@ namespace SyneLin.Connections.Model
 
         public double HeadDiameter { get; set; }
 
+        /// <summary>The head's size across its corners.</summary>
+        public double DiagonalHeadDiameter { get; set; }
+
+        public double HeadThickness { get; set; }
+
         public double NutThickness { get; set; }
 
         public double WasherDiameter { get; set; }

@@ -26,6 +26,8 @@ namespace SyneLin.Connections.Model
 
     double AnchorWasherPlateSize { get; }
 
+    double WasherPlateThickness { get; }
+
     double AnchorHookLength { get; }
 
     double ReinforcementMandrelDiameter { get; }

@@ -81,6 +81,9 @@ namespace SyneLin.Connections.Model
     /// <summary>The stub segment the beam ends in, if any.</summary>
     IBeamSegmentStub Stub { get; set; }
 
+    /// <summary>The solid blocks of the beam.</summary>
+    IList<ISolidBlock> Solids { get; }
+
     BeamEnd BeamEnds { get; set; }
 
     ConnectedBeamPosition Position { get; set; }

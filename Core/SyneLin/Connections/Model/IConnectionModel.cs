@@ -96,6 +96,10 @@ namespace SyneLin.Connections.Model
 
     IEnumerable<IConcreteBlock> GetConcreteBlocks();
 
+    IDictionary<int, IConcreteBlock> ConcreteBlocks { get; }
+
+    IEnumerable<IFastenerGrid> GetFastenerGridsOnPlate(IPlate plate) => GetFastenerGrids(plate);
+
     ICollection<IWeld> GetDetailableWelds();
 
     IEnumerable<IFastenerGrid> GetDetailableFasteners();

@@ -29,6 +29,9 @@ namespace SyneLin.Connections.Model
     /// <summary>The grid's connectors, as the analysis model names them.</summary>
     IList<IConnector> Fasteners => Connectors;
 
+    /// <summary>The connectors the grid was given (none for a grid that stands for a contact alone).</summary>
+    IList<IConnector> OriginalFasteners => Connectors;
+
     IList<IConnectorGridPart> IContact.ConnectedParts => Parts.Cast<IConnectorGridPart>().ToList();
 
     /// <summary>The length of a connector's shank inside the plates it joins: their thicknesses.</summary>

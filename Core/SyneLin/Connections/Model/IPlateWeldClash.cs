@@ -14,6 +14,11 @@ namespace SyneLin.Connections.Model
 
     IList<Clash> Clashes { get; }
 
+    ClashType ClashType => Type;
+
+    /// <summary>The first clash (null when there is none).</summary>
+    IClash Clash => Clashes.Count > 0 ? Clashes[0] : null;
+
     IEnumerable<IConnectionPart> ConnectionParts();
   }
 }

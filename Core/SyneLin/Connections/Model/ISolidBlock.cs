@@ -6,5 +6,10 @@ namespace SyneLin.Connections.Model
   public interface ISolidBlock
   {
     SolidTriangulation Triangulation { get; }
+
+    /// <summary>The part the solid belongs to.</summary>
+    object Assembly { get; }
+
+    SolidTriangulation Geometry => Triangulation;
   }
 }
