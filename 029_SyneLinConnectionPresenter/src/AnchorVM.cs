@@ -25,7 +25,7 @@ namespace SyneLin.ConnectionPresenter
 			IPlate plate = this.Grid.ConnectedParts[0].Plate;
 			//place it to its top surface (inner surface, that is connected to steel) 
 			double lcsZ = Connector.Length - plate.Thickness / 2 + InnerLengthOfShank;
-			Point pinPosition = Connector.PositionInGrid;
+			var pinPosition = Connector.PositionInGrid;
 			return Grid.LCS.TransformToGCS(new Point3D(pinPosition.X, pinPosition.Y, lcsZ));
 		}
 	}

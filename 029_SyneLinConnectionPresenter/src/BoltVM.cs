@@ -27,7 +27,7 @@ namespace SyneLin.ConnectionPresenter
 			IPlate plate = this.Grid.ConnectedParts[0].Plate;
 			//Let the sketch lie on the face which is closer to the centre of the connection
 			double lcsZ = -plate.Thickness * 0.5;
-			Point pinPosition = Connector.PositionInGrid;
+			var pinPosition = Connector.PositionInGrid;
 			return Grid.LCS.TransformToGCS(new Point3D(pinPosition.X, pinPosition.Y, lcsZ));
 		}
 	}

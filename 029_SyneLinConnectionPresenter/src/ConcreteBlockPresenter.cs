@@ -33,7 +33,7 @@ namespace SyneLin.ConnectionPresenter
                 // brackets at the surface origin.
                 for (int i = 1; i <= concreteBlock.GetSurfaceCount(); i++)
                 {
-                    Matrix44 mat = concreteBlock.GetSelectedSurfaceLCS(i);
+                    var mat = concreteBlock.GetSelectedSurfaceLCS(i);
                     list.Add(new ElementLabel()
                     {
                         Name = $"[{i}]",

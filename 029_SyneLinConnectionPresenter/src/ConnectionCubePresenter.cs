@@ -312,8 +312,8 @@ namespace SyneLin.ConnectionPresenter
 			try
 			{
 				// The bearing member is preferred; otherwise the first connected member is used.
-				IConnectedMember connectedMember = connectionPoint?.ConnectedMembers?.FirstOrDefault(cm => cm.BearingMember) ?? connectionPoint?.ConnectedMembers?.FirstOrDefault();
-				IDesignMember designMember = connectedMember?.DesignMember as IDesignMember;
+				IConnectedMember connectedMember = connectionPoint?.ConnectedMembers()?.FirstOrDefault(cm => cm.IsBearing) ?? connectionPoint?.ConnectedMembers()?.FirstOrDefault();
+				IDesignMember designMember = connectedMember?.GetDesignMember() as IDesignMember;
 				IMember1D member1D = designMember?.Members?.FirstOrDefault() as IMember1D;
 
 				// Uses the LCS at position 0 of the first 1D member; any failure falls back to the
@@ -335,13 +335,13 @@ namespace SyneLin.ConnectionPresenter
 		{
 			try
 			{
-				if (connectionPoint?.ConnectedMembers?.Any() == true)
+				if (connectionPoint?.ConnectedMembers()?.Any() == true)
 				{
 					// Members without a usable first cross-section report -1 so they never win the
 					// maximum.
-					double size = connectionPoint.ConnectedMembers.Max(cm =>
+					double size = connectionPoint.ConnectedMembers().Max(cm =>
 					{
-						if (cm.DesignMember is IDesignMember designMember && designMember.Members?.FirstOrDefault() is IMember1D member1D)
+						if (cm.GetDesignMember() is IDesignMember designMember && designMember.Members?.FirstOrDefault() is IMember1D member1D)
 							if (member1D.Elements1D?.Count > 0 && member1D.Elements1D[0].CrossSectionBegin is { } crossSection)
 							{
 								System.Windows.Rect bounds = crossSection.Bounds;

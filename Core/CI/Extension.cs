@@ -24,6 +24,9 @@ namespace CI
       return Math.Abs(value) <= precision;
     }
 
+    /// <summary>The item as the one element of an array.</summary>
+    public static T[] AsArray<T>(this T item) => new[] { item };
+
     /// <summary>
     /// True when the two values differ by no more than precision (1e-10 when not given).
     /// </summary>

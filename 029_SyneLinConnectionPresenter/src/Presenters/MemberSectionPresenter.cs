@@ -7,7 +7,6 @@ using CI.GraphicModel.Strategy;
 using CI.GraphicModel.Strategy.RegionStrategy;
 using CI.PresentationStrategy;
 using GALVENO.Presenter;
-using CI.Strategy.RegionStrategy;
 using SyneLin.ConnectionPresenter.Presenters;
 using SyneLin.ConnectionPresenter.Structure;
 using System;

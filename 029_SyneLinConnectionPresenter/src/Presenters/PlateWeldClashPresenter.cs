@@ -4,7 +4,6 @@ using CI.GraphicModel;
 using CI.GraphicModel.Strategy.RegionStrategy;
 using CI.PresentationStrategy;
 using GALVENO.Presenter;
-using SyneLin.Connections.ViewModel;
 using SyneLin.Connections.Model;
 using System;
 using System.Collections.Generic;

@@ -1,7 +1,6 @@
 using CI.Geometry3D;
 using CI.PresentationStrategy;
 using GALVENO.Presenter;
-using SyneLin.Connections.ViewModel;
 using System;
 using GALVENO.Presenter.Point;
 using CI.StructModel.Structure;

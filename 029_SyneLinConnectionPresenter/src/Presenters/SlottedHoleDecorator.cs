@@ -9,8 +9,6 @@ using CI.PresentationStrategy;
 using GALVENO.Presenter;
 using SyneLin.Connections.Model;
 using SyneLin.Connections.Commands;
-using SyneLin.Connections.Enums;
-using SyneLin.Connections.ViewModel;
 using SyneLin.ConnectionPresenter.Presenters;
 using System;
 using System.Collections.Generic;

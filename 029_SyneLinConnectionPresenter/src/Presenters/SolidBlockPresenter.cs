@@ -8,7 +8,6 @@ using System.Windows.Media.Media3D;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using SyneLin.Connections.ViewModel;
 using SyneLin.ConnectionPresenter.Presenters;
 using CI.PresentationStrategy;
 

@@ -3,7 +3,6 @@ using CI.Geometry3D;
 using CI.GraphicModel;
 using CI.PresentationStrategy;
 using GALVENO.Presenter;
-using CI.StructModel.Geometry;
 using System;
 using System.Collections.Generic;
 using System.Linq;

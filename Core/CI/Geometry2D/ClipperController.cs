@@ -80,6 +80,13 @@ namespace CI.Geometry2D
       return CreateRegions().ToList();
     }
 
+    /// <summary>The subjects less the clips, as regions.</summary>
+    public IEnumerable<IRegion2D> Difference()
+    {
+      AddClipType = false;
+      return CreateRegions().ToList();
+    }
+
     /// <summary>The intersection of the subjects with the clips, as polygons.</summary>
     public IEnumerable<IPolygon2D> IntersectionPolygons()
     {

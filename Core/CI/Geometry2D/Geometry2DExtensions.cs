@@ -296,5 +296,19 @@ namespace CI.Geometry2D
       double t = len2 > 0 ? Math.Max(0, Math.Min(1, Vector.Multiply(p - a, ab) / len2)) : 0;
       return (p - (a + t * ab)).Length;
     }
+
+    /// <summary>The polyline placed in the x-y plane of the system.</summary>
+    public static IPolyLine3D ConvertTo3D(this IPolyLine2D polyline, IMatrix44 lcs) => polyline.ToPolyLine3D(lcs);
+
+    /// <summary>The region taken into the x-y plane of the system: its outline and openings.</summary>
+    public static IRegion2D ConvertTo2D(this IRegion3D region, IMatrix44 lcs)
+    {
+      var result = new Region2D(GeometryTools.ConvertTo2D(region.Outline, lcs));
+      foreach (IPolyLine3D opening in region.Openings)
+      {
+        result.Openings.Add(GeometryTools.ConvertTo2D(opening, lcs));
+      }
+      return result;
+    }
   }
 }

@@ -7,5 +7,7 @@ namespace CI.Geometry2D
     {
         /// <summary>The region's outline; a shape given by its parameters has none of its own (see the region's contours).</summary>
         IPolyLine2D Outline => null;
+
+        System.Collections.Generic.IList<IPolyLine2D> Openings => new System.Collections.Generic.List<IPolyLine2D>();
     }
 }

@@ -7,7 +7,7 @@ namespace CI.Geometry2D
   /// A free region of the plane: its outline and openings (no file of the first commit holds this
   /// class).
   /// </summary>
-  public class Region2D : ParametricRegion2D
+  public class Region2D : ParametricRegion2D, IRegion2D
   {
     public Region2D()
     {

@@ -11,6 +11,17 @@ namespace CI.Geometry2D
   /// </summary>
   public class ShapeOval : ParametricRegion2D
   {
+    public ShapeOval()
+    {
+    }
+
+    /// <summary>A slot: its straight length between two half circles of the diameter, along y (along z when not horizontal).</summary>
+    public ShapeOval(double length, double diameter, bool horizontal)
+    {
+      Width = horizontal ? length + diameter : diameter;
+      Height = horizontal ? diameter : length + diameter;
+    }
+
     public double Width { get; set; }
 
     public double Height { get; set; }

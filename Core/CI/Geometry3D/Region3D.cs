@@ -33,6 +33,8 @@ namespace CI.Geometry3D
 
     public IList<IPolyLine3D> Openings { get; set; } = new List<IPolyLine3D>();
 
+    public void AddOpening(IPolyLine3D opening) => Openings.Add(opening);
+
     /// <summary>The directions of the region's axes (its plane is the x-y plane).</summary>
     public CoordSystemByVector CoordinateSystem { get; set; }
 

@@ -17,5 +17,19 @@ namespace CI.StructModel.Loading
     double Fy { get; set; }
 
     double Fz { get; set; }
+
+    double Mx { get; set; }
+
+    double My { get; set; }
+
+    double Mz { get; set; }
+
+    /// <summary>The load's eccentricity across the line (local y).</summary>
+    double Ey { get; set; }
+
+    /// <summary>The load's eccentricity across the line (local z).</summary>
+    double Ez { get; set; }
+
+    LoadDirection Direction { get; set; }
   }
 }

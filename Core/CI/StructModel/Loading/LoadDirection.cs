@@ -8,6 +8,7 @@ namespace CI.StructModel.Loading
     Local,
     Global,
     LD_Z_Loc,
-    BOTH
+    BOTH,
+    ComponentInExactPointGCS
   }
 }

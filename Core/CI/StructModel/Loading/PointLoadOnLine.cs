@@ -14,5 +14,17 @@ namespace CI.StructModel.Loading
     public double Fy { get; set; }
 
     public double Fz { get; set; }
+
+    public double Mx { get; set; }
+
+    public double My { get; set; }
+
+    public double Mz { get; set; }
+
+    public double Ey { get; set; }
+
+    public double Ez { get; set; }
+
+    public LoadDirection Direction { get; set; }
   }
 }

@@ -13,6 +13,9 @@ namespace CI.StructModel.Structure
 
     IPoint3D GetPoint3D();
 
+    /// <summary>The connection point's node (its point).</summary>
+    IPoint3D Node => GetPoint3D();
+
     void SetPoint3D(IPoint3D point);
 
     /// <summary>Called once its members are all added: the bearing member comes first.</summary>

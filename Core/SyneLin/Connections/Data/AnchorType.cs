@@ -12,6 +12,9 @@ namespace SyneLin.Connections.Data
         BentReinforcement,
         Anchor1,
         Anchor2,
-        Hook
+        Hook,
+        CastInWasher = WasherPlateRectangular,
+        WeldedWasher = WasherPlateCircular,
+        HeadedHookedStud = Hook
     }
 }

@@ -9,6 +9,7 @@ namespace SyneLin.Connections.Data
         Mortar,
         MortarFlatPacking,
         Grouted,
+        Grout = Grouted,
         StandOff,
         Gap,
         BasePlateContact,

@@ -39,6 +39,9 @@ namespace SyneLin.Connections.Model
         /// <summary>The block's depth below the selected surface.</summary>
         double GetDepthForSelectedSurface(int surfaceId) => Depth;
 
+        /// <summary>The number of the block's surfaces an anchor grid may stand on (its top and, as surface 1, its bottom).</summary>
+        int GetSurfaceCount() => 2;
+
         /// <summary>The outline of the selected surface (the top's outline, or the same outline at the bottom).</summary>
         IPolyLine3D GetConcretePolylineAccordingSurface(int surfaceId)
         {
