@@ -74,7 +74,7 @@ namespace SyneLin.Connections.Data
 
     public enum PlacementDefinitionType { FromGlobalCoordinates, Lcs }
 
-    public enum ForcesIn { EndPoint, StartPoint }
+    public enum ForcesIn { EndPoint, StartPoint, Bolts, Node, Position }
 
     /// <summary>Where a part stands: to the right or left (of a plate's centre line, the mezzanine joints' names), on
     /// one side of a member or both, placed by the program (Auto) or by the user (Custom).</summary>
@@ -100,6 +100,7 @@ namespace SyneLin.Connections.Data
         JSquareGroove = 8192, JGroove = 16384, VGroove = 32768, UGroove = 65536, CornerConcave = 131072, CornerFlush = 262144,
         Type1A = 524288, Type2 = 1048576, ContourPart = 2097152, BlockVertex = 4194304, Vertex = 8388608,
         Coped = 16777216, Hollow = 33554432, DoubleBevelFillet = 67108864, PartialPenetrationBevel = 134217728, IntermittentWeld = Intermittent, CONTACT = Contact,
+        SquareButt = 268435456, BoltRing = 536870912, Corner = CornerFillet, DoubleBevel = ButtDoubleBevel,
     }
 
     public enum Fastener { Bolt }

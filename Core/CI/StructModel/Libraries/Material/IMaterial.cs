@@ -12,6 +12,8 @@ namespace CI.StructModel.Libraries.Material
       : this is IMatConcrete ? SyneLin.WsLibCssService.MaterialType.eCONCRETE
       : this is IWeldingMaterial ? SyneLin.WsLibCssService.MaterialType.eWELD : SyneLin.WsLibCssService.MaterialType.GENERAL;
 
+    string GetName() => Name;
+
     /// <summary>The modulus of elasticity (Pa); a material that gives none has NaN.</summary>
     double E => double.NaN;
 
