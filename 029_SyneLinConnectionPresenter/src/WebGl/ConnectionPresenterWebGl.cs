@@ -233,7 +233,7 @@ namespace SyneLin.ConnectionPresenter.WebGl
 						}
 						
 					}
-					else if (item is Weld weld)
+					else if (item is IWeld weld)
 					{
 						// Create weld
 						IPresenter presenter = weld.WeldType.HasFlag(WeldTypeCode.Intermittent) 

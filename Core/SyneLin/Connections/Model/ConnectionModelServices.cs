@@ -45,7 +45,7 @@ namespace SyneLin.Connections.Model
     public IWeld CreateWeld(IScriptExecutionContext context, IWeldable first, IWeldable second, IWeldDataParam param)
     {
       int id = NextId();
-      var weld = new Weld
+      var weld = new ConnectionWeld
       {
         Id = id,
         UniqueId = id,

@@ -7,7 +7,7 @@ namespace SyneLin.Connections.Model
   /// <summary>
   /// A weld of a connection (see <see cref="IWeld"/>).
   /// </summary>
-  public class Weld : ConnectionPartBase, IWeld
+  public class ConnectionWeld : ConnectionPartBase, IWeld
   {
     public IMaterial Material { get; set; }
 
@@ -39,9 +39,9 @@ namespace SyneLin.Connections.Model
     /// <summary>The weld as the checks read it.</summary>
     private sealed class OpenWeld : IOpenWeld, IWeldGeometry
     {
-      private readonly Weld weld;
+      private readonly ConnectionWeld weld;
 
-      public OpenWeld(Weld weld)
+      public OpenWeld(ConnectionWeld weld)
       {
         this.weld = weld;
       }
