@@ -52,6 +52,9 @@ namespace SyneLin.Connections.Model
 
     IDictionary<int, IPlate> ConnectedPlates { get; }
 
+    /// <summary>The member's solid blocks.</summary>
+    IList<ISolidBlock> Solids { get; }
+
     IMatrix44 LCS { get; set; }
 
     IMatrix44 SectionMatrix { get; }
@@ -80,9 +83,6 @@ namespace SyneLin.Connections.Model
 
     /// <summary>The stub segment the beam ends in, if any.</summary>
     IBeamSegmentStub Stub { get; set; }
-
-    /// <summary>The solid blocks of the beam.</summary>
-    IList<ISolidBlock> Solids { get; }
 
     BeamEnd BeamEnds { get; set; }
 
