@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace CI
 {
@@ -26,6 +27,22 @@ namespace CI
 
     /// <summary>The item as the one element of an array.</summary>
     public static T[] AsArray<T>(this T item) => new[] { item };
+
+    /// <summary>
+    /// True when the selector gives all items one value (or there is at most one item).
+    /// </summary>
+    public static bool AllEqual<T, TKey>(this IEnumerable<T> items, Func<T, TKey> selector)
+    {
+      return items.Select(selector).Distinct().Take(2).Count() <= 1;
+    }
+
+    /// <summary>
+    /// True when value is zero within 1e-10.
+    /// </summary>
+    public static bool IsEqual(this double value)
+    {
+      return value.IsZero();
+    }
 
     /// <summary>
     /// True when the two values differ by no more than precision (1e-10 when not given).

@@ -1,7 +1,7 @@
 namespace SyneLin.Connections.Model
 {
   /// <summary>
-  /// The stub segment a connected beam ends in.
+  /// A short member segment (a stub) that the stub operation adds to a joint; the analysis models it as a member.
   /// </summary>
   public class BeamSegmentStub : ConnectedBeam, IBeamSegmentStub
   {
