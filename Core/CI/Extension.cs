@@ -25,6 +25,9 @@ namespace CI
       return Math.Abs(value) <= precision;
     }
 
+    /// <summary>The item as the one element of an array.</summary>
+    public static T[] AsArray<T>(this T item) => new[] { item };
+
     /// <summary>
     /// True when the selector gives all items one value (or there is at most one item).
     /// </summary>

@@ -3,7 +3,7 @@ namespace SyneLin.Connections.Model
   /// <summary>
   /// What a connected member is, as flags: a structural member, a stub, a solid block, a member joined by a
   /// hinge, a cable or a diagonal, rigid links, a bolt assembly, a shear iron, one not defined yet, none,
-  /// the member that owns the connection, or a joint member.
+  /// the member that owns the connection, a joint member, a local stub or a fictitious (stiffening) member.
   /// </summary>
   [System.Flags]
   public enum BeamType
@@ -21,5 +21,8 @@ namespace SyneLin.Connections.Model
     Null = 512,
     OwnerBeam = 1024,
     Joint = 2048,
+    LocalStub = 4096,
+    Fictitious = 8192,
+    ConnectedBeam = Structural,
   }
 }
