@@ -104,6 +104,9 @@ namespace ZalveVan.Tests.Part038
     internal class ConcreteBlock : IConcreteBlock
     {
         public int UniqueId { get; set; }
+        public int Id { get; set; }
+        public object Parameters { get; set; }
+        public bool IsValidForAnalysis { get; set; }
         public string Name { get; set; } = "CB";
         public double Depth { get; set; }
         public IMatrix44 LCS { get; set; } = new Matrix44();

@@ -1,11 +1,15 @@
 namespace SyneLin.WsLib
 {
     /// <summary>
-    /// A material's identity in the material and product library.
-    /// The connection modeller's services name it in their signatures only; no caller in the build
-    /// reads a member of it.
+    /// A material's identity in the material and product library: the project material's id, its
+    /// name and its library name.
     /// </summary>
     public class MaterialMprlData
     {
+        public int Id { get; set; }
+
+        public string Name { get; set; }
+
+        public string MprlName { get; set; }
     }
 }

@@ -13,6 +13,13 @@ namespace SyneLin.WsLibCssService
         [DataMember]
         public int Id { get; set; }
 
+        /// <summary>The material's identity in the material library.</summary>
+        [DataMember]
+        public SyneLin.WsLib.MaterialMprlData IdMprl { get; set; }
+
+        /// <summary>The material's name (its library identity's name).</summary>
+        public string ReadName() => IdMprl?.Name;
+
         public object Clone()
         {
             return MemberwiseClone();

@@ -12,6 +12,7 @@ namespace ConModeler.ConnectionPlugIn
     using ConModeler.ConnectionPlugIn.DataContract;
     using ConModeler.ConnectionPlugIn.LibCommand;
     using ConModeler.Properties;
+    using Resources = ConModeler.Properties.Resources;
 
     using SyneLin.Connections;
     using SyneLin.Connections.Commands;
@@ -356,10 +357,9 @@ namespace ConModeler.ConnectionPlugIn
             }
 
             int indexValue = (rightBitsFromId - beamIDpartBits - subBeamIDpartBits);
-            // The | is applied after the sums, so every bit of 0x70000000 is set in the result
-            // whatever the composite held. Example: 0x10800302 decodes to beam 0x70010003 with
-            // plate index 2.
-            beamID = (beamIDpartBits / BeamIdPosition) + ((subBeamIDpartBits / BeamSubIDPosition) * AddedBeamOperationSubId) | last5bitMask;
+            // The composite's flag bits are kept. Example: 0x10800302 decodes to beam 0x10010003
+            // with plate index 2.
+            beamID = (beamIDpartBits / BeamIdPosition) + ((subBeamIDpartBits / BeamSubIDPosition) * AddedBeamOperationSubId) | (id & last5bitMask);
             // 255, the beam-only marker, comes back as -1.
             plateIndex = (indexValue > MaxPlateIndex) ? -1 : indexValue;
         }
@@ -383,7 +383,7 @@ namespace ConModeler.ConnectionPlugIn
             }
 
             var indexValue = (rightBitsFromId - beamIDpartBits - subBeamIDpartBits);
-            beamID = (beamIDpartBits / BeamIdPosition_old) + ((subBeamIDpartBits / BeamSubIDPosition) * AddedBeamOperationSubId) | last5bitMask;
+            beamID = (beamIDpartBits / BeamIdPosition_old) + ((subBeamIDpartBits / BeamSubIDPosition) * AddedBeamOperationSubId) | (id & last5bitMask);
             plateIndex = indexValue;            
         }
 

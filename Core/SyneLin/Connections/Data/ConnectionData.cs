@@ -123,7 +123,7 @@ namespace SyneLin.Connections.Data
         TimberBase = 1L << 21, StiffnerInCut = 1L << 22, MemberPlate = 1L << 23, InsertedPlate = 1L << 24, Flange = 1L << 25,
         EndingStiffener = 1L << 26, EdgeStiffener = 1L << 27, Diagonal = 1L << 28, ConnectingElement = 1L << 29, CleatOfBeam = 1L << 30,
         Cleat = 1L << 31, CapPlate = 1L << 32, BasePlate = 1L << 33, Auxiliary = 1L << 34, Arc = 1L << 35, General = 1L << 36,
-        Circular = 1L << 37, ArcSegment = 1L << 38, BeamArc = 1L << 39, RodWeld = 1L << 40,
+        Circular = 1L << 37, ArcSegment = 1L << 38, BeamArc = 1L << 39, RodWeld = 1L << 40, RetainedPerpendicular = 1L << 41,
     }
 
     public enum PlateRelatedTo { FlangesCntLine }
@@ -243,6 +243,9 @@ namespace SyneLin.Connections.Data
         public WeldTypeCode WeldType { get; set; }
 
         public double Size { get; set; }
+
+        /// <summary>The weld's material: "#id" of a project material, or a library name.</summary>
+        public string WeldMaterialName { get; set; }
 
         public double Fuw { get; set; }
 

@@ -23,6 +23,7 @@ namespace SyneLin.Connections.Model
     Joint = 2048,
     LocalStub = 4096,
     Fictitious = 8192,
+    Master = 16384,
     ConnectedBeam = Structural,
   }
 }

@@ -28,6 +28,14 @@ namespace SyneLin.Connections.Model
     }
 
     /// <summary>The plate's kind and name, as a message names it.</summary>
+    /// <summary>The member's plates whose planes are parallel to the normal (their unit normals' cross product within the precision); false if none.</summary>
+    public static bool GetParallelPlates(IConnectedBeam beam, WM.Vector3D normal, out List<IPlate> plates, double precision)
+    {
+      normal.Normalize();
+      plates = beam.Plates.Values.Where(p => { var n = p.Plane.Normal; n.Normalize(); return WM.Vector3D.CrossProduct(n, normal).Length <= precision; }).ToList();
+      return plates.Count > 0;
+    }
+
     public static string GetPartTypeNameWithSequence(IPlate plate) => $"{plate.PartType} {plate.Name}";
 
     public static void CheckBeamSection(IEnumerable<IConnectedBeam> beams) => CheckBeams(beams);

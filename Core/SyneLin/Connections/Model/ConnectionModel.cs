@@ -40,6 +40,8 @@ namespace SyneLin.Connections.Model
 
     public IDictionary<int, IFastenerGrid> FastenerGrids { get; } = new Dictionary<int, IFastenerGrid>();
 
+    public IDictionary<int, IWorkPlane> WorkPlanes { get; } = new Dictionary<int, IWorkPlane>();
+
     public IDictionary<int, IDissipativeZone> DissipativeZones { get; } = new Dictionary<int, IDissipativeZone>();
 
     public IDictionary<int, ILateralTorsionalRestraintArea> LateralTorsionalRestraintAreas { get; } = new Dictionary<int, ILateralTorsionalRestraintArea>();

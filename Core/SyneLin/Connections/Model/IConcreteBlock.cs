@@ -7,12 +7,8 @@ namespace SyneLin.Connections.Model
     /// A concrete block that anchors are cast in: its id, material, depth and system; its top face
     /// lies in the system's XY plane.
     /// </summary>
-    public interface IConcreteBlock
+    public interface IConcreteBlock : IConnectionPart
     {
-        int UniqueId { get; }
-
-        string Name { get; }
-
         double Depth { get; }
 
         CI.StructModel.Libraries.Material.IMatConcrete Material { get; }

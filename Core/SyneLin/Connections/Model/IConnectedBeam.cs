@@ -154,6 +154,12 @@ namespace SyneLin.Connections.Model
     /// <summary>The member's web plate (the first plate of the web kind, else the last plate).</summary>
     IPlate GetWebPlate();
 
+    /// <summary>The member's plate with the id (null if none).</summary>
+    IPlate GetPlate(int plateId) => System.Linq.Enumerable.FirstOrDefault(Plates.Values, p => p.Id == plateId);
+
+    /// <summary>The member's plate at the index, in the order of <see cref="Plates"/> (null if none).</summary>
+    IPlate GetIndexPlate(int index) => System.Linq.Enumerable.ElementAtOrDefault(Plates.Values, index);
+
     /// <summary>The outline of the member's section in its section plane.</summary>
     IPolygon2D GetCrossSectionOutline();
 

@@ -107,6 +107,14 @@ namespace SyneLin.Connections.Model
 
     IDictionary<int, IConcreteBlock> ConcreteBlocks { get; }
 
+    IDictionary<int, IWorkPlane> WorkPlanes { get; }
+
+    /// <summary>The member the operation made (null if none).</summary>
+    IConnectedBeam BeamByOperationId(int operationId) => Beams.Values.FirstOrDefault(b => b.OperationId == operationId);
+
+    /// <summary>The part the operation made under the sub id (see ConnectionModelTools.GetIdentifier); null if none.</summary>
+    IConnectionPart PartByOperationId(uint operationId, uint operationSubId) => Parts.Values.FirstOrDefault(p => p.OperationId == operationId && p.OperationSubId == operationSubId);
+
     IEnumerable<IFastenerGrid> GetFastenerGridsOnPlate(IPlate plate) => GetFastenerGrids(plate);
 
     ICollection<IWeld> GetDetailableWelds();

@@ -13,6 +13,8 @@ namespace SyneLin.Connections.Model
     /// <summary>The operation that made the part.</summary>
     int OperationId => 0;
 
+    int OperationSubId => 0;
+
     string Name { get; set; }
 
     object Parameters { get; set; }

@@ -56,6 +56,9 @@ namespace SyneLin.Connections.Model
     /// <summary>The plate's mid-plane.</summary>
     Plane3D Plane { get; set; }
 
+    /// <summary>The plate's mid-plane.</summary>
+    Plane3D CenterPlane => Plane;
+
     PlateSurface Surface { get; }
 
     PlateSurface PlateSurface { get; }

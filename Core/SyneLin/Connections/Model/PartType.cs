@@ -14,5 +14,6 @@ namespace SyneLin.Connections.Model
         public const ConnectionPartType ArcSegment = ConnectionPartType.ArcSegment;
         public const ConnectionPartType BeamArc = ConnectionPartType.BeamArc;
         public const ConnectionPartType RodWeld = ConnectionPartType.RodWeld;
+        public const ConnectionPartType RetainedPerpendicular = ConnectionPartType.RetainedPerpendicular;
     }
 }

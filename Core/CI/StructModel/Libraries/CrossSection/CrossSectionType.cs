@@ -43,6 +43,8 @@ namespace CI.StructModel.Libraries.CrossSection
     Channel_UShape_Symmetric_TopFlanges,
     PI_AsymetricVariableSame_TopFlanges,
     PI_AsymetricVariable_TopFlanges,
+    CSCircle,
+    CSCircleCorrodedByRatio,
     RolledI = eIarc,
     RolledCHS = eCHS,
     RolledRHS = eRHS,
