@@ -205,6 +205,8 @@ namespace AnalysisModel
 
     public string InputFilePath => Path.Combine(WorkingDirectory, NameSolverInputFileNoExt + ".xml");
 
+    public const string SolverErrFileExt = ".err";
+
     public string StatusFilePath => Path.Combine(WorkingDirectory, NameSolverInputFileNoExt + ".err");
 
     /// <summary>

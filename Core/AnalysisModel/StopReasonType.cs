@@ -11,5 +11,6 @@ namespace AnalysisModel
     sol207MaxIter,
     otherError,
     notConverged,
+    LocalPlasticityN4,
   }
 }

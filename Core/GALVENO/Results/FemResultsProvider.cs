@@ -60,6 +60,20 @@ namespace GALVENO.Results
     public void GetResultsVal(TypeResults type, IModelItem item, FEMIdent ident, double dx, ref CombiDescription combi, out float[] values)
     {
       values = new float[6];
+      // An envelope keeps, of each value, the largest in magnitude over all load cases, with its sign.
+      if (combi.DescriptionType == CombiDescriptionType.Envelope)
+      {
+        foreach (AnalysisModelK2.LoadCaseResults caseResults in Results.Values)
+        {
+          float[] caseValues = type == TypeResults.EUTReactions || !(item is IMember1D) ? Reaction(caseResults, item) : SectionValues(type, caseResults, item, ident, dx);
+          for (int i = 0; i < values.Length; i++)
+          {
+            if (Math.Abs(caseValues[i]) > Math.Abs(values[i]))
+              values[i] = caseValues[i];
+          }
+        }
+      }
+      else
       foreach (CombiCoefficient coefficient in combi.CombiRule)
       {
         if (coefficient.Lc == null || !Results.TryGetValue(coefficient.Lc.Id, out AnalysisModelK2.LoadCaseResults caseResults))

@@ -10,6 +10,8 @@ namespace GALVENO.Results
     ResultsSettingsGlobal ResultsSettingsGlobal { get; set; }
 
     SelectionItemList SelectionItemList { get; }
+
+    ResultsProperty ActResultsProp { get; set; }
   }
 
   public class ResultsSettings : IResultsSettings
@@ -19,6 +21,8 @@ namespace GALVENO.Results
     public ResultsSettingsGlobal ResultsSettingsGlobal { get; set; }
 
     public SelectionItemList SelectionItemList { get; } = new SelectionItemList();
+
+    public ResultsProperty ActResultsProp { get; set; }
   }
 
   /// <summary>

@@ -13,5 +13,16 @@ namespace PrideZa.Diagnostics
                 exception = aggregate.InnerExceptions[0];
             return exception;
         }
+
+        /// <summary>
+        /// The exception's type and message, then those of its inner exceptions, at most depth of them.
+        /// </summary>
+        public static string GetDescription(this Exception exception, int depth)
+        {
+            var text = new System.Text.StringBuilder();
+            for (int i = 0; exception != null && i < depth; i++, exception = exception.InnerException)
+                text.AppendLine(exception.GetType().Name + ": " + exception.Message);
+            return text.ToString();
+        }
     }
 }

@@ -51,7 +51,7 @@ namespace SyneLin.ResultsConnection
                         DescriptionType = CombiDescriptionType.Envelope
                     };
                     float[] vals = null;
-                    reader.GetResultsVal(results.ResultsSettings.TypeResults, memb, ident, x, ref description, ref vals);
+                    reader.GetResultsVal(results.ResultsSettings.TypeResults, memb, ident, x, ref description, out vals);
                     float val = results.ResultsSettings.ActResultsProp.magnitude;
 
                     // Because forces starts at zero, component 0 takes vals[0]. Components 1 to 5

@@ -25,6 +25,8 @@ namespace CI.StructModel.Loading
 
     public string Description { get; set; }
 
+    public CombiDescriptionType DescriptionType { get; set; }
+
     public List<CombiCoefficient> CombiRule { get; set; } = new List<CombiCoefficient>();
   }
 }
