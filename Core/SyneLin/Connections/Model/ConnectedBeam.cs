@@ -108,6 +108,8 @@ namespace SyneLin.Connections.Model
 
     public IBeamSegmentStub Stub { get; set; }
 
+    public double PositionOnRefLine => RelativePosition;
+
     public BeamEnd BeamEnds { get; set; }
 
     public ConnectedBeamPosition Position { get; set; } = ConnectedBeamPosition.Ended;
