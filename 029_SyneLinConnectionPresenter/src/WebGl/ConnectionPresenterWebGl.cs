@@ -656,11 +656,11 @@ namespace SyneLin.ConnectionPresenter.WebGl
 			string name = concreteBlock.Name;
 			IPolyLine2D pl2D = plate.Geometry.Outline.ConvertTo2D(plate.LCS);
 			IPolyLine2D cpl2D = concreteBlock.Geometry.Outline.ConvertTo2D(plate.LCS);
-			// Both outlines are added as subject polygons, so the intersection taken below is the
+			// The plate is the subject and the block the clip, so the intersection taken below is the
 			// area common to plate and block in the plate's plane.
 			ClipperController clipper = new(5, 100000000, false);
 			clipper.Add(pl2D, PolyType.ptSubject);
-			clipper.Add(cpl2D, PolyType.ptSubject);
+			clipper.Add(cpl2D, PolyType.ptClip);
 			// Only the first intersection region is used; when plate and block outlines do not
 			// overlap there is none, and no mortar is created.
 			IPolyLine2D pl = clipper.Intersection().FirstOrDefault()?.Outline;
