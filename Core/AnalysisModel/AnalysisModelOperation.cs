@@ -51,7 +51,7 @@ namespace AnalysisModel
       return nodes;
     }
 
-    /// <summary>Removes the nodes that no element, constraint, spring or load names.</summary>
+    /// <summary>Removes the nodes that no element, rigid or interpolation link, constraint, spring, load or reference names.</summary>
     public static void RemFreeNodes(IAnalysisModel analysisModel, CancellationToken cancellationToken)
     {
       var used = new HashSet<int>();
@@ -79,6 +79,17 @@ namespace AnalysisModel
       used.UnionWith(analysisModel.Springs.SelectMany(s => new[] { s.IdNode1, s.IdNode2 }));
       used.UnionWith(analysisModel.LoadCases.SelectMany(l => l.ForcesInNode.Select(f => f.IdNode).Concat(l.MomentsInNode.Select(m => m.IdNode))));
       used.UnionWith(analysisModel.MapBeamReferenceNode.Values.Select(n => n.Id));
+      used.UnionWith(analysisModel.MapPinElementNodes.Values.SelectMany(n => new[] { n.Item1?.Id ?? 0, n.Item2?.Id ?? 0 }));
+      if (analysisModel is AnalysisModelK2 model)
+      {
+        foreach (Rbe2 rbe in model.Rbes.Concat(model.RbesWeld))
+        {
+          used.Add(rbe.GridNode);
+          used.UnionWith(rbe.GridNodes);
+        }
+
+        used.UnionWith(model.CBconds.SelectMany(c => new[] { c.GC }.Concat(c.Edges.SelectMany(e => new[] { e.GE1, e.GE2 }))));
+      }
       cancellationToken.ThrowIfCancellationRequested();
       for (int i = analysisModel.Nodes.Count - 1; i >= 0; i--)
       {
