@@ -11,6 +11,7 @@ using SyneLin.MPRL;
 using SyneLin.MprlModel;
 using SyneLin.WsLibCssService.Mat;
 using Unity;
+using MaterialType = SyneLin.MprlModel.MaterialType;
 
 namespace SyneLin.BimToConnections.Service
 {

@@ -22,6 +22,14 @@ namespace ConModeler.Data
         [DataMember]
         public Dictionary<int, ConnData> Connections { get; set; } = new Dictionary<int, ConnData>();
 
+        /// <summary>The project's settings: its design code.</summary>
+        [DataMember]
+        public ProjectData ProjectData { get; set; } = new ProjectData();
+
+        /// <summary>The project's materials by id.</summary>
+        [DataMember]
+        public Dictionary<int, SyneLin.WsLibCssService.MaterialData> Material { get; set; } = new Dictionary<int, SyneLin.WsLibCssService.MaterialData>();
+
         [DataMember]
         public int Version { get; set; }
 

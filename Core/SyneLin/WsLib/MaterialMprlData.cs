@@ -7,5 +7,18 @@ namespace SyneLin.WsLib
     /// </summary>
     public class MaterialMprlData
     {
+        public int Id { get; set; }
+
+        public string Name { get; set; }
+
+        public SyneLin.WsLibCssService.CodeType Code { get; set; }
+
+        public SyneLin.MprlModel.MaterialType MaterialKind { get; set; }
+
+        /// <summary>A material of the kind for the code, with no name or id yet.</summary>
+        public static MaterialMprlData DefaultMaterial(SyneLin.WsLibCssService.CodeType code, SyneLin.MprlModel.MaterialType kind)
+        {
+            return new MaterialMprlData { Code = code, MaterialKind = kind };
+        }
     }
 }

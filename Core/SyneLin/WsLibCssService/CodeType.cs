@@ -34,6 +34,7 @@ namespace SyneLin.WsLibCssService
         USA = AISC,
         EN1993_2005 = EN,
         AISC_2005 = AISC,
+        AISC360_95 = AISC,
         CAN = CSA,
         AUS = AS,
         PRC = CHN,

@@ -13,6 +13,18 @@ namespace SyneLin.WsLibCssService
         [DataMember]
         public int Id { get; set; }
 
+        /// <summary>The library material it is (its name, code and kind).</summary>
+        [DataMember]
+        public SyneLin.WsLib.MaterialMprlData IdMprl { get; set; }
+
+        /// <summary>The material's values as its library item writes them.</summary>
+        [DataMember]
+        public SyneLin.WsLib.LibItemData Data { get; set; }
+
+        public string ReadName() => IdMprl?.Name;
+
+        public void WriteData(SyneLin.WsLib.LibItemData data) => Data = data;
+
         public object Clone()
         {
             return MemberwiseClone();

@@ -15,5 +15,8 @@ namespace CI.StructModel.Libraries.Material
     /// ratio 0.3 and the shear modulus that follows from them.
     /// </summary>
     IMatSteel CreateMatSteel(double fy, double E);
+
+    /// <summary>The steel of the grade the name gives.</summary>
+    IMaterial CreateMatSteel(string name);
   }
 }
