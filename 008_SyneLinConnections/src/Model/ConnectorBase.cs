@@ -98,7 +98,7 @@ namespace SyneLin.Connections.Model
 
         ConnectorProperties IConnector.Properties => Properties as ConnectorProperties;
 
-        CI.Geometry3D.IPoint3D IConnector.PositionInGrid => new CI.Geometry3D.Point3D(0.0, PositionInGrid.X, PositionInGrid.Y);
+        CI.Geometry3D.IPoint3D IConnector.PositionInGrid => new CI.Geometry3D.Point3D(PositionInGrid.X, PositionInGrid.Y, 0.0);
 
         public virtual IConnector Clone() => (IConnector)MemberwiseClone();
 
