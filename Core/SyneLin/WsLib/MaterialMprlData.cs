@@ -11,5 +11,15 @@ namespace SyneLin.WsLib
         public string Name { get; set; }
 
         public string MprlName { get; set; }
+
+        public SyneLin.WsLibCssService.CodeType Code { get; set; }
+
+        public SyneLin.MprlModel.MaterialType MaterialKind { get; set; }
+
+        /// <summary>A material of the kind for the code, with no name or id yet.</summary>
+        public static MaterialMprlData DefaultMaterial(SyneLin.WsLibCssService.CodeType code, SyneLin.MprlModel.MaterialType kind)
+        {
+            return new MaterialMprlData { Code = code, MaterialKind = kind };
+        }
     }
 }
