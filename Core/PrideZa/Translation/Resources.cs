@@ -5,6 +5,22 @@ namespace PrideZa.Translation
   public class Resources
   {
     /// <summary>
+    /// Caption of a temperature value.
+    /// </summary>
+    public static string Temperature
+    {
+      get { return "Temperature"; }
+    }
+
+    /// <summary>
+    /// Tooltip of the temperature of the items chosen for the steel fire design.
+    /// </summary>
+    public static string SteelFireTemperature_itemsTT
+    {
+      get { return "The steel temperature of the chosen items in the fire design"; }
+    }
+
+    /// <summary>
     /// Message for a solver run that ended before it wrote its status.
     /// </summary>
     public static string SolverInterrupted

@@ -7,6 +7,7 @@ using System.Linq;
 using SyneLin.Connections;
 using System.Runtime.InteropServices;
 using ConModeler.Properties;
+using Resources = ConModeler.Properties.Resources;
 
 namespace ConModeler.ConnectionPlugIn
 {

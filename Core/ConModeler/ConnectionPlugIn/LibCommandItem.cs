@@ -1,0 +1,46 @@
+using System.Collections.Generic;
+using System.Linq;
+using CI.ApplicationSettings.PreDesign;
+using SyneLin.Common;
+using SyneLin.Connections.Data;
+using SyneLin.WsLib;
+
+namespace ConModeler.ConnectionPlugIn
+{
+    /// <summary>
+    /// A library command of the connection editor: the item's properties (its definition), their
+    /// validation against the connection, and the copy of their values from and to the command's data
+    /// (FromCM, ToCM), each in the context its provider hands over.
+    /// </summary>
+    public abstract class LibCommandItem<T> where T : ConnectionCmdData, new()
+    {
+        protected IConnectionEditorContextProvider myContextProvider;
+
+        protected UnitsProvider myUnitsProvider;
+
+        protected LibCommandItem(IConnectionEditorContextProvider contextProvider, UnitsProvider unitsProvider = null)
+        {
+            this.myContextProvider = contextProvider;
+            this.myUnitsProvider = unitsProvider;
+        }
+
+        public abstract void CreateMyDefine(LibItemDefine def);
+
+        public abstract void CleanUpDefaultValues(LibItemData libData, IConnectionEditorContext context, IPDSettings pDSettings, bool cleanup = true);
+
+        public abstract void InitializeOperation(LibItemData libData, ConnectionCmdData cmdData, IConnectionEditorContext context, IPDSettings pDSettings);
+
+        public abstract bool MyValidate(bool initialize, LibItemData libData, IConnectionEditorContext context, ValidateResult ret);
+
+        public abstract void FromCM(LibItemData libData, T cmdData, IConnectionEditorContext context);
+
+        public abstract void ToCM(T cmdData, LibItemData libData, IConnectionEditorContext context);
+
+        /// <summary>The id of the operation whose data it is (0 for data of no operation of the connection yet).</summary>
+        protected int GetOperationID(LibItemData libData)
+        {
+            Dictionary<int, OpCommandData> commands = this.myContextProvider.ActualContext?.DataWs?.OpCommands;
+            return commands?.Values.FirstOrDefault(c => c.Data == libData)?.Id ?? 0;
+        }
+    }
+}
