@@ -70,6 +70,9 @@ namespace CI.Geometry3D
             AxisZ = Rotated(AxisZ, k, angle);
         }
 
+        /// <summary>Turns the system's axes by the angle about the global axis through its origin.</summary>
+        public void Rotate(double angle, Axis axis) => Rotate(angle, axis == Axis.X ? new Vector3D(1, 0, 0) : axis == Axis.Y ? new Vector3D(0, 1, 0) : new Vector3D(0, 0, 1));
+
         /// <summary>The point, given in the system's local coordinates, in global coordinates.</summary>
         public Point3D TransformToGCS(Point3D point) => new Point3D(TransformToGCS((IPoint3D)point));
 

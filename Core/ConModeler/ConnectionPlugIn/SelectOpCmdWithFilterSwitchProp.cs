@@ -9,11 +9,8 @@ namespace ConModeler.ConnectionPlugIn
     /// </summary>
     [Serializable]
     [DataContract]
-    public class SelectOpCmdWithFilterSwitchProp : ISelectOpCmdProp
+    public class SelectOpCmdWithFilterSwitchProp : SelectOpCmdProp
     {
-        [DataMember]
-        public int ActualId { get; set; }
-
         [DataMember]
         public RequiredPartType PartType { get; set; }
     }

@@ -6,9 +6,7 @@ using CI;
 using CI.ApplicationSettings.PreDesign;
 using CI.Geometry3D;
 using CI.StructModel.Structure;
-using CI.UserControls;
 using ConModeler.Properties;
-using ConModeler.Scene.CrossSections;
 using SyneLin.Common;
 using SyneLin.Connections;
 using SyneLin.Connections.Commands;
@@ -18,6 +16,7 @@ using SyneLin.OpenModel.CrossSection;
 using SyneLin.OpenModel.Geometry3D;
 using SyneLin.WsLib;
 using Microsoft.CSharp.RuntimeBinder;
+using Resources = ConModeler.Properties.Resources;
 
 namespace ConModeler.ConnectionPlugIn
 {
@@ -131,7 +130,7 @@ namespace ConModeler.ConnectionPlugIn
                 var list = addedMembers.Select(m => new SelectOpCmdProp { ActualId = m.OperationId }).ToList();
 
 
-                LibCmdTools.SetFilterForBeamAndPlateOfBeam(libData, context, operationId, ret, materialFilterProp, (int)myID.SupportedPlate,  list: list);
+                LibCmdTools.SetFilterForBeamAndPlateOfBeam(libData, context, operationId, ret, materialFilterProp, (int)myID.SupportedPlate,  excludeFromFilter: list);
                
                 
                 // Position and length are flagged only when the full plate length is chosen.

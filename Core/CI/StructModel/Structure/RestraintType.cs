@@ -6,6 +6,9 @@ namespace CI.StructModel.Structure
   public enum RestraintType
   {
     ContinuousRestraint,
-    DiscreteRestraint
+    DiscreteRestraint,
+    UniformFullSpan,
+    Cantilever,
+    Cross
   }
 }

@@ -9,6 +9,7 @@ namespace CI.StructModel.Structure
     Rigid,
     Flexible,
     Supported = Rigid,
+    Fixed = Rigid,
     Yes = Rigid,
     No = Free,
     Nothing = Free,

@@ -72,7 +72,10 @@ namespace SyneLin.Connections.Data
         public static readonly Guid DissipativeZoneCommandGuid = new Guid("6b0e4a0c-2f5e-4a71-9d35-0d1f5c0a0007");
     }
 
-    public enum PlacementDefinitionType { FromGlobalCoordinates, Lcs }
+    public enum PlacementDefinitionType { FromGlobalCoordinates, Lcs, RelativeToStructure, Points, AxisDirections, AxisSegment, RotationAngles }
+
+    /// <summary>What an added member is placed relative to.</summary>
+    public enum MemberRelatedTo { Structure }
 
     public enum ForcesIn { EndPoint, StartPoint, Bolts, Node, Position }
 
@@ -388,6 +391,27 @@ namespace SyneLin.Connections.Data
         public string Name { get; set; }
 
         public string RestrainedPlatePath { get; set; }
+
+        /// <summary>The restrained plate of a member: its path.</summary>
+        public string SupportedPlate { get; set; }
+
+        public bool FullPlateLength { get; set; }
+
+        public double RestraintXposition { get; set; }
+
+        public double RestraintLength { get; set; }
+
+        public CI.StructModel.Structure.RestraintType RestraintType { get; set; }
+
+        public double DiscreteSpacing { get; set; }
+
+        public CI.StructModel.Structure.SupportTypeInDirrection TorsionalRestraintType { get; set; }
+
+        public double TorsionalRestraintStiffness { get; set; }
+
+        public CI.StructModel.Structure.SupportTypeInDirrection LateralRestraintType { get; set; }
+
+        public double LateralRestraintStiffness { get; set; }
     }
 
     /// <summary>Internal forces on a member of the joint (N, N m).</summary>

@@ -24,6 +24,8 @@ namespace SyneLin.Connections.Model
     LocalStub = 4096,
     Fictitious = 8192,
     Master = 16384,
+    RElCleat = 32768,
+    RElSolidMember = 65536,
     ConnectedBeam = Structural,
   }
 }

@@ -190,6 +190,9 @@ namespace SyneLin.Connections.Model
     /// <summary>The plastic axial resistance of the member's section (area times its steel's yield strength).</summary>
     double Npl() => (CrossSection?.CssCharact?.A ?? 0.0) * ((Material as IMatSteel)?.fy ?? 0.0);
 
+    /// <summary>True for a member an operation added (flag bits 0x70000000 in its operation id).</summary>
+    bool IsAddedMember() => (OperationId & 0x70000000) != 0;
+
     bool IsTimberSection() => Material is CI.StructModel.Libraries.Material.IMatTimber;
 
     /// <summary>A hollow section of one closed wall (round or rectangular tube).</summary>
