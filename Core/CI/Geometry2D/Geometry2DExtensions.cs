@@ -234,7 +234,7 @@ namespace CI.Geometry2D
     public static IPolyLine2D ConvertToPolyLine2D(this IPolyLine3D polyline, IMatrix44 lcs)
     {
       var result = new PolyLine2D();
-      if (polyline.Segments.Count == 0)
+      if (polyline == null || polyline.Segments.Count == 0)
       {
         return result;
       }
@@ -300,14 +300,6 @@ namespace CI.Geometry2D
     }
 
     /// <summary>The region taken into the x-y plane of the system: its outline and openings.</summary>
-    public static IRegion2D ConvertTo2D(this IRegion3D region, IMatrix44 lcs)
-    {
-      var result = new Region2D(GeometryTools.ConvertTo2D(region.Outline, lcs));
-      foreach (IPolyLine3D opening in region.Openings)
-      {
-        result.Openings.Add(GeometryTools.ConvertTo2D(opening, lcs));
-      }
-      return result;
-    }
+    public static IRegion2D ConvertTo2D(this IRegion3D region, IMatrix44 lcs) => region.ConvertToRegion2D(lcs);
   }
 }

@@ -26,29 +26,6 @@ namespace CI.Geometry2D
     }
 
     /// <summary>The polyline in the system's xy plane (its arcs as arcs through their middle points).</summary>
-    public static IPolyLine2D ConvertTo2D(IPolyLine3D polyline, IMatrix44 lcs)
-    {
-      var result = new PolyLine2D();
-      if (polyline == null || polyline.Segments.Count == 0)
-      {
-        return result;
-      }
-      IPoint3D start = lcs.TransformToLCS(polyline.Segments[0].StartPoint);
-      result.StartPoint = new System.Windows.Point(start.X, start.Y);
-      foreach (ISegment3D segment in polyline.Segments)
-      {
-        IPoint3D end = lcs.TransformToLCS(segment.EndPoint);
-        if (segment is IArcSegment3D arc)
-        {
-          IPoint3D middle = lcs.TransformToLCS(arc.Point);
-          result.Segments.Add(new CircularArcSegment2D(new System.Windows.Point(end.X, end.Y), new System.Windows.Point(middle.X, middle.Y)));
-        }
-        else
-        {
-          result.Segments.Add(new LineSegment2D(new System.Windows.Point(end.X, end.Y)));
-        }
-      }
-      return result;
-    }
+    public static IPolyLine2D ConvertTo2D(IPolyLine3D polyline, IMatrix44 lcs) => polyline.ConvertToPolyLine2D(lcs);
   }
 }
