@@ -8,9 +8,13 @@ namespace PrideZa.ConDesignProposer.Common
     /// Makes a connection's typology: the bearing member and the others in the order of their
     /// ids, each at its node (its place in that order); the typology's text lists them.
     /// </summary>
-    public class ConTypologyFactory
+    public class ConTypologyFactory : SyneLin.Connections.IConTypologyFactory
     {
         private ConTypology last;
+
+        public string OriginalID => GetConTypologyString();
+
+        public ConTypology CreateTypology(IConnectionModel model, object settings) => Create(model, settings);
 
         public ConTypology Create(IConnectionModel model, object settings)
         {
