@@ -22,6 +22,9 @@ namespace WelmeVan
 
     private readonly List<int[]> elements = new List<int[]>();
 
+    /// <summary>The corners of each element, in the order of its ids, looked up once.</summary>
+    private readonly List<IPoint3D[]> corners = new List<IPoint3D[]>();
+
     private readonly Dictionary<int, double>[] loads = { new Dictionary<int, double>(), new Dictionary<int, double>(), new Dictionary<int, double>() };
 
     private int errNum;
@@ -45,6 +48,7 @@ namespace WelmeVan
           continue;
         }
         this.elements.Add(ids);
+        corners.Add(ids.Select(id => nodes[id]).ToArray());
       }
 
       if (this.elements.Count == 0)
@@ -60,6 +64,7 @@ namespace WelmeVan
     {
       nodes.Clear();
       elements.Clear();
+      corners.Clear();
       foreach (var l in loads)
       {
         l.Clear();
@@ -75,9 +80,10 @@ namespace WelmeVan
     /// <summary>Spreads a force at the point to the nodes of the element it stands on; false when it stands on none.</summary>
     public bool AddPointLoad(IPoint3D point, double value, int direction = 2)
     {
-      foreach (int[] ids in elements)
+      for (int e = 0; e < elements.Count; e++)
       {
-        double[] shape = ShapeFunctions(ids, point.X, point.Y);
+        int[] ids = elements[e];
+        double[] shape = ShapeFunctions(corners[e], point.X, point.Y);
         if (shape != null)
         {
           for (int i = 0; i < ids.Length; i++)
@@ -136,9 +142,8 @@ namespace WelmeVan
     }
 
     /// <summary>The element's shape functions at the point, or null when the point is not on the element.</summary>
-    private double[] ShapeFunctions(int[] ids, double x, double y)
+    private static double[] ShapeFunctions(IPoint3D[] p, double x, double y)
     {
-      IPoint3D[] p = ids.Select(id => nodes[id]).ToArray();
       if (p.Length == 3)
       {
         double det = ((p[1].X - p[0].X) * (p[2].Y - p[0].Y)) - ((p[2].X - p[0].X) * (p[1].Y - p[0].Y));
