@@ -229,6 +229,14 @@ namespace AnalysisModelCreator
     /// </summary>
     protected int AddNodeGenerated(IPoint3D point, IList<IPoint3D> nodes, IList<IPoint3D> createdNodes = null)
     {
+      IPoint3D node = NodeGenerated(point, nodes);
+      createdNodes?.Add(node);
+      return node.Id;
+    }
+
+    /// <summary>The node at the point (AddNodeGenerated's), the point taking its id.</summary>
+    private IPoint3D NodeGenerated(IPoint3D point, IList<IPoint3D> nodes)
+    {
       IPoint3D node = nodes.FirstOrDefault(n => Math.Abs(n.X - point.X) < 1e-9 && Math.Abs(n.Y - point.Y) < 1e-9 && Math.Abs(n.Z - point.Z) < 1e-9);
       if (node == null)
       {
@@ -237,8 +245,7 @@ namespace AnalysisModelCreator
         nodes.Add(node);
       }
       point.Id = node.Id;
-      createdNodes?.Add(node);
-      return node.Id;
+      return node;
     }
 
     /// <summary>A node at the point, with the point's id.</summary>
@@ -422,8 +429,7 @@ namespace AnalysisModelCreator
       {
         for (int i = 0; i < points.Count; i++)
         {
-          int id = AddNodeGenerated(points[i], analysisNodes);
-          points[i] = analysisNodes.Last(n => n.Id == id);
+          points[i] = NodeGenerated(points[i], analysisNodes);
         }
       }
     }
