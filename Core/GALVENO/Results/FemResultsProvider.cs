@@ -60,12 +60,14 @@ namespace GALVENO.Results
     public void GetResultsVal(TypeResults type, IModelItem item, FEMIdent ident, double dx, ref CombiDescription combi, out float[] values)
     {
       values = new float[6];
+      // A support, or the point where one stands, has its reaction whatever type is asked.
+      bool reaction = type == TypeResults.EUTReactions || !(item is IMember1D);
       // An envelope keeps, of each value, the largest in magnitude over all load cases, with its sign.
       if (combi.DescriptionType == CombiDescriptionType.Envelope)
       {
         foreach (AnalysisModelK2.LoadCaseResults caseResults in Results.Values)
         {
-          float[] caseValues = type == TypeResults.EUTReactions || !(item is IMember1D) ? Reaction(caseResults, item) : SectionValues(type, caseResults, item, ident, dx);
+          float[] caseValues = reaction ? Reaction(caseResults, item) : SectionValues(type, caseResults, item, ident, dx);
           for (int i = 0; i < values.Length; i++)
           {
             if (Math.Abs(caseValues[i]) > Math.Abs(values[i]))
@@ -80,8 +82,7 @@ namespace GALVENO.Results
         {
           continue;
         }
-        // A support, or the point where one stands, has its reaction whatever type is asked.
-        float[] caseValues = type == TypeResults.EUTReactions || !(item is IMember1D) ? Reaction(caseResults, item) : SectionValues(type, caseResults, item, ident, dx);
+        float[] caseValues = reaction ? Reaction(caseResults, item) : SectionValues(type, caseResults, item, ident, dx);
         for (int i = 0; i < values.Length; i++)
         {
           values[i] += coefficient.LcCoeff * caseValues[i];
