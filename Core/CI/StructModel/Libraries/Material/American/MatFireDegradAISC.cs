@@ -1,5 +1,6 @@
 using System;
 using System.Windows;
+using CI.StructModel.Libraries.Material.ECEN;
 using SyneLin.ConnectionCalculator.FireDesign;
 
 namespace CI.StructModel.Libraries.Material.American
@@ -37,9 +38,9 @@ namespace CI.StructModel.Libraries.Material.American
         public static void GetSteelThermalStressStrainReductionFactorsAISC(double temperature, out double fyTemp, out double fyTheta, out double factorSlope, out double cTheta)
         {
             double t = temperature - Kelvin;
-            fyTemp = Interpolate(SteelT, SteelKp, t);
-            fyTheta = Interpolate(SteelT, SteelKy, t);
-            factorSlope = Interpolate(SteelT, SteelKE, t);
+            fyTemp = MatFireDegradECEN.Interpolate(SteelT, SteelKp, t);
+            fyTheta = MatFireDegradECEN.Interpolate(SteelT, SteelKy, t);
+            factorSlope = MatFireDegradECEN.Interpolate(SteelT, SteelKE, t);
             cTheta = EpsY;
         }
 
@@ -52,48 +53,13 @@ namespace CI.StructModel.Libraries.Material.American
             double fy = matSteel.fy / (safetyFactor > 0 ? safetyFactor : 1.0);
             double fyT = ky * fy;
             double fpT = kp * fy;
-            double eT = kE * matSteel.E;
             var curve = new TemperatureCurve2D { Temperature = temperature };
-            curve.Add(new Point(0, 0));
-            if (eT <= 0 || fyT <= 0)
+            if (MatFireDegradECEN.AddElasticAndEllipticBranch(curve, fpT, fyT, kE * matSteel.E, epsY))
             {
-                curve.Add(new Point(EpsY, 0));
-                return curve;
+                curve.Add(new Point(EpsU, fyT));
             }
 
-            double epsP = fpT / eT;
-            curve.Add(new Point(epsP, fpT));
-            double c = Math.Pow(fyT - fpT, 2) / ((epsY - epsP) * eT - 2 * (fyT - fpT));
-            double a = Math.Sqrt((epsY - epsP) * (epsY - epsP + c / eT));
-            double b = Math.Sqrt(c * (epsY - epsP) * eT + c * c);
-            const int steps = 8;
-            for (int i = 1; i < steps; i++)
-            {
-                double eps = epsP + (epsY - epsP) * i / steps;
-                curve.Add(new Point(eps, fpT - c + (b / a) * Math.Sqrt(Math.Max(0, a * a - Math.Pow(epsY - eps, 2)))));
-            }
-
-            curve.Add(new Point(epsY, fyT));
-            curve.Add(new Point(EpsU, fyT));
             return curve;
-        }
-
-        private static double Interpolate(double[] x, double[] y, double t)
-        {
-            if (t <= x[0])
-            {
-                return y[0];
-            }
-
-            for (int i = 1; i < x.Length; i++)
-            {
-                if (t <= x[i])
-                {
-                    return y[i - 1] + (y[i] - y[i - 1]) * (t - x[i - 1]) / (x[i] - x[i - 1]);
-                }
-            }
-
-            return y[y.Length - 1];
         }
     }
 }

@@ -71,20 +71,36 @@ namespace CI.StructModel.Libraries.Material.ECEN
             double fy = matSteel.fy / (gammaMfi > 0 ? gammaMfi : 1.0);
             double fyT = ky * fy;
             double fpT = kp * fy;
-            double eaT = kE * matSteel.E;
             var curve = new TemperatureCurve2D { Temperature = temperature };
-            curve.Add(new Point(0, 0));
-            if (eaT <= 0 || fyT <= 0)
+            if (AddElasticAndEllipticBranch(curve, fpT, fyT, kE * matSteel.E, epsY))
             {
-                curve.Add(new Point(EpsY, 0));
-                return curve;
+                curve.Add(new Point(EpsT, fyT));
+                curve.Add(new Point(EpsU, 0));
             }
 
-            double epsP = fpT / eaT;
+            return curve;
+        }
+
+        /// <summary>
+        /// The diagram's points up to the yield strain epsY, as 3.2.2 gives them and AISC 360 4.2.3b
+        /// takes them too: the origin, the proportional limit fpT, the elliptic branch and the yield
+        /// point fyT. False, the diagram then ending at zero stress at epsY, when the steel has no
+        /// strength or stiffness (eT) left.
+        /// </summary>
+        internal static bool AddElasticAndEllipticBranch(TemperatureCurve2D curve, double fpT, double fyT, double eT, double epsY)
+        {
+            curve.Add(new Point(0, 0));
+            if (eT <= 0 || fyT <= 0)
+            {
+                curve.Add(new Point(epsY, 0));
+                return false;
+            }
+
+            double epsP = fpT / eT;
             curve.Add(new Point(epsP, fpT));
-            double c = Math.Pow(fyT - fpT, 2) / ((epsY - epsP) * eaT - 2 * (fyT - fpT));
-            double a = Math.Sqrt((epsY - epsP) * (epsY - epsP + c / eaT));
-            double b = Math.Sqrt(c * (epsY - epsP) * eaT + c * c);
+            double c = Math.Pow(fyT - fpT, 2) / ((epsY - epsP) * eT - 2 * (fyT - fpT));
+            double a = Math.Sqrt((epsY - epsP) * (epsY - epsP + c / eT));
+            double b = Math.Sqrt(c * (epsY - epsP) * eT + c * c);
             const int steps = 8;
             for (int i = 1; i < steps; i++)
             {
@@ -94,12 +110,13 @@ namespace CI.StructModel.Libraries.Material.ECEN
             }
 
             curve.Add(new Point(epsY, fyT));
-            curve.Add(new Point(EpsT, fyT));
-            curve.Add(new Point(EpsU, 0));
-            return curve;
+            return true;
         }
 
-        private static double Interpolate(double[] x, double[] y, double t)
+        /// <summary>
+        /// The value of y at t, linear between the tabulated x; the end values beyond them.
+        /// </summary>
+        internal static double Interpolate(double[] x, double[] y, double t)
         {
             if (t <= x[0])
             {
