@@ -112,7 +112,6 @@ namespace ConModeler.ConnectionPlugIn
                         .GetType("PrideZa.ConnectionCheckAISC.CheckCalculatorAISC");
                     break;
                 case CodeType.CAN:
-                    _ = Assembly.GetExecutingAssembly();
                     checkCalculatorType = Assembly.GetExecutingAssembly()
                         .GetType("PrideZa.ConnectionCheckCanada.CheckCalculatorCAN");
                     break;
