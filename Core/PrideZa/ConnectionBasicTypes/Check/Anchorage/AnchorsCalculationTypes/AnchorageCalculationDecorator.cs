@@ -10,12 +10,8 @@ namespace PrideZa.ConnectionBasicTypes.Check.Anchorage.AnchorsCalculationTypes
     {
         /// <summary>
         /// The name of the property the expression reads (() => result.BoltTensionForce gives
-        /// "BoltTensionForce"); the expression is not run.
+        /// "BoltTensionForce"); the expression is not run. As MyToolkit's ExpressionUtilities reads it.
         /// </summary>
-        public static string GetPropertyName<T>(Expression<Func<T>> property)
-        {
-            Expression body = property.Body is UnaryExpression unary ? unary.Operand : property.Body;
-            return (body as MemberExpression)?.Member.Name ?? throw new ArgumentException("The expression reads no property.", nameof(property));
-        }
+        public static string GetPropertyName<T>(Expression<Func<T>> property) => MyToolkit.Utilities.ExpressionUtilities.GetPropertyName(property);
     }
 }
