@@ -17,6 +17,6 @@ namespace Singletons
   /// </summary>
   internal static class Holder0152
   {
-    internal static bool Invoke(double value, double other, double tolerance) => Math.Abs(value - other) <= tolerance;
+    internal static bool Invoke(double value, double other, double tolerance) => CI.Extension.IsEqual(value, other, tolerance);
   }
 }

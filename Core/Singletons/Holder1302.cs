@@ -17,6 +17,6 @@ namespace Singletons
   /// </summary>
   internal static class Holder1302
   {
-    internal static bool Invoke(double value, double other, double tolerance) => value < other - tolerance;
+    internal static bool Invoke(double value, double other, double tolerance) => CI.Extension.IsLesser(value, other, tolerance);
   }
 }

@@ -17,6 +17,6 @@ namespace Singletons
   /// </summary>
   internal static class SingletonHolder0937
   {
-    internal static bool Invoke(double value, double other, double tolerance) => value > other + tolerance;
+    internal static bool Invoke(double value, double other, double tolerance) => CI.Extension.IsGreater(value, other, tolerance);
   }
 }
