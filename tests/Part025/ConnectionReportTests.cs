@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
-using CI.Analysis;
-using CI.Geometry3D;
 using CI.SceneDrw2D;
 using ConModeler.ConnectionPlugIn;
 using ConModeler.Report.HtmlReport;
@@ -64,14 +62,7 @@ namespace ZalveVan.Tests.Part025
         /// <summary>An M20 8.8 bolt through two 10 mm plates in one load case, checked by the Hong Kong code.</summary>
         private static BoltCheckResDataExt CheckedBolt(double tension, double shear)
         {
-            var grid = new Grid { Id = 1 };
-            grid.ConnectedParts.Add(new GridPart { Plate = new JointPlate { UniqueId = 1, Name = "EP", Thickness = 0.01, Material = JointModel.Steel(), Geometry = new Region3D(JointModel.Rectangle(-0.1, -0.1, 0.1, 0.1)) } });
-            grid.ConnectedParts.Add(new GridPart { Plate = new JointPlate { UniqueId = 2, Name = "FL", Thickness = 0.01, Material = JointModel.Steel(), Geometry = new Region3D(JointModel.Rectangle(-0.1, -0.1, 0.1, 0.1)) } });
-            grid.Fasteners.Add(JointModel.Bolt(1, 0, 0));
-            var data = new ConnectorData { Grids = new[] { grid }, BoltsAndPreloadedBoltsGrids = new[] { grid }, BoltsLCS = { [1] = new Matrix44() } };
-            var loads = new ConnectorLoadData { LoadCases = { [1] = "ULS" } };
-            loads.BoltInternalForcesLoadCases[1] = new BoltInternalForces { BoltsForces = { [1] = new BoltInternalForcesShearPlanes(new IInternalForce[] { new InternalForce(tension, shear, 0, 0, 0, 0) }) } };
-            loads.BearingGeometryDataByLoadCaseID[1] = new BearingGeometryData { EdgeDistancesByBoltID = { [1] = new[] { 0.05, 0.05 } }, InternalDistancesByBoltID = { [1] = new[] { 0.1, 0.1 } } };
+            var (data, loads) = JointModel.BoltedJoint(tension, shear);
             return (BoltCheckResDataExt)Calculator().CheckBolts(data, loads, null)[1];
         }
 

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using CI.Analysis;
 using CI.Geometry3D;
 using CI.StructModel.Libraries.Material;
 using PrideZa.ConnectionBasicTypes;
@@ -42,6 +43,26 @@ namespace ZalveVan.Tests.Part038
         public static MatSteel Steel(double fy = 2.35e8, double fu = 3.6e8)
         {
             return new MatSteel { fy = fy, fu = fu, E = 2.1e11 };
+        }
+
+        /// <summary>A bolt's forces in one shear plane: tension and shear.</summary>
+        public static BoltInternalForcesShearPlanes Forces(double n, double qy) => new BoltInternalForcesShearPlanes(new IInternalForce[] { new InternalForce(n, qy, 0, 0, 0, 0) });
+
+        /// <summary>A bolt 50 mm from the plates' edges and 100 mm from its neighbours.</summary>
+        public static BearingGeometryData Bearing(int id) => new BearingGeometryData { EdgeDistancesByBoltID = { [id] = new[] { 0.05, 0.05 } }, InternalDistancesByBoltID = { [id] = new[] { 0.1, 0.1 } } };
+
+        /// <summary>An end plate and a flange, 10 mm thick (S235 unless given), joined by one M20 8.8 bolt in one shear plane, in load case ULS.</summary>
+        public static (ConnectorData Data, ConnectorLoadData Loads) BoltedJoint(double tension, double shear, IMaterial plates = null)
+        {
+            var grid = new Grid { Id = 1 };
+            grid.ConnectedParts.Add(new GridPart { Plate = new JointPlate { UniqueId = 1, Name = "EP", Thickness = 0.01, Material = plates ?? Steel(), Geometry = new Region3D(Rectangle(-0.1, -0.1, 0.1, 0.1)) } });
+            grid.ConnectedParts.Add(new GridPart { Plate = new JointPlate { UniqueId = 2, Name = "FL", Thickness = 0.01, Material = plates ?? Steel(), Geometry = new Region3D(Rectangle(-0.1, -0.1, 0.1, 0.1)) } });
+            grid.Fasteners.Add(Bolt(1, 0, 0));
+            var data = new ConnectorData { Grids = new[] { grid }, BoltsAndPreloadedBoltsGrids = new[] { grid }, BoltsLCS = { [1] = new Matrix44() } };
+            var loads = new ConnectorLoadData { LoadCases = { [1] = "ULS" } };
+            loads.BoltInternalForcesLoadCases[1] = new BoltInternalForces { BoltsForces = { [1] = Forces(tension, shear) } };
+            loads.BearingGeometryDataByLoadCaseID[1] = Bearing(1);
+            return (data, loads);
         }
     }
 

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using CI.Analysis;
 using CI.Geometry3D;
 using PrideZa.ConnectionBasicTypes;
 using PrideZa.ConnectionBasicTypes.SharedSettings.Models;
@@ -23,23 +22,6 @@ namespace ZalveVan.Tests.Part039
             return new CheckCalculatorAUS(CheckServices.CodeBridge(), CheckServices.Editions(), settings, DetailingFactory.CreateConstraints(CodeType.AS, settings));
         }
 
-        private static BoltInternalForcesShearPlanes Forces(double n, double qy) => new BoltInternalForcesShearPlanes(new IInternalForce[] { new InternalForce(n, qy, 0, 0, 0, 0) });
-
-        private static BearingGeometryData Bearing(int id) => new BearingGeometryData { EdgeDistancesByBoltID = { [id] = new[] { 0.05, 0.05 } }, InternalDistancesByBoltID = { [id] = new[] { 0.1, 0.1 } } };
-
-        private static (ConnectorData Data, ConnectorLoadData Loads) BoltedJoint(double tension, double shear)
-        {
-            var grid = new Grid { Id = 1 };
-            grid.ConnectedParts.Add(new GridPart { Plate = new JointPlate { UniqueId = 1, Name = "EP", Thickness = 0.01, Material = JointModel.Steel(), Geometry = new Region3D(JointModel.Rectangle(-0.1, -0.1, 0.1, 0.1)) } });
-            grid.ConnectedParts.Add(new GridPart { Plate = new JointPlate { UniqueId = 2, Name = "FL", Thickness = 0.01, Material = JointModel.Steel(), Geometry = new Region3D(JointModel.Rectangle(-0.1, -0.1, 0.1, 0.1)) } });
-            grid.Fasteners.Add(JointModel.Bolt(1, 0, 0));
-            var data = new ConnectorData { Grids = new[] { grid }, BoltsAndPreloadedBoltsGrids = new[] { grid }, BoltsLCS = { [1] = new Matrix44() } };
-            var loads = new ConnectorLoadData { LoadCases = { [1] = "ULS" } };
-            loads.BoltInternalForcesLoadCases[1] = new BoltInternalForces { BoltsForces = { [1] = Forces(tension, shear) } };
-            loads.BearingGeometryDataByLoadCaseID[1] = Bearing(1);
-            return (data, loads);
-        }
-
         [Fact]
         public void AusConnectionGivesTheUtilisationsOfAs4100Formulas()
         {
@@ -48,7 +30,7 @@ namespace ZalveVan.Tests.Part039
 
             // AS 4100 9.3.2: Ntf = phi As fuf, Vf = phi 0.62 fuf Ac (core area), Vb = phi min(3.2 df tp fup, ae tp fup)
             // with ae = e - d0 / 2 + df / 2, 038's AUS bearing distance.
-            var (data, loads) = BoltedJoint(30e3, 50e3);
+            var (data, loads) = JointModel.BoltedJoint(30e3, 50e3);
             var bolt = (BoltCheckResDataExt)checker.CheckBolts(data, loads, null)[1];
             double ntf = 0.8 * asArea * 8e8, vf = 0.8 * 0.62 * 8e8 * asArea * 225 / 245, vb = 0.9 * Math.Min(3.2 * 0.02 * 0.01 * 3.6e8, (0.05 - 0.011 + 0.01) * 0.01 * 3.6e8);
             Assert.Equal(30e3 / ntf, bolt.UnityCheckTension, 9);
@@ -66,8 +48,8 @@ namespace ZalveVan.Tests.Part039
             anchorGrid.Fasteners.Add(JointModel.Bolt(7, 0.5, 0.5, fub: 4e8, fyb: 2.4e8, length: 0.2));
             var anchorData = new ConnectorData { AnchorGrids = new[] { anchorGrid }, BoltsLCS = { [7] = new Matrix44() } };
             var anchorLoads = new ConnectorLoadData { LoadCases = { [1] = "ULS" } };
-            anchorLoads.BoltInternalForcesLoadCases[1] = new BoltInternalForces { BoltsForces = { [7] = Forces(20e3, 0) } };
-            anchorLoads.BearingGeometryDataByLoadCaseID[1] = Bearing(7);
+            anchorLoads.BoltInternalForcesLoadCases[1] = new BoltInternalForces { BoltsForces = { [7] = JointModel.Forces(20e3, 0) } };
+            anchorLoads.BearingGeometryDataByLoadCaseID[1] = JointModel.Bearing(7);
             anchorLoads.ConcreteBlocksStressDataLoadCases[1] = new ConcreteBlocksStressData { [5] = new ConcreteBlockStressData { NormalForceResultant = 180e3, StressArea = 0.09, SupportingArea = 0.81, CompressionCenter = new CI.Geometry3D.Point3D(0.5, 0.5, 0) } };
             var anchor = (AnchorCheckResDataExt)checker.CheckAnchors(anchorData, anchorLoads, null)[7];
             Assert.Equal(20e3 / (0.8 * asArea * 4e8), anchor.UnityCheckTension, 9);
@@ -84,7 +66,7 @@ namespace ZalveVan.Tests.Part039
         [Fact]
         public void AusBoltPastItsResistanceIsNotSatisfied()
         {
-            var (data, loads) = BoltedJoint(180e3, 0.0);
+            var (data, loads) = JointModel.BoltedJoint(180e3, 0.0);
             var bolt = (BoltCheckResDataExt)Calculator().CheckBolts(data, loads, null)[1];
             Assert.True(bolt.UnityCheckTension > 1.0);
             Assert.False(bolt.CheckStatus);

@@ -1,7 +1,5 @@
 using System;
 using System.Linq;
-using CI.Analysis;
-using CI.Geometry3D;
 using PrideZa.ConnectionBasicTypes;
 using PrideZa.ConnectionBasicTypes.SharedSettings.Models;
 using PrideZa.ConnectionCheck.Detailing;
@@ -23,23 +21,6 @@ namespace ZalveVan.Tests.Part040
             return new CheckCalculatorCHN(CheckServices.CodeBridge(), CheckServices.Editions(), settings, DetailingFactory.CreateConstraints(CodeType.CHN, settings));
         }
 
-        private static BoltInternalForcesShearPlanes Forces(double n, double qy) => new BoltInternalForcesShearPlanes(new IInternalForce[] { new InternalForce(n, qy, 0, 0, 0, 0) });
-
-        private static BearingGeometryData Bearing(int id) => new BearingGeometryData { EdgeDistancesByBoltID = { [id] = new[] { 0.05, 0.05 } }, InternalDistancesByBoltID = { [id] = new[] { 0.1, 0.1 } } };
-
-        private static (ConnectorData Data, ConnectorLoadData Loads) BoltedJoint(double tension, double shear)
-        {
-            var grid = new Grid { Id = 1 };
-            grid.ConnectedParts.Add(new GridPart { Plate = new JointPlate { UniqueId = 1, Name = "EP", Thickness = 0.01, Material = JointModel.Steel(), Geometry = new Region3D(JointModel.Rectangle(-0.1, -0.1, 0.1, 0.1)) } });
-            grid.ConnectedParts.Add(new GridPart { Plate = new JointPlate { UniqueId = 2, Name = "FL", Thickness = 0.01, Material = JointModel.Steel(), Geometry = new Region3D(JointModel.Rectangle(-0.1, -0.1, 0.1, 0.1)) } });
-            grid.Fasteners.Add(JointModel.Bolt(1, 0, 0));
-            var data = new ConnectorData { Grids = new[] { grid }, BoltsAndPreloadedBoltsGrids = new[] { grid }, BoltsLCS = { [1] = new Matrix44() } };
-            var loads = new ConnectorLoadData { LoadCases = { [1] = "ULS" } };
-            loads.BoltInternalForcesLoadCases[1] = new BoltInternalForces { BoltsForces = { [1] = Forces(tension, shear) } };
-            loads.BearingGeometryDataByLoadCaseID[1] = Bearing(1);
-            return (data, loads);
-        }
-
         [Fact]
         public void ChnConnectionGivesTheUtilisationsOfTheCodesFormulas()
         {
@@ -47,7 +28,7 @@ namespace ZalveVan.Tests.Part040
 
             // M20 8.8 bearing bolt (GB 50017-2017 11.4.1): ftb 400 MPa on Ae, fvb 320 MPa on the
             // shank, fcb 405 MPa on the 10 mm Q235 plates (class A/B bolt).
-            var (data, loads) = BoltedJoint(30e3, 50e3);
+            var (data, loads) = JointModel.BoltedJoint(30e3, 50e3);
             var bolt = (BoltCheckResDataExt)checker.CheckBolts(data, loads, null)[1];
             double ntb = 0.78 * Math.PI * 0.02 * 0.02 / 4 * 400e6, nvb = Math.PI * 0.02 * 0.02 / 4 * 320e6, ncb = 0.02 * 0.01 * 405e6;
             Assert.Equal(30e3 / ntb, bolt.UnityCheckTension, 9);
@@ -72,7 +53,7 @@ namespace ZalveVan.Tests.Part040
         [Fact]
         public void ChnBoltPastItsResistanceIsNotSatisfied()
         {
-            var (data, loads) = BoltedJoint(150e3, 0.0);
+            var (data, loads) = JointModel.BoltedJoint(150e3, 0.0);
             var bolt = (BoltCheckResDataExt)Calculator().CheckBolts(data, loads, null)[1];
             Assert.True(bolt.UnityCheckTension > 1.0);
             Assert.False(bolt.CheckStatus);

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using CI.Analysis;
 using CI.Geometry3D;
 using PrideZa.ConnectionBasicTypes;
 using PrideZa.ConnectionBasicTypes.SharedSettings.Models;
@@ -23,23 +22,6 @@ namespace ZalveVan.Tests.Part041
             return new CheckCalculatorHK(CheckServices.CodeBridge(), CheckServices.Editions(), settings, DetailingFactory.CreateConstraints(CodeType.HK, settings));
         }
 
-        private static BoltInternalForcesShearPlanes Forces(double n, double qy) => new BoltInternalForcesShearPlanes(new IInternalForce[] { new InternalForce(n, qy, 0, 0, 0, 0) });
-
-        private static BearingGeometryData Bearing(int id) => new BearingGeometryData { EdgeDistancesByBoltID = { [id] = new[] { 0.05, 0.05 } }, InternalDistancesByBoltID = { [id] = new[] { 0.1, 0.1 } } };
-
-        private static (ConnectorData Data, ConnectorLoadData Loads) BoltedJoint(double tension, double shear)
-        {
-            var grid = new Grid { Id = 1 };
-            grid.ConnectedParts.Add(new GridPart { Plate = new JointPlate { UniqueId = 1, Name = "EP", Thickness = 0.01, Material = JointModel.Steel(), Geometry = new Region3D(JointModel.Rectangle(-0.1, -0.1, 0.1, 0.1)) } });
-            grid.ConnectedParts.Add(new GridPart { Plate = new JointPlate { UniqueId = 2, Name = "FL", Thickness = 0.01, Material = JointModel.Steel(), Geometry = new Region3D(JointModel.Rectangle(-0.1, -0.1, 0.1, 0.1)) } });
-            grid.Fasteners.Add(JointModel.Bolt(1, 0, 0));
-            var data = new ConnectorData { Grids = new[] { grid }, BoltsAndPreloadedBoltsGrids = new[] { grid }, BoltsLCS = { [1] = new Matrix44() } };
-            var loads = new ConnectorLoadData { LoadCases = { [1] = "ULS" } };
-            loads.BoltInternalForcesLoadCases[1] = new BoltInternalForces { BoltsForces = { [1] = Forces(tension, shear) } };
-            loads.BearingGeometryDataByLoadCaseID[1] = Bearing(1);
-            return (data, loads);
-        }
-
         [Fact]
         public void HkConnectionGivesTheUtilisationsOfTheCodesFormulas()
         {
@@ -48,7 +30,7 @@ namespace ZalveVan.Tests.Part041
             double pbs = 0.67 * (3.6e8 + 2.35e8);
 
             // M20 8.8: pt 560, ps 375 MPa; the plates bear d t pbs.
-            var (data, loads) = BoltedJoint(30e3, 50e3);
+            var (data, loads) = JointModel.BoltedJoint(30e3, 50e3);
             var bolt = (BoltCheckResDataExt)checker.CheckBolts(data, loads, null)[1];
             double pt = asArea * 560e6, ps = asArea * 375e6, bearing = 0.02 * 0.01 * pbs;
             Assert.Equal(30e3 / pt, bolt.UnityCheckTension, 9);
@@ -66,8 +48,8 @@ namespace ZalveVan.Tests.Part041
             anchorGrid.Fasteners.OfType<Connector>().Single().Properties.GradeName = "4.6";
             var anchorData = new ConnectorData { AnchorGrids = new[] { anchorGrid }, BoltsLCS = { [7] = new Matrix44() } };
             var anchorLoads = new ConnectorLoadData { LoadCases = { [1] = "ULS" } };
-            anchorLoads.BoltInternalForcesLoadCases[1] = new BoltInternalForces { BoltsForces = { [7] = Forces(20e3, 30e3) } };
-            anchorLoads.BearingGeometryDataByLoadCaseID[1] = Bearing(7);
+            anchorLoads.BoltInternalForcesLoadCases[1] = new BoltInternalForces { BoltsForces = { [7] = JointModel.Forces(20e3, 30e3) } };
+            anchorLoads.BearingGeometryDataByLoadCaseID[1] = JointModel.Bearing(7);
             var anchor = (AnchorCheckResDataExt)checker.CheckAnchors(anchorData, anchorLoads, null)[7];
             Assert.Equal(30e3 / Math.Min(0.02 * 0.02 * 460e6, 0.02 * 0.02 * pbs), anchor.UnityCheckBearing, 9);
 
@@ -83,7 +65,7 @@ namespace ZalveVan.Tests.Part041
         [Fact]
         public void HkBoltPastItsResistanceIsNotSatisfied()
         {
-            var (data, loads) = BoltedJoint(150e3, 0.0);
+            var (data, loads) = JointModel.BoltedJoint(150e3, 0.0);
             var bolt = (BoltCheckResDataExt)Calculator().CheckBolts(data, loads, null)[1];
             Assert.True(bolt.UnityCheckTension > 1.0);
             Assert.False(bolt.CheckStatus);

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using CI.Analysis;
 using CI.Geometry3D;
 using CI.StructModel.Libraries.Material.IND;
 using PrideZa.ConnectionBasicTypes;
@@ -29,23 +28,6 @@ namespace ZalveVan.Tests.Part042
             return new CheckCalculatorIS(CheckServices.CodeBridge(), CheckServices.Editions(), settings, DetailingFactory.CreateConstraints(CodeType.IND, settings));
         }
 
-        private static BoltInternalForcesShearPlanes Forces(double n, double qy) => new BoltInternalForcesShearPlanes(new IInternalForce[] { new InternalForce(n, qy, 0, 0, 0, 0) });
-
-        private static BearingGeometryData Bearing(int id) => new BearingGeometryData { EdgeDistancesByBoltID = { [id] = new[] { 0.05, 0.05 } }, InternalDistancesByBoltID = { [id] = new[] { 0.1, 0.1 } } };
-
-        private static (ConnectorData Data, ConnectorLoadData Loads) BoltedJoint(double tension, double shear)
-        {
-            var grid = new Grid { Id = 1 };
-            grid.ConnectedParts.Add(new GridPart { Plate = new JointPlate { UniqueId = 1, Name = "EP", Thickness = 0.01, Material = JointModel.Steel(), Geometry = new Region3D(JointModel.Rectangle(-0.1, -0.1, 0.1, 0.1)) } });
-            grid.ConnectedParts.Add(new GridPart { Plate = new JointPlate { UniqueId = 2, Name = "FL", Thickness = 0.01, Material = JointModel.Steel(), Geometry = new Region3D(JointModel.Rectangle(-0.1, -0.1, 0.1, 0.1)) } });
-            grid.Fasteners.Add(JointModel.Bolt(1, 0, 0));
-            var data = new ConnectorData { Grids = new[] { grid }, BoltsAndPreloadedBoltsGrids = new[] { grid }, BoltsLCS = { [1] = new Matrix44() } };
-            var loads = new ConnectorLoadData { LoadCases = { [1] = "ULS" } };
-            loads.BoltInternalForcesLoadCases[1] = new BoltInternalForces { BoltsForces = { [1] = Forces(tension, shear) } };
-            loads.BearingGeometryDataByLoadCaseID[1] = Bearing(1);
-            return (data, loads);
-        }
-
         [Fact]
         public void IsConnectionGivesTheUtilisationsOfIs800Formulas()
         {
@@ -53,7 +35,7 @@ namespace ZalveVan.Tests.Part042
             double asArea = 0.78 * Math.PI * 0.02 * 0.02 / 4, grossArea = Math.PI * 0.02 * 0.02 / 4;
 
             // IS 800 10.3.3, 10.3.4, 10.3.5, 10.3.6 for an M20 8.8 bolt with e = 50 mm and p = 100 mm.
-            var (data, loads) = BoltedJoint(30e3, 50e3);
+            var (data, loads) = JointModel.BoltedJoint(30e3, 50e3);
             var bolt = (BoltCheckResDataExt)checker.CheckBolts(data, loads, null)[1];
             double tdb = Math.Min(0.9 * 8e8 * asArea, 6.4e8 * grossArea * 1.25 / 1.10) / 1.25;
             double vdsb = 8e8 * asArea / Math.Sqrt(3) / 1.25;
@@ -74,8 +56,8 @@ namespace ZalveVan.Tests.Part042
             anchorGrid.Fasteners.Add(JointModel.Bolt(7, 0.5, 0.5, fub: 4e8, fyb: 2.4e8, length: 0.2));
             var anchorData = new ConnectorData { AnchorGrids = new[] { anchorGrid }, BoltsLCS = { [7] = new Matrix44() } };
             var anchorLoads = new ConnectorLoadData { LoadCases = { [1] = "ULS" } };
-            anchorLoads.BoltInternalForcesLoadCases[1] = new BoltInternalForces { BoltsForces = { [7] = Forces(20e3, 0) } };
-            anchorLoads.BearingGeometryDataByLoadCaseID[1] = Bearing(7);
+            anchorLoads.BoltInternalForcesLoadCases[1] = new BoltInternalForces { BoltsForces = { [7] = JointModel.Forces(20e3, 0) } };
+            anchorLoads.BearingGeometryDataByLoadCaseID[1] = JointModel.Bearing(7);
             anchorLoads.ConcreteBlocksStressDataLoadCases[1] = new ConcreteBlocksStressData { [5] = new ConcreteBlockStressData { NormalForceResultant = 180e3, StressArea = 0.09, SupportingArea = 0.81, CompressionCenter = new CI.Geometry3D.Point3D(0.5, 0.5, 0) } };
             var anchor = (AnchorCheckResDataExt)checker.CheckAnchors(anchorData, anchorLoads, null)[7];
             Assert.Equal(20e3 / (4e8 * asArea / 2.0), anchor.UnityCheckTension, 9);
@@ -92,7 +74,7 @@ namespace ZalveVan.Tests.Part042
         [Fact]
         public void IsBoltPastItsResistanceIsNotSatisfied()
         {
-            var (data, loads) = BoltedJoint(0, 100e3);
+            var (data, loads) = JointModel.BoltedJoint(0, 100e3);
             var bolt = (BoltCheckResDataExt)Calculator().CheckBolts(data, loads, null)[1];
             Assert.True(bolt.UnityCheckShear > 1.0);
             Assert.False(bolt.CheckStatus);

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using CI.Analysis;
 using CI.Geometry3D;
 using CI.StructModel.Libraries.Material;
 using CI.StructModel.Libraries.Material.RUS;
@@ -34,23 +33,6 @@ namespace ZalveVan.Tests.Part043
             return new CheckCalculatorSNIP(CheckServices.CodeBridge(), CheckServices.Editions(), settings, DetailingFactory.CreateConstraints(CodeType.SNIP, settings));
         }
 
-        private static BoltInternalForcesShearPlanes Forces(double n, double qy) => new BoltInternalForcesShearPlanes(new IInternalForce[] { new InternalForce(n, qy, 0, 0, 0, 0) });
-
-        private static BearingGeometryData Bearing(int id) => new BearingGeometryData { EdgeDistancesByBoltID = { [id] = new[] { 0.05, 0.05 } }, InternalDistancesByBoltID = { [id] = new[] { 0.1, 0.1 } } };
-
-        private static (ConnectorData Data, ConnectorLoadData Loads) BoltedJoint(double tension, double shear)
-        {
-            var grid = new Grid { Id = 1 };
-            grid.ConnectedParts.Add(new GridPart { Plate = new JointPlate { UniqueId = 1, Name = "EP", Thickness = 0.01, Material = C245(), Geometry = new Region3D(JointModel.Rectangle(-0.1, -0.1, 0.1, 0.1)) } });
-            grid.ConnectedParts.Add(new GridPart { Plate = new JointPlate { UniqueId = 2, Name = "FL", Thickness = 0.01, Material = C245(), Geometry = new Region3D(JointModel.Rectangle(-0.1, -0.1, 0.1, 0.1)) } });
-            grid.Fasteners.Add(JointModel.Bolt(1, 0, 0));
-            var data = new ConnectorData { Grids = new[] { grid }, BoltsAndPreloadedBoltsGrids = new[] { grid }, BoltsLCS = { [1] = new Matrix44() } };
-            var loads = new ConnectorLoadData { LoadCases = { [1] = "ULS" } };
-            loads.BoltInternalForcesLoadCases[1] = new BoltInternalForces { BoltsForces = { [1] = Forces(tension, shear) } };
-            loads.BearingGeometryDataByLoadCaseID[1] = Bearing(1);
-            return (data, loads);
-        }
-
         [Fact]
         public void SnipConnectionGivesTheUtilisationsOfSp16Formulas()
         {
@@ -58,7 +40,7 @@ namespace ZalveVan.Tests.Part043
             double asArea = 0.78 * Math.PI * 0.02 * 0.02 / 4, grossArea = Math.PI * 0.02 * 0.02 / 4;
 
             // One M20 8.8 bolt (class B): Rbt = 0.5 Rbun, Rbs = 0.4 Rbun, Rbp = (0.6 + 410 Run / E) Run, gamma_b = 1.
-            var (data, loads) = BoltedJoint(30e3, 50e3);
+            var (data, loads) = JointModel.BoltedJoint(30e3, 50e3, C245());
             var bolt = (BoltCheckResDataExt)checker.CheckBolts(data, loads, null)[1];
             double nbt = 0.5 * 8e8 * asArea, nbs = 0.4 * 8e8 * grossArea, nbp = (0.6 + 410 * 3.6e8 / 2.1e11) * 3.6e8 * 0.02 * 0.01;
             Assert.Equal(30e3 / nbt, bolt.UnityCheckTension, 9);
@@ -75,8 +57,8 @@ namespace ZalveVan.Tests.Part043
             anchorGrid.Fasteners.Add(JointModel.Bolt(7, 0.5, 0.5, fub: 4e8, fyb: 2.4e8, length: 0.2));
             var anchorData = new ConnectorData { AnchorGrids = new[] { anchorGrid }, BoltsLCS = { [7] = new Matrix44() } };
             var anchorLoads = new ConnectorLoadData { LoadCases = { [1] = "ULS" } };
-            anchorLoads.BoltInternalForcesLoadCases[1] = new BoltInternalForces { BoltsForces = { [7] = Forces(20e3, 0) } };
-            anchorLoads.BearingGeometryDataByLoadCaseID[1] = Bearing(7);
+            anchorLoads.BoltInternalForcesLoadCases[1] = new BoltInternalForces { BoltsForces = { [7] = JointModel.Forces(20e3, 0) } };
+            anchorLoads.BearingGeometryDataByLoadCaseID[1] = JointModel.Bearing(7);
             anchorLoads.ConcreteBlocksStressDataLoadCases[1] = new ConcreteBlocksStressData { [5] = new ConcreteBlockStressData { NormalForceResultant = 180e3, StressArea = 0.09, SupportingArea = 0.81, CompressionCenter = new CI.Geometry3D.Point3D(0.5, 0.5, 0) } };
             var anchor = (AnchorCheckResDataExt)checker.CheckAnchors(anchorData, anchorLoads, null)[7];
             Assert.Equal(20e3 / (asArea * 0.8 * 2.4e8 / 1.05), anchor.UnityCheckTension, 9);
@@ -94,7 +76,7 @@ namespace ZalveVan.Tests.Part043
         [Fact]
         public void SnipBoltPastItsResistanceIsNotSatisfied()
         {
-            var (data, loads) = BoltedJoint(120e3, 0);
+            var (data, loads) = JointModel.BoltedJoint(120e3, 0, C245());
             var bolt = (BoltCheckResDataExt)Calculator().CheckBolts(data, loads, null)[1];
             Assert.True(bolt.UnityCheckTension > 1.0);
             Assert.False(bolt.CheckStatus);
