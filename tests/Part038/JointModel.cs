@@ -64,6 +64,22 @@ namespace ZalveVan.Tests.Part038
             loads.BearingGeometryDataByLoadCaseID[1] = Bearing(1);
             return (data, loads);
         }
+
+        /// <summary>An M20 anchor (fu 400, fy 240 MPa, 0.2 m long) through a 20 mm base plate (S235 unless given) in the middle of a 1 m block (C25 unless given), 20 kN tension under 180 kN of the plate's compression, in load case ULS.</summary>
+        public static (ConnectorData Data, ConnectorLoadData Loads) AnchoredBasePlate(IMaterial plate = null, IMatConcrete concrete = null)
+        {
+            var block = new ConcreteBlock { UniqueId = 5, Depth = 0.6, Geometry = new Region3D(Rectangle(0, 0, 1, 1)), Material = concrete ?? new Concrete() };
+            var basePlate = new JointPlate { UniqueId = 9, Name = "BP", Thickness = 0.02, Material = plate ?? Steel(), Geometry = new Region3D(Rectangle(0.3, 0.3, 0.7, 0.7)) };
+            var grid = new Grid { Id = 2, ConcreteBlock = block, BasePlate = basePlate, AnchorTypeData = AnchorType.Bolt };
+            grid.ConnectedParts.Add(new GridPart { Plate = basePlate });
+            grid.Fasteners.Add(Bolt(7, 0.5, 0.5, fub: 4e8, fyb: 2.4e8, length: 0.2));
+            var data = new ConnectorData { AnchorGrids = new[] { grid }, BoltsLCS = { [7] = new Matrix44() } };
+            var loads = new ConnectorLoadData { LoadCases = { [1] = "ULS" } };
+            loads.BoltInternalForcesLoadCases[1] = new BoltInternalForces { BoltsForces = { [7] = Forces(20e3, 0) } };
+            loads.BearingGeometryDataByLoadCaseID[1] = Bearing(7);
+            loads.ConcreteBlocksStressDataLoadCases[1] = new ConcreteBlocksStressData { [5] = new ConcreteBlockStressData { NormalForceResultant = 180e3, StressArea = 0.09, SupportingArea = 0.81, CompressionCenter = new Point3D(0.5, 0.5, 0) } };
+            return (data, loads);
+        }
     }
 
     internal class Connector : IConnector, IConnectionPart

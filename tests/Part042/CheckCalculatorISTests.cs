@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using CI.Geometry3D;
 using CI.StructModel.Libraries.Material.IND;
 using PrideZa.ConnectionBasicTypes;
 using PrideZa.ConnectionBasicTypes.SharedSettings.Models;
@@ -49,16 +48,7 @@ namespace ZalveVan.Tests.Part042
             Assert.True(bolt.CheckStatus);
 
             // An M20 anchor (fu 400, fy 240 MPa) in M25 concrete: fu As / max(1.4, 1.2 fu / fy).
-            var block = new ConcreteBlock { UniqueId = 5, Depth = 0.6, Geometry = new Region3D(JointModel.Rectangle(0, 0, 1, 1)), Material = new ConcreteIND() };
-            var basePlate = new JointPlate { UniqueId = 9, Name = "BP", Thickness = 0.02, Material = JointModel.Steel(), Geometry = new Region3D(JointModel.Rectangle(0.3, 0.3, 0.7, 0.7)) };
-            var anchorGrid = new Grid { Id = 2, ConcreteBlock = block, BasePlate = basePlate, AnchorTypeData = AnchorType.Bolt };
-            anchorGrid.ConnectedParts.Add(new GridPart { Plate = basePlate });
-            anchorGrid.Fasteners.Add(JointModel.Bolt(7, 0.5, 0.5, fub: 4e8, fyb: 2.4e8, length: 0.2));
-            var anchorData = new ConnectorData { AnchorGrids = new[] { anchorGrid }, BoltsLCS = { [7] = new Matrix44() } };
-            var anchorLoads = new ConnectorLoadData { LoadCases = { [1] = "ULS" } };
-            anchorLoads.BoltInternalForcesLoadCases[1] = new BoltInternalForces { BoltsForces = { [7] = JointModel.Forces(20e3, 0) } };
-            anchorLoads.BearingGeometryDataByLoadCaseID[1] = JointModel.Bearing(7);
-            anchorLoads.ConcreteBlocksStressDataLoadCases[1] = new ConcreteBlocksStressData { [5] = new ConcreteBlockStressData { NormalForceResultant = 180e3, StressArea = 0.09, SupportingArea = 0.81, CompressionCenter = new CI.Geometry3D.Point3D(0.5, 0.5, 0) } };
+            var (anchorData, anchorLoads) = JointModel.AnchoredBasePlate(concrete: new ConcreteIND());
             var anchor = (AnchorCheckResDataExt)checker.CheckAnchors(anchorData, anchorLoads, null)[7];
             Assert.Equal(20e3 / (4e8 * asArea / 2.0), anchor.UnityCheckTension, 9);
 
