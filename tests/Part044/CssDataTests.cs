@@ -29,7 +29,7 @@ namespace ZalveVan.Tests.Part044
     {
         private static readonly MatSteel Steel = new MatSteel { Id = 3, Name = "S 235" };
 
-        private static CssObjectData ReadBack(CssObjectData data)
+        internal static CssObjectData ReadBack(CssObjectData data)
         {
             var serializer = new XmlSerializer(typeof(CssObjectData));
             var text = new StringWriter();

@@ -1,7 +1,5 @@
 using System;
-using System.IO;
 using System.Linq;
-using System.Xml.Serialization;
 using CI.Geometry2D;
 using CI.StructModel.Libraries.CrossSection;
 using CI.StructModel.Libraries.CrossSection.Weld;
@@ -27,13 +25,7 @@ namespace ZalveVan.Tests.Part045
     {
         private static readonly MatSteel Steel = new MatSteel { Id = 1, Name = "S 355" };
 
-        private static CssObjectData Stored(ICssShape shape, CssObjectDataRef parent = null)
-        {
-            var serializer = new XmlSerializer(typeof(CssObjectData));
-            var text = new StringWriter();
-            serializer.Serialize(text, new CssObjectData(shape) { Parent = parent });
-            return (CssObjectData)serializer.Deserialize(new StringReader(text.ToString()));
-        }
+        private static CssObjectData Stored(ICssShape shape, CssObjectDataRef parent = null) => Part044.CssDataTests.ReadBack(new CssObjectData(shape) { Parent = parent });
 
         [Fact]
         public void AStoredSectionIsReadAndAssembledWithItsSectionValues()
