@@ -44,27 +44,19 @@ namespace ConModeler.Report.HtmlReport.Resources.CodeReferences
 
         internal static string BasePlateShearLRFD => ResourceManager.GetString("BasePlateShearLRFD", Culture);
 
-        internal static string BoltBear => ResourceManager.GetString("BoltBear", Culture);
-
         internal static string BoltBearASD => ResourceManager.GetString("BoltBearASD", Culture);
 
         internal static string BoltBearLRFD => ResourceManager.GetString("BoltBearLRFD", Culture);
 
         internal static string BoltDetailing => ResourceManager.GetString("BoltDetailing", Culture);
 
-        internal static string BoltInterTensShear => ResourceManager.GetString("BoltInterTensShear", Culture);
-
         internal static string BoltInterTensShearLRFD => ResourceManager.GetString("BoltInterTensShearLRFD", Culture);
 
         internal static string BoltInteractionASD => ResourceManager.GetString("BoltInteractionASD", Culture);
 
-        internal static string BoltShear => ResourceManager.GetString("BoltShear", Culture);
-
         internal static string BoltShearASD => ResourceManager.GetString("BoltShearASD", Culture);
 
         internal static string BoltShearLRFD => ResourceManager.GetString("BoltShearLRFD", Culture);
-
-        internal static string BoltTension => ResourceManager.GetString("BoltTension", Culture);
 
         internal static string BoltTensionASD => ResourceManager.GetString("BoltTensionASD", Culture);
 
@@ -84,15 +76,9 @@ namespace ConModeler.Report.HtmlReport.Resources.CodeReferences
 
         internal static string InterCheck => ResourceManager.GetString("InterCheck", Culture);
 
-        internal static string PreBoltInterTensShear => ResourceManager.GetString("PreBoltInterTensShear", Culture);
-
-        internal static string PreBoltShear => ResourceManager.GetString("PreBoltShear", Culture);
-
         internal static string PreBoltShearASD => ResourceManager.GetString("PreBoltShearASD", Culture);
 
         internal static string PreBoltShearLRFD => ResourceManager.GetString("PreBoltShearLRFD", Culture);
-
-        internal static string PreBoltTension => ResourceManager.GetString("PreBoltTension", Culture);
 
         internal static string PreBoltTensionASD => ResourceManager.GetString("PreBoltTensionASD", Culture);
 
