@@ -178,6 +178,29 @@ namespace ConModeler.Report.HtmlReport
         }
 
         /// <summary>
+        /// The formulas of the checks by EN, the given equations of CheckEquationsFactory in their
+        /// order: of each result, or of the one with the largest unity check, as the report setup
+        /// asks. The EN tables write these in place of a formulas generator's.
+        /// </summary>
+        protected void AddFormulasEN(params CheckEquationsFactory.EqEN[] equations)
+        {
+            if (model.Setup.Formulas == ReportSetupData.eFormulas.None)
+            {
+                return;
+            }
+
+            IEnumerable<BaseCheckResData> resultsToReport = model.Setup.Formulas == ReportSetupData.eFormulas.ExtremeValue ? new[] { GetExtremeResults() } : GetResults();
+            foreach (var res in resultsToReport)
+            {
+                sb.Append(GALVENO.UI.Common.HtmlProtocol.Helpers.ProtocolHelpersCs.WriteChapterHeader(4, string.Format(resources.GetString("DetailResultFor", cultureInfo), res.Name), "ResTable_" + Guid.NewGuid().ToString(), false, false, cultureInfo));
+                foreach (var equation in equations)
+                {
+                    sb.Append(CheckEquationsFactory.Equation(equation, res, explanation));
+                }
+            }
+        }
+
+        /// <summary>
         /// The table's title: the resource text of its kind of output.
         /// </summary>
         protected virtual string GetTableHeader()

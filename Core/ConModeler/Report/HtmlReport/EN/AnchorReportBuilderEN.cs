@@ -21,22 +21,7 @@ namespace ConModeler.Report.HtmlReport.EN
         /// </summary>
         public override void AddFormulas()
         {
-            if (model.Setup.Formulas == ReportSetupData.eFormulas.None)
-            {
-                return;
-            }
-
-            IEnumerable<BaseCheckResData> resultsToReport = model.Setup.Formulas == ReportSetupData.eFormulas.ExtremeValue ? new[] { GetExtremeResults() } : GetResults();
-            foreach (var res in resultsToReport)
-            {
-                sb.Append(GALVENO.UI.Common.HtmlProtocol.Helpers.ProtocolHelpersCs.WriteChapterHeader(4, string.Format(resources.GetString("DetailResultFor", cultureInfo), res.Name), "ResTable_" + System.Guid.NewGuid().ToString(), false, false, cultureInfo));
-                sb.Append(CheckEquationsFactory.Equation(CheckEquationsFactory.EqEN.Tab34_FtRd_bolt, res, explanation));
-                sb.Append(CheckEquationsFactory.Equation(CheckEquationsFactory.EqEN.ETAG_5224_NRdc, res, explanation));
-                sb.Append(CheckEquationsFactory.Equation(CheckEquationsFactory.EqEN.ETAG_5232_Vrds, res, explanation));
-                sb.Append(CheckEquationsFactory.Equation(CheckEquationsFactory.EqEN.ETAG_5233_Vrdcp, res, explanation));
-                sb.Append(CheckEquationsFactory.Equation(CheckEquationsFactory.EqEN.ETAG_5234_Vrdc, res, explanation));
-                sb.Append(CheckEquationsFactory.Equation(CheckEquationsFactory.EqEN.ETAG_524_InteractUtts, res, explanation));
-            }
+            AddFormulasEN(CheckEquationsFactory.EqEN.Tab34_FtRd_bolt, CheckEquationsFactory.EqEN.ETAG_5224_NRdc, CheckEquationsFactory.EqEN.ETAG_5232_Vrds, CheckEquationsFactory.EqEN.ETAG_5233_Vrdcp, CheckEquationsFactory.EqEN.ETAG_5234_Vrdc, CheckEquationsFactory.EqEN.ETAG_524_InteractUtts);
         }
 
         public override void RegisterColumns()

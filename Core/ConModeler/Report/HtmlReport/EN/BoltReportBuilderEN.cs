@@ -21,21 +21,7 @@ namespace ConModeler.Report.HtmlReport.EN
         /// </summary>
         public override void AddFormulas()
         {
-            if (model.Setup.Formulas == ReportSetupData.eFormulas.None)
-            {
-                return;
-            }
-
-            IEnumerable<BaseCheckResData> resultsToReport = model.Setup.Formulas == ReportSetupData.eFormulas.ExtremeValue ? new[] { GetExtremeResults() } : GetResults();
-            foreach (var res in resultsToReport)
-            {
-                sb.Append(GALVENO.UI.Common.HtmlProtocol.Helpers.ProtocolHelpersCs.WriteChapterHeader(4, string.Format(resources.GetString("DetailResultFor", cultureInfo), res.Name), "ResTable_" + System.Guid.NewGuid().ToString(), false, false, cultureInfo));
-                sb.Append(CheckEquationsFactory.Equation(CheckEquationsFactory.EqEN.Tab34_FtRd_bolt, res, explanation));
-                sb.Append(CheckEquationsFactory.Equation(CheckEquationsFactory.EqEN.Tab34_BpRd, res, explanation));
-                sb.Append(CheckEquationsFactory.Equation(CheckEquationsFactory.EqEN.Tab34_FvRd_bolt, res, explanation));
-                sb.Append(CheckEquationsFactory.Equation(CheckEquationsFactory.EqEN.Tab34_FbRd, res, explanation));
-                sb.Append(CheckEquationsFactory.Equation(CheckEquationsFactory.EqEN.Intrc_Utts, res, explanation));
-            }
+            AddFormulasEN(CheckEquationsFactory.EqEN.Tab34_FtRd_bolt, CheckEquationsFactory.EqEN.Tab34_BpRd, CheckEquationsFactory.EqEN.Tab34_FvRd_bolt, CheckEquationsFactory.EqEN.Tab34_FbRd, CheckEquationsFactory.EqEN.Intrc_Utts);
         }
 
         public override void RegisterColumns()

@@ -21,18 +21,7 @@ namespace ConModeler.Report.HtmlReport.EN
         /// </summary>
         public override void AddFormulas()
         {
-            if (model.Setup.Formulas == ReportSetupData.eFormulas.None)
-            {
-                return;
-            }
-
-            IEnumerable<BaseCheckResData> resultsToReport = model.Setup.Formulas == ReportSetupData.eFormulas.ExtremeValue ? new[] { GetExtremeResults() } : GetResults();
-            foreach (var res in resultsToReport)
-            {
-                sb.Append(GALVENO.UI.Common.HtmlProtocol.Helpers.ProtocolHelpersCs.WriteChapterHeader(4, string.Format(resources.GetString("DetailResultFor", cultureInfo), res.Name), "ResTable_" + System.Guid.NewGuid().ToString(), false, false, cultureInfo));
-                sb.Append(CheckEquationsFactory.Equation(CheckEquationsFactory.EqEN.Art4532_41, res, explanation));
-                sb.Append(CheckEquationsFactory.Equation(CheckEquationsFactory.EqEN.Intrc_Ut_Weld, res, explanation));
-            }
+            AddFormulasEN(CheckEquationsFactory.EqEN.Art4532_41, CheckEquationsFactory.EqEN.Intrc_Ut_Weld);
         }
 
         public override void RegisterColumns()
