@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using CI.Analysis;
 using CI.Geometry3D;
 using CI.StructModel.Libraries.Material;
 using PrideZa.ConnectionBasicTypes;
@@ -42,6 +43,42 @@ namespace ZalveVan.Tests.Part038
         public static MatSteel Steel(double fy = 2.35e8, double fu = 3.6e8)
         {
             return new MatSteel { fy = fy, fu = fu, E = 2.1e11 };
+        }
+
+        /// <summary>A bolt's forces in one shear plane: tension and shear.</summary>
+        public static BoltInternalForcesShearPlanes Forces(double n, double qy) => new BoltInternalForcesShearPlanes(new IInternalForce[] { new InternalForce(n, qy, 0, 0, 0, 0) });
+
+        /// <summary>A bolt 50 mm from the plates' edges and 100 mm from its neighbours.</summary>
+        public static BearingGeometryData Bearing(int id) => new BearingGeometryData { EdgeDistancesByBoltID = { [id] = new[] { 0.05, 0.05 } }, InternalDistancesByBoltID = { [id] = new[] { 0.1, 0.1 } } };
+
+        /// <summary>An end plate and a flange, 10 mm thick (S235 unless given), joined by one M20 8.8 bolt in one shear plane, in load case ULS.</summary>
+        public static (ConnectorData Data, ConnectorLoadData Loads) BoltedJoint(double tension, double shear, IMaterial plates = null)
+        {
+            var grid = new Grid { Id = 1 };
+            grid.ConnectedParts.Add(new GridPart { Plate = new JointPlate { UniqueId = 1, Name = "EP", Thickness = 0.01, Material = plates ?? Steel(), Geometry = new Region3D(Rectangle(-0.1, -0.1, 0.1, 0.1)) } });
+            grid.ConnectedParts.Add(new GridPart { Plate = new JointPlate { UniqueId = 2, Name = "FL", Thickness = 0.01, Material = plates ?? Steel(), Geometry = new Region3D(Rectangle(-0.1, -0.1, 0.1, 0.1)) } });
+            grid.Fasteners.Add(Bolt(1, 0, 0));
+            var data = new ConnectorData { Grids = new[] { grid }, BoltsAndPreloadedBoltsGrids = new[] { grid }, BoltsLCS = { [1] = new Matrix44() } };
+            var loads = new ConnectorLoadData { LoadCases = { [1] = "ULS" } };
+            loads.BoltInternalForcesLoadCases[1] = new BoltInternalForces { BoltsForces = { [1] = Forces(tension, shear) } };
+            loads.BearingGeometryDataByLoadCaseID[1] = Bearing(1);
+            return (data, loads);
+        }
+
+        /// <summary>An M20 anchor (fu 400, fy 240 MPa, 0.2 m long) through a 20 mm base plate (S235 unless given) in the middle of a 1 m block (C25 unless given), 20 kN tension under 180 kN of the plate's compression, in load case ULS.</summary>
+        public static (ConnectorData Data, ConnectorLoadData Loads) AnchoredBasePlate(IMaterial plate = null, IMatConcrete concrete = null)
+        {
+            var block = new ConcreteBlock { UniqueId = 5, Depth = 0.6, Geometry = new Region3D(Rectangle(0, 0, 1, 1)), Material = concrete ?? new Concrete() };
+            var basePlate = new JointPlate { UniqueId = 9, Name = "BP", Thickness = 0.02, Material = plate ?? Steel(), Geometry = new Region3D(Rectangle(0.3, 0.3, 0.7, 0.7)) };
+            var grid = new Grid { Id = 2, ConcreteBlock = block, BasePlate = basePlate, AnchorTypeData = AnchorType.Bolt };
+            grid.ConnectedParts.Add(new GridPart { Plate = basePlate });
+            grid.Fasteners.Add(Bolt(7, 0.5, 0.5, fub: 4e8, fyb: 2.4e8, length: 0.2));
+            var data = new ConnectorData { AnchorGrids = new[] { grid }, BoltsLCS = { [7] = new Matrix44() } };
+            var loads = new ConnectorLoadData { LoadCases = { [1] = "ULS" } };
+            loads.BoltInternalForcesLoadCases[1] = new BoltInternalForces { BoltsForces = { [7] = Forces(20e3, 0) } };
+            loads.BearingGeometryDataByLoadCaseID[1] = Bearing(7);
+            loads.ConcreteBlocksStressDataLoadCases[1] = new ConcreteBlocksStressData { [5] = new ConcreteBlockStressData { NormalForceResultant = 180e3, StressArea = 0.09, SupportingArea = 0.81, CompressionCenter = new Point3D(0.5, 0.5, 0) } };
+            return (data, loads);
         }
     }
 
