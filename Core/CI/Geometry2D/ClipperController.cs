@@ -46,7 +46,7 @@ namespace CI.Geometry2D
       clips.Clear();
     }
 
-    public void AddPath(IPolyLine2D polyline, PolyType polyType) => AddContour(PolyLine2D.GetPoints(polyline).Select(p => new Point(p.Y, p.Z)).ToList(), polyType);
+    public void AddPath(IPolyLine2D polyline, PolyType polyType) => AddContour(polyline.ToPolygon().ToList(), polyType);
 
     public void AddPath(IPolygon2D polygon, PolyType polyType) => AddContour(polygon.ToList(), polyType);
 
@@ -120,7 +120,7 @@ namespace CI.Geometry2D
     /// <summary>The polyline offset by delta (outward for a counter-clockwise polygon when positive).</summary>
     public IEnumerable<IPolyLine2D> Offset(IPolyLine2D polyline, double delta, JoinType joinType, EndType endType, double limit, bool closed, double miterLimit)
     {
-      return Offset(PolyLine2D.GetPoints(polyline).Select(p => new Point(p.Y, p.Z)).ToList(), delta, joinType, endType, miterLimit);
+      return Offset(polyline.ToPolygon().ToList(), delta, joinType, endType, miterLimit);
     }
 
     public IEnumerable<IPolyLine2D> Offset(IPolygon2D polygon, double delta, JoinType joinType, EndType endType, double limit, double miterLimit)
@@ -177,10 +177,10 @@ namespace CI.Geometry2D
           yield return polygon.ToList();
           break;
         case Region2D r:
-          yield return PolyLine2D.GetPoints(r.Outline).Select(p => new Point(p.Y, p.Z)).ToList();
+          yield return r.Outline.ToPolygon().ToList();
           foreach (var opening in r.Openings)
           {
-            yield return PolyLine2D.GetPoints(opening).Select(p => new Point(p.Y, p.Z)).ToList();
+            yield return opening.ToPolygon().ToList();
           }
           break;
         case ParametricRegion2D parametric:
@@ -192,7 +192,7 @@ namespace CI.Geometry2D
         default:
           if (region?.Outline != null)
           {
-            yield return PolyLine2D.GetPoints(region.Outline).Select(p => new Point(p.Y, p.Z)).ToList();
+            yield return region.Outline.ToPolygon().ToList();
           }
           break;
       }
