@@ -95,28 +95,25 @@ namespace SyneLin.ConnectionCalculator
         /// <summary>The number of bolts that pass through the same plates as the bolt.</summary>
         public static bool GetNumberOfPreBoltsOnCommonPlates(int connectorId, IDictionary<int, IList<IOpenConnectorGridPart>> connectedPlates, out int numberOfBolts)
         {
-            numberOfBolts = 0;
-            if (!connectedPlates.TryGetValue(connectorId, out IList<IOpenConnectorGridPart> plates))
-            {
-                return false;
-            }
-
-            var ids = plates.Select(p => p.Plate.UniqueId).OrderBy(i => i).ToList();
-            numberOfBolts = connectedPlates.Values.Count(p => p.Select(x => x.Plate.UniqueId).OrderBy(i => i).SequenceEqual(ids));
-            return numberOfBolts > 0;
+            return GetNumberOfPreBoltsOnCommonPlates(connectorId, connectedPlates, p => p.Plate.UniqueId, out numberOfBolts);
         }
 
         /// <summary>The number of bolts that pass through the same plates as the bolt, by the plates each connector joins.</summary>
         public static bool GetNumberOfPreBoltsOnCommonPlates(int connectorId, IDictionary<int, IList<IPlate>> connectedPlates, out int numberOfBolts)
         {
+            return GetNumberOfPreBoltsOnCommonPlates(connectorId, connectedPlates, p => p.UniqueId, out numberOfBolts);
+        }
+
+        private static bool GetNumberOfPreBoltsOnCommonPlates<T>(int connectorId, IDictionary<int, IList<T>> connectedPlates, Func<T, int> plateId, out int numberOfBolts)
+        {
             numberOfBolts = 0;
-            if (!connectedPlates.TryGetValue(connectorId, out IList<IPlate> plates))
+            if (!connectedPlates.TryGetValue(connectorId, out IList<T> plates))
             {
                 return false;
             }
 
-            var ids = plates.Select(p => p.UniqueId).OrderBy(i => i).ToList();
-            numberOfBolts = connectedPlates.Values.Count(p => p.Select(x => x.UniqueId).OrderBy(i => i).SequenceEqual(ids));
+            var ids = plates.Select(plateId).OrderBy(i => i).ToList();
+            numberOfBolts = connectedPlates.Values.Count(p => p.Select(plateId).OrderBy(i => i).SequenceEqual(ids));
             return numberOfBolts > 0;
         }
 
