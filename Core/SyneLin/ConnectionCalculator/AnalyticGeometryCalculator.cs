@@ -24,7 +24,7 @@ namespace SyneLin.ConnectionCalculator
 
         public static Vector3D GetVectorFromPoints(IPoint3D from, IPoint3D to)
         {
-            return new Vector3D(to.X - from.X, to.Y - from.Y, to.Z - from.Z);
+            return GeomOperation.Subtract(to, from);
         }
 
         public static Vector3D GetVectorFromSegment(this ISegment3D segment)
@@ -34,7 +34,7 @@ namespace SyneLin.ConnectionCalculator
 
         public static double Point2PointDistanceIn3D(IPoint3D a, IPoint3D b)
         {
-            return GetVectorFromPoints(a, b).Magnitude;
+            return GeomOperation.GetLength(a, b);
         }
 
         /// <summary>The distance of the two points' projections on the XY plane.</summary>
@@ -73,13 +73,7 @@ namespace SyneLin.ConnectionCalculator
         {
             Vector3D u = inPlane ? new Vector3D(a.DirectionX, a.DirectionY, 0) : a;
             Vector3D v = inPlane ? new Vector3D(b.DirectionX, b.DirectionY, 0) : b;
-            double m = u.Magnitude * v.Magnitude;
-            if (m <= 0.0)
-            {
-                return 0.0;
-            }
-
-            return Math.Acos(Math.Max(-1.0, Math.Min(1.0, (u | v) / m)));
+            return GeomOperation.GetAngle(u, v);
         }
 
         /// <summary>
