@@ -572,9 +572,9 @@ namespace SyneLin.Connections
 		#endregion AssignValueFromAttributeToNode
 
 		/// <summary>
-		/// True when the two values differ by no more than the tolerance.
+		/// True when the two values differ by no more than the tolerance (CI.Extension.IsEqual's rule).
 		/// </summary>
-		public static bool AlmostEqual(double value, double other, double tolerance) => Math.Abs(value - other) <= tolerance;
+		public static bool AlmostEqual(double value, double other, double tolerance) => CI.Extension.IsEqual(value, other, tolerance);
 
 		/// <summary>
 		/// Extension on any reference type; true when the instance is not null.
