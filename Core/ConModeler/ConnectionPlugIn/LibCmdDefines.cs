@@ -1,6 +1,7 @@
 using System;
 using CI.StructModel.Structure;
 using ConModeler.Properties;
+using SyneLin.Connections.Data;
 
 namespace ConModeler.ConnectionPlugIn
 {
@@ -18,6 +19,43 @@ namespace ConModeler.ConnectionPlugIn
                 new RequiredPartTypeDescrition(RequiredPartType.PlateOfBeam, Resources.PartType_PlateOfBeam),
             },
         };
+
+        /// <summary>A member or a plate of a member, or a plate.</summary>
+        public static RequiredPartTypeDescritionArray ConnectionPartBeamPlateLst => new RequiredPartTypeDescritionArray
+        {
+            Items = new[]
+            {
+                new RequiredPartTypeDescrition(RequiredPartType.Beam, Resources.PartType_Beam),
+                new RequiredPartTypeDescrition(RequiredPartType.Plate, Resources.PartType_Plate),
+            },
+        };
+
+        /// <summary>A member or a plate of a member, a plate, or a work plane.</summary>
+        public static RequiredPartTypeDescritionArray ConnectionPartBeamPlatePlaneLst => new RequiredPartTypeDescritionArray
+        {
+            Items = new[]
+            {
+                new RequiredPartTypeDescrition(RequiredPartType.Beam, Resources.PartType_Beam),
+                new RequiredPartTypeDescrition(RequiredPartType.Plate, Resources.PartType_Plate),
+                new RequiredPartTypeDescrition(RequiredPartType.WorkPlane, Resources.PartType_WorkPlane),
+            },
+        };
+
+        /// <summary>The part a weld's edge or surface is on: a plate, a plate of a member, or a member.</summary>
+        public static RequiredPartType[] ItemTypeDefine => new[] { RequiredPartType.Plate, RequiredPartType.PlateOfBeam, RequiredPartType.Beam };
+
+        /// <summary>A plate, or a plate of a member.</summary>
+        public static RequiredPartType[] ItemTypePltBeamPltDefine => new[] { RequiredPartType.Plate, RequiredPartType.PlateOfBeam };
+
+        public static GeneralWeldPlacement[] DefWeldPlacementList => Enum.GetValues<GeneralWeldPlacement>();
+
+        public static WeldOrContact[] WeldOrContactDefine => Enum.GetValues<WeldOrContact>();
+
+        /// <summary>How a plate is cut: perpendicular to the cutting part, or along its surface.</summary>
+        public static CutMethod[] CutMethodTypeDefine => new[] { CutMethod.Perpendicular, CutMethod.Surface };
+
+        /// <summary>The side of a cut that remains.</summary>
+        public static PlateSideCode[] PlateSidePlusMininusDefine => new[] { PlateSideCode.Plus, PlateSideCode.Minus };
 
         /// <summary>The kinds of a lateral-torsional restraint.</summary>
         public static RestraintType[] LTRestraintTypeDefine => Enum.GetValues<RestraintType>();

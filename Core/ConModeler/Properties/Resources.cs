@@ -806,6 +806,8 @@ namespace ConModeler.Properties
 
         internal static string PartType_PlateOfBeam => ResourceManager.GetString("PartType_PlateOfBeam", Culture);
 
+        internal static string PartType_WorkPlane => ResourceManager.GetString("PartType_WorkPlane", Culture);
+
         internal static string PhiBearingHoles => ResourceManager.GetString("PhiBearingHoles", Culture);
 
         internal static string PhiC => ResourceManager.GetString("PhiC", Culture);

@@ -19,16 +19,18 @@ namespace SyneLin.WsLib
     /// <summary>Each property's and group's caption and tooltip, by id.</summary>
     public Dictionary<int, (string Caption, string ToolTip)> Captions { get; } = new Dictionary<int, (string, string)>();
 
-    public void AddGroupe(int id, string caption, string toolTip) => Captions[id] = (caption, toolTip);
+    public void AddGroupe(int id, string caption, string toolTip = null) => Captions[id] = (caption, toolTip);
 
     public void AddBool(int id, string caption, string toolTip, bool value) => Add(id, caption, toolTip, new BoolParam { Value = value });
+
+    public void AddInt(int id, string caption, string toolTip, int value) => Add(id, caption, toolTip, new IntParam { Value = value });
 
     public void AddDouble(int id, string caption, string toolTip, double value, TypeUnit unit, string converter = null) => Add(id, caption, toolTip, new DoubleParam { Value = value });
 
     public void AddEnum<T>(int id, string caption, string toolTip, T value, object valuesDefine = null) where T : Enum
       => Add(id, caption, toolTip, new StringParam { Value = value.ToString() });
 
-    public void AddObject<T>(int id, string caption, string toolTip, T value, bool visible, TypeUnit unit, byte[] filter = null) where T : class, new()
+    public void AddObject<T>(int id, string caption, string toolTip, T value, bool visible = true, TypeUnit unit = default, byte[] filter = null) where T : class, new()
       => Add(id, caption, toolTip, value);
 
     private void Add<T>(int id, string caption, string toolTip, T value) where T : class, new()

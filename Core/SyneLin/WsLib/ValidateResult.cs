@@ -10,6 +10,9 @@ namespace SyneLin.WsLib
   {
     public LibItemData ResData { get; set; }
 
+    /// <summary>Why the setup is refused (none when it is valid).</summary>
+    public string Message { get; set; }
+
     public Dictionary<int, bool?> UnVisibility { get; } = new Dictionary<int, bool?>();
 
     public Dictionary<int, object> Filtering { get; } = new Dictionary<int, object>();

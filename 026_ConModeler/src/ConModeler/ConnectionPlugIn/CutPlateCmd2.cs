@@ -7,8 +7,8 @@ using SyneLin.Connections.Commands;
 using SyneLin.Connections.Data;
 using SyneLin.Connections.Model;
 using SyneLin.Connections.PDesign;
-using SyneLin.Connections.PDesign.ItemAnalysis;
 using SyneLin.Connections.Properties;
+using Resources = SyneLin.Connections.Properties.Resources;
 
 namespace ConModeler.ConnectionPlugIn
 {

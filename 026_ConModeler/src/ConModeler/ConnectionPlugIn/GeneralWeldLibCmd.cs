@@ -8,10 +8,10 @@ using SyneLin.WsLib;
 using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.InteropServices;
-using WextraConnectionLibrary;
 using CI.Common;
 using System;
-using SyneLin.Connections.Model.Templates;
+using Resources = ConModeler.Properties.Resources;
+using CIConnectionPartType = SyneLin.Connections.Data.ConnectionPartType;
 
 namespace ConModeler.ConnectionPlugIn
 {
@@ -325,7 +325,7 @@ namespace ConModeler.ConnectionPlugIn
           ret,
           edgeEntity,
           (int)myID.EdgeEntity,
-          beamFilter: beamsFilter);
+          excludeFromFilter: beamsFilter);
 
         if (edgeEntity.PartType == RequiredPartType.Beam)
         {
@@ -370,7 +370,7 @@ namespace ConModeler.ConnectionPlugIn
           true,
           true,
           false,
-          beamFilter: beamsFilter);
+          excludeFromFilter: beamsFilter);
       }
 
       WeldOrContact type = data.ReadEnum<WeldOrContact>((int)myID.WeldOrContact);

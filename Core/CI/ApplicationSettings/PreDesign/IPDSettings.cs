@@ -16,6 +16,11 @@ namespace CI.ApplicationSettings.PreDesign
 
     PreferredRounding GetPreferedRounding();
 
+    PreferredRounding PreferredRounding => GetPreferedRounding();
+
+    /// <summary>The step a weld's size is rounded to: the imperial step with imperial rounding, else the metric one.</summary>
+    double PrecisionRoundingWeld => PreferredRounding == PreferredRounding.Imperial ? GetStepSize_in() : GetStepSize_mm();
+
     /// <summary>The share of a member's yield resistance (area times yield strength) that its gusset's welds carry.</summary>
     double GetGussetIws();
   }

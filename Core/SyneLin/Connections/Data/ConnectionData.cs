@@ -104,11 +104,12 @@ namespace SyneLin.Connections.Data
         Type1A = 524288, Type2 = 1048576, ContourPart = 2097152, BlockVertex = 4194304, Vertex = 8388608,
         Coped = 16777216, Hollow = 33554432, DoubleBevelFillet = 67108864, PartialPenetrationBevel = 134217728, IntermittentWeld = Intermittent, CONTACT = Contact,
         SquareButt = 268435456, BoltRing = 536870912, Corner = CornerFillet, DoubleBevel = ButtDoubleBevel,
+        NotSpecified = NoWeld, IgnoreWeld = 1073741824,
     }
 
     public enum Fastener { Bolt }
 
-    public enum CutMethod { BoltsColumn, BoltsPlate, NotGiven, Surface }
+    public enum CutMethod { BoltsColumn, BoltsPlate, NotGiven, Surface, Perpendicular = NotGiven }
 
     public enum PlateShapeCode { HorizontalShape, Rectangular, Triangular, Chamfer, Circle, OwnerShape }
 

@@ -13,5 +13,7 @@ namespace SyneLin.Connections.Data
     LowerSide = 2,
     BothSides = UpperSide | LowerSide,
     Center = 4,
+    Plus = UpperSide,
+    Minus = LowerSide,
   }
 }

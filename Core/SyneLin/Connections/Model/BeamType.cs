@@ -27,5 +27,7 @@ namespace SyneLin.Connections.Model
     RElCleat = 32768,
     RElSolidMember = 65536,
     ConnectedBeam = Structural,
+    Beam = Structural,
+    AdditionalBeam = 131072,
   }
 }

@@ -63,6 +63,23 @@ namespace SyneLin.Connections.Model
     }
 
     /// <summary>Cuts of the member by its box: the member's plates are kept within its length in the joint.</summary>
+    /// <summary>
+    /// The welds the operation made, split into those on the member (a part they weld is the member, or with
+    /// includeBeamPlates a plate of it) and the others.
+    /// </summary>
+    public static (List<IWeld> OnMember, List<IWeld> Others) GetWeldsForOperationAndMember(this IConnectionModel model, int operationId, IWeldable member, bool includeBeamPlates = false)
+    {
+      var onMember = new List<IWeld>();
+      var others = new List<IWeld>();
+      foreach (IWeld weld in model.Welds.Values.Where(w => w.OperationId == operationId))
+      {
+        bool on = member != null && (weld.Welded ?? new IWeldable[0]).Any(p => p == member || (includeBeamPlates && (p as IPlate)?.ParentConnectedBeam == member));
+        (on ? onMember : others).Add(weld);
+      }
+
+      return (onMember, others);
+    }
+
     public static void AddCutByBoxes(IConnectedBeam beam)
     {
       if (!beam.CutOperations.Contains(beam.CircumscribedBox))

@@ -27,8 +27,12 @@ namespace SyneLin.Connections.Model
 
     public WeldGeometry Geometry { get => WeldGeometry; set => WeldGeometry = value; }
 
-    /// <summary>The weld's throat thickness (m), from its parameters.</summary>
-    public double Size => (Param as IWeldDataParam)?.WeldThroatThickness ?? 0.0;
+    /// <summary>The weld's throat thickness (m), kept in its parameters (a weld of none gets them).</summary>
+    public double Size
+    {
+      get => (Param as IWeldDataParam)?.WeldThroatThickness ?? 0.0;
+      set => ((IWeldDataParam)(Param ??= new WeldDataParam { WeldType = WeldType })).WeldThroatThickness = value;
+    }
 
     public IOpenWeld ToOpenWeld() => new OpenWeld(this);
 

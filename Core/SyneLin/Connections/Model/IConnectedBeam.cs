@@ -198,6 +198,9 @@ namespace SyneLin.Connections.Model
     /// <summary>A hollow section of one closed wall (round or rectangular tube).</summary>
     bool IsTube() => IsHollowSection();
 
+    /// <summary>A member made of negative volumes only (a cut-out, no material).</summary>
+    bool IsNegative() => Plates != null && Plates.Count > 0 && System.Linq.Enumerable.All(Plates.Values, p => p.IsNegative());
+
     int GetId() => Id;
 
     string GetName() => Name;

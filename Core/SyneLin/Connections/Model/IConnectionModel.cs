@@ -115,6 +115,9 @@ namespace SyneLin.Connections.Model
     /// <summary>The part the operation made under the sub id (see ConnectionModelTools.GetIdentifier); null if none.</summary>
     IConnectionPart PartByOperationId(uint operationId, uint operationSubId) => Parts.Values.FirstOrDefault(p => p.OperationId == operationId && p.OperationSubId == operationSubId);
 
+    /// <summary>The part by the identifier of its operation and sub-operation (ConnectionModelTools.GetIdentifier).</summary>
+    IConnectionPart PartByOperationId(int identifier) => PartByOperationId(ConnectionModelTools.GetOperationId((uint)identifier), ConnectionModelTools.GetOperationSubId((uint)identifier));
+
     IEnumerable<IFastenerGrid> GetFastenerGridsOnPlate(IPlate plate) => GetFastenerGrids(plate);
 
     ICollection<IWeld> GetDetailableWelds();

@@ -39,7 +39,7 @@ namespace SyneLin.Connections.Model
     WeldLinePlacemet Placement => WeldMyAxis;
 
     /// <summary>The weld's throat thickness (m).</summary>
-    double Size { get; }
+    double Size { get; set; }
 
     /// <summary>The weld is modelled by constraints between the meshes it joins.</summary>
     bool UseMPC { get; set; }

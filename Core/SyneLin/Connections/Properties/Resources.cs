@@ -5,6 +5,11 @@ namespace SyneLin.Connections.Properties
   /// </summary>
   public static class Resources
   {
+    /// <summary>The library commands' names.</summary>
+    public static string CmdName_Weld => "Weld";
+
+    public static string CmdName_CutPlate => "Cut of plate";
+
     /// <summary>The weld material {0} gives a correlation factor beta_w of zero.</summary>
     public static string BetawZero => "The welding material {0} has no correlation factor beta_w (it is zero).";
 

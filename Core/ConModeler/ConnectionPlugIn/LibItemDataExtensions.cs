@@ -1,0 +1,44 @@
+using System.Linq;
+using CI.StructModel.Libraries.Material;
+using SyneLin.Connections.Data;
+using SyneLin.Connections.Model;
+using SyneLin.WsLib;
+
+namespace ConModeler.ConnectionPlugIn
+{
+    /// <summary>
+    /// The library commands' writes of a weld into a library item's data.
+    /// </summary>
+    public static class LibItemDataExtensions
+    {
+        /// <summary>
+        /// Writes the weld property (WeldDataCmdProp) under the id: its type and size, and as its material the
+        /// steel of the parts it joins, the weaker one (lower fu) where they differ. A steel the connection's
+        /// materials hold is named by its entry there, another by its name; parts of no material leave the
+        /// weld the design code's default.
+        /// </summary>
+        public static void WriteWeld(this LibItemData libData, WeldTypeCode weldType, double size, IWeldable part1, IWeldable part2, ConnectionDataContract data, int id)
+        {
+            IMaterial steel = new[] { part1?.Material, part2?.Material }.Where(m => m != null)
+                .OrderBy(m => (m as IMatSteel)?.fu ?? double.MaxValue).FirstOrDefault();
+            libData.WriteWeld(weldType, size, steel?.Name, data, id);
+        }
+
+        /// <summary>Writes the weld property with the material of the one part it is welded to.</summary>
+        public static void WriteWeld(this LibItemData libData, WeldTypeCode weldType, double size, IWeldable part, ConnectionDataContract data, int id)
+            => libData.WriteWeld(weldType, size, part, null, data, id);
+
+        /// <summary>Writes the weld property with the steel of that name as its material.</summary>
+        public static void WriteWeld(this LibItemData libData, WeldTypeCode weldType, double size, string steelName, ConnectionDataContract data, int id)
+        {
+            MaterialMprlData material = null;
+            if (!string.IsNullOrEmpty(steelName))
+            {
+                material = data?.Materials?.Values.FirstOrDefault(m => m.IdMprl?.Name == steelName || m.IdMprl?.MprlName == steelName)?.IdMprl
+                    ?? new MaterialMprlData { Name = steelName, MprlName = steelName };
+            }
+
+            libData.WriteObject(id, new WeldDataCmdProp { WeldType = weldType, Size = size, Material = material });
+        }
+    }
+}
