@@ -36,6 +36,17 @@ namespace ConModeler.ConnectionPlugIn
 
         public abstract void ToCM(T cmdData, LibItemData libData, IConnectionEditorContext context);
 
+        /// <summary>Brings data stored by an older version of the program (its global version) up to this one.</summary>
+        public virtual void VersionUpdate(LibItemData libData, int globalVersion)
+        {
+        }
+
+        /// <summary>The records of the item's anchoring that the anchoring editor shows (none for an item without anchors).</summary>
+        public virtual List<DataRec> AnchoringEditorData(LibItemData libData)
+        {
+            return new List<DataRec>();
+        }
+
         /// <summary>The id of the operation whose data it is (0 for data of no operation of the connection yet).</summary>
         protected int GetOperationID(LibItemData libData)
         {

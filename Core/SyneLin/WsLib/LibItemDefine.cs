@@ -23,7 +23,7 @@ namespace SyneLin.WsLib
 
     public void AddBool(int id, string caption, string toolTip, bool value) => Add(id, caption, toolTip, new BoolParam { Value = value });
 
-    public void AddDouble(int id, string caption, string toolTip, double value, TypeUnit unit, string converter = null) => Add(id, caption, toolTip, new DoubleParam { Value = value });
+    public void AddDouble(int id, string caption, string toolTip, double value, TypeUnit unit = TypeUnit.None, string converter = null) => Add(id, caption, toolTip, new DoubleParam { Value = value });
 
     public void AddEnum<T>(int id, string caption, string toolTip, T value, object valuesDefine = null) where T : Enum
       => Add(id, caption, toolTip, new StringParam { Value = value.ToString() });

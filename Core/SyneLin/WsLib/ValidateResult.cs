@@ -14,6 +14,13 @@ namespace SyneLin.WsLib
 
     public Dictionary<int, object> Filtering { get; } = new Dictionary<int, object>();
 
+    /// <summary>Whether the setup is valid, and the reason it is not.</summary>
+    public bool Result { get; set; } = true;
+
+    public string Message { get; set; }
+
+    public void SetUnVisibility(int propId, bool? unVisibility) => UnVisibility[propId] = unVisibility;
+
     /// <summary>Sets the choices the property offers (replacing those set before).</summary>
     public void SetFiltering<T>(int propId, T filter) => Filtering[propId] = filter;
   }

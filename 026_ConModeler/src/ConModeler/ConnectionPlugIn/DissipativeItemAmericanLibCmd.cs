@@ -2,7 +2,6 @@ using System;
 using SyneLin.Connections;
 using SyneLin.Connections.Data;
 using SyneLin.Connections.Model;
-using SyneLin.Connections.PDesign.ItemAnalysis;
 using SyneLin.Connections.Properties;
 using SyneLin.WsLib;
 
