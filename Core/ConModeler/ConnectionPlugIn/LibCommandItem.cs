@@ -41,6 +41,12 @@ namespace ConModeler.ConnectionPlugIn
         {
         }
 
+        /// <summary>The records of the item's anchoring that the anchoring editor shows (none for an item without anchors).</summary>
+        public virtual List<DataRec> AnchoringEditorData(LibItemData libData)
+        {
+            return new List<DataRec>();
+        }
+
         /// <summary>The id of the operation whose data it is (0 for data of no operation of the connection yet).</summary>
         protected int GetOperationID(LibItemData libData)
         {
