@@ -39,6 +39,8 @@ namespace CI.Geometry2D
     /// <summary>True: the subjects' parts inside the clips; false: the parts outside them.</summary>
     public bool AddClipType { get; set; } = true;
 
+    private bool union;
+
     public void Clear()
     {
       subjects.Clear();
@@ -55,6 +57,14 @@ namespace CI.Geometry2D
     public void Add(IRegion2D region, PolyType polyType) => AddRegion(region, polyType);
 
     public void Add(IPolyLine2D polyline, PolyType polyType) => AddPath(polyline, polyType);
+
+    public void Add(IEnumerable<IRegion2D> regions, PolyType polyType)
+    {
+      foreach (var region in regions)
+      {
+        AddRegion(region, polyType);
+      }
+    }
 
     public void Add(IEnumerable<IPolyLine2D> polylines, PolyType polyType)
     {
@@ -78,6 +88,20 @@ namespace CI.Geometry2D
     {
       AddClipType = true;
       return CreateRegions().ToList();
+    }
+
+    /// <summary>The union of the subjects and clips, as regions: where they overlap, counted once.</summary>
+    public IEnumerable<IRegion2D> Union()
+    {
+      union = true;
+      try
+      {
+        return CreateRegions().ToList();
+      }
+      finally
+      {
+        union = false;
+      }
     }
 
     /// <summary>The subjects less the clips, as regions.</summary>
@@ -152,6 +176,11 @@ namespace CI.Geometry2D
       }
       clipper.AddPaths(clips, PolyType.ptClip, true);
       var solution = new List<List<IntPoint>>();
+      if (union)
+      {
+        clipper.Execute(ClipType.ctUnion, solution, PolyFillType.pftNonZero, PolyFillType.pftNonZero);
+        return solution;
+      }
       clipper.Execute(AddClipType ? ClipType.ctIntersection : ClipType.ctDifference, solution, PolyFillType.pftEvenOdd, PolyFillType.pftEvenOdd);
       return solution;
     }

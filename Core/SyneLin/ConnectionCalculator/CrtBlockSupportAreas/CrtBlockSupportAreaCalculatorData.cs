@@ -6,7 +6,7 @@ using SyneLin.Connections.Model;
 namespace SyneLin.ConnectionCalculator.CrtBlockSupportAreas
 {
     /// <summary>
-    /// What a bearing area's rule reads: the concrete block, the base plate, the connection's model,
+    /// What a bearing area's rule reads: the concrete block, the base plate, the connection's model and its setup,
     /// the contact stress regions of the plate (in its plane) and the centre of the compression.
     /// </summary>
     public class CrtBlockSupportAreaCalculatorData
@@ -16,6 +16,8 @@ namespace SyneLin.ConnectionCalculator.CrtBlockSupportAreas
         public IPlate DefaultBasePlate { get; set; }
 
         public IConnectionModel ConnectionModel { get; set; }
+
+        public PrideZa.ConnectionBasicTypes.Data.IConnectionSetup ConnectionSetup { get; set; }
 
         public IList<IRegion2D> ContactStressBorderRegions { get; set; } = new List<IRegion2D>();
 
