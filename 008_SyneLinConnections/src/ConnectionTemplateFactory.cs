@@ -4,6 +4,7 @@ using SyneLin.OpenModel.Connection;
 using SyneLin.OpenModel;
 using SyneLin.Common.Parameters;
 using SyneLin.Connections.Data;
+using ConnectionData = SyneLin.Connections.Data.ConnectionData;
 using SyneLin.Connections.Model;
 using SyneLin.Connections.Topology;
 using Unity;

@@ -117,5 +117,49 @@ namespace SyneLin.BimToConnections.Service
             project.Material.Add(id, dti_bm);
             return id;
         }
+
+        /// <summary>
+        /// Gives the material the values of the library's material of its name for the code: the
+        /// moduli and Poisson's ratio, and a steel's yield and ultimate strengths. False when the
+        /// library holds no material of that name.
+        /// </summary>
+        internal static bool TryRewriteMaterialFromDB(SyneLin.MprlManager.MprlManager mprlDb, IMaterial material, CI.CountryCode countryCode)
+        {
+            var filter = new MprlFilter { ContainerType = TableContainerType.Material, CountryCodeFilter = countryCode };
+            if (!(mprlDb.GetMprlElement(material.Name, Guid.Empty, filter) is SyneLin.MprlModel.Material.MprlMaterialBase dbMaterial))
+            {
+                return false;
+            }
+
+            if (material is IMatSteel steel)
+            {
+                steel.E = dbMaterial.E;
+                steel.G = dbMaterial.G;
+                steel.Poisson = dbMaterial.Poisson;
+                steel.fy = (double?)dbMaterial.GetType().GetProperty("fy")?.GetValue(dbMaterial) ?? steel.fy;
+                steel.fu = (double?)dbMaterial.GetType().GetProperty("fu")?.GetValue(dbMaterial) ?? steel.fu;
+            }
+
+            return true;
+        }
+
+        /// <summary>
+        /// Gives the steel the open model's values of its steel. False, and the steel kept, when the
+        /// names differ.
+        /// </summary>
+        internal static bool TryRewriteMaterial(IMatSteel steel, SyneLin.OpenModel.Material.MatSteel openModelSteel)
+        {
+            if (steel.Name != openModelSteel.Name)
+            {
+                return false;
+            }
+
+            steel.E = openModelSteel.E;
+            steel.G = openModelSteel.G;
+            steel.Poisson = openModelSteel.Poisson;
+            steel.fy = openModelSteel.Fy;
+            steel.fu = openModelSteel.Fu;
+            return true;
+        }
     }
 }

@@ -2,6 +2,7 @@ using SyneLin.OpenModel;
 using SyneLin.OpenModel.Connection;
 using SyneLin.OpenModel.Result;
 using SyneLin.WsLibCssService;
+using SyneLin.WsLibCssService.LibraryEntities;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -64,7 +65,7 @@ namespace PrideZa.OpenModelLink
         foreach (var item in dataContract.Connections)
         {
           // One Import event per connection, keyed by its id and design code.
-          reporter.Import(item.Value.Header.ConnectionID.ToString(), ProjectType.CONNECTION, item.Value.Header.DesignCode.ToString(), appName);
+          reporter.Import(item.Value.Header.ConnectionID.ToString(), PrideZa.Diagnostics.ProjectType.CONNECTION, item.Value.Header.DesignCode.ToString(), appName);
         }
       }
       ConProjectTools.WriteProjToFile(dataContract, tempDir, projectPath, true, appName);
@@ -208,7 +209,7 @@ namespace PrideZa.OpenModelLink
       conImportSettings.DesignCode = openModel?.OriginSettings?.CountryCode.ToString() ?? CountryCode.EU.ToString();
 
       var mprlDb = new SyneLin.MprlManager.MprlManager();
-      var ideaProject = new SyneLin.IdeaProject(mprlDb);
+      var ideaProject = new SyneLin.IdeaProject.IdeaProject(mprlDb);
 
       ideaLogger.LogDebug("GenerateStructureModel SyneLin.ConnectionHelper.ConnectionHelp.GenerateStructureModel");
       IServiceInputParam serviceInputParam = SyneLin.ConnectionHelper.ConnectionHelp.GenerateStructureModel(mprlDb, ideaProject, openModel, openModelResults, conImportSettings);
@@ -398,7 +399,7 @@ namespace PrideZa.OpenModelLink
           {
             if (item.Id == connectionDes.ConnectionPoint.Id)
             {
-              foreach (var connectedMemberMem in item.ConnectedMembers)
+              foreach (var connectedMemberMem in item.ConnectedMembers())
               {
                 var foundBeam = connectionDes.Beams.Find(b => b.Beam.Id == connectedMemberMem.DesignMember.Id);
                 if (foundBeam != null)

@@ -22,6 +22,7 @@ namespace CI
     UnitedStates = ACI,
     ASTM = ACI,
     usAISC = ACI,
+    AISC = ACI,
     CAN = 5,
     Canada = CAN,
     czCSN = CAN,

@@ -43,7 +43,7 @@ namespace ZalveVan.Tests.Part019
             var openPoint = new OpenConnectionPoint { Id = 5, PointRef = new SyneLin.OpenModel.ReferenceElement { Id = 10 }, BearingMember = new SyneLin.OpenModel.ReferenceElement { Id = 2 } };
             openPoint.ConnectedMember.Add(new OpenConnectedMember { MemberRef = new SyneLin.OpenModel.ReferenceElement { Id = 1 }, LocationFlag = 1 });
             openPoint.ConnectedMember.Add(new OpenConnectedMember { MemberRef = new SyneLin.OpenModel.ReferenceElement { Id = 2 }, LocationFlag = 2 });
-            open.ConnectionPoints.Add(openPoint);
+            open.ConnectionPoint.Add(openPoint);
 
             new ConnectionPointUpdateIdea().Update(from, to, open);
 

@@ -24,5 +24,10 @@ namespace CI.DataModel
     void Modify()
     {
     }
+
+    /// <summary>Tells the item's observers that all its values may have changed; the model's items have none.</summary>
+    void NotifyAllChanges()
+    {
+    }
   }
 }

@@ -22,6 +22,9 @@ namespace CI.StructModel
 
     IMaterialFactory MaterialFactory { get; }
 
+    /// <summary>Creates the design members that the checks take.</summary>
+    CI.Common.CheckMember.ICheckStructMemberFactory CheckStructMemberFactory { get; }
+
     AnalysisModelSetupData AnalysisModelSetupData { get; }
 
     /// <summary>

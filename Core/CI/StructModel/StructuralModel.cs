@@ -23,6 +23,7 @@ namespace CI.StructModel
       StructureItemFactory = new StructureItemFactory(storage);
       LoadingFactory = new LoadingItemFactory(storage);
       MaterialFactory = new MaterialFactory(storage);
+      CheckStructMemberFactory = new CI.Common.CheckMember.CheckStructMemberFactory(storage);
     }
 
     /// <summary>
@@ -39,6 +40,8 @@ namespace CI.StructModel
     public ILoadingItemFactory LoadingFactory { get; }
 
     public IMaterialFactory MaterialFactory { get; }
+
+    public CI.Common.CheckMember.ICheckStructMemberFactory CheckStructMemberFactory { get; }
 
     public AnalysisModelSetupData AnalysisModelSetupData { get; } = new AnalysisModelSetupData();
 

@@ -29,6 +29,10 @@ namespace ConModeler.ConnectionPlugIn
         [DataMember]
         public LibItemData Data { get; set; }
 
+        /// <summary>True for an operation read in with the connection, false for one the user added.</summary>
+        [DataMember]
+        public bool Imported { get; set; }
+
         /// <summary>
         /// Copies every field onto an existing instance; Data is cloned, so the copy never shares
         /// the library item.
@@ -39,6 +43,7 @@ namespace ConModeler.ConnectionPlugIn
             to.Name = from.Name;
             to.CommandId = from.CommandId;
             to.IsActive = from.IsActive;
+            to.Imported = from.Imported;
             to.Data = from.Data?.Clone();
         }
     }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
 using SyneLin.WsBasicTypes.Data;
+using SyneLin.WsLibCssService;
 
 namespace ConModeler.Data
 {
@@ -29,6 +30,18 @@ namespace ConModeler.Data
         /// <summary>The project's materials by id.</summary>
         [DataMember]
         public Dictionary<int, SyneLin.WsLibCssService.MaterialData> Material { get; set; } = new Dictionary<int, SyneLin.WsLibCssService.MaterialData>();
+
+        /// <summary>The materials as the project file writes them, by id.</summary>
+        [DataMember]
+        public Dictionary<int, SyneLin.WsLibCssService.MaterialData> MaterialForSerialization { get; set; } = new Dictionary<int, SyneLin.WsLibCssService.MaterialData>();
+
+        /// <summary>The project's bolt assemblies by id.</summary>
+        [DataMember]
+        public Dictionary<int, BoltAssemblyData> BoltAssembly { get; set; } = new Dictionary<int, BoltAssemblyData>();
+
+        /// <summary>The bolt assemblies as the project file writes them, by id.</summary>
+        [DataMember]
+        public Dictionary<int, BoltAssemblyData> BoltAssemblyForSerialization { get; set; } = new Dictionary<int, BoltAssemblyData>();
 
         [DataMember]
         public int Version { get; set; }

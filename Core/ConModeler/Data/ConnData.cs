@@ -6,12 +6,15 @@ using ConModeler.ConnectionPlugIn;
 namespace ConModeler.Data
 {
     /// <summary>
-    /// One connection of the modeller's project: its members and its operations by id.
+    /// One connection of the modeller's project: its header, its members and its operations by id.
     /// </summary>
     [Serializable]
     [DataContract]
     public class ConnData
     {
+        [DataMember]
+        public ConnectionHeaderData Header { get; set; } = new ConnectionHeaderData();
+
         [DataMember]
         public Dictionary<int, BeamData> Beams { get; set; } = new Dictionary<int, BeamData>();
 

@@ -14,5 +14,19 @@ namespace SyneLin.IdeaProject
     {
       return ServicesHelper.GetServiceInputParam(projectWorkingPath);
     }
+
+    /// <summary>
+    /// Closes a project opened for a task: its model and results are released and, with
+    /// deleteWorkingDir, its working folder is deleted.
+    /// </summary>
+    public static void CloseOpenedProject(IServiceInputParam serviceInputParam, bool deleteWorkingDir)
+    {
+      string workingDir = serviceInputParam.StructModelWorkingDirectory;
+      serviceInputParam.Dispose();
+      if (deleteWorkingDir && !string.IsNullOrEmpty(workingDir) && System.IO.Directory.Exists(workingDir))
+      {
+        System.IO.Directory.Delete(workingDir, true);
+      }
+    }
   }
 }

@@ -1,8 +1,8 @@
 namespace SyneLin.OpenModel
 {
   /// <summary>
-  /// The design code of an open model; each name is also a name of CI.CountryCode (EC8, the seismic
-  /// Eurocode, goes with the European code).
+  /// The design code of an open model; each name but EU (the European code, ECEN) is also a name of
+  /// CI.CountryCode (EC8, the seismic Eurocode, goes with the European code).
   /// </summary>
   public enum CountryCode
   {
@@ -17,5 +17,6 @@ namespace SyneLin.OpenModel
     IND,
     HKG,
     EC8,
+    EU = ECEN,
   }
 }

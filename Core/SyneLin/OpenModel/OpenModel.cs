@@ -4,18 +4,31 @@
 namespace SyneLin.OpenModel
 {
   /// <summary>
-  /// A structural model in the open model's form: here, its connection points and naming.
+  /// A structural model in the open model's form: its points, members, steels, connection points
+  /// with the connections' parts (ConnectionPoint[i] goes with Connections[i]), naming and origin.
   /// </summary>
   public class OpenModel
   {
-    public System.Collections.Generic.List<Connection.ConnectionPoint> ConnectionPoints { get; set; } = new System.Collections.Generic.List<Connection.ConnectionPoint>();
+    public System.Collections.Generic.List<Connection.ConnectionPoint> ConnectionPoint { get; set; } = new System.Collections.Generic.List<Connection.ConnectionPoint>();
+
+    /// <summary>The parts of each connection point, in the order of ConnectionPoint.</summary>
+    public System.Collections.Generic.List<Connection.ConnectionData> Connections { get; set; } = new System.Collections.Generic.List<Connection.ConnectionData>();
+
+    public System.Collections.Generic.List<Geometry3D.Point3D> Point3D { get; set; } = new System.Collections.Generic.List<Geometry3D.Point3D>();
+
+    public System.Collections.Generic.List<Model.Member1D> Member1D { get; set; } = new System.Collections.Generic.List<Model.Member1D>();
+
+    public System.Collections.Generic.List<Material.MatSteel> MatSteel { get; set; } = new System.Collections.Generic.List<Material.MatSteel>();
+
+    /// <summary>The code and settings of the program the model comes from; null where not given.</summary>
+    public OriginSettings OriginSettings { get; set; }
 
     /// <summary>How the model's items are named for the program it comes from; null where not given.</summary>
     public ConnectivityData Connectivity { get; set; }
 
     public System.Collections.Generic.IEnumerable<Connection.ConnectionPoint> GetConnectionPoints()
     {
-      return ConnectionPoints;
+      return ConnectionPoint;
     }
   }
 

@@ -21,5 +21,11 @@ namespace CI.StructModel.Structure
     void SetLocationFlag(int locationFlag);
 
     IModelItem GetDesignMember();
+
+    /// <summary>The design member, as the import names it.</summary>
+    IModelItem DesignMember => GetDesignMember();
+
+    /// <summary>True where the member runs on through the point.</summary>
+    bool IsContinuous { get; set; }
   }
 }

@@ -9,5 +9,8 @@ namespace SyneLin.OpenModel.Connection
 
     /// <summary>Where the member meets the point.</summary>
     public int LocationFlag { get; set; }
+
+    /// <summary>True where the member runs on through the point.</summary>
+    public bool IsContinuous { get; set; }
   }
 }

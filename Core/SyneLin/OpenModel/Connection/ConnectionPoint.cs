@@ -10,6 +10,8 @@ namespace SyneLin.OpenModel.Connection
   {
     public int Id { get; set; }
 
+    public string Name { get; set; }
+
     public ReferenceElement PointRef { get; set; }
 
     public List<ConnectedMember> ConnectedMember { get; set; } = new List<ConnectedMember>();

@@ -11,6 +11,9 @@ namespace SyneLin.OpenModel.Geometry3D
     public class Point3D
     {
         [DataMember]
+        public int Id { get; set; }
+
+        [DataMember]
         public double X { get; set; }
 
         [DataMember]

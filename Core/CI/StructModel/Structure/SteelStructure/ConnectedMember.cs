@@ -15,6 +15,8 @@ namespace CI.StructModel.Structure.SteelStructure
 
     public bool IsBearing { get; set; }
 
+    public bool IsContinuous { get; set; }
+
     public int LocationFlag { get; private set; }
 
     public void SetLocationFlag(int locationFlag)

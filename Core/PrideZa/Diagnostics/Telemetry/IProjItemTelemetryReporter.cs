@@ -1,0 +1,9 @@
+namespace PrideZa.Diagnostics
+{
+  /// <summary>Reports what happens to a project's items.</summary>
+  public interface IProjItemTelemetryReporter
+  {
+    /// <summary>The item was imported from the application.</summary>
+    void Import(string itemId, ProjectType projectType, string designCode, string appName);
+  }
+}

@@ -1,0 +1,98 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.IO.Compression;
+using System.Linq;
+using CI.StructModel;
+using CI.StructModel.Structure;
+using ConModeler.ConnectionPlugIn;
+using ConModeler.Data;
+using GALVENO.Services.Common;
+using PrideZa.ConnectionChecks.Service;
+using PrideZa.OpenModelLink;
+using SyneLin.MPRL;
+using SyneLin.OpenModel;
+using SyneLin.OpenModel.Connection;
+using SyneLin.OpenModel.Material;
+using SyneLin.WsBase;
+using SyneLin.WsLibCssService;
+using SyneLin.WsLibCssService.Mat;
+using Unity;
+using Xunit;
+using OpenMember1D = SyneLin.OpenModel.Model.Member1D;
+using OpenPoint3D = SyneLin.OpenModel.Geometry3D.Point3D;
+
+namespace ZalveVan.Tests.Part021
+{
+    public class OpenModelLinkTests
+    {
+        public OpenModelLinkTests()
+        {
+            SharedAppData.Container.RegisterInstance<IMprlManager>(new SyneLin.MprlManager.MprlManager());
+        }
+
+        /// <summary>A column (bearing, running on) and a beam ended at connection point 7, joined by an end plate and a stiffener.</summary>
+        private static OpenModel Model(CountryCode code = CountryCode.ECEN)
+        {
+            var model = new OpenModel { OriginSettings = new OriginSettings { CountryCode = code, CheckEquilibrium = false } };
+            model.Point3D.Add(new OpenPoint3D { Id = 3, X = 1, Y = 2, Z = 3 });
+            model.Member1D.Add(new OpenMember1D { Id = 1, Name = "B1" });
+            model.Member1D.Add(new OpenMember1D { Id = 2, Name = "C1" });
+            model.MatSteel.Add(new MatSteel { Id = 1, Name = "S355", E = 200e9, G = 77e9, Poisson = 0.3, Fy = 350e6, Fu = 480e6 });
+            var point = new ConnectionPoint { Id = 7, Name = "Knee", PointRef = new ReferenceElement { Id = 3 }, BearingMember = new ReferenceElement { Id = 2 } };
+            point.ConnectedMember.Add(new ConnectedMember { MemberRef = new ReferenceElement { Id = 1 } });
+            point.ConnectedMember.Add(new ConnectedMember { MemberRef = new ReferenceElement { Id = 2 }, IsContinuous = true });
+            model.ConnectionPoint.Add(point);
+            var connection = new ConnectionData { ConenctionPointId = 7 };
+            connection.Plates.Add(new PlateData { Id = 1, Name = "EP1", Thickness = 0.02, Material = "S355" });
+            connection.Plates.Add(new PlateData { Id = 2, Name = "STIFF1", Thickness = 0.01, Material = "S355" });
+            model.Connections.Add(connection);
+            return model;
+        }
+
+        [Fact]
+        public void ConnectionDescribedToTheOpenModelIsStoredAndReadBack()
+        {
+            string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "Part021-" + Guid.NewGuid().ToString("N"))).FullName;
+            try
+            {
+                // The host project's structure holds the connection point with its members, continuity unknown.
+                var host = new SyneLin.IdeaProject.IdeaProject(new SyneLin.MprlManager.MprlManager()) { ServiceInputParam = new ServiceInputParam(new StructuralModel(), dir) };
+                var hostPoint = Extension.CreateConnectionPoint(host.ServiceInputParam.StructuralModel.ContainerStorage.GetContainer<IConnectionPoint>(), 7);
+                var hostColumn = new CI.StructModel.Structure.SteelStructure.ConnectedMember(hostPoint) { Member = new CI.StructModel.Structure.Member1D { Id = 2 } };
+                hostPoint.ConnectedMembers().Add(hostColumn);
+                string projectPath = Path.Combine(dir, "knee.ideaCon");
+
+                new OpenModelLink().ImportAndStore(Model(), null, projectPath, 0, host, "FrameApp", null);
+
+                string read = Path.Combine(dir, "read");
+                ZipFile.ExtractToDirectory(projectPath, read);
+                var project = ConnectionDataContractStorage.Load(read);
+                var connection = Assert.Single(project.Connections).Value;
+                Assert.Equal("Knee", connection.Header.Name);
+                Assert.Equal(7, connection.Header.NodeId);
+                Assert.Equal(CodeType.EN, connection.Header.DesignCode);
+                Assert.False(connection.Header.CheckEquilibrium);
+                // The bearing column first; the plates are imported operations with their thickness and steel.
+                Assert.Equal(new[] { "C1", "B1" }, connection.Beams.Values.Select(b => b.Name));
+                Assert.True(connection.Beams[2].IsBearing);
+                Assert.Equal(new[] { "EP1", "STIFF1" }, connection.OpCommands.Values.Select(o => o.Name));
+                Assert.All(connection.OpCommands.Values, o => Assert.True(o.Imported));
+                Assert.Equal(0.02, connection.OpCommands[1].Data.ReadDouble(1));
+                // The open model's steel values, not the grade's defaults.
+                Assert.Equal(350e6, project.Material[1].Data.ReadDouble(MaterialItemFactory.FyId));
+                Assert.Equal(1, connection.Header.DefaultMaterialID);
+                Assert.True(hostColumn.IsContinuous);
+                string telemetry = File.ReadAllText(Path.Combine(read, PrideZa.Diagnostics.ProjItemsTelemetryStorage.TelemetryFileName));
+                Assert.Contains($"{connection.Header.ConnectionID}\tCONNECTION\tImport\t{connection.Header.DesignCode}\tFrameApp", telemetry);
+            }
+            finally
+            {
+                if (Directory.Exists(dir))
+                {
+                    Directory.Delete(dir, true);
+                }
+            }
+        }
+    }
+}
