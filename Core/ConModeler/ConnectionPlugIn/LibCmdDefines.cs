@@ -24,5 +24,8 @@ namespace ConModeler.ConnectionPlugIn
 
         /// <summary>The kinds of support in one direction (each once).</summary>
         public static SupportTypeInDirrection[] LTRSupportTypeDirectionDefine => new[] { SupportTypeInDirrection.Free, SupportTypeInDirrection.Rigid, SupportTypeInDirrection.Flexible };
+
+        /// <summary>The shapes of a negative volume.</summary>
+        public static SyneLin.Connections.Data.NvolType[] NegativeVolumeTypeDefine => Enum.GetValues<SyneLin.Connections.Data.NvolType>();
     }
 }

@@ -34,5 +34,10 @@ namespace SyneLin.Connections.Properties
 
     /// <summary>The base plate's shear is transferred by a shear lug.</summary>
     public static string ShearIron => "Shear lug";
+
+    /// <summary>The negative volume command's header and its type's caption.</summary>
+    public static string CmdName_SolidMemberHeader => "Negative volume";
+
+    public static string CmdType_Solid => "The shape whose volume is cut out";
   }
 }
