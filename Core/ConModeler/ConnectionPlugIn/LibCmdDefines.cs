@@ -54,6 +54,22 @@ namespace ConModeler.ConnectionPlugIn
         /// <summary>How a plate is cut: perpendicular to the cutting part, or along its surface.</summary>
         public static CutMethod[] CutMethodTypeDefine => new[] { CutMethod.Perpendicular, CutMethod.Surface };
 
+        /// <summary>The kinds of a general plate on a member or a plate.</summary>
+        public static ConnectionPartType[] RibWidenerDoublerDefine => new[] { ConnectionPartType.Rib, ConnectionPartType.Widener, ConnectionPartType.Doubler };
+
+        public static PlateShapeCode[] ShapeCodeRectCircPolygonDefine => new[] { PlateShapeCode.Rectangle, PlateShapeCode.Circle, PlateShapeCode.Polygon };
+
+        /// <summary>What a general plate's location is given to.</summary>
+        public static PlateRelatedTo[] JointMemberPlateDefine => new[] { PlateRelatedTo.ToJoint, PlateRelatedTo.ToMember, PlateRelatedTo.ToPlate, PlateRelatedTo.AlignedToLcs };
+
+        public static PlateType[] GeneralPlateTypeDefine => Enum.GetValues<PlateType>();
+
+        public static PositionCode[] FrontRearDefine => new[] { PositionCode.Front, PositionCode.Rear };
+
+        public static PositionCode[] FrontRearBothDefine => new[] { PositionCode.Front, PositionCode.Rear, PositionCode.FrontAndRear };
+
+        public static PositionCode[] FrontRearBothCenterDefine => new[] { PositionCode.Front, PositionCode.Rear, PositionCode.FrontAndRear, PositionCode.Center };
+
         /// <summary>The side of a cut that remains.</summary>
         public static PlateSideCode[] PlateSidePlusMininusDefine => new[] { PlateSideCode.Plus, PlateSideCode.Minus };
 

@@ -3,6 +3,7 @@ using System.Linq;
 using CI.ApplicationSettings.PreDesign;
 using SyneLin.Common;
 using SyneLin.Connections.Data;
+using SyneLin.Connections.Model;
 using SyneLin.WsLib;
 
 namespace ConModeler.ConnectionPlugIn
@@ -45,6 +46,23 @@ namespace ConModeler.ConnectionPlugIn
         public virtual List<DataRec> AnchoringEditorData(LibItemData libData)
         {
             return new List<DataRec>();
+        }
+
+        /// <summary>
+        /// Sets the choices of a plate of a member: each plate by its place in the list plus the offset (with 1, the
+        /// first plate is 1). A selection among none of them takes the first.
+        /// </summary>
+        protected static void SetPlateOfBeamFiltering(LibItemData data, ValidateResult ret, int propId, List<IPlate> plates, int offset)
+        {
+            FilterSelectOpCmdProp filter = FilterSelectOpCmdProp.Default;
+            filter.List.AddRange(plates.Select((p, i) => new FilterSelectOpCmdProp.Rec { Id = i + offset, Name = p.Name, EntityType = EntityType.Plate, BeamPlateIndex = i }));
+            ret.SetFiltering(propId, filter);
+            SelectOpCmdProp selected = data.ReadObject<SelectOpCmdProp>(propId);
+            if (filter.List.Count > 0 && !filter.List.Any(r => r.Id == selected.ActualId))
+            {
+                selected.ActualId = filter.List[0].Id;
+                data.WriteObject(propId, selected);
+            }
         }
 
         /// <summary>The id of the operation whose data it is (0 for data of no operation of the connection yet).</summary>

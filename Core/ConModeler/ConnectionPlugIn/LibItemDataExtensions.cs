@@ -7,7 +7,7 @@ using SyneLin.WsLib;
 namespace ConModeler.ConnectionPlugIn
 {
     /// <summary>
-    /// The library commands' writes of a weld into a library item's data.
+    /// The library commands' writes of a weld, a plate's thickness and a material into a library item's data.
     /// </summary>
     public static class LibItemDataExtensions
     {
@@ -40,5 +40,21 @@ namespace ConModeler.ConnectionPlugIn
 
             libData.WriteObject(id, new WeldDataCmdProp { WeldType = weldType, Size = size, Material = material });
         }
+
+        /// <summary>Writes the plate property (PlateMprlData, by default under PlateDataSubLib's id 151) with the thickness (m).</summary>
+        public static void WritePlateThickness(this LibItemData libData, double thickness, int id = PlateDataSubLib.PlateId)
+        {
+            PlateMprlData plate = libData.ReadObject<PlateMprlData>(id);
+            plate.Thickness = thickness;
+            libData.WriteObject(id, plate);
+        }
+
+        /// <summary>Writes the material property with the connection's material of that id.</summary>
+        public static void WriteMaterial(this LibItemData libData, int materialId, int id)
+            => libData.WriteObject(id, new MaterialMprlData { Id = materialId });
+
+        /// <summary>Writes the material property with the material by its name.</summary>
+        public static void WriteMaterial(this LibItemData libData, IMaterial material, int id)
+            => libData.WriteObject(id, new MaterialMprlData { Name = material?.Name, MprlName = material?.Name });
     }
 }

@@ -29,6 +29,12 @@ namespace ConModeler.ConnectionPlugIn
             Root,
         }
 
+        /// <summary>The properties the weld part adds to a command: the weld.</summary>
+        public enum myID
+        {
+            WeldID = weldID.WeldID,
+        }
+
         /// <summary>Adds the weld property, a fillet weld of the default size of the context's rounding.</summary>
         public void AddMyDefine(LibItemDefine def, IConnectionEditorContext context)
             => AddMyDefine(def, WeldTypeCode.Fillet, Resources.WeldCaption, Resources.WeldSizeTTT, true, context);
@@ -51,7 +57,7 @@ namespace ConModeler.ConnectionPlugIn
 
         /// <summary>Hides (or shows) every field of the weld.</summary>
         public void SetVisibility(bool hidden, LibItemData data, Dictionary<int, bool?> unVisibility)
-            => LibCmdTools.SetVisibilityForAll<weldID>(hidden, unVisibility);
+            => LibCmdTools.SetVisibilityForAll<myID>(hidden, unVisibility);
 
         /// <summary>
         /// Checks the weld: a weld (of a type: not none, not specified, not ignored) with a negative size, or with

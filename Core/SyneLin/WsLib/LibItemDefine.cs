@@ -27,6 +27,9 @@ namespace SyneLin.WsLib
 
     public void AddDouble(int id, string caption, string toolTip, double value, TypeUnit unit = TypeUnit.None, string converter = null) => Add(id, caption, toolTip, new DoubleParam { Value = value });
 
+    public void AddString(int id, string caption, string toolTip, string value, TypeUnit unit = TypeUnit.None, string converter = null, object valuesDefine = null)
+      => Add(id, caption, toolTip, new StringParam { Value = value });
+
     public void AddEnum<T>(int id, string caption, string toolTip, T value, object valuesDefine = null) where T : Enum
       => Add(id, caption, toolTip, new StringParam { Value = value.ToString() });
 

@@ -16,6 +16,9 @@ namespace SyneLin.WsLib
 
         public SyneLin.MprlModel.MaterialType MaterialKind { get; set; }
 
+        /// <summary>The kind of the material in the project (steel, concrete, weld...).</summary>
+        public SyneLin.WsLibCssService.MaterialType Type { get; set; }
+
         /// <summary>A material of the kind for the code, with no name or id yet.</summary>
         public static MaterialMprlData DefaultMaterial(SyneLin.WsLibCssService.CodeType code, SyneLin.MprlModel.MaterialType kind)
         {

@@ -23,6 +23,9 @@ namespace SyneLin.WsLibCssService
 
         public string ReadName() => IdMprl?.Name;
 
+        /// <summary>The material's name in the material library (its own name where it has none there).</summary>
+        public string ReadMprlName() => IdMprl?.MprlName ?? IdMprl?.Name;
+
         public void WriteData(SyneLin.WsLib.LibItemData data) => Data = data;
 
         public object Clone()

@@ -15,6 +15,7 @@ using SyneLin.GeometricItems;
 using SyneLin.WsLib;
 using SyneLin.WsLibCssService;
 using SyneLin.Common;
+using Resources = ConModeler.Properties.Resources;
 
 namespace ConModeler.ConnectionPlugIn
 {

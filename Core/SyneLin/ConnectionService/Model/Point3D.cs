@@ -8,5 +8,7 @@ namespace SyneLin.ConnectionService.Model
         public double Y { get; set; }
 
         public double Z { get; set; }
+
+        public static implicit operator Point3D(System.Windows.Media.Media3D.Point3D point) => new Point3D { X = point.X, Y = point.Y, Z = point.Z };
     }
 }

@@ -82,7 +82,7 @@ namespace SyneLin.Connections.Data
     /// <summary>Where a part stands: to the right or left (of a plate's centre line, the mezzanine joints' names), on
     /// one side of a member or both, placed by the program (Auto) or by the user (Custom).</summary>
     [Flags]
-    public enum PositionCode { Rightwards = 0, Leftwards = 1, Auto = 2, LeftSide = 4, RightSide = 8, BothSides = LeftSide | RightSide, Custom = 16 }
+    public enum PositionCode { Rightwards = 0, Leftwards = 1, Auto = 2, LeftSide = 4, RightSide = 8, BothSides = LeftSide | RightSide, Custom = 16, Front = 32, Rear = 64, FrontAndRear = Front | Rear, Center = 128 }
 
     public enum PositionRelatedTo { CntPlate }
 
@@ -111,7 +111,7 @@ namespace SyneLin.Connections.Data
 
     public enum CutMethod { BoltsColumn, BoltsPlate, NotGiven, Surface, Perpendicular = NotGiven }
 
-    public enum PlateShapeCode { HorizontalShape, Rectangular, Triangular, Chamfer, Circle, OwnerShape }
+    public enum PlateShapeCode { HorizontalShape, Rectangular, Triangular, Chamfer, Circle, OwnerShape, Rectangle = Rectangular, Polygon = OwnerShape }
 
     /// <summary>The kind of a part of a connection, as flags: a plate of a member (flange, web, the bearing member's
     /// column plates), a plate the connection adds (stiffener, rib, end, base, cap, cleat, tongue, doubler, widener...),
@@ -130,7 +130,9 @@ namespace SyneLin.Connections.Data
         Circular = 1L << 37, ArcSegment = 1L << 38, BeamArc = 1L << 39, RodWeld = 1L << 40, RetainedPerpendicular = 1L << 41,
     }
 
-    public enum PlateRelatedTo { FlangesCntLine }
+    /// <summary>What a plate's location is given to: the joint (Neither, in older data), a member, a plate, or a
+    /// coordinate system of its own (Column, in older data).</summary>
+    public enum PlateRelatedTo { FlangesCntLine, ToJoint, ToMember, ToPlate, AlignedToLcs, Neither = ToJoint, Column = AlignedToLcs }
 
     /// <summary>A connected member of the joint.</summary>
     public class CreateSegmentCommandData : ConnectionCmdData
@@ -382,6 +384,29 @@ namespace SyneLin.Connections.Data
         public ConnectionPartType LocType { get; set; }
 
         public PlateRelatedTo LocRelatedTo { get; set; }
+
+        public double LocXposition { get; set; }
+
+        public double LocYposition { get; set; }
+
+        public double LocPitch { get; set; }
+
+        public double LocRotation { get; set; }
+
+        public bool LocIsWelded { get; set; }
+
+        /// <summary>The edge of the plate it is related to (from 0).</summary>
+        public int PlateEdgeInx { get; set; }
+
+        /// <summary>The plate's system: its origin, then its three axes (12 numbers).</summary>
+        public List<double> CoordSystem { get; set; } = new List<double>();
+
+        /// <summary>The outline of a polygonal plate.</summary>
+        public SyneLin.GeometricItems.Region CustomGeometry { get; set; }
+
+        public string OriginalModelId { get; set; }
+
+        public PlateType PlateType { get; set; }
     }
 
     /// <summary>A lateral-torsional restraint of a member's plate.</summary>

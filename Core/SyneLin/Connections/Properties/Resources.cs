@@ -10,6 +10,8 @@ namespace SyneLin.Connections.Properties
 
     public static string CmdName_CutPlate => "Cut of plate";
 
+    public static string CmdName_GeneralPlateHeader => "Plate";
+
     /// <summary>The weld material {0} gives a correlation factor beta_w of zero.</summary>
     public static string BetawZero => "The welding material {0} has no correlation factor beta_w (it is zero).";
 
