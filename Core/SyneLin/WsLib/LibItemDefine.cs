@@ -19,11 +19,15 @@ namespace SyneLin.WsLib
     /// <summary>Each property's and group's caption and tooltip, by id.</summary>
     public Dictionary<int, (string Caption, string ToolTip)> Captions { get; } = new Dictionary<int, (string, string)>();
 
-    public void AddGroupe(int id, string caption, string toolTip) => Captions[id] = (caption, toolTip);
+    public void AddGroupe(int id, string caption, string toolTip = null) => Captions[id] = (caption, toolTip);
 
     public void AddBool(int id, string caption, string toolTip, bool value) => Add(id, caption, toolTip, new BoolParam { Value = value });
 
+    public void AddInt(int id, string caption, string toolTip, int value) => Add(id, caption, toolTip, new IntParam { Value = value });
+
     public void AddDouble(int id, string caption, string toolTip, double value, TypeUnit unit = TypeUnit.None, string converter = null) => Add(id, caption, toolTip, new DoubleParam { Value = value });
+
+    public void AddString(int id, string caption, string toolTip, string value, TypeUnit unit) => Add(id, caption, toolTip, new StringParam { Value = value });
 
     public void AddEnum<T>(int id, string caption, string toolTip, T value, object valuesDefine = null) where T : Enum
       => Add(id, caption, toolTip, new StringParam { Value = value.ToString() });

@@ -7,6 +7,7 @@ using SyneLin.ConnectionService.Model;
 using SyneLin.OpenModel;
 using SyneLin.OpenModel.CrossSection;
 using SyneLin.OpenModel.Material;
+using ConnectionSetup = SyneLin.ConnectionService.Model.ConnectionSetup;
 
 namespace Pelvilor.CalcController.ConnectionBuilder
 {
