@@ -38,7 +38,7 @@ namespace ZalveVan.Tests.Part025
 
             public IConnectionEditorContext ActualContext => this;
 
-            public SyneLin.Connections.IConnectionOperations ConnectionOperations => null;
+            public SyneLin.ConnectionService.IConnectionOperations ConnectionOperations => null;
 
             public IConnectionModel ConnectionModel => null;
 

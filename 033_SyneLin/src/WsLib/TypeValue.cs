@@ -16,6 +16,7 @@ namespace SyneLin.WsLib
 		Enum,
 		Object,
 		Expression,
-		EnumRadioButtons
+		EnumRadioButtons,
+		eOBJ = Object
 	}
 }

@@ -1,4 +1,5 @@
 using SyneLin.Connections;
+using SyneLin.ConnectionService;
 
 namespace ConModeler.ConnectionPlugIn
 {

@@ -12,7 +12,7 @@ namespace ConModeler.ConnectionPlugIn
     /// validation against the connection, and the copy of their values from and to the command's data
     /// (FromCM, ToCM), each in the context its provider hands over.
     /// </summary>
-    public abstract class LibCommandItem<T> where T : ConnectionCmdData, new()
+    public abstract class LibCommandItem<T> : ILibCmdItem where T : ConnectionCmdData, new()
     {
         protected IConnectionEditorContextProvider myContextProvider;
 
@@ -35,6 +35,14 @@ namespace ConModeler.ConnectionPlugIn
         public abstract void FromCM(LibItemData libData, T cmdData, IConnectionEditorContext context);
 
         public abstract void ToCM(T cmdData, LibItemData libData, IConnectionEditorContext context);
+
+        /// <summary>The command's data its library data gives, in the actual context.</summary>
+        public ConnectionCmdData ToCM(LibItemData libData)
+        {
+            var cmdData = new T();
+            this.ToCM(cmdData, libData, this.myContextProvider?.ActualContext);
+            return cmdData;
+        }
 
         /// <summary>The id of the operation whose data it is (0 for data of no operation of the connection yet).</summary>
         protected int GetOperationID(LibItemData libData)

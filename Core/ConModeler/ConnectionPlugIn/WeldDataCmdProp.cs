@@ -2,6 +2,7 @@ using System;
 using System.Runtime.Serialization;
 using SyneLin.Connections.Data;
 using SyneLin.WsLib;
+using SyneLin.WsLibCssService;
 
 namespace ConModeler.ConnectionPlugIn
 {

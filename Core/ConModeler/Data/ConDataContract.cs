@@ -30,6 +30,14 @@ namespace ConModeler.Data
         [DataMember]
         public Dictionary<int, SyneLin.WsLibCssService.MaterialData> Material { get; set; } = new Dictionary<int, SyneLin.WsLibCssService.MaterialData>();
 
+        /// <summary>The project's cross-sections by id.</summary>
+        [DataMember]
+        public Dictionary<int, SyneLin.WsLibCssService.CrossSectionData> CrossSection { get; set; } = new Dictionary<int, SyneLin.WsLibCssService.CrossSectionData>();
+
+        /// <summary>The project's bolt assemblies by id.</summary>
+        [DataMember]
+        public Dictionary<int, SyneLin.WsLibCssService.BoltAssemblyData> BoltAssembly { get; set; } = new Dictionary<int, SyneLin.WsLibCssService.BoltAssemblyData>();
+
         [DataMember]
         public int Version { get; set; }
 

@@ -7,6 +7,8 @@ namespace SyneLin.Common
     {
         eAdd,
         eDelete,
-        eEdit
+        eEdit,
+        Add = eAdd,
+        Modified = eEdit
     }
 }

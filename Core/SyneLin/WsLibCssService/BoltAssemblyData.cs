@@ -25,6 +25,18 @@ namespace SyneLin.WsLibCssService
         [DataMember]
         public double? Data3 { get; set; }
 
+        /// <summary>The library assembly it is.</summary>
+        [DataMember]
+        public FastenerMprlData MprlId { get; set; }
+
+        /// <summary>The type of its library item.</summary>
+        [DataMember]
+        public Guid TypeId { get; set; }
+
+        /// <summary>The values of its library item.</summary>
+        [DataMember]
+        public SyneLin.WsLib.LibItemData LibData { get; set; }
+
         public object Clone()
         {
             return MemberwiseClone();

@@ -59,6 +59,17 @@ namespace SyneLin.WsLibCssService
         EN1993AnnexK,
         ASIFCEC3,
         ANSI,
-        AISC16
+        AISC16,
+        // Another version's names of the codes above, which the connection model's bolt and
+        // material helpers use; its EC concrete code is one this version does not set.
+        eSteel_EC_EN = EN,
+        eSteel_AISC_USA = AISC,
+        eSteel_CSA_Canada = CSA,
+        eSteel_AISC_Australia = AS,
+        eSteel_SP_Russia = SNIP,
+        eSteel_GB_China = CHN,
+        eSteel_IS_India = IND,
+        eSteel_HK_HongKong = HK,
+        eConcrete_EC_EN = 13
     }
 }

@@ -51,6 +51,9 @@ namespace SyneLin.WsLibCssService
             return FullName ?? Name;
         }
 
+        /// <summary>The values of the section's library item.</summary>
+        public SyneLin.WsLib.LibItemData LibData => Data?.LibData;
+
         public string ReadLibDataShortName()
         {
             return Data?.LibData?.ShortName;

@@ -15,7 +15,7 @@ namespace SyneLin.WsLibCssService
 
         /// <summary>The library material it is (its name, code and kind).</summary>
         [DataMember]
-        public SyneLin.WsLib.MaterialMprlData IdMprl { get; set; }
+        public MaterialMprlData IdMprl { get; set; }
 
         /// <summary>The material's values as its library item writes them.</summary>
         [DataMember]
@@ -25,9 +25,13 @@ namespace SyneLin.WsLibCssService
 
         public void WriteData(SyneLin.WsLib.LibItemData data) => Data = data;
 
+        /// <summary>A copy whose library identity and values are its own.</summary>
         public object Clone()
         {
-            return MemberwiseClone();
+            var clone = (MaterialData)MemberwiseClone();
+            clone.IdMprl = IdMprl?.Clone();
+            clone.Data = Data?.Clone();
+            return clone;
         }
     }
 }

@@ -17,5 +17,6 @@ namespace SyneLin.WsLibCssService
     eTIMBER = 4,
     Wood = eTIMBER,
     eMPanel = 5,
+    BoltGrade = 6,
   }
 }

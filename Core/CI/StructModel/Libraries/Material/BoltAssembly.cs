@@ -25,5 +25,8 @@ namespace CI.StructModel.Libraries.Material
     public string BoltAssemblyName { get; set; }
 
     public double Grip { get; set; }
+
+    /// <summary>The material of its bolt grade.</summary>
+    public IMaterial Material { get; set; }
   }
 }

@@ -9,6 +9,7 @@ using SyneLin.MprlService;
 using SyneLin.WsLib.PlugIn;
 using SyneLin.WsLibCssService;
 using MprlToolsForMaterial2 = CI.StructModel.Libraries.Material.MprlToolsForMaterial2;
+using MaterialType = SyneLin.WsLibCssService.MaterialType;
 
 namespace ConModeler.ConnectionPlugIn.Service.Tools
 {

@@ -2,10 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using PrideZa.ConDesignProposer.Common;
+using SyneLin.Connections;
 using SyneLin.Connections.Data;
 using SyneLin.Connections.Model;
 
-namespace SyneLin.Connections
+namespace SyneLin.ConnectionService
 {
   /// <summary>
   /// The operations on a connection: its model and data, commands run on it, templates and design
