@@ -14,13 +14,13 @@ namespace ConModeler.Data
     public class ConnData
     {
         [DataMember]
+        public ConnectionHeaderData Header { get; set; } = new ConnectionHeaderData();
+
+        [DataMember]
         public Dictionary<int, BeamData> Beams { get; set; } = new Dictionary<int, BeamData>();
 
         [DataMember]
         public Dictionary<int, OpCommandData> OpCommands { get; set; } = new Dictionary<int, OpCommandData>();
-
-        [DataMember]
-        public ConnectionHeaderData Header { get; set; } = new ConnectionHeaderData();
 
         [DataMember]
         public Dictionary<int, LoadEffectData> Loads { get; set; } = new Dictionary<int, LoadEffectData>();
