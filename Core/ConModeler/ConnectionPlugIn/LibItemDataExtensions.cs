@@ -3,6 +3,7 @@ using CI.StructModel.Libraries.Material;
 using SyneLin.Connections.Data;
 using SyneLin.Connections.Model;
 using SyneLin.WsLib;
+using SyneLin.WsLibCssService;
 
 namespace ConModeler.ConnectionPlugIn
 {
