@@ -94,5 +94,70 @@ namespace ZalveVan.Tests.Part021
                 }
             }
         }
+
+        private static ConnData Connection(int imported, int user)
+        {
+            var connection = new ConnData();
+            for (int id = 1; id <= imported + user; id++)
+            {
+                connection.OpCommands.Add(id, new OpCommandData { Id = id, Name = "Op" + id, Imported = id <= imported });
+            }
+            return connection;
+        }
+
+        [Fact]
+        public void UserOperationsAreKeptOnlyWhenTheImportedOnesStillMatch()
+        {
+            var link = new OpenModelLink();
+            Assert.Null(link.GetExistingUserOperations(Connection(0, 0), Connection(2, 0)));
+            Assert.Null(link.GetExistingUserOperations(Connection(2, 0), Connection(2, 0)));
+            // A member more or less in the new import: the user's operations no longer fit.
+            Assert.Null(link.GetExistingUserOperations(Connection(5, 2), Connection(6, 0)));
+            Assert.Equal(new[] { 6, 7 }, link.GetExistingUserOperations(Connection(5, 2), Connection(5, 0)).Keys);
+        }
+
+        [Fact]
+        public void ReimportCarriesOverTheUsersOperationsBoltsAndMaterialsById()
+        {
+            var existing = new ConDataContract();
+            var old = Connection(2, 1);
+            existing.Connections.Add(1, old);
+            existing.BoltAssembly.Add(5, new BoltAssemblyData { Id = 5, Data1 = "M16 8.8" });
+            existing.BoltAssemblyForSerialization.Add(5, new BoltAssemblyData { Id = 5, Data1 = "M16 8.8" });
+            // Id 1 is the imported S355 already, under another key; Id 9 is the user's own steel.
+            existing.Material.Add(4, new MaterialData { Id = 1 });
+            existing.Material.Add(9, new MaterialData { Id = 9 });
+            existing.MaterialForSerialization.Add(9, new MaterialData { Id = 9 });
+
+            var updated = new OpenModelLink().Import(Model(), null, existingDataContract: existing);
+
+            var connection = Assert.Single(updated.Connections).Value;
+            Assert.Equal(new[] { "EP1", "STIFF1", "Op3" }, connection.OpCommands.Values.Select(o => o.Name));
+            Assert.Same(old.OpCommands[3], connection.OpCommands[3]);
+            Assert.Equal("M16 8.8", updated.BoltAssembly[5].Data1);
+            Assert.Single(updated.BoltAssemblyForSerialization);
+            Assert.Equal(new[] { 1, 9 }, updated.Material.Keys);
+            Assert.Equal(350e6, updated.Material[1].Data.ReadDouble(MaterialItemFactory.FyId));
+            Assert.Equal(new[] { 1, 9 }, updated.MaterialForSerialization.Keys);
+        }
+
+        [Fact]
+        public void TheOpenModelsOriginGivesTheCodeAndEquilibriumCheck()
+        {
+            var link = new OpenModelLink();
+            var noOrigin = Model();
+            noOrigin.OriginSettings = null;
+            var header = link.Import(noOrigin, null).Connections[1].Header;
+            Assert.Equal(CodeType.EN, header.DesignCode);
+            Assert.True(header.CheckEquilibrium);
+
+            var american = link.Import(Model(CountryCode.ACI), null, designSubcode: AmericanSubcode.BRITISH).Connections[1].Header;
+            Assert.Equal(CodeType.AISC, american.DesignCode);
+            Assert.Equal(AmericanSubcode.BRITISH, american.DesignSubcode);
+            Assert.Equal(AmericanSubcode.AISC_16, link.Import(Model(CountryCode.ACI), null).Connections[1].Header.DesignSubcode);
+
+            // Connections are not checked to SIA: the failure is logged and nothing is imported.
+            Assert.Null(link.Import(Model(CountryCode.SIA), null));
+        }
     }
 }
