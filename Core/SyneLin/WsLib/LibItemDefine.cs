@@ -32,7 +32,7 @@ namespace SyneLin.WsLib
     public void AddEnum<T>(int id, string caption, string toolTip, T value, object valuesDefine = null) where T : Enum
       => Add(id, caption, toolTip, new StringParam { Value = value.ToString() });
 
-    public void AddObject<T>(int id, string caption, string toolTip, T value, bool visible, TypeUnit unit, byte[] filter = null) where T : class, new()
+    public void AddObject<T>(int id, string caption, string toolTip, T value, bool visible = true, TypeUnit unit = default, byte[] filter = null) where T : class, new()
       => Add(id, caption, toolTip, value);
 
     private void Add<T>(int id, string caption, string toolTip, T value) where T : class, new()
