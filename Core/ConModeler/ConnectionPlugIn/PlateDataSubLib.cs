@@ -1,6 +1,7 @@
 using SyneLin.Common;
 using SyneLin.Connections.Data;
 using SyneLin.WsLib;
+using SyneLin.WsLibCssService;
 using Resources = ConModeler.Properties.Resources;
 
 namespace ConModeler.ConnectionPlugIn
