@@ -139,5 +139,13 @@ namespace PrideZa.Translation
     {
       get { return "Error"; }
     }
+
+    /// <summary>
+    /// The fatigue analysis, as the project's summary names it.
+    /// </summary>
+    public static string ProjectData_EC2_CodeENDescriptionControl_fatigue
+    {
+      get { return "Fatigue"; }
+    }
   }
 }

@@ -4,6 +4,7 @@ using CI.Common;
 using ConModeler.ConnectionPlugIn.Service.Tools; 
 using ConModeler.Properties;
 using SyneLin.WsLibCssService;
+using PrideZa.ConnectionBasicTypes.Data;
 
 namespace ConModeler.ConnectionPlugIn.Service.Tools
 {
