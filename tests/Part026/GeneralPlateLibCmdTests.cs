@@ -7,6 +7,8 @@ using Xunit;
 
 namespace ZalveVan.Tests.Part026
 {
+    // GeneralPlateLibCmd's id shift is one for all its instances: the tests that make one run one after another.
+    [Collection("GeneralPlateLibCmd")]
     public class GeneralPlateLibCmdTests
     {
         private static (GeneralPlateLibCmd Cmd, LibItemData Data, SelfConnectionEditorContextProvider Context) Command()

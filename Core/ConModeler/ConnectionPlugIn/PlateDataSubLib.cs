@@ -17,6 +17,13 @@ namespace ConModeler.ConnectionPlugIn
 
         public const int PlateId = 151;
 
+        /// <summary>The plate's properties by their ids, for the commands that show or hide them all.</summary>
+        public enum myID
+        {
+            Material = MaterialId,
+            Plate = PlateId,
+        }
+
         private readonly double defaultThickness;
 
         /// <param name="defaultThickness">The thickness (m) a new plate starts with.</param>
