@@ -20,6 +20,18 @@ namespace SyneLin.OpenModel
 
     public System.Collections.Generic.List<Material.MatSteel> MatSteel { get; set; } = new System.Collections.Generic.List<Material.MatSteel>();
 
+    public System.Collections.Generic.List<Geometry3D.PolyLine3D> PolyLine3D { get; set; } = new System.Collections.Generic.List<Geometry3D.PolyLine3D>();
+
+    public System.Collections.Generic.List<Geometry3D.LineSegment3D> LineSegment3D { get; set; } = new System.Collections.Generic.List<Geometry3D.LineSegment3D>();
+
+    public System.Collections.Generic.List<Model.Element1D> Element1D { get; set; } = new System.Collections.Generic.List<Model.Element1D>();
+
+    public System.Collections.Generic.List<CrossSection.CrossSection> CrossSection { get; set; } = new System.Collections.Generic.List<CrossSection.CrossSection>();
+
+    public System.Collections.Generic.List<Loading.LoadGroupEC> LoadGroup { get; set; } = new System.Collections.Generic.List<Loading.LoadGroupEC>();
+
+    public System.Collections.Generic.List<Loading.LoadCase> LoadCase { get; set; } = new System.Collections.Generic.List<Loading.LoadCase>();
+
     /// <summary>The code and settings of the program the model comes from; null where not given.</summary>
     public OriginSettings OriginSettings { get; set; }
 
@@ -29,6 +41,41 @@ namespace SyneLin.OpenModel
     public System.Collections.Generic.IEnumerable<Connection.ConnectionPoint> GetConnectionPoints()
     {
       return ConnectionPoint;
+    }
+
+    /// <summary>Adds an object to the model's list of its kind.</summary>
+    public void AddObject(OpenElementId obj)
+    {
+      GetList(obj).Add(obj);
+    }
+
+    /// <summary>The highest Id in the model's list of the object's kind; 0 when the list is empty.</summary>
+    public int GetMaxId(OpenElementId obj)
+    {
+      int max = 0;
+      foreach (OpenElementId item in GetList(obj))
+      {
+        max = System.Math.Max(max, item.Id);
+      }
+
+      return max;
+    }
+
+    private System.Collections.IList GetList(OpenElementId obj)
+    {
+      switch (obj)
+      {
+        case Geometry3D.Point3D _: return Point3D;
+        case Geometry3D.PolyLine3D _: return PolyLine3D;
+        case Geometry3D.LineSegment3D _: return LineSegment3D;
+        case Model.Element1D _: return Element1D;
+        case Model.Member1D _: return Member1D;
+        case CrossSection.CrossSection _: return CrossSection;
+        case Material.MatSteel _: return MatSteel;
+        case Loading.LoadGroupEC _: return LoadGroup;
+        case Loading.LoadCase _: return LoadCase;
+        default: throw new System.ArgumentException($"The open model holds no list of {obj.GetType().Name}.");
+      }
     }
   }
 

@@ -5,6 +5,15 @@ namespace SyneLin.OpenModel
   /// </summary>
   public class ReferenceElement
   {
+    public ReferenceElement()
+    {
+    }
+
+    public ReferenceElement(OpenElementId element)
+    {
+      Id = element.Id;
+    }
+
     public int Id { get; set; }
   }
 }

@@ -5,7 +5,12 @@ namespace SyneLin.OpenModel.Connection
   /// </summary>
   public class ConnectedMember
   {
+    public int Id { get; set; }
+
     public ReferenceElement MemberRef { get; set; }
+
+    /// <summary>The member, as the connection's export names it: MemberRef.</summary>
+    public ReferenceElement MemberId { get => MemberRef; set => MemberRef = value; }
 
     /// <summary>Where the member meets the point.</summary>
     public int LocationFlag { get; set; }

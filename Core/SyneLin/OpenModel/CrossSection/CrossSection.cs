@@ -3,7 +3,7 @@
 namespace SyneLin.OpenModel.CrossSection
 {
     /// <summary>A member's cross-section by its profile name, with the web thickness a bolt bears on (m).</summary>
-    public class CrossSection
+    public class CrossSection : OpenElementId
     {
         public int Id { get; set; }
 

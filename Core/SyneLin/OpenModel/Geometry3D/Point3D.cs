@@ -8,10 +8,13 @@ namespace SyneLin.OpenModel.Geometry3D
     /// </summary>
     [Serializable]
     [DataContract]
-    public class Point3D
+    public class Point3D : OpenElementId
     {
         [DataMember]
         public int Id { get; set; }
+
+        [DataMember]
+        public string Name { get; set; }
 
         [DataMember]
         public double X { get; set; }

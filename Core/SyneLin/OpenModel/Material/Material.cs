@@ -3,7 +3,7 @@
 namespace SyneLin.OpenModel.Material
 {
     /// <summary>A steel grade: modulus, yield and ultimate strength (Pa).</summary>
-    public class Material
+    public class Material : OpenElementId
     {
         public int Id { get; set; }
 
