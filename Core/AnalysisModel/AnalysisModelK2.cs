@@ -21,7 +21,17 @@ namespace AnalysisModel
     private AnalysisModelK2(string workingDirectory)
     {
       WorkingDirectory = workingDirectory;
+      cacheKey = workingDirectory;
     }
+
+    /// <summary>
+    /// A model of no folder yet (a connection's stage model, whose folder is set for each case).
+    /// </summary>
+    public AnalysisModelK2()
+    {
+    }
+
+    private readonly string cacheKey;
 
     /// <summary>
     /// One model for each result folder, so that result readers find the model that was solved there.
@@ -40,9 +50,45 @@ namespace AnalysisModel
       }
     }
 
-    public string WorkingDirectory { get; }
+    /// <summary>
+    /// One model for each result folder and file name (a connection's stress and stiffness models
+    /// share the connection's folder).
+    /// </summary>
+    public static AnalysisModelK2 GetInstance(string workingDirectory, string fileName)
+    {
+      string key = Path.Combine(Path.GetFullPath(workingDirectory), Path.GetFileNameWithoutExtension(fileName));
+      lock (Instances)
+      {
+        if (!Instances.TryGetValue(key, out AnalysisModelK2 model))
+        {
+          model = new AnalysisModelK2(key) { WorkingDirectory = Path.GetFullPath(workingDirectory), FileNameNoExt = Path.GetFileNameWithoutExtension(fileName) };
+          Instances.Add(key, model);
+        }
+        return model;
+      }
+    }
 
-    public string NameSolverInputFileNoExt => "SolverInput";
+    public string WorkingDirectory { get; private set; }
+
+    /// <summary>
+    /// The folder the solver's files are written to and read from (a connection's model is moved
+    /// to each load case's folder in turn).
+    /// </summary>
+    public string Directory
+    {
+      get => WorkingDirectory;
+      set => WorkingDirectory = value;
+    }
+
+    /// <summary>
+    /// The name of the solver's files, without folder and extension.
+    /// </summary>
+    public string FileNameNoExt { get; private set; } = "SolverInput";
+
+    /// <summary>
+    /// The solver's files in the folder, without extension.
+    /// </summary>
+    public string NameSolverInputFileNoExt => Path.Combine(WorkingDirectory ?? string.Empty, FileNameNoExt);
 
     public MeshSetupData MeshSetupData { get; } = new MeshSetupData();
 
@@ -170,6 +216,87 @@ namespace AnalysisModel
     /// <summary>The ids of the analysis materials of the structure's materials.</summary>
     public IDictionary<CI.StructModel.Libraries.Material.IMaterial, int> MapMaterials { get; } = new Dictionary<CI.StructModel.Libraries.Material.IMaterial, int>();
 
+    /// <summary>
+    /// Drops the maps from the structural items to the analysis items.
+    /// </summary>
+    public void ClearMaps()
+    {
+      MapStructuralElem1D.Clear();
+      MapStructuralElem2D.Clear();
+      MapedNodes.Clear();
+      MapBasePlateAnchorNodeIds.Clear();
+      MapBeamReferenceNode.Clear();
+      MapConnectorElement.Clear();
+      MapContactPairs.Clear();
+      MapCrtBlock.Clear();
+      MapLineNodes.Clear();
+      MapPinElementNodes.Clear();
+      MapShearSprings.Clear();
+      MapSubsoil.Clear();
+      MapSupportSprings.Clear();
+      MapWeldElements.Clear();
+      MapWeldPoints.Clear();
+      MapReferencePoints.Clear();
+      MapMaterials.Clear();
+    }
+
+    /// <summary>
+    /// Takes the nodes, elements, materials, constraints and loads of another model (a stability
+    /// model is the stress model's, analysed another way).
+    /// </summary>
+    public void AddReferencies(IAnalysisModel model)
+    {
+      var source = (AnalysisModelK2)model;
+      Copy(source.Nodes, Nodes);
+      RefreshMappedNodes();
+      Copy(source.FemElements1D, FemElements1D);
+      Copy(source.FemElements2D, FemElements2D);
+      Copy(source.CBushs, CBushs);
+      Copy(source.CGaps, CGaps);
+      Copy(source.PGaps, PGaps);
+      Copy(source.PBushs, PBushs);
+      Copy(source.PBushs20, PBushs20);
+      Copy(source.PBushs21, PBushs21);
+      Copy(source.ContactElements, ContactElements);
+      Copy(source.Cord2Rs, Cord2Rs);
+      Copy(source.ElementsLists, ElementsLists);
+      Copy(source.SolverLoadCases, SolverLoadCases);
+      Copy(source.MaterialsNel, MaterialsNel);
+      Copy(source.MaterialsNelWelds, MaterialsNelWelds);
+      Copy(source.MaterialsDiagram, MaterialsDiagram);
+      Copy(source.MaterialsFoundation, MaterialsFoundation);
+      Copy(source.MaterialsIso, MaterialsIso);
+      Copy(source.Mpcs, Mpcs);
+      Copy(source.NlParm6s, NlParm6s);
+      Copy(source.Rbes3, Rbes3);
+      Copy(source.SinglePointsConstraint, SinglePointsConstraint);
+      Copy(source.Springs, Springs);
+      Copy(source.Pshells, Pshells);
+      Copy(source.Rbes, Rbes);
+      Copy(source.RbesWeld, RbesWeld);
+      Copy(source.PhysicalTypes1D, PhysicalTypes1D);
+      EigbIgnoreList = source.EigbIgnoreList;
+    }
+
+    private static void Copy<T>(IEnumerable<T> from, ICollection<T> to)
+    {
+      foreach (T item in from)
+      {
+        to.Add(item);
+      }
+    }
+
+    /// <summary>
+    /// Makes the analysis linear: the materials' nonlinear laws and the nonlinear iteration's
+    /// parameters are dropped.
+    /// </summary>
+    public void RemoveNonlinearity()
+    {
+      MaterialsNel.Clear();
+      MaterialsNelWelds.Clear();
+      NlParm6s.Clear();
+    }
+
     public void Clear()
     {
       PhysicalTypes1D.Clear();
@@ -182,9 +309,9 @@ namespace AnalysisModel
 
     public void DeleteSolverFiles()
     {
-      if (Directory.Exists(WorkingDirectory))
+      if (System.IO.Directory.Exists(WorkingDirectory))
       {
-        foreach (string file in Directory.GetFiles(WorkingDirectory, NameSolverInputFileNoExt + ".*"))
+        foreach (string file in System.IO.Directory.GetFiles(WorkingDirectory, FileNameNoExt + ".*"))
         {
           File.Delete(file);
         }
@@ -199,7 +326,10 @@ namespace AnalysisModel
       Clear();
       lock (Instances)
       {
-        Instances.Remove(WorkingDirectory);
+        if (cacheKey != null)
+        {
+          Instances.Remove(cacheKey);
+        }
       }
     }
 
@@ -214,7 +344,7 @@ namespace AnalysisModel
     /// </summary>
     public void WriteExchangeFile(bool theoriII)
     {
-      Directory.CreateDirectory(WorkingDirectory);
+      System.IO.Directory.CreateDirectory(WorkingDirectory);
       var root = new XElement("Model", new XAttribute("TheoriII", theoriII), new XAttribute("BarDiv", MeshSetupData.BarDiv),
         PhysicalTypes1D.Select(p => new XElement("PhysicalType1D", new XAttribute("ID", p.ID), new XAttribute("E", Num(p.E)),
           new XAttribute("A", Num(p.AreaCrosssection)), new XAttribute("Ixx", Num(p.Ixx)), new XAttribute("Iyy", Num(p.Iyy)), new XAttribute("Izz", Num(p.Izz)))),

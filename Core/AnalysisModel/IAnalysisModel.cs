@@ -17,6 +17,20 @@ namespace AnalysisModel
 
     string NameSolverInputFileNoExt { get; }
 
+    /// <summary>The folder of the solver's files.</summary>
+    string Directory { get; set; }
+
+    /// <summary>The solver files' name, without folder and extension.</summary>
+    string FileNameNoExt { get; }
+
+    void Clear();
+
+    void ClearMaps();
+
+    void AddReferencies(IAnalysisModel model);
+
+    void RemoveNonlinearity();
+
     void WriteExchangeFile(bool theoriII);
 
     bool SolverStatus(out ISolverStatus status);

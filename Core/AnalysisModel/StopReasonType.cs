@@ -12,5 +12,7 @@ namespace AnalysisModel
     otherError,
     notConverged,
     LocalPlasticityN4,
+    SingularMatrix,
+    SingularityDetected,
   }
 }

@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
 using SyneLin.Common;
+using SyneLin.Connections.Data;
+using SyneLin.Connections.Model;
 
 namespace ConModeler.ConnectionPlugIn
 {
@@ -38,6 +40,35 @@ namespace ConModeler.ConnectionPlugIn
 
         [DataMember]
         public List<int> InternalForces { get; set; } = new List<int>();
+
+        /// <summary>
+        /// The load case of the connection model to analyse: each of the load effect's internal
+        /// forces (found by id among the given ones) on its member, at the member's begin
+        /// (reference point 0) or end (1). A load effect of none of the given forces makes none.
+        /// </summary>
+        public ConnectionCalcCase ToCM(IConnectionModel model, IDictionary<int, InternalForcesData> forces)
+        {
+            var calcCase = new ConnectionCalcCase { Id = Id, Name = Name, Model = model };
+            foreach (int id in InternalForces ?? new List<int>())
+            {
+                if (forces != null && forces.TryGetValue(id, out InternalForcesData f))
+                {
+                    calcCase.ForcesOnSegments.Add(new InternalForceOnSegmentData
+                    {
+                        BeamSegmentId = f.BeamId,
+                        Position = f.IsBegin ? 0 : 1,
+                        N = f.N,
+                        Qy = f.Vy,
+                        Qz = f.Vz,
+                        Mx = f.Mx,
+                        My = f.My,
+                        Mz = f.Mz
+                    });
+                }
+            }
+
+            return calcCase.ForcesOnSegments.Count > 0 ? calcCase : null;
+        }
 
         /// <summary>
         /// Copies onto an existing instance; the list of forces is a new one.

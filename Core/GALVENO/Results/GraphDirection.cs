@@ -6,6 +6,7 @@ namespace GALVENO.Results
   public enum GraphDirection
   {
     VerticalUp,
-    Horizontal
+    Horizontal,
+    PositiveNegative
   }
 }

@@ -5,13 +5,16 @@ namespace GALVENO.Results
   /// <summary>
   /// The results of one analysis: where each type of result is read from, and the readers of them.
   /// </summary>
-  public interface ISolverResultManager
+  public interface ISolverResultManager : System.IDisposable
   {
+    /// <summary>Deletes the solver's result files in the folder.</summary>
+    void DeleteResults(string directory);
+
     void RegistreResultsLocation(TypeResults type, IResultsLocation location);
 
     IResultsLocation GetResultsLocation(TypeResults type);
 
-    IResultsLocation GetReader(TypeResults type);
+    IGeneralResultsReader GetReader(TypeResults type);
 
     IFemResultsProvider GetResultProvider(IServiceInputParam serviceInputParam, TypeResults type);
   }

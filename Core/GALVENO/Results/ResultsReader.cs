@@ -9,5 +9,11 @@ namespace GALVENO.Results
   public class ResultsReader : IGeneralResultsReader
   {
     public SolverType SolverType => SolverType.AxisVM;
+
+    public IResultsSettings ResultSettings { get; set; }
+
+    public double GetLoadFactor(AnalysisModel.IAnalysisModel analysisModel) => 0.0;
+
+    public System.Collections.Generic.IList<double> GetLoadFactors(AnalysisModel.IAnalysisModel analysisModel) => new System.Collections.Generic.List<double>();
   }
 }

@@ -48,6 +48,36 @@ namespace GALVENO.Results
     public InternalForcesSettings InternalForcesSettings { get; set; } = new InternalForcesSettings();
 
     public DeformationDirection DeformationDirection { get; set; }
+
+    public Type2DScene3DScene Type2DScene3DScene { get; set; }
+
+    public Results2DLocation Location { get; set; }
+
+    public TypeForces TypeForces { get; set; }
+
+    public bool MeshDeformed { get; set; }
+  }
+
+  /// <summary>Whether results are drawn on a sheet (2D) or in the 3D scene.</summary>
+  public enum Type2DScene3DScene
+  {
+    ScheetView,
+    Scene3D
+  }
+
+  /// <summary>Where in a shell's thickness 2D results are read.</summary>
+  public enum Results2DLocation
+  {
+    Top,
+    Middle,
+    Bottom
+  }
+
+  /// <summary>The forces results show: as the solver gives them or as the code's checks take them.</summary>
+  public enum TypeForces
+  {
+    Actual,
+    Design
   }
 
   public class InternalForcesSettings
@@ -67,7 +97,11 @@ namespace GALVENO.Results
     /// <summary>
     /// A diagram drawn in the direction its force acts in.
     /// </summary>
-    ForceDirection
+    ForceDirection,
+    /// <summary>
+    /// A diagram drawn upright on its member.
+    /// </summary>
+    Vertical
   }
 
   public enum InternalForcesSolverDimensional

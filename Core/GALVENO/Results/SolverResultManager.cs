@@ -23,9 +23,34 @@ namespace GALVENO.Results
       return locations.TryGetValue(type, out IResultsLocation location) ? location : null;
     }
 
-    public IResultsLocation GetReader(TypeResults type)
+    public IGeneralResultsReader GetReader(TypeResults type)
     {
-      return GetResultsLocation(type);
+      return GetResultsLocation(type) as IGeneralResultsReader;
+    }
+
+    /// <summary>
+    /// Deletes the solver's result files in the folder (its input and status files stay); a
+    /// missing folder has none.
+    /// </summary>
+    public void DeleteResults(string directory)
+    {
+      if (string.IsNullOrEmpty(directory) || !System.IO.Directory.Exists(directory))
+      {
+        return;
+      }
+      foreach (string file in System.IO.Directory.GetFiles(directory))
+      {
+        string extension = System.IO.Path.GetExtension(file);
+        if (extension != ".nas" && extension != ".xml" && extension != AnalysisModelK2.SolverErrFileExt)
+        {
+          System.IO.File.Delete(file);
+        }
+      }
+    }
+
+    public void Dispose()
+    {
+      locations.Clear();
     }
 
     public IFemResultsProvider GetResultProvider(IServiceInputParam serviceInputParam, TypeResults type)

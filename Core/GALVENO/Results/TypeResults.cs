@@ -23,6 +23,16 @@ namespace GALVENO.Results
     TranslationsFEM = EUTDeformations,
     Reactions = EUTReactions,
     maximum = 9,
-    minimum
+    minimum,
+    StrainsOnNode,
+    StrainsOnXfem,
+    StressesOnNode,
+    StressesOnXfem,
+    BucklingFactors,
+    ReactionsOnNode,
+    ReactionsOnXFem,
+    LoadFactors,
+    ModalAnalysisFactors,
+    MaterialUtilization
   }
 }

@@ -3,9 +3,6 @@ namespace ConModeler.ConnectionPlugIn
   using AnalysisModel;
   using AnalysisModelCreator;
   using AnalysisModelCreatorConnection;
-  using CI.CheckCapacity.ConnDomain;
-  using CI.CrossSection;
-  using CI.CrossSection.Material;
   using CI.Geometry2D;
   using CI.Geometry3D;
   using GALVENO.Results;
@@ -18,6 +15,7 @@ namespace ConModeler.ConnectionPlugIn
   using System;
   using System.Collections.Generic;
   using System.Linq;
+  using Unity;
 
   /// <summary>
   /// Class containing all FEM information data of the ConItemFEM - it shouldn't be used by CoDduForm directly
@@ -364,9 +362,7 @@ namespace ConModeler.ConnectionPlugIn
       // capacity. Segments whose BeamSegmentId is not a model beam keep their unscaled values.
       if (this.ConnItemPersitence.DataWs.HeaderData.PercentageLoad)
       {
-        double factor = ConnectionSetupHelper.GetMaterialFyFactor(
-          this.ConnItemPersitence.ConnectionAnalysisSetup,
-          this.ConnItemPersitence.DataWs.HeaderData);
+        ICodeBridge factor = this.CreateCodeBridge();
 
         //// create percentage calc-cases
         foreach (var loadcase in loadCases)
@@ -417,9 +413,7 @@ namespace ConModeler.ConnectionPlugIn
     public List<InternalForcesData> CalcResistances()
     {
       List<InternalForcesData> result = new List<InternalForcesData>();
-      double factor = ConnectionSetupHelper.GetMaterialFyFactor(
-          this.ConnItemPersitence.ConnectionAnalysisSetup,
-          this.ConnItemPersitence.DataWs.HeaderData);
+      ICodeBridge factor = this.CreateCodeBridge();
       foreach (var item in this.ConItemModel.ConnectionModel.Beams)
       {
         var percentaged = AnalysisModelCreatorOperations.CalculatePercentage(
@@ -567,10 +561,6 @@ namespace ConModeler.ConnectionPlugIn
       IConnectedBeam beam = GetAnalysedMember();
       if (beam != null)
       {
-        ConnectionSetupHelper.GetMaterialFyFactor(
-          this.ConnItemPersitence.ConnectionAnalysisSetup,
-          this.ConnItemPersitence.DataWs.HeaderData);
-
         InternalForceOnSegmentData forces = new InternalForceOnSegmentData();
         forces.BeamSegmentId = beam.Id;
         forces.My = this.GetCapacityDesignPropertyMy(beam);
@@ -623,40 +613,10 @@ namespace ConModeler.ConnectionPlugIn
     /// <returns>ICodeBridge</returns>
     private ICodeBridge CreateCodeBridge()
     {
-      // Any design code not listed here falls through to the EN bridge. Every branch reads
-      // analysisModel.MeshSetupData, so Initialize must have run first.
-      if (this.ConnItemPersitence.DataWs.HeaderData.DesignCode == CodeType.eAUSTRALIA)
-      {
-        return new CodeBridgeAUS(this.analysisModel.MeshSetupData);
-      }
-      else if (this.ConnItemPersitence.DataWs.HeaderData.DesignCode == CodeType.eCANADA)
-      {
-        return new CodeBridgeCAN(this.analysisModel.MeshSetupData);
-      }
-      else if (this.ConnItemPersitence.DataWs.HeaderData.DesignCode == CodeType.eUSA)
-      {
-        return new CodeBridgeAISC(this.analysisModel.MeshSetupData);
-      }
-      else if (this.ConnItemPersitence.DataWs.HeaderData.DesignCode == CodeType.eRUSSIA)
-      {
-        return new CodeBridgeRUS(this.analysisModel.MeshSetupData);
-      }
-      else if (this.ConnItemPersitence.DataWs.HeaderData.DesignCode == CodeType.eCHINA)
-      {
-        return new CodeBridgeCHN(this.analysisModel.MeshSetupData);
-      }
-      else if (this.ConnItemPersitence.DataWs.HeaderData.DesignCode == CodeType.eINDIA)
-      {
-        return new CodeBridgeIND(this.analysisModel.MeshSetupData);
-      }
-      else if (this.ConnItemPersitence.DataWs.HeaderData.DesignCode == CodeType.eHONGKONG)
-      {
-        return new CodeBridgeHKG(this.analysisModel.MeshSetupData);
-      }
-      else
-      {
-        return new CodeBridgeEN(this.AnalysisModel.MeshSetupData);
-      }
+      // The code's bridge, with the steel settings of the connection editor's container.
+      var header = this.ConnItemPersitence.DataWs.HeaderData;
+      var steelSettings = this.ConnItemPersitence.Owner.Container.Resolve<PrideZa.ConnectionBasicTypes.SharedSettings.ISteelSettingsProvider>();
+      return CodeBridgeFactory.CreateCodeBridge(header.DesignCode, steelSettings, header.CodeEditionData, (int)header.AnalysisCheck);
     }
 
     /// <summary>
@@ -959,7 +919,7 @@ namespace ConModeler.ConnectionPlugIn
           retVal.Add(startCase.Key, startCase.Value);
         }
 
-        if (setup == null || setup.CurrentExtremCaseItemData == EditorPropertyEnums.eExtremities_CaseItem.Min)
+        if (setup == null || setup.CurrentExtremCaseItemData == (int)EditorPropertyEnums.eExtremities_CaseItem.Min)
         {
           var lastValue = this.CalcCases.LastOrDefault();
           if (!retVal.ContainsKey(lastValue.Key))
@@ -995,7 +955,7 @@ namespace ConModeler.ConnectionPlugIn
       {
         // With no setup, or Min selected, all cases are returned in ascending Id order. Otherwise
         // only the selected case is returned, or nothing if its Id is unknown.
-        if (setup == null || setup.CurrentExtremCaseItemData == EditorPropertyEnums.eExtremities_CaseItem.Min)
+        if (setup == null || setup.CurrentExtremCaseItemData == (int)EditorPropertyEnums.eExtremities_CaseItem.Min)
         {
           SortedDictionary<int, ConnectionCalcCase> sortedDict = new SortedDictionary<int, ConnectionCalcCase>();
           // sort all by id

@@ -36,6 +36,8 @@ namespace SyneLin.Connections.Model
     /// <summary>True for the joint's bearing member (the one the others are connected to).</summary>
     bool IsBearing { get; set; }
 
+    bool IsBearingMember => IsBearing;
+
     bool IsSectionChanged { get; set; }
 
     bool IsElasticSectionSet { get; set; }
