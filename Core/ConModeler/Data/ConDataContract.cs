@@ -31,6 +31,10 @@ namespace ConModeler.Data
         [DataMember]
         public Dictionary<int, SyneLin.WsLibCssService.MaterialData> Material { get; set; } = new Dictionary<int, SyneLin.WsLibCssService.MaterialData>();
 
+        /// <summary>The project's cross-sections by id.</summary>
+        [DataMember]
+        public Dictionary<int, SyneLin.WsLibCssService.CrossSectionData> CrossSection { get; set; } = new Dictionary<int, SyneLin.WsLibCssService.CrossSectionData>();
+
         /// <summary>The materials as the project file writes them, by id.</summary>
         [DataMember]
         public Dictionary<int, SyneLin.WsLibCssService.MaterialData> MaterialForSerialization { get; set; } = new Dictionary<int, SyneLin.WsLibCssService.MaterialData>();
