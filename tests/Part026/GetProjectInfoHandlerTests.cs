@@ -14,6 +14,8 @@ namespace ZalveVan.Tests.Part026
         {
             public ConnectionDataContract DataWs { get; } = new ConnectionDataContract();
 
+            public IConnEditorItemOwner Owner => null;
+
             public IConnectionSetup ConnectionAnalysisSetup => null;
 
             public string ProjectPathRoot => null;
