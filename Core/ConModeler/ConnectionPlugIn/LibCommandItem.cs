@@ -50,12 +50,6 @@ namespace ConModeler.ConnectionPlugIn
         {
         }
 
-        /// <summary>The records of the item's anchoring that the anchoring editor shows (none for an item without anchors).</summary>
-        public virtual List<DataRec> AnchoringEditorData(LibItemData libData)
-        {
-            return new List<DataRec>();
-        }
-
         /// <summary>
         /// Sets the choices of a plate of a member: each plate by its place in the list plus the offset (with 1, the
         /// first plate is 1). A selection among none of them takes the first.
