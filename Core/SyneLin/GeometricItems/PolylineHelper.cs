@@ -9,7 +9,9 @@ namespace SyneLin.GeometricItems
   /// <summary>
   /// A region written as a path, the form a library item's polygon property keeps: each polyline as
   /// "M y z", then "L y z" for a line and "A r r 0 large sweep y z" for an arc, closed by "Z" (the outline
-  /// first, then the openings), numbers in the invariant culture.
+  /// first, then the openings), numbers in the invariant culture; and the program's polylines and regions as
+  /// the open model's (a connection's export): a 2D polyline as it is, a 3D region (already in its own plane)
+  /// by the X and Y of its points.
   /// </summary>
   public static class PolylineHelper
   {
@@ -71,6 +73,57 @@ namespace SyneLin.GeometricItems
       }
 
       return new Region { Outline = polylines[0], Openings = polylines.Skip(1).ToList() };
+    }
+
+    public static OpenModel.Geometry2D.PolyLine2D GetPolyline2D(CI.Geometry2D.IPolyLine2D polyline)
+    {
+      var result = new OpenModel.Geometry2D.PolyLine2D { StartPoint = new OpenModel.Geometry2D.Point2D { X = polyline.StartPoint.X, Y = polyline.StartPoint.Y } };
+      foreach (CI.Geometry2D.ISegment2D segment in polyline.Segments)
+      {
+        var end = new OpenModel.Geometry2D.Point2D { X = segment.EndPoint.X, Y = segment.EndPoint.Y };
+        result.Segments.Add(segment is CI.Geometry2D.CircularArcSegment2D arc
+          ? new OpenModel.Geometry2D.ArcSegment2D { EndPoint = end, Point = new OpenModel.Geometry2D.Point2D { X = arc.Point.X, Y = arc.Point.Y } }
+          : new OpenModel.Geometry2D.LineSegment2D { EndPoint = end });
+      }
+
+      return result;
+    }
+
+    public static OpenModel.Geometry2D.Region2D RegionToRegion2DIOM(CI.Geometry2D.Region2D region)
+    {
+      var result = new OpenModel.Geometry2D.Region2D { Outline = GetPolyline2D(region.Outline) };
+      foreach (CI.Geometry2D.IPolyLine2D opening in region.Openings)
+      {
+        result.Openings.Add(GetPolyline2D(opening));
+      }
+
+      return result;
+    }
+
+    public static OpenModel.Geometry2D.Region2D RegionToRegion2DIOM(CI.Geometry3D.IRegion3D region)
+    {
+      var result = new OpenModel.Geometry2D.Region2D { Outline = GetPolyline2D(region.Outline) };
+      foreach (CI.Geometry3D.IPolyLine3D opening in region.Openings)
+      {
+        result.Openings.Add(GetPolyline2D(opening));
+      }
+
+      return result;
+    }
+
+    private static OpenModel.Geometry2D.PolyLine2D GetPolyline2D(CI.Geometry3D.IPolyLine3D polyline)
+    {
+      CI.Geometry3D.IPoint3D start = polyline.Segments[0].StartPoint;
+      var result = new OpenModel.Geometry2D.PolyLine2D { StartPoint = new OpenModel.Geometry2D.Point2D { X = start.X, Y = start.Y } };
+      foreach (CI.Geometry3D.ISegment3D segment in polyline.Segments)
+      {
+        var end = new OpenModel.Geometry2D.Point2D { X = segment.EndPoint.X, Y = segment.EndPoint.Y };
+        result.Segments.Add(segment is CI.Geometry3D.IArcSegment3D arc
+          ? new OpenModel.Geometry2D.ArcSegment2D { EndPoint = end, Point = new OpenModel.Geometry2D.Point2D { X = arc.Point.X, Y = arc.Point.Y } }
+          : new OpenModel.Geometry2D.LineSegment2D { EndPoint = end });
+      }
+
+      return result;
     }
   }
 }

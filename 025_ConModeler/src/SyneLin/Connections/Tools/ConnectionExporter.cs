@@ -65,6 +65,17 @@ using CutPart = SyneLin.OpenModel.Connection.CutPart;
 using BoltShearType = SyneLin.OpenModel.Parameters.BoltShearType;
 using AnchorType = SyneLin.OpenModel.Parameters.AnchorType;
 using PrideZa.Diagnostics;
+using BeamData = SyneLin.OpenModel.Connection.BeamData;
+using ConnectionData = SyneLin.OpenModel.Connection.ConnectionData;
+using WeldData = SyneLin.OpenModel.Connection.WeldData;
+using ConcreteBlockData = SyneLin.OpenModel.Connection.ConcreteBlockData;
+using CutBeamByBeamData = SyneLin.OpenModel.Connection.CutBeamByBeamData;
+using PolyLine3D = SyneLin.OpenModel.Geometry3D.PolyLine3D;
+using LineSegment3D = SyneLin.OpenModel.Geometry3D.LineSegment3D;
+using CoordSystemByVector = SyneLin.OpenModel.Geometry3D.CoordSystemByVector;
+using CountryCode = SyneLin.OpenModel.CountryCode;
+using SegmentType = CI.Geometry3D.SegmentType;
+using LoadGroupType = SyneLin.OpenModel.Loading.LoadGroupType;
 
 namespace SyneLin.Connections.Tools
 {
