@@ -62,7 +62,6 @@ namespace SyneLin.Connections.Model
       return BeamFactory.CreateSteelBeamWithLcsCore(context, model, new CssCenterLine(crossSection), beamParams, crossSection, false, addToModel);
     }
 
-    /// <summary>Cuts of the member by its box: the member's plates are kept within its length in the joint.</summary>
     /// <summary>
     /// The welds the operation made, split into those on the member (a part they weld is the member, or with
     /// includeBeamPlates a plate of it) and the others.
@@ -80,6 +79,7 @@ namespace SyneLin.Connections.Model
       return (onMember, others);
     }
 
+    /// <summary>Cuts of the member by its box: the member's plates are kept within its length in the joint.</summary>
     public static void AddCutByBoxes(IConnectedBeam beam)
     {
       if (!beam.CutOperations.Contains(beam.CircumscribedBox))
