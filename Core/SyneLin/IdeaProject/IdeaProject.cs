@@ -11,10 +11,7 @@ namespace SyneLin.IdeaProject
   {
     public IdeaProject(MprlManager.MprlManager mprlDb)
     {
-      MprlDb = mprlDb;
     }
-
-    public MprlManager.MprlManager MprlDb { get; }
 
     public IServiceInputParam ServiceInputParam { get; set; }
 
