@@ -18,10 +18,6 @@ namespace SyneLin.ConnectionHelper
           return "EN";
         case SyneLin.OpenModel.CountryCode.ACI:
           return "AISC";
-        case SyneLin.OpenModel.CountryCode.CAN:
-          return "CAN";
-        case SyneLin.OpenModel.CountryCode.AUS:
-          return "AUS";
         case SyneLin.OpenModel.CountryCode.RUS:
           return "Russia";
         case SyneLin.OpenModel.CountryCode.HKG:
