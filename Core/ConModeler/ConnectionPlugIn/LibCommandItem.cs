@@ -13,7 +13,7 @@ namespace ConModeler.ConnectionPlugIn
     /// validation against the connection, and the copy of their values from and to the command's data
     /// (FromCM, ToCM), each in the context its provider hands over.
     /// </summary>
-    public abstract class LibCommandItem<T> : ILibCmdItem where T : ConnectionCmdData, new()
+    public abstract class LibCommandItem<T> where T : ConnectionCmdData, new()
     {
         protected IConnectionEditorContextProvider myContextProvider;
 
@@ -36,14 +36,6 @@ namespace ConModeler.ConnectionPlugIn
         public abstract void FromCM(LibItemData libData, T cmdData, IConnectionEditorContext context);
 
         public abstract void ToCM(T cmdData, LibItemData libData, IConnectionEditorContext context);
-
-        /// <summary>The command's data its library data gives, in the actual context.</summary>
-        public ConnectionCmdData ToCM(LibItemData libData)
-        {
-            var cmdData = new T();
-            this.ToCM(cmdData, libData, this.myContextProvider?.ActualContext);
-            return cmdData;
-        }
 
         /// <summary>Brings data stored by an older version of the program (its global version) up to this one.</summary>
         public virtual void VersionUpdate(LibItemData libData, int globalVersion)
