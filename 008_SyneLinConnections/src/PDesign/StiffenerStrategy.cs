@@ -34,8 +34,8 @@ namespace SyneLin.Connections.PDesign
 			try
 			{
 				var cmdData = GetCmdData(pDInput, preDesignType);
-				PDDesignData design = PDesignFactory.Make();
-				design.AddConnectionCmds(cmdData);
+				PDDesignData design = new PDDesignData();
+				design.SetListCmdData(cmdData);
 				data = design;
 			}
 			catch (Exception)
@@ -52,7 +52,7 @@ namespace SyneLin.Connections.PDesign
 		/// </summary>
 		public IConnectionCmdData GetCmdData(IPDInput pDInput, PreDesignType preDesignType)
 		{
-			_stiffenerParam = pDInput.Parameter as IStiffenerParam;
+			_stiffenerParam = pDInput.FindOrCreateParameters() as IStiffenerParam;
 			if (_stiffenerParam == null)
 			{
 				throw new Exception(Messages.Predesignreceivedinvalidinput + @" : " + preDesignType + @" - " + @"StiffenerStrategy");
@@ -91,7 +91,7 @@ namespace SyneLin.Connections.PDesign
 		{
 			int objectId = newStiffenerData.ObjectId;
 
-			var connectedObjects = pDInput.ConnectedConnectable.Beams.Values.Where(i => IsConnectedTo(objectId, i.ObjectId(), false)).ToList();
+			var connectedObjects = pDInput.GetConnectionData().Beams.Values.Where(i => IsConnectedTo(objectId, i.OperationId, false)).ToList();
 			if (connectedObjects.Count == 0)
 			{
 				return newStiffenerData;
@@ -115,7 +115,7 @@ namespace SyneLin.Connections.PDesign
 				_connectedBeam = perpendicularConnected;
 			}
 
-			newStiffenerData.ConnectedObjectId = CreateConnectedObjectId(_connectedBeam.ObjectId());
+			newStiffenerData.ConnectedObjectId = CreateConnectedObjectId(_connectedBeam.OperationId);
 			// With a single member or only columns, the part is the first member. With only beams,
 			// it is the first member that is not the chosen beam. With a mix, it is the first
 			// beam.
@@ -132,19 +132,19 @@ namespace SyneLin.Connections.PDesign
 				_connectedPart = perpendicularConnected;
 			}
 
-			newStiffenerData.ConnectedPartId = CreateConnectedObjectId(_connectedPart.ObjectId());
+			newStiffenerData.ConnectedPartId = CreateConnectedObjectId(_connectedPart.OperationId);
 
 			// The material comes from the first plate only. If there are no plates, First throws
 			// and GetCmdData returns null.
-			var p = _connectedBeam.Plates.Values.First().Material() as OM.Libraries.Material.IMatSteel;
+			var p = _connectedBeam.Plates.Values.First().Material as OM.Libraries.Material.IMatSteel;
 			if (p != null)
 			{
-				string partName = Messages.Plate + @": " + p.Name();
+				string partName = Messages.Plate + @": " + p.Name;
 				newStiffenerData.PlateSteel = partName;
 
 				// Weld part material is stored only for these two codes, the same rule as in
 				// CalculatePreDesignEquations.
-				if (pDInput.CodeType == CodeType.EN1993_2005 || pDInput.CodeType == CodeType.AISC360_2010)
+				if (pDInput.GetCodeType() == CodeType.EN1993_2005 || pDInput.GetCodeType() == CodeType.AISC360_2010)
 				{
 					newStiffenerData.Weld.PartsMaterialType = partName;
 				}
@@ -153,11 +153,11 @@ namespace SyneLin.Connections.PDesign
 			// The bearing distance is non-zero only when there is no connected part and the member
 			// is not a column.
 			newStiffenerData.BearingToStiffenerDistance = (_connectedPart == null && !_connectedBeam.IsColumn())
-				? (_pDSettings.Preference == PreferredRounding.Imperial) ? 0.1016 : 0.1
+				? (_pDSettings.GetPreferedRounding() == PreferredRounding.Imperial) ? 0.1016 : 0.1
 				: 0.0;
 			// These defaults are overwritten when CalculatePreDesignEquations runs afterwards.
-			newStiffenerData.Thickness = (_pDSettings.Preference == PreferredRounding.Imperial) ? 0.0127 : 0.012;
-			newStiffenerData.Weld.Thickness = (_pDSettings.Preference == PreferredRounding.Imperial) ? 0.00635 : 0.004;
+			newStiffenerData.Thickness = (_pDSettings.GetPreferedRounding() == PreferredRounding.Imperial) ? 0.0127 : 0.012;
+			newStiffenerData.Weld.Thickness = (_pDSettings.GetPreferedRounding() == PreferredRounding.Imperial) ? 0.00635 : 0.004;
 			newStiffenerData.UseAutoWeld = false;
 
 			var col = _connectedBeam.Member.CrossSection.Components[0].Geometry as CssSteelCircularHollow;
@@ -166,7 +166,7 @@ namespace SyneLin.Connections.PDesign
 				// The length is the outer diameter plus 0.1 before rounding. For example, an outer
 				// radius of 0.15 gives 0.4.
 				var rad = (col.OuterRadius * 2) + 0.1;
-				newStiffenerData.LengthOfStiffener = OM.Extensions.Extensions.RoundTo(rad, _pDSettings.Preference, Messages.Width);
+				newStiffenerData.LengthOfStiffener = OM.Extensions.Extensions.RoundTo(rad, _pDSettings.GetPreferedRounding(), Messages.Width);
 			}
 
 			return newStiffenerData;
@@ -181,16 +181,16 @@ namespace SyneLin.Connections.PDesign
 			if (_connectedPart == null)
 			{
 				var plates = _connectedBeam.Plates.Values;
-				     connectedPlate = plates.Where(t => (t.PartType() & ConnectionPartType.Plate) > 0);
-					 connectedBeam = _connectedBeam.Plates.Values.Where(t => t.PartType() == ConnectionPartType.Beam);
+				     connectedPlate = plates.Where(t => (t.PartType & ConnectionPartType.Plate) > 0);
+					 connectedBeam = _connectedBeam.Plates.Values.Where(t => t.PartType == ConnectionPartType.Beam);
 					 connectedColumn = _connectedBeam.Plates.Values;
 			}
 			else
 			{
 				if (_connectedPart is IConnectedBeam connectedPart)
 				{
-					   connectedPlate = connectedPart.Plates.Values.Where(t => (t.PartType() & ConnectionPartType.Plate) > 0);
-						connectedBeam = connectedPart.Plates.Values.Where(t => t.PartType() == ConnectionPartType.Beam);
+					   connectedPlate = connectedPart.Plates.Values.Where(t => (t.PartType & ConnectionPartType.Plate) > 0);
+						connectedBeam = connectedPart.Plates.Values.Where(t => t.PartType == ConnectionPartType.Beam);
 						connectedColumn = connectedPart.Plates.Values;
 				}
 				else if (_connectedPart is IPlate plate)
@@ -204,39 +204,39 @@ namespace SyneLin.Connections.PDesign
 			// The thickest one wins, and if none is found the thickness is 0.
 			if (connectedPlate != null && connectedPlate.Any())
 			{
-				connectedPartPlate = connectedPlate.MaxBy(t => t.Thickness());
+				connectedPartPlate = connectedPlate.MaxBy(t => t.Thickness);
 			}
 			else if (connectedBeam != null && connectedBeam.Any())
 			{
-				connectedPartPlate = connectedBeam.MaxBy(t => t.Thickness());
+				connectedPartPlate = connectedBeam.MaxBy(t => t.Thickness);
 			}
 			else if (connectedColumn != null && connectedColumn.Any())
 			{
-				connectedPartPlate = connectedColumn.MaxBy(t => t.Thickness());
+				connectedPartPlate = connectedColumn.MaxBy(t => t.Thickness);
 			}
 
-			double thicknessOfConnectedPart = (connectedPartPlate != null) ? connectedPartPlate.Thickness() : 0;
-			newStiffenerData.Thickness = OM.Extensions.Extensions.RoundTo(thicknessOfConnectedPart, _pDSettings.Preference, Messages.Width);
+			double thicknessOfConnectedPart = (connectedPartPlate != null) ? connectedPartPlate.Thickness : 0;
+			newStiffenerData.Thickness = OM.Extensions.Extensions.RoundTo(thicknessOfConnectedPart, _pDSettings.GetPreferedRounding(), Messages.Width);
 
 			/* Update Stiffener plate material */
 			bool updateStiffenerMaterial = string.IsNullOrEmpty(newStiffenerData.BaseMetalName);
 			// The plate material is refreshed only while BaseMetalName is empty.
 			if (updateStiffenerMaterial)
 			{
-				var plate = pDInput.ConnectedConnectable.Plates.Values.FirstOrDefault(p => p.Parent == _stiffenerParam);
+				var plate = pDInput.GetConnectionData().Plates.Values.FirstOrDefault(p => p.Parent == _stiffenerParam);
 				if (plate != null)
 				{
-					IMaterial newMaterial = plate.Material();
+					IMaterial newMaterial = plate.Material;
 					if (newMaterial != null)
 					{
-						newStiffenerData.PlateSteel = Messages.Plate + @": " + newMaterial.Name();
+						newStiffenerData.PlateSteel = Messages.Plate + @": " + newMaterial.Name;
 					}
 				}
 			}
 
 			/* update weld sizing */
-			IDictionary<int, IWeld> welds = pDInput.ConnectedConnectable.Welds;
-			IEnumerable<IWeld> objectwelds = welds?.Values?.Where(j => j.ObjectId() == _stiffenerParam.ObjectId);
+			IDictionary<int, IWeld> welds = pDInput.GetConnectionData().Welds;
+			IEnumerable<IWeld> objectwelds = welds?.Values?.Where(j => j.OperationId == _stiffenerParam.ObjectId);
 			IWeld highestWeld = null;
 			// maxWeld starts at 0, so the weld thickness stays 0 when no weld yields a size.
 			// Because of the tolerance, a tie keeps the earlier weld.
@@ -245,15 +245,15 @@ namespace SyneLin.Connections.PDesign
 			{
 				foreach (var wc in objectwelds)
 				{
-					if (wc.Parts().Length == 2)
+					if (wc.Welded.Length == 2)
 					{
-						var c = Array.Find(wc.Parts(), j => IsStiffenerPlate(j as IPlate));
+						var c = Array.Find(wc.Welded, j => IsStiffenerPlate(j as IPlate)) as IPlate;
 						if (c != null)
 						{
 							// The plate thickness is set before sizing so the weld size reflects
 							// the new stiffener thickness.
-							c.UpdateThicknessData(newStiffenerData.Thickness);
-							var weldSize = wc.GetWeldMinimalThicknessLoadFactorNew(_pDSettings, pDInput.CodeType, WeldDesignApproach.Thickness, WeldLoadType.Normal, double.NaN, null);
+							c.SetMaterialThickness(newStiffenerData.Thickness);
+							var weldSize = wc.GetWeldMinimalThicknessLoadFactorNew(_pDSettings, pDInput.GetCodeType(), WeldDesignApproach.Thickness, WeldLoadType.Normal, double.NaN, null);
 							if (weldSize.HasValue && weldSize.Value.IsGreater(maxWeld, 1e-10))
 							{
 								maxWeld = weldSize.Value;
@@ -266,13 +266,13 @@ namespace SyneLin.Connections.PDesign
 
 			newStiffenerData.Weld.Thickness = maxWeld;
 
-			var saveWelds = pDInput.CodeType == CodeType.EN1993_2005 || pDInput.CodeType == CodeType.AISC360_2010;
+			var saveWelds = pDInput.GetCodeType() == CodeType.EN1993_2005 || pDInput.GetCodeType() == CodeType.AISC360_2010;
 			if (string.IsNullOrEmpty(newStiffenerData.Weld.PartsMaterialType) && saveWelds)
 			{
 				var weldData = newStiffenerData.Weld;
 				IMaterial weldParent;
 				var parentName = highestWeld != null
-					? highestWeld.Material(out weldParent) ?? newStiffenerData.BaseMetalName
+					? (weldParent = highestWeld.Material)?.Name ?? newStiffenerData.BaseMetalName
 					: newStiffenerData.BaseMetalName;
 
 				weldData.PartsMaterialType = parentName;
@@ -284,7 +284,7 @@ namespace SyneLin.Connections.PDesign
 		internal static bool IsStiffenerPlate(IPlate plate)
 		{
 			// Ribs are treated as stiffeners for weld sizing.
-			return (plate != null) && (plate.PartType() == ConnectionPartType.Stiffener || plate.PartType() == ConnectionPartType.Rib);
+			return (plate != null) && (plate.PartType == ConnectionPartType.Stiffener || plate.PartType == ConnectionPartType.Rib);
 		}
 	}
 }

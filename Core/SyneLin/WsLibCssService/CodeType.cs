@@ -35,6 +35,7 @@ namespace SyneLin.WsLibCssService
         EN1993_2005 = EN,
         AISC_2005 = AISC,
         AISC360_95 = AISC,
+        AISC360_2010 = AISC,
         CAN = CSA,
         AUS = AS,
         PRC = CHN,

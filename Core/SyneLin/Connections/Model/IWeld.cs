@@ -1,5 +1,9 @@
+using System.Linq;
+using CI.ApplicationSettings.PreDesign;
 using CI.StructModel.Libraries.Material;
 using SyneLin.Connections.Data;
+using SyneLin.Connections.PDesign;
+using SyneLin.WsLibCssService;
 
 namespace SyneLin.Connections.Model
 {
@@ -48,6 +52,21 @@ namespace SyneLin.Connections.Model
     WeldGeometry AdaptedGeometry => Geometry;
 
     IWeld Clone();
+
+    /// <summary>
+    /// The throat thickness (m) the weld needs for the force times the load factor (1 when none),
+    /// at the code's fillet weld strength (PDStrategyBase.GetWeld). Sized by Thickness, the force is
+    /// the yield force of its weaker joined steel part along the weld (thickness times fy times length).
+    /// </summary>
+    double? GetWeldMinimalThicknessLoadFactorNew(IPDSettings settings, CodeType codeType, WeldDesignApproach approach, WeldLoadType loadType, double force, double? loadFactor)
+    {
+      if (approach == WeldDesignApproach.Thickness)
+      {
+        double length = WeldGeometry?.CenterLine?.GetLength() ?? 0.0;
+        force = Welded.Where(p => p.Material is IMatSteel).Select(p => p.Thickness * ((IMatSteel)p.Material).fy * length).DefaultIfEmpty(0.0).Min();
+      }
+      return PDStrategyBase.GetWeld(this, settings, codeType, approach, loadType, force * (loadFactor ?? 1.0));
+    }
 
     /// <summary>A fillet weld of any kind (single, double, rear, concave).</summary>
     bool IsWeldTypeOneOfFilletWelds() => (WeldType & (WeldTypeCode.Fillet | WeldTypeCode.DoubleFillet | WeldTypeCode.FilletRear | WeldTypeCode.CornerConcave | WeldTypeCode.DoubleBevelFillet)) != 0;

@@ -23,7 +23,7 @@ namespace SyneLin.Connections.PDesign
     /// strength (E70, 482.6 MPa, when the weld names none). None for another code, a weld of no
     /// length or one joining no steel.
     /// </summary>
-    protected static double? GetWeld(IWeld weld, IPDSettings settings, CodeType codeType, WeldDesignApproach approach, WeldLoadType loadType, double force)
+    protected internal static double? GetWeld(IWeld weld, IPDSettings settings, CodeType codeType, WeldDesignApproach approach, WeldLoadType loadType, double force)
     {
       double length = weld.WeldGeometry?.CenterLine?.GetLength() ?? 0.0;
       IMatSteel weaker = weld.Welded.Select(p => p.Material).OfType<IMatSteel>().OrderBy(m => m.fu).FirstOrDefault();
@@ -51,5 +51,19 @@ namespace SyneLin.Connections.PDesign
       int sides = weld.WeldType.HasFlag(WeldTypeCode.DoubleFillet) ? 2 : 1;
       return force / (sides * length * strength);
     }
+
+    /// <summary>
+    /// True when the operation objectId can take the part that the operation otherOperationId made:
+    /// an operation takes the parts of the operations before it (the connection's own members,
+    /// of operation 0, stand before all; an added member's flags aside), and with sameOperation its own.
+    /// </summary>
+    protected static bool IsConnectedTo(int objectId, int otherOperationId, bool sameOperation)
+    {
+      uint other = ConnectionModelTools.GetOperationId((uint)otherOperationId);
+      return other < objectId || (sameOperation && other == objectId);
+    }
+
+    /// <summary>The reference by which a template names the member that the operation made (TemplatesTools.ParseBeamOperationId reads it back).</summary>
+    protected static string CreateConnectedObjectId(int operationId) => TemplatesTools.BeamByOperation + operationId + TemplatesTools.BracketString;
   }
 }
