@@ -78,7 +78,7 @@ namespace ZalveVan.Tests.Part021
                 Assert.True(connection.Beams[2].IsBearing);
                 Assert.Equal(new[] { "EP1", "STIFF1" }, connection.OpCommands.Values.Select(o => o.Name));
                 Assert.All(connection.OpCommands.Values, o => Assert.True(o.Imported));
-                Assert.Equal(0.02, connection.OpCommands[1].Data.ReadDouble(1));
+                Assert.Equal(0.02, connection.OpCommands[1].Data.ReadObject<SyneLin.WsLib.PlateMprlData>(PlateDataSubLib.PlateId).Thickness);
                 // The open model's steel values, not the grade's defaults.
                 Assert.Equal(350e6, project.Material[1].Data.ReadDouble(MaterialItemFactory.FyId));
                 Assert.Equal(1, connection.Header.DefaultMaterialID);

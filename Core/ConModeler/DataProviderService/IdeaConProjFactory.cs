@@ -21,11 +21,6 @@ namespace ConModeler.DataProviderService
   /// </summary>
   public class IdeaConProjFactory
   {
-    /// <summary>The ids of an imported plate's values in its operation's data.</summary>
-    public const int PlateNameId = 0;
-    public const int PlateThicknessId = 1;
-    public const int PlateMaterialId = 2;
-
     private readonly CodeType codeType;
 
     public IdeaConProjFactory(CodeType codeType)
@@ -46,7 +41,8 @@ namespace ConModeler.DataProviderService
     /// A project of the code with the connection alone (key 1): its header names the connection
     /// point (its name, else Conn-{id}) and takes the code and the first material; its members
     /// become the connection's beams and the connection model's members; each plate becomes an
-    /// imported operation (ids from 1) with its name, thickness and material; each material keeps
+    /// imported operation (ids from 1) with its name, and its thickness and material where the general
+    /// plate command keeps them (PlateDataSubLib); each material keeps
     /// its id and the structural model's values.
     /// </summary>
     public ConDataContract Create(ConnectionDescriptor connectionDescriptor, out IConnectionModel connectionModel, ILibEntityRepository libEntityRepository)
@@ -79,10 +75,9 @@ namespace ConModeler.DataProviderService
       {
         operationId++;
         var data = new LibItemData { ShortName = plate.Plate.Name, Data = new Dictionary<int, DataRec>() };
-        data.Data.Add(PlateNameId, new DataWrapper<StringParam>(PlateNameId, new StringParam { Value = plate.Plate.Name ?? string.Empty }).Data);
-        data.Data.Add(PlateThicknessId, new DataWrapper<DoubleParam>(PlateThicknessId, new DoubleParam { Value = plate.Plate.Thickness }).Data);
+        data.Data.Add(PlateDataSubLib.PlateId, new DataWrapper<PlateMprlData>(PlateDataSubLib.PlateId, new PlateMprlData { Thickness = plate.Plate.Thickness }).Data);
         int materialId = connectionDescriptor.Materials.FirstOrDefault(m => m.Name == plate.Plate.Material)?.IdeaId ?? 0;
-        data.Data.Add(PlateMaterialId, new DataWrapper<IntParam>(PlateMaterialId, new IntParam { Value = materialId }).Data);
+        data.Data.Add(PlateDataSubLib.MaterialId, new DataWrapper<MaterialMprlData>(PlateDataSubLib.MaterialId, new MaterialMprlData { Id = materialId }).Data);
         connection.OpCommands.Add(operationId, new OpCommandData { Id = operationId, Name = plate.Plate.Name, CommandId = ConnectionCmdTypes.GeneralPlateCommandGuid, Imported = true, Data = data });
       }
 
