@@ -11,7 +11,7 @@ using SyneLin.MPRL;
 using SyneLin.MprlModel;
 using SyneLin.WsLibCssService.Mat;
 using Unity;
-using MaterialType = SyneLin.MprlModel.MaterialType;
+using MaterialType = SyneLin.WsLibCssService.MaterialType;
 
 namespace SyneLin.BimToConnections.Service
 {

@@ -23,6 +23,7 @@ namespace ZalveVan.Tests.Part014
             Assert.Equal(2, provider.GetSteelMaterial("S275"));
             Assert.Equal(1, provider.GetSteelMaterial("S355"));
             Assert.Equal("S355", project.Material[1].ReadName());
+            Assert.Equal(MaterialType.Steel, project.Material[1].IdMprl.Type);
             Assert.Equal(355e6, project.Material[1].Data.ReadDouble(MaterialItemFactory.FyId));
             Assert.Equal(490e6, project.Material[1].Data.ReadDouble(MaterialItemFactory.FuId));
 

@@ -88,7 +88,7 @@ namespace ConModeler.DataProviderService
 
     private void AddMaterial(ConDataContract contract, MaterialDescriptor material)
     {
-      var mprlData = MaterialMprlData.DefaultMaterial(codeType, SyneLin.MprlModel.MaterialType.Steel);
+      var mprlData = MaterialMprlData.DefaultMaterial(codeType, SyneLin.WsLibCssService.MaterialType.Steel);
       mprlData.Id = material.IdeaId;
       mprlData.Name = material.Name;
       var item = MaterialItemFactory.Create(mprlData, codeType == CodeType.AISC ? MaterialItem_GUID.SteelASTM : MaterialItem_GUID.SteelECEN);

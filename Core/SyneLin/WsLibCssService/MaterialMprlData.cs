@@ -19,8 +19,6 @@ namespace SyneLin.WsLibCssService
 
         public CodeType CountryCode { get; set; }
 
-        public SyneLin.MprlModel.MaterialType MaterialKind { get; set; }
-
         public MaterialType Type { get; set; }
 
         /// <summary>Whether the user changed the library's values; the edited material is named by UserName.</summary>
@@ -31,9 +29,9 @@ namespace SyneLin.WsLibCssService
         public MaterialMprlData Clone() => (MaterialMprlData)MemberwiseClone();
 
         /// <summary>A material of the kind for the code, with no name or id yet.</summary>
-        public static MaterialMprlData DefaultMaterial(CodeType code, SyneLin.MprlModel.MaterialType kind)
+        public static MaterialMprlData DefaultMaterial(CodeType code, MaterialType kind)
         {
-            return new MaterialMprlData { CountryCode = code, MaterialKind = kind };
+            return new MaterialMprlData { CountryCode = code, Type = kind };
         }
 
         /// <summary>
