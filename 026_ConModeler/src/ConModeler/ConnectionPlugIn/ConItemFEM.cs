@@ -11,6 +11,8 @@ namespace ConModeler.ConnectionPlugIn
   using SyneLin.Connections.Data;
   using SyneLin.Connections.Model;
   using SyneLin.WsLibCssService;
+  using PrideZa.ConnectionBasicTypes.SharedSettings;
+  using PrideZa.ConnectionBasicTypes.SharedSettings.Models;
   using PrideZa.Diagnostics;
   using System;
   using System.Collections.Generic;
@@ -613,10 +615,41 @@ namespace ConModeler.ConnectionPlugIn
     /// <returns>ICodeBridge</returns>
     private ICodeBridge CreateCodeBridge()
     {
-      // The code's bridge, with the steel settings of the connection editor's container.
-      var header = this.ConnItemPersitence.DataWs.HeaderData;
-      var steelSettings = this.ConnItemPersitence.Owner.Container.Resolve<PrideZa.ConnectionBasicTypes.SharedSettings.ISteelSettingsProvider>();
-      return CodeBridgeFactory.CreateCodeBridge(header.DesignCode, steelSettings, header.CodeEditionData, (int)header.AnalysisCheck);
+      // Any design code not listed here falls through to the EN bridge. Every branch takes its
+      // code's steel settings from the connection editor's container.
+      var steelSettings = this.ConnItemPersitence.Owner.Container.Resolve<ISteelSettingsProvider>();
+      if (this.ConnItemPersitence.DataWs.HeaderData.DesignCode == CodeType.Australia)
+      {
+        return new CodeBridgeAUS(steelSettings.Get<SteelAUS>());
+      }
+      else if (this.ConnItemPersitence.DataWs.HeaderData.DesignCode == CodeType.Canada)
+      {
+        return new CodeBridgeCAN(steelSettings.Get<SteelCAN>());
+      }
+      else if (this.ConnItemPersitence.DataWs.HeaderData.DesignCode == CodeType.USA)
+      {
+        return new CodeBridgeAISC(steelSettings.Get<SteelUS>(), this.ConnItemPersitence.DataWs.HeaderData.CodeEditionData);
+      }
+      else if (this.ConnItemPersitence.DataWs.HeaderData.DesignCode == CodeType.Russia)
+      {
+        return new CodeBridgeRUS(steelSettings.Get<SteelRU>());
+      }
+      else if (this.ConnItemPersitence.DataWs.HeaderData.DesignCode == CodeType.China)
+      {
+        return new CodeBridgeCHN(steelSettings.Get<SteelCHN>());
+      }
+      else if (this.ConnItemPersitence.DataWs.HeaderData.DesignCode == CodeType.India)
+      {
+        return new CodeBridgeIND(steelSettings.Get<SteelIND>());
+      }
+      else if (this.ConnItemPersitence.DataWs.HeaderData.DesignCode == CodeType.HongKong)
+      {
+        return new CodeBridgeHKG(steelSettings.Get<SteelHKG>());
+      }
+      else
+      {
+        return new CodeBridgeEN(steelSettings.Get<SteelEN>(), this.IsHorizontalTyinhEvaluation());
+      }
     }
 
     /// <summary>
