@@ -10,6 +10,7 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Xml.Linq;
+using CI;
 using CI.StructModel.Structure;
 
 namespace AnalysisModel
@@ -247,43 +248,35 @@ namespace AnalysisModel
     public void AddReferencies(IAnalysisModel model)
     {
       var source = (AnalysisModelK2)model;
-      Copy(source.Nodes, Nodes);
+      Nodes.AddRange(source.Nodes);
       RefreshMappedNodes();
-      Copy(source.FemElements1D, FemElements1D);
-      Copy(source.FemElements2D, FemElements2D);
-      Copy(source.CBushs, CBushs);
-      Copy(source.CGaps, CGaps);
-      Copy(source.PGaps, PGaps);
-      Copy(source.PBushs, PBushs);
-      Copy(source.PBushs20, PBushs20);
-      Copy(source.PBushs21, PBushs21);
-      Copy(source.ContactElements, ContactElements);
-      Copy(source.Cord2Rs, Cord2Rs);
-      Copy(source.ElementsLists, ElementsLists);
-      Copy(source.SolverLoadCases, SolverLoadCases);
-      Copy(source.MaterialsNel, MaterialsNel);
-      Copy(source.MaterialsNelWelds, MaterialsNelWelds);
-      Copy(source.MaterialsDiagram, MaterialsDiagram);
-      Copy(source.MaterialsFoundation, MaterialsFoundation);
-      Copy(source.MaterialsIso, MaterialsIso);
-      Copy(source.Mpcs, Mpcs);
-      Copy(source.NlParm6s, NlParm6s);
-      Copy(source.Rbes3, Rbes3);
-      Copy(source.SinglePointsConstraint, SinglePointsConstraint);
-      Copy(source.Springs, Springs);
-      Copy(source.Pshells, Pshells);
-      Copy(source.Rbes, Rbes);
-      Copy(source.RbesWeld, RbesWeld);
-      Copy(source.PhysicalTypes1D, PhysicalTypes1D);
+      FemElements1D.AddRange(source.FemElements1D);
+      FemElements2D.AddRange(source.FemElements2D);
+      CBushs.AddRange(source.CBushs);
+      CGaps.AddRange(source.CGaps);
+      PGaps.AddRange(source.PGaps);
+      PBushs.AddRange(source.PBushs);
+      PBushs20.AddRange(source.PBushs20);
+      PBushs21.AddRange(source.PBushs21);
+      ContactElements.AddRange(source.ContactElements);
+      Cord2Rs.AddRange(source.Cord2Rs);
+      ElementsLists.AddRange(source.ElementsLists);
+      SolverLoadCases.AddRange(source.SolverLoadCases);
+      MaterialsNel.AddRange(source.MaterialsNel);
+      MaterialsNelWelds.AddRange(source.MaterialsNelWelds);
+      MaterialsDiagram.AddRange(source.MaterialsDiagram);
+      MaterialsFoundation.AddRange(source.MaterialsFoundation);
+      MaterialsIso.AddRange(source.MaterialsIso);
+      Mpcs.AddRange(source.Mpcs);
+      NlParm6s.AddRange(source.NlParm6s);
+      Rbes3.AddRange(source.Rbes3);
+      SinglePointsConstraint.AddRange(source.SinglePointsConstraint);
+      Springs.AddRange(source.Springs);
+      Pshells.AddRange(source.Pshells);
+      Rbes.AddRange(source.Rbes);
+      RbesWeld.AddRange(source.RbesWeld);
+      PhysicalTypes1D.AddRange(source.PhysicalTypes1D);
       EigbIgnoreList = source.EigbIgnoreList;
-    }
-
-    private static void Copy<T>(IEnumerable<T> from, ICollection<T> to)
-    {
-      foreach (T item in from)
-      {
-        to.Add(item);
-      }
     }
 
     /// <summary>
