@@ -326,11 +326,11 @@ namespace AnalysisModel
       }
     }
 
-    public string InputFilePath => Path.Combine(WorkingDirectory, NameSolverInputFileNoExt + ".xml");
+    public string InputFilePath => NameSolverInputFileNoExt + ".xml";
 
     public const string SolverErrFileExt = ".err";
 
-    public string StatusFilePath => Path.Combine(WorkingDirectory, NameSolverInputFileNoExt + ".err");
+    public string StatusFilePath => NameSolverInputFileNoExt + SolverErrFileExt;
 
     /// <summary>
     /// Writes the model as the solver's input; the solver reads it back from this file.
@@ -465,7 +465,7 @@ namespace AnalysisModel
 
     private string ResultFile(string extension)
     {
-      return Path.Combine(WorkingDirectory, Path.ChangeExtension(NameSolverInputFileNoExt, extension));
+      return Path.ChangeExtension(NameSolverInputFileNoExt, extension);
     }
 
     private static string Num(double v)
