@@ -9,6 +9,7 @@ using Xunit;
 
 namespace ZalveVan.Tests.Part014
 {
+    [Collection("SharedAppData")]
     public class MaterialProviderTests
     {
         [Fact]

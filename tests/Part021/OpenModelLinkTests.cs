@@ -24,6 +24,7 @@ using OpenPoint3D = SyneLin.OpenModel.Geometry3D.Point3D;
 
 namespace ZalveVan.Tests.Part021
 {
+    [Collection("SharedAppData")]
     public class OpenModelLinkTests
     {
         public OpenModelLinkTests()
