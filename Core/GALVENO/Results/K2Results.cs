@@ -9,9 +9,10 @@ using CI.StructModel;
 namespace GALVENO.Results
 {
   /// <summary>
-  /// The results of the solver's run in the model's folder. The load factors of its steps stand in
-  /// its status file (element LoadFactors, the factors separated by spaces); a run that wrote none
-  /// has none.
+  /// The results of the solver's run in the model's folder, a plain stand-in for the solver's own
+  /// result files (the solver is not had here). They stand in its status file: the load factors of
+  /// its steps in element LoadFactors, separated by spaces, and each other kind of results in an
+  /// element named as the kind (ReadItems). A run that wrote none has none.
   /// </summary>
   public class K2Results : IResultsLocation, IGeneralResultsReader
   {
@@ -35,6 +36,34 @@ namespace GALVENO.Results
       string factors = XElement.Load(statusFile).Element("LoadFactors")?.Value ?? string.Empty;
       return factors.Split(new[] { ' ' }, System.StringSplitOptions.RemoveEmptyEntries)
         .Select(f => double.Parse(f, CultureInfo.InvariantCulture)).ToList();
+    }
+
+    /// <summary>
+    /// The results of one kind in the status file: its element, named as the kind, holds an Item
+    /// per value set, with the Id of the analysis element it belongs to, the Node it stands at (0
+    /// where it stands at none) and its Values separated by spaces, by Id and Node.
+    /// </summary>
+    private static IDictionary<int, IDictionary<int, float[]>> ReadItems(IAnalysisModel analysisModel, string kind)
+    {
+      var items = new Dictionary<int, IDictionary<int, float[]>>();
+      string statusFile = analysisModel.NameSolverInputFileNoExt + AnalysisModelK2.SolverErrFileExt;
+      XElement element = File.Exists(statusFile) ? XElement.Load(statusFile).Element(kind) : null;
+      if (element == null)
+      {
+        return items;
+      }
+      foreach (XElement item in element.Elements("Item"))
+      {
+        int id = (int)item.Attribute("Id");
+        int node = (int?)item.Attribute("Node") ?? 0;
+        if (!items.TryGetValue(id, out IDictionary<int, float[]> nodes))
+        {
+          items[id] = nodes = new Dictionary<int, float[]>();
+        }
+        nodes[node] = ((string)item.Attribute("Values") ?? string.Empty).Split(new[] { ' ' }, System.StringSplitOptions.RemoveEmptyEntries)
+          .Select(v => float.Parse(v, CultureInfo.InvariantCulture)).ToArray();
+      }
+      return items;
     }
   }
 }
