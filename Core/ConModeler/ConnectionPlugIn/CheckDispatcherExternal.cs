@@ -1,13 +1,272 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using AnalysisModel;
+using AnalysisModelCreatorConnection;
+using CI.Analysis;
+using CI.Geometry3D;
+using GALVENO.Results;
+using GALVENO.Results.Presenter;
+using PrideZa.ConnectionBasicTypes;
+using PrideZa.ConnectionBasicTypes.Data;
+using PrideZa.ConnectionCheck;
+using SyneLin.Connections.Data;
+using SyneLin.Connections.Model;
 using SyneLin.WsLibCssService;
 
 namespace ConModeler.ConnectionPlugIn
 {
     /// <summary>
-    /// The dispatcher of a connection's checks to its code's check calculator. The American
-    /// subcode of the checks run last is kept for the report's code references and formulas.
+    /// The dispatcher of a connection's checks to its code's check calculator: it gives the calculator the
+    /// connection's fastener grids and welds and, of each filtered case whose analysis has results, their
+    /// forces and stresses, and writes the calculator's results into the check results, each item with its
+    /// governing case. The American subcode of the checks run last is kept for the report's code references
+    /// and formulas.
     /// </summary>
     public partial class CheckDispatcherExternal
     {
+        private readonly IConnectionModel connectionModel;
+
+        private readonly IConItemFEM conItemFem;
+
+        private readonly ConnectionHeaderData headerData;
+
+        private readonly CheckResultsData checkData;
+
+        private ISolverResultManager resultManager;
+
+        private IResultsData resultsData;
+
+        private IDictionary<int, ConnectionCalcCase> calcCases = new Dictionary<int, ConnectionCalcCase>();
+
+        public CheckDispatcherExternal(IConnectionModel connectionModel, IConItemFEM conItemFem, IConnectionSetup connectionSetup, ConnectionHeaderData headerData, CheckResultsData checkData, IConItemChecks owner, IConItemModel conItemModel, IConnItemPersitence connItemPersitence)
+        {
+            this.connectionModel = connectionModel;
+            this.conItemFem = conItemFem;
+            this.headerData = headerData;
+            this.checkData = checkData;
+        }
+
         public static AmericanSubcode AiscSubcode { get; set; }
+
+        public IAnalysisModel AnalysisModelStiffness { get; set; }
+
+        public ConnectionHeaderData.AnalysisCheckType AnalysisCheck { get; set; }
+
+        /// <summary>
+        /// Takes the results' manager and settings the cases' results are read with, and the filtered cases.
+        /// </summary>
+        public void SetResultsProperty(ISolverResultManager resultManager, IResultsData resultsData, ConnectionDataContract dataWs, IDictionary<int, ConnectionCalcCase> calcCases)
+        {
+            this.resultManager = resultManager;
+            this.resultsData = resultsData;
+            this.calcCases = calcCases;
+        }
+
+        /// <summary>
+        /// The bolts' results of each case on its own, by case and bolt (the EN bolt checks take them).
+        /// </summary>
+        public IDictionary<int, IDictionary<int, IBaseCheckResData>> SetCheckResultsBoltsTemp(ICheckCalculator checker, IUnitConverterWrapper unitConverter)
+        {
+            ConnectorData bolts = Connectors(grid => grid is IBoltGrid && !IsPreloaded(grid));
+            ConnectorLoadData loads = ConnectorLoads(bolts);
+            var results = new Dictionary<int, IDictionary<int, IBaseCheckResData>>();
+            foreach (var loadCase in loads.LoadCases)
+            {
+                var caseLoads = new ConnectorLoadData { LoadCases = { [loadCase.Key] = loadCase.Value } };
+                caseLoads.BoltInternalForcesLoadCases[loadCase.Key] = loads.BoltInternalForcesLoadCases[loadCase.Key];
+                caseLoads.BearingGeometryDataByLoadCaseID[loadCase.Key] = loads.BearingGeometryDataByLoadCaseID[loadCase.Key];
+                results[loadCase.Key] = checker.CheckBolts(bolts, caseLoads, unitConverter);
+            }
+            return results;
+        }
+
+        /// <summary>
+        /// The bolts', preloaded bolts' and anchors' results, each in its governing case.
+        /// </summary>
+        public void SetCheckResultsBolts(ICheckCalculator checker, IUnitConverterWrapper unitConverter)
+        {
+            AiscSubcode = headerData.DesignSubcode;
+            ConnectorData bolts = Connectors(grid => grid is IBoltGrid && !IsPreloaded(grid));
+            ConnectorData preloaded = Connectors(grid => grid is IBoltGrid && IsPreloaded(grid));
+            ConnectorData anchors = Connectors(grid => grid is IAnchorGrid);
+            Write(checkData.Bolts, checker.CheckBolts(bolts, ConnectorLoads(bolts), unitConverter));
+            Write(checkData.PreBolts, checker.CheckPreloadedBolts(preloaded, ConnectorLoads(preloaded), unitConverter));
+            Write(checkData.BoltsAnchor, checker.CheckAnchors(anchors, ConnectorLoads(anchors), unitConverter));
+        }
+
+        /// <summary>
+        /// The welds' results, each in its governing case, by the weld's side (its id, its negative id for the
+        /// rear side).
+        /// </summary>
+        public void SetCheckResultsWelds(ICheckCalculator checker, IUnitConverterWrapper unitConverter)
+        {
+            var loads = new WeldLoadData();
+            IGeneralResultsReader reader = Reader(TypeResults.StressesOnXfem);
+            foreach (var calcCase in CasesWithResults())
+            {
+                var values = new WeldResultValues();
+                foreach (var weld in reader.GetWeldElementStresses(conItemFem.AnalysisModel))
+                {
+                    var elements = new WeldStressValuesElements();
+                    foreach (var element in weld.Value)
+                    {
+                        elements[element.Key] = new WeldStressValuesElement { SigmaPerpendicular = element.Value[0], Taux = element.Value[1], Tauy = element.Value[2], ElementArea = element.Value[3] };
+                    }
+                    values.WeldStresses[weld.Key] = elements;
+                }
+                loads.LoadCases[calcCase.Key] = calcCase.Value.Name;
+                loads.WeldResultValuesLoadCases[calcCase.Key] = values;
+            }
+
+            var welds = new WeldStructData();
+            foreach (IWeld weld in connectionModel.Welds.Values)
+            {
+                IOpenWeld openWeld = weld.ToOpenWeld();
+                welds.ConnectionWelds[weld.UniqueId] = openWeld;
+                if (loads.WeldResultValuesLoadCases.Values.Any(v => v.WeldStresses.ContainsKey(-weld.UniqueId)))
+                {
+                    welds.ConnectionWelds[-weld.UniqueId] = openWeld;
+                }
+            }
+
+            foreach (var result in checker.CheckWelds(welds, loads, unitConverter))
+            {
+                WeldCheckResData weld = Copy<WeldCheckResData>(result.Value);
+                weld.Items.Add(welds.ConnectionWelds[result.Key].UniqueId);
+                checkData.Welds[result.Key] = weld;
+            }
+        }
+
+        /// <summary>A grid of bolts preloaded to carry shear by friction (as the analysis model takes it).</summary>
+        private static bool IsPreloaded(IFastenerGrid grid)
+        {
+            BoltShearType shear = ((IBoltGrid)grid).ApplyInteractionBolt;
+            return shear == BoltShearType.Friction || shear == BoltShearType.Preload || shear == BoltShearType.PRELOADED_SHEAR || shear == BoltShearType.Category_B || shear == BoltShearType.Category_C;
+        }
+
+        /// <summary>
+        /// The connection's grids that pass (timber grids left out: their bolts are checked apart), as the
+        /// calculators take them, with each connector's system: x along its axis (the grid's z), y as the grid's.
+        /// </summary>
+        private ConnectorData Connectors(System.Func<IFastenerGrid, bool> kind)
+        {
+            var data = new ConnectorData();
+            var grids = new List<IOpenConnectorGrid>();
+            var anchorGrids = new List<IOpenAnchorGrid>();
+            foreach (IFastenerGrid grid in connectionModel.FastenerGrids.Values.Where(g => kind(g) && !AnalysisModelCreatorOperations.IsTimberGrid(g)))
+            {
+                IOpenAnchorGrid openGrid = grid.ToSimpleConnectorGrid();
+                if (grid is IAnchorGrid)
+                {
+                    anchorGrids.Add(openGrid);
+                }
+                else
+                {
+                    grids.Add((IOpenConnectorGrid)openGrid);
+                }
+                foreach (IConnector connector in grid.Fasteners)
+                {
+                    data.BoltsLCS[connector.UniqueId] = new Matrix44(grid.LCS.TransformToGCS(connector.PositionInGrid), grid.LCS.AxisZ, grid.LCS.AxisY, grid.LCS.AxisZ * grid.LCS.AxisY);
+                }
+            }
+            data.Grids = grids;
+            data.AnchorGrids = anchorGrids;
+            data.BoltsAndPreloadedBoltsGrids = connectionModel.FastenerGrids.Values.Where(g => g is IBoltGrid && !AnalysisModelCreatorOperations.IsTimberGrid(g)).Select(g => (IOpenConnectorGrid)g.ToSimpleConnectorGrid()).ToList();
+            return data;
+        }
+
+        /// <summary>
+        /// Of each filtered case whose analysis has results: the connectors' forces, the bearing geometry they
+        /// give, the concrete blocks' contact and the base plates' shear.
+        /// </summary>
+        private ConnectorLoadData ConnectorLoads(ConnectorData connectors)
+        {
+            var loads = new ConnectorLoadData();
+            IGeneralResultsReader reader = Reader(TypeResults.InternalForces);
+            foreach (var calcCase in CasesWithResults())
+            {
+                var forces = new BoltInternalForces();
+                foreach (var connector in reader.GetBoltForces(conItemFem.AnalysisModel))
+                {
+                    forces.BoltsForces[connector.Key] = new BoltInternalForcesShearPlanes(connector.Value.OrderBy(p => p.Key).Select(p => (IInternalForce)new InternalForce(p.Value[0], p.Value[1], p.Value[2], p.Value[3], p.Value[4], p.Value[5])));
+                }
+                loads.LoadCases[calcCase.Key] = calcCase.Value.Name;
+                loads.BoltInternalForcesLoadCases[calcCase.Key] = forces;
+                loads.BearingGeometryDataByLoadCaseID[calcCase.Key] = CheckBoltHelper.BearingGeometry(connectors.Grids.Cast<IOpenGrid>().Concat(connectors.AnchorGrids), forces, connectors.BoltsLCS);
+            }
+            return loads;
+        }
+
+        /// <summary>The filtered cases whose analysis has results, the analysis model pointed at each in turn.</summary>
+        private IEnumerable<KeyValuePair<int, ConnectionCalcCase>> CasesWithResults()
+        {
+            foreach (var calcCase in calcCases.Where(c => c.Value != null))
+            {
+                if (conItemFem.NasPaths.TryGetValue(calcCase.Key, out string nasPath))
+                {
+                    conItemFem.AnalysisModel.Directory = Path.GetDirectoryName(nasPath);
+                    if (conItemFem.AnalysisModel.SolverStatus(out ISolverStatus _))
+                    {
+                        yield return calcCase;
+                    }
+                }
+            }
+        }
+
+        private IGeneralResultsReader Reader(TypeResults kind)
+        {
+            IGeneralResultsReader reader = resultManager.GetReader(kind);
+            reader.ResultSettings = resultsData?.ResultsSettings;
+            return reader;
+        }
+
+        private static void Write<T>(IDictionary<int, T> items, IDictionary<int, IBaseCheckResData> results) where T : BaseCheckResData, new()
+        {
+            foreach (var result in results)
+            {
+                items[result.Key] = Copy<T>(result.Value);
+            }
+        }
+
+        /// <summary>
+        /// The calculator's result as the check results hold it (the report reads them by name): each of its
+        /// values that the item has, by name; the detailing's status, where the result has one.
+        /// </summary>
+        private static T Copy<T>(IBaseCheckResData result) where T : BaseCheckResData, new()
+        {
+            var item = new T();
+            foreach (var property in result.GetType().GetProperties().Where(p => p.CanRead))
+            {
+                var target = typeof(T).GetProperty(property.Name);
+                if (target != null && target.CanWrite && target.PropertyType.IsAssignableFrom(property.PropertyType))
+                {
+                    target.SetValue(item, property.GetValue(result));
+                }
+            }
+            if (result.GetType().GetProperty("IsDetailingStatusOK")?.GetValue(result) is bool detailing)
+            {
+                item.Detailing = detailing;
+            }
+            return item;
+        }
+
+        /// <summary>The connection's fastener grids as the check calculators take them.</summary>
+        private class ConnectorData : IConnectorData
+        {
+            public IEnumerable<IOpenConnectorGrid> Grids { get; set; }
+
+            public IEnumerable<IOpenAnchorGrid> AnchorGrids { get; set; }
+
+            public IEnumerable<IOpenPinGrid> PinGrids { get; set; } = new List<IOpenPinGrid>();
+
+            public IEnumerable<IOpenConnectorGrid> BoltsAndPreloadedBoltsGrids { get; set; }
+
+            public IDictionary<int, IMatrix44> BoltsLCS { get; set; } = new Dictionary<int, IMatrix44>();
+
+            public IList<int> FillerPlates { get; set; } = new List<int>();
+
+            public IEnumerable<IConnector> ConnectorsInBending { get; set; } = new List<IConnector>();
+        }
     }
 }

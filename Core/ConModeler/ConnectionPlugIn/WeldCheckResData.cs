@@ -88,5 +88,10 @@ namespace ConModeler.ConnectionPlugIn
         }
 
         public double BaseMetalResistance { get; set; }
+
+        /// <summary>
+        /// The ids of the connection's welds the result stands for.
+        /// </summary>
+        public IList<int> Items { get; set; } = new List<int>();
     }
 }

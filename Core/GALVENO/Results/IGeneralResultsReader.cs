@@ -15,5 +15,17 @@ namespace GALVENO.Results
 
     /// <summary>The load factors of the analysis' steps, in order.</summary>
     IList<double> GetLoadFactors(IAnalysisModel analysisModel);
+
+    /// <summary>
+    /// The connectors' internal forces, by connector id and shear plane (from 0): N, Qy, Qz, Mx, My, Mz
+    /// in the connector's system (x along its axis, y and z as its grid's y and -x).
+    /// </summary>
+    IDictionary<int, IDictionary<int, float[]>> GetBoltForces(IAnalysisModel analysisModel);
+
+    /// <summary>
+    /// The welds' stresses on their throats, by the weld's side (its id, its negative id for the rear side)
+    /// and element (from 0): sigma perpendicular, tau along, tau across (Pa) and the element's throat area (m2).
+    /// </summary>
+    IDictionary<int, IDictionary<int, float[]>> GetWeldElementStresses(IAnalysisModel analysisModel);
   }
 }

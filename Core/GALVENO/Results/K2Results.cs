@@ -38,6 +38,10 @@ namespace GALVENO.Results
         .Select(f => double.Parse(f, CultureInfo.InvariantCulture)).ToList();
     }
 
+    public IDictionary<int, IDictionary<int, float[]>> GetBoltForces(IAnalysisModel analysisModel) => ReadItems(analysisModel, "BoltForces");
+
+    public IDictionary<int, IDictionary<int, float[]>> GetWeldElementStresses(IAnalysisModel analysisModel) => ReadItems(analysisModel, "WeldElementStresses");
+
     /// <summary>
     /// The results of one kind in the status file: its element, named as the kind, holds an Item
     /// per value set, with the Id of the analysis element it belongs to, the Node it stands at (0

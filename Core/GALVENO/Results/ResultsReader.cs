@@ -15,5 +15,9 @@ namespace GALVENO.Results
     public double GetLoadFactor(AnalysisModel.IAnalysisModel analysisModel) => 0.0;
 
     public System.Collections.Generic.IList<double> GetLoadFactors(AnalysisModel.IAnalysisModel analysisModel) => new System.Collections.Generic.List<double>();
+
+    public System.Collections.Generic.IDictionary<int, System.Collections.Generic.IDictionary<int, float[]>> GetBoltForces(AnalysisModel.IAnalysisModel analysisModel) => new System.Collections.Generic.Dictionary<int, System.Collections.Generic.IDictionary<int, float[]>>();
+
+    public System.Collections.Generic.IDictionary<int, System.Collections.Generic.IDictionary<int, float[]>> GetWeldElementStresses(AnalysisModel.IAnalysisModel analysisModel) => new System.Collections.Generic.Dictionary<int, System.Collections.Generic.IDictionary<int, float[]>>();
   }
 }

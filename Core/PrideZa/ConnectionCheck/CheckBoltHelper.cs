@@ -44,21 +44,55 @@ namespace PrideZa.ConnectionCheck
             return Distances(grids, forces, boltsLCS);
         }
 
-        private static IDictionary<int, IList<double>> Distances(IEnumerable<IOpenGrid> grids, BoltInternalForces forces, IDictionary<int, IMatrix44> boltsLCS)
+        /// <summary>
+        /// Each bolt's distances for its bearing in the load case: to the edge of each plate it passes through
+        /// along the line of its shear (the nearer side; its nearest edge without shear), and to the nearest bolt
+        /// of its grid on that line (less than its hole's diameter across it; none without shear).
+        /// </summary>
+        public static BearingGeometryData BearingGeometry(IEnumerable<IOpenGrid> grids, BoltInternalForces forces, IDictionary<int, IMatrix44> boltsLCS)
+        {
+            var data = new BearingGeometryData { EdgeDistancesByBoltID = Distances(grids, forces, boltsLCS, true) };
+            foreach (IOpenGrid grid in grids)
+            {
+                foreach (IConnector connector in grid.Fasteners)
+                {
+                    Vector3D along = Shear(grid, connector, forces, boltsLCS).Normalize;
+                    var spacings = new List<double>();
+                    foreach (IConnector other in grid.Fasteners.Where(c => c != connector && along.Magnitude > 0.0))
+                    {
+                        double dx = other.PositionInGrid.X - connector.PositionInGrid.X, dy = other.PositionInGrid.Y - connector.PositionInGrid.Y;
+                        if (Math.Abs(dx * along.DirectionY - dy * along.DirectionX) < connector.Properties.BoreHole)
+                        {
+                            spacings.Add(Math.Abs(dx * along.DirectionX + dy * along.DirectionY));
+                        }
+                    }
+                    data.InternalDistancesByBoltID[connector.UniqueId] = spacings.Count > 0 ? new List<double> { spacings.Min() } : spacings;
+                }
+            }
+            return data;
+        }
+
+        /// <summary>The bolt's shear in the load case (its first shear plane's) in its grid's system; none without forces.</summary>
+        private static Vector3D Shear(IOpenGrid grid, IConnector connector, BoltInternalForces forces, IDictionary<int, IMatrix44> boltsLCS)
+        {
+            Vector3D shear = new Vector3D(0, 0, 0);
+            if (forces != null && forces.BoltsForces.TryGetValue(connector.UniqueId, out BoltInternalForcesShearPlanes planes) && planes.Count > 0
+                && boltsLCS != null && boltsLCS.TryGetValue(connector.UniqueId, out IMatrix44 lcs))
+            {
+                shear = grid.LCS.TransformToLCS(lcs.TransformToGCS(new Vector3D(0, planes[0].Qy, planes[0].Qz)));
+            }
+            return new Vector3D(shear.DirectionX, shear.DirectionY, 0);
+        }
+
+        private static IDictionary<int, IList<double>> Distances(IEnumerable<IOpenGrid> grids, BoltInternalForces forces, IDictionary<int, IMatrix44> boltsLCS, bool alongShear = false)
         {
             var result = new Dictionary<int, IList<double>>();
             foreach (IOpenGrid grid in grids)
             {
                 foreach (IConnector connector in grid.Fasteners)
                 {
-                    Vector3D shear = new Vector3D(0, 0, 0);
-                    if (forces != null && forces.BoltsForces.TryGetValue(connector.UniqueId, out BoltInternalForcesShearPlanes planes) && planes.Count > 0
-                        && boltsLCS != null && boltsLCS.TryGetValue(connector.UniqueId, out IMatrix44 lcs))
-                    {
-                        shear = grid.LCS.TransformToLCS(lcs.TransformToGCS(new Vector3D(0, planes[0].Qy, planes[0].Qz)));
-                    }
-
-                    Vector3D across = new Vector3D(-shear.DirectionY, shear.DirectionX, 0).Normalize;
+                    Vector3D shear = Shear(grid, connector, forces, boltsLCS);
+                    Vector3D across = alongShear ? shear.Normalize : new Vector3D(-shear.DirectionY, shear.DirectionX, 0).Normalize;
                     var distances = new List<double>();
                     foreach (IOpenConnectorGridPart part in grid.ConnectedParts)
                     {

@@ -844,6 +844,7 @@ namespace ConModeler.ConnectionPlugIn
       this.ResultManagerFEM.RegistreResultsLocation(TypeResults.StrainsOnXfem, results);
       this.ResultManagerFEM.RegistreResultsLocation(TypeResults.StressesOnNode, results);
       this.ResultManagerFEM.RegistreResultsLocation(TypeResults.StressesOnXfem, results);
+      this.ResultManagerFEM.RegistreResultsLocation(TypeResults.InternalForces, results);
       this.ResultManagerFEM.RegistreResultsLocation(TypeResults.Displacements, results);
       this.ResultManagerFEM.RegistreResultsLocation(TypeResults.BucklingFactors, results);
       this.ResultManagerFEM.RegistreResultsLocation(TypeResults.ReactionsOnNode, results);

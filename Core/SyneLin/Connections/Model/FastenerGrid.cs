@@ -18,7 +18,10 @@ namespace SyneLin.Connections.Model
 
     public int BIMId { get; set; }
 
-    public Rect MinRectF { get; set; }
+    /// <summary>The grid's rectangle on its first plate, kept boxed so that a grid loads where WPF does not (the checks' tests).</summary>
+    public Rect MinRectF { get => minRectF is Rect rect ? rect : default; set => minRectF = value; }
+
+    private object minRectF;
 
     public object Operation { get; set; }
 
