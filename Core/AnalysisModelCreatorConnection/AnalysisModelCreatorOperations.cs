@@ -220,7 +220,31 @@ namespace AnalysisModelCreatorConnection
         /// <summary>The key of a weld's elements: its id for the front side, its negative id for the rear side.</summary>
         public static int GetProperWeldPlateId(IWeld weld, bool rearSide)
         {
-            return rearSide ? -weld.UniqueId : weld.UniqueId;
+            return GetProperWeldPlateId(weld.UniqueId, rearSide);
+        }
+
+        /// <summary>The key of the elements of the weld of this id on the side given.</summary>
+        public static int GetProperWeldPlateId(int weldId, bool rearSide)
+        {
+            return rearSide ? -weldId : weldId;
+        }
+
+        /// <summary>The grid nodes of the model's interpolation elements (RBE3), by their reference node.</summary>
+        public static IDictionary<int, IList<int>> Rbe3Tree(IAnalysisModel analysisModel)
+        {
+            var tree = new Dictionary<int, IList<int>>();
+            foreach (IRbe3 rbe in analysisModel.Rbes3)
+            {
+                if (!tree.TryGetValue(rbe.GridNode, out IList<int> nodes))
+                {
+                    tree[rbe.GridNode] = nodes = new List<int>();
+                }
+                foreach (int node in rbe.GridNodes.Where(n => !nodes.Contains(n)))
+                {
+                    nodes.Add(node);
+                }
+            }
+            return tree;
         }
 
         /// <summary>The root and the throat's far point of a weld's section (a triangle root, toe, toe), or the middles of a partial penetration weld's two sides.</summary>

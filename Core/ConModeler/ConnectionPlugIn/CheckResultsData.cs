@@ -1,4 +1,6 @@
 using System.Collections.Generic;
+using ConModeler.ConnectionPlugIn.DataContract.CostEstimationData;
+using SyneLin.WsLibCssService;
 
 namespace ConModeler.ConnectionPlugIn
 {
@@ -11,6 +13,31 @@ namespace ConModeler.ConnectionPlugIn
     /// </summary>
     public class CheckResultsData
     {
+        /// <summary>
+        /// New, empty results (each call gives its own).
+        /// </summary>
+        public static CheckResultsData Default => new CheckResultsData();
+
+        /// <summary>
+        /// The code the checks were made to, and its American subcode.
+        /// </summary>
+        public CodeType CodeType { get; set; }
+
+        public AmericanSubcode AmericanSubcode { get; set; }
+
+        /// <summary>
+        /// The analysis nonconformities of the connection, as summary lines.
+        /// </summary>
+        public IList<SummaryCheckResData> Nonconformity { get; set; } = new List<SummaryCheckResData>();
+
+        public CostEstimationResults CostEstimationResults { get; set; } = new CostEstimationResults();
+
+        public Dictionary<int, BoltInfoResDataInfo> PreBoltsInfo { get; set; } = new Dictionary<int, BoltInfoResDataInfo>();
+
+        public Dictionary<int, BoltInfoResDataInfo> BoltsAnchorInfo { get; set; } = new Dictionary<int, BoltInfoResDataInfo>();
+
+        public Dictionary<int, WeldInfoResDataInfo> WeldsInfo { get; set; } = new Dictionary<int, WeldInfoResDataInfo>();
+
         public Dictionary<int, PlateCheckResData> Plates { get; set; } = new Dictionary<int, PlateCheckResData>();
 
         public Dictionary<int, BoltCheckResData> Bolts { get; set; } = new Dictionary<int, BoltCheckResData>();

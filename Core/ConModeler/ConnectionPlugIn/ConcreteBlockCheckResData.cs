@@ -1,3 +1,7 @@
+using System.Collections.Generic;
+using CI.Geometry2D;
+using CI.Geometry3D;
+
 namespace ConModeler.ConnectionPlugIn
 {
     /// <summary>
@@ -33,5 +37,20 @@ namespace ConModeler.ConnectionPlugIn
         public double GammaC { get; set; }
 
         public double Kj { get; set; }
+
+        /// <summary>
+        /// The centre of the tension anchors' forces, of the compression under the block's base
+        /// plates, and of the base plates' effective area.
+        /// </summary>
+        public IPoint3D CenterTension { get; set; }
+
+        public IPoint3D CenterCompression { get; set; }
+
+        public IPoint3D AeffCenterGravity { get; set; }
+
+        /// <summary>
+        /// The effective area of each base plate on the block, in the plate's system, by the plate's id.
+        /// </summary>
+        public IDictionary<int, IRegion2D> EffAreaOfBasePlates { get; set; } = new Dictionary<int, IRegion2D>();
     }
 }

@@ -18,6 +18,8 @@ namespace ConModeler.ConnectionPlugIn
 
         public double Gammaov { get; set; }
 
+        public double GammaMfi { get; set; }
+
         public double Gammash { get; set; }
 
         public double MaterialDesignFy { get; set; }

@@ -5,5 +5,19 @@ namespace ConModeler.ConnectionPlugIn
     /// </summary>
     public class SummaryCheckResData : BaseCheckResData
     {
+        /// <summary>
+        /// What the line's message tells of.
+        /// </summary>
+        public enum MessageContext
+        {
+            None,
+            Analysis
+        }
+
+        public double CheckValue { get; set; }
+
+        public MessageContext MsgContext { get; set; }
+
+        public string TxtMessage { get; set; }
     }
 }

@@ -73,6 +73,26 @@ namespace ConModeler.ConnectionPlugIn
 
         public double kwTheta { get; set; }
 
+        public double WeldResistance { get; set; }
+
+        /// <summary>
+        /// The welds (their ids) that this result stands for, and the ids their analysis elements'
+        /// results stand under.
+        /// </summary>
+        public IList<int> Items { get; set; } = new List<int>();
+
+        public IList<int> StructItems { get; set; } = new List<int>();
+
+        /// <summary>
+        /// The weld's stresses at its nodes, by analysis element id and node.
+        /// </summary>
+        public IDictionary<int, IDictionary<int, float[]>> ForcesAllItems { get; set; } = new Dictionary<int, IDictionary<int, float[]>>();
+
+        /// <summary>
+        /// The equivalent stress along the weld: points (distance, stress).
+        /// </summary>
+        public IList<double[]> WeldStressDiagram { get; set; } = new List<double[]>();
+
         /// <summary>
         /// Copies every property of a weld's result onto another (a report's adapter of it).
         /// </summary>

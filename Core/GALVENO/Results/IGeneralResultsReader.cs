@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using AnalysisModel;
+using CI.Geometry3D;
 
 namespace GALVENO.Results
 {
@@ -15,5 +16,11 @@ namespace GALVENO.Results
 
     /// <summary>The load factors of the analysis' steps, in order.</summary>
     IList<double> GetLoadFactors(IAnalysisModel analysisModel);
+
+    /// <summary>The displacements of the nodes (all where nodeIds is null), by node id: X, Y, Z as dx, dy, dz. Step 0 is the last step.</summary>
+    IDictionary<int, IPoint3D> NodesDxyzConnection(IAnalysisModel analysisModel, ICollection<int> nodeIds, int step);
+
+    /// <summary>Adds the forces of the welds' elements in global axes to weldValues, by weld id and node: Fx, Fy, Fz.</summary>
+    void GetWeldValueGCS(IAnalysisModel analysisModel, IDictionary<int, IDictionary<int, float[]>> weldValues);
   }
 }

@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Xml.Linq;
 using AnalysisModel;
+using CI.Geometry3D;
 using CI.StructModel;
 
 namespace GALVENO.Results
@@ -36,6 +37,35 @@ namespace GALVENO.Results
       string factors = XElement.Load(statusFile).Element("LoadFactors")?.Value ?? string.Empty;
       return factors.Split(new[] { ' ' }, System.StringSplitOptions.RemoveEmptyEntries)
         .Select(f => double.Parse(f, CultureInfo.InvariantCulture)).ToList();
+    }
+
+    /// <summary>
+    /// Element Displacements: an Item per node, Id the node's, Values "dx dy dz". The status file
+    /// holds the last step's, which stand for any step.
+    /// </summary>
+    public IDictionary<int, IPoint3D> NodesDxyzConnection(IAnalysisModel analysisModel, ICollection<int> nodeIds, int step)
+    {
+      var displacements = new Dictionary<int, IPoint3D>();
+      foreach (var node in ReadItems(analysisModel, "Displacements"))
+      {
+        float[] d = node.Value.Values.First();
+        if ((nodeIds == null || nodeIds.Contains(node.Key)) && d.Length >= 3)
+        {
+          displacements[node.Key] = new Point3D(d[0], d[1], d[2]);
+        }
+      }
+      return displacements;
+    }
+
+    /// <summary>
+    /// Element WeldForces: an Item per weld and node, Id the weld's, Values "Fx Fy Fz" in global axes.
+    /// </summary>
+    public void GetWeldValueGCS(IAnalysisModel analysisModel, IDictionary<int, IDictionary<int, float[]>> weldValues)
+    {
+      foreach (var weld in ReadItems(analysisModel, "WeldForces"))
+      {
+        weldValues[weld.Key] = weld.Value;
+      }
     }
 
     /// <summary>

@@ -15,5 +15,11 @@ namespace GALVENO.Results
     public double GetLoadFactor(AnalysisModel.IAnalysisModel analysisModel) => 0.0;
 
     public System.Collections.Generic.IList<double> GetLoadFactors(AnalysisModel.IAnalysisModel analysisModel) => new System.Collections.Generic.List<double>();
+
+    public System.Collections.Generic.IDictionary<int, CI.Geometry3D.IPoint3D> NodesDxyzConnection(AnalysisModel.IAnalysisModel analysisModel, System.Collections.Generic.ICollection<int> nodeIds, int step) => new System.Collections.Generic.Dictionary<int, CI.Geometry3D.IPoint3D>();
+
+    public void GetWeldValueGCS(AnalysisModel.IAnalysisModel analysisModel, System.Collections.Generic.IDictionary<int, System.Collections.Generic.IDictionary<int, float[]>> weldValues)
+    {
+    }
   }
 }

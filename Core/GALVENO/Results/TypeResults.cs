@@ -33,6 +33,7 @@ namespace GALVENO.Results
     ReactionsOnXFem,
     LoadFactors,
     ModalAnalysisFactors,
-    MaterialUtilization
+    MaterialUtilization,
+    WeldForces
   }
 }

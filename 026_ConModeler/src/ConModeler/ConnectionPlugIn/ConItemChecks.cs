@@ -3,37 +3,28 @@ using AnalysisModelCreatorConnection;
 using CI;
 using CI.Geometry2D;
 using CI.Geometry3D;
-using CI.Material;
-using CI.MathLibrary;
 using GALVENO.Results;
-using GALVENO.Services.Steel.ConcreteBlockPressureArea;
 using GALVENO.Services.Steel.FireDesign;
 using CI.StructModel;
 using CI.StructModel.Libraries.CrossSection;
-using ConModeler.ConnectionPlugIn.DataContract.CheckData;
 using ConModeler.ConnectionPlugIn.DataContract.CostEstimationData;
-using ConModeler.ConnectionPlugIn.Model.Interfaces;
 using ConModeler.ConnectionPlugIn.Service;
 using ConModeler.ConnectionPlugIn.Service.CostEstimation.Services;
-using ConModeler.ConnectionPlugIn.Service.NonconformityCatalog;
 using ConModeler.ConnectionPlugIn.Service.Tools;
-using ConModeler.ConnectionPlugIn.Service.Tools.ConnectionModel;
 using ConModeler.Properties;
-using CrossSectionEvaluator.Elements;
+using Resources = ConModeler.Properties.Resources;
 using SyneLin.Connections;
 using SyneLin.Connections.Data;
 using SyneLin.Connections.Model;
 using SyneLin.Connections.NonConformity;
 using SyneLin.ConnectionCalculator;
+using SyneLin.WsLibCssService;
 using SyneLin.ConnectionCalculator.CrtBlockSupportAreas;
 using SyneLin.ConnectionCalculator.CrtBlockSupportAreas.CrtBlockSupportAreaCalculators;
-using SyneLin.ConnectionCalculator.PosteriAction;
 using PrideZa.ConnectionBasicTypes;
 using PrideZa.ConnectionBasicTypes.Data;
 using PrideZa.Diagnostics;
 using PrideZa.FemSolverAbstraction.Model;
-using MprlManager;
-using ResultsReader;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -398,10 +389,10 @@ namespace ConModeler.ConnectionPlugIn
                         calculator = new CalculatorEN(
                             connectionSetup.SteelSetup as GALVENO.Services.Setup.Steel.ECEN.ISteelSetupECEN,
                             connectionSetup,
-                            connItemPersitence.DataWs.HeaderData.AnalysisCheck == SyneLin.Connections.ConnectionHeaderData.AnalysisCheckType.eHorizontalTying);
+                            connItemPersitence.DataWs.HeaderData.AnalysisCheck == ConnectionHeaderData.AnalysisCheckType.eHorizontalTying);
 
                         calculatorFormulas = new CalculatorFormulasEN(connectionSetup.SteelSetup as GALVENO.Services.Setup.Steel.ECEN.ISteelSetupECEN,
-                            connItemPersitence.DataWs.HeaderData.AnalysisCheck == SyneLin.Connections.ConnectionHeaderData.AnalysisCheckType.eHorizontalTying);
+                            connItemPersitence.DataWs.HeaderData.AnalysisCheck == ConnectionHeaderData.AnalysisCheckType.eHorizontalTying);
                     }
                     var calcCasesFiltered = conItemFem.GetCalcCases(setup);
 

@@ -851,6 +851,7 @@ namespace ConModeler.ConnectionPlugIn
       this.ResultManagerFEM.RegistreResultsLocation(TypeResults.LoadFactors, results);
       this.ResultManagerFEM.RegistreResultsLocation(TypeResults.ModalAnalysisFactors, results);
       this.ResultManagerFEM.RegistreResultsLocation(TypeResults.MaterialUtilization, results);
+      this.ResultManagerFEM.RegistreResultsLocation(TypeResults.WeldForces, results);
 
       var stressConvertor = new global::CI.Common.UnitConverters.StressConverter();
       // Equivalent stress, with factor 1, is the result shown by default.

@@ -21,6 +21,8 @@ namespace PrideZa.ConnectionBasicTypes.Data
         bool LimitDeformationCheck { get; set; }
         double LimitDeformation { get; set; }
         double PlasticStrainLimit { get; set; }
+        /// <summary>The limit plastic strain under the name the checks read it by.</summary>
+        double LimitPlasticStrain => PlasticStrainLimit;
         double WarnPlasticStrain { get; set; }
         double WarnCheckLevel { get; set; }
         double OptimalCheckLevel { get; set; }

@@ -105,6 +105,9 @@ namespace SyneLin.Connections.Data
         Coped = 16777216, Hollow = 33554432, DoubleBevelFillet = 67108864, PartialPenetrationBevel = 134217728, IntermittentWeld = Intermittent, CONTACT = Contact,
         SquareButt = 268435456, BoltRing = 536870912, Corner = CornerFillet, DoubleBevel = ButtDoubleBevel,
         NotSpecified = NoWeld, IgnoreWeld = 1073741824,
+        // The names the connection's checks use: a weld on both sides, one that stands at the second
+        // (rear) plate side, and a weld of no known kind (a flag of its own).
+        ET_Double = DoubleFillet, ET_ShearTensionCon = FilletRear, ET_Unknown = int.MinValue,
     }
 
     public enum Fastener { Bolt }

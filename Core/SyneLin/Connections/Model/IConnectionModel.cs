@@ -209,6 +209,20 @@ namespace SyneLin.Connections.Model
       return plates;
     }
 
+    /// <summary>The connection's temperature components in order, by their place from 1 (none without connection data).</summary>
+    IDictionary<int, TemperatureComponent> TemperatureComponents
+    {
+      get
+      {
+        var components = new Dictionary<int, TemperatureComponent>();
+        foreach (TemperatureComponent component in ConnectionData?.TemperatureComponents ?? new List<TemperatureComponent>())
+        {
+          components.Add(components.Count + 1, component);
+        }
+        return components;
+      }
+    }
+
     /// <summary>The temperature of the temperature component the plates belong to (the hottest where several), else the temperature given.</summary>
     double GetTemperatureFromConnectedPlatesTemperatureComponents(IList<IPlate> plates, double temperature)
     {

@@ -4,7 +4,7 @@ namespace CI.StructModel.Libraries.CrossSection
   /// The kind of a cross-section: not yet known, general (solid or cold-formed; eGeneralCss is the
   /// general section under the name the section builder gives it), a T, and the rolled angle,
   /// channel, tubes and I of a parametric section (RolledI, RolledCHS and RolledRHS are their names
-  /// as the tapered member validation takes them), the welded I's, the cold-formed and box sections.
+  /// as the tapered member validation takes them), the welded I's, the cold-formed and box sections (SHSCold a cold-formed square hollow section).
   /// </summary>
   public enum CrossSectionType
   {
@@ -49,5 +49,6 @@ namespace CI.StructModel.Libraries.CrossSection
     RolledCHS = eCHS,
     RolledRHS = eRHS,
     ColdFormedPZK,
+    SHSCold,
   }
 }
