@@ -19,5 +19,11 @@ namespace GALVENO.Results
     public System.Collections.Generic.IDictionary<int, System.Collections.Generic.IDictionary<int, float[]>> GetBoltForces(AnalysisModel.IAnalysisModel analysisModel) => new System.Collections.Generic.Dictionary<int, System.Collections.Generic.IDictionary<int, float[]>>();
 
     public System.Collections.Generic.IDictionary<int, System.Collections.Generic.IDictionary<int, float[]>> GetWeldElementStresses(AnalysisModel.IAnalysisModel analysisModel) => new System.Collections.Generic.Dictionary<int, System.Collections.Generic.IDictionary<int, float[]>>();
+
+    public System.Collections.Generic.IDictionary<int, CI.Geometry3D.IPoint3D> NodesDxyzConnection(AnalysisModel.IAnalysisModel analysisModel, System.Collections.Generic.ICollection<int> nodeIds, int step) => new System.Collections.Generic.Dictionary<int, CI.Geometry3D.IPoint3D>();
+
+    public void GetWeldValueGCS(AnalysisModel.IAnalysisModel analysisModel, System.Collections.Generic.IDictionary<int, System.Collections.Generic.IDictionary<int, float[]>> weldValues)
+    {
+    }
   }
 }
