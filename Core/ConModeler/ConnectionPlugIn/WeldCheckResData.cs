@@ -88,5 +88,17 @@ namespace ConModeler.ConnectionPlugIn
         }
 
         public double BaseMetalResistance { get; set; }
+
+        /// <summary>The ids of the welds the result stands for.</summary>
+        public IList<int> Items { get; set; } = new List<int>();
+
+        /// <summary>The analysis ids of the welds' elements (AnalysisModelCreatorOperations.GetProperWeldPlateId).</summary>
+        public IList<int> StructItems { get; set; } = new List<int>();
+
+        /// <summary>The stresses along each weld by its analysis id, node by node in order along it: sigma_perp, tau_perp, tau_par, the contact stress and the equivalent stress (Pa).</summary>
+        public IDictionary<int, IDictionary<int, float[]>> ForcesAllItems { get; set; } = new Dictionary<int, IDictionary<int, float[]>>();
+
+        /// <summary>The equivalent stress along the weld: points of distance (m) and stress (Pa).</summary>
+        public IList<double[]> WeldStressDiagram { get; set; } = new List<double[]>();
     }
 }

@@ -15,5 +15,14 @@ namespace GALVENO.Results
 
     /// <summary>The load factors of the analysis' steps, in order.</summary>
     IList<double> GetLoadFactors(IAnalysisModel analysisModel);
+
+    /// <summary>The stresses on the welds' throats, by the weld's analysis id (AnalysisModelCreatorOperations.GetProperWeldPlateId) and node: sigma_perp, tau_perp, tau_par (Pa).</summary>
+    IDictionary<int, IDictionary<int, float[]>> WeldStresses(IAnalysisModel analysisModel);
+
+    /// <summary>The normal stress of the contact beside the welds, by the weld's analysis id and node: sigma (Pa, compression negative).</summary>
+    IDictionary<int, IDictionary<int, float[]>> WeldContactStresses(IAnalysisModel analysisModel);
+
+    /// <summary>The pressure of the shell elements on the foundation under them, by the element's id (node 0): p (Pa, compression positive).</summary>
+    IDictionary<int, IDictionary<int, float[]>> FoundationStresses(IAnalysisModel analysisModel);
   }
 }

@@ -38,6 +38,12 @@ namespace GALVENO.Results
         .Select(f => double.Parse(f, CultureInfo.InvariantCulture)).ToList();
     }
 
+    public IDictionary<int, IDictionary<int, float[]>> WeldStresses(IAnalysisModel analysisModel) => ReadItems(analysisModel, "WeldStresses");
+
+    public IDictionary<int, IDictionary<int, float[]>> WeldContactStresses(IAnalysisModel analysisModel) => ReadItems(analysisModel, "WeldContactStresses");
+
+    public IDictionary<int, IDictionary<int, float[]>> FoundationStresses(IAnalysisModel analysisModel) => ReadItems(analysisModel, "FoundationStresses");
+
     /// <summary>
     /// The results of one kind in the status file: its element, named as the kind, holds an Item
     /// per value set, with the Id of the analysis element it belongs to, the Node it stands at (0

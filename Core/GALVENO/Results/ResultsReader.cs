@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using CI.StructModel;
 
 namespace GALVENO.Results
@@ -15,5 +16,11 @@ namespace GALVENO.Results
     public double GetLoadFactor(AnalysisModel.IAnalysisModel analysisModel) => 0.0;
 
     public System.Collections.Generic.IList<double> GetLoadFactors(AnalysisModel.IAnalysisModel analysisModel) => new System.Collections.Generic.List<double>();
+
+    public IDictionary<int, IDictionary<int, float[]>> WeldStresses(AnalysisModel.IAnalysisModel analysisModel) => new Dictionary<int, IDictionary<int, float[]>>();
+
+    public IDictionary<int, IDictionary<int, float[]>> WeldContactStresses(AnalysisModel.IAnalysisModel analysisModel) => new Dictionary<int, IDictionary<int, float[]>>();
+
+    public IDictionary<int, IDictionary<int, float[]>> FoundationStresses(AnalysisModel.IAnalysisModel analysisModel) => new Dictionary<int, IDictionary<int, float[]>>();
   }
 }
