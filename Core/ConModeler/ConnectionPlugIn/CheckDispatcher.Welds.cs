@@ -132,10 +132,10 @@ namespace ConModeler.ConnectionPlugIn
         /// The centre of gravity of the base plates' effective areas, given in the plane of the base plate
         /// whose LCS is given; null where they have no area.
         /// </summary>
-        public static IPoint3D AeffCenterGravity(IDictionary<int, IList<IRegion2D>> effAreaOfBasePlates, IMatrix44 lcs)
+        public static IPoint3D AeffCenterGravity(IDictionary<int, IRegion2D> effAreaOfBasePlates, IMatrix44 lcs)
         {
             double area = 0.0, sx = 0.0, sy = 0.0;
-            foreach (IRegion2D region in effAreaOfBasePlates.Values.SelectMany(r => r).Where(r => r?.Outline != null))
+            foreach (IRegion2D region in effAreaOfBasePlates.Values.Where(r => r?.Outline != null))
             {
                 foreach (IPolyLine2D outline in region.Openings.Prepend(region.Outline))
                 {

@@ -38,16 +38,19 @@ namespace ConModeler.ConnectionPlugIn
 
         public double Kj { get; set; }
 
-        /// <summary>The centre of the anchors' tension on the block's top (global coordinates); null where no anchor pulls.</summary>
+        /// <summary>
+        /// The centre of the tension anchors' forces, of the compression under the block's base
+        /// plates, and of the base plates' effective area.
+        /// </summary>
         public IPoint3D CenterTension { get; set; }
 
-        /// <summary>The centre of the compression on the block's top (global coordinates); null where nothing presses.</summary>
         public IPoint3D CenterCompression { get; set; }
 
-        /// <summary>The centre of gravity of the base plates' effective areas (global coordinates).</summary>
         public IPoint3D AeffCenterGravity { get; set; }
 
-        /// <summary>The effective bearing areas under the block's base plates by the plate's id, in the plane of the block's base plate.</summary>
-        public IDictionary<int, IList<IRegion2D>> EffAreaOfBasePlates { get; set; } = new Dictionary<int, IList<IRegion2D>>();
+        /// <summary>
+        /// The effective area of each base plate on the block, in the plate's system, by the plate's id.
+        /// </summary>
+        public IDictionary<int, IRegion2D> EffAreaOfBasePlates { get; set; } = new Dictionary<int, IRegion2D>();
     }
 }
