@@ -355,6 +355,37 @@ namespace AnalysisModel
       root.Save(InputFilePath);
     }
 
+    /// <summary>
+    /// Writes a connection's model in the model's folder as the joint solver's input (.nas, bulk
+    /// data cards): its nodes (GRID, with the system their displacements are given in), its 1D and
+    /// 2D elements and its load cases' forces and moments at nodes, each element and force in the
+    /// card its class writes. That solver is not had here (SolverRunner gives no process), so
+    /// this plain input holds the mesh and the loads only. Gives the file's path.
+    /// </summary>
+    public string WriteSolverInput()
+    {
+      System.IO.Directory.CreateDirectory(WorkingDirectory);
+      var lines = new List<string> { AnalysisType == SolverAnalysisType.BucklingAnalysis ? "SOL 105" : "SOL 106", "CEND", "BEGIN BULK" };
+      foreach (CI.Geometry3D.IPoint3D node in Nodes)
+      {
+        int system = (node as Node)?.McID ?? 0;
+        lines.Add(string.Format(CultureInfo.InvariantCulture, "{0,-8}{1,-8}{2,-8}{3,-8}{4,-8}{5,-8}{6,-8}", "GRID", node.Id, string.Empty,
+          NastranFormat.DoubleToStringFormated(node.X), NastranFormat.DoubleToStringFormated(node.Y), NastranFormat.DoubleToStringFormated(node.Z), system > 0 ? system.ToString(CultureInfo.InvariantCulture) : string.Empty));
+      }
+      lines.AddRange(FemElements1D.Select(e => e.ToString()));
+      lines.AddRange(FemElements2D.Select(e => e.ToString()));
+      foreach (SolverLoadCase loadCase in SolverLoadCases)
+      {
+        lines.AddRange(loadCase.ForcesInNode.Select(f => f.ToString()));
+        lines.AddRange(loadCase.MomentsInNode.Select(m => string.Format(CultureInfo.InvariantCulture, "{0,-8}{1,-8}{2,-8}{3,-8}{4,-8}{5,-8}{6,-8}{7,-8}", "MOMENT", m.ID, m.IdNode, "0", "1.",
+          NastranFormat.DoubleToStringFormatedPlus(m.MomentX), NastranFormat.DoubleToStringFormatedPlus(m.MomentY), NastranFormat.DoubleToStringFormatedPlus(m.MomentZ))));
+      }
+      lines.Add("ENDDATA");
+      string path = NameSolverInputFileNoExt + ".nas";
+      File.WriteAllLines(path, lines);
+      return path;
+    }
+
     public bool SolverStatus(out ISolverStatus status)
     {
       return K2Solver.GetAnalysisStatusFromXmlFile(StatusFilePath, out status);

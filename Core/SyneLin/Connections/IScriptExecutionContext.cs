@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using GALVENO.Services.NonConformity;
 using SyneLin.Connections.Model;
 using SyneLin.Connections.NonConformity;
 
@@ -23,6 +24,9 @@ namespace SyneLin.Connections
     int BimIdMode { get; }
 
     ICollection<OperationError> NonConformities { get; }
+
+    /// <summary>The non-conformities as the checks read them.</summary>
+    INonConformityIssues NonConformityIssues { get; }
 
     ICollection<OperationError> OperationWarningCollection { get; }
 

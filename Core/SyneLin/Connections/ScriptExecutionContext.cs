@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using GALVENO.Services.NonConformity;
 using SyneLin.Connections.Model;
 using SyneLin.Connections.NonConformity;
 
@@ -7,7 +8,7 @@ namespace SyneLin.Connections
   /// <summary>
   /// The context a connection's operations run in (see <see cref="IScriptExecutionContext"/>).
   /// </summary>
-  public class ScriptExecutionContext : IScriptExecutionContext
+  public class ScriptExecutionContext : IScriptExecutionContext, INonConformityIssues
   {
     public IConnectionModel Model { get; set; }
 
@@ -20,6 +21,10 @@ namespace SyneLin.Connections
     public int BimIdMode { get; set; } = -1;
 
     public ICollection<OperationError> NonConformities { get; } = new List<OperationError>();
+
+    public INonConformityIssues NonConformityIssues => this;
+
+    public IEnumerable<INonConformityIssue> NonConformity => NonConformities;
 
     public ICollection<OperationError> OperationWarningCollection { get; } = new List<OperationError>();
 

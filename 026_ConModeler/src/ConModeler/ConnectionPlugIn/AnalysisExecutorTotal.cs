@@ -7,14 +7,8 @@ using System.Threading;
 using AnalysisModel;
 using AnalysisModelCreator;
 
-using CI.Math.Magnitudes;
-using CI.WsTypes;
 using CI.K2Solver;
-using CI.Geometry;
-using CI.Geometry.Model;
 using CI.StructModel.Structure;
-using ConnectionEditor.Services;
-using ConnectionEditor.Services.Tools;
 using GALVENO.Services.Steel.FireDesign;
 
 namespace ConModeler.ConnectionPlugIn

@@ -10,7 +10,7 @@ namespace SyneLin.Connections.NonConformity
   /// callers name them: the severity (Severity, ConformityState), the code (Code, Priority), the
   /// description (Description, NonConformityDescription, OriginMessage).
   /// </summary>
-  public class OperationError
+  public class OperationError : ConNonconformityBase
   {
     public OperationError(string message)
     {
@@ -31,8 +31,6 @@ namespace SyneLin.Connections.NonConformity
 
     public string Message { get; set; }
 
-    public NonConformitySeverity Severity { get; set; }
-
     public NonConformitySeverity ConformityState { get => Severity; set => Severity = value; }
 
     public int Code { get; set; }
@@ -40,8 +38,6 @@ namespace SyneLin.Connections.NonConformity
     public int Priority { get => Code; set => Code = value; }
 
     public string ErrorCode { get; set; }
-
-    public string Description { get; set; }
 
     public string NonConformityDescription { get => Description; set => Description = value; }
 
