@@ -1,5 +1,8 @@
+using System.Collections.Generic;
 using System.Linq;
 using GALVENO.Services.NonConformity;
+using PrideZa.ConnectionBasicTypes.Data;
+using SyneLin.Connections.Model;
 using SyneLin.Connections.NonConformity;
 
 namespace ConModeler.ConnectionPlugIn.Service.Tools
@@ -26,6 +29,15 @@ namespace ConModeler.ConnectionPlugIn.Service.Tools
         public static bool CheckOperationsNonconformities(INonConformityIssues issues)
         {
             return issues == null || !issues.NonConformity.OfType<ConNonconformityBase>().Any(i => !i.IsAnalysis && IsError(i));
+        }
+
+        /// <summary>
+        /// Whether the connection can be analysed: it has a case to analyse and no analysis error
+        /// stands among its nonconformities.
+        /// </summary>
+        public static bool CheckModelForAnalysis(IConnectionModel connectionModel, IConnectionSetup setup, ConnectionDataContract dataWs, IDictionary<int, ConnectionCalcCase> calcCases, INonConformityIssues issues)
+        {
+            return calcCases.Count > 0 && CheckAnalysisNonconformities(issues);
         }
 
         private static bool IsError(ConNonconformityBase issue)
