@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using CI.StructModel;
 
 namespace GALVENO.Results
@@ -19,6 +20,12 @@ namespace GALVENO.Results
     public System.Collections.Generic.IDictionary<int, System.Collections.Generic.IDictionary<int, float[]>> GetBoltForces(AnalysisModel.IAnalysisModel analysisModel) => new System.Collections.Generic.Dictionary<int, System.Collections.Generic.IDictionary<int, float[]>>();
 
     public System.Collections.Generic.IDictionary<int, System.Collections.Generic.IDictionary<int, float[]>> GetWeldElementStresses(AnalysisModel.IAnalysisModel analysisModel) => new System.Collections.Generic.Dictionary<int, System.Collections.Generic.IDictionary<int, float[]>>();
+
+    public IDictionary<int, IDictionary<int, float[]>> WeldStresses(AnalysisModel.IAnalysisModel analysisModel) => new Dictionary<int, IDictionary<int, float[]>>();
+
+    public IDictionary<int, IDictionary<int, float[]>> WeldContactStresses(AnalysisModel.IAnalysisModel analysisModel) => new Dictionary<int, IDictionary<int, float[]>>();
+
+    public IDictionary<int, IDictionary<int, float[]>> FoundationStresses(AnalysisModel.IAnalysisModel analysisModel) => new Dictionary<int, IDictionary<int, float[]>>();
 
     public System.Collections.Generic.IDictionary<int, CI.Geometry3D.IPoint3D> NodesDxyzConnection(AnalysisModel.IAnalysisModel analysisModel, System.Collections.Generic.ICollection<int> nodeIds, int step) => new System.Collections.Generic.Dictionary<int, CI.Geometry3D.IPoint3D>();
 
