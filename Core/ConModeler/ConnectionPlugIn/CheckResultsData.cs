@@ -21,6 +21,8 @@ namespace ConModeler.ConnectionPlugIn
 
         public Dictionary<int, BoltInfoResDataInfo> BoltsInfo { get; set; } = new Dictionary<int, BoltInfoResDataInfo>();
 
+        public Dictionary<int, WeldInfoResDataInfo> WeldsInfo { get; set; } = new Dictionary<int, WeldInfoResDataInfo>();
+
         public Dictionary<int, PlateInfoResDataInfo> PlatesInfo { get; set; } = new Dictionary<int, PlateInfoResDataInfo>();
 
         public Dictionary<int, BoltCheckResData> PreBolts { get; set; } = new Dictionary<int, BoltCheckResData>();
