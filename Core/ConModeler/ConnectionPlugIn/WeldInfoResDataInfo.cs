@@ -1,7 +1,7 @@
 namespace ConModeler.ConnectionPlugIn
 {
     /// <summary>
-    /// The strength of the welds of a connection that join one base metal strength.
+    /// One weld material used in a connection: its name and the values its welds' resistance takes.
     /// </summary>
     public class WeldInfoResDataInfo
     {
@@ -10,6 +10,8 @@ namespace ConModeler.ConnectionPlugIn
         public double MaterialFu { get; set; }
 
         public double BetaW { get; set; }
+
+        public double GammaM2 { get; set; }
 
         public double EquivalentStressResistance { get; set; }
 

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using AnalysisModel;
+using CI.Geometry3D;
 
 namespace GALVENO.Results
 {
@@ -15,5 +16,20 @@ namespace GALVENO.Results
 
     /// <summary>The load factors of the analysis' steps, in order.</summary>
     IList<double> GetLoadFactors(IAnalysisModel analysisModel);
+
+    /// <summary>The stresses on the welds' throats, by the weld's analysis id (AnalysisModelCreatorOperations.GetProperWeldPlateId) and node: sigma_perp, tau_perp, tau_par (Pa).</summary>
+    IDictionary<int, IDictionary<int, float[]>> WeldStresses(IAnalysisModel analysisModel);
+
+    /// <summary>The normal stress of the contact beside the welds, by the weld's analysis id and node: sigma (Pa, compression negative).</summary>
+    IDictionary<int, IDictionary<int, float[]>> WeldContactStresses(IAnalysisModel analysisModel);
+
+    /// <summary>The pressure of the shell elements on the foundation under them, by the element's id (node 0): p (Pa, compression positive).</summary>
+    IDictionary<int, IDictionary<int, float[]>> FoundationStresses(IAnalysisModel analysisModel);
+
+    /// <summary>The displacements of the nodes (all where nodeIds is null), by node id: X, Y, Z as dx, dy, dz. Step 0 is the last step.</summary>
+    IDictionary<int, IPoint3D> NodesDxyzConnection(IAnalysisModel analysisModel, ICollection<int> nodeIds, int step);
+
+    /// <summary>Adds the forces of the welds' elements in global axes to weldValues, by weld id and node: Fx, Fy, Fz.</summary>
+    void GetWeldValueGCS(IAnalysisModel analysisModel, IDictionary<int, IDictionary<int, float[]>> weldValues);
   }
 }
