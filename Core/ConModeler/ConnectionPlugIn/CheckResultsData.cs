@@ -42,5 +42,11 @@ namespace ConModeler.ConnectionPlugIn
         public Dictionary<int, AnalysisCheckResData> Analysis { get; set; } = new Dictionary<int, AnalysisCheckResData>();
 
         public Dictionary<int, StiffnessChekData> Stiffness { get; set; } = new Dictionary<int, StiffnessChekData>();
+
+        public Dictionary<int, AnalysisCheckResData> TotalCapacity { get; set; } = new Dictionary<int, AnalysisCheckResData>();
+
+        public Dictionary<int, BoltInfoResDataInfo> PreBoltsInfo { get; set; } = new Dictionary<int, BoltInfoResDataInfo>();
+
+        public Dictionary<int, BoltInfoResDataInfo> BoltsAnchorInfo { get; set; } = new Dictionary<int, BoltInfoResDataInfo>();
     }
 }

@@ -5,5 +5,9 @@ namespace ConModeler.ConnectionPlugIn
     /// </summary>
     public class SummaryCheckResData : BaseCheckResData
     {
+        /// <summary>
+        /// The check's value as the summary writes it (its share of the limit).
+        /// </summary>
+        public string UnityCheckMessage { get; set; }
     }
 }

@@ -15,5 +15,14 @@ namespace GALVENO.Results
 
     /// <summary>The load factors of the analysis' steps, in order.</summary>
     IList<double> GetLoadFactors(IAnalysisModel analysisModel);
+
+    /// <summary>The shells' equivalent stress and plastic strain, by shell element and node.</summary>
+    IDictionary<int, IDictionary<int, float[]>> PlateStrains(IAnalysisModel analysisModel);
+
+    /// <summary>The shells' contact stress, by shell element and node.</summary>
+    IDictionary<int, IDictionary<int, float[]>> ContactStresses(IAnalysisModel analysisModel);
+
+    /// <summary>The supports' reactions (forces X, Y, Z, moments Rx, Ry, Rz), by node.</summary>
+    IDictionary<int, IDictionary<int, float[]>> Reactions(IAnalysisModel analysisModel);
   }
 }

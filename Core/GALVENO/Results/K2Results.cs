@@ -38,6 +38,15 @@ namespace GALVENO.Results
         .Select(f => double.Parse(f, CultureInfo.InvariantCulture)).ToList();
     }
 
+    /// <summary>Element PlateStrains: Values "equivalent stress, plastic strain" of a shell element's node.</summary>
+    public IDictionary<int, IDictionary<int, float[]>> PlateStrains(IAnalysisModel analysisModel) => ReadItems(analysisModel, "PlateStrains");
+
+    /// <summary>Element ContactStresses: Values "contact stress" of a shell element's node.</summary>
+    public IDictionary<int, IDictionary<int, float[]>> ContactStresses(IAnalysisModel analysisModel) => ReadItems(analysisModel, "ContactStresses");
+
+    /// <summary>Element Reactions: Id the supported node, Values "Fx Fy Fz Mx My Mz".</summary>
+    public IDictionary<int, IDictionary<int, float[]>> Reactions(IAnalysisModel analysisModel) => ReadItems(analysisModel, "Reactions");
+
     /// <summary>
     /// The results of one kind in the status file: its element, named as the kind, holds an Item
     /// per value set, with the Id of the analysis element it belongs to, the Node it stands at (0

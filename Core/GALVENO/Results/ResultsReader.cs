@@ -15,5 +15,11 @@ namespace GALVENO.Results
     public double GetLoadFactor(AnalysisModel.IAnalysisModel analysisModel) => 0.0;
 
     public System.Collections.Generic.IList<double> GetLoadFactors(AnalysisModel.IAnalysisModel analysisModel) => new System.Collections.Generic.List<double>();
+
+    public System.Collections.Generic.IDictionary<int, System.Collections.Generic.IDictionary<int, float[]>> PlateStrains(AnalysisModel.IAnalysisModel analysisModel) => new System.Collections.Generic.Dictionary<int, System.Collections.Generic.IDictionary<int, float[]>>();
+
+    public System.Collections.Generic.IDictionary<int, System.Collections.Generic.IDictionary<int, float[]>> ContactStresses(AnalysisModel.IAnalysisModel analysisModel) => new System.Collections.Generic.Dictionary<int, System.Collections.Generic.IDictionary<int, float[]>>();
+
+    public System.Collections.Generic.IDictionary<int, System.Collections.Generic.IDictionary<int, float[]>> Reactions(AnalysisModel.IAnalysisModel analysisModel) => new System.Collections.Generic.Dictionary<int, System.Collections.Generic.IDictionary<int, float[]>>();
   }
 }

@@ -33,7 +33,7 @@ namespace ConModeler.Report.HtmlReport
             PlateResults = Sorted(results.Plates).ToList();
             PlateDeformationResults = Sorted(results.PlatesDeformation).ToList();
             Bucklings = Sorted(results.Bucklings).ToList();
-            TotalCapacity = Sorted(results.Analysis).ToList();
+            TotalCapacity = Sorted(results.TotalCapacity).ToList();
             StiffnesessBending = Sorted(results.Stiffness).Where(s => s.ComponentId != StiffnessChekData.LoadComponent.N).ToList();
             StiffnesessAxial = Sorted(results.Stiffness).Where(s => s.ComponentId == StiffnessChekData.LoadComponent.N).ToList();
             Summary = Sorted(results.Summary).ToList();
