@@ -9,5 +9,20 @@ namespace ConModeler.ConnectionPlugIn
         /// The check's value as the summary writes it (its share of the limit).
         /// </summary>
         public string UnityCheckMessage { get; set; }
+
+        /// <summary>
+        /// What the line's message tells of.
+        /// </summary>
+        public enum MessageContext
+        {
+            None,
+            Analysis
+        }
+
+        public double CheckValue { get; set; }
+
+        public MessageContext MsgContext { get; set; }
+
+        public string TxtMessage { get; set; }
     }
 }

@@ -21,5 +21,11 @@ namespace GALVENO.Results
     public System.Collections.Generic.IDictionary<int, System.Collections.Generic.IDictionary<int, float[]>> ContactStresses(AnalysisModel.IAnalysisModel analysisModel) => new System.Collections.Generic.Dictionary<int, System.Collections.Generic.IDictionary<int, float[]>>();
 
     public System.Collections.Generic.IDictionary<int, System.Collections.Generic.IDictionary<int, float[]>> Reactions(AnalysisModel.IAnalysisModel analysisModel) => new System.Collections.Generic.Dictionary<int, System.Collections.Generic.IDictionary<int, float[]>>();
+
+    public System.Collections.Generic.IDictionary<int, CI.Geometry3D.IPoint3D> NodesDxyzConnection(AnalysisModel.IAnalysisModel analysisModel, System.Collections.Generic.ICollection<int> nodeIds, int step) => new System.Collections.Generic.Dictionary<int, CI.Geometry3D.IPoint3D>();
+
+    public void GetWeldValueGCS(AnalysisModel.IAnalysisModel analysisModel, System.Collections.Generic.IDictionary<int, System.Collections.Generic.IDictionary<int, float[]>> weldValues)
+    {
+    }
   }
 }
