@@ -26,6 +26,15 @@ namespace GALVENO.Results
     /// <summary>The supports' reactions (forces X, Y, Z, moments Rx, Ry, Rz), by node.</summary>
     IDictionary<int, IDictionary<int, float[]>> Reactions(IAnalysisModel analysisModel);
 
+    /// <summary>The stresses on the welds' throats, by the weld's analysis id (AnalysisModelCreatorOperations.GetProperWeldPlateId) and node: sigma_perp, tau_perp, tau_par (Pa).</summary>
+    IDictionary<int, IDictionary<int, float[]>> WeldStresses(IAnalysisModel analysisModel);
+
+    /// <summary>The normal stress of the contact beside the welds, by the weld's analysis id and node: sigma (Pa, compression negative).</summary>
+    IDictionary<int, IDictionary<int, float[]>> WeldContactStresses(IAnalysisModel analysisModel);
+
+    /// <summary>The pressure of the shell elements on the foundation under them, by the element's id (node 0): p (Pa, compression positive).</summary>
+    IDictionary<int, IDictionary<int, float[]>> FoundationStresses(IAnalysisModel analysisModel);
+
     /// <summary>The displacements of the nodes (all where nodeIds is null), by node id: X, Y, Z as dx, dy, dz. Step 0 is the last step.</summary>
     IDictionary<int, IPoint3D> NodesDxyzConnection(IAnalysisModel analysisModel, ICollection<int> nodeIds, int step);
 

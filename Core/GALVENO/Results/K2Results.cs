@@ -48,6 +48,12 @@ namespace GALVENO.Results
     /// <summary>Element Reactions: Id the supported node, Values "Fx Fy Fz Mx My Mz".</summary>
     public IDictionary<int, IDictionary<int, float[]>> Reactions(IAnalysisModel analysisModel) => ReadItems(analysisModel, "Reactions");
 
+    public IDictionary<int, IDictionary<int, float[]>> WeldStresses(IAnalysisModel analysisModel) => ReadItems(analysisModel, "WeldStresses");
+
+    public IDictionary<int, IDictionary<int, float[]>> WeldContactStresses(IAnalysisModel analysisModel) => ReadItems(analysisModel, "WeldContactStresses");
+
+    public IDictionary<int, IDictionary<int, float[]>> FoundationStresses(IAnalysisModel analysisModel) => ReadItems(analysisModel, "FoundationStresses");
+
     /// <summary>
     /// Element Displacements: an Item per node, Id the node's, Values "dx dy dz". The status file
     /// holds the last step's, which stand for any step.
