@@ -290,6 +290,11 @@ namespace AnalysisModel
       NlParm6s.Clear();
     }
 
+    /// <summary>
+    /// Empties the model: the frame's bars, supports, loads and results, and a connection's
+    /// nodes, elements, materials, constraints and loads with their maps (a connection's model is
+    /// made anew for each analysis).
+    /// </summary>
     public void Clear()
     {
       PhysicalTypes1D.Clear();
@@ -298,6 +303,36 @@ namespace AnalysisModel
       Supports.Clear();
       LoadCases.Clear();
       Results.Clear();
+      ClearMaps();
+      Nodes.Clear();
+      FemElements1D.Clear();
+      FemElements2D.Clear();
+      CBushs.Clear();
+      CGaps.Clear();
+      PGaps.Clear();
+      PBushs.Clear();
+      PBushs20.Clear();
+      PBushs21.Clear();
+      ContactElements.Clear();
+      Cord2Rs.Clear();
+      ElementsLists.Clear();
+      SolverLoadCases.Clear();
+      MaterialsNel.Clear();
+      MaterialsNelWelds.Clear();
+      MaterialsDiagram.Clear();
+      MaterialsFoundation.Clear();
+      MaterialsIso.Clear();
+      Mpcs.Clear();
+      NlParm6s.Clear();
+      Rbes3.Clear();
+      SinglePointsConstraint.Clear();
+      Springs.Clear();
+      CBconds.Clear();
+      Csdefcs.Clear();
+      Eigbs.Clear();
+      Pshells.Clear();
+      Rbes.Clear();
+      RbesWeld.Clear();
     }
 
     public void DeleteSolverFiles()
