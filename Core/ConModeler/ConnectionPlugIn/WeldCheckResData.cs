@@ -84,7 +84,8 @@ namespace ConModeler.ConnectionPlugIn
         public IList<int> StructItems { get; set; } = new List<int>();
 
         /// <summary>
-        /// The weld's stresses at its nodes, by analysis element id and node.
+        /// The weld's stresses at its nodes, by analysis element id and node in order along the weld:
+        /// sigma_perp, tau_perp, tau_par, the contact stress and the equivalent stress (Pa).
         /// </summary>
         public IDictionary<int, IDictionary<int, float[]>> ForcesAllItems { get; set; } = new Dictionary<int, IDictionary<int, float[]>>();
 
