@@ -6,6 +6,11 @@ namespace ConModeler.ConnectionPlugIn
     public class SummaryCheckResData : BaseCheckResData
     {
         /// <summary>
+        /// The check's value as the summary writes it (its share of the limit).
+        /// </summary>
+        public string UnityCheckMessage { get; set; }
+
+        /// <summary>
         /// What the line's message tells of.
         /// </summary>
         public enum MessageContext

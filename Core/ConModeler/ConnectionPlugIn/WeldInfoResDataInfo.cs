@@ -12,5 +12,9 @@ namespace ConModeler.ConnectionPlugIn
         public double BetaW { get; set; }
 
         public double GammaM2 { get; set; }
+
+        public double EquivalentStressResistance { get; set; }
+
+        public double SigmaPerpendicularResistance { get; set; }
     }
 }

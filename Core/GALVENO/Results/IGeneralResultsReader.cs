@@ -29,6 +29,15 @@ namespace GALVENO.Results
     /// </summary>
     IDictionary<int, IDictionary<int, float[]>> GetWeldElementStresses(IAnalysisModel analysisModel);
 
+    /// <summary>The shells' equivalent stress and plastic strain, by shell element and node.</summary>
+    IDictionary<int, IDictionary<int, float[]>> PlateStrains(IAnalysisModel analysisModel);
+
+    /// <summary>The shells' contact stress, by shell element and node.</summary>
+    IDictionary<int, IDictionary<int, float[]>> ContactStresses(IAnalysisModel analysisModel);
+
+    /// <summary>The supports' reactions (forces X, Y, Z, moments Rx, Ry, Rz), by node.</summary>
+    IDictionary<int, IDictionary<int, float[]>> Reactions(IAnalysisModel analysisModel);
+
     /// <summary>The stresses on the welds' throats, by the weld's analysis id (AnalysisModelCreatorOperations.GetProperWeldPlateId) and node: sigma_perp, tau_perp, tau_par (Pa).</summary>
     IDictionary<int, IDictionary<int, float[]>> WeldStresses(IAnalysisModel analysisModel);
 

@@ -43,6 +43,15 @@ namespace GALVENO.Results
 
     public IDictionary<int, IDictionary<int, float[]>> GetWeldElementStresses(IAnalysisModel analysisModel) => ReadItems(analysisModel, "WeldElementStresses");
 
+    /// <summary>Element PlateStrains: Values "equivalent stress, plastic strain" of a shell element's node.</summary>
+    public IDictionary<int, IDictionary<int, float[]>> PlateStrains(IAnalysisModel analysisModel) => ReadItems(analysisModel, "PlateStrains");
+
+    /// <summary>Element ContactStresses: Values "contact stress" of a shell element's node.</summary>
+    public IDictionary<int, IDictionary<int, float[]>> ContactStresses(IAnalysisModel analysisModel) => ReadItems(analysisModel, "ContactStresses");
+
+    /// <summary>Element Reactions: Id the supported node, Values "Fx Fy Fz Mx My Mz".</summary>
+    public IDictionary<int, IDictionary<int, float[]>> Reactions(IAnalysisModel analysisModel) => ReadItems(analysisModel, "Reactions");
+
     public IDictionary<int, IDictionary<int, float[]>> WeldStresses(IAnalysisModel analysisModel) => ReadItems(analysisModel, "WeldStresses");
 
     public IDictionary<int, IDictionary<int, float[]>> WeldContactStresses(IAnalysisModel analysisModel) => ReadItems(analysisModel, "WeldContactStresses");
