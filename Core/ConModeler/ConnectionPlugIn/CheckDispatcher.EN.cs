@@ -19,8 +19,8 @@ namespace ConModeler.ConnectionPlugIn
     public partial class CheckDispatcher
     {
         /// <summary>
-        /// The plain and preloaded bolts: each case's results of the code's check (dictTemp, by case
-        /// and bolt) against the calculator's resistances, into Bolts and PreBolts.
+        /// The bolts: each case's results of the code's check (dictTemp, by case and bolt) against the
+        /// calculator's resistances, into Bolts.
         /// </summary>
         public void SetCheckResultsBolts(CheckResultsData checkData, IDictionary<int, IDictionary<int, IBaseCheckResData>> dictTemp, IDictionary<int, ConnectionCalcCase> calcCases, ICalculator calculator, ICalculatorFormulas calculatorFormulas, IConnectionSetup connectionSetup)
         {
@@ -30,7 +30,6 @@ namespace ConModeler.ConnectionPlugIn
             }
 
             var bolts = new Dictionary<int, BoltCheckResData>();
-            var preloadedBolts = new Dictionary<int, BoltCheckResData>();
             IDictionary<int, IConnector> connectors = ConnectionModel.AllConnectors;
             foreach (IBaseCheckResData temp in dictTemp.Values.SelectMany(c => c.Values))
             {
@@ -39,14 +38,9 @@ namespace ConModeler.ConnectionPlugIn
                     continue;
                 }
 
-                BoltData boltData = BoltDataOf(connector, temp);
                 if (temp is BoltCheckResDataExt bolt)
                 {
-                    KeepGoverning(bolts, Bolt(bolt, boltData, calculator, calculatorFormulas));
-                }
-                else if (temp is PreloadedBoltCheckResDataExt preloaded)
-                {
-                    KeepGoverning(preloadedBolts, PreloadedBolt(preloaded, boltData, calculator, calculatorFormulas, connectionSetup));
+                    KeepGoverning(bolts, Bolt(bolt, BoltDataOf(connector, bolt), calculator, calculatorFormulas));
                 }
             }
 
@@ -54,11 +48,6 @@ namespace ConModeler.ConnectionPlugIn
             foreach (BoltCheckResData bolt in bolts.Values)
             {
                 checkData.Bolts[bolt.Id] = bolt;
-            }
-
-            foreach (BoltCheckResData bolt in preloadedBolts.Values)
-            {
-                checkData.PreBolts[bolt.Id] = bolt;
             }
         }
 
@@ -231,10 +220,9 @@ namespace ConModeler.ConnectionPlugIn
         /// The bolt's assembly as the calculator takes it, with the shear plane's thread and beta_p
         /// that the code's check found for its grid and plates.
         /// </summary>
-        private static BoltData BoltDataOf(IConnector connector, IBaseCheckResData result)
+        private static BoltData BoltDataOf(IConnector connector, BoltCheckResDataExt bolt)
         {
             ConnectorProperties properties = connector.Properties;
-            var bolt = result as BoltCheckResDataExt;
             return new BoltData
             {
                 Connector = connector,
@@ -246,9 +234,8 @@ namespace ConModeler.ConnectionPlugIn
                 Fyb = properties.fy,
                 Diameter = properties.Diameter,
                 BoreHole = properties.BoreHole,
-                IsPreloadedBolt = result is PreloadedBoltCheckResDataExt,
-                CrossThread = bolt?.ShearPlaneThread ?? true,
-                Betap = bolt?.Beta_p_EN ?? 1.0
+                CrossThread = bolt.ShearPlaneThread,
+                Betap = bolt.Beta_p_EN
             };
         }
 
@@ -321,47 +308,6 @@ namespace ConModeler.ConnectionPlugIn
             calculatorFormulas?.SetFormulasBoltTensionShear(result, boltData);
             calculatorFormulas?.SetFormulasDataPunching(result, bolt.PlateFuForPunching, bolt.PlateThicknessForPunching, bolt.BoltHeadOrNutDimension);
             calculatorFormulas?.SetFormulasDataBearing(result, bearing);
-            return result;
-        }
-
-        /// <summary>
-        /// A preloaded bolt by EN 1993-1-8 3.9 (category C): its shear against the slip resistance,
-        /// which takes its tension in, and its tension against the lesser of Ft,Rd and Bp,Rd.
-        /// </summary>
-        private static BoltCheckResData PreloadedBolt(PreloadedBoltCheckResDataExt bolt, BoltData boltData, ICalculator calculator, ICalculatorFormulas calculatorFormulas, IConnectionSetup connectionSetup)
-        {
-            var result = new BoltCheckResData
-            {
-                Id = bolt.Id,
-                Name = bolt.Name,
-                LoadCaseId = bolt.LoadCaseId,
-                LoadCase = bolt.LoadCase,
-                BoltAssemblyName = bolt.BoltAssemblyName,
-                BoltTensionForce = bolt.BoltTensionForce,
-                BoltShearForces = bolt.BoltShearForces,
-                BoltShearForce = bolt.BoltShearForce,
-                ConnectorDiameter = bolt.ConnectorDiameter,
-                ConnectorGrossArea = bolt.ConnectorGrossArea,
-                BoreHoleDiameter = bolt.ConnectorBoreHole,
-                SlottedHole = bolt.IsAnyHoleSlotted,
-                BoltPreloadedForce = CalculatorGeneral.GetPreloadedForce(boltData.Fub, boltData.TensionArea),
-                BoltTensionResistance = bolt.BoltTensionResistance,
-                BoltShearResistance = bolt.BoltShearResistance,
-                BoltPunchingResistance = bolt.BoltPunchingResistance
-            };
-            if (calculator != null)
-            {
-                result.BoltShearResistance = calculator.PreloadedBoltSlipResistance(boltData, result.BoltTensionForce, bolt.IsAnyHoleSlotted, Math.Max(1, bolt.NumberOfFrictionSurfaces), bolt.SlipCoeff);
-                result.BoltTensionResistance = calculator.BoltTensionResistance(boltData);
-                result.BoltPunchingResistance = calculator.BoltPunchingResistance(bolt.PlateFuForPunching, bolt.PlateThicknessForPunching, bolt.BoltHeadOrNutDimension);
-            }
-
-            result.UnityCheckShear = result.UnityCheckShearMax = result.InteractionTensionShear = result.BoltShearForce / result.BoltShearResistance;
-            result.UnityCheckTension = result.BoltTensionForce / Math.Min(result.BoltTensionResistance, result.BoltPunchingResistance);
-            result.MaxUnityCheck = Math.Max(result.UnityCheckShear, result.UnityCheckTension);
-            result.CheckStatus = result.MaxUnityCheck <= 1.0;
-            calculatorFormulas?.SetFormulasBoltTensionShear(result, boltData);
-            calculatorFormulas?.SetFormulaDataFriction(result, result.BoltPreloadedForce, connectionSetup.GammaM3, bolt.IsAnyHoleSlotted, bolt.SlipCoeff);
             return result;
         }
     }

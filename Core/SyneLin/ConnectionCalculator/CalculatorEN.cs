@@ -6,7 +6,7 @@ using PrideZa.ConnectionBasicTypes.Data;
 namespace SyneLin.ConnectionCalculator
 {
     /// <summary>
-    /// The resistances by EN 1993-1-8: bolts (Table 3.4), preloaded bolts' slip (3.9), fillet welds
+    /// The resistances by EN 1993-1-8: bolts (Table 3.4), fillet welds
     /// by the directional method (4.5.3.2, beta_w of Table 4.1), the concrete under base plates
     /// (6.2.5), base plates' friction (6.2.2 (6)) and the bolts' and welds' least dimensions (Table 3.3,
     /// 4.5.2). Under horizontal tying GammaMu stands for GammaM2, as in CalculatorFormulasEN.
@@ -54,17 +54,6 @@ namespace SyneLin.ConnectionCalculator
         public double InteractionTensionShear(double fved, double fvrd, double fted, double ftrd)
         {
             return fved / fvrd + fted / (1.4 * ftrd);
-        }
-
-        /// <summary>
-        /// Fs,Rd = ks n mu (Fp,C - 0.8 Ft,Ed) / gM3, with Fp,C = 0.7 fub As and ks 1.0 in normal holes,
-        /// 0.63 in slotted ones (Table 3.6), and the slip factor mu of the friction surfaces.
-        /// </summary>
-        public double PreloadedBoltSlipResistance(BoltData boltData, double fted, bool slottedHole, int frictionSurfaces, double slipFactor)
-        {
-            double ks = slottedHole ? 0.63 : 1.0;
-            double preload = CalculatorGeneral.GetPreloadedForce(boltData.Fub, boltData.TensionArea);
-            return Math.Max(0.0, ks * frictionSurfaces * slipFactor * (preload - 0.8 * fted) / connectionSetup.GammaM3);
         }
 
         /// <summary>beta_w by the weaker joined part's fu (Table 4.1: S235 0.8, S275 0.85, S355 0.9, higher 1.0).</summary>

@@ -17,8 +17,6 @@ namespace SyneLin.ConnectionCalculator
 
         double InteractionTensionShear(double fved, double fvrd, double fted, double ftrd);
 
-        double PreloadedBoltSlipResistance(BoltData boltData, double fted, bool slottedHole, int frictionSurfaces, double slipFactor);
-
         double WeldCorrelationFactor(double fu);
 
         double WeldEquivalentStressResistance(double fu);
