@@ -146,7 +146,7 @@ namespace ZalveVan.Tests.Part026
             var lcs = new Matrix44();
 
             Assert.Null(CheckDispatcher.CenterCompression(new List<IPlate> { plate }, lcs, model));
-            WriteResults(model, ("FoundationStresses", 21, 0, "2e6"), ("FoundationStresses", 22, 0, "1e6"));
+            WriteResults(model, ("ContactStresses", 21, 1, "1e6"), ("ContactStresses", 21, 2, "3e6"), ("ContactStresses", 22, 2, "1e6"));
             IPoint3D centre = CheckDispatcher.CenterCompression(new List<IPlate> { plate }, lcs, model);
 
             Assert.Equal(0.25 / 3, centre.X, 6);

@@ -99,13 +99,14 @@ namespace ConModeler.ConnectionPlugIn
         }
 
         /// <summary>
-        /// The centre of the base plates' pressure on the foundation in the case whose results the analysis
-        /// model points at, put on the top of the block (its LCS): the centres of the elements that bear on
-        /// the foundation under each plate, weighted by their pressure times their area; null where nothing presses.
+        /// The centre of the base plates' contact stress on the foundation in the case whose results the
+        /// analysis model points at, put on the top of the block (its LCS): the centres of the elements that
+        /// bear on the foundation under each plate, weighted by their mean contact stress times their area;
+        /// null where nothing presses.
         /// </summary>
         public static IPoint3D CenterCompression(IList<IPlate> basePlates, IMatrix44 lcs, IAnalysisModel analysisModel)
         {
-            IDictionary<int, IDictionary<int, float[]>> pressures = new K2Results().FoundationStresses(analysisModel);
+            IDictionary<int, IDictionary<int, float[]>> stresses = new K2Results().ContactStresses(analysisModel);
             double force = 0.0, x = 0.0, y = 0.0, z = 0.0;
             foreach (IPlate plate in basePlates)
             {
@@ -113,7 +114,8 @@ namespace ConModeler.ConnectionPlugIn
                 foreach (IFemElement2D element in members.SelectMany(m => analysisModel.MapStructuralElem2D.TryGetValue(m, out IList<IFemElement2D> elements) ? elements : new List<IFemElement2D>()))
                 {
                     IList<IPoint3D> corners = element.Nodes.Where(analysisModel.MapedNodes.ContainsKey).Select(n => analysisModel.MapedNodes[n]).ToList();
-                    if (corners.Count < 3 || !pressures.TryGetValue(element.ID, out IDictionary<int, float[]> values) || values.Values.FirstOrDefault()?.FirstOrDefault() is not float pressure || pressure <= 0)
+                    double pressure = stresses.TryGetValue(element.ID, out IDictionary<int, float[]> nodes) ? nodes.Values.Where(v => v.Length > 0).Select(v => (double)v[0]).DefaultIfEmpty(0.0).Average() : 0.0;
+                    if (corners.Count < 3 || pressure <= 0)
                     {
                         continue;
                     }

@@ -32,9 +32,6 @@ namespace GALVENO.Results
     /// <summary>The normal stress of the contact beside the welds, by the weld's analysis id and node: sigma (Pa, compression negative).</summary>
     IDictionary<int, IDictionary<int, float[]>> WeldContactStresses(IAnalysisModel analysisModel);
 
-    /// <summary>The pressure of the shell elements on the foundation under them, by the element's id (node 0): p (Pa, compression positive).</summary>
-    IDictionary<int, IDictionary<int, float[]>> FoundationStresses(IAnalysisModel analysisModel);
-
     /// <summary>The displacements of the nodes (all where nodeIds is null), by node id: X, Y, Z as dx, dy, dz. Step 0 is the last step.</summary>
     IDictionary<int, IPoint3D> NodesDxyzConnection(IAnalysisModel analysisModel, ICollection<int> nodeIds, int step);
 

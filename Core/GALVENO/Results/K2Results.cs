@@ -52,8 +52,6 @@ namespace GALVENO.Results
 
     public IDictionary<int, IDictionary<int, float[]>> WeldContactStresses(IAnalysisModel analysisModel) => ReadItems(analysisModel, "WeldContactStresses");
 
-    public IDictionary<int, IDictionary<int, float[]>> FoundationStresses(IAnalysisModel analysisModel) => ReadItems(analysisModel, "FoundationStresses");
-
     /// <summary>
     /// Element Displacements: an Item per node, Id the node's, Values "dx dy dz". The status file
     /// holds the last step's, which stand for any step.

@@ -27,8 +27,6 @@ namespace GALVENO.Results
 
     public IDictionary<int, IDictionary<int, float[]>> WeldContactStresses(AnalysisModel.IAnalysisModel analysisModel) => new Dictionary<int, IDictionary<int, float[]>>();
 
-    public IDictionary<int, IDictionary<int, float[]>> FoundationStresses(AnalysisModel.IAnalysisModel analysisModel) => new Dictionary<int, IDictionary<int, float[]>>();
-
     public System.Collections.Generic.IDictionary<int, CI.Geometry3D.IPoint3D> NodesDxyzConnection(AnalysisModel.IAnalysisModel analysisModel, System.Collections.Generic.ICollection<int> nodeIds, int step) => new System.Collections.Generic.Dictionary<int, CI.Geometry3D.IPoint3D>();
 
     public void GetWeldValueGCS(AnalysisModel.IAnalysisModel analysisModel, System.Collections.Generic.IDictionary<int, System.Collections.Generic.IDictionary<int, float[]>> weldValues)
