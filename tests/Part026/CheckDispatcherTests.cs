@@ -6,6 +6,7 @@ using System.Reflection;
 using System.Xml.Linq;
 using AnalysisModel;
 using CI.Geometry3D;
+using CI.StructModel.Libraries.CrossSection;
 using CI.StructModel.Libraries.Material;
 using ConModeler.ConnectionPlugIn;
 using GALVENO.Results;
@@ -57,7 +58,7 @@ namespace ZalveVan.Tests.Part026
         {
             var fem = DispatchProxy.Create<IConItemFEM, Fem>();
             var results = new SolverResultManager();
-            foreach (TypeResults kind in new[] { TypeResults.StrainsOnXfem, TypeResults.StressesOnXfem })
+            foreach (TypeResults kind in new[] { TypeResults.StrainsOnXfem, TypeResults.StressesOnXfem, TypeResults.Displacements })
             {
                 results.RegistreResultsLocation(kind, new K2Results());
             }
@@ -104,6 +105,34 @@ namespace ZalveVan.Tests.Part026
             Assert.Equal(("LE2", 0.06, 25e6), (plate.LoadCase, Math.Round(plate.MaxStrain, 6), plate.ContactStress));
             Assert.False(plate.CheckStatus);
             Assert.Equal(1.2, plate.MaxUnityCheck, 5);
+        }
+
+        [Fact]
+        public void LocalDeformation_OfAMembersPlatesAgainstItsReferenceNode_KeepsTheWorstCase_WithinAShareOfTheSectionSize()
+        {
+            var (fem, model) = Item();
+            var beam = new ConnectedBeam { Id = 3, UniqueId = 3, Name = "B1", CrossSection = new CssFactory(null, null).CreateRectangle(0.2, 0.4, null) };
+            beam.Plates[10] = model.Plates[10];
+            model.Beams[3] = beam;
+            fem.AnalysisModel.MapBeamReferenceNode[3] = new Node { Id = 9 };
+            Solved(fem, 1, ("Displacements", new[] { (9, 0, "0.01 0 0"), (4, 0, "0.02 0 0") }));
+            Solved(fem, 2, ("Displacements", new[] { (9, 0, "0.01 0 0"), (2, 0, "0.01 0.016 0"), (5, 0, "0.01 0 0.004") }));
+            var cases = new Dictionary<int, ConnectionCalcCase> { [1] = new ConnectionCalcCase { Id = 1, Name = "LE1" }, [2] = new ConnectionCalcCase { Id = 2, Name = "LE2" } };
+            var checkData = new CheckResultsData();
+            var setup = new ConnectionAnalysisSetup(null) { LimitDeformationCheck = true };
+            var dispatcher = new CheckDispatcher(setup, checkData, null, fem) { ConnectionModel = model };
+
+            dispatcher.SetCheckResultsLocalDeformation(checkData.PlatesDeformation, cases, 0.03);
+
+            // Case 1 moves the plate 0.01 from its member (0.025 of the 0.4 section), case 2 0.016 (0.04).
+            var deformation = checkData.PlatesDeformation[3];
+            Assert.Equal(("LE2", 0.4, 0.012), (deformation.LoadCase, deformation.Csize, Math.Round(deformation.LimitDeformation, 6)));
+            Assert.Equal(0.016, deformation.MaxDeformation, 6);
+            Assert.False(deformation.CheckStatus);
+            setup.LimitDeformationCheck = false;
+            checkData.PlatesDeformation.Clear();
+            dispatcher.SetCheckResultsLocalDeformation(checkData.PlatesDeformation, cases, 0.03);
+            Assert.Empty(checkData.PlatesDeformation);
         }
 
         [Fact]

@@ -4,7 +4,9 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using AnalysisModel;
+using CI.Geometry2D;
 using CI.Geometry3D;
+using CI.StructModel.Libraries.CrossSection;
 using CI.StructModel.Libraries.Material;
 using ConModeler.Properties;
 using GALVENO.Results;
@@ -91,6 +93,53 @@ namespace ConModeler.ConnectionPlugIn
                         MaxStrain = max[1],
                         MaxUnityCheck = limit > 0 ? max[1] / limit : 0.0,
                         CheckStatus = max[1] <= limit,
+                    };
+                }
+            }
+        }
+
+        /// <summary>
+        /// Where the setup asks for it, each member's largest local deformation over the cases: the
+        /// displacement of its plates' nodes relative to its reference node, by the size of its cross
+        /// section (d0), checked against the limit (a share of d0).
+        /// </summary>
+        public void SetCheckResultsLocalDeformation(Dictionary<int, PlateCheckLocalDeformation> platesDeformation, IDictionary<int, ConnectionCalcCase> calcCases, double limitDeformation)
+        {
+            if (setup != null && !setup.LimitDeformationCheck)
+            {
+                return;
+            }
+            IAnalysisModel analysisModel = conItemFem.AnalysisModel;
+            foreach (var calcCase in calcCases)
+            {
+                if (calcCase.Value == null || !CaseSolved(calcCase.Key, analysisModel))
+                {
+                    continue;
+                }
+                IDictionary<int, IPoint3D> dxyz = Reader(TypeResults.Displacements).NodesDxyzConnection(analysisModel, null, 0);
+                foreach (IConnectedBeam beam in ConnectionModel.Beams.Values)
+                {
+                    double size = CssSize(beam.CrossSection);
+                    IPoint3D origin = analysisModel.MapBeamReferenceNode.TryGetValue(beam.Id, out Node reference) && dxyz.TryGetValue(reference.Id, out IPoint3D d) ? d : new Point3D();
+                    double max = (beam.Plates?.Keys ?? Enumerable.Empty<int>()).Where(analysisModel.MapStructuralElem2D.ContainsKey)
+                        .SelectMany(id => analysisModel.MapStructuralElem2D[id]).SelectMany(e => e.Nodes).Where(dxyz.ContainsKey)
+                        .Select(n => GeomOperation.Distance(dxyz[n], origin)).DefaultIfEmpty(0.0).Max();
+                    if (size <= 0 || (platesDeformation.TryGetValue(beam.Id, out PlateCheckLocalDeformation old) && old.MaxDeformationRatio >= max / size))
+                    {
+                        continue;
+                    }
+                    platesDeformation[beam.Id] = new PlateCheckLocalDeformation
+                    {
+                        Id = beam.Id,
+                        Name = beam.Name,
+                        LoadCaseId = calcCase.Key,
+                        LoadCase = calcCase.Value.Name,
+                        Csize = size,
+                        MaxDeformation = max,
+                        LimitDeformation = limitDeformation * size,
+                        MaxDeformationRatio = max / size,
+                        MaxUnityCheck = limitDeformation > 0 ? max / size / limitDeformation : 0.0,
+                        CheckStatus = max / size <= limitDeformation,
                     };
                 }
             }
@@ -327,6 +376,16 @@ namespace ConModeler.ConnectionPlugIn
         private static int NextKey<T>(IDictionary<int, T> items)
         {
             return items.Count == 0 ? 0 : items.Keys.Max() + 1;
+        }
+
+        /// <summary>
+        /// The larger of a cross-section's height and width (0 where it has no outline).
+        /// </summary>
+        private static double CssSize(ICrossSection crossSection)
+        {
+            var points = crossSection?.Components?.Items.Select(c => c.Geometry).OfType<ParametricRegion2D>()
+                .SelectMany(r => r.Contours).Where(c => !c.Hole).SelectMany(c => c.Points).ToList();
+            return points == null || points.Count == 0 ? 0.0 : Math.Max(points.Max(p => p.Y) - points.Min(p => p.Y), points.Max(p => p.Z) - points.Min(p => p.Z));
         }
 
         private static bool Deformed(IEnumerable<int> nodes, IDictionary<int, IPoint3D> nodeDxyz, IAnalysisModel analysisModel)
