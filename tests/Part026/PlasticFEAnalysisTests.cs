@@ -78,7 +78,7 @@ namespace ZalveVan.Tests.Part026
         [Fact]
         public void EachCaseModelIsWrittenInItsFolder_AndTheSolverServiceTakesOneTaskForEach()
         {
-            var (fem, data, _) = Item(3, 4);
+            var (fem, data, item) = Item(3, 4);
             // The analysis model as the dispatch leaves it (its making reads WPF's geometry): a plate's shell.
             var model = (AnalysisModelK2)fem.AnalysisModel;
             for (int i = 1; i <= 4; i++)
@@ -86,6 +86,9 @@ namespace ZalveVan.Tests.Part026
                 model.Nodes.Add(new Node(new Point3D(i == 2 || i == 3 ? 0.2 : 0, i >= 3 ? 0.1 : 0, 0)) { Id = i });
             }
             model.FemElements2D.Add(new FemElement2D { ID = 1, IdPshell = 7, IdNode0 = 1, IdNode1 = 2, IdNode2 = 3, IdNode3 = 4, IsQuad4 = true });
+            // Member 5, along X, takes its forces at its start in node 1.
+            item.ConnectionModel.Beams[5] = new ConnectedBeam(item.ConnectionModel) { Id = 5 };
+            model.MapReferencePoints[5] = new Dictionary<int, Node> { [0] = (Node)model.Nodes[0] };
             ConnectionSetupHelper.SetMeshData(model, data.ConnectionAnalysisSetup, data.DataWs);
             var analysis = new ConnectionEditorAnalysis(12, dir, true);
 
@@ -98,11 +101,13 @@ namespace ZalveVan.Tests.Part026
                 string[] lines = File.ReadAllLines(path);
                 Assert.Equal(4, lines.Count(l => l.StartsWith("GRID")));
                 Assert.Contains(lines, l => l.StartsWith("CQUAD4  1       7       1       2       3       4"));
+                Assert.Equal("FORCE   1       1       0       1.      -10.    0.      0.", lines[lines.Length - 2].TrimEnd());
                 Assert.Equal("ENDDATA", lines.Last());
             }
 
-            // With load factors (the plastic run after a total capacity one) a case of none is not analysed.
+            // With load factors (the plastic run after a total capacity one) each case is loaded by its factor, and a case of none is not analysed.
             Assert.Equal(new[] { 4 }, analysis.WriteModelsForPlasticAnalysis(new ConnectionAnalysisDispatch(), model, fem.CalcCases, new Dictionary<int, double> { [4] = 1.15 }, CancellationToken.None).Keys);
+            Assert.Equal("FORCE   1       1       0       1.      -11.5   0.      0.", File.ReadAllLines(nasPaths[4]).Reverse().Skip(1).First().TrimEnd());
 
             var tasks = new List<FemSolverServiceTask>();
             using (var service = new ConFemSolverService(null))
