@@ -69,5 +69,7 @@ namespace ConModeler.ConnectionPlugIn
         public Dictionary<int, AnalysisCheckResData> Analysis { get; set; } = new Dictionary<int, AnalysisCheckResData>();
 
         public Dictionary<int, StiffnessChekData> Stiffness { get; set; } = new Dictionary<int, StiffnessChekData>();
+
+        public Dictionary<int, AnalysisCheckResData> TotalCapacity { get; set; } = new Dictionary<int, AnalysisCheckResData>();
     }
 }
