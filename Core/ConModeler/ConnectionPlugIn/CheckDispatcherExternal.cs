@@ -4,6 +4,7 @@ using System.Linq;
 using AnalysisModel;
 using AnalysisModelCreatorConnection;
 using CI.Analysis;
+using CI.Geometry2D;
 using CI.Geometry3D;
 using GALVENO.Results;
 using GALVENO.Results.Presenter;
@@ -12,6 +13,7 @@ using PrideZa.ConnectionBasicTypes.Data;
 using PrideZa.ConnectionCheck;
 using SyneLin.Connections.Data;
 using SyneLin.Connections.Model;
+using SyneLin.ConnectionCalculator.CrtBlockSupportAreas;
 using SyneLin.WsLibCssService;
 
 namespace ConModeler.ConnectionPlugIn
@@ -31,6 +33,8 @@ namespace ConModeler.ConnectionPlugIn
 
         private readonly ConnectionHeaderData headerData;
 
+        private readonly IConnectionSetup connectionSetup;
+
         private readonly CheckResultsData checkData;
 
         private ISolverResultManager resultManager;
@@ -44,6 +48,7 @@ namespace ConModeler.ConnectionPlugIn
             this.connectionModel = connectionModel;
             this.conItemFem = conItemFem;
             this.headerData = headerData;
+            this.connectionSetup = connectionSetup;
             this.checkData = checkData;
         }
 
@@ -138,6 +143,25 @@ namespace ConModeler.ConnectionPlugIn
             }
         }
 
+        /// <summary>
+        /// The concrete blocks' results under the anchors' base plates, each in its governing case.
+        /// </summary>
+        public void SetCheckResultsConcreteBlock(ICheckCalculator checker, IUnitConverterWrapper unitConverter)
+        {
+            ConnectorData anchors = Connectors(grid => grid is IAnchorGrid);
+            Write(checkData.ConcreteBlocks, checker.CheckConcreteBlocks(anchors, ConnectorLoads(anchors), unitConverter));
+        }
+
+        /// <summary>
+        /// The results of the base plates' shear into the concrete blocks (where the code checks the grid's way of
+        /// carrying it), each in its governing case.
+        /// </summary>
+        public void SetCheckResultsBasePlateShear(ICheckCalculator checker, IUnitConverterWrapper unitConverter)
+        {
+            ConnectorData anchors = Connectors(grid => grid is IAnchorGrid);
+            Write(checkData.BasePlateShear, checker.CheckBasePlateShear(anchors, ConnectorLoads(anchors), unitConverter));
+        }
+
         /// <summary>A grid of bolts preloaded to carry shear by friction (as the analysis model takes it).</summary>
         private static bool IsPreloaded(IFastenerGrid grid)
         {
@@ -194,8 +218,77 @@ namespace ConModeler.ConnectionPlugIn
                 loads.LoadCases[calcCase.Key] = calcCase.Value.Name;
                 loads.BoltInternalForcesLoadCases[calcCase.Key] = forces;
                 loads.BearingGeometryDataByLoadCaseID[calcCase.Key] = CheckBoltHelper.BearingGeometry(connectors.Grids.Cast<IOpenGrid>().Concat(connectors.AnchorGrids), forces, connectors.BoltsLCS);
+                loads.ConcreteBlocksStressDataLoadCases[calcCase.Key] = new ConcreteBlocksStressData();
+                loads.BasePlateShearDataLoadCases[calcCase.Key] = new BasePlateShearData();
+                if (connectors.AnchorGrids.Any())
+                {
+                    BlocksContact(loads.ConcreteBlocksStressDataLoadCases[calcCase.Key], loads.BasePlateShearDataLoadCases[calcCase.Key]);
+                }
             }
             return loads;
+        }
+
+        /// <summary>
+        /// Of each concrete block under base plates, in the case the analysis model points at: the compression of
+        /// the plates' elements that press on it (their mean contact stress times their area), its area and centre,
+        /// and the code's supporting area about it; and the plates' shear, the supports' reactions at those
+        /// elements' nodes, in the first plate's system.
+        /// </summary>
+        private void BlocksContact(ConcreteBlocksStressData stresses, BasePlateShearData shears)
+        {
+            IAnalysisModel model = conItemFem.AnalysisModel;
+            IDictionary<int, IDictionary<int, float[]>> contact = Reader(TypeResults.StressesOnNode).ContactStresses(model);
+            IDictionary<int, IDictionary<int, float[]>> reactions = Reader(TypeResults.ReactionsOnNode).Reactions(model);
+            foreach (var block in AnalysisModelCreatorOperations.GetBasePlates(connectionModel).GroupBy(p => p.Value, p => p.Key))
+            {
+                IPlate basePlate = block.First();
+                var data = new ConcreteBlockStressData();
+                var regions = new List<IRegion2D>();
+                var nodes = new HashSet<int>();
+                foreach (IPlate plate in block)
+                {
+                    IList<int> members = model.MapSubsoil.TryGetValue(plate.UniqueId, out IList<int> subsoil) ? subsoil : new[] { plate.UniqueId };
+                    foreach (IFemElement2D element in members.SelectMany(m => model.MapStructuralElem2D.TryGetValue(m, out IList<IFemElement2D> elements) ? elements : new List<IFemElement2D>()))
+                    {
+                        nodes.UnionWith(element.Nodes);
+                        IList<IPoint3D> corners = element.Nodes.Where(model.MapedNodes.ContainsKey).Select(n => model.MapedNodes[n]).ToList();
+                        double pressure = contact.TryGetValue(element.ID, out IDictionary<int, float[]> values) ? values.Values.Where(v => v.Length > 0).Select(v => (double)v[0]).DefaultIfEmpty(0.0).Average() : 0.0;
+                        if (corners.Count < 3 || pressure <= 0)
+                        {
+                            continue;
+                        }
+                        double area = element.Area > 0 ? element.Area : GeomOperation.GetNormal(corners).Magnitude / 2.0;
+                        data.NormalForceResultant += pressure * area;
+                        data.StressArea += area;
+                        regions.Add(new Region2D(GeometryTools.ConvertTo2D(new PolyLine3D(corners.Select((c, i) => (ISegment3D)new LineSegment3D(c, corners[(i + 1) % corners.Count]))), basePlate.LCS)));
+                    }
+                }
+                // Where nothing presses, the middle of the first plate's outline.
+                IList<IPoint3D> outline = basePlate.Region.Outline?.Segments.Select(g => g.StartPoint).ToList() ?? new List<IPoint3D>();
+                data.CompressionCenter = CheckDispatcher.CenterCompression(block.ToList(), block.Key.LCS, model)
+                    ?? (outline.Count > 0 ? new Point3D(outline.Average(p => p.X), outline.Average(p => p.Y), outline.Average(p => p.Z)) : basePlate.LCS.Origin);
+                if (regions.Count > 0)
+                {
+                    data.SupportingArea = SupportingArea(regions, block.Key, data.CompressionCenter, basePlate);
+                }
+                stresses[block.Key.UniqueId] = data;
+
+                Vector3D shear = new Vector3D(0, 0, 0);
+                foreach (int node in nodes.Where(reactions.ContainsKey))
+                {
+                    float[] reaction = reactions[node].Values.First();
+                    shear += new Vector3D(reaction[0], reaction[1], reaction[2]);
+                }
+                shear = basePlate.LCS.TransformToLCS(shear);
+                shears[block.Key.UniqueId] = new Vector3D(shear.DirectionX, shear.DirectionY, 0);
+            }
+        }
+
+        /// <summary>The code's supporting area about the pressed regions on the block (its rule from the code's objects).</summary>
+        private double SupportingArea(IList<IRegion2D> regions, IConcreteBlock block, IPoint3D center, IPlate basePlate)
+        {
+            var wrapper = new CrtBlockSupportAreasCalculationWrapper(new PrideZa.ConnectionPlugIn.CodeObjFactory(headerData.DesignCode).GetCrtBlockSupportAreaCalculator());
+            return wrapper.Calculate(new Dictionary<int, IList<IRegion2D>> { [basePlate.UniqueId] = regions }, block, new System.Windows.Media.Media3D.Point3D(center.X, center.Y, center.Z), basePlate, connectionModel, connectionSetup).SupportingArea;
         }
 
         /// <summary>The filtered cases whose analysis has results, the analysis model pointed at each in turn.</summary>
