@@ -12,6 +12,7 @@ using ConModeler.ConnectionPlugIn;
 using GALVENO.Results;
 using PrideZa.ConnectionBasicTypes.Data;
 using SyneLin.Connections;
+using SyneLin.Connections.Data;
 using SyneLin.Connections.Model;
 using Xunit;
 
@@ -33,7 +34,7 @@ namespace ZalveVan.Tests.Part026
                     Values[targetMethod.Name.Substring(4)] = args[0];
                     return null;
                 }
-                if (targetMethod.Name.StartsWith("get_") && Values.TryGetValue(targetMethod.Name.Substring(4), out object value))
+                if (Values.TryGetValue(targetMethod.Name.StartsWith("get_") ? targetMethod.Name.Substring(4) : targetMethod.Name, out object value))
                 {
                     return value;
                 }
@@ -133,6 +134,38 @@ namespace ZalveVan.Tests.Part026
             checkData.PlatesDeformation.Clear();
             dispatcher.SetCheckResultsLocalDeformation(checkData.PlatesDeformation, cases, 0.03);
             Assert.Empty(checkData.PlatesDeformation);
+        }
+
+        [Fact]
+        public void Stiffness_OfTheAnalysedMembersMoment_ByItsRotation_IsClassedBetweenThePinnedAndTheFramesRigidBound()
+        {
+            var (fem, model) = Item();
+            var css = new CssFactory(null, null).CreateRectangle(0.2, 0.4, null);
+            var beam = new ConnectedBeam { Id = 3, UniqueId = 3, Name = "B1", CrossSection = css, Material = new MatSteel { E = 210e9 }, LCS = new Matrix44() };
+            model.Beams[3] = beam;
+            double length = 16 * 210e9 * css.CssCharact.Ix / 6e7;
+            model.ConnectionData.BeamProperties.Add(3, new CreateSegmentCommandData { TheoreticalLengthY = length });
+            ((Fem)(object)fem).Values[nameof(IConItemFEM.GetAnalysedMember)] = beam;
+            fem.AnalysisModelStiffness = AnalysisModelK2.GetInstance(dir, "SolverInput.nas");
+            fem.AnalysisModelStiffness.MapBeamReferenceNode[3] = new Node { Id = 9 };
+            Solved(fem, 1, ("Rotations", new[] { (9, 0, "0 0.001 0") }));
+            Solved(fem, 2, ("Rotations", new[] { (9, 0, "0 1 0") }));
+            var cases = new Dictionary<int, ConnectionCalcCase> { [1] = new ConnectionCalcCase { Id = 1, Name = "LE1" }, [2] = new ConnectionCalcCase { Id = 2, Name = "LE2" } };
+            foreach (var calcCase in cases.Values)
+            {
+                calcCase.ForcesOnSegments.Add(new InternalForceOnSegmentData { BeamSegmentId = 3, My = 60e3 });
+            }
+            var setup = new ConnectionAnalysisSetup(null);
+            var checkData = new CheckResultsData();
+            var dispatcher = new CheckDispatcher(setup, checkData, null, fem) { ConnectionModel = model };
+
+            dispatcher.SetCheckResultStifffness(checkData, setup, cases);
+            setup.StiffnessFrameBraced = true;
+            dispatcher.SetCheckResultStifffness(checkData, setup, new Dictionary<int, ConnectionCalcCase> { [1] = cases[1] });
+
+            // 6e7 lies between 8 and 25 E I / L, far above a pinned joint's 0.5 E I / L in LE1, below it in LE2.
+            Assert.Equal(new[] { ("LE1", "Semi-rigid"), ("LE2", "Pinned"), ("LE1", "Rigid") }, checkData.Stiffness.Values.Select(s => (s.LoadCase, s.KyzClassification)));
+            Assert.Equal(6.0, checkData.Stiffness[0].Kyz / 1e7, 4);
         }
 
         [Fact]

@@ -12,6 +12,7 @@ using ConModeler.Properties;
 using GALVENO.Results;
 using GALVENO.Results.Presenter;
 using PrideZa.ConnectionBasicTypes.Data;
+using SyneLin.Connections.Data;
 using SyneLin.Connections.Model;
 using SyneLin.WsLibCssService;
 
@@ -143,6 +144,80 @@ namespace ConModeler.ConnectionPlugIn
                     };
                 }
             }
+        }
+
+        /// <summary>
+        /// The analysed member's joint stiffness in each case of the stiffness analysis: for its normal
+        /// force and each bending moment it carries, the deformation of its reference node (its
+        /// displacement along the member, its rotation about the member's y or z axis) and the
+        /// stiffness they give; in bending classified between the bounds of a rigid joint (kb E I / L,
+        /// kb 8 in a braced frame, else 25) and a pinned one (0.5 E I / L), L the member's
+        /// theoretical length about that axis.
+        /// </summary>
+        public void SetCheckResultStifffness(CheckResultsData checkData, IConnectionSetup connectionSetup, IDictionary<int, ConnectionCalcCase> calcCases)
+        {
+            IConnectedBeam beam = conItemFem.GetAnalysedMember();
+            IAnalysisModel model = conItemFem.AnalysisModelStiffness;
+            if (beam == null || model == null || !model.MapBeamReferenceNode.TryGetValue(beam.Id, out Node reference))
+            {
+                return;
+            }
+            ConnectionModel.ConnectionData.BeamProperties.Items.TryGetValue(beam.Id, out CreateSegmentCommandData properties);
+            double e = (beam.Material as IMatSteel)?.E ?? 0.0;
+            double kb = connectionSetup != null && connectionSetup.StiffnessFrameBraced ? 8.0 : 25.0;
+            foreach (var calcCase in calcCases)
+            {
+                InternalForceOnSegmentData forces = calcCase.Value?.ForcesOnSegments.FirstOrDefault(f => f.BeamSegmentId == beam.Id);
+                if (forces == null || !CaseSolved(calcCase.Key, model))
+                {
+                    continue;
+                }
+                IGeneralResultsReader reader = Reader(TypeResults.Displacements);
+                IPoint3D d = reader.NodesDxyzConnection(model, new[] { reference.Id }, 0).TryGetValue(reference.Id, out IPoint3D dxyz) ? dxyz : new Point3D();
+                float[] r = reader.NodesRotations(model).TryGetValue(reference.Id, out IDictionary<int, float[]> rotations) ? rotations.Values.First() : new float[3];
+                Func<Vector3D, IPoint3D, double> along = (axis, v) => axis.DirectionX * v.X + axis.DirectionY * v.Y + axis.DirectionZ * v.Z;
+                var rotation = new Point3D(r[0], r[1], r[2]);
+                if (forces.N != 0)
+                {
+                    double dx = along(beam.LCS.AxisX, d);
+                    AddStiffness(checkData, new StiffnessChekData { Name = beam.Name, ComponentId = StiffnessChekData.LoadComponent.N, Component = "N", LoadCase = calcCase.Value.Name, Nx = forces.N, Dx = dx, Kx = dx != 0 ? Math.Abs(forces.N / dx) : 0.0 });
+                }
+                if (forces.My != 0)
+                {
+                    AddBending(checkData, beam, calcCase.Value.Name, StiffnessChekData.LoadComponent.My, forces.My, along(beam.LCS.AxisY, rotation), e * (beam.CrossSection?.CssCharact?.Ix ?? 0.0), properties?.TheoreticalLengthY ?? 0.0, kb);
+                }
+                if (forces.Mz != 0)
+                {
+                    AddBending(checkData, beam, calcCase.Value.Name, StiffnessChekData.LoadComponent.Mz, forces.Mz, along(beam.LCS.AxisZ, rotation), e * (beam.CrossSection?.CssCharact?.Iy ?? 0.0), properties?.TheoreticalLengthZ ?? 0.0, kb);
+                }
+            }
+        }
+
+        private static void AddBending(CheckResultsData checkData, IConnectedBeam beam, string loadCase, StiffnessChekData.LoadComponent component, double moment, double rotation, double ei, double length, double kb)
+        {
+            double stiffness = rotation != 0 ? Math.Abs(moment / rotation) : 0.0;
+            double rigid = length > 0 ? kb * ei / length : 0.0;
+            double pinned = length > 0 ? 0.5 * ei / length : 0.0;
+            AddStiffness(checkData, new StiffnessChekData
+            {
+                Name = beam.Name,
+                ComponentId = component,
+                Component = component.ToString(),
+                LoadCase = loadCase,
+                Myz = moment,
+                Ryz = rotation,
+                Kyz = stiffness,
+                Sjini = stiffness,
+                TheoreticalLength = length,
+                KyzLimitRigid = rigid,
+                KyzLimitPinned = pinned,
+                KyzClassification = stiffness >= rigid ? "Rigid" : stiffness <= pinned ? "Pinned" : "Semi-rigid",
+            });
+        }
+
+        private static void AddStiffness(CheckResultsData checkData, StiffnessChekData data)
+        {
+            checkData.Stiffness.Add(NextKey(checkData.Stiffness), data);
         }
 
         /// <summary>

@@ -23,6 +23,9 @@ namespace GALVENO.Results
     /// <summary>The shells' contact stress, by shell element and node.</summary>
     IDictionary<int, IDictionary<int, float[]>> ContactStresses(IAnalysisModel analysisModel);
 
+    /// <summary>The nodes' rotations (rx, ry, rz), by node.</summary>
+    IDictionary<int, IDictionary<int, float[]>> NodesRotations(IAnalysisModel analysisModel);
+
     /// <summary>The supports' reactions (forces X, Y, Z, moments Rx, Ry, Rz), by node.</summary>
     IDictionary<int, IDictionary<int, float[]>> Reactions(IAnalysisModel analysisModel);
 

@@ -45,6 +45,9 @@ namespace GALVENO.Results
     /// <summary>Element ContactStresses: Values "contact stress" of a shell element's node.</summary>
     public IDictionary<int, IDictionary<int, float[]>> ContactStresses(IAnalysisModel analysisModel) => ReadItems(analysisModel, "ContactStresses");
 
+    /// <summary>Element Rotations: Id the node, Values "rx ry rz".</summary>
+    public IDictionary<int, IDictionary<int, float[]>> NodesRotations(IAnalysisModel analysisModel) => ReadItems(analysisModel, "Rotations");
+
     /// <summary>Element Reactions: Id the supported node, Values "Fx Fy Fz Mx My Mz".</summary>
     public IDictionary<int, IDictionary<int, float[]>> Reactions(IAnalysisModel analysisModel) => ReadItems(analysisModel, "Reactions");
 

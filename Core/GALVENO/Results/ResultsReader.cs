@@ -21,6 +21,8 @@ namespace GALVENO.Results
 
     public System.Collections.Generic.IDictionary<int, System.Collections.Generic.IDictionary<int, float[]>> ContactStresses(AnalysisModel.IAnalysisModel analysisModel) => new System.Collections.Generic.Dictionary<int, System.Collections.Generic.IDictionary<int, float[]>>();
 
+    public System.Collections.Generic.IDictionary<int, System.Collections.Generic.IDictionary<int, float[]>> NodesRotations(AnalysisModel.IAnalysisModel analysisModel) => new System.Collections.Generic.Dictionary<int, System.Collections.Generic.IDictionary<int, float[]>>();
+
     public System.Collections.Generic.IDictionary<int, System.Collections.Generic.IDictionary<int, float[]>> Reactions(AnalysisModel.IAnalysisModel analysisModel) => new System.Collections.Generic.Dictionary<int, System.Collections.Generic.IDictionary<int, float[]>>();
 
     public IDictionary<int, IDictionary<int, float[]>> WeldStresses(AnalysisModel.IAnalysisModel analysisModel) => new Dictionary<int, IDictionary<int, float[]>>();
