@@ -17,6 +17,18 @@ namespace GALVENO.Results
     /// <summary>The load factors of the analysis' steps, in order.</summary>
     IList<double> GetLoadFactors(IAnalysisModel analysisModel);
 
+    /// <summary>
+    /// The connectors' internal forces, by connector id and shear plane (from 0): N, Qy, Qz, Mx, My, Mz
+    /// in the connector's system (x along its axis, y and z as its grid's y and -x).
+    /// </summary>
+    IDictionary<int, IDictionary<int, float[]>> GetBoltForces(IAnalysisModel analysisModel);
+
+    /// <summary>
+    /// The welds' stresses on their throats, by the weld's side (its id, its negative id for the rear side)
+    /// and element (from 0): sigma perpendicular, tau along, tau across (Pa) and the element's throat area (m2).
+    /// </summary>
+    IDictionary<int, IDictionary<int, float[]>> GetWeldElementStresses(IAnalysisModel analysisModel);
+
     /// <summary>The shells' equivalent stress and plastic strain, by shell element and node.</summary>
     IDictionary<int, IDictionary<int, float[]>> PlateStrains(IAnalysisModel analysisModel);
 
@@ -34,9 +46,6 @@ namespace GALVENO.Results
 
     /// <summary>The normal stress of the contact beside the welds, by the weld's analysis id and node: sigma (Pa, compression negative).</summary>
     IDictionary<int, IDictionary<int, float[]>> WeldContactStresses(IAnalysisModel analysisModel);
-
-    /// <summary>The pressure of the shell elements on the foundation under them, by the element's id (node 0): p (Pa, compression positive).</summary>
-    IDictionary<int, IDictionary<int, float[]>> FoundationStresses(IAnalysisModel analysisModel);
 
     /// <summary>The displacements of the nodes (all where nodeIds is null), by node id: X, Y, Z as dx, dy, dz. Step 0 is the last step.</summary>
     IDictionary<int, IPoint3D> NodesDxyzConnection(IAnalysisModel analysisModel, ICollection<int> nodeIds, int step);

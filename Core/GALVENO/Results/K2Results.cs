@@ -39,6 +39,10 @@ namespace GALVENO.Results
         .Select(f => double.Parse(f, CultureInfo.InvariantCulture)).ToList();
     }
 
+    public IDictionary<int, IDictionary<int, float[]>> GetBoltForces(IAnalysisModel analysisModel) => ReadItems(analysisModel, "BoltForces");
+
+    public IDictionary<int, IDictionary<int, float[]>> GetWeldElementStresses(IAnalysisModel analysisModel) => ReadItems(analysisModel, "WeldElementStresses");
+
     /// <summary>Element PlateStrains: Values "equivalent stress, plastic strain" of a shell element's node.</summary>
     public IDictionary<int, IDictionary<int, float[]>> PlateStrains(IAnalysisModel analysisModel) => ReadItems(analysisModel, "PlateStrains");
 
@@ -54,8 +58,6 @@ namespace GALVENO.Results
     public IDictionary<int, IDictionary<int, float[]>> WeldStresses(IAnalysisModel analysisModel) => ReadItems(analysisModel, "WeldStresses");
 
     public IDictionary<int, IDictionary<int, float[]>> WeldContactStresses(IAnalysisModel analysisModel) => ReadItems(analysisModel, "WeldContactStresses");
-
-    public IDictionary<int, IDictionary<int, float[]>> FoundationStresses(IAnalysisModel analysisModel) => ReadItems(analysisModel, "FoundationStresses");
 
     /// <summary>
     /// Element Displacements: an Item per node, Id the node's, Values "dx dy dz". The status file

@@ -17,6 +17,10 @@ namespace GALVENO.Results
 
     public System.Collections.Generic.IList<double> GetLoadFactors(AnalysisModel.IAnalysisModel analysisModel) => new System.Collections.Generic.List<double>();
 
+    public System.Collections.Generic.IDictionary<int, System.Collections.Generic.IDictionary<int, float[]>> GetBoltForces(AnalysisModel.IAnalysisModel analysisModel) => new System.Collections.Generic.Dictionary<int, System.Collections.Generic.IDictionary<int, float[]>>();
+
+    public System.Collections.Generic.IDictionary<int, System.Collections.Generic.IDictionary<int, float[]>> GetWeldElementStresses(AnalysisModel.IAnalysisModel analysisModel) => new System.Collections.Generic.Dictionary<int, System.Collections.Generic.IDictionary<int, float[]>>();
+
     public System.Collections.Generic.IDictionary<int, System.Collections.Generic.IDictionary<int, float[]>> PlateStrains(AnalysisModel.IAnalysisModel analysisModel) => new System.Collections.Generic.Dictionary<int, System.Collections.Generic.IDictionary<int, float[]>>();
 
     public System.Collections.Generic.IDictionary<int, System.Collections.Generic.IDictionary<int, float[]>> ContactStresses(AnalysisModel.IAnalysisModel analysisModel) => new System.Collections.Generic.Dictionary<int, System.Collections.Generic.IDictionary<int, float[]>>();
@@ -28,8 +32,6 @@ namespace GALVENO.Results
     public IDictionary<int, IDictionary<int, float[]>> WeldStresses(AnalysisModel.IAnalysisModel analysisModel) => new Dictionary<int, IDictionary<int, float[]>>();
 
     public IDictionary<int, IDictionary<int, float[]>> WeldContactStresses(AnalysisModel.IAnalysisModel analysisModel) => new Dictionary<int, IDictionary<int, float[]>>();
-
-    public IDictionary<int, IDictionary<int, float[]>> FoundationStresses(AnalysisModel.IAnalysisModel analysisModel) => new Dictionary<int, IDictionary<int, float[]>>();
 
     public System.Collections.Generic.IDictionary<int, CI.Geometry3D.IPoint3D> NodesDxyzConnection(AnalysisModel.IAnalysisModel analysisModel, System.Collections.Generic.ICollection<int> nodeIds, int step) => new System.Collections.Generic.Dictionary<int, CI.Geometry3D.IPoint3D>();
 
