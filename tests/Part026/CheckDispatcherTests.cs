@@ -22,8 +22,8 @@ namespace ZalveVan.Tests.Part026
     {
         private readonly string dir = Path.Combine(Path.GetTempPath(), "CheckDispatcherTests_" + Guid.NewGuid().ToString("N"));
 
-        /// <summary>The connection item's finite-element side as the checks read it: its properties as set, the load factor from the solver's results.</summary>
-        public class Fem : DispatchProxy
+        /// <summary>An interface as the checks read it: its members as the test sets them, by name, and a finite-element side's load factor from the solver's results.</summary>
+        public class Fake : DispatchProxy
         {
             public readonly Dictionary<string, object> Values = new Dictionary<string, object>();
 
@@ -57,13 +57,13 @@ namespace ZalveVan.Tests.Part026
         /// <summary>A connection item whose analysis model maps plate 10 to shells 1 and 2, and whose cases 1 and 2 have solver folders.</summary>
         private (IConItemFEM Fem, IConnectionModel Model) Item()
         {
-            var fem = DispatchProxy.Create<IConItemFEM, Fem>();
+            var fem = DispatchProxy.Create<IConItemFEM, Fake>();
             var results = new SolverResultManager();
             foreach (TypeResults kind in new[] { TypeResults.StrainsOnXfem, TypeResults.StressesOnXfem, TypeResults.Displacements })
             {
                 results.RegistreResultsLocation(kind, new K2Results());
             }
-            ((Fem)(object)fem).Values[nameof(IConItemFEM.ResultManagerFEM)] = results;
+            ((Fake)(object)fem).Values[nameof(IConItemFEM.ResultManagerFEM)] = results;
             fem.AnalysisModel = AnalysisModelK2.GetInstance(Path.Combine(dir, "model"));
             fem.NasPaths = new Dictionary<int, string> { [1] = Path.Combine(dir, "1", "SolverInput.nas"), [2] = Path.Combine(dir, "2", "SolverInput.nas") };
             fem.AnalysisModel.MapStructuralElem2D[10] = new List<IFemElement2D> { new FemElement2D { ID = 1, IdNode0 = 1, IdNode1 = 2, IdNode2 = 3 }, new FemElement2D { ID = 2, IdNode0 = 3, IdNode1 = 4, IdNode2 = 5 } };
@@ -145,7 +145,7 @@ namespace ZalveVan.Tests.Part026
             model.Beams[3] = beam;
             double length = 16 * 210e9 * css.CssCharact.Ix / 6e7;
             model.ConnectionData.BeamProperties.Add(3, new CreateSegmentCommandData { TheoreticalLengthY = length });
-            ((Fem)(object)fem).Values[nameof(IConItemFEM.GetAnalysedMember)] = beam;
+            ((Fake)(object)fem).Values[nameof(IConItemFEM.GetAnalysedMember)] = beam;
             fem.AnalysisModelStiffness = AnalysisModelK2.GetInstance(dir, "SolverInput.nas");
             fem.AnalysisModelStiffness.MapBeamReferenceNode[3] = new Node { Id = 9 };
             Solved(fem, 1, ("Rotations", new[] { (9, 0, "0 0.001 0") }));
@@ -166,6 +166,40 @@ namespace ZalveVan.Tests.Part026
             // 6e7 lies between 8 and 25 E I / L, far above a pinned joint's 0.5 E I / L in LE1, below it in LE2.
             Assert.Equal(new[] { ("LE1", "Semi-rigid"), ("LE2", "Pinned"), ("LE1", "Rigid") }, checkData.Stiffness.Values.Select(s => (s.LoadCase, s.KyzClassification)));
             Assert.Equal(6.0, checkData.Stiffness[0].Kyz / 1e7, 4);
+        }
+
+        [Fact]
+        public void TimberBoltForces_TakeEachBoltsCaseOfLargestShear_AndTheAngleOfItsMostLoadedPlaneToTheMembersGrain()
+        {
+            var (fem, model) = Item();
+            var timber = new Plate { UniqueId = 11, Name = "wood", Material = DispatchProxy.Create<IMatTimber, Fake>() };
+            var beam = new ConnectedBeam { Id = 3, UniqueId = 3, Name = "T1", LCS = new Matrix44() };
+            beam.Plates[11] = timber;
+            model.Beams[3] = beam;
+            var grid = new FastenerGrid { Name = "BG1", LCS = new Matrix44() };
+            grid.Parts.Add(new FastenerGridPart(model.Plates[10]));
+            grid.Parts.Add(new FastenerGridPart(timber));
+            var bolt = DispatchProxy.Create<IConnector, Fake>();
+            ((Fake)(object)bolt).Values[nameof(IConnector.UniqueId)] = 21;
+            ((Fake)(object)bolt).Values[nameof(IConnector.Properties)] = new ConnectorProperties { BoltAssemblyName = "M16 4.6" };
+            grid.Connectors.Add(bolt);
+            model.FastenerGrids[20] = grid;
+            var results = (SolverResultManager)fem.ResultManagerFEM;
+            results.RegistreResultsLocation(TypeResults.InternalForces, new K2Results());
+            Solved(fem, 1, ("BoltForces", new[] { (21, 0, "500 0 -3 0 0 0"), (21, 1, "200 4 0 0 0 0") }));
+            Solved(fem, 2, ("BoltForces", new[] { (21, 0, "900 0 -3.5 0 0 0") }));
+            var cases = new Dictionary<int, ConnectionCalcCase> { [1] = new ConnectionCalcCase { Id = 1, Name = "LE1" }, [2] = new ConnectionCalcCase { Id = 2, Name = "LE2" } };
+            var checkData = new CheckResultsData();
+
+            new CheckDispatcher(null, checkData, null, fem) { ConnectionModel = model }.SetCheckResultsBoltsTimberForces(checkData, cases, null);
+
+            // Plane 1's 4 along the grid's y stands across the member's x axis; LE2's 3.5 along it is less.
+            var result = checkData.BoltsTimber[21];
+            Assert.Equal(("BG1-1", "M16 4.6", "LE1", 4.0, 500.0), (result.Name, result.BoltAssemblyName, result.LoadCase, result.BoltShearForce, result.BoltTensionForce));
+            Assert.Equal(Math.PI / 2, result.Angle, 6);
+            checkData.BoltsTimber.Clear();
+            new CheckDispatcher(null, checkData, null, fem) { ConnectionModel = model }.SetCheckResultsBoltsTimberForces(checkData, new Dictionary<int, ConnectionCalcCase> { [2] = cases[2] }, null);
+            Assert.Equal(0.0, checkData.BoltsTimber[21].Angle, 6);
         }
 
         [Fact]

@@ -4,6 +4,7 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using AnalysisModel;
+using AnalysisModelCreatorConnection;
 using CI.Geometry2D;
 using CI.Geometry3D;
 using CI.StructModel.Libraries.CrossSection;
@@ -221,6 +222,61 @@ namespace ConModeler.ConnectionPlugIn
         }
 
         /// <summary>
+        /// The forces of the bolts through timber, each in the case of its largest shear: the shear of
+        /// its most loaded plane, its tension and the angle (rad) of that shear to the grain, the axis
+        /// of the timber member (else of the timber plate) the grid goes through. A connector's shear
+        /// acts along its grid's y (Qy) and -x (Qz).
+        /// </summary>
+        public void SetCheckResultsBoltsTimberForces(CheckResultsData checkData, IDictionary<int, ConnectionCalcCase> calcCases, IConnectionSetup connectionSetup)
+        {
+            var grids = ConnectionModel.FastenerGrids.Values.Where(AnalysisModelCreatorOperations.IsTimberGrid).ToList();
+            IAnalysisModel analysisModel = conItemFem.AnalysisModel;
+            foreach (var calcCase in calcCases)
+            {
+                if (!grids.Any() || calcCase.Value == null || !CaseSolved(calcCase.Key, analysisModel))
+                {
+                    continue;
+                }
+                var forces = Reader(TypeResults.InternalForces).GetBoltForces(analysisModel);
+                foreach (IFastenerGrid grid in grids)
+                {
+                    IPlate timber = grid.Parts.Select(p => p.Plate).First(p => p?.Material is IMatTimber);
+                    IConnectedBeam member = ConnectionModel.Beams.Values.FirstOrDefault(b => b.Plates != null && b.Plates.ContainsKey(timber.UniqueId));
+                    Vector3D grain = (member?.LCS ?? timber.LCS).AxisX;
+                    for (int i = 0; i < grid.Connectors.Count; i++)
+                    {
+                        IConnector connector = grid.Connectors[i];
+                        if (!forces.TryGetValue(connector.UniqueId, out IDictionary<int, float[]> planes) || !planes.Any())
+                        {
+                            continue;
+                        }
+                        float[] plane = planes.Values.OrderByDescending(f => Math.Sqrt(f[1] * f[1] + f[2] * f[2])).First();
+                        double shear = Math.Sqrt(plane[1] * plane[1] + plane[2] * plane[2]);
+                        if (checkData.BoltsTimber.TryGetValue(connector.UniqueId, out BoltCheckResData old) && old.BoltShearForce >= shear)
+                        {
+                            continue;
+                        }
+                        Vector3D x = grid.LCS.AxisX, y = grid.LCS.AxisY;
+                        double vx = plane[1] * y.DirectionX - plane[2] * x.DirectionX, vy = plane[1] * y.DirectionY - plane[2] * x.DirectionY, vz = plane[1] * y.DirectionZ - plane[2] * x.DirectionZ;
+                        double grainLength = Math.Sqrt(grain.DirectionX * grain.DirectionX + grain.DirectionY * grain.DirectionY + grain.DirectionZ * grain.DirectionZ);
+                        double cos = shear > 0 && grainLength > 0 ? Math.Abs(vx * grain.DirectionX + vy * grain.DirectionY + vz * grain.DirectionZ) / (shear * grainLength) : 1.0;
+                        checkData.BoltsTimber[connector.UniqueId] = new BoltCheckResData
+                        {
+                            Id = connector.UniqueId,
+                            Name = grid.Name + "-" + (i + 1),
+                            BoltAssemblyName = connector.Properties?.BoltAssemblyName,
+                            LoadCaseId = calcCase.Key,
+                            LoadCase = calcCase.Value.Name,
+                            BoltShearForce = shear,
+                            BoltTensionForce = planes.Values.Max(f => f[0]),
+                            Angle = Math.Acos(Math.Min(1.0, cos)),
+                        };
+                    }
+                }
+            }
+        }
+
+        /// <summary>
         /// The plates' materials, each once, with the limit plastic strain they are checked against.
         /// </summary>
         public void SetCheckResultsStrainInfo(Dictionary<int, PlateCheckResData> plates, Dictionary<int, PlateInfoResDataInfo> platesInfo, double limitPlasticStrain)
@@ -342,7 +398,7 @@ namespace ConModeler.ConnectionPlugIn
                 AddSummary(checkData, Resources.Plates, strain, ok, Percent(strain) + (strain <= limit ? " < " : " > ") + Percent(limit) + "%");
             }
             AddUnitySummary(checkData, Resources.LocDeformation, checkData.PlatesDeformation.Values);
-            AddUnitySummary(checkData, Resources.Bolts, checkData.Bolts.Values.Concat(checkData.PreBolts.Values).Concat(checkData.BoltsTimber.Values));
+            AddUnitySummary(checkData, Resources.Bolts, checkData.Bolts.Values.Concat(checkData.PreBolts.Values));
             AddUnitySummary(checkData, Resources.AnchorCheck, checkData.BoltsAnchor.Values.Concat(checkData.BoltsAnchorCompression.Values));
             AddUnitySummary(checkData, Resources.Welds, checkData.Welds.Values);
             AddUnitySummary(checkData, Resources.ConcreteBlock, checkData.ConcreteBlocks.Values);
