@@ -124,6 +124,9 @@ namespace ZalveVan.Tests.Part026
             Assert.False(elastic[20].CheckStatus);
             Assert.Equal(Math.Sqrt(300e6 * 300e6 + 100e6 * 100e6 + 50e6 * 50e6) / 360e6, plastic[20].MaxUnityCheck, 9);
             Assert.True(plastic[20].CheckStatus);
+
+            dispatcher.SetCheckResultsWeldsInfo(data.WeldsInfo, calculator);
+            Assert.Equal(360e6, data.WeldsInfo.Values.Single().EquivalentStressResistance, 3);
         }
 
         [Fact]
@@ -155,6 +158,7 @@ namespace ZalveVan.Tests.Part026
             var calculator = new CalculatorEN((ISteelSetupECEN)setup.SteelSetup, setup, false);
             data.Bolts[1] = new BoltCheckResData { Id = 1, BoreHoleDiameter = 0.022, BearingEdgeDist_e1_EN = 0.025, BearingInterDist_p1_EN = 0.06 };
             data.Bolts[2] = new BoltCheckResData { Id = 2, BoreHoleDiameter = 0.022, BearingEdgeDist_e1_EN = 0.03, BearingInterDist_p1_EN = 0.06 };
+            data.Bolts[3] = new BoltCheckResData { Id = 3, BoreHoleDiameter = 0.022, BearingEdgeDist_e1_EN = double.NaN };
             data.Welds[20] = new WeldCheckResData { Id = 20 };
 
             dispatcher.SetCheckResultsDetailing(data, setup, calculator);
@@ -164,9 +168,10 @@ namespace ZalveVan.Tests.Part026
             ((ConnectionWeld)dispatcher.ConnectionModel.Welds[20]).Geometry.Line1 = new PolyLine3D(new[] { (ISegment3D)new LineSegment3D(new Point3D(0, 0, 0), new Point3D(0.025, 0, 0)) });
             dispatcher.SetCheckResultsDetailing(data, setup, calculator);
 
-            // e1 at least 1.2 d0 = 26.4 mm; a weld at least 30 mm long.
+            // e1 at least 1.2 d0 = 26.4 mm (bolt 3 without bearing geometry has none); a weld at least 30 mm long.
             Assert.False(data.Bolts[1].Detailing);
             Assert.True(data.Bolts[2].Detailing);
+            Assert.True(data.Bolts[3].Detailing);
             Assert.False(data.Welds[20].Detailing);
         }
     }

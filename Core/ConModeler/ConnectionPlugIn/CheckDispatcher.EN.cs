@@ -70,8 +70,8 @@ namespace ConModeler.ConnectionPlugIn
         }
 
         /// <summary>
-        /// The connection's weld strengths, one entry for each base metal strength its welds join:
-        /// beta_w and the two resistances of the directional method.
+        /// The connection's weld strengths, one entry for each base metal strength its welds join (EN
+        /// takes the weaker joined part's fu): beta_w, gM2 and the two resistances of the directional method.
         /// </summary>
         public void SetCheckResultsWeldsInfo(Dictionary<int, WeldInfoResDataInfo> weldsInfo, ICalculator calculator)
         {
@@ -85,9 +85,10 @@ namespace ConModeler.ConnectionPlugIn
                 double fu = strength.Key;
                 weldsInfo[weldsInfo.Count] = new WeldInfoResDataInfo
                 {
-                    Name = string.Join(", ", strength.Select(w => w.Name)),
+                    Name = string.Join(", ", strength.Select(w => w.Material?.Name).Distinct()),
                     MaterialFu = fu,
                     BetaW = calculator.WeldCorrelationFactor(fu),
+                    GammaM2 = calculator.GammaM2,
                     EquivalentStressResistance = calculator.WeldEquivalentStressResistance(fu),
                     SigmaPerpendicularResistance = calculator.WeldPerpendicularStressResistance(fu)
                 };

@@ -24,7 +24,7 @@ namespace SyneLin.ConnectionCalculator
             this.horizontalTying = horizontalTying;
         }
 
-        private double GammaM2 => horizontalTying ? steelSetup.GammaMu : steelSetup.GammaM2;
+        public double GammaM2 => horizontalTying ? steelSetup.GammaMu : steelSetup.GammaM2;
 
         /// <summary>Ft,Rd = k2 fub As / gM2.</summary>
         public double BoltTensionResistance(BoltData boltData)
@@ -106,7 +106,7 @@ namespace SyneLin.ConnectionCalculator
             return connectionSetup.FrictionCoefficient * Math.Max(0.0, compression);
         }
 
-        /// <summary>Table 3.3: e1, e2 at least 1.2 d0, p1 at least 2.2 d0, p2 at least 2.4 d0 (a zero distance is none).</summary>
+        /// <summary>Table 3.3: e1, e2 at least 1.2 d0, p1 at least 2.2 d0, p2 at least 2.4 d0 (a zero or unknown distance is none).</summary>
         public bool BoltDistancesSatisfied(double d0, double e1, double e2, double p1, double p2)
         {
             return Least(e1, 1.2 * d0) && Least(e2, 1.2 * d0) && Least(p1, 2.2 * d0) && Least(p2, 2.4 * d0);
@@ -120,7 +120,7 @@ namespace SyneLin.ConnectionCalculator
 
         private static bool Least(double distance, double limit)
         {
-            return distance <= 0.0 || distance >= limit;
+            return double.IsNaN(distance) || distance <= 0.0 || distance >= limit;
         }
     }
 }

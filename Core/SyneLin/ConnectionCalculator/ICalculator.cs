@@ -7,6 +7,9 @@ namespace SyneLin.ConnectionCalculator
     /// </summary>
     public interface ICalculator
     {
+        /// <summary>The partial factor of the bolts' and welds' resistances.</summary>
+        double GammaM2 { get; }
+
         double BoltTensionResistance(BoltData boltData);
 
         double BoltShearResistance(BoltData boltData);
