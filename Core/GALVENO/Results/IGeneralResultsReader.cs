@@ -17,11 +17,26 @@ namespace GALVENO.Results
     /// <summary>The load factors of the analysis' steps, in order.</summary>
     IList<double> GetLoadFactors(IAnalysisModel analysisModel);
 
+    /// <summary>
+    /// The connectors' internal forces, by connector id and shear plane (from 0): N, Qy, Qz, Mx, My, Mz
+    /// in the connector's system (x along its axis, y and z as its grid's y and -x).
+    /// </summary>
+    IDictionary<int, IDictionary<int, float[]>> GetBoltForces(IAnalysisModel analysisModel);
+
+    /// <summary>
+    /// The welds' stresses on their throats, by the weld's side (its id, its negative id for the rear side)
+    /// and element (from 0): sigma perpendicular, tau along, tau across (Pa) and the element's throat area (m2).
+    /// </summary>
+    IDictionary<int, IDictionary<int, float[]>> GetWeldElementStresses(IAnalysisModel analysisModel);
+
     /// <summary>The shells' equivalent stress and plastic strain, by shell element and node.</summary>
     IDictionary<int, IDictionary<int, float[]>> PlateStrains(IAnalysisModel analysisModel);
 
     /// <summary>The shells' contact stress, by shell element and node.</summary>
     IDictionary<int, IDictionary<int, float[]>> ContactStresses(IAnalysisModel analysisModel);
+
+    /// <summary>The nodes' rotations (rx, ry, rz), by node.</summary>
+    IDictionary<int, IDictionary<int, float[]>> NodesRotations(IAnalysisModel analysisModel);
 
     /// <summary>The supports' reactions (forces X, Y, Z, moments Rx, Ry, Rz), by node.</summary>
     IDictionary<int, IDictionary<int, float[]>> Reactions(IAnalysisModel analysisModel);

@@ -39,11 +39,18 @@ namespace GALVENO.Results
         .Select(f => double.Parse(f, CultureInfo.InvariantCulture)).ToList();
     }
 
+    public IDictionary<int, IDictionary<int, float[]>> GetBoltForces(IAnalysisModel analysisModel) => ReadItems(analysisModel, "BoltForces");
+
+    public IDictionary<int, IDictionary<int, float[]>> GetWeldElementStresses(IAnalysisModel analysisModel) => ReadItems(analysisModel, "WeldElementStresses");
+
     /// <summary>Element PlateStrains: Values "equivalent stress, plastic strain" of a shell element's node.</summary>
     public IDictionary<int, IDictionary<int, float[]>> PlateStrains(IAnalysisModel analysisModel) => ReadItems(analysisModel, "PlateStrains");
 
     /// <summary>Element ContactStresses: Values "contact stress" of a shell element's node.</summary>
     public IDictionary<int, IDictionary<int, float[]>> ContactStresses(IAnalysisModel analysisModel) => ReadItems(analysisModel, "ContactStresses");
+
+    /// <summary>Element Rotations: Id the node, Values "rx ry rz".</summary>
+    public IDictionary<int, IDictionary<int, float[]>> NodesRotations(IAnalysisModel analysisModel) => ReadItems(analysisModel, "Rotations");
 
     /// <summary>Element Reactions: Id the supported node, Values "Fx Fy Fz Mx My Mz".</summary>
     public IDictionary<int, IDictionary<int, float[]>> Reactions(IAnalysisModel analysisModel) => ReadItems(analysisModel, "Reactions");
