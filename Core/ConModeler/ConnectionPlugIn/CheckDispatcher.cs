@@ -4,6 +4,7 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using AnalysisModel;
+using AnalysisModelCreatorConnection;
 using CI.Geometry2D;
 using CI.Geometry3D;
 using CI.StructModel.Libraries.CrossSection;
@@ -12,6 +13,7 @@ using ConModeler.Properties;
 using GALVENO.Results;
 using GALVENO.Results.Presenter;
 using PrideZa.ConnectionBasicTypes.Data;
+using SyneLin.Connections.Data;
 using SyneLin.Connections.Model;
 using SyneLin.WsLibCssService;
 
@@ -146,6 +148,135 @@ namespace ConModeler.ConnectionPlugIn
         }
 
         /// <summary>
+        /// The analysed member's joint stiffness in each case of the stiffness analysis: for its normal
+        /// force and each bending moment it carries, the deformation of its reference node (its
+        /// displacement along the member, its rotation about the member's y or z axis) and the
+        /// stiffness they give; in bending classified between the bounds of a rigid joint (kb E I / L,
+        /// kb 8 in a braced frame, else 25) and a pinned one (0.5 E I / L), L the member's
+        /// theoretical length about that axis.
+        /// </summary>
+        public void SetCheckResultStifffness(CheckResultsData checkData, IConnectionSetup connectionSetup, IDictionary<int, ConnectionCalcCase> calcCases)
+        {
+            IConnectedBeam beam = conItemFem.GetAnalysedMember();
+            IAnalysisModel model = conItemFem.AnalysisModelStiffness;
+            if (beam == null || model == null || !model.MapBeamReferenceNode.TryGetValue(beam.Id, out Node reference))
+            {
+                return;
+            }
+            ConnectionModel.ConnectionData.BeamProperties.Items.TryGetValue(beam.Id, out CreateSegmentCommandData properties);
+            double e = (beam.Material as IMatSteel)?.E ?? 0.0;
+            double kb = connectionSetup != null && connectionSetup.StiffnessFrameBraced ? 8.0 : 25.0;
+            foreach (var calcCase in calcCases)
+            {
+                InternalForceOnSegmentData forces = calcCase.Value?.ForcesOnSegments.FirstOrDefault(f => f.BeamSegmentId == beam.Id);
+                if (forces == null || !CaseSolved(calcCase.Key, model))
+                {
+                    continue;
+                }
+                IGeneralResultsReader reader = Reader(TypeResults.Displacements);
+                IPoint3D d = reader.NodesDxyzConnection(model, new[] { reference.Id }, 0).TryGetValue(reference.Id, out IPoint3D dxyz) ? dxyz : new Point3D();
+                float[] r = reader.NodesRotations(model).TryGetValue(reference.Id, out IDictionary<int, float[]> rotations) ? rotations.Values.First() : new float[3];
+                Func<Vector3D, IPoint3D, double> along = (axis, v) => axis.DirectionX * v.X + axis.DirectionY * v.Y + axis.DirectionZ * v.Z;
+                var rotation = new Point3D(r[0], r[1], r[2]);
+                if (forces.N != 0)
+                {
+                    double dx = along(beam.LCS.AxisX, d);
+                    AddStiffness(checkData, new StiffnessChekData { Name = beam.Name, ComponentId = StiffnessChekData.LoadComponent.N, Component = "N", LoadCase = calcCase.Value.Name, Nx = forces.N, Dx = dx, Kx = dx != 0 ? Math.Abs(forces.N / dx) : 0.0 });
+                }
+                if (forces.My != 0)
+                {
+                    AddBending(checkData, beam, calcCase.Value.Name, StiffnessChekData.LoadComponent.My, forces.My, along(beam.LCS.AxisY, rotation), e * (beam.CrossSection?.CssCharact?.Ix ?? 0.0), properties?.TheoreticalLengthY ?? 0.0, kb);
+                }
+                if (forces.Mz != 0)
+                {
+                    AddBending(checkData, beam, calcCase.Value.Name, StiffnessChekData.LoadComponent.Mz, forces.Mz, along(beam.LCS.AxisZ, rotation), e * (beam.CrossSection?.CssCharact?.Iy ?? 0.0), properties?.TheoreticalLengthZ ?? 0.0, kb);
+                }
+            }
+        }
+
+        private static void AddBending(CheckResultsData checkData, IConnectedBeam beam, string loadCase, StiffnessChekData.LoadComponent component, double moment, double rotation, double ei, double length, double kb)
+        {
+            double stiffness = rotation != 0 ? Math.Abs(moment / rotation) : 0.0;
+            double rigid = length > 0 ? kb * ei / length : 0.0;
+            double pinned = length > 0 ? 0.5 * ei / length : 0.0;
+            AddStiffness(checkData, new StiffnessChekData
+            {
+                Name = beam.Name,
+                ComponentId = component,
+                Component = component.ToString(),
+                LoadCase = loadCase,
+                Myz = moment,
+                Ryz = rotation,
+                Kyz = stiffness,
+                Sjini = stiffness,
+                TheoreticalLength = length,
+                KyzLimitRigid = rigid,
+                KyzLimitPinned = pinned,
+                KyzClassification = stiffness >= rigid ? "Rigid" : stiffness <= pinned ? "Pinned" : "Semi-rigid",
+            });
+        }
+
+        private static void AddStiffness(CheckResultsData checkData, StiffnessChekData data)
+        {
+            checkData.Stiffness.Add(NextKey(checkData.Stiffness), data);
+        }
+
+        /// <summary>
+        /// The forces of the bolts through timber, each in the case of its largest shear: the shear of
+        /// its most loaded plane, its tension and the angle (rad) of that shear to the grain, the axis
+        /// of the timber member (else of the timber plate) the grid goes through. A connector's shear
+        /// acts along its grid's y (Qy) and -x (Qz).
+        /// </summary>
+        public void SetCheckResultsBoltsTimberForces(CheckResultsData checkData, IDictionary<int, ConnectionCalcCase> calcCases, IConnectionSetup connectionSetup)
+        {
+            var grids = ConnectionModel.FastenerGrids.Values.Where(AnalysisModelCreatorOperations.IsTimberGrid).ToList();
+            IAnalysisModel analysisModel = conItemFem.AnalysisModel;
+            foreach (var calcCase in calcCases)
+            {
+                if (!grids.Any() || calcCase.Value == null || !CaseSolved(calcCase.Key, analysisModel))
+                {
+                    continue;
+                }
+                var forces = Reader(TypeResults.InternalForces).GetBoltForces(analysisModel);
+                foreach (IFastenerGrid grid in grids)
+                {
+                    IPlate timber = grid.Parts.Select(p => p.Plate).First(p => p?.Material is IMatTimber);
+                    IConnectedBeam member = ConnectionModel.Beams.Values.FirstOrDefault(b => b.Plates != null && b.Plates.ContainsKey(timber.UniqueId));
+                    Vector3D grain = (member?.LCS ?? timber.LCS).AxisX;
+                    for (int i = 0; i < grid.Connectors.Count; i++)
+                    {
+                        IConnector connector = grid.Connectors[i];
+                        if (!forces.TryGetValue(connector.UniqueId, out IDictionary<int, float[]> planes) || !planes.Any())
+                        {
+                            continue;
+                        }
+                        float[] plane = planes.Values.OrderByDescending(f => Math.Sqrt(f[1] * f[1] + f[2] * f[2])).First();
+                        double shear = Math.Sqrt(plane[1] * plane[1] + plane[2] * plane[2]);
+                        if (checkData.BoltsTimber.TryGetValue(connector.UniqueId, out BoltCheckResData old) && old.BoltShearForce >= shear)
+                        {
+                            continue;
+                        }
+                        Vector3D x = grid.LCS.AxisX, y = grid.LCS.AxisY;
+                        double vx = plane[1] * y.DirectionX - plane[2] * x.DirectionX, vy = plane[1] * y.DirectionY - plane[2] * x.DirectionY, vz = plane[1] * y.DirectionZ - plane[2] * x.DirectionZ;
+                        double grainLength = Math.Sqrt(grain.DirectionX * grain.DirectionX + grain.DirectionY * grain.DirectionY + grain.DirectionZ * grain.DirectionZ);
+                        double cos = shear > 0 && grainLength > 0 ? Math.Abs(vx * grain.DirectionX + vy * grain.DirectionY + vz * grain.DirectionZ) / (shear * grainLength) : 1.0;
+                        checkData.BoltsTimber[connector.UniqueId] = new BoltCheckResData
+                        {
+                            Id = connector.UniqueId,
+                            Name = grid.Name + "-" + (i + 1),
+                            BoltAssemblyName = connector.Properties?.BoltAssemblyName,
+                            LoadCaseId = calcCase.Key,
+                            LoadCase = calcCase.Value.Name,
+                            BoltShearForce = shear,
+                            BoltTensionForce = planes.Values.Max(f => f[0]),
+                            Angle = Math.Acos(Math.Min(1.0, cos)),
+                        };
+                    }
+                }
+            }
+        }
+
+        /// <summary>
         /// The plates' materials, each once, with the limit plastic strain they are checked against.
         /// </summary>
         public void SetCheckResultsStrainInfo(Dictionary<int, PlateCheckResData> plates, Dictionary<int, PlateInfoResDataInfo> platesInfo, double limitPlasticStrain)
@@ -267,7 +398,7 @@ namespace ConModeler.ConnectionPlugIn
                 AddSummary(checkData, Resources.Plates, strain, ok, Percent(strain) + (strain <= limit ? " < " : " > ") + Percent(limit) + "%");
             }
             AddUnitySummary(checkData, Resources.LocDeformation, checkData.PlatesDeformation.Values);
-            AddUnitySummary(checkData, Resources.Bolts, checkData.Bolts.Values.Concat(checkData.PreBolts.Values).Concat(checkData.BoltsTimber.Values));
+            AddUnitySummary(checkData, Resources.Bolts, checkData.Bolts.Values.Concat(checkData.PreBolts.Values));
             AddUnitySummary(checkData, Resources.AnchorCheck, checkData.BoltsAnchor.Values.Concat(checkData.BoltsAnchorCompression.Values));
             AddUnitySummary(checkData, Resources.Welds, checkData.Welds.Values);
             AddUnitySummary(checkData, Resources.ConcreteBlock, checkData.ConcreteBlocks.Values);
