@@ -174,5 +174,23 @@ namespace ZalveVan.Tests.Part026
             Assert.Equal(new[] { 3 }, weldResult.Items);
             Assert.Equal(Math.Sqrt(100 * 100 + 80 * 80 + 50 * 50) * 1e6 / (0.8 * 0.6 * 3.6e8), weldResult.UnityCheckWeld, 9);
         }
+    
+        [Fact]
+        public void FatigueTakesTheBoltsForceRangesFromTheReferenceCase_AgainstTheDetailCategories()
+        {
+            var (dispatcher, data) = Joint((1, 100e3, 20e3), (2, 105e3, 30e3));
+
+            dispatcher.SetCheckFatigue(data, null);
+            dispatcher.SetCheckFatigueBolts(data, null);
+
+            // EN 1993-1-9 Table 8.1: the tension range on As against 50 MPa, the shear range on A against 100 MPa.
+            double d = 0.02, area = Math.PI * d * d / 4;
+            BoltCheckResData bolt = data.Bolts[1];
+            Assert.Equal((2, 5e3, 10e3), (bolt.LoadCaseId, bolt.BoltTensionForce, bolt.BoltShearForce));
+            Assert.Equal(5e3 / (50e6 * 0.78 * area), bolt.UnityCheckTension, 9);
+            Assert.Equal(10e3 / (100e6 * area), bolt.UnityCheckShear, 9);
+            Assert.Equal(bolt.UnityCheckTension, bolt.MaxUnityCheck, 9);
+            Assert.True(bolt.CheckStatus);
+        }
     }
 }

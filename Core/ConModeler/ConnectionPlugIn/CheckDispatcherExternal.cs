@@ -43,6 +43,8 @@ namespace ConModeler.ConnectionPlugIn
 
         private IDictionary<int, ConnectionCalcCase> calcCases = new Dictionary<int, ConnectionCalcCase>();
 
+        private int fatigueReference;
+
         public CheckDispatcherExternal(IConnectionModel connectionModel, IConItemFEM conItemFem, IConnectionSetup connectionSetup, ConnectionHeaderData headerData, CheckResultsData checkData, IConItemChecks owner, IConItemModel conItemModel, IConnItemPersitence connItemPersitence)
         {
             this.connectionModel = connectionModel;
@@ -106,24 +108,7 @@ namespace ConModeler.ConnectionPlugIn
         /// </summary>
         public void SetCheckResultsWelds(ICheckCalculator checker, IUnitConverterWrapper unitConverter)
         {
-            var loads = new WeldLoadData();
-            IGeneralResultsReader reader = Reader(TypeResults.StressesOnXfem);
-            foreach (var calcCase in CasesWithResults())
-            {
-                var values = new WeldResultValues();
-                foreach (var weld in reader.GetWeldElementStresses(conItemFem.AnalysisModel))
-                {
-                    var elements = new WeldStressValuesElements();
-                    foreach (var element in weld.Value)
-                    {
-                        elements[element.Key] = new WeldStressValuesElement { SigmaPerpendicular = element.Value[0], Taux = element.Value[1], Tauy = element.Value[2], ElementArea = element.Value[3] };
-                    }
-                    values.WeldStresses[weld.Key] = elements;
-                }
-                loads.LoadCases[calcCase.Key] = calcCase.Value.Name;
-                loads.WeldResultValuesLoadCases[calcCase.Key] = values;
-            }
-
+            WeldLoadData loads = WeldLoads();
             var welds = new WeldStructData();
             foreach (IWeld weld in connectionModel.Welds.Values)
             {
@@ -144,6 +129,105 @@ namespace ConModeler.ConnectionPlugIn
         }
 
         /// <summary>
+        /// Takes the fatigue's reference case, the first filtered case (EN 1993-1-9: the ranges of the bolts'
+        /// forces and the welds' stresses in the other cases are taken from it). The plates' results come from
+        /// the strain step that follows.
+        /// </summary>
+        public void SetCheckFatigue(CheckResultsData checkData, IUnitConverterWrapper unitConverter)
+        {
+            fatigueReference = calcCases.Keys.FirstOrDefault();
+        }
+
+        /// <summary>
+        /// The bolts' fatigue by EN 1993-1-9 8 and Table 8.1 (details 14 and 15), at partial factors of 1: in each
+        /// case other than the reference, the range of the bolt's tension on its tensile area against 50 MPa
+        /// (times (30 / d)^0.25 over 30 mm) and of its shear (the largest of its shear planes') on its gross area
+        /// against 100 MPa, and their interaction, ratio_sigma^3 + ratio_tau^5; each bolt in its governing case.
+        /// </summary>
+        public void SetCheckFatigueBolts(CheckResultsData checkData, IUnitConverterWrapper unitConverter)
+        {
+            ConnectorData bolts = Connectors(grid => grid is IBoltGrid);
+            ConnectorLoadData loads = ConnectorLoads(bolts);
+            if (!loads.BoltInternalForcesLoadCases.TryGetValue(fatigueReference, out BoltInternalForces reference))
+            {
+                return;
+            }
+            foreach (IConnector bolt in bolts.Grids.SelectMany(g => g.Fasteners).Where(b => reference.BoltsForces.ContainsKey(b.UniqueId)))
+            {
+                BoltInternalForcesShearPlanes start = reference.BoltsForces[bolt.UniqueId];
+                foreach (var loadCase in loads.LoadCases.Where(c => c.Key != fatigueReference))
+                {
+                    if (!loads.BoltInternalForcesLoadCases[loadCase.Key].BoltsForces.TryGetValue(bolt.UniqueId, out BoltInternalForcesShearPlanes forces))
+                    {
+                        continue;
+                    }
+                    ConnectorProperties properties = bolt.Properties;
+                    var result = new BoltCheckResData
+                    {
+                        Id = bolt.UniqueId,
+                        Name = ConnectionBasicConstants.BoltLabel + bolt.UniqueId,
+                        LoadCaseId = loadCase.Key,
+                        LoadCase = loadCase.Value,
+                        BoltAssemblyName = properties.BoltAssemblyName,
+                        BoltTensionForce = System.Math.Abs(forces.GetTensionForce() - start.GetTensionForce()),
+                        BoltShearForce = forces.Zip(start, (f, s) => System.Math.Sqrt(((f.Qy - s.Qy) * (f.Qy - s.Qy)) + ((f.Qz - s.Qz) * (f.Qz - s.Qz)))).DefaultIfEmpty(0.0).Max(),
+                        BoltTensionResistance = 50e6 * (properties.Diameter > 0.03 ? System.Math.Pow(0.03 / properties.Diameter, 0.25) : 1.0) * properties.ConnectorTensileArea,
+                        BoltShearResistance = 100e6 * properties.ConnectorGrossArea,
+                    };
+                    result.UnityCheckTension = result.BoltTensionForce / result.BoltTensionResistance;
+                    result.UnityCheckShear = result.UnityCheckShearMax = result.BoltShearForce / result.BoltShearResistance;
+                    result.InteractionTensionShear = System.Math.Pow(result.UnityCheckTension, 3) + System.Math.Pow(result.UnityCheckShear, 5);
+                    result.MaxUnityCheck = new[] { result.UnityCheckTension, result.UnityCheckShear, result.InteractionTensionShear }.Max();
+                    result.CheckStatus = result.MaxUnityCheck <= 1.0;
+                    if (!checkData.Bolts.TryGetValue(bolt.UniqueId, out BoltCheckResData governing) || governing.MaxUnityCheck < result.MaxUnityCheck)
+                    {
+                        checkData.Bolts[bolt.UniqueId] = result;
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// The fillet welds' fatigue by EN 1993-1-9 8 and Table 8.5 (detail 8), at partial factors of 1: in each
+        /// case other than the reference, at the element where it is largest, the range of the stress normal to
+        /// the throat, sqrt(sigma_perp^2 + tau_perp^2), against 36 MPa and of the shear along it against 80 MPa,
+        /// and their interaction, ratio_sigma^3 + ratio_tau^5; each weld's side in its governing case.
+        /// </summary>
+        public void SetCheckFatigueWelds(CheckResultsData checkData, IUnitConverterWrapper unitConverter)
+        {
+            WeldLoadData loads = WeldLoads();
+            if (!loads.WeldResultValuesLoadCases.TryGetValue(fatigueReference, out WeldResultValues reference))
+            {
+                return;
+            }
+            foreach (var loadCase in loads.LoadCases.Where(c => c.Key != fatigueReference))
+            {
+                foreach (var side in loads.WeldResultValuesLoadCases[loadCase.Key].WeldStresses)
+                {
+                    if (!connectionModel.Welds.TryGetValue(System.Math.Abs(side.Key), out IWeld weld) || !reference.WeldStresses.TryGetValue(side.Key, out WeldStressValuesElements start))
+                    {
+                        continue;
+                    }
+                    foreach (var element in side.Value.Where(e => start.ContainsKey(e.Key)))
+                    {
+                        WeldStressValuesElement from = start[element.Key], to = element.Value;
+                        double sigma = System.Math.Sqrt(((to.SigmaPerpendicular - from.SigmaPerpendicular) * (to.SigmaPerpendicular - from.SigmaPerpendicular)) + ((to.Tauy - from.Tauy) * (to.Tauy - from.Tauy)));
+                        double tau = System.Math.Abs(to.Taux - from.Taux);
+                        var result = new WeldCheckResData { Id = side.Key, Name = weld.Name, LoadCaseId = loadCase.Key, LoadCase = loadCase.Value, WeldType2 = weld.WeldType, SigmaPerpendicular = sigma, Taux = tau };
+                        result.Items.Add(weld.UniqueId);
+                        result.UnityCheckStress = System.Math.Max(sigma / 36e6, tau / 80e6);
+                        result.MaxUnityCheck = System.Math.Max(result.UnityCheckStress, System.Math.Pow(sigma / 36e6, 3) + System.Math.Pow(tau / 80e6, 5));
+                        result.CheckStatus = result.MaxUnityCheck <= 1.0;
+                        if (!checkData.Welds.TryGetValue(side.Key, out WeldCheckResData governing) || governing.MaxUnityCheck < result.MaxUnityCheck)
+                        {
+                            checkData.Welds[side.Key] = result;
+                        }
+                    }
+                }
+            }
+        }
+
+        /// <summary>
         /// The concrete blocks' results under the anchors' base plates, each in its governing case.
         /// </summary>
         public void SetCheckResultsConcreteBlock(ICheckCalculator checker, IUnitConverterWrapper unitConverter)
@@ -160,6 +244,29 @@ namespace ConModeler.ConnectionPlugIn
         {
             ConnectorData anchors = Connectors(grid => grid is IAnchorGrid);
             Write(checkData.BasePlateShear, checker.CheckBasePlateShear(anchors, ConnectorLoads(anchors), unitConverter));
+        }
+
+        /// <summary>Of each filtered case whose analysis has results, the welds' stresses by the weld's side and element.</summary>
+        private WeldLoadData WeldLoads()
+        {
+            var loads = new WeldLoadData();
+            IGeneralResultsReader reader = Reader(TypeResults.StressesOnXfem);
+            foreach (var calcCase in CasesWithResults())
+            {
+                var values = new WeldResultValues();
+                foreach (var weld in reader.GetWeldElementStresses(conItemFem.AnalysisModel))
+                {
+                    var elements = new WeldStressValuesElements();
+                    foreach (var element in weld.Value)
+                    {
+                        elements[element.Key] = new WeldStressValuesElement { SigmaPerpendicular = element.Value[0], Taux = element.Value[1], Tauy = element.Value[2], ElementArea = element.Value[3] };
+                    }
+                    values.WeldStresses[weld.Key] = elements;
+                }
+                loads.LoadCases[calcCase.Key] = calcCase.Value.Name;
+                loads.WeldResultValuesLoadCases[calcCase.Key] = values;
+            }
+            return loads;
         }
 
         /// <summary>A grid of bolts preloaded to carry shear by friction (as the analysis model takes it).</summary>
