@@ -106,6 +106,13 @@ namespace ZalveVan.Tests.Part026
             Assert.Equal(("LE2", 0.06, 25e6), (plate.LoadCase, Math.Round(plate.MaxStrain, 6), plate.ContactStress));
             Assert.False(plate.CheckStatus);
             Assert.Equal(1.2, plate.MaxUnityCheck, 5);
+
+            // The material is listed once with its limit; its design strength is fy / γM0.
+            checkData.Plates[12] = new PlateCheckResData { Id = 12, MaterialName = "S355", MaterialFy = 355e6 };
+            dispatcher.SetCheckResultsStrainInfo(checkData.Plates, checkData.PlatesInfo, 0.05);
+            dispatcher.SetCheckResultProject(checkData, new ConnectionAnalysisSetup(null) { GammaM0 = 1.25 });
+            Assert.Equal(new[] { ("S355", 355e6, 0.05) }, checkData.PlatesInfo.Values.Select(i => (i.Name, i.MaterialFy, i.LimitPlasticStrain)));
+            Assert.Equal(284e6, checkData.Plates[10].MaterialDesignFy, 3);
         }
 
         [Fact]
