@@ -238,12 +238,20 @@ namespace ConModeler.ConnectionPlugIn
 
         /// <summary>
         /// The results of the base plates' shear into the concrete blocks (where the code checks the grid's way of
-        /// carrying it), each in its governing case.
+        /// carrying it), each in its governing case, with the way (by a shear lug, else by friction).
         /// </summary>
         public void SetCheckResultsBasePlateShear(ICheckCalculator checker, IUnitConverterWrapper unitConverter)
         {
             ConnectorData anchors = Connectors(grid => grid is IAnchorGrid);
             Write(checkData.BasePlateShear, checker.CheckBasePlateShear(anchors, ConnectorLoads(anchors), unitConverter));
+            foreach (var shear in checkData.BasePlateShear)
+            {
+                IOpenAnchorGrid grid = anchors.AnchorGrids.FirstOrDefault(g => g.ConcreteBlock?.UniqueId == shear.Key);
+                if (grid != null)
+                {
+                    shear.Value.ShearForceTransfer = CalculatorUtil.IsShearForceTransferedByShearLug(grid.ShearForceTransfer) ? ShearForceTransferConfig.ShearLug : ShearForceTransferConfig.FrictionOnly;
+                }
+            }
         }
 
         /// <summary>Of each filtered case whose analysis has results, the welds' stresses by the weld's side and element.</summary>

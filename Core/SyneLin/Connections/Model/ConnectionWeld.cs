@@ -60,7 +60,7 @@ namespace SyneLin.Connections.Model
 
       public WeldLinePlacemet Placement => weld.WeldMyAxis;
 
-      public WeldMaterial Material => null;
+      public WeldMaterial Material => weld.Material == null ? null : new WeldMaterial { Name = weld.Material.Name, WeldingMaterial = weld.Material };
 
       public IWeldGeometry Geometry => this;
 
