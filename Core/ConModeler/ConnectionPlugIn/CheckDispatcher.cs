@@ -12,7 +12,9 @@ using CI.StructModel.Libraries.Material;
 using ConModeler.Properties;
 using GALVENO.Results;
 using GALVENO.Results.Presenter;
+using PrideZa.ConnectionBasicTypes;
 using PrideZa.ConnectionBasicTypes.Data;
+using SyneLin.ConnectionCalculator;
 using SyneLin.Connections.Data;
 using SyneLin.Connections.Model;
 using SyneLin.WsLibCssService;
@@ -22,9 +24,10 @@ namespace ConModeler.ConnectionPlugIn
     /// <summary>
     /// The dispatch of a connection's checks that read the finite-element results themselves: the
     /// plates' strains, contact stresses and local deformations, the bolts' info, the stiffness,
-    /// total capacity and summary of the checks, written into the check data it is made with.
+    /// total capacity and summary of the checks, the EN checks through the code's calculator, the
+    /// welds' stresses and the concrete blocks' centres, written into the check data it is made with.
     /// </summary>
-    public partial class CheckDispatcher
+    public class CheckDispatcher
     {
         private readonly IConnectionSetup setup;
         private readonly CheckResultsData checkData;
@@ -578,6 +581,530 @@ namespace ConModeler.ConnectionPlugIn
                 }
             }
             return max;
+        }
+
+        /// <summary>
+        /// The bolts: each case's results of the code's check (dictTemp, by case and bolt) against the
+        /// calculator's resistances, into Bolts.
+        /// </summary>
+        public void SetCheckResultsBolts(CheckResultsData checkData, IDictionary<int, IDictionary<int, IBaseCheckResData>> dictTemp, IDictionary<int, ConnectionCalcCase> calcCases, ICalculator calculator, ICalculatorFormulas calculatorFormulas, IConnectionSetup connectionSetup)
+        {
+            if (dictTemp == null)
+            {
+                return;
+            }
+
+            var bolts = new Dictionary<int, BoltCheckResData>();
+            IDictionary<int, IConnector> connectors = ConnectionModel.AllConnectors;
+            foreach (IBaseCheckResData temp in dictTemp.Values.SelectMany(c => c.Values))
+            {
+                if (!calcCases.ContainsKey(temp.LoadCaseId) || !connectors.TryGetValue(temp.Id, out IConnector connector))
+                {
+                    continue;
+                }
+
+                if (temp is BoltCheckResDataExt bolt)
+                {
+                    KeepGoverning(bolts, Bolt(bolt, BoltDataOf(connector, bolt), calculator, calculatorFormulas));
+                }
+            }
+
+            // They stand for what the code's results gave for the same bolts.
+            foreach (BoltCheckResData bolt in bolts.Values)
+            {
+                checkData.Bolts[bolt.Id] = bolt;
+            }
+        }
+
+        /// <summary>
+        /// The welds by the directional method (EN 1993-1-8 4.5.3.2 (6)): the governing element's
+        /// equivalent stress against fu / (beta_w gM2) and its perpendicular stress against 0.9 fu / gM2.
+        /// </summary>
+        public void SetCheckResultsWeldsElastic(Dictionary<int, WeldCheckResData> welds, IDictionary<int, ConnectionCalcCase> calcCases, ICalculator calculator, IConnectionSetup connectionSetup, ICalculatorFormulas calculatorFormulas)
+        {
+            SetCheckResultsWelds(welds, calcCases, calculator, calculatorFormulas, false);
+        }
+
+        /// <summary>
+        /// The welds with their stress taken as pure tension on the throat: the resultant of the
+        /// governing element's stresses against fu / (beta_w gM2), the weld yielding along its length.
+        /// </summary>
+        public void SetCheckResultsWeldsPlastic(Dictionary<int, WeldCheckResData> welds, IDictionary<int, ConnectionCalcCase> calcCases, ICalculator calculator, IConnectionSetup connectionSetup, ICalculatorFormulas calculatorFormulas)
+        {
+            SetCheckResultsWelds(welds, calcCases, calculator, calculatorFormulas, true);
+        }
+
+        /// <summary>
+        /// The connection's weld strengths, one entry for each base metal strength its welds join (EN
+        /// takes the weaker joined part's fu): beta_w, gM2 and the two resistances of the directional method.
+        /// </summary>
+        public void SetCheckResultsWeldsInfo(Dictionary<int, WeldInfoResDataInfo> weldsInfo, ICalculator calculator)
+        {
+            if (calculator == null)
+            {
+                return;
+            }
+
+            foreach (var strength in ConnectionModel.Welds.Values.GroupBy(AnalysisModelCreatorOperations.GetWeldedItemsMinFu))
+            {
+                double fu = strength.Key;
+                weldsInfo[weldsInfo.Count] = new WeldInfoResDataInfo
+                {
+                    Name = string.Join(", ", strength.Select(w => w.Material?.Name).Distinct()),
+                    MaterialFu = fu,
+                    BetaW = calculator.WeldCorrelationFactor(fu),
+                    GammaM2 = calculator.GammaM2,
+                    EquivalentStressResistance = calculator.WeldEquivalentStressResistance(fu),
+                    SigmaPerpendicularResistance = calculator.WeldPerpendicularStressResistance(fu)
+                };
+            }
+        }
+
+        /// <summary>
+        /// The concrete under the base plates (EN 1993-1-8 6.2.5): the average stress on the contact
+        /// area against fjd; each block's compression by case is handed on to the base plates' shear.
+        /// </summary>
+        public void SetCheckResultsConcreteBlock(CheckResultsData checkData, IDictionary<int, ConnectionCalcCase> calcCases, ICalculator calculator, IConnectionSetup connectionSetup, IDictionary<int, IDictionary<int, double>> basePlateShearForces)
+        {
+            foreach (ConcreteBlockCheckResData block in checkData.ConcreteBlocks.Values.Where(b => calcCases.ContainsKey(b.LoadCaseId)))
+            {
+                if (!basePlateShearForces.TryGetValue(block.Id, out IDictionary<int, double> compressions))
+                {
+                    basePlateShearForces[block.Id] = compressions = new Dictionary<int, double>();
+                }
+
+                compressions[block.LoadCaseId] = block.Nsd;
+                if (calculator == null || block.Aeff <= 0.0)
+                {
+                    continue;
+                }
+
+                block.AlphaCC = connectionSetup.AlphaCC;
+                block.GammaC = connectionSetup.GammaC;
+                block.Betaj = calculator.ConcreteJointCoefficient();
+                block.Kj = calculator.ConcreteConcentrationFactor(block.Aeff, block.Aeff2);
+                block.Fjd = block.CrtBearingStrength = calculator.ConcreteBearingStrength(block.Fck, block.Kj);
+                block.AverageStress = block.Nsd / block.Aeff;
+                block.MaxUnityCheck = block.UnityCheckStress = block.AverageStress / block.Fjd;
+                block.CheckStatus = block.MaxUnityCheck <= 1.0;
+            }
+        }
+
+        /// <summary>
+        /// The base plates whose shear passes by friction (EN 1993-1-8 6.2.2 (6)): the shear against
+        /// Ff,Rd = Cf,d Nc,Ed, with the compression the concrete block step handed on.
+        /// </summary>
+        public void SetCheckResultBasePlateShear(CheckResultsData checkData, IDictionary<int, ConnectionCalcCase> calcCases, ICalculator calculator, IConnectionSetup connectionSetup, IDictionary<int, IDictionary<int, double>> basePlateShearForces)
+        {
+            if (calculator == null)
+            {
+                return;
+            }
+
+            foreach (BasePlateShearCheckResData shear in checkData.BasePlateShear.Values.Where(s => calcCases.ContainsKey(s.LoadCaseId) && s.ShearForceTransfer == ShearForceTransferConfig.FrictionOnly))
+            {
+                if (basePlateShearForces.TryGetValue(shear.Id, out IDictionary<int, double> compressions) && compressions.TryGetValue(shear.LoadCaseId, out double compression))
+                {
+                    shear.Nsd = compression;
+                }
+
+                shear.FrictionCoefficient = connectionSetup.FrictionCoefficient;
+                shear.Vr = shear.Vrdx = shear.Vrdy = calculator.BasePlateFrictionResistance(shear.Nsd);
+                shear.MaxUnityCheck = shear.UnityCheck = shear.V / shear.Vr;
+                shear.CheckStatus = shear.UnityCheck <= 1.0;
+            }
+        }
+
+        /// <summary>
+        /// Where the setup asks for detailing: the bolts' end and edge distances and spacings
+        /// (EN 1993-1-8 Table 3.3) and the welds' throats and lengths (4.5.2).
+        /// </summary>
+        public void SetCheckResultsDetailing(CheckResultsData checkData, IConnectionSetup connectionSetup, ICalculator calculator)
+        {
+            if (calculator == null || !connectionSetup.CheckDetailing)
+            {
+                return;
+            }
+
+            foreach (BoltCheckResData bolt in checkData.Bolts.Values)
+            {
+                bolt.Detailing = calculator.BoltDistancesSatisfied(bolt.BoreHoleDiameter, bolt.BearingEdgeDist_e1_EN, bolt.BearingEdgeDist_e2_EN, bolt.BearingInterDist_p1_EN, bolt.BearingInterDist_p2_EN);
+            }
+
+            foreach (WeldCheckResData result in checkData.Welds.Values)
+            {
+                IWeld weld = WeldOfResult(result.Id);
+                if (weld != null)
+                {
+                    result.Detailing = calculator.WeldDimensionsSatisfied(weld.Size, GeomOperation.GetLength(weld.Geometry.Line1));
+                }
+            }
+        }
+
+        private void SetCheckResultsWelds(Dictionary<int, WeldCheckResData> welds, IDictionary<int, ConnectionCalcCase> calcCases, ICalculator calculator, ICalculatorFormulas calculatorFormulas, bool plastic)
+        {
+            if (calculator == null)
+            {
+                return;
+            }
+
+            foreach (WeldCheckResData result in welds.Values.Where(w => calcCases.ContainsKey(w.LoadCaseId) && !w.IsButtWeld))
+            {
+                IWeld weld = WeldOfResult(result.Id);
+                if (weld == null)
+                {
+                    continue;
+                }
+
+                double fu = AnalysisModelCreatorOperations.GetWeldedItemsMinFu(weld);
+                result.MaterialFu = fu;
+                result.BetaW = calculator.WeldCorrelationFactor(fu);
+                result.EquivalentStressResistance = result.Rnd = calculator.WeldEquivalentStressResistance(fu);
+                result.SigmaPerpendicularResistance = calculator.WeldPerpendicularStressResistance(fu);
+                if (plastic)
+                {
+                    result.MaxEquivalentStress = Math.Sqrt(result.SigmaPerpendicular * result.SigmaPerpendicular + result.Taux * result.Taux + result.Tauy * result.Tauy);
+                }
+
+                result.Fn = result.MaxEquivalentStress;
+                result.UnityCheckWeld = result.MaxEquivalentStress / result.EquivalentStressResistance;
+                result.MaxUnityCheck = result.UnityCheckStress = plastic
+                    ? result.UnityCheckWeld
+                    : Math.Max(result.UnityCheckWeld, Math.Abs(result.SigmaPerpendicular) / result.SigmaPerpendicularResistance);
+                result.CheckStatus = result.MaxUnityCheck <= 1.0;
+                calculatorFormulas?.SetFormulasWelds(result);
+            }
+        }
+
+        /// <summary>The weld a result stands for: its elements' key is the weld's front or rear side id.</summary>
+        private IWeld WeldOfResult(int id)
+        {
+            return ConnectionModel.Welds.Values.FirstOrDefault(w => w != null && (AnalysisModelCreatorOperations.GetProperWeldPlateId(w, false) == id || AnalysisModelCreatorOperations.GetProperWeldPlateId(w, true) == id));
+        }
+
+        /// <summary>
+        /// The bolt's assembly as the calculator takes it, with the shear plane's thread and beta_p
+        /// that the code's check found for its grid and plates.
+        /// </summary>
+        private static BoltData BoltDataOf(IConnector connector, BoltCheckResDataExt bolt)
+        {
+            ConnectorProperties properties = connector.Properties;
+            return new BoltData
+            {
+                Connector = connector,
+                GrossArea = properties.ConnectorGrossArea,
+                TensionArea = properties.ConnectorTensileArea,
+                GradeName = properties.GradeName,
+                BoltAssemblyName = properties.BoltAssemblyName,
+                Fub = properties.fu,
+                Fyb = properties.fy,
+                Diameter = properties.Diameter,
+                BoreHole = properties.BoreHole,
+                CrossThread = bolt.ShearPlaneThread,
+                Betap = bolt.Beta_p_EN
+            };
+        }
+
+        private static void KeepGoverning(Dictionary<int, BoltCheckResData> results, BoltCheckResData result)
+        {
+            if (!results.TryGetValue(result.Id, out BoltCheckResData kept) || result.MaxUnityCheck > kept.MaxUnityCheck)
+            {
+                results[result.Id] = result;
+            }
+        }
+
+        /// <summary>
+        /// A bolt by EN 1993-1-8 Table 3.4: tension against the lesser of Ft,Rd and Bp,Rd, shear against
+        /// Fv,Rd, bearing against the governing plate's Fb,Rd, and their interaction.
+        /// </summary>
+        private static BoltCheckResData Bolt(BoltCheckResDataExt bolt, BoltData boltData, ICalculator calculator, ICalculatorFormulas calculatorFormulas)
+        {
+            var result = new BoltCheckResData
+            {
+                Id = bolt.Id,
+                Name = bolt.Name,
+                LoadCaseId = bolt.LoadCaseId,
+                LoadCase = bolt.LoadCase,
+                BoltAssemblyName = bolt.BoltAssemblyName,
+                BoltTensionForce = bolt.BoltTensionForce,
+                BoltShearForces = bolt.BoltShearForces,
+                BoltShearForce = bolt.BoltShearForce,
+                BoltBearingForce = bolt.BoltBearingForce,
+                ConnectorDiameter = bolt.ConnectorDiameter,
+                ConnectorGrossArea = bolt.ConnectorGrossArea,
+                BoreHoleDiameter = bolt.BoreHoleDiameter,
+                ShearPlaneThread = boltData.CrossThread,
+                CrossThread = boltData.CrossThread,
+                BoltTensionResistance = bolt.BoltTensionResistance,
+                BoltShearResistance = bolt.BoltShearResistance,
+                BoltPunchingResistance = bolt.BoltPunchingResistance,
+                BoltBearingResistance = bolt.BoltBearingResistance
+            };
+            var bearing = new BearingData
+            {
+                D_fbrd = bolt.ConnectorDiameter,
+                d0 = bolt.BoreHoleDiameter,
+                Th_fbrd = bolt.CriticalPlateThickness,
+                K1 = bolt.K1_EN,
+                Alpha_b = bolt.Alpha_b_EN,
+                Fu = bolt.CriticalPlateBearingStrength,
+                SlottedHole = bolt.IsHoleInDecisivePlateSlotted,
+                Kt = bolt.Kt_EN,
+                BearingEdgeDist_e1_EN = bolt.Distance_e1_EN,
+                BearingEdgeDist_e2_EN = bolt.Distance_e2_EN,
+                BearingInterDist_p1_EN = bolt.Spacing_p1_EN,
+                BearingInterDist_p2_EN = bolt.Spacing_p2_EN,
+                ApplyBearingCheck = true
+            };
+            if (calculator != null)
+            {
+                result.BoltTensionResistance = calculator.BoltTensionResistance(boltData);
+                result.BoltShearResistance = calculator.BoltShearResistance(boltData);
+                result.BoltPunchingResistance = calculator.BoltPunchingResistance(bolt.PlateFuForPunching, bolt.PlateThicknessForPunching, bolt.BoltHeadOrNutDimension);
+                result.BoltBearingResistance = calculator.BoltBearingResistance(bearing);
+            }
+
+            result.UnityCheckTension = result.BoltTensionForce / Math.Min(result.BoltTensionResistance, result.BoltPunchingResistance);
+            result.UnityCheckShear = result.BoltShearForce / result.BoltShearResistance;
+            result.UnityCheckBearing = result.BoltBearingForce / result.BoltBearingResistance;
+            result.UnityCheckShearMax = Math.Max(result.UnityCheckShear, result.UnityCheckBearing);
+            result.InteractionTensionShear = calculator?.InteractionTensionShear(result.BoltShearForce, result.BoltShearResistance, result.BoltTensionForce, result.BoltTensionResistance) ?? bolt.InteractionTensionShear;
+            result.MaxUnityCheck = new[] { result.UnityCheckTension, result.UnityCheckShearMax, result.InteractionTensionShear }.Max();
+            result.CheckStatus = result.MaxUnityCheck <= 1.0;
+            calculatorFormulas?.SetFormulasBoltTensionShear(result, boltData);
+            calculatorFormulas?.SetFormulasDataPunching(result, bolt.PlateFuForPunching, bolt.PlateThicknessForPunching, bolt.BoltHeadOrNutDimension);
+            calculatorFormulas?.SetFormulasDataBearing(result, bearing);
+            return result;
+        }
+
+        /// <summary>
+        /// The contact stress beside the connection's welds in the case whose results the analysis model
+        /// points at, by the weld's analysis id and node (values as IGeneralResultsReader.WeldContactStresses).
+        /// </summary>
+        public static IDictionary<int, IDictionary<int, float[]>> ReadWeldStresses(IConItemFEM conItemFem, IConnectionModel connectionModel)
+        {
+            return ConnectionWelds(StressesReader(conItemFem).WeldContactStresses(conItemFem.AnalysisModel), connectionModel);
+        }
+
+        /// <summary>
+        /// The stresses on the throats of the connection's welds in the case whose results the analysis
+        /// model points at, by the weld's analysis id and node (values as IGeneralResultsReader.WeldStresses).
+        /// </summary>
+        public static IDictionary<int, IDictionary<int, float[]>> ReadWeldCriteria(IConItemFEM conItemFem, IConnectionModel connectionModel)
+        {
+            return ConnectionWelds(StressesReader(conItemFem).WeldStresses(conItemFem.AnalysisModel), connectionModel);
+        }
+
+        /// <summary>
+        /// Sets the stresses along one weld (its analysis id) into the result, node by node in order along
+        /// the weld: sigma_perp, tau_perp, tau_par, the contact stress beside it (0 where it has none) and
+        /// the equivalent stress sqrt(sigma_perp^2 + 3 (tau_perp^2 + tau_par^2)).
+        /// </summary>
+        public static void SetWeldStresses(WeldCheckResData weldCheckResData, IConItemFEM conItemFem, int weldId, IDictionary<int, float[]> weldAna, IDictionary<int, float[]> weldContAna)
+        {
+            var nodes = new Dictionary<int, float[]>();
+            foreach (int node in AlongWeld(weldAna.Keys, conItemFem.AnalysisModel.MapedNodes))
+            {
+                float[] stress = weldAna[node];
+                float contact = weldContAna.TryGetValue(node, out float[] sigma) && sigma.Length > 0 ? sigma[0] : 0f;
+                float equivalent = (float)Math.Sqrt(stress[0] * stress[0] + 3.0 * (stress[1] * stress[1] + stress[2] * stress[2]));
+                nodes.Add(node, new[] { stress[0], stress[1], stress[2], contact, equivalent });
+            }
+            weldCheckResData.ForcesAllItems[weldId] = nodes;
+        }
+
+        /// <summary>
+        /// Adds the welds' stresses of one result to those of another; a weld both hold gets the nodes it lacks.
+        /// </summary>
+        public static void Append(IDictionary<int, IDictionary<int, float[]>> forcesAllItems, IDictionary<int, IDictionary<int, float[]>> forcesItem)
+        {
+            foreach (var weld in forcesItem)
+            {
+                if (!forcesAllItems.TryGetValue(weld.Key, out IDictionary<int, float[]> nodes))
+                {
+                    forcesAllItems.Add(weld.Key, nodes = new Dictionary<int, float[]>());
+                }
+                foreach (var node in weld.Value.Where(n => !nodes.ContainsKey(n.Key)))
+                {
+                    nodes.Add(node.Key, node.Value);
+                }
+            }
+        }
+
+        /// <summary>
+        /// The plate of the block's anchor grids that bears on the block; null where none does.
+        /// </summary>
+        public static IPlate BasePlateBlock(IConcreteBlock concreteBlock, IList<IAnchorGrid> anchorGrids)
+        {
+            return anchorGrids.Where(g => g.ConcreteBlock == null || g.ConcreteBlock.UniqueId == concreteBlock.UniqueId)
+                .Select(AnalysisModelCreatorOperations.AnchorBasePlateFoundation).FirstOrDefault(p => p != null);
+        }
+
+        /// <summary>
+        /// The centre of the anchors' tension on the top of the block (its LCS): the anchors' positions
+        /// weighted by their tensile forces; null where no anchor pulls.
+        /// </summary>
+        public static IPoint3D CenterTension(IList<IAnchorGrid> anchorGrids, IDictionary<int, BoltCheckResData> boltsAnchor, IMatrix44 lcs)
+        {
+            return AnchorsCenter(anchorGrids, boltsAnchor, lcs, r => Math.Max(r.BoltTensionForce, 0.0));
+        }
+
+        /// <summary>
+        /// The centre of the compression of the anchors in compression on the top of the block (its LCS):
+        /// their positions weighted by their forces; null where none presses.
+        /// </summary>
+        public static IPoint3D CenterCompression(IList<IAnchorGrid> anchorGrids, IDictionary<int, BoltCheckResData> boltsAnchorCompression, IMatrix44 lcs)
+        {
+            return AnchorsCenter(anchorGrids, boltsAnchorCompression, lcs, r => Math.Abs(r.BoltTensionForce));
+        }
+
+        /// <summary>
+        /// The centre of the base plates' contact stress on the foundation in the case whose results the
+        /// analysis model points at, put on the top of the block (its LCS): the centres of the elements that
+        /// bear on the foundation under each plate, weighted by their mean contact stress times their area;
+        /// null where nothing presses.
+        /// </summary>
+        public static IPoint3D CenterCompression(IList<IPlate> basePlates, IMatrix44 lcs, IAnalysisModel analysisModel)
+        {
+            IDictionary<int, IDictionary<int, float[]>> stresses = new K2Results().ContactStresses(analysisModel);
+            double force = 0.0, x = 0.0, y = 0.0, z = 0.0;
+            foreach (IPlate plate in basePlates)
+            {
+                IList<int> members = analysisModel.MapSubsoil.TryGetValue(plate.UniqueId, out IList<int> subsoil) ? subsoil : new[] { plate.UniqueId };
+                foreach (IFemElement2D element in members.SelectMany(m => analysisModel.MapStructuralElem2D.TryGetValue(m, out IList<IFemElement2D> elements) ? elements : new List<IFemElement2D>()))
+                {
+                    IList<IPoint3D> corners = element.Nodes.Where(analysisModel.MapedNodes.ContainsKey).Select(n => analysisModel.MapedNodes[n]).ToList();
+                    double pressure = stresses.TryGetValue(element.ID, out IDictionary<int, float[]> nodes) ? nodes.Values.Where(v => v.Length > 0).Select(v => (double)v[0]).DefaultIfEmpty(0.0).Average() : 0.0;
+                    if (corners.Count < 3 || pressure <= 0)
+                    {
+                        continue;
+                    }
+                    double area = element.Area > 0 ? element.Area : GeomOperation.GetNormal(corners).Magnitude / 2.0;
+                    double f = pressure * area;
+                    force += f;
+                    x += f * corners.Average(c => c.X);
+                    y += f * corners.Average(c => c.Y);
+                    z += f * corners.Average(c => c.Z);
+                }
+            }
+            return force > 0 ? OnBlock(lcs, new Point3D(x / force, y / force, z / force)) : null;
+        }
+
+        /// <summary>
+        /// The centre of gravity of the base plates' effective areas, given in the plane of the base plate
+        /// whose LCS is given; null where they have no area.
+        /// </summary>
+        public static IPoint3D AeffCenterGravity(IDictionary<int, IRegion2D> effAreaOfBasePlates, IMatrix44 lcs)
+        {
+            double area = 0.0, sx = 0.0, sy = 0.0;
+            foreach (IRegion2D region in effAreaOfBasePlates.Values.Where(r => r?.Outline != null))
+            {
+                foreach (IPolyLine2D outline in region.Openings.Prepend(region.Outline))
+                {
+                    var points = PolyLine2D.GetPoints(outline);
+                    double a = 0.0, mx = 0.0, my = 0.0;
+                    for (int i = 0; i < points.Count; i++)
+                    {
+                        var (x0, y0) = points[i];
+                        var (x1, y1) = points[(i + 1) % points.Count];
+                        double cross = x0 * y1 - x1 * y0;
+                        a += cross / 2.0;
+                        mx += (x0 + x1) * cross / 6.0;
+                        my += (y0 + y1) * cross / 6.0;
+                    }
+                    // The outline adds its area and the openings take theirs away, whichever way they run.
+                    double sign = (a < 0 ? -1.0 : 1.0) * (outline == region.Outline ? 1.0 : -1.0);
+                    area += sign * a;
+                    sx += sign * mx;
+                    sy += sign * my;
+                }
+            }
+            return area > 0 ? lcs.TransformToGCS(new Point3D(sx / area, sy / area, 0.0)) : null;
+        }
+
+        /// <summary>
+        /// Marks the results of the connection's anchors as anchors, and whether they take the base plate's
+        /// shear: not where a shear lug or the friction of the plate on the block (its shear springs in the
+        /// analysis model) takes it.
+        /// </summary>
+        public static void SetAnchorSystem(IDictionary<int, BoltCheckResData> boltsAnchor, IConnectionModel connectionModel, IAnalysisModel analysisModel)
+        {
+            foreach (IAnchorGrid grid in AnalysisModelCreatorOperations.GetBasePlateAnchorings(connectionModel))
+            {
+                IPlate basePlate = AnalysisModelCreatorOperations.AnchorBasePlate(grid);
+                bool shearByPlate = grid.ShearForceTransfer == ShearForceTransferMethods.ShearLug
+                    || basePlate != null && analysisModel != null && analysisModel.MapShearSprings.ContainsKey(basePlate.UniqueId);
+                foreach (IConnector anchor in grid.Connectors)
+                {
+                    if (boltsAnchor.TryGetValue(anchor.UniqueId, out BoltCheckResData result))
+                    {
+                        result.Anchor = true;
+                        result.AnchorShear = !shearByPlate;
+                    }
+                }
+            }
+        }
+
+        private static IGeneralResultsReader StressesReader(IConItemFEM conItemFem)
+        {
+            IGeneralResultsReader reader = conItemFem.ResultManagerFEM.GetReader(TypeResults.StressesOnNode);
+            reader.ResultSettings = conItemFem.ResultsData.ResultsSettings;
+            return reader;
+        }
+
+        /// <summary>The results of the connection's welds only, both sides of each.</summary>
+        private static IDictionary<int, IDictionary<int, float[]>> ConnectionWelds(IDictionary<int, IDictionary<int, float[]>> results, IConnectionModel connectionModel)
+        {
+            var ids = new HashSet<int>(connectionModel.Welds.Values.Where(w => w != null)
+                .SelectMany(w => new[] { AnalysisModelCreatorOperations.GetProperWeldPlateId(w, false), AnalysisModelCreatorOperations.GetProperWeldPlateId(w, true) }));
+            return results.Where(r => ids.Contains(r.Key)).ToDictionary(r => r.Key, r => r.Value);
+        }
+
+        /// <summary>
+        /// The weld's nodes in order along it: from the node farthest from their centre, each next the
+        /// nearest of the rest; nodes the model does not place come last.
+        /// </summary>
+        private static IEnumerable<int> AlongWeld(IEnumerable<int> nodes, IDictionary<int, IPoint3D> points)
+        {
+            var placed = nodes.Where(points.ContainsKey).ToList();
+            if (placed.Count > 0)
+            {
+                var centre = new Point3D(placed.Average(n => points[n].X), placed.Average(n => points[n].Y), placed.Average(n => points[n].Z));
+                int current = placed.OrderByDescending(n => GeomOperation.Distance(points[n], centre)).First();
+                while (placed.Remove(current))
+                {
+                    yield return current;
+                    if (placed.Count > 0)
+                    {
+                        int from = current;
+                        current = placed.OrderBy(n => GeomOperation.Distance(points[n], points[from])).First();
+                    }
+                }
+            }
+            foreach (int node in nodes.Where(n => !points.ContainsKey(n)))
+            {
+                yield return node;
+            }
+        }
+
+        private static IPoint3D AnchorsCenter(IList<IAnchorGrid> anchorGrids, IDictionary<int, BoltCheckResData> anchors, IMatrix44 lcs, Func<BoltCheckResData, double> force)
+        {
+            double total = 0.0, x = 0.0, y = 0.0;
+            foreach (IConnector anchor in anchorGrids.SelectMany(g => g.Connectors))
+            {
+                double f = anchors.TryGetValue(anchor.UniqueId, out BoltCheckResData result) ? force(result) : 0.0;
+                total += f;
+                x += f * anchor.PositionInGrid.X;
+                y += f * anchor.PositionInGrid.Y;
+            }
+            return total > 0 ? lcs.TransformToGCS(new Point3D(x / total, y / total, 0.0)) : null;
+        }
+
+        /// <summary>The point put on the top of the block, along the block's normal.</summary>
+        private static IPoint3D OnBlock(IMatrix44 lcs, IPoint3D point)
+        {
+            IPoint3D local = lcs.TransformToLCS(point);
+            return lcs.TransformToGCS(new Point3D(local.X, local.Y, 0.0));
         }
     }
 }
