@@ -5,7 +5,13 @@ using System.Linq;
 using System.Reflection;
 using System.Xml.Linq;
 using AnalysisModel;
+using CI.ApplicationSettings;
+using CI.ApplicationSettings.FireDesign;
+using CI.Geometry3D;
+using CI.ProjectData;
 using CI.StructModel.CodeEditions;
+using CI.StructModel.Libraries.Material;
+using SyneLin.Connections.Data;
 using PrideZa.ConnectionBasicTypes;
 using ConModeler.ConnectionPlugIn;
 using ConModeler.ConnectionPlugIn.Service;
@@ -108,8 +114,8 @@ namespace ZalveVan.Tests.Part026
         /// </summary>
         private sealed class Checks : ConItemChecks
         {
-            public Checks(IConnItemPersitence data, IConItemFEM fem, ItemModel model)
-                : base(data, fem, model.ScriptContext, model, null, new FireDesignService())
+            public Checks(IConnItemPersitence data, IConItemFEM fem, ItemModel model, FireDesignService fireDesign)
+                : base(data, fem, model.ScriptContext, model, null, fireDesign)
             {
             }
 
@@ -120,7 +126,7 @@ namespace ZalveVan.Tests.Part026
         /// A connection to the code given, with two load effects analysed (cases 3 and 4, each in its
         /// folder); its checks.
         /// </summary>
-        private (Checks Checks, IConItemFEM Fem, ItemModel Model) Connection(CodeType code)
+        private (Checks Checks, IConItemFEM Fem, ItemModel Model) Connection(CodeType code, FireDesignService fireDesign = null)
         {
             var data = new Persistence { ProjectPathRoot = dir };
             data.DataWs.HeaderData.DesignCode = code;
@@ -139,7 +145,7 @@ namespace ZalveVan.Tests.Part026
             {
                 ((Fem)(object)fem).Results.RegistreResultsLocation(kind, new K2Results());
             }
-            return (new Checks(data, fem, model), fem, model);
+            return (new Checks(data, fem, model, fireDesign ?? new FireDesignService()), fem, model);
         }
 
         /// <summary>The status file of a solver run: its steps' load factors.</summary>
@@ -148,6 +154,20 @@ namespace ZalveVan.Tests.Part026
             Directory.CreateDirectory(Path.GetDirectoryName(nasPath));
             new XElement("Status", new XElement("Caption", "done"), new XElement("Id", 1), new XElement("MsgType", "msg"), new XElement("StopReason", "didNotStop"), new XElement("LoadFactors", loadFactors))
                 .Save(Path.ChangeExtension(nasPath, AnalysisModelK2.SolverErrFileExt));
+        }
+
+        private sealed class FireSettings : ISteelFireDesignSettings
+        {
+            public SteelMaterialDegradationType MaterialDegradationSteelPlates { get; set; }
+
+            public SteelMaterialDegradationType MaterialDegradationWelds { get; set; }
+
+            public SteelMaterialDegradationType MaterialDegradationBolts { get; set; }
+        }
+
+        private sealed class AppSettings : IAppSettings
+        {
+            public object GetSettings(SettingsType type) => type == SettingsType.Fire ? new FireSettings() : null;
         }
 
         public void Dispose()
@@ -200,6 +220,38 @@ namespace ZalveVan.Tests.Part026
 
             var rows = results.Bucklings.OrderBy(b => b.Key).Select(b => (b.Value.LoadCaseId, b.Value.LoadCase, b.Value.Shape, b.Value.ShapeInx, b.Value.BuckligLoadCoefficient));
             Assert.Equal(new[] { (3, "LE3", 2, 1, 8.5), (3, null, 3, 2, 12.0), (4, "LE4", 1, 1, -3.0) }, rows);
+        }
+
+        [Fact]
+        public void GetCheckResultsData_InFire_ReducesTheWeldsAndPlatesByTheTemperatureOfThePlatesTheyJoin()
+        {
+            var (checks, _, model) = Connection(CodeType.AS, new FireDesignService(new AppSettings()));
+            model.ConnItemPersitence.DataWs.HeaderData.AnalysisCheck = ConnectionHeaderData.AnalysisCheckType.eFireResistance;
+            var hot = new Plate { UniqueId = 1, Name = "EP1", Thickness = 0.02, Material = new MatSteel { Name = "S355", fy = 355e6 } };
+            var cold = new Plate { UniqueId = 2, Name = "COL", Thickness = 0.02, Material = new MatSteel { Name = "S355", fy = 355e6 } };
+            model.ConnectionModel.Plates[1] = hot;
+            model.ConnectionModel.Plates[2] = cold;
+            var weld = new ConnectionWeld { UniqueId = 3, Name = "W1", WeldType = WeldTypeCode.Fillet, Welded = new IWeldable[] { hot, cold } };
+            weld.Geometry.Line1 = new PolyLine3D(new ISegment3D[] { new LineSegment3D(new Point3D(0, 0, 0), new Point3D(0.2, 0, 0)) });
+            model.ConnectionModel.Welds[3] = weld;
+            var component = new TemperatureComponent { Id = "T1", Temperature = 500 + 273.15 };
+            component.Parts.Add(hot);
+            model.ConnectionModel.ConnectionData.TemperatureComponents.Add(component);
+            // The results of the code's checks, as the dispatch leaves them.
+            var results = new CheckResultsData();
+            results.Welds[3] = new WeldCheckResData { Id = 3, Fn = 100e3, Rnd = 200e3, MaxUnityCheck = 0.5, CheckStatus = true };
+            results.Plates[1] = new PlateCheckResData { Id = 1, MaterialFy = 355e6 };
+            results.Plates[2] = new PlateCheckResData { Id = 2, MaterialFy = 355e6 };
+
+            checks.GetCheckResultsData(null, results);
+
+            // EN 1993-1-2 at 500 degrees: kw 0.627 for the weld, ky 0.78 for the plate; the cold plate keeps its strength.
+            WeldCheckResData w = results.Welds[3];
+            Assert.True(w.FireDesign);
+            Assert.Equal((773.15, 200e3 * 0.627, 100e3 / (200e3 * 0.627)), (w.FireTemperature, w.Rnd, w.MaxUnityCheck));
+            Assert.Equal(355e6 * 0.78, results.Plates[1].MaterialFy, 3);
+            Assert.Equal(355e6, results.Plates[2].MaterialFy, 3);
+            Assert.Contains(results.Summary.Values, l => l.Name == ConModeler.Properties.Resources.Welds && Math.Abs(l.MaxUnityCheck - w.MaxUnityCheck) < 1e-9);
         }
     }
 }
