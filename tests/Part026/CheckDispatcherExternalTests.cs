@@ -154,17 +154,19 @@ namespace ZalveVan.Tests.Part026
 
             string Item(int id, string values) => new XElement("Item", new XAttribute("Id", id), new XAttribute("Node", 0), new XAttribute("Values", values)).ToString();
             var results = XElement.Parse("<Results><BoltForces>" + Item(7, "20000 0 0 0 0 0") + "</BoltForces><WeldElementStresses>" + Item(-3, "100e6 80e6 50e6 0.001") + "</WeldElementStresses></Results>").Elements().ToArray();
-            var (dispatcher, data) = Dispatcher(item, new Dictionary<int, XElement[]> { [1] = results }, item.ConnectionModel);
+            var compressed = XElement.Parse("<BoltForces>" + Item(7, "-15000 0 0 0 0 0") + "</BoltForces>");
+            var (dispatcher, data) = Dispatcher(item, new Dictionary<int, XElement[]> { [1] = results, [2] = new[] { compressed } }, item.ConnectionModel);
             var checker = Calculator();
 
             dispatcher.SetCheckResultsBolts(checker, null);
             dispatcher.SetCheckResultsConcreteBlock(checker, null);
             dispatcher.SetCheckResultsWelds(checker, null);
 
-            // The anchor (fu 400 MPa) against phi As fu, phi 0.8, as 039's test; its block, on which nothing
-            // presses, has no contact to check.
+            // The anchor (fu 400 MPa) against phi As fu, phi 0.8, as 039's test, and apart in the case that
+            // compresses it; its block, on which nothing presses, has no contact to check.
             double asArea = 0.78 * Math.PI * 0.02 * 0.02 / 4;
             Assert.Equal(20e3 / (0.8 * asArea * 4e8), data.BoltsAnchor[7].UnityCheckTension, 9);
+            Assert.Equal((2, -15e3), (data.BoltsAnchorCompression[7].LoadCaseId, data.BoltsAnchorCompression[7].BoltTensionForce));
             Assert.Empty(data.Bolts);
             Assert.Equal(0.0, data.ConcreteBlocks[5].MaxUnityCheck);
 

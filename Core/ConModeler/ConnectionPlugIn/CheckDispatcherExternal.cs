@@ -80,10 +80,7 @@ namespace ConModeler.ConnectionPlugIn
             var results = new Dictionary<int, IDictionary<int, IBaseCheckResData>>();
             foreach (var loadCase in loads.LoadCases)
             {
-                var caseLoads = new ConnectorLoadData { LoadCases = { [loadCase.Key] = loadCase.Value } };
-                caseLoads.BoltInternalForcesLoadCases[loadCase.Key] = loads.BoltInternalForcesLoadCases[loadCase.Key];
-                caseLoads.BearingGeometryDataByLoadCaseID[loadCase.Key] = loads.BearingGeometryDataByLoadCaseID[loadCase.Key];
-                results[loadCase.Key] = checker.CheckBolts(bolts, caseLoads, unitConverter);
+                results[loadCase.Key] = checker.CheckBolts(bolts, OneCase(loads, loadCase), unitConverter);
             }
             return results;
         }
@@ -99,7 +96,32 @@ namespace ConModeler.ConnectionPlugIn
             ConnectorData anchors = Connectors(grid => grid is IAnchorGrid);
             Write(checkData.Bolts, checker.CheckBolts(bolts, ConnectorLoads(bolts), unitConverter));
             Write(checkData.PreBolts, checker.CheckPreloadedBolts(preloaded, ConnectorLoads(preloaded), unitConverter));
-            Write(checkData.BoltsAnchor, checker.CheckAnchors(anchors, ConnectorLoads(anchors), unitConverter));
+
+            // An anchor's governing case in tension stands in the anchors, in compression (a stand-off anchor's)
+            // in the anchors in compression.
+            ConnectorLoadData anchorLoads = ConnectorLoads(anchors);
+            foreach (var loadCase in anchorLoads.LoadCases)
+            {
+                foreach (var result in checker.CheckAnchors(anchors, OneCase(anchorLoads, loadCase), unitConverter))
+                {
+                    var anchorResults = result.Value is IBoltCheckResData { BoltTensionForce: < 0 } ? checkData.BoltsAnchorCompression : checkData.BoltsAnchor;
+                    if (!anchorResults.TryGetValue(result.Key, out BoltCheckResData governing) || governing.MaxUnityCheck < result.Value.MaxUnityCheck)
+                    {
+                        anchorResults[result.Key] = Copy<BoltCheckResData>(result.Value);
+                    }
+                }
+            }
+        }
+
+        /// <summary>The connectors' loads of one case alone.</summary>
+        private static ConnectorLoadData OneCase(ConnectorLoadData loads, KeyValuePair<int, string> loadCase)
+        {
+            var caseLoads = new ConnectorLoadData { LoadCases = { [loadCase.Key] = loadCase.Value } };
+            caseLoads.BoltInternalForcesLoadCases[loadCase.Key] = loads.BoltInternalForcesLoadCases[loadCase.Key];
+            caseLoads.BearingGeometryDataByLoadCaseID[loadCase.Key] = loads.BearingGeometryDataByLoadCaseID[loadCase.Key];
+            caseLoads.ConcreteBlocksStressDataLoadCases[loadCase.Key] = loads.ConcreteBlocksStressDataLoadCases[loadCase.Key];
+            caseLoads.BasePlateShearDataLoadCases[loadCase.Key] = loads.BasePlateShearDataLoadCases[loadCase.Key];
+            return caseLoads;
         }
 
         /// <summary>
