@@ -22,13 +22,13 @@ namespace ConModeler.ConnectionPlugIn.Service.Tools
         /// <summary>True when no analysis error stands among the issues.</summary>
         public static bool CheckAnalysisNonconformities(INonConformityIssues issues)
         {
-            return issues == null || !issues.NonConformity.Any(IsAnalysisError);
+            return !issues.NonConformity.Any(IsAnalysisError);
         }
 
         /// <summary>True when no operation of the connection raised an error.</summary>
         public static bool CheckOperationsNonconformities(INonConformityIssues issues)
         {
-            return issues == null || !issues.NonConformity.OfType<ConNonconformityBase>().Any(i => !i.IsAnalysis && IsError(i));
+            return !issues.NonConformity.OfType<ConNonconformityBase>().Any(i => !i.IsAnalysis && IsError(i));
         }
 
         /// <summary>
