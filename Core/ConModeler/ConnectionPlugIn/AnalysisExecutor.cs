@@ -80,11 +80,10 @@ namespace ConModeler.ConnectionPlugIn
         {
             foreach (var item in nasPaths)
             {
-                this.ConItemFEM.CalcCases.TryGetValue(item.Key, out var calcCase);
                 solverTasks.Add(new FemSolverServiceTask
                 {
                     CalcCaseId = item.Key,
-                    CalcCaseDescription = calcCase?.Name,
+                    CalcCaseDescription = this.ConItemFEM.CalcCases[item.Key].Name,
                     StructureDescription = this.connItem.DataWs.HeaderData.Name,
                     SolverInputFile = item.Value,
                 });
