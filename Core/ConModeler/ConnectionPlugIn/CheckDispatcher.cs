@@ -30,17 +30,13 @@ namespace ConModeler.ConnectionPlugIn
     public class CheckDispatcher
     {
         private readonly IConnectionSetup setup;
-        private readonly CheckResultsData checkData;
-        private readonly IConItemChecks owner;
         private readonly IConItemFEM conItemFem;
         private IResultsData resultsData;
-        private ConnectionDataContract dataWs;
 
+        /// <summary>The check data and the owner are those each check is handed; they are not kept.</summary>
         public CheckDispatcher(IConnectionSetup setup, CheckResultsData checkData, IConItemChecks owner, IConItemFEM conItemFem)
         {
             this.setup = setup;
-            this.checkData = checkData;
-            this.owner = owner;
             this.conItemFem = conItemFem;
         }
 
@@ -53,12 +49,11 @@ namespace ConModeler.ConnectionPlugIn
         public ConnectionHeaderData.AnalysisCheckType AnalysisCheck { get; set; }
 
         /// <summary>
-        /// The results (with the settings they are read with) and the connection's data the checks read.
+        /// The results, with the settings they are read with (the connection's data is not read).
         /// </summary>
         public void SetResultsProperty(IResultsData resultsData, ConnectionDataContract dataWs)
         {
             this.resultsData = resultsData;
-            this.dataWs = dataWs;
         }
 
         /// <summary>
