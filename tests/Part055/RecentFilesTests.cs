@@ -11,13 +11,14 @@ namespace ZalveVan.Tests.Part055
     public class RecentFilesTests
     {
         /// <summary>
-        /// The manager saves on a pool thread; waits until the file holds what the manager holds.
+        /// The manager saves on a pool thread; waits (up to 10 s, as the pool may be busy with other
+        /// tests) until the file holds what the manager holds.
         /// </summary>
         private static string[] Saved(RecentFilesManager manager)
         {
             string file = Path.Combine(PathHelper.GetLocalAppDataFolderDir(), "RecentFiles.txt");
             string[] expected = manager.MyRecentFiles.Select(f => f.FileName).ToArray();
-            for (int i = 0; i < 200; i++)
+            for (int i = 0; i < 1000; i++)
             {
                 var saved = new RecentFiles();
                 try
