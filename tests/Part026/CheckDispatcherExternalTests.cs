@@ -153,7 +153,7 @@ namespace ZalveVan.Tests.Part026
             item.ConnectionModel.Welds[3] = weld;
 
             string Item(int id, string values) => new XElement("Item", new XAttribute("Id", id), new XAttribute("Node", 0), new XAttribute("Values", values)).ToString();
-            var results = XElement.Parse("<Results><BoltForces>" + Item(7, "20000 0 0 0 0 0") + "</BoltForces><WeldElementStresses>" + Item(-3, "100e6 80e6 50e6 0.001") + "</WeldElementStresses></Results>").Elements().ToArray();
+            var results = XElement.Parse("<Results><BoltForces>" + Item(7, "20000 0 0 0 0 0") + "</BoltForces><WeldStresses>" + Item(-3, "100e6 50e6 80e6 0.001") + "</WeldStresses></Results>").Elements().ToArray();
             var compressed = XElement.Parse("<BoltForces>" + Item(7, "-15000 0 0 0 0 0") + "</BoltForces>");
             var (dispatcher, data) = Dispatcher(item, new Dictionary<int, XElement[]> { [1] = results, [2] = new[] { compressed } }, item.ConnectionModel);
             var checker = Calculator();

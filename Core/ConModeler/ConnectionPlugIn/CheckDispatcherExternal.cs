@@ -276,20 +276,20 @@ namespace ConModeler.ConnectionPlugIn
             }
         }
 
-        /// <summary>Of each filtered case whose analysis has results, the welds' stresses by the weld's side and element.</summary>
+        /// <summary>Of each filtered case whose analysis has results, the welds' stresses by the weld's side and node.</summary>
         private WeldLoadData WeldLoads()
         {
             var loads = new WeldLoadData();
-            IGeneralResultsReader reader = Reader(TypeResults.StressesOnXfem);
+            IGeneralResultsReader reader = Reader(TypeResults.StressesOnNode);
             foreach (var calcCase in CasesWithResults())
             {
                 var values = new WeldResultValues();
-                foreach (var weld in reader.GetWeldElementStresses(conItemFem.AnalysisModel))
+                foreach (var weld in reader.WeldStresses(conItemFem.AnalysisModel))
                 {
                     var elements = new WeldStressValuesElements();
                     foreach (var element in weld.Value)
                     {
-                        elements[element.Key] = new WeldStressValuesElement { SigmaPerpendicular = element.Value[0], Taux = element.Value[1], Tauy = element.Value[2], ElementArea = element.Value[3] };
+                        elements[element.Key] = new WeldStressValuesElement { SigmaPerpendicular = element.Value[0], Tauy = element.Value[1], Taux = element.Value[2], ElementArea = element.Value[3] };
                     }
                     values.WeldStresses[weld.Key] = elements;
                 }

@@ -23,12 +23,6 @@ namespace GALVENO.Results
     /// </summary>
     IDictionary<int, IDictionary<int, float[]>> GetBoltForces(IAnalysisModel analysisModel);
 
-    /// <summary>
-    /// The welds' stresses on their throats, by the weld's side (its id, its negative id for the rear side)
-    /// and element (from 0): sigma perpendicular, tau along, tau across (Pa) and the element's throat area (m2).
-    /// </summary>
-    IDictionary<int, IDictionary<int, float[]>> GetWeldElementStresses(IAnalysisModel analysisModel);
-
     /// <summary>The shells' equivalent stress and plastic strain, by shell element and node.</summary>
     IDictionary<int, IDictionary<int, float[]>> PlateStrains(IAnalysisModel analysisModel);
 
@@ -41,7 +35,7 @@ namespace GALVENO.Results
     /// <summary>The supports' reactions (forces X, Y, Z, moments Rx, Ry, Rz), by node.</summary>
     IDictionary<int, IDictionary<int, float[]>> Reactions(IAnalysisModel analysisModel);
 
-    /// <summary>The stresses on the welds' throats, by the weld's analysis id (AnalysisModelCreatorOperations.GetProperWeldPlateId) and node: sigma_perp, tau_perp, tau_par (Pa).</summary>
+    /// <summary>The stresses on the welds' throats, by the weld's analysis id (AnalysisModelCreatorOperations.GetProperWeldPlateId: its id, its negative id for the rear side) and node: sigma_perp, tau_perp, tau_par (Pa) and the throat area the node stands for (m2).</summary>
     IDictionary<int, IDictionary<int, float[]>> WeldStresses(IAnalysisModel analysisModel);
 
     /// <summary>The normal stress of the contact beside the welds, by the weld's analysis id and node: sigma (Pa, compression negative).</summary>

@@ -41,8 +41,6 @@ namespace GALVENO.Results
 
     public IDictionary<int, IDictionary<int, float[]>> GetBoltForces(IAnalysisModel analysisModel) => ReadItems(analysisModel, "BoltForces");
 
-    public IDictionary<int, IDictionary<int, float[]>> GetWeldElementStresses(IAnalysisModel analysisModel) => ReadItems(analysisModel, "WeldElementStresses");
-
     /// <summary>Element PlateStrains: Values "equivalent stress, plastic strain" of a shell element's node.</summary>
     public IDictionary<int, IDictionary<int, float[]>> PlateStrains(IAnalysisModel analysisModel) => ReadItems(analysisModel, "PlateStrains");
 
