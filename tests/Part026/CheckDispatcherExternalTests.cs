@@ -93,7 +93,7 @@ namespace ZalveVan.Tests.Part026
             }
 
             var data = new CheckResultsData();
-            var dispatcher = new CheckDispatcherExternal(model, fem, null, new ConnectionHeaderData(), data, null, item, null);
+            var dispatcher = new CheckDispatcherExternal(model, fem, null, new ConnectionHeaderData(), data, new ConItemChecks(null, fem, null, null, null, null), item, null);
             dispatcher.SetResultsProperty(manager, null, null, calcCases);
             return (dispatcher, data);
         }

@@ -37,6 +37,8 @@ namespace ConModeler.ConnectionPlugIn
 
         private readonly CheckResultsData checkData;
 
+        private readonly IConItemChecks owner;
+
         private ISolverResultManager resultManager;
 
         private IResultsData resultsData;
@@ -52,6 +54,7 @@ namespace ConModeler.ConnectionPlugIn
             this.headerData = headerData;
             this.connectionSetup = connectionSetup;
             this.checkData = checkData;
+            this.owner = owner;
         }
 
         public static AmericanSubcode AiscSubcode { get; set; }
@@ -428,20 +431,10 @@ namespace ConModeler.ConnectionPlugIn
             return wrapper.Calculate(new Dictionary<int, IList<IRegion2D>> { [basePlate.UniqueId] = regions }, block, new System.Windows.Media.Media3D.Point3D(center.X, center.Y, center.Z), basePlate, connectionModel, connectionSetup).SupportingArea;
         }
 
-        /// <summary>The filtered cases whose analysis has results, the analysis model pointed at each in turn.</summary>
+        /// <summary>The filtered cases whose analysis has results (the owner's check points the analysis model at each in turn).</summary>
         private IEnumerable<KeyValuePair<int, ConnectionCalcCase>> CasesWithResults()
         {
-            foreach (var calcCase in calcCases.Where(c => c.Value != null))
-            {
-                if (conItemFem.NasPaths.TryGetValue(calcCase.Key, out string nasPath))
-                {
-                    conItemFem.AnalysisModel.Directory = Path.GetDirectoryName(nasPath);
-                    if (conItemFem.AnalysisModel.SolverStatus(out ISolverStatus _))
-                    {
-                        yield return calcCase;
-                    }
-                }
-            }
+            return calcCases.Where(c => c.Value != null && owner.AnalysisResultsReady(c.Key));
         }
 
         private IGeneralResultsReader Reader(TypeResults kind)
