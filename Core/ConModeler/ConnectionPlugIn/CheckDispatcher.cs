@@ -963,26 +963,43 @@ namespace ConModeler.ConnectionPlugIn
         {
             IDictionary<int, IDictionary<int, float[]>> stresses = new K2Results().ContactStresses(analysisModel);
             double force = 0.0, x = 0.0, y = 0.0, z = 0.0;
-            foreach (IPlate plate in basePlates)
+            foreach (var (_, corners, pressure, area) in ContactElements(basePlates, analysisModel, stresses))
+            {
+                if (pressure <= 0)
+                {
+                    continue;
+                }
+                double f = pressure * area;
+                force += f;
+                x += f * corners.Average(c => c.X);
+                y += f * corners.Average(c => c.Y);
+                z += f * corners.Average(c => c.Z);
+            }
+            return force > 0 ? OnBlock(lcs, new Point3D(x / force, y / force, z / force)) : null;
+        }
+
+        /// <summary>
+        /// The finite elements of the plates (of the subsoil under a plate that has one), each with its
+        /// mapped corners, its mean contact stress and its area; an element of under three mapped corners
+        /// is given with no stress and no area.
+        /// </summary>
+        internal static IEnumerable<(IFemElement2D Element, IList<IPoint3D> Corners, double Pressure, double Area)> ContactElements(IEnumerable<IPlate> plates, IAnalysisModel analysisModel, IDictionary<int, IDictionary<int, float[]>> stresses)
+        {
+            foreach (IPlate plate in plates)
             {
                 IList<int> members = analysisModel.MapSubsoil.TryGetValue(plate.UniqueId, out IList<int> subsoil) ? subsoil : new[] { plate.UniqueId };
                 foreach (IFemElement2D element in members.SelectMany(m => analysisModel.MapStructuralElem2D.TryGetValue(m, out IList<IFemElement2D> elements) ? elements : new List<IFemElement2D>()))
                 {
                     IList<IPoint3D> corners = element.Nodes.Where(analysisModel.MapedNodes.ContainsKey).Select(n => analysisModel.MapedNodes[n]).ToList();
-                    double pressure = stresses.TryGetValue(element.ID, out IDictionary<int, float[]> nodes) ? nodes.Values.Where(v => v.Length > 0).Select(v => (double)v[0]).DefaultIfEmpty(0.0).Average() : 0.0;
-                    if (corners.Count < 3 || pressure <= 0)
+                    if (corners.Count < 3)
                     {
+                        yield return (element, corners, 0.0, 0.0);
                         continue;
                     }
-                    double area = element.Area > 0 ? element.Area : GeomOperation.GetNormal(corners).Magnitude / 2.0;
-                    double f = pressure * area;
-                    force += f;
-                    x += f * corners.Average(c => c.X);
-                    y += f * corners.Average(c => c.Y);
-                    z += f * corners.Average(c => c.Z);
+                    double pressure = stresses.TryGetValue(element.ID, out IDictionary<int, float[]> nodes) ? nodes.Values.Where(v => v.Length > 0).Select(v => (double)v[0]).DefaultIfEmpty(0.0).Average() : 0.0;
+                    yield return (element, corners, pressure, element.Area > 0 ? element.Area : GeomOperation.GetNormal(corners).Magnitude / 2.0);
                 }
             }
-            return force > 0 ? OnBlock(lcs, new Point3D(x / force, y / force, z / force)) : null;
         }
 
         /// <summary>

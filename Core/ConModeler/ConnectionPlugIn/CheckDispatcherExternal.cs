@@ -385,23 +385,16 @@ namespace ConModeler.ConnectionPlugIn
                 var data = new ConcreteBlockStressData();
                 var regions = new List<IRegion2D>();
                 var nodes = new HashSet<int>();
-                foreach (IPlate plate in block)
+                foreach (var (element, corners, pressure, area) in CheckDispatcher.ContactElements(block, model, contact))
                 {
-                    IList<int> members = model.MapSubsoil.TryGetValue(plate.UniqueId, out IList<int> subsoil) ? subsoil : new[] { plate.UniqueId };
-                    foreach (IFemElement2D element in members.SelectMany(m => model.MapStructuralElem2D.TryGetValue(m, out IList<IFemElement2D> elements) ? elements : new List<IFemElement2D>()))
+                    nodes.UnionWith(element.Nodes);
+                    if (pressure <= 0)
                     {
-                        nodes.UnionWith(element.Nodes);
-                        IList<IPoint3D> corners = element.Nodes.Where(model.MapedNodes.ContainsKey).Select(n => model.MapedNodes[n]).ToList();
-                        double pressure = contact.TryGetValue(element.ID, out IDictionary<int, float[]> values) ? values.Values.Where(v => v.Length > 0).Select(v => (double)v[0]).DefaultIfEmpty(0.0).Average() : 0.0;
-                        if (corners.Count < 3 || pressure <= 0)
-                        {
-                            continue;
-                        }
-                        double area = element.Area > 0 ? element.Area : GeomOperation.GetNormal(corners).Magnitude / 2.0;
-                        data.NormalForceResultant += pressure * area;
-                        data.StressArea += area;
-                        regions.Add(new Region2D(GeometryTools.ConvertTo2D(new PolyLine3D(corners.Select((c, i) => (ISegment3D)new LineSegment3D(c, corners[(i + 1) % corners.Count]))), basePlate.LCS)));
+                        continue;
                     }
+                    data.NormalForceResultant += pressure * area;
+                    data.StressArea += area;
+                    regions.Add(new Region2D(GeometryTools.ConvertTo2D(new PolyLine3D(corners.Select((c, i) => (ISegment3D)new LineSegment3D(c, corners[(i + 1) % corners.Count]))), basePlate.LCS)));
                 }
                 // Where nothing presses, the middle of the first plate's outline.
                 IList<IPoint3D> outline = basePlate.Region.Outline?.Segments.Select(g => g.StartPoint).ToList() ?? new List<IPoint3D>();
