@@ -65,6 +65,7 @@ namespace ConModeler.ConnectionPlugIn
 	using SyneLin.OpenModel.DualItem;
 	using SyneLin.OpenModel.Geometry2D;
 	using SyneLin.OpenModel.Geometry3D;
+	using Vector3D = CI.Geometry3D.Vector3D;
 	using SyneLin.OpenModel.Loads;
 	using SyneLin.OpenModel.Message;
 	using SyneLin.OpenModel.ResultData;

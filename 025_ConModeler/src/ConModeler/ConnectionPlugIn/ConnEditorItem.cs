@@ -1,6 +1,6 @@
 using GALVENO.Results;
 using GALVENO.Results.Presenter;
-using ConModeler.ConnectionPlugIn.AnalysisModel;
+using AnalysisModel;
 using ConModeler.ConnectionPlugIn.Service.CostEstimation.Services;
 using ConModeler.ConnectionPlugIn.Service.Gallery;
 using ConModeler.ConnectionPlugIn.Service.PDesign;
@@ -26,7 +26,7 @@ using PrideZa.Diagnostics;
 using PrideZa.ReportSupport;
 using PrideZa.SettingsStore;
 using PrideZa.Services.Bases.ResourceManager;
-using K2Solver;
+using CI.K2Solver;
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -1,4 +1,4 @@
-namespace SyneLin.Common.PlugIn
+namespace SyneLin.Common
 {
   /// <summary>
   /// The answer of a data recorder to a self modification of its data.
