@@ -11,7 +11,18 @@ namespace CI.GraphicModel
 
     void RefreshScene();
 
+    ViewType TypeOfView { get; set; }
+
+    CameraProjection CameraProjectionType { get; set; }
+
+    ViewActionMode ViewActionMode { get; set; }
+
     void ZoomFit(IList<IDrawEntity> entities, bool animate);
+
+    /// <summary>Fits the view to all that it shows.</summary>
+    void ZoomFit();
+
+    System.Drawing.Bitmap RenderToBitmap(int width, int height);
 
     void ShowScene(IScene3D scene);
 

@@ -4,11 +4,17 @@ namespace CI.GraphicModel
 {
   /// <summary>
   /// Stand-in for the 3D renderer's viewport (the renderer is not here): it keeps the scenes shown
-  /// in it and draws nothing.
+  /// in it and its view settings, draws nothing and renders a blank picture.
   /// </summary>
   public class Viewport : IViewport
   {
     public IList<IScene3D> Scenes { get; } = new List<IScene3D>();
+
+    public ViewType TypeOfView { get; set; }
+
+    public CameraProjection CameraProjectionType { get; set; }
+
+    public ViewActionMode ViewActionMode { get; set; }
 
     public void Invalidate()
     {
@@ -20,6 +26,15 @@ namespace CI.GraphicModel
 
     public void ZoomFit(IList<IDrawEntity> entities, bool animate)
     {
+    }
+
+    public void ZoomFit()
+    {
+    }
+
+    public System.Drawing.Bitmap RenderToBitmap(int width, int height)
+    {
+      return new System.Drawing.Bitmap(width, height);
     }
 
     public void ShowScene(IScene3D scene)

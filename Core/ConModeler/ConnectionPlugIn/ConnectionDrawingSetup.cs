@@ -3,7 +3,8 @@ namespace ConModeler.ConnectionPlugIn
     /// <summary>
     /// How a connection's pictures are drawn: the load case whose results they show, whether the
     /// bolts' forces and the analysis mesh are drawn, which presentation of the results is shown and
-    /// whether the model is shown deformed.
+    /// whether the model is shown deformed, the task and the view it is drawn for, its projection and
+    /// transparency.
     /// </summary>
     public class ConnectionDrawingSetup
     {
@@ -16,5 +17,13 @@ namespace ConModeler.ConnectionPlugIn
         public eSelectedPresentation SelectedPresentation { get; set; }
 
         public bool AnalysisModelDeformed { get; set; }
+
+        public TaskIdent ActualTaskID { get; set; }
+
+        public eSceneView SceneView { get; set; }
+
+        public bool PerspectiveProjection { get; set; }
+
+        public eConnectionTransparency Transparency { get; set; }
     }
 }

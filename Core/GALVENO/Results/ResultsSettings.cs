@@ -30,16 +30,16 @@ namespace GALVENO.Results
   /// </summary>
   public class SelectionItemList
   {
-    public IList<IModelItem> Items { get; } = new List<IModelItem>();
+    public IList<IModelItem> ListUI { get; } = new List<IModelItem>();
 
     public void ClearUI(bool refresh)
     {
-      Items.Clear();
+      ListUI.Clear();
     }
 
     public void AddItemToSelectionUI(IModelItem item)
     {
-      Items.Add(item);
+      ListUI.Add(item);
     }
   }
 

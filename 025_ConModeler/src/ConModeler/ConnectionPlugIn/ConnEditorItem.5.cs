@@ -334,7 +334,7 @@ namespace ConModeler.ConnectionPlugIn
 
 				if (this.ConnectionAnalysisSetup.WeldEvaluationData == WeldEvaluation.DirectionalMethod)
 				{
-					if (checkResultsData != null && checkSetupData.SelectedTable == CheckSetupData.TypeTable.Welds && drawingSetup.ActualTaskID == TaskIdent.Fatigue)
+					if (checkResultsData != null && checkSetupData.SelectedTable == CheckSetupData.TypeTable.Welds && drawingSetup.ActualTaskID == ConnectionPlugIn.TaskIdent.Fatigue)
 					{
 						retval.ClearItems();
 						IWeld weld;
@@ -391,7 +391,7 @@ namespace ConModeler.ConnectionPlugIn
 				}
 				else
 				{
-					if (checkResultsData != null && checkSetupData.SelectedTable == CheckSetupData.TypeTable.Welds && drawingSetup.ActualTaskID == TaskIdent.Fatigue)
+					if (checkResultsData != null && checkSetupData.SelectedTable == CheckSetupData.TypeTable.Welds && drawingSetup.ActualTaskID == ConnectionPlugIn.TaskIdent.Fatigue)
 					{
 						IWeld weld;
 						var visioWeld = ConnectionModelHelper.GetUniqueIdWelds(ConnectionModel.Welds, this.ConnectionAnalysisSetup.WeldEvaluationData == WeldEvaluation.DirectionalMethod);
@@ -458,7 +458,7 @@ namespace ConModeler.ConnectionPlugIn
 				// The fatigue table branches run after the weld/spectrum branches and clear
 				// whatever they built. If the selected item has no fatigue result, the scene stays
 				// empty.
-				if (checkResultsData != null && drawingSetup.ActualTaskID == TaskIdent.Fatigue && setup.SelectedTable == CheckSetupData.TypeTable.BarsFatigue)
+				if (checkResultsData != null && drawingSetup.ActualTaskID == ConnectionPlugIn.TaskIdent.Fatigue && setup.SelectedTable == CheckSetupData.TypeTable.BarsFatigue)
 				{
 					retval.ClearItems();
 					if (checkResultsData.FatigueChecks.TryGetValue(checkSetupData.ActualItemTable, out var fatigueCheckResult))
@@ -483,7 +483,7 @@ namespace ConModeler.ConnectionPlugIn
 						ResultsData.ResultsSettings.ActResultsProp = actResultProp;
 					}
 				}
-				else if (checkResultsData != null && drawingSetup.ActualTaskID == TaskIdent.Fatigue && setup.SelectedTable == CheckSetupData.TypeTable.SectionsFatigue)
+				else if (checkResultsData != null && drawingSetup.ActualTaskID == ConnectionPlugIn.TaskIdent.Fatigue && setup.SelectedTable == CheckSetupData.TypeTable.SectionsFatigue)
 				{
 					retval.ClearItems();
 					if (checkResultsData.FatigueSectionsChecks.TryGetValue(checkSetupData.ActualItemTable, out var fatigueCheckResult))

@@ -72,6 +72,7 @@ namespace ConModeler.ConnectionPlugIn
 	using SyneLin.OpenModel.ResultData.DualResult;
 	using SyneLin.OpenModel.Topology;
 	using SyneLin.WsBase;
+	using SyneLin.WsBase.Converters;
 	using SyneLin.WsBaseCore;
 	using SyneLin.WsCommon;
 	using SyneLin.WsLibCssService;
@@ -258,7 +259,7 @@ namespace ConModeler.ConnectionPlugIn
 			return this.ConItemFEM.GetCalcCases(setup);
 		}
 
-		private Scene2D GetDetailContent(SlabPresenterFEM slabPresenter, int selectedBolt, IList<int> selectedWelds, IDictionary<int, Vector3D> boltForces, bool coneAreas, bool drawForces, double angle, CheckResultsData checkResultsData, ConcreteBlockCheckResData crtResData, IPlate plate)
+		private Scene2D GetDetailContent(SlabPresenterFEM slabPresenter, int selectedBolt, IList<int> selectedWelds, IDictionary<int, Vector3D> boltForces, bool drawWelds, bool drawBolts, double angle, CheckResultsData checkResultsData, ConcreteBlockCheckResData crtResData, IPlate plate)
 		{
 			// A missing isoband element gives an empty scene instead of a null one.
 			if (slabPresenter == null)
@@ -270,12 +271,12 @@ namespace ConModeler.ConnectionPlugIn
 
 			Scene2D drawCon = slabPresenter.DrawAnalysisModel(false, 1);
 
-			Scene2D additionalEntities = slabPresenter.AddAdditionalEntitiesBolt(selectedBolt, drawForces, boltForces, angle, this.AnalysisModel);
+			Scene2D additionalEntities = slabPresenter.AddAdditionalEntitiesBolt(selectedBolt, drawBolts, boltForces, angle, this.AnalysisModel);
 
 			Scene2D additionalConeEntiites = null;
-			if (coneAreas)
+			if (drawWelds)
 			{
-				// GetHeffs and GetN0rkc iterate BoltsAnchor directly, so with coneAreas set it
+				// GetHeffs and GetN0rkc iterate BoltsAnchor directly, so with drawWelds set it
 				// must not be null.
 				var hefs = GetHeffs(checkResultsData);
 				var N0rks = GetN0rkc(checkResultsData);

@@ -1,6 +1,7 @@
 using System;
 using System.Globalization;
 using System.Windows.Data;
+using SyneLin.WsBase.Converters;
 
 namespace CI.Common.UnitConverters
 {
@@ -10,7 +11,7 @@ namespace CI.Common.UnitConverters
     /// label alone, a digit for that many places, "CustomFormat F" for a format string; anything
     /// else ("default", null) keeps the default places ("signOnly", as the connection report asks, is the label too). ConvertBack reads a typed value back to SI.
     /// </summary>
-    public abstract class UnitConverterBase : IValueConverter
+    public abstract class UnitConverterBase : StraightConverter
     {
         protected UnitConverterBase(string sign, double factor, int decimals)
         {
@@ -25,7 +26,7 @@ namespace CI.Common.UnitConverters
 
         public int Decimals { get; }
 
-        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        public override object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
             var text = parameter as string;
             if (text == "htmlSign" || text == "sign" || text == "signOnly")
@@ -50,7 +51,7 @@ namespace CI.Common.UnitConverters
             return (number / Factor).ToString(format, culture ?? CultureInfo.CurrentCulture);
         }
 
-        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+        public override object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
             var text = (value as string)?.Replace(Sign, string.Empty).Trim();
             if (text == null)
