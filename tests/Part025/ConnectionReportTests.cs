@@ -51,6 +51,8 @@ namespace ZalveVan.Tests.Part025
             public bool IsBasePlateForceTransferedByShearLugOnly() => true;
 
             public Scene2D CheckResultsScene(CheckSetupData drawingSetup, ConnectionDrawingSetup drawSetup, CheckResultsData checkResultsData) => new Scene2D();
+
+            public CheckResultsData GetCheckResultsDataSaved(CheckSetupData setup) => null;
         }
 
         private static CheckCalculatorHK Calculator()

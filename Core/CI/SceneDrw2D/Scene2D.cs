@@ -8,7 +8,7 @@ namespace CI.SceneDrw2D
 {
     /// <summary>
     /// A 2D scene that graph presenters draw into and reports render to images: it keeps the items
-    /// added to it (lines, texts, inserted scenes and stacks of them), so that they can be read back.
+    /// added to it (lines, filled regions, texts, inserted scenes and stacks of them), so that they can be read back.
     /// Bounds is the union of the items' bounds; an angle is in radians.
     /// </summary>
     public class Scene2D
@@ -118,6 +118,20 @@ namespace CI.SceneDrw2D
         }
 
         /// <summary>
+        /// A closed region filled with a brush, its edge drawn with a pen (none where null).
+        /// </summary>
+        public class Polygon : Item
+        {
+            public IList<Point> Points { get; set; }
+
+            public Brush Fill { get; set; }
+
+            public Pen Pen { get; set; }
+
+            public override Rect Bounds => Points.Aggregate(Rect.Empty, (all, point) => Rect.Union(all, point));
+        }
+
+        /// <summary>
         /// A scene inserted into this one: scaled, turned by Angle and moved to InsertPoint.
         /// </summary>
         public class BlockInsert : Item
@@ -170,6 +184,11 @@ namespace CI.SceneDrw2D
         public Line AddLine(Point start, Point end, Pen pen)
         {
             return Add(new Line { Start = start, End = end, Pen = pen });
+        }
+
+        public Polygon AddPolygon(IList<Point> points, Brush fill, Pen pen)
+        {
+            return Add(new Polygon { Points = points, Fill = fill, Pen = pen });
         }
 
         public Text AddText(string text, double height, Point position, double angle, TextAlign align, Brush brush = null, string fontName = null)

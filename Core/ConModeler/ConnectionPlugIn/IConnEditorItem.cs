@@ -21,5 +21,10 @@ namespace ConModeler.ConnectionPlugIn
         /// The picture of the connection's check results in a load case.
         /// </summary>
         Scene2D CheckResultsScene(CheckSetupData drawingSetup, ConnectionDrawingSetup drawSetup, CheckResultsData checkResultsData);
+
+        /// <summary>
+        /// The check results the connection holds for the setup.
+        /// </summary>
+        CheckResultsData GetCheckResultsDataSaved(CheckSetupData setup);
     }
 }

@@ -56,6 +56,16 @@ namespace GALVENO.Results
     public TypeForces TypeForces { get; set; }
 
     public bool MeshDeformed { get; set; }
+
+    /// <summary>Whether the analysis mesh is drawn over 2D results.</summary>
+    public bool DrawMesh { get; set; }
+
+    /// <summary>
+    /// The range of the colour scale the 2D results were last drawn with, which their legend shows.
+    /// </summary>
+    public double ColorScaleMin { get; set; }
+
+    public double ColorScaleMax { get; set; }
   }
 
   /// <summary>Whether results are drawn on a sheet (2D) or in the 3D scene.</summary>

@@ -6,7 +6,7 @@ namespace ConModeler.ConnectionPlugIn.Tasks._04_Check
 {
     /// <summary>
     /// The diagrams of a connection's stiffness and capacity analyses: a member's moment against its
-    /// rotation with the classification's bounds (rigid above Sj,R, pinned below Sj,P), its normal
+    /// rotation with the classification's bounds (rigid above Sj,R, pinned below Sj,P), its torsion against its twist, its normal
     /// force against its deformation, and the share of the load the connection carried.
     /// </summary>
     public static class StiffnessChartModelFactory
@@ -19,6 +19,18 @@ namespace ConModeler.ConnectionPlugIn.Tasks._04_Check
             model.Elements.Add(Series("Sj,ini", (0, 0), (data.Sjini > 0 ? data.NMjrd / data.Sjini : 0, data.NMjrd)));
             model.Elements.Add(Series("Sj,R", (0, 0), (data.KyzLimitRigid > 0 ? data.NMjrd / data.KyzLimitRigid : 0, data.NMjrd)));
             model.Elements.Add(Series("Sj,P", (0, 0), (phi, data.KyzLimitPinned * phi)));
+            return model;
+        }
+
+        /// <summary>
+        /// The torsional moment against the twist: the classification's bounds hold for bending only,
+        /// so the diagram has the member's curve and its initial stiffness.
+        /// </summary>
+        public static CartesianChartModel CreateMomentStiffnessDiagramx(string title, StiffnessChekData data)
+        {
+            var model = Chart(title, "φ [rad]", "M [Nm]");
+            model.Elements.Add(Series(data.Name, (0, 0), (data.Ryz, data.Myz), (data.RyzCapacity > 0 ? data.RyzCapacity : data.Ryz, data.NMjrd)));
+            model.Elements.Add(Series("Sj,ini", (0, 0), (data.Sjini > 0 ? data.NMjrd / data.Sjini : 0, data.NMjrd)));
             return model;
         }
 

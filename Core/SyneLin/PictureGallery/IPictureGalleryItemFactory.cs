@@ -1,0 +1,9 @@
+using SyneLin.PictureGallery.Model;
+
+namespace SyneLin.PictureGallery
+{
+    public interface IPictureGalleryItemFactory
+    {
+        PictureGalleryItem CreateItem();
+    }
+}
