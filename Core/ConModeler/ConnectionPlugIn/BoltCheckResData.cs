@@ -82,6 +82,14 @@ namespace ConModeler.ConnectionPlugIn
 
         public double Acn { get; set; }
 
+        /// <summary>
+        /// The projected area of the anchors' concrete cone in shear, and the ids of the anchors
+        /// that share it (the anchor's group; empty when it has none).
+        /// </summary>
+        public double Anc { get; set; }
+
+        public IList<int> ListOfAncAnchorIDs { get; set; } = new List<int>();
+
         public double Ac0 { get; set; }
 
         public double N0rkc { get; set; }

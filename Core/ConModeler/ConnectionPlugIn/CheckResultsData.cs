@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using ConModeler.ConnectionPlugIn.DataContract.CostEstimationData;
 using SyneLin.WsLibCssService;
 
@@ -69,6 +70,26 @@ namespace ConModeler.ConnectionPlugIn
         public Dictionary<int, AnalysisCheckResData> Analysis { get; set; } = new Dictionary<int, AnalysisCheckResData>();
 
         public Dictionary<int, StiffnessChekData> Stiffness { get; set; } = new Dictionary<int, StiffnessChekData>();
+
+        /// <summary>
+        /// The stiffness results under the editor's name (all components), and those of the axial
+        /// component alone, by the same keys.
+        /// </summary>
+        public Dictionary<int, StiffnessChekData> Stiffnesess { get => Stiffness; set => Stiffness = value; }
+
+        public IDictionary<int, StiffnessChekData> StiffnesessAxial => Stiffness?.Where(s => s.Value.ComponentId == StiffnessChekData.LoadComponent.N).ToDictionary(s => s.Key, s => s.Value);
+
+        /// <summary>
+        /// The timber bolts' checks under the editor's name.
+        /// </summary>
+        public Dictionary<int, BoltCheckResData> BoltCheckResDataTimbers { get => BoltsTimber; set => BoltsTimber = value; }
+
+        /// <summary>
+        /// The fatigue checks of the members' cuts and of the plates' section lines, by the item's id.
+        /// </summary>
+        public Dictionary<int, FatigueCheckResData> FatigueChecks { get; set; } = new Dictionary<int, FatigueCheckResData>();
+
+        public Dictionary<int, FatigueCheckResData> FatigueSectionsChecks { get; set; } = new Dictionary<int, FatigueCheckResData>();
 
         public Dictionary<int, AnalysisCheckResData> TotalCapacity { get; set; } = new Dictionary<int, AnalysisCheckResData>();
     }

@@ -28,6 +28,11 @@ namespace ConModeler.ConnectionPlugIn
 
         public double EffAreaOffset { get; set; }
 
+        /// <summary>
+        /// The additional bearing width around the base plate: the effective area's offset.
+        /// </summary>
+        public double AddBearingWidth { get => EffAreaOffset; set => EffAreaOffset = value; }
+
         public double UnityCheckStress { get; set; }
 
         public double AlphaCC { get; set; }

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+
 namespace ConModeler.ConnectionPlugIn
 {
     /// <summary>
@@ -13,6 +15,11 @@ namespace ConModeler.ConnectionPlugIn
         public double MaxStress { get; set; }
 
         public double MaxStrain { get; set; }
+
+        /// <summary>
+        /// The ids of the plates the check stands for (one plate's parts), empty for one plate.
+        /// </summary>
+        public IList<int> Items { get; set; } = new List<int>();
 
         public double ContactStress { get; set; }
 

@@ -10,7 +10,10 @@ namespace ConModeler.ConnectionPlugIn
         {
             N,
             My,
-            Mz
+            Mz,
+            MX,
+            MY = My,
+            MZ = Mz
         }
 
         public string Name { get; set; }

@@ -19,7 +19,10 @@ namespace ConModeler.ConnectionPlugIn
             Analysis
         }
 
-        public double CheckValue { get; set; }
+        /// <summary>
+        /// The check's value: its largest unity check.
+        /// </summary>
+        public double CheckValue { get => MaxUnityCheck; set => MaxUnityCheck = value; }
 
         public MessageContext MsgContext { get; set; }
 

@@ -226,7 +226,7 @@ namespace ConModeler.ConnectionPlugIn
                 cd = this.ConnectionOperations.ApplyConnectionDesign(this.ScriptContext, designItemTemplate, templateTypology, connectionTypology, templateSettings, opBaseID);
 
                 // update values and create OpCommands
-                TypeTable solTypeTable = new TypeTable();
+                CheckSetupData.TypeTable solTypeTable = new CheckSetupData.TypeTable();
 
                 // Each template operation becomes one OpCommand keyed by its ParameterId. If a key
                 // is already in OpCommands, Add throws and the whole apply is rolled back.

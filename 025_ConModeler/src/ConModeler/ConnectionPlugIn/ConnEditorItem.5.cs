@@ -5,6 +5,7 @@ using GALVENO.Results;
 using GALVENO.Results.Presenter;
 using CI.SceneDrw2D;
 using GALVENO.UI.Common;
+using PrideZa.ConnectionBasicTypes.Data;
 using ConModeler.ConnectionPlugIn.DataContract;
 using ConModeler.ConnectionPlugIn.Service.Results;
 using ConModeler.ConnectionPlugIn.Service.Tools;

@@ -352,7 +352,7 @@ namespace ConModeler.ConnectionPlugIn
 						CheckValue = CheckValRatio * summary.CheckValue,
 						CheckStatus = summary.CheckStatus,
 						Name = summary.Name,
-						UnityCheckMessage = summary.UnityCheckMessage()
+						UnityCheckMessage = summary.UnityCheckMessage
 					};
 
 					conRes.CheckResSummary.Add(checkResSummary);

@@ -34,7 +34,8 @@ namespace ConModeler.ConnectionPlugIn
 
 		/// <summary>
 		/// DataContractSerializer writes these values by member name, so renaming a member,
-		/// including spellings such as Bold, stops saved settings from loading.
+		/// including spellings such as Bold, stops saved settings from loading. The names after
+		/// FatigueCranes are the editor's names of the same tables; a value is written by its first name.
 		/// </summary>
 		public enum TypeTable
 		{
@@ -60,7 +61,22 @@ namespace ConModeler.ConnectionPlugIn
 			FatigueWelds,
 			PlateFire,
 			BoltFire,
-			WeldFire
+			WeldFire,
+			PlatesStiffness,
+			PlatesSplice,
+			Connector,
+			AnchReinforced,
+			FatigueCranes,
+			Plates = Plate,
+			Welds = Weld,
+			Bolts = Bold,
+			Anchors = Anchor,
+			Block = ConBlock,
+			TimberBolts = BoltTimber,
+			SectionsFatigue = FatigueSections,
+			BarsFatigue = FatigueCranes,
+			CBFEM_WELDS_STIFFNESS = StiffnessBending,
+			CBFEM_FASTENERS_AXIAL_STIFFNESS = StiffnessAxial
 		}
 
 		public enum TypeStiffness

@@ -12,6 +12,10 @@ namespace GALVENO.Services.NonConformity
 
     public string MessageMarkupString { get; }
 
+    public string Description => MessageMarkupString;
+
+    public NonConformityMessage GetNonConformity() => new NonConformityMessage { Purpose = GetType().GUID };
+
     public override string ToString() => MessageMarkupString;
   }
 }

@@ -10,5 +10,11 @@ namespace GALVENO.Services.NonConformity
 
     /// <summary>What is wrong, as the user reads it.</summary>
     string MessageMarkupString { get; }
+
+    /// <summary>What is wrong, as plain text.</summary>
+    string Description { get; }
+
+    /// <summary>The non-conformity's kind (its purpose).</summary>
+    NonConformityMessage GetNonConformity();
   }
 }

@@ -88,8 +88,9 @@ namespace SyneLin.Connections.Data
 
     public enum CoordinateSystemMethod { AlwaysShear }
 
-    /// <summary>How a bolt grid carries shear; TypeB is a preloaded (slip-resistant) grid.</summary>
-    public enum BoltShearType { AfterSlip, None, Bearing, Normal, SHEAR, PRELOADED_SHEAR, Preload, Friction, TypeB, Category_A, Category_B, Category_C, DistortationalStiffness, ShearLoadFromConnectedPart, ShankInShearPlane, ThreadsInShearPlane, ThreadsOutShearPlane, MixtShankThreadsShearPlane }
+    /// <summary>How a bolt grid carries shear; TypeB is a preloaded (slip-resistant) grid; a Follow grid's results are read
+    /// among the preloaded bolts'.</summary>
+    public enum BoltShearType { AfterSlip, None, Bearing, Normal, SHEAR, PRELOADED_SHEAR, Preload, Friction, TypeB, Category_A, Category_B, Category_C, DistortationalStiffness, ShearLoadFromConnectedPart, ShankInShearPlane, ThreadsInShearPlane, ThreadsOutShearPlane, MixtShankThreadsShearPlane, Follow }
 
     /// <summary>A weld's kind, as flags: a fillet on one or both sides, a full or partial butt, a fillet over a butt, intermittent;
     /// the kinds of a welded cross-section's welds (bevel, partial penetration from the rear, at a haunch, rear fillet, contact,

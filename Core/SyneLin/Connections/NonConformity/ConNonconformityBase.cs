@@ -17,5 +17,8 @@ namespace SyneLin.Connections.NonConformity
     public string ElementXPath => string.Empty;
 
     public string MessageMarkupString => Description;
+
+    /// <summary>Its purpose is the Guid of its class: each kind of nonconformity is a class of its own.</summary>
+    public NonConformityMessage GetNonConformity() => new NonConformityMessage { Purpose = GetType().GUID };
   }
 }

@@ -8,6 +8,6 @@ namespace SyneLin.OpenModel.Parameters
   {
     AfterSlip, None, Bearing, Normal, SHEAR, PRELOADED_SHEAR, Preload, Friction, TypeB, Category_A, Category_B, Category_C,
     DistortationalStiffness, ShearLoadFromConnectedPart, ShankInShearPlane, ThreadsInShearPlane, ThreadsOutShearPlane,
-    MixtShankThreadsShearPlane,
+    MixtShankThreadsShearPlane, Follow,
   }
 }

@@ -1,0 +1,14 @@
+namespace SyneLin.Connections.NonConformity
+{
+  /// <summary>
+  /// A kind of error of the connection's analysis, as its name tells; the connection editor exports it as an
+  /// open model message. Its class is its kind (its purpose); its raiser gives its description.
+  /// </summary>
+  public class AnalysisErrorMaterialEGP : ConNonconformityBase
+  {
+    public AnalysisErrorMaterialEGP()
+    {
+      IsAnalysis = true;
+    }
+  }
+}
