@@ -47,7 +47,7 @@ namespace SyneLin.Connections
             for (int i = 0; i < connectionData.Manufacturings.Operations.Count; i++)
             {
                 var op = connectionData.Manufacturings.Operations[i];
-                ConnectionCmdData cmd = connectionData.Properties.Commands.GetCommand(op.CommandId);
+                ConnectionCmdData cmd = connectionData.Properties.Commands.GetCommand(op.ParameterId);
                 ConnectionCmdData cmdData = connectionData.Properties.Commands.GetCommand(cmd.Id);
                 // Operations whose command is OK are dropped together with their command.
                 if (!cmdData.IsOK)

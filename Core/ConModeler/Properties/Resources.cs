@@ -42,6 +42,8 @@ namespace ConModeler.Properties
 
         internal static string AllDef => ResourceManager.GetString("AllDef", Culture);
 
+        internal static string AllTemplates => ResourceManager.GetString("AllTemplates", Culture);
+
         internal static string AllWelds => ResourceManager.GetString("AllWelds", Culture);
 
         internal static string AllWeldsTT => ResourceManager.GetString("AllWeldsTT", Culture);
@@ -276,7 +278,15 @@ namespace ConModeler.Properties
 
         internal static string CISC_sigma => ResourceManager.GetString("CISC_sigma", Culture);
 
+        internal static string CPLT_CapPlate => ResourceManager.GetString("CPLT_CapPlate", Culture);
+
+        internal static string CPLT_InsertedPlate => ResourceManager.GetString("CPLT_InsertedPlate", Culture);
+
+        internal static string CPLT_TonguePlate => ResourceManager.GetString("CPLT_TonguePlate", Culture);
+
         internal static string CSDEFC => ResourceManager.GetString("CSDEFC", Culture);
+
+        internal static string CanotApplyTemplate => ResourceManager.GetString("CanotApplyTemplate", Culture);
 
         internal static string CheckDetailing => ResourceManager.GetString("CheckDetailing", Culture);
 
@@ -408,6 +418,8 @@ namespace ConModeler.Properties
 
         internal static string ConcreteGrade => ResourceManager.GetString("ConcreteGrade", Culture);
 
+        internal static string ConnectionTemplates => ResourceManager.GetString("ConnectionTemplates", Culture);
+
         internal static string ConnectionType_Welded => ResourceManager.GetString("ConnectionType_Welded", Culture);
 
         internal static string ConnectorCheckFailed => ResourceManager.GetString("ConnectorCheckFailed", Culture);
@@ -431,6 +443,8 @@ namespace ConModeler.Properties
         internal static string CrtBlockFrictionCoeff => ResourceManager.GetString("CrtBlockFrictionCoeff", Culture);
 
         internal static string CrtCompCheckIS => ResourceManager.GetString("CrtCompCheckIS", Culture);
+
+        internal static string Css => ResourceManager.GetString("Css", Culture);
 
         internal static string CssSize => ResourceManager.GetString("CssSize", Culture);
 
@@ -776,6 +790,8 @@ namespace ConModeler.Properties
 
         internal static string NonlinearAnalysis => ResourceManager.GetString("NonlinearAnalysis", Culture);
 
+        internal static string NormalStress => ResourceManager.GetString("NormalStress", Culture);
+
         internal static string NotGreaterOrEqualTo => ResourceManager.GetString("NotGreaterOrEqualTo", Culture);
 
         internal static string NotSpecifiedCaption => ResourceManager.GetString("NotSpecifiedCaption", Culture);
@@ -936,6 +952,8 @@ namespace ConModeler.Properties
 
         internal static string ShearResistanceFire => ResourceManager.GetString("ShearResistanceFire", Culture);
 
+        internal static string ShearStress => ResourceManager.GetString("ShearStress", Culture);
+
         internal static string SigmaC_IS => ResourceManager.GetString("SigmaC_IS", Culture);
 
         internal static string SigmaLim => ResourceManager.GetString("SigmaLim", Culture);
@@ -989,6 +1007,8 @@ namespace ConModeler.Properties
         internal static string StudentVersion => ResourceManager.GetString("StudentVersion", Culture);
 
         internal static string Summary => ResourceManager.GetString("Summary", Culture);
+
+        internal static string Support => ResourceManager.GetString("Support", Culture);
 
         internal static string SupportLength => ResourceManager.GetString("SupportLength", Culture);
 
@@ -1117,6 +1137,8 @@ namespace ConModeler.Properties
         internal static string WeldForceElem => ResourceManager.GetString("WeldForceElem", Culture);
 
         internal static string WeldFuw => ResourceManager.GetString("WeldFuw", Culture);
+
+        internal static string WeldIntensity => ResourceManager.GetString("WeldIntensity", Culture);
 
         internal static string WeldLRFD => ResourceManager.GetString("WeldLRFD", Culture);
 

@@ -71,6 +71,16 @@ namespace SyneLin.WsLibCssService
         eSteel_GB_China = CHN,
         eSteel_IS_India = IND,
         eSteel_HK_HongKong = HK,
-        eConcrete_EC_EN = 13
+        eConcrete_EC_EN = 13,
+        // The connection editor's names: the EN code (EC3; its English edition is a code of its own),
+        // the AISC 360-16 code and ACI's concrete beside it, and codes this version does not set.
+        EN1993 = EN,
+        EC3 = EN,
+        EC3_English = 17,
+        AISC360_16 = AISC,
+        ACI = AISC,
+        CM66 = 14,
+        SIA263 = 15,
+        Norm005_2024 = 16
     }
 }

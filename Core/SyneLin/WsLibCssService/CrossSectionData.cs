@@ -46,6 +46,24 @@ namespace SyneLin.WsLibCssService
         [DataMember]
         public string FullName { get; set; }
 
+        public string ReadName()
+        {
+            return Name;
+        }
+
+        /// <summary>
+        /// A rolled section of a library table: the table's id and the section's name, which is also its
+        /// short name when no values are given.
+        /// </summary>
+        public static CrossSectionData SimpleRolled(Guid tableId, string name, string cssType, MaterialMprlData material, SyneLin.WsLib.LibItemData values)
+        {
+            return new CrossSectionData
+            {
+                Name = name,
+                Data = new SyneLin.WsLib.WsLibData { TypeId = tableId, LibData = values ?? new SyneLin.WsLib.LibItemData { ShortName = name } },
+            };
+        }
+
         public string ReadFullName()
         {
             return FullName ?? Name;

@@ -21,6 +21,10 @@ namespace SyneLin.WsLibCssService
         [DataMember]
         public SyneLin.WsLib.LibItemData Data { get; set; }
 
+        /// <summary>True for the material new plates of the connection take.</summary>
+        [DataMember]
+        public bool IsDefaultPlateMaterial { get; set; }
+
         public string ReadName() => IdMprl?.Name;
 
         /// <summary>The material's name in the material library (its own name where it has none there).</summary>

@@ -18,5 +18,11 @@ namespace SyneLin.WsLibCssService
     Wood = eTIMBER,
     eMPanel = 5,
     BoltGrade = 6,
+    // The connection editor's names of the kinds above.
+    SteelMaterial = eSTEEL,
+    Electrode = eWELD,
+    Concrete = eCONCRETE,
+    Timber = eTIMBER,
+    BoltAssemblyMaterial = BoltGrade,
   }
 }

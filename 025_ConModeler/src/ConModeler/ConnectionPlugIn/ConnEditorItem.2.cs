@@ -31,6 +31,7 @@ using ConModeler.ConnectionPlugIn.Service.PDesign;
 using ConModeler.ConnectionPlugIn.Service.Tools;
 using ConModeler.ConnectionPlugIn.DataContract;
 using ConModeler.Properties;
+using Resources = ConModeler.Properties.Resources;
 
 namespace ConModeler.ConnectionPlugIn
 {

@@ -256,7 +256,7 @@ namespace ConModeler.ConnectionPlugIn
                             // reuse this entry instead of creating another.
                             conversion.Add(mat.ReadName(), mat);
 
-                            dataRecord.Add(new WsDataRecord() { Action = WsDataRecordAction.Add, Id = mat.Id, Value = mat, Type = TypeIdent.Materials.ToString() });
+                            dataRecord.Add(new WsDataRecord() { Action = WsDataRecordAction.Add, Id = mat.Id, Value = mat, Type = TypeIdent.Material.ToString() });
                         }
                     }
 
@@ -279,7 +279,7 @@ namespace ConModeler.ConnectionPlugIn
                         BoltAssemblyData newBoltAssemblyData = boltData.Item1;
                         newBoltAssemblyData.Id = DataWs.BoltAssembly.Count > 0 ? DataWs.BoltAssembly.Keys.ToList().Max() + 1 : 1;
                         DataWs.BoltAssembly.Add(newBoltAssemblyData.Id, newBoltAssemblyData);
-                        dataRecord.Add(new WsDataRecord() { Action = WsDataRecordAction.Add, Id = newBoltAssemblyData.Id, Value = newBoltAssemblyData, Type = TypeIdent.BoltAssembly.ToString() });
+                        dataRecord.Add(new WsDataRecord() { Action = WsDataRecordAction.Add, Id = newBoltAssemblyData.Id, Value = newBoltAssemblyData, Type = TypeIdent.cnBoltAssembly.ToString() });
 
                         conversionBoltAssembliesId.Add("#" + templateMaterial.Id.ToString(), "#" + newBoltAssemblyData.Id.ToString());
                     }
@@ -326,7 +326,7 @@ namespace ConModeler.ConnectionPlugIn
                             Action = WsDataRecordAction.Add,
                             Id = cs.Id,
                             Value = cs,
-                            Type = TypeIdent.CrossSection.ToString() 
+                            Type = TypeIdent.cnCss.ToString() 
                         });
 
                         // mapping id
@@ -518,7 +518,7 @@ namespace ConModeler.ConnectionPlugIn
                         Action = WsDataRecordAction.Add,
                         Id = mat.Id,
                         Value = mat,
-                        Type = TypeIdent.Materials.ToString()
+                        Type = TypeIdent.Material.ToString()
                     });
 
                     // remap material id

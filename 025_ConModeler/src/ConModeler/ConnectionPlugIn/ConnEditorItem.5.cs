@@ -26,6 +26,7 @@ using System.IO;
 using System.Linq;
 using System.Threading;
 using Unity;
+using ConnectionPartType = SyneLin.Connections.Data.ConnectionPartType;
 
 namespace ConModeler.ConnectionPlugIn
 {
@@ -68,7 +69,7 @@ namespace ConModeler.ConnectionPlugIn
 		{
 			var retval = new CMEntityInfo
 			{
-				EntityType = EntityType.Weld,
+				EntityType = DataContract.EntityType.Weld,
 				Name = wld.Name,
 				Id = wld.Id,
 			};
@@ -112,12 +113,12 @@ namespace ConModeler.ConnectionPlugIn
 				var temp = new CMEntityInfo();
 				if (part is IPlate)
 				{
-					temp.EntityType = EntityType.Plate;
+					temp.EntityType = DataContract.EntityType.Plate;
 					temp.PartType = (part as IPlate)?.PartType ?? ConnectionPartType.Other;
 				}
 				else if (part is IConnectedBeam)
 				{
-					temp.EntityType = EntityType.Beam;
+					temp.EntityType = DataContract.EntityType.Beam;
 					temp.OperationID = (part as IConnectedBeam)?.OperationId ?? 0;
 					temp.PartType = ConnectionPartType.Other;
 				}
@@ -131,12 +132,12 @@ namespace ConModeler.ConnectionPlugIn
 				var temp = new CMEntityInfo();
 				if (part is IPlate)
 				{
-					temp.EntityType = EntityType.Plate;
+					temp.EntityType = DataContract.EntityType.Plate;
 					temp.PartType = (part as IPlate)?.PartType ?? ConnectionPartType.Other;
 				}
 				else if (part is IConnectedBeam)
 				{
-					temp.EntityType = EntityType.Beam;
+					temp.EntityType = DataContract.EntityType.Beam;
 					temp.OperationID = (part as IConnectedBeam)?.OperationId ?? 0;
 					temp.PartType = ConnectionPartType.Other;
 				}
@@ -592,7 +593,7 @@ namespace ConModeler.ConnectionPlugIn
 		private void WriteData_Geometry(string p, WsDataRecorder_WriteType type, List<WsDataRecord> data)
 		{
 			// Cross-section caches are reset before the connection is regenerated from them.
-			if (data.FirstOrDefault(v => v.Type == TypeIdent.CrossSection.ToString()) != null)
+			if (data.FirstOrDefault(v => v.Type == TypeIdent.cnCss.ToString()) != null)
 			{
 				ConnItemPersitence.ResetCrossSections();
 				FullRegenerateConnection();
@@ -600,7 +601,7 @@ namespace ConModeler.ConnectionPlugIn
 
 			// A changed connector or cross-section option resets the connector and material caches
 			// before the final regeneration.
-			if (data.FirstOrDefault(v => v.Type == TypeIdent.Connector.ToString()) != null)
+			if (data.FirstOrDefault(v => v.Type == TypeIdent.cnBoltAssembly.ToString()) != null)
 			{
 				ConnItemPersitence.ResetConnectors();
 				ConnItemPersitence.ResetMaterials();
@@ -613,7 +614,7 @@ namespace ConModeler.ConnectionPlugIn
 			}
 
 			// Only added or updated operation commands request zoom-all; removed ones do not.
-			if (data.Any(v => v.Type == TypeIdent.OperationCommand.ToString() && (v.Action == WsDataRecordAction.Added || v.Action == WsDataRecordAction.Updated)))
+			if (data.Any(v => v.Type == TypeIdent.cnOpCommand.ToString() && (v.Action == WsDataRecordAction.Added || v.Action == WsDataRecordAction.Updated)))
 			{
 				CanZommAll = true;
 			}
@@ -625,7 +626,7 @@ namespace ConModeler.ConnectionPlugIn
 
 		private void WriteData_Loads(string p, WsDataRecorder_WriteType type, List<WsDataRecord> data)
 		{
-			var loads = data.FirstOrDefault(ob => ob.Type == TypeIdent.Loads.ToString());
+			var loads = data.FirstOrDefault(ob => ob.Type == TypeIdent.cnLoads.ToString());
 			// Only a replaced Loads record is handled. The header is replaced by the record value,
 			// which becomes null if the value is not ConnectionHeaderData. The connection is
 			// regenerated before the calculation cases.

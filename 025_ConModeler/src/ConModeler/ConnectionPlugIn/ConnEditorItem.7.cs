@@ -86,6 +86,7 @@ namespace ConModeler.ConnectionPlugIn
 	using ConModeler.ConnectionPlugIn.Tasks._03_3D_Operation;
 	using ConModeler.ConnectionPlugIn.Tasks.Data.Lock;
 	using ConModeler.Properties;
+	using Resources = ConModeler.Properties.Resources;
 	using PrideZa.SharedTools;
 	using AnalysisModel;
 	using AnalysisResultsHelper;
@@ -751,7 +752,7 @@ namespace ConModeler.ConnectionPlugIn
 		{
 			// The header record must be present in data. Its value is copied into the current
 			// header data.
-			ConnectionHeaderData.Copy((data.FirstOrDefault(ob => ob.Type == TypeIdent.ConnectionHeaderData.ToString()).Value as ConnectionHeaderData), this.DataWs.HeaderData);
+			ConnectionHeaderData.Copy((data.FirstOrDefault(ob => ob.Type == TypeIdent.cnHeader.ToString()).Value as ConnectionHeaderData), this.DataWs.HeaderData);
 		}
 
 		private void WriteData_Report(string p, WsDataRecorder_WriteType type, List<WsDataRecord> data)

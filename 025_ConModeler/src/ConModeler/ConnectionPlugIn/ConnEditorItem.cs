@@ -698,8 +698,8 @@ namespace ConModeler.ConnectionPlugIn
       // Calc cases are rebuilt when the records carry external internal forces, loads or external
       // load effects. For a stability analysis, load or calculation-model records also rebuild
       // them, so one write can regenerate calc cases twice.
-      if (WsDataRecorderInfo.Contains(data, TypeIdent.ExternalForces, TypeIdent.InternalForces)
-          || WsDataRecorderInfo.Contains(data, TypeIdent.Load)
+      if (WsDataRecorderInfo.Contains(data, TypeIdent.ExternalForces, TypeIdent.cnIForces)
+          || WsDataRecorderInfo.Contains(data, TypeIdent.cnLoads)
           || WsDataRecorderInfo.Contains(data, TypeIdent.ExternalForces, TypeIdent.LoadEffect))
       {
         FullRegenerateCalcCases();
@@ -707,7 +707,7 @@ namespace ConModeler.ConnectionPlugIn
 
       if (DataWs.HeaderData.AnalysisCheck == ConnectionHeaderData.AnalysisCheckType.Stability)
       {
-        if (WsDataRecorderInfo.Contains(data, TypeIdent.Load)
+        if (WsDataRecorderInfo.Contains(data, TypeIdent.cnLoads)
             || WsDataRecorderInfo.Contains(data, TypeIdent.CalculationModel))
         {
           FullRegenerateCalcCases();

@@ -67,7 +67,13 @@ namespace ConModeler.ConnectionPlugIn
 			FullBimCode,
 			CBFE,
 			FE,
-			RC
+			RC,
+			// The editor's analyses of another version: none chosen, stability (buckling), the
+			// load-effect model, and the plain finite-element analysis.
+			None,
+			Stability,
+			LoadEffect,
+			FEA
 		}
 
 		/// <summary>

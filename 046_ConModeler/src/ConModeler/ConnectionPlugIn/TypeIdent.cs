@@ -30,5 +30,11 @@ public enum TypeIdent
 	cnCostEstimationResults,
 	cnTemperature,
 	cnPin,
-	cnAppliedTemplate
+	cnAppliedTemplate,
+	// The editor's record kinds that no contract collection holds (external forces and load
+	// effects, the calculation model, cross-section options).
+	ExternalForces,
+	LoadEffect,
+	CalculationModel,
+	CrossSectionOption
 }

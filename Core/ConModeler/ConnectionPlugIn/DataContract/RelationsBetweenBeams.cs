@@ -1,11 +1,17 @@
+using CI.StructModel.Libraries.CrossSection;
+
 namespace ConModeler.ConnectionPlugIn.DataContract
 {
     /// <summary>
-    /// How two members of a connection stand to each other.
-    /// Only the connection editor's interface names it in the build; its members come with the
-    /// editor item (ConnEditorItem, not in the build yet).
+    /// How two members of a connection stand to each other: their cross-sections' kinds and the
+    /// joint's shape ("Line", "Corner", "T", "T2", "Cross"; null when none fits).
     /// </summary>
     public class RelationsBetweenBeams
     {
+        public CrossSectionType ConnectedMemberCSS { get; set; }
+
+        public CrossSectionType MainMemberCSS { get; set; }
+
+        public string Topology { get; set; }
     }
 }

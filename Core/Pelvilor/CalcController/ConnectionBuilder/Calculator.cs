@@ -214,6 +214,7 @@ namespace Pelvilor.CalcController.ConnectionBuilder
             }
 
             public int UniqueId => 1;
+            public int Id => 1;
             public ConnectorProperties Properties { get; }
             public double Length => 0.0;
             public IPoint3D PositionInGrid { get; } = new CI.Geometry3D.Point3D(0, 0, 0);

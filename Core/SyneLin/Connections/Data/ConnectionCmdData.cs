@@ -15,5 +15,8 @@ namespace SyneLin.Connections.Data
 
     /// <summary>The operation's id (under which its data is kept).</summary>
     public int Id => OperationId;
+
+    /// <summary>The name of the command that runs the operation (null where the data names none).</summary>
+    public virtual string CommandId => null;
   }
 }

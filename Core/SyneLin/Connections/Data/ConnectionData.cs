@@ -35,6 +35,8 @@ namespace SyneLin.Connections.Data
 
         public ManufacturingSequenceData Manufacturings { get => ManufacturingSequence; set => ManufacturingSequence = value; }
 
+        public ManufacturingSequenceData Sequence => ManufacturingSequence;
+
         public ConnectionPropData Properties { get => ConnectionProperties; set => ConnectionProperties = value; }
 
         /// <summary>The groups of parts at one temperature.</summary>

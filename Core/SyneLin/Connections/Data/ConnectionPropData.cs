@@ -11,6 +11,8 @@ namespace SyneLin.Connections.Data
 
     public ConnectionPropData Commands => this;
 
+    public Dictionary<int, ConnectionCmdData> Items => Data;
+
     public ConnectionCmdData GetCommand(int operationId) => Data.TryGetValue(operationId, out var data) ? data : null;
 
     public void Add(int operationId, ConnectionCmdData data) => Data[operationId] = data;

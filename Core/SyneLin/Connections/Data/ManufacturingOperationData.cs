@@ -11,7 +11,10 @@ namespace SyneLin.Connections.Data
     public Guid ConnectionCommandId { get; set; }
 
     /// <summary>The operation's id, under which its data is kept.</summary>
-    public int CommandId => OperationId;
+    public int ParameterId => OperationId;
+
+    /// <summary>The command that runs the operation.</summary>
+    public Guid CommandId => ConnectionCommandId;
 
     /// <summary>Adds a member (segment) operation to the connection's data (its sequence and its data) and gives it back.</summary>
     public static ManufacturingOperationData Member(ConnectionData connectionData, int operationId, Guid commandId, ConnectionCmdData data) => Add(connectionData, operationId, commandId, data);

@@ -10,6 +10,8 @@ namespace SyneLin.Connections.Model
     {
         int UniqueId { get; }
 
+        int Id { get; }
+
         ConnectorProperties Properties { get; }
 
         double Length { get; }

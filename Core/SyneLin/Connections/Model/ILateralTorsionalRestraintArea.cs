@@ -9,6 +9,15 @@ namespace SyneLin.Connections.Model
   /// </summary>
   public interface ILateralTorsionalRestraintArea
   {
+    int Id { get; }
+
+    int UniqueId { get; }
+
+    /// <summary>The operation that made the restraint.</summary>
+    int OperationId { get; }
+
+    string Name { get; }
+
     IPlate SupportedPlate { get; }
 
     IPolyLine3D SupportedLine { get; }

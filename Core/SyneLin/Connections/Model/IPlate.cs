@@ -31,6 +31,9 @@ namespace SyneLin.Connections.Model
 
     ConnectionPartType PartType { get; set; }
 
+    /// <summary>The plate's number among the plates of its kind (below 1 when it is the only one).</summary>
+    int PartTypeSequenceNum { get; set; }
+
     ConnectionPartType Type { get; set; }
 
     ConnectionPartType PlateType { get; set; }
@@ -106,6 +109,8 @@ namespace SyneLin.Connections.Model
     int PlateOrder { get; set; }
 
     IList<IWeld> Welds { get; }
+
+    IList<IWeld> MyWelds => Welds;
 
     PlateEditorSource PlateEditorSource { get; set; }
 

@@ -31,6 +31,8 @@ namespace SyneLin.Connections.Model
 
     public ConnectionPartType PartType { get; set; }
 
+    public int PartTypeSequenceNum { get; set; }
+
     public ConnectionPartType Type { get => PartType; set => PartType = value; }
 
     public ConnectionPartType PlateType { get => PartType; set => PartType = value; }
