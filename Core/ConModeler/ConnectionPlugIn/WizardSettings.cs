@@ -25,5 +25,28 @@ namespace ConModeler.ConnectionPlugIn
 
         /// <summary>The default bolt assembly; null takes the design code's default assembly.</summary>
         public FastenerMprlData DefaultBoltAssembly { get; set; }
+
+        /// <summary>
+        /// The settings a code starts with: the templates' default steel (the American steels'
+        /// default for AISC) and concrete, the weld of the plates' own material (a welding material
+        /// with no library identity), and the code's default bolt assembly.
+        /// </summary>
+        public static WizardSettings Default(CodeType code)
+        {
+            return new WizardSettings
+            {
+                DesignCode = code,
+                DefaultSteel = LibraryMaterial(code, MaterialType.Steel, code == CodeType.AISC ? "A36" : "S 355"),
+                DefaultConcrete = LibraryMaterial(code, MaterialType.eCONCRETE, "C 30/37"),
+                DefaultWeldingMaterial = new MaterialData(),
+            };
+        }
+
+        private static MaterialData LibraryMaterial(CodeType code, MaterialType kind, string name)
+        {
+            MaterialMprlData mprl = MaterialMprlData.DefaultMaterial(code, kind);
+            mprl.Name = name;
+            return new MaterialData { IdMprl = mprl };
+        }
     }
 }

@@ -15,6 +15,9 @@ namespace PrideZa.ConDesignProposer.Common
         public OperationsInfo OperationsInfo { get; set; }
         public string TypologyCode { get; set; }
 
+        /// <summary>How the connection is made: its manufacturing type, parts and template.</summary>
+        public IConManufacture Manufacture => this;
+
         public string GetTemplate()
         {
             return ConnectionTemplate;

@@ -12,5 +12,8 @@ namespace SyneLin.Connections.Data
     public double Diameter { get; set; }
 
     public double Fy { get; set; }
+
+    /// <summary>The assembly's name: its size, then its grade ("M16 8.8").</summary>
+    public string Name { get; set; }
   }
 }

@@ -10,5 +10,9 @@ namespace SyneLin.Connections.Data
     public string MaterialName { get; set; }
 
     public string MaterialType { get; set; }
+
+    public string Name => MaterialName;
+
+    public int Id => ConcreteId;
   }
 }

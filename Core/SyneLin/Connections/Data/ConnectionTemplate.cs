@@ -35,6 +35,11 @@ namespace SyneLin.Connections.Data
 
     public Dictionary<int, ParameterModelLink> ParamModelLinks { get; set; }
 
+    public Dictionary<int, ParameterModelLink> ParametersModelLinks => ParamModelLinks;
+
+    /// <summary>The materials, cross-sections and members of the connection the template was made from.</summary>
+    public SourceConnectionInfo SourceConnectionInfo { get; set; }
+
     /// <summary>The text of the typology of the members the template was made on.</summary>
     public string Typology { get; set; }
 
@@ -54,5 +59,8 @@ namespace SyneLin.Connections.Data
     public static ConnectionTemplate FromXml(string xml) => TemplatesTools.XmlToTemplate(xml);
 
     public static ConnectionTemplate LoadFromString(string xml) => TemplatesTools.XmlToTemplate(xml);
+
+    /// <summary>The template's operations (sequence and data) as a connection's data.</summary>
+    public static implicit operator ConnectionData(ConnectionTemplate template) => template == null ? null : new ConnectionData { ManufacturingSequence = template.Manufacturings, ConnectionProperties = template.Properties };
   }
 }

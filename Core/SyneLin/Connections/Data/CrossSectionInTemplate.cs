@@ -12,5 +12,7 @@ namespace SyneLin.Connections.Data
     public CI.StructModel.Libraries.CrossSection.CrossSectionType CrossSectionType { get; set; }
 
     public System.Windows.Rect BoundingRect { get; set; }
+
+    public CI.StructModel.Libraries.CrossSection.CrossSectionType CssType => CrossSectionType;
   }
 }

@@ -10,5 +10,9 @@ namespace SyneLin.Connections.Data
     public string SteelGrade { get; set; }
 
     public string MaterialType { get; set; }
+
+    public string Name => SteelGrade;
+
+    public string Id => ElectrodeSteelGradeId;
   }
 }

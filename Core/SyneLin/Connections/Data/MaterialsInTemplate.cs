@@ -16,5 +16,15 @@ namespace SyneLin.Connections.Data
     public List<BoltAssemblyInTemplate> MaterialsSpecial { get; set; } = new List<BoltAssemblyInTemplate>();
 
     public List<ConcreteMaterialInTemplate> MaterialsConcrete { get; set; } = new List<ConcreteMaterialInTemplate>();
+
+    public List<PlateMaterialInTemplate> PlateMaterials => MaterialsPlate;
+
+    public List<TimberMaterialInTemplate> TimberMaterials => MaterialsTimber;
+
+    public List<ElectrodeInTemplate> Electrodes => MaterialsElectrode;
+
+    public List<BoltAssemblyInTemplate> BoltAssemblies => MaterialsSpecial;
+
+    public List<ConcreteMaterialInTemplate> ConcreteMaterials => MaterialsConcrete;
   }
 }

@@ -10,5 +10,12 @@ namespace SyneLin.Connections.Data
     public string SteelGrade { get; set; }
 
     public string MaterialName { get; set; }
+
+    /// <summary>The grade's yield strength; 0 where the template does not give it.</summary>
+    public double YieldStrength { get; set; }
+
+    public string Name => SteelGrade;
+
+    public string Id => PlateSteelGradeId;
   }
 }

@@ -12,5 +12,7 @@ namespace SyneLin.Connections.Data
     public List<CrossSectionInTemplate> MaterialsCrossSection { get; set; } = new List<CrossSectionInTemplate>();
 
     public List<MemberInTemplate> MaterialsMember { get; set; } = new List<MemberInTemplate>();
+
+    public List<CrossSectionInTemplate> CrossSections => MaterialsCrossSection;
   }
 }

@@ -12,5 +12,7 @@ namespace SyneLin.Connections.Data
     public string MaterialType { get; set; }
 
     public string Grade { get; set; }
+
+    public int Id => MaterialId;
   }
 }
