@@ -347,6 +347,14 @@ namespace AnalysisModel
     }
 
     /// <summary>
+    /// The model is held in memory (one for each folder, see GetInstance), so its changes stand as
+    /// they are made; nothing is written.
+    /// </summary>
+    public void Commit()
+    {
+    }
+
+    /// <summary>
     /// The model leaves the folder's cache; a later GetInstance of the folder makes a new one.
     /// </summary>
     public void Dispose()

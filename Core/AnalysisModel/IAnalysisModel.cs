@@ -37,6 +37,9 @@ namespace AnalysisModel
 
     void DeleteSolverFiles();
 
+    /// <summary>Keeps the model's changes (a connection's stress model once its input is written).</summary>
+    void Commit();
+
     // The finite-element model of a connection (plates as shells, bolts and anchors as springs, welds and
     // contacts), as ConnectionAnalysisDispatch builds it for the joint's solver.
 

@@ -161,6 +161,13 @@ namespace AnalysisModelCreatorConnection
             return grid.BasePlate ?? grid.ConnectedParts.FirstOrDefault()?.Plate;
         }
 
+        /// <summary>Whether the plate's normal points the way the block's does (their z axes).</summary>
+        public static bool CommonDirrection(IPlate plate, IConcreteBlock concreteBlock)
+        {
+            Vector3D a = plate.LCS.AxisZ, b = concreteBlock.LCS.AxisZ;
+            return a.DirectionX * b.DirectionX + a.DirectionY * b.DirectionY + a.DirectionZ * b.DirectionZ > 0;
+        }
+
         /// <summary>The plate of an anchor grid that bears on the foundation: the last plate it joins, else its base plate.</summary>
         public static IPlate AnchorBasePlateFoundation(IAnchorGrid grid)
         {

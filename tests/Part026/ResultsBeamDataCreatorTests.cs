@@ -40,6 +40,7 @@ namespace ZalveVan.Tests.Part026
         private sealed class Results : IResultsData
         {
             public IResultsSettings ResultsSettings { get; set; }
+            public void ClearValues() { }
         }
 
         [Fact]

@@ -53,6 +53,16 @@ namespace ConModeler.ConnectionPlugIn
         }
 
         /// <summary>
+        /// Writes each case's stress model for the solver (its input file) and gives the tasks,
+        /// without running them. False, with no task, when the connection cannot be analysed.
+        /// </summary>
+        public bool PlasticAnalysisDefaultNasFile(out List<FemSolverServiceTask> solverTasks)
+        {
+            solverTasks = new List<FemSolverServiceTask>();
+            return this.PrepareTasksForPlasticAnalysisProcess(ref solverTasks, null);
+        }
+
+        /// <summary>
         /// Writes the stress model of each case for the solver and adds its task: at its own loads,
         /// or, with load factors, at its factor (a case of none is not analysed). False, with no
         /// task, when the connection cannot be analysed.

@@ -979,6 +979,39 @@ namespace ConModeler.ConnectionPlugIn
         }
 
         /// <summary>
+        /// The centre of the base plates' contact stress on the foundation (CenterCompression), as the
+        /// support areas' calculation takes it; the first plate's origin where nothing presses.
+        /// </summary>
+        public static System.Windows.Media.Media3D.Point3D GetCrtCompressionCenter(IList<IPlate> basePlates, IMatrix44 lcs, IAnalysisModel analysisModel)
+        {
+            IPoint3D center = CenterCompression(basePlates, lcs, analysisModel) ?? basePlates.FirstOrDefault()?.LCS.Origin ?? new Point3D();
+            return new System.Windows.Media.Media3D.Point3D(center.X, center.Y, center.Z);
+        }
+
+        /// <summary>
+        /// The regions where the base plates on the block press on it, by plate: the elements whose mean
+        /// contact stress (as the opened files give it) reaches the share effStressCoeff of the highest,
+        /// each given in the plane of the first plate.
+        /// </summary>
+        public static IDictionary<int, IList<IRegion2D>> GetContactStressBorder(SolverK2Files solverK2Files, IAnalysisModel analysisModel, int concreteBlockId, IList<IPlate> basePlates, double effStressCoeff)
+        {
+            IMatrix44 lcs = basePlates.FirstOrDefault()?.LCS;
+            var pressed = basePlates.ToDictionary(p => p.UniqueId, p => ContactElements(new[] { p }, analysisModel, solverK2Files.FondationStresses).Where(e => e.Pressure > 0).ToList());
+            double max = pressed.Values.SelectMany(e => e).Select(e => e.Pressure).DefaultIfEmpty(0.0).Max();
+            return pressed.ToDictionary(p => p.Key, p => (IList<IRegion2D>)p.Value.Where(e => e.Pressure >= effStressCoeff * max)
+                .Select(e => (IRegion2D)new Region2D(GeometryTools.ConvertTo2D(new PolyLine3D(e.Corners.Select((c, i) => (ISegment3D)new LineSegment3D(c, e.Corners[(i + 1) % e.Corners.Count]))), lcs))).ToList());
+        }
+
+        /// <summary>
+        /// The forces of the bolts checked in the case, by bolt, in the connector's system as their checks
+        /// hold them: the tension along its axis (x) and the shear's resultant (y).
+        /// </summary>
+        public static IDictionary<int, Vector3D> GetLoadBolts(IDictionary<int, BoltCheckResData> bolts, int idLoadCase)
+        {
+            return bolts.Where(b => b.Value.LoadCaseId == idLoadCase).ToDictionary(b => b.Key, b => new Vector3D(b.Value.BoltTensionForce, b.Value.BoltShearForce, 0.0));
+        }
+
+        /// <summary>
         /// The finite elements of the plates (of the subsoil under a plate that has one), each with its
         /// mapped corners, its mean contact stress and its area; an element of under three mapped corners
         /// is given with no stress and no area.

@@ -49,13 +49,22 @@ namespace ConModeler.ConnectionPlugIn
         /// </summary>
         public IDictionary<int, string> CreateModelsForPlasticAnalysis(IConnectionModel connectionModel, IAnalysisModel analysisModel, IDictionary<int, ConnectionCalcCase> calcCases, IDictionary<int, double> loadFactors, ref IList<IMember2D> excludedMembers, CancellationToken cancellationToken, ISteelFireDesign steelFireDesign)
         {
+            ConnectionAnalysisDispatch dispatch = CreateDispatch();
+            dispatch.GenerateAnalysModel(connectionModel, analysisModel, SolverAnalysisType.FEM, cancellationToken);
+            return WriteModelsForPlasticAnalysis(dispatch, analysisModel, calcCases, loadFactors, cancellationToken);
+        }
+
+        /// <summary>
+        /// The maker of a connection's analysis model, with the fire design service, the steel
+        /// settings and the code edition that the application's shared container holds.
+        /// </summary>
+        public static ConnectionAnalysisDispatch CreateDispatch()
+        {
             IUnityContainer container = SharedAppData.Container;
-            var dispatch = new ConnectionAnalysisDispatch(
+            return new ConnectionAnalysisDispatch(
                 container.IsRegistered<SyneLin.ConnectionCalculator.FireDesign.IFireDesignService>() ? container.Resolve<SyneLin.ConnectionCalculator.FireDesign.IFireDesignService>() : null,
                 container.Resolve<ISteelSettingsProvider>(),
                 container.IsRegistered<ICodeEditionData>() ? container.Resolve<ICodeEditionData>() : null);
-            dispatch.GenerateAnalysModel(connectionModel, analysisModel, SolverAnalysisType.FEM, cancellationToken);
-            return WriteModelsForPlasticAnalysis(dispatch, analysisModel, calcCases, loadFactors, cancellationToken);
         }
 
         /// <summary>

@@ -10,5 +10,8 @@ namespace GALVENO.Results
     string Name { get; set; }
 
     int ID { get; set; }
+
+    /// <summary>The component of the results the quantity reads.</summary>
+    int magnitude { get; set; }
   }
 }

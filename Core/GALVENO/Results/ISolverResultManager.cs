@@ -10,6 +10,9 @@ namespace GALVENO.Results
     /// <summary>Deletes the solver's result files in the folder.</summary>
     void DeleteResults(string directory);
 
+    /// <summary>Forgets what was read for the last request (a stability analysis' shapes...).</summary>
+    void ClearTemporaryResults();
+
     void RegistreResultsLocation(TypeResults type, IResultsLocation location);
 
     IResultsLocation GetResultsLocation(TypeResults type);

@@ -11,7 +11,7 @@ namespace GALVENO.Results
 
     SelectionItemList SelectionItemList { get; }
 
-    ResultsProperty ActResultsProp { get; set; }
+    IResultsProperty ActResultsProp { get; set; }
   }
 
   public class ResultsSettings : IResultsSettings
@@ -22,7 +22,7 @@ namespace GALVENO.Results
 
     public SelectionItemList SelectionItemList { get; } = new SelectionItemList();
 
-    public ResultsProperty ActResultsProp { get; set; }
+    public IResultsProperty ActResultsProp { get; set; }
   }
 
   /// <summary>

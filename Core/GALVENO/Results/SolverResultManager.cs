@@ -48,6 +48,14 @@ namespace GALVENO.Results
       }
     }
 
+    /// <summary>
+    /// The readers read each request from the solver's files and keep nothing of it, so nothing is
+    /// left to forget.
+    /// </summary>
+    public void ClearTemporaryResults()
+    {
+    }
+
     public void Dispose()
     {
       locations.Clear();

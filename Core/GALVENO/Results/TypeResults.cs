@@ -34,6 +34,7 @@ namespace GALVENO.Results
     LoadFactors,
     ModalAnalysisFactors,
     MaterialUtilization,
-    WeldForces
+    WeldForces,
+    NodalForcesWithHinges
   }
 }

@@ -6,5 +6,8 @@ namespace GALVENO.Results.Presenter
   public interface IResultsData
   {
     IResultsSettings ResultsSettings { get; }
+
+    /// <summary>Drops the values read for the last request.</summary>
+    void ClearValues();
   }
 }

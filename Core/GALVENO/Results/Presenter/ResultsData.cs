@@ -11,5 +11,13 @@ namespace GALVENO.Results.Presenter
         }
 
         public IResultsSettings ResultsSettings { get; }
+
+        /// <summary>
+        /// The values are read from the solver's files at each request and none is kept here, so
+        /// there is nothing to drop.
+        /// </summary>
+        public void ClearValues()
+        {
+        }
     }
 }
