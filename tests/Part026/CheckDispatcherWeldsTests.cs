@@ -44,9 +44,33 @@ namespace ZalveVan.Tests.Part026
 
             public string ProjectPathRoot { get; set; }
 
-            public int ConnectionID => 4;
+            public Guid ConnectionID { get; } = Guid.NewGuid();
 
             public void SetProjectWorkingDir(string path) => ProjectPathRoot = path;
+
+            public Unity.IUnityContainer Container => Owner?.Container;
+
+            public void SetWsData(ConnectionDataContract data)
+            {
+            }
+
+            public void DataRecorderUpdate(List<SyneLin.Common.WsDataRecord> data)
+            {
+            }
+
+            public bool Commit() => true;
+
+            public void ResetCrossSections()
+            {
+            }
+
+            public void ResetConnectors()
+            {
+            }
+
+            public void ResetMaterials()
+            {
+            }
         }
 
         /// <summary>The analysis side of a connection item: its analysis model and the results read through K2Results.</summary>

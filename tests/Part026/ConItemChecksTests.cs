@@ -43,6 +43,12 @@ namespace ZalveVan.Tests.Part026
         private sealed class Owner : IConnEditorItemOwner
         {
             public IUnityContainer Container { get; } = new UnityContainer().RegisterInstance<ISteelSettingsProvider>(new DefaultSettings());
+
+            public LibCommandFactory LibCmdFactory => null;
+
+            public IConnectionIO InputOutputManager => null;
+
+            public PaletteSettingData PaletteSettings => null;
         }
 
         private sealed class SteelSetupEN : ISteelSetupECEN
@@ -64,9 +70,33 @@ namespace ZalveVan.Tests.Part026
 
             public string ProjectPathRoot { get; set; }
 
-            public int ConnectionID => 4;
+            public Guid ConnectionID { get; } = Guid.NewGuid();
 
             public void SetProjectWorkingDir(string path) => ProjectPathRoot = path;
+
+            public Unity.IUnityContainer Container => Owner?.Container;
+
+            public void SetWsData(ConnectionDataContract data)
+            {
+            }
+
+            public void DataRecorderUpdate(List<SyneLin.Common.WsDataRecord> data)
+            {
+            }
+
+            public bool Commit() => true;
+
+            public void ResetCrossSections()
+            {
+            }
+
+            public void ResetConnectors()
+            {
+            }
+
+            public void ResetMaterials()
+            {
+            }
         }
 
         private sealed class ItemModel : IConItemModel
@@ -137,7 +167,7 @@ namespace ZalveVan.Tests.Part026
                 data.DataWs.Loads[id] = new LoadEffectData { Id = id, Name = "LE" + id, IsActive = true, Purpose = LoadEffectData.ePurpose.Common, InternalForces = new List<int> { 1 } };
             }
             var model = new ItemModel { ConnItemPersitence = data };
-            var item = new ConItemFEM(model) { AnalysisModel = AnalysisModelK2.GetInstance(Path.Combine(dir, "Archiv", "4")) };
+            var item = new ConItemFEM(model) { AnalysisModel = AnalysisModelK2.GetInstance(Path.Combine(dir, "Archiv", data.ConnectionID.ToString())) };
             item.FullRegenerateCalcCases();
             var fem = DispatchProxy.Create<IConItemFEM, Fem>();
             ((Fem)(object)fem).Item = item;

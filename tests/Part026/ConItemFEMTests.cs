@@ -26,9 +26,33 @@ namespace ZalveVan.Tests.Part026
 
             public string ProjectPathRoot { get; set; }
 
-            public int ConnectionID => 12;
+            public Guid ConnectionID { get; } = Guid.NewGuid();
 
             public void SetProjectWorkingDir(string path) => ProjectPathRoot = path;
+
+            public Unity.IUnityContainer Container => Owner?.Container;
+
+            public void SetWsData(ConnectionDataContract data)
+            {
+            }
+
+            public void DataRecorderUpdate(List<SyneLin.Common.WsDataRecord> data)
+            {
+            }
+
+            public bool Commit() => true;
+
+            public void ResetCrossSections()
+            {
+            }
+
+            public void ResetConnectors()
+            {
+            }
+
+            public void ResetMaterials()
+            {
+            }
         }
 
         private sealed class ItemModel : IConItemModel
@@ -93,8 +117,8 @@ namespace ZalveVan.Tests.Part026
             Assert.Equal((5, 0, -10.0, 2.0, 3.0, 4.0, 5.0, 6.0), (forces[0].BeamSegmentId, forces[0].Position, forces[0].N, forces[0].Qy, forces[0].Qz, forces[0].Mx, forces[0].My, forces[0].Mz));
             Assert.Equal((6, 1, 7.0), (forces[1].BeamSegmentId, forces[1].Position, forces[1].My));
             Assert.Equal("LE3", fem.GetLcname(3));
-            Assert.Equal(Path.Combine(dir, "Archiv", "12", "3", "SolverInput.nas"), fem.NasPaths[3]);
-            Assert.Equal(Path.Combine(dir, "Archiv", "12", "4", "SolverInput.nas"), fem.NasPaths[4]);
+            Assert.Equal(Path.Combine(dir, "Archiv", data.ConnectionID.ToString(), "3", "SolverInput.nas"), fem.NasPaths[3]);
+            Assert.Equal(Path.Combine(dir, "Archiv", data.ConnectionID.ToString(), "4", "SolverInput.nas"), fem.NasPaths[4]);
 
             WriteStatus(fem.NasPaths[3], "msg");
             WriteStatus(fem.NasPaths[4], "err");

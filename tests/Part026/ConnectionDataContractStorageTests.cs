@@ -2,7 +2,7 @@ using System;
 using System.IO;
 using ConModeler.ConnectionPlugIn;
 using ConModeler.Data;
-using GALVENO.Services.Common;
+using CI.Common;
 using PrideZa.ConnectionChecks.Service;
 using Xunit;
 

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using ConModeler.ConnectionPlugIn;
 using ConModeler.ConnectionPlugIn.Service.Tools;
@@ -20,9 +21,33 @@ namespace ZalveVan.Tests.Part026
 
             public string ProjectPathRoot => null;
 
-            public int ConnectionID => 1;
+            public Guid ConnectionID { get; } = Guid.NewGuid();
 
             public void SetProjectWorkingDir(string path)
+            {
+            }
+
+            public Unity.IUnityContainer Container => Owner?.Container;
+
+            public void SetWsData(ConnectionDataContract data)
+            {
+            }
+
+            public void DataRecorderUpdate(List<SyneLin.Common.WsDataRecord> data)
+            {
+            }
+
+            public bool Commit() => true;
+
+            public void ResetCrossSections()
+            {
+            }
+
+            public void ResetConnectors()
+            {
+            }
+
+            public void ResetMaterials()
             {
             }
         }

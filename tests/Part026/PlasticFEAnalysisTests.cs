@@ -32,9 +32,33 @@ namespace ZalveVan.Tests.Part026
 
             public string ProjectPathRoot { get; set; }
 
-            public int ConnectionID => 12;
+            public Guid ConnectionID { get; } = Guid.NewGuid();
 
             public void SetProjectWorkingDir(string path) => ProjectPathRoot = path;
+
+            public Unity.IUnityContainer Container => Owner?.Container;
+
+            public void SetWsData(ConnectionDataContract data)
+            {
+            }
+
+            public void DataRecorderUpdate(List<SyneLin.Common.WsDataRecord> data)
+            {
+            }
+
+            public bool Commit() => true;
+
+            public void ResetCrossSections()
+            {
+            }
+
+            public void ResetConnectors()
+            {
+            }
+
+            public void ResetMaterials()
+            {
+            }
         }
 
         private sealed class ItemModel : IConItemModel
@@ -62,7 +86,7 @@ namespace ZalveVan.Tests.Part026
                 data.DataWs.Loads[id] = new LoadEffectData { Id = id, Name = "LE" + id, IsActive = true, Purpose = LoadEffectData.ePurpose.Common, InternalForces = new List<int> { 1 } };
             }
 
-            var fem = new ConItemFEM(model) { AnalysisModel = AnalysisModelK2.GetInstance(Path.Combine(dir, "Archiv", "12")) };
+            var fem = new ConItemFEM(model) { AnalysisModel = AnalysisModelK2.GetInstance(Path.Combine(dir, "Archiv", data.ConnectionID.ToString())) };
             fem.FullRegenerateCalcCases();
             return (fem, data, model);
         }
@@ -90,7 +114,7 @@ namespace ZalveVan.Tests.Part026
             item.ConnectionModel.Beams[5] = new ConnectedBeam(item.ConnectionModel) { Id = 5 };
             model.MapReferencePoints[5] = new Dictionary<int, Node> { [0] = (Node)model.Nodes[0] };
             ConnectionSetupHelper.SetMeshData(model, data.ConnectionAnalysisSetup, data.DataWs);
-            var analysis = new ConnectionEditorAnalysis(12, dir, true);
+            var analysis = new ConnectionEditorAnalysis(data.ConnectionID, dir, true);
 
             IDictionary<int, string> nasPaths = analysis.WriteModelsForPlasticAnalysis(new ConnectionAnalysisDispatch(), model, fem.CalcCases, null, CancellationToken.None);
 
@@ -140,7 +164,7 @@ namespace ZalveVan.Tests.Part026
 
             Assert.False(results.Success);
             Assert.Empty(results.SoverTasks);
-            Assert.False(Directory.Exists(Path.Combine(dir, "Archiv", "12", "3")));
+            Assert.False(Directory.Exists(Path.Combine(dir, "Archiv", data.ConnectionID.ToString(), "3")));
         }
     }
 }

@@ -22,7 +22,7 @@ namespace ConModeler.ConnectionPlugIn
     /// </summary>
     public class ConnectionEditorAnalysis
     {
-        private readonly int connectionId;
+        private readonly System.Guid connectionId;
 
         private readonly string projectPathRoot;
 
@@ -32,7 +32,7 @@ namespace ConModeler.ConnectionPlugIn
         /// <param name="projectPathRoot">The project's folder.</param>
         /// <param name="deleteSolverFiles">Whether each case's earlier solver files of the model go before
         /// its input is written (the total capacity analysis deletes its results itself first).</param>
-        public ConnectionEditorAnalysis(int connectionId, string projectPathRoot, bool deleteSolverFiles)
+        public ConnectionEditorAnalysis(System.Guid connectionId, string projectPathRoot, bool deleteSolverFiles)
         {
             this.connectionId = connectionId;
             this.projectPathRoot = projectPathRoot;

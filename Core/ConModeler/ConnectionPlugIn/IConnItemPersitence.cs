@@ -1,10 +1,15 @@
+using System;
+using System.Collections.Generic;
 using PrideZa.ConnectionBasicTypes.Data;
+using SyneLin.Common;
+using Unity;
 
 namespace ConModeler.ConnectionPlugIn
 {
     /// <summary>
-    /// The stored side of a connection item: its data contract, its owner, the setup its analysis takes, and
-    /// where its analysis files go (the project's working folder and the connection's id).
+    /// The stored side of a connection item: its data contract, its owner and the owner's container,
+    /// the setup its analysis takes, where its analysis files go (the project's working folder and
+    /// the connection's id), and the changes recorded on its data until they are committed.
     /// </summary>
     public interface IConnItemPersitence
     {
@@ -12,12 +17,26 @@ namespace ConModeler.ConnectionPlugIn
 
         IConnEditorItemOwner Owner { get; }
 
+        IUnityContainer Container { get; }
+
         IConnectionSetup ConnectionAnalysisSetup { get; }
 
         string ProjectPathRoot { get; }
 
-        int ConnectionID { get; }
+        Guid ConnectionID { get; }
 
         void SetProjectWorkingDir(string path);
+
+        void SetWsData(ConnectionDataContract data);
+
+        void DataRecorderUpdate(List<WsDataRecord> data);
+
+        bool Commit();
+
+        void ResetCrossSections();
+
+        void ResetConnectors();
+
+        void ResetMaterials();
     }
 }

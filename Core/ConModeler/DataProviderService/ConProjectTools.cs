@@ -1,7 +1,7 @@
 using System.IO;
 using System.IO.Compression;
 using ConModeler.Data;
-using GALVENO.Services.Common;
+using CI.Common;
 using PrideZa.ConnectionChecks.Service;
 
 namespace ConModeler.DataProviderService

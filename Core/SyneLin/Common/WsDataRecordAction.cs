@@ -1,7 +1,8 @@
 namespace SyneLin.Common
 {
     /// <summary>
-    /// What a recorded change does to its collection.
+    /// What a recorded change does to its collection. The other names are the same three actions as
+    /// their writers name them; a replaced value is an edit of its key.
     /// </summary>
     public enum WsDataRecordAction
     {
@@ -9,6 +10,11 @@ namespace SyneLin.Common
         eDelete,
         eEdit,
         Add = eAdd,
-        Modified = eEdit
+        Added = eAdd,
+        Delete = eDelete,
+        Modified = eEdit,
+        Update = eEdit,
+        Updated = eEdit,
+        Replaced = eEdit
     }
 }

@@ -65,7 +65,8 @@ namespace ConModeler.ConnectionPlugIn
         Check = TaskTable.TaskIdent.Check,
         Report = TaskTable.TaskIdent.Report,
         AnalysisSetup = TaskTable.TaskIdent.AnalysisSetup,
-        Parameters = TaskTable.TaskIdent.Parameters
+        Parameters = TaskTable.TaskIdent.Parameters,
+        Fatigue = TaskTable.TaskIdent.Fatigue
     }
 
     /// <summary>
@@ -242,6 +243,16 @@ namespace ConModeler.ConnectionPlugIn
         return this.ConnItemPersitence.Owner;
       }
     }
+
+    /// <summary>
+    /// The owner's container, which the item's services are resolved from
+    /// </summary>
+    public IUnityContainer Container => this.ConnItemPersitence.Container;
+
+    /// <summary>
+    /// The item is the context of the connection it edits
+    /// </summary>
+    public IConnectionEditorContext ActualContext => this;
 
     /// <summary>
     /// Gets analysis model for this plastic analysis

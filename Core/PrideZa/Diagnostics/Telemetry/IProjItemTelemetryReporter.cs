@@ -5,5 +5,8 @@ namespace PrideZa.Diagnostics
   {
     /// <summary>The item was imported from the application.</summary>
     void Import(string itemId, ProjectType projectType, string designCode, string appName);
+
+    /// <summary>The item was calculated, with the status its checks give.</summary>
+    void Calculation(string itemId, CalculationStatus status);
   }
 }

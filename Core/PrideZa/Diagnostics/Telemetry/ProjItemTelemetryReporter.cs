@@ -19,5 +19,12 @@ namespace PrideZa.Diagnostics
       storage.Add(itemId, projectType, nameof(Import), designCode, appName);
       logger.Log($"{nameof(Import)} {projectType} {itemId} {designCode} from {appName}");
     }
+
+    /// <summary>A calculated item is a connection; its status stands where an import's design code does.</summary>
+    public void Calculation(string itemId, CalculationStatus status)
+    {
+      storage.Add(itemId, ProjectType.CONNECTION, nameof(Calculation), status.ToString(), string.Empty);
+      logger.Log($"{nameof(Calculation)} {ProjectType.CONNECTION} {itemId} {status}");
+    }
   }
 }

@@ -1,9 +1,10 @@
 using System.IO;
 
-namespace GALVENO.Services.Common
+namespace CI.Common
 {
   /// <summary>
-  /// Folders of a project's analysis files, relative to the project's working folder.
+  /// Folders of a project's files, relative to the project's working folder: its analysis files, the
+  /// modeller's data, and the project folder of a connection's pictures and check summaries.
   /// </summary>
   public static class DefaultFileNames
   {
@@ -14,6 +15,10 @@ namespace GALVENO.Services.Common
     public const string AxisRelativeResultLocation = "AxisResults";
 
     public const string ModelerDataDirectory = "ModelerData";
+
+    public const string ProjectDir = "Project";
+
+    public const string SummaryDirectory = "Summary";
 
     public static string GetAnalysisModelDir(string workingDirectory)
     {
