@@ -22,7 +22,7 @@ namespace ConModeler.ConnectionPlugIn
     /// </summary>
     public class ConnectionEditorAnalysis
     {
-        private readonly int connectionId;
+        private readonly System.Guid connectionId;
 
         private readonly string projectPathRoot;
 
@@ -32,7 +32,7 @@ namespace ConModeler.ConnectionPlugIn
         /// <param name="projectPathRoot">The project's folder.</param>
         /// <param name="deleteSolverFiles">Whether each case's earlier solver files of the model go before
         /// its input is written (the total capacity analysis deletes its results itself first).</param>
-        public ConnectionEditorAnalysis(int connectionId, string projectPathRoot, bool deleteSolverFiles)
+        public ConnectionEditorAnalysis(System.Guid connectionId, string projectPathRoot, bool deleteSolverFiles)
         {
             this.connectionId = connectionId;
             this.projectPathRoot = projectPathRoot;
@@ -49,13 +49,22 @@ namespace ConModeler.ConnectionPlugIn
         /// </summary>
         public IDictionary<int, string> CreateModelsForPlasticAnalysis(IConnectionModel connectionModel, IAnalysisModel analysisModel, IDictionary<int, ConnectionCalcCase> calcCases, IDictionary<int, double> loadFactors, ref IList<IMember2D> excludedMembers, CancellationToken cancellationToken, ISteelFireDesign steelFireDesign)
         {
+            ConnectionAnalysisDispatch dispatch = CreateDispatch();
+            dispatch.GenerateAnalysModel(connectionModel, analysisModel, SolverAnalysisType.FEM, cancellationToken);
+            return WriteModelsForPlasticAnalysis(dispatch, analysisModel, calcCases, loadFactors, cancellationToken);
+        }
+
+        /// <summary>
+        /// The maker of a connection's analysis model, with the fire design service, the steel
+        /// settings and the code edition that the application's shared container holds.
+        /// </summary>
+        public static ConnectionAnalysisDispatch CreateDispatch()
+        {
             IUnityContainer container = SharedAppData.Container;
-            var dispatch = new ConnectionAnalysisDispatch(
+            return new ConnectionAnalysisDispatch(
                 container.IsRegistered<SyneLin.ConnectionCalculator.FireDesign.IFireDesignService>() ? container.Resolve<SyneLin.ConnectionCalculator.FireDesign.IFireDesignService>() : null,
                 container.Resolve<ISteelSettingsProvider>(),
                 container.IsRegistered<ICodeEditionData>() ? container.Resolve<ICodeEditionData>() : null);
-            dispatch.GenerateAnalysModel(connectionModel, analysisModel, SolverAnalysisType.FEM, cancellationToken);
-            return WriteModelsForPlasticAnalysis(dispatch, analysisModel, calcCases, loadFactors, cancellationToken);
         }
 
         /// <summary>
