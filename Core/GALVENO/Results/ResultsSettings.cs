@@ -11,7 +11,7 @@ namespace GALVENO.Results
 
     SelectionItemList SelectionItemList { get; }
 
-    ResultsProperty ActResultsProp { get; set; }
+    IResultsProperty ActResultsProp { get; set; }
   }
 
   public class ResultsSettings : IResultsSettings
@@ -22,7 +22,7 @@ namespace GALVENO.Results
 
     public SelectionItemList SelectionItemList { get; } = new SelectionItemList();
 
-    public ResultsProperty ActResultsProp { get; set; }
+    public IResultsProperty ActResultsProp { get; set; }
   }
 
   /// <summary>
@@ -30,16 +30,16 @@ namespace GALVENO.Results
   /// </summary>
   public class SelectionItemList
   {
-    public IList<IModelItem> Items { get; } = new List<IModelItem>();
+    public IList<IModelItem> ListUI { get; } = new List<IModelItem>();
 
     public void ClearUI(bool refresh)
     {
-      Items.Clear();
+      ListUI.Clear();
     }
 
     public void AddItemToSelectionUI(IModelItem item)
     {
-      Items.Add(item);
+      ListUI.Add(item);
     }
   }
 

@@ -27,6 +27,7 @@ using System.IO;
 using System.Linq;
 using System.Threading;
 using Unity;
+using ConnectionPartType = SyneLin.Connections.Data.ConnectionPartType;
 
 namespace ConModeler.ConnectionPlugIn
 {
@@ -69,7 +70,7 @@ namespace ConModeler.ConnectionPlugIn
 		{
 			var retval = new CMEntityInfo
 			{
-				EntityType = EntityType.Weld,
+				EntityType = DataContract.EntityType.Weld,
 				Name = wld.Name,
 				Id = wld.Id,
 			};
@@ -113,12 +114,12 @@ namespace ConModeler.ConnectionPlugIn
 				var temp = new CMEntityInfo();
 				if (part is IPlate)
 				{
-					temp.EntityType = EntityType.Plate;
+					temp.EntityType = DataContract.EntityType.Plate;
 					temp.PartType = (part as IPlate)?.PartType ?? ConnectionPartType.Other;
 				}
 				else if (part is IConnectedBeam)
 				{
-					temp.EntityType = EntityType.Beam;
+					temp.EntityType = DataContract.EntityType.Beam;
 					temp.OperationID = (part as IConnectedBeam)?.OperationId ?? 0;
 					temp.PartType = ConnectionPartType.Other;
 				}
@@ -132,12 +133,12 @@ namespace ConModeler.ConnectionPlugIn
 				var temp = new CMEntityInfo();
 				if (part is IPlate)
 				{
-					temp.EntityType = EntityType.Plate;
+					temp.EntityType = DataContract.EntityType.Plate;
 					temp.PartType = (part as IPlate)?.PartType ?? ConnectionPartType.Other;
 				}
 				else if (part is IConnectedBeam)
 				{
-					temp.EntityType = EntityType.Beam;
+					temp.EntityType = DataContract.EntityType.Beam;
 					temp.OperationID = (part as IConnectedBeam)?.OperationId ?? 0;
 					temp.PartType = ConnectionPartType.Other;
 				}
@@ -335,7 +336,7 @@ namespace ConModeler.ConnectionPlugIn
 
 				if (this.ConnectionAnalysisSetup.WeldEvaluationData == WeldEvaluation.DirectionalMethod)
 				{
-					if (checkResultsData != null && checkSetupData.SelectedTable == CheckSetupData.TypeTable.Welds && drawingSetup.ActualTaskID == TaskIdent.Fatigue)
+					if (checkResultsData != null && checkSetupData.SelectedTable == CheckSetupData.TypeTable.Welds && drawingSetup.ActualTaskID == ConnectionPlugIn.TaskIdent.Fatigue)
 					{
 						retval.ClearItems();
 						IWeld weld;
@@ -392,7 +393,7 @@ namespace ConModeler.ConnectionPlugIn
 				}
 				else
 				{
-					if (checkResultsData != null && checkSetupData.SelectedTable == CheckSetupData.TypeTable.Welds && drawingSetup.ActualTaskID == TaskIdent.Fatigue)
+					if (checkResultsData != null && checkSetupData.SelectedTable == CheckSetupData.TypeTable.Welds && drawingSetup.ActualTaskID == ConnectionPlugIn.TaskIdent.Fatigue)
 					{
 						IWeld weld;
 						var visioWeld = ConnectionModelHelper.GetUniqueIdWelds(ConnectionModel.Welds, this.ConnectionAnalysisSetup.WeldEvaluationData == WeldEvaluation.DirectionalMethod);
@@ -459,7 +460,7 @@ namespace ConModeler.ConnectionPlugIn
 				// The fatigue table branches run after the weld/spectrum branches and clear
 				// whatever they built. If the selected item has no fatigue result, the scene stays
 				// empty.
-				if (checkResultsData != null && drawingSetup.ActualTaskID == TaskIdent.Fatigue && setup.SelectedTable == CheckSetupData.TypeTable.BarsFatigue)
+				if (checkResultsData != null && drawingSetup.ActualTaskID == ConnectionPlugIn.TaskIdent.Fatigue && setup.SelectedTable == CheckSetupData.TypeTable.BarsFatigue)
 				{
 					retval.ClearItems();
 					if (checkResultsData.FatigueChecks.TryGetValue(checkSetupData.ActualItemTable, out var fatigueCheckResult))
@@ -484,7 +485,7 @@ namespace ConModeler.ConnectionPlugIn
 						ResultsData.ResultsSettings.ActResultsProp = actResultProp;
 					}
 				}
-				else if (checkResultsData != null && drawingSetup.ActualTaskID == TaskIdent.Fatigue && setup.SelectedTable == CheckSetupData.TypeTable.SectionsFatigue)
+				else if (checkResultsData != null && drawingSetup.ActualTaskID == ConnectionPlugIn.TaskIdent.Fatigue && setup.SelectedTable == CheckSetupData.TypeTable.SectionsFatigue)
 				{
 					retval.ClearItems();
 					if (checkResultsData.FatigueSectionsChecks.TryGetValue(checkSetupData.ActualItemTable, out var fatigueCheckResult))
@@ -593,7 +594,7 @@ namespace ConModeler.ConnectionPlugIn
 		private void WriteData_Geometry(string p, WsDataRecorder_WriteType type, List<WsDataRecord> data)
 		{
 			// Cross-section caches are reset before the connection is regenerated from them.
-			if (data.FirstOrDefault(v => v.Type == TypeIdent.CrossSection.ToString()) != null)
+			if (data.FirstOrDefault(v => v.Type == TypeIdent.cnCss.ToString()) != null)
 			{
 				ConnItemPersitence.ResetCrossSections();
 				FullRegenerateConnection();
@@ -601,7 +602,7 @@ namespace ConModeler.ConnectionPlugIn
 
 			// A changed connector or cross-section option resets the connector and material caches
 			// before the final regeneration.
-			if (data.FirstOrDefault(v => v.Type == TypeIdent.Connector.ToString()) != null)
+			if (data.FirstOrDefault(v => v.Type == TypeIdent.cnBoltAssembly.ToString()) != null)
 			{
 				ConnItemPersitence.ResetConnectors();
 				ConnItemPersitence.ResetMaterials();
@@ -614,7 +615,7 @@ namespace ConModeler.ConnectionPlugIn
 			}
 
 			// Only added or updated operation commands request zoom-all; removed ones do not.
-			if (data.Any(v => v.Type == TypeIdent.OperationCommand.ToString() && (v.Action == WsDataRecordAction.Added || v.Action == WsDataRecordAction.Updated)))
+			if (data.Any(v => v.Type == TypeIdent.cnOpCommand.ToString() && (v.Action == WsDataRecordAction.Added || v.Action == WsDataRecordAction.Updated)))
 			{
 				CanZommAll = true;
 			}
@@ -626,7 +627,7 @@ namespace ConModeler.ConnectionPlugIn
 
 		private void WriteData_Loads(string p, WsDataRecorder_WriteType type, List<WsDataRecord> data)
 		{
-			var loads = data.FirstOrDefault(ob => ob.Type == TypeIdent.Loads.ToString());
+			var loads = data.FirstOrDefault(ob => ob.Type == TypeIdent.cnLoads.ToString());
 			// Only a replaced Loads record is handled. The header is replaced by the record value,
 			// which becomes null if the value is not ConnectionHeaderData. The connection is
 			// regenerated before the calculation cases.
