@@ -87,6 +87,7 @@ namespace ConModeler.ConnectionPlugIn
 	using ConModeler.ConnectionPlugIn.Tasks._03_3D_Operation;
 	using ConModeler.ConnectionPlugIn.Tasks.Data.Lock;
 	using ConModeler.Properties;
+	using Resources = ConModeler.Properties.Resources;
 	using PrideZa.SharedTools;
 	using AnalysisModel;
 	using AnalysisResultsHelper;
@@ -353,7 +354,7 @@ namespace ConModeler.ConnectionPlugIn
 						CheckValue = CheckValRatio * summary.CheckValue,
 						CheckStatus = summary.CheckStatus,
 						Name = summary.Name,
-						UnityCheckMessage = summary.UnityCheckMessage()
+						UnityCheckMessage = summary.UnityCheckMessage
 					};
 
 					conRes.CheckResSummary.Add(checkResSummary);
@@ -752,7 +753,7 @@ namespace ConModeler.ConnectionPlugIn
 		{
 			// The header record must be present in data. Its value is copied into the current
 			// header data.
-			ConnectionHeaderData.Copy((data.FirstOrDefault(ob => ob.Type == TypeIdent.ConnectionHeaderData.ToString()).Value as ConnectionHeaderData), this.DataWs.HeaderData);
+			ConnectionHeaderData.Copy((data.FirstOrDefault(ob => ob.Type == TypeIdent.cnHeader.ToString()).Value as ConnectionHeaderData), this.DataWs.HeaderData);
 		}
 
 		private void WriteData_Report(string p, WsDataRecorder_WriteType type, List<WsDataRecord> data)

@@ -65,7 +65,8 @@ namespace ConModeler.ConnectionPlugIn
         Check = TaskTable.TaskIdent.Check,
         Report = TaskTable.TaskIdent.Report,
         AnalysisSetup = TaskTable.TaskIdent.AnalysisSetup,
-        Parameters = TaskTable.TaskIdent.Parameters
+        Parameters = TaskTable.TaskIdent.Parameters,
+        Fatigue = TaskTable.TaskIdent.Fatigue
     }
 
     /// <summary>
@@ -242,6 +243,16 @@ namespace ConModeler.ConnectionPlugIn
         return this.ConnItemPersitence.Owner;
       }
     }
+
+    /// <summary>
+    /// The owner's container, which the item's services are resolved from
+    /// </summary>
+    public IUnityContainer Container => this.ConnItemPersitence.Container;
+
+    /// <summary>
+    /// The item is the context of the connection it edits
+    /// </summary>
+    public IConnectionEditorContext ActualContext => this;
 
     /// <summary>
     /// Gets analysis model for this plastic analysis
@@ -698,8 +709,8 @@ namespace ConModeler.ConnectionPlugIn
       // Calc cases are rebuilt when the records carry external internal forces, loads or external
       // load effects. For a stability analysis, load or calculation-model records also rebuild
       // them, so one write can regenerate calc cases twice.
-      if (WsDataRecorderInfo.Contains(data, TypeIdent.ExternalForces, TypeIdent.InternalForces)
-          || WsDataRecorderInfo.Contains(data, TypeIdent.Load)
+      if (WsDataRecorderInfo.Contains(data, TypeIdent.ExternalForces, TypeIdent.cnIForces)
+          || WsDataRecorderInfo.Contains(data, TypeIdent.cnLoads)
           || WsDataRecorderInfo.Contains(data, TypeIdent.ExternalForces, TypeIdent.LoadEffect))
       {
         FullRegenerateCalcCases();
@@ -707,7 +718,7 @@ namespace ConModeler.ConnectionPlugIn
 
       if (DataWs.HeaderData.AnalysisCheck == ConnectionHeaderData.AnalysisCheckType.Stability)
       {
-        if (WsDataRecorderInfo.Contains(data, TypeIdent.Load)
+        if (WsDataRecorderInfo.Contains(data, TypeIdent.cnLoads)
             || WsDataRecorderInfo.Contains(data, TypeIdent.CalculationModel))
         {
           FullRegenerateCalcCases();

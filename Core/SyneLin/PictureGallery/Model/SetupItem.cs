@@ -1,8 +1,8 @@
 namespace SyneLin.PictureGallery.Model
 {
     /// <summary>
-    /// A setting a gallery picture was drawn with: its key, its value and the name of the value's type,
-    /// which it is read back as.
+    /// One setting of a gallery picture's setup: its key, its value and the name of the value's type,
+    /// by which it is read back.
     /// </summary>
     public class SetupItem
     {
