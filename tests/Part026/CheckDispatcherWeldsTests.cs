@@ -34,45 +34,6 @@ namespace ZalveVan.Tests.Part026
             }
         }
 
-        private sealed class Persistence : IConnItemPersitence
-        {
-            public ConnectionDataContract DataWs { get; } = new ConnectionDataContract();
-
-            public IConnEditorItemOwner Owner => null;
-
-            public IConnectionSetup ConnectionAnalysisSetup => null;
-
-            public string ProjectPathRoot { get; set; }
-
-            public Guid ConnectionID { get; } = Guid.NewGuid();
-
-            public void SetProjectWorkingDir(string path) => ProjectPathRoot = path;
-
-            public Unity.IUnityContainer Container => Owner?.Container;
-
-            public void SetWsData(ConnectionDataContract data)
-            {
-            }
-
-            public void DataRecorderUpdate(List<SyneLin.Common.WsDataRecord> data)
-            {
-            }
-
-            public bool Commit() => true;
-
-            public void ResetCrossSections()
-            {
-            }
-
-            public void ResetConnectors()
-            {
-            }
-
-            public void ResetMaterials()
-            {
-            }
-        }
-
         /// <summary>The analysis side of a connection item: its analysis model and the results read through K2Results.</summary>
         public class Fem : DispatchProxy
         {
@@ -115,7 +76,9 @@ namespace ZalveVan.Tests.Part026
         [Fact]
         public void WeldStresses_OfTheConnectionsWelds_AreSetInOrderAlongTheWeld_WithTheContactAndEquivalentStress()
         {
-            var item = new ItemModel { ConnItemPersitence = new Persistence { ProjectPathRoot = dir } };
+            var data = new ConnItemPersitence(null, new ConnectionDataContract());
+            data.SetProjectWorkingDir(dir);
+            var item = new ItemModel { ConnItemPersitence = data };
             item.ConnectionModel.Welds[3] = new ConnectionWeld { UniqueId = 3 };
             var fem = DispatchProxy.Create<IConItemFEM, Fem>();
             ((Fem)(object)fem).Model = AnalysisModelK2.GetInstance(dir);

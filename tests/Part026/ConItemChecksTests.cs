@@ -51,54 +51,6 @@ namespace ZalveVan.Tests.Part026
             public PaletteSettingData PaletteSettings => null;
         }
 
-        private sealed class SteelSetupEN : ISteelSetupECEN
-        {
-            public double GammaM2 => 1.25;
-
-            public double GammaMu => 1.1;
-
-            public double GammaMfi => 1.0;
-        }
-
-        private sealed class Persistence : IConnItemPersitence
-        {
-            public ConnectionDataContract DataWs { get; } = new ConnectionDataContract();
-
-            public IConnEditorItemOwner Owner { get; } = new Owner();
-
-            public IConnectionSetup ConnectionAnalysisSetup { get; } = new ConnectionAnalysisSetup(new SteelSetupEN());
-
-            public string ProjectPathRoot { get; set; }
-
-            public Guid ConnectionID { get; } = Guid.NewGuid();
-
-            public void SetProjectWorkingDir(string path) => ProjectPathRoot = path;
-
-            public Unity.IUnityContainer Container => Owner?.Container;
-
-            public void SetWsData(ConnectionDataContract data)
-            {
-            }
-
-            public void DataRecorderUpdate(List<SyneLin.Common.WsDataRecord> data)
-            {
-            }
-
-            public bool Commit() => true;
-
-            public void ResetCrossSections()
-            {
-            }
-
-            public void ResetConnectors()
-            {
-            }
-
-            public void ResetMaterials()
-            {
-            }
-        }
-
         private sealed class ItemModel : IConItemModel
         {
             public IConnItemPersitence ConnItemPersitence { get; set; }
@@ -158,7 +110,8 @@ namespace ZalveVan.Tests.Part026
         /// </summary>
         private (Checks Checks, IConItemFEM Fem, ItemModel Model) Connection(CodeType code, FireDesignService fireDesign = null)
         {
-            var data = new Persistence { ProjectPathRoot = dir };
+            var data = new ConnItemPersitence(new Owner(), new ConnectionDataContract());
+            data.SetProjectWorkingDir(dir);
             data.DataWs.HeaderData.DesignCode = code;
             data.DataWs.HeaderData.CodeEditionData = new CodeEditionData();
             data.DataWs.Forces[1] = new InternalForcesData { Id = 1, BeamId = 5, IsBegin = true, N = -10000 };

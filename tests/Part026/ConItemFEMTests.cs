@@ -16,45 +16,6 @@ namespace ZalveVan.Tests.Part026
     {
         private readonly string dir = Path.Combine(Path.GetTempPath(), "ConItemFEMTests_" + Guid.NewGuid().ToString("N"));
 
-        private sealed class Persistence : IConnItemPersitence
-        {
-            public ConnectionDataContract DataWs { get; } = new ConnectionDataContract();
-
-            public IConnEditorItemOwner Owner => null;
-
-            public IConnectionSetup ConnectionAnalysisSetup => null;
-
-            public string ProjectPathRoot { get; set; }
-
-            public Guid ConnectionID { get; } = Guid.NewGuid();
-
-            public void SetProjectWorkingDir(string path) => ProjectPathRoot = path;
-
-            public Unity.IUnityContainer Container => Owner?.Container;
-
-            public void SetWsData(ConnectionDataContract data)
-            {
-            }
-
-            public void DataRecorderUpdate(List<SyneLin.Common.WsDataRecord> data)
-            {
-            }
-
-            public bool Commit() => true;
-
-            public void ResetCrossSections()
-            {
-            }
-
-            public void ResetConnectors()
-            {
-            }
-
-            public void ResetMaterials()
-            {
-            }
-        }
-
         private sealed class ItemModel : IConItemModel
         {
             public IConnItemPersitence ConnItemPersitence { get; set; }
@@ -68,9 +29,10 @@ namespace ZalveVan.Tests.Part026
             }
         }
 
-        private (ConItemFEM Fem, Persistence Data) Item()
+        private (ConItemFEM Fem, ConnItemPersitence Data) Item()
         {
-            var data = new Persistence { ProjectPathRoot = dir };
+            var data = new ConnItemPersitence(null, new ConnectionDataContract());
+            data.SetProjectWorkingDir(dir);
             return (new ConItemFEM(new ItemModel { ConnItemPersitence = data }), data);
         }
 

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Linq;
 using ConModeler.ConnectionPlugIn;
 using ConModeler.ConnectionPlugIn.Service.Tools;
@@ -11,51 +10,10 @@ namespace ZalveVan.Tests.Part026
 {
     public class GetProjectInfoHandlerTests
     {
-        private sealed class Persistence : IConnItemPersitence
-        {
-            public ConnectionDataContract DataWs { get; } = new ConnectionDataContract();
-
-            public IConnEditorItemOwner Owner => null;
-
-            public IConnectionSetup ConnectionAnalysisSetup => null;
-
-            public string ProjectPathRoot => null;
-
-            public Guid ConnectionID { get; } = Guid.NewGuid();
-
-            public void SetProjectWorkingDir(string path)
-            {
-            }
-
-            public Unity.IUnityContainer Container => Owner?.Container;
-
-            public void SetWsData(ConnectionDataContract data)
-            {
-            }
-
-            public void DataRecorderUpdate(List<SyneLin.Common.WsDataRecord> data)
-            {
-            }
-
-            public bool Commit() => true;
-
-            public void ResetCrossSections()
-            {
-            }
-
-            public void ResetConnectors()
-            {
-            }
-
-            public void ResetMaterials()
-            {
-            }
-        }
-
         [Fact]
         public void TheSummaryNamesTheCodeWithItsEditionAndTheAnalysis_AndTheEquilibriumOnlyForStiffness()
         {
-            var data = new Persistence();
+            var data = new ConnItemPersitence(null, new ConnectionDataContract());
             data.DataWs.HeaderData.DesignCode = CodeType.AISC;
             data.DataWs.HeaderData.DesignSubcode = AmericanSubcode.AISC_16;
             data.DataWs.HeaderData.AnalysisCheck = ConnectionHeaderData.AnalysisCheckType.eStiffness;

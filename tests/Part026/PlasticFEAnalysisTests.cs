@@ -22,45 +22,6 @@ namespace ZalveVan.Tests.Part026
     {
         private readonly string dir = Path.Combine(Path.GetTempPath(), "PlasticFEAnalysisTests_" + Guid.NewGuid().ToString("N"));
 
-        private sealed class Persistence : IConnItemPersitence
-        {
-            public ConnectionDataContract DataWs { get; } = new ConnectionDataContract();
-
-            public IConnEditorItemOwner Owner => null;
-
-            public IConnectionSetup ConnectionAnalysisSetup { get; } = new ConnectionAnalysisSetup(null);
-
-            public string ProjectPathRoot { get; set; }
-
-            public Guid ConnectionID { get; } = Guid.NewGuid();
-
-            public void SetProjectWorkingDir(string path) => ProjectPathRoot = path;
-
-            public Unity.IUnityContainer Container => Owner?.Container;
-
-            public void SetWsData(ConnectionDataContract data)
-            {
-            }
-
-            public void DataRecorderUpdate(List<SyneLin.Common.WsDataRecord> data)
-            {
-            }
-
-            public bool Commit() => true;
-
-            public void ResetCrossSections()
-            {
-            }
-
-            public void ResetConnectors()
-            {
-            }
-
-            public void ResetMaterials()
-            {
-            }
-        }
-
         private sealed class ItemModel : IConItemModel
         {
             public IConnItemPersitence ConnItemPersitence { get; set; }
@@ -75,9 +36,10 @@ namespace ZalveVan.Tests.Part026
         }
 
         // A connection of two active load effects, with its calculation cases made as the editor makes them.
-        private (ConItemFEM Fem, Persistence Data, ItemModel Model) Item(params int[] loadEffects)
+        private (ConItemFEM Fem, ConnItemPersitence Data, ItemModel Model) Item(params int[] loadEffects)
         {
-            var data = new Persistence { ProjectPathRoot = dir };
+            var data = new ConnItemPersitence(null, new ConnectionDataContract());
+            data.SetProjectWorkingDir(dir);
             var model = new ItemModel { ConnItemPersitence = data };
             data.DataWs.HeaderData.Name = "CON12";
             data.DataWs.Forces[1] = new InternalForcesData { Id = 1, BeamId = 5, IsBegin = true, N = -10 };

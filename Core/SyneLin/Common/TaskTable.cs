@@ -17,8 +17,7 @@ namespace SyneLin.Common
             Check,
             Report,
             AnalysisSetup,
-            Parameters,
-            Fatigue
+            Parameters
         }
 
         public static bool TryDecodeTransaction(string transactionId, out Tuple<TaskIdent, string> transaction)

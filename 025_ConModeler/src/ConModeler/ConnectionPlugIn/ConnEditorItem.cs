@@ -65,8 +65,7 @@ namespace ConModeler.ConnectionPlugIn
         Check = TaskTable.TaskIdent.Check,
         Report = TaskTable.TaskIdent.Report,
         AnalysisSetup = TaskTable.TaskIdent.AnalysisSetup,
-        Parameters = TaskTable.TaskIdent.Parameters,
-        Fatigue = TaskTable.TaskIdent.Fatigue
+        Parameters = TaskTable.TaskIdent.Parameters
     }
 
     /// <summary>
