@@ -117,7 +117,7 @@ namespace ConModeler.ConnectionPlugIn
 		/// GetCheckResultsDataSaved then sees the filled data, but if filling throws, the cache
 		/// holds partial results.
 		/// </summary>
-		public CheckResultsData GetCheckResultsData(CheckSetupData setup)
+		public CheckResultsData GetCheckResultsData(CheckSetupData setup = null)
 		{
 			CheckResultsData defaultResults = CheckResultsData.Default;
 			connectionCheckResults = defaultResults;
