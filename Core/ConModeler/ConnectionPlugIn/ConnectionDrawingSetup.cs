@@ -2,7 +2,7 @@ namespace ConModeler.ConnectionPlugIn
 {
     /// <summary>
     /// How a connection's pictures are drawn: the load case whose results they show, whether the
-    /// bolts' forces and the analysis mesh are drawn, which presentation of the results is shown and
+    /// bolts' forces and the analysis mesh are drawn, which presentation of the results is shown (read on nodes or elements) and
     /// whether the model is shown deformed, the task and the view it is drawn for, its projection and
     /// transparency.
     /// </summary>
@@ -15,6 +15,8 @@ namespace ConModeler.ConnectionPlugIn
         public bool DrawMesh { get; set; }
 
         public eSelectedPresentation SelectedPresentation { get; set; }
+
+        public eResultNodesElements ResultNodesElements { get; set; }
 
         public bool AnalysisModelDeformed { get; set; }
 
