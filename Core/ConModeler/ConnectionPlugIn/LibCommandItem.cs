@@ -13,7 +13,7 @@ namespace ConModeler.ConnectionPlugIn
     /// validation against the connection, and the copy of their values from and to the command's data
     /// (FromCM, ToCM), each in the context its provider hands over.
     /// </summary>
-    public abstract class LibCommandItem<T> where T : ConnectionCmdData, new()
+    public abstract class LibCommandItem<T> : ILibCmdItem where T : ConnectionCmdData, new()
     {
         protected IConnectionEditorContextProvider myContextProvider;
 
@@ -36,6 +36,28 @@ namespace ConModeler.ConnectionPlugIn
         public abstract void FromCM(LibItemData libData, T cmdData, IConnectionEditorContext context);
 
         public abstract void ToCM(T cmdData, LibItemData libData, IConnectionEditorContext context);
+
+        /// <summary>The library data of a command's data: the item's defaults with the command's values.</summary>
+        public LibItemData FromCM(ConnectionCmdData cmdData, IConnectionEditorContext context)
+        {
+            var def = new LibItemDefine();
+            this.CreateMyDefine(def);
+            this.FromCM(def.InitData, (T)cmdData, context);
+            return def.InitData;
+        }
+
+        public ConnectionCmdData ToCM(LibItemData libData, IConnectionEditorContext context)
+        {
+            var cmdData = new T();
+            this.ToCM(cmdData, libData, context);
+            return cmdData;
+        }
+
+        /// <summary>The command's data its library data gives, in the actual context.</summary>
+        public ConnectionCmdData ToCM(LibItemData libData)
+        {
+            return this.ToCM(libData, this.myContextProvider?.ActualContext);
+        }
 
         /// <summary>Brings data stored by an older version of the program (its global version) up to this one.</summary>
         public virtual void VersionUpdate(LibItemData libData, int globalVersion)

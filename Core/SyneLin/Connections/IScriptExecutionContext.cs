@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using CI.ApplicationSettings.PreDesign;
 using GALVENO.Services.NonConformity;
 using SyneLin.Connections.Model;
 using SyneLin.Connections.NonConformity;
@@ -8,7 +9,7 @@ namespace SyneLin.Connections
   /// <summary>
   /// The context a connection's operations and scripts run in: the model they change, the
   /// operation that runs, the analysis' mesh size factor and active element, and the
-  /// non-conformities and warnings the operations raise.
+  /// non-conformities and warnings the operations raise, and the rounding of the dimensions they give.
   /// </summary>
   public interface IScriptExecutionContext
   {
@@ -37,5 +38,8 @@ namespace SyneLin.Connections
     int GetMaxID();
 
     void FinishModel(IConnectionModel model, bool full);
+
+    /// <summary>How the dimensions the operations give are rounded.</summary>
+    PreferredRounding GetPreferredRounding();
   }
 }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using CI.ApplicationSettings.PreDesign;
 using GALVENO.Services.NonConformity;
 using SyneLin.Connections.Model;
 using SyneLin.Connections.NonConformity;
@@ -36,5 +37,8 @@ namespace SyneLin.Connections
 
     /// <summary>Ends the model's building: its members' boxes are made anew from the plates they hold now.</summary>
     public void FinishModel(IConnectionModel model, bool full) => model.InvalidateCache();
+
+    /// <summary>No rounding, where no pre-design settings give one.</summary>
+    public virtual PreferredRounding GetPreferredRounding() => PreferredRounding.None;
   }
 }

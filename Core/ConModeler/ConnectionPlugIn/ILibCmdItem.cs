@@ -1,0 +1,23 @@
+using CI.ApplicationSettings.PreDesign;
+using SyneLin.Connections.Data;
+using SyneLin.WsLib;
+
+namespace ConModeler.ConnectionPlugIn
+{
+    /// <summary>
+    /// A library command whatever its command's data type: its library data made into the command's data
+    /// and back, brought up from an older version and cleaned of its default values.
+    /// </summary>
+    public interface ILibCmdItem
+    {
+        LibItemData FromCM(ConnectionCmdData cmdData, IConnectionEditorContext context);
+
+        ConnectionCmdData ToCM(LibItemData libData, IConnectionEditorContext context);
+
+        ConnectionCmdData ToCM(LibItemData libData);
+
+        void VersionUpdate(LibItemData libData, int globalVersion);
+
+        void CleanUpDefaultValues(LibItemData libData, IConnectionEditorContext context, IPDSettings pDSettings, bool cleanup = true);
+    }
+}
