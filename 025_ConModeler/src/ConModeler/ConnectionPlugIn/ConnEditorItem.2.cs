@@ -31,6 +31,7 @@ using ConModeler.ConnectionPlugIn.Service.PDesign;
 using ConModeler.ConnectionPlugIn.Service.Tools;
 using ConModeler.ConnectionPlugIn.DataContract;
 using ConModeler.Properties;
+using Resources = ConModeler.Properties.Resources;
 
 namespace ConModeler.ConnectionPlugIn
 {
@@ -226,7 +227,7 @@ namespace ConModeler.ConnectionPlugIn
                 cd = this.ConnectionOperations.ApplyConnectionDesign(this.ScriptContext, designItemTemplate, templateTypology, connectionTypology, templateSettings, opBaseID);
 
                 // update values and create OpCommands
-                TypeTable solTypeTable = new TypeTable();
+                CheckSetupData.TypeTable solTypeTable = new CheckSetupData.TypeTable();
 
                 // Each template operation becomes one OpCommand keyed by its ParameterId. If a key
                 // is already in OpCommands, Add throws and the whole apply is rolled back.
