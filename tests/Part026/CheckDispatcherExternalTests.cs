@@ -22,16 +22,12 @@ namespace ZalveVan.Tests.Part026
     {
         private readonly string dir = Path.Combine(Path.GetTempPath(), "CheckDispatcherExternalTests_" + Guid.NewGuid().ToString("N"));
 
-        private sealed class ItemModel : IConItemModel
+        private sealed class ItemModel : ConItemModel
         {
-            public IConnItemPersitence ConnItemPersitence => null;
-
-            public IConnectionModel ConnectionModel { get; } = new ConnectionModel();
-
-            public IScriptExecutionContext ScriptContext => null;
-
-            public void FullRegenerateConnection()
+            public ItemModel(IConnItemPersitence data = null)
+                : base(data, null, new ScriptExecutionContext())
             {
+                ConnectionOperations.ConnectionModel = new ConnectionModel();
             }
         }
 

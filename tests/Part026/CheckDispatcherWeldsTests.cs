@@ -21,16 +21,12 @@ namespace ZalveVan.Tests.Part026
     {
         private readonly string dir = Path.Combine(Path.GetTempPath(), "CheckDispatcherWeldsTests_" + Guid.NewGuid().ToString("N"));
 
-        private sealed class ItemModel : IConItemModel
+        private sealed class ItemModel : ConItemModel
         {
-            public IConnItemPersitence ConnItemPersitence { get; set; }
-
-            public IConnectionModel ConnectionModel { get; } = new ConnectionModel();
-
-            public IScriptExecutionContext ScriptContext => null;
-
-            public void FullRegenerateConnection()
+            public ItemModel(IConnItemPersitence data = null)
+                : base(data, null, new ScriptExecutionContext())
             {
+                ConnectionOperations.ConnectionModel = new ConnectionModel();
             }
         }
 
@@ -115,7 +111,7 @@ namespace ZalveVan.Tests.Part026
         [Fact]
         public void WeldStresses_OfTheConnectionsWelds_AreSetInOrderAlongTheWeld_WithTheContactAndEquivalentStress()
         {
-            var item = new ItemModel { ConnItemPersitence = new Persistence { ProjectPathRoot = dir } };
+            var item = new ItemModel(new Persistence { ProjectPathRoot = dir });
             item.ConnectionModel.Welds[3] = new ConnectionWeld { UniqueId = 3 };
             var fem = DispatchProxy.Create<IConItemFEM, Fem>();
             ((Fem)(object)fem).Model = AnalysisModelK2.GetInstance(dir);

@@ -99,16 +99,12 @@ namespace ZalveVan.Tests.Part026
             }
         }
 
-        private sealed class ItemModel : IConItemModel
+        private sealed class ItemModel : ConItemModel
         {
-            public IConnItemPersitence ConnItemPersitence { get; set; }
-
-            public IConnectionModel ConnectionModel { get; } = new ConnectionModel();
-
-            public IScriptExecutionContext ScriptContext { get; } = new ScriptExecutionContext();
-
-            public void FullRegenerateConnection()
+            public ItemModel(IConnItemPersitence data = null)
+                : base(data, null, new ScriptExecutionContext())
             {
+                ConnectionOperations.ConnectionModel = new ConnectionModel();
             }
         }
 
@@ -166,7 +162,7 @@ namespace ZalveVan.Tests.Part026
             {
                 data.DataWs.Loads[id] = new LoadEffectData { Id = id, Name = "LE" + id, IsActive = true, Purpose = LoadEffectData.ePurpose.Common, InternalForces = new List<int> { 1 } };
             }
-            var model = new ItemModel { ConnItemPersitence = data };
+            var model = new ItemModel(data);
             var item = new ConItemFEM(model) { AnalysisModel = AnalysisModelK2.GetInstance(Path.Combine(dir, "Archiv", data.ConnectionID.ToString())) };
             item.FullRegenerateCalcCases();
             var fem = DispatchProxy.Create<IConItemFEM, Fem>();

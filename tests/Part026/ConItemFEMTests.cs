@@ -55,23 +55,19 @@ namespace ZalveVan.Tests.Part026
             }
         }
 
-        private sealed class ItemModel : IConItemModel
+        private sealed class ItemModel : ConItemModel
         {
-            public IConnItemPersitence ConnItemPersitence { get; set; }
-
-            public IConnectionModel ConnectionModel { get; } = new ConnectionModel();
-
-            public IScriptExecutionContext ScriptContext => null;
-
-            public void FullRegenerateConnection()
+            public ItemModel(IConnItemPersitence data = null)
+                : base(data, null, new ScriptExecutionContext())
             {
+                ConnectionOperations.ConnectionModel = new ConnectionModel();
             }
         }
 
         private (ConItemFEM Fem, Persistence Data) Item()
         {
             var data = new Persistence { ProjectPathRoot = dir };
-            return (new ConItemFEM(new ItemModel { ConnItemPersitence = data }), data);
+            return (new ConItemFEM(new ItemModel(data)), data);
         }
 
         private static void AddLoad(ConnectionDataContract dataWs, int id, bool active, LoadEffectData.ePurpose purpose, params int[] forces)

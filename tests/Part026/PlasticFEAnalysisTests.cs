@@ -61,16 +61,12 @@ namespace ZalveVan.Tests.Part026
             }
         }
 
-        private sealed class ItemModel : IConItemModel
+        private sealed class ItemModel : ConItemModel
         {
-            public IConnItemPersitence ConnItemPersitence { get; set; }
-
-            public IConnectionModel ConnectionModel { get; } = new ConnectionModel();
-
-            public IScriptExecutionContext ScriptContext { get; } = new ScriptExecutionContext();
-
-            public void FullRegenerateConnection()
+            public ItemModel(IConnItemPersitence data = null)
+                : base(data, null, new ScriptExecutionContext())
             {
+                ConnectionOperations.ConnectionModel = new ConnectionModel();
             }
         }
 
@@ -78,7 +74,7 @@ namespace ZalveVan.Tests.Part026
         private (ConItemFEM Fem, Persistence Data, ItemModel Model) Item(params int[] loadEffects)
         {
             var data = new Persistence { ProjectPathRoot = dir };
-            var model = new ItemModel { ConnItemPersitence = data };
+            var model = new ItemModel(data);
             data.DataWs.HeaderData.Name = "CON12";
             data.DataWs.Forces[1] = new InternalForcesData { Id = 1, BeamId = 5, IsBegin = true, N = -10 };
             foreach (int id in loadEffects)
