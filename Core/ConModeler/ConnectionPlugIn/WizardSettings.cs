@@ -28,17 +28,18 @@ namespace ConModeler.ConnectionPlugIn
 
         /// <summary>
         /// The settings a code starts with: the templates' default steel (the American steels'
-        /// default for AISC) and concrete, the weld of the plates' own material (a welding material
-        /// with no library identity), and the code's default bolt assembly.
+        /// default for AISC) and concrete, welds of the plates' steel (the E70 electrode for AISC),
+        /// and the code's default bolt assembly.
         /// </summary>
         public static WizardSettings Default(CodeType code)
         {
+            string steel = code == CodeType.AISC ? "A36" : "S 355";
             return new WizardSettings
             {
                 DesignCode = code,
-                DefaultSteel = LibraryMaterial(code, MaterialType.Steel, code == CodeType.AISC ? "A36" : "S 355"),
+                DefaultSteel = LibraryMaterial(code, MaterialType.Steel, steel),
                 DefaultConcrete = LibraryMaterial(code, MaterialType.eCONCRETE, "C 30/37"),
-                DefaultWeldingMaterial = new MaterialData(),
+                DefaultWeldingMaterial = LibraryMaterial(code, MaterialType.eWELD, code == CodeType.AISC ? "E70XX" : steel),
             };
         }
 
