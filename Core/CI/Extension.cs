@@ -129,6 +129,14 @@ namespace CI
     }
 
     /// <summary>
+    /// Puts the value in the key's place.
+    /// </summary>
+    public static void ReplaceValue<TKey, TValue>(this IDictionary<TKey, TValue> items, TKey key, TValue value)
+    {
+      items[key] = value;
+    }
+
+    /// <summary>
     /// The items less the repeats: of the items that equal says are equal, the first is kept.
     /// </summary>
     public static IEnumerable<T> Distinct<T>(this IEnumerable<T> items, Func<T, T, bool> equal)

@@ -1,3 +1,5 @@
+using SyneLin.Connections;
+
 namespace PrideZa.ConDesignProposer.Common
 {
     /// <summary>

@@ -26,6 +26,8 @@ namespace SyneLin.Connections.Model
       Clashes = new ClashCollection(PlateWeldClashes);
     }
 
+    public string Name { get; set; }
+
     public IDictionary<int, IConnectedBeam> Beams { get; } = new Dictionary<int, IConnectedBeam>();
 
     public IDictionary<int, IConnectedBeam> ConnectedBeams => Beams;

@@ -16,6 +16,11 @@ namespace SyneLin.Connections.Model
   /// </summary>
   public interface IConnectionModel
   {
+    string Name { get; set; }
+
+    /// <summary>The bearing member's segment (the first member's where none bears; null with no member).</summary>
+    ISegment3D GetMainBeamSegment() => (Beams.Values.FirstOrDefault(b => b.IsBearing) ?? Beams.Values.FirstOrDefault())?.Segment;
+
     IDictionary<int, IConnectedBeam> Beams { get; }
 
     IDictionary<int, IConnectedBeam> ConnectedBeams { get; }

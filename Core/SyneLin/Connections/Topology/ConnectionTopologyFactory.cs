@@ -11,5 +11,7 @@ namespace SyneLin.Connections.Topology
     public IConnectionTopology Create(IEnumerable<IConnectedBeam> members) => new ConnectionTopology(members);
 
     public IConnectionTopology CreateTopology(IEnumerable<IConnectedBeam> members) => new ConnectionTopology(members);
+
+    public IConnectionTopology GetTopology(ConModelToTopologyData data) => new ConnectionTopology(data.Members);
   }
 }

@@ -14,6 +14,9 @@ namespace SyneLin.Connections.Topology
     /// <summary>A checksum of the members' arrangement (their count, bearing flags and positions), the same for connections of one typology.</summary>
     ulong GetPartialTypologyChecksum();
 
+    /// <summary>The topology's code, which names its templates ("ConTopo_" and the code).</summary>
+    ulong TopologyCode => GetPartialTypologyChecksum();
+
     ConnectionTopology ToConTopology();
   }
 }

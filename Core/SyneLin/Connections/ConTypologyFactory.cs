@@ -1,14 +1,16 @@
+using System.Collections.Generic;
 using System.Linq;
 using System.Text;
+using PrideZa.ConDesignProposer.Common;
 using SyneLin.Connections.Model;
 
-namespace PrideZa.ConDesignProposer.Common
+namespace SyneLin.Connections
 {
     /// <summary>
     /// Makes a connection's typology: the bearing member and the others in the order of their
     /// ids, each at its node (its place in that order); the typology's text lists them.
     /// </summary>
-    public class ConTypologyFactory : SyneLin.Connections.IConTypologyFactory
+    public class ConTypologyFactory : IConTypologyFactory
     {
         private ConTypology last;
 
@@ -16,10 +18,13 @@ namespace PrideZa.ConDesignProposer.Common
 
         public ConTypology CreateTypology(IConnectionModel model, object settings) => Create(model, settings);
 
-        public ConTypology Create(IConnectionModel model, object settings)
+        public ConTypology Create(IConnectionModel model, object settings) => ClassifyTypology(model);
+
+        /// <summary>The typology of the members whose ids the filter holds (of all members without one).</summary>
+        public ConTypology ClassifyTypology(IConnectionModel model, IEnumerable<int> filter = null)
         {
             var typology = new ConTypology();
-            var beams = model.Beams.Values.OrderBy(b => b.Id).ToList();
+            var beams = model.Beams.Values.Where(b => filter == null || filter.Contains(b.Id)).OrderBy(b => b.Id).ToList();
             var bearing = beams.FirstOrDefault(b => b.IsBearing) ?? beams.FirstOrDefault();
             if (bearing != null)
             {
@@ -48,5 +53,8 @@ namespace PrideZa.ConDesignProposer.Common
             }
             return text.ToString();
         }
+
+        /// <summary>The last classification's result as the debug log shows it.</summary>
+        public string GetDebugTypologyResults() => GetConTypologyString();
     }
 }
