@@ -14,9 +14,14 @@ namespace SyneLin.Common.Parameters
         [DataMember]
         public int Id { get; set; }
 
+        /// <summary>The parameter the link takes its value from.</summary>
+        [DataMember]
+        public int ParameterId { get; set; }
+
         public static void Copy(ParameterModelLink from, ParameterModelLink to)
         {
             to.Id = from.Id;
+            to.ParameterId = from.ParameterId;
         }
     }
 }
