@@ -6,7 +6,7 @@ namespace ConModeler.ConnectionPlugIn
 {
     /// <summary>
     /// A library command whatever its command's data type: its library data made into the command's data
-    /// and back, brought up from an older version and cleaned of its default values.
+    /// and back, brought up from an older version cleaned of its default values, and stamped with its operation's id.
     /// </summary>
     public interface ILibCmdItem
     {
@@ -15,6 +15,8 @@ namespace ConModeler.ConnectionPlugIn
         ConnectionCmdData ToCM(LibItemData libData, IConnectionEditorContext context);
 
         ConnectionCmdData ToCM(LibItemData libData);
+
+        void SetOperationID(int operationId, LibItemData libData);
 
         void VersionUpdate(LibItemData libData, int globalVersion);
 

@@ -15,6 +15,9 @@ namespace ConModeler.ConnectionPlugIn
     /// </summary>
     public abstract class LibCommandItem<T> : ILibCmdItem where T : ConnectionCmdData, new()
     {
+        /// <summary>The property under which an item's data keep their operation's id.</summary>
+        private const int OperationIdPropId = -1;
+
         protected IConnectionEditorContextProvider myContextProvider;
 
         protected UnitsProvider myUnitsProvider;
@@ -81,9 +84,23 @@ namespace ConModeler.ConnectionPlugIn
             }
         }
 
-        /// <summary>The id of the operation whose data it is (0 for data of no operation of the connection yet).</summary>
+        /// <summary>Stamps the id of the operation whose data they are into the data (under a property id no item defines).</summary>
+        public void SetOperationID(int operationId, LibItemData libData)
+        {
+            libData.Data[OperationIdPropId] = new DataWrapper<IntParam>(OperationIdPropId, new IntParam { Value = operationId }).Data;
+        }
+
+        /// <summary>
+        /// The id of the operation whose data it is: the id stamped into them, else the operation of the
+        /// connection that holds them (0 for data of no operation of the connection yet).
+        /// </summary>
         protected int GetOperationID(LibItemData libData)
         {
+            if (libData.ContainsId(OperationIdPropId))
+            {
+                return libData.ReadInt(OperationIdPropId);
+            }
+
             Dictionary<int, OpCommandData> commands = this.myContextProvider.ActualContext?.DataWs?.OpCommands;
             return commands?.Values.FirstOrDefault(c => c.Data == libData)?.Id ?? 0;
         }
