@@ -3,8 +3,8 @@ namespace ConModeler.ConnectionPlugIn
     /// <summary>
     /// How a connection's pictures are drawn: the load case whose results they show, whether the
     /// bolts' forces and the analysis mesh are drawn, which presentation of the results is shown and
-    /// whether the model is shown deformed, the task and the view it is drawn for, its projection and
-    /// transparency.
+    /// whether the model is shown deformed, where the results are read, the task and the view it is
+    /// drawn for, its projection and transparency.
     /// </summary>
     public class ConnectionDrawingSetup
     {
@@ -17,6 +17,8 @@ namespace ConModeler.ConnectionPlugIn
         public eSelectedPresentation SelectedPresentation { get; set; }
 
         public bool AnalysisModelDeformed { get; set; }
+
+        public eResultNodesElements ResultNodesElements { get; set; }
 
         public TaskIdent ActualTaskID { get; set; }
 

@@ -201,7 +201,7 @@ namespace ConModeler.ConnectionPlugIn
 		public Scene2D CheckResultsScene(CheckSetupData drawingSetup, ConnectionDrawingSetup drawSetup, CheckResultsData checkResultsData)
 		{
 			Scene2D scene2D = new Scene2D();
-			if (ConItemChecks.AnalysisResultsReady(drawSetup.ActualIdLoadCase) && drawSetup.SelectedPresentation > eResDataType.None)
+			if (ConItemChecks.AnalysisResultsReady(drawSetup.ActualIdLoadCase) && drawSetup.SelectedPresentation > (eSelectedPresentation)eResDataType.None)
 			{
 				SetCalcCaseData(drawSetup);
 				LoadResults(drawSetup, drawingSetup);
