@@ -16,16 +16,12 @@ namespace ZalveVan.Tests.Part026
     {
         private readonly string dir = Path.Combine(Path.GetTempPath(), "ConItemFEMTests_" + Guid.NewGuid().ToString("N"));
 
-        private sealed class ItemModel : IConItemModel
+        private sealed class ItemModel : ConItemModel
         {
-            public IConnItemPersitence ConnItemPersitence { get; set; }
-
-            public IConnectionModel ConnectionModel { get; } = new ConnectionModel();
-
-            public IScriptExecutionContext ScriptContext => null;
-
-            public void FullRegenerateConnection()
+            public ItemModel(IConnItemPersitence data = null)
+                : base(data, null, new ScriptExecutionContext())
             {
+                ConnectionOperations.ConnectionModel = new ConnectionModel();
             }
         }
 
@@ -33,7 +29,7 @@ namespace ZalveVan.Tests.Part026
         {
             var data = new ConnItemPersitence(null, new ConnectionDataContract());
             data.SetProjectWorkingDir(dir);
-            return (new ConItemFEM(new ItemModel { ConnItemPersitence = data }), data);
+            return (new ConItemFEM(new ItemModel(data)), data);
         }
 
         private static void AddLoad(ConnectionDataContract dataWs, int id, bool active, LoadEffectData.ePurpose purpose, params int[] forces)

@@ -22,16 +22,12 @@ namespace ZalveVan.Tests.Part026
     {
         private readonly string dir = Path.Combine(Path.GetTempPath(), "PlasticFEAnalysisTests_" + Guid.NewGuid().ToString("N"));
 
-        private sealed class ItemModel : IConItemModel
+        private sealed class ItemModel : ConItemModel
         {
-            public IConnItemPersitence ConnItemPersitence { get; set; }
-
-            public IConnectionModel ConnectionModel { get; } = new ConnectionModel();
-
-            public IScriptExecutionContext ScriptContext { get; } = new ScriptExecutionContext();
-
-            public void FullRegenerateConnection()
+            public ItemModel(IConnItemPersitence data = null)
+                : base(data, null, new ScriptExecutionContext())
             {
+                ConnectionOperations.ConnectionModel = new ConnectionModel();
             }
         }
 
@@ -40,7 +36,7 @@ namespace ZalveVan.Tests.Part026
         {
             var data = new ConnItemPersitence(null, new ConnectionDataContract());
             data.SetProjectWorkingDir(dir);
-            var model = new ItemModel { ConnItemPersitence = data };
+            var model = new ItemModel(data);
             data.DataWs.HeaderData.Name = "CON12";
             data.DataWs.Forces[1] = new InternalForcesData { Id = 1, BeamId = 5, IsBegin = true, N = -10 };
             foreach (int id in loadEffects)
