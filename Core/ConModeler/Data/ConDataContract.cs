@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Runtime.Serialization;
+using ConModeler.ConnectionPlugIn;
 using SyneLin.WsBasicTypes.Data;
 using SyneLin.WsLibCssService;
 
@@ -61,5 +63,30 @@ namespace ConModeler.Data
 
         [DataMember]
         public List<VersionData> UsersHistory { get; set; }
+
+        /// <summary>
+        /// The data of the project's connection of that id as a connection item takes them: its header,
+        /// members, operations, loads and components, with the project's code setup, materials,
+        /// cross-sections and bolt assemblies.
+        /// </summary>
+        public ConnectionDataContract CreateConnectionItem(Guid connectionId)
+        {
+            ConnData connection = Connections.Values.First(c => c.Header.ConnectionID == connectionId);
+            return new ConnectionDataContract
+            {
+                HeaderData = connection.Header,
+                CodeSetup = new Dictionary<int, SyneLin.WsLib.WsLibData> { [1] = MainData.CodeSetup },
+                Materials = Material,
+                CrossSections = CrossSection,
+                BoltAssembly = BoltAssembly,
+                Beams = connection.Beams,
+                OpCommands = connection.OpCommands,
+                Loads = connection.Loads,
+                Forces = connection.Forces,
+                ForcesPercentage = connection.ForcesPercentage,
+                DissipativeZones = connection.DissipativeZones,
+                TemperatureComponents = connection.TemperatureComponents,
+            };
+        }
     }
 }
