@@ -7,8 +7,8 @@ using CI.SceneDrw2D;
 namespace CI.ControlLibraryWpf
 {
   /// <summary>
-  /// Writes a 2D scene with its legend as a PNG picture of the given size. The scene stand-in
-  /// (Core/CI/SceneDrw2D) holds no drawing, so the picture is blank.
+  /// Writes a 2D scene with its legend as a PNG picture of the given size. No renderer draws
+  /// the scene's items (Core/CI/SceneDrw2D) here, so the picture is blank.
   /// </summary>
   public static class PngFromScene2D
   {

@@ -3,8 +3,8 @@ using CI.SceneDrw2D;
 namespace CI.ControlLibraryWpf
 {
   /// <summary>
-  /// The presenter of a 2D scene in WPF (a renderer): it keeps the scene it is given and draws nothing, as
-  /// the Scene2D stand-in holds no drawing; its status tells which coordinate marks it shows.
+  /// The presenter of a 2D scene in WPF (a renderer): it keeps the scene it is given and draws nothing of
+  /// the Scene2D's items; its status tells which coordinate marks it shows.
   /// </summary>
   public class WpfPresenterScene2D
   {

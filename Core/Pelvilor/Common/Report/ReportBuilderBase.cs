@@ -223,8 +223,8 @@ namespace Pelvilor.Common.Report
         }
 
         /// <summary>
-        /// Renders the scene to a PNG of the given size under the file name in OutputDir; the scene
-        /// stand-in holds no drawing, so the image is blank.
+        /// Renders the scene to a PNG of the given size under the file name in OutputDir; no renderer
+        /// draws the scene's items here, so the image is blank.
         /// </summary>
         public void GenerateImage(CI.SceneDrw2D.Scene2D scene, string fileName, double width, double height, bool border)
         {
