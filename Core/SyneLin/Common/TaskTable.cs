@@ -3,9 +3,8 @@ using System;
 namespace SyneLin.Common
 {
     /// <summary>
-    /// The tasks of the workspace's plug-in items, and the decoding of the transaction ids that name
-    /// them. Stand-in: the ids' encoding is hidden and not in the first commit, so nothing is decoded
-    /// and no id reads as a task.
+    /// The tasks of the workspace's plug-in items, and the reading of the transaction ids that name
+    /// them: "task|name", as TaskTableHelper.TransactionID writes them.
     /// </summary>
     public static class TaskTable
     {
@@ -29,7 +28,13 @@ namespace SyneLin.Common
         public static bool TryDecodeTransaction<T>(string transactionId, out Tuple<T, string> transaction) where T : struct, Enum
         {
             transaction = null;
-            return false;
+            int bar = transactionId?.IndexOf('|') ?? -1;
+            if (bar < 0 || !Enum.TryParse(transactionId.Substring(0, bar), out T task))
+            {
+                return false;
+            }
+            transaction = Tuple.Create(task, transactionId.Substring(bar + 1));
+            return true;
         }
     }
 }
