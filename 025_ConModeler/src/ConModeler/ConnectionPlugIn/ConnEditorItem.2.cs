@@ -8,7 +8,6 @@ using SyneLin.Connections.Topology;
 using SyneLin.ConnectionService;
 using SyneLin.PictureGallery;
 using SyneLin.Templates;
-using SyneLin.TemplateFileManagerUI;
 using SyneLin.WsLib;
 using SyneLin.WsLib.PlugIn;
 using SyneLin.WsLibCssService;
