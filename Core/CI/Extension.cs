@@ -265,5 +265,49 @@ namespace CI
 
       return -1;
     }
+
+    /// <summary>
+    /// The items in an order where each stands after the items it depends on (a topological sort), otherwise
+    /// in their given order. A cycle throws when throwOnCycle is set; else its items stand where the cycle closes.
+    /// </summary>
+    public static IList<T> TSort<T>(this IEnumerable<T> source, Func<T, IEnumerable<T>> dependencies, bool throwOnCycle)
+    {
+      var sorted = new List<T>();
+      var visiting = new HashSet<T>();
+      var visited = new HashSet<T>();
+      void Visit(T item)
+      {
+        if (visited.Contains(item))
+        {
+          return;
+        }
+
+        if (!visiting.Add(item))
+        {
+          if (throwOnCycle)
+          {
+            throw new ArgumentException("The items depend on each other in a cycle.", nameof(dependencies));
+          }
+
+          return;
+        }
+
+        foreach (T dependency in dependencies(item))
+        {
+          Visit(dependency);
+        }
+
+        visiting.Remove(item);
+        visited.Add(item);
+        sorted.Add(item);
+      }
+
+      foreach (T item in source)
+      {
+        Visit(item);
+      }
+
+      return sorted;
+    }
   }
 }

@@ -8,7 +8,7 @@ using SyneLin.WsLibCssService;
 namespace ConModeler.ConnectionPlugIn
 {
     /// <summary>
-    /// The library commands' writes of a weld, a plate's thickness and a material into a library item's data.
+    /// The library commands' writes of a weld, a plate's thickness and a material into a library item's data, and the read of an enum that may be absent.
     /// </summary>
     public static class LibItemDataExtensions
     {
@@ -57,5 +57,13 @@ namespace ConModeler.ConnectionPlugIn
         /// <summary>Writes the material property with the material by its name.</summary>
         public static void WriteMaterial(this LibItemData libData, IMaterial material, int id)
             => libData.WriteObject(id, new MaterialMprlData { Name = material?.Name, MprlName = material?.Name });
+
+        /// <summary>Reads the enum under the id into value where the data hold it; else value stays as it is.</summary>
+        public static bool TryReadEnum<T>(this LibItemData libData, int id, ref T value)
+        {
+            bool found = libData.TryReadEnum(id, out T read);
+            value = found ? read : value;
+            return found;
+        }
     }
 }

@@ -41,5 +41,26 @@ namespace SyneLin.Connections
 
     /// <summary>How the dimensions the operations give are rounded.</summary>
     PreferredRounding GetPreferredRounding();
+
+    /// <summary>The ids of the members left out of the model.</summary>
+    ICollection<int> DeactivatedBeams { get; }
+
+    /// <summary>The section of the given name (with the given material where the name needs one); null where none is known.</summary>
+    CI.StructModel.Libraries.CrossSection.ICrossSection GetCrossSectionByName(string name, string materialName);
+
+    /// <summary>The length of a member in the joint where its data give none.</summary>
+    double DefaultBeamSegmentLength { get; set; }
+
+    /// <summary>The default member length as a multiple of the largest section dimension.</summary>
+    double MemberLengthRatio { get; }
+
+    /// <summary>The largest radius of a circular hollow member.</summary>
+    double MaxDiameterCHS { get; set; }
+
+    /// <summary>The supported member (0: none, -1: the bearing members).</summary>
+    int SupportedMemberId { get; set; }
+
+    /// <summary>Whether the plates and welds of a finished model are checked for clashes.</summary>
+    bool PlateWeldClashCheck { get; }
   }
 }

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using CI.ApplicationSettings.PreDesign;
+using CI.StructModel.Libraries.CrossSection;
 using GALVENO.Services.NonConformity;
 using SyneLin.Connections.Model;
 using SyneLin.Connections.NonConformity;
@@ -40,5 +41,22 @@ namespace SyneLin.Connections
 
     /// <summary>No rounding, where no pre-design settings give one.</summary>
     public virtual PreferredRounding GetPreferredRounding() => PreferredRounding.None;
+
+    public ICollection<int> DeactivatedBeams { get; } = new List<int>();
+
+    /// <summary>The sections known to the context, by name.</summary>
+    public IDictionary<string, ICrossSection> CrossSections { get; } = new Dictionary<string, ICrossSection>();
+
+    public ICrossSection GetCrossSectionByName(string name, string materialName) => name != null && CrossSections.TryGetValue(name, out ICrossSection section) ? section : null;
+
+    public double DefaultBeamSegmentLength { get; set; }
+
+    public double MemberLengthRatio { get; set; } = 1.25;
+
+    public double MaxDiameterCHS { get; set; }
+
+    public int SupportedMemberId { get; set; }
+
+    public bool PlateWeldClashCheck { get; set; }
   }
 }

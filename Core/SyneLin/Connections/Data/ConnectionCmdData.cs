@@ -13,6 +13,9 @@ namespace SyneLin.Connections.Data
     /// <summary>False when the operation was given by a user rather than made by the program.</summary>
     public bool IsOK { get; set; } = true;
 
+    /// <summary>True for an operation read in with the connection, false for one the user added.</summary>
+    public bool Imported { get; set; }
+
     /// <summary>The operation's id (under which its data is kept).</summary>
     public int Id => OperationId;
 

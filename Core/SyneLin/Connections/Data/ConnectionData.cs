@@ -11,6 +11,9 @@ namespace SyneLin.Connections.Data
 {
     public class ConnectionData
     {
+        /// <summary>The id of the structure's node the connection stands at.</summary>
+        public int NodeId { get; set; }
+
         public BeamPropertiesCollection BeamProperties { get; } = new BeamPropertiesCollection();
 
         /// <summary>The operations in the order they were added, each with its command type.</summary>
@@ -72,6 +75,7 @@ namespace SyneLin.Connections.Data
         public static readonly Guid TemperatureCommandGuid = new Guid("52946361-E9C7-4220-A5F2-089CA56B6287");
         public static readonly Guid AddedMemberCommandGuid = new Guid("6b0e4a0c-2f5e-4a71-9d35-0d1f5c0a0006");
         public static readonly Guid DissipativeZoneCommandGuid = new Guid("6b0e4a0c-2f5e-4a71-9d35-0d1f5c0a0007");
+        public static readonly Guid CreateBasePlateCommandGuid = new Guid("EAD93A8B-8559-5264-B93F-D4F3BDB7DC00");
     }
 
     public enum PlacementDefinitionType { FromGlobalCoordinates, Lcs, RelativeToStructure, Points, AxisDirections, AxisSegment, RotationAngles }
@@ -113,7 +117,7 @@ namespace SyneLin.Connections.Data
         ET_Double = DoubleFillet, ET_ShearTensionCon = FilletRear, ET_Unknown = int.MinValue,
     }
 
-    public enum Fastener { Bolt }
+    public enum Fastener { Bolt, Weld, BoltAssembly }
 
     public enum CutMethod { BoltsColumn, BoltsPlate, NotGiven, Surface, Perpendicular = NotGiven }
 
@@ -178,6 +182,27 @@ namespace SyneLin.Connections.Data
         public double EccentricityBeginY { get; set; }
 
         public double EccentricityEndY { get; set; }
+
+        /// <summary>The member's material where the section's name needs one.</summary>
+        public string MaterialName { get; set; }
+
+        /// <summary>Where the member is supported in the analysis: 0 none, 1 right, 2 left, 3 both sides.</summary>
+        public int SupportCode { get; set; }
+
+        public SyneLin.Connections.Model.BeamSegmentEndFlags SegmentEndBehavior { get; set; }
+
+        /// <summary>How the member is aligned to a plate of another member (Unknown: not aligned).</summary>
+        public AlignmentType Alignment { get; set; }
+
+        public AlignedToPlateData AlignedToPlate { get; set; } = new AlignedToPlateData();
+    }
+
+    public enum AlignmentType { Unknown }
+
+    /// <summary>The member (its operation id) whose plate a member is aligned to.</summary>
+    public class AlignedToPlateData
+    {
+        public int MemberId { get; set; }
     }
 
     public class ValueCount
@@ -337,8 +362,6 @@ namespace SyneLin.Connections.Data
     public class CutBeamData : ConnectionCmdData
     {
         public int OperationId { get; set; }
-
-        public bool Imported { get; set; }
 
         public string Name { get; set; }
 

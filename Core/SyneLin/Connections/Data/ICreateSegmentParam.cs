@@ -28,5 +28,9 @@ namespace SyneLin.Connections.Data
     string Width { get; }
 
     ICrossSection CrossSection { get; }
+
+    AlignmentType Alignment { get; }
+
+    AlignedToPlateData AlignedToPlate { get; }
   }
 }

@@ -1,7 +1,7 @@
 namespace SyneLin.Connections.Model
 {
   /// <summary>
-  /// How a member's end is held: fixed in its x, y and z directions, pinned about z, or free.
+  /// How a member's end is held: fixed in its x, y and z directions, pinned about z, pinned (fixed in x, y and z, free to turn), or free.
   /// </summary>
   [System.Flags]
   public enum BeamSegmentEndFlags
@@ -10,6 +10,7 @@ namespace SyneLin.Connections.Model
     FixedX = 1,
     FixedY = 2,
     FixedZ = 4,
-    PinZ = 8
+    PinZ = 8,
+    Pinned = FixedX | FixedY | FixedZ
   }
 }

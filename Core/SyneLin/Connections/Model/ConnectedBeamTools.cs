@@ -15,6 +15,30 @@ namespace SyneLin.Connections.Model
   /// </summary>
   public static class ConnectedBeamTools
   {
+    /// <summary>
+    /// The eccentricity of a member aligned to a plate of another member (of the members given): the member and its
+    /// plates move along its z axis until its axis stands level with the other member's. A member not aligned stays.
+    /// </summary>
+    public static void SetEccentricity(this IConnectedBeam beam, IDictionary<int, IConnectedBeam> beams)
+    {
+      ICreateSegmentParam param = beam.GetParameters();
+      IConnectedBeam target = param == null || param.Alignment == AlignmentType.Unknown ? null : beams.Values.FirstOrDefault(b => b != beam && b.OperationId == param.AlignedToPlate.MemberId);
+      if (target == null)
+      {
+        return;
+      }
+
+      Vector3D z = beam.LCS.AxisZ, offset = target.LCS.Origin - beam.LCS.Origin;
+      Vector3D shift = z * (offset.DirectionX * z.DirectionX + offset.DirectionY * z.DirectionY + offset.DirectionZ * z.DirectionZ);
+      IMatrix44 Moved(IMatrix44 m) => new Matrix44(new CI.Geometry3D.Point3D(m.Origin.X + shift.DirectionX, m.Origin.Y + shift.DirectionY, m.Origin.Z + shift.DirectionZ), m.AxisX, m.AxisY, m.AxisZ);
+      foreach (IPlate plate in beam.Plates.Values)
+      {
+        plate.LCS = Moved(plate.LCS);
+      }
+
+      beam.LCS = Moved(beam.LCS);
+    }
+
     /// <summary>Every member given (none skipped) must have a cross-section.</summary>
     public static void CheckBeams(IEnumerable<IConnectedBeam> beams)
     {

@@ -195,6 +195,9 @@ namespace SyneLin.Connections.Model
     /// <summary>True for a member an operation added (flag bits 0x70000000 in its operation id).</summary>
     bool IsAddedMember() => (OperationId & 0x70000000) != 0;
 
+    /// <summary>The parameters of the member's segment operation (null for a member no such operation made).</summary>
+    SyneLin.Connections.Data.ICreateSegmentParam GetParameters() => Properties as SyneLin.Connections.Data.ICreateSegmentParam;
+
     bool IsTimberSection() => Material is CI.StructModel.Libraries.Material.IMatTimber;
 
     /// <summary>A hollow section of one closed wall (round or rectangular tube).</summary>

@@ -37,6 +37,10 @@ namespace SyneLin.Connections.Wrapper
 
     public ICrossSection CrossSection => CommandData.CrossSection;
 
+    public AlignmentType Alignment => CommandData.Alignment;
+
+    public AlignedToPlateData AlignedToPlate => CommandData.AlignedToPlate;
+
     public PlacementDefinitionType PlacementType => PlacementDefinitionType.Lcs;
 
     public Matrix44 GetPlacementLcs()

@@ -4,7 +4,7 @@ namespace CI.StructModel.Libraries.CrossSection
   /// The kind of a cross-section: not yet known, general (solid or cold-formed; eGeneralCss is the
   /// general section under the name the section builder gives it), a T, and the rolled angle,
   /// channel, tubes and I of a parametric section (RolledI, RolledCHS and RolledRHS are their names
-  /// as the tapered member validation takes them), the welded I's, the cold-formed and box sections (SHSCold a cold-formed square hollow section).
+  /// as the tapered member validation takes them), the welded I's, the cold-formed and box sections (SHSCold a cold-formed square hollow section), and the circular hollow sections of a steel shape or of components.
   /// </summary>
   public enum CrossSectionType
   {
@@ -50,5 +50,7 @@ namespace CI.StructModel.Libraries.CrossSection
     RolledRHS = eRHS,
     ColdFormedPZK,
     SHSCold,
+    CssSteelCircularHollow,
+    CssComponentCircularHollow,
   }
 }
