@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
+using AnalysisModel;
 using CI.K2Solver;
 using CI.StructModel.Structure;
 using GALVENO.Services.Steel.FireDesign;
@@ -40,14 +41,16 @@ namespace ConModeler.ConnectionPlugIn
         public bool PlasticAnalysisDefault(bool silent, out List<FemSolverServiceTask> solverTasks)
         {
             solverTasks = new List<FemSolverServiceTask>();
-            if (!this.PrepareTasksForPlasticAnalysisProcess(ref solverTasks, null))
-            {
-                return false;
-            }
+            return this.PrepareTasksForPlasticAnalysisProcess(ref solverTasks, null) && this.RunTasks(silent, solverTasks);
+        }
 
+        /// <summary>
+        /// Runs the tasks and marks the results as not loaded, so they are read again after the new
+        /// solve. False when a task failed.
+        /// </summary>
+        protected bool RunTasks(bool silent, List<FemSolverServiceTask> solverTasks)
+        {
             this.SolverService.RunAnalysis(solverTasks, silent).Wait();
-
-            // Marks results as not loaded so they are read again after the new solve.
             this.ConItemFEM.ResultsLoaded = false;
             return !solverTasks.Any(t => (t.SolverTaskStatus.CurrentStatus & TaskStatus.Failed) > 0);
         }
@@ -70,8 +73,7 @@ namespace ConModeler.ConnectionPlugIn
         public bool PrepareTasksForPlasticAnalysisProcess(ref List<FemSolverServiceTask> solverTasks, IDictionary<int, double> loadFactors)
         {
             ConnectionEditorAnalysis connEditorAnalysis = new ConnectionEditorAnalysis(this.connItem.ConnectionID, this.connItem.ProjectPathRoot, true);
-            ConnectionSetupHelper.SetMeshData(this.ConItemFEM.AnalysisModel, this.connItem.ConnectionAnalysisSetup, this.connItem.DataWs);
-            if (!Service.Tools.ConnectionModelChecker.CheckModelForAnalysis(this.ConItemFEM.ConItemModel.ConnectionModel, this.connItem.ConnectionAnalysisSetup, this.connItem.DataWs, this.ConItemFEM.CalcCases, this.ConItemFEM.ConItemModel.ScriptContext.NonConformityIssues))
+            if (!this.SetMeshAndCheckModel(this.ConItemFEM.AnalysisModel))
             {
                 return false;
             }
@@ -80,6 +82,15 @@ namespace ConModeler.ConnectionPlugIn
             IDictionary<int, string> nasPaths = connEditorAnalysis.CreateModelsForPlasticAnalysis(this.ConItemFEM.ConItemModel.ConnectionModel, this.ConItemFEM.AnalysisModel, this.ConItemFEM.CalcCases, loadFactors, ref excludedMembers, this.cancellationToken, this.steelFireDesign);
             this.FillSolverTasks(nasPaths, ref solverTasks);
             return true;
+        }
+
+        /// <summary>
+        /// Gives the model the mesh of the connection's setup, and whether the connection can be analysed.
+        /// </summary>
+        protected bool SetMeshAndCheckModel(IAnalysisModel model)
+        {
+            ConnectionSetupHelper.SetMeshData(model, this.connItem.ConnectionAnalysisSetup, this.connItem.DataWs);
+            return Service.Tools.ConnectionModelChecker.CheckModelForAnalysis(this.ConItemFEM.ConItemModel.ConnectionModel, this.connItem.ConnectionAnalysisSetup, this.connItem.DataWs, this.ConItemFEM.CalcCases, this.ConItemFEM.ConItemModel.ScriptContext.NonConformityIssues);
         }
 
         /// <summary>

@@ -28,16 +28,7 @@ namespace ConModeler.ConnectionPlugIn
         public bool StabilityAnalysis(bool silent, out List<FemSolverServiceTask> solverTasks)
         {
             solverTasks = new List<FemSolverServiceTask>();
-            if (!this.PrepareTasksForStabilityAnalysis(ref solverTasks))
-            {
-                return false;
-            }
-
-            this.SolverService.RunAnalysis(solverTasks, silent).Wait();
-
-            // Marks results as not loaded so they are read again after the new solve.
-            this.ConItemFEM.ResultsLoaded = false;
-            return !solverTasks.Any(t => (t.SolverTaskStatus.CurrentStatus & TaskStatus.Failed) > 0);
+            return this.PrepareTasksForStabilityAnalysis(ref solverTasks) && this.RunTasks(silent, solverTasks);
         }
 
         /// <summary>
@@ -49,8 +40,7 @@ namespace ConModeler.ConnectionPlugIn
         public bool PrepareTasksForStabilityAnalysis(ref List<FemSolverServiceTask> solverTasks)
         {
             IAnalysisModel model = this.ConItemFEM.AnalysisModel;
-            ConnectionSetupHelper.SetMeshData(model, this.connItem.ConnectionAnalysisSetup, this.connItem.DataWs);
-            if (!Service.Tools.ConnectionModelChecker.CheckModelForAnalysis(this.ConItemFEM.ConItemModel.ConnectionModel, this.connItem.ConnectionAnalysisSetup, this.connItem.DataWs, this.ConItemFEM.CalcCases, this.ConItemFEM.ConItemModel.ScriptContext.NonConformityIssues))
+            if (!this.SetMeshAndCheckModel(model))
             {
                 return false;
             }
