@@ -5,20 +5,17 @@ using SyneLin.Common;
 namespace ConModeler.ConnectionPlugIn.Service.Tools
 {
     /// <summary>
-    /// The connection whose parameters are applied to its operations (its data contract), the
-    /// pre-design it is sized with, and the records of the operations changed.
+    /// The connection whose parameters are applied to its operations (its data contract) and the
+    /// records of the operations changed; applying them takes nothing of the pre-design handed in.
     /// </summary>
     public class ApplyParametersCmdParam
     {
         public ApplyParametersCmdParam(IConnItemPersitence persistence, IPreDesignService preDesignService)
         {
             Persistence = persistence;
-            PreDesignService = preDesignService;
         }
 
         public IConnItemPersitence Persistence { get; }
-
-        public IPreDesignService PreDesignService { get; }
 
         public ConnectionDataContract Data => Persistence.DataWs;
 

@@ -22,13 +22,10 @@ namespace ConModeler.ConnectionPlugIn.Service.Tools
     /// </summary>
     public class ApplyParametersCommand
     {
+        /// <summary>The builder is the item's; the item regenerates the connection itself after the command.</summary>
         public ApplyParametersCommand(IConnectionBuilder connectionBuilder)
         {
-            ConnectionBuilder = connectionBuilder;
         }
-
-        /// <summary>The builder that regenerates the connection from its operations.</summary>
-        public IConnectionBuilder ConnectionBuilder { get; }
 
         public void Execute(ApplyParametersCmdParam param)
         {
