@@ -22,15 +22,6 @@ namespace ZalveVan.Tests.Part026
     {
         private readonly string dir = Path.Combine(Path.GetTempPath(), "CheckDispatcherExternalTests_" + Guid.NewGuid().ToString("N"));
 
-        private sealed class ItemModel : ConItemModel
-        {
-            public ItemModel(IConnItemPersitence data = null)
-                : base(data, null, new ScriptExecutionContext())
-            {
-                ConnectionOperations.ConnectionModel = new ConnectionModel();
-            }
-        }
-
         public void Dispose()
         {
             if (Directory.Exists(dir))

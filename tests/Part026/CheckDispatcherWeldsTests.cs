@@ -21,15 +21,6 @@ namespace ZalveVan.Tests.Part026
     {
         private readonly string dir = Path.Combine(Path.GetTempPath(), "CheckDispatcherWeldsTests_" + Guid.NewGuid().ToString("N"));
 
-        private sealed class ItemModel : ConItemModel
-        {
-            public ItemModel(IConnItemPersitence data = null)
-                : base(data, null, new ScriptExecutionContext())
-            {
-                ConnectionOperations.ConnectionModel = new ConnectionModel();
-            }
-        }
-
         /// <summary>The analysis side of a connection item: its analysis model and the results read through K2Results.</summary>
         public class Fem : DispatchProxy
         {

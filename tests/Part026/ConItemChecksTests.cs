@@ -51,15 +51,6 @@ namespace ZalveVan.Tests.Part026
             public PaletteSettingData PaletteSettings => null;
         }
 
-        private sealed class ItemModel : ConItemModel
-        {
-            public ItemModel(IConnItemPersitence data = null)
-                : base(data, null, new ScriptExecutionContext())
-            {
-                ConnectionOperations.ConnectionModel = new ConnectionModel();
-            }
-        }
-
         /// <summary>
         /// The program's ConItemFEM, with the results manager its Initialize makes (the status file's
         /// reader for each kind), through which it reads the load factors; Initialize itself sets the

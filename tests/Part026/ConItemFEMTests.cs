@@ -16,15 +16,6 @@ namespace ZalveVan.Tests.Part026
     {
         private readonly string dir = Path.Combine(Path.GetTempPath(), "ConItemFEMTests_" + Guid.NewGuid().ToString("N"));
 
-        private sealed class ItemModel : ConItemModel
-        {
-            public ItemModel(IConnItemPersitence data = null)
-                : base(data, null, new ScriptExecutionContext())
-            {
-                ConnectionOperations.ConnectionModel = new ConnectionModel();
-            }
-        }
-
         private (ConItemFEM Fem, ConnItemPersitence Data) Item()
         {
             var data = new ConnItemPersitence(null, new ConnectionDataContract());

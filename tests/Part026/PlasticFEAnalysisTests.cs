@@ -22,15 +22,6 @@ namespace ZalveVan.Tests.Part026
     {
         private readonly string dir = Path.Combine(Path.GetTempPath(), "PlasticFEAnalysisTests_" + Guid.NewGuid().ToString("N"));
 
-        private sealed class ItemModel : ConItemModel
-        {
-            public ItemModel(IConnItemPersitence data = null)
-                : base(data, null, new ScriptExecutionContext())
-            {
-                ConnectionOperations.ConnectionModel = new ConnectionModel();
-            }
-        }
-
         // A connection of two active load effects, with its calculation cases made as the editor makes them.
         private (ConItemFEM Fem, ConnItemPersitence Data, ItemModel Model) Item(params int[] loadEffects)
         {
