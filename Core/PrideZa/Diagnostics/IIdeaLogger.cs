@@ -8,15 +8,13 @@ namespace PrideZa.Diagnostics
     /// <summary>
     /// A named logger. Messages are templates: each {Name} placeholder takes the next property value.
     /// </summary>
-    public interface IIdeaLogger
+    public interface IIdeaLogger : PrideZa.Plugin.IPluginLogger
     {
         string LoggerName { get; }
 
         bool IsDebugEnabled();
 
         void LogTrace(string message, params object[] propertyValues);
-
-        void LogDebug(string message, params object[] propertyValues);
 
         void LogInformation(string message, params object[] propertyValues);
 
@@ -30,11 +28,6 @@ namespace PrideZa.Diagnostics
         /// Records that the user opened the named screen.
         /// </summary>
         void LogScreenViewInformation(string screenName);
-
-        /// <summary>
-        /// An Exception given as the last value, with no placeholder left for it, is logged as the exception.
-        /// </summary>
-        void LogWarning(string message, params object[] propertyValues);
 
         void LogFailWarning(string message, Exception exception);
 

@@ -16,6 +16,11 @@ namespace SyneLin.MprlModel.StorageManager
   {
     public static StorageManager Instance { get; } = new StorageManager();
 
+    /// <summary>
+    /// The kind of store that a library manager made without one reads.
+    /// </summary>
+    public static StorageType DefaultStorageType { get; set; }
+
     public static string DefaultPath(StorageType storageType)
     {
       string userFolder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "SYNELIN_MPRL");
@@ -23,6 +28,7 @@ namespace SyneLin.MprlModel.StorageManager
       {
         case StorageType.BuiltinFile:
         case StorageType.Perst:
+        case StorageType.SQLITE:
         case StorageType.Memory:
           return Path.Combine(AppContext.BaseDirectory, "MPRLData.xml");
         case StorageType.XamlUserTable:
@@ -43,11 +49,11 @@ namespace SyneLin.MprlModel.StorageManager
     }
 
     /// <summary>
-    /// The store of that kind at its default place.
+    /// The store of that kind at that path, or at its default place.
     /// </summary>
-    public IStorage GetStorageByType(StorageType storageType)
+    public IStorage GetStorageByType(StorageType storageType, string path = null, IMprlConversionTablesIndex conversionTables = null)
     {
-      return StorageFactory.Instance.GetStorage(storageType, null, null);
+      return StorageFactory.Instance.GetStorage(storageType, path, conversionTables);
     }
 
     public void CloseAll()

@@ -18,5 +18,7 @@ namespace SyneLin.MprlModel.StorageManager
     MultiStorage = 7,
     MprlStorageAggregate = MultiStorage,
     Meta = 8,
+    /// <summary>The library's database file; as the Perst kind, its stand-in reads the built-in library's XML file.</summary>
+    SQLITE = 9,
   }
 }
