@@ -9,12 +9,9 @@ namespace ConModeler.ConnectionPlugIn
     {
         public CreateThumbnailCommandArg(IConnEditorItem connection, IPictureGalleryPresenter presenter, string fileName)
         {
-            Connection = connection;
             Presenter = presenter;
             FileName = fileName;
         }
-
-        public IConnEditorItem Connection { get; }
 
         public IPictureGalleryPresenter Presenter { get; }
 

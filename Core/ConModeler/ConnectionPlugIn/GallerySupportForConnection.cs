@@ -19,12 +19,10 @@ namespace ConModeler.ConnectionPlugIn
     {
         public const string registrationID = "ConnectionPicture3D";
 
+        /// <summary>The picture is of the viewport its caller hands in: nothing of the connection is kept.</summary>
         public GallerySupportForConnection(IConnEditorItem connection)
         {
-            Connection = connection;
         }
-
-        public IConnEditorItem Connection { get; }
 
         public string PresenterID => registrationID;
 

@@ -16,9 +16,7 @@ namespace ConModeler.ConnectionPlugIn.Service.Gallery
             Controller = controller;
             DrawingSetup = drawingSetup;
             CheckSetup = checkSetup;
-            ProjectPathRoot = projectPathRoot;
             ConnectionId = connectionId;
-            Owner = owner;
         }
 
         public IViewport Viewport { get; }
@@ -31,11 +29,7 @@ namespace ConModeler.ConnectionPlugIn.Service.Gallery
 
         public CheckSetupData CheckSetup { get; }
 
-        public string ProjectPathRoot { get; }
-
         public Guid ConnectionId { get; }
-
-        public Window Owner { get; }
     }
 
     /// <summary>
