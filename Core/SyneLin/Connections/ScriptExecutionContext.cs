@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using CI.ApplicationSettings.PreDesign;
 using CI.StructModel.Libraries.CrossSection;
 using GALVENO.Services.NonConformity;
+using PrideZa.ConnectionBasicTypes.SharedSettings.Models.FactorySettings;
 using SyneLin.Connections.Model;
 using SyneLin.Connections.NonConformity;
 
@@ -51,7 +52,7 @@ namespace SyneLin.Connections
 
     public double DefaultBeamSegmentLength { get; set; }
 
-    public double MemberLengthRatio { get; set; } = 1.25;
+    public double MemberLengthRatio { get; } = SettingsSteelDefaults.DefaultMemberLengthRatio;
 
     public double MaxDiameterCHS { get; set; }
 
