@@ -18,8 +18,6 @@ namespace SyneLin.PictureGallery
 
         public string GalleryDirectory { get; private set; }
 
-        public IList<PictureGalleryItem> Items { get; } = new List<PictureGalleryItem>();
-
         public void SetProjectRootDirectory(string projectRootDirectory)
         {
             GalleryDirectory = Path.Combine(projectRootDirectory, "Gallery");
@@ -51,7 +49,6 @@ namespace SyneLin.PictureGallery
             item.FileName = Path.Combine(GalleryDirectory, item.Id + ".png");
             File.WriteAllBytes(item.FileName, picture);
             File.WriteAllText(Path.ChangeExtension(item.FileName, ".json"), JsonConvert.SerializeObject(item, Formatting.Indented));
-            Items.Add(item);
         }
     }
 }

@@ -41,7 +41,6 @@ namespace SyneLin.ResultsConnectionPresenter
             AnalysisModel = analysisModel;
             ResultsData = resultsData;
             ConnectionModel = connectionModel;
-            PaletteSettings = paletteSettings;
             Plate = connectionModel?.AllPlates.Values.FirstOrDefault(p => p.UniqueId == element.Id);
             ViewLCS = Plate?.LCS ?? new Matrix44();
         }
@@ -53,8 +52,6 @@ namespace SyneLin.ResultsConnectionPresenter
         public IResultsData ResultsData { get; }
 
         public IConnectionModel ConnectionModel { get; }
-
-        public PaletteSettingData PaletteSettings { get; }
 
         public IPlate Plate { get; }
 
