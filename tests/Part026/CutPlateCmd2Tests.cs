@@ -14,7 +14,7 @@ namespace ZalveVan.Tests.Part026
         {
             var (model, beam, plate) = GeneralWeldLibCmdTests.Connection();
             beam.Position = ConnectedBeamPosition.Continuous;
-            plate.Parameters = new GeneralPlateParamWrp(null, new GeneralPlateData());
+            plate.Parameters = new GeneralPlateParamWrp(null, new GeneralPlateData { OperationId = 3 });
             var context = new SelfConnectionEditorContextProvider(new ConnectionDataContract(), model);
             var cmd = new CutPlateCmd2(context);
             var def = new LibItemDefine();

@@ -159,8 +159,6 @@ namespace SyneLin.Connections.Data
         /// <summary>Where the joint lies along the whole member (0 its start, 1 its end).</summary>
         public double RelativePosition { get; set; }
 
-        public string Name { get; set; }
-
         public string CrossSectionType { get; set; }
 
         public double InsertPointOnRefLine { get; set; }
@@ -310,16 +308,12 @@ namespace SyneLin.Connections.Data
     /// <summary>A fin plate welded to the related member and bolted to Member1.</summary>
     public class FinPlateData : ConnectionCmdData
     {
-        public string Name { get; set; }
-
         /// <summary>Bolted or welded to the supported member, as the caller's own enum.</summary>
         public Enum ConnectionType { get; set; }
 
         public bool CreateNotch { get; set; }
 
         public double Gap { get; set; }
-
-        public int OperationId { get; set; }
 
         public string Member1 { get; set; }
 
@@ -348,10 +342,6 @@ namespace SyneLin.Connections.Data
 
     public class ConnectorGridData : ConnectionCmdData
     {
-        public int OperationId { get; set; }
-
-        public string Name { get; set; }
-
         public Fastener FastenerType { get; set; }
 
         public FasteningData Fastening { get; set; }
@@ -361,10 +351,6 @@ namespace SyneLin.Connections.Data
 
     public class CutBeamData : ConnectionCmdData
     {
-        public int OperationId { get; set; }
-
-        public string Name { get; set; }
-
         public string CuttingObjectPath { get; set; }
 
         public CutMethod Method { get; set; }
@@ -380,10 +366,6 @@ namespace SyneLin.Connections.Data
 
     public class GeneralPlateData : ConnectionCmdData
     {
-        public string Name { get; set; }
-
-        public int OperationId { get; set; }
-
         public string PlateMaterialName { get; set; }
 
         public double Thickness { get; set; }
@@ -441,10 +423,6 @@ namespace SyneLin.Connections.Data
     /// <summary>A lateral-torsional restraint of a member's plate.</summary>
     public class LateralTorsionalRestraintData : ConnectionCmdData
     {
-        public int OperationId { get; set; }
-
-        public string Name { get; set; }
-
         public string RestrainedPlatePath { get; set; }
 
         /// <summary>The restrained plate of a member: its path.</summary>

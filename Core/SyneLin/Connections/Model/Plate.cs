@@ -149,7 +149,7 @@ namespace SyneLin.Connections.Model
 
     public IList<IWeld> Welds { get; } = new List<IWeld>();
 
-    public PlateEditorSource PlateEditorSource { get; set; }
+    public PlateEditorSource PlateEditorSource { get; set; } = new PlateEditorSource();
 
     public string GetAssemblyNameCombinedWithShortPlateNameWithSequenceNumber()
     {

@@ -6,7 +6,7 @@ namespace SyneLin.Connections.Wrapper
   /// The parameters an operation's data makes for a model: the data with the script engine of the
   /// model it runs on.
   /// </summary>
-  public abstract class ParamWrapper<T> : ICommandData<T>
+  public abstract class ParamWrapper<T> : ICommandData<T>, IConnectionPartData
     where T : ConnectionCmdData
   {
     protected ParamWrapper(IConnectionScriptEngine engine, T data)
@@ -19,7 +19,7 @@ namespace SyneLin.Connections.Wrapper
 
     public T CommandData { get; }
 
-    public int OperationId => CommandData.OperationId;
+    public int OperationId { get => CommandData.OperationId; set => CommandData.OperationId = value; }
 
     public string Name => CommandData.Name;
   }
