@@ -33,12 +33,12 @@ namespace SyneLin.Connections
 		public const int OperationIdLen = 14; //<operation_id>12345</operation_id> or
 		                                      //<operationId>12345</operationId>
 		public const int PropertyIdLen = 13; //<property_id>12345</property_id>
-		public const int BeamByOperationLen = 26; //operationId_OF_BEAMS_ONLY(12345): the marker is 26 characters
-		public const int PartByOperationLen = 18; //OPERATION_ID("12345")
-		public const int WorkPlaneByOperationLen = 23; //CoordinateSystem("12345")
+		public const int BeamByOperationLen = 18; //BeamByOperationId(12345)
+		public const int PartByOperationLen = 18; //PartByOperationId(12345)
+		public const int WorkPlaneByOperationLen = 23; //WorkPlaneByOperationId(12345)
 		public const int ConcreteBlockByOperationLen = 27; //ConcreteBlockSupport_OPERATION_ID("12345")
 		public const int GetPlateByIdLen = 9; //GetPlate(
-		public const int GetPlateByInxLen = 16; //GetPlateByIndex(
+		public const int GetPlateByInxLen = 14; //GetIndexPlate(
 		/// <summary>
 		/// The first ')' after a marker ends its number.
 		/// </summary>
@@ -48,11 +48,11 @@ namespace SyneLin.Connections
 
 		static readonly IIdeaLogger logger = LoggerFactory.Logger("ConnectionTemplates");
 
-		public static readonly string BeamByOperation = "operationId_OF_BEAMS_ONLY(";
-		public static readonly string PartByOperation = "COMPONENT_OPERATION_ID(\"12345\")";
-		public static readonly string WorkPlaneByOperation = "CoordinateSystem(\"12345\")";
+		public static readonly string BeamByOperation = "BeamByOperationId(";
+		public static readonly string PartByOperation = "PartByOperationId(";
+		public static readonly string WorkPlaneByOperation = "WorkPlaneByOperationId(";
 		public static readonly string ConcreteBlockByOperation = "ConcreteBlockSupport_OPERATION_ID(\"12345\")";
-		public static readonly string GetIndexPlate = "GetPlateByIndex(";
+		public static readonly string GetIndexPlate = "GetIndexPlate(";
 		public static readonly string GetPlateById = "GetPlate(";
 
 		/// <summary>
@@ -133,7 +133,7 @@ namespace SyneLin.Connections
 		public static readonly string CrossSectionInTemplate = "Shape";
 
 		public static readonly string MemberInTemplate = "Member";
-		public static readonly string BeamByOperationId = "/operationId_OF_BEAMS_ONLY(";
+		public static readonly string BeamByOperationId = "/BeamByOperationId(";
 		public static readonly string StiffeningMemberPrefix = "CC";
 
 		#region AddAttributeToXmlNode
@@ -1061,7 +1061,7 @@ namespace SyneLin.Connections
 		/// <summary>
 		/// Parses the number from the string.
 		/// </summary>
-		/// <param name="s">The argument holding the integer number: 'operationId_OF_BEAMS_ONLY(n)'.</param>
+		/// <param name="s">The argument holding the integer number: 'BeamByOperationId(n)'.</param>
 		/// <returns>System.Int32</returns>
 		public static int ParseBeamOperationId(string s)
 		{
@@ -1087,7 +1087,7 @@ namespace SyneLin.Connections
 		/// <summary>
 		/// Parses the plate Index from string.
 		/// </summary>
-		/// <param name="s">The string containing number: 'GetPlateByIndex(n)'.</param>
+		/// <param name="s">The string containing number: 'GetIndexPlate(n)'.</param>
 		/// <returns>System.Int32</returns>
 		public static int ParsePlateIndex(string s)
 		{
@@ -1100,7 +1100,7 @@ namespace SyneLin.Connections
 		/// <summary>
 		/// Parses the number from the string.
 		/// </summary>
-		/// <param name="s">The argument holding the integer number: 'COMPONENT_OPERATION_ID("n")'</param>
+		/// <param name="s">The argument holding the integer number: 'PartByOperationId(n)'</param>
 		/// <param name="operationId">The parsed operator ID</param>
 		/// <param name="partCode">The parsed component ID</param>
 		/// <returns>True if the string s contains PartByOperation otherwise returns false</returns>
@@ -1147,7 +1147,7 @@ namespace SyneLin.Connections
 
 		#region ParsePlateOfBeam
 		/// <summary>
-		/// Parses the path to plate and gets beam ID (in 'operationId_OF_BEAMS_ONLY(n)') and plate ID
+		/// Parses the path to plate and gets beam ID (in 'BeamByOperationId(n)') and plate ID
 		/// </summary>
 		/// <param name="path">The used path.</param>
 		/// <param name="beamId">Beam (connected member) ID.</param>
@@ -1192,7 +1192,7 @@ namespace SyneLin.Connections
 		/// <summary>
 		/// Parses the number from the string.
 		/// </summary>
-		/// <param name="s">The argument holding the integer number: 'CoordinateSystem("n")'</param>
+		/// <param name="s">The argument holding the integer number: 'WorkPlaneByOperationId(n)'</param>
 		/// <param name="operationId">The parsed operator ID</param>
 		/// <param name="partCode">The parsed component ID</param>
 		/// <returns>True if the string s contains WorkPlaneByOperation otherwise returns false</returns>

@@ -116,8 +116,8 @@ namespace ZalveVan.Tests.Part008
             {
                 new StiffenerStrategy(new MetricSettings()).Design(new PDInput(model, new StiffenerParamWrp(engine, data), CodeType.EN), PreDesignType.WorkingPointCheck);
             }
-            Assert.Equal("operationId_OF_BEAMS_ONLY(1)", data.ConnectedObjectId);
-            Assert.Equal("operationId_OF_BEAMS_ONLY(2)", data.ConnectedPartId);
+            Assert.Equal("BeamByOperationId(1)", data.ConnectedObjectId);
+            Assert.Equal("BeamByOperationId(2)", data.ConnectedPartId);
             Assert.Equal("Plate: S355", data.PlateSteel);
             Assert.Equal("Plate: S355", data.Weld.PartsMaterialType);
             Assert.Equal(0.0, data.BearingToStiffenerDistance);

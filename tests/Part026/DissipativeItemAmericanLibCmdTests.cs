@@ -27,7 +27,7 @@ namespace ZalveVan.Tests.Part026
 
             var source = new DissipativeItemCommandData
             {
-                DissipativeItemPath = "operationId_OF_BEAMS_ONLY(1)",
+                DissipativeItemPath = "BeamByOperationId(1)",
                 Setting = new DissipativeZoneSetting { ApplyStrainHardening = false, StrainHardeningFactor = 1.1 },
             };
             cmd.FromCM(libData, source, context);

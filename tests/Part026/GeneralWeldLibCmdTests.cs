@@ -69,7 +69,7 @@ namespace ZalveVan.Tests.Part026
             LibItemData libData = def.InitData;
 
             // A contact is kept as a fillet with the contact choice, and goes back as a weld of type Contact.
-            cmd.FromCM(libData, new GeneralWeldData { WeldedMemberEdgePath = "operationId_OF_BEAMS_ONLY(1)", WeldedMemberSurfacePath = "operationId_OF_BEAMS_ONLY(1)", Weld = new WeldData { WeldType = WeldTypeCode.Contact } }, context);
+            cmd.FromCM(libData, new GeneralWeldData { WeldedMemberEdgePath = "BeamByOperationId(1)", WeldedMemberSurfacePath = "BeamByOperationId(1)", Weld = new WeldData { WeldType = WeldTypeCode.Contact } }, context);
             Assert.Equal(WeldOrContact.Contact, libData.ReadEnum<WeldOrContact>((int)GeneralWeldLibCmd.myID.WeldOrContact));
             var contact = new GeneralWeldData();
             cmd.ToCM(contact, libData, context);

@@ -26,7 +26,7 @@ namespace ZalveVan.Tests.Part026
 
             var source = new LateralTorsionalRestraintData
             {
-                SupportedPlate = "operationId_OF_BEAMS_ONLY(1).GetPlateByIndex(1)",
+                SupportedPlate = "BeamByOperationId(1).GetIndexPlate(1)",
                 FullPlateLength = false,
                 RestraintXposition = 0.2,
                 RestraintLength = 0.4,

@@ -24,7 +24,7 @@ namespace ZalveVan.Tests.Part026
             Assert.Equal(273.15, libData.ReadDouble((int)TemperatureLibCmd.myID.Temperature));
 
             // The member's second plate, by the path form the templates use.
-            cmd.FromCM(libData, new TemperatureCmdData { Temperature = 773.15, TemperaturePartPaths = "operationId_OF_BEAMS_ONLY(1).GetPlate(6)" }, context);
+            cmd.FromCM(libData, new TemperatureCmdData { Temperature = 773.15, TemperaturePartPaths = "BeamByOperationId(1).GetPlate(6)" }, context);
 
             var selected = Assert.Single(libData.ReadObject<SelectPlatesProp>((int)TemperatureLibCmd.myID.SelectedPlates));
             Assert.Equal(RequiredPartType.PlateOfBeam, selected.PartType);
