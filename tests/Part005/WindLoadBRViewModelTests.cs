@@ -32,6 +32,8 @@ namespace ZalveVan.Tests.Part005
             calc.CalulateW10(ref model);
             Assert.Equal(-1.1, model.RegionResults[TypeRegion.F].Cp10, 10);
             Assert.Equal(q * -1.1 * 1000, model.RegionResults[TypeRegion.F].W10, 6);
+            // the zones of the wind along the ridge take its pressure q90: G of Table 7.4b, -1.3 - 0.2
+            Assert.Equal(2 * q * -1.5 * 1000, model.RegionResults[TypeRegion.GR].W10, 6);
         }
     }
 }

@@ -9,6 +9,6 @@ namespace Pelvilor.CalcController.Wind.BR
     /// </summary>
     public class WindCalcDuopitchPositiveSimple : WindCalcDuopitchPositive
     {
-        protected override double DynamicPressure(WindLoad model) => Math.Max(model.DynamicWindPressureq0Roof, model.DynamicWindPressureq90Roof);
+        protected override double DynamicPressure(WindLoad model, bool alongRidge) => Math.Max(model.DynamicWindPressureq0Roof, model.DynamicWindPressureq90Roof);
     }
 }
