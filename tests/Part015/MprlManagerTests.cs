@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using SyneLin.MprlModel;
+using SyneLin.MprlModel.Mat.BoltGrade;
 using SyneLin.MprlModel.Material.Steel;
 using SyneLin.MprlModel.StorageManager;
 using SyneLin.MprlModel.Tables;
@@ -31,6 +32,18 @@ namespace ZalveVan.Tests.Part015
             Assert.Null(manager.GetMprlElement(steel.Name, Guid.Empty, new MprlFilter { MaterialFilter = MaterialType.Concrete }));
             Assert.Null(manager.GetMprlElement("S 275", table));
             Assert.Single(manager.GetMprlElementsFromTable(table));
+        }
+
+        [Fact]
+        public void ADefaultManagerFindsTheShippedSteelsAndBoltGrades()
+        {
+            using var manager = new SyneLin.MprlManager.MprlManager();
+            var steel = Assert.IsType<MprlMaterialSteelECEN>(manager.GetMprlElement("S 235", Guid.Empty, new MprlFilter { MaterialFilter = MaterialType.Steel, CountryCodeFilter = CI.CountryCode.ECEN }));
+            Assert.Equal((235e6, 360e6, 210e9), (steel.fy, steel.fu, steel.E));
+            var grade = Assert.IsType<MaterialBoltGrade>(manager.GetMprlElement("8.8", Guid.Empty, new MprlFilter { MaterialFilter = MaterialType.BoltGrade }));
+            Assert.Equal((640e6, 800e6), (grade.Fyb, grade.Fub));
+            // A bolt grade is no steel.
+            Assert.Null(manager.GetMprlElement("8.8", Guid.Empty, new MprlFilter { MaterialFilter = MaterialType.Steel }));
         }
     }
 }

@@ -126,6 +126,23 @@ namespace ZalveVan.Tests.Part026
         }
 
         [Fact]
+        public void MembersSharingATemplatesSectionShareOneTargetSection_AndTheTemplateKeepsItsMaterial()
+        {
+            Library(CI.CountryCode.ECEN);
+            var (template, setting) = Template(ConnectionHeaderData.AnalysisCheckType.eStress);
+            BeamData second = template.Connections[4].Beams[2];
+            second.Deactive = false;
+            second.Data = Data((1, new CssOpCmdProp { CssId = 5 }));
+            var target = new ConnectionDataContract();
+
+            AddConnection.Execute(target, new AddConnectionArg { Project = template, ProjectItemID = 4, Setting = setting }, new UnityContainer());
+
+            Assert.Equal(new[] { 1, 1 }, target.Beams.Values.Select(b => b.Data.ReadObject<CssOpCmdProp>(1).CssId));
+            Assert.Equal(1, Assert.Single(target.CrossSections.Values).LibData.ReadObject<MaterialMprlData>(1).Id);
+            Assert.Equal(3, template.CrossSection[5].LibData.ReadObject<MaterialMprlData>(1).Id);
+        }
+
+        [Fact]
         public void AMaxCapacityConnectionKeepsTheTemplatesSteelAndBoltAssembly()
         {
             Library(CI.CountryCode.ECEN);

@@ -11,6 +11,8 @@ using Xunit;
 
 namespace ZalveVan.Tests.Part031
 {
+    // The user's store is one per process (StorageFactory.Instance).
+    [Collection("Mprl store")]
     public class BoltAssemblyVMTests
     {
         private static IMprlElementHeader Add(MprlDBRoot root, Guid table, TableContainerType type, IMprlElement element)
@@ -51,6 +53,23 @@ namespace ZalveVan.Tests.Part031
             Assert.Equal(nuts, assembly.SelectedNutTableID);
             Assert.Equal(nut.UniqueElementId, assembly.SelectedNutID);
             Assert.Same(nut, vm.SelectedNut);
+        }
+
+        [Fact]
+        public void AGradeKeptInTheUsersTablesIsFound()
+        {
+            var storage = new XamlStorage(StorageType.XmlFile, null);
+            Guid bolts = MprlDBFactory.CreateElementHeaderTable(storage.StorageData, TableContainerType.Fastener, "ISO", "Bolts", Guid.Empty);
+            IMprlElementHeader m16 = Add(storage.StorageData, bolts, TableContainerType.Fastener, new Bolt { Name = "M16" });
+            // The user's store is read from the user's folder once; the grade is added to it in memory only.
+            MprlDBRoot user = ((XamlStorage)StorageManager.Instance.GetStorageByType(StorageType.User)).StorageData;
+            Guid grades = MprlDBFactory.CreateElementHeaderTable(user, TableContainerType.Material, "Mine", "Grades " + Guid.NewGuid(), Guid.Empty);
+            IMprlElementHeader grade = Add(user, grades, TableContainerType.Material, new MaterialBoltGrade { Name = "8.8" });
+
+            var vm = new BoldAssemblyVM(new BoltAssembly { SelectedBoltTableID = bolts, SelectedBoltID = m16.UniqueElementId, BoltGradeTableID = grades, BoltGradeID = grade.UniqueElementId }, storage);
+
+            Assert.Same(grade, vm.BoltGrade);
+            Assert.Equal("M16", vm.SelectedBolt);
         }
     }
 }

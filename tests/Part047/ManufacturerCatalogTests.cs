@@ -7,10 +7,13 @@ using FluentValidation;
 using Newtonsoft.Json;
 using PrideZa.MprlModelManufacturers;
 using SyneLin.MprlModel;
+using SyneLin.MprlModel.StorageManager;
 using Xunit;
 
 namespace ZalveVan.Tests.Part047
 {
+    // The library's stores are opened once per process (StorageFactory.Instance).
+    [Collection("Mprl store")]
     public class ManufacturerCatalogTests : IDisposable
     {
         private readonly string dir = Directory.CreateTempSubdirectory("vendors").FullName;
@@ -65,6 +68,17 @@ namespace ZalveVan.Tests.Part047
 
             // A filter that asks for no anchors lists none.
             Assert.Empty(storage.GetDatabaseTree(new MprlFilter { ContainerType = TableContainerType.Material }));
+        }
+
+        [Fact]
+        public void TheManufacturersStoreOpensOverAVendorsFolder()
+        {
+            File.WriteAllText(Path.Combine(dir, "Acme2024.json"), JsonConvert.SerializeObject(Import(Catalog("Metric", 1, "M12", 0.012))));
+
+            IStorage storage = StorageFactory.Instance.GetStorage(StorageType.Manufacturers, dir, null);
+
+            Assert.Equal(3, storage.GetDatabaseTree(new MprlFilter()).Count);
+            Assert.Equal("8.8", storage.SearchElement(new MprlFilter { MaterialFilter = MaterialType.BoltGrade }, "8.8").Name);
         }
 
         [Fact]

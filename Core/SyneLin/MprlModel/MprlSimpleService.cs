@@ -13,8 +13,8 @@ namespace SyneLin.MprlModel
     {
         public static IStorage MprlStorage { get; set; }
 
-        /// <summary>The headers of the table's elements.</summary>
-        public static IList<IMprlElementHeader> GetMprlElements(Guid tableId) => MprlStorage.GetTable(tableId);
+        /// <summary>The headers of the table's elements (none when the storage has no such table).</summary>
+        public static IList<IMprlElementHeader> GetMprlElements(Guid tableId) => MprlStorage.GetTable(tableId) ?? new List<IMprlElementHeader>();
 
         /// <summary>The element of that id in the table; null when the table has none.</summary>
         public static IMprlElement GetMprlElement(Guid tableId, Guid elementId)

@@ -77,9 +77,12 @@ namespace SyneLin.WsLibCssService
             return Data?.LibData?.ShortName;
         }
 
+        /// <summary>A copy whose library item is its own.</summary>
         public CrossSectionData Clone()
         {
-            return (CrossSectionData)MemberwiseClone();
+            var clone = (CrossSectionData)MemberwiseClone();
+            clone.Data = Data?.Clone();
+            return clone;
         }
     }
 }

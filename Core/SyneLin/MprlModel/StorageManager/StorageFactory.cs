@@ -27,8 +27,7 @@ namespace SyneLin.MprlModel.StorageManager
       {
         storage = storageType == StorageType.Manufacturers
           ? new JsonStorage { Path = path }
-          : new XamlStorage(storageType == StorageType.UserMprlDbJson ? StorageType.XamlUserTable : storageType, path);
-        storage.ConversionTables = conversionTables;
+          : new XamlStorage(storageType == StorageType.UserMprlDbJson ? StorageType.XamlUserTable : storageType, path) { ConversionTables = conversionTables };
         storage.Load();
         storages[(storageType, path)] = storage;
       }

@@ -94,7 +94,7 @@ namespace SyneLin.MprlModel.Tables.Access.Xml
 
     public IList<IMprlElementHeader> GetTable(Guid tableID)
     {
-      return StorageData.GetTable(tableID) ?? new List<IMprlElementHeader>();
+      return StorageData.GetTable(tableID);
     }
 
     public IMprlElement GetElement(IMprlElementHeader elementHeader)
@@ -107,7 +107,7 @@ namespace SyneLin.MprlModel.Tables.Access.Xml
 
     public IMprlElementHeader GetElementById(Guid tableId, Guid elementId)
     {
-      return GetTable(tableId).FirstOrDefault(h => h.UniqueElementId == elementId);
+      return GetTable(tableId)?.FirstOrDefault(h => h.UniqueElementId == elementId);
     }
 
     public IList<PropertyDescriptor> GetTableProperties(Guid tableID)
@@ -138,7 +138,7 @@ namespace SyneLin.MprlModel.Tables.Access.Xml
     public IMprlElementHeader SearchElementInTable(string elementName, Guid tableId, string[] nameConversionTable = null)
     {
       var names = new[] { elementName }.Concat(nameConversionTable ?? Array.Empty<string>()).ToList();
-      return GetTable(tableId).FirstOrDefault(h => names.Contains(h.Name));
+      return GetTable(tableId)?.FirstOrDefault(h => names.Contains(h.Name));
     }
 
     private static bool Passes(IMprlFilter filter, IMprlElementHeaderTable table)
