@@ -110,9 +110,9 @@ namespace AnalysisModel
           // The trailing "*" marks a continuation of the card on the next line, which starts with
           // "*".
           string str1 = string.Format(CultureInfo.InvariantCulture, "{0,-8}{1,-16}{2,-16}{3,-16}{4,-16}{5,-8}", "CBAR*", ID, IdPhysicalType1D, IdBeginNode, IdEndNode, "*");
-          // In long format the orientation values go through plain string formatting with no fixed
-          // decimals.
-          string str2 = string.Format(CultureInfo.InvariantCulture, "{0,-8}{1,-16}{2,-16}{3,-16}{4,-16}{5,-8}", "*", DirectionXPrinciple, DirectionYPrinciple, DirectionZPrinciple, string.Empty, "*");
+          // In long format the orientation values use the same extended field formatting as the
+          // eccentricities.
+          string str2 = string.Format(CultureInfo.InvariantCulture, "{0,-8}{1,-16}{2,-16}{3,-16}{4,-16}{5,-8}", "*", NastranFormat.DoubleToAnExtendFormatedString(DirectionXPrinciple), NastranFormat.DoubleToAnExtendFormatedString(DirectionYPrinciple), NastranFormat.DoubleToAnExtendFormatedString(DirectionZPrinciple), string.Empty, "*");
           string str3 = string.Format(CultureInfo.InvariantCulture, "{0,-8}{1,-16}{2,-16}{3,-16}{4,-16}{5,-8}", "*", string.Empty, string.Empty, ecxb, ecyb, "*");
           // The last line closes with an empty field, which ends the card.
           string str4 = string.Format(CultureInfo.InvariantCulture, "{0,-8}{1,-16}{2,-16}{3,-16}{4,-16}{5,-8}", "*", eczb, ecxe, ecye, ecze, string.Empty);
