@@ -349,9 +349,13 @@ namespace AnalysisModelCreator
                         {
                             // Inserting before the old point i+1 places the crossing between
                             // diagram[i] and it; the origin and tension points then shift by one,
-                            // and the tension index found above is not adjusted.
+                            // so the tension index found above is shifted as well.
                             diagram.Insert(i + 1, intersection);
                             compressionInx = i + 1;
+                            if (tensionInx >= 0)
+                            {
+                                tensionInx++;
+                            }
                             break;
                         }
                     }
