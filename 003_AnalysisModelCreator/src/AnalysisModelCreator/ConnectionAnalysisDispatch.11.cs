@@ -303,7 +303,7 @@ namespace AnalysisModelCreator
             double dr = re - ri;
             // Number of radial element rows matches the plate element size, e.g. dr 0.0085 and
             // size 0.005 give 2.
-            int nyElement = (int)Math.Round(dr / plateElemSize);
+            int nyElement = plateElemSize > 0 ? (int)Math.Round(dr / plateElemSize) : 1;
             nyElement = Math.Max(nyElement, 1); // at least one element
             var dry = dr / nyElement;
             // The slot stretch changes linearly from row to row, from the full SizeFactor on the
