@@ -285,7 +285,7 @@ namespace AnalysisModelCreator
                                 goToNextPlate = false;
                         }
                         else
-                            plateAreaIndex = 0;
+                            plateAreaIndex = -1;
                     }
                 }
             }
@@ -628,10 +628,10 @@ namespace AnalysisModelCreator
                 //Rod mesh, take the two farest nodes
                 //-----------------------------------
                 IList<IPoint3D> nodesRod = AnalysisModelCreatorOperations.GetRodNodes(analysisModel, femElementsRod);
-                if (nodesRod.Count > 2)
+                if (nodesRod.Count >= 2)
                 {
                     plateLCSOrigin = nodesRod[0];
-                    plateRing3LCSOrigin = nodesRod[nodesRod.Count - 2];
+                    plateRing3LCSOrigin = nodesRod.Count > 2 ? nodesRod[nodesRod.Count - 2] : nodesRod[1];
 
                     double segPar = 0;
                     if (GeomOperation.IsPointOnSegment(wld.AdaptedGeometry.Line1.Segments.FirstOrDefault(), nodesRod[0], ref segPar, 0.0001, 0.0001, false))
