@@ -249,6 +249,7 @@ namespace AnalysisModelCreator
 
 								if (somaForces.IsEqual(0, 1e-4))
 								{
+									freeLoadCalculator.ResetAll(2);
 									continue;
 								}
 
