@@ -222,7 +222,7 @@ namespace AnalysisModelCreator
 			typeBearingBolt.IdMaterial = mat.ID;
 
 			List<int> mixhimoint = new List<int>();
-			for (int i = 0; i <= nc; i++)
+			for (int i = 0; i < nc; i++)
 			{
 				Point3D locationPnd = new Point3D(radius, 0, 0);
 				IPoint3D gpnd = lcs.TransformToGCS(locationPnd); //inner diameter of connector
@@ -587,6 +587,7 @@ namespace AnalysisModelCreator
 				case "4.8":
 				case "B400 S":
 				case "B400 SD":
+				case "B400":
 					c1 = 0.011;
 					break;
 
@@ -598,6 +599,7 @@ namespace AnalysisModelCreator
 				case "5.8":
 				case "B500 S":
 				case "B500 SD":
+				case "B500":
 					c1 = 0.021;
 					break;
 
@@ -639,6 +641,7 @@ namespace AnalysisModelCreator
 				case "4.8":
 				case "B400 S":
 				case "B400 SD":
+				case "B400":
 					c2 = 21.6;
 					break;
 
@@ -650,6 +653,7 @@ namespace AnalysisModelCreator
 				case "5.8":
 				case "B500 S":
 				case "B500 SD":
+				case "B500":
 					c2 = 12.5;
 					break;
 
