@@ -164,6 +164,7 @@ namespace AnalysisModelCreator
                     Mx = load.Mx,
                     My = load.My,
                     Mz = load.Mz,
+                    Position = load.Position,
                 };
                 IDictionary<int, Node> mapOfRefPoints = null;
                 if ((analysisModel as AnalysisModelK2).MapReferencePoints.TryGetValue(load.BeamSegmentId, out mapOfRefPoints))
