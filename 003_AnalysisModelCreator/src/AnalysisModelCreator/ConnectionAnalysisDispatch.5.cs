@@ -306,7 +306,11 @@ namespace AnalysisModelCreator
 			if (internalContactPoints != null && internalContactPoints.TryGetValue(connectorId, out var contactPlatePoints))
 			{
 				
-				contactPlatePoints.TryGetValue(plate, out IList<IList<IPoint3D>> pss);
+				if (!contactPlatePoints.TryGetValue(plate, out IList<IList<IPoint3D>> pss))
+				{
+					return contactNodes;
+				}
+
 				foreach (IList<IPoint3D> item in pss)
 				{
 
