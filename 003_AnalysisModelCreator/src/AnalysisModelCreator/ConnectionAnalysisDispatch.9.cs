@@ -87,8 +87,9 @@ namespace AnalysisModelCreator
                 bool createMainNodeInLastPlate = false;
                 // The pin beam property comes from the first fastener and is shared by every
                 // fastener of the grid.
-                var propPin = this.CreateConnectorPropBeamLinear(fasteners[0], analysisModel);
-                ((AnalysisModelK2)analysisModel).PhysicalTypes1D.Add(propPin);
+                var propPin = fasteners.Any() ? this.CreateConnectorPropBeamLinear(fasteners[0], analysisModel) : null;
+                if (propPin != null)
+                    ((AnalysisModelK2)analysisModel).PhysicalTypes1D.Add(propPin);
 
                 // store main nodes foreach pin
                 IDictionary<int, Node> pinUidMainNodeInFirstPlate = new Dictionary<int, Node>();
