@@ -34,8 +34,10 @@ namespace AnalysisModelCreator
             double safeFactorFireMfi = analysisModel.MeshSetupData.SafeFactorFireGammaMfi;
             IDictionary<int, IList<IPlate>> weldsPlates = new Dictionary<int, IList<IPlate>>();
             Dictionary<int, int> mapWeldsMat = mapMaterialsWld.ToDictionary(x => x.Key, x => x.Value.ID);
+            double defaultTemperature = temperature;
             foreach (IWeld weld in connectionModel.Welds.Values)
             {
+                temperature = defaultTemperature;
                 IList < IPlate> plates = new List<IPlate>();
                 IPlate p1 = weld.ConnectedParts[0] as IPlate;
                 IPlate p2 = weld.ConnectedParts[1] as IPlate;
