@@ -183,9 +183,9 @@ namespace AnalysisModelCreator
                                 
                                 // note: add X to the direction to the center because full pinned supports causes instability
                                 var toCenter = (basePlate.LCS as Matrix44).AxisX * -0.5;
-                                // The result of Add is discarded here, unlike the offset applied
+                                // The offset toward the centre is applied like the offset applied
                                 // to the origin above.
-                                nodeLoc.Add(toCenter);
+                                nodeLoc = nodeLoc.Add(toCenter);
 
                                 // AddNodeGenerated places the new node into nodeShear, which is
                                 // then read at index 0.
