@@ -16,7 +16,7 @@ namespace AnalysisModelCreatorConnection.GenericCalculators
 		public static double GetAnchorCoefficientK6(double boltFub)
 		{
 			//2.1. norm 8.5.2.3
-			return boltFub < 500000000 ? 0.6 : 0.5;
+			return boltFub <= 500000000 ? 0.6 : 0.5;
 		}
 
 		public static double PartialSafetyFactorForAnchorShearResistance(double connectorFy, double connectorFu)
