@@ -103,6 +103,19 @@ namespace ZalveVan.Tests.Part003
             Assert.Equal(1.0, bridge.WtypeC1(FilletBetween(flat, oblique, new ElectrodeCHN())), 9);
         }
 
+        [Fact]
+        public void IndianBridgeReducesBoltShearBy125PerMilPerMmOfPacking()
+        {
+            var bridge = new CodeBridgeIND(new SteelIND());
+            var data = new BoltData { Fub = 800e6, Connector = JointModel.Bolt(1, 0, 0), ConnectorGripLength = 0.05 };
+            data.AllConnectedPlatesConnector[1] = new List<IPlate> { new JointPlate { UniqueId = 10 }, new JointPlate { UniqueId = 11, Thickness = 0.008 } };
+            double unpacked = bridge.BoltShearResistance(false, data);
+            data.FillerPlatesIDs.Add(11);
+
+            // IS 800 10.3.3.3: beta_pk = 1 - 0.0125 t_pk, t_pk in mm: 8 mm of packing gives 0.9.
+            Assert.Equal(0.9, bridge.BoltShearResistance(false, data) / unpacked, 9);
+        }
+
         private sealed class SteelC255 : MatSteel, IMatSteelRUS
         {
             public double GammaOVfy => 1.1;

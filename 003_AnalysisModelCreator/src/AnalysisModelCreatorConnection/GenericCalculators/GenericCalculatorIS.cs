@@ -84,9 +84,9 @@ public static class GenericCalculatorIS
         if (GetPackingPlateThickness(allConnectedPlates, fillerPlatesIDs, out double fillerPlatesPackTh)
             && fillerPlatesPackTh > 6.0e-3)
         {
-            // The factor uses the grip length as passed in. With grip in metres the drop is tiny:
-            // 0.1 m gives 0.99875.
-            betaPk = 1.0 - 0.0125 * connectorGripLength;
+            // The factor uses the packing thickness converted to millimetres. Example: 8 mm
+            // gives 0.9.
+            betaPk = 1.0 - 0.0125 * (fillerPlatesPackTh * 1000.0);
             return true;
         }
         return false;
