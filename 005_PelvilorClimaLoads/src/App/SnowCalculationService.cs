@@ -107,10 +107,9 @@ namespace App
                     distanceA += LoadWidth;
                 }
 
-                // Needs at least two entries in Spacings: with one entry the first index is -1 and
-                // the list indexer throws. The closing purlin's tributary width is half of each of
-                // the last two spacings.
-                double distance = dataModel.Spacings[dataModel.Spacings.Count - 2] / 2 + dataModel.Spacings[dataModel.Spacings.Count - 1] / 2;
+                // With one entry in Spacings that entry supplies both halves. The closing purlin's
+                // tributary width is half of each of the last two spacings.
+                double distance = dataModel.Spacings[Math.Max(0, dataModel.Spacings.Count - 2)] / 2 + dataModel.Spacings[dataModel.Spacings.Count - 1] / 2;
 
                 // The purlin beyond the drift carries the undisturbed load s1.
                 PurlinSnowResult item2 = new PurlinSnowResult()
@@ -134,6 +133,8 @@ namespace App
                 return results;
             }
 
+            if (dataModel.Spacings == null)
+                dataModel.Spacings = new List<double>();
             dataModel.Spacings.Clear();
             while (distanceA < results.Drifts_Lc)
             {
@@ -159,6 +160,7 @@ namespace App
                 if (item.si_1 < results.Drifts_s1)
                 {
                     item.si_1 = results.Drifts_s1;
+                    item.si_2 = item.si_1 * item.Distance;
                 }
 
                 // Only the first purlin uses FirstPurlinDistance in its width. Example:
@@ -335,7 +337,7 @@ namespace App
                 {
                     alfa1 = Math.Atan(dataModel.HeightComb_h2 / dataModel.PositionOfRidge_2) * 180 / Math.PI;
                     alfa2 = Math.Atan(dataModel.HeightComb_h1 / dataModel.PositionOfRidge_1) * 180 / Math.PI;
-                    alfa01 = Math.Atan(dataModel.HeightComb_h1 / (dataModel.Width_b2 - dataModel.PositionOfRidge_2)) * 180 / Math.PI;
+                    alfa01 = Math.Atan(dataModel.HeightComb_h2 / (dataModel.Width_b2 - dataModel.PositionOfRidge_2)) * 180 / Math.PI;
                 }
 
                 double alfaM = (alfa1 + alfa2) / 2;
