@@ -154,6 +154,19 @@ namespace ZalveVan.Tests.Part005
         }
 
         [Fact]
+        public void TheSecondRoofsOuterSlopeComesFromItsOwnRidgeHeight()
+        {
+            // Second roof: h2 = 10 over b2 - ridge = 10 is an outer slope of 45 degrees, so mu1 = 0.4.
+            var snow = new SnowLoad
+            {
+                Sk = 1000, DiftsSituation = DiftsSituation.MultispanRoofs, SelectedMultispanRoofs = 1, HeightComb_h1 = 1, HeightComb_h2 = 10,
+                PositionOfRidge_1 = 10, PositionOfRidge_2 = 10, Width_b1 = 20, Width_b2 = 20,
+            };
+
+            Assert.Equal(0.4, Service.CalculateParallelSituation(SnowCombinationType.Permanent, snow, "").Drifts_μ1, 9);
+        }
+
+        [Fact]
         public void SecondAccidentalMultispanDriftTakesTheLargerSpanRatio()
         {
             var snow = new SnowLoad

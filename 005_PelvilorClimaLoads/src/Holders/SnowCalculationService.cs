@@ -225,7 +225,7 @@ namespace Holders
                 {
                     num6 = Math.Atan(dataModel.HeightComb_h2 / dataModel.PositionOfRidge_2) * 180.0 / Math.PI;
                     num7 = Math.Atan(dataModel.HeightComb_h1 / dataModel.PositionOfRidge_1) * 180.0 / Math.PI;
-                    num8 = Math.Atan(dataModel.HeightComb_h1 / (dataModel.Width_b2 - dataModel.PositionOfRidge_2)) * 180.0 / Math.PI;
+                    num8 = Math.Atan(dataModel.HeightComb_h2 / (dataModel.Width_b2 - dataModel.PositionOfRidge_2)) * 180.0 / Math.PI;
                 }
                 double num9 = (num6 + num7) / 2.0;
                 // With a mean valley slope of 15° μ2 is 0.8 + 0.8·15/30 = 1.2. From 30° upward it
