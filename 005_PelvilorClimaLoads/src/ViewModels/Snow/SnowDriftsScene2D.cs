@@ -66,8 +66,8 @@ namespace Pelvilor.ClimaLoads.ViewModels.Snow
 
             // This scales the loads so the s2 height always becomes Lc/8 in drawing units.
             // Example: s2 = 2 and Lc = 4 give factorY = 4, so s2/factorY = 0.5 = 4/8, and s1 = 1
-            // maps to 0.25.
-            double factorY = snowLoadResults.Drifts_s2 / snowLoadResults.Drifts_Lc * 8;
+            // maps to 0.25. With s2 below 0.0001, s1 sets the scale instead.
+            double factorY = (snowLoadResults.Drifts_s2 < 0.0001 ? snowLoadResults.Drifts_s1 : snowLoadResults.Drifts_s2) / snowLoadResults.Drifts_Lc * 8;
 
             // The shape extends 30% past Lc (1.3 * Lc), and its right edge is lowered by the
             // scaled s1.
