@@ -1607,6 +1607,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Snow {
                 property == nameof(Altitude) ||
                 property == nameof(IsCanopyAcc2) ||
                 property == nameof(Cesl) ||
+                property == nameof(IsSnowLoadAcc1) ||
                 property == nameof(IsSnowLoadAcc2) ||
                 property == nameof(AtticType) ||
                 property == nameof(AtticShapeType) ||
