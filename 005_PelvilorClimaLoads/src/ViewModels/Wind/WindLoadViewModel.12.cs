@@ -309,10 +309,12 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
 					return;
 				}
 
-				// Setting the wall width mirrors the value into the roof width. Only WideWallD is
-				// notified from here, not WideD or the roof coefficients.
+				// Setting the wall width mirrors the value into the roof width. WideWallD and the
+				// roof coefficients are notified from here, not WideD.
 				bool changed = Set(nameof(WideWallD), ref wideWallD, value);
 				bool changedWideWidth = Set(nameof(WideD), ref wideD, value);
+				RaisePropertyChanged(nameof(CpeRoof));
+				RaisePropertyChanged(nameof(VerifyCpeRoof));
 				RaisePropertyChanged(nameof(WideWallD));
 			}
 		}
@@ -327,10 +329,12 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
 					return;
 				}
 
-				// Setting the wall length mirrors the value into the roof length. Only LengthWallB
-				// is notified from here.
+				// Setting the wall length mirrors the value into the roof length. LengthWallB and
+				// the roof coefficients are notified from here.
 				bool changed = Set(nameof(LengthWallB), ref lengthWallB, value);
 				bool changedWideLength = Set(nameof(LengthB), ref lengthB, value);
+				RaisePropertyChanged(nameof(CpeRoof));
+				RaisePropertyChanged(nameof(VerifyCpeRoof));
 				RaisePropertyChanged(nameof(LengthWallB));
 			}
 		}
