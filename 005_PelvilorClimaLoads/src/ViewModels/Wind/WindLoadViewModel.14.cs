@@ -368,17 +368,16 @@ private void ShowCountryImage()
         imgSchema.MouseWheel += (o, args) =>
          {
              var position = args.GetPosition(imgSchema);
-             // The cast requires the image's RenderTransform to be a MatrixTransform; any other
-             // transform type throws InvalidCastException on the first wheel event.
-             var renderTransform = (MatrixTransform)imgSchema.RenderTransform;
 
              // Each wheel event moves the scale by a fixed 0.2 whatever the size of Delta; for
              // example, three upward notches take the scale from 1 to 1.6.
              double delta = args.Delta > 0 ? 0.2 : -0.2;
              imgScale += delta;
-             // Scaling is centred on the cursor position so that the point under the mouse stays
-             // in place.
-             renderTransform.Matrix.ScaleAt(imgScale, imgScale, position.X, position.Y);
+             // The image is scaled by imgScale, centred on the cursor position so that the point
+             // under the mouse stays in place.
+             var matrix = Matrix.Identity;
+             matrix.ScaleAt(imgScale, imgScale, position.X, position.Y);
+             imgSchema.RenderTransform = new MatrixTransform(matrix);
          };
 
         var dialogWindow = new DialogWindow(isScalable: true, isStatusBarVisible: false)
