@@ -129,9 +129,9 @@ namespace GALVENO.Results
             if (block1 == null)
                 ReadBlock(block1, offset);
             int readed1 = ReadRecordFromBlock(buffer, offset, bufferSize);
-            // Returns the requested size in bytes, not the count actually copied. A read past the
-            // end of the file still reports the full size.
-            return bufferSize;
+            // Returns the count actually copied in bytes. A read past the end of the file reports
+            // fewer bytes than requested.
+            return readed1;
         }
 
         /// <summary> Writes block data starting at offset. </summary>                
@@ -144,6 +144,8 @@ namespace GALVENO.Results
             {
                 fsf.Write(buffer[i]);
             }
+            fsf.Flush();
+            block1 = null;
             return true;
         }
 
@@ -322,8 +324,12 @@ namespace GALVENO.Results
                 // If disposing equals true, dispose all managed and unmanaged resources.
                 if (disposing)
                 {
-                    // Only the read stream is disposed here. The writer is released through
-                    // CloseFile.
+                    // Both the writer and the read stream are released here.
+                    if (fsf != null)
+                    {
+                        fsf.Dispose();
+                        fsf = null;
+                    }
                     if (fs != null)
                     {
                         fs.Dispose();
@@ -391,8 +397,8 @@ namespace GALVENO.Results
             if (m_Block1 == null)
                 ReadBlock(m_Block1, offset, m_Size);
             int readed1 = ReadRecordFromBlock(buffer, offset, bufferSize);
-            // Returns the requested byte count even when the file ended early.
-            return bufferSize;
+            // Returns the byte count actually copied, which is smaller when the file ended early.
+            return readed1;
         }
 
         /// <summary> Read one record from block oject.(records with size 1000)  </summary>
@@ -879,6 +885,11 @@ namespace GALVENO.Results
                 // If disposing equals true, dispose all managed and unmanaged resources.
                 if (disposing)
                 {
+                    if (fsf != null)
+                    {
+                        fsf.Dispose();
+                        fsf = null;
+                    }
                     if (fs != null)
                     {
                         fs.Dispose();
