@@ -114,6 +114,7 @@ namespace GALVENO.Results
       return new DxNLACalculation
       {
         Dx = Dx,
+        points = points.Select(p => new PointRes { X = p.X, Y = p.Y, Z = p.Z }).ToList(),
         ElemId = ElemId,
         FemElemId = FemElemId,
         FemElemPosX = FemElemPosX,
