@@ -17,8 +17,8 @@ namespace GALVENO.Results
 
         public ResultsReactionDrawData3D(IModelItem item)
         {
-            // The limits start equal, so ValueCoefficient divides by zero until SetCoeff is
-            // called.
+            // The limits start equal, so ValueCoefficient returns the full midl, which is 0,
+            // until SetCoeff is called.
             maxCoeff = 1.0;
             minValue = 1.0;
             maxValue = 1.0;
@@ -64,11 +64,12 @@ namespace GALVENO.Results
         /// <summary>
         /// Maps |val| linearly from 30% of midl at minValue up to 100% at maxValue, keeping the
         /// sign of val. With min 3, max 8, midl 10 and val -5.5 this gives -6.5. Zero counts as
-        /// negative, and equal limits divide by zero.
+        /// negative, and equal limits give the full midl.
         /// </summary>
         public double ValueCoefficient(double val)
         {
-            double coeff = (0.7 / (maxValue - minValue)) * (Math.Abs(val) - minValue) + 0.3;
+            double range = maxValue - minValue;
+            double coeff = range == 0 ? 1.0 : (0.7 / range) * (Math.Abs(val) - minValue) + 0.3;
             if (val > 0) return coeff * midl;
             return (-coeff * midl);
         }
