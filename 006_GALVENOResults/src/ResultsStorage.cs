@@ -379,12 +379,12 @@ namespace GALVENO.Results
         }
 
         /// <summary>
-        /// sectionItem stays at index 0 because GetItemResults never writes it back, so the value
-        /// goes to section 0 whatever index was passed in.
+        /// sectionItem is a copy of section because GetItemResults never writes it back, so the
+        /// value goes to the section that was passed in.
         /// </summary>
         public void SetResultsVal(IModelItem itemStruct, FEMIdent section, int Lc, float[] pVal)
         {
-            FEMIdent sectionItem = new FEMIdent(section.UseInx, 0);
+            FEMIdent sectionItem = new FEMIdent(section);
             IIdentSection identSectionD = null;
             double sectionD = 0;
             IItemResults itemResults = GetItemResults(itemStruct, section, ref sectionD, ref sectionItem, ref identSectionD);

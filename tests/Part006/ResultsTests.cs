@@ -98,6 +98,21 @@ namespace ZalveVan.Tests.Part006
         }
 
         [Fact]
+        public void ValuesSetAtASectionAreStoredAtThatSection()
+        {
+            var beam = new Member1D { Id = 4 };
+            var storage = new ResultsStorage();
+            storage.AddItemResults(beam, BeamResults());
+
+            storage.SetResultsVal(beam, new FEMIdent(true, 1), 1, new float[] { 8, 9, 10 });
+
+            storage.GetResultsVal(beam, new FEMIdent(true, 1), 0, 1, out float[] second);
+            Assert.Equal(new float[] { 8, 9, 10 }, second);
+            storage.GetResultsVal(beam, new FEMIdent(true, 0), 0, 1, out float[] first);
+            Assert.Equal(new float[] { 10, 20, 30 }, first);
+        }
+
+        [Fact]
         public void ReactionDrawDataScalesItsSymbolsBetweenTheSmallestAndLargestReaction()
         {
             var support = new Member1D { Id = 1 };
