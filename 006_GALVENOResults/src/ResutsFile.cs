@@ -37,8 +37,7 @@ namespace GALVENO.Results
       if (m_Block1 == null)
         ReadBlock(m_Block1, offset, BLOCKSIZE);
 
-      ReadRecordFromBlock(buffer, offset, bufferSize);
-      return bufferSize;
+      return ReadRecordFromBlock(buffer, offset, bufferSize);
     }
 
     protected int ReadRecordFromBlock(byte[] buffer, int offset, int bufferSize)
@@ -71,7 +70,10 @@ namespace GALVENO.Results
       }
 
       m_Fs.Seek(offset, System.IO.SeekOrigin.Begin);
-      m_Block1Size = m_Fs.Read(buffer, 0, BLOCKSIZE);
+      int bytesRead = m_Fs.Read(buffer, 0, BLOCKSIZE);
+      if (buffer != m_Block1)
+        return bytesRead;
+      m_Block1Size = bytesRead;
 
       m_Block1Pos = offset;
 
@@ -121,8 +123,8 @@ namespace GALVENO.Results
       byte[] block = new byte[m_StructSize.Size];
       m_File.Read(block, offset, m_StructSize.Size);
       GCHandle gch = GCHandle.Alloc(block, GCHandleType.Pinned);
-      T temp = (T)Marshal.PtrToStructure(
-                   gch.AddrOfPinnedObject(), typeof(T));
+      if (buffer != null && !typeof(T).IsValueType)
+        Marshal.PtrToStructure(gch.AddrOfPinnedObject(), (object)buffer);
       gch.Free();
       return m_StructSize.Size;
     }
@@ -167,8 +169,7 @@ namespace GALVENO.Results
       if (m_Block1 == null)
         ReadBlock(m_Block1, offset, m_Size);
 
-      ReadRecordFromBlock(buffer, offset, bufferSize);
-      return bufferSize;
+      return ReadRecordFromBlock(buffer, offset, bufferSize) / TYPESIZE;
     }
 
     protected int ReadRecordFromBlock(double[] buffer, int offset, int bufferSize)
