@@ -40,7 +40,7 @@ namespace SyneLin.WsLibCssService.LibraryEntities
                     var boltAssemblyMature = MaterialHelper.FindBoltAssemblyMature(new StructModelContainer(myContainer), basicBoltAssemblyData.Data1);
                     var assembl = new CI.StructModel.Libraries.Material.BoltAssembly();
                     assembl.Diameter = basicBoltAssemblyData.Data2.Diameter;
-                    assembl.MatUUID = basicBoltAssemblyData.Data2.IsUuidCorrect ? Guid.Empty : basicBoltAssemblyData.Data2.Uuid;
+                    assembl.MatUUID = basicBoltAssemblyData.Data2.IsUuidCorrect ? basicBoltAssemblyData.Data2.Uuid : Guid.Empty;
                     assembl.Name = basicBoltAssemblyData.Data2.Name.GetNameWithPrefix();
 
                     boltAssemblyMature.AddBolt(assembl, basicBoltAssemblyData.Data3, Repository.SSNBoltGrips);
