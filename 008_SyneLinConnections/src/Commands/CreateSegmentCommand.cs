@@ -98,6 +98,12 @@ namespace SyneLin.Connections.Commands
 				}
 			}
 
+			if (originalCrossSection == null)
+			{
+				logger.Error("Original cross-section is missing.", null);
+				throw ExceptionFactory.CreateInvalidOperationException(ExceptionMessageProvider.Unexpected());
+			}
+
 			var isBothFlangeSymetry = originalCrossSection.IsBothFlangeSymetry();
 
 			Matrix44 lcs;
