@@ -138,8 +138,8 @@ namespace SyneLin.Connections.Commands
 				}
 			}
 			// Rejects a rotated reverse axis whose dot product with the beam's Z axis is within
-			// 1e-6 of zero.
-			if (MathUtils.IsClose(Math.Abs(Vector3DExt.DotProduct(initialMatrix2.AxisX, coordinateSystemWorld.AxisZ)), 0.0, 1E-06))
+			// 1e-6 of one.
+			if (MathUtils.IsClose(Math.Abs(Vector3DExt.DotProduct(initialMatrix2.AxisX, coordinateSystemWorld.AxisZ)), 1.0, 1E-06))
 			{
 				throw new Exception(ConnectionsMessages.InvalidStiffenerDirection);
 			}
