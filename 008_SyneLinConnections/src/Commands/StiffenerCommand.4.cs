@@ -64,7 +64,7 @@ namespace SyneLin.Connections.Commands
                         // brings both to 0.
                         double offsetX1 = _tubParams.MirroredYLength * (1 - o / _tubParams.MirroredZLength);
                         IPoint3D web_x_y_dP = _transLCS.TransformToGCS(new Point3D(xWeb + offsetX1, y, 0));
-                        double offsetY = _tubParams.MirroredZLength * (1 - o / _tubParams.MirroredYLength);
+                        double offsetY = _tubParams.MirroredZLength * (1 - o / _tubParams.MirroredZLength);
                         web_y_dP = _transLCS.TransformToGCS(new Point3D(xWeb, y - offsetY, 0));
 
                         LSBottom = Line3DFactory.Create(flange_y_dP, web_x_y_dP);
