@@ -22,7 +22,7 @@ namespace SyneLin.Connections.Commands
 
             if (param.Definition.StiffenerType == PlateShapeCode.Rectangular)
             {
-                limitAngle = Math.Atan2(param.Definition.StiffenerHeight, param.Definition.StiffenerWidth);
+                limitAngle = Math.Sqrt(param.Definition.StiffenerHeight * param.Definition.StiffenerHeight + param.Definition.StiffenerWidth * param.Definition.StiffenerWidth);
             }
             else if (param.Definition.StiffenerType == PlateShapeCode.Circle)
             {
