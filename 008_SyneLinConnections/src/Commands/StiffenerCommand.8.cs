@@ -173,7 +173,7 @@ namespace SyneLin.Connections.Commands
 			OffsetData offset = new OffsetData(5, 1e+08, false);
 			IPolyLine2D polyline2D = Polygon2D.Offset(offset, polyLine2D, -iplate.Thickness / 2.0 - offseST, ClipperLib.JoinType.jtMiter, ClipperLib.EndType.etClosedPolygon, 0.0, true, 5.0).FirstOrDefault<IPolyLine2D>();
 			// Plate indices are only mapped when the offset kept the outline's winding.
-			bool flag = polyLine2D.Segments.IsClockwise() == polyline2D.Segments.IsClockwise();
+			bool flag = polyline2D != null && polyLine2D.Segments.IsClockwise() == polyline2D.Segments.IsClockwise();
 			o_boltToPlate = new List<(IPlate, int)>();
 			if (flag)
 			{
