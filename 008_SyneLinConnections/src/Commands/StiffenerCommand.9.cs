@@ -186,7 +186,7 @@ namespace SyneLin.Connections.Commands
             // On the web, the web side is pushed out by half the plate thickness times |tan|. At
             // angle 0 the shift is zero.
             double shift = Math.Abs(0.5 * this.Thickness * Math.Tan(this.Angle));
-            return position + shift;
+            return position + ((this.MirrorY ? -1 : 1) * shift);
           }
 
           return position;
