@@ -466,7 +466,7 @@ namespace SyneLin.Connections.Commands
                             var weldI = weldItem.Weldables[1] as IPlate;
                             var weldJ = weldItem.Weldables[0] as IPlate;
 
-                            if (weldI.Beam == modifiedBeam &&
+                            if (weldI?.Beam == modifiedBeam &&
                                 model.Plates.Values.Contains(weldJ))
                             {
                                 var segA = weldItem.Geometry.Points[0];
