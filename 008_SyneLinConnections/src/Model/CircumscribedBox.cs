@@ -66,11 +66,11 @@ namespace SyneLin.Connections.Model
 			List<IPlate> bottomPlates = new List<IPlate>();
 			List<IPlate> leftPlates = new List<IPlate>();
 			List<IPlate> rightPlates = new List<IPlate>();
-			// With null plates, the method returns before solids are added and before any surface
-			// is built, so all six surface fields stay null.
+			// With null plates, no plate enlarges the bounds; solids are still added and all six
+			// surfaces are still built.
 			if (plates == null)
 			{
-				return;
+				plates = new Dictionary<ICssCenterLineSegment, Plates>();
 			}
 			foreach (KeyValuePair<ICssCenterLineSegment, Plates> item in plates)
 			{
