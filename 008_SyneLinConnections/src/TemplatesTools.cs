@@ -536,7 +536,7 @@ namespace SyneLin.Connections
 		/// <param name="targetNodeName">(string) target node name</param>
 		public static void AssignValueFromAttributeToNode(XDocument xDoc, string sourceAttributeName, string targetNodeName)
 		{
-			var targetNodes = xDoc.Elements().Where(c => c.Name.LocalName == targetNodeName);
+			var targetNodes = xDoc.Descendants().Where(c => c.Name.LocalName == targetNodeName).ToList();
 
 			foreach (var targetNode in targetNodes)
 			{
@@ -986,7 +986,7 @@ namespace SyneLin.Connections
 			// Parse throws on text that is not well-formed XML.
 			XDocument xDoc = XDocument.Parse(xmlBuilder.ToString());
 
-			foreach (var element in xDoc.Elements().Where(c => c.Name.LocalName == "IdeaWld"))
+			foreach (var element in xDoc.Descendants().Where(c => c.Name.LocalName == "IdeaWld").ToList())
 			{
 				// The comparison is ordinal and case-sensitive on the whole element text.
 				if (element.Value.Equals("PartialPenetrationWeld"))

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Xml.Linq;
 using SyneLin.Connections;
 using SyneLin.Connections.Model;
 using Xunit;
@@ -26,6 +27,18 @@ namespace ZalveVan.Tests.Part008
             Assert.Contains("<parameter_id>25</parameter_id>", result);
             // Operation 0 (none) is kept, the others shifted.
             Assert.Contains("<operation_id>0</operation_id><operation_id>23</operation_id>", result);
+        }
+
+        [Fact]
+        public void AnAttributesValueIsWrittenIntoTheNestedNodesOfATemplate()
+        {
+            var template = XDocument.Parse("<Connection><Plate><materialName orig=\"7\" type=\"x\" /></Plate></Connection>");
+
+            TemplatesTools.AssignValueFromAttributeToNode(template, "orig", "materialName");
+
+            XElement node = template.Root.Element("Plate").Element("materialName");
+            Assert.Equal(".7", node.Value);
+            Assert.Null(node.Attribute("type"));
         }
 
         [Fact]
