@@ -6,6 +6,7 @@ using SyneLin.Connections.NonConformity;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using System.Text;
 using System.Windows.Media.Media3D;
 using CI.Geometry2D;
@@ -236,7 +237,7 @@ namespace SyneLin.Connections.Tools
       var id = idProperty == null ? null : idProperty.GetValue(item);
       var idValue = (int)id;
       // A missing name property gives a null name.
-      var nameProperty = item.GetType().GetProperty("PrideZa.Connections.BeamId");
+      var nameProperty = item.GetType().GetProperty("PrideZa.Connections.BeamId", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
       var name = nameProperty == null ? null : nameProperty.GetValue(item);
       return (idValue, (string)name);
     }
