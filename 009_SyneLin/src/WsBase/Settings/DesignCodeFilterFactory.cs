@@ -77,7 +77,8 @@ namespace SyneLin.WsBase.Settings
                     code = CountryCode.D_RU;
                     unit = CI.Units.EUnitSystem.EUS_SI;
                     break;
-                case "in-IN":
+                case "en-IN":
+                case "hi-IN":
                     code = CountryCode.D_INDIA;
                     unit = CI.Units.EUnitSystem.EUS_SI;
                     break;
