@@ -68,6 +68,7 @@ namespace SyneLin.WsBase
 
         SharedAppData.DispatcherPool.InvokeWithTimeout(() =>
         {
+          Thread.CurrentThread.CurrentUICulture = currentCulture;
           try
           {
             ms = makeMemStream();
@@ -120,7 +121,7 @@ namespace SyneLin.WsBase
       {
         MemoryStream memStream = new MemoryStream();
 
-        PngFromScene2D.Go(scene, null, WpfPresenterScene2D.StatusCoordShape.None
+        PngFromScene2D.Go(scene, legend, WpfPresenterScene2D.StatusCoordShape.None
           , leftOff, leftOn, pictWidth, pictHeight, memStream);
         memStream.Position = 0;
 
