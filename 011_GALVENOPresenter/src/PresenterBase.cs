@@ -403,7 +403,12 @@ namespace GALVENO.Presenter
             {
                 // The old entities must go first. Data2Draw keeps the first entity per item, so
                 // without this removal the stale entity would stay mapped after re-rendering.
+                // The removal also drops the old entities from the selection, so the selected ones
+                // are put back for RefreshSelection to swap for the rebuilt entities.
+                List<IDrawEntity> previouslySelected = selectedDrawingEntityList.FindAll(
+                    entity => selectedDataElements.Contains(entity.DataElement as IModelItem));
                 RemoveDrawEntitiesFromView(selectedDataElements);
+                selectedDrawingEntityList.AddRange(previouslySelected);
                 RenderDataElements(selectedDataElements);
                 // Runs after rendering so GetDrawEntity returns the newly built entity.
                 RefreshSelection(selectedDataElements);
