@@ -97,9 +97,16 @@ namespace SyneLin.BimToConnections.Service
                 return materialId;
             }
 
-            // One more than the material count, so three materials give id 4. This id is free only
-            // while existing ids run from 1 to Count.
-            int id = project.Material.Count + 1;
+            // One more than the highest existing material id, so ids 1, 2 and 5 give id 6. This id
+            // is free even when existing ids are not contiguous.
+            int id = 1;
+            foreach (var kvp in project.Material)
+            {
+                if (kvp.Key >= id)
+                {
+                    id = kvp.Key + 1;
+                }
+            }
             MaterialType mt = MaterialType.Steel;
 
             var data_dti_bm = MaterialMprlData.DefaultMaterial(codeType, mt);

@@ -28,6 +28,11 @@ namespace ZalveVan.Tests.Part014
             Assert.Equal(355e6, project.Material[1].Data.ReadDouble(MaterialItemFactory.FyId));
             Assert.Equal(490e6, project.Material[1].Data.ReadDouble(MaterialItemFactory.FuId));
 
+            // A deleted material leaves a gap: the next id follows the highest, not the count.
+            project.Material.Remove(1);
+            Assert.Equal(3, provider.GetSteelMaterial("S235"));
+            Assert.Equal("S275", project.Material[2].ReadName());
+
             // Only the American code takes ASTM steel: A992 is 50 ksi.
             var american = new ConDataContract();
             american.ProjectData.CountryCode = CodeType.AISC360_95;
