@@ -20,7 +20,7 @@ namespace SyneLin.WsBase
 		internal static string Decrypt(string inputString)
 		{
 			return inputString != null
-				? Convert.ToBase64String(ProtectedData.Unprotect(Encoding.UTF8.GetBytes(inputString), entropy, DataProtectionScope.CurrentUser))
+				? Convert.ToBase64String(ProtectedData.Unprotect(Convert.FromBase64String(inputString), entropy, DataProtectionScope.CurrentUser))
 				: null;
 		}
 
@@ -38,7 +38,7 @@ namespace SyneLin.WsBase
 			try
 			{
 				byte[] data = ProtectedData.Protect(Convert.FromBase64String(inputString), entropy, DataProtectionScope.CurrentUser);
-				return Encoding.UTF8.GetString(data);
+				return Convert.ToBase64String(data);
 			}
 			catch
 			{
