@@ -66,6 +66,12 @@ namespace SyneLin.WsBase
         /// </summary>
         public static void SetIsEnabled(DependencyObject obj, bool value)
         {
+            if (GetIsEnabled(obj) != value)
+            {
+                obj.SetValue(IsEnabledProperty, value);
+                return;
+            }
+
             var behavior = GetAttachedBehavior(obj as Telerik.Windows.Controls.RadTreeListView);
 
             behavior.AssociatedObject = obj as Telerik.Windows.Controls.RadTreeListView;
