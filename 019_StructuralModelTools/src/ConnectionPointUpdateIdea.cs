@@ -63,7 +63,7 @@ namespace StructuralModelTools
 
 				// A point is rebuilt only when its member count in iFrom equals the open model's;
 				// otherwise it is left out of iTo.
-				if (strConPoint.ConnectedMembers().Count() == conIOM.ConnectedMember.Count())
+				if (strConPoint != null && strConPoint.ConnectedMembers().Count() == conIOM.ConnectedMember.Count())
 				{
 					IConnectionPoint strConPointNew = CI.StructModel.Extension.CreateConnectionPoint(strCP, conIOM.Id);
 
