@@ -42,6 +42,8 @@ namespace StructuralModelTools.Creator
                     smSubStructure.CalculatedName = openSubStructure.CalculatedName;
                     // Existing points are dropped so that converting again rebuilds the collection
                     // rather than appending to it.
+                    if (smSubStructure.Structure == null)
+                        smSubStructure.Structure = new SubStructureModel();
                     smSubStructure.Structure.ConnectionPoints.Clear();
 
                     foreach (var refId in openSubStructure.Structure.ConnectionPoints)
