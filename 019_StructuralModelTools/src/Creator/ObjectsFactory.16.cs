@@ -145,6 +145,7 @@ namespace StructuralModelTools.Creator
             pointOnLine.StartPointOffset = flag1;
             pointOnLine.FromStart = flag2;
             pointOnLine.PositionCoefficient = positionCoefficient;
+            pointOnLine.ReferenceElement = son;
           }
         }
       }
