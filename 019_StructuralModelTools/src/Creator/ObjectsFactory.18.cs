@@ -188,9 +188,12 @@ namespace StructuralModelTools.Creator
 				rebarSingle.MaterialReinforcement, openModel, refMap, messages) as IMatReinforcement;
 			single.Diameter = rebarSingle.Diameter;
 			single.AuxiliaryStirrupPattern = null;
-			// Unlike the general bar, this vector is read with no null check.
-			single.ColisionFreePositionVector = new Vector3D(rebarSingle.ColisionFreePositionVector.X,
-				rebarSingle.ColisionFreePositionVector.Y, rebarSingle.ColisionFreePositionVector.Z);
+			// As for the general bar, a missing vector becomes the zero vector.
+			if (rebarSingle.ColisionFreePositionVector != null)
+				single.ColisionFreePositionVector = new Vector3D(rebarSingle.ColisionFreePositionVector.X,
+					rebarSingle.ColisionFreePositionVector.Y, rebarSingle.ColisionFreePositionVector.Z);
+			else
+				single.ColisionFreePositionVector = new Vector3D(0, 0, 0);
 			single.BarCountMultiplicator = rebarSingle.BarCountMultiplicator;
 			single.RShape = this.GetObject(creator, rebarSingle, "BendingShape",
 				rebarSingle.BendingShape, openModel, refMap, messages) as IRebarShape;
