@@ -198,7 +198,7 @@ namespace StructuralModelTools.Creator
       MessageNumber messageNumber,
       string description)
     {
-      if (RealUtils.IsLessThanOrEqualTo(value, minVal, tolerance) || RealUtils.IsMoreThanOrEqualTo(value, maxVal, tolerance))
+      if (!RealUtils.IsMoreThanOrEqualTo(value, minVal, tolerance) || !RealUtils.IsLessThanOrEqualTo(value, maxVal, tolerance))
       {
         AddMessage(messages, StructuralModelCreatorMessage.CreateMessage(messageNumber, openObj, propertyName, description, null));
       }
