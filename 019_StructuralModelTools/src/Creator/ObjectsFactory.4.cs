@@ -64,7 +64,7 @@ namespace StructuralModelTools.Creator
 		{
 
 			var height = openObj1.GetParamDouble(ParamString.STEELSHAPE_H.Value);
-			var width = openObj1.GetParamDouble(ParamString.STEELSHAPE_T_B.Value);
+			var width = openObj1.GetParamDouble(ParamString.STEELSHAPE_B.Value);
 			var flangeThickness = openObj1.GetParamDouble(ParamString.STEELSHAPE_TOP_T.Value);
 			var wallThickness = openObj1.GetParamDouble(ParamString.STEELSHAPE_LIP_T.Value);
 			var r1 = openObj1.GetParamDouble(ParamString.STEELSHAPE_R_INNER.Value);
