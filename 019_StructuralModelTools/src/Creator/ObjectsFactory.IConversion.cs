@@ -21,8 +21,6 @@ namespace StructuralModelTools.Creator
 {
     public partial class ObjectsFactory
     {
-        private static readonly IIdeaLogger ideaLogger;
-
         /// <summary>
         /// Converter for a reinforced cross-section. It returns true even when the objects are not
         /// of the expected types, and so does every converter in this file.
