@@ -113,7 +113,7 @@ namespace StructuralModelTools.Services
                         {
                             var spanElement = spanElements[i];
                             var nextSpanElement = spanElements[i + 1];
-                            AddIfNotNull(retIssues, TaperedMemberValidationService.ValidateSpanInterfaceCss(designMember, spanElement, spans.FirstIndexOf(s => s.GetType() == spanElement.Span.GetType()), nextSpanElement, spans.FirstIndexOf(s => s.GetType() == nextSpanElement.Span.GetType())));
+                            AddIfNotNull(retIssues, TaperedMemberValidationService.ValidateSpanInterfaceCss(designMember, spanElement, SpanIndex(spans, spanElement), nextSpanElement, SpanIndex(spans, nextSpanElement)));
                         }
                         if (retIssues.Count > 0)
                         {
@@ -162,6 +162,16 @@ namespace StructuralModelTools.Services
             return retIssues;
         }
         #region private
+
+        /// <summary>
+        /// The index of the span that holds the span element. The elements are cut from new spans,
+        /// so a span is found by its position along the member, not by reference.
+        /// </summary>
+        private static int SpanIndex(IEnumerable<ISpan> spans, ISpanElement element)
+        {
+            return spans.FirstIndexOf(s => element.Span.AbsoluteStart.IsGreaterOrEqual(Math.Min(s.AbsoluteStart, s.AbsoluteEnd))
+                && element.Span.AbsoluteEnd.IsLesserOrEqual(Math.Max(s.AbsoluteStart, s.AbsoluteEnd), 1e-10));
+        }
 
         private static void AddIfNotNull(IList<INonConformityIssue> issues, INonConformityIssue issue)
         {
