@@ -43,7 +43,7 @@ namespace PrideZa.OpenModelLink
     {
       ILibEntityRepository libEntityRepository = projectCCM.LibraryEntityRepository;
       ideaLogger.LogDebug($"ImportAndStore projectPath:{projectPath} modelIndex:{modelIndex} appName{appName}");
-      var dataContract = Import(openModel, openModelResult, modelIndex, libEntityRepository, projectCCM.ProjectInfo.DesignSubcode, projectCCM);
+      var dataContract = Import(openModel, openModelResult, modelIndex, libEntityRepository, projectCCM.ProjectInfo.DesignSubcode, projectCCM, existingDataContract);
 
       if (dataContract == null)
       {

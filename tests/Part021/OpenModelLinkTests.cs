@@ -143,6 +143,29 @@ namespace ZalveVan.Tests.Part021
         }
 
         [Fact]
+        public void ReimportStoresTheUsersOperations()
+        {
+            string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "Part021-" + Guid.NewGuid().ToString("N"))).FullName;
+            try
+            {
+                var host = new SyneLin.IdeaProject.IdeaProject(new SyneLin.MprlManager.MprlManager()) { ServiceInputParam = new ServiceInputParam(new StructuralModel(), dir) };
+                var existing = new ConDataContract();
+                existing.Connections.Add(1, Connection(2, 1));
+                string projectPath = Path.Combine(dir, "knee.ideaCon");
+
+                new OpenModelLink().ImportAndStore(Model(), null, projectPath, 0, host, null, existing);
+
+                ZipFile.ExtractToDirectory(projectPath, Path.Combine(dir, "read"));
+                var connection = Assert.Single(ConnectionDataContractStorage.Load(Path.Combine(dir, "read")).Connections).Value;
+                Assert.Equal(new[] { "EP1", "STIFF1", "Op3" }, connection.OpCommands.Values.Select(o => o.Name));
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
+        }
+
+        [Fact]
         public void TheOpenModelsOriginGivesTheCodeAndEquilibriumCheck()
         {
             var link = new OpenModelLink();
