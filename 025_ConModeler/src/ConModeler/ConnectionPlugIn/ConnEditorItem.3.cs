@@ -511,7 +511,7 @@ namespace ConModeler.ConnectionPlugIn
                     conversion.Add(mat.ReadName(), mat);
                     // The material is registered under both key forms so that later entries in
                     // this call or in other calls match it by either lookup.
-                    conversion.Add(mat.ReadName() + templateMaterial.Item2, mat);
+                    conversion[mat.ReadName() + templateMaterial.Item2] = mat;
 
                     dataRecord.Add(new WsDataRecord()
                     {
