@@ -611,7 +611,7 @@ namespace ConModeler.ConnectionPlugIn
 							y = y - actual.Bounds.Bottom;
 							sceneAll.AddBlockInsert(actual, 1, 0, new Point(scenes[i].Item2.X, y));
 
-							foreach (var item in SplitedParts(scenes, scene, i))
+							foreach (var item in SplitedParts(scenes, scene, -1).Where(p => scenes.IndexOf(p) < i))
 							{
 								var delta = actual.Bounds.Bottom - item.Item1.Bounds.Bottom;
 								sceneAll.AddBlockInsert(item.Item1, 1, 0, new Point(item.Item2.X, y + delta));
