@@ -749,9 +749,7 @@ namespace ConModeler.ConnectionPlugIn
       if (result.Success)
       {
         CheckResultsData checkResultsData = GetCheckResultsData();
-        Unity.UnityContainerExtensions.Resolve<IProjItemTelemetryReporter>(
-          this.ConnItemPersitence.Container
-        ).Calculation(
+        TelemetryReporter?.Calculation(
           this.ConnItemPersitence.ConnectionID.ToString(),
           checkResultsData.Summary.Any(rs => !rs.Value.CheckStatus)
           ? PrideZa.Diagnostics.CalculationStatus.Error
@@ -798,9 +796,7 @@ namespace ConModeler.ConnectionPlugIn
       if (res)
       {
         CheckResultsData checkResultsData = GetCheckResultsData();
-        Unity.UnityContainerExtensions.Resolve<IProjItemTelemetryReporter>(
-          this.ConnItemPersitence.Container
-        ).Calculation(
+        TelemetryReporter?.Calculation(
           this.ConnItemPersitence.ConnectionID.ToString(),
           checkResultsData.Summary.Any(rs => !rs.Value.CheckStatus)
           ? PrideZa.Diagnostics.CalculationStatus.Error
@@ -1063,8 +1059,8 @@ namespace ConModeler.ConnectionPlugIn
     private ITemplateProvider GetTemplateProvider()
     {
       var modulePath = System.AppDomain.CurrentDomain.BaseDirectory;
-      string templateFileManagerKey = "SyneLin.TemplateFileManagerUI.dll)";
-      if (File.Exists(Path.Combine(modulePath, templateFileManagerKey)))
+      string templateFileManagerKey = "SyneLin.TemplateFileManagerUI.dll";
+      if (!File.Exists(Path.Combine(modulePath, templateFileManagerKey)))
         return null;
 
       // The provider type is named by assembly-qualified string, so this assembly needs no
