@@ -80,7 +80,7 @@ namespace ConModeler.ConnectionPlugIn.Service.Scene3D
           // pos is the distance from the beam CP to where the forces act. It is 0 for
           // intersection-point forces.
           double beamCPToForcePos = beam.ForcesAbsPosition;
-          if (beam.ForcesIn == ForcesIn.BeamSegment)
+          if (beam.ForcesIn == ForcesIn.BeamSegment && forces != null)
           {
             // It is centric force effect - isn't absolute position
             beamCPToForcePos = ConnectionEditorTools.CalcForcesPosition(forces.BeamId, connectionModel).Value;
