@@ -28,6 +28,10 @@ namespace ConModeler.ConnectionPlugIn.Service.Scene3D
 			}
 
 			var model = source.ConnectionOperations.ConnectionModel;
+			if (model == null)
+			{
+				return;
+			}
 			foreach (var p in model.Parts)
 			{
 				if (p.Value.IsValidForAnalysis)
