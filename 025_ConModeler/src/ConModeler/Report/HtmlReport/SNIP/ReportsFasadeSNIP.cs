@@ -8,6 +8,7 @@ using PrideZa.ConnectionBasicTypes.Data;
 using System;
 using System.Collections.Generic;
 using System.Text;
+using System.Globalization;
 using ConModeler.ConnectionPlugIn;
 using System.Resources;
 using System.Windows;
@@ -172,7 +173,7 @@ namespace ConModeler.Report.HtmlReport.SNIP
                 ConnReportHelper.AppendTableLine(sb, new object[]
                 {
                     res.GetString("AnchorLenStiff",model.RequiredCulture),
-                    ConvertToIntStr(angleConv.Convert(setupRUS.AnchorLenStiff(model.Data.MainData.CodeSetup.LibData),typeof(string), null, model.RequiredCulture)),
+                    ConvertToIntStr(angleConv.Convert(setupRUS.AnchorLenStiff(model.Data.MainData.CodeSetup.LibData),typeof(string), null, CultureInfo.InvariantCulture)),
                     signUnit,
                     "EN 1993-1-8 - Table 6.11"
                 });
@@ -257,7 +258,7 @@ namespace ConModeler.Report.HtmlReport.SNIP
         private string ConvertToIntStr (object value)
         {
             double res;
-            if (double.TryParse(value.ToString(), out res))
+            if (double.TryParse(value.ToString(), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out res))
             {
                 return Convert.ToInt32(res).ToString();
             }
