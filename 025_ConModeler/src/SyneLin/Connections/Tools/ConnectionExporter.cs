@@ -1209,7 +1209,7 @@ namespace SyneLin.Connections.Tools
                             IPlate plate = surface.Plate;
                             if (plate is Plate plate3)
                             {
-                                OpenModel.Connection.PlateData platedata = connection.Plates.Find(x => x.OriginalModelId == (plate3.OriginalModelId ?? plate3.UniqueId.ToString()));
+                                OpenModel.Connection.PlateData platedata = connection.Plates.Find(x => x.OriginalModelId == (string.IsNullOrWhiteSpace(plate3.OriginalModelId) ? GetPlateIdentificator(plate3) : plate3.OriginalModelId));
 
                                 if (platedata != null && beamData != null)
                                 {
@@ -1757,7 +1757,7 @@ namespace SyneLin.Connections.Tools
                                     cut.Offset = gussetParamWrp.ConnectionGap;
 
                                     // delete old cut
-                                    if (beamData.Cuts.Count > 0)
+                                    if (beamData.Cuts?.Count > 0)
                                     {
                                         // An existing cut on the same plane is removed so that the
                                         // gusset cut replaces it. Same plane means same point and
@@ -2024,7 +2024,8 @@ namespace SyneLin.Connections.Tools
                     }
                 }
 
-                openModelContainer.OpenModelResult.ResultOnMembers.Add(resultOnMembers);
+                if (!openModelContainer.OpenModelResult.ResultOnMembers.Contains(resultOnMembers))
+                    openModelContainer.OpenModelResult.ResultOnMembers.Add(resultOnMembers);
             }
         }
 
