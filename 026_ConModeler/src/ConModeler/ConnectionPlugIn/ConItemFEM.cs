@@ -729,7 +729,7 @@ namespace ConModeler.ConnectionPlugIn
             this.AnalysisModelStability = null;
           }
 
-          if (this.ResultManagerFEM != null)
+          if (this.resultManagerFEM != null)
           {
             this.ResultManagerFEM.Dispose();
             this.ResultManagerFEM = null;
