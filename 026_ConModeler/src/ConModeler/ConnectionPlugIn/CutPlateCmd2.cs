@@ -217,8 +217,8 @@ namespace ConModeler.ConnectionPlugIn
                 plateToCut = allPlates.FirstOrDefault(p => p.Assembly == null);
             }
 
-            // There must be at least one beam that is neither a rod nor timber, or First throws.
-            var beam = context.ConnectionModel.Beams.Values.First(b => !b.IsRod() && !b.IsTimberSection());
+            // The first beam that is neither a rod nor timber, or null when there is none.
+            var beam = context.ConnectionModel.Beams.Values.FirstOrDefault(b => !b.IsRod() && !b.IsTimberSection());
 
             var typeFrom = libData.ReadObject<SelectOpCmdWithFilterSwitchProp>((int)myID.ModifiedEntity);
             if (plateToCut != null)
