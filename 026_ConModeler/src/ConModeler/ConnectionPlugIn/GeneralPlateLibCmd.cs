@@ -570,7 +570,7 @@ namespace ConModeler.ConnectionPlugIn
 				ret.UnVisibility[(int)myID.CoordSysData + shiftId] = null;
 			}
 
-			if( negativePlate && specificPlates ) {
+			if( negativePlate && specificPlates && this.weldData != null ) {
 				this.weldData.SetWeldType(data, WeldDataCmdProp.WeldTypeCode.NotSpecified);
 				// Weld properties are hidden only if key 105 has no visibility entry yet.
 				if( !ret.UnVisibility.ContainsKey( 105 ) ) {
