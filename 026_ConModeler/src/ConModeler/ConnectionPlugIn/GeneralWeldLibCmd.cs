@@ -507,8 +507,11 @@ namespace ConModeler.ConnectionPlugIn
           // Gell plates of the beam and obtain index of plate
           var platesOfBeam = LibCmdTools.GetPlatesOfBeam(context.ConnectionModel.BeamByOperationId(memberID));
 
-          IPlate plate = context.ConnectionModel.BeamByOperationId(memberID).GetPlate(attachPlate);
-          indexOfPlate = platesOfBeam.IndexOf(plate);
+          if (platesOfBeam.Any()) // Surface member is in the connection
+          {
+            IPlate plate = context.ConnectionModel.BeamByOperationId(memberID).GetPlate(attachPlate);
+            indexOfPlate = platesOfBeam.IndexOf(plate);
+          }
         }
         else if (!string.IsNullOrEmpty(cmdData.WeldedMemberSurfacePath))
         {
