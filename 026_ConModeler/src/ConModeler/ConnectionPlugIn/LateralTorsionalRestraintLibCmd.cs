@@ -77,10 +77,10 @@ namespace ConModeler.ConnectionPlugIn
                 def.AddDouble((int)myID.DiscreteSpacing, Resources.DiscreteSpacing, Resources.DiscreteSpacing_TT, 0.15, TypeUnit.Length);
                 def.AddEnum((int)myID.TorsionalRestraintType, Resources.TorsionalRestraint, Resources.TorsionalRestraint_TT,
                     SupportTypeInDirrection.Fixed, LibCmdDefines.LTRSupportTypeDirectionDefine);
-                def.AddDouble((int)myID.TorsionalRestraintStiffness, Resources.TorsionalRestraintStiffness, Resources.TorsionalRestraintStiffness_TT, 0.0, TypeUnit.Force);
+                def.AddDouble((int)myID.TorsionalRestraintStiffness, Resources.TorsionalRestraintStiffness, Resources.TorsionalRestraintStiffness_TT, 0.0, TypeUnit.Angle);
                 def.AddEnum((int)myID.LateralRestraintType, Resources.LateralRestraint, Resources.LateralRestraint_TT,
                     SupportTypeInDirrection.Fixed, LibCmdDefines.LTRSupportTypeDirectionDefine);
-                def.AddDouble((int)myID.LateralRestraintStiffness, Resources.LateralRestraintStiffness, Resources.LateralRestraintStiffness_TT, 0.0, TypeUnit.Angle);
+                def.AddDouble((int)myID.LateralRestraintStiffness, Resources.LateralRestraintStiffness, Resources.LateralRestraintStiffness_TT, 0.0, TypeUnit.Force);
             }
 
             public override void CleanUpDefaultValues(SyneLin.WsLib.LibItemData libData, IConnectionEditorContext context, IPDSettings pDSettings, bool cleanup = true)
