@@ -31,8 +31,8 @@ namespace ConModeler.ConnectionPlugIn.Service.Tools
 				var baName = GetDefaultBAName(designCode);
 				mprlId = GetFastenerDataByName(designCode, baName);
 			}
-			var (baData, _) = CreateBoltAssemblyFromFastenerData(container, mprlId, designCode, convTable);
-			return baData;
+			var result = CreateBoltAssemblyFromFastenerData(container, mprlId, designCode, convTable);
+			return result?.Item1;
 		}
 
 		/// <summary>
