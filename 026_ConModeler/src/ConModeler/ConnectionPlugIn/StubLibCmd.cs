@@ -138,8 +138,8 @@ namespace ConModeler.ConnectionPlugIn
                     (var weldsWeb, _) = ConnectedBeamTools.GetWeldsForOperationAndMember(context.ConnectionModel, currentOperationId, weldable, true);
                     // Welds touching a flange plate are flange welds. All others are treated as
                     // web welds.
-                    var flangeWelds = weldsWeb?.Where(w => w.ConnectedParts.Any(p => p is IPlate && ((IPlate)p).IsFlange()));
-                    var webWelds = weldsWeb.Except(flangeWelds);
+                    var flangeWelds = EmptyIfNull(weldsWeb?.Where(w => w.ConnectedParts.Any(p => p is IPlate && ((IPlate)p).IsFlange())));
+                    var webWelds = EmptyIfNull(weldsWeb).Except(flangeWelds);
 
                     (webWeldSize, flangeWeldSize) = InitializeOperationTools.CalculateCleanUpWeldSize(context, pDSettings, webWelds, flangeWelds);
                     // Sizes are applied to the model welds themselves, not only to the editor
@@ -399,6 +399,11 @@ namespace ConModeler.ConnectionPlugIn
             ConnectorsSubLibCmd3 bolts3 = plt2PlateLibCmd.GetActualBoltsData3(libData);
             result.Add(bolts3.AnchoringEditorData(libData));
             return result;
+        }
+
+        private static IEnumerable<T> EmptyIfNull<T>(IEnumerable<T> items)
+        {
+            return items ?? Enumerable.Empty<T>();
         }
         #endregion
     }
