@@ -54,5 +54,40 @@ namespace ZalveVan.Tests.Part026
                 Directory.Delete(dir, true);
             }
         }
+
+        [Fact]
+        public void OpenFile_OfASecondProject_GivesItsOwnConnectionUnderAnIdUsedBefore()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "Part026_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            ConnectionCheckService.Initialize();
+            var service = new ConnectionCheckService(IdeaDiagnostics.GetLogger("tests.connectioncheckservice"));
+            try
+            {
+                foreach (string name in new[] { "CON2", "CON2B" })
+                {
+                    var data = new ConDataContract();
+                    var connection = new ConnData();
+                    connection.Header.Name = name;
+                    data.Connections[2] = connection;
+                    string projectFile = Path.Combine(dir, name + ".ideaCon");
+                    using (ZipArchive zip = ZipFile.Open(projectFile, ZipArchiveMode.Create))
+                    using (Stream entry = zip.CreateEntry("ModelerData/Data.wsCon").Open())
+                    {
+                        DataSerializer<ConDataContract>.WriteXML(entry, data);
+                    }
+                    string previous = service.TempDir;
+                    service.OpenFile(projectFile);
+                    if (previous != null)
+                        Directory.Delete(previous, true);
+                    Assert.Equal(name, service.GetConnection(2).GetPersitentData().DataWs.HeaderData.Name);
+                }
+            }
+            finally
+            {
+                service.Dispose();
+                Directory.Delete(dir, true);
+            }
+        }
     }
 }

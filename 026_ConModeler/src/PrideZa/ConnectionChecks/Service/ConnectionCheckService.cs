@@ -113,6 +113,12 @@ namespace PrideZa.ConnectionChecks.Service
 		/// </summary>
 		public void OpenFromProjectContent(IProjectContent projContent)
 		{
+			foreach (var item in ConnectionsInProject)
+			{
+				item.Value.Dispose();
+			}
+			ConnectionsInProject.Clear();
+
 			ConnectionProject = new ConnectionProject(Mprl, projContent);
 			ConnectionProject.Open();
 
