@@ -44,7 +44,7 @@ namespace ZalveVan.Tests.Part026
         }
 
         [Fact]
-        public void BeamEndForces_TakeEachConnectorsMembersEnvelopeBeforeTheirEnd()
+        public void BeamEndForces_TakeEachConnectorsMembersEnvelopeAtTheirEnd()
         {
             // A 6 m beam on two supports, loaded 1 kN/m down in case 1 and 2 kN/m up in case 2.
             IServiceInputParam param = ServicesHelper.GetServiceInputParam(dir);
@@ -90,19 +90,19 @@ namespace ZalveVan.Tests.Part026
 
             ResultsBeamDataCreator.BeamEndForces(analysisModel, new Dictionary<int, IMember1D> { [member.Id] = member }, new Results { ResultsSettings = settings }, reader, forces);
 
-            // The section before the last one, in the case whose values there are the larger: case 2.
+            // The last section, in the case whose values there are the larger: case 2.
             var values = new List<float[]>();
             foreach (ILoadCase loadCase in cases)
             {
                 var combi = new CombiDescription();
                 combi.CombiRule.Add(new CombiCoefficient(1f, 0, loadCase));
-                reader.GetResultsVal(TypeResults.EUTInternalForces, member, new FEMIdent(true, reader.GetNumSection(member) - 2), 0, ref combi, out float[] caseValues);
+                reader.GetResultsVal(TypeResults.EUTInternalForces, member, new FEMIdent(true, reader.GetNumSection(member) - 1), 0, ref combi, out float[] caseValues);
                 values.Add(caseValues);
             }
             float[] end7 = Assert.Single(forces[7]);
             Assert.Equal(values[1], end7);
-            Assert.Equal(-2 * values[0][4], end7[4], 1);
-            Assert.NotEqual(0, end7[4]);
+            Assert.Equal(-2 * values[0][2], end7[2], 1);
+            Assert.NotEqual(0, end7[2]);
         }
     }
 }

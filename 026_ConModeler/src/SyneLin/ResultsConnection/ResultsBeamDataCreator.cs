@@ -42,9 +42,9 @@ namespace SyneLin.ResultsConnection
 #pragma warning restore 168
                     IIdentSection identSection = null;
                     double x = 0;
-                    // Inx is numSection - 2, the section before the last; with 5 sections it reads
-                    // section 3.
-                    ident.Inx = indE - 1;
+                    // Inx is numSection - 1, the last section; with 5 sections it reads
+                    // section 4.
+                    ident.Inx = indE;
                     reader.GetDx(results.ResultsSettings.TypeResults, memb, ident, ref identSection);
                     CombiDescription description = new CombiDescription(1)
                     {
