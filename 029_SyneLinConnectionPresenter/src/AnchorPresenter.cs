@@ -47,9 +47,8 @@ namespace SyneLin.ConnectionPresenter
                         perpWasherDimension = 0.5 * anchorVM.AnchorGrid.AnchorWasherPlateSize;
                         break;
                     case AnchorType.WeldedWasher:
-                        // The full plate size is used here, unlike the halved value for cast-in
-                        // washers.
-                        perpWasherDimension = anchorVM.AnchorGrid.AnchorWasherPlateSize;
+                        // Half the plate size is used here, as for cast-in washers.
+                        perpWasherDimension = 0.5 * anchorVM.AnchorGrid.AnchorWasherPlateSize;
                         break;
                     default:
                         // Other types fall back to half the connector's washer diameter.
