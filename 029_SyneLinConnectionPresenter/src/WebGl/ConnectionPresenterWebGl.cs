@@ -56,17 +56,15 @@ namespace SyneLin.ConnectionPresenter.WebGl
 				// Created only for its side effects; the presenter is wired to the model and
 				// viewport in its constructor and is never referenced again.
 				new ConnectionModelPresenter3D(connectionPresentModel, viewPortJs, setup);
-				// The same cache list is passed through every Add method. Each method first
-				// removes the items the previous one added, so the last call's items and anything
-				// not cached, such as mortar, remain. Changing the order changes what NewDataList
-				// holds.
+				// Each Add method gets its own cache list, so the items of every call, and
+				// anything not cached, such as mortar, remain in NewDataList.
 				AddMembers(connectionModel, connectionPresentModel, cache);
-				AddPlates(connectionModel, connectionPresentModel, cache);
-				AddBolts(connectionModel, connectionPresentModel, cache);
-				AddWelds(connectionModel, connectionPresentModel, cache);
-				AddParts(connectionModel, connectionPresentModel, cache);
-				AddConcreteBlock(connectionModel, connectionPresentModel, cache);
-				AddStiffeningMembers(connectionModel, connectionPresentModel, cache);
+				AddPlates(connectionModel, connectionPresentModel, new List<IModelItem>());
+				AddBolts(connectionModel, connectionPresentModel, new List<IModelItem>());
+				AddWelds(connectionModel, connectionPresentModel, new List<IModelItem>());
+				AddParts(connectionModel, connectionPresentModel, new List<IModelItem>());
+				AddConcreteBlock(connectionModel, connectionPresentModel, new List<IModelItem>());
+				AddStiffeningMembers(connectionModel, connectionPresentModel, new List<IModelItem>());
 				foreach (IModelItem item in connectionPresentModel.NewDataList)
 				{
 					// groupColor is reset for every item; it is taken from the grid dictionaries
