@@ -147,9 +147,8 @@ namespace SyneLin.Controls.CartesianChart.PresentationStrategy
         /// <param name="model"></param>
         private static void ProcessPointAnnotation(RadChartViewCtrl view, CartesianChartModel.Annotation model)
         {
-            // With a non-point style this cast yields null and the property reads below would
-            // fail.
-            PointAnnotationSetting pointAnnotation = model.Style as PointAnnotationSetting;
+            // Without a point style the annotation is drawn with the default point settings.
+            PointAnnotationSetting pointAnnotation = model.Style as PointAnnotationSetting ?? new PointAnnotationSetting();
             CartesianCustomAnnotation custAnnotation = new CartesianCustomAnnotation();
             custAnnotation.VerticalAxis = view.Chart.VerticalAxis;
             custAnnotation.HorizontalAxis = view.Chart.HorizontalAxis;
@@ -344,9 +343,8 @@ namespace SyneLin.Controls.CartesianChart.PresentationStrategy
                 if (item is CartesianChartModel.Series)
                 {
                     CartesianChartModel.Series series = item as CartesianChartModel.Series;
-                    // Every series must have a Style here, since the brush is read without a null
-                    // check, unlike ProcessSeries which tolerates a missing Style.
-                    _legendModel.LegendItems.Add(new Tuple<string, System.Windows.Media.Brush>(series.LegendCaption, series.Style.StrokeBrush));
+                    // A series without a Style uses the same dark green default as ProcessSeries.
+                    _legendModel.LegendItems.Add(new Tuple<string, System.Windows.Media.Brush>(series.LegendCaption, series.Style != null ? series.Style.StrokeBrush : new SolidColorBrush(System.Windows.Media.Colors.DarkGreen)));
                 }
             }
             // Only the last legend element in the model determines the shown legend, since each
@@ -404,7 +402,7 @@ namespace SyneLin.Controls.CartesianChart.PresentationStrategy
             SolidColorBrush tb = new SolidColorBrush(System.Windows.Media.Colors.Transparent);
             // Both colour and opacity must match a fresh transparent brush, so a transparent
             // colour with reduced brush opacity is not treated as transparent.
-            return tb.Color == brush.Color && tb.Opacity == brush.Opacity;
+            return brush != null && tb.Color == brush.Color && tb.Opacity == brush.Opacity;
         }
 
         #endregion
