@@ -26,8 +26,8 @@ namespace SyneLin.MprlClient.ViewModel
         {
             get
             {
-                // GetElement throws rather than returning null when the ID is absent, so the empty
-                // string covers only a null lookup result.
+                // GetElement returns null when the ID is absent, and the empty string covers that
+                // case.
                 var bolt = GetElement(_elem.SelectedBoltTableID, _elem.SelectedBoltID);
                 if (bolt == null)
                     return "";
@@ -116,7 +116,7 @@ namespace SyneLin.MprlClient.ViewModel
         }
 
         /// <summary>
-        /// Looks up the table in the given storage first, then in user storage; First throws if no
+        /// Looks up the table in the given storage first, then in user storage; returns null if no
         /// element has the ID.
         /// </summary>
         private IMprlElementHeader GetElement(Guid tableID, Guid elemID)
@@ -124,8 +124,8 @@ namespace SyneLin.MprlClient.ViewModel
             var l = _storage.GetTable(tableID);
             if (l == null) // it could be in user storage
                 l = StorageManager.Instance.GetStorageByType(StorageType.User).GetTable(tableID);
-            // A missing table in both storages leaves l null and throws here.
-            return l.First(x => x.UniqueElementId == elemID);
+            // A missing table in both storages leaves l null and returns null here.
+            return l?.FirstOrDefault(x => x.UniqueElementId == elemID);
         }
 
         [RelayCommand]
