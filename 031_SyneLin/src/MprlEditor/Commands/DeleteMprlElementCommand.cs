@@ -72,11 +72,10 @@ namespace SyneLin.MprlEditor.Commands
 
         public override void Execute(object parameter)
         {
-            // With confirmation disabled a CrossSection is neither asked about nor removed,
-            // because the removal sits inside this block.
-            if (parameter is CrossSection cs && enableConfirmation)
+            // With confirmation disabled a CrossSection is removed without being asked about.
+            if (parameter is CrossSection cs)
             {
-                if (MessageBox.Show(string.Format(Resources.DeleteConfirm, cs.Name), Resources.Delete, MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.No)
+                if (enableConfirmation && MessageBox.Show(string.Format(Resources.DeleteConfirm, cs.Name), Resources.Delete, MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.No)
                     return;
 
                 Cursor prevCursor = Mouse.OverrideCursor;
@@ -97,10 +96,9 @@ namespace SyneLin.MprlEditor.Commands
 
             if (parameter is GeneralCrossSection items)
             {
-                // As with CrossSection, the removal only runs when confirmation is enabled.
-                if (enableConfirmation)
+                // As with CrossSection, only the dialog depends on confirmation being enabled.
                 {
-                    if (MessageBox.Show(string.Format(Resources.DeleteConfirm, items.Name), Resources.Delete, MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.No)
+                    if (enableConfirmation && MessageBox.Show(string.Format(Resources.DeleteConfirm, items.Name), Resources.Delete, MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.No)
                         return;
 
                     Cursor prevCursor = Mouse.OverrideCursor;
