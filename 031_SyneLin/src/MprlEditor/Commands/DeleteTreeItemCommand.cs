@@ -81,6 +81,9 @@ namespace SyneLin.MprlEditor.Commands
                 StorageType.BuiltinFile
             }))
             {
+                if (item.Tag == null)
+                    return;
+
                 List<XamlStorage> xamlStorages = (storage as MprlStorageAggregate).Storages.OfType<XamlStorage>().ToList();
                 RemoveGroupOrTableFromXaml(xamlStorages, item);
             }
