@@ -38,9 +38,9 @@ namespace SyneLin.MprlEditor.Commands
             var mprlTree = xamlStorage.StorageData;
 
             PropEditDialog2 newEditDialog = new PropEditDialog2(null, _propertyPresenterFactory, null, treeVM, true);
-            // The result is not checked, so the current name is written back even when the dialog
-            // is cancelled.
-            newEditDialog.ShowDialog();
+            // Nothing is written back when the dialog is cancelled.
+            if (newEditDialog.ShowDialog() != true)
+                return;
 
             if (treeVM.Level == Level.Group)
             {
