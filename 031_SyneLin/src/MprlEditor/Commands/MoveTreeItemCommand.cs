@@ -41,10 +41,15 @@ internal class MoveTreeItemCommand : CommandBaseWithValidation
                     // the move has been applied to the storage.
                     SyneLin.MprlModel.Tables.Access.Xml.QueryTools.MoveTable(xs.StorageData, (p.Subject as TreeItemVM).Tag.TableUniqueID, (p.Target as TreeItemVM).Tag.TableGroupID);
                     RemoveTreeItem((p.Subject as TreeItemVM));
-                    // An empty target takes the moved item's Tag, which gives it a TableGroupID
-                    // and table data to show.
+                    // An empty target takes a copy of the moved item's Tag, which gives it table
+                    // data to show, while keeping its own group; the moved item's Tag, which its old
+                    // group may share, stays as it is.
                     if ((p.Target as TreeItemVM).Children.Count == 0)
-                        (p.Target as TreeItemVM).Tag = (p.Subject as TreeItemVM).Tag;
+                    {
+                        DatabaseTableDescription tag = (p.Subject as TreeItemVM).Tag, group = (p.Target as TreeItemVM).Tag;
+                        (p.Target as TreeItemVM).Tag = new DatabaseTableDescription { TableName = tag.TableName, TableUniqueID = tag.TableUniqueID, GroupName = group.GroupName, TableGroupID = group.TableGroupID,
+                            ContainerType = tag.ContainerType, CountryCode = tag.CountryCode, UserTable = tag.UserTable, Manufacturer = tag.Manufacturer, CatalogVersion = tag.CatalogVersion };
+                    }
                     (p.Target as TreeItemVM).Children.Add(p.Subject as TreeItemVM);
                 }
             }
