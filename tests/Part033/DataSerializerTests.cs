@@ -59,5 +59,16 @@ namespace ZalveVan.Tests.Part033
             Assert.Equal("x", data.ReadStringOrDefault(7, "x"));
             Assert.Equal(TypeValue.Object, DataRec.ParseType("NoSuchType"));
         }
+
+        [Fact]
+        public void AValueWrittenUnderANewIdIsStoredAndReadBack()
+        {
+            var data = new LibItemData { Data = new Dictionary<int, DataRec>() };
+            data.WriteDouble(7, 4.5);
+            data.WriteEnum(8, TypeValue.Bool);
+            Assert.Equal(4.5, data.ReadDouble(7));
+            Assert.Equal(TypeValue.Bool, data.ReadEnum<TypeValue>(8));
+            Assert.Equal(TypeValue.Double, data.FindData(7).TypeValue);
+        }
     }
 }

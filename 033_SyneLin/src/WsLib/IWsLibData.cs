@@ -162,6 +162,14 @@ namespace SyneLin.WsLib {
             return dr;
         }
 
+        /// <summary>
+        /// A missing id gets a new record of the given type, which the write then fills.
+        /// </summary>
+        DataRec WriteData(int id, TypeValue type) {
+            if (!Data.TryGetValue(id, out DataRec dr)) Data.Add(id, dr = new DataRec() { Id = id, TypeValue = type });
+            return dr;
+        }
+
         public bool TryReadDouble(int id, ref double value) {
             DataRec dr = ReadData(id, TypeValue.Double, true);
             // A missing id leaves value untouched and returns false.
@@ -277,25 +285,25 @@ namespace SyneLin.WsLib {
         /// UpdateData.
         /// </summary>
         public void WriteDouble(int id, double value) {
-            DataWrapper<DoubleParam> d = new DataWrapper<DoubleParam>(ReadData(id, TypeValue.Double));
+            DataWrapper<DoubleParam> d = new DataWrapper<DoubleParam>(WriteData(id, TypeValue.Double));
             d.Value.Value = value;
             d.UpdateData();
         }
 
         public void WriteBool(int id, bool value) {
-            DataWrapper<BoolParam> d = new DataWrapper<BoolParam>(ReadData(id, TypeValue.Bool));
+            DataWrapper<BoolParam> d = new DataWrapper<BoolParam>(WriteData(id, TypeValue.Bool));
             d.Value.Value = value;
             d.UpdateData();
         }
 
         public void WriteInt(int id, int value) {
-            DataWrapper<IntParam> d = new DataWrapper<IntParam>(ReadData(id, TypeValue.Int));
+            DataWrapper<IntParam> d = new DataWrapper<IntParam>(WriteData(id, TypeValue.Int));
             d.Value.Value = value;
             d.UpdateData();
         }
 
         public void WriteString(int id, string value) {
-            DataWrapper<StringParam> d = new DataWrapper<StringParam>(ReadData(id, TypeValue.String));
+            DataWrapper<StringParam> d = new DataWrapper<StringParam>(WriteData(id, TypeValue.String));
             d.Value.Value = value;
             d.UpdateData();
         }
@@ -304,18 +312,18 @@ namespace SyneLin.WsLib {
         /// Stores the enum name, for example "Bool", not its number.
         /// </summary>
         public void WriteEnum<T>(int id, T value, TypeValue typeValue = TypeValue.Enum) {
-            var d = new DataWrapper<StringParam>(ReadData(id, typeValue));
+            var d = new DataWrapper<StringParam>(WriteData(id, typeValue));
             d.Value.Value = value.ToString();
             d.UpdateData();
         }
 
         public void WriteEnum(int id, object value) {
-            var d = new DataWrapper<StringParam>(ReadData(id, TypeValue.Enum));
+            var d = new DataWrapper<StringParam>(WriteData(id, TypeValue.Enum));
             d.Value.Value = value.ToString();
             d.UpdateData();
         }
         public void WriteEnum(int id, int value, Type enumType) {
-            var d = new DataWrapper<StringParam>(ReadData(id, TypeValue.Enum));
+            var d = new DataWrapper<StringParam>(WriteData(id, TypeValue.Enum));
             // Converts the number to its enum name first, so the stored text matches what ReadEnum
             // parses.
             d.Value.Value = Enum.ToObject(enumType, value).ToString();
@@ -323,13 +331,13 @@ namespace SyneLin.WsLib {
         }
 
         public void WriteSpecialEnum<T>(int id, T value) {
-            var d = new DataWrapper<StringParam>(ReadData(id, TypeValue.Object));
+            var d = new DataWrapper<StringParam>(WriteData(id, TypeValue.Object));
             d.Value.Value = value.ToString();
             d.UpdateData();
         }
 
         public void WriteObject<T>(int id, T value) where T : class, new() {
-            var d = new DataWrapper<T>(ReadData(id, TypeValue.Object));
+            var d = new DataWrapper<T>(WriteData(id, TypeValue.Object));
             d.Value = value;
             d.UpdateData();
         }
