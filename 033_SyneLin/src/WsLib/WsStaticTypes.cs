@@ -12,7 +12,7 @@ namespace SyneLin.WsLib {
 
         bool IEquatable<Object>.Equals(Object other) {
             DoubleParam r = other as DoubleParam;
-            if(Math.Abs(Math.Abs(Value) - Math.Abs(r.Value)) > 0.0000000001) return false;        //Musí byt porównávatelné se zápisem v XML
+            if(Math.Abs(Value - r.Value) > 0.0000000001) return false;        //Musí byt porównávatelné se zápisem v XML
             return true;
         }
 
@@ -111,7 +111,7 @@ namespace SyneLin.WsLib {
 
         bool IEquatable<Object>.Equals(Object other) {
             StringParam r = other as StringParam;
-            return Value.Equals(r.Value);
+            return string.Equals(Value, r.Value);
         }
 
         bool IEmpty.IsEmpty() {
@@ -182,7 +182,7 @@ namespace SyneLin.WsLib {
 
         bool IEquatable<object>.Equals(object other) {
             ObjectParam r = other as ObjectParam;
-            return Value.Equals(r.Value);
+            return Object.Equals(Value, r.Value);
         }
 
         public override string ToString() {
