@@ -15,6 +15,9 @@ namespace ZalveVan.Tests.Part034
 
         [DataMember]
         public string Name { get; set; } = "default";
+
+        [DataMember]
+        public List<double> Spans { get; set; } = new List<double> { 6 };
     }
 
     public class SettingsStorageTests
@@ -80,6 +83,16 @@ namespace ZalveVan.Tests.Part034
             Assert.Equal(3.0, settings.GetProperty<double>("Spacing"));
             Assert.Throws<TypeAccessException>(() => settings.GetProperty<int>("Spacing"));
             Assert.Throws<KeyNotFoundException>(() => settings["Width"]);
+        }
+
+        [Fact]
+        public void AListWithOtherItemsReplacesTheStoredOne()
+        {
+            var settings = new UrClientComplex<GridSettings>();
+            settings.SetProperty("Spans", new List<double> { 6 });
+            settings.SetProperty("Spans", new List<double> { 4.5, 7.5 });
+            Assert.Equal(new[] { 4.5, 7.5 }, settings.GetValue().Spans);
+            Assert.True(settings.IsModif);
         }
     }
 }

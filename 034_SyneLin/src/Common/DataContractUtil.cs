@@ -30,6 +30,31 @@ namespace SyneLin.Common
         return (bool)intf.GetMethod("Equals").Invoke(o1, new object[] { o2 });
       }
 
+      var l1 = o1 as IList;
+      var l2 = o2 as IList;
+      if (l1 != null && l2 != null)
+      {
+        if (l1.Count != l2.Count) return false;
+        for (int i = 0; i < l1.Count; i++)
+        {
+          if (!ValueEquals(l1[i] == null ? typeof(object) : l1[i].GetType(), l1[i], l2[i])) return false;
+        }
+        return true;
+      }
+
+      var d1 = o1 as IDictionary;
+      var d2 = o2 as IDictionary;
+      if (d1 != null && d2 != null)
+      {
+        if (d1.Count != d2.Count) return false;
+        foreach (var key in d1.Keys)
+        {
+          if (!d2.Contains(key)) return false;
+          if (!ValueEquals(d1[key] == null ? typeof(object) : d1[key].GetType(), d1[key], d2[key])) return false;
+        }
+        return true;
+      }
+
       // A type with no [DataMember] properties compares equal for any two non-null instances.
       foreach (var pi in t.GetProperties(BindingFlags.Public | BindingFlags.Instance))
       {
