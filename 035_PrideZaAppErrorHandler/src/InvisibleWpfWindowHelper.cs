@@ -36,7 +36,15 @@ namespace PrideZa.AppErrorHandler
 			// Repeated Dispose calls do nothing.
 			if (wpfWindow != null)
 			{
-				wpfWindow.Close();
+				if (disposing)
+				{
+					wpfWindow.Close();
+				}
+				else
+				{
+					// The finalizer runs on its own thread, so the close is queued on the window's thread.
+					wpfWindow.Dispatcher.BeginInvoke(new Action(wpfWindow.Close));
+				}
 				wpfWindow = null;
 			}
 		}
