@@ -749,10 +749,8 @@ namespace PrideZa.ConnectionCheck
         {
             if (CalculatorUtil.IsCrossSectionCircular(crossSection))
             {
-                // The radius is read from the first component, so it assumes the circular hollow
-                // geometry is that first component. If another component comes first, the cast
-                // yields null and the access throws.
-                return (crossSection.Components.Items.FirstOrDefault().Geometry as CssSteelCircularHollow).Radius;
+                // The radius is read from the first component whose geometry is circular hollow.
+                return (crossSection.Components.Items.First(c => c.Geometry is CssSteelCircularHollow).Geometry as CssSteelCircularHollow).Radius;
             }
             return null;
         }
