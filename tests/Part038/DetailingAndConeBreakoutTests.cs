@@ -57,6 +57,25 @@ namespace ZalveVan.Tests.Part038
         }
 
         [Fact]
+        public void UnderTensionThePlateThickerThanItsEnDuctilityLimitIsReported()
+        {
+            var grid = new Grid { Id = 1 };
+            grid.ConnectedParts.Add(new GridPart { Plate = new JointPlate { UniqueId = 1, Name = "thin", Thickness = 0.005, Material = JointModel.Steel(), Geometry = new Region3D(JointModel.Rectangle(0, 0, 0.2, 0.2)) } });
+            grid.ConnectedParts.Add(new GridPart { Plate = new JointPlate { UniqueId = 2, Name = "thick", Thickness = 0.03, Material = JointModel.Steel(), Geometry = new Region3D(JointModel.Rectangle(0, 0, 0.2, 0.2)) } });
+            Connector bolt = JointModel.Bolt(1, 0.1, 0.1);
+            grid.Fasteners.Add(bolt);
+            var data = new ConnectorData { Grids = new[] { grid }, BoltsAndPreloadedBoltsGrids = new[] { grid } };
+            var checks = new DetailingChecksBolt(bolt);
+            var result = new BoltCheckResDataExt { BoltTensionForce = 50e3, BoltTensionResistance = 100e3, BoltShearForce = 10e3, BoltShearResistance = 100e3 };
+            var detailingData = new BoltDetailingData(bolt, grid.Fasteners, grid.ConnectedParts, CalculatorUtil.ConnectorsGridsLCS(data.Grids), data);
+            new BoltDetailingCalculatorEN(bolt, detailingData, DetailingFactory.CreateConstraints(CodeType.EN, new EnSettings()), result, checks).ExecuteChecks();
+
+            // EN 1993-1-8 Table 3.4 note: t <= 0.36 d sqrt(fub / fy) = 0.36 * 20 mm * sqrt(800 / 235).
+            DetailingCheck ductility = Assert.Single(checks.Results, r => r.DetailingCheckType == DetailingCheckType.MaximumPlateThicknessForBoltsConsideringDuctility);
+            Assert.Equal(0.36 * 0.02 * System.Math.Sqrt(800.0 / 235.0), ductility.LimitValue, 9);
+        }
+
+        [Fact]
         public void ConeBreakoutAreaOfAnAnchorGroupNearAnEdgeIsCutByTheEdge()
         {
             var block = new ConcreteBlock { UniqueId = 7, Depth = 0.6, Geometry = new Region3D(JointModel.Rectangle(0, 0, 1, 1)) };

@@ -65,9 +65,9 @@ namespace PrideZa.ConnectionCheck.CodeSpecificCalculations.EN
 					maxRatioList.Add((plate, this.BoltDetailingConstraints.GetMaximumPlateThicknessConsideringDuctility(plate, this.CurrentConnector)));
 				}
 
-				// The plate with the smallest thickness-to-limit ratio is picked and then compared
+				// The plate with the largest thickness-to-limit ratio is picked and then compared
 				// against its limit.
-				var minMaxRatio = maxRatioList.MinByCustom(x => x.gridPart.Plate.Thickness / x.connectedMaximumThickness);
+				var minMaxRatio = maxRatioList.MaxByCustom(x => x.gridPart.Plate.Thickness / x.connectedMaximumThickness);
 
 				if (minMaxRatio.gridPart.Plate.Thickness.IsGreater(minMaxRatio.connectedMaximumThickness, 1e-6))
 				{
