@@ -45,9 +45,14 @@ public class PinDetailingCalculatorEN : PinDetailingCalculator
     {
         foreach (IOpenConnectorGridPart gridPart in PinDetailingData.ConnectorGridParts)
         {
-            // Geometry is matched by plate id; a plate without matching data passes null to the
+            // Geometry is matched by plate id; a plate without matching data is skipped by the
             // checks below.
             BearingGeometryDataEN plateBearingData = bearingGeometryData.FirstOrDefault(x => x.RelatedPlate.UniqueId == gridPart.Plate.UniqueId);
+            if (plateBearingData == null)
+            {
+                continue;
+            }
+
             CheckMinimumEdgeDistance(gridPart.Plate, plateBearingData);
             CheckMinimumEndDistance(gridPart.Plate, plateBearingData);
         }
