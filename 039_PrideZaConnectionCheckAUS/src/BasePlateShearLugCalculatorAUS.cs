@@ -88,9 +88,10 @@ namespace PrideZa.ConnectionCheckAUS
 				foreach (var po in points)
 				{
 					var p1 = anchorGrid.LCS.TransformToGCS(AnalyticGeometryCalculator.ConvertPointToIPoint3D(po));
+					var p0 = anchorGrid.LCS.TransformToGCS(AnalyticGeometryCalculator.ConvertPointToIPoint3D(new Point(0, 0)));
 					// Doubled distance from the bottom corners assumes the section is symmetric
 					// about its axis.
-					ProjectionTemp = Math.Max(Math.Abs(new Vector3D(p1.X, p1.Y, p1.Z) | axisZVector) * 2, ProjectionTemp);
+					ProjectionTemp = Math.Max(Math.Abs(new Vector3D(p1.X - p0.X, p1.Y - p0.Y, p1.Z - p0.Z) | axisZVector) * 2, ProjectionTemp);
 				}
 			}
 			else
