@@ -344,7 +344,7 @@ public class AnchorCalculatorCHN : IAnchorCalculatorCHN
 
 	public void StandOffTensileCapacityCheck(bool defaultCalculation = false)
 	{
-		BoltTensionResistanceCheck();
+		BoltTensionResistanceCheck(defaultCalculation);
 	}
 
 	public void InteractionTensionShearCheck()
