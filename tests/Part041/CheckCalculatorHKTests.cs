@@ -63,6 +63,27 @@ namespace ZalveVan.Tests.Part041
         }
 
         [Fact]
+        public void HkAnchorBearingTakesTheForceOfThePlateWhoseResistanceGoverns()
+        {
+            // A weak base plate bears 30 kN in the first shear plane, a second S235 plate 40 kN between the planes.
+            var basePlate = new JointPlate { UniqueId = 9, Name = "BP", Thickness = 0.02, Material = JointModel.Steel(fy: 1.5e8, fu: 2e8), Geometry = new Region3D(JointModel.Rectangle(0.3, 0.3, 0.7, 0.7)) };
+            var anchorGrid = new Grid { Id = 2, BasePlate = basePlate, ConcreteBlock = new ConcreteBlock { UniqueId = 5, Depth = 0.6, Geometry = new Region3D(JointModel.Rectangle(0, 0, 1, 1)) } };
+            anchorGrid.ConnectedParts.Add(new GridPart { Plate = basePlate });
+            anchorGrid.ConnectedParts.Add(new GridPart { Plate = new JointPlate { UniqueId = 10, Name = "P2", Thickness = 0.02, Material = JointModel.Steel(), Geometry = new Region3D(JointModel.Rectangle(0.3, 0.3, 0.7, 0.7)) } });
+            anchorGrid.Fasteners.Add(JointModel.Bolt(7, 0.5, 0.5, fub: 4e8, fyb: 2.4e8, length: 0.2));
+            anchorGrid.Fasteners.OfType<Connector>().Single().Properties.GradeName = "4.6";
+            var anchorData = new ConnectorData { AnchorGrids = new[] { anchorGrid }, BoltsLCS = { [7] = new Matrix44() } };
+            var anchorLoads = new ConnectorLoadData { LoadCases = { [1] = "ULS" } };
+            anchorLoads.BoltInternalForcesLoadCases[1] = new BoltInternalForces { BoltsForces = { [7] = new BoltInternalForcesShearPlanes(new CI.Analysis.IInternalForce[] { new InternalForce(0, 30e3, 0, 0, 0, 0), new InternalForce(0, -10e3, 0, 0, 0, 0) }) } };
+            anchorLoads.BearingGeometryDataByLoadCaseID[1] = JointModel.Bearing(7);
+
+            var anchor = (AnchorCheckResDataExt)Calculator().CheckAnchors(anchorData, anchorLoads, null)[7];
+
+            // The base plate's bearing d t 0.67 (fu + fy) governs, under its own force.
+            Assert.Equal(30e3 / (0.02 * 0.02 * 0.67 * (2e8 + 1.5e8)), anchor.UnityCheckBearing, 9);
+        }
+
+        [Fact]
         public void HkBoltPastItsResistanceIsNotSatisfied()
         {
             var (data, loads) = JointModel.BoltedJoint(150e3, 0.0);

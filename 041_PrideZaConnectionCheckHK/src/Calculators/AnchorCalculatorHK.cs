@@ -110,7 +110,7 @@ namespace PrideZa.ConnectionCheckHK.Calculators
                 double res = ctx.ConnectorDiameter * t * ctx.Pbb_HK;
 
                 // use the most critical result
-                if (res / ctx.BoltBearForces[i] < minUC)
+                if (res / ctx.BoltBearForces[i] < minUC || minUC == double.MaxValue)
                 {
                     minUC = res / ctx.BoltBearForces[i];
                     ctx.BearingResistance_Anchor = res;
@@ -160,7 +160,7 @@ namespace PrideZa.ConnectionCheckHK.Calculators
                     double res = new double[] { deltaBolt, deltaBoltSlotted, deltaConnection }.Min();
 
                     // use the most critical result
-                    if (res / ctx.BoltBearForces[i] < minUC)
+                    if (res / ctx.BoltBearForces[i] < minUC || minUC == double.MaxValue)
                     {
                         minUC = res / ctx.BoltBearForces[i];
                         ctx.BearingResistance_ConParts = res;
@@ -179,9 +179,9 @@ namespace PrideZa.ConnectionCheckHK.Calculators
 
         public void UnityCheckSBearing()
         {
-            // The force is the one that governed bolt bearing, divided by the overall minimum
-            // resistance.
-            ctx.UnityCheckBearing = ctx.BearingForce_Anhor / ctx.BearingResistance;
+            // The force is the one belonging to the governing resistance, divided by the overall
+            // minimum resistance.
+            ctx.UnityCheckBearing = (ctx.BearingResistance_ConParts < ctx.BearingResistance_Anchor ? ctx.BearingForce_ConParts : ctx.BearingForce_Anhor) / ctx.BearingResistance;
         }
         #endregion
     }
