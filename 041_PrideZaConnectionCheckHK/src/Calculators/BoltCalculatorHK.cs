@@ -156,16 +156,14 @@ namespace PrideZa.ConnectionCheckHK.Calculators
 
             ctx.BoltBearingResistance = Math.Min(ctx.BearingResistance_Bolt, ctx.BearingResistance_ConParts);
 
-            // Pairs the two per-plate dictionaries by position, assuming both hold the same plates
-            // in the same order; plates skipped by the connected-part check break that pairing.
-            for (int i = 0; i < this.BoltBearingResistancesByPlateID.Count; i++)
+            // Pairs the two per-plate dictionaries by plate id.
+            foreach (KeyValuePair<int, double> res1 in this.BoltBearingResistancesByPlateID)
             {
-                KeyValuePair<int, double> res1 = this.BoltBearingResistancesByPlateID.ElementAtOrDefault(i);
-                KeyValuePair<int, double> res2 = this.ConPartsBearingResistancesByPlateID.ElementAtOrDefault(i);
+                bool hasConParts = this.ConPartsBearingResistancesByPlateID.TryGetValue(res1.Key, out double conPartsRes);
+                KeyValuePair<int, double> res2 = new KeyValuePair<int, double>(res1.Key, conPartsRes);
 
-                // A missing connected-part entry defaults to zero, so the connected-part value is
-                // taken.
-                if (res1.Value < res2.Value)
+                // A plate without a connected-part entry takes the bolt value.
+                if (!hasConParts || res1.Value < res2.Value)
                 {
                     ctx.BoltBearingResistancesByPlateID.Add(res1.Key, res1.Value);
                 }
