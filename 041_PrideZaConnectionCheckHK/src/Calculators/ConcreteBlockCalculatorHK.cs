@@ -37,7 +37,7 @@ namespace PrideZa.ConnectionCheckHK.Calculators
             ctx.Aeff2 = crtStressData.SupportingArea;
             ctx.Fck = crtBlock.Material.Fc;
             ctx.BasePlateThickness = basePlate?.Thickness ?? 0;
-            ctx.BasePlateFy = (basePlate?.Material as CI.StructModel.Libraries.Material.IMatSteel).fy;
+            ctx.BasePlateFy = (basePlate?.Material as CI.StructModel.Libraries.Material.IMatSteel)?.fy ?? 0;
         }
         /// <summary>
         /// Calculate effAreaOffset from given area
