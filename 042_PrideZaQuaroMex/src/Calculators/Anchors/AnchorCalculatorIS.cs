@@ -85,7 +85,7 @@ public class AnchorCalculatorIS : IAnchorCalculatorIS
 		double edgeDistanceCcrn = GetEdgeDistanceCcrn(anchorGeom.Heff);
 		ctx.EdgeDistanceCcrn = edgeDistanceCcrn;
 		ctx.PsiSn = GetPsiSn(anchorGeom.CaMin, edgeDistanceCcrn);
-		ctx.PsiRen = GetPsiRen(ctx.Hemb);
+		ctx.PsiRen = GetPsiRen(anchorGeom.Heff);
 		ctx.Acn0 = GetAcn0(anchorGeom.Heff);
 		ctx.Acn = anchorGeom.Anc;
 		double coefficientForNrkc = GenericCalculators.GenericCalculatorIS.GetCoefficientForNrkc0(ctx.CrackedConcrete);
@@ -447,7 +447,7 @@ public class AnchorCalculatorIS : IAnchorCalculatorIS
 
 	private static double GetPsiRen(double heff)
 	{
-		// The argument is ctx.Hemb, but the expression reads as heff / 200 mm with heff in metres,
+		// The argument is the effective depth, and the expression reads as heff / 200 mm with heff in metres,
 		// so 0.5 + heff / 0.2. For example, 0.05 m gives 0.75. From 0.1 m upward the factor is
 		// capped at 1.0.
 		return Math.Min(0.5 + heff / 200.0 * 1000.0, 1.0);
