@@ -202,7 +202,7 @@ namespace PrideZa.QuaroMex.Calculators
         /// </summary>
         private void BoltBearingResistanceCheck()
         {
-            // Among all plates, the one with the lowest ratio of nominal resistance to force
+            // Among all plates, the one with the lowest ratio of design resistance to force
             // governs the reported bearing values.
             double criticalRatio = double.MaxValue; // this is a check ratio of resistance/force
             // calculate the bearing resistance of each connected plate
@@ -240,9 +240,9 @@ namespace PrideZa.QuaroMex.Calculators
 
                 // BoltBearForces is indexed in step with AllConnectedPlates, so it needs one entry
                 // per plate. A zero force gives an infinite ratio, so that plate never governs.
-                if (nominalBearingResistanceTemp / ctx.BoltBearForces[i] < (double)criticalRatio)
+                if (CalculateDesignBearingStrength() / ctx.BoltBearForces[i] < (double)criticalRatio)
                 {
-                    criticalRatio = nominalBearingResistanceTemp / ctx.BoltBearForces[i];
+                    criticalRatio = CalculateDesignBearingStrength() / ctx.BoltBearForces[i];
                     ctx.Vnpb_IS = nominalBearingResistanceTemp;
                     ctx.BoltBearingResistance = CalculateDesignBearingStrength();
                     ctx.BoltMinEdgeDist = minedgedist;
