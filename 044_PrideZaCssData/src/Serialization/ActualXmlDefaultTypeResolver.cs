@@ -22,7 +22,7 @@ internal class ActualXmlDefaultTypeResolver : IActualXmlTypeResolver
             var assemblyName = split[0];
             var typeNameWithoutAssembly = split[1];
 
-            var assembly = Assembly.Load(assemblyName);
+            var assembly = Array.Find(AppDomain.CurrentDomain.GetAssemblies(), a => a.GetName().Name == assemblyName);
             var type = assembly?.GetType(typeNameWithoutAssembly, false);
             if (type is null || !superType.IsAssignableFrom(type)) return null;
 
