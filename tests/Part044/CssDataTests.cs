@@ -73,6 +73,22 @@ namespace ZalveVan.Tests.Part044
         }
 
         [Fact]
+        public void ASectionIsReadBackEqualWhereTheDecimalSeparatorIsAComma()
+        {
+            var culture = System.Globalization.CultureInfo.CurrentCulture;
+            System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            try
+            {
+                var angle = new ShapeSteelAngle(0.1, 0.1, 0.01, 0.012, 0.006, false, false);
+                Assert.Equal(angle, ReadBack(new CssObjectData(angle)).Shape);
+            }
+            finally
+            {
+                System.Globalization.CultureInfo.CurrentCulture = culture;
+            }
+        }
+
+        [Fact]
         public void AUsersOwnReferenceIsStoredOnlyWhenAskedFor()
         {
             var css = new CrossSection { Name = "user angle", CrossSectionType = CrossSectionType.eLarc, ParentRef = new CssRefData.Custom(Guid.NewGuid(), false) };

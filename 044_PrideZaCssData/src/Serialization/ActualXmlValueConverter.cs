@@ -63,7 +63,7 @@ internal class ActualXmlDefaultValueConverter : IActualXmlValueConverter
     public string? Write(Type superType, object value)
     {
         // unwrap nullable.
-        if (Nullable.GetUnderlyingType(superType) is not null) return null;
+        if (Nullable.GetUnderlyingType(superType) is { } nullableType) superType = nullableType;
 
         if (value is IFormattable formattable) return formattable.ToString("G", CultureInfo.InvariantCulture);
         return value.ToString();
@@ -96,7 +96,7 @@ internal class ActualXmlEnumConverter : IActualXmlValueConverter
     public string? Write(Type superType, object value)
     {
         // unwrap nullable.
-        if (Nullable.GetUnderlyingType(superType) is not null) return null;
+        if (Nullable.GetUnderlyingType(superType) is { } nullableType) superType = nullableType;
 
         return value.ToString();
     }
@@ -265,6 +265,8 @@ internal class ActualXmlAutoConverter : IActualXmlConverter
         foreach (var property in value.GetType().GetProperties(System.Reflection.BindingFlags.Instance |
                                                                System.Reflection.BindingFlags.Public))
         {
+            if (!property.CanWrite) continue;
+
             xmlWriter.WriteStartElement(property.Name);
 
             var propertyValue = property.GetValue(value);
@@ -277,7 +279,9 @@ internal class ActualXmlAutoConverter : IActualXmlConverter
 
                 if (propertyType.IsPrimitive || propertyType == typeof(string) || propertyType == typeof(decimal))
                 {
-                    xmlWriter.WriteString(propertyValue.ToString());
+                    xmlWriter.WriteString(propertyValue is IFormattable formattable
+                        ? formattable.ToString("G", CultureInfo.InvariantCulture)
+                        : propertyValue.ToString());
                 }
                 else
                 {
