@@ -73,6 +73,19 @@ namespace ZalveVan.Tests.Part044
         }
 
         [Fact]
+        public void AListOfSectionsIsReadBackItemByItem()
+        {
+            var angle = new ShapeSteelAngle(0.1, 0.1, 0.01, 0.012, 0.006, false, false);
+            var small = new ShapeSteelAngle(0.05, 0.05, 0.005, 0.006, 0.003, false, false);
+            var serializer = new XmlSerializer(typeof(System.Collections.Generic.List<CssObjectData>));
+            var text = new StringWriter();
+            serializer.Serialize(text, new System.Collections.Generic.List<CssObjectData> { new CssObjectData(angle), new CssObjectData(small) });
+
+            var read = (System.Collections.Generic.List<CssObjectData>)serializer.Deserialize(new StringReader(text.ToString()));
+            Assert.Equal(new ICssShape[] { angle, small }, read.ConvertAll(d => d.Shape));
+        }
+
+        [Fact]
         public void ASectionIsReadBackEqualWhereTheDecimalSeparatorIsAComma()
         {
             var culture = System.Globalization.CultureInfo.CurrentCulture;

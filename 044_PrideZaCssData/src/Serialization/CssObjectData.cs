@@ -81,6 +81,9 @@ public class CssObjectData : IXmlSerializable
         {
             Component = ActualXmlSerializer.Deserialize<CssObjectDataRef>(reader, settings);
         }
+
+        reader.MoveToContent();
+        reader.ReadEndElement();
     }
 
     public void WriteXml(XmlWriter writer)
