@@ -263,9 +263,9 @@ namespace ConModeler.ConnectionPlugIn
 		    // separately cloned values can differ here.
 		    if (dt1.CodeEditionData != dt2.CodeEditionData)
 			    return false;
-		    // Reference comparison on the base class, so the Equals overrides of the code classes
-		    // are not used by this check.
-		    if (dt1.CodeDependentData != dt2.CodeDependentData)
+		    // Compared through object.Equals, so the Equals overrides of the code classes
+		    // are used by this check.
+		    if (!object.Equals(dt1.CodeDependentData, dt2.CodeDependentData))
 			    return false;
 		    if (dt1.InitialAutodesignType != dt2.InitialAutodesignType)
 			    return false;
