@@ -392,12 +392,11 @@ namespace PrideZa.PropertyGrid.Core
 			ImmutableDictionary<Property, PropertyState> properties = state.Properties;
 			foreach (Property item in changedProperties)
 			{
-				// A side effect may name a property outside the common set; in that case the whole
-				// update is abandoned and the previous state returned, although the data was
-				// already written to the objects.
+				// A side effect may name a property outside the common set; such a property has no
+				// state to update and is skipped, while the rest of the update proceeds.
 				if (!TryGetProperty(state, item, out var propertyState))
 				{
-					return state;
+					continue;
 				}
 				PropertyDescriptor descriptor = _metainfoManager.GetDescriptor(item);
 				PropertyValue propertyValue = GetPropertyValue(context, item, descriptor, newObjects);
