@@ -88,5 +88,27 @@ namespace ZalveVan.Tests.Part049
                     Directory.Delete(dir, true);
             }
         }
+
+        [Fact]
+        public async System.Threading.Tasks.Task ACancelledReadLeavesTheSettingsFileAsItWas()
+        {
+            using var services = Services();
+            var file = services.GetRequiredService<FileProvider>();
+            string dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            file.Path = Path.Combine(dir, "user_settings.json");
+            try
+            {
+                services.GetRequiredSettingsAccessor<GeneralSettings, InMemoryProvider>().Write(root => root.Graphics.Colors.Bolts, System.Drawing.Color.FromArgb(255, 1, 2, 3), file);
+
+                await Assert.ThrowsAnyAsync<OperationCanceledException>(() => file.FetchAllAsync(new System.Threading.CancellationToken(true)));
+                Assert.NotEmpty(file.FetchAll());
+                Assert.False(File.Exists(file.Path + ".backup"));
+            }
+            finally
+            {
+                if (Directory.Exists(dir))
+                    Directory.Delete(dir, true);
+            }
+        }
     }
 }

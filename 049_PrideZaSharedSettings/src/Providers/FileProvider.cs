@@ -115,7 +115,7 @@ namespace PrideZa.SharedSettings.Providers
                 // keys by position.
                 return Enumerable.Repeat<object>(null, keys.Count).ToList();
             }
-            catch (Exception e)
+            catch (Exception e) when (e is not OperationCanceledException)
             {
                 ideaLogger.LogInformation("Failed to read the settings from the file, backup is performed, return empty list", exception: e);
                 PerformBackup(e);
@@ -200,7 +200,7 @@ namespace PrideZa.SharedSettings.Providers
                 ideaLogger.LogInformation("File or directory wasn't found from which the settings should be read, return empty list", exception: ex);
                 return new SortedDictionary<Key, object>();
             }
-            catch (Exception e)
+            catch (Exception e) when (e is not OperationCanceledException)
             {
                 ideaLogger.LogError("Failed to read the settings from the file, backup is performed, return empty list",exception: e);
                 PerformBackup(e);
@@ -265,8 +265,8 @@ namespace PrideZa.SharedSettings.Providers
             try
             {
                 ideaLogger.LogDebug("{Provider} trying to write settings items {Count} saved on {Path}",nameof(FileProvider), items.Count, Path);
-                // Cancellation during the read raises OperationCanceledException, which the
-                // general catch treats as corruption and so backs up and resets the file.
+                // Cancellation during the read raises OperationCanceledException, which
+                // propagates to the caller and leaves the file untouched.
                 var json = await File.ReadAllTextAsync(Path, cancellationToken);
                 ideaLogger.LogDebug("Already stored file content at {Path}", Path);
                 str = serializerService.Serialize(json, items);
@@ -277,7 +277,7 @@ namespace PrideZa.SharedSettings.Providers
                 ideaLogger.LogInformation("File or directory wasn't found into which the settings should be written", exception: ex);
                 str = serializerService.Serialize(items);
             }
-            catch (Exception e)
+            catch (Exception e) when (e is not OperationCanceledException)
             {
                 ideaLogger.LogInformation("Failed to read the settings from the file or serialized content with new settings items, backup is performed, return serialized list of new setting items", exception: e);
                 PerformBackup(e);
