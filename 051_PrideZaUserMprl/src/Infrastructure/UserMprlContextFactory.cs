@@ -54,7 +54,7 @@ public class UserMprlContextFactory: IDesignTimeDbContextFactory<UserMprlContext
 		var connectionString = $"Data Source={dbPath};";
 		if (_isReadonly)
 		{
-			// In read-only mode Migrate still runs when applyMigrations is true.
+			// In read-only mode Migrate is skipped, since it would need to write.
 			connectionString += $"Mode=ReadOnly;";
 		}
 
@@ -71,7 +71,7 @@ public class UserMprlContextFactory: IDesignTimeDbContextFactory<UserMprlContext
 			.LogTo(e => {}, Microsoft.Extensions.Logging.LogLevel.Information);
 
 		var ctx = new UserMprlContext(optionsBuilder.Options);
-		if (applyMigrations)
+		if (applyMigrations && !_isReadonly)
 		{
 			ctx.Database.Migrate();
 		}
@@ -103,7 +103,7 @@ public class UserMprlContextFactory: IDesignTimeDbContextFactory<UserMprlContext
 			.LogTo(e => { }, Microsoft.Extensions.Logging.LogLevel.Information);
 
 		var ctx = new UserMprlContext(optionsBuilder.Options);
-		if (applyMigrations)
+		if (applyMigrations && !_isReadonly)
 		{
 			await ctx.Database.MigrateAsync();
 		}
