@@ -80,6 +80,19 @@ namespace ZalveVan.Tests.Part053
         }
 
         [Fact]
+        public void CharacteristicsAreStoredAndReadByTheDataContractSerializer()
+        {
+            var characteristics = new MprlCssCharacteristics { A = 2.0, Iy = 5.0, Iz = 3.0 };
+            var serializer = new System.Runtime.Serialization.DataContractSerializer(typeof(MprlCssCharacteristics));
+            using var stream = new System.IO.MemoryStream();
+            serializer.WriteObject(stream, characteristics);
+            stream.Position = 0;
+            var read = (MprlCssCharacteristics)serializer.ReadObject(stream);
+            Assert.Equal((2.0, 3.0), (read.A, read.Iz));
+            Assert.Equal(Math.Sqrt(1.5), read.rz, 12);
+        }
+
+        [Fact]
         public void PrincipalInertiasOfACrossSection()
         {
             CssAngle angle = (CssAngle)MprlCrossSectionFactory.CreateMprlElement(CssType.Angle);

@@ -68,7 +68,7 @@ namespace SyneLin.MprlModel.CrossSections.Characteristics
         /// Radius of gyration z
         /// </summary>
         [DataMember]
-        public double rz { get { return Math.Sqrt(Iz / A); } }
+        public double rz { get { return Math.Sqrt(Iz / A); } private set { } }
 
         /// <summary>
         /// Radius of gyration for maximum inertia Imax
@@ -79,7 +79,7 @@ namespace SyneLin.MprlModel.CrossSections.Characteristics
         /// Radius of gyration for minimum inertia Imin
         /// </summary>
         [DataMember]
-        public double r2 { get { return Math.Sqrt(I2 / A); } }
+        public double r2 { get { return Math.Sqrt(I2 / A); } private set { } }
 
         /// <summary>
         /// Elastic modulus 1
