@@ -76,6 +76,7 @@ namespace SyneLin.MprlModel.CrossSections
     public CssType CrossSectionType
     {
       get { return cssType; }
+      private set { cssType = value; }
     }
 
     [DataMember]
