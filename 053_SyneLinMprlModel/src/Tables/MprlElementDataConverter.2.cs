@@ -149,7 +149,7 @@ public partial class MprlElementDataConverter
                 PropertyDescriptor fltchn = source.Data.FirstOrDefault(x => x.Name == "IMprlMaterialSteelCHN.MaterialStrengthList");
                 PropertyDescriptor PhiOFuchn = source.Data.FirstOrDefault(x => x.Name == "IMprlMaterialSteelCHN.PhiOMFu");
                 PropertyDescriptor PhiOFychn = source.Data.FirstOrDefault(x => x.Name == "IMprlMaterialSteelCHN.PhiOMFy");
-                if (fuchn== null || fychn == null)
+                if (fuchn== null || fychn == null || fchn == null)
                     return null;
                 chn.fu = (double)fuchn.Value;
                 chn.fy = (double)fychn.Value;
