@@ -207,10 +207,10 @@ namespace SyneLin.MprlModel.Tables
 					var prop_Rho1000 = GetData(sourceData, "IMprlPrestressingAUS.Rho1000");
 					var prop_RelaxationTableType = GetData(sourceData, "IMprlPrestressingAUS.RelaxationTableType");
 					
-					// RelaxationTableType is read below but is not part of this check. A record
-					// without it passes and reaches the conversion with a null property.
+					// RelaxationTableType is read below and is part of this check. A record
+					// without it is rejected with null.
 					if (prop_Diameter == null || prop_Area == null || prop_Fpy == null || prop_Fpb == null || prop_EpsilonPb == null ||
-						prop_Type == null || prop_Production == null || prop_RelaxationClass == null || prop_Rho1000 == null)
+						prop_Type == null || prop_Production == null || prop_RelaxationClass == null || prop_Rho1000 == null || prop_RelaxationTableType == null)
 						return null;
 
 					material.Diameter = (double)prop_Diameter.Value;
