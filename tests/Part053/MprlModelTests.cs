@@ -67,6 +67,18 @@ namespace ZalveVan.Tests.Part053
         }
 
         [Fact]
+        public void TheThermalValuesOfAWeldMaterialRecordAreRead()
+        {
+            var weld = (IMprlMaterial)MprlElementDataConverter.ConvertMprlElementData(SteelData(Common.Select(c => c.Item1 == "IMprlMaterial.MaterialType" ? (c.Item1, (object)"Welding") : c).Concat(new (string, object)[]
+            {
+                ("IMprlWeldingMaterial.Fu", 490e6), ("IMprlWeldingMaterialECEN.UseBetaWMod", false), ("IMprlWeldingMaterialECEN.BetaW", 0.9), ("IMprlWeldingMaterialECEN.BetaWMod", 0.9),
+            }).ToArray()));
+            Assert.Equal(600.0, weld.SpecificHeat);
+            Assert.Equal(45.0, weld.ThermalConductivity);
+            Assert.Equal(1.2e-5, weld.ThermalExpansion);
+        }
+
+        [Fact]
         public void DataLackingARequiredValueGivesNoElement()
         {
             Assert.Null(MprlElementDataConverter.ConvertMprlElementData(SteelData(Common.Concat(new (string, object)[]

@@ -209,6 +209,9 @@ public partial class MprlElementDataConverter
                mat.E = (double)e.Value;
                mat.G = (double)g.Value;
                mat.Poisson = (double)poisson.Value;
+               mat.SpecificHeat = (double)specificHeat.Value;
+               mat.ThermalConductivity = (double)thermalConductivity.Value;
+               mat.ThermalExpansion = (double)thermalExpansion.Value;
                mat.UnitMass = (double)unitMass.Value;
                // An empty identity is replaced by a fresh Guid, so converting the same record
                // twice gives two different ids. A non-empty id is kept unchanged.
