@@ -68,6 +68,7 @@ namespace Pelvilor.CalcController
             var massively = loadSituations.Select(ls => results.GetMaxResultsBy(ls)).ToArray();
             // massively holds one bay list per situation, in the order the situations are given.
             int maxLenBay = massively.Max(list => list.Count);
+            var mergedBays = massively.First(list => list.Count == maxLenBay);
 
             for (int i = 0; i < maxLenBay; i++)
             {
@@ -87,12 +88,12 @@ namespace Pelvilor.CalcController
                         newBay = SetMaxExtremeResultsBy(true, newBayInCurrentSituation, newBay);
                     }
                 }
-                // When a situation has a single extreme result, massively[0] is that combination's
+                // When a situation has a single extreme result, mergedBays can be that combination's
                 // own Bays list. This assignment then replaces bays inside the results object, not
                 // in a copy.
-                massively[0][i] = newBay;
+                mergedBays[i] = newBay;
             }
-            return massively[0];
+            return mergedBays;
         }
 
         /// <summary>
@@ -176,6 +177,10 @@ namespace Pelvilor.CalcController
             if (Math.Abs(newBayInCurrentSituation.DownloadBendingCheckRatio) > Math.Abs(newBay.DownloadBendingCheckRatio))
             {
                 newBay.DownloadBendingCheckRatio = newBayInCurrentSituation.DownloadBendingCheckRatio;
+            }
+            if (Math.Abs(newBayInCurrentSituation.UpliftProfileCheckRatio) > Math.Abs(newBay.UpliftProfileCheckRatio))
+            {
+                newBay.UpliftProfileCheckRatio = newBayInCurrentSituation.UpliftProfileCheckRatio;
             }
             if (Math.Abs(newBayInCurrentSituation.UpliftBendingCheckRatio) > Math.Abs(newBay.UpliftBendingCheckRatio))
             {
@@ -325,7 +330,7 @@ namespace Pelvilor.CalcController
                     }
 
                     // The SLS slot only ever receives a combination whose type is SLS.
-                    if (combinedProfileResult.CombinationCriticalSLS == null && CombinationCriticalUplift.CombinationType == CombinationType.SLS)
+                    if (combinedProfileResult.CombinationCriticalSLS == null && CombinationCriticalUplift?.CombinationType == CombinationType.SLS)
                     {
                         combinedProfileResult.CombinationCriticalSLS = CombinationCriticalUplift;
                     }
