@@ -15,7 +15,7 @@ namespace Pelvilor.CalcController.ConnectionBuilder
 
         public double DistEx1 { get; set; }
 
-        public double TwCol { get; set; }
+        public double? TwCol { get; set; }
 
         public bool Notch { get; set; }
 

@@ -234,7 +234,7 @@ namespace Pelvilor.CalcController.MezzanineFloors
                         plates.TwEx = data.BeamsGroupsB[beamA.BeamGroupId].PlateThickness;
                         plates.DistEx = data.BeamDistToGirderA;
                         plates.DistEx1 = data.BeamDistToGirderB;
-                        plates.TwCol = data.GirderConnPlateThickness;
+                        plates.TwCol = girderPlateThickness;
                         plates.Notch = data.Notch;
                         plates.DoubleCleat = data.DoubleCleat;
 
