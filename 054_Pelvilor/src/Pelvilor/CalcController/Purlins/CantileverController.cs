@@ -430,11 +430,11 @@ namespace Pelvilor.CalcController.Purlins
                 }
             }
 
-            // Members from profileSpanIndex + 3 up to, but not including, spanEndMemberIndex
-            // always get data.Profile. For example, start 4 and end 9 cover members 7 and 8.
-            if (purlinProperties.spanEndMemberIndex > purlinProperties.profileSpanIndex + 3)
+            // Members from profileSpanIndex + 3 up to and including spanEndMemberIndex
+            // always get data.Profile. For example, start 4 and end 9 cover members 7, 8 and 9.
+            if (purlinProperties.spanEndMemberIndex >= purlinProperties.profileSpanIndex + 3)
             {
-                for (int j = purlinProperties.profileSpanIndex + 3; j < purlinProperties.spanEndMemberIndex; j++)
+                for (int j = purlinProperties.profileSpanIndex + 3; j <= purlinProperties.spanEndMemberIndex; j++)
                 {
                     foreach (IElement1D element in members[j].Elements1D)
                     {
