@@ -66,5 +66,28 @@ namespace ZalveVan.Tests.Part054Purlins
             double q = 1000 * 1.5;
             Assert.Equal(-q * 1.5 * 1.5 / 2, values[4], 0);
         }
+
+        [Fact]
+        public void TheButtJointedOverhangIsReinforcedWithTheProfileUnderCalculation()
+        {
+            ProfilesZ.GetInstance(CountryCode.Cz)["Z200/3.0"] = new ProfileChars { Name = "Z200/3.0", Type = ProfileType.Z, Values = new double[69] };
+            var data = new CantileverData
+            {
+                CountryCode = CountryCode.Cz,
+                PurlinSystem = TalvedexSystem.Butt,
+                Profile = Profile,
+                Lcant = 1.5,
+                Lspan = 6,
+                IsReinforcement = true,
+                ReinforcementEndPosition = 0.5,
+                CalculationSettings = new CantileverCalculationSettings(),
+            };
+            var map = new Dictionary<int, TypeOfLoadCase>();
+
+            var (param, _) = new CantileverStructuralModelBuilder().Build(data, dir, new[] { ProfilesZ.GetInstance(CountryCode.Cz)["Z200/3.0"] }, ref map);
+
+            var overhang = param.StructuralModel.ContainerStorage.GetContainer<IMember1D>().First().Elements1D[0];
+            Assert.Equal("Z200/3.0 / Z200/3.0", overhang.CrossSectionBegin.Name);
+        }
     }
 }

@@ -482,7 +482,7 @@ namespace Pelvilor.CalcController.Purlins
 
 		private static IList<VariableSpan> GetSpansUni(CantileverData cantileverData, ProfileChars profile)
 		{
-			var reinforcement = GetReinforcement(cantileverData, cantileverData.Profile);
+			var reinforcement = GetReinforcement(cantileverData, profile.Name);
 			IList<VariableSpan> spans = new VariableSpan[]
 			{
 				new VariableSpanFirstCantilever
