@@ -317,7 +317,7 @@ namespace Pelvilor.CalcController.Purlins
                     {
                         if (!combiParams[2].N.Equals(0d))
                         {
-                            hasForceInSpan3 = !ProfileCheckBase.IsWithinShearCapacity(combiParams[2].N, Math.Min(internalForces[7].M, internalForces[10].M), countryKey[2], data.CalculationSettings.CompressedFlangeCoeff);
+                            hasForceInSpan3 = !ProfileCheckBase.IsWithinShearCapacity(combiParams[2].N, Math.Max(internalForces[7].M, internalForces[10].M), countryKey[2], data.CalculationSettings.CompressedFlangeCoeff);
                         }
                     }
                     calcResult = checkController.CalculateCompositeResistanceDetailed(countryKey[2], calcModel1, downLoadCoefficient, combiParams[2].N, maxMomentOfThirdSpan,
