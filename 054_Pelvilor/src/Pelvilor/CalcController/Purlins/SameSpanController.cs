@@ -202,13 +202,13 @@ namespace Pelvilor.CalcController.Purlins
 		{
 			int? coeffIndex = combi.Uls?.CombiDescr.CombiRule.FindIndex(p => p.Lc?.Name == internalName);
 			if (coeffIndex < 0)
-				return true;
+				coeffIndex = null;
 
-			float? loadCoeff = combi.Uls?.CombiDescr.CombiRule[coeffIndex.Value].LcCoeff;
+			float? loadCoeff = coeffIndex.HasValue ? combi.Uls?.CombiDescr.CombiRule[coeffIndex.Value].LcCoeff : null;
 
 			// If the ULS part gives no usable positive coefficient, the characteristic (Char)
 			// combination is searched for the same load case instead.
-			if (!coeffIndex.HasValue || coeffIndex == 0 || loadCoeff < 0.0001)
+			if (!coeffIndex.HasValue || loadCoeff < 0.0001)
 			{
 				coeffIndex = combi.Char?.CombiDescr.CombiRule.FindIndex(p => p.Lc?.Name == internalName);
 				loadCoeff = coeffIndex >= 0 ? combi.Char?.CombiDescr.CombiRule[coeffIndex.Value].LcCoeff : null;
@@ -305,7 +305,7 @@ namespace Pelvilor.CalcController.Purlins
 				// just be uniform on its own. This query reads the whole load case through
 				// LineLoadFilter.MatchesLoadSecondId rather than the list passed in.
 				loadsOnLine = loadCase.LoadsOnLine.Where(filter.MatchesLoadSecondId).ToList();
-				if (!IsUniform(loadsOnLine, firstZ))
+				if (!loadsOnLine.Any() || !IsUniform(loadsOnLine, firstZ))
 					return false;
 			}
 
