@@ -246,9 +246,8 @@ namespace Pelvilor.CalcController.Purlins
                 }
 
                 this.femResultsProviderReaction.ClearTemporaryResultsInProvider();
-                // The reactions and deflections are read with the force settings object, not with
-                // the settings built just above them.
-                this.femResultsProviderReaction.ReadResultsFromSolver(this.resultsSettingsForces, this.analysisModelDescriptor);
+                // The reactions and deflections are read with the settings built just above them.
+                this.femResultsProviderReaction.ReadResultsFromSolver(this.resultsSettingsReaction, this.analysisModelDescriptor);
             }
 
             {
@@ -268,7 +267,7 @@ namespace Pelvilor.CalcController.Purlins
                 }
 
                 this.femResultsProviderDeflection.ClearTemporaryResultsInProvider();
-                this.femResultsProviderDeflection.ReadResultsFromSolver(this.resultsSettingsForces, this.analysisModelDescriptor);
+                this.femResultsProviderDeflection.ReadResultsFromSolver(this.resultsSettingsDeformation, this.analysisModelDescriptor);
             }
         }
 
@@ -435,7 +434,7 @@ namespace Pelvilor.CalcController.Purlins
 
             // Envelopes members 3 to 5 into bay 2 by magnitude. This overwrites bay 2's stored
             // values in place, so they become absolute values.
-            var innerBay = result.Bays[2];
+            var innerBay = result.Bays.Count > 2 ? result.Bays[2] : null;
             for (int i = 3; i < Math.Min(members.Count, 6); i++)
             {
                 var member = members[i];
@@ -518,7 +517,7 @@ namespace Pelvilor.CalcController.Purlins
 
                 // The deflection of inner bay 2 is replaced by the largest one from bays 3 to 5,
                 // compared by absolute Z value. The values are copied into bay 2's array.
-                var bd = result.Bays[2];
+                var bd = result.Bays.Count > 2 ? result.Bays[2] : null;
                 for (int i = 3; i < Math.Min(6, members.Count); i++)
                 {
                     var otherBay = result.Bays[i];
@@ -842,7 +841,7 @@ namespace Pelvilor.CalcController.Purlins
                 forces.Index = 2;
                 forcesList.Add(forces);
 
-                var forcesMax = GetDeformationsMax(member, position, endPosition, combiUls, SectionIndex.End);
+                var forcesMax = GetDeformationsMax(member, Epsilon, endPosition, combiUls, SectionIndex.End);
                 bayDef.NegativeDeflection = new NegativeDeflectionInfo(this.data.CalculationSettings.NegativeDeflectionMomentRatioSS, this.data.CalculationSettings.ZeroMomentLimitPositionSS)
                 {
                     ZeroMomentPositions = GetZeroMomentPosition(member, combiUls),
@@ -1008,7 +1007,7 @@ namespace Pelvilor.CalcController.Purlins
                 result.Bays.Add(bayDef);
             }
 
-            var innerBay = result.Bays[2];
+            var innerBay = result.Bays.Count > 2 ? result.Bays[2] : null;
             for (int i = 3; i < Math.Min(members.Count, 6); i++)
             {
                 var member = members[i];
@@ -1096,7 +1095,7 @@ namespace Pelvilor.CalcController.Purlins
                     bayDef.Deflection = bayDefl;
                 }
 
-                var bd = result.Bays[2];
+                var bd = result.Bays.Count > 2 ? result.Bays[2] : null;
                 for (int i = 3; i < Math.Min(6, members.Count); i++)
                 {
                     var otherBay = result.Bays[i];
@@ -1549,12 +1548,12 @@ namespace Pelvilor.CalcController.Purlins
                 FEMIdent id = new FEMIdent(true, i);
                 this.femResultsProviderForces.GetDx(TypeResults.EUTInternalForces, container, id, ref identSection);
                 var pos = identSection.GetDx();
+                this.femResultsProviderForces.GetResultsVal(TypeResults.EUTInternalForces, container, id, 0, ref combi, out this.arrForces);
                 // A section is processed only when it lies at or after posBeg and the previous
                 // section was still before posEnd. This lets the first section past posEnd take
                 // part, so the end boundary can be interpolated from it.
                 if (posBeg <= pos && posOld < posEnd)
                 {
-                    this.femResultsProviderForces.GetResultsVal(TypeResults.EUTInternalForces, container, id, 0, ref combi, out this.arrForces);
                     // valBegin holds the previous section's values, so interpolating at posBeg
                     // needs a section before the range. When posBeg is at or before the first
                     // section, posOld is still 0 and this branch is not taken.
