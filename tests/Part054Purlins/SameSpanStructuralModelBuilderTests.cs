@@ -84,6 +84,19 @@ namespace ZalveVan.Tests.Part054Purlins
         }
 
         [Fact]
+        public void TheHebLinesEndBaysTakeTheStrutsOfTheEndProfile()
+        {
+            var data = Data(TalvedexSystem.Heb);
+            data.ExtendedData[2].StrutsCount = 2;
+            IDictionary<int, TypeOfLoadCase> map = new Dictionary<int, TypeOfLoadCase>();
+
+            var (_, spans, _) = new SameSpanStructuralModelBuilder().Build(data, dir, ref map);
+
+            // Profiles 0, 1, 2, 2, 2, 2, 1, 0 along the line, each bay with its profile's struts.
+            Assert.Equal(new[] { 1, 1, 2, 2, 2, 2, 1, 1 }, spans.Select(s => s.Struts));
+        }
+
+        [Fact]
         public void SnowAtAnAltitudeOf1000mIsTheSecondSnowCase()
         {
             var data = Data(TalvedexSystem.Butt);

@@ -1045,7 +1045,7 @@ namespace Pelvilor.CalcController.Purlins
                 Index = 7,
                 Length = sameSpanData.BayLength,
                 Profile = sameSpanData.ExtendedData[0].Profile,
-                Struts = sameSpanData.ExtendedData[2].StrutsCount,
+                Struts = sameSpanData.ExtendedData[0].StrutsCount,
                 OverlapBeg = overlapBegEnd,
             });
 
