@@ -69,6 +69,8 @@ namespace ZalveVan.Tests.Part054Univ
             Assert.Equal(7850 * 9.81 * 5e-4 * 6, reactions[TypeOfLoadCase.SW].Sum(r => r.Rx), 2);
             // The wall weight h b g stands on the supports of even index only.
             Assert.Equal(4 * 1.5 * 2, reactions[TypeOfLoadCase.Dead].Sum(r => r.Rx), 6);
+            // The self-weight reaction at the column's end node in the same units as at a start node: / 9.81 * 10.
+            Assert.Equal(7850 * 5e-4 * 6 * 10, service.GetSWReaction(0, 0, 1).NodeReaction3D.Sum(r => r.Rx), 4);
 
             var beams = new List<BeamResults>();
             service.GetResults(data, new List<ProfileChars> { profile }, ref beams, map);

@@ -335,8 +335,8 @@ namespace Pelvilor.CalcController.Universal
                             NodeId = pointSupportNode1.Id,
                             NodeName = num1.ToString()
                         };
-                        // Only the start-node reaction is divided by 9.81, multiplied by 10 and
-                        // doubled for a double profile; the end-node reaction is stored as read.
+                        // The reaction is divided by 9.81, multiplied by 10 and doubled for a
+                        // double profile, at both the start and the end node.
                         reaction3D.Rx = reaction3D.Rx / 9.81 * 10.0;
                         if (_facadeData.DoubleProfile)
                             reaction3D.Rx *= 2.0;
@@ -359,6 +359,9 @@ namespace Pelvilor.CalcController.Universal
                             NodeId = pointSupportNode2.Id,
                             NodeName = num1.ToString()
                         };
+                        reaction3D.Rx = reaction3D.Rx / 9.81 * 10.0;
+                        if (_facadeData.DoubleProfile)
+                            reaction3D.Rx *= 2.0;
                         ++num1;
                         modelSwReaction.NodeReaction3D.Add(reaction3D);
                     }
