@@ -126,6 +126,18 @@ namespace ZalveVan.Tests.Part054Univ
         }
 
         [Fact]
+        public void TheSpatialIndexAddsTheSelfWeightBeforeDividingTheDeflectionOnce()
+        {
+            var result = new CombinationResultsExtremeSectionForces { MinNy = new SectionForces3D { Wz = 400000 }, MinWz = new SectionForces3D { Wz = 400000 } };
+            var selfWeight = new CombinationResultsExtremeSectionForces { MinNy = new SectionForces3D { Wz = 10000 }, MinWz = new SectionForces3D { Wz = 10000 } };
+
+            new CombinationResultsExtremeIndex3D(new CombinationResultsExtremeSectionForces()).SumWithCoeff(result, selfWeight, 2f, 1000, 10);
+
+            Assert.Equal(42, result.MinNy.Wz, 9);
+            Assert.Equal(42, result.MinWz.Wz, 9);
+        }
+
+        [Fact]
         public void TheSpatialIndexAlsoRebuildsTheExtremesAboutTheMinorAxis()
         {
             var combination = Combination();

@@ -265,14 +265,7 @@ namespace Pelvilor.CalcController.Universal
 				resultC.MaxNx.Wz /= E * Idefl;
 			}
 
-			// MinNy.Wz is divided here and again after the summation below, so it ends up divided
-			// by (E * Idefl) squared, and the self-weight part only once. Moving either division
-			// changes the result.
-			if (resultC.MinNy != null)
-			{
-				resultC.MinNy.Wz /= E * Idefl;
-			}
-
+			// MinNy.Wz is divided once, after the summation below, together with the self-weight part.
 			if (resultC.MinNy != null)
 			{
 				SectionForces3D r = SectionForcesHelper.SumWithCoeff(
@@ -392,6 +385,14 @@ namespace Pelvilor.CalcController.Universal
 			}
 
 			// resultC.MinWz
+			if (resultC.MinWz != null)
+			{
+				SectionForces3D r = SectionForcesHelper.SumWithCoeff(
+					resultC.MinWz,
+					resultSW.MinWz,
+					coeff);
+			}
+
 			if (resultC.MinWz != null)
 			{
 				resultC.MinWz.Wz /= E * Idefl;
