@@ -145,6 +145,7 @@ namespace Pelvilor.CalcController.Universal
             // drop fire and ULS combinations.
             List<BeamResults> allResultsPt = CalcFibResultsMinMax(AllCritical, r.bendingStates, false);
             List<BeamResults> allResultsPtConnection = CalcFibResultsMinMax(AllCritical, r.connectionStates, true);
+            IList<CombinationCritical> connectionCritical = AllCritical.Where(c => !c.LoadSituation.IsFire() && c.CombinationType != CombinationType.ULS).ToList();
 
             IList<FacadeExtremesResults> res = new List<FacadeExtremesResults>();
             IList<ConnectionResults> resCon = new List<ConnectionResults>();
@@ -181,10 +182,10 @@ namespace Pelvilor.CalcController.Universal
                         // Walks the connection-state results of the profile at position
                         // childCheck, so allResultsPtConnection must be ordered like Profiles.
                         // count pairs each entry with the critical combination at the same
-                        // position in AllCritical.
+                        // position in connectionCritical.
                         foreach (var pFirst in allResultsPtConnection[childCheck].LoadCaseCombiResults)
                         {
-                            getExtPoints(rez, pFirst, AllCritical[count]);
+                            getExtPoints(rez, pFirst, connectionCritical[count]);
                             getExtPointConnection(rezCheckConn, pFirst);
                             count++;
                         }
@@ -297,6 +298,7 @@ namespace Pelvilor.CalcController.Universal
                             {
                                 if (data.FireResistanceData == null || !data.FireResistanceData.IsFireResistance())
                                 {
+                                    i++;
                                     continue;
                                 }
                             }
