@@ -308,7 +308,7 @@ namespace Pelvilor.CalcController.Universal
                         {
                             min17.Where(a => a.SectionId <= lengthToUse && a.My >= 0).MinMaxByOrDefault(a => Math.Abs(a.My), out sectionMinVy, out sectionMaxVy);
                         }
-                        loadCaseCombiResultsInMemberExterme.Results.Add(new SectionForces3D(sectionMaxVy));
+                        loadCaseCombiResultsInMemberExterme.Results.Add(sectionMaxVy != null ? new SectionForces3D(sectionMaxVy) : new SectionForces3D());
                     }
                     else
                     {
@@ -361,7 +361,7 @@ namespace Pelvilor.CalcController.Universal
                         {
                             min17.Where(a => a.SectionId >= lengthToUse - 0.001 && a.Vz >= 0).MinMaxByOrDefault(a => Math.Abs(a.Vz), out sectionMinVz, out sectionMaxVz);
                         }
-                        loadCaseCombiResultsInMemberExterme.Results.Add(sectionMaxVz);
+                        loadCaseCombiResultsInMemberExterme.Results.Add(sectionMaxVz != null ? new SectionForces3D(sectionMaxVz) : new SectionForces3D());
                     }
                     else
                         loadCaseCombiResultsInMemberExterme.Results.Add(new SectionForces3D());
