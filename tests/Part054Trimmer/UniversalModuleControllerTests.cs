@@ -92,6 +92,8 @@ namespace ZalveVan.Tests.Part054Trimmer
             // The export's per-member results carry the profile's weight under the self-weight case.
             var exported = UniversalModuleController.GetAllResultsForLoadcases(calculation.Data, calculation.Data.Geometry.Members[0], calculation.PointsOnMember, 55);
             Assert.Equal(110, exported.LoadCaseCombiResults.Single(r => r.TypeOfLoadCase == TypeOfLoadCase.SW).Rz1, 6);
+            // The end support, where the load ends, carries the shear -R.
+            Assert.Equal(-110, exported.LoadCaseCombiResults.Single(r => r.TypeOfLoadCase == TypeOfLoadCase.SW).Results.First(s => s.SectionId == 4).Vz, 6);
         }
 
         /// <summary>

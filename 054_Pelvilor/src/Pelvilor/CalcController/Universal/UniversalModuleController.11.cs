@@ -276,7 +276,7 @@ namespace Pelvilor.CalcController.Universal
                     sf.My = Ra * x0;
                 }
 
-                if ((x0 > x) && (x0 < (x + y)))
+                if ((x0 > x) && (x0 <= (x + y)))
                 {
                     sf.Vz = Ra - (b * (x0 - x));
                     sf.My = Ra * x0 - b * (Math.Pow(x0 - x, 2)) / 2;
@@ -371,7 +371,7 @@ namespace Pelvilor.CalcController.Universal
                     sf.Vy = Ra;
                 }
 
-                if (position > x && position < x + z)
+                if (position > x && position <= x + z)
                 {
                     sf.Vy = Ra - (b * (position - x));
                 }
@@ -386,7 +386,7 @@ namespace Pelvilor.CalcController.Universal
                     sf.Mz = Ra * position;
                 }
 
-                if ((position > x) && (position < x + z))
+                if ((position > x) && (position <= x + z))
                 {
                     sf.Mz = Ra * position - b * (Math.Pow(position - x, 2)) / 2;
                 }
