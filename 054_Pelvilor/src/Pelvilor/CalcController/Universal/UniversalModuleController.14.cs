@@ -340,10 +340,14 @@ namespace Pelvilor.CalcController.Universal
                 {
                     if (ids[newsection] >= profileList.Count() - 1)
                     {
-                        // When this group has reached the last profile, the group before it is
-                        // advanced instead; newsection is then reset so the for-loop decrement
-                        // lands on the last group again.
+                        // When this group has reached the last profile, the nearest earlier group
+                        // that can still move is advanced instead; newsection is then reset so the
+                        // for-loop decrement lands on the last group again.
                         newsection--;
+                        while (newsection > 0 && ids[newsection] >= profileList.Count() - 1)
+                        {
+                            newsection--;
+                        }
                         ids[newsection] += 1;
                         for (int i = newsection + 1; i < elementGroups.Count; i++)
                         {
