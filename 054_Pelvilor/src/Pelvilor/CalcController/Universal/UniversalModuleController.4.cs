@@ -417,7 +417,8 @@ namespace Pelvilor.CalcController.Universal
 
                                             if (gkkResult.Any())
                                             {
-                                                resultsProfile[0].FireResistance.ProfileResult.C4D = 0.0;
+                                                if (memberData.PurlinStability == StabilityRestriction.Restrained)
+                                                    resultsProfile[0].FireResistance.ProfileResult.C4D = 0.0;
                                                 resultsProfile[0].FireResistance.ProfileResult.C4U = 0.0;
                                             }
 
