@@ -165,7 +165,7 @@ namespace Pelvilor.CalcController.Universal
             // Sorting by |Vz| means tempMin3 is the smallest magnitude, so the stored Vz is driven
             // by tempMax3.
             elementSz.MinMaxByOrDefault(s => Math.Abs(s.Vz), out SectionForces3D tempMin3, out SectionForces3D tempMax3);
-            eLim.Vz = MathHelper.Max(eLim.Vz, tempMax3.Vz, Math.Abs(tempMin3.Vz));
+            eLim.Vz = MathHelper.Max(eLim.Vz, Math.Abs(tempMax3.Vz), Math.Abs(tempMin3.Vz));
             eLim.VzPosiByM = MathHelper.Max(eLim.VzPosiByM, Math.Abs(MyElement));
             // Vxz is overwritten on every call rather than kept as an extreme, so it holds the
             // value from the last processed combination.
