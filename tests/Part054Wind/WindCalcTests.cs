@@ -67,6 +67,12 @@ namespace ZalveVan.Tests.Part054Wind
             model.RefHeightRidge = 12;
             calc.CalulateEvlatra(ref model);
             Assert.Equal(0, model.Evlatra.CrossWind[2].Length);
+
+            // Along zone E, the closing edge strip mirrors the first: both E26.
+            model.RegionResults[TypeRegion.E26_Sucction].W10 = -700;
+            model.SelectedZoneLongitudinal = ZoneTypes.ZoneE;
+            calc.CalulateEvlatra(ref model);
+            Assert.Equal(-700, model.Evlatra.LongitudinalWind.Last().Sucction);
         }
 
         [Fact]

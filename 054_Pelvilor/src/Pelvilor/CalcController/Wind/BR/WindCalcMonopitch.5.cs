@@ -229,7 +229,7 @@ namespace Pelvilor.CalcController.Wind.BR
                         Sucction = model.RegionResults[TypeRegion.H21_Sucction].W10
                     });
                     break;
-                // This is the six-part layout. The end entries read different result keys even
+                // This is the six-part layout. The end entries carry different region tags even
                 // though they share the edge length.
                 case ZoneTypes.ZoneE:
                     model.Evlatra.LongitudinalWind.Add(new EvlatraZoneResult()
@@ -279,7 +279,7 @@ namespace Pelvilor.CalcController.Wind.BR
                         Region = TypeRegion.E26_,
                         Length = SingletonHolder28.GetValue(wind),
                         Pressure = model.RegionResults[TypeRegion.E26_Pressure].W10,
-                        Sucction = model.RegionResults[TypeRegion.D20_Sucction].W10
+                        Sucction = model.RegionResults[TypeRegion.E26_Sucction].W10
                     });
                     break;
                 // This is the six-part layout with the E24/E25/E27 results.
