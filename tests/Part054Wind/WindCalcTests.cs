@@ -133,6 +133,11 @@ namespace ZalveVan.Tests.Part054Wind
             Assert.Equal(1.0, model.RegionResults[TypeRegion.WLTmoduleF].Cp10, 10);
             Assert.Equal(400, model.RegionResults[TypeRegion.WLTmoduleF].W10, 8);
             Assert.Equal(-500, model.RegionResults[TypeRegion.WLTmoduleK].W10, 8);
+            // Across, as along, the positive coefficient is the pressure and the negative the suction.
+            model.SelectedZoneCross = ZoneTypes.Small;
+            calc.CalulateEvlatra(ref model);
+            Assert.Equal(1000, model.Evlatra.CrossWind[0].Pressure, 8);
+            Assert.Equal(-500, model.Evlatra.CrossWind[0].Sucction, 8);
 
             model.AngleAlpha = 5;
             calc.CalulateCpe10(ref model);

@@ -243,15 +243,15 @@ namespace Pelvilor.CalcController.Wind.BR
 
             switch (model.SelectedZoneCross)
             {
-                // Cross Big uses J as pressure and H as suction. Small uses K and I.
+                // Cross Big uses H as pressure and J as suction. Small uses I and K.
                 case ZoneTypes.Big:
                     model.Evlatra.CrossWind.Add(new EvlatraZoneResult()
                     {
                         Zone = model.SelectedZoneCross,
                         Region = TypeRegion.ZoneBig,
                         Length = model.WideD,
-                        Pressure = model.RegionResults[TypeRegion.WLTmoduleJ].W10,
-                        Sucction = model.RegionResults[TypeRegion.WLTmoduleH].W10
+                        Pressure = model.RegionResults[TypeRegion.WLTmoduleH].W10,
+                        Sucction = model.RegionResults[TypeRegion.WLTmoduleJ].W10
                     });
                     break;
                 case ZoneTypes.Small:
@@ -260,8 +260,8 @@ namespace Pelvilor.CalcController.Wind.BR
                         Zone = model.SelectedZoneCross,
                         Region = TypeRegion.ZoneSmall,
                         Length = model.WideD,
-                        Pressure = model.RegionResults[TypeRegion.WLTmoduleK].W10,
-                        Sucction = model.RegionResults[TypeRegion.WLTmoduleI].W10
+                        Pressure = model.RegionResults[TypeRegion.WLTmoduleI].W10,
+                        Sucction = model.RegionResults[TypeRegion.WLTmoduleK].W10
                     });
                     break;
             }
