@@ -587,8 +587,8 @@ namespace Pelvilor.CalcController.Wind
         }
 
         /// <summary>
-        /// Adds a title plus two value lines to the canvas. Both lines read Z1LZR, and the second
-        /// also reads Z4, so both regions must exist in RegionResults.
+        /// Adds a title plus two value lines to the canvas. The first line reads Z1LZR and the
+        /// second reads Z4, so both regions must exist in RegionResults.
         /// </summary>
         public override void AddLegendSec(string proterty, WindLoad model, double StartX, double StartY, System.Windows.Data.IValueConverter converter, ref Canvas canvasPanel, List<Run> unit = null, List<Run> title = null)
         {
@@ -614,7 +614,7 @@ namespace Pelvilor.CalcController.Wind
             stackpanel.Children.Add(tb1);
 
             var tb2 = CreateTextBlock();
-            tb2.Text = $"{Convert.ToDouble(model.RegionResults[TypeRegion.Z1LZR][proterty])}{CommonPelvilor.Wind.XSlashY}{Convert.ToDouble(model.RegionResults[TypeRegion.Z4][proterty]).ToString(converter, "N2")}";
+            tb2.Text = $"{Convert.ToDouble(model.RegionResults[TypeRegion.Z4][proterty])}{CommonPelvilor.Wind.XSlashY}{Convert.ToDouble(model.RegionResults[TypeRegion.Z4][proterty]).ToString(converter, "N2")}";
             if (unit != null)
             {
                 AddRunToTextBlockWind(ref tb2, unit);
