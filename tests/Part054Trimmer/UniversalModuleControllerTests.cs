@@ -213,6 +213,33 @@ namespace ZalveVan.Tests.Part054Trimmer
         }
 
         /// <summary>
+        /// A normal force beyond what the flange takes beside the bending moment (0.7 t1 |M| / max(Lh, Ld),
+        /// 52 N for 3.69 kN m) keeps lateral-torsional buckling and the free flange in the member's
+        /// stability check (C4), which a force within it leaves out.
+        /// </summary>
+        [Fact]
+        public void ANormalForceBeyondTheFlangesShareKeepsLateralBucklingInTheStabilityCheck()
+        {
+            var data = Trimmer();
+            var profile = ProfilesC.GetInstance(CountryCode.Cz)[Profile];
+            foreach (var (column, value) in new[] { (ProfileChar.MyCapEff, 16800), (ProfileChar.Aeff_D, 6e-4), (ProfileChar.Rgy, 0.085), (ProfileChar.Rgz, 0.02), (ProfileChar.WyEffC, 4.8e-5),
+                (ProfileChar.WyEffT, 5.2e-5), (ProfileChar.Ifz_Z, 1.5e-7), (ProfileChar.Rgfz_Z, 0.02), (ProfileChar.Wfz1_Z, 4e-6), (ProfileChar.IyEff_D, 5e-6), (ProfileChar.MzCapEff, 3000),
+                (ProfileChar.Ifc, 1.5e-7), (ProfileChar.Lh, 0.1), (ProfileChar.Ld, 0.1), (ProfileChar.t1, 0.002) })
+                profile.Values[(int)column] = value;
+            var context = new PurlinChecks.CalcContext(data, data.CountryCode);
+            var calculator = new PurlinChecks.ProfileCheckCalculator3(3.5e8, 2.1e11);
+            var forces = new[] { new SectionForces3D { SectionId = 0, Vz = 3690 }, new SectionForces3D { SectionId = 2, My = 3690, Wz = 0.02 } };
+            double C4(double normalForce)
+            {
+                data.Geometry.Members[0].NormalForce = normalForce;
+                return context.CheckCombinationLoads(data.Geometry.Members[0], calculator, forces, 0, 0, 0,
+                    new CombinationCritical { CombinationType = CombinationType.ULS, LoadSituation = LoadSituationType.UDP }, null, profile, 0, 4).Single().C4D;
+            }
+
+            Assert.True(C4(60) > 1.1 * C4(40));
+        }
+
+        /// <summary>
         /// Point loads entered in the member editor on the 4 m roof trimmer: 1 kN dead at 1 m, 2 kN
         /// snow and 0.4 kN uplift at 3 m. Each loads the member under its point load case as a
         /// simply supported span (R = P (L - a) / L), uplift upwards; a second member carries none

@@ -57,7 +57,7 @@ namespace PurlinChecks
             if (!normalForce.Equals(0))
             {
               if (!ProfileCheckBase.IsWithinShearCapacity(normalForce, criticalMoment, profileChars, LimitRatio))
-                cilindricalBending = false;
+                cilindricalBending = true;
             }
 
             if (purlinData.DoubleProfile)
