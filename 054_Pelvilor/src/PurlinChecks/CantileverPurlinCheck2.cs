@@ -107,7 +107,7 @@ namespace PurlinChecks
             else
             {
                 ProfileCheckCalculator3.CheckParameters[] bendingDatas = PurlinReportBase.ConvertRows(
-                    GetBucklingCoefficients(profileVal, this.Cantilever.CalculationSettings),
+                    GetBucklingCoefficients(profileVal, (SameSpanDataCalculationSettings)this.Cantilever.CalculationSettings),
                     profileChars,
                     this.Cantilever.CalculationSettings,
                     false,
@@ -191,7 +191,7 @@ namespace PurlinChecks
             else
             {
                 ProfileCheckCalculator3.CheckParameters[] bendingDatas = PurlinReportBase.ConvertRows(
-                    GetBucklingCoefficients(profileVal, this.Cantilever.CalculationSettings),
+                    GetBucklingCoefficients(profileVal, (SameSpanDataCalculationSettings)this.Cantilever.CalculationSettings),
                     profileChars,
                     this.Cantilever.CalculationSettings,
                     true,
