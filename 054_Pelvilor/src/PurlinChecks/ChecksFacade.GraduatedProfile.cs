@@ -161,7 +161,7 @@ namespace PurlinChecks
                             else if (IsWithinShearCapacity(normalForceFRzk, normalForceFRzkCache, profilRow, LimitRatio))
                                 ForceFRCheckTypeIndependent = false;
                             else
-                                ForceFRCheckTypeIndependent = false;
+                                ForceFRCheckTypeIndependent = true;
 
                             if (UniversalModel.DoubleProfile)
                             {
