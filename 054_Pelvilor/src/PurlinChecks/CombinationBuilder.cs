@@ -438,16 +438,18 @@ namespace PurlinChecks
 
                     if (shouldBeUsed)
                     {
-                        hasBeenUsedSls[index] = true;
+                        if (hasBeenUsedSls != null)
+                        {
+                            hasBeenUsedSls[index] = true;
+                        }
                         return expCfs;
                     }
 
 
                 }
             }
-            // If no set matches, the first SLS set is returned and marked as used.
-            hasBeenUsedSls[0] = true;
-            return experimental[0];
+            // If no set matches, null is returned.
+            return null;
         }
     }
 }
