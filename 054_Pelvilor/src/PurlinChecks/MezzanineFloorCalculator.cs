@@ -769,7 +769,7 @@ namespace PurlinChecks
 
                     var beamFkForLtbck = CreateGirderCheckParameters(data,
                         data.GirderType == GirderTypeEnum.Doubled,
-                        data.DistorsionGirder, profile[ProfileChar.MomentOfInertiaY] - profileChars[ProfileChar.MomentOfInertiaY], beamFkOptions.SupportWebStiffCond,
+                        data.DistorsionGirder, profile[ProfileChar.MomentOfInertiaY], beamFkOptions.SupportWebStiffCond,
                         data.NumberOfStruts,
                         data.CanChangeLateralBucklingLength, data.CanChangeLateralBucklingLength, maxMaxMyRatio);
 
