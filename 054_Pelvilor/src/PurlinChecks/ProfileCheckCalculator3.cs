@@ -357,20 +357,21 @@ namespace PurlinChecks
 
                 if (double.IsNaN(x) || double.IsPositiveInfinity(x))
                 {
-                    if (position < cB)
+                    double cA = position;
+                    if (cA < cB)
                     {
-                        double fAux = position;
-                        position = cB;
+                        double fAux = cA;
+                        cA = cB;
                         cB = fAux;
                     }
 
                     return force
-                            * position * cB / (27.0 * length)
+                            * cA * cB / (27.0 * length)
                             * (length + cB)
-                            * Math.Sqrt(3 * position * (length + cB))
+                            * Math.Sqrt(3 * cA * (length + cB))
                         / bendingStiffness
                         + force * cB / length
-                            * Math.Sqrt(position / 3.0 * (length + cB))
+                            * Math.Sqrt(cA / 3.0 * (length + cB))
                         / shearStiffness;
                 }
 
@@ -406,17 +407,18 @@ namespace PurlinChecks
 
                 if (double.IsNaN(x) || double.IsPositiveInfinity(x))
                 {
-                    if (position < cB)
+                    double cA = position;
+                    if (cA < cB)
                     {
-                        double fAux = position;
-                        position = cB;
+                        double fAux = cA;
+                        cA = cB;
                         cB = fAux;
                     }
 
                     return force
-                            * position * cB / (27.0 * length)
+                            * cA * cB / (27.0 * length)
                             * (length + cB)
-                            * Math.Sqrt(3 * position * (length + cB))
+                            * Math.Sqrt(3 * cA * (length + cB))
                         / bendingStiffness;
                 }
 
