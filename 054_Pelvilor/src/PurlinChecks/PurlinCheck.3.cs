@@ -200,10 +200,9 @@ namespace PurlinChecks
                     }
                     endBayOverCapacity = false;
                     innerBayOverCapacity = false;
-                    // The end bay is tested against sectionForcesUp[0].My and not against myUpA.
-                    // This is the only place that indexes the list directly, which relies on the
-                    // Any() guard above.
-                    if (!normalForce.Equals(0.0) && !ProfileCheckBase.IsWithinShearCapacity(normalForce, sectionForcesUp[0].My, profileB, this.SpanData.CalculationSettings.CompressedFlangeCoeff))
+                    // The end bay is tested against myUpA, the end-bay maximum, just as the inner
+                    // bay is tested against myUpB.
+                    if (!normalForce.Equals(0.0) && !ProfileCheckBase.IsWithinShearCapacity(normalForce, myUpA, profileB, this.SpanData.CalculationSettings.CompressedFlangeCoeff))
                         endBayOverCapacity = true;
                     if (!normalForce.Equals(0.0) && !ProfileCheckBase.IsWithinShearCapacity(normalForce, myUpB, profileB, this.SpanData.CalculationSettings.CompressedFlangeCoeff))
                         innerBayOverCapacity = true;
