@@ -504,9 +504,9 @@ namespace PurlinChecks
                             {
                                 if (InstanceHolder030.c4b4a9b57e2cf43911d0d352e2916ab93(SentinelHolder025.c4b4a9b57e2cf43911d0d352e2916ab93(spanResults)[spanIndex]).IsNegativeDeflection)
                                 {
-                                    // Both ZeroMomentPositions[0] and [1] are read here, without
-                                    // the count check that the Sigma path makes.
-                                    double value = Pelvilor.Common.Helpers.MathHelper.Max(InstanceHolder030.c4b4a9b57e2cf43911d0d352e2916ab93(SentinelHolder025.c4b4a9b57e2cf43911d0d352e2916ab93(spanResults)[spanIndex]).ZeroMomentPositions[0], sameSpanData.BayLength - InstanceHolder030.c4b4a9b57e2cf43911d0d352e2916ab93(SentinelHolder025.c4b4a9b57e2cf43911d0d352e2916ab93(spanResults)[spanIndex]).ZeroMomentPositions[1]);
+                                    // As in the Sigma path, ZeroMomentPositions[1] is read only
+                                    // when there is more than one zero-moment position.
+                                    double value = InstanceHolder030.c4b4a9b57e2cf43911d0d352e2916ab93(SentinelHolder025.c4b4a9b57e2cf43911d0d352e2916ab93(spanResults)[spanIndex]).ZeroMomentPositions.Count() > 1 ? Pelvilor.Common.Helpers.MathHelper.Max(InstanceHolder030.c4b4a9b57e2cf43911d0d352e2916ab93(SentinelHolder025.c4b4a9b57e2cf43911d0d352e2916ab93(spanResults)[spanIndex]).ZeroMomentPositions[0], sameSpanData.BayLength - InstanceHolder030.c4b4a9b57e2cf43911d0d352e2916ab93(SentinelHolder025.c4b4a9b57e2cf43911d0d352e2916ab93(spanResults)[spanIndex]).ZeroMomentPositions[1]) : InstanceHolder030.c4b4a9b57e2cf43911d0d352e2916ab93(SentinelHolder025.c4b4a9b57e2cf43911d0d352e2916ab93(spanResults)[spanIndex]).ZeroMomentPositions[0];
                                     worksheet.SetNumber(110, startColumn + i, value);
                                 }
                                 else
@@ -527,7 +527,7 @@ namespace PurlinChecks
                             {
                                 if (InstanceHolder030.c4b4a9b57e2cf43911d0d352e2916ab93(SentinelHolder025.c4b4a9b57e2cf43911d0d352e2916ab93(spanResults)[spanIndex]).IsNegativeDeflection)
                                 {
-                                    double value2 = Pelvilor.Common.Helpers.MathHelper.Max(InstanceHolder030.c4b4a9b57e2cf43911d0d352e2916ab93(SentinelHolder025.c4b4a9b57e2cf43911d0d352e2916ab93(spanResults)[spanIndex]).ZeroMomentPositions[0], sameSpanData.BayLength - InstanceHolder030.c4b4a9b57e2cf43911d0d352e2916ab93(SentinelHolder025.c4b4a9b57e2cf43911d0d352e2916ab93(spanResults)[spanIndex]).ZeroMomentPositions[1]);
+                                    double value2 = InstanceHolder030.c4b4a9b57e2cf43911d0d352e2916ab93(SentinelHolder025.c4b4a9b57e2cf43911d0d352e2916ab93(spanResults)[spanIndex]).ZeroMomentPositions.Count() > 1 ? Pelvilor.Common.Helpers.MathHelper.Max(InstanceHolder030.c4b4a9b57e2cf43911d0d352e2916ab93(SentinelHolder025.c4b4a9b57e2cf43911d0d352e2916ab93(spanResults)[spanIndex]).ZeroMomentPositions[0], sameSpanData.BayLength - InstanceHolder030.c4b4a9b57e2cf43911d0d352e2916ab93(SentinelHolder025.c4b4a9b57e2cf43911d0d352e2916ab93(spanResults)[spanIndex]).ZeroMomentPositions[1]) : InstanceHolder030.c4b4a9b57e2cf43911d0d352e2916ab93(SentinelHolder025.c4b4a9b57e2cf43911d0d352e2916ab93(spanResults)[spanIndex]).ZeroMomentPositions[0];
                                     worksheet.SetNumber(110, startColumn + i, value2);
                                     // Only span 1 writes row 112: the absolute MedSupp divided by
                                     // 1000. For example, -8200 gives 8.2. It gets 0.01 when the
@@ -555,7 +555,7 @@ namespace PurlinChecks
                             {
                                 if (InstanceHolder030.c4b4a9b57e2cf43911d0d352e2916ab93(SentinelHolder025.c4b4a9b57e2cf43911d0d352e2916ab93(spanResults)[spanIndex]).IsNegativeDeflection)
                                 {
-                                    double value = Pelvilor.Common.Helpers.MathHelper.Max(InstanceHolder030.c4b4a9b57e2cf43911d0d352e2916ab93(SentinelHolder025.c4b4a9b57e2cf43911d0d352e2916ab93(spanResults)[spanIndex]).ZeroMomentPositions[0], sameSpanData.BayLength - InstanceHolder030.c4b4a9b57e2cf43911d0d352e2916ab93(SentinelHolder025.c4b4a9b57e2cf43911d0d352e2916ab93(spanResults)[spanIndex]).ZeroMomentPositions[1]);
+                                    double value = InstanceHolder030.c4b4a9b57e2cf43911d0d352e2916ab93(SentinelHolder025.c4b4a9b57e2cf43911d0d352e2916ab93(spanResults)[spanIndex]).ZeroMomentPositions.Count() > 1 ? Pelvilor.Common.Helpers.MathHelper.Max(InstanceHolder030.c4b4a9b57e2cf43911d0d352e2916ab93(SentinelHolder025.c4b4a9b57e2cf43911d0d352e2916ab93(spanResults)[spanIndex]).ZeroMomentPositions[0], sameSpanData.BayLength - InstanceHolder030.c4b4a9b57e2cf43911d0d352e2916ab93(SentinelHolder025.c4b4a9b57e2cf43911d0d352e2916ab93(spanResults)[spanIndex]).ZeroMomentPositions[1]) : InstanceHolder030.c4b4a9b57e2cf43911d0d352e2916ab93(SentinelHolder025.c4b4a9b57e2cf43911d0d352e2916ab93(spanResults)[spanIndex]).ZeroMomentPositions[0];
                                     worksheet.SetNumber(110, startColumn + i, value);
                                 }
                                 else
@@ -864,17 +864,17 @@ namespace PurlinChecks
                     {
                         if (forcesAndDeflections.Item2[0].IsNegativeDeflection)
                         {
-                            double value = Pelvilor.Common.Helpers.MathHelper.Max(forcesAndDeflections.Item2[0].ZeroMomentPositions[0], sameSpanData.BayLength - forcesAndDeflections.Item2[0].ZeroMomentPositions[1]);
+                            double value = forcesAndDeflections.Item2[0].ZeroMomentPositions.Count() > 1 ? Pelvilor.Common.Helpers.MathHelper.Max(forcesAndDeflections.Item2[0].ZeroMomentPositions[0], sameSpanData.BayLength - forcesAndDeflections.Item2[0].ZeroMomentPositions[1]) : forcesAndDeflections.Item2[0].ZeroMomentPositions[0];
                             worksheet.SetNumber(110, startColumn + i, value);
                         }
                         if (forcesAndDeflections.Item2[1].IsNegativeDeflection)
                         {
-                            double value2 = Pelvilor.Common.Helpers.MathHelper.Max(forcesAndDeflections.Item2[1].ZeroMomentPositions[0], sameSpanData.BayLength - forcesAndDeflections.Item2[1].ZeroMomentPositions[1]);
+                            double value2 = forcesAndDeflections.Item2[1].ZeroMomentPositions.Count() > 1 ? Pelvilor.Common.Helpers.MathHelper.Max(forcesAndDeflections.Item2[1].ZeroMomentPositions[0], sameSpanData.BayLength - forcesAndDeflections.Item2[1].ZeroMomentPositions[1]) : forcesAndDeflections.Item2[1].ZeroMomentPositions[0];
                             worksheet.SetNumber(110, startColumn + i, value2);
                         }
                         if (forcesAndDeflections.Item2[2].IsNegativeDeflection)
                         {
-                            double value3 = Pelvilor.Common.Helpers.MathHelper.Max(forcesAndDeflections.Item2[2].ZeroMomentPositions[0], sameSpanData.BayLength - forcesAndDeflections.Item2[2].ZeroMomentPositions[1]);
+                            double value3 = forcesAndDeflections.Item2[2].ZeroMomentPositions.Count() > 1 ? Pelvilor.Common.Helpers.MathHelper.Max(forcesAndDeflections.Item2[2].ZeroMomentPositions[0], sameSpanData.BayLength - forcesAndDeflections.Item2[2].ZeroMomentPositions[1]) : forcesAndDeflections.Item2[2].ZeroMomentPositions[0];
                             worksheet.SetNumber(110, startColumn + i, value3);
                         }
                     }
