@@ -259,13 +259,13 @@ namespace PurlinChecks
         private static ProfileCheckCalculator3.StabilityLoadData CreateSpanLoadCase(double length, double load, bool simpleButtBeam)
         {
             double endMoment, midMoment;
-            // Simple ends give zero end moments and −0.125·q·L² at mid, which is −4.5 for q = 1
+            // Simple ends give zero end moments and 0.125·q·L² at mid, which is 4.5 for q = 1
             // and L = 6. The other branch gives −0.102 at the ends and +1.023 at mid for the same
             // input.
             if (simpleButtBeam)
             {
                 endMoment = 0d;
-                midMoment = -0.125 * load * length * length;
+                midMoment = 0.125 * load * length * length;
             }
             else
             {
