@@ -142,7 +142,7 @@ namespace PurlinChecks
               if (!normalForce.Equals(0))
               {
                 if (!ProfileCheckBase.IsWithinShearCapacity(normalForce, criticalMoment, profileChars, LimitRatio))
-                  cilindricalBending = false;
+                  cilindricalBending = true;
               }
 
               // Unlike the positive branch, this set uses GetCoefficients and adds L0. It also
@@ -306,7 +306,7 @@ namespace PurlinChecks
               if (!normalForce.Equals(0))
               {
                 if (!ProfileCheckBase.IsWithinShearCapacity(normalForce, criticalMoment, profileChars, LimitRatio))
-                  cilindricalBending = false;
+                  cilindricalBending = true;
               }
 
               double result;
@@ -359,7 +359,7 @@ namespace PurlinChecks
                 bool cilindricalBending = false;
                 if (!normalForce.Equals(0) && !ProfileCheckBase.IsWithinShearCapacity(normalForce, criticalMoment, profileChars, LimitRatio))
                 {
-                  cilindricalBending = false;
+                  cilindricalBending = true;
                 }
 
                 if (stability == StabilityRestriction.Restrained)

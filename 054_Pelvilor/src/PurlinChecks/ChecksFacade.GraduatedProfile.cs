@@ -356,7 +356,7 @@ namespace PurlinChecks
                             {
                                 if (!IsWithinShearCapacity(normalForceFRzk, maxNegativeMoment, profilRow, LimitRatio))
                                 {
-                                    ForceFRCheckTypeIndependent = false;
+                                    ForceFRCheckTypeIndependent = true;
                                 }
                             }
 
