@@ -53,7 +53,7 @@ namespace Pelvilor.CalcController.MezzanineFloors
                 var checkParameters = MezzanineFloorCalculator.CreateGirderCheckParameters(mezzanineFloorsData,
                     mezzanineFloorsData.GirderType == GirderTypeEnum.Doubled,
                     mezzanineFloorsData.DistorsionGirder,
-                    beamProfile[ProfileChar.Iy] - beamCharsM[ProfileChar.Iy],
+                    beamProfile[ProfileChar.Iy],
                     stiffnessFactor,
                     mezzanineFloorsData.NumberOfStruts,
                     mezzanineFloorsData.CanChangeLateralBucklingLength,
