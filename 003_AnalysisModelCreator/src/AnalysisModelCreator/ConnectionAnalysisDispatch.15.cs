@@ -541,6 +541,7 @@ public partial class ConnectionAnalysisDispatch : StructuralAnalysisDispatch
                                                     // is made.
                                                     if (Extension.IsEqual(checkSum, 0, 0.0001))
                                                     {
+                                                        freeload.ResetAll(2);
                                                         continue;
                                                     }
 
@@ -598,6 +599,7 @@ public partial class ConnectionAnalysisDispatch : StructuralAnalysisDispatch
                                                         }
                                                         if (Extension.IsEqual(checkSum, 0, 0.0001))
                                                         {
+                                                            freeload.ResetAll(2);
                                                             continue;
                                                         }
 
