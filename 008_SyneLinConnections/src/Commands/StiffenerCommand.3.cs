@@ -105,7 +105,7 @@ namespace SyneLin.Connections.Commands
                         // lengths 20 and 20 and an offset of 5, 20 × (1 − 5/20) = 15.
                         double num5 = genericPlate.MirroredYLength * (1.0 - num1 / genericPlate.MirroredZLength);
                         CI.Geometry3D.IPoint3D ip3d4 = orientation.TransformToGCS(new CI.Geometry3D.Point3D(x2 + num5, num3, 0.0));
-                        double num6 = genericPlate.MirroredZLength * (1.0 - num1 / genericPlate.MirroredYLength);
+                        double num6 = genericPlate.MirroredZLength * (1.0 - num1 / genericPlate.MirroredZLength);
                         ip3d3 = orientation.TransformToGCS(new CI.Geometry3D.Point3D(x2, num3 - num6, 0.0));
                         flangeSegment2 = new CI.Geometry3D.LineSegment3D(ip3d2, ip3d4);
                         geom3D.AddSegment(flangeSegment2);
@@ -123,7 +123,7 @@ namespace SyneLin.Connections.Commands
                     // offset.
                     if (num2 < genericPlate.MirroredZLength)
                     {
-                        double num5 = genericPlate.MirroredZLength * (1.0 - num2 / genericPlate.MirroredYLength);
+                        double num5 = genericPlate.MirroredZLength * (1.0 - num2 / genericPlate.MirroredZLength);
                         ip3d6 = orientation.TransformToGCS(new CI.Geometry3D.Point3D(x2, num4 + num5, 0.0));
                         double num6 = genericPlate.MirroredYLength * (1.0 - num2 / genericPlate.MirroredZLength);
                         CI.Geometry3D.IPoint3D ip3d5 = orientation.TransformToGCS(new CI.Geometry3D.Point3D(x2 + num6, num4, 0.0));
