@@ -560,7 +560,7 @@ namespace GALVENO.Results
             if (m_Block1 == null)
                 ReadBlock(m_Block1, offset, m_Size);
             int readed1 = ReadRecordFromBlock(buffer, offset, bufferSize);
-            return bufferSize;
+            return readed1;
         }
 
         /// <summary> Read one record from block oject.(records with size 1000)  </summary>
@@ -725,7 +725,7 @@ namespace GALVENO.Results
             if (block1 == null)
                 ReadBlock(block1, offset);
             int readed1 = ReadRecordFromBlock(buffer, offset, bufferSize);
-            return bufferSize;
+            return readed1;
         }
 
         /// <summary> Dispose function. </summary>
@@ -811,6 +811,8 @@ namespace GALVENO.Results
             {
                 fsf.Write(buffer[i]);
             }
+            fsf.Flush();
+            block1 = null;
             return true;
         }
 
@@ -962,7 +964,7 @@ namespace GALVENO.Results
             if (m_Block1 == null)
                 ReadBlock(m_Block1, offset, m_Size);
             int readed1 = ReadRecordFromBlock(buffer, offset, bufferSize);
-            return bufferSize;
+            return readed1;
         }
 
         /// <summary> Read one record from block oject.(records with size 1000)  </summary>
