@@ -24,8 +24,8 @@ namespace ConModeler.ConnectionPlugIn.Service.Scene3D
 
 			IConnectionModel cm = source.ConnectionOperations.ConnectionModel;
 
-			// With no clashes, nothing is added, and the cache stays empty after clearing.
-			if (cm.PlateWeldClashes.Values.Count > 0)
+			// With no model or no clashes, nothing is added, and the cache stays empty after clearing.
+			if (cm?.PlateWeldClashes.Values.Count > 0)
 			{
 				foreach (var dummy in cm.PlateWeldClashes.Values)
 				{

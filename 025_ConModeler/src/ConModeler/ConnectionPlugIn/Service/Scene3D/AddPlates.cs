@@ -22,6 +22,11 @@ namespace ConModeler.ConnectionPlugIn.Service.Scene3D
 				cache.Clear();
 			}
 
+			if (source.ConnectionOperations.ConnectionModel == null)
+			{
+				return;
+			}
+
             foreach (IConnectedBeam beam in source.ConnectionOperations.ConnectionModel.Beams.Values)
             {
 				if (beam.BeamType != BeamType.OwnerBeam && beam.IsValidForAnalysis
