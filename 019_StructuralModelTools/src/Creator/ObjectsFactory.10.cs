@@ -16,12 +16,6 @@ namespace StructuralModelTools.Creator
     public partial class ObjectsFactory
     {
         /// <summary>
-        /// The logger for cross-section conversion.
-        /// </summary>
-        private static readonly IIdeaLogger ideaLogger = IdeaLogger.NullLogger;
-
-
-        /// <summary>
         /// Convert rolled I cross section.
         /// </summary>
         /// <param name="myCssFactory">The cross-section factory</param>

@@ -16,8 +16,6 @@ namespace StructuralModelTools.Creator
 {
     public partial class ObjectsFactory
     {
-        static readonly IIdeaLogger ideaLogger = IdeaLoggerFactory.Create(typeof(ObjectsFactory));
-
         /// <summary>
         /// Routines are looked up by the exact runtime type of the source object, so a derived type
         /// matches only if it is registered itself.

@@ -6,8 +6,6 @@ namespace StructuralModelTools.Creator
 {
     public partial class ObjectsFactory
     {
-        static readonly IIdeaLogger ideaLogger = IdeaLoggerFactory.GetLogger(typeof(ObjectsFactory).Name);
-
         readonly IDictionary<Type, UserCreatorFunc> userCreators;
         readonly IDictionary<Type, UserConversionFunc> userConversions;
         readonly IDictionary<Type, CheckDataFunc> checkData;
