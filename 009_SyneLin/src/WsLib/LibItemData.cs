@@ -62,6 +62,14 @@ namespace SyneLin.WsLib
 			return data;
 		}
 
+		private DataRec WriteData(int id, TypeValue type)
+		{
+			DataRec data;
+			if (!Data.TryGetValue(id, out data))
+				Data.Add(id, data = new DataRec { Id = id, TypeValue = type });
+			return data;
+		}
+
 		public bool TryReadDouble(int id, ref double value)
 		{
 			DataRec data = ReadData(id, TypeValue.Double, true);
@@ -159,7 +167,7 @@ namespace SyneLin.WsLib
 
 		public void WriteDouble(int id, double value)
 		{
-			DataRec data = ReadData(id, TypeValue.Double);
+			DataRec data = WriteData(id, TypeValue.Double);
 			DataWrapper<DoubleParam> var = new DataWrapper<DoubleParam>(data);
 			var.Value.Value = value;
 			var.UpdateData();
@@ -167,7 +175,7 @@ namespace SyneLin.WsLib
 
 		public void WriteBool(int id, bool value)
 		{
-			DataRec data = ReadData(id, TypeValue.Bool);
+			DataRec data = WriteData(id, TypeValue.Bool);
 			DataWrapper<BoolParam> var = new DataWrapper<BoolParam>(data);
 			var.Value.Value = value;
 			var.UpdateData();
@@ -175,7 +183,7 @@ namespace SyneLin.WsLib
 
 		public void WriteInt(int id, int value)
 		{
-			DataRec data = ReadData(id, TypeValue.Int);
+			DataRec data = WriteData(id, TypeValue.Int);
 			DataWrapper<IntParam> var = new DataWrapper<IntParam>(data);
 			var.Value.Value = value;
 			var.UpdateData();
@@ -183,7 +191,7 @@ namespace SyneLin.WsLib
 
 		public void WriteString(int id, string value)
 		{
-			DataRec data = ReadData(id, TypeValue.String);
+			DataRec data = WriteData(id, TypeValue.String);
 			DataWrapper<StringParam> var = new DataWrapper<StringParam>(data);
 			var.Value.Value = value;
 			var.UpdateData();
@@ -191,21 +199,21 @@ namespace SyneLin.WsLib
 
 		public void WriteEnum<T>(int id, T value)
 		{
-			DataRec data = ReadData(id, TypeValue.Enum);
+			DataRec data = WriteData(id, TypeValue.Enum);
 			DataWrapper<StringParam> var = new DataWrapper<StringParam>(data);
 			var.Value.Value = value.ToString();
 			var.UpdateData();
 		}
 		public void WriteEnum(int id, object value)
 		{
-			DataRec data = ReadData(id, TypeValue.Enum);
+			DataRec data = WriteData(id, TypeValue.Enum);
 			DataWrapper<StringParam> var = new DataWrapper<StringParam>(data);
 			var.Value.Value = value.ToString();
 			var.UpdateData();
 		}
 		public void WriteEnum(int id, int value, Type enumType)
 		{
-			DataRec data = ReadData(id, TypeValue.Enum);
+			DataRec data = WriteData(id, TypeValue.Enum);
 			DataWrapper<StringParam> var = new DataWrapper<StringParam>(data);
 			var.Value.Value = Enum.ToObject(enumType, value).ToString();
 			var.UpdateData();
@@ -213,14 +221,14 @@ namespace SyneLin.WsLib
 
 		public void WriteSpecialEnum<T>(int id, T value)
 		{
-			DataRec data = ReadData(id, TypeValue.Object);
+			DataRec data = WriteData(id, TypeValue.Object);
 			DataWrapper<StringParam> var = new DataWrapper<StringParam>(data);
 			var.Value.Value = value.ToString();
 			var.UpdateData();
 		}
 		public void WriteObject<T>(int id, T value) where T : class, new()
 		{
-			DataRec data = ReadData(id, TypeValue.Object);
+			DataRec data = WriteData(id, TypeValue.Object);
 			DataWrapper<T> dataT = new DataWrapper<T>(data);
 			dataT.Value = value;
 			dataT.UpdateData();
