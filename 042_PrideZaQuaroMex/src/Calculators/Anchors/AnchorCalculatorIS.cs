@@ -352,7 +352,7 @@ public class AnchorCalculatorIS : IAnchorCalculatorIS
 
 	public void StandOffTensileCapacityCheck(bool defaultCalculation = false)
 	{
-		BoltTensionResistanceCheck();
+		BoltTensionResistanceCheck(defaultCalculation);
 	}
 
 	public void InteractionTensionShearCheck()
