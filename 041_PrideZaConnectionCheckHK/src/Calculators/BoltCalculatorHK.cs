@@ -189,7 +189,7 @@ namespace PrideZa.ConnectionCheckHK.Calculators
                 this.BoltBearingResistancesByPlateID.Add(importedPlate.UniqueId, res);
 
                 // use the most critical result
-                if (res / ctx.BoltBearForces[i] < minUC)
+                if (res / ctx.BoltBearForces[i] < minUC || minUC == double.MaxValue)
                 {
                     minUC = res / ctx.BoltBearForces[i];
                     ctx.BearingResistance_Bolt = res;
@@ -233,7 +233,7 @@ namespace PrideZa.ConnectionCheckHK.Calculators
                     this.ConPartsBearingResistancesByPlateID.Add(connectedPart.UniqueId, res);
 
                     // use the most critical result
-                    if (res / ctx.BoltBearForces[i] < minUC)
+                    if (res / ctx.BoltBearForces[i] < minUC || minUC == double.MaxValue)
                     {
                         minUC = res / ctx.BoltBearForces[i];
                         ctx.BearingResistance_ConParts = res;
