@@ -67,6 +67,18 @@ namespace ZalveVan.Tests.Part053
         }
 
         [Fact]
+        public void TheThermalValuesOfAWeldMaterialRecordAreRead()
+        {
+            var weld = (IMprlMaterial)MprlElementDataConverter.ConvertMprlElementData(SteelData(Common.Select(c => c.Item1 == "IMprlMaterial.MaterialType" ? (c.Item1, (object)"Welding") : c).Concat(new (string, object)[]
+            {
+                ("IMprlWeldingMaterial.Fu", 490e6), ("IMprlWeldingMaterialECEN.UseBetaWMod", false), ("IMprlWeldingMaterialECEN.BetaW", 0.9), ("IMprlWeldingMaterialECEN.BetaWMod", 0.9),
+            }).ToArray()));
+            Assert.Equal(600.0, weld.SpecificHeat);
+            Assert.Equal(45.0, weld.ThermalConductivity);
+            Assert.Equal(1.2e-5, weld.ThermalExpansion);
+        }
+
+        [Fact]
         public void DataLackingARequiredValueGivesNoElement()
         {
             Assert.Null(MprlElementDataConverter.ConvertMprlElementData(SteelData(Common.Concat(new (string, object)[]
@@ -77,6 +89,19 @@ namespace ZalveVan.Tests.Part053
             // A code with no steel class of its own gives no element either.
             var data = SteelData(Common.Select(c => c.Item1 == "IMprlMaterial.CountryCode" ? (c.Item1, (object)"GFRP") : c).ToArray());
             Assert.Null(MprlElementDataConverter.ConvertMprlElementData(data));
+        }
+
+        [Fact]
+        public void CharacteristicsAreStoredAndReadByTheDataContractSerializer()
+        {
+            var characteristics = new MprlCssCharacteristics { A = 2.0, Iy = 5.0, Iz = 3.0 };
+            var serializer = new System.Runtime.Serialization.DataContractSerializer(typeof(MprlCssCharacteristics));
+            using var stream = new System.IO.MemoryStream();
+            serializer.WriteObject(stream, characteristics);
+            stream.Position = 0;
+            var read = (MprlCssCharacteristics)serializer.ReadObject(stream);
+            Assert.Equal((2.0, 3.0), (read.A, read.Iz));
+            Assert.Equal(Math.Sqrt(1.5), read.rz, 12);
         }
 
         [Fact]

@@ -16,8 +16,6 @@ namespace StructuralModelTools.Creator
 {
     public partial class ObjectsFactory
     {
-        static readonly IIdeaLogger ideaLogger = IdeaLoggerFactory.Create(typeof(ObjectsFactory));
-
         /// <summary>
         /// Routines are looked up by the exact runtime type of the source object, so a derived type
         /// matches only if it is registered itself.
@@ -42,6 +40,8 @@ namespace StructuralModelTools.Creator
                     smSubStructure.CalculatedName = openSubStructure.CalculatedName;
                     // Existing points are dropped so that converting again rebuilds the collection
                     // rather than appending to it.
+                    if (smSubStructure.Structure == null)
+                        smSubStructure.Structure = new SubStructureModel();
                     smSubStructure.Structure.ConnectionPoints.Clear();
 
                     foreach (var refId in openSubStructure.Structure.ConnectionPoints)

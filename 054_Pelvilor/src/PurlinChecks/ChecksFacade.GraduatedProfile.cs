@@ -161,7 +161,7 @@ namespace PurlinChecks
                             else if (IsWithinShearCapacity(normalForceFRzk, normalForceFRzkCache, profilRow, LimitRatio))
                                 ForceFRCheckTypeIndependent = false;
                             else
-                                ForceFRCheckTypeIndependent = false;
+                                ForceFRCheckTypeIndependent = true;
 
                             if (UniversalModel.DoubleProfile)
                             {
@@ -356,7 +356,7 @@ namespace PurlinChecks
                             {
                                 if (!IsWithinShearCapacity(normalForceFRzk, maxNegativeMoment, profilRow, LimitRatio))
                                 {
-                                    ForceFRCheckTypeIndependent = false;
+                                    ForceFRCheckTypeIndependent = true;
                                 }
                             }
 
