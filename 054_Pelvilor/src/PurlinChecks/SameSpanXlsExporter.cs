@@ -506,7 +506,7 @@ namespace PurlinChecks
                                 {
                                     // As in the Sigma path, ZeroMomentPositions[1] is read only
                                     // when there is more than one zero-moment position.
-                                    double value = InstanceHolder030.c4b4a9b57e2cf43911d0d352e2916ab93(SentinelHolder025.c4b4a9b57e2cf43911d0d352e2916ab93(spanResults)[spanIndex]).ZeroMomentPositions.Count() > 1 ? Pelvilor.Common.Helpers.MathHelper.Max(InstanceHolder030.c4b4a9b57e2cf43911d0d352e2916ab93(SentinelHolder025.c4b4a9b57e2cf43911d0d352e2916ab93(spanResults)[spanIndex]).ZeroMomentPositions[0], sameSpanData.BayLength - InstanceHolder030.c4b4a9b57e2cf43911d0d352e2916ab93(SentinelHolder025.c4b4a9b57e2cf43911d0d352e2916ab93(spanResults)[spanIndex]).ZeroMomentPositions[1]) : InstanceHolder030.c4b4a9b57e2cf43911d0d352e2916ab93(SentinelHolder025.c4b4a9b57e2cf43911d0d352e2916ab93(spanResults)[spanIndex]).ZeroMomentPositions[0];
+                                    double value = ZeroMomentDistance(InstanceHolder030.c4b4a9b57e2cf43911d0d352e2916ab93(SentinelHolder025.c4b4a9b57e2cf43911d0d352e2916ab93(spanResults)[spanIndex]).ZeroMomentPositions, sameSpanData.BayLength);
                                     worksheet.SetNumber(110, startColumn + i, value);
                                 }
                                 else
@@ -527,7 +527,7 @@ namespace PurlinChecks
                             {
                                 if (InstanceHolder030.c4b4a9b57e2cf43911d0d352e2916ab93(SentinelHolder025.c4b4a9b57e2cf43911d0d352e2916ab93(spanResults)[spanIndex]).IsNegativeDeflection)
                                 {
-                                    double value2 = InstanceHolder030.c4b4a9b57e2cf43911d0d352e2916ab93(SentinelHolder025.c4b4a9b57e2cf43911d0d352e2916ab93(spanResults)[spanIndex]).ZeroMomentPositions.Count() > 1 ? Pelvilor.Common.Helpers.MathHelper.Max(InstanceHolder030.c4b4a9b57e2cf43911d0d352e2916ab93(SentinelHolder025.c4b4a9b57e2cf43911d0d352e2916ab93(spanResults)[spanIndex]).ZeroMomentPositions[0], sameSpanData.BayLength - InstanceHolder030.c4b4a9b57e2cf43911d0d352e2916ab93(SentinelHolder025.c4b4a9b57e2cf43911d0d352e2916ab93(spanResults)[spanIndex]).ZeroMomentPositions[1]) : InstanceHolder030.c4b4a9b57e2cf43911d0d352e2916ab93(SentinelHolder025.c4b4a9b57e2cf43911d0d352e2916ab93(spanResults)[spanIndex]).ZeroMomentPositions[0];
+                                    double value2 = ZeroMomentDistance(InstanceHolder030.c4b4a9b57e2cf43911d0d352e2916ab93(SentinelHolder025.c4b4a9b57e2cf43911d0d352e2916ab93(spanResults)[spanIndex]).ZeroMomentPositions, sameSpanData.BayLength);
                                     worksheet.SetNumber(110, startColumn + i, value2);
                                     // Only span 1 writes row 112: the absolute MedSupp divided by
                                     // 1000. For example, -8200 gives 8.2. It gets 0.01 when the
@@ -555,7 +555,7 @@ namespace PurlinChecks
                             {
                                 if (InstanceHolder030.c4b4a9b57e2cf43911d0d352e2916ab93(SentinelHolder025.c4b4a9b57e2cf43911d0d352e2916ab93(spanResults)[spanIndex]).IsNegativeDeflection)
                                 {
-                                    double value = InstanceHolder030.c4b4a9b57e2cf43911d0d352e2916ab93(SentinelHolder025.c4b4a9b57e2cf43911d0d352e2916ab93(spanResults)[spanIndex]).ZeroMomentPositions.Count() > 1 ? Pelvilor.Common.Helpers.MathHelper.Max(InstanceHolder030.c4b4a9b57e2cf43911d0d352e2916ab93(SentinelHolder025.c4b4a9b57e2cf43911d0d352e2916ab93(spanResults)[spanIndex]).ZeroMomentPositions[0], sameSpanData.BayLength - InstanceHolder030.c4b4a9b57e2cf43911d0d352e2916ab93(SentinelHolder025.c4b4a9b57e2cf43911d0d352e2916ab93(spanResults)[spanIndex]).ZeroMomentPositions[1]) : InstanceHolder030.c4b4a9b57e2cf43911d0d352e2916ab93(SentinelHolder025.c4b4a9b57e2cf43911d0d352e2916ab93(spanResults)[spanIndex]).ZeroMomentPositions[0];
+                                    double value = ZeroMomentDistance(InstanceHolder030.c4b4a9b57e2cf43911d0d352e2916ab93(SentinelHolder025.c4b4a9b57e2cf43911d0d352e2916ab93(spanResults)[spanIndex]).ZeroMomentPositions, sameSpanData.BayLength);
                                     worksheet.SetNumber(110, startColumn + i, value);
                                 }
                                 else
@@ -864,17 +864,17 @@ namespace PurlinChecks
                     {
                         if (forcesAndDeflections.Item2[0].IsNegativeDeflection)
                         {
-                            double value = forcesAndDeflections.Item2[0].ZeroMomentPositions.Count() > 1 ? Pelvilor.Common.Helpers.MathHelper.Max(forcesAndDeflections.Item2[0].ZeroMomentPositions[0], sameSpanData.BayLength - forcesAndDeflections.Item2[0].ZeroMomentPositions[1]) : forcesAndDeflections.Item2[0].ZeroMomentPositions[0];
+                            double value = ZeroMomentDistance(forcesAndDeflections.Item2[0].ZeroMomentPositions, sameSpanData.BayLength);
                             worksheet.SetNumber(110, startColumn + i, value);
                         }
                         if (forcesAndDeflections.Item2[1].IsNegativeDeflection)
                         {
-                            double value2 = forcesAndDeflections.Item2[1].ZeroMomentPositions.Count() > 1 ? Pelvilor.Common.Helpers.MathHelper.Max(forcesAndDeflections.Item2[1].ZeroMomentPositions[0], sameSpanData.BayLength - forcesAndDeflections.Item2[1].ZeroMomentPositions[1]) : forcesAndDeflections.Item2[1].ZeroMomentPositions[0];
+                            double value2 = ZeroMomentDistance(forcesAndDeflections.Item2[1].ZeroMomentPositions, sameSpanData.BayLength);
                             worksheet.SetNumber(110, startColumn + i, value2);
                         }
                         if (forcesAndDeflections.Item2[2].IsNegativeDeflection)
                         {
-                            double value3 = forcesAndDeflections.Item2[2].ZeroMomentPositions.Count() > 1 ? Pelvilor.Common.Helpers.MathHelper.Max(forcesAndDeflections.Item2[2].ZeroMomentPositions[0], sameSpanData.BayLength - forcesAndDeflections.Item2[2].ZeroMomentPositions[1]) : forcesAndDeflections.Item2[2].ZeroMomentPositions[0];
+                            double value3 = ZeroMomentDistance(forcesAndDeflections.Item2[2].ZeroMomentPositions, sameSpanData.BayLength);
                             worksheet.SetNumber(110, startColumn + i, value3);
                         }
                     }
@@ -920,6 +920,15 @@ namespace PurlinChecks
                 new SectionForces(1.0, true, true, CacheSlot112.c4b4a9b57e2cf43911d0d352e2916ab93(femResultsService, 1, isTopFlange: true, combiDescription, 4), CacheSlot112.c4b4a9b57e2cf43911d0d352e2916ab93(femResultsService, 1, isTopFlange: true, combiDescription, 2), 0.0, 0.0),
                 new SectionForces(2.0, true, true, CacheSlot112.c4b4a9b57e2cf43911d0d352e2916ab93(femResultsService, 2, isTopFlange: true, combiDescription, 4), CacheSlot112.c4b4a9b57e2cf43911d0d352e2916ab93(femResultsService, 2, isTopFlange: true, combiDescription, 2), 0.0, 0.0)
             };
+        }
+
+        /// <summary>
+        /// With more than one zero-moment position, the larger of the first position and the
+        /// distance from the second position to the end of the bay; with one, that position.
+        /// </summary>
+        private static double ZeroMomentDistance(IList<double> zeroMomentPositions, double bayLength)
+        {
+            return zeroMomentPositions.Count > 1 ? Pelvilor.Common.Helpers.MathHelper.Max(zeroMomentPositions[0], bayLength - zeroMomentPositions[1]) : zeroMomentPositions[0];
         }
     }
 }
