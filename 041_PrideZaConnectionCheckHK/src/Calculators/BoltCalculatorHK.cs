@@ -160,16 +160,15 @@ namespace PrideZa.ConnectionCheckHK.Calculators
             foreach (KeyValuePair<int, double> res1 in this.BoltBearingResistancesByPlateID)
             {
                 bool hasConParts = this.ConPartsBearingResistancesByPlateID.TryGetValue(res1.Key, out double conPartsRes);
-                KeyValuePair<int, double> res2 = new KeyValuePair<int, double>(res1.Key, conPartsRes);
 
                 // A plate without a connected-part entry takes the bolt value.
-                if (!hasConParts || res1.Value < res2.Value)
+                if (!hasConParts || res1.Value < conPartsRes)
                 {
                     ctx.BoltBearingResistancesByPlateID.Add(res1.Key, res1.Value);
                 }
                 else
                 {
-                    ctx.BoltBearingResistancesByPlateID.Add(res2.Key, res2.Value);
+                    ctx.BoltBearingResistancesByPlateID.Add(res1.Key, conPartsRes);
                 }
             }
         }
