@@ -138,7 +138,7 @@ namespace Pelvilor.Common.Combinations
                 string errMsg = string.Empty;
                 // Matching is on the exact runtime type, so templates holding a subclass or base
                 // class of DataType are left out. DataType must therefore be set before this runs.
-                if (template.Data.GetType() == this.DataType)
+                if (template?.Data != null && template.Data.GetType() == this.DataType)
                     tempVMs.Add(new CombinationTemplateVM(this, file, template, errMsg));
             }
 
