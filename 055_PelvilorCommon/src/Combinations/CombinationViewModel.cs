@@ -1001,17 +1001,16 @@ namespace Pelvilor.Common.Combinations
                     return;
                 }
 
-                // The field is updated before GenerateDefaultCombination, but the generator reads
-                // UserCombinationsStructure. That dictionary is only updated after the call, so
-                // generation still sees the previous mode.
+                // The field and UserCombinationsStructure are both updated before
+                // GenerateDefaultCombination, so generation sees the new mode.
                 userCombinations = value;
+                UserCombinationsStructure[CurrentCombinationStructure] = value;
 
                 OnPropertyChanged(nameof(UserCombinations_Opacity));
                 OnPropertyChanged(nameof(IsUserTemplate));
                 UserTemplateName = "";
                 GenerateDefaultCombination();
 
-                UserCombinationsStructure[CurrentCombinationStructure] = value;
                 RaisePropertyChanged(nameof(UserCombinations));
             }
         }
@@ -1740,7 +1739,7 @@ namespace Pelvilor.Common.Combinations
                     // Characters invalid in Windows file names are replaced with '#' for the file
                     // name, while the template keeps the name as typed. For example, "a/b" is
                     // saved as a#b.xml with the name "a/b".
-                    string templateNameSave = tName.Name.Replace('"', '#').Replace('\\', '#').Replace('/', '#').Replace(':', '#').Replace('|', '#').Replace('<', '#').Replace('>', '#').Replace('*', '#');
+                    string templateNameSave = tName.Name.Replace('"', '#').Replace('\\', '#').Replace('/', '#').Replace(':', '#').Replace('|', '#').Replace('<', '#').Replace('>', '#').Replace('*', '#').Replace('?', '#');
                     data.Name = tName.Name;
                     if (File.Exists(Path.Combine(dataDir, templateNameSave + ".xml")))
                     {
