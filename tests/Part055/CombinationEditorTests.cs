@@ -31,6 +31,19 @@ namespace ZalveVan.Tests.Part055
             Assert.Equal(1f, unfavourable.Psi, 3);
         }
 
+        [Fact]
+        public void PsiEditsAreKeptWhenTheyMatchTheFactorGivenFirst()
+        {
+            var snow = new LoadCaseVM("SN", TypeOfLoadCase.SN1, 1.5f, 1f, 0.5f, 0.2f, 0f, 0.6f, CombinationStructure.Roof);
+            snow.Psi = 0.7f;
+            snow.Psi = 0.5f;
+            Assert.Equal(0.5f, snow.Psi0);
+
+            snow.UsePsi0SkSLS = true;
+            snow.Psi0 = 0.5f;
+            Assert.Equal(0.5f, snow.Psi0SkSLS);
+        }
+
         private static object Editor(CombinationViewModel editor, string method, params object[] args)
             => typeof(CombinationViewModel).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(editor, args);
 

@@ -108,7 +108,7 @@ namespace Pelvilor.Common.Combinations
             }
             set
             {
-                if (this._psi == value) return;
+                if (this.Psi == value) return;
                 if (!UsePsi0SkSLS)
                     Psi0 = value;
                 else
@@ -146,7 +146,7 @@ namespace Pelvilor.Common.Combinations
             }
             set
             {
-                if (this._psi0 == value) return;
+                if (this.Psi0 == value) return;
                 if (!UsePsi0SkSLS)
                 {
                     this._psi0 = value;
