@@ -586,8 +586,15 @@ namespace Pelvilor.Common.Configuration
       }
       if (SettingNode != null)
       {
-        // Throws if the serialized value is null when the node already exists.
-        SettingNode.InnerText = propVal.SerializedValue.ToString();
+        // A null serialized value removes the existing node, so the next read falls back to the default.
+        if (propVal.SerializedValue == null)
+        {
+          SettingNode.ParentNode.RemoveChild(SettingNode);
+        }
+        else
+        {
+          SettingNode.InnerText = propVal.SerializedValue.ToString();
+        }
         return;
       }
 
@@ -606,11 +613,14 @@ namespace Pelvilor.Common.Configuration
         }
 
         //create the setting node and set its value
-        SettingNode = RoamingSettingsXML.CreateElement(propVal.Name);
+        if (propVal.SerializedValue != null)
+        {
+          SettingNode = RoamingSettingsXML.CreateElement(propVal.Name);
 
-        SettingNode.InnerText = propVal.SerializedValue.ToString();
+          SettingNode.InnerText = propVal.SerializedValue.ToString();
 
-        SectionNode.AppendChild(SettingNode);
+          SectionNode.AppendChild(SettingNode);
+        }
       }
       else
       {
