@@ -310,7 +310,7 @@ namespace Pelvilor.Common
                                 columnSpans = new bool[RowDefinitions.Count, grid.ColumnDefinitions.Count - 1];
                             }
 
-                            columnSpan = Math.Min(c + columnSpan, grid.ColumnDefinitions.Count - 1);
+                            columnSpan = Math.Min(c + columnSpan - 1, grid.ColumnDefinitions.Count - 1);
 
                             // This advances c past the spanned columns, so the next child lands in
                             // the column after the span.
@@ -704,8 +704,8 @@ namespace Pelvilor.Common
 
 
         /// <summary>
-        /// Detaches the handlers when the element unloads; a later reload does not attach them
-        /// again unless IsEnabled changes.
+        /// Detaches the handlers when the element unloads; they are attached again when it loads
+        /// while IsEnabled is still set.
         /// </summary>
         private static void ue_Unloaded(object sender, RoutedEventArgs e)
         {
@@ -719,6 +719,32 @@ namespace Pelvilor.Common
             ue.Unloaded -= ue_Unloaded;
 
             ue.PreviewKeyDown -= ue_PreviewKeyDown;
+
+            ue.Loaded -= ue_Loaded;
+
+            ue.Loaded += ue_Loaded;
+        }
+
+
+        private static void ue_Loaded(object sender, RoutedEventArgs e)
+        {
+            var ue = sender as FrameworkElement;
+
+            if (ue == null)
+            {
+                return;
+            }
+
+            ue.Loaded -= ue_Loaded;
+
+            if (GetIsEnabled(ue))
+            {
+                ue.Unloaded -= ue_Unloaded;
+                ue.Unloaded += ue_Unloaded;
+
+                ue.PreviewKeyDown -= ue_PreviewKeyDown;
+                ue.PreviewKeyDown += ue_PreviewKeyDown;
+            }
         }
     }
 
