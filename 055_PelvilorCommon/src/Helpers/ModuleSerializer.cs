@@ -20,6 +20,7 @@ public static class ModuleSerializer
             writer.Close();
         } catch (Exception e) {
             Console.WriteLine(e);
+            MessageBox.Show("Writing of file " + filename + " failed.\r\n" + e.Message, "Error");
         }
 
     }
