@@ -58,7 +58,7 @@ namespace Pelvilor.Common.Html
 
         public FormulaBuilder SubValue(IFormulaPart @base, string subscript)
         {
-            this.Add(new SubValue(@base, new Sup(subscript, true)));
+            this.Add(new SubValue(@base, new Sub(subscript, true)));
             return this;
         }
 
