@@ -975,6 +975,7 @@ namespace Pelvilor.Common.Html
 						}
 						catch
 						{
+							i++;
 							continue;
 						}
 
@@ -1119,7 +1120,7 @@ namespace Pelvilor.Common.Html
 
 				sb.Append(">\r\n			");
 
-				foreach (TableColumnMinMax column in columnsInfo)
+				foreach (TableColumnMinMax column in columnsInfo.Where(m => !m.Column.ColumnAsRow && !m.Column.OnlyForExplanations))
 				{
 					TableColumnDefinition c = column.Column;
 					object content;
