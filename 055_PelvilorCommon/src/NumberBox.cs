@@ -140,7 +140,19 @@ namespace Pelvilor.Common
         protected override void OnGotMouseCapture(MouseEventArgs e)
         {
             base.OnGotMouseCapture(e);
-            SwitchBindingToEditMode();
+            if (editValueBinding == null || BindingOperations.GetBinding(this, TextProperty) != editValueBinding)
+            {
+                SwitchBindingToEditMode();
+            }
+        }
+
+        protected override void OnPropertyChanged(DependencyPropertyChangedEventArgs e)
+        {
+            base.OnPropertyChanged(e);
+            if (e.Property == DataContextProperty)
+            {
+                UpdateEditValueBinding();
+            }
         }
 
         protected override void OnInitialized(EventArgs e)
@@ -412,9 +424,9 @@ namespace Pelvilor.Common
         {
             string valueString = value as string;
             double numericValue;
-            // Parses with the UI culture, not the culture passed in, matching how the limits were
-            // converted.
-            if (!double.TryParse(valueString, NumberStyles.Any, Thread.CurrentThread.CurrentUICulture, out numericValue))
+            // Parses with the current culture, not the culture passed in, matching the decimal
+            // separator used for typed text.
+            if (!double.TryParse(valueString, NumberStyles.Any, Thread.CurrentThread.CurrentCulture, out numericValue))
             {
                 // Partial exponent input such as "1e" or "2E-" counts as valid so the user can
                 // keep typing; a null value throws here.
