@@ -135,6 +135,9 @@ namespace Pelvilor.Common
 			PropertyInfo secondProperty;
 			if (_binds1to2.TryGetValue(firstProperty, out secondProperty))
 			{
+				if (this._accessingSecondProperty[secondProperty])
+					return;
+
 				if (_async)
 					CopyFirstToSecondInternalAsync(firstProperty, secondProperty);
 				else
@@ -154,6 +157,9 @@ namespace Pelvilor.Common
 			{
 				if (kv.Value == secondProperty)
 				{
+					if (this._accessingFirstProperty[kv.Key])
+						return;
+
 					if (_async)
 						CopySecondToFirstInternalAsync(kv.Key, secondProperty);
 					else
@@ -165,9 +171,15 @@ namespace Pelvilor.Common
 
 		private void CopyFirstToSecondInternalAsync(PropertyInfo first, PropertyInfo second)
 		{
-			// The copy is queued on the dispatcher of the calling thread, so it runs after the
-			// current handler returns.
-			Dispatcher.CurrentDispatcher.InvokeAsync(() =>
+			// The copy is queued on the dispatcher of the calling thread, if it has one, so it runs
+			// after the current handler returns; otherwise it runs at once.
+			var dispatcher = Dispatcher.FromThread(System.Threading.Thread.CurrentThread);
+			if (dispatcher == null)
+			{
+				this.CopyFirstToSecondInternal(first, second);
+				return;
+			}
+			dispatcher.InvokeAsync(() =>
 			{
 				this.CopyFirstToSecondInternal(first, second);
 			});
@@ -197,7 +209,13 @@ namespace Pelvilor.Common
 
 		private void CopySecondToFirstInternalAsync(PropertyInfo first, PropertyInfo second)
 		{
-			Dispatcher.CurrentDispatcher.InvokeAsync(() =>
+			var dispatcher = Dispatcher.FromThread(System.Threading.Thread.CurrentThread);
+			if (dispatcher == null)
+			{
+				this.CopySecondToFirstInternal(first, second);
+				return;
+			}
+			dispatcher.InvokeAsync(() =>
 			{
 				this.CopySecondToFirstInternal(first, second);
 			});
