@@ -236,10 +236,18 @@ namespace Pelvilor.Common
 		{
 			// Runs on the watcher thread without taking the mutex, and replaces the list the UI
 			// may be reading; handlers are also called on that thread.
-			using (FileStream fs = new FileStream(recentFilesFileName, FileMode.Open, FileAccess.Read, FileShare.Read))
+			try
 			{
-				//read all recent files
-				myRecentFiles.Read(fs);
+				using (FileStream fs = new FileStream(recentFilesFileName, FileMode.Open, FileAccess.Read, FileShare.Read))
+				{
+					//read all recent files
+					myRecentFiles.Read(fs);
+				}
+			}
+			catch
+			{
+				// The file is locked or not complete yet; a later change event reads it again.
+				return;
 			}
 
 			//send event recent files has changed

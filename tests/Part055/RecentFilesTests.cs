@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using Pelvilor.Common;
 using Xunit;
@@ -55,6 +56,29 @@ namespace ZalveVan.Tests.Part055
             var names = Saved(manager);
             return names != null && names.Length == manager.MaxRecentFileCount && names[0] == "f3.pfdproj"
                 && names.Count(n => n == "f3.pfdproj") == 1 && !names.Contains("f1.pfdproj");
+        }
+
+        /// <summary>
+        /// Another running copy holds the file while the watcher fires: the change is skipped and
+        /// the list held stays, with nothing thrown on the watcher's thread.
+        /// </summary>
+        [Fact]
+        public void AChangeToALockedFileIsSkipped()
+        {
+            string saved = Environment.GetEnvironmentVariable("XDG_DATA_HOME");
+            try
+            {
+                Environment.SetEnvironmentVariable("XDG_DATA_HOME", Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "p055-" + Guid.NewGuid().ToString("N"))).FullName);
+                var manager = new RecentFilesManager();
+                string file = Path.Combine(PathHelper.GetLocalAppDataFolderDir(), "RecentFiles.txt");
+                using (new FileStream(file, FileMode.Open, FileAccess.Read, FileShare.None))
+                    typeof(RecentFilesManager).GetMethod("NotifyRecentFilesChange", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(manager, new object[] { null, null });
+                Assert.Empty(manager.MyRecentFiles);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("XDG_DATA_HOME", saved);
+            }
         }
 
         [Fact]
