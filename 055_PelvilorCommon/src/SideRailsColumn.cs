@@ -18,6 +18,11 @@ namespace Pelvilor.Common
 				// Widths under 0.5 are raised to 0.5. The neighbour absorbs the change, so the
 				// sub-geometry's total width stays the same.
 				double num = System.Math.Max(value, 0.5) - this._width;
+				if (this._subGeometry.Columns.Length < 2)
+				{
+					// A lone column has no neighbour to absorb the change, so its width stays as it is.
+					return;
+				}
 				// The last column trades width with the one before it; every other column trades
 				// with the next one.
 				SideRailsColumn sideRailsColumn = (this.Index == this._subGeometry.Columns.Length - 1 ? this._subGeometry.Columns[this.Index - 1] : this._subGeometry.Columns[this.Index + 1]);

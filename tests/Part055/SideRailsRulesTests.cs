@@ -51,6 +51,17 @@ namespace ZalveVan.Tests.Part055
         }
 
         [Fact]
+        public void TheOnlyColumnOfAWallWithoutStrutsKeepsTheWallWidth()
+        {
+            var geometry = Wall();
+            geometry.ColumnCount = 1;
+            var column = geometry.SubGeometries[0].Columns.Single();
+
+            column.Width = 2;
+            Assert.Equal(geometry.Width, column.Width, 9);
+        }
+
+        [Fact]
         public void CladdingWeightDecidesTheStiffenerRules()
         {
             var validator = new SideRailsGeometryValidator();
