@@ -47,6 +47,7 @@ namespace Pelvilor.Common.Universal
             {
                 // from existing
                 DistanceToPrevious = source.DistanceToPrevious;
+                LocalEffect = source.LocalEffect;
 
                 // case 01 values
                 switch (source.TypeOfLoadCase01)
