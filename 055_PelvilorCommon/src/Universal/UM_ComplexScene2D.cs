@@ -48,7 +48,7 @@ namespace Pelvilor.Common.Universal
 
             // Lets dimensions count toward the drawing bounds, so the report's fitted scale keeps
             // them on the page.
-            foreach (var dim in scene.Items.OfType<Dimension2D>())
+            foreach (var dim in scene?.Items.OfType<Dimension2D>() ?? Enumerable.Empty<Dimension2D>())
                 dim.IgnoreBound = false;
 
 
