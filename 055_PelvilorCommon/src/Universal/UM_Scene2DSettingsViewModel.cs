@@ -113,6 +113,7 @@ namespace Pelvilor.Common.Universal
             set
             {
                 _ConnectionsRec = value;
+                InvokeChangedEvent();
             }
         }
         public bool Struts
