@@ -236,8 +236,8 @@ namespace Pelvilor.Common.Universal
                 var deserialized = ModuleSerializer.DeSerializeObject(fileName, typeof(UniversalModuleDataTemplate));
                 var temp = deserialized as UniversalModuleDataTemplate;
                 // A file that does not deserialize to UniversalModuleDataTemplate gives null here
-                // and throws.
-                if (temp.Data.GetType() != DataType) continue;
+                // and is skipped, as is a template without data.
+                if (temp?.Data == null || temp.Data.GetType() != DataType) continue;
 
                 var errorMsg = string.Empty;
                 var errorUniversalModule = ErrorUniversalModule.NoError;
