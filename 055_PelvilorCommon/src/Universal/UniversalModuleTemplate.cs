@@ -73,10 +73,10 @@ namespace Pelvilor.Common.Universal
                 // template shows the error panel with the literal text "NoError".
                 switch (ErrorUniversalModule)
 	            {
-                    case ErrorUniversalModule.Error_MemberCross: return Resources.Properties.Resources.ResourceManager.GetString(Resources.Properties.Resources.UM_BeamsAreCrossing);
-                    case ErrorUniversalModule.Error_InvalidNodeId: return Resources.Properties.Resources.ResourceManager.GetString(Resources.Properties.Resources.UM_InvalidNodeID);
-                    case ErrorUniversalModule.Error_InvalidMemberId: return Resources.Properties.Resources.ResourceManager.GetString(Resources.Properties.Resources.UM_InvalidMemberID);
-                    case ErrorUniversalModule.Error_HorizontaVerticalMember: return Resources.Properties.Resources.ResourceManager.GetString(Resources.Properties.Resources.UM_InvalidDirections);
+                    case ErrorUniversalModule.Error_MemberCross: return Resources.Properties.Resources.ResourceManager.GetString(nameof(Resources.Properties.Resources.UM_BeamsAreCrossing));
+                    case ErrorUniversalModule.Error_InvalidNodeId: return Resources.Properties.Resources.ResourceManager.GetString(nameof(Resources.Properties.Resources.UM_InvalidNodeID));
+                    case ErrorUniversalModule.Error_InvalidMemberId: return Resources.Properties.Resources.ResourceManager.GetString(nameof(Resources.Properties.Resources.UM_InvalidMemberID));
+                    case ErrorUniversalModule.Error_HorizontaVerticalMember: return Resources.Properties.Resources.ResourceManager.GetString(nameof(Resources.Properties.Resources.UM_InvalidDirections));
 	                default: return "NoError";
 	            }
 	        }
