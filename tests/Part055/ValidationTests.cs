@@ -1,7 +1,9 @@
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
+using Pelvilor.Common.Universal;
 using Pelvilor.Common.Validation;
+using Pelvilor.DataModel.Universal;
 using Xunit;
 
 namespace ZalveVan.Tests.Part055
@@ -53,6 +55,22 @@ namespace ZalveVan.Tests.Part055
             Assert.False(min.Validate(1.9));
             Assert.True(min.HasError);
             Assert.False(min.Validate(null));
+        }
+
+        [Fact]
+        public void ATemplateMemberEndingAtAMissingNodeIsReportedAsAnInvalidNodeId()
+        {
+            var template = new RoofTemplate
+            {
+                Points = new List<Point> { new Point { Id = 1, X = 0, Y = 0 }, new Point { Id = 2, X = 1, Y = 0 } },
+                Members = new List<Member> { new Member { Id = 1, BeginPoint = 1, EndPoint = 3 } }
+            };
+            var error = UniversalModuleValidator.ErrorUniversalModule.NoError;
+            var message = string.Empty;
+
+            UniversalModuleValidator.Run(template, ref error, ref message);
+
+            Assert.Equal(UniversalModuleValidator.ErrorUniversalModule.Error_InvalidNodeId, error);
         }
     }
 }

@@ -105,6 +105,19 @@ namespace Pelvilor.Common.Universal
                 return;
             }
 
+            // Every member must reference existing nodes by their 1-based position in Points.
+            int pointCount = tmpl.Points.Count();
+            for (int i = 0; i < tmpl.Members.Count; i++)
+            {
+                var m = tmpl.Members[i];
+                if (m.BeginPoint < 1 || m.BeginPoint > pointCount || m.EndPoint < 1 || m.EndPoint > pointCount)
+                {
+                    errorMsg = $"Member {m.Id} references a node that does not exist !!!";
+                    errorUniversalModule = ErrorUniversalModule.Error_InvalidNodeId;
+                    return;
+                }
+            }
+
             var groupMembers = tmpl.Members.GroupBy(p => p.Id).Where(c => c.Count() > 1).FirstOrDefault();
             if (groupMembers != null)
             {
