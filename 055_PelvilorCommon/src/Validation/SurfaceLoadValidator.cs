@@ -33,7 +33,7 @@ namespace Pelvilor.Common.Validation
             else if (value > _max)
             {
                 _message = FormatErrorMessage(Resources.ErrMsgValueIsLessThan, _max);
-                return true;
+                return false;
             }
             else
             {
