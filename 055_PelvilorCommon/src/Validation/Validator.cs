@@ -55,20 +55,18 @@ namespace Pelvilor.Common.Validation
         public void Validate(Object value, string propertyName)
         {
             // find validator
-            var validator = _validators.Where(x => x.Property.Name == propertyName).FirstOrDefault();
-            if (validator == null)
+            foreach (var validator in _validators.Where(x => x.Property.Name == propertyName).ToList())
             {
-                return;
+                // validate value
+                var errorState = validator.Validator.Validate(value);
+                // check action (error x no error)
+                if (errorState != validator.PrevError)
+                {
+                    ErrorsChanged?.Invoke(this, validator.Property.Name);
+                }
+                // remember state
+                validator.PrevError = errorState;
             }
-            // validate value
-            var errorState = validator.Validator.Validate(value);
-            // check action (error x no error)
-            if (errorState != validator.PrevError)
-            {
-                ErrorsChanged?.Invoke(this, validator.Property.Name);
-            }
-            // remember state
-            validator.PrevError = errorState;
         }
 
         public IEnumerable<string> GetErrors(string propertyName)
