@@ -167,6 +167,7 @@ namespace Pelvilor.Common
 					string? directoryPath = Path.GetDirectoryName(filePath);
 					if (Directory.Exists(directoryPath))
 						Directory.Delete(directoryPath, recursive: true);
+					tempPdfPath = null;
 				}
 				catch (Exception ex)
 				{
