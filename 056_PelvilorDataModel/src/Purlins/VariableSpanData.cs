@@ -76,9 +76,10 @@ namespace Pelvilor.DataModel.Purlins
     }
 
     /// <summary>
-    /// This has no DataContract, but derived cantilever types that are serialized carry these
+    /// Derived cantilever types that are serialized carry these
     /// DataMembers.
     /// </summary>
+    [DataContract]
     public class VariableSpanReinforced : VariableSpan
     {
         [DataMember]
