@@ -351,8 +351,14 @@ namespace Pelvilor.MezzanineFloors.ViewModels
             double tG = profileGMutable.Values[3];
             var pfcBeam = ProfileBeamName?.GetProfileChars(CountryCode);
 
-            // pfcBeam is dereferenced here without a null check, so ProfileBeamName must be set
-            // before a connection is drawn.
+            // Without a beam profile there is no connection plate to size, so only the girder is
+            // drawn.
+            if (pfcBeam is null)
+            {
+                DrawIPE(scene, X, Y, orientation, pen, mainBrush);
+                return;
+            }
+
             double wCp = GetConnPlateHeight(pfcBeam);
             var distBetweenNuts = GetConnPlateDistBetweenNuts(pfcBeam);
             // oCp is the plate edge distance, with the nuts centred in the plate; for example a
