@@ -38,7 +38,7 @@ namespace Pelvilor.MezzanineFloors.ViewModels
             Validator.GetEmpty().AddAction("GirderConnPlateThickness", () =>
             {
                 errorText = Validator.ValidateMinMaxValue(GirderConnPlateThickness, 0.006, StrutHolderThickness);
-            }).AddAction("XXX", () =>
+            }).AddAction("NumOfConnBoltsColumnsEnum", () =>
             {
                
                 // The same last nut offset must fit both beam sets, so the error shows if either A
@@ -50,9 +50,6 @@ namespace Pelvilor.MezzanineFloors.ViewModels
                     
             }).AddAction("NumOfGirderConnNutsEnum", () =>
             {
-            }).AddAction("NumOfConnBoltsColumnsEnum", () =>
-            {
-
             }).AddAction("BetweenPillarAndGirder", () =>
             {
                 errorText = Validator.ValidateMinMaxValue(BetweenPillarAndGirder, WasherThickness, StrutHolderDiameter);
