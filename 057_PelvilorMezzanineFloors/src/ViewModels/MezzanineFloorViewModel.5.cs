@@ -212,7 +212,7 @@ public partial class MezzanineFloorViewModel : ModuleViewModel<MezzanineFloorsDa
             DimTextPosition.Inside, lengthBinding, null, FontSizeWhole, Scene2D.DefaultPen, MainColor, null,
             DimEndings.Triangle);
         DrawPillow(scene, Xp, Y, PillowOrientation.Left, MainColor);
-        DrawPillow(scene, GirderLength, Y, PillowOrientation.Right,
+        DrawPillow(scene, Xp + GirderLength, Y, PillowOrientation.Right,
             MainColor);
         // Alpha 0 makes the label background fully transparent. The labels number the two girder
         // ends 1 and 2.
