@@ -138,7 +138,7 @@ namespace Pelvilor.MezzanineFloors.ViewModels
           IEnumerable<string> strings = instance1.Keys.Concat<string>((IEnumerable<string>) instance2.Keys);
           this.allProfiles = CollectionViewSource.GetDefaultView((object) strings);
           // If the stored profile name for the column type is not among the available keys, it is
-          // reset to the first key of the combined list.
+          // reset to the first key of the combined list, or of the SHS list for SHS columns.
           switch (this.CrossSectionTypeOfColumn)
           {
             case CrossSectionTypeOfColumn.IPE:
@@ -159,7 +159,7 @@ namespace Pelvilor.MezzanineFloors.ViewModels
             case CrossSectionTypeOfColumn.SHS_Not_Equal_IPE:
               if (!this.allProfiles.Contains((object) this.ProfileSHSName))
               {
-                this.ProfileSHSName = strings.FirstOrDefault<string>();
+                this.ProfileSHSName = instance2.Keys.FirstOrDefault<string>();
                 break;
               }
               break;
@@ -504,7 +504,7 @@ namespace Pelvilor.MezzanineFloors.ViewModels
           // The group index advances only for results that have a selection, so results without a
           // selection do not take up a group slot.
           int num = 0;
-          foreach (FloorBeamResults floorBeamResults in (IEnumerable<FloorBeamResults>) floorBeamResultsList)
+          foreach (FloorBeamResults floorBeamResults in (IEnumerable<FloorBeamResults>) floorBeamResultsList ?? Enumerable.Empty<FloorBeamResults>())
           {
             if (floorBeamResults.SelectedResultIndex >= 0)
             {
