@@ -98,6 +98,7 @@ namespace Pelvilor.MezzanineFloors.ViewModels
                     // the thread's own culture.
                     return Calculate(model, results, p, cancellationTokenSource.Token, progressHandler, Thread.CurrentThread.CurrentUICulture);
                 });
+                await task;
 
                 // Keeps the user's profile type choice when a beam result already exists. A first
                 // beam result starts with ProfileType.Free.
