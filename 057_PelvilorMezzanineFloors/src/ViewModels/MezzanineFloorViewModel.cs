@@ -539,7 +539,7 @@ namespace Pelvilor.MezzanineFloors.ViewModels
                             {
                                 FireProfileResultsOut pRequest = new FireProfileResultsOut()
                                 {
-                                    Length = floorBeamLengthA,
+                                    Length = model.FloorBeamLength,
                                     LoadWidth = profileResult.LoadWidth,
                                     Name = profileResult.Name,
                                     ProfileResult = profileResult
