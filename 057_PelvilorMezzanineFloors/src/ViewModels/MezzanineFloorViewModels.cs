@@ -58,7 +58,7 @@ namespace Pelvilor.MezzanineFloors.ViewModels
             {
                 // When both sides are edited together, the B end beams get -1 instead of their own
                 // numbers 3 and 4.
-                DrawFirstBeam(scene, 0 - pillowLength / 2, Y + heightOfStruct - GirderConnPlateThickness / 2, BeamDistToGirderA, BeamsB.GetProfileName(Bt), EditBothSidesOfStructure ? -1 : 3, BeamsOrientation.Down, color, Walls[2]);
+                DrawFirstBeam(scene, 0 - pillowLength / 2, Y + heightOfStruct - GirderConnPlateThickness / 2, BeamDistToGirderB, BeamsB.GetProfileName(Bt), EditBothSidesOfStructure ? -1 : 3, BeamsOrientation.Down, color, Walls[2]);
                 DrawFirstBeam(scene, 0 + GirderLength + pillowLength / 2, Y + heightOfStruct - GirderConnPlateThickness / 2, BeamDistToGirderB, BeamsB.GetProfileName(Bt), EditBothSidesOfStructure ? -1 : 4, BeamsOrientation.Down, color, Walls[3]);
             }
 
