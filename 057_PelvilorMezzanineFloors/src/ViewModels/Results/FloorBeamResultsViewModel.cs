@@ -212,10 +212,10 @@ public class FloorBeamResultsViewModel : ResultsViewModel
     /// </summary>
     protected override bool CanScroll(int direction)
     {
-        // Before results exist the command reports true. Scroll itself guards against a missing
+        // Before results exist the command reports false. Scroll itself guards against a missing
         // current item.
         if (results == null || ProfileResults == null)
-            return true;
+            return false;
         if (ProfileResults.CurrentItem is not ProfileResultViewModel viewModel || !viewModel.IsEnabled)
             return false;
 
