@@ -291,10 +291,10 @@ namespace Pelvilor.MezzanineFloors.ViewModels.Results
 				}
 			}
 
-			// Throws when no beams have profile results, since j is then null.
+			// Returns 0 (no reference height) when no beams have profile results, since j is then null.
 			WeightRes j = res.Where(i => i.Status).MinByOrDefault(i => i.TotalWeight) ??
 				res.MinByOrDefault(i => i.Check);
-			return j.ProfileHeight;
+			return j?.ProfileHeight ?? 0;
 		}
 
 		#endregion public methods
