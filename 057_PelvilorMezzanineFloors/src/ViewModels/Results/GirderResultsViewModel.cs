@@ -115,7 +115,9 @@ namespace Pelvilor.MezzanineFloors.ViewModels.Results
 				if (results.SelectedResultIndex < 0)
 				{
 					extreme = results2.Where(i => i.Extreme.Status).MinByOrDefault(i => i.Extreme.UnitWeight) ??
-						results2.MinByOrDefault(i => i.Extreme.Check);
+						results2.MinByOrDefault(i => i.Extreme.Check) ??
+						models.Where(i => i.Extreme.Status).MinByOrDefault(i => i.Extreme.UnitWeight) ??
+						models.MinByOrDefault(i => i.Extreme.Check);
 					// The index is into the full sorted list, not the filtered one, so scrolling
 					// works over all sections.
 					index = models.IndexOf(extreme);
