@@ -160,16 +160,16 @@ namespace Instances
         }
 
         /// <summary>
-        /// Picks which uplift zone set to draw. The second set is used only when one of the second
-        /// zone lists exists and only the second wind calculation is enabled. In every other case
+        /// Picks which uplift zone set to draw. The second set is used only when the second uplift
+        /// zone list exists and only the second wind calculation is enabled. In every other case
         /// the first set is shown.
         /// </summary>
         public UIElement CreateUpliftView(SameSpanData calcData)
         {
             var show = true;
-            // The null check looks at both second lists. Either one being present is enough to
-            // allow the switch, even if the uplift list itself is the one that is null.
-            if (calcData.WindZonesPressure2 != null || calcData.WindZonesUplift2 != null)
+            // The null check looks at the second uplift list, which must be present to allow the
+            // switch.
+            if (calcData.WindZonesUplift2 != null)
                 if (!calcData.CalculateWindLoad && calcData.CalculateWindLoad2)
                     show = false;
 
@@ -183,7 +183,7 @@ namespace Instances
         public UIElement CreatePressureView(SameSpanData calcData)
         {
             var show = true;
-            if (calcData.WindZonesPressure2 != null || calcData.WindZonesUplift2 != null)
+            if (calcData.WindZonesPressure2 != null)
                 if (!calcData.CalculateWindLoad && calcData.CalculateWindLoad2)
                     show = false;
 
