@@ -154,6 +154,7 @@ namespace Pelvilor.Purlins.ViewModels.Cantilever.Results
                 ProfileResults = CollectionViewSource.GetDefaultView(source);
                 LoadingResults = CollectionViewSource.GetDefaultView(value.LoadingResults);
                 NutnostStability = m_results.PurlinStability; 
+                HasResults = true;
 
                 RaisePropertyChanged(() => Results);
             }
@@ -182,10 +183,10 @@ namespace Pelvilor.Purlins.ViewModels.Cantilever.Results
 
         protected override bool CanScroll(int direction)
         {
-            // With nothing loaded, scrolling is reported as allowed, and Scroll then relies on
+            // With nothing loaded, scrolling is reported as not allowed, because Scroll relies on
             // ProfileResults being set.
             if (Results == null || ProfileResults == null)
-                return true;
+                return false;
 
             if (ProfileResults.CurrentItem is not ProfileResultViewModel profileResultViewModel || !profileResultViewModel.IsValid)
                 return false;
