@@ -350,6 +350,12 @@ namespace Pelvilor.Purlins.ViewModels
                     sheet.Range["H35:N35"].Clear(Syncfusion.XlsIO.ExcelClearOptions.ClearContents);
                     sheet.Range["Q30:W30"].Clear(Syncfusion.XlsIO.ExcelClearOptions.ClearContents);/*Очищаем запись о коэффициентах линейности*/
                     sheet.Range["Q35:W35"].Clear(Syncfusion.XlsIO.ExcelClearOptions.ClearContents);
+                    sheet.Range["H42:O42"].Clear(Syncfusion.XlsIO.ExcelClearOptions.ClearContents);
+                    sheet.Range["Q42:T42"].Clear(Syncfusion.XlsIO.ExcelClearOptions.ClearContents);
+                    sheet.Range["H47:O47"].Clear(Syncfusion.XlsIO.ExcelClearOptions.ClearContents);
+                    sheet.Range["Q47:T47"].Clear(Syncfusion.XlsIO.ExcelClearOptions.ClearContents);
+                    sheet.Range["J10"].Clear(Syncfusion.XlsIO.ExcelClearOptions.ClearContents);
+                    sheet.Range["J14"].Clear(Syncfusion.XlsIO.ExcelClearOptions.ClearContents);
 
                     // Results come from two places: the same-span results for the loading rows and
                     // the middle-bay profile result for the check rows. Both must be present, or
