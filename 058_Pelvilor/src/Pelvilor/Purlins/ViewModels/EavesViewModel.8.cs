@@ -319,7 +319,7 @@ public partial class EavesViewModel : ModuleViewModel<EavesData>, INotifyDataErr
         // Load-case factors are written at 30 + the numeric value of TypeOfLoadCase. For example,
         // type 3 goes to 33. Types 0 to 25 are tried, and a missing load case leaves its row
         // empty.
-        microsoftWorksheet.Range[30, 43, 51, 47].Clear(ExcelClearOptions.ClearContent);
+        microsoftWorksheet.Range[30, 43, 55, 47].Clear(ExcelClearOptions.ClearContent);
         for (var index = 0; index <= 25; index++)
         {
             LoadCase itemLoadCase = data.CombinationsAndLoadCases.LoadCases
@@ -355,7 +355,7 @@ public partial class EavesViewModel : ModuleViewModel<EavesData>, INotifyDataErr
         }
 
         // Clears the breakdown area for the governing combinations before it is rebuilt.
-        microsoftWorksheet.Range[59, 18, 76, 47].Clear(ExcelClearOptions.ClearContent);
+        microsoftWorksheet.Range[59, 18, 77, 47].Clear(ExcelClearOptions.ClearContent);
 
         int rowFormula = 18;
         // Only the first six pairs are broken down. Each pair uses five second-index steps: Z
