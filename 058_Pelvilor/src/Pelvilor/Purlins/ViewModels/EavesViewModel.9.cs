@@ -287,11 +287,11 @@ namespace Pelvilor.Purlins.ViewModels
         public double LoadWidthOrigin
         {
             // This property has no storage of its own and always reads LoadHorizontalDistance. The
-            // cached field is used only to skip a repeated set.
+            // cached field only holds the last width set here.
             get => LoadHorizontalDistance;
             set
             {
-                if (cachedSnowBase == value)
+                if (LoadHorizontalDistance == value)
                 {
                     return;
                 }
