@@ -48,6 +48,15 @@ namespace ZalveVan.Tests.Part058
         }
 
         [Fact]
+        public void TheActionIsDisabledWhileNoModuleIsChosen()
+        {
+            var home = new PurlinsHomeViewModel(DispatchProxy.Create<IApplicationSettings, Recorder>(), DispatchProxy.Create<ITabService, Recorder>(),
+                DispatchProxy.Create<IPurlinsTabPageService, Recorder>(), new EventAggregator());
+
+            Assert.False(home.ActionCommand.CanExecute(null));
+        }
+
+        [Fact]
         public void DeflectionLimitsFollowTheCountry()
         {
             Assert.Equal((250, 250), (InitializeHelper.DefaultDeflectionLimit(CountryCode.USA1), InitializeHelper.DefaultDeflectionLimit2(CountryCode.USA1)));

@@ -65,7 +65,7 @@ namespace Pelvilor.Purlins.ViewModels
         /// </summary>
         private bool CanExecuteAction(Modules? module)
         {
-            switch (module.Value)
+            switch (module)
             {
                 case Pelvilor.Purlins.Project.Modules.SameSpans:
                 case Pelvilor.Purlins.Project.Modules.VariableSpans:
