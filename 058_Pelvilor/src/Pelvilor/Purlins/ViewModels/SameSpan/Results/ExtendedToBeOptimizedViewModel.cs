@@ -217,7 +217,7 @@ namespace Pelvilor.Purlins.ViewModels.SameSpan.Results
 
         protected override void Scroll(int direction)
         {
-            ProfileResultViewModel currentItem = ProfileResults.CurrentItem as ProfileResultViewModel;
+            ProfileResultViewModel currentItem = ProfileResults?.CurrentItem as ProfileResultViewModel;
 
             if (currentItem == null)
             {
@@ -256,6 +256,11 @@ namespace Pelvilor.Purlins.ViewModels.SameSpan.Results
             {
                 ProfileResult res = beamResult.ProfileResults[i];
                 ProfileResultViewModel profileResult = GetProfileResultViewModel(index, LabelHelper.GetSectionLabel(i, beamResult.ProfileResults.Count, _results.System), i);
+
+                if (_results.System == TalvedexSystem.Sleeved || _results.System == TalvedexSystem.Stud)
+                {
+                    profileResult.Profile = res.Profile.GetProfileSleeved(!(_results.System == TalvedexSystem.Stud && i == 0), _results.CountryCode);
+                }
 
                 profileResult.Result = res;
 
