@@ -138,10 +138,10 @@ namespace Pelvilor.Purlins.ViewModels.SameSpan.Results
             prvm1.Result = Results
                            .ProfileResults[prvm1.Index];
 
-            // While scrolling, either sleeved system always takes the sleeved profile with true,
-            // unlike the first row of SleeveAndButt2 when the list is built.
+            // While scrolling, either sleeved system takes the sleeved profile with true, except
+            // the first row of SleeveAndButt2, which takes false as when the list is built.
             if (Results.System == TalvedexSystem.SleeveAndButt1 || Results.System == TalvedexSystem.SleeveAndButt2)
-                prvm1.ProfileLeft = Results.ProfileResults[prvm1.Index].Profile.GetProfileSleeved(true, Results.CountryCode);
+                prvm1.ProfileLeft = Results.ProfileResults[prvm1.Index].Profile.GetProfileSleeved(!(Results.System == TalvedexSystem.SleeveAndButt2 && prvm1.Index == 0), Results.CountryCode);
             if (!(ProfileResults.SourceCollection is IList collection))
                 return;
             int position = ProfileResults.CurrentPosition;
@@ -149,7 +149,8 @@ namespace Pelvilor.Purlins.ViewModels.SameSpan.Results
             // list, and the same position is then made current again.
             collection[position] = prvm1;
             ProfileResults.MoveCurrentToPosition(position);
-            (collection[position + 1] as ProfileResultViewModel).IsMiddle = false;
+            if (position + 1 < collection.Count)
+                (collection[position + 1] as ProfileResultViewModel).IsMiddle = false;
 
             if (ShowMessage)
             {
