@@ -156,7 +156,7 @@ namespace Pelvilor.Purlins.ViewModels.SameSpan.Results
         protected override bool CanScroll(int direction)
         {
             if (_results == null || ProfileResults == null)
-                return true;
+                return false;
 
             // Only a chosen-section row, one with IsLastNode set, can be stepped; companion rows
             // are built with IsLastNode false.
