@@ -154,8 +154,8 @@ namespace Pelvilor.Purlins.ViewModels
         // Only growth is handled: a smaller count leaves the list untouched, so it may hold more
         // zones than the selected count. Each added zone copies the last zone's length and value,
         // e.g. a list [(2.0 m, 0.8)] grown to 3 becomes three zones of (2.0 m, 0.8). An empty list
-        // has no last zone to index, so growing from zero entries throws.
-        WindZone lastWindZone = collection[collection.Count - 1];
+        // has no last zone, so its added zones copy a default zone.
+        WindZone lastWindZone = collection.Count > 0 ? collection[collection.Count - 1] : new WindZone();
         for (int i = collection.Count; i < newMaxValue; i++)
         {
           WindZone wz = new WindZone { Length = lastWindZone.Length, Value = lastWindZone.Value };
