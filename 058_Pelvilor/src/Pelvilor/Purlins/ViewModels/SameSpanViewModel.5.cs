@@ -237,9 +237,9 @@ namespace Pelvilor.Purlins.ViewModels
             // User combinations are flagged as 2 and generated ones as 0.
             sheet.SetNumber(8, 52, userComb ? 2 : 0);
 
-            // The _SK options are written only for CZ; every other country gets 0 for both, and
+            // The _SK options are written only for SK; every other country gets 0 for both, and
             // altitude is written whatever the country.
-            if (data.CountryCode == CountryCode.CZ)
+            if (data.CountryCode == CountryCode.SK)
             {
                 sheet.SetNumber(3, 52, data.CombinationsAndLoadCases.OneRoofBuilding_SK ? 1 : 0);
                 sheet.SetNumber(4, 52, data.CombinationsAndLoadCases.Psi1AndPsi2_SK ? 1 : 0);
