@@ -210,7 +210,7 @@ namespace Pelvilor.Purlins.ViewModels
             var envelopeValue = CombiProvider.Evaluate(multipliers, set);
             var snowLoadQ = set[5];
 
-            if (envelope.Count > 0)
+            if (envelope.Count > 1)
             {
                 set = envelope[1];
                 if (envelopeValue < CombiProvider.Evaluate(multipliers, set))
@@ -219,7 +219,7 @@ namespace Pelvilor.Purlins.ViewModels
                     snowLoadQ = set[5];
                 }
 
-                if (envelope.Count > 1)
+                if (envelope.Count > 2)
                 {
                     set = envelope[2];
                     if (envelopeValue < CombiProvider.Evaluate(multipliers, set))
