@@ -272,7 +272,7 @@ namespace Pelvilor.Purlins.ViewModels
                         Model.WorkingDataZones);
                 }
 
-                if (!windLoad.Evlatra.LongitudinalWind.Any())
+                if (!(windLoad.RoofType == RadioButtonsRoofType.TwoPitchITMG ? windLoad.Evlatra.CrossWind : windLoad.Evlatra.LongitudinalWind).Any())
                 {
                     WindLoadFromModuleValid = false;
                 }
