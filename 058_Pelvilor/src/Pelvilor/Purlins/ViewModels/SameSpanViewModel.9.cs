@@ -344,7 +344,7 @@ namespace Pelvilor.Purlins.ViewModels
 
             // The base scene is written to windSnowScene5, which backs Scene2DSimpleScene.
             windSnowScene5 = PurlinSceneBuilder.CreateBaseScene(ViewState.Snow, model.System, model.BayLength, model.BayLength, NotifyWindUpliftChanged, true, false, 0d, true, true, System_h / 30);
-            RaisePropertiesChanged(new[] { nameof(Scene2DSnow) });
+            RaisePropertiesChanged(new[] { nameof(Scene2DSimpleScene) });
             RaisePropertiesChanged(new[] { nameof(PointForcesSceneHight) });
             RaisePropertiesChanged(new[] { nameof(Scene2DSnow) });
         }
