@@ -82,5 +82,13 @@ namespace Pelvilor.Common
             }
             return result;
         }
+
+        /// <summary>
+        /// Writes the module's model into dir as an item's data file, outside any project.
+        /// </summary>
+        public static void Save<T>(IModuleViewModel<T> vm, string dir)
+        {
+            DataSerializer.WriteXML(System.IO.Path.Combine(dir, "project-item.data"), vm.GetModel(), typeof(T));
+        }
     }
 }

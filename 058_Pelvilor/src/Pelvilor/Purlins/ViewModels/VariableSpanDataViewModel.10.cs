@@ -89,7 +89,7 @@ namespace Pelvilor.Purlins.ViewModels
                     msg = null;
 
                 if (CommandLineArgs.Contains("nosave"))
-                    this.SaveToProject();
+                    Pelvilor.Common.ProjectItemExtensions.Save(this, this.GetProjectItem().WorkingDir);
 
             }
             catch (OperationCanceledException)
