@@ -33,7 +33,7 @@ namespace Pelvilor.Purlins.ViewModels
 
             var data = GetModel();
 
-            if (this.spanViewModels != null || this.spanViewModels.Count != data.NumberOfBays)
+            if (this.spanViewModels != null && this.spanViewModels.Count != data.NumberOfBays)
             {
                 foreach (var viewModel in this.spanViewModels)
                 {
