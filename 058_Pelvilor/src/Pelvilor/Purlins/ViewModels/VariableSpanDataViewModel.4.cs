@@ -306,6 +306,7 @@ namespace Pelvilor.Purlins.ViewModels
 			var theDataModel = GetModel();
 
 			cancellationSource = new CancellationTokenSource();
+			checkResults = null;
 			IsCalculating = true;
 			PrepareNextErrorsValidation();
 
