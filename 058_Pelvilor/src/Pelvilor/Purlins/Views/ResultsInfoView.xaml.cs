@@ -54,7 +54,7 @@ namespace Pelvilor.Purlins.Views
 			// The item is cast directly, so any item that is not an TalvedexSystem value throws
 			// InvalidCastException instead of reaching the default branch; a null item throws
 			// NullReferenceException on unboxing.
-			switch ((DataModel.TalvedexSystem)(item))
+			switch ((Pelvilor.DataModel.TalvedexSystem)(item))
 			{
 				// Each template property must be set in XAML; an unset property returns null and
 				// the item shows with default presentation.
