@@ -90,12 +90,12 @@ namespace Pelvilor.Purlins.Views
 						if (msbl.ProfileResults.Count > 0)
 						{
 							if (msbl.ProfileResults[0].FireResistance != null)
-								return ExtendedViewFR;
+								return ExtendedViewFROptimized;
 						}
 					}
 				}
 
-				return ExtendedView;
+				return ExtendedViewOptimized;
 			}
 
 			var m1 = item as SameSpanResultsSleevedButt;
