@@ -655,7 +655,7 @@ namespace Pelvilor.SideRails.ViewModels
 				// The row's HasErrors is recomputed from all its properties, not just the one that
 				// changed.
 				HasErrors = _validator.HasErrors();
-				ErrorsChanged.Invoke(this, new DataErrorsChangedEventArgs(propertyName));
+				ErrorsChanged?.Invoke(this, new DataErrorsChangedEventArgs(propertyName));
 			}
 
 			private void StrutCountMinMax(out double min, out double max)
