@@ -463,10 +463,10 @@ namespace Pelvilor.SideRails.ViewModels
       CladdingType = model.CladdingType;
       CladdingWeight = model.CladdingWeight;
       DeflectionLimit = model.DeflectionLimit;
-      IsExtendedInput = model.IsExtendedInput;
       IsNormalForceEnabled = model.IsNormalForceEnabled;
       IsStrutEnabled = model.IsStrutEnabled;
       TalvedexSystem = model.TalvedexSystem;
+      IsExtendedInput = model.IsExtendedInput;
       NormalForce = model.NormalForce;
       OuterFlangeStability = model.OuterFlangeStability;
       Struts = model.Struts;
@@ -701,9 +701,9 @@ namespace Pelvilor.SideRails.ViewModels
 
         DialogService.ShowReport(reportFilePath);
       }
-      catch (Exception)
+      catch (Exception ex)
       {
-
+        DialogService.ShowMessageBox(ex.Message);
       }
 
     }
