@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Reflection;
+using Pelvilor.CalcController.Checks;
 using Pelvilor.Common;
 using Pelvilor.Common.Events;
 using Pelvilor.Common.Tabs;
@@ -9,6 +10,7 @@ using Pelvilor.DataModel;
 using Pelvilor.DataModel.SideRails;
 using Pelvilor.SideRails;
 using Pelvilor.SideRails.Services;
+using Pelvilor.SideRails.ViewModels.Results;
 using Pelvilor.SideRails.ViewModels.Validation;
 using Prism.Events;
 using Prism.Ioc;
@@ -83,6 +85,16 @@ namespace ZalveVan.Tests.Part059
             Assert.False(validator.Validate(2.0));
             Assert.True(validator.HasError);
             Assert.Equal(string.Format(Pelvilor.Resources.Properties.Resources.SS_ValidErr_NumberOfBays, 3.0), validator.Message);
+        }
+
+        [Fact]
+        public void AResultRowWithoutFireDataStillGetsItsCriticalTemperatureTooltip()
+        {
+            var row = new ProfileResultViewModel(0);
+            row.SetModel(new ProfileResult { Profile = "Z200/1.5" });
+            row.CritFireResistance = 2;
+
+            Assert.StartsWith(Pelvilor.Resources.Properties.Resources.VS_Criterium + " C2", row.TooltipCheckCriticalTemperature);
         }
     }
 }

@@ -236,7 +236,7 @@ namespace Pelvilor.SideRails.ViewModels.Results
         /// Shows the uplift combination when the uplift check is strictly larger. A tie, or a null
         /// model, falls back to the download combination.
         /// </summary>
-        public string TooltipCheckCriticalTemperature => model?.FireResistance.ProfileResult.UpliftCheck > model?.FireResistance.ProfileResult.DownloadCheck ? Resources.Properties.Resources.VS_Criterium + $" C{CritFireResistance}" + model?.FireResistance.ProfileResult.CombinationInfoUplift() : Resources.Properties.Resources.VS_Criterium + $" C{CritFireResistance}" + model?.FireResistance.ProfileResult.CombinationInfoDownLoad();
+        public string TooltipCheckCriticalTemperature => model?.FireResistance?.ProfileResult.UpliftCheck > model?.FireResistance?.ProfileResult.DownloadCheck ? Resources.Properties.Resources.VS_Criterium + $" C{CritFireResistance}" + model?.FireResistance?.ProfileResult.CombinationInfoUplift() : Resources.Properties.Resources.VS_Criterium + $" C{CritFireResistance}" + model?.FireResistance?.ProfileResult.CombinationInfoDownLoad();
 
 
         /// <summary>Indicate when the profile is reported.</summary>
