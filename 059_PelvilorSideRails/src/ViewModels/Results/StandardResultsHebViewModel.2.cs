@@ -159,7 +159,7 @@ namespace Pelvilor.SideRails.ViewModels.Results
                         ?? sameHeight.Where(r => r.StrutsCount == item.StrutsCount).MinByOrDefault(r => r.Check);
                     if (selectedProfile != null)
                     {
-                        var newResultViewModel = new ProfileResultViewModel(allResults.IndexOf(selectedProfile), item.Owner, item.ToReport) { BayType = item.BayType };
+                        var newResultViewModel = new ProfileResultViewModel(results.IndexOf(selectedProfile), item.Owner, item.ToReport) { BayType = item.BayType };
                         newResultViewModel.SetModel(selectedProfile);
                         PresentedResults[i] = newResultViewModel;
                         hasChanged = true;
