@@ -83,14 +83,14 @@ public sealed class StandardResultsHebViewModel : ResultsViewModel, IReportSetti
                     results.SelectedProfileResultsInner?.TryGetValue(innStrutsCountGroup.Key, out var selectedInn) == true &&
                     selectedEnd.Index >= 0 && selectedInn.Index >= 0)
                 {
-                    List<ProfileResult> innResults = value.ProfileResultsEnd.Where(x => x.ProfileType == ProfileType).ToList();
-                    // If the stored index lies beyond the filtered list, this struts count gets no
+                    List<ProfileResult> innResults = value.ProfileResultsEnd.ToList();
+                    // If the stored index lies beyond the list, this struts count gets no
                     // row pair at all.
                     if (innResults.Count <= selectedEnd.Index)
                         continue;
 
                     ProfileResult endResult = innResults[selectedEnd.Index];
-                    ProfileResult innerResult = value.ProfileResultsInner.Where(x => x.ProfileType == ProfileType).ToList()[selectedInn.Index];
+                    ProfileResult innerResult = value.ProfileResultsInner.ToList()[selectedInn.Index];
 
                     sorter = new ProfileResultSorter
                     {
@@ -318,6 +318,8 @@ public sealed class StandardResultsHebViewModel : ResultsViewModel, IReportSetti
             }
         }
 
+        if (currents[actualCurrentIndex].StrutsCount != current.StrutsCount)
+            return;
         ProfileResult currentResult = currents[actualCurrentIndex];
 
         int currentPosition = ProfileResults.CurrentPosition;
@@ -338,6 +340,8 @@ public sealed class StandardResultsHebViewModel : ResultsViewModel, IReportSetti
             do
             {
                 actualOtherIndex += direction;
+                if (actualOtherIndex < 0 || actualOtherIndex >= others.Count)
+                    return;
                 otherResult = others[actualOtherIndex];
 
             } while (otherResult.ProfileHeight != currentResult.ProfileHeight
@@ -350,11 +354,14 @@ public sealed class StandardResultsHebViewModel : ResultsViewModel, IReportSetti
         {
             if (currentResult.Profile.CompareTo(otherResult.Profile) < 0)
             {
-                actualOtherIndex = other.Index;
+                if (actualOtherIndex < 0)
+                    actualOtherIndex = other.Index;
 
                 do
                 {
                     actualOtherIndex += direction;
+                    if (actualOtherIndex < 0 || actualOtherIndex >= others.Count)
+                        return;
                     otherResult = others[actualOtherIndex];
 
                 } while (otherResult.Profile != currentResult.Profile);
@@ -364,11 +371,14 @@ public sealed class StandardResultsHebViewModel : ResultsViewModel, IReportSetti
         {
             if (otherResult.Profile.CompareTo(currentResult.Profile) < 0)
             {
-                actualOtherIndex = other.Index;
+                if (actualOtherIndex < 0)
+                    actualOtherIndex = other.Index;
 
                 do
                 {
                     actualOtherIndex += direction;
+                    if (actualOtherIndex < 0 || actualOtherIndex >= others.Count)
+                        return;
                     otherResult = others[actualOtherIndex];
 
                 } while (otherResult.Profile != currentResult.Profile);
@@ -537,14 +547,14 @@ public sealed class StandardResultsHebViewModel : ResultsViewModel, IReportSetti
     }
 
     /// <summary>
-    /// Replaces the rows in place pair by pair. The filtered groups must give as many pairs as
-    /// PresentedResults already holds. Stored selections are cleared, because they no longer match
+    /// Rebuilds the rows pair by pair from the filtered groups. Stored selections are cleared, because they no longer match
     /// the new filter.
     /// </summary>
     private void SetBestSolution()
     {
         if (results is null || PresentedResults is null) return;
 
+        PresentedResults.Clear();
         int i = 0;
         IEnumerable<IGrouping<int, ProfileResult>> groupEnd = results.ProfileResultsEnd.Where(p => ProfileType.HasFlag(p.ProfileType)).GroupBy(p => p.StrutsCount);
         IEnumerable<IGrouping<int, ProfileResult>> groupInn = results.ProfileResultsInner.Where(p => ProfileType.HasFlag(p.ProfileType)).GroupBy(p => p.StrutsCount);
@@ -557,8 +567,8 @@ public sealed class StandardResultsHebViewModel : ResultsViewModel, IReportSetti
 
             (ProfileResultViewModel resultEnd, ProfileResultViewModel resultInn) = CreateViewModels(result);
 
-            PresentedResults[i] = resultEnd;
-            PresentedResults[i + 1] = resultInn;
+            PresentedResults.Add(resultEnd);
+            PresentedResults.Add(resultInn);
 
             i += 2;
         }
