@@ -167,9 +167,9 @@ namespace Pelvilor.SideRails.ViewModels.Results
 
         protected override void Scroll(int direction)
         {
-            var model = ProfileResults.CurrentItem as ProfileResultViewModel;
+            var model = ProfileResults?.CurrentItem as ProfileResultViewModel;
             // ProfileType.A never scrolls.
-            if (model == null || ProfileType == ProfileType.A)
+            if (results == null || model == null || ProfileType == ProfileType.A)
             {
                 return;
             }
@@ -193,6 +193,11 @@ namespace Pelvilor.SideRails.ViewModels.Results
                     }
 
                     current += direction;
+                }
+
+                if (results.ProfileResults[current].StrutsCount != model.StrutsCount)
+                {
+                    return;
                 }
             }
 
@@ -275,9 +280,23 @@ namespace Pelvilor.SideRails.ViewModels.Results
 
                 (ProfileResultViewModel okModel, ProfileResultViewModel notOkModel) = CreateViewModels(okSolution, notOkSolution);
 
-                list[index] = okModel;
-                list[index + 1] = notOkModel;
+                if (index < list.Count)
+                {
+                    list[index] = okModel;
+                    list[index + 1] = notOkModel;
+                }
+                else
+                {
+                    list.Add(okModel);
+                    list.Add(notOkModel);
+                }
+
                 index += 2;
+            }
+
+            while (list.Count > index)
+            {
+                list.RemoveAt(list.Count - 1);
             }
 
             // A filter change discards manual selections and goes back to the computed best
