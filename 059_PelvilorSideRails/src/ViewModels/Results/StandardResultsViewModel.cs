@@ -139,7 +139,7 @@ namespace Pelvilor.SideRails.ViewModels.Results
 
         protected override void Scroll(int direction)
         {
-            if (!(ProfileResults.CurrentItem is ProfileResultViewModel model) || ProfileType == ProfileType.None) return;
+            if (results == null || !(ProfileResults?.CurrentItem is ProfileResultViewModel model) || ProfileType == ProfileType.None) return;
             var tmpIndex = model.Index;
             if (tmpIndex + direction < 0 || tmpIndex + direction == results.ProfileResults.Count) return;
             var i2 = tmpIndex + direction;
@@ -157,6 +157,8 @@ namespace Pelvilor.SideRails.ViewModels.Results
 
                     i2 += direction;
                 }
+
+                if (results.ProfileResults[i2].StrutsCount != model.StrutsCount) return;
             }
 
             var newModel = new ProfileResultViewModel(i2);
@@ -262,6 +264,7 @@ namespace Pelvilor.SideRails.ViewModels.Results
         {
             var tmpIndex = 0;
             var list = ProfileResults.SourceCollection as System.Collections.IList;
+            list.Clear();
             foreach (var singleStrutGroup in results.ProfileResults.Where(p => ProfileType.HasFlag(p.ProfileType)).GroupBy(i => i.StrutsCount))
             {
                 var (okItem, notOkItem) = GetBestSolution(singleStrutGroup);
@@ -269,8 +272,8 @@ namespace Pelvilor.SideRails.ViewModels.Results
 
                 // Positions follow the same filter and grouping as the Results setter, two slots
                 // per strut count.
-                list[tmpIndex] = okViewModel;
-                list[(tmpIndex + 1)] = notOkViewModel;
+                list.Add(okViewModel);
+                list.Add(notOkViewModel);
 
                 tmpIndex += 2;
             }
