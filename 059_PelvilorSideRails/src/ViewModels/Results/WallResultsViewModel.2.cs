@@ -126,12 +126,11 @@ namespace Pelvilor.SideRails.ViewModels.Results
                     // -1 asks for the best entry without a current one; a saved selection of zero
                     // or more then overrides it.
                     int index = GetNewItemIndex(i, -1, 0);
-                    var profileResult = sr.ProfileResults[index];
                     if (results.Data[i].SelectedProfileResults >= 0)
                     {
                         index = results.Data[i].SelectedProfileResults;
-                        profileResult = sr.ProfileResults[index];
                     }
+                    var profileResult = sr.ProfileResults[index];
 
                     var item = new ProfileResultViewModel(index);
                     item.SetModel(profileResult);
@@ -194,10 +193,10 @@ namespace Pelvilor.SideRails.ViewModels.Results
             {
                 for (int i = 0; i < results.Data.Count; i++)
                 {
-                    // Item index 0 with direction 0 keeps entry 0 if it still passes the height
+                    // Direction 0 keeps the current entry if it still passes the height
                     // and type filter. Otherwise the lightest passing entry is chosen, or the
                     // lowest Check when none passes.
-                    SetBestSolution(0, 0, i);
+                    SetBestSolution(0, ((ProfileResults.SourceCollection as IList)[i] as ProfileResultViewModel).Index, i);
                 }
                 UpdateTotalWeightOfStructure();
                 ProfileResults.Refresh();
