@@ -137,7 +137,12 @@ namespace Pelvilor.SideRails.ViewModels.Results
                     }
 
                     var newItemIndex = GetNewItemIndex(i, -1, 0);
-                    // A group with no matching profile gets no row.
+                    // A group with no matching profile falls back to the best of its full list.
+                    if (newItemIndex < 0)
+                        newItemIndex = result.ProfileResults.IndexOf(
+                            result.ProfileResults.Where(p => p.Status).MinByOrDefault(p => p.UnitWeight)
+                            ?? result.ProfileResults.MinByOrDefault(p => p.Check));
+                    // A group with no profile at all gets no row.
                     if (newItemIndex >= 0)
                     {
                         var r = result.ProfileResults[newItemIndex];
@@ -191,6 +196,8 @@ namespace Pelvilor.SideRails.ViewModels.Results
             public double ProfileHeight { get; }
 
             public double TotalWeight { get; set; }
+
+            public int Groups { get; set; }
         }
 
         /// <summary>
@@ -223,14 +230,16 @@ namespace Pelvilor.SideRails.ViewModels.Results
                     weightRes.Status = weightRes.Status & item.Status;
                     weightRes.Check = Math.Max(weightRes.Check, item.Check);
                     weightRes.TotalWeight += item.UnitWeight * result0.BeamsInGroup;
+                    weightRes.Groups++;
                 }
             }
 
             // If no height passes in all groups, the one with the smallest worst-case Check is
             // used. Empty Data leaves bestResult null and throws.
-            var bestResult = weights.Where(i => i.Status).MinByOrDefault(i => i.TotalWeight);
+            var bestResult = weights.Where(i => i.Status && i.Groups == results.Data.Count).MinByOrDefault(i => i.TotalWeight);
             if (bestResult == null)
-                bestResult = weights.MinByOrDefault(i => i.Check);
+                bestResult = weights.Where(i => i.Groups == results.Data.Count).MinByOrDefault(i => i.Check)
+                    ?? weights.MinByOrDefault(i => i.Check);
 
             return bestResult.ProfileHeight;
         }
@@ -355,7 +364,7 @@ namespace Pelvilor.SideRails.ViewModels.Results
             {
                 for (var i = 0; i < results.Data.Count; i++)
                 {
-                    SetBestSolution(0, 0, i);
+                    SetBestSolution(0, results.Data[i].SelectedResultIndex, i);
                 }
 
                 UpdateTotalWeightOfStructure();
@@ -438,11 +447,7 @@ namespace Pelvilor.SideRails.ViewModels.Results
 
             if (ProfileResults.IsEmpty)
             {
-                var list = new List<ProfileResultViewModel>(6)
-                {
-                    newViewModel,
-                    newViewModel
-                };
+                var list = new List<ProfileResultViewModel>(Enumerable.Repeat(newViewModel, results.Data.Count));
 
                 ProfileResults = CollectionViewSource.GetDefaultView(list);
             }
