@@ -41,5 +41,25 @@ namespace ZalveVan.Tests.Part060
             }
             File.Delete(path);
         }
+
+        [Fact]
+        public void EditsAfterAFirstSaveReachTheSecondSave()
+        {
+            var path = EmptyWorkbook();
+            var engine = new OpenXmlSpreadsheetEngine();
+            using (var book = engine.Open(path))
+            {
+                var sheet = book.GetOrCreateWorksheet("Zadání");
+                sheet.SetNumber(1, 1, 1.0);
+                book.Save();
+                sheet.SetNumber(1, 1, 2.0);
+                book.Save();
+            }
+            using (var book = engine.Open(path))
+            {
+                Assert.Equal(2.0, book.GetWorksheet("Zadání").GetNumber(1, 1));
+            }
+            File.Delete(path);
+        }
     }
 }

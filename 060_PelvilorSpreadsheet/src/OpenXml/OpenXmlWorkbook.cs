@@ -23,8 +23,8 @@ namespace Pelvilor.Spreadsheet.OpenXml
         {
             _buffer = buffer;
             _filePath = filePath;
-            // The package is opened editable on the buffer. Edits stay in the buffer until the
-            // document is disposed in Flush.
+            // The package is opened editable on the buffer. Edits reach the buffer when the
+            // document is saved in Flush.
             _document = SpreadsheetDocument.Open(_buffer, true);
             _sharedStrings = new SharedStringResolver(_document.WorkbookPart);
         }
@@ -85,7 +85,7 @@ namespace Pelvilor.Spreadsheet.OpenXml
 
         public ISpreadsheetWorksheet GetOrCreateWorksheet(string name)
         {
-            // GetWorksheet performs the open check, so a closed or flushed workbook fails here
+            // GetWorksheet performs the open check, so a closed workbook fails here
             // before any part is added.
             var existing = GetWorksheet(name);
             if(existing != null) return existing;
@@ -119,8 +119,8 @@ namespace Pelvilor.Spreadsheet.OpenXml
         }
 
         /// <summary>
-        /// After the first save the document has been disposed. Further saves rewrite the same
-        /// buffer, and any other call that reaches the document fails.
+        /// The document stays open after a save. Further saves commit later edits into the same
+        /// buffer.
         /// </summary>
         public void SaveAs(string filePath)
         {
@@ -158,12 +158,11 @@ namespace Pelvilor.Spreadsheet.OpenXml
         }
 
         /// <summary>
-        /// Disposing the document is what commits the edited XML into _buffer. It therefore must
-        /// run before the buffer is copied out, and it runs only once.
+        /// Saving the document is what commits the edited XML into _buffer. It therefore must
+        /// run before the buffer is copied out, and it runs on every save.
         /// </summary>
         private void Flush()
         {
-            if(_flushed) return;
             // Force Excel to recalculate formula cells on load (we may have rewritten inputs).
             var workbook = _document.WorkbookPart?.Workbook;
             if(workbook != null)
@@ -179,13 +178,12 @@ namespace Pelvilor.Spreadsheet.OpenXml
                 calc.ForceFullCalculation = true;
                 calc.FullCalculationOnLoad = true;
             }
-            _document.Dispose();
-            _document = null;
+            _document.Save();
             _flushed = true;
         }
 
         /// <summary>
-        /// _document is null both after Close and after Flush. Only the Close case counts as
+        /// _document is null after Close. Only the Close case counts as
         /// disposed here, so SaveAs can be repeated after a flush.
         /// </summary>
         private void EnsureOpen()
