@@ -60,11 +60,11 @@ namespace Pelvilor.Universal.Services
             string header = CreateHeader(userInfo, projectInfo, project, data.ProjectNote);
             sb.AppendLine(HtmlHelper.BeginHeaderFooterTable(header));
             // Stays empty unless a fire-resistance type other than noFireResistance is set. It is
-            // then added to the string passed to GetString.
+            // then appended to the header text returned by GetString.
             string frString = "";
             if (data.FireResistanceData != null && data.FireResistanceData.FireResistanceType != FireResistanceType.None)
                 frString = " " + GetFR_Type(data.FireResistanceData);
-            sb.AppendLine(HtmlHelper.Header1(string.Format(GetString("UMFR_ReportHeader" + frString))));
+            sb.AppendLine(HtmlHelper.Header1(string.Format(GetString("UMFR_ReportHeader")) + frString));
             WriteCountryCode(data.CountryCode, sb);
 
             FacadeResults facadeResults = results as FacadeResults;
