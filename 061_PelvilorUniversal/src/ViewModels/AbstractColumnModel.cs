@@ -80,8 +80,8 @@ namespace Pelvilor.Universal.ViewModels
         private void OnErrorsChanged(object sender, string propertyName)
         {
             HasErrors = _validator.HasErrors();
-            // Throws NullReferenceException when no handler is attached.
-            ErrorsChanged(this, new DataErrorsChangedEventArgs(propertyName));
+            // Raised only when a handler is attached.
+            ErrorsChanged?.Invoke(this, new DataErrorsChangedEventArgs(propertyName));
         }
 
 
