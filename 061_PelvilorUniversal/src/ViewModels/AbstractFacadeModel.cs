@@ -81,8 +81,8 @@ namespace Pelvilor.Universal.ViewModels
         private void OnErrorsChanged(object sender, string propertyName)
         {
             HasErrors = _validator.HasErrors();
-            // Throws NullReferenceException if nothing has subscribed to ErrorsChanged.
-            ErrorsChanged(this, new DataErrorsChangedEventArgs(propertyName));
+            // Raised only when something has subscribed to ErrorsChanged.
+            ErrorsChanged?.Invoke(this, new DataErrorsChangedEventArgs(propertyName));
         }
 
 
