@@ -77,8 +77,8 @@ namespace Pelvilor.Universal.ViewModels
         private void OnErrorsChanged(object sender, string propertyName)
         {
             HasErrors = _validator.HasErrors();
-            // Raised after HasErrors is updated; throws when ErrorsChanged has no handler.
-            ErrorsChanged(this, new DataErrorsChangedEventArgs(propertyName));
+            // Raised after HasErrors is updated; skipped when ErrorsChanged has no handler.
+            ErrorsChanged?.Invoke(this, new DataErrorsChangedEventArgs(propertyName));
         }
 
         #endregion
