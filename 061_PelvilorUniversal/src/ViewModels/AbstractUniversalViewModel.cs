@@ -81,9 +81,9 @@ namespace Pelvilor.Universal.ViewModels
         private void OnErrorsChanged(object sender, string propertyName)
         {
             HasErrors = _validator.HasErrors();
-            // Raised after HasErrors is updated, so handlers read the new state; it throws if no
+            // Raised after HasErrors is updated, so handlers read the new state; it is skipped if no
             // handler is attached.
-            ErrorsChanged(this, new DataErrorsChangedEventArgs(propertyName));
+            ErrorsChanged?.Invoke(this, new DataErrorsChangedEventArgs(propertyName));
         }
 
         #endregion
