@@ -274,14 +274,17 @@ namespace Pelvilor.Universal.ViewModels
         /// <summary>
         /// Lets a click on a connection in the scene select that connection by its tag. While the
         /// flag is set, the property changes only refresh the UI and do not discard results. If no
-        /// connection matches, the method returns early and the flag stays set.
+        /// connection matches, the method clears the flag and returns early.
         /// </summary>
         internal void SetMasterConnectionUMType(string selectedObjectTag)
         {
             disableDeleteResults = true;
             SelectedConnection = ConnectionData.Find(c => c.Name == selectedObjectTag);
             if (SelectedConnection == null)
+            {
+                disableDeleteResults = false;
                 return;
+            }
 
             ConnectionName = SelectedConnection.Name;
             TypeOfFacadeConnection = SelectedConnection.TypeOfConnection;
@@ -675,6 +678,9 @@ namespace Pelvilor.Universal.ViewModels
             {
                 errors = $"{e.GetType().Name}: {e.Message}";
             }
+
+            if (!string.IsNullOrEmpty(errors))
+                this.ShowError(errors);
         }
 
         /// <summary>
@@ -767,8 +773,9 @@ namespace Pelvilor.Universal.ViewModels
                 var dateTimeForProject = ModuleViewModel<FacadeData>.GetDateTimeForProject(projectItem, userInfo, project);
                 DialogService.ShowReport(html, dateTimeForProject, reportCallback, true);
             }
-            catch (Exception)
+            catch (Exception e)
             {
+                this.ShowError($"{e.GetType().Name}: {e.Message}");
                 
             }
         }
