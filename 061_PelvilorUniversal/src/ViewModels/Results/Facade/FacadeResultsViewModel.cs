@@ -148,6 +148,7 @@ public class FacadeResultsViewModel : ResultsViewModel
 
     protected override bool CanScroll(int direction)
     {
+        // True before results load: the buttons ask once, when bound, and would stay disabled.
         if (results == null || ProfileResults == null)
             return true;
 
@@ -169,8 +170,8 @@ public class FacadeResultsViewModel : ResultsViewModel
 
     protected override void Scroll(int direction)
     {
-        var currentModel = ProfileResults.CurrentItem as ProfileResultViewModel;
-        if (currentModel == null)
+        var currentModel = ProfileResults?.CurrentItem as ProfileResultViewModel;
+        if (currentModel == null || results == null)
             return;
 
         var index = currentModel.Index;
@@ -190,6 +191,8 @@ public class FacadeResultsViewModel : ResultsViewModel
                     return;
                 neighIndex += direction;
             }
+            if (results.ProfileResults[neighIndex].StrutsCount != currentModel.StrutsCount)
+                return;
         }
 
         var newModel = new ProfileResultViewModel(neighIndex);
@@ -220,8 +223,8 @@ public class FacadeResultsViewModel : ResultsViewModel
     }
 
     /// <summary>
-    /// Overwrites the rows in place, two per group. This assumes the new filter yields no more
-    /// strut groups than the list already holds rows for. Any stale rows beyond ind are left
+    /// Overwrites the rows in place, two per group, and appends rows when the new filter yields
+    /// more strut groups than the list already holds rows for. Any stale rows beyond ind are left
     /// unchanged.
     /// </summary>
     private void SetBestSolution(FacadeResults results)
@@ -234,8 +237,16 @@ public class FacadeResultsViewModel : ResultsViewModel
             var (okItem, notOkItem) = GetBestSolution(singleStrutGroup);
             var (model1, model2) = CreateViewModels(okItem, notOkItem);
 
-            source![ind] = model1;
-            source[ind + 1] = model2;
+            if (ind + 1 < source!.Count)
+            {
+                source[ind] = model1;
+                source[ind + 1] = model2;
+            }
+            else
+            {
+                source.Add(model1);
+                source.Add(model2);
+            }
             ind += 2;
         }
 
