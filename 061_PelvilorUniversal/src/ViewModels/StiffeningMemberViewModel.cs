@@ -393,7 +393,7 @@ namespace Pelvilor.Universal.ViewModels
         #region Methods
 
         /// <summary>
-        /// BucklingLength and IsBucklingLength are not copied into the model.
+        /// IsBucklingLength is copied into the model with the other inputs; the model holds no BucklingLength.
         /// </summary>
         public override StiffeningMemberData GetModel()
         {
@@ -407,6 +407,7 @@ namespace Pelvilor.Universal.ViewModels
                 FireResistanceData = fireResistanceData,
                 ProfileType = profileType,
                 DoubleProfile = doubleProfile,
+                IsBucklingLength = isBucklingLength,
                 NormalForceNedc = normalForceNedc,
                 NormalForceNedt = normalForceNedt,
                 OrientationCss = orientationCss,
@@ -433,8 +434,8 @@ namespace Pelvilor.Universal.ViewModels
         }
 
         /// <summary>
-        /// Writes the backing fields directly, so no change notifications are raised. Version,
-        /// BucklingLength and IsBucklingLength are not restored.
+        /// Writes the backing fields directly, so no change notifications are raised. Version
+        /// is not restored, nor BucklingLength, which the model does not hold.
         /// </summary>
         public override void SetModel(StiffeningMemberData model)
         {
@@ -445,6 +446,7 @@ namespace Pelvilor.Universal.ViewModels
             
             profileType = model.ProfileType;
             doubleProfile = model.DoubleProfile;
+            isBucklingLength = model.IsBucklingLength;
             normalForceNedc = model.NormalForceNedc;
             normalForceNedt = model.NormalForceNedt;
             orientationCss = model.OrientationCss;
