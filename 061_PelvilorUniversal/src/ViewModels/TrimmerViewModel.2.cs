@@ -661,8 +661,12 @@ namespace Pelvilor.Universal.ViewModels
 
         private void Scene_SelectionChanged(object sender, System.Windows.Controls.SelectionChangedEventArgs e)
         {
-            // Reads only the first added item and casts it to int. An empty AddedItems, or an item
-            // that is not an int, throws.
+            // Reads only the first added item and casts it to int. An empty AddedItems changes
+            // nothing; an item that is not an int throws.
+            if (e.AddedItems.Count == 0)
+            {
+                return;
+            }
             var f = (int)e.AddedItems[0];
             // Any selection first resets to the whole view; only the one marked value switches to
             // the connection detail.
