@@ -257,13 +257,20 @@ namespace Pelvilor.Universal.ViewModels
             ReferencedWindData = value.Load.WindData;
             CalculationSettings = value.CalculationSettings;
             FireResistanceData = value.FireResistanceData;
+            // The helpers fill the lists in place, so a missing list is created first.
+            if (value.LoadAreas == null)
+            {
+                value.LoadAreas = new List<LoadArea>();
+                UniversalDataHelper.GenerateLoadAreas(value);
+            }
+            if (value.Connections == null)
+            {
+                value.Connections = new List<Connection>();
+                UniversalDataHelper.GenerateConnections(value);
+            }
             LoadAreas = value.LoadAreas;
             Connections = value.Connections;
             Supports = value.Supports;
-            if (LoadAreas == null)
-                UniversalDataHelper.GenerateLoadAreas(value);
-            if (Connections == null)
-                UniversalDataHelper.GenerateConnections(value);
             IsLoads2 = value.IsLoads2;
             LoadingArea = value.LoadingArea;
             PointForces = value.PointForces;
