@@ -461,11 +461,10 @@ namespace Pelvilor.Universal.ViewModels
 
                             //Požární odolnost
 
-                            var FireResistanceMethod = model.FireResistanceData.FireResistanceMethod;
+                            var FireResistanceMethod = model.FireResistanceData != null ? model.FireResistanceData.FireResistanceMethod : default;
                             // A member restrained at the bottom is always exported with the
                             // temperature reduction (EFT) layout, whatever method the model
-                            // selects. This reads FireResistanceData without a null check, unlike
-                            // the guard above.
+                            // selects. Without FireResistanceData the method is the default value.
                             if (m1.PurlinStability == StabilityRestriction.Bottom)
                             {
                                 FireResistanceMethod = FireResistanceMethod.ResistanceDomain;
