@@ -685,10 +685,11 @@ namespace Pelvilor.Universal.ViewModels
             RaisePropertiesChanged(nameof(ThicknessOfPlate02));
             RaisePropertiesChanged(nameof(ThicknessOfPlate03));
             RaisePropertiesChanged(nameof(ThicknessOfPlate04));
-            // TypeConnectionText04 is not refreshed in this list, unlike positions 01 to 03.
+            // Every type connection text, positions 01 to 04, is refreshed in this list.
             RaisePropertiesChanged(nameof(TypeConnectionText01));
             RaisePropertiesChanged(nameof(TypeConnectionText02));
             RaisePropertiesChanged(nameof(TypeConnectionText03));
+            RaisePropertiesChanged(nameof(TypeConnectionText04));
 
             RaisePropertiesChanged(nameof(TypeConnection01));
             RaisePropertiesChanged(nameof(TypeConnection02));
