@@ -40,8 +40,8 @@ internal sealed class UniversalOptionsViewModel : ViewModelBase
     }
 
     /// <summary>
-    /// Throws on null, so the constructor can never leave the model unset. Only the iteration limit
-    /// is read from the model here; the other options keep their current values in this view model.
+    /// Throws on null, so the constructor can never leave the model unset. Every option is read
+    /// from the model here.
     /// </summary>
     public void SetModel(CalculationSettingsUniversalModel model)
     {
@@ -49,12 +49,21 @@ internal sealed class UniversalOptionsViewModel : ViewModelBase
             throw new ArgumentNullException(nameof (model));
         this.model = model;
         this.percentageIterationLimit = model.PercentageIterationLimit;
+        this.distorsion = model.Distorsion;
+        this.stiffForDefl = model.StiffForDefl;
+        this.c1 = model.C1;
+        this.c2 = model.C2;
+        this.c3 = model.C3;
+        this.alphaZg = model.AlphaZg;
+        this.checkedConditions = model.CheckedConditions;
+        this.customMcrCoef = model.CustomMcrCoef;
+        this.comparingLcrL = model.Comparing_Lcr_L;
     }
 
     /// <summary>
     /// Copies every option onto the held model instance and returns that same instance, so the
     /// caller's object is changed in place. If no model is held, a new one is created first. All
-    /// options are written, including those that SetModel did not load, so each stored value is
+    /// options are written, so each stored value is
     /// replaced by whatever this view model currently holds.
     /// </summary>
     public CalculationSettingsUniversalModel GetModel()
