@@ -117,7 +117,7 @@ namespace Licensing
                 {
                     nextIndex--;
                 }
-                SetActiveTab(tabs[nextIndex]);
+                SetActiveTab(nextIndex >= 0 ? tabs[nextIndex] : null);
             }
             return true;
         }
