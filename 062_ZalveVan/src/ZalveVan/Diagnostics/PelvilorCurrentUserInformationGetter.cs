@@ -62,6 +62,11 @@ namespace ZalveVan.Diagnostics
                     Directory.CreateDirectory(rootPath);
                 }
 
+                if (File.Exists(clientIdPath))
+                {
+                    File.SetAttributes(clientIdPath, FileAttributes.Normal);
+                }
+
                 string clientId = Guid.NewGuid().ToString();
                 using (StreamWriter sw = new StreamWriter(clientIdPath, false))
                 {
