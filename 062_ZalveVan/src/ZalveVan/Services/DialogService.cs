@@ -462,7 +462,8 @@ namespace ZalveVan.Services
 				CombinationsAndLoadCases caseInfo = null;
 				foreach (var pair in combinationsStructureDict)
 				{
-					var val = combinationsEditArgsStructure[pair.Key];
+					if (!combinationsEditArgsStructure.TryGetValue(pair.Key, out var val))
+						continue;
 
 					// Results are written into the existing dictionary values, so callers holding
 					// those objects see the new combinations.
@@ -472,7 +473,7 @@ namespace ZalveVan.Services
 					pair.Value.UserCombinations = val.UserCombinations;
 					pair.Value.LoadCases = val.LoadCases;
 
-					// caseInfo is the first entry in enumeration order, and only it feeds the log
+					// caseInfo is the first edited entry in enumeration order, and only it feeds the log
 					// information.
 					caseInfo ??= pair.Value;
 				}
