@@ -90,6 +90,8 @@ internal class Tab : ITab
 		_historyIndex--;
 		ITabPage oldPage = CurrentPage;
 		CurrentPage = _navigationHistory[_historyIndex];
+		CurrentPage.State.PropertyChanged += OnTabPageStatePropertyChanged;
+		oldPage.State.PropertyChanged -= OnTabPageStatePropertyChanged;
 		_tabService.NotifyListeners(delegate (ITabServiceListener x)
 		{
 			x.OnTabPageChanged(this, oldPage);
