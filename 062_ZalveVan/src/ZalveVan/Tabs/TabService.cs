@@ -90,7 +90,14 @@ internal class TabService : ITabService
 			{
 				tabToActivate--;
 			}
-			ActivateTab(_tabs[tabToActivate]);
+			if (tabToActivate >= 0)
+			{
+				ActivateTab(_tabs[tabToActivate]);
+			}
+			else
+			{
+				ActiveTab = null;
+			}
 			return true;
 		}
 	}
