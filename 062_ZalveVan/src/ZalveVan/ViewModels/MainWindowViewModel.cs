@@ -91,7 +91,10 @@ namespace ZalveVan.ViewModels
         {
             // A tab can own several page keys, one per page it has shown, so every key mapping to
             // it is dropped.
-            tab.Tab.Close();
+            if (!tab.Tab.Close())
+            {
+                return;
+            }
 
             List<object> keys = new List<object>();
             foreach ((object key, ITab value) in _tabViews)
