@@ -448,7 +448,7 @@ namespace ZalveVan.ViewModels
 				case ToolsMenu.CombinationSettings:
 					// With a project item open, the active tab handles the dialog. Otherwise,
 					// application-wide defaults are edited and saved to settings.
-					if ((_tabService.ActiveTab.CurrentPage.View as FrameworkElement)?.DataContext is IModuleViewModel viewModel && viewModel.GetProjectItem() != null)
+					if ((_tabService.ActiveTab?.CurrentPage.View as FrameworkElement)?.DataContext is IModuleViewModel viewModel && viewModel.GetProjectItem() != null)
 					{
 						_tabService.SendEvent(TabEvents.CombinationSettings);
 					}
@@ -481,9 +481,9 @@ namespace ZalveVan.ViewModels
 							userCombinationsWall = applicationSettings.UserCombinationsWall;
 						}
 						var tempLoadCaseSettings = new LoadCaseSettings { Altitude = Altitude , OneRoofBuilding_SK = OneRoofBuilding_SK, Psi1AndPsi2_SK = Psi1AndPsi2_SK };
-						var roofCombinations = CombinationGenerator.CreateDefault(CountryCode, tempLoadCaseSettings, CombinationStructure.Roof, formula, userCombinationsRoof);
-						var wallCombinations = CombinationGenerator.CreateDefault(CountryCode, tempLoadCaseSettings, CombinationStructure.Wall, wallFormula, userCombinationsWall);
-						var floorCombinations = CombinationGenerator.CreateDefault(CountryCode, tempLoadCaseSettings, CombinationStructure.Floor, floorFormula, userCombinationsFloor);
+						var roofCombinations = CombinationGenerator.CreateDefault(countryCode, tempLoadCaseSettings, CombinationStructure.Roof, formula, userCombinationsRoof);
+						var wallCombinations = CombinationGenerator.CreateDefault(countryCode, tempLoadCaseSettings, CombinationStructure.Wall, wallFormula, userCombinationsWall);
+						var floorCombinations = CombinationGenerator.CreateDefault(countryCode, tempLoadCaseSettings, CombinationStructure.Floor, floorFormula, userCombinationsFloor);
 						IDictionary<CombinationStructure, CombinationsAndLoadCases> openedCombinations = new Dictionary<CombinationStructure, CombinationsAndLoadCases>();
 						openedCombinations.Add(CombinationStructure.Roof, roofCombinations);
 						openedCombinations.Add(CombinationStructure.Wall, wallCombinations);
