@@ -195,7 +195,7 @@ namespace ZalveVan.ViewModels
 				// a loaded "Beam" retyped as "BEAM" is reported.
 				if (existingProjectNames.Contains(Name.ToUpperInvariant()))
 				{
-					if (originalName != null && originalName != Name)
+					if (originalName != Name)
 					{
 						error = UiResources.ProjectAlreadyExists;
 					}
