@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using Pelvilor.Common;
 using Pelvilor.DataModel.SideRails;
 using Pelvilor.SideRails;
@@ -12,6 +13,13 @@ namespace ZalveVan.Tests.Part062
     public class ProjectControllerTests : IDisposable
     {
         private readonly string root = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+
+        public class Settings : DispatchProxy
+        {
+            public string Dir;
+            protected override object Invoke(MethodInfo targetMethod, object[] args) =>
+                targetMethod.Name == "get_ProjectDir" ? Dir : null;
+        }
 
         public void Dispose()
         {
@@ -60,6 +68,21 @@ namespace ZalveVan.Tests.Part062
 
             Assert.Equal("J. Novak", controller.Project.Author);
             Assert.Equal("new roof", controller.Project.Description);
+        }
+
+        [Fact]
+        public void ANewProjectNamedLikeAnExistingOneIsRefused()
+        {
+            var settings = DispatchProxy.Create<IApplicationSettings, Settings>();
+            ((Settings)(object)settings).Dir = root;
+            var controller = new ProjectController(settings, null);
+            controller.CreateProject(root, "Hall A");
+            controller.SaveProject();
+            controller.CloseProject();
+
+            var info = new ZalveVan.ViewModels.ProjectInfoViewModel(controller, null) { Name = "hall a" };
+
+            Assert.Equal(ZalveVan.Properties.Resources.ProjectNameExistsError, info[nameof(info.Name)]);
         }
     }
 }

@@ -181,11 +181,11 @@ namespace ZalveVan.ViewModels
                             }
 
                             // The match ignores case; for example, "Hall A" matches an existing
-                            // "HALL A". A match is reported only when oldName is set and the name
-                            // differs from it. Either way, the character check is skipped.
+                            // "HALL A". A match is reported unless the name equals oldName. Either
+                            // way, the character check is skipped.
                             if (existingProjectNames.Contains(Name.ToUpper()))
                             {
-                                if ((oldName != null) && (oldName != Name))
+                                if (oldName != Name)
                                 {     // project name already exists
                                     validationMessage = Resources.ProjectNameExistsError;
                                 }
