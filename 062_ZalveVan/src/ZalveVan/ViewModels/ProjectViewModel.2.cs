@@ -106,7 +106,7 @@ namespace ZalveVan.ViewModels
             var pivm = arg as ProjectItemViewModel;
             if(pivm == null)
                 return;
-            var res = MessageBox.Show(Globalization.Resources.RemoveProjectItemQuestion + " " +
+            var res = Pelvilor.Common.MessageBox.Show(Globalization.Resources.RemoveProjectItemQuestion + " " +
                                   pivm.Path,
                 null, MessageBoxButton.OKCancel, MessageBoxImage.Warning);
             // Only OK proceeds. Cancel or closing the box changes nothing.
