@@ -75,6 +75,11 @@ internal class UserInfoViewModel : INotifyPropertyChanged
 		{
 			Directory.CreateDirectory(Path.Combine(Path.GetDirectoryName(PathHelper.GetLocalAppDataFolderDir()), "ZalveVan", storedExtensionsFolder));
 		}
+		// The chosen file already is the stored logo, so there is nothing to copy.
+		if (string.Equals(Path.GetFullPath(logoPath), Path.GetFullPath(fullPathName), StringComparison.OrdinalIgnoreCase))
+		{
+			return;
+		}
 		// File.Copy without overwrite throws if the target exists, so a same-named older logo is
 		// removed first.
 		if (File.Exists(fullPathName))
