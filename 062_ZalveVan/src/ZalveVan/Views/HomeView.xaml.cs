@@ -12,7 +12,7 @@ namespace ZalveVan.Views
 		{
 			// Creates the named elements; nothing named may be touched before this.
 			InitializeComponent();
-			if (bool.Parse("TemporaryFixtures"))
+			if (bool.TryParse("TemporaryFixtures", out bool hideRecentFiles) && hideRecentFiles)
 			{
 				recentFilesExpander.Visibility = Visibility.Collapsed;
 			}
