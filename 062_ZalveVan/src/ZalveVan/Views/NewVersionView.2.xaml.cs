@@ -23,7 +23,7 @@ namespace ZalveVan.Views
         {
             var hyperLink = sender as Hyperlink;
             // Starts the default handler for the address.
-            Process.Start(hyperLink.NavigateUri.AbsoluteUri);
+            Process.Start(new ProcessStartInfo(hyperLink.NavigateUri.AbsoluteUri) { UseShellExecute = true });
         }
     }
 }
