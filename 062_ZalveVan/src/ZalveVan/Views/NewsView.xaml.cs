@@ -16,8 +16,9 @@ namespace ZalveVan.Views
         private void ItemsControl_Initialized(object sender, EventArgs e)
         {
             // The resource named Content must be a Storyboard, or the cast throws.
-            var storyboard = (Storyboard)this.FindName("Content");
+            var storyboard = (Storyboard)this.FindResource("Content");
             Storyboard.SetTarget(storyboard, sender as ItemsControl);
+            storyboard.Begin();
         }
     }
 }
