@@ -20,7 +20,7 @@ namespace ZalveVan.Views
 			// controls exist.
 			StyleManager.ApplicationTheme = new Windows8Theme();
 			Windows8Palette.Palette.MarkerColor = Colors.Black;
-			Windows8Palette.Palette.AccentColor = (Color)this.FindResource("#f4cf47");
+			Windows8Palette.Palette.AccentColor = Color.FromRgb(0xf4, 0xcf, 0x47);
 			Windows8Palette.Palette.StrongColor = Windows8Palette.Palette.AccentColor;
 			Windows8Palette.Palette.MainColor = Colors.White;
 			Windows8Palette.Palette.BasicColor = Colors.White;
