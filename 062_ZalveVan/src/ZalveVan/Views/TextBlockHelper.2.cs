@@ -103,7 +103,7 @@ namespace ZalveVan.Views
 
 		static void OnRequestNavigate(object sender, RequestNavigateEventArgs e)
 		{
-			System.Diagnostics.Process.Start(new ProcessStartInfo(e.Uri.AbsoluteUri));
+			System.Diagnostics.Process.Start(new ProcessStartInfo(e.Uri.AbsoluteUri) { UseShellExecute = true });
 			e.Handled = true;
 		}
 	}
