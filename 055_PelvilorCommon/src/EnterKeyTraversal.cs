@@ -121,8 +121,8 @@ namespace  Pelvilor.Common
 
 
         /// <summary>
-        /// Detaches the handlers when the element unloads; a later reload does not attach them
-        /// again unless IsEnabled changes.
+        /// Detaches the handlers when the element unloads; they are attached again when it loads
+        /// while IsEnabled is still set.
         /// </summary>
         private static void ue_Unloaded(object sender, RoutedEventArgs e)
         {
@@ -136,6 +136,27 @@ namespace  Pelvilor.Common
             ue.Unloaded -= ue_Unloaded;
 
             ue.PreviewKeyDown -= ue_PreviewKeyDown;
+
+            ue.Loaded -= ue_Loaded;
+
+            ue.Loaded += ue_Loaded;
+        }
+
+
+        private static void ue_Loaded(object sender, RoutedEventArgs e)
+        {
+            var ue = (FrameworkElement)sender;
+
+            ue.Loaded -= ue_Loaded;
+
+            if (GetIsEnabled(ue))
+            {
+                ue.Unloaded -= ue_Unloaded;
+                ue.Unloaded += ue_Unloaded;
+
+                ue.PreviewKeyDown -= ue_PreviewKeyDown;
+                ue.PreviewKeyDown += ue_PreviewKeyDown;
+            }
         }
     }
 
