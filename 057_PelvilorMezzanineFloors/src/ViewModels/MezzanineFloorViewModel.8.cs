@@ -138,7 +138,8 @@ namespace Pelvilor.MezzanineFloors.ViewModels
           IEnumerable<string> strings = instance1.Keys.Concat<string>((IEnumerable<string>) instance2.Keys);
           this.allProfiles = CollectionViewSource.GetDefaultView((object) strings);
           // If the stored profile name for the column type is not among the available keys, it is
-          // reset to the first key of the combined list, or of the SHS list for SHS columns.
+          // reset to the first key of the combined list, of the HE keys for HEA columns, or of the SHS
+          // list for SHS columns.
           switch (this.CrossSectionTypeOfColumn)
           {
             case CrossSectionTypeOfColumn.IPE:
@@ -151,7 +152,7 @@ namespace Pelvilor.MezzanineFloors.ViewModels
             case CrossSectionTypeOfColumn.HEA:
               if (!this.allProfiles.Contains((object) this.ProfileHEName))
               {
-                this.ProfileHEName = strings.FirstOrDefault<string>();
+                this.ProfileHEName = strings.FirstOrDefault<string>(s => s.StartsWith("HE"));
                 break;
               }
               break;
