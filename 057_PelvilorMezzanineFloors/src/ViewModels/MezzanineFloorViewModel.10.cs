@@ -501,6 +501,9 @@ namespace Pelvilor.MezzanineFloors.ViewModels
             double Length, string ProfileName, ProfileOrientation Or, ProfileView View, Brush color, bool Opened, System.Windows.Rect? topNotch, System.Windows.Rect? botNotch)
         {
             ProfileChars Profile = ProfileName?.GetProfileChars(this.CountryCode);
+            // Without a profile there is nothing to draw.
+            if (Profile is null)
+                return;
             double Height = Profile[ProfileChar.h], Height2 = Profile[ProfileChar.Ld], Height3 = Profile[ProfileChar.Lh];
 
             double Uhlopricka = 0;
