@@ -1432,8 +1432,8 @@ namespace Instances
 
             // Only the first NumberOfWindZones entries are shown, even if the list holds more. A
             // count larger than the list is capped at the list length.
-            var pressureCount = Math.Min(lWZP.Count, bayWindPressure);
-            var upliftCount = Math.Min(lWZU.Count, bayWindUplift);
+            var pressureCount = Math.Min(lWZP?.Count ?? 0, bayWindPressure);
+            var upliftCount = Math.Min(lWZU?.Count ?? 0, bayWindUplift);
             // value1 and value3 are declared outside the loop on purpose. When one side has fewer
             // zones, its last load value repeats on the remaining rows, while the width cells
             // reset to the continuation mark.
