@@ -194,7 +194,7 @@ namespace Pelvilor.Purlins.ViewModels
                 sheet.SetNumber(65 + (userComb ? i : item.Id - 1), 9, Math.Abs(valuesMax.Item1 / 1000d));
             }
 
-            sheet.Range[30, 43, 53, 47].Clear(ExcelClearOptions.ClearContent);
+            sheet.Range[30, 43, 55, 47].Clear(ExcelClearOptions.ClearContent);
 
             // Load case types 0 to 25 map to rows 30 to 55 by their enum value, and a type above
             // 25 is never written. A NaN factor leaves its cleared cell empty, so the sheet can
@@ -258,7 +258,7 @@ namespace Pelvilor.Purlins.ViewModels
                 }
             }
 
-            sheet.Range[59, 18, 76, 47].Clear(ExcelClearOptions.ClearContent);
+            sheet.Range[59, 18, 77, 47].Clear(ExcelClearOptions.ClearContent);
             var colDesign = 18;
             // The breakdown holds at most six combinations side by side, five columns each
             // starting at column 18, so the sixth starts at 43.
