@@ -266,9 +266,9 @@ namespace Pelvilor.Universal.ViewModels
                     }
                 }
             }
-            // Only SVN with the roof system passes the two flags as 1 or 0; every other case
+            // Only SK with the roof system passes the two flags as 1 or 0; every other case
             // writes 0 to both. The altitude is written in both branches whenever SnowData exists.
-            if (data.CountryCode == CountryCode.SVN && data.UniversalDataSystem == UniversalDataSystem.Roof)
+            if (data.CountryCode == CountryCode.SK && data.UniversalDataSystem == UniversalDataSystem.Roof)
             {
                 sheetKombinace.SetNumber(3, 52, (double)(data.CombinationsAndLoadCases.OneRoofBuilding_SK ? 1 : 0));
                 sheetKombinace.SetNumber(4, 52, (double)(data.CombinationsAndLoadCases.Psi1AndPsi2_SK ? 1 : 0));
