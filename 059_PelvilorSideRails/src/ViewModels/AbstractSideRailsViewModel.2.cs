@@ -533,7 +533,7 @@ namespace Pelvilor.SideRails.ViewModels
 			// HasErrors is recomputed across all properties before the command is re-evaluated,
 			// because CanCalculate reads it.
 			HasErrors = _validator.HasErrors();
-			ErrorsChanged.Invoke(this, new DataErrorsChangedEventArgs(propertyName));
+			ErrorsChanged?.Invoke(this, new DataErrorsChangedEventArgs(propertyName));
 			CalculateCommand.RaiseCanExecuteChanged();
 		}
 
