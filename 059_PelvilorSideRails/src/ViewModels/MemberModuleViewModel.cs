@@ -455,13 +455,10 @@ namespace Pelvilor.SideRails.ViewModels
             CladdingType = model.CladdingType;
             CladdingWeight = model.CladdingWeight;
             DeflectionLimit = model.DeflectionLimit;
-            IsExtendedInput = model.IsExtendedInput;
             IsNormalForceEnabled = model.IsNormalForceEnabled;
             IsStrutEnabled = model.IsStrutEnabled;
-            // If the loaded system differs from the current one, its change handler switches
-            // IsExtendedInput off and clears the profile filter, after IsExtendedInput was set
-            // above.
             TalvedexSystem = model.TalvedexSystem;
+            IsExtendedInput = model.IsExtendedInput;
             NormalForce = model.NormalForce;
             OuterFlangeStability = model.OuterFlangeStability;
             Struts = model.Struts;
