@@ -849,8 +849,9 @@ namespace Pelvilor.SideRails.ViewModels
                 DialogService.ShowReport(html, date, reportCallBack, showSettingsButtom: true);
 
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                DialogService.ShowMessageBox(ex.Message);
             }
         }
 
