@@ -1035,6 +1035,7 @@ namespace Pelvilor.SideRails.ViewModels
             catch (Exception e)
             {
                 ideaLogger.LogError("Wall report failed", e);
+                DialogService.ShowMessageBox(e.Message);
             }
         }
 

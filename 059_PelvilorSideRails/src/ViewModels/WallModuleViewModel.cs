@@ -609,8 +609,8 @@ namespace Pelvilor.SideRails.ViewModels
             }
             catch (Exception e)
 			{
-                // Report failures are only logged. The user gets no message.
                 ideaLogger.LogError("Wall report failed", e);
+                DialogService.ShowMessageBox(e.Message);
             }
         }
 
