@@ -218,7 +218,7 @@ namespace Pelvilor.SideRails.ViewModels.Results
 
         protected override void Scroll(int direction)
         {
-            var current = ProfileResults.CurrentItem as ProfileResultViewModel;
+            var current = ProfileResults?.CurrentItem as ProfileResultViewModel;
             if (current == null)
                 return;
 

@@ -387,7 +387,7 @@ namespace Pelvilor.SideRails.ViewModels.Results
 
         protected override void Scroll(int direction)
         {
-            if (!(ProfileResults.CurrentItem is ProfileResultViewModel profileResultResult))
+            if (!(ProfileResults?.CurrentItem is ProfileResultViewModel profileResultResult))
                 return;
             
             var currentViewIndex = ProfileResults.CurrentPosition;
