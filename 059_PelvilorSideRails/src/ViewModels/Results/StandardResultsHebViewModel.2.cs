@@ -260,6 +260,8 @@ namespace Pelvilor.SideRails.ViewModels.Results
                 }
             }
 
+            if (source[nextIndex].StrutsCount != selectedItem.StrutsCount)
+                return;
             var next = source[nextIndex];
             var current = ProfileResults.CurrentPosition;
 
@@ -274,14 +276,15 @@ namespace Pelvilor.SideRails.ViewModels.Results
 
             var innerNext = -1;
             // The partner steps through its own list in the same direction until both height and
-            // profile type match. There is no bounds check, so such a profile must exist in that
-            // direction.
+            // profile type match.
             if (innerToView.ProfileHeight != next.ProfileHeight)
             {
                 innerNext = innerView.Index;
                 do
                 {
                     innerNext += direction;
+                    if (innerNext < 0 || innerNext >= innerSource.Count)
+                        return;
                     innerToView = innerSource[innerNext];
                 } while (innerToView.ProfileHeight != next.ProfileHeight || !ProfileType.HasFlag(innerToView.ProfileType));
             }
@@ -290,10 +293,13 @@ namespace Pelvilor.SideRails.ViewModels.Results
             {
                 if (next.Profile.CompareTo(innerToView.Profile) < 0)
                 {
-                    innerNext = innerView.Index;
+                    if (innerNext < 0)
+                        innerNext = innerView.Index;
                     do
                     {
                         innerNext += direction;
+                        if (innerNext < 0 || innerNext >= innerSource.Count)
+                            return;
                         innerToView = innerSource[innerNext];
                     } while (innerToView.Profile != next.Profile);
                 }
@@ -302,10 +308,13 @@ namespace Pelvilor.SideRails.ViewModels.Results
             {
                 if (innerToView.Profile.CompareTo(next.Profile) < 0)
                 {
-                    innerNext = innerView.Index;
+                    if (innerNext < 0)
+                        innerNext = innerView.Index;
                     do
                     {
                         innerNext += direction;
+                        if (innerNext < 0 || innerNext >= innerSource.Count)
+                            return;
                         innerToView = innerSource[innerNext];
                     } while (innerToView.Profile != next.Profile);
                 }
@@ -440,13 +449,13 @@ namespace Pelvilor.SideRails.ViewModels.Results
         }
 
         /// <summary>
-        /// Rows are overwritten in place pair by pair. This expects no more struts counts under the
-        /// new profile type than there are pairs already in PresentedResults.
+        /// Rows are rebuilt pair by pair for the new profile type.
         /// </summary>
         private void SetBestSolution()
         {
             if (results == null || PresentedResults == null)
                 return;
+            PresentedResults.Clear();
             int pos = 0;
             var endingGroup = results.ProfileResultsEnd.Where(p => ProfileType.HasFlag(p.ProfileType)).GroupBy(p => p.StrutsCount);
             var innGroup = results.ProfileResultsInner.Where(p => ProfileType.HasFlag(p.ProfileType)).GroupBy(p => p.StrutsCount);
@@ -455,8 +464,8 @@ namespace Pelvilor.SideRails.ViewModels.Results
             {
                 var innStrutsCountGroup = innGroup.First(p => p.Key == endStrutsCountGroup.Key);
                 var (endResult, innResult) = CreateViewModels(GetBestSolution(endStrutsCountGroup, innStrutsCountGroup));
-                PresentedResults[pos] = endResult;
-                PresentedResults[pos + 1] = innResult;
+                PresentedResults.Add(endResult);
+                PresentedResults.Add(innResult);
                 pos += 2;
             }
 
