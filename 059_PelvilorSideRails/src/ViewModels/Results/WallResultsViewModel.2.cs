@@ -261,6 +261,7 @@ namespace Pelvilor.SideRails.ViewModels.Results
             public double ProfileHeight { get; }
             public bool Status { get; set; }
             public double TotalWeight { get; set; }
+            public int Groups { get; set; }
         }
 
         private static double GetRefHeight(SideRailsResults results)
@@ -287,12 +288,14 @@ namespace Pelvilor.SideRails.ViewModels.Results
                     weight.Status &= item.Status;
                     weight.Check = Math.Max(weight.Check, item.Check);
                     weight.TotalWeight += item.UnitWeight * sideRailSolver.BeamsInGroup;
+                    weight.Groups++;
                 }
             }
 
             // Prefer the lightest height where all groups pass; otherwise take the one with the
             // lowest worst-case Check.
-            var res = weights.Where(i => i.Status).MinByOrDefault(i => i.TotalWeight) ?? weights.MinByOrDefault(i => i.Check);
+            var res = weights.Where(i => i.Status && i.Groups == results.Data.Count).MinByOrDefault(i => i.TotalWeight)
+                ?? weights.Where(i => i.Groups == results.Data.Count).MinByOrDefault(i => i.Check) ?? weights.MinByOrDefault(i => i.Check);
             return res.ProfileHeight;
         }
 
