@@ -284,8 +284,8 @@ public class ProfileResultViewModel : ViewModelBase {
                 if (check.IsEqual(1000d))
                     return "-";
                 // Both ratios are rounded to three decimals before being compared with 1. The time
-                // is shown when the time ratio is at most 1 or the C4 check is at most 1; the C4
-                // check value is shown only when both exceed 1.
+                // is shown when the time ratio exceeds 1 or the C4 check is at most 1; the C4
+                // check value is shown only when the time ratio passes and the C4 check exceeds 1.
                 var isLessTresholdC4U1 = Math.Round(indicator * 1000d) <= 1000d;
                 var isLessTresholdC4U = Math.Round(check * 1000d) <= 1000d;
                 var timeStr = (string)new TimeMinuteValueConverter().Convert(value, typeof(double), null, null);
