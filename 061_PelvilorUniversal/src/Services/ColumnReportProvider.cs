@@ -64,12 +64,10 @@ namespace Pelvilor.Universal.Services
 
             if (data.FireResistanceData != null && data.FireResistanceData.FireResistanceType != FireResistanceType.None)
             {
-                // The fire type becomes part of the resource key of the report title, so each fire
-                // type needs its own title string.
                 fr_type = " " + GetFR_Type(data.FireResistanceData);
             }
 
-            sb.AppendLine(HtmlHelper.Header1(string.Format(GetString("UMFR_ReportHeader" + fr_type), "")));
+            sb.AppendLine(HtmlHelper.Header1(string.Format(GetString("UMFR_ReportHeader"), "") + fr_type));
 
             WriteCountryCode(data.CountryCode, sb);
 
