@@ -2163,9 +2163,8 @@ namespace Pelvilor.Universal.ViewModels
                             sheetZadani.SetNumber(24, 28, cResults.ConnectionResult[1].UnityCheck);
                             sheetZadani.SetNumber(24, 29, cResults.ConnectionResult[2].UnityCheck);
 
-                            // This expects FireResistanceData to be set whenever results are
-                            // exported.
-                            var method = data.FireResistanceData.FireResistanceMethod;
+                            // Without FireResistanceData there is no method (and no fire result).
+                            var method = data.FireResistanceData?.FireResistanceMethod;
                             if (selectedResult.FireResistance != null && selectedResult.FireResistance.ProfileResult != null)
                             {
                                 // results downforce FR 
