@@ -243,7 +243,7 @@ namespace Pelvilor.Common.SideRailsDesigner
         private void OnErrorsChanged(object sender, string propertyName)
         {
             HasErrors = _validator.HasErrors();
-            ErrorsChanged(this, new DataErrorsChangedEventArgs(propertyName));
+            ErrorsChanged?.Invoke(this, new DataErrorsChangedEventArgs(propertyName));
         }
 
         private void CreateScene()
