@@ -141,8 +141,8 @@ public class StiffeningMemberResultsViewModel : ResultsViewModel
 
     protected override void Scroll(int direction)
     {
-        var currentModel = ProfileResults.CurrentItem as ProfileResultViewModel;
-        if (currentModel == null)
+        var currentModel = ProfileResults?.CurrentItem as ProfileResultViewModel;
+        if (currentModel == null || results == null)
             return;
 
         var index = currentModel.Index;
