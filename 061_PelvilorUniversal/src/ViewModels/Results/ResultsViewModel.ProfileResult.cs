@@ -438,10 +438,10 @@ public class ProfileResultViewModel : ViewModelBase {
     /// </summary>
     public string TooltipCheckCriticalTemperature {
         get {
-            return model?.FireResistance.ProfileResult.UpliftCheck > model?.FireResistance.ProfileResult.DownloadCheck
+            return model?.FireResistance?.ProfileResult.UpliftCheck > model?.FireResistance?.ProfileResult.DownloadCheck
              
-                ? $"{Resources.Properties.Resources.VS_Criterium} C{CritFireResistance}{model?.FireResistance.ProfileResult.CombinationInfoUplift()}" 
-                : $"{Resources.Properties.Resources.VS_Criterium} C{CritFireResistance}{model?.FireResistance.ProfileResult.CombinationInfoDownLoad()}"
+                ? $"{Resources.Properties.Resources.VS_Criterium} C{CritFireResistance}{model?.FireResistance?.ProfileResult.CombinationInfoUplift()}" 
+                : $"{Resources.Properties.Resources.VS_Criterium} C{CritFireResistance}{model?.FireResistance?.ProfileResult.CombinationInfoDownLoad()}"
             ;
         }
     }
