@@ -293,7 +293,7 @@ namespace ZalveVan.ViewModels
 					// ProjectNote is found by name through reflection on the active view model. If
 					// that property is missing, the dialog gets an empty note and nothing is
 					// written back.
-					var viewModel = (_tabService.ActiveTab.CurrentPage.View as FrameworkElement)?.DataContext as IModuleViewModel;
+					var viewModel = (_tabService.ActiveTab?.CurrentPage.View as FrameworkElement)?.DataContext as IModuleViewModel;
 					var projectItem = viewModel?.GetProjectItem();
 					PropertyInfo projectNotePropertyInfo = viewModel?.GetType().GetProperty(nameof(Pelvilor.ClimaLoads.Projects.ClimaLoadsProject.ProjectNote));
 					string projectNote = string.Empty;
