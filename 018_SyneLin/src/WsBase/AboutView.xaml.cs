@@ -101,7 +101,7 @@ namespace SyneLin.WsBase
 				ideaLogger.LogEventInformation(new NavigationLinkClickEvent(url.ToString()));
 			
 				var hyperlink = new Uri("http://" + url.ToString(), UriKind.Absolute);
-				Process.Start(new ProcessStartInfo(hyperlink.AbsoluteUri));
+				Process.Start(new ProcessStartInfo(hyperlink.AbsoluteUri) { UseShellExecute = true });
 			}
 			catch (Exception e) { 
 				ideaLogger.LogError($"Failed to open url \"{url}\" in about dialog: ",e);
