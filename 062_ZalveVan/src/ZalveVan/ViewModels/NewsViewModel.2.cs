@@ -87,7 +87,7 @@ namespace ZalveVan.ViewModels
             if (!Uri.TryCreate(parameter, UriKind.Absolute, out Uri uri)
                 || (uri.Scheme != Uri.UriSchemeHttp && uri.Scheme != Uri.UriSchemeHttps))
                 return;
-            var process = Process.Start(parameter);
+            var process = Process.Start(new ProcessStartInfo(parameter) { UseShellExecute = true });
         }
         #endregion
     }
