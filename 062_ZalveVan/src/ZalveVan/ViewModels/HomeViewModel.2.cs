@@ -175,7 +175,7 @@ namespace ZalveVan.ViewModels
 			{
 				// Documents open through the shell. Failures are only logged, with nothing shown
 				// to the user.
-				Process.Start(path);
+				Process.Start(new ProcessStartInfo(path) { UseShellExecute = true });
 			}
 			catch (Exception e)
 			{
