@@ -368,7 +368,7 @@ namespace App
         /// </summary>
         private void Link(object param)
         {
-            System.Diagnostics.Process.Start(param as string);
+            System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(param as string) { UseShellExecute = true });
         }
 
         #endregion
