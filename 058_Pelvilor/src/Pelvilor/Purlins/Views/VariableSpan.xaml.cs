@@ -32,7 +32,7 @@ namespace Pelvilor.Purlins.Views
         {
             // Opens the link's local file path with the shell's default program for that file
             // type.
-            System.Diagnostics.Process.Start((sender as System.Windows.Documents.Hyperlink).NavigateUri.LocalPath);
+            System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo((sender as System.Windows.Documents.Hyperlink).NavigateUri.LocalPath) { UseShellExecute = true });
         }
 
         /// <summary>
