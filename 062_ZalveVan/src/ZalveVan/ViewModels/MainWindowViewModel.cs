@@ -153,8 +153,9 @@ namespace ZalveVan.ViewModels
 
             _switchingTabs = true;
 
-            // First throws if newTab has no entry, so OnNewTab must have run for it.
-            SelectedItem = Tabs.First(x => x.Tab == newTab);
+            // First throws if newTab has no entry, so OnNewTab must have run for it. newTab is null
+            // once the last tab has closed.
+            SelectedItem = newTab == null ? null : Tabs.First(x => x.Tab == newTab);
 
             // oldTab is null on the first switch.
             if (oldTab?.CurrentPage != null)
@@ -162,7 +163,7 @@ namespace ZalveVan.ViewModels
                 _regionManager.Regions["ContentRegion"].Deactivate(oldTab.CurrentPage.View);
             }
 
-            if (newTab.CurrentPage != null)
+            if (newTab?.CurrentPage != null)
             {
                 _regionManager.Regions["ContentRegion"].Activate(newTab.CurrentPage.View);
             }
