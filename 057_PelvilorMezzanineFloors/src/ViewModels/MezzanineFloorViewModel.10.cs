@@ -38,7 +38,7 @@ namespace Pelvilor.MezzanineFloors.ViewModels
             Validator.GetEmpty().AddAction("GirderConnPlateThickness", () =>
             {
                 errorText = Validator.ValidateMinMaxValue(GirderConnPlateThickness, 0.006, StrutHolderThickness);
-            }).AddAction("XXX", () =>
+            }).AddAction("NumOfConnBoltsColumnsEnum", () =>
             {
                
                 // The same last nut offset must fit both beam sets, so the error shows if either A
@@ -50,9 +50,6 @@ namespace Pelvilor.MezzanineFloors.ViewModels
                     
             }).AddAction("NumOfGirderConnNutsEnum", () =>
             {
-            }).AddAction("NumOfConnBoltsColumnsEnum", () =>
-            {
-
             }).AddAction("BetweenPillarAndGirder", () =>
             {
                 errorText = Validator.ValidateMinMaxValue(BetweenPillarAndGirder, WasherThickness, StrutHolderDiameter);
@@ -504,6 +501,9 @@ namespace Pelvilor.MezzanineFloors.ViewModels
             double Length, string ProfileName, ProfileOrientation Or, ProfileView View, Brush color, bool Opened, System.Windows.Rect? topNotch, System.Windows.Rect? botNotch)
         {
             ProfileChars Profile = ProfileName?.GetProfileChars(this.CountryCode);
+            // Without a profile there is nothing to draw.
+            if (Profile is null)
+                return;
             double Height = Profile[ProfileChar.h], Height2 = Profile[ProfileChar.Ld], Height3 = Profile[ProfileChar.Lh];
 
             double Uhlopricka = 0;

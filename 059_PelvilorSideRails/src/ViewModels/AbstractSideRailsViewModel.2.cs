@@ -533,7 +533,7 @@ namespace Pelvilor.SideRails.ViewModels
 			// HasErrors is recomputed across all properties before the command is re-evaluated,
 			// because CanCalculate reads it.
 			HasErrors = _validator.HasErrors();
-			ErrorsChanged.Invoke(this, new DataErrorsChangedEventArgs(propertyName));
+			ErrorsChanged?.Invoke(this, new DataErrorsChangedEventArgs(propertyName));
 			CalculateCommand.RaiseCanExecuteChanged();
 		}
 
@@ -655,7 +655,7 @@ namespace Pelvilor.SideRails.ViewModels
 				// The row's HasErrors is recomputed from all its properties, not just the one that
 				// changed.
 				HasErrors = _validator.HasErrors();
-				ErrorsChanged.Invoke(this, new DataErrorsChangedEventArgs(propertyName));
+				ErrorsChanged?.Invoke(this, new DataErrorsChangedEventArgs(propertyName));
 			}
 
 			private void StrutCountMinMax(out double min, out double max)

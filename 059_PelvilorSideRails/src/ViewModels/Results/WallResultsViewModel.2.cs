@@ -126,12 +126,11 @@ namespace Pelvilor.SideRails.ViewModels.Results
                     // -1 asks for the best entry without a current one; a saved selection of zero
                     // or more then overrides it.
                     int index = GetNewItemIndex(i, -1, 0);
-                    var profileResult = sr.ProfileResults[index];
                     if (results.Data[i].SelectedProfileResults >= 0)
                     {
                         index = results.Data[i].SelectedProfileResults;
-                        profileResult = sr.ProfileResults[index];
                     }
+                    var profileResult = sr.ProfileResults[index];
 
                     var item = new ProfileResultViewModel(index);
                     item.SetModel(profileResult);
@@ -194,10 +193,10 @@ namespace Pelvilor.SideRails.ViewModels.Results
             {
                 for (int i = 0; i < results.Data.Count; i++)
                 {
-                    // Item index 0 with direction 0 keeps entry 0 if it still passes the height
+                    // Direction 0 keeps the current entry if it still passes the height
                     // and type filter. Otherwise the lightest passing entry is chosen, or the
                     // lowest Check when none passes.
-                    SetBestSolution(0, 0, i);
+                    SetBestSolution(0, ((ProfileResults.SourceCollection as IList)[i] as ProfileResultViewModel).Index, i);
                 }
                 UpdateTotalWeightOfStructure();
                 ProfileResults.Refresh();
@@ -219,7 +218,7 @@ namespace Pelvilor.SideRails.ViewModels.Results
 
         protected override void Scroll(int direction)
         {
-            var current = ProfileResults.CurrentItem as ProfileResultViewModel;
+            var current = ProfileResults?.CurrentItem as ProfileResultViewModel;
             if (current == null)
                 return;
 
@@ -262,6 +261,7 @@ namespace Pelvilor.SideRails.ViewModels.Results
             public double ProfileHeight { get; }
             public bool Status { get; set; }
             public double TotalWeight { get; set; }
+            public int Groups { get; set; }
         }
 
         private static double GetRefHeight(SideRailsResults results)
@@ -288,12 +288,14 @@ namespace Pelvilor.SideRails.ViewModels.Results
                     weight.Status &= item.Status;
                     weight.Check = Math.Max(weight.Check, item.Check);
                     weight.TotalWeight += item.UnitWeight * sideRailSolver.BeamsInGroup;
+                    weight.Groups++;
                 }
             }
 
             // Prefer the lightest height where all groups pass; otherwise take the one with the
             // lowest worst-case Check.
-            var res = weights.Where(i => i.Status).MinByOrDefault(i => i.TotalWeight) ?? weights.MinByOrDefault(i => i.Check);
+            var res = weights.Where(i => i.Status && i.Groups == results.Data.Count).MinByOrDefault(i => i.TotalWeight)
+                ?? weights.Where(i => i.Groups == results.Data.Count).MinByOrDefault(i => i.Check) ?? weights.MinByOrDefault(i => i.Check);
             return res.ProfileHeight;
         }
 

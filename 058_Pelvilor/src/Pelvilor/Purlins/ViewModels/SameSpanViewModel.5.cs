@@ -194,7 +194,7 @@ namespace Pelvilor.Purlins.ViewModels
                 sheet.SetNumber(65 + (userComb ? i : item.Id - 1), 9, Math.Abs(valuesMax.Item1 / 1000d));
             }
 
-            sheet.Range[30, 43, 53, 47].Clear(ExcelClearOptions.ClearContent);
+            sheet.Range[30, 43, 55, 47].Clear(ExcelClearOptions.ClearContent);
 
             // Load case types 0 to 25 map to rows 30 to 55 by their enum value, and a type above
             // 25 is never written. A NaN factor leaves its cleared cell empty, so the sheet can
@@ -237,9 +237,9 @@ namespace Pelvilor.Purlins.ViewModels
             // User combinations are flagged as 2 and generated ones as 0.
             sheet.SetNumber(8, 52, userComb ? 2 : 0);
 
-            // The _SK options are written only for CZ; every other country gets 0 for both, and
+            // The _SK options are written only for SK; every other country gets 0 for both, and
             // altitude is written whatever the country.
-            if (data.CountryCode == CountryCode.CZ)
+            if (data.CountryCode == CountryCode.SK)
             {
                 sheet.SetNumber(3, 52, data.CombinationsAndLoadCases.OneRoofBuilding_SK ? 1 : 0);
                 sheet.SetNumber(4, 52, data.CombinationsAndLoadCases.Psi1AndPsi2_SK ? 1 : 0);
@@ -258,7 +258,7 @@ namespace Pelvilor.Purlins.ViewModels
                 }
             }
 
-            sheet.Range[59, 18, 76, 47].Clear(ExcelClearOptions.ClearContent);
+            sheet.Range[59, 18, 77, 47].Clear(ExcelClearOptions.ClearContent);
             var colDesign = 18;
             // The breakdown holds at most six combinations side by side, five columns each
             // starting at column 18, so the sixth starts at 43.
