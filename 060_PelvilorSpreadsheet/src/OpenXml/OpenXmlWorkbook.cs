@@ -17,7 +17,6 @@ namespace Pelvilor.Spreadsheet.OpenXml
         private SpreadsheetDocument _document;
         private SharedStringResolver _sharedStrings;
         private bool _closed;
-        private bool _flushed;
 
         private OpenXmlWorkbook(MemoryStream buffer, string filePath)
         {
@@ -179,17 +178,14 @@ namespace Pelvilor.Spreadsheet.OpenXml
                 calc.FullCalculationOnLoad = true;
             }
             _document.Save();
-            _flushed = true;
         }
 
         /// <summary>
-        /// _document is null after Close. Only the Close case counts as
-        /// disposed here, so SaveAs can be repeated after a flush.
+        /// Only Close disposes the document, so SaveAs can be repeated after a flush.
         /// </summary>
         private void EnsureOpen()
         {
             if(_closed) throw new ObjectDisposedException("OpenXmlWorkbook");
-            if(_document == null && !_flushed) throw new ObjectDisposedException("OpenXmlWorkbook");
         }
     }
 }
