@@ -456,7 +456,6 @@ namespace Pelvilor.SideRails.ViewModels.Results
             if (results == null || PresentedResults == null)
                 return;
             PresentedResults.Clear();
-            int pos = 0;
             var endingGroup = results.ProfileResultsEnd.Where(p => ProfileType.HasFlag(p.ProfileType)).GroupBy(p => p.StrutsCount);
             var innGroup = results.ProfileResultsInner.Where(p => ProfileType.HasFlag(p.ProfileType)).GroupBy(p => p.StrutsCount);
 
@@ -466,7 +465,6 @@ namespace Pelvilor.SideRails.ViewModels.Results
                 var (endResult, innResult) = CreateViewModels(GetBestSolution(endStrutsCountGroup, innStrutsCountGroup));
                 PresentedResults.Add(endResult);
                 PresentedResults.Add(innResult);
-                pos += 2;
             }
 
             // Clearing the stored pairs makes the next rebuild recompute the best solutions for

@@ -555,7 +555,6 @@ public sealed class StandardResultsHebViewModel : ResultsViewModel, IReportSetti
         if (results is null || PresentedResults is null) return;
 
         PresentedResults.Clear();
-        int i = 0;
         IEnumerable<IGrouping<int, ProfileResult>> groupEnd = results.ProfileResultsEnd.Where(p => ProfileType.HasFlag(p.ProfileType)).GroupBy(p => p.StrutsCount);
         IEnumerable<IGrouping<int, ProfileResult>> groupInn = results.ProfileResultsInner.Where(p => ProfileType.HasFlag(p.ProfileType)).GroupBy(p => p.StrutsCount);
 
@@ -569,8 +568,6 @@ public sealed class StandardResultsHebViewModel : ResultsViewModel, IReportSetti
 
             PresentedResults.Add(resultEnd);
             PresentedResults.Add(resultInn);
-
-            i += 2;
         }
 
         results.SelectedProfileResultsEnd.Clear();

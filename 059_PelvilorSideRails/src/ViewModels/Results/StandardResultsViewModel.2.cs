@@ -266,9 +266,9 @@ namespace Pelvilor.SideRails.ViewModels.Results
 
         private void SetBestSolution()
         {
-            // Rewrites the pairs in place, starting at slot 0.
-            int index = 0;
+            // Rebuilds the pairs from slot 0.
             var list = (IList)ProfileResults.SourceCollection;
+            list.Clear();
 
             var profileResults = results.ProfileResults
                     .Where(p => ProfileType.HasFlag(p.ProfileType))
@@ -280,23 +280,8 @@ namespace Pelvilor.SideRails.ViewModels.Results
 
                 (ProfileResultViewModel okModel, ProfileResultViewModel notOkModel) = CreateViewModels(okSolution, notOkSolution);
 
-                if (index < list.Count)
-                {
-                    list[index] = okModel;
-                    list[index + 1] = notOkModel;
-                }
-                else
-                {
-                    list.Add(okModel);
-                    list.Add(notOkModel);
-                }
-
-                index += 2;
-            }
-
-            while (list.Count > index)
-            {
-                list.RemoveAt(list.Count - 1);
+                list.Add(okModel);
+                list.Add(notOkModel);
             }
 
             // A filter change discards manual selections and goes back to the computed best

@@ -262,7 +262,6 @@ namespace Pelvilor.SideRails.ViewModels.Results
 
         private void SetBestSolution()
         {
-            var tmpIndex = 0;
             var list = ProfileResults.SourceCollection as System.Collections.IList;
             list.Clear();
             foreach (var singleStrutGroup in results.ProfileResults.Where(p => ProfileType.HasFlag(p.ProfileType)).GroupBy(i => i.StrutsCount))
@@ -274,8 +273,6 @@ namespace Pelvilor.SideRails.ViewModels.Results
                 // per strut count.
                 list.Add(okViewModel);
                 list.Add(notOkViewModel);
-
-                tmpIndex += 2;
             }
 
             // A change of profile type discards every stored choice and stores the new type.
