@@ -9,7 +9,7 @@ namespace Pelvilor.CalcController.Wind.BR
 {
     /// <summary>
     /// Monopitch roof case of the shared wind calculation: this piece holds the two fixed region lists;
-    /// the overrides stand in WindCalcMonopitch.2 to .5.
+    /// the overrides stand in WindCalcMonopitch.Model, .RotateModel, .ZonePressures and .PressureDistribution.
     /// </summary>
     public partial class WindCalcMonopitch : WindCalcBase
     {
