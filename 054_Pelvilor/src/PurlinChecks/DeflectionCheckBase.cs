@@ -347,8 +347,7 @@ namespace PurlinChecks
         protected double[] GetCoefficients(int diagonalCount, bool isDedicatedSupport)
         {
             // The diagonal count is used as the strut-count key of table B.
-            var result = GetCoefficientsB(diagonalCount);
-            return result;
+            return GetCoefficientsB(diagonalCount);
         }
 
         protected int ClassifyLoadRatio(double b, double strutLength)

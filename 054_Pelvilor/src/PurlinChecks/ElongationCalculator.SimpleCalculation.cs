@@ -306,8 +306,7 @@ namespace PurlinChecks
             }
             // The order of the array is fixed: end bay first, internal bay second. The early
             // return above uses the same order.
-            ProfileResult[] profileResultArray = new ProfileResult[2] { endBayResult, internalBayResult };
-            return profileResultArray;
+            return new ProfileResult[2] { endBayResult, internalBayResult };
         }
     }
 }

@@ -522,8 +522,7 @@ namespace Pelvilor.CalcController.Purlins
 			double overlapFullSpan = lSpan.GetSelsalixOverlapLong(((SameSpanDataCalculationSettings)cantileverData.CalculationSettings).SelsalixElongation.FirstInternalSupportLong);
 			double overlapMiddleSpan = lSpan.GetSelsalixOverlap(((SameSpanDataCalculationSettings)cantileverData.CalculationSettings).SelsalixElongation.InternalSupport);
 
-			var spans = GetSpanSelsalix(cantileverData, overlapShortSpan, overlapFullSpan, overlapMiddleSpan, profile);
-			return spans;
+			return GetSpanSelsalix(cantileverData, overlapShortSpan, overlapFullSpan, overlapMiddleSpan, profile);
 		}
 
 		private static IList<VariableSpan> GetSpanSelsalix(CantileverData cantileverData, double overlapShortSpan, double overlapFullSpan, double overlapMiddleSpan, string profile)

@@ -430,8 +430,7 @@ namespace Pelvilor.CalcController.Wind
 
         public override Canvas GetZoneModelCross(MouseButtonEventHandler eventZ1, WindLoad model, ZoneTypes SelectedZone, ViewState openFromModule)
         {
-            System.Windows.Controls.Canvas cross = new Canvas();
-            return cross;
+            return new Canvas();
         }
 
 
@@ -800,8 +799,7 @@ namespace Pelvilor.CalcController.Wind
 
         public override List<ListItemData> GetZoneCrossForSelectBox(ViewState OpenFromModule)
         {
-            var collection = new List<ListItemData>();
-            return collection;
+            return new List<ListItemData>();
         }
     }
 }
