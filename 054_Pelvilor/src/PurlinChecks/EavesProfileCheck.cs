@@ -101,7 +101,7 @@ namespace PurlinChecks
 
 			var forces3D = SectionForces3DHelper.SetNormalForce(
 				getBeamForces(load, distance).Zip(M, (s1, s2) => SectionForces3DHelper.Combine(s1, s2)).ToArray(),
-				(double)talvedexInput.NormalForce);
+				talvedexInput.NormalForce);
 
 			forces = new ColumnForceInput
 			{
@@ -196,7 +196,7 @@ namespace PurlinChecks
 							.ToArray();
 						var driftForces3D = SectionForces3DHelper.SetNormalForce(
 							sortedForces.Zip(M, (s1, s2) => SectionForces3DHelper.Combine(s1, s2)).ToArray(),
-							(double)talvedexInput.NormalForce);
+							talvedexInput.NormalForce);
 
 						forcesDrift = new ColumnForceInput
 						{
@@ -255,7 +255,7 @@ namespace PurlinChecks
 						var accForces = ProfileCheckCalculator3.CreateSectionForces(TalvedexSystem.Eaves, maxAbsMoment, distance, i, 0.0);
 						var accForces3D = SectionForces3DHelper.SetNormalForce(
 							getBeamForces(accLoad, distance).Zip(accForces, (s1, s2) => SectionForces3DHelper.Combine(s1, s2)).ToArray(),
-							(double)talvedexInput.NormalForce);
+							talvedexInput.NormalForce);
 
 						forcesDriftAcc1 = new ColumnForceInput
 						{
@@ -302,7 +302,7 @@ namespace PurlinChecks
 						var accForces = ProfileCheckCalculator3.CreateSectionForces(TalvedexSystem.Eaves, maxAbsMoment, distance, i, 0.0);
 						var accForces3D = SectionForces3DHelper.SetNormalForce(
 							sortedForces.Zip(accForces, (s1, s2) => SectionForces3DHelper.Combine(s1, s2)).ToArray(),
-							(double)talvedexInput.NormalForce);
+							talvedexInput.NormalForce);
 
 						forcesDriftAcc1 = new ColumnForceInput
 						{
@@ -356,7 +356,7 @@ namespace PurlinChecks
 					var accForces = ProfileCheckCalculator3.CreateSectionForces(TalvedexSystem.Eaves, maxAbsMoment, distance, i, 0.0);
 					var accForces3D = SectionForces3DHelper.SetNormalForce(
 						getBeamForces(accLoad, distance).Zip(accForces, (s1, s2) => SectionForces3DHelper.Combine(s1, s2)).ToArray(),
-						(double)talvedexInput.NormalForce);
+						talvedexInput.NormalForce);
 
 					forcesDriftAcc2 = new ColumnForceInput
 					{
@@ -403,7 +403,7 @@ namespace PurlinChecks
 					var accForces = ProfileCheckCalculator3.CreateSectionForces(TalvedexSystem.Eaves, maxAbsMoment, distance, i, 0.0);
 					var accForces3D = SectionForces3DHelper.SetNormalForce(
 						sortedForces.Zip(accForces, (s1, s2) => SectionForces3DHelper.Combine(s1, s2)).ToArray(),
-						(double)talvedexInput.NormalForce);
+						talvedexInput.NormalForce);
 
 					forcesDriftAcc2 = new ColumnForceInput
 					{
@@ -473,7 +473,7 @@ namespace PurlinChecks
 					{
 						// With no stability restriction, the composite resistance is used with the
 						// top restraint and reduced end conditions.
-						ratio = calculator.CalculateCompositeResistance(profile, buckling, forceInput.Load, (double)talvedexInput.NormalForce,
+						ratio = calculator.CalculateCompositeResistance(profile, buckling, forceInput.Load, talvedexInput.NormalForce,
 							maxMy, maxMz, false, restraintTop, true, false, ProfileCheckCalculator3.EndCondition.Reduced);
 					}
 					else
@@ -525,7 +525,7 @@ namespace PurlinChecks
 				var upliftLoad = InputParamsFactory.GetUpliftLoad(ipLimit, profile);
 				var upliftForces3D = SectionForces3DHelper.SetNormalForce(
 					getBeamForces(upliftLoad, distance).Zip(M, (s1, s2) => SectionForces3DHelper.Combine(s1, s2)).ToArray(),
-					(double)talvedexInput.NormalForce);
+					talvedexInput.NormalForce);
 
 				var upliftChecks = calculator.CalculateSectionChecks3D(upliftForces3D, profile,
 					talvedexInput.CalculationSettings.Distorsion, false, talvedexInput.CladdingType == WallCladdingType.Sheeting);
@@ -546,7 +546,7 @@ namespace PurlinChecks
 				var upliftRatio = 0.0;
 				if (stabilityRestriction == StabilityRestriction.None)
 				{
-					upliftRatio = calculator.CalculateCompositeResistance(profile, buckling, upliftLoad, (double)talvedexInput.NormalForce,
+					upliftRatio = calculator.CalculateCompositeResistance(profile, buckling, upliftLoad, talvedexInput.NormalForce,
 						maxMy, maxMz, true, restraintBottom, true, false, ProfileCheckCalculator3.EndCondition.Reduced);
 				}
 				else

@@ -867,11 +867,11 @@ namespace Pelvilor.CalcController.Purlins
                     // Only when isY2 is true is half of the profile's sleeved overlap used.
                     // Otherwise the overlap is 0.
                     var overlapZSp = isY2 ? SameSpanDataExtensions.GetSleevedOverlap(sameSpanData.ExtendedData[0].Profile.GetProfileChars(sameSpanData.CountryCode)) / 2 : 0;
-                    return GetVariableSpansZLSP(sameSpanData, (double)overlapZSp);
+                    return GetVariableSpansZLSP(sameSpanData, overlapZSp);
                 case TalvedexSystem.Heb:
                     var overlapZL = isY2 ? SameSpanDataExtensions.GetHebOverlap(sameSpanData.ExtendedData[0].Profile.GetProfileChars(sameSpanData.CountryCode)) / 2 : 0;
                     var overlapZLSleeved = isY2 ? SameSpanDataExtensions.GetSleevedOverlap(sameSpanData.ExtendedData[0].Profile.GetProfileChars(sameSpanData.CountryCode)) / 2 : 0;
-                    return GetVariableSpansZL(sameSpanData, (double)overlapZL, (double)overlapZLSleeved);
+                    return GetVariableSpansZL(sameSpanData, overlapZL, overlapZLSleeved);
                 default:
                     throw new NotSupportedException();
             }
