@@ -63,8 +63,7 @@ namespace Pelvilor.CalcController.MezzanineFloors
                 
             }
 
-			var max = Math.Max(A, C);
-			return max;
+			return Math.Max(A, C);
 		}
 
 		private static bool HasValidBeamSpacing(MezzanineFloorsData data)
