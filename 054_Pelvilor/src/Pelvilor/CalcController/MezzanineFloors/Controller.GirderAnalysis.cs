@@ -14,7 +14,7 @@ namespace Pelvilor.CalcController.MezzanineFloors
 {
 	public partial class Controller : CalculationController
 	{
-		private GirdersResults CalculateGirders2(MezzanineFloorsData mezzanineFloorsData, double calculationTemperature,
+		private GirdersResults CalculateGirders2(MezzanineFloorsData mezzanineFloorsData, double floorBeamHeight,
 								  List<LoadForceWrapper> loadForces, ProfileCheckCalculator3 profileCheckCalculator, IList<CombinationCritical> combinationCriticalMLS)
 		{
 			// Progress -1 marks the model-building phase before the per-profile count is known.
@@ -28,14 +28,14 @@ namespace Pelvilor.CalcController.MezzanineFloors
 				token.ThrowIfCancellationRequested();
 			}
 
-			var allowedValues = GetRequiredHeights(mezzanineFloorsData.CountryCode, calculationTemperature);
+			var allowedValues = GetRequiredHeights(mezzanineFloorsData.CountryCode, floorBeamHeight);
 
 			var profilesForCalculation = ProfilesM.GetInstance(mezzanineFloorsData.CountryCode)
 								  .Concat(ProfilesCp.GetInstance(mezzanineFloorsData.CountryCode)).Where(profile => allowedValues.Contains(profile.Value[ProfileChar.St]))
 								  .ToArray();
 
-			// Below this temperature value the fy6000 steel grade is dropped from the candidates.
-			if (calculationTemperature < 0.2025)
+			// Below this floor beam height the fy6000 steel grade is dropped from the candidates.
+			if (floorBeamHeight < 0.2025)
 			{
 				profilesForCalculation = profilesForCalculation.Where(z => z.Key != UsedSteelStrength.fy6000).ToArray();
 			}

@@ -155,15 +155,15 @@ namespace Pelvilor.CalcController.MezzanineFloors
 			var beams = new List<BeamWrapper>(BeamsA.Count);
 			InitializeBeamWrappers(BeamsA.Beams, BeamsA.BeamsGroups, beams, Constants.TOP_FLANGE, girderLength, BeamsA.LoadWidthOfFirstBeam, BeamsA.LoadWidthOfLastBeam, walls[0], walls[1]);
 
-			var jousicaWrapper2 = new List<BeamWrapper>(BeamsB.Count);
+			var sideBBeams = new List<BeamWrapper>(BeamsB.Count);
 			if (type == FloorStructureTypeEnum.BothSides)
 			{
 				// Side B joists are anchored to the bottom flange key, side A to the top flange,
 				// so the two sides stay distinguishable after merging.
-				InitializeBeamWrappers(BeamsB.Beams, BeamsB.BeamsGroups, jousicaWrapper2, Constants.BOTTOM_FLANGE, girderLength, BeamsB.LoadWidthOfFirstBeam, BeamsB.LoadWidthOfLastBeam, walls[2], walls[3]);
+				InitializeBeamWrappers(BeamsB.Beams, BeamsB.BeamsGroups, sideBBeams, Constants.BOTTOM_FLANGE, girderLength, BeamsB.LoadWidthOfFirstBeam, BeamsB.LoadWidthOfLastBeam, walls[2], walls[3]);
 			}
 
-			return MergeConnectionPoints(beams, jousicaWrapper2);
+			return MergeConnectionPoints(beams, sideBBeams);
 		}
 
 		private static List<ConnectionPoint> BuildConnectionPointsFromData(MezzanineFloorsData data)
@@ -171,21 +171,21 @@ namespace Pelvilor.CalcController.MezzanineFloors
 			var beams = new List<BeamWrapper>(data.BeamsA.Count);
 			InitializeBeamWrappers(data.BeamsA, data.BeamsGroupsA, beams, Constants.TOP_FLANGE, data.GirderLength, data.LoadWidthOfFirstBeamA, data.LoadWidthOfLastBeamA);
 
-			var jousicaWrapper2 = new List<BeamWrapper>(data.BeamsB.Count);
+			var sideBBeams = new List<BeamWrapper>(data.BeamsB.Count);
 			if (data.FloorStructureType == FloorStructureTypeEnum.BothSides)
 			{
-				InitializeBeamWrappers(data.BeamsB, data.BeamsGroupsB, jousicaWrapper2, Constants.BOTTOM_FLANGE, data.GirderLength, data.LoadWidthOfFirstBeamB, data.LoadWidthOfLastBeamB);
+				InitializeBeamWrappers(data.BeamsB, data.BeamsGroupsB, sideBBeams, Constants.BOTTOM_FLANGE, data.GirderLength, data.LoadWidthOfFirstBeamB, data.LoadWidthOfLastBeamB);
 			}
 
-			return MergeConnectionPoints(beams, jousicaWrapper2);
+			return MergeConnectionPoints(beams, sideBBeams);
 		}
 
-		private static List<ConnectionPoint> MergeConnectionPoints(List<BeamWrapper> beamsA, List<BeamWrapper> jousicaWrapper2)
+		private static List<ConnectionPoint> MergeConnectionPoints(List<BeamWrapper> beamsA, List<BeamWrapper> beamsB)
 		{
 			var connectionPoints = new List<ConnectionPoint>();
 			// Sorted by X so that joists from opposite sides at the same position end up next to
 			// each other.
-			var allBeams = beamsA.Concat(jousicaWrapper2).OrderBy(x => x.DistanceToTheFirstBeamFromOrigin).ToArray();
+			var allBeams = beamsA.Concat(beamsB).OrderBy(x => x.DistanceToTheFirstBeamFromOrigin).ToArray();
 			for (int i = 0; i < allBeams.Length; i++)
 			{
 				if (i < allBeams.Length - 1)
