@@ -5,7 +5,7 @@ using Pelvilor.Purlins.Views.Cantilever.Image;
 namespace Pelvilor.Purlins.Views
 {
     /// <summary>
-    /// The markup of CantileverImageView in code (the first commit holds no
+    /// The markup of CantileverImageView in code (there is no
     /// CantileverImageView.xaml): the picture's view model as the resource its code-behind reads,
     /// and the snow, wind pressure and wind uplift load images drawn from it.
     /// </summary>

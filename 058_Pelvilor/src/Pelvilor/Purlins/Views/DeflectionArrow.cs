@@ -1,7 +1,7 @@
 namespace Pelvilor.Purlins.Views
 {
     /// <summary>
-    /// The markup of DeflectionArrow in code (the first commit holds no DeflectionArrow.xaml).
+    /// The markup of DeflectionArrow in code (there is no DeflectionArrow.xaml).
     /// </summary>
     public partial class DeflectionArrow
     {

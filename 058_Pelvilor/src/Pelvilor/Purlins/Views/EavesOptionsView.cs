@@ -5,7 +5,7 @@ using System.Windows.Data;
 namespace Pelvilor.Purlins.Views
 {
     /// <summary>
-    /// The markup of EavesOptionsView in code (the first commit holds no EavesOptionsView.xaml): one
+    /// The markup of EavesOptionsView in code (there is no EavesOptionsView.xaml): one
     /// row per option of the eaves settings model the dialog edits.
     /// </summary>
     public partial class EavesOptionsView

@@ -1,7 +1,7 @@
 namespace Pelvilor.Purlins.Views
 {
     /// <summary>
-    /// The markup of ModuleSelection in code (the first commit holds no ModuleSelection.xaml).
+    /// The markup of ModuleSelection in code (there is no ModuleSelection.xaml).
     /// </summary>
     public partial class ModuleSelection
     {

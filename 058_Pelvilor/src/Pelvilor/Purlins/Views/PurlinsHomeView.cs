@@ -7,7 +7,7 @@ using Prism.Mvvm;
 namespace Pelvilor.Purlins.Views
 {
     /// <summary>
-    /// The markup of PurlinsHomeView in code (the first commit holds no PurlinsHomeView.xaml): its
+    /// The markup of PurlinsHomeView in code (there is no PurlinsHomeView.xaml): its
     /// view model by the locator's convention, and a button per module that runs its ActionCommand.
     /// </summary>
     public partial class PurlinsHomeView

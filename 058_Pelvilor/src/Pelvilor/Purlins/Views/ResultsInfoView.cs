@@ -4,7 +4,7 @@ using System.Windows.Controls;
 namespace Pelvilor.Purlins.Views
 {
     /// <summary>
-    /// The markup of ResultsInfoView in code (the first commit holds no ResultsInfoView.xaml): the
+    /// The markup of ResultsInfoView in code (there is no ResultsInfoView.xaml): the
     /// results' information text.
     /// </summary>
     public partial class ResultsInfoView

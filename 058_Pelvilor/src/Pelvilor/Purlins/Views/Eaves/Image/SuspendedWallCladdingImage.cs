@@ -1,7 +1,7 @@
 namespace Pelvilor.Purlins.Views.Eaves.Image
 {
     /// <summary>
-    /// The markup of SuspendedWallCladdingImage in code (the first commit holds no
+    /// The markup of SuspendedWallCladdingImage in code (there is no
     /// SuspendedWallCladdingImage.xaml).
     /// </summary>
     public partial class SuspendedWallCladdingImage
