@@ -428,9 +428,9 @@ namespace Pelvilor.MezzanineFloors.ViewModels
                         // Gaps under 0.001 count as the same position. Beams opposite each other
                         // at one point are allowed; only near misses between 0.001 and 0.15 are
                         // rejected.
-                        if (distance < 0.15 && distance > 0.001)
+                        if (distance < MinDistBetweenOpositeBeams && distance > 0.001)
                         {
-                            return string.Format(Resources.Properties.Resources.OppositeBeamsTooCloseErr, 0.15);
+                            return string.Format(Resources.Properties.Resources.OppositeBeamsTooCloseErr, MinDistBetweenOpositeBeams);
                         }
                         lastBeamDistance = orderedWrappers[i].DistanceToTheFirstBeamFromOrigin;
                     }

@@ -394,8 +394,8 @@ public partial class MezzanineFloorViewModel : ModuleViewModel<MezzanineFloorsDa
         BeamsA.MaxDistBetweenBeams = talvedexUser ? double.PositiveInfinity : distBetweenBeams;
         BeamsB.MaxDistBetweenBeams = talvedexUser ? double.PositiveInfinity : distBetweenBeams;
 
-        BeamsA.MinDistBetweenBeamsAndEdge = talvedexUser ? 0 : 0.15;
-        BeamsB.MinDistBetweenBeamsAndEdge = talvedexUser ? 0 : 0.15;
+        BeamsA.MinDistBetweenBeamsAndEdge = talvedexUser ? 0 : MinDistBetweenBeamsAndEdge;
+        BeamsB.MinDistBetweenBeamsAndEdge = talvedexUser ? 0 : MinDistBetweenBeamsAndEdge;
 
         BeamsA.MaxDistBetweenBeamsAndEdge = talvedexUser ? double.PositiveInfinity : distBetweenBeams;
         BeamsB.MaxDistBetweenBeamsAndEdge = talvedexUser ? double.PositiveInfinity : distBetweenBeams;

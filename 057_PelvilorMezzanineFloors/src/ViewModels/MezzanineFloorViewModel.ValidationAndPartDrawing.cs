@@ -108,7 +108,7 @@ namespace Pelvilor.MezzanineFloors.ViewModels
                 errorText = Validator.ValidateMinMaxValue(BeamDistToGirderB, WasherThickness, StrutHolderDiameter);
             }).AddAction("NumberOfBeamsInit", () =>
             {
-                errorText = Validator.ValidateMinMaxValue(NumberOfBeamsInit, 2, 20);
+                errorText = Validator.ValidateMinMaxValue(NumberOfBeamsInit, 2, MaxNumberOfBeams);
             }).AddAction("ToFirstBeamInit", () =>
             {
                 // A single girder allows spacing up to 3.0 m, any other girder type only up to 2.0
