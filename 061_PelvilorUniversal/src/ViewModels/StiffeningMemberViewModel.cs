@@ -126,11 +126,7 @@ namespace Pelvilor.Universal.ViewModels
         #region Validation
         private string ValidateViewModel()
         {
-            string errorMessage= string.Empty;
-
-
-
-            return errorMessage;
+            return string.Empty;
         }
 
         protected override string EventCategory => "Universal module";

@@ -643,8 +643,7 @@ namespace Pelvilor.Universal.ViewModels.Results
                         {
                             return null;
                         }
-                        var res = ((CalculationUniversalModuleData.Results as UniversalModuleResults)).LevelResults[0];
-                        return res;
+                        return (CalculationUniversalModuleData.Results as UniversalModuleResults).LevelResults[0];
                     };
                 }
             }
