@@ -452,11 +452,11 @@ namespace Pelvilor.MezzanineFloors.Report
 			list2.Add(Tuple.Create(GetString("Suplementary"), $"{ToString(data.SuplementaryLoad, Pelvilor.Common.UnitConverters.SurfaceLoadConverter, "default", false)} {load2Unit}", string.Empty));
 			list2.Add(Tuple.Create(GetString("Live"), $"{ToString(data.LiveLoad, Pelvilor.Common.UnitConverters.SurfaceLoadConverter, "default", false)} {load2Unit}", string.Empty));
 			list2.Add(Tuple.Create(GetString("MF_LoadCategory"), GetLoadingAreaValue(data.LoadingArea), string.Empty));
-			list2.Add(Tuple.Create(GetString("MF_Ned") + " N<sub class='align-bottom'>E,d</sub>", ToString(data.NormalForce, Pelvilor.Common.UnitConverters.ForceConverter, "default", true) as string, $"<span style=\"font-size: 0.9em\">{GetString("DesignValue")}</span>"));
+			list2.Add(Tuple.Create(GetString("MF_Ned") + " N<sub class='align-bottom'>E,d</sub>", ToString(data.NormalForce, Pelvilor.Common.UnitConverters.ForceConverter, "default", true), $"<span style=\"font-size: 0.9em\">{GetString("DesignValue")}</span>"));
 			// The fire normal force row is listed only for the resistance domain fire method.
 			if (data.FireResistanceData != null && data.FireResistanceData.FireResistanceType != 0 && data.FireResistanceData.FireResistanceMethod == FireResistanceMethod.ResistanceDomain)
 			{
-				list2.Add(Tuple.Create(GetString("VS_NormalForce_Girder_FR") + " N<sub class='align-bottom'>E,d,fi</sub>", ToString(data.FireResistanceData.NormalForce, Pelvilor.Common.UnitConverters.ForceConverter, "default", true) as string, ""));
+				list2.Add(Tuple.Create(GetString("VS_NormalForce_Girder_FR") + " N<sub class='align-bottom'>E,d,fi</sub>", ToString(data.FireResistanceData.NormalForce, Pelvilor.Common.UnitConverters.ForceConverter, "default", true), ""));
 			}
 			// Both side-by-side tables are padded to the same number of rows so that their rows
 			// line up on the page.
@@ -547,7 +547,7 @@ namespace Pelvilor.MezzanineFloors.Report
 			}
 			values.Add(Tuple.Create("<b>" + text + "</b>", string.Empty));
 			values.Add(Tuple.Create<string, string>(GetString("TopFlange"), GetString(stabilityRestriction.ToString())));
-			values.Add(Tuple.Create<string, string>(GetString("Span"), ToString(num, Pelvilor.Common.UnitConverters.GLConverter, "default", true) as string));
+			values.Add(Tuple.Create<string, string>(GetString("Span"), ToString(num, Pelvilor.Common.UnitConverters.GLConverter, "default", true)));
 			// The limit is shown as a ratio, so 250 is printed as "1/250".
 			values.Add(Tuple.Create<string, string>(GetString("VS_DeflectionLimit"), $"1/{num2}"));
 			// Girders get neither a buckling length row nor a threaded rod row.
@@ -557,7 +557,7 @@ namespace Pelvilor.MezzanineFloors.Report
 				// shows the threaded rod count worked out from span and load.
 				if (stabilityRestriction == StabilityRestriction.Restrained)
 				{
-					values.Add(Tuple.Create<string, string>(GetString("LtbLength"), ToString(num3, Pelvilor.Common.UnitConverters.GLConverter, "default", true) as string));
+					values.Add(Tuple.Create<string, string>(GetString("LtbLength"), ToString(num3, Pelvilor.Common.UnitConverters.GLConverter, "default", true)));
 				}
 				else
 				{

@@ -133,7 +133,7 @@ namespace Pelvilor.MezzanineFloors.ViewModels
         if (this.allProfiles == null)
         {
           ProfilesI instance1 = ProfilesI.GetInstance(this.CountryCode);
-          ProfilesSHS instance2 = (ProfilesSHS) ProfilesSHS.GetInstance(this.CountryCode);
+          ProfilesSHS instance2 = ProfilesSHS.GetInstance(this.CountryCode);
           // I-profiles come first, followed by SHS profiles.
           IEnumerable<string> strings = instance1.Keys.Concat<string>((IEnumerable<string>) instance2.Keys);
           this.allProfiles = CollectionViewSource.GetDefaultView((object) strings);

@@ -1449,19 +1449,19 @@ namespace Instances
                 if (i < pressureCount)
                 {
                     var wz = lWZP[i];
-                    value1 = ToString(wz.Value, SurfaceLoadConverter, Resources.Nd, true) as string;
+                    value1 = ToString(wz.Value, SurfaceLoadConverter, Resources.Nd, true);
                     // The last zone of each side shows no width. It runs to the end, so only the
                     // zones before it get a length.
                     if (i < pressureCount - 1)
-                        value2 = ToString(wz.Length, GLConverter, Resources.Nd, true) as string;
+                        value2 = ToString(wz.Length, GLConverter, Resources.Nd, true);
                 }
 
                 if (i < upliftCount)
                 {
                     var wz = lWZU[i];
-                    value3 = ToString(wz.Value, SurfaceLoadConverter, Resources.Nd, true) as string;
+                    value3 = ToString(wz.Value, SurfaceLoadConverter, Resources.Nd, true);
                     if (i < upliftCount - 1)
-                        value4 = ToString(wz.Length, GLConverter, Resources.Nd, true) as string;
+                        value4 = ToString(wz.Length, GLConverter, Resources.Nd, true);
                 }
 
                 sb.AppendLine(HtmlHelper.BeginTableRow());

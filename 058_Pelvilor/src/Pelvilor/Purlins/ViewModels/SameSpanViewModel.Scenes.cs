@@ -41,7 +41,7 @@ namespace Pelvilor.Purlins.ViewModels
             }
 
             var totalLength = zones.Sum(zone => zone.Length);
-            var result = zones.Select(zone => (EvlatraZoneResult)zone.Clone()).ToList();
+            var result = zones.Select(zone => zone.Clone()).ToList();
             // When the zones are too short, the last zone is stretched by the gap. With zones 2
             // and 3 and a target of 7, the last zone becomes 4.
             if (totalLength < targetLength)
