@@ -1067,8 +1067,7 @@ namespace PrideZa.ConnectionCheck
 
             // The Z component of the input is dropped, so only the in-plane shear is transformed.
             Vector3D shearForceInPlateLCS = new Vector3D(xdirection, ydirection, 0);
-            Vector3D shearForceInGCS = tranformationMatrix.TransformToGCS(shearForceInPlateLCS);
-            return shearForceInGCS;
+            return tranformationMatrix.TransformToGCS(shearForceInPlateLCS);
         }
 
         public static string GetWeldMinFuName(this IOpenWeld wld)

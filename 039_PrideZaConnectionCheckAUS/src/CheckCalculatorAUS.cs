@@ -305,8 +305,7 @@ namespace PrideZa.ConnectionCheckAUS
         /// </summary>
         public IDictionary<int, IBaseCheckResData> CheckPins(IConnectorData connectorData, ConnectorLoadData connectorLoadData)
         {
-            Dictionary<int, IBaseCheckResData> results = new Dictionary<int, IBaseCheckResData>();
-            return results;
+            return new Dictionary<int, IBaseCheckResData>();
         }
 
         /// <summary>

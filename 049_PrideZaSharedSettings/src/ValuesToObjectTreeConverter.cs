@@ -56,8 +56,7 @@ namespace PrideZa.SharedSettings
                 // The result of MoveNext is ignored. Once the values run out, Current is whatever
                 // the enumerator yields past its end, not an error.
                 valuesEnumerator.MoveNext();
-                object valTodo = valuesEnumerator.Current;
-                return valTodo;
+                return valuesEnumerator.Current;
             }
 
             // create an instance which type is described by the typeToBuild and then write values into all it's properties

@@ -862,8 +862,7 @@ namespace Pelvilor.Common
             try
             {
                 UICultures reportCulture = AppSettings.ReportCulture;
-                CultureInfo cultureInfo = new CultureInfo(reportCulture.ToString());
-                return cultureInfo;
+                return new CultureInfo(reportCulture.ToString());
             }
             catch
             {

@@ -22,8 +22,7 @@ namespace PrideZa.ConnectionCheck.Detailing
             IMatrix44 gridLcsOfCurrentConnection = gridsLCS[connector.UniqueId];
             IPoint3D connectorOriginPoint = AnalyticGeometryCalculator.ConvertPointToIPoint3D(connector.PositionInGrid);
             IPoint3D gridGcsConnectorPoint = gridLcsOfCurrentConnection.TransformToGCS(connectorOriginPoint);
-            IPoint3D connectionLcsConnectorPoint = gridLcsOfConnectorLsc.TransformToLCS(gridGcsConnectorPoint);
-            return connectionLcsConnectorPoint;
+            return gridLcsOfConnectorLsc.TransformToLCS(gridGcsConnectorPoint);
         }
 
         public static bool IsCircularPlate(IOpenPlate plate)

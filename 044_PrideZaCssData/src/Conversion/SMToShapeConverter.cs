@@ -104,8 +104,7 @@ namespace PrideZa.CssData.Conversion
 
             var chars = ConvertCharacteristics(crossSection.CssCharact);
 
-            var shape = new ShapeSteelGcss(new GeneralCrossSectionShapeData(components, chars, stressPoints));
-            return shape;
+            return new ShapeSteelGcss(new GeneralCrossSectionShapeData(components, chars, stressPoints));
         }
         
         /// <summary>

@@ -17,8 +17,7 @@ namespace SyneLin.MprlModel.Tables
   {
     public static MprlDBRoot CreateDBRoot()
     {
-      MprlDBRoot dBase = new MprlDBRoot();
-      return dBase;
+      return new MprlDBRoot();
     }
 
     /// <summary>

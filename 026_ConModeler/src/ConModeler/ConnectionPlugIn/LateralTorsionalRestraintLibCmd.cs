@@ -272,16 +272,14 @@ namespace ConModeler.ConnectionPlugIn
                 double a = -CI.Geometry3D.GeomOperation.GetClockwiseAngle(suplAxis, y1, eigenAxis);    // angle about x
 
 
-                var tupaz = new ValueTuple<double, double, double>(b, 0, a);
-                return tupaz;
+                return new ValueTuple<double, double, double>(b, 0, a);
             }    //horizontal case
 
             else if (axisX.X.IsZero() && axisX.Y.IsZero())                            //vertical case
             {
                 CI.Geometry3D.Vector3D a1 = new CI.Geometry3D.Vector3D(0, 1, 0);                    // a - angle about X-axis
                 double a = -CI.Geometry3D.GeomOperation.GetClockwiseAngle(suplAxis, a1, eigenAxis);
-                var tupaz = new ValueTuple<double, double, double>(0, Math.PI / 2 * Math.Sign(axisX.Z), a);
-                return tupaz;
+                return new ValueTuple<double, double, double>(0, Math.PI / 2 * Math.Sign(axisX.Z), a);
             }
             else                                                                             //inclined
             {
@@ -300,8 +298,7 @@ namespace ConModeler.ConnectionPlugIn
                 double a = -CI.Geometry3D.GeomOperation.GetClockwiseAngle(suplAxis, y1, eigenAxis); // angle about x
 
 
-                var tupaz = new ValueTuple<double, double, double>(b, c, a);
-                return tupaz;
+                return new ValueTuple<double, double, double>(b, c, a);
             }
         }
     }

@@ -246,8 +246,7 @@ namespace GALVENO.Results
 				int version = root.Version;
 			}
 
-			ThermalResults tsr = new ThermalResults(root);
-			return tsr;
+			return new ThermalResults(root);
 		}
 	}
 }

@@ -63,8 +63,7 @@ namespace ZalveVan.Project {
     }
 
     public IProject CreateUserProject(string name) {
-      UserProject project = new UserProject(name);
-      return project;
+      return new UserProject(name);
     }
 
     /// <summary>

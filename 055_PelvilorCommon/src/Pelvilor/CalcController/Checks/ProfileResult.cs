@@ -288,8 +288,7 @@ namespace Pelvilor.CalcController.Checks
         {
             get
             {
-                double ulsCheck = System.Math.Max(DownloadCheck, UpliftCheck);
-                return ulsCheck;
+                return System.Math.Max(DownloadCheck, UpliftCheck);
             }
         }
 

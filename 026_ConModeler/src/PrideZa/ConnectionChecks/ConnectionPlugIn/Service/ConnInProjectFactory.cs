@@ -21,8 +21,7 @@ namespace PrideZa.ConnectionChecks.ConnectionPlugIn.Service
             // The item is created from the header's ConnectionID, while the new instance keeps the
             // lookup key passed in.
             var ws = dataContract.CreateConnectionItem(connectionData.Header.ConnectionID);
-            var connectionOperations = new ConnectionInProject(MprlManager, ws, connectionId);
-            return connectionOperations;
+            return new ConnectionInProject(MprlManager, ws, connectionId);
         }
     }
 }
