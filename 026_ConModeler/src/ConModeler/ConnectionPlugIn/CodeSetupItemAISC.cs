@@ -71,17 +71,17 @@ namespace ConModeler.ConnectionPlugIn
             // that member changes the default.
             def.AddInt((int)CodeSetupIdAlfa.AnchorLenStiffId, Resources.AnchorLenStiff, Resources.AnchorLenStiffTT, (int)CodeSetupIdAlfa.AnchorLenStiffDefault);
             def.AddDouble((int)CodeSetupIdAlfa.EffectiveAreaStressCoeffAISC, Resources.EffectiveAreaStressCoeffAISC, Resources.EffectiveAreaStressCoeffAISC_TT, 0.1, TypeUnit.Unknown);
-            def.AddDouble((int)CodeSetupIdAlfa.FrictionCoeff, Resources.FrictionCoeff, Resources.FrictionCoeffTT, (double)0.40, TypeUnit.Unknown);
+            def.AddDouble((int)CodeSetupIdAlfa.FrictionCoeff, Resources.FrictionCoeff, Resources.FrictionCoeffTT, 0.40, TypeUnit.Unknown);
             def.AddBool((int)CodeSetupIdAlfa.CrackedConcrete, Resources.CrackedConcrete, Resources.CrackedConcreteTT, true);
 
             // Group headers use the 1000 and 1001 ids. They carry no value, and the copy methods
             // never read or write them.
             def.AddGroupe((int)CodeSetupIdAISC.FiOmegaLRFD, Resources.LRFDfactors);
-            def.AddDouble((int)CodeSetupIdAISC.BoltTensileShear_Fi_LRFD, Resources.TensileShearFactor, string.Empty, (double)0.75, TypeUnit.Unknown);
-            def.AddDouble((int)CodeSetupIdAISC.BoltTensileShearCombined_Fi_LRFD, Resources.CombinedTensileShearFactor, string.Empty, (double)0.75, TypeUnit.Unknown);
-            def.AddDouble((int)CodeSetupIdAISC.BoltBearing_Fi_LRFD, Resources.BearingFactor, string.Empty, (double)0.75, TypeUnit.Unknown);
-            def.AddDouble((int)CodeSetupIdAISC.FilletWelds_LRFD, Resources.FilletWelds, string.Empty, (double)0.75, TypeUnit.Unknown);
-            def.AddDouble((int)CodeSetupIdAISC.MaterialFy_Fi_LRFD, Resources.MaterialFyFactorLRFD, Resources.MaterialFyFactorLRFDTT, (double)0.9, TypeUnit.Unknown);
+            def.AddDouble((int)CodeSetupIdAISC.BoltTensileShear_Fi_LRFD, Resources.TensileShearFactor, string.Empty, 0.75, TypeUnit.Unknown);
+            def.AddDouble((int)CodeSetupIdAISC.BoltTensileShearCombined_Fi_LRFD, Resources.CombinedTensileShearFactor, string.Empty, 0.75, TypeUnit.Unknown);
+            def.AddDouble((int)CodeSetupIdAISC.BoltBearing_Fi_LRFD, Resources.BearingFactor, string.Empty, 0.75, TypeUnit.Unknown);
+            def.AddDouble((int)CodeSetupIdAISC.FilletWelds_LRFD, Resources.FilletWelds, string.Empty, 0.75, TypeUnit.Unknown);
+            def.AddDouble((int)CodeSetupIdAISC.MaterialFy_Fi_LRFD, Resources.MaterialFyFactorLRFD, Resources.MaterialFyFactorLRFDTT, 0.9, TypeUnit.Unknown);
             def.AddDouble((int)CodeSetupIdAISC.BoltSlipRes_LRFD, Resources.BoltSlipRes, Resources.BoltSlipRes_LRFDTT, 1.0, TypeUnit.Unknown);
             def.AddDouble((int)CodeSetupIdAISC.ReductionFactorTension, Resources.ReductionFactorTension, Resources.ReductionFactorTensionTT, 0.7, TypeUnit.Unknown);
             def.AddDouble((int)CodeSetupIdAISC.ReductionFactorShear, Resources.ReductionFactorShear, Resources.ReductionFactorShearTT, 0.65, TypeUnit.Unknown);
@@ -95,7 +95,7 @@ namespace ConModeler.ConnectionPlugIn
             def.AddDouble((int)CodeSetupIdAISC.BoltBearing_Omega_ASD, Resources.BearingFactor, string.Empty, (double)2, TypeUnit.Unknown);
             def.AddDouble((int)CodeSetupIdAISC.FilletWelds_ASD, Resources.FilletWelds, string.Empty, (double)2, TypeUnit.Unknown);
             def.AddDouble((int)CodeSetupIdAISC.MaterialFy_Omega_ASD, Resources.MaterialFyFactor, Resources.MaterialFyFactorAsdTT, 1.67, TypeUnit.Unknown);
-            def.AddDouble((int)CodeSetupIdAISC.BoltSlipRes_ASD, Resources.BoltSlipRes, Resources.BoltSlipRes_ASDTT, (double)1.5, TypeUnit.Unknown);
+            def.AddDouble((int)CodeSetupIdAISC.BoltSlipRes_ASD, Resources.BoltSlipRes, Resources.BoltSlipRes_ASDTT, 1.5, TypeUnit.Unknown);
 
             def.AddGroupe((int)CodeSetupIdAlfa.CheckGroup, Resources.CheckGroup);
             // Percentage items are held as fractions, so 0.05 is 5 %. The defaults must pass the
