@@ -9,7 +9,7 @@ namespace Pelvilor.DataModel.Profiles
         /// This is a shared, mutable instance with 69 zeros. Writing into its Values changes it for
         /// every user.
         /// </summary>
-        public static ProfileChars Empty = new ProfileChars { Values = new double[69] };
+        public static ProfileChars Empty = new ProfileChars { Values = new double[(int)ProfileChar.Count] };
 
         public ProfileChars()
         {
