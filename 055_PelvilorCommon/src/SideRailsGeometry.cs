@@ -45,7 +45,7 @@ namespace Pelvilor.Common
 			set
 			{
 				SideRailsSubGeometry[] subGeometries = this.SubGeometries;
-				for (int i = 0; i < (int)subGeometries.Length; i++)
+				for (int i = 0; i < subGeometries.Length; i++)
 				{
 					subGeometries[i].InitColumns(value);
 				}
@@ -64,7 +64,7 @@ namespace Pelvilor.Common
 				double num = 0;
 				SideRailsSubGeometry[] subGeometries = this.SubGeometries;
 				// Only the value returned by the last sub-geometry is kept as _width.
-				for (int i = 0; i < (int)subGeometries.Length; i++)
+				for (int i = 0; i < subGeometries.Length; i++)
 				{
 					num = subGeometries[i].RescaleColumns(value);
 				}
@@ -171,7 +171,7 @@ namespace Pelvilor.Common
 			{
 				this.Rows[i].SetHeight(data.SubGeometries[0].Rows[i].Height);
 			}
-			for (int i = 0; i < (int)this.SubGeometries.Length; i++)
+			for (int i = 0; i < this.SubGeometries.Length; i++)
 			{
 				for (int j = 0; j < this.RowCount; j++)
 				{
@@ -215,7 +215,7 @@ namespace Pelvilor.Common
 				sideRailsGeometry.SubGeometries = new SideRailsSubGeometry[] { this.SubGeometries[0].Copy(sideRailsGeometry), new SideRailsSubGeometry(sideRailsGeometry) };
 			}
 			SideRailsSubGeometry[] subGeometries = sideRailsGeometry.SubGeometries;
-			for (int i = 0; i < (int)subGeometries.Length; i++)
+			for (int i = 0; i < subGeometries.Length; i++)
 			{
 				SideRailsSubGeometry sideRailsSubGeometry = subGeometries[i];
 				// This resets even the copied first sub-geometry to equal column widths with no
@@ -257,7 +257,7 @@ namespace Pelvilor.Common
 				this.Rows[i] = new SideRailsRow(this, i, this._height / (double)this.RowCount);
 			}
 			SideRailsSubGeometry[] subGeometries = this.SubGeometries;
-			for (int j = 0; j < (int)subGeometries.Length; j++)
+			for (int j = 0; j < subGeometries.Length; j++)
 			{
 				subGeometries[j].InitRows(count);
 			}
@@ -284,7 +284,7 @@ namespace Pelvilor.Common
 		private void InitColumns(int count)
 		{
 			SideRailsSubGeometry[] subGeometries = this.SubGeometries;
-			for (int i = 0; i < (int)subGeometries.Length; i++)
+			for (int i = 0; i < subGeometries.Length; i++)
 			{
 				subGeometries[i].InitColumns(count);
 			}
@@ -306,7 +306,7 @@ namespace Pelvilor.Common
 		internal void UpdateWallLoadingHeight()
 		{
 			SideRailsSubGeometry[] subGeometries = this.SubGeometries;
-			for (int i = 0; i < (int)subGeometries.Length; i++)
+			for (int i = 0; i < subGeometries.Length; i++)
 			{
 				subGeometries[i].UpdateLoadingHeight();
 				subGeometries[i].UpdateLoads();
@@ -325,11 +325,11 @@ namespace Pelvilor.Common
 			{
 				item.Add(this.Rows[0].Height / 2);
 			}
-			for (int i = 0; i < (int)this.Rows.Length - 1; i++)
+			for (int i = 0; i < this.Rows.Length - 1; i++)
 			{
 				item.Add(this.Rows[i].Height / 2 + this.Rows[i + 1].Height / 2);
 			}
-			item.Add(this.Rows[(int)this.Rows.Length - 1].Height / 2);
+			item.Add(this.Rows[this.Rows.Length - 1].Height / 2);
 			this.SideRailsLoadingGroupsWidth = new List<double>();
 			this.SideRailsLoadingGroups = new List<int>();
 			foreach (double num in item)
@@ -361,10 +361,10 @@ namespace Pelvilor.Common
 		/// </summary>
 		internal static double SolveChange(double change, double min, double max, double[] valuesA, double[] valuesB)
 		{
-			double min1 = (double)((int)valuesA.Length) * (min - valuesA.DefaultIfEmpty<double>().Min());
-			double num = (double)((int)valuesA.Length) * (max - valuesA.DefaultIfEmpty<double>().Max());
-			double num1 = (double)((int)valuesB.Length) * (valuesB.DefaultIfEmpty<double>().Max() - max);
-			double min2 = (double)((int)valuesB.Length) * (valuesB.DefaultIfEmpty<double>().Min() - min);
+			double min1 = (double)valuesA.Length * (min - valuesA.DefaultIfEmpty<double>().Min());
+			double num = (double)valuesA.Length * (max - valuesA.DefaultIfEmpty<double>().Max());
+			double num1 = (double)valuesB.Length * (valuesB.DefaultIfEmpty<double>().Max() - max);
+			double min2 = (double)valuesB.Length * (valuesB.DefaultIfEmpty<double>().Min() - min);
 			return Math.Min(Math.Min(num, min2), Math.Max(Math.Max(min1, num1), change));
 		}
 	}

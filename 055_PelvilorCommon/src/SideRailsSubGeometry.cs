@@ -72,16 +72,16 @@ namespace Pelvilor.Common
 				select x.Height).ToArray<double>(), (
 				from x in sideRailsRowArray
 				select x.Height).ToArray<double>());
-			double length = height / (double)((int)array.Length);
+			double length = height / (double)array.Length;
 			double num = height / (double)(this._geometry.Rows.Length - this._loadingHeightRowCount);
 			SideRailsRow[] sideRailsRowArray1 = array;
-			for (int i = 0; i < (int)sideRailsRowArray1.Length; i++)
+			for (int i = 0; i < sideRailsRowArray1.Length; i++)
 			{
 				SideRailsRow sideRailsRow = sideRailsRowArray1[i];
 				sideRailsRow.SetHeight(sideRailsRow.Height + length);
 			}
 			SideRailsRow[] sideRailsRowArray2 = sideRailsRowArray;
-			for (int i = 0; i < (int)sideRailsRowArray2.Length; i++)
+			for (int i = 0; i < sideRailsRowArray2.Length; i++)
 			{
 				SideRailsRow sideRailsRow1 = sideRailsRowArray2[i];
 				sideRailsRow1.SetHeight(sideRailsRow1.Height - num);
@@ -153,7 +153,7 @@ namespace Pelvilor.Common
 			List<SideRailsSubRow> sideRailsSubRows = new List<SideRailsSubRow>();
 			List<SideRailsLoads> sideRailsLoads = new List<SideRailsLoads>();
 			SideRailsSubRow[] subRows = this.SubRows;
-			for (int i = 0; i < (int)subRows.Length; i++)
+			for (int i = 0; i < subRows.Length; i++)
 			{
 				SideRailsSubRow sideRailsSubRow = subRows[i];
 				// A hole closes the section before it, which is marked AboveHole, and opens the
