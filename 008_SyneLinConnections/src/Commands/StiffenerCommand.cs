@@ -8,6 +8,8 @@ using SyneLin.Connections.Data;
 using SyneLin.Connections.Model;
 using Singletons;
 using Point3D = System.Windows.Media.Media3D.Point3D;
+using System.Windows;
+using WM = System.Windows.Media.Media3D;
 
 namespace SyneLin.Connections.Commands
 {
@@ -31,7 +33,7 @@ namespace SyneLin.Connections.Commands
 
         public override object ExecuteCommand(IScriptExecutionContext context, object param, IConnectionModel model)
         {
-            return InstanceHolder0037.Invoke(context, param, model);
+            return SyneLin.Connections.Commands.StiffenerCommand.Execute(context, param, model);
         }
 
         /// <summary>Executes command</summary>
@@ -52,11 +54,11 @@ namespace SyneLin.Connections.Commands
             // instead of returning.
             if (state.Parameter == null)
             {
-                throw Marker008.Invoke(ResourceStrings.Get(35597));
+                throw new ArgumentException(ResourceStrings.Get(35597));
             }
 
-            state.Beam = SharedHolder143.InvokeMember(state.Parameter);
-            if (InstanceHolder11.InvokeMember(state.Beam) == null)
+            state.Beam = state.Parameter.RootObject;
+            if (state.Beam.CrossSection == null)
             {
                 // Returns null rather than an empty array, so callers must handle a null result.
                 return null;
@@ -64,70 +66,70 @@ namespace SyneLin.Connections.Commands
 
             // The same value is cast both ways. If it implements both interfaces, the
             // connected-beam branch wins because it is tested first.
-            var affectedConnection = Sentinel050.InvokeMember(state.Parameter) as IConnectedBeam;
-            var affectedPlate = Sentinel050.InvokeMember(state.Parameter) as IPlate;
+            var affectedConnection = state.Parameter.ConnectedPart as IConnectedBeam;
+            var affectedPlate = state.Parameter.ConnectedPart as IPlate;
             ConnectedBeamTools.CheckBeams(new IConnectedBeam[] { state.Beam, affectedConnection });
-            if (InstanceHolder0894.Invoke(state.Beam))
+            if ((state.Beam.Position & ConnectedBeamPosition.Continuous) != 0)
             {
                 // The beam is swapped only for the Begin part code. Every later step, including
                 // the cross-section lookup, uses the swapped beam.
-                if (SingletonHolder0285.InvokeMember(state.Parameter) == AddedMemberPartCode.Begin)
+                if (state.Parameter.PartCode == AddedMemberPartCode.Begin)
                 {
                     state.Beam = CedarHarvest.Invoke(state.Beam);
                 }
             }
 
-            state.CrossSection = InstanceHolder11.InvokeMember(state.Beam);
-            var isWeldedMember = Holder1183.Invoke(state.Beam);
-            var isWeldedMTAllAroundPlateProfile = SingletonHolder12411.Invoke(state.Beam);
-            var isOwnerShape = InstanceHolder0765.InvokeMember(state.Parameter) == PlateShapeCode.OwnerShape;
-            var isPositionCustom = SingletonHolder0137.InvokeMember(state.Parameter) == PositionCode.Custom;
+            state.CrossSection = state.Beam.CrossSection;
+            var isWeldedMember = state.Beam.CrossSection != null && (state.Beam.CrossSection.Fabrication == FabricationType.Welded || state.Beam.CrossSection is CrossSectionWeldedI || state.Beam.CrossSection is CrossSectionWeldedIAsym || state.Beam.CrossSection is CrossSectionWeldedT);
+            var isWeldedMTAllAroundPlateProfile = state.Beam.CrossSection is CrossSectionBoxWeb || state.Beam.CrossSection is CrossSectionBoxFl;
+            var isOwnerShape = state.Parameter.Shape == PlateShapeCode.OwnerShape;
+            var isPositionCustom = state.Parameter.Position == PositionCode.Custom;
             // Welded members, welded all-around plate profiles with the owner shape, and custom
             // positions skip the section check. All other cases accept only the Rect and Tube
             // types listed in CrossSectionTypes.
             if (!isWeldedMember && !(isWeldedMTAllAroundPlateProfile & isOwnerShape) && !isPositionCustom)
             {
-                if (ArrayIndexFinder.InvokeMember(CrossSectionTypes, SingletonHolder0093.InvokeMember(state.CrossSection)) < 0)
+                if (CrossSectionTypes.IndexOf(state.CrossSection.GetCSType()) < 0)
                 {
-                    throw HolderType92.Invoke(KnollHolder.Invoke(SingletonHolder017.Invoke(), HolderType67.InvokeMember(state.CrossSection)));
+                    throw new InvalidOperationException(string.Format(SingletonHolder017.Invoke(), state.CrossSection.Name));
                 }
             }
 
-            state.Bounds = Sentinel20.InvokeMember(state.CrossSection);
+            state.Bounds = CI.StructModel.BasicTypes.CrossSectionHelper.ComputeAbsoluteRectangle(state.CrossSection);
             // Bounds is adjusted in place by four calls in sequence, and each one sees the result
             // of the previous one.
-            SingletonHolder0718.Invoke(ref state.Bounds);
-            InstanceHolder0874.Invoke(ref state.Bounds);
+            StructuralModelTools.RectExt.Normalize(ref state.Bounds);
+            state.Bounds = new Rect(state.Bounds.Y, state.Bounds.X, state.Bounds.Height, state.Bounds.Width);
             SelfHoldingType117.Invoke(ref state.Bounds);
-            SingletonHolder1234.Invoke(ref state.Bounds);
-            state.Plates = InstanceHolder0565.Invoke();
+            state.Bounds = new Rect(Math.Round(state.Bounds.X, 9), Math.Round(state.Bounds.Y, 9), Math.Round(state.Bounds.Width, 9), Math.Round(state.Bounds.Height, 9));
+            state.Plates = new List<IPlate>();
             InstanceHolder018.Invoke(state.Beam, out state.Origin, out state.Direction);
-            if (!SingletonHolder108.Invoke(state.Beam))
+            if (!((state.Beam.Position & ConnectedBeamPosition.Ended) != 0 || state.Beam.BeamPosition.X0 > 0.5))
             {
-                SingletonHolder13413.Invoke(ref state.Direction);
+                state.Direction.Negate();
             }
 
             // First() throws InvalidOperationException when the sequence is empty.
-            state.Plate = Holder063.InvokeMember(SelfHolder096.InvokeMember(state.Beam)).First();
-            if (Sentinel100.Invoke(QuarryHolder.InvokeMember(state.Parameter)))
+            state.Plate = state.Beam.Plates.Values.First();
+            if (string.IsNullOrEmpty(state.Parameter.MaterialName))
             {
-                state.Material2 = Sentinel0372.InvokeMember(state.Plate);
+                state.Material2 = state.Plate.Material;
             }
             else
             {
-                state.Material2 = Sentinel43.InvokeMember(state.ExecutionContext, QuarryHolder.InvokeMember(state.Parameter));
+                state.Material2 = Sentinel43.InvokeMember(state.ExecutionContext, state.Parameter.MaterialName);
             }
 
             Point3D centerPoint;
             if (affectedConnection != null)
             {
-                ICircumscribedBox boundingBox = SingletonHolder692.InvokeMember(affectedConnection);
+                ICircumscribedBox boundingBox = affectedConnection.CircumscribedBox;
                 foreach (PlateSideCode plateSideCode in SideCodes)
                 {
                     // A side is processed only when all of its bits are set in the requested side
                     // code. A code that combines sides therefore gives one plane per included
                     // side.
-                    if ((plateSideCode & SingletonHolder0913.InvokeMember(state.Parameter)) != plateSideCode)
+                    if ((plateSideCode & state.Parameter.Side) != plateSideCode)
                     {
                         continue;
                     }
@@ -137,36 +139,36 @@ namespace SyneLin.Connections.Commands
                     {
                         // Averages two coordinates of the two box members. For example, 100 and
                         // 300 give 200. The plane passes through x = 0 at that height.
-                        double num = 0.5 * (InstanceHolder1027.InvokeMember(Sentinel105.InvokeMember(boundingBox)) + InstanceHolder1027.InvokeMember(SharedHolder0362.InvokeMember(boundingBox)));
-                        double num2 = 0.5 * (SingletonHolder0533.InvokeMember(Sentinel105.InvokeMember(boundingBox)) + SingletonHolder0533.InvokeMember(SharedHolder0362.InvokeMember(boundingBox)));
-                        plane3D = SingletonHolder0133.Invoke(new Point3D(0.0, num, num2), StaticHolder0142.InvokeMember(InstanceHolder1085.InvokeMember(boundingBox)));
-                        SingletonHolder1168.InvokeMember(plane3D, SingletonHolder0235.InvokeMember(BeamLineProvider.InvokeMember(affectedConnection), InstanceHolder1415.InvokeMember(plane3D)));
-                        SingletonHolder1262.InvokeMember(plane3D, SharedHolder1152.InvokeMember(BeamLineProvider.InvokeMember(affectedConnection), SingletonHolder0203.InvokeMember(plane3D)));
+                        double num = 0.5 * (boundingBox.MinimumValue.Y + boundingBox.MaximumValue.Y);
+                        double num2 = 0.5 * (boundingBox.MinimumValue.Z + boundingBox.MaximumValue.Z);
+                        plane3D = new Plane3D(new Point3D(0.0, num, num2), boundingBox.TopSurface.Plane.Normal);
+                        plane3D.Point = affectedConnection.GetLine().GetClosestPoint(plane3D.Point);
+                        plane3D.Normal = SharedHolder1152.InvokeMember(affectedConnection.GetLine(), plane3D.Normal);
                     }
                     else
                     {
-                        IVirtualSurface virtualSurface = (plateSideCode & PlateSideCode.LowerSide) == PlateSideCode.LowerSide ? InstanceHolder0312.InvokeMember(boundingBox) : InstanceHolder1085.InvokeMember(boundingBox);
+                        IVirtualSurface virtualSurface = (plateSideCode & PlateSideCode.LowerSide) == PlateSideCode.LowerSide ? boundingBox.BottomSurface : boundingBox.TopSurface;
                         // The plane of the first stored surface entry is used when there is one.
                         // Otherwise the surface plane is taken and re-aligned to the affected beam
                         // line, as for the centre case.
-                        if (SingletonHolder097.InvokeMember(virtualSurface) != null && SingletonHolder097.InvokeMember(virtualSurface).Length != 0)
+                        if (virtualSurface.GetPlates() != null && virtualSurface.GetPlates().Length != 0)
                         {
-                            plane3D = SingletonHolder08910.InvokeMember(SingletonHolder097.InvokeMember(virtualSurface)[0]);
+                            plane3D = virtualSurface.GetPlates()[0].Plane;
                         }
                         else
                         {
-                            plane3D = ThistleHolder2.InvokeMember(virtualSurface);
-                            SingletonHolder1168.InvokeMember(plane3D, SingletonHolder0235.InvokeMember(BeamLineProvider.InvokeMember(affectedConnection), InstanceHolder1415.InvokeMember(plane3D)));
-                            SingletonHolder1262.InvokeMember(plane3D, SharedHolder1152.InvokeMember(BeamLineProvider.InvokeMember(affectedConnection), SingletonHolder0203.InvokeMember(plane3D)));
+                            plane3D = new Plane3D(virtualSurface.Plane.Point, virtualSurface.Plane.Normal);
+                            plane3D.Point = affectedConnection.GetLine().GetClosestPoint(plane3D.Point);
+                            plane3D.Normal = SharedHolder1152.InvokeMember(affectedConnection.GetLine(), plane3D.Normal);
                         }
                     }
 
-                    centerPoint = SharedHolder084.Invoke(plane3D, InstanceHolder1215.InvokeMember(InstanceHolder0437.InvokeMember(state.Beam), 0) as ILineSegment3D);
+                    centerPoint = plane3D.GetIntersection(state.Beam.Segments[0] as ILineSegment3D);
                     // A true check here aborts the whole command, even when earlier sides have
                     // already produced plates.
-                    if (InstanceHolder1373.Invoke(centerPoint))
+                    if (centerPoint.IsNaN())
                     {
-                        throw HolderType92.Invoke(Marker015.Invoke());
+                        throw new InvalidOperationException(Marker015.Invoke());
                     }
 
                     CreateStiffeners(state.ExecutionContext, state.ConnectionModel, state.Parameter, state.Beam, state.CrossSection, ref state.Bounds, state.Plates, ref state.Origin, ref state.Direction, state.Plate, state.Material2, ref centerPoint, plane3D);
@@ -176,7 +178,7 @@ namespace SyneLin.Connections.Commands
             {
                 // Distinct corner points of the affected plate's outline. Each point yields one
                 // candidate plane normal to the beam line.
-                List<IPoint3D> list = Enumerable.SelectMany<ISegment3D, IPoint3D>(SingletonHolder13012.InvokeMember(SingletonHolder0256.InvokeMember(SingletonHolder0227.InvokeMember(affectedPlate))), DelegateCache.Instance.GetSegmentPoints).Distinct().ToList();
+                List<IPoint3D> list = Enumerable.SelectMany<ISegment3D, IPoint3D>(affectedPlate.Region.Outline.Segments, DelegateCache.Instance.GetSegmentPoints).Distinct().ToList();
                 // Running extremes start at positive and negative infinity, so any finite distance
                 // can replace them.
                 double num3 = double.PositiveInfinity;
@@ -185,24 +187,24 @@ namespace SyneLin.Connections.Commands
                 double num4 = double.NegativeInfinity;
                 Plane3D plane3D3 = null;
                 Point3D p2 = default(Point3D);
-                IPoint3D startPoint = SelfHoldingType10.InvokeMember(BeamLineProvider.InvokeMember(state.Beam));
-                for (int i = 0; i < Sentinel001.InvokeMember(list); i++)
+                IPoint3D startPoint = state.Beam.GetLine().Point.ToIPoint3D();
+                for (int i = 0; i < list.Count; i++)
                 {
-                    Point3D p3 = PointFlattener.Invoke(GraniteFalcon.InvokeMember(list, i));
-                    StraightLine straightLine = SharedHolder022.InvokeMember(state.Beam);
-                    Plane3D plane3D4 = SingletonHolder0133.Invoke(p3, straightLine.Direction);
-                    centerPoint = SharedHolder084.Invoke(plane3D4, InstanceHolder1215.InvokeMember(InstanceHolder0437.InvokeMember(state.Beam), 0) as ILineSegment3D);
-                    double num5 = SharedHolder0302.Invoke(plane3D4, startPoint);
+                    Point3D p3 = list[i].ToPoint3D();
+                    StraightLine straightLine = state.Beam.GetLine();
+                    Plane3D plane3D4 = new Plane3D(p3, straightLine.Direction);
+                    centerPoint = plane3D4.GetIntersection(state.Beam.Segments[0] as ILineSegment3D);
+                    double num5 = plane3D4.GetDistanceToPoint(startPoint);
                     // Comparisons use a 1E-10 tolerance, so distances within it of the current
                     // extreme do not replace it.
-                    if (Holder1302.Invoke(num5, num3, 1E-10))
+                    if (CI.Extension.IsLesser(num5, num3, 1E-10))
                     {
                         num3 = num5;
                         plane3D2 = plane3D4;
                         p = centerPoint;
                     }
 
-                    if (SingletonHolder0937.Invoke(num5, num4, 1E-10))
+                    if (CI.Extension.IsGreater(num5, num4, 1E-10))
                     {
                         num4 = num5;
                         plane3D3 = plane3D4;
@@ -210,35 +212,35 @@ namespace SyneLin.Connections.Commands
                     }
                 }
 
-                List<(Point3D PointOnStiffenerCenterline, Plane3D StiffenerPlane)> list2 = SingletonHolder40.Invoke();
+                List<(Point3D PointOnStiffenerCenterline, Plane3D StiffenerPlane)> list2 = new List<(WM.Point3D, Plane3D)>();
                 // Unlike the connected-beam branch, this switch matches exact codes only. Any
                 // other value, including a combination not listed here, throws.
-                switch (SingletonHolder0913.InvokeMember(state.Parameter))
+                switch (state.Parameter.Side)
                 {
                     case PlateSideCode.UpperSide:
-                        SingletonHolder08310.InvokeMember(list2, (p, plane3D2));
+                        list2.Add((p, plane3D2));
                         break;
                     case PlateSideCode.LowerSide:
-                        SingletonHolder08310.InvokeMember(list2, (p2, plane3D3));
+                        list2.Add((p2, plane3D3));
                         break;
                     case PlateSideCode.BothSides:
-                        SingletonHolder08310.InvokeMember(list2, (p, plane3D2));
-                        SingletonHolder08310.InvokeMember(list2, (p2, plane3D3));
+                        list2.Add((p, plane3D2));
+                        list2.Add((p2, plane3D3));
                         break;
                     case PlateSideCode.Center:
                         {
                             // The centre stiffener uses one plane through p4, which is derived
                             // from p and p2 with a factor of 0.5. Its normal is the beam-line
                             // direction, as for the side planes.
-                            Vector3D vector3D2 = SelfHolder093.Invoke(SingletonHolder1172.Invoke(InstanceHolder0252.Invoke(p2), InstanceHolder0252.Invoke(p)), 0.5);
-                            Point3D p4 = PointFlattener.Invoke(StaticHolder0362.Invoke(InstanceHolder0252.Invoke(p), vector3D2));
-                            StraightLine straightLine2 = SharedHolder022.InvokeMember(state.Beam);
-                            Plane3D plane3D5 = SingletonHolder0133.Invoke(p4, straightLine2.Direction);
-                            SingletonHolder08310.InvokeMember(list2, (p4, plane3D5));
+                            Vector3D vector3D2 = (p2.ToIPoint3D() - p.ToIPoint3D()) * 0.5;
+                            Point3D p4 = GeomOperation.Add(p.ToIPoint3D(), vector3D2).ToPoint3D();
+                            StraightLine straightLine2 = state.Beam.GetLine();
+                            Plane3D plane3D5 = new Plane3D(p4, straightLine2.Direction);
+                            list2.Add((p4, plane3D5));
                             break;
                         }
                     default:
-                        throw HolderType92.Invoke(SingletonHolder011.Invoke());
+                        throw new InvalidOperationException(SingletonHolder011.Invoke());
                 }
 
                 ApplyCutPlanes(list2, ref state);
@@ -246,16 +248,16 @@ namespace SyneLin.Connections.Commands
             else
             {
                 // At a beam parameter of 0 or 1 (within 1E-10), the centroid is projected onto the
-                // plane from Marker106. Otherwise the centroid is used as it is.
-                if (Holder0152.Invoke(SingletonHolder1335.InvokeMember(state.Beam), 0.0, 1E-10) || Holder0152.Invoke(SingletonHolder1335.InvokeMember(state.Beam), 1.0, 1E-10))
+                // plane normal to the beam axis. Otherwise the centroid is used as it is.
+                if (CI.Extension.IsEqual(state.Beam.BeamPosition.X0, 0.0, 1E-10) || CI.Extension.IsEqual(state.Beam.BeamPosition.X0, 1.0, 1E-10))
                 {
-                    Point3D centroid = PointFlattener.Invoke(Holder0153.InvokeMember(state.Beam));
-                    Plane3D plane = Marker106.Invoke(state.Beam, centroid);
-                    centerPoint = SingletonHolder0266.Invoke(plane, centroid, InstanceHolder1415.InvokeMember(plane));
+                    Point3D centroid = state.Beam.LCS.Origin.ToPoint3D();
+                    Plane3D plane = new Plane3D(centroid, state.Beam.LCS.AxisX.ToMediaVector3D());
+                    centerPoint = plane.ProjectPoint(centroid, plane.Normal);
                 }
                 else
                 {
-                    centerPoint = PointFlattener.Invoke(Holder0153.InvokeMember(state.Beam));
+                    centerPoint = state.Beam.LCS.Origin.ToPoint3D();
                 }
 
                 // A null plane is passed because this branch has no stiffener plane.
@@ -263,23 +265,23 @@ namespace SyneLin.Connections.Commands
             }
 
             // Extension and acceptance run once over every plate created by any branch.
-            Marker027.InvokeMember(state.Plates, DelegateCache.Instance.ApplyPlateExtension);
+            state.Plates.ForEach(DelegateCache.Instance.ApplyPlateExtension);
             PlateExtensions.Accept(state.Plates, default(char?));
             if (state.Parameter is IMemberTransversalStiffenerParam)
             {
                 // For transversal stiffener params, every plate gets a string built from that
                 // value and the plate's own value. The suffix stays empty when the plate's value
-                // passes the same Sentinel100 check.
-                if (!Sentinel100.Invoke(InstanceHolder1178.InvokeMember(state.Parameter)))
+                // passes the same string.IsNullOrEmpty check.
+                if (!string.IsNullOrEmpty((state.Parameter as IMemberTransversalStiffenerParam)?.Name))
                 {
                     foreach (IPlate item in state.Plates)
                     {
-                        SingletonHolder302.InvokeMember(item, AuditRegistry.Invoke(InstanceHolder1178.InvokeMember(state.Parameter), Sentinel100.Invoke(SingletonHolder0332.InvokeMember(item)) ? string.Empty : AuditRegistry.Invoke(ResourceStrings.Get(11200), SingletonHolder0332.InvokeMember(item))));
+                        item.Name = (state.Parameter as IMemberTransversalStiffenerParam)?.Name + (string.IsNullOrEmpty(item.Name) ? string.Empty : (ResourceStrings.Get(11200) + item.Name));
                     }
                 }
             }
 
-            return Sentinel37.InvokeMember(state.Plates);
+            return state.Plates.ToArray();
         }
     }
 }

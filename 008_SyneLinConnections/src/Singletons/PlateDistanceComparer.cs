@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Windows.Media.Media3D;
 
@@ -17,11 +18,11 @@ namespace Singletons
 
 		public int Compare(SyneLin.Connections.Model.IPlate x, SyneLin.Connections.Model.IPlate y)
 		{
-			double num5 = StaticHolder006.c949c1f9717b25ab294829b24496140f0(SingletonHolder08910.c4b4a9b57e2cf43911d0d352e2916ab93(x), ref this.referencePoint);
-			double num6 = StaticHolder006.c949c1f9717b25ab294829b24496140f0(SingletonHolder08910.c4b4a9b57e2cf43911d0d352e2916ab93(y), ref this.referencePoint);
+			double num5 = x.Plane.GetDistanceToPoint(ref this.referencePoint);
+			double num6 = y.Plane.GetDistanceToPoint(ref this.referencePoint);
 			// x sorts first only when its value exceeds y's; equal values return 1, so this never
 			// returns 0.
-			if (!(SingletonHolder09310.c949c1f9717b25ab294829b24496140f0(num5) <= SingletonHolder09310.c949c1f9717b25ab294829b24496140f0(num6)))
+			if (!(Math.Abs(num5) <= Math.Abs(num6)))
 			{
 				return -1;
 			}

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Pelvilor.CalcController.Checks;
+using Pelvilor.CalcController.Purlins;
 using Pelvilor.Common.Helpers;
 using Pelvilor.DataModel;
 using Pelvilor.DataModel.Profiles;
@@ -112,7 +113,7 @@ namespace PurlinChecks
 			{
 				double qd = InputParamsFactory.GetQd(pInput, pProfileChars);
 				IList<SectionForces> list = null;
-				double fx = SelfInstanceHolder005.Invoke(pInput);
+				double fx = pInput.NormalForce;
 				if (pFemResults != null)
 				{
 					// FEM results feed this check only for the downward situations listed. For any
@@ -126,9 +127,9 @@ namespace PurlinChecks
 						// only the combination rule decides whether pInput's axial force is
 						// applied.
 						SectionForcesHelper.SetNormalForce(list, 0.0);
-						if (InstanceHolder1213.Execute(pFemResults.Combi.Uls.CombiDescr.CombiRule))
+						if (SameSpanStructuralModelBuilder.IsClimaticLoad(pFemResults.Combi.Uls.CombiDescr.CombiRule))
 						{
-							SectionForcesHelper.SetNormalForce(list, SelfInstanceHolder005.Invoke(pInput));
+							SectionForcesHelper.SetNormalForce(list, pInput.NormalForce);
 						}
 						else
 						{
@@ -173,13 +174,13 @@ namespace PurlinChecks
 					if (restriction == StabilityRestriction.Restrained)
 					{
 						ProfileCheckCalculator3.BucklingParameters parameters = new ProfileCheckCalculator3.BucklingParameters();
-						StaticSelfHolder003.Invoke(parameters, pIsPos);
-						InstanceHolder1112.Invoke(parameters, bayLength);
-						InstanceHolder116.Invoke(parameters, new ProfileCheckCalculator3.BucklingParameters.EtaFunction(GetStiffnessCoefficients));
-						InstanceHolder0273.Invoke(parameters, new ProfileCheckCalculator3.BucklingParameters.KappaRFunction(ComputeReductionFactor));
-						SelfInstanceHolder015.Invoke(parameters, new ProfileCheckCalculator3.BucklingParameters.M0fzFunction(ComputeLoadCoefficient));
-						InstanceHolder0193.Invoke(parameters, SpanData.CalculationSettings.Distorsion);
-						SingletonHolder071.Invoke(parameters, new ProfileCheckCalculator3.BetaFireResistanceFunc(GetLoadFactors));
+						parameters.Struts = pIsPos;
+						parameters.BayLength = bayLength;
+						parameters.GetEta = new ProfileCheckCalculator3.BucklingParameters.EtaFunction(GetStiffnessCoefficients);
+						parameters.GetKappaR = new ProfileCheckCalculator3.BucklingParameters.KappaRFunction(ComputeReductionFactor);
+						parameters.GetM0fz = new ProfileCheckCalculator3.BucklingParameters.M0fzFunction(ComputeLoadCoefficient);
+						parameters.Distorsion = SpanData.CalculationSettings.Distorsion;
+						parameters.GetBetaFireResistance = new ProfileCheckCalculator3.BetaFireResistanceFunc(GetLoadFactors);
 						resistance = calculator.CalculateCompositeResistanceDetailed(pProfileChars, parameters, qd, fx, maxMoment, false, true, deflLimitDead, ProfileCheckCalculator3.EndCondition.Reduced, false, reduceMcr);
 					}
 					else
@@ -193,7 +194,7 @@ namespace PurlinChecks
 				double qu = InputParamsFactory.GetQu(pInput, pProfileChars);
 				IList<SectionForces> shearForces = null;
 				// Re-read here because the downward branch may have set fx to 0.
-				fx = SelfInstanceHolder005.Invoke(pInput);
+				fx = pInput.NormalForce;
 				if (pFemResults != null)
 				{
 					LoadSituationType? loadSituationType = pFemResults.LoadSituationTypeUls;
@@ -203,9 +204,9 @@ namespace PurlinChecks
 					{
 						shearForces = pFemResults.ListSectionForces;
 						SectionForcesHelper.SetNormalForce(shearForces, 0.0);
-						if (InstanceHolder1213.Execute(pFemResults.Combi.Uls.CombiDescr.CombiRule))
+						if (SameSpanStructuralModelBuilder.IsClimaticLoad(pFemResults.Combi.Uls.CombiDescr.CombiRule))
 						{
-							SectionForcesHelper.SetNormalForce(shearForces, SelfInstanceHolder005.Invoke(pInput));
+							SectionForcesHelper.SetNormalForce(shearForces, pInput.NormalForce);
 						}
 						else
 						{
@@ -216,7 +217,7 @@ namespace PurlinChecks
 				}
 				else
 				{
-					shearForces = SectionForcesHelper.SetNormalForce(GetDefaultSectionForces(qu, bayLength), SelfInstanceHolder005.Invoke(pInput));
+					shearForces = SectionForcesHelper.SetNormalForce(GetDefaultSectionForces(qu, bayLength), pInput.NormalForce);
 				}
 				if (shearForces != null && shearForces.Any())
 				{
@@ -241,14 +242,14 @@ namespace PurlinChecks
 					if (restriction == StabilityRestriction.Restrained)
 					{
 						ProfileCheckCalculator3.BucklingParameters parameters = new ProfileCheckCalculator3.BucklingParameters();
-						InstanceHolder1112.Invoke(parameters, SpanData.BayLength);
-						StaticSelfHolder003.Invoke(parameters, pIsPos);
-						InstanceHolder116.Invoke(parameters, new ProfileCheckCalculator3.BucklingParameters.EtaFunction(GetEtaCoefficients));
-						InstanceHolder0273.Invoke(parameters, new ProfileCheckCalculator3.BucklingParameters.KappaRFunction(ComputeReductionFactor));
-						SingletonHolder069.Invoke(parameters, new ProfileCheckCalculator3.BucklingParameters.L0Function(GetPlainLength));
-						SelfInstanceHolder015.Invoke(parameters, new ProfileCheckCalculator3.BucklingParameters.M0fzFunction(ComputeLoadCoefficient));
-						InstanceHolder0193.Invoke(parameters, SpanData.CalculationSettings.Distorsion);
-						SingletonHolder071.Invoke(parameters, new ProfileCheckCalculator3.BetaFireResistanceFunc(GetLoadFactors));
+						parameters.BayLength = SpanData.BayLength;
+						parameters.Struts = pIsPos;
+						parameters.GetEta = new ProfileCheckCalculator3.BucklingParameters.EtaFunction(GetEtaCoefficients);
+						parameters.GetKappaR = new ProfileCheckCalculator3.BucklingParameters.KappaRFunction(ComputeReductionFactor);
+						parameters.GetL0 = new ProfileCheckCalculator3.BucklingParameters.L0Function(GetPlainLength);
+						parameters.GetM0fz = new ProfileCheckCalculator3.BucklingParameters.M0fzFunction(ComputeLoadCoefficient);
+						parameters.Distorsion = SpanData.CalculationSettings.Distorsion;
+						parameters.GetBetaFireResistance = new ProfileCheckCalculator3.BetaFireResistanceFunc(GetLoadFactors);
 						shearResistance = calculator.CalculateCompositeResistanceDetailed(pProfileChars, parameters, qu, fx, mShear, true, true, deflLimitUse, ProfileCheckCalculator3.EndCondition.Reduced, false, reduceShearMcr);
 					}
 					else
@@ -265,7 +266,7 @@ namespace PurlinChecks
 				{
 					double qdChar = InputParamsFactory.GetQdChar(pInput, pProfileChars);
 					double quChar = InputParamsFactory.GetQuChar(pInput, pProfileChars);
-					double q2 = SentinelHolder011.Invoke(pInput);
+					double q2 = pInput.AdditionalDeflectionLoad;
 					double stiffness = ProfileCheckBase.SelectStiffness(pProfileChars, SpanData.CalculationSettings.StiffForDefl);
 					double deflectionD = Deflection(qdChar);
 					double deflectionU = Deflection(quChar);
@@ -347,7 +348,7 @@ namespace PurlinChecks
 				// Normal load components come from pInput, tangential ones from pInputErn.
 				double qz = InputParamsFactory.GetQdNormal(pInput, pProfileChars, SpanData.RoofAngle);
 				double qy = InputParamsFactory.GetQdTangential(pInputErn, pProfileChars, SpanData.RoofAngle);
-				double fx = SelfInstanceHolder005.Invoke(pInput);
+				double fx = pInput.NormalForce;
 				IList<SectionForces> tangentialForces = ProfileCheckCalculator3.CreateSectionForces(SpanData.System, qy, bayLength, pIsPos, 0.0);
 				// Normal (z) sections follow the same partial-fixity or butt pattern as the
 				// in-plane check; tangential (y) sections are built from pInputErn. Zip pairs them
@@ -378,13 +379,13 @@ namespace PurlinChecks
 					if (restriction == StabilityRestriction.Restrained)
 					{
 						ProfileCheckCalculator3.BucklingParameters parameters = new ProfileCheckCalculator3.BucklingParameters();
-						StaticSelfHolder003.Invoke(parameters, pIsPos);
-						InstanceHolder1112.Invoke(parameters, bayLength);
-						InstanceHolder116.Invoke(parameters, new ProfileCheckCalculator3.BucklingParameters.EtaFunction(GetStiffnessCoefficients));
-						InstanceHolder0273.Invoke(parameters, new ProfileCheckCalculator3.BucklingParameters.KappaRFunction(ComputeReductionFactor));
-						SelfInstanceHolder015.Invoke(parameters, new ProfileCheckCalculator3.BucklingParameters.M0fzFunction(ComputeLoadCoefficient));
-						InstanceHolder0193.Invoke(parameters, SpanData.CalculationSettings.Distorsion);
-						SingletonHolder071.Invoke(parameters, new ProfileCheckCalculator3.BetaFireResistanceFunc(GetLoadFactorsExtended));
+						parameters.Struts = pIsPos;
+						parameters.BayLength = bayLength;
+						parameters.GetEta = new ProfileCheckCalculator3.BucklingParameters.EtaFunction(GetStiffnessCoefficients);
+						parameters.GetKappaR = new ProfileCheckCalculator3.BucklingParameters.KappaRFunction(ComputeReductionFactor);
+						parameters.GetM0fz = new ProfileCheckCalculator3.BucklingParameters.M0fzFunction(ComputeLoadCoefficient);
+						parameters.Distorsion = SpanData.CalculationSettings.Distorsion;
+						parameters.GetBetaFireResistance = new ProfileCheckCalculator3.BetaFireResistanceFunc(GetLoadFactorsExtended);
 						// mxd holds the result of the resistance calculation passed to
 						// FindDownIndex, not a moment.
 						mxd = calculator.CalculateCompositeResistance(pProfileChars, parameters, qz, fx, myd, mzd, false, deflLimitDead, true, reduceMcr, ProfileCheckCalculator3.EndCondition.Reduced);
@@ -398,7 +399,7 @@ namespace PurlinChecks
 
 				double quz = InputParamsFactory.GetQuNormal(pInput, pProfileChars, SpanData.RoofAngle);
 				double quy = InputParamsFactory.GetQuTangential(pInputErn, pProfileChars, SpanData.RoofAngle);
-				fx = SelfInstanceHolder005.Invoke(pInput);
+				fx = pInput.NormalForce;
 				tangentialForces = ProfileCheckCalculator3.CreateSectionForces(SpanData.System, quy, bayLength, pIsPos, 0.0);
 				IList<SectionForces3D> upliftSections = SectionForces3DHelper.SetNormalForce(GetDefaultSectionForces(quz, bayLength).Zip(tangentialForces, SectionForces3DHelper.Combine).ToArray(), fx);
 				if (upliftSections != null && upliftSections.Any())
@@ -425,14 +426,14 @@ namespace PurlinChecks
 					if (restriction == StabilityRestriction.Restrained)
 					{
 						ProfileCheckCalculator3.BucklingParameters parameters = new ProfileCheckCalculator3.BucklingParameters();
-						InstanceHolder1112.Invoke(parameters, SpanData.BayLength);
-						StaticSelfHolder003.Invoke(parameters, pIsPos);
-						InstanceHolder116.Invoke(parameters, new ProfileCheckCalculator3.BucklingParameters.EtaFunction(GetEtaCoefficients));
-						InstanceHolder0273.Invoke(parameters, new ProfileCheckCalculator3.BucklingParameters.KappaRFunction(ComputeReductionFactor));
-						SingletonHolder069.Invoke(parameters, new ProfileCheckCalculator3.BucklingParameters.L0Function(GetPlainLength));
-						SelfInstanceHolder015.Invoke(parameters, new ProfileCheckCalculator3.BucklingParameters.M0fzFunction(ComputeLoadCoefficient));
-						InstanceHolder0193.Invoke(parameters, SpanData.CalculationSettings.Distorsion);
-						SingletonHolder071.Invoke(parameters, new ProfileCheckCalculator3.BetaFireResistanceFunc(GetLoadFactorsExtended));
+						parameters.BayLength = SpanData.BayLength;
+						parameters.Struts = pIsPos;
+						parameters.GetEta = new ProfileCheckCalculator3.BucklingParameters.EtaFunction(GetEtaCoefficients);
+						parameters.GetKappaR = new ProfileCheckCalculator3.BucklingParameters.KappaRFunction(ComputeReductionFactor);
+						parameters.GetL0 = new ProfileCheckCalculator3.BucklingParameters.L0Function(GetPlainLength);
+						parameters.GetM0fz = new ProfileCheckCalculator3.BucklingParameters.M0fzFunction(ComputeLoadCoefficient);
+						parameters.Distorsion = SpanData.CalculationSettings.Distorsion;
+						parameters.GetBetaFireResistance = new ProfileCheckCalculator3.BetaFireResistanceFunc(GetLoadFactorsExtended);
 						upliftResistance = calculator.CalculateCompositeResistance(pProfileChars, parameters, quz, fx, myUp, mzUp, true, deflLimitUse, true, reduceUpliftMcr, ProfileCheckCalculator3.EndCondition.Reduced);
 					}
 					else
@@ -446,10 +447,10 @@ namespace PurlinChecks
 			{
 				// qdChar and quChar come from an input built for the critical combination, while
 				// q2 reads pInput.
-				InputParams combinationInput = InstanceHolder1054.Execute(SpanData, new List<CombinationCritical> { pCriticalCombination }, null);
+				InputParams combinationInput = SameSpanController.GetInputParams(SpanData, new List<CombinationCritical> { pCriticalCombination }, null);
 				double qdChar = InputParamsFactory.GetQdChar(combinationInput, pProfileChars);
 				double quChar = InputParamsFactory.GetQuChar(combinationInput, pProfileChars);
-				double q2 = SentinelHolder011.Invoke(pInput);
+				double q2 = pInput.AdditionalDeflectionLoad;
 				double stiffness = ProfileCheckBase.SelectStiffness(pProfileChars, SpanData.CalculationSettings.StiffForDefl);
 				double deflectionD = Deflection(qdChar);
 				double deflectionU = Deflection(quChar);
@@ -473,13 +474,13 @@ namespace PurlinChecks
 			foreach (ProfileCheckCalculator3.CheckParameters row in rows)
 			{
 				// Every row is flagged with true before the biaxial interaction.
-				InstanceHolder0903.Invoke(row, true);
+				row.ExLengthForLtb = true;
 			}
 			ProfileCheckCalculator3.StabilityLoadData tangentialLoad = CreateTangentialLoadData(SpanData.BayLength, qy, system);
 			IList<SectionForces> tangentialForces = ProfileCheckCalculator3.CreateSectionForces(SpanData.System, qy, SpanData.BayLength, system, 0.0);
 			// CreateSectionForces must return at least two sections here, because the second
 			// section's moment is passed on.
-			SingletonHolder97.Invoke(tangentialLoad, new double?(tangentialForces[1].M));
+			tangentialLoad.MedMkp = new double?(tangentialForces[1].M);
 			ProfileCheckCalculator3.StabilityLoadData supportLoad = CreateSupportLoadData(SpanData.BayLength, qz);
 			ProfileCheckCalculator3.StabilityLoadData spanLoad = CreateSpanLoadData(SpanData.BayLength, qz, system);
 			(double, double) ratios = calculator.CalculateMaxBiaxialInteraction(pProfileChars, supportLoad, tangentialLoad, spanLoad, fx, rows);
@@ -522,11 +523,11 @@ namespace PurlinChecks
 			}
 			double length = ProfileCheckCalculator3.DivideByCount(bayLength, system, null);
 			ProfileCheckCalculator3.StabilityLoadData data = new ProfileCheckCalculator3.StabilityLoadData();
-			InstanceHolder0323.Invoke(data, length);
-			CacheSlot66.Invoke(data, m1 * q * bayLength * bayLength);
-			SingletonHolder41.Invoke(data, m2 * q * bayLength * bayLength);
-			InstanceHolder0232.Invoke(data, m0 * q * bayLength * bayLength);
-			InstanceHolder0882.Invoke(data, 0.5);
+			data.Lcr = length;
+			data.Mh0 = m1 * q * bayLength * bayLength;
+			data.Mh1 = m2 * q * bayLength * bayLength;
+			data.Ms = m0 * q * bayLength * bayLength;
+			data.MsRelPos = 0.5;
 			return data;
 		}
 
@@ -537,11 +538,11 @@ namespace PurlinChecks
 			double supportMoment = -0.011363636363636364 * q * bayLength * bayLength;
 			double spanMoment = 0.11363636363636363 * q * bayLength * bayLength;
 			ProfileCheckCalculator3.StabilityLoadData data = new ProfileCheckCalculator3.StabilityLoadData();
-			InstanceHolder0323.Invoke(data, bayLength);
-			CacheSlot66.Invoke(data, supportMoment);
-			SingletonHolder41.Invoke(data, supportMoment);
-			InstanceHolder0232.Invoke(data, spanMoment);
-			InstanceHolder0882.Invoke(data, 0.5);
+			data.Lcr = bayLength;
+			data.Mh0 = supportMoment;
+			data.Mh1 = supportMoment;
+			data.Ms = spanMoment;
+			data.MsRelPos = 0.5;
 			return data;
 		}
 
@@ -601,11 +602,11 @@ namespace PurlinChecks
 					throw new NotSupportedException();
 			}
 			ProfileCheckCalculator3.StabilityLoadData data = new ProfileCheckCalculator3.StabilityLoadData();
-			InstanceHolder0323.Invoke(data, length);
-			CacheSlot66.Invoke(data, m1);
-			SingletonHolder41.Invoke(data, m2);
-			InstanceHolder0232.Invoke(data, m0);
-			InstanceHolder0882.Invoke(data, ratio);
+			data.Lcr = length;
+			data.Mh0 = m1;
+			data.Mh1 = m2;
+			data.Ms = m0;
+			data.MsRelPos = ratio;
 			return data;
 		}
 

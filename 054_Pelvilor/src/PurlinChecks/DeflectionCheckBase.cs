@@ -84,7 +84,7 @@ namespace PurlinChecks
                 LimitDeflectionD = bayLength / member.DeflectionLimit,
                 LimitDeflectionU = bayLength / member.DeflectionLimit,
                 LimitDeflection2 = bayLength / GetDeflectionLimit(data, member),
-                StrutsType = InstanceHolder96.GetStrutsTypePrefix(strutSize, 1d)
+                StrutsType = ProfileCheckCalculator2.GetLabel(strutSize, 1d)
             };
         }
 

@@ -52,7 +52,7 @@ namespace PurlinChecks
             // to both joint variants and to both support ends.
             foreach (var check in checks)
             {
-                InstanceHolder0903.Set(check, true);
+                check.ExLengthForLtb = true;
             }
 
             // Both joint variants are evaluated and the larger ratio is returned, so the result is
@@ -88,7 +88,7 @@ namespace PurlinChecks
             IList<SectionForces> resultsMidSpan = ProfileCheckCalculator3.CreateSectionForces(item.System, criticalMomentMidSpan, item.BayLength, checkedBayIndex, 0);
             // The midspan result takes its checked moment from the first section force that
             // CreateSectionForces returns for this bay, so that list must not be empty.
-            SingletonHolder97.Invoke(midSpan, resultsMidSpan[0].M);
+            midSpan.MedMkp = resultsMidSpan[0].M;
             var supportEnd = BuildSupportResult(item.BayLength, criticalMomentEnd, overlap / 2, overlapElongation);
             var pointStart = BuildElongationPoint(item.BayLength, criticalMomentStart, checkedBayIndex, overlapElongation);
             var pointEnd = BuildElongationPointCopy(item.BayLength, criticalMomentEnd, checkedBayIndex, overlapElongation);
@@ -118,7 +118,7 @@ namespace PurlinChecks
             var midSpan = BuildStandardResult(item.BayLength, criticalMomentMidSpan, checkedBayIndex, overlapElongation);
             var momentStart = BuildMomentResult(item.BayLength, criticalMomentStart, overlapElongation);
             IList<SectionForces> resultsMidSpan = ProfileCheckCalculator3.CreateSectionForces(item.System, criticalMomentMidSpan, item.BayLength, checkedBayIndex, 0);
-            SingletonHolder97.Invoke(midSpan, resultsMidSpan[0].M);
+            midSpan.MedMkp = resultsMidSpan[0].M;
             var momentEnd = BuildMomentResult(item.BayLength, criticalMomentEnd, overlapElongation);
             var overlapStart = BuildFlangeOverlapResult(item.BayLength, criticalMomentStart, checkedBayIndex, overlapElongation);
             var overlapEnd = BuildFlangeOverlapResultAlt(item.BayLength, criticalMomentEnd, checkedBayIndex, overlapElongation);
@@ -163,7 +163,7 @@ namespace PurlinChecks
             ProfileCheckCalculator3.CheckParameters[] checks = ConvertRows(coefficients, sectionData, thisIteration, isPositiveMoment, GetLoadFactorsExtended, checkedBayIndex).ToArray();
             foreach (var check in checks)
             {
-                InstanceHolder0903.Set(check, true);
+                check.ExLengthForLtb = true;
             }
 
             // The governing ratio is the larger of the unsleeved and stiffened joint results.
@@ -191,7 +191,7 @@ namespace PurlinChecks
             var midSpan = BuildStandardResult(item.BayLength, criticalMomentMidSpan, checkedBayIndex, overlapElongation);
             var shearStart = BuildShearResult(item.BayLength, criticalMomentStart, overlapElongation);
             IList<SectionForces> resultsMidSpan = ProfileCheckCalculator3.CreateSectionForces(item.System, criticalMomentMidSpan, item.BayLength, checkedBayIndex, 0);
-            SingletonHolder97.Invoke(midSpan, resultsMidSpan[0].M);
+            midSpan.MedMkp = resultsMidSpan[0].M;
             var shearEnd = BuildShearResult(item.BayLength, criticalMomentEnd, overlapElongation);
             var overlapStart = BuildOverlapResult(item.BayLength, criticalMomentStart, checkedBayIndex, overlapElongation);
             var overlapEnd = BuildOverlapResultAlt(item.BayLength, criticalMomentEnd, checkedBayIndex, overlapElongation);
@@ -220,7 +220,7 @@ namespace PurlinChecks
             double overlap = sectionData.GetHebOverlap();
             var supportStart = BuildAbsoluteResult(item.BayLength, criticalMomentStart, overlap / 2, overlapElongation);
             IList<SectionForces> resultsMidSpan = ProfileCheckCalculator3.CreateSectionForces(item.System, criticalMomentMidSpan, item.BayLength, checkedBayIndex, 0);
-            SingletonHolder97.Invoke(midSpan, resultsMidSpan[0].M);
+            midSpan.MedMkp = resultsMidSpan[0].M;
             var supportEnd = BuildAbsoluteResult(item.BayLength, criticalMomentEnd, overlap / 2, overlapElongation);
             var elongationStart = BuildElongationResult(item.BayLength, criticalMomentStart, checkedBayIndex, overlapElongation);
             var elongationEnd = BuildElongationResultAlt(item.BayLength, criticalMomentEnd, checkedBayIndex, overlapElongation);

@@ -48,7 +48,7 @@ namespace PurlinChecks
             double loadDown = InputParamsFactory.GetLoadDown(inputParams1, profileChars);
             // The same normal force from inputParams1 is applied to both the downward and upward
             // section-force sets.
-            IList<SectionForces> sectionForcesDown = SectionForcesHelper.SetNormalForce(BuildSectionForces(loadDown, SpanData.BayLength, SpanData.CalculationSettings.SelsalixElongation), SelfInstanceHolder005.Invoke(inputParams1));
+            IList<SectionForces> sectionForcesDown = SectionForcesHelper.SetNormalForce(BuildSectionForces(loadDown, SpanData.BayLength, SpanData.CalculationSettings.SelsalixElongation), inputParams1.NormalForce);
             bool isCompressionFlangeRestrained = false;
             bool isTensionFlangeRestrained = false;
             IList<Calibration> sectionChecksDown = state.Section.CalculateSectionChecks(sectionForcesDown, profileChars, CreateDistortionModel());
@@ -57,22 +57,22 @@ namespace PurlinChecks
             // the standard one for positive and the alternate one for negative. They must match
             // the function passed to ConvertRows in the same branch.
             ProfileCheckCalculator3.BucklingParameters bucklingPositive = new ProfileCheckCalculator3.BucklingParameters();
-            StaticSelfHolder003.Invoke(bucklingPositive, index);
-            InstanceHolder1112.Invoke(bucklingPositive, state.Span);
-            InstanceHolder116.Invoke(bucklingPositive, new ProfileCheckCalculator3.BucklingParameters.EtaFunction(GetSectionCoefficients));
-            InstanceHolder0273.Invoke(bucklingPositive, new ProfileCheckCalculator3.BucklingParameters.KappaRFunction(CalculateCapacity));
-            SelfInstanceHolder015.Invoke(bucklingPositive, new ProfileCheckCalculator3.BucklingParameters.M0fzFunction(CalculateUniformMoment));
-            InstanceHolder0193.Invoke(bucklingPositive, SpanData.CalculationSettings.Distorsion);
-            SingletonHolder071.Invoke(bucklingPositive, new ProfileCheckCalculator3.BetaFireResistanceFunc(GetLoadFactorsStandard));
+            bucklingPositive.Struts = index;
+            bucklingPositive.BayLength = state.Span;
+            bucklingPositive.GetEta = new ProfileCheckCalculator3.BucklingParameters.EtaFunction(GetSectionCoefficients);
+            bucklingPositive.GetKappaR = new ProfileCheckCalculator3.BucklingParameters.KappaRFunction(CalculateCapacity);
+            bucklingPositive.GetM0fz = new ProfileCheckCalculator3.BucklingParameters.M0fzFunction(CalculateUniformMoment);
+            bucklingPositive.Distorsion = SpanData.CalculationSettings.Distorsion;
+            bucklingPositive.GetBetaFireResistance = new ProfileCheckCalculator3.BetaFireResistanceFunc(GetLoadFactorsStandard);
 
             ProfileCheckCalculator3.BucklingParameters bucklingNegative = new ProfileCheckCalculator3.BucklingParameters();
-            StaticSelfHolder003.Invoke(bucklingNegative, index);
-            InstanceHolder1112.Invoke(bucklingNegative, state.Span);
-            InstanceHolder116.Invoke(bucklingNegative, new ProfileCheckCalculator3.BucklingParameters.EtaFunction(GetSectionCoefficients));
-            InstanceHolder0273.Invoke(bucklingNegative, new ProfileCheckCalculator3.BucklingParameters.KappaRFunction(CalculateCapacity));
-            SelfInstanceHolder015.Invoke(bucklingNegative, new ProfileCheckCalculator3.BucklingParameters.M0fzFunction(CalculateUniformMoment));
-            InstanceHolder0193.Invoke(bucklingNegative, SpanData.CalculationSettings.Distorsion);
-            SingletonHolder071.Invoke(bucklingNegative, new ProfileCheckCalculator3.BetaFireResistanceFunc(GetLoadFactorsAlternate));
+            bucklingNegative.Struts = index;
+            bucklingNegative.BayLength = state.Span;
+            bucklingNegative.GetEta = new ProfileCheckCalculator3.BucklingParameters.EtaFunction(GetSectionCoefficients);
+            bucklingNegative.GetKappaR = new ProfileCheckCalculator3.BucklingParameters.KappaRFunction(CalculateCapacity);
+            bucklingNegative.GetM0fz = new ProfileCheckCalculator3.BucklingParameters.M0fzFunction(CalculateUniformMoment);
+            bucklingNegative.Distorsion = SpanData.CalculationSettings.Distorsion;
+            bucklingNegative.GetBetaFireResistance = new ProfileCheckCalculator3.BetaFireResistanceFunc(GetLoadFactorsAlternate);
 
             // Max on an empty filtered sequence throws InvalidOperationException, so every filter
             // must match at least one section force.
@@ -85,18 +85,18 @@ namespace PurlinChecks
                 // A normal force of exactly zero skips the capacity test and leaves the flange
                 // unrestrained. Otherwise the flag is set only when the force lies outside shear
                 // capacity for the end-bay moment.
-                if (!SelfInstanceHolder005.Invoke(inputParams1).Equals(0.0) && !ProfileCheckBase.IsWithinShearCapacity(SelfInstanceHolder005.Invoke(inputParams1), sectionForcesMaxEndBay, profileChars, SpanData.CalculationSettings.CompressedFlangeCoeff))
+                if (!inputParams1.NormalForce.Equals(0.0) && !ProfileCheckBase.IsWithinShearCapacity(inputParams1.NormalForce, sectionForcesMaxEndBay, profileChars, SpanData.CalculationSettings.CompressedFlangeCoeff))
                 {
                     isCompressionFlangeRestrained = true;
                 }
                 // The composite path is taken only under load-application restraint. Every other
                 // stability state uses the interaction ratio built from the end-span coefficients.
-                ratioPositive = state.Section.CalculateCompositeResistanceDetailed(profileChars, bucklingPositive, loadDown, SelfInstanceHolder005.Invoke(inputParams1), sectionForcesMax1, false, true, sandwichFactor1, ProfileCheckCalculator3.EndCondition.Reduced, false, isCompressionFlangeRestrained);
+                ratioPositive = state.Section.CalculateCompositeResistanceDetailed(profileChars, bucklingPositive, loadDown, inputParams1.NormalForce, sectionForcesMax1, false, true, sandwichFactor1, ProfileCheckCalculator3.EndCondition.Reduced, false, isCompressionFlangeRestrained);
             }
             else
             {
                 IEnumerable<ProfileCheckCalculator3.CheckParameters> forceSources = PurlinReportBase.ConvertRows(GetEndSpanCoefficients(index, SpanData.CalculationSettings), profileChars, SpanData.CalculationSettings, false, new ProfileCheckCalculator3.BetaFireResistanceFunc(GetLoadFactorsStandard), index);
-                ratioPositive = state.Section.CalculateMaxInteractionRatio(profileChars, SpanData.BayLength, dividedLength, SpanData.BayLength, SelfInstanceHolder005.Invoke(inputParams1), sectionForcesMax1, forceSources);
+                ratioPositive = state.Section.CalculateMaxInteractionRatio(profileChars, SpanData.BayLength, dividedLength, SpanData.BayLength, inputParams1.NormalForce, sectionForcesMax1, forceSources);
             }
             // The positive result takes the section checks at positions 0 and 4, and the negative
             // result takes 1, 2, 3, 5 and 6. Upward loading uses the same split, so the two sets
@@ -118,21 +118,21 @@ namespace PurlinChecks
                 isTensionFlangeRestrained = false;
                 // This is the same test as for the positive result, but it uses the moment at the
                 // lap, which is the largest non-end-bay moment.
-                if (!SelfInstanceHolder005.Invoke(inputParams1).Equals(0.0) && !ProfileCheckBase.IsWithinShearCapacity(SelfInstanceHolder005.Invoke(inputParams1), sectionForcesMaxLap, profileChars, SpanData.CalculationSettings.CompressedFlangeCoeff))
+                if (!inputParams1.NormalForce.Equals(0.0) && !ProfileCheckBase.IsWithinShearCapacity(inputParams1.NormalForce, sectionForcesMaxLap, profileChars, SpanData.CalculationSettings.CompressedFlangeCoeff))
                 {
                     isTensionFlangeRestrained = true;
                 }
-                ratioNegative = state.Section.CalculateCompositeResistanceDetailed(profileChars, bucklingNegative, loadDown, SelfInstanceHolder005.Invoke(inputParams1), sectionForcesMax2, false, false, sandwichFactor1, ProfileCheckCalculator3.EndCondition.Reduced, false, isTensionFlangeRestrained);
+                ratioNegative = state.Section.CalculateCompositeResistanceDetailed(profileChars, bucklingNegative, loadDown, inputParams1.NormalForce, sectionForcesMax2, false, false, sandwichFactor1, ProfileCheckCalculator3.EndCondition.Reduced, false, isTensionFlangeRestrained);
             }
             else
             {
                 IEnumerable<ProfileCheckCalculator3.CheckParameters> forceSources = PurlinReportBase.ConvertRows(GetInteriorSpanCoefficients(index, SpanData.CalculationSettings), profileChars, SpanData.CalculationSettings, false, new ProfileCheckCalculator3.BetaFireResistanceFunc(GetLoadFactorsAlternate), index);
-                ratioNegative = state.Section.CalculateMaxInteractionRatio(profileChars, SpanData.BayLength, dividedLength, SpanData.BayLength, SelfInstanceHolder005.Invoke(inputParams1), sectionForcesMax2, forceSources);
+                ratioNegative = state.Section.CalculateMaxInteractionRatio(profileChars, SpanData.BayLength, dividedLength, SpanData.BayLength, inputParams1.NormalForce, sectionForcesMax2, forceSources);
             }
             ProfileCheckBase.FindDownIndex(profileResult2, sectionChecksDown, ratioNegative, new int[] { 1, 2, 3, 5, 6 });
 
             double loadUp = InputParamsFactory.GetLoadUp(inputParams1, profileChars);
-            IList<SectionForces> sectionForcesUp = SectionForcesHelper.SetNormalForce(BuildSectionForces(loadUp, SpanData.BayLength, SpanData.CalculationSettings.SelsalixElongation), SelfInstanceHolder005.Invoke(inputParams1));
+            IList<SectionForces> sectionForcesUp = SectionForcesHelper.SetNormalForce(BuildSectionForces(loadUp, SpanData.BayLength, SpanData.CalculationSettings.SelsalixElongation), inputParams1.NormalForce);
             IList<Calibration> sectionChecksUp = state.Section.CalculateSectionChecks(sectionForcesUp, profileChars, CreateDistortionModel());
 
             // Upward buckling parameters also set an L0 function and use CalculateEtaUp. Downward
@@ -140,24 +140,24 @@ namespace PurlinChecks
             ProfileCheckCalculator3.BucklingParameters bucklingPositiveUp = new ProfileCheckCalculator3.BucklingParameters();
             // The span length is set from BayLength here, while the downward parameters use
             // state.Span. The two are equal because state.Span is assigned from BayLength.
-            InstanceHolder1112.Invoke(bucklingPositiveUp, SpanData.BayLength);
-            StaticSelfHolder003.Invoke(bucklingPositiveUp, index);
-            InstanceHolder116.Invoke(bucklingPositiveUp, new ProfileCheckCalculator3.BucklingParameters.EtaFunction(GetEta));
-            InstanceHolder0273.Invoke(bucklingPositiveUp, new ProfileCheckCalculator3.BucklingParameters.KappaRFunction(CalculateCapacity));
-            SingletonHolder069.Invoke(bucklingPositiveUp, new ProfileCheckCalculator3.BucklingParameters.L0Function(ApplyBracingFactor));
-            SelfInstanceHolder015.Invoke(bucklingPositiveUp, new ProfileCheckCalculator3.BucklingParameters.M0fzFunction(CalculateUniformMoment));
-            InstanceHolder0193.Invoke(bucklingPositiveUp, SpanData.CalculationSettings.Distorsion);
-            SingletonHolder071.Invoke(bucklingPositiveUp, new ProfileCheckCalculator3.BetaFireResistanceFunc(GetLoadFactorsStandard));
+            bucklingPositiveUp.BayLength = SpanData.BayLength;
+            bucklingPositiveUp.Struts = index;
+            bucklingPositiveUp.GetEta = new ProfileCheckCalculator3.BucklingParameters.EtaFunction(GetEta);
+            bucklingPositiveUp.GetKappaR = new ProfileCheckCalculator3.BucklingParameters.KappaRFunction(CalculateCapacity);
+            bucklingPositiveUp.GetL0 = new ProfileCheckCalculator3.BucklingParameters.L0Function(ApplyBracingFactor);
+            bucklingPositiveUp.GetM0fz = new ProfileCheckCalculator3.BucklingParameters.M0fzFunction(CalculateUniformMoment);
+            bucklingPositiveUp.Distorsion = SpanData.CalculationSettings.Distorsion;
+            bucklingPositiveUp.GetBetaFireResistance = new ProfileCheckCalculator3.BetaFireResistanceFunc(GetLoadFactorsStandard);
 
             ProfileCheckCalculator3.BucklingParameters bucklingNegativeUp = new ProfileCheckCalculator3.BucklingParameters();
-            InstanceHolder1112.Invoke(bucklingNegativeUp, SpanData.BayLength);
-            StaticSelfHolder003.Invoke(bucklingNegativeUp, index);
-            InstanceHolder116.Invoke(bucklingNegativeUp, new ProfileCheckCalculator3.BucklingParameters.EtaFunction(GetEta));
-            InstanceHolder0273.Invoke(bucklingNegativeUp, new ProfileCheckCalculator3.BucklingParameters.KappaRFunction(CalculateCapacity));
-            SingletonHolder069.Invoke(bucklingNegativeUp, new ProfileCheckCalculator3.BucklingParameters.L0Function(ApplyBracingFactor));
-            SelfInstanceHolder015.Invoke(bucklingNegativeUp, new ProfileCheckCalculator3.BucklingParameters.M0fzFunction(CalculateUniformMoment));
-            InstanceHolder0193.Invoke(bucklingNegativeUp, SpanData.CalculationSettings.Distorsion);
-            SingletonHolder071.Invoke(bucklingNegativeUp, new ProfileCheckCalculator3.BetaFireResistanceFunc(GetLoadFactorsAlternate));
+            bucklingNegativeUp.BayLength = SpanData.BayLength;
+            bucklingNegativeUp.Struts = index;
+            bucklingNegativeUp.GetEta = new ProfileCheckCalculator3.BucklingParameters.EtaFunction(GetEta);
+            bucklingNegativeUp.GetKappaR = new ProfileCheckCalculator3.BucklingParameters.KappaRFunction(CalculateCapacity);
+            bucklingNegativeUp.GetL0 = new ProfileCheckCalculator3.BucklingParameters.L0Function(ApplyBracingFactor);
+            bucklingNegativeUp.GetM0fz = new ProfileCheckCalculator3.BucklingParameters.M0fzFunction(CalculateUniformMoment);
+            bucklingNegativeUp.Distorsion = SpanData.CalculationSettings.Distorsion;
+            bucklingNegativeUp.GetBetaFireResistance = new ProfileCheckCalculator3.BetaFireResistanceFunc(GetLoadFactorsAlternate);
 
             stability = SpanData.PurlinStability;
             sandwichFactor1 = null;
@@ -174,7 +174,7 @@ namespace PurlinChecks
                 // list throws ArgumentOutOfRangeException.
                 double momentA = Math.Abs(sectionForcesUp[4].M);
                 isCompressionFlangeRestrained = false;
-                if (!SelfInstanceHolder005.Invoke(inputParams1).Equals(0.0) && !ProfileCheckBase.IsWithinShearCapacity(SelfInstanceHolder005.Invoke(inputParams1), momentA, profileChars, SpanData.CalculationSettings.CompressedFlangeCoeff))
+                if (!inputParams1.NormalForce.Equals(0.0) && !ProfileCheckBase.IsWithinShearCapacity(inputParams1.NormalForce, momentA, profileChars, SpanData.CalculationSettings.CompressedFlangeCoeff))
                 {
                     isCompressionFlangeRestrained = true;
                 }
@@ -182,21 +182,21 @@ namespace PurlinChecks
                 // moment at position 4 with the reduced end condition, and the other is the moment
                 // at position 0 with the standard end condition. Each case has its own
                 // flange-restraint test.
-                double ratioA = state.Section.CalculateCompositeResistanceDetailed(profileChars, bucklingPositiveUp, loadUp, SelfInstanceHolder005.Invoke(inputParams1), momentA, true, true, sandwichFactor2, ProfileCheckCalculator3.EndCondition.Reduced, false, isCompressionFlangeRestrained);
+                double ratioA = state.Section.CalculateCompositeResistanceDetailed(profileChars, bucklingPositiveUp, loadUp, inputParams1.NormalForce, momentA, true, true, sandwichFactor2, ProfileCheckCalculator3.EndCondition.Reduced, false, isCompressionFlangeRestrained);
                 double momentB = Math.Abs(sectionForcesUp[0].M);
                 isCompressionFlangeRestrained = false;
-                if (!SelfInstanceHolder005.Invoke(inputParams1).Equals(0.0) && !ProfileCheckBase.IsWithinShearCapacity(SelfInstanceHolder005.Invoke(inputParams1), momentB, profileChars, SpanData.CalculationSettings.CompressedFlangeCoeff))
+                if (!inputParams1.NormalForce.Equals(0.0) && !ProfileCheckBase.IsWithinShearCapacity(inputParams1.NormalForce, momentB, profileChars, SpanData.CalculationSettings.CompressedFlangeCoeff))
                 {
                     isCompressionFlangeRestrained = true;
                 }
-                double ratioB = state.Section.CalculateCompositeResistanceDetailed(profileChars, bucklingPositiveUp, loadUp, SelfInstanceHolder005.Invoke(inputParams1), momentB, true, true, sandwichFactor2, ProfileCheckCalculator3.EndCondition.Standard, false, isCompressionFlangeRestrained);
+                double ratioB = state.Section.CalculateCompositeResistanceDetailed(profileChars, bucklingPositiveUp, loadUp, inputParams1.NormalForce, momentB, true, true, sandwichFactor2, ProfileCheckCalculator3.EndCondition.Standard, false, isCompressionFlangeRestrained);
                 ratioPositiveUp = Math.Max(ratioA, ratioB);
             }
             else
             {
                 double momentMax = sectionForcesUp.Where(DelegateFilters.Instance.IsEndBayForceCheck).Max(DelegateFilters.Instance.AbsMomentOfEndBayCheck);
                 IEnumerable<ProfileCheckCalculator3.CheckParameters> forceSources = PurlinReportBase.ConvertRows(GetEndSpanCoefficients(index, SpanData.CalculationSettings), profileChars, SpanData.CalculationSettings, true, new ProfileCheckCalculator3.BetaFireResistanceFunc(GetLoadFactorsStandard), index);
-                ratioPositiveUp = state.Section.CalculateMaxInteractionRatio(profileChars, SpanData.BayLength, dividedLength, SpanData.BayLength, SelfInstanceHolder005.Invoke(inputParams1), momentMax, forceSources);
+                ratioPositiveUp = state.Section.CalculateMaxInteractionRatio(profileChars, SpanData.BayLength, dividedLength, SpanData.BayLength, inputParams1.NormalForce, momentMax, forceSources);
             }
             ProfileCheckBase.FindUpIndex(profileResult, sectionChecksUp, ratioPositiveUp, new int[] { 0, 4 });
 
@@ -211,27 +211,27 @@ namespace PurlinChecks
                 // 6.
                 double momentA = Math.Max(Math.Abs(sectionForcesUp[5].M), Math.Abs(sectionForcesUp[6].M));
                 isTensionFlangeRestrained = false;
-                if (!SelfInstanceHolder005.Invoke(inputParams1).Equals(0.0) && !ProfileCheckBase.IsWithinShearCapacity(SelfInstanceHolder005.Invoke(inputParams1), momentA, profileChars, SpanData.CalculationSettings.CompressedFlangeCoeff))
+                if (!inputParams1.NormalForce.Equals(0.0) && !ProfileCheckBase.IsWithinShearCapacity(inputParams1.NormalForce, momentA, profileChars, SpanData.CalculationSettings.CompressedFlangeCoeff))
                 {
                     isTensionFlangeRestrained = true;
                 }
-                double ratioA = state.Section.CalculateCompositeResistanceDetailed(profileChars, bucklingNegativeUp, loadUp, SelfInstanceHolder005.Invoke(inputParams1), momentA, true, false, sandwichFactor2, ProfileCheckCalculator3.EndCondition.Reduced, false, isTensionFlangeRestrained);
+                double ratioA = state.Section.CalculateCompositeResistanceDetailed(profileChars, bucklingNegativeUp, loadUp, inputParams1.NormalForce, momentA, true, false, sandwichFactor2, ProfileCheckCalculator3.EndCondition.Reduced, false, isTensionFlangeRestrained);
                 // Skip(1).Take(3) covers positions 1 to 3 only, which are the entries not read by
                 // the fixed indices above.
                 double momentB = sectionForcesUp.Skip(1).Take(3).Max(DelegateFilters.Instance.AbsMomentOfLapCheck);
                 isTensionFlangeRestrained = false;
-                if (!SelfInstanceHolder005.Invoke(inputParams1).Equals(0.0) && !ProfileCheckBase.IsWithinShearCapacity(SelfInstanceHolder005.Invoke(inputParams1), momentB, profileChars, SpanData.CalculationSettings.CompressedFlangeCoeff))
+                if (!inputParams1.NormalForce.Equals(0.0) && !ProfileCheckBase.IsWithinShearCapacity(inputParams1.NormalForce, momentB, profileChars, SpanData.CalculationSettings.CompressedFlangeCoeff))
                 {
                     isTensionFlangeRestrained = true;
                 }
-                double ratioB = state.Section.CalculateCompositeResistanceDetailed(profileChars, bucklingNegativeUp, loadUp, SelfInstanceHolder005.Invoke(inputParams1), momentB, true, false, sandwichFactor2, ProfileCheckCalculator3.EndCondition.Standard, false, isTensionFlangeRestrained);
+                double ratioB = state.Section.CalculateCompositeResistanceDetailed(profileChars, bucklingNegativeUp, loadUp, inputParams1.NormalForce, momentB, true, false, sandwichFactor2, ProfileCheckCalculator3.EndCondition.Standard, false, isTensionFlangeRestrained);
                 ratioNegativeUp = Math.Max(ratioA, ratioB);
             }
             else
             {
                 double momentMax = sectionForcesUp.Where(DelegateFilters.Instance.IsNotEndBayForceCheck).Max(DelegateFilters.Instance.AbsMomentOfNotEndBayCheck);
                 IEnumerable<ProfileCheckCalculator3.CheckParameters> forceSources = PurlinReportBase.ConvertRows(GetInteriorSpanCoefficients(index, SpanData.CalculationSettings), profileChars, SpanData.CalculationSettings, true, new ProfileCheckCalculator3.BetaFireResistanceFunc(GetLoadFactorsAlternate), index);
-                ratioNegativeUp = state.Section.CalculateMaxInteractionRatio(profileChars, SpanData.BayLength, dividedLength, SpanData.BayLength, SelfInstanceHolder005.Invoke(inputParams1), momentMax, forceSources);
+                ratioNegativeUp = state.Section.CalculateMaxInteractionRatio(profileChars, SpanData.BayLength, dividedLength, SpanData.BayLength, inputParams1.NormalForce, momentMax, forceSources);
             }
             ProfileCheckBase.FindUpIndex(profileResult2, sectionChecksUp, ratioNegativeUp, new int[] { 1, 2, 3, 5, 6 });
 
@@ -239,7 +239,7 @@ namespace PurlinChecks
             double deflectionLoadUp = InputParamsFactory.GetDeflectionLoadUp(inputParams1, profileChars);
             // The second deflection load is taken directly from inputParams1 and is not scaled by
             // the profile characteristics like the other two.
-            double deflectionLoad2 = SentinelHolder011.Invoke(inputParams1);
+            double deflectionLoad2 = inputParams1.AdditionalDeflectionLoad;
             double overlapRatio = selsalixOverlap / state.Span;
             double overlapRatioLong = selsalixOverlapLong / state.Span;
             // Both coefficients grow linearly with the overlap-to-span ratios. For example, with

@@ -76,14 +76,14 @@ namespace PurlinChecks
             }
 
             var data = new ProfileCheckCalculator3.StabilityLoadData();
-            InstanceHolder0323.Assign(data, segmentLength);
-            CacheSlot66.Assign(data, endMoment);
-            SingletonHolder41.Assign(data, fieldMoment);
-            InstanceHolder0232.Assign(data, midMoment);
-            InstanceHolder0882.Assign(data, factor);
+            data.Lcr = segmentLength;
+            data.Mh0 = endMoment;
+            data.Mh1 = fieldMoment;
+            data.Ms = midMoment;
+            data.MsRelPos = factor;
             // The stored peak is the largest magnitude of the three overlap values, so the sign is
             // dropped.
-            SingletonHolder97.Assign(data, new double?(MathHelper.MaxAbs(firstValue, secondValue, thirdValue)));
+            data.MedMkp = new double?(MathHelper.MaxAbs(firstValue, secondValue, thirdValue));
             return data;
         }
 
@@ -144,12 +144,12 @@ namespace PurlinChecks
             }
 
             var result = new ProfileCheckCalculator3.StabilityLoadData();
-            InstanceHolder0323.Assign(result, segmentLength);
-            CacheSlot66.Assign(result, supportMoment);
-            SingletonHolder41.Assign(result, restraintMoment);
-            InstanceHolder0232.Assign(result, centreMoment);
-            InstanceHolder0882.Assign(result, ratio);
-            SingletonHolder97.Assign(result, new double?(MathHelper.MaxAbs(firstValue, secondValue, thirdValue)));
+            result.Lcr = segmentLength;
+            result.Mh0 = supportMoment;
+            result.Mh1 = restraintMoment;
+            result.Ms = centreMoment;
+            result.MsRelPos = ratio;
+            result.MedMkp = new double?(MathHelper.MaxAbs(firstValue, secondValue, thirdValue));
             return result;
         }
 

@@ -54,12 +54,12 @@ namespace PurlinChecks
             // the result.
             var m = ProfileCheckCalculator3.DivideByCount(span, spanCase, null);
             var @internal = new Combi();
-            InstanceHolder0323.Apply(@internal, m);
-            CacheSlot66.Apply(@internal, B * load * span * span);
-            SingletonHolder41.Apply(@internal, Bp * load * span * span);
-            InstanceHolder0232.Apply(@internal, A * load * span * span);
+            @internal.Lcr = m;
+            @internal.Mh0 = B * load * span * span;
+            @internal.Mh1 = Bp * load * span * span;
+            @internal.Ms = A * load * span * span;
             // Every result builder stores the same fixed value, 0.5.
-            InstanceHolder0882.Apply(@internal, 0.5);
+            @internal.MsRelPos = 0.5;
             return @internal;
         }
 
@@ -102,11 +102,11 @@ namespace PurlinChecks
             }
             var m = ProfileCheckCalculator3.DivideByCount(span, spanCase, null);
             var @internal = new Combi();
-            InstanceHolder0323.Apply(@internal, m);
-            CacheSlot66.Apply(@internal, B * load * span * span);
-            SingletonHolder41.Apply(@internal, Bp * load * span * span);
-            InstanceHolder0232.Apply(@internal, A * load * span * span);
-            InstanceHolder0882.Apply(@internal, 0.5);
+            @internal.Lcr = m;
+            @internal.Mh0 = B * load * span * span;
+            @internal.Mh1 = Bp * load * span * span;
+            @internal.Ms = A * load * span * span;
+            @internal.MsRelPos = 0.5;
             return @internal;
         }
 
@@ -121,12 +121,12 @@ namespace PurlinChecks
             var MWA = M;
             var DWA = S;
             var @internal = new Combi();
-            InstanceHolder0323.Apply(@internal, span);
-            CacheSlot66.Apply(@internal, kWA);
-            SingletonHolder41.Apply(@internal, MWA);
-            InstanceHolder0232.Apply(@internal, DWA);
-            InstanceHolder0882.Apply(@internal, 0.5);
-            SingletonHolder97.Apply(@internal, MathHelper.MaxAbs(P, S));
+            @internal.Lcr = span;
+            @internal.Mh0 = kWA;
+            @internal.Mh1 = MWA;
+            @internal.Ms = DWA;
+            @internal.MsRelPos = 0.5;
+            @internal.MedMkp = MathHelper.MaxAbs(P, S);
             return @internal;
         }
 
@@ -141,12 +141,12 @@ namespace PurlinChecks
             ComputeOverlapTerms(load, span, elongation, out var _, out var _, out var _, out var _, out kWNeg, out var _, out var _, out kWPos, out var _, out var _);
             var m = span;
             var @internal = new Combi();
-            InstanceHolder0323.Apply(@internal, m);
-            CacheSlot66.Apply(@internal, kWPos);
-            SingletonHolder41.Apply(@internal, 0.0);
-            InstanceHolder0232.Apply(@internal, kWNeg);
-            InstanceHolder0882.Apply(@internal, 0.5);
-            SingletonHolder97.Apply(@internal, kWNeg);
+            @internal.Lcr = m;
+            @internal.Mh0 = kWPos;
+            @internal.Mh1 = 0.0;
+            @internal.Ms = kWNeg;
+            @internal.MsRelPos = 0.5;
+            @internal.MedMkp = kWNeg;
             return @internal;
         }
 
@@ -162,12 +162,12 @@ namespace PurlinChecks
             MWM = M;
             kWNeg = k;
             var @internal = new Combi();
-            InstanceHolder0323.Apply(@internal, span);
-            CacheSlot66.Apply(@internal, MWM);
-            SingletonHolder41.Apply(@internal, 0);
-            InstanceHolder0232.Apply(@internal, kWNeg);
-            InstanceHolder0882.Apply(@internal, 0.5);
-            SingletonHolder97.Apply(@internal, Math.Abs(F));
+            @internal.Lcr = span;
+            @internal.Mh0 = MWM;
+            @internal.Mh1 = 0;
+            @internal.Ms = kWNeg;
+            @internal.MsRelPos = 0.5;
+            @internal.MedMkp = Math.Abs(F);
             return @internal;
         }
 
@@ -183,12 +183,12 @@ namespace PurlinChecks
             var trU = x;
             kWNeg = t;
             var @internal = new Combi();
-            InstanceHolder0323.Apply(@internal, span);
-            SingletonHolder41.Apply(@internal, trU);
-            CacheSlot66.Apply(@internal, VWM);
-            InstanceHolder0232.Apply(@internal, kWNeg);
-            InstanceHolder0882.Apply(@internal, 0.5);
-            SingletonHolder97.Apply(@internal, MathHelper.MaxAbs(f, h, l));
+            @internal.Lcr = span;
+            @internal.Mh1 = trU;
+            @internal.Mh0 = VWM;
+            @internal.Ms = kWNeg;
+            @internal.MsRelPos = 0.5;
+            @internal.MedMkp = MathHelper.MaxAbs(f, h, l);
             return @internal;
         }
 

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Pelvilor.CalcController.Purlins;
 using Pelvilor.DataModel;
 using Pelvilor.CalcController.Checks;
 using Pelvilor.DataModel.Profiles;
@@ -70,44 +71,44 @@ namespace PurlinChecks
                 // positions.
                 for (int i = 0; i < 7; i++)
                     sectionForces.Add(sectionForce);
-                IList<SectionForces3D> downForces3D = SectionForces3DHelper.SetNormalForce(BuildSectionForces(downLoad, SpanData.BayLength, SpanData.CalculationSettings.SelsalixElongation).Zip<SectionForces, SectionForces, SectionForces3D>(sectionForces, SectionForces3DHelper.Combine).ToArray<SectionForces3D>(), SelfInstanceHolder005.Invoke(inputParams));
+                IList<SectionForces3D> downForces3D = SectionForces3DHelper.SetNormalForce(BuildSectionForces(downLoad, SpanData.BayLength, SpanData.CalculationSettings.SelsalixElongation).Zip<SectionForces, SectionForces, SectionForces3D>(sectionForces, SectionForces3DHelper.Combine).ToArray<SectionForces3D>(), inputParams.NormalForce);
                 bool endBayCapacityExceeded = false;
                 bool internalBayCapacityExceeded = false;
-                double normalForce = SelfInstanceHolder005.Invoke(inputParams);
+                double normalForce = inputParams.NormalForce;
                 // A zero normal force skips the shear-capacity check, so the flag stays false. An
                 // exact comparison is used, so only a value of exactly 0 skips the check.
                 if (!normalForce.Equals(0))
                 {
-                    if (!ProfileCheckBase.IsWithinShearCapacity(SelfInstanceHolder005.Invoke(inputParams), downForces3D[4].My, prChars, SpanData.CalculationSettings.CompressedFlangeCoeff))
+                    if (!ProfileCheckBase.IsWithinShearCapacity(inputParams.NormalForce, downForces3D[4].My, prChars, SpanData.CalculationSettings.CompressedFlangeCoeff))
                         endBayCapacityExceeded = true;
                 }
-                normalForce = SelfInstanceHolder005.Invoke(inputParams);
+                normalForce = inputParams.NormalForce;
                 if (!normalForce.Equals(0))
                 {
-                    if (!ProfileCheckBase.IsWithinShearCapacity(SelfInstanceHolder005.Invoke(inputParams), downForces3D[6].My, prChars, SpanData.CalculationSettings.CompressedFlangeCoeff))
+                    if (!ProfileCheckBase.IsWithinShearCapacity(inputParams.NormalForce, downForces3D[6].My, prChars, SpanData.CalculationSettings.CompressedFlangeCoeff))
                         internalBayCapacityExceeded = true;
                 }
                 IList<Calibration> downChecks = state.Section.CalculateSectionChecks3D(downForces3D, prChars, SpanData.CalculationSettings.Distorsion, false, true);
 
                 ProfileCheckCalculator3.BucklingParameters endBayBuckling = new ProfileCheckCalculator3.BucklingParameters();
-                StaticSelfHolder003.Invoke(endBayBuckling, iClass);
-                InstanceHolder1112.Invoke(endBayBuckling, state.Span);
-                InstanceHolder116.Invoke(endBayBuckling, new ProfileCheckCalculator3.BucklingParameters.EtaFunction(GetSectionCoefficients));
-                InstanceHolder0273.Invoke(endBayBuckling, new ProfileCheckCalculator3.BucklingParameters.KappaRFunction(CalculateCapacity));
-                SelfInstanceHolder015.Invoke(endBayBuckling, new ProfileCheckCalculator3.BucklingParameters.M0fzFunction(CalculateUniformMoment));
-                InstanceHolder0193.Invoke(endBayBuckling, SpanData.CalculationSettings.Distorsion);
+                endBayBuckling.Struts = iClass;
+                endBayBuckling.BayLength = state.Span;
+                endBayBuckling.GetEta = new ProfileCheckCalculator3.BucklingParameters.EtaFunction(GetSectionCoefficients);
+                endBayBuckling.GetKappaR = new ProfileCheckCalculator3.BucklingParameters.KappaRFunction(CalculateCapacity);
+                endBayBuckling.GetM0fz = new ProfileCheckCalculator3.BucklingParameters.M0fzFunction(CalculateUniformMoment);
+                endBayBuckling.Distorsion = SpanData.CalculationSettings.Distorsion;
                 // The end-bay parameters differ from the internal-bay set only in the load-factor
                 // function: Extended here and Combined there.
-                SingletonHolder071.Invoke(endBayBuckling, new ProfileCheckCalculator3.BetaFireResistanceFunc(GetLoadFactorsExtended));
+                endBayBuckling.GetBetaFireResistance = new ProfileCheckCalculator3.BetaFireResistanceFunc(GetLoadFactorsExtended);
 
                 ProfileCheckCalculator3.BucklingParameters internalBayBuckling = new ProfileCheckCalculator3.BucklingParameters();
-                StaticSelfHolder003.Invoke(internalBayBuckling, iClass);
-                InstanceHolder1112.Invoke(internalBayBuckling, state.Span);
-                InstanceHolder116.Invoke(internalBayBuckling, new ProfileCheckCalculator3.BucklingParameters.EtaFunction(GetSectionCoefficients));
-                InstanceHolder0273.Invoke(internalBayBuckling, new ProfileCheckCalculator3.BucklingParameters.KappaRFunction(CalculateCapacity));
-                SelfInstanceHolder015.Invoke(internalBayBuckling, new ProfileCheckCalculator3.BucklingParameters.M0fzFunction(CalculateUniformMoment));
-                InstanceHolder0193.Invoke(internalBayBuckling, SpanData.CalculationSettings.Distorsion);
-                SingletonHolder071.Invoke(internalBayBuckling, new ProfileCheckCalculator3.BetaFireResistanceFunc(GetLoadFactorsCombined));
+                internalBayBuckling.Struts = iClass;
+                internalBayBuckling.BayLength = state.Span;
+                internalBayBuckling.GetEta = new ProfileCheckCalculator3.BucklingParameters.EtaFunction(GetSectionCoefficients);
+                internalBayBuckling.GetKappaR = new ProfileCheckCalculator3.BucklingParameters.KappaRFunction(CalculateCapacity);
+                internalBayBuckling.GetM0fz = new ProfileCheckCalculator3.BucklingParameters.M0fzFunction(CalculateUniformMoment);
+                internalBayBuckling.Distorsion = SpanData.CalculationSettings.Distorsion;
+                internalBayBuckling.GetBetaFireResistance = new ProfileCheckCalculator3.BetaFireResistanceFunc(GetLoadFactorsCombined);
 
                 // LINQ Max throws on an empty sequence. Each filter must therefore match at least
                 // one of the seven positions.
@@ -124,16 +125,16 @@ namespace PurlinChecks
                     // it is recomputed from the largest end-bay moment outside the lap, and that
                     // value is what the composite resistance receives.
                     endBayCapacityExceeded = false;
-                    normalForce = SelfInstanceHolder005.Invoke(inputParams);
+                    normalForce = inputParams.NormalForce;
                     if (!normalForce.Equals(0))
                     {
-                        if (!ProfileCheckBase.IsWithinShearCapacity(SelfInstanceHolder005.Invoke(inputParams), endBayLapMy, prChars, SpanData.CalculationSettings.CompressedFlangeCoeff))
+                        if (!ProfileCheckBase.IsWithinShearCapacity(inputParams.NormalForce, endBayLapMy, prChars, SpanData.CalculationSettings.CompressedFlangeCoeff))
                             endBayCapacityExceeded = true;
                     }
-                    endBayCapacity = state.Section.CalculateCompositeResistance(prChars, endBayBuckling, downLoad, SelfInstanceHolder005.Invoke(inputParams), endBayMy, endBayMz, false, downRestraint, true, endBayCapacityExceeded, ProfileCheckCalculator3.EndCondition.Reduced);
+                    endBayCapacity = state.Section.CalculateCompositeResistance(prChars, endBayBuckling, downLoad, inputParams.NormalForce, endBayMy, endBayMz, false, downRestraint, true, endBayCapacityExceeded, ProfileCheckCalculator3.EndCondition.Reduced);
                 }
                 else
-                    endBayCapacity = ComputeAlternateSameSpanMaxCapacity(state.Section, SpanData, prChars, downLoad, 0.0, downContinuousLoad, false, iClass, SelfInstanceHolder005.Invoke(inputParams), SpanData.CalculationSettings.SelsalixElongation, null);
+                    endBayCapacity = ComputeAlternateSameSpanMaxCapacity(state.Section, SpanData, prChars, downLoad, 0.0, downContinuousLoad, false, iClass, inputParams.NormalForce, SpanData.CalculationSettings.SelsalixElongation, null);
                 // The downward end-bay result is looked up only among section checks 0 and 4.
                 ProfileCheckBase.FindDownIndex(endBayResult, downChecks, endBayCapacity, new int[] { 0, 4 });
 
@@ -152,16 +153,16 @@ namespace PurlinChecks
                 if (purlinStability == StabilityRestriction.Restrained)
                 {
                     internalBayCapacityExceeded = false;
-                    normalForce = SelfInstanceHolder005.Invoke(inputParams);
+                    normalForce = inputParams.NormalForce;
                     if (!normalForce.Equals(0))
                     {
-                        if (!ProfileCheckBase.IsWithinShearCapacity(SelfInstanceHolder005.Invoke(inputParams), internalBayLapMy, prChars, SpanData.CalculationSettings.CompressedFlangeCoeff))
+                        if (!ProfileCheckBase.IsWithinShearCapacity(inputParams.NormalForce, internalBayLapMy, prChars, SpanData.CalculationSettings.CompressedFlangeCoeff))
                             internalBayCapacityExceeded = true;
                     }
-                    internalBayCapacity = state.Section.CalculateCompositeResistance(prChars, internalBayBuckling, downLoad, SelfInstanceHolder005.Invoke(inputParams), internalBayMy, internalBayMz, false, downRestraint, false, internalBayCapacityExceeded, ProfileCheckCalculator3.EndCondition.Reduced);
+                    internalBayCapacity = state.Section.CalculateCompositeResistance(prChars, internalBayBuckling, downLoad, inputParams.NormalForce, internalBayMy, internalBayMz, false, downRestraint, false, internalBayCapacityExceeded, ProfileCheckCalculator3.EndCondition.Reduced);
                 }
                 else
-                    internalBayCapacity = ComputeSameSpanMaxCapacity(state.Section, SpanData, prChars, downLoad, 0.0, downContinuousLoad, false, iClass, SelfInstanceHolder005.Invoke(inputParams), SpanData.CalculationSettings.SelsalixElongation, null);
+                    internalBayCapacity = ComputeSameSpanMaxCapacity(state.Section, SpanData, prChars, downLoad, 0.0, downContinuousLoad, false, iClass, inputParams.NormalForce, SpanData.CalculationSettings.SelsalixElongation, null);
                 // The downward internal-bay result is looked up among checks 1, 2, 3, 5 and 6.
                 ProfileCheckBase.FindDownIndex(internalBayResult, downChecks, internalBayCapacity, new int[] { 1, 2, 3, 5, 6 });
 
@@ -171,31 +172,31 @@ namespace PurlinChecks
                 sectionForces.Clear();
                 for (int i = 0; i < 7; i++)
                     sectionForces.Add(sectionForce);
-                IList<SectionForces3D> upliftForces3D = SectionForces3DHelper.SetNormalForce(BuildSectionForces(upliftLoad, SpanData.BayLength, SpanData.CalculationSettings.SelsalixElongation).Zip<SectionForces, SectionForces, SectionForces3D>(sectionForces, SectionForces3DHelper.Combine).ToArray<SectionForces3D>(), SelfInstanceHolder005.Invoke(inputParams));
+                IList<SectionForces3D> upliftForces3D = SectionForces3DHelper.SetNormalForce(BuildSectionForces(upliftLoad, SpanData.BayLength, SpanData.CalculationSettings.SelsalixElongation).Zip<SectionForces, SectionForces, SectionForces3D>(sectionForces, SectionForces3DHelper.Combine).ToArray<SectionForces3D>(), inputParams.NormalForce);
                 IList<Calibration> upliftChecks = state.Section.CalculateSectionChecks3D(upliftForces3D, prChars, SpanData.CalculationSettings.Distorsion, false, true);
 
                 ProfileCheckCalculator3.BucklingParameters endBayUpliftBuckling = new ProfileCheckCalculator3.BucklingParameters();
-                InstanceHolder1112.Invoke(endBayUpliftBuckling, SpanData.BayLength);
-                StaticSelfHolder003.Invoke(endBayUpliftBuckling, iClass);
+                endBayUpliftBuckling.BayLength = SpanData.BayLength;
+                endBayUpliftBuckling.Struts = iClass;
                 // Uplift parameters use the uplift eta function and also set an L0 function, which
                 // the downward sets do not. They take the length from SpanData.BayLength, which is
                 // the same value held in state.Span.
-                InstanceHolder116.Invoke(endBayUpliftBuckling, new ProfileCheckCalculator3.BucklingParameters.EtaFunction(GetEta));
-                InstanceHolder0273.Invoke(endBayUpliftBuckling, new ProfileCheckCalculator3.BucklingParameters.KappaRFunction(CalculateCapacity));
-                SingletonHolder069.Invoke(endBayUpliftBuckling, new ProfileCheckCalculator3.BucklingParameters.L0Function(ApplyBracingFactor));
-                SelfInstanceHolder015.Invoke(endBayUpliftBuckling, new ProfileCheckCalculator3.BucklingParameters.M0fzFunction(CalculateUniformMoment));
-                InstanceHolder0193.Invoke(endBayUpliftBuckling, SpanData.CalculationSettings.Distorsion);
-                SingletonHolder071.Invoke(endBayUpliftBuckling, new ProfileCheckCalculator3.BetaFireResistanceFunc(GetLoadFactorsExtended));
+                endBayUpliftBuckling.GetEta = new ProfileCheckCalculator3.BucklingParameters.EtaFunction(GetEta);
+                endBayUpliftBuckling.GetKappaR = new ProfileCheckCalculator3.BucklingParameters.KappaRFunction(CalculateCapacity);
+                endBayUpliftBuckling.GetL0 = new ProfileCheckCalculator3.BucklingParameters.L0Function(ApplyBracingFactor);
+                endBayUpliftBuckling.GetM0fz = new ProfileCheckCalculator3.BucklingParameters.M0fzFunction(CalculateUniformMoment);
+                endBayUpliftBuckling.Distorsion = SpanData.CalculationSettings.Distorsion;
+                endBayUpliftBuckling.GetBetaFireResistance = new ProfileCheckCalculator3.BetaFireResistanceFunc(GetLoadFactorsExtended);
 
                 ProfileCheckCalculator3.BucklingParameters internalBayUpliftBuckling = new ProfileCheckCalculator3.BucklingParameters();
-                InstanceHolder1112.Invoke(internalBayUpliftBuckling, SpanData.BayLength);
-                StaticSelfHolder003.Invoke(internalBayUpliftBuckling, iClass);
-                InstanceHolder116.Invoke(internalBayUpliftBuckling, new ProfileCheckCalculator3.BucklingParameters.EtaFunction(GetEta));
-                InstanceHolder0273.Invoke(internalBayUpliftBuckling, new ProfileCheckCalculator3.BucklingParameters.KappaRFunction(CalculateCapacity));
-                SingletonHolder069.Invoke(internalBayUpliftBuckling, new ProfileCheckCalculator3.BucklingParameters.L0Function(ApplyBracingFactor));
-                SelfInstanceHolder015.Invoke(internalBayUpliftBuckling, new ProfileCheckCalculator3.BucklingParameters.M0fzFunction(CalculateUniformMoment));
-                InstanceHolder0193.Invoke(internalBayUpliftBuckling, SpanData.CalculationSettings.Distorsion);
-                SingletonHolder071.Invoke(internalBayUpliftBuckling, new ProfileCheckCalculator3.BetaFireResistanceFunc(GetLoadFactorsCombined));
+                internalBayUpliftBuckling.BayLength = SpanData.BayLength;
+                internalBayUpliftBuckling.Struts = iClass;
+                internalBayUpliftBuckling.GetEta = new ProfileCheckCalculator3.BucklingParameters.EtaFunction(GetEta);
+                internalBayUpliftBuckling.GetKappaR = new ProfileCheckCalculator3.BucklingParameters.KappaRFunction(CalculateCapacity);
+                internalBayUpliftBuckling.GetL0 = new ProfileCheckCalculator3.BucklingParameters.L0Function(ApplyBracingFactor);
+                internalBayUpliftBuckling.GetM0fz = new ProfileCheckCalculator3.BucklingParameters.M0fzFunction(CalculateUniformMoment);
+                internalBayUpliftBuckling.Distorsion = SpanData.CalculationSettings.Distorsion;
+                internalBayUpliftBuckling.GetBetaFireResistance = new ProfileCheckCalculator3.BetaFireResistanceFunc(GetLoadFactorsCombined);
 
                 purlinStability = SpanData.PurlinStability;
                 downRestraint = null;
@@ -208,29 +209,29 @@ namespace PurlinChecks
                     double supportMy = Math.Abs(upliftForces3D[4].My);
                     double supportMz = Math.Abs(upliftForces3D[4].Mz);
                     endBayCapacityExceeded = false;
-                    normalForce = SelfInstanceHolder005.Invoke(inputParams);
+                    normalForce = inputParams.NormalForce;
                     if (!normalForce.Equals(0))
                     {
-                        if (!ProfileCheckBase.IsWithinShearCapacity(SelfInstanceHolder005.Invoke(inputParams), supportMy, prChars, SpanData.CalculationSettings.CompressedFlangeCoeff))
+                        if (!ProfileCheckBase.IsWithinShearCapacity(inputParams.NormalForce, supportMy, prChars, SpanData.CalculationSettings.CompressedFlangeCoeff))
                             endBayCapacityExceeded = true;
                     }
-                    double supportCapacity = state.Section.CalculateCompositeResistance(prChars, endBayUpliftBuckling, upliftLoad, SelfInstanceHolder005.Invoke(inputParams), supportMy, supportMz, true, upRestraint, true, endBayCapacityExceeded, ProfileCheckCalculator3.EndCondition.Reduced);
+                    double supportCapacity = state.Section.CalculateCompositeResistance(prChars, endBayUpliftBuckling, upliftLoad, inputParams.NormalForce, supportMy, supportMz, true, upRestraint, true, endBayCapacityExceeded, ProfileCheckCalculator3.EndCondition.Reduced);
                     double fieldMy = Math.Abs(upliftForces3D[0].My);
                     double fieldMz = Math.Abs(upliftForces3D[0].Mz);
                     endBayCapacityExceeded = false;
-                    normalForce = SelfInstanceHolder005.Invoke(inputParams);
+                    normalForce = inputParams.NormalForce;
                     if (!normalForce.Equals(0))
                     {
-                        if (!ProfileCheckBase.IsWithinShearCapacity(SelfInstanceHolder005.Invoke(inputParams), fieldMy, prChars, SpanData.CalculationSettings.CompressedFlangeCoeff))
+                        if (!ProfileCheckBase.IsWithinShearCapacity(inputParams.NormalForce, fieldMy, prChars, SpanData.CalculationSettings.CompressedFlangeCoeff))
                             endBayCapacityExceeded = true;
                     }
-                    double fieldCapacity = state.Section.CalculateCompositeResistance(prChars, endBayUpliftBuckling, upliftLoad, SelfInstanceHolder005.Invoke(inputParams), fieldMy, fieldMz, true, upRestraint, true, endBayCapacityExceeded, ProfileCheckCalculator3.EndCondition.Standard);
+                    double fieldCapacity = state.Section.CalculateCompositeResistance(prChars, endBayUpliftBuckling, upliftLoad, inputParams.NormalForce, fieldMy, fieldMz, true, upRestraint, true, endBayCapacityExceeded, ProfileCheckCalculator3.EndCondition.Standard);
                     // The uplift capacity is the larger of two values: the support check with the
                     // Reduced end condition and the field check with the Standard end condition.
                     endBayUpliftCapacity = Math.Max(supportCapacity, fieldCapacity);
                 }
                 else
-                    endBayUpliftCapacity = ComputeAlternateSameSpanMaxCapacity(state.Section, SpanData, prChars, 0.0, upliftLoad, upliftContinuousLoad, true, iClass, SelfInstanceHolder005.Invoke(inputParams), SpanData.CalculationSettings.SelsalixElongation, null);
+                    endBayUpliftCapacity = ComputeAlternateSameSpanMaxCapacity(state.Section, SpanData, prChars, 0.0, upliftLoad, upliftContinuousLoad, true, iClass, inputParams.NormalForce, SpanData.CalculationSettings.SelsalixElongation, null);
                 ProfileCheckBase.FindUpIndex(endBayResult, upliftChecks, endBayUpliftCapacity, new int[] { 0, 4 });
 
                 purlinStability = SpanData.PurlinStability;
@@ -245,40 +246,40 @@ namespace PurlinChecks
                     double supportMy = Math.Max(Math.Abs(upliftForces3D[5].My), Math.Abs(upliftForces3D[6].My));
                     double supportMz = Math.Max(Math.Abs(upliftForces3D[5].Mz), Math.Abs(upliftForces3D[6].Mz));
                     internalBayCapacityExceeded = false;
-                    normalForce = SelfInstanceHolder005.Invoke(inputParams);
+                    normalForce = inputParams.NormalForce;
                     if (!normalForce.Equals(0))
                     {
-                        if (!ProfileCheckBase.IsWithinShearCapacity(SelfInstanceHolder005.Invoke(inputParams), supportMy, prChars, SpanData.CalculationSettings.CompressedFlangeCoeff))
+                        if (!ProfileCheckBase.IsWithinShearCapacity(inputParams.NormalForce, supportMy, prChars, SpanData.CalculationSettings.CompressedFlangeCoeff))
                             internalBayCapacityExceeded = true;
                     }
-                    double supportCapacity = state.Section.CalculateCompositeResistance(prChars, internalBayUpliftBuckling, upliftLoad, SelfInstanceHolder005.Invoke(inputParams), supportMy, supportMz, true, upRestraint, false, internalBayCapacityExceeded, ProfileCheckCalculator3.EndCondition.Reduced);
+                    double supportCapacity = state.Section.CalculateCompositeResistance(prChars, internalBayUpliftBuckling, upliftLoad, inputParams.NormalForce, supportMy, supportMz, true, upRestraint, false, internalBayCapacityExceeded, ProfileCheckCalculator3.EndCondition.Reduced);
                     // Positions 1 to 3 are the internal-bay field positions that the uplift field
                     // check covers.
                     double fieldMy = upliftForces3D.Skip<SectionForces3D>(1).Take<SectionForces3D>(3).Max(DelegateFilters.Instance.AbsMyOfLapForce3DCheck);
                     double fieldMz = upliftForces3D.Skip<SectionForces3D>(1).Take<SectionForces3D>(3).Max(DelegateFilters.Instance.AbsMzOfLapForce3D);
                     internalBayCapacityExceeded = false;
-                    normalForce = SelfInstanceHolder005.Invoke(inputParams);
+                    normalForce = inputParams.NormalForce;
                     if (!normalForce.Equals(0))
                     {
-                        if (!ProfileCheckBase.IsWithinShearCapacity(SelfInstanceHolder005.Invoke(inputParams), fieldMy, prChars, SpanData.CalculationSettings.CompressedFlangeCoeff))
+                        if (!ProfileCheckBase.IsWithinShearCapacity(inputParams.NormalForce, fieldMy, prChars, SpanData.CalculationSettings.CompressedFlangeCoeff))
                             internalBayCapacityExceeded = true;
                     }
-                    double fieldCapacity = state.Section.CalculateCompositeResistance(prChars, internalBayUpliftBuckling, upliftLoad, SelfInstanceHolder005.Invoke(inputParams), fieldMy, fieldMz, true, upRestraint, false, internalBayCapacityExceeded, ProfileCheckCalculator3.EndCondition.Standard);
+                    double fieldCapacity = state.Section.CalculateCompositeResistance(prChars, internalBayUpliftBuckling, upliftLoad, inputParams.NormalForce, fieldMy, fieldMz, true, upRestraint, false, internalBayCapacityExceeded, ProfileCheckCalculator3.EndCondition.Standard);
                     internalBayUpliftCapacity = Math.Max(supportCapacity, fieldCapacity);
                 }
                 else
-                    internalBayUpliftCapacity = ComputeSameSpanMaxCapacity(state.Section, SpanData, prChars, 0.0, upliftLoad, upliftContinuousLoad, true, iClass, SelfInstanceHolder005.Invoke(inputParams), SpanData.CalculationSettings.SelsalixElongation, null);
+                    internalBayUpliftCapacity = ComputeSameSpanMaxCapacity(state.Section, SpanData, prChars, 0.0, upliftLoad, upliftContinuousLoad, true, iClass, inputParams.NormalForce, SpanData.CalculationSettings.SelsalixElongation, null);
                 ProfileCheckBase.FindUpIndex(internalBayResult, upliftChecks, internalBayUpliftCapacity, new int[] { 1, 2, 3, 5, 6 });
             }
             if (criticalCombinations == null || criticalCombinations.CombinationType == CombinationType.SLS)
             {
                 // The deflection loads come from the merged input for the critical combination.
                 // The third deflection load is read from the original input.
-                InputParams inputParams1 = InstanceHolder1054.Merge2InputParams(SpanData, new List<CombinationCritical>() { criticalCombinations }, new int?());
+                InputParams inputParams1 = SameSpanController.GetInputParams(SpanData, new List<CombinationCritical>() { criticalCombinations }, new int?());
                 ElongationParameters elongation;
                 double deflectionLoadDown = InputParamsFactory.GetNk(inputParams1, prChars);
                 double deflectionLoadUp = InputParamsFactory.GetNo(inputParams1, prChars);
-                double deflectionLoad2 = SentinelHolder011.Invoke(inputParams);
+                double deflectionLoad2 = inputParams.AdditionalDeflectionLoad;
                 // The overlap ratios are relative to the span. For example, a 0.6 overlap on a 6.0
                 // span gives 0.1.
                 double firstOverlapRatio = selsalixOverlap / state.Span;

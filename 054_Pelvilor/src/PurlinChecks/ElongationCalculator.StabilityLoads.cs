@@ -205,12 +205,12 @@ namespace PurlinChecks
             var result = new ProfileCheckCalculator3.StabilityLoadData();
             // The order in which values are written must match the slots that the stability check
             // reads.
-            InstanceHolder0323.Set(result, segmentLength);
-            CacheSlot66.Set(result, moment1);
-            SingletonHolder41.Set(result, moment2);
-            InstanceHolder0232.Set(result, moment3);
-            InstanceHolder0882.Set(result, factor);
-            SingletonHolder97.Set(result, new double?(term5));
+            result.Lcr = segmentLength;
+            result.Mh0 = moment1;
+            result.Mh1 = moment2;
+            result.Ms = moment3;
+            result.MsRelPos = factor;
+            result.MedMkp = new double?(term5);
             return result;
         }
         /// <summary>
@@ -279,12 +279,12 @@ namespace PurlinChecks
                     throw new NotImplementedException();
             }
             var result = new ProfileCheckCalculator3.StabilityLoadData();
-            InstanceHolder0323.Set(result, segmentLength);
-            CacheSlot66.Set(result, moment1);
-            SingletonHolder41.Set(result, moment2);
-            InstanceHolder0232.Set(result, moment3);
-            InstanceHolder0882.Set(result, factor);
-            SingletonHolder97.Set(result, new double?(term5));
+            result.Lcr = segmentLength;
+            result.Mh0 = moment1;
+            result.Mh1 = moment2;
+            result.Ms = moment3;
+            result.MsRelPos = factor;
+            result.MedMkp = new double?(term5);
             return result;
         }
         /// <summary>
@@ -362,14 +362,14 @@ namespace PurlinChecks
                     throw new NotImplementedException();
             }
             var result = new ProfileCheckCalculator3.StabilityLoadData();
-            InstanceHolder0323.Set(result, segmentLength);
-            CacheSlot66.Set(result, moment1);
-            SingletonHolder41.Set(result, moment2);
-            InstanceHolder0232.Set(result, moment3);
-            InstanceHolder0882.Set(result, factor);
+            result.Lcr = segmentLength;
+            result.Mh0 = moment1;
+            result.Mh1 = moment2;
+            result.Ms = moment3;
+            result.MsRelPos = factor;
             // MaxAbs picks whichever of term6 and term7 has the larger magnitude. Example: term6 =
             // -5 and term7 = 3 gives -5, assuming the sign is kept.
-            SingletonHolder97.Set(result, new double?(MathHelper.MaxAbs(term6, term7)));
+            result.MedMkp = new double?(MathHelper.MaxAbs(term6, term7));
             return result;
         }
         /// <summary>
@@ -437,12 +437,12 @@ namespace PurlinChecks
                     throw new NotImplementedException();
             }
             var result = new ProfileCheckCalculator3.StabilityLoadData();
-            InstanceHolder0323.Set(result, segmentLength);
-            CacheSlot66.Set(result, moment1);
-            SingletonHolder41.Set(result, moment2);
-            InstanceHolder0232.Set(result, moment3);
-            InstanceHolder0882.Set(result, factor);
-            SingletonHolder97.Set(result, new double?(MathHelper.MaxAbs(term6, term7)));
+            result.Lcr = segmentLength;
+            result.Mh0 = moment1;
+            result.Mh1 = moment2;
+            result.Ms = moment3;
+            result.MsRelPos = factor;
+            result.MedMkp = new double?(MathHelper.MaxAbs(term6, term7));
             return result;
         }
         /// <summary>
@@ -511,13 +511,13 @@ namespace PurlinChecks
                     throw new NotImplementedException();
             }
             var result = new ProfileCheckCalculator3.StabilityLoadData();
-            InstanceHolder0323.Set(result, segmentLength);
-            CacheSlot66.Set(result, moment1);
-            SingletonHolder41.Set(result, moment2);
-            InstanceHolder0232.Set(result, moment3);
-            InstanceHolder0882.Set(result, factor);
+            result.Lcr = segmentLength;
+            result.Mh0 = moment1;
+            result.Mh1 = moment2;
+            result.Ms = moment3;
+            result.MsRelPos = factor;
             // The stored peak value is always the magnitude of term1 in the elongation builders.
-            SingletonHolder97.Set(result, new double?(Math.Abs(term1)));
+            result.MedMkp = new double?(Math.Abs(term1));
             return result;
         }
         /// <summary>
@@ -585,12 +585,12 @@ namespace PurlinChecks
                     throw new NotImplementedException();
             }
             var result = new ProfileCheckCalculator3.StabilityLoadData();
-            InstanceHolder0323.Set(result, segmentLength);
-            CacheSlot66.Set(result, moment1);
-            SingletonHolder41.Set(result, moment2);
-            InstanceHolder0232.Set(result, moment3);
-            InstanceHolder0882.Set(result, factor);
-            SingletonHolder97.Set(result, new double?(Math.Abs(term1)));
+            result.Lcr = segmentLength;
+            result.Mh0 = moment1;
+            result.Mh1 = moment2;
+            result.Ms = moment3;
+            result.MsRelPos = factor;
+            result.MedMkp = new double?(Math.Abs(term1));
             return result;
         }
     }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Pelvilor.CalcController.Checks;
+using Pelvilor.CalcController.Purlins;
 using Pelvilor.Common.Helpers;
 using Pelvilor.DataModel;
 using Pelvilor.DataModel.Profiles;
@@ -209,7 +210,7 @@ namespace PurlinChecks
             {
                 double loadDown = InputParamsFactory.GetDownLoad(inpULS1, ch);
                 IList<SectionForces> forcesDown = null;
-                double normalForce = SelfInstanceHolder005.Invoke(inpULS1);
+                double normalForce = inpULS1.NormalForce;
                 NegativeDeflectionInfo negativeDeflectionInfo = null;
 
                 if (criticalFiniteElement != null)
@@ -230,9 +231,9 @@ namespace PurlinChecks
                         // restriction and resistance calls below ignore compression for this
                         // combination.
                         SectionForcesHelper.SetNormalForce(forcesDown, 0);
-                        if (InstanceHolder1213.Call(criticalFiniteElement.Combi.Uls.CombiDescr.CombiRule))
+                        if (SameSpanStructuralModelBuilder.IsClimaticLoad(criticalFiniteElement.Combi.Uls.CombiDescr.CombiRule))
                         {
-                            SectionForcesHelper.SetNormalForce(forcesDown, SelfInstanceHolder005.Invoke(inpULS1));
+                            SectionForcesHelper.SetNormalForce(forcesDown, inpULS1.NormalForce);
                         }
                         else
                         {
@@ -246,7 +247,7 @@ namespace PurlinChecks
                 {
                     // Without finite-element results there are only the two sections from
                     // BuildSectionForces, with the axial force from inpULS1 applied.
-                    forcesDown = SectionForcesHelper.SetNormalForce(BuildSectionForces(loadDown, bayLength, overlap), SelfInstanceHolder005.Invoke(inpULS1));
+                    forcesDown = SectionForcesHelper.SetNormalForce(BuildSectionForces(loadDown, bayLength, overlap), inpULS1.NormalForce);
                 }
 
                 if (forcesDown != null && forcesDown.Any())
@@ -319,16 +320,16 @@ namespace PurlinChecks
                     if (stability == StabilityRestriction.Restrained)
                     {
                         var parameters = new ProfileCheckCalculator3.BucklingParameters();
-                        StaticSelfHolder003.Invoke(parameters, indexC);
-                        InstanceHolder1112.Invoke(parameters, bayLength);
+                        parameters.Struts = indexC;
+                        parameters.BayLength = bayLength;
                         // Downward buckling uses GetRestraintCoefficients and sets no lateral
                         // factor. Uplift uses the sleeved coefficients with the optional Eta
                         // override and adds GetLateralFactor.
-                        InstanceHolder116.Invoke(parameters, GetRestraintCoefficients);
-                        InstanceHolder0273.Invoke(parameters, GetDistortionFactor);
-                        SelfInstanceHolder015.Invoke(parameters, GetWarpingFactor);
-                        InstanceHolder0193.Invoke(parameters, SpanData.CalculationSettings.Distorsion);
-                        SingletonHolder071.Invoke(parameters, GetBucklingFactors);
+                        parameters.GetEta = GetRestraintCoefficients;
+                        parameters.GetKappaR = GetDistortionFactor;
+                        parameters.GetM0fz = GetWarpingFactor;
+                        parameters.Distorsion = SpanData.CalculationSettings.Distorsion;
+                        parameters.GetBetaFireResistance = GetBucklingFactors;
 
                         double lateral = calculator.CalculateCompositeResistanceDetailed(ch, parameters, loadDown, normalForce, maxSuppressed, false, true, sandwichDown, endCondition, negativeDeflectionInfo?.IsNegativeDeflection ?? false, restrictToElastic);
                         double buckling = calculator.CalculateCompositeResistanceDetailed(ch, parameters, loadDown, normalForce, maxNotSuppressed, false, true, sandwichDown, ProfileCheckCalculator3.EndCondition.Reduced, negativeDeflectionInfo?.IsNegativeDeflection ?? false, restrictToElastic);
@@ -353,7 +354,7 @@ namespace PurlinChecks
                 double loadUp = InputParamsFactory.GetUpLoad(inpULS1, ch);
                 IList<SectionForces> forcesUp = null;
                 // Read again because the downward branch may have set normalForce to zero.
-                normalForce = SelfInstanceHolder005.Invoke(inpULS1);
+                normalForce = inpULS1.NormalForce;
 
                 if (criticalFiniteElement != null)
                 {
@@ -363,9 +364,9 @@ namespace PurlinChecks
                     {
                         forcesUp = criticalFiniteElement.ListSectionForces;
                         SectionForcesHelper.SetNormalForce(forcesUp, 0);
-                        if (InstanceHolder1213.Call(criticalFiniteElement.Combi.Uls.CombiDescr.CombiRule))
+                        if (SameSpanStructuralModelBuilder.IsClimaticLoad(criticalFiniteElement.Combi.Uls.CombiDescr.CombiRule))
                         {
-                            SectionForcesHelper.SetNormalForce(forcesUp, SelfInstanceHolder005.Invoke(inpULS1));
+                            SectionForcesHelper.SetNormalForce(forcesUp, inpULS1.NormalForce);
                         }
                         else
                         {
@@ -445,14 +446,14 @@ namespace PurlinChecks
                     if (stability == StabilityRestriction.Restrained)
                     {
                         var parameters = new ProfileCheckCalculator3.BucklingParameters();
-                        InstanceHolder1112.Invoke(parameters, SpanData.BayLength);
-                        StaticSelfHolder003.Invoke(parameters, indexC);
-                        InstanceHolder116.Invoke(parameters, GetSleevedCoefficientsWithEta);
-                        InstanceHolder0273.Invoke(parameters, GetDistortionFactor);
-                        SingletonHolder069.Invoke(parameters, GetLateralFactor);
-                        SelfInstanceHolder015.Invoke(parameters, GetWarpingFactor);
-                        InstanceHolder0193.Invoke(parameters, SpanData.CalculationSettings.Distorsion);
-                        SingletonHolder071.Invoke(parameters, GetBucklingFactors);
+                        parameters.BayLength = SpanData.BayLength;
+                        parameters.Struts = indexC;
+                        parameters.GetEta = GetSleevedCoefficientsWithEta;
+                        parameters.GetKappaR = GetDistortionFactor;
+                        parameters.GetL0 = GetLateralFactor;
+                        parameters.GetM0fz = GetWarpingFactor;
+                        parameters.Distorsion = SpanData.CalculationSettings.Distorsion;
+                        parameters.GetBetaFireResistance = GetBucklingFactors;
 
                         // negativeDeflectionInfo is only assigned in the downward branch. It is
                         // null, and so passed as false, unless that branch used downward
@@ -477,7 +478,7 @@ namespace PurlinChecks
                 {
                     double loadDeflectionDown = InputParamsFactory.GetDownDeflectionLoad(inpULS1, ch);
                     double loadDeflectionUp = InputParamsFactory.GetUpDeflectionLoad(inpULS1, ch);
-                    double loadDeflection2 = SentinelHolder011.Invoke(inpULS1);
+                    double loadDeflection2 = inpULS1.AdditionalDeflectionLoad;
                     double spanSquared = bayLength * bayLength;
                     double stiffness = ProfileCheckBase.SelectStiffness(ch, SpanData.CalculationSettings.StiffForDefl);
 
@@ -557,7 +558,7 @@ namespace PurlinChecks
                 double loadNormal = InputParamsFactory.GetDownLoadNormal(inpULS1, ch, SpanData.RoofAngle);
                 double loadLateral = InputParamsFactory.GetDownLoadLateral(inpULS2, ch, SpanData.RoofAngle);
                 IList<SectionForces3D> forcesDown = null;
-                double normalForce = SelfInstanceHolder005.Invoke(inpULS1);
+                double normalForce = inpULS1.NormalForce;
                 IList<SectionForces> lateralForces = ProfileCheckCalculator3.CreateSectionForces(SpanData.System, loadLateral, bayLength, indexC, 0);
 
                 // Zip stops at the shorter sequence, so the combined list has at most the two
@@ -566,7 +567,7 @@ namespace PurlinChecks
                 forcesDown = SectionForces3DHelper.SetNormalForce(BuildSectionForces(loadNormal, bayLength, overlap).Zip(
                     lateralForces
                     , SectionForces3DHelper.Combine).ToArray(),
-                    SelfInstanceHolder005.Invoke(inpULS1));
+                    inpULS1.NormalForce);
 
                 if (forcesDown != null && forcesDown.Any())
                 {
@@ -586,15 +587,15 @@ namespace PurlinChecks
                     if (stability == StabilityRestriction.Restrained)
                     {
                         var parameters = new ProfileCheckCalculator3.BucklingParameters();
-                        StaticSelfHolder003.Invoke(parameters, indexC);
-                        InstanceHolder1112.Invoke(parameters, bayLength);
-                        InstanceHolder116.Invoke(parameters, GetRestraintCoefficients);
-                        InstanceHolder0273.Invoke(parameters, GetDistortionFactor);
-                        SelfInstanceHolder015.Invoke(parameters, GetWarpingFactor);
-                        InstanceHolder0193.Invoke(parameters, SpanData.CalculationSettings.Distorsion);
+                        parameters.Struts = indexC;
+                        parameters.BayLength = bayLength;
+                        parameters.GetEta = GetRestraintCoefficients;
+                        parameters.GetKappaR = GetDistortionFactor;
+                        parameters.GetM0fz = GetWarpingFactor;
+                        parameters.Distorsion = SpanData.CalculationSettings.Distorsion;
                         // The extended factors carry a non-zero third value, whereas
                         // GetBucklingFactors used in CalculateCombinations always returns 0 there.
-                        SingletonHolder071.Invoke(parameters, GetExtendedBucklingFactors);
+                        parameters.GetBetaFireResistance = GetExtendedBucklingFactors;
 
                         resistance = calculator.CalculateCompositeResistance(ch, parameters, loadNormal, normalForce, maxMy, maxMz, false, sandwichDown, true, restrictToElastic, ProfileCheckCalculator3.EndCondition.Reduced);
                     }
@@ -602,7 +603,7 @@ namespace PurlinChecks
                     {
                         // The normal load goes in as loadDown with 0 for loadUp. The uplift call
                         // swaps these.
-                        resistance = CalculateFlexibleResistance(calculator, SpanData, ch, loadNormal, 0, loadLateral, false, indexC, SelfInstanceHolder005.Invoke(inpULS1));
+                        resistance = CalculateFlexibleResistance(calculator, SpanData, ch, loadNormal, 0, loadLateral, false, indexC, inpULS1.NormalForce);
                     }
 
                     ProfileCheckBase.FindDownIndex(profileResult, checksDown, resistance, null);
@@ -611,7 +612,7 @@ namespace PurlinChecks
                 double loadUpNormal = InputParamsFactory.GetUpLoadNormal(inpULS1, ch, SpanData.RoofAngle);
                 double loadUpLateral = InputParamsFactory.GetUpLoadLateral(inpULS2, ch, SpanData.RoofAngle);
                 IList<SectionForces3D> forcesUp = null;
-                normalForce = SelfInstanceHolder005.Invoke(inpULS1);
+                normalForce = inpULS1.NormalForce;
                 lateralForces = ProfileCheckCalculator3.CreateSectionForces(SpanData.System, loadUpLateral, bayLength, indexC, 0);
 
                 forcesUp = SectionForces3DHelper.SetNormalForce(BuildSectionForces(loadUpNormal, bayLength, overlap).Zip(
@@ -636,20 +637,20 @@ namespace PurlinChecks
                     if (stability == StabilityRestriction.Restrained)
                     {
                         var parameters = new ProfileCheckCalculator3.BucklingParameters();
-                        InstanceHolder1112.Invoke(parameters, SpanData.BayLength);
-                        StaticSelfHolder003.Invoke(parameters, indexC);
-                        InstanceHolder116.Invoke(parameters, GetSleevedCoefficientsWithEta);
-                        InstanceHolder0273.Invoke(parameters, GetDistortionFactor);
-                        SingletonHolder069.Invoke(parameters, GetLateralFactor);
-                        SelfInstanceHolder015.Invoke(parameters, GetWarpingFactor);
-                        InstanceHolder0193.Invoke(parameters, SpanData.CalculationSettings.Distorsion);
-                        SingletonHolder071.Invoke(parameters, GetExtendedBucklingFactors);
+                        parameters.BayLength = SpanData.BayLength;
+                        parameters.Struts = indexC;
+                        parameters.GetEta = GetSleevedCoefficientsWithEta;
+                        parameters.GetKappaR = GetDistortionFactor;
+                        parameters.GetL0 = GetLateralFactor;
+                        parameters.GetM0fz = GetWarpingFactor;
+                        parameters.Distorsion = SpanData.CalculationSettings.Distorsion;
+                        parameters.GetBetaFireResistance = GetExtendedBucklingFactors;
 
                         resistanceUp = calculator.CalculateCompositeResistance(ch, parameters, loadUpNormal, normalForce, maxMyUp, maxMzUp, true, sandwichUp, true, restrictToElasticUp, ProfileCheckCalculator3.EndCondition.Reduced);
                     }
                     else
                     {
-                        resistanceUp = CalculateFlexibleResistance(calculator, SpanData, ch, 0, loadUpNormal, loadUpLateral, true, indexC, SelfInstanceHolder005.Invoke(inpULS1));
+                        resistanceUp = CalculateFlexibleResistance(calculator, SpanData, ch, 0, loadUpNormal, loadUpLateral, true, indexC, inpULS1.NormalForce);
                     }
 
                     ProfileCheckBase.FindUpIndex(profileResult, checksUp, resistanceUp, null);
@@ -659,10 +660,10 @@ namespace PurlinChecks
             if (combination == null || combination.CombinationType == CombinationType.SLS)
             {
                 // When combination is null, the list handed over holds a single null entry.
-                InputParams slsParams = InstanceHolder1054.Call(SpanData, new List<CombinationCritical>() { combination }, null);
+                InputParams slsParams = SameSpanController.GetInputParams(SpanData, new List<CombinationCritical>() { combination }, null);
                 double loadDeflectionDown = InputParamsFactory.GetDownDeflectionLoad(slsParams, ch);
                 double loadDeflectionUp = InputParamsFactory.GetUpDeflectionLoad(slsParams, ch);
-                double loadDeflection2 = SentinelHolder011.Invoke(inpULS1);
+                double loadDeflection2 = inpULS1.AdditionalDeflectionLoad;
                 double spanSquared = bayLength * bayLength;
                 double stiffness = ProfileCheckBase.SelectStiffness(ch, SpanData.CalculationSettings.StiffForDefl);
 
@@ -707,7 +708,7 @@ namespace PurlinChecks
             ProfileCheckCalculator3.CheckParameters[] checkParameters = ConvertRows(GetLtbCoefficientSets(indexC, settings), ch, settings, upward, GetExtendedBucklingFactors, indexC).ToArray();
             foreach (ProfileCheckCalculator3.CheckParameters item in checkParameters)
             {
-                InstanceHolder0903.Invoke(item, true);
+                item.ExLengthForLtb = true;
             }
 
             double bothEnds = CalculateInteractionBothEnds(calculator, spanData, ch, loadDown, loadUp, loadLateral, indexC, checkParameters, normalForce);
@@ -724,7 +725,7 @@ namespace PurlinChecks
             ProfileCheckCalculator3.StabilityLoadData lateralData = CreateSpanLoadData(spanData.BayLength, loadLateral, indexC);
             ProfileCheckCalculator3.StabilityLoadData downSupport = CreateSupportLoadData(spanData.BayLength, loadDown);
             IList<SectionForces> lateralForces = ProfileCheckCalculator3.CreateSectionForces(spanData.System, loadLateral, spanData.BayLength, indexC, 0);
-            SingletonHolder97.Invoke(lateralData, lateralForces[0].M);
+            lateralData.MedMkp = lateralForces[0].M;
             ProfileCheckCalculator3.StabilityLoadData upSupport = CreateSupportLoadData(spanData.BayLength, loadUp);
             ProfileCheckCalculator3.StabilityLoadData downOverlap = CreateOverlapLoadData(spanData.BayLength, loadDown, indexC);
             ProfileCheckCalculator3.StabilityLoadData upOverlap = CreateOverlapLoadData(spanData.BayLength, loadUp, indexC);
@@ -738,7 +739,7 @@ namespace PurlinChecks
             ProfileCheckCalculator3.StabilityLoadData lateralData = CreateSpanLoadDataSingleEnd(spanData.BayLength, loadLateral, indexC);
             ProfileCheckCalculator3.StabilityLoadData downSupport = CreateSupportLoadData(spanData.BayLength, loadDown);
             IList<SectionForces> lateralForces = ProfileCheckCalculator3.CreateSectionForces(spanData.System, loadLateral, spanData.BayLength, indexC, 0);
-            SingletonHolder97.Invoke(lateralData, lateralForces[0].M);
+            lateralData.MedMkp = lateralForces[0].M;
             ProfileCheckCalculator3.StabilityLoadData upSupport = CreateSupportLoadData(spanData.BayLength, loadUp);
             ProfileCheckCalculator3.StabilityLoadData downOverlap = CreateOverlapLoadDataEnd(spanData.BayLength, loadDown, indexC);
             ProfileCheckCalculator3.StabilityLoadData upOverlap = CreateOverlapLoadDataEnd(spanData.BayLength, loadUp, indexC);
@@ -948,11 +949,11 @@ namespace PurlinChecks
         private static ProfileCheckCalculator3.StabilityLoadData CreateLoadData(double length, double momentStart, double momentEnd, double momentSupport, double position)
         {
             var data = new ProfileCheckCalculator3.StabilityLoadData();
-            InstanceHolder0323.Invoke(data, length);
-            CacheSlot66.Invoke(data, momentStart);
-            SingletonHolder41.Invoke(data, momentEnd);
-            InstanceHolder0232.Invoke(data, momentSupport);
-            InstanceHolder0882.Invoke(data, position);
+            data.Lcr = length;
+            data.Mh0 = momentStart;
+            data.Mh1 = momentEnd;
+            data.Ms = momentSupport;
+            data.MsRelPos = position;
             return data;
         }
 

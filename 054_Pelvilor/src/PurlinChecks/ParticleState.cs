@@ -42,8 +42,8 @@ internal double[] kE_θ {
 /// </summary>
 public void CopyEntry(ProfileCheckCalculator3 calculator, int index)
 {
-	InstanceHolder102.Invoke(calculator, this.ky_θ[index]);
-	SingletonHolder81.Invoke(calculator, this.kE_θ[index]);
+	calculator.ky_θ = this.ky_θ[index];
+	calculator.kE_θ = this.kE_θ[index];
 }
 
 #endregion

@@ -205,23 +205,23 @@ namespace PurlinChecks
                             if (UniversalModel.FlangeType == FlangeType.FreeFlangeMin)
                             {
                                 var bucklingParameters = new ProfileCheckCalculator3.BucklingParameters();
-                                StaticSelfHolder003.Assign(bucklingParameters, numOfStruts);
-                                InstanceHolder0462.Assign(bucklingParameters, new double?(lcrOut));
-                                InstanceHolder1112.Assign(bucklingParameters, lNet);
-                                InstanceHolder0193.Assign(bucklingParameters, UniversalModel.CalculationSettings.Distorsion);
-                                InstanceHolder116.Assign(bucklingParameters, new ProfileCheckCalculator3.BucklingParameters.EtaFunction(GetStiffnessCoefficients));
+                                bucklingParameters.Struts = numOfStruts;
+                                bucklingParameters.Lcrz = new double?(lcrOut);
+                                bucklingParameters.BayLength = lNet;
+                                bucklingParameters.Distorsion = UniversalModel.CalculationSettings.Distorsion;
+                                bucklingParameters.GetEta = new ProfileCheckCalculator3.BucklingParameters.EtaFunction(GetStiffnessCoefficients);
 
                                 if (UniversalModel.StaticScheme == StaticScheme.Free)
                                 {
-                                    InstanceHolder027.Assign(bucklingParameters, new ProfileCheckCalculator3.BucklingParameters.KappaRFunction(GetReductionFactor));
-                                    InstanceHolder058.Assign(bucklingParameters, new ProfileCheckCalculator3.BucklingParameters.M0fzFunction(GetMomentCoefficient));
-                                    SingletonHolder071.Assign(bucklingParameters, new ProfileCheckCalculator3.BetaFireResistanceFunc(GetPartialFactors));
+                                    bucklingParameters.GetKappaRSpecial = new ProfileCheckCalculator3.BucklingParameters.KappaRFunction(GetReductionFactor);
+                                    bucklingParameters.GetM0fzSpecial = new ProfileCheckCalculator3.BucklingParameters.M0fzFunction(GetMomentCoefficient);
+                                    bucklingParameters.GetBetaFireResistance = new ProfileCheckCalculator3.BetaFireResistanceFunc(GetPartialFactors);
                                 }
                                 else
                                 {
-                                    InstanceHolder027.Assign(bucklingParameters, new ProfileCheckCalculator3.BucklingParameters.KappaRFunction(GetLateralReductionFactor));
-                                    InstanceHolder058.Assign(bucklingParameters, new ProfileCheckCalculator3.BucklingParameters.M0fzFunction(GetDeflectionCoefficient));
-                                    SingletonHolder071.Assign(bucklingParameters, new ProfileCheckCalculator3.BetaFireResistanceFunc(GetAlternatePartialFactors));
+                                    bucklingParameters.GetKappaRSpecial = new ProfileCheckCalculator3.BucklingParameters.KappaRFunction(GetLateralReductionFactor);
+                                    bucklingParameters.GetM0fzSpecial = new ProfileCheckCalculator3.BucklingParameters.M0fzFunction(GetDeflectionCoefficient);
+                                    bucklingParameters.GetBetaFireResistance = new ProfileCheckCalculator3.BetaFireResistanceFunc(GetAlternatePartialFactors);
                                 }
 
                                 // The gravity side with a free flange uses the Reduced end
@@ -237,23 +237,23 @@ namespace PurlinChecks
                             if (UniversalModel.FlangeType == FlangeType.ContinuousRestrained)
                             {
                                 var bucklingParameters = new ProfileCheckCalculator3.BucklingParameters();
-                                StaticSelfHolder003.Assign(bucklingParameters, numOfStruts);
-                                InstanceHolder0462.Assign(bucklingParameters, new double?(lcrOut));
-                                InstanceHolder1112.Assign(bucklingParameters, lNet);
-                                InstanceHolder0193.Assign(bucklingParameters, UniversalModel.CalculationSettings.Distorsion);
-                                InstanceHolder116.Assign(bucklingParameters, new ProfileCheckCalculator3.BucklingParameters.EtaFunction(GetStiffnessCoefficients));
+                                bucklingParameters.Struts = numOfStruts;
+                                bucklingParameters.Lcrz = new double?(lcrOut);
+                                bucklingParameters.BayLength = lNet;
+                                bucklingParameters.Distorsion = UniversalModel.CalculationSettings.Distorsion;
+                                bucklingParameters.GetEta = new ProfileCheckCalculator3.BucklingParameters.EtaFunction(GetStiffnessCoefficients);
 
                                 if (UniversalModel.StaticScheme == StaticScheme.Free)
                                 {
-                                    InstanceHolder0273.Assign(bucklingParameters, new ProfileCheckCalculator3.BucklingParameters.KappaRFunction(GetReductionFactor));
-                                    SelfInstanceHolder015.Assign(bucklingParameters, new ProfileCheckCalculator3.BucklingParameters.M0fzFunction(GetMomentCoefficient));
-                                    SingletonHolder071.Assign(bucklingParameters, new ProfileCheckCalculator3.BetaFireResistanceFunc(GetPartialFactors));
+                                    bucklingParameters.GetKappaR = new ProfileCheckCalculator3.BucklingParameters.KappaRFunction(GetReductionFactor);
+                                    bucklingParameters.GetM0fz = new ProfileCheckCalculator3.BucklingParameters.M0fzFunction(GetMomentCoefficient);
+                                    bucklingParameters.GetBetaFireResistance = new ProfileCheckCalculator3.BetaFireResistanceFunc(GetPartialFactors);
                                 }
                                 else
                                 {
-                                    InstanceHolder0273.Assign(bucklingParameters, new ProfileCheckCalculator3.BucklingParameters.KappaRFunction(GetLateralReductionFactor));
-                                    SelfInstanceHolder015.Assign(bucklingParameters, new ProfileCheckCalculator3.BucklingParameters.M0fzFunction(GetDeflectionCoefficient));
-                                    SingletonHolder071.Assign(bucklingParameters, new ProfileCheckCalculator3.BetaFireResistanceFunc(GetAlternatePartialFactors));
+                                    bucklingParameters.GetKappaR = new ProfileCheckCalculator3.BucklingParameters.KappaRFunction(GetLateralReductionFactor);
+                                    bucklingParameters.GetM0fz = new ProfileCheckCalculator3.BucklingParameters.M0fzFunction(GetDeflectionCoefficient);
+                                    bucklingParameters.GetBetaFireResistance = new ProfileCheckCalculator3.BetaFireResistanceFunc(GetAlternatePartialFactors);
                                 }
 
                                 mcrCoefValue = cache.CalculateCompositeResistanceDetailed(profilRow, bucklingParameters, designUplift,
@@ -368,30 +368,30 @@ namespace PurlinChecks
                                 ProfileCheckCalculator3.EndCondition negativeEndCondition = ProfileCheckCalculator3.EndCondition.Reduced;
                                 ProfileCheckCalculator3.EndCondition positiveEndCondition = ProfileCheckCalculator3.EndCondition.Standard;
                                 var bucklingParameters = new ProfileCheckCalculator3.BucklingParameters();
-                                InstanceHolder1112.Assign(bucklingParameters, lNet);
-                                StaticSelfHolder003.Assign(bucklingParameters, numOfStruts);
-                                InstanceHolder0193.Assign(bucklingParameters, UniversalModel.CalculationSettings.Distorsion);
-                                SingletonHolder071.Assign(bucklingParameters, new ProfileCheckCalculator3.BetaFireResistanceFunc(GetPartialFactors));
+                                bucklingParameters.BayLength = lNet;
+                                bucklingParameters.Struts = numOfStruts;
+                                bucklingParameters.Distorsion = UniversalModel.CalculationSettings.Distorsion;
+                                bucklingParameters.GetBetaFireResistance = new ProfileCheckCalculator3.BetaFireResistanceFunc(GetPartialFactors);
 
                                 if (UniversalModel.StaticScheme == StaticScheme.Free)
                                 {
                                     // On a free scheme the buckling length is used unchanged.
-                                    SingletonHolder069.Assign(bucklingParameters, new ProfileCheckCalculator3.BucklingParameters.L0Function(GetUnitFactor));
-                                    InstanceHolder0273.Assign(bucklingParameters, new ProfileCheckCalculator3.BucklingParameters.KappaRFunction(GetReductionFactor));
-                                    InstanceHolder116.Assign(bucklingParameters, new ProfileCheckCalculator3.BucklingParameters.EtaFunction(GetBucklingCoefficientsA));
-                                    SelfInstanceHolder015.Assign(bucklingParameters, new ProfileCheckCalculator3.BucklingParameters.M0fzFunction(GetMomentCoefficient));
-                                    SingletonHolder071.Assign(bucklingParameters, new ProfileCheckCalculator3.BetaFireResistanceFunc(GetPartialFactors));
+                                    bucklingParameters.GetL0 = new ProfileCheckCalculator3.BucklingParameters.L0Function(GetUnitFactor);
+                                    bucklingParameters.GetKappaR = new ProfileCheckCalculator3.BucklingParameters.KappaRFunction(GetReductionFactor);
+                                    bucklingParameters.GetEta = new ProfileCheckCalculator3.BucklingParameters.EtaFunction(GetBucklingCoefficientsA);
+                                    bucklingParameters.GetM0fz = new ProfileCheckCalculator3.BucklingParameters.M0fzFunction(GetMomentCoefficient);
+                                    bucklingParameters.GetBetaFireResistance = new ProfileCheckCalculator3.BetaFireResistanceFunc(GetPartialFactors);
                                 }
                                 else
                                 {
                                     // On a continuous scheme the buckling length is cut to 81 %.
                                     // For example, 5.0 m becomes 4.05 m.
-                                    SingletonHolder069.Assign(bucklingParameters, new ProfileCheckCalculator3.BucklingParameters.L0Function(ScaleByEightyOnePercent));
-                                    InstanceHolder018.Assign(bucklingParameters, new ProfileCheckCalculator3.BucklingParameters.L0Function(GetIdentityFactor));
-                                    InstanceHolder0273.Assign(bucklingParameters, new ProfileCheckCalculator3.BucklingParameters.KappaRFunction(GetLateralReductionFactor));
-                                    InstanceHolder116.Assign(bucklingParameters, new ProfileCheckCalculator3.BucklingParameters.EtaFunction(GetBucklingCoefficientsB));
-                                    SelfInstanceHolder015.Assign(bucklingParameters, new ProfileCheckCalculator3.BucklingParameters.M0fzFunction(GetDeflectionCoefficient));
-                                    SingletonHolder071.Assign(bucklingParameters, new ProfileCheckCalculator3.BetaFireResistanceFunc(GetAlternatePartialFactors));
+                                    bucklingParameters.GetL0 = new ProfileCheckCalculator3.BucklingParameters.L0Function(ScaleByEightyOnePercent);
+                                    bucklingParameters.GetL0Mfz = new ProfileCheckCalculator3.BucklingParameters.L0Function(GetIdentityFactor);
+                                    bucklingParameters.GetKappaR = new ProfileCheckCalculator3.BucklingParameters.KappaRFunction(GetLateralReductionFactor);
+                                    bucklingParameters.GetEta = new ProfileCheckCalculator3.BucklingParameters.EtaFunction(GetBucklingCoefficientsB);
+                                    bucklingParameters.GetM0fz = new ProfileCheckCalculator3.BucklingParameters.M0fzFunction(GetDeflectionCoefficient);
+                                    bucklingParameters.GetBetaFireResistance = new ProfileCheckCalculator3.BetaFireResistanceFunc(GetAlternatePartialFactors);
                                 }
 
                                 double negativeResult = cache.CalculateCompositeResistanceDetailed(profilRow, bucklingParameters, designUplift,
@@ -403,7 +403,7 @@ namespace PurlinChecks
                                     // The positive-moment run reuses the same parameter object.
                                     // This reassignment keeps the 81 % length factor on a
                                     // continuous scheme for the second run.
-                                    SingletonHolder069.Assign(bucklingParameters, new ProfileCheckCalculator3.BucklingParameters.L0Function(ScaleByEightyOnePercent));
+                                    bucklingParameters.GetL0 = new ProfileCheckCalculator3.BucklingParameters.L0Function(ScaleByEightyOnePercent);
                                 }
 
                                 double positiveResult = cache.CalculateCompositeResistanceDetailed(profilRow, bucklingParameters, designUplift,
@@ -420,30 +420,30 @@ namespace PurlinChecks
                             if (UniversalModel.FlangeType == FlangeType.ContinuousRestrained)
                             {
                                 var bucklingParameters = new ProfileCheckCalculator3.BucklingParameters();
-                                InstanceHolder1112.Assign(bucklingParameters, lNet);
-                                InstanceHolder0193.Assign(bucklingParameters, UniversalModel.CalculationSettings.Distorsion);
-                                StaticSelfHolder003.Assign(bucklingParameters, numOfStruts);
+                                bucklingParameters.BayLength = lNet;
+                                bucklingParameters.Distorsion = UniversalModel.CalculationSettings.Distorsion;
+                                bucklingParameters.Struts = numOfStruts;
 
                                 if (UniversalModel.StaticScheme == StaticScheme.Free)
                                 {
-                                    SingletonHolder069.Assign(bucklingParameters, new ProfileCheckCalculator3.BucklingParameters.L0Function(GetUnitFactor));
-                                    InstanceHolder0273.Assign(bucklingParameters, new ProfileCheckCalculator3.BucklingParameters.KappaRFunction(GetReductionFactor));
-                                    InstanceHolder116.Assign(bucklingParameters, new ProfileCheckCalculator3.BucklingParameters.EtaFunction(GetBucklingCoefficientsA));
-                                    SelfInstanceHolder015.Assign(bucklingParameters, new ProfileCheckCalculator3.BucklingParameters.M0fzFunction(GetMomentCoefficient));
-                                    SingletonHolder071.Assign(bucklingParameters, new ProfileCheckCalculator3.BetaFireResistanceFunc(GetPartialFactors));
+                                    bucklingParameters.GetL0 = new ProfileCheckCalculator3.BucklingParameters.L0Function(GetUnitFactor);
+                                    bucklingParameters.GetKappaR = new ProfileCheckCalculator3.BucklingParameters.KappaRFunction(GetReductionFactor);
+                                    bucklingParameters.GetEta = new ProfileCheckCalculator3.BucklingParameters.EtaFunction(GetBucklingCoefficientsA);
+                                    bucklingParameters.GetM0fz = new ProfileCheckCalculator3.BucklingParameters.M0fzFunction(GetMomentCoefficient);
+                                    bucklingParameters.GetBetaFireResistance = new ProfileCheckCalculator3.BetaFireResistanceFunc(GetPartialFactors);
                                 }
                                 else
                                 {
-                                    SingletonHolder069.Assign(bucklingParameters, new ProfileCheckCalculator3.BucklingParameters.L0Function(ScaleByEightyOnePercent));
-                                    InstanceHolder0273.Assign(bucklingParameters, new ProfileCheckCalculator3.BucklingParameters.KappaRFunction(GetLateralReductionFactor));
-                                    InstanceHolder116.Assign(bucklingParameters, new ProfileCheckCalculator3.BucklingParameters.EtaFunction(GetBucklingCoefficientsB));
-                                    SelfInstanceHolder015.Assign(bucklingParameters, new ProfileCheckCalculator3.BucklingParameters.M0fzFunction(GetDeflectionCoefficient));
-                                    SingletonHolder071.Assign(bucklingParameters, new ProfileCheckCalculator3.BetaFireResistanceFunc(GetAlternatePartialFactors));
+                                    bucklingParameters.GetL0 = new ProfileCheckCalculator3.BucklingParameters.L0Function(ScaleByEightyOnePercent);
+                                    bucklingParameters.GetKappaR = new ProfileCheckCalculator3.BucklingParameters.KappaRFunction(GetLateralReductionFactor);
+                                    bucklingParameters.GetEta = new ProfileCheckCalculator3.BucklingParameters.EtaFunction(GetBucklingCoefficientsB);
+                                    bucklingParameters.GetM0fz = new ProfileCheckCalculator3.BucklingParameters.M0fzFunction(GetDeflectionCoefficient);
+                                    bucklingParameters.GetBetaFireResistance = new ProfileCheckCalculator3.BetaFireResistanceFunc(GetAlternatePartialFactors);
                                 }
 
                                 if (UniversalModel.StaticScheme == StaticScheme.TwoBeams)
                                 {
-                                    InstanceHolder018.Assign(bucklingParameters, new ProfileCheckCalculator3.BucklingParameters.L0Function(GetIdentityFactor));
+                                    bucklingParameters.GetL0Mfz = new ProfileCheckCalculator3.BucklingParameters.L0Function(GetIdentityFactor);
                                 }
 
                                 mcrCoefValue = cache.CalculateCompositeResistanceDetailed(profilRow, bucklingParameters, designUplift,
@@ -552,8 +552,8 @@ namespace PurlinChecks
         protected ProfileCheckCalculator3.ShearCheckParameters CreateDistorsionSettings(bool doubleProfile, bool distorsion)
         {
             ProfileCheckCalculator3.ShearCheckParameters settings = ProfileCheckCalculator3.ShearCheckParameters.Default;
-            SingletonHolder142.Assign(settings, doubleProfile);
-            CacheSlot74.Assign(settings, distorsion);
+            settings.DoubleProfile = doubleProfile;
+            settings.Distorsion = distorsion;
             return settings;
         }
 
@@ -668,22 +668,22 @@ namespace PurlinChecks
             return loadSets.Select(loadSet =>
             {
                 var parameters = new ProfileCheckCalculator3.CheckParameters();
-                InstanceHolder080.Assign(parameters, 1.0);
-                StaticSelfHolder065.Assign(parameters, loadSet.Moment);
-                SingletonHolder097.Assign(parameters, loadSet.Shear);
-                InstanceHolder0132.Assign(parameters, loadSet.Axial);
-                SingletonHolder062.Assign(parameters, calculationSettings.CheckedConditions);
-                SingletonHolder53.Assign(parameters, loadSet.Reaction);
+                parameters.AlphaZg = 1.0;
+                parameters.C1 = loadSet.Moment;
+                parameters.C2 = loadSet.Shear;
+                parameters.C3 = loadSet.Axial;
+                parameters.CheckedConditions = calculationSettings.CheckedConditions;
+                parameters.Psi = loadSet.Reaction;
 
                 // The eccentricity sign is reversed for the uplift side. For example, 0.02 becomes
                 // −0.02.
                 double eccentricity = profilRow[ProfileChar.ShearCenterZ];
                 int sign = isNegativeSide ? -1 : 1;
-                SingletonHolder118.Assign(parameters, eccentricity * sign);
-                CacheSlot74.Assign(parameters, distorsion);
-                StaticSelfHolder117.Assign(parameters, partialFactors);
-                InstanceHolder0442.Assign(parameters, strutsCount);
-                SingletonHolder142.Assign(parameters, doubleProfile);
+                parameters.Zg = eccentricity * sign;
+                parameters.Distorsion = distorsion;
+                parameters.GetBetaFireResistance = partialFactors;
+                parameters.Struts = strutsCount;
+                parameters.DoubleProfile = doubleProfile;
                 return parameters;
             });
         }

@@ -170,14 +170,14 @@ namespace PurlinChecks
                         if (this.Column.FlangeType == FlangeType.StandardFlange)
                         {
                             var parameters = new ProfileCheckCalculator3.BucklingParameters();
-                            StaticSelfHolder003.Set(parameters, strutsCount);
-                            InstanceHolder0462.Set(parameters, new double?(restrained));
-                            InstanceHolder1112.Set(parameters, bay);
-                            InstanceHolder0193.Set(parameters, this.Column.CalculationSettings.Distorsion);
-                            InstanceHolder116.Set(parameters, new ProfileCheckCalculator3.BucklingParameters.EtaFunction(GetCoefficientsA));
-                            InstanceHolder027.Set(parameters, new ProfileCheckCalculator3.BucklingParameters.KappaRFunction(GetReductionFactor));
-                            InstanceHolder058.Set(parameters, new ProfileCheckCalculator3.BucklingParameters.M0fzFunction(GetMomentTerm));
-                            SingletonHolder071.Set(parameters, new ProfileCheckCalculator3.BetaFireResistanceFunc(GetPartialFactors));
+                            parameters.Struts = strutsCount;
+                            parameters.Lcrz = new double?(restrained);
+                            parameters.BayLength = bay;
+                            parameters.Distorsion = this.Column.CalculationSettings.Distorsion;
+                            parameters.GetEta = new ProfileCheckCalculator3.BucklingParameters.EtaFunction(GetCoefficientsA);
+                            parameters.GetKappaRSpecial = new ProfileCheckCalculator3.BucklingParameters.KappaRFunction(GetReductionFactor);
+                            parameters.GetM0fzSpecial = new ProfileCheckCalculator3.BucklingParameters.M0fzFunction(GetMomentTerm);
+                            parameters.GetBetaFireResistance = new ProfileCheckCalculator3.BetaFireResistanceFunc(GetPartialFactors);
 
                             // With a standard flange the end condition is Reduced. The narrow
                             // flange below uses Free and registers its kappa and moment delegates
@@ -188,14 +188,14 @@ namespace PurlinChecks
                         if (this.Column.FlangeType == FlangeType.NarrowFlange)
                         {
                             var parameters = new ProfileCheckCalculator3.BucklingParameters();
-                            StaticSelfHolder003.Set(parameters, strutsCount);
-                            InstanceHolder0462.Set(parameters, new double?(restrained));
-                            InstanceHolder1112.Set(parameters, bay);
-                            InstanceHolder0193.Set(parameters, this.Column.CalculationSettings.Distorsion);
-                            InstanceHolder116.Set(parameters, new ProfileCheckCalculator3.BucklingParameters.EtaFunction(GetCoefficientsA));
-                            InstanceHolder0273.Set(parameters, new ProfileCheckCalculator3.BucklingParameters.KappaRFunction(GetReductionFactor));
-                            SelfInstanceHolder015.Set(parameters, new ProfileCheckCalculator3.BucklingParameters.M0fzFunction(GetMomentTerm));
-                            SingletonHolder071.Set(parameters, new ProfileCheckCalculator3.BetaFireResistanceFunc(GetPartialFactors));
+                            parameters.Struts = strutsCount;
+                            parameters.Lcrz = new double?(restrained);
+                            parameters.BayLength = bay;
+                            parameters.Distorsion = this.Column.CalculationSettings.Distorsion;
+                            parameters.GetEta = new ProfileCheckCalculator3.BucklingParameters.EtaFunction(GetCoefficientsA);
+                            parameters.GetKappaR = new ProfileCheckCalculator3.BucklingParameters.KappaRFunction(GetReductionFactor);
+                            parameters.GetM0fz = new ProfileCheckCalculator3.BucklingParameters.M0fzFunction(GetMomentTerm);
+                            parameters.GetBetaFireResistance = new ProfileCheckCalculator3.BetaFireResistanceFunc(GetPartialFactors);
 
                             ret = caller.CalculateCompositeResistanceDetailed(prof, parameters, fy, normalForceResult, tmp, false, true, null, ProfileCheckCalculator3.EndCondition.Free, false, isDesignSuccessful);
                         }
@@ -263,16 +263,16 @@ namespace PurlinChecks
                     {
                         var endCondition = ProfileCheckCalculator3.EndCondition.Reduced;
                         var parameters = new ProfileCheckCalculator3.BucklingParameters();
-                        InstanceHolder1112.Set(parameters, bay);
-                        InstanceHolder0462.Set(parameters, new double?(restrained));
-                        StaticSelfHolder003.Set(parameters, strutsCount);
-                        InstanceHolder0193.Set(parameters, this.Column.CalculationSettings.Distorsion);
-                        SingletonHolder071.Set(parameters, new ProfileCheckCalculator3.BetaFireResistanceFunc(GetPartialFactors));
-                        SingletonHolder069.Set(parameters, new ProfileCheckCalculator3.BucklingParameters.L0Function(GetUnityFactor));
-                        InstanceHolder0273.Set(parameters, new ProfileCheckCalculator3.BucklingParameters.KappaRFunction(GetReductionFactor));
-                        InstanceHolder116.Set(parameters, new ProfileCheckCalculator3.BucklingParameters.EtaFunction(this.GetCoefficientsB));
-                        SelfInstanceHolder015.Set(parameters, new ProfileCheckCalculator3.BucklingParameters.M0fzFunction(GetMomentTerm));
-                        SingletonHolder071.Set(parameters, new ProfileCheckCalculator3.BetaFireResistanceFunc(GetPartialFactors));
+                        parameters.BayLength = bay;
+                        parameters.Lcrz = new double?(restrained);
+                        parameters.Struts = strutsCount;
+                        parameters.Distorsion = this.Column.CalculationSettings.Distorsion;
+                        parameters.GetBetaFireResistance = new ProfileCheckCalculator3.BetaFireResistanceFunc(GetPartialFactors);
+                        parameters.GetL0 = new ProfileCheckCalculator3.BucklingParameters.L0Function(GetUnityFactor);
+                        parameters.GetKappaR = new ProfileCheckCalculator3.BucklingParameters.KappaRFunction(GetReductionFactor);
+                        parameters.GetEta = new ProfileCheckCalculator3.BucklingParameters.EtaFunction(this.GetCoefficientsB);
+                        parameters.GetM0fz = new ProfileCheckCalculator3.BucklingParameters.M0fzFunction(GetMomentTerm);
+                        parameters.GetBetaFireResistance = new ProfileCheckCalculator3.BetaFireResistanceFunc(GetPartialFactors);
 
                         // For combined loads the sixth argument is true, whereas the
                         // special-situation branch passes false. GetCoefficientsB replaces
@@ -283,14 +283,14 @@ namespace PurlinChecks
                     if (this.Column.FlangeType == FlangeType.NarrowFlange)
                     {
                         var parameters = new ProfileCheckCalculator3.BucklingParameters();
-                        InstanceHolder1112.Set(parameters, bay);
-                        InstanceHolder0462.Set(parameters, new double?(restrained));
-                        StaticSelfHolder003.Set(parameters, strutsCount);
-                        SingletonHolder069.Set(parameters, new ProfileCheckCalculator3.BucklingParameters.L0Function(GetUnityFactor));
-                        InstanceHolder0273.Set(parameters, new ProfileCheckCalculator3.BucklingParameters.KappaRFunction(GetReductionFactor));
-                        InstanceHolder116.Set(parameters, new ProfileCheckCalculator3.BucklingParameters.EtaFunction(this.GetCoefficientsB));
-                        SelfInstanceHolder015.Set(parameters, new ProfileCheckCalculator3.BucklingParameters.M0fzFunction(GetMomentTerm));
-                        SingletonHolder071.Set(parameters, new ProfileCheckCalculator3.BetaFireResistanceFunc(GetPartialFactors));
+                        parameters.BayLength = bay;
+                        parameters.Lcrz = new double?(restrained);
+                        parameters.Struts = strutsCount;
+                        parameters.GetL0 = new ProfileCheckCalculator3.BucklingParameters.L0Function(GetUnityFactor);
+                        parameters.GetKappaR = new ProfileCheckCalculator3.BucklingParameters.KappaRFunction(GetReductionFactor);
+                        parameters.GetEta = new ProfileCheckCalculator3.BucklingParameters.EtaFunction(this.GetCoefficientsB);
+                        parameters.GetM0fz = new ProfileCheckCalculator3.BucklingParameters.M0fzFunction(GetMomentTerm);
+                        parameters.GetBetaFireResistance = new ProfileCheckCalculator3.BetaFireResistanceFunc(GetPartialFactors);
 
                         ret = caller.CalculateCompositeResistanceDetailed(prof, parameters, fy, normalForceResult, ved, true, true, null, ProfileCheckCalculator3.EndCondition.Free, false, isDesignSuccessful2);
                     }
@@ -420,8 +420,8 @@ namespace PurlinChecks
         protected ProfileCheckCalculator3.ShearCheckParameters CreateCheckSettings(bool isOpenSection, bool isDistorsion)
         {
             var result = ProfileCheckCalculator3.ShearCheckParameters.Default;
-            SingletonHolder142.Set(result, isOpenSection);
-            CacheSlot74.Set(result, isDistorsion);
+            result.DoubleProfile = isOpenSection;
+            result.Distorsion = isDistorsion;
 
             return result;
         }
@@ -476,17 +476,17 @@ namespace PurlinChecks
             return coefficients.Select((load) =>
             {
                 var result = new ProfileCheckCalculator3.CheckParameters();
-                InstanceHolder080.Set(result, 1.0);
-                StaticSelfHolder065.Set(result, load.Moment);
-                SingletonHolder097.Set(result, load.Shear);
-                InstanceHolder0132.Set(result, load.Axial);
-                SingletonHolder062.Set(result, settings.CheckedConditions);
-                SingletonHolder53.Set(result, load.Reaction);
-                SingletonHolder118.Set(result, profile[ProfileChar.ShearCenterZ] * (negative ? -1 : 1));
-                CacheSlot74.Set(result, isDistorsion);
-                StaticSelfHolder117.Set(result, factors);
-                InstanceHolder0442.Set(result, caseIndex);
-                SingletonHolder142.Set(result, isOpenSection);
+                result.AlphaZg = 1.0;
+                result.C1 = load.Moment;
+                result.C2 = load.Shear;
+                result.C3 = load.Axial;
+                result.CheckedConditions = settings.CheckedConditions;
+                result.Psi = load.Reaction;
+                result.Zg = profile[ProfileChar.ShearCenterZ] * (negative ? -1 : 1);
+                result.Distorsion = isDistorsion;
+                result.GetBetaFireResistance = factors;
+                result.Struts = caseIndex;
+                result.DoubleProfile = isOpenSection;
                 return result;
             });
         }

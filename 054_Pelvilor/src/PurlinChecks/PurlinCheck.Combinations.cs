@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Pelvilor.CalcController.Checks;
+using Pelvilor.CalcController.Purlins;
 using Pelvilor.Common.Helpers;
 using Pelvilor.DataModel;
 using Pelvilor.DataModel.Profiles;
@@ -78,7 +79,7 @@ namespace PurlinChecks
                 // The whole downward check is then skipped and the results keep their earlier
                 // values.
                 IList<SectionForces> purlinSectionForcesPositive = null;
-                var axialForce = SelfInstanceHolder005.Invoke(inputParamsWind);
+                var axialForce = inputParamsWind.NormalForce;
                 NegativeDeflectionInfo negativeDeflection = null;
 
                 if (femResultsForcesAndDeformations != null)
@@ -96,8 +97,8 @@ namespace PurlinChecks
                         // combination rule passes. Otherwise axialForce becomes 0, which also
                         // turns off every axial-force capacity test below.
                         SectionForcesHelper.SetNormalForce(purlinSectionForcesPositive, 0.0);
-                        if (InstanceHolder1213.Evaluate(femResultsForcesAndDeformations.Combi.Uls.CombiDescr.CombiRule))
-                            SectionForcesHelper.SetNormalForce(purlinSectionForcesPositive, SelfInstanceHolder005.Invoke(inputParamsWind));
+                        if (SameSpanStructuralModelBuilder.IsClimaticLoad(femResultsForcesAndDeformations.Combi.Uls.CombiDescr.CombiRule))
+                            SectionForcesHelper.SetNormalForce(purlinSectionForcesPositive, inputParamsWind.NormalForce);
                         else
                             axialForce = 0;
                         // The FEM design load replaces the factory load so that the resistance
@@ -197,22 +198,22 @@ namespace PurlinChecks
                         // The two parameter sets differ only in the fire-resistance function: load
                         // factors for the first span, resistance factors for interior spans.
                         var bucklingFirstSpan = new ProfileCheckCalculator3.BucklingParameters();
-                        StaticSelfHolder003.Invoke(bucklingFirstSpan, index);
-                        InstanceHolder1112.Invoke(bucklingFirstSpan, bayLength);
-                        InstanceHolder116.Invoke(bucklingFirstSpan, new ProfileCheckCalculator3.BucklingParameters.EtaFunction(GetBaseCoefficients));
-                        InstanceHolder0273.Invoke(bucklingFirstSpan, new ProfileCheckCalculator3.BucklingParameters.KappaRFunction(ApplyCoefficient));
-                        SelfInstanceHolder015.Invoke(bucklingFirstSpan, new ProfileCheckCalculator3.BucklingParameters.M0fzFunction(CalculateMomentCoefficient));
-                        InstanceHolder0193.Invoke(bucklingFirstSpan, SpanData.CalculationSettings.Distorsion);
-                        SingletonHolder071.Invoke(bucklingFirstSpan, new ProfileCheckCalculator3.BetaFireResistanceFunc(GetLoadFactors));
+                        bucklingFirstSpan.Struts = index;
+                        bucklingFirstSpan.BayLength = bayLength;
+                        bucklingFirstSpan.GetEta = new ProfileCheckCalculator3.BucklingParameters.EtaFunction(GetBaseCoefficients);
+                        bucklingFirstSpan.GetKappaR = new ProfileCheckCalculator3.BucklingParameters.KappaRFunction(ApplyCoefficient);
+                        bucklingFirstSpan.GetM0fz = new ProfileCheckCalculator3.BucklingParameters.M0fzFunction(CalculateMomentCoefficient);
+                        bucklingFirstSpan.Distorsion = SpanData.CalculationSettings.Distorsion;
+                        bucklingFirstSpan.GetBetaFireResistance = new ProfileCheckCalculator3.BetaFireResistanceFunc(GetLoadFactors);
 
                         var bucklingInteriorSpan = new ProfileCheckCalculator3.BucklingParameters();
-                        StaticSelfHolder003.Invoke(bucklingInteriorSpan, index);
-                        InstanceHolder1112.Invoke(bucklingInteriorSpan, bayLength);
-                        InstanceHolder116.Invoke(bucklingInteriorSpan, new ProfileCheckCalculator3.BucklingParameters.EtaFunction(GetBaseCoefficients));
-                        InstanceHolder0273.Invoke(bucklingInteriorSpan, new ProfileCheckCalculator3.BucklingParameters.KappaRFunction(ApplyCoefficient));
-                        SelfInstanceHolder015.Invoke(bucklingInteriorSpan, new ProfileCheckCalculator3.BucklingParameters.M0fzFunction(CalculateMomentCoefficient));
-                        InstanceHolder0193.Invoke(bucklingInteriorSpan, SpanData.CalculationSettings.Distorsion);
-                        SingletonHolder071.Invoke(bucklingInteriorSpan, new ProfileCheckCalculator3.BetaFireResistanceFunc(GetResistanceFactors));
+                        bucklingInteriorSpan.Struts = index;
+                        bucklingInteriorSpan.BayLength = bayLength;
+                        bucklingInteriorSpan.GetEta = new ProfileCheckCalculator3.BucklingParameters.EtaFunction(GetBaseCoefficients);
+                        bucklingInteriorSpan.GetKappaR = new ProfileCheckCalculator3.BucklingParameters.KappaRFunction(ApplyCoefficient);
+                        bucklingInteriorSpan.GetM0fz = new ProfileCheckCalculator3.BucklingParameters.M0fzFunction(CalculateMomentCoefficient);
+                        bucklingInteriorSpan.Distorsion = SpanData.CalculationSettings.Distorsion;
+                        bucklingInteriorSpan.GetBetaFireResistance = new ProfileCheckCalculator3.BetaFireResistanceFunc(GetResistanceFactors);
 
                         double endSpanMoment = 0;
                         if (purlinSectionForcesPositive.FirstOrDefault(ForceChecks.Instance.SelectIsEndBayB) != null)
@@ -374,7 +375,7 @@ namespace PurlinChecks
                 // which skips the uplift check.
                 IList<SectionForces> purlinSectionForcesNegative = null;
                 // axialForce is read again because the downward block may have set it to 0.
-                axialForce = SelfInstanceHolder005.Invoke(inputParamsWind);
+                axialForce = inputParamsWind.NormalForce;
 
                 if (femResultsForcesAndDeformations != null)
                 {
@@ -385,8 +386,8 @@ namespace PurlinChecks
                     {
                         purlinSectionForcesNegative = femResultsForcesAndDeformations.ListSectionForces;
                         SectionForcesHelper.SetNormalForce(purlinSectionForcesNegative, 0.0);
-                        if (InstanceHolder1213.Evaluate(femResultsForcesAndDeformations.Combi.Uls.CombiDescr.CombiRule))
-                            SectionForcesHelper.SetNormalForce(purlinSectionForcesNegative, SelfInstanceHolder005.Invoke(inputParamsWind));
+                        if (SameSpanStructuralModelBuilder.IsClimaticLoad(femResultsForcesAndDeformations.Combi.Uls.CombiDescr.CombiRule))
+                            SectionForcesHelper.SetNormalForce(purlinSectionForcesNegative, inputParamsWind.NormalForce);
                         else
                             axialForce = 0;
                         qccForNegativeForces = femResultsForcesAndDeformations.Qud;
@@ -552,24 +553,24 @@ namespace PurlinChecks
                     // The uplift parameters also set an L0 function and use the eta-adjusted
                     // coefficients instead of the base ones.
                     var bucklingFirstSpan = new ProfileCheckCalculator3.BucklingParameters();
-                    InstanceHolder1112.Invoke(bucklingFirstSpan, SpanData.BayLength);
-                    StaticSelfHolder003.Invoke(bucklingFirstSpan, index);
-                    InstanceHolder116.Invoke(bucklingFirstSpan, new ProfileCheckCalculator3.BucklingParameters.EtaFunction(GetEtaAdjustedCoefficients));
-                    InstanceHolder0273.Invoke(bucklingFirstSpan, new ProfileCheckCalculator3.BucklingParameters.KappaRFunction(ApplyCoefficient));
-                    SingletonHolder069.Invoke(bucklingFirstSpan, new ProfileCheckCalculator3.BucklingParameters.L0Function(GetSectionFactor));
-                    SelfInstanceHolder015.Invoke(bucklingFirstSpan, new ProfileCheckCalculator3.BucklingParameters.M0fzFunction(CalculateMomentCoefficient));
-                    InstanceHolder0193.Invoke(bucklingFirstSpan, SpanData.CalculationSettings.Distorsion);
-                    SingletonHolder071.Invoke(bucklingFirstSpan, new ProfileCheckCalculator3.BetaFireResistanceFunc(GetLoadFactors));
+                    bucklingFirstSpan.BayLength = SpanData.BayLength;
+                    bucklingFirstSpan.Struts = index;
+                    bucklingFirstSpan.GetEta = new ProfileCheckCalculator3.BucklingParameters.EtaFunction(GetEtaAdjustedCoefficients);
+                    bucklingFirstSpan.GetKappaR = new ProfileCheckCalculator3.BucklingParameters.KappaRFunction(ApplyCoefficient);
+                    bucklingFirstSpan.GetL0 = new ProfileCheckCalculator3.BucklingParameters.L0Function(GetSectionFactor);
+                    bucklingFirstSpan.GetM0fz = new ProfileCheckCalculator3.BucklingParameters.M0fzFunction(CalculateMomentCoefficient);
+                    bucklingFirstSpan.Distorsion = SpanData.CalculationSettings.Distorsion;
+                    bucklingFirstSpan.GetBetaFireResistance = new ProfileCheckCalculator3.BetaFireResistanceFunc(GetLoadFactors);
 
                     var bucklingInteriorSpan = new ProfileCheckCalculator3.BucklingParameters();
-                    InstanceHolder1112.Invoke(bucklingInteriorSpan, SpanData.BayLength);
-                    StaticSelfHolder003.Invoke(bucklingInteriorSpan, index);
-                    InstanceHolder116.Invoke(bucklingInteriorSpan, new ProfileCheckCalculator3.BucklingParameters.EtaFunction(GetEtaAdjustedCoefficients));
-                    InstanceHolder0273.Invoke(bucklingInteriorSpan, new ProfileCheckCalculator3.BucklingParameters.KappaRFunction(ApplyCoefficient));
-                    SingletonHolder069.Invoke(bucklingInteriorSpan, new ProfileCheckCalculator3.BucklingParameters.L0Function(GetSectionFactor));
-                    SelfInstanceHolder015.Invoke(bucklingInteriorSpan, new ProfileCheckCalculator3.BucklingParameters.M0fzFunction(CalculateMomentCoefficient));
-                    InstanceHolder0193.Invoke(bucklingInteriorSpan, SpanData.CalculationSettings.Distorsion);
-                    SingletonHolder071.Invoke(bucklingInteriorSpan, new ProfileCheckCalculator3.BetaFireResistanceFunc(GetResistanceFactors));
+                    bucklingInteriorSpan.BayLength = SpanData.BayLength;
+                    bucklingInteriorSpan.Struts = index;
+                    bucklingInteriorSpan.GetEta = new ProfileCheckCalculator3.BucklingParameters.EtaFunction(GetEtaAdjustedCoefficients);
+                    bucklingInteriorSpan.GetKappaR = new ProfileCheckCalculator3.BucklingParameters.KappaRFunction(ApplyCoefficient);
+                    bucklingInteriorSpan.GetL0 = new ProfileCheckCalculator3.BucklingParameters.L0Function(GetSectionFactor);
+                    bucklingInteriorSpan.GetM0fz = new ProfileCheckCalculator3.BucklingParameters.M0fzFunction(CalculateMomentCoefficient);
+                    bucklingInteriorSpan.Distorsion = SpanData.CalculationSettings.Distorsion;
+                    bucklingInteriorSpan.GetBetaFireResistance = new ProfileCheckCalculator3.BetaFireResistanceFunc(GetResistanceFactors);
 
                     double utilizationFirstSpan = 0;
                     if (femResultsForcesAndDeformations == null || femResultsForcesAndDeformations.IsEndBay)
@@ -651,7 +652,7 @@ namespace PurlinChecks
                 {
                     var loadDown = InputParamsFactory.GetCharacteristicLoadDown(inputParamsWind, profile);
                     var loadUp = InputParamsFactory.GetCharacteristicLoadUp(inputParamsWind, profile);
-                    var loadSecondary = SentinelHolder011.Invoke(inputParamsWind);
+                    var loadSecondary = inputParamsWind.AdditionalDeflectionLoad;
 
                     DeflectionTerms deflectionTerms = default;
                     // FirstValue holds L², which the two coefficients below divide by.

@@ -27,7 +27,7 @@ namespace PurlinChecks
             var sc = ProfileCheckCalculator3.CreateSectionForces(data.System, a_3, data.BayLength, i, 0);
             // This overwrites one field of sects with the first moment from CreateSectionForces.
             // It has to run before line 30, where sects is passed to both interaction calls.
-            SingletonHolder97.Set(sects, sc[0].M);
+            sects.MedMkp = sc[0].M;
 
             var end_2 = BuildEndForces(data.BayLength, a_2, overlap / 2);
             var midSection_permanent = BuildSectionForcesA(data.BayLength, a_1, i);
@@ -88,11 +88,11 @@ namespace PurlinChecks
             }
 
             var section = new StabilityLoadData();
-            InstanceHolder0323.Set(section, length);
-            CacheSlot66.Set(section, moment_1);
-            SingletonHolder41.Set(section, moment_2);
-            InstanceHolder0232.Set(section, midMoment);
-            InstanceHolder0882.Set(section, 0.5);
+            section.Lcr = length;
+            section.Mh0 = moment_1;
+            section.Mh1 = moment_2;
+            section.Ms = midMoment;
+            section.MsRelPos = 0.5;
             return section;
         }
 
@@ -135,11 +135,11 @@ namespace PurlinChecks
 
             var length = ProfileCheckCalculator3.DivideByCount(l, i, null);
             var section = new StabilityLoadData();
-            InstanceHolder0323.Set(section, length);
-            CacheSlot66.Set(section, coef_1 * q * l * l);
-            SingletonHolder41.Set(section, coef_2 * q * l * l);
-            InstanceHolder0232.Set(section, coef_mid * q * l * l);
-            InstanceHolder0882.Set(section, 0.5);
+            section.Lcr = length;
+            section.Mh0 = coef_1 * q * l * l;
+            section.Mh1 = coef_2 * q * l * l;
+            section.Ms = coef_mid * q * l * l;
+            section.MsRelPos = 0.5;
             return section;
         }
 
@@ -183,11 +183,11 @@ namespace PurlinChecks
 
             var length = ProfileCheckCalculator3.DivideByCount(l, i, null);
             var section = new StabilityLoadData();
-            InstanceHolder0323.Set(section, length);
-            CacheSlot66.Set(section, coef_1 * q * l * l);
-            SingletonHolder41.Set(section, coef_2 * q * l * l);
-            InstanceHolder0232.Set(section, coef_mid * q * l * l);
-            InstanceHolder0882.Set(section, 0.5);
+            section.Lcr = length;
+            section.Mh0 = coef_1 * q * l * l;
+            section.Mh1 = coef_2 * q * l * l;
+            section.Ms = coef_mid * q * l * l;
+            section.MsRelPos = 0.5;
             return section;
         }
 
@@ -201,11 +201,11 @@ namespace PurlinChecks
             var supportMoment = -0.0625 * q * l * l;
             var midMoment = 0.0625 * q * l * l;
             var section = new StabilityLoadData();
-            InstanceHolder0323.Set(section, l);
-            CacheSlot66.Set(section, supportMoment);
-            SingletonHolder41.Set(section, supportMoment);
-            InstanceHolder0232.Set(section, midMoment);
-            InstanceHolder0882.Set(section, 0.5);
+            section.Lcr = l;
+            section.Mh0 = supportMoment;
+            section.Mh1 = supportMoment;
+            section.Ms = midMoment;
+            section.MsRelPos = 0.5;
             return section;
         }
 
@@ -217,11 +217,11 @@ namespace PurlinChecks
             var supportMoment = -0.08578536501672815 * q * l * l;
             var midMoment = 0.08578536501672815 * q * l * l;
             var section = new StabilityLoadData();
-            InstanceHolder0323.Set(section, l);
-            CacheSlot66.Set(section, supportMoment);
-            SingletonHolder41.Set(section, 0.0);
-            InstanceHolder0232.Set(section, midMoment);
-            InstanceHolder0882.Set(section, 0.5);
+            section.Lcr = l;
+            section.Mh0 = supportMoment;
+            section.Mh1 = 0.0;
+            section.Ms = midMoment;
+            section.MsRelPos = 0.5;
             return section;
         }
 
@@ -234,14 +234,14 @@ namespace PurlinChecks
             // is reduced by supportMoment / l, then q * x * x / 2 is subtracted.
             var momentAtOffset = (q * l / 2 - supportMoment / l) * x - q * x * x / 2;
             var section = new StabilityLoadData();
-            InstanceHolder0323.Set(section, l);
-            CacheSlot66.Set(section, supportMoment);
-            SingletonHolder41.Set(section, 0.0);
-            InstanceHolder0232.Set(section, -supportMoment);
-            // Only this builder sets the SingletonHolder97 slot, with the moment at the offset
+            section.Lcr = l;
+            section.Mh0 = supportMoment;
+            section.Mh1 = 0.0;
+            section.Ms = -supportMoment;
+            // Only this builder sets the MedMkp slot, with the moment at the offset
             // point.
-            SingletonHolder97.Set(section, momentAtOffset);
-            InstanceHolder0882.Set(section, 0.5);
+            section.MedMkp = momentAtOffset;
+            section.MsRelPos = 0.5;
             return section;
         }
 
@@ -252,11 +252,11 @@ namespace PurlinChecks
         {
             var moment = 0.0625 * q * l * l;
             var section = new StabilityLoadData();
-            InstanceHolder0323.Set(section, l);
-            SingletonHolder41.Set(section, -moment);
-            CacheSlot66.Set(section, -moment);
-            InstanceHolder0232.Set(section, moment);
-            InstanceHolder0882.Set(section, 0.5);
+            section.Lcr = l;
+            section.Mh1 = -moment;
+            section.Mh0 = -moment;
+            section.Ms = moment;
+            section.MsRelPos = 0.5;
             return section;
         }
 
@@ -308,11 +308,11 @@ namespace PurlinChecks
             }
 
             var section = new StabilityLoadData();
-            InstanceHolder0323.Set(section, length);
-            CacheSlot66.Set(section, moment_1);
-            SingletonHolder41.Set(section, moment_2);
-            InstanceHolder0232.Set(section, midMoment);
-            InstanceHolder0882.Set(section, 0.5);
+            section.Lcr = length;
+            section.Mh0 = moment_1;
+            section.Mh1 = moment_2;
+            section.Ms = midMoment;
+            section.MsRelPos = 0.5;
             return section;
         }
 

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Pelvilor.CalcController.Checks;
+using Pelvilor.CalcController.Purlins;
 using Pelvilor.DataModel;
 using Pelvilor.DataModel.Profiles;
 using Pelvilor.DataModel.Purlins;
@@ -74,7 +75,7 @@ namespace PurlinChecks
             {
                 double downLoad = InputParamsFactory.GetDownwardLoad(loadCase1, profileB, this.SpanData.RoofAngle);
                 double downLateralLoad = InputParamsFactory.GetDownwardLateralLoad(loadCase2, profileB, this.SpanData.RoofAngle);
-                double normalForce = SelfInstanceHolder005.Invoke(loadCase1);
+                double normalForce = loadCase1.NormalForce;
                 // The lateral forces list is the same sequence concatenated twice, so it lines up
                 // in length with the purlin section forces it is zipped with. Zip stops at the
                 // shorter sequence, so any extra entries on either side are dropped.
@@ -82,7 +83,7 @@ namespace PurlinChecks
                     .Concat(ProfileCheckCalculator3.CreateSectionForces(this.SpanData.System, downLateralLoad, bayLength, equivalentBracingSpacing, 0.0));
                 IList<SectionForces3D> sectionForces3D = SectionForces3DHelper.SetNormalForce(
                     GetPurlinSectionForces(downLoad, bayLength, heb_Overlap, sleeved_Overlap).Zip(lateralForces, SectionForces3DHelper.Combine).ToArray(),
-                    SelfInstanceHolder005.Invoke(loadCase1));
+                    loadCase1.NormalForce);
 
                 bool endBayOverCapacity = false, innerBayOverCapacity = false;
                 if (sectionForces3D != null)
@@ -118,22 +119,22 @@ namespace PurlinChecks
                         // delegate: GetBucklingFactors for the end bay and GetWebFactors for the
                         // inner bay.
                         var endBucklingParams = new ProfileCheckCalculator3.BucklingParameters();
-                        StaticSelfHolder003.Invoke(endBucklingParams, equivalentBracingSpacing);
-                        InstanceHolder1112.Invoke(endBucklingParams, bayLength);
-                        InstanceHolder116.Invoke(endBucklingParams, new ProfileCheckCalculator3.BucklingParameters.EtaFunction(GetBaseCoefficients));
-                        InstanceHolder0273.Invoke(endBucklingParams, new ProfileCheckCalculator3.BucklingParameters.KappaRFunction(ApplyCoefficient));
-                        SelfInstanceHolder015.Invoke(endBucklingParams, new ProfileCheckCalculator3.BucklingParameters.M0fzFunction(CalculateMomentCoefficient));
-                        InstanceHolder0193.Invoke(endBucklingParams, this.SpanData.CalculationSettings.Distorsion);
-                        SingletonHolder071.Invoke(endBucklingParams, new ProfileCheckCalculator3.BetaFireResistanceFunc(GetBucklingFactors));
+                        endBucklingParams.Struts = equivalentBracingSpacing;
+                        endBucklingParams.BayLength = bayLength;
+                        endBucklingParams.GetEta = new ProfileCheckCalculator3.BucklingParameters.EtaFunction(GetBaseCoefficients);
+                        endBucklingParams.GetKappaR = new ProfileCheckCalculator3.BucklingParameters.KappaRFunction(ApplyCoefficient);
+                        endBucklingParams.GetM0fz = new ProfileCheckCalculator3.BucklingParameters.M0fzFunction(CalculateMomentCoefficient);
+                        endBucklingParams.Distorsion = this.SpanData.CalculationSettings.Distorsion;
+                        endBucklingParams.GetBetaFireResistance = new ProfileCheckCalculator3.BetaFireResistanceFunc(GetBucklingFactors);
 
                         var innerBucklingParams = new ProfileCheckCalculator3.BucklingParameters();
-                        StaticSelfHolder003.Invoke(innerBucklingParams, equivalentBracingSpacing);
-                        InstanceHolder1112.Invoke(innerBucklingParams, bayLength);
-                        InstanceHolder116.Invoke(innerBucklingParams, new ProfileCheckCalculator3.BucklingParameters.EtaFunction(GetBaseCoefficients));
-                        InstanceHolder0273.Invoke(innerBucklingParams, new ProfileCheckCalculator3.BucklingParameters.KappaRFunction(ApplyCoefficient));
-                        SelfInstanceHolder015.Invoke(innerBucklingParams, new ProfileCheckCalculator3.BucklingParameters.M0fzFunction(CalculateMomentCoefficient));
-                        InstanceHolder0193.Invoke(innerBucklingParams, this.SpanData.CalculationSettings.Distorsion);
-                        SingletonHolder071.Invoke(innerBucklingParams, new ProfileCheckCalculator3.BetaFireResistanceFunc(GetWebFactors));
+                        innerBucklingParams.Struts = equivalentBracingSpacing;
+                        innerBucklingParams.BayLength = bayLength;
+                        innerBucklingParams.GetEta = new ProfileCheckCalculator3.BucklingParameters.EtaFunction(GetBaseCoefficients);
+                        innerBucklingParams.GetKappaR = new ProfileCheckCalculator3.BucklingParameters.KappaRFunction(ApplyCoefficient);
+                        innerBucklingParams.GetM0fz = new ProfileCheckCalculator3.BucklingParameters.M0fzFunction(CalculateMomentCoefficient);
+                        innerBucklingParams.Distorsion = this.SpanData.CalculationSettings.Distorsion;
+                        innerBucklingParams.GetBetaFireResistance = new ProfileCheckCalculator3.BetaFireResistanceFunc(GetWebFactors);
 
                         double endBayResistance = 0.0;
                         // A restrained purlin, and one on a sandwich panel (QLTBarg is then the
@@ -142,7 +143,7 @@ namespace PurlinChecks
                         if (purlinStability == StabilityRestriction.Restrained)
                             endBayResistance = calculator.CalculateCompositeResistance(profileB, endBucklingParams, downLoad, normalForce, myA, mzA, false, QLTBarg, true, endBayOverCapacity, ProfileCheckCalculator3.EndCondition.Reduced);
                         else
-                            endBayResistance = ComputeSecondaryCheck(calculator, this.SpanData, profileB, downLoad, 0.0, downLateralLoad, false, equivalentBracingSpacing, SelfInstanceHolder005.Invoke(loadCase1), new double?());
+                            endBayResistance = ComputeSecondaryCheck(calculator, this.SpanData, profileB, downLoad, 0.0, downLateralLoad, false, equivalentBracingSpacing, loadCase1.NormalForce, new double?());
                         // This writes the worse downward utilisation into endBayResult from check
                         // indices 0 and 1.
                         ProfileCheckBase.FindDownIndex(endBayResult, checks, endBayResistance, new int[] { 0, 1 });
@@ -160,7 +161,7 @@ namespace PurlinChecks
                         if (purlinStability == StabilityRestriction.Restrained)
                             innerBayResistance = calculator.CalculateCompositeResistance(profileB, innerBucklingParams, downLoad, normalForce, myB, mzB, false, QLTBarg, false, innerBayOverCapacity, ProfileCheckCalculator3.EndCondition.Reduced);
                         else
-                            innerBayResistance = ComputeGoverningCheck(calculator, this.SpanData, profileB, downLoad, 0.0, downLateralLoad, false, equivalentBracingSpacing, SelfInstanceHolder005.Invoke(loadCase1), new double?());
+                            innerBayResistance = ComputeGoverningCheck(calculator, this.SpanData, profileB, downLoad, 0.0, downLateralLoad, false, equivalentBracingSpacing, loadCase1.NormalForce, new double?());
                         ProfileCheckBase.FindDownIndex(innerBayResult, checks, innerBayResistance, new int[] { 2, 3 });
                     }
                 }
@@ -169,7 +170,7 @@ namespace PurlinChecks
                 double upLateralLoad = InputParamsFactory.GetUpwardLateralLoad(loadCase2, profileB, this.SpanData.RoofAngle);
                 // The normal force is read again from loadCase1 because the value is reused as the
                 // uplift axial force.
-                normalForce = SelfInstanceHolder005.Invoke(loadCase1);
+                normalForce = loadCase1.NormalForce;
                 lateralForces = ProfileCheckCalculator3.CreateSectionForces(this.SpanData.System, upLateralLoad, bayLength, equivalentBracingSpacing, 0.0)
                     .Concat(ProfileCheckCalculator3.CreateSectionForces(this.SpanData.System, upLateralLoad, bayLength, equivalentBracingSpacing, 0.0));
                 IList<SectionForces3D> sectionForcesUp = SectionForces3DHelper.SetNormalForce(
@@ -208,26 +209,26 @@ namespace PurlinChecks
                         innerBayOverCapacity = true;
 
                     var endUpBucklingParams = new ProfileCheckCalculator3.BucklingParameters();
-                    InstanceHolder1112.Invoke(endUpBucklingParams, this.SpanData.BayLength);
-                    StaticSelfHolder003.Invoke(endUpBucklingParams, equivalentBracingSpacing);
+                    endUpBucklingParams.BayLength = this.SpanData.BayLength;
+                    endUpBucklingParams.Struts = equivalentBracingSpacing;
                     // Uplift buckling uses eta-adjusted coefficients and also sets an L0 function.
                     // The downward parameter sets do not set L0.
-                    InstanceHolder116.Invoke(endUpBucklingParams, new ProfileCheckCalculator3.BucklingParameters.EtaFunction(GetEtaAdjustedCoefficients));
-                    InstanceHolder0273.Invoke(endUpBucklingParams, new ProfileCheckCalculator3.BucklingParameters.KappaRFunction(ApplyCoefficient));
-                    SingletonHolder069.Invoke(endUpBucklingParams, new ProfileCheckCalculator3.BucklingParameters.L0Function(GetSectionFactor));
-                    SelfInstanceHolder015.Invoke(endUpBucklingParams, new ProfileCheckCalculator3.BucklingParameters.M0fzFunction(CalculateMomentCoefficient));
-                    InstanceHolder0193.Invoke(endUpBucklingParams, this.SpanData.CalculationSettings.Distorsion);
-                    SingletonHolder071.Invoke(endUpBucklingParams, new ProfileCheckCalculator3.BetaFireResistanceFunc(GetBucklingFactors));
+                    endUpBucklingParams.GetEta = new ProfileCheckCalculator3.BucklingParameters.EtaFunction(GetEtaAdjustedCoefficients);
+                    endUpBucklingParams.GetKappaR = new ProfileCheckCalculator3.BucklingParameters.KappaRFunction(ApplyCoefficient);
+                    endUpBucklingParams.GetL0 = new ProfileCheckCalculator3.BucklingParameters.L0Function(GetSectionFactor);
+                    endUpBucklingParams.GetM0fz = new ProfileCheckCalculator3.BucklingParameters.M0fzFunction(CalculateMomentCoefficient);
+                    endUpBucklingParams.Distorsion = this.SpanData.CalculationSettings.Distorsion;
+                    endUpBucklingParams.GetBetaFireResistance = new ProfileCheckCalculator3.BetaFireResistanceFunc(GetBucklingFactors);
 
                     var innerUpBucklingParams = new ProfileCheckCalculator3.BucklingParameters();
-                    InstanceHolder1112.Invoke(innerUpBucklingParams, this.SpanData.BayLength);
-                    StaticSelfHolder003.Invoke(innerUpBucklingParams, equivalentBracingSpacing);
-                    InstanceHolder116.Invoke(innerUpBucklingParams, new ProfileCheckCalculator3.BucklingParameters.EtaFunction(GetEtaAdjustedCoefficients));
-                    InstanceHolder0273.Invoke(innerUpBucklingParams, new ProfileCheckCalculator3.BucklingParameters.KappaRFunction(ApplyCoefficient));
-                    SingletonHolder069.Invoke(innerUpBucklingParams, new ProfileCheckCalculator3.BucklingParameters.L0Function(GetSectionFactor));
-                    SelfInstanceHolder015.Invoke(innerUpBucklingParams, new ProfileCheckCalculator3.BucklingParameters.M0fzFunction(CalculateMomentCoefficient));
-                    InstanceHolder0193.Invoke(innerUpBucklingParams, this.SpanData.CalculationSettings.Distorsion);
-                    SingletonHolder071.Invoke(innerUpBucklingParams, new ProfileCheckCalculator3.BetaFireResistanceFunc(GetWebFactors));
+                    innerUpBucklingParams.BayLength = this.SpanData.BayLength;
+                    innerUpBucklingParams.Struts = equivalentBracingSpacing;
+                    innerUpBucklingParams.GetEta = new ProfileCheckCalculator3.BucklingParameters.EtaFunction(GetEtaAdjustedCoefficients);
+                    innerUpBucklingParams.GetKappaR = new ProfileCheckCalculator3.BucklingParameters.KappaRFunction(ApplyCoefficient);
+                    innerUpBucklingParams.GetL0 = new ProfileCheckCalculator3.BucklingParameters.L0Function(GetSectionFactor);
+                    innerUpBucklingParams.GetM0fz = new ProfileCheckCalculator3.BucklingParameters.M0fzFunction(CalculateMomentCoefficient);
+                    innerUpBucklingParams.Distorsion = this.SpanData.CalculationSettings.Distorsion;
+                    innerUpBucklingParams.GetBetaFireResistance = new ProfileCheckCalculator3.BetaFireResistanceFunc(GetWebFactors);
 
                     double endBayUpResistance = 0.0;
                     // For uplift, gfl from the panel goes into the composite resistance, whereas
@@ -235,7 +236,7 @@ namespace PurlinChecks
                     if (purlinStability == StabilityRestriction.Restrained)
                         endBayUpResistance = calculator.CalculateCompositeResistance(profileB, endUpBucklingParams, upLoad, normalForce, myUpA, mzUpA, true, gfl, true, endBayOverCapacity, ProfileCheckCalculator3.EndCondition.Reduced);
                     else
-                        endBayUpResistance = ComputeSecondaryCheck(calculator, this.SpanData, profileB, 0.0, upLoad, upLateralLoad, true, equivalentBracingSpacing, SelfInstanceHolder005.Invoke(loadCase1), new double?());
+                        endBayUpResistance = ComputeSecondaryCheck(calculator, this.SpanData, profileB, 0.0, upLoad, upLateralLoad, true, equivalentBracingSpacing, loadCase1.NormalForce, new double?());
                     // This writes the uplift utilisation into endBayResult from check indices 0
                     // and 1. The inner bay reads indices 2 and 3.
                     ProfileCheckBase.FindUpIndex(endBayResult, checksUp, endBayUpResistance, new int[] { 0, 1 });
@@ -249,7 +250,7 @@ namespace PurlinChecks
                     if (purlinStability == StabilityRestriction.Restrained)
                         innerBayUpResistance = calculator.CalculateCompositeResistance(profileB, innerUpBucklingParams, upLoad, normalForce, myUpB, mzUpB, true, gfl, false, innerBayOverCapacity, ProfileCheckCalculator3.EndCondition.Reduced);
                     else
-                        innerBayUpResistance = ComputeGoverningCheck(calculator, this.SpanData, profileB, 0.0, upLoad, upLateralLoad, true, equivalentBracingSpacing, SelfInstanceHolder005.Invoke(loadCase1), new double?());
+                        innerBayUpResistance = ComputeGoverningCheck(calculator, this.SpanData, profileB, 0.0, upLoad, upLateralLoad, true, equivalentBracingSpacing, loadCase1.NormalForce, new double?());
                     ProfileCheckBase.FindUpIndex(innerBayResult, checksUp, innerBayUpResistance, new int[] { 2, 3 });
                 }
             }
@@ -258,11 +259,11 @@ namespace PurlinChecks
             {
                 // The combination list always holds one entry, even when combinationCritical is
                 // null.
-                InputParams serviceParams = InstanceHolder1054.GetInputParams(this.SpanData, new List<CombinationCritical> { combinationCritical }, new int?());
+                InputParams serviceParams = SameSpanController.GetInputParams(this.SpanData, new List<CombinationCritical> { combinationCritical }, new int?());
                 double serviceLoad = InputParamsFactory.GetServiceLoad(serviceParams, profileB);
                 double serviceLateralLoad = InputParamsFactory.GetServiceLateralLoad(serviceParams, profileB);
                 // The third deflection comes from loadCase1 rather than from serviceParams.
-                double serviceAxialLoad = SentinelHolder011.Invoke(loadCase1);
+                double serviceAxialLoad = loadCase1.AdditionalDeflectionLoad;
 
                 DeflectionData deflectionData = default;
                 // FirstValue is the span squared. It scales beta_Liniove in the two coefficients

@@ -59,7 +59,7 @@ namespace PurlinChecks {
 			// The flag has to be set before M1 and M2 are computed, because both read these rows.
 			foreach (var m in momenta)
 			{
-				InstanceHolder0903.Set(m, true);
+				m.ExLengthForLtb = true;
 			}
 
 			var M1 = ComputeEndSpanCheck(purlin, sameSpanData, ch, Sxey, Sxez, Iw, loadCaseIndex, momenta, n);
@@ -90,7 +90,7 @@ namespace PurlinChecks {
 			var sectionForces = ProfileCheckCalculator3.CreateSectionForces(sameSpanData.System, Iw, sameSpanData.BayLength, loadCaseIndex, 0);
 			// This has to come after BuildSectionForcesC, because that call returns a new object.
 			// It takes M from the first section-force entry.
-			SingletonHolder97.Set(computeData, sectionForces[0].M);
+			computeData.MedMkp = sectionForces[0].M;
 
 			var realPosEsAtLastPosition1 = BuildMidspanForces(sameSpanData.BayLength, Sxez, sleevedOverlap / 2.0);
 
@@ -128,7 +128,7 @@ namespace PurlinChecks {
 
 			var sectionForces = ProfileCheckCalculator3.CreateSectionForces(sameSpanData.System, Iw, sameSpanData.BayLength, loadCaseIndex, 0);
 			// This has to come after BuildSectionForcesB, which creates computeData.
-			SingletonHolder97.Set(computeData, sectionForces[0].M);
+			computeData.MedMkp = sectionForces[0].M;
 
 			var realPosEsAtRightDcom1 = BuildSymmetricForces(sameSpanData.BayLength, Sxez);
 			var realNegEsAtLeftDcom1 = BuildReversedMomentDiagram(sameSpanData.BayLength, Sxey, loadCaseIndex);
@@ -203,11 +203,11 @@ namespace PurlinChecks {
             }
 
             var res = new ProfileCheckCalculator3.StabilityLoadData();
-            InstanceHolder0323.Set(res, d);
-            CacheSlot66.Set(res, es1);
-            SingletonHolder41.Set(res, es2);
-            InstanceHolder0232.Set(res, es4);
-            InstanceHolder0882.Set(res, es5);
+            res.Lcr = d;
+            res.Mh0 = es1;
+            res.Mh1 = es2;
+            res.Ms = es4;
+            res.MsRelPos = es5;
             return res;
         }
 
@@ -273,11 +273,11 @@ namespace PurlinChecks {
 			}
 
 			var res = new ProfileCheckCalculator3.StabilityLoadData();
-			InstanceHolder0323.Set(res, d);
-			CacheSlot66.Set(res, es1);
-			SingletonHolder41.Set(res, es2);
-			InstanceHolder0232.Set(res, es4);
-			InstanceHolder0882.Set(res, es5);
+			res.Lcr = d;
+			res.Mh0 = es1;
+			res.Mh1 = es2;
+			res.Ms = es4;
+			res.MsRelPos = es5;
 			return res;
 		}
 
@@ -325,7 +325,7 @@ namespace PurlinChecks {
 
 			foreach (var m in momenta)
 			{
-				InstanceHolder0903.Set(m, true);
+				m.ExLengthForLtb = true;
 			}
 
 			var M1 = ComputeSecondaryLateralCheck(purlin, sameSpanData, ch, Sxey, Sxez, Iw, loadCaseIndex, momenta, n);
@@ -353,7 +353,7 @@ namespace PurlinChecks {
 			var realPosEsAtLastPosition1 = BuildSectionForcesD(sameSpanData.BayLength, Sxey);
 			var sectionForces = ProfileCheckCalculator3.CreateSectionForces(sameSpanData.System, Iw, sameSpanData.BayLength, loadCaseIndex, 0);
 			// This has to follow BuildSectionForcesB, whose result it sets.
-			SingletonHolder97.Set(computeData, sectionForces[0].M);
+			computeData.MedMkp = sectionForces[0].M;
 			var realPosEsAtLastPosition2 = BuildSectionForcesD(sameSpanData.BayLength, Sxez);
 
 			var realNegEsAtRightDcom1 = BuildSectionForcesE(sameSpanData.BayLength, Sxey, loadCaseIndex);

@@ -1,3 +1,4 @@
+using Pelvilor.CalcController;
 using Pelvilor.CalcController.Checks;
 using Pelvilor.Common;
 using Pelvilor.DataModel;
@@ -58,7 +59,7 @@ namespace PurlinChecks
                 {
                     OpenWorkbook(workbookPath);
                     string sheetName = TalvedexType.ToString().ToUpper();
-                    ReportSheet = SingletonHolder137.Create(workbook, sheetName, Path.GetFileName(workbookPath), false);
+                    ReportSheet = workbook.GetOrCreateWorkSheet(sheetName, Path.GetFileName(workbookPath), false);
                 }
                 catch
                 {
@@ -112,7 +113,7 @@ namespace PurlinChecks
         protected ProfileCheckCalculator3.ShearCheckParameters CreateDistortionModel()
         {
             ProfileCheckCalculator3.ShearCheckParameters parameters = ProfileCheckCalculator3.ShearCheckParameters.Default;
-            CacheSlot74.Invoke(parameters, SpanData.CalculationSettings.Distorsion);
+            parameters.Distorsion = SpanData.CalculationSettings.Distorsion;
             return parameters;
         }
 
@@ -129,9 +130,9 @@ namespace PurlinChecks
             double yieldStrength = ProfilesZ.GetInstance(spanData.CountryCode).Fy;
             double area = ProfileCheckCalculator3.GetSectionArea(profile);
             ProfileCheckCalculator3.BucklingParameters bucklingParameters = new ProfileCheckCalculator3.BucklingParameters();
-            StaticSelfHolder003.Invoke(bucklingParameters, strutCount);
-            InstanceHolder1112.Invoke(bucklingParameters, spanData.BayLength);
-            InstanceHolder116.Invoke(bucklingParameters, etaFunction);
+            bucklingParameters.Struts = strutCount;
+            bucklingParameters.BayLength = spanData.BayLength;
+            bucklingParameters.GetEta = etaFunction;
             // The reduction factor times area times yield strength gives the buckling resistance.
             // Utilisation is the force divided by that. For example, force 10, factor 0.5, area 4
             // and Fy 10 give a resistance of 20 and a utilisation of 0.5.
@@ -168,7 +169,7 @@ namespace PurlinChecks
                 // Groups are sorted by profile name, so rows come out in a stable order whatever
                 // order the items arrive in.
                 IEnumerable<IGrouping<ProfileChars, PurlinReportBase.ProfileGroupItem>> groups = from item in items
-                                                                                                 group item by InstanceHolder031.Invoke(item) into profileGroup
+                                                                                                 group item by item.Profile into profileGroup
                                                                                                  orderby profileGroup.Key.Name
                                                                                                  select profileGroup;
                 int i = 0;
@@ -185,10 +186,10 @@ namespace PurlinChecks
                     sheet[row, 2].Value = profileGroup.Key.Values[15].ToString();
                     int j = 0;
                     foreach (PurlinReportBase.ProfileGroupItem entry in from groupItem in profileGroup
-                                                                        orderby StaticSelfHolder133.Invoke(groupItem)
+                                                                        orderby groupItem.Struts
                                                                         select groupItem)
                     {
-                        for (int k = 0; k < SelfInstanceHolder017.Invoke(entry).Length; k++)
+                        for (int k = 0; k < entry.Param.Length; k++)
                         {
                             string suffix = ((k != 0) ? TextResources.GetText(5027) : TextResources.GetText(5034));
                             // The first three blocks are written only for the first entry of each
@@ -199,20 +200,20 @@ namespace PurlinChecks
                                 // long: block 0, block 1 and block 2 here, then block 3+n for the
                                 // n-th entry below. Values are multiplied by 0.001 and written as
                                 // absolute values, and NaN is written as the fixed marker text.
-                                sheet[row, 3 + 0 + k].Value = format(InstanceHolder115.Invoke(SelfInstanceHolder017.Invoke(entry)[k]) * 0.001);
-                                sheet[row, 3 + SelfInstanceHolder017.Invoke(entry).Length + k].Value = format(SentinelHolder011.Invoke(SelfInstanceHolder017.Invoke(entry)[k]) * 0.001);
-                                sheet[row, 3 + 2 * SelfInstanceHolder017.Invoke(entry).Length + k].Value = format(SentinelHolder011.Invoke(SelfInstanceHolder017.Invoke(entry)[k]) * 0.001);
+                                sheet[row, 3 + 0 + k].Value = format(entry.Param[k].Qdd * 0.001);
+                                sheet[row, 3 + entry.Param.Length + k].Value = format(entry.Param[k].AdditionalDeflectionLoad * 0.001);
+                                sheet[row, 3 + 2 * entry.Param.Length + k].Value = format(entry.Param[k].AdditionalDeflectionLoad * 0.001);
                                 // Header cells in row 1 are written only while processing the
                                 // first group. Columns that appear only in later groups get no
                                 // header.
                                 if (i == 0)
                                 {
                                     sheet[1, 3 + 0 + k].Value = TextResources.GetText(5041) + suffix + TextResources.GetText(5050);
-                                    sheet[1, 3 + SelfInstanceHolder017.Invoke(entry).Length + k].Value = TextResources.GetText(5065) + suffix + TextResources.GetText(5050);
-                                    sheet[1, 3 + 2 * SelfInstanceHolder017.Invoke(entry).Length + k].Value = TextResources.GetText(5072) + suffix + TextResources.GetText(5050);
-                                    ((ITextBox)sheet[1, 3 + 0 + k].AddComment()).Text = string.Format(TextResources.GetText(5081), StaticSelfHolder133.Invoke(entry));
-                                    ((ITextBox)sheet[1, 3 + SelfInstanceHolder017.Invoke(entry).Length + k].AddComment()).Text = string.Format(TextResources.GetText(5081), StaticSelfHolder133.Invoke(entry));
-                                    ((ITextBox)sheet[1, 3 + 2 * SelfInstanceHolder017.Invoke(entry).Length + k].AddComment()).Text = string.Format(TextResources.GetText(5081), StaticSelfHolder133.Invoke(entry));
+                                    sheet[1, 3 + entry.Param.Length + k].Value = TextResources.GetText(5065) + suffix + TextResources.GetText(5050);
+                                    sheet[1, 3 + 2 * entry.Param.Length + k].Value = TextResources.GetText(5072) + suffix + TextResources.GetText(5050);
+                                    ((ITextBox)sheet[1, 3 + 0 + k].AddComment()).Text = string.Format(TextResources.GetText(5081), entry.Struts);
+                                    ((ITextBox)sheet[1, 3 + entry.Param.Length + k].AddComment()).Text = string.Format(TextResources.GetText(5081), entry.Struts);
+                                    ((ITextBox)sheet[1, 3 + 2 * entry.Param.Length + k].AddComment()).Text = string.Format(TextResources.GetText(5081), entry.Struts);
                                 }
                             }
 
@@ -220,11 +221,11 @@ namespace PurlinChecks
                             // the array length. With 2 items in the array and a key of 1, this
                             // writes columns 11 and 12. Two entries with equal keys write to the
                             // same cells.
-                            sheet[row, 3 + (3 + StaticSelfHolder133.Invoke(entry)) * SelfInstanceHolder017.Invoke(entry).Length + k].Value = format(CacheSlot04.Invoke(SelfInstanceHolder017.Invoke(entry)[k]) * 0.001);
+                            sheet[row, 3 + (3 + entry.Struts) * entry.Param.Length + k].Value = format(entry.Param[k].Qud * 0.001);
                             if (i == 0)
                             {
-                                sheet[1, 3 + (3 + StaticSelfHolder133.Invoke(entry)) * SelfInstanceHolder017.Invoke(entry).Length + k].Value = string.Format(TextResources.GetText(5132), StaticSelfHolder133.Invoke(entry), suffix);
-                                ((ITextBox)sheet[1, 3 + (3 + StaticSelfHolder133.Invoke(entry)) * SelfInstanceHolder017.Invoke(entry).Length + k].AddComment()).Text = string.Format(TextResources.GetText(5081), StaticSelfHolder133.Invoke(entry));
+                                sheet[1, 3 + (3 + entry.Struts) * entry.Param.Length + k].Value = string.Format(TextResources.GetText(5132), entry.Struts, suffix);
+                                ((ITextBox)sheet[1, 3 + (3 + entry.Struts) * entry.Param.Length + k].AddComment()).Text = string.Format(TextResources.GetText(5081), entry.Struts);
                             }
                         }
 
@@ -251,7 +252,7 @@ namespace PurlinChecks
                 LimitDeflectionD = bayLength / spanData.DeflectionLimit,
                 LimitDeflectionU = bayLength / spanData.DeflectionLimit,
                 LimitDeflection2 = bayLength / GetDeflectionLimit(spanData),
-                StrutsType = InstanceHolder96.Create(height, spanData.LoadWidth)
+                StrutsType = ProfileCheckCalculator2.GetLabel(height, spanData.LoadWidth)
             };
         }
 
@@ -262,18 +263,18 @@ namespace PurlinChecks
             return rows.Select((PurlinReportBase.LoadSet row) =>
             {
                 ProfileCheckCalculator3.CheckParameters parameters = new ProfileCheckCalculator3.CheckParameters();
-                InstanceHolder080.Invoke(parameters, calcSettings.AlphaZg);
-                StaticSelfHolder065.Invoke(parameters, row.Moment);
-                SingletonHolder097.Invoke(parameters, row.Shear);
-                InstanceHolder0132.Invoke(parameters, row.Axial);
-                SingletonHolder062.Invoke(parameters, calcSettings.CheckedConditions);
-                SingletonHolder53.Invoke(parameters, row.Reaction);
+                parameters.AlphaZg = calcSettings.AlphaZg;
+                parameters.C1 = row.Moment;
+                parameters.C2 = row.Shear;
+                parameters.C3 = row.Axial;
+                parameters.CheckedConditions = calcSettings.CheckedConditions;
+                parameters.Psi = row.Reaction;
                 // A reversed section changes the sign of profile property 14, so the check sees
                 // the mirrored orientation.
-                SingletonHolder118.Invoke(parameters, profile[(ProfileChar)14] * (isReversed ? (-1) : 1));
-                CacheSlot74.Invoke(parameters, calcSettings.Distorsion);
-                StaticSelfHolder117.Invoke(parameters, checkKind);
-                InstanceHolder0442.Invoke(parameters, strutCount);
+                parameters.Zg = profile[(ProfileChar)14] * (isReversed ? (-1) : 1);
+                parameters.Distorsion = calcSettings.Distorsion;
+                parameters.GetBetaFireResistance = checkKind;
+                parameters.Struts = strutCount;
                 return parameters;
             });
         }

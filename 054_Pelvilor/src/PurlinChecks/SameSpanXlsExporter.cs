@@ -1,5 +1,7 @@
 using System;
 using System.Linq;
+using Pelvilor.CalcController;
+using Pelvilor.CalcController.Purlins;
 using PurlinChecks;
 using Syncfusion.XlsIO;
 using System.IO;
@@ -172,7 +174,7 @@ namespace PurlinChecks
                 {
                     // The span results are indexed directly by spanIndex, one entry per span for
                     // Omega. The section results below are read at the fixed positions 0, 1 and 2.
-                    List<Pelvilor.CalcController.Purlins.SameSpanFemResultsService.SectionResult> sectionResults = InstanceHolder066.c4b4a9b57e2cf43911d0d352e2916ab93(SentinelHolder025.c4b4a9b57e2cf43911d0d352e2916ab93(InstanceHolder011.c4b4a9b57e2cf43911d0d352e2916ab93(femResultsService, dangerousCombinationUlsSls) as Pelvilor.CalcController.Purlins.SameSpanFemResultsService.SpanResults)[spanIndex]);
+                    List<Pelvilor.CalcController.Purlins.SameSpanFemResultsService.SectionResult> sectionResults = (femResultsService.GetResults(dangerousCombinationUlsSls) as Pelvilor.CalcController.Purlins.SameSpanFemResultsService.SpanResults).Bays[spanIndex].Forces;
                     CI.StructModel.Loading.CombiDescription combiDescription = null;
                     // When both Uls and Char are set, Char is checked last, so its description is
                     // the one written.
@@ -187,14 +189,14 @@ namespace PurlinChecks
                     worksheet.SetText(33, startColumn + i, combiDescription.Description);
                     // Each section value is made absolute and divided by 1000 in float arithmetic
                     // before it is widened to double. For example, -12500 gives 12.5.
-                    worksheet.SetNumber(35, startColumn + i, (double)(Math.Abs(SelfInstanceHolder046.c4b4a9b57e2cf43911d0d352e2916ab93(sectionResults[1])[4]) / 1000f));
+                    worksheet.SetNumber(35, startColumn + i, (double)(Math.Abs(sectionResults[1].Values[4]) / 1000f));
                     // Row 36 takes whichever of sections 0 and 2 has the larger magnitude at
                     // element 2. For example, -3000 and 4500 give 4.5.
-                    worksheet.SetNumber(36, startColumn + i, (double)(Math.Max(Math.Abs(SelfInstanceHolder046.c4b4a9b57e2cf43911d0d352e2916ab93(sectionResults[0])[2]), Math.Abs(SelfInstanceHolder046.c4b4a9b57e2cf43911d0d352e2916ab93(sectionResults[2])[2])) / 1000f));
+                    worksheet.SetNumber(36, startColumn + i, (double)(Math.Max(Math.Abs(sectionResults[0].Values[2]), Math.Abs(sectionResults[2].Values[2])) / 1000f));
                     // Row 115 holds a 1/0 flag. It is 1 when either helper check returns true for
                     // this span, and 0 otherwise, so every exported column gets a value in this
                     // row.
-                    if (InstanceHolder89.c949c1f9717b25ab294829b24496140f0(spanIndex, inputParam, sameSpanData, Pelvilor.CalcController.Purlins.SameSpanController.WindValidationType.Both) || SelfInstanceHolder109.c949c1f9717b25ab294829b24496140f0(spanIndex, dangerousCombinationUlsSls, inputParam, sameSpanData))
+                    if (SameSpanController.CanCalculateBayAsStandard(spanIndex, inputParam, sameSpanData, Pelvilor.CalcController.Purlins.SameSpanController.WindValidationType.Both) || SameSpanController.CanCalculateBaysForCombi_AsStandard(spanIndex, dangerousCombinationUlsSls, inputParam, sameSpanData))
                     {
                         worksheet.SetNumber(115, startColumn + i, 1.0);
                     }
@@ -202,7 +204,7 @@ namespace PurlinChecks
                     {
                         worksheet.SetNumber(115, startColumn + i, 0.0);
                     }
-                    double spanValue = InstanceHolder1182.c949c1f9717b25ab294829b24496140f0(dangerousCombinationUlsSls, femResultsService, spanIndex);
+                    double spanValue = SameSpanController.GetCheckDeflection(dangerousCombinationUlsSls, femResultsService, spanIndex);
                     // Row 39 gets the absolute span value without the 1000 scaling that is used
                     // for the section rows.
                     worksheet.SetNumber(39, startColumn + i, Math.Abs(spanValue));
@@ -289,12 +291,12 @@ namespace PurlinChecks
                 }
                 if (dangerousCombinationUlsSls != null)
                 {
-                    Pelvilor.CalcController.Purlins.SameSpanFemResultsService.SpanResults spanResults = InstanceHolder011.c4b4a9b57e2cf43911d0d352e2916ab93(femResultsService, dangerousCombinationUlsSls) as Pelvilor.CalcController.Purlins.SameSpanFemResultsService.SpanResults;
+                    Pelvilor.CalcController.Purlins.SameSpanFemResultsService.SpanResults spanResults = femResultsService.GetResults(dangerousCombinationUlsSls) as Pelvilor.CalcController.Purlins.SameSpanFemResultsService.SpanResults;
                     // firstResults and secondResults come from the two halves of the span. Rows 47
                     // to 58 interleave them in a fixed order that has to match the layout of the
                     // sheet.
-                    List<Pelvilor.CalcController.Purlins.SameSpanFemResultsService.SectionResult> firstResults = InstanceHolder066.c4b4a9b57e2cf43911d0d352e2916ab93(SentinelHolder025.c4b4a9b57e2cf43911d0d352e2916ab93(spanResults)[spanIndex * 2]);
-                    List<Pelvilor.CalcController.Purlins.SameSpanFemResultsService.SectionResult> secondResults = InstanceHolder066.c4b4a9b57e2cf43911d0d352e2916ab93(SentinelHolder025.c4b4a9b57e2cf43911d0d352e2916ab93(spanResults)[spanIndex * 2 + 1]);
+                    List<Pelvilor.CalcController.Purlins.SameSpanFemResultsService.SectionResult> firstResults = spanResults.Bays[spanIndex * 2].Forces;
+                    List<Pelvilor.CalcController.Purlins.SameSpanFemResultsService.SectionResult> secondResults = spanResults.Bays[spanIndex * 2 + 1].Forces;
                     CI.StructModel.Loading.CombiDescription combiDescription = null;
                     if (dangerousCombinationUlsSls.Uls != null)
                     {
@@ -307,41 +309,41 @@ namespace PurlinChecks
                     worksheet.SetText(33, startColumn + j, combiDescription.Description);
                     // Rows 47 to 52 take section element 4 and rows 53 to 58 take element 2. Every
                     // value is made absolute and divided by 1000.
-                    worksheet.SetNumber(47, startColumn + j, (double)(Math.Abs(SelfInstanceHolder046.c4b4a9b57e2cf43911d0d352e2916ab93(firstResults[1])[4]) / 1000f));
-                    worksheet.SetNumber(48, startColumn + j, (double)(Math.Abs(SelfInstanceHolder046.c4b4a9b57e2cf43911d0d352e2916ab93(secondResults[2])[4]) / 1000f));
-                    worksheet.SetNumber(49, startColumn + j, (double)(Math.Abs(SelfInstanceHolder046.c4b4a9b57e2cf43911d0d352e2916ab93(firstResults[2])[4]) / 1000f));
-                    worksheet.SetNumber(50, startColumn + j, (double)(Math.Abs(SelfInstanceHolder046.c4b4a9b57e2cf43911d0d352e2916ab93(secondResults[1])[4]) / 1000f));
-                    worksheet.SetNumber(51, startColumn + j, (double)(Math.Abs(SelfInstanceHolder046.c4b4a9b57e2cf43911d0d352e2916ab93(firstResults[3])[4]) / 1000f));
-                    worksheet.SetNumber(52, startColumn + j, (double)(Math.Abs(SelfInstanceHolder046.c4b4a9b57e2cf43911d0d352e2916ab93(secondResults[0])[4]) / 1000f));
-                    worksheet.SetNumber(53, startColumn + j, (double)(Math.Abs(SelfInstanceHolder046.c4b4a9b57e2cf43911d0d352e2916ab93(firstResults[0])[2]) / 1000f));
-                    worksheet.SetNumber(54, startColumn + j, (double)(Math.Abs(SelfInstanceHolder046.c4b4a9b57e2cf43911d0d352e2916ab93(firstResults[3])[2]) / 1000f));
-                    worksheet.SetNumber(55, startColumn + j, (double)(Math.Abs(SelfInstanceHolder046.c4b4a9b57e2cf43911d0d352e2916ab93(firstResults[2])[2]) / 1000f));
-                    worksheet.SetNumber(56, startColumn + j, (double)(Math.Abs(SelfInstanceHolder046.c4b4a9b57e2cf43911d0d352e2916ab93(secondResults[3])[2]) / 1000f));
-                    worksheet.SetNumber(57, startColumn + j, (double)(Math.Abs(SelfInstanceHolder046.c4b4a9b57e2cf43911d0d352e2916ab93(secondResults[0])[2]) / 1000f));
-                    worksheet.SetNumber(58, startColumn + j, (double)(Math.Abs(SelfInstanceHolder046.c4b4a9b57e2cf43911d0d352e2916ab93(secondResults[1])[2]) / 1000f));
+                    worksheet.SetNumber(47, startColumn + j, (double)(Math.Abs(firstResults[1].Values[4]) / 1000f));
+                    worksheet.SetNumber(48, startColumn + j, (double)(Math.Abs(secondResults[2].Values[4]) / 1000f));
+                    worksheet.SetNumber(49, startColumn + j, (double)(Math.Abs(firstResults[2].Values[4]) / 1000f));
+                    worksheet.SetNumber(50, startColumn + j, (double)(Math.Abs(secondResults[1].Values[4]) / 1000f));
+                    worksheet.SetNumber(51, startColumn + j, (double)(Math.Abs(firstResults[3].Values[4]) / 1000f));
+                    worksheet.SetNumber(52, startColumn + j, (double)(Math.Abs(secondResults[0].Values[4]) / 1000f));
+                    worksheet.SetNumber(53, startColumn + j, (double)(Math.Abs(firstResults[0].Values[2]) / 1000f));
+                    worksheet.SetNumber(54, startColumn + j, (double)(Math.Abs(firstResults[3].Values[2]) / 1000f));
+                    worksheet.SetNumber(55, startColumn + j, (double)(Math.Abs(firstResults[2].Values[2]) / 1000f));
+                    worksheet.SetNumber(56, startColumn + j, (double)(Math.Abs(secondResults[3].Values[2]) / 1000f));
+                    worksheet.SetNumber(57, startColumn + j, (double)(Math.Abs(secondResults[0].Values[2]) / 1000f));
+                    worksheet.SetNumber(58, startColumn + j, (double)(Math.Abs(secondResults[1].Values[2]) / 1000f));
                     double firstSpanValue;
                     double secondSpanValue;
                     // A null result for the first half means row 110 is not written at all for
                     // this column. This is different from the 0.01 that is written when the
                     // deflection is not negative.
-                    if (InstanceHolder030.c4b4a9b57e2cf43911d0d352e2916ab93(SentinelHolder025.c4b4a9b57e2cf43911d0d352e2916ab93(spanResults)[2 * spanIndex]) != null)
+                    if (spanResults.Bays[2 * spanIndex].NegativeDeflection != null)
                     {
-                        if (InstanceHolder030.c4b4a9b57e2cf43911d0d352e2916ab93(SentinelHolder025.c4b4a9b57e2cf43911d0d352e2916ab93(spanResults)[2 * spanIndex]).IsNegativeDeflection)
+                        if (spanResults.Bays[2 * spanIndex].NegativeDeflection.IsNegativeDeflection)
                         {
                             // With more than one zero-moment position, row 110 gets the larger of
                             // the first position and the distance from the second position to the
                             // end of the bay. With a bay length of 6, positions 0.8 and 5.0 give
                             // max(0.8, 1.0) = 1.0.
-                            if (InstanceHolder030.c4b4a9b57e2cf43911d0d352e2916ab93(SentinelHolder025.c4b4a9b57e2cf43911d0d352e2916ab93(spanResults)[2 * spanIndex]).ZeroMomentPositions.Count() > 1)
+                            if (spanResults.Bays[2 * spanIndex].NegativeDeflection.ZeroMomentPositions.Count() > 1)
                             {
-                                double value = Pelvilor.Common.Helpers.MathHelper.Max(InstanceHolder030.c4b4a9b57e2cf43911d0d352e2916ab93(SentinelHolder025.c4b4a9b57e2cf43911d0d352e2916ab93(spanResults)[2 * spanIndex]).ZeroMomentPositions[0], sameSpanData.BayLength - InstanceHolder030.c4b4a9b57e2cf43911d0d352e2916ab93(SentinelHolder025.c4b4a9b57e2cf43911d0d352e2916ab93(spanResults)[2 * spanIndex]).ZeroMomentPositions[1]);
+                                double value = Pelvilor.Common.Helpers.MathHelper.Max(spanResults.Bays[2 * spanIndex].NegativeDeflection.ZeroMomentPositions[0], sameSpanData.BayLength - spanResults.Bays[2 * spanIndex].NegativeDeflection.ZeroMomentPositions[1]);
                                 worksheet.SetNumber(110, startColumn + j, value);
                             }
                             else
                             {
                                 // With a single zero-moment position, that position is written as
                                 // it is.
-                                worksheet.SetNumber(110, startColumn + j, InstanceHolder030.c4b4a9b57e2cf43911d0d352e2916ab93(SentinelHolder025.c4b4a9b57e2cf43911d0d352e2916ab93(spanResults)[2 * spanIndex]).ZeroMomentPositions[0]);
+                                worksheet.SetNumber(110, startColumn + j, spanResults.Bays[2 * spanIndex].NegativeDeflection.ZeroMomentPositions[0]);
                             }
                         }
                         else
@@ -353,18 +355,18 @@ namespace PurlinChecks
                     }
                     // Row 111 repeats the row 110 logic for the second half of the span, at index
                     // 1 + 2 * spanIndex.
-                    if (InstanceHolder030.c4b4a9b57e2cf43911d0d352e2916ab93(SentinelHolder025.c4b4a9b57e2cf43911d0d352e2916ab93(spanResults)[1 + 2 * spanIndex]) != null)
+                    if (spanResults.Bays[1 + 2 * spanIndex].NegativeDeflection != null)
                     {
-                        if (InstanceHolder030.c4b4a9b57e2cf43911d0d352e2916ab93(SentinelHolder025.c4b4a9b57e2cf43911d0d352e2916ab93(spanResults)[1 + 2 * spanIndex]).IsNegativeDeflection)
+                        if (spanResults.Bays[1 + 2 * spanIndex].NegativeDeflection.IsNegativeDeflection)
                         {
-                            if (InstanceHolder030.c4b4a9b57e2cf43911d0d352e2916ab93(SentinelHolder025.c4b4a9b57e2cf43911d0d352e2916ab93(spanResults)[1 + 2 * spanIndex]).ZeroMomentPositions.Count() > 1)
+                            if (spanResults.Bays[1 + 2 * spanIndex].NegativeDeflection.ZeroMomentPositions.Count() > 1)
                             {
-                                double value2 = Pelvilor.Common.Helpers.MathHelper.Max(InstanceHolder030.c4b4a9b57e2cf43911d0d352e2916ab93(SentinelHolder025.c4b4a9b57e2cf43911d0d352e2916ab93(spanResults)[1 + 2 * spanIndex]).ZeroMomentPositions[0], sameSpanData.BayLength - InstanceHolder030.c4b4a9b57e2cf43911d0d352e2916ab93(SentinelHolder025.c4b4a9b57e2cf43911d0d352e2916ab93(spanResults)[1 + 2 * spanIndex]).ZeroMomentPositions[1]);
+                                double value2 = Pelvilor.Common.Helpers.MathHelper.Max(spanResults.Bays[1 + 2 * spanIndex].NegativeDeflection.ZeroMomentPositions[0], sameSpanData.BayLength - spanResults.Bays[1 + 2 * spanIndex].NegativeDeflection.ZeroMomentPositions[1]);
                                 worksheet.SetNumber(111, startColumn + j, value2);
                             }
                             else
                             {
-                                worksheet.SetNumber(111, startColumn + j, InstanceHolder030.c4b4a9b57e2cf43911d0d352e2916ab93(SentinelHolder025.c4b4a9b57e2cf43911d0d352e2916ab93(spanResults)[1 + 2 * spanIndex]).ZeroMomentPositions[0]);
+                                worksheet.SetNumber(111, startColumn + j, spanResults.Bays[1 + 2 * spanIndex].NegativeDeflection.ZeroMomentPositions[0]);
                             }
                         }
                         else
@@ -372,14 +374,14 @@ namespace PurlinChecks
                             worksheet.SetNumber(111, startColumn + j, 0.01);
                         }
                     }
-                    firstSpanValue = InstanceHolder1182.c949c1f9717b25ab294829b24496140f0(dangerousCombinationUlsSls, femResultsService, spanIndex * 2);
-                    secondSpanValue = InstanceHolder1182.c949c1f9717b25ab294829b24496140f0(dangerousCombinationUlsSls, femResultsService, spanIndex * 2 + 1);
+                    firstSpanValue = SameSpanController.GetCheckDeflection(dangerousCombinationUlsSls, femResultsService, spanIndex * 2);
+                    secondSpanValue = SameSpanController.GetCheckDeflection(dangerousCombinationUlsSls, femResultsService, spanIndex * 2 + 1);
                     // Row 61 keeps the larger magnitude of the two half-span values, unscaled. For
                     // example, -2.4 and 1.9 give 2.4.
                     worksheet.SetNumber(61, startColumn + j, Pelvilor.Common.Helpers.MathHelper.Max(Math.Abs(firstSpanValue), Math.Abs(secondSpanValue)));
                     // The flag check uses the index of the first half only, spanIndex * 2, and not
                     // the plain span index.
-                    if (InstanceHolder89.c949c1f9717b25ab294829b24496140f0(spanIndex * 2, inputParam, sameSpanData, Pelvilor.CalcController.Purlins.SameSpanController.WindValidationType.Both) || SelfInstanceHolder109.c949c1f9717b25ab294829b24496140f0(spanIndex * 2, dangerousCombinationUlsSls, inputParam, sameSpanData))
+                    if (SameSpanController.CanCalculateBayAsStandard(spanIndex * 2, inputParam, sameSpanData, Pelvilor.CalcController.Purlins.SameSpanController.WindValidationType.Both) || SameSpanController.CanCalculateBaysForCombi_AsStandard(spanIndex * 2, dangerousCombinationUlsSls, inputParam, sameSpanData))
                     {
                         worksheet.SetNumber(115, startColumn + j, 1.0);
                     }
@@ -474,8 +476,8 @@ namespace PurlinChecks
                 }
                 if (dangerousCombinationUlsSls != null)
                 {
-                    Pelvilor.CalcController.Purlins.SameSpanFemResultsService.SpanResults spanResults = InstanceHolder011.c4b4a9b57e2cf43911d0d352e2916ab93(femResultsService, dangerousCombinationUlsSls) as Pelvilor.CalcController.Purlins.SameSpanFemResultsService.SpanResults;
-                    List<Pelvilor.CalcController.Purlins.SameSpanFemResultsService.SectionResult> sectionResults = InstanceHolder066.c4b4a9b57e2cf43911d0d352e2916ab93(SentinelHolder025.c4b4a9b57e2cf43911d0d352e2916ab93(spanResults)[spanIndex]);
+                    Pelvilor.CalcController.Purlins.SameSpanFemResultsService.SpanResults spanResults = femResultsService.GetResults(dangerousCombinationUlsSls) as Pelvilor.CalcController.Purlins.SameSpanFemResultsService.SpanResults;
+                    List<Pelvilor.CalcController.Purlins.SameSpanFemResultsService.SectionResult> sectionResults = spanResults.Bays[spanIndex].Forces;
                     CI.StructModel.Loading.CombiDescription combiDescription = null;
                     if (dangerousCombinationUlsSls.Uls != null)
                     {
@@ -491,22 +493,22 @@ namespace PurlinChecks
                     switch (spanIndex)
                     {
                         case 0:
-                            worksheet.SetNumber(69, startColumn + i, (double)(Math.Abs(SelfInstanceHolder046.c4b4a9b57e2cf43911d0d352e2916ab93(sectionResults[1])[4]) / 1000f));
-                            worksheet.SetNumber(71, startColumn + i, (double)(Math.Abs(SelfInstanceHolder046.c4b4a9b57e2cf43911d0d352e2916ab93(sectionResults[2])[4]) / 1000f));
-                            worksheet.SetNumber(73, startColumn + i, (double)(Math.Abs(SelfInstanceHolder046.c4b4a9b57e2cf43911d0d352e2916ab93(sectionResults[3])[4]) / 1000f));
-                            worksheet.SetNumber(74, startColumn + i, (double)(Math.Abs(SelfInstanceHolder046.c4b4a9b57e2cf43911d0d352e2916ab93(sectionResults[0])[2]) / 1000f));
-                            worksheet.SetNumber(75, startColumn + i, (double)(Math.Abs(SelfInstanceHolder046.c4b4a9b57e2cf43911d0d352e2916ab93(sectionResults[3])[2]) / 1000f));
-                            worksheet.SetNumber(77, startColumn + i, (double)(Math.Abs(SelfInstanceHolder046.c4b4a9b57e2cf43911d0d352e2916ab93(sectionResults[2])[2]) / 1000f));
+                            worksheet.SetNumber(69, startColumn + i, (double)(Math.Abs(sectionResults[1].Values[4]) / 1000f));
+                            worksheet.SetNumber(71, startColumn + i, (double)(Math.Abs(sectionResults[2].Values[4]) / 1000f));
+                            worksheet.SetNumber(73, startColumn + i, (double)(Math.Abs(sectionResults[3].Values[4]) / 1000f));
+                            worksheet.SetNumber(74, startColumn + i, (double)(Math.Abs(sectionResults[0].Values[2]) / 1000f));
+                            worksheet.SetNumber(75, startColumn + i, (double)(Math.Abs(sectionResults[3].Values[2]) / 1000f));
+                            worksheet.SetNumber(77, startColumn + i, (double)(Math.Abs(sectionResults[2].Values[2]) / 1000f));
                             // A null result skips row 110. Otherwise row 110 gets the larger of
                             // the first zero position and the distance from the second position to
                             // the end of the bay, or 0.01 when the deflection is not negative.
-                            if (InstanceHolder030.c4b4a9b57e2cf43911d0d352e2916ab93(SentinelHolder025.c4b4a9b57e2cf43911d0d352e2916ab93(spanResults)[spanIndex]) != null)
+                            if (spanResults.Bays[spanIndex].NegativeDeflection != null)
                             {
-                                if (InstanceHolder030.c4b4a9b57e2cf43911d0d352e2916ab93(SentinelHolder025.c4b4a9b57e2cf43911d0d352e2916ab93(spanResults)[spanIndex]).IsNegativeDeflection)
+                                if (spanResults.Bays[spanIndex].NegativeDeflection.IsNegativeDeflection)
                                 {
                                     // As in the Sigma path, ZeroMomentPositions[1] is read only
                                     // when there is more than one zero-moment position.
-                                    double value = ZeroMomentDistance(InstanceHolder030.c4b4a9b57e2cf43911d0d352e2916ab93(SentinelHolder025.c4b4a9b57e2cf43911d0d352e2916ab93(spanResults)[spanIndex]).ZeroMomentPositions, sameSpanData.BayLength);
+                                    double value = ZeroMomentDistance(spanResults.Bays[spanIndex].NegativeDeflection.ZeroMomentPositions, sameSpanData.BayLength);
                                     worksheet.SetNumber(110, startColumn + i, value);
                                 }
                                 else
@@ -516,23 +518,23 @@ namespace PurlinChecks
                             }
                             break;
                         case 1:
-                            worksheet.SetNumber(69, startColumn + i, (double)(Math.Abs(SelfInstanceHolder046.c4b4a9b57e2cf43911d0d352e2916ab93(sectionResults[1])[4]) / 1000f));
-                            worksheet.SetNumber(70, startColumn + i, (double)(Math.Abs(SelfInstanceHolder046.c4b4a9b57e2cf43911d0d352e2916ab93(sectionResults[0])[4]) / 1000f));
-                            worksheet.SetNumber(71, startColumn + i, (double)(Math.Abs(SelfInstanceHolder046.c4b4a9b57e2cf43911d0d352e2916ab93(sectionResults[2])[4]) / 1000f));
-                            worksheet.SetNumber(73, startColumn + i, (double)(Math.Abs(SelfInstanceHolder046.c4b4a9b57e2cf43911d0d352e2916ab93(sectionResults[3])[4]) / 1000f));
-                            worksheet.SetNumber(75, startColumn + i, (double)(Math.Abs(SelfInstanceHolder046.c4b4a9b57e2cf43911d0d352e2916ab93(sectionResults[3])[2]) / 1000f));
-                            worksheet.SetNumber(76, startColumn + i, (double)(Math.Abs(SelfInstanceHolder046.c4b4a9b57e2cf43911d0d352e2916ab93(sectionResults[0])[2]) / 1000f));
-                            worksheet.SetNumber(77, startColumn + i, (double)(Math.Abs(SelfInstanceHolder046.c4b4a9b57e2cf43911d0d352e2916ab93(sectionResults[2])[2]) / 1000f));
-                            if (InstanceHolder030.c4b4a9b57e2cf43911d0d352e2916ab93(SentinelHolder025.c4b4a9b57e2cf43911d0d352e2916ab93(spanResults)[spanIndex]) != null)
+                            worksheet.SetNumber(69, startColumn + i, (double)(Math.Abs(sectionResults[1].Values[4]) / 1000f));
+                            worksheet.SetNumber(70, startColumn + i, (double)(Math.Abs(sectionResults[0].Values[4]) / 1000f));
+                            worksheet.SetNumber(71, startColumn + i, (double)(Math.Abs(sectionResults[2].Values[4]) / 1000f));
+                            worksheet.SetNumber(73, startColumn + i, (double)(Math.Abs(sectionResults[3].Values[4]) / 1000f));
+                            worksheet.SetNumber(75, startColumn + i, (double)(Math.Abs(sectionResults[3].Values[2]) / 1000f));
+                            worksheet.SetNumber(76, startColumn + i, (double)(Math.Abs(sectionResults[0].Values[2]) / 1000f));
+                            worksheet.SetNumber(77, startColumn + i, (double)(Math.Abs(sectionResults[2].Values[2]) / 1000f));
+                            if (spanResults.Bays[spanIndex].NegativeDeflection != null)
                             {
-                                if (InstanceHolder030.c4b4a9b57e2cf43911d0d352e2916ab93(SentinelHolder025.c4b4a9b57e2cf43911d0d352e2916ab93(spanResults)[spanIndex]).IsNegativeDeflection)
+                                if (spanResults.Bays[spanIndex].NegativeDeflection.IsNegativeDeflection)
                                 {
-                                    double value2 = ZeroMomentDistance(InstanceHolder030.c4b4a9b57e2cf43911d0d352e2916ab93(SentinelHolder025.c4b4a9b57e2cf43911d0d352e2916ab93(spanResults)[spanIndex]).ZeroMomentPositions, sameSpanData.BayLength);
+                                    double value2 = ZeroMomentDistance(spanResults.Bays[spanIndex].NegativeDeflection.ZeroMomentPositions, sameSpanData.BayLength);
                                     worksheet.SetNumber(110, startColumn + i, value2);
                                     // Only span 1 writes row 112: the absolute MedSupp divided by
                                     // 1000. For example, -8200 gives 8.2. It gets 0.01 when the
                                     // deflection is not negative.
-                                    worksheet.SetNumber(112, startColumn + i, Math.Abs(InstanceHolder030.c4b4a9b57e2cf43911d0d352e2916ab93(SentinelHolder025.c4b4a9b57e2cf43911d0d352e2916ab93(spanResults)[spanIndex]).MedSupp / 1000.0));
+                                    worksheet.SetNumber(112, startColumn + i, Math.Abs(spanResults.Bays[spanIndex].NegativeDeflection.MedSupp / 1000.0));
                                 }
                                 else
                                 {
@@ -542,20 +544,20 @@ namespace PurlinChecks
                             }
                             break;
                         case 2:
-                            worksheet.SetNumber(69, startColumn + i, (double)(Math.Abs(SelfInstanceHolder046.c4b4a9b57e2cf43911d0d352e2916ab93(sectionResults[2])[4]) / 1000f));
-                            worksheet.SetNumber(70, startColumn + i, (double)(Math.Abs(SelfInstanceHolder046.c4b4a9b57e2cf43911d0d352e2916ab93(sectionResults[1])[4]) / 1000f));
-                            worksheet.SetNumber(71, startColumn + i, (double)(Math.Abs(SelfInstanceHolder046.c4b4a9b57e2cf43911d0d352e2916ab93(sectionResults[3])[4]) / 1000f));
-                            worksheet.SetNumber(72, startColumn + i, (double)(Math.Abs(SelfInstanceHolder046.c4b4a9b57e2cf43911d0d352e2916ab93(sectionResults[0])[4]) / 1000f));
-                            worksheet.SetNumber(73, startColumn + i, (double)(Math.Abs(SelfInstanceHolder046.c4b4a9b57e2cf43911d0d352e2916ab93(sectionResults[4])[4]) / 1000f));
-                            worksheet.SetNumber(74, startColumn + i, (double)(Math.Abs(SelfInstanceHolder046.c4b4a9b57e2cf43911d0d352e2916ab93(sectionResults[0])[2]) / 1000f));
-                            worksheet.SetNumber(75, startColumn + i, (double)(Math.Abs(SelfInstanceHolder046.c4b4a9b57e2cf43911d0d352e2916ab93(sectionResults[4])[2]) / 1000f));
-                            worksheet.SetNumber(76, startColumn + i, (double)(Math.Abs(SelfInstanceHolder046.c4b4a9b57e2cf43911d0d352e2916ab93(sectionResults[1])[2]) / 1000f));
-                            worksheet.SetNumber(77, startColumn + i, (double)(Math.Abs(SelfInstanceHolder046.c4b4a9b57e2cf43911d0d352e2916ab93(sectionResults[3])[2]) / 1000f));
-                            if (InstanceHolder030.c4b4a9b57e2cf43911d0d352e2916ab93(SentinelHolder025.c4b4a9b57e2cf43911d0d352e2916ab93(spanResults)[spanIndex]) != null)
+                            worksheet.SetNumber(69, startColumn + i, (double)(Math.Abs(sectionResults[2].Values[4]) / 1000f));
+                            worksheet.SetNumber(70, startColumn + i, (double)(Math.Abs(sectionResults[1].Values[4]) / 1000f));
+                            worksheet.SetNumber(71, startColumn + i, (double)(Math.Abs(sectionResults[3].Values[4]) / 1000f));
+                            worksheet.SetNumber(72, startColumn + i, (double)(Math.Abs(sectionResults[0].Values[4]) / 1000f));
+                            worksheet.SetNumber(73, startColumn + i, (double)(Math.Abs(sectionResults[4].Values[4]) / 1000f));
+                            worksheet.SetNumber(74, startColumn + i, (double)(Math.Abs(sectionResults[0].Values[2]) / 1000f));
+                            worksheet.SetNumber(75, startColumn + i, (double)(Math.Abs(sectionResults[4].Values[2]) / 1000f));
+                            worksheet.SetNumber(76, startColumn + i, (double)(Math.Abs(sectionResults[1].Values[2]) / 1000f));
+                            worksheet.SetNumber(77, startColumn + i, (double)(Math.Abs(sectionResults[3].Values[2]) / 1000f));
+                            if (spanResults.Bays[spanIndex].NegativeDeflection != null)
                             {
-                                if (InstanceHolder030.c4b4a9b57e2cf43911d0d352e2916ab93(SentinelHolder025.c4b4a9b57e2cf43911d0d352e2916ab93(spanResults)[spanIndex]).IsNegativeDeflection)
+                                if (spanResults.Bays[spanIndex].NegativeDeflection.IsNegativeDeflection)
                                 {
-                                    double value = ZeroMomentDistance(InstanceHolder030.c4b4a9b57e2cf43911d0d352e2916ab93(SentinelHolder025.c4b4a9b57e2cf43911d0d352e2916ab93(spanResults)[spanIndex]).ZeroMomentPositions, sameSpanData.BayLength);
+                                    double value = ZeroMomentDistance(spanResults.Bays[spanIndex].NegativeDeflection.ZeroMomentPositions, sameSpanData.BayLength);
                                     worksheet.SetNumber(110, startColumn + i, value);
                                 }
                                 else
@@ -565,10 +567,10 @@ namespace PurlinChecks
                             }
                             break;
                     }
-                    double spanValue = InstanceHolder1182.c949c1f9717b25ab294829b24496140f0(dangerousCombinationUlsSls, femResultsService, spanIndex);
+                    double spanValue = SameSpanController.GetCheckDeflection(dangerousCombinationUlsSls, femResultsService, spanIndex);
                     // Row 80 gets the absolute span value without scaling.
                     worksheet.SetNumber(80, startColumn + i, Math.Abs(spanValue));
-                    if (InstanceHolder89.c949c1f9717b25ab294829b24496140f0(spanIndex, inputParam, sameSpanData, Pelvilor.CalcController.Purlins.SameSpanController.WindValidationType.Both) || SelfInstanceHolder109.c949c1f9717b25ab294829b24496140f0(spanIndex, dangerousCombinationUlsSls, inputParam, sameSpanData))
+                    if (SameSpanController.CanCalculateBayAsStandard(spanIndex, inputParam, sameSpanData, Pelvilor.CalcController.Purlins.SameSpanController.WindValidationType.Both) || SameSpanController.CanCalculateBaysForCombi_AsStandard(spanIndex, dangerousCombinationUlsSls, inputParam, sameSpanData))
                     {
                         worksheet.SetNumber(115, startColumn + i, 1.0);
                     }
@@ -600,7 +602,7 @@ namespace PurlinChecks
                     IWorkbook workbook = new ExcelEngine().Excel.Workbooks.Open(fileName, ExcelOpenType.Automatic, ExcelParseOptions.ParseWorksheetsOnDemand);
                     // The sheet comes from a helper instead of a name search, so these clear
                     // routines do not have the null-sheet early return that the export paths have.
-                    IWorksheet worksheet = CacheSlot61.c949c1f9717b25ab294829b24496140f0(workbook, TextResources.GetText(5564), Path.GetFileName(fileName), false);
+                    IWorksheet worksheet = workbook.GetWorkSheet(TextResources.GetText(5564), Path.GetFileName(fileName), false);
                     for (int i = 0; i < 3; i++)
                     {
                         worksheet.Range[67, 66 + i * 28, 67, 66 + i * 28 + 26].Clear(ExcelClearOptions.ClearContent);
@@ -633,7 +635,7 @@ namespace PurlinChecks
                     {
                         string fileName = settings.SameSpanExcelTestFile;
                         IWorkbook workbook = new ExcelEngine().Excel.Workbooks.Open(fileName, ExcelOpenType.Automatic, ExcelParseOptions.ParseWorksheetsOnDemand);
-                        IWorksheet worksheet = CacheSlot61.c949c1f9717b25ab294829b24496140f0(workbook, TextResources.GetText(5564), Path.GetFileName(fileName), false);
+                        IWorksheet worksheet = workbook.GetWorkSheet(TextResources.GetText(5564), Path.GetFileName(fileName), false);
                         for (int i = 0; i < 3; i++)
                         {
                             // Row 33 is the shared description row. Clearing it here also removes
@@ -667,7 +669,7 @@ namespace PurlinChecks
                     {
                         string fileName = settings.SameSpanExcelTestFile;
                         IWorkbook workbook = new ExcelEngine().Excel.Workbooks.Open(fileName, ExcelOpenType.Automatic, ExcelParseOptions.ParseWorksheetsOnDemand);
-                        IWorksheet worksheet = CacheSlot61.c949c1f9717b25ab294829b24496140f0(workbook, TextResources.GetText(5564), Path.GetFileName(fileName), false);
+                        IWorksheet worksheet = workbook.GetWorkSheet(TextResources.GetText(5564), Path.GetFileName(fileName), false);
                         for (int i = 0; i < 3; i++)
                         {
                             worksheet.Range[45, 66 + i * 28, 45, 66 + i * 28 + 26].Clear(ExcelClearOptions.ClearContent);
@@ -700,7 +702,7 @@ namespace PurlinChecks
                     {
                         string fileName = settings.SameSpanExcelTestFile;
                         IWorkbook workbook = new ExcelEngine().Excel.Workbooks.Open(fileName, ExcelOpenType.Automatic, ExcelParseOptions.ParseWorksheetsOnDemand);
-                        IWorksheet worksheet = CacheSlot61.c949c1f9717b25ab294829b24496140f0(workbook, TextResources.GetText(5564), Path.GetFileName(fileName), false);
+                        IWorksheet worksheet = workbook.GetWorkSheet(TextResources.GetText(5564), Path.GetFileName(fileName), false);
                         worksheet.Range[12, 21, 30, 21].Clear(ExcelClearOptions.ClearContent);
                         worksheet.Range[12, 35, 30, 36].Clear(ExcelClearOptions.ClearContent);
                         worksheet.Range[10, 37, 10, 41].Clear(ExcelClearOptions.ClearContent);
@@ -806,7 +808,7 @@ namespace PurlinChecks
                 if (dangerousCombinationUlsSls != null)
                 {
                     // The result of this lookup is not read anywhere in the rest of the loop body.
-                    object variableSpanResults = SingletonHolder90.c4b4a9b57e2cf43911d0d352e2916ab93(femResultsService, dangerousCombinationUlsSls);
+                    object variableSpanResults = femResultsService.GetResults(dangerousCombinationUlsSls);
                     CI.StructModel.Loading.CombiDescription combiDescription = null;
                     if (dangerousCombinationUlsSls.Uls != null)
                     {
@@ -880,7 +882,7 @@ namespace PurlinChecks
                     }
                     // The flag check uses input parameters obtained from the variable-span results
                     // service rather than a passed-in IServiceInputParam.
-                    if (InstanceHolder89.c949c1f9717b25ab294829b24496140f0(spanIndex, CacheSlot37.c4b4a9b57e2cf43911d0d352e2916ab93(femResultsService), sameSpanData, Pelvilor.CalcController.Purlins.SameSpanController.WindValidationType.Both) || SelfInstanceHolder109.c949c1f9717b25ab294829b24496140f0(spanIndex, dangerousCombinationUlsSls, CacheSlot37.c4b4a9b57e2cf43911d0d352e2916ab93(femResultsService), sameSpanData))
+                    if (SameSpanController.CanCalculateBayAsStandard(spanIndex, femResultsService.ServiceInputParam, sameSpanData, Pelvilor.CalcController.Purlins.SameSpanController.WindValidationType.Both) || SameSpanController.CanCalculateBaysForCombi_AsStandard(spanIndex, dangerousCombinationUlsSls, femResultsService.ServiceInputParam, sameSpanData))
                     {
                         worksheet.SetNumber(115, startColumn + i, 1.0);
                     }

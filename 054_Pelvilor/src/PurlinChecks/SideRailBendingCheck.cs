@@ -57,70 +57,70 @@ namespace PurlinChecks
 
             // Each direction is checked only when its input is present. Otherwise RES keeps what
             // CreateProfileResult put there, while deflections are still computed for both.
-            if (SharedHolder84.Invoke(inputParams) != null)
+            if (inputParams.CombinationCriticalDownLoad != null)
             {
                 double downLoad = InputParamsFactory.GetDownLoad(inputParams, ProfileChars.Empty);
                 IList<SectionForces> beamW = CreateSpanForces(downLoad, span);
                 // Zip pairs span forces with cladding forces by index and stops at the shorter
                 // list, so both must use the same stations.
-                IList<SectionForces3D> systemW = SectionForces3DHelper.SetNormalForce(beamW.Zip(beamSF, (x, y) => SectionForces3DHelper.Combine(x, y)).ToArray(), SelfInstanceHolder005.Invoke(inputParams));
+                IList<SectionForces3D> systemW = SectionForces3DHelper.SetNormalForce(beamW.Zip(beamSF, (x, y) => SectionForces3DHelper.Combine(x, y)).ToArray(), inputParams.NormalForce);
                 IList<Calibration> criticalW = calculator.CalculateSectionChecks3D(systemW, profilechar, railsData.CalculationSettings.Distorsion, false, true);
                 // Max throws on an empty sequence, so systemW needs at least one station.
                 double maxMyDown = systemW.Max(I => Math.Abs(I.My));
                 double maxMzDown = systemW.Max(I => Math.Abs(I.Mz));
 
                 var bucklingDown = new ProfileCheckCalculator3.BucklingParameters();
-                StaticSelfHolder003.Invoke(bucklingDown, position);
-                InstanceHolder1112.Invoke(bucklingDown, span);
-                InstanceHolder116.Invoke(bucklingDown, new ProfileCheckCalculator3.BucklingParameters.EtaFunction(CheckKeys.GetStiffnessCoefficients));
-                InstanceHolder0193.Invoke(bucklingDown, railsData.CalculationSettings.Distorsion);
-                SingletonHolder071.Invoke(bucklingDown, new ProfileCheckCalculator3.BetaFireResistanceFunc(GetSafetyFactors));
+                bucklingDown.Struts = position;
+                bucklingDown.BayLength = span;
+                bucklingDown.GetEta = new ProfileCheckCalculator3.BucklingParameters.EtaFunction(CheckKeys.GetStiffnessCoefficients);
+                bucklingDown.Distorsion = railsData.CalculationSettings.Distorsion;
+                bucklingDown.GetBetaFireResistance = new ProfileCheckCalculator3.BetaFireResistanceFunc(GetSafetyFactors);
 
                 double ratioDown;
                 if (railsData.OuterFlangeStability == default)
-                    ratioDown = calculator.CalculateCompositeResistance(profilechar, bucklingDown, downLoad, SelfInstanceHolder005.Invoke(inputParams), maxMyDown, maxMzDown, false, null, true, false, ProfileCheckCalculator3.EndCondition.Reduced);
+                    ratioDown = calculator.CalculateCompositeResistance(profilechar, bucklingDown, downLoad, inputParams.NormalForce, maxMyDown, maxMzDown, false, null, true, false, ProfileCheckCalculator3.EndCondition.Reduced);
                 else
-                    ratioDown = CalculateFlangeInteraction(calculator, railsData, profilechar, downLoad, 0d, myBeamW, false, position, SelfInstanceHolder005.Invoke(inputParams));
+                    ratioDown = CalculateFlangeInteraction(calculator, railsData, profilechar, downLoad, 0d, myBeamW, false, position, inputParams.NormalForce);
 
                 ProfileCheckBase.FindDownIndex(RES, criticalW, ratioDown, null);
             }
 
-            if (InstanceHolder101.Invoke(inputParams) != null)
+            if (inputParams.CombinationCriticalUplift != null)
             {
                 double upLoad = InputParamsFactory.GetUpLoad(inputParams, ProfileChars.Empty);
-                IList<SectionForces3D> systemU = SectionForces3DHelper.SetNormalForce(CreateSpanForces(upLoad, span).Zip(beamSF, (x, y) => SectionForces3DHelper.Combine(x, y)).ToArray(), SelfInstanceHolder005.Invoke(inputParams));
+                IList<SectionForces3D> systemU = SectionForces3DHelper.SetNormalForce(CreateSpanForces(upLoad, span).Zip(beamSF, (x, y) => SectionForces3DHelper.Combine(x, y)).ToArray(), inputParams.NormalForce);
                 IList<Calibration> criticalU = calculator.CalculateSectionChecks3D(systemU, profilechar, railsData.CalculationSettings.Distorsion, false, true);
                 double maxMyUp = systemU.Max(I => Math.Abs(I.My));
                 double maxMzUp = systemU.Max(I => Math.Abs(I.Mz));
 
                 var bucklingUp = new ProfileCheckCalculator3.BucklingParameters();
-                InstanceHolder1112.Invoke(bucklingUp, span);
-                StaticSelfHolder003.Invoke(bucklingUp, position);
+                bucklingUp.BayLength = span;
+                bucklingUp.Struts = position;
                 // The outward case uses GetEtaCoefficients, which can override the first
                 // coefficient from settings. The inward case uses the default
                 // CheckKeys.GetStiffnessCoefficients.
-                InstanceHolder116.Invoke(bucklingUp, new ProfileCheckCalculator3.BucklingParameters.EtaFunction(GetEtaCoefficients));
-                InstanceHolder0273.Invoke(bucklingUp, new ProfileCheckCalculator3.BucklingParameters.KappaRFunction(CheckKeys.ComputeReductionFactor));
-                SingletonHolder069.Invoke(bucklingUp, new ProfileCheckCalculator3.BucklingParameters.L0Function(CheckKeys.GetPlainLength));
-                SelfInstanceHolder015.Invoke(bucklingUp, new ProfileCheckCalculator3.BucklingParameters.M0fzFunction(CheckKeys.ComputeLoadCoefficient));
-                InstanceHolder0792.Invoke(bucklingUp, CalculateLoadFactor(calculator, profilechar));
-                SingletonHolder59.Invoke(bucklingUp, SecondaryFactor);
-                StaticSelfHolder111.Invoke(bucklingUp, profilechar.Values[41]);
-                InstanceHolder0193.Invoke(bucklingUp, railsData.CalculationSettings.Distorsion);
-                SingletonHolder071.Invoke(bucklingUp, new ProfileCheckCalculator3.BetaFireResistanceFunc(GetSafetyFactors));
+                bucklingUp.GetEta = new ProfileCheckCalculator3.BucklingParameters.EtaFunction(GetEtaCoefficients);
+                bucklingUp.GetKappaR = new ProfileCheckCalculator3.BucklingParameters.KappaRFunction(CheckKeys.ComputeReductionFactor);
+                bucklingUp.GetL0 = new ProfileCheckCalculator3.BucklingParameters.L0Function(CheckKeys.GetPlainLength);
+                bucklingUp.GetM0fz = new ProfileCheckCalculator3.BucklingParameters.M0fzFunction(CheckKeys.ComputeLoadCoefficient);
+                bucklingUp.BetaA = CalculateLoadFactor(calculator, profilechar);
+                bucklingUp.AlphaMfz = SecondaryFactor;
+                bucklingUp.Khu = profilechar.Values[41];
+                bucklingUp.Distorsion = railsData.CalculationSettings.Distorsion;
+                bucklingUp.GetBetaFireResistance = new ProfileCheckCalculator3.BetaFireResistanceFunc(GetSafetyFactors);
 
                 double ratioUp;
                 if (railsData.OuterFlangeStability == default)
-                    ratioUp = calculator.CalculateCompositeResistance(profilechar, bucklingUp, upLoad, SelfInstanceHolder005.Invoke(inputParams), maxMyUp, maxMzUp, true, null, true, false, ProfileCheckCalculator3.EndCondition.Reduced);
+                    ratioUp = calculator.CalculateCompositeResistance(profilechar, bucklingUp, upLoad, inputParams.NormalForce, maxMyUp, maxMzUp, true, null, true, false, ProfileCheckCalculator3.EndCondition.Reduced);
                 else
-                    ratioUp = CalculateFlangeInteraction(calculator, railsData, profilechar, 0d, upLoad, myBeamW, true, position, SelfInstanceHolder005.Invoke(inputParams));
+                    ratioUp = CalculateFlangeInteraction(calculator, railsData, profilechar, 0d, upLoad, myBeamW, true, position, inputParams.NormalForce);
 
                 ProfileCheckBase.FindUpIndex(RES, criticalU, ratioUp, null);
             }
 
             double deflectionLoadDown = InputParamsFactory.GetDownDeflectionLoad(inputParams, ProfileChars.Empty);
             double deflectionLoadUp = InputParamsFactory.GetUpDeflectionLoad(inputParams, ProfileChars.Empty);
-            double deflectionLoad2 = SentinelHolder011.Invoke(inputParams);
+            double deflectionLoad2 = inputParams.AdditionalDeflectionLoad;
             // Deflection reads this captured local, so it must be assigned before the first
             // Deflection call below. Moving a call above this line stops it compiling.
             stiffnessForDeflection = ProfileCheckBase.SelectStiffness(profilechar, railsData.CalculationSettings.StiffForDefl);
@@ -174,13 +174,13 @@ namespace PurlinChecks
             ProfileCheckCalculator3.CheckParameters[] factory = PurlinReportBase.ConvertRows(CheckKeys.GetMomentCoefficients(position, customBeamSettings), profile, customBeamSettings, upward, new ProfileCheckCalculator3.BetaFireResistanceFunc(GetSafetyFactors), position).ToArray();
             foreach (ProfileCheckCalculator3.CheckParameters t in factory)
             {
-                InstanceHolder0903.Invoke(t, true);
+                t.ExLengthForLtb = true;
             }
 
             ProfileCheckCalculator3.StabilityLoadData loadcase_Sl = Rsm_loadcase_m1(data.BayLength, claddingLoad, position);
             IList<SectionForces> sf_o = ProfileCheckCalculator3.CreateSectionForces(CladdingSystem, claddingLoad, data.BayLength, position, 0d);
             // This reads index 1, so the cladding section forces must have at least two entries.
-            SingletonHolder97.Invoke(loadcase_Sl, sf_o[1].M);
+            loadcase_Sl.MedMkp = sf_o[1].M;
 
             ProfileCheckCalculator3.StabilityLoadData loadcase = CreateSpanLoadCase(data.BayLength, downLoad, data.CalculationSettings.SimpleButtBeam);
             ProfileCheckCalculator3.StabilityLoadData vy_load = CreateSpanLoadCase(data.BayLength, upLoad, data.CalculationSettings.SimpleButtBeam);
@@ -248,11 +248,11 @@ namespace PurlinChecks
             }
 
             ProfileCheckCalculator3.StabilityLoadData result = new ProfileCheckCalculator3.StabilityLoadData();
-            InstanceHolder0323.Invoke(result, Mep_);
-            CacheSlot66.Invoke(result, momentStart);
-            SingletonHolder41.Invoke(result, momentEnd);
-            InstanceHolder0232.Invoke(result, momentMid);
-            InstanceHolder0882.Invoke(result, ratio);
+            result.Lcr = Mep_;
+            result.Mh0 = momentStart;
+            result.Mh1 = momentEnd;
+            result.Ms = momentMid;
+            result.MsRelPos = ratio;
             return result;
         }
 
@@ -276,11 +276,11 @@ namespace PurlinChecks
             ProfileCheckCalculator3.StabilityLoadData result = new ProfileCheckCalculator3.StabilityLoadData();
             // Here the full length is passed, where the position cases pass the DivideByCount
             // result.
-            InstanceHolder0323.Invoke(result, length);
-            CacheSlot66.Invoke(result, endMoment);
-            SingletonHolder41.Invoke(result, endMoment);
-            InstanceHolder0232.Invoke(result, midMoment);
-            InstanceHolder0882.Invoke(result, 0.5);
+            result.Lcr = length;
+            result.Mh0 = endMoment;
+            result.Mh1 = endMoment;
+            result.Ms = midMoment;
+            result.MsRelPos = 0.5;
             return result;
         }
 
@@ -331,11 +331,11 @@ namespace PurlinChecks
             }
             double Mep_ = ProfileCheckCalculator3.DivideByCount(length, dex, null);
             ProfileCheckCalculator3.StabilityLoadData result = new ProfileCheckCalculator3.StabilityLoadData();
-            InstanceHolder0323.Invoke(result, Mep_);
-            CacheSlot66.Invoke(result, Rsa * load * length * length);
-            SingletonHolder41.Invoke(result, Rsb * load * length * length);
-            InstanceHolder0232.Invoke(result, Rsm * load * length * length);
-            InstanceHolder0882.Invoke(result, 0.5);
+            result.Lcr = Mep_;
+            result.Mh0 = Rsa * load * length * length;
+            result.Mh1 = Rsb * load * length * length;
+            result.Ms = Rsm * load * length * length;
+            result.MsRelPos = 0.5;
             return result;
         }
 

@@ -90,24 +90,24 @@ namespace PurlinChecks
                 PurlinCheck.GetPurlinSectionForces(downLoad, span, hebOverlap, sleevedOverlap)
                     .Zip(claddingForces, (first, second) => SectionForces3DHelper.Combine(first, second))
                     .ToArray(),
-                SelfInstanceHolder005.Invoke(loadParams));
+                loadParams.NormalForce);
             IList<Calibration> downChecks = calculator.CalculateSectionChecks3D(downForces, profileChars, railsData.CalculationSettings.Distorsion, false, true);
 
             // End and inner bay parameters differ only in their stiffness factor function: A for
             // end bays, B for inner bays.
             var endBayDownBuckling = new ProfileCheckCalculator3.BucklingParameters();
-            StaticSelfHolder003.Invoke(endBayDownBuckling, spanCount);
-            InstanceHolder1112.Invoke(endBayDownBuckling, span);
-            InstanceHolder116.Invoke(endBayDownBuckling, new ProfileCheckCalculator3.BucklingParameters.EtaFunction(PurlinCheck.GetBaseCoefficients));
-            InstanceHolder0193.Invoke(endBayDownBuckling, railsData.CalculationSettings.Distorsion);
-            SingletonHolder071.Invoke(endBayDownBuckling, new ProfileCheckCalculator3.BetaFireResistanceFunc(GetStiffnessFactorsA));
+            endBayDownBuckling.Struts = spanCount;
+            endBayDownBuckling.BayLength = span;
+            endBayDownBuckling.GetEta = new ProfileCheckCalculator3.BucklingParameters.EtaFunction(PurlinCheck.GetBaseCoefficients);
+            endBayDownBuckling.Distorsion = railsData.CalculationSettings.Distorsion;
+            endBayDownBuckling.GetBetaFireResistance = new ProfileCheckCalculator3.BetaFireResistanceFunc(GetStiffnessFactorsA);
 
             var innerBayDownBuckling = new ProfileCheckCalculator3.BucklingParameters();
-            StaticSelfHolder003.Invoke(innerBayDownBuckling, spanCount);
-            InstanceHolder1112.Invoke(innerBayDownBuckling, span);
-            InstanceHolder116.Invoke(innerBayDownBuckling, new ProfileCheckCalculator3.BucklingParameters.EtaFunction(PurlinCheck.GetBaseCoefficients));
-            InstanceHolder0193.Invoke(innerBayDownBuckling, railsData.CalculationSettings.Distorsion);
-            SingletonHolder071.Invoke(innerBayDownBuckling, new ProfileCheckCalculator3.BetaFireResistanceFunc(GetStiffnessFactorsB));
+            innerBayDownBuckling.Struts = spanCount;
+            innerBayDownBuckling.BayLength = span;
+            innerBayDownBuckling.GetEta = new ProfileCheckCalculator3.BucklingParameters.EtaFunction(PurlinCheck.GetBaseCoefficients);
+            innerBayDownBuckling.Distorsion = railsData.CalculationSettings.Distorsion;
+            innerBayDownBuckling.GetBetaFireResistance = new ProfileCheckCalculator3.BetaFireResistanceFunc(GetStiffnessFactorsB);
 
             // Max on an empty sequence of doubles throws InvalidOperationException, so the forces
             // must hold at least one end-bay and one inner-bay section. Taking absolute values
@@ -121,13 +121,13 @@ namespace PurlinChecks
             // null is true for end bays and false for inner bays.
             if (railsData.OuterFlangeStability == 0)
             {
-                endBayDownCapacity = calculator.CalculateCompositeResistance(profileChars, endBayDownBuckling, downLoad, SelfInstanceHolder005.Invoke(loadParams), endBayDownMy, endBayDownMz, false, null, true, false, ProfileCheckCalculator3.EndCondition.Reduced);
+                endBayDownCapacity = calculator.CalculateCompositeResistance(profileChars, endBayDownBuckling, downLoad, loadParams.NormalForce, endBayDownMy, endBayDownMz, false, null, true, false, ProfileCheckCalculator3.EndCondition.Reduced);
             }
             else
             {
                 // For downward load, downLoad is passed with a zero uplift load and isUplift
                 // false. The uplift branches swap these.
-                endBayDownCapacity = CalculateEndBayResistance(calculator, railsData, profileChars, downLoad, 0d, claddingFactor, false, spanCount, SelfInstanceHolder005.Invoke(loadParams), null);
+                endBayDownCapacity = CalculateEndBayResistance(calculator, railsData, profileChars, downLoad, 0d, claddingFactor, false, spanCount, loadParams.NormalForce, null);
             }
             // The end bay reads check entries 0 and 1 of the list, and the inner bay reads entries
             // 2 and 3.
@@ -138,11 +138,11 @@ namespace PurlinChecks
             double innerBayDownCapacity;
             if (railsData.OuterFlangeStability == 0)
             {
-                innerBayDownCapacity = calculator.CalculateCompositeResistance(profileChars, innerBayDownBuckling, downLoad, SelfInstanceHolder005.Invoke(loadParams), innerBayDownMy, innerBayDownMz, false, null, false, false, ProfileCheckCalculator3.EndCondition.Reduced);
+                innerBayDownCapacity = calculator.CalculateCompositeResistance(profileChars, innerBayDownBuckling, downLoad, loadParams.NormalForce, innerBayDownMy, innerBayDownMz, false, null, false, false, ProfileCheckCalculator3.EndCondition.Reduced);
             }
             else
             {
-                innerBayDownCapacity = CalculateInnerBayResistance(calculator, railsData, profileChars, downLoad, 0d, claddingFactor, false, spanCount, SelfInstanceHolder005.Invoke(loadParams), null);
+                innerBayDownCapacity = CalculateInnerBayResistance(calculator, railsData, profileChars, downLoad, 0d, claddingFactor, false, spanCount, loadParams.NormalForce, null);
             }
             ProfileCheckBase.FindDownIndex(innerBayResult, downChecks, innerBayDownCapacity, new int[] { 2, 3 });
 
@@ -152,48 +152,48 @@ namespace PurlinChecks
                 PurlinCheck.GetPurlinSectionForces(upLoad, span, hebOverlap, sleevedOverlap)
                     .Zip(claddingForces, (first, second) => SectionForces3DHelper.Combine(first, second))
                     .ToArray(),
-                SelfInstanceHolder005.Invoke(loadParams));
+                loadParams.NormalForce);
             IList<Calibration> upChecks = calculator.CalculateSectionChecks3D(upForces, profileChars, railsData.CalculationSettings.Distorsion, false, true);
 
             // For uplift, this class's GetLtbCoefficients is used in place of the base
             // coefficients, so Eta can override the first coefficient. Uplift also adds the load
             // factor, SecondaryFactor and profile char 41.
             var endBayUpBuckling = new ProfileCheckCalculator3.BucklingParameters();
-            InstanceHolder1112.Invoke(endBayUpBuckling, span);
-            StaticSelfHolder003.Invoke(endBayUpBuckling, spanCount);
-            InstanceHolder116.Invoke(endBayUpBuckling, new ProfileCheckCalculator3.BucklingParameters.EtaFunction(GetLtbCoefficients));
-            InstanceHolder0273.Invoke(endBayUpBuckling, new ProfileCheckCalculator3.BucklingParameters.KappaRFunction(PurlinCheck.ApplyCoefficient));
-            SingletonHolder069.Invoke(endBayUpBuckling, new ProfileCheckCalculator3.BucklingParameters.L0Function(PurlinCheck.GetSectionFactor));
-            SelfInstanceHolder015.Invoke(endBayUpBuckling, new ProfileCheckCalculator3.BucklingParameters.M0fzFunction(PurlinCheck.CalculateMomentCoefficient));
-            InstanceHolder0792.Invoke(endBayUpBuckling, CalculateLoadFactor(calculator, profileChars));
-            SingletonHolder59.Invoke(endBayUpBuckling, SecondaryFactor);
-            StaticSelfHolder111.Invoke(endBayUpBuckling, profileChars[(ProfileChar)41]);
-            InstanceHolder0193.Invoke(endBayUpBuckling, railsData.CalculationSettings.Distorsion);
-            SingletonHolder071.Invoke(endBayUpBuckling, new ProfileCheckCalculator3.BetaFireResistanceFunc(GetStiffnessFactorsA));
+            endBayUpBuckling.BayLength = span;
+            endBayUpBuckling.Struts = spanCount;
+            endBayUpBuckling.GetEta = new ProfileCheckCalculator3.BucklingParameters.EtaFunction(GetLtbCoefficients);
+            endBayUpBuckling.GetKappaR = new ProfileCheckCalculator3.BucklingParameters.KappaRFunction(PurlinCheck.ApplyCoefficient);
+            endBayUpBuckling.GetL0 = new ProfileCheckCalculator3.BucklingParameters.L0Function(PurlinCheck.GetSectionFactor);
+            endBayUpBuckling.GetM0fz = new ProfileCheckCalculator3.BucklingParameters.M0fzFunction(PurlinCheck.CalculateMomentCoefficient);
+            endBayUpBuckling.BetaA = CalculateLoadFactor(calculator, profileChars);
+            endBayUpBuckling.AlphaMfz = SecondaryFactor;
+            endBayUpBuckling.Khu = profileChars[(ProfileChar)41];
+            endBayUpBuckling.Distorsion = railsData.CalculationSettings.Distorsion;
+            endBayUpBuckling.GetBetaFireResistance = new ProfileCheckCalculator3.BetaFireResistanceFunc(GetStiffnessFactorsA);
 
             var innerBayUpBuckling = new ProfileCheckCalculator3.BucklingParameters();
-            InstanceHolder1112.Invoke(innerBayUpBuckling, span);
-            StaticSelfHolder003.Invoke(innerBayUpBuckling, spanCount);
-            InstanceHolder116.Invoke(innerBayUpBuckling, new ProfileCheckCalculator3.BucklingParameters.EtaFunction(GetLtbCoefficients));
-            InstanceHolder0273.Invoke(innerBayUpBuckling, new ProfileCheckCalculator3.BucklingParameters.KappaRFunction(PurlinCheck.ApplyCoefficient));
-            SingletonHolder069.Invoke(innerBayUpBuckling, new ProfileCheckCalculator3.BucklingParameters.L0Function(PurlinCheck.GetSectionFactor));
-            SelfInstanceHolder015.Invoke(innerBayUpBuckling, new ProfileCheckCalculator3.BucklingParameters.M0fzFunction(PurlinCheck.CalculateMomentCoefficient));
-            InstanceHolder0792.Invoke(innerBayUpBuckling, CalculateLoadFactor(calculator, profileChars));
-            SingletonHolder59.Invoke(innerBayUpBuckling, SecondaryFactor);
-            StaticSelfHolder111.Invoke(innerBayUpBuckling, profileChars[(ProfileChar)41]);
-            InstanceHolder0193.Invoke(innerBayUpBuckling, railsData.CalculationSettings.Distorsion);
-            SingletonHolder071.Invoke(innerBayUpBuckling, new ProfileCheckCalculator3.BetaFireResistanceFunc(GetStiffnessFactorsB));
+            innerBayUpBuckling.BayLength = span;
+            innerBayUpBuckling.Struts = spanCount;
+            innerBayUpBuckling.GetEta = new ProfileCheckCalculator3.BucklingParameters.EtaFunction(GetLtbCoefficients);
+            innerBayUpBuckling.GetKappaR = new ProfileCheckCalculator3.BucklingParameters.KappaRFunction(PurlinCheck.ApplyCoefficient);
+            innerBayUpBuckling.GetL0 = new ProfileCheckCalculator3.BucklingParameters.L0Function(PurlinCheck.GetSectionFactor);
+            innerBayUpBuckling.GetM0fz = new ProfileCheckCalculator3.BucklingParameters.M0fzFunction(PurlinCheck.CalculateMomentCoefficient);
+            innerBayUpBuckling.BetaA = CalculateLoadFactor(calculator, profileChars);
+            innerBayUpBuckling.AlphaMfz = SecondaryFactor;
+            innerBayUpBuckling.Khu = profileChars[(ProfileChar)41];
+            innerBayUpBuckling.Distorsion = railsData.CalculationSettings.Distorsion;
+            innerBayUpBuckling.GetBetaFireResistance = new ProfileCheckCalculator3.BetaFireResistanceFunc(GetStiffnessFactorsB);
 
             double endBayUpMy = upForces.Where(sf => sf.IsEndBay).Max(sf => Math.Abs(sf.My));
             double endBayUpMz = upForces.Where(sf => sf.IsEndBay).Max(sf => Math.Abs(sf.Mz));
             double endBayUpCapacity;
             if (railsData.OuterFlangeStability == 0)
             {
-                endBayUpCapacity = calculator.CalculateCompositeResistance(profileChars, endBayUpBuckling, upLoad, SelfInstanceHolder005.Invoke(loadParams), endBayUpMy, endBayUpMz, true, null, true, false, ProfileCheckCalculator3.EndCondition.Reduced);
+                endBayUpCapacity = calculator.CalculateCompositeResistance(profileChars, endBayUpBuckling, upLoad, loadParams.NormalForce, endBayUpMy, endBayUpMz, true, null, true, false, ProfileCheckCalculator3.EndCondition.Reduced);
             }
             else
             {
-                endBayUpCapacity = CalculateEndBayResistance(calculator, railsData, profileChars, 0d, upLoad, claddingFactor, true, spanCount, SelfInstanceHolder005.Invoke(loadParams), null);
+                endBayUpCapacity = CalculateEndBayResistance(calculator, railsData, profileChars, 0d, upLoad, claddingFactor, true, spanCount, loadParams.NormalForce, null);
             }
             ProfileCheckBase.FindUpIndex(endBayResult, upChecks, endBayUpCapacity, new int[] { 0, 1 });
 
@@ -202,18 +202,18 @@ namespace PurlinChecks
             double innerBayUpCapacity;
             if (railsData.OuterFlangeStability == 0)
             {
-                innerBayUpCapacity = calculator.CalculateCompositeResistance(profileChars, innerBayUpBuckling, upLoad, SelfInstanceHolder005.Invoke(loadParams), innerBayUpMy, innerBayUpMz, true, null, false, false, ProfileCheckCalculator3.EndCondition.Reduced);
+                innerBayUpCapacity = calculator.CalculateCompositeResistance(profileChars, innerBayUpBuckling, upLoad, loadParams.NormalForce, innerBayUpMy, innerBayUpMz, true, null, false, false, ProfileCheckCalculator3.EndCondition.Reduced);
             }
             else
             {
-                innerBayUpCapacity = CalculateInnerBayResistance(calculator, railsData, profileChars, 0d, upLoad, claddingFactor, true, spanCount, SelfInstanceHolder005.Invoke(loadParams), null);
+                innerBayUpCapacity = CalculateInnerBayResistance(calculator, railsData, profileChars, 0d, upLoad, claddingFactor, true, spanCount, loadParams.NormalForce, null);
             }
             ProfileCheckBase.FindUpIndex(innerBayResult, upChecks, innerBayUpCapacity, new int[] { 2, 3 });
 
             // Deflections
             double downDeflectionLoad = InputParamsFactory.GetDownDeflectionLoad(loadParams, ProfileChars.Empty);
             double upDeflectionLoad = InputParamsFactory.GetUpDeflectionLoad(loadParams, ProfileChars.Empty);
-            double secondDeflectionLoad = SentinelHolder011.Invoke(loadParams);
+            double secondDeflectionLoad = loadParams.AdditionalDeflectionLoad;
             double spanSquared = span * span;
             // The end-bay factor tends to 153.8 as depth / span² tends to zero, and it falls as
             // depth grows. Example: depth 0.2 and span 6 give depth / span² ≈ 0.00556, and the
@@ -293,7 +293,7 @@ namespace PurlinChecks
             // Every parameter set gets this flag set to true before either check runs.
             foreach (ProfileCheckCalculator3.CheckParameters parameters in checkParameters)
             {
-                InstanceHolder0903.Invoke(parameters, true);
+                parameters.ExLengthForLtb = true;
             }
             double spanCheck = ComputeEndSpanCheck(calculator, data, profileChars, downLoad, upLoad, claddingFactor, spanCount, checkParameters, normalForce);
             double momentCheck = ComputeMaxMoment(calculator, data, profileChars, downLoad, upLoad, claddingFactor, spanCount, checkParameters, normalForce);
@@ -339,7 +339,7 @@ namespace PurlinChecks
                 spanCount).ToArray();
             foreach (ProfileCheckCalculator3.CheckParameters parameters in checkParameters)
             {
-                InstanceHolder0903.Invoke(parameters, true);
+                parameters.ExLengthForLtb = true;
             }
             double spanCheck = ComputeInteriorSpanCheck(calculator, data, profileChars, downLoad, upLoad, claddingFactor, spanCount, checkParameters, normalForce);
             double momentCheck = ComputeSleevedMoment(calculator, data, profileChars, downLoad, upLoad, claddingFactor, spanCount, checkParameters, normalForce);
@@ -353,7 +353,7 @@ namespace PurlinChecks
             IList<SectionForces> claddingForces = ProfileCheckCalculator3.CreateSectionForces(CladdingSystem, claddingFactor, data.BayLength, spanCount, 0d);
             // Overwrites a value in the cladding loads with the moment of the first cladding
             // section, so an empty list would throw on the index.
-            SingletonHolder97.Invoke(claddingLoads, claddingForces[0].M);
+            claddingLoads.MedMkp = claddingForces[0].M;
             ProfileCheckCalculator3.StabilityLoadData upEndLoads = BuildSectionForcesD(data.BayLength, upLoad);
             ProfileCheckCalculator3.StabilityLoadData downSectionLoads = BuildSectionForcesE(data.BayLength, downLoad, spanCount);
             ProfileCheckCalculator3.StabilityLoadData upSectionLoads = BuildSectionForcesE(data.BayLength, upLoad, spanCount);
@@ -373,7 +373,7 @@ namespace PurlinChecks
             ProfileCheckCalculator3.StabilityLoadData claddingLoads = BuildSectionForcesB(data.BayLength, claddingFactor, spanCount);
             ProfileCheckCalculator3.StabilityLoadData downEndLoads = BuildSymmetricForces(data.BayLength, downLoad);
             IList<SectionForces> claddingForces = ProfileCheckCalculator3.CreateSectionForces(CladdingSystem, claddingFactor, data.BayLength, spanCount, 0d);
-            SingletonHolder97.Invoke(claddingLoads, claddingForces[0].M);
+            claddingLoads.MedMkp = claddingForces[0].M;
             ProfileCheckCalculator3.StabilityLoadData upEndLoads = BuildSymmetricForces(data.BayLength, upLoad);
             ProfileCheckCalculator3.StabilityLoadData downSectionLoads = BuildSleevedSectionForcesE(data.BayLength, downLoad, spanCount);
             ProfileCheckCalculator3.StabilityLoadData upSectionLoads = BuildSleevedSectionForcesE(data.BayLength, upLoad, spanCount);
@@ -392,7 +392,7 @@ namespace PurlinChecks
             double hebOverlap = SameSpanDataExtensions.GetHebOverlap(profileChars);
             ProfileCheckCalculator3.StabilityLoadData downEndLoads = BuildEndForces(data.BayLength, downLoad, hebOverlap / 2d);
             IList<SectionForces> claddingForces = ProfileCheckCalculator3.CreateSectionForces(CladdingSystem, claddingFactor, data.BayLength, spanCount, 0d);
-            SingletonHolder97.Invoke(claddingLoads, claddingForces[0].M);
+            claddingLoads.MedMkp = claddingForces[0].M;
             ProfileCheckCalculator3.StabilityLoadData upEndLoads = BuildEndForces(data.BayLength, upLoad, hebOverlap / 2d);
             ProfileCheckCalculator3.StabilityLoadData downSectionLoads = BuildSectionForcesA(data.BayLength, downLoad, spanCount);
             ProfileCheckCalculator3.StabilityLoadData upSectionLoads = BuildSectionForcesA(data.BayLength, upLoad, spanCount);
@@ -410,7 +410,7 @@ namespace PurlinChecks
             double sleevedOverlap = SameSpanDataExtensions.GetSleevedOverlap(profileChars);
             ProfileCheckCalculator3.StabilityLoadData downMidLoads = BuildMidspanForces(data.BayLength, downLoad, sleevedOverlap / 2d);
             IList<SectionForces> claddingForces = ProfileCheckCalculator3.CreateSectionForces(CladdingSystem, claddingFactor, data.BayLength, spanCount, 0d);
-            SingletonHolder97.Invoke(claddingLoads, claddingForces[0].M);
+            claddingLoads.MedMkp = claddingForces[0].M;
             ProfileCheckCalculator3.StabilityLoadData upMidLoads = BuildMidspanForces(data.BayLength, upLoad, sleevedOverlap / 2d);
             ProfileCheckCalculator3.StabilityLoadData downSectionLoads = BuildSleevedSectionForcesA(data.BayLength, downLoad, spanCount);
             ProfileCheckCalculator3.StabilityLoadData upSectionLoads = BuildSleevedSectionForcesA(data.BayLength, upLoad, spanCount);
@@ -472,11 +472,11 @@ namespace PurlinChecks
                     throw new ArgumentOutOfRangeException(nameof(spanCount));
             }
             var loads = new ProfileCheckCalculator3.StabilityLoadData();
-            InstanceHolder0323.Invoke(loads, segmentLength);
-            CacheSlot66.Invoke(loads, firstMoment);
-            SingletonHolder41.Invoke(loads, secondMoment);
-            InstanceHolder0232.Invoke(loads, supportMoment);
-            InstanceHolder0882.Invoke(loads, ratio);
+            loads.Lcr = segmentLength;
+            loads.Mh0 = firstMoment;
+            loads.Mh1 = secondMoment;
+            loads.Ms = supportMoment;
+            loads.MsRelPos = ratio;
             return loads;
         }
 
@@ -527,11 +527,11 @@ namespace PurlinChecks
                     throw new ArgumentOutOfRangeException(nameof(spanCount));
             }
             var loads = new ProfileCheckCalculator3.StabilityLoadData();
-            InstanceHolder0323.Invoke(loads, segmentLength);
-            CacheSlot66.Invoke(loads, firstMoment);
-            SingletonHolder41.Invoke(loads, secondMoment);
-            InstanceHolder0232.Invoke(loads, supportMoment);
-            InstanceHolder0882.Invoke(loads, ratio);
+            loads.Lcr = segmentLength;
+            loads.Mh0 = firstMoment;
+            loads.Mh1 = secondMoment;
+            loads.Ms = supportMoment;
+            loads.MsRelPos = ratio;
             return loads;
         }
 
@@ -580,11 +580,11 @@ namespace PurlinChecks
                     throw new ArgumentOutOfRangeException(nameof(spanCount));
             }
             var loads = new ProfileCheckCalculator3.StabilityLoadData();
-            InstanceHolder0323.Invoke(loads, segmentLength);
-            CacheSlot66.Invoke(loads, firstMoment);
-            SingletonHolder41.Invoke(loads, secondMoment);
-            InstanceHolder0232.Invoke(loads, supportMoment);
-            InstanceHolder0882.Invoke(loads, ratio);
+            loads.Lcr = segmentLength;
+            loads.Mh0 = firstMoment;
+            loads.Mh1 = secondMoment;
+            loads.Ms = supportMoment;
+            loads.MsRelPos = ratio;
             return loads;
         }
 
@@ -630,11 +630,11 @@ namespace PurlinChecks
                     throw new ArgumentOutOfRangeException(nameof(spanCount));
             }
             var loads = new ProfileCheckCalculator3.StabilityLoadData();
-            InstanceHolder0323.Invoke(loads, segmentLength);
-            CacheSlot66.Invoke(loads, firstMoment);
-            SingletonHolder41.Invoke(loads, secondMoment);
-            InstanceHolder0232.Invoke(loads, supportMoment);
-            InstanceHolder0882.Invoke(loads, ratio);
+            loads.Lcr = segmentLength;
+            loads.Mh0 = firstMoment;
+            loads.Mh1 = secondMoment;
+            loads.Ms = supportMoment;
+            loads.MsRelPos = ratio;
             return loads;
         }
 
@@ -647,11 +647,11 @@ namespace PurlinChecks
             double hoggingMoment = -0.0625 * load * span * span;
             double saggingMoment = 0.0625 * load * span * span;
             var loads = new ProfileCheckCalculator3.StabilityLoadData();
-            InstanceHolder0323.Invoke(loads, span);
-            CacheSlot66.Invoke(loads, hoggingMoment);
-            SingletonHolder41.Invoke(loads, 0d);
-            InstanceHolder0232.Invoke(loads, saggingMoment);
-            InstanceHolder0882.Invoke(loads, 0.5);
+            loads.Lcr = span;
+            loads.Mh0 = hoggingMoment;
+            loads.Mh1 = 0d;
+            loads.Ms = saggingMoment;
+            loads.MsRelPos = 0.5;
             return loads;
         }
 
@@ -664,11 +664,11 @@ namespace PurlinChecks
             double hoggingMoment = -0.08578536501672815 * load * span * span;
             double saggingMoment = 0.08578536501672815 * load * span * span;
             var loads = new ProfileCheckCalculator3.StabilityLoadData();
-            InstanceHolder0323.Invoke(loads, span);
-            CacheSlot66.Invoke(loads, hoggingMoment);
-            SingletonHolder41.Invoke(loads, 0d);
-            InstanceHolder0232.Invoke(loads, saggingMoment);
-            InstanceHolder0882.Invoke(loads, 0.5);
+            loads.Lcr = span;
+            loads.Mh0 = hoggingMoment;
+            loads.Mh1 = 0d;
+            loads.Ms = saggingMoment;
+            loads.MsRelPos = 0.5;
             return loads;
         }
 
@@ -683,12 +683,12 @@ namespace PurlinChecks
             double supportMoment = 0.08578536501672815 * load * span * span;
             double offsetMoment = (load * span / 2d - supportMoment / span) * (span - offset) - load * (span - offset) * (span - offset) / 2d;
             var loads = new ProfileCheckCalculator3.StabilityLoadData();
-            InstanceHolder0323.Invoke(loads, span);
-            CacheSlot66.Invoke(loads, supportMoment);
-            SingletonHolder41.Invoke(loads, 0d);
-            InstanceHolder0232.Invoke(loads, -supportMoment);
-            SingletonHolder97.Invoke(loads, offsetMoment);
-            InstanceHolder0882.Invoke(loads, 0.5);
+            loads.Lcr = span;
+            loads.Mh0 = supportMoment;
+            loads.Mh1 = 0d;
+            loads.Ms = -supportMoment;
+            loads.MedMkp = offsetMoment;
+            loads.MsRelPos = 0.5;
             return loads;
         }
 
@@ -701,11 +701,11 @@ namespace PurlinChecks
             double supportMoment = 0.0625 * load * span * span;
             double reaction = load * span / 2d - supportMoment / span;
             var loads = new ProfileCheckCalculator3.StabilityLoadData();
-            InstanceHolder0323.Invoke(loads, span);
-            SingletonHolder41.Invoke(loads, reaction * offset - load * offset * offset / 2d);
-            CacheSlot66.Invoke(loads, 0d);
-            InstanceHolder0232.Invoke(loads, supportMoment);
-            InstanceHolder0882.Invoke(loads, 0.5);
+            loads.Lcr = span;
+            loads.Mh1 = reaction * offset - load * offset * offset / 2d;
+            loads.Mh0 = 0d;
+            loads.Ms = supportMoment;
+            loads.MsRelPos = 0.5;
             return loads;
         }
 
@@ -746,11 +746,11 @@ namespace PurlinChecks
             }
             double segmentLength = ProfileCheckCalculator3.DivideByCount(span, spanCount, null);
             var loads = new ProfileCheckCalculator3.StabilityLoadData();
-            InstanceHolder0323.Invoke(loads, segmentLength);
-            CacheSlot66.Invoke(loads, firstCoefficient * load * span * span);
-            SingletonHolder41.Invoke(loads, secondCoefficient * load * span * span);
-            InstanceHolder0232.Invoke(loads, midCoefficient * load * span * span);
-            InstanceHolder0882.Invoke(loads, 0.5);
+            loads.Lcr = segmentLength;
+            loads.Mh0 = firstCoefficient * load * span * span;
+            loads.Mh1 = secondCoefficient * load * span * span;
+            loads.Ms = midCoefficient * load * span * span;
+            loads.MsRelPos = 0.5;
             return loads;
         }
 
@@ -791,11 +791,11 @@ namespace PurlinChecks
             }
             double segmentLength = ProfileCheckCalculator3.DivideByCount(span, spanCount, null);
             var loads = new ProfileCheckCalculator3.StabilityLoadData();
-            InstanceHolder0323.Invoke(loads, segmentLength);
-            CacheSlot66.Invoke(loads, firstCoefficient * load * span * span);
-            SingletonHolder41.Invoke(loads, secondCoefficient * load * span * span);
-            InstanceHolder0232.Invoke(loads, midCoefficient * load * span * span);
-            InstanceHolder0882.Invoke(loads, 0.5);
+            loads.Lcr = segmentLength;
+            loads.Mh0 = firstCoefficient * load * span * span;
+            loads.Mh1 = secondCoefficient * load * span * span;
+            loads.Ms = midCoefficient * load * span * span;
+            loads.MsRelPos = 0.5;
             return loads;
         }
 

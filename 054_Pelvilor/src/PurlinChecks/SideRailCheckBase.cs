@@ -42,20 +42,20 @@ namespace PurlinChecks
 
 		protected static double CalculateCladdingFactor(WallCladdingType mps_approach, InputParams params_approach, ProfileChars prof_char)
 		{
-			if ((object)SharedHolder84.Get(params_approach) != null)
+			if ((object)params_approach.CombinationCriticalDownLoad != null)
 			{
 				// Self-bearing cladding always yields a zero factor, even when wind moments are present.
 				if (mps_approach != WallCladdingType.SelfBearing)
 				{
-					return InputParamsFactory.Compute(SharedHolder84.Get(params_approach), InstanceHolder104.Get(params_approach), prof_char);
+					return InputParamsFactory.Compute(params_approach.CombinationCriticalDownLoad, params_approach.Qdd, prof_char);
 				}
 				return 0.0;
 			}
-			if ((object)InstanceHolder101.Get(params_approach) != null)
+			if ((object)params_approach.CombinationCriticalUplift != null)
 			{
 				if (mps_approach != WallCladdingType.SelfBearing)
 				{
-					return InputParamsFactory.Compute(InstanceHolder101.Get(params_approach), InstanceHolder104.Get(params_approach), prof_char);
+					return InputParamsFactory.Compute(params_approach.CombinationCriticalUplift, params_approach.Qdd, prof_char);
 				}
 				return 0.0;
 			}
@@ -77,7 +77,7 @@ namespace PurlinChecks
 			}
 			// Evaluated left to right as BaseFactor * height / Js * h_ef / calculator value; for
 			// example, 2 * 200 / 400 * 3 / 1.5 gives 2.
-			return num * factor / prof_char[ProfileChar.It] * prof_char[ProfileChar.St] / SingletonHolder35.Get(calculator);
+			return num * factor / prof_char[ProfileChar.It] * prof_char[ProfileChar.St] / calculator.E;
 		}
 	}
 }

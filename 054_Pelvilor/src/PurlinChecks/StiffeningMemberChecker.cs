@@ -129,7 +129,7 @@ internal class StiffeningMemberChecker : ProfileCheckBase, IDisposable
         IList<SectionForces> sectionForces = null;
         // The normal force comes from the input parameters and replaces the one in the created
         // sections, so the default of 0 there does not reach the checks.
-        double normalForce = SelfInstanceHolder005.Invoke(inputParams);
+        double normalForce = inputParams.NormalForce;
         sectionForces = SectionForcesHelper.SetNormalForce(CreateTriangularForces(load, bayLenth), normalForce);
 
         if (sectionForces != null)
@@ -156,12 +156,12 @@ internal class StiffeningMemberChecker : ProfileCheckBase, IDisposable
                 // Largest absolute moment over both sections, passed to the resistance check.
                 double max = sectionForces.Max(forces => Math.Abs(forces.M));
                 ProfileCheckCalculator3.BucklingParameters bucklingParameters = new ProfileCheckCalculator3.BucklingParameters();
-                StaticSelfHolder003.Invoke(bucklingParameters, count);
-                InstanceHolder1112.Invoke(bucklingParameters, bayLenth);
-                InstanceHolder116.Invoke(bucklingParameters, new ProfileCheckCalculator3.BucklingParameters.EtaFunction(GetReductionCoefficients));
-                InstanceHolder0273.Invoke(bucklingParameters, new ProfileCheckCalculator3.BucklingParameters.KappaRFunction(GetReductionFactor));
-                SelfInstanceHolder015.Invoke(bucklingParameters, new ProfileCheckCalculator3.BucklingParameters.M0fzFunction(GetEndMoment));
-                SingletonHolder071.Invoke(bucklingParameters, new ProfileCheckCalculator3.BetaFireResistanceFunc(GetPartialFactors));
+                bucklingParameters.Struts = count;
+                bucklingParameters.BayLength = bayLenth;
+                bucklingParameters.GetEta = new ProfileCheckCalculator3.BucklingParameters.EtaFunction(GetReductionCoefficients);
+                bucklingParameters.GetKappaR = new ProfileCheckCalculator3.BucklingParameters.KappaRFunction(GetReductionFactor);
+                bucklingParameters.GetM0fz = new ProfileCheckCalculator3.BucklingParameters.M0fzFunction(GetEndMoment);
+                bucklingParameters.GetBetaFireResistance = new ProfileCheckCalculator3.BetaFireResistanceFunc(GetPartialFactors);
                 double resistance;
                 var parameters = bucklingParameters;
                 resistance = calculator.CalculateCompositeResistanceDetailed(profileChar, parameters, load, normalForce, max, false, true, (double?)null, ProfileCheckCalculator3.EndCondition.Standard, false, isShearCombCheckOut);

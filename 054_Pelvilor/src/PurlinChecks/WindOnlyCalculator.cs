@@ -88,15 +88,15 @@ namespace PurlinChecks
                                 // function. The uplift block uses GetCoefficients and adds
                                 // PassThrough as L0.
                                 var parameters = new ProfileCheckCalculator3.BucklingParameters();
-                                StaticSelfHolder003.c4b4a9b57e2cf43911d0d352e2916ab93(parameters, modeIndex);
-                                InstanceHolder0462.c4b4a9b57e2cf43911d0d352e2916ab93(parameters, new double?(stepValue));
-                                InstanceHolder1183.c4b4a9b57e2cf43911d0d352e2916ab93(parameters, ClassifyLoadRatio(stabilityLength, bayLength));
-                                InstanceHolder1112.c4b4a9b57e2cf43911d0d352e2916ab93(parameters, bayLength);
-                                InstanceHolder116.c4b4a9b57e2cf43911d0d352e2916ab93(parameters, new ProfileCheckCalculator3.BucklingParameters.EtaFunction(DeflectionCheckBase.GetCoefficientsA));
-                                InstanceHolder027.c4b4a9b57e2cf43911d0d352e2916ab93(parameters, new ProfileCheckCalculator3.BucklingParameters.KappaRFunction(DeflectionCheckBase.ComputeRatioFactor));
-                                InstanceHolder058.c4b4a9b57e2cf43911d0d352e2916ab93(parameters, new ProfileCheckCalculator3.BucklingParameters.M0fzFunction(DeflectionCheckBase.ComputeMomentTerm));
-                                SingletonHolder071.c4b4a9b57e2cf43911d0d352e2916ab93(parameters, new ProfileCheckCalculator3.BetaFireResistanceFunc(DeflectionCheckBase.GetFactorTuple));
-                                InstanceHolder0292.c4b4a9b57e2cf43911d0d352e2916ab93(parameters, new double?(1.0));
+                                parameters.Struts = modeIndex;
+                                parameters.Lcrz = new double?(stepValue);
+                                parameters.UniversalModuleCase = ClassifyLoadRatio(stabilityLength, bayLength);
+                                parameters.BayLength = bayLength;
+                                parameters.GetEta = new ProfileCheckCalculator3.BucklingParameters.EtaFunction(DeflectionCheckBase.GetCoefficientsA);
+                                parameters.GetKappaRSpecial = new ProfileCheckCalculator3.BucklingParameters.KappaRFunction(DeflectionCheckBase.ComputeRatioFactor);
+                                parameters.GetM0fzSpecial = new ProfileCheckCalculator3.BucklingParameters.M0fzFunction(DeflectionCheckBase.ComputeMomentTerm);
+                                parameters.GetBetaFireResistance = new ProfileCheckCalculator3.BetaFireResistanceFunc(DeflectionCheckBase.GetFactorTuple);
+                                parameters.KLT = new double?(1.0);
                                 ratio = calculator.CalculateCompositeResistance(profile, parameters, axialForce, maxNormalForce, momentY, momentZ, false, null, true, false, ProfileCheckCalculator3.EndCondition.Reduced);
                             }
                             else
@@ -143,16 +143,16 @@ namespace PurlinChecks
                             if (purlinStability == StabilityRestriction.Restrained)
                             {
                                 var parameters = new ProfileCheckCalculator3.BucklingParameters();
-                                InstanceHolder1112.c4b4a9b57e2cf43911d0d352e2916ab93(parameters, bayLength);
-                                InstanceHolder0462.c4b4a9b57e2cf43911d0d352e2916ab93(parameters, new double?(stepValue));
-                                StaticSelfHolder003.c4b4a9b57e2cf43911d0d352e2916ab93(parameters, modeIndex);
-                                InstanceHolder1183.c4b4a9b57e2cf43911d0d352e2916ab93(parameters, ClassifyLoadRatio(stabilityLength, bayLength));
-                                InstanceHolder116.c4b4a9b57e2cf43911d0d352e2916ab93(parameters, new ProfileCheckCalculator3.BucklingParameters.EtaFunction(GetCoefficients));
-                                InstanceHolder027.c4b4a9b57e2cf43911d0d352e2916ab93(parameters, new ProfileCheckCalculator3.BucklingParameters.KappaRFunction(DeflectionCheckBase.ComputeRatioFactor));
-                                SingletonHolder069.c4b4a9b57e2cf43911d0d352e2916ab93(parameters, new ProfileCheckCalculator3.BucklingParameters.L0Function(DeflectionCheckBase.PassThrough));
-                                InstanceHolder058.c4b4a9b57e2cf43911d0d352e2916ab93(parameters, new ProfileCheckCalculator3.BucklingParameters.M0fzFunction(DeflectionCheckBase.ComputeMomentTerm));
-                                SingletonHolder071.c4b4a9b57e2cf43911d0d352e2916ab93(parameters, new ProfileCheckCalculator3.BetaFireResistanceFunc(DeflectionCheckBase.GetFactorTuple));
-                                InstanceHolder0292.c4b4a9b57e2cf43911d0d352e2916ab93(parameters, new double?(1.0));
+                                parameters.BayLength = bayLength;
+                                parameters.Lcrz = new double?(stepValue);
+                                parameters.Struts = modeIndex;
+                                parameters.UniversalModuleCase = ClassifyLoadRatio(stabilityLength, bayLength);
+                                parameters.GetEta = new ProfileCheckCalculator3.BucklingParameters.EtaFunction(GetCoefficients);
+                                parameters.GetKappaRSpecial = new ProfileCheckCalculator3.BucklingParameters.KappaRFunction(DeflectionCheckBase.ComputeRatioFactor);
+                                parameters.GetL0 = new ProfileCheckCalculator3.BucklingParameters.L0Function(DeflectionCheckBase.PassThrough);
+                                parameters.GetM0fzSpecial = new ProfileCheckCalculator3.BucklingParameters.M0fzFunction(DeflectionCheckBase.ComputeMomentTerm);
+                                parameters.GetBetaFireResistance = new ProfileCheckCalculator3.BetaFireResistanceFunc(DeflectionCheckBase.GetFactorTuple);
+                                parameters.KLT = new double?(1.0);
                                 ratio = calculator.CalculateCompositeResistance(profile, parameters, axialForce, maxNormalForce, momentY, momentZ, true, null, true, false, ProfileCheckCalculator3.EndCondition.Reduced);
                             }
                             else
@@ -243,15 +243,15 @@ namespace PurlinChecks
                             if (purlinStability == StabilityRestriction.Restrained)
                             {
                                 var parameters = new ProfileCheckCalculator3.BucklingParameters();
-                                StaticSelfHolder003.c4b4a9b57e2cf43911d0d352e2916ab93(parameters, modeIndex);
-                                InstanceHolder1183.c4b4a9b57e2cf43911d0d352e2916ab93(parameters, ClassifyLoadRatio(stabilityLength, bayLength));
-                                InstanceHolder0462.c4b4a9b57e2cf43911d0d352e2916ab93(parameters, new double?(stepValue));
-                                InstanceHolder1112.c4b4a9b57e2cf43911d0d352e2916ab93(parameters, bayLength);
-                                InstanceHolder116.c4b4a9b57e2cf43911d0d352e2916ab93(parameters, new ProfileCheckCalculator3.BucklingParameters.EtaFunction(DeflectionCheckBase.GetCoefficientsA));
-                                InstanceHolder027.c4b4a9b57e2cf43911d0d352e2916ab93(parameters, new ProfileCheckCalculator3.BucklingParameters.KappaRFunction(DeflectionCheckBase.ComputeRatioFactor));
-                                InstanceHolder058.c4b4a9b57e2cf43911d0d352e2916ab93(parameters, new ProfileCheckCalculator3.BucklingParameters.M0fzFunction(DeflectionCheckBase.ComputeMomentTerm));
-                                SingletonHolder071.c4b4a9b57e2cf43911d0d352e2916ab93(parameters, new ProfileCheckCalculator3.BetaFireResistanceFunc(DeflectionCheckBase.GetFactorTuple));
-                                InstanceHolder0292.c4b4a9b57e2cf43911d0d352e2916ab93(parameters, new double?(1.0));
+                                parameters.Struts = modeIndex;
+                                parameters.UniversalModuleCase = ClassifyLoadRatio(stabilityLength, bayLength);
+                                parameters.Lcrz = new double?(stepValue);
+                                parameters.BayLength = bayLength;
+                                parameters.GetEta = new ProfileCheckCalculator3.BucklingParameters.EtaFunction(DeflectionCheckBase.GetCoefficientsA);
+                                parameters.GetKappaRSpecial = new ProfileCheckCalculator3.BucklingParameters.KappaRFunction(DeflectionCheckBase.ComputeRatioFactor);
+                                parameters.GetM0fzSpecial = new ProfileCheckCalculator3.BucklingParameters.M0fzFunction(DeflectionCheckBase.ComputeMomentTerm);
+                                parameters.GetBetaFireResistance = new ProfileCheckCalculator3.BetaFireResistanceFunc(DeflectionCheckBase.GetFactorTuple);
+                                parameters.KLT = new double?(1.0);
                                 ratio = calculator.CalculateCompositeResistance(profile, parameters, axialForce, maxNormalForce, momentY, momentZ, false, null, true, false, ProfileCheckCalculator3.EndCondition.Reduced);
                             }
                             else
@@ -288,16 +288,16 @@ namespace PurlinChecks
                             if (purlinStability == StabilityRestriction.Restrained)
                             {
                                 var parameters = new ProfileCheckCalculator3.BucklingParameters();
-                                InstanceHolder1112.c4b4a9b57e2cf43911d0d352e2916ab93(parameters, bayLength);
-                                InstanceHolder0462.c4b4a9b57e2cf43911d0d352e2916ab93(parameters, new double?(stepValue));
-                                StaticSelfHolder003.c4b4a9b57e2cf43911d0d352e2916ab93(parameters, modeIndex);
-                                InstanceHolder1183.c4b4a9b57e2cf43911d0d352e2916ab93(parameters, ClassifyLoadRatio(stabilityLength, bayLength));
-                                InstanceHolder116.c4b4a9b57e2cf43911d0d352e2916ab93(parameters, new ProfileCheckCalculator3.BucklingParameters.EtaFunction(GetCoefficients));
-                                InstanceHolder027.c4b4a9b57e2cf43911d0d352e2916ab93(parameters, new ProfileCheckCalculator3.BucklingParameters.KappaRFunction(DeflectionCheckBase.ComputeRatioFactor));
-                                SingletonHolder069.c4b4a9b57e2cf43911d0d352e2916ab93(parameters, new ProfileCheckCalculator3.BucklingParameters.L0Function(DeflectionCheckBase.PassThrough));
-                                InstanceHolder058.c4b4a9b57e2cf43911d0d352e2916ab93(parameters, new ProfileCheckCalculator3.BucklingParameters.M0fzFunction(DeflectionCheckBase.ComputeMomentTerm));
-                                SingletonHolder071.c4b4a9b57e2cf43911d0d352e2916ab93(parameters, new ProfileCheckCalculator3.BetaFireResistanceFunc(DeflectionCheckBase.GetFactorTuple));
-                                InstanceHolder0292.c4b4a9b57e2cf43911d0d352e2916ab93(parameters, new double?(1.0));
+                                parameters.BayLength = bayLength;
+                                parameters.Lcrz = new double?(stepValue);
+                                parameters.Struts = modeIndex;
+                                parameters.UniversalModuleCase = ClassifyLoadRatio(stabilityLength, bayLength);
+                                parameters.GetEta = new ProfileCheckCalculator3.BucklingParameters.EtaFunction(GetCoefficients);
+                                parameters.GetKappaRSpecial = new ProfileCheckCalculator3.BucklingParameters.KappaRFunction(DeflectionCheckBase.ComputeRatioFactor);
+                                parameters.GetL0 = new ProfileCheckCalculator3.BucklingParameters.L0Function(DeflectionCheckBase.PassThrough);
+                                parameters.GetM0fzSpecial = new ProfileCheckCalculator3.BucklingParameters.M0fzFunction(DeflectionCheckBase.ComputeMomentTerm);
+                                parameters.GetBetaFireResistance = new ProfileCheckCalculator3.BetaFireResistanceFunc(DeflectionCheckBase.GetFactorTuple);
+                                parameters.KLT = new double?(1.0);
                                 ratio = calculator.CalculateCompositeResistance(profile, parameters, axialForce, maxNormalForce, momentY, momentZ, true, null, true, false, ProfileCheckCalculator3.EndCondition.Reduced);
                             }
                             else
@@ -331,39 +331,39 @@ namespace PurlinChecks
             {
                 // Every coefficient set is flagged with whether the wall cladding is
                 // LiberatedSheeting before the interaction checks use the list.
-                InstanceHolder0903.c4b4a9b57e2cf43911d0d352e2916ab93(checkParameters, universalData.Load.CladdingType == WallCladdingType.LiberatedSheeting);
+                checkParameters.ExLengthForLtb = universalData.Load.CladdingType == WallCladdingType.LiberatedSheeting;
             }
             // bayData carries bayLength with momentY. stepData and stepDataAlt carry stepValue
             // with momentZ, and bayDataZ carries bayLength with momentZ. The remaining settings
             // are the same for all four.
             var bayData = new ProfileCheckCalculator3.StabilityLoadData();
-            InstanceHolder0323.c4b4a9b57e2cf43911d0d352e2916ab93(bayData, bayLength);
-            CacheSlot66.c4b4a9b57e2cf43911d0d352e2916ab93(bayData, 1.0);
-            SingletonHolder41.c4b4a9b57e2cf43911d0d352e2916ab93(bayData, 1.0);
-            InstanceHolder0232.c4b4a9b57e2cf43911d0d352e2916ab93(bayData, 1.0);
-            InstanceHolder0882.c4b4a9b57e2cf43911d0d352e2916ab93(bayData, 0.5);
-            SingletonHolder97.c4b4a9b57e2cf43911d0d352e2916ab93(bayData, new double?(momentY));
+            bayData.Lcr = bayLength;
+            bayData.Mh0 = 1.0;
+            bayData.Mh1 = 1.0;
+            bayData.Ms = 1.0;
+            bayData.MsRelPos = 0.5;
+            bayData.MedMkp = new double?(momentY);
             var stepData = new ProfileCheckCalculator3.StabilityLoadData();
-            InstanceHolder0323.c4b4a9b57e2cf43911d0d352e2916ab93(stepData, stepValue);
-            CacheSlot66.c4b4a9b57e2cf43911d0d352e2916ab93(stepData, 1.0);
-            SingletonHolder41.c4b4a9b57e2cf43911d0d352e2916ab93(stepData, 1.0);
-            InstanceHolder0232.c4b4a9b57e2cf43911d0d352e2916ab93(stepData, 1.0);
-            InstanceHolder0882.c4b4a9b57e2cf43911d0d352e2916ab93(stepData, 0.5);
-            SingletonHolder97.c4b4a9b57e2cf43911d0d352e2916ab93(stepData, new double?(momentZ));
+            stepData.Lcr = stepValue;
+            stepData.Mh0 = 1.0;
+            stepData.Mh1 = 1.0;
+            stepData.Ms = 1.0;
+            stepData.MsRelPos = 0.5;
+            stepData.MedMkp = new double?(momentZ);
             var stepDataAlt = new ProfileCheckCalculator3.StabilityLoadData();
-            InstanceHolder0323.c4b4a9b57e2cf43911d0d352e2916ab93(stepDataAlt, stepValue);
-            CacheSlot66.c4b4a9b57e2cf43911d0d352e2916ab93(stepDataAlt, 1.0);
-            SingletonHolder41.c4b4a9b57e2cf43911d0d352e2916ab93(stepDataAlt, 1.0);
-            InstanceHolder0232.c4b4a9b57e2cf43911d0d352e2916ab93(stepDataAlt, 1.0);
-            InstanceHolder0882.c4b4a9b57e2cf43911d0d352e2916ab93(stepDataAlt, 0.5);
-            SingletonHolder97.c4b4a9b57e2cf43911d0d352e2916ab93(stepDataAlt, new double?(momentZ));
+            stepDataAlt.Lcr = stepValue;
+            stepDataAlt.Mh0 = 1.0;
+            stepDataAlt.Mh1 = 1.0;
+            stepDataAlt.Ms = 1.0;
+            stepDataAlt.MsRelPos = 0.5;
+            stepDataAlt.MedMkp = new double?(momentZ);
             var bayDataZ = new ProfileCheckCalculator3.StabilityLoadData();
-            InstanceHolder0323.c4b4a9b57e2cf43911d0d352e2916ab93(bayDataZ, bayLength);
-            CacheSlot66.c4b4a9b57e2cf43911d0d352e2916ab93(bayDataZ, 1.0);
-            SingletonHolder41.c4b4a9b57e2cf43911d0d352e2916ab93(bayDataZ, 1.0);
-            InstanceHolder0232.c4b4a9b57e2cf43911d0d352e2916ab93(bayDataZ, 1.0);
-            InstanceHolder0882.c4b4a9b57e2cf43911d0d352e2916ab93(bayDataZ, 0.5);
-            SingletonHolder97.c4b4a9b57e2cf43911d0d352e2916ab93(bayDataZ, new double?(momentZ));
+            bayDataZ.Lcr = bayLength;
+            bayDataZ.Mh0 = 1.0;
+            bayDataZ.Mh1 = 1.0;
+            bayDataZ.Ms = 1.0;
+            bayDataZ.MsRelPos = 0.5;
+            bayDataZ.MedMkp = new double?(momentZ);
             var tuple = calculator.CalculateMaxBiaxialInteraction(profile, bayData, stepData, bayDataZ, normalForce, list);
             // The two calls differ only in the second load data argument.
             var tuple2 = calculator.CalculateMaxBiaxialInteraction(profile, bayData, stepDataAlt, bayDataZ, normalForce, list);

@@ -45,7 +45,7 @@ namespace Instances
                     // Other property changes leave the placement as it is.
                     if (e?.PropertyName == nameof(CantileverImageViewModel.CalcModel))
                     {
-                        if (SingletonHolder070.IsUseAdditStiffenersForDefinedDistance(senderAsModel))
+                        if (senderAsModel.CalcModel?.IsReinforcement == true)
                         {
                             // With stiffeners at the defined distance, the bar covers column 1
                             // only; span is reset so a previous span of 2 does not remain.

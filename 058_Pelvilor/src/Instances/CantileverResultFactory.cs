@@ -206,6 +206,6 @@ namespace Instances
         /// fails. The cast truncates toward zero, so negative figures also pass. Figures far beyond
         /// int range give an unspecified int, so their result cannot be relied on.
         /// </summary>
-        public bool IsSatisfied => (int)(SingletonHolder0173.c949c1f9717b25ab294829b24496140f0(this) * 1000.0) <= 1000;
+        public bool IsSatisfied => (int)(Check * 1000.0) <= 1000;
     }
 }

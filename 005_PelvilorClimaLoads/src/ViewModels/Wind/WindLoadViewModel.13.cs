@@ -30,7 +30,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                 Set(ref isAticVisible, value);
                 // Each setter publishes its own PropertyChangedArgsCache entry. A setter copied
                 // without changing the entry would announce the change under another property.
-                InstanceHolder062.Publish(this, this, PropertyChangedArgsCache.ChangedArgs175);
+                this.RaisePropertyChanged(PropertyChangedArgsCache.ChangedArgs175.PropertyName);
             }
         }
 
@@ -42,7 +42,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                 if (isGutterVisible == value)
                     return;
                 Set(ref isGutterVisible, value);
-                InstanceHolder062.Publish(this, this, PropertyChangedArgsCache.ChangedArgs176);
+                this.RaisePropertyChanged(PropertyChangedArgsCache.ChangedArgs176.PropertyName);
 
             }
         }
@@ -56,7 +56,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                     return;
 
                 Set(ref isCalculated, value);
-                InstanceHolder062.Publish(this, this, PropertyChangedArgsCache.ChangedArgs177);
+                this.RaisePropertyChanged(PropertyChangedArgsCache.ChangedArgs177.PropertyName);
             }
         }
 
@@ -68,7 +68,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                 if (isValid == value)
                     return;
                 Set(ref isValid, value);
-                InstanceHolder062.Publish(this, this, PropertyChangedArgsCache.ChangedArgs171);
+                this.RaisePropertyChanged(PropertyChangedArgsCache.ChangedArgs171.PropertyName);
             }
         }
 
@@ -80,7 +80,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                 if (isExported == value)
                     return;
                 Set(ref isExported, value);
-                InstanceHolder062.Publish(this, this, PropertyChangedArgsCache.ChangedArgs170);
+                this.RaisePropertyChanged(PropertyChangedArgsCache.ChangedArgs170.PropertyName);
             }
         }
 
@@ -94,7 +94,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                 if (buildingGroup == value)
                     return;
                 Set(ref buildingGroup, value);
-                InstanceHolder062.Publish(this, this, PropertyChangedArgsCache.ChangedArgs035);
+                this.RaisePropertyChanged(PropertyChangedArgsCache.ChangedArgs035.PropertyName);
             }
         }
 
@@ -109,7 +109,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                 if (buildingGroupUserValue == value)
                     return;
                 Set(ref buildingGroupUserValue, value);
-                InstanceHolder062.Publish(this, this, PropertyChangedArgsCache.ChangedArgs036);
+                this.RaisePropertyChanged(PropertyChangedArgsCache.ChangedArgs036.PropertyName);
             }
         }
 
@@ -123,7 +123,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                 if (Equals(meteorologicalParameter, value))
                     return; 
                 Set(ref meteorologicalParameter, value);
-                InstanceHolder062.Publish(this, this, PropertyChangedArgsCache.ChangedArgs154);
+                this.RaisePropertyChanged(PropertyChangedArgsCache.ChangedArgs154.PropertyName);
             }
         }
 
@@ -135,7 +135,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                 if (buildingClass == value)
                     return;
                 Set(ref buildingClass, value);
-                InstanceHolder062.Publish(this, this, PropertyChangedArgsCache.ChangedArgs034);
+                this.RaisePropertyChanged(PropertyChangedArgsCache.ChangedArgs034.PropertyName);
             }
         }
         #endregion
@@ -152,7 +152,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                 if (isOpenBuilding == value)
                     return;
                 Set(ref isOpenBuilding, value);
-                InstanceHolder062.Publish(this, this, PropertyChangedArgsCache.ChangedArgs243);
+                this.RaisePropertyChanged(PropertyChangedArgsCache.ChangedArgs243.PropertyName);
             }
         }
 
@@ -172,7 +172,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                 if (factorS20Roof == value)
                     return;
                 Set(ref factorS20Roof, value);
-                InstanceHolder062.Publish(this, this, PropertyChangedArgsCache.ChangedArgs111);
+                this.RaisePropertyChanged(PropertyChangedArgsCache.ChangedArgs111.PropertyName);
             }
         }
 
@@ -184,7 +184,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                 if (factorS290Roof == value)
                     return;
                 Set(ref factorS290Roof, value);
-                InstanceHolder062.Publish(this, this, PropertyChangedArgsCache.ChangedArgs114);
+                this.RaisePropertyChanged(PropertyChangedArgsCache.ChangedArgs114.PropertyName);
             }
         }
 
@@ -196,7 +196,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                 if (eaveOverhang == value)
                     return;
                 Set(ref eaveOverhang, value);
-                InstanceHolder062.Publish(this, this, PropertyChangedArgsCache.ChangedArgs117);
+                this.RaisePropertyChanged(PropertyChangedArgsCache.ChangedArgs117.PropertyName);
             }
         }
 
@@ -208,7 +208,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                 if (charakteristicVelocityVk0Roof == value)
                     return;
                 Set(ref charakteristicVelocityVk0Roof, value);
-                InstanceHolder062.Publish(this, this, PropertyChangedArgsCache.ChangedArgs071);
+                this.RaisePropertyChanged(PropertyChangedArgsCache.ChangedArgs071.PropertyName);
             }
         }
 
@@ -220,7 +220,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                 if (charakteristicVelocityVk90Roof == value)
                     return;
                 Set(ref charakteristicVelocityVk90Roof, value);
-                InstanceHolder062.Publish(this, this, PropertyChangedArgsCache.ChangedArgs074);
+                this.RaisePropertyChanged(PropertyChangedArgsCache.ChangedArgs074.PropertyName);
             }
         }
 
@@ -232,7 +232,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                 if (dynamicWindPressureq0Roof == value)
                     return;
                 Set(ref dynamicWindPressureq0Roof, value);
-                InstanceHolder062.Publish(this, this, PropertyChangedArgsCache.ChangedArgs104);
+                this.RaisePropertyChanged(PropertyChangedArgsCache.ChangedArgs104.PropertyName);
             }
         }
 
@@ -244,7 +244,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                 if (dynamicWindPressureq90Roof == value)
                     return;
                 Set(ref dynamicWindPressureq90Roof, value);
-                InstanceHolder062.Publish(this, this, PropertyChangedArgsCache.ChangedArgs107);
+                this.RaisePropertyChanged(PropertyChangedArgsCache.ChangedArgs107.PropertyName);
             }
         }
         #endregion Roof
@@ -259,7 +259,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                 if (factorS20Gable == value)
                     return;
                 Set(ref factorS20Gable, value);
-                InstanceHolder062.Publish(this, this, PropertyChangedArgsCache.ChangedArgs110);
+                this.RaisePropertyChanged(PropertyChangedArgsCache.ChangedArgs110.PropertyName);
             }
         }
 
@@ -271,7 +271,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                 if (factorS290Gable == value)
                     return;
                 Set(ref factorS290Gable, value);
-                InstanceHolder062.Publish(this, this, PropertyChangedArgsCache.ChangedArgs113);
+                this.RaisePropertyChanged(PropertyChangedArgsCache.ChangedArgs113.PropertyName);
             }
         }
 
@@ -283,7 +283,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                 if (factorS3Gable == value)
                     return;
                 Set(ref factorS3Gable, value);
-                InstanceHolder062.Publish(this, this, PropertyChangedArgsCache.ChangedArgs116);
+                this.RaisePropertyChanged(PropertyChangedArgsCache.ChangedArgs116.PropertyName);
             }
         }
 
@@ -295,7 +295,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                 if (charakteristicVelocityVk0Gable == value)
                     return;
                 Set(ref charakteristicVelocityVk0Gable, value);
-                InstanceHolder062.Publish(this, this, PropertyChangedArgsCache.ChangedArgs070);
+                this.RaisePropertyChanged(PropertyChangedArgsCache.ChangedArgs070.PropertyName);
             }
         }
 
@@ -307,7 +307,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                 if (charakteristicVelocityVk90Gable == value)
                     return;
                 Set(ref charakteristicVelocityVk90Gable, value);
-                InstanceHolder062.Publish(this, this, PropertyChangedArgsCache.ChangedArgs073);
+                this.RaisePropertyChanged(PropertyChangedArgsCache.ChangedArgs073.PropertyName);
             }
         }
 
@@ -319,7 +319,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                 if (dynamicWindPressureq0Gable == value)
                     return;
                 Set(ref dynamicWindPressureq0Gable, value);
-                InstanceHolder062.Publish(this, this, PropertyChangedArgsCache.ChangedArgs103);
+                this.RaisePropertyChanged(PropertyChangedArgsCache.ChangedArgs103.PropertyName);
             }
         }
 
@@ -331,7 +331,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                 if (dragCoefficient == value)
                     return;
                 Set(ref dragCoefficient, value);
-                InstanceHolder062.Publish(this, this, PropertyChangedArgsCache.ChangedArgs106);
+                this.RaisePropertyChanged(PropertyChangedArgsCache.ChangedArgs106.PropertyName);
             }
         }
 
@@ -347,7 +347,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                 if (factorS20Wall == value)
                     return;
                 Set(ref factorS20Wall, value);
-                InstanceHolder062.Publish(this, this, PropertyChangedArgsCache.ChangedArgs112);
+                this.RaisePropertyChanged(PropertyChangedArgsCache.ChangedArgs112.PropertyName);
             }
         }
 
@@ -359,7 +359,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                 if (factorS290Wall == value)
                     return;
                 Set(ref factorS290Wall, value);
-                InstanceHolder062.Publish(this, this, PropertyChangedArgsCache.ChangedArgs115);
+                this.RaisePropertyChanged(PropertyChangedArgsCache.ChangedArgs115.PropertyName);
             }
         }
 
@@ -371,7 +371,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                 if (factorS3Wall == value)
                     return;
                 Set(ref factorS3Wall, value);
-                InstanceHolder062.Publish(this, this, PropertyChangedArgsCache.ChangedArgs118);
+                this.RaisePropertyChanged(PropertyChangedArgsCache.ChangedArgs118.PropertyName);
             }
         }
 
@@ -383,7 +383,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                 if (charakteristicVelocityVk0Wall == value)
                     return;
                 Set(ref charakteristicVelocityVk0Wall, value);
-                InstanceHolder062.Publish(this, this, PropertyChangedArgsCache.ChangedArgs072);
+                this.RaisePropertyChanged(PropertyChangedArgsCache.ChangedArgs072.PropertyName);
             }
         }
 
@@ -395,7 +395,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                 if (charakteristicVelocityVk90Wall == value)
                     return;
                 Set(ref charakteristicVelocityVk90Wall, value);
-                InstanceHolder062.Publish(this, this, PropertyChangedArgsCache.ChangedArgs075);
+                this.RaisePropertyChanged(PropertyChangedArgsCache.ChangedArgs075.PropertyName);
             }
         }
 
@@ -407,7 +407,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                 if (dynamicWindPressureq0Wall == value)
                     return;
                 Set(ref dynamicWindPressureq0Wall, value);
-                InstanceHolder062.Publish(this, this, PropertyChangedArgsCache.ChangedArgs105);
+                this.RaisePropertyChanged(PropertyChangedArgsCache.ChangedArgs105.PropertyName);
             }
         }
 
@@ -419,7 +419,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                 if (dynamicWindPressureq90Wall == value)
                     return;
                 Set(ref dynamicWindPressureq90Wall, value);
-                InstanceHolder062.Publish(this, this, PropertyChangedArgsCache.ChangedArgs108);
+                this.RaisePropertyChanged(PropertyChangedArgsCache.ChangedArgs108.PropertyName);
             }
         }
 
@@ -437,7 +437,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                 if (isDynamicAnalysis == value)
                     return;
                 Set(ref isDynamicAnalysis, value);
-                InstanceHolder062.Publish(this, this, PropertyChangedArgsCache.ChangedArgs135);
+                this.RaisePropertyChanged(PropertyChangedArgsCache.ChangedArgs135.PropertyName);
             }
         }
 
@@ -452,7 +452,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                 if (String.Equals(projectNote, value, StringComparison.Ordinal))
                     return;
                 Set(ref projectNote, value);
-                InstanceHolder062.Publish(this, this, PropertyChangedArgsCache.ChangedArgs179);
+                this.RaisePropertyChanged(PropertyChangedArgsCache.ChangedArgs179.PropertyName);
             }
         }
 
@@ -466,7 +466,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                 if (windModel == value)
                     return;
                 Set(ref windModel, value);
-                InstanceHolder062.Publish(this, this, PropertyChangedArgsCache.ChangedArgs252);
+                this.RaisePropertyChanged(PropertyChangedArgsCache.ChangedArgs252.PropertyName);
             }
         }
         #endregion

@@ -409,7 +409,7 @@ private void ShowCountryImage()
                 minValue = 0;
                 // DeltaLength is a tolerance: a value below the minimum by less than DeltaLength
                 // still passes.
-                if (Planner.c949c1f9717b25ab294829b24496140f0(viewModel) < minValue - DeltaLength)
+                if (viewModel.DefaultBaseWindSpeed < minValue - DeltaLength)
                 {
                     // The second format argument is empty, so the message carries no unit.
                     errorMessage = string.Format(ResResources.ErrMsgValueIsLessThan, minValue, string.Empty);
@@ -421,7 +421,7 @@ private void ShowCountryImage()
                 // Strictly positive values are required here, with 0.01 as the smallest accepted
                 // value, less DeltaLength.
                 minValue = 0.01;
-                if (ServiceHolder089.c949c1f9717b25ab294829b24496140f0(viewModel) < minValue - DeltaLength)
+                if (viewModel.SeasonCoefficient < minValue - DeltaLength)
                 {
                     errorMessage = string.Format(ResResources.ErrMsgValueIsLessThan, minValue, string.Empty);
                 }
@@ -430,7 +430,7 @@ private void ShowCountryImage()
             internal void ValidateMinimum2()
             {
                 minValue = 0.01;
-                if (ServiceHolder115.c949c1f9717b25ab294829b24496140f0(viewModel) < minValue - DeltaLength)
+                if (viewModel.WindDirectionCoefficient < minValue - DeltaLength)
                 {
                     errorMessage = string.Format(ResResources.ErrMsgValueIsLessThan, minValue, string.Empty);
                 }
@@ -439,7 +439,7 @@ private void ShowCountryImage()
             internal void ValidateMinimum3()
             {
                 minValue = 0.01;
-                if (SingletonHolder32.c949c1f9717b25ab294829b24496140f0(viewModel) < minValue - DeltaLength)
+                if (viewModel.OrographyCoefficient < minValue - DeltaLength)
                 {
                     errorMessage = string.Format(ResResources.ErrMsgValueIsLessThan, minValue, string.Empty);
                 }
@@ -450,29 +450,29 @@ private void ShowCountryImage()
                 // Allowed range is 0 to 50, widened by DeltaLength at both ends. Unlike the
                 // lower-bound checks, this assigns errorMessage every time with the validator's
                 // result.
-                errorMessage = ViewModelBase.Validator.ValidateMinMaxValue(Hub.c949c1f9717b25ab294829b24496140f0(viewModel), 0, 50, DeltaLength);
+                errorMessage = ViewModelBase.Validator.ValidateMinMaxValue(viewModel.RefHeightRidge, 0, 50, DeltaLength);
             }
 
             internal void ValidateRange2()
             {
-                errorMessage = ViewModelBase.Validator.ValidateMinMaxValue(InstanceHolder124.c949c1f9717b25ab294829b24496140f0(viewModel), 0, 50, DeltaLength);
+                errorMessage = ViewModelBase.Validator.ValidateMinMaxValue(viewModel.RefHeightShiel, 0, 50, DeltaLength);
             }
 
             internal void ValidateRange3()
             {
-                errorMessage = ViewModelBase.Validator.ValidateMinMaxValue(Digest.c949c1f9717b25ab294829b24496140f0(viewModel), 0, 50, DeltaLength);
+                errorMessage = ViewModelBase.Validator.ValidateMinMaxValue(viewModel.RefHeightWall, 0, 50, DeltaLength);
             }
 
             internal void ValidateRange4()
             {
                 // Allowed range is 0.15 to 5, widened by DeltaLength.
-                errorMessage = ViewModelBase.Validator.ValidateMinMaxValue(InstanceHolder001.c949c1f9717b25ab294829b24496140f0(viewModel), 0.15, 5, DeltaLength);
+                errorMessage = ViewModelBase.Validator.ValidateMinMaxValue(viewModel.HeightAtic, 0.15, 5, DeltaLength);
             }
 
             internal void ValidateNotNegative2()
             {
                 minValue = 0;
-                if (ServiceHolder105.c949c1f9717b25ab294829b24496140f0(viewModel) < minValue - DeltaLength)
+                if (viewModel.WideD < minValue - DeltaLength)
                 {
                     errorMessage = string.Format(ResResources.ErrMsgValueIsLessThan, minValue, string.Empty);
                 }
@@ -481,7 +481,7 @@ private void ShowCountryImage()
             internal void ValidateNotNegative3()
             {
                 minValue = 0;
-                if (InstanceHolder016.c949c1f9717b25ab294829b24496140f0(viewModel) < minValue - DeltaLength)
+                if (viewModel.LengthB < minValue - DeltaLength)
                 {
                     errorMessage = string.Format(ResResources.ErrMsgValueIsLessThan, minValue, string.Empty);
                 }
@@ -490,7 +490,7 @@ private void ShowCountryImage()
             internal void ValidateNotNegative4()
             {
                 minValue = 0;
-                if (InstanceHolder1092.c949c1f9717b25ab294829b24496140f0(viewModel) < minValue - DeltaLength)
+                if (viewModel.HeightArc < minValue - DeltaLength)
                 {
                     errorMessage = string.Format(ResResources.ErrMsgValueIsLessThan, minValue, string.Empty);
                 }
@@ -499,21 +499,21 @@ private void ShowCountryImage()
             internal void ValidateFraction()
             {
                 // The value must be a fraction from 0 to 1, widened by DeltaLength.
-                errorMessage = ViewModelBase.Validator.ValidateMinMaxValue(InstanceHolder1362.c949c1f9717b25ab294829b24496140f0(viewModel), 0, 1, DeltaLength);
+                errorMessage = ViewModelBase.Validator.ValidateMinMaxValue(viewModel.Phi, 0, 1, DeltaLength);
             }
 
             internal void ValidateArcHeight()
             {
                 // This check applies only when the roof type is Arc; other roof types never set an
                 // error here.
-                if (SingletonHolder28.c949c1f9717b25ab294829b24496140f0(viewModel) == RadioButtonsRoofType.ArchedRoof)
+                if (viewModel.RoofType == RadioButtonsRoofType.ArchedRoof)
                 {
                     // The value read here must be at least twice the one checked by
                     // ValidateNotNegative4; for example, 3 there requires at least 6 here. The
                     // comparison is exact, without the DeltaLength tolerance.
-                    if (InstanceHolder111.c949c1f9717b25ab294829b24496140f0(viewModel) < 2 * InstanceHolder1092.c949c1f9717b25ab294829b24496140f0(viewModel))
+                    if (viewModel.WideWallD < 2 * viewModel.HeightArc)
                     {
-                        errorMessage = InstanceHolder029.c949c1f9717b25ab294829b24496140f0();
+                        errorMessage = Pelvilor.ClimaLoads.Properties.Resources.WL_ArchNotCorrect;
                     }
                 }
             }

@@ -101,9 +101,9 @@ namespace SyneLin.ConnectionBuilder
                 if (p.StartsWith(hashToken))
                 {
                     int inx = GetIntValue(p, hashToken.Length);
-                    if (IntEqualityChecker.Call(TypeResolver.Call(Holder012.Invoke(this)), inx))
+                    if (Model.Beams.Count < inx)
                     {
-                        throw SelfHolder145.Invoke(ExceptionFactory.Invoke(SelfHolder011.Invoke(), (object)inx));
+                        throw new System.ArgumentOutOfRangeException(null, string.Format(string.Empty, (object)inx));
                     }
 
                     obj = InvokeMember(obj, MessageResources.GetString(1005), inx);
@@ -154,11 +154,11 @@ namespace SyneLin.ConnectionBuilder
                 {
                     if (p.StartsWith(unsupportedToken))
                     {
-                        throw SelfHolder017.Invoke(Holder035.Invoke());
+                        throw new System.NotSupportedException(string.Empty);
                     }
 
                     // Any step matching no token throws.
-                    throw ArgumentExceptionThrower.Invoke(MessageResources.GetString(1232));
+                    throw new System.ArgumentException(MessageResources.GetString(1232));
                 }
             }
 

@@ -24,7 +24,7 @@ namespace Pelvilor.CalcController.Purlins
             ProfilesZ profs = ProfilesZ.GetInstance(data.CountryCode);
             ISameSpanResults results;
             // Critical combinations are built once and shared by all three calculation paths.
-            var combinations = InstanceHolder140.Invoke(data);
+            var combinations = SameSpanController.GetCriticalCombinations(data);
             if (!data.IsExtendedInput)
             {
                 var profiles = profs.Select(p => p.Value).ToArray();
@@ -56,7 +56,7 @@ namespace Pelvilor.CalcController.Purlins
         {
             // The shared analysis params are built from all combinations. Each system handler also
             // gets the raw combinations.
-            InputParams analysisParams = InstanceHolder1054.Invoke(data, combinations, null);
+            InputParams analysisParams = SameSpanController.GetInputParams(data, combinations, null);
 
             ISameSpanResults results;
 
@@ -111,7 +111,7 @@ namespace Pelvilor.CalcController.Purlins
                 }
                 else
                 {
-                    inputParamsUls = SelfInstanceHolder010.Invoke(data, comboList, debugLevel);
+                    inputParamsUls = SameSpanController.GetInputParamsFR(data, comboList, debugLevel);
                 }
             }
             else
@@ -123,8 +123,8 @@ namespace Pelvilor.CalcController.Purlins
                 }
                 else
                 {
-                    inputParamsUls = SentinelHolder058.Invoke(data, comboList, debugLevel);
-                    inputParamsSls = SentinelHolder121.Invoke(data, comboList, debugLevel);
+                    inputParamsUls = SameSpanController.GetInputParamsFRZ(data, comboList, debugLevel);
+                    inputParamsSls = SameSpanController.GetInputParamsFRY(data, comboList, debugLevel);
                 }
             }
 
@@ -222,7 +222,7 @@ namespace Pelvilor.CalcController.Purlins
 
             using (CheckKeys fireCalc = new CheckKeys(data, data.CountryCode))
             {
-                var supportCount = InstanceHolder105.Invoke(data.Struts);
+                var supportCount = DataTools.GetStrutsCount(data.Struts);
                 // Capacity is one result per profile for each support arrangement, matching the
                 // nested loops below.
                 var profileResults = new List<ProfileResult>(profiles.Count * supportCount.Count);
@@ -250,7 +250,7 @@ namespace Pelvilor.CalcController.Purlins
                             var pp = profile;
                             if (data.DoubleProfile)
                             {
-                                pp = InstanceHolder0492.Invoke(profile);
+                                pp = DataTools.GetDoubleProfile(profile);
                                 pp.Name = profile.Name; // this is the profile we want to use
                             }
 
@@ -262,13 +262,13 @@ namespace Pelvilor.CalcController.Purlins
                             if (data.IsExtendedInput || data.RoofType == RoofType.RegularSlope)
                             {
                                 var loadCombinationList = new List<CombinationCritical> { combo };
-                                analysisParamsUls = InstanceHolder1054.Invoke(data, loadCombinationList, null);
+                                analysisParamsUls = SameSpanController.GetInputParams(data, loadCombinationList, null);
                                 profileResultsInCodeChecks = fireCalc.CalculateCombinations(acm, analysisParamsUls, analysisParamsSls, combo, null, pp, supportNumber);
                             }
                             else
                             {
-                                analysisParamsUls = CacheSlot139.Invoke(data, new List<CombinationCritical> { combo }, null);
-                                analysisParamsSls = SingletonHolder030.Invoke(data, new List<CombinationCritical> { combo }, null);
+                                analysisParamsUls = SameSpanController.GetInputParamsZ(data, new List<CombinationCritical> { combo }, null);
+                                analysisParamsSls = SameSpanController.GetInputParamsY(data, new List<CombinationCritical> { combo }, null);
                                 profileResultsInCodeChecks = fireCalc.CalculateSimple(acm, analysisParamsUls, analysisParamsSls, combo, pp, supportNumber);
                             }
 
@@ -322,14 +322,14 @@ namespace Pelvilor.CalcController.Purlins
                 {
                     if (data.FireResistanceData.FireResistanceType != FireResistanceType.None)
                     {
-                        fireParams = SelfInstanceHolder010.Invoke(data, combinations, null);
+                        fireParams = SameSpanController.GetInputParamsFR(data, combinations, null);
                     }
                 }
 
-                SameSpanResultsSleevedButt sWAnalysisResults = StaticSelfHolder101.Invoke(profileResults, PurlinChecks.InputParamsFactory.CreateLoadingResults(analysisParams, fireParams), data.PurlinStability);
-                SharedHolder39.Apply(sWAnalysisResults, data.System);
-                InstanceHolder0762.Apply(sWAnalysisResults, data.CountryCode);
-                StaticSelfHolder124.Apply(sWAnalysisResults).ReactionsLoadCase =
+                SameSpanResultsSleevedButt sWAnalysisResults = new SameSpanResultsSleevedButt(profileResults, PurlinChecks.InputParamsFactory.CreateLoadingResults(analysisParams, fireParams), data.PurlinStability);
+                sWAnalysisResults.System = data.System;
+                sWAnalysisResults.CountryCode = data.CountryCode;
+                sWAnalysisResults.Reactions.ReactionsLoadCase =
                     BuildLoadCaseReactions(data, profiles, null);
                 return sWAnalysisResults;
             }

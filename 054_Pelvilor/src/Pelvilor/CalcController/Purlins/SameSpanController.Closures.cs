@@ -207,12 +207,12 @@ public partial class SameSpanController : CalculationController
         {
             // This uses a different factory holder from CreateInputParamsAlt, which takes the same
             // arguments.
-            return PurlinChecks.InstanceHolder1054.Create(SameSpan, CriticalCombinations, new System.Nullable<int>(spanIndex));
+            return SameSpanController.GetInputParams(SameSpan, CriticalCombinations, new System.Nullable<int>(spanIndex));
         }
 
         internal Pelvilor.CalcController.Checks.InputParams CreateInputParamsAlt(int spanIndex)
         {
-            return PurlinChecks.SelfInstanceHolder010.Create(SameSpan, CriticalCombinations, new System.Nullable<int>(spanIndex));
+            return SameSpanController.GetInputParamsFR(SameSpan, CriticalCombinations, new System.Nullable<int>(spanIndex));
         }
     }
 
@@ -350,14 +350,14 @@ public partial class SameSpanController : CalculationController
             // Both forces come from one result row: index 4 gives the primary force and index 2
             // the secondary one. The accessor is called twice, so each call must return the same
             // array for a given result.
-            float primaryForce = PurlinChecks.SelfInstanceHolder046.Invoke(result)[4];
-            float secondaryForce = PurlinChecks.SelfInstanceHolder046.Invoke(result)[2];
+            float primaryForce = result.Values[4];
+            float secondaryForce = result.Values[2];
             double additionalForce = 0d;
             // A '+' in the result's label marks a section whose forces are to be split in half.
             // Primary, secondary and additional values are all halved; for example, a primary
             // force of 12.0 becomes 6.0. The additional force always starts at 0 here, so halving
             // it changes nothing.
-            if (System.Linq.Enumerable.Contains<char>(PurlinChecks.SharedHolder23.Invoke(result), '+'))
+            if (System.Linq.Enumerable.Contains<char>(result.Profile, '+'))
             {
                 primaryForce /= 2f;
                 secondaryForce /= 2f;
@@ -365,13 +365,13 @@ public partial class SameSpanController : CalculationController
             }
             // The fourth force argument is always passed as 0.
             return new Pelvilor.CalcController.Checks.SectionForces(
-                PurlinChecks.InstanceHolder0413.Invoke(result), primaryForce, secondaryForce, 0d, additionalForce)
+                result.Position, primaryForce, secondaryForce, 0d, additionalForce)
                     {
                         IsEndBay = SpanIndex == 0,
-                        IsSupportSection = PurlinChecks.CacheSlot123.Invoke(result),
-                        IsLapSection = PurlinChecks.InstanceHolder0372.Invoke(result),
-                        SuppressLtb = PurlinChecks.SelfInstanceHolder001.Invoke(result),
-                        SuppressLtbSP = PurlinChecks.CacheSlot08.Invoke(result)
+                        IsSupportSection = result.IsSupportSection,
+                        IsLapSection = result.IsLap,
+                        SuppressLtb = result.SuppressLtb,
+                        SuppressLtbSP = result.SuppressLtbSP
                     };
 
         }
@@ -389,7 +389,7 @@ public partial class SameSpanController : CalculationController
 
         internal Pelvilor.CalcController.Checks.InputParams CreateInputParams(int spanIndex)
         {
-            return PurlinChecks.SelfInstanceHolder010.Create(SameSpan, CriticalCombinations, new System.Nullable<int>(spanIndex));
+            return SameSpanController.GetInputParamsFR(SameSpan, CriticalCombinations, new System.Nullable<int>(spanIndex));
         }
     }
 

@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using Pelvilor.CalcController.Common;
 
 using Pelvilor.Common;
 using Pelvilor.CalcController.Checks;
@@ -123,7 +124,7 @@ namespace Pelvilor.CalcController.Purlins
 			// calculated.
 			using (var concreteCalc = new PurlinCheck(data, data.CountryCode))
 			{
-				var spans = InstanceHolder105.Invoke(data.Struts);
+				var spans = DataTools.GetStrutsCount(data.Struts);
 
 				// Capacity is sized for one governing result per span and profile.
 				var combinationsLoadSlu = new List<ProfileResult>(profileChars.Count * spans.Count);

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using CI;
 using Pelvilor.CalcController.Checks;
+using Pelvilor.CalcController.Common;
 using Pelvilor.Common.Helpers;
 using Pelvilor.DataModel;
 using Pelvilor.DataModel.Profiles;
@@ -48,7 +49,7 @@ namespace Pelvilor.CalcController.Purlins
 
 		    using (var purlinLoads = new ElongationCalculator(purlin, purlin.CountryCode))
 		    {
-		        var posIndexes = InstanceHolder105.Invoke(purlin.Struts);
+		        var posIndexes = DataTools.GetStrutsCount(purlin.Struts);
 
 		        var resultsMax = new List<ProfileResult>(purlins.Count*posIndexes.Count);
 		        var resultsMin = new List<ProfileResult>(purlins.Count * posIndexes.Count);

@@ -1,4 +1,5 @@
 using Pelvilor.CalcController.Checks;
+using Pelvilor.CalcController.Common;
 using Pelvilor.Common;
 using Pelvilor.DataModel;
 using Pelvilor.DataModel.Profiles;
@@ -202,7 +203,7 @@ namespace Pelvilor.CalcController.Purlins
 
             using (ExtendedSystemCalculation calc = new ExtendedSystemCalculation(data, data.CountryCode))
             {
-                var numberofStruts = InstanceHolder105.Invoke(data.Struts);
+                var numberofStruts = DataTools.GetStrutsCount(data.Struts);
 
                 List <ProfileResult> results = new List<ProfileResult>(profileChars.Count * numberofStruts.Count);
                 var groupItems = new List<PurlinReportBase.ProfileGroupItem>();
@@ -300,9 +301,9 @@ namespace Pelvilor.CalcController.Purlins
                         inputForFireResistanceLimitationCondition = GetInputParamsFR(data, listCriticalSleevedButt);
                     }
                 }
-                SameSpanResultsSleevedButt sameSpanResSlvButt = StaticSelfHolder101.Invoke(results, PurlinChecks.InputParamsFactory.CreateLoadingResults(input, inputForFireResistanceLimitationCondition), data.PurlinStability);
-                SharedHolder39.Apply(sameSpanResSlvButt, data.System);
-                InstanceHolder0762.Apply(sameSpanResSlvButt, data.CountryCode);
+                SameSpanResultsSleevedButt sameSpanResSlvButt = new SameSpanResultsSleevedButt(results, PurlinChecks.InputParamsFactory.CreateLoadingResults(input, inputForFireResistanceLimitationCondition), data.PurlinStability);
+                sameSpanResSlvButt.System = data.System;
+                sameSpanResSlvButt.CountryCode = data.CountryCode;
                 // Reactions do not depend on the strut layout, so they are built once from the
                 // data and every checked profile.
                 sameSpanResSlvButt.Reactions.ReactionsLoadCase = BuildReactionLoadCases(data, default, profileChars);

@@ -39,7 +39,7 @@ namespace Pelvilor.CalcController.Purlins
 			// The calculation starts from the library defaults, so any distortion value the
 			// settings leave unset keeps its default.
 			ProfileCheckCalculator3.ShearCheckParameters calculationSettings = ProfileCheckCalculator3.ShearCheckParameters.Default;
-			CacheSlot74.UpdateCalcSettings(calculationSettings, data.CalculationSettings.Distorsion);
+			calculationSettings.Distorsion = data.CalculationSettings.Distorsion;
 			return calculationSettings;
 		}
 

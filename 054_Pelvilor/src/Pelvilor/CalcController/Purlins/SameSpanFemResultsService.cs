@@ -12,6 +12,7 @@ using CI.StructModel.Loading;
 using CI.StructModel.Structure;
 
 using Pelvilor.CalcController.Checks;
+using Pelvilor.CalcController.Combinations;
 using Pelvilor.DataModel;
 using Pelvilor.DataModel.Purlins;
 using Pelvilor.Common;
@@ -1511,12 +1512,12 @@ namespace Pelvilor.CalcController.Purlins
 
         private IList<float[]> GetDeformationsUls(LoadSituationType loadSituation)
         {
-            return InstanceHolder083.Invoke(this.data, loadSituation);
+            return CombiProvider.GetRoofCombiProvider(this.data.CountryCode).GetUlsCombinations(null, new CombiProvider.CombiSettings { LoadSituation = loadSituation });
         }
 
         private IList<float[]> GetReactionsUls(LoadSituationType loadSituation)
         {
-            return SingletonHolder104.Invoke(this.data, loadSituation);
+            return CombiProvider.GetRoofCombiProvider(this.data.CountryCode).GetSlsCombinations(null, new CombiProvider.CombiSettings { LoadSituation = loadSituation });
         }
 
         /// <summary>

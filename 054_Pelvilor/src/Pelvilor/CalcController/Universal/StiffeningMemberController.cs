@@ -6,6 +6,7 @@ namespace Pelvilor.CalcController.Universal
     using System.Linq;
     using System.Threading;
     using Pelvilor.CalcController.Checks;
+    using Pelvilor.CalcController.Common;
     using Pelvilor.DataModel;
     using Pelvilor.DataModel.Profiles;
     using Pelvilor.DataModel.Universal;
@@ -61,7 +62,7 @@ namespace Pelvilor.CalcController.Universal
                     // keeping the single profile's name.
                     if (data.DoubleProfile)
                     {
-                        profileChars = InstanceHolder0492.Invoke(profile);
+                        profileChars = DataTools.GetDoubleProfile(profile);
                         profileChars.Name = profile.Name;
                     }
                     // Passes a struts count of 0 and no FEM results.
@@ -87,7 +88,7 @@ namespace Pelvilor.CalcController.Universal
             var ned = 1;
 
             var temp = InstanceHolder1124.Invoke(memberData.CountryCode);
-            return InputParamsFactory.Create(signAxialForce, ned, temp, 0, 0, CacheSlot101.Invoke(memberData), 0, false, null);
+            return InputParamsFactory.Create(signAxialForce, ned, temp, 0, 0, StiffeningMemberController.GetNed(memberData), 0, false, null);
         }
         private static InputParams CreateFireInputParams(StiffeningMemberData memberData)
         {

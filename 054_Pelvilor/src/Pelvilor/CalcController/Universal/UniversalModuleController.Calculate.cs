@@ -54,7 +54,7 @@ namespace Pelvilor.CalcController.Universal
                     var rz2 = resultsSWOnMember[resultPoint.MemberData.Id][profiles[resultPoint.MemberData.Id].Name].LoadCaseCombiResults[0].Rz2;
                     // The rz1 and rz2 reactions of the supported member are reduced to the single
                     // force it puts on mb.
-                    double splitForceLocal = InstanceHolder61.DivideMemberEndForceIntoComponents(mb, resultPoint.MemberData, rz1, rz2);
+                    double splitForceLocal = UniversalModuleController.GetReactionInCrossPoint(mb, resultPoint.MemberData, rz1, rz2);
                     var length2 = MemberDataHelper.GetBayLength(data, resultPoint.MemberData);
                     var resultPoints2 = pointsOnMember[resultPoint.MemberData.Id].Where(x => x.ConnectionPoint).ToList();
                     if (resultPoints2.Any())
@@ -68,8 +68,8 @@ namespace Pelvilor.CalcController.Universal
                             // split onto the intermediate member, converted to end reactions over
                             // length2 at BeginPos, then split again onto mb. Only one level of
                             // nesting is followed.
-                            var (rz1_rep, rz2_rep) = SingletonHolder1292.DivideMemberEndForceIntoComponents(InstanceHolder61.DivideMemberEndForceIntoComponents(resultPoint.MemberData, resultPoint2.MemberData, rz12, rz22), resultPoint2.BeginPos, length2);
-                            splitForceLocal += InstanceHolder61.DivideMemberEndForceIntoComponents(mb, resultPoint.MemberData, rz1_rep, rz2_rep);
+                            var (rz1_rep, rz2_rep) = UniversalModuleController.GetReactionForImpulse(UniversalModuleController.GetReactionInCrossPoint(resultPoint.MemberData, resultPoint2.MemberData, rz12, rz22), resultPoint2.BeginPos, length2);
+                            splitForceLocal += UniversalModuleController.GetReactionInCrossPoint(mb, resultPoint.MemberData, rz1_rep, rz2_rep);
 
                         }
                     }

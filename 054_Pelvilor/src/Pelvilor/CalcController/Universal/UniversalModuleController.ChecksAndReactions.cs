@@ -27,17 +27,17 @@ namespace Pelvilor.CalcController.Universal
             ProfileType profileTypesConnMember,
             ProfileChars profileCharsConnMember)
         {
-            SelfInstanceHolder041.Set(beamConnRes, 3);
-            SingletonHolder1162.Set(beamConnRes, 3);
-            InstanceHolder106.Set(beamConnRes, 3);
-            InstanceHolder1002.Set(beamConnRes, 3);
+            beamConnRes.ThicknessOfPlate01 = 3;
+            beamConnRes.ThicknessOfPlate02 = 3;
+            beamConnRes.ThicknessOfPlate03 = 3;
+            beamConnRes.ThicknessOfPlate04 = 3;
 
             // For RFEM data only the four base settings above are applied.
             if (dataSystem == UniversalDataSystem.RFEM)
                 return; // skip other checks
 
-            CacheSlot56.Set(beamConnRes, true);
-            CacheSlot124.Set(beamConnRes, profileCharsConnMember[ProfileChar.Height]);
+            beamConnRes.UseTCAngle = true;
+            beamConnRes.RCStrengthCommonUI = profileCharsConnMember[ProfileChar.Height];
 
             // No further flag is set when the main member is round, when a round connected member
             // has a diameter up to 0.262, or when the main member is more than 0.007 thicker than
@@ -49,7 +49,7 @@ namespace Pelvilor.CalcController.Universal
             // Connected diameters above 0.432 are excluded as well.
             if (profileCharsConnMember[ProfileChar.Height] > 0.432)
                 return;                                // In excel not checked in this case
-            CacheSlot108.Set(beamConnRes, true);
+            beamConnRes.UseTCAngleReverse = true;
         }
         #endregion
 

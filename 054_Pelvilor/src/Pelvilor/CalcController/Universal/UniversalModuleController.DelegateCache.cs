@@ -205,7 +205,7 @@ namespace Pelvilor.CalcController.Universal
 
 			internal double GetProfileWeight(ProfileMemberWeight weight)
 			{
-				return PurlinChecks.CacheSlot75.c4b4a9b57e2cf43911d0d352e2916ab93(weight);
+				return weight.SumWeight;
 			}
 
 			internal int GetMemberId(MemberData member)
@@ -371,7 +371,7 @@ namespace Pelvilor.CalcController.Universal
 			/// </summary>
 			internal bool IsNotExcluded(BeamChecks checks)
 			{
-				return !PurlinChecks.SelfInstanceHolder053.c4b4a9b57e2cf43911d0d352e2916ab93(checks);
+				return !checks.Status;
 			}
 
 			/// <summary>
@@ -382,12 +382,12 @@ namespace Pelvilor.CalcController.Universal
 			{
 				// Checks for which this PurlinChecks test returns true never count as failing, and
 				// the check list is not read for them.
-				if (!PurlinChecks.SelfInstanceHolder053.c4b4a9b57e2cf43911d0d352e2916ab93(checks))
+				if (!checks.Status)
 				{
 					// The check list must hold at least one entry or the index throws. Only its
 					// first entry is compared, and a value of exactly 1.03 does not count as
 					// failing.
-					return PurlinChecks.StaticSelfHolder092.c4b4a9b57e2cf43911d0d352e2916ab93(checks)[0].Check > 1.03;
+					return checks.ProfileResult[0].Check > 1.03;
 				}
 				return false;
 			}
@@ -398,9 +398,9 @@ namespace Pelvilor.CalcController.Universal
 			/// </summary>
 			internal bool HasFailingCheck2(BeamChecks checks)
 			{
-				if (!PurlinChecks.SelfInstanceHolder053.c4b4a9b57e2cf43911d0d352e2916ab93(checks))
+				if (!checks.Status)
 				{
-					return PurlinChecks.StaticSelfHolder092.c4b4a9b57e2cf43911d0d352e2916ab93(checks)[0].Check > 1.03;
+					return checks.ProfileResult[0].Check > 1.03;
 				}
 				return false;
 			}

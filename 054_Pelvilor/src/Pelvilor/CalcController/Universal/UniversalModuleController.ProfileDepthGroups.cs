@@ -27,10 +27,10 @@ namespace Pelvilor.CalcController.Universal
 				// Families are found by the first three characters of the profile name, so any
 				// name shorter than three characters throws here. A prefix that belongs to no
 				// family gives null to the accessor.
-				startLimit = Convert.ToDouble(CacheSlot71.Invoke(groups.Where(prefixes.MatchesStart).FirstOrDefault<GroupOfProfilesDepth>()));
+				startLimit = Convert.ToDouble(groups.Where(prefixes.MatchesStart).FirstOrDefault<GroupOfProfilesDepth>().Name);
 				prefixes.EndPrefix = profiles[indexes[index + 1]].Name.Substring(0, 3);
 				nextGroup = groups.Where(prefixes.MatchesEnd).FirstOrDefault<GroupOfProfilesDepth>();
-				double nextLimit = SelfInstanceHolder127.Invoke(nextGroup);
+				double nextLimit = nextGroup.Max;
 				// Family limits may never grow along the sequence: equal limits pass, and one
 				// larger value rejects the whole combination at once.
 				if (nextLimit > startLimit)
@@ -86,150 +86,150 @@ namespace Pelvilor.CalcController.Universal
 				// one already exists, which keeps each family listed only once.
 				if (groups.FirstOrDefault(filter.Matches) == null)
 				{
-					GroupOfProfilesDepth group = StaticSelfHolder004.Create();
+					GroupOfProfilesDepth group = new UniversalModuleController.GroupOfProfilesDepth();
 					string key = filter.GroupName;
 					// Each branch gives the family its name, then its minimum and maximum depth,
 					// then every prefix belonging to it. Where a family covers several prefixes,
 					// it is always named after the first, whichever prefix reached it.
 					if (key == TextResources.GetText(3854) || key == TextResources.GetText(3861) || key == TextResources.GetText(3868))
 					{
-						SharedHolder117.Invoke(group, TextResources.GetText(3854));
+						group.Name = TextResources.GetText(3854);
 						// Minimum 100, maximum 150.
-						InstanceHolder0252.Invoke(group, 100.0);
-						CacheSlot78.Invoke(group, 150.0);
-						InstanceHolder0353.Invoke(group).Add(TextResources.GetText(3854));
-						InstanceHolder0353.Invoke(group).Add(TextResources.GetText(3861));
-						InstanceHolder0353.Invoke(group).Add(TextResources.GetText(3868));
+						group.Min = 100.0;
+						group.Max = 150.0;
+						group.ProfileDepths.Add(TextResources.GetText(3854));
+						group.ProfileDepths.Add(TextResources.GetText(3861));
+						group.ProfileDepths.Add(TextResources.GetText(3868));
 					}
 					else if (key == TextResources.GetText(3875))
 					{
-						SharedHolder117.Invoke(group, TextResources.GetText(3875));
-						InstanceHolder0252.Invoke(group, 100.0);
-						CacheSlot78.Invoke(group, 202.0);
-						InstanceHolder0353.Invoke(group).Add(TextResources.GetText(3875));
+						group.Name = TextResources.GetText(3875);
+						group.Min = 100.0;
+						group.Max = 202.0;
+						group.ProfileDepths.Add(TextResources.GetText(3875));
 					}
 					else if (key == TextResources.GetText(3882))
 					{
-						SharedHolder117.Invoke(group, TextResources.GetText(3882));
-						InstanceHolder0252.Invoke(group, 100.0);
-						CacheSlot78.Invoke(group, 232.0);
-						InstanceHolder0353.Invoke(group).Add(TextResources.GetText(3882));
+						group.Name = TextResources.GetText(3882);
+						group.Min = 100.0;
+						group.Max = 232.0;
+						group.ProfileDepths.Add(TextResources.GetText(3882));
 					}
 					else if (key == TextResources.GetText(3889) || key == TextResources.GetText(3896) || key == TextResources.GetText(3903))
 					{
-						SharedHolder117.Invoke(group, TextResources.GetText(3889));
-						InstanceHolder0252.Invoke(group, 100.0);
-						CacheSlot78.Invoke(group, 234.0);
-						InstanceHolder0353.Invoke(group).Add(TextResources.GetText(3889));
-						InstanceHolder0353.Invoke(group).Add(TextResources.GetText(3896));
-						InstanceHolder0353.Invoke(group).Add(TextResources.GetText(3903));
+						group.Name = TextResources.GetText(3889);
+						group.Min = 100.0;
+						group.Max = 234.0;
+						group.ProfileDepths.Add(TextResources.GetText(3889));
+						group.ProfileDepths.Add(TextResources.GetText(3896));
+						group.ProfileDepths.Add(TextResources.GetText(3903));
 					}
 					else if (key == TextResources.GetText(3910))
 					{
-						SharedHolder117.Invoke(group, TextResources.GetText(3910));
+						group.Name = TextResources.GetText(3910);
 						// From this family on, the minimum rises to 122, while the maximum keeps
 						// growing with each branch.
-						InstanceHolder0252.Invoke(group, 122.0);
-						CacheSlot78.Invoke(group, 232.0);
-						InstanceHolder0353.Invoke(group).Add(TextResources.GetText(3910));
+						group.Min = 122.0;
+						group.Max = 232.0;
+						group.ProfileDepths.Add(TextResources.GetText(3910));
 					}
 					else if (key == TextResources.GetText(3917))
 					{
-						SharedHolder117.Invoke(group, TextResources.GetText(3917));
-						InstanceHolder0252.Invoke(group, 122.0);
-						CacheSlot78.Invoke(group, 262.0);
-						InstanceHolder0353.Invoke(group).Add(TextResources.GetText(3917));
+						group.Name = TextResources.GetText(3917);
+						group.Min = 122.0;
+						group.Max = 262.0;
+						group.ProfileDepths.Add(TextResources.GetText(3917));
 					}
 					else if (key == TextResources.GetText(3924) || key == TextResources.GetText(3931) || key == TextResources.GetText(3938))
 					{
-						SharedHolder117.Invoke(group, TextResources.GetText(3924));
-						InstanceHolder0252.Invoke(group, 122.0);
-						CacheSlot78.Invoke(group, 300.0);
-						InstanceHolder0353.Invoke(group).Add(TextResources.GetText(3924));
-						InstanceHolder0353.Invoke(group).Add(TextResources.GetText(3931));
-						InstanceHolder0353.Invoke(group).Add(TextResources.GetText(3938));
+						group.Name = TextResources.GetText(3924);
+						group.Min = 122.0;
+						group.Max = 300.0;
+						group.ProfileDepths.Add(TextResources.GetText(3924));
+						group.ProfileDepths.Add(TextResources.GetText(3931));
+						group.ProfileDepths.Add(TextResources.GetText(3938));
 					}
 					else if (key == TextResources.GetText(3945))
 					{
-						SharedHolder117.Invoke(group, TextResources.GetText(3945));
-						InstanceHolder0252.Invoke(group, 122.0);
-						CacheSlot78.Invoke(group, 302.0);
-						InstanceHolder0353.Invoke(group).Add(TextResources.GetText(3945));
+						group.Name = TextResources.GetText(3945);
+						group.Min = 122.0;
+						group.Max = 302.0;
+						group.ProfileDepths.Add(TextResources.GetText(3945));
 					}
 					else if (key == TextResources.GetText(3952))
 					{
-						SharedHolder117.Invoke(group, TextResources.GetText(3952));
-						InstanceHolder0252.Invoke(group, 142.0);
-						CacheSlot78.Invoke(group, 302.0);
-						InstanceHolder0353.Invoke(group).Add(TextResources.GetText(3952));
+						group.Name = TextResources.GetText(3952);
+						group.Min = 142.0;
+						group.Max = 302.0;
+						group.ProfileDepths.Add(TextResources.GetText(3952));
 					}
 					else if (key == TextResources.GetText(3959))
 					{
 						// Here the members are added before the limits, unlike the branches above;
 						// the order makes no difference to the result.
-						SharedHolder117.Invoke(group, TextResources.GetText(3959));
-						InstanceHolder0353.Invoke(group).Add(TextResources.GetText(3959));
-						InstanceHolder0252.Invoke(group, 142.0);
-						CacheSlot78.Invoke(group, 342.0);
+						group.Name = TextResources.GetText(3959);
+						group.ProfileDepths.Add(TextResources.GetText(3959));
+						group.Min = 142.0;
+						group.Max = 342.0;
 					}
 					else if (key == TextResources.GetText(3966) || key == TextResources.GetText(3973))
 					{
-						SharedHolder117.Invoke(group, TextResources.GetText(3966));
-						InstanceHolder0353.Invoke(group).Add(TextResources.GetText(3966));
-						InstanceHolder0353.Invoke(group).Add(TextResources.GetText(3973));
-						InstanceHolder0252.Invoke(group, 150.0);
-						CacheSlot78.Invoke(group, 342.0);
+						group.Name = TextResources.GetText(3966);
+						group.ProfileDepths.Add(TextResources.GetText(3966));
+						group.ProfileDepths.Add(TextResources.GetText(3973));
+						group.Min = 150.0;
+						group.Max = 342.0;
 					}
 					else if (key == TextResources.GetText(3980))
 					{
-						SharedHolder117.Invoke(group, TextResources.GetText(3980));
-						InstanceHolder0353.Invoke(group).Add(TextResources.GetText(3980));
-						InstanceHolder0252.Invoke(group, 172.0);
-						CacheSlot78.Invoke(group, 402.0);
+						group.Name = TextResources.GetText(3980);
+						group.ProfileDepths.Add(TextResources.GetText(3980));
+						group.Min = 172.0;
+						group.Max = 402.0;
 					}
 					else if (key == TextResources.GetText(3987) || key == TextResources.GetText(3994) || key == TextResources.GetText(4001))
 					{
-						SharedHolder117.Invoke(group, TextResources.GetText(3987));
-						InstanceHolder0252.Invoke(group, 200.0);
-						CacheSlot78.Invoke(group, 402.0);
-						InstanceHolder0353.Invoke(group).Add(TextResources.GetText(3987));
-						InstanceHolder0353.Invoke(group).Add(TextResources.GetText(3994));
-						InstanceHolder0353.Invoke(group).Add(TextResources.GetText(4001));
+						group.Name = TextResources.GetText(3987);
+						group.Min = 200.0;
+						group.Max = 402.0;
+						group.ProfileDepths.Add(TextResources.GetText(3987));
+						group.ProfileDepths.Add(TextResources.GetText(3994));
+						group.ProfileDepths.Add(TextResources.GetText(4001));
 					}
 					else if (key == TextResources.GetText(4008))
 					{
-						SharedHolder117.Invoke(group, TextResources.GetText(4008));
-						InstanceHolder0353.Invoke(group).Add(TextResources.GetText(4008));
-						InstanceHolder0252.Invoke(group, 202.0);
-						CacheSlot78.Invoke(group, 432.0);
+						group.Name = TextResources.GetText(4008);
+						group.ProfileDepths.Add(TextResources.GetText(4008));
+						group.Min = 202.0;
+						group.Max = 432.0;
 					}
 					else if (key == TextResources.GetText(4015))
 					{
-						SharedHolder117.Invoke(group, TextResources.GetText(4015));
-						InstanceHolder0353.Invoke(group).Add(TextResources.GetText(4015));
-						InstanceHolder0252.Invoke(group, 232.0);
-						CacheSlot78.Invoke(group, 452.0);
+						group.Name = TextResources.GetText(4015);
+						group.ProfileDepths.Add(TextResources.GetText(4015));
+						group.Min = 232.0;
+						group.Max = 452.0;
 					}
 					else if (key == TextResources.GetText(4022))
 					{
-						SharedHolder117.Invoke(group, TextResources.GetText(4022));
-						InstanceHolder0353.Invoke(group).Add(TextResources.GetText(4022));
-						InstanceHolder0252.Invoke(group, 262.0);
-						CacheSlot78.Invoke(group, 452.0);
+						group.Name = TextResources.GetText(4022);
+						group.ProfileDepths.Add(TextResources.GetText(4022));
+						group.Min = 262.0;
+						group.Max = 452.0;
 					}
 					else if (key == TextResources.GetText(4029))
 					{
-						SharedHolder117.Invoke(group, TextResources.GetText(4029));
-						InstanceHolder0353.Invoke(group).Add(TextResources.GetText(4029));
-						InstanceHolder0252.Invoke(group, 302.0);
-						CacheSlot78.Invoke(group, 452.0);
+						group.Name = TextResources.GetText(4029);
+						group.ProfileDepths.Add(TextResources.GetText(4029));
+						group.Min = 302.0;
+						group.Max = 452.0;
 					}
 					else if (key == TextResources.GetText(4036))
 					{
-						SharedHolder117.Invoke(group, TextResources.GetText(4036));
-						InstanceHolder0353.Invoke(group).Add(TextResources.GetText(4036));
-						InstanceHolder0252.Invoke(group, 342.0);
-						CacheSlot78.Invoke(group, 452.0);
+						group.Name = TextResources.GetText(4036);
+						group.ProfileDepths.Add(TextResources.GetText(4036));
+						group.Min = 342.0;
+						group.Max = 452.0;
 					}
 					// A family is added even when its prefix matched no branch, so the list can
 					// hold families with default values.

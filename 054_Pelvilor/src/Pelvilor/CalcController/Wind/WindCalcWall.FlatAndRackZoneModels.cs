@@ -15,7 +15,7 @@ namespace Pelvilor.CalcController.Wind
 		/// <returns>The <see cref="Canvas" />.</returns>
 		public Canvas GetZoneRotateModelFlat(WindLoad model)
 		{
-			// These statics are set before SingletonHolder132 runs, so it sees these bounds. The
+			// These statics are set before EditcanvasInLoad runs, so it sees these bounds. The
 			// rack methods never set them and use whatever values were left here.
 			WindCalcBase.maxModelWidth = 245.0;
 			WindCalcBase.minModelWidth = 150.0;
@@ -24,10 +24,10 @@ namespace Pelvilor.CalcController.Wind
 			Canvas canvas = new Canvas();
 			double wideWallD = model.WideWallD;
 			double refHeightShiel = model.RefHeightShiel;
-			// SingletonHolder132 rewrites both values by ref into drawing units. From here on,
+			// EditcanvasInLoad rewrites both values by ref into drawing units. From here on,
 			// wideWallD and refHeightShiel are canvas sizes, while the model fields stay in real
 			// units for the labels.
-			SingletonHolder132.Invoke(ref wideWallD, ref refHeightShiel);
+			WindCalcBase.EditcanvasInLoad(ref wideWallD, ref refHeightShiel);
 			// This is the zone reference length: the smaller of the wall length and twice the
 			// larger height. For example, B = 20 with heights 6 and 8 gives min(20, 16) = 16.
 			double num = global::System.Math.Min(model.LengthWallB, (2.0 * global::System.Math.Max(model.RefHeightWall, model.RefHeightShiel)));
@@ -35,7 +35,7 @@ namespace Pelvilor.CalcController.Wind
 			// are 3.2 and 12.8, and they are used only in the dimension labels.
 			double num2 = (num / 5.0);
 			double num3 = ((4.0 * num) / 5.0);
-			// This scales num by the same ratio SingletonHolder132 applied to the width, so zones
+			// This scales num by the same ratio EditcanvasInLoad applied to the width, so zones
 			// line up with the drawn wall. With drawn 245 for a model 30, num = 16 gives 130.67.
 			double num4 = ((wideWallD * num) / model.WideWallD);
 			// A 150 floor keeps the first two zones wide enough to hold their labels. The 130.67
@@ -127,16 +127,16 @@ namespace Pelvilor.CalcController.Wind
 				global::System.Windows.Controls.Canvas.SetTop(polygon3, 0.0);
 				int num9 = canvas.Children.Add(polygon3);
 			}
-			TextBlock textBlock2 = InstanceHolder093.Invoke(this, TextResources.GetText(278));
+			TextBlock textBlock2 = WindCalcBase.TextBlockCreate(TextResources.GetText(278));
 			global::System.Windows.Controls.Panel.SetZIndex(textBlock2, 20);
 			// Labels are centred inside their zone from ActualWidth/ActualHeight. The offsets are
-			// correct only if InstanceHolder093 returns a block that already has a size.
+			// correct only if TextBlockCreate returns a block that already has a size.
 			global::System.Windows.Controls.Canvas.SetLeft(textBlock2, (80.0 + ((num5 - textBlock2.ActualWidth) / 2.0)));
 			global::System.Windows.Controls.Canvas.SetTop(textBlock2, (60.0 + ((refHeightShiel - textBlock2.ActualHeight) / 2.0)));
 			int num10 = canvas.Children.Add(textBlock2);
 			if ((num5 < wideWallD))
 			{
-				TextBlock textBlock3 = InstanceHolder093.Invoke(this, TextResources.GetText(284));
+				TextBlock textBlock3 = WindCalcBase.TextBlockCreate(TextResources.GetText(284));
 				global::System.Windows.Controls.Panel.SetZIndex(textBlock3, 20);
 				global::System.Windows.Controls.Canvas.SetLeft(textBlock3, (80.0 + num5 + ((num6 - textBlock3.ActualWidth) / 2.0)));
 				global::System.Windows.Controls.Canvas.SetTop(textBlock3, (60.0 + ((refHeightShiel - textBlock3.ActualHeight) / 2.0)));
@@ -146,15 +146,15 @@ namespace Pelvilor.CalcController.Wind
 			// shading appear together.
 			if ((num5 + num6 < wideWallD))
 			{
-				TextBlock textBlock4 = InstanceHolder093.Invoke(this, TextResources.GetText(287));
+				TextBlock textBlock4 = WindCalcBase.TextBlockCreate(TextResources.GetText(287));
 				global::System.Windows.Controls.Panel.SetZIndex(textBlock4, 20);
 				global::System.Windows.Controls.Canvas.SetLeft(textBlock4, (80.0 + num4 + ((wideWallD - num4 - textBlock4.ActualWidth) / 2.0)));
 				global::System.Windows.Controls.Canvas.SetTop(textBlock4, (60.0 + ((refHeightShiel - textBlock4.ActualHeight) / 2.0)));
 				int num12 = canvas.Children.Add(textBlock4);
 			}
-			InstanceHolder1392.Invoke(this, 65.0, (60.0 + refHeightShiel), wideWallD, ref canvas);
-			SingletonHolder032.Invoke(this, TextResources.GetText(290) + model.WideWallD.ToString() + TextResources.GetText(228), 80.0, 40.0, wideWallD, ref canvas, false);
-			SingletonHolder045.Invoke(this, TextResources.GetText(310) + model.RefHeightWall.ToString() + TextResources.GetText(228), (80.0 + wideWallD + 45.0), 60.0, refHeightShiel, ref canvas, true);
+			WindCalcBase.CreateTextBlockHorizontalDimArrow(65.0, (60.0 + refHeightShiel), wideWallD, ref canvas);
+			WindCalcBase.CreateTextBlockHorizontalDimArrow(TextResources.GetText(290) + model.WideWallD.ToString() + TextResources.GetText(228), 80.0, 40.0, wideWallD, ref canvas, false);
+			WindCalcBase.CreateTextBlockVerticalDimArrow(TextResources.GetText(310) + model.RefHeightWall.ToString() + TextResources.GetText(228), (80.0 + wideWallD + 45.0), 60.0, refHeightShiel, ref canvas, true);
 			// The canvas is padded 80 to the left and 60 to the right, and 60 above and below, to
 			// leave room for the dimension lines and side labels.
 			canvas.Width = (80.0 + wideWallD + 60.0);
@@ -163,15 +163,15 @@ namespace Pelvilor.CalcController.Wind
 			{
 				// The dimension line spans the drawn width num5, but its text shows the real width
 				// num2, because the drawing is scaled and the text is not.
-				SingletonHolder032.Invoke(this, TextResources.GetText(1261) + num2.ToString() + TextResources.GetText(228), 80.0, (60.0 + refHeightShiel + 30.0), num5, ref canvas, false);
+				WindCalcBase.CreateTextBlockHorizontalDimArrow(TextResources.GetText(1261) + num2.ToString() + TextResources.GetText(228), 80.0, (60.0 + refHeightShiel + 30.0), num5, ref canvas, false);
 			}
 			// The num6 > 0 test skips the label when trimming has left no second zone.
 			if ((num6 > 0.0 && num5 + num6 < wideWallD))
 			{
-				SingletonHolder032.Invoke(this, TextResources.GetText(1274) + num3.ToString() + TextResources.GetText(228), (80.0 + num5), (60.0 + refHeightShiel + 30.0), num6, ref canvas, true);
+				WindCalcBase.CreateTextBlockHorizontalDimArrow(TextResources.GetText(1274) + num3.ToString() + TextResources.GetText(228), (80.0 + num5), (60.0 + refHeightShiel + 30.0), num6, ref canvas, true);
 			}
-			InstanceHolder0913.Invoke(this, 50.0, (60.0 + refHeightShiel / 2.0), ref canvas);
-			SingletonHolder78.Invoke(this);
+			this.AddWind(50.0, (60.0 + refHeightShiel / 2.0), ref canvas);
+			WindCalcBase.CreateLegendTitleTwoSize();
 			return canvas;
 		}
 
@@ -187,7 +187,7 @@ namespace Pelvilor.CalcController.Wind
 			Canvas canvas = new Canvas();
 			double wideWallD = model.WideWallD;
 			double refHeightShiel = model.RefHeightShiel;
-			SingletonHolder132.Invoke(ref wideWallD, ref refHeightShiel);
+			WindCalcBase.EditcanvasInLoad(ref wideWallD, ref refHeightShiel);
 			// This method uses the same reference length and scaling as the flat version. Here
 			// num6 covers num4 in full (4/5 + 1/5), because the cross case draws a single zone.
 			double num = global::System.Math.Min(model.LengthWallB, (2.0 * global::System.Math.Max(model.RefHeightWall, model.RefHeightShiel)));
@@ -212,19 +212,19 @@ namespace Pelvilor.CalcController.Wind
 			global::System.Windows.Controls.Canvas.SetLeft(polygon, 0.0);
 			global::System.Windows.Controls.Canvas.SetTop(polygon, 0.0);
 			int num8 = canvas.Children.Add(polygon);
-			TextBlock textBlock2 = InstanceHolder093.Invoke(this, TextResources.GetText(1289));
+			TextBlock textBlock2 = WindCalcBase.TextBlockCreate(TextResources.GetText(1289));
 			global::System.Windows.Controls.Panel.SetZIndex(textBlock2, 20);
 			// The label starts at the midpoint instead of being centred on its own width, so it
 			// sits right of centre.
 			global::System.Windows.Controls.Canvas.SetLeft(textBlock2, (80.0 + (wideWallD / 2.0)));
 			global::System.Windows.Controls.Canvas.SetTop(textBlock2, (60.0 + ((refHeightShiel - textBlock2.ActualHeight) / 2.0)));
 			int num9 = canvas.Children.Add(textBlock2);
-			InstanceHolder1392.Invoke(this, 65.0, (60.0 + refHeightShiel), wideWallD, ref canvas);
-			SingletonHolder032.Invoke(this, TextResources.GetText(290) + model.WideWallD.ToString() + TextResources.GetText(228), 80.0, 40.0, wideWallD, ref canvas, false);
-			SingletonHolder045.Invoke(this, TextResources.GetText(310) + model.RefHeightWall.ToString() + TextResources.GetText(228), (80.0 + wideWallD + 45.0), 60.0, refHeightShiel, ref canvas, true);
+			WindCalcBase.CreateTextBlockHorizontalDimArrow(65.0, (60.0 + refHeightShiel), wideWallD, ref canvas);
+			WindCalcBase.CreateTextBlockHorizontalDimArrow(TextResources.GetText(290) + model.WideWallD.ToString() + TextResources.GetText(228), 80.0, 40.0, wideWallD, ref canvas, false);
+			WindCalcBase.CreateTextBlockVerticalDimArrow(TextResources.GetText(310) + model.RefHeightWall.ToString() + TextResources.GetText(228), (80.0 + wideWallD + 45.0), 60.0, refHeightShiel, ref canvas, true);
 			canvas.Width = (80.0 + wideWallD + 60.0);
 			canvas.Height = (60.0 + refHeightShiel + 60.0);
-			SingletonHolder78.Invoke(this);
+			WindCalcBase.CreateLegendTitleTwoSize();
 			return canvas;
 		}
 
@@ -245,7 +245,7 @@ namespace Pelvilor.CalcController.Wind
 			double num2 = global::System.Math.Min(model.LengthWallB, (2.0 * model.RefHeightWall));
 			double num3 = (num2 / 5.0);
 			double num4 = ((4.0 * num2) / 5.0);
-			SingletonHolder132.Invoke(ref wideWallD, ref refHeightShiel);
+			WindCalcBase.EditcanvasInLoad(ref wideWallD, ref refHeightShiel);
 			// The rise is converted to drawing units by the height scale, the drawn height over
 			// RefHeightWall.
 			double num5 = ((refHeightShiel * num) / model.RefHeightWall);
@@ -348,7 +348,7 @@ namespace Pelvilor.CalcController.Wind
 				global::System.Windows.Controls.Canvas.SetTop(polygon3, 0.0);
 				int num13 = canvas.Children.Add(polygon3);
 			}
-			TextBlock textBlock2 = InstanceHolder093.Invoke(this, TextResources.GetText(278));
+			TextBlock textBlock2 = WindCalcBase.TextBlockCreate(TextResources.GetText(278));
 			global::System.Windows.Controls.Panel.SetZIndex(textBlock2, 20);
 			global::System.Windows.Controls.Canvas.SetLeft(textBlock2, (80.0 + ((num7 - textBlock2.ActualWidth) / 2.0)));
 			// Labels are centred vertically in the part below the slope's left height, num5, so
@@ -357,7 +357,7 @@ namespace Pelvilor.CalcController.Wind
 			int num14 = canvas.Children.Add(textBlock2);
 			if ((num7 < wideWallD))
 			{
-				TextBlock textBlock3 = InstanceHolder093.Invoke(this, TextResources.GetText(284));
+				TextBlock textBlock3 = WindCalcBase.TextBlockCreate(TextResources.GetText(284));
 				global::System.Windows.Controls.Panel.SetZIndex(textBlock3, 20);
 				global::System.Windows.Controls.Canvas.SetLeft(textBlock3, (80.0 + num7 + ((num8 - textBlock3.ActualWidth) / 2.0)));
 				global::System.Windows.Controls.Canvas.SetTop(textBlock3, (60.0 + num5 + ((refHeightShiel - num5 - textBlock3.ActualHeight) / 2.0)));
@@ -365,27 +365,27 @@ namespace Pelvilor.CalcController.Wind
 			}
 			if ((num7 + num8 < wideWallD))
 			{
-				TextBlock textBlock4 = InstanceHolder093.Invoke(this, TextResources.GetText(287));
+				TextBlock textBlock4 = WindCalcBase.TextBlockCreate(TextResources.GetText(287));
 				global::System.Windows.Controls.Panel.SetZIndex(textBlock4, 20);
 				global::System.Windows.Controls.Canvas.SetLeft(textBlock4, (80.0 + num6 + ((wideWallD - num6 - textBlock4.ActualWidth) / 2.0)));
 				global::System.Windows.Controls.Canvas.SetTop(textBlock4, (60.0 + num5 + ((refHeightShiel - num5 - textBlock4.ActualHeight) / 2.0)));
 				int num16 = canvas.Children.Add(textBlock4);
 			}
-			InstanceHolder1392.Invoke(this, 65.0, (60.0 + refHeightShiel), wideWallD, ref canvas);
-			SingletonHolder032.Invoke(this, TextResources.GetText(290) + model.WideWallD.ToString() + TextResources.GetText(228), 80.0, 40.0, wideWallD, ref canvas, false);
-			SingletonHolder045.Invoke(this, TextResources.GetText(310) + model.RefHeightWall.ToString() + TextResources.GetText(228), (80.0 + wideWallD + 45.0), 60.0, refHeightShiel, ref canvas, true);
+			WindCalcBase.CreateTextBlockHorizontalDimArrow(65.0, (60.0 + refHeightShiel), wideWallD, ref canvas);
+			WindCalcBase.CreateTextBlockHorizontalDimArrow(TextResources.GetText(290) + model.WideWallD.ToString() + TextResources.GetText(228), 80.0, 40.0, wideWallD, ref canvas, false);
+			WindCalcBase.CreateTextBlockVerticalDimArrow(TextResources.GetText(310) + model.RefHeightWall.ToString() + TextResources.GetText(228), (80.0 + wideWallD + 45.0), 60.0, refHeightShiel, ref canvas, true);
 			// The right margin is 80 here rather than the 60 used in the flat versions.
 			canvas.Width = (80.0 + wideWallD + 80.0);
 			canvas.Height = (60.0 + refHeightShiel + 60.0);
 			if ((num7 < wideWallD))
 			{
-				SingletonHolder032.Invoke(this, TextResources.GetText(1261) + num3.ToString() + TextResources.GetText(228), 80.0, (60.0 + refHeightShiel + 30.0), num7, ref canvas, false);
+				WindCalcBase.CreateTextBlockHorizontalDimArrow(TextResources.GetText(1261) + num3.ToString() + TextResources.GetText(228), 80.0, (60.0 + refHeightShiel + 30.0), num7, ref canvas, false);
 			}
 			if ((num7 + num8 < wideWallD))
 			{
-				SingletonHolder032.Invoke(this, TextResources.GetText(1274) + num4.ToString() + TextResources.GetText(228), (80.0 + num7), (60.0 + refHeightShiel + 30.0), num8, ref canvas, true);
+				WindCalcBase.CreateTextBlockHorizontalDimArrow(TextResources.GetText(1274) + num4.ToString() + TextResources.GetText(228), (80.0 + num7), (60.0 + refHeightShiel + 30.0), num8, ref canvas, true);
 			}
-			InstanceHolder0913.Invoke(this, 50.0, (60.0 + refHeightShiel / 2.0), ref canvas);
+			this.AddWind(50.0, (60.0 + refHeightShiel / 2.0), ref canvas);
 			return canvas;
 		}
 
@@ -400,7 +400,7 @@ namespace Pelvilor.CalcController.Wind
 			double wideWallD = model.WideWallD;
 			double refHeightShiel = model.RefHeightShiel;
 			double num2 = global::System.Math.Min(model.LengthWallB, (2.0 * model.RefHeightWall));
-			SingletonHolder132.Invoke(ref wideWallD, ref refHeightShiel);
+			WindCalcBase.EditcanvasInLoad(ref wideWallD, ref refHeightShiel);
 			double num5 = ((refHeightShiel * num) / model.RefHeightWall);
 			if ((num5 > refHeightShiel))
 			{
@@ -433,14 +433,14 @@ namespace Pelvilor.CalcController.Wind
 			global::System.Windows.Controls.Canvas.SetLeft(polygon, 0.0);
 			global::System.Windows.Controls.Canvas.SetTop(polygon, 0.0);
 			int num12 = canvas.Children.Add(polygon);
-			TextBlock textBlock2 = InstanceHolder093.Invoke(this, TextResources.GetText(1289));
+			TextBlock textBlock2 = WindCalcBase.TextBlockCreate(TextResources.GetText(1289));
 			global::System.Windows.Controls.Panel.SetZIndex(textBlock2, 20);
 			global::System.Windows.Controls.Canvas.SetLeft(textBlock2, (80.0 + ((num7 - textBlock2.ActualWidth) / 2.0)));
 			global::System.Windows.Controls.Canvas.SetTop(textBlock2, (60.0 + num5 + ((refHeightShiel - num5 - textBlock2.ActualHeight) / 2.0)));
 			int num13 = canvas.Children.Add(textBlock2);
-			InstanceHolder1392.Invoke(this, 65.0, (60.0 + refHeightShiel), wideWallD, ref canvas);
-			SingletonHolder032.Invoke(this, TextResources.GetText(290) + model.WideWallD.ToString() + TextResources.GetText(228), 80.0, 40.0, wideWallD, ref canvas, false);
-			SingletonHolder045.Invoke(this, TextResources.GetText(310) + model.RefHeightWall.ToString() + TextResources.GetText(228), (80.0 + wideWallD + 45.0), 60.0, refHeightShiel, ref canvas, true);
+			WindCalcBase.CreateTextBlockHorizontalDimArrow(65.0, (60.0 + refHeightShiel), wideWallD, ref canvas);
+			WindCalcBase.CreateTextBlockHorizontalDimArrow(TextResources.GetText(290) + model.WideWallD.ToString() + TextResources.GetText(228), 80.0, 40.0, wideWallD, ref canvas, false);
+			WindCalcBase.CreateTextBlockVerticalDimArrow(TextResources.GetText(310) + model.RefHeightWall.ToString() + TextResources.GetText(228), (80.0 + wideWallD + 45.0), 60.0, refHeightShiel, ref canvas, true);
 			canvas.Width = (80.0 + wideWallD + 80.0);
 			canvas.Height = (60.0 + refHeightShiel + 60.0);
 			return canvas;

@@ -12,7 +12,7 @@ namespace Pelvilor.Purlins.ViewModels
         {
             internal void NotifyLimitDeflection2Changed()
             {
-                ValidationMessage = Validator.ValidateMinValue(Instances.SingletonHolder079.Invoke(ViewModel), 10.0, DeltaLength);
+                ValidationMessage = Validator.ValidateMinValue(ViewModel.DeflectionLimit2, 10.0, DeltaLength);
                 ViewModel.RaisePropertyChanged(() => ViewModel.LimitDeflection2);
             }
 
@@ -24,22 +24,22 @@ namespace Pelvilor.Purlins.ViewModels
                     // the stored maximum, converted from radians to degrees by multiplying by
                     // 180/pi.
                     MinAngleDegrees = -25.0;
-                    MaxAngleDegrees = Instances.Lark.Invoke(ViewModel).RoofAngleMax * 180.0 / Math.PI;
+                    MaxAngleDegrees = ViewModel.CalculationSettings.RoofAngleMax * 180.0 / Math.PI;
                 }
                 else if (CommandLineArgs.Contains(Instances.StringTable.DecodeString(585)))
                 {
-                    MinAngleDegrees = Instances.Lark.Invoke(ViewModel).RoofAngleMin * 180.0 / Math.PI;
+                    MinAngleDegrees = ViewModel.CalculationSettings.RoofAngleMin * 180.0 / Math.PI;
                     MaxAngleDegrees = 75.0;
                 }
                 else
                 {
-                    MinAngleDegrees = Instances.Lark.Invoke(ViewModel).RoofAngleMin * 180.0 / Math.PI;
+                    MinAngleDegrees = ViewModel.CalculationSettings.RoofAngleMin * 180.0 / Math.PI;
                     MaxAngleDegrees = 75.0;
                 }
                 // The comparison is done in radians with a tolerance of 1e-06, so a value that
                 // differs from a bound only by conversion rounding, such as 75 degrees stored as
                 // about 1.309 rad, is not reported as out of range.
-                if (CI.Extension.IsLesser(Instances.SingletonHolder059.Invoke(ViewModel), MinAngleDegrees * Math.PI / 180.0, 1e-06) || CI.Extension.IsGreater(Instances.SingletonHolder059.Invoke(ViewModel), MaxAngleDegrees * Math.PI / 180.0, 1e-06))
+                if (CI.Extension.IsLesser(ViewModel.RoofAngle, MinAngleDegrees * Math.PI / 180.0, 1e-06) || CI.Extension.IsGreater(ViewModel.RoofAngle, MaxAngleDegrees * Math.PI / 180.0, 1e-06))
                 {
                     RoofAngleLabel = ViewModel.GetItemByName(Instances.StringTable.DecodeString(12733));
                 }
@@ -53,24 +53,24 @@ namespace Pelvilor.Purlins.ViewModels
                 if (ViewModel.roofType == RoofType.Flat)
                 {
                     MinAngleDegrees = -25.0;
-                    MaxAngleDegrees = Instances.Lark.Invoke(ViewModel).RoofAngleMax * 180.0 / Math.PI;
+                    MaxAngleDegrees = ViewModel.CalculationSettings.RoofAngleMax * 180.0 / Math.PI;
                 }
-                else if (!Instances.SingletonHolder071.Invoke(ViewModel))
+                else if (!ViewModel.IsExtendedMode)
                 {
                     if (CommandLineArgs.Contains(Instances.StringTable.DecodeString(585)))
                     {
-                        MinAngleDegrees = Instances.Lark.Invoke(ViewModel).RoofAngleMin * 180.0 / Math.PI;
+                        MinAngleDegrees = ViewModel.CalculationSettings.RoofAngleMin * 180.0 / Math.PI;
                         MaxAngleDegrees = 75.0;
                     }
                     else
                     {
-                        MinAngleDegrees = Instances.Lark.Invoke(ViewModel).RoofAngleMin * 180.0 / Math.PI;
+                        MinAngleDegrees = ViewModel.CalculationSettings.RoofAngleMin * 180.0 / Math.PI;
                         MaxAngleDegrees = 75.0;
                     }
                 }
                 else
                 {
-                    // When the flag read by SingletonHolder071 is set on a non-flat roof, the
+                    // When the IsExtendedMode flag is set on a non-flat roof, the
                     // range is fixed at -25 to 25 degrees and the stored minimum is ignored.
                     MinAngleDegrees = -25.0;
                     MaxAngleDegrees = 25.0;
@@ -78,7 +78,7 @@ namespace Pelvilor.Purlins.ViewModels
                 // The bounds are kept in degrees for the message and converted back to radians
                 // only for this comparison. For example, 25 degrees becomes 25 * pi / 180, about
                 // 0.4363 rad.
-                if (CI.Extension.IsLesser(Instances.SingletonHolder059.Invoke(ViewModel), MinAngleDegrees * Math.PI / 180.0, 1e-06) || CI.Extension.IsGreater(Instances.SingletonHolder059.Invoke(ViewModel), MaxAngleDegrees * Math.PI / 180.0, 1e-06))
+                if (CI.Extension.IsLesser(ViewModel.RoofAngle, MinAngleDegrees * Math.PI / 180.0, 1e-06) || CI.Extension.IsGreater(ViewModel.RoofAngle, MaxAngleDegrees * Math.PI / 180.0, 1e-06))
                 {
                     // The message shows the bounds in degrees, as set by the branch above.
                     ValidationMessage = string.Format(Pelvilor.Resources.Properties.Resources.ErrMsgValueOutOfRange, MinAngleDegrees, MaxAngleDegrees);
@@ -93,7 +93,7 @@ namespace Pelvilor.Purlins.ViewModels
                 // out from the current geometry.
                 ViewModel.ValidateRoofGeometry();
                 int num = ViewModel.BaysCountMin;
-                if (Instances.Sentinel08.Invoke(ViewModel) < num)
+                if (ViewModel.BaysCount < num)
                 {
                     ValidationMessage = string.Format(Pelvilor.Resources.Properties.Resources.SS_ValidErr_NumberOfBays, num);
                     // Only this check also sets HasError. The other checks in this class set
@@ -106,37 +106,37 @@ namespace Pelvilor.Purlins.ViewModels
             {
                 // The first surface load has a lower bound of 50.0. All the other surface loads
                 // accept 0.0 and above, with no upper bound.
-                ValidationMessage = Validator.ValidateSurfaceLoad(Instances.SingletonHolder039.Invoke(ViewModel), 50.0, double.PositiveInfinity);
+                ValidationMessage = Validator.ValidateSurfaceLoad(ViewModel.DeadLoad, 50.0, double.PositiveInfinity);
             }
 
             internal void ValidateSecondSurfaceLoad()
             {
-                ValidationMessage = Validator.ValidateSurfaceLoad(Instances.InstanceHolder08.Invoke(ViewModel), 0.0, double.PositiveInfinity);
+                ValidationMessage = Validator.ValidateSurfaceLoad(ViewModel.SupplementaryLoad, 0.0, double.PositiveInfinity);
             }
 
             internal void ValidateThirdSurfaceLoad()
             {
-                ValidationMessage = Validator.ValidateSurfaceLoad(Instances.Nook.Invoke(ViewModel), 0.0, double.PositiveInfinity);
+                ValidationMessage = Validator.ValidateSurfaceLoad(ViewModel.ImposedLoad, 0.0, double.PositiveInfinity);
             }
 
             internal void ValidateFourthSurfaceLoad()
             {
-                ValidationMessage = Validator.ValidateSurfaceLoad(Instances.SingletonHolder044.Invoke(ViewModel), 0.0, double.PositiveInfinity);
+                ValidationMessage = Validator.ValidateSurfaceLoad(ViewModel.SnowLoadAc, 0.0, double.PositiveInfinity);
             }
 
             internal void ValidateFifthSurfaceLoad()
             {
-                ValidationMessage = Validator.ValidateSurfaceLoad(Instances.InstanceHolder91.Invoke(ViewModel), 0.0, double.PositiveInfinity);
+                ValidationMessage = Validator.ValidateSurfaceLoad(ViewModel.SnowLoad, 0.0, double.PositiveInfinity);
             }
 
             internal void ValidateSixthSurfaceLoad()
             {
-                ValidationMessage = Validator.ValidateSurfaceLoad(Instances.InstanceHolder102.Invoke(ViewModel), 0.0, double.PositiveInfinity);
+                ValidationMessage = Validator.ValidateSurfaceLoad(ViewModel.ImposedLoad2, 0.0, double.PositiveInfinity);
             }
 
             internal void ValidateSeventhSurfaceLoad()
             {
-                ValidationMessage = Validator.ValidateSurfaceLoad(Instances.SingletonHolder0543.Invoke(ViewModel), 0.0, double.PositiveInfinity);
+                ValidationMessage = Validator.ValidateSurfaceLoad(ViewModel.WindPressure, 0.0, double.PositiveInfinity);
             }
 
             internal void ValidateLoadRatio()
@@ -146,11 +146,11 @@ namespace Pelvilor.Purlins.ViewModels
                     // When the command-line switch is present, the ratio is checked in raw units
                     // against a minimum of 0. Otherwise it is divided by 1000 and must lie in 0 to
                     // 100, so a raw 50000 passes as 50 and a raw 150000 fails as 150.
-                    ValidationMessage = Validator.ValidateMinValue(Instances.SingletonHolder1172.Invoke(ViewModel), 0.0, 0.0);
+                    ValidationMessage = Validator.ValidateMinValue(ViewModel.NormalForce, 0.0, 0.0);
                 }
                 else
                 {
-                    ValidationMessage = Validator.ValidateMinMaxValue(Instances.SingletonHolder1172.Invoke(ViewModel) / 1000.0, 0.0, 100.0, 0.0);
+                    ValidationMessage = Validator.ValidateMinMaxValue(ViewModel.NormalForce / 1000.0, 0.0, 100.0, 0.0);
                 }
             }
 
@@ -165,9 +165,9 @@ namespace Pelvilor.Purlins.ViewModels
                 // notices are raised, so the screen does not keep showing errors left from the
                 // earlier state.
                 ViewModel.RemoveStaleErrors();
-                if (Instances.SingletonHolder071.Invoke(ViewModel))
+                if (ViewModel.IsExtendedMode)
                 {
-                    // Profile results are applied only when the flag read by SingletonHolder071 is
+                    // Profile results are applied only when the IsExtendedMode flag is
                     // set.
                     ViewModel.ApplyProfileResults();
                 }
@@ -183,7 +183,7 @@ namespace Pelvilor.Purlins.ViewModels
             {
                 // A missing profile depth is reported only when the flag is set. Both a null and
                 // an empty string count as missing.
-                if (Instances.SingletonHolder071.Invoke(ViewModel) && string.IsNullOrEmpty(Instances.Sentinel68.Invoke(ViewModel)))
+                if (ViewModel.IsExtendedMode && string.IsNullOrEmpty(ViewModel.ProfileDepth))
                 {
                     ValidationMessage = Pelvilor.Resources.Properties.Resources.SS_ProfileDepthValidationMessage;
                 }
@@ -191,81 +191,81 @@ namespace Pelvilor.Purlins.ViewModels
 
             internal void FormatFirstDescription()
             {
-                ValidationMessage = ViewModel.ValidateProfile(Instances.SingletonHolder024.Invoke(ViewModel));
+                ValidationMessage = ViewModel.ValidateProfile(ViewModel.Profile0);
             }
 
             internal void FormatSecondDescription()
             {
-                ValidationMessage = ViewModel.ValidateProfile(Instances.Sentinel41.Invoke(ViewModel));
+                ValidationMessage = ViewModel.ValidateProfile(ViewModel.Profile1);
             }
 
             internal void FormatThirdDescription()
             {
-                ValidationMessage = ViewModel.ValidateProfile(Instances.SingletonHolder061.Invoke(ViewModel));
+                ValidationMessage = ViewModel.ValidateProfile(ViewModel.Profile2);
             }
 
             internal void FormatFourthDescription()
             {
-                ValidationMessage = ViewModel.ValidateStrutCount(Instances.Cove.Invoke(ViewModel));
+                ValidationMessage = ViewModel.ValidateStrutCount(ViewModel.StrutsCount0);
             }
 
             internal void FormatFifthDescription()
             {
-                ValidationMessage = ViewModel.ValidateStrutCount(Instances.SingletonHolder0512.Invoke(ViewModel));
+                ValidationMessage = ViewModel.ValidateStrutCount(ViewModel.StrutsCount1);
             }
 
             internal void FormatSixthDescription()
             {
-                ValidationMessage = ViewModel.ValidateStrutCount(Instances.SingletonHolder0673.Invoke(ViewModel));
+                ValidationMessage = ViewModel.ValidateStrutCount(ViewModel.StrutsCount2);
             }
 
             internal void ValidateEighthSurfaceLoad()
             {
                 // Surface loads eight to thirteen are checked only while the flag is set.
                 // Otherwise ValidationMessage is left unchanged.
-                if (Instances.SingletonHolder071.Invoke(ViewModel))
+                if (ViewModel.IsExtendedMode)
                 {
-                    ValidationMessage = Validator.ValidateSurfaceLoad(Instances.Sentinel03.Invoke(ViewModel), 0.0, double.PositiveInfinity);
+                    ValidationMessage = Validator.ValidateSurfaceLoad(ViewModel.WindPressure0, 0.0, double.PositiveInfinity);
                 }
             }
 
             internal void ValidateNinthSurfaceLoad()
             {
-                if (Instances.SingletonHolder071.Invoke(ViewModel))
+                if (ViewModel.IsExtendedMode)
                 {
-                    ValidationMessage = Validator.ValidateSurfaceLoad(Instances.InstanceHolder14.Invoke(ViewModel), 0.0, double.PositiveInfinity);
+                    ValidationMessage = Validator.ValidateSurfaceLoad(ViewModel.WindPressure1, 0.0, double.PositiveInfinity);
                 }
             }
 
             internal void ValidateTenthSurfaceLoad()
             {
-                if (Instances.SingletonHolder071.Invoke(ViewModel))
+                if (ViewModel.IsExtendedMode)
                 {
-                    ValidationMessage = Validator.ValidateSurfaceLoad(Instances.Isle.Invoke(ViewModel), 0.0, double.PositiveInfinity);
+                    ValidationMessage = Validator.ValidateSurfaceLoad(ViewModel.WindPressure2, 0.0, double.PositiveInfinity);
                 }
             }
 
             internal void ValidateEleventhSurfaceLoad()
             {
-                if (Instances.SingletonHolder071.Invoke(ViewModel))
+                if (ViewModel.IsExtendedMode)
                 {
-                    ValidationMessage = Validator.ValidateSurfaceLoad(Instances.SingletonHolder0273.Invoke(ViewModel), 0.0, double.PositiveInfinity);
+                    ValidationMessage = Validator.ValidateSurfaceLoad(ViewModel.WindUplift0, 0.0, double.PositiveInfinity);
                 }
             }
 
             internal void ValidateTwelfthSurfaceLoad()
             {
-                if (Instances.SingletonHolder071.Invoke(ViewModel))
+                if (ViewModel.IsExtendedMode)
                 {
-                    ValidationMessage = Validator.ValidateSurfaceLoad(Instances.Junction.Invoke(ViewModel), 0.0, double.PositiveInfinity);
+                    ValidationMessage = Validator.ValidateSurfaceLoad(ViewModel.WindUplift1, 0.0, double.PositiveInfinity);
                 }
             }
 
             internal void ValidateThirteenthSurfaceLoad()
             {
-                if (Instances.SingletonHolder071.Invoke(ViewModel))
+                if (ViewModel.IsExtendedMode)
                 {
-                    ValidationMessage = Validator.ValidateSurfaceLoad(Instances.InstanceHolder68.Invoke(ViewModel), 0.0, double.PositiveInfinity);
+                    ValidationMessage = Validator.ValidateSurfaceLoad(ViewModel.WindUplift2, 0.0, double.PositiveInfinity);
                 }
             }
 
@@ -281,19 +281,19 @@ namespace Pelvilor.Purlins.ViewModels
 
             internal void ValidateBayCountRange()
             {
-                if (Instances.SingletonHolder071.Invoke(ViewModel))
+                if (ViewModel.IsExtendedMode)
                 {
                     // Both bay-count fields are limited to the whole numbers 1 to 3, and only
                     // while the flag is set.
-                    ValidationMessage = Validator.ValidateMinMaxValue(Instances.SingletonHolder0883.Invoke(ViewModel), 1, 3);
+                    ValidationMessage = Validator.ValidateMinMaxValue(ViewModel.NumberOfWindZonesPressure, 1, 3);
                 }
             }
 
             internal void ValidateSecondBayCountRange()
             {
-                if (Instances.SingletonHolder071.Invoke(ViewModel))
+                if (ViewModel.IsExtendedMode)
                 {
-                    ValidationMessage = Validator.ValidateMinMaxValue(Instances.Hearth.Invoke(ViewModel), 1, 3);
+                    ValidationMessage = Validator.ValidateMinMaxValue(ViewModel.NumberOfWindZonesUplift, 1, 3);
                 }
             }
         }
@@ -354,7 +354,7 @@ namespace Pelvilor.Purlins.ViewModels
             {
                 if (value >= 0.0)
                 {
-                    Instances.SingletonHolder0513.Invoke(ViewModel, value);
+                    ViewModel.SnowLoad = value;
                 }
                 ViewModel.RaisePropertiesChanged(Instances.StringTable.DecodeString(10588));
             }
@@ -363,7 +363,7 @@ namespace Pelvilor.Purlins.ViewModels
             {
                 if (value >= 0.0)
                 {
-                    Instances.InstanceHolder107.Invoke(ViewModel, value);
+                    ViewModel.SnowLoadAc = value;
                 }
                 ViewModel.RaisePropertiesChanged(Instances.StringTable.DecodeString(15888));
             }
@@ -372,7 +372,7 @@ namespace Pelvilor.Purlins.ViewModels
             {
                 if (value >= 0.0)
                 {
-                    Instances.SingletonHolder0363.Invoke(ViewModel, value);
+                    ViewModel.SnowLoadAcc_2 = value;
                 }
                 ViewModel.RaisePropertiesChanged(Instances.StringTable.DecodeString(15774));
             }
@@ -403,7 +403,7 @@ namespace Pelvilor.Purlins.ViewModels
                 // rejected, but the notice is still raised.
                 if (value > 0.05)
                 {
-                    Instances.Thorp.Invoke(ViewModel, value);
+                    ViewModel.WindUplift = value;
                 }
                 ViewModel.RaisePropertiesChanged(Instances.StringTable.DecodeString(15585));
             }
@@ -424,7 +424,7 @@ namespace Pelvilor.Purlins.ViewModels
                 // written, and the notice is always raised.
                 if (value > 0.05)
                 {
-                    Instances.Thorp.Invoke(ViewModel, value);
+                    ViewModel.WindUplift = value;
                 }
                 ViewModel.RaisePropertiesChanged(Instances.StringTable.DecodeString(15585));
             }

@@ -33,7 +33,7 @@ namespace Pelvilor.Purlins.ViewModels
 				// Sums the per-bay weights, then rounds to one decimal, so 123.456 is shown as
 				// 123.5.
 				double num = VariableSpanDataTools.GetWeightOfBays(model).Sum((Tuple<string, double> x) => x.Item2);
-				InstanceHolder96.Invoke(this, string.Format(Resources.VS_TotalBeamWeight, Math.Round(num, 1)));
+				WeightOfBeam = string.Format(Resources.VS_TotalBeamWeight, Math.Round(num, 1));
 			}
 		}
 
@@ -71,7 +71,7 @@ namespace Pelvilor.Purlins.ViewModels
 				while (i < numberOfStruts.Count)
 				{
 					VariableSpan variableSpan = numberOfStruts[i];
-					SingletonHolder0632.Invoke(spanViewModels[variableSpan.Index], variableSpan.Struts);
+					spanViewModels[variableSpan.Index].Struts = variableSpan.Struts;
 					i++;
 				}
 			}
@@ -88,31 +88,31 @@ namespace Pelvilor.Purlins.ViewModels
 				// non-valid result gets the outer message.
 				if (!VariableSpanDataTools.ValidateBayLengths(model))
 				{
-					SingletonHolder049.Invoke(this, Resources.VS_BayLengthValidationMessage);
+					ResultsErrorMessage = Resources.VS_BayLengthValidationMessage;
 					return;
 				}
 				if (!VariableSpanDataTools.ValidateBayLengths2(model))
 				{
-					SingletonHolder049.Invoke(this, Resources.VS_BayLengthValidationMessage2);
+					ResultsErrorMessage = Resources.VS_BayLengthValidationMessage2;
 					return;
 				}
 				VariableSpanDataValidation variableSpanDataValidation = VariableSpanDataTools.ValidateBayMinLengths(model);
 				if (variableSpanDataValidation == VariableSpanDataValidation.BayMinLengthInnerProblem)
 				{
-					SingletonHolder049.Invoke(this, Resources.VS_BayMinLengthInnerValidationMessage);
+					ResultsErrorMessage = Resources.VS_BayMinLengthInnerValidationMessage;
 				}
 				else if (variableSpanDataValidation != VariableSpanDataValidation.Ok)
 				{
-					SingletonHolder049.Invoke(this, Resources.VS_BayMinLengthOuterValidationMessage);
+					ResultsErrorMessage = Resources.VS_BayMinLengthOuterValidationMessage;
 				}
 				else
 				{
-					SingletonHolder049.Invoke(this, null);
+					ResultsErrorMessage = null;
 				}
 			}
 			else
 			{
-				SingletonHolder049.Invoke(this, null);
+				ResultsErrorMessage = null;
 			}
 		}
 
@@ -128,11 +128,11 @@ namespace Pelvilor.Purlins.ViewModels
 			object result;
 			if (!VariableSpanDataTools.ValidateNumberOfProfiles(model, out result))
 			{
-				SingletonHolder049.Invoke(this, Resources.VS_ExceededMaxNumberOfProfiles);
+				ResultsErrorMessage = Resources.VS_ExceededMaxNumberOfProfiles;
 			}
 			else
 			{
-				SingletonHolder049.Invoke(this, null);
+				ResultsErrorMessage = null;
 			}
 		}
 
@@ -140,11 +140,11 @@ namespace Pelvilor.Purlins.ViewModels
 		{
 			if (!VariableSpanDataTools.ValidateRoofAngle(GetModel()))
 			{
-				SingletonHolder049.Invoke(this, Resources.VS_RoofAngleValidationMessage);
+				ResultsErrorMessage = Resources.VS_RoofAngleValidationMessage;
 			}
 			else
 			{
-				SingletonHolder049.Invoke(this, null);
+				ResultsErrorMessage = null;
 			}
 		}
 
@@ -155,7 +155,7 @@ namespace Pelvilor.Purlins.ViewModels
 
 		public override CombinationsAndLoadCases GetCombinationData()
 		{
-			return SingletonHolder0662.Invoke(this);
+			return CombinationsAndLoadCases;
 		}
 
 		public override void CombinationSettings()
@@ -163,11 +163,11 @@ namespace Pelvilor.Purlins.ViewModels
 			VariableSpanData model = GetModel();
 			IDictionary<CombinationStructure, CombinationsAndLoadCases> dictionary = new Dictionary<CombinationStructure, CombinationsAndLoadCases>();
 			IDialogService instance = ServiceLocator.GetInstance<IDialogService>();
-			dictionary.Add(CombinationStructure.Roof, SingletonHolder0662.Invoke(this));
+			dictionary.Add(CombinationStructure.Roof, CombinationsAndLoadCases);
 			double altitude = model.SnowData.Altitude;
 			LoadCaseSettings loadCaseSettings = new LoadCaseSettings
 			{
-				Altitude = SingletonHolder1093.Invoke(this).Altitude,
+				Altitude = SnowData.Altitude,
 				OneRoofBuilding_SK = model.CombinationsAndLoadCases.OneRoofBuilding_SK,
 				Psi1AndPsi2_SK = model.CombinationsAndLoadCases.Psi1AndPsi2_SK,
 				DeflectionDirection = DeflectionDirection.Vertical,
@@ -194,13 +194,13 @@ namespace Pelvilor.Purlins.ViewModels
 			// Before the change notifications fire, the altitude is put back to the snow data
 			// value read before the dialog opened. Only after that is the dialog's altitude
 			// written, so handlers raised here see the earlier altitude.
-			SingletonHolder1093.Invoke(this).Altitude = altitude;
+			SnowData.Altitude = altitude;
 			// Clearing the check results makes them recompute against the new combinations instead
 			// of showing stale ones.
 			checkResults = null;
 			base.RaisePropertyChanged("CombinationsAndLoadCases");
 			base.RaisePropertyChanged("CombinationsAndLoadCasesToSave");
-			SingletonHolder1093.Invoke(this).Altitude = loadCaseSettings.Altitude;
+			SnowData.Altitude = loadCaseSettings.Altitude;
 			model.CombinationsAndLoadCases.OneRoofBuilding_SK = loadCaseSettings.OneRoofBuilding_SK;
 			model.CombinationsAndLoadCases.Psi1AndPsi2_SK = loadCaseSettings.Psi1AndPsi2_SK;
 			base.RaisePropertyChanged("ShowWarning");
@@ -210,11 +210,11 @@ namespace Pelvilor.Purlins.ViewModels
 		{
 			get
 			{
-				if (SingletonHolder0662.Invoke(this) is null)
+				if (CombinationsAndLoadCases is null)
 				{
 					return string.Empty;
 				}
-				if (SingletonHolder0662.Invoke(this).UserCombinations)
+				if (CombinationsAndLoadCases.UserCombinations)
 				{
 					return Resources.COMBI_UserCombinationUsed;
 				}
@@ -310,7 +310,7 @@ namespace Pelvilor.Purlins.ViewModels
 				if (!(groundSnowLoad == value))
 				{
 					Set("LoadWidthOrigin", ref groundSnowLoad, value);
-					Zinc.Invoke(this, groundSnowLoad);
+					LoadWidth = groundSnowLoad;
 					RaisePropertyChanged("LoadWidth");
 				}
 			}
@@ -400,9 +400,9 @@ namespace Pelvilor.Purlins.ViewModels
 		{
 			get
 			{
-				// True only when the flag from SingletonHolder0422 is false and the country is
+				// True only when the IsSnowAccumulation flag is false and the country is
 				// EU_AtDeUkLu, EU_HU, EU_CZ or EU_RO.
-				if (!SingletonHolder0422.Invoke(this) && (base.CountryCode == CountryCode.EU_AtDeUkLu || base.CountryCode == CountryCode.HU || base.CountryCode == CountryCode.Cz || base.CountryCode == CountryCode.RO))
+				if (!IsSnowAccumulation && (base.CountryCode == CountryCode.EU_AtDeUkLu || base.CountryCode == CountryCode.HU || base.CountryCode == CountryCode.Cz || base.CountryCode == CountryCode.RO))
 				{
 					return true;
 				}

@@ -195,7 +195,7 @@ namespace Pelvilor.Purlins.Views
 			if (variableSpanDataViewModel2 != null)
 			{
 				variableSpanDataViewModel2.PropertyChanged += new System.ComponentModel.PropertyChangedEventHandler(this.OnViewModelPropertyChanged);
-				this.UpdateSpanLayout(Instances.InstanceHolder57.GetSpanCount(variableSpanDataViewModel2), this.LayoutGrid, this.guideLines);
+				this.UpdateSpanLayout(variableSpanDataViewModel2.NumberOfBays, this.LayoutGrid, this.guideLines);
 			}
 		}
 
@@ -203,7 +203,7 @@ namespace Pelvilor.Purlins.Views
 		{
 			if (e.PropertyName == Instances.StringTable.DecodeString(3997))
 			{
-				int num = Instances.InstanceHolder57.GetSpanCount(sender as VariableSpanDataViewModel);
+				int num = (sender as VariableSpanDataViewModel).NumberOfBays;
 				this.UpdateSpanLayout(num, this.LayoutGrid, this.guideLines);
 			}
 		}

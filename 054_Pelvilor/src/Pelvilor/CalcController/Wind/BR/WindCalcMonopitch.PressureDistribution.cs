@@ -42,32 +42,32 @@ namespace Pelvilor.CalcController.Wind.BR
                     {
                         Zone = model.SelectedZoneLongitudinal,
                         Region = TypeRegion.H19_,
-                        Length = SingletonHolder28.GetValue(wind),
+                        Length = wind.MinEdgeDistance,
                         Pressure = model.RegionResults[TypeRegion.H20_Pressure].W10,
                         Sucction = model.RegionResults[TypeRegion.H20_Sucction].W10
                     });
-                    // This is the stretch between the edge strip and the StaticSelfHolder014 mark.
-                    // With StaticSelfHolder014 = 12 and SingletonHolder28 = 3 it is 9. It is not
-                    // clamped, so it goes negative if SingletonHolder28 exceeds
-                    // StaticSelfHolder014.
+                    // This is the stretch between the edge strip and the HeightAtWall mark.
+                    // With HeightAtWall = 12 and MinEdgeDistance = 3 it is 9. It is not
+                    // clamped, so it goes negative if MinEdgeDistance exceeds
+                    // HeightAtWall.
                     model.Evlatra.LongitudinalWind.Add(new EvlatraZoneResult()
                     {
                         Zone = model.SelectedZoneLongitudinal,
                         Region = TypeRegion._17_,
-                        Length = StaticSelfHolder014.GetValue(wind) - SingletonHolder28.GetValue(wind),
+                        Length = wind.HeightAtWall - wind.MinEdgeDistance,
                         Pressure = model.RegionResults[TypeRegion.F17_Pressure].W10,
                         Sucction = model.RegionResults[TypeRegion.F17_Sucction].W10
                     });
-                    // When the StaticSelfHolder014 length reaches or exceeds the SentinelHolder109
+                    // When the HeightAtWall length reaches or exceeds the HalfSpanA
                     // length, this middle region gets length 0 rather than a negative value. With
-                    // StaticSelfHolder014 = 12 and SentinelHolder109 = 30 it is 18. With 35 and 30
+                    // HeightAtWall = 12 and HalfSpanA = 30 it is 18. With 35 and 30
                     // it is 0. The entry is still added, so the list always keeps six items for
                     // this zone.
                     model.Evlatra.LongitudinalWind.Add(new EvlatraZoneResult()
                     {
                         Zone = model.SelectedZoneLongitudinal,
                         Region = TypeRegion._18_,
-                        Length = StaticSelfHolder014.GetValue(wind) >= SentinelHolder109.GetValue(wind) ? 0d : SentinelHolder109.GetValue(wind) - StaticSelfHolder014.GetValue(wind),
+                        Length = wind.HeightAtWall >= wind.HalfSpanA ? 0d : wind.HalfSpanA - wind.HeightAtWall,
                         Pressure = model.RegionResults[TypeRegion.D18_Pressure].W10,
                         Sucction = model.RegionResults[TypeRegion.D18_Sucction].W10
                     });
@@ -78,7 +78,7 @@ namespace Pelvilor.CalcController.Wind.BR
                     {
                         Zone = model.SelectedZoneLongitudinal,
                         Region = TypeRegion._18_,
-                        Length = StaticSelfHolder014.GetValue(wind) >= SentinelHolder109.GetValue(wind) ? 0d : SentinelHolder109.GetValue(wind) - StaticSelfHolder014.GetValue(wind),
+                        Length = wind.HeightAtWall >= wind.HalfSpanA ? 0d : wind.HalfSpanA - wind.HeightAtWall,
                         Pressure = model.RegionResults[TypeRegion.D18_Pressure].W10,
                         Sucction = model.RegionResults[TypeRegion.D18_Sucction].W10
                     });
@@ -87,7 +87,7 @@ namespace Pelvilor.CalcController.Wind.BR
                     {
                         Zone = model.SelectedZoneLongitudinal,
                         Region = TypeRegion._17_,
-                        Length = StaticSelfHolder014.GetValue(wind) - SingletonHolder28.GetValue(wind),
+                        Length = wind.HeightAtWall - wind.MinEdgeDistance,
                         Pressure = model.RegionResults[TypeRegion.F17_Pressure].W10,
                         Sucction = model.RegionResults[TypeRegion.F17_Sucction].W10
                     });
@@ -97,7 +97,7 @@ namespace Pelvilor.CalcController.Wind.BR
                     {
                         Zone = model.SelectedZoneLongitudinal,
                         Region = TypeRegion.H19_,
-                        Length = SingletonHolder28.GetValue(wind),
+                        Length = wind.MinEdgeDistance,
                         Pressure = model.RegionResults[TypeRegion.H20_Pressure].W10,
                         Sucction = model.RegionResults[TypeRegion.H20_Sucction].W10
                     });
@@ -109,7 +109,7 @@ namespace Pelvilor.CalcController.Wind.BR
                     {
                         Zone = model.SelectedZoneLongitudinal,
                         Region = TypeRegion.H20_,
-                        Length = SingletonHolder28.GetValue(wind),
+                        Length = wind.MinEdgeDistance,
                         Pressure = model.RegionResults[TypeRegion.H21_Pressure].W10,
                         Sucction = model.RegionResults[TypeRegion.H21_Sucction].W10
                     });
@@ -117,7 +117,7 @@ namespace Pelvilor.CalcController.Wind.BR
                     {
                         Zone = model.SelectedZoneLongitudinal,
                         Region = TypeRegion.F20_,
-                        Length = StaticSelfHolder014.GetValue(wind) - SingletonHolder28.GetValue(wind),
+                        Length = wind.HeightAtWall - wind.MinEdgeDistance,
                         Pressure = model.RegionResults[TypeRegion.F20_Pressure].W10,
                         Sucction = model.RegionResults[TypeRegion.F20_Sucction].W10
                     });
@@ -125,7 +125,7 @@ namespace Pelvilor.CalcController.Wind.BR
                     {
                         Zone = model.SelectedZoneLongitudinal,
                         Region = TypeRegion.E19_,
-                        Length = StaticSelfHolder014.GetValue(wind) >= SentinelHolder109.GetValue(wind) ? 0d : SentinelHolder109.GetValue(wind) - StaticSelfHolder014.GetValue(wind),
+                        Length = wind.HeightAtWall >= wind.HalfSpanA ? 0d : wind.HalfSpanA - wind.HeightAtWall,
                         Pressure = model.RegionResults[TypeRegion.E19_Pressure].W10,
                         Sucction = model.RegionResults[TypeRegion.E19_Sucction].W10
                     });
@@ -133,7 +133,7 @@ namespace Pelvilor.CalcController.Wind.BR
                     {
                         Zone = model.SelectedZoneLongitudinal,
                         Region = TypeRegion.E19_,
-                        Length = StaticSelfHolder014.GetValue(wind) >= SentinelHolder109.GetValue(wind) ? 0d : SentinelHolder109.GetValue(wind) - StaticSelfHolder014.GetValue(wind),
+                        Length = wind.HeightAtWall >= wind.HalfSpanA ? 0d : wind.HalfSpanA - wind.HeightAtWall,
                         Pressure = model.RegionResults[TypeRegion.E19_Pressure].W10,
                         Sucction = model.RegionResults[TypeRegion.E19_Sucction].W10
                     });
@@ -141,7 +141,7 @@ namespace Pelvilor.CalcController.Wind.BR
                     {
                         Zone = model.SelectedZoneLongitudinal,
                         Region = TypeRegion.F20_,
-                        Length = StaticSelfHolder014.GetValue(wind) - SingletonHolder28.GetValue(wind),
+                        Length = wind.HeightAtWall - wind.MinEdgeDistance,
                         Pressure = model.RegionResults[TypeRegion.F20_Pressure].W10,
                         Sucction = model.RegionResults[TypeRegion.F20_Sucction].W10
                     });
@@ -149,7 +149,7 @@ namespace Pelvilor.CalcController.Wind.BR
                     {
                         Zone = model.SelectedZoneLongitudinal,
                         Region = TypeRegion.H20_,
-                        Length = SingletonHolder28.GetValue(wind),
+                        Length = wind.MinEdgeDistance,
                         Pressure = model.RegionResults[TypeRegion.H21_Pressure].W10,
                         Sucction = model.RegionResults[TypeRegion.H21_Sucction].W10
                     });
@@ -160,19 +160,19 @@ namespace Pelvilor.CalcController.Wind.BR
                     {
                         Zone = model.SelectedZoneLongitudinal,
                         Region = TypeRegion.H19_,
-                        Length = SingletonHolder28.GetValue(wind),
+                        Length = wind.MinEdgeDistance,
                         Pressure = model.RegionResults[TypeRegion.H20_Pressure].W10,
                         Sucction = model.RegionResults[TypeRegion.H20_Sucction].W10
                     });
-                    // Zones B, C, F and G have no StaticSelfHolder014 split. Each half is an edge
-                    // strip plus the rest of the SentinelHolder109 length, so this list has four
-                    // entries, not six. With SentinelHolder109 = 30 and SingletonHolder28 = 3 this
+                    // Zones B, C, F and G have no HeightAtWall split. Each half is an edge
+                    // strip plus the rest of the HalfSpanA length, so this list has four
+                    // entries, not six. With HalfSpanA = 30 and MinEdgeDistance = 3 this
                     // gives 27. It is not clamped.
                     model.Evlatra.LongitudinalWind.Add(new EvlatraZoneResult()
                     {
                         Zone = model.SelectedZoneLongitudinal,
                         Region = TypeRegion._16_,
-                        Length = SentinelHolder109.GetValue(wind) - SingletonHolder28.GetValue(wind),
+                        Length = wind.HalfSpanA - wind.MinEdgeDistance,
                         Pressure = model.RegionResults[TypeRegion.D16_Pressure].W10,
                         Sucction = model.RegionResults[TypeRegion.D16_Sucction].W10
                     });
@@ -181,7 +181,7 @@ namespace Pelvilor.CalcController.Wind.BR
                     {
                         Zone = model.SelectedZoneLongitudinal,
                         Region = TypeRegion._16_,
-                        Length = SentinelHolder109.GetValue(wind) - SingletonHolder28.GetValue(wind),
+                        Length = wind.HalfSpanA - wind.MinEdgeDistance,
                         Pressure = model.RegionResults[TypeRegion.D16_Pressure].W10,
                         Sucction = model.RegionResults[TypeRegion.D16_Sucction].W10
                     });
@@ -189,7 +189,7 @@ namespace Pelvilor.CalcController.Wind.BR
                     {
                         Zone = model.SelectedZoneLongitudinal,
                         Region = TypeRegion.H19_,
-                        Length = SingletonHolder28.GetValue(wind),
+                        Length = wind.MinEdgeDistance,
                         Pressure = model.RegionResults[TypeRegion.H20_Pressure].W10,
                         Sucction = model.RegionResults[TypeRegion.H20_Sucction].W10
                     });
@@ -200,7 +200,7 @@ namespace Pelvilor.CalcController.Wind.BR
                     {
                         Zone = model.SelectedZoneLongitudinal,
                         Region = TypeRegion.H20_,
-                        Length = SingletonHolder28.GetValue(wind),
+                        Length = wind.MinEdgeDistance,
                         Pressure = model.RegionResults[TypeRegion.H21_Pressure].W10,
                         Sucction = model.RegionResults[TypeRegion.H21_Sucction].W10
                     });
@@ -208,7 +208,7 @@ namespace Pelvilor.CalcController.Wind.BR
                     {
                         Zone = model.SelectedZoneLongitudinal,
                         Region = TypeRegion.E21_,
-                        Length = SentinelHolder109.GetValue(wind) - SingletonHolder28.GetValue(wind),
+                        Length = wind.HalfSpanA - wind.MinEdgeDistance,
                         Pressure = model.RegionResults[TypeRegion.E21_Pressure].W10,
                         Sucction = model.RegionResults[TypeRegion.E21_Sucction].W10
                     });
@@ -216,7 +216,7 @@ namespace Pelvilor.CalcController.Wind.BR
                     {
                         Zone = model.SelectedZoneLongitudinal,
                         Region = TypeRegion.E21_,
-                        Length = SentinelHolder109.GetValue(wind) - SingletonHolder28.GetValue(wind),
+                        Length = wind.HalfSpanA - wind.MinEdgeDistance,
                         Pressure = model.RegionResults[TypeRegion.E21_Pressure].W10,
                         Sucction = model.RegionResults[TypeRegion.E21_Sucction].W10
                     });
@@ -224,7 +224,7 @@ namespace Pelvilor.CalcController.Wind.BR
                     {
                         Zone = model.SelectedZoneLongitudinal,
                         Region = TypeRegion.H20_,
-                        Length = SingletonHolder28.GetValue(wind),
+                        Length = wind.MinEdgeDistance,
                         Pressure = model.RegionResults[TypeRegion.H21_Pressure].W10,
                         Sucction = model.RegionResults[TypeRegion.H21_Sucction].W10
                     });
@@ -236,7 +236,7 @@ namespace Pelvilor.CalcController.Wind.BR
                     {
                         Zone = model.SelectedZoneLongitudinal,
                         Region = TypeRegion.H19_,
-                        Length = SingletonHolder28.GetValue(wind),
+                        Length = wind.MinEdgeDistance,
                         Pressure = model.RegionResults[TypeRegion.E26_Pressure].W10,
                         Sucction = model.RegionResults[TypeRegion.E26_Sucction].W10
                     });
@@ -244,7 +244,7 @@ namespace Pelvilor.CalcController.Wind.BR
                     {
                         Zone = model.SelectedZoneLongitudinal,
                         Region = TypeRegion.E23_,
-                        Length = StaticSelfHolder014.GetValue(wind) - SingletonHolder28.GetValue(wind),
+                        Length = wind.HeightAtWall - wind.MinEdgeDistance,
                         Pressure = model.RegionResults[TypeRegion.E23_Pressure].W10,
                         Sucction = model.RegionResults[TypeRegion.E23_Sucction].W10
                     });
@@ -253,7 +253,7 @@ namespace Pelvilor.CalcController.Wind.BR
                     {
                         Zone = model.SelectedZoneLongitudinal,
                         Region = TypeRegion._19_,
-                        Length = StaticSelfHolder014.GetValue(wind) >= SentinelHolder109.GetValue(wind) ? 0d : SentinelHolder109.GetValue(wind) - StaticSelfHolder014.GetValue(wind),
+                        Length = wind.HeightAtWall >= wind.HalfSpanA ? 0d : wind.HalfSpanA - wind.HeightAtWall,
                         Pressure = model.RegionResults[TypeRegion.D19_Pressure].W10,
                         Sucction = model.RegionResults[TypeRegion.D19_Sucction].W10
                     });
@@ -261,7 +261,7 @@ namespace Pelvilor.CalcController.Wind.BR
                     {
                         Zone = model.SelectedZoneLongitudinal,
                         Region = TypeRegion._19_,
-                        Length = StaticSelfHolder014.GetValue(wind) >= SentinelHolder109.GetValue(wind) ? 0d : SentinelHolder109.GetValue(wind) - StaticSelfHolder014.GetValue(wind),
+                        Length = wind.HeightAtWall >= wind.HalfSpanA ? 0d : wind.HalfSpanA - wind.HeightAtWall,
                         Pressure = model.RegionResults[TypeRegion.D19_Pressure].W10,
                         Sucction = model.RegionResults[TypeRegion.D19_Sucction].W10
                     });
@@ -269,7 +269,7 @@ namespace Pelvilor.CalcController.Wind.BR
                     {
                         Zone = model.SelectedZoneLongitudinal,
                         Region = TypeRegion.E23_,
-                        Length = StaticSelfHolder014.GetValue(wind) - SingletonHolder28.GetValue(wind),
+                        Length = wind.HeightAtWall - wind.MinEdgeDistance,
                         Pressure = model.RegionResults[TypeRegion.E23_Pressure].W10,
                         Sucction = model.RegionResults[TypeRegion.E23_Sucction].W10
                     });
@@ -277,7 +277,7 @@ namespace Pelvilor.CalcController.Wind.BR
                     {
                         Zone = model.SelectedZoneLongitudinal,
                         Region = TypeRegion.E26_,
-                        Length = SingletonHolder28.GetValue(wind),
+                        Length = wind.MinEdgeDistance,
                         Pressure = model.RegionResults[TypeRegion.E26_Pressure].W10,
                         Sucction = model.RegionResults[TypeRegion.E26_Sucction].W10
                     });
@@ -288,7 +288,7 @@ namespace Pelvilor.CalcController.Wind.BR
                     {
                         Zone = model.SelectedZoneLongitudinal,
                         Region = TypeRegion.E27_,
-                        Length = SingletonHolder28.GetValue(wind),
+                        Length = wind.MinEdgeDistance,
                         Pressure = model.RegionResults[TypeRegion.E27_Pressure].W10,
                         Sucction = model.RegionResults[TypeRegion.E27_Sucction].W10
                     });
@@ -296,7 +296,7 @@ namespace Pelvilor.CalcController.Wind.BR
                     {
                         Zone = model.SelectedZoneLongitudinal,
                         Region = TypeRegion.E24_,
-                        Length = StaticSelfHolder014.GetValue(wind) - SingletonHolder28.GetValue(wind),
+                        Length = wind.HeightAtWall - wind.MinEdgeDistance,
                         Pressure = model.RegionResults[TypeRegion.E24_Pressure].W10,
                         Sucction = model.RegionResults[TypeRegion.E24_Sucction].W10
                     });
@@ -304,7 +304,7 @@ namespace Pelvilor.CalcController.Wind.BR
                     {
                         Zone = model.SelectedZoneLongitudinal,
                         Region = TypeRegion.E25_,
-                        Length = StaticSelfHolder014.GetValue(wind) >= SentinelHolder109.GetValue(wind) ? 0d : SentinelHolder109.GetValue(wind) - StaticSelfHolder014.GetValue(wind),
+                        Length = wind.HeightAtWall >= wind.HalfSpanA ? 0d : wind.HalfSpanA - wind.HeightAtWall,
                         Pressure = model.RegionResults[TypeRegion.E25_Pressure].W10,
                         Sucction = model.RegionResults[TypeRegion.E25_Sucction].W10
                     });
@@ -312,7 +312,7 @@ namespace Pelvilor.CalcController.Wind.BR
                     {
                         Zone = model.SelectedZoneLongitudinal,
                         Region = TypeRegion.E25_,
-                        Length = StaticSelfHolder014.GetValue(wind) >= SentinelHolder109.GetValue(wind) ? 0d : SentinelHolder109.GetValue(wind) - StaticSelfHolder014.GetValue(wind),
+                        Length = wind.HeightAtWall >= wind.HalfSpanA ? 0d : wind.HalfSpanA - wind.HeightAtWall,
                         Pressure = model.RegionResults[TypeRegion.E25_Pressure].W10,
                         Sucction = model.RegionResults[TypeRegion.E25_Sucction].W10
                     });
@@ -320,7 +320,7 @@ namespace Pelvilor.CalcController.Wind.BR
                     {
                         Zone = model.SelectedZoneLongitudinal,
                         Region = TypeRegion.E24_,
-                        Length = StaticSelfHolder014.GetValue(wind) - SingletonHolder28.GetValue(wind),
+                        Length = wind.HeightAtWall - wind.MinEdgeDistance,
                         Pressure = model.RegionResults[TypeRegion.E24_Pressure].W10,
                         Sucction = model.RegionResults[TypeRegion.E24_Sucction].W10
                     });
@@ -328,7 +328,7 @@ namespace Pelvilor.CalcController.Wind.BR
                     {
                         Zone = model.SelectedZoneLongitudinal,
                         Region = TypeRegion.E27_,
-                        Length = SingletonHolder28.GetValue(wind),
+                        Length = wind.MinEdgeDistance,
                         Pressure = model.RegionResults[TypeRegion.E27_Pressure].W10,
                         Sucction = model.RegionResults[TypeRegion.E27_Sucction].W10
                     });
@@ -339,7 +339,7 @@ namespace Pelvilor.CalcController.Wind.BR
                     {
                         Zone = model.SelectedZoneLongitudinal,
                         Region = TypeRegion.E26_,
-                        Length = SingletonHolder28.GetValue(wind),
+                        Length = wind.MinEdgeDistance,
                         Pressure = model.RegionResults[TypeRegion.E26_Pressure].W10,
                         Sucction = model.RegionResults[TypeRegion.E26_Sucction].W10
                     });
@@ -348,7 +348,7 @@ namespace Pelvilor.CalcController.Wind.BR
                     {
                         Zone = model.SelectedZoneLongitudinal,
                         Region = TypeRegion._20_,
-                        Length = SentinelHolder109.GetValue(wind) - SingletonHolder28.GetValue(wind),
+                        Length = wind.HalfSpanA - wind.MinEdgeDistance,
                         Pressure = model.RegionResults[TypeRegion.D20_Pressure].W10,
                         Sucction = model.RegionResults[TypeRegion.D20_Sucction].W10
                     });
@@ -356,7 +356,7 @@ namespace Pelvilor.CalcController.Wind.BR
                     {
                         Zone = model.SelectedZoneLongitudinal,
                         Region = TypeRegion._20_,
-                        Length = SentinelHolder109.GetValue(wind) - SingletonHolder28.GetValue(wind),
+                        Length = wind.HalfSpanA - wind.MinEdgeDistance,
                         Pressure = model.RegionResults[TypeRegion.D20_Pressure].W10,
                         Sucction = model.RegionResults[TypeRegion.D20_Sucction].W10
                     });
@@ -364,7 +364,7 @@ namespace Pelvilor.CalcController.Wind.BR
                     {
                         Zone = model.SelectedZoneLongitudinal,
                         Region = TypeRegion.H19_,
-                        Length = SingletonHolder28.GetValue(wind),
+                        Length = wind.MinEdgeDistance,
                         Pressure = model.RegionResults[TypeRegion.H19_Pressure].W10,
                         Sucction = model.RegionResults[TypeRegion.H19_Sucction].W10
                     });
@@ -375,7 +375,7 @@ namespace Pelvilor.CalcController.Wind.BR
                     {
                         Zone = model.SelectedZoneLongitudinal,
                         Region = TypeRegion.E27_,
-                        Length = SingletonHolder28.GetValue(wind),
+                        Length = wind.MinEdgeDistance,
                         Pressure = model.RegionResults[TypeRegion.E27_Pressure].W10,
                         Sucction = model.RegionResults[TypeRegion.E27_Sucction].W10
                     });
@@ -383,7 +383,7 @@ namespace Pelvilor.CalcController.Wind.BR
                     {
                         Zone = model.SelectedZoneLongitudinal,
                         Region = TypeRegion.E22_,
-                        Length = SentinelHolder109.GetValue(wind) - SingletonHolder28.GetValue(wind),
+                        Length = wind.HalfSpanA - wind.MinEdgeDistance,
                         Pressure = model.RegionResults[TypeRegion.E22_Pressure].W10,
                         Sucction = model.RegionResults[TypeRegion.E22_Sucction].W10
                     });
@@ -391,7 +391,7 @@ namespace Pelvilor.CalcController.Wind.BR
                     {
                         Zone = model.SelectedZoneLongitudinal,
                         Region = TypeRegion.E22_,
-                        Length = SentinelHolder109.GetValue(wind) - SingletonHolder28.GetValue(wind),
+                        Length = wind.HalfSpanA - wind.MinEdgeDistance,
                         Pressure = model.RegionResults[TypeRegion.E22_Pressure].W10,
                         Sucction = model.RegionResults[TypeRegion.E22_Sucction].W10
                     });
@@ -399,7 +399,7 @@ namespace Pelvilor.CalcController.Wind.BR
                     {
                         Zone = model.SelectedZoneLongitudinal,
                         Region = TypeRegion.E27_,
-                        Length = SingletonHolder28.GetValue(wind),
+                        Length = wind.MinEdgeDistance,
                         Pressure = model.RegionResults[TypeRegion.E27_Pressure].W10,
                         Sucction = model.RegionResults[TypeRegion.E27_Sucction].W10
                     });
@@ -421,7 +421,7 @@ namespace Pelvilor.CalcController.Wind.BR
                     {
                         Zone = model.SelectedZoneCross,
                         Region = isZoneA ? TypeRegion.H19_ : TypeRegion.H20_,
-                        Length = SingletonHolder28.GetValue(wind),
+                        Length = wind.MinEdgeDistance,
                         Pressure = model.RegionResults[TypeRegion.H19_Pressure].W10,
                         Sucction = model.RegionResults[TypeRegion.H19_Sucction].W10
                     });
@@ -429,29 +429,29 @@ namespace Pelvilor.CalcController.Wind.BR
                     {
                         Zone = model.SelectedZoneCross,
                         Region = isZoneA ? TypeRegion._17_ : TypeRegion.F20_,
-                        Length = StaticSelfHolder014.GetValue(wind) - SingletonHolder28.GetValue(wind),
+                        Length = wind.HeightAtWall - wind.MinEdgeDistance,
                         Pressure = model.RegionResults[TypeRegion.F19_Pressure].W10,
                         Sucction = model.RegionResults[TypeRegion.F19_Sucction].W10
                     });
                     // The middle length uses the same clamp as in the lengthwise case. A wall
-                    // longer than the SentinelHolder109 length gives 0 here, not a negative
+                    // longer than the HalfSpanA length gives 0 here, not a negative
                     // length.
                     model.Evlatra.CrossWind.Add(new EvlatraZoneResult()
                     {
                         Zone = model.SelectedZoneCross,
                         Region = isZoneA ? TypeRegion._18_ : TypeRegion.E19_,
-                        Length = StaticSelfHolder014.GetValue(wind) >= SentinelHolder109.GetValue(wind) ? 0d : SentinelHolder109.GetValue(wind) - StaticSelfHolder014.GetValue(wind),
+                        Length = wind.HeightAtWall >= wind.HalfSpanA ? 0d : wind.HalfSpanA - wind.HeightAtWall,
                         Pressure = model.RegionResults[TypeRegion.E18_Pressure].W10,
                         Sucction = model.RegionResults[TypeRegion.E18_Sucction].W10
                     });
-                    // This last region spans the whole SentinelHolder109 length rather than the
+                    // This last region spans the whole HalfSpanA length rather than the
                     // remainder. Its length is therefore not part of the edge/middle split of the
                     // first three entries.
                     model.Evlatra.CrossWind.Add(new EvlatraZoneResult()
                     {
                         Zone = model.SelectedZoneCross,
                         Region = isZoneA ? TypeRegion._9_ : TypeRegion._29_,
-                        Length = SentinelHolder109.GetValue(wind),
+                        Length = wind.HalfSpanA,
                         Pressure = model.RegionResults[TypeRegion.H9_Pressure].W10,
                         Sucction = model.RegionResults[TypeRegion.H9_Sucction].W10
                     });
@@ -465,30 +465,30 @@ namespace Pelvilor.CalcController.Wind.BR
                     {
                         Zone = model.SelectedZoneCross,
                         Region = isZoneB ? TypeRegion.H19_ : TypeRegion.H20_,
-                        Length = SingletonHolder28.GetValue(wind),
+                        Length = wind.MinEdgeDistance,
                         Pressure = model.RegionResults[TypeRegion.H19_Pressure].W10,
                         Sucction = model.RegionResults[TypeRegion.H19_Sucction].W10
                     });
-                    // Zones B and C split the roof at the SingletonHolder13 length instead of the
-                    // StaticSelfHolder014 length. With SingletonHolder13 = 10, SingletonHolder28 =
-                    // 3 and SentinelHolder109 = 30, the three lengths are 3, 7 and 20, which add
+                    // Zones B and C split the roof at the HalfWidth length instead of the
+                    // HeightAtWall length. With HalfWidth = 10, MinEdgeDistance =
+                    // 3 and HalfSpanA = 30, the three lengths are 3, 7 and 20, which add
                     // up to 30. There is no clamp here, so a negative length results whenever
-                    // SingletonHolder13 is below SingletonHolder28.
+                    // HalfWidth is below MinEdgeDistance.
                     model.Evlatra.CrossWind.Add(new EvlatraZoneResult()
                     {
                         Zone = model.SelectedZoneCross,
                         Region = isZoneB ? TypeRegion.A13_ : TypeRegion.A14_,
-                        Length = SingletonHolder13.GetValue(wind) - SingletonHolder28.GetValue(wind),
+                        Length = wind.HalfWidth - wind.MinEdgeDistance,
                         Pressure = model.RegionResults[TypeRegion.A13_Pressure].W10,
                         Sucction = model.RegionResults[TypeRegion.A13_Sucction].W10
                     });
-                    // This length is the rest of the SentinelHolder109 length after the
-                    // SingletonHolder13 part. It is not clamped at zero.
+                    // This length is the rest of the HalfSpanA length after the
+                    // HalfWidth part. It is not clamped at zero.
                     model.Evlatra.CrossWind.Add(new EvlatraZoneResult()
                     {
                         Zone = model.SelectedZoneCross,
                         Region = isZoneB ? TypeRegion.A15_ : TypeRegion.A16_,
-                        Length = SentinelHolder109.GetValue(wind) - SingletonHolder13.GetValue(wind),
+                        Length = wind.HalfSpanA - wind.HalfWidth,
                         Pressure = model.RegionResults[TypeRegion.A15_Pressure].W10,
                         Sucction = model.RegionResults[TypeRegion.A15_Sucction].W10
                     });
@@ -497,7 +497,7 @@ namespace Pelvilor.CalcController.Wind.BR
                     {
                         Zone = model.SelectedZoneCross,
                         Region = isZoneB ? TypeRegion._9_ : TypeRegion._29_,
-                        Length = SentinelHolder109.GetValue(wind),
+                        Length = wind.HalfSpanA,
                         Pressure = model.RegionResults[TypeRegion.H9_Pressure].W10,
                         Sucction = model.RegionResults[TypeRegion.H9_Sucction].W10
                     });
