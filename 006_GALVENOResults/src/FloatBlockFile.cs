@@ -559,8 +559,7 @@ namespace GALVENO.Results
                 return 0;
             if (m_Block1 == null)
                 ReadBlock(m_Block1, offset, m_Size);
-            int readed1 = ReadRecordFromBlock(buffer, offset, bufferSize);
-            return readed1;
+            return ReadRecordFromBlock(buffer, offset, bufferSize);
         }
 
         /// <summary> Read one record from block oject.(records with size 1000)  </summary>
@@ -724,8 +723,7 @@ namespace GALVENO.Results
                 return 0;
             if (block1 == null)
                 ReadBlock(block1, offset);
-            int readed1 = ReadRecordFromBlock(buffer, offset, bufferSize);
-            return readed1;
+            return ReadRecordFromBlock(buffer, offset, bufferSize);
         }
 
         /// <summary> Dispose function. </summary>
@@ -963,8 +961,7 @@ namespace GALVENO.Results
                 return 0;
             if (m_Block1 == null)
                 ReadBlock(m_Block1, offset, m_Size);
-            int readed1 = ReadRecordFromBlock(buffer, offset, bufferSize);
-            return readed1;
+            return ReadRecordFromBlock(buffer, offset, bufferSize);
         }
 
         /// <summary> Read one record from block oject.(records with size 1000)  </summary>

@@ -957,8 +957,7 @@ namespace SyneLin.Connections
 					// template keeps its section.
 					if (member.Operation is ICreateSegmentParam iCreateSegmentParam)
 					{
-						string newCss = iCreateSegmentParam.CrossSectionName;
-						return newCss;
+						return iCreateSegmentParam.CrossSectionName;
 					}
 					else
 					{

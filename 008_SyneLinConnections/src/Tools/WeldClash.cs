@@ -373,8 +373,7 @@ namespace SyneLin.Connections.Tools
       var welldNameRecord = beamIdsEnum.FirstOrDefault((x) => x.Item1 == welda.Id);
       var beamId = plate.ParentObject == null ? plate.NameForClashLog() : plate.ParentObject.ToString();
 
-      var retVal = string.Format("Clash between {0} weld and {1} ", welldNameRecord.Item2, beamId);
-      return retVal;
+      return string.Format("Clash between {0} weld and {1} ", welldNameRecord.Item2, beamId);
     }
   }
 }

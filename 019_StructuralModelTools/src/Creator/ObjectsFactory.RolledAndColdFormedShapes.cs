@@ -131,8 +131,7 @@ namespace StructuralModelTools.Creator
 
 			// No Type or fabrication is set for box and cold-formed shapes, so the section keeps
 			// whatever the factory returns.
-			var css = myCssFactory.BoxTriangle(material, height, h2, thickness, width, width2, isInvertedZY, GetSchemeType(openObj1));
-			return css;
+			return myCssFactory.BoxTriangle(material, height, h2, thickness, width, width2, isInvertedZY, GetSchemeType(openObj1));
 		}
 
 		private static ICrossSection ConvertBoxDelta(CssFactory myCssFactory, CrossSectionParameter openObj1, IMaterial material)
@@ -150,8 +149,7 @@ namespace StructuralModelTools.Creator
 
 			// The arguments go in a different order from the reads: material first, then h2 and
 			// width3.
-			var css = myCssFactory.BoxDelta(material, h2, width3, height, thickness, width, width2, h4, h3, alignment, isInvertedZY, GetSchemeType(openObj1));
-			return css;
+			return myCssFactory.BoxDelta(material, h2, width3, height, thickness, width, width2, h4, h3, alignment, isInvertedZY, GetSchemeType(openObj1));
 		}
 
 		private static ICrossSection ConvertCF2Cpo(CssFactory myCssFactory, CrossSectionParameter openObj1, IMaterial material)
@@ -166,8 +164,7 @@ namespace StructuralModelTools.Creator
 			var height4 = openObj1.GetParamDouble(ParamString.STEELSHAPE_CII_B2.Value);
 
 			// height4 (CII_B2) is passed before height3 (CII_B3), the reverse of the read order.
-			var css = myCssFactory.CussacF2Cpo(width, width2, height, width3, width4, height2, height4, height3, material, GetSchemeType(openObj1));
-			return css;
+			return myCssFactory.CussacF2Cpo(width, width2, height, width3, width4, height2, height4, height3, material, GetSchemeType(openObj1));
 		}
 
 		private static ICrossSection ConvertCFCp(CssFactory myCssFactory, CrossSectionParameter openObj1, IMaterial material)
@@ -183,8 +180,7 @@ namespace StructuralModelTools.Creator
 
 			// height2 (CII_B) comes before height3 (CII_B2) in the call, though they are read the
 			// other way round.
-			var css = myCssFactory.CussacFCpo(width, width2, height, width3, width4, height2, height3, isInvertedYZ, material, GetSchemeType(openObj1));
-			return css;
+			return myCssFactory.CussacFCpo(width, width2, height, width3, width4, height2, height3, isInvertedYZ, material, GetSchemeType(openObj1));
 		}
 
 		private static ICrossSection ConvertCF2Co(CssFactory myCssFactory, CrossSectionParameter openObj1, IMaterial material)
@@ -196,8 +192,7 @@ namespace StructuralModelTools.Creator
 			var width4 = openObj1.GetParamDouble(ParamString.STEELSHAPE_CII_H2.Value);
 			var height3 = openObj1.GetParamDouble(ParamString.STEELSHAPE_CII_B3.Value);
 
-			var css = myCssFactory.CussacF2Co(width, width2, height, width3, width4, height3, material, GetSchemeType(openObj1));
-			return css;
+			return myCssFactory.CussacF2Co(width, width2, height, width3, width4, height3, material, GetSchemeType(openObj1));
 		}
 
 		private static ICrossSection ConvertCFC(CssFactory myCssFactory, CrossSectionParameter openObj1, IMaterial material)
@@ -209,8 +204,7 @@ namespace StructuralModelTools.Creator
 			var width4 = openObj1.GetParamDouble(ParamString.STEELSHAPE_CII_H2.Value);
 			var isInvertedYZ = openObj1.GetParamBool(ParamString.CROSSSECTION_INVERT_YZ.Value);
 
-			var css = myCssFactory.CussacFCsym(width, width2, height, width3, width4, isInvertedYZ, material, GetSchemeType(openObj1));
-			return css;
+			return myCssFactory.CussacFCsym(width, width2, height, width3, width4, isInvertedYZ, material, GetSchemeType(openObj1));
 		}
 
 		private static ICrossSection ConvertCFU(CssFactory myCssFactory, CrossSectionParameter openObj1, IMaterial material)
@@ -223,8 +217,7 @@ namespace StructuralModelTools.Creator
 
 			// width2 (from CII_H) is passed first and width (from TS_B1) second, so the call leads
 			// with CII_H like the other cold-formed converters.
-			var css = myCssFactory.CussacFU(width2, width, height, width3, isInvertedYZ, material, GetSchemeType(openObj1));
-			return css;
+			return myCssFactory.CussacFU(width2, width, height, width3, isInvertedYZ, material, GetSchemeType(openObj1));
 		}
 	}
 }

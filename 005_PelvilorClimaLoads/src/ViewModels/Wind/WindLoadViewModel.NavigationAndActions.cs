@@ -73,8 +73,7 @@ public partial class WindLoadViewModel : ModuleViewModel<WindLoad>, IDialogWindo
     //Vytvoření specializované instance modulu projektu
     protected override ProjectItemBase CreateProjectItem()
     {
-        WindProjectItem projItem = new WindProjectItem { Info = new ProjectInfo { Module = Pelvilor.Resources.Properties.Resources.TabTitle_WindModule } };
-        return projItem;
+        return new WindProjectItem { Info = new ProjectInfo { Module = Pelvilor.Resources.Properties.Resources.TabTitle_WindModule } };
     }
 
     //Validace hodnot v tabulkách

@@ -104,9 +104,7 @@ namespace ConModeler.ConnectionPlugIn
             IEnumerable<int> filter)
         {
             ConTypologyFactory conTypFactory = new ConTypologyFactory();
-            var conTypology = conTypFactory.ClassifyTypology(this.ConnectionModel, filter);
-
-            return conTypology;
+            return conTypFactory.ClassifyTypology(this.ConnectionModel, filter);
 
         }
 

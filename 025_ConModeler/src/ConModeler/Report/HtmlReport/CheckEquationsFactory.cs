@@ -964,8 +964,7 @@ namespace ConModeler.Report.HtmlReport
     private static string CoeffFormat(double coeff)
     {
       var coeffConverter = new CoeffConverter();
-      var value = UnitConvert(coeff, coeffConverter).TrimEnd(new[] { '0', ' ' });
-      return value;
+      return UnitConvert(coeff, coeffConverter).TrimEnd(new[] { '0', ' ' });
     }
 
 
