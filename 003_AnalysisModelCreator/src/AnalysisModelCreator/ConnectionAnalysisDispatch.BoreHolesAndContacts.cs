@@ -331,7 +331,7 @@ namespace AnalysisModelCreator
 			if (!drivedPointsRbe3.Contains(node.Id))
 			{
 
-				IRbe3 rbe3 = (IRbe3)new Rbe3();
+				IRbe3 rbe3 = new Rbe3();
 				analysisModel.Rbes3.Add(rbe3);
 				rbe3.ID = lastElemen1DId++;
 				rbe3.GridNode = node.Id;
@@ -384,7 +384,7 @@ namespace AnalysisModelCreator
 			if (!drivedPointsRbe3.Contains(node.Id))
 			{
 
-				IRbe3 rbe3 = (IRbe3)new Rbe3();
+				IRbe3 rbe3 = new Rbe3();
 				analysisModel.Rbes3.Add(rbe3);
 				rbe3.ID = lastElemen1DId++;
 				rbe3.GridNode = node.Id;

@@ -176,7 +176,7 @@ namespace AnalysisModelCreator
                             fV *= codeBridge.HssFyReduction(materialSteel, item.Key);
                         }
 
-                        ((IAnalysisElemBase)matNL).ID = item.Value.ID;
+                        matNL.ID = item.Value.ID;
 
                         // NaN or equal moduli are only logged. The hardening is still computed
                         // below.

@@ -216,7 +216,7 @@ namespace AnalysisModelCreator
                             locElem.DirectionY = connectorLCS.AxisY.DirectionY;
                             locElem.DirectionZ = connectorLCS.AxisY.DirectionZ;
 
-                            AnalysisModelOperation.SetPrincipleDirrection(locElem, connectorLCS, (ICrossSection)null);
+                            AnalysisModelOperation.SetPrincipleDirrection(locElem, connectorLCS, null);
                             analysisModel.FemElements1D.Add(locElem);
 
                             locElems.Add(locElem);

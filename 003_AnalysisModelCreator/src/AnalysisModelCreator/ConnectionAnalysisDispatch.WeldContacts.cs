@@ -579,13 +579,13 @@ namespace AnalysisModelCreator
                 // A node within 1e-4 of the point gets the full weight of 1 by itself.
                 if (dand.IsEqual(globalPointTransform.X, 1e-4))
                 {
-                    AddStiffForceImpouls(1, ((IModelItem)pointsInLine[i]).Id, weightsToNodes);
+                    AddStiffForceImpouls(1, pointsInLine[i].Id, weightsToNodes);
                     break;
                 }
 
                 if (danD.IsEqual(globalPointTransform.X, 1e-4))
                 {
-                    AddStiffForceImpouls(1, ((IModelItem)pointsInLine[i + 1]).Id, weightsToNodes);
+                    AddStiffForceImpouls(1, pointsInLine[i + 1].Id, weightsToNodes);
                     break;
                 }
 
@@ -604,8 +604,8 @@ namespace AnalysisModelCreator
                 var pL = (D - L1) / D;
                 var pD = L1 / D;
 
-                AddStiffForceImpouls(pL, ((IModelItem)pointsInLine[i]).Id, weightsToNodes);
-                AddStiffForceImpouls(pD, ((IModelItem)pointsInLine[i + 1]).Id, weightsToNodes);
+                AddStiffForceImpouls(pL, pointsInLine[i].Id, weightsToNodes);
+                AddStiffForceImpouls(pD, pointsInLine[i + 1].Id, weightsToNodes);
                 break;
             }
 

@@ -259,12 +259,12 @@ namespace AnalysisModelCreator
                 // 0.08.
                 for (int j = 1; j < num4; j++)
                 {
-                    xx = (double)j * num5;
+                    xx = j * num5;
                     AddWeldElemPoints(xx - num6 * 0.5, gcsLineMiddle2.Y, gcsLineMiddle.Y, upperNodesLcs, lowerNodesLcs);
                     AddWeldElemPoints(xx + num6 * 0.5, gcsLineMiddle2.Y, gcsLineMiddle.Y, upperNodesLcs, lowerNodesLcs);
                 }
 
-                xx = (double)num4 * num5;
+                xx = num4 * num5;
                 AddWeldElemPoints(xx, gcsLineMiddle2.Y, gcsLineMiddle.Y, upperNodesLcs, lowerNodesLcs);
                 IList<Node> list2 = new List<Node>(lowerNodesLcs.Count);
                 for (int k = 0; k < lowerNodesLcs.Count; k++)
