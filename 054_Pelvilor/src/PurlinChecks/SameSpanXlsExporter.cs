@@ -918,9 +918,9 @@ namespace PurlinChecks
             // the two trailing values are zero.
             return new SectionForces[3]
             {
-                new SectionForces(0.0, true, true, CacheSlot112.c4b4a9b57e2cf43911d0d352e2916ab93(femResultsService, 0, isTopFlange: true, combiDescription, 4), CacheSlot112.c4b4a9b57e2cf43911d0d352e2916ab93(femResultsService, 0, isTopFlange: true, combiDescription, 2), 0.0, 0.0),
-                new SectionForces(1.0, true, true, CacheSlot112.c4b4a9b57e2cf43911d0d352e2916ab93(femResultsService, 1, isTopFlange: true, combiDescription, 4), CacheSlot112.c4b4a9b57e2cf43911d0d352e2916ab93(femResultsService, 1, isTopFlange: true, combiDescription, 2), 0.0, 0.0),
-                new SectionForces(2.0, true, true, CacheSlot112.c4b4a9b57e2cf43911d0d352e2916ab93(femResultsService, 2, isTopFlange: true, combiDescription, 4), CacheSlot112.c4b4a9b57e2cf43911d0d352e2916ab93(femResultsService, 2, isTopFlange: true, combiDescription, 2), 0.0, 0.0)
+                new SectionForces(0.0, true, true, femResultsService.GetResultInPosition(0, lastSection: true, combiDescription, 4), femResultsService.GetResultInPosition(0, lastSection: true, combiDescription, 2), 0.0, 0.0),
+                new SectionForces(1.0, true, true, femResultsService.GetResultInPosition(1, lastSection: true, combiDescription, 4), femResultsService.GetResultInPosition(1, lastSection: true, combiDescription, 2), 0.0, 0.0),
+                new SectionForces(2.0, true, true, femResultsService.GetResultInPosition(2, lastSection: true, combiDescription, 4), femResultsService.GetResultInPosition(2, lastSection: true, combiDescription, 2), 0.0, 0.0)
             };
         }
 
