@@ -7,7 +7,7 @@ namespace CI.Geometry2D
   /// <summary>
   /// A box girder: top slab Bw wide and Htf thick, its cantilevers C long thinning to Hf2 at the
   /// tip; bottom slab Bw2 wide and Hf thick; webs Bw3 thick; height H. C2 and O are kept as given.
-  /// (No file of the first commit holds this shape: its dimensions are those its callers read.)
+  /// (Its dimensions are those its callers read.)
   /// </summary>
   public class BeamShapeBox : ParametricRegion2D
   {

@@ -6,7 +6,7 @@ namespace CI.Geometry2D
 {
   /// <summary>
   /// A box girder as BeamShapeBox whose top slab is Htf thick at the webs and Htf2 between them.
-  /// (No file of the first commit holds this shape: its dimensions are those its callers read.)
+  /// (Its dimensions are those its callers read.)
   /// </summary>
   public class BeamShapeBox1 : ParametricRegion2D
   {

@@ -7,7 +7,7 @@ namespace CI.Geometry2D
   /// <summary>
   /// A concrete I: bottom flange Bbf x Hbf, sloping up to the web over Hbfh; web Bw; height H; top
   /// flange Btf x Htf with chamfers Bwh wide and Htfh high under it.
-  /// (No file of the first commit holds this shape: its dimensions are those its callers read.)
+  /// (Its dimensions are those its callers read.)
   /// </summary>
   public class BeamShapeIHaunchChamfer : ParametricRegion2D
   {

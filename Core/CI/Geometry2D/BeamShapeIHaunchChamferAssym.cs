@@ -7,7 +7,7 @@ namespace CI.Geometry2D
   /// <summary>
   /// A concrete I as BeamShapeIHaunchChamfer with its top flange reaching Btfl to the left and Btfr
   /// to the right of the web.
-  /// (No file of the first commit holds this shape: its dimensions are those its callers read.)
+  /// (Its dimensions are those its callers read.)
   /// </summary>
   public class BeamShapeIHaunchChamferAssym : ParametricRegion2D
   {

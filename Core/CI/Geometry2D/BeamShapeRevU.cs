@@ -7,7 +7,7 @@ namespace CI.Geometry2D
   /// <summary>
   /// A U open at the bottom: height H, width B, left wall Tl and right wall Tr thick, its top slab
   /// Tb thick.
-  /// (No file of the first commit holds this shape: its dimensions are those its callers read.)
+  /// (Its dimensions are those its callers read.)
   /// </summary>
   public class BeamShapeRevU : ParametricRegion2D
   {

@@ -7,7 +7,7 @@ namespace CI.Geometry2D
   /// <summary>
   /// A rolled I: Width, Height, FlangeThickness (at the middle of the outstand, the inner face
   /// sloping by TapperF), WebThickness, root radius Arc and toe radius R1, centred at the origin.
-  /// (No file of the first commit holds this shape: its dimensions are those its callers read.)
+  /// (Its dimensions are those its callers read.)
   /// </summary>
   public class CssSteelShapeIrec : ParametricRegion2D
   {

@@ -8,7 +8,7 @@ namespace CI.Geometry2D
   /// A rolled T: flange Width at the top, Height, flange Tf (at the middle of the outstand, sloping
   /// by Tapperf) and web Tw thicknesses, root radius R and toe radius R1, centred on its bounding
   /// box, mirrored about its y axis by MirrorY.
-  /// (No file of the first commit holds this shape: its dimensions are those its callers read.)
+  /// (Its dimensions are those its callers read.)
   /// </summary>
   public class CssSteelShapeTrec : ParametricRegion2D
   {

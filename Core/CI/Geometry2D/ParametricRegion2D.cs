@@ -5,8 +5,8 @@ using System.Linq;
 namespace CI.Geometry2D
 {
   /// <summary>
-  /// A region of the plane given by its dimensions (metres): the base of the section shapes, which
-  /// no file of the first commit holds. Contours gives the region's outline and holes as polygons of
+  /// A region of the plane given by its dimensions (metres): the base of the section shapes.
+  /// Contours gives the region's outline and holes as polygons of
   /// (y, z) points in the section's axes; the section values are computed from them
   /// (<see cref="Characteristics.Characteristics.Calculate"/>).
   /// </summary>

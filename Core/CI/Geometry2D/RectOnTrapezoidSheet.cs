@@ -7,7 +7,7 @@ namespace CI.Geometry2D
   /// <summary>
   /// A slab Width x Height on a trapezoidal sheet: the concrete fills the sheet's ribs, SheetHeight
   /// deep, SheetWidthA wide at the top and SheetWidthB at the bottom, one every SheetWidthBTot.
-  /// (No file of the first commit holds this shape: its dimensions are those its callers read.)
+  /// (Its dimensions are those its callers read.)
   /// </summary>
   public class RectOnTrapezoidSheet : ParametricRegion2D
   {

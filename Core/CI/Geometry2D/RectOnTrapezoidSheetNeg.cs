@@ -8,7 +8,7 @@ namespace CI.Geometry2D
   /// A slab Width x Height over a trapezoidal sheet whose ribs stand into it: each rib, SheetHeight
   /// high, SheetWidthA wide at its foot and SheetWidthB at its top, one every SheetWidthBTot, is a
   /// void of the slab.
-  /// (No file of the first commit holds this shape: its dimensions are those its callers read.)
+  /// (Its dimensions are those its callers read.)
   /// </summary>
   public class RectOnTrapezoidSheetNeg : ParametricRegion2D
   {

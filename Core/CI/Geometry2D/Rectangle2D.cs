@@ -6,7 +6,7 @@ namespace CI.Geometry2D
 {
   /// <summary>
   /// A solid rectangle, centred at the origin.
-  /// (No file of the first commit holds this shape: its dimensions are those its callers read.)
+  /// (Its dimensions are those its callers read.)
   /// </summary>
   public class Rectangle2D : ParametricRegion2D, IRectangularShape
   {

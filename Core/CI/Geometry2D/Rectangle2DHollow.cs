@@ -7,7 +7,7 @@ namespace CI.Geometry2D
   /// <summary>
   /// A rectangle B x H with a rectangular hole, its walls Tl, Tr, Tt and Tb thick (left, right,
   /// top, bottom), the outline centred at the origin.
-  /// (No file of the first commit holds this shape: its dimensions are those its callers read.)
+  /// (Its dimensions are those its callers read.)
   /// </summary>
   public class Rectangle2DHollow : ParametricRegion2D
   {

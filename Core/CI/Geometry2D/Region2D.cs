@@ -4,8 +4,7 @@ using System.Linq;
 namespace CI.Geometry2D
 {
   /// <summary>
-  /// A free region of the plane: its outline and openings (no file of the first commit holds this
-  /// class).
+  /// A free region of the plane: its outline and openings.
   /// </summary>
   public class Region2D : ParametricRegion2D, IRegion2D
   {

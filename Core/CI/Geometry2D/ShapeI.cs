@@ -7,7 +7,7 @@ namespace CI.Geometry2D
   /// <summary>
   /// A concrete I: height H, top flange Bh wide and Th thick, bottom flange Bs wide and Ts thick,
   /// web Tw.
-  /// (No file of the first commit holds this shape: its dimensions are those its callers read.)
+  /// (Its dimensions are those its callers read.)
   /// </summary>
   public class ShapeI : ParametricRegion2D
   {

@@ -7,7 +7,7 @@ namespace CI.Geometry2D
   /// <summary>
   /// A concrete I with haunches: top flange Bh x Th, bottom flange Bs x Ts, web Tw, height H; the
   /// flanges grow by Tfh (top) and Bfh (bottom) towards the web.
-  /// (No file of the first commit holds this shape: its dimensions are those its callers read.)
+  /// (Its dimensions are those its callers read.)
   /// </summary>
   public class ShapeIBase : ParametricRegion2D
   {

@@ -7,7 +7,7 @@ namespace CI.Geometry2D
   /// <summary>
   /// An L: height H, width B, legs Th thick, a chamfer Sh at the inner corner; its corner at the
   /// origin.
-  /// (No file of the first commit holds this shape: its dimensions are those its callers read.)
+  /// (Its dimensions are those its callers read.)
   /// </summary>
   public class ShapeL : ParametricRegion2D
   {

@@ -7,7 +7,7 @@ namespace CI.Geometry2D
   /// <summary>
   /// An L mirrored (its horizontal leg to the left): height H, width B, legs Th thick, a chamfer Sh
   /// at the inner corner.
-  /// (No file of the first commit holds this shape: its dimensions are those its callers read.)
+  /// (Its dimensions are those its callers read.)
   /// </summary>
   public class ShapeLl : ParametricRegion2D
   {

@@ -7,7 +7,7 @@ namespace CI.Geometry2D
   /// <summary>
   /// A solid circle of the Diameter, its outline of chords of ArcDiscrAngle (radians), centred at
   /// the origin.
-  /// (No file of the first commit holds this shape: its dimensions are those its callers read.)
+  /// (Its dimensions are those its callers read.)
   /// </summary>
   public class ShapeO : ParametricRegion2D
   {

@@ -7,7 +7,7 @@ namespace CI.Geometry2D
   /// <summary>
   /// A hollow circle of the outer Diameter and wall Thickness, of chords of ArcDiscrAngle
   /// (radians), centred at the origin.
-  /// (No file of the first commit holds this shape: its dimensions are those its callers read.)
+  /// (Its dimensions are those its callers read.)
   /// </summary>
   public class ShapeOHollow : ParametricRegion2D
   {

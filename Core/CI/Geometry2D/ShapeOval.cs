@@ -7,7 +7,7 @@ namespace CI.Geometry2D
   /// <summary>
   /// An oval: a rectangle Width x Height with half circles on its shorter sides, of chords of
   /// ArcDiscrAngle (radians), centred at the origin.
-  /// (No file of the first commit holds this shape: its dimensions are those its callers read.)
+  /// (Its dimensions are those its callers read.)
   /// </summary>
   public class ShapeOval : ParametricRegion2D
   {

@@ -7,7 +7,7 @@ namespace CI.Geometry2D
   /// <summary>
   /// An S: height H, web Bw, top flange Bt wide (to the right) and Tt thick, bottom flange Bb wide
   /// (to the left) and Tb thick.
-  /// (No file of the first commit holds this shape: its dimensions are those its callers read.)
+  /// (Its dimensions are those its callers read.)
   /// </summary>
   public class ShapeS : ParametricRegion2D
   {

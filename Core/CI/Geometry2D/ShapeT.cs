@@ -7,7 +7,7 @@ namespace CI.Geometry2D
   /// <summary>
   /// A T: flange Width at the top, total Height, flange depth TopFlangeWidth, web width WallWidth;
   /// the flange's top centred at the origin.
-  /// (No file of the first commit holds this shape: its dimensions are those its callers read.)
+  /// (Its dimensions are those its callers read.)
   /// </summary>
   public class ShapeT : ParametricRegion2D
   {

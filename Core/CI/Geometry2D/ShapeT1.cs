@@ -7,7 +7,7 @@ namespace CI.Geometry2D
   /// <summary>
   /// A T whose flange (Width, depth TopFlangeWidth) grows by TopFlangeHaunch towards the web
   /// (WallWidth), total Height.
-  /// (No file of the first commit holds this shape: its dimensions are those its callers read.)
+  /// (Its dimensions are those its callers read.)
   /// </summary>
   public class ShapeT1 : ParametricRegion2D
   {

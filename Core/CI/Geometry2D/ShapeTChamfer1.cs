@@ -7,7 +7,7 @@ namespace CI.Geometry2D
   /// <summary>
   /// A T (flange Width, depth TopFlangeWidth, web WallWidth, total Height) with chamfers
   /// WallHaunch2 wide and TopFlangeHaunch2 high between web and flange.
-  /// (No file of the first commit holds this shape: its dimensions are those its callers read.)
+  /// (Its dimensions are those its callers read.)
   /// </summary>
   public class ShapeTChamfer1 : ParametricRegion2D
   {

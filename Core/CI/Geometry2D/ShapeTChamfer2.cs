@@ -7,7 +7,7 @@ namespace CI.Geometry2D
   /// <summary>
   /// A T (flange Width, depth TopFlangeWidth, web WallWidth, total Height) with chamfers
   /// TopFlangeHaunch2 high, WallHaunch1 wide on the left and WallHaunch2 on the right.
-  /// (No file of the first commit holds this shape: its dimensions are those its callers read.)
+  /// (Its dimensions are those its callers read.)
   /// </summary>
   public class ShapeTChamfer2 : ParametricRegion2D
   {

@@ -7,7 +7,7 @@ namespace CI.Geometry2D
   /// <summary>
   /// A double T: flange Width at the top, depth TopFlangeWidth, total Height, two webs WallWidth
   /// wide, their centres WallSpace apart.
-  /// (No file of the first commit holds this shape: its dimensions are those its callers read.)
+  /// (Its dimensions are those its callers read.)
   /// </summary>
   public class ShapeTT : ParametricRegion2D
   {

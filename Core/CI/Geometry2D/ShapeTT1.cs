@@ -7,7 +7,7 @@ namespace CI.Geometry2D
   /// <summary>
   /// A double T (flange Width, depth TopFlangeWidth, total Height, webs WallWidth wide WallSpace
   /// apart) with chamfers WallHaunch2 wide and TopFlangeHaunch high between webs and flange.
-  /// (No file of the first commit holds this shape: its dimensions are those its callers read.)
+  /// (Its dimensions are those its callers read.)
   /// </summary>
   public class ShapeTT1 : ParametricRegion2D
   {

@@ -7,7 +7,7 @@ namespace CI.Geometry2D
   /// <summary>
   /// An inverted T: flange Width at the bottom, total Height, flange depth TopFlangeWidth, web
   /// width WallWidth.
-  /// (No file of the first commit holds this shape: its dimensions are those its callers read.)
+  /// (Its dimensions are those its callers read.)
   /// </summary>
   public class ShapeTrev : ParametricRegion2D
   {

@@ -7,7 +7,7 @@ namespace CI.Geometry2D
   /// <summary>
   /// An inverted T whose flange (depth TopFlangeWidth) grows by TopFlangeHaunch towards the web
   /// (WallWidth), flange Width, total Height.
-  /// (No file of the first commit holds this shape: its dimensions are those its callers read.)
+  /// (Its dimensions are those its callers read.)
   /// </summary>
   public class ShapeTrev1 : ParametricRegion2D
   {

@@ -7,7 +7,7 @@ namespace CI.Geometry2D
   /// <summary>
   /// An inverted T with haunches WallHaunch wide and high between its web (WallWidth) and flange
   /// (Width, depth TopFlangeWidth), total Height.
-  /// (No file of the first commit holds this shape: its dimensions are those its callers read.)
+  /// (Its dimensions are those its callers read.)
   /// </summary>
   public class ShapeTrev2 : ParametricRegion2D
   {

@@ -6,7 +6,7 @@ namespace CI.Geometry2D
 {
   /// <summary>
   /// A U open at the top: width B, height H, bottom Tb, left wall Tl and right wall Tr thick.
-  /// (No file of the first commit holds this shape: its dimensions are those its callers read.)
+  /// (Its dimensions are those its callers read.)
   /// </summary>
   public class ShapeU : ParametricRegion2D
   {

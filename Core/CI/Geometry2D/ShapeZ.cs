@@ -7,7 +7,7 @@ namespace CI.Geometry2D
   /// <summary>
   /// A Z: height H, web Bw, top flange Bt wide (to the left) and Tt thick, bottom flange Bb wide
   /// (to the right) and Tb thick.
-  /// (No file of the first commit holds this shape: its dimensions are those its callers read.)
+  /// (Its dimensions are those its callers read.)
   /// </summary>
   public class ShapeZ : ParametricRegion2D
   {

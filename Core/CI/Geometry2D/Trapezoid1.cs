@@ -6,7 +6,7 @@ namespace CI.Geometry2D
 {
   /// <summary>
   /// A trapezoid: top width Bt, bottom width Bb, height H, symmetric about the z axis.
-  /// (No file of the first commit holds this shape: its dimensions are those its callers read.)
+  /// (Its dimensions are those its callers read.)
   /// </summary>
   public class Trapezoid1 : ParametricRegion2D
   {

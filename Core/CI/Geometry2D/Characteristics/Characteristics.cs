@@ -6,7 +6,7 @@ using CI.StructModel.Libraries.CrossSection;
 namespace CI.Geometry2D.Characteristics
 {
   /// <summary>
-  /// The section values of a cross-section (no file of the first commit holds this class): area,
+  /// The section values of a cross-section: area,
   /// centroid (Cgx, Cgy), second moments about the centroidal axes (Ix about the horizontal axis,
   /// Iy about the vertical one, Ixy), the principal moments I1, I2 and the angle Alpha of the first,
   /// torsion constant It, first moments of the half section about the centroidal axes (Sx, Sy),

@@ -6,7 +6,7 @@ namespace Pelvilor.CalcController.Wind
     /// <summary>
     /// Roof-type helper of the wind view model: the attic height that the roof type adds, read from
     /// the wind load it is pointed at, and the small roof pictures of the roof-type page (blank
-    /// canvases: their drawings are not in the first commit).
+    /// canvases).
     /// </summary>
     public class WindCalcRoofTypes
     {

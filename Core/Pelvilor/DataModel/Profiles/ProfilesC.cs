@@ -1,7 +1,7 @@
 namespace Pelvilor.DataModel.Profiles
 {
     /// <summary>
-    /// The section table of this catalogue is not in the first commit: it starts empty, with the
+    /// The section table of this catalogue starts empty, with the
     /// steel's E and, for the Brazilian grades, their yield strength, and is filled from the
     /// profile spreadsheet by ProfilesHelper.InitializeProfiles.
     /// </summary>

@@ -1,7 +1,7 @@
 namespace Pelvilor.DataModel.Profiles
 {
     /// <summary>
-    /// Base of the catalogues whose section table is not in the first commit (Cp, E, F, FU): one shared
+    /// Base of the catalogues whose section table comes from the spreadsheet (Cp, E, F, FU): one shared
     /// catalogue per country, rebuilt when another country is asked for. It starts empty, with the
     /// steel's E and, for the Brazilian grades, their yield strength, and is filled from the profile
     /// spreadsheet by ProfilesHelper.InitializeProfiles.

@@ -1,7 +1,7 @@
 namespace Pelvilor.Purlins.ViewModels
 {
     /// <summary>
-    /// Texts of the same-span test workbook export (its resources are not in the first commit):
+    /// Texts of the same-span test workbook export:
     /// valued as their keys, as the program's other missing resource keys; the date and time
     /// formats are the culture's short date and long time.
     /// </summary>

@@ -5,7 +5,7 @@ using System.Windows.Data;
 namespace Pelvilor.Purlins.Views
 {
     /// <summary>
-    /// The same-span options dialog's content (its XAML is not in the first commit); its data
+    /// The same-span options dialog's content, built in code; its data
     /// context is a SameSpanSettingsViewModel: one row per setting its ToSettings reads, with the
     /// yield strength and the overlap percentages the dialog's caller takes back.
     /// </summary>

@@ -3,8 +3,8 @@ using System.Windows.Controls;
 namespace Pelvilor.Universal.Views
 {
     /// <summary>
-    /// The trimmer options dialog's content, its markup in UniversalOptionsView.xaml (no XAML of it
-    /// is in the first commit); its data context is a UniversalOptionsViewModel.
+    /// The trimmer options dialog's content, its markup in UniversalOptionsView.xaml; its data
+    /// context is a UniversalOptionsViewModel.
     /// </summary>
     public partial class UniversalOptionsView : UserControl
     {

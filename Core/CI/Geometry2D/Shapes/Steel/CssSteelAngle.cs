@@ -8,7 +8,7 @@ namespace CI.Geometry2D.Shapes.Steel
   /// A rolled angle: horizontal leg Width, vertical leg Depth, Thickness, root radius Rw and toe
   /// radius ToeRadius; its corner at the origin, mirrored about its z axis (MirrorZ) or y axis
   /// (MirrorY).
-  /// (No file of the first commit holds this shape: its dimensions are those its callers read.)
+  /// (Its dimensions are those its callers read.)
   /// </summary>
   public class CssSteelAngle : CI.Geometry2D.ParametricRegion2D
   {

@@ -8,7 +8,7 @@ namespace CI.Geometry2D.Shapes.Steel
   /// A rolled channel: Depth, flange Width, web Tw and flange Tf thicknesses (Tf at the middle of
   /// the outstand, the inner face sloping by FlangeTaper), root radius Rw and toe radius Rf; the
   /// web on the left of the centre of its bounding box, mirrored about its z axis by MirrorZ.
-  /// (No file of the first commit holds this shape: its dimensions are those its callers read.)
+  /// (Its dimensions are those its callers read.)
   /// </summary>
   public class CssSteelChannel : CI.Geometry2D.ParametricRegion2D
   {

@@ -6,7 +6,7 @@ namespace CI.Geometry2D.Shapes.Steel
 {
   /// <summary>
   /// A circular hollow section by its outer radius and wall thickness, centred at the origin.
-  /// (No file of the first commit holds this shape: its dimensions are those its callers read.)
+  /// (Its dimensions are those its callers read.)
   /// </summary>
   public class CssSteelCircularHollow : CI.Geometry2D.ParametricRegion2D
   {

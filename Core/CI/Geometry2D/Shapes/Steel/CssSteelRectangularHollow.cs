@@ -7,7 +7,7 @@ namespace CI.Geometry2D.Shapes.Steel
   /// <summary>
   /// A rectangular hollow section: Depth, Width, Thickness, inner and outer corner radii, and the
   /// depth of web that buckles (the code's check reads it), centred at the origin.
-  /// (No file of the first commit holds this shape: its dimensions are those its callers read.)
+  /// (Its dimensions are those its callers read.)
   /// </summary>
   public class CssSteelRectangularHollow : CI.Geometry2D.ParametricRegion2D
   {

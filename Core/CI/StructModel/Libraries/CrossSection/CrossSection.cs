@@ -7,7 +7,7 @@ using CI.Geometry2D;
 namespace CI.StructModel.Libraries.CrossSection
 {
   /// <summary>
-  /// A cross-section of the structural model (no file of the first commit holds this class): its
+  /// A cross-section of the structural model: its
   /// components, kind and fabrication, welds and references. Its characteristics are those set,
   /// else computed from its components' regions.
   /// </summary>

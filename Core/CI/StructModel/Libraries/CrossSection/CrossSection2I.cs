@@ -8,7 +8,6 @@ namespace CI.StructModel.Libraries.CrossSection
 {
   /// <summary>
   /// Two rolled I side by side.
-  /// (No file of the first commit holds this class.)
   /// </summary>
   public class CrossSection2I : PairCrossSection
   {

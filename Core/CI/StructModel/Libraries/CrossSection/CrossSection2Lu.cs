@@ -8,7 +8,6 @@ namespace CI.StructModel.Libraries.CrossSection
 {
   /// <summary>
   /// Two angles back to back forming a U, their short legs up (ShortLegUp), mirrored by MirrorY.
-  /// (No file of the first commit holds this class.)
   /// </summary>
   public class CrossSection2Lu : PairCrossSection
   {

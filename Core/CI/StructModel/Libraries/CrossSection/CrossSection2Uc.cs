@@ -8,7 +8,6 @@ namespace CI.StructModel.Libraries.CrossSection
 {
   /// <summary>
   /// Two channels toe to toe.
-  /// (No file of the first commit holds this class.)
   /// </summary>
   public class CrossSection2Uc : PairCrossSection
   {

@@ -8,7 +8,6 @@ namespace CI.StructModel.Libraries.CrossSection
 {
   /// <summary>
   /// Two channels back to back, their toes outwards.
-  /// (No file of the first commit holds this class.)
   /// </summary>
   public class CrossSection2Uo : PairCrossSection
   {

@@ -8,7 +8,6 @@ namespace CI.StructModel.Libraries.CrossSection
 {
   /// <summary>
   /// A box of two rolled I (CrossSection), flange tip to flange tip.
-  /// (No file of the first commit holds this class.)
   /// </summary>
   public class CrossSectionBox2I : CrossSection
   {

@@ -8,7 +8,6 @@ namespace CI.StructModel.Libraries.CrossSection
 {
   /// <summary>
   /// A box of two rolled channels (CrossSection), toe to toe.
-  /// (No file of the first commit holds this class.)
   /// </summary>
   public class CrossSectionBox2U : CrossSection
   {

@@ -8,7 +8,6 @@ namespace CI.StructModel.Libraries.CrossSection
 {
   /// <summary>
   /// A box of four rolled angles (CrossSection), one at each corner.
-  /// (No file of the first commit holds this class.)
   /// </summary>
   public class CrossSectionBox4L : CrossSection
   {

@@ -10,7 +10,6 @@ namespace CI.StructModel.Libraries.CrossSection
   /// A welded delta box: upper and bottom flanges (width, thickness), the total Height, webs
   /// WebThickness thick WebDistance apart, reaching Overlap past the flanges, aligned by
   /// WebAlignment, mirrored by MirrorY.
-  /// (No file of the first commit holds this class.)
   /// </summary>
   public class CrossSectionBoxDelta : CrossSection
   {

@@ -9,7 +9,6 @@ namespace CI.StructModel.Libraries.CrossSection
   /// <summary>
   /// A welded box with the flanges outside the webs: upper and bottom flanges (width, thickness),
   /// webs WebHeight x WebThickness, WebDistance apart (clear).
-  /// (No file of the first commit holds this class.)
   /// </summary>
   public class CrossSectionBoxFl : CrossSection
   {

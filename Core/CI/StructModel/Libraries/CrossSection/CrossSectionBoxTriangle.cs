@@ -9,7 +9,6 @@ namespace CI.StructModel.Libraries.CrossSection
   /// <summary>
   /// A welded triangular box: a flange Width x FlangeThickness and two webs WebThickness thick
   /// meeting WebDistance apart at the Height, mirrored by MirrorY.
-  /// (No file of the first commit holds this class.)
   /// </summary>
   public class CrossSectionBoxTriangle : CrossSection
   {

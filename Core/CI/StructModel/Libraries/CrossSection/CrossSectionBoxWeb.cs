@@ -9,7 +9,6 @@ namespace CI.StructModel.Libraries.CrossSection
   /// <summary>
   /// A welded box with the flanges between the webs: upper and bottom flanges (width, thickness)
   /// FlangeDistance apart (clear), webs WebThickness thick outside them.
-  /// (No file of the first commit holds this class.)
   /// </summary>
   public class CrossSectionBoxWeb : CrossSection
   {

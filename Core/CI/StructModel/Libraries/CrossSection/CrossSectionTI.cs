@@ -8,7 +8,6 @@ namespace CI.StructModel.Libraries.CrossSection
 {
   /// <summary>
   /// A T cut from a rolled I: CrossSection is the I it is cut from.
-  /// (No file of the first commit holds this class.)
   /// </summary>
   public class CrossSectionTI : CrossSection
   {

@@ -9,7 +9,6 @@ namespace CI.StructModel.Libraries.CrossSection
   /// <summary>
   /// A welded I of three plates: flanges FlangeWidth x FlangeThickness, web WebHeight x
   /// WebThickness.
-  /// (No file of the first commit holds this class.)
   /// </summary>
   public class CrossSectionWeldedI : CrossSection
   {

@@ -9,7 +9,6 @@ namespace CI.StructModel.Libraries.CrossSection
   /// <summary>
   /// A welded I of unequal flanges: upper and bottom flange widths and thicknesses, web WebHeight x
   /// WebThickness.
-  /// (No file of the first commit holds this class.)
   /// </summary>
   public class CrossSectionWeldedIAsym : CrossSection
   {

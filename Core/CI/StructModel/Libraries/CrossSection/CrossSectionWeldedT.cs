@@ -9,7 +9,6 @@ namespace CI.StructModel.Libraries.CrossSection
   /// <summary>
   /// A welded T: flange FlangeWidth x FlangeThickness, web WebHeight x WebThickness, mirrored about
   /// its y axis by MirrorY.
-  /// (No file of the first commit holds this class.)
   /// </summary>
   public class CrossSectionWeldedT : CrossSection
   {

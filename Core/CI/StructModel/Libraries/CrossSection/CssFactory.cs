@@ -14,7 +14,7 @@ namespace CI.StructModel.Libraries.CrossSection
 {
   /// <summary>
   /// Creates the cross-sections of the structural model from their dimensions (metres) or from the
-  /// library (no file of the first commit holds this class): each section gets its components'
+  /// library: each section gets its components'
   /// shapes, placed as the section stands, so that its section values are computed from them. A
   /// section created is added to the storage given (none: it is kept by no model).
   /// </summary>

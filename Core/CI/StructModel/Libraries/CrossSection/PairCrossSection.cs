@@ -9,7 +9,6 @@ namespace CI.StructModel.Libraries.CrossSection
   /// <summary>
   /// Two rolled profiles side by side (CrossSectionPart1, CrossSectionPart2) DistaceBetweenProfiles
   /// apart (clear).
-  /// (No file of the first commit holds this class.)
   /// </summary>
   public class PairCrossSection : CrossSection
   {

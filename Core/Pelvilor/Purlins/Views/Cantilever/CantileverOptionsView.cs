@@ -5,7 +5,7 @@ using System.Windows.Data;
 namespace Pelvilor.Purlins.Views.Cantilever
 {
     /// <summary>
-    /// The cantilever options dialog's content (its XAML is not in the first commit); its data
+    /// The cantilever options dialog's content, built in code; its data
     /// context is a CantileverSettingsViewModel: one row per setting its settings read.
     /// </summary>
     public class CantileverOptionsView : UserControl

@@ -10,7 +10,6 @@ namespace CI.StructModel.Libraries.CrossSection.ThinWall
   /// <summary>
   /// A cold-formed section given by its centreline (Centerline), bent of one sheet of the Material
   /// Thickness thick, its bends of the inner Radius.
-  /// (No file of the first commit holds this class.)
   /// </summary>
   public abstract class AbstractCrossSectionCF : CrossSection
   {

@@ -9,7 +9,6 @@ namespace CI.StructModel.Libraries.CrossSection.ThinWall
 {
   /// <summary>
   /// Two cold-formed lipped C back to back, Distance apart (clear).
-  /// (No file of the first commit holds this class.)
   /// </summary>
   public class CrossSectionCF2Co : AbstractCrossSectionCF
   {

@@ -9,7 +9,6 @@ namespace CI.StructModel.Libraries.CrossSection.ThinWall
 {
   /// <summary>
   /// A cold-formed C: web Height, flanges Width, lips Lip; mirrored about its z axis by MirrorZ.
-  /// (No file of the first commit holds this class.)
   /// </summary>
   public class CrossSectionCFC : AbstractCrossSectionCF
   {

@@ -9,7 +9,6 @@ namespace CI.StructModel.Libraries.CrossSection.ThinWall
 {
   /// <summary>
   /// A cold-formed circular hollow section of the outer Diameter.
-  /// (No file of the first commit holds this class.)
   /// </summary>
   public class CrossSectionCFCHS : AbstractCrossSectionCF
   {

@@ -10,7 +10,6 @@ namespace CI.StructModel.Libraries.CrossSection.ThinWall
   /// <summary>
   /// A cold-formed C+: a C whose lips (Lip) end in second lips Lip2 turned by Lip2Angle (degrees)
   /// outwards.
-  /// (No file of the first commit holds this class.)
   /// </summary>
   public class CrossSectionCFCp : AbstractCrossSectionCF
   {

@@ -9,7 +9,6 @@ namespace CI.StructModel.Libraries.CrossSection.ThinWall
 {
   /// <summary>
   /// A cold-formed section of any centreline (Centerline).
-  /// (No file of the first commit holds this class.)
   /// </summary>
   public class CrossSectionCFGeneral : AbstractCrossSectionCF
   {

@@ -9,7 +9,6 @@ namespace CI.StructModel.Libraries.CrossSection.ThinWall
 {
   /// <summary>
   /// A cold-formed angle whose legs Width and Height meet at Angle (degrees).
-  /// (No file of the first commit holds this class.)
   /// </summary>
   public class CrossSectionCFLgen : AbstractCrossSectionCF
   {

@@ -10,7 +10,6 @@ namespace CI.StructModel.Libraries.CrossSection.ThinWall
   /// <summary>
   /// A cold-formed omega (hat): Height, top flange UpperFlWidth, its foot flanges reaching Width
   /// overall; mirrored about its y axis by MirrorY.
-  /// (No file of the first commit holds this class.)
   /// </summary>
   public class CrossSectionCFOmega : AbstractCrossSectionCF
   {

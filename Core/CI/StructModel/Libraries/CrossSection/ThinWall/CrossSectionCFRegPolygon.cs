@@ -10,7 +10,6 @@ namespace CI.StructModel.Libraries.CrossSection.ThinWall
   /// <summary>
   /// A cold-formed regular polygon of Vertices corners on the circle of Radius (to the centreline),
   /// its folds of the inner FoldRadius.
-  /// (No file of the first commit holds this class.)
   /// </summary>
   public class CrossSectionCFRegPolygon : AbstractCrossSectionCF
   {

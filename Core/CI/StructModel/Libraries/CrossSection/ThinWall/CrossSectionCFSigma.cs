@@ -10,7 +10,6 @@ namespace CI.StructModel.Libraries.CrossSection.ThinWall
   /// <summary>
   /// A cold-formed sigma: a lipped C (Width, Height, Lip) whose web folds in by B1 over its middle
   /// H2, the straight end parts H1 high.
-  /// (No file of the first commit holds this class.)
   /// </summary>
   public class CrossSectionCFSigma : AbstractCrossSectionCF
   {

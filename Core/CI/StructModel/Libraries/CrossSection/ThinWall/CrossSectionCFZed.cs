@@ -9,7 +9,6 @@ namespace CI.StructModel.Libraries.CrossSection.ThinWall
 {
   /// <summary>
   /// A cold-formed Z with lips Lip.
-  /// (No file of the first commit holds this class.)
   /// </summary>
   public class CrossSectionCFZed : AbstractCrossSectionCF
   {
