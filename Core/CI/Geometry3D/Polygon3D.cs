@@ -89,7 +89,7 @@ namespace CI.Geometry3D
       var result = new List<Line3D>();
       WM.Vector3D n1 = GetNormal(), n2 = other.GetNormal();
       WM.Vector3D direction = WM.Vector3D.CrossProduct(n1, n2);
-      if (direction.Length < 1e-9 || Vertices.Count < 3 || other.Vertices.Count < 3)
+      if (direction.Length < Tolerance || Vertices.Count < 3 || other.Vertices.Count < 3)
       {
         return result;
       }

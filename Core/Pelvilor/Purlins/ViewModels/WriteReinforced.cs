@@ -14,7 +14,7 @@ namespace Pelvilor.Purlins.ViewModels
         {
             if (!(bool)values[0])
                 return ReinforcementType.None;
-            return CI.Extension.IsEqual((double)values[1], 1.0, 1e-10) ? ReinforcementType.Full : ReinforcementType.Partial;
+            return CI.Extension.IsEqual((double)values[1], 1.0, Pelvilor.Common.GlobalConstants.Precision10) ? ReinforcementType.Full : ReinforcementType.Partial;
         }
 
         public object[] ConvertBack(object value, Type[] targetTypes, object parameter, CultureInfo culture)

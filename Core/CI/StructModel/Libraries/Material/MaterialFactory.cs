@@ -5,7 +5,7 @@ namespace CI.StructModel.Libraries.Material
 {
   public class MaterialFactory : IMaterialFactory
   {
-    private const double SteelPoisson = 0.3;
+    protected const double SteelPoisson = 0.3;
 
     private readonly IContainerStorage storage;
 

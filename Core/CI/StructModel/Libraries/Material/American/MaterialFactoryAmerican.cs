@@ -34,7 +34,7 @@ namespace CI.StructModel.Libraries.Material.American
       Match grade = Regex.Match(text, @"GR(?:ADE)?\.?\s*(\d{2})");
       double fy = grade.Success ? double.Parse(grade.Groups[1].Value) : values.FyKsi;
       double fu = grade.Success && fy > values.FyKsi ? values.FuKsi + (fy - values.FyKsi) : values.FuKsi;
-      return Keep(new MatSteel { Name = name, fy = fy * Ksi, fu = fu * Ksi, E = 29000 * Ksi, Poisson = 0.3 });
+      return Keep(new MatSteel { Name = name, fy = fy * Ksi, fu = fu * Ksi, E = 29000 * Ksi, Poisson = SteelPoisson });
     }
   }
 }
