@@ -243,7 +243,7 @@ namespace CI.Geometry2D
       {
         result.Segments.Add(segment is IArcSegment3D arc
           ? new CircularArcSegment2D(Down(arc.EndPoint, lcs), Down(arc.Point, lcs))
-          : (ISegment2D)new LineSegment2D(Down(segment.EndPoint, lcs)));
+          : new LineSegment2D(Down(segment.EndPoint, lcs)));
       }
       return result;
     }

@@ -30,7 +30,7 @@ namespace CI.Geometry3D
         ISegment3D s = polyline.Segments[i];
         result.Add(s is IArcSegment3D arc
           ? new ArcSegment3D(new Point3D(arc.EndPoint), new Point3D(arc.Point), new Point3D(arc.StartPoint))
-          : (ISegment3D)new LineSegment3D(new Point3D(s.EndPoint), new Point3D(s.StartPoint)));
+          : new LineSegment3D(new Point3D(s.EndPoint), new Point3D(s.StartPoint)));
       }
       return result;
     }

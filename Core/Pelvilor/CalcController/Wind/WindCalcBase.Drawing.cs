@@ -216,7 +216,7 @@ namespace Pelvilor.CalcController.Wind
         /// </summary>
         protected static object ConvertValueGetString(double value, IValueConverter converter, string parameter = null, bool back = false)
         {
-            return ((object)value).AsMultiBinding(converter, parameter, back);
+            return value.AsMultiBinding(converter, parameter, back);
         }
 
         /// <summary>
