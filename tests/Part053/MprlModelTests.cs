@@ -69,7 +69,7 @@ namespace ZalveVan.Tests.Part053
         [Fact]
         public void TheThermalValuesOfAWeldMaterialRecordAreRead()
         {
-            var weld = (IMprlMaterial)MprlElementDataConverter.ConvertMprlElementData(SteelData(Common.Select(c => c.Item1 == "IMprlMaterial.MaterialType" ? (c.Item1, (object)"Welding") : c).Concat(new (string, object)[]
+            var weld = (IMprlMaterial)MprlElementDataConverter.ConvertMprlElementData(SteelData(Common.Select(c => c.Item1 == "IMprlMaterial.MaterialType" ? (c.Item1, "Welding") : c).Concat(new (string, object)[]
             {
                 ("IMprlWeldingMaterial.Fu", 490e6), ("IMprlWeldingMaterialECEN.UseBetaWMod", false), ("IMprlWeldingMaterialECEN.BetaW", 0.9), ("IMprlWeldingMaterialECEN.BetaWMod", 0.9),
             }).ToArray()));
@@ -87,7 +87,7 @@ namespace ZalveVan.Tests.Part053
             }).ToArray())));
 
             // A code with no steel class of its own gives no element either.
-            var data = SteelData(Common.Select(c => c.Item1 == "IMprlMaterial.CountryCode" ? (c.Item1, (object)"GFRP") : c).ToArray());
+            var data = SteelData(Common.Select(c => c.Item1 == "IMprlMaterial.CountryCode" ? (c.Item1, "GFRP") : c).ToArray());
             Assert.Null(MprlElementDataConverter.ConvertMprlElementData(data));
         }
 

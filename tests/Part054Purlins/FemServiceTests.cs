@@ -125,7 +125,7 @@ namespace ZalveVan.Tests.Part054Purlins
             Assert.Equal(-w * Span * Span / 8, Value(param, TypeResults.EUTInternalForces, members[0], new FEMIdent(true, last))[4], 0);
             Assert.Equal(3 * w * Span / 8, Value(param, TypeResults.EUTInternalForces, members[0], new FEMIdent(true, 0))[2], 0);
             Assert.Equal(3 * w * Span / 8, Value(param, TypeResults.EUTReactions, supports[0], FEMIdent.NotUseInx)[2], 0);
-            Assert.Equal(10 * w * Span / 8, Value(param, TypeResults.EUTReactions, (IModelItem)supports[1].GeoPoint, FEMIdent.NotUseInx)[2], 0);
+            Assert.Equal(10 * w * Span / 8, Value(param, TypeResults.EUTReactions, supports[1].GeoPoint, FEMIdent.NotUseInx)[2], 0);
             // Deflection of a propped cantilever at 0.4 L: 0.4 (1 - 3 * 0.16 + 2 * 0.064) w L^4 / (48 E I).
             double deflection = Value(param, TypeResults.EUTDeformations, members[0], FEMIdent.NotUseInx, 0.4 * Span)[2];
             Assert.Equal(-0.0054 * w * Math.Pow(Span, 4) / (210e9 * Ix), deflection, 6);
