@@ -30,7 +30,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                 Set(ref isAticVisible, value);
                 // Each setter publishes its own PropertyChangedArgsCache entry. A setter copied
                 // without changing the entry would announce the change under another property.
-                this.RaisePropertyChanged(PropertyChangedArgsCache.ChangedArgs175.PropertyName);
+                this.RaisePropertyChanged(PropertyChangedArgsCache.PrintWallCpe.PropertyName);
             }
         }
 
@@ -42,7 +42,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                 if (isGutterVisible == value)
                     return;
                 Set(ref isGutterVisible, value);
-                this.RaisePropertyChanged(PropertyChangedArgsCache.ChangedArgs176.PropertyName);
+                this.RaisePropertyChanged(PropertyChangedArgsCache.PrintWallCpi.PropertyName);
 
             }
         }
@@ -56,7 +56,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                     return;
 
                 Set(ref isCalculated, value);
-                this.RaisePropertyChanged(PropertyChangedArgsCache.ChangedArgs177.PropertyName);
+                this.RaisePropertyChanged(PropertyChangedArgsCache.PrintWallW10.PropertyName);
             }
         }
 
@@ -68,7 +68,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                 if (isValid == value)
                     return;
                 Set(ref isValid, value);
-                this.RaisePropertyChanged(PropertyChangedArgsCache.ChangedArgs171.PropertyName);
+                this.RaisePropertyChanged(PropertyChangedArgsCache.PrintOverhang.PropertyName);
             }
         }
 
@@ -80,7 +80,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                 if (isExported == value)
                     return;
                 Set(ref isExported, value);
-                this.RaisePropertyChanged(PropertyChangedArgsCache.ChangedArgs170.PropertyName);
+                this.RaisePropertyChanged(PropertyChangedArgsCache.PrintAtic.PropertyName);
             }
         }
 
@@ -94,7 +94,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                 if (buildingGroup == value)
                     return;
                 Set(ref buildingGroup, value);
-                this.RaisePropertyChanged(PropertyChangedArgsCache.ChangedArgs035.PropertyName);
+                this.RaisePropertyChanged(PropertyChangedArgsCache.BuildingGroup.PropertyName);
             }
         }
 
@@ -109,7 +109,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                 if (buildingGroupUserValue == value)
                     return;
                 Set(ref buildingGroupUserValue, value);
-                this.RaisePropertyChanged(PropertyChangedArgsCache.ChangedArgs036.PropertyName);
+                this.RaisePropertyChanged(PropertyChangedArgsCache.BuildingGroupUserValue.PropertyName);
             }
         }
 
@@ -123,7 +123,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                 if (Equals(meteorologicalParameter, value))
                     return; 
                 Set(ref meteorologicalParameter, value);
-                this.RaisePropertyChanged(PropertyChangedArgsCache.ChangedArgs154.PropertyName);
+                this.RaisePropertyChanged(PropertyChangedArgsCache.MeteorologicalParameter.PropertyName);
             }
         }
 
@@ -135,7 +135,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                 if (buildingClass == value)
                     return;
                 Set(ref buildingClass, value);
-                this.RaisePropertyChanged(PropertyChangedArgsCache.ChangedArgs034.PropertyName);
+                this.RaisePropertyChanged(PropertyChangedArgsCache.BuildingClass.PropertyName);
             }
         }
         #endregion
@@ -152,7 +152,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                 if (isOpenBuilding == value)
                     return;
                 Set(ref isOpenBuilding, value);
-                this.RaisePropertyChanged(PropertyChangedArgsCache.ChangedArgs243.PropertyName);
+                this.RaisePropertyChanged(PropertyChangedArgsCache.UseReduction.PropertyName);
             }
         }
 
@@ -172,7 +172,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                 if (factorS20Roof == value)
                     return;
                 Set(ref factorS20Roof, value);
-                this.RaisePropertyChanged(PropertyChangedArgsCache.ChangedArgs111.PropertyName);
+                this.RaisePropertyChanged(PropertyChangedArgsCache.FactorS20Roof.PropertyName);
             }
         }
 
@@ -184,7 +184,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                 if (factorS290Roof == value)
                     return;
                 Set(ref factorS290Roof, value);
-                this.RaisePropertyChanged(PropertyChangedArgsCache.ChangedArgs114.PropertyName);
+                this.RaisePropertyChanged(PropertyChangedArgsCache.FactorS290Roof.PropertyName);
             }
         }
 
@@ -196,7 +196,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                 if (eaveOverhang == value)
                     return;
                 Set(ref eaveOverhang, value);
-                this.RaisePropertyChanged(PropertyChangedArgsCache.ChangedArgs117.PropertyName);
+                this.RaisePropertyChanged(PropertyChangedArgsCache.FactorS3Roof.PropertyName);
             }
         }
 
@@ -208,7 +208,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                 if (charakteristicVelocityVk0Roof == value)
                     return;
                 Set(ref charakteristicVelocityVk0Roof, value);
-                this.RaisePropertyChanged(PropertyChangedArgsCache.ChangedArgs071.PropertyName);
+                this.RaisePropertyChanged(PropertyChangedArgsCache.CharakteristicVelocityVk0Roof.PropertyName);
             }
         }
 
@@ -220,7 +220,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                 if (charakteristicVelocityVk90Roof == value)
                     return;
                 Set(ref charakteristicVelocityVk90Roof, value);
-                this.RaisePropertyChanged(PropertyChangedArgsCache.ChangedArgs074.PropertyName);
+                this.RaisePropertyChanged(PropertyChangedArgsCache.CharakteristicVelocityVk90Roof.PropertyName);
             }
         }
 
@@ -232,7 +232,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                 if (dynamicWindPressureq0Roof == value)
                     return;
                 Set(ref dynamicWindPressureq0Roof, value);
-                this.RaisePropertyChanged(PropertyChangedArgsCache.ChangedArgs104.PropertyName);
+                this.RaisePropertyChanged(PropertyChangedArgsCache.DynamicWindPressureq0Roof.PropertyName);
             }
         }
 
@@ -244,7 +244,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                 if (dynamicWindPressureq90Roof == value)
                     return;
                 Set(ref dynamicWindPressureq90Roof, value);
-                this.RaisePropertyChanged(PropertyChangedArgsCache.ChangedArgs107.PropertyName);
+                this.RaisePropertyChanged(PropertyChangedArgsCache.DynamicWindPressureq90Roof.PropertyName);
             }
         }
         #endregion Roof
@@ -259,7 +259,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                 if (factorS20Gable == value)
                     return;
                 Set(ref factorS20Gable, value);
-                this.RaisePropertyChanged(PropertyChangedArgsCache.ChangedArgs110.PropertyName);
+                this.RaisePropertyChanged(PropertyChangedArgsCache.FactorS20Gable.PropertyName);
             }
         }
 
@@ -271,7 +271,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                 if (factorS290Gable == value)
                     return;
                 Set(ref factorS290Gable, value);
-                this.RaisePropertyChanged(PropertyChangedArgsCache.ChangedArgs113.PropertyName);
+                this.RaisePropertyChanged(PropertyChangedArgsCache.FactorS290Gable.PropertyName);
             }
         }
 
@@ -283,7 +283,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                 if (factorS3Gable == value)
                     return;
                 Set(ref factorS3Gable, value);
-                this.RaisePropertyChanged(PropertyChangedArgsCache.ChangedArgs116.PropertyName);
+                this.RaisePropertyChanged(PropertyChangedArgsCache.FactorS3Gable.PropertyName);
             }
         }
 
@@ -295,7 +295,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                 if (charakteristicVelocityVk0Gable == value)
                     return;
                 Set(ref charakteristicVelocityVk0Gable, value);
-                this.RaisePropertyChanged(PropertyChangedArgsCache.ChangedArgs070.PropertyName);
+                this.RaisePropertyChanged(PropertyChangedArgsCache.CharakteristicVelocityVk0Gable.PropertyName);
             }
         }
 
@@ -307,7 +307,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                 if (charakteristicVelocityVk90Gable == value)
                     return;
                 Set(ref charakteristicVelocityVk90Gable, value);
-                this.RaisePropertyChanged(PropertyChangedArgsCache.ChangedArgs073.PropertyName);
+                this.RaisePropertyChanged(PropertyChangedArgsCache.CharakteristicVelocityVk90Gable.PropertyName);
             }
         }
 
@@ -319,7 +319,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                 if (dynamicWindPressureq0Gable == value)
                     return;
                 Set(ref dynamicWindPressureq0Gable, value);
-                this.RaisePropertyChanged(PropertyChangedArgsCache.ChangedArgs103.PropertyName);
+                this.RaisePropertyChanged(PropertyChangedArgsCache.DynamicWindPressureq0Gable.PropertyName);
             }
         }
 
@@ -331,7 +331,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                 if (dragCoefficient == value)
                     return;
                 Set(ref dragCoefficient, value);
-                this.RaisePropertyChanged(PropertyChangedArgsCache.ChangedArgs106.PropertyName);
+                this.RaisePropertyChanged(PropertyChangedArgsCache.DynamicWindPressureq90Gable.PropertyName);
             }
         }
 
@@ -347,7 +347,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                 if (factorS20Wall == value)
                     return;
                 Set(ref factorS20Wall, value);
-                this.RaisePropertyChanged(PropertyChangedArgsCache.ChangedArgs112.PropertyName);
+                this.RaisePropertyChanged(PropertyChangedArgsCache.FactorS20Wall.PropertyName);
             }
         }
 
@@ -359,7 +359,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                 if (factorS290Wall == value)
                     return;
                 Set(ref factorS290Wall, value);
-                this.RaisePropertyChanged(PropertyChangedArgsCache.ChangedArgs115.PropertyName);
+                this.RaisePropertyChanged(PropertyChangedArgsCache.FactorS290Wall.PropertyName);
             }
         }
 
@@ -371,7 +371,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                 if (factorS3Wall == value)
                     return;
                 Set(ref factorS3Wall, value);
-                this.RaisePropertyChanged(PropertyChangedArgsCache.ChangedArgs118.PropertyName);
+                this.RaisePropertyChanged(PropertyChangedArgsCache.FactorS3Wall.PropertyName);
             }
         }
 
@@ -383,7 +383,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                 if (charakteristicVelocityVk0Wall == value)
                     return;
                 Set(ref charakteristicVelocityVk0Wall, value);
-                this.RaisePropertyChanged(PropertyChangedArgsCache.ChangedArgs072.PropertyName);
+                this.RaisePropertyChanged(PropertyChangedArgsCache.CharakteristicVelocityVk0Wall.PropertyName);
             }
         }
 
@@ -395,7 +395,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                 if (charakteristicVelocityVk90Wall == value)
                     return;
                 Set(ref charakteristicVelocityVk90Wall, value);
-                this.RaisePropertyChanged(PropertyChangedArgsCache.ChangedArgs075.PropertyName);
+                this.RaisePropertyChanged(PropertyChangedArgsCache.CharakteristicVelocityVk90Wall.PropertyName);
             }
         }
 
@@ -407,7 +407,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                 if (dynamicWindPressureq0Wall == value)
                     return;
                 Set(ref dynamicWindPressureq0Wall, value);
-                this.RaisePropertyChanged(PropertyChangedArgsCache.ChangedArgs105.PropertyName);
+                this.RaisePropertyChanged(PropertyChangedArgsCache.DynamicWindPressureq0Wall.PropertyName);
             }
         }
 
@@ -419,7 +419,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                 if (dynamicWindPressureq90Wall == value)
                     return;
                 Set(ref dynamicWindPressureq90Wall, value);
-                this.RaisePropertyChanged(PropertyChangedArgsCache.ChangedArgs108.PropertyName);
+                this.RaisePropertyChanged(PropertyChangedArgsCache.DynamicWindPressureq90Wall.PropertyName);
             }
         }
 
@@ -437,7 +437,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                 if (isDynamicAnalysis == value)
                     return;
                 Set(ref isDynamicAnalysis, value);
-                this.RaisePropertyChanged(PropertyChangedArgsCache.ChangedArgs135.PropertyName);
+                this.RaisePropertyChanged(PropertyChangedArgsCache.IsError.PropertyName);
             }
         }
 
@@ -452,7 +452,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                 if (String.Equals(projectNote, value, StringComparison.Ordinal))
                     return;
                 Set(ref projectNote, value);
-                this.RaisePropertyChanged(PropertyChangedArgsCache.ChangedArgs179.PropertyName);
+                this.RaisePropertyChanged(PropertyChangedArgsCache.ProjectNote.PropertyName);
             }
         }
 
@@ -466,7 +466,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                 if (windModel == value)
                     return;
                 Set(ref windModel, value);
-                this.RaisePropertyChanged(PropertyChangedArgsCache.ChangedArgs252.PropertyName);
+                this.RaisePropertyChanged(PropertyChangedArgsCache.WindModelBR.PropertyName);
             }
         }
         #endregion
