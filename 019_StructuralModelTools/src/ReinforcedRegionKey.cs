@@ -1,3 +1,4 @@
+using CI;
 using CI.StructModel.Libraries.CrossSection;
 using StructuralModelTools.Reinforcement3DOperations;
 using System;
@@ -25,7 +26,7 @@ namespace StructuralModelTools
         public bool Equals(ReinforcedRegionKey other)
         {
             // Relative positions match within a tolerance of 1e-06 rather than exactly.
-            if (Singletons.Sentinel085.AreNearlyEqual(myRelativePosition, other.myRelativePosition, 1e-06))
+            if (myRelativePosition.IsEqual(other.myRelativePosition, 1e-06))
             {
                 // ICrossSection is an interface, so == compares references, and both keys must
                 // hold the same cross-section instances.

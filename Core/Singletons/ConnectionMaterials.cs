@@ -13,11 +13,11 @@ using WM = System.Windows.Media.Media3D;
 namespace Singletons
 {
   /// <summary>
-  /// Call proxy: the material of the given name among the connection's plates and members (an error when there is none).
+  /// The material of the given name among the connection's plates and members (an error when there is none).
   /// </summary>
-  internal static class Sentinel43
+  internal static class ConnectionMaterials
   {
-    internal static IMaterial InvokeMember(IScriptExecutionContext context, string name)
+    internal static IMaterial GetByName(IScriptExecutionContext context, string name)
     {
       var model = context.Model;
       var material = model?.Plates.Values.Select(p => p.Material).Concat(model.Beams.Values.Select(b => b.Material)).FirstOrDefault(m => m != null && m.Name == name);

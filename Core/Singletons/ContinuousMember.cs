@@ -13,11 +13,11 @@ using WM = System.Windows.Media.Media3D;
 namespace Singletons
 {
   /// <summary>
-  /// Call proxy: the segment of a continuous member that begins at the joint: the member of the connection with the same section whose axis leaves the node the other way (the member itself when there is none).
+  /// The segment of a continuous member that begins at the joint: the member of the connection with the same section whose axis leaves the node the other way (the member itself when there is none).
   /// </summary>
-  internal static class CedarHarvest
+  internal static class ContinuousMember
   {
-    internal static IConnectedBeam Invoke(IConnectedBeam beam)
+    internal static IConnectedBeam GetBeginSegment(IConnectedBeam beam)
     {
       var model = beam.ParentConnectionModel;
       var begin = model?.Beams.Values.FirstOrDefault(b => b != beam && b.CrossSection == beam.CrossSection && (b.LCS.AxisX | beam.LCS.AxisX) < -0.999);

@@ -13,11 +13,11 @@ using WM = System.Windows.Media.Media3D;
 namespace Singletons
 {
   /// <summary>
-  /// Call proxy: a normal made square to a line (its part along the line taken away; the line's direction's normal when nothing is left).
+  /// A normal made square to a line (its part along the line taken away; the line's direction's normal when nothing is left).
   /// </summary>
-  internal static class SharedHolder1152
+  internal static class LineNormal
   {
-    internal static WM.Vector3D InvokeMember(StraightLine line, WM.Vector3D normal)
+    internal static WM.Vector3D SquareTo(StraightLine line, WM.Vector3D normal)
     {
       WM.Vector3D d = line.Direction;
       d.Normalize();

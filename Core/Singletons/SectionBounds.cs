@@ -13,10 +13,10 @@ using WM = System.Windows.Media.Media3D;
 namespace Singletons
 {
   /// <summary>
-  /// Call proxy: a section's bounds centred on the web: its y made symmetric about zero.
+  /// A section's bounds centred on the web: its y made symmetric about zero.
   /// </summary>
-  internal static class SelfHoldingType117
+  internal static class SectionBounds
   {
-    internal static void Invoke(ref Rect rect) { double half = Math.Max(Math.Abs(rect.Top), Math.Abs(rect.Bottom)); rect = new Rect(rect.X, -half, rect.Width, 2 * half); }
+    internal static void CenterOnWeb(ref Rect rect) { double half = Math.Max(Math.Abs(rect.Top), Math.Abs(rect.Bottom)); rect = new Rect(rect.X, -half, rect.Width, 2 * half); }
   }
 }

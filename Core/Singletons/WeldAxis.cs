@@ -13,10 +13,10 @@ using WM = System.Windows.Media.Media3D;
 namespace Singletons
 {
   /// <summary>
-  /// Call proxy: where a member's welds start (its node) and the direction along it.
+  /// Where a member's welds start (its node) and the direction along it.
   /// </summary>
-  internal static class InstanceHolder018
+  internal static class WeldAxis
   {
-    internal static void Invoke(IConnectedBeam beam, out WM.Point3D origin, out WM.Vector3D direction) { origin = beam.LCS.Origin.ToPoint3D(); direction = beam.LCS.AxisX.ToMediaVector3D(); }
+    internal static void GetOriginAndDirection(IConnectedBeam beam, out WM.Point3D origin, out WM.Vector3D direction) { origin = beam.LCS.Origin.ToPoint3D(); direction = beam.LCS.AxisX.ToMediaVector3D(); }
   }
 }

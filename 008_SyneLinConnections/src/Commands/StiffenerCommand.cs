@@ -75,7 +75,7 @@ namespace SyneLin.Connections.Commands
                 // the cross-section lookup, uses the swapped beam.
                 if (state.Parameter.PartCode == AddedMemberPartCode.Begin)
                 {
-                    state.Beam = CedarHarvest.Invoke(state.Beam);
+                    state.Beam = ContinuousMember.GetBeginSegment(state.Beam);
                 }
             }
 
@@ -100,10 +100,10 @@ namespace SyneLin.Connections.Commands
             // of the previous one.
             StructuralModelTools.RectExt.Normalize(ref state.Bounds);
             state.Bounds = new Rect(state.Bounds.Y, state.Bounds.X, state.Bounds.Height, state.Bounds.Width);
-            SelfHoldingType117.Invoke(ref state.Bounds);
+            SectionBounds.CenterOnWeb(ref state.Bounds);
             state.Bounds = new Rect(Math.Round(state.Bounds.X, 9), Math.Round(state.Bounds.Y, 9), Math.Round(state.Bounds.Width, 9), Math.Round(state.Bounds.Height, 9));
             state.Plates = new List<IPlate>();
-            InstanceHolder018.Invoke(state.Beam, out state.Origin, out state.Direction);
+            WeldAxis.GetOriginAndDirection(state.Beam, out state.Origin, out state.Direction);
             if (!((state.Beam.Position & ConnectedBeamPosition.Ended) != 0 || state.Beam.BeamPosition.X0 > 0.5))
             {
                 state.Direction.Negate();
@@ -117,7 +117,7 @@ namespace SyneLin.Connections.Commands
             }
             else
             {
-                state.Material2 = Sentinel43.InvokeMember(state.ExecutionContext, state.Parameter.MaterialName);
+                state.Material2 = ConnectionMaterials.GetByName(state.ExecutionContext, state.Parameter.MaterialName);
             }
 
             Point3D centerPoint;
@@ -143,7 +143,7 @@ namespace SyneLin.Connections.Commands
                         double num2 = 0.5 * (boundingBox.MinimumValue.Z + boundingBox.MaximumValue.Z);
                         plane3D = new Plane3D(new Point3D(0.0, num, num2), boundingBox.TopSurface.Plane.Normal);
                         plane3D.Point = affectedConnection.GetLine().GetClosestPoint(plane3D.Point);
-                        plane3D.Normal = SharedHolder1152.InvokeMember(affectedConnection.GetLine(), plane3D.Normal);
+                        plane3D.Normal = LineNormal.SquareTo(affectedConnection.GetLine(), plane3D.Normal);
                     }
                     else
                     {
@@ -159,7 +159,7 @@ namespace SyneLin.Connections.Commands
                         {
                             plane3D = new Plane3D(virtualSurface.Plane.Point, virtualSurface.Plane.Normal);
                             plane3D.Point = affectedConnection.GetLine().GetClosestPoint(plane3D.Point);
-                            plane3D.Normal = SharedHolder1152.InvokeMember(affectedConnection.GetLine(), plane3D.Normal);
+                            plane3D.Normal = LineNormal.SquareTo(affectedConnection.GetLine(), plane3D.Normal);
                         }
                     }
 

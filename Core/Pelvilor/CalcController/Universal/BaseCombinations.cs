@@ -8,12 +8,12 @@ using Pelvilor.DataModel.Purlins;
 namespace Pelvilor.CalcController.Universal
 {
     /// <summary>
-    /// Call proxy: the roof ULS and SLS combinations that the country's base provider gives, each
+    /// The roof ULS and SLS combinations that the country's base provider gives, each
     /// coefficient i standing for load case (TypeOfLoadCase)i.
     /// </summary>
-    internal static class InstanceHolder1124
+    internal static class BaseCombinations
     {
-        internal static IList<CombinationCritical> Invoke(CountryCode countryCode)
+        internal static IList<CombinationCritical> GetRoofCombinations(CountryCode countryCode)
         {
             var provider = CombiProvider.CreateBaseProvider(countryCode);
             var settings = new CombiProvider.CombiSettings { LoadSituation = LoadSituationType.UDP };

@@ -3,10 +3,10 @@ using Pelvilor.Common.Results;
 namespace Pelvilor.CalcController.Universal
 {
     /// <summary>
-    /// Call proxy: with no members resting on it, a member's extremes are rebuilt from its own
+    /// With no members resting on it, a member's extremes are rebuilt from its own
     /// self-weight results (CombinationResultsExtremeIndex3D.Init).
     /// </summary>
-    internal static class CacheSlot77
+    internal static class SelfWeightResults
     {
         internal static void UpdateAllResultsByReactionsFromSW(CombinationResultsExtremeIndex3D cres, object data, object mb, CombinationResultsExtremeSectionForces cresSectionForces, object profiles, LoadCaseCombiResults results) => cres.Init(ref cresSectionForces, results.Results);
     }

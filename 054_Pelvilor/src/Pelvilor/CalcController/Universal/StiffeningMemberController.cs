@@ -87,14 +87,14 @@ namespace Pelvilor.CalcController.Universal
             // parameters.
             var ned = 1;
 
-            var temp = InstanceHolder1124.Invoke(memberData.CountryCode);
+            var temp = BaseCombinations.GetRoofCombinations(memberData.CountryCode);
             return InputParamsFactory.Create(signAxialForce, ned, temp, 0, 0, StiffeningMemberController.GetNed(memberData), 0, false, null);
         }
         private static InputParams CreateFireInputParams(StiffeningMemberData memberData)
         {
             var signAxialForce = GetSignAxialForces(memberData);
             var ned = 1;
-            var temp = InstanceHolder1124.Invoke(memberData.CountryCode);
+            var temp = BaseCombinations.GetRoofCombinations(memberData.CountryCode);
             var nedr = FireResistanceHelper.GetNedFR(memberData.FireResistanceData);
             return InputParamsFactory.CreateForFire(signAxialForce, ned, temp,
                 0, 0, nedr, Phi, false, null);

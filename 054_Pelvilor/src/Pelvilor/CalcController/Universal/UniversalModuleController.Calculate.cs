@@ -41,7 +41,7 @@ namespace Pelvilor.CalcController.Universal
             // own self-weight results alone before returning.
             if (!resultPointsForCurrentMembers.Any())
             {
-                CacheSlot77.UpdateAllResultsByReactionsFromSW(cres, null, null, cresSectionForces, null, results);
+                SelfWeightResults.UpdateAllResultsByReactionsFromSW(cres, null, null, cresSectionForces, null, results);
                 return;
             }
             var length = MemberDataHelper.GetBayLength(data, mb);
