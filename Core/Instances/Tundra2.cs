@@ -4,7 +4,7 @@ using System.Resources;
 namespace Instances
 {
     /// <summary>
-    /// The purlin module's image resources, which the first commit does not hold: each image asked
+    /// The purlin module's image resources: each image asked
     /// for is a small blank placeholder.
     /// </summary>
     internal static class Tundra2

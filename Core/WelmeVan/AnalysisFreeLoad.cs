@@ -1,6 +1,6 @@
 // The distribution of loads that stand anywhere on a plate's mesh to the mesh's nodes, which the analysis
 // model's creation uses to tie a point or a line to the shell elements under it (the weights of an
-// interpolation element). The first commit names it (WelmeVan) but holds none; the loads are spread by the
+// interpolation element), in WelmeVan. The loads are spread by the
 // elements' own shape functions (linear triangles, bilinear quadrilaterals).
 using System;
 using System.Collections.Generic;

@@ -1,5 +1,5 @@
-// PrideZa.Translation.Resources: the program's shared texts. No file of the first commit holds this
-// strongly-typed resource class; its strings stand here in plain form, one property each.
+// PrideZa.Translation.Resources: the program's shared texts. Its strings stand here
+// in plain form, one property each.
 namespace PrideZa.Translation
 {
   public class Resources

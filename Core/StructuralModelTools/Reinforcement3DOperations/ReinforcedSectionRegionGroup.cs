@@ -2,7 +2,7 @@ namespace StructuralModelTools.Reinforcement3DOperations
 {
   /// <summary>
   /// A group of the reinforced regions of a member's sections, which the region keys tell apart by
-  /// reference (no file of the first commit holds this class, and nothing reads its contents).
+  /// reference (nothing reads its contents).
   /// </summary>
   public class ReinforcedSectionRegionGroup
   {

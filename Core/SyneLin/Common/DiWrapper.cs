@@ -4,7 +4,7 @@ using Unity;
 namespace SyneLin.Common
 {
   /// <summary>
-  /// The wrapper of one data item a view model edits (no file of the first commit holds this class):
+  /// The wrapper of one data item a view model edits:
   /// the item is Value; a subclass gives the item's id and copy, and tells the view of each change
   /// (UpdateUi).
   /// </summary>

@@ -1,4 +1,4 @@
-// The joint-calculation library's input (SyneLin.ConnectionService.Model), which no part of the first commit holds:
+// The joint-calculation library's input (SyneLin.ConnectionService.Model):
 // a joint's materials, cross-sections, bolts, members and operations with its mesh setup, as the
 // program's joint builders fill it for the calculator.
 using System.Collections.Generic;

@@ -3,7 +3,7 @@ using System.Windows;
 namespace SyneLin.Controls
 {
   /// <summary>
-  /// A plain dialog window centred on its owner (no file of the first commit holds this class).
+  /// A plain dialog window centred on its owner.
   /// </summary>
   public class SimpleWindow : Window
   {

@@ -6,7 +6,7 @@ using SyneLin.MprlModel;
 namespace SyneLin.MprlClient
 {
   /// <summary>
-  /// The client's selection window (no file of the first commit holds it), in its plainest form: the
+  /// The client's selection window, in its plainest form: the
   /// tables on the left, the chosen table's elements on the right, OK and Cancel.
   /// </summary>
   public class MprlSelectionWindow : Window

@@ -6,8 +6,8 @@ using SyneLin.MprlModel.CrossSections;
 namespace SyneLin.MprlManager
 {
   /// <summary>
-  /// The structural model's cross-section of a library cross-section (no file of the first commit
-  /// holds this class): its dimensions given to the factory, the section named after the element
+  /// The structural model's cross-section of a library cross-section: its
+  /// dimensions given to the factory, the section named after the element
   /// and its table.
   /// </summary>
   public static class MprlToolsForCrossSection2

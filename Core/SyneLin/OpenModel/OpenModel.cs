@@ -1,4 +1,4 @@
-// The joint-calculation library's open model (SyneLin.OpenModel), which no part of the first commit holds: the
+// The joint-calculation library's open model (SyneLin.OpenModel): the
 // materials, cross-sections and bolt assemblies a joint is built from, and the model's connection points. Only the members the
 // program's joint builders set and the calculator reads.
 namespace SyneLin.OpenModel

@@ -4,8 +4,7 @@ namespace SyneLin.WsLibCssClient
 {
   /// <summary>
   /// Which kinds of cross-section the type navigator offers: those of a material (GENERAL: any), only
-  /// the simple ones, or also the composite and the general ones (no file of the first commit holds
-  /// this class).
+  /// the simple ones, or also the composite and the general ones.
   /// </summary>
   public class CssTypeFilter
   {

@@ -8,7 +8,7 @@ using SyneLin.WsLibCssService;
 namespace SyneLin.WsLibCssClient
 {
   /// <summary>
-  /// The cross-section type navigator's model (no file of the first commit holds this class): the
+  /// The cross-section type navigator's model: the
   /// buttons of the cross-section picker's catalogue (<see cref="CssDialogData"/>) on the tabs the
   /// filter lets through, by their captions; choosing one hands its id and caption to the result.
   /// </summary>

@@ -1,8 +1,7 @@
 namespace SyneLin.WsLibCssService
 {
   /// <summary>
-  /// A cross-section chosen from the library's kinds: the kind's name (no file of the first commit
-  /// holds this class).
+  /// A cross-section chosen from the library's kinds: the kind's name.
   /// </summary>
   public class CssMprlData
   {

@@ -3,7 +3,7 @@ using CI.StructModel.Libraries.Material;
 namespace SyneLin.WsLibCssService
 {
   /// <summary>
-  /// The kind of a model material (no file of the first commit holds this class).
+  /// The kind of a model material.
   /// </summary>
   public static class MaterialExtensions
   {

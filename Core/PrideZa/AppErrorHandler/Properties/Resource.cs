@@ -1,5 +1,5 @@
-// PrideZa.AppErrorHandler.Properties.Resource: the error dialogs' texts. No file of the first commit
-// holds this resource class; its strings stand here in plain form, one property each.
+// PrideZa.AppErrorHandler.Properties.Resource: the error dialogs' texts. Its strings stand
+// here in plain form, one property each.
 namespace PrideZa.AppErrorHandler.Properties
 {
     public static class Resource

@@ -4,7 +4,7 @@ namespace PrideZa.CssData.Data;
 
 /// <summary>
 /// A reference of a cross-section to where it comes from: a library (Mprl) element by its table
-/// and name, or a user's custom section by its id (no file of the first commit holds this record).
+/// and name, or a user's custom section by its id.
 /// </summary>
 public abstract record CssRef
 {

@@ -3,8 +3,8 @@ using System;
 namespace PrideZa.CssData.Shapes;
 
 /// <summary>
-/// Concrete composite trev res i1: a shape kind the shape ids name (no file of the first commit holds it or gives its
-/// dimensions; nothing builds one).
+/// Concrete composite trev res i1: a shape kind the shape ids name without its
+/// dimensions (nothing builds one).
 /// </summary>
 public sealed record ShapeConcreteCompositeTrevResI1 : ICssShape
 {

@@ -3,7 +3,7 @@ using System;
 namespace PrideZa.CssData.Shapes;
 
 /// <summary>
-/// I haunched chamfered asymmetric: a parametric cross-section shape (no file of the first commit holds it), with the
+/// I haunched chamfered asymmetric: a parametric cross-section shape, with the
 /// dimensions the model converters give and read.
 /// </summary>
 public sealed record ShapeConcreteIHaunchChamferAsym(double Bbf, double Hbf, double Hbfh, double Bw, double Bwh, double H, double Htfh, double Htf, double Btfl, double Btfr) : ICssShape

@@ -3,8 +3,7 @@ using System;
 namespace PrideZa.CssData.Shapes;
 
 /// <summary>
-/// A component of a general cross-section given by its region (no file of the first commit holds
-/// this record).
+/// A component of a general cross-section given by its region.
 /// </summary>
 public sealed record ShapeGeneralCrossSectionComponent(CI.Geometry2D.Region2D region) : ICssShape
 {

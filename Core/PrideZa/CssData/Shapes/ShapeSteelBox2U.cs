@@ -2,7 +2,7 @@ using System;
 
 namespace PrideZa.CssData.Shapes;
 
-/// <summary>Box of 2 U: a box of rolled profiles (no file of the first commit holds it).</summary>
+/// <summary>Box of 2 U: a box of rolled profiles.</summary>
 /// <param name="Subshape">Shape of each profile.</param>
 public sealed record ShapeSteelBox2U(ShapeSteelChannel Subshape) : ShapeComposed<ShapeSteelChannel>(Subshape)
 {

@@ -3,7 +3,7 @@ using System;
 namespace PrideZa.CssData.Shapes;
 
 /// <summary>
-/// Triangle box: a parametric cross-section shape (no file of the first commit holds it), with the
+/// Triangle box: a parametric cross-section shape, with the
 /// dimensions the model converters give and read.
 /// </summary>
 public sealed record ShapeSteelBoxTriangle(double Height, double Width, double FlangeThickness, double WebThickness, double WebDistance, bool MirrorY, Weld TopLeft, Weld TopRight, Weld Bottom) : ICssShape

@@ -3,8 +3,7 @@ using System;
 namespace PrideZa.CssData.Shapes;
 
 /// <summary>
-/// A general steel cross-section: its components, characteristics and stress points (no file of
-/// the first commit holds this record).
+/// A general steel cross-section: its components, characteristics and stress points.
 /// </summary>
 public sealed record ShapeSteelGcss(GeneralCrossSectionShapeData Data) : ICssShape
 {

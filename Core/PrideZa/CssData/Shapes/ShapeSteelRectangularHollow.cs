@@ -3,7 +3,7 @@ using System;
 namespace PrideZa.CssData.Shapes;
 
 /// <summary>
-/// RHS: a parametric cross-section shape (no file of the first commit holds it), with the
+/// RHS: a parametric cross-section shape, with the
 /// dimensions the model converters give and read.
 /// </summary>
 public sealed record ShapeSteelRectangularHollow : ICssShape

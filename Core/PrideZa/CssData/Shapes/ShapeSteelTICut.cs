@@ -2,7 +2,7 @@ using System;
 
 namespace PrideZa.CssData.Shapes;
 
-/// <summary>A T cut from a rolled I (no file of the first commit holds it).</summary>
+/// <summary>A T cut from a rolled I.</summary>
 /// <param name="Subshape">The I the T is cut from.</param>
 /// <param name="Height">The height of the cut T.</param>
 public sealed record ShapeSteelTICut(ShapeSteelI Subshape, double Height, bool MirrorY) : ShapeComposed<ShapeSteelI>(Subshape)

@@ -3,7 +3,7 @@ using System;
 namespace PrideZa.CssData.Shapes;
 
 /// <summary>
-/// Welded asymmetric I: a parametric cross-section shape (no file of the first commit holds it), with the
+/// Welded asymmetric I: a parametric cross-section shape, with the
 /// dimensions the model converters give and read.
 /// </summary>
 public sealed record ShapeSteelWeldedIAsym(double TopFlangeWidth, double TopFlangeThickness, double BottomFlangeWidth, double BottomFlangeThickness, double WebHeight, double WebPlateThickness, Weld TopFlange, Weld BottomFlange) : ICssShape

@@ -3,7 +3,7 @@ using System;
 namespace PrideZa.CssData.Shapes;
 
 /// <summary>
-/// Welded T: a parametric cross-section shape (no file of the first commit holds it), with the
+/// Welded T: a parametric cross-section shape, with the
 /// dimensions the model converters give and read.
 /// </summary>
 public sealed record ShapeSteelWeldedT(double FlangeWidth, double FlangeThickness, double WebHeight, double WebPlateThickness, bool MirrorY, Weld Flange) : ICssShape

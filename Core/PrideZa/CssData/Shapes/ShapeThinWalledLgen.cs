@@ -3,7 +3,7 @@ using System;
 namespace PrideZa.CssData.Shapes;
 
 /// <summary>
-/// CF L general: a parametric cross-section shape (no file of the first commit holds it), with the
+/// CF L general: a parametric cross-section shape, with the
 /// dimensions the model converters give and read.
 /// </summary>
 public sealed record ShapeThinWalledLgen(double Width, double Height, double Angle, double Thickness, double Radius, bool MirrorY, bool MirrorZ) : ICssShape

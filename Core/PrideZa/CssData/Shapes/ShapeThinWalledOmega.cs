@@ -3,7 +3,7 @@ using System;
 namespace PrideZa.CssData.Shapes;
 
 /// <summary>
-/// CF Omega: a parametric cross-section shape (no file of the first commit holds it), with the
+/// CF Omega: a parametric cross-section shape, with the
 /// dimensions the model converters give and read.
 /// </summary>
 public sealed record ShapeThinWalledOmega(double Width, double TopFlangeWidth, double Height, double Thickness, double Radius, bool MirrorY) : ICssShape

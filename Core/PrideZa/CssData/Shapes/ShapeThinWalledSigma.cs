@@ -3,7 +3,7 @@ using System;
 namespace PrideZa.CssData.Shapes;
 
 /// <summary>
-/// CF Sigma: a parametric cross-section shape (no file of the first commit holds it), with the
+/// CF Sigma: a parametric cross-section shape, with the
 /// dimensions the model converters give and read.
 /// </summary>
 public sealed record ShapeThinWalledSigma(double Width, double Height, double Thickness, double Radius, double EdgeWebPartHeight, double MidWebHeight, double WebFoldDepth, double Lip, bool MirrorZ) : ICssShape

@@ -1,7 +1,7 @@
 namespace PrideZa.CssData.Shapes;
 
 /// <summary>
-/// A weld of a welded shape: its kind and size (no file of the first commit holds this record).
+/// A weld of a welded shape: its kind and size.
 /// </summary>
 public sealed record Weld(WeldType Type, double Size)
 {

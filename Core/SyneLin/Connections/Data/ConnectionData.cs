@@ -1,4 +1,4 @@
-// The joint-calculation library's joint data (SyneLin.Connections.Data), which no part of the first commit holds:
+// The joint-calculation library's joint data (SyneLin.Connections.Data):
 // the members of a joint, the operations that make its plates, bolts, cuts and restraints, and the
 // load cases given to the calculation. Only the members the program's joint builders set and the
 // calculator reads.

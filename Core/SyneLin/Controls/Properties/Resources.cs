@@ -1,8 +1,7 @@
 namespace SyneLin.Controls.Properties
 {
   /// <summary>
-  /// The texts of the chart's context menu. No file of the first commit gives them: they are plain words
-  /// written here.
+  /// The texts of the chart's context menu: plain words written here.
   /// </summary>
   public static class Resources
   {

@@ -4,8 +4,8 @@ using System.Resources;
 namespace SyneLin.MprlClient.Properties
 {
   /// <summary>
-  /// The library client's and editor's strings, from Resources.resx beside this file (plain words written here:
-  /// no file of the first commit gives their text; the LNG keys hold their own names).
+  /// The library client's and editor's strings, from Resources.resx beside this file (plain words written here;
+  /// the LNG keys hold their own names).
   /// </summary>
   public static class Resources
   {

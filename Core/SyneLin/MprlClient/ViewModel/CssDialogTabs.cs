@@ -1,8 +1,8 @@
 namespace SyneLin.MprlClient.ViewModel
 {
   /// <summary>
-  /// The tabs of the cross-section picker (no file of the first commit holds this enum; its values
-  /// are those the picker's catalogue names).
+  /// The tabs of the cross-section picker (its values are those the picker's
+  /// catalogue names).
   /// </summary>
   public enum CssDialogTabs
   {

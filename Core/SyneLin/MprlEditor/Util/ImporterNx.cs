@@ -10,8 +10,8 @@ namespace SyneLin.MprlEditor.Util
 {
   /// <summary>
   /// Makes the tables and element headers that the importers fill in a library kept in an XML file.
-  /// The Nx table files themselves (another program's format, which no file of the first commit
-  /// describes) are not read: their imports report that they did not succeed.
+  /// The Nx table files themselves (another program's format) are not
+  /// read: their imports report that they did not succeed.
   /// </summary>
   public static class ImporterNx
   {

@@ -1,5 +1,5 @@
-// The joint-calculation library's open-model cross-section (SyneLin.OpenModel.CrossSection), which no part
-// of the first commit holds: only the members the program's joint builders set and the calculator reads.
+// The joint-calculation library's open-model cross-section (SyneLin.OpenModel.CrossSection):
+// only the members the program's joint builders set and the calculator reads.
 namespace SyneLin.OpenModel.CrossSection
 {
     /// <summary>A member's cross-section by its profile name, with the web thickness a bolt bears on (m).</summary>

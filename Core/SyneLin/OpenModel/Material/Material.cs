@@ -1,5 +1,5 @@
-// The joint-calculation library's open-model material (SyneLin.OpenModel.Material), which no part of the
-// first commit holds: only the members the program's joint builders set and the calculator reads.
+// The joint-calculation library's open-model material (SyneLin.OpenModel.Material):
+// only the members the program's joint builders set and the calculator reads.
 namespace SyneLin.OpenModel.Material
 {
     /// <summary>A steel grade: modulus, yield and ultimate strength (Pa).</summary>

@@ -3,8 +3,8 @@ using System.Resources;
 namespace SyneLin.WsBase.Properties
 {
   /// <summary>
-  /// The workspace's strings, from Resources.resx beside this file. No file of the first commit gives the
-  /// design codes' names, so it holds none and the settings editor shows each code by its name.
+  /// The workspace's strings, from Resources.resx beside this file. It holds no design codes'
+  /// names, and the settings editor shows each code by its name.
   /// </summary>
   internal static class Resources
   {

@@ -6,9 +6,8 @@ using CI.StructModel.Libraries.CrossSection;
 namespace SyneLin.WsLibCssService.Gcss
 {
   /// <summary>
-  /// Builds a general cross-section of its components (no file of the first commit holds this
-  /// class): each component section's regions, with their materials, turned by the component's
-  /// rotations and moved by its offset.
+  /// Builds a general cross-section of its components: each component section's regions, with
+  /// their materials, turned by the component's rotations and moved by its offset.
   /// </summary>
   public static class CrossSectionBuilder
   {

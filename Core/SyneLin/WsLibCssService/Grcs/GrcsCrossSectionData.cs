@@ -4,8 +4,8 @@ namespace SyneLin.WsLibCssService.Grcs
 {
   /// <summary>
   /// A reinforced cross-section: whether its concrete is exposed, its bars and tendons, the kind of
-  /// its reinforcement and its drawing (no file of the first commit holds this class; its members
-  /// are those the wrapper copies).
+  /// its reinforcement and its drawing (its members are those the wrapper
+  /// copies).
   /// </summary>
   public class GrcsCrossSectionData
   {

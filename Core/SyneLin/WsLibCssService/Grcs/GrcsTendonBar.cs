@@ -5,8 +5,7 @@ namespace SyneLin.WsLibCssService.Grcs
   /// <summary>
   /// A tendon or bar of a reinforced section: its id, kind, layer and material, centre, radius and
   /// thickness, strands, prestressing order, definition kind, inclinations and whether it is
-  /// post-tensioned (no file of the first commit holds this class; its fields are those the
-  /// wrapper copies).
+  /// post-tensioned (its fields are those the wrapper copies).
   /// </summary>
   public class GrcsTendonBar
   {

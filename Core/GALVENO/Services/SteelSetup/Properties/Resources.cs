@@ -1,8 +1,7 @@
 namespace GALVENO.Services.SteelSetup.Properties
 {
   /// <summary>
-  /// The texts of the steel checks' non-conformities. No file of the first commit gives them: they
-  /// are plain words written here.
+  /// The texts of the steel checks' non-conformities: plain words written here.
   /// </summary>
   public static class Resources
   {

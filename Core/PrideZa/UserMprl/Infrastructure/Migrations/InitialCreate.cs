@@ -6,8 +6,8 @@ using Microsoft.EntityFrameworkCore.Migrations;
 namespace PrideZa.UserMprl.Infrastructure.Migrations
 {
   /// <summary>
-  /// The user's library as the earlier database library made it (no file of the first commit holds this
-  /// migration; UpdateEF8To9 follows it): its tables, the tables' second key TempId that the general
+  /// The user's library as the earlier database library made it (UpdateEF8To9
+  /// follows it): its tables, the tables' second key TempId that the general
   /// sections point to, and the reference each parametric section kept to its parent.
   /// </summary>
   [DbContext(typeof(UserMprlContext))]

@@ -3,7 +3,7 @@ using System.Windows;
 namespace GALVENO.UI.Common.Dialogs.Metro
 {
   /// <summary>
-  /// A modal dialog window of the program's look (no file of the first commit holds this class):
+  /// A modal dialog window of the program's look:
   /// centred on its owner, sized to its content, not in the task bar.
   /// </summary>
   public class MetroDialogWindow : Window
