@@ -36,7 +36,7 @@ namespace WelmeVan
     {
       foreach (IPoint3D node in regionNodes)
       {
-        nodes[((IModelItem)node).Id] = node;
+        nodes[node.Id] = node;
       }
 
       foreach (IFemElement2D element in elements)

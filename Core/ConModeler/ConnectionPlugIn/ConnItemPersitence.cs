@@ -60,7 +60,7 @@ namespace ConModeler.ConnectionPlugIn
             {
                 if (connectionAnalysisSetup == null)
                 {
-                    var setup = new ConnectionAnalysisSetup(DataWs.HeaderData.DesignCode == CodeType.AISC ? new SteelSetupAISC() : (object)new SteelSetupECEN());
+                    var setup = new ConnectionAnalysisSetup(DataWs.HeaderData.DesignCode == CodeType.AISC ? new SteelSetupAISC() : new SteelSetupECEN());
                     WsLibData codeSetup = DataWs.CodeSetup?.Values.FirstOrDefault();
                     if (codeSetup?.LibData != null)
                     {

@@ -32,7 +32,7 @@ namespace GALVENO.Results
     {
       if (managers.Count == 0)
       {
-        IAnalysisModelDescriptor descriptor = ((IAnalysisModelManagerProvider)StructuralModel).AnalysisModelManagerData.AnalysisModelDescriptorData;
+        IAnalysisModelDescriptor descriptor = StructuralModel.AnalysisModelManagerData.AnalysisModelDescriptorData;
         if (descriptor != null)
         {
           AddAnalysisModel(descriptor, analysisModelFromPath(Path.Combine(analysisModelDirectory, descriptor.RelativePath)));
