@@ -4,8 +4,8 @@ using System.Resources;
 namespace ConModeler.Report.HtmlReport.Resources
 {
     /// <summary>
-    /// The connection modeller's strings (ConModeler.Report.HtmlReport.Resources.Explanations), from Explanations.resx beside this file. No file of the first
-    /// commit gives their text: a key holds its own name, and the few texts formatted with a value hold
+    /// The connection modeller's strings (ConModeler.Report.HtmlReport.Resources.Explanations), from Explanations.resx beside this file.
+    /// A key holds its own name, and the few texts formatted with a value hold
     /// the plainest words for their key.
     /// </summary>
     internal static class Explanations

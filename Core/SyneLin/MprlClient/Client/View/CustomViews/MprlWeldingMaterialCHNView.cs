@@ -4,8 +4,8 @@ using SyneLin.MprlClient.View;
 namespace SyneLin.MprlClient.Client.View.CustomViews
 {
   /// <summary>
-  /// The view of a library element that the property presenter factory gives (no file of the first
-  /// commit holds it): the plainest editor of its values.
+  /// The view of a library element that the property presenter factory gives:
+  /// the plainest editor of its values.
   /// </summary>
   public class MprlWeldingMaterialCHNView : UserControl
   {
