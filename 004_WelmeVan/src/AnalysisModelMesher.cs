@@ -256,7 +256,7 @@ namespace WelmeVan
                     nd.Id = analysisNodes.Count;
                     found = analysisNodes.Count - 1;
                 }
-                nodeIds[i] = ((CI.DataModel.IModelItem)analysisNodes[found]).Id;
+                nodeIds[i] = analysisNodes[found].Id;
             }
 
             foreach (int[] t in triangles)

@@ -1116,7 +1116,7 @@ namespace SyneLin.Connections
 				s.IndexOf(BracketString) - PartByOperationLen);
 			partCode = 0;
 
-			int indx = (int)str.IndexOf(TemplatesTools.CommaString);
+			int indx = str.IndexOf(TemplatesTools.CommaString);
 			// Without a comma, a value above 65535 is a packed code that ConnectionTools splits. A
 			// smaller value is the operation id on its own. With a comma, "n,m" gives operation n
 			// and part m.
@@ -1241,7 +1241,7 @@ namespace SyneLin.Connections
 				text.IndexOf(BracketString) - operatorLength);
 			partCode = 0;
 
-			int indx = (int)str.IndexOf(TemplatesTools.CommaString);
+			int indx = str.IndexOf(TemplatesTools.CommaString);
 			// Unlike ParsePartOperationId, a plain value up to 65535 leaves the part code at 0
 			// here.
 			if (indx < 1)

@@ -158,7 +158,7 @@ namespace SyneLin.BimToConnections.Service
         /// </summary>
         private static int GetPoint3DId(IPoint3D point)
         {
-            return ((IModelItem)point).Id;
+            return point.Id;
         }
 
 

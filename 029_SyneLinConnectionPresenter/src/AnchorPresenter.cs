@@ -81,7 +81,7 @@ namespace SyneLin.ConnectionPresenter
         {
             get
             {
-                var contactLcs = ((IContact)ConnectorVM.Grid).LCS;
+                var contactLcs = ConnectorVM.Grid.LCS;
                 //Change orientation - negative direction of all axes
                 return new Matrix44(contactLcs.Origin, contactLcs.AxisX * -1, contactLcs.AxisY * -1, contactLcs.AxisZ * -1);
 

@@ -41,8 +41,8 @@ namespace SyneLin.ConnectionPresenter
 			plate.Thickness = block.Depth;
 			// These casts throw if the block material is not an IMaterial or the block is not an
 			// IConnectionPart.
-			plate.Material = (IMaterial)block.Material;
-			plate.Name = ((IConnectionPart)block).Name;
+			plate.Material = block.Material;
+			plate.Name = block.Name;
 			return plate;
 		}
 

@@ -120,7 +120,7 @@ namespace SyneLin.ConnectionPresenter
 				if (!(smpSetup?.DrawConnectionLabel ?? false))
 					return null;
 
-				return ((CI.DataModel.IModelItem)connectionPoint).Name;
+				return connectionPoint.Name;
 			}
 		}
 

@@ -91,7 +91,7 @@ namespace SyneLin.ConnectionPresenter
 				{
 					// A stub is cast to IConnectedBeam, so a stub of another type gives null and
 					// throws here.
-					stubTolerance = GeomOperation.GetLength((beam.Stub as IConnectedBeam).ReferenceLine[0]);
+					stubTolerance = GeomOperation.GetLength(beam.Stub.ReferenceLine[0]);
 				}
 
 				IPolyLine3D line = new PolyLine3D(beam.ReferenceLine);

@@ -110,7 +110,7 @@ namespace PrideZa.ConnectionCheckAUS
 			double sUMFtg = 0.0;
 			if (FillerPlates != null && FillerPlates.Count != 0)
 			{
-				List<IOpenConnectorGridPart> connectedPlatesList = AllConnectedPlates.ToList() as List<IOpenConnectorGridPart>;
+				List<IOpenConnectorGridPart> connectedPlatesList = AllConnectedPlates.ToList();
 				for (int j = 0; j < connectedPlatesList.Count; j++)
 				{
 					{

@@ -33,7 +33,7 @@ namespace  Pelvilor.Common
             if (e.Handled)
             {
                 CheckBox checkBox = (CheckBox)sender;
-                checkBox.IsChecked = checkBox.IsChecked == null ? (bool?)null : !checkBox.IsChecked.Value;
+                checkBox.IsChecked = checkBox.IsChecked == null ? null : !checkBox.IsChecked.Value;
             }
         }
 

@@ -99,8 +99,8 @@ namespace Pelvilor.Common
                 {
                     // Exclusive mode binds a radio button to one enum value. Otherwise a toggle
                     // button is bound to one flag of a flags enum, with the type as the parameter.
-                    var binding = new Binding(ProfileTypeName) { Source = source, Converter = exclusive ? (IValueConverter)new EnumToBooleanConverter() : new FlagsEnumToBooleanValueConverter(), ConverterParameter = type };
-                    var isChecked = exclusive ? (ToggleButton)new RadioButton() : new ToggleButton();
+                    var binding = new Binding(ProfileTypeName) { Source = source, Converter = exclusive ? new EnumToBooleanConverter() : new FlagsEnumToBooleanValueConverter(), ConverterParameter = type };
+                    var isChecked = exclusive ? new RadioButton() : new ToggleButton();
                     isChecked.Content = GetProfileTypeName(type);
                     isChecked.SetBinding(ToggleButton.IsCheckedProperty, binding);
                     panel.Children.Add(isChecked);

@@ -254,7 +254,7 @@ namespace Pelvilor.Common
 			this.Rows = new SideRailsRow[count];
 			for (int i = 0; i < count; i++)
 			{
-				this.Rows[i] = new SideRailsRow(this, i, this._height / (double)this.RowCount);
+				this.Rows[i] = new SideRailsRow(this, i, this._height / RowCount);
 			}
 			SideRailsSubGeometry[] subGeometries = this.SubGeometries;
 			for (int j = 0; j < subGeometries.Length; j++)
@@ -361,10 +361,10 @@ namespace Pelvilor.Common
 		/// </summary>
 		internal static double SolveChange(double change, double min, double max, double[] valuesA, double[] valuesB)
 		{
-			double min1 = (double)valuesA.Length * (min - valuesA.DefaultIfEmpty<double>().Min());
-			double num = (double)valuesA.Length * (max - valuesA.DefaultIfEmpty<double>().Max());
-			double num1 = (double)valuesB.Length * (valuesB.DefaultIfEmpty<double>().Max() - max);
-			double min2 = (double)valuesB.Length * (valuesB.DefaultIfEmpty<double>().Min() - min);
+			double min1 = valuesA.Length * (min - valuesA.DefaultIfEmpty<double>().Min());
+			double num = valuesA.Length * (max - valuesA.DefaultIfEmpty<double>().Max());
+			double num1 = valuesB.Length * (valuesB.DefaultIfEmpty<double>().Max() - max);
+			double min2 = valuesB.Length * (valuesB.DefaultIfEmpty<double>().Min() - min);
 			return Math.Min(Math.Min(num, min2), Math.Max(Math.Max(min1, num1), change));
 		}
 	}

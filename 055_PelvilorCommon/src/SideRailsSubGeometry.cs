@@ -72,8 +72,8 @@ namespace Pelvilor.Common
 				select x.Height).ToArray<double>(), (
 				from x in sideRailsRowArray
 				select x.Height).ToArray<double>());
-			double length = height / (double)array.Length;
-			double num = height / (double)(this._geometry.Rows.Length - this._loadingHeightRowCount);
+			double length = height / array.Length;
+			double num = height / (this._geometry.Rows.Length - this._loadingHeightRowCount);
 			SideRailsRow[] sideRailsRowArray1 = array;
 			for (int i = 0; i < sideRailsRowArray1.Length; i++)
 			{
@@ -96,7 +96,7 @@ namespace Pelvilor.Common
 			for (int i = 0; i < count; i++)
 			{
 				// Reads the geometry's Width, which must already be set.
-				this.Columns[i] = new SideRailsColumn(this, this._geometry, i, this._geometry.Width / (double)count);
+				this.Columns[i] = new SideRailsColumn(this, this._geometry, i, this._geometry.Width / count);
 			}
 		}
 

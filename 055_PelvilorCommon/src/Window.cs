@@ -42,7 +42,7 @@ namespace Pelvilor.Common
 			var hwnd = new WindowInteropHelper(window).Handle;
 			var currentStyle = NativeMethods.GetWindowLong(hwnd, NativeMethods.GWL_STYLE);
 
-			NativeMethods.SetWindowLong(hwnd, NativeMethods.GWL_STYLE, (int)(currentStyle & ~NativeMethods.WS_MAXIMIZEBOX & ~NativeMethods.WS_MINIMIZEBOX));
+			NativeMethods.SetWindowLong(hwnd, NativeMethods.GWL_STYLE, currentStyle & ~NativeMethods.WS_MAXIMIZEBOX & ~NativeMethods.WS_MINIMIZEBOX);
 		}
 	}	
 }

@@ -78,7 +78,7 @@ namespace AnalysisModelCreator
 			IPoint3D lpnd = new Point3D(connPoint.X, connPoint.Y, 0);
 			// The grid position has local Z = 0 and is mapped to global coordinates through the
 			// grid contact LCS.
-			IPoint3D gpnd = (grid as IContact).LCS.TransformToGCS(lpnd);
+			IPoint3D gpnd = grid.LCS.TransformToGCS(lpnd);
 
 			//point in fastener axes
 			pnd0 = new Point3D(gpnd.X, gpnd.Y, gpnd.Z);
@@ -290,7 +290,7 @@ namespace AnalysisModelCreator
 
 			// The shank length is doubled before the stiffness is computed when any connected
 			// plate is a rigid bolt plate.
-			if ((grid as IContact).ConnectedParts.Any(b => rigidBoltPlates.Contains(b.Plate)))
+			if (grid.ConnectedParts.Any(b => rigidBoltPlates.Contains(b.Plate)))
 			{
 				innerShankLength *= 2;
 			}
@@ -398,7 +398,7 @@ namespace AnalysisModelCreator
 			nelTypePbush20.Beta = beta;
 			nelTypePbush20.Rft = 1.0e-05;
 
-			(nelTypePbush20 as IAnalysisElemBase).ID = propertyId;
+			nelTypePbush20.ID = propertyId;
 
 			return nelTypePbush20;
 		}
@@ -429,7 +429,7 @@ namespace AnalysisModelCreator
 			double innerShankLength = grid.InnerLengthOfShank;
 			bool shearPlaneThread = grid.ShearPlaneThread;
 
-			if ((grid as IContact).ConnectedParts.Any(b => rigidBoltPlates.Contains(b.Plate)))
+			if (grid.ConnectedParts.Any(b => rigidBoltPlates.Contains(b.Plate)))
 			{
 				innerShankLength *= 2;
 			}
@@ -508,7 +508,7 @@ namespace AnalysisModelCreator
 			}
 			nelTypePbush20.Mtype = codeBridge.Mtype();
 
-			(nelTypePbush20 as IAnalysisElemBase).ID = propertyId;
+			nelTypePbush20.ID = propertyId;
 
 			return nelTypePbush20;
 		}

@@ -526,7 +526,7 @@ namespace AnalysisModelCreator
 			if (analysisNodes.Count > 0)
 			{
 				// The last node is taken to carry the highest ID; an empty list gives 0.
-				max = (analysisNodes[analysisNodes.Count - 1] as IModelItem).Id;
+				max = analysisNodes[analysisNodes.Count - 1].Id;
 			}
 
 			return max;

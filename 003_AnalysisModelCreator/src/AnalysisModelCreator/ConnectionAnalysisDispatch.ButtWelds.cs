@@ -110,9 +110,9 @@ public partial class ConnectionAnalysisDispatch : StructuralAnalysisDispatch
                         // A node that is already driven by another link is not linked again, so no
                         // node gets two sets of dependencies. It still counts as a weld point
                         // unless it is in the RBE2 set.
-                        if (this.drivedPoints.Contains((pointArea as IModelItem).Id))
+                        if (this.drivedPoints.Contains(pointArea.Id))
                         {
-                            if (!this.drivedPointsRbe2.Contains((pointArea as IModelItem).Id))
+                            if (!this.drivedPointsRbe2.Contains(pointArea.Id))
                             {
                                 weldPoints.Add(pointArea); // only add, but doesn't create the connection to the Rhino point
                             }
@@ -445,9 +445,9 @@ public partial class ConnectionAnalysisDispatch : StructuralAnalysisDispatch
                             foreach (IPoint3D pointArea in nodesOnArea)
                             {
                                 var pointAreaCopy = new Point3D(pointArea);
-                                if (drivedPoints.Contains((pointArea as IModelItem).Id))
+                                if (drivedPoints.Contains(pointArea.Id))
                                 {
-                                    if (!this.drivedPointsRbe2.Contains((pointArea as IModelItem).Id))
+                                    if (!this.drivedPointsRbe2.Contains(pointArea.Id))
                                     {
                                         weldPoints.Add(pointArea);
                                     }
@@ -547,8 +547,8 @@ public partial class ConnectionAnalysisDispatch : StructuralAnalysisDispatch
 
                                                     if (this.CreateRbe3Refg123456_Refc123_1nodeRefc123456(pointArea, f, analysisModel))
                                                     {
-                                                        drivedPoints.Add((pointArea as IModelItem).Id);
-                                                        this.SetDependencies((pointArea as IModelItem).Id, f);
+                                                        drivedPoints.Add(pointArea.Id);
+                                                        this.SetDependencies(pointArea.Id, f);
                                                         anyNewWeldPoint = true;
                                                     }
                                                 }
@@ -588,9 +588,9 @@ public partial class ConnectionAnalysisDispatch : StructuralAnalysisDispatch
                                                     if (f.Count > 0)
                                                     {
                                                         weldPoints.Add(pointArea);
-                                                        this.FixTree((pointArea as IModelItem).Id, f);
-                                                        this.FixDependencies((pointArea as IModelItem).Id, f);
-                                                        this.FixDistance((pointArea as IModelItem).Id, f, analysisModel, segmentLength);
+                                                        this.FixTree(pointArea.Id, f);
+                                                        this.FixDependencies(pointArea.Id, f);
+                                                        this.FixDistance(pointArea.Id, f, analysisModel, segmentLength);
                                                         this.FixWeights(f);
                                                         double checkSum = 0;
                                                         foreach (var force in f)
@@ -608,8 +608,8 @@ public partial class ConnectionAnalysisDispatch : StructuralAnalysisDispatch
 
                                                         if (this.CreateRbe3Refg123456_Refc123_1nodeRefc123456(pointArea, f, analysisModel))
                                                         {
-                                                            drivedPoints.Add((pointArea as IModelItem).Id);
-                                                            this.SetDependencies((pointArea as IModelItem).Id, f);
+                                                            drivedPoints.Add(pointArea.Id);
+                                                            this.SetDependencies(pointArea.Id, f);
                                                             anyNewWeldPoint = true;
                                                         }
                                                     }
@@ -700,12 +700,12 @@ public partial class ConnectionAnalysisDispatch : StructuralAnalysisDispatch
                 // split.
                 if (Extension.IsEqual(x1, point.X, 0.0001))
                 {
-                    AddStiffForceImpouls(1, (nodesOnArea.ElementAt(i) as IModelItem).Id, listStiff);
+                    AddStiffForceImpouls(1, nodesOnArea.ElementAt(i).Id, listStiff);
                     break;
                 }
                 if (Extension.IsEqual(x2, point.X, 0.0001))
                 {
-                    AddStiffForceImpouls(1, (nodesOnArea.ElementAt(i + 1) as IModelItem).Id, listStiff);
+                    AddStiffForceImpouls(1, nodesOnArea.ElementAt(i + 1).Id, listStiff);
                     break;
                 }
 
@@ -719,8 +719,8 @@ public partial class ConnectionAnalysisDispatch : StructuralAnalysisDispatch
                     double forceX1Val = (x2 - point.X) / length;
                     double forceX2Val = a / length;
 
-                    AddStiffForceImpouls(forceX1Val, (nodesOnArea.ElementAt(i) as IModelItem).Id, listStiff);
-                    AddStiffForceImpouls(forceX2Val, (nodesOnArea.ElementAt(i + 1) as IModelItem).Id, listStiff);
+                    AddStiffForceImpouls(forceX1Val, nodesOnArea.ElementAt(i).Id, listStiff);
+                    AddStiffForceImpouls(forceX2Val, nodesOnArea.ElementAt(i + 1).Id, listStiff);
 
                     break;
                 }
@@ -730,15 +730,15 @@ public partial class ConnectionAnalysisDispatch : StructuralAnalysisDispatch
             // false.
             if (listStiff.Any())
             {
-                FixTree((segPoint as IModelItem).Id, listStiff);
-                FixDependencies((segPoint as IModelItem).Id, listStiff);
+                FixTree(segPoint.Id, listStiff);
+                FixDependencies(segPoint.Id, listStiff);
 
                 if (listStiff.Any() && this.CreateWeldRBE3(segPoint, listStiff, analysisModel))
                 {
                     // Registering the node as driven makes the weld methods skip it on later
                     // passes, so this node is never the dependent of a second link.
-                    drivedPoints.Add((segPoint as IModelItem).Id);
-                    SetDependencies((segPoint as IModelItem).Id, listStiff);
+                    drivedPoints.Add(segPoint.Id);
+                    SetDependencies(segPoint.Id, listStiff);
 
                     return true;
                 }

@@ -223,7 +223,7 @@ namespace AnalysisModelCreator
 			var structuralMembers2D = beamRegions.Keys.ToList();
 			foreach (var item in plateRegions.Keys)
 			{
-				structuralMembers2D.Add(item as CI.StructModel.Structure.IMember2D);
+				structuralMembers2D.Add(item);
 			}
 
 
@@ -486,7 +486,7 @@ namespace AnalysisModelCreator
 
 				foreach (IPoint3D item2 in value)
 				{
-					int id = (item2 as IModelItem).Id;
+					int id = item2.Id;
 					if (!rbe.GridNodes.Contains(id))
 					{
 						rbe.GridNodes.Add(id);
@@ -520,7 +520,7 @@ namespace AnalysisModelCreator
 				}
 				foreach (IPoint3D item2 in value)
 				{
-					int id = (item2 as IModelItem).Id;
+					int id = item2.Id;
 					if (!rbe.GridNodes.Contains(id))
 					{
 						rbe.AddWeight(id, weight);

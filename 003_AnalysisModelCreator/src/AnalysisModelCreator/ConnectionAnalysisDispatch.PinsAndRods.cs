@@ -495,7 +495,7 @@ namespace AnalysisModelCreator
                 // The point one unit along the plate normal from the rod start fixes the plane of
                 // the weld LCS, so its axes line up with the plate.
                 IPoint3D pt1 = new Matrix44(lcsRegion) { Origin = rodNodes[0] }.TransformToGCS(new Point3D(0, 0, 1));
-                Matrix44 lcsRegionWeld = GeomOperation.GetLCSMatrix(rodNodes[0], rodNodes[1], pt1) as Matrix44;
+                Matrix44 lcsRegionWeld = GeomOperation.GetLCSMatrix(rodNodes[0], rodNodes[1], pt1);
 
                 // The bush nodes are searched within half the rod thickness plus 1 mm of the rod.
                 var rodBushNodes = AnalysisModelCreatorOperations.GetRodNodesBush(analysisModel, lcsRegionWeld, rodNodes, 0.5 * rodThickness + 0.001);

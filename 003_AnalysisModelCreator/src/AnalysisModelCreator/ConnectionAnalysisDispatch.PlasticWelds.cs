@@ -119,16 +119,16 @@ namespace AnalysisModelCreator
                             {
                                 // segPoint must be an IModelItem. It is recorded as driven only
                                 // when the link was actually created.
-                                this.drivedPoints.Add((segPoint as IModelItem).Id);
-                                this.SetDependencies((segPoint as IModelItem).Id, nodalLoads);
+                                this.drivedPoints.Add(segPoint.Id);
+                                this.SetDependencies(segPoint.Id, nodalLoads);
                             }
                         }
                         else
                         {
                             if (this.CreateWeldRBE3(segPoint, nodalLoads, analysisModel))
                             {
-                                this.drivedPoints.Add((segPoint as IModelItem).Id);
-                                this.SetDependencies((segPoint as IModelItem).Id, nodalLoads);
+                                this.drivedPoints.Add(segPoint.Id);
+                                this.SetDependencies(segPoint.Id, nodalLoads);
                             }
                         }
                     }
@@ -172,16 +172,16 @@ namespace AnalysisModelCreator
                         {
                             if (this.CreateRbe3Refg123456_Refc123_1nodeRefc123456(segPoint, nodalLoads, analysisModel))
                             {
-                                this.drivedPoints.Add((segPoint as IModelItem).Id);
-                                this.SetDependencies((segPoint as IModelItem).Id, nodalLoads);
+                                this.drivedPoints.Add(segPoint.Id);
+                                this.SetDependencies(segPoint.Id, nodalLoads);
                             }
                         }
                         else
                         {
                             if (this.CreateWeldRBE3(segPoint, nodalLoads, analysisModel))
                             {
-                                this.drivedPoints.Add((segPoint as IModelItem).Id);
-                                this.SetDependencies((segPoint as IModelItem).Id, nodalLoads);
+                                this.drivedPoints.Add(segPoint.Id);
+                                this.SetDependencies(segPoint.Id, nodalLoads);
                             }
                         }
                     }
@@ -817,7 +817,7 @@ namespace AnalysisModelCreator
                     {
                         this.AddRbe3Links(
                             rbeNodesTotal[0],
-                            connectedPlate as IPlate,
+                            connectedPlate,
                             plate1lcsR1R3 as Matrix44,
                             0.01,
                             false,

@@ -400,9 +400,9 @@ namespace AnalysisModelCreator
             {
                 // depNode must implement IModelItem. Otherwise the cast yields null and the Id
                 // access throws.
-                if (!drivedPointsRbe3.Contains((depNode as IModelItem).Id))
+                if (!drivedPointsRbe3.Contains(depNode.Id))
                 {
-                    int gridNode = (depNode as IModelItem).Id;
+                    int gridNode = depNode.Id;
                     if (!stiffWeightsNodes.Select((ForceInNode b) => b.IdNode == gridNode).Contains(value: true))
                     {
                         IRbe3Advanced newRbe = new Rbe3Advanced();
@@ -416,14 +416,14 @@ namespace AnalysisModelCreator
                             newRbe.AddGridNode(stiff2.IdNode, stiff2.ForceZ, "123");
                         }
 
-                        drivedPointsRbe3.Add((depNode as IModelItem).Id);
+                        drivedPointsRbe3.Add(depNode.Id);
                         return true;
                     }
                 }
             }
-            else if (stiffWeightsNodes.Count == 1 && !drivedPointsRbe3.Contains((depNode as IModelItem).Id))
+            else if (stiffWeightsNodes.Count == 1 && !drivedPointsRbe3.Contains(depNode.Id))
             {
-                int gridNode = (depNode as IModelItem).Id;
+                int gridNode = depNode.Id;
                 if (!stiffWeightsNodes.Select((ForceInNode b) => b.IdNode == gridNode).Contains(value: true))
                 {
                     IRbe3Advanced newRbe = new Rbe3Advanced();
@@ -438,7 +438,7 @@ namespace AnalysisModelCreator
                         newRbe.AddGridNode(stiff.IdNode, stiff.ForceZ, "123456");
                     }
 
-                    drivedPointsRbe3.Add((depNode as IModelItem).Id);
+                    drivedPointsRbe3.Add(depNode.Id);
                     return true;
                 }
             }
@@ -497,10 +497,10 @@ namespace AnalysisModelCreator
 
             for (int dofIdx = 0; dofIdx < 6; dofIdx++)
             {
-                int gridNredId = (depNode as IModelItem).Id;
+                int gridNredId = depNode.Id;
                 IMpc newMcp = new Mpc();
                 newMcp.ID = 1;
-                newMcp.AddPointConstrain((depNode as IModelItem).Id, dofIdx + 1, -1.0);
+                newMcp.AddPointConstrain(depNode.Id, dofIdx + 1, -1.0);
                 // An equation that would reference depNode itself with a nonzero weight is
                 // dropped.
                 bool isstifNode = true;
@@ -640,7 +640,7 @@ namespace AnalysisModelCreator
 
                             foreach (IPoint3D weldPoint in segmentNodes2)
                             {
-                                if (!nodes.Contains((weldPoint as IModelItem).Id))
+                                if (!nodes.Contains(weldPoint.Id))
                                 {
                                     IPoint3D weldPointInRegion = matRegion.TransformToLCS(weldPoint);
                                     analysisFreeLoad.AddPointLoad(weldPointInRegion, forceWeight, 2);
@@ -650,14 +650,14 @@ namespace AnalysisModelCreator
                                         IRbe3 newRbe = new Rbe3();
                                         analysisModel.Rbes3.Add(newRbe);
                                         newRbe.ID = lastElemen1DId++;
-                                        newRbe.GridNode = (weldPoint as IModelItem).Id;
+                                        newRbe.GridNode = weldPoint.Id;
                                         newRbe.ComponentNumbers = "123";
                                         foreach (ForceInNode newStiff in stiffWeightsNodes)
                                         {
                                             newRbe.AddWeight(newStiff.IdNode, newStiff.ForceZ);
                                         }
 
-                                        nodes.Add((weldPoint as IModelItem).Id);
+                                        nodes.Add(weldPoint.Id);
                                     }
                                 }
 

@@ -578,7 +578,7 @@ namespace AnalysisModelCreator
         /// <returns>Node.</returns>
         public Node AddAnalysisNode(IPoint3D node, IAnalysisModel analysisModel)
         {
-            (node as IModelItem).Id = maxNodeId++;
+            node.Id = maxNodeId++;
             // The id is written to the caller's point before the node is created, so the point and
             // the new node share the same id.
             Node analysisNode = CreateAnalysisNode(node);
@@ -787,7 +787,7 @@ namespace AnalysisModelCreator
             Matrix44 matrix = new Matrix44();
             matrix.SetToIdentity();
             matrix.Origin = clonedNode;
-            (clonedNode as IModelItem).Id = locId++;
+            clonedNode.Id = locId++;
             Node analysedNode = new Node(clonedNode as Point3D);
             // The centre point joins the weighted set only when there are no bore holes. With
             // holes, only the ring nodes spread the load.

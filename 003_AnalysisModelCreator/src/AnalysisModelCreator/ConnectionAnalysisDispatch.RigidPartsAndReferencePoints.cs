@@ -212,8 +212,8 @@ namespace AnalysisModelCreator
 				if (supp != null)
 				{
 					IList<int> springs = new List<int>();
-					ISupportGeneral gSupp = supp as ISupportGeneral;
-					if ((supp as ISupportGeneral).SupportTypeX == SupportTypeInDirrection.Rigid)
+					ISupportGeneral gSupp = supp;
+					if (supp.SupportTypeX == SupportTypeInDirrection.Rigid)
 					{
 						springs.Add(this.AddSpring(analysisModel, masterNode.Id, supportMaster.Id, 1e+10, 1));
 					}
@@ -386,7 +386,7 @@ namespace AnalysisModelCreator
 								// SuppLine1D
 								foreach (var pnt in points2Add)
 								{
-									var pointId = (pnt as IModelItem).Id;
+									var pointId = pnt.Id;
 									// Edges of the same end can share line nodes; a node must
 									// appear only once in the RBE slave list.
 									if (rbe.GridNodes.Contains(pointId))

@@ -434,7 +434,7 @@ namespace AnalysisModelCreator
 
             if (analysisModel.MapLineNodes.TryGetValue(suppEdgeSegment, out IList<IPoint3D> nodes))
             {
-                List<int> pointIDs = nodes.Select(p => (p as IModelItem).Id).ToList();
+                List<int> pointIDs = nodes.Select(p => p.Id).ToList();
 
                 this.GetPlateShell(analysisModel, suppEdge.Plate.UniqueId, out IPshell pShell);
 

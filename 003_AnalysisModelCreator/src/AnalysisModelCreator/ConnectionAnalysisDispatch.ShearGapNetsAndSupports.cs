@@ -512,7 +512,7 @@ namespace AnalysisModelCreator
                 // The first coordinate system stored for a node is kept.
                 if (!this.nodeLcss.ContainsKey(node.Id))
                 {
-                    this.nodeLcss.Add(node.Id, lcsb as Matrix44);
+                    this.nodeLcss.Add(node.Id, lcsb);
                 }
             }
         }

@@ -131,7 +131,7 @@ namespace AnalysisModelCreator
                             dictBegNodes = dictEndNodes;
                             dictEndNodes = new Dictionary<int, AnalysisModel.Node>(bolts.Count);
 
-                            var matrix = (item as IContact).LCS as Matrix44;
+                            var matrix = item.LCS as Matrix44;
                             foreach (var bolt in bolts)
                             {
                                 var pos = bolt.PositionInGrid;

@@ -349,7 +349,7 @@ namespace AnalysisModelCreator
                 // many segments as lineEdge.
                 var areaSegnent = lineInPlate.Segments.ElementAt(counter++);
 
-                var tl3Seg = segPlate as ISegment3D;
+                var tl3Seg = segPlate;
                 //LineSegment3D is ISegment3D and LineSegment3D is not it can be on line 
                 //Also some kind of arcs can be in a plate it is a ISegment3D line going from arc 
                 if (!analysisModel.MapLineNodes.ContainsKey(tl3Seg))
@@ -658,7 +658,7 @@ namespace AnalysisModelCreator
             {
                 var segPlate = seg;
 
-                var tl3Seg = segPlate as ISegment3D;
+                var tl3Seg = segPlate;
                 if (!analysisModel.MapLineNodes.ContainsKey(tl3Seg))
                 {
                     tl3Seg = TryGetSegment(segPlate, analysisModel.MapLineNodes.Keys);

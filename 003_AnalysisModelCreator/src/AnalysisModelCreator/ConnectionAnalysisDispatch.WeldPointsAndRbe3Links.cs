@@ -46,13 +46,13 @@ namespace AnalysisModelCreator
                 // A point within 1e-4 of a node is tied to that node alone, with weight 1.
                 if (CI.Extension.IsEqual(num, lcsSegPoint.X, 0.0001))
                 {
-                    AddStiffForceImpouls(1.0, (areaSegnentPoints[i] as IModelItem).Id, stiffForceImpuls);
+                    AddStiffForceImpouls(1.0, areaSegnentPoints[i].Id, stiffForceImpuls);
                     break;
                 }
 
                 if (CI.Extension.IsEqual(num2, lcsSegPoint.X, 0.0001))
                 {
-                    AddStiffForceImpouls(1.0, (areaSegnentPoints[i + 1] as IModelItem).Id, stiffForceImpuls);
+                    AddStiffForceImpouls(1.0, areaSegnentPoints[i + 1].Id, stiffForceImpuls);
                     break;
                 }
 
@@ -64,8 +64,8 @@ namespace AnalysisModelCreator
                     double num4 = lcsSegPoint.X - num;
                     double scale = (num2 - lcsSegPoint.X) / num3;
                     double scale2 = num4 / num3;
-                    AddStiffForceImpouls(scale, (areaSegnentPoints[i] as IModelItem).Id, stiffForceImpuls);
-                    AddStiffForceImpouls(scale2, (areaSegnentPoints[i + 1] as IModelItem).Id, stiffForceImpuls);
+                    AddStiffForceImpouls(scale, areaSegnentPoints[i].Id, stiffForceImpuls);
+                    AddStiffForceImpouls(scale2, areaSegnentPoints[i + 1].Id, stiffForceImpuls);
                     break;
                 }
             }
@@ -74,8 +74,8 @@ namespace AnalysisModelCreator
             // constraint is created.
             if (stiffForceImpuls.Any() && CreateWeldRBE3(segPoint, stiffForceImpuls, analysisModel))
             {
-                drivedPoints.Add((segPoint as IModelItem).Id);
-                SetDependencies((segPoint as IModelItem).Id, stiffForceImpuls);
+                drivedPoints.Add(segPoint.Id);
+                SetDependencies(segPoint.Id, stiffForceImpuls);
                 return true;
             }
 
@@ -130,7 +130,7 @@ namespace AnalysisModelCreator
                     Line2 = path2Gcs,
                     RelatedPltEdge = wld.Geometry.RelatedPltEdge
                 };
-                IWeld singleWeld = wld.Clone() as IWeld;
+                IWeld singleWeld = wld.Clone();
                 singleWeld.Geometry = geometry2;
                 //strange but newly created weld has different guid
                 singleWeld.UniqueId = wld.UniqueId;

@@ -163,11 +163,11 @@ namespace AnalysisModelCreator
 							// the next fill list 2, and further nodes are not recorded.
 							if (pairedRbe3RefPoints1.Count < nds.Count && buttWeldPlateEdge == null)
 							{
-								pairedRbe3RefPoints1.Add(line3D as AnalysisModel.Node);
+								pairedRbe3RefPoints1.Add(line3D);
 							}
 							else if (pairedRbe3RefPoints2.Count < nds.Count && buttWeldPlateEdge == null)
 							{
-								pairedRbe3RefPoints2.Add(line3D as AnalysisModel.Node);
+								pairedRbe3RefPoints2.Add(line3D);
 							}
 							lcsRegion.TransformToLCS(line3D);
 
@@ -351,7 +351,7 @@ namespace AnalysisModelCreator
 					analysisModelK2.RbesWeld.Add(rb);
 					rb.ID = lastElemen1DId++;
 					rb.GridNode = stiffWeights[0].IdNode;
-					rb.GridNodes.Add((segPoint as IModelItem).Id);
+					rb.GridNodes.Add(segPoint.Id);
 					rb.ComponentNumbers = "123456";
 
 					return true;
@@ -372,7 +372,7 @@ namespace AnalysisModelCreator
 				analysisModel.Rbes3.Add(createdRbe);
 				// Takes the current element id and advances the counter.
 				createdRbe.ID = lastElemen1DId++;
-				createdRbe.GridNode = (segPoint as IModelItem).Id;
+				createdRbe.GridNode = segPoint.Id;
 				createdRbe.ComponentNumbers = "123";
 
 				if (Binded123(createdRbe, analysisModel))
@@ -411,7 +411,7 @@ namespace AnalysisModelCreator
 				var createdRbe = new Rbe3();
 				analysisModel.Rbes3.Add(createdRbe);
 				createdRbe.ID = lastElemen1DId++;
-				createdRbe.GridNode = (segPoint as IModelItem).Id;
+				createdRbe.GridNode = segPoint.Id;
 				createdRbe.ComponentNumbers = "123456";
 				foreach (var f in stiffWeights)
 				{
@@ -573,11 +573,11 @@ namespace AnalysisModelCreator
 
 			if (0 < lastRegionPointIndex)
 			{
-				key = (analysisNodes[lastRegionPointIndex - 1] as IModelItem).Id;
+				key = analysisNodes[lastRegionPointIndex - 1].Id;
 				key++;
 			}
 
-			(interPoint as IModelItem).Id = key;
+			interPoint.Id = key;
 			var intersection = CreateAnalysisNode(interPoint);
 
 			analysisNodes.Add(intersection);

@@ -38,7 +38,7 @@ namespace SyneLin.Connections.Commands
 			Vector3D vectBeamSec = segment3D.EndPoint - segment3D.StartPoint;
 			Vector3D vectPosBeam = beamPosition - segment3D.StartPoint;
 
-			Vector3D dirWeldZ = (vectBeamSec.GetCrossProduct(vectPosBeam) as Vector3D)!;
+			Vector3D dirWeldZ = vectBeamSec.GetCrossProduct(vectPosBeam)!;
 
 			Plane3D plane1 = new Plane3D();
 			plane1.SetDirVector(dirWeldZ.ToMediaVector3D());

@@ -74,7 +74,7 @@ namespace SyneLin.Connections.Model
 			}
 			foreach (KeyValuePair<ICssCenterLineSegment, Plates> item in plates)
 			{
-				System.Windows.Vector direction = (System.Windows.Point)item.Key.Memberline.Segments[0].EndPoint - (System.Windows.Point)item.Key.Memberline.StartPoint;
+				System.Windows.Vector direction = item.Key.Memberline.Segments[0].EndPoint - item.Key.Memberline.StartPoint;
 				direction.Normalize();
 				normal = new System.Windows.Point(-1.0 * direction.Y, direction.X);
 				// The half thickness is projected on the segment normal to widen the bound on the

@@ -126,7 +126,7 @@ namespace GALVENO.Presenter.Polyline {
 
                 Vector3D normal = _normal;
 
-                IPolyLine3D polyline = this.Polyline as IPolyLine3D;
+                IPolyLine3D polyline = Polyline;
                 // With no segments the default global Y normal is returned.
                 if (polyline.Segments.Count() == 0)
                     return _normal;

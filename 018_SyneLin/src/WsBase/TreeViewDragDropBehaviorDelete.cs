@@ -130,16 +130,16 @@ namespace SyneLin.WsBase
         {
             // Wraps the original drag data under the "DragData" key; OnDrop reads it back from
             // there as a Collection<object>.
-            IDragPayload payload = DragDropPayloadManager.GeneratePayload((DataConverter)null);
-            DragDropPayloadManager.SetData((object)payload, "DragData", e.Data);
-            e.Data = (object)payload;
+            IDragPayload payload = DragDropPayloadManager.GeneratePayload(null);
+            DragDropPayloadManager.SetData(payload, "DragData", e.Data);
+            e.Data = payload;
             // The drag can start on a child element of the row, so the row is found by walking up
             // the visual tree.
             TreeListViewRow originalRow = e.OriginalSource as TreeListViewRow ?? (e.OriginalSource as FrameworkElement).ParentOfType<TreeListViewRow>();
             originalSource = originalRow.Item;
             // Nested rows take their items from the parent row's view; root rows take them from
             // the control's ItemsSource. This is the list MoveItem and MoveItemToRoot remove from.
-            sourceCollection = originalRow.ParentRow != null ? (IList)((QueryableCollectionView)originalRow.ParentRow.Items).SourceCollection : (IList)((GridViewRowItem)originalRow).GridViewDataControl.ItemsSource;
+            sourceCollection = originalRow.ParentRow != null ? (IList)((QueryableCollectionView)originalRow.ParentRow.Items).SourceCollection : (IList)originalRow.GridViewDataControl.ItemsSource;
         }
 
         private void OnDragDropCompleted(object sender, DragDropCompletedEventArgs e)
@@ -150,7 +150,7 @@ namespace SyneLin.WsBase
         {
             if (e.Data == null || e.AllowedEffects == DragDropEffects.None)
                 return;
-            Collection<object> dragData = DragDropPayloadManager.GetDataFromObject((object)e.Data, "DragData") as Collection<object>;
+            Collection<object> dragData = DragDropPayloadManager.GetDataFromObject(e.Data, "DragData") as Collection<object>;
             TreeListViewRow targetRow = e.OriginalSource as TreeListViewRow ?? (e.OriginalSource as FrameworkElement).ParentOfType<TreeListViewRow>();
             if (targetRow != null)
             {
@@ -158,7 +158,7 @@ namespace SyneLin.WsBase
                 TreeListViewDropPosition relativeDropPosition = (TreeListViewDropPosition)targetRow.GetValue(RadTreeListView.DropPositionProperty);
                 // Inside means the target row's own children; any other position means the
                 // target's siblings.
-                destinationCollection = relativeDropPosition == TreeListViewDropPosition.Inside ? (IList)((QueryableCollectionView)targetRow.Items).SourceCollection : (targetRow.ParentRow != null ? (IList)((QueryableCollectionView)targetRow.ParentRow.Items).SourceCollection : (IList)((GridViewRowItem)targetRow).GridViewDataControl.ItemsSource);
+                destinationCollection = relativeDropPosition == TreeListViewDropPosition.Inside ? (IList)((QueryableCollectionView)targetRow.Items).SourceCollection : (targetRow.ParentRow != null ? (IList)((QueryableCollectionView)targetRow.ParentRow.Items).SourceCollection : (IList)targetRow.GridViewDataControl.ItemsSource);
                 MoveItems(dragData, targetItem, relativeDropPosition);
             }
             else
@@ -188,7 +188,7 @@ namespace SyneLin.WsBase
         {
             for (TreeListViewRow parentOfDropTarget = dropTarget; parentOfDropTarget != null; parentOfDropTarget = parentOfDropTarget.ParentRow)
             {
-                if ((object)parentOfDropTarget.Item == originalSource)
+                if (parentOfDropTarget.Item == originalSource)
                     return true;
             }
             return false;
@@ -206,13 +206,13 @@ namespace SyneLin.WsBase
             if (list == null)
                 return;
             // Remove does nothing when the item is not in the list.
-            list.Remove((object)droppedItem);
+            list.Remove(droppedItem);
             this.AssociatedObject.ExpandAllHierarchyItems();
         }
 
         private void MoveItems(Collection<object> payload, ContainerItem targetItem, TreeListViewDropPosition relativeDropPosition)
         {
-            foreach (ContainerItem droppedItem in (Collection<object>)payload)
+            foreach (ContainerItem droppedItem in payload)
                 this.MoveItem(droppedItem, targetItem, relativeDropPosition);
         }
 
@@ -225,7 +225,7 @@ namespace SyneLin.WsBase
             if (list == null)
                 return;
 
-            list.Remove((object)droppedItem);
+            list.Remove(droppedItem);
 
             this.AssociatedObject.ExpandAllHierarchyItems();
         }

@@ -47,7 +47,7 @@ namespace SyneLin.ConnectionPresenter.Presenters
                 {
                     // Transparency only lowers alpha, never raises it: an opaque colour (A=255)
                     // becomes 45, while a colour already at A=20 stays 20.
-                    color.A = (byte)Math.Min(color.A, (byte)45);
+                    color.A = Math.Min(color.A, (byte)45);
                 }
             }
             return color;

@@ -79,7 +79,7 @@ namespace SyneLin.ConnectionPresenter.Presenters
                 // a cylinder along a polyline.
                 return PlateWeldClash.ClashType == ClashType.TriangleHole
                     ? RegionStrategyTypes.Solid
-                    : (Enum)PolylineStrategyTypes.Cylindric;
+                    : PolylineStrategyTypes.Cylindric;
             }
         }
 

@@ -58,7 +58,7 @@ namespace SyneLin.ConnectionPresenter.Presenters
                 // colour, so the selected colour is capped as well.
                 if (this.connectionPresentSetup.PaletteSetting.TransparencySetting == WsBase.SharedSettings.Transparency.Enabled)
                 {
-                    color.A = (byte)Math.Min(color.A, (byte)45);
+                    color.A = Math.Min(color.A, (byte)45);
                 }
                 return color;
             }

@@ -57,7 +57,7 @@ namespace SyneLin.ConnectionPresenter.Presenters
         /// </summary>
         public IPoint3D Point
         {
-            get { return this.node as IPoint3D; }
+            get { return node; }
         }
 
         /// <summary>
@@ -185,7 +185,7 @@ namespace SyneLin.ConnectionPresenter.Presenters
         /// </summary>
         public IModelItem DataElement
         {
-            get { return this.node as IModelItem; }
+            get { return node; }
             // A value that is not an IPoint3D sets the node to null.
             set { this.node = value as IPoint3D; }
         }

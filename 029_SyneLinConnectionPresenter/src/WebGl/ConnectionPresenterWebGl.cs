@@ -227,7 +227,7 @@ namespace SyneLin.ConnectionPresenter.WebGl
 							// Stores the colour CreateGroupFromDrawEntity assigned, so later bolts
 							// of the same grid pick it up. The dictionary lives only for this
 							// call, so colours are not kept between scenes.
-							sessionGridColorDictionary[visGroup.Id] = groupColor != null ? ((SingleColor)groupColor) : null;
+							sessionGridColorDictionary[visGroup.Id] = groupColor != null ? groupColor : null;
 						}
 						
 					}
@@ -277,7 +277,7 @@ namespace SyneLin.ConnectionPresenter.WebGl
 						{
 							// Remembers the colour given to this anchor grid so later anchors of
 							// the grid match it.
-							sessionAnchorGridDictionary[visGroup.Id] = groupColor != null ? ((SingleColor)groupColor) : null;
+							sessionAnchorGridDictionary[visGroup.Id] = groupColor != null ? groupColor : null;
 						}
 
 					}
@@ -422,7 +422,7 @@ namespace SyneLin.ConnectionPresenter.WebGl
 			// we want just ConnectorGrids - no rods as myBolts
 			foreach (IFastenerGrid fastenerGrid in connectionModel.ConnectorGrids.Values)
 			{
-				if (!(fastenerGrid as IConnectionPart).IsValidForAnalysis)
+				if (!fastenerGrid.IsValidForAnalysis)
 				{
 					continue;
 				}

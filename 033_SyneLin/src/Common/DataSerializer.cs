@@ -166,7 +166,7 @@ namespace SyneLin.Common {
                 // Shrinking the capacity to the written length makes GetBuffer return exactly the
                 // written bytes. For example, 37 written bytes give a 37-byte array.
                 stream.Capacity = (int)stream.Length;
-                return ((MemoryStream)stream).GetBuffer();
+                return stream.GetBuffer();
             }
 
         }

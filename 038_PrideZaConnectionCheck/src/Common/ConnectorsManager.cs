@@ -44,7 +44,7 @@ namespace PrideZa.ConnectionCheck.Common
                 }
             }
 
-            ((List<IConnector>)connectors).RemoveAll(s => s == null);
+            connectors.RemoveAll(s => s == null);
             return connectors;
         }
     }

@@ -20,8 +20,8 @@ public class SegmentConverter : JsonConverter<Segment>
             
             return typeName switch
             {
-                nameof(LineSegment) => (LineSegment)(JsonSerializer.Deserialize<LineSegment>(json, options)!),
-                nameof(CircularArcSegment) => (CircularArcSegment)(JsonSerializer.Deserialize<CircularArcSegment>(json, options))!,
+                nameof(LineSegment) => JsonSerializer.Deserialize<LineSegment>(json, options)!,
+                nameof(CircularArcSegment) => (JsonSerializer.Deserialize<CircularArcSegment>(json, options))!,
                 _ => throw new JsonException($"Unknown type: {typeName}")
             };
         }

@@ -99,8 +99,8 @@ namespace SyneLin.MprlModel.CrossSections
       SyneLin.MprlModel.CrossSections.MprlCrossSection css =
          this.MemberwiseClone() as SyneLin.MprlModel.CrossSections.MprlCrossSection;
       css.Name = this.Name;
-      css.Characteristics = (this.Characteristics as ICopyable).GetShallowCopy() as IMprlCssCharacteristics;
-      css.Dimension = (this.Dimension as ICopyable).GetShallowCopy() as IDimension;
+      css.Characteristics = Characteristics.GetShallowCopy() as IMprlCssCharacteristics;
+      css.Dimension = Dimension.GetShallowCopy() as IDimension;
       return css;
     }
     #endregion

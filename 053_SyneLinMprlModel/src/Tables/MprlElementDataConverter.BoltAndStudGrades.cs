@@ -47,7 +47,7 @@ namespace SyneLin.MprlModel.Tables
                         material.Fyb = (double)fyb.Value;
                         material.Elongation = (double)elongation.Value;
 
-                        convertedElement = material as IMprlElement;
+                        convertedElement = material;
 
                         break;
                     }
@@ -78,7 +78,7 @@ namespace SyneLin.MprlModel.Tables
                         material.Pbb = (double)pbb.Value;
                         material.Pt = (double)pt.Value;
 
-                        convertedElement = material as IMprlElement;
+                        convertedElement = material;
 
                         break;
                     }
@@ -157,7 +157,7 @@ namespace SyneLin.MprlModel.Tables
                         material.Fyb = (double)fyb.Value;
                         material.Elongation = (double)elongation.Value;
 
-                        convertedElement = material as IMprlElement;
+                        convertedElement = material;
 
                         break;
                     }

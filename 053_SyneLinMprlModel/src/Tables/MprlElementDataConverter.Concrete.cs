@@ -99,7 +99,7 @@ public partial class MprlElementDataConverter
         matConcreteCEN.PlainConcreteDiagram = (bool)en_cnc.Value;
         matConcreteCEN.SilicaFume = (bool)en_sfm.Value;
         matConcreteCEN.CalculateDependentValues = (bool)en_cdv.Value;
-        matConcrete = matConcreteCEN as IMprlElement;
+        matConcrete = matConcreteCEN;
         break;
 
       case CountryCode.SIA:
@@ -146,7 +146,7 @@ public partial class MprlElementDataConverter
         matConcreteSIA.DiagramType = ConvertConcDiagramType(sia_digr.Value as string);
         matConcreteSIA.PlainConcreteDiagram = (bool)sia_cnc.Value;
         matConcreteSIA.CalculateDependentValues = (bool)sia_cdv.Value;
-        matConcrete = matConcreteSIA as IMprlElement;
+        matConcrete = matConcreteSIA;
         break;
 
       case CountryCode.GFRP:
@@ -202,7 +202,7 @@ public partial class MprlElementDataConverter
         matConcreteGFRP.PlainConcreteDiagram = (bool)gf_cnc.Value;
         matConcreteGFRP.SilicaFume = (bool)gf_sfm.Value;
         matConcreteGFRP.CalculateDependentValues = (bool)gf_cdv.Value;
-        matConcrete = matConcreteGFRP as IMprlElement;
+        matConcrete = matConcreteGFRP;
         break;
 
       case CountryCode.ACI:
@@ -218,7 +218,7 @@ public partial class MprlElementDataConverter
         if (ac_eps0 != null)
           matConcreteACI.Eps_0 = (double)ac_eps0.Value;
         
-        matConcrete = matConcreteACI as IMprlElement;
+        matConcrete = matConcreteACI;
         break;
 
       case CountryCode.CAN:
@@ -228,7 +228,7 @@ public partial class MprlElementDataConverter
           return null;
 
         matConcreteCAN.Fc = (double)can_fc.Value;
-        matConcrete = matConcreteCAN as IMprlElement;
+        matConcrete = matConcreteCAN;
         break;
 
       case CountryCode.AUS:
@@ -246,7 +246,7 @@ public partial class MprlElementDataConverter
         // This direct cast throws InvalidCastException if the type does not implement
         // IMprlElement. The as casts in the other cases give null instead, and the method then
         // returns null.
-        matConcrete = (IMprlElement)matConcreteAUS;
+        matConcrete = matConcreteAUS;
         break;
 
       case CountryCode.RUS:
@@ -256,7 +256,7 @@ public partial class MprlElementDataConverter
           return null;
 
         matConcreteRUS.Fck = (double)ru_fck.Value;
-        matConcrete = matConcreteRUS as IMprlElement;
+        matConcrete = matConcreteRUS;
         break;
 
       case CountryCode.CHN:
@@ -268,7 +268,7 @@ public partial class MprlElementDataConverter
 
         matConcreteCHN.Fc = (double)ch_fc.Value;
         matConcreteCHN.Ft = (double)ch_ft.Value;
-        matConcrete = matConcreteCHN as IMprlElement;
+        matConcrete = matConcreteCHN;
         break;
 
       case CountryCode.IND:
@@ -285,7 +285,7 @@ public partial class MprlElementDataConverter
         matConcreteIND.Ecm = (double)in_ecm.Value;
         matConcreteIND.Epsc2 = (double)in_epsc2.Value;
         matConcreteIND.Epscu2 = (double)in_epscu2.Value;
-        matConcrete = matConcreteIND as IMprlElement;
+        matConcrete = matConcreteIND;
         break;
 
       case CountryCode.HKG:
@@ -301,9 +301,9 @@ public partial class MprlElementDataConverter
           return null;
 
         matConcreteHKG.Fcu = (double)hk_fcu.Value;
-        (matConcreteHKG as IMprlMaterial).E = (double)hk_e.Value;
+        matConcreteHKG.E = (double)hk_e.Value;
         matConcreteHKG.Epscu2 = (double)hk_epsc2.Value;
-        matConcrete = matConcreteHKG as IMprlElement;
+        matConcrete = matConcreteHKG;
         break;
     }
 

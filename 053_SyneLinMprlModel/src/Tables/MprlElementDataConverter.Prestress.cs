@@ -100,7 +100,7 @@ namespace SyneLin.MprlModel.Tables
 						relax.Ro1000 = (double)prop_Ro1000.Value;
 						material.RelaxationUser = relax;
 					}
-					ret = material as IMprlElement;
+					ret = material;
 					break;
 				}
 				case CountryCode.SIA:
@@ -139,7 +139,7 @@ namespace SyneLin.MprlModel.Tables
 					material.RelaxationTableType = ConvertRelaxationTableSIAType(prop_RelaxationTableType.Value as string);
 					
 					material.DiagramType = ConvertReinfDiagramType(prop_DiagramType.Value as string);
-					ret = material as IMprlElement;
+					ret = material;
 					break;
 				}
 				case CountryCode.ACI:
@@ -237,7 +237,7 @@ namespace SyneLin.MprlModel.Tables
 						relax.Rho1000 = (double)prop_Ro1000.Value;
 						material.RelaxationUser = relax;
 					}
-					ret = material as IMprlElement;
+					ret = material;
 					break;
 				}
 				default:

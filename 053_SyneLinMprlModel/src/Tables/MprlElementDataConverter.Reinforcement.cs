@@ -79,7 +79,7 @@ namespace SyneLin.MprlModel.Tables
 					el.DiagramType = ConvertReinfDiagramType(propDiagramType.Value as string);
 					el.BarSurface = ConvertReinfBarSurface(propBarSurface.Value as string);
 
-					element = el as IMprlElement;
+					element = el;
 					break;
 				case CI.CountryCode.ACI:
 					IMprlMaterialReinforcementACI acil = new MprlMaterialReinforcementACI();
@@ -97,7 +97,7 @@ namespace SyneLin.MprlModel.Tables
 					acil.Fu = (double)propFu.Value;
 					acil.Epssu = (double)propEpssu.Value;
 
-					element = acil as IMprlElement;
+					element = acil;
 					break;
 				case CI.CountryCode.AUS:
 					CI.MPRL.MprlModel_v2.Material.AUS.IMprlMaterialReinforcementAUS ausEl = new MprlMaterialReinforcementAUS();
@@ -122,7 +122,7 @@ namespace SyneLin.MprlModel.Tables
 					Enum.TryParse<CI.StructModel.Libraries.Material.AUS.DuctilityClassTypeAUS>((string)propDuctiliyClass.Value, out var ductilityClass);
 					ausEl.DuctilityClass = ductilityClass;
 
-					element = ausEl as IMprlElement;
+					element = ausEl;
 					break;
 				case CI.CountryCode.SIA:
 					IMprlMaterialReinforcementSIA siaEl = new MprlMaterialReinforcementSIA();
@@ -163,7 +163,7 @@ namespace SyneLin.MprlModel.Tables
 					siaEl.DiagramType = ConvertReinfDiagramType(propDiagramTypeSia.Value as string);
 					siaEl.BarSurface = ConvertReinfBarSurface(propBarSurfaceSia.Value as string);
 
-					element = siaEl as IMprlElement;
+					element = siaEl;
 					break;
 				case CI.CountryCode.GFRP:
 					IMprlMaterialReinforcementGFRP gfrpEl = new MprlMaterialReinforcementGFRP();
@@ -181,7 +181,7 @@ namespace SyneLin.MprlModel.Tables
 					gfrpEl.Ffk = (double)propFfk.Value;
 					gfrpEl.EpsufULS = (double)propEpsufULS.Value;
 
-					element = gfrpEl as IMprlElement;
+					element = gfrpEl;
 					break;
 
 				// Only the five reinforcement codes above are supported; any other code throws

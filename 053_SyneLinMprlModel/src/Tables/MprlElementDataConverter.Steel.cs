@@ -51,7 +51,7 @@ public partial class MprlElementDataConverter
                 ecen.fy40 = (double)fy40.Value;
                 ecen.GammaOVfu = fc != null ? (double)fc.Value : 1.25;
                 ecen.GammaOVfy = fm != null ? (double)fm.Value : 1.25;
-                mprlElement = ecen as IMprlElement;
+                mprlElement = ecen;
                 break;
             // SIA reads only the four strengths and takes no overstrength factors.
             case CountryCode.SIA:
@@ -67,7 +67,7 @@ public partial class MprlElementDataConverter
                 sia.fu40 = (double)fusia40.Value;
                 sia.fy = (double)fysia.Value;
                 sia.fy40 = (double)fysia40.Value;
-                mprlElement = sia as IMprlElement;
+                mprlElement = sia;
                 break;
             // Only fu and fy are required. When absent, Ry falls back to 1.5 and Rt to 1.2.
             case CountryCode.ASTM:
@@ -82,7 +82,7 @@ public partial class MprlElementDataConverter
                 PropertyDescriptor rt = source.Data.FirstOrDefault(x => x.Name == "IMprlMaterialSteelASTM.Rt");
                 astm.Ry = (ry != null) ? (double)ry.Value : 1.5;
                 astm.Rt = (rt != null) ? (double)rt.Value : 1.2;
-                mprlElement = astm as IMprlElement;
+                mprlElement = astm;
                 break;
             // When absent, both Ry and Rt fall back to 1.1.
             case CountryCode.CAN:
@@ -97,7 +97,7 @@ public partial class MprlElementDataConverter
                 PropertyDescriptor rtcan = source.Data.FirstOrDefault(x => x.Name == "IMprlMaterialSteelCAN.Rt");
                 can.Ry = (rycan != null) ? (double)rycan.Value : 1.1;
                 can.Rt = (rtcan != null) ? (double)rtcan.Value : 1.1;
-                mprlElement = can as IMprlElement;
+                mprlElement = can;
                 break;
             case CountryCode.AUS:
                 IMprlMaterialSteelAUS aus = new MprlMaterialSteelAUS();
@@ -116,7 +116,7 @@ public partial class MprlElementDataConverter
                 // The resistance factors PhiOMFy and PhiOMFu fall back to 1.3 when absent.
                 aus.PhiOMFy = (phiOMFyaus != null) ? (double)phiOMFyaus.Value : 1.3;
                 aus.PhiOMFu = (phiOMFuaus != null) ? (double)phiOMFuaus.Value : 1.3;
-                mprlElement = aus as IMprlElement;
+                mprlElement = aus;
                 break;
             // RUS uses Run, Ryn and GammaM in place of fu and fy. All three are required. The
             // overstrength factors fall back to 1.25.
@@ -137,7 +137,7 @@ public partial class MprlElementDataConverter
                 rus.MaterialStrengthList = (fltrus == null) ? string.Empty : (string)fltrus.Value;
                 rus.GammaOVfu = gammaOFurus != null ? (double)gammaOFurus.Value : 1.25;
                 rus.GammaOVfy = gammaOFyrus != null ? (double)gammaOFyrus.Value : 1.25;
-                mprlElement = rus as IMprlElement;
+                mprlElement = rus;
                 break;
             // The IRC code builds the CHN material class and reads the "IMprlMaterialSteelCHN"
             // property names. PhiOMFu and PhiOMFy fall back to 1.3.
@@ -157,7 +157,7 @@ public partial class MprlElementDataConverter
                 chn.PhiOMFu = PhiOFuchn != null ? (double)PhiOFuchn.Value : 1.3;
                 chn.PhiOMFy = PhiOFychn != null ? (double)PhiOFychn.Value : 1.3;
                 chn.MaterialStrengthList = (fltchn== null) ? string.Empty : (string)fltchn.Value;
-                mprlElement = chn as IMprlElement;
+                mprlElement = chn;
                 break;
             // IND requires fu and fy. Its overstrength factors fall back to 1.25.
             case CountryCode.IND:
@@ -175,7 +175,7 @@ public partial class MprlElementDataConverter
                 ind.MaterialStrengthList = (fltind == null) ? string.Empty : (string)fltind.Value;
                 ind.GammaOVfu = oFuind != null ? (double)oFuind.Value : 1.25;
                 ind.GammaOVfy = oFyind != null ? (double)oFyind.Value : 1.25;
-                mprlElement = ind as IMprlElement;
+                mprlElement = ind;
                 break;
             // HKG stores its strengths under Us and Ys rather than fu and fy. The overstrength
             // factors fall back to 1.25.
@@ -194,7 +194,7 @@ public partial class MprlElementDataConverter
                 hkg.MaterialStrengthList = (flthkg == null) ? string.Empty : (string)flthkg.Value;
                 hkg.GammaOVfu = oFuhkg != null ? (double)oFuhkg.Value : 1.25;
                 hkg.GammaOVfy = oFyhkg != null ? (double)oFyhkg.Value : 1.25;
-                mprlElement = hkg as IMprlElement;
+                mprlElement = hkg;
                 break;
             // A country code with no branch here leaves mprlElement null, so the method returns
             // null.

@@ -64,7 +64,7 @@ public partial class MprlElementDataConverter
                     material.BetaW = (double)betaW.Value;
                     material.BetaWMod = (double)betaWMod.Value;
 
-                    mprlMaterial = material as IMprlElement;
+                    mprlMaterial = material;
                     break;
                }
                case CountryCode.usAISC:
@@ -78,7 +78,7 @@ public partial class MprlElementDataConverter
                     }
 
                     material.Fu = (double)fu.Value;
-                    mprlMaterial = material as IMprlElement;
+                    mprlMaterial = material;
                     break;
                }
                case CountryCode.czCSN:
@@ -92,7 +92,7 @@ public partial class MprlElementDataConverter
                     }
 
                     material.Fu = (double)fu.Value;
-                    mprlMaterial = material as IMprlElement;
+                    mprlMaterial = material;
                     break;
                }
                case CountryCode.auAS:
@@ -106,7 +106,7 @@ public partial class MprlElementDataConverter
                     }
 
                     material.Fu = (double)fu.Value;
-                    mprlMaterial = material as IMprlElement;
+                    mprlMaterial = material;
                     break;
                }
                case CountryCode.ruSNIP:
@@ -127,7 +127,7 @@ public partial class MprlElementDataConverter
                     // defined members is kept as is, with no error.
                     material.WeldingType = (WeldingTypeSNIP)(int)weldingType.Value;
 
-                    mprlMaterial = material as IMprlElement;
+                    mprlMaterial = material;
                     break;
                }
                case CountryCode.cnGB:
@@ -146,7 +146,7 @@ public partial class MprlElementDataConverter
                     // number passes through unchecked.
                     material.Loading = (WeldLoadTypeCHN)(int)loading.Value;
 
-                    mprlMaterial = material as IMprlElement;
+                    mprlMaterial = material;
                     break;
                }
                case CountryCode.inIS:
@@ -161,7 +161,7 @@ public partial class MprlElementDataConverter
 
                     material.Fu = (double)fu.Value;
 
-                    mprlMaterial = material as IMprlElement;
+                    mprlMaterial = material;
                     break;
                }
                case CountryCode.hkBS:
@@ -178,7 +178,7 @@ public partial class MprlElementDataConverter
                     material.Fu = (double)fu.Value;
                     material.EcenElectrode = (bool)ecEN.Value;
 
-                    mprlMaterial = material as IMprlElement;
+                    mprlMaterial = material;
                     break;
                }
           }

@@ -572,7 +572,7 @@ namespace PurlinChecks
       var config = ProfileCheckCalculator3.ShearCheckParameters.Default;
       // The calculation settings must be SameSpanDataCalculationSettings, because the explicit
       // cast throws for any other type.
-      config.Distorsion = ((SameSpanDataCalculationSettings)Cantilever.CalculationSettings).Distorsion;
+      config.Distorsion = Cantilever.CalculationSettings.Distorsion;
       return config;
     }
 
@@ -702,7 +702,7 @@ namespace PurlinChecks
         var memberResults = (resultsService as IFemResultsCache).GetResults(combination,
           loadIndex, elementIndex) as CantileverFemResultsService.MemberResults;
         // The value is taken from the reactions of support index 1.
-        return (double)memberResults.Supports[1].LeftForces[4];
+        return memberResults.Supports[1].LeftForces[4];
       }
 
       return null;

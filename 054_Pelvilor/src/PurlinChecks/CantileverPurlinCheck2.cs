@@ -36,7 +36,7 @@ namespace PurlinChecks
             double rz = profileChars.Values[(int)ProfileChar.Rgz];
             // The slenderness test uses the cantilever's Lspan, not this span's length. A section
             // outside the limits gets every result set to 10 and skips all further checks.
-            if (ProfileCheckBase.IsOutOfRange(this.Cantilever.Lspan, rz, ((SameSpanDataCalculationSettings)this.Cantilever.CalculationSettings).SlendernessLimLowerButt, ((SameSpanDataCalculationSettings)this.Cantilever.CalculationSettings).SlendernessLimUpperButt))
+            if (ProfileCheckBase.IsOutOfRange(this.Cantilever.Lspan, rz, Cantilever.CalculationSettings.SlendernessLimLowerButt, Cantilever.CalculationSettings.SlendernessLimUpperButt))
             {
                 res.SetResultsTo10();
                 return res;
@@ -69,7 +69,7 @@ namespace PurlinChecks
             double? ZplTR = null;
             double? ztather = null;
             ApplySandwichPanel(hypothesisResults, profileChars, res, this.Cantilever.SandwichPanelDataPUR, this.Cantilever.SandwichPanelDataMW, span.Length,
-                ((SameSpanDataCalculationSettings)this.Cantilever.CalculationSettings).Condition_ForSP, false, ref stabilityCase, ref ZplTR, ref ztather);
+                Cantilever.CalculationSettings.Condition_ForSP, false, ref stabilityCase, ref ZplTR, ref ztather);
 
             IList<Calibration> usageChecks = hypothesisResults.CalculateSectionChecks(maxMasks, profileChars, CreateSteelModel());
             // The row with the largest absolute moment is the fallback for the reported forces
@@ -88,7 +88,7 @@ namespace PurlinChecks
                     Eta = CheckKeys.GetStiffnessCoefficients,
                     KappaR = CheckKeys.ComputeReductionFactor,
                     M0fz = CheckKeys.ComputeLoadCoefficient,
-                    Distortion = ((SameSpanDataCalculationSettings)this.Cantilever.CalculationSettings).Distorsion,
+                    Distortion = Cantilever.CalculationSettings.Distorsion,
                     BetaFireResistance = GetFactors,
                 };
                 maxMx = hypothesisResults.CalculateCompositeResistanceDetailed(
@@ -107,7 +107,7 @@ namespace PurlinChecks
             else
             {
                 ProfileCheckCalculator3.CheckParameters[] bendingDatas = PurlinReportBase.ConvertRows(
-                    GetBucklingCoefficients(profileVal, (SameSpanDataCalculationSettings)this.Cantilever.CalculationSettings),
+                    GetBucklingCoefficients(profileVal, Cantilever.CalculationSettings),
                     profileChars,
                     this.Cantilever.CalculationSettings,
                     false,
@@ -142,7 +142,7 @@ namespace PurlinChecks
 
             // slenderness check L/rz
             double rz = profileChars.Values[(int)ProfileChar.Rgz];
-            if (ProfileCheckBase.IsOutOfRange(this.Cantilever.Lspan, rz, ((SameSpanDataCalculationSettings)this.Cantilever.CalculationSettings).SlendernessLimLowerButt, ((SameSpanDataCalculationSettings)this.Cantilever.CalculationSettings).SlendernessLimUpperButt))
+            if (ProfileCheckBase.IsOutOfRange(this.Cantilever.Lspan, rz, Cantilever.CalculationSettings.SlendernessLimLowerButt, Cantilever.CalculationSettings.SlendernessLimUpperButt))
             {
                 res.SetResultsTo10();
                 return res;
@@ -155,7 +155,7 @@ namespace PurlinChecks
             double? ZplTR = null;
             double? ztather = null;
             ApplySandwichPanel(hypothesisResults, profileChars, res, this.Cantilever.SandwichPanelDataPUR, this.Cantilever.SandwichPanelDataMW, span.Length,
-                ((SameSpanDataCalculationSettings)this.Cantilever.CalculationSettings).Condition_ForSP, false, ref stabilityCase, ref ZplTR, ref ztather);
+                Cantilever.CalculationSettings.Condition_ForSP, false, ref stabilityCase, ref ZplTR, ref ztather);
 
             IList<Calibration> usageChecks = hypothesisResults.CalculateSectionChecks(maxMasks, profileChars, CreateSteelModel());
             double maxN = maxMasks.Max(x => x.N);
@@ -176,7 +176,7 @@ namespace PurlinChecks
                     KappaR = CheckKeys.ComputeReductionFactor,
                     L0 = CheckKeys.GetPlainLength,
                     M0fz = CheckKeys.ComputeLoadCoefficient,
-                    Distortion = ((SameSpanDataCalculationSettings)this.Cantilever.CalculationSettings).Distorsion,
+                    Distortion = Cantilever.CalculationSettings.Distorsion,
                     BetaFireResistance = GetFactors,
                 };
                 // Uplift uses ztather and the uplift eta, while the downward check uses ZplTR.
@@ -191,7 +191,7 @@ namespace PurlinChecks
             else
             {
                 ProfileCheckCalculator3.CheckParameters[] bendingDatas = PurlinReportBase.ConvertRows(
-                    GetBucklingCoefficients(profileVal, (SameSpanDataCalculationSettings)this.Cantilever.CalculationSettings),
+                    GetBucklingCoefficients(profileVal, Cantilever.CalculationSettings),
                     profileChars,
                     this.Cantilever.CalculationSettings,
                     true,
@@ -230,7 +230,7 @@ namespace PurlinChecks
 
             // Custom C1, C2 and C3 values for the cantilever apply only with the command-line
             // flag; otherwise the fixed defaults below are used.
-            if (HasCommandLineFlag && ((SameSpanDataCalculationSettings)this.Cantilever.CalculationSettings).CustomMcrCoef)
+            if (HasCommandLineFlag && Cantilever.CalculationSettings.CustomMcrCoef)
             {
                 bendingData.C1 = this.Cantilever.CalculationSettings.C1c;
                 bendingData.C2 = this.Cantilever.CalculationSettings.C2c;
@@ -266,7 +266,7 @@ namespace PurlinChecks
             if (HasCommandLineFlag && this.Cantilever.CalculationSettings.ManualInputKzKw)
             {
                 bendingData.Kz = this.Cantilever.CalculationSettings.Kz;
-                bendingData.Kw = ((SameSpanDataCalculationSettings)this.Cantilever.CalculationSettings).Kw;
+                bendingData.Kw = Cantilever.CalculationSettings.Kw;
             }
 
             // A rotation restriction applies a 0.8 multiplier on top of whatever Kz and Kw were

@@ -33,7 +33,7 @@ namespace PurlinChecks
 			double height = profile.Values[6];
 			// Spans whose length-to-height slenderness falls outside the settings' limits get
 			// every result forced to 10 and skip all checks.
-			bool lap = ProfileCheckBase.IsOutOfRange(Cantilever.Lspan, height, ((SameSpanDataCalculationSettings)Cantilever.CalculationSettings).SlendernessLimLowerSelsalix, ((SameSpanDataCalculationSettings)Cantilever.CalculationSettings).SlendernessLimUpperButt);
+			bool lap = ProfileCheckBase.IsOutOfRange(Cantilever.Lspan, height, Cantilever.CalculationSettings.SlendernessLimLowerSelsalix, Cantilever.CalculationSettings.SlendernessLimUpperButt);
 			if (lap)
 			{
 				profileResult.SetResultsTo10();
@@ -72,7 +72,7 @@ namespace PurlinChecks
 			// Sandwich panel restraint may change purlinStability and set ef_U/ef_L by ref, so it
 			// must run before the stability branch reads them. Gravity uses ef_U, uplift uses
 			// ef_L.
-			ApplySandwichPanel(controller, profile, profileResult, Cantilever.SandwichPanelDataPUR, Cantilever.SandwichPanelDataMW, span.Length, ((SameSpanDataCalculationSettings)Cantilever.CalculationSettings).Condition_ForSP, false, ref purlinStability, ref ef_U, ref ef_L);
+			ApplySandwichPanel(controller, profile, profileResult, Cantilever.SandwichPanelDataPUR, Cantilever.SandwichPanelDataMW, span.Length, Cantilever.CalculationSettings.Condition_ForSP, false, ref purlinStability, ref ef_U, ref ef_L);
 			IList<Calibration> varCoefs = controller.CalculateSectionChecks(list, profile, CreateSteelModel());
 			SectionForces sectionForces2 = list.MaxByCustom((SectionForces _) => Math.Abs(_.M));
 			double ratio;
@@ -96,7 +96,7 @@ namespace PurlinChecks
 				input.Eta = ElongationCalculator.GetSectionCoefficients;
 				input.KappaR = ElongationCalculator.CalculateCapacity;
 				input.M0fz = ElongationCalculator.CalculateUniformMoment;
-				input.Psi = ((SameSpanDataCalculationSettings)Cantilever.CalculationSettings).Distorsion;
+				input.Psi = Cantilever.CalculationSettings.Distorsion;
 				input.Beta = GetSafetyFactors;
 				ProfileCheckCalculator3.BucklingParameters sectionInfo = input;
 				double webBearingResistance2 = webBearingResistance;
@@ -133,7 +133,7 @@ namespace PurlinChecks
 								}
 							}
 							parameters.k = 0.0;
-							if (HasCommandLineFlag && ((SameSpanDataCalculationSettings)Cantilever.CalculationSettings).CustomMcrCoef)
+							if (HasCommandLineFlag && Cantilever.CalculationSettings.CustomMcrCoef)
 							{
 								parameters.c_1 = Cantilever.CalculationSettings.C1c;
 								parameters.c_2 = Cantilever.CalculationSettings.C2c;
@@ -167,7 +167,7 @@ namespace PurlinChecks
 								if (Cantilever.CalculationSettings.ManualInputKzKw)
 								{
 									parameters.Kz = Cantilever.CalculationSettings.Kz;
-									parameters.Kw = ((SameSpanDataCalculationSettings)Cantilever.CalculationSettings).Kw;
+									parameters.Kw = Cantilever.CalculationSettings.Kw;
 								}
 							}
 							// A wider compression flange sets n to 0.8 regardless of the other
@@ -203,7 +203,7 @@ namespace PurlinChecks
 			double length = span.Length;
 			ProfileResult profileResult = this.CreateProfileResult(profile, i);
 			double height = profile.Values[6];
-			bool lap = ProfileCheckBase.IsOutOfRange(Cantilever.Lspan, height, ((SameSpanDataCalculationSettings)Cantilever.CalculationSettings).SlendernessLimLowerSelsalix, ((SameSpanDataCalculationSettings)Cantilever.CalculationSettings).SlendernessLimUpperButt);
+			bool lap = ProfileCheckBase.IsOutOfRange(Cantilever.Lspan, height, Cantilever.CalculationSettings.SlendernessLimLowerSelsalix, Cantilever.CalculationSettings.SlendernessLimUpperButt);
 			if (lap)
 			{
 				profileResult.SetResultsTo10();
@@ -214,7 +214,7 @@ namespace PurlinChecks
 			StabilityRestriction purlinStability = Cantilever.PurlinStability;
 			double? ef_U = null;
 			double? ef_L = null;
-			ApplySandwichPanel(controller, profile, profileResult, Cantilever.SandwichPanelDataPUR, Cantilever.SandwichPanelDataMW, span.Length, ((SameSpanDataCalculationSettings)Cantilever.CalculationSettings).Condition_ForSP, false, ref purlinStability, ref ef_U, ref ef_L);
+			ApplySandwichPanel(controller, profile, profileResult, Cantilever.SandwichPanelDataPUR, Cantilever.SandwichPanelDataMW, span.Length, Cantilever.CalculationSettings.Condition_ForSP, false, ref purlinStability, ref ef_U, ref ef_L);
 			IList<Calibration> varCoefs = controller.CalculateSectionChecks(list, profile, CreateSteelModel());
 			// Despite the name this is the largest N, same as the gravity check.
 			double negativeMaxforce = list.Max((SectionForces _) => _.N);
@@ -234,7 +234,7 @@ namespace PurlinChecks
 				input.KappaR = ElongationCalculator.CalculateCapacity;
 				input.L0 = ElongationCalculator.ApplyBracingFactor;
 				input.M0fz = ElongationCalculator.CalculateUniformMoment;
-				input.Psi = ((SameSpanDataCalculationSettings)Cantilever.CalculationSettings).Distorsion;
+				input.Psi = Cantilever.CalculationSettings.Distorsion;
 				input.Beta = GetSafetyFactors;
 				ProfileCheckCalculator3.BucklingParameters sectionInfo = input;
 				double webBearingResistance2 = webBearingResistance;
@@ -263,7 +263,7 @@ namespace PurlinChecks
 								}
 							}
 							parameters.k = 0.0;
-							if (HasCommandLineFlag && ((SameSpanDataCalculationSettings)Cantilever.CalculationSettings).CustomMcrCoef)
+							if (HasCommandLineFlag && Cantilever.CalculationSettings.CustomMcrCoef)
 							{
 								parameters.c_1 = Cantilever.CalculationSettings.C1c;
 								parameters.c_2 = Cantilever.CalculationSettings.C2c;
@@ -294,7 +294,7 @@ namespace PurlinChecks
 								if (Cantilever.CalculationSettings.ManualInputKzKw)
 								{
 									parameters.Kz = Cantilever.CalculationSettings.Kz;
-									parameters.Kw = ((SameSpanDataCalculationSettings)Cantilever.CalculationSettings).Kw;
+									parameters.Kw = Cantilever.CalculationSettings.Kw;
 								}
 							}
 							if (Cantilever.CantStabilityRestriction == CantileverStabilityRestriction.Flexible)
@@ -317,12 +317,12 @@ namespace PurlinChecks
 
 		protected override double CalculateWeight(ProfileChars profile)
 		{
-			double selsalixOverlap = Cantilever.Lspan.GetSelsalixOverlap(((SameSpanDataCalculationSettings)Cantilever.CalculationSettings).SelsalixElongation.InternalSupport);
+			double selsalixOverlap = Cantilever.Lspan.GetSelsalixOverlap(Cantilever.CalculationSettings.SelsalixElongation.InternalSupport);
 			// Weight per bay is cantilever length plus span plus the lap overlap at the internal
 			// support plus a fixed 0.032 allowance, times the profile's unit weight. Example:
 			// Lcant 1.5, Lspan 6.0, overlap 0.6 give 8.132 per bay, so 10 bays use 81.32 times the
 			// unit weight.
-			return (double)Cantilever.BaysCount * (Cantilever.Lcant + Cantilever.Lspan + selsalixOverlap + 0.032) * profile[ProfileChar.m];
+			return Cantilever.BaysCount * (Cantilever.Lcant + Cantilever.Lspan + selsalixOverlap + 0.032) * profile[ProfileChar.m];
 		}
 
 		protected override IList<SectionForces> GetSectionForces(IDangerousCombinationUlsSls controller, IFemResultsService femResults, VariableSpan span, int row, int profile, int span_, ref double defaultSmallValue)

@@ -427,8 +427,8 @@ namespace PurlinChecks
         {
             // The output has one entry per profile result, in the same order. An empty input
             // returns an empty array.
-            Pelvilor.CalcController.Checks.FireResistance[] fireResistanceArray = new Pelvilor.CalcController.Checks.FireResistance[((IEnumerable<Pelvilor.CalcController.Checks.ProfileResult>)profileResults).Count<Pelvilor.CalcController.Checks.ProfileResult>()];
-            for (int index = 0; index < ((IEnumerable<Pelvilor.CalcController.Checks.ProfileResult>)profileResults).Count<Pelvilor.CalcController.Checks.ProfileResult>(); ++index)
+            Pelvilor.CalcController.Checks.FireResistance[] fireResistanceArray = new Pelvilor.CalcController.Checks.FireResistance[profileResults.Count<Pelvilor.CalcController.Checks.ProfileResult>()];
+            for (int index = 0; index < profileResults.Count<Pelvilor.CalcController.Checks.ProfileResult>(); ++index)
             {
                 fireResistanceArray[index] = new Pelvilor.CalcController.Checks.FireResistance();
                 fireResistanceArray[index].FireResistanceMethod = fireResistanceData.FireResistanceMethod;

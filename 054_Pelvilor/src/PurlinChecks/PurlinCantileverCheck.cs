@@ -38,7 +38,7 @@ namespace PurlinChecks
 			// Profiles whose slenderness, from Lspan and profile.Values[6], lies outside the
 			// configured lower and upper limits are not checked; SetResultsTo10 marks the result
 			// and it is returned at once, before any forces are read.
-			if (ProfileCheckBase.IsOutOfRange(Cantilever.Lspan, num, ((Pelvilor.DataModel.Purlins.SameSpanDataCalculationSettings)Cantilever.CalculationSettings).SlendernessLimLowerHeb, ((Pelvilor.DataModel.Purlins.SameSpanDataCalculationSettings)Cantilever.CalculationSettings).SlendernessLimUpperButt))
+			if (ProfileCheckBase.IsOutOfRange(Cantilever.Lspan, num, Cantilever.CalculationSettings.SlendernessLimLowerHeb, Cantilever.CalculationSettings.SlendernessLimUpperButt))
 			{
 				profileResult.SetResultsTo10();
 				return profileResult;
@@ -69,7 +69,7 @@ namespace PurlinChecks
 			// ApplySandwichPanel may change purlinStability and fill a and b through ref, so it
 			// must run before the branch on purlinStability. This downward check passes a, and the
 			// uplift check passes b.
-			ApplySandwichPanel(calculator, profile, profileResult, Cantilever.SandwichPanelDataPUR, Cantilever.SandwichPanelDataMW, span.Length, ((Pelvilor.DataModel.Purlins.SameSpanDataCalculationSettings)Cantilever.CalculationSettings).Condition_ForSP, false, ref purlinStability, ref a, ref b);
+			ApplySandwichPanel(calculator, profile, profileResult, Cantilever.SandwichPanelDataPUR, Cantilever.SandwichPanelDataMW, span.Length, Cantilever.CalculationSettings.Condition_ForSP, false, ref purlinStability, ref a, ref b);
 			IList<Calibration> sectionChecks = calculator.CalculateSectionChecks(forces, profile, CreateSteelModel());
 			Pelvilor.CalcController.Checks.SectionForces maxMomentForces = forces.MaxByCustom((Pelvilor.CalcController.Checks.SectionForces force) => Math.Abs(force.M));
 			double ratio;
@@ -93,7 +93,7 @@ namespace PurlinChecks
 					Eta = PurlinCheck.GetBaseCoefficients,
 					KappaR = PurlinCheck.ApplyCoefficient,
 					M0fz = PurlinCheck.CalculateMomentCoefficient,
-					Distortion = ((Pelvilor.DataModel.Purlins.SameSpanDataCalculationSettings)Cantilever.CalculationSettings).Distorsion,
+					Distortion = Cantilever.CalculationSettings.Distorsion,
 					Beta = GetCoefficientTriple
 				};
 				// flag is true for every span index except 2, so the same buckling parameters are
@@ -129,7 +129,7 @@ namespace PurlinChecks
 								parameters.TorsionFactor = 0.0;
 							}
 							parameters.Psi = 0.0;
-							if (HasCommandLineFlag && ((Pelvilor.DataModel.Purlins.SameSpanDataCalculationSettings)Cantilever.CalculationSettings).CustomMcrCoef)
+							if (HasCommandLineFlag && Cantilever.CalculationSettings.CustomMcrCoef)
 							{
 								parameters.C1 = Cantilever.CalculationSettings.C1c;
 								parameters.C2 = Cantilever.CalculationSettings.C2c;
@@ -160,7 +160,7 @@ namespace PurlinChecks
 							if (HasCommandLineFlag && Cantilever.CalculationSettings.ManualInputKzKw)
 							{
 								parameters.Kz = Cantilever.CalculationSettings.Kz;
-								parameters.Kw = ((Pelvilor.DataModel.Purlins.SameSpanDataCalculationSettings)Cantilever.CalculationSettings).Kw;
+								parameters.Kw = Cantilever.CalculationSettings.Kw;
 							}
 							// The effective length factor is changed only for the
 							// no-lateral-support restriction; other cases keep the value from
@@ -196,7 +196,7 @@ namespace PurlinChecks
 			double length = span.Length;
 			Pelvilor.CalcController.Checks.ProfileResult profileResult = CreateProfileResult(profile, divisionCount);
 			double num = profile.Values[6];
-			if (ProfileCheckBase.IsOutOfRange(Cantilever.Lspan, num, ((Pelvilor.DataModel.Purlins.SameSpanDataCalculationSettings)Cantilever.CalculationSettings).SlendernessLimLowerHeb, ((Pelvilor.DataModel.Purlins.SameSpanDataCalculationSettings)Cantilever.CalculationSettings).SlendernessLimUpperButt))
+			if (ProfileCheckBase.IsOutOfRange(Cantilever.Lspan, num, Cantilever.CalculationSettings.SlendernessLimLowerHeb, Cantilever.CalculationSettings.SlendernessLimUpperButt))
 			{
 				profileResult.SetResultsTo10();
 				return profileResult;
@@ -205,7 +205,7 @@ namespace PurlinChecks
 			Pelvilor.DataModel.StabilityRestriction purlinStability = Cantilever.PurlinStability;
 			double? a = null;
 			double? b = null;
-			ApplySandwichPanel(calculator, profile, profileResult, Cantilever.SandwichPanelDataPUR, Cantilever.SandwichPanelDataMW, span.Length, ((Pelvilor.DataModel.Purlins.SameSpanDataCalculationSettings)Cantilever.CalculationSettings).Condition_ForSP, false, ref purlinStability, ref a, ref b);
+			ApplySandwichPanel(calculator, profile, profileResult, Cantilever.SandwichPanelDataPUR, Cantilever.SandwichPanelDataMW, span.Length, Cantilever.CalculationSettings.Condition_ForSP, false, ref purlinStability, ref a, ref b);
 			IList<Calibration> sectionChecks = calculator.CalculateSectionChecks(forces, profile, CreateSteelModel());
 			// Here N and M are read after the section checks, and the axial force maximum is the
 			// signed value, not the absolute one.
@@ -227,7 +227,7 @@ namespace PurlinChecks
 					KappaR = PurlinCheck.ApplyCoefficient,
 					L0 = PurlinCheck.GetSectionFactor,
 					M0fz = PurlinCheck.CalculateMomentCoefficient,
-					Distortion = ((Pelvilor.DataModel.Purlins.SameSpanDataCalculationSettings)Cantilever.CalculationSettings).Distorsion,
+					Distortion = Cantilever.CalculationSettings.Distorsion,
 					Beta = GetCoefficientTriple
 				};
 				bool flag = span.Index != 2;
@@ -252,7 +252,7 @@ namespace PurlinChecks
 								parameters.TorsionFactor = 0.0;
 							}
 							parameters.Psi = 0.0;
-							if (HasCommandLineFlag && ((Pelvilor.DataModel.Purlins.SameSpanDataCalculationSettings)Cantilever.CalculationSettings).CustomMcrCoef)
+							if (HasCommandLineFlag && Cantilever.CalculationSettings.CustomMcrCoef)
 							{
 								parameters.C1 = Cantilever.CalculationSettings.C1c;
 								parameters.C2 = Cantilever.CalculationSettings.C2c;
@@ -281,7 +281,7 @@ namespace PurlinChecks
 							if (HasCommandLineFlag && Cantilever.CalculationSettings.ManualInputKzKw)
 							{
 								parameters.Kz = Cantilever.CalculationSettings.Kz;
-								parameters.Kw = ((Pelvilor.DataModel.Purlins.SameSpanDataCalculationSettings)Cantilever.CalculationSettings).Kw;
+								parameters.Kw = Cantilever.CalculationSettings.Kw;
 							}
 							if (Cantilever.CantStabilityRestriction == Pelvilor.DataModel.Purlins.CantileverStabilityRestriction.Flexible)
 							{

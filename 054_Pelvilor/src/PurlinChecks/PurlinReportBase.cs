@@ -211,9 +211,9 @@ namespace PurlinChecks
                                     sheet[1, 3 + 0 + k].Value = TextResources.GetText(5041) + suffix + TextResources.GetText(5050);
                                     sheet[1, 3 + entry.Param.Length + k].Value = TextResources.GetText(5065) + suffix + TextResources.GetText(5050);
                                     sheet[1, 3 + 2 * entry.Param.Length + k].Value = TextResources.GetText(5072) + suffix + TextResources.GetText(5050);
-                                    ((ITextBox)sheet[1, 3 + 0 + k].AddComment()).Text = string.Format(TextResources.GetText(5081), entry.Struts);
-                                    ((ITextBox)sheet[1, 3 + entry.Param.Length + k].AddComment()).Text = string.Format(TextResources.GetText(5081), entry.Struts);
-                                    ((ITextBox)sheet[1, 3 + 2 * entry.Param.Length + k].AddComment()).Text = string.Format(TextResources.GetText(5081), entry.Struts);
+                                    sheet[1, 3 + 0 + k].AddComment().Text = string.Format(TextResources.GetText(5081), entry.Struts);
+                                    sheet[1, 3 + entry.Param.Length + k].AddComment().Text = string.Format(TextResources.GetText(5081), entry.Struts);
+                                    sheet[1, 3 + 2 * entry.Param.Length + k].AddComment().Text = string.Format(TextResources.GetText(5081), entry.Struts);
                                 }
                             }
 
@@ -225,7 +225,7 @@ namespace PurlinChecks
                             if (i == 0)
                             {
                                 sheet[1, 3 + (3 + entry.Struts) * entry.Param.Length + k].Value = string.Format(TextResources.GetText(5132), entry.Struts, suffix);
-                                ((ITextBox)sheet[1, 3 + (3 + entry.Struts) * entry.Param.Length + k].AddComment()).Text = string.Format(TextResources.GetText(5081), entry.Struts);
+                                sheet[1, 3 + (3 + entry.Struts) * entry.Param.Length + k].AddComment().Text = string.Format(TextResources.GetText(5081), entry.Struts);
                             }
                         }
 

@@ -42,7 +42,7 @@ namespace PurlinChecks
 
 		protected static double CalculateCladdingFactor(WallCladdingType mps_approach, InputParams params_approach, ProfileChars prof_char)
 		{
-			if ((object)params_approach.CombinationCriticalDownLoad != null)
+			if (params_approach.CombinationCriticalDownLoad != null)
 			{
 				// Self-bearing cladding always yields a zero factor, even when wind moments are present.
 				if (mps_approach != WallCladdingType.SelfBearing)
@@ -51,7 +51,7 @@ namespace PurlinChecks
 				}
 				return 0.0;
 			}
-			if ((object)params_approach.CombinationCriticalUplift != null)
+			if (params_approach.CombinationCriticalUplift != null)
 			{
 				if (mps_approach != WallCladdingType.SelfBearing)
 				{

@@ -145,7 +145,7 @@ internal class StiffeningMemberChecker : ProfileCheckBase, IDisposable
                     profileChar.Values[11] = profileChar.Values[11] / 2;
                     sectionForces[0].V = sectionForces[0].V / 2;
                 }
-                IList<Calibration> calibrations = calculator.CalculateSectionChecks(sectionForces, profileChar, (ProfileCheckCalculator3.ShearCheckParameters)null);
+                IList<Calibration> calibrations = calculator.CalculateSectionChecks(sectionForces, profileChar, null);
                 // Restores the halved values, because profileChar and the sections are reused by
                 // the buckling check below.
                 if (MemberData.DoubleProfile)
@@ -164,7 +164,7 @@ internal class StiffeningMemberChecker : ProfileCheckBase, IDisposable
                 bucklingParameters.GetBetaFireResistance = new ProfileCheckCalculator3.BetaFireResistanceFunc(GetPartialFactors);
                 double resistance;
                 var parameters = bucklingParameters;
-                resistance = calculator.CalculateCompositeResistanceDetailed(profileChar, parameters, load, normalForce, max, false, true, (double?)null, ProfileCheckCalculator3.EndCondition.Standard, false, isShearCombCheckOut);
+                resistance = calculator.CalculateCompositeResistanceDetailed(profileChar, parameters, load, normalForce, max, false, true, null, ProfileCheckCalculator3.EndCondition.Standard, false, isShearCombCheckOut);
                 int g = FindDownIndex(profileResult, calibrations, resistance, null);
             }
         }

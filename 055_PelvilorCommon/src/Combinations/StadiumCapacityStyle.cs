@@ -16,11 +16,11 @@ namespace Pelvilor.Common.Combinations
             {
                 if ((item as LoadCaseVM).Psi.IsEqual(float.NaN, 1e-10f))
                 {
-                    return this.BigStadiumStyle as Style;
+                    return BigStadiumStyle;
                 }
                 else
                 {
-                    return this.SmallStadiumStyle as Style;
+                    return SmallStadiumStyle;
                 }
             }
 

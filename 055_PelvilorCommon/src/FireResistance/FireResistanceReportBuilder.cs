@@ -326,7 +326,7 @@ namespace Pelvilor.Common.FireResistance
             }
             else if (!cPrBool)
             {
-                return (string)ToString(cPr, CheckValueConverter.Instance, "default");
+                return ToString(cPr, CheckValueConverter.Instance, "default");
             }
 
             return "";

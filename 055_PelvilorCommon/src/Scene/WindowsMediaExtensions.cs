@@ -14,7 +14,7 @@ namespace Pelvilor.Common.Scene
         {
 			// Cloning the current value leaves the source brush untouched, even when it is frozen
 			// or animated.
-			Brush newBrush = (Brush)brush.CloneCurrentValue();
+			Brush newBrush = brush.CloneCurrentValue();
 			// The clone is unfrozen, so its opacity can always be set here.
 			newBrush.Opacity = opacity;
 			return newBrush;

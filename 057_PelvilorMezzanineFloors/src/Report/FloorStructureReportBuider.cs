@@ -364,7 +364,7 @@ namespace Pelvilor.MezzanineFloors.Report
 			{
 				// Each group's weight is its selected profile's total weight times the beams in
 				// the group. For example, 120 kg × 4 + 95 kg × 2 = 670 kg.
-				return floorBeams.Sum((FloorBeamResults x) => x.ProfileResults[x.SelectedResultIndex].ProfileResult.TotalWeight * (double)x.BeamsInGroup);
+				return floorBeams.Sum((FloorBeamResults x) => x.ProfileResults[x.SelectedResultIndex].ProfileResult.TotalWeight * x.BeamsInGroup);
 			}
 			catch
 			{

@@ -50,9 +50,9 @@ namespace Pelvilor.MezzanineFloors.ViewModels
 
     public bool IsInitializingValues = true;
 
-    protected SolidColorBrush MainColor = new SolidColorBrush(Color.FromRgb((byte) 0, (byte) 118, (byte) 156));
+    protected SolidColorBrush MainColor = new SolidColorBrush(Color.FromRgb(0, 118, 156));
 
-    protected SolidColorBrush DimParameterColor = new SolidColorBrush(Color.FromRgb((byte) 191, (byte) 85, (byte) 236));
+    protected SolidColorBrush DimParameterColor = new SolidColorBrush(Color.FromRgb(191, 85, 236));
 
     private bool canDeleteResultsDuringChange = true;
 
@@ -120,7 +120,7 @@ namespace Pelvilor.MezzanineFloors.ViewModels
         if (this.allProfilesIPE_HE == null)
         {
           Dictionary<string, ProfileChars>.KeyCollection keys = ProfilesI.GetInstance(this.CountryCode).Keys;
-          this.allProfilesIPE_HE = CollectionViewSource.GetDefaultView((object) keys);
+          this.allProfilesIPE_HE = CollectionViewSource.GetDefaultView(keys);
         }
         return this.allProfilesIPE_HE;
       }
@@ -135,22 +135,22 @@ namespace Pelvilor.MezzanineFloors.ViewModels
           ProfilesI instance1 = ProfilesI.GetInstance(this.CountryCode);
           ProfilesSHS instance2 = ProfilesSHS.GetInstance(this.CountryCode);
           // I-profiles come first, followed by SHS profiles.
-          IEnumerable<string> strings = instance1.Keys.Concat<string>((IEnumerable<string>) instance2.Keys);
-          this.allProfiles = CollectionViewSource.GetDefaultView((object) strings);
+          IEnumerable<string> strings = instance1.Keys.Concat<string>(instance2.Keys);
+          this.allProfiles = CollectionViewSource.GetDefaultView(strings);
           // If the stored profile name for the column type is not among the available keys, it is
           // reset to the first key of the combined list, of the HE keys for HEA columns, or of the SHS
           // list for SHS columns.
           switch (this.CrossSectionTypeOfColumn)
           {
             case CrossSectionTypeOfColumn.IPE:
-              if (!this.allProfiles.Contains((object) this.ProfileIPEName))
+              if (!this.allProfiles.Contains(ProfileIPEName))
               {
                 this.ProfileIPEName = strings.FirstOrDefault<string>();
                 break;
               }
               break;
             case CrossSectionTypeOfColumn.HEA:
-              if (!this.allProfiles.Contains((object) this.ProfileHEName))
+              if (!this.allProfiles.Contains(ProfileHEName))
               {
                 this.ProfileHEName = strings.FirstOrDefault<string>(s => s.StartsWith("HE"));
                 break;
@@ -158,7 +158,7 @@ namespace Pelvilor.MezzanineFloors.ViewModels
               break;
             case CrossSectionTypeOfColumn.SHS_Equal_IPE:
             case CrossSectionTypeOfColumn.SHS_Not_Equal_IPE:
-              if (!this.allProfiles.Contains((object) this.ProfileSHSName))
+              if (!this.allProfiles.Contains(ProfileSHSName))
               {
                 this.ProfileSHSName = instance2.Keys.FirstOrDefault<string>();
                 break;
@@ -173,29 +173,29 @@ namespace Pelvilor.MezzanineFloors.ViewModels
           });
           // The filter reads CrossSectionTypeOfColumn each time it runs. The cached view only
           // applies a new column type after it is refreshed.
-          this.allProfiles.Filter = (Predicate<object>) (item =>
+          this.allProfiles.Filter = item =>
           {
-            if (item is string str)
-            {
-              switch (this.CrossSectionTypeOfColumn)
+              if (item is string str)
               {
-                case CrossSectionTypeOfColumn.IPE:
-                  if (str.StartsWith("IPE"))
-                    return true;
-                  break;
-                case CrossSectionTypeOfColumn.HEA:
-                  if (str.StartsWith("HE"))
-                    return true;
-                  break;
-                case CrossSectionTypeOfColumn.SHS_Equal_IPE:
-                case CrossSectionTypeOfColumn.SHS_Not_Equal_IPE:
-                  if (str.StartsWith("SHS"))
-                    return true;
-                  break;
+                  switch (this.CrossSectionTypeOfColumn)
+                  {
+                      case CrossSectionTypeOfColumn.IPE:
+                          if (str.StartsWith("IPE"))
+                              return true;
+                          break;
+                      case CrossSectionTypeOfColumn.HEA:
+                          if (str.StartsWith("HE"))
+                              return true;
+                          break;
+                      case CrossSectionTypeOfColumn.SHS_Equal_IPE:
+                      case CrossSectionTypeOfColumn.SHS_Not_Equal_IPE:
+                          if (str.StartsWith("SHS"))
+                              return true;
+                          break;
+                  }
               }
-            }
-            return false;
-          });
+              return false;
+          };
         }
         return this.allProfiles;
       }
@@ -210,7 +210,7 @@ namespace Pelvilor.MezzanineFloors.ViewModels
       {
         // Only a different instance raises MainScene, so reassigning the same scene does not
         // trigger a redraw.
-        if (object.ReferenceEquals((object) value, (object) this.mainScene))
+        if (object.ReferenceEquals(value, mainScene))
           return;
         this.mainScene = value;
         this.RaisePropertyChanged(nameof (MainScene));
@@ -249,12 +249,12 @@ namespace Pelvilor.MezzanineFloors.ViewModels
 
     private void InitPurlinStabilityItems()
     {
-      this.purlinStabilityItems = (IList<ListItemData>) new List<ListItemData>();
+      this.purlinStabilityItems = new List<ListItemData>();
       this.purlinStabilityItems.Add(new ListItemData()
       {
-        DisplayValue = (object) Resources.Properties.Resources.Restrained,
-        ToolTip = (object) Resources.Properties.Resources.VS_PurlinStabilityRestrainedTT,
-        Value = (object) StabilityRestriction.Restrained
+        DisplayValue = Resources.Properties.Resources.Restrained,
+        ToolTip = Resources.Properties.Resources.VS_PurlinStabilityRestrainedTT,
+        Value = StabilityRestriction.Restrained
       });
       bool flag = true;
       // Without the talvedex switch, the non-restrained option is disabled when a fire resistance
@@ -264,9 +264,9 @@ namespace Pelvilor.MezzanineFloors.ViewModels
         flag = false;
       this.purlinStabilityItems.Add(new ListItemData()
       {
-        DisplayValue = (object) Resources.Properties.Resources.NonRestrained,
-        ToolTip = (object) Resources.Properties.Resources.VS_PurlinStabilityNonRestrainedTT,
-        Value = (object) StabilityRestriction.NonRestrained,
+        DisplayValue = Resources.Properties.Resources.NonRestrained,
+        ToolTip = Resources.Properties.Resources.VS_PurlinStabilityNonRestrainedTT,
+        Value = StabilityRestriction.NonRestrained,
         IsEnabled = flag
       });
     }
@@ -278,7 +278,7 @@ namespace Pelvilor.MezzanineFloors.ViewModels
         // These countries never show the fire resistance control, whatever the data holds.
         if (this.CountryCode == CountryCode.Cz || this.CountryCode == CountryCode.Sk || this.CountryCode == CountryCode.RU || this.CountryCode == CountryCode.CA)
           return Visibility.Hidden;
-        IDictionary<int, object> data = (IDictionary<int, object>) DE.Instance.Data;
+        IDictionary<int, object> data = DE.Instance.Data;
         if (!data.ContainsKey(6))
           return Visibility.Hidden;
         object onlyPrimary;
@@ -322,9 +322,9 @@ namespace Pelvilor.MezzanineFloors.ViewModels
       {
         items.Add(Resources.Properties.Resources.MF_WarningC_);
       }
-      this.ServiceLocator.GetInstance<IDialogService>().ShowCladdingRulesViolationDialog((object) new CladdingWarningsDIalog()
+      this.ServiceLocator.GetInstance<IDialogService>().ShowCladdingRulesViolationDialog(new CladdingWarningsDIalog()
       {
-        DataContext = (object) items
+          DataContext = items
       });
     }
     
@@ -341,8 +341,8 @@ namespace Pelvilor.MezzanineFloors.ViewModels
       this.LastDimensionB = this.BeamsB[this.BeamsB.Count];
       // Changes in the beam collections are forwarded to the view model's own handler, with the
       // collection as sender.
-      this.BeamsA.PropertyChanged += (PropertyChangedEventHandler) ((S, E) => this.MezzanineFloorViewModel_PropertyChanged(S, new PropertyChangedEventArgs(E.PropertyName)));
-      this.BeamsB.PropertyChanged += (PropertyChangedEventHandler) ((S, E) => this.MezzanineFloorViewModel_PropertyChanged(S, new PropertyChangedEventArgs(E.PropertyName)));
+      this.BeamsA.PropertyChanged += (S, E) => this.MezzanineFloorViewModel_PropertyChanged(S, new PropertyChangedEventArgs(E.PropertyName));
+      this.BeamsB.PropertyChanged += (S, E) => this.MezzanineFloorViewModel_PropertyChanged(S, new PropertyChangedEventArgs(E.PropertyName));
     }
 
     /// <summary>
@@ -374,8 +374,8 @@ namespace Pelvilor.MezzanineFloors.ViewModels
           // The search starts at the current girder's position in the I-profile list. If the name
           // is not found, FindIndex returns -1 and Math.Max clamps it to 0, so the search covers
           // the whole list from the start.
-          int num2 = Math.Max(0, list.FindIndex((Predicate<ProfileChars>) (p => p.Name == this.ProfileGirderBeamName)));
-          ProfileChars profileChars = (ProfileChars) null;
+          int num2 = Math.Max(0, list.FindIndex(p => p.Name == this.ProfileGirderBeamName));
+          ProfileChars profileChars = null;
           // This takes the first profile at or after the current girder whose first value exceeds
           // the beam height. It relies on the order in which the I-profile dictionary yields its
           // values.
@@ -406,7 +406,7 @@ namespace Pelvilor.MezzanineFloors.ViewModels
         }
         // The message starts as null, so any earlier cleat collision warning is cleared whenever a
         // beam result is selected and the check below does not fire.
-        object obj = (object) null;
+        object obj = null;
         if (this.ConnectionType == ConnectionType.Clamp && !string.IsNullOrEmpty(this.ProfileGirderBeamName))
         {
           ProfileChars profileChars = ProfilesI.GetInstance(this.CountryCode)[this.ProfileGirderBeamName];
@@ -416,11 +416,11 @@ namespace Pelvilor.MezzanineFloors.ViewModels
           // characteristic values of the girder sum to more than 0.034.
           if (num3 + num4 > 0.034)
           {
-            obj = (object) new ActionMessage()
+            obj = new ActionMessage()
             {
-              Message = Resources.Properties.Resources.MF_CleatCollisionMessage,
-              CommandTitle = (object) Resources.Properties.Resources.MF_CleatCollisionAction,
-              Command = (ICommand) new DelegateCommand((Action) (() => this.FloorBeamView = FloorBeamViewEnum.Detail))
+                Message = Resources.Properties.Resources.MF_CleatCollisionMessage,
+                CommandTitle = Resources.Properties.Resources.MF_CleatCollisionAction,
+                Command = new DelegateCommand(() => this.FloorBeamView = FloorBeamViewEnum.Detail)
             };
           }
         }
@@ -450,7 +450,7 @@ namespace Pelvilor.MezzanineFloors.ViewModels
                 girderProfileHeight = requiredHeights[requiredHeights.Count / 2];
                 // The height must match exactly. If no quarter profile has that height, the girder
                 // name is left as it was.
-                ProfileChars profileChars2 = ProfilesExtensions.GetProfiles(ProfileType.Quarter, this.CountryCode).Values.FirstOrDefault<ProfileChars>((Func<ProfileChars, bool>) (p => p[ProfileChar.Height] == girderProfileHeight));
+                ProfileChars profileChars2 = ProfilesExtensions.GetProfiles(ProfileType.Quarter, this.CountryCode).Values.FirstOrDefault<ProfileChars>(p => p[ProfileChar.Height] == girderProfileHeight);
                 if (profileChars2 != null)
                   this.ProfileGirderStructureName = profileChars2.Name;
               }
@@ -469,7 +469,7 @@ namespace Pelvilor.MezzanineFloors.ViewModels
 
     private static void MaxDimensionDistanceExceded(double MaxDistance)
     {
-      Pelvilor.Common.MessageBox.Show(string.Format(Resources.Properties.Resources.MaxBeamDimensionWarning, (object) MaxDistance), string.Empty, MessageBoxButton.OK);
+      Pelvilor.Common.MessageBox.Show(string.Format(Resources.Properties.Resources.MaxBeamDimensionWarning, MaxDistance), string.Empty, MessageBoxButton.OK);
     }
 
 
@@ -573,9 +573,9 @@ namespace Pelvilor.MezzanineFloors.ViewModels
       {
         Title = Resources.Properties.Resources.MenuCalcSettings.Replace("_", string.Empty),
         Button = new MessageBoxButton?(MessageBoxButton.OKCancel),
-        Content = (object) new OptionsView()
+        Content = new OptionsView()
         {
-          DataContext = (object) vm
+            DataContext = vm
         }
       };
       // An empty property name tells bindings that every property changed, so the dialog shows the
@@ -635,86 +635,86 @@ namespace Pelvilor.MezzanineFloors.ViewModels
     /// Creates and initializes a new instance of the <see cref="MezzanineFloorViewModel"/> class.
     /// </summary>
     public MezzanineFloorViewModel()
-      : base((IDialogService) null)
+      : base(null)
     {
       this.PropertyChanged += new PropertyChangedEventHandler(this.MezzanineFloorViewModel_PropertyChanged);
       this.Progress = new ProgressViewModel();
-      this.DetailRulesCommand = (ICommand) new DelegateCommand(new Action(this.OnDetailRules));
-      this.ExportResultsCommand = (ICommand) new Prism.Commands.DelegateCommand<BayType>(new Action<BayType>(this.OnExportResults));
-      this.EditForcesCommand = (ICommand) new Prism.Commands.DelegateCommand<string>((Action<string>) (p => this.OnRunEditForcesCommand()));
+      this.DetailRulesCommand = new DelegateCommand(new Action(this.OnDetailRules));
+      this.ExportResultsCommand = new Prism.Commands.DelegateCommand<BayType>(new Action<BayType>(this.OnExportResults));
+      this.EditForcesCommand = new Prism.Commands.DelegateCommand<string>(p => this.OnRunEditForcesCommand());
       this.GirderJointLoads = new LoadForcesCollection();
-      this.ApplyCommand = (ICommand) new DelegateCommand((Action) (() =>
+      this.ApplyCommand = new DelegateCommand(() =>
       {
-        this.FloorStructureView = FloorStructureViewEnum.Whole;
-        // Init returns the beam count it actually used. That value is written back and passed to
-        // BeamsB and the girder joint loads, so all three keep the same count.
-        this.NumberOfBeamsInit = this.BeamsA.Init(this.NumberOfBeamsInit, this.ToFirstBeamInit, this.BetweenBeamInit);
-        this.BeamsB.Init(this.NumberOfBeamsInit, this.ToFirstBeamInit, this.BetweenBeamInit);
-        // The joint loads are set up for the same number of beams, starting with zero distances.
-        this.GirderJointLoads.Init(this.NumberOfBeamsInit, 0.0, 0.0, 0, int.MaxValue);
-      }));
-      this.CalculateCommand = (ICommand) new Prism.Commands.DelegateCommand<string>((Action<string>) (p => this.OnCalculate(p)), new Func<string, bool>(this.CanCalculate));
+          this.FloorStructureView = FloorStructureViewEnum.Whole;
+          // Init returns the beam count it actually used. That value is written back and passed to
+          // BeamsB and the girder joint loads, so all three keep the same count.
+          this.NumberOfBeamsInit = this.BeamsA.Init(this.NumberOfBeamsInit, this.ToFirstBeamInit, this.BetweenBeamInit);
+          this.BeamsB.Init(this.NumberOfBeamsInit, this.ToFirstBeamInit, this.BetweenBeamInit);
+          // The joint loads are set up for the same number of beams, starting with zero distances.
+          this.GirderJointLoads.Init(this.NumberOfBeamsInit, 0.0, 0.0, 0, int.MaxValue);
+      });
+      this.CalculateCommand = new Prism.Commands.DelegateCommand<string>(p => this.OnCalculate(p), new Func<string, bool>(this.CanCalculate));
       // Cancelling does nothing when no calculation is running and the token source is null.
-      this.BreakCommand = (ICommand) new Prism.Commands.DelegateCommand<string>((Action<string>) (p => this.cancellationTokenSource?.Cancel()));
-      this.ReportCommand = (ICommand) new Prism.Commands.DelegateCommand<string>((Action<string>) (type => this.OnReport(type)), new Func<string, bool>(this.CanReport));
-      this.FireResistanceCommand = (ICommand) new Prism.Commands.DelegateCommand<string>((Action<string>) (p => this.OnRunFireResistance()), new Func<string, bool>(this.CanRunFireResistance));
-      this.ResultsEventAggregator = (IEventAggregator) new EventAggregator();
-      this.ResultsEventAggregator.GetEvent<ResultsChanged>().Subscribe((Action<DeleteResultsChangedType>) (type =>
+      this.BreakCommand = new Prism.Commands.DelegateCommand<string>(p => this.cancellationTokenSource?.Cancel());
+      this.ReportCommand = new Prism.Commands.DelegateCommand<string>(type => this.OnReport(type), new Func<string, bool>(this.CanReport));
+      this.FireResistanceCommand = new Prism.Commands.DelegateCommand<string>(p => this.OnRunFireResistance(), new Func<string, bool>(this.CanRunFireResistance));
+      this.ResultsEventAggregator = new EventAggregator();
+      this.ResultsEventAggregator.GetEvent<ResultsChanged>().Subscribe(type =>
       {
-        // Deleting connection results and deleting girder results are exclusive. Only the girder
-        // path re-selects the girder profile.
-        if (type == DeleteResultsChangedType.DeleteConnection)
-          this.DeleteConnectionResults();
-        else if (type == DeleteResultsChangedType.DeleteGirder)
-        {
-          this.DeleteGirderResults();
-          this.UpdateGirderProfile();
-        }
-        // The scene is refreshed from results except in the whole view of the Structure module.
-        if (this.SelectedModule != DataModel.MezzanineFloorModule.FLOOR_STRUCTURE || this.FloorStructureView != FloorStructureViewEnum.Whole)
-        {
-          this.ResultChangedUpdateScene();
-          // In the Beam module the girder profile is updated a second time after the scene
-          // refresh, because the refresh may change the beam profile.
-          if (this.SelectedModule == DataModel.MezzanineFloorModule.FLOOR_BEAM)
-            this.UpdateGirderProfile();
-        }
-        // This forces WPF to re-query CanCalculate and CanReport, whose outcome depends on the
-        // results just changed.
-        CommandManager.InvalidateRequerySuggested();
-      }));
+          // Deleting connection results and deleting girder results are exclusive. Only the girder
+          // path re-selects the girder profile.
+          if (type == DeleteResultsChangedType.DeleteConnection)
+              this.DeleteConnectionResults();
+          else if (type == DeleteResultsChangedType.DeleteGirder)
+          {
+              this.DeleteGirderResults();
+              this.UpdateGirderProfile();
+          }
+          // The scene is refreshed from results except in the whole view of the Structure module.
+          if (this.SelectedModule != DataModel.MezzanineFloorModule.FLOOR_STRUCTURE || this.FloorStructureView != FloorStructureViewEnum.Whole)
+          {
+              this.ResultChangedUpdateScene();
+              // In the Beam module the girder profile is updated a second time after the scene
+              // refresh, because the refresh may change the beam profile.
+              if (this.SelectedModule == DataModel.MezzanineFloorModule.FLOOR_BEAM)
+                  this.UpdateGirderProfile();
+          }
+          // This forces WPF to re-query CanCalculate and CanReport, whose outcome depends on the
+          // results just changed.
+          CommandManager.InvalidateRequerySuggested();
+      });
     }
 
     public void OnRunEditForcesCommand()
     {
-      IList<TypeOfUILoadCase> wantedUILoadCases = (IList<TypeOfUILoadCase>) null;
+      IList<TypeOfUILoadCase> wantedUILoadCases = null;
       // Canada also offers the Snow load case; all other countries offer only Dead and Live.
       if (this.CountryCode == CountryCode.CA)
-        wantedUILoadCases = (IList<TypeOfUILoadCase>) new List<TypeOfUILoadCase>()
+        wantedUILoadCases = new List<TypeOfUILoadCase>()
         {
           TypeOfUILoadCase.PDL,
           TypeOfUILoadCase.PIL,
           TypeOfUILoadCase.PSN
         };
       else
-        wantedUILoadCases = (IList<TypeOfUILoadCase>) new List<TypeOfUILoadCase>()
+        wantedUILoadCases = new List<TypeOfUILoadCase>()
         {
           TypeOfUILoadCase.PDL,
           TypeOfUILoadCase.PIL
         };
-      LoadForcesViewModel loadForcesViewModel = new LoadForcesViewModel(this.LoadForces, (IEnumerable<DistributedForce>) this.DistributedForces, wantedUILoadCases, this.FloorBeamLength, this.Talvedex);
+      LoadForcesViewModel loadForcesViewModel = new LoadForcesViewModel(this.LoadForces, DistributedForces, wantedUILoadCases, this.FloorBeamLength, this.Talvedex);
       DialogWindow dialogWindow = new DialogWindow(false, false)
       {
         Width = 600.0,
         Height = 600.0,
         Button = new MessageBoxButton?(MessageBoxButton.OKCancel),
         Title = Resources.Properties.Resources.MF_Load,
-        Content = (object) new LoadForcesView()
+        Content = new LoadForcesView()
         {
-          DataContext = (object) loadForcesViewModel
+            DataContext = loadForcesViewModel
         }
       };
-      loadForcesViewModel.OnOpen((object) null);
+      loadForcesViewModel.OnOpen(null);
       if (dialogWindow.ShowDialog().GetValueOrDefault())
       {
         CLogEventInformation eventInformation = new CLogEventInformation()
@@ -725,9 +725,9 @@ namespace Pelvilor.MezzanineFloors.ViewModels
         this.LogEventInformationC(eventInformation);
         List<LoadForce> loadForceList = new List<LoadForce>();
         foreach (LoadForceViewModel loadForce in loadForcesViewModel.LoadForces)
-          loadForceList.AddRange((IEnumerable<LoadForce>) loadForce.ToLoadForce());
+          loadForceList.AddRange(loadForce.ToLoadForce());
         this.LoadForces = loadForceList;
-        this.DistributedForces = loadForcesViewModel.DistributedForces.Select<DistributedForcesViewModel, DistributedForce>((Func<DistributedForcesViewModel, DistributedForce>) (i => i.ToLoadForce())).ToList<DistributedForce>();
+        this.DistributedForces = loadForcesViewModel.DistributedForces.Select<DistributedForcesViewModel, DistributedForce>(i => i.ToLoadForce()).ToList<DistributedForce>();
         // The change notifications are raised explicitly after both lists are replaced.
         this.RaisePropertyChanged("LoadForces");
         this.RaisePropertyChanged("DistributedForces");

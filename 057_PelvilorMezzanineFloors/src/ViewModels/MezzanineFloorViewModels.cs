@@ -299,12 +299,12 @@ namespace Pelvilor.MezzanineFloors.ViewModels
                 }
                 scene.AddRectangle(new Rect(point, new Size(ConnPlateThickness, DistanceToGirder)), Scene2D.DefaultPen, brush: color);
                 //text trámu
-                scene.AddText(BeamDesc, new Point(X, Y - BeamsCroppedLength), 15, Brushes.Black, new SolidColorBrush(Color.FromArgb((byte)250, (byte)250, (byte)250, (byte)250)), null, Alignment.TopCenter);
+                scene.AddText(BeamDesc, new Point(X, Y - BeamsCroppedLength), 15, Brushes.Black, new SolidColorBrush(Color.FromArgb(250, 250, 250, 250)), null, Alignment.TopCenter);
                 //text spoje
                 bool enabled = ConnId != 0;
                 // Alpha 0 makes the label background fully transparent, so the joint text does not
                 // cover the drawing.
-                scene.AddText(" " + ConnDesc, new Point(X + thickness / 2, Y - 0.01), 12, MainColor, new SolidColorBrush(Color.FromArgb((byte)0, (byte)250, (byte)250, (byte)250)), null, Alignment.BottomLeft, enabled, ConnId);
+                scene.AddText(" " + ConnDesc, new Point(X + thickness / 2, Y - 0.01), 12, MainColor, new SolidColorBrush(Color.FromArgb(0, 250, 250, 250)), null, Alignment.BottomLeft, enabled, ConnId);
 
                 //nevykreslený polygon pro mišku v návrhovém režimu
                 scene.AddRectangle(new Rect(new Point(X - thickness / 2, Y - DistanceToGirder),

@@ -271,9 +271,9 @@ namespace Instances
 								SimpleAnalysisModel
 								;StiffForDefl=
 								viewModel	.StiffForDefl
-								;StrutsInput=	viewModel.StrutsInput;	YieldStrength=	((Pelvilor.DataModel.Profiles.Profiles)
-								Pelvilor.DataModel.Profiles.ProfilesZ.GetInstance(
-								viewModel.CountryCode)).Fy
+								;StrutsInput=	viewModel.StrutsInput;	YieldStrength=
+                                Pelvilor.DataModel.Profiles.ProfilesZ.GetInstance(
+                                viewModel.CountryCode).Fy
 								;
 				}
 		}

@@ -106,7 +106,7 @@ namespace Pelvilor.SideRails.ViewModels
                 var before = this.BayCount;
                 this.bayCount = value;
                 var after = this.BayCount;
-                OnPropertyChanged("BayCount", (object)before, (object)after); 
+                OnPropertyChanged("BayCount", before, after); 
             }
         }
 
@@ -204,7 +204,7 @@ namespace Pelvilor.SideRails.ViewModels
         {
             get => this.isStrutEnabled; set
             {
-                if (object.Equals((object)this.isStrutEnabled, (object)value)) return;
+                if (object.Equals(isStrutEnabled, value)) return;
                 var before = (object)this.IsStrutEnabled;
                 this.isStrutEnabled = value;
                 var after = (object)this.IsStrutEnabled;
@@ -276,7 +276,7 @@ namespace Pelvilor.SideRails.ViewModels
         {
             get => this.profilesLayout; set
             {
-                if (object.Equals((object)this.profilesLayout, (object)value)) return;
+                if (object.Equals(profilesLayout, value)) return;
                 var before = (object)this.ProfilesLayout;
                 this.profilesLayout = value;
                 var after = (object)this.ProfilesLayout;
@@ -288,7 +288,7 @@ namespace Pelvilor.SideRails.ViewModels
         {
             get => this.reportCommand; set
             {
-                if (object.Equals((object)this.reportCommand, (object)value)) return;
+                if (object.Equals(reportCommand, value)) return;
                 var before = (object)this.ReportCommand;
                 this.reportCommand = value;
                 var after = (object)this.ReportCommand;
@@ -331,7 +331,7 @@ namespace Pelvilor.SideRails.ViewModels
         {
             get => this.windLoadCommand; set
             {
-                if (object.Equals(this.windLoadCommand, (object)value)) return;
+                if (object.Equals(this.windLoadCommand, value)) return;
                 var before = this.WindLoadCommand;
                 this.windLoadCommand = value;
                 var after = this.WindLoadCommand;

@@ -270,8 +270,8 @@ namespace Pelvilor.Universal.ViewModels
             // writes 0 to both. The altitude is written in both branches whenever SnowData exists.
             if (data.CountryCode == CountryCode.SK && data.UniversalDataSystem == UniversalDataSystem.Roof)
             {
-                sheetKombinace.SetNumber(3, 52, (double)(data.CombinationsAndLoadCases.OneRoofBuilding_SK ? 1 : 0));
-                sheetKombinace.SetNumber(4, 52, (double)(data.CombinationsAndLoadCases.Psi1AndPsi2_SK ? 1 : 0));
+                sheetKombinace.SetNumber(3, 52, data.CombinationsAndLoadCases.OneRoofBuilding_SK ? 1 : 0);
+                sheetKombinace.SetNumber(4, 52, data.CombinationsAndLoadCases.Psi1AndPsi2_SK ? 1 : 0);
                 if (data.Load.SnowData != null)
                 {
                     sheetKombinace.SetNumber(5, 52, data.Load.SnowData.Altitude);
@@ -287,7 +287,7 @@ namespace Pelvilor.Universal.ViewModels
                 }
             }
             // The sheet flag is 2 for user combinations and 0 otherwise.
-            sheetKombinace.SetNumber(8, 52, (double)(userCombinations ? 2 : 0));
+            sheetKombinace.SetNumber(8, 52, userCombinations ? 2 : 0);
             sheetKombinace.ClearContent(59, 18, 76, 47);
             int column = 18;
             // Only the first six combinations, in the order given, are broken down, each in its

@@ -250,7 +250,7 @@ namespace Pelvilor.Universal.ViewModels
 				return;
 			}
 			List<ListItemData> list = WallWindZones.ToList();
-			ListItemData listItemData = list.FirstOrDefault((ListItemData c) => (string)(object)c.DisplayValue == zoneDisplayName);
+			ListItemData listItemData = list.FirstOrDefault((ListItemData c) => (string)c.DisplayValue == zoneDisplayName);
 			if (listItemData == null)
 			{
 				return;
@@ -283,7 +283,7 @@ namespace Pelvilor.Universal.ViewModels
 			List<ListItemData> list = RoofWindZones.ToList();
 			// Entries are matched by display text, not by reference, because the presentation list
 			// holds separate ListItemData objects.
-			ListItemData listItemData = list.Find((ListItemData c) => (string)(object)c.DisplayValue == zoneDisplayName);
+			ListItemData listItemData = list.Find((ListItemData c) => (string)c.DisplayValue == zoneDisplayName);
 			if (listItemData == null)
 			{
 				return;

@@ -85,7 +85,7 @@ namespace Pelvilor.Universal.ViewModels
       WriteCountryCode(data.CountryCode, sb);
 
       // material
-      string materialText = this.GetMaterialFullText(data.CountryCode, ((Pelvilor.DataModel.Profiles.Profiles)ProfilesZ.GetInstance(data.CountryCode)).Fy);
+      string materialText = this.GetMaterialFullText(data.CountryCode, ProfilesZ.GetInstance(data.CountryCode).Fy);
       sb.AppendLine(HtmlHelper.Div(string.Format("{0}", materialText)));
 
       WriteGeometryImage(data, sb);

@@ -89,7 +89,7 @@ internal sealed class UniversalOptionsViewModel : ViewModelBase
     /// No property ever reports an error, so coefficients such as C1, C2, C3 and AlphaZg accept any
     /// double, including zero, negatives and NaN.
     /// </summary>
-    protected override PropertyError? ValidateProperty(string propertyName, int index = -1) => (PropertyError) null;
+    protected override PropertyError? ValidateProperty(string propertyName, int index = -1) => null;
 
     public bool Distorsion
     {
@@ -123,19 +123,19 @@ internal sealed class UniversalOptionsViewModel : ViewModelBase
     {
         get
         {
-            return (IEnumerable<ListItemData>) new ListItemData[2]
+            return new ListItemData[2]
             {
                 new ListItemData()
                 {
-                    Value = (object) StiffnessesType.Full,
-                    DisplayValue = (object) Resources.VS_StiffFull,
-                    ToolTip = (object) Resources.VS_StiffFullTT
+                    Value =  StiffnessesType.Full,
+                    DisplayValue =  Resources.VS_StiffFull,
+                    ToolTip =  Resources.VS_StiffFullTT
                 },
                 new ListItemData()
                 {
-                    Value = (object) StiffnessesType.Effective,
-                    DisplayValue = (object) Resources.VS_StiffEffective,
-                    ToolTip = (object) Resources.VS_StiffEffectiveTT
+                    Value =  StiffnessesType.Effective,
+                    DisplayValue =  Resources.VS_StiffEffective,
+                    ToolTip =  Resources.VS_StiffEffectiveTT
                 }
             };
         }

@@ -767,9 +767,10 @@ namespace Pelvilor.ClimaLoads.ViewModels.Snow {
             // The DataContext is queued on the current dispatcher rather than set directly. It is
             // applied only when the dispatcher next processes its queue, never before
             // ShowCladdingRulesViolationDialog is entered.
-            Dispatcher.CurrentDispatcher.BeginInvoke((Action) (() => {
-                                                                   dlg.DataContext = message;
-                                                               }));
+            Dispatcher.CurrentDispatcher.BeginInvoke(() =>
+            {
+                dlg.DataContext = message;
+            });
             dialogService.ShowCladdingRulesViolationDialog(dlg);
         }
 

@@ -881,7 +881,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
             // CalcWall.Model is refreshed before drawing, and the cross canvas is emptied.
             if (this.IndexNavigator == RadioButtonZoneData.Roof)
             {
-                this.SelectBoxItems = ((Pelvilor.CalcController.Wind.WindCalcBase)this.CalcWall).GetZoneLongitudinalForSelectBox(this.ViewState, null);
+                this.SelectBoxItems = CalcWall.GetZoneLongitudinalForSelectBox(this.ViewState, null);
                 this.LongitudinalZones.Clear();
                 this.CalcWall.Model = this.GetModel();
                 // The flag is true only for OverhangWithOutputOfFlatSandLoad.
@@ -981,7 +981,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
             double item = 0;
             Validator
                 .GetEmpty()
-                .AddAction(() => (object)this.DefaultBaseWindSpeed, () =>
+                .AddAction(() => DefaultBaseWindSpeed, () =>
                  {
                      item = 0d;
                      if (this.DefaultBaseWindSpeed < item - 0.001)
@@ -989,7 +989,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                          result = string.Format(Pelvilor.Resources.Properties.Resources.ErrMsgValueIsLessThan, item, string.Empty);
                      }
                  })
-                .AddAction(() => (object)this.SeasonCoefficient, () =>
+                .AddAction(() => SeasonCoefficient, () =>
                  {
                      item = 0.01;
                      if (this.SeasonCoefficient < item - 0.001)
@@ -997,7 +997,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                          result = string.Format(Pelvilor.Resources.Properties.Resources.ErrMsgValueIsLessThan, item, string.Empty);
                      }
                  })
-                .AddAction(() => (object)this.WindDirectionCoefficient, () =>
+                .AddAction(() => WindDirectionCoefficient, () =>
                  {
                      item = 0.01;
                      if (this.WindDirectionCoefficient < item - 0.001)
@@ -1005,7 +1005,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                          result = string.Format(Pelvilor.Resources.Properties.Resources.ErrMsgValueIsLessThan, item, string.Empty);
                      }
                  })
-                .AddAction(() => (object)this.OrographyCoefficient, () =>
+                .AddAction(() => OrographyCoefficient, () =>
                  {
                      item = 0.01;
                      if (this.OrographyCoefficient < item - 0.001)
@@ -1013,42 +1013,42 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                          result = string.Format(Pelvilor.Resources.Properties.Resources.ErrMsgValueIsLessThan, item, string.Empty);
                      }
                  })
-                .AddAction(() => (object)this.CpiWallInternalSuction, () =>
+                .AddAction(() => CpiWallInternalSuction, () =>
                  {
                      // Suction coefficients must be at most 0 and pressure coefficients at least
                      // 0, each within 0.001.
                      result = Validator.ValidateMinMaxValue(this.CpiWallInternalSuction, double.NegativeInfinity, 0d, 0.001);
                  })
-                .AddAction(() => (object)this.CpiWallInternalPressure, () =>
+                .AddAction(() => CpiWallInternalPressure, () =>
                  {
                      result = Validator.ValidateMinMaxValue(this.CpiWallInternalPressure, 0d, double.PositiveInfinity, 0.001);
                  })
-                .AddAction(() => (object)this.CpiInternalSuction, () =>
+                .AddAction(() => CpiInternalSuction, () =>
                  {
                      result = Validator.ValidateMinMaxValue(this.CpiInternalSuction, double.NegativeInfinity, 0d, 0.001);
                  })
-                .AddAction(() => (object)this.CpiInternalPressure, () =>
+                .AddAction(() => CpiInternalPressure, () =>
                  {
                      result = Validator.ValidateMinMaxValue(this.CpiInternalPressure, 0d, double.PositiveInfinity, 0.001);
                  })
-            .AddAction(() => (object)this.RefHeightRidge, () =>
+            .AddAction(() => RefHeightRidge, () =>
             {
                 // Reference heights are limited to 0 to 50.
                 result = Validator.ValidateMinMaxValue(this.RefHeightRidge, 0d, 50d, 0.001);
             })
-            .AddAction(() => (object)this.RefHeightShiel, () =>
+            .AddAction(() => RefHeightShiel, () =>
             {
                 result = Validator.ValidateMinMaxValue(this.RefHeightShiel, 0d, 50d, 0.001);
             })
-            .AddAction(() => (object)this.RefHeightWall, () =>
+            .AddAction(() => RefHeightWall, () =>
             {
                 result = Validator.ValidateMinMaxValue(this.RefHeightWall, 0d, 50d, 0.001);
             })
-            .AddAction(() => (object)this.HeightAtic, () =>
+            .AddAction(() => HeightAtic, () =>
             {
                 result = Validator.ValidateMinMaxValue(this.HeightAtic, 0d, double.PositiveInfinity, 0.001);
             })
-                .AddAction(() => (object)this.WideD, () =>
+                .AddAction(() => WideD, () =>
                 {
                     item = 0d;
                     if (this.WideD < item - 0.001)
@@ -1056,7 +1056,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                         result = string.Format(Pelvilor.Resources.Properties.Resources.ErrMsgValueIsLessThan, item, string.Empty);
                     }
                 })
-                .AddAction(() => (object)this.LengthB, () =>
+                .AddAction(() => LengthB, () =>
                 {
                     item = 0d;
                     if (this.LengthB < item - 0.001)
@@ -1064,7 +1064,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                         result = string.Format(Pelvilor.Resources.Properties.Resources.ErrMsgValueIsLessThan, item, string.Empty);
                     }
                 })
-                .AddAction(() => (object)this.HeightArc, () =>
+                .AddAction(() => HeightArc, () =>
                 {
                     item = 0d;
                     if (this.HeightArc < item - 0.001)
@@ -1072,11 +1072,11 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                         result = string.Format(Pelvilor.Resources.Properties.Resources.ErrMsgValueIsLessThan, item, string.Empty);
                     }
                 })
-                .AddAction(() => (object)this.Phi, () =>
+                .AddAction(() => Phi, () =>
                 {
                     result = Validator.ValidateMinMaxValue(this.Phi, 0d, 1d, 0.001);
                 })
-                .AddAction(() => (object)this.WideWallD, () =>
+                .AddAction(() => WideWallD, () =>
                 {
                     // The slenderness warning goes to whichever of WideWallD and LengthWallB is
                     // smaller, so valueMin is that property itself. Example: height 40 over 6
@@ -1092,7 +1092,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                         }
                     }
                 })
-                .AddAction(() => (object)this.LengthWallB, () =>
+                .AddAction(() => LengthWallB, () =>
                 {
                     // The comparison is strict, so a tie is reported on WideWallD, not here.
                     if (this.LengthWallB < this.WideWallD)
@@ -1105,7 +1105,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                         }
                     }
                 })
-                .AddAction(() => (object)this.LengthOverhang, () =>
+                .AddAction(() => LengthOverhang, () =>
                 {
                     // The overhang limit is one tenth of the smaller of twice the ridge height and
                     // WideD or LengthB, depending on the overhang type. The values are read from

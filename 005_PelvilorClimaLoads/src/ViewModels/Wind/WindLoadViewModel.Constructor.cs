@@ -149,7 +149,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
             if (IndexNavigator == RadioButtonZoneData.Roof)
             {
                 // No model is passed here, unlike the earlier call that filled these items.
-                SelectBoxLongitudinalItems = ((WindCalcBase)this.GrutterOverhangCalc).GetZoneLongitudinalForSelectBox(Width, null);
+                SelectBoxLongitudinalItems = GrutterOverhangCalc.GetZoneLongitudinalForSelectBox(Width, null);
                 this.ZoneFloorPlanWind.Children.Clear();
 
                 ZoneFloorPlanWind = this.GrutterOverhangCalc.ZoneFloorPlanGutterOverhang(OnRectangleMouseLeftButtonDown, SelectedZoneLongitudinal, OverhangWithIndex == RadioButtonsOverhang.CalculateWith);

@@ -231,10 +231,10 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
 
             this.SetModel(model);
             // The Evlatra result lists are read through the Model property after SetModel.
-            this.CanvasEvlatra = this.Calc.GetEvlatraModel(((WindLoad)Model).Evlatra.LongitudinalWind);
+            this.CanvasEvlatra = this.Calc.GetEvlatraModel(Model.Evlatra.LongitudinalWind);
             this.LongitudinalWindCheck = true;
-            this.CanvasEvlatraWall = this.Calc.GetEvlatraModel(((WindLoad)Model).Evlatra.LongitudinalWallWind);
-            this.CanvasEvlatraWallCross = this.Calc.GetEvlatraModel(((WindLoad)Model).Evlatra.CrossWallWind);
+            this.CanvasEvlatraWall = this.Calc.GetEvlatraModel(Model.Evlatra.LongitudinalWallWind);
+            this.CanvasEvlatraWallCross = this.Calc.GetEvlatraModel(Model.Evlatra.CrossWallWind);
 
             if (this.CalcWall is WindCalcWall wallCalc2)
             {
@@ -265,7 +265,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                 this.CrossWindCheck = this.RoofType != RadioButtonsRoofType.ArchedRoof && !(this.RoofType == RadioButtonsRoofType.nearlyflat);
                 this.CanvasZone = this.Calc.GetZoneModel(this.OnRectangleMouseLeftButtonDown, model, this.SelectedZoneLongitudinal, this.ViewState);
                 this.CanvasZoneCross = this.Calc.GetZoneModelCross(this.OnRectangleMouseLeftButtonDown2, model, this.SelectedZoneCross, this.ViewState);
-                this.CanvasEvlatraCross = this.Calc.GetEvlatraModel(((WindLoad)Model).Evlatra.CrossWind);
+                this.CanvasEvlatraCross = this.Calc.GetEvlatraModel(Model.Evlatra.CrossWind);
             }
         }
 
@@ -344,7 +344,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                 // only the canvas and flag are reset.
                 if (this.ViewState == ViewState.Calculation)
                 {
-                    ((WindLoad)Model).Evlatra.LongitudinalWind = new List<EvlatraZoneResult>();
+                    Model.Evlatra.LongitudinalWind = new List<EvlatraZoneResult>();
                 }
 
                 this.LongitudinalWindCheck = false;
@@ -361,7 +361,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                     this.CanvasEvlatraCross = new Canvas();
                     if (this.ViewState == ViewState.Calculation)
                     {
-                        ((WindLoad)Model).Evlatra.CrossWind = new List<EvlatraZoneResult>();
+                        Model.Evlatra.CrossWind = new List<EvlatraZoneResult>();
                     }
 
                     this.CrossWindCheck = false;

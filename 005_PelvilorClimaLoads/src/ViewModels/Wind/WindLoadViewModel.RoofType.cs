@@ -299,12 +299,12 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
             // gutter-overhang plan.
             if (GetRadioButtonZoneWType() == RadioButtonZoneData.ClosedULS)
             {
-                SetSelectBoxLongitudinalItems(((WindCalcBase)Calc).GetZoneLongitudinalForSelectBox(
+                SetSelectBoxLongitudinalItems(Calc.GetZoneLongitudinalForSelectBox(
                     GetViewState(),
                     null));
                 SelectBoxCrossItems.Clear();
-                ((WindCalcBase)Calc).Model = GetModel();
-                SetFloorPlanUi(((WindCalcBase)Calc).ZoneFloorPlanGutterOverhang(OnRectangleMouseLeftButtonDown,
+                Calc.Model = GetModel();
+                SetFloorPlanUi(Calc.ZoneFloorPlanGutterOverhang(OnRectangleMouseLeftButtonDown,
                     GetSelectBoxLongitudinalSelectedItem(),
                     GetRadioButtonsOverhangValue() == RadioButtonsOverhang.OverhangDisplayY));
 
@@ -313,10 +313,10 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
             else
             {
                 // Unlike ClosedULS, the longitudinal list here is built with the current model.
-                SetSelectBoxLongitudinalItems(((WindCalcBase)Calc).GetZoneLongitudinalForSelectBox(
+                SetSelectBoxLongitudinalItems(Calc.GetZoneLongitudinalForSelectBox(
                     GetViewState(), GetModel()));
                 SetSelectBoxCrossItems(
-                    ((WindCalcBase)Calc).GetZoneCrossForSelectBox(GetViewState()));
+                    Calc.GetZoneCrossForSelectBox(GetViewState()));
                 RaisePropertyChanged(() => SelectBoxCrossItems);
             }
 

@@ -68,7 +68,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
 
             // This comes last so the view refreshes once, after the country defaults, the model
             // and the pressure method are all in place.
-            NotifyOfPropertyChanges(() => (WindLoad)GetModel());
+            NotifyOfPropertyChanges(() => GetModel());
         }
 
         /// <summary>
@@ -79,7 +79,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
         {
             if (DialogResult)
             {
-                return (WindLoad)GetModel();
+                return GetModel();
             }
             else
             {

@@ -103,7 +103,7 @@ namespace SyneLin.ConnectionBuilder
                     int inx = GetIntValue(p, hashToken.Length);
                     if (Model.Beams.Count < inx)
                     {
-                        throw new System.ArgumentOutOfRangeException(null, string.Format(string.Empty, (object)inx));
+                        throw new System.ArgumentOutOfRangeException(null, string.Format(string.Empty, inx));
                     }
 
                     obj = InvokeMember(obj, MessageResources.GetString(1005), inx);

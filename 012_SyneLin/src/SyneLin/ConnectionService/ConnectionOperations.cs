@@ -129,7 +129,7 @@ namespace SyneLin.ConnectionService
 			this.ConnectionBuilder.ApplyConnectionDesign(scriptContext, designItemTemplate, templateTypology, connectionTypology, this.ConnectionData, this.ConnectionModel, settings, maxOperationID);
 			// The null-conditional chain logs an empty count instead of throwing when
 			// ConnectionData, its sequence or its operations are null.
-			Logger.LogInfo($"{nameof(ConnectionData.ApplyConnectionDesign)} end operations count {ConnectionData?.ManufacturingSequence?.ManufacturingOperations?.Count() as int?}", null);
+			Logger.LogInfo($"{nameof(ConnectionData.ApplyConnectionDesign)} end operations count {ConnectionData?.ManufacturingSequence?.ManufacturingOperations?.Count()}", null);
 			return ConnectionData;
 		}
 

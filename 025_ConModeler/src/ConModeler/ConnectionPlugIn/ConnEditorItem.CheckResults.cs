@@ -292,7 +292,7 @@ namespace ConModeler.ConnectionPlugIn
 						{
 							foreach (SyneLin.Connections.Model.IConnector connector in connectorGrid.Value.Fasteners)
 							{
-								if (connector.UniqueId != drawingSetup.ActualItemTable || ((SyneLin.Connections.Model.IContact)connectorGrid.Value).ConnectedParts.Count <= 0)
+								if (connector.UniqueId != drawingSetup.ActualItemTable || connectorGrid.Value.ConnectedParts.Count <= 0)
 								{
 									continue;
 								}
@@ -347,7 +347,7 @@ namespace ConModeler.ConnectionPlugIn
 							{
 								// There is no break here, so if several fasteners match the
 								// selected id, the last match sets the scene.
-								if (fastener.UniqueId == drawingSetup.ActualItemTable && ((SyneLin.Connections.Model.IContact)timberGrid).ConnectedParts.Count > 0)
+								if (fastener.UniqueId == drawingSetup.ActualItemTable && timberGrid.ConnectedParts.Count > 0)
 								{
 									SyneLin.Connections.Model.IPlate timberPlate = SyneLin.ResultsConnectionPresenter.SlabPresenterFEM.Plate2DPresentation(timberGrid);
 									SyneLin.ResultsConnectionPresenter.SlabPresenterFEM isobandElement6 = GetIsobandElement(timberPlate);

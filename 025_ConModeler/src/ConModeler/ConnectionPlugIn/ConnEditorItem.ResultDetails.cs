@@ -571,7 +571,7 @@ namespace ConModeler.ConnectionPlugIn
 		private Scene2D GetSceneDescriptions(string comp, double height, double xpos)
 		{
 			Scene2D sszScena = new Scene2D();
-			var CompUnitF_L = ((StraightConverter)new StressConverter()).Convert(default(double), typeof(double), "signOnly", null) as string;
+			var CompUnitF_L = new StressConverter().Convert(default(double), typeof(double), "signOnly", null) as string;
 			string dimenzeComp = string.Format("{0} [{1}]", comp, CompUnitF_L);
 			sszScena.AddText(dimenzeComp, height, new Point(xpos, 0), 0, Scene2D.TextAlign.MiddleCenter);
 			return sszScena;

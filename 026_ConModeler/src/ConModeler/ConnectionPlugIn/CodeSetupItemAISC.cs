@@ -90,10 +90,10 @@ namespace ConModeler.ConnectionPlugIn
             // 1.5/0.75 = 2.0 for bolts and welds, 1.5/0.9 ≈ 1.67 for yielding, and 1.5/1.0 = 1.5
             // for slip. Keep each pair in step when changing one of them.
             def.AddGroupe((int)CodeSetupIdAISC.FiOmegaASD, Resources.ASDfactors);
-            def.AddDouble((int)CodeSetupIdAISC.BoltTensileShear_Omega_ASD, Resources.TensileShearFactor, string.Empty, (double)2, TypeUnit.Unknown);
-            def.AddDouble((int)CodeSetupIdAISC.BoltTensileShearCombined_Omega_ASD, Resources.CombinedTensileShearFactor, string.Empty, (double)2, TypeUnit.Unknown);
-            def.AddDouble((int)CodeSetupIdAISC.BoltBearing_Omega_ASD, Resources.BearingFactor, string.Empty, (double)2, TypeUnit.Unknown);
-            def.AddDouble((int)CodeSetupIdAISC.FilletWelds_ASD, Resources.FilletWelds, string.Empty, (double)2, TypeUnit.Unknown);
+            def.AddDouble((int)CodeSetupIdAISC.BoltTensileShear_Omega_ASD, Resources.TensileShearFactor, string.Empty, 2, TypeUnit.Unknown);
+            def.AddDouble((int)CodeSetupIdAISC.BoltTensileShearCombined_Omega_ASD, Resources.CombinedTensileShearFactor, string.Empty, 2, TypeUnit.Unknown);
+            def.AddDouble((int)CodeSetupIdAISC.BoltBearing_Omega_ASD, Resources.BearingFactor, string.Empty, 2, TypeUnit.Unknown);
+            def.AddDouble((int)CodeSetupIdAISC.FilletWelds_ASD, Resources.FilletWelds, string.Empty, 2, TypeUnit.Unknown);
             def.AddDouble((int)CodeSetupIdAISC.MaterialFy_Omega_ASD, Resources.MaterialFyFactor, Resources.MaterialFyFactorAsdTT, 1.67, TypeUnit.Unknown);
             def.AddDouble((int)CodeSetupIdAISC.BoltSlipRes_ASD, Resources.BoltSlipRes, Resources.BoltSlipRes_ASDTT, 1.5, TypeUnit.Unknown);
 
@@ -113,7 +113,7 @@ namespace ConModeler.ConnectionPlugIn
             // id is absent.
             def.AddDouble((int)CodeSetupIdAlfa.DistanceDiameterBetweenAISC, Resources.DistanceDiameterBetweenAISC, Resources.DistanceDiameterBetweenAISC_TT, 2.66, TypeUnit.Unknown);
             def.AddDouble((int)CodeSetupIdAlfa.DistanceDiameterEdgeAISC, Resources.DistanceDiameterEdgeAISC, Resources.DistanceDiameterEdgeTT, 1.25, TypeUnit.Unknown);
-            def.AddDouble((int)CodeSetupIdAlfa.DistanceDiameterBetweenBP, Resources.DistanceDiameterBetweenBP, Resources.DistanceDiameterBetweenBP_TT, (double)4, TypeUnit.Unknown);
+            def.AddDouble((int)CodeSetupIdAlfa.DistanceDiameterBetweenBP, Resources.DistanceDiameterBetweenBP, Resources.DistanceDiameterBetweenBP_TT, 4, TypeUnit.Unknown);
             def.AddBool((int)CodeSetupIdAlfa.DevelopedFillers, Resources.DevelopedFillers, Resources.DevelopedFillersTT, false);
             CreateCommonDefineModel(def);
             def.AddString((int)CodeSetupId.WSname, "WS name", string.Empty, string.Empty, TypeUnit.Unknown);

@@ -342,7 +342,7 @@ namespace ConModeler.ConnectionPlugIn
 
         public static void ExtractBeamAndPlateOfBeamID(int id, out int beamID, out int plateIndex)
         {
-            int last5bitMask = unchecked((int)0x70000000);
+            int last5bitMask = unchecked(0x70000000);
             int rightBitsFromId = id - (id & last5bitMask);
             int beamIDpartBits = rightBitsFromId & BeamIdPositionMask;
             int subBeamIDpartBits = rightBitsFromId & BeamSubIDPositionMask;
@@ -370,7 +370,7 @@ namespace ConModeler.ConnectionPlugIn
         /// </summary>
         public static void ExtractBeamAndPlateOfBeamID_OLD(int id, out int beamID, out int plateIndex)
         {
-            int last5bitMask = unchecked((int)0x70000000);
+            int last5bitMask = unchecked(0x70000000);
             int rightBitsFromId = id - (id & last5bitMask);
             int beamIDpartBits = rightBitsFromId & BeamIdPositionMask_old;
             int subBeamIDpartBits = rightBitsFromId & BeamSubIDPositionMask;
@@ -389,7 +389,7 @@ namespace ConModeler.ConnectionPlugIn
 
         public static int CreateCompositeID_BeamAndPlateOfBeam(int beamOperationID, int plateIndex)
         {
-            int last5bitMask = unchecked((int)0x70000000);
+            int last5bitMask = unchecked(0x70000000);
             // Indexes outside 0..254, including -1, become 255. 255 is the marker for the beam
             // itself and decodes back to -1.
             int index = ((plateIndex > MaxPlateIndex) || plateIndex < 0) ? 255 : plateIndex;

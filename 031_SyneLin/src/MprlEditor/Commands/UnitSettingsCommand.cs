@@ -12,7 +12,7 @@ internal class UnitSettingsCommand : CommandBaseWithValidation
 {
     public override void Execute(object parameter)
     {
-        WsUnitsDlg dlg = new((PrideZa.Mvvm.Messenger.IEventAggregator)null, (IList<UnitsEnum>)null);
+        WsUnitsDlg dlg = new(null, null);
         Window w = dlg;
 
         w.ShowDialog();

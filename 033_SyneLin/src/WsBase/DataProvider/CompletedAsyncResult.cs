@@ -16,7 +16,7 @@ namespace SyneLin.WsBase.DataProvider
         T data;
         public T Data { get { return data; } }
 
-        public object AsyncState { get { return (Object)data; } }
+        public object AsyncState { get { return data; } }
         /// <summary>
         /// There is no wait handle. Callers must use IsCompleted or Data instead.
         /// </summary>

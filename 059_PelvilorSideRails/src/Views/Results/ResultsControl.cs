@@ -65,10 +65,10 @@ namespace Pelvilor.SideRails.Views.Results
             var profileTypeBinding = new Binding("ProfileType")
             {
               Source = DataContext,
-              Converter = grouping ? (IValueConverter)new EnumToBooleanConverter() : new FlagsEnumToBooleanValueConverter(),
+              Converter = grouping ? new EnumToBooleanConverter() : new FlagsEnumToBooleanValueConverter(),
               ConverterParameter = type
             };
-            var toggleButton = grouping ? (ToggleButton)new RadioButton { GroupName = ProfileTypeGroupName } : new ToggleButton();
+            var toggleButton = grouping ? new RadioButton { GroupName = ProfileTypeGroupName } : new ToggleButton();
             toggleButton.Content = GetProfileTypeName(type);
             toggleButton.SetBinding(ToggleButton.IsCheckedProperty, profileTypeBinding);
             sp.Children.Add(toggleButton);

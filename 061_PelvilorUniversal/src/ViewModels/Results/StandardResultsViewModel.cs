@@ -836,7 +836,7 @@ namespace Pelvilor.Universal.ViewModels.Results
 
                     if (matchingKamsi == null)
                     {
-                        var H = (item as ProfileResultViewModel).ProfileHeight;
+                        var H = item.ProfileHeight;
                         // Only this level guards against a member key that is missing from AllCss.
                         if (AllCss.FirstOrDefault(c1 => c1.Key == item.Profile).Value != null)
                         {
@@ -869,8 +869,8 @@ namespace Pelvilor.Universal.ViewModels.Results
 
                     if (matchingKamsi == null)
                     {
-                        var H = (item as ProfileResultViewModel).ProfileHeight;
-                        var W = AllCss.FirstOrDefault(c1 => c1.Key == (item as ProfileResultViewModel).Profile).Value.Values[11];
+                        var H = item.ProfileHeight;
+                        var W = AllCss.FirstOrDefault(c1 => c1.Key == item.Profile).Value.Values[11];
                         var profileAll = AllCsss2.Where(c => (c.Value.Values[6]).IsEqual(H, 1e-10));
                         if (profileAll.Any())
                         {
@@ -889,7 +889,7 @@ namespace Pelvilor.Universal.ViewModels.Results
 
                 // Keys are BayId, which is the member's BeamId. A duplicate BayId would make Add
                 // throw.
-                profileMB.Add((item as ProfileResultViewModel).BayId, matchingKamsi);
+                profileMB.Add(item.BayId, matchingKamsi);
             }
             #endregion
             Dictionary<int, ProfileChars> dictionary = null;
@@ -1214,7 +1214,7 @@ namespace Pelvilor.Universal.ViewModels.Results
             }
             // The current member must be in profilesMB. Otherwise mbProfile is null and reading
             // its Name throws.
-            profilesMB.TryGetValue((currentItem as ProfileResultViewModel).BayId, out var mbProfile);
+            profilesMB.TryGetValue(currentItem.BayId, out var mbProfile);
 
             var profileIndex = allCss.FirstOrDefault(c => c.Value.Name == mbProfile.Name);
             if (profileIndex.Value == null)
@@ -1276,7 +1276,7 @@ namespace Pelvilor.Universal.ViewModels.Results
 
                     break;
             }
-            result[(currentItem as ProfileResultViewModel).BayId] = profile;
+            result[currentItem.BayId] = profile;
 
             return result;
         }

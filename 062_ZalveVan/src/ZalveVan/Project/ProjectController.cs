@@ -303,11 +303,11 @@ namespace ZalveVan.Project {
     /// </summary>
     private static ProjectItemBase GetProjectItem(ProjectInfo info, string path) {
       ProjectItemBase projectItem = info.Product switch {
-        ProductCategory.Purlins => (ProjectItemBase)new Pelvilor.Purlins.Project.PurlinsProjectItem(info.Module),
-        ProductCategory.MezzanineFloors => (ProjectItemBase)new Pelvilor.MezzanineFloors.Project.MezzFloorProjectItem(),
-        ProductCategory.SideRails => (ProjectItemBase)new Pelvilor.SideRails.SideRailsProjectItem(),
-        ProductCategory.PurlinsSideRailsLink => (ProjectItemBase)new Pelvilor.Common.SideRailsEavesBeamProjectItem(),
-        ProductCategory.Universal => (ProjectItemBase)new Pelvilor.Universal.UniversalProjectItem(info.Module),
+        ProductCategory.Purlins => new Pelvilor.Purlins.Project.PurlinsProjectItem(info.Module),
+        ProductCategory.MezzanineFloors => new Pelvilor.MezzanineFloors.Project.MezzFloorProjectItem(),
+        ProductCategory.SideRails => new Pelvilor.SideRails.SideRailsProjectItem(),
+        ProductCategory.PurlinsSideRailsLink => new Pelvilor.Common.SideRailsEavesBeamProjectItem(),
+        ProductCategory.Universal => new Pelvilor.Universal.UniversalProjectItem(info.Module),
         _ => throw new NotImplementedException(),
       };
       projectItem.Info = info;

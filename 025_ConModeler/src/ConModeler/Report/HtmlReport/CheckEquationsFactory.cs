@@ -2165,7 +2165,7 @@ namespace ConModeler.Report.HtmlReport
           formsForMathJax.AddCalculationDescription(formulasBlock.GetFormulasBlock());
           // Form belongs to the base result type and holds extra TeX produced by the calculation.
           // It is appended after the formula block.
-          formsForMathJax.AddCalculationDescription(((BaseCheckResData)dataTyped).Form);
+          formsForMathJax.AddCalculationDescription(dataTyped.Form);
           return formsForMathJax.GetHtmlContent();
         }
       }

@@ -32,7 +32,7 @@ namespace Pelvilor.CalcController.MezzanineFloors
             DataTools.ReadYieldAndModulus(ProfilesM.GetInstance(data.CountryCode), out gamma_M0, out gamma_M5);
             ProfileCheckCalculator3 matSafetyFactors = new ProfileCheckCalculator3(gamma_M0, gamma_M5);
 
-            double fu = ((Profiles)ProfilesM.GetInstance(data.CountryCode)).Fu;
+            double fu = ProfilesM.GetInstance(data.CountryCode).Fu;
 
             bool reportThreadWorking = Pelvilor.Common.CommandLineArgs.Contains(nameof(Labels.IdeaReportFile));
             string reportMpaPath = null;

@@ -100,7 +100,7 @@ namespace Pelvilor.CalcController.Purlins
 
                 // Throws InvalidCastException if the settings are not
                 // SameSpanDataCalculationSettings.
-                var developmentControlStripStiffnessForDeflections = ((SameSpanDataCalculationSettings)loc_data.CalculationSettings).StiffForDefl;
+                var developmentControlStripStiffnessForDeflections = loc_data.CalculationSettings.StiffForDefl;
 
                 IDictionary<IElement1D, ICrossSection> nonReducedProps = new Dictionary<IElement1D, ICrossSection>();
                 // A null reduced dictionary tells later steps that deflections use the non-reduced
@@ -300,7 +300,7 @@ namespace Pelvilor.CalcController.Purlins
             CountryCode loc_selectedCountry = data.CountryCode;
 
             var nonReducedProps = StiffnessesType.Full;
-            var reducedProps = ((SameSpanDataCalculationSettings)data.CalculationSettings).StiffForDefl;
+            var reducedProps = data.CalculationSettings.StiffForDefl;
 
             IMaterial loc_material =
                 structuralModel.ContainerStorage.GetContainer<IMaterial>().First(s => s is IMatSteel);

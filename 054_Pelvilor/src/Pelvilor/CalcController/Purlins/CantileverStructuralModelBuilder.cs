@@ -105,13 +105,13 @@ namespace Pelvilor.CalcController.Purlins
 							element.LineSegment = segment;
 							if (firstCantilever.Reinforcement != null)
 							{
-								var crossSection = GetOrAddCrossSection(span.Profile, firstCantilever.Reinforcement, null, steel, ((SameSpanDataCalculationSettings)cantileverData.CalculationSettings).StiffForDefl, cantileverData.CountryCode);
+								var crossSection = GetOrAddCrossSection(span.Profile, firstCantilever.Reinforcement, null, steel, cantileverData.CalculationSettings.StiffForDefl, cantileverData.CountryCode);
 								element.CrossSectionEnd = crossSection;
 								element.CrossSectionBegin = crossSection;
 							}
 							else
 							{
-								var crossSection = GetOrAddCrossSection(span.Profile, dictCss, steel, ((SameSpanDataCalculationSettings)cantileverData.CalculationSettings).StiffForDefl, cantileverData.CountryCode);
+								var crossSection = GetOrAddCrossSection(span.Profile, dictCss, steel, cantileverData.CalculationSettings.StiffForDefl, cantileverData.CountryCode);
 								element.CrossSectionEnd = crossSection;
 								element.CrossSectionBegin = crossSection;
 							}
@@ -135,7 +135,7 @@ namespace Pelvilor.CalcController.Purlins
 
 									var element = structureItemFactory.CreateElement1D();
 									element.LineSegment = segment;
-									var crossSection = GetOrAddCrossSection(span.Profile, reinforced.Reinforcement, null, steel, ((SameSpanDataCalculationSettings)cantileverData.CalculationSettings).StiffForDefl, cantileverData.CountryCode);
+									var crossSection = GetOrAddCrossSection(span.Profile, reinforced.Reinforcement, null, steel, cantileverData.CalculationSettings.StiffForDefl, cantileverData.CountryCode);
 									element.CrossSectionEnd = crossSection;
 									element.CrossSectionBegin = crossSection;
 									elements.Add(element);
@@ -148,7 +148,7 @@ namespace Pelvilor.CalcController.Purlins
 								var segment = geomItemFactory.CreateLineSegment(vertex, end);
 								var element = structureItemFactory.CreateElement1D();
 								element.LineSegment = segment;
-								var crossSection = GetOrAddCrossSection(spans[i - 1].Profile, span.Profile, dictCss, steel, ((SameSpanDataCalculationSettings)cantileverData.CalculationSettings).StiffForDefl, cantileverData.CountryCode);
+								var crossSection = GetOrAddCrossSection(spans[i - 1].Profile, span.Profile, dictCss, steel, cantileverData.CalculationSettings.StiffForDefl, cantileverData.CountryCode);
 								element.CrossSectionEnd = crossSection;
 								element.CrossSectionBegin = crossSection;
 								elements.Add(element);
@@ -174,13 +174,13 @@ namespace Pelvilor.CalcController.Purlins
 								element.LineSegment = segment;
 								if (reinforced?.Reinforcement != null && reinforced.ReinforcementEndPosition >= 1)
 								{
-									var crossSection = GetOrAddCrossSection(span.Profile, reinforced.Reinforcement, null, steel, ((SameSpanDataCalculationSettings)cantileverData.CalculationSettings).StiffForDefl, cantileverData.CountryCode);
+									var crossSection = GetOrAddCrossSection(span.Profile, reinforced.Reinforcement, null, steel, cantileverData.CalculationSettings.StiffForDefl, cantileverData.CountryCode);
 									element.CrossSectionEnd = crossSection;
 									element.CrossSectionBegin = crossSection;
 								}
 								else
 								{
-									var crossSection = GetOrAddCrossSection(span.Profile, dictCss, steel, ((SameSpanDataCalculationSettings)cantileverData.CalculationSettings).StiffForDefl, cantileverData.CountryCode);
+									var crossSection = GetOrAddCrossSection(span.Profile, dictCss, steel, cantileverData.CalculationSettings.StiffForDefl, cantileverData.CountryCode);
 									element.CrossSectionEnd = crossSection;
 									element.CrossSectionBegin = crossSection;
 								}
@@ -195,7 +195,7 @@ namespace Pelvilor.CalcController.Purlins
 								var segment = geomItemFactory.CreateLineSegment(vertex, end);
 								var element = structureItemFactory.CreateElement1D();
 								element.LineSegment = segment;
-								var crossSection = GetOrAddCrossSection(span.Profile, spans[i + 1].Profile, dictCss, steel, ((SameSpanDataCalculationSettings)cantileverData.CalculationSettings).StiffForDefl, cantileverData.CountryCode);
+								var crossSection = GetOrAddCrossSection(span.Profile, spans[i + 1].Profile, dictCss, steel, cantileverData.CalculationSettings.StiffForDefl, cantileverData.CountryCode);
 								element.CrossSectionEnd = crossSection;
 								element.CrossSectionBegin = crossSection;
 								elements.Add(element);
@@ -216,12 +216,12 @@ namespace Pelvilor.CalcController.Purlins
 						// support named "1".
 						if (i == 0)
 						{
-							SetAsFirstSupport(supportVertex as ISupportGeneral);
+							SetAsFirstSupport(supportVertex);
 							supportVertex.Name = 2.ToString();
 						}
 						else
 						{
-							SetAsMovableHinge(supportVertex as ISupportGeneral);
+							SetAsMovableHinge(supportVertex);
 							supportVertex.Name = 1.ToString();
 						}
 
@@ -518,9 +518,9 @@ namespace Pelvilor.CalcController.Purlins
 
 			// All three Selsalix overlaps are derived from the bay length and the elongation
 			// settings. They do not depend on withOverlaps.
-			double overlapShortSpan = lSpan.GetSelsalixOverlap(((SameSpanDataCalculationSettings)cantileverData.CalculationSettings).SelsalixElongation.FirstInternalSupport);
-			double overlapFullSpan = lSpan.GetSelsalixOverlapLong(((SameSpanDataCalculationSettings)cantileverData.CalculationSettings).SelsalixElongation.FirstInternalSupportLong);
-			double overlapMiddleSpan = lSpan.GetSelsalixOverlap(((SameSpanDataCalculationSettings)cantileverData.CalculationSettings).SelsalixElongation.InternalSupport);
+			double overlapShortSpan = lSpan.GetSelsalixOverlap(cantileverData.CalculationSettings.SelsalixElongation.FirstInternalSupport);
+			double overlapFullSpan = lSpan.GetSelsalixOverlapLong(cantileverData.CalculationSettings.SelsalixElongation.FirstInternalSupportLong);
+			double overlapMiddleSpan = lSpan.GetSelsalixOverlap(cantileverData.CalculationSettings.SelsalixElongation.InternalSupport);
 
 			return GetSpanSelsalix(cantileverData, overlapShortSpan, overlapFullSpan, overlapMiddleSpan, profile);
 		}

@@ -91,7 +91,7 @@ namespace Pelvilor.CalcController.Purlins
 		{
 			// The product is scaled by 10000; for example, a width of 0.1 and a height of 0.15
 			// give 150.
-			return data.GutterWidth * data.GutterHeight * (double)10000;
+			return data.GutterWidth * data.GutterHeight * 10000;
 		}
 
 		public static bool CanBeAccidental1(this EavesData data)

@@ -244,7 +244,7 @@ namespace Pelvilor.CalcController.Purlins
                         continue;   //tento byl jiz zpracovan
                     // Throws if an element refers to a physical type id that the model does not
                     // contain.
-                    var physicalType1D = cs.FirstOrDefault(cs1 => cs1.ID == femElem.IdPhysicalType1D) as PhysicalType1D;
+                    var physicalType1D = cs.FirstOrDefault(cs1 => cs1.ID == femElem.IdPhysicalType1D);
                     if (physicalType1D == null) //pokud je nalezen, nebude se provadet v zadne iteraci foreach dalsi zmena
                         throw new InvalidOperationException(Resources.SR.strPhysicalTypeOfAnalysisModelNotFound);
                     // Only A and the three second moments are written, because the solver uses

@@ -458,7 +458,7 @@ namespace Pelvilor.CalcController.Purlins
             // Only role 1 reads a value, taken from load case index 1 and entry 4 of K2. Every
             // other role gives null. The cast requires the service to return
             // SameSpanFemResultsService.SpanResults for this combination.
-            return role == 1 ? (double?)(femService.GetResults(combination) as SameSpanFemResultsService.SpanResults).Supports[1].Reactions[2] : (double?)null;
+            return role == 1 ? (femService.GetResults(combination) as SameSpanFemResultsService.SpanResults).Supports[1].Reactions[2] : null;
         }
     }
 }

@@ -194,7 +194,7 @@ namespace Pelvilor.CalcController.Purlins
             this.femResultsProviderReaction = resultsManager.GetResultProvider(serviceInputParam, TypeResults.EUTReactions);
             this.femResultsProviderDeflection = resultsManager.GetResultProvider(serviceInputParam, TypeResults.EUTDeformations);
 
-            this.analysisModelDescriptor = ((IAnalysisModelManagerProvider)serviceInputParam.StructuralModel).AnalysisModelManagerData.AnalysisModelDescriptorData;
+            this.analysisModelDescriptor = serviceInputParam.StructuralModel.AnalysisModelManagerData.AnalysisModelDescriptorData;
             var structuralModel = serviceInputParam.StructuralModel;
             var container = structuralModel.ContainerStorage.GetContainer<IMember1D>();
 

@@ -266,7 +266,7 @@ namespace Pelvilor.CalcController.Purlins
 
                         #region Cantilever support
                         supIn.Name = SR.SupportFreePreload;
-                        SetAsFirstSupport(supIn as ISupportGeneral);
+                        SetAsFirstSupport(supIn);
 
                         // Add centric support that is needed for global stiffness calculation and for leaving extra degree of
                         // freedom that would be otherwise lost due to 2-node supports.
@@ -275,7 +275,7 @@ namespace Pelvilor.CalcController.Purlins
 
                         supIn.Name = SR.SupportFreePreload + "centric";
                         supIn.GeoPoint = end;
-                        SetAsMovableHinge(supIn as ISupportGeneral);
+                        SetAsMovableHinge(supIn);
                         #endregion Cantilever support
                     }
                     else
@@ -286,7 +286,7 @@ namespace Pelvilor.CalcController.Purlins
                         // span index plus one. For example, span index 1 gives a support named
                         // "3".
                         supIn.Name = (varSpanIdx + 2).ToString();
-                        SetAsMovableHinge(supIn as ISupportGeneral);
+                        SetAsMovableHinge(supIn);
                     }
 
                     // Every member after the first gets a hinge at its start. Its rotational

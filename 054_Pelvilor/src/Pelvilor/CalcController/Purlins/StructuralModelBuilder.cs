@@ -598,7 +598,7 @@ namespace Pelvilor.CalcController.Purlins
 			log.LogTrace("Supports in X;Y;Z;RX;RY;RZ");
 			foreach (IPointSupportNode support in containerNodes)
 			{
-				ISupportGeneral supportGeneral = support as ISupportGeneral;
+				ISupportGeneral supportGeneral = support;
 				// The enum values are logged as integers, in the order given by the header line
 				// above.
 				log.LogTrace(string.Format("{0};{1};{2};{3};{4};{5}: {6};{7}", new object[8]

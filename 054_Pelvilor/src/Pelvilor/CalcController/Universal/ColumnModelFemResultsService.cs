@@ -204,7 +204,7 @@ namespace Pelvilor.CalcController.Universal
                 return;
             _reactionResultProvider = solverResultManager.GetResultProvider(serviceInputParam, TypeResults.Reactions);
             _resultProvider = solverResultManager.GetResultProvider(serviceInputParam, TypeResults.Internal_Forces);
-            _analysisModelManagerData = ((IAnalysisModelManagerProvider)serviceInputParam.StructuralModel).AnalysisModelManagerData.AnalysisModelDescriptorData;
+            _analysisModelManagerData = serviceInputParam.StructuralModel.AnalysisModelManagerData.AnalysisModelDescriptorData;
             var structuralModel = serviceInputParam.StructuralModel;
             // Settings objects are created only once and reused on later calls; only their
             // selections are rebuilt below.
@@ -228,7 +228,7 @@ namespace Pelvilor.CalcController.Universal
             _femSettingsUls.SelectionItemList.ClearUI(true);
             var container1 = structuralModel.ContainerStorage.GetContainer<IMember1D>();
             foreach (var member1D in container1)
-                _femSettingsUls.SelectionItemList.AddItemToSelectionUI((IModelItem)member1D);
+                _femSettingsUls.SelectionItemList.AddItemToSelectionUI(member1D);
             if (_femSettingsSupport == null)
             {
                 var resultsSettings = new ResultsSettings()
@@ -265,7 +265,7 @@ namespace Pelvilor.CalcController.Universal
             }
             _femSettingsLoad.SelectionItemList.ClearUI(true);
             foreach (var member1D in container1)
-                _femSettingsLoad.SelectionItemList.AddItemToSelectionUI((IModelItem)member1D);
+                _femSettingsLoad.SelectionItemList.AddItemToSelectionUI(member1D);
         }
 
         public IList<IDangerousCombinationUlsSls> GetDangerousCombinations()
@@ -302,7 +302,7 @@ namespace Pelvilor.CalcController.Universal
             var combiDescription = new CombiDescription();
             // The self-weight case is the first load case flagged IsSelfWeight; it is the only
             // entry of the combination, with coefficient 1.
-            var loadCase = ((IEnumerable<ILoadCase>)array).FirstOrDefault((Func<ILoadCase, bool>)(c => c.IsSelfWeight));
+            var loadCase = array.FirstOrDefault(c => c.IsSelfWeight);
             combiDescription.CombiRule.Add(new CombiCoefficient(1f, 0, loadCase));
             var list2 = _serviceInputParam.StructuralModel.ContainerStorage.GetContainer<IPointSupportNode>().ToArray();
             var ident = new FEMIdent(true, 0);
@@ -315,11 +315,11 @@ namespace Pelvilor.CalcController.Universal
                     var m = enumerator.Current;
                     // Supports are found by exact point equality between the support point and the
                     // element end points.
-                    var pointSupportNode1 = ((IEnumerable<IPointSupportNode>)list2).FirstOrDefault((Func<IPointSupportNode, bool>)(p => p.GeoPoint == m.LineSegment.StartPoint));
-                    var pointSupportNode2 = ((IEnumerable<IPointSupportNode>)list2).FirstOrDefault((Func<IPointSupportNode, bool>)(p => p.GeoPoint == m.LineSegment.EndPoint));
+                    var pointSupportNode1 = list2.FirstOrDefault(p => p.GeoPoint == m.LineSegment.StartPoint);
+                    var pointSupportNode2 = list2.FirstOrDefault(p => p.GeoPoint == m.LineSegment.EndPoint);
                     // A support already in the list is skipped, so a node shared by two elements
                     // gives one reaction.
-                    if (pointSupportNode1 != null && modelSwReaction.NodeReaction3D.FirstOrDefault((Func<Reaction3D, bool>)(r => r.NodeId == pointSupportNode1.Id)) == null)
+                    if (pointSupportNode1 != null && modelSwReaction.NodeReaction3D.FirstOrDefault(r => r.NodeId == pointSupportNode1.Id) == null)
                     {
                         _reactionResultProvider.GetDx(TypeResults.Reactions, pointSupportNode1, ident, ref section);
                         _reactionResultProvider.GetResultsVal(
@@ -343,7 +343,7 @@ namespace Pelvilor.CalcController.Universal
                         ++num1;
                         modelSwReaction.NodeReaction3D.Add(reaction3D);
                     }
-                    if (pointSupportNode2 != null && modelSwReaction.NodeReaction3D.FirstOrDefault((Func<Reaction3D, bool>)(r => r.NodeId == pointSupportNode2.Id)) == null)
+                    if (pointSupportNode2 != null && modelSwReaction.NodeReaction3D.FirstOrDefault(r => r.NodeId == pointSupportNode2.Id) == null)
                     {
                         _reactionResultProvider.GetDx(TypeResults.Reactions, pointSupportNode2, ident, ref section);
                         _reactionResultProvider.GetResultsVal(

@@ -282,7 +282,7 @@ namespace Pelvilor.CalcController.Universal
                         // so results still match by name.
                         if (data.DoubleProfile)
                         {
-                            profileCalc = (ProfileChars)profile.Clone();
+                            profileCalc = profile.Clone();
                             profileCalc.Name = profile.Name;
                         }
                         List<(ProfileResult, NegativeDeflectionInfo, double?, double?, CombinationCritical)> joinResultsSlsFire = new List<(ProfileResult, NegativeDeflectionInfo, double?, double?, CombinationCritical)>();

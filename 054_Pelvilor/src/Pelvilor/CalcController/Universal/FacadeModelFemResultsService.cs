@@ -425,7 +425,7 @@ namespace Pelvilor.CalcController.Universal
                 return;
             _ResultProviderSupport = resultManager.GetResultProvider(serviceInputParam, TypeResults.TranslationsFEM);
             _ResultProvider = resultManager.GetResultProvider(serviceInputParam, TypeResults.InternalForces);
-            _amdData = ((IAnalysisModelManagerProvider)serviceInputParam.StructuralModel).AnalysisModelManagerData.AnalysisModelDescriptorData;
+            _amdData = serviceInputParam.StructuralModel.AnalysisModelManagerData.AnalysisModelDescriptorData;
 
 
             var str = serviceInputParam.StructuralModel;

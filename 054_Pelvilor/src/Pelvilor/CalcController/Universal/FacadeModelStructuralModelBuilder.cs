@@ -117,19 +117,19 @@ namespace Pelvilor.CalcController.Universal
                     {
                         IPointSupportNode node = structItemFactory.CreatePointSupportNode();
                         node.GeoPoint = _Points[i];
-                        (node as IModelItem).Name = (i + 1).ToString();
-                        (node as ISupportGeneral).SupportTypeRX = CI.StructModel.Structure.SupportTypeInDirrection.Yes;
-                        (node as ISupportGeneral).SupportTypeRY = CI.StructModel.Structure.SupportTypeInDirrection.Nothing;
-                        (node as ISupportGeneral).SupportTypeRZ = CI.StructModel.Structure.SupportTypeInDirrection.Nothing;
-                        (node as ISupportGeneral).SupportTypeZ = CI.StructModel.Structure.SupportTypeInDirrection.Yes;
+                        node.Name = (i + 1).ToString();
+                        node.SupportTypeRX = CI.StructModel.Structure.SupportTypeInDirrection.Yes;
+                        node.SupportTypeRY = CI.StructModel.Structure.SupportTypeInDirrection.Nothing;
+                        node.SupportTypeRZ = CI.StructModel.Structure.SupportTypeInDirrection.Nothing;
+                        node.SupportTypeZ = CI.StructModel.Structure.SupportTypeInDirrection.Yes;
                         // Only the first node is left free in Z; every later node keeps Z fixed.
                         if (i == 0)
                         {
-                            (node as ISupportGeneral).SupportTypeZ = CI.StructModel.Structure.SupportTypeInDirrection.Nothing;
+                            node.SupportTypeZ = CI.StructModel.Structure.SupportTypeInDirrection.Nothing;
                         }
 
-                        (node as ISupportGeneral).SupportTypeY = CI.StructModel.Structure.SupportTypeInDirrection.Nothing;
-                        (node as ISupportGeneral).SupportTypeX = CI.StructModel.Structure.SupportTypeInDirrection.Yes;
+                        node.SupportTypeY = CI.StructModel.Structure.SupportTypeInDirrection.Nothing;
+                        node.SupportTypeX = CI.StructModel.Structure.SupportTypeInDirrection.Yes;
 
                     }
 

@@ -1228,11 +1228,11 @@ namespace Pelvilor.CalcController.Wind
                 // E1 and D1 depend only on the rise ratio, so the single-ratio overload is used
                 // through the row-table cast. That cast fails at runtime if Data is not a
                 // WLTDataRow.
-                model.RegionResults[DataModel.Wind.TypeRegion.E1].Cpe10 = ((DataModel.Wind.WLTDataRow)ArchedRoofData.Data).GetValue(DataModel.Wind.TypeRegion.B, RatioF_B);
+                model.RegionResults[DataModel.Wind.TypeRegion.E1].Cpe10 = ArchedRoofData.Data.GetValue(DataModel.Wind.TypeRegion.B, RatioF_B);
             }
             else
             {
-                model.RegionResults.Add(DataModel.Wind.TypeRegion.E1, new DataModel.Wind.WLTRegionResult { Cpe10 = ((DataModel.Wind.WLTDataRow)ArchedRoofData.Data).GetValue(DataModel.Wind.TypeRegion.B, RatioF_B) });
+                model.RegionResults.Add(DataModel.Wind.TypeRegion.E1, new DataModel.Wind.WLTRegionResult { Cpe10 = ArchedRoofData.Data.GetValue(DataModel.Wind.TypeRegion.B, RatioF_B) });
             }
 
 
@@ -1248,11 +1248,11 @@ namespace Pelvilor.CalcController.Wind
 
             if (model.RegionResults.ContainsKey(DataModel.Wind.TypeRegion.D1))
             {
-                model.RegionResults[DataModel.Wind.TypeRegion.D1].Cpe10 = ((DataModel.Wind.WLTDataRow)ArchedRoofData.Data).GetValue(DataModel.Wind.TypeRegion.C, RatioF_B);
+                model.RegionResults[DataModel.Wind.TypeRegion.D1].Cpe10 = ArchedRoofData.Data.GetValue(DataModel.Wind.TypeRegion.C, RatioF_B);
             }
             else
             {
-                model.RegionResults.Add(DataModel.Wind.TypeRegion.D1, new DataModel.Wind.WLTRegionResult { Cpe10 = ((DataModel.Wind.WLTDataRow)ArchedRoofData.Data).GetValue(DataModel.Wind.TypeRegion.C, RatioF_B) });
+                model.RegionResults.Add(DataModel.Wind.TypeRegion.D1, new DataModel.Wind.WLTRegionResult { Cpe10 = ArchedRoofData.Data.GetValue(DataModel.Wind.TypeRegion.C, RatioF_B) });
             }
 
 

@@ -1404,7 +1404,7 @@ namespace Pelvilor.Purlins.ViewModels
 		// The profile material is changed on the shared per-country profile instance, so the
 		// change reaches every user of that instance.
 		profiles.SetMaterial(vm.Fy, profiles.Fu);
-		((SameSpanDataCalculationSettings)CalculationSettings).SelsalixElongation = vm.GetSelsalixElongation();
+                CalculationSettings.SelsalixElongation = vm.GetSelsalixElongation();
 
 		// The new settings invalidate any earlier results.
 		Results = null;
@@ -1869,11 +1869,11 @@ namespace Pelvilor.Purlins.ViewModels
 	    {
 		if (PurlinStability == StabilityRestriction.PartiallyRestricted)
 		{
-		    ((DataModel.Purlins.SameSpanDataCalculationSettings)CalculationSettings).Distorsion = true;
+                    CalculationSettings.Distorsion = true;
 		}
 		else
 		{
-		    ((DataModel.Purlins.SameSpanDataCalculationSettings)CalculationSettings).Distorsion = false;
+                    CalculationSettings.Distorsion = false;
 		}
 	    }
 

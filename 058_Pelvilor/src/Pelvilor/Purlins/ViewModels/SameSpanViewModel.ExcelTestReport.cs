@@ -34,10 +34,10 @@ namespace Pelvilor.Purlins.ViewModels
                     ExcelEngine excelEngine = new ExcelEngine();
                     // Charts are not parsed when the workbook is opened, so chart objects are not
                     // loaded for editing.
-                    IWorkbook workbook = ((IApplication)excelEngine.Excel).Workbooks.Open(file, ExcelOpenType.Automatic, ExcelParseOptions.DoNotParseCharts);
+                    IWorkbook workbook = excelEngine.Excel.Workbooks.Open(file, ExcelOpenType.Automatic, ExcelParseOptions.DoNotParseCharts);
                     IWorksheet worksheet = workbook.Worksheets[SpanFormResources.Input_SheetName]; // vstupni list
                     IWorksheet sheet2 = workbook.Worksheets[SpanFormResources.Output_SheetName];  // vystupni list
-                    worksheet.SetValue(5, 5, string.Format("Data version {0}", (object)Assembly.GetExecutingAssembly().GetName().Version));
+                    worksheet.SetValue(5, 5, string.Format("Data version {0}", Assembly.GetExecutingAssembly().GetName().Version));
                     worksheet.SetValue(5, 6, DateTime.Now.ToString(SpanFormResources.Test_date_format));
                     worksheet.SetValue(5, 7, DateTime.Now.ToString(SpanFormResources.Test_time_format));
                     Func<double, double> func = load => load / UnitConverters.SurfaceLoadConverter.Factor;
@@ -46,7 +46,7 @@ namespace Pelvilor.Purlins.ViewModels
                     worksheet.SetNumber(10, 5, densityModel.DeflectionLimit);
                     // Normal force is written only when it is enabled; the converter also receives
                     // a resource string as its parameter, and a disabled force is written as 0.
-                    worksheet.SetNumber(12, 5, densityModel.IsNormalForce ? (double)UnitConverters.ForceConverter.Convert((object)densityModel.NormalForce, typeof(double), (object)SpanFormResources.SFormulaFactors_Huge_Compression, (CultureInfo)null) : 0.0);
+                    worksheet.SetNumber(12, 5, densityModel.IsNormalForce ? (double)UnitConverters.ForceConverter.Convert(densityModel.NormalForce, typeof(double), SpanFormResources.SFormulaFactors_Huge_Compression, null) : 0.0);
                     worksheet.SetNumber(13, 5, func(densityModel.DeadLoad));
                     worksheet.SetNumber(14, 5, func(densityModel.SupplementaryLoad));
                     worksheet.SetNumber(16, 5, func(densityModel.SnowLoad));
@@ -55,7 +55,7 @@ namespace Pelvilor.Purlins.ViewModels
                     worksheet.SetNumber(19, 5, func(densityModel.ImposedLoad));
                     // The enum value is shifted by one because the sheet numbers systems from 1
                     // while the enum starts at 0; for example, enum value 2 becomes 3.
-                    worksheet.SetNumber(7, 10, (double)((int)densityModel.System + 1));
+                    worksheet.SetNumber(7, 10, (int)densityModel.System + 1);
                     worksheet.SetNumber(8, 10, (double)densityModel.CountryCode);
                     // The sheet codes stability as 1 for a continuous element, 2 for uninvolved
                     // and 3 for either sandwich panel type; for any other value, cell (9,10) keeps
@@ -80,7 +80,7 @@ namespace Pelvilor.Purlins.ViewModels
 
                     // The bay is written one-based in the same way; a later index from the results
                     // provider may replace it.
-                    worksheet.SetNumber(11, 10, (double)((int)bay + 1));
+                    worksheet.SetNumber(11, 10, (int)bay + 1);
 
                     worksheet.SetNumber(12, 10, densityModel.DeflectionLimit2);
                     ProfilesZ instance = ProfilesZ.GetInstance(densityModel.CountryCode);
@@ -105,10 +105,10 @@ namespace Pelvilor.Purlins.ViewModels
                     }
                     worksheet.SetNumber(20, 10, 0.0);
                     worksheet.SetNumber(15, 29, densityModel.CalculationSettings.Distorsion ? 1.0 : 0.0);
-                    worksheet.SetNumber(19, 29, densityModel.CalculationSettings.StiffForDefl.HasFlag((Enum)StiffnessesType.Deformation) ? 1.0 : 0.0);
-                    worksheet.SetNumber(33, 26, densityModel.CalculationSettings.CheckedConditions.HasFlag((Enum)CheckedCond.C1) ? 1.0 : 0.0);
-                    worksheet.SetNumber(34, 26, densityModel.CalculationSettings.CheckedConditions.HasFlag((Enum)CheckedCond.C2) ? 1.0 : 0.0);
-                    worksheet.SetNumber(35, 26, densityModel.CalculationSettings.CheckedConditions.HasFlag((Enum)CheckedCond.C3) ? 1.0 : 0.0);
+                    worksheet.SetNumber(19, 29, densityModel.CalculationSettings.StiffForDefl.HasFlag(StiffnessesType.Deformation) ? 1.0 : 0.0);
+                    worksheet.SetNumber(33, 26, densityModel.CalculationSettings.CheckedConditions.HasFlag(CheckedCond.C1) ? 1.0 : 0.0);
+                    worksheet.SetNumber(34, 26, densityModel.CalculationSettings.CheckedConditions.HasFlag(CheckedCond.C2) ? 1.0 : 0.0);
+                    worksheet.SetNumber(35, 26, densityModel.CalculationSettings.CheckedConditions.HasFlag(CheckedCond.C3) ? 1.0 : 0.0);
                     worksheet.SetNumber(17, 29, densityModel.CalculationSettings.SimpleButtBeam ? 1.0 : 0.0);
                     // Defaults mean no fire load case with zero force; they are overwritten below
                     // only when fire data exist and the type is nonzero.
@@ -174,15 +174,15 @@ namespace Pelvilor.Purlins.ViewModels
                             // bay number written earlier to cell (11,10), so the sheet gets the
                             // index the results were computed for.
                             int Index = provider.GetBayResultIndex(0);
-                            worksheet.SetNumber(11, 10, (double)Index);
+                            worksheet.SetNumber(11, 10, Index);
                         }
-                        worksheet.SetNumber(10, 10, (double)bayResult.StrutsCount);
+                        worksheet.SetNumber(10, 10, bayResult.StrutsCount);
 
                         // With bending checked and no struts, the bending flag in cell (33,26) is
                         // replaced by the web-bearing flag, so the later write wins over the one
                         // made from the settings.
-                        if (densityModel.CalculationSettings.CheckedConditions.HasFlag((Enum)CheckedCond.C1) && bayResult.StrutsCount == 0)
-                            worksheet.SetNumber(33, 26, densityModel.CalculationSettings.CheckedConditions.HasFlag((Enum)CheckedCond.C1_0Struct) ? 1.0 : 0.0);
+                        if (densityModel.CalculationSettings.CheckedConditions.HasFlag(CheckedCond.C1) && bayResult.StrutsCount == 0)
+                            worksheet.SetNumber(33, 26, densityModel.CalculationSettings.CheckedConditions.HasFlag(CheckedCond.C1_0Struct) ? 1.0 : 0.0);
                         worksheet.SetText(14, 10, bayResult.Profile);
                         worksheet.SetNumber(30, 3, func(results.LoadingResults[0].Sls));
                         worksheet.SetNumber(30, 4, func(results.LoadingResults[0].UlsDownload));

@@ -282,7 +282,7 @@ namespace Pelvilor.Purlins.ViewModels
             cantilevervm.UpdateBridging(0);
             cantilevervm.FormingMachineIsExpandedMode = this.FormingMachineIsExpandedMode;
             cantilevervm.FormingMachineMaxLengthMm = this.FormingMachineMaxLengthMm;
-            ((SameSpanDataCalculationSettings)cantilevervm.CalculationSettings).SelsalixElongation =
+            cantilevervm.CalculationSettings.SelsalixElongation =
                 this.Model.SelsalixElongation;
 
             // apply profile - first eave bay result

@@ -150,7 +150,7 @@ namespace Pelvilor.Purlins.ViewModels
 
 		protected override void OnModuleTabPageCreated(IModuleTabPageContext ctx)
 		{
-			((ITabPageContext)ctx).HelpTopic = typeof(VariableSpanData).Name;
+            ctx.HelpTopic = typeof(VariableSpanData).Name;
 		}
 
 		public override CombinationsAndLoadCases GetCombinationData()

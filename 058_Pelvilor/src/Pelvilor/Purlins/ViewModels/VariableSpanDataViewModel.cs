@@ -295,7 +295,7 @@ namespace Pelvilor.Purlins.ViewModels
         /// The dialog service is cast to null explicitly so that the compiler can pick the matching
         /// base constructor overload. This view model is therefore built without a dialog service.
         /// </summary>
-        public VariableSpanDataViewModel() : base((IDialogService)null)
+        public VariableSpanDataViewModel() : base(null)
         {
             // The country is read from the stored application settings and not passed in. Every
             // new instance therefore starts from whatever country was last saved.

@@ -115,7 +115,7 @@ namespace Pelvilor.Universal.Views.Results.Facade
                 var binding = new Binding("ProfileType")
                 {
                     Source = DataContext,
-                    Converter = !isExclusive ? (IValueConverter)new FlagsEnumToBooleanValueConverter() : new EnumToBooleanConverter(),
+                    Converter = !isExclusive ? new FlagsEnumToBooleanValueConverter() : new EnumToBooleanConverter(),
                     ConverterParameter = type,
                 };
 

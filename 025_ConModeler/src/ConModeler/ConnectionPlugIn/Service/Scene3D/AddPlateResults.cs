@@ -91,8 +91,8 @@ namespace ConModeler.ConnectionPlugIn.Service.Scene3D
 						int concreteNegativePlateId = maxIdOfPlates + ag.ConcreteBlock.UniqueId;
 
 						var part = new Plate() { UniqueId= concreteNegativePlateId, Thickness = 1e-3 };				
-						target.AddDataElement(part as IModelItem);
-						cache.Add(part as IModelItem);
+						target.AddDataElement(part);
+						cache.Add(part);
 
 						// Without a base plate, only the placeholder part is added and no element
 						// gets the block geometry.

@@ -285,7 +285,7 @@ namespace ConModeler.ConnectionPlugIn.Service.Tools
             CssOpCmdProp oldProp = libData.ReadObject<CssOpCmdProp>(cssOpCmdPropID);
             if (conData.CrossSection.TryGetValue(oldProp.CssId, out CrossSectionData css))
             {
-                CrossSectionData cssClone = css.Clone() as CrossSectionData;
+                CrossSectionData cssClone = css.Clone();
 
                 // TestAndAddMaterial
                 foreach (var element in cssClone.LibData.Data)
@@ -400,7 +400,7 @@ namespace ConModeler.ConnectionPlugIn.Service.Tools
                 correctID = targetList.Keys.Max() + 1;
             }
 
-            CrossSectionData newCss = css.Clone() as CrossSectionData;
+            CrossSectionData newCss = css.Clone();
             newCss.Id = correctID;
             targetList.Add(correctID, newCss);
 
