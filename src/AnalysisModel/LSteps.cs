@@ -136,14 +136,14 @@ namespace AnalysisModel
     /// <returns></returns>
     public override string ToString()
     {
-      string str = string.Empty;
+      string table = string.Empty;
       string str_dis = string.Empty;
       bool withDisables = disables.Count > 0;
       int nLenght = 0;
       if (coeffs.Any())
       {
         // The first line has room for 7 values after the name and id. Each later line holds 8.
-        str = string.Format(CultureInfo.InvariantCulture, "{0,-8}{1,-8}", "LSTEPS", id);
+        table = string.Format(CultureInfo.InvariantCulture, "{0,-8}{1,-8}", "LSTEPS", id);
 
         if (withDisables)
           str_dis = string.Format(CultureInfo.InvariantCulture, "{0,-8}{1,-8}", "+     ", "EXPORT");
@@ -153,7 +153,7 @@ namespace AnalysisModel
         {
           string valueStr = NastranFormat.DoubleToStringFormated(d);
           string temp = string.Format(CultureInfo.InvariantCulture, "{0,-8}", valueStr);
-          str += temp;
+          table += temp;
           string temp_dis = string.Empty;
           if (withDisables)
           {
@@ -168,7 +168,7 @@ namespace AnalysisModel
           if (nLenght == 0)
           {
             temp = string.Format(CultureInfo.InvariantCulture, "{0,-8}", "+") + "\n" + string.Format(CultureInfo.InvariantCulture, "{0,-8}", "+");
-            str += temp;
+            table += temp;
             if (withDisables)
             {
               temp_dis = string.Format(CultureInfo.InvariantCulture, "{0,-8}", "+") + "\n" + string.Format(CultureInfo.InvariantCulture, "{0,-8}", "+");
@@ -179,7 +179,7 @@ namespace AnalysisModel
         }
 
         string strendt = string.Format(CultureInfo.InvariantCulture, "{0,-8}", "ENDT");
-        str += strendt;
+        table += strendt;
         if(withDisables)
           str_dis += strendt;     
       }
@@ -190,14 +190,14 @@ namespace AnalysisModel
         for (int iFlip = 0; iFlip < nLenght - 1; iFlip++)
         {
           string temp2 = string.Format(CultureInfo.InvariantCulture, "{0,-8}", string.Empty);
-          str += temp2;
+          table += temp2;
         }
         string strplusend = string.Format(CultureInfo.InvariantCulture, "{0,-8}", "+") + "\n";
                    
-        str += strplusend;
-        str += str_dis;
+        table += strplusend;
+        table += str_dis;
       }
-      return str;
+      return table;
     }
 
   }
