@@ -156,14 +156,14 @@ namespace AnalysisModelCreator
 		[Obsolete]
 		private void AddBoreHole(IAnalysisModel analysisModel, IPlate plate, IPoint3D point3D, double radius, double refineSize)
 		{
-			if (!plateHoleShearElements.TryGetValue(plate.Geometry, out var value))
+			if (!plateHoleShearElements.TryGetValue(plate.Geometry, out var plateHoles))
 			{
-				value = new Dictionary<RefinePoint, IList<IPoint3D>>();
-				plateHoleShearElements.Add(plate.Geometry, value);
+				plateHoles = new Dictionary<RefinePoint, IList<IPoint3D>>();
+				plateHoleShearElements.Add(plate.Geometry, plateHoles);
 			}
 			Matrix44 lcs = new Matrix44(plate.LCS);
 			lcs.Origin = point3D;
-			IList<IPoint3D> list = new List<IPoint3D>();
+			IList<IPoint3D> perimeterPoints = new List<IPoint3D>();
 			const int n = 8;
 			// The step is negative, so the eight perimeter points run clockwise about the plate's
 			// local Z axis, starting on local +X.
@@ -177,20 +177,20 @@ namespace AnalysisModelCreator
 				double y = radius * Math.Sin(angle);
 				IPoint3D p = new Point3D(x, y, 0.0);
 				IPoint3D p2 = lcs.TransformToGCS(p);
-				list.Add(p2);
+				perimeterPoints.Add(p2);
 
 				AddNodeGenerated(p2, analysisModel.Nodes, newPoints);
 			}
 
 			// r is the hole diameter times the refinement factor; din is the perimeter segment
 			// length, e.g. radius 0.0085 gives 2 * PI * 0.0085 / 8 ≈ 0.0067.
-			RefinePoint item = new RefinePoint
+			RefinePoint refinePoint = new RefinePoint
 			{
 				r = radius * 2 * refineSize,
 				din = 2 * Math.PI * radius / n,
 				Point = point3D
 			};
-			value.Add(item, list);
+			plateHoles.Add(refinePoint, perimeterPoints);
 		}
 
 		private void AddContact(IAnalysisModel analysisModel, IPlate plate0, IPlate plate1)
@@ -311,12 +311,12 @@ namespace AnalysisModelCreator
 					return contactNodes;
 				}
 
-				foreach (IList<IPoint3D> item in pss)
+				foreach (IList<IPoint3D> contactPoints in pss)
 				{
 
-					for (int j = 0; j < item.Count; j++)
+					for (int j = 0; j < contactPoints.Count; j++)
 					{
-						contactNodes.Add(item[j] as Node);
+						contactNodes.Add(contactPoints[j] as Node);
 					}
 				}
 			}
@@ -438,10 +438,10 @@ namespace AnalysisModelCreator
 
 		public IElementsList CreateElemList(IAnalysisModel analysisModel)
 		{
-			IElementsList list = new ElementsList();
-			analysisModel.ElementsLists.Add(list);
-			list.ID = lastElementListId++;
-			return list;
+			IElementsList elemList = new ElementsList();
+			analysisModel.ElementsLists.Add(elemList);
+			elemList.ID = lastElementListId++;
+			return elemList;
 		}
 
 		public void UpdateElemList(IAnalysisModel analysisModel)
@@ -449,17 +449,17 @@ namespace AnalysisModelCreator
 			// Empty lists are collected first because removing from ElementsLists while
 			// enumerating it would throw.
 			IList<IElementsList> rem = new List<IElementsList>();
-			foreach (var item in analysisModel.ElementsLists)
+			foreach (var elemList in analysisModel.ElementsLists)
 			{
-				if (!item.Items.Any())
+				if (!elemList.Items.Any())
 				{
-					rem.Add(item);
+					rem.Add(elemList);
 				};
 			};
 
-			foreach (var item in rem)
+			foreach (var elemList in rem)
 			{
-				analysisModel.ElementsLists.Remove(item);
+				analysisModel.ElementsLists.Remove(elemList);
 			}
 		}
 
@@ -470,14 +470,14 @@ namespace AnalysisModelCreator
 			// plate has no 2D elements.
 			if (analysisModel.MapStructuralElem2D.TryGetValue(plateId, out elem2Ds))
 			{
-				IElementsList list = new ElementsList();
-				analysisModel.ElementsLists.Add(list);
-				list.ID = lastElementListId++;
-				foreach (IFemElement2D item in elem2Ds)
+				IElementsList elemList = new ElementsList();
+				analysisModel.ElementsLists.Add(elemList);
+				elemList.ID = lastElementListId++;
+				foreach (IFemElement2D elem2D in elem2Ds)
 				{
-					list.Items.Add(item.ID);
+					elemList.Items.Add(elem2D.ID);
 				}
-				return list.ID;
+				return elemList.ID;
 			}
 			else
 			{
@@ -490,33 +490,33 @@ namespace AnalysisModelCreator
 		{
 			// The result is at least lastPropertyId; shell, 1D and bush property IDs share one
 			// numbering.
-			int num = lastPropertyId;
+			int maxPropertyId = lastPropertyId;
 			// The cast makes this work only for AnalysisModelK2 models.
 			foreach (Pshell pshell in ((AnalysisModelK2)analysisModel).Pshells)
 			{
-				if (num < pshell.ID)
+				if (maxPropertyId < pshell.ID)
 				{
-					num = pshell.ID;
+					maxPropertyId = pshell.ID;
 				}
 			}
 
 			foreach (PhysicalType1DGeneral physical in ((AnalysisModelK2)analysisModel).PhysicalTypes1D)
 			{
-				if (num < physical.ID)
+				if (maxPropertyId < physical.ID)
 				{
-					num = physical.ID;
+					maxPropertyId = physical.ID;
 				}
 			}
 
 			foreach (IPBush20 pbush in ((AnalysisModelK2)analysisModel).PBushs20)
 			{
-				if (num < pbush.ID)
+				if (maxPropertyId < pbush.ID)
 				{
-					num = pbush.ID;
+					maxPropertyId = pbush.ID;
 				}
 			}
 
-			return num;
+			return maxPropertyId;
 		}
 
 		private int GetMaxNodeId(IList<IPoint3D> analysisNodes)
