@@ -32,25 +32,25 @@ namespace AnalysisModelCreator
             lcsSegPoint.Z = (lcsSegPoint.Y = 0.0);
             areaSegnentLCS.TransformToGCS(lcsSegPoint);
             IList<double> areaSegmemtXcoords = new List<double>(areaSegnentPoints.Count);
-            foreach (IPoint3D item in areaSegnentPoints)
+            foreach (IPoint3D areaPoint in areaSegnentPoints)
             {
-                IPoint3D lcsPoint = areaSegnentLCS.TransformToLCS(item);
+                IPoint3D lcsPoint = areaSegnentLCS.TransformToLCS(areaPoint);
                 areaSegmemtXcoords.Add(lcsPoint.X);
             }
 
             IList<ForceInNode> stiffForceImpuls = new List<ForceInNode>();
             for (int i = 0; i < areaSegmemtXcoords.Count - 1; i++)
             {
-                double num = areaSegmemtXcoords[i];
-                double num2 = areaSegmemtXcoords[i + 1];
+                double spanStart = areaSegmemtXcoords[i];
+                double spanEnd = areaSegmemtXcoords[i + 1];
                 // A point within 1e-4 of a node is tied to that node alone, with weight 1.
-                if (CI.Extension.IsEqual(num, lcsSegPoint.X, 0.0001))
+                if (CI.Extension.IsEqual(spanStart, lcsSegPoint.X, 0.0001))
                 {
                     AddStiffForceImpouls(1.0, areaSegnentPoints[i].Id, stiffForceImpuls);
                     break;
                 }
 
-                if (CI.Extension.IsEqual(num2, lcsSegPoint.X, 0.0001))
+                if (CI.Extension.IsEqual(spanEnd, lcsSegPoint.X, 0.0001))
                 {
                     AddStiffForceImpouls(1.0, areaSegnentPoints[i + 1].Id, stiffForceImpuls);
                     break;
@@ -58,12 +58,12 @@ namespace AnalysisModelCreator
 
                 // A span matches only when its X values ascend. The weights are linear and sum to
                 // 1: nodes at X 0 and 0.4 with the point at 0.1 give 0.75 and 0.25.
-                if (num <= lcsSegPoint.X && lcsSegPoint.X <= num2)
+                if (spanStart <= lcsSegPoint.X && lcsSegPoint.X <= spanEnd)
                 {
-                    double num3 = num2 - num;
-                    double num4 = lcsSegPoint.X - num;
-                    double scale = (num2 - lcsSegPoint.X) / num3;
-                    double scale2 = num4 / num3;
+                    double spanLength = spanEnd - spanStart;
+                    double pointOffset = lcsSegPoint.X - spanStart;
+                    double scale = (spanEnd - lcsSegPoint.X) / spanLength;
+                    double scale2 = pointOffset / spanLength;
                     AddStiffForceImpouls(scale, areaSegnentPoints[i].Id, stiffForceImpuls);
                     AddStiffForceImpouls(scale2, areaSegnentPoints[i + 1].Id, stiffForceImpuls);
                     break;
@@ -100,10 +100,10 @@ namespace AnalysisModelCreator
             {
                 for (int l = 0; l < count; l++)
                 {
-                    IList<Node> item = new List<Node>();
-                    rbeNodesTotal.Add(item);
-                    IList<Node> item2 = new List<Node>();
-                    rbeNodesEdgeTotal.Add(item2);
+                    IList<Node> segmentRbeNodes = new List<Node>();
+                    rbeNodesTotal.Add(segmentRbeNodes);
+                    IList<Node> segmentRbeEdgeNodes = new List<Node>();
+                    rbeNodesEdgeTotal.Add(segmentRbeEdgeNodes);
                 }
             }
 
@@ -111,17 +111,17 @@ namespace AnalysisModelCreator
             {
                 IPlate plate = wld.ConnectedParts[0] as IPlate;
                 IPlate plate2 = wld.ConnectedParts[1] as IPlate;
-                int num = wld.ConnectedParts.Count();
-                List<IPlate> list = new List<IPlate>();
-                for (int i = 2; i < num; i++)
+                int connectedPartsCount = wld.ConnectedParts.Count();
+                List<IPlate> connectedStiffeners = new List<IPlate>();
+                for (int i = 2; i < connectedPartsCount; i++)
                 {
-                    list.Add(wld.ConnectedParts[i] as IPlate);
+                    connectedStiffeners.Add(wld.ConnectedParts[i] as IPlate);
                 }
 
                 // Reference nodes and plate links for a segment are built only while its lists are
                 // empty. A later call, such as the opposite side, reuses them.
-                bool flag = !rbeNodesTotal[m].Any();
-                bool flag2 = !rbeNodesEdgeTotal[m].Any();
+                bool rbeNodesEmpty = !rbeNodesTotal[m].Any();
+                bool rbeNodesEdgeEmpty = !rbeNodesEdgeTotal[m].Any();
                 PolyLine3D path1Gcs = new PolyLine3D(new ISegment3D[] { geometry.Line1[m] });
                 PolyLine3D path2Gcs = new PolyLine3D(new ISegment3D[] { geometry.Line2[m] });
                 WeldGeometry geometry2 = new WeldGeometry
@@ -134,9 +134,9 @@ namespace AnalysisModelCreator
                 singleWeld.Geometry = geometry2;
                 //strange but newly created weld has different guid
                 singleWeld.UniqueId = wld.UniqueId;
-                bool flag3 = wld.WeldType == WeldTypeCode.DoubleBevelFillet || wld.WeldType == WeldTypeCode.PartialPenetrationBevel;
+                bool isPJP = wld.WeldType == WeldTypeCode.DoubleBevelFillet || wld.WeldType == WeldTypeCode.PartialPenetrationBevel;
 
-                if (flag3)
+                if (isPJP)
                 {
                     WeldTools.GetSolidWeldGeometryPJP(singleWeld, opositeSide, out upperLineUid, out lowerLineUid);
                 }
@@ -168,11 +168,11 @@ namespace AnalysisModelCreator
 
                 IPoint3D p1 = null;
                 IPoint3D p2 = null;
-                GetThicknessPoints(upperLineUid, flag3, out p1, out p2);
+                GetThicknessPoints(upperLineUid, isPJP, out p1, out p2);
                 IPoint3D iPoint3D = new Point3D((p1.X + p2.X) * 0.5, (p1.Y + p2.Y) * 0.5, (p1.Z + p2.Z) * 0.5);
                 IPoint3D p3 = null;
                 IPoint3D p4 = null;
-                GetThicknessPoints(lowerLineUid, flag3, out p3, out p4);
+                GetThicknessPoints(lowerLineUid, isPJP, out p3, out p4);
                 IPoint3D iPoint3D2 = new Point3D((p3.X + p4.X) * 0.5, (p3.Y + p4.Y) * 0.5, (p3.Z + p4.Z) * 0.5);
                 IPoint3D p5 = null;
                 IPoint3D p6 = null;
@@ -180,7 +180,7 @@ namespace AnalysisModelCreator
                 AnalysisModelCreatorOperations.GetHeightPoints(upperLineUid, out p5, out p6, out p7);
                 IPoint3D point3D;
                 IPoint3D point3D2;
-                if (flag3)
+                if (isPJP)
                 {
                     point3D = new Point3D((p5.X + p6.X) * 0.5, (p5.Y + p6.Y) * 0.5, (p5.Z + p6.Z) * 0.5);
                     point3D2 = new Point3D((p6.X + p7.X) * 0.5, (p6.Y + p7.Y) * 0.5, (p6.Z + p7.Z) * 0.5);
@@ -191,25 +191,25 @@ namespace AnalysisModelCreator
                     point3D2 = new Point3D((p5.X + p7.X) * 0.5, (p5.Y + p7.Y) * 0.5, (p5.Z + p7.Z) * 0.5);
                 }
 
-                double num2 = wld.Size;
+                double weldThickness = wld.Size;
                 // For double bevel fillet and partial penetration bevel welds, the shell thickness
                 // is the size times √2. For example, 0.005 becomes about 0.00707.
-                if (flag3)
+                if (isPJP)
                 {
-                    num2 *= Math.Sqrt(2.0);
+                    weldThickness *= Math.Sqrt(2.0);
                 }
 
-                double num3 = GeomOperation.Distance(iPoint3D, iPoint3D2);
+                double segmentLength = GeomOperation.Distance(iPoint3D, iPoint3D2);
                 // Segments whose length is at most a tenth of the element thickness get no
                 // elements. The return also skips every later segment. Example: thickness 0.00707
                 // stops lengths up to 0.000707.
-                if (num3 / num2 <= 0.1)
+                if (segmentLength / weldThickness <= 0.1)
                 {
                     return;
                 }
 
                 // Grid X runs from the upper mid-thickness point towards the lower one, and the
-                // element stations are laid along it from 0 to num3. p2 fixes the XY plane.
+                // element stations are laid along it from 0 to segmentLength. p2 fixes the XY plane.
                 IMatrix44 gridLcs = GeomOperation.GetLCSMatrix(iPoint3D, iPoint3D2, p2, CI.Geometry3D.Plane.XY);
                 IMatrix44 lcs = plate2.LCS;
                 IMatrix44 lcs2 = plate.LCS;
@@ -235,18 +235,18 @@ namespace AnalysisModelCreator
                 }
 
                 // At least one element is made, even when the length is under half a mesh size.
-                int num4 = (int)Math.Round(num3 / meshSizeUpper);
-                num4 = Math.Max(num4, 1);
+                int elemCount = (int)Math.Round(segmentLength / meshSizeUpper);
+                elemCount = Math.Max(elemCount, 1);
                 // A later call for the same segment has to match the reference nodes made by the
                 // first call. Those hold two nodes per element, so the element count is taken from
                 // them. For example, 10 edge nodes force 5 elements.
-                if (!flag2 && num4 * 2 != rbeNodesEdgeTotal[m].Count)
+                if (!rbeNodesEdgeEmpty && elemCount * 2 != rbeNodesEdgeTotal[m].Count)
                 {
-                    num4 = rbeNodesEdgeTotal[m].Count / 2;
+                    elemCount = rbeNodesEdgeTotal[m].Count / 2;
                 }
 
-                double num5 = num3 / num4;
-                double num6 = 1.0E-4;
+                double elemLength = segmentLength / elemCount;
+                double stationGap = 1.0E-4;
                 IPoint3D gcsLineMiddle = gridLcs.TransformToLCS(point3D);
                 IPoint3D gcsLineMiddle2 = gridLcs.TransformToLCS(point3D2);
                 IList<IPoint3D> upperNodesLcs = new List<IPoint3D>();
@@ -254,140 +254,140 @@ namespace AnalysisModelCreator
                 double xx = 0.0;
                 AddWeldElemPoints(xx, gcsLineMiddle2.Y, gcsLineMiddle.Y, upperNodesLcs, lowerNodesLcs);
                 // Each interior station is doubled 1e-4 apart, so neighbouring quads share no
-                // nodes and each line ends with 2 × num4 points. Example: length 0.1 and mesh size
+                // nodes and each line ends with 2 × elemCount points. Example: length 0.1 and mesh size
                 // 0.02 give 5 elements and 10 points per line, split around 0.02, 0.04, 0.06 and
                 // 0.08.
-                for (int j = 1; j < num4; j++)
+                for (int j = 1; j < elemCount; j++)
                 {
-                    xx = j * num5;
-                    AddWeldElemPoints(xx - num6 * 0.5, gcsLineMiddle2.Y, gcsLineMiddle.Y, upperNodesLcs, lowerNodesLcs);
-                    AddWeldElemPoints(xx + num6 * 0.5, gcsLineMiddle2.Y, gcsLineMiddle.Y, upperNodesLcs, lowerNodesLcs);
+                    xx = j * elemLength;
+                    AddWeldElemPoints(xx - stationGap * 0.5, gcsLineMiddle2.Y, gcsLineMiddle.Y, upperNodesLcs, lowerNodesLcs);
+                    AddWeldElemPoints(xx + stationGap * 0.5, gcsLineMiddle2.Y, gcsLineMiddle.Y, upperNodesLcs, lowerNodesLcs);
                 }
 
-                xx = num4 * num5;
+                xx = elemCount * elemLength;
                 AddWeldElemPoints(xx, gcsLineMiddle2.Y, gcsLineMiddle.Y, upperNodesLcs, lowerNodesLcs);
-                IList<Node> list2 = new List<Node>(lowerNodesLcs.Count);
+                IList<Node> lowerNodes = new List<Node>(lowerNodesLcs.Count);
                 for (int k = 0; k < lowerNodesLcs.Count; k++)
                 {
                     IPoint3D p8 = gridLcs.TransformToGCS(lowerNodesLcs[k]);
-                    Node item3 = AddNodeGeneratedReturned(p8, analysisModel.Nodes);
-                    list2.Add(item3);
+                    Node lowerNode = AddNodeGeneratedReturned(p8, analysisModel.Nodes);
+                    lowerNodes.Add(lowerNode);
                 }
 
-                IList<Node> list3 = new List<Node>(upperNodesLcs.Count);
+                IList<Node> upperNodes = new List<Node>(upperNodesLcs.Count);
                 for (int k = 0; k < upperNodesLcs.Count; k++)
                 {
                     IPoint3D p9 = gridLcs.TransformToGCS(upperNodesLcs[k]);
-                    Node item4 = AddNodeGeneratedReturned(p9, analysisModel.Nodes);
-                    list3.Add(item4);
+                    Node upperNode = AddNodeGeneratedReturned(p9, analysisModel.Nodes);
+                    upperNodes.Add(upperNode);
                 }
 
                 int properWeldPlateId = AnalysisModelCreatorOperations.GetProperWeldPlateId(singleWeld, opositeSide);
                 // A new list is registered under the same key in both maps, so elements added
                 // later appear in both.
-                if (!analysisModel.MapStructuralElem2D.TryGetValue(properWeldPlateId, out IList<IFemElement2D> value))
+                if (!analysisModel.MapStructuralElem2D.TryGetValue(properWeldPlateId, out IList<IFemElement2D> weldElements))
                 {
-                    value = new List<IFemElement2D>();
-                    analysisModel.MapStructuralElem2D.Add(properWeldPlateId, value);
-                    analysisModel.MapWeldElements.Add(properWeldPlateId, value);
+                    weldElements = new List<IFemElement2D>();
+                    analysisModel.MapStructuralElem2D.Add(properWeldPlateId, weldElements);
+                    analysisModel.MapWeldElements.Add(properWeldPlateId, weldElements);
                 }
 
                 IList<Node> lastRbe3Nodes = new List<Node>();
                 // Reference nodes are made at the quarter points of each lower element edge and
                 // set on the edge line. They are then projected onto plate's mid-plane, and only
                 // the projections are kept for the segment.
-                if (flag)
+                if (rbeNodesEmpty)
                 {
-                    AddRbeNodesEdge(analysisModel, iMatrix, list2, lastRbe3Nodes);
+                    AddRbeNodesEdge(analysisModel, iMatrix, lowerNodes, lastRbe3Nodes);
                     AdaptToEdge(iMatrix, lastRbe3Nodes);
                     TransformToArea(analysisModel, lastRbe3Nodes, lcs2, rbeNodesTotal[m]);
                 }
 
-                if (flag2)
+                if (rbeNodesEdgeEmpty)
                 {
-                    AddRbeNodesEdge(analysisModel, iMatrix, list3, rbeNodesEdgeTotal[m]);
+                    AddRbeNodesEdge(analysisModel, iMatrix, upperNodes, rbeNodesEdgeTotal[m]);
                     AdaptToEdge(iMatrix, rbeNodesEdgeTotal[m]);
                 }
 
                 Pshell pshell = new Pshell();
-                AddWeldPShell(analysisModel, pshell, num2, wld.UniqueId);
-                for (int i = 0; i < list3.Count - 1; i += 2)
+                AddWeldPShell(analysisModel, pshell, weldThickness, wld.UniqueId);
+                for (int i = 0; i < upperNodes.Count - 1; i += 2)
                 {
                     IFemElement2D femElement2D = new FemElement2D();
                     // The opposite side lists the same four nodes in reverse winding.
                     if (opositeSide)
                     {
-                        femElement2D.IdNode0 = list3[i].Id;
-                        femElement2D.IdNode1 = list3[i + 1].Id;
-                        femElement2D.IdNode2 = list2[i + 1].Id;
-                        femElement2D.IdNode3 = list2[i].Id;
+                        femElement2D.IdNode0 = upperNodes[i].Id;
+                        femElement2D.IdNode1 = upperNodes[i + 1].Id;
+                        femElement2D.IdNode2 = lowerNodes[i + 1].Id;
+                        femElement2D.IdNode3 = lowerNodes[i].Id;
                     }
                     else
                     {
-                        femElement2D.IdNode0 = list2[i].Id;
-                        femElement2D.IdNode1 = list2[i + 1].Id;
-                        femElement2D.IdNode2 = list3[i + 1].Id;
-                        femElement2D.IdNode3 = list3[i].Id;
+                        femElement2D.IdNode0 = lowerNodes[i].Id;
+                        femElement2D.IdNode1 = lowerNodes[i + 1].Id;
+                        femElement2D.IdNode2 = upperNodes[i + 1].Id;
+                        femElement2D.IdNode3 = upperNodes[i].Id;
                     }
 
-                    double num8 = GeomOperation.Distance(list3[i], list3[i + 1]);
-                    double num9 = GeomOperation.Distance(list3[i], list2[i]);
+                    double upperEdgeLength = GeomOperation.Distance(upperNodes[i], upperNodes[i + 1]);
+                    double sideLength = GeomOperation.Distance(upperNodes[i], lowerNodes[i]);
                     // The area is the upper edge length times the first side length, which treats
                     // the quad as a rectangle.
-                    femElement2D.Area = num8 * num9;
+                    femElement2D.Area = upperEdgeLength * sideLength;
                     femElement2D.IsQuad4 = true;
                     femElement2D.IdPshell = pshell.ID;
                     // IDs continue from the last element already in the model.
                     femElement2D.ID = lasFemElem2Did++;
                     analysisModel.FemElements2D.Add(femElement2D);
-                    value.Add(femElement2D);
+                    weldElements.Add(femElement2D);
                 }
 
                 // Here the links are swapped: upper weld nodes tie to the nodes on plate's
                 // mid-plane, and lower ones to this call's edge-line nodes. lastRbe3Nodes is
-                // filled only when flag is set, so a repeat call for a segment always takes the
+                // filled only when rbeNodesEmpty is set, so a repeat call for a segment always takes the
                 // other branch.
                 if (isPlaneWeldInContinuumPlate && lastRbe3Nodes.Any())
                 {
-                    AddRbe3LinksEdge(rbeNodesTotal[m], list3, analysisModel);
-                    if (flag)
+                    AddRbe3LinksEdge(rbeNodesTotal[m], upperNodes, analysisModel);
+                    if (rbeNodesEmpty)
                     {
-                        AddRbe3Links(rbeNodesTotal[m], plate, GeomOperation.MatrixRegion(plate2.Geometry), plate2.Thickness, false, analysisModel, RodWeldEdge.notRodWeldInPlateHole, null, flag3, wld.Size);
+                        AddRbe3Links(rbeNodesTotal[m], plate, GeomOperation.MatrixRegion(plate2.Geometry), plate2.Thickness, false, analysisModel, RodWeldEdge.notRodWeldInPlateHole, null, isPJP, wld.Size);
                     }
 
-                    AddRbe3LinksEdge(lastRbe3Nodes, list2, analysisModel);
-                    if (flag)
+                    AddRbe3LinksEdge(lastRbe3Nodes, lowerNodes, analysisModel);
+                    if (rbeNodesEmpty)
                     {
-                        AddRbe3Links(lastRbe3Nodes, plate2, null, 0.0, false, analysisModel, RodWeldEdge.notRodWeldInPlateHole, null, flag3, wld.Size);
+                        AddRbe3Links(lastRbe3Nodes, plate2, null, 0.0, false, analysisModel, RodWeldEdge.notRodWeldInPlateHole, null, isPJP, wld.Size);
                     }
 
-                    AddMapWeldPoints(wld.UniqueId, list2, analysisModel);
+                    AddMapWeldPoints(wld.UniqueId, lowerNodes, analysisModel);
                 }
                 else
                 {
                     IList<IRbe3> addRebs = new List<IRbe3>();
 
-                    AddRbe3LinksEdge(rbeNodesEdgeTotal[m], list3, analysisModel, addRebs);
-                    if (flag)
+                    AddRbe3LinksEdge(rbeNodesEdgeTotal[m], upperNodes, analysisModel, addRebs);
+                    if (rbeNodesEmpty)
                     {
-                        AddRbe3Links(rbeNodesEdgeTotal[m], plate2, null, 0.0, false, analysisModel, RodWeldEdge.notRodWeldInPlateHole, null, flag3, wld.Size);
+                        AddRbe3Links(rbeNodesEdgeTotal[m], plate2, null, 0.0, false, analysisModel, RodWeldEdge.notRodWeldInPlateHole, null, isPJP, wld.Size);
                     }
 
-                    AddRbe3LinksEdge(rbeNodesTotal[m], list2, analysisModel, addRebs);
-                    if (flag)
+                    AddRbe3LinksEdge(rbeNodesTotal[m], lowerNodes, analysisModel, addRebs);
+                    if (rbeNodesEmpty)
                     {
                         bool isQualitySpecifiedPartialPenetrationWeld = wld.WeldType.IsOneSideFillet();
 
-                        AddRbe3Links(rbeNodesTotal[m], plate, GeomOperation.MatrixRegion(plate2.Geometry), plate2.Thickness, isQualitySpecifiedPartialPenetrationWeld, analysisModel, RodWeldEdge.notRodWeldInPlateHole, null, flag3, wld.Size);
+                        AddRbe3Links(rbeNodesTotal[m], plate, GeomOperation.MatrixRegion(plate2.Geometry), plate2.Thickness, isQualitySpecifiedPartialPenetrationWeld, analysisModel, RodWeldEdge.notRodWeldInPlateHole, null, isPJP, wld.Size);
                         // Connected parts beyond the second are linked to the same reference nodes
                         // as plate.
-                        foreach (IPlate connectedStiffener in list)
+                        foreach (IPlate connectedStiffener in connectedStiffeners)
                         {
-                            AddRbe3Links(rbeNodesTotal[m], connectedStiffener, GeomOperation.MatrixRegion(plate2.Geometry), plate2.Thickness, isQualitySpecifiedPartialPenetrationWeld, analysisModel, RodWeldEdge.notRodWeldInPlateHole, null, flag3, wld.Size);
+                            AddRbe3Links(rbeNodesTotal[m], connectedStiffener, GeomOperation.MatrixRegion(plate2.Geometry), plate2.Thickness, isQualitySpecifiedPartialPenetrationWeld, analysisModel, RodWeldEdge.notRodWeldInPlateHole, null, isPJP, wld.Size);
                         }
                     }
 
-                    AddMapWeldPoints(wld.UniqueId, list2, analysisModel);
+                    AddMapWeldPoints(wld.UniqueId, lowerNodes, analysisModel);
                 }
 
                 // Pairs are stored once per weld. Both buffers must hold the same count, at least
@@ -423,9 +423,9 @@ namespace AnalysisModelCreator
         {
             // A copy of the node list is stored. A weld met again appends to its existing points.
             IList<IPoint3D> pts = new List<IPoint3D>(lowerUid);
-            if (analysisModel.MapWeldPoints.TryGetValue(weldUniqueId, out IList<IPoint3D> value))
+            if (analysisModel.MapWeldPoints.TryGetValue(weldUniqueId, out IList<IPoint3D> existingPoints))
             {
-                value.AddRange(pts);
+                existingPoints.AddRange(pts);
                 return;
             }
 
@@ -457,8 +457,8 @@ namespace AnalysisModelCreator
                 IPoint3D iPoint3D = lcsAreaPlate.TransformToLCS(new Point3D(node));
                 iPoint3D.Z = 0.0;
                 IPoint3D p = lcsAreaPlate.TransformToGCS(iPoint3D);
-                Node item = AddNodeGeneratedReturned(p, analysisModel.Nodes);
-                rbeNodesEdgeArea.Add(item);
+                Node areaNode = AddNodeGeneratedReturned(p, analysisModel.Nodes);
+                rbeNodesEdgeArea.Add(areaNode);
             }
         }
 
@@ -468,17 +468,17 @@ namespace AnalysisModelCreator
         /// </summary>
         private void AddWeldPShell(IAnalysisModel analysisModel, Pshell pshell, double weldThickness, int weldUid)
         {
-            double num = codeBridge.WeldClwFactor();
-            pshell.Clw = num;
+            double clwFactor = codeBridge.WeldClwFactor();
+            pshell.Clw = clwFactor;
             pshell.Weld = true;
             pshell.BendingMomentInertiaRatio = 1.0;
             pshell.TransverseInertiaRatio = 0.8333;
             pshell.Thickness = weldThickness;
             pshell.ID = lastPropertyId++;
-            if (mapMaterialsWld.TryGetValue(weldUid, out MaterialIso value))
+            if (mapMaterialsWld.TryGetValue(weldUid, out MaterialIso weldMaterial))
             {
-                pshell.IdMaterialBending = value.ID;
-                pshell.IdMaterialMembrane = value.ID;
+                pshell.IdMaterialBending = weldMaterial.ID;
+                pshell.IdMaterialMembrane = weldMaterial.ID;
             }
 
             if (analysisModel is AnalysisModelK2 analysisModelK)
@@ -506,10 +506,10 @@ namespace AnalysisModelCreator
 
         private void AddWeldElemPoints(double xx, double upHeightY, double lwHeightY, IList<IPoint3D> upper, IList<IPoint3D> lower)
         {
-            IPoint3D item = new Point3D(xx, upHeightY, 0.0);
-            IPoint3D item2 = new Point3D(xx, lwHeightY, 0.0);
-            upper.Add(item);
-            lower.Add(item2);
+            IPoint3D upperPoint = new Point3D(xx, upHeightY, 0.0);
+            IPoint3D lowerPoint = new Point3D(xx, lwHeightY, 0.0);
+            upper.Add(upperPoint);
+            lower.Add(lowerPoint);
         }
 
         /// <summary>
@@ -528,13 +528,13 @@ namespace AnalysisModelCreator
                 IPoint3D iPoint3D2 = GeomOperation.GetLinearPoint(iPoint3D, point, 0.25);
                 iPoint3D2.Z = 0.0;
                 IPoint3D p = lcsEdgePlate.TransformToGCS(iPoint3D2);
-                Node item = AddNodeGeneratedReturned(p, analysisModel.Nodes);
-                rbeNodesEdge.Add(item);
+                Node quarterNode = AddNodeGeneratedReturned(p, analysisModel.Nodes);
+                rbeNodesEdge.Add(quarterNode);
                 IPoint3D iPoint3D3 = GeomOperation.GetLinearPoint(iPoint3D, point, 0.75);
                 iPoint3D3.Z = 0.0;
                 IPoint3D p2 = lcsEdgePlate.TransformToGCS(iPoint3D3);
-                Node item2 = AddNodeGeneratedReturned(p2, analysisModel.Nodes);
-                rbeNodesEdge.Add(item2);
+                Node threeQuarterNode = AddNodeGeneratedReturned(p2, analysisModel.Nodes);
+                rbeNodesEdge.Add(threeQuarterNode);
             }
         }
 
@@ -556,16 +556,16 @@ namespace AnalysisModelCreator
                 iPoint3D3 = lcsAreaPlate.TransformToLCS(iPoint3D3);
                 iPoint3D3.Z = 0.0;
                 iPoint3D3 = lcsAreaPlate.TransformToGCS(iPoint3D3);
-                Node item = AddNodeGeneratedReturned(iPoint3D3, analysisModel.Nodes);
-                rbeNodes.Add(item);
+                Node quarterNode = AddNodeGeneratedReturned(iPoint3D3, analysisModel.Nodes);
+                rbeNodes.Add(quarterNode);
                 IPoint3D iPoint3D4 = GeomOperation.GetLinearPoint(iPoint3D, point, 0.75);
                 iPoint3D4.Z = 0.0;
                 IPoint3D iPoint3D5 = lcsEdgePlate.TransformToGCS(iPoint3D4);
                 iPoint3D5 = lcsAreaPlate.TransformToLCS(iPoint3D5);
                 iPoint3D5.Z = 0.0;
                 iPoint3D5 = lcsAreaPlate.TransformToGCS(iPoint3D5);
-                Node item2 = AddNodeGeneratedReturned(iPoint3D5, analysisModel.Nodes);
-                rbeNodes.Add(item2);
+                Node threeQuarterNode = AddNodeGeneratedReturned(iPoint3D5, analysisModel.Nodes);
+                rbeNodes.Add(threeQuarterNode);
             }
         }
 
@@ -575,10 +575,10 @@ namespace AnalysisModelCreator
         /// </summary>
         private void AddRbe3LinksEdge(IList<Node> rbeNodes, IList<Node> lowerUid, IAnalysisModel analysisModel, IList<IRbe3> addRebs = null)
         {
-            int val = lowerUid.Count;
-            int val2 = rbeNodes.Count;
-            int num = Math.Min(val2, val);
-            for (int i = 0; i < num; i += 2)
+            int lowerCount = lowerUid.Count;
+            int rbeCount = rbeNodes.Count;
+            int nodeCount = Math.Min(rbeCount, lowerCount);
+            for (int i = 0; i < nodeCount; i += 2)
             {
                 AddRbe3LinksUnity(analysisModel, lowerUid[i].Id, rbeNodes[i].Id, rbeNodes[i + 1].Id, "123456", addRebs);
                 AddRbe3LinksUnity(analysisModel, lowerUid[i + 1].Id, rbeNodes[i].Id, rbeNodes[i + 1].Id, "123456", addRebs);
