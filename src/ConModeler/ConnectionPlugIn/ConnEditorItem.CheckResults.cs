@@ -213,13 +213,13 @@ namespace ConModeler.ConnectionPlugIn
 						SyneLin.Connections.Model.IConnectedBeam plateBeam = AnalysisModelCreatorConnection.AnalysisModelCreatorOperations.GetPlateBeam(plate, ConnectionModel);
 						if (plateResults.Items.Count > 0)
 						{
-							List<Tuple<Scene2D, IPoint3D>> list = new List<Tuple<Scene2D, IPoint3D>>();
+							List<Tuple<Scene2D, IPoint3D>> uncoiledParts = new List<Tuple<Scene2D, IPoint3D>>();
 							IDictionary<int, SyneLin.Connections.Model.IPlate> uniqueIdPlates = ConModeler.ConnectionPlugIn.Service.Tools.ConnectionModelHelper.GetUniqueIdPlates(ConnectionModel.AllPlates);
-							foreach (int item in plateResults.Items)
+							foreach (int plateId in plateResults.Items)
 							{
 								// Item ids with no matching plate are skipped, so the uncoiled
 								// scene can have fewer parts than Items.
-								if (uniqueIdPlates.TryGetValue(item, out var itemPlate))
+								if (uniqueIdPlates.TryGetValue(plateId, out var itemPlate))
 								{
 									SyneLin.ResultsConnectionPresenter.SlabPresenterFEM isobandElement = GetIsobandElement(itemPlate);
 									Scene2D detailContent = GetDetailContent(isobandElement, -1, null, null, drawWelds: false, drawBolts: false, 0.0, checkResultsData, null, null);
@@ -232,10 +232,10 @@ namespace ConModeler.ConnectionPlugIn
 									IPoint3D origin = plateBeam.LCS.TransformToLCS(itemPlate.LCS.Origin);
 									startPoint.Y = origin.Y;
 									startPoint.Z = origin.Z;
-									list.Add(new Tuple<Scene2D, IPoint3D>(detailContent, startPoint));
+									uncoiledParts.Add(new Tuple<Scene2D, IPoint3D>(detailContent, startPoint));
 								}
 							}
-							scene2D = GetUncoiledScene(list);
+							scene2D = GetUncoiledScene(uncoiledParts);
 						}
 						else
 						{
@@ -444,21 +444,21 @@ namespace ConModeler.ConnectionPlugIn
 					scene2D.ClearItems();
 					if (checkResultsData.FatigueChecks.TryGetValue(drawingSetup.ActualItemTable, out var fatigueResults))
 					{
-						double num = -0.01;
-						double num2 = -0.003;
+						double stackOffset = -0.01;
+						double descriptionHeight = -0.003;
 						Scene2D scene2D2 = new Scene2D();
-						List<int> list3 = new List<int> { 0 };
+						List<int> diagramSeries = new List<int> { 0 };
 						// ActResultsProp is saved and restored after drawing, so the global
 						// results setting ends as it was before this call.
 						IResultsProperty actResultsProp = ResultsData.ResultsSettings.ActResultsProp;
 						IResultsBeamDrawData3D grapStressDiagram = ConItemWeldPresentation.GetGrapStressDiagram(fatigueResults.StressDiagram, 3);
 						ConItemWeldPresentation.CalcScaleStressDiagrams(fatigueResults.StressDiagram, grapStressDiagram);
-						ConItemWeldPresentation.FillSceneGrapStressDiagrams(grapStressDiagram, scene2D2, list3);
-						Scene2D sceneDescriptions = GetSceneDescriptions(ConModeler.Properties.Resources.NormalStress, num2, scene2D2.Bounds.Left);
-						IList<Scene2D> list4 = new List<Scene2D>();
-						list4.Add(scene2D2);
-						list4.Add(sceneDescriptions);
-						scene2D.AddBlockInsertStack(list4, 0.0, new System.Windows.Point(0.0, 0.0), num, Scene2D.BlockInsertStack.Orientation.Horizontal, null);
+						ConItemWeldPresentation.FillSceneGrapStressDiagrams(grapStressDiagram, scene2D2, diagramSeries);
+						Scene2D sceneDescriptions = GetSceneDescriptions(ConModeler.Properties.Resources.NormalStress, descriptionHeight, scene2D2.Bounds.Left);
+						IList<Scene2D> stackBlocks = new List<Scene2D>();
+						stackBlocks.Add(scene2D2);
+						stackBlocks.Add(sceneDescriptions);
+						scene2D.AddBlockInsertStack(stackBlocks, 0.0, new System.Windows.Point(0.0, 0.0), stackOffset, Scene2D.BlockInsertStack.Orientation.Horizontal, null);
 						ResultsData.ResultsSettings.ActResultsProp = actResultsProp;
 					}
 				}
@@ -467,19 +467,19 @@ namespace ConModeler.ConnectionPlugIn
 					scene2D.ClearItems();
 					if (checkResultsData.FatigueSectionsChecks.TryGetValue(drawingSetup.ActualItemTable, out var fatigueSectionResults))
 					{
-						double num3 = -0.01;
-						double num4 = -0.003;
+						double stackOffset = -0.01;
+						double descriptionHeight = -0.003;
 						Scene2D scene2D3 = new Scene2D();
-						List<int> list5 = new List<int> { 0 };
+						List<int> diagramSeries = new List<int> { 0 };
 						IResultsProperty actResultsProp2 = ResultsData.ResultsSettings.ActResultsProp;
 						IResultsBeamDrawData3D grapStressDiagram2 = ConItemWeldPresentation.GetGrapStressDiagram(fatigueSectionResults.StressDiagram, 3);
 						ConItemWeldPresentation.CalcScaleStressDiagrams(fatigueSectionResults.StressDiagram, grapStressDiagram2);
-						ConItemWeldPresentation.FillSceneGrapStressDiagrams(grapStressDiagram2, scene2D3, list5);
-						Scene2D sceneDescriptions2 = GetSceneDescriptions(ConModeler.Properties.Resources.NormalStress, num4, scene2D3.Bounds.Left);
-						IList<Scene2D> list6 = new List<Scene2D>();
-						list6.Add(scene2D3);
-						list6.Add(sceneDescriptions2);
-						scene2D.AddBlockInsertStack(list6, 0.0, new System.Windows.Point(0.0, 0.0), num3, Scene2D.BlockInsertStack.Orientation.Horizontal, null);
+						ConItemWeldPresentation.FillSceneGrapStressDiagrams(grapStressDiagram2, scene2D3, diagramSeries);
+						Scene2D sceneDescriptions2 = GetSceneDescriptions(ConModeler.Properties.Resources.NormalStress, descriptionHeight, scene2D3.Bounds.Left);
+						IList<Scene2D> stackBlocks = new List<Scene2D>();
+						stackBlocks.Add(scene2D3);
+						stackBlocks.Add(sceneDescriptions2);
+						scene2D.AddBlockInsertStack(stackBlocks, 0.0, new System.Windows.Point(0.0, 0.0), stackOffset, Scene2D.BlockInsertStack.Orientation.Horizontal, null);
 						ResultsData.ResultsSettings.ActResultsProp = actResultsProp2;
 					}
 				}
@@ -512,9 +512,9 @@ namespace ConModeler.ConnectionPlugIn
 		/// </summary>
 		public SyneLin.Controls.CartesianChart.Model.CartesianChartModel TotalCapacityChartModel(CheckSetupData drawingSetup, ConnectionDrawingSetup drawSetup, CheckResultsData checkResultsData)
 		{
-			if (checkResultsData.TotalCapacity != null && checkResultsData.TotalCapacity.TryGetValue(drawingSetup.ActualItemTable, out var value))
+			if (checkResultsData.TotalCapacity != null && checkResultsData.TotalCapacity.TryGetValue(drawingSetup.ActualItemTable, out var capacityResult))
 			{
-				return ConnectionPlugIn.Tasks._04_Check.StiffnessChartModelFactory.CreateCapacityDiagram($"{string.Format(Properties.Resources.AnalysisType_TotalCapacity, "")}, {value.LoadCase}", value);
+				return ConnectionPlugIn.Tasks._04_Check.StiffnessChartModelFactory.CreateCapacityDiagram($"{string.Format(Properties.Resources.AnalysisType_TotalCapacity, "")}, {capacityResult.LoadCase}", capacityResult);
 			}
 			return null;
 		}
