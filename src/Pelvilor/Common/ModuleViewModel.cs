@@ -794,12 +794,12 @@ namespace Pelvilor.Common
                 }
             }
 
-            ProjectItemBase item = (ProjectItemBase)this.GetProjectItem();
+            ProjectItemBase projectItem = (ProjectItemBase)this.GetProjectItem();
             // Only an unnamed item asks for a name. Its path is then built inside the project
             // directory with the product's extension, so Save(false) does not show a file dialog.
-            if (string.IsNullOrEmpty(item.Info.Name))
+            if (string.IsNullOrEmpty(projectItem.Info.Name))
             {
-                var vm = new ProjectItemViewModel(ProjectController) { Name = GetDefaultProjectName(item.Info.Product) };
+                var vm = new ProjectItemViewModel(ProjectController) { Name = GetDefaultProjectName(projectItem.Info.Product) };
                 DialogWindow dw = new DialogWindow(isScalable: false, isStatusBarVisible: false)
                 {
                     Button = System.Windows.MessageBoxButton.OKCancel,
@@ -807,10 +807,10 @@ namespace Pelvilor.Common
                 };
                 if (dw.ShowDialog() == true)
                 {
-                    item.Info.CreatedDate = DateTime.Now;
-                    item.Info.Name = vm.Name;
-                    item.Info.Description = vm.Description;
-                    item.Path = Path.Combine(ProjectController.Project.Dir, Path.ChangeExtension(item.Info.Name, item.GetExtension()));
+                    projectItem.Info.CreatedDate = DateTime.Now;
+                    projectItem.Info.Name = vm.Name;
+                    projectItem.Info.Description = vm.Description;
+                    projectItem.Path = Path.Combine(ProjectController.Project.Dir, Path.ChangeExtension(projectItem.Info.Name, projectItem.GetExtension()));
                 }
                 else
                 {
@@ -820,7 +820,7 @@ namespace Pelvilor.Common
 
             // The item is added to the project before it is written, so a failed save can leave it
             // in the project unsaved.
-            ProjectController.AddToProject(item, false);
+            ProjectController.AddToProject(projectItem, false);
             return Save(false);
         }
 
@@ -844,9 +844,9 @@ namespace Pelvilor.Common
         {
             if (ProjectItem == null)
             {
-                ProjectItemBase item = CreateProjectItem();
-                item.Info.CreatedDate = item.Info.ModifiedDate = DateTime.Now;
-                ProjectItem = item;
+                ProjectItemBase projectItem = CreateProjectItem();
+                projectItem.Info.CreatedDate = projectItem.Info.ModifiedDate = DateTime.Now;
+                ProjectItem = projectItem;
             }
             return (ProjectItemBase)ProjectItem;
         }

@@ -61,14 +61,14 @@ namespace Pelvilor.Common
 			}
 			set
 			{
-				double num = 0;
+				double rescaledWidth = 0;
 				SideRailsSubGeometry[] subGeometries = this.SubGeometries;
 				// Only the value returned by the last sub-geometry is kept as _width.
 				for (int i = 0; i < subGeometries.Length; i++)
 				{
-					num = subGeometries[i].RescaleColumns(value);
+					rescaledWidth = subGeometries[i].RescaleColumns(value);
 				}
-				this._width = num;
+				this._width = rescaledWidth;
 				this.InvokeGeometryChangedEvent();
 			}
 		}
@@ -229,7 +229,7 @@ namespace Pelvilor.Common
 
 		public SideRailsGeometryData GetDataModel()
 		{
-			SideRailsSubGeometryData[] array = this.SubGeometries.Select<SideRailsSubGeometry, SideRailsSubGeometryData>((SideRailsSubGeometry x) => new SideRailsSubGeometryData()
+			SideRailsSubGeometryData[] subGeometryData = this.SubGeometries.Select<SideRailsSubGeometry, SideRailsSubGeometryData>((SideRailsSubGeometry x) => new SideRailsSubGeometryData()
 			{
 				Rows = x.SubRows.Select<SideRailsSubRow, SideRailsRowData>((SideRailsSubRow y) => new SideRailsRowData()
 				{
@@ -244,7 +244,7 @@ namespace Pelvilor.Common
 			}).ToArray<SideRailsSubGeometryData>();
 			return new SideRailsGeometryData()
 			{
-				SubGeometries = array,
+				SubGeometries = subGeometryData,
 				HasEavesBeam = this._eavesBeam
 			};
 		}
@@ -319,29 +319,29 @@ namespace Pelvilor.Common
 		{
 			// Five rows of 1.6 without an eaves beam give widths 0.8, 1.6, 1.6, 1.6, 1.6 and 0.8.
 			// These are grouped as [0.8, 1.6] with indexes [0, 1, 1, 1, 1, 0].
-			List<double> item = new List<double>();
+			List<double> loadingWidths = new List<double>();
 			// An eaves beam drops the half-row entry at the Rows[0] edge.
 			if (!this.HasEavesBeam)
 			{
-				item.Add(this.Rows[0].Height / 2);
+				loadingWidths.Add(this.Rows[0].Height / 2);
 			}
 			for (int i = 0; i < this.Rows.Length - 1; i++)
 			{
-				item.Add(this.Rows[i].Height / 2 + this.Rows[i + 1].Height / 2);
+				loadingWidths.Add(this.Rows[i].Height / 2 + this.Rows[i + 1].Height / 2);
 			}
-			item.Add(this.Rows[this.Rows.Length - 1].Height / 2);
+			loadingWidths.Add(this.Rows[this.Rows.Length - 1].Height / 2);
 			this.SideRailsLoadingGroupsWidth = new List<double>();
 			this.SideRailsLoadingGroups = new List<int>();
-			foreach (double num in item)
+			foreach (double loadingWidth in loadingWidths)
 			{
 				// Entries whose widths are AlmostEqual share one group index.
-				int num1 = this.SideRailsLoadingGroupsWidth.FindIndex(new Predicate<double>((double x) => MathHelper.AlmostEqual(x, num)));
-				if (num1 == -1)
+				int groupIndex = this.SideRailsLoadingGroupsWidth.FindIndex(new Predicate<double>((double x) => MathHelper.AlmostEqual(x, loadingWidth)));
+				if (groupIndex == -1)
 				{
-					this.SideRailsLoadingGroupsWidth.Add(num);
-					num1 = this.SideRailsLoadingGroupsWidth.Count - 1;
+					this.SideRailsLoadingGroupsWidth.Add(loadingWidth);
+					groupIndex = this.SideRailsLoadingGroupsWidth.Count - 1;
 				}
-				this.SideRailsLoadingGroups.Add(num1);
+				this.SideRailsLoadingGroups.Add(groupIndex);
 			}
 		}
 
@@ -362,10 +362,10 @@ namespace Pelvilor.Common
 		internal static double SolveChange(double change, double min, double max, double[] valuesA, double[] valuesB)
 		{
 			double min1 = valuesA.Length * (min - valuesA.DefaultIfEmpty<double>().Min());
-			double num = valuesA.Length * (max - valuesA.DefaultIfEmpty<double>().Max());
-			double num1 = valuesB.Length * (valuesB.DefaultIfEmpty<double>().Max() - max);
+			double max1 = valuesA.Length * (max - valuesA.DefaultIfEmpty<double>().Max());
+			double max2 = valuesB.Length * (valuesB.DefaultIfEmpty<double>().Max() - max);
 			double min2 = valuesB.Length * (valuesB.DefaultIfEmpty<double>().Min() - min);
-			return Math.Min(Math.Min(num, min2), Math.Max(Math.Max(min1, num1), change));
+			return Math.Min(Math.Min(max1, min2), Math.Max(Math.Max(min1, max2), change));
 		}
 	}
 }

@@ -255,7 +255,7 @@ namespace Pelvilor.CalcController.Purlins
             {
                 foreach (var profile in profileCharsList)
                 {
-                    var item = new Checks.Reaction3DCrossSection
+                    var profileReaction = new Checks.Reaction3DCrossSection
                     {
                         CrossSectionName = profile.Name,
                         ModelId = 1
@@ -263,9 +263,9 @@ namespace Pelvilor.CalcController.Purlins
                     // Mass per length of the section; GetReactions spreads it as half the beam
                     // length at each support.
                     double massCentrumProfil = InputParamsFactory.GetMassCentrum(profile);
-                    item.NodeReaction3D = GetReactions(purlinData, massCentrumProfil, 1);
+                    profileReaction.NodeReaction3D = GetReactions(purlinData, massCentrumProfil, 1);
 
-                    loadCasesReaction0.NodeSWReaction3D.Add(item);
+                    loadCasesReaction0.NodeSWReaction3D.Add(profileReaction);
                 }
             }
 

@@ -32,8 +32,8 @@ namespace Pelvilor.Purlins.ViewModels
 			{
 				// Sums the per-bay weights, then rounds to one decimal, so 123.456 is shown as
 				// 123.5.
-				double num = VariableSpanDataTools.GetWeightOfBays(model).Sum((Tuple<string, double> x) => x.Item2);
-				WeightOfBeam = string.Format(Resources.VS_TotalBeamWeight, Math.Round(num, 1));
+				double totalWeight = VariableSpanDataTools.GetWeightOfBays(model).Sum((Tuple<string, double> x) => x.Item2);
+				WeightOfBeam = string.Format(Resources.VS_TotalBeamWeight, Math.Round(totalWeight, 1));
 			}
 		}
 
@@ -230,7 +230,7 @@ namespace Pelvilor.Purlins.ViewModels
 		/// </summary>
 		private static IList<TypeOfLoadCase> GetLoadCaseTypes(bool isSnowModule, VariableSpanData data)
 		{
-			List<TypeOfLoadCase> list = new List<TypeOfLoadCase>
+			List<TypeOfLoadCase> loadCaseTypes = new List<TypeOfLoadCase>
 			{
 				TypeOfLoadCase.SW, TypeOfLoadCase.DLr, TypeOfLoadCase.AL,
 				TypeOfLoadCase.ILh,
@@ -238,9 +238,9 @@ namespace Pelvilor.Purlins.ViewModels
 			};
 			if (data.CountryCode == CountryCode.Sk)
 			{
-				list.Add(TypeOfLoadCase.Snow);
+				loadCaseTypes.Add(TypeOfLoadCase.Snow);
 			}
-			list.Add(TypeOfLoadCase.WindBone_QW);
+			loadCaseTypes.Add(TypeOfLoadCase.WindBone_QW);
 			if (isSnowModule)
 			{
 				// Missing snow data gets the country's default snow load, so the altitude test
@@ -255,29 +255,29 @@ namespace Pelvilor.Purlins.ViewModels
 				// offered. For example, 999.9 gives SN1 and 1000.0 gives SN2.
 				if (data.SnowData.Altitude < 1000.0)
 				{
-					list.Add(TypeOfLoadCase.SN1);
+					loadCaseTypes.Add(TypeOfLoadCase.SN1);
 				}
 				else
 				{
-					list.Add(TypeOfLoadCase.SN2);
+					loadCaseTypes.Add(TypeOfLoadCase.SN2);
 				}
 			}
 			else
 			{
-				list.Add(TypeOfLoadCase.SN1);
-				list.Add(TypeOfLoadCase.SN2);
+				loadCaseTypes.Add(TypeOfLoadCase.SN1);
+				loadCaseTypes.Add(TypeOfLoadCase.SN2);
 			}
 			if (!isSnowModule || data.IsSnowLoadAcc_1)
 			{
-				list.Add(TypeOfLoadCase.SAd1);
+				loadCaseTypes.Add(TypeOfLoadCase.SAd1);
 			}
 			if ((!isSnowModule || data.IsSnowLoadAcc_2) && data.CountryCode == CountryCode.Cz)
 			{
-				list.Add(TypeOfLoadCase.SAd2);
+				loadCaseTypes.Add(TypeOfLoadCase.SAd2);
 			}
-			list.Add(TypeOfLoadCase.Temperature_TAS);
-			list.Add(TypeOfLoadCase.WindBreakerAccidental_QW);
-			return list;
+			loadCaseTypes.Add(TypeOfLoadCase.Temperature_TAS);
+			loadCaseTypes.Add(TypeOfLoadCase.WindBreakerAccidental_QW);
+			return loadCaseTypes;
 		}
 
 		/// <summary>
@@ -288,14 +288,14 @@ namespace Pelvilor.Purlins.ViewModels
 		/// </summary>
 		private static void RemoveAccidentalCombinations(CombinationsAndLoadCases combinationData)
 		{
-			List<Combination> list = new List<Combination>();
+			List<Combination> userCombinations = new List<Combination>();
 			foreach (Combination combination in combinationData.CombinationsAccidental.Combinations.Where((Combination x) => x.UserLoadCases != null))
 			{
-				list.Add(combination);
+				userCombinations.Add(combination);
 			}
-			foreach (Combination item in list)
+			foreach (Combination userCombination in userCombinations)
 			{
-				combinationData.CombinationsAccidental.Combinations.Remove(item);
+				combinationData.CombinationsAccidental.Combinations.Remove(userCombination);
 			}
 		}
 

@@ -67,9 +67,9 @@ namespace Pelvilor.Universal.ViewModels
         /// Calculate and BriefReport break out of the switch while FireResistance returns, but the
         /// result is the same. Single, Doubled and any other action are ignored here.
         /// </summary>
-        private void OnAction(ActionType obj)
+        private void OnAction(ActionType action)
         {
-            switch (obj)
+            switch (action)
             {
                 case ActionType.Calculate:
                     OnCalculate();
@@ -88,9 +88,9 @@ namespace Pelvilor.Universal.ViewModels
         /// Only Calculate is blocked, and only while errors are present. Any unlisted action is
         /// disabled.
         /// </summary>
-        private bool CanAction(ActionType obj)
+        private bool CanAction(ActionType action)
         {
-            switch (obj)
+            switch (action)
             {
                 case ActionType.Calculate:
                     return !HasError;
