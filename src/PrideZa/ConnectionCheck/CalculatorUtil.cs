@@ -573,8 +573,8 @@ namespace PrideZa.ConnectionCheck
         public static double GetSegmentDictionaryValue(IDictionary<ISegment3D, double> dictionary, ISegment3D segment)
         {
             // A missing segment yields 0, not an exception.
-            dictionary.TryGetValue(segment, out double val);
-            return val;
+            dictionary.TryGetValue(segment, out double segmentValue);
+            return segmentValue;
         }
 
         /// <summary>
@@ -585,9 +585,9 @@ namespace PrideZa.ConnectionCheck
         /// <returns>value of defined segment in dictionary</returns>
         public static IList<ShearBreakoutAreaSegmentAnchorGroup> GetSegmentDictionaryValue(IDictionary<ISegment3D, IList<ShearBreakoutAreaSegmentAnchorGroup>> dictionary, ISegment3D segment)
         {
-            if (dictionary.TryGetValue(segment, out IList<ShearBreakoutAreaSegmentAnchorGroup> val))
+            if (dictionary.TryGetValue(segment, out IList<ShearBreakoutAreaSegmentAnchorGroup> anchorGroups))
             {
-                return val;
+                return anchorGroups;
             }
             return null;
         }
@@ -601,9 +601,9 @@ namespace PrideZa.ConnectionCheck
         /// <returns>anchors which fulfill critical segment criteria</returns>
         public static IList<int> GetSegmentDictionaryValue(IDictionary<ISegment3D, IList<IList<int>>> dictionary, ISegment3D segment, int uniqueId)
         {
-            if (dictionary.TryGetValue(segment, out IList<IList<int>> val))
+            if (dictionary.TryGetValue(segment, out IList<IList<int>> anchorIdGroups))
             {
-                foreach (var anchGrouup in val)
+                foreach (var anchGrouup in anchorIdGroups)
                 {
                     // Returns the first group that contains the anchor. When several groups
                     // contain it, the later ones are never seen.
@@ -626,13 +626,13 @@ namespace PrideZa.ConnectionCheck
         /// <returns>anchors which fulfill critical segment criteria</returns>
         public static ShearBreakoutAreaSegmentAnchorGroup GetSegmentDictionaryValue(IDictionary<ISegment3D, IList<ShearBreakoutAreaSegmentAnchorGroup>> dictionary, ISegment3D segment, int uniqueId)
         {
-            if (dictionary.TryGetValue(segment, out IList<ShearBreakoutAreaSegmentAnchorGroup> val))
+            if (dictionary.TryGetValue(segment, out IList<ShearBreakoutAreaSegmentAnchorGroup> anchorGroups))
             {
-                foreach (var anchGrouup in val)
+                foreach (var anchGrouup in anchorGroups)
                 {
-                    foreach (var item in anchGrouup.Items)
+                    foreach (var anchorItem in anchGrouup.Items)
                     {
-                        if (item.AnchorGeometry.Anchor.UniqueId == uniqueId)
+                        if (anchorItem.AnchorGeometry.Anchor.UniqueId == uniqueId)
                         {
                             return anchGrouup;
                         }
@@ -672,9 +672,9 @@ namespace PrideZa.ConnectionCheck
         public static double GetSegmentDictionaryValue(IDictionary<int, IDictionary<ISegment3D, double>> dictionary, ISegment3D segment, int loadCaseId)
         {
             // 0.0 is returned both when the load case is missing and when the segment is missing.
-            if (dictionary.TryGetValue(loadCaseId, out IDictionary<ISegment3D, double> val) && val.TryGetValue(segment, out double value))
+            if (dictionary.TryGetValue(loadCaseId, out IDictionary<ISegment3D, double> segmentValues) && segmentValues.TryGetValue(segment, out double segmentValue))
             {
-                return value;
+                return segmentValue;
             }
             return 0.0;
         }
@@ -910,19 +910,19 @@ namespace PrideZa.ConnectionCheck
                 }
             }
 
-            foreach (var item in conWeldsCheckParts)
+            foreach (var weldCheckParts in conWeldsCheckParts)
             {
                 int weldsWithCommonCheckPartsCount = 0;
                 foreach (var weldToCompare in conWeldsCheckParts)
                 {
                     // The count includes the weld itself, so every value is at least 1. Another
                     // weld counts when its part ids include all of this weld's part ids.
-                    if (item.Value.All(conPartName => weldToCompare.Value.Contains(conPartName)))
+                    if (weldCheckParts.Value.All(conPartName => weldToCompare.Value.Contains(conPartName)))
                     {
                         weldsWithCommonCheckPartsCount++;
                     }
                 }
-                weldMap.Add(item.Key, weldsWithCommonCheckPartsCount);
+                weldMap.Add(weldCheckParts.Key, weldsWithCommonCheckPartsCount);
             }
 
             return weldMap;
