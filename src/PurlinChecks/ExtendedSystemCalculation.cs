@@ -706,9 +706,9 @@ namespace PurlinChecks
             };
 
             ProfileCheckCalculator3.CheckParameters[] checkParameters = ConvertRows(GetLtbCoefficientSets(indexC, settings), ch, settings, upward, GetExtendedBucklingFactors, indexC).ToArray();
-            foreach (ProfileCheckCalculator3.CheckParameters item in checkParameters)
+            foreach (ProfileCheckCalculator3.CheckParameters checkParameter in checkParameters)
             {
-                item.ExLengthForLtb = true;
+                checkParameter.ExLengthForLtb = true;
             }
 
             double bothEnds = CalculateInteractionBothEnds(calculator, spanData, ch, loadDown, loadUp, loadLateral, indexC, checkParameters, normalForce);

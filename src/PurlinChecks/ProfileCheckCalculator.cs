@@ -86,17 +86,17 @@ namespace PurlinChecks
             // Vz, Pz, Wz). The later halving and restoring of V therefore never touches the
             // caller's sectionForces array.
             List<SectionForces> cachedSect = new List<SectionForces>();
-            foreach (var item in sectionForces)
+            foreach (var sectionForce in sectionForces)
             {
                 cachedSect.Add(new SectionForces()
                 {
-                    IsEndBay = item.IsEndBay,
-                    IsLapSection = item.IsLapSection,
-                    M = item.My,
-                    N = item.Nx,
-                    V = item.Vz,
-                    P = item.Pz,
-                    w = item.Wz
+                    IsEndBay = sectionForce.IsEndBay,
+                    IsLapSection = sectionForce.IsLapSection,
+                    M = sectionForce.My,
+                    N = sectionForce.Nx,
+                    V = sectionForce.Vz,
+                    P = sectionForce.Pz,
+                    w = sectionForce.Wz
                 });
             }
 
@@ -289,7 +289,7 @@ namespace PurlinChecks
 
                             // This records the gravity-side utilisation on resultProfile from the
                             // section checks and the buckling coefficient.
-                            int num = FindDownIndex(resultProfile, sectionForcesPropertyGPULS, mcrCoefValue, null);
+                            int downIndex = FindDownIndex(resultProfile, sectionForcesPropertyGPULS, mcrCoefValue, null);
                         }
                     }
                 }
@@ -476,7 +476,7 @@ namespace PurlinChecks
                             }
 
                             // This records the uplift-side utilisation on resultProfile.
-                            int num = FindUpIndex(resultProfile, sectionForcesPropertyGPSLS, mcrCoefValue, null);
+                            int upIndex = FindUpIndex(resultProfile, sectionForcesPropertyGPSLS, mcrCoefValue, null);
                         }
                     }
                 }
@@ -531,17 +531,17 @@ namespace PurlinChecks
         /// </summary>
         private void ChangeTransversalForce(IList<SectionForces> sectionForces)
         {
-            foreach (var item in sectionForces)
+            foreach (var sectionForce in sectionForces)
             {
-                item.V /= 2.0;
+                sectionForce.V /= 2.0;
             }
         }
 
         private void UnChangeTransversalForce(IList<SectionForces> sectionForces)
         {
-            foreach (var item in sectionForces)
+            foreach (var sectionForce in sectionForces)
             {
-                item.V *= 2.0;
+                sectionForce.V *= 2.0;
             }
         }
 

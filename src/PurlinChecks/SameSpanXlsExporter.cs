@@ -336,8 +336,8 @@ namespace PurlinChecks
                             // max(0.8, 1.0) = 1.0.
                             if (spanResults.Bays[2 * spanIndex].NegativeDeflection.ZeroMomentPositions.Count() > 1)
                             {
-                                double value = Pelvilor.Common.Helpers.MathHelper.Max(spanResults.Bays[2 * spanIndex].NegativeDeflection.ZeroMomentPositions[0], sameSpanData.BayLength - spanResults.Bays[2 * spanIndex].NegativeDeflection.ZeroMomentPositions[1]);
-                                worksheet.SetNumber(110, startColumn + j, value);
+                                double zeroMomentDistance = Pelvilor.Common.Helpers.MathHelper.Max(spanResults.Bays[2 * spanIndex].NegativeDeflection.ZeroMomentPositions[0], sameSpanData.BayLength - spanResults.Bays[2 * spanIndex].NegativeDeflection.ZeroMomentPositions[1]);
+                                worksheet.SetNumber(110, startColumn + j, zeroMomentDistance);
                             }
                             else
                             {
@@ -361,8 +361,8 @@ namespace PurlinChecks
                         {
                             if (spanResults.Bays[1 + 2 * spanIndex].NegativeDeflection.ZeroMomentPositions.Count() > 1)
                             {
-                                double value2 = Pelvilor.Common.Helpers.MathHelper.Max(spanResults.Bays[1 + 2 * spanIndex].NegativeDeflection.ZeroMomentPositions[0], sameSpanData.BayLength - spanResults.Bays[1 + 2 * spanIndex].NegativeDeflection.ZeroMomentPositions[1]);
-                                worksheet.SetNumber(111, startColumn + j, value2);
+                                double zeroMomentDistance = Pelvilor.Common.Helpers.MathHelper.Max(spanResults.Bays[1 + 2 * spanIndex].NegativeDeflection.ZeroMomentPositions[0], sameSpanData.BayLength - spanResults.Bays[1 + 2 * spanIndex].NegativeDeflection.ZeroMomentPositions[1]);
+                                worksheet.SetNumber(111, startColumn + j, zeroMomentDistance);
                             }
                             else
                             {
@@ -508,8 +508,8 @@ namespace PurlinChecks
                                 {
                                     // As in the Sigma path, ZeroMomentPositions[1] is read only
                                     // when there is more than one zero-moment position.
-                                    double value = ZeroMomentDistance(spanResults.Bays[spanIndex].NegativeDeflection.ZeroMomentPositions, sameSpanData.BayLength);
-                                    worksheet.SetNumber(110, startColumn + i, value);
+                                    double zeroMomentDistance = ZeroMomentDistance(spanResults.Bays[spanIndex].NegativeDeflection.ZeroMomentPositions, sameSpanData.BayLength);
+                                    worksheet.SetNumber(110, startColumn + i, zeroMomentDistance);
                                 }
                                 else
                                 {
@@ -529,8 +529,8 @@ namespace PurlinChecks
                             {
                                 if (spanResults.Bays[spanIndex].NegativeDeflection.IsNegativeDeflection)
                                 {
-                                    double value2 = ZeroMomentDistance(spanResults.Bays[spanIndex].NegativeDeflection.ZeroMomentPositions, sameSpanData.BayLength);
-                                    worksheet.SetNumber(110, startColumn + i, value2);
+                                    double zeroMomentDistance = ZeroMomentDistance(spanResults.Bays[spanIndex].NegativeDeflection.ZeroMomentPositions, sameSpanData.BayLength);
+                                    worksheet.SetNumber(110, startColumn + i, zeroMomentDistance);
                                     // Only span 1 writes row 112: the absolute MedSupp divided by
                                     // 1000. For example, -8200 gives 8.2. It gets 0.01 when the
                                     // deflection is not negative.
@@ -557,8 +557,8 @@ namespace PurlinChecks
                             {
                                 if (spanResults.Bays[spanIndex].NegativeDeflection.IsNegativeDeflection)
                                 {
-                                    double value = ZeroMomentDistance(spanResults.Bays[spanIndex].NegativeDeflection.ZeroMomentPositions, sameSpanData.BayLength);
-                                    worksheet.SetNumber(110, startColumn + i, value);
+                                    double zeroMomentDistance = ZeroMomentDistance(spanResults.Bays[spanIndex].NegativeDeflection.ZeroMomentPositions, sameSpanData.BayLength);
+                                    worksheet.SetNumber(110, startColumn + i, zeroMomentDistance);
                                 }
                                 else
                                 {
@@ -866,18 +866,18 @@ namespace PurlinChecks
                     {
                         if (forcesAndDeflections.Item2[0].IsNegativeDeflection)
                         {
-                            double value = ZeroMomentDistance(forcesAndDeflections.Item2[0].ZeroMomentPositions, sameSpanData.BayLength);
-                            worksheet.SetNumber(110, startColumn + i, value);
+                            double zeroMomentDistance = ZeroMomentDistance(forcesAndDeflections.Item2[0].ZeroMomentPositions, sameSpanData.BayLength);
+                            worksheet.SetNumber(110, startColumn + i, zeroMomentDistance);
                         }
                         if (forcesAndDeflections.Item2[1].IsNegativeDeflection)
                         {
-                            double value2 = ZeroMomentDistance(forcesAndDeflections.Item2[1].ZeroMomentPositions, sameSpanData.BayLength);
-                            worksheet.SetNumber(110, startColumn + i, value2);
+                            double zeroMomentDistance = ZeroMomentDistance(forcesAndDeflections.Item2[1].ZeroMomentPositions, sameSpanData.BayLength);
+                            worksheet.SetNumber(110, startColumn + i, zeroMomentDistance);
                         }
                         if (forcesAndDeflections.Item2[2].IsNegativeDeflection)
                         {
-                            double value3 = ZeroMomentDistance(forcesAndDeflections.Item2[2].ZeroMomentPositions, sameSpanData.BayLength);
-                            worksheet.SetNumber(110, startColumn + i, value3);
+                            double zeroMomentDistance = ZeroMomentDistance(forcesAndDeflections.Item2[2].ZeroMomentPositions, sameSpanData.BayLength);
+                            worksheet.SetNumber(110, startColumn + i, zeroMomentDistance);
                         }
                     }
                     // The flag check uses input parameters obtained from the variable-span results
