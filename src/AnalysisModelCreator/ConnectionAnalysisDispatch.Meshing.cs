@@ -22,7 +22,7 @@ namespace AnalysisModelCreator
 		/// </summary>
 		private IDictionary<int, IMatrix44> GetBeamLcsPlate(IConnectionModel connectionModel)
 		{
-			IDictionary<int, IMatrix44> dictionary = new Dictionary<int, IMatrix44>();
+			IDictionary<int, IMatrix44> lcsByPlate = new Dictionary<int, IMatrix44>();
 			foreach (KeyValuePair<int, IConnectedBeam> beam in connectionModel.Beams)
 			{
 				if (beam.Value.IsHollowSection() && beam.Value.SupportedEdges != null && beam.Value.SupportedEdges.Any())
@@ -37,11 +37,11 @@ namespace AnalysisModelCreator
 					}
 					foreach (KeyValuePair<int, IPlate> plate in beam.Value.Plates)
 					{
-						dictionary.Add(plate.Value.UniqueId, matrix);
+						lcsByPlate.Add(plate.Value.UniqueId, matrix);
 					}
 				}
 			}
-			return dictionary;
+			return lcsByPlate;
 		}
 
 		/// <summary>
@@ -51,73 +51,73 @@ namespace AnalysisModelCreator
 		/// </summary>
 		protected IDictionary<ISegment3D, IList<IPoint3D>> CreateMeshOnLinesGroups(IDictionary<int, IList<IMember2D>> beamsPlates, IDictionary<int, IMatrix44> beamLcsPlate, IAnalysisModel analysisModel, IDictionary<IRegion3D, IList<IPolyLine3D>> mapInnerLines, IList<double> elementSizes, IList<IPoint3D> analysisNodes, CancellationToken cancellationToken)
 		{
-			IDictionary<int, IList<ISegment3D>> dictionary = new Dictionary<int, IList<ISegment3D>>();
-			IDictionary<ISegment3D, double> dictionary2 = new Dictionary<ISegment3D, double>();
-			IDictionary<ISegment3D, IList<IPoint3D>> dictionary3 = new Dictionary<ISegment3D, IList<IPoint3D>>();
-			int num = 0;
-			IDictionary<ISegment3D, IList<double>> dictionary4 = new Dictionary<ISegment3D, IList<double>>();
-			IList<IDictionary<ISegment3D, IList<double>>> list = new List<IDictionary<ISegment3D, IList<double>>>();
-			IDictionary<ISegment3D, IMatrix44> dictionary5 = new Dictionary<ISegment3D, IMatrix44>();
+			IDictionary<int, IList<ISegment3D>> segmentsByGroup = new Dictionary<int, IList<ISegment3D>>();
+			IDictionary<ISegment3D, double> segmentSizes = new Dictionary<ISegment3D, double>();
+			IDictionary<ISegment3D, IList<IPoint3D>> segmentPoints = new Dictionary<ISegment3D, IList<IPoint3D>>();
+			int memberIndex = 0;
+			IDictionary<ISegment3D, IList<double>> relPositions = new Dictionary<ISegment3D, IList<double>>();
+			IList<IDictionary<ISegment3D, IList<double>>> groupsRelPositions = new List<IDictionary<ISegment3D, IList<double>>>();
+			IDictionary<ISegment3D, IMatrix44> nonUniformSegments = new Dictionary<ISegment3D, IMatrix44>();
 			foreach (KeyValuePair<int, IList<IMember2D>> beamsPlate in beamsPlates)
 			{
-				IDictionary<ISegment3D, IList<double>> dictionary6 = new Dictionary<ISegment3D, IList<double>>();
-				list.Add(dictionary6);
-				IList<ISegment3D> list2 = new List<ISegment3D>();
-				dictionary.Add(beamsPlate.Key, list2);
-				foreach (IMember2D item in beamsPlate.Value)
+				IDictionary<ISegment3D, IList<double>> groupRelPositions = new Dictionary<ISegment3D, IList<double>>();
+				groupsRelPositions.Add(groupRelPositions);
+				IList<ISegment3D> groupSegments = new List<ISegment3D>();
+				segmentsByGroup.Add(beamsPlate.Key, groupSegments);
+				foreach (IMember2D plateMember in beamsPlate.Value)
 				{
-					IRegion3D geometricRegion = item.Elements2D[0].GeometricRegion;
+					IRegion3D geometricRegion = plateMember.Elements2D[0].GeometricRegion;
 					// This index advances once per member. A list shorter than the total member
 					// count throws.
-					double item2 = elementSizes[num++];
+					double elementSize = elementSizes[memberIndex++];
 					foreach (ISegment3D segment in geometricRegion.Outline.Segments)
 					{
-						AddNonUniformSegment(item, beamLcsPlate, segment, dictionary5);
+						AddNonUniformSegment(plateMember, beamLcsPlate, segment, nonUniformSegments);
 						// A segment shared by several plates is registered once. It keeps the
 						// element size of the first plate that reached it.
-						if (!dictionary4.ContainsKey(segment))
+						if (!relPositions.ContainsKey(segment))
 						{
 							IList<double> initialRelativePositions = GetInitialRelativePositions();
-							dictionary4.Add(segment, initialRelativePositions);
+							relPositions.Add(segment, initialRelativePositions);
 							// The same list instance goes into the global map and the group map.
 							// Updates made per group below are therefore visible through the
 							// global map.
-							dictionary6.Add(segment, initialRelativePositions);
-							dictionary2.Add(segment, item2);
-							list2.Add(segment);
+							groupRelPositions.Add(segment, initialRelativePositions);
+							segmentSizes.Add(segment, elementSize);
+							groupSegments.Add(segment);
 						}
 					}
 					foreach (IPolyLine3D opening in geometricRegion.Openings)
 					{
 						foreach (ISegment3D segment2 in opening.Segments)
 						{
-							if (!dictionary4.ContainsKey(segment2))
+							if (!relPositions.ContainsKey(segment2))
 							{
 								IList<double> initialRelativePositions2 = GetInitialRelativePositions();
-								dictionary4.Add(segment2, initialRelativePositions2);
-								dictionary6.Add(segment2, initialRelativePositions2);
-								dictionary2.Add(segment2, item2);
-								list2.Add(segment2);
+								relPositions.Add(segment2, initialRelativePositions2);
+								groupRelPositions.Add(segment2, initialRelativePositions2);
+								segmentSizes.Add(segment2, elementSize);
+								groupSegments.Add(segment2);
 							}
 						}
 					}
 					// Inner lines are optional. A null map or an unmapped region just skips them.
-					if (mapInnerLines == null || !mapInnerLines.TryGetValue(geometricRegion, out var value))
+					if (mapInnerLines == null || !mapInnerLines.TryGetValue(geometricRegion, out var regionInnerLines))
 					{
 						continue;
 					}
-					foreach (IPolyLine3D item3 in value)
+					foreach (IPolyLine3D innerLine in regionInnerLines)
 					{
-						foreach (ISegment3D segment3 in item3.Segments)
+						foreach (ISegment3D segment3 in innerLine.Segments)
 						{
-							AddNonUniformSegment(item, beamLcsPlate, segment3, dictionary5);
-							if (!dictionary4.ContainsKey(segment3))
+							AddNonUniformSegment(plateMember, beamLcsPlate, segment3, nonUniformSegments);
+							if (!relPositions.ContainsKey(segment3))
 							{
 								IList<double> initialRelativePositions3 = GetInitialRelativePositions();
-								dictionary4.Add(segment3, initialRelativePositions3);
-								dictionary6.Add(segment3, initialRelativePositions3);
-								dictionary2.Add(segment3, item2);
-								list2.Add(segment3);
+								relPositions.Add(segment3, initialRelativePositions3);
+								groupRelPositions.Add(segment3, initialRelativePositions3);
+								segmentSizes.Add(segment3, elementSize);
+								groupSegments.Add(segment3);
 							}
 						}
 					}
@@ -125,28 +125,28 @@ namespace AnalysisModelCreator
 			}
 			// Relative positions are refined per group before sizes and intermediate points are
 			// applied over all segments.
-			foreach (IDictionary<ISegment3D, IList<double>> item4 in list)
+			foreach (IDictionary<ISegment3D, IList<double>> groupPositions in groupsRelPositions)
 			{
-				UpdateRelativePositions(item4, cancellationToken);
+				UpdateRelativePositions(groupPositions, cancellationToken);
 			}
-			IDictionary<ISegment3D, IList<double>> dictionary7 = SetSegmentSizes(dictionary4, dictionary2);
-			IDictionary<ISegment3D, IList<double>> newRelPositions = AddInterMediatePoints(dictionary4, dictionary7, new Dictionary<ISegment3D, IList<AddPosition>>(), dictionary5, analysisModel);
-			CreatePointsFromRelativePositions(newRelPositions, dictionary3, null, false);
-			foreach (KeyValuePair<int, IList<ISegment3D>> item5 in dictionary)
+			IDictionary<ISegment3D, IList<double>> sizedPositions = SetSegmentSizes(relPositions, segmentSizes);
+			IDictionary<ISegment3D, IList<double>> newRelPositions = AddInterMediatePoints(relPositions, sizedPositions, new Dictionary<ISegment3D, IList<AddPosition>>(), nonUniformSegments, analysisModel);
+			CreatePointsFromRelativePositions(newRelPositions, segmentPoints, null, false);
+			foreach (KeyValuePair<int, IList<ISegment3D>> segmentGroup in segmentsByGroup)
 			{
-				IDictionary<ISegment3D, IList<IPoint3D>> dictionary8 = new Dictionary<ISegment3D, IList<IPoint3D>>();
+				IDictionary<ISegment3D, IList<IPoint3D>> groupPoints = new Dictionary<ISegment3D, IList<IPoint3D>>();
 				// Only segments already turned into points are passed on, so a group adds nodes
 				// just for its own edges.
-				foreach (ISegment3D item6 in item5.Value)
+				foreach (ISegment3D groupSegment in segmentGroup.Value)
 				{
-					if (dictionary3.TryGetValue(item6, out var value2))
+					if (segmentPoints.TryGetValue(groupSegment, out var pointsOnSegment))
 					{
-						dictionary8.Add(item6, value2);
+						groupPoints.Add(groupSegment, pointsOnSegment);
 					}
 				}
-				AddNodesToAnalysisModelLocal(dictionary8, analysisNodes);
+				AddNodesToAnalysisModelLocal(groupPoints, analysisNodes);
 			}
-			return dictionary3;
+			return segmentPoints;
 		}
 
 		/// <summary>
@@ -156,14 +156,14 @@ namespace AnalysisModelCreator
 		/// </summary>
 		private void AddNonUniformSegment(IMember2D mem, IDictionary<int, IMatrix44> beamLcsPlate, ISegment3D segment, IDictionary<ISegment3D, IMatrix44> nonUniformSegments)
 		{
-			if (beamLcsPlate.TryGetValue(mem.Id, out var value))
+			if (beamLcsPlate.TryGetValue(mem.Id, out var beamLcs))
 			{
-				IPoint3D iPoint3D = value.TransformToLCS(segment.StartPoint);
-				IPoint3D iPoint3D2 = value.TransformToLCS(segment.EndPoint);
+				IPoint3D iPoint3D = beamLcs.TransformToLCS(segment.StartPoint);
+				IPoint3D iPoint3D2 = beamLcs.TransformToLCS(segment.EndPoint);
 				iPoint3D.X = (iPoint3D2.X = 0.0);
 				if (GeomOperation.Distance(iPoint3D, iPoint3D2) <= 0.0001)
 				{
-					nonUniformSegments.Add(segment, value);
+					nonUniformSegments.Add(segment, beamLcs);
 				}
 			}
 		}
@@ -175,29 +175,29 @@ namespace AnalysisModelCreator
 		/// </summary>
 		private void SetMeshSizes(IDictionary<IMember2D, double> mems, IDictionary<int, IList<IMember2D>> items, IDictionary<IRegion3D, IList<IPolyLine3D>> mapRegInnerLine, IList<double> elemSizes)
 		{
-			IDictionary<IMember2D, double> dictionary = new Dictionary<IMember2D, double>();
-			foreach (KeyValuePair<int, IList<IMember2D>> item in items)
+			IDictionary<IMember2D, double> groupSizes = new Dictionary<IMember2D, double>();
+			foreach (KeyValuePair<int, IList<IMember2D>> memberGroup in items)
 			{
-				double num = 1.0;
-				foreach (IMember2D item2 in item.Value)
+				double groupSize = 1.0;
+				foreach (IMember2D member in memberGroup.Value)
 				{
-					IRegion3D geometricRegion = item2.Elements2D[0].GeometricRegion;
-					double num2 = mems[item2];
+					IRegion3D geometricRegion = member.Elements2D[0].GeometricRegion;
+					double memberSize = mems[member];
 					// Add throws if two members share the same region instance.
-					mapRegInnerLine.Add(geometricRegion, item2.Elements2D[0].InnerLines);
-					if (num > num2)
+					mapRegInnerLine.Add(geometricRegion, member.Elements2D[0].InnerLines);
+					if (groupSize > memberSize)
 					{
-						num = num2 - 0.0001;
+						groupSize = memberSize - 0.0001;
 					}
 				}
-				foreach (IMember2D item3 in item.Value)
+				foreach (IMember2D groupMember in memberGroup.Value)
 				{
-					dictionary.Add(item3, num);
+					groupSizes.Add(groupMember, groupSize);
 				}
 			}
 			foreach (KeyValuePair<IMember2D, double> mem in mems)
 			{
-				elemSizes.Add(dictionary[mem.Key]);
+				elemSizes.Add(groupSizes[mem.Key]);
 			}
 		}
 
@@ -225,45 +225,45 @@ namespace AnalysisModelCreator
 
 		private IDictionary<ISegment3D, IList<double>> CreateRelPositions(IList<IMember2D> mems)
 		{
-			IDictionary<ISegment3D, IList<double>> dictionary = new Dictionary<ISegment3D, IList<double>>();
+			IDictionary<ISegment3D, IList<double>> relPositions = new Dictionary<ISegment3D, IList<double>>();
 			foreach (IMember2D mem in mems)
 			{
-				foreach (IElement2D item in mem.Elements2D)
+				foreach (IElement2D element in mem.Elements2D)
 				{
-					IRegion3D geometricRegion = item.GeometricRegion;
+					IRegion3D geometricRegion = element.GeometricRegion;
 					foreach (ISegment3D segment in geometricRegion.Outline.Segments)
 					{
-						if (!dictionary.ContainsKey(segment))
+						if (!relPositions.ContainsKey(segment))
 						{
 							IList<double> initialRelativePositions = GetInitialRelativePositions();
-							dictionary.Add(segment, initialRelativePositions);
+							relPositions.Add(segment, initialRelativePositions);
 						}
 					}
 					foreach (IPolyLine3D opening in geometricRegion.Openings)
 					{
 						foreach (ISegment3D segment2 in opening.Segments)
 						{
-							if (!dictionary.ContainsKey(segment2))
+							if (!relPositions.ContainsKey(segment2))
 							{
 								IList<double> initialRelativePositions2 = GetInitialRelativePositions();
-								dictionary.Add(segment2, initialRelativePositions2);
+								relPositions.Add(segment2, initialRelativePositions2);
 							}
 						}
 					}
-					foreach (IPolyLine3D innerLine in item.InnerLines)
+					foreach (IPolyLine3D innerLine in element.InnerLines)
 					{
 						foreach (ISegment3D segment3 in innerLine.Segments)
 						{
-							if (!dictionary.ContainsKey(segment3))
+							if (!relPositions.ContainsKey(segment3))
 							{
 								IList<double> initialRelativePositions3 = GetInitialRelativePositions();
-								dictionary.Add(segment3, initialRelativePositions3);
+								relPositions.Add(segment3, initialRelativePositions3);
 							}
 						}
 					}
 				}
 			}
-			return dictionary;
+			return relPositions;
 		}
 
 		/// <summary>
@@ -273,7 +273,7 @@ namespace AnalysisModelCreator
 		/// </summary>
 		public IDictionary<IMember2D, double> GetPlateRegions(IConnectionModel connectionModel, IDictionary<int, IWeld> areaWelds, IDictionary<int, IList<IMember2D>> itemPlates)
 		{
-			IDictionary<IMember2D, double> dictionary = new Dictionary<IMember2D, double>();
+			IDictionary<IMember2D, double> plateSizes = new Dictionary<IMember2D, double>();
 			foreach (KeyValuePair<int, IConnectionPart> part in connectionModel.Parts)
 			{
 				int uniqueId = part.Value.UniqueId;
@@ -291,36 +291,36 @@ namespace AnalysisModelCreator
 					Matrix44 matrix = plate.LCS as Matrix44;
 					(element2D.GeometricRegion as Region3D).LCS = new CoordSystemByVector(matrix.AxisX, matrix.AxisY, matrix.AxisZ);
 					member2D.Elements2D.Add(element2D);
-					double num = meshSetup.NumEdgeElementPlate;
+					double numEdgeElements = meshSetup.NumEdgeElementPlate;
 					if (plate.PartType == ConnectionPartType.Arc)
 					{
 						// Arc plates use half as many edge elements, which gives larger elements.
-						num = meshSetup.NumEdgeElementPlate * 0.5;
+						numEdgeElements = meshSetup.NumEdgeElementPlate * 0.5;
 					}
 					CI.Geometry3D.IPolyLine3D iPolyLine = new CI.Geometry3D.PolyLine3D(plate.Geometry.Outline);
 					IPolyLine2D iPolyLine2D = GeomOperation.ConvertTo2D(matrix, iPolyLine);
-					double sizeFromBB = GetSizeFromBB(iPolyLine2D.Bounds.Height, iPolyLine2D.Bounds.Width, num, onePlateBeam: false);
+					double sizeFromBB = GetSizeFromBB(iPolyLine2D.Bounds.Height, iPolyLine2D.Bounds.Width, numEdgeElements, onePlateBeam: false);
 					sizeFromBB = AddSlottedInfluence(sizeFromBB, plate, connectionModel);
-					dictionary.Add(member2D, sizeFromBB);
+					plateSizes.Add(member2D, sizeFromBB);
 					// The first size recorded for a UniqueId is kept.
 					if (!platesElemSize.ContainsKey(part.Value.UniqueId))
 					{
 						platesElemSize.Add(part.Value.UniqueId, sizeFromBB);
 					}
-					IList<IPolyLine3D> list = new List<IPolyLine3D>();
-					if (GetInnerLinesParts(plate, areaWelds, list))
+					IList<IPolyLine3D> innerLines = new List<IPolyLine3D>();
+					if (GetInnerLinesParts(plate, areaWelds, innerLines))
 					{
-						element2D.InnerLines = list;
+						element2D.InnerLines = innerLines;
 					}
 					if (itemPlates != null)
 					{
-						IList<IMember2D> list2 = new List<IMember2D>(1);
-						list2.Add(member2D);
-						itemPlates.Add(uniqueId, list2);
+						IList<IMember2D> plateGroup = new List<IMember2D>(1);
+						plateGroup.Add(member2D);
+						itemPlates.Add(uniqueId, plateGroup);
 					}
 				}
 			}
-			return dictionary;
+			return plateSizes;
 		}
 
 		/// <summary>
@@ -399,26 +399,26 @@ namespace AnalysisModelCreator
 		/// </summary>
 		private double GetSizeFromBB(double h, double w, double divide, bool onePlateBeam)
 		{
-			double num = (h > w) ? h : w;
+			double largerSide = (h > w) ? h : w;
 			if (onePlateBeam)
 			{
-				num = h;
+				largerSide = h;
 			}
-			double num2 = num / divide;
-			double num3 = (h < w) ? h : w;
-			if (num / num3 > 5.0 && num2 < 3.0 * num3 / num2)
+			double size = largerSide / divide;
+			double smallerSide = (h < w) ? h : w;
+			if (largerSide / smallerSide > 5.0 && size < 3.0 * smallerSide / size)
 			{
-				num2 = num3 / 3.0;
+				size = smallerSide / 3.0;
 			}
-			if (num2 < meshSetup.MinSize)
+			if (size < meshSetup.MinSize)
 			{
-				num2 = meshSetup.MinSize;
+				size = meshSetup.MinSize;
 			}
-			if (num2 > meshSetup.MaxSize)
+			if (size > meshSetup.MaxSize)
 			{
-				num2 = meshSetup.MaxSize;
+				size = meshSetup.MaxSize;
 			}
-			return num2;
+			return size;
 		}
 
 		/// <summary>
@@ -427,8 +427,8 @@ namespace AnalysisModelCreator
 		/// </summary>
 		public IDictionary<IMember2D, double> GetBeamRegions(IDictionary<int, IConnectedBeam> beams, IDictionary<int, IWeld> areaWelds, IDictionary<int, IList<IMember2D>> beamPlates)
 		{
-			IDictionary<IMember2D, double> dictionary = new Dictionary<IMember2D, double>();
-			double num = RhsMaxSize(beams);
+			IDictionary<IMember2D, double> beamSizes = new Dictionary<IMember2D, double>();
+			double maxRhsSize = RhsMaxSize(beams);
 			foreach (KeyValuePair<int, IConnectedBeam> beam in beams)
 			{
 				if (beam.Value.IsTimberSection() || beam.Value.BeamType == BeamType.Bolt_assembly || !beam.Value.IsValidForAnalysis || beam.Value.IsRod())
@@ -439,14 +439,14 @@ namespace AnalysisModelCreator
 				if (beam.Value.IsHollowSection())
 				{
 					divide = meshSetup.NumEdgeElementRhs;
-					double num2 = BoundsMaxVal(beam.Value.CrossSection);
+					double sectionSize = BoundsMaxVal(beam.Value.CrossSection);
 					// Hollow sections are divided in proportion to their size against the largest
 					// hollow section. A 0.1 section next to a 0.2 one gets half of
 					// NumEdgeElementRhs. Sizes at or below 0.001, including null sections, leave
 					// the divisor unchanged.
-					if (num2 > 0.001 && num > 0.001)
+					if (sectionSize > 0.001 && maxRhsSize > 0.001)
 					{
-						divide *= num2 / num;
+						divide *= sectionSize / maxRhsSize;
 					}
 				}
 				ICircumscribedBox boundingBoxInLcs = beam.Value.BoundingBoxInLcs;
@@ -482,17 +482,17 @@ namespace AnalysisModelCreator
 						sizeFromBB = meshSetup.MaxSize;
 					}
 				}
-				IList<IMember2D> list = new List<IMember2D>();
+				IList<IMember2D> beamPlateMembers = new List<IMember2D>();
 				if (beamPlates != null)
 				{
-					beamPlates.Add(beam.Key, list);
+					beamPlates.Add(beam.Key, beamPlateMembers);
 				}
 				foreach (KeyValuePair<int, IPlate> plate in beam.Value.Plates)
 				{
-					AddOnePlateOfBeam(dictionary, beam.Value, sizeFromBB, list, plate.Value, areaWelds);
+					AddOnePlateOfBeam(beamSizes, beam.Value, sizeFromBB, beamPlateMembers, plate.Value, areaWelds);
 				}
 			}
-			return dictionary;
+			return beamSizes;
 		}
 
 		/// <summary>
@@ -501,16 +501,16 @@ namespace AnalysisModelCreator
 		/// </summary>
 		private double RhsMaxSize(IDictionary<int, IConnectedBeam> beams)
 		{
-			double num = 0.0;
+			double maxSize = 0.0;
 			foreach (KeyValuePair<int, IConnectedBeam> beam in beams)
 			{
 				if (!beam.Value.IsTimberSection() && beam.Value.BeamType != BeamType.Bolt_assembly && beam.Value.IsValidForAnalysis && beam.Value.IsHollowSection())
 				{
-					double val = BoundsMaxVal(beam.Value.CrossSection);
-					num = Math.Max(num, val);
+					double sectionSize = BoundsMaxVal(beam.Value.CrossSection);
+					maxSize = Math.Max(maxSize, sectionSize);
 				}
 			}
-			return num;
+			return maxSize;
 		}
 
 		private double BoundsMaxVal(ICrossSection css)
@@ -542,23 +542,23 @@ namespace AnalysisModelCreator
 			element2D.Id = plate.UniqueId;
 			element2D.Thickness = plate.Thickness;
 			element2D.GeometricRegion = plate.Geometry;
-			IList<IPolyLine3D> list = new List<IPolyLine3D>();
-			if (GetInnerLines(plate, beam.InternalWelds, list))
+			IList<IPolyLine3D> innerLines = new List<IPolyLine3D>();
+			if (GetInnerLines(plate, beam.InternalWelds, innerLines))
 			{
-				element2D.InnerLines = list;
+				element2D.InnerLines = innerLines;
 			}
-			List<IPolyLine3D> list2 = new List<IPolyLine3D>();
-			if (GetInnerLinesParts(plate, areaWelds, list2))
+			List<IPolyLine3D> partInnerLines = new List<IPolyLine3D>();
+			if (GetInnerLinesParts(plate, areaWelds, partInnerLines))
 			{
-				foreach (IPolyLine3D item in list2)
+				foreach (IPolyLine3D innerLine in partInnerLines)
 				{
-					element2D.InnerLines.Add(item);
+					element2D.InnerLines.Add(innerLine);
 				}
 			}
 			element2D.Material = plate.Material;
-			if (listCapacityMat != null && listCapacityMat.TryGetValue(plate.UniqueId, out var value))
+			if (listCapacityMat != null && listCapacityMat.TryGetValue(plate.UniqueId, out var capacityMaterial))
 			{
-				element2D.Material = value.Item1;
+				element2D.Material = capacityMaterial.Item1;
 			}
 			IMatrix44 matrix = plate.LCS;
 			(element2D.GeometricRegion as Region3D).LCS = new CoordSystemByVector(matrix.AxisX, matrix.AxisY, matrix.AxisZ);
