@@ -150,10 +150,10 @@ namespace ConModeler.DataProviderService
                 ISolverStatus state;
                 // The outcome is read from the file next to the input file that has the
                 // SolverErrFileExt extension.
-                var flag = K2Solver.GetAnalysisStatusFromXmlFile(Path.ChangeExtension(model.SolverInputFile, AnalysisModelK2.SolverErrFileExt), out state);
+                var analysisSucceeded = K2Solver.GetAnalysisStatusFromXmlFile(Path.ChangeExtension(model.SolverInputFile, AnalysisModelK2.SolverErrFileExt), out state);
                 // Success, or a stop for LocalPlasticityN4, copies the plastic result files and
                 // marks the task SUCCESS. Any other outcome is FAILURE.
-                if (flag)
+                if (analysisSucceeded)
                 {
                   ideaLogger.LogDebug("RunAnalysis : success");
 
@@ -170,7 +170,7 @@ namespace ConModeler.DataProviderService
                 {
                   ideaLogger.LogDebug("RunAnalysis : failed");
 
-                  model.SolverTaskStatus.CurrentStatus = flag ? SolverTaskStatus.StatusFlags.SUCCESS : SolverTaskStatus.StatusFlags.FAILURE;
+                  model.SolverTaskStatus.CurrentStatus = analysisSucceeded ? SolverTaskStatus.StatusFlags.SUCCESS : SolverTaskStatus.StatusFlags.FAILURE;
                 }
                 return;
               }
