@@ -1281,13 +1281,13 @@ namespace Pelvilor.CalcController.Wind
 
                 while (internalPressureResult.MoveNext())
                 {
-                    var item = internalPressureResult.Current;
-                    var result = item.Value;
+                    var regionEntry = internalPressureResult.Current;
+                    var result = regionEntry.Value;
 
-                    result.Cpi10 = item.Value.Cpe10 >= 0 ? Math.Abs(model.CpiInternalSuction) : -Math.Abs(model.CpiInternalPressure);
+                    result.Cpi10 = regionEntry.Value.Cpe10 >= 0 ? Math.Abs(model.CpiInternalSuction) : -Math.Abs(model.CpiInternalPressure);
                     // The net coefficient is Cp10 = Cpi10 + Cpe10. For example, Cpe10 -0.8 with a
                     // pressure coefficient of 0.2 gives -1.0.
-                    item.Value.Cp10 = (item.Value.Cpi10 + item.Value.Cpe10);
+                    regionEntry.Value.Cp10 = (regionEntry.Value.Cpi10 + regionEntry.Value.Cpe10);
                 }
 
             }
@@ -1304,9 +1304,9 @@ namespace Pelvilor.CalcController.Wind
 
                 while (wind.MoveNext())
                 {
-                    var item = wind.Current;
+                    var regionEntry = wind.Current;
 
-                    item.Value.W10 = model.MaximumDynamicPressureRoof * item.Value.Cp10;
+                    regionEntry.Value.W10 = model.MaximumDynamicPressureRoof * regionEntry.Value.Cp10;
                 }
 
             }
@@ -1331,7 +1331,7 @@ namespace Pelvilor.CalcController.Wind
             {
                 case DataModel.Wind.ZoneTypes.Zone1:
                     {
-                        var item1 = new DataModel.Wind.EvlatraZoneResult
+                        var zoneResult = new DataModel.Wind.EvlatraZoneResult
                         {
                             Zone = model.SelectedZoneLongitudinal,
                             Region = DataModel.Wind.TypeRegion.H1,
@@ -1340,13 +1340,13 @@ namespace Pelvilor.CalcController.Wind
                             Sucction = model.RegionResults[DataModel.Wind.TypeRegion.J1R].W10,
                         };
 
-                        model.Evlatra.LongitudinalWind.Add(item1);
+                        model.Evlatra.LongitudinalWind.Add(zoneResult);
                     }
 
                     break;
                 case DataModel.Wind.ZoneTypes.Zone2:
                     {
-                        var item1 = new DataModel.Wind.EvlatraZoneResult
+                        var zoneResult = new DataModel.Wind.EvlatraZoneResult
                         {
                             Zone = model.SelectedZoneLongitudinal,
                             Region = DataModel.Wind.TypeRegion.E1,
@@ -1355,13 +1355,13 @@ namespace Pelvilor.CalcController.Wind
                             Sucction = model.RegionResults[DataModel.Wind.TypeRegion.E1].W10,
                         };
 
-                        model.Evlatra.LongitudinalWind.Add(item1);
+                        model.Evlatra.LongitudinalWind.Add(zoneResult);
                     }
 
                     break;
                 case DataModel.Wind.ZoneTypes.Zone3:
                     {
-                        var item1 = new DataModel.Wind.EvlatraZoneResult
+                        var zoneResult = new DataModel.Wind.EvlatraZoneResult
                         {
                             Zone = model.SelectedZoneLongitudinal,
                             Region = DataModel.Wind.TypeRegion.D1,
@@ -1370,7 +1370,7 @@ namespace Pelvilor.CalcController.Wind
                             Sucction = model.RegionResults[DataModel.Wind.TypeRegion.D1].W10,
                         };
 
-                        model.Evlatra.LongitudinalWind.Add(item1);
+                        model.Evlatra.LongitudinalWind.Add(zoneResult);
                     }
 
                     break;
@@ -1392,7 +1392,7 @@ namespace Pelvilor.CalcController.Wind
                 // middle zone uses I/G/B.
                 case DataModel.Wind.ZoneTypes.Zone3:
                     {
-                        var item1 = new DataModel.Wind.EvlatraZoneResult
+                        var firstStrip = new DataModel.Wind.EvlatraZoneResult
                         {
                             Zone = model.SelectedZoneCross,
                             Region = DataModel.Wind.TypeRegion.A,
@@ -1401,7 +1401,7 @@ namespace Pelvilor.CalcController.Wind
                             Sucction = model.RegionResults[DataModel.Wind.TypeRegion.A].W10,
                         };
 
-                        var item2 = new DataModel.Wind.EvlatraZoneResult
+                        var secondStrip = new DataModel.Wind.EvlatraZoneResult
                         {
                             Zone = model.SelectedZoneCross,
                             Region = DataModel.Wind.TypeRegion.F,
@@ -1410,7 +1410,7 @@ namespace Pelvilor.CalcController.Wind
                             Sucction = model.RegionResults[DataModel.Wind.TypeRegion.F].W10,
                         };
 
-                        var item3 = new DataModel.Wind.EvlatraZoneResult
+                        var remainingStrip = new DataModel.Wind.EvlatraZoneResult
                         {
                             Zone = model.SelectedZoneCross,
                             Region = DataModel.Wind.TypeRegion.D,
@@ -1419,15 +1419,15 @@ namespace Pelvilor.CalcController.Wind
                             Sucction = model.RegionResults[DataModel.Wind.TypeRegion.D].W10,
                         };
 
-                        model.Evlatra.CrossWind.Add(item1);
-                        model.Evlatra.CrossWind.Add(item2);
-                        model.Evlatra.CrossWind.Add(item3);
+                        model.Evlatra.CrossWind.Add(firstStrip);
+                        model.Evlatra.CrossWind.Add(secondStrip);
+                        model.Evlatra.CrossWind.Add(remainingStrip);
                     }
 
                     break;
                 case DataModel.Wind.ZoneTypes.Zone2:
                     {
-                        var item1 = new DataModel.Wind.EvlatraZoneResult
+                        var firstStrip = new DataModel.Wind.EvlatraZoneResult
                         {
                             Zone = model.SelectedZoneCross,
                             Region = DataModel.Wind.TypeRegion.I,
@@ -1436,7 +1436,7 @@ namespace Pelvilor.CalcController.Wind
                             Sucction = model.RegionResults[DataModel.Wind.TypeRegion.I].W10,
                         };
 
-                        var item2 = new DataModel.Wind.EvlatraZoneResult
+                        var secondStrip = new DataModel.Wind.EvlatraZoneResult
                         {
                             Zone = model.SelectedZoneCross,
                             Region = DataModel.Wind.TypeRegion.G,
@@ -1445,7 +1445,7 @@ namespace Pelvilor.CalcController.Wind
                             Sucction = model.RegionResults[DataModel.Wind.TypeRegion.G].W10,
                         };
 
-                        var item3 = new DataModel.Wind.EvlatraZoneResult
+                        var remainingStrip = new DataModel.Wind.EvlatraZoneResult
                         {
                             Zone = model.SelectedZoneCross,
                             Region = DataModel.Wind.TypeRegion.B,
@@ -1454,9 +1454,9 @@ namespace Pelvilor.CalcController.Wind
                             Sucction = model.RegionResults[DataModel.Wind.TypeRegion.B].W10,
                         };
 
-                        model.Evlatra.CrossWind.Add(item1);
-                        model.Evlatra.CrossWind.Add(item2);
-                        model.Evlatra.CrossWind.Add(item3);
+                        model.Evlatra.CrossWind.Add(firstStrip);
+                        model.Evlatra.CrossWind.Add(secondStrip);
+                        model.Evlatra.CrossWind.Add(remainingStrip);
                     }
 
                     break;
