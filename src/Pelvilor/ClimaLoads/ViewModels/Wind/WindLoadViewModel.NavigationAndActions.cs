@@ -52,14 +52,14 @@ public partial class WindLoadViewModel : ModuleViewModel<WindLoad>, IDialogWindo
             CurrentNavigatorItem = Navigator[currentIndex];
     }
 
-    private bool CanExecuteNavigatorAction(NavigatorAction obj)
+    private bool CanExecuteNavigatorAction(NavigatorAction action)
     {
         return true;
     }
 
-    private void HandleNavigatorAction(NavigatorAction obj)
+    private void HandleNavigatorAction(NavigatorAction action)
     {
-        switch (obj)
+        switch (action)
         {
             case NavigatorAction.CommonDataInput:
                 break;
@@ -129,31 +129,31 @@ public partial class WindLoadViewModel : ModuleViewModel<WindLoad>, IDialogWindo
                 if (highlightErrors)
                 {
                     List<NumberBox> listErrorNumberBox = new List<NumberBox>();
-                    foreach (var item in Errors)
+                    foreach (var propertyErrors in Errors)
                     {
-                        foreach (var item1 in item.Value)
+                        foreach (var propertyError in propertyErrors.Value)
                         {
                             // Only the current page's content is searched, and a box is matched by
                             // a name equal to the property name.
-                            var errorBox = FindChild<NumberBox>(navigatorItem.Page as UserControl, item1.PropertyName);
+                            var errorBox = FindChild<NumberBox>(navigatorItem.Page as UserControl, propertyError.PropertyName);
                             if (errorBox != null)
                                 listErrorNumberBox.Add(errorBox);
                         }
                     }
 
-                    foreach(var item in listErrorNumberBox)
+                    foreach(var errorNumberBox in listErrorNumberBox)
                     {
-                        item.GetBindingExpression(TextBox.TextProperty).UpdateSource();
-                        BindingExpression currentExpression = BindingOperations.GetBindingExpression(item, TextBox.TextProperty);
-                        BindingExpressionBase currentExpression1 = BindingOperations.GetBindingExpressionBase(item, TextBox.TextProperty);
+                        errorNumberBox.GetBindingExpression(TextBox.TextProperty).UpdateSource();
+                        BindingExpression currentExpression = BindingOperations.GetBindingExpression(errorNumberBox, TextBox.TextProperty);
+                        BindingExpressionBase currentExpressionBase = BindingOperations.GetBindingExpressionBase(errorNumberBox, TextBox.TextProperty);
 
                         // Each matched box must have a binding on Text that already carries a
                         // validation error, since its content and exception are copied here.
-                        ValidationError error1 = new ValidationError(new ExceptionValidationRule(),
+                        ValidationError validationError = new ValidationError(new ExceptionValidationRule(),
                                                                     currentExpression,
                                                                     currentExpression.ValidationError.ErrorContent,
                                                                     currentExpression.ValidationError.Exception);
-                        Validation.MarkInvalid(currentExpression1, error1);
+                        Validation.MarkInvalid(currentExpressionBase, validationError);
                     }
                 }
                 highlightErrors = false;
