@@ -18,14 +18,14 @@ public class ProgressViewModel : ObservableObject
         /// <summary>
         /// Only the "Cancel" parameter is enabled, and only while busy; a null parameter throws.
         /// </summary>
-        private bool CanAction(object obj)
+        private bool CanAction(object commandParameter)
         {
-            return obj.ToString() == "Cancel" && IsBusy;
+            return commandParameter.ToString() == "Cancel" && IsBusy;
         }
 
-        private void OnAction(object obj)
+        private void OnAction(object commandParameter)
         {
-            if (obj.ToString() == "Cancel")
+            if (commandParameter.ToString() == "Cancel")
             {
                 // Does nothing when no token source has been set.
                 CancellationTokenSource?.Cancel();

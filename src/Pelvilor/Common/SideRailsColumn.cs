@@ -17,7 +17,7 @@ namespace Pelvilor.Common
 			{
 				// Widths under 0.5 are raised to 0.5. The neighbour absorbs the change, so the
 				// sub-geometry's total width stays the same.
-				double num = System.Math.Max(value, 0.5) - this._width;
+				double widthChange = System.Math.Max(value, 0.5) - this._width;
 				if (this._subGeometry.Columns.Length < 2)
 				{
 					// A lone column has no neighbour to absorb the change, so its width stays as it is.
@@ -27,9 +27,9 @@ namespace Pelvilor.Common
 				// with the next one.
 				SideRailsColumn sideRailsColumn = (this.Index == this._subGeometry.Columns.Length - 1 ? this._subGeometry.Columns[this.Index - 1] : this._subGeometry.Columns[this.Index + 1]);
 				// Clamped so both columns stay within 0.5 to 4.
-				num = SideRailsGeometry.SolveChange(num, 0.5, 4, new double[] { this._width }, new double[] { sideRailsColumn._width });
-				sideRailsColumn._width = sideRailsColumn._width - num;
-				this._width = this._width + num;
+				widthChange = SideRailsGeometry.SolveChange(widthChange, 0.5, 4, new double[] { this._width }, new double[] { sideRailsColumn._width });
+				sideRailsColumn._width = sideRailsColumn._width - widthChange;
+				this._width = this._width + widthChange;
 				this._geometry.InvokeGeometryChangedEvent();
 			}
 		}
