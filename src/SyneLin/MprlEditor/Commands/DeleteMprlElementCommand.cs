@@ -62,7 +62,7 @@ namespace SyneLin.MprlEditor.Commands
             }
 
             // Single anchor elements cannot be deleted one by one; only their whole group can.
-            if (parameter is ElementVM item && item.Element is MprlAnchor)
+            if (parameter is ElementVM elementVM && elementVM.Element is MprlAnchor)
             {
                 return false;
             }
@@ -94,16 +94,16 @@ namespace SyneLin.MprlEditor.Commands
                 Mouse.OverrideCursor = prevCursor;
             }
 
-            if (parameter is GeneralCrossSection items)
+            if (parameter is GeneralCrossSection generalCrossSection)
             {
                 // As with CrossSection, only the dialog depends on confirmation being enabled.
                 {
-                    if (enableConfirmation && MessageBox.Show(string.Format(Resources.DeleteConfirm, items.Name), Resources.Delete, MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.No)
+                    if (enableConfirmation && MessageBox.Show(string.Format(Resources.DeleteConfirm, generalCrossSection.Name), Resources.Delete, MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.No)
                         return;
 
                     Cursor prevCursor = Mouse.OverrideCursor;
                     Mouse.OverrideCursor = Cursors.Wait;
-                    _userMprlDatabaseService.GcssRepository.Remove(items).WaitForAwaiterResultOnNonUiThread();
+                    _userMprlDatabaseService.GcssRepository.Remove(generalCrossSection).WaitForAwaiterResultOnNonUiThread();
                     IdeaEvent uevent = new MprlEvent("delete_shape", "Deleted cross-section", nameof(ShapeSteelGcss), 0);
                     _logger.LogEventInformation(uevent);
 
@@ -111,11 +111,11 @@ namespace SyneLin.MprlEditor.Commands
                     Mouse.OverrideCursor = prevCursor;
                 }
             }
-            else if (parameter is ElementVM item2)
+            else if (parameter is ElementVM elementVM)
             {
                 // Only confirmation is optional here; the removal itself always runs for
                 // file-based storages.
-                if (enableConfirmation && MessageBox.Show(string.Format(Resources.DeleteConfirm, item2.MprlElement.Name), Resources.Delete, MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.No)
+                if (enableConfirmation && MessageBox.Show(string.Format(Resources.DeleteConfirm, elementVM.MprlElement.Name), Resources.Delete, MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.No)
                 {
                     return;
                 }
@@ -129,12 +129,12 @@ namespace SyneLin.MprlEditor.Commands
                 }))
                 {
                     List<XamlStorage> xamlStorages = (storage as MprlStorageAggregate).Storages.OfType<XamlStorage>().ToList();
-                    RemoveElementFromXaml(xamlStorages, item2);
+                    RemoveElementFromXaml(xamlStorages, elementVM);
                 }
                 else if (storage.StorageType == StorageType.XmlFile || storage.StorageType == StorageType.BuiltinFile)
                 {
                     XamlStorage xamlStorage = storage as XamlStorage;
-                    RemoveElementFromXaml(xamlStorage, item2);
+                    RemoveElementFromXaml(xamlStorage, elementVM);
                 }
             }
             else if (IsSelectedElementGeneralAnchorGroup())
@@ -170,15 +170,15 @@ namespace SyneLin.MprlEditor.Commands
         /// <summary>
         /// A null header empties the list; otherwise the list is reloaded from that header's table.
         /// </summary>
-        private void UpdateElementList(IMprlElementHeader item, IStorage storage)
+        private void UpdateElementList(IMprlElementHeader elementHeader, IStorage storage)
         {
-            if (item == null)
+            if (elementHeader == null)
             {
                 mainVM.SelectedTable = null;
                 return;
             }
 
-            mainVM.SelectedTable = storage.GetTable(item.DatabaseTableUniqueId).Cast<object>().ToList();
+            mainVM.SelectedTable = storage.GetTable(elementHeader.DatabaseTableUniqueId).Cast<object>().ToList();
         }
 
         private bool IsSelectedElementGeneralAnchorGroup()
@@ -205,25 +205,25 @@ namespace SyneLin.MprlEditor.Commands
             return multiStorage.Storages.Any((IStorage x) => searchedStorageTypes.Contains(x.StorageType));
         }
 
-        private void RemoveElementFromXaml(List<XamlStorage> xamlStorages, ElementVM item)
+        private void RemoveElementFromXaml(List<XamlStorage> xamlStorages, ElementVM elementVM)
         {
             // Picks the first file storage that holds the element's table; when none holds it
             // nothing is removed.
-            XamlStorage xamlStorage = xamlStorages.FirstOrDefault((XamlStorage x) => x.StorageData.GetTable(item.MprlElement.DatabaseTableUniqueId) != null);
+            XamlStorage xamlStorage = xamlStorages.FirstOrDefault((XamlStorage x) => x.StorageData.GetTable(elementVM.MprlElement.DatabaseTableUniqueId) != null);
 
             if (xamlStorage == null)
                 return;
 
-            RemoveElementFromXaml(xamlStorage, item);
+            RemoveElementFromXaml(xamlStorage, elementVM);
         }
 
-        private void RemoveElementFromXaml(XamlStorage xamlStorage, ElementVM item)
+        private void RemoveElementFromXaml(XamlStorage xamlStorage, ElementVM elementVM)
         {
             MprlDBRoot storageData = xamlStorage.StorageData;
             // FirstOrDefault may yield null when the element is already gone; the calls below
             // receive it as is.
-            IMprlElementHeader element = storageData.GetTable(item.MprlElement.DatabaseTableUniqueId)
-                .FirstOrDefault(x => x.UniqueElementId == item.MprlElement.UniqueElementId);
+            IMprlElementHeader element = storageData.GetTable(elementVM.MprlElement.DatabaseTableUniqueId)
+                .FirstOrDefault(x => x.UniqueElementId == elementVM.MprlElement.UniqueElementId);
             // Both the element and its header are removed so the table list and element data stay
             // consistent.
             storageData.RemoveElement(element);
