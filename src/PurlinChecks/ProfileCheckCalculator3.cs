@@ -288,8 +288,8 @@ namespace PurlinChecks
             double x = stepLength / 2.0;
             for (int count = 0; count < stepCount; ++count)
             {
-                double value = MathHelper.Interpolate(0, startLoad, loadLength, endLoad, x);
-                yield return (value * stepLength, x);
+                double loadIntensity = MathHelper.Interpolate(0, startLoad, loadLength, endLoad, x);
+                yield return (loadIntensity * stepLength, x);
                 x += stepLength;
             }
         }
@@ -477,37 +477,37 @@ namespace PurlinChecks
         /// </summary>
         public static IList<SectionForces> BuildSectionForcesFromLoads(double load, IEnumerable<(double, double, double, double)> distributedLoads, IEnumerable<(double, double)> pointLoads, double length, int requestedSteps)
         {
-            var list = new List<Func<double, SectionForces>>();
+            var loadForces = new List<Func<double, SectionForces>>();
             if (!load.IsZero())
             {
-                list.Add(ProfileCheckCalculator3.CreateUniformLoadForces(load, length));
+                loadForces.Add(ProfileCheckCalculator3.CreateUniformLoadForces(load, length));
             }
 
             if (pointLoads != null || distributedLoads != null)
             {
                 if (pointLoads != null)
                 {
-                    foreach (var value in pointLoads)
+                    foreach (var pointLoad in pointLoads)
                     {
-                        list.Add(ProfileCheckCalculator3.CreatePartialLoadForces(value.Item1, value.Item2, length));
+                        loadForces.Add(ProfileCheckCalculator3.CreatePartialLoadForces(pointLoad.Item1, pointLoad.Item2, length));
                     }
                 }
                 if (distributedLoads != null)
                 {
-                    foreach (var value in distributedLoads)
+                    foreach (var distributedLoad in distributedLoads)
                     {
-                        list.Add(ProfileCheckCalculator3.CreateDistributedLoadForces(value.Item1, value.Item2, value.Item3, value.Item4, length));
+                        loadForces.Add(ProfileCheckCalculator3.CreateDistributedLoadForces(distributedLoad.Item1, distributedLoad.Item2, distributedLoad.Item3, distributedLoad.Item4, length));
                     }
                 }
             }
             else if (requestedSteps <= 0)
             {
-                if (list.Count == 1)
+                if (loadForces.Count == 1)
                 {
                     var ends = new[]
                     {
-                        list[0](0),
-                        list[0](double.NaN)
+                        loadForces[0](0),
+                        loadForces[0](double.NaN)
                     };
                     ends[0].IsSupportSection = true;
                     // At a support the reaction P is taken as the shear there.
@@ -529,81 +529,81 @@ namespace PurlinChecks
                 step = length / stepCount;
             }
             stepCount++;
-            var array = new SectionForces[stepCount];
+            var gridSections = new SectionForces[stepCount];
             var section = 0.0;
             for (int count = 0; count < stepCount; ++count)
             {
-                array[count] = ProfileCheckCalculator3.SumSectionForces(list, section);
+                gridSections[count] = ProfileCheckCalculator3.SumSectionForces(loadForces, section);
                 section += step;
             }
-            array[0].IsSupportSection = array[stepCount - 1].IsSupportSection = true;
+            gridSections[0].IsSupportSection = gridSections[stepCount - 1].IsSupportSection = true;
 
 
-            if (requestedSteps > 0) return array;
+            if (requestedSteps > 0) return gridSections;
 
-            array.MinMaxByOrDefault(sf => sf.V, out SectionForces sfv_min, out SectionForces sfv_max);
-            array.MinMaxByOrDefault(sf => sf.M, out SectionForces sfm_min, out SectionForces sfm_max);
+            gridSections.MinMaxByOrDefault(sf => sf.V, out SectionForces sfv_min, out SectionForces sfv_max);
+            gridSections.MinMaxByOrDefault(sf => sf.M, out SectionForces sfm_min, out SectionForces sfm_max);
 
             if (requestedSteps == 0)
                 return new[] { sfv_min, sfv_max, sfm_min, sfm_max }.Distinct((sf_min, sf_max) => sf_min.SectionId == sf_max.SectionId).OrderBy(sf => sf.SectionId).ToArray();
 
-            var list2 = new List<SectionForces>(8);
+            var keySections = new List<SectionForces>(8);
 
-            SectionForces sf2 = sfm_max;
-            var m1 = array.First();
-            m1.P = m1.V;
-            list2.Add(m1);
-            bool flag = true;
+            SectionForces maxMomentSection = sfm_max;
+            var startSection = gridSections.First();
+            startSection.P = startSection.V;
+            keySections.Add(startSection);
+            bool maxMomentPending = true;
 
             // The maximum-moment section goes in once, before the first point load that lies past
             // it; a load at the same position replaces it. Each load adds the sections 1e-12 left
             // and right of it. A jump in shear of more than 0.001 is stored as P on both.
             if (pointLoads != null)
             {
-                int aux = 0;
-                foreach (var value in pointLoads)
+                int pointLoadIndex = 0;
+                foreach (var pointLoad in pointLoads)
                 {
-                    var loadStart = value.Item2;
+                    var loadStart = pointLoad.Item2;
 
-                    if (flag)
+                    if (maxMomentPending)
                     {
-                        if (sf2.SectionId.IsLesser(loadStart, 0.001))
+                        if (maxMomentSection.SectionId.IsLesser(loadStart, 0.001))
                         {
-                            list2.Add(sf2);
-                            flag = false;
+                            keySections.Add(maxMomentSection);
+                            maxMomentPending = false;
                         }
-                        else if (sf2.SectionId.IsEqual(loadStart, 0.001))
+                        else if (maxMomentSection.SectionId.IsEqual(loadStart, 0.001))
                         {
-                            flag = false;
+                            maxMomentPending = false;
                         }
                     }
 
-                    var m11 = ProfileCheckCalculator3.SumSectionForces(list, loadStart - 1e-12);
-                    var m21 = ProfileCheckCalculator3.SumSectionForces(list, loadStart + 1e-12);
+                    var leftOfLoad = ProfileCheckCalculator3.SumSectionForces(loadForces, loadStart - 1e-12);
+                    var rightOfLoad = ProfileCheckCalculator3.SumSectionForces(loadForces, loadStart + 1e-12);
 
-                    m11.IndexOfPointLoad = aux;
-                    m21.IndexOfPointLoad = aux;
+                    leftOfLoad.IndexOfPointLoad = pointLoadIndex;
+                    rightOfLoad.IndexOfPointLoad = pointLoadIndex;
 
-                    list2.Add(m11);
-                    list2.Add(m21);
+                    keySections.Add(leftOfLoad);
+                    keySections.Add(rightOfLoad);
 
-                    if (!m11.V.IsEqual(m21.V, 0.001))
+                    if (!leftOfLoad.V.IsEqual(rightOfLoad.V, 0.001))
                     {
-                        var pUnit = m21.V - m11.V;
-                        m11.P = m21.P = pUnit;
+                        var pUnit = rightOfLoad.V - leftOfLoad.V;
+                        leftOfLoad.P = rightOfLoad.P = pUnit;
                     }
 
-                    aux++;
+                    pointLoadIndex++;
                 }
             }
-            if (flag)
+            if (maxMomentPending)
             {
-                list2.Add(sf2);
+                keySections.Add(maxMomentSection);
             }
-            var m2_1 = array.Last();
-            m2_1.P = m2_1.V;
-            list2.Add(m2_1);
-            return list2;
+            var endSection = gridSections.Last();
+            endSection.P = endSection.V;
+            keySections.Add(endSection);
+            return keySections;
         }
 
 
@@ -627,10 +627,10 @@ namespace PurlinChecks
         /// </summary>
         public static double MaxAbsCombinedLoadGrid(double load, IEnumerable<(double, double, double, double)> distributedLoads, IEnumerable<(double, double)> pointLoads, double length, double bendingStiffness, double shearStiffness)
         {
-            var list = new List<Func<double, double>>();
+            var loadCurves = new List<Func<double, double>>();
             if (!load.IsZero())
             {
-                list.Add(ProfileCheckCalculator3.CreateUniformLoadCurve(load, length, bendingStiffness, shearStiffness));
+                loadCurves.Add(ProfileCheckCalculator3.CreateUniformLoadCurve(load, length, bendingStiffness, shearStiffness));
             }
 
             if (pointLoads != null ||
@@ -638,22 +638,22 @@ namespace PurlinChecks
             {
                 if (pointLoads != null)
                 {
-                    foreach (var value in pointLoads)
+                    foreach (var pointLoad in pointLoads)
                     {
-                        list.Add(ProfileCheckCalculator3.CreatePartialLoadCurve(value.Item1, value.Item2, length, bendingStiffness, shearStiffness));
+                        loadCurves.Add(ProfileCheckCalculator3.CreatePartialLoadCurve(pointLoad.Item1, pointLoad.Item2, length, bendingStiffness, shearStiffness));
                     }
                 }
                 if (distributedLoads != null)
                 {
-                    foreach (var value in distributedLoads)
+                    foreach (var distributedLoad in distributedLoads)
                     {
-                        list.Add(ProfileCheckCalculator3.CreateDistributedLoadCurve(value.Item1, value.Item2, value.Item3, value.Item4, length, bendingStiffness, shearStiffness));
+                        loadCurves.Add(ProfileCheckCalculator3.CreateDistributedLoadCurve(distributedLoad.Item1, distributedLoad.Item2, distributedLoad.Item3, distributedLoad.Item4, length, bendingStiffness, shearStiffness));
                     }
                 }
             }
-            else if (list.Count == 1)
+            else if (loadCurves.Count == 1)
             {
-                return list[0](double.NaN);
+                return loadCurves[0](double.NaN);
             }
 
 
@@ -671,7 +671,7 @@ namespace PurlinChecks
             for (int count = 0; count < stepCount; ++count)
             {
                 double res = 0;
-                foreach (var func in list)
+                foreach (var func in loadCurves)
                 {
                     res += func(section);
                 }
@@ -711,7 +711,7 @@ namespace PurlinChecks
             double Pkr_0 = wz * wz * 8.8 * Fy * ky_θ * (1.0 + a / 750.0 / wz) / 1.3 / 1.3;
             double PkrExact = wz * wz * 8.8 * Fy * ky_θ * (1.0 + a / 750.0 / wz);
 
-            var value = new Calibration[sectionForces.Count];
+            var calibrations = new Calibration[sectionForces.Count];
 
             for (int i = sectionForces.Count - 1; i >= 0; --i)
             {
@@ -738,7 +738,7 @@ namespace PurlinChecks
 
                 // Each flag only zeroes its result; C5 covers both crippling values. IsEnabled
                 // carries the end-bay marker.
-                value[i] = new Calibration()
+                calibrations[i] = new Calibration()
                 {
                     Weight = CheckC1 ? axialMoment : 0,
                     Offset = CheckC2 ? loadShear : 0,
@@ -749,7 +749,7 @@ namespace PurlinChecks
                     IsEnabled = forces.IsEndBay,
                 };
             }
-            return value;
+            return calibrations;
         }
 
         /// <summary>
@@ -768,7 +768,7 @@ namespace PurlinChecks
             double Pkrz = wz * wz * (1.22 - 0.22 * Fy * ky_θ / 1e6 / 228.0) * (3350.0 - 4.6 * a / wz) * Fy * ky_θ / 228.0;
             double Pkrz_0 = wz * wz * 8.8 * Fy * ky_θ * (1.0 + a / 750.0 / wz) / 1.3 / 1.3;
             double PkrzExact = wz * wz * 8.8 * Fy * ky_θ * (1.0 + a / 750.0 / wz);
-            var value = new Calibration[sectionForces.Count];
+            var calibrations = new Calibration[sectionForces.Count];
 
             for (int i = sectionForces.Count - 1; i >= 0; --i)
             {
@@ -791,7 +791,7 @@ namespace PurlinChecks
                     (crippling, cripplingInteraction) = CalculateWebCrippling(profile, forces.Pz, forces.My, forces.SectionId, forces.Ssz, isDistortion, isDoubleProfile);
                 }
 
-                value[i] = new Calibration()
+                calibrations[i] = new Calibration()
                 {
                     Weight = CheckC1 ? loadInteraction : 0,
                     Offset = CheckC2 ? loadShear : 0,
@@ -803,7 +803,7 @@ namespace PurlinChecks
                 };
             }
 
-            return value;
+            return calibrations;
         }
 
         internal static double GetSectionArea(ProfileChars profile)
@@ -904,9 +904,9 @@ namespace PurlinChecks
                                                      IEnumerable<CheckParameters> parameters)
         {
             var results = new List<double>();
-            foreach (var item in parameters)
+            foreach (var parameterSet in parameters)
             {
-                results.Add(CalculateInteractionRatio(profile, lengthY, lengthZ, torsionLength, axialForce, moment, item));
+                results.Add(CalculateInteractionRatio(profile, lengthY, lengthZ, torsionLength, axialForce, moment, parameterSet));
             }
             return results.Max();
         }
@@ -972,9 +972,9 @@ namespace PurlinChecks
                                                                       IEnumerable<CheckParameters> parameters)
         {
             var results = new List<(double, double)>();
-            foreach (var item in parameters)
+            foreach (var parameterSet in parameters)
             {
-                results.Add(CalculateBiaxialInteraction(profile, left, right, middle, axialForce, item));
+                results.Add(CalculateBiaxialInteraction(profile, left, right, middle, axialForce, parameterSet));
             }
             return results.Max(result => result);
         }
