@@ -132,10 +132,10 @@ namespace Pelvilor.MezzanineFloors.ViewModels
       {
         if (this.allProfiles == null)
         {
-          ProfilesI instance1 = ProfilesI.GetInstance(this.CountryCode);
-          ProfilesSHS instance2 = ProfilesSHS.GetInstance(this.CountryCode);
+          ProfilesI iProfiles = ProfilesI.GetInstance(this.CountryCode);
+          ProfilesSHS shsProfiles = ProfilesSHS.GetInstance(this.CountryCode);
           // I-profiles come first, followed by SHS profiles.
-          IEnumerable<string> strings = instance1.Keys.Concat<string>(instance2.Keys);
+          IEnumerable<string> strings = iProfiles.Keys.Concat<string>(shsProfiles.Keys);
           this.allProfiles = CollectionViewSource.GetDefaultView(strings);
           // If the stored profile name for the column type is not among the available keys, it is
           // reset to the first key of the combined list, of the HE keys for HEA columns, or of the SHS
@@ -160,7 +160,7 @@ namespace Pelvilor.MezzanineFloors.ViewModels
             case CrossSectionTypeOfColumn.SHS_Not_Equal_IPE:
               if (!this.allProfiles.Contains(ProfileSHSName))
               {
-                this.ProfileSHSName = instance2.Keys.FirstOrDefault<string>();
+                this.ProfileSHSName = shsProfiles.Keys.FirstOrDefault<string>();
                 break;
               }
               break;
@@ -256,18 +256,18 @@ namespace Pelvilor.MezzanineFloors.ViewModels
         ToolTip = Resources.Properties.Resources.VS_PurlinStabilityRestrainedTT,
         Value = StabilityRestriction.Restrained
       });
-      bool flag = true;
+      bool isNonRestrainedEnabled = true;
       // Without the talvedex switch, the non-restrained option is disabled when a fire resistance
       // type other than None is used with the critical-temperature method. Without fire resistance data it stays
       // enabled.
       if (!CommandLineArgs.Contains("talvedex") && this.FireResistanceData != null && this.FireResistanceData.FireResistanceType != FireResistanceType.None && this.FireResistanceData.FireResistanceMethod == FireResistanceMethod.CriticalTemperature)
-        flag = false;
+        isNonRestrainedEnabled = false;
       this.purlinStabilityItems.Add(new ListItemData()
       {
         DisplayValue = Resources.Properties.Resources.NonRestrained,
         ToolTip = Resources.Properties.Resources.VS_PurlinStabilityNonRestrainedTT,
         Value = StabilityRestriction.NonRestrained,
-        IsEnabled = flag
+        IsEnabled = isNonRestrainedEnabled
       });
     }
 
@@ -362,28 +362,28 @@ namespace Pelvilor.MezzanineFloors.ViewModels
 
     private void UpdateGirderProfile()
     {
-      if (this.Results is FloorBeamResults results1 && results1.SelectedResultIndex >= 0)
+      if (this.Results is FloorBeamResults beamResults && beamResults.SelectedResultIndex >= 0)
       {
-        double profileHeight1 = results1.ProfileResults[results1.SelectedResultIndex].ProfileResult.ProfileHeight;
+        double beamProfileHeight = beamResults.ProfileResults[beamResults.SelectedResultIndex].ProfileResult.ProfileHeight;
         // The selected beam result's profile height is compared with the first characteristic
         // value of the current girder. The girder is only replaced when the beam is taller.
         double num1 = this.ProfileGirderBeam.Values[0];
-        if (profileHeight1 > num1)
+        if (beamProfileHeight > num1)
         {
-          List<ProfileChars> list = ProfilesI.GetInstance(this.CountryCode).Values.ToList<ProfileChars>();
+          List<ProfileChars> iProfiles = ProfilesI.GetInstance(this.CountryCode).Values.ToList<ProfileChars>();
           // The search starts at the current girder's position in the I-profile list. If the name
           // is not found, FindIndex returns -1 and Math.Max clamps it to 0, so the search covers
           // the whole list from the start.
-          int num2 = Math.Max(0, list.FindIndex(p => p.Name == this.ProfileGirderBeamName));
+          int girderIndex = Math.Max(0, iProfiles.FindIndex(p => p.Name == this.ProfileGirderBeamName));
           ProfileChars profileChars = null;
           // This takes the first profile at or after the current girder whose first value exceeds
           // the beam height. It relies on the order in which the I-profile dictionary yields its
           // values.
-          for (int index = num2; index < list.Count; ++index)
+          for (int index = girderIndex; index < iProfiles.Count; ++index)
           {
-            if (list[index].Values[0] > profileHeight1)
+            if (iProfiles[index].Values[0] > beamProfileHeight)
             {
-              profileChars = list[index];
+              profileChars = iProfiles[index];
               break;
             }
           }
@@ -391,11 +391,11 @@ namespace Pelvilor.MezzanineFloors.ViewModels
           // profiles before it. Together the two loops visit every profile exactly once.
           if (profileChars == null)
           {
-            for (int index = 0; index < num2; ++index)
+            for (int index = 0; index < girderIndex; ++index)
             {
-              if (list[index].Values[0] > profileHeight1)
+              if (iProfiles[index].Values[0] > beamProfileHeight)
               {
-                profileChars = list[index];
+                profileChars = iProfiles[index];
                 break;
               }
             }
@@ -406,7 +406,7 @@ namespace Pelvilor.MezzanineFloors.ViewModels
         }
         // The message starts as null, so any earlier cleat collision warning is cleared whenever a
         // beam result is selected and the check below does not fire.
-        object obj = null;
+        object cleatCollisionMessage = null;
         if (this.ConnectionType == ConnectionType.Clamp && !string.IsNullOrEmpty(this.ProfileGirderBeamName))
         {
           ProfileChars profileChars = ProfilesI.GetInstance(this.CountryCode)[this.ProfileGirderBeamName];
@@ -416,7 +416,7 @@ namespace Pelvilor.MezzanineFloors.ViewModels
           // characteristic values of the girder sum to more than 0.034.
           if (num3 + num4 > 0.034)
           {
-            obj = new ActionMessage()
+            cleatCollisionMessage = new ActionMessage()
             {
                 Message = Resources.Properties.Resources.MF_CleatCollisionMessage,
                 CommandTitle = Resources.Properties.Resources.MF_CleatCollisionAction,
@@ -424,23 +424,23 @@ namespace Pelvilor.MezzanineFloors.ViewModels
             };
           }
         }
-        this.ResultsErrorMessage = obj;
+        this.ResultsErrorMessage = cleatCollisionMessage;
       }
       else
       {
-        if (!(this.Results is FloorStructureResults results2))
+        if (!(this.Results is FloorStructureResults structureResults))
           return;
-        ProfileChars profileChars1 = this.ProfileGirderStructureName.GetProfileChars(this.CountryCode);
-        if (results2.BeamsA != null)
+        ProfileChars girderProfileChars = this.ProfileGirderStructureName.GetProfileChars(this.CountryCode);
+        if (structureResults.BeamsA != null)
         {
-          FloorBeamResults resultsAElement = results2.BeamsA.FirstOrDefault<FloorBeamResults>();
+          FloorBeamResults resultsAElement = structureResults.BeamsA.FirstOrDefault<FloorBeamResults>();
           if (resultsAElement?.SelectedResultIndex >= 0)
           {
-            double profileHeight2 = resultsAElement.ProfileResults[resultsAElement.SelectedResultIndex].ProfileResult.ProfileHeight;
-            List<double> requiredHeights = Controller.GetRequiredHeights(this.CountryCode, profileHeight2);
+            double beamProfileHeight = resultsAElement.ProfileResults[resultsAElement.SelectedResultIndex].ProfileResult.ProfileHeight;
+            List<double> requiredHeights = Controller.GetRequiredHeights(this.CountryCode, beamProfileHeight);
             if (requiredHeights.Count > 0)
             {
-              double girderProfileHeight = profileChars1[ProfileChar.Height];
+              double girderProfileHeight = girderProfileChars[ProfileChar.Height];
               // The girder is replaced only when its height lies outside the range of required
               // heights. A height inside the range is kept, even if it is not in the list.
               if (girderProfileHeight < requiredHeights.Min() || girderProfileHeight > requiredHeights.Max())
@@ -450,9 +450,9 @@ namespace Pelvilor.MezzanineFloors.ViewModels
                 girderProfileHeight = requiredHeights[requiredHeights.Count / 2];
                 // The height must match exactly. If no quarter profile has that height, the girder
                 // name is left as it was.
-                ProfileChars profileChars2 = ProfilesExtensions.GetProfiles(ProfileType.Quarter, this.CountryCode).Values.FirstOrDefault<ProfileChars>(p => p[ProfileChar.Height] == girderProfileHeight);
-                if (profileChars2 != null)
-                  this.ProfileGirderStructureName = profileChars2.Name;
+                ProfileChars quarterProfile = ProfilesExtensions.GetProfiles(ProfileType.Quarter, this.CountryCode).Values.FirstOrDefault<ProfileChars>(p => p[ProfileChar.Height] == girderProfileHeight);
+                if (quarterProfile != null)
+                  this.ProfileGirderStructureName = quarterProfile.Name;
               }
             }
           }
@@ -504,7 +504,7 @@ namespace Pelvilor.MezzanineFloors.ViewModels
           }
           // The group index advances only for results that have a selection, so results without a
           // selection do not take up a group slot.
-          int num = 0;
+          int groupIndex = 0;
           foreach (FloorBeamResults floorBeamResults in (IEnumerable<FloorBeamResults>) floorBeamResultsList ?? Enumerable.Empty<FloorBeamResults>())
           {
             if (floorBeamResults.SelectedResultIndex >= 0)
@@ -512,8 +512,8 @@ namespace Pelvilor.MezzanineFloors.ViewModels
               // ProfileBeamName is overwritten on every pass and ends up holding the last selected
               // profile of BeamsB.
               this.ProfileBeamName = floorBeamResults.ProfileResults[floorBeamResults.SelectedResultIndex].Profile;
-              beamCollection.SetProfileNameToGroup(num, this.ProfileBeamName);
-              ++num;
+              beamCollection.SetProfileNameToGroup(groupIndex, this.ProfileBeamName);
+              ++groupIndex;
             }
           }
         }

@@ -106,7 +106,7 @@ namespace Pelvilor.MezzanineFloors.ViewModels.Results
 				{
 					modelsFiltered = modelsFiltered.Where(r => r.Extreme.ProfileType == type);
 				}
-				var results2 = modelsFiltered.ToList();
+				var filteredResults = modelsFiltered.ToList();
 
 				// A negative stored index means no choice yet: pick the lightest passing section
 				// of the filtered list, else the lowest check. Otherwise the user's earlier choice
@@ -114,8 +114,8 @@ namespace Pelvilor.MezzanineFloors.ViewModels.Results
 				GirderResults extreme; int index;
 				if (results.SelectedResultIndex < 0)
 				{
-					extreme = results2.Where(i => i.Extreme.Status).MinByOrDefault(i => i.Extreme.UnitWeight) ??
-						results2.MinByOrDefault(i => i.Extreme.Check) ??
+					extreme = filteredResults.Where(i => i.Extreme.Status).MinByOrDefault(i => i.Extreme.UnitWeight) ??
+						filteredResults.MinByOrDefault(i => i.Extreme.Check) ??
 						models.Where(i => i.Extreme.Status).MinByOrDefault(i => i.Extreme.UnitWeight) ??
 						models.MinByOrDefault(i => i.Extreme.Check);
 					// The index is into the full sorted list, not the filtered one, so scrolling
@@ -136,7 +136,7 @@ namespace Pelvilor.MezzanineFloors.ViewModels.Results
 
 				listOfModels.Add(optimalModel);
 
-				GirderResults extremeReminder = results2.Where(i => !i.Extreme.Status).MinByOrDefault(i => i.Extreme.Check);
+				GirderResults extremeReminder = filteredResults.Where(i => !i.Extreme.Status).MinByOrDefault(i => i.Extreme.Check);
 
 				// The index was just made non-negative, so this branch never runs and the second
 				// slot is always invisible.
@@ -218,14 +218,14 @@ namespace Pelvilor.MezzanineFloors.ViewModels.Results
 			newModelResult.SetModel(results.ProfileResults[newModelResult.Index].Extreme);
 			newModelResult.TotalWeightOfTheStructure = WeightOfBeams + results.ProfileResults[newModelResult.Index].Extreme.TotalWeight;
 
-			var list = ProfileResults.SourceCollection as IList;
-			var index2 = ProfileResults.CurrentPosition;
+			var shownModels = ProfileResults.SourceCollection as IList;
+			var currentPosition = ProfileResults.CurrentPosition;
 
-			list[index2] = newModelResult;
+			shownModels[currentPosition] = newModelResult;
 
-			ProfileResults.MoveCurrentToPosition(index2);
+			ProfileResults.MoveCurrentToPosition(currentPosition);
 			results.SelectedResultIndex = newModelResult.Index;
-			(list[index2 + 1] as ProfileResultViewModel).IsVisible = false;
+			(shownModels[currentPosition + 1] as ProfileResultViewModel).IsVisible = false;
 			ProfileResults.Refresh();
 
 			// A different girder invalidates the connection design, so its results are deleted.
