@@ -30,7 +30,7 @@ namespace AnalysisModelCreator
                 IMaterial material = plate.Value.Material;
                 // A plate counts as hollow-section only when its assembly is a connected beam with
                 // a hollow cross-section.
-                bool isHss = plate.Value.Assembly is IConnectedBeam connectedBeam2 && connectedBeam2.IsHollowSection();
+                bool isHss = plate.Value.Assembly is IConnectedBeam connectedBeam && connectedBeam.IsHollowSection();
                 AddMaterialThickness(material, plate.Value.Thickness, isHss);
             }
 
@@ -133,21 +133,21 @@ namespace AnalysisModelCreator
         {
             // Builds one nonlinearity for each material and thickness entry, sharing that entry's
             // MaterialIso ID. The yield strength is read for that thickness.
-            foreach (var item2 in mapMaterialsThickness)
-                foreach (var item in item2.Value)
+            foreach (var materialEntry in mapMaterialsThickness)
+                foreach (var thicknessEntry in materialEntry.Value)
                 {
-                    IMaterial mat = item2.Key;
+                    IMaterial mat = materialEntry.Key;
                     if (mat is IMatSteel materialSteel)
                     {
                         bool isDissipative = GetDisspativeMaterialFactor(mat, out SyneLin.Connections.Model.DissipativeZoneSetting dissipativeSetting);
-                        bool matInHssBeam = matIdsForHss.Contains(item.Value.ID);
+                        bool matInHssBeam = matIdsForHss.Contains(thicknessEntry.Value.ID);
 
 
                         double EpMaxByMat = SteelLimitStrain(materialSteel, meshSetup);
                         double defHard = mat.E;
                         // Default tangent slope is E/1000, for example 210 for E = 210000.
                         double defHardSafe = defHard * 1e-3;
-                        double fV = materialSteel.GetFy(item.Key);
+                        double fV = materialSteel.GetFy(thicknessEntry.Key);
 
                         double limStrain = EpMaxByMat;
                         
@@ -173,10 +173,10 @@ namespace AnalysisModelCreator
                         // and for connection models taken from a member.
                         if (matInHssBeam && dissipativeSetting == null && !isMemberConnectionModel)
                         {
-                            fV *= codeBridge.HssFyReduction(materialSteel, item.Key);
+                            fV *= codeBridge.HssFyReduction(materialSteel, thicknessEntry.Key);
                         }
 
-                        matNL.ID = item.Value.ID;
+                        matNL.ID = thicknessEntry.Value.ID;
 
                         // NaN or equal moduli are only logged. The hardening is still computed
                         // below.
@@ -204,7 +204,7 @@ namespace AnalysisModelCreator
                             // computed above, including any hollow-section reduction.
                             if (analysisModel.MeshSetupData.AnalysisCheck == 6)
                             {
-                                var fU = materialSteel.GetFu(item.Key);
+                                var fU = materialSteel.GetFu(thicknessEntry.Key);
                                 // fu is read for the same thickness as fy.
                                 matNL.Limit = fU;
 
@@ -216,7 +216,7 @@ namespace AnalysisModelCreator
                             {
                                 // Applies the code-dependent yield safety factor to the already
                                 // reduced fV.
-                                matNL.Limit *= codeBridge.GetMaterialSafetyFactorForYieldStrength(materialSteel, item.Key); 
+                                matNL.Limit *= codeBridge.GetMaterialSafetyFactorForYieldStrength(materialSteel, thicknessEntry.Key); 
                             }
                         }
                         analysisModel.MaterialsNel.Add(matNL);
@@ -254,11 +254,11 @@ namespace AnalysisModelCreator
             hdFactor = null;
             if (listCapacityMat !=null)
             {
-                foreach (var item in listCapacityMat)
+                foreach (var capacityEntry in listCapacityMat)
                 {
-                    if (item.Value.Item1 == structuralMat)
+                    if (capacityEntry.Value.Item1 == structuralMat)
                     {
-                        hdFactor = item.Value.Item2;
+                        hdFactor = capacityEntry.Value.Item2;
                         return true;
                     }
                 }
@@ -274,13 +274,13 @@ namespace AnalysisModelCreator
         private void AddMaterialsContainer(AnalysisModelK2 analysisModel)
         {
             // mapMaterialsThickness
-            foreach (var item in mapMaterialsThickness)
-                foreach (var item2 in item.Value)
+            foreach (var materialEntry in mapMaterialsThickness)
+                foreach (var thicknessEntry in materialEntry.Value)
                 {
                     // The Contains check keeps a MaterialIso from being added twice when the
                     // container is filled again.
-                    if (!analysisModel.MaterialsIso.Contains(item2.Value))
-                        analysisModel.MaterialsIso.Add(item2.Value);
+                    if (!analysisModel.MaterialsIso.Contains(thicknessEntry.Value))
+                        analysisModel.MaterialsIso.Add(thicknessEntry.Value);
                 }
         }
 
@@ -426,13 +426,13 @@ namespace AnalysisModelCreator
             supportedPointsFixYRxRz.Clear();
             supportedPointsFreeZ.Clear();
 
-            foreach (ISinglePointConstraint item in analysisModel.SinglePointsConstraint)
+            foreach (ISinglePointConstraint constraint in analysisModel.SinglePointsConstraint)
             {
                 // Only constraints with ID 1 are copied into the buckling subcase, sorted by their
                 // support pattern string.
-                if (item.ID == 1 && analysisModel.MapedNodes.TryGetValue(item.IdNode, out IPoint3D node))
+                if (constraint.ID == 1 && analysisModel.MapedNodes.TryGetValue(constraint.IdNode, out IPoint3D node))
                 {
-                    switch ((item as SinglePointConstraint).CreateSupString())
+                    switch ((constraint as SinglePointConstraint).CreateSupString())
                     {
                         case "456":  // dx 
                             supportedPointsFixRxRyRz.Add(node as AnalysisModel.Node);
@@ -550,9 +550,9 @@ namespace AnalysisModelCreator
         /// </summary>
         public void SetFireDesignBolts(IAnalysisModel analysisModel, IConnectionModel connectionModel, double temperature, ISteelFireDesign steelFireDesign, FireDesignCalculationMode fireDesignCalculationMode)
         {
-            foreach (IFastenerGrid item in connectionModel.ConnectorGrids.Values)
+            foreach (IFastenerGrid fastenerGrid in connectionModel.ConnectorGrids.Values)
             {
-                IList<IConnector> connectors = item.Fasteners;
+                IList<IConnector> connectors = fastenerGrid.Fasteners;
                 if (connectors.Any())
                 {
                     // When every connector shares the same Properties (including all null), only
@@ -562,12 +562,12 @@ namespace AnalysisModelCreator
                     {
                         foreach (IConnector connector in connectors)
                         {
-                            FireDegradeBoltConnector(connector, item, analysisModel, connectionModel, temperature, steelFireDesign, fireDesignCalculationMode);
+                            FireDegradeBoltConnector(connector, fastenerGrid, analysisModel, connectionModel, temperature, steelFireDesign, fireDesignCalculationMode);
                         }
                         continue;
                     }
 
-                    FireDegradeBoltConnector(connectors.FirstOrDefault(), item, analysisModel, connectionModel, temperature, steelFireDesign, fireDesignCalculationMode);
+                    FireDegradeBoltConnector(connectors.FirstOrDefault(), fastenerGrid, analysisModel, connectionModel, temperature, steelFireDesign, fireDesignCalculationMode);
                 }
             }
         }
