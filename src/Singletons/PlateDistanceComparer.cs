@@ -18,11 +18,11 @@ namespace Singletons
 
 		public int Compare(SyneLin.Connections.Model.IPlate x, SyneLin.Connections.Model.IPlate y)
 		{
-			double num5 = x.Plane.GetDistanceToPoint(ref this.referencePoint);
-			double num6 = y.Plane.GetDistanceToPoint(ref this.referencePoint);
+			double xDistance = x.Plane.GetDistanceToPoint(ref this.referencePoint);
+			double yDistance = y.Plane.GetDistanceToPoint(ref this.referencePoint);
 			// x sorts first only when its value exceeds y's; equal values return 1, so this never
 			// returns 0.
-			if (!(Math.Abs(num5) <= Math.Abs(num6)))
+			if (!(Math.Abs(xDistance) <= Math.Abs(yDistance)))
 			{
 				return -1;
 			}

@@ -44,16 +44,16 @@ namespace SyneLin.OpenModel
     }
 
     /// <summary>Adds an object to the model's list of its kind.</summary>
-    public void AddObject(OpenElementId obj)
+    public void AddObject(OpenElementId element)
     {
-      GetList(obj).Add(obj);
+      GetList(element).Add(element);
     }
 
     /// <summary>The highest Id in the model's list of the object's kind; 0 when the list is empty.</summary>
-    public int GetMaxId(OpenElementId obj)
+    public int GetMaxId(OpenElementId element)
     {
       int max = 0;
-      foreach (OpenElementId item in GetList(obj))
+      foreach (OpenElementId item in GetList(element))
       {
         max = System.Math.Max(max, item.Id);
       }
@@ -61,9 +61,9 @@ namespace SyneLin.OpenModel
       return max;
     }
 
-    private System.Collections.IList GetList(OpenElementId obj)
+    private System.Collections.IList GetList(OpenElementId element)
     {
-      switch (obj)
+      switch (element)
       {
         case Geometry3D.Point3D _: return Point3D;
         case Geometry3D.PolyLine3D _: return PolyLine3D;
@@ -74,7 +74,7 @@ namespace SyneLin.OpenModel
         case Material.MatSteel _: return MatSteel;
         case Loading.LoadGroupEC _: return LoadGroup;
         case Loading.LoadCase _: return LoadCase;
-        default: throw new System.ArgumentException($"The open model holds no list of {obj.GetType().Name}.");
+        default: throw new System.ArgumentException($"The open model holds no list of {element.GetType().Name}.");
       }
     }
   }

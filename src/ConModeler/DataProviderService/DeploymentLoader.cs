@@ -50,36 +50,36 @@ namespace ConModeler.DataProviderService
 				{
 					ParameterInfo[] parameters = constructorInfo.GetParameters();
 					// One extra leading parameter holds that instance; a two-parameter constructor
-					// gives a three-parameter delegate. num is never below 1, so Ldarg_0 is always
+					// gives a three-parameter delegate. parameterCount is never below 1, so Ldarg_0 is always
 					// emitted.
-					int num = parameters.Length + 1;
-					Type[] array = new Type[num];
-					array[0] = constructorInfo.DeclaringType.MakeByRefType();
-					for (int j = 1; j < num; j++)
+					int parameterCount = parameters.Length + 1;
+					Type[] parameterTypes = new Type[parameterCount];
+					parameterTypes[0] = constructorInfo.DeclaringType.MakeByRefType();
+					for (int j = 1; j < parameterCount; j++)
 					{
-						array[j] = parameters[j - 1].ParameterType;
+						parameterTypes[j] = parameters[j - 1].ParameterType;
 					}
-					DynamicMethod dynamicMethod = new DynamicMethod(string.Empty, null, array, type, skipVisibility: true);
+					DynamicMethod dynamicMethod = new DynamicMethod(string.Empty, null, parameterTypes, type, skipVisibility: true);
 					ILGenerator iLGenerator = dynamicMethod.GetILGenerator();
-					if (num > 0)
+					if (parameterCount > 0)
 					{
 						iLGenerator.Emit(OpCodes.Ldarg_0);
 					}
-					if (num > 1)
+					if (parameterCount > 1)
 					{
 						iLGenerator.Emit(OpCodes.Ldarg_1);
 					}
-					if (num > 2)
+					if (parameterCount > 2)
 					{
 						iLGenerator.Emit(OpCodes.Ldarg_2);
 					}
-					if (num > 3)
+					if (parameterCount > 3)
 					{
 						iLGenerator.Emit(OpCodes.Ldarg_3);
 					}
-					if (num > 4)
+					if (parameterCount > 4)
 					{
-						for (int i = 4; i < num; i++)
+						for (int i = 4; i < parameterCount; i++)
 						{
 							iLGenerator.Emit(OpCodes.Ldarg_S, (byte)i);
 						}
