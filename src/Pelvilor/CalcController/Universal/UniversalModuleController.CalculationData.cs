@@ -209,10 +209,10 @@ namespace Pelvilor.CalcController.Universal
             // Each profile table row is read at LevelOfCalculation - 1, so levels start at 1 and
             // must stay below the row count. Column 15 is taken as weight per unit length; with a
             // 6.0 bay and 12.5 per unit the member adds 75.0.
-            double num = tableProfileCharsArray[memberId.LevelOfCalculation - 1].Values[15];
-            double value = memberBayLength[memberId.Id] * num;
-            profileMemberWeight.SumWeight += value;
-            profileMemberWeight.Weight[memberId.LevelOfCalculation - 1] += value;
+            double weightPerLength = tableProfileCharsArray[memberId.LevelOfCalculation - 1].Values[15];
+            double memberWeight = memberBayLength[memberId.Id] * weightPerLength;
+            profileMemberWeight.SumWeight += memberWeight;
+            profileMemberWeight.Weight[memberId.LevelOfCalculation - 1] += memberWeight;
           }
         }
 

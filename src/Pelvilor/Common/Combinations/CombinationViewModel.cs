@@ -1470,7 +1470,7 @@ namespace Pelvilor.Common.Combinations
         }
 
 
-        private bool CanAction(string obj)
+        private bool CanAction(string action)
         {
             return true;
         }
@@ -1521,17 +1521,17 @@ namespace Pelvilor.Common.Combinations
         }
 
 
-        private void OnAction(string obj)
+        private void OnAction(string action)
         {
-            if (obj == "LoadCaseTable")
+            if (action == "LoadCaseTable")
             {
                 OnActionLoadCaseTable();
             }
-            if (obj == "SaveTemplate")
+            if (action == "SaveTemplate")
             {
                 OnActionSaveTemplate();
             }
-            if (obj == "ImportTemplate")
+            if (action == "ImportTemplate")
             {
                 OnActionImportTemplate();
             }
@@ -1702,11 +1702,11 @@ namespace Pelvilor.Common.Combinations
                     }
 
                     var data = new CombinationsTemplate();
-                    IDictionary<CombinationGroup, TypeCombinationsViewModel> item = TypeCombinationsAll[CurrentCombinationStructure];
+                    IDictionary<CombinationGroup, TypeCombinationsViewModel> typeCombinations = TypeCombinationsAll[CurrentCombinationStructure];
                     // If the structure has no groups, the template is saved with Data left null.
-                    if (item.Any())
+                    if (typeCombinations.Any())
                     {
-                        args.CombinationsEditArgsStructure[CurrentCombinationStructure].CombinationsULS.CombinationsFormula = item[CombinationGroup.ULS].CombinationsFormula;
+                        args.CombinationsEditArgsStructure[CurrentCombinationStructure].CombinationsULS.CombinationsFormula = typeCombinations[CombinationGroup.ULS].CombinationsFormula;
 
 
                         args.CombinationsEditArgsStructure[CurrentCombinationStructure].UserCombinations = UserCombinationsStructure[CurrentCombinationStructure];
@@ -1724,9 +1724,9 @@ namespace Pelvilor.Common.Combinations
                                 break;
                         }
 
-                        data.Data.CombinationsULS = item[CombinationGroup.ULS].GetCombinations(UserCombinationsStructure[CurrentCombinationStructure]);
-                        data.Data.CombinationsSLS = item[CombinationGroup.SLS].GetCombinations(UserCombinationsStructure[CurrentCombinationStructure]);
-                        data.Data.CombinationsAccidental = item[CombinationGroup.Accidental].GetCombinations(UserCombinationsStructure[CurrentCombinationStructure]);
+                        data.Data.CombinationsULS = typeCombinations[CombinationGroup.ULS].GetCombinations(UserCombinationsStructure[CurrentCombinationStructure]);
+                        data.Data.CombinationsSLS = typeCombinations[CombinationGroup.SLS].GetCombinations(UserCombinationsStructure[CurrentCombinationStructure]);
+                        data.Data.CombinationsAccidental = typeCombinations[CombinationGroup.Accidental].GetCombinations(UserCombinationsStructure[CurrentCombinationStructure]);
                     }
 
                     string applicationDataDir = "CombinationTemplates";
