@@ -135,8 +135,8 @@ namespace Pelvilor.MezzanineFloors.ViewModels
           ProfilesI iProfiles = ProfilesI.GetInstance(this.CountryCode);
           ProfilesSHS shsProfiles = ProfilesSHS.GetInstance(this.CountryCode);
           // I-profiles come first, followed by SHS profiles.
-          IEnumerable<string> strings = iProfiles.Keys.Concat<string>(shsProfiles.Keys);
-          this.allProfiles = CollectionViewSource.GetDefaultView(strings);
+          IEnumerable<string> profileNames = iProfiles.Keys.Concat<string>(shsProfiles.Keys);
+          this.allProfiles = CollectionViewSource.GetDefaultView(profileNames);
           // If the stored profile name for the column type is not among the available keys, it is
           // reset to the first key of the combined list, of the HE keys for HEA columns, or of the SHS
           // list for SHS columns.
@@ -145,14 +145,14 @@ namespace Pelvilor.MezzanineFloors.ViewModels
             case CrossSectionTypeOfColumn.IPE:
               if (!this.allProfiles.Contains(ProfileIPEName))
               {
-                this.ProfileIPEName = strings.FirstOrDefault<string>();
+                this.ProfileIPEName = profileNames.FirstOrDefault<string>();
                 break;
               }
               break;
             case CrossSectionTypeOfColumn.HEA:
               if (!this.allProfiles.Contains(ProfileHEName))
               {
-                this.ProfileHEName = strings.FirstOrDefault<string>(s => s.StartsWith("HE"));
+                this.ProfileHEName = profileNames.FirstOrDefault<string>(s => s.StartsWith("HE"));
                 break;
               }
               break;
@@ -175,21 +175,21 @@ namespace Pelvilor.MezzanineFloors.ViewModels
           // applies a new column type after it is refreshed.
           this.allProfiles.Filter = item =>
           {
-              if (item is string str)
+              if (item is string profileName)
               {
                   switch (this.CrossSectionTypeOfColumn)
                   {
                       case CrossSectionTypeOfColumn.IPE:
-                          if (str.StartsWith("IPE"))
+                          if (profileName.StartsWith("IPE"))
                               return true;
                           break;
                       case CrossSectionTypeOfColumn.HEA:
-                          if (str.StartsWith("HE"))
+                          if (profileName.StartsWith("HE"))
                               return true;
                           break;
                       case CrossSectionTypeOfColumn.SHS_Equal_IPE:
                       case CrossSectionTypeOfColumn.SHS_Not_Equal_IPE:
-                          if (str.StartsWith("SHS"))
+                          if (profileName.StartsWith("SHS"))
                               return true;
                           break;
                   }
