@@ -169,9 +169,9 @@ namespace SyneLin.ConnectionBuilder
         {
             // Items are comma-separated, and each is resolved as its own path. Casting a null
             // result to a non-nullable value type throws.
-            var array = script.Split(Delimiters);
-            var result = new List<T>(array.Length);
-            foreach (string item in array)
+            var itemScripts = script.Split(Delimiters);
+            var result = new List<T>(itemScripts.Length);
+            foreach (string item in itemScripts)
             {
                 result.Add((T)this.GetValueFromModel(item));
             }

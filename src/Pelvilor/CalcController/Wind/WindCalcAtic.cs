@@ -132,15 +132,15 @@ namespace Pelvilor.CalcController.Wind
             Canvas.SetTop(al, y0);
 
             int atic = drawcanvas.Children.Add(al);
-            var text = TextBlockCreate(Resource.strPlan);
-            text.FontSize = 14;
-            text.Inlines.Add(new Run("zone") { BaselineAlignment = BaselineAlignment.TextBottom, FontSize = 10 });
-            Panel.SetZIndex(text, 20);
-            Canvas.SetLeft(text, x0 + 20);
+            var zoneLabel = TextBlockCreate(Resource.strPlan);
+            zoneLabel.FontSize = 14;
+            zoneLabel.Inlines.Add(new Run("zone") { BaselineAlignment = BaselineAlignment.TextBottom, FontSize = 10 });
+            Panel.SetZIndex(zoneLabel, 20);
+            Canvas.SetLeft(zoneLabel, x0 + 20);
             // ActualHeight is still zero before the first layout pass, so the offset may have no
             // effect until then.
-            Canvas.SetTop(text, y0 - (text.ActualHeight) * 1.5);
-            drawcanvas.Children.Add(text);
+            Canvas.SetTop(zoneLabel, y0 - (zoneLabel.ActualHeight) * 1.5);
+            drawcanvas.Children.Add(zoneLabel);
             CreateTextBlockVerticalDimArrow(Resource.strModelHeight +  modelhight.ToString() + Resource.strSuffixMeters, x0 - 40, y0, Scale, ref drawcanvas, true);
             CreateTextBlockVerticalDimArrow(Resource.strAticHeight + Model.HeightAtic.ToString() + Resource.strSuffixMeters, x0 - 10, y0, zvea, ref drawcanvas, true);
             CreateTextBlockVerticalDimArrow(Resource.strReferenceHeight + Model.RefHeightWall.ToString() + Resource.strSuffixMeters, x0 - 10, y0 + zvea, zvet, ref drawcanvas, true);
@@ -208,13 +208,13 @@ namespace Pelvilor.CalcController.Wind
             Canvas.SetLeft(ah, x0);
             Canvas.SetTop(ah, y0);
             drawcanvas.Children.Add(ah);
-            var text = TextBlockCreate(Resource.strPlan);
-            text.FontSize = 14;
-            text.Inlines.Add(new Run("zone") { BaselineAlignment = BaselineAlignment.TextBottom, FontSize = 10 });
-            Panel.SetZIndex(text, 20);
-            Canvas.SetLeft(text,x0 + (ah.Width - text.ActualWidth) / 2 - delta);
-            Canvas.SetTop(text, y0 + (hatic - text.ActualHeight) / 2 - delta);
-            drawcanvas.Children.Add(text);
+            var zoneCLabel = TextBlockCreate(Resource.strPlan);
+            zoneCLabel.FontSize = 14;
+            zoneCLabel.Inlines.Add(new Run("zone") { BaselineAlignment = BaselineAlignment.TextBottom, FontSize = 10 });
+            Panel.SetZIndex(zoneCLabel, 20);
+            Canvas.SetLeft(zoneCLabel,x0 + (ah.Width - zoneCLabel.ActualWidth) / 2 - delta);
+            Canvas.SetTop(zoneCLabel, y0 + (hatic - zoneCLabel.ActualHeight) / 2 - delta);
+            drawcanvas.Children.Add(zoneCLabel);
             CreateTextBlockHorizontalDimArrow( Resource.strReferenceLength + (0.3 * modelhight).ToString()+ Resource.strSuffixMeters, x0, y0 - 20, Math.Max(0.3 * onesixstrip, 15), ref drawcanvas);
 
             //Zatížení B
@@ -243,13 +243,13 @@ namespace Pelvilor.CalcController.Wind
             Canvas.SetLeft(Bpar,  x0);
             Canvas.SetTop(Bpar, y0);
             int parnum = drawcanvas.Children.Add(Bpar);
-            var text1 = TextBlockCreate(Resource.strPlan);
-            text1.FontSize = 14;
-            text1.Inlines.Add(new Run("zone") { BaselineAlignment = BaselineAlignment.TextBottom, FontSize = 10 });
-            Panel.SetZIndex(text1, 20);
-            Canvas.SetLeft(text1, x0 + al.Width + (Bpar.Width - al.Width - text1.ActualWidth) / 2 - delta);
-            Canvas.SetTop(text1, y0 + (hatic - text1.ActualHeight) / 2 - delta);
-            int Btext = drawcanvas.Children.Add(text1);
+            var zoneBLabel = TextBlockCreate(Resource.strPlan);
+            zoneBLabel.FontSize = 14;
+            zoneBLabel.Inlines.Add(new Run("zone") { BaselineAlignment = BaselineAlignment.TextBottom, FontSize = 10 });
+            Panel.SetZIndex(zoneBLabel, 20);
+            Canvas.SetLeft(zoneBLabel, x0 + al.Width + (Bpar.Width - al.Width - zoneBLabel.ActualWidth) / 2 - delta);
+            Canvas.SetTop(zoneBLabel, y0 + (hatic - zoneBLabel.ActualHeight) / 2 - delta);
+            int Btext = drawcanvas.Children.Add(zoneBLabel);
             // The label shows 2h minus 0.3h, which is the part of B beyond C. The arrow starts
             // where the drawn C strip ends. Its length assumes the building reaches at least 2h.
             CreateTextBlockHorizontalDimArrow(Resource.strAverageLength + (2 * modelhight - 0.3 * modelhight).ToString()+ Resource.strSuffixMeters, x0 + Math.Max(0.3 * onesixstrip, 15), y0 - 20, 2 * onesixstrip - Math.Max(0.3 * onesixstrip, 15), ref drawcanvas,true);
@@ -281,13 +281,13 @@ namespace Pelvilor.CalcController.Wind
                 Canvas.SetLeft(Apar, x0);
                 Canvas.SetTop(Apar, y0);
                 int Aparnum = drawcanvas.Children.Add(Apar);
-                var text2 = TextBlockCreate(Resource.strPlan);
-                text2.FontSize = 14;
-                text2.Inlines.Add(new Run("zone") { BaselineAlignment = BaselineAlignment.TextBottom, FontSize = 10 });
-                Panel.SetZIndex(text2, 20);
-                Canvas.SetLeft(text2, x0 + Bpar.Width + (Apar.Width - Bpar.Width - text2.ActualWidth) / 2 - delta);
-                Canvas.SetTop(text2, y0 + (hatic - text2.ActualHeight) / 2 - delta);
-                drawcanvas.Children.Add(text2);
+                var zoneALabel = TextBlockCreate(Resource.strPlan);
+                zoneALabel.FontSize = 14;
+                zoneALabel.Inlines.Add(new Run("zone") { BaselineAlignment = BaselineAlignment.TextBottom, FontSize = 10 });
+                Panel.SetZIndex(zoneALabel, 20);
+                Canvas.SetLeft(zoneALabel, x0 + Bpar.Width + (Apar.Width - Bpar.Width - zoneALabel.ActualWidth) / 2 - delta);
+                Canvas.SetTop(zoneALabel, y0 + (hatic - zoneALabel.ActualHeight) / 2 - delta);
+                drawcanvas.Children.Add(zoneALabel);
                 double Alength = 2 * modelhight;
                 double Aonesix = 2 * onesixstrip;
                 // Between 2h and 4h, zone A runs to the end of the building, so both its real
@@ -325,15 +325,15 @@ namespace Pelvilor.CalcController.Wind
                     Canvas.SetLeft(Adp, x0);
                     Canvas.SetTop(Adp, y0);
                     int Adp1 = drawcanvas.Children.Add(Adp);
-                    var text3 = TextBlockCreate(Resource.strPlan);
-                    text3.FontSize = 14;
-                    text3.Inlines.Add(new Run("zone") { BaselineAlignment = BaselineAlignment.TextBottom, FontSize = 10 });
-                    Panel.SetZIndex(text3, 20);
+                    var zoneDLabel = TextBlockCreate(Resource.strPlan);
+                    zoneDLabel.FontSize = 14;
+                    zoneDLabel.Inlines.Add(new Run("zone") { BaselineAlignment = BaselineAlignment.TextBottom, FontSize = 10 });
+                    Panel.SetZIndex(zoneDLabel, 20);
                     // The zone D label is centred between the end of A and the end of the
                     // building.
-                    Canvas.SetLeft(text3, x0 + Apar.Width + (currentscale - Apar.Width - text3.ActualWidth) / 2 - delta);
-                    Canvas.SetTop(text3, y0 + (hatic - text3.ActualHeight) / 2 - delta);
-                    drawcanvas.Children.Add(text3);
+                    Canvas.SetLeft(zoneDLabel, x0 + Apar.Width + (currentscale - Apar.Width - zoneDLabel.ActualWidth) / 2 - delta);
+                    Canvas.SetTop(zoneDLabel, y0 + (hatic - zoneDLabel.ActualHeight) / 2 - delta);
+                    drawcanvas.Children.Add(zoneDLabel);
                     CreateTextBlockHorizontalDimArrow(Resource.strAverageLength + (longsite -  modelhight* 4).ToString() + Resource.strSuffixMeters, x0 + 4 * onesixstrip, y0 - 20, currentscale - 4 * onesixstrip, ref drawcanvas,true);
 
                 }

@@ -119,7 +119,7 @@ namespace SyneLin.Connections.Commands
 					PolyLine2D supportingPlateEdge = new PolyLine2D(1);
 					supportingPlateEdge.StartPoint = polyline2DStart.ToIdaComPoint2D();
 					supportingPlateEdge.AddSegments(new ISegment2D[] { segment2D });
-					bool flag = true;
+					bool isNewEdge = true;
 					foreach (IPolyLine2D item in paths)
 					{
 						IdaComPoint2D first = item.StartPoint;
@@ -129,22 +129,22 @@ namespace SyneLin.Connections.Commands
 						if (first.IsEqualWithTolerance1(polyline2DStart.ToIdaComPoint2D(), 1e-06) && last.IsEqualWithTolerance1(polyline2DEnd.ToIdaComPoint2D(), 1e-06) ||
 							first.IsEqualWithTolerance1(polyline2DEnd.ToIdaComPoint2D(), 1e-06) && last.IsEqualWithTolerance1(polyline2DStart.ToIdaComPoint2D(), 1e-06))
 						{
-							flag = false;
+							isNewEdge = false;
 							break;
 						}
 					}
-					if (flag)
+					if (isNewEdge)
 					{
 						paths.Add(supportingPlateEdge);
 					}
 				}
 			}
-			IPolyLine2D[] array = paths.GetJoinedPolyLines(1e-06).ToArray<IPolyLine2D>();
+			IPolyLine2D[] joinedPolyLines = paths.GetJoinedPolyLines(1e-06).ToArray<IPolyLine2D>();
 			IPolygon2D maxPolygon = new Polygon2D();
-			if (array != null && array.Count<IPolyLine2D>() >= 1)
+			if (joinedPolyLines != null && joinedPolyLines.Count<IPolyLine2D>() >= 1)
 			{
 				// The joined polyline with the highest Count is taken as the outline.
-				maxPolygon = array.OrderBy<IPolyLine2D, int>((IPolyLine2D polyline) => polyline.Count).Last<IPolyLine2D>().GetNearlySegments(2);
+				maxPolygon = joinedPolyLines.OrderBy<IPolyLine2D, int>((IPolyLine2D polyline) => polyline.Count).Last<IPolyLine2D>().GetNearlySegments(2);
 				maxPolygon = new Polygon2D(maxPolygon.Distinct((Point point1, Point point2) => point1 == point2));
 				// The 1e-5 tolerance avoids adding a closing point that is almost equal to the
 				// start.
@@ -173,9 +173,9 @@ namespace SyneLin.Connections.Commands
 			OffsetData offset = new OffsetData(5, 1e+08, false);
 			IPolyLine2D polyline2D = Polygon2D.Offset(offset, polyLine2D, -iplate.Thickness / 2.0 - offseST, ClipperLib.JoinType.jtMiter, ClipperLib.EndType.etClosedPolygon, 0.0, true, 5.0).FirstOrDefault<IPolyLine2D>();
 			// Plate indices are only mapped when the offset kept the outline's winding.
-			bool flag = polyline2D != null && polyLine2D.Segments.IsClockwise() == polyline2D.Segments.IsClockwise();
+			bool windingKept = polyline2D != null && polyLine2D.Segments.IsClockwise() == polyline2D.Segments.IsClockwise();
 			o_boltToPlate = new List<(IPlate, int)>();
-			if (flag)
+			if (windingKept)
 			{
 				IList<ISegment3D> bolt3DToW3D = polyLine2D.ToPolyLine3D(transformMatrix44).Segments.ToList();
 				foreach (IPlate item in connectedBeam.ConnectedBeamSegment.GetSupportingPlates())

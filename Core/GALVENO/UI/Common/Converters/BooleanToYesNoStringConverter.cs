@@ -11,7 +11,7 @@ namespace GALVENO.UI.Common.Converters
     {
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            return value is bool flag ? (flag ? "Yes" : "No") : string.Empty;
+            return value is bool isYes ? (isYes ? "Yes" : "No") : string.Empty;
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)

@@ -68,8 +68,8 @@ namespace PrideZa.PropertyGrid.Core.DataAccess
             }
 
             // On write the converter runs before the setter, the reverse of Get.
-            var vl = convertor(value);
-            return setter(context, instance, vl);
+            var convertedValue = convertor(value);
+            return setter(context, instance, convertedValue);
         }
 
         public void OnSet(Property property)
