@@ -34,11 +34,11 @@ namespace PurlinChecks
 			var forces = sectionForces;
 			double length = span.Length;
 			Pelvilor.CalcController.Checks.ProfileResult profileResult = CreateProfileResult(profile, divisionCount);
-			double num = profile.Values[6];
+			double height = profile.Values[6];
 			// Profiles whose slenderness, from Lspan and profile.Values[6], lies outside the
 			// configured lower and upper limits are not checked; SetResultsTo10 marks the result
 			// and it is returned at once, before any forces are read.
-			if (ProfileCheckBase.IsOutOfRange(Cantilever.Lspan, num, Cantilever.CalculationSettings.SlendernessLimLowerHeb, Cantilever.CalculationSettings.SlendernessLimUpperButt))
+			if (ProfileCheckBase.IsOutOfRange(Cantilever.Lspan, height, Cantilever.CalculationSettings.SlendernessLimLowerHeb, Cantilever.CalculationSettings.SlendernessLimUpperButt))
 			{
 				profileResult.SetResultsTo10();
 				return profileResult;
@@ -96,12 +96,12 @@ namespace PurlinChecks
 					Distortion = Cantilever.CalculationSettings.Distorsion,
 					Beta = GetCoefficientTriple
 				};
-				// flag is true for every span index except 2, so the same buckling parameters are
+				// endBay is true for every span index except 2, so the same buckling parameters are
 				// evaluated with a different end flag for the span with index 2.
-				bool flag = span.Index != 2;
-				double standardRatio = calculator.CalculateCompositeResistanceDetailed(profile, bucklingParameters, factor, maxNormalForce, moment, false, flag, a, ProfileCheckCalculator3.EndCondition.Standard, negativeDeflection?.IsNegativeDeflection ?? false, false);
+				bool endBay = span.Index != 2;
+				double standardRatio = calculator.CalculateCompositeResistanceDetailed(profile, bucklingParameters, factor, maxNormalForce, moment, false, endBay, a, ProfileCheckCalculator3.EndCondition.Standard, negativeDeflection?.IsNegativeDeflection ?? false, false);
 				moment = forces[1].M;
-				double reducedRatio = calculator.CalculateCompositeResistanceDetailed(profile, bucklingParameters, factor, maxNormalForce, moment, false, flag, a, ProfileCheckCalculator3.EndCondition.Reduced, negativeDeflection?.IsNegativeDeflection ?? false, false);
+				double reducedRatio = calculator.CalculateCompositeResistanceDetailed(profile, bucklingParameters, factor, maxNormalForce, moment, false, endBay, a, ProfileCheckCalculator3.EndCondition.Reduced, negativeDeflection?.IsNegativeDeflection ?? false, false);
 				// Both the standard and the reduced end condition are evaluated, the first with
 				// the larger of the outer moments and the second with forces[1].M, and the larger
 				// ratio governs. For example, 0.82 and 0.91 give 0.91.
@@ -195,8 +195,8 @@ namespace PurlinChecks
 			var forces = sectionForces;
 			double length = span.Length;
 			Pelvilor.CalcController.Checks.ProfileResult profileResult = CreateProfileResult(profile, divisionCount);
-			double num = profile.Values[6];
-			if (ProfileCheckBase.IsOutOfRange(Cantilever.Lspan, num, Cantilever.CalculationSettings.SlendernessLimLowerHeb, Cantilever.CalculationSettings.SlendernessLimUpperButt))
+			double height = profile.Values[6];
+			if (ProfileCheckBase.IsOutOfRange(Cantilever.Lspan, height, Cantilever.CalculationSettings.SlendernessLimLowerHeb, Cantilever.CalculationSettings.SlendernessLimUpperButt))
 			{
 				profileResult.SetResultsTo10();
 				return profileResult;
@@ -230,10 +230,10 @@ namespace PurlinChecks
 					Distortion = Cantilever.CalculationSettings.Distorsion,
 					Beta = GetCoefficientTriple
 				};
-				bool flag = span.Index != 2;
-				double standardRatio = calculator.CalculateCompositeResistanceDetailed(profile, bucklingParameters, factor, maxNormalForce, moment, true, flag, b, ProfileCheckCalculator3.EndCondition.Standard, false, false);
+				bool endBay = span.Index != 2;
+				double standardRatio = calculator.CalculateCompositeResistanceDetailed(profile, bucklingParameters, factor, maxNormalForce, moment, true, endBay, b, ProfileCheckCalculator3.EndCondition.Standard, false, false);
 				moment = forces[1].M;
-				double reducedRatio = calculator.CalculateCompositeResistanceDetailed(profile, bucklingParameters, factor, maxNormalForce, moment, true, flag, b, ProfileCheckCalculator3.EndCondition.Reduced, false, false);
+				double reducedRatio = calculator.CalculateCompositeResistanceDetailed(profile, bucklingParameters, factor, maxNormalForce, moment, true, endBay, b, ProfileCheckCalculator3.EndCondition.Reduced, false, false);
 				ratio = Math.Max(standardRatio, reducedRatio);
 			}
 			else

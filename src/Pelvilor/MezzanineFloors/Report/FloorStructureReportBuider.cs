@@ -188,47 +188,47 @@ namespace Pelvilor.MezzanineFloors.Report
 			stringBuilder.AppendLine(HtmlHelper.EndBlockNoBreak);
 			// Builds the fire resistance list in the order A beams, then B beams, then the girder.
 			// The fire chapter shows rows in this order.
-			List<FireProfileResultsOut> list = new List<FireProfileResultsOut>();
+			List<FireProfileResultsOut> fireResults = new List<FireProfileResultsOut>();
 			for (int i = 0; i < floorStructureResults.BeamsA.Count; i++)
 			{
 				ProfileResult profileResults = GetProfileResults(floorStructureResults.BeamsA[i]);
-				AddFireProfileResultsOut(list, profileResults, data.FloorBeamLengthA);
+				AddFireProfileResultsOut(fireResults, profileResults, data.FloorBeamLengthA);
 			}
 			if (data.FloorStructureType == FloorStructureTypeEnum.BothSides && floorStructureResults.BeamsB.Count != 0)
 			{
 				for (int j = 0; j < floorStructureResults.BeamsB.Count; j++)
 				{
 					ProfileResult profileResults2 = GetProfileResults(floorStructureResults.BeamsB[j]);
-					AddFireProfileResultsOut(list, profileResults2, data.FloorBeamLengthB);
+					AddFireProfileResultsOut(fireResults, profileResults2, data.FloorBeamLengthB);
 				}
 			}
-			ProfileResult profileResults3 = GetProfileResults(floorStructureResults.Girders);
-			if (profileResults3 != null)
+			ProfileResult girderProfileResults = GetProfileResults(floorStructureResults.Girders);
+			if (girderProfileResults != null)
 			{
 				// The girder is added directly, with length 0, and not through
 				// AddFireProfileResultsOut. So it never merges with a floor beam entry and always
 				// gets its own fire row.
-				FireProfileResultsOut item = new FireProfileResultsOut
+				FireProfileResultsOut girderFireResult = new FireProfileResultsOut
 				{
 					Length = 0.0,
-					LoadWidth = profileResults3.LoadWidth,
-					Name = profileResults3.Name + " - " + GetString("Girder"),
-					ProfileResult = profileResults3
+					LoadWidth = girderProfileResults.LoadWidth,
+					Name = girderProfileResults.Name + " - " + GetString("Girder"),
+					ProfileResult = girderProfileResults
 				};
-				list.Add(item);
+				fireResults.Add(girderFireResult);
 			}
 			if (data.FireResistanceData.IsFireResistance())
 			{
-				List<(ProfileResult, string, string)> list2 = new List<(ProfileResult, string, string)>();
+				List<(ProfileResult, string, string)> fireProfiles = new List<(ProfileResult, string, string)>();
 				// Fire flags take the girder result at the selected index.
 				GirderResults girderResults = floorStructureResults.Girders.ProfileResults[floorStructureResults.Girders.SelectedResultIndex];
-				foreach (FireProfileResultsOut item2 in list)
+				foreach (FireProfileResultsOut fireResult in fireResults)
 				{
-					list2.Add((item2.ProfileResult, GetString("Profile"), item2.Name));
+					fireProfiles.Add((fireResult.ProfileResult, GetString("Profile"), fireResult.Name));
 				}
 				stringBuilder.AppendLine(HtmlHelper.StartBlockNoBreak);
 				stringBuilder.AppendLine(HtmlHelper.NewLine);
-				WriteFireResistanceChapter(stringBuilder, criticalCombinationsIndex, data.FireResistanceData, data.CountryCode, list2, new List<bool>
+				WriteFireResistanceChapter(stringBuilder, criticalCombinationsIndex, data.FireResistanceData, data.CountryCode, fireProfiles, new List<bool>
 				{
 					false,
 					true,
@@ -276,7 +276,7 @@ namespace Pelvilor.MezzanineFloors.Report
 			{
 				IDictionary<int, string> dictionary = new Dictionary<int, string>();
 				// Key 1 labels the girder reactions with the girder profile.
-				dictionary.Add(1, profileResults3.Profile);
+				dictionary.Add(1, girderProfileResults.Profile);
 				WriteReactionChapter(data.CountryCode, data.CombinationsAndLoadCases, combinationCriticals, availableLoadCases, (results as FloorStructureResults).Girders.Reactions.ReactionsLoadCase, null, dictionary, stringBuilder, false);
 			}
 			stringBuilder.AppendLine(HtmlHelper.BeginChapter(string.Empty));
@@ -290,8 +290,8 @@ namespace Pelvilor.MezzanineFloors.Report
 			stringBuilder.AppendLine(HtmlHelper.EndBody());
 			stringBuilder.AppendLine(HtmlHelper.EndHtml());
 			string result = Save(string.Empty, base.OutputFileName);
-			string text = stringBuilder.ToString();
-			Save(text, base.OutputFileName);
+			string html = stringBuilder.ToString();
+			Save(html, base.OutputFileName);
 			return result;
 		}
 
@@ -302,21 +302,21 @@ namespace Pelvilor.MezzanineFloors.Report
 		private void WriteTotalWeightTable(StringBuilder sb, FloorStructureResults fsr)
 		{
 			IList<FloorBeamResults> beamsB = fsr.BeamsB;
-			bool flag = beamsB != null && beamsB.Any();
-			string text = GetString("MF_FloorBeams");
+			bool hasBeamsB = beamsB != null && beamsB.Any();
+			string beamsAHeader = GetString("MF_FloorBeams");
 			double weight = GetWeight(fsr.Girders);
-			double weight2 = GetWeight(fsr.BeamsA);
-			double num = 0.0;
-			if (flag)
+			double beamsAWeight = GetWeight(fsr.BeamsA);
+			double beamsBWeight = 0.0;
+			if (hasBeamsB)
 			{
-				text += " A";
-				num = GetWeight(fsr.BeamsB);
+				beamsAHeader += " A";
+				beamsBWeight = GetWeight(fsr.BeamsB);
 			}
 			sb.AppendLine(HtmlHelper.BeginTable());
 			sb.AppendLine(HtmlHelper.BeginTableBody());
 			sb.AppendLine(HtmlHelper.BeginTableRow());
-			sb.AppendFormat("<th>{0}</th>", text);
-			if (flag)
+			sb.AppendFormat("<th>{0}</th>", beamsAHeader);
+			if (hasBeamsB)
 			{
 				sb.AppendFormat("<th>{0}</th>", GetString("MF_FloorBeams") + " B");
 			}
@@ -324,15 +324,15 @@ namespace Pelvilor.MezzanineFloors.Report
 			sb.AppendFormat("<th><b>{0}</b></th>", GetString("Total"));
 			sb.AppendLine(HtmlHelper.EndTableRow());
 			sb.AppendLine(HtmlHelper.BeginTableRow());
-			sb.AppendFormat("<td class='center'>{0}</td>", ToString(weight2, Pelvilor.Common.UnitConverters.WeightConverter, "default", true));
-			if (flag)
+			sb.AppendFormat("<td class='center'>{0}</td>", ToString(beamsAWeight, Pelvilor.Common.UnitConverters.WeightConverter, "default", true));
+			if (hasBeamsB)
 			{
-				sb.AppendFormat("<td class='center'>{0}</td>", ToString(num, Pelvilor.Common.UnitConverters.WeightConverter, "default", true));
+				sb.AppendFormat("<td class='center'>{0}</td>", ToString(beamsBWeight, Pelvilor.Common.UnitConverters.WeightConverter, "default", true));
 			}
 			sb.AppendFormat("<td class='center'>{0}</td>", ToString(weight, Pelvilor.Common.UnitConverters.WeightConverter, "default", true));
 			// The total is girder plus A beams plus B beams. B is 0 when there are no B beams, so
 			// the sum stays valid for single-span layouts.
-			sb.AppendFormat("<td class='center'><b>{0}</b></td>", ToString(weight + weight2 + num, Pelvilor.Common.UnitConverters.WeightConverter, "default", true));
+			sb.AppendFormat("<td class='center'><b>{0}</b></td>", ToString(weight + beamsAWeight + beamsBWeight, Pelvilor.Common.UnitConverters.WeightConverter, "default", true));
 			sb.AppendLine(HtmlHelper.EndTableRow());
 			sb.AppendLine(HtmlHelper.EndTableBody());
 			sb.AppendLine(HtmlHelper.EndTable());
@@ -428,39 +428,39 @@ namespace Pelvilor.MezzanineFloors.Report
 		/// </summary>
 		private void WriteStructureInputDataTable(System.Text.StringBuilder sb, MezzanineFloorsData data, FloorStructureResults fsr)
 		{
-			List<Tuple<string, string>> list = new List<Tuple<string, string>>();
+			List<Tuple<string, string>> dimensionRows = new List<Tuple<string, string>>();
 			// Only the ULS download of the first loading result of the first beam group is passed
 			// on, and only for the threaded rod count. With no beams, 0 is passed.
-			WriteData("A", data, fsr?.BeamsA?.Count > 0 ? fsr.BeamsA[0].LoadingResults[0].UlsDownload : 0.0, list);
+			WriteData("A", data, fsr?.BeamsA?.Count > 0 ? fsr.BeamsA[0].LoadingResults[0].UlsDownload : 0.0, dimensionRows);
 			if (data.FloorStructureType == FloorStructureTypeEnum.BothSides)
 			{
-				WriteData("B", data, fsr?.BeamsB?.Count > 0 ? fsr.BeamsB[0].LoadingResults[0].UlsDownload : 0.0, list);
+				WriteData("B", data, fsr?.BeamsB?.Count > 0 ? fsr.BeamsB[0].LoadingResults[0].UlsDownload : 0.0, dimensionRows);
 			}
-			WriteData("G", data, 0.0, list);
+			WriteData("G", data, 0.0, dimensionRows);
 			// One spacer is counted per connection after the first. For example, 3 connections
 			// give 2 spacers, while 1 connection or none gives 0 and no spacer row is written.
-			int num = ((fsr.Connections == null) ? 0 : (fsr.Connections.Count - 1));
+			int spacerCount = ((fsr.Connections == null) ? 0 : (fsr.Connections.Count - 1));
 			// The plate thickness is held in metres and cut to whole millimetres, not rounded. For
 			// example, 0.0125 gives 12 mm.
 			int value = (int)(data.GirderConnPlateThickness * 1000.0);
-			if (num > 0)
+			if (spacerCount > 0)
 			{
-				list.Add(Tuple.Create(GetString("MF_NumberOfGirderSpacers"), $"{num} ({value} mm)"));
+				dimensionRows.Add(Tuple.Create(GetString("MF_NumberOfGirderSpacers"), $"{spacerCount} ({value} mm)"));
 			}
-			List<Tuple<string, string, string>> list2 = new List<Tuple<string, string, string>>();
-			list2.Add(Tuple.Create(GetString("Dead"), $"{ToString(data.DeadLoad, Pelvilor.Common.UnitConverters.SurfaceLoadConverter, "default", false)} {load2Unit}", string.Empty));
-			list2.Add(Tuple.Create(GetString("Suplementary"), $"{ToString(data.SuplementaryLoad, Pelvilor.Common.UnitConverters.SurfaceLoadConverter, "default", false)} {load2Unit}", string.Empty));
-			list2.Add(Tuple.Create(GetString("Live"), $"{ToString(data.LiveLoad, Pelvilor.Common.UnitConverters.SurfaceLoadConverter, "default", false)} {load2Unit}", string.Empty));
-			list2.Add(Tuple.Create(GetString("MF_LoadCategory"), GetLoadingAreaValue(data.LoadingArea), string.Empty));
-			list2.Add(Tuple.Create(GetString("MF_Ned") + " N<sub class='align-bottom'>E,d</sub>", ToString(data.NormalForce, Pelvilor.Common.UnitConverters.ForceConverter, "default", true), $"<span style=\"font-size: 0.9em\">{GetString("DesignValue")}</span>"));
+			List<Tuple<string, string, string>> loadRows = new List<Tuple<string, string, string>>();
+			loadRows.Add(Tuple.Create(GetString("Dead"), $"{ToString(data.DeadLoad, Pelvilor.Common.UnitConverters.SurfaceLoadConverter, "default", false)} {load2Unit}", string.Empty));
+			loadRows.Add(Tuple.Create(GetString("Suplementary"), $"{ToString(data.SuplementaryLoad, Pelvilor.Common.UnitConverters.SurfaceLoadConverter, "default", false)} {load2Unit}", string.Empty));
+			loadRows.Add(Tuple.Create(GetString("Live"), $"{ToString(data.LiveLoad, Pelvilor.Common.UnitConverters.SurfaceLoadConverter, "default", false)} {load2Unit}", string.Empty));
+			loadRows.Add(Tuple.Create(GetString("MF_LoadCategory"), GetLoadingAreaValue(data.LoadingArea), string.Empty));
+			loadRows.Add(Tuple.Create(GetString("MF_Ned") + " N<sub class='align-bottom'>E,d</sub>", ToString(data.NormalForce, Pelvilor.Common.UnitConverters.ForceConverter, "default", true), $"<span style=\"font-size: 0.9em\">{GetString("DesignValue")}</span>"));
 			// The fire normal force row is listed only for the resistance domain fire method.
 			if (data.FireResistanceData != null && data.FireResistanceData.FireResistanceType != 0 && data.FireResistanceData.FireResistanceMethod == FireResistanceMethod.ResistanceDomain)
 			{
-				list2.Add(Tuple.Create(GetString("VS_NormalForce_Girder_FR") + " N<sub class='align-bottom'>E,d,fi</sub>", ToString(data.FireResistanceData.NormalForce, Pelvilor.Common.UnitConverters.ForceConverter, "default", true), ""));
+				loadRows.Add(Tuple.Create(GetString("VS_NormalForce_Girder_FR") + " N<sub class='align-bottom'>E,d,fi</sub>", ToString(data.FireResistanceData.NormalForce, Pelvilor.Common.UnitConverters.ForceConverter, "default", true), ""));
 			}
 			// Both side-by-side tables are padded to the same number of rows so that their rows
 			// line up on the page.
-			int num2 = Math.Max(list.Count, list2.Count);
+			int rowCount = Math.Max(dimensionRows.Count, loadRows.Count);
 			sb.AppendLine(HtmlHelper.BeginTable("half_width float_left"));
 			sb.AppendLine(HtmlHelper.BeginTableHeader());
 			sb.AppendLine(HtmlHelper.BeginTableRow());
@@ -468,19 +468,19 @@ namespace Pelvilor.MezzanineFloors.Report
 			sb.AppendLine(HtmlHelper.EndTableRow());
 			sb.AppendLine(HtmlHelper.EndTableHeader());
 			sb.AppendLine(HtmlHelper.BeginTableBody());
-			for (int i = 0; i < num2; i++)
+			for (int i = 0; i < rowCount; i++)
 			{
-				if (i >= list.Count)
+				if (i >= dimensionRows.Count)
 				{
 					sb.AppendLine(HtmlHelper.BeginTableRow());
 					sb.Append("<td>&nbsp;</td>").AppendLine("<td>&nbsp;</td>");
 					sb.AppendLine(HtmlHelper.EndTableRow());
 					continue;
 				}
-				Tuple<string, string> tuple = list[i];
+				Tuple<string, string> dimensionRow = dimensionRows[i];
 				sb.AppendLine(HtmlHelper.BeginTableRow());
-				sb.AppendFormat("<td>{0}</td>", tuple.Item1);
-				sb.AppendFormat("<td>{0}</td>", tuple.Item2);
+				sb.AppendFormat("<td>{0}</td>", dimensionRow.Item1);
+				sb.AppendFormat("<td>{0}</td>", dimensionRow.Item2);
 				sb.AppendLine(HtmlHelper.EndTableRow());
 			}
 			sb.AppendLine(HtmlHelper.EndTableBody());
@@ -492,19 +492,19 @@ namespace Pelvilor.MezzanineFloors.Report
 			sb.AppendLine(HtmlHelper.EndTableRow());
 			sb.AppendLine(HtmlHelper.EndTableHeader());
 			sb.AppendLine(HtmlHelper.BeginTableBody());
-			for (int j = 0; j < num2; j++)
+			for (int j = 0; j < rowCount; j++)
 			{
-				if (j >= list2.Count)
+				if (j >= loadRows.Count)
 				{
 					sb.AppendLine(HtmlHelper.BeginTableRow());
 					sb.Append("<td>&nbsp;</td>").AppendLine("<td>&nbsp;</td>");
 					sb.AppendLine(HtmlHelper.EndTableRow());
 					continue;
 				}
-				Tuple<string, string, string> tuple2 = list2[j];
+				Tuple<string, string, string> loadRow = loadRows[j];
 				sb.AppendLine(HtmlHelper.BeginTableRow());
-				sb.AppendFormat("<td>{0}</td>", tuple2.Item1);
-				sb.AppendFormat("<td>{0}</td>", tuple2.Item2);
+				sb.AppendFormat("<td>{0}</td>", loadRow.Item1);
+				sb.AppendFormat("<td>{0}</td>", loadRow.Item2);
 				sb.AppendLine(HtmlHelper.EndTableRow());
 			}
 			sb.AppendLine(HtmlHelper.EndTableBody());
@@ -517,39 +517,39 @@ namespace Pelvilor.MezzanineFloors.Report
 		/// </summary>
 		private void WriteData(string type, MezzanineFloorsData data, double q, List<Tuple<string, string>> values)
 		{
-			string text;
+			string memberTitle;
 			StabilityRestriction stabilityRestriction;
-			double num;
-			double num2;
-			double num3 = 0.0;
+			double spanLength;
+			double deflectionLimit;
+			double bucklingLength = 0.0;
 			switch (type)
 			{
 			case "A":
-				text = GetString("FloorBeam") + " A";
+				memberTitle = GetString("FloorBeam") + " A";
 				stabilityRestriction = data.BeamAStabRest;
-				num = data.FloorBeamLengthA;
-				num2 = data.BeamADeflectionLimit;
-				num3 = data.LateralBucklingLengthA;
+				spanLength = data.FloorBeamLengthA;
+				deflectionLimit = data.BeamADeflectionLimit;
+				bucklingLength = data.LateralBucklingLengthA;
 				break;
 			case "B":
-				text = GetString("FloorBeam") + " B";
+				memberTitle = GetString("FloorBeam") + " B";
 				stabilityRestriction = data.BeamBStabRest;
-				num = data.FloorBeamLengthB;
-				num2 = data.BeamBDeflectionLimit;
-				num3 = data.LateralBucklingLengthB;
+				spanLength = data.FloorBeamLengthB;
+				deflectionLimit = data.BeamBDeflectionLimit;
+				bucklingLength = data.LateralBucklingLengthB;
 				break;
 			default:
-				text = GetString("Girder");
+				memberTitle = GetString("Girder");
 				stabilityRestriction = data.GirderStabRest;
-				num = data.GirderLength;
-				num2 = data.GirderDeflectionLimit;
+				spanLength = data.GirderLength;
+				deflectionLimit = data.GirderDeflectionLimit;
 				break;
 			}
-			values.Add(Tuple.Create("<b>" + text + "</b>", string.Empty));
+			values.Add(Tuple.Create("<b>" + memberTitle + "</b>", string.Empty));
 			values.Add(Tuple.Create<string, string>(GetString("TopFlange"), GetString(stabilityRestriction.ToString())));
-			values.Add(Tuple.Create<string, string>(GetString("Span"), ToString(num, Pelvilor.Common.UnitConverters.GLConverter, "default", true)));
+			values.Add(Tuple.Create<string, string>(GetString("Span"), ToString(spanLength, Pelvilor.Common.UnitConverters.GLConverter, "default", true)));
 			// The limit is shown as a ratio, so 250 is printed as "1/250".
-			values.Add(Tuple.Create<string, string>(GetString("VS_DeflectionLimit"), $"1/{num2}"));
+			values.Add(Tuple.Create<string, string>(GetString("VS_DeflectionLimit"), $"1/{deflectionLimit}"));
 			// Girders get neither a buckling length row nor a threaded rod row.
 			if (type == "A" || type == "B")
 			{
@@ -557,11 +557,11 @@ namespace Pelvilor.MezzanineFloors.Report
 				// shows the threaded rod count worked out from span and load.
 				if (stabilityRestriction == StabilityRestriction.Restrained)
 				{
-					values.Add(Tuple.Create<string, string>(GetString("LtbLength"), ToString(num3, Pelvilor.Common.UnitConverters.GLConverter, "default", true)));
+					values.Add(Tuple.Create<string, string>(GetString("LtbLength"), ToString(bucklingLength, Pelvilor.Common.UnitConverters.GLConverter, "default", true)));
 				}
 				else
 				{
-					values.Add(Tuple.Create(GetString("ThreadedRod"), GetThreadedRods(num, q).ToString()));
+					values.Add(Tuple.Create(GetString("ThreadedRod"), GetThreadedRods(spanLength, q).ToString()));
 				}
 			}
 		}
@@ -584,14 +584,14 @@ namespace Pelvilor.MezzanineFloors.Report
 			{
 				sb.AppendFormat("<th class=center>{0}</th>", GetString("GirderType"));
 			}
-			string text = string.Empty;
+			string fireColumn = string.Empty;
 			if (data.FireResistanceData != null && data.FireResistanceData.FireResistanceType != 0)
 			{
-				text = $"<th>{GetString("SS_Fire")}</th>";
+				fireColumn = $"<th>{GetString("SS_Fire")}</th>";
 			}
 			// Placeholder {4} puts the optional fire column right after ULS. It is empty when fire
 			// resistance is off, which keeps the header in step with the row cells.
-			sb.AppendFormat("<th class='center'>{0}</th>{4}<th class=center>{1}</th><th class=center>{2}</th><th class=center>{3}</th>", GetString("SSR_ULS"), GetString("SSR_SLS"), GetString("SS_Deflection"), GetString("SS_Status"), text);
+			sb.AppendFormat("<th class='center'>{0}</th>{4}<th class=center>{1}</th><th class=center>{2}</th><th class=center>{3}</th>", GetString("SSR_ULS"), GetString("SSR_SLS"), GetString("SS_Deflection"), GetString("SS_Status"), fireColumn);
 			sb.AppendLine(HtmlHelper.EndTableRow());
 			sb.AppendLine(HtmlHelper.EndTableHeader());
 			sb.AppendLine(HtmlHelper.BeginTableBody());
@@ -736,12 +736,12 @@ namespace Pelvilor.MezzanineFloors.Report
 			{
 				sb.AppendFormat("<th class=center>{0}</th>", GetString("GirderType"));
 			}
-			string text = string.Empty;
+			string fireColumn = string.Empty;
 			if (data.FireResistanceData != null && data.FireResistanceData.FireResistanceType != 0)
 			{
-				text = $"<th>{GetString("SS_Fire")}</th>";
+				fireColumn = $"<th>{GetString("SS_Fire")}</th>";
 			}
-			sb.AppendFormat("<th class=center>{0}</th>{4}<th class=center>{1}</th><th class=center>{2}</th><th class=center>{3}</th>", GetString("SSR_ULS"), GetString("SSR_SLS"), GetString("SS_Deflection"), GetString("SS_Status"), text);
+			sb.AppendFormat("<th class=center>{0}</th>{4}<th class=center>{1}</th><th class=center>{2}</th><th class=center>{3}</th>", GetString("SSR_ULS"), GetString("SSR_SLS"), GetString("SS_Deflection"), GetString("SS_Status"), fireColumn);
 			sb.AppendLine(HtmlHelper.EndTableRow());
 			sb.AppendLine(HtmlHelper.EndTableHeader());
 			sb.AppendLine(HtmlHelper.BeginTableBody());
@@ -757,11 +757,11 @@ namespace Pelvilor.MezzanineFloors.Report
 				if (data.FireResistanceData.FireResistanceMethod == FireResistanceMethod.CriticalTemperature)
 				{
 					string fireResistaneCheck = GetFireResistaneCheck(profileResult2);
-					text = $"<td class='center'>{fireResistaneCheck}</td>";
+					fireColumn = $"<td class='center'>{fireResistaneCheck}</td>";
 				}
 				else
 				{
-					text = $"<td class='center'>{ToString(profileResult2.FireResistance.ProfileResult.Check, CheckValueConverter.Instance, "default", true)}</td>";
+					fireColumn = $"<td class='center'>{ToString(profileResult2.FireResistance.ProfileResult.Check, CheckValueConverter.Instance, "default", true)}</td>";
 				}
 			}
 			sb.AppendLine(HtmlHelper.BeginTableRow());
@@ -774,7 +774,7 @@ namespace Pelvilor.MezzanineFloors.Report
 			{
 				sb.AppendFormat("<td class=center>{0}</td>", girderType);
 			}
-			sb.AppendFormat("<td class=center>{0}</td>{4}<td class=center>{1}</td><td class=center>{2}</td><td class=center>{3}</td>", ToString(downloadCheck, Pelvilor.Common.UnitConverters.CheckValueConverter, "default", true), ToString(deflectionCheck, Pelvilor.Common.UnitConverters.CheckValueConverter, "default", true), ToString(deflection, Pelvilor.Common.UnitConverters.DeflectConverter, "default", true), GetStatus(status), text);
+			sb.AppendFormat("<td class=center>{0}</td>{4}<td class=center>{1}</td><td class=center>{2}</td><td class=center>{3}</td>", ToString(downloadCheck, Pelvilor.Common.UnitConverters.CheckValueConverter, "default", true), ToString(deflectionCheck, Pelvilor.Common.UnitConverters.CheckValueConverter, "default", true), ToString(deflection, Pelvilor.Common.UnitConverters.DeflectConverter, "default", true), GetStatus(status), fireColumn);
 			sb.AppendLine(HtmlHelper.EndTableRow());
 			sb.AppendLine(HtmlHelper.EndTableBody());
 			sb.AppendLine(HtmlHelper.EndTable());

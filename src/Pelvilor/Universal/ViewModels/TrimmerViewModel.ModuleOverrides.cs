@@ -414,9 +414,9 @@ namespace Pelvilor.Universal.ViewModels
         /// The second load set blocks calculation only when it is switched on. A brief report needs
         /// results that are currently visible. Wind load is not offered for GB.
         /// </summary>
-        private bool CanAction(ActionType obj)
+        private bool CanAction(ActionType action)
         {
-            switch (obj)
+            switch (action)
             {
                 case ActionType.Calculate:
                     if (HasErrors)
@@ -607,9 +607,9 @@ namespace Pelvilor.Universal.ViewModels
         /// `MemberEdit` and `PointLoad` open the same editor, with 0 and 1 as its first argument.
         /// `SnowLoad` does nothing here.
         /// </summary>
-        private void OnAction(ActionType obj)
+        private void OnAction(ActionType action)
         {
-            switch (obj)
+            switch (action)
             {
                 case ActionType.Calculate:
                     OnCalculate();
@@ -630,7 +630,7 @@ namespace Pelvilor.Universal.ViewModels
                     OnRunMemberEdit(1, 0);
                     break;
                 case ActionType.SnowLoadBasic:
-                    OnRunSnowLoad(obj);
+                    OnRunSnowLoad(action);
                     break;
                 case ActionType.Roof:
                     OnRunRoof();

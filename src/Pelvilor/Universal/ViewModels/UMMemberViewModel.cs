@@ -45,18 +45,18 @@ namespace Pelvilor.Universal.ViewModels
             ActionCommand = new Prism.Commands.DelegateCommand<string>(OnAction, CanAction);
         }
 
-        private void OnAction(string obj)
+        private void OnAction(string commandParameter)
         {
             // Only "Load" selects mode 1; any other parameter selects mode 2. The member Id is
             // passed minus one, so Id 1 gives 0.
-            if (obj == "Load")
+            if (commandParameter == "Load")
                 Vm.OnRunMemberEdit(1, CurrentMember.Id - 1);
             else
                 Vm.OnRunMemberEdit(2, CurrentMember.Id - 1);
         }
 
 
-        private bool CanAction(string obj)
+        private bool CanAction(string commandParameter)
         {
             return true;
         }
