@@ -25,8 +25,8 @@ namespace AnalysisModelCreator
 		/// </summary>
 		private void AddElementOrientation(IAnalysisModel analysisModel, IConnectionModel connectionModel)
 		{
-			List<int> list = new List<int>();
-			List<int> list2 = new List<int>();
+			List<int> flippedPlateIds = new List<int>();
+			List<int> processedSubsoilIds = new List<int>();
 			foreach (KeyValuePair<IPlate, IConcreteBlock> basePlate in AnalysisModelCreatorOperations.GetBasePlates(connectionModel))
 			{
 				IMatrix44 lCS = basePlate.Key.LCS;
@@ -35,16 +35,16 @@ namespace AnalysisModelCreator
 				// rozdílná orientace
 				if (CI.Geometry3D.GeomOperation.IsCollinear(lCS.AxisZ, matrixPlaneFemElem.AxisZ, 0.0001)
 					&& !CI.Geometry3D.GeomOperation.IsEqual(lCS.AxisZ, matrixPlaneFemElem.AxisZ, 0.0001)
-					&& !list.Contains(basePlate.Key.UniqueId))
+					&& !flippedPlateIds.Contains(basePlate.Key.UniqueId))
 				{ 
 					// Records the plate so that a plate returned twice is not flipped back.
-					list.Add(basePlate.Key.UniqueId);
+					flippedPlateIds.Add(basePlate.Key.UniqueId);
 					// změnit orientaci elementů se všem prvkům
-					if (analysisModel.MapStructuralElem2D.TryGetValue(basePlate.Key.UniqueId, out var value))
+					if (analysisModel.MapStructuralElem2D.TryGetValue(basePlate.Key.UniqueId, out var plateElements))
 					{
-						foreach (IFemElement2D item in value)
+						foreach (IFemElement2D element in plateElements)
 						{
-							SwitchOrientation(item);
+							SwitchOrientation(element);
 						}
 					}
 				}
@@ -52,11 +52,11 @@ namespace AnalysisModelCreator
 				// prvky plachců mají jinou orientaci než element
 				// může byt jiná než orientace součásti base plate
 				if (basePlate.Value != null 
-					&& analysisModel.MapSubsoil.TryGetValue(basePlate.Key.UniqueId, out var value2))
+					&& analysisModel.MapSubsoil.TryGetValue(basePlate.Key.UniqueId, out var subsoilIds))
 				{
-					foreach (int item2 in value2)
+					foreach (int subsoilId in subsoilIds)
 					{
-						IAnchorGrid anchorGrid = AnchorGridSubs(item2, connectionModel, analysisModel);
+						IAnchorGrid anchorGrid = AnchorGridSubs(subsoilId, connectionModel, analysisModel);
 						// If any subsoil item has an anchor grid, lCS is replaced by the concrete
 						// block LCS and stays replaced for the remaining items of this base plate.
 						if (anchorGrid != null)
@@ -66,37 +66,37 @@ namespace AnalysisModelCreator
 						}
 						// Each subsoil item is processed once across all base plates; a second
 						// flip would restore the original orientation.
-						if (!list2.Contains(item2))
+						if (!processedSubsoilIds.Contains(subsoilId))
 						{
-							list2.Add(item2);
+							processedSubsoilIds.Add(subsoilId);
 							// When the subsoil item is the base plate itself, its elements are
 							// flipped only if their normal differs from the selected concrete
 							// block surface normal, compared against lCS, which may already hold
 							// the block LCS.
-							if (basePlate.Key.UniqueId == item2)
+							if (basePlate.Key.UniqueId == subsoilId)
 							{
 								IAnchorGrid anchorGrid2 = connectionModel.ConnectorGrids.Values.OfType<IAnchorGrid>().FirstOrDefault((IAnchorGrid g) => g.BasePlate == basePlate.Key);
 								if (anchorGrid2 != null)
 								{
 									IMatrix44 selectedSurfaceLCS = anchorGrid2.ConcreteBlock.GetSelectedSurfaceLCS(anchorGrid2.ConcreteBlockSurfaceId);
-									if (!CI.Geometry3D.GeomOperation.IsEqual(lCS.AxisZ, selectedSurfaceLCS.AxisZ, 0.0001) && analysisModel.MapStructuralElem2D.TryGetValue(basePlate.Key.UniqueId, out var value3))
+									if (!CI.Geometry3D.GeomOperation.IsEqual(lCS.AxisZ, selectedSurfaceLCS.AxisZ, 0.0001) && analysisModel.MapStructuralElem2D.TryGetValue(basePlate.Key.UniqueId, out var basePlateElements))
 									{
-										foreach (IFemElement2D item3 in value3)
+										foreach (IFemElement2D element in basePlateElements)
 										{
-											SwitchOrientation(item3);
+											SwitchOrientation(element);
 										}
 									}
 								}
 							}
 							else
 							{
-								IMatrix44 matrixPlaneFemElem2 = GetMatrixPlaneFemElem(analysisModel, item2);
+								IMatrix44 matrixPlaneFemElem2 = GetMatrixPlaneFemElem(analysisModel, subsoilId);
 								IAnchorGrid anchorGrid3 = connectionModel.ConnectorGrids.Values.OfType<IAnchorGrid>().FirstOrDefault((IAnchorGrid g) => g.BasePlate == basePlate.Key);
-								if (anchorGrid3 != null && !CI.Geometry3D.GeomOperation.IsEqual(anchorGrid3.ConcreteBlock.GetSelectedSurfaceLCS(anchorGrid3.ConcreteBlockSurfaceId).AxisZ, matrixPlaneFemElem2.AxisZ, 0.0001) && analysisModel.MapStructuralElem2D.TryGetValue(item2, out var value4))
+								if (anchorGrid3 != null && !CI.Geometry3D.GeomOperation.IsEqual(anchorGrid3.ConcreteBlock.GetSelectedSurfaceLCS(anchorGrid3.ConcreteBlockSurfaceId).AxisZ, matrixPlaneFemElem2.AxisZ, 0.0001) && analysisModel.MapStructuralElem2D.TryGetValue(subsoilId, out var subsoilElements))
 								{
-									foreach (IFemElement2D item4 in value4)
+									foreach (IFemElement2D element in subsoilElements)
 									{
-										SwitchOrientation(item4);
+										SwitchOrientation(element);
 									}
 								}
 							}
@@ -133,18 +133,18 @@ namespace AnalysisModelCreator
 		{
 			if (elem.IsQuad4)
 			{
-				int[] array = new int[4] { elem.IdNode3, elem.IdNode2, elem.IdNode1, elem.IdNode0 };
-				elem.IdNode0 = array[0];
-				elem.IdNode1 = array[1];
-				elem.IdNode2 = array[2];
-				elem.IdNode3 = array[3];
+				int[] reversedQuadNodes = new int[4] { elem.IdNode3, elem.IdNode2, elem.IdNode1, elem.IdNode0 };
+				elem.IdNode0 = reversedQuadNodes[0];
+				elem.IdNode1 = reversedQuadNodes[1];
+				elem.IdNode2 = reversedQuadNodes[2];
+				elem.IdNode3 = reversedQuadNodes[3];
 				return;
 			}
 
-			int[] array2 = new int[3] { elem.IdNode2, elem.IdNode1, elem.IdNode0 };
-			elem.IdNode0 = array2[0];
-			elem.IdNode1 = array2[1];
-			elem.IdNode2 = array2[2];
+			int[] reversedTriangleNodes = new int[3] { elem.IdNode2, elem.IdNode1, elem.IdNode0 };
+			elem.IdNode0 = reversedTriangleNodes[0];
+			elem.IdNode1 = reversedTriangleNodes[1];
+			elem.IdNode2 = reversedTriangleNodes[2];
 		}
 
 		/// <summary>
@@ -253,7 +253,7 @@ namespace AnalysisModelCreator
 					continue;
 				}
 
-				double num = AnalysisModelCreatorOperations.GroudingThickness(connectionModel, beam.Value);
+				double groutThickness = AnalysisModelCreatorOperations.GroudingThickness(connectionModel, beam.Value);
 				PolyLine3D polyLine3D = new PolyLine3D(beam.Value.ReferenceLine);
 				double length = CI.Geometry3D.GeomOperation.GetLength(beam.Value.ReferenceLine);
 				IPlate plate = AnalysisModelCreatorOperations.ConnectedBasePlate(connectionModel, beam.Value);
@@ -265,23 +265,23 @@ namespace AnalysisModelCreator
 				IPoint3D iPoint3D = plate.LCS.TransformToLCS(polyLine3D.Segments.FirstOrDefault().StartPoint);
 				IPoint3D iPoint3D2 = plate.LCS.TransformToLCS(polyLine3D.Segments.LastOrDefault().EndPoint);
 				IPoint3D iPoint3D3 = beam.Value.ReferenceLine.Segments.FirstOrDefault().EndPoint;
-				int num2 = 1;
+				int tipEnd = 1;
 				// The end nearer the plate plane (smaller local |Z|) is moved along the line by
 				// the grouting thickness. Example: length 100 and thickness 20 give parameter 0.2
 				// at the start, or 0.8 when trimming the end.
 				if (Math.Abs(iPoint3D.Z) < Math.Abs(iPoint3D2.Z))
 				{
-					double distance = length - num;
+					double distance = length - groutThickness;
 					double parameter = 1.0 - distance / length;
 					polyLine3D.Segments.FirstOrDefault().StartPoint = CI.Geometry3D.GeomOperation.GetPointOnPolyLine(beam.Value.ReferenceLine, parameter);
 				}
 				else
 				{
-					// num2 records which end is the tip, and iPoint3D3 is the far end used to find
+					// tipEnd records which end is the tip, and iPoint3D3 is the far end used to find
 					// supported edges.
-					num2 = 0;
+					tipEnd = 0;
 					iPoint3D3 = beam.Value.ReferenceLine.Segments.FirstOrDefault().StartPoint;
-					double parameter2 = (length - num) / length;
+					double parameter2 = (length - groutThickness) / length;
 					polyLine3D.Segments.LastOrDefault().EndPoint = CI.Geometry3D.GeomOperation.GetPointOnPolyLine(beam.Value.ReferenceLine, parameter2);
 				}
 
@@ -289,7 +289,7 @@ namespace AnalysisModelCreator
 				IPoint3D pointOnPolyLine = CI.Geometry3D.GeomOperation.GetPointOnPolyLine(polyLine3D, 0.5);
 				Node node = AddNodeGeneratedReturned(pointOnPolyLine, analysisModel.Nodes);
 				IList<SupportedEdge> source = SupportedEdgesSlg(beam.Value, iPoint3D3, plate.LCS);
-				IMatrix44 matrix = CreateSeSystem(beam.Value, num2);
+				IMatrix44 matrix = CreateSeSystem(beam.Value, tipEnd);
 				CBcond cBcond = new CBcond();
 				cBcond.ID = lastElemen1DId++;
 				cBcond.UnitLength = Math.Max(beam.Value.CrossSection.Bounds.Width, beam.Value.CrossSection.Bounds.Height);
@@ -298,18 +298,18 @@ namespace AnalysisModelCreator
 				cBcond.GC = node.Id;
 				cBcond.CID = AddNodeCoordSystem(analysisModel, matrix);
 				cBcond.Edges = new List<Edge>();
-				IDictionary<int, Tuple<IPoint3D, IPoint3D>> dictionary = new Dictionary<int, Tuple<IPoint3D, IPoint3D>>();
+				IDictionary<int, Tuple<IPoint3D, IPoint3D>> mapEdges = new Dictionary<int, Tuple<IPoint3D, IPoint3D>>();
 				List<IPlate> plates = source.Select((SupportedEdge b) => b.Plate).ToList();
-				foreach (SupportedEdge item in source)
+				foreach (SupportedEdge supportedEdge in source)
 				{
-					AddCondEdges(cBcond, beam.Value, item, dictionary, plates, analysisModel, connectionModel);
+					AddCondEdges(cBcond, beam.Value, supportedEdge, mapEdges, plates, analysisModel, connectionModel);
 				}
 
 				// The condition is added only when at least one edge was found, and only for an
 				// AnalysisModelK2 model.
 				if (cBcond.Edges.Count > 0)
 				{
-					UpdateEdges(cBcond.Edges, dictionary);
+					UpdateEdges(cBcond.Edges, mapEdges);
 					(analysisModel as AnalysisModelK2)?.CBconds.Add(cBcond);
 				}
 
@@ -322,19 +322,19 @@ namespace AnalysisModelCreator
 				}
 
 				node.McID = BasePlateCoord(iMatrix, node, analysisModel);
-				int item2 = AddSpring(analysisModel, node.Id, 10000000000.0, 1);
-				int item3 = AddSpring(analysisModel, node.Id, 10000000000.0, 2);
-				int item4 = AddSpring(analysisModel, node.Id, 10000000000.0, 6);
-				List<int> list = new List<int> { item2, item3, item4 };
+				int springXId = AddSpring(analysisModel, node.Id, 10000000000.0, 1);
+				int springYId = AddSpring(analysisModel, node.Id, 10000000000.0, 2);
+				int springRzId = AddSpring(analysisModel, node.Id, 10000000000.0, 6);
+				List<int> springIds = new List<int> { springXId, springYId, springRzId };
 				// Spring IDs are collected per base plate so SetSpringStiffness can later soften
 				// them.
-				if (analysisModel.MapShearSprings.TryGetValue(plate.UniqueId, out var value))
+				if (analysisModel.MapShearSprings.TryGetValue(plate.UniqueId, out var plateSpringIds))
 				{
-					value.AddRange(list);
+					plateSpringIds.AddRange(springIds);
 				}
 				else
 				{
-					analysisModel.MapShearSprings.Add(plate.UniqueId, list);
+					analysisModel.MapShearSprings.Add(plate.UniqueId, springIds);
 				}
 			}
 		}
@@ -345,7 +345,7 @@ namespace AnalysisModelCreator
 		/// </summary>
 		private IList<SupportedEdge> SupportedEdgesSlg(IConnectedBeam beam, IPoint3D edgePoint, IMatrix44 lcs)
 		{
-			IList<SupportedEdge> list = new List<SupportedEdge>();
+			IList<SupportedEdge> edges = new List<SupportedEdge>();
 			IPoint3D tipPoint = lcs.TransformToLCS(edgePoint);
 			foreach (var plate in beam.Plates)
 			{
@@ -356,19 +356,19 @@ namespace AnalysisModelCreator
 					if (temp.Z.IsEqual(tipPoint.Z, 0.0001) 
 						&& temp2.Z.IsEqual(tipPoint.Z, 0.0001))
 					{
-						SupportedEdge item = new SupportedEdge
+						SupportedEdge edge = new SupportedEdge
 						{
 							Plate = plate.Value,
 							Segment = segment,
 							Position = 1.0
 						};
-						list.Add(item);
+						edges.Add(edge);
 						break;
 					}
 				}
 			}
 
-			return list;
+			return edges;
 		}
 
 		private void AddShearIron(IAnalysisModel analysisModel, IConnectionModel connectionModel)
@@ -380,7 +380,7 @@ namespace AnalysisModelCreator
 					continue;
 				}
 
-				double num = AnalysisModelCreatorOperations.GroudingThickness(connectionModel, beam.Value);
+				double groutThickness = AnalysisModelCreatorOperations.GroudingThickness(connectionModel, beam.Value);
 				PolyLine3D polyLine3D = new PolyLine3D(beam.Value.ReferenceLine);
 				double length = CI.Geometry3D.GeomOperation.GetLength(beam.Value.ReferenceLine);
 				// Beams that already have supported edges are skipped here.
@@ -399,13 +399,13 @@ namespace AnalysisModelCreator
 				IPoint3D iPoint3D2 = plate.LCS.TransformToLCS(polyLine3D.Segments.LastOrDefault().EndPoint);
 				if (Math.Abs(iPoint3D.Z) < Math.Abs(iPoint3D2.Z))
 				{
-					double distance = length - num;
+					double distance = length - groutThickness;
 					double parameter = 1.0 - distance / length;
 					polyLine3D.Segments.FirstOrDefault().StartPoint = CI.Geometry3D.GeomOperation.GetPointOnPolyLine(beam.Value.ReferenceLine, parameter);
 				}
 				else
 				{
-					double parameter2 = (length - num) / length;
+					double parameter2 = (length - groutThickness) / length;
 					polyLine3D.Segments.LastOrDefault().EndPoint = CI.Geometry3D.GeomOperation.GetPointOnPolyLine(beam.Value.ReferenceLine, parameter2);
 				}
 				IPoint3D pointOnPolyLine = CI.Geometry3D.GeomOperation.GetPointOnPolyLine(polyLine3D, 0.5);
@@ -420,24 +420,24 @@ namespace AnalysisModelCreator
 				}
 
 				masterNode.McID = BasePlateCoord(iMatrix, masterNode, analysisModel);
-				int item = AddSpring(analysisModel, masterNode.Id, 10000000000.0, 1);
-				int item2 = AddSpring(analysisModel, masterNode.Id, 10000000000.0, 2);
-				int item3 = AddSpring(analysisModel, masterNode.Id, 10000000000.0, 6);
-				List<int> list = new List<int> { item, item2, item3 };
+				int springXId = AddSpring(analysisModel, masterNode.Id, 10000000000.0, 1);
+				int springYId = AddSpring(analysisModel, masterNode.Id, 10000000000.0, 2);
+				int springRzId = AddSpring(analysisModel, masterNode.Id, 10000000000.0, 6);
+				List<int> springIds = new List<int> { springXId, springYId, springRzId };
 				// Unlike AddShearIronCond, existing spring IDs are not added twice.
-				if (analysisModel.MapShearSprings.TryGetValue(plate.UniqueId, out var value))
+				if (analysisModel.MapShearSprings.TryGetValue(plate.UniqueId, out var plateSpringIds))
 				{
-					foreach (int item4 in list)
+					foreach (int springId in springIds)
 					{
-						if (!value.Contains(item4))
+						if (!plateSpringIds.Contains(springId))
 						{
-							value.Add(item4);
+							plateSpringIds.Add(springId);
 						}
 					}
 				}
 				else
 				{
-					analysisModel.MapShearSprings.Add(plate.UniqueId, list);
+					analysisModel.MapShearSprings.Add(plate.UniqueId, springIds);
 				}
 			}
 		}
@@ -472,21 +472,21 @@ namespace AnalysisModelCreator
 		[Obsolete]
 		private void AddShearIronRBE2(Node masterNode, IConnectedBeam beam, IAnalysisModel analysisModel)
 		{
-			IList<ISegment3D> list = SupportedEdgesShearIron(beam);
+			IList<ISegment3D> segments = SupportedEdgesShearIron(beam);
 			Rbe2 rbe = new Rbe2();
 			rbe.ID = lastElemen1DId++;
 			rbe.GridNode = masterNode.Id;
 			rbe.ComponentNumbers = "123456";
-			foreach (ISegment3D item in list)
+			foreach (ISegment3D segment in segments)
 			{
-				if (!analysisModel.MapLineNodes.TryGetValue(item, out var value))
+				if (!analysisModel.MapLineNodes.TryGetValue(segment, out var segmentNodes))
 				{
 					continue;
 				}
 
-				foreach (IPoint3D item2 in value)
+				foreach (IPoint3D segmentNode in segmentNodes)
 				{
-					int id = item2.Id;
+					int id = segmentNode.Id;
 					if (!rbe.GridNodes.Contains(id))
 					{
 						rbe.GridNodes.Add(id);
@@ -512,15 +512,15 @@ namespace AnalysisModelCreator
 			rbe.ComponentNumbers = "123456";
 			rbe.ShearContact = true;
 			double weight = 1.0;
-			foreach (ISegment3D item in segments)
+			foreach (ISegment3D segment in segments)
 			{
-				if (!analysisModel.MapLineNodes.TryGetValue(item, out var value))
+				if (!analysisModel.MapLineNodes.TryGetValue(segment, out var segmentNodes))
 				{
 					continue;
 				}
-				foreach (IPoint3D item2 in value)
+				foreach (IPoint3D segmentNode in segmentNodes)
 				{
-					int id = item2.Id;
+					int id = segmentNode.Id;
 					if (!rbe.GridNodes.Contains(id))
 					{
 						rbe.AddWeight(id, weight);
@@ -542,7 +542,7 @@ namespace AnalysisModelCreator
 		private void AddShearIronRBE3(Node masterNode, IConnectedBeam beam, IAnalysisModel analysisModel)
 		{
 			IList<int> nodeIds = BeamNodes(beam, analysisModel);
-			IList<int> list = WeldGridNodes(analysisModel.Rbes3);
+			IList<int> usedGridNodes = WeldGridNodes(analysisModel.Rbes3);
 			Rbe3 rbe = new Rbe3();
 			rbe.ID = lastElemen1DId++;
 			rbe.GridNode = masterNode.Id;
@@ -551,7 +551,7 @@ namespace AnalysisModelCreator
 			double weight = 1.0;
 			foreach (int id in nodeIds)
 			{
-				if (!list.Contains(id))
+				if (!usedGridNodes.Contains(id))
 				{
 					rbe.AddWeight(id, weight);
 				}
@@ -565,16 +565,16 @@ namespace AnalysisModelCreator
 
 		private IList<int> WeldGridNodes(IList<IRbe3> rbes3)
 		{
-			List<int> list = new List<int>();
-			foreach (IRbe3 item in rbes3)
+			List<int> gridNodes = new List<int>();
+			foreach (IRbe3 rbe in rbes3)
 			{
-				foreach (int gridNode in item.GridNodes)
+				foreach (int gridNode in rbe.GridNodes)
 				{
-					list.Add(gridNode);
+					gridNodes.Add(gridNode);
 				}
 			}
 
-			return list;
+			return gridNodes;
 		}
 
 		/// <summary>
@@ -583,7 +583,7 @@ namespace AnalysisModelCreator
 		/// </summary>
 		private IList<ISegment3D> SupportedEdgesShearIron(IConnectedBeam beam)
 		{
-			IList<ISegment3D> list = new List<ISegment3D>();
+			IList<ISegment3D> segments = new List<ISegment3D>();
 			double length = CI.Geometry3D.GeomOperation.GetLength(beam.ReferenceLine);
 			IMatrix44 iMatrix = new Matrix44(beam.LCS);
 			iMatrix.Origin = beam.ConnectionPoint;
@@ -595,16 +595,16 @@ namespace AnalysisModelCreator
 					IPoint3D iPoint3D2 = iMatrix.TransformToLCS(segment.EndPoint);
 					if (iPoint3D.X.IsEqual(iPoint3D2.X, 0.0001))
 					{
-						double num = Math.Abs(iPoint3D.X);
-						if (num.IsEqual(length, 0.0001) || num > length)
+						double axialDistance = Math.Abs(iPoint3D.X);
+						if (axialDistance.IsEqual(length, 0.0001) || axialDistance > length)
 						{
-							list.Add(segment);
+							segments.Add(segment);
 						}
 					}
 				}
 			}
 
-			return list;
+			return segments;
 		}
 
 		/// <summary>

@@ -530,14 +530,14 @@ namespace AnalysisModelCreator
         {
             // The local points (0,0,1) and (1,0,0) give a point on the Z axis and a point in the
             // XZ plane. Together with the origin, these define the Cord2R axes.
-            IPoint3D point1 = new Point3D(0, 0, 1);
-            IPoint3D point2 = new Point3D(1, 0, 0);
-            point1 = matrix44.TransformToGCS(point1);
-            point2 = matrix44.TransformToGCS(point2);
+            IPoint3D zAxisPoint = new Point3D(0, 0, 1);
+            IPoint3D xzPlanePoint = new Point3D(1, 0, 0);
+            zAxisPoint = matrix44.TransformToGCS(zAxisPoint);
+            xzPlanePoint = matrix44.TransformToGCS(xzPlanePoint);
             Cord2R cord2R = new Cord2R();
             cord2R.PointOrigin = matrix44.Origin;
-            cord2R.PointZ = point1;
-            cord2R.PointZX = point2;
+            cord2R.PointZ = zAxisPoint;
+            cord2R.PointZX = xzPlanePoint;
             // Coordinate-system ids come from their own counter, separate from node and element
             // ids.
             cord2R.ID = lastCord2RId++;
