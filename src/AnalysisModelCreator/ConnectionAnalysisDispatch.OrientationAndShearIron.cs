@@ -113,13 +113,13 @@ namespace AnalysisModelCreator
 		/// </summary>
 		private IMatrix44 GetMatrixPlaneFemElem(IAnalysisModel analysisModel, int uniqueId)
 		{
-			if (analysisModel.MapStructuralElem2D.TryGetValue(uniqueId, out var value) && value.Any())
+			if (analysisModel.MapStructuralElem2D.TryGetValue(uniqueId, out var elements) && elements.Any())
 			{
-				IFemElement2D femElement2D = value.FirstOrDefault();
-				CI.Geometry3D.IPoint3D temp = analysisModel.MapedNodes[femElement2D.IdNode0];
-				CI.Geometry3D.IPoint3D temp2 = analysisModel.MapedNodes[femElement2D.IdNode1];
-				CI.Geometry3D.IPoint3D temp3 = analysisModel.MapedNodes[femElement2D.IdNode2];
-				return CI.Geometry3D.GeomOperation.GetLCSMatrix(temp, temp2, temp3, Plane.XY);
+				IFemElement2D femElement2D = elements.FirstOrDefault();
+				CI.Geometry3D.IPoint3D node0 = analysisModel.MapedNodes[femElement2D.IdNode0];
+				CI.Geometry3D.IPoint3D node1 = analysisModel.MapedNodes[femElement2D.IdNode1];
+				CI.Geometry3D.IPoint3D node2 = analysisModel.MapedNodes[femElement2D.IdNode2];
+				return CI.Geometry3D.GeomOperation.GetLCSMatrix(node0, node1, node2, Plane.XY);
 			}
 
 			return new Matrix44();
@@ -221,9 +221,9 @@ namespace AnalysisModelCreator
 			AddSubsoilRegions(null, connectionModel, plateRegions, null);
 
 			var structuralMembers2D = beamRegions.Keys.ToList();
-			foreach (var item in plateRegions.Keys)
+			foreach (var plateMember in plateRegions.Keys)
 			{
-				structuralMembers2D.Add(item);
+				structuralMembers2D.Add(plateMember);
 			}
 
 
@@ -232,9 +232,9 @@ namespace AnalysisModelCreator
 			if (structuralMembers2D.Count < analysisModel.MapStructuralElem2D.Count)
 			{
 				// vznikly i pomocne prvky pro zjednoduseni geometrie
-				foreach (IPlate item in AnalysisModelCreatorOperations.CreateModelWeldPlate(connectionModel))
+				foreach (IPlate weldPlate in AnalysisModelCreatorOperations.CreateModelWeldPlate(connectionModel))
 				{
-					structuralMembers2D.Add(item as CI.StructModel.Structure.IMember2D);
+					structuralMembers2D.Add(weldPlate as CI.StructModel.Structure.IMember2D);
 				}
 			}
 			return structuralMembers2D;
@@ -351,10 +351,10 @@ namespace AnalysisModelCreator
 			{
 				foreach (ISegment3D segment in plate.Value.Geometry.Outline.Segments)
 				{
-					IPoint3D temp = lcs.TransformToLCS(segment.StartPoint);
-					IPoint3D temp2 = lcs.TransformToLCS(segment.EndPoint);
-					if (temp.Z.IsEqual(tipPoint.Z, 0.0001) 
-						&& temp2.Z.IsEqual(tipPoint.Z, 0.0001))
+					IPoint3D localStart = lcs.TransformToLCS(segment.StartPoint);
+					IPoint3D localEnd = lcs.TransformToLCS(segment.EndPoint);
+					if (localStart.Z.IsEqual(tipPoint.Z, 0.0001) 
+						&& localEnd.Z.IsEqual(tipPoint.Z, 0.0001))
 					{
 						SupportedEdge edge = new SupportedEdge
 						{
@@ -449,19 +449,19 @@ namespace AnalysisModelCreator
 		/// </summary>
 		public void SetSpringStiffness(IConnectionModel connectionModel, IAnalysisModel analysisModel)
 		{
-			Dictionary<int, ISpring> dictionary = analysisModel.Springs.ToDictionary((ISpring b) => b.ID, (ISpring b) => b);
+			Dictionary<int, ISpring> springsById = analysisModel.Springs.ToDictionary((ISpring b) => b.ID, (ISpring b) => b);
 			foreach (IAnchorGrid basePlateAnchoring in AnalysisModelCreatorOperations.GetBasePlateAnchorings(connectionModel))
 			{
 				if (basePlateAnchoring.ShearForceTransfer == ShearForceTransferMethods.WeldsTransmitShearForces)
 				{
 					IPlate plate = AnalysisModelCreatorOperations.AnchorBasePlateFoundation(basePlateAnchoring);
-					if (plate != null && analysisModel.MapShearSprings.TryGetValue(plate.UniqueId, out var value))
+					if (plate != null && analysisModel.MapShearSprings.TryGetValue(plate.UniqueId, out var springIds))
 					{
-						foreach (int item in value)
+						foreach (int springId in springIds)
 						{
-							if (dictionary.TryGetValue(item, out var value2))
+							if (springsById.TryGetValue(springId, out var spring))
 							{
-								value2.Stiffness = 100.0;
+								spring.Stiffness = 100.0;
 							}
 						}
 					}

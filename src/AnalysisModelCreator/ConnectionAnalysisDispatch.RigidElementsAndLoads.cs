@@ -649,9 +649,9 @@ namespace AnalysisModelCreator
 
                     // weight of node
                     double nodesWeight = plateWeight / triangelPoints.Count;
-                    foreach (var item in triangelPoints)
+                    foreach (var trianglePoint in triangelPoints)
                     {
-                        regionAnalysis.AddPointLoad(item.Value, nodesWeight);
+                        regionAnalysis.AddPointLoad(trianglePoint.Value, nodesWeight);
                     }
 
                     // Only the Z component of the analysed load is used as the link weight.
