@@ -792,14 +792,14 @@ namespace Pelvilor.SideRails.ViewModels
                 // The report is built once for the window. The callback below rebuilds it from a
                 // fresh model each time the window asks.
                 var provider = new MemberReportProvider(Path.Combine(GetProjectItem().WorkingDir, "Report"), GetReportCulture());
-                var item = GetProjectItem();
+                var projectItem = GetProjectItem();
 
                 var data = GetModel();
-                var userInfo = item.GetUserInfo();
-                var project = item.GetProjectInfo(this.ProjectController);
+                var userInfo = projectItem.GetUserInfo();
+                var project = projectItem.GetProjectInfo(this.ProjectController);
                 var criticalCombis = SideRailsCalculation.GetCriticalCombinations(data);
                 var availableLoadCases = GetAvailableLoadCases(true);
-                var html = provider.CreateReport(userInfo, availableLoadCases, criticalCombis, item.Info, project, data, this.Results, SelectedResults);
+                var html = provider.CreateReport(userInfo, availableLoadCases, criticalCombis, projectItem.Info, project, data, this.Results, SelectedResults);
 
                 var logEvent = new CLogEventInformation()
                 {
@@ -829,23 +829,23 @@ namespace Pelvilor.SideRails.ViewModels
                     }
                     else
                     {
-                        userInfo = UpdateInfo(date, item, userInfo);
+                        userInfo = UpdateInfo(date, projectItem, userInfo);
                     }
 
                     // Project info may be missing on the first build, so it is fetched again here.
                     if (project is null)
                     {
-                        project = item.GetProjectInfo(this.ProjectController);
+                        project = projectItem.GetProjectInfo(this.ProjectController);
                     }
 
                     data = GetModel();
                     var provider = new MemberReportProvider(Path.Combine(GetProjectItem().WorkingDir, "Report"), GetReportCulture());
 
-                    html = provider.CreateReport(userInfo, availableLoadCases, criticalCombis, item.Info, project, data, this.Results, SelectedResults);
+                    html = provider.CreateReport(userInfo, availableLoadCases, criticalCombis, projectItem.Info, project, data, this.Results, SelectedResults);
                     callback.Invoke(html);
                 });
 
-                var date = GetDateTimeForProject(item, userInfo, project);
+                var date = GetDateTimeForProject(projectItem, userInfo, project);
                 DialogService.ShowReport(html, date, reportCallBack, showSettingsButtom: true);
 
             }
