@@ -34,24 +34,24 @@ namespace SyneLin.Connections.Commands
                 throw SyneLin.Connections.Model.Exceptions.UserVisibleException.GeneralError(Tr.AMemberOfASupportedWebCannotBeStiffened);
             }
             System.Windows.Rect rect = CI.StructModel.BasicTypes.CrossSectionHelper.ComputeAbsoluteRectangle(((IConnectedPart)connectedBeam).CrossSection);
-            System.Windows.Point point = rect.TopLeft;
-            System.Windows.Point point2 = rect.BottomRight;
+            System.Windows.Point topLeft = rect.TopLeft;
+            System.Windows.Point bottomRight = rect.BottomRight;
             if (!(stiffenerCommand.Thickness).IsZero(1e-9))
             {
-                point2.X += stiffenerCommand.Thickness;
+                bottomRight.X += stiffenerCommand.Thickness;
             }
             if (!(stiffenerCommand.Gap).IsZero(1e-9))
             {
-                point.X -= stiffenerCommand.Gap;
+                topLeft.X -= stiffenerCommand.Gap;
             }
             if (!(stiffenerCommand.Diameter).IsZero(1e-9))
             {
                 // The height becomes symmetric about zero. For example, Diameter 200 gives Y from
                 // -100 to 100, whatever the section height was.
-                point.Y = -stiffenerCommand.Diameter / 2.0;
-                point2.Y = stiffenerCommand.Diameter / 2.0;
+                topLeft.Y = -stiffenerCommand.Diameter / 2.0;
+                bottomRight.Y = stiffenerCommand.Diameter / 2.0;
             }
-            rect = new System.Windows.Rect(point, point2);
+            rect = new System.Windows.Rect(topLeft, bottomRight);
             IPolyLine2D polyLine = rect.ToPolyLine();
             return StiffenerCommand.CreateStiffenerPlate(executionContext, iconnectionModel, stiffenerCommand, connectedBeam, gap, existingMaterial, polyLine);
         }
@@ -74,12 +74,12 @@ namespace SyneLin.Connections.Commands
             CI.Geometry3D.IPolyLine3D geom3D = plate.Region.Outline;
             double x1 = genericPlate.FlangeSideCoordinate;
             double x2 = genericPlate.WebCenterCoordinate;
-            double num1 = genericPlate.Parameter.Thickness;
-            double num2 = genericPlate.Parameter.Gap;
+            double leftOffset = genericPlate.Parameter.Thickness;
+            double rightOffset = genericPlate.Parameter.Gap;
             // The left edge moves out by Thickness and the right edge by Gap. With both zero, the
             // plate spans exactly between the edges given by the geometry.
-            double num3 = genericPlate.LeftEdgeCoordinate - num1;
-            double num4 = genericPlate.RightEdgeCoordinate + num2;
+            double leftEdge = genericPlate.LeftEdgeCoordinate - leftOffset;
+            double rightEdge = genericPlate.RightEdgeCoordinate + rightOffset;
             CI.Geometry3D.LineSegment3D flangeSegment1;
             CI.Geometry3D.LineSegment3D flangeSegment2;
             CI.Geometry3D.LineSegment3D webSegment;
@@ -87,26 +87,26 @@ namespace SyneLin.Connections.Commands
             {
                 // Chamfers are cut only for a FIN stiffener with a non-zero chamfer size. The
                 // offset branch rebuilds them around the shifted edges.
-                if (num1 > 0.0 || num2 > 0.0)
+                if (leftOffset > 0.0 || rightOffset > 0.0)
                 {
-                    CI.Geometry3D.IPoint3D ip3d1 = orientation.TransformToGCS(new CI.Geometry3D.Point3D(x1, num4, 0.0));
-                    CI.Geometry3D.IPoint3D ip3d2 = orientation.TransformToGCS(new CI.Geometry3D.Point3D(x1, num3, 0.0));
+                    CI.Geometry3D.IPoint3D ip3d1 = orientation.TransformToGCS(new CI.Geometry3D.Point3D(x1, rightEdge, 0.0));
+                    CI.Geometry3D.IPoint3D ip3d2 = orientation.TransformToGCS(new CI.Geometry3D.Point3D(x1, leftEdge, 0.0));
                     CI.Geometry3D.LineSegment3D lineSegment3D1 = new CI.Geometry3D.LineSegment3D(ip3d1, ip3d2);
                     geom3D.AddSegment(lineSegment3D1);
-                    int index;
+                    int webSegmentIndex;
                     CI.Geometry3D.IPoint3D ip3d3;
                     CI.Geometry3D.IPoint3D ip3d6;
                     // The lower chamfer is kept only while the Thickness offset is shorter than
                     // the chamfer's Z length. Otherwise the corner at the web is left square.
-                    if (num1 < genericPlate.MirroredZLength)
+                    if (leftOffset < genericPlate.MirroredZLength)
                     {
-                        index = 3;
+                        webSegmentIndex = 3;
                         // This shrinks the chamfer in proportion to the offset. For example, with
                         // lengths 20 and 20 and an offset of 5, 20 × (1 − 5/20) = 15.
-                        double num5 = genericPlate.MirroredYLength * (1.0 - num1 / genericPlate.MirroredZLength);
-                        CI.Geometry3D.IPoint3D ip3d4 = orientation.TransformToGCS(new CI.Geometry3D.Point3D(x2 + num5, num3, 0.0));
-                        double num6 = genericPlate.MirroredZLength * (1.0 - num1 / genericPlate.MirroredZLength);
-                        ip3d3 = orientation.TransformToGCS(new CI.Geometry3D.Point3D(x2, num3 - num6, 0.0));
+                        double chamferYLength = genericPlate.MirroredYLength * (1.0 - leftOffset / genericPlate.MirroredZLength);
+                        CI.Geometry3D.IPoint3D ip3d4 = orientation.TransformToGCS(new CI.Geometry3D.Point3D(x2 + chamferYLength, leftEdge, 0.0));
+                        double chamferZLength = genericPlate.MirroredZLength * (1.0 - leftOffset / genericPlate.MirroredZLength);
+                        ip3d3 = orientation.TransformToGCS(new CI.Geometry3D.Point3D(x2, leftEdge - chamferZLength, 0.0));
                         flangeSegment2 = new CI.Geometry3D.LineSegment3D(ip3d2, ip3d4);
                         geom3D.AddSegment(flangeSegment2);
                         CI.Geometry3D.LineSegment3D lineSegment3D3 = new CI.Geometry3D.LineSegment3D(ip3d4, ip3d3);
@@ -114,19 +114,19 @@ namespace SyneLin.Connections.Commands
                     }
                     else
                     {
-                        index = 2;
-                        ip3d3 = orientation.TransformToGCS(new CI.Geometry3D.Point3D(x2, num3, 0.0));
+                        webSegmentIndex = 2;
+                        ip3d3 = orientation.TransformToGCS(new CI.Geometry3D.Point3D(x2, leftEdge, 0.0));
                         flangeSegment2 = new CI.Geometry3D.LineSegment3D(ip3d2, ip3d3);
                         geom3D.AddSegment(flangeSegment2);
                     }
                     // This mirrors the lower-chamfer rule for the upper side, using the Gap
                     // offset.
-                    if (num2 < genericPlate.MirroredZLength)
+                    if (rightOffset < genericPlate.MirroredZLength)
                     {
-                        double num5 = genericPlate.MirroredZLength * (1.0 - num2 / genericPlate.MirroredZLength);
-                        ip3d6 = orientation.TransformToGCS(new CI.Geometry3D.Point3D(x2, num4 + num5, 0.0));
-                        double num6 = genericPlate.MirroredYLength * (1.0 - num2 / genericPlate.MirroredZLength);
-                        CI.Geometry3D.IPoint3D ip3d5 = orientation.TransformToGCS(new CI.Geometry3D.Point3D(x2 + num6, num4, 0.0));
+                        double chamferZLength = genericPlate.MirroredZLength * (1.0 - rightOffset / genericPlate.MirroredZLength);
+                        ip3d6 = orientation.TransformToGCS(new CI.Geometry3D.Point3D(x2, rightEdge + chamferZLength, 0.0));
+                        double chamferYLength = genericPlate.MirroredYLength * (1.0 - rightOffset / genericPlate.MirroredZLength);
+                        CI.Geometry3D.IPoint3D ip3d5 = orientation.TransformToGCS(new CI.Geometry3D.Point3D(x2 + chamferYLength, rightEdge, 0.0));
                         CI.Geometry3D.LineSegment3D lineSegment3D3 = new CI.Geometry3D.LineSegment3D(ip3d6, ip3d5);
                         geom3D.AddSegment(lineSegment3D3);
                         flangeSegment1 = new CI.Geometry3D.LineSegment3D(ip3d5, ip3d1);
@@ -134,25 +134,25 @@ namespace SyneLin.Connections.Commands
                     }
                     else
                     {
-                        ip3d6 = orientation.TransformToGCS(new CI.Geometry3D.Point3D(x2, num4, 0.0));
+                        ip3d6 = orientation.TransformToGCS(new CI.Geometry3D.Point3D(x2, rightEdge, 0.0));
                         flangeSegment1 = new CI.Geometry3D.LineSegment3D(ip3d6, ip3d1);
                         geom3D.AddSegment(flangeSegment1);
                     }
                     webSegment = new CI.Geometry3D.LineSegment3D(ip3d3, ip3d6);
-                    // The web edge goes back in at index 3 (after the lower chamfer) or index 2
+                    // The web edge goes back in at webSegmentIndex 3 (after the lower chamfer) or webSegmentIndex 2
                     // (after the lower flange edge). This keeps the segments in loop order from
                     // ip3d3 to ip3d6. Appending it at the end would break the closed outline.
-                    geom3D.InsertSegment(index, webSegment);
+                    geom3D.InsertSegment(webSegmentIndex, webSegment);
                 }
                 else
                 {
                     // No offsets, so a six-edge outline is built with both web corners chamfered.
-                    CI.Geometry3D.IPoint3D ip3d1 = orientation.TransformToGCS(new CI.Geometry3D.Point3D(x2 + genericPlate.MirroredYLength, num4, 0.0));
-                    CI.Geometry3D.IPoint3D ip3d2 = orientation.TransformToGCS(new CI.Geometry3D.Point3D(x2, num4 + genericPlate.MirroredZLength, 0.0));
-                    CI.Geometry3D.IPoint3D ip3d3 = orientation.TransformToGCS(new CI.Geometry3D.Point3D(x1, num4, 0.0));
-                    CI.Geometry3D.IPoint3D ip3d4 = orientation.TransformToGCS(new CI.Geometry3D.Point3D(x1, num3, 0.0));
-                    CI.Geometry3D.IPoint3D ip3d5 = orientation.TransformToGCS(new CI.Geometry3D.Point3D(x2 + genericPlate.MirroredYLength, num3, 0.0));
-                    CI.Geometry3D.IPoint3D ip3d6 = orientation.TransformToGCS(new CI.Geometry3D.Point3D(x2, num3 - genericPlate.MirroredZLength, 0.0));
+                    CI.Geometry3D.IPoint3D ip3d1 = orientation.TransformToGCS(new CI.Geometry3D.Point3D(x2 + genericPlate.MirroredYLength, rightEdge, 0.0));
+                    CI.Geometry3D.IPoint3D ip3d2 = orientation.TransformToGCS(new CI.Geometry3D.Point3D(x2, rightEdge + genericPlate.MirroredZLength, 0.0));
+                    CI.Geometry3D.IPoint3D ip3d3 = orientation.TransformToGCS(new CI.Geometry3D.Point3D(x1, rightEdge, 0.0));
+                    CI.Geometry3D.IPoint3D ip3d4 = orientation.TransformToGCS(new CI.Geometry3D.Point3D(x1, leftEdge, 0.0));
+                    CI.Geometry3D.IPoint3D ip3d5 = orientation.TransformToGCS(new CI.Geometry3D.Point3D(x2 + genericPlate.MirroredYLength, leftEdge, 0.0));
+                    CI.Geometry3D.IPoint3D ip3d6 = orientation.TransformToGCS(new CI.Geometry3D.Point3D(x2, leftEdge - genericPlate.MirroredZLength, 0.0));
                     flangeSegment1 = new CI.Geometry3D.LineSegment3D(ip3d1, ip3d3);
                     CI.Geometry3D.LineSegment3D lineSegment3D2 = new CI.Geometry3D.LineSegment3D(ip3d3, ip3d4);
                     flangeSegment2 = new CI.Geometry3D.LineSegment3D(ip3d4, ip3d5);
@@ -169,10 +169,10 @@ namespace SyneLin.Connections.Commands
             }
             else
             {
-                CI.Geometry3D.IPoint3D ip3d6_1 = orientation.TransformToGCS(new CI.Geometry3D.Point3D(x2, num4, 0.0));
-                CI.Geometry3D.IPoint3D ip3d7_1 = orientation.TransformToGCS(new CI.Geometry3D.Point3D(x1, num4, 0.0));
-                CI.Geometry3D.IPoint3D ip3d8 = orientation.TransformToGCS(new CI.Geometry3D.Point3D(x1, num3, 0.0));
-                CI.Geometry3D.IPoint3D ip3d9 = orientation.TransformToGCS(new CI.Geometry3D.Point3D(x2, num3, 0.0));
+                CI.Geometry3D.IPoint3D ip3d6_1 = orientation.TransformToGCS(new CI.Geometry3D.Point3D(x2, rightEdge, 0.0));
+                CI.Geometry3D.IPoint3D ip3d7_1 = orientation.TransformToGCS(new CI.Geometry3D.Point3D(x1, rightEdge, 0.0));
+                CI.Geometry3D.IPoint3D ip3d8 = orientation.TransformToGCS(new CI.Geometry3D.Point3D(x1, leftEdge, 0.0));
+                CI.Geometry3D.IPoint3D ip3d9 = orientation.TransformToGCS(new CI.Geometry3D.Point3D(x2, leftEdge, 0.0));
                 flangeSegment1 = new CI.Geometry3D.LineSegment3D(ip3d6_1, ip3d7_1);
                 CI.Geometry3D.LineSegment3D lineSegment3D2_1 = new CI.Geometry3D.LineSegment3D(ip3d7_1, ip3d8);
                 flangeSegment2 = new CI.Geometry3D.LineSegment3D(ip3d8, ip3d9);
@@ -188,7 +188,7 @@ namespace SyneLin.Connections.Commands
             plate = genericPlate.ExecutionContext.Model.AddPlate(genericPlate.Beam, plate);
             // A weld to the flange is added only when the edge touches it. A non-zero Gap leaves
             // the right edge away from the flange.
-            if ((num2).IsZero(1e-9))
+            if ((rightOffset).IsZero(1e-9))
             {
                 // When mirrored, flange plates 0 and 2 swap sides. Index 1 is always the web.
                 SyneLin.Connections.Model.IPlate flangePlate1 = genericPlate.ConnectedPlates[genericPlate.IsMirrored ? 2 : 0];
@@ -203,7 +203,7 @@ namespace SyneLin.Connections.Commands
                 StiffenerCommand.AddStiffenerWelds(genericPlate, plate, webSegment, webPlate);
             }
             // Same rule for the left edge: a weld is added only when Thickness is zero.
-            if ((num1).IsZero(1e-9))
+            if ((leftOffset).IsZero(1e-9))
             {
                 SyneLin.Connections.Model.IPlate flangePlate2 = genericPlate.ConnectedPlates[genericPlate.IsMirrored ? 0 : 2];
                 if (flangePlate2 != null)
