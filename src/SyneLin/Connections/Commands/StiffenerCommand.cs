@@ -139,9 +139,9 @@ namespace SyneLin.Connections.Commands
                     {
                         // Averages two coordinates of the two box members. For example, 100 and
                         // 300 give 200. The plane passes through x = 0 at that height.
-                        double num = 0.5 * (boundingBox.MinimumValue.Y + boundingBox.MaximumValue.Y);
-                        double num2 = 0.5 * (boundingBox.MinimumValue.Z + boundingBox.MaximumValue.Z);
-                        plane3D = new Plane3D(new Point3D(0.0, num, num2), boundingBox.TopSurface.Plane.Normal);
+                        double centerY = 0.5 * (boundingBox.MinimumValue.Y + boundingBox.MaximumValue.Y);
+                        double centerZ = 0.5 * (boundingBox.MinimumValue.Z + boundingBox.MaximumValue.Z);
+                        plane3D = new Plane3D(new Point3D(0.0, centerY, centerZ), boundingBox.TopSurface.Plane.Normal);
                         plane3D.Point = affectedConnection.GetLine().GetClosestPoint(plane3D.Point);
                         plane3D.Normal = LineNormal.SquareTo(affectedConnection.GetLine(), plane3D.Normal);
                     }
@@ -178,72 +178,72 @@ namespace SyneLin.Connections.Commands
             {
                 // Distinct corner points of the affected plate's outline. Each point yields one
                 // candidate plane normal to the beam line.
-                List<IPoint3D> list = Enumerable.SelectMany<ISegment3D, IPoint3D>(affectedPlate.Region.Outline.Segments, DelegateCache.Instance.GetSegmentPoints).Distinct().ToList();
+                List<IPoint3D> cornerPoints = Enumerable.SelectMany<ISegment3D, IPoint3D>(affectedPlate.Region.Outline.Segments, DelegateCache.Instance.GetSegmentPoints).Distinct().ToList();
                 // Running extremes start at positive and negative infinity, so any finite distance
                 // can replace them.
-                double num3 = double.PositiveInfinity;
-                Plane3D plane3D2 = null;
-                Point3D p = default(Point3D);
-                double num4 = double.NegativeInfinity;
-                Plane3D plane3D3 = null;
-                Point3D p2 = default(Point3D);
+                double minDistance = double.PositiveInfinity;
+                Plane3D nearestPlane = null;
+                Point3D nearestPoint = default(Point3D);
+                double maxDistance = double.NegativeInfinity;
+                Plane3D farthestPlane = null;
+                Point3D farthestPoint = default(Point3D);
                 IPoint3D startPoint = state.Beam.GetLine().Point.ToIPoint3D();
-                for (int i = 0; i < list.Count; i++)
+                for (int i = 0; i < cornerPoints.Count; i++)
                 {
-                    Point3D p3 = list[i].ToPoint3D();
+                    Point3D cornerPoint = cornerPoints[i].ToPoint3D();
                     StraightLine straightLine = state.Beam.GetLine();
-                    Plane3D plane3D4 = new Plane3D(p3, straightLine.Direction);
-                    centerPoint = plane3D4.GetIntersection(state.Beam.Segments[0] as ILineSegment3D);
-                    double num5 = plane3D4.GetDistanceToPoint(startPoint);
+                    Plane3D cornerPlane = new Plane3D(cornerPoint, straightLine.Direction);
+                    centerPoint = cornerPlane.GetIntersection(state.Beam.Segments[0] as ILineSegment3D);
+                    double distance = cornerPlane.GetDistanceToPoint(startPoint);
                     // Comparisons use a 1E-10 tolerance, so distances within it of the current
                     // extreme do not replace it.
-                    if (CI.Extension.IsLesser(num5, num3, 1E-10))
+                    if (CI.Extension.IsLesser(distance, minDistance, 1E-10))
                     {
-                        num3 = num5;
-                        plane3D2 = plane3D4;
-                        p = centerPoint;
+                        minDistance = distance;
+                        nearestPlane = cornerPlane;
+                        nearestPoint = centerPoint;
                     }
 
-                    if (CI.Extension.IsGreater(num5, num4, 1E-10))
+                    if (CI.Extension.IsGreater(distance, maxDistance, 1E-10))
                     {
-                        num4 = num5;
-                        plane3D3 = plane3D4;
-                        p2 = centerPoint;
+                        maxDistance = distance;
+                        farthestPlane = cornerPlane;
+                        farthestPoint = centerPoint;
                     }
                 }
 
-                List<(Point3D PointOnStiffenerCenterline, Plane3D StiffenerPlane)> list2 = new List<(WM.Point3D, Plane3D)>();
+                List<(Point3D PointOnStiffenerCenterline, Plane3D StiffenerPlane)> cutPlanes = new List<(WM.Point3D, Plane3D)>();
                 // Unlike the connected-beam branch, this switch matches exact codes only. Any
                 // other value, including a combination not listed here, throws.
                 switch (state.Parameter.Side)
                 {
                     case PlateSideCode.UpperSide:
-                        list2.Add((p, plane3D2));
+                        cutPlanes.Add((nearestPoint, nearestPlane));
                         break;
                     case PlateSideCode.LowerSide:
-                        list2.Add((p2, plane3D3));
+                        cutPlanes.Add((farthestPoint, farthestPlane));
                         break;
                     case PlateSideCode.BothSides:
-                        list2.Add((p, plane3D2));
-                        list2.Add((p2, plane3D3));
+                        cutPlanes.Add((nearestPoint, nearestPlane));
+                        cutPlanes.Add((farthestPoint, farthestPlane));
                         break;
                     case PlateSideCode.Center:
                         {
-                            // The centre stiffener uses one plane through p4, which is derived
-                            // from p and p2 with a factor of 0.5. Its normal is the beam-line
+                            // The centre stiffener uses one plane through midPoint, which is derived
+                            // from nearestPoint and farthestPoint with a factor of 0.5. Its normal is the beam-line
                             // direction, as for the side planes.
-                            Vector3D vector3D2 = (p2.ToIPoint3D() - p.ToIPoint3D()) * 0.5;
-                            Point3D p4 = GeomOperation.Add(p.ToIPoint3D(), vector3D2).ToPoint3D();
+                            Vector3D vector3D2 = (farthestPoint.ToIPoint3D() - nearestPoint.ToIPoint3D()) * 0.5;
+                            Point3D midPoint = GeomOperation.Add(nearestPoint.ToIPoint3D(), vector3D2).ToPoint3D();
                             StraightLine straightLine2 = state.Beam.GetLine();
-                            Plane3D plane3D5 = new Plane3D(p4, straightLine2.Direction);
-                            list2.Add((p4, plane3D5));
+                            Plane3D midPlane = new Plane3D(midPoint, straightLine2.Direction);
+                            cutPlanes.Add((midPoint, midPlane));
                             break;
                         }
                     default:
                         throw new InvalidOperationException(SingletonHolder011.Invoke());
                 }
 
-                ApplyCutPlanes(list2, ref state);
+                ApplyCutPlanes(cutPlanes, ref state);
             }
             else
             {
