@@ -24,7 +24,7 @@ namespace Pelvilor.Common.Converters
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
             long flag = System.Convert.ToInt64(parameter, culture);
-            flags = value is bool b && b ? flags | flag : flags & ~flag;
+            flags = value is bool isChecked && isChecked ? flags | flag : flags & ~flag;
             return Enum.ToObject(targetType, flags);
         }
     }

@@ -61,14 +61,14 @@ public static class ProfileResultExtensions
 	/// </summary>
 	private static int GetCrit(IList<double> checks, double criticalCheck)
 	{
-		int num = checks.IndexOf(criticalCheck);
+		int checkIndex = checks.IndexOf(criticalCheck);
 		// A tie between C1 and C4 is reported as C1. For example, with C1 = 0.8, C4 = 0.8000005
 		// and criticalCheck equal to C4, the result is 1 rather than 4.
-		if (num == 3 && checks[0].IsEqual(checks[3], C1C4CritEqualityTolerance))
+		if (checkIndex == 3 && checks[0].IsEqual(checks[3], C1C4CritEqualityTolerance))
 		{
-			num = 0;
+			checkIndex = 0;
 		}
-		return num + 1;
+		return checkIndex + 1;
 	}
 
 	/// <summary>
