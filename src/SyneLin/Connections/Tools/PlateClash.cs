@@ -49,7 +49,7 @@ namespace SyneLin.Connections.Tools
             otherPlates = other.SelectMany(p => p.Plates.Values);
             // Beam plates are paired only across different owners, so plates of one member are
             // never checked against each other.
-            List<(IPlate, IPlate)> items = SplitToPairs(otherPlates);
+            List<(IPlate, IPlate)> memberPairs = SplitToPairs(otherPlates);
 
             // Each unordered pair is built once: plate i is paired with every plate after it. For
             // 3 plates this gives (0,1), (0,2) and (1,2). Zero or one plate gives no pairs.
@@ -74,7 +74,7 @@ namespace SyneLin.Connections.Tools
 
             // Clashes are appended to model.Clashes in this order: member against member,
             // connection against connection, then connection against member.
-            fillSet(items, clipper);
+            fillSet(memberPairs, clipper);
             fillSet(pairs, clipper);
             fillSet(checkedPairs, clipper);
 
@@ -83,46 +83,46 @@ namespace SyneLin.Connections.Tools
             if (model.PlateWeldClashes.Count > 0)
             {
                 List<(IPlate, IPlate)> hasClashPairs = new();
-                foreach (var item in model.PlateWeldClashes)
+                foreach (var clashEntry in model.PlateWeldClashes)
                 {
-                    IPlateWeldClash conn = item.Value;
-                    List<IConnectionPart> items2 = conn.ContactPlanElements.ToList();
-                    if (items2.Count == 2)
+                    IPlateWeldClash conn = clashEntry.Value;
+                    List<IConnectionPart> contactParts = conn.ContactPlanElements.ToList();
+                    if (contactParts.Count == 2)
                     {
-                        IConnectionPart item2 = items2[0];
-                        IPlate prev = item2 as IPlate;
+                        IConnectionPart contactPart = contactParts[0];
+                        IPlate prev = contactPart as IPlate;
                         if (prev != null)
                         {
-                            item2 = items2[1];
-                            IPlate curr = item2 as IPlate;
+                            contactPart = contactParts[1];
+                            IPlate curr = contactPart as IPlate;
                             if (curr != null)
                             {
-                                bool needClash2 = false;
-                                bool needClash3 = false;
-                                bool needClash4 = false;
-                                bool needClash5 = false;
+                                bool ownersListed = false;
+                                bool plateAndOwnerListed = false;
+                                bool ownerAndPlateListed = false;
+                                bool platesListed = false;
                                 // Duplicates are removed per direction (prev, curr). Owned plates
                                 // are matched by owner, so several clashes between the same two
                                 // members give one line. Ownerless plates are matched by the plate
                                 // itself.
                                 if (prev.Owner != null && curr.Owner != null)
                                 {
-                                    needClash2 = hasClashPairs.Any((t) => t.Item1.Owner == prev.Owner && t.Item2.Owner == curr.Owner);
+                                    ownersListed = hasClashPairs.Any((t) => t.Item1.Owner == prev.Owner && t.Item2.Owner == curr.Owner);
                                 }
                                 else if (prev.Owner == null && curr.Owner != null)
                                 {
-                                    needClash3 = hasClashPairs.Any((t) => t.Item1 == prev && t.Item2.Owner == curr.Owner);
+                                    plateAndOwnerListed = hasClashPairs.Any((t) => t.Item1 == prev && t.Item2.Owner == curr.Owner);
                                 }
                                 else if (prev.Owner != null && curr.Owner == null)
                                 {
-                                    needClash4 = hasClashPairs.Any((t) => t.Item1.Owner == prev.Owner && t.Item2 == curr);
+                                    ownerAndPlateListed = hasClashPairs.Any((t) => t.Item1.Owner == prev.Owner && t.Item2 == curr);
                                 }
                                 else if (prev.Owner == null && curr.Owner == null)
                                 {
-                                    needClash5 = hasClashPairs.Any((t) => t.Item1 == prev && t.Item2 == curr);
+                                    platesListed = hasClashPairs.Any((t) => t.Item1 == prev && t.Item2 == curr);
                                 }
 
-                                if (!(needClash2 || needClash3 || needClash4 || needClash5))
+                                if (!(ownersListed || plateAndOwnerListed || ownerAndPlateListed || platesListed))
                                 {
                                     hasClashPairs.Add((prev, curr));
                                 }
@@ -131,12 +131,12 @@ namespace SyneLin.Connections.Tools
                     }
                 }
 
-                string str = "";
+                string summary = "";
                 for (int i = 0; i < hasClashPairs.Count; i++)
                 {
-                    (IPlate, IPlate) item = hasClashPairs[i];
-                    IPlate plate = item.Item1;
-                    IPlate plate2 = item.Item2;
+                    (IPlate, IPlate) pair = hasClashPairs[i];
+                    IPlate plate = pair.Item1;
+                    IPlate plate2 = pair.Item2;
                     string name;
                     string name2;
                     // Kind 1 means the plate's owner is a beam, and kind 2 covers anything else.
@@ -150,53 +150,53 @@ namespace SyneLin.Connections.Tools
                         case "1_1":
                             name = plate.Owner.Name;
                             name2 = plate2.Owner.Name;
-                            str += string.Format(Messages.MemberClashesWithMember, name, name2);
+                            summary += string.Format(Messages.MemberClashesWithMember, name, name2);
                             break;
                         case "1_2":
                             name = plate.Owner.Name;
                             name2 = plate2.GetFriendlyName();
                             // The message takes the plate first and the member second, so the
                             // arguments are swapped here compared with "2_1".
-                            str += string.Format(Messages.PlateClashesWithMember, name2, name);
+                            summary += string.Format(Messages.PlateClashesWithMember, name2, name);
                             break;
                         case "2_1":
                             name = plate.GetFriendlyName();
                             name2 = plate2.Owner.Name;
-                            str += string.Format(Messages.PlateClashesWithMember, name, name2);
+                            summary += string.Format(Messages.PlateClashesWithMember, name, name2);
                             break;
                         case "2_2":
                             name = plate.GetFriendlyName();
                             name2 = plate2.GetFriendlyName();
-                            str += string.Format(Messages.PlateClashesWithPlate, name, name2);
+                            summary += string.Format(Messages.PlateClashesWithPlate, name, name2);
                             break;
                         default:
                             name = plate.GetFriendlyName();
                             name2 = plate2.GetFriendlyName();
-                            str += string.Format(Messages.PartClashesWithPart, name, name2);
+                            summary += string.Format(Messages.PartClashesWithPart, name, name2);
                             break;
                     }
 
-                    IPlate item7 = item.Item1;
-                    IPlate item8 = item.Item2;
+                    IPlate first = pair.Item1;
+                    IPlate second = pair.Item2;
                     (IPlate, IPlate) last = hasClashPairs.Last();
-                    IPlate item9 = last.Item1;
-                    IPlate item10 = last.Item2;
+                    IPlate lastFirst = last.Item1;
+                    IPlate lastSecond = last.Item2;
                     // Listed pairs are never identical, so only the final entry lacks a newline.
                     // Entries are separated by newlines with none at the end.
-                    if (item7 != item9 || item8 != item10)
+                    if (first != lastFirst || second != lastSecond)
                     {
-                        str += "\n";
+                        summary += "\n";
                     }
                 }
 
                 // A nonconformity is added only when the caller asks for it and at least one line
                 // was written.
-                if (!string.IsNullOrEmpty(str) && addClashToContextAsNonConformity)
+                if (!string.IsNullOrEmpty(summary) && addClashToContextAsNonConformity)
                 {
                     OperationError operationError2 = new(Messages.plateClashChach);
                     operationError2.Severity = default(NonConformitySeverity);
                     operationError2.NoObjectNo = int.MinValue;
-                    operationError2.NonConformityDescription = str;
+                    operationError2.NonConformityDescription = summary;
                     scriptContext.NonConformities.Add(operationError2);
                 }
                 s_logger.LogDebug("PlateClashCheck");
@@ -205,61 +205,61 @@ namespace SyneLin.Connections.Tools
 
         private static void fillSet(IEnumerable<(IPlate, IPlate)> pairs, ClipperController clipper)
         {
-            foreach (var item in pairs)
+            foreach (var pair in pairs)
             {
-                IPlate item2 = item.Item1;
-                IPlate item3 = item.Item2;
-                fillClash(item2, item3, clipper);
+                IPlate plate = pair.Item1;
+                IPlate otherPlate = pair.Item2;
+                fillClash(plate, otherPlate, clipper);
             }
         }
 
-        private static void fillClash(IPlate item2, IPlate item3, ClipperController clipper)
+        private static void fillClash(IPlate plate, IPlate otherPlate, ClipperController clipper)
         {
             double tolerance = 2e-3;
 
             // Non-parallel plates take the outline-intersection path. Parallel plates are measured
             // only through their thickness slabs, and a parallel pair that is too far apart
             // records nothing. The angle limit is 0.001° in radians.
-            if (item2.IsParallelTo(item3, 1.7453292519057202e-05))
+            if (plate.IsParallelTo(otherPlate, 1.7453292519057202e-05))
             {
-                Media3D.Point3D pOnPlane2 = item3.Surface.Origin;
-                double pDistance = Math.Abs(item2.Surface.GetDistanceToPoint(ref pOnPlane2));
+                Media3D.Point3D pOnPlane2 = otherPlate.Surface.Origin;
+                double pDistance = Math.Abs(plate.Surface.GetDistanceToPoint(ref pOnPlane2));
                 // The slabs overlap when the plane distance is below the half-thickness sum, less
                 // the tolerance, so plates that only touch are not reported. Example: thicknesses
                 // 0.010 and 0.020 give a limit of 0.005 + 0.010 - 0.002 = 0.013. A gap of 0.012
                 // clashes and a gap of 0.014 does not.
-                double limit = item2.Thickness * 0.5 + item3.Thickness * 0.5 - tolerance;
+                double limit = plate.Thickness * 0.5 + otherPlate.Thickness * 0.5 - tolerance;
                 if (pDistance.IsLesser(limit, 1e-10))
                 {
-                    // Both regions are projected into item2's principal plane so that Clipper
+                    // Both regions are projected into plate's principal plane so that Clipper
                     // compares them in one 2D frame. Each region it returns is moved back to
                     // global coordinates and recorded as its own clash.
-                    IRegion2D region2D = item2.PrincipalRegion.RegionInPlane(item2.PrincipalAxis);
-                    IRegion2D region2D2 = item3.PrincipalRegion.RegionInPlane(item2.PrincipalAxis);
+                    IRegion2D region2D = plate.PrincipalRegion.RegionInPlane(plate.PrincipalAxis);
+                    IRegion2D region2D2 = otherPlate.PrincipalRegion.RegionInPlane(plate.PrincipalAxis);
                     clipper.Clear();
                     clipper.AddRegion(region2D, PolyType.ptSubject);
                     clipper.AddRegion(region2D2, PolyType.ptClip);
-                    IEnumerable<IRegion2D> array = clipper.Execute();
-                    foreach (IRegion2D item in array.ToArray())
+                    IEnumerable<IRegion2D> overlaps = clipper.Execute();
+                    foreach (IRegion2D overlap in overlaps.ToArray())
                     {
-                        IRegion3D iRegion3D = item.RegionFrom2DPoints();
-                        GeomOperation.TransformToGCS(item2.PrincipalAxis, iRegion3D);
-                        Matrix44 cutPlane = new Matrix44(item2.PrincipalAxis);
+                        IRegion3D iRegion3D = overlap.RegionFrom2DPoints();
+                        GeomOperation.TransformToGCS(plate.PrincipalAxis, iRegion3D);
+                        Matrix44 cutPlane = new Matrix44(plate.PrincipalAxis);
                         cutPlane.Origin = iRegion3D.Outline.Segments.First().StartPoint;
                         if (iRegion3D.IntersectsWithPlane(cutPlane))
                         {
                             Clash cl = new();
                             cl.Region = iRegion3D;
                             cl.CuttingPlane = cutPlane;
-                            cl.PlateThickness = item2.Thickness;
+                            cl.PlateThickness = plate.Thickness;
 
                             PlateWeldClash plateWeldClash = new();
                             plateWeldClash.Type = ClashType.PlateClash;
 
-                            List<IPlate> list = new(2);
-                            list.Add(item2);
-                            list.Add(item3);
-                            plateWeldClash.PlatesInContact = list;
+                            List<IPlate> platesInContact = new(2);
+                            platesInContact.Add(plate);
+                            platesInContact.Add(otherPlate);
+                            plateWeldClash.PlatesInContact = platesInContact;
                             plateWeldClash.AddClash(cl);
                             model.Clashes.Add(plateWeldClash);
                         }
@@ -269,25 +269,25 @@ namespace SyneLin.Connections.Tools
             }
             else
             {
-                Polygon3D p1 = new Polygon3D(item2.PrincipalRegion.Outline);
-                Polygon3D p2 = new Polygon3D(item3.PrincipalRegion.Outline);
+                Polygon3D p1 = new Polygon3D(plate.PrincipalRegion.Outline);
+                Polygon3D p2 = new Polygon3D(otherPlate.PrincipalRegion.Outline);
                 List<Line3D> clashL = p1.IntersectWithPolygon(p2);
                 if (clashL.Count > 0)
                 {
-                    if (item2.PrincipalRegion.Openings.Any() || item3.PrincipalRegion.Openings.Any())
+                    if (plate.PrincipalRegion.Openings.Any() || otherPlate.PrincipalRegion.Openings.Any())
                     {
-                        foreach (Line3D item in clashL)
+                        foreach (Line3D line in clashL)
                         {
-                            IPoint3D pp = item.P1.ToIPoint3D();
-                            IPoint3D pp2 = item.P2.ToIPoint3D();
-                            bool item2p1 = checkPointInArea(pp, item2.PrincipalRegion.Openings);
-                            bool item2p2 = checkPointInArea(pp2, item2.PrincipalRegion.Openings);
-                            bool item3p1 = checkPointInArea(pp, item3.PrincipalRegion.Openings);
-                            bool item3p2 = checkPointInArea(pp2, item3.PrincipalRegion.Openings);
+                            IPoint3D pp = line.P1.ToIPoint3D();
+                            IPoint3D pp2 = line.P2.ToIPoint3D();
+                            bool startInPlateArea = checkPointInArea(pp, plate.PrincipalRegion.Openings);
+                            bool endInPlateArea = checkPointInArea(pp2, plate.PrincipalRegion.Openings);
+                            bool startInOtherArea = checkPointInArea(pp, otherPlate.PrincipalRegion.Openings);
+                            bool endInOtherArea = checkPointInArea(pp2, otherPlate.PrincipalRegion.Openings);
 
                             // A single intersection line with both ends passing the opening check
                             // of either plate drops the whole pair, even when other lines do not.
-                            if (item2p1 && item2p2 || item3p1 && item3p2)
+                            if (startInPlateArea && endInPlateArea || startInOtherArea && endInOtherArea)
                             {
                                 return;
                             }
@@ -297,17 +297,17 @@ namespace SyneLin.Connections.Tools
                     // The pair is reported only if at least one intersection line has both ends
                     // passing the outline check of both plates.
                     bool crossCheck = false;
-                    foreach (Line3D item in clashL)
+                    foreach (Line3D line in clashL)
                     {
-                        IPoint3D pp = item.P1.ToIPoint3D();
-                        IPoint3D pp2 = item.P2.ToIPoint3D();
-                        IPolyLine3D[] outline2 = new IPolyLine3D[] { item2.PrincipalRegion.Outline };
-                        bool item2p1 = checkPointInArea(pp, outline2);
-                        bool item2p2 = checkPointInArea(pp2, outline2);
-                        IPolyLine3D[] outline3 = new IPolyLine3D[] { item3.PrincipalRegion.Outline };
-                        bool item3p1 = checkPointInArea(pp, outline3);
-                        bool item3p2 = checkPointInArea(pp2, outline3);
-                        if (item2p1 && item2p2 && item3p1 && item3p2)
+                        IPoint3D pp = line.P1.ToIPoint3D();
+                        IPoint3D pp2 = line.P2.ToIPoint3D();
+                        IPolyLine3D[] outline2 = new IPolyLine3D[] { plate.PrincipalRegion.Outline };
+                        bool startInPlateArea = checkPointInArea(pp, outline2);
+                        bool endInPlateArea = checkPointInArea(pp2, outline2);
+                        IPolyLine3D[] outline3 = new IPolyLine3D[] { otherPlate.PrincipalRegion.Outline };
+                        bool startInOtherArea = checkPointInArea(pp, outline3);
+                        bool endInOtherArea = checkPointInArea(pp2, outline3);
+                        if (startInPlateArea && endInPlateArea && startInOtherArea && endInOtherArea)
                         {
                             crossCheck = true;
                             break;
@@ -318,8 +318,8 @@ namespace SyneLin.Connections.Tools
                         return;
                     }
 
-                    IEnumerable<ISegment3D> mirr1 = item2.PrincipalRegion.Outline.Segments;
-                    IEnumerable<ISegment3D> mirr2 = item3.PrincipalRegion.Outline.Segments;
+                    IEnumerable<ISegment3D> mirr1 = plate.PrincipalRegion.Outline.Segments;
+                    IEnumerable<ISegment3D> mirr2 = otherPlate.PrincipalRegion.Outline.Segments;
                     if (!tolerance.IsZero(1e-9))
                     {
                         // This applies only to four-sided outlines. If exactly two distinct
@@ -328,8 +328,8 @@ namespace SyneLin.Connections.Tools
                         // offset and is not reported.
                         if (mirr1.Count() == 4 && mirr2.Count() == 4)
                         {
-                            PlateSurface surface2 = item2.Surface;
-                            PlateSurface surface3 = item3.Surface;
+                            PlateSurface surface2 = plate.Surface;
+                            PlateSurface surface3 = otherPlate.Surface;
                             List<IPoint3D> spp1 = mirr1.SelectMany(s => new IPoint3D[] { s.StartPoint, s.EndPoint }).Distinct().ToList();
                             List<IPoint3D> spp2 = mirr2.SelectMany(s => new IPoint3D[] { s.StartPoint, s.EndPoint }).Distinct().ToList();
                             List<(double, IPoint3D)> spp1o = spp1.Select(x => (Math.Abs(surface3.GetDistanceToPoint(x)), x)).ToList();
@@ -352,7 +352,7 @@ namespace SyneLin.Connections.Tools
                         int i = 0;
                         while (i < clashL.Count)
                         {
-                            IPlateWeldClash dd = checkClash(clashL[i], item2, item3);
+                            IPlateWeldClash dd = checkClash(clashL[i], plate, otherPlate);
                             if (TemplatesTools.Exist(dd))
                             {
                                 model.Clashes.Add(dd);
@@ -365,17 +365,17 @@ namespace SyneLin.Connections.Tools
         }
 
         /// <summary>
-        /// This builds a rectangle along the intersection line, offset by half of item2's thickness
+        /// This builds a rectangle along the intersection line, offset by half of plate's thickness
         /// on both sides of its normal. The rectangle runs from corner pp3 through pp2, p333 and
         /// pp. The cutting plane sits at pp3 and is spanned by the line direction and the normal.
         /// </summary>
-        private static IPlateWeldClash checkClash(Line3D item, IPlate item2, IPlate item3)
+        private static IPlateWeldClash checkClash(Line3D line, IPlate plate, IPlate otherPlate)
         {
-            Media3D.Point3D start = item.P1;
-            Media3D.Point3D end = item.P2;
-            Vector3D normal = item2.Surface.Normal.ToVector();
-            Media3D.Vector3D toMove = (new Vector3D(normal) * (item2.Thickness * 0.5)).ToMediaVector();
-            Media3D.Vector3D toMove2 = (new Vector3D(normal) * (-1 * item2.Thickness * 0.5)).ToMediaVector();
+            Media3D.Point3D start = line.P1;
+            Media3D.Point3D end = line.P2;
+            Vector3D normal = plate.Surface.Normal.ToVector();
+            Media3D.Vector3D toMove = (new Vector3D(normal) * (plate.Thickness * 0.5)).ToMediaVector();
+            Media3D.Vector3D toMove2 = (new Vector3D(normal) * (-1 * plate.Thickness * 0.5)).ToMediaVector();
             Point3D pp = start.ToPoint3D();
             Point3D pp3 = start.ToPoint3D();
             Point3D p333 = end.ToPoint3D();
@@ -397,10 +397,10 @@ namespace SyneLin.Connections.Tools
             Matrix44 testOfCollision = Matrix44.CreateTranslation(pp3, vector3D, vector3D2);
             if (regionClash.IntersectsWithPlane(testOfCollision))
             {
-                IConnectedBeam connectedBeam2 = item3.Owner as IConnectedBeam;
-                // Against a plate of a bearing beam, item2's thickness is recorded. Otherwise
-                // item3's thickness is recorded.
-                double plateThickness = ((connectedBeam2 != null && connectedBeam2.IsBearing) ? item2.Thickness : item3.Thickness);
+                IConnectedBeam connectedBeam2 = otherPlate.Owner as IConnectedBeam;
+                // Against a plate of a bearing beam, plate's thickness is recorded. Otherwise
+                // otherPlate's thickness is recorded.
+                double plateThickness = ((connectedBeam2 != null && connectedBeam2.IsBearing) ? plate.Thickness : otherPlate.Thickness);
                 Clash clash = new();
                 clash.Region = regionClash;
                 clash.CuttingPlane = testOfCollision;
@@ -410,10 +410,10 @@ namespace SyneLin.Connections.Tools
                 plateWeldClash3.Type = ClashType.PlateClash;
                 PlateWeldClash plateWeldClash2 = plateWeldClash3;
 
-                List<IPlate> list = new(2);
-                list.Add(item2);
-                list.Add(item3);
-                plateWeldClash2.PlatesInContact = list;
+                List<IPlate> platesInContact = new(2);
+                platesInContact.Add(plate);
+                platesInContact.Add(otherPlate);
+                plateWeldClash2.PlatesInContact = platesInContact;
                 plateWeldClash3.AddClash(cl);
                 return plateWeldClash3;
             }
@@ -478,9 +478,9 @@ namespace SyneLin.Connections.Tools
             }
 
             bool notFound = true;
-            foreach (IPolyLine3D item in region)
+            foreach (IPolyLine3D polyLine in region)
             {
-                IntersectionResults intersectionResults = item.IntersectsWithPointWithDistance(p, minDistance, 0.0001, false);
+                IntersectionResults intersectionResults = polyLine.IntersectsWithPointWithDistance(p, minDistance, 0.0001, false);
                 if (intersectionResults == IntersectionResults.FoundNoCrossing || intersectionResults == IntersectionResults.PointsNotAtSameSide)
                 {
                     notFound = false;
