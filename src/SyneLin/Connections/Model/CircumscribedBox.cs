@@ -72,24 +72,24 @@ namespace SyneLin.Connections.Model
 			{
 				plates = new Dictionary<ICssCenterLineSegment, Plates>();
 			}
-			foreach (KeyValuePair<ICssCenterLineSegment, Plates> item in plates)
+			foreach (KeyValuePair<ICssCenterLineSegment, Plates> segmentPlates in plates)
 			{
-				System.Windows.Vector direction = item.Key.Memberline.Segments[0].EndPoint - item.Key.Memberline.StartPoint;
+				System.Windows.Vector direction = segmentPlates.Key.Memberline.Segments[0].EndPoint - segmentPlates.Key.Memberline.StartPoint;
 				direction.Normalize();
 				normal = new System.Windows.Point(-1.0 * direction.Y, direction.X);
 				// The half thickness is projected on the segment normal to widen the bound on the
 				// side it faces. For example, a vertical segment of thickness 10 gives offsetY 5
 				// and offsetZ 0.
-				double halfThickness = 0.5 * item.Key.Thickness;
+				double halfThickness = 0.5 * segmentPlates.Key.Thickness;
 				double offsetY = Math.Abs(normal.X * halfThickness);
 				double offsetZ = Math.Abs(normal.Y * halfThickness);
 				// Only the first segment of each member line is used, and only when it is a
 				// straight LineSegment2D. Plates on other segment types do not affect the bounds.
-				LineSegment2D firstSegment = item.Key.Memberline.Segments[0] as LineSegment2D;
+				LineSegment2D firstSegment = segmentPlates.Key.Memberline.Segments[0] as LineSegment2D;
 				if (firstSegment != null)
 				{
-					IdaComPoint2D startPoint = item.Key.Memberline.StartPoint;
-					foreach (IPlate plate in item.Value)
+					IdaComPoint2D startPoint = segmentPlates.Key.Memberline.StartPoint;
+					foreach (IPlate plate in segmentPlates.Value)
 					{
 						// Cross-section X maps to box Y and section Y to box Z. A plate joins the
 						// right face only when its segment is parallel to that face and its outer
@@ -278,34 +278,34 @@ namespace SyneLin.Connections.Model
 		/// </summary>
 		public IVirtualSurface[] GetIntersectedSurfaces(System.Windows.Media.Media3D.Point3D point, System.Windows.Media.Media3D.Vector3D direction)
 		{
-			System.Windows.Media.Media3D.Point3D globToLoc = beam.SectionMatrix.GlobToLoc(point);
-			System.Windows.Media.Media3D.Vector3D globToLoc2 = beam.SectionMatrix.GlobToLoc(direction);
-			Ray ray = new Ray(globToLoc, globToLoc2);
+			System.Windows.Media.Media3D.Point3D localPoint = beam.SectionMatrix.GlobToLoc(point);
+			System.Windows.Media.Media3D.Vector3D localDirection = beam.SectionMatrix.GlobToLoc(direction);
+			Ray ray = new Ray(localPoint, localDirection);
 			if (this.HasIntersection(ref ray))
 			{
-				IVirtualSurface[] array = new IVirtualSurface[2];
-				System.Windows.Media.Media3D.Point3D entryPoint = System.Windows.Media.Media3D.Point3D.Add(globToLoc, System.Windows.Media.Media3D.Vector3D.Multiply(ray.Tmin, globToLoc2));
-				array[0] = GetSurfaceAt(ref entryPoint);
-				System.Windows.Media.Media3D.Point3D exitPoint = System.Windows.Media.Media3D.Point3D.Add(globToLoc, System.Windows.Media.Media3D.Vector3D.Multiply(ray.Tmax, globToLoc2));
-				array[1] = GetSurfaceAt(ref exitPoint);
-				return array;
+				IVirtualSurface[] surfaces = new IVirtualSurface[2];
+				System.Windows.Media.Media3D.Point3D entryPoint = System.Windows.Media.Media3D.Point3D.Add(localPoint, System.Windows.Media.Media3D.Vector3D.Multiply(ray.Tmin, localDirection));
+				surfaces[0] = GetSurfaceAt(ref entryPoint);
+				System.Windows.Media.Media3D.Point3D exitPoint = System.Windows.Media.Media3D.Point3D.Add(localPoint, System.Windows.Media.Media3D.Vector3D.Multiply(ray.Tmax, localDirection));
+				surfaces[1] = GetSurfaceAt(ref exitPoint);
+				return surfaces;
 			}
 			return null;
 		}
 
 		public IVirtualSurface[] GetIntersectedSurfaces(StraightLine straighLine)
 		{
-			System.Windows.Media.Media3D.Point3D globToLoc = beam.SectionMatrix.GlobToLoc(straighLine.Point);
-			System.Windows.Media.Media3D.Vector3D globToLoc2 = beam.SectionMatrix.GlobToLoc(straighLine.Direction);
-			Ray ray = new Ray(globToLoc, globToLoc2);
+			System.Windows.Media.Media3D.Point3D localPoint = beam.SectionMatrix.GlobToLoc(straighLine.Point);
+			System.Windows.Media.Media3D.Vector3D localDirection = beam.SectionMatrix.GlobToLoc(straighLine.Direction);
+			Ray ray = new Ray(localPoint, localDirection);
 			if (this.HasIntersection(ref ray))
 			{
-				IVirtualSurface[] array = new IVirtualSurface[2];
-				System.Windows.Media.Media3D.Point3D entryPoint = System.Windows.Media.Media3D.Point3D.Add(globToLoc, System.Windows.Media.Media3D.Vector3D.Multiply(ray.Tmin, globToLoc2));
-				array[0] = GetSurfaceAt(ref entryPoint);
-				System.Windows.Media.Media3D.Point3D exitPoint = System.Windows.Media.Media3D.Point3D.Add(globToLoc, System.Windows.Media.Media3D.Vector3D.Multiply(ray.Tmax, globToLoc2));
-				array[1] = GetSurfaceAt(ref exitPoint);
-				return array;
+				IVirtualSurface[] surfaces = new IVirtualSurface[2];
+				System.Windows.Media.Media3D.Point3D entryPoint = System.Windows.Media.Media3D.Point3D.Add(localPoint, System.Windows.Media.Media3D.Vector3D.Multiply(ray.Tmin, localDirection));
+				surfaces[0] = GetSurfaceAt(ref entryPoint);
+				System.Windows.Media.Media3D.Point3D exitPoint = System.Windows.Media.Media3D.Point3D.Add(localPoint, System.Windows.Media.Media3D.Vector3D.Multiply(ray.Tmax, localDirection));
+				surfaces[1] = GetSurfaceAt(ref exitPoint);
+				return surfaces;
 			}
 			return null;
 		}
