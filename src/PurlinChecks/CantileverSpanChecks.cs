@@ -27,14 +27,14 @@ namespace PurlinChecks
 
 		protected override ProfileResult CheckWithNegativeDeflection(ProfileCheckCalculator3 controller, IList<SectionForces> sectionForces, double webBearingResistance, ProfileChars profile, VariableSpan span, int i, NegativeDeflectionInfo negativeDeflection)
 		{
-			IList<SectionForces> list = sectionForces;
+			IList<SectionForces> forces = sectionForces;
 			double length = span.Length;
 			ProfileResult profileResult = this.CreateProfileResult(profile, i);
 			double height = profile.Values[6];
 			// Spans whose length-to-height slenderness falls outside the settings' limits get
 			// every result forced to 10 and skip all checks.
-			bool lap = ProfileCheckBase.IsOutOfRange(Cantilever.Lspan, height, Cantilever.CalculationSettings.SlendernessLimLowerSelsalix, Cantilever.CalculationSettings.SlendernessLimUpperButt);
-			if (lap)
+			bool outOfRange = ProfileCheckBase.IsOutOfRange(Cantilever.Lspan, height, Cantilever.CalculationSettings.SlendernessLimLowerSelsalix, Cantilever.CalculationSettings.SlendernessLimUpperButt);
+			if (outOfRange)
 			{
 				profileResult.SetResultsTo10();
 				return profileResult;
@@ -42,9 +42,9 @@ namespace PurlinChecks
 
 			// Gravity uses the largest signed N and largest |M| over all sections, which may come
 			// from different points.
-			double maxNormalForce = list.Max((SectionForces _) => _.N);
+			double maxNormalForce = forces.Max((SectionForces _) => _.N);
 
-			double maxMoment = list.Max((SectionForces _) => Math.Abs(_.M));
+			double maxMoment = forces.Max((SectionForces _) => Math.Abs(_.M));
 			// If normal force is included and the section fails the capacity test, zero-moment
 			// positions are dropped, or a fresh NegativeDeflectionInfo(0, 0) is created when none
 			// was passed.
@@ -64,7 +64,7 @@ namespace PurlinChecks
 				}
 			}
 
-			double element = CantileverCalculatorBase.DivideBySpanCount(span.Length, i);
+			double elementLength = CantileverCalculatorBase.DivideBySpanCount(span.Length, i);
 			StabilityRestriction purlinStability = Cantilever.PurlinStability;
 			double? ef_U = null;
 			double? ef_L = null;
@@ -73,8 +73,8 @@ namespace PurlinChecks
 			// must run before the stability branch reads them. Gravity uses ef_U, uplift uses
 			// ef_L.
 			ApplySandwichPanel(controller, profile, profileResult, Cantilever.SandwichPanelDataPUR, Cantilever.SandwichPanelDataMW, span.Length, Cantilever.CalculationSettings.Condition_ForSP, false, ref purlinStability, ref ef_U, ref ef_L);
-			IList<Calibration> varCoefs = controller.CalculateSectionChecks(list, profile, CreateSteelModel());
-			SectionForces sectionForces2 = list.MaxByCustom((SectionForces _) => Math.Abs(_.M));
+			IList<Calibration> varCoefs = controller.CalculateSectionChecks(forces, profile, CreateSteelModel());
+			SectionForces maxMomentForces = forces.MaxByCustom((SectionForces _) => Math.Abs(_.M));
 			double ratio;
 
 			// Without purlin stability restraint, every span except the cantilever (Index 0) is
@@ -87,8 +87,8 @@ namespace PurlinChecks
 				// below without a guard, so at least two points are required.
 				double startValue = new List<double>
 				{
-					list[0].M,
-					(list.Count <= 2) ? 0.0 : list[2].M
+					forces[0].M,
+					(forces.Count <= 2) ? 0.0 : forces[2].M
 				}.MaxByCustom((double _) => Math.Abs(_));
 				ProfileCheckCalculator3.BucklingParameters input = new ProfileCheckCalculator3.BucklingParameters();
 				input.Index = i;
@@ -103,7 +103,7 @@ namespace PurlinChecks
 				// Span Index 2 is the only one checked as not start-based.
 				bool startBased = span.Index != 2;
 				double startRatio = controller.CalculateCompositeResistanceDetailed(profile, sectionInfo, webBearingResistance2, maxNormalForce, startValue, false, startBased, ef_U, ProfileCheckCalculator3.EndCondition.Standard, negativeDeflection?.IsNegativeDeflection ?? false, false);
-				startValue = list[1].M;
+				startValue = forces[1].M;
 				double endRatio = controller.CalculateCompositeResistanceDetailed(profile, sectionInfo, webBearingResistance2, maxNormalForce, startValue, false, startBased, ef_U, ProfileCheckCalculator3.EndCondition.Reduced, negativeDeflection?.IsNegativeDeflection ?? false, false);
 				// The governing ratio is the worse of the Standard end condition at the start
 				// moment and the Reduced end condition at point 1.
@@ -183,13 +183,13 @@ namespace PurlinChecks
 				{
 					up = PurlinReportBase.ConvertRows(GetInelasticCoefficients(i, Cantilever.CalculationSettings), profile, Cantilever.CalculationSettings, false, GetSafetyFactors, i).ToArray();
 				}
-				ratio = controller.CalculateMaxInteractionRatio(profile, span.Length, element, span.Length, maxNormalForce, sectionForces2.M, up);
+				ratio = controller.CalculateMaxInteractionRatio(profile, span.Length, elementLength, span.Length, maxNormalForce, maxMomentForces.M, up);
 			}
 
 			// If no governing index is found (negative), the section with the largest |M| is
 			// reported instead.
-			int index = ProfileCheckBase.FindDownIndex(profileResult, varCoefs, ratio, null);
-			profileResult.DownloadForces = ((index >= 0) ? list[index] : sectionForces2);
+			int governingIndex = ProfileCheckBase.FindDownIndex(profileResult, varCoefs, ratio, null);
+			profileResult.DownloadForces = ((governingIndex >= 0) ? forces[governingIndex] : maxMomentForces);
 			return profileResult;
 		}
 
@@ -199,33 +199,33 @@ namespace PurlinChecks
 		/// </summary>
 		protected override ProfileResult CheckProfile(ProfileCheckCalculator3 controller, IList<SectionForces> sectionForces, double webBearingResistance, ProfileChars profile, VariableSpan span, int i)
 		{
-			IList<SectionForces> list = sectionForces;
+			IList<SectionForces> forces = sectionForces;
 			double length = span.Length;
 			ProfileResult profileResult = this.CreateProfileResult(profile, i);
 			double height = profile.Values[6];
-			bool lap = ProfileCheckBase.IsOutOfRange(Cantilever.Lspan, height, Cantilever.CalculationSettings.SlendernessLimLowerSelsalix, Cantilever.CalculationSettings.SlendernessLimUpperButt);
-			if (lap)
+			bool outOfRange = ProfileCheckBase.IsOutOfRange(Cantilever.Lspan, height, Cantilever.CalculationSettings.SlendernessLimLowerSelsalix, Cantilever.CalculationSettings.SlendernessLimUpperButt);
+			if (outOfRange)
 			{
 				profileResult.SetResultsTo10();
 				return profileResult;
 			}
 
-			double element = CantileverCalculatorBase.DivideBySpanCount(span.Length, i);
+			double elementLength = CantileverCalculatorBase.DivideBySpanCount(span.Length, i);
 			StabilityRestriction purlinStability = Cantilever.PurlinStability;
 			double? ef_U = null;
 			double? ef_L = null;
 			ApplySandwichPanel(controller, profile, profileResult, Cantilever.SandwichPanelDataPUR, Cantilever.SandwichPanelDataMW, span.Length, Cantilever.CalculationSettings.Condition_ForSP, false, ref purlinStability, ref ef_U, ref ef_L);
-			IList<Calibration> varCoefs = controller.CalculateSectionChecks(list, profile, CreateSteelModel());
+			IList<Calibration> varCoefs = controller.CalculateSectionChecks(forces, profile, CreateSteelModel());
 			// Despite the name this is the largest N, same as the gravity check.
-			double negativeMaxforce = list.Max((SectionForces _) => _.N);
-			SectionForces sectionForces2 = list.MaxByCustom((SectionForces _) => Math.Abs(_.M));
+			double negativeMaxforce = forces.Max((SectionForces _) => _.N);
+			SectionForces maxMomentForces = forces.MaxByCustom((SectionForces _) => Math.Abs(_.M));
 			double ratio;
 			if (purlinStability == 0 && span.Index != 0)
 			{
 				double startValue = new List<double>
 				{
-					list[0].M,
-					(list.Count <= 2) ? 0.0 : list[2].M
+					forces[0].M,
+					(forces.Count <= 2) ? 0.0 : forces[2].M
 				}.MaxByCustom((double _) => Math.Abs(_));
 				ProfileCheckCalculator3.BucklingParameters input = new ProfileCheckCalculator3.BucklingParameters();
 				input.Index = i;
@@ -240,7 +240,7 @@ namespace PurlinChecks
 				double webBearingResistance2 = webBearingResistance;
 				bool startBased = span.Index != 2;
 				double startRatio = controller.CalculateCompositeResistanceDetailed(profile, sectionInfo, webBearingResistance2, negativeMaxforce, startValue, true, startBased, ef_L, ProfileCheckCalculator3.EndCondition.Standard, false, false);
-				startValue = list[1].M;
+				startValue = forces[1].M;
 				double endRatio = controller.CalculateCompositeResistanceDetailed(profile, sectionInfo, webBearingResistance2, negativeMaxforce, startValue, true, startBased, ef_L, ProfileCheckCalculator3.EndCondition.Reduced, false, false);
 				ratio = Math.Max(startRatio, endRatio);
 			}
@@ -308,10 +308,10 @@ namespace PurlinChecks
 				{
 					up = PurlinReportBase.ConvertRows(GetInelasticCoefficients(i, Cantilever.CalculationSettings), profile, Cantilever.CalculationSettings, true, GetSafetyFactors, i).ToArray();
 				}
-				ratio = controller.CalculateMaxInteractionRatio(profile, span.Length, element, span.Length, negativeMaxforce, sectionForces2.M, up);
+				ratio = controller.CalculateMaxInteractionRatio(profile, span.Length, elementLength, span.Length, negativeMaxforce, maxMomentForces.M, up);
 			}
-			int index = ProfileCheckBase.FindUpIndex(profileResult, varCoefs, ratio, null);
-			profileResult.UpliftForces = ((index >= 0) ? list[index] : sectionForces2);
+			int governingIndex = ProfileCheckBase.FindUpIndex(profileResult, varCoefs, ratio, null);
+			profileResult.UpliftForces = ((governingIndex >= 0) ? forces[governingIndex] : maxMomentForces);
 			return profileResult;
 		}
 
@@ -332,7 +332,7 @@ namespace PurlinChecks
 			// come from row span.Index, so the two can differ.
 			defaultSmallValue = memberResults.Bays[row].Deflection.Values[2];
 			double endPosition = GetNormalForce(span.Index);
-			List<SectionForces> list = new List<SectionForces>();
+			List<SectionForces> sectionForces = new List<SectionForces>();
 			List<CantileverFemResultsService.SectionPoint> points = memberResults.Bays[span.Index].Forces;
 			List<VariableSpanFemResultsService.SupportResult> supports = memberResults.Supports;
 			for (int p = 0; p < points.Count; p++)
@@ -376,15 +376,15 @@ namespace PurlinChecks
 				// Both the cantilever (Index 0) and the first inner span (Index 1) count as end
 				// bay.
 				bool isEndBay = span.Index == 0 || span.Index == 1;
-				SectionForces item = new SectionForces(point.Position, normalForce, moment, beginMposition, endMposition)
+				SectionForces sectionForce = new SectionForces(point.Position, normalForce, moment, beginMposition, endMposition)
 				{
 					IsSupportSection = point.IsSupportSection,
 					IsLapSection = point.IsLap,
 					IsEndBay = isEndBay
 				};
-				list.Add(item);
+				sectionForces.Add(sectionForce);
 			}
-			return list;
+			return sectionForces;
 		}
 
 		/// <summary>

@@ -275,10 +275,10 @@ namespace PurlinChecks
             {
                 // The deflection loads come from the merged input for the critical combination.
                 // The third deflection load is read from the original input.
-                InputParams inputParams1 = SameSpanController.GetInputParams(SpanData, new List<CombinationCritical>() { criticalCombinations }, new int?());
+                InputParams deflectionInputParams = SameSpanController.GetInputParams(SpanData, new List<CombinationCritical>() { criticalCombinations }, new int?());
                 ElongationParameters elongation;
-                double deflectionLoadDown = InputParamsFactory.GetNk(inputParams1, prChars);
-                double deflectionLoadUp = InputParamsFactory.GetNo(inputParams1, prChars);
+                double deflectionLoadDown = InputParamsFactory.GetNk(deflectionInputParams, prChars);
+                double deflectionLoadUp = InputParamsFactory.GetNo(deflectionInputParams, prChars);
                 double deflectionLoad2 = inputParams.AdditionalDeflectionLoad;
                 // The overlap ratios are relative to the span. For example, a 0.6 overlap on a 6.0
                 // span gives 0.1.
@@ -292,17 +292,17 @@ namespace PurlinChecks
                 elongation.Length = ProfileCheckBase.SelectStiffness(prChars, SpanData.CalculationSettings.StiffForDefl);
                 // Variant A gives the end-bay deflections and variant B the internal-bay ones. The
                 // same state and elongation are passed by ref to all six calls.
-                double deflection = CalcStiffnessTermWithRefA(deflectionLoadDown, ref state, ref elongation);
-                double deflection1 = CalcStiffnessTermWithRefA(deflectionLoadUp, ref state, ref elongation);
-                double deflection2 = CalcStiffnessTermWithRefA(deflectionLoad2, ref state, ref elongation);
-                double internalDeflection = CalcStiffnessTermWithRefB(deflectionLoadDown, ref state, ref elongation);
-                double internalDeflection1 = CalcStiffnessTermWithRefB(deflectionLoadUp, ref state, ref elongation);
+                double endBayDeflectionDown = CalcStiffnessTermWithRefA(deflectionLoadDown, ref state, ref elongation);
+                double endBayDeflectionUp = CalcStiffnessTermWithRefA(deflectionLoadUp, ref state, ref elongation);
+                double endBayDeflection2 = CalcStiffnessTermWithRefA(deflectionLoad2, ref state, ref elongation);
+                double internalDeflectionDown = CalcStiffnessTermWithRefB(deflectionLoadDown, ref state, ref elongation);
+                double internalDeflectionUp = CalcStiffnessTermWithRefB(deflectionLoadUp, ref state, ref elongation);
                 double internalDeflection2 = CalcStiffnessTermWithRefB(deflectionLoad2, ref state, ref elongation);
-                endBayResult.DeflectionD = deflection;
-                endBayResult.DeflectionU = deflection1;
-                endBayResult.Deflection2 = deflection2;
-                internalBayResult.DeflectionD = internalDeflection;
-                internalBayResult.DeflectionU = internalDeflection1;
+                endBayResult.DeflectionD = endBayDeflectionDown;
+                endBayResult.DeflectionU = endBayDeflectionUp;
+                endBayResult.Deflection2 = endBayDeflection2;
+                internalBayResult.DeflectionD = internalDeflectionDown;
+                internalBayResult.DeflectionU = internalDeflectionUp;
                 internalBayResult.Deflection2 = internalDeflection2;
             }
             // The order of the array is fixed: end bay first, internal bay second. The early
