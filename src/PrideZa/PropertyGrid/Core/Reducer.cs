@@ -98,12 +98,12 @@ namespace PrideZa.PropertyGrid.Core
 			// Properties without a group belong to Group.NoGroup, matching how GetGroups builds
 			// the group set. Only properties directly in this group are matched by id; properties
 			// of child groups keep their visibility.
-			foreach (var item in (from e in state.Properties.Select((KeyValuePair<Property, PropertyState> e) => (Property: e.Key, State: e.Value, Descriptor: _metainfoManager.GetDescriptor(e.Key)))
+			foreach (var entry in (from e in state.Properties.Select((KeyValuePair<Property, PropertyState> e) => (Property: e.Key, State: e.Value, Descriptor: _metainfoManager.GetDescriptor(e.Key)))
 									 where (e.Descriptor.Group ?? Group.NoGroup).Id == @group.Id
 									 select (Property: e.Property, State: e.State)).ToList())
 			{
-				Property property = item.Property;
-				PropertyState propertyState = item.State;
+				Property property = entry.Property;
+				PropertyState propertyState = entry.State;
 				PropertyParameters parameters = propertyState.Parameters;
 				PGVisibility visibility = parameters.Get(PropertyParameter.Visibility, PGVisibilityHelper.Visible);
 				// Visibility is derived from the current value rather than overwritten, so other
@@ -154,13 +154,13 @@ namespace PrideZa.PropertyGrid.Core
 		{
 			DataAccessContext dataAccessContext = DataAccessContext.Create(state, _dataAccessManager, includeNotActiveProperty: false);
 			ImmutableDictionary<Property, PropertyState> properties = state.Properties;
-			foreach (KeyValuePair<Property, PropertyState> item in state.Properties)
+			foreach (KeyValuePair<Property, PropertyState> entry in state.Properties)
 			{
-				Property key = item.Key;
-				PropertyState value = item.Value;
+				Property key = entry.Key;
+				PropertyState propertyState = entry.Value;
 				PropertyDescriptor descriptor = _metainfoManager.GetDescriptor(key);
 				PropertyValue propertyValue = GetPropertyValue(dataAccessContext, key, descriptor, state.Objects);
-				properties = properties.SetItem(key, value.WithValue(propertyValue));
+				properties = properties.SetItem(key, propertyState.WithValue(propertyValue));
 			}
 			state = state.WithProperties(properties);
 			dataAccessContext = dataAccessContext.WithState(state);
@@ -196,10 +196,10 @@ namespace PrideZa.PropertyGrid.Core
 		private IEnumerable<(Property, PropertyState)> BuildProperties(IDataAccessContext context, IReadOnlyCollection<object> objects)
 		{
 			List<PropertyDeclaration> propertiesInCommon = GetPropertiesInCommon(context, objects);
-			foreach (PropertyDeclaration item in propertiesInCommon)
+			foreach (PropertyDeclaration declaration in propertiesInCommon)
 			{
-				Property property = item.Property;
-				PropertyDescriptor descriptor = item.Descriptor;
+				Property property = declaration.Property;
+				PropertyDescriptor descriptor = declaration.Descriptor;
 				PropertyState state = new PropertyState(GetPropertyValue(context, property, descriptor, objects), descriptor.InitialParameters, PropertyValidation.Empty);
 				yield return (property, state);
 			}
@@ -271,10 +271,10 @@ namespace PrideZa.PropertyGrid.Core
 		private IEnumerable<(Group, GroupState)> BuildGroups(IEnumerable<Property> properties)
 		{
 			HashSet<Group> groups = GetGroups(properties);
-			foreach (Group item in groups)
+			foreach (Group group in groups)
 			{
-				GroupState state = new GroupState(_metainfoManager.GetDescriptor(item).InitialMetainfo, isCollapsed: false, CreateAutomationId(item));
-				yield return (item, state);
+				GroupState state = new GroupState(_metainfoManager.GetDescriptor(group).InitialMetainfo, isCollapsed: false, CreateAutomationId(group));
+				yield return (group, state);
 			}
 		}
 
@@ -353,9 +353,9 @@ namespace PrideZa.PropertyGrid.Core
 			bool refreshAll = false;
 			for (int i = 0; i < state.Objects.Count; i++)
 			{
-				object obj = state.Objects[i];
+				object selectedObject = state.Objects[i];
 				object newValue = values[i];
-				SetResult setResult = _dataAccessManager.Set(context, obj, property, newValue);
+				SetResult setResult = _dataAccessManager.Set(context, selectedObject, property, newValue);
 				// Once any object asks for a full refresh, it stays requested for the rest of the
 				// loop; side effects are then no longer collected because every property will be
 				// recalculated anyway.
@@ -366,16 +366,16 @@ namespace PrideZa.PropertyGrid.Core
 					// A setter may return a different instance, for example for an immutable
 					// object; the new instance replaces the old in the selection, and since every
 					// property may now differ, all are refreshed.
-					if (instance != obj)
+					if (instance != selectedObject)
 					{
-						_eventDispatcher.RaiseInstanceChanged(obj, instance);
+						_eventDispatcher.RaiseInstanceChanged(selectedObject, instance);
 						refreshAll = true;
 					}
 					newObjects.Add(instance);
 				}
 				else
 				{
-					newObjects.Add(obj);
+					newObjects.Add(selectedObject);
 				}
 				if (!refreshAll && setResult.SideEffects != null)
 				{
@@ -390,29 +390,29 @@ namespace PrideZa.PropertyGrid.Core
 				changedProperties = state.Properties.Keys.ToList();
 			}
 			ImmutableDictionary<Property, PropertyState> properties = state.Properties;
-			foreach (Property item in changedProperties)
+			foreach (Property changedProperty in changedProperties)
 			{
 				// A side effect may name a property outside the common set; such a property has no
 				// state to update and is skipped, while the rest of the update proceeds.
-				if (!TryGetProperty(state, item, out var propertyState))
+				if (!TryGetProperty(state, changedProperty, out var propertyState))
 				{
 					continue;
 				}
-				PropertyDescriptor descriptor = _metainfoManager.GetDescriptor(item);
-				PropertyValue propertyValue = GetPropertyValue(context, item, descriptor, newObjects);
+				PropertyDescriptor descriptor = _metainfoManager.GetDescriptor(changedProperty);
+				PropertyValue propertyValue = GetPropertyValue(context, changedProperty, descriptor, newObjects);
 				propertyState = propertyState.WithValue(propertyValue);
 				// The edited property was validated before writing; only the other changed
 				// properties get validated against their newly read values.
-				if (property != item)
+				if (property != changedProperty)
 				{
-					PropertyValidation validation = _validatorManager.ValidateValue(context, item, propertyValue);
+					PropertyValidation validation = _validatorManager.ValidateValue(context, changedProperty, propertyValue);
 					propertyState = propertyState.WithValidation(validation);
 				}
 				else
 				{
 					_logger.LogInformation($"User changed value of property '{descriptor.PropertyName}' to new value '{string.Join(", ", propertyValue.ObjectValues)}'.");
 				}
-				properties = properties.SetItem(item, propertyState);
+				properties = properties.SetItem(changedProperty, propertyState);
 			}
 			state = state.WithProperties(properties).WithObjects(newObjects);
 			context = context.WithState(state);
@@ -448,12 +448,12 @@ namespace PrideZa.PropertyGrid.Core
 
 		private void TryRaiseValidationFailed(PropertyServiceContext context)
 		{
-			List<(Property, PropertyValidation)> list = (from x in context.State.Properties
+			List<(Property, PropertyValidation)> failedValidations = (from x in context.State.Properties
 															where !x.Value.Validation.IsValid
 															select (x.Key, x.Value.Validation)).ToList();
-			if (list.Count != 0)
+			if (failedValidations.Count != 0)
 			{
-				_eventDispatcher.RaiseValidationFailed(context, list);
+				_eventDispatcher.RaiseValidationFailed(context, failedValidations);
 			}
 		}
 
