@@ -466,9 +466,9 @@ namespace AnalysisModelCreator
 
                 // Filled internal fillet welds are linked whether or not UseMPC is set, unlike the
                 // other two groups.
-                foreach (var item in this.FilledInternalWelds(beam, connectionModel.Welds))
+                foreach (var weld in this.FilledInternalWelds(beam, connectionModel.Welds))
                 {
-                    var connectedPts = GetconnectedPoints(item, nodes, suppEdge.Plate, analysisModel, true);
+                    var connectedPts = GetconnectedPoints(weld, nodes, suppEdge.Plate, analysisModel, true);
                     if (connectedPts != null && !mapEdges.ContainsKey(connectedPts.Item3))
                     {
                         mapEdges.Add(connectedPts.Item3, new Tuple<IPoint3D, IPoint3D>(connectedPts.Item1, connectedPts.Item2));
@@ -477,11 +477,11 @@ namespace AnalysisModelCreator
 
                 // Widener welds are not treated as inner welds, so their second geometry line is
                 // always used.
-                foreach (var item in this.WeldsWidener(suppEdge.Plate, edgePlates, connectionModel))
+                foreach (var weld in this.WeldsWidener(suppEdge.Plate, edgePlates, connectionModel))
                 {
-                    if (item.UseMPC)
+                    if (weld.UseMPC)
                     {
-                        var connectedPts = GetconnectedPoints(item, nodes, suppEdge.Plate, analysisModel);
+                        var connectedPts = GetconnectedPoints(weld, nodes, suppEdge.Plate, analysisModel);
                         if (connectedPts != null && !mapEdges.ContainsKey(connectedPts.Item3))
                         {
                             mapEdges.Add(connectedPts.Item3, new Tuple<IPoint3D, IPoint3D>(connectedPts.Item1, connectedPts.Item2));
@@ -555,14 +555,14 @@ namespace AnalysisModelCreator
         private IDictionary<int, double> GetTubeFlags(IDictionary<int, IConnectedBeam> beams)
         {
             IDictionary<int, double> tubeBeams = new Dictionary<int, double>();
-            foreach (var item in beams)
+            foreach (var beam in beams)
             {
-                if (item.Value.IsTube())
+                if (beam.Value.IsTube())
                 {
-                    foreach (var item1 in item.Value.Plates)
+                    foreach (var plate in beam.Value.Plates)
                     {
                         // Dictionary.Add throws if a plate id repeats across tube beams.
-                        tubeBeams.Add(item1.Value.UniqueId, item.Value.CrossSection.Bounds.Width);
+                        tubeBeams.Add(plate.Value.UniqueId, beam.Value.CrossSection.Bounds.Width);
                     }
                 }
             }
@@ -625,11 +625,11 @@ namespace AnalysisModelCreator
             }
         }
 
-        private int EdgeInx(IList<Edge> edges, IPoint3D item1, IPoint3D item2)
+        private int EdgeInx(IList<Edge> edges, IPoint3D startNode, IPoint3D endNode)
         {
             for (int i = 0; i < edges.Count; i++)
             {
-                if ((item1 as Node).Id == edges[i].GE1 && (item2 as Node).Id == edges[i].GE2)
+                if ((startNode as Node).Id == edges[i].GE1 && (endNode as Node).Id == edges[i].GE2)
                 {
                     // 1-based so that 0 can mean not found.
                     return i + 1;
@@ -750,10 +750,10 @@ namespace AnalysisModelCreator
 
         private void AddElementSizes(IDictionary<IMember2D, double> source, IDictionary<int, double> target)
         {
-            foreach (var item in source)
+            foreach (var memberSize in source)
             {
                 // Dictionary.Add throws on a duplicate member id.
-                target.Add(item.Key.Id, item.Value);
+                target.Add(memberSize.Key.Id, memberSize.Value);
             }
         }
     }

@@ -24,9 +24,9 @@ namespace AnalysisModelCreator
         {
             
             IEnumerable<IAnchorGrid> anchorings = AnalysisModelCreatorOperations.GetBasePlateAnchorings(connectionModel);
-            foreach (var item in anchorings)
+            foreach (var anchorGrid in anchorings)
             {
-                var basePlate = AnalysisModelCreatorOperations.AnchorBasePlateFoundation(item);
+                var basePlate = AnalysisModelCreatorOperations.AnchorBasePlateFoundation(anchorGrid);
 
                 if (basePlate != null)
                 {
@@ -47,13 +47,13 @@ namespace AnalysisModelCreator
                                 matf.ID = lastMaterialId++;
                                 // The foundation turns nonlinear only when the plate projects
                                 // inside the block top outline.
-                                matf.FlagNonlinear = IsPositiveOffset(connectionModel, item);
+                                matf.FlagNonlinear = IsPositiveOffset(connectionModel, anchorGrid);
 
                                 analysisModel.MaterialsFoundation.Add(matf);
                                 shell.IdMaterialFoundation = matf.ID;
 
                                 // material
-                                var concreteBlock = item.ConcreteBlock;
+                                var concreteBlock = anchorGrid.ConcreteBlock;
                                 var widthPlate = basePlate.GetBoundingBox().Width;
                                 var lengthPlate = basePlate.GetBoundingBox().Length;
                                 // The shorter plate side is the dimension passed to the stiffness
@@ -66,9 +66,9 @@ namespace AnalysisModelCreator
                                 double blockDepth;
                                 // A nonzero surface id selects the depth under that surface; zero
                                 // means the block's own depth.
-                                if (item.ConcreteBlockSurfaceId != 0)
+                                if (anchorGrid.ConcreteBlockSurfaceId != 0)
                                 {
-                                    blockDepth = concreteBlock.GetDepthForSelectedSurface(item.ConcreteBlockSurfaceId);
+                                    blockDepth = concreteBlock.GetDepthForSelectedSurface(anchorGrid.ConcreteBlockSurfaceId);
                                 }
                                 else
                                 {
@@ -142,37 +142,37 @@ namespace AnalysisModelCreator
         {
             IEnumerable<IAnchorGrid> anchorings = AnalysisModelCreatorOperations.GetBasePlateAnchorings(connectionModel);
             var plates = connectionModel.AllPlates.Values.ToDictionary(b => b.UniqueId, b => b);
-            foreach (var item in analysisModel.MapSubsoil)
+            foreach (var subsoilEntry in analysisModel.MapSubsoil)
             {
-                if (plates.TryGetValue(item.Key, out var basePlate))
+                if (plates.TryGetValue(subsoilEntry.Key, out var basePlate))
                 {
                     IList<int> supportedMemebers = new List<int>();
                     IList<IFemElement2D> femsElems2D = null;
                     if (basePlate != null)
                     {
-                        foreach (var uidStrMemb in item.Value)
+                        foreach (var uidStrMemb in subsoilEntry.Value)
                         {
                             if (basePlate.UniqueId != uidStrMemb && analysisModel.MapStructuralElem2D.TryGetValue(uidStrMemb, out femsElems2D))
                             {
-                                foreach (var item2 in femsElems2D)
+                                foreach (var femElement in femsElems2D)
                                 {
                                     // Nodes shared by neighbouring elements are added once;
                                     // IdNode3 is taken only for quadrilaterals.
-                                    if (!supportedMemebers.Contains(item2.IdNode0))
+                                    if (!supportedMemebers.Contains(femElement.IdNode0))
                                     {
-                                        supportedMemebers.Add(item2.IdNode0);
+                                        supportedMemebers.Add(femElement.IdNode0);
                                     }
-                                    if (!supportedMemebers.Contains(item2.IdNode1))
+                                    if (!supportedMemebers.Contains(femElement.IdNode1))
                                     {
-                                        supportedMemebers.Add(item2.IdNode1);
+                                        supportedMemebers.Add(femElement.IdNode1);
                                     }
-                                    if (!supportedMemebers.Contains(item2.IdNode2))
+                                    if (!supportedMemebers.Contains(femElement.IdNode2))
                                     {
-                                        supportedMemebers.Add(item2.IdNode2);
+                                        supportedMemebers.Add(femElement.IdNode2);
                                     }
-                                    if (item2.IsQuad4 && !supportedMemebers.Contains(item2.IdNode3))
+                                    if (femElement.IsQuad4 && !supportedMemebers.Contains(femElement.IdNode3))
                                     {
-                                        supportedMemebers.Add(item2.IdNode3);
+                                        supportedMemebers.Add(femElement.IdNode3);
                                     }
                                 }
 
@@ -198,12 +198,12 @@ namespace AnalysisModelCreator
 
 
                                 IList<Node> nodes = new List<Node>(supportedMemebers.Count);
-                                foreach (var item3 in supportedMemebers)
+                                foreach (var nodeId in supportedMemebers)
                                 {
                                     IPoint3D point3DRef = null;
                                     // Node ids that are not in MapedNodes are skipped and get
                                     // neither the group nor the free Z support.
-                                    if (analysisModel.MapedNodes.TryGetValue(item3, out point3DRef))
+                                    if (analysisModel.MapedNodes.TryGetValue(nodeId, out point3DRef))
                                     {
                                         var node = point3DRef as Node;
                                         node.McID = cooridinateGroupID;
