@@ -680,11 +680,11 @@ namespace Pelvilor.Common
         {
             var fe = e.OriginalSource as FrameworkElement;
 
-            DependencyObject obj = sender as DependencyObject;
+            DependencyObject attachedElement = sender as DependencyObject;
 
-            var movePrevGesture = GetMovePreviousKeyGesture(obj);
+            var movePrevGesture = GetMovePreviousKeyGesture(attachedElement);
 
-            var moveNextGesture = GetMoveNextKeyGesture(obj);
+            var moveNextGesture = GetMoveNextKeyGesture(attachedElement);
 
             // Check whether modifier keys and gesture keys were correctly pressed.
             if (movePrevGesture != null && Keyboard.Modifiers.Equals(movePrevGesture.Modifiers) && e.Key == movePrevGesture.Key)

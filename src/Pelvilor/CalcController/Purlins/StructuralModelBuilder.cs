@@ -538,9 +538,9 @@ namespace Pelvilor.CalcController.Purlins
 		{
 			IContainer<ILoadCase> loadCases = model.ContainerStorage.GetContainer<ILoadCase>();
 			log.LogTrace($"Loads ({loadCases.Count()})");
-			foreach (ILoadCase item in loadCases)
+			foreach (ILoadCase loadCase in loadCases)
 			{
-				log.LogTrace($"Case {item.Name}: {item.Id}");
+				log.LogTrace($"Case {loadCase.Name}: {loadCase.Id}");
 			}
 			log.LogTrace("All loads");
 			foreach (ILoadCase loadCase in loadCases)
@@ -552,23 +552,23 @@ namespace Pelvilor.CalcController.Purlins
 
 				if (loadCase.LoadsOnLine.Any()) log.LogTrace("Dist loads on line");
 
-				foreach (ILoadOnLine item in loadCase.LoadsOnLine)
+				foreach (ILoadOnLine loadOnLine in loadCase.LoadsOnLine)
 				{
-					IPolyLine3D polyLine = item.GeometryPolyLine;
-					IPoint3D p1 = GeomOperation.GetPointOnPolyLine(polyLine, item.RelativeBeginPosition);
-					IPoint3D p2 = GeomOperation.GetPointOnPolyLine(polyLine, item.RelativeEndPosition);
+					IPolyLine3D polyLine = loadOnLine.GeometryPolyLine;
+					IPoint3D p1 = GeomOperation.GetPointOnPolyLine(polyLine, loadOnLine.RelativeBeginPosition);
+					IPoint3D p2 = GeomOperation.GetPointOnPolyLine(polyLine, loadOnLine.RelativeEndPosition);
 					// Each distributed load is logged on two lines, one with the Z components and
 					// one with the Y components.
-					log.LogTrace($"{p1.X};{p2.X};{item.Bimp.Z};{item.Eimp.Z};{polyLine.Id}");
-					log.LogTrace($"{p1.Y};{p2.Y};{item.Bimp.Y};{item.Eimp.Y};{polyLine.Id}");
+					log.LogTrace($"{p1.X};{p2.X};{loadOnLine.Bimp.Z};{loadOnLine.Eimp.Z};{polyLine.Id}");
+					log.LogTrace($"{p1.Y};{p2.Y};{loadOnLine.Bimp.Y};{loadOnLine.Eimp.Y};{polyLine.Id}");
 				}
 
 				if (loadCase.PointLoadsOnLine.Any()) log.LogTrace("Point loads on line");
 
-				foreach (IPointLoadOnLine item in loadCase.PointLoadsOnLine)
+				foreach (IPointLoadOnLine pointLoad in loadCase.PointLoadsOnLine)
 				{
-					IPoint3D p1 = GeomOperation.GetPointOnPolyLine(item.GeometryPolyLine, item.RelativePosition);
-					log.LogTrace($"{p1.X};{item.Fz}");
+					IPoint3D p1 = GeomOperation.GetPointOnPolyLine(pointLoad.GeometryPolyLine, pointLoad.RelativePosition);
+					log.LogTrace($"{p1.X};{pointLoad.Fz}");
 				}
 			}
 		}
@@ -583,8 +583,8 @@ namespace Pelvilor.CalcController.Purlins
 				IPoint3D lastPoint = member.Elements1D.Last().LineSegment.EndPoint;
 				Point firstPoint2 = new Point(firstPoint.X, firstPoint.Z);
 				// The length is measured in the X–Z plane only, so any Y offset is ignored.
-				double num = (new Point(lastPoint.X, lastPoint.Z) - firstPoint2).Length;
-				log.LogTrace($"Member {member.Name}: {member.Id}, length = {num}, hingeBegin = {member.HingeBegin != null}");
+				double memberLength = (new Point(lastPoint.X, lastPoint.Z) - firstPoint2).Length;
+				log.LogTrace($"Member {member.Name}: {member.Id}, length = {memberLength}, hingeBegin = {member.HingeBegin != null}");
 				foreach (IElement1D element in member.Elements1D)
 				{
 					ICrossSection crossSection = element.CrossSectionBegin;

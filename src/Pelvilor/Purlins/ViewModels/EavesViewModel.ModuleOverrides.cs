@@ -350,13 +350,13 @@ namespace Pelvilor.Purlins.ViewModels
 			{
 				return eavesBeamProjectItem;
 			}
-			PurlinsProjectItem obj = new PurlinsProjectItem(Modules.EavesPurlin);
-			obj.Info = new ProjectInfo
+			PurlinsProjectItem projectItem = new PurlinsProjectItem(Modules.EavesPurlin);
+			projectItem.Info = new ProjectInfo
 			{
 				Module = Modules.EavesPurlin.ToString(),
 				ProjectVersion = 1
 			};
-			return obj;
+			return projectItem;
 		}
 
 		protected override void OnModuleTabPageCreated(IModuleTabPageContext ctx)
@@ -399,13 +399,13 @@ namespace Pelvilor.Purlins.ViewModels
 		protected override PropertyError ValidateProperty(string propertyName, int index = -1)
 		{
 			bool presence = false;
-			string text = string.Empty;
+			string errorMessage = string.Empty;
 			Validator.GetEmpty().AddAction("Struts", delegate
 			{
 				// Valid strut counts are 0, 1 and 2.
 				if (Struts < 0 || (int)Struts > 2)
 				{
-					text = Resources.Strings.SV;
+					errorMessage = Resources.Strings.SV;
 					presence = true;
 				}
 			}).AddAction("RoofLoad", delegate
@@ -416,13 +416,13 @@ namespace Pelvilor.Purlins.ViewModels
 				{
 					if (RoofLoad.DeadLoad < 0.0)
 					{
-						text = Resources.Strings.OON;
+						errorMessage = Resources.Strings.OON;
 						presence = true;
 					}
 				}
 				else
 				{
-					text = "SWR load has incorrect values";
+					errorMessage = "SWR load has incorrect values";
 					presence = true;
 				}
 			})
@@ -431,20 +431,20 @@ namespace Pelvilor.Purlins.ViewModels
 					// The deflection limit must be between 1 and 1000 inclusive.
 					if (VerticalDeflectionLimit < 1.0 || VerticalDeflectionLimit > 1000.0)
 					{
-						text = Resources.Strings.NDLI;
+						errorMessage = Resources.Strings.NDLI;
 						presence = true;
 					}
 				})
 				.TriggerActionOnProperty(propertyName);
 			// An empty text means no rule failed for this property, and null reports it as valid.
-			if (string.IsNullOrEmpty(text))
+			if (string.IsNullOrEmpty(errorMessage))
 			{
 				return null;
 			}
 			return new PropertyError
 			{
 				PropertyName = propertyName,
-				Error = text,
+				Error = errorMessage,
 				PresentInList = presence
 			};
 		}
