@@ -130,14 +130,14 @@ namespace AnalysisModel
       string n2 = NastranFormat.DoubleToString(LoadN2);
       string n3 = NastranFormat.DoubleToString(LoadN3);
 
-      string str1 = string.Format(CultureInfo.InvariantCulture,"{0,-8}{1,-8}{2,-8}{3,-8}{4,-8}{5,-8}{6,-8}{7,-8}{8,-8}{9,-8}",
+      string firstLine = string.Format(CultureInfo.InvariantCulture,"{0,-8}{1,-8}{2,-8}{3,-8}{4,-8}{5,-8}{6,-8}{7,-8}{8,-8}{9,-8}",
                      "PLOAD4", ID, IdElement, p1, p2, p3, p4, string.Empty, string.Empty, "+");
 
       // The direction goes in fields 3 to 5 and Sorl in field 6.
-      string str2 = string.Format(CultureInfo.InvariantCulture, "{0,-8}{1,-8}{2,-8}{3,-8}{4,-8}{5,-8}",
+      string continuationLine = string.Format(CultureInfo.InvariantCulture, "{0,-8}{1,-8}{2,-8}{3,-8}{4,-8}{5,-8}",
                      "+", string.Empty, n1,n2,n3, Sorl);
 
-      return str1 + "\n" + str2;
+      return firstLine + "\n" + continuationLine;
     }
   }
 }

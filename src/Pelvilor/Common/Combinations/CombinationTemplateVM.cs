@@ -68,15 +68,15 @@ namespace Pelvilor.Common.Combinations
 
         public string File { get; }
 
-        private bool CanAction(string obj)
+        private bool CanAction(string commandParameter)
         {
             return true;
         }
 
-        private void OnAction(string obj)
+        private void OnAction(string commandParameter)
         {
             // Only the "Delete" parameter does anything; any other command parameter is ignored.
-            switch (obj)
+            switch (commandParameter)
             {
                 case "Delete":
                     this.CombinationTemplateViewModel.OnDelete(this);

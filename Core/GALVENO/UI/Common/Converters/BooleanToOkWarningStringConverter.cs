@@ -12,7 +12,7 @@ namespace GALVENO.UI.Common.Converters
     {
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            return value is bool flag ? (flag ? "OK" : "Warning") : string.Empty;
+            return value is bool isOk ? (isOk ? "OK" : "Warning") : string.Empty;
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
