@@ -90,8 +90,8 @@ namespace PurlinChecks
                 {
                     // Everything below in this block needs at least one section force. With an
                     // empty list, both downward results keep their values from BuildProfileResult.
-                    bool flag = sectionForces3D.Any();
-                    if (flag)
+                    bool hasSectionForces = sectionForces3D.Any();
+                    if (hasSectionForces)
                     {
                         double myA = 0.0, mzA = 0.0, myB = 0.0, mzB = 0.0;
                         if (sectionForces3D.FirstOrDefault(filters.EndBayFlag3D) != null)

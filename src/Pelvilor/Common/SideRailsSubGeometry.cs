@@ -61,30 +61,30 @@ namespace Pelvilor.Common
 		/// </summary>
 		public void SetLoadingHeight(double value)
 		{
-			SideRailsRow[] array = Enumerable.Range(0, this._loadingHeightRowCount).Select<int, SideRailsRow>((int x) => this._geometry.Rows[x]).ToArray<SideRailsRow>();
-			SideRailsRow[] sideRailsRowArray = Enumerable.Range(this._loadingHeightRowCount, this._geometry.Rows.Length - this._loadingHeightRowCount).Select<int, SideRailsRow>((int x) => this._geometry.Rows[x]).ToArray<SideRailsRow>();
+			SideRailsRow[] loadingRows = Enumerable.Range(0, this._loadingHeightRowCount).Select<int, SideRailsRow>((int x) => this._geometry.Rows[x]).ToArray<SideRailsRow>();
+			SideRailsRow[] remainingRows = Enumerable.Range(this._loadingHeightRowCount, this._geometry.Rows.Length - this._loadingHeightRowCount).Select<int, SideRailsRow>((int x) => this._geometry.Rows[x]).ToArray<SideRailsRow>();
 			// The change is doubled here and halved back into LoadingHeight below. With five rows
 			// of 1.6 stiffened at index 1 (loading height 1.6), setting 2.0 makes two rows 2.0 and
 			// three rows about 1.333.
 			double height = (value - this.LoadingHeight) * 2;
 			height = SideRailsGeometry.SolveChange(height, 0.5, 4, (
-				from x in array
+				from x in loadingRows
 				select x.Height).ToArray<double>(), (
-				from x in sideRailsRowArray
+				from x in remainingRows
 				select x.Height).ToArray<double>());
-			double length = height / array.Length;
-			double num = height / (this._geometry.Rows.Length - this._loadingHeightRowCount);
-			SideRailsRow[] sideRailsRowArray1 = array;
-			for (int i = 0; i < sideRailsRowArray1.Length; i++)
+			double growthPerLoadingRow = height / loadingRows.Length;
+			double shrinkPerRemainingRow = height / (this._geometry.Rows.Length - this._loadingHeightRowCount);
+			SideRailsRow[] rowsToGrow = loadingRows;
+			for (int i = 0; i < rowsToGrow.Length; i++)
 			{
-				SideRailsRow sideRailsRow = sideRailsRowArray1[i];
-				sideRailsRow.SetHeight(sideRailsRow.Height + length);
+				SideRailsRow loadingRow = rowsToGrow[i];
+				loadingRow.SetHeight(loadingRow.Height + growthPerLoadingRow);
 			}
-			SideRailsRow[] sideRailsRowArray2 = sideRailsRowArray;
-			for (int i = 0; i < sideRailsRowArray2.Length; i++)
+			SideRailsRow[] rowsToShrink = remainingRows;
+			for (int i = 0; i < rowsToShrink.Length; i++)
 			{
-				SideRailsRow sideRailsRow1 = sideRailsRowArray2[i];
-				sideRailsRow1.SetHeight(sideRailsRow1.Height - num);
+				SideRailsRow remainingRow = rowsToShrink[i];
+				remainingRow.SetHeight(remainingRow.Height - shrinkPerRemainingRow);
 			}
 			this.LoadingHeight = this.LoadingHeight + height / 2;
 			this._geometry.InvokeGeometryChangedEvent();
