@@ -30,24 +30,24 @@ namespace Pelvilor.CalcController.Wind
 			WindCalcBase.EditcanvasInLoad(ref wideWallD, ref refHeightShiel);
 			// This is the zone reference length: the smaller of the wall length and twice the
 			// larger height. For example, B = 20 with heights 6 and 8 gives min(20, 16) = 16.
-			double num = global::System.Math.Min(model.LengthWallB, (2.0 * global::System.Math.Max(model.RefHeightWall, model.RefHeightShiel)));
-			// These are the real zone widths, one fifth and four fifths of num. With num = 16 they
+			double zoneReferenceLength = global::System.Math.Min(model.LengthWallB, (2.0 * global::System.Math.Max(model.RefHeightWall, model.RefHeightShiel)));
+			// These are the real zone widths, one fifth and four fifths of zoneReferenceLength. With zoneReferenceLength = 16 they
 			// are 3.2 and 12.8, and they are used only in the dimension labels.
-			double num2 = (num / 5.0);
-			double num3 = ((4.0 * num) / 5.0);
-			// This scales num by the same ratio EditcanvasInLoad applied to the width, so zones
-			// line up with the drawn wall. With drawn 245 for a model 30, num = 16 gives 130.67.
-			double num4 = ((wideWallD * num) / model.WideWallD);
+			double firstZoneWidth = (zoneReferenceLength / 5.0);
+			double secondZoneWidth = ((4.0 * zoneReferenceLength) / 5.0);
+			// This scales zoneReferenceLength by the same ratio EditcanvasInLoad applied to the width, so zones
+			// line up with the drawn wall. With drawn 245 for a model 30, zoneReferenceLength = 16 gives 130.67.
+			double drawnReferenceLength = ((wideWallD * zoneReferenceLength) / model.WideWallD);
 			// A 150 floor keeps the first two zones wide enough to hold their labels. The 130.67
-			// example becomes 150, so num5 = 30 and num6 = 120.
-			num4 = global::System.Math.Max(150.0, num4);
-			double num5 = (num4 / 5.0);
-			double num6 = ((4.0 * num4) / 5.0);
+			// example becomes 150, so drawnFirstZoneWidth = 30 and drawnSecondZoneWidth = 120.
+			drawnReferenceLength = global::System.Math.Max(150.0, drawnReferenceLength);
+			double drawnFirstZoneWidth = (drawnReferenceLength / 5.0);
+			double drawnSecondZoneWidth = ((4.0 * drawnReferenceLength) / 5.0);
 			// The second zone is trimmed so that the first two zones never run past the drawn
 			// wall's right edge.
-			if ((num6 + num5 > wideWallD))
+			if ((drawnSecondZoneWidth + drawnFirstZoneWidth > wideWallD))
 			{
-				num6 = (wideWallD - num5);
+				drawnSecondZoneWidth = (wideWallD - drawnFirstZoneWidth);
 			}
 			// This first polygon covers the whole wall. Whatever the later zones leave uncovered
 			// shows this fill.
@@ -69,88 +69,88 @@ namespace Pelvilor.CalcController.Wind
 			global::System.Windows.Controls.Canvas.SetTop(polygon, 0.0);
 			// All polygons share ZIndex 20, so the order of adding decides the stacking, and later
 			// zones paint over this one.
-			int num7 = canvas.Children.Add(polygon);
-			Polygon polygon2 = new Polygon()
+			int polygonIndex = canvas.Children.Add(polygon);
+			Polygon firstZonePolygon = new Polygon()
 			{
 				Stroke = Brushes.Black,
 				Fill = new SolidColorBrush((Color)ColorConverter.ConvertFromString(TextResources.GetText(233))),
 				StrokeThickness = 1.0,
 			};
-			// This is true only when the drawn wall is narrower than num5. The whole wall then
-			// becomes the first zone, and num5 is clamped so that later tests and label centring
+			// This is true only when the drawn wall is narrower than drawnFirstZoneWidth. The whole wall then
+			// becomes the first zone, and drawnFirstZoneWidth is clamped so that later tests and label centring
 			// use the wall width.
-			if ((num5 > wideWallD))
+			if ((drawnFirstZoneWidth > wideWallD))
 			{
-				polygon2.Points = new PointCollection()
+				firstZonePolygon.Points = new PointCollection()
 				{
 					new global::System.Windows.Point(80.0, (60.0 + refHeightShiel)),
 					new global::System.Windows.Point(80.0, 60.0),
 					new global::System.Windows.Point((80.0 + wideWallD), 60.0),
 					new global::System.Windows.Point((80.0 + wideWallD), (60.0 + refHeightShiel)),
 				};
-				num5 = wideWallD;
+				drawnFirstZoneWidth = wideWallD;
 			}
 			else
 			{
-				polygon2.Points = new PointCollection()
+				firstZonePolygon.Points = new PointCollection()
 				{
 					new global::System.Windows.Point(80.0, (60.0 + refHeightShiel)),
 					new global::System.Windows.Point(80.0, 60.0),
-					new global::System.Windows.Point((80.0 + num5), 60.0),
-					new global::System.Windows.Point((80.0 + num5), (60.0 + refHeightShiel)),
+					new global::System.Windows.Point((80.0 + drawnFirstZoneWidth), 60.0),
+					new global::System.Windows.Point((80.0 + drawnFirstZoneWidth), (60.0 + refHeightShiel)),
 				};
 			}
-			global::System.Windows.Controls.Panel.SetZIndex(polygon2, 20);
-			global::System.Windows.Controls.Canvas.SetLeft(polygon2, 0.0);
-			global::System.Windows.Controls.Canvas.SetTop(polygon2, 0.0);
-			int num8 = canvas.Children.Add(polygon2);
+			global::System.Windows.Controls.Panel.SetZIndex(firstZonePolygon, 20);
+			global::System.Windows.Controls.Canvas.SetLeft(firstZonePolygon, 0.0);
+			global::System.Windows.Controls.Canvas.SetTop(firstZonePolygon, 0.0);
+			int firstZonePolygonIndex = canvas.Children.Add(firstZonePolygon);
 			// The third-zone polygon is drawn only when both earlier zones leave room. It spans
-			// from num4 to the right edge, and since num5 + num6 equals num4 unless trimmed, it
+			// from drawnReferenceLength to the right edge, and since drawnFirstZoneWidth + drawnSecondZoneWidth equals drawnReferenceLength unless trimmed, it
 			// abuts the second zone.
-			if ((num5 < wideWallD && num5 + num6 < wideWallD))
+			if ((drawnFirstZoneWidth < wideWallD && drawnFirstZoneWidth + drawnSecondZoneWidth < wideWallD))
 			{
-				Polygon polygon3 = new Polygon()
+				Polygon thirdZonePolygon = new Polygon()
 				{
 					Stroke = Brushes.Black,
 					Fill = new SolidColorBrush((Color)ColorConverter.ConvertFromString(TextResources.GetText(263))),
 					StrokeThickness = 1.0,
 				};
-				polygon3.Points = new PointCollection()
+				thirdZonePolygon.Points = new PointCollection()
 				{
 					new global::System.Windows.Point((80.0 + wideWallD), (60.0 + refHeightShiel)),
 					new global::System.Windows.Point((80.0 + wideWallD), 60.0),
-					new global::System.Windows.Point((80.0 + num4), 60.0),
-					new global::System.Windows.Point((80.0 + num4), (60.0 + refHeightShiel)),
+					new global::System.Windows.Point((80.0 + drawnReferenceLength), 60.0),
+					new global::System.Windows.Point((80.0 + drawnReferenceLength), (60.0 + refHeightShiel)),
 				};
-				global::System.Windows.Controls.Panel.SetZIndex(polygon3, 20);
-				global::System.Windows.Controls.Canvas.SetLeft(polygon3, 0.0);
-				global::System.Windows.Controls.Canvas.SetTop(polygon3, 0.0);
-				int num9 = canvas.Children.Add(polygon3);
+				global::System.Windows.Controls.Panel.SetZIndex(thirdZonePolygon, 20);
+				global::System.Windows.Controls.Canvas.SetLeft(thirdZonePolygon, 0.0);
+				global::System.Windows.Controls.Canvas.SetTop(thirdZonePolygon, 0.0);
+				int thirdZonePolygonIndex = canvas.Children.Add(thirdZonePolygon);
 			}
-			TextBlock textBlock2 = WindCalcBase.TextBlockCreate(TextResources.GetText(278));
-			global::System.Windows.Controls.Panel.SetZIndex(textBlock2, 20);
+			TextBlock firstZoneLabel = WindCalcBase.TextBlockCreate(TextResources.GetText(278));
+			global::System.Windows.Controls.Panel.SetZIndex(firstZoneLabel, 20);
 			// Labels are centred inside their zone from ActualWidth/ActualHeight. The offsets are
 			// correct only if TextBlockCreate returns a block that already has a size.
-			global::System.Windows.Controls.Canvas.SetLeft(textBlock2, (80.0 + ((num5 - textBlock2.ActualWidth) / 2.0)));
-			global::System.Windows.Controls.Canvas.SetTop(textBlock2, (60.0 + ((refHeightShiel - textBlock2.ActualHeight) / 2.0)));
-			int num10 = canvas.Children.Add(textBlock2);
-			if ((num5 < wideWallD))
+			global::System.Windows.Controls.Canvas.SetLeft(firstZoneLabel, (80.0 + ((drawnFirstZoneWidth - firstZoneLabel.ActualWidth) / 2.0)));
+			global::System.Windows.Controls.Canvas.SetTop(firstZoneLabel, (60.0 + ((refHeightShiel - firstZoneLabel.ActualHeight) / 2.0)));
+			int firstZoneLabelIndex = canvas.Children.Add(firstZoneLabel);
+			if ((drawnFirstZoneWidth < wideWallD))
 			{
-				TextBlock textBlock3 = WindCalcBase.TextBlockCreate(TextResources.GetText(284));
-				global::System.Windows.Controls.Panel.SetZIndex(textBlock3, 20);
-				global::System.Windows.Controls.Canvas.SetLeft(textBlock3, (80.0 + num5 + ((num6 - textBlock3.ActualWidth) / 2.0)));
-				global::System.Windows.Controls.Canvas.SetTop(textBlock3, (60.0 + ((refHeightShiel - textBlock3.ActualHeight) / 2.0)));
-				int num11 = canvas.Children.Add(textBlock3);
+				TextBlock secondZoneLabel = WindCalcBase.TextBlockCreate(TextResources.GetText(284));
+				global::System.Windows.Controls.Panel.SetZIndex(secondZoneLabel, 20);
+				global::System.Windows.Controls.Canvas.SetLeft(secondZoneLabel, (80.0 + drawnFirstZoneWidth + ((drawnSecondZoneWidth - secondZoneLabel.ActualWidth) / 2.0)));
+				global::System.Windows.Controls.Canvas.SetTop(secondZoneLabel, (60.0 + ((refHeightShiel - secondZoneLabel.ActualHeight) / 2.0)));
+				int secondZoneLabelIndex = canvas.Children.Add(secondZoneLabel);
 			}
 			// The third label shows under the same width test as its polygon, so the label and the
 			// shading appear together.
-			if ((num5 + num6 < wideWallD))
+			if ((drawnFirstZoneWidth + drawnSecondZoneWidth < wideWallD))
 			{
-				TextBlock textBlock4 = WindCalcBase.TextBlockCreate(TextResources.GetText(287));
-				global::System.Windows.Controls.Panel.SetZIndex(textBlock4, 20);
-				global::System.Windows.Controls.Canvas.SetLeft(textBlock4, (80.0 + num4 + ((wideWallD - num4 - textBlock4.ActualWidth) / 2.0)));
-				global::System.Windows.Controls.Canvas.SetTop(textBlock4, (60.0 + ((refHeightShiel - textBlock4.ActualHeight) / 2.0)));
-				int num12 = canvas.Children.Add(textBlock4);
+				TextBlock thirdZoneLabel = WindCalcBase.TextBlockCreate(TextResources.GetText(287));
+				global::System.Windows.Controls.Panel.SetZIndex(thirdZoneLabel, 20);
+				global::System.Windows.Controls.Canvas.SetLeft(thirdZoneLabel, (80.0 + drawnReferenceLength + ((wideWallD - drawnReferenceLength - thirdZoneLabel.ActualWidth) / 2.0)));
+				global::System.Windows.Controls.Canvas.SetTop(thirdZoneLabel, (60.0 + ((refHeightShiel - thirdZoneLabel.ActualHeight) / 2.0)));
+				int thirdZoneLabelIndex = canvas.Children.Add(thirdZoneLabel);
 			}
 			WindCalcBase.CreateTextBlockHorizontalDimArrow(65.0, (60.0 + refHeightShiel), wideWallD, ref canvas);
 			WindCalcBase.CreateTextBlockHorizontalDimArrow(TextResources.GetText(290) + model.WideWallD.ToString() + TextResources.GetText(228), 80.0, 40.0, wideWallD, ref canvas, false);
@@ -159,16 +159,16 @@ namespace Pelvilor.CalcController.Wind
 			// leave room for the dimension lines and side labels.
 			canvas.Width = (80.0 + wideWallD + 60.0);
 			canvas.Height = (60.0 + refHeightShiel + 60.0);
-			if ((num5 < wideWallD))
+			if ((drawnFirstZoneWidth < wideWallD))
 			{
-				// The dimension line spans the drawn width num5, but its text shows the real width
-				// num2, because the drawing is scaled and the text is not.
-				WindCalcBase.CreateTextBlockHorizontalDimArrow(TextResources.GetText(1261) + num2.ToString() + TextResources.GetText(228), 80.0, (60.0 + refHeightShiel + 30.0), num5, ref canvas, false);
+				// The dimension line spans the drawn width drawnFirstZoneWidth, but its text shows the real width
+				// firstZoneWidth, because the drawing is scaled and the text is not.
+				WindCalcBase.CreateTextBlockHorizontalDimArrow(TextResources.GetText(1261) + firstZoneWidth.ToString() + TextResources.GetText(228), 80.0, (60.0 + refHeightShiel + 30.0), drawnFirstZoneWidth, ref canvas, false);
 			}
-			// The num6 > 0 test skips the label when trimming has left no second zone.
-			if ((num6 > 0.0 && num5 + num6 < wideWallD))
+			// The drawnSecondZoneWidth > 0 test skips the label when trimming has left no second zone.
+			if ((drawnSecondZoneWidth > 0.0 && drawnFirstZoneWidth + drawnSecondZoneWidth < wideWallD))
 			{
-				WindCalcBase.CreateTextBlockHorizontalDimArrow(TextResources.GetText(1274) + num3.ToString() + TextResources.GetText(228), (80.0 + num5), (60.0 + refHeightShiel + 30.0), num6, ref canvas, true);
+				WindCalcBase.CreateTextBlockHorizontalDimArrow(TextResources.GetText(1274) + secondZoneWidth.ToString() + TextResources.GetText(228), (80.0 + drawnFirstZoneWidth), (60.0 + refHeightShiel + 30.0), drawnSecondZoneWidth, ref canvas, true);
 			}
 			this.AddWind(50.0, (60.0 + refHeightShiel / 2.0), ref canvas);
 			WindCalcBase.CreateLegendTitleTwoSize();
@@ -189,12 +189,12 @@ namespace Pelvilor.CalcController.Wind
 			double refHeightShiel = model.RefHeightShiel;
 			WindCalcBase.EditcanvasInLoad(ref wideWallD, ref refHeightShiel);
 			// This method uses the same reference length and scaling as the flat version. Here
-			// num6 covers num4 in full (4/5 + 1/5), because the cross case draws a single zone.
-			double num = global::System.Math.Min(model.LengthWallB, (2.0 * global::System.Math.Max(model.RefHeightWall, model.RefHeightShiel)));
-			double num4 = ((wideWallD * num) / model.WideWallD);
-			num4 = global::System.Math.Max(150.0, num4);
-			double num5 = (num4 / 5.0);
-			double num6 = (4.0 * num4 / 5.0 + num5);
+			// drawnSecondZoneWidth covers drawnReferenceLength in full (4/5 + 1/5), because the cross case draws a single zone.
+			double zoneReferenceLength = global::System.Math.Min(model.LengthWallB, (2.0 * global::System.Math.Max(model.RefHeightWall, model.RefHeightShiel)));
+			double drawnReferenceLength = ((wideWallD * zoneReferenceLength) / model.WideWallD);
+			drawnReferenceLength = global::System.Math.Max(150.0, drawnReferenceLength);
+			double drawnFirstZoneWidth = (drawnReferenceLength / 5.0);
+			double drawnSecondZoneWidth = (4.0 * drawnReferenceLength / 5.0 + drawnFirstZoneWidth);
 			Polygon polygon = new Polygon()
 			{
 				Stroke = Brushes.Black,
@@ -211,14 +211,14 @@ namespace Pelvilor.CalcController.Wind
 			global::System.Windows.Controls.Panel.SetZIndex(polygon, 20);
 			global::System.Windows.Controls.Canvas.SetLeft(polygon, 0.0);
 			global::System.Windows.Controls.Canvas.SetTop(polygon, 0.0);
-			int num8 = canvas.Children.Add(polygon);
-			TextBlock textBlock2 = WindCalcBase.TextBlockCreate(TextResources.GetText(1289));
-			global::System.Windows.Controls.Panel.SetZIndex(textBlock2, 20);
+			int polygonIndex = canvas.Children.Add(polygon);
+			TextBlock zoneLabel = WindCalcBase.TextBlockCreate(TextResources.GetText(1289));
+			global::System.Windows.Controls.Panel.SetZIndex(zoneLabel, 20);
 			// The label starts at the midpoint instead of being centred on its own width, so it
 			// sits right of centre.
-			global::System.Windows.Controls.Canvas.SetLeft(textBlock2, (80.0 + (wideWallD / 2.0)));
-			global::System.Windows.Controls.Canvas.SetTop(textBlock2, (60.0 + ((refHeightShiel - textBlock2.ActualHeight) / 2.0)));
-			int num9 = canvas.Children.Add(textBlock2);
+			global::System.Windows.Controls.Canvas.SetLeft(zoneLabel, (80.0 + (wideWallD / 2.0)));
+			global::System.Windows.Controls.Canvas.SetTop(zoneLabel, (60.0 + ((refHeightShiel - zoneLabel.ActualHeight) / 2.0)));
+			int zoneLabelIndex = canvas.Children.Add(zoneLabel);
 			WindCalcBase.CreateTextBlockHorizontalDimArrow(65.0, (60.0 + refHeightShiel), wideWallD, ref canvas);
 			WindCalcBase.CreateTextBlockHorizontalDimArrow(TextResources.GetText(290) + model.WideWallD.ToString() + TextResources.GetText(228), 80.0, 40.0, wideWallD, ref canvas, false);
 			WindCalcBase.CreateTextBlockVerticalDimArrow(TextResources.GetText(310) + model.RefHeightWall.ToString() + TextResources.GetText(228), (80.0 + wideWallD + 45.0), 60.0, refHeightShiel, ref canvas, true);
@@ -237,43 +237,43 @@ namespace Pelvilor.CalcController.Wind
 			double refHeightRidge = model.RefHeightRidge;
 			// This is the rise of the sloped top, in real units: the wall width times sin of
 			// AngleAlpha in degrees. With D = 10 and 30°, the rise is 5.
-			double num = (global::System.Math.Sin(((model.AngleAlpha * global::System.Math.PI) / 180.0)) * model.WideWallD);
+			double roofRise = (global::System.Math.Sin(((model.AngleAlpha * global::System.Math.PI) / 180.0)) * model.WideWallD);
 			double wideWallD = model.WideWallD;
 			double refHeightShiel = model.RefHeightShiel;
 			// Unlike the flat version, the reference length here uses only RefHeightWall and not
 			// the larger of the two heights.
-			double num2 = global::System.Math.Min(model.LengthWallB, (2.0 * model.RefHeightWall));
-			double num3 = (num2 / 5.0);
-			double num4 = ((4.0 * num2) / 5.0);
+			double zoneReferenceLength = global::System.Math.Min(model.LengthWallB, (2.0 * model.RefHeightWall));
+			double firstZoneWidth = (zoneReferenceLength / 5.0);
+			double secondZoneWidth = ((4.0 * zoneReferenceLength) / 5.0);
 			WindCalcBase.EditcanvasInLoad(ref wideWallD, ref refHeightShiel);
 			// The rise is converted to drawing units by the height scale, the drawn height over
 			// RefHeightWall.
-			double num5 = ((refHeightShiel * num) / model.RefHeightWall);
-			if ((num5 > refHeightShiel))
+			double drawnRise = ((refHeightShiel * roofRise) / model.RefHeightWall);
+			if ((drawnRise > refHeightShiel))
 			{
-				num5 = (refHeightShiel - 10.0);
+				drawnRise = (refHeightShiel - 10.0);
 			}
-			// After both caps, num5 never exceeds one third of the drawn height, so a steep roof
+			// After both caps, drawnRise never exceeds one third of the drawn height, so a steep roof
 			// cannot flatten the diagram.
-			if ((num5 > (refHeightShiel / 3.0)))
+			if ((drawnRise > (refHeightShiel / 3.0)))
 			{
-				num5 = (refHeightShiel / 3.0);
+				drawnRise = (refHeightShiel / 3.0);
 			}
-			double num6 = ((wideWallD * num2) / model.WideWallD);
-			num6 = global::System.Math.Max(150.0, num6);
-			double num7 = (num6 / 5.0);
-			double num8 = ((4.0 * num6) / 5.0);
-			if ((num8 + num7 > wideWallD))
+			double drawnReferenceLength = ((wideWallD * zoneReferenceLength) / model.WideWallD);
+			drawnReferenceLength = global::System.Math.Max(150.0, drawnReferenceLength);
+			double drawnFirstZoneWidth = (drawnReferenceLength / 5.0);
+			double drawnSecondZoneWidth = ((4.0 * drawnReferenceLength) / 5.0);
+			if ((drawnSecondZoneWidth + drawnFirstZoneWidth > wideWallD))
 			{
-				num8 = (wideWallD - num7);
+				drawnSecondZoneWidth = (wideWallD - drawnFirstZoneWidth);
 			}
-			// The sloped edge runs from y = num5 at x = 0 to y = 0 at the right edge, so its
-			// height at x is num5/D·(D − x). This line gives the edge height at the first zone
-			// boundary. With num5 = 30, D = 245 and num7 = 30, the result is 30·215/245 ≈ 26.33.
-			double num9 = (((num5 / wideWallD) * (wideWallD - num7)));
-			// This gives the edge height at num6, where the second zone ends, so the third-zone
+			// The sloped edge runs from y = drawnRise at x = 0 to y = 0 at the right edge, so its
+			// height at x is drawnRise/D·(D − x). This line gives the edge height at the first zone
+			// boundary. With drawnRise = 30, D = 245 and drawnFirstZoneWidth = 30, the result is 30·215/245 ≈ 26.33.
+			double edgeHeightAtFirstZoneEnd = (((drawnRise / wideWallD) * (wideWallD - drawnFirstZoneWidth)));
+			// This gives the edge height at drawnReferenceLength, where the second zone ends, so the third-zone
 			// polygon meets the slope.
-			double num10 = (((num5 / wideWallD) * (wideWallD - num6)));
+			double edgeHeightAtSecondZoneEnd = (((drawnRise / wideWallD) * (wideWallD - drawnReferenceLength)));
 			Polygon polygon = new Polygon()
 			{
 				Stroke = Brushes.Black,
@@ -283,7 +283,7 @@ namespace Pelvilor.CalcController.Wind
 			polygon.Points = new PointCollection()
 			{
 				new global::System.Windows.Point(80.0, (60.0 + refHeightShiel)),
-				new global::System.Windows.Point(80.0, (60.0 + num5)),
+				new global::System.Windows.Point(80.0, (60.0 + drawnRise)),
 				new global::System.Windows.Point((80.0 + wideWallD), 60.0),
 				new global::System.Windows.Point((80.0 + wideWallD), (60.0 + refHeightShiel)),
 			};
@@ -292,84 +292,84 @@ namespace Pelvilor.CalcController.Wind
 			global::System.Windows.Controls.Panel.SetZIndex(polygon, 15);
 			global::System.Windows.Controls.Canvas.SetLeft(polygon, 0.0);
 			global::System.Windows.Controls.Canvas.SetTop(polygon, 0.0);
-			int num11 = canvas.Children.Add(polygon);
-			Polygon polygon2 = new Polygon()
+			int polygonIndex = canvas.Children.Add(polygon);
+			Polygon firstZonePolygon = new Polygon()
 			{
 				Stroke = Brushes.Black,
 				Fill = new SolidColorBrush((Color)ColorConverter.ConvertFromString(TextResources.GetText(233))),
 				StrokeThickness = 1.0,
 			};
-			if ((num7 > wideWallD))
+			if ((drawnFirstZoneWidth > wideWallD))
 			{
-				polygon2.Points = new PointCollection()
+				firstZonePolygon.Points = new PointCollection()
 				{
 					new global::System.Windows.Point(80.0, (60.0 + refHeightShiel)),
-					new global::System.Windows.Point(80.0, (60.0 + num5)),
+					new global::System.Windows.Point(80.0, (60.0 + drawnRise)),
 					new global::System.Windows.Point((80.0 + wideWallD), 60.0),
 					new global::System.Windows.Point((80.0 + wideWallD), (60.0 + refHeightShiel)),
 				};
-				num7 = wideWallD;
+				drawnFirstZoneWidth = wideWallD;
 			}
 			else
 			{
-				polygon2.Points = new PointCollection()
+				firstZonePolygon.Points = new PointCollection()
 				{
 					new global::System.Windows.Point(80.0, (60.0 + refHeightShiel)),
-					new global::System.Windows.Point(80.0, (60.0 + num5)),
-					new global::System.Windows.Point((80.0 + num7), (60.0 + num9)),
-					new global::System.Windows.Point((80.0 + num7), (60.0 + refHeightShiel)),
+					new global::System.Windows.Point(80.0, (60.0 + drawnRise)),
+					new global::System.Windows.Point((80.0 + drawnFirstZoneWidth), (60.0 + edgeHeightAtFirstZoneEnd)),
+					new global::System.Windows.Point((80.0 + drawnFirstZoneWidth), (60.0 + refHeightShiel)),
 				};
 			}
-			global::System.Windows.Controls.Panel.SetZIndex(polygon2, 20);
-			global::System.Windows.Controls.Canvas.SetLeft(polygon2, 0.0);
-			global::System.Windows.Controls.Canvas.SetTop(polygon2, 0.0);
-			int num12 = canvas.Children.Add(polygon2);
+			global::System.Windows.Controls.Panel.SetZIndex(firstZonePolygon, 20);
+			global::System.Windows.Controls.Canvas.SetLeft(firstZonePolygon, 0.0);
+			global::System.Windows.Controls.Canvas.SetTop(firstZonePolygon, 0.0);
+			int firstZonePolygonIndex = canvas.Children.Add(firstZonePolygon);
 			// With three zones, the full-wall polygon is recoloured to the third-zone fill. A
-			// polygon with the base fill, covering 0..num6 at ZIndex 19, then sits over it. The
+			// polygon with the base fill, covering 0..drawnReferenceLength at ZIndex 19, then sits over it. The
 			// first zone at ZIndex 20 paints over both, which leaves three bands.
-			if ((num7 < wideWallD && num7 + num8 < wideWallD))
+			if ((drawnFirstZoneWidth < wideWallD && drawnFirstZoneWidth + drawnSecondZoneWidth < wideWallD))
 			{
 				polygon.Fill = new SolidColorBrush((Color)ColorConverter.ConvertFromString(TextResources.GetText(263)));
-				Polygon polygon3 = new Polygon()
+				Polygon secondZonePolygon = new Polygon()
 				{
 					Stroke = Brushes.Black,
 					Fill = new SolidColorBrush((Color)ColorConverter.ConvertFromString(TextResources.GetText(248))),
 					StrokeThickness = 1.0,
 				};
-				polygon3.Points = new PointCollection()
+				secondZonePolygon.Points = new PointCollection()
 				{
 					new global::System.Windows.Point(80.0, (60.0 + refHeightShiel)),
-					new global::System.Windows.Point(80.0, (60.0 + num5)),
-					new global::System.Windows.Point((80.0 + num6), (60.0 + num10)),
-					new global::System.Windows.Point((80.0 + num6), (60.0 + refHeightShiel)),
+					new global::System.Windows.Point(80.0, (60.0 + drawnRise)),
+					new global::System.Windows.Point((80.0 + drawnReferenceLength), (60.0 + edgeHeightAtSecondZoneEnd)),
+					new global::System.Windows.Point((80.0 + drawnReferenceLength), (60.0 + refHeightShiel)),
 				};
-				global::System.Windows.Controls.Panel.SetZIndex(polygon3, 19);
-				global::System.Windows.Controls.Canvas.SetLeft(polygon3, 0.0);
-				global::System.Windows.Controls.Canvas.SetTop(polygon3, 0.0);
-				int num13 = canvas.Children.Add(polygon3);
+				global::System.Windows.Controls.Panel.SetZIndex(secondZonePolygon, 19);
+				global::System.Windows.Controls.Canvas.SetLeft(secondZonePolygon, 0.0);
+				global::System.Windows.Controls.Canvas.SetTop(secondZonePolygon, 0.0);
+				int secondZonePolygonIndex = canvas.Children.Add(secondZonePolygon);
 			}
-			TextBlock textBlock2 = WindCalcBase.TextBlockCreate(TextResources.GetText(278));
-			global::System.Windows.Controls.Panel.SetZIndex(textBlock2, 20);
-			global::System.Windows.Controls.Canvas.SetLeft(textBlock2, (80.0 + ((num7 - textBlock2.ActualWidth) / 2.0)));
-			// Labels are centred vertically in the part below the slope's left height, num5, so
+			TextBlock firstZoneLabel = WindCalcBase.TextBlockCreate(TextResources.GetText(278));
+			global::System.Windows.Controls.Panel.SetZIndex(firstZoneLabel, 20);
+			global::System.Windows.Controls.Canvas.SetLeft(firstZoneLabel, (80.0 + ((drawnFirstZoneWidth - firstZoneLabel.ActualWidth) / 2.0)));
+			// Labels are centred vertically in the part below the slope's left height, drawnRise, so
 			// that they stay inside the shape.
-			global::System.Windows.Controls.Canvas.SetTop(textBlock2, (60.0 + num5 + ((refHeightShiel - num5 - textBlock2.ActualHeight) / 2.0)));
-			int num14 = canvas.Children.Add(textBlock2);
-			if ((num7 < wideWallD))
+			global::System.Windows.Controls.Canvas.SetTop(firstZoneLabel, (60.0 + drawnRise + ((refHeightShiel - drawnRise - firstZoneLabel.ActualHeight) / 2.0)));
+			int firstZoneLabelIndex = canvas.Children.Add(firstZoneLabel);
+			if ((drawnFirstZoneWidth < wideWallD))
 			{
-				TextBlock textBlock3 = WindCalcBase.TextBlockCreate(TextResources.GetText(284));
-				global::System.Windows.Controls.Panel.SetZIndex(textBlock3, 20);
-				global::System.Windows.Controls.Canvas.SetLeft(textBlock3, (80.0 + num7 + ((num8 - textBlock3.ActualWidth) / 2.0)));
-				global::System.Windows.Controls.Canvas.SetTop(textBlock3, (60.0 + num5 + ((refHeightShiel - num5 - textBlock3.ActualHeight) / 2.0)));
-				int num15 = canvas.Children.Add(textBlock3);
+				TextBlock secondZoneLabel = WindCalcBase.TextBlockCreate(TextResources.GetText(284));
+				global::System.Windows.Controls.Panel.SetZIndex(secondZoneLabel, 20);
+				global::System.Windows.Controls.Canvas.SetLeft(secondZoneLabel, (80.0 + drawnFirstZoneWidth + ((drawnSecondZoneWidth - secondZoneLabel.ActualWidth) / 2.0)));
+				global::System.Windows.Controls.Canvas.SetTop(secondZoneLabel, (60.0 + drawnRise + ((refHeightShiel - drawnRise - secondZoneLabel.ActualHeight) / 2.0)));
+				int secondZoneLabelIndex = canvas.Children.Add(secondZoneLabel);
 			}
-			if ((num7 + num8 < wideWallD))
+			if ((drawnFirstZoneWidth + drawnSecondZoneWidth < wideWallD))
 			{
-				TextBlock textBlock4 = WindCalcBase.TextBlockCreate(TextResources.GetText(287));
-				global::System.Windows.Controls.Panel.SetZIndex(textBlock4, 20);
-				global::System.Windows.Controls.Canvas.SetLeft(textBlock4, (80.0 + num6 + ((wideWallD - num6 - textBlock4.ActualWidth) / 2.0)));
-				global::System.Windows.Controls.Canvas.SetTop(textBlock4, (60.0 + num5 + ((refHeightShiel - num5 - textBlock4.ActualHeight) / 2.0)));
-				int num16 = canvas.Children.Add(textBlock4);
+				TextBlock thirdZoneLabel = WindCalcBase.TextBlockCreate(TextResources.GetText(287));
+				global::System.Windows.Controls.Panel.SetZIndex(thirdZoneLabel, 20);
+				global::System.Windows.Controls.Canvas.SetLeft(thirdZoneLabel, (80.0 + drawnReferenceLength + ((wideWallD - drawnReferenceLength - thirdZoneLabel.ActualWidth) / 2.0)));
+				global::System.Windows.Controls.Canvas.SetTop(thirdZoneLabel, (60.0 + drawnRise + ((refHeightShiel - drawnRise - thirdZoneLabel.ActualHeight) / 2.0)));
+				int thirdZoneLabelIndex = canvas.Children.Add(thirdZoneLabel);
 			}
 			WindCalcBase.CreateTextBlockHorizontalDimArrow(65.0, (60.0 + refHeightShiel), wideWallD, ref canvas);
 			WindCalcBase.CreateTextBlockHorizontalDimArrow(TextResources.GetText(290) + model.WideWallD.ToString() + TextResources.GetText(228), 80.0, 40.0, wideWallD, ref canvas, false);
@@ -377,13 +377,13 @@ namespace Pelvilor.CalcController.Wind
 			// The right margin is 80 here rather than the 60 used in the flat versions.
 			canvas.Width = (80.0 + wideWallD + 80.0);
 			canvas.Height = (60.0 + refHeightShiel + 60.0);
-			if ((num7 < wideWallD))
+			if ((drawnFirstZoneWidth < wideWallD))
 			{
-				WindCalcBase.CreateTextBlockHorizontalDimArrow(TextResources.GetText(1261) + num3.ToString() + TextResources.GetText(228), 80.0, (60.0 + refHeightShiel + 30.0), num7, ref canvas, false);
+				WindCalcBase.CreateTextBlockHorizontalDimArrow(TextResources.GetText(1261) + firstZoneWidth.ToString() + TextResources.GetText(228), 80.0, (60.0 + refHeightShiel + 30.0), drawnFirstZoneWidth, ref canvas, false);
 			}
-			if ((num7 + num8 < wideWallD))
+			if ((drawnFirstZoneWidth + drawnSecondZoneWidth < wideWallD))
 			{
-				WindCalcBase.CreateTextBlockHorizontalDimArrow(TextResources.GetText(1274) + num4.ToString() + TextResources.GetText(228), (80.0 + num7), (60.0 + refHeightShiel + 30.0), num8, ref canvas, true);
+				WindCalcBase.CreateTextBlockHorizontalDimArrow(TextResources.GetText(1274) + secondZoneWidth.ToString() + TextResources.GetText(228), (80.0 + drawnFirstZoneWidth), (60.0 + refHeightShiel + 30.0), drawnSecondZoneWidth, ref canvas, true);
 			}
 			this.AddWind(50.0, (60.0 + refHeightShiel / 2.0), ref canvas);
 			return canvas;
@@ -396,26 +396,26 @@ namespace Pelvilor.CalcController.Wind
 		{
 			Canvas canvas = new Canvas();
 			double refHeightRidge = model.RefHeightRidge;
-			double num = (global::System.Math.Sin(((model.AngleAlpha * global::System.Math.PI) / 180.0)) * model.WideWallD);
+			double roofRise = (global::System.Math.Sin(((model.AngleAlpha * global::System.Math.PI) / 180.0)) * model.WideWallD);
 			double wideWallD = model.WideWallD;
 			double refHeightShiel = model.RefHeightShiel;
-			double num2 = global::System.Math.Min(model.LengthWallB, (2.0 * model.RefHeightWall));
+			double zoneReferenceLength = global::System.Math.Min(model.LengthWallB, (2.0 * model.RefHeightWall));
 			WindCalcBase.EditcanvasInLoad(ref wideWallD, ref refHeightShiel);
-			double num5 = ((refHeightShiel * num) / model.RefHeightWall);
-			if ((num5 > refHeightShiel))
+			double drawnRise = ((refHeightShiel * roofRise) / model.RefHeightWall);
+			if ((drawnRise > refHeightShiel))
 			{
-				num5 = (refHeightShiel - 10.0);
+				drawnRise = (refHeightShiel - 10.0);
 			}
-			if ((num5 > (refHeightShiel / 3.0)))
+			if ((drawnRise > (refHeightShiel / 3.0)))
 			{
-				num5 = (refHeightShiel / 3.0);
+				drawnRise = (refHeightShiel / 3.0);
 			}
-			double num6 = (wideWallD * num2 / model.WideWallD);
-			num6 = global::System.Math.Max(150.0, num6);
-			double num7 = (num6 / 5.0);
-			// In this cross case only num7 is used after this point, to place the single label.
-			// num8 is computed and then left unused.
-			double num8 = (4.0 * num6 / 5.0 + num7);
+			double drawnReferenceLength = (wideWallD * zoneReferenceLength / model.WideWallD);
+			drawnReferenceLength = global::System.Math.Max(150.0, drawnReferenceLength);
+			double drawnFirstZoneWidth = (drawnReferenceLength / 5.0);
+			// In this cross case only drawnFirstZoneWidth is used after this point, to place the single label.
+			// drawnSecondZoneWidth is computed and then left unused.
+			double drawnSecondZoneWidth = (4.0 * drawnReferenceLength / 5.0 + drawnFirstZoneWidth);
 			Polygon polygon = new Polygon()
 			{
 				Stroke = Brushes.Black,
@@ -425,19 +425,19 @@ namespace Pelvilor.CalcController.Wind
 			polygon.Points = new PointCollection()
 			{
 				new global::System.Windows.Point(80.0, (60.0 + refHeightShiel)),
-				new global::System.Windows.Point(80.0, (60.0 + num5)),
+				new global::System.Windows.Point(80.0, (60.0 + drawnRise)),
 				new global::System.Windows.Point((80.0 + wideWallD), 60.0),
 				new global::System.Windows.Point((80.0 + wideWallD), (60.0 + refHeightShiel)),
 			};
 			global::System.Windows.Controls.Panel.SetZIndex(polygon, 15);
 			global::System.Windows.Controls.Canvas.SetLeft(polygon, 0.0);
 			global::System.Windows.Controls.Canvas.SetTop(polygon, 0.0);
-			int num12 = canvas.Children.Add(polygon);
-			TextBlock textBlock2 = WindCalcBase.TextBlockCreate(TextResources.GetText(1289));
-			global::System.Windows.Controls.Panel.SetZIndex(textBlock2, 20);
-			global::System.Windows.Controls.Canvas.SetLeft(textBlock2, (80.0 + ((num7 - textBlock2.ActualWidth) / 2.0)));
-			global::System.Windows.Controls.Canvas.SetTop(textBlock2, (60.0 + num5 + ((refHeightShiel - num5 - textBlock2.ActualHeight) / 2.0)));
-			int num13 = canvas.Children.Add(textBlock2);
+			int polygonIndex = canvas.Children.Add(polygon);
+			TextBlock zoneLabel = WindCalcBase.TextBlockCreate(TextResources.GetText(1289));
+			global::System.Windows.Controls.Panel.SetZIndex(zoneLabel, 20);
+			global::System.Windows.Controls.Canvas.SetLeft(zoneLabel, (80.0 + ((drawnFirstZoneWidth - zoneLabel.ActualWidth) / 2.0)));
+			global::System.Windows.Controls.Canvas.SetTop(zoneLabel, (60.0 + drawnRise + ((refHeightShiel - drawnRise - zoneLabel.ActualHeight) / 2.0)));
+			int zoneLabelIndex = canvas.Children.Add(zoneLabel);
 			WindCalcBase.CreateTextBlockHorizontalDimArrow(65.0, (60.0 + refHeightShiel), wideWallD, ref canvas);
 			WindCalcBase.CreateTextBlockHorizontalDimArrow(TextResources.GetText(290) + model.WideWallD.ToString() + TextResources.GetText(228), 80.0, 40.0, wideWallD, ref canvas, false);
 			WindCalcBase.CreateTextBlockVerticalDimArrow(TextResources.GetText(310) + model.RefHeightWall.ToString() + TextResources.GetText(228), (80.0 + wideWallD + 45.0), 60.0, refHeightShiel, ref canvas, true);
