@@ -178,13 +178,13 @@ namespace Pelvilor.CalcController.Wind
             Canvas.SetLeft(content, StartX + (L - content.ActualWidth) / 2);
             Canvas.SetTop(content, StartY + W - deltaH + (deltaH - content.ActualHeight) / 2 - 2);
 
-            int index = canvasPanel.Children.Add(content);
+            int contentIndex = canvasPanel.Children.Add(content);
 
             System.Windows.Controls.Canvas.SetLeft(recUp, StartX);
             System.Windows.Controls.Canvas.SetTop(recUp, StartY + W - deltaH);
             System.Windows.Controls.Panel.SetZIndex(recUp, 10);
 
-            int index1 = canvasPanel.Children.Add(recUp);
+            int recUpIndex = canvasPanel.Children.Add(recUp);
             // DOWN
             Rectangle recDown = new Rectangle
             {
@@ -251,7 +251,7 @@ namespace Pelvilor.CalcController.Wind
             System.Windows.Controls.Canvas.SetLeft(contentRight, StartX + L - deltaL + (deltaL - contentRight.ActualWidth) / 2);
             System.Windows.Controls.Canvas.SetTop(contentRight, StartY + (W - contentRight.ActualHeight) / 2);
             
-            int index22 = canvasPanel.Children.Add(contentRight);
+            int contentRightIndex = canvasPanel.Children.Add(contentRight);
 
             System.Windows.Controls.Canvas.SetLeft(recRight, StartX + L - deltaL);
             System.Windows.Controls.Canvas.SetTop(recRight, StartY);
@@ -298,7 +298,7 @@ namespace Pelvilor.CalcController.Wind
             double deltaH = W / 10;
             double deltaH2 = W / 5;
             double deltaL = L / 10;
-            double deltaL2 = L / 2;
+            double halfL = L / 2;
 
 
             // The base drawing must use the same StartX, StartY and converted L/W as here so the
@@ -318,7 +318,7 @@ namespace Pelvilor.CalcController.Wind
             System.Windows.Controls.Panel.SetZIndex(rec, 25);
             System.Windows.Controls.Canvas.SetLeft(rec, StartX);
             System.Windows.Controls.Canvas.SetTop(rec, StartY + W - deltaH);
-            int index = cross.Children.Add(rec);
+            int recIndex = cross.Children.Add(rec);
 
             // Unlike the other two bands, the bottom band's handlers are attached even in
             // CompareWithIdealizedState, so it stays clickable there.
@@ -341,14 +341,14 @@ namespace Pelvilor.CalcController.Wind
             System.Windows.Controls.Panel.SetZIndex(content, 26);
             // Labels are offset 30 units left of mid-length instead of being centred by measured
             // width.
-            System.Windows.Controls.Canvas.SetLeft(content, StartX - 30 + deltaL2);
+            System.Windows.Controls.Canvas.SetLeft(content, StartX - 30 + halfL);
             System.Windows.Controls.Canvas.SetTop(content, StartY + W - deltaH - 3 + (deltaH - content.ActualHeight) / 2);
 
-            int indexaa = cross.Children.Add(content);
+            int contentIndex = cross.Children.Add(content);
 
             // The centre band is 2 px taller and starts 1 px higher so it overlaps the top and
             // bottom bands' strokes and leaves no gap between them.
-            Rectangle rec2 = new Rectangle
+            Rectangle recCenter = new Rectangle
             {
                 Width = L,
                 Height = W - (deltaH * 2) + 2, //!Added 2px
@@ -359,22 +359,22 @@ namespace Pelvilor.CalcController.Wind
             };
 
 
-            System.Windows.Controls.Panel.SetZIndex(rec2, 24);
-            System.Windows.Controls.Canvas.SetLeft(rec2, StartX);
-            System.Windows.Controls.Canvas.SetTop(rec2, StartY + deltaH - 1); //!Added 1px
-            int indexa = cross.Children.Add(rec2);
-            rec2.Tag = ZoneTypes.Center;
+            System.Windows.Controls.Panel.SetZIndex(recCenter, 24);
+            System.Windows.Controls.Canvas.SetLeft(recCenter, StartX);
+            System.Windows.Controls.Canvas.SetTop(recCenter, StartY + deltaH - 1); //!Added 1px
+            int recCenterIndex = cross.Children.Add(recCenter);
+            recCenter.Tag = ZoneTypes.Center;
 
             if (openFromModule != ViewState.CompareWithIdealizedState)
             {
-                rec2.MouseEnter += OnRectangleMouseEnter;
-                rec2.MouseLeave += OnRectangleMouseLeave;
-                rec2.MouseLeftButtonDown += eventZ1;
+                recCenter.MouseEnter += OnRectangleMouseEnter;
+                recCenter.MouseLeave += OnRectangleMouseLeave;
+                recCenter.MouseLeftButtonDown += eventZ1;
             }
 
             if (SelectedZone == ZoneTypes.Center)
             {
-                DrawSelectedBorder(rec2);
+                DrawSelectedBorder(recCenter);
             }
 
 
@@ -383,11 +383,11 @@ namespace Pelvilor.CalcController.Wind
             contentCenter.FontWeight = FontWeights.Bold;
 
             System.Windows.Controls.Panel.SetZIndex(contentCenter, 26);
-            System.Windows.Controls.Canvas.SetLeft(contentCenter, StartX - 30 + deltaL2);
-            System.Windows.Controls.Canvas.SetTop(contentCenter, StartY + deltaH - 1 + (rec2.Height - contentCenter.ActualHeight) / 2);
-            int indexb = cross.Children.Add(contentCenter);
+            System.Windows.Controls.Canvas.SetLeft(contentCenter, StartX - 30 + halfL);
+            System.Windows.Controls.Canvas.SetTop(contentCenter, StartY + deltaH - 1 + (recCenter.Height - contentCenter.ActualHeight) / 2);
+            int contentCenterIndex = cross.Children.Add(contentCenter);
 
-            Rectangle rec3 = new Rectangle
+            Rectangle recUp = new Rectangle
             {
                 Width = L,
                 Height = deltaH,
@@ -396,23 +396,23 @@ namespace Pelvilor.CalcController.Wind
                 StrokeThickness = 1,
                  Opacity = 0.5,
             };
-            System.Windows.Controls.Panel.SetZIndex(rec3, 25);
-            System.Windows.Controls.Canvas.SetLeft(rec3, StartX);
-            System.Windows.Controls.Canvas.SetTop(rec3, StartY);
-            int indexd = cross.Children.Add(rec3);
+            System.Windows.Controls.Panel.SetZIndex(recUp, 25);
+            System.Windows.Controls.Canvas.SetLeft(recUp, StartX);
+            System.Windows.Controls.Canvas.SetTop(recUp, StartY);
+            int recUpIndex = cross.Children.Add(recUp);
 
-            rec3.Tag = ZoneTypes.UpZone;
+            recUp.Tag = ZoneTypes.UpZone;
 
             if (openFromModule != ViewState.CompareWithIdealizedState)
             {
-                rec3.MouseLeftButtonDown += eventZ1;
-                rec3.MouseEnter += OnRectangleMouseEnter;
-                rec3.MouseLeave += OnRectangleMouseLeave;
+                recUp.MouseLeftButtonDown += eventZ1;
+                recUp.MouseEnter += OnRectangleMouseEnter;
+                recUp.MouseLeave += OnRectangleMouseLeave;
             }
 
             if (SelectedZone == ZoneTypes.UpZone)
             {
-                DrawSelectedBorder(rec3);
+                DrawSelectedBorder(recUp);
             }
 
 
@@ -421,9 +421,9 @@ namespace Pelvilor.CalcController.Wind
             contentUpMin.FontWeight = FontWeights.Bold;
 
             System.Windows.Controls.Panel.SetZIndex(contentUpMin, 26);
-            System.Windows.Controls.Canvas.SetLeft(contentUpMin, StartX - 30 + deltaL2);
+            System.Windows.Controls.Canvas.SetLeft(contentUpMin, StartX - 30 + halfL);
             System.Windows.Controls.Canvas.SetTop(contentUpMin, StartY - 2 + (deltaH - contentUpMin.ActualHeight) / 2);
-            int indexd1 = cross.Children.Add(contentUpMin);
+            int contentUpMinIndex = cross.Children.Add(contentUpMin);
 
             return cross;
         }
@@ -541,7 +541,7 @@ namespace Pelvilor.CalcController.Wind
 
             // Edge strip length is one tenth of LengthB. The middle strip takes the rest, so the
             // three lengths always sum to LengthB. Example: LengthB = 20 gives 2 + 16 + 2.
-            var d = model.LengthB / 10;
+            var edgeStripLength = model.LengthB / 10;
 
             switch (model.SelectedZoneLongitudinal)
             {
@@ -553,7 +553,7 @@ namespace Pelvilor.CalcController.Wind
                     {
                         Zone = model.SelectedZoneLongitudinal,
                         Region = TypeRegion.region40,
-                        Length = d,
+                        Length = edgeStripLength,
                         Pressure = model.RegionResults[TypeRegion.region40].W10,
                         Sucction = model.RegionResults[TypeRegion.region47].W10
                     });
@@ -561,7 +561,7 @@ namespace Pelvilor.CalcController.Wind
                     {
                         Zone = model.SelectedZoneLongitudinal,
                         Region = TypeRegion.region41,
-                        Length = model.LengthB - 2 * d,
+                        Length = model.LengthB - 2 * edgeStripLength,
                         Pressure = model.RegionResults[TypeRegion.region41].W10,
                         Sucction = model.RegionResults[TypeRegion.region48].W10
                     });
@@ -569,7 +569,7 @@ namespace Pelvilor.CalcController.Wind
                     {
                         Zone = model.SelectedZoneLongitudinal,
                         Region = TypeRegion.region40,
-                        Length = d,
+                        Length = edgeStripLength,
                         Pressure = model.RegionResults[TypeRegion.region40].W10,
                         Sucction = model.RegionResults[TypeRegion.region47].W10
                     });
@@ -581,7 +581,7 @@ namespace Pelvilor.CalcController.Wind
                     {
                         Zone = model.SelectedZoneLongitudinal,
                         Region = TypeRegion.region40,
-                        Length = d,
+                        Length = edgeStripLength,
                         Pressure = model.RegionResults[TypeRegion.region40].W10,
                         Sucction = model.RegionResults[TypeRegion.region47].W10
                     });
@@ -589,7 +589,7 @@ namespace Pelvilor.CalcController.Wind
                     {
                         Zone = model.SelectedZoneLongitudinal,
                         Region = TypeRegion.region31,
-                        Length = model.LengthB - 2 * d,
+                        Length = model.LengthB - 2 * edgeStripLength,
                         Pressure = model.RegionResults[TypeRegion.region31].W10,
                         Sucction = model.RegionResults[TypeRegion.region46].W10
                     });
@@ -597,7 +597,7 @@ namespace Pelvilor.CalcController.Wind
                     {
                         Zone = model.SelectedZoneLongitudinal,
                         Region = TypeRegion.region40,
-                        Length = d,
+                        Length = edgeStripLength,
                         Pressure = model.RegionResults[TypeRegion.region40].W10,
                         Sucction = model.RegionResults[TypeRegion.region47].W10
                     });
@@ -701,7 +701,7 @@ namespace Pelvilor.CalcController.Wind
 
             cpnPolu1Zone.Background = new SolidColorBrush((Color)System.Windows.Media.ColorConverter.ConvertFromString(Calbr.Resource("valueColor.valueColor.lightBlue")));
 
-            int index = container.Children.Add(cpnPolu1Zone);
+            int cpnPolu1ZoneIndex = container.Children.Add(cpnPolu1Zone);
 
             TextBlock cpnPolu1ZoneMin = GetLegendBlock();
             cpnPolu1ZoneMin.Text = ToPrecisionWithLeadingZeros((double)model.RegionResults[TypeRegion.region46][proterty]) + Calbr.Resource("symbol.table.division") + ConvertValueGetString((double)model.RegionResults[TypeRegion.region46][proterty], converter)?.ToString();
@@ -712,7 +712,7 @@ namespace Pelvilor.CalcController.Wind
             }
 
             cpnPolu1ZoneMin.Background = new SolidColorBrush((Color)System.Windows.Media.ColorConverter.ConvertFromString(Calbr.Resource("valueColor.valueColor.lightBlue")));
-            int indexMin = container.Children.Add(cpnPolu1ZoneMin);
+            int cpnPolu1ZoneMinIndex = container.Children.Add(cpnPolu1ZoneMin);
 
             TextBlock cpnPolu1Zone1 = GetLegendBlock();
             cpnPolu1Zone1.Text = ToPrecisionWithLeadingZeros((double)model.RegionResults[TypeRegion.region40][proterty]) + Calbr.Resource("symbol.table.dot") + ConvertValueGetString((double)model.RegionResults[TypeRegion.region40][proterty], converter)?.ToString();
@@ -744,7 +744,7 @@ namespace Pelvilor.CalcController.Wind
             }
             cpnPolu1Zone2.Background = new SolidColorBrush((Color)System.Windows.Media.ColorConverter.ConvertFromString(Calbr.Resource("valueColor.valueColor.lightBlue")));
 
-            int index2 = container.Children.Add(cpnPolu1Zone2);
+            int cpnPolu1Zone2Index = container.Children.Add(cpnPolu1Zone2);
 
             TextBlock cpnPolu1Zone2min = GetLegendBlock();
             cpnPolu1Zone2min.Text = ToPrecisionWithLeadingZeros((double)model.RegionResults[TypeRegion.region48][proterty]) + Calbr.Resource("symbol.table.start") + ConvertValueGetString((double)model.RegionResults[TypeRegion.region48][proterty], converter)?.ToString();
@@ -778,7 +778,7 @@ namespace Pelvilor.CalcController.Wind
             }
             cpnPolu1Zone31.Background = new SolidColorBrush((Color)System.Windows.Media.ColorConverter.ConvertFromString(Calbr.Resource("valueColor.valueColor.lowGray")));
 
-            int index31 = container.Children.Add(cpnPolu1Zone31);
+            int cpnPolu1Zone31Index = container.Children.Add(cpnPolu1Zone31);
 
             int indexContainer = canvasPanel.Children.Add(container);
 
