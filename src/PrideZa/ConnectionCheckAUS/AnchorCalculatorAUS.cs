@@ -255,11 +255,11 @@ public class AnchorCalculatorAUS : IAnchorCalculatorAUS
                 double area = edgeDist * allConnectedPlates[i].Plate.Thickness * Fu;
                 // Bearing is the lesser of the 3.2·d·t·Fu limit and the edge tear-out limit (edge
                 // distance times t times Fu).
-                double num = Math.Min(3.2 * ctx.ConnectorDiameter * allConnectedPlates[i].Plate.Thickness * Fu, area);
-                if (num / ctx.BoltBearForces[i] < smallestUnityCheckRatio)
+                double nominalBearing = Math.Min(3.2 * ctx.ConnectorDiameter * allConnectedPlates[i].Plate.Thickness * Fu, area);
+                if (nominalBearing / ctx.BoltBearForces[i] < smallestUnityCheckRatio)
                 {
-                    smallestUnityCheckRatio = num / ctx.BoltBearForces[i];
-                    ctx.BearingResistance = num * ctx.PhiBearing;
+                    smallestUnityCheckRatio = nominalBearing / ctx.BoltBearForces[i];
+                    ctx.BearingResistance = nominalBearing * ctx.PhiBearing;
                     ctx.BearingForce = ctx.BoltBearForces[i];
                     ctx.BearingCriticalDist = edgeDist;
                     ctx.BearingPlateThickness = allConnectedPlates[i].Plate.Thickness;

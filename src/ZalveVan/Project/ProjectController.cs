@@ -80,9 +80,9 @@ namespace ZalveVan.Project {
       dialog.Content = new ProjectInfoView {
         DataContext = projectViewModel
       };
-      bool? num = dialog.ShowDialog();
+      bool? dialogResult = dialog.ShowDialog();
       // ShowDialog returns a nullable bool, and only an explicit true counts as confirmation.
-      if (num.HasValue && num == true) {
+      if (dialogResult.HasValue && dialogResult == true) {
         IProject project = CreateProject(_applicationSettings.ProjectDir, projectViewModel.Name);
         projectViewModel.UpdateProject(project);
         SaveProject();
@@ -233,8 +233,8 @@ namespace ZalveVan.Project {
       dialog.Content = new ProjectInfoView {
         DataContext = projectViewModel
       };
-      bool? num = dialog.ShowDialog();
-      if (num.HasValue && num == true) {
+      bool? dialogResult = dialog.ShowDialog();
+      if (dialogResult.HasValue && dialogResult == true) {
         projectViewModel.UpdateProject(Project);
         SaveProject();
       }
@@ -281,10 +281,10 @@ namespace ZalveVan.Project {
       project.Name = project.Dir.Split(Path.DirectorySeparatorChar).Last();
 
       ProjectItemsCollection projectItems = project.GetProjectItems();
-      foreach (string item in Directory.GetFiles(project.Dir)) {
-        if (Path.GetExtension(item) != ".pfdproj") {
+      foreach (string itemFile in Directory.GetFiles(project.Dir)) {
+        if (Path.GetExtension(itemFile) != ".pfdproj") {
           try {
-            ProjectItemBase projectItem = GetProjectItem(DeserializeProjectItemInfo(item), item);
+            ProjectItemBase projectItem = GetProjectItem(DeserializeProjectItemInfo(itemFile), itemFile);
             projectItems.Add(projectItem);
           }
           catch (Exception ex) {
