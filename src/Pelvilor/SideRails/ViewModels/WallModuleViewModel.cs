@@ -100,7 +100,7 @@ namespace Pelvilor.SideRails.ViewModels
 
 			// The command parameter must be a EvlatraZoneResult. Anything else arrives as null.
 			ApplyWindZoneCommand =
-				new DelegateCommand<object>(obj => ApplyWindZone(obj as EvlatraZoneResult));
+				new DelegateCommand<object>(commandParameter => ApplyWindZone(commandParameter as EvlatraZoneResult));
 			CladdingEditorCommand = new Prism.Commands.DelegateCommand(OnCladdingEditor);
 			// Wind load is unavailable for CL and re-evaluates when CountryCode changes.
 			WindLoadCommand = new Prism.Commands.DelegateCommand(OnWindLoad,
@@ -518,23 +518,23 @@ namespace Pelvilor.SideRails.ViewModels
 
         private void SetWindLoadResults(WindLoad windLoad)
         {
-            IList<EvlatraZoneResult> list;
+            IList<EvlatraZoneResult> pickedWallZones;
             // Only longitudinal and cross wall picks are supported. Anything else throws, and
             // OnWindLoad shows a message.
             switch(windLoad.Evlatra.EvlatraPickWall)
             {
                 case EvlatraPickModel.Longitudinal:
-                    list = windLoad.Evlatra.LongitudinalWallWind.AsReadOnly();
+                    pickedWallZones = windLoad.Evlatra.LongitudinalWallWind.AsReadOnly();
                     break;
                 case EvlatraPickModel.Transverse:
-                    list = windLoad.Evlatra.CrossWallWind.AsReadOnly();
+                    pickedWallZones = windLoad.Evlatra.CrossWallWind.AsReadOnly();
                     break;
                 default:
                     throw new NotImplementedException("OnRunWindLoad - not implemented EvlatraPickModel");
             }
             // Only the first zone of the chosen wall is applied. An empty list throws, and the
             // caller's catch handles it.
-            ApplyWindZone(list[0]);
+            ApplyWindZone(pickedWallZones[0]);
         }
 
         #endregion
@@ -862,19 +862,19 @@ namespace Pelvilor.SideRails.ViewModels
                 WindZones = Enumerable.Empty<ListItemData>();
                 return;
             }
-            IList<EvlatraZoneResult> list;
+            IList<EvlatraZoneResult> pickedWallZones;
             switch (windLoad.Evlatra.EvlatraPickWall)
             {
                 case EvlatraPickModel.Longitudinal:
-                    list = windLoad.Evlatra.LongitudinalWallWind.AsReadOnly();
+                    pickedWallZones = windLoad.Evlatra.LongitudinalWallWind.AsReadOnly();
                     break;
                 case EvlatraPickModel.Transverse:
-                    list = windLoad.Evlatra.CrossWallWind.AsReadOnly();
+                    pickedWallZones = windLoad.Evlatra.CrossWallWind.AsReadOnly();
                     break;
                 default:
                     throw new NotImplementedException("OnRunWindLoad - not implemented EvlatraPickModel");
             }
-            WindZones = WindZonesHelper.GetWindZonesForPresentation(list);
+            WindZones = WindZonesHelper.GetWindZonesForPresentation(pickedWallZones);
         }
 
         /// <summary>
@@ -1344,9 +1344,9 @@ namespace Pelvilor.SideRails.ViewModels
                 combination.Add(c);
             }
 
-            foreach(Combination c1 in combination)
+            foreach(Combination combinationToRemove in combination)
             {
-                combinationsAndLoadCases.CombinationsAccidental.Combinations.Remove(c1);
+                combinationsAndLoadCases.CombinationsAccidental.Combinations.Remove(combinationToRemove);
             }
         }
 
