@@ -605,10 +605,10 @@ namespace GALVENO.Results
         }
       }
 
-      double dx1 = dx[section.Inx].GetDx();
+      double sectionDx = dx[section.Inx].GetDx();
 
       // This comparison is exact, while the all-load-case variant allows a 1e-6 tolerance.
-      if ((dx1) == rezX)  // natrefił jsem přesně do dx
+      if ((sectionDx) == rezX)  // natrefił jsem přesně do dx
       {
         int sectionsInx = GetInxSection(section);
         itemResultsData.GetData(sectionsInx, Lc, out pVal);
@@ -623,21 +623,21 @@ namespace GALVENO.Results
         return;
       }
 
-      double l = dx1 - dx[section.Inx - 1].GetDx();
+      double l = sectionDx - dx[section.Inx - 1].GetDx();
       // When the two stations lie within 1e-6 of each other, pVal is left null.
       if (l > 0.000001)
       {
-        float[] pVal2 = null;
-        float[] pVal3 = null;
+        float[] pValSection = null;
+        float[] pValPrevSection = null;
 
         int sectionsInx = GetInxSection(section);
-        itemResultsData.GetData(sectionsInx, Lc, out pVal2);
+        itemResultsData.GetData(sectionsInx, Lc, out pValSection);
 
         FEMIdent prevsection = new FEMIdent(section);
         {
           prevsection.Inx = prevsection.Inx - 1;
           sectionsInx = GetInxSection(prevsection);
-          itemResultsData.GetData(sectionsInx, Lc, out pVal3);
+          itemResultsData.GetData(sectionsInx, Lc, out pValPrevSection);
         }
 
         double zastoupeni_p = (rezX - dx[prevsection.Inx].GetDx()) / l;
@@ -646,7 +646,7 @@ namespace GALVENO.Results
         pVal = new float[numVal];
         for (int ii = 0; ii < numVal; ii++)
         {
-          pVal[ii] = (float)(zastoupeni_p * pVal2[ii] + zastoupeni_n * pVal3[ii]);
+          pVal[ii] = (float)(zastoupeni_p * pValSection[ii] + zastoupeni_n * pValPrevSection[ii]);
         }
       }
     }
@@ -680,9 +680,9 @@ namespace GALVENO.Results
         break;
       }
 
-      double dx1 = dx[section.Inx].GetDx();
+      double sectionDx = dx[section.Inx].GetDx();
 
-      if (dx1.IsEqual(rezX, 1e-06))  // natrefil jsem presne do dx
+      if (sectionDx.IsEqual(rezX, 1e-06))  // natrefil jsem presne do dx
       {
         int sectionsInx = GetInxSection(section);
         itemResultsData.GetDataAllLc(sectionsInx, out pVal);
@@ -695,20 +695,20 @@ namespace GALVENO.Results
         itemResultsData.GetDataAllLc(sectionsInx, out pVal);
         return;
       }
-      double l = dx1 - dx[section.Inx - 1].GetDx();
+      double l = sectionDx - dx[section.Inx - 1].GetDx();
       if (l > 0.0000001)
       {
-        float[] pVal2 = null;
-        float[] pVal3 = null;
+        float[] pValSection = null;
+        float[] pValPrevSection = null;
 
         int sectionsInx = GetInxSection(section);
-        itemResultsData.GetDataAllLc(sectionsInx, out pVal2);
+        itemResultsData.GetDataAllLc(sectionsInx, out pValSection);
 
         FEMIdent prevsection = new FEMIdent(section);
         {
           prevsection.Inx = prevsection.Inx - 1;
           sectionsInx = GetInxSection(prevsection);
-          itemResultsData.GetDataAllLc(sectionsInx, out pVal3);
+          itemResultsData.GetDataAllLc(sectionsInx, out pValPrevSection);
         }
 
         double zastoupeni_p = (rezX - dx[prevsection.Inx].GetDx()) / l;
@@ -717,7 +717,7 @@ namespace GALVENO.Results
         pVal = new float[numVal * itemResultsData.NumCase()];
         for (int ii = 0; ii < numVal * itemResultsData.NumCase(); ii++)
         {
-          pVal[ii] = (float)(zastoupeni_p * pVal2[ii] + zastoupeni_n * pVal3[ii]);
+          pVal[ii] = (float)(zastoupeni_p * pValSection[ii] + zastoupeni_n * pValPrevSection[ii]);
         }
       }
     }
