@@ -39,32 +39,32 @@ namespace Holders
 			double i = dataModel.FirstPurlinDistance;
 			double x = dataModel.FirstPurlinDistance;
 			double a = LoadWidth / 2.0;
-			int num = 1;
-			int num2 = 0;
+			int purlinIndex = 1;
+			int purlinStepCount = 0;
 			// Counts the purlin steps from FirstPurlinDistance until Drifts_Lc is reached, so one
 			// extra purlin at or past Lc is included. With FirstPurlinDistance 1, LoadWidth 2 and
 			// Lc 6 the purlins sit at 1, 3, 5 and 7. LoadWidth must be above zero or this loop
 			// does not end while FirstPurlinDistance < Lc.
 			while (i < snowLoad.Drifts_Lc)
 			{
-				num2++;
+				purlinStepCount++;
 				i += LoadWidth;
 			}
 			i = dataModel.FirstPurlinDistance;
-			for (int j = 0; j < num2 + 1; j++)
+			for (int j = 0; j < purlinStepCount + 1; j++)
 			{
 				// Samples the drift at position i, from the point (0, s2) to the point (Lc, s1).
-				double num3 = MathHelper.Interpolate(0.0, snowLoad.Drifts_s2, snowLoad.Drifts_Lc, snowLoad.Drifts_s1, i);
-				PurlinSnowResult item = new PurlinSnowResult
+				double driftLoad = MathHelper.Interpolate(0.0, snowLoad.Drifts_s2, snowLoad.Drifts_Lc, snowLoad.Drifts_s1, i);
+				PurlinSnowResult purlinResult = new PurlinSnowResult
 				{
 					Distance = x + a,
-					Index = num,
-					si_1 = num3,
-					si_2 = num3 * (x + a)
+					Index = purlinIndex,
+					si_1 = driftLoad,
+					si_2 = driftLoad * (x + a)
 				};
 				x = a;
-				snowLoad.PurlinsSnowResult.Add(item);
-				num++;
+				snowLoad.PurlinsSnowResult.Add(purlinResult);
+				purlinIndex++;
 				i += LoadWidth;
 			}
 			return snowLoad;
@@ -103,7 +103,7 @@ namespace Holders
                ;
             // Upper limit for the μ2 part that depends on roof width. It stays 4 except for AT
             // regions 1–8.
-            double num3 = 4;
+            double upperLimit = 4;
             if (dataModel.CountryCode == CountryCode.At)
             {
                 switch (dataModel.Region)
@@ -112,15 +112,15 @@ namespace Holders
                     case 2:
                     case 3:
                     case 4:
-                        num3 = 2.0;
+                        upperLimit = 2.0;
                         break;
                     case 5:
                     case 6:
-                        num3 = 3.0;
+                        upperLimit = 3.0;
                         break;
                     case 7:
                     case 8:
-                        num3 = 4.0;
+                        upperLimit = 4.0;
                         break;
                 }
             }
@@ -137,23 +137,23 @@ namespace Holders
                 {
                     snowLoad.Drifts_Lc = dataModel.SnowLoadResults.Drifts_Lc;
                 }
-                double num4 = 0.0;
-                double num5 = 0.0;
+                double slopePart = 0.0;
+                double widthPart = 0.0;
                 switch (dataModel.SelectedRoofType)
                 {
                     case RoofTypes.Monopich:
                         if (roofAngle > 15.0)
                         {
                             // Only roofs steeper than 15° add a slope part of 0.8·b1/Lc.
-                            num4 = 0.8 * dataModel.Width_b1 / snowLoad.Drifts_Lc;
+                            slopePart = 0.8 * dataModel.Width_b1 / snowLoad.Drifts_Lc;
                         }
                         // Sk is stored in thousandths, so Sk/1000 is the unit the height ratio
                         // expects. With b1=10, b2=6, h=2 and Sk=1000 both terms are 4, which is
-                        // then held within min..num3.
-                        num5 = Math.Min((dataModel.Width_b1 + dataModel.Width_b2) / (2.0 * dataModel.HeightOfStructure), (2.0 * dataModel.HeightOfStructure / (dataModel.Sk / 1000.0)));
-                        num5 = MathHelper.GetFromInterval(min, num5, num3);
+                        // then held within min..upperLimit.
+                        widthPart = Math.Min((dataModel.Width_b1 + dataModel.Width_b2) / (2.0 * dataModel.HeightOfStructure), (2.0 * dataModel.HeightOfStructure / (dataModel.Sk / 1000.0)));
+                        widthPart = MathHelper.GetFromInterval(min, widthPart, upperLimit);
                         snowLoad.Drifts_μ1 = 0.8;
-                        snowLoad.Drifts_μ2 = MathHelper.Max(0.8, num4 + num5);
+                        snowLoad.Drifts_μ2 = MathHelper.Max(0.8, slopePart + widthPart);
                         snowLoad.Drifts_s1 = snowLoad.Drifts_μ1 * dataModel.Ce * dataModel.Ct * dataModel.Sk * γf;
                         snowLoad.Drifts_s2 = snowLoad.Drifts_μ2 * dataModel.Ce * dataModel.Ct * dataModel.Sk * γf;
                         dataModel.ExDriftsData = true;
@@ -161,12 +161,12 @@ namespace Holders
                     case RoofTypes.Duopich:
                         if (roofAngle > 15.0)
                         {
-                            num4 = 0.8 * dataModel.WidthOfStructure_b1_s / snowLoad.Drifts_Lc;
+                            slopePart = 0.8 * dataModel.WidthOfStructure_b1_s / snowLoad.Drifts_Lc;
                         }
-                        num5 = Math.Min((dataModel.Width_b1 + dataModel.Width_b2) / (2.0 * dataModel.HeightOfStructure), (2.0 * dataModel.HeightOfStructure / (dataModel.Sk / 1000.0)));
-                        num5 = MathHelper.GetFromInterval(min, num5, num3);
+                        widthPart = Math.Min((dataModel.Width_b1 + dataModel.Width_b2) / (2.0 * dataModel.HeightOfStructure), (2.0 * dataModel.HeightOfStructure / (dataModel.Sk / 1000.0)));
+                        widthPart = MathHelper.GetFromInterval(min, widthPart, upperLimit);
                         snowLoad.Drifts_μ1 = 0.8;
-                        snowLoad.Drifts_μ2 = MathHelper.Max(0.8, num4 + num5);
+                        snowLoad.Drifts_μ2 = MathHelper.Max(0.8, slopePart + widthPart);
                         snowLoad.Drifts_s1 = snowLoad.Drifts_μ1 * dataModel.Ce * dataModel.Ct * dataModel.Sk * γf;
                         snowLoad.Drifts_s2 = snowLoad.Drifts_μ2 * dataModel.Ce * dataModel.Ct * dataModel.Sk * γf;
                         dataModel.ExDriftsData = true;
@@ -179,9 +179,9 @@ namespace Holders
                                 snowLoad.Drifts_Lc = dataModel.Width_b2;
                             }
                             snowLoad.Drifts_μ1 = 0.8;
-                            num5 = Math.Min((dataModel.Width_b1 + dataModel.Width_b2) / (2.0 * dataModel.HeightOfStructure), (2.0 * dataModel.HeightOfStructure / (dataModel.Sk / 1000.0)));
-                            num5 = MathHelper.GetFromInterval(min, num5, num3);
-                            snowLoad.Drifts_μ2 = MathHelper.Max(0.8, num5);
+                            widthPart = Math.Min((dataModel.Width_b1 + dataModel.Width_b2) / (2.0 * dataModel.HeightOfStructure), (2.0 * dataModel.HeightOfStructure / (dataModel.Sk / 1000.0)));
+                            widthPart = MathHelper.GetFromInterval(min, widthPart, upperLimit);
+                            snowLoad.Drifts_μ2 = MathHelper.Max(0.8, widthPart);
                             snowLoad.Drifts_s1 = snowLoad.Drifts_μ1 * dataModel.Ce * dataModel.Ct * dataModel.Sk * γf;
                             snowLoad.Drifts_s2 = snowLoad.Drifts_μ2 * dataModel.Ce * dataModel.Ct * dataModel.Sk * γf;
                             dataModel.ExDriftsData = true;
@@ -209,49 +209,49 @@ namespace Holders
             }
             if (dataModel.DiftsSituation == DiftsSituation.MultispanRoofs)
             {
-                double num6 = 0.0;
-                double num7 = 0.0;
-                double num8 = 0.0;
-                // SelectedMultispanRoofs chooses which ridge pair forms the valley. num6 and num7
-                // are the two slopes facing it, and num8 is the outer slope of the same span. All
+                double valleySlope = 0.0;
+                double otherValleySlope = 0.0;
+                double outerSlope = 0.0;
+                // SelectedMultispanRoofs chooses which ridge pair forms the valley. valleySlope and otherValleySlope
+                // are the two slopes facing it, and outerSlope is the outer slope of the same span. All
                 // three are in degrees.
                 if (dataModel.SelectedMultispanRoofs == 0)
                 {
-                    num6 = Math.Atan(dataModel.HeightComb_h1 / dataModel.PositionOfRidge_1) * 180.0 / Math.PI;
-                    num7 = Math.Atan(dataModel.HeightComb_h2 / dataModel.PositionOfRidge_2) * 180.0 / Math.PI;
-                    num8 = Math.Atan(dataModel.HeightComb_h1 / (dataModel.Width_b1 - dataModel.PositionOfRidge_1)) * 180.0 / Math.PI;
+                    valleySlope = Math.Atan(dataModel.HeightComb_h1 / dataModel.PositionOfRidge_1) * 180.0 / Math.PI;
+                    otherValleySlope = Math.Atan(dataModel.HeightComb_h2 / dataModel.PositionOfRidge_2) * 180.0 / Math.PI;
+                    outerSlope = Math.Atan(dataModel.HeightComb_h1 / (dataModel.Width_b1 - dataModel.PositionOfRidge_1)) * 180.0 / Math.PI;
                 }
                 else
                 {
-                    num6 = Math.Atan(dataModel.HeightComb_h2 / dataModel.PositionOfRidge_2) * 180.0 / Math.PI;
-                    num7 = Math.Atan(dataModel.HeightComb_h1 / dataModel.PositionOfRidge_1) * 180.0 / Math.PI;
-                    num8 = Math.Atan(dataModel.HeightComb_h2 / (dataModel.Width_b2 - dataModel.PositionOfRidge_2)) * 180.0 / Math.PI;
+                    valleySlope = Math.Atan(dataModel.HeightComb_h2 / dataModel.PositionOfRidge_2) * 180.0 / Math.PI;
+                    otherValleySlope = Math.Atan(dataModel.HeightComb_h1 / dataModel.PositionOfRidge_1) * 180.0 / Math.PI;
+                    outerSlope = Math.Atan(dataModel.HeightComb_h2 / (dataModel.Width_b2 - dataModel.PositionOfRidge_2)) * 180.0 / Math.PI;
                 }
-                double num9 = (num6 + num7) / 2.0;
+                double meanValleySlope = (valleySlope + otherValleySlope) / 2.0;
                 // With a mean valley slope of 15° μ2 is 0.8 + 0.8·15/30 = 1.2. From 30° upward it
                 // stays at 1.6.
-                if (num9 <= 30.0)
+                if (meanValleySlope <= 30.0)
                 {
-                    snowLoad.Drifts_μ2 = min + 0.8 * num9 / 30.0;
+                    snowLoad.Drifts_μ2 = min + 0.8 * meanValleySlope / 30.0;
                 }
-                if (num9 > 30.0 && num9 <= 60.0)
-                {
-                    snowLoad.Drifts_μ2 = 1.6;
-                }
-                if (num9 > 60.0)
+                if (meanValleySlope > 30.0 && meanValleySlope <= 60.0)
                 {
                     snowLoad.Drifts_μ2 = 1.6;
                 }
-                if (num8 <= 30.0)
+                if (meanValleySlope > 60.0)
+                {
+                    snowLoad.Drifts_μ2 = 1.6;
+                }
+                if (outerSlope <= 30.0)
                 {
                     snowLoad.Drifts_μ1 = 0.8;
                 }
-                if (num8 > 30.0 && num8 <= 60.0)
+                if (outerSlope > 30.0 && outerSlope <= 60.0)
                 {
                     // Falls linearly from 0.8 at 30° to 0 at 60°. For example, 45° gives 0.4.
-                    snowLoad.Drifts_μ1 = 0.8 * (60.0 - num8) / 30.0;
+                    snowLoad.Drifts_μ1 = 0.8 * (60.0 - outerSlope) / 30.0;
                 }
-                if (num8 > 60.0)
+                if (outerSlope > 60.0)
                 {
                     snowLoad.Drifts_μ1 = 0.0;
                 }
@@ -283,7 +283,7 @@ namespace Holders
             SnowLoadResults snowLoad = new SnowLoadResults();
             double Sk = dataModel.Sk;
 			double upperBound = 8.0;
-            double num3 = 5.0;
+            double multispanUpperBound = 5.0;
             if (dataModel.DiftsSituation == DiftsSituation.ConnectedBulding)
             {
                 if (propertyName != Strings.SelectedRoofType)
@@ -295,20 +295,20 @@ namespace Holders
                 {
                     snowLoad.Drifts_Lc = dataModel.SnowLoadResults.Drifts_Lc;
                 }
-                double num5 = MathHelper.Max(dataModel.Width_b1, dataModel.Width_b2);
-                double num6 = 2.0 * dataModel.HeightOfStructure / (dataModel.Sk / 1000.0);
-                double num7 = upperBound;
+                double largerWidth = MathHelper.Max(dataModel.Width_b1, dataModel.Width_b2);
+                double heightRatio = 2.0 * dataModel.HeightOfStructure / (dataModel.Sk / 1000.0);
+                double cap = upperBound;
                 // If Lc is 0 this ratio becomes infinite, and the Min then takes the other limits.
-                double num8 = 2.0 * num5 / snowLoad.Drifts_Lc;
+                double widthRatio = 2.0 * largerWidth / snowLoad.Drifts_Lc;
                 if (dataModel.IsCanopyAcc2)
                 {
                     // A canopy lowers the cap from 8 to 5.
-                    num7 = 5.0;
+                    cap = 5.0;
                 }
                 // With h=1, Sk=1000, the larger width 10 and Lc=5, the candidates are 2, 8 and 4,
                 // so μ2 is 2.
-                num8 = MathHelper.Min(num6, num7, num8);
-                snowLoad.Drifts_μ2 = num8;
+                widthRatio = MathHelper.Min(heightRatio, cap, widthRatio);
+                snowLoad.Drifts_μ2 = widthRatio;
                 snowLoad.Drifts_μ1 = 0.0;
                 snowLoad.Drifts_s1 = snowLoad.Drifts_μ1 * dataModel.Ce * dataModel.Ct * Sk;
                 snowLoad.Drifts_s2 = snowLoad.Drifts_μ2 * dataModel.Ce * dataModel.Ct * Sk;
@@ -346,24 +346,24 @@ namespace Holders
                 {
                     snowLoad.Drifts_Lc = dataModel.SnowLoadResults.Drifts_Lc;
                 }
-                double num10;
-                double num11;
-                double num12;
+                double heightRatio;
+                double cap;
+                double widthRatio;
                 if (dataModel.AtticType == AtticTypes.Obstruction)
                 {
-                    num10 = 2.0 * dataModel.HeightOfAttic / (dataModel.Sk / 1000.0);
-                    num11 = upperBound;
+                    heightRatio = 2.0 * dataModel.HeightOfAttic / (dataModel.Sk / 1000.0);
+                    cap = upperBound;
                     // An obstruction applies no width ratio, so the third candidate repeats the upper
                     // bound.
-                    num12 = upperBound;
+                    widthRatio = upperBound;
                 }
                 else
                 {
-                    num10 = 2.0 * dataModel.HeightOfAttic / (dataModel.Sk / 1000.0);
-                    num11 = upperBound;
-                    num12 = 2.0 * dataModel.Width_b1 / snowLoad.Drifts_Lc;
+                    heightRatio = 2.0 * dataModel.HeightOfAttic / (dataModel.Sk / 1000.0);
+                    cap = upperBound;
+                    widthRatio = 2.0 * dataModel.Width_b1 / snowLoad.Drifts_Lc;
                 }
-                snowLoad.Drifts_μ2 = MathHelper.Min(num10, num11, num12);
+                snowLoad.Drifts_μ2 = MathHelper.Min(heightRatio, cap, widthRatio);
                 snowLoad.Drifts_μ1 = 0.0;
                 snowLoad.Drifts_s1 = snowLoad.Drifts_μ1 * dataModel.Ce * dataModel.Ct * Sk;
                 snowLoad.Drifts_s2 = snowLoad.Drifts_μ2 * dataModel.Ce * dataModel.Ct * Sk;
@@ -373,15 +373,15 @@ namespace Holders
             {
                 // Height between h1 and h2 weighted by the ridge positions. With h1=2, h2=4,
                 // ridges 3 and 1 it is 4 − 2·1/4 = 3.5.
-                double num13 = dataModel.HeightComb_h2 - (dataModel.HeightComb_h2 - dataModel.HeightComb_h1) * dataModel.PositionOfRidge_2 / (dataModel.PositionOfRidge_1 + dataModel.PositionOfRidge_2);
-                double num14 = 2.0 * num13 / (dataModel.Sk / 1000.0);
-                double num15 = 2.0 * (dataModel.PositionOfRidge_1 + dataModel.Width_b2) / (dataModel.PositionOfRidge_1 + dataModel.PositionOfRidge_2);
-                double num16 = 2.0 * (dataModel.PositionOfRidge_2 + dataModel.Width_b1) / (dataModel.PositionOfRidge_1 + dataModel.PositionOfRidge_2);
-                double num17 = MathHelper.Max(num15, num16);
-                double num18 = num3;
+                double valleyHeight = dataModel.HeightComb_h2 - (dataModel.HeightComb_h2 - dataModel.HeightComb_h1) * dataModel.PositionOfRidge_2 / (dataModel.PositionOfRidge_1 + dataModel.PositionOfRidge_2);
+                double heightRatio = 2.0 * valleyHeight / (dataModel.Sk / 1000.0);
+                double firstSpanRatio = 2.0 * (dataModel.PositionOfRidge_1 + dataModel.Width_b2) / (dataModel.PositionOfRidge_1 + dataModel.PositionOfRidge_2);
+                double secondSpanRatio = 2.0 * (dataModel.PositionOfRidge_2 + dataModel.Width_b1) / (dataModel.PositionOfRidge_1 + dataModel.PositionOfRidge_2);
+                double largerSpanRatio = MathHelper.Max(firstSpanRatio, secondSpanRatio);
+                double cap = multispanUpperBound;
                 snowLoad.Drifts_μ1 = 0.0;
                 // μ2 is capped by the height ratio, the larger span ratio and 5.
-                snowLoad.Drifts_μ2 = MathHelper.Min(num14, num17, num18);
+                snowLoad.Drifts_μ2 = MathHelper.Min(heightRatio, largerSpanRatio, cap);
                 snowLoad.Drifts_s1 = snowLoad.Drifts_μ1 * dataModel.Ce * dataModel.Ct * Sk;
                 snowLoad.Drifts_s2 = snowLoad.Drifts_μ2 * dataModel.Ce * dataModel.Ct * Sk;
                 if (propertyName != Strings.SelectedRoofType)
