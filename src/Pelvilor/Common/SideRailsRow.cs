@@ -18,11 +18,11 @@ namespace Pelvilor.Common
 				// The neighbour absorbs the change, so total height is kept, and SolveChange holds
 				// both rows within 0.5 to 4. Rows of 1.6 and 1.6, with the first set to 5, become
 				// 2.7 and 0.5.
-				double num = value - this._height;
+				double heightChange = value - this._height;
 				SideRailsRow sideRailsRow = (this.Index == this._geometry.Rows.Length - 1 ? this._geometry.Rows[this.Index - 1] : this._geometry.Rows[this.Index + 1]);
-				num = SideRailsGeometry.SolveChange(num, 0.5, 4, new double[] { this._height }, new double[] { sideRailsRow._height });
-				sideRailsRow._height = sideRailsRow._height - num;
-				this._height = this._height + num;
+				heightChange = SideRailsGeometry.SolveChange(heightChange, 0.5, 4, new double[] { this._height }, new double[] { sideRailsRow._height });
+				sideRailsRow._height = sideRailsRow._height - heightChange;
+				this._height = this._height + heightChange;
 				this._geometry.UpdateWallLoadingHeight();
 				this._geometry.UpdateSideRailsLoads();
 				this._geometry.InvokeGeometryChangedEvent();
