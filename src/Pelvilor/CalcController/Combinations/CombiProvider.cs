@@ -86,12 +86,12 @@ namespace Pelvilor.CalcController.Combinations
         /// </summary>
         public IList<Pelvilor.Common.Results.Combination> GetSlsCombinations(CombiProvider.CombiSettings settings)
         {
-            IList<Combination> list = new List<Combination>();
+            IList<Combination> combinations = new List<Combination>();
             foreach (var coeffs in GetSlsCombinations(null, settings))
             {
-                list.Add(new Combination() { Coeffs = coeffs, CombinationType = CombinationType.SLS, LoadSituation = settings.LoadSituation });
+                combinations.Add(new Combination() { Coeffs = coeffs, CombinationType = CombinationType.SLS, LoadSituation = settings.LoadSituation });
             }
-            return list;
+            return combinations;
         }
 
         /// <summary>
@@ -99,12 +99,12 @@ namespace Pelvilor.CalcController.Combinations
         /// </summary>
         public IList<Pelvilor.Common.Results.Combination> GetUlsCombinations(CombiProvider.CombiSettings settings)
         {
-            IList<Combination> list = new List<Combination>();
+            IList<Combination> combinations = new List<Combination>();
             foreach (var coeffs in GetUlsCombinations(null, settings))
             {
-                list.Add(new Combination() { Coeffs = coeffs, CombinationType = CombinationType.ULS, LoadSituation = settings.LoadSituation });
+                combinations.Add(new Combination() { Coeffs = coeffs, CombinationType = CombinationType.ULS, LoadSituation = settings.LoadSituation });
             }
-            return list;
+            return combinations;
         }
         
         public IList<float[]> GetSpecialUdpCombinations(CombiProvider.CombiSettings settings)
@@ -386,13 +386,13 @@ namespace Pelvilor.CalcController.Combinations
         {
             // Item1 is the row with the smallest weighted sum and Item2 the row with the largest.
             // Both are taken from the same list that was passed in.
-            var tuple5 = CombiProvider.FindExtremeIndices(values, combinations);
-            int item = tuple5.Item1;
-            int item2 = tuple5.Item2;
+            var extremeIndices = CombiProvider.FindExtremeIndices(values, combinations);
+            int minIndex = extremeIndices.Item1;
+            int maxIndex = extremeIndices.Item2;
             return new List<float[]>
             {
-                combinations[item],
-                combinations[item2]
+                combinations[minIndex],
+                combinations[maxIndex]
             };
         }
         private static void AddAccidentalSnowCombinations(IList<float[]> combinations, bool addSnowAc)
@@ -435,44 +435,44 @@ namespace Pelvilor.CalcController.Combinations
         /// </summary>
         private static (int, int) FindExtremeIndices(IList<double> values, IList<float[]> combinations)
         {
-            double num = double.PositiveInfinity;
-            double num2 = double.NegativeInfinity;
-            int result = 0;
-            int result2 = 0;
-            int num3 = combinations.Count - 1;
-            while (num3 >= 0)
+            double minSum = double.PositiveInfinity;
+            double maxSum = double.NegativeInfinity;
+            int minIndex = 0;
+            int maxIndex = 0;
+            int rowIndex = combinations.Count - 1;
+            while (rowIndex >= 0)
             {
-                var array = combinations[num3];
-                double num4 = CombiProvider.Evaluate(values, array);
-                if (num4 > num2)
+                var row = combinations[rowIndex];
+                double sum = CombiProvider.Evaluate(values, row);
+                if (sum > maxSum)
                 {
-                    result2 = num3;
-                    num2 = num4;
+                    maxIndex = rowIndex;
+                    maxSum = sum;
                 }
-                if (num4 < num)
+                if (sum < minSum)
                 {
-                    result = num3;
-                    num = num4;
+                    minIndex = rowIndex;
+                    minSum = sum;
                 }
-                num3--;
+                rowIndex--;
             }
-            return (result, result2);
+            return (minIndex, maxIndex);
         }
 
         public static double Evaluate(IList<double> values, IList<float> combi)
         {
-            double num = 0.0;
+            double sum = 0.0;
             // Only the shorter of the two lengths is summed, so extra coefficients or extra values
             // are ignored. A 10-entry row against 7 values uses entries 0 to 6 only.
-            int num2 = Math.Min(values.Count - 1, combi.Count - 1);
-            while (num2 >= 0)
+            int index = Math.Min(values.Count - 1, combi.Count - 1);
+            while (index >= 0)
             {
                 // Each term is coefficient times value. For example, row {1.2,1.2,1.2,1.6,0,0.8,0}
                 // with values {1,1,1,2,0,1,0} gives 3.6+3.2+0.8 = 7.6.
-                num += combi[num2] * values[num2];
-                num2--;
+                sum += combi[index] * values[index];
+                index--;
             }
-            return num;
+            return sum;
         }
 
         /// <summary>
