@@ -455,50 +455,50 @@ namespace Pelvilor.CalcController.Purlins
 
             // Support results take the forces exactly at the member ends. Overlap values are read
             // at the overlap length back from the support, only when an overlap exists.
-            var newVarDef = new VariableSpanFemResultsService.SupportResult();
-            newVarDef.SupportInx = 0;
-            newVarDef.LeftForces = this.GetDeformations(members[0], GeomOperation.GetLength(members[0].Geometry), combiUls);
-            newVarDef.RightForces = this.GetDeformations(members[1], 0, combiUls);
-            result.Supports.Add(newVarDef);
+            var firstSupport = new VariableSpanFemResultsService.SupportResult();
+            firstSupport.SupportInx = 0;
+            firstSupport.LeftForces = this.GetDeformations(members[0], GeomOperation.GetLength(members[0].Geometry), combiUls);
+            firstSupport.RightForces = this.GetDeformations(members[1], 0, combiUls);
+            result.Supports.Add(firstSupport);
 
-            var newVarDef2 = new VariableSpanFemResultsService.SupportResult();
-            newVarDef2.SupportInx = 1;
-            newVarDef2.LeftForces = this.GetDeformations(members[1], GeomOperation.GetLength(members[1].Geometry), combiUls);
+            var secondSupport = new VariableSpanFemResultsService.SupportResult();
+            secondSupport.SupportInx = 1;
+            secondSupport.LeftForces = this.GetDeformations(members[1], GeomOperation.GetLength(members[1].Geometry), combiUls);
             // With only two members there is no member to the right of support 1, so only its left
             // side is filled.
             if (members.Count > 2)
             {
-                newVarDef2.RightForces = this.GetDeformations(members[2], 0, combiUls);
+                secondSupport.RightForces = this.GetDeformations(members[2], 0, combiUls);
                 if (this.bays[1].OverlapEnd > 0)
                 {
-                    newVarDef2.OverlapLeftForces = this.GetDeformations(members[1], GeomOperation.GetLength(members[1].Geometry) - this.bays[1].OverlapEnd, combiUls);
+                    secondSupport.OverlapLeftForces = this.GetDeformations(members[1], GeomOperation.GetLength(members[1].Geometry) - this.bays[1].OverlapEnd, combiUls);
                 }
                 if (this.bays[2].OverlapBeg > 0)
                 {
-                    newVarDef2.OverlapRighForces = this.GetDeformations(members[2], this.bays[2].OverlapBeg, combiUls);
+                    secondSupport.OverlapRighForces = this.GetDeformations(members[2], this.bays[2].OverlapBeg, combiUls);
                 }
             }
-            result.Supports.Add(newVarDef2);
+            result.Supports.Add(secondSupport);
 
             if (members.Count > 2)
             {
-                var newVarDef3 = new VariableSpanFemResultsService.SupportResult();
-                newVarDef3.SupportInx = 2;
-                newVarDef3.LeftForces = this.GetDeformations(members[2], GeomOperation.GetLength(members[2].Geometry), combiUls);
+                var thirdSupport = new VariableSpanFemResultsService.SupportResult();
+                thirdSupport.SupportInx = 2;
+                thirdSupport.LeftForces = this.GetDeformations(members[2], GeomOperation.GetLength(members[2].Geometry), combiUls);
                 if (this.bays[2].OverlapEnd > 0)
                 {
-                    newVarDef3.OverlapLeftForces = this.GetDeformations(members[2], GeomOperation.GetLength(members[2].Geometry) - this.bays[2].OverlapEnd, combiUls);
+                    thirdSupport.OverlapLeftForces = this.GetDeformations(members[2], GeomOperation.GetLength(members[2].Geometry) - this.bays[2].OverlapEnd, combiUls);
                 }
                 if (members.Count > 3)
                 {
-                    newVarDef3.RightForces = this.GetDeformations(members[3], 0, combiUls);
+                    thirdSupport.RightForces = this.GetDeformations(members[3], 0, combiUls);
 
                     if (this.bays[3].OverlapBeg > 0)
                     {
-                        newVarDef3.OverlapRighForces = this.GetDeformations(members[3], this.bays[3].OverlapBeg, combiUls);
+                        thirdSupport.OverlapRighForces = this.GetDeformations(members[3], this.bays[3].OverlapBeg, combiUls);
                     }
                 }
-                result.Supports.Add(newVarDef3);
+                result.Supports.Add(thirdSupport);
             }
 
             if (combiSls != null)
@@ -541,11 +541,11 @@ namespace Pelvilor.CalcController.Purlins
         /// larger magnitude of each of the six components. The result is always non-negative, so
         /// the sign of the envelope is lost.
         /// </summary>
-        private static void RepeatedOverlap(float[] array1, float[] array2)
+        private static void RepeatedOverlap(float[] representativeForces, float[] repeatedForces)
         {
             for (int i = 0; i < 6; i++)
             {
-                array1[i] = Math.Max(Math.Abs(array1[i]), Math.Abs(array2[i]));
+                representativeForces[i] = Math.Max(Math.Abs(representativeForces[i]), Math.Abs(repeatedForces[i]));
             }
         }
 
@@ -705,48 +705,48 @@ namespace Pelvilor.CalcController.Purlins
                 i++;
             }
 
-            var newVarDef = new VariableSpanFemResultsService.SupportResult();
-            newVarDef.SupportInx = 0;
-            newVarDef.LeftForces = this.GetDeformations(members[0], GeomOperation.GetLength(members[0].Geometry), combiUls);
-            newVarDef.RightForces = this.GetDeformations(members[1], 0, combiUls);
-            result.Supports.Add(newVarDef);
+            var firstSupport = new VariableSpanFemResultsService.SupportResult();
+            firstSupport.SupportInx = 0;
+            firstSupport.LeftForces = this.GetDeformations(members[0], GeomOperation.GetLength(members[0].Geometry), combiUls);
+            firstSupport.RightForces = this.GetDeformations(members[1], 0, combiUls);
+            result.Supports.Add(firstSupport);
 
-            var newVarDef2 = new VariableSpanFemResultsService.SupportResult();
-            newVarDef2.SupportInx = 1;
-            newVarDef2.LeftForces = this.GetDeformations(members[1], GeomOperation.GetLength(members[1].Geometry), combiUls);
+            var secondSupport = new VariableSpanFemResultsService.SupportResult();
+            secondSupport.SupportInx = 1;
+            secondSupport.LeftForces = this.GetDeformations(members[1], GeomOperation.GetLength(members[1].Geometry), combiUls);
             if (members.Count > 2)
             {
-                newVarDef2.RightForces = this.GetDeformations(members[2], 0, combiUls);
+                secondSupport.RightForces = this.GetDeformations(members[2], 0, combiUls);
                 if (this.bays[1].OverlapEnd > 0)
                 {
-                    newVarDef2.OverlapLeftForces = this.GetDeformations(members[1], GeomOperation.GetLength(members[1].Geometry) - this.bays[1].OverlapEnd, combiUls);
+                    secondSupport.OverlapLeftForces = this.GetDeformations(members[1], GeomOperation.GetLength(members[1].Geometry) - this.bays[1].OverlapEnd, combiUls);
                 }
                 if (this.bays[2].OverlapBeg > 0)
                 {
-                    newVarDef2.OverlapRighForces = this.GetDeformations(members[2], this.bays[2].OverlapBeg, combiUls);
+                    secondSupport.OverlapRighForces = this.GetDeformations(members[2], this.bays[2].OverlapBeg, combiUls);
                 }
             }
-            result.Supports.Add(newVarDef2);
+            result.Supports.Add(secondSupport);
 
             if (members.Count > 2)
             {
-                var newVarDef3 = new VariableSpanFemResultsService.SupportResult();
-                newVarDef3.SupportInx = 2;
-                newVarDef3.LeftForces = this.GetDeformations(members[2], GeomOperation.GetLength(members[2].Geometry), combiUls);
+                var thirdSupport = new VariableSpanFemResultsService.SupportResult();
+                thirdSupport.SupportInx = 2;
+                thirdSupport.LeftForces = this.GetDeformations(members[2], GeomOperation.GetLength(members[2].Geometry), combiUls);
                 if (this.bays[2].OverlapEnd > 0)
                 {
-                    newVarDef3.OverlapLeftForces = this.GetDeformations(members[2], GeomOperation.GetLength(members[2].Geometry) - this.bays[2].OverlapEnd, combiUls);
+                    thirdSupport.OverlapLeftForces = this.GetDeformations(members[2], GeomOperation.GetLength(members[2].Geometry) - this.bays[2].OverlapEnd, combiUls);
                 }
                 if (members.Count > 3)
                 {
-                    newVarDef3.RightForces = this.GetDeformations(members[3], 0, combiUls);
+                    thirdSupport.RightForces = this.GetDeformations(members[3], 0, combiUls);
 
                     if (this.bays[3].OverlapBeg > 0)
                     {
-                        newVarDef3.OverlapRighForces = this.GetDeformations(members[3], this.bays[3].OverlapBeg, combiUls);
+                        thirdSupport.OverlapRighForces = this.GetDeformations(members[3], this.bays[3].OverlapBeg, combiUls);
                     }
                 }
-                result.Supports.Add(newVarDef3);
+                result.Supports.Add(thirdSupport);
             }
 
             if (combiSls != null)
@@ -1036,49 +1036,49 @@ namespace Pelvilor.CalcController.Purlins
                 RepeatedOverlap(innerBay.Forces[4].Values, values);
             }
 
-            var newVarDef = new VariableSpanFemResultsService.SupportResult();
-            newVarDef.SupportInx = 0;
-            newVarDef.LeftForces = this.GetDeformations(members[0], GeomOperation.GetLength(members[0].Geometry), combiUls);
-            newVarDef.RightForces = this.GetDeformations(members[1], 0, combiUls);
-            result.Supports.Add(newVarDef);
+            var firstSupport = new VariableSpanFemResultsService.SupportResult();
+            firstSupport.SupportInx = 0;
+            firstSupport.LeftForces = this.GetDeformations(members[0], GeomOperation.GetLength(members[0].Geometry), combiUls);
+            firstSupport.RightForces = this.GetDeformations(members[1], 0, combiUls);
+            result.Supports.Add(firstSupport);
 
-            var newVarDef2 = new VariableSpanFemResultsService.SupportResult();
-            newVarDef2.SupportInx = 1;
-            newVarDef2.LeftForces = this.GetDeformations(members[1], GeomOperation.GetLength(members[1].Geometry), combiUls);
+            var secondSupport = new VariableSpanFemResultsService.SupportResult();
+            secondSupport.SupportInx = 1;
+            secondSupport.LeftForces = this.GetDeformations(members[1], GeomOperation.GetLength(members[1].Geometry), combiUls);
 
             if (members.Count > 2)
             {
-                newVarDef2.RightForces = this.GetDeformations(members[2], 0, combiUls);
+                secondSupport.RightForces = this.GetDeformations(members[2], 0, combiUls);
                 if (this.bays[1].OverlapEnd > 0)
                 {
-                    newVarDef2.OverlapLeftForces = this.GetDeformations(members[1], GeomOperation.GetLength(members[1].Geometry) - this.bays[1].OverlapEnd, combiUls);
+                    secondSupport.OverlapLeftForces = this.GetDeformations(members[1], GeomOperation.GetLength(members[1].Geometry) - this.bays[1].OverlapEnd, combiUls);
                 }
                 if (this.bays[2].OverlapBeg > 0)
                 {
-                    newVarDef2.OverlapRighForces = this.GetDeformations(members[2], this.bays[2].OverlapBeg, combiUls);
+                    secondSupport.OverlapRighForces = this.GetDeformations(members[2], this.bays[2].OverlapBeg, combiUls);
                 }
             }
-            result.Supports.Add(newVarDef2);
+            result.Supports.Add(secondSupport);
 
             if (members.Count > 2)
             {
-                var newVarDef3 = new VariableSpanFemResultsService.SupportResult();
-                newVarDef3.SupportInx = 2;
-                newVarDef3.LeftForces = this.GetDeformations(members[2], GeomOperation.GetLength(members[2].Geometry), combiUls);
+                var thirdSupport = new VariableSpanFemResultsService.SupportResult();
+                thirdSupport.SupportInx = 2;
+                thirdSupport.LeftForces = this.GetDeformations(members[2], GeomOperation.GetLength(members[2].Geometry), combiUls);
                 if (this.bays[2].OverlapEnd > 0)
                 {
-                    newVarDef3.OverlapLeftForces = this.GetDeformations(members[2], GeomOperation.GetLength(members[2].Geometry) - this.bays[2].OverlapEnd, combiUls);
+                    thirdSupport.OverlapLeftForces = this.GetDeformations(members[2], GeomOperation.GetLength(members[2].Geometry) - this.bays[2].OverlapEnd, combiUls);
                 }
                 if (members.Count > 3)
                 {
-                    newVarDef3.RightForces = this.GetDeformations(members[3], 0, combiUls);
+                    thirdSupport.RightForces = this.GetDeformations(members[3], 0, combiUls);
 
                     if (this.bays[3].OverlapBeg > 0)
                     {
-                        newVarDef3.OverlapRighForces = this.GetDeformations(members[3], this.bays[3].OverlapBeg, combiUls);
+                        thirdSupport.OverlapRighForces = this.GetDeformations(members[3], this.bays[3].OverlapBeg, combiUls);
                     }
                 }
-                result.Supports.Add(newVarDef3);
+                result.Supports.Add(thirdSupport);
             }
 
             if (combiSls != null)
@@ -1212,8 +1212,8 @@ namespace Pelvilor.CalcController.Purlins
                         FEMIdent idEnd = new FEMIdent(true, 0);
                         this.femResultsProviderForces.GetDx(TypeResults.EUTInternalForces, members[i], idEnd, ref identSectionEnd);
 
-                        var num = this.femResultsProviderForces.GetNumSection(members[i]);
-                        idEnd = new FEMIdent(true, num - 1);
+                        var sectionCount = this.femResultsProviderForces.GetNumSection(members[i]);
+                        idEnd = new FEMIdent(true, sectionCount - 1);
                         this.femResultsProviderForces.GetDx(TypeResults.EUTInternalForces, members[i], idEnd, ref identSectionEnd);
 
                         this.femResultsProviderForces.GetResultsVal(TypeResults.EUTInternalForces, members[i], idEnd, 0, ref combi, out this.arrForces);
@@ -1267,13 +1267,13 @@ namespace Pelvilor.CalcController.Purlins
                 modelReaction.NodeReaction3D.Add(reactionList[0]);
                 modelReaction.NodeReaction3D.Add(reactionList[1]);
                 int middle = 2;
-                double value = reactionList[2].Rz;
+                double governingRz = reactionList[2].Rz;
                 for (int i = 3; i < 6; i++)
                 {
-                    if (value < reactionList[i].Rz)
+                    if (governingRz < reactionList[i].Rz)
                     {
                         middle = i;
-                        value = reactionList[i].Rz;
+                        governingRz = reactionList[i].Rz;
                     }
                 }
 
@@ -1390,8 +1390,8 @@ namespace Pelvilor.CalcController.Purlins
                             IIdentSection identSectionEnd = null;
                             FEMIdent idEnd = new FEMIdent(true, 0);
                             this.femResultsProviderForces.GetDx(TypeResults.EUTInternalForces, members[j], idEnd, ref identSectionEnd);
-                            var num = this.femResultsProviderForces.GetNumSection(members[j]);
-                            idEnd = new FEMIdent(true, num - 1);
+                            var sectionCount = this.femResultsProviderForces.GetNumSection(members[j]);
+                            idEnd = new FEMIdent(true, sectionCount - 1);
                             this.femResultsProviderForces.GetDx(TypeResults.EUTInternalForces, members[j], idEnd, ref identSectionEnd);
 
                             this.femResultsProviderForces.GetResultsVal(TypeResults.EUTInternalForces, members[j], idEnd, 0, ref combi, out this.arrForces);
@@ -1438,7 +1438,7 @@ namespace Pelvilor.CalcController.Purlins
                     loadCasesReaction.NodeReaction3D.Add(nodeReactionAll[0]);
                     loadCasesReaction.NodeReaction3D.Add(nodeReactionAll[1]);
                     int middle = 2;
-                    double value = nodeReactionAll[2].Rz;
+                    double governingRz = nodeReactionAll[2].Rz;
                     for (int j = 3; j < 6; j++)
                     {
                         // For uplift cases the governing inner support is the one with the
@@ -1446,18 +1446,18 @@ namespace Pelvilor.CalcController.Purlins
                         // Rz.
                         if (typeOfLoadCase == TypeOfLoadCase.WUr || typeOfLoadCase == TypeOfLoadCase.PWU)
                         {
-                            if (value > nodeReactionAll[j].Rz)
+                            if (governingRz > nodeReactionAll[j].Rz)
                             {
                                 middle = j;
-                                value = nodeReactionAll[j].Rz;
+                                governingRz = nodeReactionAll[j].Rz;
                             }
                         }
                         else
                         {
-                            if (value < nodeReactionAll[j].Rz)
+                            if (governingRz < nodeReactionAll[j].Rz)
                             {
                                 middle = j;
-                                value = nodeReactionAll[j].Rz;
+                                governingRz = nodeReactionAll[j].Rz;
                             }
                         }
                     }
@@ -1748,7 +1748,7 @@ namespace Pelvilor.CalcController.Purlins
                 }
                 else
                 {
-                    double value;
+                    double crossingX;
                     if (CI.Extension.IsZero(arrForces[4], 0.000000001f))
                     {
                         result.Add(identSection.GetDx());
@@ -1759,8 +1759,8 @@ namespace Pelvilor.CalcController.Purlins
                         // so no interpolated crossing is added a second time.
                         if (!CI.Extension.IsZero(old, 0.000000001))
                         {
-                            value = MathHelper.Interpolate(old, oldX, arrForces[4], identSection.GetDx(), 0);
-                            result.Add(value);
+                            crossingX = MathHelper.Interpolate(old, oldX, arrForces[4], identSection.GetDx(), 0);
+                            result.Add(crossingX);
                         }
                     }
                     old = arrForces[4];
