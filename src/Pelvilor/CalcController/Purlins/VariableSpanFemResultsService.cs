@@ -551,10 +551,10 @@ namespace Pelvilor.CalcController.Purlins
                     ref identSection);
                 _resultsTypeOfBayDisplacement.GetResultsVal(TypeResults.Displacement, rightSupport, FEMIdent.NotUseInx,
                     identSection.GetDx(),
-                    ref comb, out float[] result11);
+                    ref comb, out float[] rightResult);
 
-                var tmpReaction11 = new Reaction3D() {Rz = result11[2], NodeId = rightSupport.Id};
-                supportReactions.Add(tmpReaction11);
+                var rightReaction = new Reaction3D() {Rz = rightResult[2], NodeId = rightSupport.Id};
+                supportReactions.Add(rightReaction);
             }
 
 
@@ -595,26 +595,26 @@ namespace Pelvilor.CalcController.Purlins
             // Every load case starts with a coefficient of 0. The loop below switches one case to
             // 1 at a time, so each reaction belongs to a single load case.
             var comb = new CombiDescription();
-            var i1 = 0;
+            var loadCaseIndex = 0;
             foreach (ILoadCase lc in lcs)
             {
-                comb.CombiRule.Add(new CombiCoefficient(0, i1, lc));
-                i1++;
+                comb.CombiRule.Add(new CombiCoefficient(0, loadCaseIndex, lc));
+                loadCaseIndex++;
             }
 
-            i1 = 0;
+            loadCaseIndex = 0;
             foreach (ILoadCase lc in lcs)
             {
                 // Every load case id must be in the map, or the indexer throws.
                 TypeOfLoadCase type = loadCaseSM_ToTypeLoadCaseMap[lc.Id];
                 var lcReactions = new LoadCasesReaction3D();
-                var tmp = new List<Reaction3D>();
+                var supportReactions = new List<Reaction3D>();
                 lcReactions.TypeOfLoadCase = type;
                 // The entry is read, changed and stored back into the rule list, so the
                 // coefficient change takes effect in comb.
-                CombiCoefficient lcUsed = comb.CombiRule[i1];
+                CombiCoefficient lcUsed = comb.CombiRule[loadCaseIndex];
                 lcUsed.LcCoeff = 1;
-                comb.CombiRule[i1] = lcUsed;
+                comb.CombiRule[loadCaseIndex] = lcUsed;
 
                 foreach (IPointSupportNode supp in supports)
                 {
@@ -626,54 +626,54 @@ namespace Pelvilor.CalcController.Purlins
                         Rz = reaction[2],
                         MemberId = 1
                     };
-                    tmp.Add(rr3D);
+                    supportReactions.Add(rr3D);
 
                     // Only the first six supports are read. The code below relies on exactly six
                     // reactions.
-                    if (tmp.Count == 6)
+                    if (supportReactions.Count == 6)
                         break;
                 }
 
                 // The first two supports are kept as they are. Among supports 2 to 5 only one is
                 // reported, renamed "X1" with NodeId 3. That Reaction3D object is changed in
                 // place.
-                lcReactions.NodeReaction3D.Add(tmp[0]);
-                lcReactions.NodeReaction3D.Add(tmp[1]);
+                lcReactions.NodeReaction3D.Add(supportReactions[0]);
+                lcReactions.NodeReaction3D.Add(supportReactions[1]);
 
 
                 int theHighest = 2;
-                double prediction = tmp[2].Rz;
+                double prediction = supportReactions[2].Rz;
                 for (int i = 3; i < 6; i++)
                 {
                     // For TypeC and TypeB the smallest Rz is taken. For every other type the
                     // largest is taken.
                     if (type == TypeOfLoadCase.WUr || type == TypeOfLoadCase.PWU)
                     {
-                        if (prediction > tmp[i].Rz)
+                        if (prediction > supportReactions[i].Rz)
                         {
                             theHighest = i;
-                            prediction = tmp[i].Rz;
+                            prediction = supportReactions[i].Rz;
                         }
                     }
                     else
                     {
-                        if (prediction < tmp[i].Rz)
+                        if (prediction < supportReactions[i].Rz)
                         {
                             theHighest = i;
-                            prediction = tmp[i].Rz;
+                            prediction = supportReactions[i].Rz;
                         }
                     }
                 }
 
-                tmp[theHighest].NodeName = "X1";
-                tmp[theHighest].NodeId = 3;
-                lcReactions.NodeReaction3D.Add(tmp[theHighest]);
+                supportReactions[theHighest].NodeName = "X1";
+                supportReactions[theHighest].NodeId = 3;
+                lcReactions.NodeReaction3D.Add(supportReactions[theHighest]);
 
                 // The coefficient is reset to 0 before the next load case, so only one case is
                 // active in each pass.
                 lcUsed.LcCoeff = 0;
-                comb.CombiRule[i1] = lcUsed;
-                i1++;
+                comb.CombiRule[loadCaseIndex] = lcUsed;
+                loadCaseIndex++;
                 reactions.Add(lcReactions);
             }
 
