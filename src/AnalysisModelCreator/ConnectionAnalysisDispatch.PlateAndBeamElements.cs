@@ -126,9 +126,9 @@ namespace AnalysisModelCreator
         {
             if (mpcDepencines.TryGetValue(linkId, out var dependency))
             {
-                foreach (int item in dependency)
+                foreach (int dependencyId in dependency)
                 {
-                    if (nodeId == item)
+                    if (nodeId == dependencyId)
                     {
                         return false;
                     }
@@ -142,17 +142,17 @@ namespace AnalysisModelCreator
         {
             if (mpcDepencines.TryGetValue(linkId, out var dependency))
             {
-                foreach (int item in dependency)
+                foreach (int dependencyId in dependency)
                 {
-                    if (nodeId == item)
+                    if (nodeId == dependencyId)
                     {
                         return false;
                     }
                 }
 
-                foreach (int item2 in dependency)
+                foreach (int dependencyId in dependency)
                 {
-                    if (!AvailableLinks(nodeId, item2))
+                    if (!AvailableLinks(nodeId, dependencyId))
                     {
                         return false;
                     }
@@ -171,17 +171,17 @@ namespace AnalysisModelCreator
         {
             if (mpcDepencines.TryGetValue(linkId, out var dependency))
             {
-                foreach (int item in dependency)
+                foreach (int dependencyId in dependency)
                 {
-                    if (nodeId == item)
+                    if (nodeId == dependencyId)
                     {
                         return false;
                     }
                 }
 
-                foreach (int item2 in dependency)
+                foreach (int dependencyId in dependency)
                 {
-                    if (!AvailableLinkd(nodeId, item2))
+                    if (!AvailableLinkd(nodeId, dependencyId))
                     {
                         return false;
                     }
