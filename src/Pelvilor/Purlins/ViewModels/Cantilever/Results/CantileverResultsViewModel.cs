@@ -219,25 +219,25 @@ namespace Pelvilor.Purlins.ViewModels.Cantilever.Results
             // The source list is changed in place so the view stays the same object and bindings
             // do not need re-raising.
             items.Clear();
-            foreach (ProfileResult index0 in Results.BeamResults[polohaModulu + direction].Bays)
+            foreach (ProfileResult bayResult in Results.BeamResults[polohaModulu + direction].Bays)
             {
-                ProfileResultViewModel profileResultViewModel1 = ProfileResultViewModel.CreateFromIndex(polohaModulu + direction);
+                ProfileResultViewModel bayViewModel = ProfileResultViewModel.CreateFromIndex(polohaModulu + direction);
 
-                profileResultViewModel1.ProfileResults = index0;
-                profileResultViewModel1.Description = Resources.Properties.Resources.ResourceManager.GetString(profileResultViewModel1.Description) ?? profileResultViewModel1.Description;
+                bayViewModel.ProfileResults = bayResult;
+                bayViewModel.Description = Resources.Properties.Resources.ResourceManager.GetString(bayViewModel.Description) ?? bayViewModel.Description;
 
-                int num = items.Add(profileResultViewModel1);
+                int addedIndex = items.Add(bayViewModel);
                 if (CanShowMessage 
-                    && profileResultViewModel1.PurlinSpacing.IsEqual(1000))
+                    && bayViewModel.PurlinSpacing.IsEqual(1000))
                 {
                     MessageBox.Show(Resources.Properties.Resources.ResourceManager.GetString(nameof(Resources.Properties.Resources.ntf_NonStandardSpacingMessage))!);
                     CanShowMessage = false;
                 }
                 // Persists the chosen beam so that reassigning Results reopens it instead of
                 // re-running the automatic choice.
-                m_results.SelectedProfileResults = profileResultViewModel1.PolohaModulu;
+                m_results.SelectedProfileResults = bayViewModel.PolohaModulu;
             }
-            bool flag = ProfileResults.MoveCurrentToPosition(pos);
+            bool moved = ProfileResults.MoveCurrentToPosition(pos);
             // A refresh is needed because the view is not told about direct edits to a plain List
             // source.
             ProfileResults.Refresh();
