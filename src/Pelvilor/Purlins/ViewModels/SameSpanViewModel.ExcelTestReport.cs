@@ -36,23 +36,23 @@ namespace Pelvilor.Purlins.ViewModels
                     // loaded for editing.
                     IWorkbook workbook = excelEngine.Excel.Workbooks.Open(file, ExcelOpenType.Automatic, ExcelParseOptions.DoNotParseCharts);
                     IWorksheet worksheet = workbook.Worksheets[SpanFormResources.Input_SheetName]; // vstupni list
-                    IWorksheet sheet2 = workbook.Worksheets[SpanFormResources.Output_SheetName];  // vystupni list
+                    IWorksheet outputSheet = workbook.Worksheets[SpanFormResources.Output_SheetName];  // vystupni list
                     worksheet.SetValue(5, 5, string.Format("Data version {0}", Assembly.GetExecutingAssembly().GetName().Version));
                     worksheet.SetValue(5, 6, DateTime.Now.ToString(SpanFormResources.Test_date_format));
                     worksheet.SetValue(5, 7, DateTime.Now.ToString(SpanFormResources.Test_time_format));
-                    Func<double, double> func = load => load / UnitConverters.SurfaceLoadConverter.Factor;
+                    Func<double, double> convertLoad = load => load / UnitConverters.SurfaceLoadConverter.Factor;
                     worksheet.SetNumber(8, 5, densityModel.LoadWidth);
                     worksheet.SetNumber(9, 5, densityModel.BayLength);
                     worksheet.SetNumber(10, 5, densityModel.DeflectionLimit);
                     // Normal force is written only when it is enabled; the converter also receives
                     // a resource string as its parameter, and a disabled force is written as 0.
                     worksheet.SetNumber(12, 5, densityModel.IsNormalForce ? (double)UnitConverters.ForceConverter.Convert(densityModel.NormalForce, typeof(double), SpanFormResources.SFormulaFactors_Huge_Compression, null) : 0.0);
-                    worksheet.SetNumber(13, 5, func(densityModel.DeadLoad));
-                    worksheet.SetNumber(14, 5, func(densityModel.SupplementaryLoad));
-                    worksheet.SetNumber(16, 5, func(densityModel.SnowLoad));
-                    worksheet.SetNumber(17, 5, func(densityModel.WindPressure));
-                    worksheet.SetNumber(18, 5, func(densityModel.WindUplift));
-                    worksheet.SetNumber(19, 5, func(densityModel.ImposedLoad));
+                    worksheet.SetNumber(13, 5, convertLoad(densityModel.DeadLoad));
+                    worksheet.SetNumber(14, 5, convertLoad(densityModel.SupplementaryLoad));
+                    worksheet.SetNumber(16, 5, convertLoad(densityModel.SnowLoad));
+                    worksheet.SetNumber(17, 5, convertLoad(densityModel.WindPressure));
+                    worksheet.SetNumber(18, 5, convertLoad(densityModel.WindUplift));
+                    worksheet.SetNumber(19, 5, convertLoad(densityModel.ImposedLoad));
                     // The enum value is shifted by one because the sheet numbers systems from 1
                     // while the enum starts at 0; for example, enum value 2 becomes 3.
                     worksheet.SetNumber(7, 10, (int)densityModel.System + 1);
@@ -155,7 +155,7 @@ namespace Pelvilor.Purlins.ViewModels
                     IList<CombinationCritical> criticalCombinations = SameSpanController.GetCriticalCombinations(densityModel);
                     InputParams inputParams = SameSpanController.GetInputParams(densityModel, criticalCombinations);
                     IDictionary<TypeOfLoadCase, double> loadings = SameSpanController.GetLoadings(densityModel, null);
-                    FillCombinationSheet(densityModel, sheet2, criticalCombinations, inputParams, loadings);
+                    FillCombinationSheet(densityModel, outputSheet, criticalCombinations, inputParams, loadings);
                     // Result cells are cleared first so that values left over from an earlier
                     // export never survive into a run that produces no result.
                     worksheet.Range[30, 3, 30, 5].Clear(ExcelClearOptions.ClearContent);
@@ -184,9 +184,9 @@ namespace Pelvilor.Purlins.ViewModels
                         if (densityModel.CalculationSettings.CheckedConditions.HasFlag(CheckedCond.C1) && bayResult.StrutsCount == 0)
                             worksheet.SetNumber(33, 26, densityModel.CalculationSettings.CheckedConditions.HasFlag(CheckedCond.C1_0Struct) ? 1.0 : 0.0);
                         worksheet.SetText(14, 10, bayResult.Profile);
-                        worksheet.SetNumber(30, 3, func(results.LoadingResults[0].Sls));
-                        worksheet.SetNumber(30, 4, func(results.LoadingResults[0].UlsDownload));
-                        worksheet.SetNumber(30, 5, func(results.LoadingResults[0].UlsUplift));
+                        worksheet.SetNumber(30, 3, convertLoad(results.LoadingResults[0].Sls));
+                        worksheet.SetNumber(30, 4, convertLoad(results.LoadingResults[0].UlsDownload));
+                        worksheet.SetNumber(30, 5, convertLoad(results.LoadingResults[0].UlsUplift));
                         worksheet.SetNumber(30, 8, bayResult.C1D);
                         worksheet.SetNumber(30, 9, bayResult.C2D);
                         worksheet.SetNumber(30, 10, bayResult.C3D);
