@@ -579,11 +579,11 @@ namespace PurlinChecks
             }
         }
 
-        private double[] GetSleevedCoefficients(int spanIndex, bool flag)
+        private double[] GetSleevedCoefficients(int spanIndex, bool steepRoof)
         {
             // Only the first coefficient is replaced, with Eta[spanIndex]. The Eta array must
             // therefore cover every span index that is checked.
-            double[] coefficients = ExtendedSystemCalculation.GetSleevedCoefficients(spanIndex, flag);
+            double[] coefficients = ExtendedSystemCalculation.GetSleevedCoefficients(spanIndex, steepRoof);
             if (railsData.CalculationSettings.IsEta)
             {
                 coefficients[0] = railsData.CalculationSettings.Eta[spanIndex];
