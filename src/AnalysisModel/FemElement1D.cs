@@ -94,7 +94,7 @@ namespace AnalysisModel
     /// <returns></returns>
     public override string ToString()
     {
-      string str = string.Empty; 
+      string cardText = string.Empty; 
       // Long format puts the name in 8 columns, then four 16-column fields, then an 8-column
       // continuation marker, so each line holds four values.
       if (LongFormat)
@@ -109,24 +109,24 @@ namespace AnalysisModel
         {
           // The trailing "*" marks a continuation of the card on the next line, which starts with
           // "*".
-          string str1 = string.Format(CultureInfo.InvariantCulture, "{0,-8}{1,-16}{2,-16}{3,-16}{4,-16}{5,-8}", "CBAR*", ID, IdPhysicalType1D, IdBeginNode, IdEndNode, "*");
+          string firstLine = string.Format(CultureInfo.InvariantCulture, "{0,-8}{1,-16}{2,-16}{3,-16}{4,-16}{5,-8}", "CBAR*", ID, IdPhysicalType1D, IdBeginNode, IdEndNode, "*");
           // In long format the orientation values use the same extended field formatting as the
           // eccentricities.
-          string str2 = string.Format(CultureInfo.InvariantCulture, "{0,-8}{1,-16}{2,-16}{3,-16}{4,-16}{5,-8}", "*", NastranFormat.DoubleToAnExtendFormatedString(DirectionXPrinciple), NastranFormat.DoubleToAnExtendFormatedString(DirectionYPrinciple), NastranFormat.DoubleToAnExtendFormatedString(DirectionZPrinciple), string.Empty, "*");
-          string str3 = string.Format(CultureInfo.InvariantCulture, "{0,-8}{1,-16}{2,-16}{3,-16}{4,-16}{5,-8}", "*", string.Empty, string.Empty, ecxb, ecyb, "*");
+          string secondLine = string.Format(CultureInfo.InvariantCulture, "{0,-8}{1,-16}{2,-16}{3,-16}{4,-16}{5,-8}", "*", NastranFormat.DoubleToAnExtendFormatedString(DirectionXPrinciple), NastranFormat.DoubleToAnExtendFormatedString(DirectionYPrinciple), NastranFormat.DoubleToAnExtendFormatedString(DirectionZPrinciple), string.Empty, "*");
+          string thirdLine = string.Format(CultureInfo.InvariantCulture, "{0,-8}{1,-16}{2,-16}{3,-16}{4,-16}{5,-8}", "*", string.Empty, string.Empty, ecxb, ecyb, "*");
           // The last line closes with an empty field, which ends the card.
-          string str4 = string.Format(CultureInfo.InvariantCulture, "{0,-8}{1,-16}{2,-16}{3,-16}{4,-16}{5,-8}", "*", eczb, ecxe, ecye, ecze, string.Empty);
-          str = str1 + "\n" + str2 + "\n" + str3 + "\n" + str4;
+          string fourthLine = string.Format(CultureInfo.InvariantCulture, "{0,-8}{1,-16}{2,-16}{3,-16}{4,-16}{5,-8}", "*", eczb, ecxe, ecye, ecze, string.Empty);
+          cardText = firstLine + "\n" + secondLine + "\n" + thirdLine + "\n" + fourthLine;
         }
         else if (Type.Equals(FemElement1DType.Rod))
         {
-          string str1 = string.Format(CultureInfo.InvariantCulture, "{0,-8}{1,-16}{2,-16}{3,-16}{4,-16}{5,-8}", "CROD*", ID, IdPhysicalType1D, IdBeginNode, IdEndNode, "*");
+          string firstLine = string.Format(CultureInfo.InvariantCulture, "{0,-8}{1,-16}{2,-16}{3,-16}{4,-16}{5,-8}", "CROD*", ID, IdPhysicalType1D, IdBeginNode, IdEndNode, "*");
           // The prestressing type is written as its integer value in the fourth data field.
-          string str2 = string.Format(CultureInfo.InvariantCulture, "{0,-8}{1,-16}{2,-16}{3,-16}{4,-16}{5,-8}", "*", string.Empty, string.Empty, (int)TypeOfPrestressing, string.Empty, string.Empty);
-          str = str1 + "\n" + str2;
+          string secondLine = string.Format(CultureInfo.InvariantCulture, "{0,-8}{1,-16}{2,-16}{3,-16}{4,-16}{5,-8}", "*", string.Empty, string.Empty, (int)TypeOfPrestressing, string.Empty, string.Empty);
+          cardText = firstLine + "\n" + secondLine;
         }
 
-        return str;
+        return cardText;
       }
       else
       {
@@ -140,17 +140,17 @@ namespace AnalysisModel
           string ecze = NastranFormat.DoubleToStringFormated(EccentricityEndZ);
           // In short format the orientation is always written with three decimals, for example 1
           // becomes "1.000".
-          string str1 = string.Format(CultureInfo.InvariantCulture, "{0,-8}{1,-8}{2,-8}{3,-8}{4,-8}{5,-8:0.000}{6,-8:0.000}{7,-8:0.000}{8,-8}{9,-8}", "CBAR", ID, IdPhysicalType1D, IdBeginNode, IdEndNode, DirectionXPrinciple, DirectionYPrinciple, DirectionZPrinciple, string.Empty, "+");
+          string firstLine = string.Format(CultureInfo.InvariantCulture, "{0,-8}{1,-8}{2,-8}{3,-8}{4,-8}{5,-8:0.000}{6,-8:0.000}{7,-8:0.000}{8,-8}{9,-8}", "CBAR", ID, IdPhysicalType1D, IdBeginNode, IdEndNode, DirectionXPrinciple, DirectionYPrinciple, DirectionZPrinciple, string.Empty, "+");
           // The continuation line starts with "+" to match the "+" that ends the first line.
-          string str2 = string.Format(CultureInfo.InvariantCulture, "{0,-8}{1,-8}{2,-8}{3,-8}{4,-8}{5,-8}{6,-8}{7,-8}{8,-8}", "+", string.Empty, string.Empty, ecxb, ecyb, eczb, ecxe, ecye, ecze);
-          str = str1 + "\n" + str2;
+          string secondLine = string.Format(CultureInfo.InvariantCulture, "{0,-8}{1,-8}{2,-8}{3,-8}{4,-8}{5,-8}{6,-8}{7,-8}{8,-8}", "+", string.Empty, string.Empty, ecxb, ecyb, eczb, ecxe, ecye, ecze);
+          cardText = firstLine + "\n" + secondLine;
         }
         else if (Type.Equals(FemElement1DType.Rod))
         {
-          str = string.Format(CultureInfo.InvariantCulture, "{0,-8}{1,-8}{2,-8}{3,-8}{4,-8}{5,-8}{6,-8}{7,-8}", "CROD", ID, IdPhysicalType1D, IdBeginNode, IdEndNode, string.Empty, string.Empty, (int)TypeOfPrestressing);
+          cardText = string.Format(CultureInfo.InvariantCulture, "{0,-8}{1,-8}{2,-8}{3,-8}{4,-8}{5,-8}{6,-8}{7,-8}", "CROD", ID, IdPhysicalType1D, IdBeginNode, IdEndNode, string.Empty, string.Empty, (int)TypeOfPrestressing);
         }
 
-        return str;
+        return cardText;
       }
     }
   }

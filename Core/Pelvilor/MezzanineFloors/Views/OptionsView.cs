@@ -42,10 +42,10 @@ namespace Pelvilor.MezzanineFloors.Views
             // The checked conditions of the beams and of the girder, one check box a condition.
             foreach (var name in new[] { "CheckedConditionsBeam", "CheckedConditionsGirder" })
             {
-                foreach (var flag in new[] { CheckedCond.C1, CheckedCond.C2, CheckedCond.C3, CheckedCond.C1_0Struct })
+                foreach (var condition in new[] { CheckedCond.C1, CheckedCond.C2, CheckedCond.C3, CheckedCond.C1_0Struct })
                 {
-                    var box = new CheckBox { Content = name + " " + flag, Margin = new Thickness(6, 4, 2, 2) };
-                    box.SetBinding(CheckBox.IsCheckedProperty, new Binding("Data." + name) { Mode = BindingMode.TwoWay, Converter = new FlagsEnumToBooleanValueConverter(), ConverterParameter = flag });
+                    var box = new CheckBox { Content = name + " " + condition, Margin = new Thickness(6, 4, 2, 2) };
+                    box.SetBinding(CheckBox.IsCheckedProperty, new Binding("Data." + name) { Mode = BindingMode.TwoWay, Converter = new FlagsEnumToBooleanValueConverter(), ConverterParameter = condition });
                     panel.Children.Add(box);
                 }
             }
