@@ -137,8 +137,8 @@ namespace ConModeler.ConnectionPlugIn
             // takes the code's bridge, editions, steel settings and detailing constraints.
             var header = connItemPersitence.DataWs.HeaderData;
             var steelSettings = connItemPersitence.Owner.Container.Resolve<ISteelSettingsProvider>();
-            var obj = Activator.CreateInstance(checkCalculatorType, CodeBridgeFactory.CreateCodeBridge(code, steelSettings, header.CodeEditionData, (int)header.AnalysisCheck), header.CodeEditionData, steelSettings, PrideZa.ConnectionCheck.Detailing.DetailingFactory.CreateConstraints(code, steelSettings));
-            return obj as ICheckCalculator;
+            var calculator = Activator.CreateInstance(checkCalculatorType, CodeBridgeFactory.CreateCodeBridge(code, steelSettings, header.CodeEditionData, (int)header.AnalysisCheck), header.CodeEditionData, steelSettings, PrideZa.ConnectionCheck.Detailing.DetailingFactory.CreateConstraints(code, steelSettings));
+            return calculator as ICheckCalculator;
         }
 
         /// <summary>
@@ -887,17 +887,17 @@ namespace ConModeler.ConnectionPlugIn
 
                     // The distance d runs on across all struct nodes of one weld. Index 4 of each
                     // node's values is plotted as sigmaEquiv.
-                    foreach (var item1 in item.ForcesAllItems)
+                    foreach (var structNodeEntry in item.ForcesAllItems)
                     {
-                        var structNode = item1.Value;
+                        var structNode = structNodeEntry.Value;
                         // prev restarts at 0 for each struct node, so the first node's step
                         // depends on whether node 0 is mapped.
                         int prev = 0;
                         int curr = 0;
-                        foreach (var item2 in structNode)
+                        foreach (var nodeEntry in structNode)
                         {
-                            curr = item2.Key;
-                            var sigmaEquiv = item2.Value[4];
+                            curr = nodeEntry.Key;
+                            var sigmaEquiv = nodeEntry.Value[4];
                             double[] xy = new double[] { d, sigmaEquiv };
                             item.WeldStressDiagram.Add(xy);
 
@@ -911,7 +911,7 @@ namespace ConModeler.ConnectionPlugIn
                             {
                                 double distance = CI.Geometry3D.GeomOperation.Distance(point3D2, point3D1);
                                 d += distance;
-                                sigmaEquiv = item2.Value[4];
+                                sigmaEquiv = nodeEntry.Value[4];
                                 double[] xy2 = new double[] { d, sigmaEquiv };
                                 item.WeldStressDiagram.Add(xy2);
                             }
