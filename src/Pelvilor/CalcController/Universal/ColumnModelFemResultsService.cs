@@ -91,12 +91,12 @@ namespace Pelvilor.CalcController.Universal
             IIdentSection section = null;
             _resultProvider.ClearTemporaryResultsInProvider();
             var readResultsFromSolver = _resultProvider.ReadResultsFromSolver(_femSettingsUls, _analysisModelManagerData);
-            var numSection = 0.0;
+            var wallLoadMoment = 0.0;
             // Extra moment from the eccentric wall load, added to My of every section of the Dead (wall) case. The
             // wall height taken is at most 1.5; with ColumnWeight 2, LoadWidth 3,
             // ColumnExcentricity 0.1 and HeightOfWall 4 it gives 2 * 3 * 0.1 * 1.5 = 0.9.
             if (facadeData.IsHeightOfWall)
-                numSection = facadeData.ColumnWeight * facadeData.LoadWidth * facadeData.ColumnExcentricity * Math.Min(1.5, facadeData.HeightOfWall);
+                wallLoadMoment = facadeData.ColumnWeight * facadeData.LoadWidth * facadeData.ColumnExcentricity * Math.Min(1.5, facadeData.HeightOfWall);
             foreach (var member in members)
             {
                 var beamResult = new BeamResults();
@@ -129,7 +129,7 @@ namespace Pelvilor.CalcController.Universal
                             FEMIdent.NotUseInx,
                             section.GetDx(),
                             ref combiDescription,
-                            out var numArray);
+                            out var resultValues);
                         var forces3D = new SectionForces3D();
                         forces3D.SectionId = section.GetDx();
                         forces3D.SectionIndex = sectionIndex;
@@ -154,13 +154,13 @@ namespace Pelvilor.CalcController.Universal
                             if (_facadeData.IsHeightOfWall)
                                 forces3D.Nx += _facadeData.HeightOfWall * _facadeData.LoadWidth * _facadeData.ColumnWeight;
                         }
-                        forces3D.Vy = numArray[1];
-                        forces3D.Vz = numArray[2];
-                        forces3D.My = numArray[4];
+                        forces3D.Vy = resultValues[1];
+                        forces3D.Vz = resultValues[2];
+                        forces3D.My = resultValues[4];
                         if (loadCaseCombiResults.TypeOfLoadCase == TypeOfLoadCase.Dead)
-                            forces3D.My += numSection;
-                        forces3D.Mz = numArray[5];
-                        // The same numArray variable now receives displacements; index 2 is read
+                            forces3D.My += wallLoadMoment;
+                        forces3D.Mz = resultValues[5];
+                        // The same resultValues variable now receives displacements; index 2 is read
                         // as the deflection.
                         _resultProvider.GetResultsVal(
                             TypeResults.Displacements,
@@ -168,10 +168,10 @@ namespace Pelvilor.CalcController.Universal
                             FEMIdent.NotUseInx,
                             section.GetDx(),
                             ref combiDescription,
-                            out numArray);
+                            out resultValues);
                         // The deflection sign is reversed, and for a double profile it is halved
                         // since two profiles share the load.
-                        forces3D.Wz = _facadeData.DoubleProfile ? -numArray[2] / 2.0f : -numArray[2];
+                        forces3D.Wz = _facadeData.DoubleProfile ? -resultValues[2] / 2.0f : -resultValues[2];
                         sectionForces3DList.Add(forces3D);
                     }
                     // The coefficient is reset to zero after the sections are read, so the next
@@ -294,29 +294,29 @@ namespace Pelvilor.CalcController.Universal
             {
                 ModelId = modelID
             };
-            var objArray = _serviceInputParam.StructuralModel.ContainerStorage.GetContainer<IMember1D>().ToArray();
-            var array = _serviceInputParam.StructuralModel.ContainerStorage.GetContainer<ILoadCase>().ToArray();
-            var list1 = new List<IElement1D>();
+            var members = _serviceInputParam.StructuralModel.ContainerStorage.GetContainer<IMember1D>().ToArray();
+            var loadCases = _serviceInputParam.StructuralModel.ContainerStorage.GetContainer<ILoadCase>().ToArray();
+            var elements = new List<IElement1D>();
             for (var index = begMember; index <= endMember; ++index)
-                list1.AddRange(objArray[index].Elements1D);
+                elements.AddRange(members[index].Elements1D);
             var combiDescription = new CombiDescription();
             // The self-weight case is the first load case flagged IsSelfWeight; it is the only
             // entry of the combination, with coefficient 1.
-            var loadCase = array.FirstOrDefault(c => c.IsSelfWeight);
+            var loadCase = loadCases.FirstOrDefault(c => c.IsSelfWeight);
             combiDescription.CombiRule.Add(new CombiCoefficient(1f, 0, loadCase));
-            var list2 = _serviceInputParam.StructuralModel.ContainerStorage.GetContainer<IPointSupportNode>().ToArray();
+            var pointSupportNodes = _serviceInputParam.StructuralModel.ContainerStorage.GetContainer<IPointSupportNode>().ToArray();
             var ident = new FEMIdent(true, 0);
             IIdentSection section = null;
-            var num1 = 1;
-            using (var enumerator = list1.GetEnumerator())
+            var nodeNumber = 1;
+            using (var enumerator = elements.GetEnumerator())
             {
                 while (enumerator.MoveNext())
                 {
                     var m = enumerator.Current;
                     // Supports are found by exact point equality between the support point and the
                     // element end points.
-                    var pointSupportNode1 = list2.FirstOrDefault(p => p.GeoPoint == m.LineSegment.StartPoint);
-                    var pointSupportNode2 = list2.FirstOrDefault(p => p.GeoPoint == m.LineSegment.EndPoint);
+                    var pointSupportNode1 = pointSupportNodes.FirstOrDefault(p => p.GeoPoint == m.LineSegment.StartPoint);
+                    var pointSupportNode2 = pointSupportNodes.FirstOrDefault(p => p.GeoPoint == m.LineSegment.EndPoint);
                     // A support already in the list is skipped, so a node shared by two elements
                     // gives one reaction.
                     if (pointSupportNode1 != null && modelSwReaction.NodeReaction3D.FirstOrDefault(r => r.NodeId == pointSupportNode1.Id) == null)
@@ -328,19 +328,19 @@ namespace Pelvilor.CalcController.Universal
                             FEMIdent.NotUseInx,
                             section.GetDx(),
                             ref combiDescription,
-                            out var numArray);
+                            out var reactionValues);
                         var reaction3D = new Reaction3D()
                         {
-                            Rx = numArray[2],
+                            Rx = reactionValues[2],
                             NodeId = pointSupportNode1.Id,
-                            NodeName = num1.ToString()
+                            NodeName = nodeNumber.ToString()
                         };
                         // The reaction is divided by 9.81, multiplied by 10 and doubled for a
                         // double profile, at both the start and the end node.
                         reaction3D.Rx = reaction3D.Rx / 9.81 * 10.0;
                         if (_facadeData.DoubleProfile)
                             reaction3D.Rx *= 2.0;
-                        ++num1;
+                        ++nodeNumber;
                         modelSwReaction.NodeReaction3D.Add(reaction3D);
                     }
                     if (pointSupportNode2 != null && modelSwReaction.NodeReaction3D.FirstOrDefault(r => r.NodeId == pointSupportNode2.Id) == null)
@@ -352,17 +352,17 @@ namespace Pelvilor.CalcController.Universal
                             FEMIdent.NotUseInx,
                             section.GetDx(),
                             ref combiDescription,
-                            out var numArray);
+                            out var reactionValues);
                         var reaction3D = new Reaction3D()
                         {
-                            Rx = numArray[2],
+                            Rx = reactionValues[2],
                             NodeId = pointSupportNode2.Id,
-                            NodeName = num1.ToString()
+                            NodeName = nodeNumber.ToString()
                         };
                         reaction3D.Rx = reaction3D.Rx / 9.81 * 10.0;
                         if (_facadeData.DoubleProfile)
                             reaction3D.Rx *= 2.0;
-                        ++num1;
+                        ++nodeNumber;
                         modelSwReaction.NodeReaction3D.Add(reaction3D);
                     }
                     if (modelSwReaction.NodeReaction3D.Count == 2)
@@ -380,17 +380,17 @@ namespace Pelvilor.CalcController.Universal
         {
             var loadCasesReaction3DList = new List<LoadCasesReaction3D>();
             var readResultsFromSolver = _reactionResultProvider.ReadResultsFromSolver(_femSettingsSupport, _analysisModelManagerData);
-            var array1 = _serviceInputParam.StructuralModel.ContainerStorage.GetContainer<IPointSupportNode>().ToArray();
-            var array2 = _serviceInputParam.StructuralModel.ContainerStorage.GetContainer<ILoadCase>().ToArray();
+            var pointSupportNodes = _serviceInputParam.StructuralModel.ContainerStorage.GetContainer<IPointSupportNode>().ToArray();
+            var loadCases = _serviceInputParam.StructuralModel.ContainerStorage.GetContainer<ILoadCase>().ToArray();
             var combiDescription = new CombiDescription();
             var cnt = 0;
-            foreach (var loadCase in array2)
+            foreach (var loadCase in loadCases)
             {
                 combiDescription.CombiRule.Add(new CombiCoefficient(0.0f, cnt, loadCase));
                 ++cnt;
             }
             cnt = 0;
-            foreach (var loadCase in array2)
+            foreach (var loadCase in loadCases)
             {
                 var typeOfLoadCase = loadCaseSM_ToTypeLoadCaseMap[loadCase.Id];
                 var item = new LoadCasesReaction3D();
@@ -398,20 +398,20 @@ namespace Pelvilor.CalcController.Universal
                 var combiCoefficient = combiDescription.CombiRule[cnt];
                 combiCoefficient.LcCoeff = 1f;
                 combiDescription.CombiRule[cnt] = combiCoefficient;
-                var num1 = 0;
-                // num1 picks the reaction component: self-weight and Dead (wall) cases store component 2
+                var reactionComponent = 0;
+                // reactionComponent picks the reaction component: self-weight and Dead (wall) cases store component 2
                 // in Rx without sign change. All other cases stay at 0 and store the negated
                 // component 0 in Rz; case 1 is never selected here.
                 if (typeOfLoadCase == TypeOfLoadCase.SW || typeOfLoadCase == TypeOfLoadCase.Dead)
-                    num1 = 2;
-                for (var index = 0; index < array1.Length; ++index)
+                    reactionComponent = 2;
+                for (var index = 0; index < pointSupportNodes.Length; ++index)
                 {
-                    var pointSupportNode = array1[index];
+                    var pointSupportNode = pointSupportNodes[index];
                     var reactionResultsVal = GetReactionResultsVal(pointSupportNode, combiDescription);
                     var reaction3D = new Reaction3D();
                     reaction3D.NodeId = pointSupportNode.Id;
                     reaction3D.NodeName = pointSupportNode.Name;
-                    switch (num1)
+                    switch (reactionComponent)
                     {
                         case 0:
                             reaction3D.Rz = -reactionResultsVal[0];
@@ -452,8 +452,8 @@ namespace Pelvilor.CalcController.Universal
                 FEMIdent.NotUseInx,
                 0.0,
                 ref combiDescription,
-                out var numArray1);
-            return numArray1;
+                out var reactionValues);
+            return reactionValues;
         }
     }
 }
