@@ -50,20 +50,20 @@ namespace Pelvilor.CalcController.Universal
             // The highest LevelOfCalculation among all members. Members at this level get fixed
             // supports at both ends; members at lower levels are checked against the level
             // directly above them.
-            int num = universalModel.Geometry.Members.Max((MemberData member) => member.LevelOfCalculation);
-            int num1 = num;
+            int maxLevel = universalModel.Geometry.Members.Max((MemberData member) => member.LevelOfCalculation);
+            int highestLevel = maxLevel;
             try
             {
                 // All model items below are created inside one transaction, which is closed in the
                 // finally block.
                 structuralModel.ContainerStorage.BeginTransaction(CI.DataModel.TransactionType.Execution);
-                double num2;
-                double num3;
+                double yieldStrength;
+                double elasticModulus;
                 // Yield strength and elastic modulus come from the country's profile set and are
                 // shared by all members.
-                DataTools.ReadYieldAndModulus(ProfilesZ.GetInstance(universalModel.CountryCode), out num2, out num3);
+                DataTools.ReadYieldAndModulus(ProfilesZ.GetInstance(universalModel.CountryCode), out yieldStrength, out elasticModulus);
 
-                IMatSteel steel = structuralModel.MaterialFactory.CreateMatSteel(num2, num3);
+                IMatSteel steel = structuralModel.MaterialFactory.CreateMatSteel(yieldStrength, elasticModulus);
 
                 IList<IPoint3D> points = new List<IPoint3D>();
 
@@ -96,9 +96,9 @@ namespace Pelvilor.CalcController.Universal
                     // tuples[0] below assumes at least one point, and a member needs two points to
                     // get any element.
                     IList<(IPoint3D, bool)> tuples = this.PointsBuilderMethod(geomItemFactory, memberData, points, pointsOnMember, universalModel.Geometry.Width, universalModel.Geometry.Length);
-                    List<(double, double, bool)> list;
-                    List<MemberImportantPoint> list0 = pointsOnMember[memberData.Id].Distinct((MemberImportantPoint first, MemberImportantPoint second) => first.BeginPos == second.BeginPos).Where((MemberImportantPoint importantPoint) => !importantPoint.FromPointForces).ToList<MemberImportantPoint>();
-                    list = UniversalModuleController.GetSegments(list0, memberData);
+                    List<(double, double, bool)> segments;
+                    List<MemberImportantPoint> importantPoints = pointsOnMember[memberData.Id].Distinct((MemberImportantPoint first, MemberImportantPoint second) => first.BeginPos == second.BeginPos).Where((MemberImportantPoint importantPoint) => !importantPoint.FromPointForces).ToList<MemberImportantPoint>();
+                    segments = UniversalModuleController.GetSegments(importantPoints, memberData);
                     ValueTuple<IPoint3D, bool> item = tuples[0];
                     // Each consecutive pair of nodes becomes one element, so n nodes give n-1
                     // elements. Item becomes the end node of the last element, which chains the
@@ -204,7 +204,7 @@ namespace Pelvilor.CalcController.Universal
                     // Members on the highest level are held against all three translations at both
                     // ends. One rotation is also held: RX when the member is horizontal, RY
                     // otherwise.
-                    if (memberData.LevelOfCalculation == num1)
+                    if (memberData.LevelOfCalculation == highestLevel)
                     {
                         IPointSupportNode pointSupportNode3 = structureItemFactory.CreatePointSupportNode();
                         pointSupportNode3.GeoPoint = tuples[0].Item1;
@@ -240,10 +240,10 @@ namespace Pelvilor.CalcController.Universal
                         // Members one level above this one are the ones that can carry its ends.
                         // An end that meets one of them gets a hinge; an end that does not is
                         // pinned by a support.
-                        List<MemberData> list2 = universalModel.Geometry.Members.Where((MemberData other) => other.LevelOfCalculation == memberData.LevelOfCalculation + 1).ToList<MemberData>();
-                        bool flag = false;
-                        bool flag2 = false;
-                        foreach (MemberData memberData2 in list2)
+                        List<MemberData> membersAbove = universalModel.Geometry.Members.Where((MemberData other) => other.LevelOfCalculation == memberData.LevelOfCalculation + 1).ToList<MemberData>();
+                        bool beginOnMemberAbove = false;
+                        bool endOnMemberAbove = false;
+                        foreach (MemberData memberData2 in membersAbove)
                         {
                             Point point = new Point
                             {
@@ -262,31 +262,31 @@ namespace Pelvilor.CalcController.Universal
                             {
                                 if (tuples[0].Item1.X.IsEqual(point.X, 1E-10))
                                 {
-                                    flag = true;
+                                    beginOnMemberAbove = true;
                                 }
                                 else
                                 {
-                                    IPoint3D item1 = tuples[tuples.Count - 1].Item1;
-                                    if (item1.X.IsEqual(point2.X, 1E-10))
+                                    IPoint3D lastNode = tuples[tuples.Count - 1].Item1;
+                                    if (lastNode.X.IsEqual(point2.X, 1E-10))
                                     {
-                                        flag2 = true;
+                                        endOnMemberAbove = true;
                                     }
                                 }
                             }
                             else if (tuples[0].Item1.Y.IsEqual(point.Y, 1E-10))
                             {
-                                flag = true;
+                                beginOnMemberAbove = true;
                             }
                             else
                             {
-                                IPoint3D item1 = tuples[tuples.Count - 1].Item1;
-                                if (item1.Y.IsEqual(point2.Y, 1E-10))
+                                IPoint3D lastNode = tuples[tuples.Count - 1].Item1;
+                                if (lastNode.Y.IsEqual(point2.Y, 1E-10))
                                 {
-                                    flag2 = true;
+                                    endOnMemberAbove = true;
                                 }
                             }
                         }
-                        if (!flag)
+                        if (!beginOnMemberAbove)
                         {
                             IPointSupportNode pointSupportNode3 = structureItemFactory.CreatePointSupportNode();
                             ValueTuple<IPoint3D, bool> valueTuple2 = tuples[0];
@@ -305,7 +305,7 @@ namespace Pelvilor.CalcController.Universal
                             hingeElement1D.HingeTypeRZ = HingeTypeInDirrection.Free;
                             member1D.HingeBegin = hingeElement1D;
                         }
-                        if (!flag2)
+                        if (!endOnMemberAbove)
                         {
                             IPointSupportNode pointSupportNode4 = structureItemFactory.CreatePointSupportNode();
                             ValueTuple<IPoint3D, bool> valueTuple2 = tuples[tuples.Count - 1];
@@ -344,24 +344,24 @@ namespace Pelvilor.CalcController.Universal
                 // The self-weight value follows the same fallback as the designation choice above.
                 // If none of the three profile keys is in profileWeight, the lookup throws
                 // KeyNotFoundException.
-                double num4 = 0.0;
+                double selfWeight = 0.0;
                 if (profileWeight.ContainsKey(UniversalModelStructuralModelBuilder.CssCalculatedName))
                 {
-                    num4 = profileWeight[UniversalModelStructuralModelBuilder.CssCalculatedName];
+                    selfWeight = profileWeight[UniversalModelStructuralModelBuilder.CssCalculatedName];
                 }
                 else if (universalModel.CountryCode != CountryCode.ES)
                 {
-                    num4 = profileWeight["C120X45X2"];
+                    selfWeight = profileWeight["C120X45X2"];
                 }
                 else
                 {
-                    num4 = profileWeight["CR120x45x2"];
+                    selfWeight = profileWeight["CR120x45x2"];
                 }
                 foreach (MemberData memberData in universalModel.Geometry.Members)
                 {
                     // Self weight is applied along the whole member, from relative position 0 to
                     // 1, in the local Z direction.
-                    BuildLoadOnLine(loadingFactory, sectionReactionCase, num4, idMemberPointRelation[memberData.Id], 0.0, 1.0, Direction.Y, LoadDirection.LD_Z_Loc);
+                    BuildLoadOnLine(loadingFactory, sectionReactionCase, selfWeight, idMemberPointRelation[memberData.Id], 0.0, 1.0, Direction.Y, LoadDirection.LD_Z_Loc);
                 }
                 sectionReactionCase = loadingFactory.CreateLoadCase(2);
                 sectionReactionCase.LoadType = LoadCaseType.Fixed;
@@ -479,7 +479,7 @@ namespace Pelvilor.CalcController.Universal
                         X = memberData.X2.Position * universalModel.Geometry.Width,
                         Y = memberData.Y2.Position * universalModel.Geometry.Length
                     };
-                    bool flag3 = memberData.IsHorizontal();
+                    bool isHorizontal = memberData.IsHorizontal();
                     // Each load type is applied once for every zone on each side of the member,
                     // left and right. The isLeft flag picks which load width and load area are
                     // used.
@@ -489,12 +489,12 @@ namespace Pelvilor.CalcController.Universal
                         foreach (ZoneData zoneData in memberData.LoadWidthLeft)
                         {
                             ZoneData zoneDataLocal = zoneData;
-                            CreateLoad(universalModel, loadingFactory, idMemberPointRelation, loadCase, mainLoads, edgeLoads, memberData, point3, point4, flag3, keyValuePair.Key, zoneDataLocal, true);
+                            CreateLoad(universalModel, loadingFactory, idMemberPointRelation, loadCase, mainLoads, edgeLoads, memberData, point3, point4, isHorizontal, keyValuePair.Key, zoneDataLocal, true);
                         }
                         foreach (ZoneData zoneData2 in memberData.LoadWidthRight)
                         {
                             ZoneData zoneDataLocal2 = zoneData2;
-                            CreateLoad(universalModel, loadingFactory, idMemberPointRelation, loadCase, mainLoads, edgeLoads, memberData, point3, point4, flag3, keyValuePair.Key, zoneDataLocal2, false);
+                            CreateLoad(universalModel, loadingFactory, idMemberPointRelation, loadCase, mainLoads, edgeLoads, memberData, point3, point4, isHorizontal, keyValuePair.Key, zoneDataLocal2, false);
                         }
                     }
                     foreach (KeyValuePair<TypeOfLoadCase, double> keyValuePair in uniformLoads)
@@ -503,12 +503,12 @@ namespace Pelvilor.CalcController.Universal
                         foreach (ZoneData zoneData3 in memberData.LoadWidthLeft)
                         {
                             ZoneData zoneDataLocal3 = zoneData3;
-                            CreateLoad(universalModel, loadingFactory, idMemberPointRelation, loadCase, uniformLoads, uniformEdgeLoads, memberData, point3, point4, flag3, keyValuePair.Key, zoneDataLocal3, true);
+                            CreateLoad(universalModel, loadingFactory, idMemberPointRelation, loadCase, uniformLoads, uniformEdgeLoads, memberData, point3, point4, isHorizontal, keyValuePair.Key, zoneDataLocal3, true);
                         }
                         foreach (ZoneData zoneData4 in memberData.LoadWidthRight)
                         {
                             ZoneData zoneDataLocal4 = zoneData4;
-                            CreateLoad(universalModel, loadingFactory, idMemberPointRelation, loadCase, uniformLoads, uniformEdgeLoads, memberData, point3, point4, flag3, keyValuePair.Key, zoneDataLocal4, false);
+                            CreateLoad(universalModel, loadingFactory, idMemberPointRelation, loadCase, uniformLoads, uniformEdgeLoads, memberData, point3, point4, isHorizontal, keyValuePair.Key, zoneDataLocal4, false);
                         }
                     }
                 }
@@ -527,7 +527,7 @@ namespace Pelvilor.CalcController.Universal
         /// </summary>
         private static void CreateLoad(UniversalData universalModel, ILoadingItemFactory loadingFactory, Dictionary<int, IPolyLine3D> idMemberPointRelation, ILoadCase loadCase2, IDictionary<TypeOfLoadCase, double> special, IDictionary<TypeOfLoadCase, double> status, MemberData memberData, Point memberBeginPoint, Point memberEndPoint, bool isHorizontal, TypeOfLoadCase key, ZoneData zoneData, bool isLeft)
         {
-            double num = 0.0;
+            double loadWidth = 0.0;
             if (zoneData.Distance.IsZero(1E-09))
             {
                 return;
@@ -537,24 +537,24 @@ namespace Pelvilor.CalcController.Universal
                 // This multiplies the zone distance by the load width for that side. For example,
                 // distance 2 and width 0.5 give 1.0, so a load value of 0.8 becomes a line load of
                 // 0.8.
-                num = zoneData.Distance * MemberDataHelper.GetLeftLoadWidth(universalModel, memberData, zoneData);
+                loadWidth = zoneData.Distance * MemberDataHelper.GetLeftLoadWidth(universalModel, memberData, zoneData);
             }
             else
             {
-                num = zoneData.Distance * MemberDataHelper.GetRightLoadWidth(universalModel, memberData, zoneData);
+                loadWidth = zoneData.Distance * MemberDataHelper.GetRightLoadWidth(universalModel, memberData, zoneData);
             }
             // The load area type depends on where the member and this loaded strip sit within the
             // width and length, which selects the main value or the edge value below.
-            LoadAreaType type = LoadAreasCenterTestProvider.GetLoadAreaType(universalModel.LoadAreas, universalModel.Geometry.Width, universalModel.Geometry.Length, memberBeginPoint, memberEndPoint, num, isLeft);
-            double num2 = 0.0;
-            num2 = UniversalModuleController.GetLoadValue(type, special[key], status[key]);
-            if (num2.IsEqual(0.0, 1E-10))
+            LoadAreaType type = LoadAreasCenterTestProvider.GetLoadAreaType(universalModel.LoadAreas, universalModel.Geometry.Width, universalModel.Geometry.Length, memberBeginPoint, memberEndPoint, loadWidth, isLeft);
+            double loadValue = 0.0;
+            loadValue = UniversalModuleController.GetLoadValue(type, special[key], status[key]);
+            if (loadValue.IsEqual(0.0, 1E-10))
             {
                 return;
             }
             // The zone begin and end are converted to relative positions along the member. Torsion
             // loads act in Y; every other case acts in Z.
-            BuildLoadOnLine(loadingFactory, loadCase2, num2 * num, idMemberPointRelation[memberData.Id], MemberDataHelper.GetPosition(isHorizontal, memberData, zoneData.BeginPoint.Position), MemberDataHelper.GetPosition(isHorizontal, memberData, zoneData.EndPoint.Position), (key == TypeOfLoadCase.TypicalTorsionMx) ? Direction.Y : Direction.Z, LoadDirection.LD_Z_Loc);
+            BuildLoadOnLine(loadingFactory, loadCase2, loadValue * loadWidth, idMemberPointRelation[memberData.Id], MemberDataHelper.GetPosition(isHorizontal, memberData, zoneData.BeginPoint.Position), MemberDataHelper.GetPosition(isHorizontal, memberData, zoneData.EndPoint.Position), (key == TypeOfLoadCase.TypicalTorsionMx) ? Direction.Y : Direction.Z, LoadDirection.LD_Z_Loc);
         }
 
         /// <summary>
@@ -566,22 +566,22 @@ namespace Pelvilor.CalcController.Universal
         private IList<(IPoint3D, bool)> PointsBuilderMethod(IGeomItemFactory3D geomItemFactory, MemberData memberData, IList<IPoint3D> points, IDictionary<int, List<MemberImportantPoint>> pointsOnMember, double width, double length)
         {
             IList<(IPoint3D, bool)> pointsOnEngineeringCentral = new List<(IPoint3D, bool)>();
-            IList<(double, bool)> list = new List<(double, bool)>();
+            IList<(double, bool)> positions = new List<(double, bool)>();
             bool isHor = memberData.IsHorizontal();
-            List<MemberImportantPoint> list2 = pointsOnMember[memberData.Id];
-            List<MemberImportantPoint> list3 = list2.Where((MemberImportantPoint importantPoint) => !importantPoint.FromPointForces).Distinct((MemberImportantPoint first, MemberImportantPoint second) => first.BeginPos == second.BeginPos).ToList<MemberImportantPoint>();
-            for (int k = 0; k < list3.Count; k++)
+            List<MemberImportantPoint> memberPoints = pointsOnMember[memberData.Id];
+            List<MemberImportantPoint> importantPoints = memberPoints.Where((MemberImportantPoint importantPoint) => !importantPoint.FromPointForces).Distinct((MemberImportantPoint first, MemberImportantPoint second) => first.BeginPos == second.BeginPos).ToList<MemberImportantPoint>();
+            for (int k = 0; k < importantPoints.Count; k++)
             {
-                MemberImportantPoint memberImportantPoint = list3[k];
-                list.Add((memberImportantPoint.BeginPos, false));
+                MemberImportantPoint memberImportantPoint = importantPoints[k];
+                positions.Add((memberImportantPoint.BeginPos, false));
             }
-            List<MemberImportantPoint> list4 = (from importantPoint in list3
+            List<MemberImportantPoint> sortedImportantPoints = (from importantPoint in importantPoints
                                                 orderby importantPoint.BeginPos
                                                 select importantPoint).ToList<MemberImportantPoint>();
-            for (int i = 0; i < list4.Count - 1; i++)
+            for (int i = 0; i < sortedImportantPoints.Count - 1; i++)
             {
-                double beginPos = list4[i].BeginPos;
-                double beginPos2 = list4[i + 1].BeginPos;
+                double beginPos = sortedImportantPoints[i].BeginPos;
+                double beginPos2 = sortedImportantPoints[i + 1].BeginPos;
                 // Struts[i] belongs to the gap between the i-th and (i+1)-th sorted important
                 // points. Gaps beyond the struts list get no struts.
                 if (memberData.Struts.Any<StrutsData>())
@@ -590,24 +590,24 @@ namespace Pelvilor.CalcController.Universal
                     {
                         // StrutsCount struts split the gap into StrutsCount+1 equal parts. For
                         // example, a gap from 0 to 3 with 2 struts puts struts at 1 and 2.
-                        double num = (beginPos2 - beginPos) / (memberData.Struts[i].StrutsCount + 1);
+                        double strutSpacing = (beginPos2 - beginPos) / (memberData.Struts[i].StrutsCount + 1);
                         for (int j = 0; j < memberData.Struts[i].StrutsCount; j++)
                         {
-                            IList<(double, bool)> list5 = list;
-                            (double, bool) item = new ValueTuple<double, bool>(num * (j + 1) + beginPos, true);
-                            list5.Add(item);
+                            IList<(double, bool)> allPositions = positions;
+                            (double, bool) item = new ValueTuple<double, bool>(strutSpacing * (j + 1) + beginPos, true);
+                            allPositions.Add(item);
                         }
                     }
                 }
             }
             // The ordering is stable, and important points are added first. When a strut lands
             // exactly on an important point, the important point comes first and is the one kept.
-            List<(double, bool)> list6 = (from position in list
+            List<(double, bool)> sortedPositions = (from position in positions
                                           orderby position.Item1
                                           select position).ToList<(double, bool)>();
-            for (int l = 0; l < list6.Count; l++)
+            for (int l = 0; l < sortedPositions.Count; l++)
             {
-                ValueTuple<double, bool> valueTuple = list6[l];
+                ValueTuple<double, bool> valueTuple = sortedPositions[l];
                 Point offsetPoint;
                 if (isHor)
                 {
@@ -625,7 +625,7 @@ namespace Pelvilor.CalcController.Universal
                         Y = memberData.Y1.Position * length + valueTuple.Item1
                     };
                 }
-                bool flag = true;
+                bool isNewNode = true;
                 // Nodes are looked up in the list shared by all members. Members that meet at a
                 // point therefore use the same point object and are connected in the model.
                 IPoint3D point = this.FindIfExistPoint(points, offsetPoint, geomItemFactory);
@@ -638,12 +638,12 @@ namespace Pelvilor.CalcController.Universal
                         ValueTuple<IPoint3D, bool> valueTuple2 = enumerator.Current;
                         if (valueTuple2.Item1.X.IsEqual(offsetPoint.X, 1E-10) && valueTuple2.Item1.Y.IsEqual(offsetPoint.Y, 1E-10))
                         {
-                            flag = false;
+                            isNewNode = false;
                             break;
                         }
                     }
                 }
-                if (flag)
+                if (isNewNode)
                 {
                     pointsOnEngineeringCentral.Add(ValueTuple.Create<IPoint3D, bool>(point, valueTuple.Item2));
                 }
