@@ -19,7 +19,7 @@ public partial class UniversalModuleController : CalculationController
 	private static void ApplyFireResistance(UniversalData universalData, MemberData memberData, SectionForces3D[] sectionForces, double fireParameterA, double fireParameterB, ProfileCheckCalculator3 checkCalculator, CalcContext calcContext, ProfileChars profileChars, ProfileResult[] profileResults, double coefficient1, double coefficient2, double length, CombinationCritical combinationCritical = null)
 	{
 		ProfileFireCalculation fireCalculation = new ProfileFireCalculation(new SteelTemperatureCalculator(), fireParameterA, fireParameterB);
-		ProfileResult[] array = calcContext.CheckCombinationLoads(memberData, checkCalculator, sectionForces, coefficient1, coefficient2, 0.0, combinationCritical, null, profileChars, 0, length);
+		ProfileResult[] ambientResults = calcContext.CheckCombinationLoads(memberData, checkCalculator, sectionForces, coefficient1, coefficient2, 0.0, combinationCritical, null, profileChars, 0, length);
 		FireResistanceMethod fireResistanceMethod = universalData.FireResistanceData.FireResistanceMethod;
 		// Rk0 stability forces the Performance method unless that command-line switch is present,
 		// and only for the duration of this call.
@@ -29,28 +29,28 @@ public partial class UniversalModuleController : CalculationController
 		}
 		// Double profiles count as doubled, except OrderRightLeft, which goes through as a single
 		// profile.
-		bool flag = memberData.DoubleProfile && profileChars.Type != ProfileType.OrderRightLeft;
-		FireResistance[] array2 = fireCalculation.CalculateAllResistances(profileChars, array, universalData.FireResistanceData, flag, false);
-		ProfileResult[] array3 = calcContext.CheckCombinationLoads(memberData, fireCalculation, sectionForces, coefficient1, coefficient2, 0.0, combinationCritical, null, profileChars, 0, length);
+		bool isDoubleProfile = memberData.DoubleProfile && profileChars.Type != ProfileType.OrderRightLeft;
+		FireResistance[] fireResistances = fireCalculation.CalculateAllResistances(profileChars, ambientResults, universalData.FireResistanceData, isDoubleProfile, false);
+		ProfileResult[] fireResults = calcContext.CheckCombinationLoads(memberData, fireCalculation, sectionForces, coefficient1, coefficient2, 0.0, combinationCritical, null, profileChars, 0, length);
 		// Runs over the shorter of the two arrays; any extra entries in profileResults are left
 		// untouched.
-		for (int i = 0; i < array2.Count() && i < profileResults.Count(); i++)
+		for (int i = 0; i < fireResistances.Count() && i < profileResults.Count(); i++)
 		{
 			// Zero the ambient results so that only the fire values written below describe this
 			// member.
 			profileResults[i].SetResultsTo(0.0);
-			profileResults[i].FireResistance = array2[i];
+			profileResults[i].FireResistance = fireResistances[i];
 			if (universalData.FireResistanceData.FireResistanceMethod == FireResistanceMethod.CriticalTemperature)
 			{
 				// Critical-temperature method: keep the ambient check results but take C4U from the fire
 				// calculation and drop C4D.
-				profileResults[i].FireResistance.ProfileResult = array[i];
+				profileResults[i].FireResistance.ProfileResult = ambientResults[i];
 				profileResults[i].FireResistance.ProfileResult.C4D = 0.0;
-				profileResults[i].FireResistance.ProfileResult.C4U = array3[i].C4U;
+				profileResults[i].FireResistance.ProfileResult.C4U = fireResults[i].C4U;
 			}
 			else
 			{
-				profileResults[i].FireResistance.ProfileResult = array3[i];
+				profileResults[i].FireResistance.ProfileResult = fireResults[i];
 			}
 		}
 		// Put the caller's fire method back, because it was switched to Performance on the shared
@@ -62,28 +62,28 @@ public partial class UniversalModuleController : CalculationController
 	private static (double, double) GetFireResistanceCoefficients(UniversalData universalData, MemberData memberData, SectionForces3D[] sectionForces, double fireParameterA, double fireParameterB, ProfileCheckCalculator3 checkCalculator, CalcContext calcContext, ProfileChars profileChars, ProfileResult[] profileResults, double coefficient1, double coefficient2, double extraValue1, double extraValue2, CombinationCritical combinationCritical = null)
 	{
 		ProfileFireCalculation fireCalculation = new ProfileFireCalculation(new SteelTemperatureCalculator(), fireParameterA, fireParameterB);
-		ProfileResult[] array = calcContext.CalculateUpliftProfileResult(memberData, checkCalculator, sectionForces, coefficient1, coefficient2, 0.0, combinationCritical, null, profileChars, extraValue1, extraValue2);
+		ProfileResult[] ambientResults = calcContext.CalculateUpliftProfileResult(memberData, checkCalculator, sectionForces, coefficient1, coefficient2, 0.0, combinationCritical, null, profileChars, extraValue1, extraValue2);
 		FireResistanceMethod fireResistanceMethod = universalData.FireResistanceData.FireResistanceMethod;
 		// Unlike ApplyFireResistance, no command-line switch can stop the Rk0 override here.
 		if (memberData.PurlinStability == StabilityRestriction.Rk0)
 		{
 			universalData.FireResistanceData.FireResistanceMethod = FireResistanceMethod.Performance;
 		}
-		bool flag = memberData.DoubleProfile && profileChars.Type != ProfileType.OrderRightLeft;
-		FireResistance[] array2 = fireCalculation.CalculateAllResistances(profileChars, array, universalData.FireResistanceData, flag, false);
-		ProfileResult[] array3 = calcContext.CalculateUpliftProfileResult(memberData, fireCalculation, sectionForces, coefficient1, coefficient2, 0.0, combinationCritical, null, profileChars, extraValue1, extraValue2);
+		bool isDoubleProfile = memberData.DoubleProfile && profileChars.Type != ProfileType.OrderRightLeft;
+		FireResistance[] fireResistances = fireCalculation.CalculateAllResistances(profileChars, ambientResults, universalData.FireResistanceData, isDoubleProfile, false);
+		ProfileResult[] fireResults = calcContext.CalculateUpliftProfileResult(memberData, fireCalculation, sectionForces, coefficient1, coefficient2, 0.0, combinationCritical, null, profileChars, extraValue1, extraValue2);
 		// The values are combined with Math.Max against what is already stored, so repeated calls
 		// keep the governing value across sections. profileResults[0].FireResistance must already
 		// be set.
 		if (universalData.FireResistanceData.FireResistanceMethod == FireResistanceMethod.CriticalTemperature)
 		{
 			profileResults[0].FireResistance.ProfileResult.C4D = 0.0;
-			profileResults[0].FireResistance.ProfileResult.C4U = Math.Max(profileResults[0].FireResistance.ProfileResult.C4U, array3[0].C4U);
+			profileResults[0].FireResistance.ProfileResult.C4U = Math.Max(profileResults[0].FireResistance.ProfileResult.C4U, fireResults[0].C4U);
 		}
 		else
 		{
-			profileResults[0].FireResistance.ProfileResult.C4D = Math.Max(profileResults[0].FireResistance.ProfileResult.C4D, array3[0].C4D);
-			profileResults[0].FireResistance.ProfileResult.C4U = Math.Max(profileResults[0].FireResistance.ProfileResult.C4U, array3[0].C4U);
+			profileResults[0].FireResistance.ProfileResult.C4D = Math.Max(profileResults[0].FireResistance.ProfileResult.C4D, fireResults[0].C4D);
+			profileResults[0].FireResistance.ProfileResult.C4U = Math.Max(profileResults[0].FireResistance.ProfileResult.C4U, fireResults[0].C4U);
 		}
 		// Put the caller's fire method back after the temporary Performance override, so the
 		// shared settings stay as the caller left them.
@@ -225,20 +225,20 @@ public partial class UniversalModuleController : CalculationController
 
 	private static void AddZAxisSectionForces(double load, LoadCaseCombiResults combiResults, double position, double length)
 	{
-		Func<double, SectionForces> func = ProfileCheckCalculator3.CreatePartialLoadForces(load, position, length);
-		Func<double, double> func2 = ProfileCheckCalculator3.CreateTriangularLoadCurve(load, position, length, 1.0);
+		Func<double, SectionForces> pointLoadForces = ProfileCheckCalculator3.CreatePartialLoadForces(load, position, length);
+		Func<double, double> pointLoadDeflection = ProfileCheckCalculator3.CreateTriangularLoadCurve(load, position, length, 1.0);
 		for (int i = 0; i < combiResults.Results.Count; i++)
 		{
 			SectionForces3D sectionForces3D = combiResults.Results[i];
-			SectionForces obj = func(sectionForces3D.SectionId);
+			SectionForces sectionPointLoadForces = pointLoadForces(sectionForces3D.SectionId);
 			SectionForces3D sectionForces3D2 = new SectionForces3D();
 			// Moment and shear are negated before they are added, so the point load's forces match
 			// the sign convention of the combination results.
-			obj.M *= -1.0;
-			obj.V *= -1.0;
-			sectionForces3D2.Nx = obj.N;
-			sectionForces3D2.Vz = obj.V;
-			sectionForces3D2.My = obj.M;
+			sectionPointLoadForces.M *= -1.0;
+			sectionPointLoadForces.V *= -1.0;
+			sectionForces3D2.Nx = sectionPointLoadForces.N;
+			sectionForces3D2.Vz = sectionPointLoadForces.V;
+			sectionForces3D2.My = sectionPointLoadForces.M;
 			sectionForces3D2.SectionId = sectionForces3D.SectionId;
 			// SumWithCoeff works on the whole record, so SectionId and SectionIndex are saved here
 			// and restored after the sum to keep the section position unchanged.
@@ -247,32 +247,32 @@ public partial class UniversalModuleController : CalculationController
 			Pelvilor.CalcController.Checks.SectionForcesHelper.SumWithCoeff(combiResults.Results[i], sectionForces3D2, 1.0);
 			combiResults.Results[i].SectionId = sectionId;
 			combiResults.Results[i].SectionIndex = sectionIndex;
-			SectionForces3D obj2 = combiResults.Results[i];
+			SectionForces3D sectionResult = combiResults.Results[i];
 			// The deflection of the point load is added to the existing deflection at the same
 			// section position.
-			obj2.Wz += func2(combiResults.Results[i].SectionId);
+			sectionResult.Wz += pointLoadDeflection(combiResults.Results[i].SectionId);
 		}
 		// The support reactions are split by the lever rule: load 10 at position 2 on length 8
 		// gives Rz1 = 10·6/8 = 7.5 and Rz2 = 2.5. Length must be non-zero.
-		double num = load * (length - position) / length;
-		combiResults.Rz1 += num;
-		combiResults.Rz2 += load - num;
+		double startReaction = load * (length - position) / length;
+		combiResults.Rz1 += startReaction;
+		combiResults.Rz2 += load - startReaction;
 	}
 
 	private static void AddYAxisSectionForces(double load, LoadCaseCombiResults combiResults, double position, double length)
 	{
-		Func<double, SectionForces> func = ProfileCheckCalculator3.CreatePartialLoadForces(load, position, length);
-		Func<double, double> func2 = ProfileCheckCalculator3.CreateTriangularLoadCurve(load, position, length, 1.0);
+		Func<double, SectionForces> pointLoadForces = ProfileCheckCalculator3.CreatePartialLoadForces(load, position, length);
+		Func<double, double> pointLoadDeflection = ProfileCheckCalculator3.CreateTriangularLoadCurve(load, position, length, 1.0);
 		for (int i = 0; i < combiResults.Results.Count; i++)
 		{
 			SectionForces3D sectionForces3D = combiResults.Results[i];
-			SectionForces obj = func(sectionForces3D.SectionId);
+			SectionForces sectionPointLoadForces = pointLoadForces(sectionForces3D.SectionId);
 			SectionForces3D sectionForces3D2 = new SectionForces3D();
-			obj.M *= -1.0;
-			obj.V *= -1.0;
-			sectionForces3D2.Nx = obj.N;
-			sectionForces3D2.Vy = obj.V;
-			sectionForces3D2.Mz = obj.M;
+			sectionPointLoadForces.M *= -1.0;
+			sectionPointLoadForces.V *= -1.0;
+			sectionForces3D2.Nx = sectionPointLoadForces.N;
+			sectionForces3D2.Vy = sectionPointLoadForces.V;
+			sectionForces3D2.Mz = sectionPointLoadForces.M;
 			sectionForces3D2.SectionId = sectionForces3D.SectionId;
 			// SectionId and SectionIndex are saved and restored around the sum, as in
 			// AddZAxisSectionForces.
@@ -281,11 +281,11 @@ public partial class UniversalModuleController : CalculationController
 			Pelvilor.CalcController.Checks.SectionForcesHelper.SumWithCoeff(combiResults.Results[i], sectionForces3D2, 1.0);
 			combiResults.Results[i].SectionId = sectionId;
 			combiResults.Results[i].SectionIndex = sectionIndex;
-			SectionForces3D obj2 = combiResults.Results[i];
-			obj2.Wy += func2(combiResults.Results[i].SectionId);
+			SectionForces3D sectionResult = combiResults.Results[i];
+			sectionResult.Wy += pointLoadDeflection(combiResults.Results[i].SectionId);
 		}
-		double num = load * (length - position) / length;
-		combiResults.Rz1 += num;
-		combiResults.Rz2 += load - num;
+		double startReaction = load * (length - position) / length;
+		combiResults.Rz1 += startReaction;
+		combiResults.Rz2 += load - startReaction;
 	}
 }
