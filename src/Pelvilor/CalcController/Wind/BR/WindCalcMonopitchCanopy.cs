@@ -180,10 +180,10 @@ namespace Pelvilor.CalcController.Wind.BR
         /// </summary>
         public override void CalulateCpi10(ref WindLoad model)
         {
-            List<TypeRegion> list = new List<TypeRegion>();
-            list.AddRange(groupPressure);
-            list.AddRange(groupsuccion);
-            foreach (TypeRegion item in list)
+            List<TypeRegion> regions = new List<TypeRegion>();
+            regions.AddRange(groupPressure);
+            regions.AddRange(groupsuccion);
+            foreach (TypeRegion item in regions)
             {
                 model.RegionResults[item].Cpi10 = 0;
 
@@ -409,7 +409,7 @@ namespace Pelvilor.CalcController.Wind.BR
             Canvas.SetLeft(l, 60 + newWith);
             Canvas.SetTop(l, 40 + newHeight - 3 + (newHeight - l.ActualHeight) / 2);
 
-            int index2 = mainPanel.Children.Add(l);
+            int labelIndex = mainPanel.Children.Add(l);
 
             // The height is newHeight + 2, which reaches 2 units into the Big half so that no gap
             // shows between the halves.
@@ -427,7 +427,7 @@ namespace Pelvilor.CalcController.Wind.BR
             Canvas.SetLeft(rSmall, 90);
             Canvas.SetTop(rSmall, 40);
 
-            int index3 = mainPanel.Children.Add(rSmall);
+            int smallRectangleIndex = mainPanel.Children.Add(rSmall);
 
             rSmall.Tag = ZoneTypes.Small;
             // In BasicMaterials the Small half is drawn but cannot be clicked or highlighted. This
@@ -451,7 +451,7 @@ namespace Pelvilor.CalcController.Wind.BR
             Canvas.SetLeft(l1, 60 + newWith);
             Canvas.SetTop(l1, 40 + (rSmall.Height - l1.ActualHeight) / 2);
 
-            int index21 = mainPanel.Children.Add(l1);
+            int secondLabelIndex = mainPanel.Children.Add(l1);
 
             return mainPanel;
         }
@@ -504,7 +504,7 @@ namespace Pelvilor.CalcController.Wind.BR
             Canvas.SetLeft(l, 60 + newWith);
             Canvas.SetTop(l, 40 + newHeight + 30 - 3 + (newHeight - l.ActualHeight) / 2);
 
-            int index2 = mainPanel.Children.Add(l);
+            int labelIndex = mainPanel.Children.Add(l);
 
             Rectangle rSmall = new Rectangle()
             {
@@ -543,7 +543,7 @@ namespace Pelvilor.CalcController.Wind.BR
             Canvas.SetLeft(l1, 60 + newWith);
             Canvas.SetTop(l1, 40 + 30 + (rSmall.Height - l1.ActualHeight) / 2);
 
-            int index21 = mainPanel.Children.Add(l1);
+            int secondLabelIndex = mainPanel.Children.Add(l1);
 
             return mainPanel;
         }
