@@ -117,7 +117,7 @@ namespace Pelvilor.Common.Universal
 
 	    public string File { get; }
 
-	    private bool CanAction(string obj)
+	    private bool CanAction(string action)
 	    {
 	        return true;
 	    }
@@ -125,9 +125,9 @@ namespace Pelvilor.Common.Universal
 	    /// <summary>
 	    /// Only the "Delete" parameter does anything; other strings are ignored.
 	    /// </summary>
-	    private void OnAction(string obj)
+	    private void OnAction(string action)
 	    {
-	        switch (obj)
+	        switch (action)
 	        {
 	            case ("Delete"):
                     UniversalModulTemplateViewModel.OnDelete(this);

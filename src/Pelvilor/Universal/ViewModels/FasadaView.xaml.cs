@@ -334,9 +334,9 @@ namespace Pelvilor.Universal.ViewModels
         /// Sends a toolbar action to its handler. Single and Doubled are accepted and do nothing
         /// here; every other action not listed throws.
         /// </summary>
-        private void OnAction(ActionType obj)
+        private void OnAction(ActionType action)
         {
-            switch (obj)
+            switch (action)
             {
                 case ActionType.Calculate: this.OnCalculate(); break;
                 case ActionType.BriefReport: this.OnBriefReport(); break;
@@ -544,9 +544,9 @@ namespace Pelvilor.Universal.ViewModels
         /// Calculate is blocked while any validation error exists. The brief report needs results
         /// that are both present and shown. Any action not listed is disabled.
         /// </summary>
-        private bool CanAction(ActionType obj)
+        private bool CanAction(ActionType action)
         {
-            switch (obj)
+            switch (action)
             {
                 case ActionType.Calculate:
                     return !this.HasErrors;
