@@ -181,10 +181,10 @@ namespace Pelvilor.Universal.ViewModels
           
 
           var ch = listCh[i];
-          var text = mbb.Name ?? ("P" + mbb.Id);
-          text = text + " -";
+          var memberLabel = mbb.Name ?? ("P" + mbb.Id);
+          memberLabel = memberLabel + " -";
           // Only the first profile result of each beam goes into the fire chapter.
-          fireProfileResult.Add((ch.ProfileResult[0],text, ""));
+          fireProfileResult.Add((ch.ProfileResult[0],memberLabel, ""));
         }
  
         bool isPrefix = true;
@@ -267,13 +267,13 @@ namespace Pelvilor.Universal.ViewModels
           if (react != null && react.Any())
           {
             var grNodes = react[0];
-            var list = new List<Reaction3D>();
+            var endReactions = new List<Reaction3D>();
             // Only the first two node reactions of the first matching row are taken. They are the
             // start and end of the member, and the loop below adds to their Rz.
-            list.Add(grNodes.NodeReaction3D[0].ShallowCopy());
-            list.Add(grNodes.NodeReaction3D[1].ShallowCopy());
+            endReactions.Add(grNodes.NodeReaction3D[0].ShallowCopy());
+            endReactions.Add(grNodes.NodeReaction3D[1].ShallowCopy());
 
-            listR.Add(checks.BeamId, list);
+            listR.Add(checks.BeamId, endReactions);
           }
         }
 
@@ -301,10 +301,10 @@ namespace Pelvilor.Universal.ViewModels
             {
               // This indexer throws if no General reaction was found for this member, because
               // listR only gets an entry when the reaction query returned rows.
-              var val = listR[mb.Id];
-              model.NodeReaction3D.Add(val[0]);
-              model.NodeReaction3D.Add(val[1]);
-              dictValues.Add(mb.Id, (val[0], val[1]));
+              var endReactions = listR[mb.Id];
+              model.NodeReaction3D.Add(endReactions[0]);
+              model.NodeReaction3D.Add(endReactions[1]);
+              dictValues.Add(mb.Id, (endReactions[0], endReactions[1]));
               continue;
             }
 
@@ -398,15 +398,15 @@ namespace Pelvilor.Universal.ViewModels
         // Find returns null when no result has this connection's id, and IsEqualConnection would
         // then throw on the null result.
         var conRes = bayResult.SimpleConnectionResult.Find(c => c.Id == con.Id);
-        var list2 = new List<int>();
-        connections.Add((i, list2));
+        var equalConnections = new List<int>();
+        connections.Add((i, equalConnections));
         for (int j = i + 1; j < data.Connections.Count; j++)
         {
           var con2 = data.Connections[j];
           var con2Res = bayResult.SimpleConnectionResult.Find(c => c.Id == con2.Id);
           if (IsEqualConnection(conRes, con2Res))
           {
-            list2.Add(j);
+            equalConnections.Add(j);
             listSkipped.Add(j);
           }
         }
@@ -917,10 +917,10 @@ namespace Pelvilor.Universal.ViewModels
     /// </summary>
     private object DeflectionCheckToString(LoadSituationType loadSituation, double deflection, double deflectionCheck, IValueConverter converter, string param)
     {
-      var str = ToString(deflectionCheck, converter, param);
-      if (str.ToString() == "-") return str;
+      var checkText = ToString(deflectionCheck, converter, param);
+      if (checkText.ToString() == "-") return checkText;
 
-      return $"{str} {GetDeflectionArrow(loadSituation.IsUplift())}";
+      return $"{checkText} {GetDeflectionArrow(loadSituation.IsUplift())}";
     }
 
     /// <summary>
