@@ -37,17 +37,17 @@ internal class FromKeyedServicesUnityStrategy : BuilderStrategy
 			// Types with no keyed parameter fall through to Unity's normal build unchanged.
 			if (parameters.Any((ParameterInfo parameter) => parameter.GetCustomAttribute<FromKeyedServicesAttribute>() != null))
 			{
-				object[] array = new object[parameters.Length];
+				object[] arguments = new object[parameters.Length];
 				for (int i = 0; i < parameters.Length; i++)
 				{
 					ParameterInfo parameterInfo = parameters[i];
 					FromKeyedServicesAttribute customAttribute = parameterInfo.GetCustomAttribute<FromKeyedServicesAttribute>();
 					// The key is cast to string because Unity names are strings; any other key
 					// type throws InvalidCastException here.
-					array[i] = ((customAttribute != null) ? context.Container.Resolve(parameterInfo.ParameterType, (string)customAttribute.Key, Array.Empty<ResolverOverride>()) : context.Container.Resolve(parameterInfo.ParameterType));
+					arguments[i] = ((customAttribute != null) ? context.Container.Resolve(parameterInfo.ParameterType, (string)customAttribute.Key, Array.Empty<ResolverOverride>()) : context.Container.Resolve(parameterInfo.ParameterType));
 				}
 				// Setting BuildComplete stops Unity from constructing the type a second time.
-				context.Existing = Activator.CreateInstance(context.Type, array);
+				context.Existing = Activator.CreateInstance(context.Type, arguments);
 				context.BuildComplete = true;
 			}
 		}

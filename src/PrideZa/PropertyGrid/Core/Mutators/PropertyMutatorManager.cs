@@ -150,11 +150,11 @@ namespace PrideZa.PropertyGrid.Core.Mutators
                 properties = properties.SetItem(property, propertyState.WithParameters(parameters));
             }
 
-            foreach (var (obj, userDataChanges) in changes.GetObjectUserDataChanges())
+            foreach (var (changedObject, userDataChanges) in changes.GetObjectUserDataChanges())
             {
                 // Objects are matched by reference, and the same index is used in ObjectData, so
                 // the two lists must stay aligned.
-                var index = IndexOf(state.Objects, obj);
+                var index = IndexOf(state.Objects, changedObject);
                 var oldData = objectData[index];
                 objectData = objectData.SetItem(index, oldData.WithUserData(userDataChanges));
             }
