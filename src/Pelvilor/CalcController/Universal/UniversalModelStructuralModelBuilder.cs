@@ -105,8 +105,8 @@ namespace Pelvilor.CalcController.Universal
                     // segments through shared points.
                     for (int i = 0; i < tuples.Count - 1; i++)
                     {
-                        ValueTuple<IPoint3D, bool> valueTuple = tuples[i + 1];
-                        ILineSegment3D lineSegment3D = geomItemFactory.CreateLineSegment(item.Item1, valueTuple.Item1);
+                        ValueTuple<IPoint3D, bool> nextNode = tuples[i + 1];
+                        ILineSegment3D lineSegment3D = geomItemFactory.CreateLineSegment(item.Item1, nextNode.Item1);
                         IElement1D referenceBegin = structureItemFactory.CreateElement1D();
                         referenceBegin.LineSegment = lineSegment3D;
                         // All elements share one cross-section object, cached in sections by
@@ -114,7 +114,7 @@ namespace Pelvilor.CalcController.Universal
                         // section is first created.
                         referenceBegin.CrossSectionBegin = (referenceBegin.CrossSectionEnd = GetOrAddCrossSection(designation, sections, steel, universalModel.CalculationSettings.StiffForDefl == StiffnessesType.Effective, universalModel.CountryCode));
                         element1DS.Add(referenceBegin);
-                        item = valueTuple;
+                        item = nextNode;
                     }
                     IMember1D member1D = structureItemFactory.CreateMember1D();
                     member1D.Elements1D = element1DS;
@@ -289,8 +289,8 @@ namespace Pelvilor.CalcController.Universal
                         if (!beginOnMemberAbove)
                         {
                             IPointSupportNode pointSupportNode3 = structureItemFactory.CreatePointSupportNode();
-                            ValueTuple<IPoint3D, bool> valueTuple2 = tuples[0];
-                            pointSupportNode3.GeoPoint = valueTuple2.Item1;
+                            ValueTuple<IPoint3D, bool> endNode = tuples[0];
+                            pointSupportNode3.GeoPoint = endNode.Item1;
                             pointSupportNode3.SupportTypeRX = pointSupportNode3.SupportTypeRZ = SupportTypeInDirrection.Free;
                             pointSupportNode3.SupportTypeRY = SupportTypeInDirrection.Free;
                             pointSupportNode3.SupportTypeX = SupportTypeInDirrection.Supported;
@@ -308,8 +308,8 @@ namespace Pelvilor.CalcController.Universal
                         if (!endOnMemberAbove)
                         {
                             IPointSupportNode pointSupportNode4 = structureItemFactory.CreatePointSupportNode();
-                            ValueTuple<IPoint3D, bool> valueTuple2 = tuples[tuples.Count - 1];
-                            pointSupportNode4.GeoPoint = valueTuple2.Item1;
+                            ValueTuple<IPoint3D, bool> endNode = tuples[tuples.Count - 1];
+                            pointSupportNode4.GeoPoint = endNode.Item1;
                             pointSupportNode4.SupportTypeRX = pointSupportNode4.SupportTypeRZ = SupportTypeInDirrection.Free;
                             pointSupportNode4.SupportTypeRY = SupportTypeInDirrection.Free;
                             pointSupportNode4.SupportTypeX = SupportTypeInDirrection.Supported;
@@ -325,7 +325,7 @@ namespace Pelvilor.CalcController.Universal
                     }
                 }
                 IPolyLine3D[] polylines = structuralModel.ContainerStorage.GetContainer<IMember1D>().Select((IMember1D member) => member.Geometry).ToArray<IPolyLine3D>();
-                IDictionary<string, ILoadGroup> dictionary = loadingFactory.InitializeLoadGroup();
+                IDictionary<string, ILoadGroup> loadGroups = loadingFactory.InitializeLoadGroup();
                 IDictionary<TypeOfLoadCase, double> mainLoads = LoadAreaHelper.GetMainLoads(universalModel);
                 IDictionary<TypeOfLoadCase, double> edgeLoads = LoadAreaHelper.GetEdgeLoads(universalModel);
                 IDictionary<TypeOfLoadCase, double> uniformLoads = LoadAreaHelper.GetUniformLoads(universalModel);
@@ -335,7 +335,7 @@ namespace Pelvilor.CalcController.Universal
                 sectionReactionCase.LoadType = LoadCaseType.Fixed;
                 sectionReactionCase.Type = LoadCaseSubType.Dead;
                 sectionReactionCase.Variable = VariableType.Center_of_shear_SV2;
-                sectionReactionCase.LoadGroup = dictionary["LG1"];
+                sectionReactionCase.LoadGroup = loadGroups["LG1"];
                 sectionReactionCase.SetName("Максимальный изгибающий момент в плоскости стенки");
                 // Add throws if the caller's map already holds this load case id. Because the map
                 // is passed by ref, it should arrive without these ids.
@@ -367,7 +367,7 @@ namespace Pelvilor.CalcController.Universal
                 sectionReactionCase.LoadType = LoadCaseType.Fixed;
                 sectionReactionCase.Type = LoadCaseSubType.Dead;
                 sectionReactionCase.Variable = VariableType.Center_of_shear_SV2;
-                sectionReactionCase.LoadGroup = dictionary["LG1"];
+                sectionReactionCase.LoadGroup = loadGroups["LG1"];
                 sectionReactionCase.SetName("Максимальный крутящий момент");
                 loadCaseSM_ToTypeLoadCaseMap.Add(sectionReactionCase.Id, TypeOfLoadCase.TypicalTorsionMx);
                 loadCases.Add(TypeOfLoadCase.TypicalTorsionMx, sectionReactionCase);
@@ -375,7 +375,7 @@ namespace Pelvilor.CalcController.Universal
                 sectionReactionCase.LoadType = LoadCaseType.Fixed;
                 sectionReactionCase.Type = LoadCaseSubType.Dead;
                 sectionReactionCase.Variable = VariableType.Center_of_shear_SV2;
-                sectionReactionCase.LoadGroup = dictionary["LG1"];
+                sectionReactionCase.LoadGroup = loadGroups["LG1"];
                 sectionReactionCase.SetName("Максимальный изгибающий момент в плоскости полки");
                 loadCaseSM_ToTypeLoadCaseMap.Add(sectionReactionCase.Id, TypeOfLoadCase.TypicalMomentM2);
                 loadCases.Add(TypeOfLoadCase.TypicalMomentM2, sectionReactionCase);
@@ -383,7 +383,7 @@ namespace Pelvilor.CalcController.Universal
                 sectionReactionCase.LoadType = LoadCaseType.MainCasesAndCombinations;
                 sectionReactionCase.Type = LoadCaseSubType.Wind_no_1;
                 sectionReactionCase.Variable = VariableType.Angle;
-                sectionReactionCase.LoadGroup = dictionary["LG2"];
+                sectionReactionCase.LoadGroup = loadGroups["LG2"];
                 sectionReactionCase.SetName("Wind Xp");
                 loadCaseSM_ToTypeLoadCaseMap.Add(sectionReactionCase.Id, TypeOfLoadCase.Xp);
                 loadCases.Add(TypeOfLoadCase.Xp, sectionReactionCase);
@@ -391,7 +391,7 @@ namespace Pelvilor.CalcController.Universal
                 sectionReactionCase.LoadType = LoadCaseType.MainCasesAndCombinations;
                 sectionReactionCase.Type = LoadCaseSubType.Wind_no_1;
                 sectionReactionCase.Variable = VariableType.Angle;
-                sectionReactionCase.LoadGroup = dictionary["LG2"];
+                sectionReactionCase.LoadGroup = loadGroups["LG2"];
                 sectionReactionCase.SetName("Wind Xm");
                 // Case 5 is registered under a key that depends on LoadingArea. For any other
                 // LoadingArea value, the case is created but entered in neither map.
@@ -414,7 +414,7 @@ namespace Pelvilor.CalcController.Universal
                 sectionReactionCase.LoadType = LoadCaseType.MainCasesAndCombinations;
                 sectionReactionCase.Type = LoadCaseSubType.Wind_no_1;
                 sectionReactionCase.Variable = VariableType.Auto;
-                sectionReactionCase.LoadGroup = dictionary["LG4"];
+                sectionReactionCase.LoadGroup = loadGroups["LG4"];
                 sectionReactionCase.SetName("Pressure Qp");
                 loadCaseSM_ToTypeLoadCaseMap.Add(sectionReactionCase.Id, TypeOfLoadCase.PressureQp);
                 loadCases.Add(TypeOfLoadCase.PressureQp, sectionReactionCase);
@@ -422,7 +422,7 @@ namespace Pelvilor.CalcController.Universal
                 sectionReactionCase.LoadType = LoadCaseType.MainCasesAndCombinations;
                 sectionReactionCase.Type = LoadCaseSubType.Wind_no_1;
                 sectionReactionCase.Variable = VariableType.Auto;
-                sectionReactionCase.LoadGroup = dictionary["LG4"];
+                sectionReactionCase.LoadGroup = loadGroups["LG4"];
                 sectionReactionCase.SetName("Suction Qm");
                 loadCaseSM_ToTypeLoadCaseMap.Add(sectionReactionCase.Id, TypeOfLoadCase.SuctionQm);
                 loadCases.Add(TypeOfLoadCase.SuctionQm, sectionReactionCase);
@@ -430,7 +430,7 @@ namespace Pelvilor.CalcController.Universal
                 sectionReactionCase.LoadType = LoadCaseType.MainCasesAndCombinations;
                 sectionReactionCase.Type = LoadCaseSubType.Wind_no_1;
                 sectionReactionCase.Variable = VariableType.Von_Mises_stress;
-                sectionReactionCase.LoadGroup = dictionary["LG4"];
+                sectionReactionCase.LoadGroup = loadGroups["LG4"];
                 sectionReactionCase.SetName("Effective Normal Stress eqN");
                 loadCaseSM_ToTypeLoadCaseMap.Add(sectionReactionCase.Id, TypeOfLoadCase.EffectiveNormalStressEqN);
                 loadCases.Add(TypeOfLoadCase.EffectiveNormalStressEqN, sectionReactionCase);
@@ -607,13 +607,13 @@ namespace Pelvilor.CalcController.Universal
                                           select position).ToList<(double, bool)>();
             for (int l = 0; l < sortedPositions.Count; l++)
             {
-                ValueTuple<double, bool> valueTuple = sortedPositions[l];
+                ValueTuple<double, bool> nodePosition = sortedPositions[l];
                 Point offsetPoint;
                 if (isHor)
                 {
                     offsetPoint = new Point
                     {
-                        X = memberData.X1.Position * width + valueTuple.Item1,
+                        X = memberData.X1.Position * width + nodePosition.Item1,
                         Y = memberData.Y1.Position * length
                     };
                 }
@@ -622,7 +622,7 @@ namespace Pelvilor.CalcController.Universal
                     offsetPoint = new Point
                     {
                         X = memberData.X1.Position * width,
-                        Y = memberData.Y1.Position * length + valueTuple.Item1
+                        Y = memberData.Y1.Position * length + nodePosition.Item1
                     };
                 }
                 bool isNewNode = true;
@@ -635,8 +635,8 @@ namespace Pelvilor.CalcController.Universal
                 {
                     while (enumerator.MoveNext())
                     {
-                        ValueTuple<IPoint3D, bool> valueTuple2 = enumerator.Current;
-                        if (valueTuple2.Item1.X.IsEqual(offsetPoint.X, 1E-10) && valueTuple2.Item1.Y.IsEqual(offsetPoint.Y, 1E-10))
+                        ValueTuple<IPoint3D, bool> keptNode = enumerator.Current;
+                        if (keptNode.Item1.X.IsEqual(offsetPoint.X, 1E-10) && keptNode.Item1.Y.IsEqual(offsetPoint.Y, 1E-10))
                         {
                             isNewNode = false;
                             break;
@@ -645,7 +645,7 @@ namespace Pelvilor.CalcController.Universal
                 }
                 if (isNewNode)
                 {
-                    pointsOnEngineeringCentral.Add(ValueTuple.Create<IPoint3D, bool>(point, valueTuple.Item2));
+                    pointsOnEngineeringCentral.Add(ValueTuple.Create<IPoint3D, bool>(point, nodePosition.Item2));
                 }
             }
             return pointsOnEngineeringCentral;
