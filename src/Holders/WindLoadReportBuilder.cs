@@ -437,8 +437,8 @@ namespace Holders
         {
             string roofType = this.GetString(Constants.WindRoofType + load.RoofType.ToString());
             string spanType = this.GetString(Constants.WindRoofType + load.SpanType.ToString());
-            StringBuilder sb = htmlReport.AppendFormat(HtmlLoad.TableRow, Math.Min(6, 1),roofType);
-            StringBuilder sb2 = htmlReport.AppendFormat(HtmlLoad.TableRowSpan, Math.Min(6, 1), spanType);
+            htmlReport.AppendFormat(HtmlLoad.TableRow, Math.Min(6, 1),roofType);
+            htmlReport.AppendFormat(HtmlLoad.TableRowSpan, Math.Min(6, 1), spanType);
         }
 
         // PomocnÁÅç mÁÅøtody
@@ -455,7 +455,7 @@ namespace Holders
 
             // labelKey is a resource key looked up here. valueString is written as given, so it
             // must already be formatted.
-            StringBuilder sb = htmlReport.AppendLine(HtmlHelper.BeginTableRow());
+            htmlReport.AppendLine(HtmlHelper.BeginTableRow());
             htmlReport.AppendFormat(HtmlLoad.TableData1st, this.GetString(labelKey));
             htmlReport.AppendFormat(HtmlLoad.TableData, valueString);
             htmlReport.AppendLine(HtmlHelper.EndTableRow());
@@ -471,17 +471,17 @@ namespace Holders
         {
 
             #region table1
-            StringBuilder sb = htmlReport.AppendLine(HtmlHelper.BeginTable());
-            StringBuilder sb2 = htmlReport.AppendLine(HtmlHelper.BeginTableHeader());
+            htmlReport.AppendLine(HtmlHelper.BeginTable());
+            htmlReport.AppendLine(HtmlHelper.BeginTableHeader());
 
-            StringBuilder sb3 = htmlReport.AppendLine(HtmlHelper.BeginTableRow());
+            htmlReport.AppendLine(HtmlHelper.BeginTableRow());
 
 
-            StringBuilder sb4 = htmlReport.AppendFormat(HtmlLoad.TableHeader1st, this.GetString(Constants.Wind_RoofInclination));
-            StringBuilder sb12 = htmlReport.AppendLine(HtmlHelper.EndTableRow());
-            StringBuilder sb13 = htmlReport.AppendLine(HtmlHelper.EndTableHeader());
+            htmlReport.AppendFormat(HtmlLoad.TableHeader1st, this.GetString(Constants.Wind_RoofInclination));
+            htmlReport.AppendLine(HtmlHelper.EndTableRow());
+            htmlReport.AppendLine(HtmlHelper.EndTableHeader());
 
-            StringBuilder sb14 = htmlReport.AppendLine(HtmlHelper.BeginTableBody());
+            htmlReport.AppendLine(HtmlHelper.BeginTableBody());
 
             // Numbers are turned into text with the thread's current culture, not this.Culture.
             // The same holds for every ToString call in this file that passes no format provider,
@@ -514,8 +514,8 @@ namespace Holders
                     break;
             }
 
-            StringBuilder sb17 = htmlReport.AppendLine(HtmlHelper.EndTableBody());
-            StringBuilder sb18 = htmlReport.AppendLine(HtmlHelper.EndTable());
+            htmlReport.AppendLine(HtmlHelper.EndTableBody());
+            htmlReport.AppendLine(HtmlHelper.EndTable());
             #endregion table1
         }
 
@@ -526,23 +526,23 @@ namespace Holders
         /// <param name="htmlReport"></param>
         protected void WriteRoofCpiTable(WindLoad load, StringBuilder htmlReport)
         {
-            StringBuilder sb3 = htmlReport.AppendLine(HtmlHelper.BeginTable());
-            StringBuilder sb4 = htmlReport.AppendLine(HtmlHelper.BeginTableHeader());
+            htmlReport.AppendLine(HtmlHelper.BeginTable());
+            htmlReport.AppendLine(HtmlHelper.BeginTableHeader());
 
-            StringBuilder sb5 = htmlReport.AppendLine(HtmlHelper.BeginTableRow());
+            htmlReport.AppendLine(HtmlHelper.BeginTableRow());
 
 
-            StringBuilder sb6 = htmlReport.AppendFormat(HtmlLoad.TableHeader1st, this.GetString(Constants.Wind_InternalPressure));
-            StringBuilder sb14 = htmlReport.AppendLine(HtmlHelper.EndTableRow());
-            StringBuilder sb15 = htmlReport.AppendLine(HtmlHelper.EndTableHeader());
+            htmlReport.AppendFormat(HtmlLoad.TableHeader1st, this.GetString(Constants.Wind_InternalPressure));
+            htmlReport.AppendLine(HtmlHelper.EndTableRow());
+            htmlReport.AppendLine(HtmlHelper.EndTableHeader());
 
-            StringBuilder sb16 = htmlReport.AppendLine(HtmlHelper.BeginTableBody());
+            htmlReport.AppendLine(HtmlHelper.BeginTableBody());
             WriteTableRow(Constants.Wind_PressureCoefficientInternalOverpressure,
                             load.CpiInternalPressure.ToString() ?? "", ref htmlReport);
             WriteTableRow(Constants.Wind_PressureCoefficientInternalUnderpressure,
                             load.CpiInternalSuction.ToString() ?? "", ref htmlReport);
-            StringBuilder sb23 = htmlReport.AppendLine(HtmlHelper.EndTableBody());
-            StringBuilder sb24 = htmlReport.AppendLine(HtmlHelper.EndTable());
+            htmlReport.AppendLine(HtmlHelper.EndTableBody());
+            htmlReport.AppendLine(HtmlHelper.EndTable());
         }
 
         /// <summary>
@@ -551,113 +551,113 @@ namespace Holders
         /// </summary>
         internal virtual void WriteRoofWindTable(WindLoad load, StringBuilder htmlReport)
         {
-            StringBuilder sb = htmlReport.AppendLine(HtmlHelper.BeginTable());
-            StringBuilder sb2 = htmlReport.AppendLine(HtmlHelper.BeginTableHeader());
-            StringBuilder sb3 = htmlReport.AppendLine(HtmlHelper.BeginTableRow());
+            htmlReport.AppendLine(HtmlHelper.BeginTable());
+            htmlReport.AppendLine(HtmlHelper.BeginTableHeader());
+            htmlReport.AppendLine(HtmlHelper.BeginTableRow());
 
 
-            StringBuilder sb4 = htmlReport.AppendFormat(HtmlLoad.TableHeader, this.GetString(Constants.SummTableParam));
-            StringBuilder sb5 = htmlReport.AppendFormat(HtmlLoad.TableHeader, this.GetString(Constants.SummTableValue));
+            htmlReport.AppendFormat(HtmlLoad.TableHeader, this.GetString(Constants.SummTableParam));
+            htmlReport.AppendFormat(HtmlLoad.TableHeader, this.GetString(Constants.SummTableValue));
 
-            StringBuilder sb6 = htmlReport.AppendFormat(HtmlLoad.TableHeader1, this.GetString(Constants.SummTableGoverning), this.GetString(Constants.SummTableSymbol), this.GetString(Constants.SummTableEN), this.GetString(Constants.SummTableNAD));
-            StringBuilder sb7 = htmlReport.AppendFormat(HtmlLoad.TableHeader1, this.GetString(Constants.SummTableRow), this.GetString(Constants.SummTableUnits), this.GetString(Constants.SummTableANEXE), this.GetString(Constants.SummTableANEXE));
-            StringBuilder sb8 = htmlReport.AppendFormat(HtmlLoad.TableHeader1, this.GetString(Constants.SummTableProject), this.GetString(Constants.SummTableClass), this.GetString(Constants.SummTableCountryDepentRef), "");
+            htmlReport.AppendFormat(HtmlLoad.TableHeader1, this.GetString(Constants.SummTableGoverning), this.GetString(Constants.SummTableSymbol), this.GetString(Constants.SummTableEN), this.GetString(Constants.SummTableNAD));
+            htmlReport.AppendFormat(HtmlLoad.TableHeader1, this.GetString(Constants.SummTableRow), this.GetString(Constants.SummTableUnits), this.GetString(Constants.SummTableANEXE), this.GetString(Constants.SummTableANEXE));
+            htmlReport.AppendFormat(HtmlLoad.TableHeader1, this.GetString(Constants.SummTableProject), this.GetString(Constants.SummTableClass), this.GetString(Constants.SummTableCountryDepentRef), "");
 
-            StringBuilder sb9 = htmlReport.AppendLine(HtmlHelper.EndTableRow());
-            StringBuilder sb10 = htmlReport.AppendLine(HtmlHelper.EndTableHeader());
+            htmlReport.AppendLine(HtmlHelper.EndTableRow());
+            htmlReport.AppendLine(HtmlHelper.EndTableHeader());
 
-            StringBuilder sb11 = htmlReport.AppendLine(HtmlHelper.BeginTableBody());
+            htmlReport.AppendLine(HtmlHelper.BeginTableBody());
 
-            StringBuilder sb12 = htmlReport.AppendLine(HtmlHelper.BeginTableRow());
+            htmlReport.AppendLine(HtmlHelper.BeginTableRow());
 
-            StringBuilder sb13 = htmlReport.AppendFormat(HtmlLoad.TableData, this.GetString(Constants.SummTableCategoryTerrain));
-            StringBuilder sb14 = htmlReport.AppendFormat(HtmlLoad.TableData, "");
+            htmlReport.AppendFormat(HtmlLoad.TableData, this.GetString(Constants.SummTableCategoryTerrain));
+            htmlReport.AppendFormat(HtmlLoad.TableData, "");
             // Reference heights go in unformatted, while the coefficients below pass through
             // ScaleFormat.
-            StringBuilder sb16 = htmlReport.AppendFormat(HtmlLoad.TableData, load.RefHeightRidge);
+            htmlReport.AppendFormat(HtmlLoad.TableData, load.RefHeightRidge);
 
             // Direction, season, base speed, orography and field coefficients are the same in all
             // three rows. Roughness, mean speed, turbulence and peak pressure come from each row's
             // own property.
-            StringBuilder sb17 = htmlReport.AppendFormat(HtmlLoad.TableData, ScaleFormat(load.WindDirectionCoefficient));
-            StringBuilder sb19 = htmlReport.AppendFormat(HtmlLoad.TableData, ScaleFormat(load.SeasonCoefficient));
+            htmlReport.AppendFormat(HtmlLoad.TableData, ScaleFormat(load.WindDirectionCoefficient));
+            htmlReport.AppendFormat(HtmlLoad.TableData, ScaleFormat(load.SeasonCoefficient));
 
-            StringBuilder sb21 = htmlReport.AppendFormat(HtmlLoad.TableData, ScaleFormat(load.DefaultBaseWindSpeed));
-            StringBuilder sb23 = htmlReport.AppendFormat(HtmlLoad.TableData, ScaleFormat(load.BaseWindSpeed));
+            htmlReport.AppendFormat(HtmlLoad.TableData, ScaleFormat(load.DefaultBaseWindSpeed));
+            htmlReport.AppendFormat(HtmlLoad.TableData, ScaleFormat(load.BaseWindSpeed));
 
-            StringBuilder sb25 = htmlReport.AppendFormat(HtmlLoad.TableData, ScaleFormat(load.TerrainRoughnessCoefficientRoof));
-            StringBuilder sb27 = htmlReport.AppendFormat(HtmlLoad.TableData, ScaleFormat(load.OrographyCoefficient));
+            htmlReport.AppendFormat(HtmlLoad.TableData, ScaleFormat(load.TerrainRoughnessCoefficientRoof));
+            htmlReport.AppendFormat(HtmlLoad.TableData, ScaleFormat(load.OrographyCoefficient));
 
-            StringBuilder sb29 = htmlReport.AppendFormat(HtmlLoad.TableData, ScaleFormat(load.FieldCoefficient));
+            htmlReport.AppendFormat(HtmlLoad.TableData, ScaleFormat(load.FieldCoefficient));
 
-            StringBuilder sb31 = htmlReport.AppendFormat(HtmlLoad.TableData, ScaleFormat(load.AverageWindSpeedRoof));
+            htmlReport.AppendFormat(HtmlLoad.TableData, ScaleFormat(load.AverageWindSpeedRoof));
 
-            StringBuilder sb33 = htmlReport.AppendFormat(HtmlLoad.TableData, ScaleFormat(load.TurbulenceIntensityRoof));
+            htmlReport.AppendFormat(HtmlLoad.TableData, ScaleFormat(load.TurbulenceIntensityRoof));
 
-            StringBuilder sb35 = htmlReport.AppendFormat(HtmlLoad.TableData, ScaleFormat(load.MaximumDynamicPressureRoof));
-            StringBuilder sb36 = htmlReport.AppendLine(HtmlHelper.EndTableRow());
+            htmlReport.AppendFormat(HtmlLoad.TableData, ScaleFormat(load.MaximumDynamicPressureRoof));
+            htmlReport.AppendLine(HtmlHelper.EndTableRow());
 
-            StringBuilder sb37 = htmlReport.AppendLine(HtmlHelper.BeginTableRow());
-            StringBuilder sb38 = htmlReport.AppendFormat(HtmlLoad.TableData, this.GetString(Constants.SummTableCategoryTerrain2));
-            StringBuilder sb39 = htmlReport.AppendFormat(HtmlLoad.TableData, load.RefHeightWall);
+            htmlReport.AppendLine(HtmlHelper.BeginTableRow());
+            htmlReport.AppendFormat(HtmlLoad.TableData, this.GetString(Constants.SummTableCategoryTerrain2));
+            htmlReport.AppendFormat(HtmlLoad.TableData, load.RefHeightWall);
 
-            StringBuilder sb41 = htmlReport.AppendFormat(HtmlLoad.TableData, ScaleFormat(load.WindDirectionCoefficient));
-            StringBuilder sb43 = htmlReport.AppendFormat(HtmlLoad.TableData, ScaleFormat(load.SeasonCoefficient));
+            htmlReport.AppendFormat(HtmlLoad.TableData, ScaleFormat(load.WindDirectionCoefficient));
+            htmlReport.AppendFormat(HtmlLoad.TableData, ScaleFormat(load.SeasonCoefficient));
 
-            StringBuilder sb45 = htmlReport.AppendFormat(HtmlLoad.TableData, ScaleFormat(load.DefaultBaseWindSpeed));
-            StringBuilder sb47 = htmlReport.AppendFormat(HtmlLoad.TableData, ScaleFormat(load.BaseWindSpeed));
+            htmlReport.AppendFormat(HtmlLoad.TableData, ScaleFormat(load.DefaultBaseWindSpeed));
+            htmlReport.AppendFormat(HtmlLoad.TableData, ScaleFormat(load.BaseWindSpeed));
 
-            StringBuilder sb49 = htmlReport.AppendFormat(HtmlLoad.TableData, ScaleFormat(load.TerrainRoughnessCoefficientWall));
-            StringBuilder sb51 = htmlReport.AppendFormat(HtmlLoad.TableData, ScaleFormat(load.OrographyCoefficient));
+            htmlReport.AppendFormat(HtmlLoad.TableData, ScaleFormat(load.TerrainRoughnessCoefficientWall));
+            htmlReport.AppendFormat(HtmlLoad.TableData, ScaleFormat(load.OrographyCoefficient));
 
-            StringBuilder sb53 = htmlReport.AppendFormat(HtmlLoad.TableData, ScaleFormat(load.FieldCoefficient));
+            htmlReport.AppendFormat(HtmlLoad.TableData, ScaleFormat(load.FieldCoefficient));
 
-            StringBuilder sb55 = htmlReport.AppendFormat(HtmlLoad.TableData, ScaleFormat(load.AverageWindSpeedWall));
+            htmlReport.AppendFormat(HtmlLoad.TableData, ScaleFormat(load.AverageWindSpeedWall));
 
-            StringBuilder sb57 = htmlReport.AppendFormat(HtmlLoad.TableData, ScaleFormat(load.TurbulenceIntensityWall));
+            htmlReport.AppendFormat(HtmlLoad.TableData, ScaleFormat(load.TurbulenceIntensityWall));
 
-            StringBuilder sb59 = htmlReport.AppendFormat(HtmlLoad.TableData, ScaleFormat(load.MaximumDynamicPressureWall));
-            StringBuilder sb60 = htmlReport.AppendLine(HtmlHelper.EndTableRow());
+            htmlReport.AppendFormat(HtmlLoad.TableData, ScaleFormat(load.MaximumDynamicPressureWall));
+            htmlReport.AppendLine(HtmlHelper.EndTableRow());
 
-            StringBuilder sb61 = htmlReport.AppendLine(HtmlHelper.BeginTableRow());
-            StringBuilder sb62 = htmlReport.AppendFormat(HtmlLoad.TableData, this.GetString(Constants.SummTableCategoryTerrain3));
-            StringBuilder sb63 = htmlReport.AppendFormat(HtmlLoad.TableData, load.RefHeightShiel);
+            htmlReport.AppendLine(HtmlHelper.BeginTableRow());
+            htmlReport.AppendFormat(HtmlLoad.TableData, this.GetString(Constants.SummTableCategoryTerrain3));
+            htmlReport.AppendFormat(HtmlLoad.TableData, load.RefHeightShiel);
 
-            StringBuilder sb65 = htmlReport.AppendFormat(HtmlLoad.TableData, ScaleFormat(load.WindDirectionCoefficient));
-            StringBuilder sb67 = htmlReport.AppendFormat(HtmlLoad.TableData, ScaleFormat(load.SeasonCoefficient));
+            htmlReport.AppendFormat(HtmlLoad.TableData, ScaleFormat(load.WindDirectionCoefficient));
+            htmlReport.AppendFormat(HtmlLoad.TableData, ScaleFormat(load.SeasonCoefficient));
 
-            StringBuilder sb69 = htmlReport.AppendFormat(HtmlLoad.TableData, ScaleFormat(load.DefaultBaseWindSpeed));
-            StringBuilder sb71 = htmlReport.AppendFormat(HtmlLoad.TableData, ScaleFormat(load.BaseWindSpeed));
+            htmlReport.AppendFormat(HtmlLoad.TableData, ScaleFormat(load.DefaultBaseWindSpeed));
+            htmlReport.AppendFormat(HtmlLoad.TableData, ScaleFormat(load.BaseWindSpeed));
 
-            StringBuilder sb73 = htmlReport.AppendFormat(HtmlLoad.TableData, ScaleFormat(load.TerrainRoughnessCoefficientShield));
-            StringBuilder sb75 = htmlReport.AppendFormat(HtmlLoad.TableData, ScaleFormat(load.OrographyCoefficient));
+            htmlReport.AppendFormat(HtmlLoad.TableData, ScaleFormat(load.TerrainRoughnessCoefficientShield));
+            htmlReport.AppendFormat(HtmlLoad.TableData, ScaleFormat(load.OrographyCoefficient));
 
-            StringBuilder sb77 = htmlReport.AppendFormat(HtmlLoad.TableData, ScaleFormat(load.FieldCoefficient));
+            htmlReport.AppendFormat(HtmlLoad.TableData, ScaleFormat(load.FieldCoefficient));
 
-            StringBuilder sb79 = htmlReport.AppendFormat(HtmlLoad.TableData, ScaleFormat(load.AverageWindSpeedShield));
+            htmlReport.AppendFormat(HtmlLoad.TableData, ScaleFormat(load.AverageWindSpeedShield));
 
-            StringBuilder sb81 = htmlReport.AppendFormat(HtmlLoad.TableData, ScaleFormat(load.TurbulenceIntensityShield));
+            htmlReport.AppendFormat(HtmlLoad.TableData, ScaleFormat(load.TurbulenceIntensityShield));
 
-            StringBuilder sb83 = htmlReport.AppendFormat(HtmlLoad.TableData, ScaleFormat(load.MaximumDynamicPressureShield));
-            StringBuilder sb84 = htmlReport.AppendLine(HtmlHelper.EndTableRow());
+            htmlReport.AppendFormat(HtmlLoad.TableData, ScaleFormat(load.MaximumDynamicPressureShield));
+            htmlReport.AppendLine(HtmlHelper.EndTableRow());
 
-            StringBuilder sb85 = htmlReport.AppendLine(HtmlHelper.BeginTableRow());
-            StringBuilder sb86 = htmlReport.AppendFormat(HtmlLoad.TableData1st, this.GetString(Constants.SummTableAltitude));
+            htmlReport.AppendLine(HtmlHelper.BeginTableRow());
+            htmlReport.AppendFormat(HtmlLoad.TableData1st, this.GetString(Constants.SummTableAltitude));
 
-            StringBuilder sb88 = htmlReport.AppendFormat(HtmlLoad.TableData, (load.Altitude.ToString() + Constants.UnitsMeter));
-            StringBuilder sb90 = htmlReport.AppendLine(HtmlHelper.EndTableRow());
+            htmlReport.AppendFormat(HtmlLoad.TableData, (load.Altitude.ToString() + Constants.UnitsMeter));
+            htmlReport.AppendLine(HtmlHelper.EndTableRow());
 
-            StringBuilder sb91 = htmlReport.AppendLine(HtmlHelper.BeginTableRow());
-            StringBuilder sb92 = htmlReport.AppendFormat(HtmlLoad.TableData1st, this.GetString(Constants.SummTableTerrain));
+            htmlReport.AppendLine(HtmlHelper.BeginTableRow());
+            htmlReport.AppendFormat(HtmlLoad.TableData1st, this.GetString(Constants.SummTableTerrain));
 
             // The label key prefix comes from Wind, not Constants, and is followed by the terrain
             // enum name.
-            StringBuilder sb94 = htmlReport.AppendFormat(HtmlLoad.TableData,
+            htmlReport.AppendFormat(HtmlLoad.TableData,
                 this.GetString(Wind.Wind_TerrainType + load.TTerrain.ToString()));
-            StringBuilder sb96 = htmlReport.AppendLine(HtmlHelper.EndTableRow());
+            htmlReport.AppendLine(HtmlHelper.EndTableRow());
 
-            StringBuilder sb97 = htmlReport.AppendLine(HtmlHelper.EndTableBody());
-            StringBuilder sb98 = htmlReport.AppendLine(HtmlHelper.EndTable());
+            htmlReport.AppendLine(HtmlHelper.EndTableBody());
+            htmlReport.AppendLine(HtmlHelper.EndTable());
         }
         /// <summary>
         /// Uses the wall width and length, not the roof ones, under the same labels and header as
@@ -668,18 +668,18 @@ namespace Holders
             htmlReport.AppendLine(HtmlHelper.BeginTable());
             htmlReport.AppendLine(HtmlHelper.BeginTableHeader());
 
-            StringBuilder sb3 = htmlReport.AppendLine(HtmlHelper.BeginTableRow());
-            StringBuilder sb4 = htmlReport.AppendFormat(HtmlLoad.TableHeader1st, this.GetString(Constants.Wind_RoofInclination));
-            StringBuilder sb12 = htmlReport.AppendLine(HtmlHelper.EndTableRow());
-            StringBuilder sb13 = htmlReport.AppendLine(HtmlHelper.EndTableHeader());
-            StringBuilder sb14 = htmlReport.AppendLine(HtmlHelper.BeginTableBody());
+            htmlReport.AppendLine(HtmlHelper.BeginTableRow());
+            htmlReport.AppendFormat(HtmlLoad.TableHeader1st, this.GetString(Constants.Wind_RoofInclination));
+            htmlReport.AppendLine(HtmlHelper.EndTableRow());
+            htmlReport.AppendLine(HtmlHelper.EndTableHeader());
+            htmlReport.AppendLine(HtmlHelper.BeginTableBody());
 
             WriteTableRow(Constants.Wind_WideW, load.WideWallD.ToString() + Constants.UnitsMeter, ref htmlReport);
 
             WriteTableRow(Constants.Wind_LengthL, load.LengthWallB.ToString() + Constants.UnitsMeter, ref htmlReport);
 
-            StringBuilder sb17 = htmlReport.AppendLine(HtmlHelper.EndTableBody());
-            StringBuilder sb18 = htmlReport.AppendLine(HtmlHelper.EndTable());
+            htmlReport.AppendLine(HtmlHelper.EndTableBody());
+            htmlReport.AppendLine(HtmlHelper.EndTable());
         }
 
         /// <summary>
@@ -690,16 +690,16 @@ namespace Holders
 
             htmlReport.AppendLine(HtmlHelper.BeginTable());
 
-            StringBuilder sb4 = htmlReport.AppendLine(HtmlHelper.BeginTableHeader());
+            htmlReport.AppendLine(HtmlHelper.BeginTableHeader());
 
 
-            StringBuilder sb6 = htmlReport.AppendLine(HtmlHelper.BeginTableRow());
+            htmlReport.AppendLine(HtmlHelper.BeginTableRow());
 
 
-            StringBuilder sb7 = htmlReport.AppendFormat(HtmlLoad.TableHeader1st, this.GetString(Constants.Wind_RoofInclination));
-            StringBuilder sb15 = htmlReport.AppendLine(HtmlHelper.EndTableRow());
-            StringBuilder sb16 = htmlReport.AppendLine(HtmlHelper.EndTableHeader());
-            StringBuilder sb17 = htmlReport.AppendLine(HtmlHelper.BeginTableBody());
+            htmlReport.AppendFormat(HtmlLoad.TableHeader1st, this.GetString(Constants.Wind_RoofInclination));
+            htmlReport.AppendLine(HtmlHelper.EndTableRow());
+            htmlReport.AppendLine(HtmlHelper.EndTableHeader());
+            htmlReport.AppendLine(HtmlHelper.BeginTableBody());
 
 
             WriteTableRow(Constants.Wind_PressureCoefficientInternalOverpressure,
@@ -710,8 +710,8 @@ namespace Holders
                             load.CpiWallInternalSuction.ToString() ?? "", ref htmlReport);
 
 
-            StringBuilder sb24 = htmlReport.AppendLine(HtmlHelper.EndTableBody());
-            StringBuilder sb25 = htmlReport.AppendLine(HtmlHelper.EndTable());
+            htmlReport.AppendLine(HtmlHelper.EndTableBody());
+            htmlReport.AppendLine(HtmlHelper.EndTable());
         }
         /// <summary>
         /// Any overhang choice other than Gutter is printed as the roof type.
@@ -746,19 +746,19 @@ namespace Holders
         /// </summary>
         protected void WriteOverhangPressureTable(WindLoad load, StringBuilder htmlReport)
         {
-            StringBuilder sb3 = htmlReport.AppendLine(HtmlHelper.BeginTable());
-            StringBuilder sb4 = htmlReport.AppendLine(HtmlHelper.BeginTableHeader());
+            htmlReport.AppendLine(HtmlHelper.BeginTable());
+            htmlReport.AppendLine(HtmlHelper.BeginTableHeader());
 
 
-            StringBuilder sb6 = htmlReport.AppendLine(HtmlHelper.BeginTableRow());
+            htmlReport.AppendLine(HtmlHelper.BeginTableRow());
 
 
-            StringBuilder sb7 = htmlReport.AppendFormat(HtmlLoad.TableHeader1st, this.GetString(Constants.Wind_OverhangPressureMaximum));
-            StringBuilder sb15 = htmlReport.AppendLine(HtmlHelper.EndTableRow());
-            StringBuilder sb16 = htmlReport.AppendLine(HtmlHelper.EndTableHeader());
+            htmlReport.AppendFormat(HtmlLoad.TableHeader1st, this.GetString(Constants.Wind_OverhangPressureMaximum));
+            htmlReport.AppendLine(HtmlHelper.EndTableRow());
+            htmlReport.AppendLine(HtmlHelper.EndTableHeader());
 
 
-            StringBuilder sb17 = htmlReport.AppendLine(HtmlHelper.BeginTableBody());
+            htmlReport.AppendLine(HtmlHelper.BeginTableBody());
 
             WriteTableRow(Constants.Wind_OverhangPressureOverhang, load.GrutterOverhang.Fsucction.ToString("f3") ?? ""
                      , ref htmlReport);
@@ -770,17 +770,17 @@ namespace Holders
             WriteTableRow(Constants.Wind_OverhangPressureRoofCornerOrX,
                         load.GrutterOverhang.GPsucction.ToString("f3") ?? "", ref htmlReport);
 
-            StringBuilder sb18 = htmlReport.AppendLine(HtmlHelper.EndTableBody());
-            StringBuilder sb19 = htmlReport.AppendLine(HtmlHelper.EndTable());
-            StringBuilder sb20 = htmlReport.AppendLine(HtmlHelper.NewLine);
-            StringBuilder sb21 = htmlReport.AppendLine(HtmlHelper.NewLine);
-            StringBuilder sb22 = htmlReport.AppendLine(HtmlHelper.BeginTable());
-            StringBuilder sb23 = htmlReport.AppendLine(HtmlHelper.BeginTableHeader());
+            htmlReport.AppendLine(HtmlHelper.EndTableBody());
+            htmlReport.AppendLine(HtmlHelper.EndTable());
+            htmlReport.AppendLine(HtmlHelper.NewLine);
+            htmlReport.AppendLine(HtmlHelper.NewLine);
+            htmlReport.AppendLine(HtmlHelper.BeginTable());
+            htmlReport.AppendLine(HtmlHelper.BeginTableHeader());
             htmlReport.AppendLine(HtmlHelper.BeginTableRow());
-            StringBuilder sb24 = htmlReport.AppendFormat(HtmlLoad.TableHeader1st, this.GetString(Constants.Wind_OverhangPressureFront));
-            StringBuilder sb25 = htmlReport.AppendLine(HtmlHelper.EndTableRow());
-            StringBuilder sb26 = htmlReport.AppendLine(HtmlHelper.EndTableHeader());
-            StringBuilder sb27 = htmlReport.AppendLine(HtmlHelper.BeginTableBody());
+            htmlReport.AppendFormat(HtmlLoad.TableHeader1st, this.GetString(Constants.Wind_OverhangPressureFront));
+            htmlReport.AppendLine(HtmlHelper.EndTableRow());
+            htmlReport.AppendLine(HtmlHelper.EndTableHeader());
+            htmlReport.AppendLine(HtmlHelper.BeginTableBody());
 
             WriteTableRow(Constants.Wind_OverhangPressureOverhang, load.GrutterOverhang.Hpressure.ToString("f3") ?? "",
                             ref htmlReport);
@@ -792,8 +792,8 @@ namespace Holders
             WriteTableRow(Constants.Wind_OverhangPressureRoofCornerOrX,
                             load.GrutterOverhang.HPpressure.ToString("f3") ?? "", ref htmlReport);
 
-            StringBuilder sb32 = htmlReport.AppendLine(HtmlHelper.EndTableBody());
-            StringBuilder sb33 = htmlReport.AppendLine(HtmlHelper.EndTable());
+            htmlReport.AppendLine(HtmlHelper.EndTableBody());
+            htmlReport.AppendLine(HtmlHelper.EndTable());
         }
         /// <summary>
         /// Parapet input table. The row labelled as the parapet length shows HeightAtic, and any
@@ -801,16 +801,16 @@ namespace Holders
         /// </summary>
         protected void WriteAticTable(WindLoad load, StringBuilder htmlReport)
         {
-            StringBuilder sb3 = htmlReport.AppendLine(HtmlHelper.BeginTable());
-            StringBuilder sb4 = htmlReport.AppendLine(HtmlHelper.BeginTableHeader());
-            StringBuilder sb6 = htmlReport.AppendLine(HtmlHelper.BeginTableRow());
+            htmlReport.AppendLine(HtmlHelper.BeginTable());
+            htmlReport.AppendLine(HtmlHelper.BeginTableHeader());
+            htmlReport.AppendLine(HtmlHelper.BeginTableRow());
    
 
 
-            StringBuilder sb7 = htmlReport.AppendFormat(HtmlLoad.TableHeader1st, this.GetString(Constants.Wind_AticPressureMax));
-            StringBuilder sb15 = htmlReport.AppendLine(HtmlHelper.EndTableRow());
-            StringBuilder sb16 = htmlReport.AppendLine(HtmlHelper.EndTableHeader());
-            StringBuilder sb17 = htmlReport.AppendLine(HtmlHelper.BeginTableBody());
+            htmlReport.AppendFormat(HtmlLoad.TableHeader1st, this.GetString(Constants.Wind_AticPressureMax));
+            htmlReport.AppendLine(HtmlHelper.EndTableRow());
+            htmlReport.AppendLine(HtmlHelper.EndTableHeader());
+            htmlReport.AppendLine(HtmlHelper.BeginTableBody());
 
             WriteTableRow(Constants.Wind_LengthAtic, load.HeightAtic.ToString() + Constants.UnitsMeter, ref htmlReport);
             if (load.SelectedAtic == RadioButtonsAtic.Gable)
@@ -822,8 +822,8 @@ namespace Holders
                 WriteTableRow(Constants.Wind_AticType, this.GetString(Constants.Wind_AticTypePent), ref htmlReport);
             }
 
-            StringBuilder sb26 = htmlReport.AppendLine(HtmlHelper.EndTableBody());
-            StringBuilder sb27 = htmlReport.AppendLine(HtmlHelper.EndTable());
+            htmlReport.AppendLine(HtmlHelper.EndTableBody());
+            htmlReport.AppendLine(HtmlHelper.EndTable());
         }
         /// <summary>
         /// Rows A and B are always written. Rows C and D depend on the plan size compared with the
@@ -834,31 +834,31 @@ namespace Holders
             htmlReport.AppendLine(HtmlHelper.NewLine);
             htmlReport.AppendLine(HtmlHelper.NewLine);
 
-            StringBuilder sb0 = htmlReport.AppendLine(HtmlHelper.BeginTable());
-            StringBuilder sb1 = htmlReport.AppendLine(HtmlHelper.BeginTableHeader());
-            StringBuilder sb4 = htmlReport.AppendLine(HtmlHelper.BeginTableRow());
-
-
-            StringBuilder sb5 = htmlReport.AppendFormat(HtmlLoad.TableHeader1st, this.GetString(Constants.Wind_AticPressureMax));
-            StringBuilder sb13 = htmlReport.AppendLine(HtmlHelper.EndTableRow());
-            StringBuilder sb14 = htmlReport.AppendLine(HtmlHelper.EndTableHeader());
-            StringBuilder sb15 = htmlReport.AppendLine(HtmlHelper.BeginTableBody());
+            htmlReport.AppendLine(HtmlHelper.BeginTable());
+            htmlReport.AppendLine(HtmlHelper.BeginTableHeader());
             htmlReport.AppendLine(HtmlHelper.BeginTableRow());
-            StringBuilder sb17 = htmlReport.AppendFormat(HtmlLoad.TableData1st,
+
+
+            htmlReport.AppendFormat(HtmlLoad.TableHeader1st, this.GetString(Constants.Wind_AticPressureMax));
+            htmlReport.AppendLine(HtmlHelper.EndTableRow());
+            htmlReport.AppendLine(HtmlHelper.EndTableHeader());
+            htmlReport.AppendLine(HtmlHelper.BeginTableBody());
+            htmlReport.AppendLine(HtmlHelper.BeginTableRow());
+            htmlReport.AppendFormat(HtmlLoad.TableData1st,
                             this.GetString(Constants.Wind_AticPressureA));
 
             // Values are written with three decimals and the kilopascal unit.
-            StringBuilder sb19 = htmlReport.AppendFormat(HtmlLoad.TableData1, (load.AticPressureA.ToString("f3")) + Constants.UnitsKilopascal);
-            StringBuilder sb21 = htmlReport.AppendLine(HtmlHelper.EndTableRow());
+            htmlReport.AppendFormat(HtmlLoad.TableData1, (load.AticPressureA.ToString("f3")) + Constants.UnitsKilopascal);
+            htmlReport.AppendLine(HtmlHelper.EndTableRow());
 
-            StringBuilder sb23 = htmlReport.AppendLine(HtmlHelper.BeginTableRow());
+            htmlReport.AppendLine(HtmlHelper.BeginTableRow());
 
-            StringBuilder sb25 = htmlReport.AppendFormat(HtmlLoad.TableData1st,
+            htmlReport.AppendFormat(HtmlLoad.TableData1st,
                             this.GetString(Constants.Wind_AticPressureB));
 
-            StringBuilder sb27 = htmlReport.AppendFormat(HtmlLoad.TableData1, (load.AticPressureB.ToString("f3")) + Constants.UnitsKilopascal);
+            htmlReport.AppendFormat(HtmlLoad.TableData1, (load.AticPressureB.ToString("f3")) + Constants.UnitsKilopascal);
 
-            StringBuilder sb29 = htmlReport.AppendLine(HtmlHelper.EndTableRow());
+            htmlReport.AppendLine(HtmlHelper.EndTableRow());
 
             // Despite its name, minValue holds the larger of LengthB and WideD.
             var minValue = Math.Max(load.LengthB, load.WideD);
@@ -868,25 +868,25 @@ namespace Holders
             // LengthB 28 only C is added, and with exactly 14 neither is.
             if (minValue > 2 * height)
             {
-                StringBuilder sb31 = htmlReport.AppendLine(HtmlHelper.BeginTableRow());
-                StringBuilder sb33 = htmlReport.AppendFormat(HtmlLoad.TableData1st,
+                htmlReport.AppendLine(HtmlHelper.BeginTableRow());
+                htmlReport.AppendFormat(HtmlLoad.TableData1st,
                                 this.GetString(Constants.Wind_AticPressureC));
-                StringBuilder sb35 = htmlReport.AppendFormat(HtmlLoad.TableData1, (load.AticPressureC.ToString("f3")) + Constants.UnitsKilopascal);
+                htmlReport.AppendFormat(HtmlLoad.TableData1, (load.AticPressureC.ToString("f3")) + Constants.UnitsKilopascal);
 
-                StringBuilder sb37 = htmlReport.AppendLine(HtmlHelper.EndTableRow());
+                htmlReport.AppendLine(HtmlHelper.EndTableRow());
                 if (minValue > 4 * height)
                 {
-                    StringBuilder sb39 = htmlReport.AppendLine(HtmlHelper.BeginTableRow());
-                    StringBuilder sb41 = htmlReport.AppendFormat(HtmlLoad.TableData1st,
+                    htmlReport.AppendLine(HtmlHelper.BeginTableRow());
+                    htmlReport.AppendFormat(HtmlLoad.TableData1st,
                                 this.GetString(Constants.Wind_AticPressureD));
-                    StringBuilder sb43 = htmlReport.AppendFormat(HtmlLoad.TableData1, (load.AticPressureD.ToString("f3")) + Constants.UnitsKilopascal);
+                    htmlReport.AppendFormat(HtmlLoad.TableData1, (load.AticPressureD.ToString("f3")) + Constants.UnitsKilopascal);
 
-                    StringBuilder sb45 = htmlReport.AppendLine(HtmlHelper.EndTableRow());
+                    htmlReport.AppendLine(HtmlHelper.EndTableRow());
                 }
             }
 
-            StringBuilder sb48 = htmlReport.AppendLine(HtmlHelper.EndTableBody());
-            StringBuilder sb49 = htmlReport.AppendLine(HtmlHelper.EndTable());
+            htmlReport.AppendLine(HtmlHelper.EndTableBody());
+            htmlReport.AppendLine(HtmlHelper.EndTable());
         }
 
         #endregion SupportMethods
