@@ -180,8 +180,8 @@ namespace AnalysisModelCreator
 
                     if (node != null)
                     {
-                        IMatrix44 matrix44 = null;
-                        if (mapLCS.TryGetValue(load.BeamSegmentId, out matrix44))
+                        IMatrix44 segmentLcs = null;
+                        if (mapLCS.TryGetValue(load.BeamSegmentId, out segmentLcs))
                         {
                             InternalForceOnSegmentData loadOnNode = AnalysisModelCreatorOperations.AdaptLoadImpulsToOrigin(analyzedBeam, forceOnSementData);
                             double mx = loadOnNode.Mx;
@@ -219,12 +219,12 @@ namespace AnalysisModelCreator
                             if (!CI.Extension.IsEqual(normalForce) || !CI.Extension.IsEqual(vy) || !CI.Extension.IsEqual(vz))
                             {
                                 Vector3D force = new Vector3D(normalForce, vy, vz);
-                                Vector3D vector3D = (matrix44 as Matrix44).TransformToGCS(force);
+                                Vector3D gcsForce = (segmentLcs as Matrix44).TransformToGCS(force);
 
                                 ForceInNode forceInNode = new ForceInNode();
-                                forceInNode.ForceX = vector3D.DirectionX;
-                                forceInNode.ForceY = vector3D.DirectionY;
-                                forceInNode.ForceZ = vector3D.DirectionZ;
+                                forceInNode.ForceX = gcsForce.DirectionX;
+                                forceInNode.ForceY = gcsForce.DirectionY;
+                                forceInNode.ForceZ = gcsForce.DirectionZ;
                                 forceInNode.ID = loadCase.ID;
                                 forceInNode.IdNode = node.Id;
                                 loadCase.ForcesInNode.Add(forceInNode);
@@ -233,12 +233,12 @@ namespace AnalysisModelCreator
                             if (!CI.Extension.IsEqual(mx) || !CI.Extension.IsEqual(my) || !CI.Extension.IsEqual(mz))
                             {
                                 Vector3D moment = new Vector3D(mx, my, mz);
-                                Vector3D vector3D = (matrix44 as Matrix44).TransformToGCS(moment);
+                                Vector3D gcsMoment = (segmentLcs as Matrix44).TransformToGCS(moment);
 
                                 MomentInNode momentRxIn = new MomentInNode();
-                                momentRxIn.MomentX = vector3D.DirectionX;
-                                momentRxIn.MomentY = vector3D.DirectionY;
-                                momentRxIn.MomentZ = vector3D.DirectionZ;
+                                momentRxIn.MomentX = gcsMoment.DirectionX;
+                                momentRxIn.MomentY = gcsMoment.DirectionY;
+                                momentRxIn.MomentZ = gcsMoment.DirectionZ;
                                 momentRxIn.ID = loadCase.ID;
                                 momentRxIn.IdNode = node.Id;
                                 loadCase.MomentsInNode.Add(momentRxIn);
@@ -290,8 +290,8 @@ namespace AnalysisModelCreator
 
                     if (node != null)
                     {
-                        IMatrix44 matrix44 = null;
-                        if (mapLCS.TryGetValue(forceOnSementData.BeamSegmentId, out matrix44) && connectionModel.Beams.TryGetValue(forceOnSementData.BeamSegmentId, out var analyzedBeam))
+                        IMatrix44 segmentLcs = null;
+                        if (mapLCS.TryGetValue(forceOnSementData.BeamSegmentId, out segmentLcs) && connectionModel.Beams.TryGetValue(forceOnSementData.BeamSegmentId, out var analyzedBeam))
                         {
                             // Forces are taken straight from the segment data, because moving a
                             // force to another point changes only the moment. Only the moments go
@@ -299,12 +299,12 @@ namespace AnalysisModelCreator
                             if (!CI.Extension.IsEqual(forceOnSementData.N) || !CI.Extension.IsEqual(forceOnSementData.Qy) || !CI.Extension.IsEqual(forceOnSementData.Qz))
                             {
                                 Vector3D force = new Vector3D(forceOnSementData.N, forceOnSementData.Qy, forceOnSementData.Qz);
-                                Vector3D vector3D = (matrix44 as Matrix44).TransformToGCS(force);
+                                Vector3D gcsForce = (segmentLcs as Matrix44).TransformToGCS(force);
 
                                 ForceInNode forceInNode = new ForceInNode();
-                                forceInNode.ForceX = vector3D.DirectionX;
-                                forceInNode.ForceY = vector3D.DirectionY;
-                                forceInNode.ForceZ = vector3D.DirectionZ;
+                                forceInNode.ForceX = gcsForce.DirectionX;
+                                forceInNode.ForceY = gcsForce.DirectionY;
+                                forceInNode.ForceZ = gcsForce.DirectionZ;
                                 // The factor is applied after the transform to GCS. The transform
                                 // is linear, so scaling before or after gives the same result.
                                 forceInNode.ForceX *= factor;
@@ -322,12 +322,12 @@ namespace AnalysisModelCreator
                             if (!CI.Extension.IsEqual(mx) || !CI.Extension.IsEqual(my) || !CI.Extension.IsEqual(mz))
                             {
                                 Vector3D moment = new Vector3D(mx, my, mz);
-                                Vector3D vector3D = (matrix44 as Matrix44).TransformToGCS(moment);
+                                Vector3D gcsMoment = (segmentLcs as Matrix44).TransformToGCS(moment);
 
                                 MomentInNode momentRxIn = new MomentInNode();
-                                momentRxIn.MomentX = vector3D.DirectionX;
-                                momentRxIn.MomentY = vector3D.DirectionY;
-                                momentRxIn.MomentZ = vector3D.DirectionZ;
+                                momentRxIn.MomentX = gcsMoment.DirectionX;
+                                momentRxIn.MomentY = gcsMoment.DirectionY;
+                                momentRxIn.MomentZ = gcsMoment.DirectionZ;
                                 momentRxIn.MomentX *= factor;
                                 momentRxIn.MomentY *= factor;
                                 momentRxIn.MomentZ *= factor;
@@ -779,11 +779,11 @@ namespace AnalysisModelCreator
         /// <param name="triangels">The triangels.</param>
         /// <param name="triangelPoints">The triangel points.</param>
         /// <param name="radius">The radius.</param>
-        /// <param name="num">The number of edges per circle.</param>
+        /// <param name="edgeCount">The number of edges per circle.</param>
         /// <param name="locId">The locId.</param>
-        private void CreateTriangels(IPoint3D clonedNode, IList<IFemElement2D> triangels, IDictionary<int, Node> triangelPoints, double radius, int num, ref int locId)
+        private void CreateTriangels(IPoint3D clonedNode, IList<IFemElement2D> triangels, IDictionary<int, Node> triangelPoints, double radius, int edgeCount, ref int locId)
         {
-            double angle = (2 * System.Math.PI) / num;
+            double angle = (2 * System.Math.PI) / edgeCount;
             Matrix44 matrix = new Matrix44();
             matrix.SetToIdentity();
             matrix.Origin = clonedNode;
@@ -797,13 +797,13 @@ namespace AnalysisModelCreator
                 triangelPoints.Add((clonedNode as Point3D).Id, analysedNode);
             }
 
-            // The loop runs num + 1 times, so the last point lands back on the first after a full
-            // turn. With num = 12 and a 30° step, 13 ring points are created for 12 edges.
-            num++;
+            // The loop runs edgeCount + 1 times, so the last point lands back on the first after a full
+            // turn. With edgeCount = 12 and a 30° step, 13 ring points are created for 12 edges.
+            edgeCount++;
             IPoint3D triangelePoint = new Point3D(radius, 0, 0);
-            IList<IPoint3D> trianglPoints = new List<IPoint3D>(num);
+            IList<IPoint3D> trianglPoints = new List<IPoint3D>(edgeCount);
 
-            for (int i = 0; i < num; i++)
+            for (int i = 0; i < edgeCount; i++)
             {
                 Point3D rotatedPoint = matrix.TransformToGCS(triangelePoint) as Point3D;
                 rotatedPoint.Id = locId++;

@@ -570,12 +570,12 @@ namespace AnalysisModelCreator
                             for (int i = 0; i < contactPointsA.Count; i++)
                             {
                                 var plateANodeId = contactPointsA[i].Id;
-                                var gap1 = new CGap();
-                                gap1.ID = this.lastElemen1DId++;
-                                gap1.IdBeginNode = centerPointId;
-                                gap1.IdEndNode = plateANodeId;
-                                gap1.IdPhysicalType1D = normalGap.ID;
-                                analysisModel.CGaps.Add(gap1);
+                                var centerGap = new CGap();
+                                centerGap.ID = this.lastElemen1DId++;
+                                centerGap.IdBeginNode = centerPointId;
+                                centerGap.IdEndNode = plateANodeId;
+                                centerGap.IdPhysicalType1D = normalGap.ID;
+                                analysisModel.CGaps.Add(centerGap);
                             }
 
                             // 25.3.2021, new gaps, which reflect the hole deformation

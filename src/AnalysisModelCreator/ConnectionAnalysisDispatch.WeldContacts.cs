@@ -133,37 +133,37 @@ namespace AnalysisModelCreator
 
             // Two separate copies of the same point are taken so each can be shifted along the
             // edge plate normal on its own.
-            IPoint3D pointInPlate2 = lcsEdge.TransformToLCS(segPoint);
-            IPoint3D pointInPlate22 = lcsEdge.TransformToLCS(segPoint);
+            IPoint3D spreadPointPlus = lcsEdge.TransformToLCS(segPoint);
+            IPoint3D spreadPointMinus = lcsEdge.TransformToLCS(segPoint);
             // The spread is uneven on a rod plate edge. With T = 30, the upper edge moves +30 and
             // -10 along Z, and the lower edge moves +10 and -30.
             if (rodWeldEdge == RodWeldEdge.upperRodPlateEdge)
             {
-                pointInPlate2.Z += T;
-                pointInPlate22.Z -= T / 3;
+                spreadPointPlus.Z += T;
+                spreadPointMinus.Z -= T / 3;
             }
 
             if (rodWeldEdge == RodWeldEdge.lowerRodPlateEdge)
             {
-                pointInPlate2.Z += T / 3;
-                pointInPlate22.Z -= T;
+                spreadPointPlus.Z += T / 3;
+                spreadPointMinus.Z -= T;
             }
 
             // Inside a plate hole the spread is the same size on both sides, ±T.
             if (rodWeldEdge == RodWeldEdge.notRodWeldInPlateHole)
             {
-                pointInPlate2.Z += T;
-                pointInPlate22.Z -= T;
+                spreadPointPlus.Z += T;
+                spreadPointMinus.Z -= T;
             }
 
-            IPoint3D gcsPoint = lcsEdge.TransformToGCS(pointInPlate2);
-            IPoint3D gcsPoint2 = lcsEdge.TransformToGCS(pointInPlate22);
+            IPoint3D gcsPointPlus = lcsEdge.TransformToGCS(spreadPointPlus);
+            IPoint3D gcsPointMinus = lcsEdge.TransformToGCS(spreadPointMinus);
 
             // Both spread points are returned in the area plate LCS, not in the edge plate LCS.
-            pointInPlate2 = lcsArea.TransformToLCS(gcsPoint);
-            pointInPlate22 = lcsArea.TransformToLCS(gcsPoint2);
+            spreadPointPlus = lcsArea.TransformToLCS(gcsPointPlus);
+            spreadPointMinus = lcsArea.TransformToLCS(gcsPointMinus);
 
-            return new List<IPoint3D> { pointInPlate2, pointInPlate22 };
+            return new List<IPoint3D> { spreadPointPlus, spreadPointMinus };
         }
 
         private void WeldsMaterial(IWeld wld, out double steelMatMinFu, out double steelMatMaxFy, out double weldMatFu)
@@ -371,16 +371,16 @@ namespace AnalysisModelCreator
                 // This builds a frame at the segment start with X along the segment inside the
                 // plate plane, so that local Y points across the segment.
                 double ang = GeomOperation.GetClockwiseAngle(plateArea.LCS.AxisX, v2, plateArea.LCS.AxisZ);
-                IMatrix44 matrix44 = new Matrix44(plateArea.LCS);
-                matrix44.Origin = areaSegnent.StartPoint;
-                matrix44.Rotate(ang, plateArea.LCS.AxisZ);
+                IMatrix44 segmentFrame = new Matrix44(plateArea.LCS);
+                segmentFrame.Origin = areaSegnent.StartPoint;
+                segmentFrame.Rotate(ang, plateArea.LCS.AxisZ);
                 double iDectiveness = 1;
                 IPoint3D center = null;
                 if (GeomOperation.GetPointOnSegment(areaSegnent, 0.5, ref center))
                 {
                     // The result is +1 or -1 and chooses the side of the segment where the plate
                     // lies. If no midpoint is found, +1 is used.
-                    iDectiveness = GabPointInPlate(center, matrix44, plateArea.Geometry.Outline);
+                    iDectiveness = GabPointInPlate(center, segmentFrame, plateArea.Geometry.Outline);
                 }
 
                 IList<IPoint3D> spredPoints = null;
@@ -389,13 +389,13 @@ namespace AnalysisModelCreator
                     //Each point is a driven of intersection line
                     foreach (var drivedByWeldLineSegmentNode in spredPoints)
                     {
-                        var pointInSegPlt = matrix44.TransformToLCS(drivedByWeldLineSegmentNode);
+                        var pointInSegPlt = segmentFrame.TransformToLCS(drivedByWeldLineSegmentNode);
                         // The node is pushed 1e-3 towards the plate interior so that the load
                         // point lands inside a plate element.
                         pointInSegPlt.Y += iDectiveness * 1e-3;
                         // Z = 0 projects the node onto the plate plane of the segment frame.
                         pointInSegPlt.Z = 0;
-                        var pointInSegPltTransform = matrix44.TransformToGCS(pointInSegPlt);
+                        var pointInSegPltTransform = segmentFrame.TransformToGCS(pointInSegPlt);
                         var transformed = lcsRegion.TransformToLCS(pointInSegPltTransform);
 
                         double force = 1;
@@ -558,7 +558,7 @@ namespace AnalysisModelCreator
             // position matters.
             globalPointTransform.Z = globalPointTransform.Y = 0.0;
 
-            IPoint3D globalPointTransform2 = areaSegmentLCS.TransformToGCS(globalPointTransform);
+            IPoint3D projectedGcsPoint = areaSegmentLCS.TransformToGCS(globalPointTransform);
 
             //Transform all points to lcs edge area position for better calc
             // LCS for transporm is areaSegment
@@ -673,9 +673,9 @@ namespace AnalysisModelCreator
 
                 IMatrix44 lcs = GeomOperation.MatrixRegion(plateArea.Geometry);
 
-                if (analysisModel.MapLineNodes.TryGetValue(tl3Seg, out IList<IPoint3D> nodePoints1))
+                if (analysisModel.MapLineNodes.TryGetValue(tl3Seg, out IList<IPoint3D> nodePoints))
                 {
-                    foreach (var currentPoint in nodePoints1)
+                    foreach (var currentPoint in nodePoints)
                     {
                         //pointInRegion is transformed here. This is caused bu pointInRegion orientations to LCS orientation of Plate Area 
                         var pointInRegion = lcs.TransformToLCS(currentPoint);
@@ -690,8 +690,8 @@ namespace AnalysisModelCreator
                             // The point is projected onto the plate mid-plane with no inward
                             // offset, unlike the edge to edge case.
                             pointInRegionTransform.Z = 0;
-                            IPoint3D pointInRegionTransform2 = lcs.TransformToGCS(pointInRegionTransform);
-                            Node v = AddNodeGeneratedReturned(pointInRegionTransform2, analysisModel.Nodes);
+                            IPoint3D projectedGcsPoint = lcs.TransformToGCS(pointInRegionTransform);
+                            Node v = AddNodeGeneratedReturned(projectedGcsPoint, analysisModel.Nodes);
                             bool addPoint = CreateWeldRBE3(v, dependencies, analysisModel);
                             if (addPoint)
                             {
@@ -716,23 +716,23 @@ namespace AnalysisModelCreator
         {
             IList<IPlate> nextPlates = NextArcPlates(arcSegment.UncoiledPlates, arcSegment.PlateArea);
             IList<IPlate> prevPlates = PrevArcPlates(arcSegment.UncoiledPlates, arcSegment.PlateArea);
-            bool found1 = false;
-            bool found2 = false;
+            bool foundNext = false;
+            bool foundPrevious = false;
 
             if (TryGetArcSegment(nextPlates, arcSegment.PlateArea, arcSegment.SegPoint, out IPlate neighbPlate))
             {
                 LinkArcs(neighbPlate, arcSegment.SegPoint, arcSegment.PlateArea.LCS, arcSegment.LinkType, analysisModel);
-                found1 = true;
+                foundNext = true;
             }
             if (TryGetArcSegment(prevPlates, arcSegment.PlateArea, arcSegment.SegPoint, out neighbPlate))
             {
                 LinkArcs(neighbPlate, arcSegment.SegPoint, arcSegment.PlateArea.LCS, arcSegment.LinkType, analysisModel);
-                found2 = true;
+                foundPrevious = true;
             }
 
             // The general neighbour search runs only when no arc neighbour was found on either
             // side.
-            if (!found1 && !found2)
+            if (!foundNext && !foundPrevious)
             {
                 if (TryGetNeighb(nextPlates, arcSegment.PlateArea, arcSegment.SegPoint, out neighbPlate, out IPoint3D intersectPoint))
                 {

@@ -62,10 +62,10 @@ namespace AnalysisModelCreator
                 {
                     double spanLength = spanEnd - spanStart;
                     double pointOffset = lcsSegPoint.X - spanStart;
-                    double scale = (spanEnd - lcsSegPoint.X) / spanLength;
-                    double scale2 = pointOffset / spanLength;
-                    AddStiffForceImpouls(scale, areaSegnentPoints[i].Id, stiffForceImpuls);
-                    AddStiffForceImpouls(scale2, areaSegnentPoints[i + 1].Id, stiffForceImpuls);
+                    double startWeight = (spanEnd - lcsSegPoint.X) / spanLength;
+                    double endWeight = pointOffset / spanLength;
+                    AddStiffForceImpouls(startWeight, areaSegnentPoints[i].Id, stiffForceImpuls);
+                    AddStiffForceImpouls(endWeight, areaSegnentPoints[i + 1].Id, stiffForceImpuls);
                     break;
                 }
             }
@@ -124,14 +124,14 @@ namespace AnalysisModelCreator
                 bool rbeNodesEdgeEmpty = !rbeNodesEdgeTotal[m].Any();
                 PolyLine3D path1Gcs = new PolyLine3D(new ISegment3D[] { geometry.Line1[m] });
                 PolyLine3D path2Gcs = new PolyLine3D(new ISegment3D[] { geometry.Line2[m] });
-                WeldGeometry geometry2 = new WeldGeometry
+                WeldGeometry segmentGeometry = new WeldGeometry
                 {
                     Line1 = path1Gcs,
                     Line2 = path2Gcs,
                     RelatedPltEdge = wld.Geometry.RelatedPltEdge
                 };
                 IWeld singleWeld = wld.Clone();
-                singleWeld.Geometry = geometry2;
+                singleWeld.Geometry = segmentGeometry;
                 //strange but newly created weld has different guid
                 singleWeld.UniqueId = wld.UniqueId;
                 bool isPJP = wld.WeldType == WeldTypeCode.DoubleBevelFillet || wld.WeldType == WeldTypeCode.PartialPenetrationBevel;
@@ -169,26 +169,26 @@ namespace AnalysisModelCreator
                 IPoint3D p1 = null;
                 IPoint3D p2 = null;
                 GetThicknessPoints(upperLineUid, isPJP, out p1, out p2);
-                IPoint3D iPoint3D = new Point3D((p1.X + p2.X) * 0.5, (p1.Y + p2.Y) * 0.5, (p1.Z + p2.Z) * 0.5);
+                IPoint3D upperMidPoint = new Point3D((p1.X + p2.X) * 0.5, (p1.Y + p2.Y) * 0.5, (p1.Z + p2.Z) * 0.5);
                 IPoint3D p3 = null;
                 IPoint3D p4 = null;
                 GetThicknessPoints(lowerLineUid, isPJP, out p3, out p4);
-                IPoint3D iPoint3D2 = new Point3D((p3.X + p4.X) * 0.5, (p3.Y + p4.Y) * 0.5, (p3.Z + p4.Z) * 0.5);
+                IPoint3D lowerMidPoint = new Point3D((p3.X + p4.X) * 0.5, (p3.Y + p4.Y) * 0.5, (p3.Z + p4.Z) * 0.5);
                 IPoint3D p5 = null;
                 IPoint3D p6 = null;
                 IPoint3D p7 = null;
                 AnalysisModelCreatorOperations.GetHeightPoints(upperLineUid, out p5, out p6, out p7);
-                IPoint3D point3D;
-                IPoint3D point3D2;
+                IPoint3D lowerHeightPoint;
+                IPoint3D upperHeightPoint;
                 if (isPJP)
                 {
-                    point3D = new Point3D((p5.X + p6.X) * 0.5, (p5.Y + p6.Y) * 0.5, (p5.Z + p6.Z) * 0.5);
-                    point3D2 = new Point3D((p6.X + p7.X) * 0.5, (p6.Y + p7.Y) * 0.5, (p6.Z + p7.Z) * 0.5);
+                    lowerHeightPoint = new Point3D((p5.X + p6.X) * 0.5, (p5.Y + p6.Y) * 0.5, (p5.Z + p6.Z) * 0.5);
+                    upperHeightPoint = new Point3D((p6.X + p7.X) * 0.5, (p6.Y + p7.Y) * 0.5, (p6.Z + p7.Z) * 0.5);
                 }
                 else
                 {
-                    point3D = new Point3D((p5.X + p6.X) * 0.5, (p5.Y + p6.Y) * 0.5, (p5.Z + p6.Z) * 0.5);
-                    point3D2 = new Point3D((p5.X + p7.X) * 0.5, (p5.Y + p7.Y) * 0.5, (p5.Z + p7.Z) * 0.5);
+                    lowerHeightPoint = new Point3D((p5.X + p6.X) * 0.5, (p5.Y + p6.Y) * 0.5, (p5.Z + p6.Z) * 0.5);
+                    upperHeightPoint = new Point3D((p5.X + p7.X) * 0.5, (p5.Y + p7.Y) * 0.5, (p5.Z + p7.Z) * 0.5);
                 }
 
                 double weldThickness = wld.Size;
@@ -199,7 +199,7 @@ namespace AnalysisModelCreator
                     weldThickness *= Math.Sqrt(2.0);
                 }
 
-                double segmentLength = GeomOperation.Distance(iPoint3D, iPoint3D2);
+                double segmentLength = GeomOperation.Distance(upperMidPoint, lowerMidPoint);
                 // Segments whose length is at most a tenth of the element thickness get no
                 // elements. The return also skips every later segment. Example: thickness 0.00707
                 // stops lengths up to 0.000707.
@@ -210,22 +210,22 @@ namespace AnalysisModelCreator
 
                 // Grid X runs from the upper mid-thickness point towards the lower one, and the
                 // element stations are laid along it from 0 to segmentLength. p2 fixes the XY plane.
-                IMatrix44 gridLcs = GeomOperation.GetLCSMatrix(iPoint3D, iPoint3D2, p2, CI.Geometry3D.Plane.XY);
+                IMatrix44 gridLcs = GeomOperation.GetLCSMatrix(upperMidPoint, lowerMidPoint, p2, CI.Geometry3D.Plane.XY);
                 IMatrix44 lcs = plate2.LCS;
-                IMatrix44 lcs2 = plate.LCS;
+                IMatrix44 plateLcs = plate.LCS;
                 bool isPlaneWeldInContinuumPlate = false;
-                if (GeomOperation.IsCollinear(lcs.AxisZ, lcs2.AxisZ, 0.0001) && !AnalysisModelCreatorOperations.PlaneWeld(upperLineUid))
+                if (GeomOperation.IsCollinear(lcs.AxisZ, plateLcs.AxisZ, 0.0001) && !AnalysisModelCreatorOperations.PlaneWeld(upperLineUid))
                 {
                     isPlaneWeldInContinuumPlate = true;
                 }
 
                 //this section is for setting angles between weld and beam
-                IPoint3D iPoint3D3 = lcs.TransformToGCS(new Point3D(0.0, 0.0, 1.0));
+                IPoint3D plate2NormalPoint = lcs.TransformToGCS(new Point3D(0.0, 0.0, 1.0));
                 // This always uses the first segment of the whole weld, not segment m, with
                 // plate2's normal setting the XY plane. The edge reference nodes are pulled onto
                 // its X axis.
-                ISegment3D iSegment3D = wld.Geometry.Line2[0];
-                IMatrix44 iMatrix = GeomOperation.GetLCSMatrix(iSegment3D.StartPoint, iSegment3D.EndPoint, iPoint3D3, CI.Geometry3D.Plane.XY);
+                ISegment3D firstSegment = wld.Geometry.Line2[0];
+                IMatrix44 iMatrix = GeomOperation.GetLCSMatrix(firstSegment.StartPoint, firstSegment.EndPoint, plate2NormalPoint, CI.Geometry3D.Plane.XY);
                 // Scaled by the weld refinement factor and never below the model minimum. Example:
                 // 0.02 × 0.5 gives 0.01.
                 meshSizeUpper *= analysisModel.MeshSetupData.WeldRefFactor;
@@ -247,12 +247,12 @@ namespace AnalysisModelCreator
 
                 double elemLength = segmentLength / elemCount;
                 double stationGap = 1.0E-4;
-                IPoint3D gcsLineMiddle = gridLcs.TransformToLCS(point3D);
-                IPoint3D gcsLineMiddle2 = gridLcs.TransformToLCS(point3D2);
+                IPoint3D lowerHeightInGrid = gridLcs.TransformToLCS(lowerHeightPoint);
+                IPoint3D upperHeightInGrid = gridLcs.TransformToLCS(upperHeightPoint);
                 IList<IPoint3D> upperNodesLcs = new List<IPoint3D>();
                 IList<IPoint3D> lowerNodesLcs = new List<IPoint3D>();
                 double xx = 0.0;
-                AddWeldElemPoints(xx, gcsLineMiddle2.Y, gcsLineMiddle.Y, upperNodesLcs, lowerNodesLcs);
+                AddWeldElemPoints(xx, upperHeightInGrid.Y, lowerHeightInGrid.Y, upperNodesLcs, lowerNodesLcs);
                 // Each interior station is doubled 1e-4 apart, so neighbouring quads share no
                 // nodes and each line ends with 2 × elemCount points. Example: length 0.1 and mesh size
                 // 0.02 give 5 elements and 10 points per line, split around 0.02, 0.04, 0.06 and
@@ -260,12 +260,12 @@ namespace AnalysisModelCreator
                 for (int j = 1; j < elemCount; j++)
                 {
                     xx = j * elemLength;
-                    AddWeldElemPoints(xx - stationGap * 0.5, gcsLineMiddle2.Y, gcsLineMiddle.Y, upperNodesLcs, lowerNodesLcs);
-                    AddWeldElemPoints(xx + stationGap * 0.5, gcsLineMiddle2.Y, gcsLineMiddle.Y, upperNodesLcs, lowerNodesLcs);
+                    AddWeldElemPoints(xx - stationGap * 0.5, upperHeightInGrid.Y, lowerHeightInGrid.Y, upperNodesLcs, lowerNodesLcs);
+                    AddWeldElemPoints(xx + stationGap * 0.5, upperHeightInGrid.Y, lowerHeightInGrid.Y, upperNodesLcs, lowerNodesLcs);
                 }
 
                 xx = elemCount * elemLength;
-                AddWeldElemPoints(xx, gcsLineMiddle2.Y, gcsLineMiddle.Y, upperNodesLcs, lowerNodesLcs);
+                AddWeldElemPoints(xx, upperHeightInGrid.Y, lowerHeightInGrid.Y, upperNodesLcs, lowerNodesLcs);
                 IList<Node> lowerNodes = new List<Node>(lowerNodesLcs.Count);
                 for (int k = 0; k < lowerNodesLcs.Count; k++)
                 {
@@ -300,7 +300,7 @@ namespace AnalysisModelCreator
                 {
                     AddRbeNodesEdge(analysisModel, iMatrix, lowerNodes, lastRbe3Nodes);
                     AdaptToEdge(iMatrix, lastRbe3Nodes);
-                    TransformToArea(analysisModel, lastRbe3Nodes, lcs2, rbeNodesTotal[m]);
+                    TransformToArea(analysisModel, lastRbe3Nodes, plateLcs, rbeNodesTotal[m]);
                 }
 
                 if (rbeNodesEdgeEmpty)
@@ -454,9 +454,9 @@ namespace AnalysisModelCreator
             for (int i = 0; i < rbeNodesEdgeLower.Count; i++)
             {
                 Node node = rbeNodesEdgeLower[i];
-                IPoint3D iPoint3D = lcsAreaPlate.TransformToLCS(new Point3D(node));
-                iPoint3D.Z = 0.0;
-                IPoint3D p = lcsAreaPlate.TransformToGCS(iPoint3D);
+                IPoint3D localPoint = lcsAreaPlate.TransformToLCS(new Point3D(node));
+                localPoint.Z = 0.0;
+                IPoint3D p = lcsAreaPlate.TransformToGCS(localPoint);
                 Node areaNode = AddNodeGeneratedReturned(p, analysisModel.Nodes);
                 rbeNodesEdgeArea.Add(areaNode);
             }
@@ -494,13 +494,13 @@ namespace AnalysisModelCreator
         {
             foreach (Node node in nodes)
             {
-                IPoint3D iPoint3D = lineEdgeSegmentLcs.TransformToLCS(node);
-                iPoint3D.Y = 0.0;
-                iPoint3D.Z = 0.0;
-                IPoint3D iPoint3D2 = lineEdgeSegmentLcs.TransformToGCS(iPoint3D);
-                node.X = iPoint3D2.X;
-                node.Y = iPoint3D2.Y;
-                node.Z = iPoint3D2.Z;
+                IPoint3D localPoint = lineEdgeSegmentLcs.TransformToLCS(node);
+                localPoint.Y = 0.0;
+                localPoint.Z = 0.0;
+                IPoint3D projectedPoint = lineEdgeSegmentLcs.TransformToGCS(localPoint);
+                node.X = projectedPoint.X;
+                node.Y = projectedPoint.Y;
+                node.Z = projectedPoint.Z;
             }
         }
 
@@ -522,18 +522,18 @@ namespace AnalysisModelCreator
             for (int i = 0; i < upperUid.Count - 1; i += 2)
             {
                 Node node = upperUid[i];
-                Node node2 = upperUid[i + 1];
-                IPoint3D iPoint3D = lcsEdgePlate.TransformToLCS(new Point3D(node));
-                IPoint3D point = lcsEdgePlate.TransformToLCS(new Point3D(node2));
-                IPoint3D iPoint3D2 = GeomOperation.GetLinearPoint(iPoint3D, point, 0.25);
-                iPoint3D2.Z = 0.0;
-                IPoint3D p = lcsEdgePlate.TransformToGCS(iPoint3D2);
-                Node quarterNode = AddNodeGeneratedReturned(p, analysisModel.Nodes);
+                Node nextNode = upperUid[i + 1];
+                IPoint3D nodeLocal = lcsEdgePlate.TransformToLCS(new Point3D(node));
+                IPoint3D nextNodeLocal = lcsEdgePlate.TransformToLCS(new Point3D(nextNode));
+                IPoint3D quarterLocal = GeomOperation.GetLinearPoint(nodeLocal, nextNodeLocal, 0.25);
+                quarterLocal.Z = 0.0;
+                IPoint3D quarterPoint = lcsEdgePlate.TransformToGCS(quarterLocal);
+                Node quarterNode = AddNodeGeneratedReturned(quarterPoint, analysisModel.Nodes);
                 rbeNodesEdge.Add(quarterNode);
-                IPoint3D iPoint3D3 = GeomOperation.GetLinearPoint(iPoint3D, point, 0.75);
-                iPoint3D3.Z = 0.0;
-                IPoint3D p2 = lcsEdgePlate.TransformToGCS(iPoint3D3);
-                Node threeQuarterNode = AddNodeGeneratedReturned(p2, analysisModel.Nodes);
+                IPoint3D threeQuarterLocal = GeomOperation.GetLinearPoint(nodeLocal, nextNodeLocal, 0.75);
+                threeQuarterLocal.Z = 0.0;
+                IPoint3D threeQuarterPoint = lcsEdgePlate.TransformToGCS(threeQuarterLocal);
+                Node threeQuarterNode = AddNodeGeneratedReturned(threeQuarterPoint, analysisModel.Nodes);
                 rbeNodesEdge.Add(threeQuarterNode);
             }
         }
@@ -547,24 +547,24 @@ namespace AnalysisModelCreator
             for (int i = 0; i < lowerUid.Count - 1; i += 2)
             {
                 Node node = lowerUid[i];
-                Node node2 = lowerUid[i + 1];
-                IPoint3D iPoint3D = lcsEdgePlate.TransformToLCS(new Point3D(node));
-                IPoint3D point = lcsEdgePlate.TransformToLCS(new Point3D(node2));
-                IPoint3D iPoint3D2 = GeomOperation.GetLinearPoint(iPoint3D, point, 0.25);
-                iPoint3D2.Z = 0.0;
-                IPoint3D iPoint3D3 = lcsEdgePlate.TransformToGCS(iPoint3D2);
-                iPoint3D3 = lcsAreaPlate.TransformToLCS(iPoint3D3);
-                iPoint3D3.Z = 0.0;
-                iPoint3D3 = lcsAreaPlate.TransformToGCS(iPoint3D3);
-                Node quarterNode = AddNodeGeneratedReturned(iPoint3D3, analysisModel.Nodes);
+                Node nextNode = lowerUid[i + 1];
+                IPoint3D nodeLocal = lcsEdgePlate.TransformToLCS(new Point3D(node));
+                IPoint3D nextNodeLocal = lcsEdgePlate.TransformToLCS(new Point3D(nextNode));
+                IPoint3D quarterLocal = GeomOperation.GetLinearPoint(nodeLocal, nextNodeLocal, 0.25);
+                quarterLocal.Z = 0.0;
+                IPoint3D quarterPoint = lcsEdgePlate.TransformToGCS(quarterLocal);
+                quarterPoint = lcsAreaPlate.TransformToLCS(quarterPoint);
+                quarterPoint.Z = 0.0;
+                quarterPoint = lcsAreaPlate.TransformToGCS(quarterPoint);
+                Node quarterNode = AddNodeGeneratedReturned(quarterPoint, analysisModel.Nodes);
                 rbeNodes.Add(quarterNode);
-                IPoint3D iPoint3D4 = GeomOperation.GetLinearPoint(iPoint3D, point, 0.75);
-                iPoint3D4.Z = 0.0;
-                IPoint3D iPoint3D5 = lcsEdgePlate.TransformToGCS(iPoint3D4);
-                iPoint3D5 = lcsAreaPlate.TransformToLCS(iPoint3D5);
-                iPoint3D5.Z = 0.0;
-                iPoint3D5 = lcsAreaPlate.TransformToGCS(iPoint3D5);
-                Node threeQuarterNode = AddNodeGeneratedReturned(iPoint3D5, analysisModel.Nodes);
+                IPoint3D threeQuarterLocal = GeomOperation.GetLinearPoint(nodeLocal, nextNodeLocal, 0.75);
+                threeQuarterLocal.Z = 0.0;
+                IPoint3D threeQuarterPoint = lcsEdgePlate.TransformToGCS(threeQuarterLocal);
+                threeQuarterPoint = lcsAreaPlate.TransformToLCS(threeQuarterPoint);
+                threeQuarterPoint.Z = 0.0;
+                threeQuarterPoint = lcsAreaPlate.TransformToGCS(threeQuarterPoint);
+                Node threeQuarterNode = AddNodeGeneratedReturned(threeQuarterPoint, analysisModel.Nodes);
                 rbeNodes.Add(threeQuarterNode);
             }
         }
