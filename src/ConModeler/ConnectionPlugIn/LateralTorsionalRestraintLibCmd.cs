@@ -127,10 +127,10 @@ namespace ConModeler.ConnectionPlugIn
                 var materialFilterProp = libData.ReadObject<SelectOpCmdWithFilterSwitchProp>((int)myID.SupportedPlate);
                 // The list is built from the added and timber members, not from the remaining
                 // beams.
-                var list = addedMembers.Select(m => new SelectOpCmdProp { ActualId = m.OperationId }).ToList();
+                var excludedOperations = addedMembers.Select(m => new SelectOpCmdProp { ActualId = m.OperationId }).ToList();
 
 
-                LibCmdTools.SetFilterForBeamAndPlateOfBeam(libData, context, operationId, ret, materialFilterProp, (int)myID.SupportedPlate,  excludeFromFilter: list);
+                LibCmdTools.SetFilterForBeamAndPlateOfBeam(libData, context, operationId, ret, materialFilterProp, (int)myID.SupportedPlate,  excludeFromFilter: excludedOperations);
                
                 
                 // Position and length are flagged only when the full plate length is chosen.

@@ -496,8 +496,8 @@ namespace ConModeler.Report.HtmlReport
             else if ((model.Editor as IConnectionDataRepository).DataWs.HeaderData.AnalysisCheck == ConnectionHeaderData.AnalysisCheckType.CBFE)
             {
                 // dissipative parts only for full FEA
-                string str = StringSeismicOV(model.GetCodeType());
-                list.Add(new TableColumnDefinition("Item1.Gammaov", str, coefConverter));
+                string gammaOvString = StringSeismicOV(model.GetCodeType());
+                list.Add(new TableColumnDefinition("Item1.Gammaov", gammaOvString, coefConverter));
             }
 
             list.Add(new TableColumnDefinition("Item1.MaterialFy", GetYieldStrengthShortCut(model.GetCodeType()), stressConverter));
@@ -512,8 +512,8 @@ namespace ConModeler.Report.HtmlReport
             if ((model.Editor as IConnectionDataRepository).DataWs.HeaderData.AnalysisCheck == ConnectionHeaderData.AnalysisCheckType.CBFE)
             {
                 // dissipative bolts only for FE
-                string str = StringSeismicSH(model.GetCodeType());
-                list.Add(new TableColumnDefinition("Item1.Gammash", str, coefConverter));
+                string gammaShString = StringSeismicSH(model.GetCodeType());
+                list.Add(new TableColumnDefinition("Item1.Gammash", gammaShString, coefConverter));
             }
 
             list.Add(new TableColumnDefinition("Item2", ProtocolHelpersCs.WriteSubscriptValue("ε", "lim"), passedCheckConverter));
@@ -637,9 +637,9 @@ namespace ConModeler.Report.HtmlReport
                 case AmericanSubcode.ANSI360ASD:
                 case AmericanSubcode.AISC14ASD:
                     string phiOVHtml = ProtocolHelpers.WriteSubscriptValue("R", "y");
-                    string str1 = "/";
+                    string separator = "/";
                     string phiSHtml = ProtocolHelpers.WriteSubscriptValue("α", "s");
-                    return $"{phiOVHtml}{str1}{phiSHtml}";
+                    return $"{phiOVHtml}{separator}{phiSHtml}";
                 default:
                     return "-";
             }
@@ -863,11 +863,11 @@ namespace ConModeler.Report.HtmlReport
                 sb.Append(colDefTable);
                 // A separate GUID gives the secant table its own anchor. The diagram file names
                 // still use the first table's id.
-                string tableId2 = "ResTable_SecantStiffnessBending_" + Guid.NewGuid().ToString();
-                string header2 = resman.GetString("Sjs", model.RequiredCulture);
-                sb.Append(ProtocolHelpersCs.WriteChapterHeader(3, header2, tableId2, false, false, model.RequiredCulture));
-                string colDefTable2 = ProtocolHelpersCs.WriteSimpleTable(new SimpleTable(StiffnesessBending, GetSecantStiffnessBendingResultsTableColDef(model.RequiredCulture)) { UseAlternatingRowBackground = false }, model.RequiredCulture).ToHtmlString();
-                sb.Append(colDefTable2);
+                string secantTableId = "ResTable_SecantStiffnessBending_" + Guid.NewGuid().ToString();
+                string secantHeader = resman.GetString("Sjs", model.RequiredCulture);
+                sb.Append(ProtocolHelpersCs.WriteChapterHeader(3, secantHeader, secantTableId, false, false, model.RequiredCulture));
+                string secantTable = ProtocolHelpersCs.WriteSimpleTable(new SimpleTable(StiffnesessBending, GetSecantStiffnessBendingResultsTableColDef(model.RequiredCulture)) { UseAlternatingRowBackground = false }, model.RequiredCulture).ToHtmlString();
+                sb.Append(secantTable);
 
                 if(model.Setup.Explanation && model.Setup.ExplanationTableType == ReportSetupData.eExplanationTableType.EverySectionSeperate)
                 {

@@ -30,12 +30,12 @@ namespace ConModeler.Report.HtmlReport
             get 
             {
                 // Null when the converter returns null, as it does for a non-double value.
-                object str = wtConv.Convert(DesignedThickness, typeof(string), null, requiredCulture);
-                if (str == null)
+                object formatted = wtConv.Convert(DesignedThickness, typeof(string), null, requiredCulture);
+                if (formatted == null)
                 {
                     return null;
                 }
-                return str.ToString();
+                return formatted.ToString();
             }
         }
 
@@ -43,12 +43,12 @@ namespace ConModeler.Report.HtmlReport
         {
             get 
             {
-                object str = wtConv.Convert(LegSize, typeof(string), null, requiredCulture);
-                if (str == null)
+                object formatted = wtConv.Convert(LegSize, typeof(string), null, requiredCulture);
+                if (formatted == null)
                 {
                     return null;
                 }
-                return str.ToString();
+                return formatted.ToString();
             }
         }
 

@@ -33,10 +33,10 @@ where TConverter : JsonConverter<TInterface>, new()
             // Each element is re-read from its own UTF-8 bytes because the item converter needs a
             // reader positioned at the element's start.
             var itemReader = new Utf8JsonReader(Encoding.UTF8.GetBytes(json).AsSpan());
-            var obj = _itemConverter.Read(ref itemReader, typeof(TInterface), options);
+            var converted = _itemConverter.Read(ref itemReader, typeof(TInterface), options);
             
             // A null item from the converter is added as null rather than rejected.
-            list.Add(obj!);
+            list.Add(converted!);
         }
 
         return list;

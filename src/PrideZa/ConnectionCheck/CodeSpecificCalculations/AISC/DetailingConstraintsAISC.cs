@@ -144,9 +144,9 @@ namespace PrideZa.ConnectionCheck.CodeSpecificCalculations.AISC
 			// Keys are upper limits of the thinner connected part, in ascending order. The first
 			// key not less than the thickness wins, so the search depends on the dictionary
 			// keeping insertion order.
-			var dictionary = weldDetailingData.WeldTypeCode.IsPJP() ? PJPWeldMinEffectiveThroatAllowed : FilletWeldMinLegSizeAllowed;
+			var allowedSizes = weldDetailingData.WeldTypeCode.IsPJP() ? PJPWeldMinEffectiveThroatAllowed : FilletWeldMinLegSizeAllowed;
 
-			foreach (var sizeToAllowedSize in dictionary)
+			foreach (var sizeToAllowedSize in allowedSizes)
 			{
 				if (weldDetailingData.ConnPartsMinThickness <= sizeToAllowedSize.Key)
 				{
