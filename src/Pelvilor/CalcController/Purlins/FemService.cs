@@ -175,22 +175,22 @@ namespace Pelvilor.CalcController.Purlins
                 // the first pass's results.
                 string nameSInput = analysisModel.NameSolverInputFileNoExt;
 
-                string tempfolder = Path.Combine(setupFilePath, Path.ChangeExtension(nameSInput, ".S6S"));
-                string tempfolderNcs = Path.Combine(setupFilePath, Path.ChangeExtension(nameSInput, ".NCS"));
+                string s6sPath = Path.Combine(setupFilePath, Path.ChangeExtension(nameSInput, ".S6S"));
+                string ncsPath = Path.Combine(setupFilePath, Path.ChangeExtension(nameSInput, ".NCS"));
                 
-                string tempfolder1 = Path.Combine(setupFilePath, Path.ChangeExtension(nameSInput, ".NOT"));
+                string notPath = Path.Combine(setupFilePath, Path.ChangeExtension(nameSInput, ".NOT"));
                 
-                string tempfolder3 = Path.Combine(setupFilePath, Path.ChangeExtension(nameSInput, ".MGE"));
+                string mgePath = Path.Combine(setupFilePath, Path.ChangeExtension(nameSInput, ".MGE"));
                 
-                string tempfolderTemp5 = Path.Combine(setupFilePath, Path.ChangeExtension(nameSInput, ".S6STemp"));
-                string tempfolderNcsTemp = Path.Combine(setupFilePath, Path.ChangeExtension(nameSInput, ".NCSTemp"));
-                string tempfolderNotTemp1 = Path.Combine(setupFilePath, Path.ChangeExtension(nameSInput, ".NOTTemp"));
-                string tempfolderMgeTemp3 = Path.Combine(setupFilePath, Path.ChangeExtension(nameSInput, ".MGETemp"));
+                string s6sTempPath = Path.Combine(setupFilePath, Path.ChangeExtension(nameSInput, ".S6STemp"));
+                string ncsTempPath = Path.Combine(setupFilePath, Path.ChangeExtension(nameSInput, ".NCSTemp"));
+                string notTempPath = Path.Combine(setupFilePath, Path.ChangeExtension(nameSInput, ".NOTTemp"));
+                string mgeTempPath = Path.Combine(setupFilePath, Path.ChangeExtension(nameSInput, ".MGETemp"));
 
-                File.Copy(tempfolder, tempfolderTemp5, true);
-                File.Copy(tempfolder3,tempfolderMgeTemp3,true);
-                File.Copy(tempfolder1,tempfolderNotTemp1,true);
-                File.Copy(tempfolderNcs, tempfolderNcsTemp, true);
+                File.Copy(s6sPath, s6sTempPath, true);
+                File.Copy(mgePath,mgeTempPath,true);
+                File.Copy(notPath,notTempPath,true);
+                File.Copy(ncsPath, ncsTempPath, true);
                 
                 // Second pass: the physical types are overwritten with the deflection stiffnesses,
                 // so the model no longer holds the first-pass values after this call.
@@ -201,15 +201,15 @@ namespace Pelvilor.CalcController.Purlins
             
                 // Restore runs only if the second Analyze returned normally; if it throws, the
                 // "Temp" copies stay on disk and the originals hold second-pass output.
-                File.Copy(tempfolderTemp5,tempfolder, true);
-                File.Copy(tempfolderMgeTemp3,tempfolder3,true);
-                File.Copy(tempfolderNotTemp1,tempfolder1,true);
-                File.Copy(tempfolderNcsTemp, tempfolderNcs, true);
+                File.Copy(s6sTempPath,s6sPath, true);
+                File.Copy(mgeTempPath,mgePath,true);
+                File.Copy(notTempPath,notPath,true);
+                File.Copy(ncsTempPath, ncsPath, true);
                 
-                File.Delete(tempfolderTemp5);
-                File.Delete(tempfolderMgeTemp3);
-                File.Delete(tempfolderNotTemp1);
-                File.Delete(tempfolderNcsTemp);
+                File.Delete(s6sTempPath);
+                File.Delete(mgeTempPath);
+                File.Delete(notTempPath);
+                File.Delete(ncsTempPath);
             }
         }
 
@@ -244,7 +244,7 @@ namespace Pelvilor.CalcController.Purlins
                         continue;   //tento byl jiz zpracovan
                     // Throws if an element refers to a physical type id that the model does not
                     // contain.
-                    var physicalType1D = cs.FirstOrDefault(cs1 => cs1.ID == femElem.IdPhysicalType1D);
+                    var physicalType1D = cs.FirstOrDefault(candidate => candidate.ID == femElem.IdPhysicalType1D);
                     if (physicalType1D == null) //pokud je nalezen, nebude se provadet v zadne iteraci foreach dalsi zmena
                         throw new InvalidOperationException(Resources.SR.strPhysicalTypeOfAnalysisModelNotFound);
                     // Only A and the three second moments are written, because the solver uses
@@ -306,12 +306,12 @@ namespace Pelvilor.CalcController.Purlins
                     AnalysisModelCreator.StructuralAnalysisDispatch.UpdateInternalForcesOfStrainLoads(
                         (AnalysisModelK2) analysisModel);
                     string src = Path.Combine(folderPath, Path.ChangeExtension(nameSInput, TextResources.GetText(4888)));
-                    string dest1 = Path.Combine(folderPath, Path.ChangeExtension(nameSInput, TextResources.GetText(4902)));
-                    ResultOperation.UpdateToLocalDeformation(src, dest1, param.StructuralModel, analysisModel);
+                    string dest = Path.Combine(folderPath, Path.ChangeExtension(nameSInput, TextResources.GetText(4902)));
+                    ResultOperation.UpdateToLocalDeformation(src, dest, param.StructuralModel, analysisModel);
 
                     src = Path.Combine(folderPath, Path.ChangeExtension(nameSInput, ".NOT"));
-                    dest1 = Path.Combine(folderPath, Path.ChangeExtension(nameSInput, ".MGE"));
-                    ResultOperation.UpdateToPrincipalForces(src, dest1, param.StructuralModel, analysisModel);
+                    dest = Path.Combine(folderPath, Path.ChangeExtension(nameSInput, ".MGE"));
+                    ResultOperation.UpdateToPrincipalForces(src, dest, param.StructuralModel, analysisModel);
 
                     // With updateAnalysisModel false the results are post-processed but nothing is
                     // recorded in the structural model or result manager.

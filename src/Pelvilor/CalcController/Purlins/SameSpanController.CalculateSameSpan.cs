@@ -507,7 +507,7 @@ namespace Pelvilor.CalcController.Purlins
       {
           InputParams inputParams;
             ProfileResult[] results;
-            InputParams newInputParams2;
+            InputParams fireInputParams;
           // This loop always runs over three bays, with no FEM model. Each bay is checked only
           // from its input parameters.
           for (int i = 0;i < 3;i++)
@@ -526,7 +526,7 @@ namespace Pelvilor.CalcController.Purlins
               }
             }
 
-            newInputParams2 = null;
+            fireInputParams = null;
             results = calculationController.CalculateCombinations(materialsFactory, inputParams, null, null, null, profileChars, struts);
 
             if (purlinData.FireResistanceData != null)
@@ -534,9 +534,9 @@ namespace Pelvilor.CalcController.Purlins
               if (purlinData.FireResistanceData.FireResistanceType != FireResistanceType.None)
               {
                 ApplyFireResistance(purlinData, null, pro, materialsFactory, calculationController, struts, profileChars, results, combinationCriticals, null, i, null);
-                newInputParams2 = GetInputParamsFR(purlinData, combinationCriticals, i);
-                results[0].FireResistance.ProfileResult.CombinationCriticalDownLoad = newInputParams2.CombinationCriticalDownLoad;
-                results[0].FireResistance.ProfileResult.CombinationCriticalUplift = newInputParams2.CombinationCriticalUplift;
+                fireInputParams = GetInputParamsFR(purlinData, combinationCriticals, i);
+                results[0].FireResistance.ProfileResult.CombinationCriticalDownLoad = fireInputParams.CombinationCriticalDownLoad;
+                results[0].FireResistance.ProfileResult.CombinationCriticalUplift = fireInputParams.CombinationCriticalUplift;
               }
             }
 
@@ -546,7 +546,7 @@ namespace Pelvilor.CalcController.Purlins
 
             resultObject.ProfileResults.Add(results[0]);
 
-            resultObject.LoadingResults.Add(PurlinChecks.InputParamsFactory.CreateLoadingResult(inputParams, newInputParams2));
+            resultObject.LoadingResults.Add(PurlinChecks.InputParamsFactory.CreateLoadingResult(inputParams, fireInputParams));
           }
 
             // Model ids step by 2 per bay, or by 3 for Euro (see the note below). For Z, bays 0, 1

@@ -261,8 +261,8 @@ namespace Pelvilor.CalcController.Purlins
                         var elementn = dxList.Values[xn];
                         if (elementn.Load != null)
                         {
-                            double val = MathHelper.Interpolate(pos1, element1.Load.Value, dxList.Keys[xn], elementn.Load.Value, pos2);
-                            element2.Load = val;
+                            double interpolatedLoad = MathHelper.Interpolate(pos1, element1.Load.Value, dxList.Keys[xn], elementn.Load.Value, pos2);
+                            element2.Load = interpolatedLoad;
                             break;
                         }
                     }
