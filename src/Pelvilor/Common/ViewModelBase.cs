@@ -214,18 +214,18 @@ namespace Pelvilor.Common
 
             private static string FormatErrMsgValueIsLess(double min, IValueConverter unitConverter)
             {
-                var val = unitConverter.Convert(min, typeof(string), "default", CultureInfo.CurrentUICulture);
+                var minText = unitConverter.Convert(min, typeof(string), "default", CultureInfo.CurrentUICulture);
                 var unit = unitConverter.Convert(min, typeof(string), "signOnly", CultureInfo.CurrentUICulture);
 
-                return String.Format(Resources.Properties.Resources.ErrMsgValueIsLessThan, val, unit);
+                return String.Format(Resources.Properties.Resources.ErrMsgValueIsLessThan, minText, unit);
             }
 
             private static string FormatErrMsgValueIsGreater(double max, IValueConverter unitConverter)
             {
-                var val = unitConverter.Convert(max, typeof(string), "default", CultureInfo.CurrentUICulture);
+                var maxText = unitConverter.Convert(max, typeof(string), "default", CultureInfo.CurrentUICulture);
                 var unit = unitConverter.Convert(max, typeof(string), "signOnly", CultureInfo.CurrentUICulture);
 
-                return String.Format(Resources.Properties.Resources.ErrMsgValueIsGreaterThan, val, unit);
+                return String.Format(Resources.Properties.Resources.ErrMsgValueIsGreaterThan, maxText, unit);
             }
         }
     }

@@ -117,17 +117,17 @@ namespace Pelvilor.DataModel.Universal
                     id--;
                 }
 
-                foreach (var member2 in data.Geometry.Members)
+                foreach (var otherMember in data.Geometry.Members)
                 {
-                    if (member.Id == member2.Id) continue;
+                    if (member.Id == otherMember.Id) continue;
                     var next = true;
-                    if (!MemberDataHelper.MembersAreConnected(member, member2, ref next)) continue;
+                    if (!MemberDataHelper.MembersAreConnected(member, otherMember, ref next)) continue;
                     // For the start joint, the flag must still be true after MembersAreConnected
                     // for the other member to count. If several members qualify, the last one in
                     // member order wins.
                     if (next)
                     {
-                        connection.PrimaryMember = member2.Id;
+                        connection.PrimaryMember = otherMember.Id;
                     }
                 }
 
@@ -155,25 +155,25 @@ namespace Pelvilor.DataModel.Universal
                     id--;
                 }
 
-                foreach (var member2 in data.Geometry.Members)
+                foreach (var otherMember in data.Geometry.Members)
                 {
-                    if (member.Id == member2.Id) continue;
+                    if (member.Id == otherMember.Id) continue;
                     var next = true;
-                    if (!MemberDataHelper.MembersAreConnected(member, member2, ref next)) continue;
+                    if (!MemberDataHelper.MembersAreConnected(member, otherMember, ref next)) continue;
                     if (!next)
                     {
-                        connection.PrimaryMember = member2.Id;
+                        connection.PrimaryMember = otherMember.Id;
                     }
                 }
             }
         }
 
-        private static Point CenterPoint(double position1, double position2)
+        private static Point CenterPoint(double x, double y)
         {
             return new Point()
             {
-                X = position1,
-                Y = position2
+                X = x,
+                Y = y
             };
         }
 
@@ -224,10 +224,10 @@ namespace Pelvilor.DataModel.Universal
                             else
                                 la.Y2 = data.Geometry.PositionsY[data.Geometry.PositionsY.Count - 1];
 
-                            var cp1 = la.CenterPoint(data.Geometry.Width, data.Geometry.Length);
+                            var centerPoint = la.CenterPoint(data.Geometry.Width, data.Geometry.Length);
                             // An area whose scaled centre matches an earlier one is dropped, even
                             // if its key differs.
-                            var exists = CenterPointExist(cp1, centerPoints);
+                            var exists = CenterPointExist(centerPoint, centerPoints);
                             if (!exists)
                             {
                                 data.LoadAreas.Add(la);
@@ -250,8 +250,8 @@ namespace Pelvilor.DataModel.Universal
                             else
                                 la.X1 = data.Geometry.PositionsX[0];
 
-                            var cp1 = la.CenterPoint(data.Geometry.Width, data.Geometry.Length);
-                            var exists = CenterPointExist(cp1, centerPoints);
+                            var centerPoint = la.CenterPoint(data.Geometry.Width, data.Geometry.Length);
+                            var exists = CenterPointExist(centerPoint, centerPoints);
                             if (!exists)
                             {
                                 data.LoadAreas.Add(la);
@@ -290,8 +290,8 @@ namespace Pelvilor.DataModel.Universal
                             else
                                 la.Y2 = data.Geometry.PositionsY[0];
 
-                            var cp1 = la.CenterPoint(data.Geometry.Width, data.Geometry.Length);
-                            var exists = CenterPointExist(cp1, centerPoints);
+                            var centerPoint = la.CenterPoint(data.Geometry.Width, data.Geometry.Length);
+                            var exists = CenterPointExist(centerPoint, centerPoints);
                             if (!exists)
                             {
                                 data.LoadAreas.Add(la);
@@ -314,8 +314,8 @@ namespace Pelvilor.DataModel.Universal
                             else
                                 la.X2 = data.Geometry.PositionsX[data.Geometry.PositionsX.Count - 1];
 
-                            var cp1 = la.CenterPoint(data.Geometry.Width, data.Geometry.Length);
-                            var exists = CenterPointExist(cp1, centerPoints);
+                            var centerPoint = la.CenterPoint(data.Geometry.Width, data.Geometry.Length);
+                            var exists = CenterPointExist(centerPoint, centerPoints);
                             if (!exists)
                             {
                                 data.LoadAreas.Add(la);

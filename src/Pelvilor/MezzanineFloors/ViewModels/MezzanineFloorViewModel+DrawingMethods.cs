@@ -384,14 +384,14 @@ namespace Pelvilor.MezzanineFloors.ViewModels
 
             Point pointCp;
             double x0, x4;
-            Vector vec0, vec3;
+            Vector connPlateSize, secondPlateSize;
             if (orientation == ConnectionOrientation.LeftEndOfBeam)
             {
                 pointCp = new Point(X + dG2, Y + hCp2);
-                vec0 = new Vector(x1, wCp);
+                connPlateSize = new Vector(x1, wCp);
                 // The second plate on the girder side is drawn only for bolts at both sides;
                 // otherwise its width is zero.
-                vec3 = new Vector(ConnectionType == ConnectionType.PinnedBoltAtBothSides ? BeamConnPlateThickness : 0, wCp);
+                secondPlateSize = new Vector(ConnectionType == ConnectionType.PinnedBoltAtBothSides ? BeamConnPlateThickness : 0, wCp);
 
                 if (Notch)
                 {
@@ -406,8 +406,8 @@ namespace Pelvilor.MezzanineFloors.ViewModels
             else
             {
                 pointCp = new Point(X - dG2, Y + hCp2);
-                vec0 = new Vector(-x1, wCp);
-                vec3 = new Vector(ConnectionType == ConnectionType.PinnedBoltAtBothSides ? -BeamConnPlateThickness : 0, wCp);
+                connPlateSize = new Vector(-x1, wCp);
+                secondPlateSize = new Vector(ConnectionType == ConnectionType.PinnedBoltAtBothSides ? -BeamConnPlateThickness : 0, wCp);
 
                 if (Notch)
                 {
@@ -422,25 +422,25 @@ namespace Pelvilor.MezzanineFloors.ViewModels
                 x0 = X - dG2 - BeamConnPlateThickness;
             }
 
-            scene.AddRectangle(new Rect(pointCp, pointCp + vec0), pen, mainBrush);
-            scene.AddRectangle(new Rect(pointCp, pointCp + vec3), pen, mainBrush);
+            scene.AddRectangle(new Rect(pointCp, pointCp + connPlateSize), pen, mainBrush);
+            scene.AddRectangle(new Rect(pointCp, pointCp + secondPlateSize), pen, mainBrush);
 
-            double yNut1 = Y + hCp2 + oCp;
-            double yNut2 = Y + hCp2 + wCp - oCp;
+            double yUpperNut = Y + hCp2 + oCp;
+            double yLowerNut = Y + hCp2 + wCp - oCp;
 
-            DrawNutFront(scene, x4, yNut1, nutsBrush);      // upper nut on web of Girder Beam
-            DrawNutFront(scene, x4, yNut2, nutsBrush);      // lower nut on web of Girder Beam
+            DrawNutFront(scene, x4, yUpperNut, nutsBrush);      // upper nut on web of Girder Beam
+            DrawNutFront(scene, x4, yLowerNut, nutsBrush);      // lower nut on web of Girder Beam
 
             // Nuts from inside:
             if (ConnectionType == ConnectionType.PinnedBoltAtBothSides)
             {
                 // Upper/Lower/Left nut
-                DrawNutSide(scene, x0, yNut1, NutOrientation.Left, nutsBrush); // upper nut on flange of Beam
-                DrawNutSide(scene, x0, yNut2, NutOrientation.Left, nutsBrush);     // lower nut on flange of Beam
+                DrawNutSide(scene, x0, yUpperNut, NutOrientation.Left, nutsBrush); // upper nut on flange of Beam
+                DrawNutSide(scene, x0, yLowerNut, NutOrientation.Left, nutsBrush);     // lower nut on flange of Beam
 
                 // Upper/Lower/Right nuts
-                DrawNutSide(scene, x0 + tG + BeamConnPlateThickness, yNut1, NutOrientation.Right, nutsBrush); // upper nut on flange of Beam
-                DrawNutSide(scene, x0 + tG + BeamConnPlateThickness, yNut2, NutOrientation.Right, nutsBrush);     // lower nut on flange of Beam
+                DrawNutSide(scene, x0 + tG + BeamConnPlateThickness, yUpperNut, NutOrientation.Right, nutsBrush); // upper nut on flange of Beam
+                DrawNutSide(scene, x0 + tG + BeamConnPlateThickness, yLowerNut, NutOrientation.Right, nutsBrush);     // lower nut on flange of Beam
             }
 
 
@@ -449,24 +449,24 @@ namespace Pelvilor.MezzanineFloors.ViewModels
             {
                 // One-time binding without a Path, so these dimensions show the measured distance
                 // converted to display units and are not editable.
-                var dim0 = new Binding() { Converter = UnitConverters.PLConverter, Mode = BindingMode.OneTime };
+                var dimBinding = new Binding() { Converter = UnitConverters.PLConverter, Mode = BindingMode.OneTime };
 
                 // dim around the conn left plate:
                 double dimX = X + dG2 + x1;
-                scene.AddDimension(new Point(dimX, Y + hCp2), new Point(dimX, Y + hCp2 + oCp), DefaultSs, true, DimTextPosition.Middle, dim0, null, FontSizeDetail);
-                scene.AddDimension(new Point(dimX - oCp, Y + hCp2 + oCp), new Point(dimX - oCp, Y + hCp2 + wCp - oCp), DefaultSs + oCp, true, DimTextPosition.Middle, dim0, null, FontSizeDetail);
-                scene.AddDimension(new Point(dimX, Y + hCp2 + wCp - oCp), new Point(dimX, Y + hCp2 + wCp), DefaultSs, true, DimTextPosition.Middle, dim0, null, FontSizeDetail);
+                scene.AddDimension(new Point(dimX, Y + hCp2), new Point(dimX, Y + hCp2 + oCp), DefaultSs, true, DimTextPosition.Middle, dimBinding, null, FontSizeDetail);
+                scene.AddDimension(new Point(dimX - oCp, Y + hCp2 + oCp), new Point(dimX - oCp, Y + hCp2 + wCp - oCp), DefaultSs + oCp, true, DimTextPosition.Middle, dimBinding, null, FontSizeDetail);
+                scene.AddDimension(new Point(dimX, Y + hCp2 + wCp - oCp), new Point(dimX, Y + hCp2 + wCp), DefaultSs, true, DimTextPosition.Middle, dimBinding, null, FontSizeDetail);
 
                 // dim around the right one 
                 dimX = X + uG + Gap + BeamCroppedLength;
-                scene.AddDimension(new Point(dimX, Y), new Point(dimX, Y + hCp2), DefaultSs, true, DimTextPosition.Middle, dim0, null, FontSizeDetail);
-                scene.AddDimension(new Point(dimX, Y + hCp2), new Point(dimX, Y + hCp2 + wCp), DefaultSs, true, DimTextPosition.Middle, dim0, null, FontSizeDetail);
-                scene.AddDimension(new Point(dimX, Y + hCp2 + wCp), new Point(dimX, Y + d), DefaultSs, true, DimTextPosition.Middle, dim0, null, FontSizeDetail);
+                scene.AddDimension(new Point(dimX, Y), new Point(dimX, Y + hCp2), DefaultSs, true, DimTextPosition.Middle, dimBinding, null, FontSizeDetail);
+                scene.AddDimension(new Point(dimX, Y + hCp2), new Point(dimX, Y + hCp2 + wCp), DefaultSs, true, DimTextPosition.Middle, dimBinding, null, FontSizeDetail);
+                scene.AddDimension(new Point(dimX, Y + hCp2 + wCp), new Point(dimX, Y + d), DefaultSs, true, DimTextPosition.Middle, dimBinding, null, FontSizeDetail);
 
                 // overview dimensions
-                scene.AddDimension(new Point(X, Y), new Point(X, Y + hBeam), DefaultSs, true, DimTextPosition.Left, dim0, null, FontSizeDetail);
-                scene.AddDimension(new Point(X + dG2, Y + -0.075), new Point(X + dG2 + x1 - oCp, Y + -0.075), DefaultSs, true, DimTextPosition.Left, dim0, null, FontSizeDetail);
-                scene.AddDimension(new Point(X + dG2 + x1 - oCp, Y + -0.075), new Point(X + dG2 + x1, Y + -0.075), DefaultSs, true, DimTextPosition.Left, dim0, null, FontSizeDetail);
+                scene.AddDimension(new Point(X, Y), new Point(X, Y + hBeam), DefaultSs, true, DimTextPosition.Left, dimBinding, null, FontSizeDetail);
+                scene.AddDimension(new Point(X + dG2, Y + -0.075), new Point(X + dG2 + x1 - oCp, Y + -0.075), DefaultSs, true, DimTextPosition.Left, dimBinding, null, FontSizeDetail);
+                scene.AddDimension(new Point(X + dG2 + x1 - oCp, Y + -0.075), new Point(X + dG2 + x1, Y + -0.075), DefaultSs, true, DimTextPosition.Left, dimBinding, null, FontSizeDetail);
 
                 // Only the gap dimension is bound two-way, so editing it on the drawing changes
                 // Gap.
@@ -475,7 +475,7 @@ namespace Pelvilor.MezzanineFloors.ViewModels
                 string strLiveNut = CreateMLCname(d, BeamConnPlateThickness);
                 if (ConnectionType == ConnectionType.PinnedBoltAtBothSides)
                 {
-                    scene.AddText(strLiveNut, pointCp + (vec0 / 2), 12, Brushes.Black, Brushes.Transparent, null, Alignment.BottomRight, false);
+                    scene.AddText(strLiveNut, pointCp + (connPlateSize / 2), 12, Brushes.Black, Brushes.Transparent, null, Alignment.BottomRight, false);
                 }
             }
 

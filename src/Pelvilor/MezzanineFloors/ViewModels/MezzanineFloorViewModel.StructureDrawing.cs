@@ -122,7 +122,7 @@ public partial class MezzanineFloorViewModel : ModuleViewModel<MezzanineFloorsDa
     private void DrawDisableButton(Scene2D scene, double X, double Y, int Id, BeamsOrientation Or)
     {
         Pen pen = new Pen(Brushes.LightGray, Scene2D.DefaultPen.Thickness * 1.6);
-        Pen pen1 = new Pen(Brushes.DarkGray, Scene2D.DefaultPen.Thickness);
+        Pen framePen = new Pen(Brushes.DarkGray, Scene2D.DefaultPen.Thickness);
         if (Id > 0 && Walls[Id - 1])
             pen = new Pen(Walls[Id - 1] ? Brushes.Black : Brushes.LightGray, Scene2D.DefaultPen.Thickness * 1.6);
         // The box side is one sixth of the cropped length. For example, with 6000 the side is 1000
@@ -152,7 +152,7 @@ public partial class MezzanineFloorViewModel : ModuleViewModel<MezzanineFloorsDa
         }
         else
             scene.AddRectangle(new Rect(new Point(X, Y), new Point(X + length, Y + length)),
-                pen1, Brushes.Transparent, Id >= 0, "W" + Id, SceneItemRenderSpecification.BeforeModules);
+                framePen, Brushes.Transparent, Id >= 0, "W" + Id, SceneItemRenderSpecification.BeforeModules);
     }
 
     /// <summary>

@@ -865,15 +865,15 @@ namespace Pelvilor.Universal.ViewModels
 
                 // Capture the values derived from the settings object before replacing it, so the
                 // notifications report real old values.
-                var before1 = Scene2DSettings;
-                var before2 = LoadArea;
-                var before3 = Scene2DSettingsStruts;
-                var before4 = Scene2DSettingsPointForce;
+                var beforeSettings = Scene2DSettings;
+                var beforeLoadArea = LoadArea;
+                var beforeStruts = Scene2DSettingsStruts;
+                var beforePointForce = Scene2DSettingsPointForce;
                 scene2DSettings = value;
-                OnPropertyChanged(nameof(LoadArea), before2, LoadArea);
-                OnPropertyChanged(nameof(Scene2DSettingsStruts), before3, Scene2DSettingsStruts);
-                OnPropertyChanged(nameof(Scene2DSettingsPointForce), before4, Scene2DSettingsPointForce);
-                OnPropertyChanged(nameof(Scene2DSettings), before1, Scene2DSettings);
+                OnPropertyChanged(nameof(LoadArea), beforeLoadArea, LoadArea);
+                OnPropertyChanged(nameof(Scene2DSettingsStruts), beforeStruts, Scene2DSettingsStruts);
+                OnPropertyChanged(nameof(Scene2DSettingsPointForce), beforePointForce, Scene2DSettingsPointForce);
+                OnPropertyChanged(nameof(Scene2DSettings), beforeSettings, Scene2DSettings);
             }
         }
 
@@ -1066,9 +1066,9 @@ namespace Pelvilor.Universal.ViewModels
                 if (_IsLoads2 != value)
                 {
                     var before = this.IsLoads2;
-                    var before2 = this.IsLoads2Snow;
+                    var beforeSnow = this.IsLoads2Snow;
                     _IsLoads2 = value;
-                    OnPropertyChanged(nameof(IsLoads2Snow), before2, IsLoads2Snow);
+                    OnPropertyChanged(nameof(IsLoads2Snow), beforeSnow, IsLoads2Snow);
                     OnPropertyChanged(nameof(IsLoads2), before, this.IsLoads2);
                     // switchLoadAreaDrawing acts once: only the first enabling after it is set
                     // turns on load-area drawing. It is cleared on every change, whether the value

@@ -167,7 +167,7 @@ namespace Pelvilor.MezzanineFloors.ViewModels.Results
 					eventAggregatorIsInitialized = true;
 				}
 
-				var list = new List<ViewModelBase>();
+				var tabViewModels = new List<ViewModelBase>();
 				// A reference height is derived only when no girders exist yet, the beams changed
 				// and none was stored; a stored positive height always wins.
 				if (results.Girders == null && differBeams && results.RefProfileHeight <= 0)
@@ -182,18 +182,18 @@ namespace Pelvilor.MezzanineFloors.ViewModels.Results
 				var index = SelectedTabIndex;
 				var totalWeight = 0.0;
 
-				// Floor beams A and B each get a tab only when their list is non-empty, and their
+				// Floor beams A and B each get a tab only when their tabViewModels is non-empty, and their
 				// weights are summed for the girder tab.
 				if (this.results.BeamsA?.Any() ?? false)
 				{
 					var beamsA = CreateFloorBeamsResults(Resources.Properties.Resources.MF_FloorBeams + " A", this.results.BeamsA, this.results.PurlinStability);
-					list.Add(beamsA);
+					tabViewModels.Add(beamsA);
 					totalWeight += beamsA.TotalWeight;
 				}
 				if (this.results.BeamsB?.Any() ?? false)
 				{
 					var beamsB = CreateFloorBeamsResults(Resources.Properties.Resources.MF_FloorBeams + " B", this.results.BeamsB, this.results.PurlinStability);
-					list.Add(beamsB);
+					tabViewModels.Add(beamsB);
 					totalWeight += beamsB.TotalWeight;
 				}
 
@@ -207,10 +207,10 @@ namespace Pelvilor.MezzanineFloors.ViewModels.Results
 						WeightOfBeams = totalWeight,
 						Results = this.results.Girders
 					};
-					list.Add(girders);
+					tabViewModels.Add(girders);
 					// When girders or connections exist, the last of those tabs becomes the
 					// selected one.
-					index = list.Count - 1;
+					index = tabViewModels.Count - 1;
 				}
 
 				if (this.results.Connections != null)
@@ -220,17 +220,17 @@ namespace Pelvilor.MezzanineFloors.ViewModels.Results
 						Name = Resources.Properties.Resources.Connection,
 						Results = this.results.Connections
 					};
-					list.Add(connection);
-					index = list.Count - 1;
+					tabViewModels.Add(connection);
+					index = tabViewModels.Count - 1;
 				}
 
-				ResultsView = CollectionViewSource.GetDefaultView(list);
+				ResultsView = CollectionViewSource.GetDefaultView(tabViewModels);
 
 				RaisePropertyChanged("Results");
 
 				// Clamped because the previous tab index may exceed the new tab count; with an
-				// empty list it becomes -1.
-				SelectedTabIndex = Math.Min(index, list.Count - 1);
+				// empty tabViewModels it becomes -1.
+				SelectedTabIndex = Math.Min(index, tabViewModels.Count - 1);
 			}
 		}
 
