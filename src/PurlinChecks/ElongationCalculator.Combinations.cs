@@ -19,32 +19,32 @@ namespace PurlinChecks
             double wy = profileChars.Values[15];
             double selsalixOverlap = SameSpanDataExtensions.GetSelsalixOverlap(state.Span, SpanData.CalculationSettings.SelsalixElongation.FirstInternalSupport);
             double selsalixOverlapLong = SameSpanDataExtensions.GetSelsalixOverlapLong(state.Span, SpanData.CalculationSettings.SelsalixElongation.FirstInternalSupportLong);
-            double selsalixOverlap2 = SameSpanDataExtensions.GetSelsalixOverlap(state.Span, SpanData.CalculationSettings.SelsalixElongation.InternalSupport);
+            double selsalixOverlapInternal = SameSpanDataExtensions.GetSelsalixOverlap(state.Span, SpanData.CalculationSettings.SelsalixElongation.InternalSupport);
             // distanceForLat uses only the long first-internal-support overlap. distanceForLatMax
             // uses both the first-internal and internal overlaps together with the bay count. Each
             // distance feeds its own result.
             double distanceForLat = CalculateWeightedLoad(state.Span, selsalixOverlapLong, wy);
-            double distanceForLatMax = CalculateCombinedLoad(state.Span, selsalixOverlap, selsalixOverlap2, wy, SpanData.BaysCount);
-            ProfileResult profileResult = PurlinReportBase.BuildProfileResult(SpanData, profileChars, index, wz, wy, distanceForLat);
-            ProfileResult profileResult2 = PurlinReportBase.BuildProfileResult(SpanData, profileChars, index, wz, wy, distanceForLatMax);
+            double distanceForLatMax = CalculateCombinedLoad(state.Span, selsalixOverlap, selsalixOverlapInternal, wy, SpanData.BaysCount);
+            ProfileResult positiveResult = PurlinReportBase.BuildProfileResult(SpanData, profileChars, index, wz, wy, distanceForLat);
+            ProfileResult negativeResult = PurlinReportBase.BuildProfileResult(SpanData, profileChars, index, wz, wy, distanceForLatMax);
             // Out-of-range slenderness marks both results with SetResultsTo10 and returns early.
             // In that case no section checks, ratios or deflections are computed.
             if (ProfileCheckBase.IsOutOfRange(state.Span, wz, SpanData.CalculationSettings.SlendernessLimLowerSelsalix, SpanData.CalculationSettings.SlendernessLimUpperButt))
             {
-                profileResult.SetResultsTo10();
-                profileResult2.SetResultsTo10();
+                positiveResult.SetResultsTo10();
+                negativeResult.SetResultsTo10();
                 return new ProfileResult[]
                 {
-                    profileResult,
-                    profileResult2
+                    positiveResult,
+                    negativeResult
                 };
             }
             // dividedLength is passed to every interaction-ratio call in both load directions.
             double dividedLength = ProfileCheckCalculator3.DivideByCount(SpanData.BayLength, index, null);
             StabilityRestriction stability = SpanData.PurlinStability;
-            double? sandwichFactor1 = null;
-            double? sandwichFactor2 = null;
-            ApplySandwichPanel(state.Section, profileChars, profileResult, SpanData.SandwichPanelDataPUR, SpanData.SandwichPanelDataMW, SpanData.BayLength, SpanData.CalculationSettings.Condition_ForSP, true, ref stability, ref sandwichFactor1, ref sandwichFactor2);
+            double? sandwichFactorDown = null;
+            double? sandwichFactorUp = null;
+            ApplySandwichPanel(state.Section, profileChars, positiveResult, SpanData.SandwichPanelDataPUR, SpanData.SandwichPanelDataMW, SpanData.BayLength, SpanData.CalculationSettings.Condition_ForSP, true, ref stability, ref sandwichFactorDown, ref sandwichFactorUp);
             double loadDown = InputParamsFactory.GetLoadDown(inputParams1, profileChars);
             // The same normal force from inputParams1 is applied to both the downward and upward
             // section-force sets.
@@ -91,7 +91,7 @@ namespace PurlinChecks
                 }
                 // The composite path is taken only under load-application restraint. Every other
                 // stability state uses the interaction ratio built from the end-span coefficients.
-                ratioPositive = state.Section.CalculateCompositeResistanceDetailed(profileChars, bucklingPositive, loadDown, inputParams1.NormalForce, sectionForcesMax1, false, true, sandwichFactor1, ProfileCheckCalculator3.EndCondition.Reduced, false, isCompressionFlangeRestrained);
+                ratioPositive = state.Section.CalculateCompositeResistanceDetailed(profileChars, bucklingPositive, loadDown, inputParams1.NormalForce, sectionForcesMax1, false, true, sandwichFactorDown, ProfileCheckCalculator3.EndCondition.Reduced, false, isCompressionFlangeRestrained);
             }
             else
             {
@@ -102,14 +102,14 @@ namespace PurlinChecks
             // result takes 1, 2, 3, 5 and 6. Upward loading uses the same split, so the two sets
             // must stay in step with the order of the section forces built for both load
             // directions.
-            ProfileCheckBase.FindDownIndex(profileResult, sectionChecksDown, ratioPositive, new int[] { 0, 4 });
+            ProfileCheckBase.FindDownIndex(positiveResult, sectionChecksDown, ratioPositive, new int[] { 0, 4 });
 
             // ApplySandwichPanel may change stability and both factors through ref. They are reset
             // here so that the previous result's panel outcome does not carry into this check.
             stability = SpanData.PurlinStability;
-            sandwichFactor1 = null;
-            sandwichFactor2 = null;
-            ApplySandwichPanel(state.Section, profileChars, profileResult2, SpanData.SandwichPanelDataPUR, SpanData.SandwichPanelDataMW, SpanData.BayLength, SpanData.CalculationSettings.Condition_ForSP, false, ref stability, ref sandwichFactor1, ref sandwichFactor2);
+            sandwichFactorDown = null;
+            sandwichFactorUp = null;
+            ApplySandwichPanel(state.Section, profileChars, negativeResult, SpanData.SandwichPanelDataPUR, SpanData.SandwichPanelDataMW, SpanData.BayLength, SpanData.CalculationSettings.Condition_ForSP, false, ref stability, ref sandwichFactorDown, ref sandwichFactorUp);
             double sectionForcesMax2 = sectionForcesDown.Where(DelegateFilters.Instance.IsNotEndBayForce).Max(DelegateFilters.Instance.AbsMomentOfNonEndBayForce);
             double sectionForcesMaxLap = sectionForcesDown.Where(DelegateFilters.Instance.IsNotEndBayAndLapForce).Max(DelegateFilters.Instance.AbsMomentOfLapForce);
             double ratioNegative;
@@ -122,14 +122,14 @@ namespace PurlinChecks
                 {
                     isTensionFlangeRestrained = true;
                 }
-                ratioNegative = state.Section.CalculateCompositeResistanceDetailed(profileChars, bucklingNegative, loadDown, inputParams1.NormalForce, sectionForcesMax2, false, false, sandwichFactor1, ProfileCheckCalculator3.EndCondition.Reduced, false, isTensionFlangeRestrained);
+                ratioNegative = state.Section.CalculateCompositeResistanceDetailed(profileChars, bucklingNegative, loadDown, inputParams1.NormalForce, sectionForcesMax2, false, false, sandwichFactorDown, ProfileCheckCalculator3.EndCondition.Reduced, false, isTensionFlangeRestrained);
             }
             else
             {
                 IEnumerable<ProfileCheckCalculator3.CheckParameters> forceSources = PurlinReportBase.ConvertRows(GetInteriorSpanCoefficients(index, SpanData.CalculationSettings), profileChars, SpanData.CalculationSettings, false, new ProfileCheckCalculator3.BetaFireResistanceFunc(GetLoadFactorsAlternate), index);
                 ratioNegative = state.Section.CalculateMaxInteractionRatio(profileChars, SpanData.BayLength, dividedLength, SpanData.BayLength, inputParams1.NormalForce, sectionForcesMax2, forceSources);
             }
-            ProfileCheckBase.FindDownIndex(profileResult2, sectionChecksDown, ratioNegative, new int[] { 1, 2, 3, 5, 6 });
+            ProfileCheckBase.FindDownIndex(negativeResult, sectionChecksDown, ratioNegative, new int[] { 1, 2, 3, 5, 6 });
 
             double loadUp = InputParamsFactory.GetLoadUp(inputParams1, profileChars);
             IList<SectionForces> sectionForcesUp = SectionForcesHelper.SetNormalForce(BuildSectionForces(loadUp, SpanData.BayLength, SpanData.CalculationSettings.SelsalixElongation), inputParams1.NormalForce);
@@ -160,12 +160,12 @@ namespace PurlinChecks
             bucklingNegativeUp.GetBetaFireResistance = new ProfileCheckCalculator3.BetaFireResistanceFunc(GetLoadFactorsAlternate);
 
             stability = SpanData.PurlinStability;
-            sandwichFactor1 = null;
-            sandwichFactor2 = null;
+            sandwichFactorDown = null;
+            sandwichFactorUp = null;
             // The sandwich-panel step runs again on the positive result so upward loading starts
-            // from fresh stability and factor values. Downward checks use sandwichFactor1, and
-            // upward checks use sandwichFactor2.
-            ApplySandwichPanel(state.Section, profileChars, profileResult, SpanData.SandwichPanelDataPUR, SpanData.SandwichPanelDataMW, SpanData.BayLength, SpanData.CalculationSettings.Condition_ForSP, true, ref stability, ref sandwichFactor1, ref sandwichFactor2);
+            // from fresh stability and factor values. Downward checks use sandwichFactorDown, and
+            // upward checks use sandwichFactorUp.
+            ApplySandwichPanel(state.Section, profileChars, positiveResult, SpanData.SandwichPanelDataPUR, SpanData.SandwichPanelDataMW, SpanData.BayLength, SpanData.CalculationSettings.Condition_ForSP, true, ref stability, ref sandwichFactorDown, ref sandwichFactorUp);
             double ratioPositiveUp;
             if (stability == StabilityRestriction.Restrained)
             {
@@ -182,14 +182,14 @@ namespace PurlinChecks
                 // moment at position 4 with the reduced end condition, and the other is the moment
                 // at position 0 with the standard end condition. Each case has its own
                 // flange-restraint test.
-                double ratioA = state.Section.CalculateCompositeResistanceDetailed(profileChars, bucklingPositiveUp, loadUp, inputParams1.NormalForce, momentA, true, true, sandwichFactor2, ProfileCheckCalculator3.EndCondition.Reduced, false, isCompressionFlangeRestrained);
+                double ratioA = state.Section.CalculateCompositeResistanceDetailed(profileChars, bucklingPositiveUp, loadUp, inputParams1.NormalForce, momentA, true, true, sandwichFactorUp, ProfileCheckCalculator3.EndCondition.Reduced, false, isCompressionFlangeRestrained);
                 double momentB = Math.Abs(sectionForcesUp[0].M);
                 isCompressionFlangeRestrained = false;
                 if (!inputParams1.NormalForce.Equals(0.0) && !ProfileCheckBase.IsWithinShearCapacity(inputParams1.NormalForce, momentB, profileChars, SpanData.CalculationSettings.CompressedFlangeCoeff))
                 {
                     isCompressionFlangeRestrained = true;
                 }
-                double ratioB = state.Section.CalculateCompositeResistanceDetailed(profileChars, bucklingPositiveUp, loadUp, inputParams1.NormalForce, momentB, true, true, sandwichFactor2, ProfileCheckCalculator3.EndCondition.Standard, false, isCompressionFlangeRestrained);
+                double ratioB = state.Section.CalculateCompositeResistanceDetailed(profileChars, bucklingPositiveUp, loadUp, inputParams1.NormalForce, momentB, true, true, sandwichFactorUp, ProfileCheckCalculator3.EndCondition.Standard, false, isCompressionFlangeRestrained);
                 ratioPositiveUp = Math.Max(ratioA, ratioB);
             }
             else
@@ -198,12 +198,12 @@ namespace PurlinChecks
                 IEnumerable<ProfileCheckCalculator3.CheckParameters> forceSources = PurlinReportBase.ConvertRows(GetEndSpanCoefficients(index, SpanData.CalculationSettings), profileChars, SpanData.CalculationSettings, true, new ProfileCheckCalculator3.BetaFireResistanceFunc(GetLoadFactorsStandard), index);
                 ratioPositiveUp = state.Section.CalculateMaxInteractionRatio(profileChars, SpanData.BayLength, dividedLength, SpanData.BayLength, inputParams1.NormalForce, momentMax, forceSources);
             }
-            ProfileCheckBase.FindUpIndex(profileResult, sectionChecksUp, ratioPositiveUp, new int[] { 0, 4 });
+            ProfileCheckBase.FindUpIndex(positiveResult, sectionChecksUp, ratioPositiveUp, new int[] { 0, 4 });
 
             stability = SpanData.PurlinStability;
-            sandwichFactor1 = null;
-            sandwichFactor2 = null;
-            ApplySandwichPanel(state.Section, profileChars, profileResult2, SpanData.SandwichPanelDataPUR, SpanData.SandwichPanelDataMW, SpanData.BayLength, SpanData.CalculationSettings.Condition_ForSP, false, ref stability, ref sandwichFactor1, ref sandwichFactor2);
+            sandwichFactorDown = null;
+            sandwichFactorUp = null;
+            ApplySandwichPanel(state.Section, profileChars, negativeResult, SpanData.SandwichPanelDataPUR, SpanData.SandwichPanelDataMW, SpanData.BayLength, SpanData.CalculationSettings.Condition_ForSP, false, ref stability, ref sandwichFactorDown, ref sandwichFactorUp);
             double ratioNegativeUp;
             if (stability == StabilityRestriction.Restrained)
             {
@@ -215,7 +215,7 @@ namespace PurlinChecks
                 {
                     isTensionFlangeRestrained = true;
                 }
-                double ratioA = state.Section.CalculateCompositeResistanceDetailed(profileChars, bucklingNegativeUp, loadUp, inputParams1.NormalForce, momentA, true, false, sandwichFactor2, ProfileCheckCalculator3.EndCondition.Reduced, false, isTensionFlangeRestrained);
+                double ratioA = state.Section.CalculateCompositeResistanceDetailed(profileChars, bucklingNegativeUp, loadUp, inputParams1.NormalForce, momentA, true, false, sandwichFactorUp, ProfileCheckCalculator3.EndCondition.Reduced, false, isTensionFlangeRestrained);
                 // Skip(1).Take(3) covers positions 1 to 3 only, which are the entries not read by
                 // the fixed indices above.
                 double momentB = sectionForcesUp.Skip(1).Take(3).Max(DelegateFilters.Instance.AbsMomentOfLapCheck);
@@ -224,7 +224,7 @@ namespace PurlinChecks
                 {
                     isTensionFlangeRestrained = true;
                 }
-                double ratioB = state.Section.CalculateCompositeResistanceDetailed(profileChars, bucklingNegativeUp, loadUp, inputParams1.NormalForce, momentB, true, false, sandwichFactor2, ProfileCheckCalculator3.EndCondition.Standard, false, isTensionFlangeRestrained);
+                double ratioB = state.Section.CalculateCompositeResistanceDetailed(profileChars, bucklingNegativeUp, loadUp, inputParams1.NormalForce, momentB, true, false, sandwichFactorUp, ProfileCheckCalculator3.EndCondition.Standard, false, isTensionFlangeRestrained);
                 ratioNegativeUp = Math.Max(ratioA, ratioB);
             }
             else
@@ -233,7 +233,7 @@ namespace PurlinChecks
                 IEnumerable<ProfileCheckCalculator3.CheckParameters> forceSources = PurlinReportBase.ConvertRows(GetInteriorSpanCoefficients(index, SpanData.CalculationSettings), profileChars, SpanData.CalculationSettings, true, new ProfileCheckCalculator3.BetaFireResistanceFunc(GetLoadFactorsAlternate), index);
                 ratioNegativeUp = state.Section.CalculateMaxInteractionRatio(profileChars, SpanData.BayLength, dividedLength, SpanData.BayLength, inputParams1.NormalForce, momentMax, forceSources);
             }
-            ProfileCheckBase.FindUpIndex(profileResult2, sectionChecksUp, ratioNegativeUp, new int[] { 1, 2, 3, 5, 6 });
+            ProfileCheckBase.FindUpIndex(negativeResult, sectionChecksUp, ratioNegativeUp, new int[] { 1, 2, 3, 5, 6 });
 
             double deflectionLoadDown = InputParamsFactory.GetDeflectionLoadDown(inputParams1, profileChars);
             double deflectionLoadUp = InputParamsFactory.GetDeflectionLoadUp(inputParams1, profileChars);
@@ -258,16 +258,16 @@ namespace PurlinChecks
             double negativeDeflection2 = CalcStiffnessTermB(deflectionLoad2, ref state);
             // Deflections from term A go to the positive result and deflections from term B go to
             // the negative result, matching the order of the returned array.
-            profileResult.DeflectionD = positiveDeflectionD;
-            profileResult.DeflectionU = positiveDeflectionU;
-            profileResult.Deflection2 = positiveDeflection2;
-            profileResult2.DeflectionD = negativeDeflectionD;
-            profileResult2.DeflectionU = negativeDeflectionU;
-            profileResult2.Deflection2 = negativeDeflection2;
+            positiveResult.DeflectionD = positiveDeflectionD;
+            positiveResult.DeflectionU = positiveDeflectionU;
+            positiveResult.Deflection2 = positiveDeflection2;
+            negativeResult.DeflectionD = negativeDeflectionD;
+            negativeResult.DeflectionU = negativeDeflectionU;
+            negativeResult.Deflection2 = negativeDeflection2;
             return new ProfileResult[]
             {
-                profileResult,
-                profileResult2
+                positiveResult,
+                negativeResult
             };
         }
     }

@@ -165,22 +165,22 @@ namespace PurlinChecks
                 if (input.CombinationCritical != null) {
                     switch (data.LoadingArea) {
                         case LoadingArea.LivingArea:
-                            var loadCaseCalc1 = input.CombinationCritical.LoadCase.FirstOrDefault(lc => lc.TypeOfLoadCase == TypeOfLoadCase.ILab);
-                            if (loadCaseCalc1 != null) l = loadCaseCalc1.Coeff;
+                            var livingLoadCase = input.CombinationCritical.LoadCase.FirstOrDefault(lc => lc.TypeOfLoadCase == TypeOfLoadCase.ILab);
+                            if (livingLoadCase != null) l = livingLoadCase.Coeff;
 
                             break;
                         case LoadingArea.StorageArea:
-                            var loadCaseCalc = input.CombinationCritical.LoadCase.FirstOrDefault(lc => lc.TypeOfLoadCase == TypeOfLoadCase.ILe);
-                            if (loadCaseCalc != null) {
-                                l = loadCaseCalc.Coeff;
+                            var storageLoadCase = input.CombinationCritical.LoadCase.FirstOrDefault(lc => lc.TypeOfLoadCase == TypeOfLoadCase.ILe);
+                            if (storageLoadCase != null) {
+                                l = storageLoadCase.Coeff;
                             }
 
                             break;
 
                         case LoadingArea.ShoppingArea:
-                            var loadCase2 = input.CombinationCritical.LoadCase.FirstOrDefault(lc => lc.TypeOfLoadCase == TypeOfLoadCase.ILcd);
-                            if (loadCase2 != null) {
-                                l = loadCase2.Coeff;
+                            var shoppingLoadCase = input.CombinationCritical.LoadCase.FirstOrDefault(lc => lc.TypeOfLoadCase == TypeOfLoadCase.ILcd);
+                            if (shoppingLoadCase != null) {
+                                l = shoppingLoadCase.Coeff;
                             }
 
                             break;
@@ -198,20 +198,20 @@ namespace PurlinChecks
                     // beamLength.
                     var dst = 0.0;
                     foreach (var dForce in data.DistributedForces) {
-                        var tcal1 = input.CombinationCritical.LoadCase.FirstOrDefault(lc => lc.TypeOfLoadCase == TypeOfLoadCase.DLr);
-                        if (tcal1 != null) nLoads.Add((-dForce.ValuePermanent
+                        var permanentLoadCase = input.CombinationCritical.LoadCase.FirstOrDefault(lc => lc.TypeOfLoadCase == TypeOfLoadCase.DLr);
+                        if (permanentLoadCase != null) nLoads.Add((-dForce.ValuePermanent
                                 * data.FloorBeamCentres
-                                * tcal1.Coeff,
+                                * permanentLoadCase.Coeff,
                             -dForce.ValuePermanent
                                 * data.FloorBeamCentres
-                                * tcal1.Coeff, dst + dForce.Dx1, dForce.Dx2));
-                        var tcal2 = input.CombinationCritical.LoadCase.FirstOrDefault(lc => lc.TypeOfLoadCase == TypeOfLoadCase.AL);
-                        if (tcal2 != null) nLoads.Add((-dForce.ValueSupplementary
+                                * permanentLoadCase.Coeff, dst + dForce.Dx1, dForce.Dx2));
+                        var supplementaryLoadCase = input.CombinationCritical.LoadCase.FirstOrDefault(lc => lc.TypeOfLoadCase == TypeOfLoadCase.AL);
+                        if (supplementaryLoadCase != null) nLoads.Add((-dForce.ValueSupplementary
                                 * data.FloorBeamCentres
-                                * tcal2.Coeff,
+                                * supplementaryLoadCase.Coeff,
                             -dForce.ValueSupplementary
                                 * data.FloorBeamCentres
-                                * tcal2.Coeff, dst + dForce.Dx1, dForce.Dx2));
+                                * supplementaryLoadCase.Coeff, dst + dForce.Dx1, dForce.Dx2));
                         // The imposed entry is always added, even with l = 0, so the list holds
                         // three entries for each distributed force.
                         nLoads.Add((-dForce.ValueImposed
@@ -298,7 +298,7 @@ namespace PurlinChecks
                    checker.CalculateCompositeResistanceDetailed(profile.Value, symF2, e, input.NormalForce, maxMSf.M,
                         false, true, null, ProfileCheckCalculator3.EndCondition.Reduced, false, false);
             } else {
-                ProfileCheckCalculator3.CheckParameters sf30 = null;
+                ProfileCheckCalculator3.CheckParameters checkParameters = null;
 
                 var distortionBeamA = false;
                 if (name.StartsWith(Pelvilor.CalcController.MezzanineFloors.Constants.TOP_FLANGE))
@@ -312,7 +312,7 @@ namespace PurlinChecks
 
                 if (data.SelectedModule == MezzanineFloorModule.FLOOR_BEAM)
                 {
-                    sf30 = CreateCheckParameters(data, false, distortionBeamA,
+                    checkParameters = CreateCheckParameters(data, false, distortionBeamA,
                         profile.Value[ProfileChar.MomentOfInertiaY],
                         shearParameters.SupportWebStiffCond, restraintCount, data.SelectedModule,
                         data.CanChangeLateralBucklingLength,
@@ -321,7 +321,7 @@ namespace PurlinChecks
                 }
                 else
                 {
-                    sf30 = CreateCheckParameters(data, false, distortionBeamA,
+                    checkParameters = CreateCheckParameters(data, false, distortionBeamA,
                         profile.Value[ProfileChar.MomentOfInertiaY],
                         shearParameters.SupportWebStiffCond, restraintCount, data.SelectedModule,
                         false, false,
@@ -348,7 +348,7 @@ namespace PurlinChecks
 
                 bu = checker.CalculateInteractionRatio(profile.Value, 
                     beamLength, spanSimpleFormu, span, 
-                    input.NormalForce, maxMSf.M, sf30);
+                    input.NormalForce, maxMSf.M, checkParameters);
             }
 
             // The total weight here is the length multiplied by the unit weight from the profile
@@ -365,11 +365,11 @@ namespace PurlinChecks
             // res is reused as the running position for the serviceability point loads.
             res = 0;
 
-            (double, double)[] enumerable4 = null;
+            (double, double)[] serviceabilityPointLoads = null;
             // Serviceability point loads are not cut at beamLength, unlike the strength set above.
             if (data.LoadForcesEnabled && (data.LoadForces?.Count > 0)
                 && input.CombinationServiceability != null) {
-                enumerable4 = data.LoadForces.Select(lf =>
+                serviceabilityPointLoads = data.LoadForces.Select(lf =>
                     (-(lf.Value * GetLoadCaseCoeff(input.CombinationServiceability, lf.TypeOfLoadCase01, data)
                         + lf.Value2 * GetLoadCaseCoeff(input.CombinationServiceability, TypeOfUILoadCase.IL, data))
                         , res += lf.DistanceToPrevious)).ToArray();
@@ -437,12 +437,12 @@ namespace PurlinChecks
             // AdditionalDeflectionLoad. Bending stiffness is E·I, and the shear term is
             // SectionDepthRatio × depth × web thickness.
             var defl = -ProfileCheckCalculator3.MaxAbsCombinedLoadGrid(-l0p, lls, 
-                enumerable4,
+                serviceabilityPointLoads,
                 calculationLength, checker.ElasticModulus * iz,
                 checker.SectionDepthRatio * GetShearArea(profile.Value));
 
             var defl2 = -ProfileCheckCalculator3.MaxAbsCombinedLoadGrid(-load, lls, 
-                enumerable4,
+                serviceabilityPointLoads,
                 calculationLength, checker.ElasticModulus * iz,
                 checker.SectionDepthRatio * GetShearArea(profile.Value));
 
@@ -904,7 +904,7 @@ namespace PurlinChecks
         public static void BuildGirderLoadSeries(Pelvilor.DataModel.MezzanineFloors.MezzanineFloorsData data, Pelvilor.CalcController.Checks.InputParams input, double selfWeightLoad, IGrouping<double, LoadForceWrapper>[] groups, out List<ValueTuple<double, double>> deflectionLoads, out List<ValueTuple<double, double>> loadTypeLoads, out List<SectionForces> sectionForces) 
         {
             deflectionLoads = new List<(double, double)>();
-            List<(double, double)> ls2 = new List<(double, double)>();
+            List<(double, double)> strengthLoads = new List<(double, double)>();
             loadTypeLoads = new List<(double, double)>();
 
             // The joint loads from data are matched to the groups by index, in the order the
@@ -927,7 +927,7 @@ namespace PurlinChecks
                         );
                     }
 
-                    ls2.Add((groups[i].Sum(lf => -lf.Value * GetLoadCaseCoeff(input.CombinationCritical, lf.TypeOfLoadCase, data))
+                    strengthLoads.Add((groups[i].Sum(lf => -lf.Value * GetLoadCaseCoeff(input.CombinationCritical, lf.TypeOfLoadCase, data))
                         , groups[i].Key));
 
                     if (input.LoadTypeFactors != null) {
@@ -944,7 +944,7 @@ namespace PurlinChecks
                             * GetLoadCaseCoeff(input.CombinationServiceability, TypeOfUILoadCase.IL, data)), groups[i].Key));
                     }
 
-                    ls2.Add((-(js.Value * GetLoadCaseCoeff(input.CombinationCritical, js.Left.TypeOfLoadCase01, data)
+                    strengthLoads.Add((-(js.Value * GetLoadCaseCoeff(input.CombinationCritical, js.Left.TypeOfLoadCase01, data)
                         + js.Value2 * GetLoadCaseCoeff(input.CombinationCritical, TypeOfUILoadCase.IL, data)), groups[i].Key));
 
                     if (input.LoadTypeFactors != null) {
@@ -957,7 +957,7 @@ namespace PurlinChecks
 
             // After the pair-built forces get the normal force, P is cleared at every section.
             sectionForces = SectionForcesHelper.SetP(SectionForcesHelper.SetNormalForce(ProfileCheckCalculator3.BuildSectionForcesFromPairs(-selfWeightLoad,
-                    ls2, data.GirderLength, -1), -input.NormalForce), 0).ToList();
+                    strengthLoads, data.GirderLength, -1), -input.NormalForce), 0).ToList();
 
             // With more than two connection nuts, both end Ss values are multiplied by half the
             // nut count, using integer division: 5 nuts give a factor of 2.

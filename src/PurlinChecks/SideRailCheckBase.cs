@@ -64,7 +64,7 @@ namespace PurlinChecks
 
 		protected double CalculateLoadFactor(ProfileCheckCalculator3 calculator, ProfileChars prof_char)
 		{
-			double num = BaseFactor;
+			double baseFactor = BaseFactor;
 			double factor;
 			// With distortion enabled the height term becomes the developed height (Lh) in place of h.
 			if (!railsData.CalculationSettings.Distorsion)
@@ -77,7 +77,7 @@ namespace PurlinChecks
 			}
 			// Evaluated left to right as BaseFactor * height / Js * h_ef / calculator value; for
 			// example, 2 * 200 / 400 * 3 / 1.5 gives 2.
-			return num * factor / prof_char[ProfileChar.It] * prof_char[ProfileChar.St] / calculator.E;
+			return baseFactor * factor / prof_char[ProfileChar.It] * prof_char[ProfileChar.St] / calculator.E;
 		}
 	}
 }
