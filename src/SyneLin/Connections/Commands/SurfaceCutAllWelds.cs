@@ -248,11 +248,11 @@ namespace SyneLin.Connections.Commands
                             // if there is a none point, takes the closest point
                             if (!interSegment.IsNaN() && !interSegment2.IsNaN())
                             {
-                                var auxP1 = edge.Item2.StartPoint.ToPoint3d();
-                                var auxP2 = edge.Item2.EndPoint.ToPoint3d();
+                                var edgeStart = edge.Item2.StartPoint.ToPoint3d();
+                                var edgeEnd = edge.Item2.EndPoint.ToPoint3d();
 
-                                var dist1i = MathTools.GetRelativePosition(ref auxP1, ref auxP2, ref interSegment);
-                                var dist2i = MathTools.GetRelativePosition(ref auxP1, ref auxP2, ref interSegment2);
+                                var dist1i = MathTools.GetRelativePosition(ref edgeStart, ref edgeEnd, ref interSegment);
+                                var dist2i = MathTools.GetRelativePosition(ref edgeStart, ref edgeEnd, ref interSegment2);
 
                                 // When a cut point's relative position falls outside -1..1 (within
                                 // 1e-6), it is replaced by an edge end point lying within 1e-5 of
@@ -431,14 +431,14 @@ namespace SyneLin.Connections.Commands
                 var missingPlateMyWelds = beamPlatessBr
                         .Select(c => (c.Item1, c.Item2.Outline.Segments.AsEnumerable()));
 
-                var missingPlateMyWelds2 = beamPlatessBr
+                var missingPlateOpeningWelds = beamPlatessBr
                     .Select(c => (c.Item1, c.Item2.Openings
                         .SelectMany(o => o.Segments)));
 
                 // A plate can appear twice, once with its outline edges and once with its opening
                 // edges. This lets a weld edge match either kind.
                 var missingPlateMyWeldsLenght = missingPlateMyWelds
-                    .Union(missingPlateMyWelds2);
+                    .Union(missingPlateOpeningWelds);
 
                 var platePairFlat = newPlatePairs.Select(c => c.Item2);
 
@@ -666,14 +666,14 @@ namespace SyneLin.Connections.Commands
         /// </summary>
         private static bool IsSegmentOnPlate(ISegment3D segment, IPlate plate)
         {
-            var point1 = segment.StartPoint;
-            var point2 = segment.EndPoint;
+            var startPoint = segment.StartPoint;
+            var endPoint = segment.EndPoint;
 
             var PointIntersectionResult1 = plate.Region.Outline
-                .ContainsPoint(point1, 1e-5, 0.0001, false);
+                .ContainsPoint(startPoint, 1e-5, 0.0001, false);
 
             var PointIntersectionResult2 = plate.Region.Outline
-                .ContainsPoint(point2, 1e-5, 0.0001, false);
+                .ContainsPoint(endPoint, 1e-5, 0.0001, false);
 
             bool PointIntersectionBool_1 = (PointIntersectionResult1 != IntersectionResults.Outside &&
                                             PointIntersectionResult1 != IntersectionResults.None)
@@ -728,10 +728,10 @@ namespace SyneLin.Connections.Commands
                             
                             if (refPlate != null && !allPlates.Contains(refPlate))
                             {
-                                var surface1 = refPlate.PlateSurface;
-                                Point3D point1 = surface1.Origin;
+                                var refPlateSurface = refPlate.PlateSurface;
+                                Point3D refPlateOrigin = refPlateSurface.Origin;
 
-                                var Platees = allPlates.Where(c => Math.Abs(c.PlateSurface.DistanceTo(ref point1)).IsZero(1e-9));
+                                var Platees = allPlates.Where(c => Math.Abs(c.PlateSurface.DistanceTo(ref refPlateOrigin)).IsZero(1e-9));
 
                                 if (Platees.Count() == 1)
                                 {
