@@ -13,17 +13,17 @@ public static class SettingsExtensions
 	/// </summary>
 	public static ISettings<TRoot> WriteAllSettingsToInMemoryProvider<TRoot>(this ISettings<TRoot> settings) where TRoot : IRoot, new()
 	{
-		TRoot val = settings.Fetch((TRoot root) => root);
+		TRoot mergedRoot = settings.Fetch((TRoot root) => root);
 		InMemoryProvider provider = settings.GetProvider<InMemoryProvider>();
-		settings.Write((TRoot root) => root, val, provider);
+		settings.Write((TRoot root) => root, mergedRoot, provider);
 		return settings;
 	}
 
 	public static async Task WriteAllSettingsToInMemoryProviderAsync<TRoot>(this ISettings<TRoot> settings, System.Threading.CancellationToken cancellationToken = default(System.Threading.CancellationToken)) where TRoot : IRoot, new()
 	{
 		// Same as the synchronous version; the token is passed to both the fetch and the write.
-		TRoot val = await settings.FetchAsync((TRoot root) => root, cancellationToken);
+		TRoot mergedRoot = await settings.FetchAsync((TRoot root) => root, cancellationToken);
 		InMemoryProvider provider = settings.GetProvider<InMemoryProvider>();
-		await settings.WriteAsync((TRoot root) => root, val, provider, cancellationToken);
+		await settings.WriteAsync((TRoot root) => root, mergedRoot, provider, cancellationToken);
 	}
 }
