@@ -25,7 +25,7 @@ namespace SyneLin.ResultsConnection
             foreach (KeyValuePair<int, IList<int>> pair in analysisModel.MapConnectorElement)
             {
                 int id = pair.Key;
-                IList<float[]> list = new List<float[]>();
+                IList<float[]> memberForces = new List<float[]>();
                 foreach (int currentItemIndex in pair.Value)
                 {
                     float[] forces = new float[6];
@@ -52,7 +52,7 @@ namespace SyneLin.ResultsConnection
                     };
                     float[] vals = null;
                     reader.GetResultsVal(results.ResultsSettings.TypeResults, memb, ident, x, ref description, out vals);
-                    float val = results.ResultsSettings.ActResultsProp.magnitude;
+                    float magnitude = results.ResultsSettings.ActResultsProp.magnitude;
 
                     // Because forces starts at zero, component 0 takes vals[0]. Components 1 to 5
                     // are copied as read, so vals must hold at least six values.
@@ -62,22 +62,22 @@ namespace SyneLin.ResultsConnection
                     forces[3] = vals[3];
                     forces[4] = vals[4];
                     forces[5] = vals[5];
-                    list.Add(forces);
+                    memberForces.Add(forces);
                 }
 
-                memEndFroces.Add(id, list);
+                memEndFroces.Add(id, memberForces);
             }
         }
 
         /// <summary>
-        /// Overwrites boltVal[i] only when val[i] is larger in magnitude, so repeated calls keep
+        /// Overwrites boltVal[i] only when values[i] is larger in magnitude, so repeated calls keep
         /// the peak absolute value with its sign.
         /// </summary>
-        private static void SetValue(ref float[] boltVal, float[] val, int i)
+        private static void SetValue(ref float[] boltVal, float[] values, int i)
         {
-            if (Math.Abs(boltVal[i]) < Math.Abs(val[i]))
+            if (Math.Abs(boltVal[i]) < Math.Abs(values[i]))
             {
-                boltVal[i] = val[i];
+                boltVal[i] = values[i];
             }
         }
     }
