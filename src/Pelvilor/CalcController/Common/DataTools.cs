@@ -68,7 +68,7 @@ namespace Pelvilor.CalcController.Common
         /// </summary>
         public static IList<Int32> GetStrutsCount(Struts struts)
         {
-            var list = new List<int>(3);
+            var counts = new List<int>(3);
 
             foreach (Struts strType in Enum.GetValues(struts.GetType()))
             {
@@ -81,12 +81,12 @@ namespace Pelvilor.CalcController.Common
                 {
                     // Relies on each member name being a single letter followed by the count, e.g.
                     // N3 gives 3.
-                    var item = Int32.Parse(strType.ToString().Substring(1));
-                    list.Add(item);
+                    var count = Int32.Parse(strType.ToString().Substring(1));
+                    counts.Add(count);
                 }
             }
 
-            return list;
+            return counts;
         }
 
         public static Struts GetStruts(int count)
@@ -120,7 +120,7 @@ namespace Pelvilor.CalcController.Common
         /// </summary>
         internal static IList<Struts> SplitStruts(Struts struts)
         {
-            var list = new List<Struts>(3);
+            var setFlags = new List<Struts>(3);
 
             foreach (Struts strType in Enum.GetValues(struts.GetType()))
             {
@@ -131,11 +131,11 @@ namespace Pelvilor.CalcController.Common
 
                 if (struts.HasFlag(strType))
                 {
-                    list.Add(strType);
+                    setFlags.Add(strType);
                 }
             }
 
-            return list;
+            return setFlags;
         }
     }
 }
