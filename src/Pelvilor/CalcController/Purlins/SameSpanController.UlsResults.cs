@@ -129,7 +129,7 @@ namespace Pelvilor.CalcController.Purlins
                     strutedPart.Weight = strutedParts[1].Weight;
                     checkByParts[1] = strutedPart;
                 }
-                var calculationModelTemplate1 = new ProfileCheckCalculator3.BucklingParameters
+                var endSpanBuckling = new ProfileCheckCalculator3.BucklingParameters
                 {
                     StrutsCount = data.ExtendedData[0].StrutsCount,
                     Length = load,
@@ -139,7 +139,7 @@ namespace Pelvilor.CalcController.Purlins
                     Distortion = data.CalculationSettings.Distorsion,
                     BetaFireResistance = ElongationCalculator.GetLoadFactorsStandard
                 };
-                var calcModel1 = new ProfileCheckCalculator3.BucklingParameters
+                var innerSpanBuckling = new ProfileCheckCalculator3.BucklingParameters
                 {
                     StrutsCount = data.ExtendedData[0].StrutsCount,
                     Length = load,
@@ -194,7 +194,7 @@ namespace Pelvilor.CalcController.Purlins
                             hasForceInSpan1 = !ProfileCheckBase.IsWithinShearCapacity(combiParams[0].N, internalForces[1].M, countryKey[0], data.CalculationSettings.CompressedFlangeCoeff);
                         }
                     }
-                    calcResult = checkController.CalculateCompositeResistanceDetailed(countryKey[0], calculationModelTemplate1, downLoadCoefficient, combiParams[0].N, maxMomentOfFirstSpan,
+                    calcResult = checkController.CalculateCompositeResistanceDetailed(countryKey[0], endSpanBuckling, downLoadCoefficient, combiParams[0].N, maxMomentOfFirstSpan,
                         false, true, panelStiffness, ProfileCheckCalculator3.EndCondition.Reduced, isNegativeDeflectionSpan1, hasForceInSpan1);
                 }
                 else
@@ -233,8 +233,8 @@ namespace Pelvilor.CalcController.Purlins
                         BuildDistorsionCalculation(data));
                 // Both buckling parameter sets are reused across spans. Only StrutsCount is
                 // updated, so L_1 and the coefficient delegates stay the same for every span.
-                calculationModelTemplate1.StrutsCount = data.ExtendedData[1].StrutsCount;
-                calcModel1.StrutsCount = data.ExtendedData[1].StrutsCount;
+                endSpanBuckling.StrutsCount = data.ExtendedData[1].StrutsCount;
+                innerSpanBuckling.StrutsCount = data.ExtendedData[1].StrutsCount;
                 // Sections 2 to 4 give the second span's maximum, and Skip(5) covers the remaining
                 // third-span sections.
                 var maxMomentOfSecondSpan = internalForces.Skip(2).Take(3).Max(x => Math.Abs(x.M));
@@ -265,7 +265,7 @@ namespace Pelvilor.CalcController.Purlins
                             hasForceInSpan2 = !ProfileCheckBase.IsWithinShearCapacity(combiParams[1].N, internalForces[4].M, countryKey[1], data.CalculationSettings.CompressedFlangeCoeff);
                         }
                     }
-                    calcResult = checkController.CalculateCompositeResistanceDetailed(countryKey[1], calcModel1, downLoadCoefficient, combiParams[1].N, maxMomentOfSecondSpan,
+                    calcResult = checkController.CalculateCompositeResistanceDetailed(countryKey[1], innerSpanBuckling, downLoadCoefficient, combiParams[1].N, maxMomentOfSecondSpan,
                         false, false, panelStiffness, ProfileCheckCalculator3.EndCondition.Reduced, isNegativeDeflectionSpan2, hasForceInSpan2);
                 }
                 else
@@ -290,8 +290,8 @@ namespace Pelvilor.CalcController.Purlins
                 progress?.CopyEntry(checkController, 2);
                 checkByParts = checkController.CalculateSectionChecks(internalForces, countryKey[2],
                      BuildDistorsionCalculation(data));
-                calculationModelTemplate1.StrutsCount = data.ExtendedData[2].StrutsCount;
-                calcModel1.StrutsCount = data.ExtendedData[2].StrutsCount;
+                endSpanBuckling.StrutsCount = data.ExtendedData[2].StrutsCount;
+                innerSpanBuckling.StrutsCount = data.ExtendedData[2].StrutsCount;
                 var maxMomentOfThirdSpan = internalForces.Skip(5).Max(x => Math.Abs(x.M));
                 stability = data.PurlinStability;
                 panelStiffness = null;
@@ -320,7 +320,7 @@ namespace Pelvilor.CalcController.Purlins
                             hasForceInSpan3 = !ProfileCheckBase.IsWithinShearCapacity(combiParams[2].N, Math.Max(internalForces[7].M, internalForces[10].M), countryKey[2], data.CalculationSettings.CompressedFlangeCoeff);
                         }
                     }
-                    calcResult = checkController.CalculateCompositeResistanceDetailed(countryKey[2], calcModel1, downLoadCoefficient, combiParams[2].N, maxMomentOfThirdSpan,
+                    calcResult = checkController.CalculateCompositeResistanceDetailed(countryKey[2], innerSpanBuckling, downLoadCoefficient, combiParams[2].N, maxMomentOfThirdSpan,
                         false, false, panelStiffness, ProfileCheckCalculator3.EndCondition.Reduced, isNegativeDeflectionSpan3, hasForceInSpan3);
                 }
                 else
