@@ -41,10 +41,10 @@ namespace Pelvilor.CalcController.Universal
         /// </summary>
         public List<Checks.SectionForces3D> ToList()
         {
-            var list = new List<Checks.SectionForces3D> { MinN, MaxN, MinV, MaxV, MinM, MaxM, MinW, MaxW, MinVz, MaxVz, MinMz, MaxMz, MinWz, MaxWz, MinNx, MaxNx, MinNy, MaxNy, MinVx, MaxVx, MinVy, MaxVy, MinMy, MaxMy, MinMx, MaxMx };
-            list.RemoveAll(x => x == null);
-            list.AddRange(Results);
-            return list;
+            var allForces = new List<Checks.SectionForces3D> { MinN, MaxN, MinV, MaxV, MinM, MaxM, MinW, MaxW, MinVz, MaxVz, MinMz, MaxMz, MinWz, MaxWz, MinNx, MaxNx, MinNy, MaxNy, MinVx, MaxVx, MinVy, MaxVy, MinMy, MaxMy, MinMx, MaxMx };
+            allForces.RemoveAll(x => x == null);
+            allForces.AddRange(Results);
+            return allForces;
         }
 
         /// <summary>
