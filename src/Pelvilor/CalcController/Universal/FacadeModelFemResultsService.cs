@@ -202,8 +202,8 @@ namespace Pelvilor.CalcController.Universal
 
 
                     var loadCaseCombiResultsInMember = new LoadCaseCombiResults();
-                    var min17 = new List<SectionForces3D>();
-                    loadCaseCombiResultsInMember.Results = min17;
+                    var memberSections = new List<SectionForces3D>();
+                    loadCaseCombiResultsInMember.Results = memberSections;
                     loadCaseCombiResultsInMember.TypeOfLoadCase = loadCaseSM_ToTypeLoadCaseMap[lcLocal.Id];
                     // Only the current load case is switched on. It is switched off again after
                     // the sections are collected.
@@ -262,7 +262,7 @@ namespace Pelvilor.CalcController.Universal
                             sections.Wz = -results[2] / 2;//half for each profile
                         else
                             sections.Wz = -results[2];
-                        min17.Add(sections);
+                        memberSections.Add(sections);
                     }
 
                     //Exterme results
@@ -278,12 +278,12 @@ namespace Pelvilor.CalcController.Universal
                     SectionForces3D sectionMinVy = new SectionForces3D();
                     if (lcLocal.Id == 1 || lcLocal.Id == 2 || lcLocal.Id == 7)
                     {
-                        min17.Where(a => a.SectionId <= lengthToUse && a.My >= 0).MinMaxByOrDefault(a => Math.Abs(a.My), out sectionMinVy, out sectionMaxVy);
+                        memberSections.Where(a => a.SectionId <= lengthToUse && a.My >= 0).MinMaxByOrDefault(a => Math.Abs(a.My), out sectionMinVy, out sectionMaxVy);
                     }
 
                     if (lcLocal.Id == 8)
                     {
-                        min17.Where(a => a.SectionId <= lengthToUse && a.My <= 0).MinMaxByOrDefault(a => Math.Abs(a.My), out sectionMinVy, out sectionMaxVy);
+                        memberSections.Where(a => a.SectionId <= lengthToUse && a.My <= 0).MinMaxByOrDefault(a => Math.Abs(a.My), out sectionMinVy, out sectionMaxVy);
                     }
                     // An empty filter can yield null, so an empty section keeps this position
                     // filled.
@@ -298,15 +298,15 @@ namespace Pelvilor.CalcController.Universal
                     {
                         if (lcLocal.Id == 1 || lcLocal.Id == 2)
                         {
-                            min17.Where(a => a.SectionId <= lengthToUse).MinMaxByOrDefault(a => Math.Abs(a.My), out sectionMinVy, out sectionMaxVy);
+                            memberSections.Where(a => a.SectionId <= lengthToUse).MinMaxByOrDefault(a => Math.Abs(a.My), out sectionMinVy, out sectionMaxVy);
                         }
                         if (lcLocal.Id == 7)
                         {
-                            min17.Where(a => a.SectionId <= lengthToUse && a.My <= 0).MinMaxByOrDefault(a => Math.Abs(a.My), out sectionMinVy, out sectionMaxVy);
+                            memberSections.Where(a => a.SectionId <= lengthToUse && a.My <= 0).MinMaxByOrDefault(a => Math.Abs(a.My), out sectionMinVy, out sectionMaxVy);
                         }
                         if (lcLocal.Id == 8)
                         {
-                            min17.Where(a => a.SectionId <= lengthToUse && a.My >= 0).MinMaxByOrDefault(a => Math.Abs(a.My), out sectionMinVy, out sectionMaxVy);
+                            memberSections.Where(a => a.SectionId <= lengthToUse && a.My >= 0).MinMaxByOrDefault(a => Math.Abs(a.My), out sectionMinVy, out sectionMaxVy);
                         }
                         loadCaseCombiResultsInMemberExterme.Results.Add(sectionMaxVy != null ? new SectionForces3D(sectionMaxVy) : new SectionForces3D());
                     }
@@ -321,11 +321,11 @@ namespace Pelvilor.CalcController.Universal
                     SectionForces3D sectionMinVz = new SectionForces3D();
                     if (lcLocal.Id == 1 || lcLocal.Id == 2 || lcLocal.Id == 7)
                     {
-                        min17.Where(a => a.SectionId <= 0.001 && a.Vy >= 0).MinMaxByOrDefault(a => Math.Abs(a.Vz), out sectionMinVz, out sectionMaxVz);
+                        memberSections.Where(a => a.SectionId <= 0.001 && a.Vy >= 0).MinMaxByOrDefault(a => Math.Abs(a.Vz), out sectionMinVz, out sectionMaxVz);
                     }
                     if (lcLocal.Id == 8)
                     {
-                        min17.Where(a => a.SectionId <= 0.001 && a.Vy <= 0).MinMaxByOrDefault(a => Math.Abs(a.Vy), out sectionMinVz, out sectionMaxVz);
+                        memberSections.Where(a => a.SectionId <= 0.001 && a.Vy <= 0).MinMaxByOrDefault(a => Math.Abs(a.Vy), out sectionMinVz, out sectionMaxVz);
                     }
                     if (sectionMaxVz != null)
                         loadCaseCombiResultsInMemberExterme.Results.Add(new SectionForces3D(sectionMaxVz));
@@ -338,11 +338,11 @@ namespace Pelvilor.CalcController.Universal
                     var endLocation = facadeData.BayLength * targetSectionToMomentCheck - 0.001;
                     if (lcLocal.Id == 1 || lcLocal.Id == 2 || lcLocal.Id == 7)
                     {
-                        min17.Where(a => a.SectionId >= endLocation && a.Vy >= 0).MinMaxByOrDefault(a => Math.Abs(a.Vz), out sectionMinVz, out sectionMaxVz);
+                        memberSections.Where(a => a.SectionId >= endLocation && a.Vy >= 0).MinMaxByOrDefault(a => Math.Abs(a.Vz), out sectionMinVz, out sectionMaxVz);
                     }
                     if (lcLocal.Id == 8)
                     {
-                        min17.Where(a => a.SectionId >= endLocation && a.Vy <= 0).MinMaxByOrDefault(a => Math.Abs(a.Vy), out sectionMinVz, out sectionMaxVz);
+                        memberSections.Where(a => a.SectionId >= endLocation && a.Vy <= 0).MinMaxByOrDefault(a => Math.Abs(a.Vy), out sectionMinVz, out sectionMaxVz);
                     }
                     if (sectionMaxVz != null)
                         loadCaseCombiResultsInMemberExterme.Results.Add(new SectionForces3D(sectionMaxVz));
@@ -355,11 +355,11 @@ namespace Pelvilor.CalcController.Universal
                     {
                         if (lcLocal.Id == 1 || lcLocal.Id == 2 || lcLocal.Id == 7)
                         {
-                            min17.Where(a => a.SectionId >= lengthToUse - 0.001 && a.Vz <= 0).MinMaxByOrDefault(a => Math.Abs(a.Vz), out sectionMinVz, out sectionMaxVz);
+                            memberSections.Where(a => a.SectionId >= lengthToUse - 0.001 && a.Vz <= 0).MinMaxByOrDefault(a => Math.Abs(a.Vz), out sectionMinVz, out sectionMaxVz);
                         }
                         if (lcLocal.Id == 8)
                         {
-                            min17.Where(a => a.SectionId >= lengthToUse - 0.001 && a.Vz >= 0).MinMaxByOrDefault(a => Math.Abs(a.Vz), out sectionMinVz, out sectionMaxVz);
+                            memberSections.Where(a => a.SectionId >= lengthToUse - 0.001 && a.Vz >= 0).MinMaxByOrDefault(a => Math.Abs(a.Vz), out sectionMinVz, out sectionMaxVz);
                         }
                         loadCaseCombiResultsInMemberExterme.Results.Add(sectionMaxVz != null ? new SectionForces3D(sectionMaxVz) : new SectionForces3D());
                     }
@@ -367,7 +367,7 @@ namespace Pelvilor.CalcController.Universal
                         loadCaseCombiResultsInMemberExterme.Results.Add(new SectionForces3D());
 
                     // Position 5: a copy of the first section, taken while My is still halved.
-                    loadCaseCombiResultsInMemberExterme.Results.Add(new SectionForces3D(min17[0]));
+                    loadCaseCombiResultsInMemberExterme.Results.Add(new SectionForces3D(memberSections[0]));
                     // Position 6: the console value, which is the first entry for case 7 and the
                     // second for case 8. Other cases get the shared zero section.
                     if (lcLocal.Id == 7 || lcLocal.Id == 8)
@@ -388,7 +388,7 @@ namespace Pelvilor.CalcController.Universal
 
                     // The halving is undone on the sections kept per member. The extreme copies
                     // above stay at per-profile values.
-                    foreach (var item in min17)
+                    foreach (var item in memberSections)
                     {
                         if (_model.DoubleProfile)
                             item.My *= 2;//for all beams
@@ -428,7 +428,7 @@ namespace Pelvilor.CalcController.Universal
             _amdData = serviceInputParam.StructuralModel.AnalysisModelManagerData.AnalysisModelDescriptorData;
 
 
-            var str = serviceInputParam.StructuralModel;
+            var structuralModel = serviceInputParam.StructuralModel;
             // Settings are built once and reused across calls. The selection lists below are
             // rebuilt on every call.
             if (_rsll == null)
@@ -450,7 +450,7 @@ namespace Pelvilor.CalcController.Universal
 
             //magic line for definition of internal forces 
             _rsll.SelectionItemList.ClearUI(true);
-            var containerMembers = str.ContainerStorage.GetContainer<IMember1D>();
+            var containerMembers = structuralModel.ContainerStorage.GetContainer<IMember1D>();
             foreach (var member in containerMembers)
                 _rsll.SelectionItemList.AddItemToSelectionUI(member);
 
@@ -533,7 +533,7 @@ namespace Pelvilor.CalcController.Universal
             var containerSupports = _serviceInputParam.StructuralModel.ContainerStorage.GetContainer<IPointSupportNode>().ToArray();
             var femIdent = new FEMIdent(true, 0);
             IIdentSection secIdent = null;
-            var i0 = 1;
+            var supportNumber = 1;
             foreach (var element in elements)
             {
                 var sp = containerSupports.FirstOrDefault(c => c.GeoPoint == element.LineSegment.StartPoint);
@@ -543,13 +543,13 @@ namespace Pelvilor.CalcController.Universal
                 {
                     _ResultProviderSupport.GetDx(TypeResults.TranslationsFEM, sp, femIdent, ref secIdent);
                     _ResultProviderSupport.GetResultsVal(TypeResults.TranslationsFEM, sp, FEMIdent.NotUseInx, secIdent.GetDx(), ref combiDesAll, out var resFem);
-                    var reaction3D = new Reaction3D { Rx = resFem[2], NodeId = sp.Id, NodeName = i0.ToString() };
+                    var reaction3D = new Reaction3D { Rx = resFem[2], NodeId = sp.Id, NodeName = supportNumber.ToString() };
                     // The reaction is scaled by 10/9.81. Example: 98.1 becomes 100. A double
                     // profile doubles the result.
                     reaction3D.Rx = reaction3D.Rx / 9.81 * 10;
                     if (_model.DoubleProfile)
                         reaction3D.Rx *= 2;
-                    i0++;
+                    supportNumber++;
                     resultOut.NodeReaction3D.Add(reaction3D);
                 }
 
@@ -558,11 +558,11 @@ namespace Pelvilor.CalcController.Universal
                 {
                     _ResultProviderSupport.GetDx(TypeResults.TranslationsFEM, ep, femIdent, ref secIdent);
                     _ResultProviderSupport.GetResultsVal(TypeResults.TranslationsFEM, ep, FEMIdent.NotUseInx, secIdent.GetDx(), ref combiDesAll, out var resFem);
-                    var reaction3D = new Reaction3D { Rx = resFem[2], NodeId = ep.Id, NodeName = i0.ToString() };
+                    var reaction3D = new Reaction3D { Rx = resFem[2], NodeId = ep.Id, NodeName = supportNumber.ToString() };
                     reaction3D.Rx = reaction3D.Rx / 9.81 * 10;
                     if (_model.DoubleProfile)
                         reaction3D.Rx *= 2;
-                    i0++;
+                    supportNumber++;
                     resultOut.NodeReaction3D.Add(reaction3D);
                 }
                 // The scan stops once two supports are found for one element or three for two
