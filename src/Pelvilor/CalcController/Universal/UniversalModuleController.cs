@@ -49,10 +49,10 @@ namespace Pelvilor.CalcController.Universal
             // dictionaries, or the lookups below fail.
             BeamResults beamResults = new BeamResults {BeamId = mb.Id};
 
-            IDictionary<TypeOfLoadCase, double> loads1 = GetLoads(data.UniversalDataSystem, data.Load, data.Load, data.CountryCode, data.LoadingArea);
-            IDictionary<TypeOfLoadCase, double> partialFactors1 = GetLoads(data.UniversalDataSystem, data.Load, data.Load2, data.CountryCode, data.LoadingArea);
-            IDictionary<TypeOfLoadCase, double> loads2 = GetLoadingsZ(data);
-            IDictionary<TypeOfLoadCase, double> partialFactors2 = GetLoadingsZ(data);
+            IDictionary<TypeOfLoadCase, double> lcLoads = GetLoads(data.UniversalDataSystem, data.Load, data.Load, data.CountryCode, data.LoadingArea);
+            IDictionary<TypeOfLoadCase, double> lc2Loads = GetLoads(data.UniversalDataSystem, data.Load, data.Load2, data.CountryCode, data.LoadingArea);
+            IDictionary<TypeOfLoadCase, double> lcLoadsZ = GetLoadingsZ(data);
+            IDictionary<TypeOfLoadCase, double> lc2LoadsZ = GetLoadingsZ(data);
 
             // The user's point loads (MemberEditViewModel writes them through PointForceViewModel.ToPointForce)
             // load the member under the data model's point load cases, a floor's imposed one by its loading
@@ -63,9 +63,9 @@ namespace Pelvilor.CalcController.Universal
             bool pointCases = data.IsLoadForces && data.PointForces != null && (data.UniversalDataSystem == UniversalDataSystem.Roof || data.UniversalDataSystem == UniversalDataSystem.Wall || data.UniversalDataSystem == UniversalDataSystem.Floor);
             foreach (var (value, type) in pointCases ? data.PointForces.SelectMany(p => new[] { (p.Value, p.TypeOfLoadCase01), (p.Value2, p.TypeOfLoadCase02) }) : Enumerable.Empty<(double, TypeOfUILoadCase)>())
             {
-                if (!value.IsEqual(0, 1e-10) && loads1.TryAdd(PointCase(type), 0))
+                if (!value.IsEqual(0, 1e-10) && lcLoads.TryAdd(PointCase(type), 0))
                 {
-                    partialFactors1.Add(PointCase(type), 0);
+                    lc2Loads.Add(PointCase(type), 0);
                 }
             }
 
@@ -73,10 +73,10 @@ namespace Pelvilor.CalcController.Universal
             {
                 // A given profile weight replaces the stored self-weight and is doubled for a
                 // double profile, e.g. 0.15 becomes 0.30.
-                loads1[TypeOfLoadCase.SW] = (double) profileWeight;
+                lcLoads[TypeOfLoadCase.SW] = (double) profileWeight;
                 if (mb.DoubleProfile)
                 {
-                    loads1[TypeOfLoadCase.SW] *= 2;
+                    lcLoads[TypeOfLoadCase.SW] *= 2;
                 }
             }
 
@@ -105,7 +105,7 @@ namespace Pelvilor.CalcController.Universal
             double nLFactor12 = 1;
 
             //vypocet vlivu zatizeni pro vsechny LoadType
-            foreach (var loadType in loads1)
+            foreach (var loadType in lcLoads)
             {
                 double loadCaseValue = 0;
                 LoadCaseCombiResults loadCaseCalcResults = new LoadCaseCombiResults();
@@ -156,7 +156,7 @@ namespace Pelvilor.CalcController.Universal
                                 if (loadType.Key == TypeOfLoadCase.LC_Generated_Load ||
                                     loadType.Key == TypeOfLoadCase.LC_Additional_Load)
                                 {
-                                    loadCaseValue = GetLoadValue(loadAreaType, loads2[loadType.Key], partialFactors2[loadType.Key]);
+                                    loadCaseValue = GetLoadValue(loadAreaType, lcLoadsZ[loadType.Key], lc2LoadsZ[loadType.Key]);
                                     ApplyTrapezoidalLoadY(pointsOnMember[mb.Id], loadCaseValue * loadWidth, nLFactor12 * nLFactor, results,
                                         ref n,
                                         ref n12,
@@ -170,7 +170,7 @@ namespace Pelvilor.CalcController.Universal
                             }
                             // Non-Kombi systems, and non-generated loads under Kombi, always act
                             // in Z.
-                            loadCaseValue = GetLoadValue(loadAreaType, loads1[loadType.Key], partialFactors1[loadType.Key]);
+                            loadCaseValue = GetLoadValue(loadAreaType, lcLoads[loadType.Key], lc2Loads[loadType.Key]);
                             ApplyTrapezoidalLoadZ(pointsOnMember[mb.Id], loadCaseValue * loadWidth, nLFactor12 * nLFactor, results, ref n, ref n12, MemberDataHelper.GetPosition(isHorizontal, mb, loadWithWidth.BeginPoint.Position), MemberDataHelper.GetPosition(isHorizontal, mb, loadWithWidth.EndPoint.Position), bayLength);
                         }
                     }
@@ -191,7 +191,7 @@ namespace Pelvilor.CalcController.Universal
                                 if (loadType.Key == TypeOfLoadCase.LC_Generated_Load ||
                                     loadType.Key == TypeOfLoadCase.LC_Additional_Load)
                                 {
-                                    loadCaseValue = GetLoadValue(loadAreaType, loads2[loadType.Key], partialFactors2[loadType.Key]);
+                                    loadCaseValue = GetLoadValue(loadAreaType, lcLoadsZ[loadType.Key], lc2LoadsZ[loadType.Key]);
                                     ApplyTrapezoidalLoadY(pointsOnMember[mb.Id], loadCaseValue * loadWidth, nLFactor12 * nLFactor, results,
                                         ref n,
                                         ref n12,
@@ -201,7 +201,7 @@ namespace Pelvilor.CalcController.Universal
                                 }
                             }
 
-                            loadCaseValue = GetLoadValue(loadAreaType, loads1[loadType.Key], partialFactors1[loadType.Key]);
+                            loadCaseValue = GetLoadValue(loadAreaType, lcLoads[loadType.Key], lc2Loads[loadType.Key]);
                             ApplyTrapezoidalLoadZ(pointsOnMember[mb.Id], loadCaseValue * loadWidth, nLFactor12 * nLFactor, results,
                                 ref n, ref n12,
                                 MemberDataHelper.GetPosition(isHorizontal, mb, loadWithWidth.BeginPoint.Position),
