@@ -125,50 +125,50 @@ namespace Pelvilor.CalcController.Wind
 
         public void AddLegendCPE10(WindLoad model, double StartX, double StartY, ref Canvas canvasPanel)
         {
-            var text = "CPE,10";
+            var titleText = "CPE,10";
             // Calls base.AddLegendModel, not the AddLegendModel declared in this class. Changing
             // that method has no effect here.
-            base.AddLegendModel(text, model, StartX, StartY, UnitConverters.CoeffConverter, ref canvasPanel, null, new List<System.Windows.Documents.Run> { new System.Windows.Documents.Run(text), new System.Windows.Documents.Run("10") { BaselineAlignment = BaselineAlignment.TextBottom, FontSize = 9 } });
+            base.AddLegendModel(titleText, model, StartX, StartY, UnitConverters.CoeffConverter, ref canvasPanel, null, new List<System.Windows.Documents.Run> { new System.Windows.Documents.Run(titleText), new System.Windows.Documents.Run("10") { BaselineAlignment = BaselineAlignment.TextBottom, FontSize = 9 } });
         }
         public void AddLegendCPE10Rotate(WindLoad model, double StartX, double StartY, ref Canvas canvasPanel)
         {
-            var text = "CPE,10";
+            var titleText = "CPE,10";
 
             // The rotated variant goes through base.AddLegendModelR, not this class's AddLegendR.
-            base.AddLegendModelR(text, model, StartX, StartY, UnitConverters.CoeffConverter, ref canvasPanel, null, new List<System.Windows.Documents.Run> { new System.Windows.Documents.Run(text), new System.Windows.Documents.Run("10") { BaselineAlignment = BaselineAlignment.TextBottom, FontSize = 9 } });
+            base.AddLegendModelR(titleText, model, StartX, StartY, UnitConverters.CoeffConverter, ref canvasPanel, null, new List<System.Windows.Documents.Run> { new System.Windows.Documents.Run(titleText), new System.Windows.Documents.Run("10") { BaselineAlignment = BaselineAlignment.TextBottom, FontSize = 9 } });
         }
 
         public void AddLegendCPI10(WindLoad model, double StartX, double StartY, ref Canvas canvasPanel)
         {
-            var text = "CPI,10";
+            var titleText = "CPI,10";
             // Same layout as CPE,10, except the title subscript run is "i" instead of "10".
-            base.AddLegendModel(text, model, StartX, StartY, UnitConverters.CoeffConverter, ref canvasPanel, null, new List<System.Windows.Documents.Run> { new System.Windows.Documents.Run(text), new System.Windows.Documents.Run("i") { BaselineAlignment = BaselineAlignment.TextBottom, FontSize = 9 } });
+            base.AddLegendModel(titleText, model, StartX, StartY, UnitConverters.CoeffConverter, ref canvasPanel, null, new List<System.Windows.Documents.Run> { new System.Windows.Documents.Run(titleText), new System.Windows.Documents.Run("i") { BaselineAlignment = BaselineAlignment.TextBottom, FontSize = 9 } });
 
         }
         public void AddLegendCPI10Rotate(WindLoad model, double StartX, double StartY, ref Canvas canvasPanel)
         {
-            var text = "CPI,10";
-            base.AddLegendModelR(text, model, StartX, StartY, UnitConverters.CoeffConverter, ref canvasPanel, null, new List<System.Windows.Documents.Run> { new System.Windows.Documents.Run(text), new System.Windows.Documents.Run("i") { BaselineAlignment = BaselineAlignment.TextBottom, FontSize = 9 } });
+            var titleText = "CPI,10";
+            base.AddLegendModelR(titleText, model, StartX, StartY, UnitConverters.CoeffConverter, ref canvasPanel, null, new List<System.Windows.Documents.Run> { new System.Windows.Documents.Run(titleText), new System.Windows.Documents.Run("i") { BaselineAlignment = BaselineAlignment.TextBottom, FontSize = 9 } });
         }
 
         public void AddLegendW10(WindLoad model, double StartX, double StartY, ref Canvas canvasPanel)
         {
-            var text = "w";
+            var titleText = "w";
             // "w10" is the key looked up in each region result. "w" is only the title text, with
             // "10" as its subscript.
             base.AddLegendModel("w10", model, StartX, StartY, UnitConverters.SurfaceLoadConverter2, ref canvasPanel,
                 new List<Run> { new Run("10"), new Run("e") { BaselineAlignment = BaselineAlignment.TextTop, FontSize = 9 } },
-                new List<Run> { new Run(text) , new Run("10") {  BaselineAlignment = BaselineAlignment.TextBottom,FontSize = 9 }});
+                new List<Run> { new Run(titleText) , new Run("10") {  BaselineAlignment = BaselineAlignment.TextBottom,FontSize = 9 }});
 
         }
         public void AddLegendW10Rotate(WindLoad model, double StartX, double StartY, ref Canvas canvasPanel)
         {
-            var text = "w";
+            var titleText = "w";
 
 
             base.AddLegendModelR("w10", model, StartX, StartY, UnitConverters.SurfaceLoadConverter2, ref canvasPanel,
                  new List<Run> { new Run("10"), new Run("e") { BaselineAlignment = BaselineAlignment.TextTop, FontSize = 9 } },
-                 new List<Run> { new Run(text), new Run("10") { BaselineAlignment = BaselineAlignment.TextBottom, FontSize = 9 } });
+                 new List<Run> { new Run(titleText), new Run("10") { BaselineAlignment = BaselineAlignment.TextBottom, FontSize = 9 } });
         }
 
         /// <summary>
