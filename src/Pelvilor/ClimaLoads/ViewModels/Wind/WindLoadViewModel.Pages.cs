@@ -31,7 +31,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                     return;
                 }
 
-                var val = Set(nameof(SelectBoxCrossItems), ref regionItems, value);
+                var changed = Set(nameof(SelectBoxCrossItems), ref regionItems, value);
             }
         }
 
@@ -48,7 +48,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                     return;
                 }
 
-                var val = Set(nameof(AticCalc), ref aticCalc, value);
+                var changed = Set(nameof(AticCalc), ref aticCalc, value);
             }
         }
 
@@ -65,7 +65,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                     return;
                 }
 
-                var val = Set(nameof(GrutterOverhangCalc), ref grutterOverhangCalc, value);
+                var changed = Set(nameof(GrutterOverhangCalc), ref grutterOverhangCalc, value);
             }
         }
 
@@ -82,7 +82,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                     return;
                 }
 
-                var val = Set(nameof(WindCalcRoofTypes), ref windCalcRoofTypes, value);
+                var changed = Set(nameof(WindCalcRoofTypes), ref windCalcRoofTypes, value);
             }
         }
 
@@ -101,7 +101,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                     return;
                 }
 
-                var val = Set(nameof(AticTotalHeight), ref aticTotalHeight, value);
+                var changed = Set(nameof(AticTotalHeight), ref aticTotalHeight, value);
             }
         }
 
@@ -369,7 +369,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                     return;
                 }
 
-                var val = Set(nameof(CanvasModel), ref canvasModel, value);
+                var changed = Set(nameof(CanvasModel), ref canvasModel, value);
             }
         }
 
@@ -387,7 +387,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                     return;
                 }
 
-                var val = Set(nameof(CanvasModelRotate), ref canvasModelRotate, value);
+                var changed = Set(nameof(CanvasModelRotate), ref canvasModelRotate, value);
             }
         }
 
@@ -404,7 +404,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                     return;
                 }
 
-                var val = Set(nameof(CanvasModelCpi), ref canvasModelCpi, value);
+                var changed = Set(nameof(CanvasModelCpi), ref canvasModelCpi, value);
             }
         }
 
@@ -421,7 +421,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                     return;
                 }
 
-                var val = Set(nameof(CanvasModelRotateCpi), ref canvasModelRotateCpi, value);
+                var changed = Set(nameof(CanvasModelRotateCpi), ref canvasModelRotateCpi, value);
             }
         }
 
@@ -438,7 +438,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                     return;
                 }
 
-                var val = Set(nameof(CanvasModelW10), ref canvasModelW10, value);
+                var changed = Set(nameof(CanvasModelW10), ref canvasModelW10, value);
             }
         }
 
@@ -457,7 +457,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                     return;
                 }
 
-                var val = Set(nameof(CanvasModelRotateW10), ref archedRoofCanvas, value);
+                var changed = Set(nameof(CanvasModelRotateW10), ref archedRoofCanvas, value);
             }
         }
 
@@ -476,7 +476,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                     return;
                 }
 
-                var val = Set(nameof(CanvasModelWall), ref atticCanvas, value);
+                var changed = Set(nameof(CanvasModelWall), ref atticCanvas, value);
             }
         }
 
@@ -493,7 +493,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                     return;
                 }
 
-                var val = Set(nameof(CanvasModelRotateWall), ref canvasModelRotateWall, value);
+                var changed = Set(nameof(CanvasModelRotateWall), ref canvasModelRotateWall, value);
             }
         }
 
