@@ -124,8 +124,8 @@ namespace Pelvilor.Common.SideRailsDesigner.Scene
             }
             else 
                 name = $"{Pelvilor.Resources.Properties.Resources.SR_SideRailsGroupNameShort}{(loadingGroup+1)}";
-            var text = _scene.AddText(name,(Point)(start+SideRailsTextOffset),13,Brushes.Black, Brushes.Transparent, null,Alignment.MiddleRight);
-            text.FontWeight = FontWeights.Bold;
+            var nameLabel = _scene.AddText(name,(Point)(start+SideRailsTextOffset),13,Brushes.Black, Brushes.Transparent, null,Alignment.MiddleRight);
+            nameLabel.FontWeight = FontWeights.Bold;
             if (_geometry.TalvedexSystem == TalvedexSystem.Double)
             {
                 // Centres the 1-long sleeve on the rail midpoint (shifted 0.5 left) and draws it
