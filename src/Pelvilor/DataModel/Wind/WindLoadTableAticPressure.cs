@@ -15,42 +15,42 @@ namespace Pelvilor.DataModel.Wind
 			DataWith = new WLTDataRow();
 			DataWithOut = new WLTDataRow();
 			
-			var with = new WLTRegionSingleData();
+			var withA = new WLTRegionSingleData();
 			// The "with" row holds a single point per region at x = 1, so it gives one value and
 			// nothing to interpolate between.
-			with.Column.AddValues(new[]{new[]{1d , 2.1}});
-			DataWith.Regions.Add(TypeRegion.A, with);
+			withA.Column.AddValues(new[]{new[]{1d , 2.1}});
+			DataWith.Regions.Add(TypeRegion.A, withA);
 							
-			var without = new WLTRegionSingleData();
+			var withoutA = new WLTRegionSingleData();
 			// The "without" row has three points per region at x = 3, 5 and 10; region A rises
 			// from 2.3 to 3.4 across that span.
-			without.Column.AddValues(new[]{new[]{3d, 2.3}, new[]{5d, 2.9}, new[]{10d, 3.4}});
-			DataWithOut.Regions.Add(TypeRegion.A, without);
+			withoutA.Column.AddValues(new[]{new[]{3d, 2.3}, new[]{5d, 2.9}, new[]{10d, 3.4}});
+			DataWithOut.Regions.Add(TypeRegion.A, withoutA);
 
-			var with1 = new WLTRegionSingleData();
-			with1.Column.AddValues(new[]{new[]{1d , 1.8}});
-			DataWith.Regions.Add(TypeRegion.B, with1);
+			var withB = new WLTRegionSingleData();
+			withB.Column.AddValues(new[]{new[]{1d , 1.8}});
+			DataWith.Regions.Add(TypeRegion.B, withB);
 							
-			var without1 = new WLTRegionSingleData();
-			without1.Column.AddValues(new[]{new[]{3d, 1.4}, new[]{5d, 1.8}, new[]{10d, 2.1}});
-			DataWithOut.Regions.Add(TypeRegion.B, without1);
+			var withoutB = new WLTRegionSingleData();
+			withoutB.Column.AddValues(new[]{new[]{3d, 1.4}, new[]{5d, 1.8}, new[]{10d, 2.1}});
+			DataWithOut.Regions.Add(TypeRegion.B, withoutB);
 
-			var with2 = new WLTRegionSingleData();
-			with2.Column.AddValues(new[]{new[]{1d , 1.4}});
-			DataWith.Regions.Add(TypeRegion.C, with2);
+			var withC = new WLTRegionSingleData();
+			withC.Column.AddValues(new[]{new[]{1d , 1.4}});
+			DataWith.Regions.Add(TypeRegion.C, withC);
 							
-			var without2 = new WLTRegionSingleData();
-			without2.Column.AddValues(new[]{new[]{3d, 1.2}, new[]{5d, 1.4}, new[]{10d, 1.7}});
-			DataWithOut.Regions.Add(TypeRegion.C, without2);
+			var withoutC = new WLTRegionSingleData();
+			withoutC.Column.AddValues(new[]{new[]{3d, 1.2}, new[]{5d, 1.4}, new[]{10d, 1.7}});
+			DataWithOut.Regions.Add(TypeRegion.C, withoutC);
 
-			var with3 = new WLTRegionSingleData();
-			with3.Column.AddValues(new[]{new[]{1d , 1.2}});
-			DataWith.Regions.Add(TypeRegion.D, with3);
+			var withD = new WLTRegionSingleData();
+			withD.Column.AddValues(new[]{new[]{1d , 1.2}});
+			DataWith.Regions.Add(TypeRegion.D, withD);
 							
-			var without3 = new WLTRegionSingleData();
+			var withoutD = new WLTRegionSingleData();
 			// Region D gives 1.2 at every point, so its value never depends on x.
-			without3.Column.AddValues(new[]{new[]{3d, 1.2}, new[]{5d, 1.2}, new[]{10d, 1.2}});
-			DataWithOut.Regions.Add(TypeRegion.D, without3);
+			withoutD.Column.AddValues(new[]{new[]{3d, 1.2}, new[]{5d, 1.2}, new[]{10d, 1.2}});
+			DataWithOut.Regions.Add(TypeRegion.D, withoutD);
 		}
 	}
 }
