@@ -67,12 +67,12 @@ public class FloorBeamResultsViewModel : ResultsViewModel
 
                 // Row 0 of the view is replaced in place, so that the current position and the
                 // second row stay where they are.
-                var list = (IList)ProfileResults.SourceCollection;
-                var index = ProfileResults.CurrentPosition;
-                list[index] = viewModel;
-                ProfileResults.MoveCurrentToPosition(index);
+                var rows = (IList)ProfileResults.SourceCollection;
+                var currentPosition = ProfileResults.CurrentPosition;
+                rows[currentPosition] = viewModel;
+                ProfileResults.MoveCurrentToPosition(currentPosition);
                 Results.SelectedResultIndex = viewModel.Index;
-                ((ProfileResultViewModel)list[index + 1]).IsVisible = false;
+                ((ProfileResultViewModel)rows[currentPosition + 1]).IsVisible = false;
                 ProfileResults.Refresh();
                 Results.SelectedProfileType = profileType;
             }
@@ -240,12 +240,12 @@ public class FloorBeamResultsViewModel : ResultsViewModel
         var profileResultViewModel = new ProfileResultViewModel(newItemIndex);
         profileResultViewModel.SetModel(results.ProfileResults[profileResultViewModel.Index].ProfileResult);
 
-        var list = (IList)ProfileResults.SourceCollection;
-        var index = ProfileResults.CurrentPosition;
-        list[index] = profileResultViewModel;
-        ProfileResults.MoveCurrentToPosition(index);
+        var rows = (IList)ProfileResults.SourceCollection;
+        var currentPosition = ProfileResults.CurrentPosition;
+        rows[currentPosition] = profileResultViewModel;
+        ProfileResults.MoveCurrentToPosition(currentPosition);
         results.SelectedResultIndex = profileResultViewModel.Index;
-        ((ProfileResultViewModel)list[index + 1]).IsVisible = false;
+        ((ProfileResultViewModel)rows[currentPosition + 1]).IsVisible = false;
         ProfileResults.Refresh();
         EventAggregator?.GetEvent<ResultsChanged>().Publish(DeleteResultsChangedType.DeleteConnection);
     }
