@@ -59,12 +59,12 @@ namespace Pelvilor.SideRails.ViewModels.Results
                 {
                     ProfileResult okItem;
                     ProfileResult notOkItem;
-                    int index = default;
+                    int savedIndex = default;
                     // A saved per-strut-count choice wins over the computed best one; a negative
                     // saved index is ignored.
-                    if ((results.SelectedProfileResults?.TryGetValue(singleStrutGroup.Key, out index) ?? false) && index >= 0)
+                    if ((results.SelectedProfileResults?.TryGetValue(singleStrutGroup.Key, out savedIndex) ?? false) && savedIndex >= 0)
                     {
-                        okItem = value.ProfileResults[index];
+                        okItem = value.ProfileResults[savedIndex];
                         notOkItem = null;
                     }
                     else
@@ -142,26 +142,26 @@ namespace Pelvilor.SideRails.ViewModels.Results
             if (results == null || !(ProfileResults?.CurrentItem is ProfileResultViewModel model) || ProfileType == ProfileType.None) return;
             var tmpIndex = model.Index;
             if (tmpIndex + direction < 0 || tmpIndex + direction == results.ProfileResults.Count) return;
-            var i2 = tmpIndex + direction;
+            var newIndex = tmpIndex + direction;
             if (ProfileType != ProfileType.All)
             {
                 // Skips entries of other profile types, but gives up without changing anything at
                 // a strut-count boundary or at either end of the list.
-                while (!ProfileType.HasFlag(results.ProfileResults[i2].ProfileType))
+                while (!ProfileType.HasFlag(results.ProfileResults[newIndex].ProfileType))
                 {
-                    if (results.ProfileResults[i2].StrutsCount != model.StrutsCount || i2 == 0 ||
-                        i2 == results.ProfileResults.Count - 1)
+                    if (results.ProfileResults[newIndex].StrutsCount != model.StrutsCount || newIndex == 0 ||
+                        newIndex == results.ProfileResults.Count - 1)
                     {
                         return;
                     }
 
-                    i2 += direction;
+                    newIndex += direction;
                 }
 
-                if (results.ProfileResults[i2].StrutsCount != model.StrutsCount) return;
+                if (results.ProfileResults[newIndex].StrutsCount != model.StrutsCount) return;
             }
 
-            var newModel = new ProfileResultViewModel(i2);
+            var newModel = new ProfileResultViewModel(newIndex);
             newModel.SetModel(results.ProfileResults[newModel.Index]);
             newModel.CountryCode = results.CountryCode;
 
@@ -262,8 +262,8 @@ namespace Pelvilor.SideRails.ViewModels.Results
 
         private void SetBestSolution()
         {
-            var list = ProfileResults.SourceCollection as System.Collections.IList;
-            list.Clear();
+            var rows = ProfileResults.SourceCollection as System.Collections.IList;
+            rows.Clear();
             foreach (var singleStrutGroup in results.ProfileResults.Where(p => ProfileType.HasFlag(p.ProfileType)).GroupBy(i => i.StrutsCount))
             {
                 var (okItem, notOkItem) = GetBestSolution(singleStrutGroup);
@@ -271,8 +271,8 @@ namespace Pelvilor.SideRails.ViewModels.Results
 
                 // Positions follow the same filter and grouping as the Results setter, two slots
                 // per strut count.
-                list.Add(okViewModel);
-                list.Add(notOkViewModel);
+                rows.Add(okViewModel);
+                rows.Add(notOkViewModel);
             }
 
             // A change of profile type discards every stored choice and stores the new type.
