@@ -741,8 +741,8 @@ namespace Pelvilor.Universal.ViewModels.Results
             {
                 return;
             }
-            var currentItem1 = ProfileResults.CurrentItem as ProfileResultViewModel;
-            if (currentItem1 == null)
+            var currentRow = ProfileResults.CurrentItem as ProfileResultViewModel;
+            if (currentRow == null)
             {
                 return;
             }
@@ -892,33 +892,33 @@ namespace Pelvilor.Universal.ViewModels.Results
                 profileMB.Add(item.BayId, matchingKamsi);
             }
             #endregion
-            Dictionary<int, ProfileChars> dictionary = null;
-            if (currentItem1.Level == MaxLevel)
+            Dictionary<int, ProfileChars> newProfiles = null;
+            if (currentRow.Level == MaxLevel)
             {
-                dictionary = Move_Kamsi_Profiles(AllCsss, profileMB, currentItem1, direction, profileDepthsS);
+                newProfiles = Move_Kamsi_Profiles(AllCsss, profileMB, currentRow, direction, profileDepthsS);
             }
-            if (currentItem1.Level == MaxLevel - 1)
+            if (currentRow.Level == MaxLevel - 1)
             {
-                dictionary = Move_Kamsi_Profiles(AllCsss1, profileMB, currentItem1, direction, profileDepthsS1);
+                newProfiles = Move_Kamsi_Profiles(AllCsss1, profileMB, currentRow, direction, profileDepthsS1);
             }
-            if (currentItem1.Level == MaxLevel - 2)
+            if (currentRow.Level == MaxLevel - 2)
             {
-                dictionary = Move_Kamsi_Profiles(AllCsss2, profileMB, currentItem1, direction, profileDepthsS2);
+                newProfiles = Move_Kamsi_Profiles(AllCsss2, profileMB, currentRow, direction, profileDepthsS2);
             }
-            if (dictionary == null)
+            if (newProfiles == null)
             {
                 return;
             }
             // If any member ended up with no profile, for example because its level list was
             // empty, the checks are not rerun. The existing results stay in place, but the
             // previous check map has already been cleared.
-            var dictionary1 = dictionary.Values.Where(c => c == null);
+            var membersWithoutProfile = newProfiles.Values.Where(c => c == null);
             calculationUniversalModuleData.checkMapHelper.ClearAllChecks();
-            if (!dictionary1.Any())
+            if (!membersWithoutProfile.Any())
             {
                 var levelResults = UniversalModuleController.CheckForLevel(calculationUniversalModuleData.Data, null, null,
                     levels, calculationUniversalModuleData.Combinations, calculationUniversalModuleData.PointsOnMember, calculationUniversalModuleData.ResultsSWOnMember,
-                    calculationUniversalModuleData.MembersResultsCombination, calculationUniversalModuleData.checkMapHelper, profiles: dictionary);
+                    calculationUniversalModuleData.MembersResultsCombination, calculationUniversalModuleData.checkMapHelper, profiles: newProfiles);
                 (calculationUniversalModuleData.Results as UniversalModuleResults).LevelResults[0] = levelResults;
 
                 List<ProfileResultViewModel> presentedResults = new List<ProfileResultViewModel>(6);
@@ -928,7 +928,7 @@ namespace Pelvilor.Universal.ViewModels.Results
                 ProfileResults = CollectionViewSource.GetDefaultView(presentedResults);
                 // The rebuilt view keeps the same row selected. Index is the row's position in the
                 // ordered list.
-                ProfileResults.MoveCurrentToPosition(currentItem1.Index);
+                ProfileResults.MoveCurrentToPosition(currentRow.Index);
                 #region REFRESH_COMBO
 
                 RaisePropertyChanged(nameof(Results));
@@ -1054,31 +1054,31 @@ namespace Pelvilor.Universal.ViewModels.Results
         /// </summary>
         private IEnumerable<string> GetDependsList(string profileDepth, ProfileType profileTypeMaster, ProfileType profileTypeSlave)
         {
-            var all = GetAllProfilesDepth(calculationUniversalModuleData.Data.CountryCode, calculationUniversalModuleData.Data.UniversalDataSystem, profileTypeMaster);
-            var all1 = GetAllProfilesDepth(calculationUniversalModuleData.Data.CountryCode, calculationUniversalModuleData.Data.UniversalDataSystem, profileTypeSlave);
+            var masterProfiles = GetAllProfilesDepth(calculationUniversalModuleData.Data.CountryCode, calculationUniversalModuleData.Data.UniversalDataSystem, profileTypeMaster);
+            var slaveProfiles = GetAllProfilesDepth(calculationUniversalModuleData.Data.CountryCode, calculationUniversalModuleData.Data.UniversalDataSystem, profileTypeSlave);
             List<string> result = new List<string>();
-            var depths = UniversalModuleController.GetGroupOfProfilesDepth(all);
-            var depths1 = UniversalModuleController.GetGroupOfProfilesDepth(all1);
+            var masterDepths = UniversalModuleController.GetGroupOfProfilesDepth(masterProfiles);
+            var slaveDepths = UniversalModuleController.GetGroupOfProfilesDepth(slaveProfiles);
             var i = 0;
-            for (var k = 0; k < depths.Count; k++)
+            for (var k = 0; k < masterDepths.Count; k++)
             {
-                if (depths[k].Name == profileDepth)
+                if (masterDepths[k].Name == profileDepth)
                 {
                     i = k;
                     break;
                 }
             }
-            var min = depths[i].Min;
+            var min = masterDepths[i].Min;
             // Group names must parse as numbers here and in the loop below.
-            var max = Convert.ToDouble(depths[i].Name);
+            var max = Convert.ToDouble(masterDepths[i].Name);
 
             i = 0;
-            for (; i < depths1.Count; i++)
+            for (; i < slaveDepths.Count; i++)
             {
-                var n = Convert.ToDouble(depths1[i].Name);
+                var n = Convert.ToDouble(slaveDepths[i].Name);
                 if (n >= min && n <= max)
                 {
-                    result.Add(depths1[i].Name);
+                    result.Add(slaveDepths[i].Name);
                 }
             }
 
