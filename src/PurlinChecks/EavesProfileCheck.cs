@@ -791,7 +791,7 @@ namespace PurlinChecks
 		/// uplift (F1) straight loads. Both are combined with the same end load f2 and span load
 		/// f3.
 		/// </summary>
-		private double getInputParams(ProfileCheckCalculator3 calculator, EavesData calcInput, ProfileChars item, double F0, double F1, double F2, bool isUplift, int count, double? topFlangeForceEnd = default)
+		private double getInputParams(ProfileCheckCalculator3 calculator, EavesData calcInput, ProfileChars profile, double F0, double F1, double F2, bool isUplift, int count, double? topFlangeForceEnd = default)
 		{
 			var c1i = 1.0;
 			var c2i = 0.0;
@@ -826,7 +826,7 @@ namespace PurlinChecks
 
 			var inputParams = PurlinReportBase.ConvertRows(
 				CheckKeys.GetMomentCoefficients(count, calcSettings),
-				item,
+				profile,
 				calcSettings,
 				isUplift,
 				null,
@@ -859,10 +859,10 @@ namespace PurlinChecks
 			var f0 = getSnowLoadForcesStraight(calcInput.BeamLength, F0, count);
 			var f1 = getSnowLoadForcesStraight(calcInput.BeamLength, F1, count);
 			var f3 = getSnowLoadForces(calcInput.BeamLength, F2, count);
-			var res = calculator.CalculateMaxBiaxialInteraction(item, f2, f0, f3, 0.0, inputParams);
+			var gravityResult = calculator.CalculateMaxBiaxialInteraction(profile, f2, f0, f3, 0.0, inputParams);
 
-			var res2 = calculator.CalculateMaxBiaxialInteraction(item, f2, f1, f3, 0.0, inputParams);
-			return MathHelper.Max(new[] { res.Item1, res2.Item1, res.Item2, res2.Item2 });
+			var upliftResult = calculator.CalculateMaxBiaxialInteraction(profile, f2, f1, f3, 0.0, inputParams);
+			return MathHelper.Max(new[] { gravityResult.Item1, upliftResult.Item1, gravityResult.Item2, upliftResult.Item2 });
 		}
 
 		public class UtilizationRatios
