@@ -35,9 +35,9 @@ namespace PurlinChecks
             double selsalixOverlapLong = SameSpanDataExtensions.GetSelsalixOverlapLong(length1, selsalixElongation1.FirstInternalSupportLong);
             double length2 = state.Span;
             OverlapElongation overlapElongation = SpanData.CalculationSettings.SelsalixElongation;
-            double selsalixOverlap1 = SameSpanDataExtensions.GetSelsalixOverlap(length2, overlapElongation.InternalSupport);
+            double internalSupportOverlap = SameSpanDataExtensions.GetSelsalixOverlap(length2, overlapElongation.InternalSupport);
             double endBayLength = CalculateWeightedLoad(state.Span, selsalixOverlapLong, bracingDistance);
-            double internalBayLength = CalculateCombinedLoad(state.Span, selsalixOverlap, selsalixOverlap1, bracingDistance, SpanData.BaysCount);
+            double internalBayLength = CalculateCombinedLoad(state.Span, selsalixOverlap, internalSupportOverlap, bracingDistance, SpanData.BaysCount);
             ProfileResult endBayResult = PurlinReportBase.BuildProfileResult(SpanData, prChars, iClass, profileDepth, bracingDistance, endBayLength);
             ProfileResult internalBayResult = PurlinReportBase.BuildProfileResult(SpanData, prChars, iClass, profileDepth, bracingDistance, internalBayLength);
             // When the span-to-depth ratio falls outside the limits, both bay results are filled
