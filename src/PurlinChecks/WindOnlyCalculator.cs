@@ -20,11 +20,11 @@ namespace PurlinChecks
             // Each entry is rebuilt through the SectionForces3D constructor because the shear
             // edits below write onto the entries. Those writes then land on these new instances
             // rather than on the caller's objects.
-            var list = new List<SectionForces3D>();
+            var copiedForces = new List<SectionForces3D>();
             foreach (var item in sectionForces)
             {
                 var copy = new SectionForces3D(item);
-                list.Add(copy);
+                copiedForces.Add(copy);
             }
             var bayLength = MemberDataHelper.GetBayLength(universalData, memberData);
             var characteristic6 = profile.Values[6];
@@ -39,13 +39,13 @@ namespace PurlinChecks
             var purlinStability = memberData.PurlinStability;
             // Max throws InvalidOperationException on an empty sequence, so an empty sectionForces
             // array fails here, before the Any checks below are reached.
-            var maxNormalForce = list.Max((SectionForces3D force) => force.Nx);
+            var maxNormalForce = copiedForces.Max((SectionForces3D force) => force.Nx);
             if (combination.CombinationType == CombinationType.ULS)
             {
                 if (this.IsPositiveLoadSituation(combination))
                 {
                     var axialForce = downForce;
-                    var forces = list.ToList<SectionForces3D>();
+                    var forces = copiedForces.ToList<SectionForces3D>();
                     // The largest Nx is passed to SetNormalForce and to every resistance call
                     // below. Each entry is therefore checked with that one normal force; its own
                     // Nx is never read.
@@ -121,7 +121,7 @@ namespace PurlinChecks
                 {
                     var axialForce = upForce;
                     IList<SectionForces3D> forces = null;
-                    forces = list.ToList<SectionForces3D>();
+                    forces = copiedForces.ToList<SectionForces3D>();
                     SectionForces3DHelper.SetNormalForce(forces, maxNormalForce);
                     if (forces != null && forces.Any<SectionForces3D>())
                     {
@@ -173,8 +173,8 @@ namespace PurlinChecks
             // DeflectionU -3.2 (the signed minimum). Deflection2 is 3.2 for CZE and 4.1 for SVK.
             if (combination.CombinationType == CombinationType.SLS)
             {
-                var maxDeflection = list.Max((SectionForces3D force) => force.Wz);
-                var minDeflection = list.Min((SectionForces3D force) => force.Wz);
+                var maxDeflection = copiedForces.Max((SectionForces3D force) => force.Wz);
+                var minDeflection = copiedForces.Min((SectionForces3D force) => force.Wz);
                 if (combination.LoadSituation == LoadSituationType.UDP)
                 {
                     result.DeflectionD = maxDeflection;
@@ -213,11 +213,11 @@ namespace PurlinChecks
         /// </summary>
         internal override ProfileResult[] CalculateUpliftProfileResult(MemberData memberData, ProfileCheckCalculator3 calculator, SectionForces3D[] sectionForces, double downForce, double upForce, double otherForce, CombinationCritical combination, FemResultsForcesAndDeformations femResults, ProfileChars profile, double stepValue, double stabilityLength)
         {
-            var list = new List<SectionForces3D>();
+            var copiedForces = new List<SectionForces3D>();
             foreach (var item in sectionForces)
             {
                 var copy = new SectionForces3D(item);
-                list.Add(copy);
+                copiedForces.Add(copy);
             }
             var bayLength = MemberDataHelper.GetBayLength(universalData, memberData);
             var characteristic6 = profile.Values[6];
@@ -225,13 +225,13 @@ namespace PurlinChecks
             var result = DeflectionCheckBase.CreateProfileResult(universalData, memberData, profile, 0, characteristic6, characteristic15, 1.0);
             var modeIndex = 0;
             var purlinStability = memberData.PurlinStability;
-            var maxNormalForce = list.Max((SectionForces3D force) => force.Nx);
+            var maxNormalForce = copiedForces.Max((SectionForces3D force) => force.Nx);
             if (combination.CombinationType == CombinationType.ULS)
             {
                 if (this.IsPositiveLoadSituation(combination))
                 {
                     var axialForce = downForce;
-                    var forces = list.ToList<SectionForces3D>();
+                    var forces = copiedForces.ToList<SectionForces3D>();
                     SectionForces3DHelper.SetNormalForce(forces, maxNormalForce);
                     if (forces != null && forces.Any<SectionForces3D>())
                     {
@@ -275,7 +275,7 @@ namespace PurlinChecks
                 {
                     var axialForce = upForce;
                     IList<SectionForces3D> forces = null;
-                    forces = list.ToList<SectionForces3D>();
+                    forces = copiedForces.ToList<SectionForces3D>();
                     SectionForces3DHelper.SetNormalForce(forces, maxNormalForce);
                     if (forces != null && forces.Any<SectionForces3D>())
                     {
@@ -326,8 +326,8 @@ namespace PurlinChecks
         private double CalculateStabilityRatio(ProfileCheckCalculator3 calculator, UniversalData universalData, MemberData memberData, ProfileChars profile, bool negative, int modeIndex, double stepValue, double stabilityLength, double normalForce, double momentY, double momentZ)
         {
             var bayLength = MemberDataHelper.GetBayLength(universalData, memberData);
-            var list = DeflectionCheckBase.CalculateProfileResults(DeflectionCheckBase.GetCoefficientSets(CompareToLimit(stabilityLength, bayLength), universalData), profile, memberData.DoubleProfile, universalData.CalculationSettings, negative, new ProfileCheckCalculator3.BetaFireResistanceFunc(DeflectionCheckBase.GetFactorTuple), modeIndex, memberData.Distorsion);
-            foreach (var checkParameters in list)
+            var coefficientSets = DeflectionCheckBase.CalculateProfileResults(DeflectionCheckBase.GetCoefficientSets(CompareToLimit(stabilityLength, bayLength), universalData), profile, memberData.DoubleProfile, universalData.CalculationSettings, negative, new ProfileCheckCalculator3.BetaFireResistanceFunc(DeflectionCheckBase.GetFactorTuple), modeIndex, memberData.Distorsion);
+            foreach (var checkParameters in coefficientSets)
             {
                 // Every coefficient set is flagged with whether the wall cladding is
                 // LiberatedSheeting before the interaction checks use the list.
@@ -364,10 +364,10 @@ namespace PurlinChecks
             bayDataZ.Ms = 1.0;
             bayDataZ.MsRelPos = 0.5;
             bayDataZ.MedMkp = new double?(momentZ);
-            var tuple = calculator.CalculateMaxBiaxialInteraction(profile, bayData, stepData, bayDataZ, normalForce, list);
+            var interaction = calculator.CalculateMaxBiaxialInteraction(profile, bayData, stepData, bayDataZ, normalForce, coefficientSets);
             // The two calls differ only in the second load data argument.
-            var tuple2 = calculator.CalculateMaxBiaxialInteraction(profile, bayData, stepDataAlt, bayDataZ, normalForce, list);
-            return Pelvilor.Common.Helpers.MathHelper.Max(new double[] { tuple.Item1, tuple2.Item1, tuple.Item2, tuple2.Item2 });
+            var interactionAlt = calculator.CalculateMaxBiaxialInteraction(profile, bayData, stepDataAlt, bayDataZ, normalForce, coefficientSets);
+            return Pelvilor.Common.Helpers.MathHelper.Max(new double[] { interaction.Item1, interactionAlt.Item1, interaction.Item2, interactionAlt.Item2 });
         }
 
         /// <summary>
