@@ -149,8 +149,8 @@ namespace SyneLin.Connections.Commands
 				// A work-plane target has no plate to take thickness or gaps from, and no beam cut
 				// follows.
 				case StateLevel.Level2:
-					Plane3D targetPlane2 = targetWorkplane.GetPlane();
-					PlatePlateCommand2(model, context, cutPlateParam, cuttingPlate, targetPlane2, true);
+					Plane3D workplanePlane = targetWorkplane.GetPlane();
+					PlatePlateCommand2(model, context, cutPlateParam, cuttingPlate, workplanePlane, true);
 					break;
 			}
 
@@ -636,8 +636,8 @@ namespace SyneLin.Connections.Commands
 
 			double boxLength = 0.005;
 
-			ClipperController clipper1 = new ClipperController(5d, 1e8, false);
-			clipper1.AddClipType = false;
+			ClipperController clipper = new ClipperController(5d, 1e8, false);
+			clipper.AddClipType = false;
 
 			List<Line3D> targetCuttingLines = null;
 
@@ -810,10 +810,10 @@ namespace SyneLin.Connections.Commands
 				cutBox.Segments.Add(new LineSegment2D(p5));
 				cutBox.Segments.Add(new LineSegment2D(p3));
 
-				clipper1.Clear();
-				clipper1.AddPath(cuttingWCS, ClipperLib.PolyType.ptSubject);
-				clipper1.AddPath(cutBox, ClipperLib.PolyType.ptClip);
-				IRegion2D[] bufferedPolygons = clipper1.CreateRegions().ToArray();
+				clipper.Clear();
+				clipper.AddPath(cuttingWCS, ClipperLib.PolyType.ptSubject);
+				clipper.AddPath(cutBox, ClipperLib.PolyType.ptClip);
+				IRegion2D[] bufferedPolygons = clipper.CreateRegions().ToArray();
 
 				if (bufferedPolygons.Length > 0)
 				{
@@ -900,7 +900,7 @@ namespace SyneLin.Connections.Commands
 			// can handle the pair.
 			if (TemplatesTools.Exist(targetPlateSelected))
 			{
-				clipper1.Clear();
+				clipper.Clear();
 				ConnectedBeam cuttingPlateBeam = new ConnectedBeam(null)
 				{
 					LCS = cuttingPlate.LCS,
@@ -914,7 +914,7 @@ namespace SyneLin.Connections.Commands
 				};
 
 				List<(IPlate, IPlate)> pairs = new List<(IPlate, IPlate)> { (cuttingPlate, targetPlateSelected) };
-				CutPartially(model, context, cuttingPlateBeam, targetPlateBeam, param.PlateGapVertical, param.PlateGapVertical, clipper1, pairs);
+				CutPartially(model, context, cuttingPlateBeam, targetPlateBeam, param.PlateGapVertical, param.PlateGapVertical, clipper, pairs);
 			}
 		}
 
