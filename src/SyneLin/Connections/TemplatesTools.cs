@@ -649,11 +649,11 @@ namespace SyneLin.Connections
 			while (indxFin > 0)
 			{
 				sb.Append(sequenceInXml.Substring(indxSt, indxFin - indxSt));
-				int indx1 = sequenceInXml.IndexOf(TemplatesTools.BracketString, indxFin);
+				int indxEnd = sequenceInXml.IndexOf(TemplatesTools.BracketString, indxFin);
 				// ConnectionTools splits the packed code into an operation code and a part code.
 				// Only the operation code is shifted by actualOperationsId before the two are
 				// packed again, so the part code is kept.
-				uint code = Convert.ToUInt32(sequenceInXml.Substring(indxFin + TemplatesTools.PartByOperationLen, indx1 - (indxFin + TemplatesTools.PartByOperationLen)));
+				uint code = Convert.ToUInt32(sequenceInXml.Substring(indxFin + TemplatesTools.PartByOperationLen, indxEnd - (indxFin + TemplatesTools.PartByOperationLen)));
 				uint oIdCode = ConnectionTools.GetOperationIdCode(code);
 				uint pId = ConnectionTools.GetPartCode(code);
 				uint oId = ConnectionTools.CreatePartCode(oIdCode + (uint)actualOperationsId, pId);
@@ -662,7 +662,7 @@ namespace SyneLin.Connections
 				sb.Append(TemplatesTools.BracketString);
 				// Scanning resumes after the closing bracket, so the text between matches is
 				// copied once and in order.
-				indxSt = indx1 + 1;
+				indxSt = indxEnd + 1;
 				indxFin = sequenceInXml.IndexOf(TemplatesTools.PartByOperation, indxSt);
 			}
 			sb.Append(sequenceInXml.Substring(indxSt, sequenceInXml.Length - indxSt));
@@ -746,13 +746,13 @@ namespace SyneLin.Connections
 				while (indxFin > 0)
 				{
 					sb.Append(sequenceInXml.Substring(indxSt, indxFin - indxSt));
-					int indx1 = sequenceInXml.IndexOf(TemplatesTools.ColumnParameterIdEndTag, indxFin);
+					int indxEnd = sequenceInXml.IndexOf(TemplatesTools.ColumnParameterIdEndTag, indxFin);
 					int code = Convert.ToInt32(sequenceInXml.Substring(indxFin + TemplatesTools.ParameterIdLen,
-						indx1 - (indxFin + TemplatesTools.ParameterIdLen)));
+						indxEnd - (indxFin + TemplatesTools.ParameterIdLen)));
 					sb.Append(TemplatesTools.ColumnParameterIdBeginTag);
 					sb.Append(code + actualOperationId);
 					sb.Append(TemplatesTools.ColumnParameterIdEndTag);
-					indxSt = indx1 + TemplatesTools.ColumnParameterIdEndTag.Length;
+					indxSt = indxEnd + TemplatesTools.ColumnParameterIdEndTag.Length;
 					indxFin = sequenceInXml.IndexOf(TemplatesTools.ColumnParameterIdBeginTag, indxSt);
 				}
 				sb.Append(sequenceInXml.Substring(indxSt, sequenceInXml.Length - indxSt));
@@ -763,13 +763,13 @@ namespace SyneLin.Connections
 				while (indxFin > 0)
 				{
 					sb.Append(sequenceInXml.Substring(indxSt, indxFin - indxSt));
-					int indx1 = sequenceInXml.IndexOf(TemplatesTools.ColumnPropertyIdEndTag, indxFin);
+					int indxEnd = sequenceInXml.IndexOf(TemplatesTools.ColumnPropertyIdEndTag, indxFin);
 					int code = Convert.ToInt32(sequenceInXml.Substring(indxFin + TemplatesTools.PropertyIdLen,
-						indx1 - (indxFin + TemplatesTools.PropertyIdLen)));
+						indxEnd - (indxFin + TemplatesTools.PropertyIdLen)));
 					sb.Append(TemplatesTools.ColumnPropertyIdBeginTag);
 					sb.Append(code + actualOperationId);
 					sb.Append(TemplatesTools.ColumnPropertyIdEndTag);
-					indxSt = indx1 + TemplatesTools.ColumnPropertyIdEndTag.Length;
+					indxSt = indxEnd + TemplatesTools.ColumnPropertyIdEndTag.Length;
 					indxFin = sequenceInXml.IndexOf(TemplatesTools.ColumnPropertyIdBeginTag, indxSt);
 				}
 				sb.Append(sequenceInXml.Substring(indxSt, sequenceInXml.Length - indxSt));
@@ -780,9 +780,9 @@ namespace SyneLin.Connections
 				while (indxFin > 0)
 				{
 					sb.Append(sequenceInXml.Substring(indxSt, indxFin - indxSt));
-					int indx1 = sequenceInXml.IndexOf(TemplatesTools.ColumnOperationIdEndTag, indxFin);
+					int indxEnd = sequenceInXml.IndexOf(TemplatesTools.ColumnOperationIdEndTag, indxFin);
 					int code = Convert.ToInt32(sequenceInXml.Substring(indxFin + TemplatesTools.OperationIdLen,
-						indx1 - (indxFin + TemplatesTools.OperationIdLen)));
+						indxEnd - (indxFin + TemplatesTools.OperationIdLen)));
 					sb.Append(TemplatesTools.ColumnOperationIdBeginTag);
 					// Only positive operation ids are shifted; zero and negative values are
 					// written back unchanged.
@@ -796,7 +796,7 @@ namespace SyneLin.Connections
 					}
 
 					sb.Append(TemplatesTools.ColumnOperationIdEndTag);
-					indxSt = indx1 + TemplatesTools.ColumnOperationIdEndTag.Length;
+					indxSt = indxEnd + TemplatesTools.ColumnOperationIdEndTag.Length;
 					indxFin = sequenceInXml.IndexOf(TemplatesTools.ColumnOperationIdBeginTag, indxSt);
 				}
 				sb.Append(sequenceInXml.Substring(indxSt, sequenceInXml.Length - indxSt));
@@ -1020,9 +1020,9 @@ namespace SyneLin.Connections
 					sb.Append(sequenceInXml.Substring(indxSt, indxFin - indxSt));
 					// A replaced span runs from beginTag through the first endTag after it, so
 					// nested tags of the same name are not balanced.
-					int indx1 = sequenceInXml.IndexOf(endTag, indxFin) + endTagLen;
+					int indxEnd = sequenceInXml.IndexOf(endTag, indxFin) + endTagLen;
 					sb.Append(newTag);
-					indxSt = indx1; 
+					indxSt = indxEnd; 
 					indxFin = sequenceInXml.IndexOf(beginTag, indxSt);
 				}
 			}
@@ -1112,18 +1112,18 @@ namespace SyneLin.Connections
 			{
 				return false;
 			}
-			string str = s.Substring(PartByOperationLen,
+			string idPart = s.Substring(PartByOperationLen,
 				s.IndexOf(BracketString) - PartByOperationLen);
 			partCode = 0;
 
-			int indx = str.IndexOf(TemplatesTools.CommaString);
+			int indx = idPart.IndexOf(TemplatesTools.CommaString);
 			// Without a comma, a value above 65535 is a packed code that ConnectionTools splits. A
 			// smaller value is the operation id on its own. With a comma, "n,m" gives operation n
 			// and part m.
 			if (indx < 1)
 			{
 				//ERR. Old tenplate does not conatin plate index. Set default index plate 1.
-				operationId = Convert.ToUInt32(str);
+				operationId = Convert.ToUInt32(idPart);
 				if (operationId > 65535)
 				{
 					partCode = ConnectionTools.GetPartCode(operationId);
@@ -1137,8 +1137,8 @@ namespace SyneLin.Connections
 			else
 			{
 				// A comma form is never unpacked, even when a part is above 65535.
-				operationId = Convert.ToUInt32(str.Substring(0, indx));
-				partCode = Convert.ToUInt32(str.Substring(indx + 1, str.Length - (indx + 1)));
+				operationId = Convert.ToUInt32(idPart.Substring(0, indx));
+				partCode = Convert.ToUInt32(idPart.Substring(indx + 1, idPart.Length - (indx + 1)));
 			}
 			return true;
 		}
@@ -1237,16 +1237,16 @@ namespace SyneLin.Connections
 			}
 			// The number is cut from the fixed offset operatorLength, while Contains accepts the
 			// pattern anywhere. So the pattern is expected at the very start of text.
-			string str = text.Substring(operatorLength,
+			string idPart = text.Substring(operatorLength,
 				text.IndexOf(BracketString) - operatorLength);
 			partCode = 0;
 
-			int indx = str.IndexOf(TemplatesTools.CommaString);
+			int indx = idPart.IndexOf(TemplatesTools.CommaString);
 			// Unlike ParsePartOperationId, a plain value up to 65535 leaves the part code at 0
 			// here.
 			if (indx < 1)
 			{
-				operationId = Convert.ToUInt32(str);
+				operationId = Convert.ToUInt32(idPart);
 				if (operationId > 65535)
 				{
 					partCode = ConnectionTools.GetPartCode(operationId);
@@ -1255,8 +1255,8 @@ namespace SyneLin.Connections
 			}
 			else
 			{
-				operationId = Convert.ToUInt32(str.Substring(0, indx));
-				partCode = Convert.ToUInt32(str.Substring(indx + 1, str.Length - (indx + 1)));
+				operationId = Convert.ToUInt32(idPart.Substring(0, indx));
+				partCode = Convert.ToUInt32(idPart.Substring(indx + 1, idPart.Length - (indx + 1)));
 			}
 			return true;
 		}
