@@ -193,11 +193,11 @@ namespace SyneLin.Connections.Tools
                 // was written.
                 if (!string.IsNullOrEmpty(summary) && addClashToContextAsNonConformity)
                 {
-                    OperationError operationError2 = new(Messages.plateClashChach);
-                    operationError2.Severity = default(NonConformitySeverity);
-                    operationError2.NoObjectNo = int.MinValue;
-                    operationError2.NonConformityDescription = summary;
-                    scriptContext.NonConformities.Add(operationError2);
+                    OperationError clashError = new(Messages.plateClashChach);
+                    clashError.Severity = default(NonConformitySeverity);
+                    clashError.NoObjectNo = int.MinValue;
+                    clashError.NonConformityDescription = summary;
+                    scriptContext.NonConformities.Add(clashError);
                 }
                 s_logger.LogDebug("PlateClashCheck");
             }
@@ -301,12 +301,12 @@ namespace SyneLin.Connections.Tools
                     {
                         IPoint3D pp = line.P1.ToIPoint3D();
                         IPoint3D pp2 = line.P2.ToIPoint3D();
-                        IPolyLine3D[] outline2 = new IPolyLine3D[] { plate.PrincipalRegion.Outline };
-                        bool startInPlateArea = checkPointInArea(pp, outline2);
-                        bool endInPlateArea = checkPointInArea(pp2, outline2);
-                        IPolyLine3D[] outline3 = new IPolyLine3D[] { otherPlate.PrincipalRegion.Outline };
-                        bool startInOtherArea = checkPointInArea(pp, outline3);
-                        bool endInOtherArea = checkPointInArea(pp2, outline3);
+                        IPolyLine3D[] plateOutline = new IPolyLine3D[] { plate.PrincipalRegion.Outline };
+                        bool startInPlateArea = checkPointInArea(pp, plateOutline);
+                        bool endInPlateArea = checkPointInArea(pp2, plateOutline);
+                        IPolyLine3D[] otherOutline = new IPolyLine3D[] { otherPlate.PrincipalRegion.Outline };
+                        bool startInOtherArea = checkPointInArea(pp, otherOutline);
+                        bool endInOtherArea = checkPointInArea(pp2, otherOutline);
                         if (startInPlateArea && endInPlateArea && startInOtherArea && endInOtherArea)
                         {
                             crossCheck = true;
@@ -318,27 +318,27 @@ namespace SyneLin.Connections.Tools
                         return;
                     }
 
-                    IEnumerable<ISegment3D> mirr1 = plate.PrincipalRegion.Outline.Segments;
-                    IEnumerable<ISegment3D> mirr2 = otherPlate.PrincipalRegion.Outline.Segments;
+                    IEnumerable<ISegment3D> plateSegments = plate.PrincipalRegion.Outline.Segments;
+                    IEnumerable<ISegment3D> otherSegments = otherPlate.PrincipalRegion.Outline.Segments;
                     if (!tolerance.IsZero(1e-9))
                     {
                         // This applies only to four-sided outlines. If exactly two distinct
                         // corners of one plate lie at the tolerance distance from the other
                         // plate's plane (within 1e-5), the pair is treated as meeting at that
                         // offset and is not reported.
-                        if (mirr1.Count() == 4 && mirr2.Count() == 4)
+                        if (plateSegments.Count() == 4 && otherSegments.Count() == 4)
                         {
-                            PlateSurface surface2 = plate.Surface;
-                            PlateSurface surface3 = otherPlate.Surface;
-                            List<IPoint3D> spp1 = mirr1.SelectMany(s => new IPoint3D[] { s.StartPoint, s.EndPoint }).Distinct().ToList();
-                            List<IPoint3D> spp2 = mirr2.SelectMany(s => new IPoint3D[] { s.StartPoint, s.EndPoint }).Distinct().ToList();
-                            List<(double, IPoint3D)> spp1o = spp1.Select(x => (Math.Abs(surface3.GetDistanceToPoint(x)), x)).ToList();
+                            PlateSurface plateSurface = plate.Surface;
+                            PlateSurface otherSurface = otherPlate.Surface;
+                            List<IPoint3D> spp1 = plateSegments.SelectMany(s => new IPoint3D[] { s.StartPoint, s.EndPoint }).Distinct().ToList();
+                            List<IPoint3D> spp2 = otherSegments.SelectMany(s => new IPoint3D[] { s.StartPoint, s.EndPoint }).Distinct().ToList();
+                            List<(double, IPoint3D)> spp1o = spp1.Select(x => (Math.Abs(otherSurface.GetDistanceToPoint(x)), x)).ToList();
                             spp1o.SortByDistance();
                             if (spp1o.Count(c => TemplatesTools.AlmostEqual(c.Item1, tolerance, 0.00001)) == 2)
                             {
                                 crossCheck = false;
                             }
-                            List<(double, IPoint3D)> spp2o = spp2.Select(x => (Math.Abs(surface2.GetDistanceToPoint(x)), x)).ToList();
+                            List<(double, IPoint3D)> spp2o = spp2.Select(x => (Math.Abs(plateSurface.GetDistanceToPoint(x)), x)).ToList();
                             spp2o.SortByDistance();
                             if (spp2o.Count(c => TemplatesTools.AlmostEqual(c.Item1, tolerance, 0.00001)) == 2)
                             {
@@ -392,15 +392,15 @@ namespace SyneLin.Connections.Tools
             LineSegment3D segmentba = new(pp, pp3);
 
             regionClash.Outline = new PolyLine3D(new List<ISegment3D> { segmentAC, segmentcd, segmentdb, segmentba });
-            Vector3D vector3D = (pp2 - pp3).Normalize;
-            Vector3D vector3D2 = (pp - pp3).Normalize;
-            Matrix44 testOfCollision = Matrix44.CreateTranslation(pp3, vector3D, vector3D2);
+            Vector3D lineDirection = (pp2 - pp3).Normalize;
+            Vector3D normalDirection = (pp - pp3).Normalize;
+            Matrix44 testOfCollision = Matrix44.CreateTranslation(pp3, lineDirection, normalDirection);
             if (regionClash.IntersectsWithPlane(testOfCollision))
             {
-                IConnectedBeam connectedBeam2 = otherPlate.Owner as IConnectedBeam;
+                IConnectedBeam otherBeam = otherPlate.Owner as IConnectedBeam;
                 // Against a plate of a bearing beam, plate's thickness is recorded. Otherwise
                 // otherPlate's thickness is recorded.
-                double plateThickness = ((connectedBeam2 != null && connectedBeam2.IsBearing) ? plate.Thickness : otherPlate.Thickness);
+                double plateThickness = ((otherBeam != null && otherBeam.IsBearing) ? plate.Thickness : otherPlate.Thickness);
                 Clash clash = new();
                 clash.Region = regionClash;
                 clash.CuttingPlane = testOfCollision;
