@@ -258,7 +258,7 @@ namespace PrideZa.ConnectionCheckHK
 			System.Collections.Generic.IDictionary<int, IBaseCheckResData> resultCH = new System.Collections.Generic.Dictionary<int, IBaseCheckResData>();
 			System.Collections.Generic.IDictionary<int, IConcreteBlock> concreteBlocks = CalculatorUtil.ConcreteBlocks(connectorData.AnchorGrids);
 			// This list is filled but never read in this method.
-			System.Collections.Generic.IList<IConnector> list = connectorData.AnchorGrids.SelectMany((IOpenAnchorGrid g) => g.Fasteners).ToList();
+			System.Collections.Generic.IList<IConnector> fasteners = connectorData.AnchorGrids.SelectMany((IOpenAnchorGrid g) => g.Fasteners).ToList();
 			foreach (System.Collections.Generic.KeyValuePair<int, string> loadCase in connectorLoadData.LoadCases)
 			{
 				// Both indexers throw KeyNotFoundException when a load case has no concrete stress
