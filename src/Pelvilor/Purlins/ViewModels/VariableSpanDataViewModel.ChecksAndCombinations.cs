@@ -161,9 +161,9 @@ namespace Pelvilor.Purlins.ViewModels
 		public override void CombinationSettings()
 		{
 			VariableSpanData model = GetModel();
-			IDictionary<CombinationStructure, CombinationsAndLoadCases> dictionary = new Dictionary<CombinationStructure, CombinationsAndLoadCases>();
+			IDictionary<CombinationStructure, CombinationsAndLoadCases> combinationsByStructure = new Dictionary<CombinationStructure, CombinationsAndLoadCases>();
 			IDialogService instance = ServiceLocator.GetInstance<IDialogService>();
-			dictionary.Add(CombinationStructure.Roof, CombinationsAndLoadCases);
+			combinationsByStructure.Add(CombinationStructure.Roof, CombinationsAndLoadCases);
 			double altitude = model.SnowData.Altitude;
 			LoadCaseSettings loadCaseSettings = new LoadCaseSettings
 			{
@@ -177,7 +177,7 @@ namespace Pelvilor.Purlins.ViewModels
 			CountryCode countryCode = model.CountryCode;
 			string tabName = Resources.tabName_CombinationsAccSnow;
 			IList<TypeOfLoadCase> availableTypeOfLoads2 = availableTypeOfLoads;
-			IDictionary<CombinationStructure, CombinationsAndLoadCases> dictionaryCombinationData = dictionary;
+			IDictionary<CombinationStructure, CombinationsAndLoadCases> dictionaryCombinationData = combinationsByStructure;
 			CombinationStructure? combinationStructure = CombinationStructure.Roof;
 			// Runs when editing of the one-roof-building data is cancelled, so user-added
 			// accidental combinations do not stay behind.
