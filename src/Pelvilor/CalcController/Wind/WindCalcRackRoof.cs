@@ -1366,60 +1366,60 @@ namespace Pelvilor.CalcController.Wind
             }
 
             panel.Children.Add(textBlockTitle);
-            TextBlock textBlock1 = GetNewTextModel();
-            textBlock1.Text = GetPropValue((double)model.RegionResults[TypeRegion.F][proterty]) + " - " + GetPropValue((double)model.RegionResults[TypeRegion.F][proterty], converter)?.ToString();
+            TextBlock rowF = GetNewTextModel();
+            rowF.Text = GetPropValue((double)model.RegionResults[TypeRegion.F][proterty]) + " - " + GetPropValue((double)model.RegionResults[TypeRegion.F][proterty], converter)?.ToString();
             // Unit inlines are appended after the text, so they follow the value on the same line.
             if (unit != null)
             {
-                SetTextInlineModel(this, ref textBlock1, unit);
+                SetTextInlineModel(this, ref rowF, unit);
             }
-            textBlock1.Background = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#f4fffd"));
-            panel.Children.Add(textBlock1);
+            rowF.Background = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#f4fffd"));
+            panel.Children.Add(rowF);
 
-            TextBlock textBlock3 = GetNewTextModel();
-            textBlock3.Text = GetPropValueSecond((double)model.RegionResults[TypeRegion.F][proterty]) + " - " + GetPropValue((double)model.RegionResults[TypeRegion.G][proterty], converter)?.ToString();
+            TextBlock rowG = GetNewTextModel();
+            rowG.Text = GetPropValueSecond((double)model.RegionResults[TypeRegion.F][proterty]) + " - " + GetPropValue((double)model.RegionResults[TypeRegion.G][proterty], converter)?.ToString();
             if (unit != null)
             {
-                SetTextInlineModel(this, ref textBlock3, unit);
+                SetTextInlineModel(this, ref rowG, unit);
             }
-            textBlock3.Background = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#f4fffd"));
-            panel.Children.Add(textBlock3);
+            rowG.Background = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#f4fffd"));
+            panel.Children.Add(rowG);
 
-            TextBlock textBlock5 = GetNewTextModel();
-            textBlock5.Text = GetPropValue((double)model.RegionResults[TypeRegion.K][proterty]) + " - " + GetPropValue((double)model.RegionResults[TypeRegion.K][proterty], converter)?.ToString();
+            TextBlock rowK = GetNewTextModel();
+            rowK.Text = GetPropValue((double)model.RegionResults[TypeRegion.K][proterty]) + " - " + GetPropValue((double)model.RegionResults[TypeRegion.K][proterty], converter)?.ToString();
             if (unit != null)
             {
-                SetTextInlineModel(this, ref textBlock5, unit);
+                SetTextInlineModel(this, ref rowK, unit);
             }
-            textBlock5.Background = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#e4e3cc"));
-            panel.Children.Add(textBlock5);
+            rowK.Background = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#e4e3cc"));
+            panel.Children.Add(rowK);
 
-            TextBlock textBlock7 = GetNewTextModel();
-            textBlock7.Text = GetPropValueSecond((double)model.RegionResults[TypeRegion.K][proterty]) + " - " + GetPropValue((double)model.RegionResults[TypeRegion.L][proterty], converter)?.ToString();
+            TextBlock rowL = GetNewTextModel();
+            rowL.Text = GetPropValueSecond((double)model.RegionResults[TypeRegion.K][proterty]) + " - " + GetPropValue((double)model.RegionResults[TypeRegion.L][proterty], converter)?.ToString();
             if (unit != null)
             {
-                SetTextInlineModel(this, ref textBlock7, unit);
+                SetTextInlineModel(this, ref rowL, unit);
             }
-            textBlock7.Background = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#e4e3cc"));
-            panel.Children.Add(textBlock7);
+            rowL.Background = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#e4e3cc"));
+            panel.Children.Add(rowL);
 
-            TextBlock textBlock9 = GetNewTextModel();
-            textBlock9.Text = GetPropValue((double)model.RegionResults[TypeRegion.N_3][proterty]) + " - " + GetPropValue((double)model.RegionResults[TypeRegion.N_3][proterty], converter)?.ToString();
+            TextBlock rowN3 = GetNewTextModel();
+            rowN3.Text = GetPropValue((double)model.RegionResults[TypeRegion.N_3][proterty]) + " - " + GetPropValue((double)model.RegionResults[TypeRegion.N_3][proterty], converter)?.ToString();
             if (unit != null)
             {
-                SetTextInlineModel(this, ref textBlock9, unit);
+                SetTextInlineModel(this, ref rowN3, unit);
             }
-            textBlock9.Background = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#e9edd7"));
-            panel.Children.Add(textBlock9);
+            rowN3.Background = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#e9edd7"));
+            panel.Children.Add(rowN3);
 
-            TextBlock textBlock11 = GetNewTextModel();
-            textBlock11.Text = GetPropValueSecond((double)model.RegionResults[TypeRegion.N_3][proterty]) + " - " + GetPropValue((double)model.RegionResults[TypeRegion.N_4][proterty], converter)?.ToString();
+            TextBlock rowN4 = GetNewTextModel();
+            rowN4.Text = GetPropValueSecond((double)model.RegionResults[TypeRegion.N_3][proterty]) + " - " + GetPropValue((double)model.RegionResults[TypeRegion.N_4][proterty], converter)?.ToString();
             if (unit != null)
             {
-                SetTextInlineModel(this, ref textBlock11, unit);
+                SetTextInlineModel(this, ref rowN4, unit);
             }
-            textBlock11.Background = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#e9edd7"));
-            panel.Children.Add(textBlock11);
+            rowN4.Background = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#e9edd7"));
+            panel.Children.Add(rowN4);
             canvasPanel.Children.Add(panel);
             // Measure and Arrange make ActualHeight and ActualWidth valid right away. Without
             // them, both would read zero before the first layout pass and the canvas would not
@@ -1448,54 +1448,54 @@ namespace Pelvilor.CalcController.Wind
 
 
             panel.Children.Add(textBlockTitle);
-            TextBlock textBlock1 = GetNewTextModel();
-            textBlock1.Text = GetPropValue((double)model.RegionResults[TypeRegion.D][proterty]) + " - " + GetPropValue((double)model.RegionResults[TypeRegion.D][proterty], converter)?.ToString();
+            TextBlock rowD = GetNewTextModel();
+            rowD.Text = GetPropValue((double)model.RegionResults[TypeRegion.D][proterty]) + " - " + GetPropValue((double)model.RegionResults[TypeRegion.D][proterty], converter)?.ToString();
             if (unit != null)
             {
-                SetTextInlineModel(this, ref textBlock1, unit);
+                SetTextInlineModel(this, ref rowD, unit);
             }
-            textBlock1.Background = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#f4fffd"));
-            panel.Children.Add(textBlock1);
-            TextBlock textBlock3 = GetNewTextModel();
-            textBlock3.Text = GetPropValue((double)model.RegionResults[TypeRegion.A][proterty]) + " - " + GetPropValue((double)model.RegionResults[TypeRegion.A][proterty], converter)?.ToString();
+            rowD.Background = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#f4fffd"));
+            panel.Children.Add(rowD);
+            TextBlock rowA = GetNewTextModel();
+            rowA.Text = GetPropValue((double)model.RegionResults[TypeRegion.A][proterty]) + " - " + GetPropValue((double)model.RegionResults[TypeRegion.A][proterty], converter)?.ToString();
             if (unit != null)
             {
-                SetTextInlineModel(this, ref textBlock3, unit);
+                SetTextInlineModel(this, ref rowA, unit);
             }
-            textBlock3.Background = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#f4fffd"));
-            panel.Children.Add(textBlock3);
-            TextBlock textBlock5 = GetNewTextModel();
-            textBlock5.Text = GetPropValue((double)model.RegionResults[TypeRegion.J_1][proterty]) + " - " + GetPropValue((double)model.RegionResults[TypeRegion.J_1][proterty], converter)?.ToString();
+            rowA.Background = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#f4fffd"));
+            panel.Children.Add(rowA);
+            TextBlock rowJ1 = GetNewTextModel();
+            rowJ1.Text = GetPropValue((double)model.RegionResults[TypeRegion.J_1][proterty]) + " - " + GetPropValue((double)model.RegionResults[TypeRegion.J_1][proterty], converter)?.ToString();
             if (unit != null)
             {
-                SetTextInlineModel(this, ref textBlock5, unit);
+                SetTextInlineModel(this, ref rowJ1, unit);
             }
-            textBlock5.Background = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#e4e3cc"));
-            panel.Children.Add(textBlock5);
-            TextBlock textBlock7 = GetNewTextModel();
-            textBlock7.Text = GetPropValue((double)model.RegionResults[TypeRegion.J][proterty]) + " - " + GetPropValue((double)model.RegionResults[TypeRegion.J][proterty], converter)?.ToString();
+            rowJ1.Background = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#e4e3cc"));
+            panel.Children.Add(rowJ1);
+            TextBlock rowJ = GetNewTextModel();
+            rowJ.Text = GetPropValue((double)model.RegionResults[TypeRegion.J][proterty]) + " - " + GetPropValue((double)model.RegionResults[TypeRegion.J][proterty], converter)?.ToString();
             if (unit != null)
             {
-                SetTextInlineModel(this, ref textBlock7, unit);
+                SetTextInlineModel(this, ref rowJ, unit);
             }
-            textBlock7.Background = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#e4e3cc"));
-            panel.Children.Add(textBlock7);
-            TextBlock textBlock9 = GetNewTextModel();
-            textBlock9.Text = GetPropValue((double)model.RegionResults[TypeRegion.N_2][proterty]) + " - " + GetPropValue((double)model.RegionResults[TypeRegion.N_2][proterty], converter)?.ToString();
+            rowJ.Background = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#e4e3cc"));
+            panel.Children.Add(rowJ);
+            TextBlock rowN2 = GetNewTextModel();
+            rowN2.Text = GetPropValue((double)model.RegionResults[TypeRegion.N_2][proterty]) + " - " + GetPropValue((double)model.RegionResults[TypeRegion.N_2][proterty], converter)?.ToString();
             if (unit != null)
             {
-                SetTextInlineModel(this, ref textBlock9, unit);
+                SetTextInlineModel(this, ref rowN2, unit);
             }
-            textBlock9.Background = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#e4e3cc"));
-            panel.Children.Add(textBlock9);
-            TextBlock textBlock11 = GetNewTextModel();
-            textBlock11.Text = GetPropValue((double)model.RegionResults[TypeRegion.N_1][proterty]) + " - " + GetPropValue((double)model.RegionResults[TypeRegion.N_1][proterty], converter)?.ToString();
+            rowN2.Background = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#e4e3cc"));
+            panel.Children.Add(rowN2);
+            TextBlock rowN1 = GetNewTextModel();
+            rowN1.Text = GetPropValue((double)model.RegionResults[TypeRegion.N_1][proterty]) + " - " + GetPropValue((double)model.RegionResults[TypeRegion.N_1][proterty], converter)?.ToString();
             if (unit != null)
             {
-                SetTextInlineModel(this, ref textBlock11, unit);
+                SetTextInlineModel(this, ref rowN1, unit);
             }
-            textBlock11.Background = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#e4e3cc"));
-            panel.Children.Add(textBlock11);
+            rowN1.Background = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#e4e3cc"));
+            panel.Children.Add(rowN1);
             canvasPanel.Children.Add(panel);
             panel.Measure(new Size(Double.PositiveInfinity, Double.PositiveInfinity));
             panel.Arrange(new Rect(panel.DesiredSize));
@@ -1518,95 +1518,95 @@ namespace Pelvilor.CalcController.Wind
             }
 
             panel.Children.Add(textBlockTitle);
-            TextBlock textBlock1 = GetNewTextModel();
-            textBlock1.Text = GetPropValue((double)model.RegionResults[TypeRegion.H][proterty]) + " - ";
-            textBlock1.Inlines.Add(new Run("'") { BaselineAlignment = BaselineAlignment.TextBottom, FontSize = 8 });
+            TextBlock rowH = GetNewTextModel();
+            rowH.Text = GetPropValue((double)model.RegionResults[TypeRegion.H][proterty]) + " - ";
+            rowH.Inlines.Add(new Run("'") { BaselineAlignment = BaselineAlignment.TextBottom, FontSize = 8 });
 
-            textBlock1.Inlines.Add("  - " + GetPropValue((double)model.RegionResults[TypeRegion.H][proterty], converter)?.ToString());
+            rowH.Inlines.Add("  - " + GetPropValue((double)model.RegionResults[TypeRegion.H][proterty], converter)?.ToString());
             if (unit != null)
             {
-                SetTextInlineModel(this, ref textBlock1, unit);
+                SetTextInlineModel(this, ref rowH, unit);
             }
-            textBlock1.Background = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#f4fffd"));
-            panel.Children.Add(textBlock1);
-            TextBlock textBlock3 = GetNewTextModel();
-            textBlock3.Text = GetPropValueSecond((double)model.RegionResults[TypeRegion.H][proterty]) + " - ";
-            textBlock3.Inlines.Add(new Run("'") { BaselineAlignment = BaselineAlignment.TextBottom, FontSize = 8 });
-            textBlock3.Inlines.Add("  - " + GetPropValue((double)model.RegionResults[TypeRegion.I_1][proterty], converter)?.ToString());
+            rowH.Background = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#f4fffd"));
+            panel.Children.Add(rowH);
+            TextBlock rowI1 = GetNewTextModel();
+            rowI1.Text = GetPropValueSecond((double)model.RegionResults[TypeRegion.H][proterty]) + " - ";
+            rowI1.Inlines.Add(new Run("'") { BaselineAlignment = BaselineAlignment.TextBottom, FontSize = 8 });
+            rowI1.Inlines.Add("  - " + GetPropValue((double)model.RegionResults[TypeRegion.I_1][proterty], converter)?.ToString());
             if (unit != null)
             {
-                SetTextInlineModel(this, ref textBlock3, unit);
+                SetTextInlineModel(this, ref rowI1, unit);
             }
-            textBlock3.Background = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#f4fffd"));
-            panel.Children.Add(textBlock3);
-            TextBlock textBlock5 = GetNewTextModel();
-            textBlock5.Text = GetPropValue((double)model.RegionResults[TypeRegion.I][proterty]) + " - ";
-            textBlock5.Inlines.Add(new Run("''") { BaselineAlignment = BaselineAlignment.TextBottom, FontSize = 8 });
-            textBlock5.Inlines.Add("  - " + GetPropValue((double)model.RegionResults[TypeRegion.I][proterty], converter)?.ToString());
+            rowI1.Background = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#f4fffd"));
+            panel.Children.Add(rowI1);
+            TextBlock rowI = GetNewTextModel();
+            rowI.Text = GetPropValue((double)model.RegionResults[TypeRegion.I][proterty]) + " - ";
+            rowI.Inlines.Add(new Run("''") { BaselineAlignment = BaselineAlignment.TextBottom, FontSize = 8 });
+            rowI.Inlines.Add("  - " + GetPropValue((double)model.RegionResults[TypeRegion.I][proterty], converter)?.ToString());
             if (unit != null)
             {
-                SetTextInlineModel(this, ref textBlock5, unit);
+                SetTextInlineModel(this, ref rowI, unit);
             }
-            textBlock5.Background = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#f4fffd"));
-            panel.Children.Add(textBlock5);
-            TextBlock textBlock7 = GetNewTextModel();
-            textBlock7.Text = GetPropValueSecond((double)model.RegionResults[TypeRegion.I][proterty]) + " - ";
-            textBlock7.Inlines.Add(new Run("''") { BaselineAlignment = BaselineAlignment.TextBottom, FontSize = 8 });
-            textBlock7.Inlines.Add("  - " + GetPropValue((double)model.RegionResults[TypeRegion.I_2][proterty], converter)?.ToString());
+            rowI.Background = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#f4fffd"));
+            panel.Children.Add(rowI);
+            TextBlock rowI2 = GetNewTextModel();
+            rowI2.Text = GetPropValueSecond((double)model.RegionResults[TypeRegion.I][proterty]) + " - ";
+            rowI2.Inlines.Add(new Run("''") { BaselineAlignment = BaselineAlignment.TextBottom, FontSize = 8 });
+            rowI2.Inlines.Add("  - " + GetPropValue((double)model.RegionResults[TypeRegion.I_2][proterty], converter)?.ToString());
             if (unit != null)
             {
-                SetTextInlineModel(this, ref textBlock7, unit);
+                SetTextInlineModel(this, ref rowI2, unit);
             }
-            textBlock7.Background = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#f4fffd"));
-            panel.Children.Add(textBlock7);
-            TextBlock textBlock9 = GetNewTextModel();
-            textBlock9.Text = GetPropValue((double)model.RegionResults[TypeRegion.J_2][proterty]) + " - " + GetPropValue((double)model.RegionResults[TypeRegion.J_2][proterty], converter)?.ToString();
+            rowI2.Background = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#f4fffd"));
+            panel.Children.Add(rowI2);
+            TextBlock rowJ2 = GetNewTextModel();
+            rowJ2.Text = GetPropValue((double)model.RegionResults[TypeRegion.J_2][proterty]) + " - " + GetPropValue((double)model.RegionResults[TypeRegion.J_2][proterty], converter)?.ToString();
             if (unit != null)
             {
-                SetTextInlineModel(this, ref textBlock9, unit);
+                SetTextInlineModel(this, ref rowJ2, unit);
             }
-            textBlock9.Background = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#e4e3cc"));
-            panel.Children.Add(textBlock9);
-            TextBlock textBlock11 = GetNewTextModel();
-            textBlock11.Text = GetPropValueSecond((double)model.RegionResults[TypeRegion.J_2][proterty]) + " - " + GetPropValue((double)model.RegionResults[TypeRegion.J_x][proterty], converter)?.ToString();
+            rowJ2.Background = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#e4e3cc"));
+            panel.Children.Add(rowJ2);
+            TextBlock rowJx = GetNewTextModel();
+            rowJx.Text = GetPropValueSecond((double)model.RegionResults[TypeRegion.J_2][proterty]) + " - " + GetPropValue((double)model.RegionResults[TypeRegion.J_x][proterty], converter)?.ToString();
             if (unit != null)
             {
-                SetTextInlineModel(this, ref textBlock11, unit);
+                SetTextInlineModel(this, ref rowJx, unit);
             }
-            textBlock11.Background = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#e4e3cc"));
-            panel.Children.Add(textBlock11);
-            TextBlock textBlock13 = GetNewTextModel();
-            textBlock13.Text = GetPropValue((double)model.RegionResults[TypeRegion.N_5][proterty]) + " - " + GetPropValue((double)model.RegionResults[TypeRegion.N_5][proterty], converter)?.ToString();
+            rowJx.Background = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#e4e3cc"));
+            panel.Children.Add(rowJx);
+            TextBlock rowN5 = GetNewTextModel();
+            rowN5.Text = GetPropValue((double)model.RegionResults[TypeRegion.N_5][proterty]) + " - " + GetPropValue((double)model.RegionResults[TypeRegion.N_5][proterty], converter)?.ToString();
             if (unit != null)
             {
-                SetTextInlineModel(this, ref textBlock13, unit);
+                SetTextInlineModel(this, ref rowN5, unit);
             }
-            textBlock13.Background = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#e4e3cc"));
-            panel.Children.Add(textBlock13);
-            TextBlock textBlock15 = GetNewTextModel();
-            textBlock15.Text = GetPropValueSecond((double)model.RegionResults[TypeRegion.N_5][proterty]) + " - " + GetPropValue((double)model.RegionResults[TypeRegion.O_y][proterty], converter)?.ToString();
+            rowN5.Background = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#e4e3cc"));
+            panel.Children.Add(rowN5);
+            TextBlock rowOy = GetNewTextModel();
+            rowOy.Text = GetPropValueSecond((double)model.RegionResults[TypeRegion.N_5][proterty]) + " - " + GetPropValue((double)model.RegionResults[TypeRegion.O_y][proterty], converter)?.ToString();
             if (unit != null)
             {
-                SetTextInlineModel(this, ref textBlock15, unit);
+                SetTextInlineModel(this, ref rowOy, unit);
             }
-            textBlock15.Background = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#e4e3cc"));
-            panel.Children.Add(textBlock15);
-            TextBlock textBlock17 = GetNewTextModel();
-            textBlock17.Text = GetPropValue((double)model.RegionResults[TypeRegion.O_1][proterty]) + " - " + GetPropValue((double)model.RegionResults[TypeRegion.O_1][proterty], converter)?.ToString();
+            rowOy.Background = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#e4e3cc"));
+            panel.Children.Add(rowOy);
+            TextBlock rowO1 = GetNewTextModel();
+            rowO1.Text = GetPropValue((double)model.RegionResults[TypeRegion.O_1][proterty]) + " - " + GetPropValue((double)model.RegionResults[TypeRegion.O_1][proterty], converter)?.ToString();
             if (unit != null)
             {
-                SetTextInlineModel(this, ref textBlock17, unit);
+                SetTextInlineModel(this, ref rowO1, unit);
             }
-            textBlock17.Background = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#e9edd7"));
-            panel.Children.Add(textBlock17);
-            TextBlock textBlock19 = GetNewTextModel();
-            textBlock19.Text = GetPropValueSecond((double)model.RegionResults[TypeRegion.O_1][proterty]) + " - " + GetPropValue((double)model.RegionResults[TypeRegion.P_x][proterty], converter)?.ToString();
+            rowO1.Background = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#e9edd7"));
+            panel.Children.Add(rowO1);
+            TextBlock rowPx = GetNewTextModel();
+            rowPx.Text = GetPropValueSecond((double)model.RegionResults[TypeRegion.O_1][proterty]) + " - " + GetPropValue((double)model.RegionResults[TypeRegion.P_x][proterty], converter)?.ToString();
             if (unit != null)
             {
-                SetTextInlineModel(this, ref textBlock19, unit);
+                SetTextInlineModel(this, ref rowPx, unit);
             }
-            textBlock19.Background = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#e9edd7"));
-            panel.Children.Add(textBlock19);
+            rowPx.Background = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#e9edd7"));
+            panel.Children.Add(rowPx);
 
             int idx = canvasPanel.Children.Add(panel);
             panel.Measure(new Size(Double.PositiveInfinity, Double.PositiveInfinity));
