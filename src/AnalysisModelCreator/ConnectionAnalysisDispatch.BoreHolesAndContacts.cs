@@ -429,11 +429,11 @@ namespace AnalysisModelCreator
 
 		private double Distance(IPlate plate0, IPlate plate1)
 		{
-			IMatrix44 m2 = plate0.LCS;
+			IMatrix44 plate0Lcs = plate0.LCS;
 			IPoint3D p = plate1.LCS.Origin;
 
 			// Only the offset along plate0's normal counts, with its sign removed.
-			return Math.Abs(m2.TransformToLCS(p).Z);
+			return Math.Abs(plate0Lcs.TransformToLCS(p).Z);
 		}
 
 		public IElementsList CreateElemList(IAnalysisModel analysisModel)
@@ -693,10 +693,10 @@ namespace AnalysisModelCreator
 			var e1 = GeomOperation.Distance(segPoint, wld.Geometry.Line1[0].EndPoint);
 			if (e0 < e1)
 			{
-				Matrix44 lcs1 = GeomOperation.GetLCSMatrix(wld.Geometry.Line1[0].StartPoint, wld.Geometry.Line1[0].EndPoint);
-				IPoint3D check = lcs1.TransformToLCS(segPoint);
+				Matrix44 weldLcs = GeomOperation.GetLCSMatrix(wld.Geometry.Line1[0].StartPoint, wld.Geometry.Line1[0].EndPoint);
+				IPoint3D check = weldLcs.TransformToLCS(segPoint);
 				check.X += 0.0002;
-				check = lcs1.TransformToGCS(check);
+				check = weldLcs.TransformToGCS(check);
 				segPoint.X = check.X;
 				segPoint.Y = check.Y;
 				segPoint.Z = check.Z;
@@ -704,10 +704,10 @@ namespace AnalysisModelCreator
 			else
 			{
 
-				Matrix44 lcs1 = GeomOperation.GetLCSMatrix(wld.Geometry.Line1[0].EndPoint, wld.Geometry.Line1[0].StartPoint);
-				IPoint3D check = lcs1.TransformToLCS(segPoint);
+				Matrix44 weldLcs = GeomOperation.GetLCSMatrix(wld.Geometry.Line1[0].EndPoint, wld.Geometry.Line1[0].StartPoint);
+				IPoint3D check = weldLcs.TransformToLCS(segPoint);
 				check.X += 0.0002;
-				check = lcs1.TransformToGCS(check);
+				check = weldLcs.TransformToGCS(check);
 				segPoint.X = check.X;
 				segPoint.Y = check.Y;
 				segPoint.Z = check.Z;
