@@ -451,7 +451,7 @@ namespace AnalysisModelCreator
             }
         }
 
-        private Vector3D GetWeldEccTranlation(IMatrix44 matrix44, IList<IPoint3D> weldNodes, double factor)
+        private Vector3D GetWeldEccTranlation(IMatrix44 plateLcs, IList<IPoint3D> weldNodes, double factor)
         {
             double factoredZDistance = 0;
             Vector3D globalTranslation = new Vector3D(0, 0, 0);
@@ -461,7 +461,7 @@ namespace AnalysisModelCreator
                 // weld element in XY; in plate lcs (Z = 0)
                 for (int i = 0; i < 4; i++)
                 {
-                    var node = matrix44.TransformToLCS(weldNodes[i]);
+                    var node = plateLcs.TransformToLCS(weldNodes[i]);
                     factoredZDistance += node.Z;
                 }
 
@@ -471,7 +471,7 @@ namespace AnalysisModelCreator
                 // the mean of those nodes to Z = 0 of the plate.
                 factoredZDistance = factoredZDistance * (1 - factor);
                 var localTranslation = new Vector3D(0, 0, -factoredZDistance);
-                globalTranslation = matrix44.TransformToGCS(localTranslation);
+                globalTranslation = plateLcs.TransformToGCS(localTranslation);
             }
             return globalTranslation;
         }
