@@ -222,8 +222,8 @@ namespace SyneLin.Connections.Tools
             // records nothing. The angle limit is 0.001° in radians.
             if (plate.IsParallelTo(otherPlate, 1.7453292519057202e-05))
             {
-                Media3D.Point3D pOnPlane2 = otherPlate.Surface.Origin;
-                double pDistance = Math.Abs(plate.Surface.GetDistanceToPoint(ref pOnPlane2));
+                Media3D.Point3D otherOrigin = otherPlate.Surface.Origin;
+                double pDistance = Math.Abs(plate.Surface.GetDistanceToPoint(ref otherOrigin));
                 // The slabs overlap when the plane distance is below the half-thickness sum, less
                 // the tolerance, so plates that only touch are not reported. Example: thicknesses
                 // 0.010 and 0.020 give a limit of 0.005 + 0.010 - 0.002 = 0.013. A gap of 0.012
