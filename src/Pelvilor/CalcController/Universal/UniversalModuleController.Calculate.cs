@@ -55,20 +55,20 @@ namespace Pelvilor.CalcController.Universal
                     // The rz1 and rz2 reactions of the supported member are reduced to the single
                     // force it puts on mb.
                     double splitForceLocal = UniversalModuleController.GetReactionInCrossPoint(mb, resultPoint.MemberData, rz1, rz2);
-                    var length2 = MemberDataHelper.GetBayLength(data, resultPoint.MemberData);
-                    var resultPoints2 = pointsOnMember[resultPoint.MemberData.Id].Where(x => x.ConnectionPoint).ToList();
-                    if (resultPoints2.Any())
+                    var supportedBayLength = MemberDataHelper.GetBayLength(data, resultPoint.MemberData);
+                    var nestedPoints = pointsOnMember[resultPoint.MemberData.Id].Where(x => x.ConnectionPoint).ToList();
+                    if (nestedPoints.Any())
                     {
-                        foreach (var resultPoint2 in resultPoints2)
+                        foreach (var nestedPoint in nestedPoints)
                         {
-                            var rz12 = resultsSWOnMember[resultPoint2.MemberData.Id][profiles[resultPoint2.MemberData.Id].Name].LoadCaseCombiResults[0].Rz1;
-                            var rz22 = resultsSWOnMember[resultPoint2.MemberData.Id][profiles[resultPoint2.MemberData.Id].Name].LoadCaseCombiResults[0].Rz2;
+                            var nestedRz1 = resultsSWOnMember[nestedPoint.MemberData.Id][profiles[nestedPoint.MemberData.Id].Name].LoadCaseCombiResults[0].Rz1;
+                            var nestedRz2 = resultsSWOnMember[nestedPoint.MemberData.Id][profiles[nestedPoint.MemberData.Id].Name].LoadCaseCombiResults[0].Rz2;
                             // A member resting on the supporting member contributes its share of a
                             // further member resting on it in turn: that member's reactions are
                             // split onto the intermediate member, converted to end reactions over
-                            // length2 at BeginPos, then split again onto mb. Only one level of
+                            // supportedBayLength at BeginPos, then split again onto mb. Only one level of
                             // nesting is followed.
-                            var (rz1_rep, rz2_rep) = UniversalModuleController.GetReactionForImpulse(UniversalModuleController.GetReactionInCrossPoint(resultPoint.MemberData, resultPoint2.MemberData, rz12, rz22), resultPoint2.BeginPos, length2);
+                            var (rz1_rep, rz2_rep) = UniversalModuleController.GetReactionForImpulse(UniversalModuleController.GetReactionInCrossPoint(resultPoint.MemberData, nestedPoint.MemberData, nestedRz1, nestedRz2), nestedPoint.BeginPos, supportedBayLength);
                             splitForceLocal += UniversalModuleController.GetReactionInCrossPoint(mb, resultPoint.MemberData, rz1_rep, rz2_rep);
 
                         }

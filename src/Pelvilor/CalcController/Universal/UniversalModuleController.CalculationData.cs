@@ -258,7 +258,7 @@ namespace Pelvilor.CalcController.Universal
       this.FemService.Calculate(serviceInputParam, null, null, 40);
       UniversalModelFemResultsService universalModelFemResultsService = new UniversalModelFemResultsService();
       universalModelFemResultsService.InitializeResults(serviceInputParam, data);
-      object obj = universalModelFemResultsService.GetResults(ref beamResultsList, materialStrength, ref groupLoadCasesResults, typeOfLoadCaseNatureDictionary);
+      object beamResults = universalModelFemResultsService.GetResults(ref beamResultsList, materialStrength, ref groupLoadCasesResults, typeOfLoadCaseNatureDictionary);
       var members = serviceInputParam.StructuralModel.ContainerStorage.GetContainer<IMember1D>().ToArray();
       // The member range is 0 to count - 1, covering every 1D member in the analytical model.
       calculationUniversalModuleData.Reactions.ReactionsLoadCase = universalModelFemResultsService.GetReaction(data, 0, members.Count() - 1, groupLoadCasesResults, typeOfLoadCaseNatureDictionary);

@@ -367,8 +367,8 @@ namespace Pelvilor.MezzanineFloors.ViewModels
         double beamProfileHeight = beamResults.ProfileResults[beamResults.SelectedResultIndex].ProfileResult.ProfileHeight;
         // The selected beam result's profile height is compared with the first characteristic
         // value of the current girder. The girder is only replaced when the beam is taller.
-        double num1 = this.ProfileGirderBeam.Values[0];
-        if (beamProfileHeight > num1)
+        double girderHeight = this.ProfileGirderBeam.Values[0];
+        if (beamProfileHeight > girderHeight)
         {
           List<ProfileChars> iProfiles = ProfilesI.GetInstance(this.CountryCode).Values.ToList<ProfileChars>();
           // The search starts at the current girder's position in the I-profile list. If the name
@@ -410,11 +410,11 @@ namespace Pelvilor.MezzanineFloors.ViewModels
         if (this.ConnectionType == ConnectionType.Clamp && !string.IsNullOrEmpty(this.ProfileGirderBeamName))
         {
           ProfileChars profileChars = ProfilesI.GetInstance(this.CountryCode)[this.ProfileGirderBeamName];
-          double num3 = profileChars.Values[4];
-          double num4 = profileChars.Values[5];
+          double flangeThickness = profileChars.Values[4];
+          double rootRadius = profileChars.Values[5];
           // The warning appears only for clamp connections, when the fifth and sixth
           // characteristic values of the girder sum to more than 0.034.
-          if (num3 + num4 > 0.034)
+          if (flangeThickness + rootRadius > 0.034)
           {
             cleatCollisionMessage = new ActionMessage()
             {
