@@ -90,15 +90,15 @@ namespace Pelvilor.Common.Universal
         {
             if (loadForces == null) return;
             double v = beamLength * size / 20;
-            var point1 = new Point();
+            var arrowTip = new Point();
             // Arrow tip offset. With LeftBeginning it shrinks to 10 units so the arrows touch the
             // column edge. For example, 6 m gives v = 300, tip X = -900, tail X = -1500.
             double mo = (v * 2);
             if (columnData.TypeOfRestraintPosition == TypeOfRestraintPosition.LeftBeginning)
                 mo = 10;
-            point1.X = -mo - v + 0;
-            var point2 = new Point();
-            point2.X = -mo - v - (2 * v);
+            arrowTip.X = -mo - v + 0;
+            var arrowTail = new Point();
+            arrowTail.X = -mo - v - (2 * v);
 
             var dimensionHorizontalMiddlePoints = new Point();
             dimensionHorizontalMiddlePoints.Y = beamLength * size;
@@ -118,11 +118,11 @@ namespace Pelvilor.Common.Universal
                     if (CI.Extension.IsZero(loadForce.Value, 0.000000001) && CI.Extension.IsZero(loadForce.Value2, 0.000000001))
                         continue;
                     dimensionHorizontalMiddlePoints.Y += -loadForce.DistanceToPrevious * size;
-                    point1.Y = dimensionHorizontalMiddlePoints.Y;
-                    point2.Y = dimensionHorizontalMiddlePoints.Y;
-                    scene.AddLine(point1, point2, ArrowPenPL, null, SceneItemRenderSpecification.None);
-                    AddArrowZ(scene, point1, v, ArrowPenPL);
-                    scene.AddText($"F{fNumber}", point2, FontSize, Brushes.Black, Brushes.Transparent, null, Alignment.BottomCenter, false, null);
+                    arrowTip.Y = dimensionHorizontalMiddlePoints.Y;
+                    arrowTail.Y = dimensionHorizontalMiddlePoints.Y;
+                    scene.AddLine(arrowTip, arrowTail, ArrowPenPL, null, SceneItemRenderSpecification.None);
+                    AddArrowZ(scene, arrowTip, v, ArrowPenPL);
+                    scene.AddText($"F{fNumber}", arrowTail, FontSize, Brushes.Black, Brushes.Transparent, null, Alignment.BottomCenter, false, null);
                     break;
                 }
             }
@@ -137,10 +137,10 @@ namespace Pelvilor.Common.Universal
         {
             double v = beamLength * size / 20;
             double vol = 1;
-            var point1 = new Point();
-            point1.Y = -v;
-            var point2 = new Point();
-            point2.Y = -v - 500 * vol;
+            var arrowTip = new Point();
+            arrowTip.Y = -v;
+            var arrowTail = new Point();
+            arrowTail.Y = -v - 500 * vol;
             var dimensionHorizontalMiddlePoints = new Point();
             var dimensionVerticalMiddlePoints = new Point();
             dimensionHorizontalMiddlePoints.X = 0;
@@ -157,14 +157,14 @@ namespace Pelvilor.Common.Universal
                     if (CI.Extension.IsZero(loadForce.Value, 0.000000001) && CI.Extension.IsZero(loadForce.Value2, 0.000000001))
                         continue;
                     dimensionVerticalMiddlePoints.X += loadForce.DistanceToPrevious * size;
-                    point1.X = dimensionVerticalMiddlePoints.X;
-                    point2.X = dimensionVerticalMiddlePoints.X;
-                    scene.AddLine(point1, point2, ArrowPenPL, null, SceneItemRenderSpecification.None);
+                    arrowTip.X = dimensionVerticalMiddlePoints.X;
+                    arrowTail.X = dimensionVerticalMiddlePoints.X;
+                    scene.AddLine(arrowTip, arrowTail, ArrowPenPL, null, SceneItemRenderSpecification.None);
                     // Puts the dimension line between the arrow tail and the beam. For example, v
                     // = 300 gives -300 + (-300 - 800)/4 = -575.
-                    dimensionHorizontalMiddlePoints.Y = dimensionVerticalMiddlePoints.Y = -v + (point1.Y + point2.Y) / 4.0;
-                    AddArrow(scene, point1, v * 3, ArrowPenPL);
-                    scene.AddText($"F{fNumber}", point2, FontSize, Brushes.Black, Brushes.Transparent, null, Alignment.BottomCenter, false, null);
+                    dimensionHorizontalMiddlePoints.Y = dimensionVerticalMiddlePoints.Y = -v + (arrowTip.Y + arrowTail.Y) / 4.0;
+                    AddArrow(scene, arrowTip, v * 3, ArrowPenPL);
+                    scene.AddText($"F{fNumber}", arrowTail, FontSize, Brushes.Black, Brushes.Transparent, null, Alignment.BottomCenter, false, null);
                     CreateDimension(scene, dimensionHorizontalMiddlePoints, dimensionVerticalMiddlePoints, 3, DimTextPosition.Above, (dimensionVerticalMiddlePoints.X - dimensionHorizontalMiddlePoints.X) / size, null);
                     dimensionHorizontalMiddlePoints.X = dimensionVerticalMiddlePoints.X;
                     break;
@@ -214,20 +214,20 @@ namespace Pelvilor.Common.Universal
         {
             if (columnData.NumberRestraintItem > 0)
             {
-                Point point1 = new Point();
-                Point point2 = new Point();
-                point1.X = -widthbeam * 2.0;
-                point2.X = -widthbeam * 2.0;
+                Point dimensionStart = new Point();
+                Point dimensionEnd = new Point();
+                dimensionStart.X = -widthbeam * 2.0;
+                dimensionEnd.X = -widthbeam * 2.0;
 
                 // Moved further out so these dimensions clear the load arrows on the same side.
                 if (columnData.LoadForces.Any())
                 {
-                    point1.X *= 1.5;
-                    point2.X *= 1.5;
+                    dimensionStart.X *= 1.5;
+                    dimensionEnd.X *= 1.5;
                 }
 
                 double bayLengthMM = columnData.BayLength * size;
-                point1.Y = bayLengthMM;
+                dimensionStart.Y = bayLengthMM;
                 // Equals widthbeam. Cleats are centred one column width to the left, or at 10
                 // units with LeftBeginning to match the load arrows.
                 var curWidth = widthbeam * 10 / 10.0;
@@ -238,30 +238,30 @@ namespace Pelvilor.Common.Universal
                     double distToPrevious = columnData.PositionsOfRestraint[i].DistanceToPrevious;
                     // Y runs downward by each DistanceToPrevious, so positions are taken as listed
                     // from the top.
-                    point2.Y = bayLengthMM - distToPrevious * size;
+                    dimensionEnd.Y = bayLengthMM - distToPrevious * size;
                     bayLengthMM -= distToPrevious * size;
 
                     Action<double> dimHandler = null;
                     if (dimensionsSideRailsHandler != null)
                         dimHandler = dimensionsSideRailsHandler[i].Handler;
 
-                    CreateDimension(scene, point1, point2, 30, DimTextPosition.Above, (point1.Y - point2.Y) / size, dimHandler);
+                    CreateDimension(scene, dimensionStart, dimensionEnd, 30, DimTextPosition.Above, (dimensionStart.Y - dimensionEnd.Y) / size, dimHandler);
 
                     if (i < columnData.PositionsOfRestraint.Count - 1)
                     {
 
 
-                        var size1 = columnData.BayLength * size / 40;
+                        var markerHalfSize = columnData.BayLength * size / 40;
                         var pen = new Pen(Brushes.White, 2);
-                        var sizeH = size1 * 0.7;
+                        var sizeH = markerHalfSize * 0.7;
                         // White-bordered box tagged P1, P2 and so on for hit-testing. It is
                         // shifted up by sizeH, so it sits above the restraint line.
-                        scene.AddRectangle(new Rect(new Point(0 - sizeH, point2.Y - sizeH - sizeH), new Point(0 + sizeH, point2.Y + sizeH - sizeH)), pen, Brushes.Transparent, true, $"P{i + 1}");
+                        scene.AddRectangle(new Rect(new Point(0 - sizeH, dimensionEnd.Y - sizeH - sizeH), new Point(0 + sizeH, dimensionEnd.Y + sizeH - sizeH)), pen, Brushes.Transparent, true, $"P{i + 1}");
 
-                        DrawSideRailsCSS(columnData, scene, curWidth, point2.Y, widthbeam);
+                        DrawSideRailsCSS(columnData, scene, curWidth, dimensionEnd.Y, widthbeam);
                     }
 
-                    point1.Y = point2.Y;
+                    dimensionStart.Y = dimensionEnd.Y;
                 }
             }
         }
@@ -309,15 +309,15 @@ namespace Pelvilor.Common.Universal
         /// </summary>
         private static void DrawConnection(Scene2D scene, ColumnData columnData, double widthbeam)
         {
-            var size1 = columnData.BayLength * size / 40;
+            var markerHalfSize = columnData.BayLength * size / 40;
             var pen = new Pen(Brushes.Green, 2);
-            scene.AddRectangle(new Rect(new Point(0 - size1, columnData.BayLength * size - size1), new Point(0 + size1, columnData.BayLength * size + size1)), pen, Brushes.Transparent, true, "J1");
-            scene.AddText("J1", new Point(0 - size1 * 2.5, columnData.BayLength * size - size1), FontSize, Brushes.Black, Brushes.Transparent, null, Alignment.TopRight, false, null);
-            DrawSupport(scene, size1 * 1.5, 0 + widthbeam / 1.8, columnData.BayLength * size, false);
+            scene.AddRectangle(new Rect(new Point(0 - markerHalfSize, columnData.BayLength * size - markerHalfSize), new Point(0 + markerHalfSize, columnData.BayLength * size + markerHalfSize)), pen, Brushes.Transparent, true, "J1");
+            scene.AddText("J1", new Point(0 - markerHalfSize * 2.5, columnData.BayLength * size - markerHalfSize), FontSize, Brushes.Black, Brushes.Transparent, null, Alignment.TopRight, false, null);
+            DrawSupport(scene, markerHalfSize * 1.5, 0 + widthbeam / 1.8, columnData.BayLength * size, false);
 
-            scene.AddRectangle(new Rect(new Point(0 - size1, 0 - size1), new Point(0 + size1, 0 + size1)), pen, Brushes.Transparent, true, "J2");
-            scene.AddText("J2", new Point(0 - size1 * 2.5, 0 + size1), FontSize, Brushes.Black, Brushes.Transparent, null, Alignment.BottomRight, false, null);
-            DrawSupport(scene, size1 * 1.5, 0 + widthbeam / 1.8, 0, true);
+            scene.AddRectangle(new Rect(new Point(0 - markerHalfSize, 0 - markerHalfSize), new Point(0 + markerHalfSize, 0 + markerHalfSize)), pen, Brushes.Transparent, true, "J2");
+            scene.AddText("J2", new Point(0 - markerHalfSize * 2.5, 0 + markerHalfSize), FontSize, Brushes.Black, Brushes.Transparent, null, Alignment.BottomRight, false, null);
+            DrawSupport(scene, markerHalfSize * 1.5, 0 + widthbeam / 1.8, 0, true);
         }
 
         private static void DrawMainFrame(Scene2D scene, ColumnData columnData, double length, double widthbeam, DoubleHandler handlerBayLength)

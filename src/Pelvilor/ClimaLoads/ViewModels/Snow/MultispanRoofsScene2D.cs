@@ -62,15 +62,15 @@ namespace Pelvilor.ClimaLoads.ViewModels.Snow
             }
 
             {
-                var text2D = AddText(Pelvilor.Resources.Properties.Resources.SM_OBJECT_1, new Point { X = l1 / 2, Y = zmax + W1 });
-                var text2D1 = AddText(Pelvilor.Resources.Properties.Resources.SM_OBJECT_2, new Point { X = l1 + l2 / 2, Y = zmax + W1 });
+                var firstObjectLabel = AddText(Pelvilor.Resources.Properties.Resources.SM_OBJECT_1, new Point { X = l1 / 2, Y = zmax + W1 });
+                var secondObjectLabel = AddText(Pelvilor.Resources.Properties.Resources.SM_OBJECT_2, new Point { X = l1 + l2 / 2, Y = zmax + W1 });
 
 
                 if (this.SnowLoad.SelectedMultispanRoofs == 0)
-                    text2D.FontWeight = FontWeights.Bold;
+                    firstObjectLabel.FontWeight = FontWeights.Bold;
 
                 if (this.SnowLoad.SelectedMultispanRoofs == 1)
-                    text2D1.FontWeight = FontWeights.Bold;
+                    secondObjectLabel.FontWeight = FontWeights.Bold;
             }
 
             {
