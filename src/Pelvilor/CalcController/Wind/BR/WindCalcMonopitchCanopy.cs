@@ -276,16 +276,16 @@ namespace Pelvilor.CalcController.Wind.BR
         public override Canvas GetModel(WindLoad model, TypeModelLegend legend, bool disableLegend = false)
         {
             Canvas mainPanel = new Canvas();
-            double widthD1 = model.WideD;
+            double widthD = model.WideD;
             double lengthB = model.LengthB;
-            // From here on, lengthB is the drawn width and widthD1 the drawn height. Dimension
+            // From here on, lengthB is the drawn width and widthD the drawn height. Dimension
             // labels still print the unrotated model values.
-            UIComponents.Rotate(ref lengthB, ref widthD1);
+            UIComponents.Rotate(ref lengthB, ref widthD);
 
             Rectangle rr = new Rectangle()
             {
                 Width = lengthB,
-                Height = widthD1,
+                Height = widthD,
                 Stroke = new SolidColorBrush(Colors.Black),
                 Fill = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#FFFFC000")),
                 StrokeThickness = 1,
@@ -297,15 +297,15 @@ namespace Pelvilor.CalcController.Wind.BR
             Canvas.SetLeft(rr, 90);
             Canvas.SetTop(rr, 40d);
 
-            int indexC11 = mainPanel.Children.Add(rr);
+            int roofIndex = mainPanel.Children.Add(rr);
 
-            Add2D(Ps.Get("207") + Math.Round(model.LengthB, 2).ToString() + Ps.Get("61"), 90, 40 + widthD1 + 20, lengthB, ref mainPanel, false);
-            Add2D(Ps.Get("208") + Math.Round(model.WideD, 2).ToString() + Ps.Get("61"), 70, 40, widthD1, ref mainPanel, true);
+            Add2D(Ps.Get("207") + Math.Round(model.LengthB, 2).ToString() + Ps.Get("61"), 90, 40 + widthD + 20, lengthB, ref mainPanel, false);
+            Add2D(Ps.Get("208") + Math.Round(model.WideD, 2).ToString() + Ps.Get("61"), 70, 40, widthD, ref mainPanel, true);
 
-            AddArrow(90 + lengthB / 2, 40 + widthD1 + 40, ref mainPanel);
+            AddArrow(90 + lengthB / 2, 40 + widthD + 40, ref mainPanel);
 
             mainPanel.Width = 90 + lengthB + 80;
-            mainPanel.Height = 40 + widthD1 + 120;
+            mainPanel.Height = 40 + widthD + 120;
 
             if (disableLegend)
                 return mainPanel;
@@ -322,14 +322,14 @@ namespace Pelvilor.CalcController.Wind.BR
         public override Canvas GetRotateModel(WindLoad model, TypeModelLegend legend, bool disableLegend = false)
         {
             Canvas mainPanel = new Canvas();
-            double widthD1 = model.WideD;
+            double widthD = model.WideD;
             double lengthB = model.LengthB;
-            UIComponents.Rotate(ref lengthB, ref widthD1);
+            UIComponents.Rotate(ref lengthB, ref widthD);
 
             Rectangle rr = new Rectangle()
             {
                 Width = lengthB,
-                Height = widthD1,
+                Height = widthD,
                 Stroke = new SolidColorBrush(Colors.Black),
                 Fill = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#FFFFC000")),
                 StrokeThickness = 1,
@@ -339,15 +339,15 @@ namespace Pelvilor.CalcController.Wind.BR
             Canvas.SetLeft(rr, 90);
             Canvas.SetTop(rr, 70d);
 
-            int indexC11 = mainPanel.Children.Add(rr);
+            int roofIndex = mainPanel.Children.Add(rr);
 
-            Add2D(Ps.Get("207") + Math.Round(model.LengthB, 2).ToString() + Ps.Get("61"), 90, 70 + widthD1 + 20, lengthB, ref mainPanel, false);
-            Add2D(Ps.Get("208") + Math.Round(model.WideD, 2).ToString() + Ps.Get("61"), 70, 70, widthD1, ref mainPanel, true);
+            Add2D(Ps.Get("207") + Math.Round(model.LengthB, 2).ToString() + Ps.Get("61"), 90, 70 + widthD + 20, lengthB, ref mainPanel, false);
+            Add2D(Ps.Get("208") + Math.Round(model.WideD, 2).ToString() + Ps.Get("61"), 70, 70, widthD, ref mainPanel, true);
 
             AddArrowRotate(90 + lengthB / 2, 10, ref mainPanel);
 
             mainPanel.Width = 90 + lengthB + 80;
-            mainPanel.Height = 70 + widthD1 + 90;
+            mainPanel.Height = 70 + widthD + 90;
 
             if (disableLegend)
                 return mainPanel;
@@ -366,7 +366,7 @@ namespace Pelvilor.CalcController.Wind.BR
         {
             double width = model.WideD;
             double height = model.LengthB;
-            // width and height are set up in the same order as lengthB and widthD1 in GetModel, so
+            // width and height are set up in the same order as lengthB and widthD in GetModel, so
             // the overlays cover the drawn roof exactly.
             UIComponents.Rotate(ref height, ref width);
 
@@ -443,15 +443,15 @@ namespace Pelvilor.CalcController.Wind.BR
             if (SelectedZone == ZoneTypes.Small)
                 SetSelectedZone(rSmall);
 
-            TextBlock l1 = GetLabel(Ps.Get("199"));
-            l1.FontSize = l1.FontSize + 2d;
-            l1.FontWeight = FontWeights.Bold;
-            Panel.SetZIndex(l1, 26);
+            TextBlock smallLabel = GetLabel(Ps.Get("199"));
+            smallLabel.FontSize = smallLabel.FontSize + 2d;
+            smallLabel.FontWeight = FontWeights.Bold;
+            Panel.SetZIndex(smallLabel, 26);
 
-            Canvas.SetLeft(l1, 60 + newWith);
-            Canvas.SetTop(l1, 40 + (rSmall.Height - l1.ActualHeight) / 2);
+            Canvas.SetLeft(smallLabel, 60 + newWith);
+            Canvas.SetTop(smallLabel, 40 + (rSmall.Height - smallLabel.ActualHeight) / 2);
 
-            int secondLabelIndex = mainPanel.Children.Add(l1);
+            int secondLabelIndex = mainPanel.Children.Add(smallLabel);
 
             return mainPanel;
         }
@@ -535,15 +535,15 @@ namespace Pelvilor.CalcController.Wind.BR
                 SetSelectedZone(rSmall);
             }
 
-            TextBlock l1 = GetLabel(Ps.Get("199"));
-            l1.FontSize = l1.FontSize + 2d;
-            l1.FontWeight = FontWeights.Bold;
-            Panel.SetZIndex(l1, 26);
+            TextBlock smallLabel = GetLabel(Ps.Get("199"));
+            smallLabel.FontSize = smallLabel.FontSize + 2d;
+            smallLabel.FontWeight = FontWeights.Bold;
+            Panel.SetZIndex(smallLabel, 26);
 
-            Canvas.SetLeft(l1, 60 + newWith);
-            Canvas.SetTop(l1, 40 + 30 + (rSmall.Height - l1.ActualHeight) / 2);
+            Canvas.SetLeft(smallLabel, 60 + newWith);
+            Canvas.SetTop(smallLabel, 40 + 30 + (rSmall.Height - smallLabel.ActualHeight) / 2);
 
-            int secondLabelIndex = mainPanel.Children.Add(l1);
+            int secondLabelIndex = mainPanel.Children.Add(smallLabel);
 
             return mainPanel;
         }
@@ -635,66 +635,66 @@ namespace Pelvilor.CalcController.Wind.BR
             Canvas.SetTop(panel, StartY);
             panel.Orientation = Orientation.Horizontal;
 
-            StackPanel panel1 = new StackPanel();
+            StackPanel leftColumn = new StackPanel();
 
             TextBlock legendTitle = GetLabel();
-            panel1.Children.Add(legendTitle);
+            leftColumn.Children.Add(legendTitle);
 
             //modul E
-            TextBlock header2 = GetLabel();
+            TextBlock regionELabel = GetLabel();
             // The indexer by property name requires the region entry to exist, so CalulateCpe10
             // (and CalulateW10 for load values) must have run.
-            header2.Text = GetModelValue(model.RegionResults[TypeRegion.WLTmoduleE][proterty], converter);
+            regionELabel.Text = GetModelValue(model.RegionResults[TypeRegion.WLTmoduleE][proterty], converter);
             if (unit != null)
-                UIComponents.SetLabelContentWithBaselineAlignment(this, ref header2, unit);
-            header2.Background = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#FFFFEBCD"));
-            panel1.Children.Add(header2);
+                UIComponents.SetLabelContentWithBaselineAlignment(this, ref regionELabel, unit);
+            regionELabel.Background = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#FFFFEBCD"));
+            leftColumn.Children.Add(regionELabel);
 
 
             // The second argument, false, makes the arrows point right. Widths of 20 at the top
             // and 50 at the bottom draw a trapezoid that widens downward.
-            Canvas canvasL4 = GetArrowsModel(model, false, 20.0, 50.0);
+            Canvas rightArrows = GetArrowsModel(model, false, 20.0, 50.0);
             Canvas.SetTop(panel, StartY);
-            panel1.Children.Add(canvasL4);
+            leftColumn.Children.Add(rightArrows);
 
             //modul D
-            TextBlock header1 = GetLabel();
-            header1.Text = GetModelValue(model.RegionResults[TypeRegion.WLTmoduleD][proterty], converter);
+            TextBlock regionDLabel = GetLabel();
+            regionDLabel.Text = GetModelValue(model.RegionResults[TypeRegion.WLTmoduleD][proterty], converter);
             if (unit != null)
-                UIComponents.SetLabelContentWithBaselineAlignment(this, ref header1, unit);
-            header1.Background = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#FFFFF0F5"));
+                UIComponents.SetLabelContentWithBaselineAlignment(this, ref regionDLabel, unit);
+            regionDLabel.Background = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#FFFFF0F5"));
 
-            panel1.Children.Add(header1);
+            leftColumn.Children.Add(regionDLabel);
 
-            panel.Children.Add(panel1);
+            panel.Children.Add(leftColumn);
 
-            StackPanel panel2 = new StackPanel();
+            StackPanel rightColumn = new StackPanel();
 
-            TextBlock legendTitle1 = GetLabel();
-            panel2.Children.Add(legendTitle1);
+            TextBlock rightLegendTitle = GetLabel();
+            rightColumn.Children.Add(rightLegendTitle);
 
             //modul G
-            TextBlock header4 = GetLabel();
-            header4.Text = GetModelValue(model.RegionResults[TypeRegion.WLTmoduleG][proterty], converter);
+            TextBlock regionGLabel = GetLabel();
+            regionGLabel.Text = GetModelValue(model.RegionResults[TypeRegion.WLTmoduleG][proterty], converter);
             if (unit != null)
-                UIComponents.SetLabelContentWithBaselineAlignment(this, ref header4, unit);
+                UIComponents.SetLabelContentWithBaselineAlignment(this, ref regionGLabel, unit);
 
-            header4.Background = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#FFFFEBCD"));
-            panel2.Children.Add(header4);
+            regionGLabel.Background = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#FFFFEBCD"));
+            rightColumn.Children.Add(regionGLabel);
 
-            Canvas canvasL3 = GetArrowsModel(model, true, 20.0, 50.0);
+            Canvas leftArrows = GetArrowsModel(model, true, 20.0, 50.0);
             Canvas.SetTop(panel, StartY);
-            panel2.Children.Add(canvasL3);
+            rightColumn.Children.Add(leftArrows);
 
             //modul F
-            TextBlock header3 = GetLabel();
-            header3.Text = GetModelValue(model.RegionResults[TypeRegion.WLTmoduleF][proterty], converter);
+            TextBlock regionFLabel = GetLabel();
+            regionFLabel.Text = GetModelValue(model.RegionResults[TypeRegion.WLTmoduleF][proterty], converter);
             if (unit != null)
-                UIComponents.SetLabelContentWithBaselineAlignment(this, ref header3, unit);
-            header3.Background = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#FFFFF0F5"));
-            panel2.Children.Add(header3);
+                UIComponents.SetLabelContentWithBaselineAlignment(this, ref regionFLabel, unit);
+            regionFLabel.Background = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#FFFFF0F5"));
+            rightColumn.Children.Add(regionFLabel);
 
-            panel.Children.Add(panel2);
+            panel.Children.Add(rightColumn);
 
             // The panel is measured and arranged right after it is added, so that its ActualWidth
             // and ActualHeight can be used to grow the host canvas.
@@ -751,7 +751,7 @@ namespace Pelvilor.CalcController.Wind.BR
             // arrows line up beside the plan.
             UIComponents.Rotate(ref h, ref b);
 
-            Line elementLine1 = new Line()
+            Line leftEdge = new Line()
             {
                 Stroke = new SolidColorBrush(Colors.Black),
                 StrokeThickness = 1.0,
@@ -760,10 +760,10 @@ namespace Pelvilor.CalcController.Wind.BR
                 Y1 = 0.0,
                 Y2 = 0.0 + b
             };
-            Panel.SetZIndex(elementLine1, 20);
-            canvas.Children.Add(elementLine1);
+            Panel.SetZIndex(leftEdge, 20);
+            canvas.Children.Add(leftEdge);
 
-            Line elementLine3 = new Line()
+            Line slantedEdge = new Line()
             {
                 Stroke = new SolidColorBrush(Colors.Black),
                 StrokeThickness = 1.0,
@@ -772,10 +772,10 @@ namespace Pelvilor.CalcController.Wind.BR
                 Y1 = 0.0,
                 Y2 = 0.0 + b
             };
-            Panel.SetZIndex(elementLine3, 20);
-            int index2 = canvas.Children.Add(elementLine3);
+            Panel.SetZIndex(slantedEdge, 20);
+            int slantedEdgeIndex = canvas.Children.Add(slantedEdge);
             
-            Line elementLine5 = new Line()
+            Line topLine = new Line()
             {
                 Stroke = new SolidColorBrush(Colors.Black),
                 StrokeThickness = 1.0,
@@ -784,14 +784,14 @@ namespace Pelvilor.CalcController.Wind.BR
                 Y1 = 0.0,
                 Y2 = 0.0
             };
-            Panel.SetZIndex(elementLine5, 20);
-            int index4 = canvas.Children.Add(elementLine5);
+            Panel.SetZIndex(topLine, 20);
+            int topLineIndex = canvas.Children.Add(topLine);
             if (pointsLeft)
                 canvas.Children.Add(GetArrowHead(pointsLeft));
             else
                 canvas.Children.Add(GetArrowHead(pointsLeft, (0.0 + topWidth)));
             
-            Line elementLine6 = new Line()
+            Line bottomLine = new Line()
             {
                 Stroke = new SolidColorBrush(Colors.Black),
                 StrokeThickness = 1.0,
@@ -800,18 +800,18 @@ namespace Pelvilor.CalcController.Wind.BR
                 Y1 = 0.0 + b,
                 Y2 = 0.0 + b
             };
-            Panel.SetZIndex(elementLine6, 20);
-            int index7 = canvas.Children.Add(elementLine6); 
+            Panel.SetZIndex(bottomLine, 20);
+            int bottomLineIndex = canvas.Children.Add(bottomLine); 
             if (pointsLeft)
             {
                 canvas.Children.Add(GetArrowHead(pointsLeft, 0.0, 0.0 + b));
             }
             else
             {
-                int indexPfl2 = canvas.Children.Add(GetArrowHead(pointsLeft, (0.0 + bottomWidth), (0.0 + b)));
+                int bottomHeadIndex = canvas.Children.Add(GetArrowHead(pointsLeft, (0.0 + bottomWidth), (0.0 + b)));
             }
 
-            Line elementl7 = new Line()
+            Line middleLine = new Line()
             {
                 Stroke = new SolidColorBrush(Colors.Black),
                 StrokeThickness = 1.0,
@@ -820,15 +820,15 @@ namespace Pelvilor.CalcController.Wind.BR
                 Y1 = 0.0 + b / 2,
                 Y2 = 0.0 + b / 2
             };
-            Panel.SetZIndex(elementl7, 20);
-            int index8 = canvas.Children.Add(elementl7);
+            Panel.SetZIndex(middleLine, 20);
+            int middleLineIndex = canvas.Children.Add(middleLine);
             if (pointsLeft)
             {
-                int indexPfl5 = canvas.Children.Add(GetArrowHead(pointsLeft, 0.0, 0.0 + b / 2));
+                int middleHeadIndex = canvas.Children.Add(GetArrowHead(pointsLeft, 0.0, 0.0 + b / 2));
             }
             else
             {
-                int indexPfl6 = canvas.Children.Add(GetArrowHead(pointsLeft, (0.0 + (bottomWidth + topWidth) / 2), (0.0 + b / 2)));
+                int middleHeadIndex = canvas.Children.Add(GetArrowHead(pointsLeft, (0.0 + (bottomWidth + topWidth) / 2), (0.0 + b / 2)));
             }
             
             // The factors interpolate the slanted edge at the quarter points, whichever end is
@@ -838,7 +838,7 @@ namespace Pelvilor.CalcController.Wind.BR
             int lowerFactor = topWidth > bottomWidth ? 1 : 3;
             double widthDiff = Math.Abs(bottomWidth - topWidth);
             double minWidth = Math.Min(topWidth, bottomWidth);
-            Line elementLine2 = new Line()
+            Line upperQuarterLine = new Line()
             {
                 Stroke = new SolidColorBrush(Colors.Black),
                 StrokeThickness = 1.0,
@@ -847,17 +847,17 @@ namespace Pelvilor.CalcController.Wind.BR
                 Y1 = 0.0 + b / 4.0,
                 Y2 = 0.0 + b / 4.0
             };
-            Panel.SetZIndex(elementLine2, 20);
-            int index9 = canvas.Children.Add(elementLine2);
+            Panel.SetZIndex(upperQuarterLine, 20);
+            int upperQuarterLineIndex = canvas.Children.Add(upperQuarterLine);
             if (pointsLeft)
             {
                 canvas.Children.Add(GetArrowHead(pointsLeft, 0.0, 0.0 + b / 4.0));
             }
             else
             {
-                int indexPfl3 = canvas.Children.Add(GetArrowHead(pointsLeft, (minWidth + upperFactor * widthDiff / 4.0), (0.0 + b / 4.0)));
+                int upperQuarterHeadIndex = canvas.Children.Add(GetArrowHead(pointsLeft, (minWidth + upperFactor * widthDiff / 4.0), (0.0 + b / 4.0)));
             }
-            Line elementLine4 = new Line()
+            Line lowerQuarterLine = new Line()
             {
                 Stroke = new SolidColorBrush(Colors.Black),
                 StrokeThickness = 1.0,
@@ -866,15 +866,15 @@ namespace Pelvilor.CalcController.Wind.BR
                 Y1 = 0.0 + 3.0 * b / 4.0,
                 Y2 = 0.0 + 3.0 * b / 4.0
             };
-            Panel.SetZIndex(elementLine4, 20);
-            int index10 = canvas.Children.Add(elementLine4);
+            Panel.SetZIndex(lowerQuarterLine, 20);
+            int lowerQuarterLineIndex = canvas.Children.Add(lowerQuarterLine);
             if (pointsLeft)
             {
-                int indexPfl4 = canvas.Children.Add(GetArrowHead(pointsLeft, 0.0, 0.0 + 3.0 * b / 4.0));
+                int lowerQuarterHeadIndex = canvas.Children.Add(GetArrowHead(pointsLeft, 0.0, 0.0 + 3.0 * b / 4.0));
             }
             else
             {
-                int indexPfl7 = canvas.Children.Add(GetArrowHead(pointsLeft, (minWidth + lowerFactor * widthDiff / 4.0), (0.0 + 3.0 * b / 4.0)));
+                int lowerQuarterHeadIndex = canvas.Children.Add(GetArrowHead(pointsLeft, (minWidth + lowerFactor * widthDiff / 4.0), (0.0 + 3.0 * b / 4.0)));
             }
             // The width reserves top plus bottom width rather than the larger of the two. The
             // extra 10 in height leaves room for the lowest arrowhead.
@@ -891,59 +891,59 @@ namespace Pelvilor.CalcController.Wind.BR
             Canvas.SetTop(panel, StartY);
             panel.Orientation = Orientation.Horizontal;
 
-            StackPanel panel1 = new StackPanel();
+            StackPanel leftColumn = new StackPanel();
 
             TextBlock legendTitle = GetLabel();
-            panel1.Children.Add(legendTitle);
+            leftColumn.Children.Add(legendTitle);
             
             //modul I
-            TextBlock header1 = GetLabel();
-            header1.Text = GetModelValue(model.RegionResults[TypeRegion.WLTmoduleI][proterty], converter);
+            TextBlock regionILabel = GetLabel();
+            regionILabel.Text = GetModelValue(model.RegionResults[TypeRegion.WLTmoduleI][proterty], converter);
             if (unit!=null)
-                UIComponents.SetLabelContentWithBaselineAlignment(this, ref header1, unit);
-            header1.Background = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#FFFFEBCD"));
-            panel1.Children.Add(header1);
+                UIComponents.SetLabelContentWithBaselineAlignment(this, ref regionILabel, unit);
+            regionILabel.Background = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#FFFFEBCD"));
+            leftColumn.Children.Add(regionILabel);
 
-            Canvas canvasL4 = GetArrowsModel(model, true, 50.0, 20.0);
+            Canvas leftArrows = GetArrowsModel(model, true, 50.0, 20.0);
             Canvas.SetTop(panel, StartY);
-            panel1.Children.Add(canvasL4);
+            leftColumn.Children.Add(leftArrows);
 
             //modul H
-            TextBlock header2 = GetLabel();
-            header2.Text = GetModelValue(model.RegionResults[TypeRegion.WLTmoduleH][proterty], converter);
+            TextBlock regionHLabel = GetLabel();
+            regionHLabel.Text = GetModelValue(model.RegionResults[TypeRegion.WLTmoduleH][proterty], converter);
             if (unit != null)
-                UIComponents.SetLabelContentWithBaselineAlignment(this, ref header2, unit);
-            header2.Background = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#FFFFF0F5"));
-            panel1.Children.Add(header2);
+                UIComponents.SetLabelContentWithBaselineAlignment(this, ref regionHLabel, unit);
+            regionHLabel.Background = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#FFFFF0F5"));
+            leftColumn.Children.Add(regionHLabel);
 
-            panel.Children.Add(panel1);
+            panel.Children.Add(leftColumn);
 
-            StackPanel panel2 = new StackPanel();
+            StackPanel rightColumn = new StackPanel();
 
-            TextBlock legendTitle1 = GetLabel();
-            panel2.Children.Add(legendTitle1);
+            TextBlock rightLegendTitle = GetLabel();
+            rightColumn.Children.Add(rightLegendTitle);
 
             //modul K
-            TextBlock header3 = GetLabel();
-            header3.Text = GetModelValue(model.RegionResults[TypeRegion.WLTmoduleK][proterty], converter);
+            TextBlock regionKLabel = GetLabel();
+            regionKLabel.Text = GetModelValue(model.RegionResults[TypeRegion.WLTmoduleK][proterty], converter);
             if (unit != null)
-                UIComponents.SetLabelContentWithBaselineAlignment(this, ref header3, unit);
-            header3.Background = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#FFFFEBCD"));
-            panel2.Children.Add(header3);
+                UIComponents.SetLabelContentWithBaselineAlignment(this, ref regionKLabel, unit);
+            regionKLabel.Background = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#FFFFEBCD"));
+            rightColumn.Children.Add(regionKLabel);
 
-            Canvas canvasL3 = GetArrowsModel(model, false, 50.0, 20.0);
+            Canvas rightArrows = GetArrowsModel(model, false, 50.0, 20.0);
             Canvas.SetTop(panel, StartY);
-            panel2.Children.Add(canvasL3);
+            rightColumn.Children.Add(rightArrows);
 
             //modul J
-            TextBlock header4 = GetLabel();
-            header4.Text = GetModelValue(model.RegionResults[TypeRegion.WLTmoduleJ][proterty], converter);
+            TextBlock regionJLabel = GetLabel();
+            regionJLabel.Text = GetModelValue(model.RegionResults[TypeRegion.WLTmoduleJ][proterty], converter);
             if (unit != null)
-                UIComponents.SetLabelContentWithBaselineAlignment(this, ref header4, unit);
-            header4.Background = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#FFFFF0F5"));
-            panel2.Children.Add(header4);
+                UIComponents.SetLabelContentWithBaselineAlignment(this, ref regionJLabel, unit);
+            regionJLabel.Background = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#FFFFF0F5"));
+            rightColumn.Children.Add(regionJLabel);
 
-            panel.Children.Add(panel2);
+            panel.Children.Add(rightColumn);
 
             int canvasChildIndex = canvasPanel.Children.Add(panel);
 
