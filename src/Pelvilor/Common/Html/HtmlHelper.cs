@@ -753,9 +753,9 @@ namespace Pelvilor.Common.Html
 					object header = c.Header;
 
 					// Line breaks in a string header become <br/> so they survive in the HTML.
-					if (header is string header1 && header1.Contains(Environment.NewLine))
+					if (header is string headerText && headerText.Contains(Environment.NewLine))
 					{
-						header = header1.Replace(Environment.NewLine, NewLine);
+						header = headerText.Replace(Environment.NewLine, NewLine);
 					}
 
 					sb.AppendFormat("><div>{0}</div>", header);
@@ -1022,32 +1022,32 @@ namespace Pelvilor.Common.Html
 				return 1;
 			}
 
-			IList<TableColumnDefinitionRef> list;
+			IList<TableColumnDefinitionRef> rowColumns;
 			if (map.ContainsKey(row))
 			{
-				list = map[row];
+				rowColumns = map[row];
 			}
 			else
 			{
-				list = new List<TableColumnDefinitionRef>();
-				map.Add(row, list);
+				rowColumns = new List<TableColumnDefinitionRef>();
+				map.Add(row, rowColumns);
 			}
 
 			int n = 0;
-			foreach (TableColumnDefinition column2 in columnsDefinition)
+			foreach (TableColumnDefinition childColumn in columnsDefinition)
 			{
 				TableColumnDefinitionRef item = new TableColumnDefinitionRef
 				{
-					ColumnDefinition = column2,
+					ColumnDefinition = childColumn,
 					MasterColumn = master,
 					RowSpan = 1
 				};
 
 				// The recursion runs before item.ColSpan is set. The child's leaf count becomes
 				// this cell's colspan.
-				int span = GetColumnSpan(item, column2.ColumnsDefinition, map, rows, ref column, row + 1);
+				int span = GetColumnSpan(item, childColumn.ColumnsDefinition, map, rows, ref column, row + 1);
 				item.ColSpan = span;
-				list.Add(item);
+				rowColumns.Add(item);
 				n += span;
 			}
 

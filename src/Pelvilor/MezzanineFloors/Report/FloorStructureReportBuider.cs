@@ -198,8 +198,8 @@ namespace Pelvilor.MezzanineFloors.Report
 			{
 				for (int j = 0; j < floorStructureResults.BeamsB.Count; j++)
 				{
-					ProfileResult profileResults2 = GetProfileResults(floorStructureResults.BeamsB[j]);
-					AddFireProfileResultsOut(fireResults, profileResults2, data.FloorBeamLengthB);
+					ProfileResult profileResultsB = GetProfileResults(floorStructureResults.BeamsB[j]);
+					AddFireProfileResultsOut(fireResults, profileResultsB, data.FloorBeamLengthB);
 				}
 			}
 			ProfileResult girderProfileResults = GetProfileResults(floorStructureResults.Girders);
@@ -601,11 +601,11 @@ namespace Pelvilor.MezzanineFloors.Report
 				{
 					for (int j = 0; j < results.BeamsA.Count; j++)
 					{
-						ProfileResult profileResult2 = results.BeamsA[j].ProfileResults[results.BeamsA[j].SelectedResultIndex].ProfileResult;
-						profileResult2.AddCriticalCombinationsIndex(criticalCombinationsIndex);
+						ProfileResult profileResultA = results.BeamsA[j].ProfileResults[results.BeamsA[j].SelectedResultIndex].ProfileResult;
+						profileResultA.AddCriticalCombinationsIndex(criticalCombinationsIndex);
 						// Group names are 1-based, such as A1 and A2, and BeamsGroupsA is read at
 						// the same index as the results.
-						WriteBeamsResultsRow(sb, profileResult2, "A" + (j + 1), data.BeamsGroupsA[j].LoadWidth, data);
+						WriteBeamsResultsRow(sb, profileResultA, "A" + (j + 1), data.BeamsGroupsA[j].LoadWidth, data);
 					}
 					break;
 				}
@@ -613,9 +613,9 @@ namespace Pelvilor.MezzanineFloors.Report
 				{
 					for (int k = 0; k < results.BeamsB.Count; k++)
 					{
-						ProfileResult profileResult3 = results.BeamsB[k].ProfileResults[results.BeamsB[k].SelectedResultIndex].ProfileResult;
-						profileResult3.AddCriticalCombinationsIndex(criticalCombinationsIndex);
-						WriteBeamsResultsRow(sb, profileResult3, "B" + (k + 1), data.BeamsGroupsB[k].LoadWidth, data);
+						ProfileResult profileResultB = results.BeamsB[k].ProfileResults[results.BeamsB[k].SelectedResultIndex].ProfileResult;
+						profileResultB.AddCriticalCombinationsIndex(criticalCombinationsIndex);
+						WriteBeamsResultsRow(sb, profileResultB, "B" + (k + 1), data.BeamsGroupsB[k].LoadWidth, data);
 					}
 					break;
 				}
@@ -680,10 +680,10 @@ namespace Pelvilor.MezzanineFloors.Report
 			{
 				for (int j = 0; j < results.BeamsA.Count; j++)
 				{
-					FloorBeamResults floorBeamResults2 = results.BeamsA[j];
-					FloorBeamResult floorBeamResult2 = floorBeamResults2.ProfileResults[floorBeamResults2.SelectedResultIndex];
-					floorBeamResult2.ProfileResult.AddCriticalCombinationsIndex(criticalCombinationsIndex);
-					WriteBeamsResultsTable(type, sb, floorBeamResult2.ProfileResult, floorBeamResult2.Fem, floorBeamResult2.FemFireResistance, floorBeamResults2.LoadingResults, "A" + (j + 1), data.BeamsGroupsA[j].LoadWidth, string.Empty, data);
+					FloorBeamResults floorBeamResultsA = results.BeamsA[j];
+					FloorBeamResult floorBeamResultA = floorBeamResultsA.ProfileResults[floorBeamResultsA.SelectedResultIndex];
+					floorBeamResultA.ProfileResult.AddCriticalCombinationsIndex(criticalCombinationsIndex);
+					WriteBeamsResultsTable(type, sb, floorBeamResultA.ProfileResult, floorBeamResultA.Fem, floorBeamResultA.FemFireResistance, floorBeamResultsA.LoadingResults, "A" + (j + 1), data.BeamsGroupsA[j].LoadWidth, string.Empty, data);
 				}
 				break;
 			}
@@ -691,10 +691,10 @@ namespace Pelvilor.MezzanineFloors.Report
 			{
 				for (int k = 0; k < results.BeamsB.Count; k++)
 				{
-					FloorBeamResults floorBeamResults3 = results.BeamsB[k];
-					FloorBeamResult floorBeamResult3 = floorBeamResults3.ProfileResults[floorBeamResults3.SelectedResultIndex];
-					floorBeamResult3.ProfileResult.AddCriticalCombinationsIndex(criticalCombinationsIndex);
-					WriteBeamsResultsTable(type, sb, floorBeamResult3.ProfileResult, floorBeamResult3.Fem, floorBeamResult3.FemFireResistance, floorBeamResults3.LoadingResults, "B" + (k + 1), data.BeamsGroupsB[k].LoadWidth, string.Empty, data);
+					FloorBeamResults floorBeamResultsB = results.BeamsB[k];
+					FloorBeamResult floorBeamResultB = floorBeamResultsB.ProfileResults[floorBeamResultsB.SelectedResultIndex];
+					floorBeamResultB.ProfileResult.AddCriticalCombinationsIndex(criticalCombinationsIndex);
+					WriteBeamsResultsTable(type, sb, floorBeamResultB.ProfileResult, floorBeamResultB.Fem, floorBeamResultB.FemFireResistance, floorBeamResultsB.LoadingResults, "B" + (k + 1), data.BeamsGroupsB[k].LoadWidth, string.Empty, data);
 				}
 				break;
 			}
