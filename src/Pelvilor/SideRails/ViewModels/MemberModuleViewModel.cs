@@ -1366,10 +1366,10 @@ namespace Pelvilor.SideRails.ViewModels
             sheetKombinace.ClearContent(19, 3, 21, 6);
             sheetKombinace.ClearContent(19, 9, 21, 9);
 
-            var kN2 = criticalCombis.Where(c => c.Item1.CombinationFormula == CombinationFormula.LifeTime).ToList();
-            for (int i = 0; i < kN2.Count; i++)
+            var lifeTimeCombis = criticalCombis.Where(c => c.Item1.CombinationFormula == CombinationFormula.LifeTime).ToList();
+            for (int i = 0; i < lifeTimeCombis.Count; i++)
             {
-                var item = kN2[i];
+                var item = lifeTimeCombis[i];
                 var result = CombiProvider.EvaluateNew(loadingZ, new List<CombinationCritical> { item.Item1 });
                 sheetKombinace.SetValue(19 + MoveAccId(i, item.Item1, userCombi), 5, item.Item1.Description + " & " + item.Item2.Description);
                 sheetKombinace.SetNumber(19 + MoveAccId(i, item.Item1, userCombi), 6, Math.Abs(result.Item3 / 1000));
@@ -1499,8 +1499,8 @@ namespace Pelvilor.SideRails.ViewModels
             {
                 int row = 59;
                 var item = criticalCombis[i];
-                double local1 = 0;
-                double local2 = 0;
+                double combinedLoadZ = 0;
+                double combinedLoadY = 0;
 
                 sheetKombinace.AddCombiType(row - 1, column, item.Item1);
 
@@ -1514,13 +1514,13 @@ namespace Pelvilor.SideRails.ViewModels
                         sheetKombinace.SetNumber(row, column + 1, Math.Abs(loadingZ[load.TypeOfLoadCase] / 1000));
                         sheetKombinace.SetNumber(row + 1, column + 1, Math.Abs(load.Coeff));
 
-                        local1 += loadingZ[load.TypeOfLoadCase] * load.Coeff;
+                        combinedLoadZ += loadingZ[load.TypeOfLoadCase] * load.Coeff;
 
                         row += 3;
                     }
                 }
 
-                sheetKombinace.SetNumber(77, column + 1, Math.Abs(local1 / 1000));
+                sheetKombinace.SetNumber(77, column + 1, Math.Abs(combinedLoadZ / 1000));
 
                 column += 2;
                 row = 59;
@@ -1534,13 +1534,13 @@ namespace Pelvilor.SideRails.ViewModels
                         sheetKombinace.SetNumber(row, column, Math.Abs(loadingY[load.TypeOfLoadCase] / 1000));
                         sheetKombinace.SetNumber(row + 1, column, Math.Abs(load.Coeff));
 
-                        local2 += loadingY[load.TypeOfLoadCase] * load.Coeff;
+                        combinedLoadY += loadingY[load.TypeOfLoadCase] * load.Coeff;
 
                         row += 3;
                     }
                 }
 
-                sheetKombinace.SetNumber(77, column, Math.Abs(local2 / 1000));
+                sheetKombinace.SetNumber(77, column, Math.Abs(combinedLoadY / 1000));
 
                 column += 3;
             }

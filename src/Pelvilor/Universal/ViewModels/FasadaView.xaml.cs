@@ -2090,11 +2090,11 @@ namespace Pelvilor.Universal.ViewModels
 
                         FillCombinationsToExcel(data, sheetKombinace, combinations, parameters, loadsDictionary);
 
-                        const int cells2 = 5;
+                        const int resultsColumn = 5;
                         // Výsledky
                         //clear
-                        sheetZadani.ClearContent(22, cells2 - 2, 22, cells2 + 3);
-                        sheetZadani.ClearContent(27, cells2 - 2, 27, cells2 + 3);
+                        sheetZadani.ClearContent(22, resultsColumn - 2, 22, resultsColumn + 3);
+                        sheetZadani.ClearContent(27, resultsColumn - 2, 27, resultsColumn + 3);
                         sheetZadani.ClearContent(7, 23, 7, 33);
                         sheetZadani.ClearContent(12, 23, 12, 33);
 
@@ -2387,33 +2387,33 @@ namespace Pelvilor.Universal.ViewModels
             // stay empty.
             for(int i=0; i<=25; i++)
             {
-                var data1 = data.CombinationsAndLoadCases.LoadCases.FirstOrDefault(l => (int)l.TypeOfLoadCase == i);
-                if (data1 == null)
+                var loadCase = data.CombinationsAndLoadCases.LoadCases.FirstOrDefault(l => (int)l.TypeOfLoadCase == i);
+                if (loadCase == null)
                     continue;
 
-                if (!Single.IsNaN(data1.Gamma))
+                if (!Single.IsNaN(loadCase.Gamma))
                 {
-                    sheetKombinace.SetNumber(30 + i, 43, data1.Gamma);
+                    sheetKombinace.SetNumber(30 + i, 43, loadCase.Gamma);
                 }
 
-                if (!Single.IsNaN(data1.ξ))
+                if (!Single.IsNaN(loadCase.ξ))
                 {
-                    sheetKombinace.SetNumber(30 + i, 44, data1.ξ);
+                    sheetKombinace.SetNumber(30 + i, 44, loadCase.ξ);
                 }
 
-                if (!Single.IsNaN(data1.Psi0))
+                if (!Single.IsNaN(loadCase.Psi0))
                 {
-                    sheetKombinace.SetNumber(30 + i, 45, data1.Psi0);
+                    sheetKombinace.SetNumber(30 + i, 45, loadCase.Psi0);
                 }
 
-                if (!Single.IsNaN(data1.Psi1))
+                if (!Single.IsNaN(loadCase.Psi1))
                 {
-                    sheetKombinace.SetNumber(30 + i, 46, data1.Psi1);
+                    sheetKombinace.SetNumber(30 + i, 46, loadCase.Psi1);
                 }
 
-                if (!Single.IsNaN(data1.Psi2))
+                if (!Single.IsNaN(loadCase.Psi2))
                 {
-                    sheetKombinace.SetNumber(30 + i, 47, data1.Psi2);
+                    sheetKombinace.SetNumber(30 + i, 47, loadCase.Psi2);
                 }
             }
 

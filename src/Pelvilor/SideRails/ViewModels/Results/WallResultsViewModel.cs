@@ -209,9 +209,9 @@ namespace Pelvilor.SideRails.ViewModels.Results
         private static double GetRefHeight(SideRailsResults results)
         {
             var weights = new List<WeightRes>();
-            foreach (var result0 in results.Data)
+            foreach (var groupResult in results.Data)
             {
-                var sameSpanResultsSleeved = ((result0.Results as SameSpanResultsSleevedButt).ProfileResults);
+                var sameSpanResultsSleeved = ((groupResult.Results as SameSpanResultsSleevedButt).ProfileResults);
                 var groups = sameSpanResultsSleeved.GroupBy(r => r.ProfileHeight);
                 foreach (var resultsGroup in groups)
                 {
@@ -229,7 +229,7 @@ namespace Pelvilor.SideRails.ViewModels.Results
                     // there.
                     weightRes.Status = weightRes.Status & item.Status;
                     weightRes.Check = Math.Max(weightRes.Check, item.Check);
-                    weightRes.TotalWeight += item.UnitWeight * result0.BeamsInGroup;
+                    weightRes.TotalWeight += item.UnitWeight * groupResult.BeamsInGroup;
                     weightRes.Groups++;
                 }
             }
