@@ -186,45 +186,45 @@ namespace Pelvilor.Universal.ViewModels
 
 		private void SetWindLoadResults(ViewState windType, WindLoad windLoad)
 		{
-			IList<EvlatraZoneResult> list;
+			IList<EvlatraZoneResult> windZones;
 			switch (GetPdfPick(windType, windLoad))
 			{
 			case EvlatraPickModel.Longitudinal:
-				list = ((windType == ViewState.UniversalModuleWallGirt) ? windLoad.Evlatra.LongitudinalWallWind.AsReadOnly() : windLoad.Evlatra.LongitudinalWind.AsReadOnly());
+				windZones = ((windType == ViewState.UniversalModuleWallGirt) ? windLoad.Evlatra.LongitudinalWallWind.AsReadOnly() : windLoad.Evlatra.LongitudinalWind.AsReadOnly());
 				break;
 			case EvlatraPickModel.Transverse:
-				list = ((windType == ViewState.UniversalModuleWallGirt) ? windLoad.Evlatra.CrossWallWind.AsReadOnly() : windLoad.Evlatra.CrossWind.AsReadOnly());
+				windZones = ((windType == ViewState.UniversalModuleWallGirt) ? windLoad.Evlatra.CrossWallWind.AsReadOnly() : windLoad.Evlatra.CrossWind.AsReadOnly());
 				break;
 			default:
 				throw new NotImplementedException("OnRunWindLoad - not implemented EvlatraPickModel");
 			}
 			if (windType == ViewState.UniversalModuleWallGirt)
 			{
-				if (list.Any())
+				if (windZones.Any())
 				{
 					// The zone stored by name from the last run is preferred. If the name is not
 					// found, the first zone is used. An empty list leaves the loads unchanged.
-					EvlatraZoneResult evlatraZoneResult = list.FirstOrDefault((EvlatraZoneResult c) => c.Name == windLoad.WallWindZoneMark);
+					EvlatraZoneResult evlatraZoneResult = windZones.FirstOrDefault((EvlatraZoneResult c) => c.Name == windLoad.WallWindZoneMark);
 					if (evlatraZoneResult != null)
 					{
 						ApplyWallWindZone(evlatraZoneResult);
 					}
 					else
 					{
-						ApplyWallWindZone(list[0]);
+						ApplyWallWindZone(windZones[0]);
 					}
 				}
 			}
-			else if (list.Any())
+			else if (windZones.Any())
 			{
-				EvlatraZoneResult evlatraZoneResult2 = list.FirstOrDefault((EvlatraZoneResult c) => c.Name == windLoad.RoofWindZoneMark);
-				if (evlatraZoneResult2 != null)
+				EvlatraZoneResult roofZoneResult = windZones.FirstOrDefault((EvlatraZoneResult c) => c.Name == windLoad.RoofWindZoneMark);
+				if (roofZoneResult != null)
 				{
-					ApplyRoofWindZone(evlatraZoneResult2);
+					ApplyRoofWindZone(roofZoneResult);
 				}
 				else
 				{
-					ApplyRoofWindZone(list[0]);
+					ApplyRoofWindZone(windZones[0]);
 				}
 			}
 		}
@@ -477,10 +477,10 @@ namespace Pelvilor.Universal.ViewModels
 		{
 			DisableErrorsValidation();
 			FireResistanceData fireResistanceData = FireResistanceData;
-			FireResistanceData fireResistanceData2 = DialogService.ShowFireResistanceDialog(fireResistanceData, StabilityRestriction.NonRestrained, base.CountryCode, false);
-			if (fireResistanceData2 != null)
+			FireResistanceData editedFireResistanceData = DialogService.ShowFireResistanceDialog(fireResistanceData, StabilityRestriction.NonRestrained, base.CountryCode, false);
+			if (editedFireResistanceData != null)
 			{
-				FireResistanceData = fireResistanceData2;
+				FireResistanceData = editedFireResistanceData;
 				RaisePropertyChanged("FireResistanceVisible");
 				RaisePropertyChanged("FireResistanceInfo");
 				DeleteResultsRedrawScene();

@@ -128,10 +128,10 @@ namespace Pelvilor.Universal.ViewModels
                     return;
                 }
 
-                var oldValue = ActionCommand;
+                var oldActionCommand = ActionCommand;
                 actionCommand = value;
-                var newValue = ActionCommand;
-                OnPropertyChanged(nameof(ActionCommand), oldValue, newValue);
+                var newActionCommand = ActionCommand;
+                OnPropertyChanged(nameof(ActionCommand), oldActionCommand, newActionCommand);
 
             }
         }
@@ -149,10 +149,10 @@ namespace Pelvilor.Universal.ViewModels
                     return;
                 }
 
-                var oldValue = CalculationSettings;
+                var oldCalculationSettings = CalculationSettings;
                 calculationSettings = value;
-                var newValue = CalculationSettings;
-                OnPropertyChanged(nameof(CalculationSettings), oldValue, newValue);
+                var newCalculationSettings = CalculationSettings;
+                OnPropertyChanged(nameof(CalculationSettings), oldCalculationSettings, newCalculationSettings);
             }
         }
         public CalculationUniversalModuleData CalculationUniversalModuleData
@@ -174,13 +174,13 @@ namespace Pelvilor.Universal.ViewModels
 
                 // FireResistanceInfo is derived from FireResistanceData, so its old value is taken
                 // before assignment and its change is raised with the data change.
-                var oldValue1 = FireResistanceData;
-                var oldValue = FireResistanceInfo;
+                var oldFireResistanceData = FireResistanceData;
+                var oldFireResistanceInfo = FireResistanceInfo;
                 fireResistanceData = value;
-                var newValue = FireResistanceInfo;
-                OnPropertyChanged(nameof(FireResistanceInfo), oldValue, newValue);
-                var newValue1 = FireResistanceData;
-                OnPropertyChanged(nameof(FireResistanceData), oldValue1, newValue1);
+                var newFireResistanceInfo = FireResistanceInfo;
+                OnPropertyChanged(nameof(FireResistanceInfo), oldFireResistanceInfo, newFireResistanceInfo);
+                var newFireResistanceData = FireResistanceData;
+                OnPropertyChanged(nameof(FireResistanceData), oldFireResistanceData, newFireResistanceData);
 
             }
         }
@@ -196,15 +196,15 @@ namespace Pelvilor.Universal.ViewModels
                     return;
                 }
 
-                var oldValue1 = CombinationsAndLoadCases;
+                var oldCombinationsAndLoadCases = CombinationsAndLoadCases;
                 // UserCombinationUsed depends on the combinations, so it is captured and raised
                 // together with them.
-                var oldValue = UserCombinationUsed;
+                var oldUserCombinationUsed = UserCombinationUsed;
                 combinationsAndLoadCases = value;
-                var newValue = UserCombinationUsed;
-                OnPropertyChanged(nameof(UserCombinationUsed), oldValue, newValue);
-                var newValue1 = CombinationsAndLoadCases;
-                OnPropertyChanged(nameof(CombinationsAndLoadCases), oldValue1, newValue1);
+                var newUserCombinationUsed = UserCombinationUsed;
+                OnPropertyChanged(nameof(UserCombinationUsed), oldUserCombinationUsed, newUserCombinationUsed);
+                var newCombinationsAndLoadCases = CombinationsAndLoadCases;
+                OnPropertyChanged(nameof(CombinationsAndLoadCases), oldCombinationsAndLoadCases, newCombinationsAndLoadCases);
 
             }
         }
@@ -218,10 +218,10 @@ namespace Pelvilor.Universal.ViewModels
                     return;
                 }
 
-                var oldValue = LoadAreas;
+                var oldLoadAreas = LoadAreas;
                 loadAreas = value;
-                var newValue = LoadAreas;
-                OnPropertyChanged(nameof(LoadAreas), oldValue, newValue);
+                var newLoadAreas = LoadAreas;
+                OnPropertyChanged(nameof(LoadAreas), oldLoadAreas, newLoadAreas);
             }
         }
 
@@ -235,10 +235,10 @@ namespace Pelvilor.Universal.ViewModels
                     return;
                 }
 
-                var oldValue = Connections;
+                var oldConnections = Connections;
                 connections = value;
-                var newValue = Connections;
-                OnPropertyChanged(nameof(Connections), oldValue, newValue);
+                var newConnections = Connections;
+                OnPropertyChanged(nameof(Connections), oldConnections, newConnections);
             }
         }
         public List<Support> Supports
@@ -251,10 +251,10 @@ namespace Pelvilor.Universal.ViewModels
                     return;
                 }
 
-                var oldValue = Supports;
+                var oldSupports = Supports;
                 supports = value;
-                var newValue = Supports;
-                OnPropertyChanged(nameof(Supports), oldValue, newValue);
+                var newSupports = Supports;
+                OnPropertyChanged(nameof(Supports), oldSupports, newSupports);
             }
         }
         public LoadingArea LoadingArea
@@ -269,11 +269,11 @@ namespace Pelvilor.Universal.ViewModels
 
                 // The loading area changes the loads, so existing results are discarded and the
                 // scene is redrawn.
-                var oldValue = LoadingArea;
+                var oldLoadingArea = LoadingArea;
                 Set(() => LoadingArea, ref loadingArea, value);
                 DeleteResultsRedrawScene();
-                var newValue = LoadingArea;
-                OnPropertyChanged(nameof(LoadingArea), oldValue, newValue);
+                var newLoadingArea = LoadingArea;
+                OnPropertyChanged(nameof(LoadingArea), oldLoadingArea, newLoadingArea);
             }
         }
         public List<PointForce> PointForces
@@ -286,10 +286,10 @@ namespace Pelvilor.Universal.ViewModels
                     return;
                 }
 
-                var oldValue = PointForces;
+                var oldPointForces = PointForces;
                 pointForces = value;
-                var newValue = PointForces;
-                OnPropertyChanged(nameof(PointForces), oldValue, newValue);
+                var newPointForces = PointForces;
+                OnPropertyChanged(nameof(PointForces), oldPointForces, newPointForces);
             }
         }
 
@@ -305,12 +305,12 @@ namespace Pelvilor.Universal.ViewModels
 
                 // Switching point-force loading invalidates the results and the scene, in the same
                 // way as changing the loading area.
-                var oldValue = IsLoadForces;
+                var oldIsLoadForces = IsLoadForces;
                 Set(() => IsLoadForces, ref isLoadForces, value);
                 DeleteResultsRedrawScene();
                 RaisePropertiesChanged(nameof(IsLoadForces));
-                var newValue = IsLoadForces;
-                OnPropertyChanged(nameof(IsLoadForces), oldValue, newValue);
+                var newIsLoadForces = IsLoadForces;
+                OnPropertyChanged(nameof(IsLoadForces), oldIsLoadForces, newIsLoadForces);
             }
         }
 
@@ -325,10 +325,10 @@ namespace Pelvilor.Universal.ViewModels
                     return;
                 }
 
-                var oldValue = WallWindZones;
+                var oldWallWindZones = WallWindZones;
                 wallWindZones = value;
-                var newValue = WallWindZones;
-                OnPropertyChanged(nameof(WallWindZones), oldValue, newValue);
+                var newWallWindZones = WallWindZones;
+                OnPropertyChanged(nameof(WallWindZones), oldWallWindZones, newWallWindZones);
             }
         }
 
@@ -342,10 +342,10 @@ namespace Pelvilor.Universal.ViewModels
                     return;
                 }
 
-                var oldValue = ReferencedWindData;
+                var oldReferencedWindData = ReferencedWindData;
                 referencedWindData = value;
-                var newValue = ReferencedWindData;
-                OnPropertyChanged(nameof(ReferencedWindData), oldValue, newValue);
+                var newReferencedWindData = ReferencedWindData;
+                OnPropertyChanged(nameof(ReferencedWindData), oldReferencedWindData, newReferencedWindData);
             }
         }
 
@@ -395,16 +395,16 @@ namespace Pelvilor.Universal.ViewModels
                 // Length and Width read through Geometry, so their old values are captured before
                 // the field is swapped. A change event is raised for each of them as well as for
                 // Geometry.
-                var oldValue1 = Geometry;
-                var oldValue3 = Width;
-                var oldValue = Length;
+                var oldGeometry = Geometry;
+                var oldWidth = Width;
+                var oldLength = Length;
                 geometry = value;
-                var newValue = Length;
-                OnPropertyChanged(nameof(Length), oldValue, newValue);
-                var newValue3 = Width;
-                OnPropertyChanged(nameof(Width), oldValue3, newValue3);
-                var newValue1 = Geometry;
-                OnPropertyChanged(nameof(Geometry), oldValue1, newValue1);
+                var newLength = Length;
+                OnPropertyChanged(nameof(Length), oldLength, newLength);
+                var newWidth = Width;
+                OnPropertyChanged(nameof(Width), oldWidth, newWidth);
+                var newGeometry = Geometry;
+                OnPropertyChanged(nameof(Geometry), oldGeometry, newGeometry);
             }
         }
 
@@ -420,15 +420,15 @@ namespace Pelvilor.Universal.ViewModels
                     return;
                 }
 
-                var oldValue = Length;
+                var oldLength = Length;
                 // Changing the length discards every point force, including when the new length is
                 // longer. This runs before Geometry.Length is set, and a null PointForces or
                 // Geometry throws here.
                 PointForces.Clear();
                 Geometry.Length = value;
                 RaisePropertiesChanged(nameof(Length));
-                var newValue = Length;
-                OnPropertyChanged(nameof(Length), oldValue, newValue);
+                var newLength = Length;
+                OnPropertyChanged(nameof(Length), oldLength, newLength);
             }
         }
 
@@ -457,14 +457,14 @@ namespace Pelvilor.Universal.ViewModels
                     return;
                 }
 
-                var oldValue1 = Load;
+                var oldLoad = Load;
                 // IsLoads2Snow is derived from Load and is notified whenever Load is replaced.
-                var oldValue = IsLoads2Snow;
+                var oldIsLoads2Snow = IsLoads2Snow;
                 load = value;
-                var newValue = IsLoads2Snow;
-                OnPropertyChanged(nameof(IsLoads2Snow), oldValue, newValue);
-                var newValue1 = Load;
-                OnPropertyChanged(nameof(Load), oldValue1, newValue1);
+                var newIsLoads2Snow = IsLoads2Snow;
+                OnPropertyChanged(nameof(IsLoads2Snow), oldIsLoads2Snow, newIsLoads2Snow);
+                var newLoad = Load;
+                OnPropertyChanged(nameof(Load), oldLoad, newLoad);
 
             }
         }
@@ -479,10 +479,10 @@ namespace Pelvilor.Universal.ViewModels
                     return;
                 }
 
-                var oldValue = Load2;
+                var oldLoad2 = Load2;
                 load2 = value;
-                var newValue = Load2;
-                OnPropertyChanged(nameof(Load2), oldValue, newValue);
+                var newLoad2 = Load2;
+                OnPropertyChanged(nameof(Load2), oldLoad2, newLoad2);
             }
         }
 
@@ -496,10 +496,10 @@ namespace Pelvilor.Universal.ViewModels
                     return;
                 }
 
-                var oldValue = Other;
+                var oldOther = Other;
                 other = value;
-                var newValue = Other;
-                OnPropertyChanged(nameof(Other), oldValue, newValue);
+                var newOther = Other;
+                OnPropertyChanged(nameof(Other), oldOther, newOther);
             }
         }
 
@@ -516,18 +516,18 @@ namespace Pelvilor.Universal.ViewModels
                 // The old values are captured before the Results check. When there are no results
                 // the mode change is dropped without any notification, so the enum can only change
                 // after a calculation has produced results.
-                var oldValue1 = TrimmerViewModelEnum;
-                var oldValue = Scene2D;
+                var oldTrimmerViewModelEnum = TrimmerViewModelEnum;
+                var oldScene2D = Scene2D;
                 if (Results == null)
                 {
                     return;
                 }
 
                 trimmerViewModelEnum = value;
-                var newValue = Scene2D;
-                OnPropertyChanged(nameof(Scene2D), oldValue, newValue);
-                var newValue1 = TrimmerViewModelEnum;
-                OnPropertyChanged(nameof(TrimmerViewModelEnum), oldValue1, newValue1);
+                var newScene2D = Scene2D;
+                OnPropertyChanged(nameof(Scene2D), oldScene2D, newScene2D);
+                var newTrimmerViewModelEnum = TrimmerViewModelEnum;
+                OnPropertyChanged(nameof(TrimmerViewModelEnum), oldTrimmerViewModelEnum, newTrimmerViewModelEnum);
 
                 // Both names are raised a second time through RaisePropertiesChanged after
                 // OnPropertyChanged, so listeners on either mechanism see the change.
@@ -553,18 +553,18 @@ namespace Pelvilor.Universal.ViewModels
                     return;
                 }
 
-                var oldValue = SelectedConnection;
+                var oldSelectedConnection = SelectedConnection;
                 // The picture size depends on the selected connection, so height and width are
                 // re-raised on every selection change.
-                var oldValue1 = ConnectionPictureWidth;
-                var oldValue3 = ConnectionPictureHeight;
+                var oldConnectionPictureWidth = ConnectionPictureWidth;
+                var oldConnectionPictureHeight = ConnectionPictureHeight;
                 selectedConnection = value;
-                var newValue3 = ConnectionPictureHeight;
-                OnPropertyChanged(nameof(ConnectionPictureHeight), oldValue3, newValue3);
-                var newValue1 = ConnectionPictureWidth;
-                OnPropertyChanged(nameof(ConnectionPictureWidth), oldValue1, newValue1);
-                var newValue = SelectedConnection;
-                OnPropertyChanged(nameof(SelectedConnection), oldValue, newValue);
+                var newConnectionPictureHeight = ConnectionPictureHeight;
+                OnPropertyChanged(nameof(ConnectionPictureHeight), oldConnectionPictureHeight, newConnectionPictureHeight);
+                var newConnectionPictureWidth = ConnectionPictureWidth;
+                OnPropertyChanged(nameof(ConnectionPictureWidth), oldConnectionPictureWidth, newConnectionPictureWidth);
+                var newSelectedConnection = SelectedConnection;
+                OnPropertyChanged(nameof(SelectedConnection), oldSelectedConnection, newSelectedConnection);
             }
         }
         private SimpleConnectionResult ConnectionResult
@@ -577,10 +577,10 @@ namespace Pelvilor.Universal.ViewModels
                     return;
                 }
 
-                var oldValue = ConnectionResult;
+                var oldConnectionResult = ConnectionResult;
                 connectionResult = value;
-                var newValue = ConnectionResult;
-                OnPropertyChanged(nameof(ConnectionResult), oldValue, newValue);
+                var newConnectionResult = ConnectionResult;
+                OnPropertyChanged(nameof(ConnectionResult), oldConnectionResult, newConnectionResult);
             }
         }
 
@@ -713,28 +713,28 @@ namespace Pelvilor.Universal.ViewModels
                 // The TC angle changes which images are shown for positions 01 to 03. Each image
                 // and its visibility is captured before the field changes so that every change
                 // carries correct old and new values.
-                var oldValue21 = UseTCAngle;
-                var oldValue17 = DisplayedImage03Visible;
-                var oldValue13 = DisplayedImage03;
-                var oldValue9 = DisplayedImage02Visible;
-                var oldValue5 = DisplayedImage02;
-                var oldValue1 = DisplayedImage01Visible;
-                var oldValue = DisplayedImage01;
+                var oldUseTCAngle = UseTCAngle;
+                var oldDisplayedImage03Visible = DisplayedImage03Visible;
+                var oldDisplayedImage03 = DisplayedImage03;
+                var oldDisplayedImage02Visible = DisplayedImage02Visible;
+                var oldDisplayedImage02 = DisplayedImage02;
+                var oldDisplayedImage01Visible = DisplayedImage01Visible;
+                var oldDisplayedImage01 = DisplayedImage01;
                 useTCAngle = value;
-                var newValue = DisplayedImage01;
-                OnPropertyChanged(nameof(DisplayedImage01), oldValue, newValue);
-                var newValue1 = DisplayedImage01Visible;
-                OnPropertyChanged(nameof(DisplayedImage01Visible), oldValue1, newValue1);
-                var newValue5 = DisplayedImage02;
-                OnPropertyChanged(nameof(DisplayedImage02), oldValue5, newValue5);
-                var newValue9 = DisplayedImage02Visible;
-                OnPropertyChanged(nameof(DisplayedImage02Visible), oldValue9, newValue9);
-                var newValue13 = DisplayedImage03;
-                OnPropertyChanged(nameof(DisplayedImage03), oldValue13, newValue13);
-                var newValue17 = DisplayedImage03Visible;
-                OnPropertyChanged(nameof(DisplayedImage03Visible), oldValue17, newValue17);
-                var newValue21 = UseTCAngle;
-                OnPropertyChanged(nameof(UseTCAngle), oldValue21, newValue21);
+                var newDisplayedImage01 = DisplayedImage01;
+                OnPropertyChanged(nameof(DisplayedImage01), oldDisplayedImage01, newDisplayedImage01);
+                var newDisplayedImage01Visible = DisplayedImage01Visible;
+                OnPropertyChanged(nameof(DisplayedImage01Visible), oldDisplayedImage01Visible, newDisplayedImage01Visible);
+                var newDisplayedImage02 = DisplayedImage02;
+                OnPropertyChanged(nameof(DisplayedImage02), oldDisplayedImage02, newDisplayedImage02);
+                var newDisplayedImage02Visible = DisplayedImage02Visible;
+                OnPropertyChanged(nameof(DisplayedImage02Visible), oldDisplayedImage02Visible, newDisplayedImage02Visible);
+                var newDisplayedImage03 = DisplayedImage03;
+                OnPropertyChanged(nameof(DisplayedImage03), oldDisplayedImage03, newDisplayedImage03);
+                var newDisplayedImage03Visible = DisplayedImage03Visible;
+                OnPropertyChanged(nameof(DisplayedImage03Visible), oldDisplayedImage03Visible, newDisplayedImage03Visible);
+                var newUseTCAngle = UseTCAngle;
+                OnPropertyChanged(nameof(UseTCAngle), oldUseTCAngle, newUseTCAngle);
             }
         }
         public bool UseTCAngleReverse
@@ -748,16 +748,16 @@ namespace Pelvilor.Universal.ViewModels
                 }
 
                 // The reverse TC angle only changes image 03 and its visibility.
-                var oldValue9 = UseTCAngleReverse;
-                var oldValue5 = DisplayedImage03Visible;
-                var oldValue1 = DisplayedImage03;
+                var oldUseTCAngleReverse = UseTCAngleReverse;
+                var oldDisplayedImage03Visible = DisplayedImage03Visible;
+                var oldDisplayedImage03 = DisplayedImage03;
                 useTCAngleReverse = value;
-                var newValue1 = DisplayedImage03;
-                OnPropertyChanged(nameof(DisplayedImage03), oldValue1, newValue1);
-                var newValue5 = DisplayedImage03Visible;
-                OnPropertyChanged(nameof(DisplayedImage03Visible), oldValue5, newValue5);
-                var newValue9 = UseTCAngleReverse;
-                OnPropertyChanged(nameof(UseTCAngleReverse), oldValue9, newValue9);
+                var newDisplayedImage03 = DisplayedImage03;
+                OnPropertyChanged(nameof(DisplayedImage03), oldDisplayedImage03, newDisplayedImage03);
+                var newDisplayedImage03Visible = DisplayedImage03Visible;
+                OnPropertyChanged(nameof(DisplayedImage03Visible), oldDisplayedImage03Visible, newDisplayedImage03Visible);
+                var newUseTCAngleReverse = UseTCAngleReverse;
+                OnPropertyChanged(nameof(UseTCAngleReverse), oldUseTCAngleReverse, newUseTCAngleReverse);
             }
         }
         public bool DoubleProfile
@@ -771,16 +771,16 @@ namespace Pelvilor.Universal.ViewModels
                 }
 
                 // A doubled profile only changes image 01 and its visibility.
-                var oldValue9 = DoubleProfile;
-                var oldValue5 = DisplayedImage01Visible;
-                var oldValue1 = DisplayedImage01;
+                var oldDoubleProfile = DoubleProfile;
+                var oldDisplayedImage01Visible = DisplayedImage01Visible;
+                var oldDisplayedImage01 = DisplayedImage01;
                 doubleProfile = value;
-                var newValue1 = DisplayedImage01;
-                OnPropertyChanged(nameof(DisplayedImage01), oldValue1, newValue1);
-                var newValue5 = DisplayedImage01Visible;
-                OnPropertyChanged(nameof(DisplayedImage01Visible), oldValue5, newValue5);
-                var newValue9 = DoubleProfile;
-                OnPropertyChanged(nameof(DoubleProfile), oldValue9, newValue9);
+                var newDisplayedImage01 = DisplayedImage01;
+                OnPropertyChanged(nameof(DisplayedImage01), oldDisplayedImage01, newDisplayedImage01);
+                var newDisplayedImage01Visible = DisplayedImage01Visible;
+                OnPropertyChanged(nameof(DisplayedImage01Visible), oldDisplayedImage01Visible, newDisplayedImage01Visible);
+                var newDoubleProfile = DoubleProfile;
+                OnPropertyChanged(nameof(DoubleProfile), oldDoubleProfile, newDoubleProfile);
             }
         }
     }
