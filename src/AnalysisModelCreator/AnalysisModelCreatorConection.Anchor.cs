@@ -558,12 +558,12 @@ namespace AnalysisModelCreator
                     var steelMat1Fu = AnalysisModelCreatorOperations.GetMaterialFu(firstPlate.Material, firstPlate.Thickness);
                     var steelMat2Fu = AnalysisModelCreatorOperations.GetMaterialFu(secondPlate.Material, secondPlate.Thickness);
 
-                    var it1 = steelMat1Fu * firstPlate.Thickness;
-                    var it2 = steelMat2Fu * secondPlate.Thickness;
+                    var firstBearingStrength = steelMat1Fu * firstPlate.Thickness;
+                    var secondBearingStrength = steelMat2Fu * secondPlate.Thickness;
 
                     // The plate with the smaller fu times thickness governs bearing, so its
                     // thickness and fu go into the bolt property.
-                    if (it1 < it2)
+                    if (firstBearingStrength < secondBearingStrength)
                     {
                         thickness = firstPlate.Thickness;
                         fu = steelMat1Fu;

@@ -181,23 +181,23 @@ namespace AnalysisModelCreator
                             maxMdIndex = analysisModel.MaterialsDiagram.Max(md => md.ID);
                         }
                         maxMdIndex += 1;
-                        IMaterialDiagram md1 = new AnalysisModel.MaterialDiagram();
-                        md1.ID = maxMdIndex;
-                        nonlinMat.TID = md1.ID;
+                        IMaterialDiagram fireDiagram = new AnalysisModel.MaterialDiagram();
+                        fireDiagram.ID = maxMdIndex;
+                        nonlinMat.TID = fireDiagram.ID;
                         nonlinMat.Limit = plateMatFireDegradCurve[1].Y;
-                        analysisModel.MaterialsDiagram.Add(md1);
+                        analysisModel.MaterialsDiagram.Add(fireDiagram);
                         ITemperatureCurve2D curvePoints = plateMatFireDegradCurve;
                         for (int pointIndex = 0; pointIndex < curvePoints.Count; ++pointIndex)
                         {
                             double x = curvePoints[pointIndex].X;
                             double y = curvePoints[pointIndex].Y;
-                            md1.Values.Add(new Point(x, y));
+                            fireDiagram.Values.Add(new Point(x, y));
                         }
                         // This step relies on the model being an AnalysisModelK2, because only
                         // that type exposes MaterialsIso.
                         AnalysisModelK2 analysisModelK2 = analysisModel as AnalysisModelK2;
-                        Dictionary<int, MaterialIso> dictionary = analysisModelK2.MaterialsIso.ToDictionary(x => x.ID, x => x);
-                        if (dictionary.TryGetValue(nonlinMat.ID, out var materialIso))
+                        Dictionary<int, MaterialIso> materialsIsoById = analysisModelK2.MaterialsIso.ToDictionary(x => x.ID, x => x);
+                        if (materialsIsoById.TryGetValue(nonlinMat.ID, out var materialIso))
                         {
                             // E is the secant to the yield point, stress over strain of point 1.
                             // For example, 235 / 0.00112 is about 209800. G then follows from E

@@ -625,11 +625,11 @@ namespace ConModeler.ConnectionPlugIn
                     if (weld.WeldType.HasFlag(WeldTypeCode.ET_Double))
                     {
                         // for two sided weld we need two plates
-                        int weldPlateId1 = AnalysisModelCreatorOperations.GetProperWeldPlateId(weld.UniqueId, false);
-                        int weldPlateId2 = AnalysisModelCreatorOperations.GetProperWeldPlateId(weld.UniqueId, true);
+                        int frontWeldPlateId = AnalysisModelCreatorOperations.GetProperWeldPlateId(weld.UniqueId, false);
+                        int rearWeldPlateId = AnalysisModelCreatorOperations.GetProperWeldPlateId(weld.UniqueId, true);
 
-                        idResWeldToWeld.Add(weldPlateId1, weld);
-                        idResWeldToWeld.Add(weldPlateId2, weld);
+                        idResWeldToWeld.Add(frontWeldPlateId, weld);
+                        idResWeldToWeld.Add(rearWeldPlateId, weld);
                         continue;
                     }
                     else
@@ -901,15 +901,15 @@ namespace ConModeler.ConnectionPlugIn
                             double[] xy = new double[] { d, sigmaEquiv };
                             item.WeldStressDiagram.Add(xy);
 
-                            IPoint3D point3D1 = null;
-                            IPoint3D point3D2 = null;
+                            IPoint3D currPoint = null;
+                            IPoint3D prevPoint = null;
                             // A point is added at the current distance for every node. When the
                             // previous and current nodes both map to points, d grows by their
                             // distance and a second point is added at the new d.
-                            if (this.conItemFem.AnalysisModel.MapedNodes.TryGetValue(prev, out point3D2) &&
-                                this.conItemFem.AnalysisModel.MapedNodes.TryGetValue(curr, out point3D1))
+                            if (this.conItemFem.AnalysisModel.MapedNodes.TryGetValue(prev, out prevPoint) &&
+                                this.conItemFem.AnalysisModel.MapedNodes.TryGetValue(curr, out currPoint))
                             {
-                                double distance = CI.Geometry3D.GeomOperation.Distance(point3D2, point3D1);
+                                double distance = CI.Geometry3D.GeomOperation.Distance(prevPoint, currPoint);
                                 d += distance;
                                 sigmaEquiv = nodeEntry.Value[4];
                                 double[] xy2 = new double[] { d, sigmaEquiv };
@@ -945,12 +945,12 @@ namespace ConModeler.ConnectionPlugIn
                         {
                             concreteBlockCheckResData.AeffCenterGravity = CheckDispatcher.AeffCenterGravity(concreteBlockCheckResData.EffAreaOfBasePlates, basePlateBlock.LCS);
 
-                            string nasPath4 = string.Empty;
-                            if (this.conItemFem.NasPaths.TryGetValue(concreteBlockCheckResData.LoadCaseId, out nasPath4))
+                            string nasPath = string.Empty;
+                            if (this.conItemFem.NasPaths.TryGetValue(concreteBlockCheckResData.LoadCaseId, out nasPath))
                             {
-                                this.conItemFem.AnalysisModel.Directory = Path.GetDirectoryName(nasPath4);
-                                ISolverStatus solverStatus4;
-                                if (this.conItemFem.AnalysisModel.SolverStatus(out solverStatus4))
+                                this.conItemFem.AnalysisModel.Directory = Path.GetDirectoryName(nasPath);
+                                ISolverStatus solverStatus;
+                                if (this.conItemFem.AnalysisModel.SolverStatus(out solverStatus))
                                 {
                                     IList<IPlate> basePlates = ConnectionModelHelper.BasePlates(item.Value);
 
@@ -1236,11 +1236,11 @@ namespace ConModeler.ConnectionPlugIn
                     // being deformed reports the weld.
                     if (weld.WeldType.HasFlag(WeldTypeCode.ET_Double))
                     {
-                        int weldPlateId1 = AnalysisModelCreatorOperations.GetProperWeldPlateId(weld.UniqueId, true);
-                        int weldPlateId2 = AnalysisModelCreatorOperations.GetProperWeldPlateId(weld.UniqueId, false);
+                        int rearWeldPlateId = AnalysisModelCreatorOperations.GetProperWeldPlateId(weld.UniqueId, true);
+                        int frontWeldPlateId = AnalysisModelCreatorOperations.GetProperWeldPlateId(weld.UniqueId, false);
 
-                        if (CheckDispatcher.WeldDeformed(weldPlateId1, nodeDxyz, nodeTreeRBE3, analysisModel) ||
-                            CheckDispatcher.WeldDeformed(weldPlateId2, nodeDxyz, nodeTreeRBE3, analysisModel))
+                        if (CheckDispatcher.WeldDeformed(rearWeldPlateId, nodeDxyz, nodeTreeRBE3, analysisModel) ||
+                            CheckDispatcher.WeldDeformed(frontWeldPlateId, nodeDxyz, nodeTreeRBE3, analysisModel))
                         {
                             return Resources.WeldCaption + " - " + CheckDispatcher.WeldTitle(weld, this.conItemModel.ConnectionModel);
                         }
