@@ -508,8 +508,8 @@ namespace SyneLin.Connections.Commands
                 // 20 and 3 plates give (1000 − 10 − 40) / 4 = 237.5, so ribs at 267.5, 505 and
                 // 742.5 from the right end. This count uses NumberOfPlates directly, not the 300
                 // cap.
-                double distance2 = (length - thickness - (2 * param.MarginPositionOfPlate)) / (param.NumberOfPlates + 1);
-                CreateRib1Sidebar(context, model, param, side, PositionCode.LeftSide, ribParentPlate, parentPlate, ref sidebarNormal, ref half, ref direction, ref rigthPoint, ref leftPoint, ref vector, thickness, ref ribDirection, ref sidebarDirection, length, plates, distance2 + (0.5 * thickness) + param.MarginPositionOfPlate, distance2, param.NumberOfPlates, material);
+                double ribSpacing = (length - thickness - (2 * param.MarginPositionOfPlate)) / (param.NumberOfPlates + 1);
+                CreateRib1Sidebar(context, model, param, side, PositionCode.LeftSide, ribParentPlate, parentPlate, ref sidebarNormal, ref half, ref direction, ref rigthPoint, ref leftPoint, ref vector, thickness, ref ribDirection, ref sidebarDirection, length, plates, ribSpacing + (0.5 * thickness) + param.MarginPositionOfPlate, ribSpacing, param.NumberOfPlates, material);
                 return;
             }
 
@@ -573,8 +573,8 @@ namespace SyneLin.Connections.Commands
                     rib.Material = material;
                     rib.PlateType = ConnectionPartType.Plate;
                     rib.Thickness = thickness;
-                    Point3D point1 = pointOnPlate + (ribDirection * param.HeightPlate);
-                    Point3D point2 = pointOnPlate + (direction * param.LengthPlate);
+                    Point3D heightEnd = pointOnPlate + (ribDirection * param.HeightPlate);
+                    Point3D lengthEnd = pointOnPlate + (direction * param.LengthPlate);
                     Vector3D normal = Vector3D.CrossProduct(ribDirection, vector);
                     normal.Normalize();
                     if (side == PlateSideCode.LowerSide)
@@ -588,73 +588,73 @@ namespace SyneLin.Connections.Commands
                     // The side-plate end of the rib: LengthPlate up from the base plate, taken
                     // back along the rib direction onto the plane through the foot with the side
                     // plate's normal.
-                    Point3D xPt = ScriptHelper.GetPlaneIntersection(createdPlane, point2, ribDirection);
-                    CI.Geometry3D.Point3D point21 = ScriptHelper.ToCIPoint3D(ref pointOnPlate);
-                    CI.Geometry3D.Point3D point22 = ScriptHelper.ToCIPoint3D(ref point1);
-                    CI.Geometry3D.Point3D point23 = ScriptHelper.ToCIPoint3D(ref xPt);
+                    Point3D xPt = ScriptHelper.GetPlaneIntersection(createdPlane, lengthEnd, ribDirection);
+                    CI.Geometry3D.Point3D footCorner = ScriptHelper.ToCIPoint3D(ref pointOnPlate);
+                    CI.Geometry3D.Point3D heightCorner = ScriptHelper.ToCIPoint3D(ref heightEnd);
+                    CI.Geometry3D.Point3D lengthCorner = ScriptHelper.ToCIPoint3D(ref xPt);
                     IPolyLine3D outline = rib.Geometry.Outline;
                     PlateShapeCode shapeType = param.PlateShapeCode;
                     // This edge lies on the base plate and is welded to it; the closing edge from
-                    // point23 back to the foot lies on the side plate and is welded to that.
-                    CI.Geometry3D.LineSegment3D distanceLine = ScriptHelper.GetLine(point21, point22);
+                    // lengthCorner back to the foot lies on the side plate and is welded to that.
+                    CI.Geometry3D.LineSegment3D distanceLine = ScriptHelper.GetLine(footCorner, heightCorner);
                     outline.Add(distanceLine);
-                    CI.Geometry3D.LineSegment3D distanceLine2;
+                    CI.Geometry3D.LineSegment3D closingEdge;
                     switch (shapeType)
                     {
                         case PlateShapeCode.Rectangular:
-                            var point24 = ScriptHelper.ToCIPoint(point1 + (direction * param.LengthPlate));
-                            outline.Add(ScriptHelper.GetLine(point22, point24));
-                            outline.Add(ScriptHelper.GetLine(point24, point23));
+                            var farCorner = ScriptHelper.ToCIPoint(heightEnd + (direction * param.LengthPlate));
+                            outline.Add(ScriptHelper.GetLine(heightCorner, farCorner));
+                            outline.Add(ScriptHelper.GetLine(farCorner, lengthCorner));
                             break;
                         case PlateShapeCode.Triangular:
-                            outline.Add(ScriptHelper.GetLine(point22, point23));
+                            outline.Add(ScriptHelper.GetLine(heightCorner, lengthCorner));
                             break;
                         case PlateShapeCode.Chamfer:
-                            // Chamfer: the corner at point22 moves OutWeldableLengthRight parallel
-                            // to the side-plate edge, and the corner at point23 moves
+                            // Chamfer: the corner at heightCorner moves OutWeldableLengthRight parallel
+                            // to the side-plate edge, and the corner at lengthCorner moves
                             // OutWeldableLengthLeft parallel to the base-plate edge.
-                            CI.Geometry3D.Vector3D chamferVector = point23 - point21;
+                            CI.Geometry3D.Vector3D chamferVector = lengthCorner - footCorner;
                             Vector3D firstOffset = ScriptHelper.ToVector(chamferVector.Normalized * param.OutWeldableLengthRight);
-                            CI.Geometry3D.Point3D point25 = ScriptHelper.ClonePoint(point22);
-                            ScriptHelper.MovePoint(point25, ref firstOffset);
-                            chamferVector = point22 - point21;
+                            CI.Geometry3D.Point3D firstChamferCorner = ScriptHelper.ClonePoint(heightCorner);
+                            ScriptHelper.MovePoint(firstChamferCorner, ref firstOffset);
+                            chamferVector = heightCorner - footCorner;
                             Vector3D secondOffset = ScriptHelper.ToVector(chamferVector.Normalized * param.OutWeldableLengthLeft);
-                            CI.Geometry3D.Point3D point26 = ScriptHelper.ClonePoint(point23);
-                            ScriptHelper.MovePoint(point26, ref secondOffset);
-                            outline.Add(ScriptHelper.GetLine(point22, point25));
-                            outline.Add(ScriptHelper.GetLine(point25, point26));
-                            outline.Add(ScriptHelper.GetLine(point26, point23));
+                            CI.Geometry3D.Point3D secondChamferCorner = ScriptHelper.ClonePoint(lengthCorner);
+                            ScriptHelper.MovePoint(secondChamferCorner, ref secondOffset);
+                            outline.Add(ScriptHelper.GetLine(heightCorner, firstChamferCorner));
+                            outline.Add(ScriptHelper.GetLine(firstChamferCorner, secondChamferCorner));
+                            outline.Add(ScriptHelper.GetLine(secondChamferCorner, lengthCorner));
                             break;
                         default:
                             throw new NotSupportedException();
                     }
 
-                    distanceLine2 = ScriptHelper.GetLine(point23, point21);
-                    outline.Add(distanceLine2);
+                    closingEdge = ScriptHelper.GetLine(lengthCorner, footCorner);
+                    outline.Add(closingEdge);
                     rib = model.Builder.CreateRibPlate(context, rib);
                     if (param.Weld != null && param.Weld.WeldType != WeldTypeCode.NoWeld)
                     {
                         var parentPlateWeld = model.Builder.CreateWeld(context, parentPlate, rib, param.Weld);
                         var parentWeldGeometry = new WeldGeometry();
-                        PolyLine3D polyline3d1 = new CI.Geometry3D.PolyLine3D();
-                        polyline3d1.Add(distanceLine);
-                        PolyLine3D reversePolyLine3d1 = polyline3d1.ReversePolyline();
+                        PolyLine3D parentWeldOutline = new CI.Geometry3D.PolyLine3D();
+                        parentWeldOutline.Add(distanceLine);
+                        PolyLine3D parentWeldPath = parentWeldOutline.ReversePolyline();
                         // Moves the weld path from the base plate face back by half the base plate
                         // thickness, onto its mid-plane.
-                        reversePolyLine3d1.Translate((-0.5 * parentPlate.Thickness) * direction);
-                        parentWeldGeometry.WeldGeometryPolyLine = reversePolyLine3d1;
-                        parentWeldGeometry.OutlineGeometry = polyline3d1;
+                        parentWeldPath.Translate((-0.5 * parentPlate.Thickness) * direction);
+                        parentWeldGeometry.WeldGeometryPolyLine = parentWeldPath;
+                        parentWeldGeometry.OutlineGeometry = parentWeldOutline;
                         parentPlateWeld.Geometry = parentWeldGeometry;
                         var childPlateWeld = model.Builder.CreateWeld(context, ribParentPlate, rib, param.Weld);
                         var childWeldGeometry = new WeldGeometry();
-                        PolyLine3D polyline3d2 = new CI.Geometry3D.PolyLine3D();
-                        polyline3d2.Add(distanceLine2);
-                        PolyLine3D reversePolyLine3d2 = polyline3d2.ReversePolyline();
+                        PolyLine3D childWeldOutline = new CI.Geometry3D.PolyLine3D();
+                        childWeldOutline.Add(closingEdge);
+                        PolyLine3D childWeldPath = childWeldOutline.ReversePolyline();
                         // Moves the side weld path back by half the side plate thickness, undoing
                         // the face offset.
-                        reversePolyLine3d2.Translate(-half);
-                        childWeldGeometry.WeldGeometryPolyLine = reversePolyLine3d2;
-                        childWeldGeometry.OutlineGeometry = polyline3d2;
+                        childWeldPath.Translate(-half);
+                        childWeldGeometry.WeldGeometryPolyLine = childWeldPath;
+                        childWeldGeometry.OutlineGeometry = childWeldOutline;
                         childPlateWeld.Geometry = childWeldGeometry;
                     }
 

@@ -80,8 +80,8 @@ namespace SyneLin.Connections.Commands
             // plate spans exactly between the edges given by the geometry.
             double leftEdge = genericPlate.LeftEdgeCoordinate - leftOffset;
             double rightEdge = genericPlate.RightEdgeCoordinate + rightOffset;
-            CI.Geometry3D.LineSegment3D flangeSegment1;
-            CI.Geometry3D.LineSegment3D flangeSegment2;
+            CI.Geometry3D.LineSegment3D rightFlangeSegment;
+            CI.Geometry3D.LineSegment3D leftFlangeSegment;
             CI.Geometry3D.LineSegment3D webSegment;
             if (genericPlate.Parameter.IsStiffenerForFIN() && !(genericPlate.ChamferSize).IsZero(1e-9))
             {
@@ -107,8 +107,8 @@ namespace SyneLin.Connections.Commands
                         CI.Geometry3D.IPoint3D ip3d4 = orientation.TransformToGCS(new CI.Geometry3D.Point3D(x2 + chamferYLength, leftEdge, 0.0));
                         double chamferZLength = genericPlate.MirroredZLength * (1.0 - leftOffset / genericPlate.MirroredZLength);
                         ip3d3 = orientation.TransformToGCS(new CI.Geometry3D.Point3D(x2, leftEdge - chamferZLength, 0.0));
-                        flangeSegment2 = new CI.Geometry3D.LineSegment3D(ip3d2, ip3d4);
-                        geom3D.AddSegment(flangeSegment2);
+                        leftFlangeSegment = new CI.Geometry3D.LineSegment3D(ip3d2, ip3d4);
+                        geom3D.AddSegment(leftFlangeSegment);
                         CI.Geometry3D.LineSegment3D lineSegment3D3 = new CI.Geometry3D.LineSegment3D(ip3d4, ip3d3);
                         geom3D.AddSegment(lineSegment3D3);
                     }
@@ -116,8 +116,8 @@ namespace SyneLin.Connections.Commands
                     {
                         webSegmentIndex = 2;
                         ip3d3 = orientation.TransformToGCS(new CI.Geometry3D.Point3D(x2, leftEdge, 0.0));
-                        flangeSegment2 = new CI.Geometry3D.LineSegment3D(ip3d2, ip3d3);
-                        geom3D.AddSegment(flangeSegment2);
+                        leftFlangeSegment = new CI.Geometry3D.LineSegment3D(ip3d2, ip3d3);
+                        geom3D.AddSegment(leftFlangeSegment);
                     }
                     // This mirrors the lower-chamfer rule for the upper side, using the Gap
                     // offset.
@@ -129,14 +129,14 @@ namespace SyneLin.Connections.Commands
                         CI.Geometry3D.IPoint3D ip3d5 = orientation.TransformToGCS(new CI.Geometry3D.Point3D(x2 + chamferYLength, rightEdge, 0.0));
                         CI.Geometry3D.LineSegment3D lineSegment3D3 = new CI.Geometry3D.LineSegment3D(ip3d6, ip3d5);
                         geom3D.AddSegment(lineSegment3D3);
-                        flangeSegment1 = new CI.Geometry3D.LineSegment3D(ip3d5, ip3d1);
-                        geom3D.AddSegment(flangeSegment1);
+                        rightFlangeSegment = new CI.Geometry3D.LineSegment3D(ip3d5, ip3d1);
+                        geom3D.AddSegment(rightFlangeSegment);
                     }
                     else
                     {
                         ip3d6 = orientation.TransformToGCS(new CI.Geometry3D.Point3D(x2, rightEdge, 0.0));
-                        flangeSegment1 = new CI.Geometry3D.LineSegment3D(ip3d6, ip3d1);
-                        geom3D.AddSegment(flangeSegment1);
+                        rightFlangeSegment = new CI.Geometry3D.LineSegment3D(ip3d6, ip3d1);
+                        geom3D.AddSegment(rightFlangeSegment);
                     }
                     webSegment = new CI.Geometry3D.LineSegment3D(ip3d3, ip3d6);
                     // The web edge goes back in at webSegmentIndex 3 (after the lower chamfer) or webSegmentIndex 2
@@ -153,15 +153,15 @@ namespace SyneLin.Connections.Commands
                     CI.Geometry3D.IPoint3D ip3d4 = orientation.TransformToGCS(new CI.Geometry3D.Point3D(x1, leftEdge, 0.0));
                     CI.Geometry3D.IPoint3D ip3d5 = orientation.TransformToGCS(new CI.Geometry3D.Point3D(x2 + genericPlate.MirroredYLength, leftEdge, 0.0));
                     CI.Geometry3D.IPoint3D ip3d6 = orientation.TransformToGCS(new CI.Geometry3D.Point3D(x2, leftEdge - genericPlate.MirroredZLength, 0.0));
-                    flangeSegment1 = new CI.Geometry3D.LineSegment3D(ip3d1, ip3d3);
+                    rightFlangeSegment = new CI.Geometry3D.LineSegment3D(ip3d1, ip3d3);
                     CI.Geometry3D.LineSegment3D lineSegment3D2 = new CI.Geometry3D.LineSegment3D(ip3d3, ip3d4);
-                    flangeSegment2 = new CI.Geometry3D.LineSegment3D(ip3d4, ip3d5);
+                    leftFlangeSegment = new CI.Geometry3D.LineSegment3D(ip3d4, ip3d5);
                     CI.Geometry3D.LineSegment3D lineSegment3D4 = new CI.Geometry3D.LineSegment3D(ip3d5, ip3d6);
                     webSegment = new CI.Geometry3D.LineSegment3D(ip3d6, ip3d2);
                     CI.Geometry3D.LineSegment3D lineSegment3D6 = new CI.Geometry3D.LineSegment3D(ip3d2, ip3d1);
-                    geom3D.AddSegment(flangeSegment1);
+                    geom3D.AddSegment(rightFlangeSegment);
                     geom3D.AddSegment(lineSegment3D2);
-                    geom3D.AddSegment(flangeSegment2);
+                    geom3D.AddSegment(leftFlangeSegment);
                     geom3D.AddSegment(lineSegment3D4);
                     geom3D.AddSegment(webSegment);
                     geom3D.AddSegment(lineSegment3D6);
@@ -173,13 +173,13 @@ namespace SyneLin.Connections.Commands
                 CI.Geometry3D.IPoint3D ip3d7_1 = orientation.TransformToGCS(new CI.Geometry3D.Point3D(x1, rightEdge, 0.0));
                 CI.Geometry3D.IPoint3D ip3d8 = orientation.TransformToGCS(new CI.Geometry3D.Point3D(x1, leftEdge, 0.0));
                 CI.Geometry3D.IPoint3D ip3d9 = orientation.TransformToGCS(new CI.Geometry3D.Point3D(x2, leftEdge, 0.0));
-                flangeSegment1 = new CI.Geometry3D.LineSegment3D(ip3d6_1, ip3d7_1);
+                rightFlangeSegment = new CI.Geometry3D.LineSegment3D(ip3d6_1, ip3d7_1);
                 CI.Geometry3D.LineSegment3D lineSegment3D2_1 = new CI.Geometry3D.LineSegment3D(ip3d7_1, ip3d8);
-                flangeSegment2 = new CI.Geometry3D.LineSegment3D(ip3d8, ip3d9);
+                leftFlangeSegment = new CI.Geometry3D.LineSegment3D(ip3d8, ip3d9);
                 webSegment = new CI.Geometry3D.LineSegment3D(ip3d9, ip3d6_1);
-                geom3D.AddSegment(flangeSegment1);
+                geom3D.AddSegment(rightFlangeSegment);
                 geom3D.AddSegment(lineSegment3D2_1);
-                geom3D.AddSegment(flangeSegment2);
+                geom3D.AddSegment(leftFlangeSegment);
                 geom3D.AddSegment(webSegment);
             }
             plate.IsOutline();
@@ -191,10 +191,10 @@ namespace SyneLin.Connections.Commands
             if ((rightOffset).IsZero(1e-9))
             {
                 // When mirrored, flange plates 0 and 2 swap sides. Index 1 is always the web.
-                SyneLin.Connections.Model.IPlate flangePlate1 = genericPlate.ConnectedPlates[genericPlate.IsMirrored ? 2 : 0];
-                if (flangePlate1 != null)
+                SyneLin.Connections.Model.IPlate rightFlangePlate = genericPlate.ConnectedPlates[genericPlate.IsMirrored ? 2 : 0];
+                if (rightFlangePlate != null)
                 {
-                    StiffenerCommand.AddStiffenerWelds(genericPlate, plate, flangeSegment1, flangePlate1);
+                    StiffenerCommand.AddStiffenerWelds(genericPlate, plate, rightFlangeSegment, rightFlangePlate);
                 }
             }
             SyneLin.Connections.Model.IPlate webPlate = genericPlate.ConnectedPlates[1];
@@ -205,10 +205,10 @@ namespace SyneLin.Connections.Commands
             // Same rule for the left edge: a weld is added only when Thickness is zero.
             if ((leftOffset).IsZero(1e-9))
             {
-                SyneLin.Connections.Model.IPlate flangePlate2 = genericPlate.ConnectedPlates[genericPlate.IsMirrored ? 0 : 2];
-                if (flangePlate2 != null)
+                SyneLin.Connections.Model.IPlate leftFlangePlate = genericPlate.ConnectedPlates[genericPlate.IsMirrored ? 0 : 2];
+                if (leftFlangePlate != null)
                 {
-                    StiffenerCommand.AddStiffenerWelds(genericPlate, plate, flangeSegment2, flangePlate2);
+                    StiffenerCommand.AddStiffenerWelds(genericPlate, plate, leftFlangeSegment, leftFlangePlate);
                 }
             }
             // This runs after all welds are added.
