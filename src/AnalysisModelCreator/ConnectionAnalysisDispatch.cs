@@ -193,10 +193,10 @@ namespace AnalysisModelCreator
 
                     Matrix44 lcs = grid.LCS as Matrix44;
 
-                    foreach (IConnector anchor1 in fasteners)
+                    foreach (IConnector anchor in fasteners)
                     {
                         // create intersection points for both plates
-                        Point p = anchor1.PositionInGrid.InGridPlane();
+                        Point p = anchor.PositionInGrid.InGridPlane();
                         Point3D pcs = new Point3D(p.X, p.Y, 0);
                         IPoint3D pgcs = grid.LCS.TransformToGCS(pcs);
                         IPoint3D pGcs1 = new Point3D(pgcs.X, pgcs.Y, pgcs.Z);
@@ -210,12 +210,12 @@ namespace AnalysisModelCreator
                         p2lcs.Z = 0;
                         IPoint3D pGcs2a = plate2.LCS.TransformToGCS(p2lcs);
 
-                        double r = anchor1.Properties.ConnectorContactDiameter * 0.5;
+                        double r = anchor.Properties.ConnectorContactDiameter * 0.5;
 
                         Node anchor1Node = null;
                         // Reuses the node created on this plate by the previous pair. A new node
                         // is made only for the first pair, or for an anchor that pair did not map.
-                        if (!boltNodes.TryGetValue(anchor1.UniqueId, out anchor1Node))
+                        if (!boltNodes.TryGetValue(anchor.UniqueId, out anchor1Node))
                         {
                             anchor1Node = AddAnalysisNode(pGcs1, analysisModel);
                         }
@@ -225,7 +225,7 @@ namespace AnalysisModelCreator
                         bolts2.Add(anchor2Node, r);
 
                         // mapping for bolt
-                        boltNodesPlate.Add(anchor1.UniqueId, anchor2Node);
+                        boltNodesPlate.Add(anchor.UniqueId, anchor2Node);
 
                         IFemElement1D bushElement = new CBush();
                         bushElement.IdBeginNode = anchor1Node.Id;
@@ -249,14 +249,14 @@ namespace AnalysisModelCreator
                         // with lastConnectorUid 1000, anchor 7 gets keys 1007, 2007 and so on.
                         // Interface 0 therefore never takes the bare UniqueId, which the block
                         // segment uses.
-                        int id = anchor1.UniqueId + (i + 1) * lastConnectorUid;
+                        int id = anchor.UniqueId + (i + 1) * lastConnectorUid;
                         analysisModel.MapStructuralElem1D.Add(id, elements);
 
                         IList<int> connectorElements;
-                        if (!analysisModel.MapConnectorElement.TryGetValue(anchor1.UniqueId, out connectorElements))
+                        if (!analysisModel.MapConnectorElement.TryGetValue(anchor.UniqueId, out connectorElements))
                         {
                             connectorElements = new List<int>();
-                            analysisModel.MapConnectorElement.Add(anchor1.UniqueId, connectorElements);
+                            analysisModel.MapConnectorElement.Add(anchor.UniqueId, connectorElements);
                         }
                         connectorElements.Add(id);
 
@@ -267,22 +267,22 @@ namespace AnalysisModelCreator
                             // already exist.
                             if (insertContactFirst)
                             {
-                                int chyba = ReconnectSlottedProperty(analysisModel, anchor1, anchor1Node, plate1);
-                                AddSimpleContactElements(analysisModel, anchor1.UniqueId, chyba, plate1, internalContactPoints);
-                                SetBoltNodeLCS(analysisModel, anchor1Node, plate1, anchor1);
-                                IList<Node> nds = GetContactNodes(anchor1.UniqueId, plate1, internalContactPoints);
+                                int chyba = ReconnectSlottedProperty(analysisModel, anchor, anchor1Node, plate1);
+                                AddSimpleContactElements(analysisModel, anchor.UniqueId, chyba, plate1, internalContactPoints);
+                                SetBoltNodeLCS(analysisModel, anchor1Node, plate1, anchor);
+                                IList<Node> nds = GetContactNodes(anchor.UniqueId, plate1, internalContactPoints);
 
-                                ISlottedHoleProperties hole = anchor1.GetSlottedHoleByPlateId(plate1.UniqueId);
+                                ISlottedHoleProperties hole = anchor.GetSlottedHoleByPlateId(plate1.UniqueId);
 
                                 CoonectPointToMeshUnitRBE3(anchor1Node, nds, connectorSideFirst, hole.IsSlottedHole(), isTension, analysisModel);
                             }
-                            int nuda = ReconnectSlottedProperty(analysisModel, anchor1, anchor2Node, plate2);
-                            AddSimpleContactElements(analysisModel, anchor1.UniqueId, nuda, plate2, internalContactPoints);
-                            SetBoltNodeLCS(analysisModel, anchor2Node, plate2, anchor1);
+                            int nuda = ReconnectSlottedProperty(analysisModel, anchor, anchor2Node, plate2);
+                            AddSimpleContactElements(analysisModel, anchor.UniqueId, nuda, plate2, internalContactPoints);
+                            SetBoltNodeLCS(analysisModel, anchor2Node, plate2, anchor);
 
 
-                            var contactNodes2 = GetContactNodes(anchor1.UniqueId, plate2, internalContactPoints);
-                            ISlottedHoleProperties gapHole = anchor1.GetSlottedHoleByPlateId(plate2.UniqueId);
+                            var contactNodes2 = GetContactNodes(anchor.UniqueId, plate2, internalContactPoints);
+                            ISlottedHoleProperties gapHole = anchor.GetSlottedHoleByPlateId(plate2.UniqueId);
 
                             CoonectPointToMeshUnitRBE3(anchor2Node, contactNodes2, connectorSideSecond, gapHole.IsSlottedHole(), isTension, analysisModel);
                         }
@@ -560,8 +560,8 @@ namespace AnalysisModelCreator
                         Node blockNodeLinear2 = AddAnalysisNode(blockLinear2, analysisModel);
                         blockNodes.Add(blockNode);
 
-                        IFemElement1D elementConcrete11 = AddBoltFemElementBush(0, anchorNode, blockNodeLinear1, lcs, prop.ID, analysisModel);
-                        IFemElement1D elementConcrete1 = AddBoltFemElement(blockNodeLinear1, blockNodeLinear2, lcs, p1dG.ID, analysisModel);
+                        IFemElement1D plateBushElement = AddBoltFemElementBush(0, anchorNode, blockNodeLinear1, lcs, prop.ID, analysisModel);
+                        IFemElement1D linearElement = AddBoltFemElement(blockNodeLinear1, blockNodeLinear2, lcs, p1dG.ID, analysisModel);
 
                         IFemElement1D elementConcrete = AddBoltFemElementBush(1, blockNodeLinear2, blockNode, lcs, prop.ID, analysisModel);
 
@@ -577,12 +577,12 @@ namespace AnalysisModelCreator
 
                         if(analysisModel.MapStructuralElem1D.TryGetValue(id, out mapElements))
                         {
-                            mapElements.Add(elementConcrete11);
+                            mapElements.Add(plateBushElement);
                         }
                         else
                         {
                             IList<IFemElement1D> newmapElements = new List<IFemElement1D>();
-                            newmapElements.Add(elementConcrete11);
+                            newmapElements.Add(plateBushElement);
                             analysisModel.MapStructuralElem1D.Add(id, newmapElements);
                         }
 
