@@ -110,7 +110,7 @@ namespace AnalysisModel
 
     public override string ToString()
     {
-      string str = string.Empty;
+      string card = string.Empty;
       string mcidStr = string.Empty;
       // A Mcid of zero or below leaves the material coordinate field blank.
       if (Mcid > 0)
@@ -119,14 +119,14 @@ namespace AnalysisModel
       }
       if (IsQuad4)
       {
-        str = string.Format(CultureInfo.InvariantCulture, "{0,-8}{1,-8}{2,-8}{3,-8}{4,-8}{5,-8}{6,-8}{7,-8}", "CQUAD4", ID, IdPshell, IdNode0, IdNode1, IdNode2, IdNode3, mcidStr);
+        card = string.Format(CultureInfo.InvariantCulture, "{0,-8}{1,-8}{2,-8}{3,-8}{4,-8}{5,-8}{6,-8}{7,-8}", "CQUAD4", ID, IdPshell, IdNode0, IdNode1, IdNode2, IdNode3, mcidStr);
       }
       else
       {
-        str = string.Format(CultureInfo.InvariantCulture, "{0,-8}{1,-8}{2,-8}{3,-8}{4,-8}{5,-8}{6,-8}", "CTRIA3", ID, IdPshell, IdNode0, IdNode1, IdNode2, mcidStr);
+        card = string.Format(CultureInfo.InvariantCulture, "{0,-8}{1,-8}{2,-8}{3,-8}{4,-8}{5,-8}{6,-8}", "CTRIA3", ID, IdPshell, IdNode0, IdNode1, IdNode2, mcidStr);
       }
       
-      return str;
+      return card;
     }
   }
 }

@@ -147,30 +147,30 @@ public class CheckCalculatorCHN : ICheckCalculator
 			// Perpendicular edge distances depend on the shear direction of this load case, so
 			// they are recomputed per load case instead of once up front.
 			IDictionary<int, IList<double>> edPerp = CheckBoltHelper.EdgeDistancesPerpendicularToShearDirections(connectorData.Grids, boltInternalForces, connectorData.BoltsLCS);
-			foreach (IConnector item in connectors.Values)
+			foreach (IConnector connector in connectors.Values)
 			{
-				IMatrix44 boltLCS = CalculatorUtil.GetOrThrow(connectorData.BoltsLCS, item.UniqueId, "BoltsLCS");
-				IList<IOpenConnectorGridPart> boltConnectedPlates = CalculatorUtil.GetOrThrow(connectedPlates, item.UniqueId, "allConnectedPlatesConnector");
-				BoltInternalForcesShearPlanes boltForces = CalculatorUtil.GetOrThrow(boltInternalForces.BoltsForces, item.UniqueId, "BoltsForces");
+				IMatrix44 boltLCS = CalculatorUtil.GetOrThrow(connectorData.BoltsLCS, connector.UniqueId, "BoltsLCS");
+				IList<IOpenConnectorGridPart> boltConnectedPlates = CalculatorUtil.GetOrThrow(connectedPlates, connector.UniqueId, "allConnectedPlatesConnector");
+				BoltInternalForcesShearPlanes boltForces = CalculatorUtil.GetOrThrow(boltInternalForces.BoltsForces, connector.UniqueId, "BoltsForces");
 				BoltCheckResDataExt boltCheckResDataExt = new BoltCheckResDataExt();
 				BoltCalculatorCHN boltCalculatorCHN = new BoltCalculatorCHN(boltCheckResDataExt);
-				boltCalculatorCHN.Initialize(item, boltConnectedPlates, loadCase, boltForces, boltLCS, connectorData);
+				boltCalculatorCHN.Initialize(connector, boltConnectedPlates, loadCase, boltForces, boltLCS, connectorData);
 				boltCalculatorCHN.ExecuteChecks();
 				// Detailing runs only when enabled in the steel settings; when disabled, the
 				// detailing status fields and DetailingChecksBolt keep their defaults.
 				if (steelSettings.CalculationCommon.Analysis.AnalysisGeneral.Detailing)
 				{
-					IList<IConnector> list = CalculatorUtil.GetConnectorsWithCommonConnectedPlates(item, connectorData.Grids);
+					IList<IConnector> commonPlateConnectors = CalculatorUtil.GetConnectorsWithCommonConnectedPlates(connector, connectorData.Grids);
 					// Bolts sharing connected plates with this one are passed in so spacing can be
 					// checked against neighbours, not just edges.
-					BoltDetailingDataCHN data = new BoltDetailingDataCHN(item, list, boltConnectedPlates, connectorsGridsLCS, bearingGeometryData.EdgeDistancesByBoltID, edPerp, BoltShearType.SHEAR, connectorData);
-					DetailingChecksBolt detailingChecksBolt = new DetailingChecksBolt(item);
-					new BoltDetailingCalculatorCHN(item, data, detailingConstraints, boltCheckResDataExt, detailingChecksBolt).ExecuteChecks();
+					BoltDetailingDataCHN data = new BoltDetailingDataCHN(connector, commonPlateConnectors, boltConnectedPlates, connectorsGridsLCS, bearingGeometryData.EdgeDistancesByBoltID, edPerp, BoltShearType.SHEAR, connectorData);
+					DetailingChecksBolt detailingChecksBolt = new DetailingChecksBolt(connector);
+					new BoltDetailingCalculatorCHN(connector, data, detailingConstraints, boltCheckResDataExt, detailingChecksBolt).ExecuteChecks();
 					boltCheckResDataExt.IsDetailingStatusOK = detailingChecksBolt.AreAllDetailingChecksSatisfying();
 					boltCheckResDataExt.IsDetailingStatusForReportOK = detailingChecksBolt.IsDetailingStatusForReportOK();
 					boltCheckResDataExt.DetailingChecksBolt = detailingChecksBolt;
 				}
-				CalculatorUtil.UpdateCheckResults(results, boltCheckResDataExt, item.UniqueId);
+				CalculatorUtil.UpdateCheckResults(results, boltCheckResDataExt, connector.UniqueId);
 			}
 		}
 		return results;
@@ -211,8 +211,8 @@ public class CheckCalculatorCHN : ICheckCalculator
 					preBoltCalculatorCHN.ExecuteChecks();
 					if (steelSettings.CalculationCommon.Analysis.AnalysisGeneral.Detailing)
 					{
-						IList<IConnector> list = CalculatorUtil.GetConnectorsWithCommonConnectedPlates(connector, connectorData.Grids);
-						BoltDetailingDataCHN data = new BoltDetailingDataCHN(connector, list, boltConnectedPlates, connectorsGridsLCS, bearingGeometryData.EdgeDistancesByBoltID, edPerp, BoltShearType.PRELOADED_SHEAR, connectorData);
+						IList<IConnector> commonPlateConnectors = CalculatorUtil.GetConnectorsWithCommonConnectedPlates(connector, connectorData.Grids);
+						BoltDetailingDataCHN data = new BoltDetailingDataCHN(connector, commonPlateConnectors, boltConnectedPlates, connectorsGridsLCS, bearingGeometryData.EdgeDistancesByBoltID, edPerp, BoltShearType.PRELOADED_SHEAR, connectorData);
 						DetailingChecksBolt detailingChecksBolt = new DetailingChecksBolt(connector);
 						new BoltDetailingCalculatorCHN(connector, data, detailingConstraints, preloadedBoltCheckResDataExt, detailingChecksBolt).ExecuteChecks();
 						preloadedBoltCheckResDataExt.IsDetailingStatusOK = detailingChecksBolt.AreAllDetailingChecksSatisfying();

@@ -27,21 +27,21 @@ namespace SyneLin.ConnectionPresenter
                     return null;
                 }
 
-                var list = new List<ElementLabel>();
+                var labels = new List<ElementLabel>();
 
                 // Surfaces are numbered from 1, and each label shows that number in square
                 // brackets at the surface origin.
                 for (int i = 1; i <= concreteBlock.GetSurfaceCount(); i++)
                 {
                     var mat = concreteBlock.GetSelectedSurfaceLCS(i);
-                    list.Add(new ElementLabel()
+                    labels.Add(new ElementLabel()
                     {
                         Name = $"[{i}]",
                         Position = mat.Origin
                     });
                 }
 
-                return list;
+                return labels;
             }
 
         }

@@ -119,13 +119,13 @@ public class CssInfoFactory
 	/// </summary>
 	private static List<PrideZa.CssData.Shapes.MaterialSlot> CreateMaterialSlots(PrideZa.CssData.Shapes.MaterialSlotType[] materialSlotTypes, int[] materials)
 	{
-		List<PrideZa.CssData.Shapes.MaterialSlot> list = new List<PrideZa.CssData.Shapes.MaterialSlot>();
+		List<PrideZa.CssData.Shapes.MaterialSlot> materialSlots = new List<PrideZa.CssData.Shapes.MaterialSlot>();
 		for (int i = 0; i < materialSlotTypes.Length; i++)
 		{
-			PrideZa.CssData.Shapes.MaterialSlot item = new PrideZa.CssData.Shapes.MaterialSlot(materialSlotTypes[i], materials[i]);
-			list.Add(item);
+			PrideZa.CssData.Shapes.MaterialSlot materialSlot = new PrideZa.CssData.Shapes.MaterialSlot(materialSlotTypes[i], materials[i]);
+			materialSlots.Add(materialSlot);
 		}
-		return list;
+		return materialSlots;
 	}
 
 	/// <summary>

@@ -224,30 +224,30 @@ namespace PrideZa.SharedSettings.Providers
         {
             // Merging into the existing JSON preserves keys that are not in items. Only the given
             // keys are replaced or added.
-            string str;
+            string content;
             try
             {
                 var json = File.ReadAllText(Path);
-                str = serializerService.Serialize(json, items);
+                content = serializerService.Serialize(json, items);
             }
             catch (Exception ex) when (ex is FileNotFoundException or DirectoryNotFoundException)
             {
                 // No existing file means the new content is just the given items.
-                str = serializerService.Serialize(items);
+                content = serializerService.Serialize(items);
             }
             catch (Exception e)
             {
                 // If the existing content can't be merged, it is backed up and replaced with only
                 // the new items, so previously stored keys are lost from the live file.
                 PerformBackup(e);
-                str = serializerService.Serialize(items);
+                content = serializerService.Serialize(items);
             }
 
             // The directory is created only now, so a missing folder doesn't fail the write.
             // Reading and writing are not atomic together, so concurrent writers can lose each
             // other's changes.
             Directory.CreateDirectory(System.IO.Path.GetDirectoryName(Path));
-            File.WriteAllText(Path, str);
+            File.WriteAllText(Path, content);
         }
 
         /// <inheritdoc />
@@ -261,7 +261,7 @@ namespace PrideZa.SharedSettings.Providers
         /// </example>
         public async Task WriteAsync(SortedDictionary<Key, object> items, CancellationToken cancellationToken = default)
         {
-            string str;
+            string content;
             try
             {
                 ideaLogger.LogDebug("{Provider} trying to write settings items {Count} saved on {Path}",nameof(FileProvider), items.Count, Path);
@@ -269,25 +269,25 @@ namespace PrideZa.SharedSettings.Providers
                 // propagates to the caller and leaves the file untouched.
                 var json = await File.ReadAllTextAsync(Path, cancellationToken);
                 ideaLogger.LogDebug("Already stored file content at {Path}", Path);
-                str = serializerService.Serialize(json, items);
+                content = serializerService.Serialize(json, items);
                 ideaLogger.LogDebug("File content serialized with {Count} to Json", items.Count);
             }
             catch (Exception ex) when (ex is FileNotFoundException or DirectoryNotFoundException)
             {
                 ideaLogger.LogInformation("File or directory wasn't found into which the settings should be written", exception: ex);
-                str = serializerService.Serialize(items);
+                content = serializerService.Serialize(items);
             }
             catch (Exception e) when (e is not OperationCanceledException)
             {
                 ideaLogger.LogInformation("Failed to read the settings from the file or serialized content with new settings items, backup is performed, return serialized list of new setting items", exception: e);
                 PerformBackup(e);
-                str = serializerService.Serialize(items);
+                content = serializerService.Serialize(items);
             }
 
             ideaLogger.LogDebug("Creating folder {Path} if it doesn't exist", Path);
             Directory.CreateDirectory(System.IO.Path.GetDirectoryName(Path));
             ideaLogger.LogDebug("Writing Json content to {Path}", Path);
-            await File.WriteAllTextAsync(Path, str, cancellationToken);
+            await File.WriteAllTextAsync(Path, content, cancellationToken);
         }
 
         /// <summary>
