@@ -126,24 +126,24 @@ namespace AnalysisModelCreator
             {
                 // Temperature starts at 0 for every plate; a mode other than the two handled below
                 // passes 0 on.
-                double temp = 0;
+                double plateTemperature = 0;
                 if (fireDesignCalculationMode == FireDesignCalculationMode.ByPlatesTemperatures)
                 {
                     IList<IPlate> plates = new List<IPlate>();
                     plates.Add(plate);
-                    temp = connectionModel.GetTemperatureFromConnectedPlatesTemperatureComponents(plates, temp);
+                    plateTemperature = connectionModel.GetTemperatureFromConnectedPlatesTemperatureComponents(plates, plateTemperature);
                 }
                 if (fireDesignCalculationMode == FireDesignCalculationMode.ByPlatesTemperatures_V2)
                 {
-                    temp = fireTemperatureCalculator.GetFireTemperatureCalculationData(plate, connectionModel).FireTemperature;
+                    plateTemperature = fireTemperatureCalculator.GetFireTemperatureCalculationData(plate, connectionModel).FireTemperature;
                     // Only the first temperature calculated for a plate is stored; a later value
                     // for the same plate does not replace it.
                     if (!mapCalculatedFdPlatesTempr.TryGetValue(plate, out var temperature)) // if dicionary does not contain key
                     {
-                        mapCalculatedFdPlatesTempr.Add(plate, temp);
+                        mapCalculatedFdPlatesTempr.Add(plate, plateTemperature);
                     }
                 }
-                SetFireDesignPlatesWithOneTemperature(analysisModel, temp, steelFireDesign, plate);
+                SetFireDesignPlatesWithOneTemperature(analysisModel, plateTemperature, steelFireDesign, plate);
             }
         }
 

@@ -439,8 +439,8 @@ namespace Pelvilor.Universal.ViewModels
 
             var items = WindZones.ToList();
 
-            var item = items.FirstOrDefault(c => (string)c.DisplayValue == displayName);
-            if (item == null)
+            var appliedZone = items.FirstOrDefault(c => (string)c.DisplayValue == displayName);
+            if (appliedZone == null)
                 return;
 
             // Every item is reset first so that only the applied zone stays highlighted.
@@ -450,8 +450,8 @@ namespace Pelvilor.Universal.ViewModels
                 listItemData.ForegroundColor = Brushes.Black;
             }
 
-            item.BackgroundColor = BlueBrushBeam;
-            item.ForegroundColor = Brushes.White;
+            appliedZone.BackgroundColor = BlueBrushBeam;
+            appliedZone.ForegroundColor = Brushes.White;
 
             // The same list instance is assigned back, so the setter's equality check may not
             // fire. The explicit raise afterwards makes the list redraw with the new colours.
@@ -1813,19 +1813,19 @@ namespace Pelvilor.Universal.ViewModels
         protected override PropertyError ValidateProperty(string propertyName, int index = -1)
         {
             var isList = false;
-            var result = string.Empty;
+            var error = string.Empty;
             Validator.GetEmpty()
                 .AddAction(nameof(BayLength),
-                    () => result = ValidateBeamForces()
+                    () => error = ValidateBeamForces()
                 )
                 .TriggerActionOnProperty(propertyName);
 
-            this.ErrorText = result;
+            this.ErrorText = error;
 
             CommandManager.InvalidateRequerySuggested();
 
-            if (!string.IsNullOrEmpty(result))
-                return new PropertyError { PropertyName = propertyName, Error = result, PresentInList = isList };
+            if (!string.IsNullOrEmpty(error))
+                return new PropertyError { PropertyName = propertyName, Error = error, PresentInList = isList };
             return null;
         }
 

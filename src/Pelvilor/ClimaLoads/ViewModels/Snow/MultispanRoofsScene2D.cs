@@ -126,45 +126,45 @@ namespace Pelvilor.ClimaLoads.ViewModels.Snow
             }
             {
 
-                var text = this.SnowLoad.HeightComb_h1;
+                var dimensionValue = this.SnowLoad.HeightComb_h1;
                 // Height dimensions sit outside the building by a twentieth of the total width.
                 // For example, l1 = 12 and l2 = 8 put them at x = -1 and x = 21, the same offsets
                 // used by the floor line.
                 CreateDimension(new Point { X = -(l1 + l2) / 20, Y = zmax - this.SnowLoad.HeightComb_h1 }, new Point { X = -(l1 + l2) / 20, Y = zmax }, 25, DimTextPosition.Middle,
-                             text, (x) => { snowLoad.HeightComb_h1 = x; });
+                             dimensionValue, (x) => { snowLoad.HeightComb_h1 = x; });
             }
 
             {
-                var text = this.SnowLoad.HeightComb_h2;
+                var dimensionValue = this.SnowLoad.HeightComb_h2;
                 CreateDimension(new Point { X = (l1 + l2) + (l1 + l2) / 20, Y = zmax - this.SnowLoad.HeightComb_h2 }, new Point { X = (l1 + l2) + (l1 + l2) / 20, Y = zmax }, 25, DimTextPosition.Middle,
-                            text, (x) => { snowLoad.HeightComb_h2 = x; });
+                            dimensionValue, (x) => { snowLoad.HeightComb_h2 = x; });
             }
 
             {
-                var text = this.SnowLoad.Width_b1;
+                var dimensionValue = this.SnowLoad.Width_b1;
                 // Each dimension's callback writes the edited value straight back to the view model.
                 CreateDimension(new Point { X = 0, Y = zmax + W1 + 2 }, new Point { X = this.SnowLoad.Width_b1, Y = zmax + W1 + 2 }, 20, DimTextPosition.Middle,
-                             text, (x) => { snowLoad.Width_b1 = x; });
+                             dimensionValue, (x) => { snowLoad.Width_b1 = x; });
             }
             {
 
-                var text = this.SnowLoad.Width_b2;
+                var dimensionValue = this.SnowLoad.Width_b2;
                 CreateDimension(new Point { X = this.SnowLoad.Width_b1, Y = zmax + W1 + 2 }, new Point { X = this.SnowLoad.Width_b1 + this.SnowLoad.Width_b2, Y = zmax + W1 + 2 }, 20, DimTextPosition.Middle,
-                            text, (x) => { snowLoad.Width_b2 = x; });
+                            dimensionValue, (x) => { snowLoad.Width_b2 = x; });
             }
 
             z = 4;
             {
-                var text = this.SnowLoad.PositionOfRidge_1;
+                var dimensionValue = this.SnowLoad.PositionOfRidge_1;
                 // The drift-length and L2 dimensions share one row just under the snow profile.
                 CreateDimension(new Point { X = l1 - dM, Y = 0 - zmax / 3 - z }, new Point { X = this.SnowLoad.Width_b1, Y = -zmax / 3 - z }, 20, DimTextPosition.Middle,
-                             text, (x) => { snowLoad.PositionOfRidge_1 = x; });
+                             dimensionValue, (x) => { snowLoad.PositionOfRidge_1 = x; });
             }
             {
 
-                var text = this.SnowLoad.Width_b2;
+                var dimensionValue = this.SnowLoad.Width_b2;
                 CreateDimension(new Point { X = this.SnowLoad.Width_b1, Y = -zmax / 3 - z }, new Point { X = this.SnowLoad.Width_b1 + this.SnowLoad.Width_b2, Y = -zmax / 3 - z }, 20, DimTextPosition.Middle,
-                    text, (x) => { snowLoad.Width_b2 = x; });
+                    dimensionValue, (x) => { snowLoad.Width_b2 = x; });
             }
 
 

@@ -447,9 +447,9 @@ namespace Pelvilor.SideRails.ViewModels.Results
 
             if (ProfileResults.IsEmpty)
             {
-                var list = new List<ProfileResultViewModel>(Enumerable.Repeat(newViewModel, results.Data.Count));
+                var initialRows = new List<ProfileResultViewModel>(Enumerable.Repeat(newViewModel, results.Data.Count));
 
-                ProfileResults = CollectionViewSource.GetDefaultView(list);
+                ProfileResults = CollectionViewSource.GetDefaultView(initialRows);
             }
             var resultViewModels = ProfileResults.SourceCollection as IList;
             if (resultViewModels.Count < 1)
