@@ -1033,7 +1033,7 @@ namespace Pelvilor.Common.Html
 				map.Add(row, rowColumns);
 			}
 
-			int n = 0;
+			int leafCount = 0;
 			foreach (TableColumnDefinition childColumn in columnsDefinition)
 			{
 				TableColumnDefinitionRef item = new TableColumnDefinitionRef
@@ -1048,10 +1048,10 @@ namespace Pelvilor.Common.Html
 				int span = GetColumnSpan(item, childColumn.ColumnsDefinition, map, rows, ref column, row + 1);
 				item.ColSpan = span;
 				rowColumns.Add(item);
-				n += span;
+				leafCount += span;
 			}
 
-			return n;
+			return leafCount;
 		}
 
 		/// <summary>
