@@ -34,11 +34,11 @@ namespace AnalysisModel
 
     public override string ToString()
     {
-      string str = string.Empty;
+      string card = string.Empty;
       // With no vertices nothing is written, not even the header line.
       if (Vertices.Count < 1)
       {
-        return str;
+        return card;
       }
       
       string mcidStr = string.Empty;
@@ -47,23 +47,23 @@ namespace AnalysisModel
         mcidStr = string.Format("{0}", Mcid);
       }
 
-      str = string.Format(CultureInfo.InvariantCulture, "{0,-8}{1,-8}{2,-8}{3,-8}{4,-8}{5,-8}{6,-8}{7,-8}{8,-8}{9,-8}",
+      card = string.Format(CultureInfo.InvariantCulture, "{0,-8}{1,-8}{2,-8}{3,-8}{4,-8}{5,-8}{6,-8}{7,-8}{8,-8}{9,-8}",
                            "CPOLY2", ID, IdPshell, IdGridNode, mcidStr, string.Empty, string.Empty, string.Empty, string.Empty, "+");
-      str += "\n"; 
-      str += string.Format(CultureInfo.InvariantCulture, "{0,-8}", "+");
+      card += "\n"; 
+      card += string.Format(CultureInfo.InvariantCulture, "{0,-8}", "+");
       for (int i = 0; i < Vertices.Count; i++)
       {
-        str += string.Format(CultureInfo.InvariantCulture, "{0,-8}", Vertices[i]);
+        card += string.Format(CultureInfo.InvariantCulture, "{0,-8}", Vertices[i]);
         // After every 8 vertices a new continuation line starts, unless the list ends there, so a
         // trailing empty "+" line never appears. For example, 10 vertices give 8 on one line and 2
         // on the next.
         if (((i + 1) % 8) == 0 && (i+1 < Vertices.Count))
         {
-          str += string.Format(CultureInfo.InvariantCulture, "{0,-8}\n{0,-8}", "+", "+");
+          card += string.Format(CultureInfo.InvariantCulture, "{0,-8}\n{0,-8}", "+", "+");
         }
       }
       
-      return str;
+      return card;
     }
   }
 
