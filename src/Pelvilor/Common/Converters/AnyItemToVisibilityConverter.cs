@@ -19,17 +19,17 @@ namespace Pelvilor.Common.Converters
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
             // The Count of an ICollection is used first, so the sequence is not enumerated.
-            var list = value as ICollection;
-            if (list != null)
+            var collection = value as ICollection;
+            if (collection != null)
             {
-                return list.Count > 0 ? Visibility.Visible : Visibility.Collapsed;
+                return collection.Count > 0 ? Visibility.Visible : Visibility.Collapsed;
             }
-            var enumerator = value as IEnumerable;
-            if (enumerator != null)
+            var sequence = value as IEnumerable;
+            if (sequence != null)
             {
                 // Only the first item is requested, so a lazy sequence is not fully run; the
                 // enumerator is not disposed.
-                return enumerator.GetEnumerator().MoveNext() ? Visibility.Visible : Visibility.Collapsed;
+                return sequence.GetEnumerator().MoveNext() ? Visibility.Visible : Visibility.Collapsed;
             }
 
             return Visibility.Collapsed;

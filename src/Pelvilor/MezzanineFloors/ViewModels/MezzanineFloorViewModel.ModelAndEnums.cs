@@ -192,8 +192,8 @@ namespace Pelvilor.MezzanineFloors.ViewModels
             {
                 for(int i = 0; i < value.GirderJointLoads.Count; i++)
                 {
-                    var val = value.GirderJointLoads[i];
-                    this.GirderJointLoads.Add(0, val.Left.Value, val.Left.Value2, val.Right.Value, val.Right.Value2);
+                    var jointLoad = value.GirderJointLoads[i];
+                    this.GirderJointLoads.Add(0, jointLoad.Left.Value, jointLoad.Left.Value2, jointLoad.Right.Value, jointLoad.Right.Value2);
                 }
             }
             

@@ -49,8 +49,8 @@ namespace Pelvilor.SideRails.Views.Results
     /// </summary>
     protected void StackPanel_DataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
     {
-      var list = e.NewValue as IEnumerable<ProfileType>;
-      if (list != null)
+      var profileTypes = e.NewValue as IEnumerable<ProfileType>;
+      if (profileTypes != null)
       {
         var sp = sender as Panel;
         if (sp != null)
@@ -58,7 +58,7 @@ namespace Pelvilor.SideRails.Views.Results
           // Cleared first so repeated DataContext changes don't stack duplicate buttons.
           sp.Children.Clear();
           var grouping = ProfileTypeGroupName != null;
-          foreach (var type in list)
+          foreach (var type in profileTypes)
           {
             // The source is the control's DataContext, the view model, because the panel's own
             // DataContext is the type list.
