@@ -44,10 +44,10 @@ namespace Pelvilor.ClimaLoads.ViewModels.Snow
 				return (string)converter.Convert(value, typeof(string), converterParameter ?? "", CultureInfo.CurrentUICulture);
 			}
 			else {
-				string val = converter.Convert(value, typeof(string), converterParameter ?? "", CultureInfo.CurrentUICulture) as string;
+				string formattedValue = converter.Convert(value, typeof(string), converterParameter ?? "", CultureInfo.CurrentUICulture) as string;
 				// The unit text is whatever the converter returns for 1 with parameter "m".
 				string unit = converter.Convert(1d, typeof(string), "m", CultureInfo.CurrentUICulture) as string;
-				return string.Format("{0} {1}", val, unit);
+				return string.Format("{0} {1}", formattedValue, unit);
 			}
 		}
 
@@ -141,11 +141,11 @@ namespace Pelvilor.ClimaLoads.ViewModels.Snow
 			double width = 1.5;
 
 			// Apex at (x, y) with the base 1.5 below, spanning x ± 0.9.
-			var sceneItem = base.AddLine(new Point(0 + x, 0 + y), new Point(-halfWidth + x, (0 + width) + y), new Pen(Brushes.Black, 1));
-			var sceneItem2 = base.AddLine(new Point(-halfWidth + x, (0 + width) + y), new Point(halfWidth + x, (0 + width) + y), new Pen(Brushes.Black, 1));
-			var sceneItem1 = base.AddLine(new Point(halfWidth + x, (0 + width) + y), new Point(0 + x, 0 + y), new Pen(Brushes.Black, 1));
+			var leftSide = base.AddLine(new Point(0 + x, 0 + y), new Point(-halfWidth + x, (0 + width) + y), new Pen(Brushes.Black, 1));
+			var baseLine = base.AddLine(new Point(-halfWidth + x, (0 + width) + y), new Point(halfWidth + x, (0 + width) + y), new Pen(Brushes.Black, 1));
+			var rightSide = base.AddLine(new Point(halfWidth + x, (0 + width) + y), new Point(0 + x, 0 + y), new Pen(Brushes.Black, 1));
 			if (posuv) {
-				var sceneItem3 = base.AddLine(new Point(-halfWidth + x, (0 + width) + y + width / 3), new Point(halfWidth + x, (0 + width) + y + width / 3), new Pen(Brushes.Black, 1));
+				var rollerLine = base.AddLine(new Point(-halfWidth + x, (0 + width) + y + width / 3), new Point(halfWidth + x, (0 + width) + y + width / 3), new Pen(Brushes.Black, 1));
 			}
 
 		}
