@@ -51,14 +51,14 @@ namespace SyneLin.Common
     /// </summary>
     private Rec GetRec(string key)
     {
-      Rec val;
-      if (!this.Changes.TryGetValue(key, out val))
+      Rec rec;
+      if (!this.Changes.TryGetValue(key, out rec))
       {
         this.Changes.Add(key, new Rec());
-        val = this.Changes[key];
+        rec = this.Changes[key];
       }
 
-      return val;
+      return rec;
     }
 
     /// <summary>
@@ -66,15 +66,15 @@ namespace SyneLin.Common
     /// </summary>
     public void InsertAdd(string key, int id)
     {
-      Rec val = this.GetRec(key);
-      if (val.Add == null)
+      Rec rec = this.GetRec(key);
+      if (rec.Add == null)
       {
-        val.Add = new List<int>();
+        rec.Add = new List<int>();
         // Writes the copy back so the dictionary holds the Rec with the newly created list.
-        this.Changes[key] = val;
+        this.Changes[key] = rec;
       }
 
-      val.Add.Add(id);
+      rec.Add.Add(id);
     }
 
     /// <summary>
@@ -82,14 +82,14 @@ namespace SyneLin.Common
     /// </summary>
     public void InsertDelete(string key, int id)
     {
-      Rec val = this.GetRec(key);
-      if (val.Delete == null)
+      Rec rec = this.GetRec(key);
+      if (rec.Delete == null)
       {
-        val.Delete = new List<int>();
-        this.Changes[key] = val;
+        rec.Delete = new List<int>();
+        this.Changes[key] = rec;
       }
 
-      val.Delete.Add(id);
+      rec.Delete.Add(id);
     }
 
     /// <summary>
@@ -97,22 +97,22 @@ namespace SyneLin.Common
     /// </summary>
     public void InsertModif(string key, int id)
     {
-      Rec val = this.GetRec(key);
-      if (val.Modif == null)
+      Rec rec = this.GetRec(key);
+      if (rec.Modif == null)
       {
-        val.Modif = new List<int>();
-        this.Changes[key] = val;
+        rec.Modif = new List<int>();
+        this.Changes[key] = rec;
       }
 
-      for (int i = 0; i < val.Modif.Count; i++)
+      for (int i = 0; i < rec.Modif.Count; i++)
       {
-        if (val.Modif[i] == id)
+        if (rec.Modif[i] == id)
         {
           return;
         }
       }
 
-      val.Modif.Add(id);
+      rec.Modif.Add(id);
     }
 
     /// <summary>
@@ -120,13 +120,13 @@ namespace SyneLin.Common
     /// </summary>
     public Rec ContainsRec(string key)
     {
-      Rec val;
-      if (!this.Changes.TryGetValue(key, out val))
+      Rec rec;
+      if (!this.Changes.TryGetValue(key, out rec))
       {
-        val = new Rec();
+        rec = new Rec();
       }
 
-      return val;
+      return rec;
     }
   }
 }

@@ -95,7 +95,7 @@ namespace ZalveVan.Diagnostics
         /// </summary>
         public string GetIdeaEnvironmentType()
         {
-            string val = "production";
+            string environmentType = "production";
             try
             {
                 ideaLogger.LogDebug("Release build, configuring according to presence of environment variable IDEA_ENVIRONMENT_TYPE.");
@@ -109,7 +109,7 @@ namespace ZalveVan.Diagnostics
                     if (envValue == "development" || envValue == "automated-testing" || envValue == "internal-testing" || envValue == "beta" || envValue == "production")
                     {
                         ideaLogger.LogDebug($"accepting supported value of IDEA_ENVIRONMENT_TYPE.");
-                        val = envValue;
+                        environmentType = envValue;
                     }
                     else
                     {
@@ -121,14 +121,14 @@ namespace ZalveVan.Diagnostics
                     ideaLogger.LogDebug($"Value IDEA_ENVIRONMENT_TYPE does not exist, using default environment type.");
                 }
 
-                ideaLogger.LogInformation("Environment type is \"" + val + "\".");
+                ideaLogger.LogInformation("Environment type is \"" + environmentType + "\".");
             }
             catch (Exception ex)
             {
                 ideaLogger.LogWarning("Determining the type of environment failed with error ", ex);
             }
 
-            return val;
+            return environmentType;
         }
 
         /// <summary>
@@ -137,7 +137,7 @@ namespace ZalveVan.Diagnostics
         /// </summary>
         public string GetIdeaEnvironmentTypeString()
         {
-            string val = "production";
+            string environmentType = "production";
             try
             {
                 ideaLogger.LogDebug("Configuring according to presence of environment variable IDEA_ENVIRONMENT_TYPE.");
@@ -157,7 +157,7 @@ namespace ZalveVan.Diagnostics
                         // {IDEA_ENVIRONMENT_TYPE} placeholder, which the logger fills from the
                         // next argument.
                         ideaLogger.LogDebug($"accepting supported value of IDEA_ENVIRONMENT_TYPE '{{IDEA_ENVIRONMENT_TYPE}}'", envValue);
-                        val = envValue;
+                        environmentType = envValue;
                     }
                     else
                     {
@@ -167,17 +167,17 @@ namespace ZalveVan.Diagnostics
                 else
                 {
                     ideaLogger.LogDebug($"Value IDEA_ENVIRONMENT_TYPE does not exist, using '{{IDEA_ENVIRONMENT_TYPE}}' environment type for the release build without BETA definition", "production");
-                    val = "production";
+                    environmentType = "production";
                 }
 
-                ideaLogger.LogInformation("Environment type is \"" + val + "\".");
+                ideaLogger.LogInformation("Environment type is \"" + environmentType + "\".");
             }
             catch (Exception ex)
             {
                 ideaLogger.LogWarning("Determining the type of environment failed with error ", ex);
             }
 
-            return val;
+            return environmentType;
         }
 
         public string GetVersionUrlEnvironmentValue()
