@@ -47,8 +47,8 @@ namespace SyneLin.MprlEditor.Util
             }
 
             // Import from externals to model
-            string text = File.ReadAllText(tableDataFilePath);
-            var importFile = DeserializeImportFile(text);
+            string importedText = File.ReadAllText(tableDataFilePath);
+            var importFile = DeserializeImportFile(importedText);
 
             // Save as mrpl db table json
             string textToSave = SerializeInMprlDatabaseFormat(importFile);

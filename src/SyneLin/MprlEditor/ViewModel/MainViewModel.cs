@@ -45,13 +45,13 @@ public partial class MainViewModel : ObservableObject
 
 	public MainViewModel(List<StorageType> userDBStorageTypes)
 	{
-		string text = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "SYNELIN_MPRL", Settings.Default.XamlMprlUserTablesFileName);
+		string userTablesPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "SYNELIN_MPRL", Settings.Default.XamlMprlUserTablesFileName);
 		// Every requested storage type starts with a null path. Only the JSON user database gets a
 		// file under local application data.
 		Dictionary<StorageType, string> dictionary = userDBStorageTypes.ToDictionary((StorageType config) => config, (StorageType config) => (string)null);
 		if (dictionary.ContainsKey(StorageType.UserMprlDbJson))
 		{
-			dictionary[StorageType.UserMprlDbJson] = text;
+			dictionary[StorageType.UserMprlDbJson] = userTablesPath;
 		}
 		_mprlPropertyPresenterFactory = new MprlPropertyPresenterFactory();
 		_storage = StorageManager.Instance.GetMprlStoragesAggregate(dictionary, null);
@@ -98,31 +98,31 @@ public partial class MainViewModel : ObservableObject
 		// The tree is searched three levels deep: the root is matched on the user-table flag, its
 		// child on container type, and any grandchild group on table unique id. The first match
 		// wins.
-		TreeItemVM treeItemVM = TreeViewModel.TreeRoot.FirstOrDefault((TreeItemVM x) => x.Tag.UserTable == descr.UserTable);
-		if (treeItemVM == null)
+		TreeItemVM userTableItem = TreeViewModel.TreeRoot.FirstOrDefault((TreeItemVM x) => x.Tag.UserTable == descr.UserTable);
+		if (userTableItem == null)
 		{
 			return;
 		}
-		treeItemVM.IsExpanded = true;
+		userTableItem.IsExpanded = true;
 		// Only the leaf table item ends up selected, so the root is explicitly unselected.
-		treeItemVM.IsSelected = false;
-		TreeItemVM treeItemVM2 = treeItemVM.Children.FirstOrDefault((TreeItemVM x) => x.Tag.ContainerType == descr.ContainerType);
-		if (treeItemVM2 == null)
+		userTableItem.IsSelected = false;
+		TreeItemVM containerItem = userTableItem.Children.FirstOrDefault((TreeItemVM x) => x.Tag.ContainerType == descr.ContainerType);
+		if (containerItem == null)
 		{
 			return;
 		}
-		treeItemVM2.IsExpanded = true;
-		foreach (TreeItemVM child in treeItemVM2.Children)
+		containerItem.IsExpanded = true;
+		foreach (TreeItemVM child in containerItem.Children)
 		{
-			TreeItemVM treeItemVM3 = child.Children.FirstOrDefault((TreeItemVM z) => z.Tag.TableUniqueID == descr.TableUniqueID);
-			if (treeItemVM3 != null)
+			TreeItemVM tableItem = child.Children.FirstOrDefault((TreeItemVM z) => z.Tag.TableUniqueID == descr.TableUniqueID);
+			if (tableItem != null)
 			{
 				child.IsExpanded = true;
-				treeItemVM3.IsExpanded = true;
-				treeItemVM3.IsSelected = true;
+				tableItem.IsExpanded = true;
+				tableItem.IsSelected = true;
 				// Going through the property setter also loads the table rows and the first
 				// element.
-				SelectedTableHeader = treeItemVM3;
+				SelectedTableHeader = tableItem;
 				break;
 			}
 		}
@@ -291,9 +291,9 @@ public partial class MainViewModel : ObservableObject
 		{
 			SelectedElement = selectedElement;
 		}
-		else if (_selectedElementHeader is PrideZa.UserMprl.Infrastructure.Entities.GeneralCrossSection selectedElement2)
+		else if (_selectedElementHeader is PrideZa.UserMprl.Infrastructure.Entities.GeneralCrossSection generalCrossSection)
 		{
-			SelectedElement = selectedElement2;
+			SelectedElement = generalCrossSection;
 		}
 		else
 		{
