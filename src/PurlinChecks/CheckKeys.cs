@@ -112,24 +112,24 @@ namespace PurlinChecks
 			if (pCriticalCombination == null || pCriticalCombination.CombinationType == CombinationType.ULS)
 			{
 				double qd = InputParamsFactory.GetQd(pInput, pProfileChars);
-				IList<SectionForces> list = null;
+				IList<SectionForces> sectionForces = null;
 				double fx = pInput.NormalForce;
 				if (pFemResults != null)
 				{
 					// FEM results feed this check only for the downward situations listed. For any
-					// other situation, list stays null and the downward check is skipped.
+					// other situation, sectionForces stays null and the downward check is skipped.
 					LoadSituationType? loadSituationType = pFemResults.LoadSituationTypeUls;
 					if (loadSituationType == LoadSituationType.UDP || loadSituationType == LoadSituationType.DownwardCompression
 						|| loadSituationType == LoadSituationType.DownwardVariantA || loadSituationType == LoadSituationType.DownwardVariantB)
 					{
-						list = pFemResults.ListSectionForces;
+						sectionForces = pFemResults.ListSectionForces;
 						// FEM sections may already carry a normal force. It is cleared first, so
 						// only the combination rule decides whether pInput's axial force is
 						// applied.
-						SectionForcesHelper.SetNormalForce(list, 0.0);
+						SectionForcesHelper.SetNormalForce(sectionForces, 0.0);
 						if (SameSpanStructuralModelBuilder.IsClimaticLoad(pFemResults.Combi.Uls.CombiDescr.CombiRule))
 						{
-							SectionForcesHelper.SetNormalForce(list, pInput.NormalForce);
+							SectionForcesHelper.SetNormalForce(sectionForces, pInput.NormalForce);
 						}
 						else
 						{
@@ -143,11 +143,11 @@ namespace PurlinChecks
 				}
 				else
 				{
-					list = SectionForcesHelper.SetNormalForce(GetDefaultSectionForces(qd, bayLength), fx);
+					sectionForces = SectionForcesHelper.SetNormalForce(GetDefaultSectionForces(qd, bayLength), fx);
 				}
-				if (list != null && list.Any())
+				if (sectionForces != null && sectionForces.Any())
 				{
-					double mx = list.Max((SectionForces x) => Math.Abs(x.M));
+					double mx = sectionForces.Max((SectionForces x) => Math.Abs(x.M));
 					bool reduceMcr = false;
 					if (!fx.Equals(0.0) && !ProfileCheckBase.IsWithinShearCapacity(fx, mx, pProfileChars, SpanData.CalculationSettings.CompressedFlangeCoeff))
 					{
@@ -161,15 +161,15 @@ namespace PurlinChecks
 						// uplift block expect the full values. The halving and the doubling must
 						// stay paired.
 						pProfileChars.Values[11] /= 2.0;
-						list[0].V /= 2.0;
+						sectionForces[0].V /= 2.0;
 					}
-					IList<Calibration> distortList = calculator.CalculateSectionChecks(list, pProfileChars, CreateDistortionModel());
+					IList<Calibration> distortList = calculator.CalculateSectionChecks(sectionForces, pProfileChars, CreateDistortionModel());
 					if (SpanData.DoubleProfile)
 					{
 						pProfileChars.Values[11] *= 2.0;
-						list[0].V *= 2.0;
+						sectionForces[0].V *= 2.0;
 					}
-					double maxMoment = list.Max((SectionForces x) => Math.Abs(x.M));
+					double maxMoment = sectionForces.Max((SectionForces x) => Math.Abs(x.M));
 					double resistance;
 					if (restriction == StabilityRestriction.Restrained)
 					{

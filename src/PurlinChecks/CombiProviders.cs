@@ -98,16 +98,16 @@ namespace PurlinChecks
 
         internal static IList<float[]> UlsCombinations(bool addSnowAc = false)
         {
-            List<float[]> list = new List<float[]>();
+            List<float[]> combinations = new List<float[]>();
             // The ULS rows use 1.35 on the first three columns and 1.5 on the leading action. The
             // 0.9 and 0.75 values are the reduced accompanying factors.
-            list.Add(new float[]{1.35f, 1.35f, 1.35f, 1.5f, 0, 0, 0});
-            list.Add(new float[]{1.35f, 1.35f, 1.35f, 0, 1.5f, 0.9f, 0});
-            list.Add(new float[]{1.35f, 1.35f, 1.35f, 0, 0.75f, 1.5f, 0});
+            combinations.Add(new float[]{1.35f, 1.35f, 1.35f, 1.5f, 0, 0, 0});
+            combinations.Add(new float[]{1.35f, 1.35f, 1.35f, 0, 1.5f, 0.9f, 0});
+            combinations.Add(new float[]{1.35f, 1.35f, 1.35f, 0, 0.75f, 1.5f, 0});
             // This adds one optional row when addSnowAc is true. The returned list is a List, so
             // it can still be extended afterwards.
-            PresetExtensions.AddOptionalRow(list, addSnowAc);
-            return list;
+            PresetExtensions.AddOptionalRow(combinations, addSnowAc);
+            return combinations;
         }
 
         internal static IList<float[]> UlsAccidentalCombinations()
