@@ -129,7 +129,7 @@ namespace SyneLin.ConnectionPresenter.WebGl
 
 						// Create connectedBeam
 						var beamPresenter = new ConnectedBeamPresenter(setup, beamSegmentStub);
-						IDrawEntity drawEntity1 = beamPresenter.PrepareDrawEntity();
+						IDrawEntity beamEntity = beamPresenter.PrepareDrawEntity();
 					}
 					else if (item is Plate plate)
 					{
@@ -144,7 +144,7 @@ namespace SyneLin.ConnectionPresenter.WebGl
 						// Create plate
 						PlatePresenter platePresenter = new PlatePresenter(setup, plate, true);
 
-						IDrawEntity drawEntity1 = platePresenter.PrepareDrawEntity();
+						IDrawEntity drawEntity = platePresenter.PrepareDrawEntity();
 						var visGroup = new Selected
 						{
 							Id = plate.UniqueId.ToString(),
@@ -164,7 +164,7 @@ namespace SyneLin.ConnectionPresenter.WebGl
 
 						// Create group based on selected and add it to dictionary
 						// Create DrawEntities from drawPolyLines
-						Draw3DObjects.CreateGroupFromDrawEntity(visGroup, 1, drawData, ref groupColor, drawEntity1, Colors.Black, true, true);
+						Draw3DObjects.CreateGroupFromDrawEntity(visGroup, 1, drawData, ref groupColor, drawEntity, Colors.Black, true, true);
 					}
 					else if (item is BoltedPlateVM boltedPlate)
 					{
@@ -182,7 +182,7 @@ namespace SyneLin.ConnectionPresenter.WebGl
 						// drawing.
 						SlottedHoleDecorator slottedHoleDecorator = new SlottedHoleDecorator(platePresenter, boltedPlate.Fasteners);
 
-						IDrawEntity drawEntity1 = slottedHoleDecorator.PrepareDrawEntity();
+						IDrawEntity drawEntity = slottedHoleDecorator.PrepareDrawEntity();
 						var visGroup = new Selected
 						{
 							Id = boltedPlate.BoltedPlate.UniqueId.ToString(),
@@ -191,13 +191,13 @@ namespace SyneLin.ConnectionPresenter.WebGl
 							
 						// Create group based on selected and add it to dictionary
 						// Create DrawEntities from drawPolyLines
-						Draw3DObjects.CreateGroupFromDrawEntity(visGroup, 1, drawData, ref groupColor, drawEntity1, Colors.Black, true, true);
+						Draw3DObjects.CreateGroupFromDrawEntity(visGroup, 1, drawData, ref groupColor, drawEntity, Colors.Black, true, true);
 					}
 					else if (item is BoltVM bolt)
 					{
 						// Create bolt
 						BoltPresenter boltPresenter = new BoltPresenter(setup, bolt);
-						IDrawEntity drawEntity1 = boltPresenter.PrepareDrawEntity();
+						IDrawEntity drawEntity = boltPresenter.PrepareDrawEntity();
 						var visGroup = new Selected
 						{
 							Id = bolt.Bolt.UniqueId.ToString(),
@@ -221,7 +221,7 @@ namespace SyneLin.ConnectionPresenter.WebGl
 
 						// Create group based on selected and add it to dictionary
 						// Create DrawEntities from drawPolyLines
-						Draw3DObjects.CreateGroupFromDrawEntity(visGroup, 1, drawData, ref groupColor, drawEntity1, Colors.Black, true, true);
+						Draw3DObjects.CreateGroupFromDrawEntity(visGroup, 1, drawData, ref groupColor, drawEntity, Colors.Black, true, true);
 						if (bolt.Grid != null && bolt.Grid is BoltGrid)
 						{
 							// Stores the colour CreateGroupFromDrawEntity assigned, so later bolts
@@ -237,20 +237,20 @@ namespace SyneLin.ConnectionPresenter.WebGl
 						IPresenter presenter = weld.WeldType.HasFlag(WeldTypeCode.Intermittent) 
 							? new IntermittentWeldPresenter(setup, weld, false)
 							: new WeldPresenter(setup, weld, false);
-						IDrawEntity drawEntity1 = presenter.PrepareDrawEntity();
+						IDrawEntity drawEntity = presenter.PrepareDrawEntity();
 						var visGroup = new Selected
 						{
 							Id = weld.UniqueId.ToString(),
 							Type = new SelectedTypeWeld(),
 						};
 						// Create DrawEntities from drawPolyLines
-						Draw3DObjects.CreateGroupFromDrawEntity(visGroup, 1, drawData, ref groupColor, drawEntity1, Colors.Black, true, true);
+						Draw3DObjects.CreateGroupFromDrawEntity(visGroup, 1, drawData, ref groupColor, drawEntity, Colors.Black, true, true);
 					}
 					else if (item is AnchorVM anchor)
 					{
 						// Create anchor
 						AnchorPresenter anchorPresenter = new AnchorPresenter(setup, anchor);
-						IDrawEntity drawEntity1 = anchorPresenter.PrepareDrawEntity();
+						IDrawEntity drawEntity = anchorPresenter.PrepareDrawEntity();
 						var visGroup = new Selected
 						{
 							Id = anchor.Anchor.UniqueId.ToString(),
@@ -272,7 +272,7 @@ namespace SyneLin.ConnectionPresenter.WebGl
 
 						// Create group based on selected and add it to dictionary
 						// Create DrawEntities from drawPolyLines
-						Draw3DObjects.CreateGroupFromDrawEntity(visGroup, 1, drawData, ref groupColor, drawEntity1, Colors.Black, true, true);
+						Draw3DObjects.CreateGroupFromDrawEntity(visGroup, 1, drawData, ref groupColor, drawEntity, Colors.Black, true, true);
 						if (anchor.Grid != null && anchor.Grid is AnchorGrid)
 						{
 							// Remembers the colour given to this anchor grid so later anchors of
@@ -285,17 +285,17 @@ namespace SyneLin.ConnectionPresenter.WebGl
 					{
 						// Create ConcreteBlock
 						PlatePresenter platePresenter = new PlatePresenter(setup, concreteBlock.Geometry, true);
-						IDrawEntity drawEntity1 = platePresenter.PrepareDrawEntity();
+						IDrawEntity drawEntity = platePresenter.PrepareDrawEntity();
 
 						// Create group based on selected and add it to dictionary
 						// Create DrawEntities from drawPolyLines
-						Draw3DObjects.CreateGroupFromDrawEntity(null, 1, drawData, ref groupColor, drawEntity1, Colors.Black, true, true);
+						Draw3DObjects.CreateGroupFromDrawEntity(null, 1, drawData, ref groupColor, drawEntity, Colors.Black, true, true);
 					}
 					else if (item is PinVM pin)
 					{
 						// Create pin
 						PinPresenter pinPresenter = new PinPresenter(setup, pin);
-						IDrawEntity drawEntity1 = pinPresenter.PrepareDrawEntity();
+						IDrawEntity drawEntity = pinPresenter.PrepareDrawEntity();
 						var visGroup = new Selected
 						{
 							Id = pin.Pin.UniqueId.ToString(),
@@ -311,7 +311,7 @@ namespace SyneLin.ConnectionPresenter.WebGl
 
 						// Create group based on selected and add it to dictionary
 						// Create DrawEntities from drawPolyLines
-						Draw3DObjects.CreateGroupFromDrawEntity(visGroup, 1, drawData, ref groupColor, drawEntity1, Colors.Black, true, true);
+						Draw3DObjects.CreateGroupFromDrawEntity(visGroup, 1, drawData, ref groupColor, drawEntity, Colors.Black, true, true);
 					}
 				}
 				return drawData;
@@ -679,12 +679,12 @@ namespace SyneLin.ConnectionPresenter.WebGl
 			// The mortar is returned as a plain Plate with zero part type and zero id and the
 			// block's concrete material. The Plate branch of GetSceneData then draws it with no
 			// selection group.
-			Plate plate2 = new Plate();
-			plate2.ResetGeometry(region);
-			plate2.Thickness = mortar.Thickness;
-			plate2.Material = material;
-			plate2.Name = name;
-			return plate2;
+			Plate mortarPlate = new Plate();
+			mortarPlate.ResetGeometry(region);
+			mortarPlate.Thickness = mortar.Thickness;
+			mortarPlate.Material = material;
+			mortarPlate.Name = name;
+			return mortarPlate;
 		}
 	}
 }
