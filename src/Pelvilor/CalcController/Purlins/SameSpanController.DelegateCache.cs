@@ -203,21 +203,21 @@ namespace Pelvilor.CalcController.Purlins {
             /// </summary>
             internal bool IsUlsSituation2Or6(global::Pelvilor.CalcController.IDangerousCombinationUlsSls
                 combination) {
-                global::Pelvilor.CalcController.IDangerousCombination temp2 = combination.Uls;
-                bool temp1;
-                if (temp2 == null) {
-                    temp1 = false;
+                global::Pelvilor.CalcController.IDangerousCombination lsgswUls = combination.Uls;
+                bool isLsgsw;
+                if (lsgswUls == null) {
+                    isLsgsw = false;
                 } else {
-                    temp1 = temp2.LoadSituation == global::Pelvilor.DataModel.Purlins.LoadSituationType.LSGSW;
+                    isLsgsw = lsgswUls.LoadSituation == global::Pelvilor.DataModel.Purlins.LoadSituationType.LSGSW;
                 }
 
-                if (!temp1) {
-                    global::Pelvilor.CalcController.IDangerousCombination temp4 = combination.Uls;
-                    if (temp4 == null) {
+                if (!isLsgsw) {
+                    global::Pelvilor.CalcController.IDangerousCombination lsgswUpUls = combination.Uls;
+                    if (lsgswUpUls == null) {
                         return false;
                     }
 
-                    return temp4.LoadSituation == global::Pelvilor.DataModel.Purlins.LoadSituationType.LSGSWVyhUp;
+                    return lsgswUpUls.LoadSituation == global::Pelvilor.DataModel.Purlins.LoadSituationType.LSGSWVyhUp;
                 }
 
                 return true;
@@ -261,19 +261,19 @@ namespace Pelvilor.CalcController.Purlins {
             /// shorter, and with none it is empty. The result holds one minimum per bay.
             /// </summary>
             internal float[] MinOfFirstFourBays(global::Pelvilor.CalcController.IFemBaysResults bays) {
-                global::System.Collections.Generic.IEnumerable<global::Pelvilor.CalcController.IFemBayResults> temp1 = global::System.Linq.Enumerable.Take(bays.DataBay, 4);
+                global::System.Collections.Generic.IEnumerable<global::Pelvilor.CalcController.IFemBayResults> firstBays = global::System.Linq.Enumerable.Take(bays.DataBay, 4);
                 global::System.Func<global::Pelvilor.CalcController.IFemBayResults,
-                    float> temp2 = BayMinSelector;
-                if (temp2 == null) {
+                    float> selector = BayMinSelector;
+                if (selector == null) {
 
-                    temp2 = new global::System.Func<global::Pelvilor.CalcController.IFemBayResults,
+                    selector = new global::System.Func<global::Pelvilor.CalcController.IFemBayResults,
                         float>
                         (Instance.MinSectionValueOfBay);
-                    BayMinSelector = temp2;
+                    BayMinSelector = selector;
                 }
 
                 return global::System.Linq.Enumerable.ToArray(
-                    global::System.Linq.Enumerable.Select(temp1, temp2));
+                    global::System.Linq.Enumerable.Select(firstBays, selector));
             }
 
             /// <summary>
@@ -282,18 +282,18 @@ namespace Pelvilor.CalcController.Purlins {
             /// hold at least one.
             /// </summary>
             internal float MinSectionValueOfBay(global::Pelvilor.CalcController.IFemBayResults bay) {
-                global::System.Collections.Generic.IList<global::Pelvilor.CalcController.IFemSectionResults> temp1 = bay.Sections;
+                global::System.Collections.Generic.IList<global::Pelvilor.CalcController.IFemSectionResults> sections = bay.Sections;
                 global::System.Func<global::Pelvilor.CalcController.IFemSectionResults,
-                    float> temp2 = SectionMinSelector;
-                if (temp2 == null) {
+                    float> selector = SectionMinSelector;
+                if (selector == null) {
 
-                    temp2 = new global::System.Func<global::Pelvilor.CalcController.IFemSectionResults,
+                    selector = new global::System.Func<global::Pelvilor.CalcController.IFemSectionResults,
                         float>
                         (Instance.ReadSectionValue1);
-                    SectionMinSelector = temp2;
+                    SectionMinSelector = selector;
                 }
 
-                return global::System.Linq.Enumerable.Min(temp1, temp2);
+                return global::System.Linq.Enumerable.Min(sections, selector);
             }
 
             /// <summary>
@@ -320,18 +320,18 @@ namespace Pelvilor.CalcController.Purlins {
             /// minimum version.
             /// </summary>
             internal float MaxSectionValueOfBay(global::Pelvilor.CalcController.IFemBayResults bay) {
-                global::System.Collections.Generic.IList<global::Pelvilor.CalcController.IFemSectionResults> temp1 = bay.Sections;
+                global::System.Collections.Generic.IList<global::Pelvilor.CalcController.IFemSectionResults> sections = bay.Sections;
                 global::System.Func<global::Pelvilor.CalcController.IFemSectionResults,
-                    float> temp2 = SectionMaxSelector;
-                if (temp2 == null) {
+                    float> selector = SectionMaxSelector;
+                if (selector == null) {
 
-                    temp2 = new global::System.Func<global::Pelvilor.CalcController.IFemSectionResults,
+                    selector = new global::System.Func<global::Pelvilor.CalcController.IFemSectionResults,
                         float>
                         (Instance.ReadSectionValue2);
-                    SectionMaxSelector = temp2;
+                    SectionMaxSelector = selector;
                 }
 
-                return global::System.Linq.Enumerable.Max(temp1, temp2);
+                return global::System.Linq.Enumerable.Max(sections, selector);
             }
 
             internal float ReadSectionValue2(global::Pelvilor.CalcController.IFemSectionResults section) {
@@ -352,18 +352,18 @@ namespace Pelvilor.CalcController.Purlins {
             /// the same result as MaxSectionValueOfBay.
             /// </summary>
             internal float MaxSectionValueOfBayB(global::Pelvilor.CalcController.IFemBayResults bay) {
-                global::System.Collections.Generic.IList<global::Pelvilor.CalcController.IFemSectionResults> temp1 = bay.Sections;
+                global::System.Collections.Generic.IList<global::Pelvilor.CalcController.IFemSectionResults> sections = bay.Sections;
                 global::System.Func<global::Pelvilor.CalcController.IFemSectionResults,
-                    float> temp2 = SectionMaxBSelector;
-                if (temp2 == null) {
+                    float> selector = SectionMaxBSelector;
+                if (selector == null) {
 
-                    temp2 = new global::System.Func<global::Pelvilor.CalcController.IFemSectionResults,
+                    selector = new global::System.Func<global::Pelvilor.CalcController.IFemSectionResults,
                         float>
                         (Instance.ReadSectionValue3);
-                    SectionMaxBSelector = temp2;
+                    SectionMaxBSelector = selector;
                 }
 
-                return global::System.Linq.Enumerable.Max(temp1, temp2);
+                return global::System.Linq.Enumerable.Max(sections, selector);
             }
 
             internal float ReadSectionValue3(global::Pelvilor.CalcController.IFemSectionResults section) {
@@ -380,18 +380,18 @@ namespace Pelvilor.CalcController.Purlins {
             /// the same result as MinSectionValueOfBay, and an empty bay throws.
             /// </summary>
             internal float MinSectionValueOfBayB(global::Pelvilor.CalcController.IFemBayResults bay) {
-                global::System.Collections.Generic.IList<global::Pelvilor.CalcController.IFemSectionResults> temp1 = bay.Sections;
+                global::System.Collections.Generic.IList<global::Pelvilor.CalcController.IFemSectionResults> sections = bay.Sections;
                 global::System.Func<global::Pelvilor.CalcController.IFemSectionResults,
-                    float> temp2 = SectionMinBSelector;
-                if (temp2 == null) {
+                    float> selector = SectionMinBSelector;
+                if (selector == null) {
 
-                    temp2 = new global::System.Func<global::Pelvilor.CalcController.IFemSectionResults,
+                    selector = new global::System.Func<global::Pelvilor.CalcController.IFemSectionResults,
                         float>
                         (Instance.ReadSectionValue4);
-                    SectionMinBSelector = temp2;
+                    SectionMinBSelector = selector;
                 }
 
-                return global::System.Linq.Enumerable.Min(temp1, temp2);
+                return global::System.Linq.Enumerable.Min(sections, selector);
             }
 
             internal float ReadSectionValue4(global::Pelvilor.CalcController.IFemSectionResults section) {
@@ -405,40 +405,40 @@ namespace Pelvilor.CalcController.Purlins {
             /// </summary>
             internal bool IsUlsSituationGroupB(global::Pelvilor.CalcController.IDangerousCombinationUlsSls
                 combination) {
-                global::Pelvilor.CalcController.IDangerousCombination temp2 = combination.Uls;
-                bool temp1;
-                if (temp2 == null) {
+                global::Pelvilor.CalcController.IDangerousCombination lspUls = combination.Uls;
+                bool isLsp;
+                if (lspUls == null) {
 
-                    temp1 = false;
+                    isLsp = false;
                 } else {
-                    temp1 = temp2.LoadSituation == global::Pelvilor.DataModel.Purlins.LoadSituationType.LSP;
+                    isLsp = lspUls.LoadSituation == global::Pelvilor.DataModel.Purlins.LoadSituationType.LSP;
                 }
 
-                if (!temp1) {
-                    global::Pelvilor.CalcController.IDangerousCombination temp3 = combination.Uls;
-                    bool temp4;
-                    if (temp3 == null) {
-                        temp4 = false;
+                if (!isLsp) {
+                    global::Pelvilor.CalcController.IDangerousCombination lspUpUls = combination.Uls;
+                    bool isLspUp;
+                    if (lspUpUls == null) {
+                        isLspUp = false;
                     } else {
-                        temp4 = temp3.LoadSituation == global::Pelvilor.DataModel.Purlins.LoadSituationType.LSPVyhUp;
+                        isLspUp = lspUpUls.LoadSituation == global::Pelvilor.DataModel.Purlins.LoadSituationType.LSPVyhUp;
                     }
 
-                    if (!temp4) {
-                        global::Pelvilor.CalcController.IDangerousCombination temp5 = combination.Uls;
-                        bool temp6;
-                        if (temp5 == null) {
-                            temp6 = false;
+                    if (!isLspUp) {
+                        global::Pelvilor.CalcController.IDangerousCombination lspDownUls = combination.Uls;
+                        bool isLspDown;
+                        if (lspDownUls == null) {
+                            isLspDown = false;
                         } else {
-                            temp6 = temp5.LoadSituation == global::Pelvilor.DataModel.Purlins.LoadSituationType.LSPVyhDown;
+                            isLspDown = lspDownUls.LoadSituation == global::Pelvilor.DataModel.Purlins.LoadSituationType.LSPVyhDown;
                         }
 
-                        if (!temp6) {
-                            global::Pelvilor.CalcController.IDangerousCombination temp7 = combination.Uls;
-                            if (temp7 == null) {
+                        if (!isLspDown) {
+                            global::Pelvilor.CalcController.IDangerousCombination lsgswDownUls = combination.Uls;
+                            if (lsgswDownUls == null) {
                                 return false;
                             }
 
-                            return temp7.LoadSituation == global::Pelvilor.DataModel.Purlins.LoadSituationType.LSGSWVyhDown;
+                            return lsgswDownUls.LoadSituation == global::Pelvilor.DataModel.Purlins.LoadSituationType.LSGSWVyhDown;
                         }
                     }
                 }
@@ -484,23 +484,23 @@ namespace Pelvilor.CalcController.Purlins {
             /// has no sections.
             /// </summary>
             internal float MaxAbsOfBaySections(global::Pelvilor.CalcController.IFemBayResults bay) {
-                float temp1 = global::System.Linq.Enumerable.Max(bay.Sections, SectionMaxCSelector ?? (SectionMaxCSelector = new global::System.Func<global::Pelvilor.CalcController.IFemSectionResults,
+                float maxValue = global::System.Linq.Enumerable.Max(bay.Sections, SectionMaxCSelector ?? (SectionMaxCSelector = new global::System.Func<global::Pelvilor.CalcController.IFemSectionResults,
                     float>(Instance.ReadSectionValue5)));
-                global::System.Collections.Generic.IList<global::Pelvilor.CalcController.IFemSectionResults> temp2 = bay.Sections;
+                global::System.Collections.Generic.IList<global::Pelvilor.CalcController.IFemSectionResults> sections = bay.Sections;
                 global::System.Func<global::Pelvilor.CalcController.IFemSectionResults,
-                    float> temp3 = SectionMinCSelector;
-                if (temp3 == null) {
+                    float> minSelector = SectionMinCSelector;
+                if (minSelector == null) {
 
-                    temp3 = new global::System.Func<global::Pelvilor.CalcController.IFemSectionResults,
+                    minSelector = new global::System.Func<global::Pelvilor.CalcController.IFemSectionResults,
                         float>
                         (Instance.ReadSectionValue6);
-                    SectionMinCSelector = temp3;
+                    SectionMinCSelector = minSelector;
                 }
 
                 // The minimum is taken only after the maximum. Both scans walk the same section
                 // list, which is read once per scan.
-                float temp5 = global::System.Linq.Enumerable.Min(temp2, temp3);
-                return (float)global::Pelvilor.Common.Helpers.MathHelper.MaxAbs(temp1, temp5);
+                float minValue = global::System.Linq.Enumerable.Min(sections, minSelector);
+                return (float)global::Pelvilor.Common.Helpers.MathHelper.MaxAbs(maxValue, minValue);
             }
 
             internal float ReadSectionValue5(global::Pelvilor.CalcController.IFemSectionResults section) {
