@@ -118,20 +118,20 @@ namespace Pelvilor.Universal.ViewModels
             List<CombinationCritical> accidentalCombinations = combinations.Where((CombinationCritical c) => c.CombinationFormula == CombinationFormula.Accidental).ToList();
             for (int j = 0; j < accidentalCombinations.Count; j++)
             {
-                CombinationCritical combination2 = accidentalCombinations[j];
+                CombinationCritical accidentalCombination = accidentalCombinations[j];
                 if (data.UniversalDataSystem == UniversalDataSystem.Wall)
                 {
-                    (double capacityAndStability, _, double deformation, _) = CombiProvider.EvaluateNew(loadsZ, new List<CombinationCritical> { combination2 });
-                    sheetKombinace.SetValue(19 + MoveAccId(j, combination2, userCombinations), 5, combination2.Description);
-                    sheetKombinace.SetNumber(19 + MoveAccId(j, combination2, userCombinations), 6, Math.Abs(deformation / 1000.0));
-                    sheetKombinace.SetNumber(19 + MoveAccId(j, combination2, userCombinations), 9, Math.Abs(capacityAndStability / 1000.0));
+                    (double capacityAndStability, _, double deformation, _) = CombiProvider.EvaluateNew(loadsZ, new List<CombinationCritical> { accidentalCombination });
+                    sheetKombinace.SetValue(19 + MoveAccId(j, accidentalCombination, userCombinations), 5, accidentalCombination.Description);
+                    sheetKombinace.SetNumber(19 + MoveAccId(j, accidentalCombination, userCombinations), 6, Math.Abs(deformation / 1000.0));
+                    sheetKombinace.SetNumber(19 + MoveAccId(j, accidentalCombination, userCombinations), 9, Math.Abs(capacityAndStability / 1000.0));
                 }
                 else
                 {
-                    (double capacityAndStability2, _, double deformation2, _) = CombiProvider.EvaluateNew(loads, new List<CombinationCritical> { combination2 });
-                    sheetKombinace.SetValue(19 + MoveAccId(j, combination2, userCombinations), 5, combination2.Description);
-                    sheetKombinace.SetNumber(19 + MoveAccId(j, combination2, userCombinations), 6, Math.Abs(deformation2 / 1000.0));
-                    sheetKombinace.SetNumber(19 + MoveAccId(j, combination2, userCombinations), 9, Math.Abs(capacityAndStability2 / 1000.0));
+                    (double capacityAndStability, _, double deformation, _) = CombiProvider.EvaluateNew(loads, new List<CombinationCritical> { accidentalCombination });
+                    sheetKombinace.SetValue(19 + MoveAccId(j, accidentalCombination, userCombinations), 5, accidentalCombination.Description);
+                    sheetKombinace.SetNumber(19 + MoveAccId(j, accidentalCombination, userCombinations), 6, Math.Abs(deformation / 1000.0));
+                    sheetKombinace.SetNumber(19 + MoveAccId(j, accidentalCombination, userCombinations), 9, Math.Abs(capacityAndStability / 1000.0));
                 }
             }
             sheetKombinace.ClearContent(26, 3, 34, 6);
@@ -139,20 +139,20 @@ namespace Pelvilor.Universal.ViewModels
             List<CombinationCritical> rareCombinations = combinations.Where((CombinationCritical c) => c.CombinationFormula == CombinationFormula.Rare).ToList();
             for (int k = 0; k < rareCombinations.Count; k++)
             {
-                CombinationCritical combination3 = rareCombinations[k];
+                CombinationCritical rareCombination = rareCombinations[k];
                 if (data.UniversalDataSystem == UniversalDataSystem.Wall)
                 {
-                    (double capacityAndStability, _, double deformation, _) = CombiProvider.EvaluateNew(loadsZ, new List<CombinationCritical> { combination3 });
-                    sheetKombinace.SetValue(26 + MoveAccId(k, combination3, userCombinations), 5, combination3.Description);
-                    sheetKombinace.SetNumber(26 + MoveAccId(k, combination3, userCombinations), 6, Math.Abs(deformation / 1000.0));
-                    sheetKombinace.SetNumber(26 + MoveAccId(k, combination3, userCombinations), 9, Math.Abs(capacityAndStability / 1000.0));
+                    (double capacityAndStability, _, double deformation, _) = CombiProvider.EvaluateNew(loadsZ, new List<CombinationCritical> { rareCombination });
+                    sheetKombinace.SetValue(26 + MoveAccId(k, rareCombination, userCombinations), 5, rareCombination.Description);
+                    sheetKombinace.SetNumber(26 + MoveAccId(k, rareCombination, userCombinations), 6, Math.Abs(deformation / 1000.0));
+                    sheetKombinace.SetNumber(26 + MoveAccId(k, rareCombination, userCombinations), 9, Math.Abs(capacityAndStability / 1000.0));
                 }
                 else
                 {
-                    (double capacityAndStability3, _, double deformation3, _) = CombiProvider.EvaluateNew(loads, new List<CombinationCritical> { combination3 });
-                    sheetKombinace.SetValue(26 + MoveAccId(k, combination3, userCombinations), 5, combination3.Description);
-                    sheetKombinace.SetNumber(26 + MoveAccId(k, combination3, userCombinations), 6, Math.Abs(deformation3 / 1000.0));
-                    sheetKombinace.SetNumber(26 + MoveAccId(k, combination3, userCombinations), 9, Math.Abs(capacityAndStability3 / 1000.0));
+                    (double capacityAndStability, _, double deformation, _) = CombiProvider.EvaluateNew(loads, new List<CombinationCritical> { rareCombination });
+                    sheetKombinace.SetValue(26 + MoveAccId(k, rareCombination, userCombinations), 5, rareCombination.Description);
+                    sheetKombinace.SetNumber(26 + MoveAccId(k, rareCombination, userCombinations), 6, Math.Abs(deformation / 1000.0));
+                    sheetKombinace.SetNumber(26 + MoveAccId(k, rareCombination, userCombinations), 9, Math.Abs(capacityAndStability / 1000.0));
                 }
             }
             sheetKombinace.ClearContent(38, 3, 44, 6);
@@ -162,29 +162,29 @@ namespace Pelvilor.Universal.ViewModels
             List<CombinationCritical> frequentDownCombinations = combinations.Where((CombinationCritical c) => c.CombinationFormula == CombinationFormula.Frequent && c.DeflectionDirection == DeflectionDirection.Downwards).ToList();
             for (int l = 0; l < frequentDownCombinations.Count; l++)
             {
-                CombinationCritical combination4 = frequentDownCombinations[l];
-                (double capacityAndStability, _, double deformation, _) = CombiProvider.EvaluateNew(loads, new List<CombinationCritical> { combination4 });
-                sheetKombinace.SetValue(38 + MoveAccId(l, combination4, userCombinations), 5, combination4.Description);
-                sheetKombinace.SetNumber(38 + MoveAccId(l, combination4, userCombinations), 6, Math.Abs(deformation / 1000.0));
-                sheetKombinace.SetNumber(38 + MoveAccId(l, combination4, userCombinations), 9, Math.Abs(capacityAndStability / 1000.0));
+                CombinationCritical frequentDownCombination = frequentDownCombinations[l];
+                (double capacityAndStability, _, double deformation, _) = CombiProvider.EvaluateNew(loads, new List<CombinationCritical> { frequentDownCombination });
+                sheetKombinace.SetValue(38 + MoveAccId(l, frequentDownCombination, userCombinations), 5, frequentDownCombination.Description);
+                sheetKombinace.SetNumber(38 + MoveAccId(l, frequentDownCombination, userCombinations), 6, Math.Abs(deformation / 1000.0));
+                sheetKombinace.SetNumber(38 + MoveAccId(l, frequentDownCombination, userCombinations), 9, Math.Abs(capacityAndStability / 1000.0));
             }
             sheetKombinace.ClearContent(46, 3, 47, 6);
             sheetKombinace.ClearContent(46, 9, 47, 9);
             List<CombinationCritical> frequentUpCombinations = combinations.Where((CombinationCritical c) => c.CombinationFormula == CombinationFormula.Frequent && c.DeflectionDirection == DeflectionDirection.Upwards).ToList();
             for (int m = 0; m < frequentUpCombinations.Count; m++)
             {
-                CombinationCritical combination5 = frequentUpCombinations[m];
-                IDictionary<TypeOfLoadCase, double> sourceLoads2 = loads;
+                CombinationCritical frequentUpCombination = frequentUpCombinations[m];
+                IDictionary<TypeOfLoadCase, double> sourceLoads = loads;
                 if (data.UniversalDataSystem == UniversalDataSystem.Wall)
                 {
-                    sourceLoads2 = loadsZ;
+                    sourceLoads = loadsZ;
                 }
-                (double capacityAndStability, _, double deformation, _) = CombiProvider.EvaluateNew(sourceLoads2, new List<CombinationCritical> { combination5 });
+                (double capacityAndStability, _, double deformation, _) = CombiProvider.EvaluateNew(sourceLoads, new List<CombinationCritical> { frequentUpCombination });
                 // The frequent upward block is written from row 48, but the clear above covers
                 // only rows 46 to 47, so rows from 48 on are not cleared before writing.
-                sheetKombinace.SetValue(48 + MoveAccId(m, combination5, userCombinations), 5, combination5.Description);
-                sheetKombinace.SetNumber(48 + MoveAccId(m, combination5, userCombinations), 6, Math.Abs(deformation / 1000.0));
-                sheetKombinace.SetNumber(48 + MoveAccId(m, combination5, userCombinations), 9, Math.Abs(capacityAndStability / 1000.0));
+                sheetKombinace.SetValue(48 + MoveAccId(m, frequentUpCombination, userCombinations), 5, frequentUpCombination.Description);
+                sheetKombinace.SetNumber(48 + MoveAccId(m, frequentUpCombination, userCombinations), 6, Math.Abs(deformation / 1000.0));
+                sheetKombinace.SetNumber(48 + MoveAccId(m, frequentUpCombination, userCombinations), 9, Math.Abs(capacityAndStability / 1000.0));
             }
             sheetKombinace.ClearContent(53, 3, 61, 6);
             sheetKombinace.ClearContent(53, 9, 61, 9);
@@ -197,12 +197,12 @@ namespace Pelvilor.Universal.ViewModels
                 for (int n = 0; n < combisFireMom.Count; n++)
                 {
                     CombinationCritical fireCombination = combisFireMom[n];
-                    IDictionary<TypeOfLoadCase, double> sourceLoads3 = loads;
+                    IDictionary<TypeOfLoadCase, double> sourceLoads = loads;
                     if (data.UniversalDataSystem == UniversalDataSystem.Wall)
                     {
-                        sourceLoads3 = loadsZ;
+                        sourceLoads = loadsZ;
                     }
-                    (double capacityAndStability, _, double deformation, _) = CombiProvider.EvaluateNew(sourceLoads3, new List<CombinationCritical> { fireCombination });
+                    (double capacityAndStability, _, double deformation, _) = CombiProvider.EvaluateNew(sourceLoads, new List<CombinationCritical> { fireCombination });
                     sheetKombinace.SetValue(53 + MoveAccId(n, fireCombination, userCombinations), 5, fireCombination.Description);
                     sheetKombinace.SetNumber(53 + MoveAccId(n, fireCombination, userCombinations), 6, Math.Abs(deformation / 1000.0));
                     sheetKombinace.SetNumber(53 + MoveAccId(n, fireCombination, userCombinations), 9, Math.Abs(capacityAndStability / 1000.0));
@@ -224,16 +224,16 @@ namespace Pelvilor.Universal.ViewModels
             List<CombinationCritical> seismicCombinations = combinations.Where((CombinationCritical c) => c.CombinationFormula == CombinationFormula.Special && (c.LoadSituation == LoadSituationType.SeismicLimitApplicability || c.LoadSituation == LoadSituationType.Seismic)).ToList();
             for (int s = 0; s < seismicCombinations.Count; s++)
             {
-                CombinationCritical combination6 = seismicCombinations[s];
-                IDictionary<TypeOfLoadCase, double> sourceLoads4 = loads;
+                CombinationCritical seismicCombination = seismicCombinations[s];
+                IDictionary<TypeOfLoadCase, double> sourceLoads = loads;
                 if (data.UniversalDataSystem == UniversalDataSystem.Wall)
                 {
-                    sourceLoads4 = loadsZ;
+                    sourceLoads = loadsZ;
                 }
-                (double capacityAndStability, _, double deformation, _) = CombiProvider.EvaluateNew(sourceLoads4, new List<CombinationCritical> { combination6 });
-                sheetKombinace.SetValue(65 + MoveAccId(s, combination6, userCombinations), 5, combination6.Description);
-                sheetKombinace.SetNumber(65 + MoveAccId(s, combination6, userCombinations), 6, Math.Abs(deformation / 1000.0));
-                sheetKombinace.SetNumber(65 + MoveAccId(s, combination6, userCombinations), 9, Math.Abs(capacityAndStability / 1000.0));
+                (double capacityAndStability, _, double deformation, _) = CombiProvider.EvaluateNew(sourceLoads, new List<CombinationCritical> { seismicCombination });
+                sheetKombinace.SetValue(65 + MoveAccId(s, seismicCombination, userCombinations), 5, seismicCombination.Description);
+                sheetKombinace.SetNumber(65 + MoveAccId(s, seismicCombination, userCombinations), 6, Math.Abs(deformation / 1000.0));
+                sheetKombinace.SetNumber(65 + MoveAccId(s, seismicCombination, userCombinations), 9, Math.Abs(capacityAndStability / 1000.0));
             }
             sheetKombinace.ClearContent(30, 43, 53, 47);
             // Load case types 0 to 25 map to rows 30 to 55, one row each, with the factors in
