@@ -182,21 +182,21 @@ namespace Pelvilor.CalcController.Universal
                             // axis: Y for a horizontal member, X for any other.
                             if (tuple.Item2)
                             {
-                                IPointSupportNode pointSupportNode2 = structureItemFactory.CreatePointSupportNode();
-                                pointSupportNode2.GeoPoint = tuple.Item1;
-                                pointSupportNode2.SupportTypeX = SupportTypeInDirrection.Free;
-                                pointSupportNode2.SupportTypeY = SupportTypeInDirrection.Free;
-                                pointSupportNode2.SupportTypeZ = SupportTypeInDirrection.Free;
-                                pointSupportNode2.SupportTypeRX = SupportTypeInDirrection.Free;
-                                pointSupportNode2.SupportTypeRY = SupportTypeInDirrection.Free;
-                                pointSupportNode2.SupportTypeRZ = SupportTypeInDirrection.Free;
+                                IPointSupportNode strutSupport = structureItemFactory.CreatePointSupportNode();
+                                strutSupport.GeoPoint = tuple.Item1;
+                                strutSupport.SupportTypeX = SupportTypeInDirrection.Free;
+                                strutSupport.SupportTypeY = SupportTypeInDirrection.Free;
+                                strutSupport.SupportTypeZ = SupportTypeInDirrection.Free;
+                                strutSupport.SupportTypeRX = SupportTypeInDirrection.Free;
+                                strutSupport.SupportTypeRY = SupportTypeInDirrection.Free;
+                                strutSupport.SupportTypeRZ = SupportTypeInDirrection.Free;
                                 if (memberData.IsHorizontal())
                                 {
-                                    pointSupportNode2.SupportTypeY = SupportTypeInDirrection.Supported;
+                                    strutSupport.SupportTypeY = SupportTypeInDirrection.Supported;
                                 }
                                 else
                                 {
-                                    pointSupportNode2.SupportTypeX = SupportTypeInDirrection.Supported;
+                                    strutSupport.SupportTypeX = SupportTypeInDirrection.Supported;
                                 }
                             }
                         }
@@ -206,33 +206,33 @@ namespace Pelvilor.CalcController.Universal
                     // otherwise.
                     if (memberData.LevelOfCalculation == highestLevel)
                     {
-                        IPointSupportNode pointSupportNode3 = structureItemFactory.CreatePointSupportNode();
-                        pointSupportNode3.GeoPoint = tuples[0].Item1;
-                        pointSupportNode3.SupportTypeRX = pointSupportNode3.SupportTypeRZ = SupportTypeInDirrection.Free;
-                        pointSupportNode3.SupportTypeRY = SupportTypeInDirrection.Free;
+                        IPointSupportNode endSupport = structureItemFactory.CreatePointSupportNode();
+                        endSupport.GeoPoint = tuples[0].Item1;
+                        endSupport.SupportTypeRX = endSupport.SupportTypeRZ = SupportTypeInDirrection.Free;
+                        endSupport.SupportTypeRY = SupportTypeInDirrection.Free;
                         if (memberData.IsHorizontal())
                         {
-                            pointSupportNode3.SupportTypeRX = SupportTypeInDirrection.Supported;
+                            endSupport.SupportTypeRX = SupportTypeInDirrection.Supported;
                         }
                         else
                         {
-                            pointSupportNode3.SupportTypeRY = SupportTypeInDirrection.Supported;
+                            endSupport.SupportTypeRY = SupportTypeInDirrection.Supported;
                         }
-                        pointSupportNode3.SupportTypeX = SupportTypeInDirrection.Supported;
-                        pointSupportNode3.SupportTypeY = (pointSupportNode3.SupportTypeZ = SupportTypeInDirrection.Supported);
-                        pointSupportNode3 = structureItemFactory.CreatePointSupportNode();
-                        pointSupportNode3.GeoPoint = tuples[tuples.Count - 1].Item1;
-                        pointSupportNode3.SupportTypeRX = pointSupportNode3.SupportTypeRZ = SupportTypeInDirrection.Free;
-                        pointSupportNode3.SupportTypeRY = SupportTypeInDirrection.Free;
-                        pointSupportNode3.SupportTypeX = SupportTypeInDirrection.Supported;
-                        pointSupportNode3.SupportTypeY = (pointSupportNode3.SupportTypeZ = SupportTypeInDirrection.Supported);
+                        endSupport.SupportTypeX = SupportTypeInDirrection.Supported;
+                        endSupport.SupportTypeY = (endSupport.SupportTypeZ = SupportTypeInDirrection.Supported);
+                        endSupport = structureItemFactory.CreatePointSupportNode();
+                        endSupport.GeoPoint = tuples[tuples.Count - 1].Item1;
+                        endSupport.SupportTypeRX = endSupport.SupportTypeRZ = SupportTypeInDirrection.Free;
+                        endSupport.SupportTypeRY = SupportTypeInDirrection.Free;
+                        endSupport.SupportTypeX = SupportTypeInDirrection.Supported;
+                        endSupport.SupportTypeY = (endSupport.SupportTypeZ = SupportTypeInDirrection.Supported);
                         if (memberData.IsHorizontal())
                         {
-                            pointSupportNode3.SupportTypeRX = SupportTypeInDirrection.Supported;
+                            endSupport.SupportTypeRX = SupportTypeInDirrection.Supported;
                         }
                         else
                         {
-                            pointSupportNode3.SupportTypeRY = SupportTypeInDirrection.Supported;
+                            endSupport.SupportTypeRY = SupportTypeInDirrection.Supported;
                         }
                     }
                     else
@@ -243,44 +243,44 @@ namespace Pelvilor.CalcController.Universal
                         List<MemberData> membersAbove = universalModel.Geometry.Members.Where((MemberData other) => other.LevelOfCalculation == memberData.LevelOfCalculation + 1).ToList<MemberData>();
                         bool beginOnMemberAbove = false;
                         bool endOnMemberAbove = false;
-                        foreach (MemberData memberData2 in membersAbove)
+                        foreach (MemberData memberAbove in membersAbove)
                         {
-                            Point point = new Point
+                            Point aboveBeginPoint = new Point
                             {
-                                X = memberData2.X1.Position * universalModel.Geometry.Width,
-                                Y = memberData2.Y1.Position * universalModel.Geometry.Length
+                                X = memberAbove.X1.Position * universalModel.Geometry.Width,
+                                Y = memberAbove.Y1.Position * universalModel.Geometry.Length
                             };
-                            Point point2 = new Point
+                            Point aboveEndPoint = new Point
                             {
-                                X = memberData2.X2.Position * universalModel.Geometry.Width,
-                                Y = memberData2.Y2.Position * universalModel.Geometry.Length
+                                X = memberAbove.X2.Position * universalModel.Geometry.Width,
+                                Y = memberAbove.Y2.Position * universalModel.Geometry.Length
                             };
                             // Only the coordinate along this member's axis is compared: X when it
                             // is horizontal, Y otherwise. The end is tested only when the begin
                             // does not match for the same member above.
                             if (memberData.IsHorizontal())
                             {
-                                if (tuples[0].Item1.X.IsEqual(point.X, 1E-10))
+                                if (tuples[0].Item1.X.IsEqual(aboveBeginPoint.X, 1E-10))
                                 {
                                     beginOnMemberAbove = true;
                                 }
                                 else
                                 {
                                     IPoint3D lastNode = tuples[tuples.Count - 1].Item1;
-                                    if (lastNode.X.IsEqual(point2.X, 1E-10))
+                                    if (lastNode.X.IsEqual(aboveEndPoint.X, 1E-10))
                                     {
                                         endOnMemberAbove = true;
                                     }
                                 }
                             }
-                            else if (tuples[0].Item1.Y.IsEqual(point.Y, 1E-10))
+                            else if (tuples[0].Item1.Y.IsEqual(aboveBeginPoint.Y, 1E-10))
                             {
                                 beginOnMemberAbove = true;
                             }
                             else
                             {
                                 IPoint3D lastNode = tuples[tuples.Count - 1].Item1;
-                                if (lastNode.Y.IsEqual(point2.Y, 1E-10))
+                                if (lastNode.Y.IsEqual(aboveEndPoint.Y, 1E-10))
                                 {
                                     endOnMemberAbove = true;
                                 }
@@ -288,39 +288,39 @@ namespace Pelvilor.CalcController.Universal
                         }
                         if (!beginOnMemberAbove)
                         {
-                            IPointSupportNode pointSupportNode3 = structureItemFactory.CreatePointSupportNode();
+                            IPointSupportNode beginSupport = structureItemFactory.CreatePointSupportNode();
                             ValueTuple<IPoint3D, bool> endNode = tuples[0];
-                            pointSupportNode3.GeoPoint = endNode.Item1;
-                            pointSupportNode3.SupportTypeRX = pointSupportNode3.SupportTypeRZ = SupportTypeInDirrection.Free;
-                            pointSupportNode3.SupportTypeRY = SupportTypeInDirrection.Free;
-                            pointSupportNode3.SupportTypeX = SupportTypeInDirrection.Supported;
-                            pointSupportNode3.SupportTypeY = (pointSupportNode3.SupportTypeZ = SupportTypeInDirrection.Supported);
+                            beginSupport.GeoPoint = endNode.Item1;
+                            beginSupport.SupportTypeRX = beginSupport.SupportTypeRZ = SupportTypeInDirrection.Free;
+                            beginSupport.SupportTypeRY = SupportTypeInDirrection.Free;
+                            beginSupport.SupportTypeX = SupportTypeInDirrection.Supported;
+                            beginSupport.SupportTypeY = (beginSupport.SupportTypeZ = SupportTypeInDirrection.Supported);
                         }
                         else
                         {
                             // This member rests on a member above at its begin. Releasing RY and
                             // RZ leaves a hinge instead of a support there.
-                            IHingeElement1D hingeElement1D = structureItemFactory.CreateHingeElement1D();
-                            hingeElement1D.HingeTypeRY = HingeTypeInDirrection.Free;
-                            hingeElement1D.HingeTypeRZ = HingeTypeInDirrection.Free;
-                            member1D.HingeBegin = hingeElement1D;
+                            IHingeElement1D beginHinge = structureItemFactory.CreateHingeElement1D();
+                            beginHinge.HingeTypeRY = HingeTypeInDirrection.Free;
+                            beginHinge.HingeTypeRZ = HingeTypeInDirrection.Free;
+                            member1D.HingeBegin = beginHinge;
                         }
                         if (!endOnMemberAbove)
                         {
-                            IPointSupportNode pointSupportNode4 = structureItemFactory.CreatePointSupportNode();
+                            IPointSupportNode endSupport = structureItemFactory.CreatePointSupportNode();
                             ValueTuple<IPoint3D, bool> endNode = tuples[tuples.Count - 1];
-                            pointSupportNode4.GeoPoint = endNode.Item1;
-                            pointSupportNode4.SupportTypeRX = pointSupportNode4.SupportTypeRZ = SupportTypeInDirrection.Free;
-                            pointSupportNode4.SupportTypeRY = SupportTypeInDirrection.Free;
-                            pointSupportNode4.SupportTypeX = SupportTypeInDirrection.Supported;
-                            pointSupportNode4.SupportTypeY = (pointSupportNode4.SupportTypeZ = SupportTypeInDirrection.Supported);
+                            endSupport.GeoPoint = endNode.Item1;
+                            endSupport.SupportTypeRX = endSupport.SupportTypeRZ = SupportTypeInDirrection.Free;
+                            endSupport.SupportTypeRY = SupportTypeInDirrection.Free;
+                            endSupport.SupportTypeX = SupportTypeInDirrection.Supported;
+                            endSupport.SupportTypeY = (endSupport.SupportTypeZ = SupportTypeInDirrection.Supported);
                         }
                         else
                         {
-                            IHingeElement1D hingeElement1D2 = structureItemFactory.CreateHingeElement1D();
-                            hingeElement1D2.HingeTypeRY = HingeTypeInDirrection.Free;
-                            hingeElement1D2.HingeTypeRZ = HingeTypeInDirrection.Free;
-                            member1D.HingeEnd = hingeElement1D2;
+                            IHingeElement1D endHinge = structureItemFactory.CreateHingeElement1D();
+                            endHinge.HingeTypeRY = HingeTypeInDirrection.Free;
+                            endHinge.HingeTypeRZ = HingeTypeInDirrection.Free;
+                            member1D.HingeEnd = endHinge;
                         }
                     }
                 }
@@ -469,12 +469,12 @@ namespace Pelvilor.CalcController.Universal
                 }
                 foreach (MemberData memberData in universalModel.Geometry.Members)
                 {
-                    Point point3 = new Point
+                    Point memberBeginPoint = new Point
                     {
                         X = memberData.X1.Position * universalModel.Geometry.Width,
                         Y = memberData.Y1.Position * universalModel.Geometry.Length
                     };
-                    Point point4 = new Point
+                    Point memberEndPoint = new Point
                     {
                         X = memberData.X2.Position * universalModel.Geometry.Width,
                         Y = memberData.Y2.Position * universalModel.Geometry.Length
@@ -489,26 +489,26 @@ namespace Pelvilor.CalcController.Universal
                         foreach (ZoneData zoneData in memberData.LoadWidthLeft)
                         {
                             ZoneData zoneDataLocal = zoneData;
-                            CreateLoad(universalModel, loadingFactory, idMemberPointRelation, loadCase, mainLoads, edgeLoads, memberData, point3, point4, isHorizontal, keyValuePair.Key, zoneDataLocal, true);
+                            CreateLoad(universalModel, loadingFactory, idMemberPointRelation, loadCase, mainLoads, edgeLoads, memberData, memberBeginPoint, memberEndPoint, isHorizontal, keyValuePair.Key, zoneDataLocal, true);
                         }
-                        foreach (ZoneData zoneData2 in memberData.LoadWidthRight)
+                        foreach (ZoneData zoneData in memberData.LoadWidthRight)
                         {
-                            ZoneData zoneDataLocal2 = zoneData2;
-                            CreateLoad(universalModel, loadingFactory, idMemberPointRelation, loadCase, mainLoads, edgeLoads, memberData, point3, point4, isHorizontal, keyValuePair.Key, zoneDataLocal2, false);
+                            ZoneData zoneDataLocal = zoneData;
+                            CreateLoad(universalModel, loadingFactory, idMemberPointRelation, loadCase, mainLoads, edgeLoads, memberData, memberBeginPoint, memberEndPoint, isHorizontal, keyValuePair.Key, zoneDataLocal, false);
                         }
                     }
                     foreach (KeyValuePair<TypeOfLoadCase, double> keyValuePair in uniformLoads)
                     {
                         ILoadCase loadCase = loadCases[keyValuePair.Key];
-                        foreach (ZoneData zoneData3 in memberData.LoadWidthLeft)
+                        foreach (ZoneData zoneData in memberData.LoadWidthLeft)
                         {
-                            ZoneData zoneDataLocal3 = zoneData3;
-                            CreateLoad(universalModel, loadingFactory, idMemberPointRelation, loadCase, uniformLoads, uniformEdgeLoads, memberData, point3, point4, isHorizontal, keyValuePair.Key, zoneDataLocal3, true);
+                            ZoneData zoneDataLocal = zoneData;
+                            CreateLoad(universalModel, loadingFactory, idMemberPointRelation, loadCase, uniformLoads, uniformEdgeLoads, memberData, memberBeginPoint, memberEndPoint, isHorizontal, keyValuePair.Key, zoneDataLocal, true);
                         }
-                        foreach (ZoneData zoneData4 in memberData.LoadWidthRight)
+                        foreach (ZoneData zoneData in memberData.LoadWidthRight)
                         {
-                            ZoneData zoneDataLocal4 = zoneData4;
-                            CreateLoad(universalModel, loadingFactory, idMemberPointRelation, loadCase, uniformLoads, uniformEdgeLoads, memberData, point3, point4, isHorizontal, keyValuePair.Key, zoneDataLocal4, false);
+                            ZoneData zoneDataLocal = zoneData;
+                            CreateLoad(universalModel, loadingFactory, idMemberPointRelation, loadCase, uniformLoads, uniformEdgeLoads, memberData, memberBeginPoint, memberEndPoint, isHorizontal, keyValuePair.Key, zoneDataLocal, false);
                         }
                     }
                 }
@@ -525,7 +525,7 @@ namespace Pelvilor.CalcController.Universal
         /// Adds one distributed load for one side zone of a member. Nothing is added when the zone
         /// has no distance or the resolved load value is zero.
         /// </summary>
-        private static void CreateLoad(UniversalData universalModel, ILoadingItemFactory loadingFactory, Dictionary<int, IPolyLine3D> idMemberPointRelation, ILoadCase loadCase2, IDictionary<TypeOfLoadCase, double> special, IDictionary<TypeOfLoadCase, double> status, MemberData memberData, Point memberBeginPoint, Point memberEndPoint, bool isHorizontal, TypeOfLoadCase key, ZoneData zoneData, bool isLeft)
+        private static void CreateLoad(UniversalData universalModel, ILoadingItemFactory loadingFactory, Dictionary<int, IPolyLine3D> idMemberPointRelation, ILoadCase loadCase, IDictionary<TypeOfLoadCase, double> special, IDictionary<TypeOfLoadCase, double> status, MemberData memberData, Point memberBeginPoint, Point memberEndPoint, bool isHorizontal, TypeOfLoadCase key, ZoneData zoneData, bool isLeft)
         {
             double loadWidth = 0.0;
             if (zoneData.Distance.IsZero(1E-09))
@@ -554,7 +554,7 @@ namespace Pelvilor.CalcController.Universal
             }
             // The zone begin and end are converted to relative positions along the member. Torsion
             // loads act in Y; every other case acts in Z.
-            BuildLoadOnLine(loadingFactory, loadCase2, loadValue * loadWidth, idMemberPointRelation[memberData.Id], MemberDataHelper.GetPosition(isHorizontal, memberData, zoneData.BeginPoint.Position), MemberDataHelper.GetPosition(isHorizontal, memberData, zoneData.EndPoint.Position), (key == TypeOfLoadCase.TypicalTorsionMx) ? Direction.Y : Direction.Z, LoadDirection.LD_Z_Loc);
+            BuildLoadOnLine(loadingFactory, loadCase, loadValue * loadWidth, idMemberPointRelation[memberData.Id], MemberDataHelper.GetPosition(isHorizontal, memberData, zoneData.BeginPoint.Position), MemberDataHelper.GetPosition(isHorizontal, memberData, zoneData.EndPoint.Position), (key == TypeOfLoadCase.TypicalTorsionMx) ? Direction.Y : Direction.Z, LoadDirection.LD_Z_Loc);
         }
 
         /// <summary>
@@ -581,7 +581,7 @@ namespace Pelvilor.CalcController.Universal
             for (int i = 0; i < sortedImportantPoints.Count - 1; i++)
             {
                 double beginPos = sortedImportantPoints[i].BeginPos;
-                double beginPos2 = sortedImportantPoints[i + 1].BeginPos;
+                double nextBeginPos = sortedImportantPoints[i + 1].BeginPos;
                 // Struts[i] belongs to the gap between the i-th and (i+1)-th sorted important
                 // points. Gaps beyond the struts list get no struts.
                 if (memberData.Struts.Any<StrutsData>())
@@ -590,7 +590,7 @@ namespace Pelvilor.CalcController.Universal
                     {
                         // StrutsCount struts split the gap into StrutsCount+1 equal parts. For
                         // example, a gap from 0 to 3 with 2 struts puts struts at 1 and 2.
-                        double strutSpacing = (beginPos2 - beginPos) / (memberData.Struts[i].StrutsCount + 1);
+                        double strutSpacing = (nextBeginPos - beginPos) / (memberData.Struts[i].StrutsCount + 1);
                         for (int j = 0; j < memberData.Struts[i].StrutsCount; j++)
                         {
                             IList<(double, bool)> allPositions = positions;
@@ -664,9 +664,9 @@ namespace Pelvilor.CalcController.Universal
                     return point3D;
                 }
             }
-            IPoint3D point3D2 = geomItemFactory.CreatePoint(pointToFind.X, pointToFind.Y, 0.0);
-            allPoints.Add(point3D2);
-            return point3D2;
+            IPoint3D createdPoint = geomItemFactory.CreatePoint(pointToFind.X, pointToFind.Y, 0.0);
+            allPoints.Add(createdPoint);
+            return createdPoint;
         }
 
         public override IServiceInputParam Build(object model, string projectWorkingPath, out IDictionary<IElement1D, ICrossSection> effectiveStiffnesses)
