@@ -239,9 +239,9 @@ namespace ConModeler.ConnectionPlugIn
 						}
 						else
 						{
-							SyneLin.ResultsConnectionPresenter.SlabPresenterFEM isobandElement2 = GetIsobandElement(plate);
+							SyneLin.ResultsConnectionPresenter.SlabPresenterFEM plateIsobands = GetIsobandElement(plate);
 							double plateAngle = ConModeler.ConnectionPlugIn.Service.Tools.ConnectionModelHelper.CalculatePlateAngle(plate);
-							scene2D = GetDetailContent(isobandElement2, -1, null, null, drawWelds: false, drawBolts: false, plateAngle, checkResultsData, null, null);
+							scene2D = GetDetailContent(plateIsobands, -1, null, null, drawWelds: false, drawBolts: false, plateAngle, checkResultsData, null, null);
 						}
 					}
 				}
@@ -263,13 +263,13 @@ namespace ConModeler.ConnectionPlugIn
 						}
 						if (weldPlate != null)
 						{
-							SyneLin.ResultsConnectionPresenter.SlabPresenterFEM isobandElement3 = GetIsobandElement(weldPlate);
+							SyneLin.ResultsConnectionPresenter.SlabPresenterFEM weldPlateIsobands = GetIsobandElement(weldPlate);
 							// Welds that need 3D space get no 2D scene, and the empty scene is
 							// returned.
 							if (!Space3DWeld(weldResults.Items, weldPlate))
 							{
-								double plateAngle2 = ConModeler.ConnectionPlugIn.Service.Tools.ConnectionModelHelper.CalculatePlateAngle(weldPlate);
-								scene2D = GetDetailContent(isobandElement3, -1, weldResults.Items, null, drawWelds: false, drawBolts: false, plateAngle2, checkResultsData, null, null);
+								double weldPlateAngle = ConModeler.ConnectionPlugIn.Service.Tools.ConnectionModelHelper.CalculatePlateAngle(weldPlate);
+								scene2D = GetDetailContent(weldPlateIsobands, -1, weldResults.Items, null, drawWelds: false, drawBolts: false, weldPlateAngle, checkResultsData, null, null);
 							}
 						}
 					}
@@ -306,8 +306,8 @@ namespace ConModeler.ConnectionPlugIn
 									{
 										basePlate = AnalysisModelCreatorConnection.AnalysisModelCreatorOperations.AnchorBasePlate(anchorGrid);
 									}
-									SyneLin.ResultsConnectionPresenter.SlabPresenterFEM isobandElement4 = GetIsobandElement(basePlate);
-									double plateAngle3 = ConModeler.ConnectionPlugIn.Service.Tools.ConnectionModelHelper.CalculatePlateAngle(basePlate);
+									SyneLin.ResultsConnectionPresenter.SlabPresenterFEM basePlateIsobands = GetIsobandElement(basePlate);
+									double basePlateAngle = ConModeler.ConnectionPlugIn.Service.Tools.ConnectionModelHelper.CalculatePlateAngle(basePlate);
 									// An anchor is drawn only when it has a tension-load entry.
 									// Otherwise no scene is produced for it, even if it carries
 									// compression.
@@ -315,18 +315,18 @@ namespace ConModeler.ConnectionPlugIn
 									{
 										break;
 									}
-									scene2D = GetDetailContent(isobandElement4, connector.UniqueId, null, dictionary, drawWelds: true, drawSetup.BoltForces, plateAngle3, checkResultsData, null, null);
+									scene2D = GetDetailContent(basePlateIsobands, connector.UniqueId, null, dictionary, drawWelds: true, drawSetup.BoltForces, basePlateAngle, checkResultsData, null, null);
 									// This break leaves only the fastener loop, so the remaining
 									// connector grids are still scanned.
 									break;
 								}
 								SyneLin.Connections.Model.IPlate gridPlate = SyneLin.ResultsConnectionPresenter.SlabPresenterFEM.Plate2DPresentation(connectorGrid.Value);
 								SyneLin.Connections.Model.IBoltGrid boltGrid = connectorGrid.Value as SyneLin.Connections.Model.IBoltGrid;
-								SyneLin.ResultsConnectionPresenter.SlabPresenterFEM isobandElement5 = GetIsobandElement(gridPlate);
-								double plateAngle4 = ConModeler.ConnectionPlugIn.Service.Tools.ConnectionModelHelper.CalculatePlateAngle(gridPlate);
+								SyneLin.ResultsConnectionPresenter.SlabPresenterFEM gridPlateIsobands = GetIsobandElement(gridPlate);
+								double gridPlateAngle = ConModeler.ConnectionPlugIn.Service.Tools.ConnectionModelHelper.CalculatePlateAngle(gridPlate);
 								// Grids whose shear type is Follow show the preloaded-bolt loads.
 								// All others show the plain bolt loads.
-								scene2D = GetDetailContent(isobandElement5, connector.UniqueId, null, (boltGrid.ApplyInteractionBolt == BoltShearType.Follow) ? loadPreBolts : loadBolts, drawWelds: false, drawSetup.BoltForces, plateAngle4, checkResultsData, null, null);
+								scene2D = GetDetailContent(gridPlateIsobands, connector.UniqueId, null, (boltGrid.ApplyInteractionBolt == BoltShearType.Follow) ? loadPreBolts : loadBolts, drawWelds: false, drawSetup.BoltForces, gridPlateAngle, checkResultsData, null, null);
 								break;
 							}
 						}
@@ -350,9 +350,9 @@ namespace ConModeler.ConnectionPlugIn
 								if (fastener.UniqueId == drawingSetup.ActualItemTable && timberGrid.ConnectedParts.Count > 0)
 								{
 									SyneLin.Connections.Model.IPlate timberPlate = SyneLin.ResultsConnectionPresenter.SlabPresenterFEM.Plate2DPresentation(timberGrid);
-									SyneLin.ResultsConnectionPresenter.SlabPresenterFEM isobandElement6 = GetIsobandElement(timberPlate);
-									double plateAngle5 = ConModeler.ConnectionPlugIn.Service.Tools.ConnectionModelHelper.CalculatePlateAngle(timberPlate);
-									scene2D = GetDetailContent(isobandElement6, fastener.UniqueId, null, loadBoltsTimber, drawWelds: false, drawSetup.BoltForces, plateAngle5, checkResultsData, null, null);
+									SyneLin.ResultsConnectionPresenter.SlabPresenterFEM timberPlateIsobands = GetIsobandElement(timberPlate);
+									double timberPlateAngle = ConModeler.ConnectionPlugIn.Service.Tools.ConnectionModelHelper.CalculatePlateAngle(timberPlate);
+									scene2D = GetDetailContent(timberPlateIsobands, fastener.UniqueId, null, loadBoltsTimber, drawWelds: false, drawSetup.BoltForces, timberPlateAngle, checkResultsData, null, null);
 								}
 							}
 						}
@@ -381,23 +381,23 @@ namespace ConModeler.ConnectionPlugIn
 							{
 								continue;
 							}
-							SyneLin.ResultsConnectionPresenter.SlabPresenterFEM isobandElement7 = GetIsobandElement(anchorGrid.BasePlate);
+							SyneLin.ResultsConnectionPresenter.SlabPresenterFEM anchorPlateIsobands = GetIsobandElement(anchorGrid.BasePlate);
 							// A block with a mapped CRT block id uses that element's isobands
 							// instead of the base plate's.
 							if (conItemFEM.AnalysisModel.MapCrtBlock.TryGetValue(anchoringBlock.Key.UniqueId, out var crtBlockId))
 							{
-								isobandElement7 = GetIsobandElement(crtBlockId);
+								anchorPlateIsobands = GetIsobandElement(crtBlockId);
 							}
-							isobandElement7.ViewLCS = lCS;
-							Scene2D detailContent2 = GetDetailContent(isobandElement7, -1, null, null, drawWelds: false, drawBolts: false, 0.0, checkResultsData, blockResults, anchorGrid.BasePlate);
-							scene2D.AddBlockInsert(detailContent2, 1.0, 0.0, new System.Windows.Point(0.0, 0.0));
+							anchorPlateIsobands.ViewLCS = lCS;
+							Scene2D blockDetail = GetDetailContent(anchorPlateIsobands, -1, null, null, drawWelds: false, drawBolts: false, 0.0, checkResultsData, blockResults, anchorGrid.BasePlate);
+							scene2D.AddBlockInsert(blockDetail, 1.0, 0.0, new System.Windows.Point(0.0, 0.0));
 							// For ACI, when an effective area exists for this base plate, only
 							// that area is drawn and the stress-file path is skipped. The
 							// direction is 1 when the plate and block share a direction, else -1.
 							if (blockResults.EffAreaOfBasePlates.ContainsKey(anchorGrid.BasePlate.UniqueId) && DataWs.HeaderData.DesignCode == CodeType.ACI)
 							{
 								short direction = (short)(AnalysisModelCreatorConnection.AnalysisModelCreatorOperations.CommonDirrection(anchorGrid.BasePlate, anchoringBlock.Key) ? 1 : (-1));
-								Scene2D block = isobandElement7.DrawEffArea(blockResults.AddBearingWidth, blockResults.Aeff, blockResults.EffAreaOfBasePlates[anchorGrid.BasePlate.UniqueId], anchorGrid.BasePlate, direction);
+								Scene2D block = anchorPlateIsobands.DrawEffArea(blockResults.AddBearingWidth, blockResults.Aeff, blockResults.EffAreaOfBasePlates[anchorGrid.BasePlate.UniqueId], anchorGrid.BasePlate, direction);
 								scene2D.AddBlockInsert(block, 1.0, 0.0, new System.Windows.Point(0.0, 0.0));
 								continue;
 							}
@@ -422,13 +422,13 @@ namespace ConModeler.ConnectionPlugIn
 							{
 								if (DataWs.HeaderData.DesignCode == CodeType.AISC)
 								{
-									Scene2D block2 = isobandElement7.DrawSupportAreasEffAreaStressCoeff(anchorGrid, crtCompressionCenter, calculate.SupportingRegions, checkResultsData.CodeType, blockResults.EffAreaOfBasePlates[anchorGrid.BasePlate.UniqueId]);
-									scene2D.AddBlockInsert(block2, 1.0, 0.0, new System.Windows.Point(0.0, 0.0));
+									Scene2D stressCoeffAreas = anchorPlateIsobands.DrawSupportAreasEffAreaStressCoeff(anchorGrid, crtCompressionCenter, calculate.SupportingRegions, checkResultsData.CodeType, blockResults.EffAreaOfBasePlates[anchorGrid.BasePlate.UniqueId]);
+									scene2D.AddBlockInsert(stressCoeffAreas, 1.0, 0.0, new System.Windows.Point(0.0, 0.0));
 								}
 								else
 								{
-									Scene2D block3 = isobandElement7.DrawSupportAreas(anchorGrid, crtCompressionCenter, calculate.SupportingRegions, checkResultsData.CodeType);
-									scene2D.AddBlockInsert(block3, 1.0, 0.0, new System.Windows.Point(0.0, 0.0));
+									Scene2D supportAreas = anchorPlateIsobands.DrawSupportAreas(anchorGrid, crtCompressionCenter, calculate.SupportingRegions, checkResultsData.CodeType);
+									scene2D.AddBlockInsert(supportAreas, 1.0, 0.0, new System.Windows.Point(0.0, 0.0));
 								}
 							}
 							solverK2Files.CloseFondationStressFiles();
@@ -446,17 +446,17 @@ namespace ConModeler.ConnectionPlugIn
 					{
 						double stackOffset = -0.01;
 						double descriptionHeight = -0.003;
-						Scene2D scene2D2 = new Scene2D();
+						Scene2D diagramScene = new Scene2D();
 						List<int> diagramSeries = new List<int> { 0 };
 						// ActResultsProp is saved and restored after drawing, so the global
 						// results setting ends as it was before this call.
 						IResultsProperty actResultsProp = ResultsData.ResultsSettings.ActResultsProp;
 						IResultsBeamDrawData3D grapStressDiagram = ConItemWeldPresentation.GetGrapStressDiagram(fatigueResults.StressDiagram, 3);
 						ConItemWeldPresentation.CalcScaleStressDiagrams(fatigueResults.StressDiagram, grapStressDiagram);
-						ConItemWeldPresentation.FillSceneGrapStressDiagrams(grapStressDiagram, scene2D2, diagramSeries);
-						Scene2D sceneDescriptions = GetSceneDescriptions(ConModeler.Properties.Resources.NormalStress, descriptionHeight, scene2D2.Bounds.Left);
+						ConItemWeldPresentation.FillSceneGrapStressDiagrams(grapStressDiagram, diagramScene, diagramSeries);
+						Scene2D sceneDescriptions = GetSceneDescriptions(ConModeler.Properties.Resources.NormalStress, descriptionHeight, diagramScene.Bounds.Left);
 						IList<Scene2D> stackBlocks = new List<Scene2D>();
-						stackBlocks.Add(scene2D2);
+						stackBlocks.Add(diagramScene);
 						stackBlocks.Add(sceneDescriptions);
 						scene2D.AddBlockInsertStack(stackBlocks, 0.0, new System.Windows.Point(0.0, 0.0), stackOffset, Scene2D.BlockInsertStack.Orientation.Horizontal, null);
 						ResultsData.ResultsSettings.ActResultsProp = actResultsProp;
@@ -469,18 +469,18 @@ namespace ConModeler.ConnectionPlugIn
 					{
 						double stackOffset = -0.01;
 						double descriptionHeight = -0.003;
-						Scene2D scene2D3 = new Scene2D();
+						Scene2D diagramScene = new Scene2D();
 						List<int> diagramSeries = new List<int> { 0 };
-						IResultsProperty actResultsProp2 = ResultsData.ResultsSettings.ActResultsProp;
-						IResultsBeamDrawData3D grapStressDiagram2 = ConItemWeldPresentation.GetGrapStressDiagram(fatigueSectionResults.StressDiagram, 3);
-						ConItemWeldPresentation.CalcScaleStressDiagrams(fatigueSectionResults.StressDiagram, grapStressDiagram2);
-						ConItemWeldPresentation.FillSceneGrapStressDiagrams(grapStressDiagram2, scene2D3, diagramSeries);
-						Scene2D sceneDescriptions2 = GetSceneDescriptions(ConModeler.Properties.Resources.NormalStress, descriptionHeight, scene2D3.Bounds.Left);
+						IResultsProperty actResultsProp = ResultsData.ResultsSettings.ActResultsProp;
+						IResultsBeamDrawData3D grapStressDiagram = ConItemWeldPresentation.GetGrapStressDiagram(fatigueSectionResults.StressDiagram, 3);
+						ConItemWeldPresentation.CalcScaleStressDiagrams(fatigueSectionResults.StressDiagram, grapStressDiagram);
+						ConItemWeldPresentation.FillSceneGrapStressDiagrams(grapStressDiagram, diagramScene, diagramSeries);
+						Scene2D sceneDescriptions = GetSceneDescriptions(ConModeler.Properties.Resources.NormalStress, descriptionHeight, diagramScene.Bounds.Left);
 						IList<Scene2D> stackBlocks = new List<Scene2D>();
-						stackBlocks.Add(scene2D3);
-						stackBlocks.Add(sceneDescriptions2);
+						stackBlocks.Add(diagramScene);
+						stackBlocks.Add(sceneDescriptions);
 						scene2D.AddBlockInsertStack(stackBlocks, 0.0, new System.Windows.Point(0.0, 0.0), stackOffset, Scene2D.BlockInsertStack.Orientation.Horizontal, null);
-						ResultsData.ResultsSettings.ActResultsProp = actResultsProp2;
+						ResultsData.ResultsSettings.ActResultsProp = actResultsProp;
 					}
 				}
 			}
