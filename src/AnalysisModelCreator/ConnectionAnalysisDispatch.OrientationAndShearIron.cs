@@ -75,10 +75,10 @@ namespace AnalysisModelCreator
 							// the block LCS.
 							if (basePlate.Key.UniqueId == subsoilId)
 							{
-								IAnchorGrid anchorGrid2 = connectionModel.ConnectorGrids.Values.OfType<IAnchorGrid>().FirstOrDefault((IAnchorGrid g) => g.BasePlate == basePlate.Key);
-								if (anchorGrid2 != null)
+								IAnchorGrid basePlateAnchorGrid = connectionModel.ConnectorGrids.Values.OfType<IAnchorGrid>().FirstOrDefault((IAnchorGrid g) => g.BasePlate == basePlate.Key);
+								if (basePlateAnchorGrid != null)
 								{
-									IMatrix44 selectedSurfaceLCS = anchorGrid2.ConcreteBlock.GetSelectedSurfaceLCS(anchorGrid2.ConcreteBlockSurfaceId);
+									IMatrix44 selectedSurfaceLCS = basePlateAnchorGrid.ConcreteBlock.GetSelectedSurfaceLCS(basePlateAnchorGrid.ConcreteBlockSurfaceId);
 									if (!CI.Geometry3D.GeomOperation.IsEqual(lCS.AxisZ, selectedSurfaceLCS.AxisZ, 0.0001) && analysisModel.MapStructuralElem2D.TryGetValue(basePlate.Key.UniqueId, out var basePlateElements))
 									{
 										foreach (IFemElement2D element in basePlateElements)
@@ -90,9 +90,9 @@ namespace AnalysisModelCreator
 							}
 							else
 							{
-								IMatrix44 matrixPlaneFemElem2 = GetMatrixPlaneFemElem(analysisModel, subsoilId);
-								IAnchorGrid anchorGrid3 = connectionModel.ConnectorGrids.Values.OfType<IAnchorGrid>().FirstOrDefault((IAnchorGrid g) => g.BasePlate == basePlate.Key);
-								if (anchorGrid3 != null && !CI.Geometry3D.GeomOperation.IsEqual(anchorGrid3.ConcreteBlock.GetSelectedSurfaceLCS(anchorGrid3.ConcreteBlockSurfaceId).AxisZ, matrixPlaneFemElem2.AxisZ, 0.0001) && analysisModel.MapStructuralElem2D.TryGetValue(subsoilId, out var subsoilElements))
+								IMatrix44 subsoilLCS = GetMatrixPlaneFemElem(analysisModel, subsoilId);
+								IAnchorGrid basePlateAnchorGrid = connectionModel.ConnectorGrids.Values.OfType<IAnchorGrid>().FirstOrDefault((IAnchorGrid g) => g.BasePlate == basePlate.Key);
+								if (basePlateAnchorGrid != null && !CI.Geometry3D.GeomOperation.IsEqual(basePlateAnchorGrid.ConcreteBlock.GetSelectedSurfaceLCS(basePlateAnchorGrid.ConcreteBlockSurfaceId).AxisZ, subsoilLCS.AxisZ, 0.0001) && analysisModel.MapStructuralElem2D.TryGetValue(subsoilId, out var subsoilElements))
 								{
 									foreach (IFemElement2D element in subsoilElements)
 									{
@@ -262,14 +262,14 @@ namespace AnalysisModelCreator
 					continue;
 				}
 
-				IPoint3D iPoint3D = plate.LCS.TransformToLCS(polyLine3D.Segments.FirstOrDefault().StartPoint);
-				IPoint3D iPoint3D2 = plate.LCS.TransformToLCS(polyLine3D.Segments.LastOrDefault().EndPoint);
-				IPoint3D iPoint3D3 = beam.Value.ReferenceLine.Segments.FirstOrDefault().EndPoint;
+				IPoint3D localStart = plate.LCS.TransformToLCS(polyLine3D.Segments.FirstOrDefault().StartPoint);
+				IPoint3D localEnd = plate.LCS.TransformToLCS(polyLine3D.Segments.LastOrDefault().EndPoint);
+				IPoint3D farEnd = beam.Value.ReferenceLine.Segments.FirstOrDefault().EndPoint;
 				int tipEnd = 1;
 				// The end nearer the plate plane (smaller local |Z|) is moved along the line by
 				// the grouting thickness. Example: length 100 and thickness 20 give parameter 0.2
 				// at the start, or 0.8 when trimming the end.
-				if (Math.Abs(iPoint3D.Z) < Math.Abs(iPoint3D2.Z))
+				if (Math.Abs(localStart.Z) < Math.Abs(localEnd.Z))
 				{
 					double distance = length - groutThickness;
 					double parameter = 1.0 - distance / length;
@@ -277,18 +277,18 @@ namespace AnalysisModelCreator
 				}
 				else
 				{
-					// tipEnd records which end is the tip, and iPoint3D3 is the far end used to find
+					// tipEnd records which end is the tip, and farEnd is the far end used to find
 					// supported edges.
 					tipEnd = 0;
-					iPoint3D3 = beam.Value.ReferenceLine.Segments.FirstOrDefault().StartPoint;
-					double parameter2 = (length - groutThickness) / length;
-					polyLine3D.Segments.LastOrDefault().EndPoint = CI.Geometry3D.GeomOperation.GetPointOnPolyLine(beam.Value.ReferenceLine, parameter2);
+					farEnd = beam.Value.ReferenceLine.Segments.FirstOrDefault().StartPoint;
+					double parameter = (length - groutThickness) / length;
+					polyLine3D.Segments.LastOrDefault().EndPoint = CI.Geometry3D.GeomOperation.GetPointOnPolyLine(beam.Value.ReferenceLine, parameter);
 				}
 
 				// The control node sits at mid-length of the trimmed part, beneath the grout.
 				IPoint3D pointOnPolyLine = CI.Geometry3D.GeomOperation.GetPointOnPolyLine(polyLine3D, 0.5);
 				Node node = AddNodeGeneratedReturned(pointOnPolyLine, analysisModel.Nodes);
-				IList<SupportedEdge> source = SupportedEdgesSlg(beam.Value, iPoint3D3, plate.LCS);
+				IList<SupportedEdge> source = SupportedEdgesSlg(beam.Value, farEnd, plate.LCS);
 				IMatrix44 matrix = CreateSeSystem(beam.Value, tipEnd);
 				CBcond cBcond = new CBcond();
 				cBcond.ID = lastElemen1DId++;
@@ -395,9 +395,9 @@ namespace AnalysisModelCreator
 					continue;
 				}
 
-				IPoint3D iPoint3D = plate.LCS.TransformToLCS(polyLine3D.Segments.FirstOrDefault().StartPoint);
-				IPoint3D iPoint3D2 = plate.LCS.TransformToLCS(polyLine3D.Segments.LastOrDefault().EndPoint);
-				if (Math.Abs(iPoint3D.Z) < Math.Abs(iPoint3D2.Z))
+				IPoint3D localStart = plate.LCS.TransformToLCS(polyLine3D.Segments.FirstOrDefault().StartPoint);
+				IPoint3D localEnd = plate.LCS.TransformToLCS(polyLine3D.Segments.LastOrDefault().EndPoint);
+				if (Math.Abs(localStart.Z) < Math.Abs(localEnd.Z))
 				{
 					double distance = length - groutThickness;
 					double parameter = 1.0 - distance / length;
@@ -405,8 +405,8 @@ namespace AnalysisModelCreator
 				}
 				else
 				{
-					double parameter2 = (length - groutThickness) / length;
-					polyLine3D.Segments.LastOrDefault().EndPoint = CI.Geometry3D.GeomOperation.GetPointOnPolyLine(beam.Value.ReferenceLine, parameter2);
+					double parameter = (length - groutThickness) / length;
+					polyLine3D.Segments.LastOrDefault().EndPoint = CI.Geometry3D.GeomOperation.GetPointOnPolyLine(beam.Value.ReferenceLine, parameter);
 				}
 				IPoint3D pointOnPolyLine = CI.Geometry3D.GeomOperation.GetPointOnPolyLine(polyLine3D, 0.5);
 				Node masterNode = AddNodeGeneratedReturned(pointOnPolyLine, analysisModel.Nodes);
@@ -591,11 +591,11 @@ namespace AnalysisModelCreator
 			{
 				foreach (ISegment3D segment in plate.Value.Geometry.Outline.Segments)
 				{
-					IPoint3D iPoint3D = iMatrix.TransformToLCS(segment.StartPoint);
-					IPoint3D iPoint3D2 = iMatrix.TransformToLCS(segment.EndPoint);
-					if (iPoint3D.X.IsEqual(iPoint3D2.X, 0.0001))
+					IPoint3D localStart = iMatrix.TransformToLCS(segment.StartPoint);
+					IPoint3D localEnd = iMatrix.TransformToLCS(segment.EndPoint);
+					if (localStart.X.IsEqual(localEnd.X, 0.0001))
 					{
-						double axialDistance = Math.Abs(iPoint3D.X);
+						double axialDistance = Math.Abs(localStart.X);
 						if (axialDistance.IsEqual(length, 0.0001) || axialDistance > length)
 						{
 							segments.Add(segment);
@@ -611,16 +611,16 @@ namespace AnalysisModelCreator
 		/// Creates a rectangular coordinate system at geoPoint whose Z and XZ reference points come
 		/// from the matrix unit axes in global coordinates, and returns its new ID.
 		/// </summary>
-		private int BasePlateCoord(IMatrix44 matrix44, CI.Geometry3D.IPoint3D geoPoint, IAnalysisModel analysisModel)
+		private int BasePlateCoord(IMatrix44 lcs, CI.Geometry3D.IPoint3D geoPoint, IAnalysisModel analysisModel)
 		{
-			CI.Geometry3D.IPoint3D iPoint3D = new Point3D(1.0, 0.0, 0.0);
-			CI.Geometry3D.IPoint3D iPoint3D2 = new Point3D(0.0, 0.0, 1.0);
-			iPoint3D2 = matrix44.TransformToGCS(iPoint3D2);
-			iPoint3D = matrix44.TransformToGCS(iPoint3D);
+			CI.Geometry3D.IPoint3D pointZX = new Point3D(1.0, 0.0, 0.0);
+			CI.Geometry3D.IPoint3D pointZ = new Point3D(0.0, 0.0, 1.0);
+			pointZ = lcs.TransformToGCS(pointZ);
+			pointZX = lcs.TransformToGCS(pointZX);
 			Cord2R cord2R = new Cord2R();
 			cord2R.PointOrigin = geoPoint;
-			cord2R.PointZ = iPoint3D2;
-			cord2R.PointZX = iPoint3D;
+			cord2R.PointZ = pointZ;
+			cord2R.PointZX = pointZX;
 			cord2R.ID = lastCord2RId++;
 			analysisModel.Cord2Rs.Add(cord2R);
 			return cord2R.ID;

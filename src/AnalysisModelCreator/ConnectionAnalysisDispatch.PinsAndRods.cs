@@ -192,10 +192,10 @@ namespace AnalysisModelCreator
                                 toMainNodePoint = new Point3D(rl.X, rl.Y, rl.Z);
 
                                 //store pin main node in first plate for celas
-                                Node test2;
+                                Node storedNode;
                                 // Each pair overwrites the stored node, so only the node from the
                                 // latest inner plate is kept.
-                                if (pinUidMainNodeInFirstPlate.TryGetValue(fastener.UniqueId, out test2))
+                                if (pinUidMainNodeInFirstPlate.TryGetValue(fastener.UniqueId, out storedNode))
                                 {
                                     pinUidMainNodeInFirstPlate.Remove(fastener.UniqueId);
                                     pinUidMainNodeInFirstPlate.Add(fastener.UniqueId, rr);
@@ -232,32 +232,32 @@ namespace AnalysisModelCreator
 
                                 // A separate property is created here for the two short segments,
                                 // still using the values of the first fastener.
-                                var propPin1 = this.CreateConnectorPropBeamLinear(fasteners[0], analysisModel);
-                                ((AnalysisModelK2)analysisModel).PhysicalTypes1D.Add(propPin1);
+                                var shortSegmentProp = this.CreateConnectorPropBeamLinear(fasteners[0], analysisModel);
+                                ((AnalysisModelK2)analysisModel).PhysicalTypes1D.Add(shortSegmentProp);
 
-                                IFemElement1D fe1 = new FemElement1D((FemElement1DType)0);
-                                fe1.ID = lastElemen1DId++;
-                                fe1.IdBeginNode = rl.Id;
-                                fe1.IdEndNode = mainLast.Id;
-                                fe1.Length = GeomOperation.Distance(rl, mainLast);
-                                fe1.IdPhysicalType1D = this.AddPhysicalTypes1D(propPin1, analysisModel);
-                                fe1.DirectionX = connectorLCS.AxisY.DirectionX;
-                                fe1.DirectionY = connectorLCS.AxisY.DirectionY;
-                                fe1.DirectionZ = connectorLCS.AxisY.DirectionZ;
-                                AnalysisModelOperation.SetPrincipleDirrection(fe1, null, null);
-                                analysisModel.FemElements1D.Add(fe1);
+                                IFemElement1D minusSideSegment = new FemElement1D((FemElement1DType)0);
+                                minusSideSegment.ID = lastElemen1DId++;
+                                minusSideSegment.IdBeginNode = rl.Id;
+                                minusSideSegment.IdEndNode = mainLast.Id;
+                                minusSideSegment.Length = GeomOperation.Distance(rl, mainLast);
+                                minusSideSegment.IdPhysicalType1D = this.AddPhysicalTypes1D(shortSegmentProp, analysisModel);
+                                minusSideSegment.DirectionX = connectorLCS.AxisY.DirectionX;
+                                minusSideSegment.DirectionY = connectorLCS.AxisY.DirectionY;
+                                minusSideSegment.DirectionZ = connectorLCS.AxisY.DirectionZ;
+                                AnalysisModelOperation.SetPrincipleDirrection(minusSideSegment, null, null);
+                                analysisModel.FemElements1D.Add(minusSideSegment);
 
-                                IFemElement1D fe2 = new FemElement1D((FemElement1DType)0);
-                                fe2.ID = lastElemen1DId++;
-                                fe2.IdBeginNode = mainLast.Id;
-                                fe2.IdEndNode = rr.Id;
-                                fe2.Length = GeomOperation.Distance(mainLast, rr);
-                                fe2.IdPhysicalType1D = this.AddPhysicalTypes1D(propPin1, analysisModel);
-                                fe2.DirectionX = connectorLCS.AxisY.DirectionX;
-                                fe2.DirectionY = connectorLCS.AxisY.DirectionY;
-                                fe2.DirectionZ = connectorLCS.AxisY.DirectionZ;
-                                AnalysisModelOperation.SetPrincipleDirrection(fe2, null, null);
-                                analysisModel.FemElements1D.Add(fe2);
+                                IFemElement1D plusSideSegment = new FemElement1D((FemElement1DType)0);
+                                plusSideSegment.ID = lastElemen1DId++;
+                                plusSideSegment.IdBeginNode = mainLast.Id;
+                                plusSideSegment.IdEndNode = rr.Id;
+                                plusSideSegment.Length = GeomOperation.Distance(mainLast, rr);
+                                plusSideSegment.IdPhysicalType1D = this.AddPhysicalTypes1D(shortSegmentProp, analysisModel);
+                                plusSideSegment.DirectionX = connectorLCS.AxisY.DirectionX;
+                                plusSideSegment.DirectionY = connectorLCS.AxisY.DirectionY;
+                                plusSideSegment.DirectionZ = connectorLCS.AxisY.DirectionZ;
+                                AnalysisModelOperation.SetPrincipleDirrection(plusSideSegment, null, null);
+                                analysisModel.FemElements1D.Add(plusSideSegment);
 
                             }
 
@@ -300,8 +300,8 @@ namespace AnalysisModelCreator
                                     Node mainFirstPlateForCelasTemp = this.AddAnalysisNode(fastenerPointInFastenerAxisAndFirstMiddlePlate, analysisModel);
                                     this.StoreMiddleNodeInPlateForCelas(middleNodeInFirstPlateForCelas, fastener, mainFirstPlateForCelasTemp);
                                     SetBoltNodeLCS(analysisModel, mainFirstPlateForCelasTemp, firstPlate, fastener);
-                                    var contactNodes1 = GetContactNodes(fastener.UniqueId, firstPlate, this.internalContactPoints);
-                                    ConnectPointToMeshUnitRBE3Pin(mainFirstPlateForCelasTemp, contactNodes1, false, analysisModel);
+                                    var celasContactNodes = GetContactNodes(fastener.UniqueId, firstPlate, this.internalContactPoints);
+                                    ConnectPointToMeshUnitRBE3Pin(mainFirstPlateForCelasTemp, celasContactNodes, false, analysisModel);
                                 }
                                 else
                                 {
@@ -327,20 +327,20 @@ namespace AnalysisModelCreator
                                     Node mainInsideSecondPlateCelasTemp = this.AddAnalysisNode(toMainNodePoint, analysisModel);
                                     StoreMiddleNodeInPlateForCelas(middleNodeInSecondPlateForCelas, fastener, mainInsideSecondPlateCelasTemp);
                                     SetBoltNodeLCS(analysisModel, mainInsideSecondPlateCelasTemp, secondPlate, fastener);
-                                    var test2s = GetContactNodes(fastener.UniqueId, secondPlate, this.internalContactPoints);
-                                    ConnectPointToMeshUnitRBE3Pin(mainInsideSecondPlateCelasTemp, test2s, false, analysisModel);
+                                    var secondPlateContactNodes = GetContactNodes(fastener.UniqueId, secondPlate, this.internalContactPoints);
+                                    ConnectPointToMeshUnitRBE3Pin(mainInsideSecondPlateCelasTemp, secondPlateContactNodes, false, analysisModel);
                                 }
                                 else
                                 {
 
                                     AddSimpleContactElements(analysisModel, fastener.UniqueId, mainLast.Id, secondPlate, this.internalContactPoints);
                                     SetBoltNodeLCS(analysisModel, mainLast, secondPlate, fastener);
-                                    Node rl1 = this.AddAnalysisNode(fastenerPointInFastenerAxisAndSecondMiddlePlate, analysisModel);
+                                    Node secondPlateMiddleNode = this.AddAnalysisNode(fastenerPointInFastenerAxisAndSecondMiddlePlate, analysisModel);
 
-                                    StoreMiddleNodeInPlateForCelas(middleNodeInSecondPlateForCelas, fastener, rl1);
-                                    SetBoltNodeLCS(analysisModel, rl1, secondPlate, fastener);
-                                    var test2s = GetContactNodes(fastener.UniqueId, secondPlate, this.internalContactPoints);
-                                    ConnectPointToMeshUnitRBE3Pin(rl1, test2s, false, analysisModel);
+                                    StoreMiddleNodeInPlateForCelas(middleNodeInSecondPlateForCelas, fastener, secondPlateMiddleNode);
+                                    SetBoltNodeLCS(analysisModel, secondPlateMiddleNode, secondPlate, fastener);
+                                    var secondPlateContactNodes = GetContactNodes(fastener.UniqueId, secondPlate, this.internalContactPoints);
+                                    ConnectPointToMeshUnitRBE3Pin(secondPlateMiddleNode, secondPlateContactNodes, false, analysisModel);
                                 }
 
                                 (Node, Node) nodesForCelas = GetCelasNodesAccToConnector(middleNodeInFirstPlateForCelas, middleNodeInSecondPlateForCelas, fastener);
@@ -494,8 +494,8 @@ namespace AnalysisModelCreator
                 Matrix44 lcsRegion = GeomOperation.MatrixRegion(plate.Geometry);
                 // The point one unit along the plate normal from the rod start fixes the plane of
                 // the weld LCS, so its axes line up with the plate.
-                IPoint3D pt1 = new Matrix44(lcsRegion) { Origin = rodNodes[0] }.TransformToGCS(new Point3D(0, 0, 1));
-                Matrix44 lcsRegionWeld = GeomOperation.GetLCSMatrix(rodNodes[0], rodNodes[1], pt1);
+                IPoint3D normalPoint = new Matrix44(lcsRegion) { Origin = rodNodes[0] }.TransformToGCS(new Point3D(0, 0, 1));
+                Matrix44 lcsRegionWeld = GeomOperation.GetLCSMatrix(rodNodes[0], rodNodes[1], normalPoint);
 
                 // The bush nodes are searched within half the rod thickness plus 1 mm of the rod.
                 var rodBushNodes = AnalysisModelCreatorOperations.GetRodNodesBush(analysisModel, lcsRegionWeld, rodNodes, 0.5 * rodThickness + 0.001);
