@@ -47,34 +47,34 @@ namespace PurlinChecks
             BoltAssembly boltAssembly = Get_M20_BoltAssembly(Id: 1, boltMaterial: materialBolts);
             boltAssemblyDic.Add(boltAssembly.Id, boltAssembly);
 
-            var css1 = MakeSectionByProfileName(1, columnName, countryCode, materialCol, materialPlates)
+            var columnCss = MakeSectionByProfileName(1, columnName, countryCode, materialCol, materialPlates)
                     .Item1;
-            cssDic.Add(css1.Id, css1);
+            cssDic.Add(columnCss.Id, columnCss);
 
             // second css of the supported beam
-            CrossSection css2;
+            CrossSection beamCss;
             ProfileChars profile;
             ProfileType profileType;
             if (!finPlateLength.HasValue)
             {
-                (css2, profile, profileType) = MakeSectionByProfileName(2, profileName, countryCode, materialCol, materialPlates);
+                (beamCss, profile, profileType) = MakeSectionByProfileName(2, profileName, countryCode, materialCol, materialPlates);
             }
             else
             {
-                (css2, profile, profileType) = MakeSectionByLength(2, profileName, materialCol, countryCode, 
+                (beamCss, profile, profileType) = MakeSectionByLength(2, profileName, materialCol, countryCode, 
                     finPlateLength.Value);
             }
             
 
-            cssDic.Add(css2.Id, css2);
+            cssDic.Add(beamCss.Id, beamCss);
 
 
             // Members
-            var segment1 =
+            var columnSegment =
                 new CreateSegmentCommandData()
                 {
                     Name = "col",
-                    CrossSectionType = $"{css1.Id}",
+                    CrossSectionType = $"{columnCss.Id}",
                     InsertPointOnRefLine = 0.5,
                     PlacementDefinition = PlacementDefinitionType.FromGlobalCoordinates,
                     AngleAlpha = 0,
@@ -84,7 +84,7 @@ namespace PurlinChecks
                     TheoreticalLengthZ = columnLength,
                     
                 };
-            connectionData.BeamProperties.Add(1, segment1);
+            connectionData.BeamProperties.Add(1, columnSegment);
 
             double eccentricity = 0;
             if(finPlateLength.HasValue == false)
@@ -93,11 +93,11 @@ namespace PurlinChecks
             }
             
 
-            var segment2 =
+            var beamSegment =
                 new CreateSegmentCommandData()
                 {
                     Name = "beam",
-                    CrossSectionType = $"{css2.Id}",
+                    CrossSectionType = $"{beamCss.Id}",
                     InsertPointOnRefLine = 0,
                     PlacementDefinition = PlacementDefinitionType.FromGlobalCoordinates,
                     AngleAlpha = 0,
@@ -109,7 +109,7 @@ namespace PurlinChecks
                     EccentricityBeginY = eccentricity,
                     EccentricityEndY = eccentricity
                 };
-            connectionData.BeamProperties.Add(2, segment2);
+            connectionData.BeamProperties.Add(2, beamSegment);
 
 
 
@@ -134,7 +134,7 @@ namespace PurlinChecks
             if (crossSectionType != CrossSectionTypeOfColumn.TopFlange_CutByBeam)
             {
                 // Plate 1
-                FinPlateData finPlate1 = new FinPlateData()
+                FinPlateData finPlate = new FinPlateData()
                 {
                     Name = "FinPlate1",
                     ConnectionType = finPlateLength.HasValue ? ConnectionType.Welded : ConnectionType.Bolted,
@@ -180,7 +180,7 @@ namespace PurlinChecks
                         WeldType = WeldTypeCode.NoWeld,
                     },
                 };
-                var mod1 = connectionData.AddOperation(ConnectionCmdTypes.FinPlateCommand2Guid, finPlate1);
+                var finPlateOp = connectionData.AddOperation(ConnectionCmdTypes.FinPlateCommand2Guid, finPlate);
 
 
                 if (finPlateLength.HasValue)
@@ -259,7 +259,7 @@ namespace PurlinChecks
 
 
                 
-                GeneralPlateData finPlate2 = new GeneralPlateData()
+                GeneralPlateData stiffenerPlate = new GeneralPlateData()
                 {
                     Name = "Stiffener1",
                     OperationId = GetNextOperationId(),
@@ -286,7 +286,7 @@ namespace PurlinChecks
                     LocRelatedTo = PlateRelatedTo.FlangesCntLine,
                 };
 
-                var stiffenerOp = connectionData.AddOperation(ConnectionCmdTypes.GeneralPlateCommandGuid, finPlate2);
+                var stiffenerOp = connectionData.AddOperation(ConnectionCmdTypes.GeneralPlateCommandGuid, stiffenerPlate);
 
 
 
