@@ -97,8 +97,8 @@ namespace Pelvilor.Common.Universal
             {
                 TW = 2;
             }
-            var pos1 = new Point { X = - widthbeam + xPos };
-            var pos2 = new Point { X = -widthbeam - 1000 / 3.0 * TW + xPos };
+            var arrowTip = new Point { X = - widthbeam + xPos };
+            var labelPoint = new Point { X = -widthbeam - 1000 / 3.0 * TW + xPos };
 
             var tempPoint = new Point() { Y = beamLength * size };
 
@@ -120,14 +120,14 @@ namespace Pelvilor.Common.Universal
 
                     // A step of 1.5 m drops the marker by 1500 units, or by 750 when TW = 2.
                     tempPoint.Y += -val.DistanceToPrevious * size / TW;
-                    pos1.Y = tempPoint.Y;
-                    pos2.Y = tempPoint.Y;
+                    arrowTip.Y = tempPoint.Y;
+                    labelPoint.Y = tempPoint.Y;
 
-                    scene.AddLine(pos1, pos2, ArrowPenPL);
+                    scene.AddLine(arrowTip, labelPoint, ArrowPenPL);
 
-                    AddArrowZ(scene, pos1, 100 * TW, ArrowPenPL);
+                    AddArrowZ(scene, arrowTip, 100 * TW, ArrowPenPL);
 
-                    scene.AddText("F" + i, pos2, FontSize, Brushes.Black, Brushes.Transparent, null,
+                    scene.AddText("F" + i, labelPoint, FontSize, Brushes.Black, Brushes.Transparent, null,
                         Alignment.BottomCenter);
 
                     break;
@@ -148,14 +148,14 @@ namespace Pelvilor.Common.Universal
             {
                 TW = 2;
             }
-            var super = new Point { Y = -widthbeam / 2 };
-            var super1 = new Point { Y = -widthbeam / 2 - 1000 / 3.0 * TW };
+            var arrowTip = new Point { Y = -widthbeam / 2 };
+            var labelPoint = new Point { Y = -widthbeam / 2 - 1000 / 3.0 * TW };
 
-            var tempPoint1 = new Point();
-            var tempPoint2 = new Point();
+            var dimStart = new Point();
+            var dimEnd = new Point();
 
-            tempPoint1.X = 0;
-            tempPoint2.X = 0;
+            dimStart.X = 0;
+            dimEnd.X = 0;
             var groops = loadForces.GroupBy(c => c.Index).ToList();
             int i = 0;
             foreach (var groop in groops)
@@ -171,29 +171,29 @@ namespace Pelvilor.Common.Universal
 
                     // Steps are not divided by TW here, because DrawMainFrameX already doubles the
                     // drawn length for two beams.
-                    tempPoint2.X += val.DistanceToPrevious * size;
-                    super.X = tempPoint2.X;
-                    super1.X = tempPoint2.X;
+                    dimEnd.X += val.DistanceToPrevious * size;
+                    arrowTip.X = dimEnd.X;
+                    labelPoint.X = dimEnd.X;
 
 
                     // Every dimension line lies at 2.3 beam widths, so chained dimensions sit side
                     // by side on one line.
-                    tempPoint1.Y = tempPoint2.Y = 2.3 * widthbeam;
+                    dimStart.Y = dimEnd.Y = 2.3 * widthbeam;
 
-                    scene.AddLine(super, super1, ArrowPenPL);
+                    scene.AddLine(arrowTip, labelPoint, ArrowPenPL);
 
-                    AddArrow(scene, super, 100 * TW, ArrowPenPL);
+                    AddArrow(scene, arrowTip, 100 * TW, ArrowPenPL);
 
-                    scene.AddText("F"  + i, super1, FontSize, Brushes.Black, Brushes.Transparent, null,
+                    scene.AddText("F"  + i, labelPoint, FontSize, Brushes.Black, Brushes.Transparent, null,
                         Alignment.BottomCenter);
 
                     // The dimension value is converted back to metres. For example, 0 to 2500
                     // units shows 2.5.
-                    CreateDimension(scene, tempPoint1, tempPoint2, 3, DimTextPosition.Above,
-                        (tempPoint2.X - tempPoint1.X) / size, null);
+                    CreateDimension(scene, dimStart, dimEnd, 3, DimTextPosition.Above,
+                        (dimEnd.X - dimStart.X) / size, null);
                     // The next dimension starts where this load ends, which chains the spans
                     // instead of measuring from the origin.
-                    tempPoint1.X = tempPoint2.X;
+                    dimStart.X = dimEnd.X;
                     break;
                 }
             }
@@ -205,11 +205,11 @@ namespace Pelvilor.Common.Universal
         /// </summary>
         private static void AddArrow(Scene2D scene, Point begPoint, double v, Pen pen)
         {
-            var begPoint1 = new Point() { Y = begPoint.Y - v, X = begPoint.X - v / 3.0 };
-            scene.AddLine(begPoint, begPoint1, pen);
+            var strokeEnd = new Point() { Y = begPoint.Y - v, X = begPoint.X - v / 3.0 };
+            scene.AddLine(begPoint, strokeEnd, pen);
 
-            begPoint1 = new Point() { Y = begPoint.Y - v, X = begPoint.X + v / 3.0 };
-            scene.AddLine(begPoint, begPoint1, pen);
+            strokeEnd = new Point() { Y = begPoint.Y - v, X = begPoint.X + v / 3.0 };
+            scene.AddLine(begPoint, strokeEnd, pen);
         }
 
         /// <summary>
@@ -217,11 +217,11 @@ namespace Pelvilor.Common.Universal
         /// </summary>
         private static void AddArrowZ(Scene2D scene, Point begPoint, double v, Pen pen)
         {
-            var begPoint1 = new Point() { X = begPoint.X - v, Y = begPoint.Y - v / 3.0 };
-            scene.AddLine(begPoint, begPoint1, pen);
+            var strokeEnd = new Point() { X = begPoint.X - v, Y = begPoint.Y - v / 3.0 };
+            scene.AddLine(begPoint, strokeEnd, pen);
 
-            begPoint1 = new Point() { X = begPoint.X - v, Y = begPoint.Y + v / 3.0 };
-            scene.AddLine(begPoint, begPoint1, pen);
+            strokeEnd = new Point() { X = begPoint.X - v, Y = begPoint.Y + v / 3.0 };
+            scene.AddLine(begPoint, strokeEnd, pen);
         }
 
 
@@ -283,15 +283,15 @@ namespace Pelvilor.Common.Universal
                     // Example: a 6 m bay with 2 struts gives spacing 3 / 3 = 1 m, so struts sit at
                     // 5 and 4 m and at 2 and 1 m.
                     double betw = facadeData.BayLength / 2 / (numStruts + 1);
-                    double bet1 = 0;
+                    double strutOffset = 0;
                     for (int i = 0; i < numStruts; i++)
                     {
 
-                        DrawStruct(facadeData, scene, new Point { X = xPos, Y = facadeData.BayLength - bet1 - betw },
+                        DrawStruct(facadeData, scene, new Point { X = xPos, Y = facadeData.BayLength - strutOffset - betw },
                             widthbeam);
-                        DrawStruct(facadeData, scene, new Point { X = xPos, Y = facadeData.BayLength/2 - bet1 - betw },
+                        DrawStruct(facadeData, scene, new Point { X = xPos, Y = facadeData.BayLength/2 - strutOffset - betw },
                             widthbeam);
-                        bet1 += betw;
+                        strutOffset += betw;
                     }
 
                 }
@@ -300,13 +300,13 @@ namespace Pelvilor.Common.Universal
                     // Example: a 6 m bay with 2 struts gives spacing 6 / 3 = 2 m, so struts sit at
                     // 4 and 2 m.
                     double betw = facadeData.BayLength  / (numStruts + 1);
-                    double bet1 = 0;
+                    double strutOffset = 0;
                     for (int i = 0; i < numStruts; i++)
                     {
-                        DrawStruct(facadeData, scene, new Point { X = xPos, Y = facadeData.BayLength - bet1 - betw },
+                        DrawStruct(facadeData, scene, new Point { X = xPos, Y = facadeData.BayLength - strutOffset - betw },
                             widthbeam);
                        
-                        bet1 += betw;
+                        strutOffset += betw;
                     }
                 }
 
@@ -470,11 +470,11 @@ namespace Pelvilor.Common.Universal
             }
             else
             {
-                var dim2 = new DimensionBindingClass() { Value = value };
+                var dimensionBinding = new DimensionBindingClass() { Value = value };
                 binding = new Binding(nameof(DimensionBindingClass.Value))
                 {
                     Converter = UnitConverters.GLConverter,
-                    Source = dim2,
+                    Source = dimensionBinding,
                     Mode = BindingMode.OneWay
                 };
             }
