@@ -74,13 +74,13 @@ namespace Pelvilor.CalcController.Wind
             Point pointD = new Point(80, 60 + heightArc);
             Point pointE = new Point(80 + wideWallD, 60 + heightArc);
 
-            Point pointDown1 = new Point(80, 60 + refHeightShiel);
-            Point pointDown2 = new Point(80 + wideWallD, 60 + refHeightShiel);
+            Point pointDownLeft = new Point(80, 60 + refHeightShiel);
+            Point pointDownRight = new Point(80 + wideWallD, 60 + refHeightShiel);
 
             // The whole-wall shape goes in first with the third zone's colour; the narrower zone
             // shapes drawn later cover its left part.
             DrawArcWithQuadraticBezier(new Point(0, 0), radius, pointD, pointE, ref canvas, 1);
-            DrawArcPath(ref canvas, radius, pointD, pointE, pointDown2, pointDown1, TextResources.GetText(263), 0);
+            DrawArcPath(ref canvas, radius, pointD, pointE, pointDownRight, pointDownLeft, TextResources.GetText(263), 0);
 
 
 
@@ -157,7 +157,7 @@ namespace Pelvilor.CalcController.Wind
             // equation, so the first zone's top edge follows the roof.
             Point pointDownSecond = new Point(80 + lengthWallDFirst, point.Y - Math.Sqrt(radius * radius - Math.Pow(wideWallD / 2 - lengthWallDFirst, 2)));
 
-            DrawArcPath(ref canvas, radius, pointD, pointDownSecond, pointFirst, pointDown1, TextResources.GetText(233), 10);
+            DrawArcPath(ref canvas, radius, pointD, pointDownSecond, pointFirst, pointDownLeft, TextResources.GetText(233), 10);
 
             // A second zone gets its own boundary only when both zones end inside the wall;
             // otherwise its colour fills the whole outline.
@@ -166,41 +166,41 @@ namespace Pelvilor.CalcController.Wind
                 Point pointSecond = new Point(80 + lengthWallD, 60 + refHeightShiel);
                 Point pointDownSecondLenght = new Point(80 + lengthWallD, point.Y - Math.Sqrt(radius * radius - Math.Pow(wideWallD / 2 - lengthWallD, 2)));
 
-                DrawArcPath(ref canvas, radius, pointD, pointDownSecondLenght, pointSecond, pointDown1, TextResources.GetText(248), 5);
+                DrawArcPath(ref canvas, radius, pointD, pointDownSecondLenght, pointSecond, pointDownLeft, TextResources.GetText(248), 5);
             }
             else
             {
-                DrawArcPath(ref canvas, radius, pointD, pointE, pointDown2, pointDown1, TextResources.GetText(248), 0);
+                DrawArcPath(ref canvas, radius, pointD, pointE, pointDownRight, pointDownLeft, TextResources.GetText(248), 0);
             }
 
-            TextBlock textBlockMiddle = TextBlockCreate(TextResources.GetText(278));
-            Canvas.SetZIndex(textBlockMiddle, 20);
+            TextBlock firstZoneLabel = TextBlockCreate(TextResources.GetText(278));
+            Canvas.SetZIndex(firstZoneLabel, 20);
             // Each zone label is centred in its own zone horizontally and sits two thirds of the
             // way down the wall.
-            Canvas.SetLeft(textBlockMiddle, (80 + (lengthWallDFirst - textBlockMiddle.ActualWidth) / 2));
-            Canvas.SetTop(textBlockMiddle, (60 + (refHeightShiel - textBlockMiddle.ActualHeight) / 1.5));
-            canvas.Children.Add(textBlockMiddle);
+            Canvas.SetLeft(firstZoneLabel, (80 + (lengthWallDFirst - firstZoneLabel.ActualWidth) / 2));
+            Canvas.SetTop(firstZoneLabel, (60 + (refHeightShiel - firstZoneLabel.ActualHeight) / 1.5));
+            canvas.Children.Add(firstZoneLabel);
 
             // Labels for the second and third zones appear only if that zone starts inside the
             // wall.
             if (lengthWallDFirst < wideWallD)
             {
-                TextBlock textBlockMiddle2 = TextBlockCreate(TextResources.GetText(284));
-                Canvas.SetZIndex(textBlockMiddle2, 20);
+                TextBlock secondZoneLabel = TextBlockCreate(TextResources.GetText(284));
+                Canvas.SetZIndex(secondZoneLabel, 20);
 
-                Canvas.SetLeft(textBlockMiddle2, 80 + lengthWallDFirst + (lengthWallDSecond - textBlockMiddle2.ActualWidth) / 2);
-                Canvas.SetTop(textBlockMiddle2, 60 + (refHeightShiel - textBlockMiddle2.ActualHeight) / 1.5);
-                canvas.Children.Add(textBlockMiddle2);
+                Canvas.SetLeft(secondZoneLabel, 80 + lengthWallDFirst + (lengthWallDSecond - secondZoneLabel.ActualWidth) / 2);
+                Canvas.SetTop(secondZoneLabel, 60 + (refHeightShiel - secondZoneLabel.ActualHeight) / 1.5);
+                canvas.Children.Add(secondZoneLabel);
             }
 
             if (lengthWallDFirst + lengthWallDSecond < wideWallD)
             {
-                TextBlock textBlockMiddle3 = TextBlockCreate(TextResources.GetText(287));
-                Canvas.SetZIndex(textBlockMiddle3, 20);
+                TextBlock thirdZoneLabel = TextBlockCreate(TextResources.GetText(287));
+                Canvas.SetZIndex(thirdZoneLabel, 20);
 
-                Canvas.SetLeft(textBlockMiddle3, 80 + lengthWallD + (wideWallD - lengthWallD - textBlockMiddle3.ActualWidth) / 2);
-                Canvas.SetTop(textBlockMiddle3, 60 + (refHeightShiel - textBlockMiddle3.ActualHeight) / 1.5);
-                canvas.Children.Add(textBlockMiddle3);
+                Canvas.SetLeft(thirdZoneLabel, 80 + lengthWallD + (wideWallD - lengthWallD - thirdZoneLabel.ActualWidth) / 2);
+                Canvas.SetTop(thirdZoneLabel, 60 + (refHeightShiel - thirdZoneLabel.ActualHeight) / 1.5);
+                canvas.Children.Add(thirdZoneLabel);
             }
 
             DrawArr(65, 60 + refHeightShiel, wideWallD, ref canvas);
@@ -368,30 +368,30 @@ namespace Pelvilor.CalcController.Wind
             }
 
 
-            TextBlock textBlockMiddle = TextBlockCreate(TextResources.GetText(278));
-            Canvas.SetZIndex(textBlockMiddle, 20);
-            Canvas.SetLeft(textBlockMiddle, (80 + (lengthWallDFirst - textBlockMiddle.ActualWidth) / 2));
-            Canvas.SetTop(textBlockMiddle, (60 + (refHeightShiel - textBlockMiddle.ActualHeight) / 1.5));
-            canvas.Children.Add(textBlockMiddle);
+            TextBlock firstZoneLabel = TextBlockCreate(TextResources.GetText(278));
+            Canvas.SetZIndex(firstZoneLabel, 20);
+            Canvas.SetLeft(firstZoneLabel, (80 + (lengthWallDFirst - firstZoneLabel.ActualWidth) / 2));
+            Canvas.SetTop(firstZoneLabel, (60 + (refHeightShiel - firstZoneLabel.ActualHeight) / 1.5));
+            canvas.Children.Add(firstZoneLabel);
 
             if (lengthWallDFirst < wideWallD)
             {
-                TextBlock textBlockMiddle2 = TextBlockCreate(TextResources.GetText(284));
-                Canvas.SetZIndex(textBlockMiddle2, 20);
+                TextBlock secondZoneLabel = TextBlockCreate(TextResources.GetText(284));
+                Canvas.SetZIndex(secondZoneLabel, 20);
 
-                Canvas.SetLeft(textBlockMiddle2, 80 + lengthWallDFirst + (lengthWallDSecond - textBlockMiddle2.ActualWidth) / 2);
-                Canvas.SetTop(textBlockMiddle2, 60 + (refHeightShiel - textBlockMiddle2.ActualHeight) / 1.5);
-                canvas.Children.Add(textBlockMiddle2);
+                Canvas.SetLeft(secondZoneLabel, 80 + lengthWallDFirst + (lengthWallDSecond - secondZoneLabel.ActualWidth) / 2);
+                Canvas.SetTop(secondZoneLabel, 60 + (refHeightShiel - secondZoneLabel.ActualHeight) / 1.5);
+                canvas.Children.Add(secondZoneLabel);
             }
 
             if (lengthWallDFirst + lengthWallDSecond < wideWallD)
             {
-                TextBlock textBlockMiddle3 = TextBlockCreate(TextResources.GetText(287));
-                Canvas.SetZIndex(textBlockMiddle3, 20);
+                TextBlock thirdZoneLabel = TextBlockCreate(TextResources.GetText(287));
+                Canvas.SetZIndex(thirdZoneLabel, 20);
 
-                Canvas.SetLeft(textBlockMiddle3, 80 + lengthWallD + (wideWallD - lengthWallD - textBlockMiddle3.ActualWidth) / 2);
-                Canvas.SetTop(textBlockMiddle3, 60 + (refHeightShiel - textBlockMiddle3.ActualHeight) / 1.5);
-                canvas.Children.Add(textBlockMiddle3);
+                Canvas.SetLeft(thirdZoneLabel, 80 + lengthWallD + (wideWallD - lengthWallD - thirdZoneLabel.ActualWidth) / 2);
+                Canvas.SetTop(thirdZoneLabel, 60 + (refHeightShiel - thirdZoneLabel.ActualHeight) / 1.5);
+                canvas.Children.Add(thirdZoneLabel);
             }
 
 
@@ -479,11 +479,11 @@ namespace Pelvilor.CalcController.Wind
             Polygon polygonCenter = new Polygon { Stroke = Brushes.Black, Fill = new SolidColorBrush((Color)ColorConverter.ConvertFromString(TextResources.GetText(233))), StrokeThickness = 1 }; ;
 
 
-            TextBlock textBlockMiddle = TextBlockCreate(TextResources.GetText(1289));
-            Canvas.SetZIndex(textBlockMiddle, 20);
-            Canvas.SetLeft(textBlockMiddle, (80 + (wideWallD - textBlockMiddle.ActualWidth) / 2));
-            Canvas.SetTop(textBlockMiddle, (60 + (refHeightShiel - textBlockMiddle.ActualHeight) / 1.5));
-            canvas.Children.Add(textBlockMiddle);
+            TextBlock firstZoneLabel = TextBlockCreate(TextResources.GetText(1289));
+            Canvas.SetZIndex(firstZoneLabel, 20);
+            Canvas.SetLeft(firstZoneLabel, (80 + (wideWallD - firstZoneLabel.ActualWidth) / 2));
+            Canvas.SetTop(firstZoneLabel, (60 + (refHeightShiel - firstZoneLabel.ActualHeight) / 1.5));
+            canvas.Children.Add(firstZoneLabel);
 
 
             DrawArr(65, 60 + refHeightShiel, wideWallD, ref canvas);

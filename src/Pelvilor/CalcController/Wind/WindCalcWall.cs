@@ -60,101 +60,101 @@ namespace Pelvilor.CalcController.Wind
 
             #region Mesto za zapis
 
-            TextBlock t16 = TextBlockCreate(Language.lang.el26);
-            Panel.SetZIndex(t16, 20);
+            TextBlock leftLabel = TextBlockCreate(Language.lang.el26);
+            Panel.SetZIndex(leftLabel, 20);
             // Text widths are read before layout has run, so this left offset relies on whatever
             // ActualWidth reports at this point.
-            Canvas.SetLeft(t16, 80 - t16.ActualWidth * 3.5);
-            Canvas.SetTop(t16, 60 + (hf - t16.ActualHeight) / 2);
-            canv.Children.Add(t16);
+            Canvas.SetLeft(leftLabel, 80 - leftLabel.ActualWidth * 3.5);
+            Canvas.SetTop(leftLabel, 60 + (hf - leftLabel.ActualHeight) / 2);
+            canv.Children.Add(leftLabel);
 
             #endregion
 
             // A thick line drawn just left of the wall and the rotated rectangle beside it form
             // the left support; the rotation turns the rectangle's width into its vertical extent,
             // so it matches the wall height minus 2.
-            Line lin6 = new Line();
-            lin6.StrokeThickness = 15;
-            lin6.Stroke = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#FF1B2A5C"));
-            lin6.X1 = -10;
-            lin6.X2 = -10;
-            lin6.Y1 = 0;
-            lin6.Y2 = hf - 2;
-            Panel.SetZIndex(lin6, 18);
-            Canvas.SetLeft(lin6, 80);
-            Canvas.SetTop(lin6, 60);
-            canv.Children.Add(lin6);
+            Line leftSupportLine = new Line();
+            leftSupportLine.StrokeThickness = 15;
+            leftSupportLine.Stroke = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#FF1B2A5C"));
+            leftSupportLine.X1 = -10;
+            leftSupportLine.X2 = -10;
+            leftSupportLine.Y1 = 0;
+            leftSupportLine.Y2 = hf - 2;
+            Panel.SetZIndex(leftSupportLine, 18);
+            Canvas.SetLeft(leftSupportLine, 80);
+            Canvas.SetTop(leftSupportLine, 60);
+            canv.Children.Add(leftSupportLine);
 
-            Rectangle rec8 = new Rectangle();
-            rec8.Width = hf - 2;
-            rec8.Height = 15;
-            rec8.Fill = GetPlaneColor();
-            rec8.LayoutTransform = new RotateTransform(90);
-            Panel.SetZIndex(rec8, 19);
-            Canvas.SetLeft(rec8, 63);
-            Canvas.SetTop(rec8, 60);
-            canv.Children.Add(rec8);
+            Rectangle leftSupportPlane = new Rectangle();
+            leftSupportPlane.Width = hf - 2;
+            leftSupportPlane.Height = 15;
+            leftSupportPlane.Fill = GetPlaneColor();
+            leftSupportPlane.LayoutTransform = new RotateTransform(90);
+            Panel.SetZIndex(leftSupportPlane, 19);
+            Canvas.SetLeft(leftSupportPlane, 63);
+            Canvas.SetTop(leftSupportPlane, 60);
+            canv.Children.Add(leftSupportPlane);
 
 
             #region Mesto za zapis
 
-            TextBlock t17 = TextBlockCreate(Language.lang.el242);
-            Panel.SetZIndex(t17, 20);
-            Canvas.SetLeft(t17, 80 + wf + t17.ActualWidth * 3.5);
-            Canvas.SetTop(t17, 60 + (hf - t17.ActualHeight) / 2);
-            canv.Children.Add(t17);
+            TextBlock rightLabel = TextBlockCreate(Language.lang.el242);
+            Panel.SetZIndex(rightLabel, 20);
+            Canvas.SetLeft(rightLabel, 80 + wf + rightLabel.ActualWidth * 3.5);
+            Canvas.SetTop(rightLabel, 60 + (hf - rightLabel.ActualHeight) / 2);
+            canv.Children.Add(rightLabel);
 
             #endregion
             
             // The right support mirrors the left one, placed just past the right wall edge.
-            Line lin7 = new Line();
-            lin7.StrokeThickness = 15;
-            lin7.Stroke = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#FF1B2A5C"));
-            lin7.X1 = 10;
-            lin7.X2 = 10;
-            lin7.Y1 = 0;
-            lin7.Y2 = hf - 2;
-            Panel.SetZIndex(lin7, 18);
-            Canvas.SetLeft(lin7, 80 + wf - 2);
-            Canvas.SetTop(lin7, 60);
-            canv.Children.Add(lin7);
+            Line rightSupportLine = new Line();
+            rightSupportLine.StrokeThickness = 15;
+            rightSupportLine.Stroke = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#FF1B2A5C"));
+            rightSupportLine.X1 = 10;
+            rightSupportLine.X2 = 10;
+            rightSupportLine.Y1 = 0;
+            rightSupportLine.Y2 = hf - 2;
+            Panel.SetZIndex(rightSupportLine, 18);
+            Canvas.SetLeft(rightSupportLine, 80 + wf - 2);
+            Canvas.SetTop(rightSupportLine, 60);
+            canv.Children.Add(rightSupportLine);
 
-            Rectangle rec9 = new Rectangle();
-            rec9.Width = hf - 2;
-            rec9.Height = 15;
-            rec9.Fill = GetPlaneColor();
-            rec9.LayoutTransform = new RotateTransform(90);
-            Panel.SetZIndex(rec9, 19);
-            Canvas.SetLeft(rec9, 80 + wf + 1);
-            Canvas.SetTop(rec9, 60);
-            canv.Children.Add(rec9);
+            Rectangle rightSupportPlane = new Rectangle();
+            rightSupportPlane.Width = hf - 2;
+            rightSupportPlane.Height = 15;
+            rightSupportPlane.Fill = GetPlaneColor();
+            rightSupportPlane.LayoutTransform = new RotateTransform(90);
+            Panel.SetZIndex(rightSupportPlane, 19);
+            Canvas.SetLeft(rightSupportPlane, 80 + wf + 1);
+            Canvas.SetTop(rightSupportPlane, 60);
+            canv.Children.Add(rightSupportPlane);
 
             //Glavniot brod
-            Polygon pol1 = new Polygon();
-            pol1.Stroke = Brushes.Black;
-            pol1.Fill = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#f7c8c8"));
-            pol1.StrokeThickness = 1;
-            pol1.Points = new PointCollection()
+            Polygon wallPolygon = new Polygon();
+            wallPolygon.Stroke = Brushes.Black;
+            wallPolygon.Fill = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#f7c8c8"));
+            wallPolygon.StrokeThickness = 1;
+            wallPolygon.Points = new PointCollection()
             {
                 new Point(80, 60 + hf),
                 new Point(80, 60),
                 new Point(80 + wf, 60),
                 new Point(80 + wf, 60 + hf)
             };
-            Panel.SetZIndex(pol1, 20);
-            Canvas.SetLeft(pol1, 0);
-            Canvas.SetTop(pol1, 0);
-            canv.Children.Add(pol1);
+            Panel.SetZIndex(wallPolygon, 20);
+            Canvas.SetLeft(wallPolygon, 0);
+            Canvas.SetTop(wallPolygon, 0);
+            canv.Children.Add(wallPolygon);
 
-            Polygon pol2 = new Polygon();
-            pol2.Stroke = Brushes.Black;
-            pol2.Fill = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#F7E9A2"));
-            pol2.StrokeThickness = 1;
+            Polygon firstZonePolygon = new Polygon();
+            firstZonePolygon.Stroke = Brushes.Black;
+            firstZonePolygon.Fill = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#F7E9A2"));
+            firstZonePolygon.StrokeThickness = 1;
             // When the first zone is wider than the wall it covers the whole wall, and wf11 is
             // clamped so that later label and dimension placement stays within the wall.
             if (wf11 > wf)
             {
-                pol2.Points = new PointCollection()
+                firstZonePolygon.Points = new PointCollection()
             {
                 new Point(80, 60 + hf),
                 new Point(80, 60),
@@ -165,7 +165,7 @@ namespace Pelvilor.CalcController.Wind
             }
             else
             {
-                pol2.Points = new PointCollection()
+                firstZonePolygon.Points = new PointCollection()
                 {
                     new Point(80, 60 + hf),
                     new Point(80, 60),
@@ -173,58 +173,58 @@ namespace Pelvilor.CalcController.Wind
                     new Point(80 + wf11, 60 + hf)
                 };
             }
-            Panel.SetZIndex(pol2, 20);
-            Canvas.SetLeft(pol2, 0);
-            Canvas.SetTop(pol2, 0);
-            canv.Children.Add(pol2);
+            Panel.SetZIndex(firstZonePolygon, 20);
+            Canvas.SetLeft(firstZonePolygon, 0);
+            Canvas.SetTop(firstZonePolygon, 0);
+            canv.Children.Add(firstZonePolygon);
 
             // The third zone runs from the end of the scaled zone width wf1 to the right edge.
             if (wf11 < wf && wf11 + wf12 < wf)
             {
-                Polygon pol3 = new Polygon();
-                pol3.Stroke = Brushes.Black;
-                pol3.Fill = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#F3E5E7"));
-                pol3.StrokeThickness = 1;
-                pol3.Points = new PointCollection()
+                Polygon thirdZonePolygon = new Polygon();
+                thirdZonePolygon.Stroke = Brushes.Black;
+                thirdZonePolygon.Fill = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#F3E5E7"));
+                thirdZonePolygon.StrokeThickness = 1;
+                thirdZonePolygon.Points = new PointCollection()
                 {
                     new Point(80 + wf, 60 + hf),
                     new Point(80 + wf, 60),
                     new Point(80 + wf1, 60),
                     new Point(80 + wf1, 60 + hf)
                 };
-                Panel.SetZIndex(pol3, 20);
-                Canvas.SetLeft(pol3, 0);
-                Canvas.SetTop(pol3, 0);
-                canv.Children.Add(pol3);
+                Panel.SetZIndex(thirdZonePolygon, 20);
+                Canvas.SetLeft(thirdZonePolygon, 0);
+                Canvas.SetTop(thirdZonePolygon, 0);
+                canv.Children.Add(thirdZonePolygon);
             }
 
 
             #region Mesto za zapis
 
-            TextBlock t18 = TextBlockCreate(Language.lang.el27);
-            Panel.SetZIndex(t18, 20);
-            Canvas.SetLeft(t18, 80 + (wf11 - t18.ActualWidth) / 2);
-            Canvas.SetTop(t18, 60 + (hf - t18.ActualHeight) / 2);
-            canv.Children.Add(t18);
+            TextBlock firstZoneLabel = TextBlockCreate(Language.lang.el27);
+            Panel.SetZIndex(firstZoneLabel, 20);
+            Canvas.SetLeft(firstZoneLabel, 80 + (wf11 - firstZoneLabel.ActualWidth) / 2);
+            Canvas.SetTop(firstZoneLabel, 60 + (hf - firstZoneLabel.ActualHeight) / 2);
+            canv.Children.Add(firstZoneLabel);
 
             // The second label is placed only when the first zone leaves room, and the third only
             // when the first two zones leave room, matching the polygons drawn above.
             if (wf11 < wf)
             {
-                TextBlock t19 = TextBlockCreate(Language.lang.el28);
-                Panel.SetZIndex(t19, 20);
-                Canvas.SetLeft(t19, 80 + wf11 + (wf12 - t19.ActualWidth) / 2);
-                Canvas.SetTop(t19, 60 + (hf - t19.ActualHeight) / 2);
-                canv.Children.Add(t19);
+                TextBlock secondZoneLabel = TextBlockCreate(Language.lang.el28);
+                Panel.SetZIndex(secondZoneLabel, 20);
+                Canvas.SetLeft(secondZoneLabel, 80 + wf11 + (wf12 - secondZoneLabel.ActualWidth) / 2);
+                Canvas.SetTop(secondZoneLabel, 60 + (hf - secondZoneLabel.ActualHeight) / 2);
+                canv.Children.Add(secondZoneLabel);
             }
 
             if (wf11 + wf12 < wf)
             {
-                TextBlock t20 = TextBlockCreate(Language.lang.el29);
-                Panel.SetZIndex(t20, 20);
-                Canvas.SetLeft(t20, 80 + wf1 + (wf - wf1 - t20.ActualWidth) / 2);
-                Canvas.SetTop(t20, 60 + (hf - t20.ActualHeight) / 2);
-                canv.Children.Add(t20);
+                TextBlock thirdZoneLabel = TextBlockCreate(Language.lang.el29);
+                Panel.SetZIndex(thirdZoneLabel, 20);
+                Canvas.SetLeft(thirdZoneLabel, 80 + wf1 + (wf - wf1 - thirdZoneLabel.ActualWidth) / 2);
+                Canvas.SetTop(thirdZoneLabel, 60 + (hf - thirdZoneLabel.ActualHeight) / 2);
+                canv.Children.Add(thirdZoneLabel);
             }
 
             #endregion
@@ -323,94 +323,94 @@ namespace Pelvilor.CalcController.Wind
 
             #region Mesto za zapis
 
-            TextBlock t11 = TextBlockCreate(Language.lang.el26);
-            Panel.SetZIndex(t11, 20);
-            Canvas.SetLeft(t11, 80 - t11.ActualWidth * 3.5);
-            Canvas.SetTop(t11, 60 + hf + (hf1 - hf - t11.ActualHeight) / 2);
-            canv.Children.Add(t11);
+            TextBlock leftLabel = TextBlockCreate(Language.lang.el26);
+            Panel.SetZIndex(leftLabel, 20);
+            Canvas.SetLeft(leftLabel, 80 - leftLabel.ActualWidth * 3.5);
+            Canvas.SetTop(leftLabel, 60 + hf + (hf1 - hf - leftLabel.ActualHeight) / 2);
+            canv.Children.Add(leftLabel);
 
             #endregion
 
             // The left support starts at the lower end of the slope, so its height is hf1 - hf;
             // the right support spans the full height.
-            Line lin6 = new Line();
-            lin6.StrokeThickness = 15;
-            lin6.Stroke = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#FF1B2A5C"));
-            lin6.X1 = -10;
-            lin6.X2 = -10;
-            lin6.Y1 = hf;
-            lin6.Y2 = hf1 - 2;
-            Panel.SetZIndex(lin6, 18);
-            Canvas.SetLeft(lin6, 80);
-            Canvas.SetTop(lin6, 60);
-            canv.Children.Add(lin6);
+            Line leftSupportLine = new Line();
+            leftSupportLine.StrokeThickness = 15;
+            leftSupportLine.Stroke = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#FF1B2A5C"));
+            leftSupportLine.X1 = -10;
+            leftSupportLine.X2 = -10;
+            leftSupportLine.Y1 = hf;
+            leftSupportLine.Y2 = hf1 - 2;
+            Panel.SetZIndex(leftSupportLine, 18);
+            Canvas.SetLeft(leftSupportLine, 80);
+            Canvas.SetTop(leftSupportLine, 60);
+            canv.Children.Add(leftSupportLine);
 
-            Rectangle rec8 = new Rectangle();
-            rec8.Width = hf1 - hf - 2;
-            rec8.Height = 15;
-            rec8.Fill = GetPlaneColor();
-            rec8.LayoutTransform = new RotateTransform(90);
-            Panel.SetZIndex(rec8, 19);
-            Canvas.SetLeft(rec8, 63);
-            Canvas.SetTop(rec8, 60 + hf);
-            canv.Children.Add(rec8);
+            Rectangle leftSupportPlane = new Rectangle();
+            leftSupportPlane.Width = hf1 - hf - 2;
+            leftSupportPlane.Height = 15;
+            leftSupportPlane.Fill = GetPlaneColor();
+            leftSupportPlane.LayoutTransform = new RotateTransform(90);
+            Panel.SetZIndex(leftSupportPlane, 19);
+            Canvas.SetLeft(leftSupportPlane, 63);
+            Canvas.SetTop(leftSupportPlane, 60 + hf);
+            canv.Children.Add(leftSupportPlane);
 
             #region Mesto za zapis
 
-            TextBlock t12 = TextBlockCreate(Language.lang.el242);
-            Panel.SetZIndex(t12, 20);
-            Canvas.SetLeft(t12, 80 + wf1 + t12.ActualWidth * 3.5);
-            Canvas.SetTop(t12, 60 + hf + (hf1 - hf - t12.ActualHeight) / 2);
-            canv.Children.Add(t12);
+            TextBlock rightLabel = TextBlockCreate(Language.lang.el242);
+            Panel.SetZIndex(rightLabel, 20);
+            Canvas.SetLeft(rightLabel, 80 + wf1 + rightLabel.ActualWidth * 3.5);
+            Canvas.SetTop(rightLabel, 60 + hf + (hf1 - hf - rightLabel.ActualHeight) / 2);
+            canv.Children.Add(rightLabel);
 
             #endregion
 
-            Line lin7 = new Line();
-            lin7.StrokeThickness = 15;
-            lin7.Stroke = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#FF1B2A5C"));
-            lin7.X1 = 10;
-            lin7.X2 = 10;
-            lin7.Y1 = 0;
-            lin7.Y2 = hf1 - 2;
-            Panel.SetZIndex(lin7, 18);
-            Canvas.SetLeft(lin7, 80 + wf1 - 2);
-            Canvas.SetTop(lin7, 60);
-            canv.Children.Add(lin7);
+            Line rightSupportLine = new Line();
+            rightSupportLine.StrokeThickness = 15;
+            rightSupportLine.Stroke = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#FF1B2A5C"));
+            rightSupportLine.X1 = 10;
+            rightSupportLine.X2 = 10;
+            rightSupportLine.Y1 = 0;
+            rightSupportLine.Y2 = hf1 - 2;
+            Panel.SetZIndex(rightSupportLine, 18);
+            Canvas.SetLeft(rightSupportLine, 80 + wf1 - 2);
+            Canvas.SetTop(rightSupportLine, 60);
+            canv.Children.Add(rightSupportLine);
 
-            Rectangle rec9 = new Rectangle();
-            rec9.Width = hf1 - 2;
-            rec9.Height = 15;
-            rec9.Fill = GetPlaneColor();
-            rec9.LayoutTransform = new RotateTransform(90);
-            Panel.SetZIndex(rec9, 19);
-            Canvas.SetLeft(rec9, 80 + wf1 + 1);
-            Canvas.SetTop(rec9, 60);
-            canv.Children.Add(rec9);
+            Rectangle rightSupportPlane = new Rectangle();
+            rightSupportPlane.Width = hf1 - 2;
+            rightSupportPlane.Height = 15;
+            rightSupportPlane.Fill = GetPlaneColor();
+            rightSupportPlane.LayoutTransform = new RotateTransform(90);
+            Panel.SetZIndex(rightSupportPlane, 19);
+            Canvas.SetLeft(rightSupportPlane, 80 + wf1 + 1);
+            Canvas.SetTop(rightSupportPlane, 60);
+            canv.Children.Add(rightSupportPlane);
 
             //Glavniot brod
-            Polygon pol1 = new Polygon();
-            pol1.Stroke = Brushes.Black;
-            pol1.Fill = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#f7c8c8"));
-            pol1.StrokeThickness = 1;
-            pol1.Points = new PointCollection()
+            Polygon wallPolygon = new Polygon();
+            wallPolygon.Stroke = Brushes.Black;
+            wallPolygon.Fill = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#f7c8c8"));
+            wallPolygon.StrokeThickness = 1;
+            wallPolygon.Points = new PointCollection()
             {
                 new Point(80, 60 + hf1),
                 new Point(80, 60 + hf),
                 new Point(80 + wf1, 60),
                 new Point(80 + wf1, 60 + hf1)
             };
-            Panel.SetZIndex(pol1, 15);
-            Canvas.SetLeft(pol1, 0);
-            Canvas.SetTop(pol1, 0);
-            canv.Children.Add(pol1);
+            Panel.SetZIndex(wallPolygon, 15);
+            Canvas.SetLeft(wallPolygon, 0);
+            Canvas.SetTop(wallPolygon, 0);
+            canv.Children.Add(wallPolygon);
 
-            Polygon pol2 = new Polygon();
-            pol2.Stroke = Brushes.Black;
-            pol2.Fill = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#F7E9A2"));
-            pol2.StrokeThickness = 1;
+            Polygon firstZonePolygon = new Polygon();
+            firstZonePolygon.Stroke = Brushes.Black;
+            firstZonePolygon.Fill = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#F7E9A2"));
+            firstZonePolygon.StrokeThickness = 1;
             if (wf01 > wf1)
             {
-                pol2.Points = new PointCollection()
+                firstZonePolygon.Points = new PointCollection()
             {
                 new Point(80, 60 + hf1),
                 new Point(80, 60 + hf),
@@ -421,7 +421,7 @@ namespace Pelvilor.CalcController.Wind
             }
             else
             {
-                pol2.Points = new PointCollection()
+                firstZonePolygon.Points = new PointCollection()
                 {
                     new Point(80, 60 + hf1),
                     new Point(80, 60 + hf),
@@ -429,60 +429,60 @@ namespace Pelvilor.CalcController.Wind
                     new Point(80 + wf01, 60 + hf1)
                 };
             }
-            Panel.SetZIndex(pol2, 20);
-            Canvas.SetLeft(pol2, 0);
-            Canvas.SetTop(pol2, 0);
-            canv.Children.Add(pol2);
+            Panel.SetZIndex(firstZonePolygon, 20);
+            Canvas.SetLeft(firstZonePolygon, 0);
+            Canvas.SetTop(firstZonePolygon, 0);
+            canv.Children.Add(firstZonePolygon);
 
             // Once a third zone exists the colours are swapped: the full wall takes the third-zone
-            // colour, and a polygon up to wf0 (Z 19, above pol1 at 15) takes the second-zone
-            // colour, with pol2 drawn on top of both at 20.
+            // colour, and a polygon up to wf0 (Z 19, above wallPolygon at 15) takes the second-zone
+            // colour, with firstZonePolygon drawn on top of both at 20.
             if (wf01 < wf1 && wf01 + wf02 < wf1)
             {
-                pol1.Fill = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#F3E5E7"));
-                Polygon pol3 = new Polygon();
-                pol3.Stroke = Brushes.Black;
-                pol3.Fill = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#f7c8c8"));
-                pol3.StrokeThickness = 1;
-                pol3.Points = new PointCollection()
+                wallPolygon.Fill = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#F3E5E7"));
+                Polygon secondZonePolygon = new Polygon();
+                secondZonePolygon.Stroke = Brushes.Black;
+                secondZonePolygon.Fill = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#f7c8c8"));
+                secondZonePolygon.StrokeThickness = 1;
+                secondZonePolygon.Points = new PointCollection()
                 {
                     new Point(80, 60 + hf1),
                     new Point(80, 60 + hf),
                     new Point(80 + wf0, 60 + hf02),
                     new Point(80 + wf0, 60 + hf1)
                 };
-                Panel.SetZIndex(pol3, 19);
-                Canvas.SetLeft(pol3, 0);
-                Canvas.SetTop(pol3, 0);
-                canv.Children.Add(pol3);
+                Panel.SetZIndex(secondZonePolygon, 19);
+                Canvas.SetLeft(secondZonePolygon, 0);
+                Canvas.SetTop(secondZonePolygon, 0);
+                canv.Children.Add(secondZonePolygon);
             }
 
 
 
             #region Mesto za zapis
 
-            TextBlock t13 = TextBlockCreate(Language.lang.el27);
-            Panel.SetZIndex(t13, 20);
-            Canvas.SetLeft(t13, 80 + (wf01 - t13.ActualWidth) / 2);
-            Canvas.SetTop(t13, 60 + hf + (hf1 - hf - t13.ActualHeight) / 2);
-            canv.Children.Add(t13);
+            TextBlock firstZoneLabel = TextBlockCreate(Language.lang.el27);
+            Panel.SetZIndex(firstZoneLabel, 20);
+            Canvas.SetLeft(firstZoneLabel, 80 + (wf01 - firstZoneLabel.ActualWidth) / 2);
+            Canvas.SetTop(firstZoneLabel, 60 + hf + (hf1 - hf - firstZoneLabel.ActualHeight) / 2);
+            canv.Children.Add(firstZoneLabel);
 
             if (wf01 < wf1)
             {
-                TextBlock t14 = TextBlockCreate(Language.lang.el28);
-                Panel.SetZIndex(t14, 20);
-                Canvas.SetLeft(t14, 80 + wf01 + (wf02 - t14.ActualWidth) / 2);
-                Canvas.SetTop(t14, 60 + hf + (hf1 - hf - t14.ActualHeight) / 2);
-                canv.Children.Add(t14);
+                TextBlock secondZoneLabel = TextBlockCreate(Language.lang.el28);
+                Panel.SetZIndex(secondZoneLabel, 20);
+                Canvas.SetLeft(secondZoneLabel, 80 + wf01 + (wf02 - secondZoneLabel.ActualWidth) / 2);
+                Canvas.SetTop(secondZoneLabel, 60 + hf + (hf1 - hf - secondZoneLabel.ActualHeight) / 2);
+                canv.Children.Add(secondZoneLabel);
             }
 
             if (wf01 + wf02 < wf1)
             {
-                TextBlock t15 = TextBlockCreate(Language.lang.el29);
-                Panel.SetZIndex(t15, 20);
-                Canvas.SetLeft(t15, 80 + wf0 + (wf1 - wf0 - t15.ActualWidth) / 2);
-                Canvas.SetTop(t15, 60 + hf + (hf1 - hf - t15.ActualHeight) / 2);
-                canv.Children.Add(t15);
+                TextBlock thirdZoneLabel = TextBlockCreate(Language.lang.el29);
+                Panel.SetZIndex(thirdZoneLabel, 20);
+                Canvas.SetLeft(thirdZoneLabel, 80 + wf0 + (wf1 - wf0 - thirdZoneLabel.ActualWidth) / 2);
+                Canvas.SetTop(thirdZoneLabel, 60 + hf + (hf1 - hf - thirdZoneLabel.ActualHeight) / 2);
+                canv.Children.Add(thirdZoneLabel);
             }
 
             #endregion
@@ -543,14 +543,14 @@ namespace Pelvilor.CalcController.Wind
 
             PathFigure pathFig = new PathFigure();
 
-            ArcSegment arcSeg2 = new ArcSegment();
-            arcSeg2.IsLargeArc = false;
+            ArcSegment arcSegment = new ArcSegment();
+            arcSegment.IsLargeArc = false;
 
-            arcSeg2.Point = point2;
-            arcSeg2.Size = new Size(radius, radius);
-            arcSeg2.SweepDirection = SweepDirection.Clockwise;
+            arcSegment.Point = point2;
+            arcSegment.Size = new Size(radius, radius);
+            arcSegment.SweepDirection = SweepDirection.Clockwise;
             pathFig.StartPoint = point1;
-            pathFig.Segments.Add(arcSeg2);
+            pathFig.Segments.Add(arcSegment);
             pathFig.Segments.Add(new LineSegment(point2a, false));
             pathFig.Segments.Add(new LineSegment(point3, false));
             pathGeom.Figures.Add(pathFig);
