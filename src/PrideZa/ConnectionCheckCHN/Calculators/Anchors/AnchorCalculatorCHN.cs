@@ -253,8 +253,8 @@ public class AnchorCalculatorCHN : IAnchorCalculatorCHN
 			ctx.CriticalSegmentShearConeBreakoutForce = criticalSegmentShearConeBreakoutForce;
 			// The flag is written only when the segment has an entry, so a value set for an
 			// earlier segment can remain.
-			var isCa1ReducedInAvcCalculation = anchorGeom.IsCa1Reduced.TryGetValue(pair.Key, out var value);
-			if (isCa1ReducedInAvcCalculation) ctx.IsCa1ReducedInAvcCalculation = value;
+			var hasEntry = anchorGeom.IsCa1Reduced.TryGetValue(pair.Key, out var isCa1Reduced);
+			if (hasEntry) ctx.IsCa1ReducedInAvcCalculation = isCa1Reduced;
 		}
 		
 		UnityCheckManager.Update(ctx, ctx.UnityCheckConcreteShearBreakOutRes, UnityCheckType.Shear);
