@@ -28,9 +28,9 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                 // Set comes before Publish so that a subscriber reading the property inside its
                 // handler already sees the new value.
                 Set(ref isAticVisible, value);
-                // Each setter publishes its own PropertyChangedArgsCache entry. A setter copied
-                // without changing the entry would announce the change under another property.
-                this.RaisePropertyChanged(PropertyChangedArgsCache.PrintWallCpe.PropertyName);
+                // Each setter publishes its own property's name. A setter copied without changing
+                // the name would announce the change under another property.
+                this.RaisePropertyChanged(nameof(PrintWallCpe));
             }
         }
 
@@ -42,7 +42,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                 if (isGutterVisible == value)
                     return;
                 Set(ref isGutterVisible, value);
-                this.RaisePropertyChanged(PropertyChangedArgsCache.PrintWallCpi.PropertyName);
+                this.RaisePropertyChanged(nameof(PrintWallCpi));
 
             }
         }
@@ -56,7 +56,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                     return;
 
                 Set(ref isCalculated, value);
-                this.RaisePropertyChanged(PropertyChangedArgsCache.PrintWallW10.PropertyName);
+                this.RaisePropertyChanged(nameof(PrintWallW10));
             }
         }
 
@@ -68,7 +68,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                 if (isValid == value)
                     return;
                 Set(ref isValid, value);
-                this.RaisePropertyChanged(PropertyChangedArgsCache.PrintOverhang.PropertyName);
+                this.RaisePropertyChanged(nameof(PrintOverhang));
             }
         }
 
@@ -80,7 +80,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                 if (isExported == value)
                     return;
                 Set(ref isExported, value);
-                this.RaisePropertyChanged(PropertyChangedArgsCache.PrintAtic.PropertyName);
+                this.RaisePropertyChanged(nameof(PrintAtic));
             }
         }
 
@@ -94,7 +94,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                 if (buildingGroup == value)
                     return;
                 Set(ref buildingGroup, value);
-                this.RaisePropertyChanged(PropertyChangedArgsCache.BuildingGroup.PropertyName);
+                this.RaisePropertyChanged(nameof(BuildingGroup));
             }
         }
 
@@ -109,7 +109,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                 if (buildingGroupUserValue == value)
                     return;
                 Set(ref buildingGroupUserValue, value);
-                this.RaisePropertyChanged(PropertyChangedArgsCache.BuildingGroupUserValue.PropertyName);
+                this.RaisePropertyChanged(nameof(BuildingGroupUserValue));
             }
         }
 
@@ -123,7 +123,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                 if (Equals(meteorologicalParameter, value))
                     return; 
                 Set(ref meteorologicalParameter, value);
-                this.RaisePropertyChanged(PropertyChangedArgsCache.MeteorologicalParameter.PropertyName);
+                this.RaisePropertyChanged(nameof(MeteorologicalParameter));
             }
         }
 
@@ -135,7 +135,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                 if (buildingClass == value)
                     return;
                 Set(ref buildingClass, value);
-                this.RaisePropertyChanged(PropertyChangedArgsCache.BuildingClass.PropertyName);
+                this.RaisePropertyChanged(nameof(BuildingClass));
             }
         }
         #endregion
@@ -152,7 +152,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                 if (isOpenBuilding == value)
                     return;
                 Set(ref isOpenBuilding, value);
-                this.RaisePropertyChanged(PropertyChangedArgsCache.UseReduction.PropertyName);
+                this.RaisePropertyChanged(nameof(UseReduction));
             }
         }
 
@@ -172,7 +172,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                 if (factorS20Roof == value)
                     return;
                 Set(ref factorS20Roof, value);
-                this.RaisePropertyChanged(PropertyChangedArgsCache.FactorS20Roof.PropertyName);
+                this.RaisePropertyChanged(nameof(FactorS20Roof));
             }
         }
 
@@ -184,7 +184,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                 if (factorS290Roof == value)
                     return;
                 Set(ref factorS290Roof, value);
-                this.RaisePropertyChanged(PropertyChangedArgsCache.FactorS290Roof.PropertyName);
+                this.RaisePropertyChanged(nameof(FactorS290Roof));
             }
         }
 
@@ -196,7 +196,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                 if (eaveOverhang == value)
                     return;
                 Set(ref eaveOverhang, value);
-                this.RaisePropertyChanged(PropertyChangedArgsCache.FactorS3Roof.PropertyName);
+                this.RaisePropertyChanged(nameof(FactorS3Roof));
             }
         }
 
@@ -208,7 +208,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                 if (charakteristicVelocityVk0Roof == value)
                     return;
                 Set(ref charakteristicVelocityVk0Roof, value);
-                this.RaisePropertyChanged(PropertyChangedArgsCache.CharakteristicVelocityVk0Roof.PropertyName);
+                this.RaisePropertyChanged(nameof(CharakteristicVelocityVk0Roof));
             }
         }
 
@@ -220,7 +220,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                 if (charakteristicVelocityVk90Roof == value)
                     return;
                 Set(ref charakteristicVelocityVk90Roof, value);
-                this.RaisePropertyChanged(PropertyChangedArgsCache.CharakteristicVelocityVk90Roof.PropertyName);
+                this.RaisePropertyChanged(nameof(CharakteristicVelocityVk90Roof));
             }
         }
 
@@ -232,7 +232,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                 if (dynamicWindPressureq0Roof == value)
                     return;
                 Set(ref dynamicWindPressureq0Roof, value);
-                this.RaisePropertyChanged(PropertyChangedArgsCache.DynamicWindPressureq0Roof.PropertyName);
+                this.RaisePropertyChanged(nameof(DynamicWindPressureq0Roof));
             }
         }
 
@@ -244,7 +244,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                 if (dynamicWindPressureq90Roof == value)
                     return;
                 Set(ref dynamicWindPressureq90Roof, value);
-                this.RaisePropertyChanged(PropertyChangedArgsCache.DynamicWindPressureq90Roof.PropertyName);
+                this.RaisePropertyChanged(nameof(DynamicWindPressureq90Roof));
             }
         }
         #endregion Roof
@@ -259,7 +259,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                 if (factorS20Gable == value)
                     return;
                 Set(ref factorS20Gable, value);
-                this.RaisePropertyChanged(PropertyChangedArgsCache.FactorS20Gable.PropertyName);
+                this.RaisePropertyChanged(nameof(FactorS20Gable));
             }
         }
 
@@ -271,7 +271,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                 if (factorS290Gable == value)
                     return;
                 Set(ref factorS290Gable, value);
-                this.RaisePropertyChanged(PropertyChangedArgsCache.FactorS290Gable.PropertyName);
+                this.RaisePropertyChanged(nameof(FactorS290Gable));
             }
         }
 
@@ -283,7 +283,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                 if (factorS3Gable == value)
                     return;
                 Set(ref factorS3Gable, value);
-                this.RaisePropertyChanged(PropertyChangedArgsCache.FactorS3Gable.PropertyName);
+                this.RaisePropertyChanged(nameof(FactorS3Gable));
             }
         }
 
@@ -295,7 +295,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                 if (charakteristicVelocityVk0Gable == value)
                     return;
                 Set(ref charakteristicVelocityVk0Gable, value);
-                this.RaisePropertyChanged(PropertyChangedArgsCache.CharakteristicVelocityVk0Gable.PropertyName);
+                this.RaisePropertyChanged(nameof(CharakteristicVelocityVk0Gable));
             }
         }
 
@@ -307,7 +307,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                 if (charakteristicVelocityVk90Gable == value)
                     return;
                 Set(ref charakteristicVelocityVk90Gable, value);
-                this.RaisePropertyChanged(PropertyChangedArgsCache.CharakteristicVelocityVk90Gable.PropertyName);
+                this.RaisePropertyChanged(nameof(CharakteristicVelocityVk90Gable));
             }
         }
 
@@ -319,7 +319,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                 if (dynamicWindPressureq0Gable == value)
                     return;
                 Set(ref dynamicWindPressureq0Gable, value);
-                this.RaisePropertyChanged(PropertyChangedArgsCache.DynamicWindPressureq0Gable.PropertyName);
+                this.RaisePropertyChanged(nameof(DynamicWindPressureq0Gable));
             }
         }
 
@@ -331,7 +331,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                 if (dragCoefficient == value)
                     return;
                 Set(ref dragCoefficient, value);
-                this.RaisePropertyChanged(PropertyChangedArgsCache.DynamicWindPressureq90Gable.PropertyName);
+                this.RaisePropertyChanged(nameof(DynamicWindPressureq90Gable));
             }
         }
 
@@ -347,7 +347,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                 if (factorS20Wall == value)
                     return;
                 Set(ref factorS20Wall, value);
-                this.RaisePropertyChanged(PropertyChangedArgsCache.FactorS20Wall.PropertyName);
+                this.RaisePropertyChanged(nameof(FactorS20Wall));
             }
         }
 
@@ -359,7 +359,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                 if (factorS290Wall == value)
                     return;
                 Set(ref factorS290Wall, value);
-                this.RaisePropertyChanged(PropertyChangedArgsCache.FactorS290Wall.PropertyName);
+                this.RaisePropertyChanged(nameof(FactorS290Wall));
             }
         }
 
@@ -371,7 +371,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                 if (factorS3Wall == value)
                     return;
                 Set(ref factorS3Wall, value);
-                this.RaisePropertyChanged(PropertyChangedArgsCache.FactorS3Wall.PropertyName);
+                this.RaisePropertyChanged(nameof(FactorS3Wall));
             }
         }
 
@@ -383,7 +383,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                 if (charakteristicVelocityVk0Wall == value)
                     return;
                 Set(ref charakteristicVelocityVk0Wall, value);
-                this.RaisePropertyChanged(PropertyChangedArgsCache.CharakteristicVelocityVk0Wall.PropertyName);
+                this.RaisePropertyChanged(nameof(CharakteristicVelocityVk0Wall));
             }
         }
 
@@ -395,7 +395,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                 if (charakteristicVelocityVk90Wall == value)
                     return;
                 Set(ref charakteristicVelocityVk90Wall, value);
-                this.RaisePropertyChanged(PropertyChangedArgsCache.CharakteristicVelocityVk90Wall.PropertyName);
+                this.RaisePropertyChanged(nameof(CharakteristicVelocityVk90Wall));
             }
         }
 
@@ -407,7 +407,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                 if (dynamicWindPressureq0Wall == value)
                     return;
                 Set(ref dynamicWindPressureq0Wall, value);
-                this.RaisePropertyChanged(PropertyChangedArgsCache.DynamicWindPressureq0Wall.PropertyName);
+                this.RaisePropertyChanged(nameof(DynamicWindPressureq0Wall));
             }
         }
 
@@ -419,7 +419,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                 if (dynamicWindPressureq90Wall == value)
                     return;
                 Set(ref dynamicWindPressureq90Wall, value);
-                this.RaisePropertyChanged(PropertyChangedArgsCache.DynamicWindPressureq90Wall.PropertyName);
+                this.RaisePropertyChanged(nameof(DynamicWindPressureq90Wall));
             }
         }
 
@@ -437,7 +437,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                 if (isDynamicAnalysis == value)
                     return;
                 Set(ref isDynamicAnalysis, value);
-                this.RaisePropertyChanged(PropertyChangedArgsCache.IsError.PropertyName);
+                this.RaisePropertyChanged(nameof(IsError));
             }
         }
 
@@ -452,7 +452,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                 if (String.Equals(projectNote, value, StringComparison.Ordinal))
                     return;
                 Set(ref projectNote, value);
-                this.RaisePropertyChanged(PropertyChangedArgsCache.ProjectNote.PropertyName);
+                this.RaisePropertyChanged(nameof(ProjectNote));
             }
         }
 
@@ -466,7 +466,7 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                 if (windModel == value)
                     return;
                 Set(ref windModel, value);
-                this.RaisePropertyChanged(PropertyChangedArgsCache.WindModelBR.PropertyName);
+                this.RaisePropertyChanged(nameof(WindModelBR));
             }
         }
         #endregion
