@@ -86,7 +86,10 @@ namespace ZalveVan.ViewModels
         private void OnHyperlinkClick(string link)
         {
             // Without UseShellExecute, .NET 8 would try to run the link as an executable instead
-            // of passing it to its registered handler.
+            // of passing it to its registered handler. Only absolute http or https links are opened.
+            if (!Uri.TryCreate(link, UriKind.Absolute, out Uri uri)
+                || (uri.Scheme != Uri.UriSchemeHttp && uri.Scheme != Uri.UriSchemeHttps))
+                return;
             Process.Start(new ProcessStartInfo(link) { UseShellExecute = true });
         }
     }
