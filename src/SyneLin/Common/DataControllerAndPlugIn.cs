@@ -565,6 +565,10 @@ namespace SyneLin.Common
 
 		private async Task GetProjectAsync(string uri, Stream stream)
 		{
+			// A project link is downloaded only from the program's own site.
+			if (!Uri.TryCreate(uri, UriKind.Absolute, out Uri address) || address.Scheme != Uri.UriSchemeHttps ||
+				!address.Host.EndsWith(".prideza.com", StringComparison.OrdinalIgnoreCase))
+				throw new ArgumentException($"'{uri}' is not an address on the program's site", nameof(uri));
 			using (var client = new System.Net.Http.HttpClient())
 			{
                 var response = await client.GetAsync(uri);
