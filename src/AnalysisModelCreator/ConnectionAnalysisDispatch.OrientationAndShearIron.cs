@@ -318,8 +318,9 @@ namespace AnalysisModelCreator
 				if (iShearIron != null)
 				{
 					iMatrix.Rotate(iShearIron.Rotation, iMatrix.AxisZ);
-					iMatrix.Origin = node;
 				}
+
+				iMatrix.Origin = node;
 
 				node.McID = BasePlateCoord(iMatrix, node, analysisModel);
 				int springXId = AddSpring(analysisModel, node.Id, 10000000000.0, 1);
@@ -416,8 +417,9 @@ namespace AnalysisModelCreator
 				if (iShearIron != null)
 				{
 					iMatrix.Rotate(iShearIron.Rotation, iMatrix.AxisZ);
-					iMatrix.Origin = masterNode;
 				}
+
+				iMatrix.Origin = masterNode;
 
 				masterNode.McID = BasePlateCoord(iMatrix, masterNode, analysisModel);
 				int springXId = AddSpring(analysisModel, masterNode.Id, 10000000000.0, 1);

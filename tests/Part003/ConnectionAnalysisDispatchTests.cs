@@ -2,11 +2,14 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using AnalysisModel;
 using AnalysisModelCreator;
 using CI.Geometry3D;
 using CI.StructModel.Structure;
+using SyneLin.Connections.Data;
+using SyneLin.Connections.Model;
 using WelmeVan;
 using Xunit;
 
@@ -58,6 +61,42 @@ namespace ZalveVan.Tests.Part003
             // Both meshes end on the edge in the same nodes, no farther apart than the size.
             Assert.Equal(EdgeNodes(7), EdgeNodes(8));
             Assert.True(EdgeNodes(7).Count >= 11);
+        }
+
+        // A lug whose member has no supported edges yet, as AddShearIron expects.
+        private sealed class LugBeam : ConnectedBeam, IConnectedBeam
+        {
+            public new IList<SupportedEdge> SupportedEdges => null;
+        }
+
+        [Fact]
+        public void ShearLugWithoutShearIronData_GetsTheBasePlateAxesAtItsNode()
+        {
+            var model = new ConnectionModel();
+            var basePlate = new Plate { UniqueId = 1, PartType = ConnectionPartType.BasePlate, LCS = new Matrix44() };
+            model.Plates[1] = basePlate;
+            // A 0.1 m lug hanging down from the plate, away from the plate's origin.
+            var lug = new LugBeam { UniqueId = 2, BeamType = BeamType.ShearIron, Length = 0.1,
+                LCS = new Matrix44(new Point3D(0.1, 0.05, 0), new Vector3D(0, 0, -1), new Vector3D(0, 1, 0), new Vector3D(1, 0, 0)) };
+            model.Beams[2] = lug;
+            model.Welds[3] = new ConnectionWeld { Welded = new IWeldable[] { basePlate, lug } };
+            var analysis = AnalysisModelK2.GetInstance(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString()));
+
+            typeof(ConnectionAnalysisDispatch).GetMethod("AddShearIron", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(new Dispatch(), new object[] { analysis, model });
+
+            // The system stands at the lug's mid node with the plate's axes: Z up, X along global X.
+            ICord2R cord = Assert.Single(analysis.Cord2Rs);
+            Assert.Equal(new[] { 0.1, 0.05, -0.05 }, new[] { cord.PointOrigin.X, cord.PointOrigin.Y, cord.PointOrigin.Z }, new Tol());
+            Assert.Equal(new[] { 0.1, 0.05, 0.95 }, new[] { cord.PointZ.X, cord.PointZ.Y, cord.PointZ.Z }, new Tol());
+            Assert.Equal(new[] { 1.1, 0.05, -0.05 }, new[] { cord.PointZX.X, cord.PointZX.Y, cord.PointZX.Z }, new Tol());
+        }
+
+        private sealed class Tol : IEqualityComparer<double>
+        {
+            public bool Equals(double a, double b) => Math.Abs(a - b) < 1e-9;
+
+            public int GetHashCode(double value) => 0;
         }
     }
 }
