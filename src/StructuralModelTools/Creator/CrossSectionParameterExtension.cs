@@ -133,7 +133,7 @@ namespace StructuralModelTools.Creator
                         table = new[] { "EN 1993 v1-1" };
                         break;
                     case CrossSectionConversionTable.CISC:
-                        table = new[] { "Australia" };
+                        table = new[] { "Canada" };
                         break;
                     case CrossSectionConversionTable.SCI:
                         table = new[] { "United Kingdom" };
