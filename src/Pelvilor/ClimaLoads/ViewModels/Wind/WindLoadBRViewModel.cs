@@ -753,9 +753,8 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
 
         /// <summary>
         /// All pages are disabled first, then Calc is rechosen for the type, and the zone canvases,
-        /// pressure canvases and combo items are rebuilt from the stored model. Unlike the other
-        /// branches, the full duopitch-positive calculator is recreated and its canvases cleared on
-        /// every call.
+        /// pressure canvases and combo items are rebuilt from the stored model. The calculator and its
+        /// canvases are replaced only when the required type differs.
         /// </summary>
         public override void ChangeSpanType()
         {
@@ -778,9 +777,12 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
                     }
                     else
                     {
-                        this.CanvasModel = new System.Windows.Controls.Canvas();
-                        this.CanvasModelRotate = new System.Windows.Controls.Canvas();
-                        Calc = new Pelvilor.CalcController.Wind.BR.WindCalcDuopitchPositive();
+                        if (this.Calc.GetType() != typeof(Pelvilor.CalcController.Wind.BR.WindCalcDuopitchPositive))
+                        {
+                            this.CanvasModel = new System.Windows.Controls.Canvas();
+                            this.CanvasModelRotate = new System.Windows.Controls.Canvas();
+                            Calc = new Pelvilor.CalcController.Wind.BR.WindCalcDuopitchPositive();
+                        }
                     }
                     break;
                 case RadioButtonsRoofType.SaddleRoofNegative:
