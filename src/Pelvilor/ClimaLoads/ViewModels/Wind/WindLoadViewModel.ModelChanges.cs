@@ -190,11 +190,11 @@ namespace Pelvilor.ClimaLoads.ViewModels.Wind
       {
         if (SelectedAtic == RadioButtonsAtic.WithOut)
         {
-          AticHight = windCalcRoofTypes.AticWith;
+          AticHight = windCalcRoofTypes.AticWithOut;
         }
         else
         {
-          AticHight = windCalcRoofTypes.AticWithOut;
+          AticHight = windCalcRoofTypes.AticWith;
         }
       }
     }
