@@ -1,15 +1,16 @@
 using System;
+using System.Globalization;
 
 namespace PrideZa.ReportTools
 {
 	public static class ExtensionMethods
     {
 		/// <summary>
-		/// Parsed and printed in the current culture; "2.5" becomes "2.50".
+		/// Parsed as a dotted decimal whatever the culture, printed in the current culture; "2.5" becomes "2.50".
 		/// </summary>
 		public static string CustomFormat(this string str)
 		{
-			return Convert.ToDouble(str).ToString("F2");
+			return Convert.ToDouble(str, CultureInfo.InvariantCulture).ToString("F2");
 		}
 	}
 }
