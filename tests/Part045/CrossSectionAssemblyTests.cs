@@ -7,6 +7,7 @@ using CI.StructModel.Libraries.Material;
 using PrideZa.CssData.Serialization;
 using PrideZa.CssData.Shapes;
 using PrideZa.CssShapes;
+using PrideZa.CssShapes.Conversion;
 using SyneLin.MprlModel;
 using SyneLin.MprlModel.CrossSections;
 using SyneLin.MprlModel.StorageManager;
@@ -100,6 +101,19 @@ namespace ZalveVan.Tests.Part045
             Assert.Equal(FabricationType.CF, css.Fabrication);
             Assert.Equal(length * 0.002, css.CssCharact.A, 0.5e-6);
             Assert.Equal(length * Math.Pow(0.002, 3) / 3, css.CssCharact.It, 1e-12);
+        }
+
+        [Fact]
+        public void AGeneralSectionIsMovedToItsStoredCentroid()
+        {
+            // One 0.2 x 0.4 rectangle placed 0.3 to the right: its stored centroid stands there too.
+            var component = new GeneralCrossSectionShapeData.Component { Id = 1, Name = "R", Shape = new ShapeConcreteRectangle(0.2, 0.4), OffsetY = 0.3 };
+            var data = new GeneralCrossSectionShapeData([component], new GeneralCrossSectionShapeData.GcssCharacteristics { A = 0.08, Cgx = 0.3 }, []);
+
+            ICrossSection css = new PrideZa.CssData.Data.CssInfoGeneral(new ShapeSteelGcss(data), []).ToSM(new IMaterial[] { Steel }, "G", null);
+
+            var region = (ParametricRegion2D)css.Components.Items.Single().Geometry;
+            Assert.Equal((0.0, 0.0), (region.OffsetY, region.OffsetZ));
         }
     }
 }

@@ -989,6 +989,8 @@ public static class SMConvert
             Iy = chars.Iy,
             It = chars.It,
             Ixy = chars.Ixy,
+            Cgx = chars.Cgx,
+            Cgy = chars.Cgy,
             PaintingSurface = chars.PaintingSurface,
             Wpl1 = chars.Wpl1,
             Wpl2 = chars.Wpl2
