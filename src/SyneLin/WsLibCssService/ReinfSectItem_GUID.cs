@@ -94,7 +94,7 @@ namespace SyneLin.WsLibCssService
         public static System.Guid TSectRev4Cut = new System.Guid("169dccaa-a364-488b-b6dd-59fdf2ecd975");
         public static System.Guid TSectRev2CutNonUniform = new System.Guid("75409132-e671-4271-8318-87c35c45db10");
         public static System.Guid TSectRev4CutNonUniform = new System.Guid("c93463c4-9919-4e18-8f3f-46372f65a31c");
-        public static System.Guid TSectRev2CutZDown = new System.Guid("41736b6c-b2ce-4b57-8c67-42b607c91davo");
+        public static System.Guid TSectRev2CutZDown = new System.Guid("41736b6c-b2ce-4b57-8c67-42b607c91da0");
         public static System.Guid TSectRev4CutZDown = new System.Guid("cacfc09e-4be3-47f5-9f77-1876ffd6138d");
         public static System.Guid TSectRev2CutNonUniformZDown = new System.Guid("35acfbd4-f543-4c03-a83e-4207b23ae75a");
         public static System.Guid TSectRev4CutNonUniformZDown = new System.Guid("8701cb0a-7e54-4685-94cb-809700909fa3");
@@ -139,7 +139,7 @@ namespace SyneLin.WsLibCssService
 
         public static System.Guid ISect2Cut = new System.Guid("c21cf49c-495e-4cd2-99ff-90e1689ccfed");
         public static System.Guid ISect4Cut = new System.Guid("05b0ec82-e637-4028-838e-ddb771f4efe5");
-        public static System.Guid ISect2CutNonUniform = new System.Guid("ccb2f9fd-0a54-469e-96b9-850bd02602f");
+        public static System.Guid ISect2CutNonUniform = new System.Guid("ccb2f9fd-0a54-469e-96b9-850bd02602f0");
         public static System.Guid ISect4CutNonUniform = new System.Guid("4d485705-364d-4bc2-8316-aa6bf83771e4");
         public static System.Guid ISect2CutZDown = new System.Guid("06d09e35-c881-4a03-a0b7-4b0fea11a5c3");
         public static System.Guid ISect4CutZDown = new System.Guid("1ec24b92-83d4-40b6-8a64-f6e660fc4b7d");
