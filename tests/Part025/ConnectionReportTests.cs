@@ -140,6 +140,18 @@ namespace ZalveVan.Tests.Part025
                 CheckDispatcherExternal.AiscSubcode = previous;
             }
 
+            // A base plate with a shear lug under an ASD subcode, which has no shear lug formulas: the report gives its note.
+            try
+            {
+                CheckDispatcherExternal.AiscSubcode = AmericanSubcode.AISC36016_ASD;
+                string html = new ConModeler.Report.HtmlReport.AISC.Formulas.BasePlateShear.BasePlateShearFormulasAISC().GetFormulas(new BasePlateShearCheckResData { ShearIronApplied = true });
+                Assert.Contains(ConModeler.Report.HtmlReport.Resources.Explanations.AiscAsdShearLugInfo, html);
+            }
+            finally
+            {
+                CheckDispatcherExternal.AiscSubcode = previous;
+            }
+
             // The Hong Kong code has no reference tables; the EN code no weld detailing reference.
             Assert.Throws<NotSupportedException>(() => new CodeObjFactory(CodeType.HK).GetResourceManager());
             Assert.Equal(string.Empty, new CodeObjFactory(CodeType.EN).GetDetailingCodeReference(ConnectorType.Weld));

@@ -42,9 +42,10 @@ namespace ConModeler.Report.HtmlReport.AISC.Formulas.BasePlateShear
             }
             else
             {
-                // Shear lug formulas are generated only for the AISC36016_ASD and AISC36016_LRFD
-                // subcodes. Every other subcode gets an informational note instead.
-                if (CheckDispatcherExternal.AiscSubcode == SyneLin.WsLibCssService.AmericanSubcode.AISC36016_ASD
+                // Shear lug formulas are generated only for the LRFD subcodes (AISC14LRFD and
+                // AISC36016_LRFD), the ones AiscSubcodeFormulasFactory has a shear lug generator for.
+                // The ASD subcodes get an informational note instead.
+                if (CheckDispatcherExternal.AiscSubcode == SyneLin.WsLibCssService.AmericanSubcode.AISC14LRFD
                     || CheckDispatcherExternal.AiscSubcode == SyneLin.WsLibCssService.AmericanSubcode.AISC36016_LRFD)
                 {
                     var generator = AiscSubcodeFormulasFactory.GetFormulasGenerator<IShearLugFormulasGeneratorAISC>();
