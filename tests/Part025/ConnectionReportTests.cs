@@ -152,6 +152,9 @@ namespace ZalveVan.Tests.Part025
                 CheckDispatcherExternal.AiscSubcode = previous;
             }
 
+            // A code with no generator for a connection type gives none, and the report writes no formulas for it.
+            Assert.Null(new CodeObjFactory(CodeType.None).GetFormulasGenerator(PrideZa.ConnectionBasicTypes.Data.ConnOutputType.Bolt));
+
             // The Hong Kong code has no reference tables; the EN code no weld detailing reference.
             Assert.Throws<NotSupportedException>(() => new CodeObjFactory(CodeType.HK).GetResourceManager());
             Assert.Equal(string.Empty, new CodeObjFactory(CodeType.EN).GetDetailingCodeReference(ConnectorType.Weld));

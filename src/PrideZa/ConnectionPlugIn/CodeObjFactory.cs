@@ -78,7 +78,8 @@ namespace PrideZa.ConnectionPlugIn
 
         /// <summary>
         /// The inner factory has already set CodeType on the generator before the two calls below
-        /// run.
+        /// run. A connection type the code has no generator for gives null, and the report writes
+        /// no formulas for it.
         /// </summary>
         public FormulasGenerator GetFormulasGenerator(ConnOutputType connType)
         {
@@ -86,8 +87,8 @@ namespace PrideZa.ConnectionPlugIn
             // UnitConverterWrapper is static, so each call replaces the wrapper shared by every
             // FormulasGenerator instance.
             FormulasGenerator.UnitConverterWrapper = new UnitConverterWrapper();
-            objCodeFormula.GetCurrentObjCodeType();
-            objCodeFormula.InitializeFormulaUnitStr();
+            objCodeFormula?.GetCurrentObjCodeType();
+            objCodeFormula?.InitializeFormulaUnitStr();
             return objCodeFormula;
         }
 
@@ -163,7 +164,7 @@ namespace PrideZa.ConnectionPlugIn
 					formulasGenerator = new BasePlateShearFormulasAISC();
 					break;
             }
-			formulasGenerator.CodeType = CodeType.AmericanAssociation;
+			formulasGenerator?.CodeType = CodeType.AmericanAssociation;
 			return formulasGenerator;
 		}
 
@@ -247,7 +248,7 @@ namespace PrideZa.ConnectionPlugIn
 					formulasGenerator = new BasePlateShearFormulasAUS();
 					break;
 			}
-			formulasGenerator.CodeType = CodeType.AustralianAssociation;
+			formulasGenerator?.CodeType = CodeType.AustralianAssociation;
 			return formulasGenerator;
 		}
 
@@ -315,7 +316,7 @@ namespace PrideZa.ConnectionPlugIn
 					formulasGenerator = new BasePlateShearFormulasCAN();
 					break;
 			}
-			formulasGenerator.CodeType = CodeType.CanadianAssociation;
+			formulasGenerator?.CodeType = CodeType.CanadianAssociation;
 			return formulasGenerator;
 		}
 
@@ -383,7 +384,7 @@ namespace PrideZa.ConnectionPlugIn
 					formulasGenerator = new ConcreteBlockFormulasCHN();
 					break;
 			}
-			formulasGenerator.CodeType = CodeType.ChineseAssociation;
+			formulasGenerator?.CodeType = CodeType.ChineseAssociation;
 			return formulasGenerator;
 		}
 
@@ -419,7 +420,7 @@ namespace PrideZa.ConnectionPlugIn
 
 	/// <summary>
 	/// Fallback factory for None and unlisted codes. Only the anchor connection types produce a
-	/// generator here.
+	/// generator here; the others give null, as every factory does for a type it has no case for.
 	/// </summary>
 	public class CodeObjFactoryEN : ICodeObjFactory
 	{
@@ -436,7 +437,7 @@ namespace PrideZa.ConnectionPlugIn
 					break;
 			}
 			// By default the code unknown/EN;
-			formulasGenerator.CodeType = CodeType.EuropeanAssociation;
+			formulasGenerator?.CodeType = CodeType.EuropeanAssociation;
 			return formulasGenerator;
 		}
 
@@ -511,7 +512,7 @@ namespace PrideZa.ConnectionPlugIn
 					formulasGenerator = new ConModeler.Report.HtmlReport.HK.Formulas.ConcreteBlockFormulasHK();
 					break;
 			}
-			formulasGenerator.CodeType = CodeType.HongKongAssociation;
+			formulasGenerator?.CodeType = CodeType.HongKongAssociation;
 			return formulasGenerator;
 		}
 
@@ -568,7 +569,7 @@ namespace PrideZa.ConnectionPlugIn
 					formulasGenerator = new ConcreteBlockFormulasIS();
 					break;
 			}
-			formulasGenerator.CodeType = CodeType.IndianAssociation;
+			formulasGenerator?.CodeType = CodeType.IndianAssociation;
 			return formulasGenerator;
 		}
 
@@ -638,7 +639,7 @@ namespace PrideZa.ConnectionPlugIn
 					formulasGenerator = new BasePlateShearFormulasSNIP();
 					break;
 			}
-			formulasGenerator.CodeType = CodeType.SouthAfricanAssociation;
+			formulasGenerator?.CodeType = CodeType.SouthAfricanAssociation;
 			return formulasGenerator;
 		}
 
