@@ -84,6 +84,27 @@ namespace ZalveVan.Tests.Part041
         }
 
         [Fact]
+        public void HkFilletWeldByTheDirectionalMethodWhenTheSettingsAskForIt()
+        {
+            var settings = new CheckServices.Settings<SteelHKG>();
+            settings.Steel.Calculation.Analysis.AnalysisGeneral.FilletWeldCheck = PrideZa.ConnectionBasicTypes.Data.WeldCheckMethodHK.DirectionalMethod;
+            var checker = new CheckCalculatorHK(CheckServices.CodeBridge(), CheckServices.Editions(), settings, DetailingFactory.CreateConstraints(CodeType.HK, settings));
+
+            var (data, _) = JointModel.BoltedJoint(0.0, 0.0);
+            var weld = new Weld { UniqueId = 3, Name = "W1", WeldType = WeldTypeCode.DoubleFillet, Size = 0.005, Material = new WeldMaterial { Name = "E42", Fu = 4.9e8 } };
+            weld.ConnectedParts = data.Grids.First().ConnectedParts.Select(p => (IWeldable)p.Plate).ToArray();
+            var weldLoads = new WeldLoadData { LoadCases = { [1] = "ULS" } };
+            weldLoads.WeldResultValuesLoadCases[1] = new WeldResultValues { WeldStresses = { [3] = new WeldStressValuesElements { [0] = new WeldStressValuesElement { SigmaPerpendicular = 100e6, Tauy = 50e6, Taux = 80e6, ElementArea = 0.2 * 0.005 } } } };
+            var weldResult = (WeldCheckResDataExt)checker.CheckWelds(new WeldStructData { ConnectionWelds = { [3] = weld } }, weldLoads, null)[3];
+
+            // Longitudinal force against a pw per length, transverse force against K a pw, K by the angle of the resultant.
+            double a = weldResult.Thickness, pw = 0.38 * 490e6, theta = Math.Atan(100.0 / 50.0);
+            double k = 1.25 * Math.Sqrt(1.5 / (1 + Math.Cos(theta) * Math.Cos(theta)));
+            double expected = Math.Pow(80e6 * a / (a * pw), 2) + Math.Pow(Math.Sqrt(100e6 * 100e6 + 50e6 * 50e6) * a / (k * a * pw), 2);
+            Assert.Equal(expected, weldResult.UnityCheckWeld, 9);
+        }
+
+        [Fact]
         public void HkBoltPastItsResistanceIsNotSatisfied()
         {
             var (data, loads) = JointModel.BoltedJoint(150e3, 0.0);

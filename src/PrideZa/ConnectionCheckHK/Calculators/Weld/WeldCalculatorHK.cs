@@ -94,8 +94,9 @@ namespace PrideZa.ConnectionCheckHK.Calculators.Weld
         {
             var weldCheckMethodHK = ctx.WeldCheckMethodHK;
 
-            // This always returns the simplified method, whatever fillet weld check the settings
-            // give.
+            // The directional method when the settings ask for it, else the simplified method.
+            if (weldCheckMethodHK == WeldCheckMethodHK.DirectionalMethod)
+                return new WeldDirectionalCalculationMethodHK();
             return new WeldSimplifiedCalculationMethodHK();
         }
 
