@@ -193,7 +193,7 @@ namespace AnalysisModelCreator
                                 
                                 // mark the base plate node for the shear
                                 var nodeBase = nodeShear[0] as Node;
-                                var cooridinateGroupID = BasePlateCoord(basePlate.LCS, nodeShear[0], analysisModel);
+                                var cooridinateGroupID = BasePlateCoord(new Matrix44(basePlate.LCS) { Origin = nodeShear[0] }, nodeShear[0], analysisModel);
                                 nodeBase.McID = cooridinateGroupID;
 
 

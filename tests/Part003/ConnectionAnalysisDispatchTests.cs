@@ -92,6 +92,25 @@ namespace ZalveVan.Tests.Part003
             Assert.Equal(new[] { 1.1, 0.05, -0.05 }, new[] { cord.PointZX.X, cord.PointZX.Y, cord.PointZX.Z }, new Tol());
         }
 
+        [Fact]
+        public void ShearNodeUnderABasePlate_GetsThePlateAxes()
+        {
+            var model = new ConnectionModel();
+            model.Plates[1] = new Plate { UniqueId = 1, PartType = ConnectionPartType.BasePlate, LCS = new Matrix44() };
+            var analysis = AnalysisModelK2.GetInstance(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString()));
+            // Member 2, meshed into no elements yet, is the plate's subsoil.
+            analysis.MapSubsoil[1] = new List<int> { 2 };
+            analysis.MapStructuralElem2D[2] = new List<IFemElement2D>();
+
+            typeof(ConnectionAnalysisDispatch).GetMethod("AddShearFrictionnSubsoil", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(new Dispatch(), new object[] { analysis, model });
+
+            // The shear node sits 0.01 under the plate and 0.5 back along its X axis; the system there keeps Z up and X along X.
+            ICord2R cord = Assert.Single(analysis.Cord2Rs);
+            Assert.Equal(new[] { -0.5, 0, 0.99 }, new[] { cord.PointZ.X, cord.PointZ.Y, cord.PointZ.Z }, new Tol());
+            Assert.Equal(new[] { 0.5, 0, -0.01 }, new[] { cord.PointZX.X, cord.PointZX.Y, cord.PointZX.Z }, new Tol());
+        }
+
         private sealed class Tol : IEqualityComparer<double>
         {
             public bool Equals(double a, double b) => Math.Abs(a - b) < 1e-9;
