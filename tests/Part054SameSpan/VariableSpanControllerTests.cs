@@ -136,6 +136,9 @@ namespace ZalveVan.Tests.Part054SameSpan
         {
             var data = Data();
             data.OverlapsType = OverlapsType.UserInput;
+            // The self weight comes in through its own load case, taken as the dead load is.
+            data.CombinationsAndLoadCases.LoadCases.Add(new LoadCase("SW", TypeOfLoadCase.SW, CombinationStructure.Roof, 1.35f, 0.85f, 1, 1, 1));
+            data.CombinationsAndLoadCases.CombinationsSLS.Combinations[0].LoadCases.Add(new LoadCaseInCombination(TypeOfLoadCase.SW, Multiply.zero));
 
             var results = Calculate(data).CombiResults;
 
@@ -151,6 +154,8 @@ namespace ZalveVan.Tests.Part054SameSpan
         public void TheEndSupportOfThreeEqualSpansCarriesFourTenthsOfTheSpanLoad()
         {
             var data = Data();
+            // A plain continuous beam: no laps over the inner supports.
+            data.OverlapsType = OverlapsType.UserInput;
             var criticals = VariableSpanController.GetCriticalCombinations(data);
             IDictionary<int, TypeOfLoadCase> map = new Dictionary<int, TypeOfLoadCase>();
             var param = new VariableSpanStructuralModelBuilder().Build(data, dir, out IDictionary<IElement1D, ICrossSection> stiffnesses, ref map);

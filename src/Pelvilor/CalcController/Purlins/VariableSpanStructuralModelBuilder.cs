@@ -246,7 +246,7 @@ namespace Pelvilor.CalcController.Purlins
             var loadCaseContainer = loadFactory.GetLoadGroups();
             var loadCase = loadFactory.CreateLoadCase();
             loadCase.LoadType = LoadCaseType.Permanent;
-            loadCase.Type = LoadCaseSubType.Standard;
+            loadCase.Type = LoadCaseSubType.SelfWeight;
             loadCase.Variable = VariableType.Other;
             loadCase.LoadGroup = loadCaseContainer[Messages.Purl_LG_PermanentLoad];
             loadCase.SetName(Messages.Purl_LC_SelfWeight);
@@ -256,7 +256,7 @@ namespace Pelvilor.CalcController.Purlins
 
             loadCase = loadFactory.CreateLoadCase();
             loadCase.LoadType = LoadCaseType.Permanent;
-            loadCase.Type = LoadCaseSubType.SelfWeight;
+            loadCase.Type = LoadCaseSubType.Standard;
             loadCase.Variable = VariableType.Other;
             loadCase.LoadGroup = loadCaseContainer[Messages.Purl_LG_PermanentLoad];
             loadCase.SetName(Messages.DeadLoad);
@@ -268,7 +268,7 @@ namespace Pelvilor.CalcController.Purlins
 
             loadCase = loadFactory.CreateLoadCase();
             loadCase.LoadType = LoadCaseType.Permanent;
-            loadCase.Type = LoadCaseSubType.SelfWeight;
+            loadCase.Type = LoadCaseSubType.Standard;
             loadCase.Variable = VariableType.Other;
             loadCase.LoadGroup = loadCaseContainer[Messages.Purl_LG_PermanentLoad];
             loadCase.SetName(Messages.Purl_LC_SelfWeightAndSupplementaryDeadLoad);
