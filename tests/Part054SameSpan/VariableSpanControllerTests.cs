@@ -150,6 +150,27 @@ namespace ZalveVan.Tests.Part054SameSpan
             Assert.Equal(w / (6.0 / 200), sls.RatioSls, 2);
         }
 
+        /// <summary>
+        /// A bay's loadings carry the wind (the roof's and the bay's own, as the model builder puts
+        /// them on the bay) and the accidental snow, as the whole roof's do.
+        /// </summary>
+        [Fact]
+        public void TheLoadingsOfOneBayCarryTheWindAndTheAccidentalSnow()
+        {
+            var data = Data();
+            data.WindPressure = 400;
+            data.Bays[1].WindUplift = 200;
+            data.IsSnowLoadAcc_1 = true;
+            data.SnowLoadAcc1 = 2000;
+            data.SnowDriftsLeft = new SnowDrifts();
+
+            var loadings = VariableSpanController.GetLoadings(data, 1);
+
+            Assert.Equal(400, loadings[TypeOfLoadCase.WPr]);
+            Assert.Equal(-800, loadings[TypeOfLoadCase.WUr]);
+            Assert.Equal(2000, loadings[TypeOfLoadCase.SAd1]);
+        }
+
         [Fact]
         public void TheEndSupportOfThreeEqualSpansCarriesFourTenthsOfTheSpanLoad()
         {

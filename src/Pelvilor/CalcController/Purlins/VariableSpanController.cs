@@ -177,6 +177,14 @@ namespace Pelvilor.CalcController.Purlins
                 {
                     l.Add(TypeOfLoadCase.SN1, GetOneBayLoad(data.IsSnowDriftsLeft, data.SnowDriftsLeft.Value, data.SnowDriftsLeft.Length, data.SnowLoad, data.Bays[bayIndex.Value].Length, bayIndex.Value));
                 }
+
+                // The bay carries the roof's wind and its own, as the model builder loads it.
+                l.Add(TypeOfLoadCase.WPr, data.WindPressure + data.Bays[bayIndex.Value].WindPressure);
+                l.Add(TypeOfLoadCase.WUr, -(data.WindUplift + data.Bays[bayIndex.Value].WindUplift));
+                if (data.IsSnowLoadAcc_1)
+                {
+                    l.Add(TypeOfLoadCase.SAd1, data.SnowLoadAcc1);
+                }
             }
 
             return l;
