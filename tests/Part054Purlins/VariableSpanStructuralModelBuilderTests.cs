@@ -79,26 +79,12 @@ namespace ZalveVan.Tests.Part054Purlins
             double expected = -1000 * 1.5 * Math.Pow(6, 4) / (192 * 2.1e11 * Iy);
             Assert.Equal(expected, SnowDeflection(param, map, members[0], 3.0), 4);
             Assert.Equal(expected, SnowDeflection(param, map, members[1], 3.0), 4);
-        }
-
-        /// <summary>
-        /// The purlin's own weight (A * 7850 kg/m3 * g) loads the self-weight case alone; the dead
-        /// and supplementary load cases carry only their loads on the load width.
-        /// </summary>
-        [Fact]
-        public void TheOwnWeightLoadsTheSelfWeightCaseAndNotTheDeadLoadCases()
-        {
-            IDictionary<int, TypeOfLoadCase> map = new Dictionary<int, TypeOfLoadCase>();
-            var param = new VariableSpanStructuralModelBuilder().Build(Data(true), dir, out _, ref map);
-
-            new FemService().Calculate(param);
-
-            var member = param.StructuralModel.ContainerStorage.GetContainer<IMember1D>().First();
-            // Mid-span deflection of a bay continuous over the middle support per N/m: L^4 / (192 E I).
-            double perLineLoad = -Math.Pow(6, 4) / (192 * 2.1e11 * Iy);
+            // The purlin's own weight (A * 7850 kg/m3 * g) loads the self-weight case alone; the dead
+            // and supplementary load cases carry only their loads on the load width.
             foreach (var (type, q) in new[] { (TypeOfLoadCase.SW, 7850 * 9.81 * 8e-4), (TypeOfLoadCase.DLr, 300 * 1.5), (TypeOfLoadCase.AL, 100 * 1.5) })
             {
-                Assert.Equal(q * perLineLoad, Deflection(param, map, type, member, 3.0), 1e-3 * Math.Abs(q * perLineLoad));
+                double deflection = q * expected / (1000 * 1.5);
+                Assert.Equal(deflection, Deflection(param, map, type, members[0], 3.0), 1e-3 * Math.Abs(deflection));
             }
         }
 
