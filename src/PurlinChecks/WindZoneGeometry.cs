@@ -35,6 +35,9 @@ namespace PurlinChecks
             // above. A WideD of zero gives Infinity or NaN here and below rather than an
             // exception.
             _heightRatioB = HeightAtWall / WideD;
+            // Edge zone width: the larger of B/4 and D/3, capped at twice the eaves height; e.g.
+            // B 40, D 12, eaves 3 give min(max(10, 4), 6) = 6.
+            _edgeC = Math.Min(Math.Max(LengthB / 4, WideD / 3), 2 * HeightAtWall);
             // E.g. D 10 and eaves 5.13 give min(1.5, 5.13) = 1.5.
             _minEdgeDistance = Math.Min(0.15 * WideD, HeightAtWall);
             _ratioAB = LengthB / WideD;
