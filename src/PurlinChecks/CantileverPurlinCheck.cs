@@ -353,9 +353,9 @@ namespace PurlinChecks
 
         protected override double CalculateWeight(ProfileChars profileChars)
         {
-            // Total weight is bays times (cantilever length plus span length) times the web-depth
-            // characteristic; e.g. 4 bays with Lcant 1.5 and Lspan 6.0 give 4 × 7.5 = 30 times
-            // that value.
+            // Total weight is bays times (cantilever length plus span length) times the mass per
+            // length (m, the Weight key); e.g. 4 bays with Lcant 1.5 and Lspan 6.0 give 4 × 7.5 =
+            // 30 times that value.
             return Cantilever.BaysCount * (Cantilever.Lcant + Cantilever.Lspan) * profileChars[ProfileChar.m];
         }
 
