@@ -90,7 +90,7 @@ namespace PurlinChecks
             }
 
             // Positions 0 to 3 hold C1, C2, C3 and C5; the first position whose load equals
-            // UpliftCheck picks its step, so on a tie the earlier column wins.
+            // DownloadCheck picks its step, so on a tie the earlier column wins.
             var maxLoadIndex = allLoads.FirstIndexOf(x => x == result.DownloadCheck);
             if (maxLoadIndex >= 0)
             {
