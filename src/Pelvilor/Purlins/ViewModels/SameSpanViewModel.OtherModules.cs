@@ -218,7 +218,11 @@ namespace Pelvilor.Purlins.ViewModels
             // are the ones that remain.
             eavesViewmodel.UpdateFromFfireResistanceData(this.FireResistanceData);
             eavesViewmodel.UpdateIsExpandFlangeToEave(this.IsExpandFlangeToEave);
-            eavesViewmodel.InputValues.Altitude = this.InputValues.Altitude;
+            // Without snow input here the eaves module keeps its own default altitude.
+            if (this.InputValues != null)
+            {
+                eavesViewmodel.InputValues.Altitude = this.InputValues.Altitude;
+            }
         }
 
         /// <summary>
@@ -309,7 +313,10 @@ namespace Pelvilor.Purlins.ViewModels
             }
 
             cantilevervm.IsExpandFlangeToCantilever = this.IsExpandFlangeToEave;
-            cantilevervm.Altitude = this.InputValues.Altitude;
+            if (this.InputValues != null)
+            {
+                cantilevervm.Altitude = this.InputValues.Altitude;
+            }
         }
 
         private void EditFireResistance()
