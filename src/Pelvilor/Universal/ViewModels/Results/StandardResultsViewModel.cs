@@ -502,8 +502,8 @@ namespace Pelvilor.Universal.ViewModels.Results
                             case 0:
                                 if (levelRes.Level == 0)
                                 {
-                                    // Every level is looked up in the primary type's groups.
-                                    // GroupOFProfiles1 is not used in this loop.
+                                    // The top level is primary and is looked up in the primary
+                                    // type's groups; the lower levels use the secondary type's.
                                     var mevad = GroupOFProfiles.FirstOrDefault(c => c.ProfileDepths.Contains((levelRes.ProfileResult[0].ProfileHeight * 1000).ToString()));
                                     profileDepth = mevad.Name;
                                 }
@@ -513,7 +513,7 @@ namespace Pelvilor.Universal.ViewModels.Results
                                 {
                                     case 0:
                                         {                                            
-                                            var mevad = GroupOFProfiles.FirstOrDefault(c => c.ProfileDepths.Contains((levelRes.ProfileResult[0].ProfileHeight * 1000).ToString()));
+                                            var mevad = GroupOFProfiles1.FirstOrDefault(c => c.ProfileDepths.Contains((levelRes.ProfileResult[0].ProfileHeight * 1000).ToString()));
                                             profileDepth1 = mevad.Name;
                                             break;
                                         }
@@ -530,13 +530,13 @@ namespace Pelvilor.Universal.ViewModels.Results
                                 {
                                     case 0:
                                         {
-                                            var mevad = GroupOFProfiles.FirstOrDefault(c => c.ProfileDepths.Contains((levelRes.ProfileResult[0].ProfileHeight * 1000).ToString()));
+                                            var mevad = GroupOFProfiles1.FirstOrDefault(c => c.ProfileDepths.Contains((levelRes.ProfileResult[0].ProfileHeight * 1000).ToString()));
                                             profileDepth2 = mevad.Name;
                                             break;
                                         }
                                     case 1:
                                         {
-                                            var mevad = GroupOFProfiles.FirstOrDefault(c => c.ProfileDepths.Contains((levelRes.ProfileResult[0].ProfileHeight * 1000).ToString()));
+                                            var mevad = GroupOFProfiles1.FirstOrDefault(c => c.ProfileDepths.Contains((levelRes.ProfileResult[0].ProfileHeight * 1000).ToString()));
                                             profileDepth1 = mevad.Name;
                                             break;
                                         }
