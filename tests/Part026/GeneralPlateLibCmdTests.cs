@@ -7,8 +7,6 @@ using Xunit;
 
 namespace ZalveVan.Tests.Part026
 {
-    // GeneralPlateLibCmd's id shift is one for all its instances: the tests that make one run one after another.
-    [Collection("GeneralPlateLibCmd")]
     public class GeneralPlateLibCmdTests
     {
         private static (GeneralPlateLibCmd Cmd, LibItemData Data, SelfConnectionEditorContextProvider Context) Command()
@@ -53,6 +51,20 @@ namespace ZalveVan.Tests.Part026
             Assert.Equal(2.0, libData.ReadDouble((int)GeneralPlateLibCmd.myID.LocJointY));
             Assert.Equal(1.0, Math.Abs(Math.Sin(libData.ReadDouble((int)GeneralPlateLibCmd.myID.LocJointRz))), 9);
             Assert.Equal(0.0, libData.ReadDouble((int)GeneralPlateLibCmd.myID.LocJointRx), 9);
+        }
+
+        [Fact]
+        public void PlainPlateCommand_KeepsItsOwnKeys_WhenAShiftedOneIsMadeAfterIt()
+        {
+            var (cmd, libData, context) = Command();
+            // A plate-shaped negative volume holds a general plate command shifted by 10000.
+            new NegativeVolumeLibCmd(context, NvolType.GeneralPlate);
+
+            cmd.FromCM(libData, new GeneralPlateData { Shape = PlateShapeCode.Rectangle, ShapeParam1 = 0.1, Thickness = 0.02,
+                LocRelatedTo = PlateRelatedTo.AlignedToLcs, CoordSystem = { 1, 2, 3, 1, 0, 0, 0, 1, 0, 0, 0, 1 } }, context);
+
+            Assert.Equal(0.1, libData.ReadDouble((int)GeneralPlateLibCmd.myID.ShapeRectB1));
+            Assert.Equal(new double[] { 1, 2, 3, 1, 0, 0, 0, 1, 0, 0, 0, 1 }, GeneralPlateLibCmd.GetPlateLcs(libData));
         }
     }
 }

@@ -5,8 +5,6 @@ using Xunit;
 
 namespace ZalveVan.Tests.Part026
 {
-    // GeneralPlateLibCmd's id shift is one for all its instances: the tests that make one run one after another.
-    [Collection("GeneralPlateLibCmd")]
     public class NegativeVolumeLibCmdTests
     {
         private const int Shift = 10000;

@@ -26,11 +26,10 @@ namespace ConModeler.ConnectionPlugIn
 		private PlateDataSubLib basicPlateData;
 		private WeldSubLibCmd weldData;
 		/// <summary>
-		/// Shared by every instance and by the static helpers. Each constructor overwrites it, so
-		/// GetPlateLcs, SetVisibilityForShape and the id arrays use the shiftId of the most
-		/// recently constructed instance.
+		/// This instance's offset, added to every property key. The static GetPlateLcs takes it as
+		/// an argument.
 		/// </summary>
-		private static int shiftId = 0;
+		private readonly int shiftId = 0;
 
 		#region Light version section
 		/// <summary>
@@ -82,8 +81,8 @@ namespace ConModeler.ConnectionPlugIn
 			PlateType,
 		}
 
-		private static myID[] locJointEnums;
-		private static myID[] locNoJointEnums;
+		private myID[] locJointEnums;
+		private myID[] locNoJointEnums;
 		#endregion
 
 		#region Constructors
@@ -93,7 +92,7 @@ namespace ConModeler.ConnectionPlugIn
 			// Every property key below is the myID value plus this offset. That lets two instances
 			// keep their properties in one LibItemData without key clashes, provided their offsets
 			// keep the key ranges apart.
-			GeneralPlateLibCmd.shiftId = shiftId;
+			this.shiftId = shiftId;
 			// Welds belong to the unshifted instance only. With a non-zero shiftId weldData stays
 			// null, and every weld step below is skipped through the null-conditional calls.
 			if( shiftId == 0 ) {
@@ -609,7 +608,7 @@ namespace ConModeler.ConnectionPlugIn
 		/// <summary>
 		/// Hides the size fields of the other shapes. An unknown shape code throws.
 		/// </summary>
-		private static void SetVisibilityForShape( PlateShapeCode shape, ValidateResult ret )
+		private void SetVisibilityForShape( PlateShapeCode shape, ValidateResult ret )
 		{
 			IEnumerable<myID> relevantVisibilities;
 			switch( shape ) {
@@ -825,7 +824,7 @@ namespace ConModeler.ConnectionPlugIn
 					cmdData.LocYposition = libData.ReadDouble( (int)myID.LocPlateYposition + shiftId );
 					break;
 			    case PlateRelatedTo.AlignedToLcs:
-			        var lcs = GetPlateLcs(libData);
+			        var lcs = GetPlateLcs(libData, shiftId);
 			        cmdData.CoordSystem = lcs;
 			        break;
 				default:
@@ -846,7 +845,7 @@ namespace ConModeler.ConnectionPlugIn
 			cmdData.PlateType = libData.ReadEnum<PlateType>((int)myID.PlateType + shiftId);
 		}
 
-		public static List<double> GetPlateLcs(LibItemData libData)
+		public static List<double> GetPlateLcs(LibItemData libData, int shiftId = 0)
 		{
 			var lcsData = libData.ReadString((int) myID.CoordSysData + shiftId).Split(LcsDataSeparators,
 				StringSplitOptions.RemoveEmptyEntries).ToList();
