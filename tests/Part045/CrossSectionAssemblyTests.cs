@@ -115,5 +115,15 @@ namespace ZalveVan.Tests.Part045
             var region = (ParametricRegion2D)css.Components.Items.Single().Geometry;
             Assert.Equal((0.0, 0.0), (region.OffsetY, region.OffsetZ));
         }
+
+        [Fact]
+        public void ATCutNamedWithBracketsInsideTakesTheWholeInnerNameAsItsLibraryName()
+        {
+            var shape = new ShapeSteelTICut(new ShapeSteelI(0.3, 0.3, 0.019, 0.011, 0, 0.027, 0), 0.15, false);
+
+            ICrossSection css = new PrideZa.CssData.Data.CssInfo(shape, []).ToSM(new IMaterial[] { Steel }, "T(HEB300(S355))", null);
+
+            Assert.Equal("HEB300(S355)", ((CrossSectionTI)css).CrossSection.MPRLName);
+        }
     }
 }

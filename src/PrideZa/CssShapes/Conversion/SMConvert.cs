@@ -133,7 +133,7 @@ public static class SMConvert
                 // take option name from between first "T(" and last ")"
                 if (name.EndsWith("))"))
                 {
-                    IEnumerable<char> reversed = name.Remove(name.Length - 2).Reverse();
+                    IEnumerable<char> reversed = name.Remove(name.Length - 1).Reverse();
                     int openBrackets = 1;
                     string nameInBrackets = string.Empty;
 
