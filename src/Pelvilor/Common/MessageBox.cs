@@ -242,7 +242,8 @@ namespace Pelvilor.Common
                         break;
                     default:
                         buttonLeft.Content = but[0];
-                        // Spaces become underscores because element names cannot contain spaces.
+                        // Element names take only letters, digits and underscores, so the label is
+                        // made into one.
                         buttonLeft.Name = GetValidName(but[0]);
                         buttonLeft.Tag = 0;
                         buttonLeft.Click += OnButtonClick;
@@ -289,7 +290,9 @@ namespace Pelvilor.Common
 
         private static string GetValidName(string content)
         {
-            return content.Replace(" ", "_");
+            // Each character a name cannot hold becomes an underscore, and one goes before a first
+            // character that cannot start a name (a digit, say).
+            return System.Text.RegularExpressions.Regex.Replace(content, @"[^\p{L}\p{Nl}\p{Mn}\p{Mc}\p{Nd}_]|^(?=[^\p{Lu}\p{Ll}\p{Lt}\p{Lo}\p{Nl}_])", "_");
         }
 
         private static UIElement GetIcon(MessageBoxImage icon)
