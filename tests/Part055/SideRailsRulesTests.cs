@@ -62,6 +62,22 @@ namespace ZalveVan.Tests.Part055
         }
 
         [Fact]
+        public void SettingTheLoadingHeightRecomputesEverySubGeometryFromTheSharedRows()
+        {
+            var geometry = new SideRailsGeometry(TalvedexSystem.Cleats);
+            geometry.SubGeometries[0].SubRows[1].IsStiffened = true;
+            geometry.SubGeometries[1].SubRows[2].IsStiffened = true;
+            geometry.SubGeometries[1].SubRows[3].IsStiffened = true;
+
+            // Rows 0 to 2 grow from 1.6 to 2.0 and rows 3 and 4 shrink to 1.0.
+            Assert.Equal(3.0, geometry.SetLoadingHeight(3.0), 9);
+
+            Assert.Equal(2.0, geometry.SubGeometries[0].LoadingHeight, 9);
+            Assert.Equal(new[] { 6.0, 2.0 }, geometry.SubGeometries[1].Loads.Select(l => System.Math.Round(l.Height, 9)));
+            Assert.Equal(new[] { 1.0, 2.0, 1.5, 0.5 }, geometry.SideRailsLoadingGroupsWidth.Select(w => System.Math.Round(w, 9)));
+        }
+
+        [Fact]
         public void CladdingWeightDecidesTheStiffenerRules()
         {
             var validator = new SideRailsGeometryValidator();

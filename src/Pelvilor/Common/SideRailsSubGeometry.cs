@@ -63,7 +63,9 @@ namespace Pelvilor.Common
 		{
 			SideRailsRow[] loadingRows = Enumerable.Range(0, this._loadingHeightRowCount).Select<int, SideRailsRow>((int x) => this._geometry.Rows[x]).ToArray<SideRailsRow>();
 			SideRailsRow[] remainingRows = Enumerable.Range(this._loadingHeightRowCount, this._geometry.Rows.Length - this._loadingHeightRowCount).Select<int, SideRailsRow>((int x) => this._geometry.Rows[x]).ToArray<SideRailsRow>();
-			// The change is doubled here and halved back into LoadingHeight below. With five rows
+			// The change is doubled here, as the loading height is half its rows when they end at a
+			// stiffener. Rows are shared, so every sub-geometry's loading height and loads are then
+			// recomputed from them, as the row Height setter does. With five rows
 			// of 1.6 stiffened at index 1 (loading height 1.6), setting 2.0 makes two rows 2.0 and
 			// three rows about 1.333.
 			double height = (value - this.LoadingHeight) * 2;
@@ -86,7 +88,8 @@ namespace Pelvilor.Common
 				SideRailsRow remainingRow = rowsToShrink[i];
 				remainingRow.SetHeight(remainingRow.Height - shrinkPerRemainingRow);
 			}
-			this.LoadingHeight = this.LoadingHeight + height / 2;
+			this._geometry.UpdateWallLoadingHeight();
+			this._geometry.UpdateSideRailsLoads();
 			this._geometry.InvokeGeometryChangedEvent();
 		}
 
