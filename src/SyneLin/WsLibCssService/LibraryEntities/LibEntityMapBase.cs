@@ -154,6 +154,7 @@ namespace SyneLin.WsLibCssService.LibraryEntities
 							{
 								foreach (var item in removedData)
 								{
+									wsEntities.Remove(item.Key);
 									OnEntityClear(item.Value);
 								}
 							}
