@@ -70,5 +70,13 @@ namespace ZalveVan.Tests.Part033
             Assert.Equal(TypeValue.Bool, data.ReadEnum<TypeValue>(8));
             Assert.Equal(TypeValue.Double, data.FindData(7).TypeValue);
         }
+
+        [Fact]
+        public void AWrapperMadeFromAnIdAndAValueReadsItsClassNamedTypeAsObject()
+        {
+            var wrapper = new DataWrapper<DoubleParam>(3, new DoubleParam { Value = 2.5 });
+            Assert.Equal("DoubleParam", wrapper.Data.Type);
+            Assert.Equal(TypeValue.Object, wrapper.Type);
+        }
     }
 }

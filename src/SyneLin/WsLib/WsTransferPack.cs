@@ -48,9 +48,8 @@ namespace SyneLin.WsLib {
 
         public TypeValue Type {
             get {
-                // Throws if Data.Type is not a TypeValue name. DataRec.TypeValue falls back to
-                // Object instead.
-                return (TypeValue)Enum.Parse(typeof(TypeValue), Data.Type);
+                // A class name in Data.Type, as the id/value constructor stores, reads as Object.
+                return DataRec.ParseType(Data.Type);
             }
 
             set {
