@@ -120,7 +120,8 @@ namespace SyneLin.Connections.Commands
             GeomOperation.CopyTo(point, previous);
 
             IPoint3D next = null;
-            for (int index = 0; index < coupled.UncoiledSegments.Count - 1; index++)
+            // A single segment is traced here too, as closing a chain of one point adds no edge.
+            for (int index = 0; index < Math.Max(coupled.UncoiledSegments.Count - 1, 1); index++)
             {
                 segment = coupled.UncoiledSegments[index];
                 next = Point3DExtensions.TransformByInverseMatrix(coordinateSystem, new Point3D(segment.Segment.EndPoint));
@@ -171,8 +172,9 @@ namespace SyneLin.Connections.Commands
             // final beam segment.
             weldedEdges.Close();
 
-            // The final segment gets its weld here, and only when a weld type is set.
-            if (param.Definition.Weld.WeldType != WeldTypeCode.None)
+            // The final segment of several gets its weld here, and only when a weld type is set;
+            // a single segment got its weld in the loop.
+            if (param.Definition.Weld.WeldType != WeldTypeCode.None && coupled.UncoiledSegments.Count > 1)
             {
                 segment = coupled.UncoiledSegments[coupled.UncoiledSegments.Count - 1];
                 IWeld lastWeld = param.Connection.Tools.GetMainWeld(param.sidesMask, segment.Flange, output, param.Definition.Weld);
