@@ -221,5 +221,54 @@ namespace ZalveVan.Tests.Part054SameSpan
             // The second-span row of the main column takes the eta of the span before it.
             Assert.Equal(ElongationCalculator.GetBaseCoefficients(1, true), ElongationCalculator.GetBaseCoefficients(2, true));
         }
+
+        /// <summary>
+        /// The characteristic uplift combinations of the variable-span model each add to the
+        /// governing uplift deflection of a bay: a second, smaller one (the wind's psi0 share)
+        /// leaves the first one's deflection as it is. The same-span run applies them on its
+        /// variable-span model (CalculateSameSpanPurlins) and then exports to the spreadsheet, which
+        /// needs WPF, so the step is called here on its own.
+        /// </summary>
+        [Fact]
+        public void ASmallerCharacteristicUpliftCombinationLeavesTheGoverningUpliftDeflection()
+        {
+            AddProfile();
+            var dir = System.IO.Directory.CreateTempSubdirectory("samespanuplift").FullName;
+            try
+            {
+                CombinationCritical Uplift(int index, float coeff) => new CombinationCritical
+                {
+                    Index = index, CombinationType = CombinationType.SLS, LoadSituation = LoadSituationType.WUPL,
+                    LoadCase = new List<LoadCaseCalc> { new LoadCaseCalc { TypeOfLoadCase = TypeOfLoadCase.WUr, Coeff = coeff } },
+                };
+                var combinations = new List<CombinationCritical> { Uplift(0, 1), Uplift(1, 0.6f) };
+                var model = new VariableSpanData
+                {
+                    CountryCode = CountryCode.CZ, NumberOfBays = 3, LoadWidth = 1.5, WindUplift = 600, OverlapsType = OverlapsType.UserInput, SimpleAnalysisModel = true,
+                    Bays = new List<VariableSpan> { new VariableSpanFirst { Length = 6, Profile = Profile }, new VariableSpan { Length = 6, Profile = Profile, Index = 1 }, new VariableSpanLast { Length = 6, Profile = Profile, Index = 2 } },
+                };
+                IDictionary<int, TypeOfLoadCase> map = new Dictionary<int, TypeOfLoadCase>();
+                var param = new VariableSpanStructuralModelBuilder().Build(model, dir, out _, ref map);
+                new FemService().Calculate(param);
+                var service = new VariableSpanFemResultsService();
+                service.InitializeResults(param, model, combinations, map, false);
+                var apply = typeof(SameSpanController).GetMethod("ApplyCombinations", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+                double DeflectionU(int count)
+                {
+                    var results = Enumerable.Range(0, 3).Select(i => new ProfileResult()).ToList();
+                    apply.Invoke(new SameSpanController(CancellationToken.None, null, dir), new object[] { Data(), results, service, combinations.Take(count).ToList() });
+                    return results[0].DeflectionU;
+                }
+
+                var governing = DeflectionU(1);
+
+                Assert.NotEqual(0, governing);
+                Assert.Equal(governing, DeflectionU(2), 9);
+            }
+            finally
+            {
+                System.IO.Directory.Delete(dir, true);
+            }
+        }
     }
 }

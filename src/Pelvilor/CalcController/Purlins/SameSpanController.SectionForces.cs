@@ -182,10 +182,10 @@ namespace Pelvilor.CalcController.Purlins
 					var inhFSNI = bayResults.Data.SelectMany(f => f.DataBay.Take(4)).Select(f => f.Sections.Min(s => s.Values[0][2])).ToArray();
 					for (int i = 0; i < 2; i++)
 					{
-						// The current DeflectionU takes part in the comparison, and the winner is
-						// always stored negated.
-						var deflectionStepMinMax = MathHelper.MaxAbs(results[i].DeflectionU, fh[i], inhFSNI[i]);
-						results[i].DeflectionU = -deflectionStepMinMax;
+						// The stored value is compared with the new one negated, so the governing
+						// deflection builds up across all critical combinations.
+						var deflectionStepMinMax = MathHelper.MaxAbs(fh[i], inhFSNI[i]);
+						results[i].DeflectionU = MathHelper.MaxAbs(results[i].DeflectionU, -deflectionStepMinMax);
 					}
 
 					var M = 0.0;
