@@ -441,10 +441,10 @@ namespace Pelvilor.CalcController.Wind
             Canvas.SetTop(Linesf3, Tabs1 + (bStretch - bStretchTZ) / 2 );
             canvasPanel.Children.Add(Linesf3);
 
-            Linesf3.MouseLeftButtonDown += eventZ1;
+            Linesf3.Tag = ZoneTypes.F3;
             if (openFromModule != ViewState.JustCalculate)
             {
-                Linesf3.Tag = ZoneTypes.F3;
+                Linesf3.MouseLeftButtonDown += eventZ1;
                 Linesf3.MouseEnter += OnRectangleMouseEnter;
                 Linesf3.MouseLeave += OnRectangleMouseLeave;
             }
