@@ -188,5 +188,28 @@ namespace ZalveVan.Tests.Part054SameSpan
             var supports = ((VariableSpanFemResultsService.ResultsContainer)service.GetResults(service.GetDangerousCombinations()[0])).Supports;
             Assert.Equal(0.4 * 2857.5 * 6, supports[0].Reactions[2], 0.005 * 6858);
         }
+
+        /// <summary>
+        /// The section forces of a pair of bays end with the right bay's field: over three equal
+        /// continuous spans that is the middle span's 0.025 q L^2, where the end span's field
+        /// (the pair's second section) takes 0.08 q L^2.
+        /// </summary>
+        [Fact]
+        public void ThePairsLastSectionIsTheRightBaysField()
+        {
+            var data = Data();
+            data.OverlapsType = OverlapsType.UserInput;
+            IDictionary<int, TypeOfLoadCase> map = new Dictionary<int, TypeOfLoadCase>();
+            var param = new VariableSpanStructuralModelBuilder().Build(data, dir, out IDictionary<IElement1D, ICrossSection> stiffnesses, ref map);
+            new FemService().Calculate(param, stiffnesses, 40);
+            var service = new VariableSpanFemResultsService();
+            service.InitializeResults(param, data, VariableSpanController.GetCriticalCombinations(data), map, true);
+
+            var forces = VariableSpanController.BuildSectionForces(service.GetDangerousCombinations()[0], service, data, 0).forcesList;
+
+            // q = (1.35 * 300 + 1.5 * 1000) * 1.5 N/m over 6 m spans.
+            Assert.Equal(0.08 * 2857.5 * 36, forces[1].M, 0.01 * 8230);
+            Assert.Equal(0.025 * 2857.5 * 36, forces[4].M, 0.01 * 2572);
+        }
     }
 }

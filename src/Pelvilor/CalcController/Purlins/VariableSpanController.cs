@@ -281,7 +281,7 @@ namespace Pelvilor.CalcController.Purlins
 
             // The five sections, in order, are: the left side of the middle support, the left bay
             // field, the right side of the middle support, the left side of the right support, and
-            // the left bay field again with the right end flag. Entries 4 and 2 of each force
+            // the right bay field with the right end flag. Entries 4 and 2 of each force
             // array are passed as the two force components.
             SectionForces[] sectionForces = new SectionForces[5]
             {
@@ -320,8 +320,8 @@ namespace Pelvilor.CalcController.Purlins
                 new SectionForces(4,
                     false,
                     false,
-                    SameSpanController.ResolveMomentValue(leftMemberResults, endTheMiddleSpan_R),
-                    SameSpanController.ResolveDominantValue(leftMemberResults, endTheMiddleSpan_R),
+                    SameSpanController.ResolveMomentValue(resultsByMembers.Bays[i + 1], endTheMiddleSpan_R),
+                    SameSpanController.ResolveDominantValue(resultsByMembers.Bays[i + 1], endTheMiddleSpan_R),
                     0,
                     0),
             };
