@@ -89,6 +89,21 @@ namespace ZalveVan.Tests.Part054Purlins
             Assert.Equal(2, kept.IndexOfCombinationCritical);
         }
 
+        /// <summary>
+        /// Under an upward load the second bay's largest moment between its laps is at the lap's
+        /// edge, a standard lap's length from the middle support: M(x) = q L^2 / 8 (1 - x / L) - q x (L - x) / 2.
+        /// </summary>
+        [Fact]
+        public void TheSecondBaysLargestMomentBetweenTheLapsIsReadAtTheLapsEdge()
+        {
+            var service = Service(Snow(1, -1));
+            var results = (VariableSpanFemResultsService.ResultsContainer)service.GetResults(service.GetDangerousCombinations().Single());
+
+            double x = VariableSpanDataTools.GetStandardOverlaps(new List<VariableSpan> { new VariableSpanFirst { Length = 6, Profile = Profile }, new VariableSpanLast { Length = 6, Profile = Profile, Index = 1 } })[1].OverlapBeg;
+            Assert.InRange(x, 0.1, 3);
+            Assert.Equal(6750 * (1 - x / 6) - 750 * x * (6 - x), results.Bays[1].NegativeDeflection.Med, 1);
+        }
+
         private sealed class Tolerance : IEqualityComparer<float>
         {
             public bool Equals(float x, float y) => Math.Abs(x - y) < 0.5;

@@ -992,15 +992,16 @@ namespace Pelvilor.CalcController.Purlins
                 var sectionIdent = new FEMIdent(true, i);
                 _resultsTotal.GetDx(TypeResults.Internalforces, bay, sectionIdent, ref identSection);
                 double posSection = identSection.GetDx();
+                // Every section is read, also those before the window, so that the previous
+                // section's forces are at hand when the window's start is interpolated.
+                _resultsTotal.GetResultsVal(TypeResults.Internalforces, bay, sectionIdent, 0, ref combiDescr,
+                    out section);
 
                 // previousPosition holds the position of the previous section. The edges of the
                 // window are interpolated between the neighbouring sections, in the same way as in
                 // ProcessBay.
                 if (posStart <= posSection && previousPosition < posEnd)
                 {
-                    _resultsTotal.GetResultsVal(TypeResults.Internalforces, bay, sectionIdent, 0, ref combiDescr,
-                        out section);
-
                     if (previousPosition < posStart)
                     {
                         float[] sectionThenPosition = InterpolateSectionOnPos(previousPosition,
