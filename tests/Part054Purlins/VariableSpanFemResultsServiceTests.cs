@@ -90,6 +90,19 @@ namespace ZalveVan.Tests.Part054Purlins
         }
 
         /// <summary>
+        /// The negative-deflection info of a bay holds the moments at both of its supports: the
+        /// first bay's far support is the middle one, with q L^2 / 8 over it.
+        /// </summary>
+        [Fact]
+        public void TheFirstBaysSecondSupportMomentIsTheMiddleSupportsMoment()
+        {
+            var service = Service(Snow(1, 1));
+            var results = (VariableSpanFemResultsService.ResultsContainer)service.GetResults(service.GetDangerousCombinations().Single());
+
+            Assert.Equal(-6750, results.Bays[0].NegativeDeflection.MedSupp2.Value, 1);
+        }
+
+        /// <summary>
         /// Under an upward load the second bay's largest moment between its laps is at the lap's
         /// edge, a standard lap's length from the middle support: M(x) = q L^2 / 8 (1 - x / L) - q x (L - x) / 2.
         /// </summary>

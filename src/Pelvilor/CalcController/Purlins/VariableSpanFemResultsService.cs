@@ -930,7 +930,7 @@ namespace Pelvilor.CalcController.Purlins
             (double, float[]) maxDeflectionMoment = GetMaxDeflectionMoment(bay, bayGeometry.OverlapBeg,
                 bayData.Length - bayGeometry.OverlapEnd, combiDescr, ResultIndex.MomentIndex);
 
-            // MedSupp and MedSupp2 are the moments at positions 0 and 1 of the bay.
+            // MedSupp and MedSupp2 are the moments at the bay's two supports, at its start and its end.
             var negativeDeflection =
                 new NegativeDeflectionInfo(NegativeDeflectionMomentRatioSS, ZeroMomentLimitPositionSS)
                 {
@@ -938,7 +938,7 @@ namespace Pelvilor.CalcController.Purlins
                     BayLength = bayData.Length,
                     Med = maxDeflectionMoment.Item2[4],
                     MedSupp = GetForcesInPosition(bay, 0, combiDescr)[4],
-                    MedSupp2 = GetForcesInPosition(bay, 1, combiDescr)[4]
+                    MedSupp2 = GetForcesInPosition(bay, bayData.Length, combiDescr)[4]
                 };
 
             // ZeroMomentPositions is the same array that ProcessBay stored on dataBay, so this
