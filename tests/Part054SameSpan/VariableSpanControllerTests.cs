@@ -171,6 +171,21 @@ namespace ZalveVan.Tests.Part054SameSpan
             Assert.Equal(2000, loadings[TypeOfLoadCase.SAd1]);
         }
 
+        /// <summary>
+        /// A left drift falls from 2000 Pa at the eaves to the plain 1000 Pa at 4 m: the second bay
+        /// starts 2 m in, after a 2 m first bay, and so carries the drift's value there.
+        /// </summary>
+        [Fact]
+        public void ABaysDriftSnowIsTakenWhereItStartsAfterTheBaysBeforeIt()
+        {
+            var data = Data();
+            data.Bays[0].Length = 2;
+            data.IsSnowDriftsLeft = true;
+            data.SnowDriftsLeft = new SnowDrifts { Value = 2000, Length = 4 };
+
+            Assert.Equal(1500, VariableSpanController.GetLoadings(data, 1)[TypeOfLoadCase.SN1], 6);
+        }
+
         [Fact]
         public void TheEndSupportOfThreeEqualSpansCarriesFourTenthsOfTheSpanLoad()
         {

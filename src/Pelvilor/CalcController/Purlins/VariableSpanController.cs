@@ -165,17 +165,17 @@ namespace Pelvilor.CalcController.Purlins
                     if (data.SnowData.Altitude >= 1000)
                     {
                         // + 1000m
-                        l.Add(TypeOfLoadCase.SN2, GetOneBayLoad(data.IsSnowDriftsLeft, data.SnowDriftsLeft.Value, data.SnowDriftsLeft.Length, data.SnowLoad, data.Bays[bayIndex.Value].Length, bayIndex.Value));
+                        l.Add(TypeOfLoadCase.SN2, GetOneBayLoad(data.IsSnowDriftsLeft, data.SnowDriftsLeft.Value, data.SnowDriftsLeft.Length, data.SnowLoad, data.Bays, bayIndex.Value));
                     }
                     else
                     {
                         // - 1000m
-                        l.Add(TypeOfLoadCase.SN1, GetOneBayLoad(data.IsSnowDriftsLeft, data.SnowDriftsLeft.Value, data.SnowDriftsLeft.Length, data.SnowLoad, data.Bays[bayIndex.Value].Length, bayIndex.Value));
+                        l.Add(TypeOfLoadCase.SN1, GetOneBayLoad(data.IsSnowDriftsLeft, data.SnowDriftsLeft.Value, data.SnowDriftsLeft.Length, data.SnowLoad, data.Bays, bayIndex.Value));
                     }
                 }
                 else
                 {
-                    l.Add(TypeOfLoadCase.SN1, GetOneBayLoad(data.IsSnowDriftsLeft, data.SnowDriftsLeft.Value, data.SnowDriftsLeft.Length, data.SnowLoad, data.Bays[bayIndex.Value].Length, bayIndex.Value));
+                    l.Add(TypeOfLoadCase.SN1, GetOneBayLoad(data.IsSnowDriftsLeft, data.SnowDriftsLeft.Value, data.SnowDriftsLeft.Length, data.SnowLoad, data.Bays, bayIndex.Value));
                 }
 
                 // The bay carries the roof's wind and its own, as the model builder loads it.
@@ -190,12 +190,11 @@ namespace Pelvilor.CalcController.Purlins
             return l;
         }
 
-        private static double GetOneBayLoad(bool leftDrafts, double drSt, double lenDrSt, double snowLd, double length, int bayIndex, double skewAngle = 0)
+        private static double GetOneBayLoad(bool leftDrafts, double drSt, double lenDrSt, double snowLd, IList<VariableSpan> bays, int bayIndex, double skewAngle = 0)
         {
-            // The bay's start position is taken as bayIndex * length, using the current bay's own
-            // length. The result is exact only when the bays before it have that same length.
-            // Example: bay 2 with length 6 gives distance 12.
-            double distance = bayIndex * length;
+            // The bay's start position is the sum of the lengths of the bays before it.
+            // Example: bay 2 after bays of 4 and 6 gives distance 10.
+            double distance = bays.Take(bayIndex).Sum(b => b.Length);
             if (!leftDrafts)
             {
                 // skewAngle is in radians and converted to degrees here. Above 60 degrees the bay
