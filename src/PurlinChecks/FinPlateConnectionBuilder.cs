@@ -318,7 +318,7 @@ namespace PurlinChecks
                 }
                 else
                 {
-                    connectorGrid.ConnectedPlatesPath = $"65538{2}{profileType.GetProfileName()}";
+                    connectorGrid.ConnectedPlatesPath = $"65538,{2}/{profileType.GetProfileName()}";
                 }
                 var connectorGridOperation =
                     connectionData.AddOperation(ConnectionCmdTypes.ConnectorGridCommandGuid, connectorGrid);

@@ -307,6 +307,20 @@ namespace ZalveVan.Tests.Part054Mezz
         }
 
         [Fact]
+        public void TheCutByBeamJointsBoltGridTakesTheStiffenerAndTheBeamsPart()
+        {
+            var input = new PurlinChecks.FinPlateConnectionBuilder().CreateConnectionInput(CountryCode.Cz, Heavy, null, "SHS100/100/5.0", 2.1e11, 3.5e8, 4.2e8,
+                6.0, 4.0, 0.01, 0.01, 2, 1, 0.04, 0.06, 0.005, false, 1.0, CrossSectionTypeOfColumn.TopFlange_CutByBeam);
+            var operations = input.ConnectionData.Operations.Select(o => o.Value).ToList();
+            var stiffener = operations.OfType<SyneLin.Connections.Data.GeneralPlateData>().Single();
+            var grid = operations.OfType<SyneLin.Connections.Data.ConnectorGridData>().Single();
+
+            // Without a fin plate the bolts join the stiffener (part 1 of its operation, 65536 + id)
+            // and the beam's part that the stiffener stands on.
+            Assert.Equal(new[] { $"{65536 + stiffener.OperationId}", stiffener.LocPlatePath }, grid.ConnectedPlatesPath.Split(','));
+        }
+
+        [Fact]
         public void BeamsMeetingOnTheGirderTwistItByTheirEndMoments()
         {
             var data = Structure();
