@@ -578,7 +578,7 @@ namespace PurlinChecks
 				{
 					driftLoads.Add((
 						(talvedexInput.SnowDrifts.Value - talvedexInput.RoofLoad.SnowLoad) * talvedexInput.Centres * 0.5 *
-						ipLimit.CombiDownloadCharSpecialNew.LoadCase.First(x => x.TypeOfLoadCase == TypeOfLoadCase.SN1).Coeff,
+						ipLimit.CombiDownloadCharSpecialNew.LoadCase.Where(x => x.TypeOfLoadCase == TypeOfLoadCase.SN1 || x.TypeOfLoadCase == TypeOfLoadCase.SN2).Sum(x => x.Coeff),
 						0.0, 0.0, talvedexInput.SnowDrifts.Length));
 
 					driftDeflection = ProfileCheckCalculator3.MaxAbsCombinedLoadGrid(deflectionLoadD, driftLoads, null, talvedexInput.BeamLength,

@@ -150,6 +150,33 @@ namespace ZalveVan.Tests.Part054Cantilever
         }
 
         [Fact]
+        public void DriftsOnTheSecondSnowCaseRaiseTheDownDeflection()
+        {
+            var profiles = ProfilesE.GetInstance(CountryCode.Cz);
+            profiles.Clear();
+            profiles.SetMaterial(3.5e8, 4.2e8);
+            profiles["E200/2.0"] = Profile("E200/2.0", 1);
+            var data = Data();
+            // From 1000 m up the snow is the second snow case, SN2, in every combination.
+            data.SnowData = new Pelvilor.DataModel.Snow.SnowLoad { Altitude = 1000 };
+            var combinations = data.CombinationsAndLoadCases;
+            combinations.LoadCases.Single(c => c.TypeOfLoadCase == TypeOfLoadCase.SN1).TypeOfLoadCase = TypeOfLoadCase.SN2;
+            foreach (var snow in combinations.CombinationsULS.Combinations.Concat(combinations.CombinationsSLS.Combinations).SelectMany(c => c.LoadCases).Where(c => c.TypeOfLoadCase == TypeOfLoadCase.SN1))
+                snow.TypeOfLoadCase = TypeOfLoadCase.SN2;
+            double DeflectionD()
+            {
+                using var controller = new EavesController(CancellationToken.None, null, ".");
+                return ((SameSpanResultsSleevedButt)controller.Calculate(data)).ProfileResults[0].DeflectionD;
+            }
+            double plain = DeflectionD();
+
+            data.IsSnowDrifts = true;
+            data.SnowDrifts = new SnowDrifts { Value = 1600, Length = 2 };
+
+            Assert.True(DeflectionD() > plain);
+        }
+
+        [Fact]
         public void AModelOfAnotherTypeIsRefused()
         {
             using (var controller = new EavesController(CancellationToken.None, null, "."))
