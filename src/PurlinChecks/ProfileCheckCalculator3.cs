@@ -928,8 +928,8 @@ namespace PurlinChecks
 
             double eccentricity1 = profile[ProfileChar.ey1];
             double eccentricity2 = profile[ProfileChar.ey2];
-            double Mx1 = axialForce * eccentricity1;
-            double Mx2 = axialForce * eccentricity2;
+            double Mx1 = Math.Abs(axialForce) * eccentricity1;
+            double Mx2 = Math.Abs(axialForce) * eccentricity2;
             double bendingCapacity = CalculateBendingCapacity(profile);
 
             double momentCapacity = this.CalculateMomentCapacity(profile, right.Lcr, momentLeft, parameters);

@@ -88,7 +88,7 @@ namespace PurlinChecks
             double momentY = Math.Abs(loadY.MaxMoment);
             double momentZ = Math.Abs(loadZ.MaxMoment);
             double eccentricity = profileChars[ProfileChar.wel_y];
-            double additionalMoment = axialForce * eccentricity;
+            double additionalMoment = Math.Abs(axialForce) * eccentricity;
             double momentCapacity = this.CalculateMomentCapacity(profileChars, loadZ.BucklingLength, momentY, checkParameters);
             double areaRatio = ProfileCheckCalculator3.GetSectionArea(profileChars) / profileChars[ProfileChar.A];
             (double, double) bucklingY = this.CalculateSlendernessReduction(profileChars[ProfileChar.i_y], loadY.BucklingLength, ImperfectionFactor, areaRatio);

@@ -65,6 +65,9 @@ namespace ZalveVan.Tests.Part054Checks
 
             // N·eNy = 10 kN · 20 mm = 200 Nm beside the 1000 Nm bending moment.
             Assert.Equal(0.2, (withAxial - bending) / bending, 6);
+            // The axial force counts by its size, as in the interaction ratios: a negative one
+            // adds the same moment.
+            Assert.Equal(withAxial, calculation.CalculateBiaxialInteraction(profile, y, z, z, -10000, parameters).Item2, 9);
         }
 
         [Fact]
