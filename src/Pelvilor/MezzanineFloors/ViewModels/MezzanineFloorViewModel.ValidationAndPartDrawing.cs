@@ -164,7 +164,7 @@ namespace Pelvilor.MezzanineFloors.ViewModels
             {
                 // min 2.0m -for praticallity
                 double min = talvedexUser ? DefaultSs : 2;
-                int max = talvedexUser ? 30 : FontSizeWhole;
+                int max = talvedexUser ? 30 : 12;
                 errorText = Validator.ValidateMinMaxValue(FloorBeamLength, min, max);
                 // Beam forces are checked only after the length itself is in range, so a single
                 // message is shown at a time.
