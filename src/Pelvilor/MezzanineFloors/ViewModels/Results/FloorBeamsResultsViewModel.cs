@@ -53,13 +53,13 @@ public class FloorBeamsResultsViewModel : ResultsViewModel
         set
         {
             Set(ref profileType, value);
-            // All means no family filter. Otherwise every group is reselected from index 0
-            // with direction 0: a profile that still matches the filters is kept, and one that
-            // does not is replaced by the best match.
+            // All means no family filter. Otherwise every group is reselected from its stored
+            // selection with direction 0: a profile that still matches the filters is kept, and
+            // one that does not is replaced by the best match.
             if (ProfileType != ProfileType.All && results != null)
             {
                 for (int i = 0; i < results.Count; i++)
-                    NewMethod(0, 0, i);
+                    NewMethod(0, results[i].SelectedResultIndex, i);
                 UpdateTotalWeightOfStructure();
                 ProfileResults.Refresh();
             }
