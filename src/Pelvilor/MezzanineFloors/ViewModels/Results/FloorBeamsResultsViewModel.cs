@@ -90,7 +90,7 @@ public class FloorBeamsResultsViewModel : ResultsViewModel
                 {
                     for (int i = 0; i < results.Count; i++)
                     {
-                        NewMethod(0, 0, i);
+                        NewMethod(0, results[i].SelectedResultIndex, i);
                     }
                     UpdateTotalWeightOfStructure();
                     ProfileResults.Refresh();
