@@ -128,7 +128,6 @@ public class FloorBeamsResultsViewModel : ResultsViewModel
                     index = results[i].SelectedResultIndex;
 
                 var viewModel = new ProfileResultViewModel(index);
-                // If no profile passes the filters, index is -1 and this indexing throws.
                 viewModel.SetModel(results[i].ProfileResults[index].ProfileResult);
                 results[i].SelectedResultIndex = index;
                 // Scaling by BeamsInGroup gives group weight. For example, 120 per beam with 4
@@ -226,13 +225,15 @@ public class FloorBeamsResultsViewModel : ResultsViewModel
         var filteredResults = enumerable.ToList();
 
         // A negative index asks for a fresh choice: the lightest passing filtered profile, or else
-        // the one with the lowest check. If the filtered list is empty, IndexOf(null) returns -1.
+        // the one with the lowest check. If the filtered list is empty, the same is taken from the
+        // whole list.
         if (currentItemIndex < 0)
         {
             FloorBeamResult GetMinContract()
             {
                 var minContract = filteredResults.Where(i => i.ProfileResult.Status).MinByOrDefault(i => i.ProfileResult.UnitWeight);
                 minContract ??= filteredResults.MinByOrDefault(i => i.ProfileResult.Check);
+                minContract ??= girder.ProfileResults.Where(i => i.ProfileResult.Status).MinByOrDefault(i => i.ProfileResult.UnitWeight) ?? girder.ProfileResults.MinByOrDefault(i => i.ProfileResult.Check);
                 return minContract;
             }
 
