@@ -143,12 +143,15 @@ public partial class WindLoadViewModel : ModuleViewModel<WindLoad>, IDialogWindo
 
                     foreach(var errorNumberBox in listErrorNumberBox)
                     {
-                        errorNumberBox.GetBindingExpression(TextBox.TextProperty).UpdateSource();
+                        errorNumberBox.GetBindingExpression(TextBox.TextProperty)?.UpdateSource();
                         BindingExpression currentExpression = BindingOperations.GetBindingExpression(errorNumberBox, TextBox.TextProperty);
                         BindingExpressionBase currentExpressionBase = BindingOperations.GetBindingExpressionBase(errorNumberBox, TextBox.TextProperty);
 
-                        // Each matched box must have a binding on Text that already carries a
-                        // validation error, since its content and exception are copied here.
+                        // A box whose Text binding carries no validation error (no binding, or its
+                        // value became valid on the update) has nothing to mark; otherwise the
+                        // error's content and exception are copied here.
+                        if (currentExpression?.ValidationError == null)
+                            continue;
                         ValidationError validationError = new ValidationError(new ExceptionValidationRule(),
                                                                     currentExpression,
                                                                     currentExpression.ValidationError.ErrorContent,
