@@ -95,14 +95,14 @@ namespace Pelvilor.Purlins.ViewModels.Cantilever.Results
 
                 foreach (var beamResult in value.BeamResults)
                 {
-                    // Only the first two bays decide whether a beam passes. When the first passing
-                    // beam is found the loop stops, so beamResultsList holds at most one entry.
+                    // Only the first two bays decide whether a beam passes. Every passing beam is
+                    // collected, so the lightest of them is picked below.
                     if (new List<ProfileResult>{ beamResult.Bays[0], beamResult.Bays[1] }.FirstOrDefault(c => c.Status == false) == null)
                     {
                         var unitWeight = beamResult.Bays.MinByOrDefault(c => c.UnitWeight)!.UnitWeight;
                         beamResultsList.Add((beamResult, unitWeight, vyberMetodyVypoctu));
                         ++vyberMetodyVypoctu;
-                        break;
+                        continue;
                     }
                     ++vyberMetodyVypoctu;
                 }
