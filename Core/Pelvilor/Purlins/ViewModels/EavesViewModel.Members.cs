@@ -76,7 +76,7 @@ namespace Pelvilor.Purlins.ViewModels
         public bool SelctedSI2Lock { get => selctedSI2Lock; set => Set(ref selctedSI2Lock, value); }
         public bool HasPlacementErrors { get => hasPlacementErrors; set => Set(ref hasPlacementErrors, value); }
         public ZetLoad SelectedZetLoad { get => selectedZetLoad; set => Set(ref selectedZetLoad, value); }
-        /// <summary>The fixing distance, stability bracing and battening spacing: a value that the spans' limits raise.</summary>
+        /// <summary>The fixing distance and stability bracing: a value that the spans' limits raise; the battening spacing: one that its maximum caps.</summary>
         public SnowDrifts FixingDistance { get => fixingDistance; set => Set(ref fixingDistance, value); }
         public SnowDrifts StabilityBracing { get => stabilityBracing; set => Set(ref stabilityBracing, value); }
         public SnowDrifts BatteningSpacing { get => battening; set => Set(ref battening, value); }

@@ -356,9 +356,8 @@ namespace Pelvilor.Purlins.ViewModels
             {
                 if (BatteningSpacing != null)
                 {
-                    // The batten spacing is clamped up to MaximalBattingDistance when it falls
-                    // below it.
-                    if (MaximalBattingDistance > BatteningSpacing.Value)
+                    // The batten spacing is capped at MaximalBattingDistance when it exceeds it.
+                    if (BatteningSpacing.Value > MaximalBattingDistance)
                     {
                         BatteningSpacing.Value = MaximalBattingDistance;
                         RebuildSnowLoadCases();
@@ -370,7 +369,7 @@ namespace Pelvilor.Purlins.ViewModels
 			{
 				if (StabilityBracing != null)
                 {
-                    // Stability bracing is clamped up to its minimal spacing in the same way.
+                    // Stability bracing is clamped up to its minimal spacing, as the fixing distance is to FirstSpan.
                     if (StabilityBracingMinimalSpacing > StabilityBracing.Value)
                     {
                         StabilityBracing.Value = StabilityBracingMinimalSpacing;
