@@ -1212,11 +1212,11 @@ namespace Pelvilor.Universal.ViewModels.Results
             {
                 result.Add(item.Key, item.Value);
             }
-            // The current member must be in profilesMB. Otherwise mbProfile is null and reading
-            // its Name throws.
+            // The current member has no profile when its level's depth list is empty (its depth is
+            // null or not offered). Then allCss is empty too and the unchanged map is returned.
             profilesMB.TryGetValue(currentItem.BayId, out var mbProfile);
 
-            var profileIndex = allCss.FirstOrDefault(c => c.Value.Name == mbProfile.Name);
+            var profileIndex = allCss.FirstOrDefault(c => c.Value.Name == mbProfile?.Name);
             if (profileIndex.Value == null)
             {
                 return result;
