@@ -336,9 +336,11 @@ namespace Pelvilor.Universal.ViewModels.Results
                     // The ordered BeamChecks are taken from level 0. Selection moves to the first
                     // member that is not primary, so that Scroll acts on a secondary member. The
                     // position is BeamId - 1, which assumes that ids start at 1 and have no gaps.
+                    // With a single level there is no such member and the selection stays.
                     var beams = results.LevelResults[0].BeamChecks.Select(c => c).OrderBy(f => f.BeamId).ToList().Find(c => c.Level != MaxLevel);
                     
-                    ProfileResults.MoveCurrentToPosition(beams.BeamId - 1);
+                    if (beams != null)
+                        ProfileResults.MoveCurrentToPosition(beams.BeamId - 1);
                     calculationUniversalModuleData.ViewModel.ProfileTypeSecondary = _profileTypeSecondary;
                     calculationUniversalModuleData.ViewModel.OnResetProfileType();
                     Scroll(0);
