@@ -132,9 +132,9 @@ namespace Pelvilor.Universal.ViewModels
       sb.AppendLine(HtmlHelper.EndChapterContent());
       sb.AppendLine(HtmlHelper.EndChapter());
 
-      // The page break is left out only when there are exactly 6 beam checks. This line also
-      // throws if bayResult is null, even though the results above allow for that.
-      if (bayResult.BeamChecks.Count != 6)
+      // The page break is left out only when there are exactly 6 beam checks. Without a level
+      // result the parts that read it are left out.
+      if (bayResult?.BeamChecks.Count != 6)
       {
         sb.AppendLine(HtmlHelper.PageBreak);
       }
@@ -172,7 +172,7 @@ namespace Pelvilor.Universal.ViewModels
         }
 
         var fireProfileResult = new List<(ProfileResult, string, string)>();
-        var listCh = bayResult.BeamChecks.OrderBy(c => c.BeamId).ToList();
+        var listCh = bayResult?.BeamChecks.OrderBy(c => c.BeamId).ToList() ?? new List<BeamChecks>();
         for (int i = 0; i < listCh.Count; i++)
         {
           // Members are matched by id. mbb is null, and the next line throws, if a check has no
@@ -248,12 +248,12 @@ namespace Pelvilor.Universal.ViewModels
       // BeamId twice. The reaction lookups below depend on this map to match reactions by
       // cross-section name.
       IDictionary<int, string> memberCss = new Dictionary<int, string>();
-      foreach (var checks in bayResult.BeamChecks)
+      foreach (var checks in bayResult?.BeamChecks ?? new List<BeamChecks>())
       {
         memberCss.Add(checks.BeamId, checks.ProfileResult[0].Profile);
       }
 
-      if (calculationUniversalModuleData.Reactions != null)
+      if (calculationUniversalModuleData.Reactions != null && bayResult != null)
       {
         var model = new ModelSWReaction3D();
         IDictionary<int, IList<Reaction3D>> listR = new Dictionary<int, IList<Reaction3D>>();
@@ -372,7 +372,7 @@ namespace Pelvilor.Universal.ViewModels
 
     private void WriteConnectionsPage(UniversalData data, LevelResults bayResult, StringBuilder sb)
     {
-      if (bayResult.SimpleConnectionResult == null)
+      if (bayResult?.SimpleConnectionResult == null)
         return;
 
 
