@@ -324,6 +324,33 @@ namespace ZalveVan.Tests.Part054Trimmer
             Assert.InRange(braced, 0.01, unbraced * 0.9);
         }
 
+        /// <summary>
+        /// The screen's joints for a second member framing into the trimmer's middle: J1 to J4,
+        /// numbered apart from the members, with J3 (the second member's start) on member 1.
+        /// </summary>
+        [Fact]
+        public void EachGeneratedJointTakesItsMembersChecksAndItsPrimaryMember()
+        {
+            var data = Trimmer();
+            data.Geometry.Members[0].LevelOfCalculation = 2;
+            data.Geometry.Members.Add(new MemberData
+            {
+                Id = 2, Name = "T2", X1 = P(0.5), Y1 = P(0.5), X2 = P(0.5), Y2 = P(1), LevelOfCalculation = 1,
+                LoadWidthLeft = new List<ZoneData>(), LoadWidthRight = new List<ZoneData>()
+            });
+            data.GenerateConnections();
+            LevelResults results;
+            using (var controller = new UniversalModuleController(CancellationToken.None, null, dir))
+            {
+                controller.SetServices(new UniversalModelStructuralModelBuilder(), new FemService(), new UniversalModelFemResultsService(), null);
+                results = ((UniversalModuleResults)controller.CalculateUM(data).Item1).LevelResults.Single();
+            }
+
+            Assert.Equal(new[] { 1, 2, 3, 4 }, results.SimpleConnectionResult.Select(r => r.Id));
+            // J3 is a cleat onto member 1: the single-profile joint without a next member.
+            Assert.Equal(MasterConnectionUMType.Variant01, results.SimpleConnectionResult[2].MasterConnectionCommonUI);
+        }
+
         [Fact]
         public void GreatBritainGetsNoFireCheckParameters()
         {

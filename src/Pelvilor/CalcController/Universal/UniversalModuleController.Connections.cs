@@ -28,9 +28,9 @@ namespace Pelvilor.CalcController.Universal
             // The key prefix picks the check pair that is used. 'B' selects C11 and MaxVz (beam),
             // any other letter selects RT and MaxVy (panel).
             bool isBeam = connection.Key[0] == 'B';
-            // The check is looked up by connection.Id, not by the number parsed from the key. If
-            // no check has that MemberId, Find returns null and the reads below throw.
-            BeamChecks _beamCheck = beamChecks.BeamChecks.Find(x => x.BeamId == connection.Id);
+            // The check is looked up by the member number parsed from the key, as the next
+            // member's check is below; connection.Id is the joint's own number.
+            BeamChecks _beamCheck = beamChecks.BeamChecks.Find(x => x.BeamId == indexBeam);
 
             #region Common UI
 
@@ -214,10 +214,9 @@ namespace Pelvilor.CalcController.Universal
             {
                 #region PrimaryMember != 0
 
-                // This lookup uses connection.Id, while the band logic above uses _beamCheck,
-                // which is also found by connection.Id. If no member has that Id, Find returns
-                // null and member.Id throws.
-                var member = um.Geometry.Members.Find(x => x.Id == connection.Id);
+                // The main member is the primary member that the joint connects to, while the
+                // band logic above uses _beamCheck, the check of the key's own member.
+                var member = um.Geometry.Members.Find(x => x.Id == connection.PrimaryMember);
                 
                 BeamChecks _beamCheckBeam = beamChecks.BeamChecks.Find(x => x.BeamId == member.Id);
                 var beam = _beamCheckBeam.ProfileResult;
