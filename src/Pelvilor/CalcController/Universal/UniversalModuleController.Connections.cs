@@ -395,8 +395,8 @@ namespace Pelvilor.CalcController.Universal
                                 }
                             }
 
-                            // This sets the connection type after any ApplyConnectionChecks call
-                            // above, so it overrides a type that the call may have chosen.
+                            // The connection type of this branch. ApplyConnectionChecks above sets
+                            // plate thicknesses and flags, not the type, so nothing is overridden.
                             results.ConnectionCommonUI = ConnectionUMType.Variant03;
                             // A panel PU of 0.202 or less enables the line and detailing sections.
                             if (profileCharsPanel[ProfileChar.Height] <= 0.202)
