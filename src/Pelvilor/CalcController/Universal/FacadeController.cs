@@ -257,8 +257,8 @@ namespace Pelvilor.CalcController.Universal
                             }
 
                             // Governed by the smaller of the shear and K2 resistances. The
-                            // division by 1000 brings DesignForce, scaled up by 1000 above, back to the
-                            // units of those resistances.
+                            // division by 1000 turns DesignForce, in N for every connection type,
+                            // into the kN of the bearing resistance.
                             rezConnect.UnityCheck = rezConnect.DesignForce / Math.Min(rezConnect.BearingResistance, rezConnect.ShearResistance) / 1000;
 
                             rezCon.ConnectionResult.Add(rezConnect);
