@@ -67,6 +67,18 @@ namespace ZalveVan.Tests.Part059
             Assert.NotEmpty(data.CombinationsAndLoadCases.LoadCases);
         }
 
+        [Fact]
+        public void AnOldNonRestrainedFileWithoutCalculationSettingsOpens()
+        {
+            var data = new SideRailsData2 { Version = 3, CountryCode = CountryCode.CZ, OuterFlangeStability = StabilityRestriction.NonRestrained };
+            var item = new SideRailsProjectItem { Data = data, Info = new ProjectInfo { Module = "Wall" } };
+
+            item.OnDeserialized();
+
+            Assert.Equal(4, data.Version);
+            Assert.Null(data.CalculationSettings);
+        }
+
         private class Bays
         {
             [ValidateDelegateMinBayCount(nameof(GetBayCountMin))]

@@ -73,7 +73,7 @@ namespace Pelvilor.SideRails
         }
 
         // Version 4
-        if (d.Version < 4)
+        if (d.Version < 4 && d.CalculationSettings != null)
         {
           if (d.OuterFlangeStability == StabilityRestriction.NonRestrained)
           {

@@ -323,9 +323,9 @@ namespace Pelvilor.Universal
                         }
                     }
 
-                    // Unlike Trimmer, CalculationSettings is not created here, so it must already
-                    // exist.
-                    if (data2.Version <= 2)
+                    // Unlike Trimmer, CalculationSettings is not created here; a file saved without
+                    // it gets the defaults in the view model.
+                    if (data2.Version <= 2 && data2.CalculationSettings != null)
                     {
                         if (data2.FlangeType == FlangeType.UnbracedFromTop)
                         {
