@@ -49,6 +49,28 @@ namespace ZalveVan.Tests.Part006
             }
         }
 
+        [Fact]
+        public void ANewResultsFileIsReadBackWhileItIsOpenForWriting()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            Directory.CreateDirectory(dir);
+            try
+            {
+                using (var file = new FloatBlockFile())
+                {
+                    Assert.True(file.OpenFile(Path.Combine(dir, "results.s01"), true));
+                    file.Write(new float[] { 1, 2, 3 }, 0, 3);
+                    float[] read = new float[3];
+                    Assert.Equal(12, file.Read(read, 0, read.Length));
+                    Assert.Equal(new float[] { 1, 2, 3 }, read);
+                }
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
+        }
+
         private static ItemResults BeamResults(IList<int> sectIdent = null)
         {
             // Two sections, at 0 and 2 m, two load cases, three values each.

@@ -31,8 +31,7 @@ namespace GALVENO.Results
         {
             get
             {
-                // Returns zero when no read stream is open, which is the case for a newly created
-                // file opened for writing.
+                // Returns zero when no read stream is open, for example after CloseFile.
                 if (fs == null)
                     return 0;
                 return fs.Length;
@@ -81,8 +80,9 @@ namespace GALVENO.Results
                 else
                 {
                     // CreateNew throws if the file appears between the Exists check and this call.
-                    // No read stream is opened on this path, so fs stays null.
-                    fsf = new BinaryWriter(File.Open(fileName, FileMode.CreateNew));
+                    // The new file gets its read stream too, shared as above.
+                    fsf = new BinaryWriter(File.Open(fileName, FileMode.CreateNew, FileAccess.Write, FileShare.ReadWrite));
+                    fs = new FileStream(fileName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
                     return true;
                 }
             }
@@ -686,7 +686,8 @@ namespace GALVENO.Results
                 }
                 else
                 {
-                    fsf = new BinaryWriter(File.Open(fileName, FileMode.CreateNew));
+                    fsf = new BinaryWriter(File.Open(fileName, FileMode.CreateNew, FileAccess.Write, FileShare.ReadWrite));
+                    fs = new FileStream(fileName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
                     return true;
                 }
             }
