@@ -20,7 +20,8 @@ namespace PrideZa.SharedSettings.Providers
     {
         /// <summary>
         /// Stores all settings as one flat JSON object keyed by full key strings. A missing file
-        /// reads as empty. An unreadable or undeserializable file is backed up and reset.
+        /// reads as empty. An undeserializable file is backed up and reset; an IO failure, such as
+        /// the file held by another writer, is thrown and leaves the file as it is.
         /// </summary>
         private static readonly IIdeaLogger ideaLogger = IdeaDiagnostics.GetLogger("sharedsettings.fileprovider");
         private readonly ISerializerService serializerService;
@@ -73,7 +74,7 @@ namespace PrideZa.SharedSettings.Providers
                 // key so positions still match the key set, and no backup is made.
                 return Enumerable.Repeat<object>(null, keys.Count).ToList();
             }
-            catch (Exception e)
+            catch (Exception e) when (e is not IOException)
             {
                 // Any other failure, such as bad JSON or a type mismatch, backs up the file and
                 // resets it to an empty object. The caller sees every key as missing.
@@ -115,7 +116,7 @@ namespace PrideZa.SharedSettings.Providers
                 // keys by position.
                 return Enumerable.Repeat<object>(null, keys.Count).ToList();
             }
-            catch (Exception e) when (e is not OperationCanceledException)
+            catch (Exception e) when (e is not OperationCanceledException and not IOException)
             {
                 ideaLogger.LogInformation("Failed to read the settings from the file, backup is performed, return empty list", exception: e);
                 PerformBackup(e);
@@ -157,7 +158,7 @@ namespace PrideZa.SharedSettings.Providers
                 // backup is made.
                 return new SortedDictionary<Key, object>();
             }
-            catch (Exception e)
+            catch (Exception e) when (e is not IOException)
             {
                 PerformBackup(e);
                 return new SortedDictionary<Key, object>();
@@ -200,7 +201,7 @@ namespace PrideZa.SharedSettings.Providers
                 ideaLogger.LogInformation("File or directory wasn't found from which the settings should be read, return empty list", exception: ex);
                 return new SortedDictionary<Key, object>();
             }
-            catch (Exception e) when (e is not OperationCanceledException)
+            catch (Exception e) when (e is not OperationCanceledException and not IOException)
             {
                 ideaLogger.LogError("Failed to read the settings from the file, backup is performed, return empty list",exception: e);
                 PerformBackup(e);
@@ -235,7 +236,7 @@ namespace PrideZa.SharedSettings.Providers
                 // No existing file means the new content is just the given items.
                 content = serializerService.Serialize(items);
             }
-            catch (Exception e)
+            catch (Exception e) when (e is not IOException)
             {
                 // If the existing content can't be merged, it is backed up and replaced with only
                 // the new items, so previously stored keys are lost from the live file.
@@ -277,7 +278,7 @@ namespace PrideZa.SharedSettings.Providers
                 ideaLogger.LogInformation("File or directory wasn't found into which the settings should be written", exception: ex);
                 content = serializerService.Serialize(items);
             }
-            catch (Exception e) when (e is not OperationCanceledException)
+            catch (Exception e) when (e is not OperationCanceledException and not IOException)
             {
                 ideaLogger.LogInformation("Failed to read the settings from the file or serialized content with new settings items, backup is performed, return serialized list of new setting items", exception: e);
                 PerformBackup(e);
