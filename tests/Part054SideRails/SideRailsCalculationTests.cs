@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using System.Threading;
 using Pelvilor.CalcController.Purlins;
@@ -12,7 +13,7 @@ using Xunit;
 namespace ZalveVan.Tests.Part054SideRails
 {
     [Collection("ProfileCatalogues")]
-    public class SideRailsCalculationTests
+    public class SideRailsCalculationTests : IDisposable
     {
         private const string Profile = "Z200/2.0 rail";
 
@@ -69,6 +70,12 @@ namespace ZalveVan.Tests.Part054SideRails
             ProfilesZ.GetInstance(CountryCode.Cz)[Profile] = new ProfileChars { Name = Profile, Type = ProfileType.Z, Values = values };
             ProfilesC.GetInstance(CountryCode.Cz).SetMaterial(3.5e8, 4.2e8);
             ProfilesC.GetInstance(CountryCode.Cz)["C" + Profile] = new ProfileChars { Name = "C" + Profile, Type = ProfileType.C, Values = values };
+        }
+
+        public void Dispose()
+        {
+            ProfilesZ.GetInstance(CountryCode.Cz).Remove(Profile);
+            ProfilesC.GetInstance(CountryCode.Cz).Remove("C" + Profile);
         }
 
         private static SideRailsData2 Data(TalvedexSystem system) => new SideRailsData2
