@@ -231,9 +231,9 @@ public class FloorBeamsResultsViewModel : ResultsViewModel
         {
             FloorBeamResult GetMinContract()
             {
-                var minContract = filteredResults.Where(i => i.ProfileResult.Status).MinByOrDefault(i => i.ProfileResult.UnitWeight);
-                minContract ??= filteredResults.MinByOrDefault(i => i.ProfileResult.Check);
-                minContract ??= girder.ProfileResults.Where(i => i.ProfileResult.Status).MinByOrDefault(i => i.ProfileResult.UnitWeight) ?? girder.ProfileResults.MinByOrDefault(i => i.ProfileResult.Check);
+                IList<FloorBeamResult> candidates = filteredResults.Count > 0 ? filteredResults : girder.ProfileResults;
+                var minContract = candidates.Where(i => i.ProfileResult.Status).MinByOrDefault(i => i.ProfileResult.UnitWeight);
+                minContract ??= candidates.MinByOrDefault(i => i.ProfileResult.Check);
                 return minContract;
             }
 
