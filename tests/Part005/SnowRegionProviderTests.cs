@@ -8,13 +8,13 @@ namespace ZalveVan.Tests.Part005
     public class SnowRegionProviderTests
     {
         [Fact]
-        public void SetDefaultTakesSkFromTheRegionAndHeldAltitudeAndCeslFromTheAccidentalRegion()
+        public void SetDefaultTakesSkFromTheRegionAtTheDefaultAltitudeAndCeslFromTheAccidentalRegion()
         {
             var snow = new SnowLoad { CountryCode = CountryCode.Sk, Region = 1, RegionAcc = 3, Altitude = 630 };
 
             new SnowRegionProvider(snow.CountryCode).SetDefault(snow);
 
-            Assert.Equal(1103, snow.Sk);
+            Assert.Equal(866, snow.Sk);
             Assert.Equal(2.5, snow.Cesl);
             Assert.Equal(400, snow.Altitude);
         }

@@ -163,10 +163,8 @@ namespace Pelvilor.ClimaLoads.Services
         public void SetDefault(SnowLoad snowData)
         {
             snowData.Cesl = GetCesl(snowData.RegionAcc);
-            snowData.Sk = GetSk(snowData.Region, snowData.Altitude);
-            // Sk is computed from the altitude already held in snowData; Altitude is replaced only
-            // after that, and Cesl reads RegionAcc rather than Region.
             snowData.Altitude = GetAltitude();
+            snowData.Sk = GetSk(snowData.Region, snowData.Altitude);
         }
 
         #endregion
