@@ -691,7 +691,7 @@ namespace Pelvilor.Universal.ViewModels
                 return "_3_UHELNIK_JEDNOSTRANNY_JEDNODUCHY_OBRACENY";
               }
             case MasterConnectionUMType.Reverse:
-              if (conResults.UseTCAngle)
+              if (conResults.UseTCAngleReverse)
                 return "_8_TC_OBOUSTRANNY";
               return "_4_UHELNIK_OBOUSTRANNY_JEDNODUCHY";
             case MasterConnectionUMType.RovnyKonecReverse:
