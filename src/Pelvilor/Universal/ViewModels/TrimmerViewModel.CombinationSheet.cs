@@ -157,13 +157,11 @@ namespace Pelvilor.Universal.ViewModels
             }
             sheetKombinace.ClearContent(38, 3, 44, 6);
             sheetKombinace.ClearContent(38, 9, 44, 9);
-            // Frequent downward combinations are always evaluated with loads, even for walls,
-            // unlike every other group.
             List<CombinationCritical> frequentDownCombinations = combinations.Where((CombinationCritical c) => c.CombinationFormula == CombinationFormula.Frequent && c.DeflectionDirection == DeflectionDirection.Downwards).ToList();
             for (int l = 0; l < frequentDownCombinations.Count; l++)
             {
                 CombinationCritical frequentDownCombination = frequentDownCombinations[l];
-                (double capacityAndStability, _, double deformation, _) = CombiProvider.EvaluateNew(loads, new List<CombinationCritical> { frequentDownCombination });
+                (double capacityAndStability, _, double deformation, _) = CombiProvider.EvaluateNew(data.UniversalDataSystem == UniversalDataSystem.Wall ? loadsZ : loads, new List<CombinationCritical> { frequentDownCombination });
                 sheetKombinace.SetValue(38 + MoveAccId(l, frequentDownCombination, userCombinations), 5, frequentDownCombination.Description);
                 sheetKombinace.SetNumber(38 + MoveAccId(l, frequentDownCombination, userCombinations), 6, Math.Abs(deformation / 1000.0));
                 sheetKombinace.SetNumber(38 + MoveAccId(l, frequentDownCombination, userCombinations), 9, Math.Abs(capacityAndStability / 1000.0));
@@ -301,6 +299,10 @@ namespace Pelvilor.Universal.ViewModels
                 for (int caseIndex = 0; caseIndex < combinationCritical.LoadCase.Count && combiIndex < 6; caseIndex++)
                 {
                     LoadCaseCalc loadCaseCalc = combinationCritical.LoadCase[caseIndex];
+                    if ((data.UniversalDataSystem == UniversalDataSystem.Wall ? loadsZ : loads).TryGetValue(loadCaseCalc.TypeOfLoadCase, out double load))
+                    {
+                        combinationLoad += load * loadCaseCalc.Coeff;
+                    }
                     // SnowA and ImposedA put their coefficient one column further right than other
                     // load cases, so they fall in a separate column. Each load case takes three
                     // rows, starting at row 59.
@@ -317,8 +319,6 @@ namespace Pelvilor.Universal.ViewModels
                         row += 3;
                     }
                 }
-                // combinationLoad is never added to after its declaration, so this cell always
-                // gets 0.
                 sheetKombinace.SetNumber(77, column + 1, Math.Abs(combinationLoad / 1000.0));
                 column += 5;
             }
