@@ -2438,6 +2438,10 @@ namespace Pelvilor.Universal.ViewModels
                 for (int j = 0; j < item.LoadCase.Count && i < 6; j++)
                 {
                     Pelvilor.CalcController.Checks.LoadCaseCalc lc = item.LoadCase[j];
+                    if (loads.ContainsKey(lc.TypeOfLoadCase))
+                    {
+                        combiQu += loads[lc.TypeOfLoadCase] * lc.Coeff;
+                    }
 
                     if (lc.TypeOfLoadCase == TypeOfLoadCase.Wx || lc.TypeOfLoadCase == TypeOfLoadCase.Wz)
                     {
@@ -2452,7 +2456,6 @@ namespace Pelvilor.Universal.ViewModels
                         wide += 3;
                     }
                 }
-                // combiQu is never changed inside the loop, so this cell always receives 0.
                 sheetKombinace.SetNumber(77, row + 1, Math.Abs(combiQu / 1000));
 
                 row += 5;
