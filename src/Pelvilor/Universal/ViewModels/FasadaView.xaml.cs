@@ -2431,17 +2431,13 @@ namespace Pelvilor.Universal.ViewModels
             {
                 int wide = 59;
                 CombinationCritical item = combinations[i];
-                double combiQu = 0;
+                double combiQu = Pelvilor.CalcController.Combinations.CombiProvider.EvaluateNew(loads, new List<CombinationCritical> { item }).max;
 
                 Common.Helpers.ExcelExtensions.AddCombiType(sheetKombinace, wide - 1, row, item);
 
                 for (int j = 0; j < item.LoadCase.Count && i < 6; j++)
                 {
                     Pelvilor.CalcController.Checks.LoadCaseCalc lc = item.LoadCase[j];
-                    if (loads.ContainsKey(lc.TypeOfLoadCase))
-                    {
-                        combiQu += loads[lc.TypeOfLoadCase] * lc.Coeff;
-                    }
 
                     if (lc.TypeOfLoadCase == TypeOfLoadCase.Wx || lc.TypeOfLoadCase == TypeOfLoadCase.Wz)
                     {

@@ -294,15 +294,11 @@ namespace Pelvilor.Universal.ViewModels
             {
                 int row = 59;
                 CombinationCritical combinationCritical = combinations[combiIndex];
-                double combinationLoad = 0.0;
+                double combinationLoad = CombiProvider.EvaluateNew(data.UniversalDataSystem == UniversalDataSystem.Wall ? loadsZ : loads, new List<CombinationCritical> { combinationCritical }).max;
                 sheetKombinace.AddCombiType(row - 1, column, combinationCritical);
                 for (int caseIndex = 0; caseIndex < combinationCritical.LoadCase.Count && combiIndex < 6; caseIndex++)
                 {
                     LoadCaseCalc loadCaseCalc = combinationCritical.LoadCase[caseIndex];
-                    if ((data.UniversalDataSystem == UniversalDataSystem.Wall ? loadsZ : loads).TryGetValue(loadCaseCalc.TypeOfLoadCase, out double load))
-                    {
-                        combinationLoad += load * loadCaseCalc.Coeff;
-                    }
                     // SnowA and ImposedA put their coefficient one column further right than other
                     // load cases, so they fall in a separate column. Each load case takes three
                     // rows, starting at row 59.
