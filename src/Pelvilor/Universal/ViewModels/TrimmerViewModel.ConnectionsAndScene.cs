@@ -513,7 +513,7 @@ namespace Pelvilor.Universal.ViewModels
                     case MasterConnectionUMType.TwoSideConnection:
                         if (DisplayedImage03Error == false)
                         {
-                            if (UseTCAngle)
+                            if (UseTCAngleReverse)
                             {
                                 return @"/ZalveVan;component/Images/8_TC_OBOUSTRANNY.png";
                             }

@@ -710,7 +710,7 @@ namespace Pelvilor.Universal.ViewModels
                     return;
                 }
 
-                // The TC angle changes which images are shown for positions 01 to 03. Each image
+                // The TC angle changes which images are shown for positions 01 and 02. Each image
                 // and its visibility is captured before the field changes so that every change
                 // carries correct old and new values.
                 var oldUseTCAngle = UseTCAngle;
